@@ -1,0 +1,149 @@
+namespace App.Codes
+{
+	/// <summary>
+	/// In every enum in this file, the members are numbered from zero in declaration order, so
+	/// ItemN has the value N.
+	/// </summary>
+	public enum Orientation
+	{
+		Item0,
+		Item1,
+		Item2,
+		Item3,
+		Item4,
+		Item5
+	}
+
+	public enum AlignmentKind
+	{
+		Item0,
+		Item1,
+		Item2,
+		Item3,
+		Item4,
+		Item5,
+		Item6,
+		Item7,
+		Item8
+	}
+
+	/// <summary>
+	/// This enum has 14 members with values 0 to 13. Inserting a member shifts every later value.
+	/// </summary>
+	public enum Alignment
+	{
+		Item0,
+		Item1,
+		Item2,
+		Item3,
+		Item4,
+		Item5,
+		Item6,
+		Item7,
+		Item8,
+		Item9,
+		Item10,
+		Item11,
+		Item12,
+		Item13
+	}
+
+	/// <summary>
+	/// This enum has 20 members with values 0 to 19. Any value kept outside the code changes
+	/// meaning if the members are reordered.
+	/// </summary>
+	public enum ProfileKind
+	{
+		Item0,
+		Item1,
+		Item2,
+		Item3,
+		Item4,
+		Item5,
+		Item6,
+		Item7,
+		Item8,
+		Item9,
+		Item10,
+		Item11,
+		Item12,
+		Item13,
+		Item14,
+		Item15,
+		Item16,
+		Item17,
+		Item18,
+		Item19
+	}
+
+	public enum LevelTier
+	{
+		Item0,
+		Item1,
+		Item2,
+		Item3,
+		Item4,
+		Item5,
+		Item6,
+		Item7,
+		Item8,
+		Item9
+	}
+
+	public enum QualityGrade
+	{
+		Item0,
+		Item1,
+		Item2,
+		Item3,
+		Item4,
+		Item5,
+		Item6
+	}
+
+	public enum ProfileMode
+	{
+		Item0,
+		Item1,
+		Item2,
+		Item3,
+		Item4,
+		Item5,
+		Item6,
+		Item7,
+		Item8
+	}
+
+	public enum ShapeKind
+	{
+		Item0,
+		Item1,
+		Item2,
+		Item3,
+		Item4,
+		Item5,
+		Item6,
+		Item7,
+		Item8,
+		Item9,
+		Item10,
+		Item11,
+		Item12,
+		Item13,
+		Item14,
+		Item15,
+		Item16,
+		Item17,
+		Item18
+	}
+
+	public enum PhaseKind
+	{
+		Item0,
+		Item1,
+		Item2,
+		Item3,
+		Item4,
+		Item5
+	}
+}

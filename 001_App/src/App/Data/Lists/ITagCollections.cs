@@ -1,0 +1,20 @@
+namespace App.Data.Lists
+{
+    /// <summary>
+    /// TagsA and TagsB are separate lists and are not kept in step.
+    /// </summary>
+    public interface ITagCollections : ConfigBase, App.Contracts3.IRecord
+    {
+        System.Collections.Generic.List<object> TagsA
+        {
+            get;
+            set;
+        }
+
+        System.Collections.Generic.List<object> TagsB
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using App.Contracts3;
+using Models5;
+using Resources;
+
+namespace App.FileModel
+{
+	public class LinkTarget : IScoredCategory, ICategorized, ConfigBase, IRecord, ITagged
+	{
+		public virtual string Location { get; set; } = StringTable.Text010();
+		public virtual bool Recursive { get; set; } = false;
+		public virtual int Priority { get; set; } = -1;
+		public Category2 Kind { get; set; }
+		/// <summary>
+		/// Level defaults to -1 and is copied straight into LinkItem.Level.
+		/// </summary>
+		public virtual int Level { get; set; } = -1;
+		public virtual bool Overwrite { get; set; } = false;
+		public virtual List<object> Filters { get; set; } = new List<object>();
+
+		#region Implicit Convert
+		/// <summary>
+		/// Null or whitespace input gives null, so callers must check before use.
+		/// </summary>
+		public static implicit operator LinkTarget(string a)
+		{
+			if(!string.IsNullOrWhiteSpace(a))
+				return new LinkTarget() {Location = a};
+			else
+				return null;
+		}
+
+		#endregion
+	}
+
+	public class NameList : ConfigBase, IRecord
+	{
+		public List<string> Names { get; set; } = new List<string>();
+	}
+}

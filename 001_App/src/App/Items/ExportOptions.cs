@@ -1,0 +1,32 @@
+using App.Graph;
+using Common;
+using Metadata;
+using Model.Choices;
+using Profiles3;
+
+namespace App.Items
+{
+  public class ExportOptions : EntityBase, IRecord, IEntity, Common.IRecord
+  {
+    public virtual string Title2 { get; set; }
+
+    public virtual ProfileDetails Format { get; set; }
+
+    public virtual string Author { get; set; }
+
+    public virtual string Subject { get; set; }
+
+    public virtual ChoiceKind Status4 { get; set; } = ChoiceKind.Default;
+
+    /// <summary>
+    /// Null until a layout item is assigned.
+    /// </summary>
+    public virtual FilterItem Layout { get; set; } = null;
+
+    public virtual Target2 Theme { get; set; } = null;
+
+    public ExportOptions()
+    {
+    }
+  }
+}

@@ -1,0 +1,83 @@
+using System.Diagnostics;
+using App.Contracts3;
+using App.Settings2;
+using Forces;
+
+namespace App.Metrics
+{
+    /// <summary>
+    /// Immutable holder for seven doubles. The fields are readonly and assigned only here, so an
+    /// instance can be passed around without being copied. The arguments are stored in parameter
+    /// order without validation, so NaN or infinity is kept as is.
+    /// </summary>
+    public class SeptetSample : EntityBase, IDescribed, IRecord, IEntity, IExtent
+    {
+        public SeptetSample(double first, double second, double third, double fourth, double fifth, double sixth, double seventh)
+        {
+            _first  = first;
+            _second  = second;
+            _third  = third;
+            _fourth  = fourth;
+            _fifth  = fifth;
+            _sixth  = sixth;
+            _seventh  = seventh;
+        }
+
+        /// <summary>
+        /// Hidden from the debugger so the seven values appear once, under their properties, not
+        /// duplicated as fields.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private readonly double _first ;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private readonly double _second ;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private readonly double _third ;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private readonly double _fourth ;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private readonly double _fifth ;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private readonly double _sixth ;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private readonly double _seventh ;
+
+
+        /// <summary>
+        /// Virtual, so a subclass can override the getter. All seven properties carry the settings
+        /// attribute.
+        /// </summary>
+        [SettingProfile05]
+        public virtual double First => _first;
+
+
+        [SettingProfile05]
+        public virtual double Second => _second;
+
+
+        [SettingProfile05]
+        public virtual double Third => _third;
+
+
+        [SettingProfile05]
+        public virtual double Fourth => _fourth;
+
+
+        [SettingProfile05]
+        public virtual double Fifth => _fifth;
+
+
+        [SettingProfile05]
+        public virtual double Sixth => _sixth;
+
+
+        [SettingProfile05]
+        public virtual double Seventh => _seventh;
+    }
+}

@@ -1,0 +1,60 @@
+namespace App.Model.Basic
+{
+  /// <summary>
+  /// Contiguous 0 to 49, fifty members. Enum.IsDefined rejects anything outside that range, so
+  /// adding members shifts any bound written as 49 or 50 elsewhere.
+  /// </summary>
+  public enum Rank
+  {
+    Value0 = 0,
+    Value1 = 1,
+    Value2 = 2,
+    Value3 = 3,
+    Value4 = 4,
+    Value5 = 5,
+    Value6 = 6,
+    Value7 = 7,
+    Value8 = 8,
+    Value9 = 9,
+    Value10 = 10,
+    Value11 = 11,
+    Value12 = 12,
+    Value13 = 13,
+    Value14 = 14,
+    Value15 = 15,
+    Value16 = 16,
+    Value17 = 17,
+    Value18 = 18,
+    Value19 = 19,
+    Value20 = 20,
+    Value21 = 21,
+    Value22 = 22,
+    Value23 = 23,
+    Value24 = 24,
+    Value25 = 25,
+    Value26 = 26,
+    Value27 = 27,
+    Value28 = 28,
+    Value29 = 29,
+    Value30 = 30,
+    Value31 = 31,
+    Value32 = 32,
+    Value33 = 33,
+    Value34 = 34,
+    Value35 = 35,
+    Value36 = 36,
+    Value37 = 37,
+    Value38 = 38,
+    Value39 = 39,
+    Value40 = 40,
+    Value41 = 41,
+    Value42 = 42,
+    Value43 = 43,
+    Value44 = 44,
+    Value45 = 45,
+    Value46 = 46,
+    Value47 = 47,
+    Value48 = 48,
+    Value49 = 49
+  }
+}

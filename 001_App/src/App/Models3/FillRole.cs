@@ -1,0 +1,15 @@
+namespace App.Models3
+{
+  /// <summary>
+  /// Contiguous 0 to 5.
+  /// </summary>
+  public enum FillRole
+  {
+    Value0 = 0,
+    Value1 = 1,
+    Value2 = 2,
+    Value3 = 3,
+    Value4 = 4,
+    Value5 = 5,
+  }
+}

@@ -1,0 +1,16 @@
+namespace App.Network
+{
+  /// <summary>
+  /// Contiguous 0 to 6.
+  /// </summary>
+  public enum Grade
+  {
+    Value0 = 0,
+    Value1 = 1,
+    Value2 = 2,
+    Value3 = 3,
+    Value4 = 4,
+    Value5 = 5,
+    Value6 = 6,
+  }
+}

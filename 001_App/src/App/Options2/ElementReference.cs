@@ -1,0 +1,17 @@
+using App.Graph;
+using Common;
+
+namespace App.Options2
+{
+  public class ElementReference : ILayoutHost, ConfigOptions, IRecord
+  {
+    /// <summary>
+    /// Null until a target is assigned.
+    /// </summary>
+    public virtual FilterItem Target { get; set; } = null;
+
+    public ElementReference()
+    {
+    }
+  }
+}

@@ -1,0 +1,6 @@
+namespace App.ReferenceLevels
+{
+    public static partial class ElementHelpers
+    {
+    }
+}

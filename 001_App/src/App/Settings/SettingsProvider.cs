@@ -1,0 +1,9 @@
+namespace App.Settings
+{
+    /// <summary>
+    /// Adds no members; it joins ExportOptions with the listed contracts.
+    /// </summary>
+    public class SettingsProvider : ExportOptions, Configuration.IValidatable, App.Contracts3.Command, App.Contracts3.IRecord
+    {
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+
+namespace App.Settings2
+{
+	/// <summary>
+	/// Order 1 plus Key2. AttributeUsage limits this marker to properties.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property)]
+	public class SettingProfile07 : SchemaEntryBase
+	{
+		#region Properties
+		public override int Order { get { return pOrder; } }
+		public override string Key2 { get { return pKey; } }
+		#endregion
+		#region Fields
+		[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+		private readonly int pOrder = 1;
+		[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+		private readonly string pKey = Resources.StringTable.aaO();
+		#endregion
+	}
+}

@@ -1,0 +1,21 @@
+namespace App.Settings2
+{
+	/// <summary>
+	/// Order 1 and Key2 only. With no AttributeUsage, allowed targets are inherited from
+	/// SchemaEntryBase.
+	/// </summary>
+	public class SettingProfile18 : SchemaEntryBase
+	{
+		#region Properties
+		public override int Order { get { return pOrder; } }
+
+		public override string Key2 { get { return pKey; } }
+		#endregion
+		#region Fields
+		[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+		private readonly int pOrder = 1;
+		[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+		private readonly string pKey = Resources.StringTable.aXN();
+		#endregion
+	}
+}

@@ -1,0 +1,12 @@
+namespace App.Trees
+{
+  /// <summary>
+  /// Contiguous 0 to 2. This is the type of IStamped.Condition.
+  /// </summary>
+  public enum Condition
+  {
+    Value0 = 0,
+    Value1 = 1,
+    Value2 = 2,
+  }
+}

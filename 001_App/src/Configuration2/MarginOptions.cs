@@ -1,0 +1,11 @@
+using Common;
+
+namespace Configuration2 {
+		/// <summary>
+		/// Margin record; BorderWidth defaults to 15 and Depth to 2.
+		/// </summary>
+		public class MarginOptions : IRecord {
+				public virtual int Depth { get; set; } = 2;
+				public virtual int BorderWidth { get; set; } = 15;
+		}
+}

@@ -1,0 +1,22 @@
+using Common;
+
+namespace Configuration2 {
+		/// <summary>
+		/// Starts active but not enabled; Source is null until assigned, while Target already holds
+		/// default page limits.
+		/// </summary>
+		public class Viewport2 : EntityBase, IToggleable {
+				public virtual bool IsEnabled { get; set; } = false;
+				public virtual bool IsActive { get; set; } = true;
+				public virtual AppSettings Source { get; set; } = null;
+				public virtual PageLimits Target { get; set; } = new PageLimits();
+		}
+}
+namespace Configuration2 {
+		/// <summary>
+		/// Every options type gets its own new RenderOptions instance rather than a shared one.
+		/// </summary>
+		public abstract class OptionsBase : EntityBase {
+				public virtual RenderOptions Render { get; set; } = new RenderOptions();
+		}
+}

@@ -1,0 +1,68 @@
+using System.Diagnostics;
+using System.Collections.Generic;
+
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+using UnitsNet;
+using UnitsNet.Units;
+
+using Diagram.Model;
+using Geometry;
+
+namespace ElementTagExport
+{
+	/// <summary>
+	/// Per-view state gathered for one export pass.
+	/// </summary>
+	public	class	ViewExportContext  : Table
+	{
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private		long						sourceId		=	-1 ;
+		public		virtual	long				SourceId { get { return	sourceId;	} set { sourceId		=	value ; } }
+		
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private		View						activeView		=	null ;
+		public		virtual	View				ActiveView { get { return	activeView;	} set { activeView		=	value ; } }
+		
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private		int							scale		=	1 ;
+		public		virtual	int					Scale { get { return	scale;	} set { scale		=	value ; } }
+		
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private		Dictionary<long, List<long>>				elementLinks		=	new	Dictionary<long, List<long>>() ;
+		public		virtual	Dictionary<long, List<long>>		ElementLinks { get { return	elementLinks;	} set { elementLinks		=	value ; } }
+		
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private		XYZ							origin		=	null ;
+		public		virtual	XYZ					Origin6 { get { return	origin;	} set { origin		=	value ; } }
+		
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private		List<BoundingBox>					faces		=	null ;
+		public		virtual	List<BoundingBox>			Faces { get { return	faces;	} set { faces		=	value ; } }
+		
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private		List<BoundingBox>					boundaries		=	null ;
+		public		virtual	List<BoundingBox>			Boundaries { get { return	boundaries;	} set { boundaries		=	value ; } }
+		
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private		double						minimumX		=	double.NaN ;
+		public		virtual	double				MinimumX { get { return	minimumX;	} set { minimumX		=	value ; } }
+		
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private		double						maximumX		=	double.NaN ;
+		public		virtual	double				MaximumX { get { return	maximumX;	} set { maximumX		=	value ; } }
+		
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private		double						height		=	double.NaN ;
+		public		virtual	double				Height { get { return	height;	} set { height		=	value ; } }
+		
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private		Solid						geometry		=	null ;
+		public		virtual	Solid				Geometry { get { return	geometry;	} set { geometry		=	value ; } }
+		
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private		BoundingBox							outline		=	null ;
+		public		virtual	BoundingBox					Outline { get { return	outline;	} set { outline		=	value ; } }
+	}
+}

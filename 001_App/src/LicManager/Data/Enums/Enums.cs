@@ -1,0 +1,61 @@
+namespace LicManager.Data.Enums
+{
+    public enum BorrowResult
+    {
+        Activated,
+        NoSeatsAvailable,
+        Failed
+    }
+
+    /// <summary>
+    /// No values are given, so the first member is 0 and default(LicenseStatus) reads as
+    /// ValidLicense, not Uninitialized; moving a member renumbers the ones after it.
+    /// </summary>
+    public enum LicenseStatus
+    {
+        ValidLicense,
+        ValidTrial,
+        Uninitialized,
+        TrialExpired,
+        LicenseKeyNotFound,
+        Expired,
+        WrongCompanyNetwork,
+
+        WrongRevitVersion,
+        AllNetworkLicensesAreInUse,
+        SingleLicenseIsInUse,
+        ComputerChanged,
+        NoInternet,
+        ConnectionFailed,
+        Unknown,
+
+        NetworkLicenseLost,
+        SingleLicenseLost
+    }
+
+    /// <summary>
+    /// Members share names with LicenseStatus but not positions, so converting between the two by
+    /// numeric cast gives different meanings.
+    /// </summary>
+    public enum LicenseOperationResult
+    {
+        NoInternet,
+        ConnectionFailed,
+        LicenseKeyNotFound,
+        WrongRevitVersion,
+        LicenseExpired,
+        TrialExpired,
+        SingleLicenseInUse,
+        ComputerChanged,
+        AllNetworkLicensesInUse,
+        WrongCompanyNetwork,
+
+        Activated,
+        ReturnedSuccessfully,
+        ReturnFailed,
+        InvalidLicenseKey,
+        ServerError,
+        NetworkLicenseCannotBeTransferred,
+        TransferredSuccessfully
+    }
+}

@@ -1,0 +1,17 @@
+using Resources;
+
+namespace LicenseMessages
+{
+    public class LicenseNotice : ViewModelBase2
+    {
+        public string Title { get; set; }
+
+        public string Message { get; set; }
+
+        public bool HasSpecificMessage
+        {
+            get { return Message.Contains(StringTable.TrialVersionExpired()); }
+            set { }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Model.Commands
+{
+  /// <summary>
+  /// Contiguous 0 to 2.
+  /// </summary>
+  public enum CommandKind
+  {
+    Value0 = 0,
+    Value1 = 1,
+    Value2 = 2,
+  }
+}

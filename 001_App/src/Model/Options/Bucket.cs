@@ -1,0 +1,15 @@
+namespace Model.Options
+{
+  /// <summary>
+  /// Contiguous 0 to 5. The default is Value0.
+  /// </summary>
+  public enum Bucket
+  {
+    Value0 = 0,
+    Value1 = 1,
+    Value2 = 2,
+    Value3 = 3,
+    Value4 = 4,
+    Value5 = 5,
+  }
+}

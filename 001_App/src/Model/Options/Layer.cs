@@ -1,0 +1,18 @@
+namespace Model.Options
+{
+  /// <summary>
+  /// Named and numbered members are mixed. Keep the numbers fixed when renaming.
+  /// </summary>
+  public enum Layer
+  {
+    Value0 = 0,
+    ModelView = 1,
+    Value2 = 2,
+    Value3 = 3,
+    FloorPlan = 4,
+    Section = 5,
+    ThreeD = 6,
+    Value7 = 7,
+    Value8 = 8,
+  }
+}

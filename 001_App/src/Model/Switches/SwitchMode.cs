@@ -1,0 +1,14 @@
+namespace Model.Switches
+{
+  /// <summary>
+  /// Contiguous 0 to 4.
+  /// </summary>
+  public enum SwitchMode
+  {
+    Value0 = 0,
+    Value1 = 1,
+    Value2 = 2,
+    Value3 = 3,
+    Value4 = 4,
+  }
+}

@@ -1,0 +1,12 @@
+namespace Model.Switches
+{
+  /// <summary>
+  /// Internal, and values run 0 to 2.
+  /// </summary>
+  internal enum SwitchSide
+  {
+    Value0 = 0,
+    Value1 = 1,
+    Value2 = 2,
+  }
+}

@@ -1,0 +1,15 @@
+namespace Model.Tags
+{
+  /// <summary>
+  /// Contiguous 0 to 5.
+  /// </summary>
+  public enum TagLevel
+  {
+    Value0 = 0,
+    Value1 = 1,
+    Value2 = 2,
+    Value3 = 3,
+    Value4 = 4,
+    Value5 = 5,
+  }
+}

@@ -1,0 +1,11 @@
+using Common;
+
+namespace Nodes
+{
+    /// <summary>
+    /// Marker record with no members of its own.
+    /// </summary>
+    public class BaseEntry : EntityBase, IPlacement, IEntity, IRecord
+    {
+    }
+}

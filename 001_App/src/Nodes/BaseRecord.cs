@@ -1,0 +1,11 @@
+using Common;
+
+namespace Nodes
+{
+    /// <summary>
+    /// Marker record with no members of its own.
+    /// </summary>
+    public class BaseRecord : EntityBase, IPlacement, IEntity, IRecord
+    {
+    }
+}

@@ -1,0 +1,716 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using App.Contracts3;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.UI;
+using Diagnostics;
+using Mapping;
+using Model.Groups;
+using Options;
+using Records;
+using Resources;
+using Shared.Codes;
+
+namespace RevitExtensions
+{
+    public static partial class ElementExtensions
+    {
+        #region 0                                          Общие расширения вне пространства имен
+
+        #region Продвинутое преобразование списка
+
+        /// <summary>
+        /// Flattens a geometry element into a flat list of geometry objects, recursing into
+        /// geometry instances. Returns null only for a null input; otherwise the list may be empty.
+        /// </summary>
+        public static List<Autodesk.Revit.DB.GeometryObject> FlattenGeometry( this Autodesk.Revit.DB.GeometryElement geometryElement, Autodesk.Revit.DB.Transform transform = null, ConfigRoot config=null)
+        {
+            if (geometryElement == null) return null;
+
+            List<GeometryObject> geometry_objects = new List<GeometryObject>();
+
+            List<GeometryObject> geobj_list = new List<GeometryObject>();
+
+            foreach (var geomobj in geometryElement)
+            {
+                if (geomobj is GeometryInstance geominst)
+                {
+                    var geominst_trans = geominst.Transform;
+
+                    // Multiplying by the inverse of the given transform leaves the instance
+                    // geometry in the frame of that transform rather than in model coordinates, so
+                    // callers get local coordinates for a family instance.
+                    if (transform != null)
+                        geominst_trans = geominst_trans.Multiply(transform.Inverse);
+
+                    var length = geominst_trans.Origin.DistanceTo(XYZ.Zero);
+
+                    // An origin that is not exactly zero but lies within 1e-6 of it is snapped to
+                    // zero; an origin of exactly zero is left alone.
+                    if (length != 0 && length < 0.000001)
+                        geominst_trans.Origin = XYZ.Zero;
+
+                    // A non-conformal transform has its basis vectors rounded to six decimals, so
+                    // each basis component keeps at most six decimal places before the geometry is
+                    // taken.
+                    if (!geominst_trans.IsConformal)
+                    {
+                        var basisX = geominst_trans.BasisX;
+                        var basisY = geominst_trans.BasisY;
+                        var basisZ = geominst_trans.BasisZ;
+
+                        geominst_trans.BasisX =
+                            new XYZ(Math.Round(basisX.X, 6), Math.Round(basisX.Y, 6), Math.Round(basisX.Z, 6));
+                        geominst_trans.BasisY =
+                            new XYZ(Math.Round(basisY.X, 6), Math.Round(basisY.Y, 6), Math.Round(basisY.Z, 6));
+                        geominst_trans.BasisZ =
+                            new XYZ(Math.Round(basisZ.X, 6), Math.Round(basisZ.Y, 6), Math.Round(basisZ.Z, 6));
+                    }
+
+                    var res = geominst.GetInstanceGeometry(geominst_trans);
+
+                    // A null result from GetInstanceGeometry skips only this instance; the rest of
+                    // the geometry is still processed.
+                    if (res == null)
+                    {
+                        continue;
+                    }
+
+                    // Nested instance geometry is flattened with no outer transform, because the
+                    // transform passed to GetInstanceGeometry already places it.
+                    var instCollection = res.FlattenGeometry(null, config);
+
+                    if (instCollection != null)
+                        geobj_list.AddRange(instCollection);
+                }
+                else geometry_objects.Add(geomobj);
+            }
+
+            geobj_list = geobj_list.Where(go => true).ToList();
+
+            geometry_objects = geometry_objects.Where(go => true).ToList();
+
+            // When the element has any geometry of its own, that geometry alone is returned and
+            // everything collected from nested instances is discarded; instance geometry is used
+            // only when there is nothing else.
+            if (geometry_objects.Any())
+                return geometry_objects;
+
+            return geobj_list;
+        }
+
+        /// <summary>
+        /// Returns null for a null element, and an empty list when there is no geometry or when a
+        /// room or space reports NaN for its area.
+        /// </summary>
+        public static List<Autodesk.Revit.DB.GeometryObject> GetElementGeometry(this Autodesk.Revit.DB.Element element,
+            Autodesk.Revit.DB.Options options, ConfigRoot config = null)
+
+        {
+            if (element == null) return null;
+            else if ((element is Room || element is Space) &&
+                     double.IsNaN(GetDoubleBuiltInParameter(element, BuiltInParameter.ROOM_AREA, true)))
+                return new List<GeometryObject>();
+
+            // The options are replaced with a fresh object bound to the owner view, so only
+            // IncludeNonVisibleObjects survives from the caller's options; any other settings are
+            // dropped.
+            if (element.ViewSpecific)
+            {
+                var includeNonVisibleObjects = options.IncludeNonVisibleObjects;
+
+                options = new Autodesk.Revit.DB.Options();
+                options.IncludeNonVisibleObjects = includeNonVisibleObjects;
+
+                options.View = element.Document.GetElement(element.OwnerViewId) as View;
+            }
+
+            var geometryElement = element.get_Geometry(options);
+
+            if (geometryElement == null) return new List<GeometryObject>();
+
+            // Only family instances supply a total transform; for every other element the geometry
+            // is flattened with no transform.
+            var totalTransformationMatrix = (element as FamilyInstance)?.GetTotalTransform();
+
+            return geometryElement.FlattenGeometry(totalTransformationMatrix, config);
+        }
+        #endregion
+
+        #region 1                                          Расширения, без параметра
+        /// <summary>
+        /// Keeps only the entries of type A under the key. Returns null for a null source, a blank
+        /// key, a missing key or a null list; returns an empty list when the key exists but nothing
+        /// matches A.
+        /// </summary>
+        public static List<A> GetElementsByKey<A>(this Dictionary<string, List<IEntity>> source, string key)
+        where A : IEntity
+        {
+            if (source == null || string.IsNullOrWhiteSpace(key)) return null;
+
+            List<IEntity> res = null;
+
+            if (source.TryGetValue(key, out res) && res != null)
+                return res.FindAll(e => e is A).Cast<A>().ToList();
+            return null;
+        }
+
+        public static List<A> GetElementsByKey<A>(this Dictionary<string, List<IEntity>> source, long key)
+          where A : IEntity
+        {
+            return source.GetElementsByKey<A>(key.ToString());
+        }
+
+        public static List<A> GetElementsByKey<A>(this Dictionary<string, List<IEntity>> source, ElementId key)
+          where A : IEntity
+        {
+            return source.GetElementsByKey<A>(key.ToString());
+        }
+
+        /// <summary>
+        /// Returns the match only when exactly one entry of type A exists; zero or several matches
+        /// give default(A).
+        /// </summary>
+        public static A GetSingleElementByKey<A>(this Dictionary<string, List<IEntity>> source, string key)
+            where A : IEntity
+        {
+            var matches = source.GetElementsByKey<A>(key);
+
+            if (matches != null && matches.Count == 1)
+                return matches[0];
+
+            return default(A);
+        }
+
+        public static A GetSingleElementByKey<A>(this Dictionary<string, List<IEntity>> source, long key)
+            where A : IEntity
+        {
+            return source.GetSingleElementByKey<A>(key.ToString());
+        }
+
+        public static A GetSingleElementByKey<A>(this Dictionary<string, List<IEntity>> source, ElementId key)
+            where A : IEntity
+        {
+            return source.GetSingleElementByKey<A>(key.ToString());
+        }
+
+        public static List<A> GetElementsByGuid<A>(this Dictionary<Guid, List<long>> source, Document doc, Guid guid)
+            where A : global::Autodesk.Revit.DB.Element
+        {
+            if (source == null || doc == null)
+                return null;
+
+            if (source.ContainsKey(guid))
+                return source[guid].Select(id => doc.GetElement(RevitHelpers2.ToElementId(id))).Cast<A >().ToList();
+
+            return null;
+        }
+
+        public static A GetSingleElementByGuid<A>(this Dictionary<Guid, List<long>> source, Document doc, Guid guid)
+            where A : global::Autodesk.Revit.DB.Element
+        {
+            if (source == null || doc == null)
+                return null;
+
+            if (source.ContainsKey(guid) && source[guid].Count == 1)
+                return doc.GetElement(RevitHelpers2.ToElementId(source[guid][0])) as A;
+
+            return null;
+        }
+
+        /// <summary>
+        /// Compares the text with the localized label of every group. The first match wins, and
+        /// INVALID is returned when no label matches.
+        /// </summary>
+        public static BuiltInParameterGroup ParseParameterGroup(this string label )
+        {
+            BuiltInParameterGroup result = BuiltInParameterGroup.INVALID;
+
+            foreach (BuiltInParameterGroup p_group in Enum.GetValues(typeof(BuiltInParameterGroup)))
+            {
+                if (LabelUtils.GetLabelFor(p_group) == label)
+                {
+                    result = p_group;
+
+                    break;
+                }
+            }
+
+            return result;
+        }
+
+        public static string GetParameterGroupLabel(this BuiltInParameterGroup group)
+             => LabelUtils.GetLabelFor(group);
+
+        public static BuiltInParameterGroup GetParameterGroup(this Definition definition)
+        {
+            return definition.ParameterGroup;
+        }
+
+        #endregion
+
+        #region Element
+
+        public static bool IsPlacedOnLocation(this Element element, bool l = true, bool n = true)
+            => element != null && ((l && element?.Location is LocationPoint) ||
+                                             (n && element?.Location is LocationCurve));
+
+        #endregion
+
+        #region CurtainCell
+
+        /// <summary>
+        /// Any exception thrown while reading the planarized loops is treated as having no loops.
+        /// </summary>
+        public static bool HasPlanarizedCurveLoops(this CurtainCell value)
+        {
+            try
+            {
+                return value.PlanarizedCurveLoops?.IsEmpty == false;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        #endregion
+
+        #region Parameter
+
+        /// <summary>
+        /// Returns false rather than null for a null parameter, so the nullable result is never
+        /// null.
+        /// </summary>
+        public static bool? HasValue(this Parameter parameter)
+        {
+            return parameter?.HasValue ?? false;
+        }
+
+        #endregion
+
+        #region Element
+
+        public static bool HasBuiltInParameter(this Element element, BuiltInParameter builtInParameter)
+        {
+            if (element == null)
+                return false;
+
+            foreach (Parameter p in element.Parameters)
+                if ((p.Definition as InternalDefinition)?.BuiltInParameter == builtInParameter)
+                    return true;
+
+            return false;
+        }
+
+        public static bool HasParameterNamed(this Element element, string parameterName)
+        {
+            if (element == null)
+                return false;
+
+            foreach (Parameter p in element.Parameters)
+                if (p.Definition.Name == parameterName)
+                    return true;
+
+            return false;
+        }
+
+        #endregion
+
+        #region Instance
+
+        public static CurtainGrid GetHostCurtainGrid(this FamilyInstance instance)
+        {
+            // The curtain grid is the first grid on the host whose panel ids contain this
+            // instance; null when the host is not a HostObject, has no grids or none holds the
+            // instance.
+            if (instance?.Host is HostObject host &&
+                GetCurtainGrids(host) is List<CurtainGrid> grids)
+                return grids.FirstOrDefault(grid =>
+                    Enumerable.Where(grid.GetPanelIdsSafe(), id => id == instance.Id).Any());
+
+            return null;
+        }
+
+        #endregion
+
+        #region Document
+
+        /// <summary>
+        /// For linked document returns document from current view. Needs for relative element search purposes.
+        /// </summary>
+        /// <param name="document"></param>
+        /// <returns></returns>
+        public static Document GetHostDocument(this Document document)
+        {
+            // A document that is not linked is returned unchanged, with a warning logged.
+            if (!document.IsLinked)
+            {
+                Logger.Warning(StringTable.NotLinkedDocumentText());
+
+                return document;
+            }
+
+            // For linked doc only
+            UIApplication uiApplication = new UIApplication(document.Application);
+
+            // For a linked document the active UI document is returned, so the result depends on
+            // the current UI state.
+            return uiApplication.ActiveUIDocument.Document;
+        }
+
+        #endregion
+
+        public static Element ResolveElement(this IEntity item, Document doc,
+        ConfigRoot config, bool findIfMissing = false)
+        {
+            if (item == null)
+            {
+                Logger.Error(StringTable.CachedString1101());
+
+                return null;
+            }
+
+            if (doc == null)
+            {
+                Logger.Error(StringTable.CachedString1102());
+
+                return null;
+            }
+
+            config = ModelExtensions.EnsureRoot(config);
+
+            Element result_sample = null;
+
+            IdentityRecord identity = Cloner.ConvertTo<IdentityRecord>(item, null);
+
+
+            // An id of -1 means the record holds no direct reference; in that case the element is
+            // searched for only when findIfMissing is set.
+            if (identity != null && identity.Id != -1)
+            {
+                Document linked_doc = doc;
+
+                // A non-blank name means the id belongs to a linked model. If no link instance
+                // with that name is found, or its document is not loaded, the method logs an error
+                // and returns null instead of looking in the host document.
+                if (!string.IsNullOrWhiteSpace(identity.Name))
+                {
+                    var li = FindLinkInstanceByName(doc, identity.Name);
+
+                    linked_doc = li?.GetLinkDocument();
+
+                    if (linked_doc == null)
+                    {
+                        Logger.Error(StringTable.CachedString1104());
+
+                        return null;
+                    }
+                }
+
+                result_sample = linked_doc.GetElement(ElementConverters.ToElementId(identity.Id));
+            }
+            else if (findIfMissing)
+                result_sample = FamilyLoaderExtensions.FindElementForItem(item, doc, config);
+
+            return result_sample;
+        }
+
+        public static IdentityRecord ToElementReference(this Element e)
+        {
+            if (e == null)
+                return null;
+
+            // The dynamic call picks the overload from the runtime type. Family instances get a
+            // host reference, and every other element falls to the private overload, which returns
+            // null.
+            return ElementExtensions.GetHostReference((dynamic)e);
+        }
+
+        public static IdentityRecord GetHostReference(this FamilyInstance famInst)
+        {
+            var father = famInst?.Host;
+
+            if (father == null)
+                return null;
+
+            // Внутренний элемент относительно которого проводим все операции Если это линка, то указываем путь
+            string rl = StringTable.Text010();
+            // Id Revit внутреннего элемента относительно которого проводим все операции
+            long id = -1;
+
+            // For a host in a linked model, the link type name is stored together with the element
+            // id taken from the host face reference. The id stays -1 when the instance has no host
+            // face.
+            if (father is RevitLinkInstance)
+            {
+                rl = (famInst.Document.GetElement(father.GetTypeId()) as RevitLinkType)?.Name;
+
+                var ref_ = famInst.HostFace?.CreateReferenceInLink();
+
+
+                if (ref_ != null)
+                    id = GetIntegerId(ref_.ElementId);
+                else
+                {
+                    Logger.Warning(StringTable.MissingHostFaceReferenceText());
+                }
+            }
+            else
+            {
+                id = GetIntegerId(father.Id);
+
+                if (father.Document.IsLinked)
+                {
+                    if (father.Document.IsDetached)
+                    {
+                        Logger.Warning(StringTable.DetachedDocumentText());
+                    }
+
+                    // A host in a linked document is stored as the document title followed by the
+                    // link-name separator.
+                    rl = father.Document.Title + StringTable.LinkNameSeparator();
+                }
+            }
+
+            return new IdentityRecord(id, rl);
+        }
+
+        private static IdentityRecord GetHostReference(this Element element) => null;
+
+        public static RecordEntry ToElementSummary(this Element e)
+        {
+            // The dynamic call picks the most specific CreateElementSummary overload for the
+            // runtime type: Family, GraphicsStyle, ElementType, or the general Element version.
+            return ElementExtensions.CreateElementSummary((dynamic)e);
+        }
+
+        public static RecordEntry CreateElementSummary(this Autodesk.Revit.DB.Family e)
+        {
+            return new RecordEntry(e.UniqueId, GetIntegerId(e.Id), e.FamilyCategory.Name, e.Name, StringTable.Text010(),
+                -1, StringTable.Text010(), -1, -1, StringTable.Text010());
+        }
+
+        public static RecordEntry CreateElementSummary(this Autodesk.Revit.DB.GraphicsStyle e)
+        {
+            return new RecordEntry(e.UniqueId, GetIntegerId(e.Id), e.GraphicsStyleCategory?.Parent?.Name ?? StringTable.Text010(),
+                StringTable.Text010(), StringTable.Text010(), -1, StringTable.Text010(), -1, -1, StringTable.Text010());
+        }
+
+        public static RecordEntry CreateElementSummary(this Autodesk.Revit.DB.ElementType e)
+        {
+            // A type's own id is also stored in the type-id field.
+            return new RecordEntry(e.UniqueId, GetIntegerId(e.Id), e.Category?.Name, e.FamilyName, e.Name,
+                GetIntegerId(e.Id), StringTable.Text010(), -1, -1, StringTable.Text010());
+        }
+
+        public static RecordEntry CreateElementSummary(this Autodesk.Revit.DB.Element e)
+        {
+            if (e == null)
+                return null;
+
+            // Every field that cannot be read keeps its placeholder text or -1.
+            string category_name = StringTable.Text010();
+            string fam_name = StringTable.Text010();
+            string type_name = StringTable.Text010();
+            long typeId = -1;
+            string worksetName = StringTable.Text010();
+            long viewId = -1;
+            long parentId = -1;
+            string docName = StringTable.Text010();
+
+            Parameter p = e.get_Parameter(BuiltInParameter.ELEM_CATEGORY_PARAM);
+            if (p != null)
+                category_name = p.AsValueString();
+
+            p = e.get_Parameter(BuiltInParameter.ELEM_FAMILY_PARAM);
+            if (p != null)
+                fam_name = p.AsValueString();
+
+            p = e.get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM);
+            if (p != null)
+                type_name = p.AsValueString();
+
+            p = e.get_Parameter(BuiltInParameter.SYMBOL_ID_PARAM);
+            // The type id is read from the display string of the parameter; if that text does not
+            // parse as a number, TryParse sets typeId to 0, not -1.
+            if (p != null)
+                long.TryParse(p.AsValueString(), out typeId);
+
+            // The workset name is read only in workshared documents.
+            if (e.Document.IsWorkshared)
+            {
+
+                p = e.get_Parameter(BuiltInParameter.ELEM_PARTITION_PARAM);
+                if (p != null)
+                    worksetName = p.AsValueString();
+            }
+
+            if (e.ViewSpecific)
+                viewId = GetIntegerId(e.OwnerViewId);
+
+            if (e is FamilyInstance)
+            {
+                var park = e as FamilyInstance;
+
+                var parent = park.SuperComponent;
+
+                if (parent != null)
+                {
+                    parentId = GetIntegerId(parent.Id);
+
+                }
+
+            }
+
+            if (e.Document.IsLinked) docName = e.Document.Title;
+
+            return new RecordEntry(e.UniqueId, GetIntegerId(e.Id), category_name, fam_name, type_name, typeId, worksetName, viewId, parentId, docName);
+        }
+
+        /// <summary>
+        /// Code1 returns every insert. Code2 and unlisted codes return null. Codes 3 to 5 return
+        /// null for ceilings and hosts with curtain grids, or for hosts with no bounding box;
+        /// otherwise they return only the family instances whose boxes intersect the host's box.
+        /// </summary>
+        public static IList<ElementId> GetInsertIds(this HostObject collector,
+            CodeB side)
+        {
+            switch (side)
+            {
+                case CodeB.Code1:
+                    return collector.FindInserts(true, true, true, true);
+                case CodeB.Code2:
+                    return null;
+                case CodeB.Code3:
+                case CodeB.Code4:
+                case CodeB.Code5:
+                    if (collector is Ceiling || GetHostedCurtainGrids(collector).Count != 0)
+                        return null;
+
+                    var bb = collector.get_BoundingBox(null);
+
+                    if (bb == null)
+                        return null;
+
+                    var vv = collector.FindInserts(true, true, true, true);
+
+
+                    List<Element> all_elements = new List<Element>();
+
+                    if (vv.Count != 0)
+                    {
+                        BoundingBoxIntersectsFilter bbintfilter =
+                            new BoundingBoxIntersectsFilter(new Outline(bb.Min, bb.Max));
+
+                        all_elements =
+                            new FilteredElementCollector(collector.Document, vv)
+                                .WherePasses(bbintfilter)
+                                .ToList();
+                    }
+
+                    return all_elements.Where(e => e is FamilyInstance)
+                        .Select(e => e.Id)
+                        .ToList();
+            }
+
+            return null;
+        }
+
+        public static Type GetMappedType(this ElementType elementType)
+        {
+            var tt = elementType.GetType();
+
+            if (ElementTypeMap.ContainsKey(tt))
+                return ElementTypeMap[tt];
+
+            return null;
+        }
+
+        public static InsulationLiningBase GetInsulationLining(this Element element)
+        {
+            if (element == null)
+            {
+                Logger.Error(StringTable.InsulationLookupFailedText());
+
+                return null;
+            }
+
+            Document doc = element.Document;
+            // Exactly one insulation or lining is expected; when several are found, an error is
+            // logged and null is returned, just as for a null element.
+            ICollection<ElementId> insulationIds = InsulationLiningBase.GetInsulationIds(doc, element.Id);
+            if (insulationIds.Count == 0)
+            {
+                return null;
+            }
+            if (insulationIds.Count == 1)
+            {
+                ElementId id = insulationIds.ToList()[0];
+                return doc.GetElement(id) as InsulationLiningBase;
+            }
+            Logger.Error(StringTable.InsulationLookupFailedText());
+            return null;
+        }
+
+        public static List<Curve> IntersectCurveWithSolid(this Curve curve, Solid solid)
+        {
+            if (curve == null || solid == null)
+            {
+                return null;
+            }
+
+            List<Curve> new_
+
+                = new List<Curve>();
+
+
+            // Returns null only for null inputs. When there is no intersection result, an empty
+            // list is returned.
+            SolidCurveIntersection vv =
+                solid.IntersectWithCurve(curve, new SolidCurveIntersectionOptions());
+
+            if (vv == null)
+            {
+                return new_;
+            }
+
+            foreach (Curve value in vv)
+            {
+                new_.Add(value);
+            }
+
+            return new_;
+        }
+
+        public static List<XYZ> IntersectCurves(this Curve curve, Curve otherCurve)
+        {
+            if (curve == null || otherCurve == null)
+            {
+                return null;
+            }
+
+            List<XYZ> xyzPointList = new List<XYZ>();
+            IntersectionResultArray results;
+            // The set-comparison result is ignored; only the returned intersection points are
+            // used, and an empty list is returned when there are none.
+            curve.Intersect(otherCurve, out results);
+            if (results == null)
+            {
+                return xyzPointList;
+            }
+
+            foreach (IntersectionResult item in results)
+            {
+                XYZ e = item.XYZPoint;
+                xyzPointList.Add(e);
+            }
+
+            return xyzPointList;
+        }
+        #endregion
+    }
+}

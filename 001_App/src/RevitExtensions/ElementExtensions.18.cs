@@ -1,0 +1,489 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.Electrical;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Plumbing;
+using Autodesk.Revit.DB.Structure;
+using Autodesk.Revit.DB.Structure.StructuralSections;
+using Resources;
+
+namespace RevitExtensions {
+    public static partial class ElementExtensions
+    {
+        /// <summary>
+        /// Returns a bound line across the depth a view cuts through. For a plan view it is a
+        /// vertical line at the origin between the two elevations from GetPlanViewElevations. For
+        /// any other view it is the line through the centre of the crop box along its depth axis.
+        /// Line.CreateBound throws if the two ends coincide, for example a plan view whose two
+        /// elevations are equal.
+        /// </summary>
+        private static Line GetViewSectionLine(this View view) {
+            if (view is ViewPlan)
+            {
+                var levels = GetPlanViewElevations(view as ViewPlan);
+                // First and Second are used as the lower and upper Z. Their order is kept as
+                // given, so the line's direction follows GetPlanViewElevations.
+                return Line.CreateBound(new XYZ(0, 0, levels.First), new XYZ(0, 0, levels.Second));
+            }
+            else {
+                // Midpoint of the crop box in its own local coordinates. The line passes through
+                // the centre of the crop region and keeps only the depth extent.
+                var cropPointMid = (view.CropBox.Min + view.CropBox.Max) / 2;
+                // The upper end sits at the crop box's maximum Z in local coordinates.
+                var cropPoint = new XYZ(cropPointMid.X, cropPointMid.Y, view.CropBox.Max.Z);
+                XYZ cropPoint2;
+                // When far clipping is 0, the crop box depth is not used. The lower point is then
+                // placed DefaultBottomOffset below the crop origin, so the line still has length.
+                if (GetIntBuiltInParameter(view, BuiltInParameter.VIEWER_BOUND_FAR_CLIPPING) == 0)
+                    cropPoint2 = new XYZ(cropPointMid.X, cropPointMid.Y, -DefaultBottomOffset);
+                else
+                    cropPoint2 = new XYZ(cropPointMid.X, cropPointMid.Y, view.CropBox.Min.Z);
+                // The lower point is the first endpoint and the upper point the second, so the
+                // line runs upward. Both points are built in crop-box coordinates and are mapped
+                // to model coordinates by the crop box transform.
+                return Line.CreateBound(view.CropBox.Transform.OfPoint(cropPoint2), view.CropBox.Transform.OfPoint(cropPoint));
+            }
+        }
+        public static Autodesk.Revit.DB.ViewType ToViewType(this Shared.Codes.StatusCode code) => code;
+
+        /// <summary>
+        /// Builds a series of material volume per reassigned division for one element. The loop
+        /// uses GetMaterialIds(false), so paint materials are not included. The settings object is
+        /// replaced by the result of EnsureRoot before use.
+        /// </summary>
+        public static App.Graph2.Series GetMaterialBreakdown(this Element inst, Options.ConfigRoot settings, Dictionary<string, List<App.Contracts3.IEntity>> lookup = null) {
+            settings = Mapping.ModelExtensions.EnsureRoot(settings);
+            var materialQuantities = new Dictionary<App.Graph2.Node, double>();
+            var total = 0.0;
+
+            var wallType = GetSanitizedParameterText(inst, settings);
+            foreach (var materialId in inst.GetMaterialIds(false))
+            {
+                var materialVol = ElementConverters.ConvertToInternal(inst.GetMaterialVolume(materialId), SpecTypeId.Volume);
+                // Volumes at or below settings.Ratio are skipped, so a zero volume never creates
+                // an entry. The comparison uses the converted value, so Ratio is in the same units
+                // as materialVol.
+                if (materialVol <= settings.Ratio)
+                    continue;
+
+                // get original material
+                var material = (Material)inst.Document.GetElement(materialId);
+
+                // get reassigned division
+                var newDiv = ElementConverters.GetRegionDivision(material, wallType, settings, lookup);
+
+                // Several materials can map to the same division. Their volumes are summed under
+                // one key. For example, volumes 0.4 and 0.6 on one division give 1.0.
+                if (materialQuantities.ContainsKey(newDiv))
+                    materialQuantities[newDiv] += materialVol;
+                else
+                    materialQuantities[newDiv] = materialVol;
+
+                // total accumulates the kept volumes but is not used in the returned series.
+                total += materialVol;
+            }
+
+            // Returns null rather than an empty series when no material passed the threshold or
+            // the element has no materials.
+            if (materialQuantities.Count == 0) return null;
+            // Keys and Values of the same unchanged Dictionary enumerate in matching order, so
+            // each value stays paired with its node.
+            return new App.Graph2.Series(materialQuantities.Keys.ToList(), materialQuantities.Values.ToList());
+        }
+
+        public static Workset FindWorksetByName(this Document document, string wsName)
+        {
+            // Returns null and logs when the document is not workshared or the name is blank. Only
+            // user worksets are searched, and the name match is exact and case-sensitive.
+            if (!document.IsWorkshared || string.IsNullOrWhiteSpace(wsName))
+            {
+                Diagnostics.Logger.Log(StringTable.WorksetLookupText());
+                return null;
+            }
+            var col = new FilteredWorksetCollector(document).OfKind(WorksetKind.UserWorkset);
+            return col.Where(ws => ws.Name == wsName).FirstOrDefault();
+
+        }
+
+        /// <summary>
+        /// Get a workset ID by its name.
+        /// </summary>
+        /// <param name="doc">The current doc.</param>
+        /// <param name="worksetName">The name of the workset/</param>
+        /// <returns>The Workset ID, if found; else null.</returns>
+        public static WorksetId FindWorksetIdByName(this Document doc, string worksetName)
+        {
+            // Returns null for a null document or an empty name. Unlike FindWorksetByName, a
+            // whitespace-only name is still searched and nothing is logged.
+            if (doc == null || string.IsNullOrEmpty(worksetName))
+                return null;
+
+            var result = new FilteredWorksetCollector(doc)
+            .OfKind(WorksetKind.UserWorkset).FirstOrDefault(ws => ws.Name == worksetName);
+
+            if (result == null)
+                return null;
+            return result.Id;
+        }
+
+        private static Dictionary<Tuple<Type, Type>, MethodInfo> methodCache = null;
+        private static Dictionary<string, double> ValueCache = new Dictionary<string, double>();
+        private static Dictionary<Document, Transform> DocumentTransforms = new Dictionary<Document, Transform>();
+        private static Dictionary<string, ForgeTypeId> UnitIdsByName = null;
+        private static Dictionary<string, ForgeTypeId> UnitIdsByNameCache = null;
+
+        /// <summary>
+        /// Fixed set of metric and general units. Lookups against this array depend on exact
+        /// ForgeTypeId equality.
+        /// </summary>
+        private static readonly ForgeTypeId[] SupportedUnits = {
+            UnitTypeId.Meters,
+            UnitTypeId.SquareMeters,
+            UnitTypeId.CubicMeters,
+            UnitTypeId.Joules,
+            UnitTypeId.PascalsPerMeter,
+            UnitTypeId.Watts,
+            UnitTypeId.WattsPerSquareMeter,
+            UnitTypeId.Pascals,
+            UnitTypeId.Celsius,
+            UnitTypeId.MetersPerSecond,
+            UnitTypeId.CubicMetersPerSecond,
+            UnitTypeId.Amperes,
+            UnitTypeId.Kilograms,
+            UnitTypeId.Volts,
+            UnitTypeId.Hertz,
+            UnitTypeId.Lux,
+            UnitTypeId.CandelasPerSquareMeter,
+            UnitTypeId.Candelas,
+            UnitTypeId.Lumens,
+            UnitTypeId.Newtons,
+            UnitTypeId.NewtonsPerMeter,
+            UnitTypeId.NewtonMeters,
+            UnitTypeId.PascalSeconds,
+            UnitTypeId.InverseDegreesCelsius,
+            UnitTypeId.NewtonMetersPerMeter,
+            UnitTypeId.WattsPerSquareMeterKelvin,
+            UnitTypeId.WattsPerCubicMeter,
+            UnitTypeId.LumensPerWatt,
+            UnitTypeId.SquareMeterKelvinsPerWatt,
+            UnitTypeId.JoulesPerKelvin,
+            UnitTypeId.MetersPerSecondSquared,
+            UnitTypeId.MetersToTheFourthPower,
+            UnitTypeId.MetersToTheSixthPower,
+            UnitTypeId.Radians,
+            UnitTypeId.RadiansPerSecond,
+            UnitTypeId.Seconds,
+            UnitTypeId.WattsPerMeterKelvin,
+            UnitTypeId.OhmMeters,
+            UnitTypeId.KelvinInterval,
+            UnitTypeId.KilogramsPerCubicMeter,
+            UnitTypeId.KilogramsPerMeter,
+            UnitTypeId.KilogramsPerSquareMeter,
+            UnitTypeId.JoulesPerKilogramDegreeCelsius,
+            UnitTypeId.NewtonsPerSquareMeter,
+            UnitTypeId.General
+        };
+
+        /// <summary>
+        /// Maps a unit to the unit it is replaced by, for example Millimeters to Meters and Kelvin
+        /// to Celsius. Percentage maps to Fixed, which is not itself in SupportedUnits.
+        /// </summary>
+        private static readonly Dictionary<ForgeTypeId, ForgeTypeId> forgeTypeMap = new Dictionary<ForgeTypeId, ForgeTypeId>()
+        {
+            { UnitTypeId.Currency, UnitTypeId.General },
+            { UnitTypeId.Kelvin, UnitTypeId.Celsius },
+            { UnitTypeId.Percentage, UnitTypeId.Fixed },
+            { UnitTypeId.SquareMetersPerMeter, UnitTypeId.Meters },
+            { UnitTypeId.Millimeters, UnitTypeId.Meters }
+        };
+
+        private static readonly string[] LookupNames = {
+            StringTable.LookupName01(),
+            StringTable.LookupName02(),
+            StringTable.LookupName03(),
+            StringTable.LookupName04(),
+            StringTable.LookupName05(),
+            StringTable.LookupName06(),
+            StringTable.LookupName07(),
+            StringTable.LookupName08(),
+            StringTable.LookupName09(),
+            StringTable.LookupName10(),
+            StringTable.LookupName11(),
+            StringTable.LookupName12(),
+            StringTable.LookupName13()
+        };
+        /// <summary>
+        /// Element categories associated with each model type. Several categories appear under more
+        /// than one type, so a category does not identify a single type.
+        /// </summary>
+        public static readonly Dictionary<Type, BuiltInCategory[]> CategoriesByType = new Dictionary<Type, BuiltInCategory[]>()
+        {
+            {
+                typeof(App.Models3.DataRecord),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_StructuralFraming,
+                    BuiltInCategory.OST_StructuralColumns,
+                    BuiltInCategory.OST_Columns,
+                    (BuiltInCategory)(-2001326),
+                    (BuiltInCategory)(-2009600),
+                    (BuiltInCategory)(-2001336),
+                    (BuiltInCategory)(-2001325),
+                    (BuiltInCategory)(-2001324),
+                    (BuiltInCategory)(-2001323),
+                    (BuiltInCategory)(-2001322),
+                    (BuiltInCategory)(-2001354),
+                    (BuiltInCategory)(-2001321),
+                }
+            },
+            {
+                typeof(Model.LedgerEntry),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_StructuralFoundation,
+                }
+            },
+            {
+                typeof(Model.ShipmentRecord),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_StructuralColumns,
+                    BuiltInCategory.OST_Columns,
+                }
+            },
+            {
+                typeof(Model.ReportRecord),
+                new BuiltInCategory[]
+                {
+                    (BuiltInCategory)(-2001326),
+                    (BuiltInCategory)(-2001325),
+                }
+            },
+            {
+                typeof(Model.DocumentRecord),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_StructuralFraming,
+                    (BuiltInCategory)(-2009600),
+                    (BuiltInCategory)(-2001336),
+                    (BuiltInCategory)(-2001324),
+                    (BuiltInCategory)(-2001323),
+                    (BuiltInCategory)(-2001322),
+                    (BuiltInCategory)(-2001354),
+                    (BuiltInCategory)(-2001321),
+                }
+            },
+            {
+                typeof(Model.RefundRecord),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_Windows,
+                    BuiltInCategory.OST_CurtainWallPanels
+                }
+            },
+            {
+                typeof(Model.ContractRecord),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_Doors
+                }
+            },
+            {
+                typeof(App.Models4.Order),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_Doors,
+                    BuiltInCategory.OST_Windows
+                }
+            },
+            {
+                typeof(App.Curves.INodeInfo),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_StructuralFraming,
+                    BuiltInCategory.OST_StructuralColumns,
+                    BuiltInCategory.OST_Columns,
+                    (BuiltInCategory)(-2001326),
+                    (BuiltInCategory)(-2009600),
+                    (BuiltInCategory)(-2001336),
+                    (BuiltInCategory)(-2001325),
+                    (BuiltInCategory)(-2001324),
+                    (BuiltInCategory)(-2001323),
+                    (BuiltInCategory)(-2001322),
+                    (BuiltInCategory)(-2001354),
+                    (BuiltInCategory)(-2001321),
+                }
+            },
+            {
+                typeof(App.Network.Edge),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_Doors,
+                    BuiltInCategory.OST_Windows,
+                    BuiltInCategory.OST_CurtainWallPanels
+                }
+            },
+            {
+                typeof(App.Network.Node),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_CurtainWallMullions
+                }
+            },
+            {
+                typeof(Layout.Rules.RuleSet),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_DuctFitting,
+                    BuiltInCategory.OST_PipeFitting,
+                    BuiltInCategory.OST_CableTrayFitting,
+                    BuiltInCategory.OST_DuctAccessory,
+                    BuiltInCategory.OST_PipeAccessory,
+                }
+            },
+            {
+                typeof(ComponentNode),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_GenericModel,
+                }
+            },
+            {
+                typeof(Model.PaymentRecord),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_Walls
+                }
+            },
+            {
+                typeof(Model.OrderRecord),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_Floors,
+                    BuiltInCategory.OST_StructuralFoundation,
+                }
+            },
+            {
+                typeof(Model.ReceiptRecord),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_Roofs,
+                }
+            },
+            {
+                typeof(Reporting.Options.ReportOptions),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_LightingFixtures,
+                }
+            },
+            {
+                typeof(Reporting.Options.PageLayout),
+                new BuiltInCategory[]
+                {
+                    BuiltInCategory.OST_LightingFixtures,
+                }
+            },
+        };
+        private static Dictionary<BuiltInCategory, string> CategoryNames = null;
+        /// <summary>
+        /// Maps each element type class to the class of its instances. The keys are exact types, so
+        /// a subclass of a listed type is not found by a plain lookup.
+        /// </summary>
+        private static Dictionary<Type, Type> ElementTypeMap = new Dictionary<Type, Type>()
+        {
+            { typeof(WallType), typeof(Wall) },
+            { typeof(FloorType), typeof(Floor) },
+            { typeof(RoofType), typeof(RoofBase) },
+            { typeof(CeilingType), typeof(Ceiling) },
+            { typeof(CurtainSystemType), typeof(CurtainSystem) },
+            { typeof(PanelType), typeof(Panel) },
+            { typeof(MullionType), typeof(Mullion) },
+            { typeof(DuctType), typeof(Duct) },
+            { typeof(FlexDuctType), typeof(FlexDuct) },
+            { typeof(DuctInsulationType), typeof(DuctInsulation) },
+            { typeof(PipeType), typeof(Pipe) },
+            { typeof(FlexPipeType), typeof(FlexPipe) },
+            { typeof(PipeInsulationType), typeof(PipeInsulation) },
+            { typeof(ConduitType), typeof(Conduit) },
+            { typeof(CableTrayType), typeof(CableTray) },
+            { typeof(GroupType), typeof(Group) }
+        };
+        private static BuiltInCategory[] DefaultCategories =
+        {
+            (BuiltInCategory)(-2009645),
+            (BuiltInCategory)(-2009648),
+            (BuiltInCategory)(-2009647),
+            (BuiltInCategory)(-2009646),
+            (BuiltInCategory)(-2000984),
+            (BuiltInCategory)(-2000983),
+            (BuiltInCategory)(-2001333),
+            (BuiltInCategory)(-2009630),
+            (BuiltInCategory)(-2009633),
+            (BuiltInCategory)(-2009636),
+            (BuiltInCategory)(-2001332),
+            (BuiltInCategory)(-2001344),
+            (BuiltInCategory)(-2009639),
+            (BuiltInCategory)(-2000546),
+            (BuiltInCategory)(-2001353),
+            (BuiltInCategory)(-2009643),
+            (BuiltInCategory)(-2001331),
+            (BuiltInCategory)(-2009641),
+            (BuiltInCategory)(-2009657),
+            (BuiltInCategory)(-2009644),
+            (BuiltInCategory)(-2009640),
+            (BuiltInCategory)(-2009642),
+            (BuiltInCategory)(-2000545),
+        };
+        /// <summary>
+        /// Distance in internal units used as the bottom of a section line when the view has no far
+        /// clip.
+        /// </summary>
+        private static double DefaultBottomOffset = 10000;
+        private static double LargeValueThreshold = 1000000;
+        private static Dictionary<Type, HashSet<Type>> TypeRelations = new Dictionary<Type, HashSet<Type>>();
+        /// <summary>
+        /// Field names for each listed section shape. Some shapes map to an empty array, so callers
+        /// get a key with no fields rather than a missing key.
+        /// </summary>
+        private static readonly Dictionary<StructuralSectionShape, string[]> SectionShapeNames = new Dictionary<StructuralSectionShape, string[]>()
+        {
+            { (StructuralSectionShape)31, new string[]{ StringTable.SectionField01(), StringTable.SectionField02(), StringTable.SectionField03(), StringTable.SectionField04(), StringTable.SectionField05(), StringTable.SectionField06(), StringTable.SectionField07(), StringTable.SectionField08(), StringTable.SectionField09(), StringTable.SectionField10(), StringTable.SectionField11(), StringTable.SectionField12() } },
+            { (StructuralSectionShape)2, new string[]{ StringTable.SectionField13(), StringTable.SectionField14(), StringTable.SectionField15(), StringTable.SectionField16(), StringTable.SectionField17(), StringTable.SectionField18(), StringTable.SectionField19(), StringTable.SectionField20(), StringTable.SectionField21(), StringTable.SectionField22(), StringTable.SectionField23(), StringTable.SectionField24() } },
+            { (StructuralSectionShape)12, new string[]{ StringTable.SectionField25() } },
+            { (StructuralSectionShape)8, new string[]{ StringTable.SectionField26(), StringTable.SectionField27(), StringTable.SectionField28(), StringTable.SectionField29(), StringTable.SectionField30(), StringTable.SectionField31(), StringTable.SectionField32(), StringTable.SectionField33() } },
+            { (StructuralSectionShape)6, new string[]{ StringTable.SectionField34(), StringTable.SectionField35(), StringTable.SectionField36(), StringTable.SectionField37(), StringTable.SectionField38(), StringTable.SectionField39(), StringTable.SectionField40(), StringTable.SectionField41(), StringTable.SectionField42(), StringTable.SectionField43(), StringTable.SectionField44() } },
+            { (StructuralSectionShape)13, new string[]{ StringTable.SectionField45() } },
+            { (StructuralSectionShape)35, new string[]{ StringTable.SectionField46(), StringTable.SectionField47() } },
+            { (StructuralSectionShape)16, new string[]{ StringTable.SectionField48(), StringTable.SectionField49(), StringTable.SectionField50(), StringTable.SectionField51(), StringTable.SectionField52(), StringTable.SectionField53() } },
+            { (StructuralSectionShape)11, new string[]{ StringTable.SectionField54(), StringTable.SectionField55(), StringTable.SectionField56(), StringTable.SectionField57(), StringTable.SectionField58(), StringTable.SectionField59(), StringTable.SectionField60() } },
+            { (StructuralSectionShape)20, new string[0] },
+            { (StructuralSectionShape)9, new string[]{ StringTable.SectionField61(), StringTable.SectionField62(), StringTable.SectionField63(), StringTable.SectionField64(), StringTable.SectionField65() } },
+            { (StructuralSectionShape)33, new string[0] },
+            { (StructuralSectionShape)19, new string[0] },
+            { (StructuralSectionShape)17, new string[]{ StringTable.SectionField66(), StringTable.SectionField67(), StringTable.SectionField68(), StringTable.SectionField69(), StringTable.SectionField70(), StringTable.SectionField71(), StringTable.SectionField72(), StringTable.SectionField73(), StringTable.SectionField74(), StringTable.SectionField75() } },
+            { (StructuralSectionShape)14, new string[]{ StringTable.SectionField76(), StringTable.SectionField77(), StringTable.SectionField78(), StringTable.SectionField79(), StringTable.SectionField80(), StringTable.SectionField81(), StringTable.SectionField82(), StringTable.SectionField83(), StringTable.SectionField84(), StringTable.SectionField85(), StringTable.SectionField86(), StringTable.SectionField87(), StringTable.SectionField88(), StringTable.SectionField89() } },
+            { (StructuralSectionShape)15, new string[]{ StringTable.SectionField90(), StringTable.SectionField91(), StringTable.SectionField92(), StringTable.SectionField93(), StringTable.SectionField94(), StringTable.SectionField95(), StringTable.SectionField90(), StringTable.SectionField96() } }
+        };
+        /// <summary>
+        /// Lists known subclasses for each base Revit class. It is one level deep; for example,
+        /// ModelLine is reached from CurveElement only through ModelCurve.
+        /// </summary>
+        public static readonly Dictionary<Type, Type[]> DerivedElementTypes = new Dictionary<Type, Type[]>()
+        {
+            { typeof(CurveElement), new Type[] { typeof(CurveByPoints), typeof(DetailCurve), typeof(ModelCurve), typeof(SymbolicCurve), typeof(AreaReinforcementCurve) } },
+            { typeof(DetailCurve), new Type[] { typeof(DetailArc), typeof(DetailEllipse), typeof(DetailLine), typeof(DetailNurbSpline) } },
+            { typeof(Element), new Type[] { typeof(CombinableElement) } },
+            { typeof(FamilyInstance), new Type[] { typeof(AnnotationSymbol), typeof(Mullion), typeof(Panel) } },
+            { typeof(FamilySymbol), new Type[] { typeof(RoomTagType), typeof(AnnotationSymbolType), typeof(SpaceTagType), typeof(TrussType), typeof(AreaTagType) } },
+            { typeof(HostedSweep), new Type[] { typeof(Fascia), typeof(Gutter), typeof(SlabEdge) } },
+            { typeof(ModelCurve), new Type[] { typeof(ModelArc), typeof(ModelEllipse), typeof(ModelHermiteSpline), typeof(ModelLine), typeof(ModelNurbSpline) } },
+            { typeof(SpatialElement), new Type[] { typeof(Room), typeof(Area), typeof(Space) } },
+            { typeof(SpatialElementTag), new Type[] { typeof(AreaTag), typeof(RoomTag), typeof(SpaceTag) } }
+        };
+    }
+}

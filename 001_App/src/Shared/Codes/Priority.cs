@@ -1,0 +1,13 @@
+namespace Shared.Codes
+{
+    /// <summary>
+    /// Numbering starts at 1, so default(Priority) is 0, which matches no named member. Treat an
+    /// unset value as distinct from Value1.
+    /// </summary>
+    public enum Priority
+    {
+        Value1 = 1,
+        Value2 = 2,
+        Value3 = 3
+    }
+}

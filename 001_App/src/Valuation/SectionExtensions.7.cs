@@ -1,0 +1,587 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using App.Contracts3;
+using App.Curves;
+using App.Geometry;
+using App.Graph2;
+using Diagnostics;
+using Diffing;
+using Forces;
+using Geometry;
+using Geometry.Sections;
+using Loading;
+using Measurement.Aggregation;
+using Model;
+using Models;
+using Resources;
+
+
+namespace Valuation
+{
+	public static partial class SectionExtensions
+	{
+		/// <summary>
+		/// A missing extent is reported and yields the Text010 placeholder instead of a kind.
+		/// </summary>
+		public static string GetModelKind(this IExtent v)
+		{
+			if (ReportMissing(v, StringTable.Text010(), StringTable.MissingExtentText())) return StringTable.Text010();
+			return GetNamespaceSegment(v.GetType());
+		}
+
+
+		/// <summary>
+		/// Returns the text after the last separator in the type's namespace. If there is no
+		/// separator, LastIndexOf gives -1, the index becomes 0, and the whole namespace is
+		/// returned. A type with no namespace gives a null name, and LastIndexOf then throws.
+		/// </summary>
+		public static string GetNamespaceSegment(this Type v)
+		{
+			if (v == null) return StringTable.Text010();
+			string name = v.Namespace;
+			int index = name.LastIndexOf(StringTable.Text166()) + 1;
+			string classWithoutNamespace = name.Substring(index, name.Length - index);
+			return classWithoutNamespace;
+		}
+
+		public static List<ReceiptRecord> SelectRdItems(this List<IEntity> l)
+		{
+			// The list is first narrowed by Cloner to the record type, and each item is then cast
+			// with `as`. Any item that is not that type ends up as a null element, not an
+			// exception.
+			l = Cloner.FromAtoB(l, typeof(ReceiptRecord));
+			List<ReceiptRecord> outList = new List<ReceiptRecord>();
+			foreach (IEntity i in l) outList.Add(i as ReceiptRecord);
+			return outList;
+		}
+
+		public static double GetFactorForChain(this LinkedPosition position)
+		{
+			return ReportMissing(position, StringTable.Text010(), StringTable.MissingFactorSourceText()) ? 0 : GetFactorForKind(position.Exposure);
+		}
+
+		public static double GetFactorForKind(this IExtent extent)
+		{
+			if (ReportMissing(extent, StringTable.Text010(), StringTable.MissingFactorSourceText())) return 0;
+			string model = GetModelKind(extent);
+			return ScaleByCode(extent.Upper, model);
+		}
+
+		/// <summary>
+		/// Scales a bare value using the namespace segment of T instead of a live extent, so it
+		/// needs no instance.
+		/// </summary>
+		public static double GetScaledFactor<T>(this double inches) where T : IExtent
+		{
+			string model = GetNamespaceSegment(typeof(T));
+			return ScaleByCode(inches, model);
+		}
+
+		/// <summary>
+		/// Only the model key from StringTable has a rule: below 0.02 the factor is 2 × inches,
+		/// otherwise 3.5 × inches. For example, 0.01 gives 0.02 and 0.04 gives 0.14. Any other
+		/// model logs an error and returns 0.
+		/// </summary>
+		private static double ScaleByCode(this double inches, string model)
+		{
+			if (model == StringTable.FactorModelKey())
+			{
+				if (inches < 0.02)
+				{
+					return 2 * inches;
+				}
+				else
+				{
+					return 3.5 * inches;
+				}
+			}
+			Logger.AddError(StringTable.UnknownFactorModelText());
+			return 0;
+		}
+
+		public static double ComputeItemValue(this IPivotBinding binding)
+		{
+			if (binding == null)
+			{
+				Logger.AddError(StringTable.MissingPivotBindingText());
+				return 0;
+			}
+			else if (binding.Extent == null)
+			{
+				Logger.AddError(StringTable.MissingPivotExtentText());
+				return 0;
+			}
+			else return ShapeExtensions.GetLength(binding.Pivot) * ToNumber(binding.Extent);
+		}
+
+		public static double ComputeSetValue(this IBindingSet set)
+		{
+			Series series = SeriesExtensions2.ResolveSeries(set, true);
+			if (series == null) return double.NaN;
+			else return SeriesExtensions2.SumOf(series);
+		}
+
+		public static double ComputeSumOfItems(this BatchRecord batch)
+		{
+			if (batch == null || batch.Records == null)
+			{
+				Logger.AddError(StringTable.MissingRecordsText());
+				return double.NaN;
+			}
+			else
+			{
+				// A zero or negative sum is logged and collapsed to 0, so callers never see a
+				// negative total. A missing batch or records list gives NaN instead.
+				double n = batch.Records.Sum(x => DelegateCache.Instance.ComputeQuoteValue(x));
+				if (n <= 0)
+				{
+					Logger.AddError(StringTable.NonPositiveValueText());
+					return 0;
+				}
+				else return n;
+			}
+		}
+
+		public static double GetStoredValue(this Adjustment c)
+		{
+			if (c == null)
+			{
+				Logger.AddError(StringTable.MissingAdjustmentText());
+				return double.NaN;
+			}
+			else
+			{
+				double comp = c.Rate;
+				// Only negative rates are rejected, and zero passes through unchanged. A missing
+				// adjustment returns NaN, not 0.
+				if (comp < 0)
+				{
+					Logger.AddError(StringTable.NonPositiveValueText());
+					return 0;
+				}
+				else return comp;
+			}
+		}
+
+
+		public static double ComputeNodeValue(this IParentBinding c)
+		{
+			Series comp = ResolveNodeSection(c);
+			if (comp == null) return double.NaN;
+			else return SeriesExtensions2.SumOf(comp);
+		}
+
+		public static double ComputeSpanValue(this Account account)
+		{
+			if (ReportMissing(account, StringTable.Text010(), StringTable.MissingValueSourceText())) return double.NaN;
+			Series series = SeriesExtensions2.ResolveSeries(account, true);
+			if (series == null) return double.NaN;
+			else return SeriesExtensions2.SumOf(series);
+		}
+
+		public static double ComputeGroupValue(this EntryGroup group)
+		{
+			if (ReportMissing(group, StringTable.Text010(), StringTable.MissingValueSourceText())) return double.NaN;
+			Series series = SeriesExtensions2.ResolveSeries(group.Parent, true);
+			if (series == null) return double.NaN;
+			List<Series> childSeries = group.Children.Select(x => DelegateCache.Instance.ResolveForwardCurve(x)).ToList();
+			// Result = parent series sum − effective area of the children (tolerance 1e-09) + the
+			// summed child curve values. A null parent series returns NaN before the child curves
+			// are resolved.
+			return SeriesExtensions2.SumOf(series)
+				- ComputeEffectiveArea(group.Parent, group.Children.ToList(), 1e-09)
+				+ childSeries.Sum(x => DelegateCache.Instance.ComputeCurveValue(x));
+		}
+
+		public static double ConvertKQToDouble(this ConvertedValue v)
+		{
+			object value = v;
+			// A null value takes the EntryList branch and reaches SumLoadValues as null, which
+			// logs the missing list and returns 0. Any other runtime type returns 0.
+			if (value == null || value is EntryList) return SumLoadValues(value as EntryList);
+			return SumUnknownValues(value);
+		}
+
+		public static double SumLoadValues(this EntryList v)
+		{
+			if (v == null)
+			{
+				Logger.AddError(StringTable.MissingEntryListText());
+				return 0;
+			}
+			double allOutputs = 0;
+			// Adds the raw weights with no filtering, so zero and negative weights both count.
+			foreach (Sample i in v.Entries)
+			{
+				allOutputs += i.Weight;
+			}
+			return allOutputs;
+		}
+
+		private static double SumUnknownValues(this object v)
+		{
+			return 0;
+		}
+
+		public static Curve2 ComputeItemResult(this IPivotBinding binding)
+		{
+			if (binding == null)
+			{
+				Logger.AddError(StringTable.MissingResultSourceText());
+				return null;
+			}
+			Curve2 curve = binding.Pivot;
+			Vector3 schedule = null;
+			// Any exception from building the schedule is logged and turned into a null result
+			// instead of being passed up.
+			try
+			{
+				schedule = ToSchedule(binding);
+			}
+			catch
+			{
+				Logger.AddError(StringTable.ScheduleFailedText());
+				return null;
+			}
+			if (schedule == null)
+			{
+				Logger.AddError(StringTable.MissingScheduleText());
+				return null;
+			}
+			else if (binding.Extent is PriceQuote)
+			{
+				PriceQuote quote = binding.Extent as PriceQuote;
+				INodeInfo source = quote.Source;
+				BoundingBox box = ShapeExtensions.GetBoundingBoxOfShapes(source.Links);
+				// The curve is shifted by the schedule vector scaled by the top Y of the bounding
+				// box around the quote source's links. Only PriceQuote extents are supported.
+				return GeometryExtensions2.TranslatePrimitive(curve, schedule * box.Max.Y);
+			}
+			else
+			{
+				Logger.AddError(StringTable.UnsupportedExtentText());
+				return null;
+			}
+		}
+
+		public static List<EntryList> FilterActiveLoads(this List<EntryList> loads, bool excl = false)
+		{
+			// The cached tag is always included. The second tag is added only when excl is false,
+			// so excl narrows the match set.
+			var o = new DefaultQuery { IncludedTags = new List<string> { StringTable.GetCachedText432() }, Weight = 1e-06 };
+			if (!excl)
+				o.IncludedTags.Add(StringTable.Text117());
+
+			// Lists without a value are dropped before the hierarchy lookup.
+			List<EntryList> active = loads.Where(x => DelegateCache.Instance.HasValue(x)).ToList();
+			List<EntryList> output = ObjectHierarchy.GetChildObjectsT<EntryList>(active, o, true).ToList();
+			return output;
+		}
+
+		public static double ConvertKQToDoubleValue(this ConvertedValue v)
+		{
+			if (v == null)
+			{
+				Logger.AddError(StringTable.MissingEntryListText());
+				return 0;
+			}
+			object value = v;
+			// Unlike ConvertKQToDouble, this version logs an error for unsupported types and sums
+			// only the entries that have a value.
+			if (value is EntryList entries) return ComputeLoadTotal(entries);
+			return ReportUnsupportedLoad(value);
+		}
+
+		public static double ComputeLoadTotal(this EntryList k)
+		{
+			if (k == null)
+			{
+				Logger.AddError(StringTable.MissingLoadListText());
+				return 0;
+			}
+			else if (Cloner.IsMissingList<Sample>(k.Entries, StringTable.Text010(), StringTable.MissingLoadEntriesText())) return 0;
+			// Entries that lack a value only raise a warning. They are then left out of the sum
+			// rather than counted as zero.
+			if (k.Entries.Any(x => DelegateCache.Instance.LacksDun(x)))
+				Logger.AddWarning(StringTable.EntriesWithoutValueText());
+			return k.Entries
+				.Where(x => DelegateCache.Instance.HasDunPresent(x))
+				.Sum(x => DelegateCache.Instance.GetDuOValue(x));
+		}
+
+		private static double ReportUnsupportedLoad(this object k)
+		{
+			Logger.AddError(StringTable.UnsupportedLoadText());
+			return 0;
+		}
+
+		public static Series BuildCompositeSection(this IBindingSet set)
+		{
+			if (set == null)
+			{
+				Logger.AddError(StringTable.MissingBindingSetText());
+				return null;
+			}
+			else if (set.Root == null)
+			{
+				Logger.AddError(StringTable.MissingBindingRootText());
+				return null;
+			}
+			else if (set.Placement == null)
+			{
+				Logger.AddError(StringTable.MissingBindingPlacementText());
+				return null;
+			}
+			double usedArea = 0;
+			List<Series> parts = new List<Series>();
+			foreach (IParentBinding child in set.Children)
+			{
+				Series part = ResolveNodeSection(child);
+				// One unresolved child makes the whole composite null, so no partial sum is ever
+				// returned.
+				if (part == null) return null;
+				parts.Add(part);
+				usedArea += ShapeExtensions.ComputeRegionArea((Records4.IPersistable)child);
+			}
+			// The root loop area minus the summed child region areas is added as one more section.
+			// Example: a root of 10 with children of 3 and 2 adds a remainder section over an area
+			// of 5. Children are walked first because the remainder depends on their total.
+			parts.Add(BuildScaledSection(GeometryExtensions3.LoopArea(set.Root, 1e-06) - usedArea, set.Placement));
+			return PortfolioAggregator.CombineLedgers(parts, (QueryConfig)null);
+		}
+
+		public static Series BuildEmptySection(this NoteRecord d)
+		{
+			return new Series(new List<Node>(), new List<double>());
+		}
+
+		public static Series BuildPlainSection(this RefundRecord c)
+		{
+			if (c == null)
+			{
+				Logger.AddError(StringTable.MissingRefundText());
+				return null;
+			}
+			else if (c.Recipient == null)
+			{
+				Logger.AddError(StringTable.MissingRecipientText());
+				return null;
+			}
+			else if (c.Signer == null)
+			{
+				Logger.AddError(StringTable.MissingSignerText());
+				return null;
+			}
+			else return BuildScaledSection(GeometryExtensions3.LoopArea(c.Recipient, 1e-06), c.Signer);
+		}
+
+		public static Series BuildBarSection(this ContractRecord i)
+		{
+			if (i == null)
+			{
+				Logger.AddError(StringTable.MissingContractText());
+				return null;
+			}
+			else if (i.Start == null)
+			{
+				Logger.AddError(StringTable.MissingContractStartText());
+				return null;
+			}
+			else if (i.Limits == null)
+			{
+				Logger.AddError(StringTable.MissingContractLimitsText());
+				return null;
+			}
+			return BuildScaledSection(GeometryExtensions3.LoopArea(i.Start, 1e-06), i.Limits);
+		}
+
+		public static Series BuildSpanSection(this Account k)
+		{
+			if (ReportMissing(k, StringTable.Text010(), StringTable.MissingSectionSourceText())) return null;
+			return BuildScaledSection(ShapeExtensions.ComputeAreaDynamic(k.Owner), k.Balance);
+		}
+
+		public static Series BuildMemberSection(this LedgerEntry i)
+		{
+			if (ReportMissing(i, StringTable.Text010(), StringTable.MissingSectionSourceText())) return null;
+			else return SeriesConversions.ToWeightings(ToNodeSet((IPivotBinding)i), ComputeItemValue(i));
+		}
+
+		public static Series BuildGroupSection(this EntryGroup i)
+		{
+			if (ReportMissing(i, StringTable.Text010(), StringTable.MissingSectionSourceText())) return null;
+			else return SeriesConversions.ToWeightings(ToNodeSet(i), ComputeGroupValue(i));
+		}
+
+		/// <summary>
+		/// Sends each supported binding kind to its own section builder. Any other kind throws
+		/// NotSupportedException instead of returning null.
+		/// </summary>
+		public static Series ResolveNodeSection(this IParentBinding h)
+		{
+			switch (h)
+			{
+				case ContractRecord bar:
+					return BuildBarSection(bar);
+				case LedgerEntry entry:
+					return BuildMemberSection(entry);
+				case RefundRecord refund:
+					return BuildPlainSection(refund);
+				case NoteRecord note:
+					return BuildEmptySection(note);
+				case EntryGroup group:
+					return BuildGroupSection(group);
+				case Account account:
+					return BuildSpanSection(account);
+				case IBindingSet set:
+					return BuildCompositeSection(set);
+				default:
+					throw new NotSupportedException();
+			}
+		}
+
+		/// <summary>
+		/// Builds a weighted series from the node set of value, with the total weight equal to
+		/// ConvertKQToDouble(value) * area. A null node set gives null, and an empty one gives an
+		/// empty series, not a zero-weight one.
+		/// </summary>
+		private static Series BuildScaledSection(double area, ConvertedValue value)
+		{
+			NodeSet nodes = ToCurveFromKQ(value);
+			if (nodes == null) return null;
+			else if (nodes.Elements.Count == 0) return new Series(new List<Node>(), new List<double>());
+			else return SeriesConversions.ToWeightings(ToCurveFromKQ(value), ConvertKQToDouble(value) * area);
+		}
+
+
+		public static List<PaymentRecord> SelectFRecords(this List<IEntity> l)
+		{
+			l = Cloner.FromAtoB(l, typeof(PaymentRecord));
+			List<PaymentRecord> outList = new List<PaymentRecord>();
+			foreach (IEntity i in l) outList.Add(i as PaymentRecord);
+			return outList;
+		}
+
+		/// <summary>
+		/// Only ContractRecord has a coefficient. Other kinds log their runtime type and return 0.
+		/// </summary>
+		public static double ComputeNodeCoefficient(this IParentBinding k)
+		{
+			if (k == null)
+			{
+				Logger.AddError(StringTable.MissingNodeText());
+				return 0;
+			}
+			object value = k;
+			if (value is ContractRecord bar) return ComputeBarArea(bar);
+			return ReportUnsupportedBar(value);
+		}
+
+		public static double ComputeBarArea(this ContractRecord k)
+		{
+			if (k == null)
+			{
+				Logger.AddError(StringTable.MissingBarText());
+				return 0;
+			}
+			// The value is the distance across the dynamic bounds of the start geometry.
+			return GeometryExtensions3.GetDistance(GeometryExtensions3.DynamicBounds(k.Start));
+		}
+
+		private static double ReportUnsupportedBar(this object k)
+		{
+			Logger.AddError(string.Format(StringTable.UnsupportedBarFormat(), k.GetType()));
+			return 0;
+		}
+
+		public static List<RefundRecord> SelectSectionItems(this List<IEntity> l)
+		{
+			l = Cloner.FromAtoB(l, typeof(RefundRecord));
+			List<RefundRecord> outList = new List<RefundRecord>();
+			foreach (IEntity i in l) outList.Add(i as RefundRecord);
+			return outList;
+		}
+
+		/// <summary>
+		/// Lookup keys are exact double values, so a key only matches if it is bit-for-bit equal to
+		/// one of these entries.
+		/// </summary>
+		private static readonly Dictionary<double, double> coefficientTable = new Dictionary<double, double>
+		{
+			{ 0.006, 2.6 },
+			{ 0.008, 2.75 },
+			{ 0.01, 3.5 },
+			{ 0.012, 4.25 },
+			{ 0.016, 7.5 },
+			{ 0.02, 14 },
+			{ 0.025, 30 },
+			{ 0.032, 43 },
+			{ 0.04, 58 },
+		};
+
+		[Serializable]
+		private sealed partial class DelegateCache
+		{
+			public static Func<LedgerEntry, bool> ItemNotEmpty;
+			public static Func<Vector3D, double> ValueByOrder;
+			public static Func<LedgerEntry, Vector3D> ItemToPoint;
+			public static Func<Curve2, Polyline> PointToResult;
+			public static Func<Curve2, Polyline> PointToAnswer;
+			public static Func<IParentBinding, Curve2> NodeToPoint;
+			public static Func<Curve2, bool> PointIsSet;
+			public static Func<LedgerEntry, Curve2> ItemToPointSet;
+			public static Func<Curve2, Polyline> PointToRecord;
+			public static Func<Curve2, Polyline> PointToRecordAlt;
+			public static Func<LedgerEntry, bool> ItemIsBlank;
+			public static Func<LedgerEntry, bool> ItemIsNull;
+			public static Func<Vector3D, double> LineToValue;
+			public static Func<LedgerEntry, Vector3D> ItemToLineSet;
+			public static Func<Node, double, double> SectionValueFunc;
+			public static Func<LedgerEntry, Series> ItemToSection;
+			public static Func<Sample, bool> LoadFlagA;
+			public static Func<Sample, bool> LoadFlagB;
+			public static Func<Sample, bool> LoadFlagC;
+			public static Func<Sample, Node> LoadToSection;
+			public static Func<Sample, double> LoadToValue;
+			public static Func<Curve2, Polyline> PointToResultA;
+			public static Func<Curve2, Polyline> PointToResultB;
+			public static Func<Element3, double> SetValueSelector;
+			public static Func<LedgerEntry, Series> ItemToSectionSet;
+			public static Func<Series, double> SectionToValue;
+			public static Func<EntryList, bool> LoadFilter;
+			public static Func<Sample, bool> LoadNotZero;
+			public static Func<Sample, bool> LoadPositive;
+			public static Func<Sample, double> LoadMagnitude;
+			public static readonly DelegateCache Instance = new DelegateCache();
+
+			/// <summary>
+			/// Despite its name, this returns the ReportMissing result, which is true when the
+			/// entry is missing.
+			/// </summary>
+			internal bool IsItemNotEmpty(LedgerEntry k) => ReportMissing(k, StringTable.Text010(), StringTable.MissingLedgerEntryText());
+
+			/// <summary>
+			/// Orders the debit points by Z and takes the last one, which is the highest point.
+			/// Last throws if the point list is empty.
+			/// </summary>
+			internal Vector3D SelectLastByValue(LedgerEntry k) => GeometryExtensions3.AsPointList(k.Debit).OrderBy(GetLineValue).Last();
+
+			internal double GetLineValue(Vector3D k) => k.Z;
+
+			/// <summary>
+			/// Discretizes with a tolerance of 1e-06 and a limit of 100. SolvePointB uses the same
+			/// settings.
+			/// </summary>
+			internal Polyline SolvePointA(Curve2 k) => GeometryExtensions2.DiscretizeDynamic(k, 1e-06, 100);
+
+			internal Polyline SolvePointB(Curve2 k) => GeometryExtensions2.DiscretizeDynamic(k, 1e-06, 100);
+
+			internal Curve2 GetPointFromNode(IParentBinding k) => (k?.Parent as ConstraintGroup)?.Parent;
+
+			internal bool IsPointSet(Curve2 k) => k != null;
+
+			internal Curve2 GetSectionFromItem(LedgerEntry k) => GetPivotCurve((IPivotBinding)k);
+		}
+	}
+}

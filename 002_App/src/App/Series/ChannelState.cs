@@ -1,0 +1,39 @@
+using System.Diagnostics;
+using Geometry.Metadata;
+using x6a2cd1f8a574f009;
+using xd976920652bbdd67;
+namespace App.Series
+{
+	/// <summary>
+	/// State record that mirrors the shape of ChannelConfig; neither record keeps the other in
+	/// step.
+	/// </summary>
+	public class ChannelState : DataEntityBase, IEntityCollection<TagRecord>, IDescribed, IIdentified, IPersistable
+	{
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private double _level = 0d;
+
+		[ValueSet01]
+		public virtual double Level { get => _level; set => _level = value; }
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private LabelledItem _origin;
+
+		public virtual LabelledItem Origin { get => _origin; set => _origin = value; }
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private x6a2cd1f8a574f009.ObservableList<TagRecord> _listeners = new x6a2cd1f8a574f009.ObservableList<TagRecord>();
+
+		public virtual x6a2cd1f8a574f009.ObservableList<TagRecord> Listeners { get => _listeners; set => _listeners = value; }
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private LineStyle _phase = LineStyle.Default;
+
+		public virtual LineStyle Phase { get => _phase; set => _phase = value; }
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private bool _isActive = false;
+
+		public virtual bool IsActive { get => _isActive; set => _isActive = value; }
+	}
+}

@@ -1,0 +1,1 @@
+using Numerics3; using Components; namespace App.Sessions { public class ActiveFlag : ComponentBase, IValued { private bool activeFlagValue; public virtual bool ActiveFlagValue { get => activeFlagValue; set => activeFlagValue = value; } } }

@@ -1,0 +1,63 @@
+using System;
+using Annotations4;
+using Annotations5;
+using App.Core;
+using Geometry.Model;
+
+namespace Analytics.Records
+{
+    /// <summary>
+    /// Immutable record with six values on AbstractRecord, with the same interfaces and tagging as
+    /// MarkedRecord. Ordering comes from AbstractRecord.
+    /// </summary>
+    public class SixValueRecord : AbstractRecord, IShaped, Vector3A, IDescribed, IFieldLike, IComparableSample, IValued, IComparable<IComparableSample>, IAmount, Annotations5.IDescribed, Annotations5.IGrouped, IWeighted
+    {
+        private readonly double firstValue;
+        private readonly double secondValue;
+        private readonly double thirdValue;
+        private readonly double fourthValue;
+        private readonly double fifthValue;
+        private readonly double sixthValue;
+
+
+        /// <summary>
+        /// The first three values carry IndexLabelTag and the last three carry LabelRecord.
+        /// </summary>
+        [IndexLabelTag]
+        public virtual double FirstValue => firstValue;
+
+        [IndexLabelTag]
+        public virtual double SecondValue => secondValue;
+
+        [IndexLabelTag]
+        public virtual double ThirdValue => thirdValue;
+
+
+        [LabelRecord]
+        public virtual double FourthValue => fourthValue;
+
+        [LabelRecord]
+        public virtual double FifthValue => fifthValue;
+
+        [LabelRecord]
+        public virtual double SixthValue => sixthValue;
+
+
+        /// <summary>
+        /// The values are stored unchanged, first to sixth. The Bounds argument replaces the
+        /// default Unit.
+        /// </summary>
+        public SixValueRecord(System.IComparable firstKey, System.IComparable secondKey, int count, double weight, Bounds unit, double firstValue, double secondValue, double thirdValue, double fourthValue, double fifthValue, double sixthValue)
+            : base(firstKey, secondKey, count, weight, unit)
+        {
+            this.firstValue = firstValue;
+            this.secondValue = secondValue;
+
+            this.thirdValue = thirdValue;
+            this.fourthValue = fourthValue;
+
+            this.fifthValue = fifthValue;
+            this.sixthValue = sixthValue;
+        }
+    }
+}

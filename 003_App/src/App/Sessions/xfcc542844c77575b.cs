@@ -1,0 +1,2 @@
+using Numerics3; using Components;
+ namespace App.Sessions { public class ClientHandle : ComponentBase, IValued { } }

@@ -1,0 +1,6 @@
+namespace GeometryExtensions
+{
+    public static partial class FlowCalculations
+    {
+    }
+}

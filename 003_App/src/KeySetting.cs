@@ -1,0 +1,1 @@
+using Numerics3; using Components; using Contouring.Text; namespace App.Sessions { public class KeySetting : ComponentBase, IValued { public virtual string KeyText { get => keyText; set => keyText = value; } private string keyText = StringTable.GetString1(); } }

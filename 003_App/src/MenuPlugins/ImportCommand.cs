@@ -1,0 +1,37 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using App.Dependencies;
+using Ui.Binding;
+using Contouring.Text;
+
+namespace MenuPlugins
+{
+    public partial class ImportCommand : ComponentBase
+    {
+        private Guid id;
+        private string name;
+        private string category;
+        private string description;
+
+        public override Bitmap Icon { get => aKo; protected set => aKo = value; }
+        public override Guid Id { get => id; protected set => id = value; }
+        public override string Name { get => name; protected set => name = value; }
+        public override string Category { get => category; protected set => category = value; }
+        public override string Description { get => description; protected set => description = value; }
+
+        public ImportCommand()
+        {
+            aKo = Resources2.Icons.cRT;
+            id = new Guid(StringTable.aVu());
+            name = StringTable.GetString120();
+            category = StringTable.uE();
+            description = StringTable.aVV();
+            // Only registered descriptors whose element type is exactly ImportCommand are bound as
+            // this command's source.
+            static bool MatchesType(App.Models2.IconStyle style) => style.ElementType == typeof(ImportCommand);
+            var matches = PluginManager.Descriptors.Where(MatchesType);
+            BindSource(matches);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Model
+{
+    /// <summary>
+    /// Adds no members to GraphNode; it exists as a distinct type.
+    /// </summary>
+    public class BasicGraphNode : GraphNode
+    {
+    }
+}

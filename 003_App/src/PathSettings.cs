@@ -1,0 +1,1 @@
+using Numerics3; using Components; using Contouring.Text; namespace App.Sessions { public class PathSettings : ComponentBase, IValued { private bool pathEnabled; public virtual string PathText { get => pathText; set => pathText = value; } public virtual bool PathEnabled { get => pathEnabled; set => pathEnabled = value; } private string pathText = StringTable.GetString1(); } }

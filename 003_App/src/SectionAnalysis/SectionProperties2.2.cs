@@ -1,0 +1,6 @@
+namespace SectionAnalysis
+{
+    public static partial class SectionProperties2
+    {
+    }
+}

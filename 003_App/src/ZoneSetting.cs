@@ -1,0 +1,1 @@
+using Numerics3; using Components; using Contouring.Text; namespace App.Sessions { public class ZoneSetting : ComponentBase, IValued { public virtual string ZoneText { get => zoneText; set => zoneText = value; } private string zoneText = StringTable.GetString1(); } }

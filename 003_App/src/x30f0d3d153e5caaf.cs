@@ -1,0 +1,1 @@
+using Numerics3; using Components; using Contouring.Text; namespace App.Sessions { public class TitleSetting : ComponentBase, IValued { private string titleText = StringTable.GetString1(); public virtual string TitleText { get => titleText; set => titleText = value; } } }

@@ -1,0 +1,1 @@
+using Numerics3; using Components; namespace App.Sessions { public class OffsetSetting : ComponentBase, IValued { private long offsetValue = -1L; public virtual long OffsetValue { get => offsetValue; set => offsetValue = value; } } }

@@ -1,0 +1,1 @@
+using Numerics3; using Components; using Data.Model; namespace App.Sessions { public class StorageContext : ComponentBase, IValued { private StorageRecord storage; public virtual StorageRecord Storage { get => storage; set => storage = value; } } }

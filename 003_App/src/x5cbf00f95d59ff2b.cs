@@ -1,0 +1,1 @@
+using Numerics3; using Components; namespace App.Sessions { public class DelaySetting : ComponentBase, IValued { private long delayValue = -1L; public virtual long DelayValue { get => delayValue; set => delayValue = value; } } }

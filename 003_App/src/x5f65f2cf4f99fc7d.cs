@@ -1,0 +1,1 @@
+using Numerics3; using Components; namespace App.Sessions { public class RetrySetting : ComponentBase, IValued { private long retryValue = -1L; public virtual long RetryValue { get => retryValue; set => retryValue = value; } } }

@@ -1,0 +1,1 @@
+using System.Collections.Generic; using Numerics3; namespace App.Catalog.Records { public class CatalogCollection : EntityBase, ICatalogItems, AttributeInfo, IValued { public virtual IList<CatalogItem> Items { get => items; set => items = value; } private IList<CatalogItem> items = new List<CatalogItem>(); } }

@@ -1,0 +1,1 @@
+using Numerics3; namespace App.Core.Models { public class DefaultPolicy : EntityBase, AttributeInfo, IValued { } }

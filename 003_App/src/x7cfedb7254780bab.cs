@@ -1,0 +1,1 @@
+using App.Model; using Numerics3; using Components; namespace App.Sessions { public class ProviderContext : ComponentBase, IValued { private INode providerContextValue; public virtual INode ProviderContextValue { get => providerContextValue; set => providerContextValue = value; } } }

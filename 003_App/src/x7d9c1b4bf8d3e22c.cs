@@ -1,0 +1,1 @@
+using Numerics3; using Components; namespace App.Sessions { public class EmptyOptions : ComponentBase, IValued { } }

@@ -1,0 +1,1 @@
+using Numerics3; using App.Model; using Contouring.Text; namespace App.Catalog.Records { public class NullableFlagRecord : Element2, IValued { private bool? flag; public virtual string Name { get => name; set => name = value; } public virtual bool? Flag { get => flag; set => flag = value; } private string name = StringTable.GetString1(); } }

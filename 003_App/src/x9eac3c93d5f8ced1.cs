@@ -1,0 +1,1 @@
+using Numerics3; using Components; namespace App.Sessions { public class LimitSetting : ComponentBase, IValued { private long limitValue = -1L; public virtual long LimitValue { get => limitValue; set => limitValue = value; } } }

@@ -1,0 +1,1 @@
+using Numerics3; using Components; namespace App.Sessions { public class CacheLimitSetting : ComponentBase, IValued { private long cacheLimitValue = -1L; public virtual long CacheLimitValue { get => cacheLimitValue; set => cacheLimitValue = value; } } }

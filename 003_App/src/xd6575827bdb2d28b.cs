@@ -1,0 +1,1 @@
+using Numerics3; using Components; using Contouring.Text; namespace App.Sessions { public class VersionSetting : ComponentBase, IValued { private string versionText = StringTable.GetString1(); public virtual string VersionText { get => versionText; set => versionText = value; } } }

@@ -1,0 +1,67 @@
+namespace App.Charting
+{
+    /// <summary>
+    /// Parameter set with six coefficients and a single on/off option, tagged with Category.OR.
+    /// </summary>
+    public class OffsetTerms : x6a2cd1f8a574f009.ModelBase, ICurveData, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed
+    {
+        /// <summary>
+        /// Category.OR is fixed for this class and cannot be changed per instance.
+        /// </summary>
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly Category _kind = Category.OR;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _alpha;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _beta;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _gamma;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _delta;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _epsilon;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _zeta;
+        /// <summary>
+        /// Stored as given; nothing in this class reads it, so any effect of turning it off belongs
+        /// to whoever consumes Enabled.
+        /// </summary>
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly bool _enabled;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> _items;
+        public OffsetTerms(double alpha, double beta, double gamma, double delta, double epsilon, double zeta, bool enabled, System.Collections.Generic.IEnumerable<x22e585460b2c5857.Sample> items)
+        {
+            _alpha = alpha;
+            _beta = beta;
+            _gamma = gamma;
+            _delta = delta;
+            _epsilon = epsilon;
+            _zeta = zeta;
+            _enabled = enabled;
+            // The samples are copied into a private list before wrapping, so callers cannot change
+            // this object's samples by editing their own collection. A null items throws here; an
+            // empty one is allowed.
+            _items = new System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample>((System.Collections.Generic.IList<x22e585460b2c5857.Sample>)System.Linq.Enumerable.ToList<x22e585460b2c5857.Sample>(items));
+        }
+
+        [App.Items.SingleOrder]
+        public virtual double Alpha => _alpha;
+
+        [App.Items.SingleOrder]
+        public virtual double Beta => _beta;
+
+        [App.Items.SingleOrder]
+        public virtual double Gamma => _gamma;
+
+        [App.Items.SingleOrder]
+        public virtual double Delta => _delta;
+
+        [App.Items.SingleOrder]
+        public virtual double Epsilon => _epsilon;
+
+        [App.Items.SingleOrder]
+        public virtual double Zeta => _zeta;
+
+        public virtual bool Enabled => _enabled;
+
+        public virtual Category Kind => _kind;
+
+        /// <summary>
+        /// Always the same collection instance, so reference comparisons between two reads hold
+        /// true.
+        /// </summary>
+        public virtual System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> Items => _items;
+    }
+}

@@ -1,0 +1,65 @@
+namespace App.Configuration;
+
+using x14ba380afd60e81e;
+using x673dbda88c4dccc5;
+
+/// <summary>
+/// Export options; the header and footer blocks start as new instances, while Source starts null.
+/// </summary>
+public class ExportSettings : GV
+{
+    public virtual bool Compressed
+    {
+        get => compressed;
+        set => compressed = value;
+    }
+
+    /// <summary>
+    /// Left at the default false, like Encrypted.
+    /// </summary>
+    private bool compressed;
+
+    public virtual bool Visible
+    {
+        get => visible;
+        set => visible = value;
+    }
+
+    private bool visible = true;
+
+    public virtual bool Encrypted
+    {
+        get => encrypted;
+        set => encrypted = value;
+    }
+
+    private bool encrypted = false;
+
+    public virtual FooterBlock Footer
+    {
+        get => footer;
+        set => footer = value;
+    }
+
+    private FooterBlock footer = new FooterBlock( );
+
+    public virtual ReportSource Source
+    {
+        get => source;
+        set => source = value;
+    }
+
+    /// <summary>
+    /// Null until assigned, so readers must check it before use.
+    /// </summary>
+    private ReportSource source;
+
+    public virtual HeaderBlock Header
+    {
+        get => header;
+        set => header = value;
+    }
+
+    private HeaderBlock header = new HeaderBlock( );
+
+}

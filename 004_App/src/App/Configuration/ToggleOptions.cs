@@ -1,0 +1,18 @@
+namespace App.Configuration;
+
+using x14ba380afd60e81e;
+
+/// <summary>
+/// Option set with a single switch that defaults to on.
+/// </summary>
+public class ToggleOptions : GV
+{
+    public virtual bool Enabled
+    {
+        get => enabled;
+        set => enabled = value;
+    }
+
+    private bool enabled = true;
+
+}

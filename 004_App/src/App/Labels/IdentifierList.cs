@@ -1,0 +1,21 @@
+namespace App.Labels;
+
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using x54890d86a5d5e708;
+using x6a2cd1f8a574f009;
+
+/// <summary>
+/// Holds element ids as long values in a mutable list that starts empty.
+/// </summary>
+public class IdentifierList : SettingBase, IIdentified
+{
+    public virtual List<long> Identifiers
+    {
+        get => identifiers;
+        set => identifiers = value;
+    }
+
+    private List<long> identifiers = new List<long>( );
+
+}

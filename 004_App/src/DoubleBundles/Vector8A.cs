@@ -1,0 +1,55 @@
+using App.Items;
+
+namespace DoubleBundles
+{
+    public class Vector8A : ModelBase, IDoubleSet, ComponentHost, IIdentified, IIndexed
+    {
+        /// <summary>
+        /// Readonly, so the bundle cannot change after construction, and no range or NaN check is
+        /// made.
+        /// </summary>
+        readonly double _first, _second, _third, _fourth, _fifth, _sixth, _seventh, _eighth;
+
+        /// <summary>
+        /// Getters are virtual, so a subclass may return something other than the stored field.
+        /// </summary>
+        [SingleOrder]
+        public virtual double First => _first;
+
+        [SingleOrder]
+        public virtual double Second => _second;
+
+        [SingleOrder]
+        public virtual double Third => _third;
+
+        [SingleOrder]
+        public virtual double Fourth => _fourth;
+
+        [SingleOrder]
+        public virtual double Fifth => _fifth;
+
+        [SingleOrder]
+        public virtual double Sixth => _sixth;
+
+        [SingleOrder]
+        public virtual double Seventh => _seventh;
+
+        [SingleOrder]
+        public virtual double Eighth => _eighth;
+
+        /// <summary>
+        /// Eight same-typed parameters map by position, a to First through h to Eighth.
+        /// </summary>
+        public Vector8A(double a, double b, double c, double d, double e, double f, double g, double h)
+        {
+            _first = a;
+            _second = b;
+            _third = c;
+            _fourth = d;
+            _fifth = e;
+            _sixth = f;
+            _seventh = g;
+            _eighth = h;
+        }
+    }
+}

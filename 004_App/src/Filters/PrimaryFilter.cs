@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using xbd1787a6f6c75b32;
+using xb6ab6d530b7b7e21;
+using App.Resources;
+
+namespace Filters
+{
+	public class PrimaryFilter : xe6ae233bcc1f0484.IFilterRule, xe6ae233bcc1f0484.INamed, x6a2cd1f8a574f009.IIdentified
+	{
+		public virtual string Title
+		{
+			get;
+			set;
+		}
+
+		public virtual string Description
+		{
+			get;
+			set;
+		}
+
+		public virtual string Query
+		{
+			get;
+			set;
+		}
+
+		public virtual string Pattern
+		{
+			get;
+			set;
+		}
+
+		public virtual xb6ab6d530b7b7e21.IFilterCriteria Criteria
+		{
+			get;
+			set;
+		}
+
+		public virtual xb6ab6d530b7b7e21.IFilterCriteria FallbackCriteria
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// Title and Description take the resource default; Query and Pattern stay null until
+		/// assigned.
+		/// </summary>
+		public PrimaryFilter()
+		{
+			Title = StringResources.Default();
+			Description = StringResources.Default();
+			Query = null;
+			Pattern = null;
+			// The primary criteria combine a match-all rule with an id rule holding one negative
+			// id.
+			Criteria = new FilterCriteria
+			{
+				Rules = new List<xbd1787a6f6c75b32.IRule>
+				{
+					new MatchAllRule(),
+					new ElementIdRule
+					{
+						Ids = new HashSet<long>
+						{
+							-2008044L
+						}
+					}
+				}
+			};
+			// The fallback adds a CategoryMatcher, and its id set has two ids, equal to the ones
+			// SecondaryFilter uses.
+			FallbackCriteria = new FilterCriteria
+			{
+				Matcher = new CategoryMatcher(),
+				Rules = new List<xbd1787a6f6c75b32.IRule>
+				{
+					new MatchAllRule(),
+					new ElementIdRule
+					{
+						Ids = new HashSet<long>
+						{
+							-2000011L,
+							-2000032L
+						}
+					}
+				}
+			};
+		}
+	}
+}

@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using xbd1787a6f6c75b32;
+using xb6ab6d530b7b7e21;
+using App.Resources;
+
+namespace Filters
+{
+	public class SecondaryFilter : xe6ae233bcc1f0484.IFilterRule, xe6ae233bcc1f0484.INamed, x6a2cd1f8a574f009.IIdentified
+	{
+		public virtual string Heading
+		{
+			get;
+			set;
+		}
+
+		public virtual string Summary
+		{
+			get;
+			set;
+		}
+
+		public virtual string Expression
+		{
+			get;
+			set;
+		}
+
+		public virtual string Hint
+		{
+			get;
+			set;
+		}
+
+		public virtual xb6ab6d530b7b7e21.IFilterCriteria Filter
+		{
+			get;
+			set;
+		}
+
+		public virtual xb6ab6d530b7b7e21.IFilterCriteria FallbackFilter
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// Heading and Summary take the resource default; Expression and Hint stay null until
+		/// assigned.
+		/// </summary>
+		public SecondaryFilter()
+		{
+			Heading = StringResources.Default();
+			Summary = StringResources.Default();
+			Expression = null;
+			Hint = null;
+			// This differs from PrimaryFilter only in the single id held by the first id rule.
+			Filter = new FilterCriteria
+			{
+				Rules = new List<xbd1787a6f6c75b32.IRule>
+				{
+					new MatchAllRule(),
+					new ElementIdRule
+					{
+						Ids = new HashSet<long>
+						{
+							-2008000L
+						}
+					}
+				}
+			};
+			// The fallback ids here equal those in PrimaryFilter's fallback; keep both in step if
+			// either changes.
+			FallbackFilter = new FilterCriteria
+			{
+				Matcher = new CategoryMatcher(),
+				Rules = new List<xbd1787a6f6c75b32.IRule>
+				{
+					new MatchAllRule(),
+					new ElementIdRule
+					{
+						Ids = new HashSet<long>
+						{
+							-2000011L,
+							-2000032L
+						}
+					}
+				}
+			};
+		}
+	}
+}

@@ -1,0 +1,30 @@
+using x13383f442cc43c3f;
+using Catalog;
+
+namespace RoomData
+{
+    public class CategoryOptions : x6a2cd1f8a574f009.IIdentified
+    {
+        /// <summary>
+        /// Kind starts at ReferenceKind.Default; both patterns stay null and every switch starts
+        /// false.
+        /// </summary>
+        public virtual ReferenceKind Kind { get; set; } = ReferenceKind.Default;
+
+        public virtual FieldDetail ForegroundPattern { get; set; }
+
+        public virtual FieldDetail BackgroundPattern { get; set; }
+
+        public virtual bool ShowSurfaces { get; set; }
+
+        public virtual bool ShowCutLines { get; set; }
+
+        public virtual bool ShowHidden { get; set; }
+
+        public virtual bool ShowAnnotations { get; set; }
+
+        public CategoryOptions()
+        {
+        }
+    }
+}

@@ -1,0 +1,545 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using App.Strings;
+using Core;
+using Documents;
+using Plugin;
+
+namespace App.ActivityReport;
+
+public static class Registry {
+    public static DateTime?          LastUpdated { get; set; }
+    public static List<FileRecord> Records { get; set; } = new List<FileRecord>();
+    public static DependencyLoader   Index { get; set; } = new DependencyLoader(null, null);
+    public static List<MenuEntry> Entries { get; set; } = new List<MenuEntry>();
+           public static string            FilePath  { get; set; } =
+               Path.Combine(AssemblyHooks.ObjectCloner.x013325a346742f5d(), StringTable.CachedString510());
+
+
+    /// <summary>
+    ///     Составляет кэш  и создает список классов ЛС.
+    /// </summary>
+    public static bool Refresh() {
+        // Each step is combined with &= rather than &&, so every later step still runs when an
+        // earlier one fails, and the result is false if any step failed.
+        var result = true;
+        // Order matters: the cache must be read before the index and the update check use Records,
+        // and CheckUpdates may replace Records before BuildEntries reads them.
+        result &= LoadCache();
+        result &= BuildIndex();
+        result &= CheckUpdates();
+        result &= BuildEntries(Records);
+        result &= InitializePlugins();
+        // Set even when some step failed, so it records the time of the last attempt, not the last
+        // success.
+        LastUpdated = DateTime.UtcNow;
+        return result;
+    }
+
+    /// <summary>
+    ///     На основании путей к исполняемым методам загружает и вызывает сами методы.
+    /// </summary>
+    public static bool InitializePlugins() {
+        var watch  = new Stopwatch();
+        watch.Start();
+        var folder = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
+            StringTable.Text344(), StringTable.Text350());
+
+        if (!Directory.Exists( folder )) {
+            AssemblyHooks.Logger.xdb7fa1a37a59bfc0(folder + StringTable.CachedString467());
+            return false;
+        }
+
+        // Both calls run before the scan below, so that scan sees whatever they prepare in the
+        // shared folder.
+        xfa9aac72ca160fef.FileOperations.xcd290863b084feca(folder, StringTable.CachedString468(), false, false);
+        xfa9aac72ca160fef.FileOperations.xcd290863b084feca(folder, StringTable.CachedString469(), false, false);
+
+        var loaders = xfa9aac72ca160fef.DirectoryScanner.xe9cfe553e5dfc05f()
+                                   .OfType<IDescribed>().ToList();
+        var success = true;
+
+        // A loader that throws is logged and skipped without clearing success. Only a false return
+        // from InvokeLoader makes the method return false.
+        foreach (var loader in loaders) {
+            try {
+                success &= InvokeLoader(loader);
+            } catch (Exception ex) {
+                AssemblyHooks.Logger.xdb7fa1a37a59bfc0(ex, StringTable.CachedString470() + loader.GetType().Name + StringTable.Text168());
+            }
+        }
+
+        watch.Stop();
+        AssemblyHooks.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString471(),
+            watch.Elapsed.TotalMilliseconds / 1000.0));
+        return success;
+    }
+
+    /// <summary>
+    ///     Вызывает метод-загрузчик по его полному имени.
+    /// </summary>
+    private static bool InvokeLoader(IDescribed loader) {
+        // The full name is split at the last dot, so "A.B.Init" gives type "A.B" and method
+        // "Init". With no dot, dotIndex is -1 and Substring throws. That exception reaches the
+        // catch in InitializePlugins.
+        var dotIndex = loader.DDB.LastIndexOf('.');
+        var typeName = loader.DDB.Substring(0, dotIndex);
+        var methodName = loader.DDB.Substring(dotIndex+1);
+
+        // Грузим сборку.
+        if (!string.IsNullOrEmpty( loader.DDb ) && !AssemblyHooks.ObjectCloner.xa691cb45213663b7(loader.DDb))
+            AssemblyHooks.Logger.xf174d432ce4fc994(
+                Path.Combine
+                    (AssemblyHooks.ObjectCloner.xae9765de957e82a9(), loader.DDb
+                   + StringTable.Text342()));
+
+        // Получаем тип класса-загрузчика.
+        var types = AssemblyHooks.AssemblyLoader.xd9bb29ae7247b7c6(typeName, false).Where(t => t.FullName == typeName).ToList();
+
+        // Only types whose FullName equals typeName exactly are kept. A partial or case-different
+        // match counts as not found.
+        if (types.Count == 0) {
+            AssemblyHooks.Logger.xdb7fa1a37a59bfc0(StringTable.CachedString472() + typeName + StringTable.CachedString473());
+            return false;
+        }
+
+        // Получаем метод загрузчика.
+        var type = types.First();
+        // An empty parameter list restricts the lookup to a parameterless method.
+        var method = x18b87fabaa3b95f4.MethodLocator.xedc2149447f564a9(type, methodName, new List<Type>());
+
+        if (method == null) {
+            AssemblyHooks.Logger.xdb7fa1a37a59bfc0( StringTable.CachedString474() + loader.DDB );
+            return false;
+        }
+
+        try {
+            // Invoked with no target and no arguments, so the loader method must be static.
+            method.Invoke(null, null);
+            return true;
+        } catch (Exception ex) {
+            AssemblyHooks.Logger.xdb7fa1a37a59bfc0
+                (StringTable.Text247() + loader.DDB + StringTable.CachedString475 () + ex.Message);
+            return false;
+        }
+    }
+
+    /// <summary>
+    ///     Получает доступные хуки из файла кэша.
+    /// </summary>
+    private static bool LoadCache() {
+        // A missing cache file is not an error. Records stays as it was and the step reports
+        // success.
+        if (!File.Exists( FilePath )) return true;
+
+        var watch = new Stopwatch();
+        watch.Start();
+
+        try {
+            // Lines that parse to null are dropped. On a read failure Records keeps its previous
+            // contents.
+            Records = File.ReadAllLines(FilePath)
+                           .Select(line => FileRecords.RecordTextExtensions.ParseRecord(line))
+                           .Where(record => record != null)
+                           .ToList();
+        } catch (Exception ex) {
+            AssemblyHooks.Logger.x12fda70f04f7dce3
+                (ex, StringTable.CachedString476() + Path.GetFileName(FilePath) + StringTable.Text222());
+            return false;
+        }
+
+        watch.Stop();
+        AssemblyHooks.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString477(),
+            watch.Elapsed.TotalMilliseconds / 1000.0));
+        return true;
+    }
+
+    /// <summary>
+    ///     Группирует записи по классам и строит индекс для загрузчика зависимостей.
+    /// </summary>
+    private static bool BuildIndex() {
+        // Only records with role Value13 go into the index. Each key gets its DCi values once, in
+        // first-seen order.
+        var groups = Records.Where(record => record.DCj == ItemRole.Value13)
+                  .GroupBy(record => record.DCK)
+                  .ToDictionary
+                       (group => group.Key, group => group.Select
+                                             (record => record.DCi)
+                                         .Distinct()
+                                         .ToList());
+
+        var contexts = BuildContextTree(Records);
+
+        Index = new DependencyLoader(groups, contexts);
+        AssemblyHooks.Logger.xb174ed52183cfcb9(Index);
+        return true;
+    }
+
+    /// <summary>
+    ///     Строит дерево классов для добавления в контекстные меню.
+    ///     Для каждого ЛС извлекает его контекст и сохраняет соответствие.
+    /// </summary>
+    private static Dictionary<string, Dictionary<string, List<string>>> BuildContextTree(List<FileRecord> records) {
+        // Словарь: класс -> { контекст -> [ЛС1, ЛС2, ...] }
+        var tree = new Dictionary<string, Dictionary<string, List<string>>>();
+
+        // Only these four roles can appear in the context tree. All other roles are ignored here.
+        foreach (var record in records.Where(r =>
+            r.DCj == ItemRole.Value10
+         || r.DCj == ItemRole.Value6
+         || r.DCj == ItemRole.Value7
+         || r.DCj == ItemRole.Value9)) {
+            // A failure on one record is logged and skips only that record.
+            try {
+                var context = ExtractContextName(record.DCk);
+                if (!string.IsNullOrEmpty(context)) {
+                    var className = GetShortClassName(record.DCK);
+
+                    // Добавляем ЛС в словарь
+                    if (!tree.ContainsKey(className))
+                        tree[className] = new Dictionary<string, List<string>>();
+
+                    // The nested lists are created on first use, and the Contains check keeps each
+                    // DCi once per class and context.
+                    if (!tree[className].ContainsKey(context))
+                        tree[className][context] = new List<string>();
+
+                    if (!tree[className][context].Contains(record.DCi))
+                        tree[className][context].Add(record.DCi);
+                }
+            } catch (Exception ex) {
+                AssemblyHooks.Logger.xdb7fa1a37a59bfc0(StringTable.CachedString478() + record.DCK + StringTable.CachedString479() + ex.Message);
+            }
+        }
+
+        return tree;
+    }
+
+    /// <summary>
+    ///     Извлекает имя контекста из текста метода.
+    ///     Простой и быстрый парсинг без сложных регексов.
+    /// </summary>
+    private static string ExtractContextName(string text) {
+        // Null means no context. Callers skip such records instead of treating them as errors.
+        if (string.IsNullOrEmpty(text)) return null;
+
+        try {
+            var markerIndex = text.IndexOf(StringTable.CachedString480());
+            if (markerIndex < 0) return null;
+
+            var bracketIndex = text.IndexOf('[', markerIndex);
+            if (bracketIndex < 0) return null;
+
+            // Пропускаем пробелы
+            var position = bracketIndex + 1;
+            while (position < text.Length && char.IsWhiteSpace(text[position])) position++;
+
+            // Brackets that are empty or hold only whitespace mean there is no context.
+            if (position >= text.Length || text[position] == ']') return null;
+
+            var attributeIndex = text.IndexOf(StringTable.CachedString481(), position);
+            if (attributeIndex < 0) return null;
+
+            // The search starts 8 characters past the attribute match, and start is then moved 2
+            // characters past the opening match. These offsets depend on the lengths of the
+            // strings being matched, so they must change together with them.
+            var start = text.IndexOf(StringTable.CachedString482(), attributeIndex + 8);
+            if (start < 0) return null;
+            start += 2;
+
+            // The closing delimiter is the same string as the opening one, searched after start.
+            var end = text.IndexOf(StringTable.CachedString482(), start);
+            if (end < 0) return null;
+
+            // Извлекаем и очищаем имя контекста
+            var name = text.Substring(start, end-start);
+            // Only text before the first comma is kept and trimmed. For example, "Foo, Bar" gives
+            // "Foo". A comma at position 0 leaves the name as it is, untrimmed.
+            var commaIndex = name.IndexOf(',');
+            if (commaIndex > 0) name = name.Substring(0, commaIndex).Trim();
+            return name;
+        } catch (Exception ex) {
+            AssemblyHooks.Logger.x7fc88e13b0d7f6ee(StringTable.CachedString483() + ex.Message);
+        }
+
+        return null;
+    }
+
+    /// <summary>
+    ///     Извлекает короткое имя класса,
+    ///     отбрасывая часть в скобках, параметры generic-типов и namespace.
+    /// </summary>
+    private static string GetShortClassName(string fullName) {
+        // Отбрасываем часть строки, начиная со скобки
+        var parenIndex = fullName.IndexOf('(');
+        // Without a parenthesis the input is returned unchanged, including any namespace and
+        // generic part.
+        if (parenIndex < 0) return fullName;
+
+        // For example, "Ns.Cls<T>(x)" becomes "Ns.Cls<T>", then "Ns.Cls", then "Cls".
+        var name = fullName.Substring(0, parenIndex);
+
+        // Убираем параметры generic-типов.
+        var genericIndex = name.IndexOf('<');
+        // The check is > 0, so a name starting with '<' keeps its generic part.
+        if (genericIndex > 0) name = name.Substring(0, genericIndex);
+
+        // Возвращаем имя класса без namespace
+        var dotIndex = name.LastIndexOf('.');
+        if (dotIndex >= 0) return name.Substring(dotIndex + 1);
+
+        return name;
+    }
+
+    /// <summary>
+    ///     Обновление ЛС, которые изменились
+    /// </summary>
+    private static bool CheckUpdates() {
+        var watch = new Stopwatch();
+        watch.Start();
+
+        // Собираем даты установки для каждого ЛС
+        var dates = Records.GroupBy(record => record.DCi)
+           .ToDictionary
+                (group => group.Key, group => group.First()
+                                  .DCJ);
+
+        var changed = FileRecords.TelemetryHub.FindChangedAssemblies(dates);
+
+        watch.Stop();
+        AssemblyHooks.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString484(),
+            watch.Elapsed.TotalMilliseconds / 1000.0));
+
+        ApplyUpdates(changed);
+        // Always true. Update problems are only logged, inside ApplyUpdates.
+        return true;
+    }
+
+    /// <summary>
+    ///     Удаляются ЛС, которые были обновлены, перезаписывается кэш
+    /// </summary>
+    private static bool ApplyUpdates(List<string> names) {
+        // Формируем список ЛС для добавления
+        var updated = FileRecords.MenuSearch.xb94d4eb7fac7cd42()
+            .Where(record => names.Contains(record.DCi, StringComparer.OrdinalIgnoreCase))
+            .ToList();
+
+        // With nothing to add, the cache file is not rewritten.
+        if (updated.Count == 0) return true;
+
+        var watch = new Stopwatch();
+        watch.Start();
+        // Records is replaced in memory before the write. If the write fails, memory and file
+        // differ until the next rewrite.
+        Records = Records.Where(record => !names.Contains(record.DCi))
+                       .Concat(updated)
+                       .ToList();
+
+        // Records that format to null or empty text are left out of the file and will be missing
+        // after the next load.
+        var lines = Records.Select(record => FileRecords.RecordTextExtensions.FormatRecord(record))
+                         .Where(line => !string.IsNullOrEmpty( line ))
+                         .ToList();
+
+        try {
+            File.WriteAllLines(FilePath, lines);
+        } catch (Exception ex) {
+            AssemblyHooks.Logger.x12fda70f04f7dce3(ex, StringTable.CachedString485() + FilePath + StringTable.Text168());
+        }
+
+        watch.Stop();
+        AssemblyHooks.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString486(),
+            watch.Elapsed.TotalMilliseconds / 1000.0));
+        return true;
+    }
+
+    /// <summary>
+    ///     Формирует список ЛС: стандартные, из записей кэша и найденные файлы.
+    /// </summary>
+    private static bool BuildEntries(List<FileRecord> records) {
+        var watch = new Stopwatch();
+        watch.Start();
+
+        // Default entries always come first, then cache records, then found paths.
+        Entries = CreateDefaultEntries();
+
+        Entries.AddRange(records.Select
+                          (record => new MenuEntry
+                                    {DqC = GetItemType(record.DCj),
+                                     DqD = GetItemImage(record.DCj),
+                                     Dqd = record.DCK,
+                                     Dqe = record.DCk}));
+        // Path separators become dots. For example, "a/b/c" on a platform whose separator is '/'
+        // gives "a.b.c". The original path is kept in Dqc.
+        Entries.AddRange(FileRecords.MenuSearch.x89f2caa7a403415c().Select(path => new MenuEntry
+                                    {DqC = typeof(ComponentItem),
+                                     DqD = xe0ffc7d04fc3c262.IconCatalog.cqH,
+                                     Dqd = path.Replace( Path.DirectorySeparatorChar, '.' ),
+                                     Dqc = path,}));
+
+        watch.Stop();
+        AssemblyHooks.Logger.x7fc88e13b0d7f6ee(string.Format
+            (StringTable.CachedString487(), watch.Elapsed.TotalMilliseconds/1000.0));
+        return true;
+    }
+
+    /// <summary>
+    ///     Возвращает тип, задаваемый в классе ЛС в зависимости от типа ЛС.
+    /// </summary>
+    private static Type GetItemType(ItemRole role) {
+        switch (role) {
+            case ItemRole.Value1:
+                return typeof (CachePlugin);
+            case ItemRole.Value2:
+            case ItemRole.Value11:
+                return typeof (FieldItem);
+            case ItemRole.Value3:
+            case ItemRole.Value12:
+                return typeof (ModuleItem);
+            case ItemRole.Value4:
+                return typeof (TemplateItem);
+            case ItemRole.Value6:
+                return typeof (ResourceItem);
+            case ItemRole.Value7:
+                return typeof (EventItem);
+            case ItemRole.Value8:
+                return typeof (ConstantItem);
+            case ItemRole.Value9:
+                return typeof (PropertyItem);
+            case ItemRole.Value10:
+                return typeof (InterfaceItem);
+            case ItemRole.Value13:
+                return typeof (DelegateItem);
+            // Value5 and any unlisted role land here.
+            default:
+                return null;
+        }
+    }
+
+    /// <summary>
+    ///     Возвращает изображения для ЛС.
+    /// </summary>
+    private static Bitmap GetItemImage(ItemRole role) {
+        switch (role) {
+            case ItemRole.Value1:
+                return xe0ffc7d04fc3c262.IconCatalog.cqc;
+            case ItemRole.Value2:
+            case ItemRole.Value11:
+                return xe0ffc7d04fc3c262.IconCatalog.cqP;
+            case ItemRole.Value3:
+            case ItemRole.Value12:
+                return xe0ffc7d04fc3c262.IconCatalog.cqx;
+            case ItemRole.Value4:
+                return xe0ffc7d04fc3c262.IconCatalog.cqh;
+            case ItemRole.Value6:
+                return xe0ffc7d04fc3c262.IconCatalog.cqO;
+            case ItemRole.Value7:
+                return xe0ffc7d04fc3c262.IconCatalog.cqo;
+            case ItemRole.Value8:
+                return xe0ffc7d04fc3c262.IconCatalog.cqs;
+            case ItemRole.Value9:
+                return xe0ffc7d04fc3c262.IconCatalog.cqU;
+            case ItemRole.Value10:
+                return xe0ffc7d04fc3c262.IconCatalog.cqw;
+            case ItemRole.Value13:
+                return xe0ffc7d04fc3c262.IconCatalog.cqZ;
+            default:
+                return null;
+        }
+    }
+
+    /// <summary>
+    ///     Возвращает список классов ЛС с параметрами, показывающими, как их следует отрисовывать.
+    /// </summary>
+    private static List<MenuEntry> CreateDefaultEntries() {
+        // Type.GetMethod by name returns null if no method matches, and throws
+        // AmbiguousMatchException if several overloads match. Entries set to null explicitly have
+        // no method attached.
+        return new List<MenuEntry> {
+            new() {
+                Dqc  = typeof(ConstructorItem).GetMethod
+                    (StringTable.CachedString488()),
+                DqC = typeof (ConstructorItem),
+                DqD = xe0ffc7d04fc3c262.IconCatalog.cqQ,
+                Dqd = StringTable.CachedString489()
+            },
+            new ()
+                {Dqc  = typeof(MethodItem).GetMethod
+                     (StringTable.CachedString490()),
+                 DqC = typeof (MethodItem),
+                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqr,
+                 Dqd = StringTable.CachedString491()},
+            new ()
+                {Dqc  = typeof(FieldAccessItem).GetMethod
+                     (StringTable.CachedString492()),
+                 DqC = typeof (FieldAccessItem),
+                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqu,
+                 Dqd = StringTable.CachedString493()},
+            new ()
+                {Dqc  = typeof(OperatorItem).GetMethod
+                     (StringTable.CachedString494()),
+                 DqC = typeof (OperatorItem),
+                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqv,
+                 Dqd  = StringTable.CachedString495()},
+            new ()
+                {Dqc  = typeof(IndexerItem).GetMethod
+                     (StringTable.CachedString496()),
+                 DqC = typeof (IndexerItem),
+                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqW,
+                 Dqd = StringTable.CachedString497()},
+            new ()
+                {Dqc  = typeof(x332be39b95958ac0.CommandHost).GetMethod
+                     (StringTable.CachedString498()),
+                 DqC = typeof (ExtensionItem),
+                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqT,
+                 Dqd = StringTable.CachedString499()},
+            new ()
+                {Dqc  = typeof(x332be39b95958ac0.CommandHost).GetMethod
+                     (StringTable.CachedString500()),
+                 DqC = typeof (ConversionItem),
+                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqy,
+                 Dqd = StringTable.CachedString501()},
+            new ()
+                {Dqc  = null,
+                 DqC = typeof (NamespaceItem),
+                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqS,
+                 Dqd = StringTable.CachedString502()},
+            new ()
+                {Dqc  = null,
+                 DqC = typeof (ParameterItem),
+                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqJ,
+                 Dqd = StringTable.CachedString503()},
+            new ()
+                {Dqc  = null,
+                 DqC = typeof (ReturnItem),
+                 DqD = xe0ffc7d04fc3c262.IconCatalog.cql,
+                 Dqd = StringTable.CachedString504()},
+            new ()
+                {Dqc  = null,
+                 DqC = typeof (DestructorItem),
+                 DqD = xe0ffc7d04fc3c262.IconCatalog.cRB,
+                 Dqd = StringTable.CachedString505()},
+            new ()
+                {Dqc  = null,
+                 DqC = typeof (AttributeItem),
+                 DqD = xe0ffc7d04fc3c262.IconCatalog.cRC,
+                 Dqd = StringTable.CachedString506()},
+            new ()
+                {Dqc  = null,
+                 DqC = typeof (EnumItem),
+                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqp,
+                 Dqd = StringTable.CachedString507()},
+            new ()
+                {Dqc  = typeof(LambdaItem).GetMethod
+                     (StringTable.CachedString508()),
+                 DqC = typeof (LambdaItem),
+                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqq,
+                 Dqd = StringTable.CachedString509()}
+        };
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using App.Strings;
+
+namespace App.Collections2;
+
+public partial class ExportNameList
+{
+    /// <summary>
+    /// Runs once before first use, so Kw holds exactly one string-table entry.
+    /// </summary>
+    static ExportNameList()
+    {
+        Kw = new List<string> { StringTable.WQ() };
+    }
+}

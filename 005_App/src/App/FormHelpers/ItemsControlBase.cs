@@ -1,0 +1,39 @@
+using System.Collections.ObjectModel;
+using System.Windows;
+using App.Strings;
+
+
+namespace App.FormHelpers
+{
+    /// <summary> Base for editors bound to a collection of items
+    /// </summary>
+    /// <typeparam name="T0">Define type for usage context </typeparam>
+    public abstract class ItemsControlBase<T0> : RowEditorBase where T0 : new()
+    {
+        /// <summary>
+        /// Bound two-way by default; assigning a new collection rebuilds the rows through
+        /// ResetRows.
+        /// </summary>
+        public ObservableCollection<T0> Items
+        {
+            get { return GetValue(ItemsProperty) as ObservableCollection<T0>; }
+            set { SetValue(ItemsProperty, value); }
+        }
+
+        /// <summary>
+        /// The default collection object lives in the metadata, so every instance that never sets
+        /// Items shares that one collection.
+        /// </summary>
+        public static readonly DependencyProperty ItemsProperty =
+        DependencyProperty.Register(StringTable.CachedString671(), typeof(ObservableCollection<T0>), typeof(RowEditorBase), new FrameworkPropertyMetadata(new ObservableCollection<T0>(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ItemsControlBase<T0>)d).ResetRows()));
+
+        /// <summary>
+        /// Each new row gets a fresh T0 from its parameterless constructor, which the new()
+        /// constraint guarantees.
+        /// </summary>
+        protected override object GetItemValue()
+        {
+            return new T0();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace App.Labels
+{
+    public interface ILabelled : IE, Core.IDescribable
+    {
+        string LabelText
+        {
+            get;
+            set;
+        }
+    }
+}

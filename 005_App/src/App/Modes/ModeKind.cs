@@ -1,0 +1,9 @@
+namespace App.Modes
+{
+    public enum ModeKind
+    {
+        Value0,
+        Value1,
+        Value2
+    }
+}

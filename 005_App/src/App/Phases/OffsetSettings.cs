@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Core;
+using Geometry;
+using x5103e3473ab4d3a4;
+
+namespace App.Phases
+{
+	/// <summary>
+	/// Smallest valued record: one value plus the samples.
+	/// </summary>
+	public class OffsetSettings : RecordBase, IPhaseSource, IProperties, IDescribable, IDescribed2
+	{
+		public virtual PhaseCode Kind { get; } = PhaseCode.Value7;
+
+		[Exposed]
+		public virtual double FirstValue { get; }
+
+		public virtual ReadOnlyCollection<Curve2> Samples { get; }
+
+		public OffsetSettings(double firstValue, IEnumerable<Curve2> samples)
+		{
+			FirstValue = firstValue;
+			// The copy keeps Samples unchanged by later edits to the source sequence; null samples
+			// throw.
+			Samples = new ReadOnlyCollection<Curve2>(samples.ToList());
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace App.Positions
+{
+    /// <summary>
+    /// The struct is marked serializable, so its public fields make up its stored shape.
+    /// </summary>
+    [Serializable]
+    public struct PositionPair
+    {
+        public int X;
+        public int Y;
+        public int Z;
+        public l Start;
+        public l End;
+        public L Anchor;
+    }
+}

@@ -1,0 +1,11 @@
+namespace App.Ratios
+{
+    public interface IRatioValue : Core.IDescribable
+    {
+        double Ratio
+        {
+            get;
+            set;
+        }
+    }
+}

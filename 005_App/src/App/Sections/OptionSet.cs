@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using Core;
+namespace App.Sections
+{
+	/// <summary>
+	/// A changeable option list; the setter can replace the whole list, including with null.
+	/// </summary>
+	public class OptionSet : RecordBase, ISectionHost, IHasKey, IDescribable
+	{
+		public virtual IList<SelectOption> Options
+		{
+			get
+			{
+				return options;
+			}
+			set
+			{
+				options = value;
+			}
+		}
+		private IList<SelectOption> options = new List<SelectOption>();
+	}
+}

@@ -1,0 +1,13 @@
+namespace App.Stages
+{
+    public enum StageKind
+    {
+        Value0,
+        Value1,
+        Value2,
+        Value3,
+        Value4,
+        Value5,
+        Value6
+    }
+}

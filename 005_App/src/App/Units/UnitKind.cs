@@ -1,0 +1,12 @@
+namespace App.Units
+{
+    public enum UnitKind
+    {
+        Value0,
+        Value1,
+        Value2,
+        Value3,
+        Value4,
+        Value5
+    }
+}

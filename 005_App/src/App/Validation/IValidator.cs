@@ -1,0 +1,7 @@
+namespace App.Validation
+{
+    public interface IValidator
+    {
+        bool Validate();
+    }
+}

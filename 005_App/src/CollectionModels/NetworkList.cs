@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using CollectionModels;
+using Core;
+using App.Owners;
+using ScriptDescriptors;
+
+
+namespace CollectionModels
+{
+	public partial class NetworkList : RecordBase, InsulationSettings, CommandArgs, Ka, IStringSet, IDescribable
+	{
+		public virtual List<IOwnerName> Networks
+		{
+			get
+			{
+				return this.cBb;
+			}
+			set
+			{
+				this.cBb = value;
+			}
+		}
+
+		/// <summary>
+		/// Networks starts empty so callers can add without a null check.
+		/// </summary>
+		public NetworkList()
+		{
+			this.cBb = new List<IOwnerName>();
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using CollectionModels;
+using Core;
+using App.Owners;
+using ScriptDescriptors;
+
+
+namespace CollectionModels
+{
+	public partial class RouteList : RecordBase, CommandArgs, Ka, IStringSet, IDescribable
+	{
+		public virtual List<IOwnerName> Routes
+		{
+			get
+			{
+				return this.Cwv;
+			}
+			set
+			{
+				this.Cwv = value;
+			}
+		}
+
+		/// <summary>
+		/// Routes starts empty so callers can add without a null check.
+		/// </summary>
+		public RouteList()
+		{
+			this.Cwv = new List<IOwnerName>();
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using App.Offsets;
+using Core;
+
+namespace Measurements2;
+
+/// <summary>
+/// Seven read-only values fixed at construction, with the same members as the other seven-value
+/// sets but a distinct type.
+/// </summary>
+public class ValueSetSevenB
+  : RecordBase,
+    IOffsetRange,
+    IProperties,
+    IDescribable,
+    IDescribed2
+{
+  [Exposed] public virtual double Value1 { get; }
+
+  [Exposed] public virtual double Value2 { get; }
+
+  [Exposed] public virtual double Value3 { get; }
+
+  [Exposed] public virtual double Value4 { get; }
+
+  [Exposed] public virtual double Value5 { get; }
+
+  [Exposed] public virtual double Value6 { get; }
+
+  [Exposed] public virtual double Value7 { get; }
+
+  /// <summary>
+  /// Parameters map one to one onto Value1 through Value7 in order, and are stored unchecked.
+  /// </summary>
+  public ValueSetSevenB(double value1, double value2, double value3, double value4, double value5, double value6, double value7)
+  {
+    Value1 = value1;
+    Value2 = value2;
+    Value3 = value3;
+    Value4 = value4;
+    Value5 = value5;
+    Value6 = value6;
+    Value7 = value7;
+  }
+}

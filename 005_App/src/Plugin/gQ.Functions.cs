@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using App.Strings;
+using Documents;
+
+namespace Plugin
+{
+    /// <summary>
+    /// Plugin descriptor whose fields are set once in the constructor; the protected setters just
+    /// write the backing fields.
+    /// </summary>
+    public class CachePlugin : xd7264b2501420480.ah
+    {
+        Guid id;
+        string name;
+        string vendor;
+        string description;
+        int priority;
+        public override System.Drawing.Bitmap Icon
+        {
+            get => icon;
+            protected set
+            {
+                icon = value;
+            }
+        }
+        public override Guid Id
+        {
+            get => id;
+            protected set
+            {
+                id = value;
+            }
+        }
+        public override string Name
+        {
+            get => name;
+            protected set
+            {
+                name = value;
+            }
+        }
+        public override string Vendor
+        {
+            get => vendor;
+            protected set
+            {
+                vendor = value;
+            }
+        }
+        public override string Description
+        {
+            get => description;
+            protected set
+            {
+                description = value;
+            }
+        }
+        public override int Priority
+        {
+            get => priority;
+            protected set
+            {
+                priority = value;
+            }
+        }
+        public CachePlugin()
+        {
+            // Name, vendor, description and id all come from the string table; the id string must
+            // parse as a Guid or the constructor throws.
+            icon = xe0ffc7d04fc3c262.IconCatalog.cqc;
+            id = new Guid(StringTable.aVu());
+            name = StringTable.aVV();
+            vendor = StringTable.aVI();
+            description = StringTable.aVv();
+            priority = 2;
+
+            // Takes only the registry entries whose DqC is this plugin type, so the plugin lists
+            // just its own commands.
+            IEnumerable<MenuEntry> i = App.ActivityReport.Registry.Entries.Where(e => e.DqC == typeof(CachePlugin));
+            x7de100427dcbf9ae( i);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace App.Codes
+{
+    public enum StatusCode
+    {
+        /// <summary>
+        /// Open is 0, so a default StatusCode is Open.
+        /// </summary>
+        Open,
+        Closed,
+        Draft,
+        Final,
+        Void,
+    }
+}

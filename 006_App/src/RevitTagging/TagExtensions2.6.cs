@@ -1,0 +1,512 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using App.ElementExport;
+using App.Slots;
+using App.Strings;
+using Sessions;
+using SettingsModels;
+using TagCommands;
+using Fentetor.Data;
+using Fentetor.Data.Enums;
+using Fentetor.Dialogs;
+
+namespace RevitTagging
+{
+    public static partial class TagExtensions2
+    {
+        /// <summary>
+        /// Displays or hides grid heads/bubbles based on the input control point and boolean flag
+        /// </summary>
+        static void ShowGridBubbles(this List<Grid> grids, XYZ point, bool show)
+        {
+            // An empty list yields no first grid, so the view stays null and the no-active-view
+            // message is shown instead of iterating.
+            var firstGrid = grids.FirstOrDefault();
+            var view = (firstGrid?.Document) == null ? null : ActiveViewAccessor.GetActiveView(firstGrid.Document);
+
+            // In case there is no active view:
+            if (view == null)
+            {
+                UiStatus.SetMessage(StringTable.LazyString324());
+            }
+            else
+            {
+                var options = new Options {View = view};
+                foreach (var grid in grids)
+                {
+                    // Curves are requested for the active view only, so a grid hidden or cropped
+                    // out of that view returns no curve and is skipped.
+                    var curve = CurveProvider.GetCurves(grid, options, null, false)?.FirstOrDefault();
+
+                    // In case the grid is not visible in view:
+                    if (curve == null)
+                        continue;
+
+                    var start = curve.GetEndPoint(0);
+                    var end = curve.GetEndPoint(1);
+
+                    // The bubble toggled is the grid end nearer the control point; on a tie the
+                    // end-1 bubble is used.
+                    var datumEnd = start.DistanceTo(point) < end.DistanceTo(point) ? DatumEnds.End0 : DatumEnds.End1;
+
+                    if (show)
+                        grid.ShowBubbleInView(datumEnd, view);
+                    else
+                        grid.HideBubbleInView(datumEnd, view);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Displays or hides multi-segment grid heads/bubbles based on the input control point and boolean flag
+        /// </summary>
+        static void ShowGridBubbles(this List<MultiSegmentGrid> grids, XYZ point, bool show)
+        {
+            var firstGrid = grids.FirstOrDefault();
+            var view = (firstGrid?.Document) == null ? null : ActiveViewAccessor.GetActiveView(firstGrid.Document);
+
+            // In case there is no active view:
+            if (view == null)
+            {
+                UiStatus.SetMessage(StringTable.LazyString324());
+            }
+            else
+            {
+                var options = new Options { View = view };
+                foreach (var multiGrid in grids)
+                {
+                    var segments = multiGrid.GetGridIds().Select(id => multiGrid.Document.GetElement(id)).Cast<Grid>().ToList();
+                    var curves = segments.Select(segment => CurveProvider.GetCurves(segment, options, null, false).FirstOrDefault())
+                              .ToList();
+                    // If any segment has no curve in this view the whole multi-segment grid is
+                    // skipped, since its outer ends cannot be found reliably.
+                    if (curves.Any(curve => curve == null))
+                        continue;
+
+                    // Both ends of every segment are pooled so that shared joints between adjacent
+                    // segments appear twice and can be told apart from the free outer ends.
+                    var endPoints = new List<XYZ>();
+                    endPoints.AddRange(curves.Select(curve => curve.GetEndPoint(0)));
+                    endPoints.AddRange(curves.Select(curve => curve.GetEndPoint(1)));
+
+                    var datumEnd = DatumEnds.End0;
+                    Grid closestGrid = null;
+                    var minDistance = double.MaxValue;
+
+                    for (var i = 0; i < segments.Count; i++)
+                    {
+                        var curve = curves[i];
+                        var start = curve.GetEndPoint(0);
+                        // An end point matching only itself within 0.0001 feet is a free end of
+                        // the chain; joints match two points and are never chosen for a bubble.
+                        if (endPoints.Count(p => p.DistanceTo(start) < 0.0001) == 1)
+                        {
+                            var startDistance = start.DistanceTo(point);
+                            if (startDistance < minDistance)
+                            {
+                                minDistance = startDistance;
+                                closestGrid = segments[i];
+                                datumEnd = DatumEnds.End0;
+                            }
+                        }
+
+                        var end = curve.GetEndPoint(1);
+                        if (endPoints.Count(p => p.DistanceTo(end) < 0.0001) == 1)
+                        {
+                            var endDistance = end.DistanceTo(point);
+                            if (endDistance < minDistance)
+                            {
+                                minDistance = endDistance;
+                                closestGrid = segments[i];
+                                datumEnd = DatumEnds.End1;
+                            }
+                        }
+                    }
+
+                    // This assumes at least one free end was found; with none, closestGrid stays
+                    // null here.
+                    if (show)
+                        closestGrid.ShowBubbleInView(datumEnd, view);
+                    else
+                        closestGrid.HideBubbleInView(datumEnd, view);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Takes a collection of ordinary grids, filters out multi-segment grids,
+        /// and returns both lists in a pair
+        /// </summary>
+        static GridPair<List<Grid>, List<MultiSegmentGrid>> PartitionGrids(this List<Grid> grids)
+        {
+            var plainGrids = new List<Grid>();
+            var multiGrids = new List<MultiSegmentGrid>();
+
+            if (grids.Count == 0)
+            {
+                var emptyPair = new GridPair<List<Grid>, List<MultiSegmentGrid>>();
+                emptyPair.SetFirst(plainGrids);
+                emptyPair.SetSecond(multiGrids);
+                return emptyPair;
+            }
+
+            // The collector scans the whole document, so every multi-segment grid is considered,
+            // not just those whose segments were passed in.
+            var allMultiGrids = new FilteredElementCollector(grids[0].Document)
+                     .OfClass(typeof(MultiSegmentGrid))
+                     .Cast<MultiSegmentGrid>()
+                     .ToList();
+            // Segment ids of all multi-segment grids are excluded from the plain list so their
+            // bubbles are driven per chain rather than per segment.
+            var excluded = new HashSet<long>(allMultiGrids.SelectMany(m => m.GetGridIds()).Select(id => id.Value));
+            plainGrids = grids.Where(g => !excluded.Contains(g.Id.Value)).ToList();
+            var included = new HashSet<long>(grids.Select(g => g.Id.Value));
+            // A multi-segment grid is returned once if any of its segments was in the input, even
+            // when only one segment was selected.
+            multiGrids = allMultiGrids.Where(m => m.GetGridIds().Any(id => included.Contains(id.Value))).ToList();
+
+            var pair = new GridPair<List<Grid>, List<MultiSegmentGrid>>();
+            pair.SetFirst(plainGrids);
+            pair.SetSecond(multiGrids);
+            return pair;
+        }
+
+        public static void OpenStoredSettings()
+        {
+            var document = Fentetor.App.UiContext.Document;
+            var title = TagExtensions3.GetDocumentTitle(document);
+            Dictionary<string, SettingsFile> lookup = ModelRegistry.Instance
+               .Lookup;
+
+            // Stored settings are used only when their defaults flag is set; otherwise the cached
+            // configuration for the document is tried instead.
+            if (!lookup.TryGetValue(title, out var settings) || !settings.UseDefaults)
+                settings = TagExtensions3.GetCachedConfig(document);
+            // Nothing opens unless the settings that end up chosen also ask for defaults.
+            if (settings == null || !settings.UseDefaults)
+                return;
+            settings.Session = TagExtensions4.ToGroupingModel(settings.Layout);
+            Fentetor.App.UiContext.ShowWindow(new ColumnWindow(), false);
+        }
+
+        public static void StartTagSession()
+        {
+            // The category list and map are built once per registry and reused by later sessions.
+            if (ModelRegistry.Instance.Entries == null)
+            {
+                ModelRegistry.Instance.Entries = BuildCategoryList();
+                CategoryMap.Categories = ActiveViewAccessor.GetCategoryMap(Fentetor.App.UiContext.Document);
+            }
+
+            // Only one session window exists at a time; a second request brings the existing one
+            // forward.
+            if (Fentetor.App.SessionWindow != null)
+            {
+                BringToFront(Fentetor.App.SessionWindow);
+            }
+            else
+            {
+                var document = Fentetor.App.UiContext.Document;
+                var title = TagExtensions3.GetDocumentTitle(document);
+                Dictionary<string, SettingsFile> lookup = ModelRegistry.Instance.Lookup;
+                List<TagSetBase> tagSets = null;
+                // A document without a saved configuration gets the start dialog, and any earlier
+                // in-memory settings for its title are dropped so the dialog result replaces them.
+                if (!TagExtensions3.HasConfiguration(document))
+                {
+                    if (!ShowStartDialog(document, out tagSets))
+                        return;
+                    lookup.Remove(title);
+                }
+
+                SettingsFile settings;
+                // tagSets is non-null only when the dialog produced default tag symbols; starting
+                // from scratch or a failed read leaves it null and falls through to loading.
+                if (tagSets != null)
+                {
+                    settings = new SettingsFile();
+                    settings.Catalog.Layout.SetCategories(TagHelpers.GetTaggableCategories(document));
+                    // Each tag set is routed by its runtime type; a plain TagSetBase matches no
+                    // case and is not added.
+                    foreach (var tagSet in tagSets)
+                        switch (tagSet)
+                        {
+                            case RowSettings rowSettings:
+                                settings.Catalog.Rows.Add(rowSettings);
+                                break;
+                            case DimensionSettings dimensionSettings:
+                                settings.Catalog.Dimensions.Add(dimensionSettings);
+                                break;
+                            case AlignmentSettings alignmentSettings:
+                                settings.Catalog.Leaders.Add(alignmentSettings);
+                                break;
+                        }
+
+                    lookup[title] = settings;
+                }
+                else if (!lookup.TryGetValue(title, out settings))
+                {
+                    settings = TagExtensions3.LoadConfig(document);
+                    if (settings == null)
+                        settings = new SettingsFile();
+                    lookup[title] = settings;
+                    // The default grid entry is added only for freshly loaded or created settings.
+                    AddDefaultGridEntry(settings);
+                }
+
+                ModelRegistry.Instance.Primary = settings;
+
+                settings.Lookup = TagExtensions4.ToTagGroupModel(settings.Catalog, false);
+                Fentetor.App.SessionWindow = new MainWindow();
+                Fentetor.App.UiContext.ShowWindow(Fentetor.App.SessionWindow, false);
+            }
+        }
+
+        static bool ShowStartDialog(Document document, out List<TagSetBase> tagSets)
+        {
+            tagSets = null;
+            var dialog = new StartDialog();
+            Fentetor.App.UiContext.ShowWindow(dialog, false);
+            // A closed or cancelled dialog has a null result, which counts as false and aborts the
+            // session.
+            if (!dialog.DialogResult.GetValueOrDefault())
+                return false;
+            // Starting from scratch succeeds with tagSets left null.
+            if (dialog.StartOption == SettingsStartOption.StartFromScratch)
+                return true;
+            try
+            {
+                var activeView = new UIDocument(document).ActiveView;
+                // Default tag symbols are read from the active view, so it must be printable.
+                if (!TagExtensions3.IsPrintableView(activeView))
+                {
+                    MessageDialog.Show(TagExtensions3.GetViewSignature(activeView), StringTable.LazyString325(), MessageBoxImage.Asterisk);
+                    return false;
+                }
+
+                var symbols = TagExtensions3.GetDefaultTagSymbols(document, activeView);
+                if (symbols.Count == 0)
+                {
+                    var message = StringTable.LazyString326();
+                    MessageDialog.Show(message, StringTable.LazyString327(), MessageBoxImage.Asterisk);
+                    return false;
+                }
+
+                tagSets = symbols.Select(pair => new TagSetBase
+                {
+                   Category = pair.Key,
+                   TagSymbolId = pair.Value.Id
+                }).ToList();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                ReportError(ex, false);
+                tagSets = null;
+                return true;
+            }
+        }
+
+        static void AddDefaultGridEntry(SettingsFile settings)
+        {
+            // Because && binds tighter than ||, this returns when both rows and dimensions are
+            // empty, or when any leaders exist; otherwise a default row setting is added.
+            if (!settings.Catalog.Rows.Any() &&
+                !settings.Catalog.Dimensions.Any() ||
+                settings.Catalog.Leaders.Any())
+                return;
+
+            var defaultSetting = TagHelpers.CreateDefaultTagSetting();
+            settings.Catalog.Rows.Add(defaultSetting);
+        }
+
+        static List<CategoryInfo> BuildCategoryList()
+        {
+            var categories = new List<CategoryInfo>();
+
+            foreach (var pair in CategoryMap.Categories)
+            {
+                var builtInCategory = pair.Key;
+                var category = Category.GetCategory(Fentetor.App.UiContext.Document, builtInCategory);
+                var info = new CategoryInfo
+                {
+                    Category = category,
+                    Name = category.Name,
+                    BuiltInCategoryValue = builtInCategory,
+                    Group = TagExtensions3.GetTagTargetKind(builtInCategory)
+                };
+                categories.Add(info);
+            }
+
+            // Categories are sorted by display name for presentation.
+            return categories.OrderBy(c => c.Name).ToList();
+        }
+
+        public static void OpenTagWindow()
+        {
+            string title = ViewTypeCatalog.Title;
+
+            // An already open window with this title is activated instead of opening a duplicate.
+            if (!WindowRegistry.TryActivate(Fentetor.App.UiContext, title))
+            {
+                var window = new StyleWindow(Fentetor.App.UiContext, title);
+                Fentetor.App.UiContext.ShowWindow(window, false);
+            }
+        }
+
+        public static void TagActiveView(Document document)
+        {
+            var view = ActiveViewAccessor.GetActiveView(document);
+            var filter = TagExtensions3.CreateViewFilter();
+
+            if (!filter.PassesFilter(view))
+            {
+                MessageDialog.Show(StringTable.LazyString328(), StringTable.LazyString325(), MessageBoxImage.Asterisk);
+            }
+            else if (view is ViewSheet)
+            {
+                MessageDialog.Show(StringTable.LazyString329(), StringTable.LazyString261(), MessageBoxImage.Asterisk);
+            }
+            else
+            {
+                // Group code 2 is passed here, unlike the 0 and 1 codes used by the other
+                // current-view commands.
+                PlaceTags(document, null, new List<View> {view}, 2);
+            }
+        }
+
+
+        public static void TagSheetViews(Document document, TagGroupStyle style)
+        {
+            var view = new UIDocument(document).ActiveGraphicalView;
+
+            if (!(view is ViewSheet sheet))
+            {
+                MessageDialog.Show(StringTable.LazyString330(), StringTable.LazyString261(), MessageBoxImage.Asterisk);
+                return;
+            }
+
+            // The sheet and its placed view ids are kept in shared state so TagRemainingViews can
+            // continue from them later.
+            ActiveSheet = sheet;
+            var placedViews = ActiveViewAccessor.GetPlacedViews(sheet);
+
+            // A sheet with no placed views leaves the stored ids from any earlier run unchanged.
+            if (placedViews.Count == 0)
+                return;
+
+            TaggedElementIds = placedViews.Select(v => v.Id).ToList();
+            FirstViewId = TaggedElementIds.First();
+
+            TagRemainingViews(document, style);
+        }
+
+        public static void TagRemainingViews(Document document, TagGroupStyle style = TagGroupStyle.Undefined)
+        {
+            var views = TaggedElementIds.Select(id => {
+                    return document.GetElement(id) as View;
+                })
+               .Where(v => v?.ViewTemplateId != null)
+               .ToList();
+
+            if (!views.Any())
+                return;
+            // The first stored id is removed before tagging, so repeated calls shift the queue by
+            // one each time even though all resolved views are passed on.
+            TaggedElementIds.RemoveAt(0);
+
+            int groupCode;
+            var layout = ModelRegistry.Instance.Primary.Layout;
+            if (style != TagGroupStyle.Undefined) {groupCode = TagExtensions4.ToGroupStyleCode(style);}
+            else
+            {
+                // With no explicit style, code 4 is used unless the layout asks to show the host,
+                // in which case the container type is the code.
+                groupCode = layout.ShowHost ? (int) layout.ContainerType : 4;
+            }
+
+            // True when at least one view has a real view template applied.
+            var hasTemplates = views.Any(v =>
+            {
+                var template = v.Document.GetElement(v.ViewTemplateId) as View;
+                return template != null && template.IsTemplate;
+            });
+
+            PlaceTags(document, null, views, groupCode, hasTemplates, true);
+        }
+
+        public static void TagCurrentView(Document document)
+        {
+            var view = ActiveViewAccessor.GetActiveView(document);
+            PlaceTags(document, null, new List<View> {view}, 0);
+        }
+
+        public static void TagCurrentViewAlt(Document document)
+        {
+            var view = ActiveViewAccessor.GetActiveView(document);
+            PlaceTags(document, null, new List<View> {view}, 1);
+        }
+
+        public static void TagPickedElements(Document document)
+        {
+            var view = ActiveViewAccessor.GetActiveView(document);
+            // The current selection is used first; interactive picking is offered only when
+            // nothing is selected.
+            var elements = Fentetor.App.UiContext.UiDocument.Selection.GetElementIds()
+                       .Select(id => document.GetElement(id))
+                       .ToList();
+
+            if (!elements.Any())
+            {
+                IList<Reference> references = null;
+                var selection = Fentetor.App.UiContext.UiDocument.Selection;
+                try
+                {
+                    // Cancelling the pick throws, which is swallowed so the empty-result message
+                    // below is shown instead.
+                    references = selection.PickObjects(ObjectType.Element, StringTable.LazyString331());
+                }
+                catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+                {
+                }
+
+                if (references != null)
+                    elements = references.Select(r => document.GetElement(r)).ToList();
+            }
+
+            if (!elements.Any())
+            {
+                string message = StringTable.LazyString332();
+                MessageDialog.Show(message, StringTable.LazyString333(), MessageBoxImage.Asterisk);
+                return;
+            }
+
+            PlaceTags(document, elements, new List<View> {view}, 2);
+        }
+
+        static void PlaceTags(Document document, List<Element> elements, List<View> views, int groupCode = 2, bool hasTemplates = true,
+                                      bool fromSheet = false)
+        {
+            // Any previous result window is closed before a new tagging run starts.
+            if (Fentetor.App.ResultWindow != null)
+            {
+                Fentetor.App.ResultWindow.Close();
+                Fentetor.App.ResultWindow = null;
+            }
+
+            UiStatus.SetEnabled(false);
+            // Sheets are removed because tags are placed in model views, not on the sheet itself;
+            // an all-sheet list reaches TagViews empty.
+            views = views.Where(v => !(v is ViewSheet)).ToList();
+            // This assumes a primary settings file was set, normally by StartTagSession.
+            var settings = ModelRegistry.Instance.Primary;
+            var catalog = settings.Catalog;
+            TagViews(document, views, catalog, elements, groupCode, hasTemplates, fromSheet);
+        }
+    }
+}

@@ -1,0 +1,507 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Events;
+using Autodesk.Revit.UI.Events;
+
+using App.Codes;
+using App.ElementExport;
+using App.Strings;
+using CategoryEditor;
+using CurveHelpers;
+using Documentation;
+using ElementHelpers;
+using ElementModel;
+using GeometryModel;
+using KeyHelpers;
+using ScheduleModel;
+using Sessions;
+using SettingsModels;
+using TagLayout;
+using Views;
+
+namespace RevitTagging
+{
+    public static partial class TagExtensions2
+    {
+        /// <summary>
+        /// Start reacting to Revit SelectionChanged and DocumentChanged events.
+        /// </summary>
+        public static void SubscribeEvents()
+        {
+            Autodesk.Revit.ApplicationServices.Application application = Fentetor.App.Session?.Application;
+            if (application != null)
+                Fentetor.App.Session.Application.DocumentChanged += OnDocumentChanged;
+            Fentetor.App.Session.UiApplication.SelectionChanged += OnSelectionChanged;
+        }
+
+        /// <summary>
+        /// Stop reacting to Revit SelectionChanged and DocumentChanged events.
+        /// </summary>
+        public static void UnsubscribeEvents()
+        {
+            Autodesk.Revit.ApplicationServices.Application application = Fentetor.App.Session?.Application;
+            if (application != null)
+                application.DocumentChanged -= OnDocumentChanged;
+            Fentetor.App.Session.UiApplication.SelectionChanged -= OnSelectionChanged;
+        }
+
+        /// <summary>
+        /// Takes in how the element selection changes in Revit, and makes sure the list views
+        /// respond to this change.
+        /// </summary>
+        private static void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (Fentetor.App.PageWindow != null)
+            {
+                PageListViewModel pageListViewModel = Fentetor.App.PageWindow.DataContext as PageListViewModel;
+                // Returning here also skips the item window update below, so a page view model
+                // that is driving the selection itself suppresses both refreshes.
+                if (pageListViewModel.ShouldIgnoreSelection) // If the view model handles it
+                    return;
+                List<ElementId> objects = e.GetSelectedElements().ToList();
+                pageListViewModel.RefreshSelectionList(objects);
+            }
+            if (Fentetor.App.ItemWindow != null)
+            {
+                ItemListViewModel itemListViewModel = Fentetor.App.ItemWindow.DataContext as ItemListViewModel;
+                // Returning here ends the handler; nothing runs after the item window update.
+                if (itemListViewModel.ShouldIgnoreDynamicUpdate) // If the view model handles it
+                    return;
+                List<ElementId> objects = e.GetSelectedElements().ToList<ElementId>();
+                itemListViewModel.RefreshSelectionList(objects);
+            }
+        }
+
+        /// <summary>
+        /// Takes in how the document changes, and makes sure the list views
+        /// respond to this change.
+        /// </summary>
+        private static void OnDocumentChanged(object sender, DocumentChangedEventArgs args)
+        {
+            ICollection<ElementId> deleteObjects = args.GetDeletedElementIds();
+            ICollection<ElementId> modifiedObjects = args.GetModifiedElementIds();
+
+            // No changed objects
+            if (!deleteObjects.Any() && !modifiedObjects.Any())
+                return;
+
+            if (Fentetor.App.PageWindow != null)
+            {
+                PageListViewModel viewModel = Fentetor.App.PageWindow.DataContext as PageListViewModel;
+                FilterSet targetTags;
+                // Remove deleted items
+                if (deleteObjects.Any())
+                {
+                    // Iterates a reversed copy so items can be removed from ComponentResults while
+                    // looping without breaking the enumeration.
+                    foreach (TagViewEntry info in viewModel.ComponentResults.Reverse())
+                    {
+                        if (deleteObjects.Contains(info.TagElementId))
+                            viewModel.ComponentResults.Remove(info);
+                    }
+                }
+                // Link checks run on every change, not only deletions, because moving or reloading
+                // a link changes the transforms the target tags rely on.
+                targetTags = viewModel.TargetTags;
+                // Check the link instances of the target tags.
+                if (targetTags?.Criteria?.GetLinkInstanceMap() != null)
+                {
+                    Document doc = args.GetDocument();
+                    // A link is refreshed when any mapped link instance is no longer valid, when
+                    // any modified element is a link instance, or when a deleted id belongs to a
+                    // mapped link whose document is unloaded; the checks run in that order and
+                    // stop at the first hit.
+                    bool containSelectedLink = targetTags.Criteria.GetLinkInstanceMap().Values.Any(i => !i.IsValidObject);
+
+                    if (!containSelectedLink && modifiedObjects.Any())
+                        containSelectedLink = modifiedObjects.Any(i => doc.GetElement(i) is RevitLinkInstance);
+
+                    if (!containSelectedLink && deleteObjects.Any())
+                        containSelectedLink = targetTags.Criteria.GetLinkInstanceMap().Values.Where(i => i.GetLinkDocument() == null).Any(x => deleteObjects.Contains(x.Id));
+
+                    if (containSelectedLink)
+                    {
+                        TagExtensions5.RefreshLinkTransforms(targetTags, doc);
+                    }
+                }
+            }
+            if (Fentetor.App.ItemWindow != null)
+            {
+                ItemListViewModel itemListViewModel = Fentetor.App.ItemWindow.DataContext as ItemListViewModel;
+                // Remove deleted items
+                foreach (FamilyViewInfo item in itemListViewModel.DataCollection.Reverse())
+                {
+                    if (deleteObjects.Contains(item.ElementKey))
+                        itemListViewModel.DataCollection.Remove(item);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Build the aligned tag groups for the given tags in the active view.
+        /// </summary>
+        public static List<List<TagElement>> BuildTagGroups(List<TagViewEntry> entries, FilterSet filterSet, int progressValue)
+        {
+            Document doc = Fentetor.App.Session.ActiveDocument;
+            View view = ActiveViewAccessor.GetActiveView(doc);
+            ClearPendingLists();
+            // The pending lists are cleared before this check, so they are empty even when no
+            // usable view exists.
+            if (view == null || !view.IsValidObject)
+            {
+                MessageBox.Show(StringTable.LazyString334(),
+                    StringTable.LazyString335(), MessageBoxButton.OK, MessageBoxImage.Warning);
+                return null;
+            }
+
+            AlignConfig config = ModelRegistry.Instance.Primary.AlignSettings;
+            LayoutRules rules = TagExtensions3.BuildTagStyleMap(config, 3, view);
+            ClashHelpers.ApplyFilters(rules.GetFilters(), Fentetor.App.Session.ActiveDocument, view);
+
+            // Building stops with an informational message when none of the layout filters is
+            // active after they are applied to the view.
+            if (!rules.GetFilters().Where(f => f.IsActive()).Any())
+            {
+                string message = StringTable.LazyString336();
+                MessageBox.Show(message,
+                    StringTable.LazyString337(), MessageBoxButton.OK, MessageBoxImage.Information);
+                return null;
+            }
+
+            // Entries whose tag element no longer exists produce null elements in this list.
+            List<Element> targetTagsList = entries
+                .Select(entry => doc.GetElement(entry.TagElementId))
+                .ToList();
+            // A set is used because several tags can share a host center; duplicates would add the
+            // same element to the context more than once.
+            HashSet<ElementKey> relevantKeys = new HashSet<ElementKey>();
+            foreach (TagViewEntry item in entries)
+            {
+                relevantKeys.Add(ActiveViewAccessor.ToKey(item.TagStyle.GetCenter()));
+                ItemRecord record = item.TagStyle as ItemRecord;
+                if (record != null)
+                {
+                    // Multi-category tags also bring in the elements they reference.
+                    if (record.GetKind() == TagKind.MultiCategory || TagExtensions3.IsMultiLeaderTag(item.TagElementId, doc))
+                        record.GetCenters().ForEach(x => relevantKeys.Add(ActiveViewAccessor.ToKey(x)));
+                }
+            }
+            List<Element> relevantElements = relevantKeys
+                .Select(x => x.GetElement())
+                .ToList();
+
+            bool resetViewTemplate = false;
+            // Begin is called before the try, so if it throws, End in the finally block is not
+            // reached.
+            Fentetor.App.GateChecks.Begin(StringTable.LazyString338(), spacing);
+            var criteria = filterSet.Criteria;
+            ActiveViewAccessor.CollectCategories(rules, criteria);
+            try
+            {
+                criteria.SetSelection(TagExtensions5.BuildTagSelection(filterSet.Appearance, targetTagsList, filterSet));
+                List<ElementKey> contextKeys = relevantElements != null ? relevantElements.Select(e => criteria.GetKey(e)).ToList() : null;
+                List<ElementKey> hostKeys = relevantElements.Select(e => criteria.GetHostKey(e)).ToList();
+                TagPlacement placement = TagExtensions3.CreateTagLayout(criteria, contextKeys, config, rules, targetTagsList);
+                // A null layout returns without touching view template protection, because
+                // protection is switched off only after this point.
+                if (placement == null)
+                    return null;
+
+                // Template protection is switched off only for the duration of BuildViewTags; the
+                // returned flag records whether it was on, so it is switched back on only when
+                // this call changed it.
+                resetViewTemplate = ClashHelpers.SetTemplateProtection(doc, view, false);
+                // The view state is captured after protection is switched off and restored once
+                // building finishes, so changes BuildViewTags makes to the view are undone.
+                TagRestore restoreState = ClashHelpers.CaptureState(view);
+                List<ElementCollection> tagMovements;
+                ElementGroup output = BuildViewTags(view, rules, criteria, contextKeys, placement, progressValue, out tagMovements, filterSet, false);
+                // Protection is restored right after building so the leader styling and id mapping
+                // below run with the template protected again; the flag is cleared so the finally
+                // block does not restore it a second time.
+                if (resetViewTemplate)
+                {
+                    ClashHelpers.SetTemplateProtection(doc, view, true);
+                    resetViewTemplate = false;
+                }
+                ClashHelpers.RestoreState(view, restoreState);
+                TagExtensions5.ApplyLeaderGroupStyle(output, config.GroupStyle, tagMovements, criteria, hostKeys);
+                ApplyElementIds(output, entries);
+                return output.Rows;
+            }
+            catch (Autodesk.Revit.Exceptions.InvalidObjectException)
+            {
+                MessageBox.Show(StringTable.LazyString339(),
+                    StringTable.LazyString340(), MessageBoxButton.OK, MessageBoxImage.Warning);
+                return null;
+            }
+            catch (Exception exception)
+            {
+                ReportError(exception, true);
+                return null;
+            }
+            finally
+            {
+                // Restore the protected view template
+                if (resetViewTemplate)
+                {
+                    ClashHelpers.SetTemplateProtection(doc, view, true);
+                    resetViewTemplate = false;
+                }
+                // End is always paired with the Begin above, whatever path the method takes.
+                Fentetor.App.GateChecks.End();
+            }
+        }
+
+        /// <summary>
+        /// Copies each entry's tag element id onto the built tags whose key matches one of that
+        /// entry's hosts; built tags with no matching host are left unchanged.
+        /// </summary>
+        private static void ApplyElementIds(this ElementGroup newTagData, List<TagViewEntry> entries)
+        {
+            // When several entries list the same host key, the last entry wins.
+            Dictionary<ElementKey, ElementId> tagMovementDict = new Dictionary<ElementKey, ElementId>();
+            foreach (TagViewEntry item in entries)
+            {
+                foreach (ElementKey newRef in item.Hosts)
+                {
+                    tagMovementDict[newRef] = item.TagElementId;
+                }
+            }
+
+            foreach (List<TagElement> processResult in newTagData.Rows)
+            {
+                foreach (TagElement result in processResult)
+                {
+                    ElementKey movedResult = ActiveViewAccessor.ToKey(result);
+                    if (tagMovementDict.TryGetValue(movedResult, out ElementId tagElemId))
+                    {
+                        TagExtensions5.SetAttachedElementId(result, tagElemId);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Preview the outline of a bounding box with detail lines.
+        /// </summary>
+        public static DetailCurveArray PreviewBoundingBox(this Document doc, BoundsInfo bounds, View view = null, bool needTransaction = true)
+        {
+            if (view == null)
+                view = ViewHelper.GetActiveView(doc);
+            // The box is drawn flat: the two generated corners are placed at Z = 0 while min and
+            // max keep their own Z. For example, min (0,0) and max (4,2) give corners (0,2) and
+            // (4,0).
+            Candidate min = bounds.GetMin();
+            Candidate max = bounds.GetMax();
+            Candidate minMaxCorner = new Candidate();
+            minMaxCorner.SetX(min.GetX());
+            minMaxCorner.SetY(max.GetY());
+            minMaxCorner.SetZ(0d);
+            Candidate maxMinCorner = new Candidate();
+            maxMinCorner.SetX(max.GetX());
+            maxMinCorner.SetY(min.GetY());
+            maxMinCorner.SetZ(0d);
+            GeometrySketch outline = new GeometrySketch();
+            // The first point is repeated at the end so the polyline closes the rectangle.
+            outline.SetPoints(new List<Candidate>() { min, minMaxCorner, max, maxMinCorner, min });
+            return PreviewPolyline(doc, outline, view, needTransaction);
+        }
+
+        /// <summary>
+        /// Preview the outlines of the given context groups with detail lines.
+        /// </summary>
+        public static List<DetailCurveArray> PreviewContextElements(this Document doc, List<ContextGroup> contextGroups, View view = null, bool needTransaction = true)
+        {
+            if (view == null)
+                view = ViewHelper.GetActiveView(doc);
+            List<GeometrySketch> sketches = new List<GeometrySketch>();
+            foreach (ContextGroup group in contextGroups)
+            {
+                foreach (ContextPart part in group.GetParts())
+                {
+                    // Each part contributes its outer outline followed by its openings, so holes
+                    // are previewed as well.
+                    sketches.Add(part.GetOutline());
+                    sketches.AddRange(part.GetOpenings());
+                }
+            }
+            return PreviewPolylines(doc, sketches, view, needTransaction);
+        }
+
+        [ParamDoc("doc", "The current Revit document.")]
+        [ParamDoc("contextElems", "ContextElements whose geometry we want to preview in the active view.")]
+        [ParamDoc("needTransaction", "Define whether we need a transaction when creating preview detail curves.")]
+        [ReturnDoc("detailCurveArray", "Detail curves in the active view to help preview some ContextElements' geometry.")]
+        public static DetailCurveArray PreviewContextGeometry(this Document doc, List<ClashItem> contextElems, View view = null, bool needTransaction = true)
+        {
+            if (view == null)
+                view = ViewHelper.GetActiveView(doc);
+            List<Line> lines = new List<Line>();
+            foreach (ClashItem item in contextElems)
+            {
+                item.GetCurves().Where(c => c.IsLine()).ToList().ForEach(c => lines.Add(c.ToLine()));
+                List<GeometrySketch> sketches = item.GetOutlines()
+                    .Concat(item.GetOpenings())
+                    .Concat(item.GetSections())
+                    .ToList();
+                foreach (GeometrySketch sketch in sketches)
+                {
+                    List<GeometryCurve> segments = CurveMeasures.GetSegments(sketch);
+                    List<Line> sketchLines = segments.Where(c => c.IsLine()).Select(c => c.ToLine()).ToList();
+                    lines.AddRange(sketchLines);
+                }
+            }
+            return PreviewCurveList(doc, lines, view, needTransaction);
+        }
+
+        [ParamDoc("doc", "The current Revit document.")]
+        [ParamDoc("curve", "A curve whose geometry we want to see in the active view.")]
+        [ParamDoc("needTransaction", "Define whether we need a transaction when creating the detail curve.")]
+        [ReturnDoc("detailCurve", "A detail curve in the active view to help preview a curve's geometry.")]
+        public static DetailCurve PreviewCurve(this Document doc, Curve curve, View view = null, bool needTransaction = true)
+        {
+            if (view == null)
+                view = ViewHelper.GetActiveView(doc);
+            if (curve == null)
+                return null;
+            // The tangent at the middle of the curve's normalized parameter range is used as its
+            // direction; this is a single sample, so only that point is tested for lying flat.
+            XYZ direction = curve.ComputeDerivatives(0.5, false).BasisX;
+            // Only curves lying in a horizontal plane can be drawn.
+            if (Math.Abs(direction.Z) > 1e-06)
+                return null;
+            // Callers already inside an open transaction pass false; starting a nested Transaction
+            // there would fail.
+            if (needTransaction)
+            {
+                using (Transaction transaction = new Transaction(doc, StringTable.LazyString341()))
+                {
+                    transaction.Start();
+                    DetailCurve detailCurve = doc.Create.NewDetailCurve(view, curve);
+                    transaction.Commit();
+                    return detailCurve;
+                }
+            }
+            return doc.Create.NewDetailCurve(view, curve);
+        }
+
+        /// <summary>
+        /// Preview the edges of the given references, skipping edges shorter than Revit's short curve tolerance.
+        /// </summary>
+        public static DetailCurveArray PreviewFaceEdges(this Document doc, List<ReferenceBase> references, View view = null, bool needTransaction = true)
+        {
+            if (view == null)
+                view = ViewHelper.GetActiveView(doc);
+            List<Line> lines = new List<Line>();
+            // The tolerance is converted out of internal units so it is compared with edge lengths
+            // in the same units as GetLength.
+            double threshold = VectorConverter.FromInternalUnits(doc.Application.ShortCurveTolerance, SpecTypeId.Length);
+            foreach (ReferenceBase item in references)
+            {
+                // Edges no longer than the tolerance are dropped, since Revit rejects curves that
+                // are too short.
+                item.GetEdges().Where(c => c.GetLength() > threshold).ToList().ForEach(c => lines.Add(c.ToLine()));
+                item.GetSketches().ForEach(sketch => CurveMeasures.GetSegments(sketch)
+                    .Where(c => c.GetLength() > threshold)
+                    .ToList()
+                    .ForEach(c => lines.Add(c.ToLine())));
+            }
+            return PreviewCurveList(doc, lines, view, needTransaction);
+        }
+
+        public static DetailCurveArray PreviewCurveList(this Document doc, List<GeometryCurve> curves, View view = null, bool needTransaction = true)
+        {
+            return PreviewCurveList(doc, curves.Select(c => c.ToLine()).ToList(), view, needTransaction);
+        }
+
+        [ParamDoc("doc", "The current Revit document.")]
+        [ParamDoc("lines", "A set of lines whose geometry we want to see in the active view.")]
+        [ParamDoc("needTransaction", "Whether to open a new transaction when creating elements.")]
+        [ReturnDoc("detailCurveArray", "Detail lines in the active view to help preview a set of lines' geometry.")]
+        public static DetailCurveArray PreviewCurveList(this Document doc, List<Line> lines, View view = null, bool needTransaction = true)
+        {
+            if (view == null)
+                view = ViewHelper.GetActiveView(doc);
+            // An empty list returns null rather than an empty array, so callers must handle null.
+            if (!lines.Any())
+                return null;
+            CurveArray curveArray = new CurveArray();
+            // Project the lines onto the view plane.
+            Plane viewPlane = Plane.CreateByNormalAndOrigin(view.ViewDirection, view.Origin);
+            foreach (Line line in lines)
+            {
+                Line projected = LineProjector.ProjectOntoPlane(line, viewPlane);
+                // Lines that project to nothing, such as lines parallel to the view direction, are
+                // skipped.
+                if (projected != null)
+                    curveArray.Append(projected);
+            }
+            if (needTransaction)
+            {
+                using (Transaction transaction = new Transaction(doc, StringTable.LazyString342()))
+                {
+                    transaction.Start();
+                    DetailCurveArray detailCurves = doc.Create.NewDetailCurveArray(view, curveArray);
+                    transaction.Commit();
+                    return detailCurves;
+                }
+            }
+            return doc.Create.NewDetailCurveArray(view, curveArray);
+        }
+
+        [ParamDoc("doc", "The current Revit document.")]
+        [ParamDoc("locPoint", "Location of the point to preview.")]
+        [ParamDoc("needTransaction", "Whether to open a new transaction when creating elements.")]
+        [ReturnDoc("detailCurveArray", "Detail curves in the active view to help preview a point's location.")]
+        public static DetailCurveArray PreviewPoint(this Document doc, Candidate locPoint, View view = null, bool needTransaction = true)
+        {
+            // A null point returns null before the view is resolved.
+            if (locPoint == null)
+                return null;
+            if (view == null)
+                view = ViewHelper.GetActiveView(doc);
+            // Each arm of the cross extends 0.5 along the view's right and up axes in internal
+            // units, so the cross fits a 1 by 1 square facing the viewer.
+            XYZ right = view.RightDirection * 0.5;
+            XYZ up = view.UpDirection * 0.5;
+            XYZ center = VectorConverter.ToXyz(locPoint);
+            return PreviewCurveList(doc, CreateCrossLines(center, right, up), view, needTransaction);
+        }
+
+        /// <summary>
+        /// Preview each point with a small cross in the view.
+        /// </summary>
+        public static DetailCurveArray PreviewPoints(this Document doc, List<Candidate> points, View view = null, bool needTransaction = true)
+        {
+            if (view == null)
+                view = ViewHelper.GetActiveView(doc);
+            XYZ right = view.RightDirection * 0.5;
+            XYZ up = view.UpDirection * 0.5;
+            List<Line> lines = points
+                .SelectMany(p => CreateCrossLines(VectorConverter.ToXyz(p), right, up))
+                .ToList();
+            return PreviewCurveList(doc, lines, view, needTransaction);
+        }
+
+        /// <summary>
+        /// Create the two diagonals of a cross centred on the given point.
+        /// </summary>
+        private static List<Line> CreateCrossLines(this XYZ center, XYZ right, XYZ up)
+        {
+            XYZ topRight = center + right + up;
+            XYZ bottomLeft = center - right - up;
+            // The two diagonals meet at the center; for right (0.5,0,0) and up (0,0.5,0) at the
+            // origin they run from (0.5,0.5) to (-0.5,-0.5) and from (-0.5,0.5) to (0.5,-0.5).
+            Line first = Line.CreateBound(topRight, bottomLeft);
+            XYZ topLeft = center - right + up;
+            XYZ bottomRight = center + right - up;
+            Line second = Line.CreateBound(topLeft, bottomRight);
+            return new List<Line>() { first, second };
+        }
+    }
+}

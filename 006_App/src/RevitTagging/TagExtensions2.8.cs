@@ -1,0 +1,343 @@
+using System.Collections.Generic;
+using System.Linq;
+using System;
+using System.Reflection;
+using System.Windows;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.ExtensibleStorage;
+using Autodesk.Revit.UI;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using App.Model;
+using App.Slots;
+using App.Strings;
+using CollectionTools;
+using CurveHelpers;
+using DocAnnotations;
+using ElementHelpers;
+using ElementModel;
+using GeometryModel;
+using ItemOperations;
+using ScheduleModel;
+using Sessions;
+using SettingsModels;
+using ViewTools;
+using WebModels;
+using WebTools;
+
+namespace RevitTagging
+{
+    public static partial class TagExtensions2
+    {
+        [In("doc",  "The current Revit document.")]
+        [In("pLine", "A polyline whose geometry we want to see in the active view.")]
+        [In("needTransaction", "Whether to open a new transaction when creating elements.")]
+        [Out("detailCurveArray", "Detail curves in the active view to help preview a polyline' geometry.")]
+        public static DetailCurveArray PreviewPolyline(
+            this 
+            Document doc, 
+            GeometrySketch pLine, 
+            Autodesk.Revit.DB.View view = null, 
+            bool needTransaction = true)
+        {
+            if (view == null) view = ViewHelper.GetActiveView(doc);
+            // Segments of length 0.000780368637062501 or less are dropped, so degenerate or
+            // near-zero pieces of the polyline never become detail lines.
+            var lines = CurveMeasures.BetweenPoints(pLine).Where(line => CurveMeasures.GetLength(line) > 0.000780368637062501).Select(line => VectorConverter.GetLine(line)).ToList();
+           
+            return doc.PreviewCurveList(lines, view, needTransaction);
+        }
+
+        public static List<DetailCurveArray> PreviewPolylines(this Document doc, List<GeometrySketch> pLines, Autodesk.Revit.DB.View view = null, bool needTransaction = true)
+        {
+            if (view == null) view = ViewHelper.GetActiveView(doc);
+            var detailCurveArrays = new List<DetailCurveArray>();
+            // An empty list returns before any transaction is opened, so no empty transaction is
+            // committed.
+            if (!pLines.Any()) return detailCurveArrays;
+            if (needTransaction)
+            {
+                using (Transaction t = new Transaction(doc, StringTable.LazyString342()))
+                {
+                    t.Start();
+                    // Each polyline is previewed with needTransaction false, so all of them share
+                    // the single outer transaction rather than each trying to open its own.
+                    pLines.ForEach(polyLine => { detailCurveArrays.Add(doc.PreviewPolyline(polyLine, view, false)); });
+                    t.Commit();
+                }
+            }
+            else
+                pLines.ForEach(polyLine => { detailCurveArrays.Add(doc.PreviewPolyline(polyLine, view, false)); });
+
+            return detailCurveArrays;
+        }
+
+        [In("doc",  "The current Revit document.")]
+        [In("tags",  "ProvisionalTags whose geometry we want to preview in the active view.")]
+        [In("needTransaction", "Define whether we need a transaction when creating preview detail curves.")]
+        [Out("detailCurveArray", "Detail curves in the active view to help preview a provisional tag' geometry.")]
+        public static DetailCurveArray PreviewProvisionalTags(
+            this 
+            Document doc, 
+            List<TagElement> tags, 
+            Autodesk.Revit.DB.View view = null, 
+            bool needTransaction = true)
+        {
+            if (view == null) view = ViewHelper.GetActiveView(doc);
+            var lines = new List<Line>();
+            foreach (var tag in tags)
+            {
+                if (tag.GetBrokenLines().Any())
+                {
+                    // Tags that have broken lines are previewed separately, each in its own
+                    // transaction, and their curves are not part of the returned array. Only frame
+                    // and polyline segments of tags without broken lines are collected into it.
+                    doc.PreviewProvisionalTags(tag.GetBrokenLines(), view, true);
+                }
+                else
+                {
+                    // The upper-left and lower-right frame curves are drawn together with the
+                    // tag's polylines. Either may be null, which the loop below checks for.
+                    var polyLines = new List<GeometryCurve>(tag.GetPolylines().GetPolylines())
+                    {
+                        tag.GetPolylines().GetFrameUL(),
+                        tag.GetPolylines().GetFrameBR()
+                    };
+                    foreach (var polyline in polyLines)
+                    {
+                        if (polyline != null && CurveMeasures.GetLength(polyline) > 0.000780368637062501)
+                        {
+                            lines.Add(VectorConverter.GetLine(polyline));
+                        }
+                    }
+                }
+            }
+            return doc.PreviewCurveList(lines, view, needTransaction);
+        }
+
+        public static void DeleteTagPreview(this Document doc, TagBatch res, bool needTransaction = true)
+        {
+            // Nothing is drawn or deleted when there is no batch or the batch has no provisional
+            // tags.
+            if (res == null || !res.GetProvisionalTags().Any()) return;
+            var view = doc.GetElement(VectorConverter.ToElementId(res.GetViewId())) as Autodesk.Revit.DB.View;
+            // The preview geometry is created first so its element ids can be collected and
+            // deleted. When needTransaction is false, the method returns right after creating it,
+            // without deleting anything.
+            var detailCurveArray = doc.PreviewProvisionalTags(res.GetProvisionalTags(), view, true);
+            if (detailCurveArray == null || !needTransaction) return;
+            var elementIds = new List<ElementId>();
+            foreach (Element element in detailCurveArray)
+            {
+                elementIds.Add(element.Id);
+            }
+
+            using (var t = new Transaction(doc, StringTable.LazyString343()))
+            {
+                t.Start();
+                doc.Delete(elementIds);
+                t.Commit();                
+            }
+        }
+
+        public static void ReportError(this Exception e, bool showMessageBox = true)
+        {
+            // A user cancelling a Revit operation is not treated as an error, so nothing is shown
+            // or sent.
+            if (e is Autodesk.Revit.Exceptions.OperationCanceledException) return;
+            var errorMessage = StringTable.LazyString344();
+            bool isNewError = Fentetor.App.GateChecks.IsNewErrorReported(errorMessage);
+
+            // The dialog is shown only when the gate check says this message was not newly
+            // reported. The report below is sent in every case.
+            if (showMessageBox && !isNewError) MessageDialog.Show(errorMessage, "x54a0e8c17ebb21a1", MessageBoxImage.Exclamation);
+
+            dynamic payload = new JObject();
+            payload.stack_trace = e.StackTrace;
+            payload.subscr_id = Fentetor.App.ActiveApp.SecretId();
+            payload.product = Fentetor.App.ActiveApp.RevitYear();
+            payload.lic_status = Fentetor.App.ActiveApp.GetLicenseResult().ToString();
+            ModelRegistry registry = ModelRegistry.Instance;
+            SettingsFile primary = registry?.Primary;
+            string settingsJson = primary == null ? null : TagExtensions4.SerializeTagGroup(primary);
+            payload.settings = settingsJson;
+
+            string errorString = e.GetType().FullName + StringTable.LazyString345() + e.Message;
+            // Aggregate exceptions are flattened so that nested inner exceptions are listed one by
+            // one. Other exceptions contribute only their first InnerException.
+            if (e is AggregateException aggregateException)
+            {
+                errorString += StringTable.LazyString346();
+                foreach (var exception in aggregateException.Flatten().InnerExceptions)
+                {
+                    errorString += string.Format(StringTable.LazyString347(), exception);
+                }
+            }
+            else if (e.InnerException != null) errorString = errorString + StringTable.LazyString348() + e.InnerException;
+
+            payload.message = errorString;
+            string version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            payload.version = version;
+            string url = Uri.EscapeUriString("https://reports.example/ipn/app_error_alert.php");
+            ConversionTarget response = WebRequestHelper.RequestWithRetries(url, payload);
+        }
+
+        public static void SaveSnapshot(this Document doc)
+        {
+            doc.WriteSnapshot(ModelRegistry.Instance.Primary);
+        }
+
+        private static void WriteSnapshot(this Document doc, SettingsFile settings)
+        {
+            // With no schema, the method returns before leader ids are captured, so there is
+            // nothing to restore afterwards.
+            Schema schema = TagExtensions3.FindSchema(doc, true);
+            if (schema == null)
+            {
+                return;
+            }
+            // Leader ids are captured before serialization and restored after the transaction.
+            // This keeps the paired calls around the whole save; an exception inside the
+            // transaction would skip the restore.
+            TagExtensions5.CaptureLeaderIds(settings);
+            using (var t = new Transaction(doc, StringTable.LazyString349()))
+            {
+                t.Start();
+                DataStorage mySmallData = TagExtensions3.FindDataStorage(doc, schema, true);
+                var entity = new Entity(schema);
+                entity.Set(TagExtensions3.dataFieldName, TagExtensions3.GetStorageKey(doc));
+                // TypeNameHandling.All writes type names into the JSON. Whatever reads this
+                // storage back needs matching type handling to rebuild the derived types.
+                var serializerSettings = new JsonSerializerSettings() { Formatting = Formatting.Indented, TypeNameHandling = TypeNameHandling.All };
+                // This fallback text is stored when serialization throws, so the entity is still
+                // written and the transaction still commits.
+                string jsonString = StringTable.LazyString68();
+                try
+                {
+                    jsonString = JsonConvert.SerializeObject(settings, serializerSettings);
+                    jsonString = TagExtensions5.AddEmptyJsonArrays(jsonString);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(StringTable.LazyString350());
+                    Console.WriteLine(e.Message);
+                }
+                entity.Set(TagExtensions3.dataJsonField, jsonString);
+                mySmallData.SetEntity(entity);
+                t.Commit();
+            }
+            TagExtensions5.RestoreLeaderIds(settings);
+        }
+
+        public static void SelectElements(List<ISourceElement> elements)
+        {
+            ICollection<ElementId> elementIds = elements.Select(element => element.SourceElementId).ToList();
+
+            Fentetor.App.ActiveApp.UIDoc.Selection.SetElementIds(elementIds);
+        }
+
+        #region ElementId
+        public static void ShowElement(ISourceElement element)
+        {
+            // The list always holds one id, so the emptiness check never returns early here.
+            ICollection<ElementId> elementIds = new List<ElementId> { element.SourceElementId };
+            if (!elementIds.Any()) return;
+            var doc = Fentetor.App.ActiveApp.UIApp.ActiveUIDocument.Document;
+            // choose elementIds in the active document
+            var activeDocElementIds = elementIds.Where(id => doc.GetElement(id) != null).ToList();
+
+            // if there are no tag ids in the active document show a task dialog
+            if (activeDocElementIds.Count == 0) TaskDialog.Show(StringTable.LazyString351(), StringTable.LazyString352());
+            // otherwise show the elements and change selection
+            else
+            {
+                Fentetor.App.ActiveApp.UIDoc.ShowElements(activeDocElementIds);
+                Fentetor.App.ActiveApp.UIDoc.Selection.SetElementIds(activeDocElementIds);
+            }
+        }
+
+        public static void ShowElements(List<ISourceElement> elements)
+        {
+            ICollection<ElementId> elementIds = elements.Select(element => element.SourceElementId).ToList();
+            if (!elementIds.Any()) return;
+            var doc = Fentetor.App.ActiveApp.UIApp.ActiveUIDocument.Document;
+            // choose elementIds in the active document
+            var activeDocElementIds = elementIds.Where(id => doc.GetElement(id) != null).ToList();
+
+            // if there are no tag ids in the active document show a task dialog
+            if (activeDocElementIds.Count == 0) TaskDialog.Show(StringTable.LazyString351(), StringTable.LazyString352());
+            // otherwise show the elements and change selection
+            else
+            {
+                Fentetor.App.ActiveApp.UIDoc.ShowElements(activeDocElementIds);
+                Fentetor.App.ActiveApp.UIDoc.Selection.SetElementIds(activeDocElementIds);
+            }
+        }
+        #endregion  ElementId
+
+        /// <summary>
+        /// Returns up to nPerm layouts with distinct fitness values, lowest fitness first. Layouts
+        /// that tie on fitness collapse to the first one recorded, so fewer than nPerm can come
+        /// back even after many iterations.
+        /// </summary>
+        public static List<List<TagElement>> SampleLayouts(this List<List<TagElement>> pLayoutsList, int nPerm, List<TagElement> fixedTags = null)
+        {
+            var args = new ItemAppenderWithContext();
+            // An empty input returns an empty list before any settings are read or a layout is
+            // built.
+            if (!pLayoutsList.Any()) return new List<List<TagElement>>();
+            // Each candidate tag is snapped and moved to zero before any layout is built, so every
+            // later step works on normalized copies rather than the caller's tags.
+            pLayoutsList = pLayoutsList.Select(layout => layout.Select(t => ProvisionalTagFacade.SnapOrthogonolScale(t.GetPolylines()).MoveToZero()).ToList()).ToList();
+            args.Context = TagSessionManager.GetInstance().GetMachineSettings().GetUserSettings();
+            args.Items = GroupingService.BuildInitialLayout(pLayoutsList);
+            args.Items.ForEach(args.AddItem);
+            double initialFitness = Geometry.GetFitness(args.Items);
+            var baseSolution = new List<TagElement>(args.Items);
+            var rand = new Random();
+            var maxIterations = args.Context.GetSolverSettings().GetSolverIterationsNumber();
+            var solutions = new List<List<TagElement>> { ListExtensions.CloneJson(args.Items) };
+            var fitnesses = new List<double> { initialFitness };
+            int iter = 0;
+            while (iter < maxIterations)
+            {
+                var appender = new ItemAppenderFromHolder();
+                appender.Holder = args;
+                // Runs once per pass; a true result ends sampling early, and the solutions
+                // collected so far are still ranked and returned.
+                if (Fentetor.App.GateChecks.CallActionWithProgressDialog(StringTable.LazyString353(), iter, maxIterations)) break;
+                // One random index is taken from baseSolution and also used to look up
+                // pLayoutsList. This assumes the initial layout holds exactly one tag per input
+                // layout, in the same order.
+                var position = rand.Next(baseSolution.Count);
+                var disturbedTag = baseSolution[position];
+                var disturbedLayout = GroupingService.DisturbPolylineLayout(pLayoutsList[position], disturbedTag, rand);
+                // A null disturbed layout skips the step but still counts as an iteration, so the
+                // loop always stops after at most maxIterations passes.
+                if (disturbedLayout != null)
+                {
+                    appender.Items = GroupingService.ReplaceItemAtPosition(baseSolution, position, disturbedLayout, fixedTags, appender.Holder.Context.GetBoundingBox());
+                    appender.Items.ForEach(appender.AddItem);
+                    // The items are cloned through JSON because later iterations go on replacing
+                    // items in the lists they build on. Storing the live list would let later
+                    // steps change a layout that was already recorded.
+                    solutions.Add(ListExtensions.CloneJson(appender.Items));
+                    fitnesses.Add(TotalValue(appender.Items));
+                    appender.Holder.Items = appender.Items;
+                }
+                iter += 1;
+            }
+            // Solutions and fitnesses are appended in step, so Zip pairs each snapshot with its
+            // own score. The initial layout is entry zero and competes with the perturbed ones.
+            var nTopSolutions = solutions
+                .Zip(fitnesses, (solution, fitness) => new { solution, fitness })
+                .GroupBy(pair => pair.fitness)
+                .Select(group => group.First())
+                .OrderBy(pair => pair.fitness)
+                .Select(pair => pair.solution)
+                .Take(nPerm)
+                .ToList();
+            return nTopSolutions;
+        }
+    }
+}

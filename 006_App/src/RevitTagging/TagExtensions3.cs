@@ -1,0 +1,1938 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Management;
+using System.Net.NetworkInformation;
+using System.Reflection;
+using System.Resources;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows;
+using System.Windows.Data;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.ExtensibleStorage;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Structure;
+using Newtonsoft.Json;
+using Fentetor.App;
+using Fentetor.Data;
+using App.Codes;
+using App.ElementExport;
+using App.Modes;
+using App.Slots;
+using App.Strings;
+using CollectionUtilities;
+using CoreModel;
+using CurveHelpers;
+using ElementHelpers;
+using ElementModel;
+using GeometryModel;
+using ItemOperations;
+using KeyHelpers;
+using LayoutModel;
+using Layouts;
+using RequestModel;
+using ScheduleModel;
+using Sessions;
+using SettingsModels;
+using TagCommands;
+using TreeUtilities;
+using Visuals;
+using FilterElement = LayoutModel.FilterElement;
+
+namespace RevitTagging
+{
+    public static class TagExtensions3
+    {
+        private static Dictionary<string, SelectionFilterElement> selectionFilters;
+
+        public static List<Solid> GetSolids(this Element element0, Options options)
+        {
+            List<Solid> solids = new List<Solid>();
+            var lst1 = element0.get_Geometry(options);
+
+            foreach (var geometry in lst1)
+            {
+                if ((geometry is Solid solid)) { solids.Add(solid); }
+
+                else if (geometry is GeometryInstance geometryInstance)
+                {
+                    foreach (var item in geometryInstance.SymbolGeometry)
+                    {
+                        if (item is Solid solid1)
+                        {
+                            solids.Add(solid1);
+                        }
+                    }
+                }
+            }
+            return solids;
+        }
+
+        public static LeaderSide FlipLeaderSide(this CategoryKey key) => key switch
+        {
+            CategoryKey.Above => LeaderSide.Below,
+            CategoryKey.Start => LeaderSide.Above,
+            CategoryKey.End => LeaderSide.Opposite,
+            _ => LeaderSide.Below,
+        };
+
+        public static int GetLeaderCount(this TagElement tagElement) => tagElement.GetReferenceList().GetLeaderRefs().Count;
+
+        public static Candidate ProjectOntoCurve(this Candidate point, GridOffset curve) => curve switch
+        {
+            GeometryCurve line => CurveMeasures.ClosestPoint(line, point, false),
+            GeometryArc arc => CurveMeasures.ClosestPoint(arc, point, 1e-6),
+            _ => point,
+        };
+
+        public static string ToCoordinateString(this Candidate point) => string.Format(StringTable.LazyString375(), point.GetX(), point.GetY(), point.GetZ());
+
+        public static List<Candidate> IntersectCurves(this GridOffset first, GridOffset second)
+        {
+            if (first is GeometryCurve line)
+            {
+                if (second is GeometryCurve otherLine)
+                    return CurveMeasures.IntersectLines(line, otherLine, false, 1e-6);
+                if (second is GeometryArc otherArc)
+                    return CurveMeasures.Intersect(line, otherArc, 1e-6);
+            }
+            else if (first is GeometryArc arc)
+            {
+                if (second is GeometryCurve otherLine)
+                    return CurveMeasures.Intersect(arc, otherLine, 1e-6);
+                if (second is GeometryArc otherArc)
+                    return CurveMeasures.Intersect(arc, otherArc, 1e-6);
+            }
+            return new List<Candidate>();
+        }
+
+        public static AttachmentPoint ToLeaderAttachment(this CategoryKey key) => key switch
+        {
+            CategoryKey.Above => AttachmentPoint.Top,
+            CategoryKey.Start => AttachmentPoint.Side,
+            CategoryKey.Below => AttachmentPoint.Bottom,
+            CategoryKey.End => AttachmentPoint.Side,
+            CategoryKey.Center => AttachmentPoint.Middle,
+            _ => AttachmentPoint.None,
+        };
+
+        public static double GetTagAngle(this ViewMode viewMode) => viewMode switch
+        {
+            ViewMode.Wide => 0,
+            ViewMode.Medium => 90,
+            _ => 45,
+        };
+
+        public static (bool TaggingCanSuspend, bool TaggingCanSwing, bool RackCanSwing, bool AdjacentRackCanPersist) GetTagFlags(this BuiltInCategory builtInCategory)
+        {
+            bool taggingCanSuspend;
+            bool taggingCanSwing;
+            bool rackCanSwing;
+            bool adjacentRackCanPersist;
+
+            if (CategoryMap.WideCategories.Contains(builtInCategory))
+            {
+                taggingCanSuspend = true;
+                taggingCanSwing = false;
+                rackCanSwing = false;
+                adjacentRackCanPersist = true;
+            }
+            else if (CategoryMap.MediumCategories.Contains(builtInCategory))
+            {
+                taggingCanSuspend = true;
+                taggingCanSwing = true;
+                rackCanSwing = true;
+                adjacentRackCanPersist = false;
+            }
+            else
+            {
+                taggingCanSuspend = true;
+                taggingCanSwing = true;
+                rackCanSwing = false;
+                adjacentRackCanPersist = true;
+            }
+            return (taggingCanSuspend, taggingCanSwing, rackCanSwing, adjacentRackCanPersist);
+        }
+
+        public static Dictionary<BuiltInCategory, FamilySymbol> GetDefaultTagSymbols(this Document doc, View view)
+        {
+            // 构建过滤器：独立标记、房间标记、空间标记
+            List<ElementFilter> filterList = new List<ElementFilter>();
+            filterList.Add(new ElementClassFilter(typeof(IndependentTag)));
+            filterList.Add(new ElementCategoryFilter(BuiltInCategory.OST_RoomTags));
+            filterList.Add(new ElementCategoryFilter(BuiltInCategory.OST_MEPSpaceTags));
+
+            var loFilter = new LogicalOrFilter(filterList);
+
+            var Document_doc_GetDocument1 = doc;
+            var viewElements = new FilteredElementCollector(Document_doc_GetDocument1, view.Id).WherePasses(loFilter).WhereElementIsNotElementType()
+                .ToList();
+
+            // 存储统计结果
+            Dictionary<BuiltInCategory, Dictionary<ElementId, int>> categoryTypeCount = new Dictionary<BuiltInCategory, Dictionary<ElementId, int>>();
+
+            foreach (var elem in viewElements)
+            {
+                var elementTypeId = elem.GetTypeId();
+                if (elementTypeId == null || elementTypeId == ElementId.InvalidElementId)
+                    continue;
+
+                var host = elem.GetTaggedHost(doc);
+                var category = host?.Category;
+
+                if (category == null)
+                    continue;
+
+                BuiltInCategory bic = (BuiltInCategory)CurveProvider.GetIdValue(category.Id);
+
+                // 只统计可标记的类别
+                if (!CategoryMap.TagCategories.ContainsKey(bic))
+                    continue;
+
+                if (!categoryTypeCount.TryGetValue(bic, out var typeDict))
+                {
+                    typeDict = new Dictionary<ElementId, int>();
+                    categoryTypeCount[bic] = typeDict;
+                }
+
+                // 统计类型出现次数
+                typeDict.TryGetValue(elementTypeId, out int count);
+                typeDict[elementTypeId] = count + 1;
+            }
+
+            // 对每个类别选择出现次数最多的类型
+            Dictionary<BuiltInCategory, FamilySymbol> resultDict = new Dictionary<BuiltInCategory, FamilySymbol>();
+
+            foreach (var catPair in categoryTypeCount)
+            {
+                foreach (var typeId in catPair.Value.OrderByDescending(kv => kv.Value).Select(kv => kv.Key))
+                {
+                    if (doc.GetElement(typeId) is FamilySymbol famSymbol)
+                    {
+                        resultDict[catPair.Key] = famSymbol;
+                        break;
+                    }
+                }
+            }
+
+            return resultDict;
+        }
+
+        private static Element GetTaggedHost(this Element elem, Document doc)
+        {
+            switch (elem)
+            {
+                case RoomTag rt:
+                    return rt.Room;
+                case SpaceTag st:
+                    return st.Space;
+                case IndependentTag independentTag:
+                    {
+                        var collectList1 = independentTag.GetTaggedElementIds();
+
+                        var host_elementId = collectList1?.FirstOrDefault();
+                        if (host_elementId == null)
+                            return null;
+
+                        if (host_elementId.LinkInstanceId != ElementId.InvalidElementId)
+                        {
+                            // 先获取链接实例，再获取链接文档中的图元
+                            var revitLinkType = doc.GetElement(host_elementId.LinkInstanceId);
+
+                            var linkDoc = (revitLinkType as RevitLinkInstance)?.GetLinkDocument();
+                            var host = linkDoc?.GetElement(host_elementId.LinkedElementId);
+                            return host;
+                        }
+                        else
+                        {
+                            var host = doc.GetElement(host_elementId.HostElementId);
+                            return host;
+                        }
+                    }
+                default:
+                    return null;
+            }
+        }
+
+        public static string ToSortedIdString(this IEnumerable<ElementId> elements) => string.Join(StringTable.LazyString376(), elements.OrderBy(q => CurveProvider.GetIdValue(q)).Select(q => CurveProvider.GetIdValue(q).ToString()));
+
+        public static List<TagFilterSettings> GetDimensionTypeItems(this Document doc)
+        {
+            List<TagFilterSettings> list1 = new List<TagFilterSettings>();
+            foreach (DimensionType dimensionType in doc.GetDimensionTypes())
+            {
+                list1.Add(new TagFilterSettings()
+                {
+                    SortOrder = CurveProvider.GetIdValue(dimensionType.Id),
+                    Name = GetTypeName(dimensionType),
+                });
+            }
+            return list1.OrderBy(q => q.Name).ToList();
+        }
+
+        public static string GetDocumentName(this Document doc)
+        {
+            return string.IsNullOrEmpty(doc.PathName) ? doc.Title : doc.PathName;
+        }
+
+        public static Dictionary<ElementId, TagRecord> ExportGeometry(this List<ElementId> ids, Document targetDoc, ExclusionRule exclusionRule)
+        {
+            TagExportContext exportContext = new TagExportContext(ids, targetDoc, exclusionRule);
+            CustomExporter customExporter1 = new CustomExporter(targetDoc, exportContext);
+
+            customExporter1.ShouldStopOnError = false;
+            customExporter1.IncludeGeometricObjects = true;
+            customExporter1.Export2DIncludingAnnotationObjects = true;
+
+            customExporter1.Export(new List<ElementId>() { ActiveViewAccessor.GetActiveView(targetDoc).Id });
+
+            var dic = exportContext.CollectTagRecords();
+            return dic;
+        }
+
+        public static List<GridIntersection> FindGridIntersections(this List<Grid> grids)
+        {
+            List<GridIntersection> intersections = new List<GridIntersection>();
+            LeaderBuilder builder = LeaderBuilder.Identity;
+
+            for (int i = 0; i < grids.Count; i++)
+            {
+                Grid grid = grids[i];
+                GridOffset curve = VectorConverter.ToGeometry(grid.Curve);
+                if (curve == null)
+                    continue;
+
+                curve = CurveTransforms.Apply(curve, builder);
+
+                for (int j = 0; j < grids.Count; j++)
+                {
+                    if (j == i)
+                        continue;
+
+                    Grid otherGrid = grids[j];
+                    GridOffset otherCurve = VectorConverter.ToGeometry(otherGrid.Curve);
+                    if (otherCurve == null)
+                        continue;
+                    if (Geometry.AreParallel(curve, otherCurve, 1e-6))
+                        continue;
+
+                    List<Candidate> points = IntersectCurves(curve, otherCurve);
+                    if (points.Count == 0)
+                        continue;
+
+                    otherCurve = CurveTransforms.Apply(otherCurve, builder);
+                    foreach (Candidate point in points)
+                    {
+                        intersections.Add(new GridIntersection()
+                        {
+                            HorizontalGrid = grid,
+                            VerticalGrid = otherGrid,
+                            Point = point,
+                            HorizontalOffset = curve,
+                            VerticalOffset = otherCurve
+                        });
+                    }
+                }
+            }
+            return intersections;
+        }
+
+        public static List<Grid> GetAllGrids(this Document doc)
+        {
+            List<Grid> targetGridList = new List<Grid>();
+            foreach (Element element in new FilteredElementCollector(doc).OfClass(typeof(Grid)))
+            {
+                if (element is Grid grid)
+                {
+                    targetGridList.Add(grid);
+                }
+                else if (element is MultiSegmentGrid multiSegmentGrid)
+                {
+                    foreach (var id in multiSegmentGrid.GetGridIds())
+                    {
+                        targetGridList.Add(doc.GetElement(id) as Grid);
+                    }
+                }
+            }
+            return targetGridList.GroupBy(gt => CurveProvider.GetIdValue(gt.Id)).Select(gt => gt.First()).ToList();
+        }
+
+        public static List<Grid> GetSelectedGrids(this Document doc, out Dictionary<ElementId, ElementId> childrenAndParentDictionary)
+        {
+            List<Grid> targetGridList = new List<Grid>();
+            childrenAndParentDictionary = new Dictionary<ElementId, ElementId>();
+            foreach (var elementId in RevitSession.ActiveUIDocument.Selection.GetElementIds())
+            {
+                var element = doc.GetElement(elementId);
+                if (element is Grid grid)
+                {
+                    targetGridList.Add(grid);
+                }
+                else if (element is MultiSegmentGrid multiSegmentGrid)
+                {
+                    var gridIds = multiSegmentGrid.GetGridIds();
+                    foreach (var id in gridIds)
+                    {
+                        childrenAndParentDictionary[id] = multiSegmentGrid.Id;
+                        targetGridList.Add(doc.GetElement(id) as Grid);
+                    }
+                }
+            }
+            return targetGridList.GroupBy(gt => CurveProvider.GetIdValue(gt.Id)).Select(gt => gt.First()).ToList();
+        }
+
+        public static Element ResolveElement(this ElementKey elementKey)
+        {
+            Element element = null;
+            Document doc = RevitSession.ActiveDocument;
+            ElementId elementId = VectorConverter.ToElementId(elementKey.GetElementIdValue());
+            if (elementKey.GetLinkIdValue() == -1)
+            {
+                element = doc.GetElement(elementId);
+            }
+            else
+            {
+                var linkIns = doc.GetElement(VectorConverter.ToElementId(elementKey.GetLinkIdValue()));
+                if (linkIns != null)
+                {
+                    var revitLink = linkIns as RevitLinkInstance;
+                    element = revitLink?.GetLinkDocument()?.GetElement(elementId);
+                }
+            }
+
+            return element;
+        }
+
+        public static List<ExportOption> GetParameterItems(this BuiltInCategory builtInCategory)
+        {
+            Document doc = RevitSession.ActiveDocument;
+            Element firstEle = new FilteredElementCollector(doc).OfCategory(builtInCategory).WhereElementIsNotElementType().FirstOrDefault();
+
+            if (firstEle == null)
+                return new List<ExportOption>();
+
+            List<StorageType> storageTypes = new List<StorageType>
+            {
+                StorageType.Double,
+                StorageType.Integer,
+                StorageType.String
+            };
+
+            List<ExportOption> result = new List<ExportOption>();
+
+            foreach (Parameter parameter in firstEle.Parameters)
+            {
+                StorageType parameterStorageType = parameter.StorageType;
+
+                if (!storageTypes.Contains(parameterStorageType))
+                    continue;
+
+                string parameterName = parameter.Definition?.Name;
+
+                if (parameterName == null)
+                    continue;
+
+                result.Add(new ExportOption()
+                {
+                    Name = parameterName,
+                    SortOrder = (int)parameterStorageType,
+                    IsHidden = parameterStorageType == StorageType.Double,
+                });
+            }
+            result = result.OrderBy(q => q.Name).ToList();
+            result.Insert(0, new ExportOption()
+            {
+                Name = StringTable.LazyString212(),
+                IsRequired = true
+            });
+
+            return result;
+        }
+
+        public static bool IsAssemblyLoaded(this string assemblyName)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Any(assembly => string.Equals(assembly.GetName().Name, assemblyName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public static bool HasDomainMarkers(this string path)
+        {
+            return path != null && path.Contains(StringTable.LazyString377()) && path.Contains(StringTable.LazyString378()) && path.Contains(StringTable.LazyString379());
+        }
+
+        public static bool HasArcEdges(this FamilyInstance fi)
+        {
+            if (fi.StructuralMaterialType != StructuralMaterialType.Concrete)
+                return false;
+            foreach (var geometry in fi.get_Geometry(new Options()))
+            {
+                if (geometry is Solid solid)
+                {
+                    foreach (Edge edge in solid.Edges)
+                    {
+                        if (edge.AsCurve() is Arc)
+                            return true;
+                    }
+                }
+                else if (geometry is GeometryInstance geometryInstance)
+                {
+                    foreach (var geo in geometryInstance.SymbolGeometry)
+                    {
+                        if (!(geo is Solid symbolSolid))
+                            continue;
+                        foreach (Edge edge in symbolSolid.Edges)
+                        {
+                            if (edge.AsCurve() is Arc)
+                                return true;
+                        }
+                    }
+                }
+            }
+            return false;
+        }
+
+        public static bool IsPrintableView(this View k) => k != null && k.CanBePrinted && ViewTypeCatalog.ViewTypeNames.ContainsKey(k.ViewType);
+
+        public static bool IsMultiLeaderTag(this ElementId TargetTagId, Document doc)
+        {
+            if (TargetTagId == null)
+                return false;
+
+            if (!(doc.GetElement(TargetTagId) is IndependentTag tagHost))
+                return false;
+
+            return tagHost.MultiLeader == true;
+        }
+
+        public static bool IsOnCurve(this Candidate point, GridOffset curve)
+        {
+            return CurveMeasures.Distance(point, ProjectOntoCurve(point, curve)) < 1e-6;
+        }
+
+        public static bool IsOnCurve(this XYZ point, GridOffset curve)
+        {
+            return IsOnCurve(VectorConverter.ToCandidate(point), curve);
+        }
+
+        public static string ExtractMatch(this string text)
+        {
+            string pattern = StringTable.LazyString380();
+            Regex regex = new Regex(pattern);
+            Match match = regex.Match(text);
+            if (match.Success)
+                return match.Value;
+            return null;
+        }
+
+        public static List<DimensionType> GetDimensionTypes(this Document doc)
+        {
+            return new FilteredElementCollector(doc).OfClass(typeof(DimensionType)).Cast<DimensionType>().Where(dimType => dimType.StyleType == DimensionStyleType.Linear).ToList();
+        }
+
+        public static string GetDocumentTitle(this Document doc)
+        {
+            if (!doc.IsValidObject)
+            {
+                return null;
+            }
+            else return string.IsNullOrEmpty(doc.PathName) ? doc.Title : doc.PathName;
+        }
+
+        public static Element ResolveLinkedElement(this Document doc, ElementKey elementKey)
+        {
+            var document = doc;
+
+            if (elementKey.GetLinkIdValue() != -1)
+            {
+                var revitLinkInstance =
+                    doc.GetElement(VectorConverter.ToElementId(elementKey.GetLinkIdValue())) as RevitLinkInstance;
+                document = revitLinkInstance?.GetLinkDocument(); // 链接文档可能为空
+            }
+            if (document != null)
+                return document.GetElement(VectorConverter.ToElementId(elementKey.GetElementIdValue()));
+
+            return null;
+        }
+
+        public static List<Element> GetSelectionFilterElements(this Document doc, string filterName)
+        {
+            var selectionFilter = new FilteredElementCollector(doc)
+                .OfClass(typeof(SelectionFilterElement))
+                .FirstOrDefault(e => e.Name == filterName) as SelectionFilterElement;
+            if (selectionFilter == null)
+                return null;
+            return selectionFilter.GetElementIds().Select(id => doc.GetElement(id)).ToList();
+        }
+
+        public static string GetTypeName(this Element element)
+        {
+            if (element == null)
+                return null;
+            if (element is Family)
+                return null;
+
+            ElementType elementType = element as ElementType;
+            if (elementType == null)
+            {
+                ElementId typeId = element.GetTypeId();
+                if (typeId == null || typeId == ElementId.InvalidElementId)
+                    return null;
+                elementType = element.Document.GetElement(typeId) as ElementType;
+            }
+            if (elementType == null)
+                return null;
+            return GetTypeName(elementType.FamilyName, elementType.Name);
+        }
+
+        public static string GetTypeName(this string familyName, string typeName)
+        {
+            if (string.IsNullOrWhiteSpace(familyName) || string.IsNullOrWhiteSpace(typeName))
+                return null;
+            return string.Format(StringTable.LazyString381(), familyName, typeName);
+        }
+
+        public static TagPlacement CreateTagLayout(this ClashSettings settings, List<ElementKey> keys, AlignConfig config, LayoutRules rules, List<Element> existingElements = null)
+        {
+            TagPlacement placement = BuildPlacement(settings, keys, rules, existingElements);
+            if (placement == null)
+                return null;
+
+            Dictionary<string, List<TagEntry>> entriesByLabel = config.Rows.ToDictionary(
+                row => row.Label,
+                row => row.Entries.Where(entry => entry.TagText != null).ToList());
+            config.Dimensions.ForEach(dimension => entriesByLabel[dimension.Label] = dimension.Entries);
+            config.Leaders.ForEach(leader => entriesByLabel[leader.Label] = leader.Entries);
+
+            selectionFilters = new FilteredElementCollector(RevitSession.ActiveDocument)
+                .OfClass(typeof(SelectionFilterElement))
+                .GroupBy(e => e.Name)
+                .Select(g => g.First())
+                .ToDictionary(e => e.Name, e => e as SelectionFilterElement);
+
+            ApplyEntryFilters(placement.GetBaseGroups(), settings, config, entriesByLabel);
+            ApplyEntryFilters(placement.GetTypicalGroups(), settings, config, entriesByLabel);
+            ApplyEntryFilters(placement.GetIndividualGroups(), settings, config, entriesByLabel);
+            ApplyEntryFilters(placement.GetLeaderGroups(), settings, config, entriesByLabel);
+            ApplyEntryFilters(placement.GetAuxiliaryGroups(), settings, config, entriesByLabel);
+            ApplyEntryFilters(placement.GetExtraGroups(), settings, config, entriesByLabel);
+            return placement;
+        }
+
+        private static void ApplyEntryFilters(this List<ElementCollection> groups, ClashSettings settings, AlignConfig config, Dictionary<string, List<TagEntry>> entriesByLabel)
+        {
+            foreach (ElementCollection group in groups)
+            {
+                string label = group.GetFilter().GetLabel();
+                if (!entriesByLabel.TryGetValue(label, out List<TagEntry> entries))
+                    continue;
+
+                List<Element> matched = new List<Element>();
+                foreach (Element element in group.GetElements())
+                {
+                    if (entries.All(entry => entry.Matches(element)))
+                        matched.Add(element);
+                }
+                group.SetElements(matched);
+            }
+        }
+
+        private static bool Matches(this TagEntry entry, Element element)
+        {
+            if (entry.Placement.Parameter == EnumParameter.TagLinkedElements)
+            {
+                if (entry.TagText == TagLinkedElements.No.ToString())
+                {
+                    return !element.Document.IsLinked;
+                }
+            }
+            else if (entry.Placement.Role == ParameterRole.SelectionSet)
+            {
+                if (selectionFilters.TryGetValue(entry.TagText, out SelectionFilterElement selectionFilter))
+                {
+                    return selectionFilter.GetElementIds().Contains(element.Id);
+                }
+            }
+            return true;
+        }
+
+        public static FilterSet TagDocumentElements(this Document doc, Dictionary<ElementKey, ElementId> tagIds)
+        {
+            View view = ActiveViewAccessor.GetActiveView(doc);
+            AlignConfig config = ModelRegistry.Instance.Primary.Catalog;
+            ClashHelpers.PrepareFilters(config.Layout.GetFilters(), doc, view);
+            if (GateChecks.IsCancelled())
+                return null;
+
+            LayoutRules rules = BuildTagStyleMap(config, 3, view);
+            TagSettings settings = new TagSettings();
+            ActiveViewAccessor.Initialize(settings, rules, doc, view);
+            if (GateChecks.IsCancelled())
+                return null;
+
+            settings.GetContext().SetOffset(((ExportTransformContext)settings.GetContext()).GetDefaultOffset());
+            TagCollections collections = ActiveViewAccessor.CollectTags(rules, settings);
+            FilterSet filterSet = new FilterSet() { Criteria = settings, Appearance = collections };
+            filterSet.ParameterFilters = new FilteredElementCollector(doc).OfClass(typeof(ParameterFilterElement)).Cast<ParameterFilterElement>().ToList();
+
+            List<ElementKey> keys = tagIds.Keys.ToList();
+            TagPlacement placement = CreateTagLayout(settings, keys, config, rules, null);
+            if (GateChecks.IsCancelled())
+                return null;
+
+            List<ElementCollection> groups = ActiveViewAccessor.GetAllGroups(placement);
+            AssignTagLeaders(groups, placement, settings, tagIds);
+            List<ElementKey> groupKeys = ActiveViewAccessor.GetGroupKeys(groups, settings);
+            TagExtensions5.MapLeaderEntries(filterSet, settings, groups);
+
+            List<ScaleSource> scaleSources = ActiveViewAccessor.GetScaleSources(groups);
+            if (!scaleSources.Any())
+            {
+                GateChecks.EndProgress();
+                MessageDialog.Show(StringTable.LazyString382(), StringTable.LazyString383(), MessageBoxImage.Exclamation);
+                return null;
+            }
+
+            double minScale = scaleSources.Select(source => Geometry.GetScale(source)).Min() / 10d;
+            settings.GetContext().SetOffset(ActiveViewAccessor.GetGroupOffset(groups, settings, scaleSources));
+            TagBuckets buckets = BuildTagLayout(placement, doc, rules, minScale, settings);
+            if (GateChecks.IsCancelled())
+                return null;
+
+            ResetSession(filterSet);
+            TagDictionaryHelper.Register(buckets.GetTagDictionary());
+            buckets.SetRules(GroupingService.Group<RuleItem>(buckets.GetRules()));
+            buckets.SetExclusions(GroupingService.Group<ExclusionItem>(buckets.GetExclusions()));
+            buckets.SetConditions(GroupingService.Group<ConditionItem>(buckets.GetConditions()));
+
+            TagOffsets offsets = ActiveViewAccessor.GetOffsets(placement, settings);
+            TagBounds bounds = ActiveViewAccessor.GetBounds(placement, keys, settings, groupKeys, buckets, rules);
+            List<ElementSource> sources = ActiveViewAccessor.GetSources(placement, settings, minScale, groupKeys, buckets, rules);
+            AddMissingConnections(bounds, keys, settings, groups, offsets);
+
+            ItemContext context = TagPlanner.Plan(doc, settings, offsets, bounds, sources, buckets);
+            Dictionary<ElementKey, CenterBase> centers = TagViewOps.GetCenters(context);
+            RemoveUnmatchedTags(filterSet, centers);
+
+            List<ReferenceBase> references = CollectTagReferences(doc, filterSet.Appearance, settings, centers);
+            filterSet.Bindings = references.Select(reference => reference as TagRecord).ToList();
+            if (GateChecks.IsCancelled())
+                return null;
+
+            StoreSession(context, filterSet, rules, buckets, references);
+            if (GateChecks.IsAborted())
+                return null;
+
+            TagViewOps.ApplyCenters(context, centers, settings);
+            TagViewOps.Complete(context);
+            TagExtensions2.SyncTagDictionaries(context);
+            filterSet.Scope = context;
+            return filterSet;
+        }
+
+        private static void ResetSession(this FilterSet filterSet)
+        {
+            TagSessionManager.Current().SetContext(new ItemContext());
+            TagSessionManager.Current().GetViewState().SetTransform((ExportTransformContext)filterSet.Criteria.GetContext());
+        }
+
+        private static void StoreSession(this ItemContext context, FilterSet filterSet, LayoutRules rules, TagBuckets buckets, List<ReferenceBase> references)
+        {
+            TagSessionManager.Current().SetContext(context);
+            TagSessionManager.Current().SetReferences(references);
+            TagSessionManager.Current().GetViewState().SetTransform((ExportTransformContext)filterSet.Criteria.GetContext());
+            TagSessionManager.Current().SetRequest(rules.GetRequest());
+
+            filterSet.Rules = buckets.GetRules();
+            filterSet.Exclusions = buckets.GetExclusions();
+            filterSet.Conditions = buckets.GetConditions();
+            if (GateChecks.IsCancelled())
+                return;
+
+            if (filterSet.Rules.Any())
+                TagSessionManager.Current().SetRuleLayout(GridPacker.Pack<ClashItem>(filterSet.Rules.Cast<ClashItem>(), item => item.GetBounds(), 16, 16, 60));
+            if (filterSet.Exclusions.Any())
+                TagSessionManager.Current().SetExclusionLayout(GridPacker.Pack<ClashItem>(filterSet.Exclusions.Cast<ClashItem>(), item => item.GetBounds(), 16, 16, 60));
+            if (filterSet.Conditions.Any())
+                TagSessionManager.Current().SetConditionLayout(GridPacker.Pack<ClashItem>(filterSet.Conditions.Cast<ClashItem>(), item => item.GetBounds(), 16, 16, 60));
+            if (GateChecks.IsCancelled())
+                return;
+
+            TagSessionManager.Current().SetSummary(GroupingService.Summarize(context));
+        }
+
+        public static void AssignTagLeaders(this List<ElementCollection> groups, TagPlacement placement, ClashSettings settings, Dictionary<ElementKey, ElementId> tagIds)
+        {
+            Document doc = settings.GetDocument();
+            List<List<LeaderSegment>> segments = CollectSegments(groups, settings, tagIds);
+            List<ElementId> elementIds = new List<ElementId>();
+            Dictionary<ElementId, double> startOffsets = new Dictionary<ElementId, double>();
+            Dictionary<ElementId, double> endOffsets = new Dictionary<ElementId, double>();
+
+            foreach (LeaderSegment segment in segments.SelectMany(list => list))
+            {
+                foreach (SegmentHandle handle in segment.GetHandles())
+                {
+                    ElementId tagId = handle.GetTag().Id;
+                    elementIds.Add(tagId);
+                    if (handle.IsFreeEnd())
+                    {
+                        startOffsets[tagId] = segment.GetStart();
+                        endOffsets[tagId] = segment.GetEnd();
+                    }
+                }
+            }
+
+            Dictionary<ElementId, TagRecord> records = ActiveViewAccessor.CollectRecords(elementIds, settings, endOffsets, startOffsets, null);
+            ClashHelpers.ApplyLeaders(groups, segments, doc, settings, records);
+        }
+
+        private static List<List<LeaderSegment>> CollectSegments(this List<ElementCollection> groups, ClashSettings settings, Dictionary<ElementKey, ElementId> tagIds)
+        {
+            List<List<LeaderSegment>> result = new List<List<LeaderSegment>>();
+            foreach (ElementCollection group in groups)
+            {
+                FilterElement filter = group.GetFilter();
+                List<LeaderSegment> segments = CreateSegments(settings.GetDocument(), group.GetElements(), settings, filter, tagIds);
+                result.Add(segments);
+            }
+            return result;
+        }
+
+        private static List<LeaderSegment> CreateSegments(this Document doc, List<Element> elements, ClashSettings settings, FilterElement filter, Dictionary<ElementKey, ElementId> tagIds)
+        {
+            List<LeaderSegment> segments = new List<LeaderSegment>();
+            TagRequest request = ActiveViewAccessor.GetRequest(filter).GetTagRequest();
+
+            foreach (Element element in elements)
+            {
+                if (!tagIds.TryGetValue(ActiveViewAccessor.GetKey(element, settings), out ElementId tagId))
+                {
+                    segments.Add(new LeaderSegment());
+                    continue;
+                }
+
+                DirectionInfo direction = ActiveViewAccessor.GetDirection(element, settings);
+                LeaderSegment segment = new LeaderSegment();
+                segment.SetStart(ActiveViewAccessor.MeasureOffset(element, settings, DirectionInfo.Up, direction));
+                segment.SetEnd(ActiveViewAccessor.MeasureOffset(element, settings, ((ExportTransformContext)settings.GetContext()).GetViewDirection(), direction));
+
+                Element tag = doc.GetElement(tagId);
+                string typeName = GetTypeName(doc.GetElement(tag.GetTypeId()));
+                TagGroupItem[] items = request.GetItems().Where(item => ((INamedItem)item).GetName() == typeName).ToArray();
+
+                foreach (TagGroupItem item in items)
+                {
+                    SegmentHandle handle = new SegmentHandle();
+                    handle.SetTag(tag);
+                    handle.SetSide(item.GetSide());
+                    handle.SetFreeEnd(ActiveViewAccessor.IsFreeEnd(tag, item.GetSide()));
+                    segment.GetHandles().Add(handle);
+                }
+
+                SegmentHandle edgeHandle = segment.GetHandles().FirstOrDefault(handle => Geometry.IsEdgeSide(handle.GetSide()));
+                if (edgeHandle != null && segment.GetHandles().All(handle => handle.GetSide() != CategoryKey.Start))
+                {
+                    SegmentHandle startHandle = new SegmentHandle();
+                    startHandle.SetTag(edgeHandle.GetTag());
+                    startHandle.SetSide(CategoryKey.Start);
+                    startHandle.SetFreeEnd(edgeHandle.IsFreeEnd());
+                    segment.GetHandles().Add(startHandle);
+                }
+                segments.Add(segment);
+            }
+            return segments;
+        }
+
+        private static List<ReferenceBase> CollectTagReferences(this Document doc, TagCollections collections, ClashSettings settings, Dictionary<ElementKey, CenterBase> centers)
+        {
+            List<ElementId> tagIds = collections.GetIndependentTags().Select(tag => tag.Id)
+                .Concat(collections.GetRoomTags().Select(tag => tag.Id))
+                .Concat(collections.GetSpaceTags().Select(tag => tag.Id))
+                .ToList();
+            Dictionary<ElementId, TagRecord> records = ActiveViewAccessor.CollectRecords(tagIds, settings, null, null, null);
+
+            List<ReferenceBase> references = new List<ReferenceBase>();
+            references.AddRange(ActiveViewAccessor.CollectSpatialReferences(doc, collections, records, settings, centers));
+
+            BuiltInCategory textCategory = (BuiltInCategory)CurveProvider.GetIdValue(Category.GetCategory(doc, BuiltInCategory.OST_TextNotes).Id);
+            if (settings.GetCategories().Contains(textCategory))
+            {
+                references.AddRange(ActiveViewAccessor.CollectTextReferences(doc, collections, settings.GetContext()));
+            }
+
+            int count = collections.GetIndependentTags().Count;
+            for (int i = 0; i < count; i++)
+            {
+                IndependentTag tag = collections.GetIndependentTags()[i];
+                if (GateChecks.ReportProgress(string.Format(StringTable.LazyString355(), tag.Id), i, count))
+                    break;
+
+                if (!records.TryGetValue(tag.Id, out TagRecord record))
+                    continue;
+
+                List<ElementKey> hostKeys = ActiveViewAccessor.GetHostKeys(tag);
+                record.SetCenters(hostKeys.Where(key => centers.ContainsKey(key)).Select(key => centers[key]).ToList());
+
+                if (!tag.HasLeader)
+                {
+                    references.Add(record);
+                }
+                else
+                {
+                    ClashHelpers.UpdateLeader(record, tag, settings, doc);
+                    record.SetOutline(Geometry.Simplify(record.GetOutline()));
+                    references.Add(record);
+                }
+            }
+            return references;
+        }
+
+        private static void AddMissingConnections(TagBounds bounds, List<ElementKey> keys, TagSettings settings, List<ElementCollection> groups, TagOffsets offsets)
+        {
+            List<ConnectedElement> connected = bounds.GetConnectionGroups().SelectMany(group => group.GetConnected()).ToList();
+            bounds.GetConnectionSets().ForEach(set => set.GetRows().ForEach(row => connected.AddRange(row)));
+
+            ElementKey[] connectedKeys = connected.Select(item => ActiveViewAccessor.GetKey(item)).ToArray();
+            List<ElementKey> groupedKeys = offsets.GetElementGroups()
+                .SelectMany(group => group.GetRows().SelectMany(row => row.Select(item => ActiveViewAccessor.GetKey(item))))
+                .ToList();
+            ElementKey[] missingKeys = keys.Except(groupedKeys).Except(connectedKeys).ToArray();
+            if (!missingKeys.Any())
+                return;
+
+            foreach (ElementKey missingKey in missingKeys)
+            {
+                Element element = ResolveLinkedElement(settings.GetDocument(), missingKey);
+                if (element == null)
+                    continue;
+
+                BuiltInCategory category = (BuiltInCategory)CurveProvider.GetIdValue(element.Category.Id);
+                if (ActiveViewAccessor.GetRole(category) != ElementRole.Secondary)
+                    continue;
+
+                ScaleSource scaleSource = null;
+                foreach (ElementCollection group in groups)
+                {
+                    Element match = group.GetElements().FirstOrDefault(e => ActiveViewAccessor.GetKey(e, settings) == missingKey);
+                    if (match != null)
+                    {
+                        int index = group.GetElements().IndexOf(match);
+                        scaleSource = group.GetScaleSources()[index];
+                        break;
+                    }
+                }
+                if (scaleSource == null)
+                    continue;
+
+                foreach (ConnectionGroup connectionGroup in bounds.GetConnectionGroups())
+                {
+                    if (!settings.GetCategoryFilters().TryGetValue(CurveProvider.GetIdValue(element.Category.Id), out List<FilterElement> filters))
+                        continue;
+
+                    FilterElement filter = filters.FirstOrDefault(f => ReferenceEquals(ActiveViewAccessor.GetRequest(f) as DimensionRequest, connectionGroup.GetRequest()));
+                    if (filter == null)
+                        continue;
+
+                    MatchResult matchResult = ActiveViewAccessor.EvaluateMatch(element, settings, filter);
+                    if (!ActiveViewAccessor.IsMatch(element, filter, matchResult, MatchMode.Default, settings))
+                        continue;
+
+                    ConnectedElement connectedElement = ActiveViewAccessor.CreateConnected(element, settings, scaleSource);
+                    connectionGroup.GetConnected().Add(connectedElement);
+                    break;
+                }
+            }
+        }
+
+        private static void RemoveUnmatchedTags(this FilterSet filterSet, Dictionary<ElementKey, CenterBase> centers)
+        {
+            List<ElementId> keptIds = new List<ElementId>();
+
+            List<IndependentTag> independentTags = filterSet.Appearance.GetIndependentTags();
+            for (int i = independentTags.Count - 1; i >= 0; i--)
+            {
+                ElementKey key = ActiveViewAccessor.GetHostKeys(independentTags[i]).First();
+                if (centers.ContainsKey(key))
+                    keptIds.Add(VectorConverter.ToElementId(key.GetElementIdValue()));
+                else
+                    independentTags.RemoveAt(i);
+            }
+
+            List<RoomTag> roomTags = filterSet.Appearance.GetRoomTags();
+            for (int i = roomTags.Count - 1; i >= 0; i--)
+            {
+                ElementKey key = ActiveViewAccessor.GetHostKeys(roomTags[i]).First();
+                if (centers.ContainsKey(key))
+                    keptIds.Add(VectorConverter.ToElementId(key.GetElementIdValue()));
+                else
+                    roomTags.RemoveAt(i);
+            }
+
+            List<SpaceTag> spaceTags = filterSet.Appearance.GetSpaceTags();
+            for (int i = spaceTags.Count - 1; i >= 0; i--)
+            {
+                ElementKey key = ActiveViewAccessor.GetHostKeys(spaceTags[i]).First();
+                if (centers.ContainsKey(key))
+                    keptIds.Add(VectorConverter.ToElementId(key.GetElementIdValue()));
+                else
+                    spaceTags.RemoveAt(i);
+            }
+
+            filterSet.Appearance.SetKeptIds(keptIds);
+        }
+
+        public static TagBuckets BuildTagLayout(this TagPlacement placement, Document doc, LayoutRules rules, double minScale, ClashSettings settings)
+        {
+            GateChecks.BeginStep(StringTable.LazyString384());
+            List<BuiltInCategory> categories = settings.GetCategories();
+
+            List<ElementCollection> typicalGroups = ActiveViewAccessor.CollectTypicalGroups(settings, new TagCollections(), null, categories, rules);
+            List<ElementCollection> hostGroups = ActiveViewAccessor.SplitGroups(settings, new TagCollections(), null, rules).GetFirst();
+
+            List<Element> typicalElements = typicalGroups.SelectMany(group => group.GetElements()).ToList();
+            List<Element> hostElements = hostGroups.SelectMany(group => group.GetElements()).ToList();
+            List<Element> leaderElements = placement.GetLeaderGroups().SelectMany(group => group.GetElements()).ToList();
+            List<Element> allElements = typicalElements.Concat(hostElements).Concat(leaderElements).ToList();
+
+            Dictionary<string, List<ElementId>> idsByDocument = allElements
+                .GroupBy(element => element.Document.PathName)
+                .ToDictionary(group => group.Key, group => group.Select(element => element.Id).ToList());
+            Dictionary<string, List<ElementId>> leaderIdsByDocument = leaderElements
+                .GroupBy(element => element.Document.PathName)
+                .ToDictionary(group => group.Key, group => group.Select(element => element.Id).ToList());
+
+            CategoryRule[] categoryRules = rules.GetCategoryRules().ToArray();
+            List<long> includedCategories = categoryRules.Where(rule => rule.IsIncluded()).Select(rule => rule.GetCategoryId()).ToList();
+            List<long> visibleCategories = categoryRules.Where(rule => rule.IsVisible()).Select(rule => rule.GetCategoryId()).ToList();
+
+            List<Element> primaryElements = ActiveViewAccessor.CollectPrimary(doc, leaderElements, categories, settings, idsByDocument, rules).ToList();
+            List<Element> secondaryElements = ActiveViewAccessor.CollectSecondary(doc, leaderElements, settings, idsByDocument, rules);
+            List<Element> remainingElements = ActiveViewAccessor.CollectRemaining(doc, categories, settings, idsByDocument, rules, primaryElements, secondaryElements);
+
+            long[] extraCategories = settings.GetExtraCategories().Select(category => (long)category).ToArray();
+            includedCategories.AddRange(extraCategories);
+            visibleCategories.AddRange(extraCategories);
+
+            HashSet<long> placementCategories = ActiveViewAccessor.GetPlacementCategories(placement);
+            includedCategories.AddRange(placementCategories);
+            visibleCategories.AddRange(placementCategories);
+
+            ActiveViewAccessor.NormalizeCategories(includedCategories);
+            ActiveViewAccessor.NormalizeCategories(visibleCategories);
+
+            BuiltInCategory additionalCategory = (BuiltInCategory)(-2000278);
+            if (categories.Contains(additionalCategory))
+            {
+                includedCategories.Add((long)(int)additionalCategory);
+                visibleCategories.Add((long)(int)additionalCategory);
+            }
+
+            LayoutRequest request = new LayoutRequest();
+            request.SetSettings(settings);
+            request.SetLeaderIds(leaderIdsByDocument);
+            request.SetVisibleCategories(visibleCategories);
+            request.SetIncludedCategories(includedCategories);
+            request.SetCategories(categories);
+            request.SetMinScale(minScale);
+
+            List<ElementKey> keys = allElements.Select(element => ActiveViewAccessor.GetKey(element, settings)).ToList();
+            return BuildTagLayout(request, primaryElements, secondaryElements, remainingElements, keys, settings, rules);
+        }
+
+        private static TagBuckets BuildTagLayout(this LayoutRequest request, List<Element> primaryElements, List<Element> secondaryElements, List<Element> remainingElements, List<ElementKey> keys, ClashSettings settings, LayoutRules rules)
+        {
+            Dictionary<ElementId, ElementRole> roles = new Dictionary<ElementId, ElementRole>();
+            primaryElements.ForEach(element => roles[element.Id] = ElementRole.Primary);
+            secondaryElements.ForEach(element => roles[element.Id] = ElementRole.Secondary);
+            remainingElements.ForEach(element => roles[element.Id] = ElementRole.Other);
+
+            List<Element> elements = new List<Element>(primaryElements).Concat(secondaryElements).Concat(remainingElements).ToList();
+            TagBuckets buckets = ActiveViewAccessor.CreateBuckets(elements, request, keys, settings, roles);
+            if (rules.IsCompact())
+                ActiveViewAccessor.CompactBuckets(buckets, request);
+            return buckets;
+        }
+
+        private static TagPlacement BuildPlacement(this ClashSettings settings, List<ElementKey> keys, LayoutRules rules, List<Element> existingElements = null)
+        {
+            GateChecks.BeginStep(StringTable.LazyString385());
+            int stepCount = 7;
+            if (GateChecks.ReportProgress(StringTable.LazyString385(), 1, stepCount))
+                return null;
+
+            TagCollections collections = settings.GetTagCollections();
+            List<BuiltInCategory> categories = settings.GetCategories();
+            List<ElementCollection> verticalGroups = ActiveViewAccessor.CollectVerticalGroups(settings, collections, keys, rules);
+            if (GateChecks.ReportProgress(StringTable.LazyString385(), 2, stepCount))
+                return null;
+
+            List<ElementCollection> typicalGroups = ActiveViewAccessor.CollectTypicalGroups(settings, collections, keys, categories, rules);
+            if (GateChecks.ReportProgress(StringTable.LazyString385(), 3, stepCount))
+                return null;
+
+            GridPair<List<ElementCollection>, List<ElementCollection>> splitGroups = ActiveViewAccessor.SplitGroups(settings, collections, keys, rules);
+            if (GateChecks.ReportProgress(StringTable.LazyString385(), 4, stepCount))
+                return null;
+
+            List<ElementCollection> hostGroups = splitGroups.GetFirst();
+            AddMirroredItems(hostGroups);
+            GateChecks.BeginStep(StringTable.LazyString386());
+            List<ElementCollection> candidateGroups = splitGroups.GetSecond();
+            candidateGroups = ActiveViewAccessor.FilterGroups(candidateGroups, settings);
+            if (GateChecks.ReportProgress(StringTable.LazyString385(), 5, stepCount))
+                return null;
+
+            TagGrouping grouping = GroupElements(typicalGroups, candidateGroups, collections, settings, rules);
+            if (GateChecks.ReportProgress(StringTable.LazyString385(), 6, stepCount))
+                return null;
+
+            if (existingElements != null)
+            {
+                int existingCount = CountExistingTags(existingElements, rules, typicalGroups, settings);
+                int plannedCount = CountPlannedTags(grouping, rules);
+                if (plannedCount != existingCount)
+                {
+                    foreach (LayoutMode mode in new[] { LayoutMode.Compact, LayoutMode.Spread })
+                    {
+                        LayoutRules alternativeRules = ListExtensions.DeepClone(rules);
+                        alternativeRules.SetMode(mode);
+                        TagGrouping alternativeGrouping = GroupElements(typicalGroups, candidateGroups, collections, settings, alternativeRules);
+                        if (CountPlannedTags(alternativeGrouping, alternativeRules) == existingCount)
+                        {
+                            grouping = alternativeGrouping;
+                            break;
+                        }
+                    }
+                }
+            }
+
+            TagPlacement placement = new TagPlacement();
+            placement.SetTypicalGroups(grouping.GetTypicalGroups());
+            placement.SetIndividualGroups(grouping.GetIndividualGroups());
+            placement.SetLeaderGroups(grouping.GetLeaderGroups());
+            placement.SetHostGroups(hostGroups);
+            placement.SetVerticalGroups(verticalGroups);
+            return placement;
+        }
+
+        private static int CountExistingTags(List<Element> existingElements, LayoutRules rules, List<ElementCollection> groups, ClashSettings settings)
+        {
+            List<ElementKey> keys = groups.SelectMany(group => group.GetElements().Select(element => ActiveViewAccessor.GetKey(element, settings))).ToList();
+            List<IndependentTag> tags = new List<IndependentTag>();
+            foreach (Element element in existingElements)
+            {
+                if (element is IndependentTag tag)
+                {
+                    List<ElementKey> hostKeys = ActiveViewAccessor.GetHostKeys(tag);
+                    if (hostKeys.Intersect(keys).Any())
+                        tags.Add(tag);
+                }
+            }
+            return tags.Count;
+        }
+
+        private static int CountPlannedTags(this TagGrouping grouping, LayoutRules rules)
+        {
+            int count = grouping.GetTypicalGroups().Sum(group => group.GetElements().Count);
+            count += grouping.GetIndividualGroups().Count;
+            bool isMultileader = ModelRegistry.Instance.Primary.Catalog.GroupStyle == LeaderGroupStyle.Multileader;
+            if (isMultileader)
+                count += grouping.GetLeaderGroups().Count;
+            else
+                count += grouping.GetLeaderGroups().Sum(group => group.GetElements().Count);
+            return count;
+        }
+
+        private static void AddMirroredItems(this List<ElementCollection> groups)
+        {
+            foreach (ElementCollection group in groups)
+            {
+                TagRequest request = ActiveViewAccessor.GetRequest(group.GetFilter()).GetTagRequest();
+                List<TagGroupItem> items = request.GetItems();
+                TagGroupItem startItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.Start);
+                TagGroupItem endItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.End);
+
+                if (startItem != null && endItem == null)
+                {
+                    TagGroupItem copy = ListExtensions.DeepClone(startItem);
+                    copy.SetSide(CategoryKey.End);
+                    items.Add(copy);
+                }
+                else if (endItem != null && startItem == null)
+                {
+                    TagGroupItem copy = ListExtensions.DeepClone(endItem);
+                    copy.SetSide(CategoryKey.Start);
+                    items.Add(copy);
+                }
+
+                TagGroupItem bothItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.Both);
+                if (bothItem != null)
+                {
+                    TagGroupItem startCopy = ListExtensions.DeepClone(bothItem);
+                    TagGroupItem endCopy = ListExtensions.DeepClone(bothItem);
+                    startCopy.SetSide(CategoryKey.BothStart);
+                    endCopy.SetSide(CategoryKey.BothEnd);
+                    items.Remove(bothItem);
+                    items.Add(startCopy);
+                    items.Add(endCopy);
+                }
+            }
+        }
+
+        private static TagGrouping GroupElements(this List<ElementCollection> typicalGroups, List<ElementCollection> candidateGroups, TagCollections collections, ClashSettings settings, LayoutRules rules)
+        {
+            List<Element> typicalElements = typicalGroups.SelectMany(group => group.GetElements()).ToList();
+            List<Element> candidates = ActiveViewAccessor.GetCandidateElements(candidateGroups, settings, rules);
+            if (!typicalElements.Any() && !candidates.Any())
+                return new TagGrouping();
+
+            Dictionary<Element, FilterElement> filters = new Dictionary<Element, FilterElement>();
+            typicalGroups.ForEach(group => group.GetElements().ForEach(element => filters[element] = group.GetFilter()));
+            candidateGroups.ForEach(group => group.GetElements().ForEach(element => filters[element] = group.GetFilter()));
+
+            List<Element> hostedCandidates = candidates
+                .Where(element => settings.GetContext().GetHostMap().Any(pair => pair.Value.Contains(CurveProvider.GetIdValue(element.Id))))
+                .ToList();
+            List<List<Element>> clusters = ActiveViewAccessor.ClusterElements(hostedCandidates, settings, rules, filters, true);
+            List<ElementCollection> leaderGroups = ActiveViewAccessor.ToCollections(clusters, filters, true);
+            TagClusters typicalClusters = ActiveViewAccessor.ClusterTypical(typicalElements.ToList(), settings, rules, filters);
+
+            List<List<Element>> freeClusters = new List<List<Element>>();
+            foreach (List<Element> cluster in typicalClusters.GetFreeClusters())
+            {
+                HashSet<ElementKey> clusterKeys = cluster.Select(element => ActiveViewAccessor.GetKey(element, settings)).ToHashSet();
+                TagRecord existingRecord = collections.GetRecords().FirstOrDefault(record => record.GetHostKeys().Intersect(clusterKeys).Any());
+                if (existingRecord == null)
+                    freeClusters.Add(cluster);
+            }
+
+            List<ElementCollection> individualGroups = ActiveViewAccessor.ToCollections(freeClusters, filters, false);
+            List<ElementCollection> linkedGroups = ActiveViewAccessor.ToCollections(typicalClusters.GetLinkedClusters(), filters, true);
+            leaderGroups.AddRange(linkedGroups);
+            List<ElementCollection> typicalResult = ActiveViewAccessor.ToTypicalCollections(typicalClusters.GetTypicalClusters(), filters);
+
+            TagGrouping grouping = new TagGrouping();
+            grouping.SetTypicalGroups(typicalResult);
+            grouping.SetLeaderGroups(leaderGroups);
+            grouping.SetIndividualGroups(individualGroups);
+            return grouping;
+        }
+
+        public static KeyBuilder CreateTagContext(this LayoutRules rules, Document doc, View view)
+        {
+            TagSettings settings = new TagSettings();
+            GateChecks.BeginStep(StringTable.LazyString387());
+            ActiveViewAccessor.Initialize(settings, rules, doc, view);
+            return settings;
+        }
+
+        public static Element GetOwnerView(this Element element)
+        {
+            Document doc = element.Document;
+            if (element is IndependentTag independentTag)
+            {
+                return doc.GetElement(independentTag.OwnerViewId);
+            }
+            else if (element is SpatialElementTag spatialTag)
+            {
+                return spatialTag.View;
+            }
+            return null;
+        }
+
+        public static List<TagElementItem> GetViewSheetSets(this Document doc)
+        {
+            List<TagElementItem> items = new List<TagElementItem>();
+            foreach (ViewSheetSet viewSheetSet in new FilteredElementCollector(doc).OfClass(typeof(ViewSheetSet)))
+            {
+                items.Add(new TagElementItem() { ElementId = viewSheetSet.Id, Name = viewSheetSet.Name });
+            }
+            if (items.Any())
+                items = items.OrderBy(item => item.Name).ToList();
+            else
+                items.Add(new TagElementItem() { Name = StringTable.LazyString388(), IsActive = true });
+            return items;
+        }
+
+        public static TagKind ToTagOrientation(this CategoryKey key) => key switch
+        {
+            CategoryKey.Start => TagKind.Start,
+            CategoryKey.Above => TagKind.Above,
+            CategoryKey.Below => TagKind.Below,
+            CategoryKey.End => TagKind.End,
+            CategoryKey.Both => TagKind.Both,
+            CategoryKey.BothStart => TagKind.BothStart,
+            CategoryKey.BothEnd => TagKind.BothEnd,
+            CategoryKey.Inline => TagKind.Inline,
+            _ => TagKind.Start,
+        };
+
+        public static List<string> GetEnumOptions(this EnumParameter enumParameter)
+        {
+            Type enumType = FindType(enumParameter.ToString());
+            List<string> options = new List<string>();
+            if (enumType == null)
+                return options;
+
+            foreach (object value in Enum.GetValues(enumType))
+            {
+                options.Add(TreeHelper.FormatName(value.ToString()));
+            }
+            return options;
+        }
+
+        private static Type FindType(this string typeName)
+        {
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            foreach (Type type in assembly.GetTypes())
+            {
+                if (type.Name == typeName)
+                    return type;
+            }
+            return null;
+        }
+
+        public static ElementLink GetLeaderData(this TagElement tagElement)
+        {
+            return ListExtensions.ConvertTo<ElementLink>(tagElement, null);
+        }
+
+        public static RequestContext DetermineDomainMode()
+        {
+            string domainName = GetDomainName()?.ToLower();
+            if (HasDomainMarkers(domainName))
+                return Geometry.CreateContext(ItemMode.Connected);
+            return Geometry.CreateContext(ItemMode.Offline);
+        }
+
+        public static string GetDomainName()
+        {
+            try
+            {
+                return IPGlobalProperties.GetIPGlobalProperties().DomainName;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        public static string GetHardwareSerial()
+        {
+            try
+            {
+                string query = StringTable.LazyString389();
+                ManagementObjectSearcher searcher = new ManagementObjectSearcher(query);
+                foreach (ManagementObject managementObject in searcher.Get())
+                {
+                    return managementObject[StringTable.LazyString214()].ToString();
+                }
+            }
+            catch (Exception)
+            {
+            }
+            return null;
+        }
+
+        public static ElementId GetLinkedElementId(this TagElement tagElement)
+        {
+            ElementLink elementLink = ListExtensions.ConvertTo<ElementLink>(tagElement, null);
+            return elementLink == null ? null : elementLink.TargetId;
+        }
+
+        public static LeaderEndCondition GetLeaderEndCondition(this IndependentTag tag, LeaderEndCondition currentCondition, ClashSettings settings, Dictionary<ElementId, TagElement> tagElements, Dictionary<TagElement, FilterElement> filters)
+        {
+            LeaderEndCondition result = currentCondition;
+            if (!tagElements.TryGetValue(tag.Id, out TagElement tagElement))
+                return result;
+
+            FilterElement filter = TagPlanner.FindFilter(tag, tagElements, filters);
+            if (tagElement is ItemRecord itemRecord)
+            {
+                if (tag.MultiLeader)
+                    return LeaderEndCondition.Attached;
+                if (itemRecord.GetConnected().Count > 1 || Geometry.IsEdgeSide(itemRecord.GetSide()))
+                {
+                    double angle = ActiveViewAccessor.GetRequest(filter).GetTagRequest().GetAngle();
+                    if (angle != 90d)
+                        return LeaderEndCondition.Attached;
+                }
+            }
+            else if (filter is DimensionLayoutBase dimensionLayout)
+            {
+                double angle = dimensionLayout.GetRequest().GetTagRequest().GetAngle();
+                if (angle == 90d)
+                {
+                    if (tagElement.GetHost() is GroupedElement)
+                        return LeaderEndCondition.Attached;
+
+                    if (tagElement.GetHost() is ConnectedElement connectedElement && connectedElement.GetPath().GetPoints().Count == 2)
+                    {
+                        DirectionInfo direction = CurveMeasures.GetDirection(CurveMeasures.GetLines(connectedElement.GetPath()).First(), 1e-6);
+                        ExportTransformContext transformContext = (ExportTransformContext)settings.GetContext();
+                        if (Geometry.IsSameDirection(direction, transformContext.GetViewDirection(), 1e-6)
+                            || Geometry.IsSameDirection(direction, transformContext.GetUpDirection(), 1e-6))
+                        {
+                            return LeaderEndCondition.Attached;
+                        }
+                    }
+                }
+                else
+                {
+                    if (angle == 0d)
+                    {
+                        BuiltInCategory category = (BuiltInCategory)dimensionLayout.GetCategoryInfo().GetCategoryId();
+                        if (CategoryMap.AttachedLeaderCategories.Contains(category))
+                            return LeaderEndCondition.Attached;
+                        return LeaderEndCondition.Free;
+                    }
+                    if (Geometry.HasAttachment(tagElement, AttachmentPoint.Bottom))
+                        return LeaderEndCondition.Attached;
+                    return LeaderEndCondition.Free;
+                }
+            }
+            return result;
+        }
+
+        public static List<TagRecord> CollectTagResults(this TagCollections collections, ClashSettings settings, Dictionary<ElementKey, CenterBase> centers, Dictionary<ElementId, List<CenterBase>> centersByTag)
+        {
+            List<ElementId> tagIds = collections.GetIndependentTags().Select(tag => tag.Id)
+                .Concat(collections.GetRoomTags().Select(tag => tag.Id))
+                .Concat(collections.GetSpaceTags().Select(tag => tag.Id))
+                .ToList();
+            Dictionary<ElementId, TagRecord> records = ActiveViewAccessor.CollectRecords(tagIds, settings, null, null, centersByTag);
+            Document doc = settings.GetDocument();
+
+            List<TagRecord> results = new List<TagRecord>();
+            results.AddRange(ActiveViewAccessor.CollectSpatialReferences(doc, collections, records, settings, centers));
+            results.AddRange(ActiveViewAccessor.CollectIndependentReferences(doc, collections, records, settings, centers));
+
+            BuiltInCategory textCategory = (BuiltInCategory)CurveProvider.GetIdValue(Category.GetCategory(doc, BuiltInCategory.OST_TextNotes).Id);
+            if (settings.GetCategories().Contains(textCategory))
+            {
+                results.AddRange(ActiveViewAccessor.CollectTextReferences(doc, collections, settings.GetContext()));
+            }
+            return results;
+        }
+
+        public static ViewMode GetTagTargetKind(this FilterElement filter)
+        {
+            Type filterType = filter.GetType();
+            if (typeof(DimensionLayoutBase).IsAssignableFrom(filterType))
+            {
+                BuiltInCategory category = (BuiltInCategory)filter.GetCategoryInfo().GetCategoryId();
+                if (CategoryMap.LargeCategories.Contains(category))
+                    return ViewMode.Large;
+                return ViewMode.Medium;
+            }
+            else if (typeof(RowLayoutBase).IsAssignableFrom(filterType))
+            {
+                return ViewMode.Small;
+            }
+            else if (typeof(LeaderLayoutBase).IsAssignableFrom(filterType))
+            {
+                return ViewMode.Wide;
+            }
+            return ViewMode.Tall;
+        }
+
+        public static ViewMode GetTagTargetKind(this BuiltInCategory category)
+        {
+            if (CategoryMap.LargeCategories.Contains(category))
+                return ViewMode.Large;
+            else if (CategoryMap.MediumCategories.Contains(category))
+                return ViewMode.Medium;
+            else if (CategoryMap.WideCategories.Contains(category) || CategoryMap.ExtraWideCategories.Contains(category))
+                return ViewMode.Wide;
+            return ViewMode.Small;
+        }
+
+        public static SettingsFile GetCachedConfig(this Document doc)
+        {
+            // 从内存中读取
+            var d3 = ModelRegistry.Instance.Primary;
+            if (d3 == null || !d3.UseDefaults)
+            {
+                TagExtensions2.StartTagSession();
+                d3 = ModelRegistry.Instance.Primary;
+                if (d3 == null || !d3.UseDefaults)
+                {
+                    ModelRegistry.Instance.Primary = null;
+                    return null;
+                }
+            }
+            return d3;
+        }
+
+        public static SettingsFile LoadConfig(this Document doc)
+        {
+            try
+            {
+                Schema fentetorSchema = doc.FindSchema(false);
+                if (fentetorSchema == null)
+                    return null;
+
+                DataStorage dataStorage = doc.FindDataStorage(fentetorSchema, false);
+                if (dataStorage == null)
+                    return null;
+
+                Entity entity = dataStorage.GetEntity(fentetorSchema);
+                if (entity == null || !entity.IsValid())
+                    return null;
+
+                string sSettingMainStrDataJson = entity.Get<string>(dataJsonField);
+                if (sSettingMainStrDataJson == null)
+                    return null;
+
+                sSettingMainStrDataJson = TagExtensions5.AddEmptyJsonArrays(sSettingMainStrDataJson);
+
+                JsonSerializerSettings jsonsettings = new JsonSerializerSettings();
+                jsonsettings.Formatting = Newtonsoft.Json.Formatting.Indented;
+                jsonsettings.TypeNameHandling = TypeNameHandling.All;
+                var res = JsonConvert.DeserializeObject<SettingsFile>(sSettingMainStrDataJson, jsonsettings);
+
+                TagExtensions5.RestoreTagBindings(res);
+
+                res.FillMissingScales();
+
+                return res;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+                return null;
+            }
+        }
+
+        private static void FillMissingScales(this SettingsFile settingsFile)
+        {
+            List<TagRequest> requests = settingsFile.Catalog.Rows
+                .Select(row => row.RowOptions)
+                .Select(options => options.GetRequest().GetTagRequest())
+                .ToList();
+            requests.AddRange(settingsFile.Catalog.Dimensions
+                .Select(dimension => dimension.Dimension)
+                .Select(format => format.GetRequest().GetTagRequest()));
+            requests.AddRange(settingsFile.Catalog.Leaders
+                .Select(leader => leader.LeaderStyle)
+                .Select(style => style.GetRequest().GetTagRequest()));
+
+            foreach (TagRequest request in requests)
+            {
+                if (double.IsNaN(request.GetScale()))
+                    request.SetScale(100d);
+            }
+        }
+
+        public static bool HasConfiguration(this Document doc)
+        {
+            string title = GetDocumentTitle(doc);
+            if (ModelRegistry.Instance.Lookup.TryGetValue(title, out SettingsFile cached) && cached.UseDefaults)
+                return true;
+
+            SettingsFile loaded = LoadConfig(doc);
+            if (loaded == null)
+                return false;
+
+            AlignConfig catalog = loaded.Catalog;
+            return catalog.Rows.Count + catalog.Dimensions.Count + catalog.Leaders.Count > 0;
+        }
+
+        public static LayoutRules BuildTagStyleMap(this AlignConfig config, int mode, View view)
+        {
+            if (mode == 0 || mode == 1 || mode == 2)
+                config.Layout.SetMode((LayoutMode)mode);
+
+            LayoutRules rules = ActiveViewAccessor.CreateRules(config.Layout, 0.001);
+            Document doc = RevitSession.ActiveDocument;
+            ClashHelpers.PrepareFilters(rules.GetFilters(), doc, view);
+
+            Dictionary<string, TagSetBase> setsByLabel = config.Rows.Cast<TagSetBase>()
+                .Concat(config.Dimensions)
+                .Concat(config.Leaders)
+                .ToDictionary(tagSet => tagSet.Label, tagSet => tagSet);
+
+            Dictionary<string, List<TagEntry>> entriesByLabel = config.Rows.ToDictionary(
+                row => row.Label,
+                row => row.Entries.Where(entry => entry.TagText != null).ToList());
+            config.Dimensions.ForEach(dimension => entriesByLabel[dimension.Label] = dimension.Entries);
+            config.Leaders.ForEach(leader => entriesByLabel[leader.Label] = leader.Entries);
+
+            foreach (FilterElement filter in rules.GetFilters())
+            {
+                if (!setsByLabel.TryGetValue(filter.GetLabel(), out TagSetBase tagSet))
+                    continue;
+
+                if (entriesByLabel.TryGetValue(filter.GetLabel(), out List<TagEntry> entries))
+                {
+                    List<string> filterNames = entries
+                        .Where(entry => entry.Placement.Role == ParameterRole.RevitFilter)
+                        .Select(entry => entry.TagText)
+                        .ToList();
+                    filter.GetCategoryInfo().SetFilterNames(filterNames);
+                }
+
+                TagRequest request = ActiveViewAccessor.GetRequest(filter).GetTagRequest();
+                if (!tagSet.IsLocked || mode == 4)
+                    request.SetTolerance(0.001);
+
+                if (request.GetAngle() == 0d)
+                    request.SetAngleSnap(0d);
+                else if (request.GetAngle() == 90d)
+                    request.SetAngleSnap(90d);
+                else
+                    request.SetAngleSnap(-1d);
+
+                List<TagGroupItem> items = request.GetItems();
+                TagGroupItem startItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.Start);
+                if (startItem == null)
+                    continue;
+
+                if (tagSet.IsSelected)
+                {
+                    TagGroupItem aboveItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.Above);
+                    if (aboveItem == null)
+                    {
+                        aboveItem = ListExtensions.Clone(startItem);
+                        aboveItem.SetSide(CategoryKey.Above);
+                        items.Add(aboveItem);
+                    }
+                }
+                if (request.HasBelowPosition())
+                {
+                    TagGroupItem belowItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.Below);
+                    if (belowItem == null)
+                    {
+                        belowItem = ListExtensions.Clone(startItem);
+                        belowItem.SetSide(CategoryKey.Below);
+                        items.Add(belowItem);
+                    }
+                }
+                if (request.HasEndPosition())
+                {
+                    TagGroupItem endItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.End);
+                    if (endItem == null)
+                    {
+                        endItem = ListExtensions.Clone(startItem);
+                        endItem.SetSide(CategoryKey.End);
+                        items.Add(endItem);
+                    }
+                }
+                if (!tagSet.IsHidden)
+                {
+                    for (int i = 0; i < items.Count; i++)
+                    {
+                        if (items[i].GetSide() == CategoryKey.Start)
+                            items.RemoveAt(i);
+                    }
+                }
+            }
+
+            rules.GetRequest().SetContext(DetermineDomainMode());
+            return rules;
+        }
+
+        public static Schema FindSchema(this Document doc, bool createIfMissing)
+        {
+            IList<Schema> schemas = Schema.ListSchemas();
+            if (schemas != null)
+            {
+                foreach (Schema schema in schemas)
+                {
+                    if (schema.GUID == schemaGuid)
+                        return schema;
+                }
+            }
+            return createIfMissing ? CreateSchema() : null;
+        }
+
+        private static Schema CreateSchema()
+        {
+            SchemaBuilder builder = new SchemaBuilder(schemaGuid);
+            builder.SetReadAccessLevel(AccessLevel.Vendor);
+            builder.SetWriteAccessLevel(AccessLevel.Vendor);
+            builder.SetVendorId(vendorId);
+            builder.SetSchemaName(schemaName);
+            builder.AddSimpleField(dataFieldName, typeof(string));
+            builder.AddSimpleField(dataJsonField, typeof(string));
+            return builder.Finish();
+        }
+
+        public static DataStorage FindDataStorage(this Document doc, Schema schema, bool createIfMissing)
+        {
+            string storageKey = GetStorageKey(doc);
+            foreach (DataStorage dataStorage in new FilteredElementCollector(doc).OfClass(typeof(DataStorage)))
+            {
+                Entity entity = dataStorage.GetEntity(schema);
+                if (entity == null || !entity.IsValidObject || !entity.IsValid())
+                    continue;
+
+                string value = null;
+                try
+                {
+                    value = entity.Get<string>(dataFieldName);
+                }
+                catch (Exception)
+                {
+                }
+                if (value == null)
+                    continue;
+                if (value == storageKey)
+                    return dataStorage;
+            }
+
+            if (createIfMissing)
+            {
+                DataStorage created = DataStorage.Create(doc);
+                return created;
+            }
+            return null;
+        }
+
+        public static string GetStorageKey(this Document doc)
+        {
+            return storageKeyPrefix + StringTable.LazyString376() + GetDocumentTitle(doc);
+        }
+
+        public static string GetViewNumber(this View view)
+        {
+            BuiltInParameter parameter = view is ViewSheet ? BuiltInParameter.SHEET_NUMBER : BuiltInParameter.VIEWPORT_SHEET_NUMBER;
+            return view.get_Parameter(parameter)?.AsString();
+        }
+
+        public static string GetViewName(this View view)
+        {
+            BuiltInParameter parameter = view is ViewSheet ? BuiltInParameter.SHEET_NAME : BuiltInParameter.VIEWPORT_SHEET_NAME;
+            return view.get_Parameter(parameter)?.AsString();
+        }
+
+        public static bool IsLinkedTag(this Element element)
+        {
+            Document doc = element.Document;
+            if (element is IndependentTag independentTag)
+            {
+                List<LinkElementId> taggedIds = independentTag.GetTaggedElementIds().ToList();
+                foreach (LinkElementId taggedId in taggedIds)
+                {
+                    if (IsUnloadedLink(taggedId, doc))
+                        return true;
+                }
+            }
+            else if (element is SpatialElementTag spatialTag)
+            {
+                if (!spatialTag.IsTaggingLink)
+                    return false;
+                if (spatialTag is RoomTag roomTag)
+                    return IsUnloadedLink(roomTag.TaggedRoomId, doc);
+                if (spatialTag is SpaceTag || spatialTag is AreaTag)
+                    return true;
+            }
+            return false;
+        }
+
+        private static bool IsUnloadedLink(this LinkElementId linkElementId, Document doc)
+        {
+            if (linkElementId == null)
+                return false;
+            if (linkElementId.LinkInstanceId == ElementId.InvalidElementId)
+                return false;
+
+            Element element = doc.GetElement(linkElementId.LinkInstanceId);
+            if (element == null)
+                return false;
+            if (!(element is RevitLinkInstance linkInstance))
+                return false;
+            return linkInstance.GetLinkDocument() == null;
+        }
+
+        public static LogicalOrFilter CreateViewFilter()
+        {
+            List<ElementFilter> filters = new List<ElementFilter>();
+            filters.Add(new ElementClassFilter(typeof(ViewPlan)));
+            filters.Add(new ElementClassFilter(typeof(ViewSheet)));
+            filters.Add(new ElementClassFilter(typeof(ViewSection)));
+            return new LogicalOrFilter(filters);
+        }
+
+        public static string ToHashedName(this string text, bool usePlainPrefix)
+        {
+            if (usePlainPrefix)
+                return StringTable.LazyString369() + text;
+
+            char prefix = 'x';
+            using (SHA256 sha256 = SHA256.Create())
+            {
+                byte[] hash = sha256.ComputeHash(Encoding.UTF8.GetBytes(text));
+                byte[] head = new byte[8];
+                Array.Copy(hash, head, 8);
+                string hex = BitConverter.ToString(head).Replace(StringTable.LazyString376(), StringTable.LazyString68()).ToLower();
+                return string.Format(StringTable.LazyString390(), prefix, hex);
+            }
+        }
+
+        public static string GetViewSignature(this View view)
+        {
+            string viewTypeNames = string.Join(StringTable.LazyString96(), ViewTypeCatalog.ViewTypeNames.Values.Select(name => StringTable.LazyString495() + name));
+            string viewType = view == null ? StringTable.LazyString391() : view.ViewType.ToString();
+            return StringTable.LazyString392() + viewTypeNames + StringTable.LazyString393() + viewType + StringTable.LazyString394();
+        }
+
+        public static string GetLengthUnitLabel()
+        {
+            ForgeTypeId unitTypeId = GetLengthUnitId();
+            string label = LabelUtils.GetLabelForUnit(unitTypeId);
+            return label.ToLower();
+        }
+
+        public static ForgeTypeId GetLengthUnitId()
+        {
+            FormatOptions formatOptions = RevitSession.ActiveDocument.GetUnits().GetFormatOptions(SpecTypeId.Length);
+            ForgeTypeId unitTypeId = formatOptions.GetUnitTypeId();
+            if (unitTypeId.TypeId == UnitTypeId.FeetFractionalInches.TypeId)
+            {
+                unitTypeId = UnitTypeId.Feet;
+            }
+            return unitTypeId;
+        }
+
+        public static FilterElement CreateTagAccessor(this TagConfigViewModel viewModel, LayoutSource source, TagRequest request)
+        {
+            FilterElement filter = null;
+            switch (viewModel.TagKind)
+            {
+                case ViewMode.Small:
+                    RowLayout rowLayout = new RowLayout();
+                    rowLayout.SetSource(source);
+                    RowRequest rowRequest = new RowRequest();
+                    rowRequest.SetTagRequest(request);
+                    rowLayout.SetRequest(rowRequest);
+                    filter = rowLayout;
+                    break;
+                case ViewMode.Medium:
+                case ViewMode.Large:
+                    DimensionFormat dimensionFormat = new DimensionFormat();
+                    dimensionFormat.SetSource(source);
+                    DimensionRequest dimensionRequest = new DimensionRequest();
+                    dimensionRequest.SetTagRequest(request);
+                    dimensionFormat.SetRequest(dimensionRequest);
+                    filter = dimensionFormat;
+                    break;
+                case ViewMode.Wide:
+                    LeaderStyleOptions leaderStyle = new LeaderStyleOptions();
+                    leaderStyle.SetSource(source);
+                    LeaderRequest leaderRequest = new LeaderRequest();
+                    leaderRequest.SetTagRequest(request);
+                    leaderStyle.SetRequest(leaderRequest);
+                    filter = leaderStyle;
+                    break;
+            }
+            return filter;
+        }
+
+        public static FilterElement GetAccessorSource(this TagSetBase tagSet)
+        {
+            if (tagSet is RowSettings rowSettings)
+                return rowSettings.RowOptions;
+            if (tagSet is DimensionSettings dimensionSettings)
+                return dimensionSettings.Dimension;
+            if (tagSet is AlignmentSettings alignmentSettings)
+                return alignmentSettings.LeaderStyle;
+            return null;
+        }
+
+        public static ICollectionView CreateFilteredView(this List<CategoryEntry> entries)
+        {
+            if (entries == null)
+                return null;
+
+            CollectionViewSource viewSource = new CollectionViewSource() { Source = entries };
+            if (entries.Count > 0)
+            {
+                viewSource.LiveFilteringProperties.Add(StringTable.LazyString182());
+                viewSource.IsLiveFilteringRequested = true;
+            }
+            ICollectionView collectionView = viewSource.View;
+            return collectionView;
+        }
+
+        public static List<string> GetMatchingResourceNames()
+        {
+            string[] resourceNames = ReadResourceStrings();
+            string pattern = StringTable.LazyString395();
+            Regex regex = new Regex(pattern);
+            List<string> result = new List<string>();
+            foreach (string resourceName in resourceNames)
+            {
+                Match match = regex.Match(resourceName);
+                if (match.Success)
+                {
+                    result.Add(resourceName.Replace(StringTable.LazyString396(), StringTable.LazyString68()).Replace(StringTable.LazyString397(), StringTable.LazyString68()));
+                }
+            }
+            return result;
+        }
+
+        public static string[] ReadResourceStrings()
+        {
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            string resourceName = assembly.GetName().Name + StringTable.LazyString398();
+            using (Stream stream = assembly.GetManifestResourceStream(resourceName))
+            {
+                using (ResourceReader reader = new ResourceReader(stream))
+                {
+                    return reader.Cast<DictionaryEntry>().Select(entry => (string)entry.Key).ToArray();
+                }
+            }
+        }
+
+        public static List<TagTargetType> GetTargetTypes(this ViewMode viewMode)
+        {
+            List<TagTargetType> targetTypes = new List<TagTargetType>() { TagTargetType.TagIndividualHosts };
+            if (viewMode != ViewMode.Wide)
+            {
+                targetTypes.Add(TagTargetType.TagGroupedHosts);
+            }
+            if (viewMode == ViewMode.Small)
+            {
+                targetTypes.Add(TagTargetType.TagTypicalHosts);
+            }
+            else if (viewMode == ViewMode.Medium)
+            {
+                targetTypes.Add(TagTargetType.TagVerticalHosts);
+            }
+            return targetTypes;
+        }
+
+        public static ICollectionView CreateSortedView(this List<ViewSheetItem> items)
+        {
+            if (items == null)
+                return null;
+
+            CollectionViewSource viewSource = new CollectionViewSource() { Source = items };
+            if (items.Count > 0)
+            {
+                viewSource.LiveFilteringProperties.Add(StringTable.LazyString182());
+                viewSource.IsLiveFilteringRequested = true;
+            }
+            ICollectionView collectionView = viewSource.View;
+            if (collectionView != null)
+            {
+                collectionView.SortDescriptions.Add(new SortDescription(StringTable.LazyString399(), ListSortDirection.Ascending));
+                collectionView.SortDescriptions.Add(new SortDescription(StringTable.LazyString214(), ListSortDirection.Ascending));
+            }
+            return collectionView;
+        }
+
+        public static string dataFieldName = StringTable.LazyString400();
+        public static string dataJsonField = StringTable.LazyString401();
+        private static string schemaName = StringTable.LazyString3();
+        private static string vendorId = StringTable.LazyString3();
+        private static Guid schemaGuid = new Guid(StringTable.LazyString402());
+        public static readonly string storageKeyPrefix = StringTable.LazyString403();
+    }
+}

@@ -1,0 +1,461 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.Mechanical;
+using Fentetor.App;
+using Fentetor.Data;
+using App.Codes;
+using App.ElementExport;
+using App.Strings;
+using CurveHelpers;
+using ElementHelpers;
+using ElementModel;
+using GeometryModel;
+using ItemOperations;
+using KeyHelpers;
+using ScheduleModel;
+
+namespace RevitTagging
+{
+    public static partial class TagExtensions4
+    {
+        public static List<TagViewEntry> BuildTagRecords(
+            this List<TagElement> tags,
+            List<TagRecord> records,
+            FilterSet filterSet,
+            Dictionary<ElementId, double> offsets
+        )
+        {
+            var result = new List<TagViewEntry>();
+
+            var count = tags.Count;
+            for (int z = 0; z < count; z++)
+            {
+                var record = records[z];
+                var tag = tags[z];
+                var elementId = record.GetElementId();
+                GateChecks.SetStatus(string.Format(StringTable.LazyString355(), elementId));
+
+                if (GateChecks.UpdateProgress(StringTable.LazyString356(), z, count))
+                    break;
+
+                var hosts = new List<ElementKey>();
+                if (tag is ItemRecord itemRecord)
+                {
+                    hosts = itemRecord.GetItems()
+                        .Select(x => ActiveViewAccessor.GetKey(x))
+                        .ToList();
+                }
+                else
+                {
+                    hosts.Add(ActiveViewAccessor.GetKey(tag.GetPrimaryItem()));
+                }
+
+                if (!offsets.TryGetValue(elementId, out double offset))
+                    offset = 0.0;
+
+                var entry = BuildTagRecord(tag, record, hosts, offset);
+                result.Add(entry);
+            }
+
+            return result;
+        }
+
+        private static TagViewEntry BuildTagRecord(
+            this TagElement tag,
+            TagRecord record,
+            List<ElementKey> hosts,
+            double offset
+        )
+        {
+            int clashCount = tag.GetClashSet().GetHostClashes()
+                .Concat<ClashItem>(tag.GetClashSet().GetLinkClashes())
+                .Concat<ClashItem>(tag.GetClashSet().GetTagClashes())
+                .Count();
+
+            var doc = RevitContext.ActiveDocument;
+            var tagElement = doc.GetElement(TagExtensions3.GetLeaderData(tag).TagId);
+            var splitted = TagExtensions3.GetTypeName(tagElement).Split(':');
+            var entry = new TagViewEntry
+            {
+                Hosts = hosts,
+                TagElementId = tagElement.Id,
+                LeaderSettings = record,
+                TagStyle = tag,
+                CategoryName = tagElement.Category?.Name,
+                ElementClashCount = clashCount,
+                ViewName = TagExtensions3.GetOwnerView(tagElement)?.Name,
+                TagClashCount = TagExtensions3.GetLeaderCount(tag),
+                FamilyName = splitted.First(),
+                TypeName = splitted.Last(),
+                Offset = Math.Max(offset, 0d)
+            };
+
+            return entry;
+        }
+
+        public static List<TagViewEntry> ToTagRecords(this List<TagElement> tags)
+        {
+            var result = new List<TagViewEntry>();
+            foreach (var one in tags)
+            {
+                var entry = ToTagRecord(one);
+                var oldRecord = TagExtensions3.GetLeaderData(one).Record;
+                entry.LeaderSettings = oldRecord;
+                result.Add(entry);
+            }
+            return result;
+        }
+
+        private static TagViewEntry ToTagRecord(this TagElement tag)
+        {
+            List<ElementKey> hosts = new List<ElementKey>();
+            if (tag is ItemRecord itemRecord && itemRecord.GetItems().Any())
+            {
+                hosts = itemRecord.GetItems().Select(item => ActiveViewAccessor.GetKey(item)).ToList();
+            }
+            else
+            {
+                hosts.Add(ActiveViewAccessor.GetKey(tag));
+            }
+
+            int clashCount = tag.GetClashSet().GetHostClashes()
+                .Concat<ClashItem>(tag.GetClashSet().GetLinkClashes())
+                .Concat<ClashItem>(tag.GetClashSet().GetTagClashes())
+                .Count();
+
+            var doc = RevitContext.ActiveDocument;
+            var tagEle = doc.GetElement(TagExtensions3.GetLeaderData(tag)?.TagId);
+            var splitted = TagExtensions3.GetTypeName(tagEle).Split(':');
+
+            var entry = new TagViewEntry
+            {
+                Hosts = hosts,
+                TagElementId = tagEle.Id,
+                TagStyle = tag,
+                ElementClashCount = clashCount,
+                ViewName = TagExtensions3.GetOwnerView(tagEle)?.Name,
+                CategoryName = tagEle.Category?.Name,
+                TagClashCount = TagExtensions3.GetLeaderCount(tag),
+                FamilyName = splitted.First(),
+                TypeName = splitted.Last()
+            };
+            return entry;
+        }
+
+        public static List<TagElement> ToTagModels(
+            this List<TagRecord> records,
+            FilterSet filterSet
+        )
+        {
+            var lookup = filterSet.BuildTagLookup();
+
+            return records
+                .Select(record => record.CreateTagModel(filterSet, lookup))
+                .Where(tag => tag != null)
+                .ToList();
+        }
+
+        public static TagElement CreateTagModel(
+            this TagRecord record,
+            FilterSet filterSet,
+            Dictionary<ElementKey, List<CenterBase>> lookup
+        )
+        {
+            var first = record.GetItems().FirstOrDefault();
+            if (first == null) return null;
+
+            var key = ActiveViewAccessor.GetKey(first);
+
+            if (!lookup.TryGetValue(key, out var items))
+                return null;
+
+            var template = items.FirstOrDefault();
+            if (template == null) return null;
+
+            TagElement tag = new TagElement();
+            if (template is GroupedElement)
+            {
+                var grouped = new ItemRecord();
+                grouped.SetItems(items);
+                tag = grouped;
+            }
+            else if (template is ConnectedElement)
+            {
+                var connected = new PlanarElement();
+                connected.SetItems(items);
+                tag = connected;
+            }
+            else if (template is ModelItem)
+            {
+                tag = new SolidElement();
+            }
+
+            tag.SetPrimaryItem(first);
+
+            var doc = RevitContext.ActiveDocument;
+            var elementId = record.GetElementId();
+            var element = doc.GetElement(elementId);
+
+            if (element is IndependentTag independentTag && independentTag.MultiLeader)
+            {
+                var multiLeader = new ItemRecord();
+                multiLeader.SetItems(record.GetItems());
+                multiLeader.SetPrimaryItem(record.GetItems().FirstOrDefault());
+                tag = multiLeader;
+            }
+            TagExtensions5.SetAttachedElementId(tag, elementId);
+            tag.SetSession(record.ToTagSession());
+
+            TagDictionaryHelper.UpdateTag(tag);
+
+            ItemWrapper match = null;
+            if (filterSet.Overrides.TryGetValue(ActiveViewAccessor.GetKey(tag.GetPrimaryItem()), out var source))
+            {
+                long typeId = CurveProvider.GetIdValue(element.GetTypeId());
+                match = source.GetWrappers()
+                    .FirstOrDefault(o => ActiveViewAccessor.GetTypeId(o.GetTagType()) == typeId);
+            }
+
+            if (tag is ItemRecord itemRecord)
+            {
+                if (match != null)
+                {
+                    itemRecord.SetPlacement(TagExtensions3.ToTagOrientation(match.GetTagType().GetTargetCode()));
+                }
+                else if (tag.GetSession().GetLeaderEnd() != null)
+                {
+                    if (tag.GetSession().GetElbow() == null)
+                        itemRecord.SetPlacement(TagKind.AnyModelDirection);
+                    else
+                        itemRecord.SetPlacement(TagKind.Horizontal);
+                }
+            }
+            else if (tag is PlanarElement planar)
+            {
+                if (match != null)
+                {
+                    planar.SetPlacement(TagExtensions3.ToLeaderAttachment(match.GetTagType().GetTargetCode()));
+                }
+                else if (tag.GetSession().GetLeaderEnd() != null)
+                {
+                    planar.SetPlacement(LeaderAttachment.Free);
+                }
+            }
+            else if (tag is SolidElement solid)
+            {
+                if (match != null)
+                {
+                    solid.SetPlacement(TagExtensions3.FlipLeaderSide(match.GetTagType().GetTargetCode()));
+                }
+                else if (tag.GetSession().GetLeaderEnd() != null)
+                {
+                    if (tag.GetSession().GetElbow() == null)
+                        solid.SetPlacement(LeaderSide.Right);
+                    else
+                        solid.SetPlacement(LeaderSide.Left);
+                }
+            }
+
+            return tag;
+        }
+
+        private static TagSession ToTagSession(this TagRecord record)
+        {
+            var session = new TagSession();
+            session.SetHeadPosition(record.GetHeadPosition());
+            session.SetOrigin(record.GetOrigin());
+            session.SetDirection(record.GetDirection());
+            session.SetWidth(record.GetWidth());
+            session.SetHeight(record.GetHeight());
+
+            GeometryCurve last = null, first = null;
+            if (record.GetCurves().Count == 1)
+                last = record.GetCurves().First();
+            else if (record.GetCurves().Count > 1)
+            {
+                last = record.GetCurves().LastOrDefault();
+                first = record.GetCurves().FirstOrDefault();
+            }
+
+            if (first != null)
+            {
+                session.SetFirstCurve(first);
+                session.SetFirstLength(CurveMeasures.GetLength(first));
+                session.SetFirstFarPoint(CurveMeasures.GetPoints(first)
+                    .OrderByDescending(s => CurveMeasures.DistanceTo(s, session.GetHeadPoint()))
+                    .FirstOrDefault());
+                session.SetFirstNearPoint(CurveMeasures.GetPoints(first)
+                    .OrderBy(s => CurveMeasures.DistanceTo(s, session.GetHeadPoint()))
+                    .FirstOrDefault());
+            }
+
+            if (last != null)
+            {
+                session.SetLastCurve(last);
+                session.SetLastLength(CurveMeasures.GetLength(last));
+                var corner = session.GetElbow() ?? session.GetHeadPoint();
+                session.SetLastFarPoint(CurveMeasures.GetPoints(last)
+                    .OrderByDescending(s => CurveMeasures.DistanceTo(s, corner))
+                    .FirstOrDefault());
+            }
+
+            return session;
+        }
+
+        public static Dictionary<ElementKey, List<CenterBase>> BuildTagLookup(this FilterSet filterSet)
+        {
+            ItemContext context = filterSet.Scope;
+            var dict = new Dictionary<ElementKey, List<CenterBase>>();
+
+            var groupedSources = context.GetGroupedSources();
+            foreach (var one in groupedSources)
+            {
+                foreach (var item in one.GetItems())
+                {
+                    dict[ActiveViewAccessor.GetKey(item)] = new List<CenterBase> { item };
+                }
+            }
+            var connectedSources = context.GetConnectedSources();
+            foreach (var one in connectedSources)
+            {
+                foreach (var item in one.GetItems())
+                {
+                    dict[ActiveViewAccessor.GetKey(item)] = new List<CenterBase> { item };
+                }
+            }
+            var modelSources = context.GetModelSources();
+            foreach (var one in modelSources)
+            {
+                foreach (var item in one.GetItems())
+                {
+                    dict[ActiveViewAccessor.GetKey(item)] = new List<CenterBase> { item };
+                }
+            }
+            var groupedSets = context.GetGroupedSets();
+            foreach (var one in groupedSets)
+            {
+                foreach (var group in one.GetGroups())
+                {
+                    foreach (var item in group)
+                    {
+                        dict[ActiveViewAccessor.GetKey(item)] = new List<CenterBase>(group);
+                    }
+                }
+            }
+            var connectionSets = context.GetConnectionSets();
+            foreach (var one in connectionSets)
+            {
+                foreach (var group in one.GetGroups())
+                {
+                    foreach (var item in group)
+                    {
+                        dict[ActiveViewAccessor.GetKey(item)] = new List<CenterBase>(group);
+                    }
+                }
+            }
+            var nestedSets = context.GetNestedSets();
+            foreach (var one in nestedSets)
+            {
+                foreach (var group in one.GetGroups())
+                {
+                    foreach (var item in group)
+                    {
+                        dict[ActiveViewAccessor.GetKey(item)] = new List<CenterBase>(group);
+                    }
+                }
+            }
+
+            return dict;
+        }
+
+        public static (long, long) GetTaggedIds(this Element element)
+        {
+            long hostId = -1;
+            long linkId = -1;
+            if (element is IndependentTag t)
+            {
+                LinkElementId l = null;
+                foreach (var v in t.GetTaggedElementIds())
+                {
+                    l = v;
+                    break;
+                }
+                linkId = CurveProvider.GetIdValue(l.LinkInstanceId);
+                hostId = (linkId == -1)
+                         ? CurveProvider.GetIdValue(l.HostElementId)
+                         : CurveProvider.GetIdValue(l.LinkedElementId);
+            }
+            else if (element is SpaceTag s)
+                hostId = CurveProvider.GetIdValue(s.Space.Id);
+            else if (element is RoomTag r)
+            {
+                linkId = CurveProvider.GetIdValue(r.TaggedRoomId.LinkInstanceId);
+                hostId = (linkId == -1)
+                         ? CurveProvider.GetIdValue(r.TaggedRoomId.HostElementId)
+                         : CurveProvider.GetIdValue(r.TaggedRoomId.LinkedElementId);
+            }
+            return (hostId, linkId);
+        }
+
+        public static Element GetTaggedElement(this Element element)
+        {
+            var pair = GetTaggedIds(element);
+            long hostId = pair.Item1;
+            long linkId = pair.Item2;
+
+            Document doc = RevitContext.ActiveDocument;
+            if (linkId != -1L)
+            {
+                var lEle = doc.GetElement(VectorConverter.ToElementId(linkId)) as RevitLinkInstance;
+                doc = lEle?.GetLinkDocument();
+            }
+            return doc?.GetElement(VectorConverter.ToElementId(hostId));
+        }
+
+        public static int ToGroupStyleCode(this TagGroupStyle style)
+        {
+            switch (style)
+            {
+                case TagGroupStyle.Room: return 0;
+                case TagGroupStyle.Space: return 1;
+                case TagGroupStyle.Distance: return 2;
+                default: return 4;
+            }
+        }
+
+        public static List<Element> GetTaggedElements(this IndependentTag tag)
+        {
+            var eles = new List<Element>();
+            var doc = RevitContext.ActiveDocument;
+            var ids = GetTaggedIdPairs(tag);
+            foreach (var (hostId, linkedId) in ids)
+            {
+                var source = doc;
+                if (linkedId != -1L)
+                    source = (source.GetElement(VectorConverter.ToElementId(linkedId)) as RevitLinkInstance)?.GetLinkDocument();
+
+                var e = source?.GetElement(VectorConverter.ToElementId(hostId));
+                if (e != null)
+                    eles.Add(e);
+            }
+            return eles;
+        }
+
+        public static List<(long, long)> GetTaggedIdPairs(this IndependentTag tag)
+        {
+            var pairs = new List<(long, long)>();
+            foreach (LinkElementId l in tag.GetTaggedElementIds())
+            {
+                var linkId = CurveProvider.GetIdValue(l.LinkInstanceId);
+                var hostId = (linkId == -1)
+                           ? CurveProvider.GetIdValue(l.HostElementId)
+                           : CurveProvider.GetIdValue(l.LinkedElementId);
+                pairs.Add((hostId, linkId));
+            }
+            return pairs;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace App.Core
+{
+    /// <summary>
+    /// Adds no members; all behaviour comes from ComponentBase.
+    /// </summary>
+    public class Handler : ComponentBase
+    {
+        public Handler() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using App.Resources;
+
+namespace App.Descriptors
+{
+    /// <summary>
+    /// Factor 1 only; remaining settings zero.
+    /// </summary>
+    public class Anchor : Descriptor
+    {
+        public override string Label { get; } = StringTable.GetString5026();
+        public override int Factor { get; } = 1;
+    }
+}

@@ -1,0 +1,19 @@
+using x6a2cd1f8a574f009;
+
+namespace App.Models
+{
+    /// <summary>
+    /// Both strings start from the same string-table entry, so Title and Subtitle match until
+    /// edited.
+    /// </summary>
+    public class LabelPair : IConfigurable, IEntity
+    {
+        public virtual string Title { get; set; } = App.Resources.StringTable.TextEntry10();
+
+        public virtual string Subtitle { get; set; } = App.Resources.StringTable.TextEntry10();
+
+        public LabelPair ()
+        {
+        }
+    }
+}

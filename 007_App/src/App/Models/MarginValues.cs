@@ -1,0 +1,18 @@
+using x6a2cd1f8a574f009;
+
+namespace App.Models
+{
+    /// <summary>
+    /// Top and Bottom default to zero and are not checked against each other or against negatives.
+    /// </summary>
+    public class MarginValues : IConfigurable, IEntity
+    {
+        public virtual double Top { get; set; } = 0;
+
+        public virtual double Bottom { get; set; } = 0;
+
+        public MarginValues ()
+        {
+        }
+    }
+}

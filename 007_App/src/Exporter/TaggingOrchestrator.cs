@@ -1,0 +1,1470 @@
+namespace Exporter
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Diagnostics;
+    using System.Linq;
+    using Annotations2;
+    using App.Resources;
+    using Autodesk.Revit.DB;
+    using Autodesk.Revit.DB.Architecture;
+    using Autodesk.Revit.DB.Electrical;
+    using Autodesk.Revit.DB.Mechanical;
+    using Autodesk.Revit.UI;
+    using Geometry.Extensions;
+    using Model;
+    using RevitElementFactory;
+    using x0656fa0a0eba7c1b;
+    using x25be1a95238f2a26;
+    using x49477a8d420d3da1;
+    using xcd4cb1670ff8d592;
+    using xef3e9055941e98ea;
+
+    /// <summary>
+    /// Contains the Tagging Assistant functionality.
+    /// </summary>
+    public static class TaggingOrchestrator
+    {
+        private static string progress;
+
+        private static CC results;
+
+        /// <summary>
+        /// Tags the specified views of the document.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        /// <param name="views">The views.</param>
+        /// <param name="settings">The settings.</param>
+        /// <param name="elements">The elements.</param>
+        public static void TagViews(this Document doc, List<View> views, ExportRequest settings, List<Element> elements)
+        {
+            // Only enabled filters count. With none enabled the command stops before any view is
+            // opened or changed.
+            ExportFilter[] enabledFilters = settings.x2d9f635d5f1b68b7.Where(e => e.x44db9625b8387c1b.x46cb37fcc98ccd47).ToArray();
+            if (!enabledFilters.Any())
+            {
+                Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2144());
+                return;
+            }
+
+            // The results are kept in a static field so that OnTaggingProgress, which is an event
+            // handler, can add to them. Each run starts a new one.
+            results = new CC();
+
+            var previousViewId = default(ElementId);
+
+            var sw = Stopwatch.StartNew();
+
+            var qzs = new List<Qz>();
+            var eltss = new List<List<Element>>();
+
+            for (var i = 0; i < views.Count; i++)
+            {
+                var view = views[i];
+
+                if (view == null || !view.IsValidObject)
+                {
+                    Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2145());
+                    continue;
+                }
+
+                // The progress text is also static, because ExecuteTagPlacement reads it to label
+                // its progress step.
+                progress = string.Format(StringTable.GetString656(), i + 1, views.Count);
+                if (TraceHost.cNG.cNL.xa87e6872751523b6())
+                {
+                    break; // cancelled
+                }
+
+                // Only plan and section views are tagged. Other view types are reported and left
+                // unopened.
+                if (!(view is ViewPlan) && !(view is ViewSection))
+                {
+                    ReportUnsupportedView(view);
+                    continue;
+                }
+
+                WarnHiddenAnnotationCategories(view, enabledFilters);
+
+                if (!ActivateViewForTagging(doc, view, previousViewId))
+                {
+                    continue;
+                }
+
+                // The previous ID is only recorded after a view opens successfully. The next
+                // activation then closes that window, not a view that failed to open.
+                previousViewId = view.Id;
+
+                var zoomed = false;
+
+                Cc viewState = null;
+
+                try
+                {
+                    var sbols = ElementExtensions.x1d7a3ff6e5b47148(settings, view.Scale);
+
+                    viewState = by.x22a54d21bd5a810c(view);
+
+                    ZoomToView(doc, view);
+
+                    var vis = ElementExtensions.xc13b68459326ddcb(sbols, doc, view);
+                    var indts = elements?.Select(e => ElementExtensions.x271106e3b6b232ca(e, vis)).ToList();
+                    // Old tags are deleted before the layout is built, so the layout does not
+                    // avoid tags that are about to be replaced.
+                    PlaceMissingTags(sbols, indts, vis);
+                    vis.cMw = ElementExtensions.BuildTagBundle(sbols, vis);
+                    var sf = ElementExtensions.x04dcf8175b4d0056(vis, indts, sbols);
+
+                    if (TraceHost.cNG.cNL.xa87e6872751523b6()) // check for cancellation again
+                    {
+                        // Continuing inside the try still runs the finally block, so the view
+                        // state and zoom are restored before the loop checks for cancellation
+                        // again.
+                        continue;
+                    }
+
+                    // The second call is made with true in the finally block to undo this one, and
+                    // only if this call reported a change.
+                    zoomed = by.x23fd7955e1e6eec7(doc, view, false);
+                    ZoomToView(doc, view);
+
+                    var qz = TagSingleView(view, sbols, vis, indts, sf);
+                    // A null report means the view had nothing to tag. It adds nothing to the
+                    // summary lists, so qzs and eltss stay the same length and line up by index,
+                    // as BuildSummaryRows expects.
+                    if (qz == null)
+                    {
+                        continue;
+                    }
+
+                    by.x0a063740604c7d1e(qz);
+
+                    var elts = bY.x1331275bc537b4c2(qz, vis, sf, settings);
+                    eltss.Add(elts);
+                    qzs.Add(qz);
+                }
+                catch (Exception ex)
+                {
+                    Logger.x12fda70f04f7dce3(StringTable.CachedString2146() + view.Name + StringTable.CachedString2147() + ex.Message);
+                }
+                finally
+                {
+                    // This runs on every path, including errors and cancellation, so a progress
+                    // step started for the view is always closed.
+                    TraceHost.cNG.cNL.xa3801e7c31602ccf();
+
+                    if (zoomed)
+                    {
+                        zoomed = false;
+                        by.x23fd7955e1e6eec7(doc, view, true);
+                        ZoomToView(doc, view);
+                    }
+
+                    by.xf56bc25a4160905e(view, viewState);
+                }
+            }
+
+            sw.Stop();
+            TraceHost.cNG.cNL.x271e752e7dda3047();
+
+            if (settings.x6dd05930a5b2d088)
+            {
+                // The summary is only shown when the settings ask for it, and only if some element
+                // failed.
+                ShowTaggingSummary(qzs, eltss, sw.Elapsed);
+            }
+        }
+
+        /// <summary>
+        /// Tags the specified view.
+        /// </summary>
+        /// <param name="view">The view.</param>
+        /// <param name="sbols">The settings.</param>
+        /// <param name="vis">The document context.</param>
+        /// <param name="elements">The elements.</param>
+        /// <param name="sf">The export scope.</param>
+        /// <returns>The tagging report of the view, or null.</returns>
+        public static Qz TagSingleView(this View view, ExportRequest sbols, DocumentContext vis, List<ElementKey> elements, ExportScope sf)
+        {
+            var mepElements = ElementExtensions.x47562f18dd28e882(sf);
+
+            if (!mepElements.Any())
+            {
+                ReportNoTagCategories(view);
+                return null;
+            }
+
+            var mwIn = BuildTagModel(view, sbols, vis, elements, sf, mepElements);
+
+            if (mwIn == null)
+            {
+                return null;
+            }
+
+            // Later records with the same key overwrite earlier ones, so each element keeps one
+            // record.
+            Dictionary<ElementKey, TagRecordCache> dcsSF = CollectTaggableItems(mwIn);
+
+            ResolveTagDuplicates(
+                mwIn,
+                dcsSF,
+                vis);
+
+            MarkFlaggedTags(mwIn);
+
+            mwIn.Meshes = ElementExtensions.CollectTagRecords(vis, dcsSF).Cast<Scene>().ToList();
+
+            var taggedNodes = ExecuteTagPlacement(mwIn, sbols, view).Nodes;
+            // The placed nodes are filtered before they are stored in the report. The summary only
+            // sees nodes that pass this check.
+            taggedNodes = taggedNodes.Where(e => Pipeline.DataLoader.x0bab0e264c216789(e)).ToList();
+
+            var qz = new Qz
+            {
+                DyI = view.Name,
+                Dyh = view.Id.IntegerValue,
+                DIT = taggedNodes,
+            };
+
+            var deQue = ElementExtensions.x9dd294b5352991c1(sf, vis);
+            // Values are written back after placement, in a separate transaction from the tag
+            // deletion.
+            ApplyTagParameters(vis.cMv, deQue);
+
+            return qz;
+        }
+
+        /// <summary>
+        /// Builds the tag model of the view.
+        /// </summary>
+        /// <param name="view">The active view.</param>
+        /// <param name="sbols">The settings.</param>
+        /// <param name="vis">The document context.</param>
+        /// <param name="elements">The elements.</param>
+        /// <param name="sf">The export scope.</param>
+        /// <param name="mepElements">The element bundles.</param>
+        /// <returns>The layer, or null.</returns>
+        public static Layer BuildTagModel(this View view, ExportRequest sbols, DocumentContext vis, List<ElementKey> elements, ExportScope sf, List<ElementBundle> mepElements)
+        {
+            // prepare
+            var doc = vis.cMv;
+            by.x5ab13702d9eec26c(mepElements, sf, vis, sbols);
+
+            // Cancellation is checked between the long steps, so a cancel stops the view without a
+            // partial layer.
+            if (TraceHost.cNG.cNL.xa87e6872751523b6()) // check for cancellation
+            {
+                return null;
+            }
+
+            // get unique elements
+            var uniqEls = ElementExtensions.x35bf5450e8b1e4d4(mepElements, vis);
+
+            // When the unique count equals the total, no element was removed as a duplicate. The
+            // view is treated as having no tag types and is skipped with a report. The check only
+            // holds if the unique call drops the elements it cannot tag.
+            if (uniqEls.Count == mepElements.Sum(e => e.Elements.Count))
+            {
+                ReportMissingTagTypes(sbols, view);
+                return null;
+            }
+
+            var allSizes = ElementExtensions.xa4c0bd359b5ae7d7(mepElements);
+            // The smallest size comes from the converted values divided by ten. For example, a
+            // smallest value of 25 gives 2.5. With no sizes, Min throws.
+            var overallMinSize = allSizes.Select(d => Pipeline.DataLoader.xf433ab1d2b484457(d)).Min() / 10.0;
+
+            vis.cMW.Dyl = ElementExtensions.x890b948989e19df8(mepElements, vis, allSizes);
+            by.x68ab5664ba5ae0ae(vis.cMW);
+
+            var vs = ElementExtensions.CollectSnapshot(sf, doc, sbols, overallMinSize, vis);
+
+            if (TraceHost.cNG.cNL.xa87e6872751523b6())
+            {
+                // check for cancellation after long running op
+                return null;
+            }
+
+            var pipingSysP = ElementExtensions.x8a0f16caccb133c7(sf, vis);
+            var ductSysP = ElementExtensions.xb0c024d343d3ed99(
+                sf,
+                elements,
+                vis,
+                uniqEls,
+                vs,
+                sbols);
+            var oaP = ElementExtensions.x10c0557169c62d62(
+                sf,
+                vis,
+                overallMinSize,
+                uniqEls,
+                vs,
+                sbols);
+
+            if (TraceHost.cNG.cNL.xa87e6872751523b6())
+            {
+                return null;
+            }
+
+            var o = bY.xfc1ef2cff3802601(doc, vis, pipingSysP, ductSysP, oaP, vs);
+            return o;
+        }
+
+        /// <summary>
+        /// Places the tags of the layer in the view.
+        /// </summary>
+        /// <param name="mw">The layer.</param>
+        /// <param name="sbols">The settings.</param>
+        /// <param name="view">The view.</param>
+        /// <returns>The placed tags.</returns>
+        public static Root ExecuteTagPlacement(this Layer mw, ExportRequest sbols, View view)
+        {
+            // The handler is added only for the placement call and removed afterwards, so the
+            // results only get events from this placement.
+            Logger.xcc3fff87d850b93a(new EventHandler<OptionsBase>(OnTaggingProgress));
+            TraceHost.cNG.cNL.xe1ddd7a9308e78fb(string.Format(StringTable.CachedString2148(), progress, view.Id), 10, StringTable.CachedString2149());
+
+            // The asynchronous placement is waited on synchronously, because Revit API calls must
+            // stay on the calling thread.
+            var taggedElements = Pipeline.Dn.x3b635cc4cd74e28c(mw, sbols.x45d7bad46d5d5d7d).GetAwaiter().GetResult();
+
+            TraceHost.cNG.cNL.xa3801e7c31602ccf();
+
+            Logger.xffe30cd423bc38d7(new EventHandler<OptionsBase>(OnTaggingProgress));
+            return taggedElements;
+        }
+
+        /// <summary>
+        /// Reports a view type that can't be tagged.
+        /// </summary>
+        /// <param name="view">The view.</param>
+        public static void ReportUnsupportedView(View view)
+        {
+            Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2150() + view.Name + StringTable.CachedString2151());
+        }
+
+        /// <summary>
+        /// Reports that no taggable elements can be found in the view.
+        /// </summary>
+        /// <param name="view">The view.</param>
+        public static void ReportNoTagCategories(View view)
+        {
+            Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2152() + view.Name + StringTable.CachedString2153());
+        }
+
+        /// <summary>
+        /// Reports that the elements of the view can't be tagged.
+        /// </summary>
+        /// <param name="d">The settings.</param>
+        /// <param name="view">The view.</param>
+        public static void ReportMissingTagTypes(ExportRequest d, View view)
+        {
+            var str = StringTable.CachedString2154() + view.Name + StringTable.CachedString2155();
+
+            if (d.x2d9f635d5f1b68b7.Any(e => e.x44db9625b8387c1b.xb3aae810664f14e1))
+            {
+                str += StringTable.CachedString2156();
+            }
+
+            Logger.xdb7fa1a37a59bfc0(str);
+        }
+
+        /// <summary>
+        /// Checks the view for hidden categories used by Tagging Assistant.
+        /// </summary>
+        /// <param name="view">The view.</param>
+        /// <param name="enabledFilters">The enabled categories.</param>
+        public static void WarnHiddenAnnotationCategories(this View view, ExportFilter[] enabledFilters)
+        {
+            if (view.AreAnnotationCategoriesHidden)
+            {
+                Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2157() + view.Name + StringTable.TextEntry218());
+                return;
+            }
+
+            // Category.GetCategory may return null for an ID that is not a category of this
+            // document, and reading Name would then throw.
+            var hiddenCatNames =
+                enabledFilters
+                    .Select(e => new ElementId(e.x44db9625b8387c1b.xede923f8431974c1))
+                    .Where(d => view.GetCategoryHidden(d))
+                    .Select(d => Category.GetCategory(view.Document, d).Name)
+                    .ToList();
+
+            if (hiddenCatNames.Any())
+            {
+                var str = StringTable.CachedString2158() + view.Name + StringTable.CachedString2159();
+                str += string.Join(StringTable.TextEntry236(), hiddenCatNames);
+                Logger.xdb7fa1a37a59bfc0(str);
+            }
+        }
+
+        /// <summary>
+        /// Changes the active view.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        /// <param name="viewToOpen">The view to open.</param>
+        /// <param name="previouslyOpenedViewId">The previously opened view ID.</param>
+        /// <param name="cleanupPreviousView">Close the previously opened view window.</param>
+        /// <returns>The success of the view change.</returns>
+        public static bool ActivateViewForTagging(this Document doc, View viewToOpen, ElementId previouslyOpenedViewId, bool cleanupPreviousView = true)
+        {
+            if (viewToOpen == null || !viewToOpen.IsValidObject)
+            {
+                Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2160());
+                return false;
+            }
+
+            var uiDoc = new UIDocument(doc);
+
+            var actViewP = uiDoc.ActiveGraphicalView;
+            if (actViewP == null || !actViewP.IsValidObject)
+            {
+                Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2161() + viewToOpen?.Name + StringTable.GetString585());
+                return false;
+            }
+
+            // A view change is only requested, not done right away. It takes effect after the
+            // current API call returns.
+            if (actViewP.Id != viewToOpen.Id)
+            {
+                uiDoc.RequestViewChange(viewToOpen);
+            }
+
+            // close the previously opened view window
+            if (previouslyOpenedViewId == null || !cleanupPreviousView)
+            {
+                return true;
+            }
+
+            var openViewWindows = uiDoc.GetOpenUIViews();
+
+            // With a single open window, the previous view is the current one or already closed.
+            // Closing the only window is avoided.
+            if (openViewWindows.Count == 1)
+            {
+                // Only one window opened, no need to do clean up.
+                return true;
+            }
+
+            foreach (var openedView in openViewWindows)
+            {
+                if (openedView.ViewId != previouslyOpenedViewId)
+                {
+                    continue;
+                }
+
+                openedView.Close();
+                break;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Performs a zoom to fit operation on view.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        /// <param name="view">The view.</param>
+        public static void ZoomToView(this Document doc, View view)
+        {
+            var uiDoc = new UIDocument(doc);
+
+            // Only an open window can be zoomed. If the view has no window yet, nothing happens.
+            foreach (var openedView in uiDoc.GetOpenUIViews())
+            {
+                if (openedView.ViewId != view.Id)
+                {
+                    continue;
+                }
+
+                openedView.ZoomToFit();
+                return;
+            }
+        }
+
+        /// <summary>
+        /// Handles the progress and result events raised while the tags are placed.
+        /// </summary>
+        /// <param name="sender">The sender.</param>
+        /// <param name="e">The event data.</param>
+        public static void OnTaggingProgress(object sender, OptionsBase e)
+        {
+            if (e is Pipeline.qH)
+            {
+                TraceHost.cNG.cNL.xc7b1c3c93ff8225e(e.DcE);
+            }
+            else if (e is Pipeline.qg pe)
+            {
+                results.cMm.AddRange(pe.DyU);
+                results.cMN.AddRange(pe.Dyu);
+                results.cMn.AddRange(pe.DyV);
+                results.cMO.AddRange(pe.Dyv);
+                results.cMo.AddRange(pe.DyW);
+                results.cMP.AddRange(pe.Dyw);
+            }
+        }
+
+        /// <summary>
+        /// Shows the elements that couldn't be tagged.
+        /// </summary>
+        /// <param name="qzs">The view reports.</param>
+        /// <param name="eltss">The placed tags of each view.</param>
+        /// <param name="ts">The elapsed time.</param>
+        public static void ShowTaggingSummary(List<Qz> qzs, List<List<Element>> eltss, TimeSpan ts)
+        {
+            var problemRows = BuildSummaryRows(qzs, eltss);
+
+            if (!problemRows.Any())
+            {
+                return;
+            }
+
+            var fvm = new x85cc7741dadc55b4.De<x94f6d6b219ff468e.gY>
+            {
+                cnX = string.Format(StringTable.CachedString2162(), ts.Minutes, ts.Seconds),
+                cnw = problemRows,
+            };
+
+            var headers = new List<string>();
+
+            if (qzs.Count > 1)
+            {
+                headers.Add(StringTable.CachedString2163());
+            }
+
+            headers.Add(StringTable.CachedString1987());
+
+            var fvt = new App.Core.cT(fvm, headers, null, false, System.Windows.Controls.VirtualizationMode.Recycling, null, false);
+            xcd4cb1670ff8d592.cb.xf99e6e4ec41c44d9(fvt);
+            fvt.Show();
+        }
+
+        /// <summary>
+        /// Compiles the rows of the tagging summary.
+        /// </summary>
+        /// <param name="qzs">The view reports.</param>
+        /// <param name="eltss">The placed tags of each view.</param>
+        /// <returns>The summary rows.</returns>
+        public static List<x94f6d6b219ff468e.gY> BuildSummaryRows(this List<Qz> qzs, List<List<Element>> eltss)
+        {
+            var rc = new List<x94f6d6b219ff468e.gY>();
+
+            for (var i = 0; i < qzs.Count; i++)
+            {
+                var qz = qzs[i];
+                // eltss is indexed in step with qzs, so both lists must have the same length and
+                // order.
+                var elts = eltss[i];
+
+                var elById = MapElementsByTarget(elts);
+
+                foreach (var node in qz.DIT)
+                {
+                    var note = StringTable.TextEntry10();
+
+                    // The first positive counter picks the reason, in this order. A node with
+                    // every counter at zero gets the default note. That note is skipped only if it
+                    // is empty.
+                    if (node.Transform.cuk > 0)
+                    {
+                        note = StringTable.CachedString2164();
+                    }
+                    else if (node.Transform.cuL > 0)
+                    {
+                        note = StringTable.CachedString2165();
+                    }
+                    else if (node.Transform.cuJ > 0)
+                    {
+                        note = StringTable.CachedString2166();
+                    }
+                    else if (node.Transform.cuj > 0)
+                    {
+                        note = StringTable.CachedString2167();
+                    }
+                    else if (node.Transform.cuK > 0)
+                    {
+                        note = StringTable.CachedString2168();
+                    }
+
+                    if (string.IsNullOrEmpty(note))
+                    {
+                        continue;
+                    }
+
+                    var taggedEltId = new ElementId(ElementExtensions.x12156e921bdb6085(node.Owner));
+
+                    // Records are reduced to one per graph item, so an item shared by several
+                    // records is listed once.
+                    var dcs = node
+                        .Transform.cuN
+                        .GroupBy(_ => _.cOL)
+                        .Select(_ => _.First())
+                        .ToList();
+
+                    // Nodes whose element has no tag in this view are left out of the summary.
+                    if (!elById.TryGetValue(taggedEltId, out var taggedElt))
+                    {
+                        continue;
+                    }
+
+                    var ins = string.Join(
+                        StringTable.TextEntry236(),
+                        node.Transform.cul.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
+
+                    var dps = string.Join(
+                        StringTable.TextEntry236(),
+                        node.Transform.cuM.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
+
+                    var ips = string.Join(
+                        StringTable.TextEntry236(),
+                        node.Transform.cum.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
+
+                    var dss = string.Join(
+                        StringTable.TextEntry236(),
+                        dcs.Select(_ => ElementExtensions.x12156e921bdb6085(_.cOL)));
+
+                    rc.Add(new x94f6d6b219ff468e.gY
+                    {
+                        cSq = taggedElt.Id,
+                        cSR = taggedEltId,
+                        cSQ = note,
+                        cSS = qz.DyI,
+                        cSr = new ElementId(qz.Dyh),
+                        cSs = DocumentGeometryExtensions.x06fec9d242068f21(taggedElt),
+                        cSt = ins,
+                        cSU = dps,
+                        cSu = ips,
+                        cST = dss,
+                    });
+                }
+            }
+
+            return rc;
+        }
+
+        /// <summary>
+        /// Turns a tags list into a dictionary keyed off of the IDs of the tagged elements.
+        /// </summary>
+        /// <param name="taggedElts">The tags.</param>
+        /// <returns>Dictionary&lt;ElementId, Element&gt;.</returns>
+        public static Dictionary<ElementId, Element> MapElementsByTarget(this List<Element> taggedElts)
+        {
+            var elById = new Dictionary<ElementId, Element>();
+
+            foreach (var ele in taggedElts)
+            {
+                if (!ele.IsValidObject)
+                {
+                    continue;
+                }
+
+                if (ele is RoomTag rt)
+                {
+                    var q = rt.TaggedRoomId;
+                    // A link instance ID of -1 means the room is in the host document. Otherwise
+                    // the key is the room's ID inside the linked file.
+                    if (q.LinkInstanceId.IntegerValue != -1)
+                    {
+                        elById[rt.TaggedRoomId.LinkedElementId] = ele;
+                    }
+                    else
+                    {
+                        elById[rt.TaggedRoomId.HostElementId] = ele;
+                    }
+                }
+                else if (ele is SpaceTag st)
+                {
+                    elById[st.Space.Id] = ele;
+                }
+                else if (ele is IndependentTag it)
+                {
+                    // Only the first tag source is used. A tag that lists several elements maps
+                    // from that one, and a later tag for the same element replaces the earlier
+                    // one.
+                    var nd = ElementExtensions.GetTagSources(it).FirstOrDefault();
+                    if (nd != null)
+                    {
+                        var ei = new ElementId(nd.cSP);
+                        elById[ei] = ele;
+                    }
+                }
+            }
+
+            return elById;
+        }
+
+        /// <summary>
+        /// Compiles a Dictionary of tag records keyed off of <see cref="ElementKey"/> objects.
+        /// </summary>
+        /// <param name="mwIn">The layer.</param>
+        /// <returns>Dictionary&lt;ElementKey, TagRecordCache&gt;.</returns>
+        public static Dictionary<ElementKey, TagRecordCache> CollectTaggableItems(this Layer mwIn)
+        {
+            var dcsSF = new List<TagRecordCache>();
+
+            dcsSF.AddRange(mwIn.Batches.SelectMany(_ => _.Segments));
+            dcsSF.AddRange(mwIn.Frames.SelectMany(_ => _.Items));
+            dcsSF.AddRange(mwIn.Rows.SelectMany(_ => _.Samples));
+            dcsSF.AddRange(mwIn.Tracks.SelectMany(_ => _.Cells.SelectMany(c => c)));
+            dcsSF.AddRange(mwIn.Banks.SelectMany(_ => _.Rows.SelectMany(r => r)));
+            dcsSF.AddRange(mwIn.Clips.SelectMany(_ => _.Cells.SelectMany(c => c)));
+
+            var dicDCsSF = new Dictionary<ElementKey, TagRecordCache>();
+
+            foreach (var dcSF in dcsSF)
+            {
+                var idSF = ElementExtensions.x271106e3b6b232ca(dcSF);
+                dicDCsSF[idSF] = dcSF;
+            }
+
+            return dicDCsSF;
+        }
+
+        /// <summary>
+        /// Links the tag records to their graph items, merging the items of combined elements.
+        /// </summary>
+        /// <param name="mwIn">The layer.</param>
+        /// <param name="dcsSF">The tag records.</param>
+        /// <param name="vis">The document context.</param>
+        public static void ResolveTagDuplicates(this Layer mwIn, Dictionary<ElementKey, TagRecordCache> dcsSF, DocumentContext vis)
+        {
+            var dsms = mwIn.Lights.Cast<GraphItem>()
+                .Concat(mwIn.Cameras)
+                .Concat(mwIn.Sprites)
+                .ToArray();
+
+            var dicDsms = new Dictionary<ElementKey, GraphItem>();
+
+            foreach (var dsm in dsms)
+            {
+                var id = ElementExtensions.x271106e3b6b232ca(dsm);
+                // The first graph item seen for a key wins. Later duplicates are logged with both
+                // key parts and then dropped.
+                if (dicDsms.ContainsKey(id))
+                {
+                    Logger.xdb7fa1a37a59bfc0(
+                        string.Format(
+                            StringTable.CachedString2169(),
+                            id.cSP,
+                            id.cSp));
+
+                    continue;
+                }
+
+                dicDsms[id] = dsm;
+            }
+
+            var merged = new List<GraphItem>();
+
+            var dicFamDoc = ElementExtensions.x3f175ad96c357d5a(vis.cMv, vis)
+                .ToDictionary(fsf => ElementExtensions.GetLinkInstanceId(fsf, vis), fsf => fsf);
+
+            foreach (var dcSF in dcsSF)
+            {
+                var record = dcSF.Value;
+                var idSF = dcSF.Key;
+
+                // A link ID with no matching entry leaves doc null, so the GetElement call on the
+                // next line throws for that record.
+                dicFamDoc.TryGetValue(idSF.cSp, out var doc);
+                var el = doc.GetElement(new ElementId(idSF.cSP));
+
+                GraphItem dsm = null;
+
+                var guids = ElementExtensions.GetMemberRecords(el, vis);
+
+                // An element with member records has its own graph item and every member's item
+                // merged into one. If no member has an item, the element keeps only its own item,
+                // which may be null.
+                if (guids.Any())
+                {
+                    var mergeDsms = new List<GraphItem>();
+
+                    if (dicDsms.TryGetValue(idSF, out var dsm2))
+                    {
+                        mergeDsms.Add(dsm2);
+                    }
+
+                    var mergedSystem = false;
+
+                    foreach (var guid in guids)
+                    {
+                        if (dicDsms.TryGetValue(guid, out var dsm3))
+                        {
+                            mergedSystem = true;
+                            mergeDsms.Add(dsm3);
+                        }
+                    }
+
+                    // mergedSystem stays false unless some member has an item. In that case
+                    // merging is skipped even when the element's own item exists.
+                    if (!mergedSystem)
+                    {
+                        dsm = dsm2;
+                    }
+                    else
+                    {
+                        dsm = MergeTagGroup(mergeDsms, el, idSF.cSp);
+                        // The source items are gathered here and taken out of the layer later by
+                        // RemoveMergedTags. Only the merged item is added back, so each item is
+                        // drawn once.
+                        merged.AddRange(mergeDsms);
+
+                        // add to the appropriate collection
+                        if (dsm is PlainGraphItem plain)
+                        {
+                            mwIn.Lights.Add(plain);
+                        }
+                        else if (dsm is RangedItem ranged)
+                        {
+                            mwIn.Cameras.Add(ranged);
+                        }
+                        else if (dsm is DefaultGraphItem standard)
+                        {
+                            mwIn.Sprites.Add(standard);
+                        }
+                    }
+                }
+                else
+                {
+                    // An item that was gathered for merging but is also claimed directly by a
+                    // record without members is taken back off the removal list. This only works
+                    // if that record comes after the merge in dictionary order.
+                    dicDsms.TryGetValue(idSF, out dsm);
+
+                    if (merged.Contains(dsm))
+                    {
+                        merged.Remove(dsm);
+                    }
+                }
+
+                if (dsm == null)
+                {
+                    continue;
+                }
+
+                record.cOL = dsm;
+
+                dsm.IsEnabled = true;
+
+                // A marker with no anchor gets one from its graph item. When the item is not an
+                // ExtendedGraphItem, the parent layout limit is set to double.MaxValue, which
+                // lifts that limit.
+                if (record is Marker ocm && ocm.Anchor == null)
+                {
+                    var rn = Pipeline.DataLoader.xb811a54da4a31668(dsm);
+                    ocm.Anchor = GeometryExtensions.xb38ae2c5b84529e8(rn);
+
+                    if (!(record.cOL is ExtendedGraphItem))
+                    {
+                        ocm.Parent.Layout.DEB = double.MaxValue;
+                    }
+                }
+
+                // A wire record reuses the first label of its graph item as its curve, or null if
+                // there is none.
+                if (record is Sample dcp && el is Wire)
+                {
+                    dcp.Curve = dsm.Labels.FirstOrDefault();
+                }
+            }
+
+            RemoveMergedTags(mwIn, merged);
+        }
+
+        /// <summary>
+        /// Merges the specified graph items.
+        /// </summary>
+        /// <param name="mus">The graph items.</param>
+        /// <param name="el">The element.</param>
+        /// <param name="idSF">The link instance ID.</param>
+        /// <returns>The merged graph item.</returns>
+        public static GraphItem MergeTagGroup(this List<GraphItem> mus, Element el, int idSF)
+        {
+            // An empty list gives null, and the caller then skips the record.
+            if (!mus.Any())
+            {
+                return null;
+            }
+
+            // The merged item's type follows the element's category, so it goes into the matching
+            // Lights, Cameras or Sprites collection.
+            var bic = (BuiltInCategory)el.Category.Id.IntegerValue;
+            var catType = ElementExtensions.xf88d40b7d908d7ca(bic);
+            GraphItem rc;
+
+            switch (catType)
+            {
+                case ElementInfo.oP:
+                    rc = new PlainGraphItem();
+                    break;
+
+                case ElementInfo.op:
+                    rc = new RangedItem();
+                    break;
+
+                case ElementInfo.oQ:
+                    rc = new DefaultGraphItem();
+                    break;
+
+                default:
+                    rc = new GraphItem();
+                    break;
+            }
+
+            // The first item sets every flag and the layout. Later items add their owner and
+            // parent, OR IsEnabled, and AND every other flag, so the result is enabled if any item
+            // is enabled and locked, hidden and so on only if all are. Layouts are averaged in
+            // pairs, so with three items A, B, C the result is ((A+B)/2+C)/2, which gives C half
+            // the weight.
+            for (var i = 0; i < mus.Count; i++)
+            {
+                var dsm = mus[i];
+
+                if (i == 0)
+                {
+                    rc.Owner = dsm.Owner;
+                    rc.Parent = dsm.Parent;
+                    rc.IsEnabled = dsm.IsEnabled;
+                    rc.IsLocked = dsm.IsLocked;
+                    rc.IsHidden = dsm.IsHidden;
+                    rc.IsSelected = dsm.IsSelected;
+                    rc.IsFrozen = dsm.IsFrozen;
+                    rc.IsDirty = dsm.IsDirty;
+                    rc.IsReadOnly = dsm.IsReadOnly;
+                    rc.IsMarked = dsm.IsMarked;
+                    rc.IsExpanded = dsm.IsExpanded;
+                    rc.Layout = dsm.Layout;
+                }
+                else
+                {
+                    rc.Owner += dsm.Owner;
+                    rc.Parent += dsm.Parent;
+                    rc.IsEnabled |= dsm.IsEnabled;
+                    rc.IsLocked &= dsm.IsLocked;
+                    rc.IsHidden &= dsm.IsHidden;
+                    rc.IsSelected &= dsm.IsSelected;
+                    rc.IsFrozen &= dsm.IsFrozen;
+                    rc.IsDirty &= dsm.IsDirty;
+                    rc.IsReadOnly &= dsm.IsReadOnly;
+                    rc.IsMarked &= dsm.IsMarked;
+                    rc.IsExpanded &= dsm.IsExpanded;
+
+                    if (rc.Layout == null)
+                    {
+                        rc.Layout = dsm.Layout;
+                    }
+                    else if (dsm.Layout != null)
+                    {
+                        rc.Layout = (rc.Layout + dsm.Layout) / 2.0;
+                    }
+                }
+
+                rc.ChildItems.AddRange(dsm.ChildItems);
+                rc.Nodes.AddRange(dsm.Nodes);
+                rc.Children.AddRange(dsm.Children);
+                rc.Segments.AddRange(dsm.Segments);
+                rc.LabelChildren.AddRange(dsm.LabelChildren);
+                rc.Labels.AddRange(dsm.Labels);
+                rc.AnchorChildren.AddRange(dsm.AnchorChildren);
+                rc.Anchors.AddRange(dsm.Anchors);
+                rc.ChildLinks.AddRange(dsm.ChildLinks);
+                rc.NodeLinks.AddRange(dsm.NodeLinks);
+                foreach (var mr in dsm.NodeEdges)
+                {
+                    // The merged item takes over the first list under each key. Later lists are
+                    // appended to that same list, so the source item's dictionary is changed too.
+                    if (rc.NodeEdges.TryGetValue(mr.Key, out var dicT))
+                    {
+                        dicT.AddRange(mr.Value);
+                    }
+                    else
+                    {
+                        rc.NodeEdges[mr.Key] = mr.Value;
+                    }
+                }
+            }
+
+            by.x2e17900870c58271(rc, el, idSF);
+
+            return rc;
+        }
+
+        /// <summary>
+        /// Removes the merged graph items from the layer.
+        /// </summary>
+        /// <param name="mw">The layer.</param>
+        /// <param name="dms">The merged graph items.</param>
+        public static void RemoveMergedTags(this Layer mw, List<GraphItem> dms)
+        {
+            mw.Lights = mw.Lights
+                .Where(d => !dms.Contains(d))
+                .ToList();
+
+            mw.Cameras = mw.Cameras
+                .Where(d => !dms.Contains(d))
+                .ToList();
+
+            mw.Sprites = mw.Sprites
+                .Where(d => !dms.Contains(d))
+                .ToList();
+        }
+
+        /// <summary>
+        /// Selects the marked graph items of the flagged groups.
+        /// </summary>
+        /// <param name="mw">The layer.</param>
+        public static void MarkFlaggedTags(this Layer mw)
+        {
+            var mps = new List<Entity>();
+
+            mps.AddRange(mw.Frames.Where(mep => mep.Lookup.x16197ba214b1935e.x677a3761ae2d11ff).SelectMany(mep => mep.Items));
+            mps.AddRange(mw.Rows.Where(dm => dm.Source.x16197ba214b1935e.x677a3761ae2d11ff).SelectMany(dm => dm.Samples));
+            mps.AddRange(mw.Batches.Where(dm => dm.Source.x16197ba214b1935e.x677a3761ae2d11ff).SelectMany(dm => dm.Segments));
+            mps.AddRange(mw.Tracks.Where(sp => sp.Index.x16197ba214b1935e.x677a3761ae2d11ff).SelectMany(sp => sp.Cells.SelectMany(c => c)));
+            mps.AddRange(mw.Clips.Where(sp => sp.Index.x16197ba214b1935e.x677a3761ae2d11ff).SelectMany(sp => sp.Cells.SelectMany(c => c)));
+            mps.AddRange(mw.Banks.Where(sp => sp.Source.x16197ba214b1935e.x677a3761ae2d11ff).SelectMany(sp => sp.Rows.SelectMany(r => r)));
+
+            foreach (var mp in mps)
+            {
+                if (mp.Parent.IsMarked)
+                {
+                    mp.Parent.IsSelected = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Deletes the existing tags that will be placed again.
+        /// </summary>
+        /// <param name="sbols">The settings.</param>
+        /// <param name="gss">The selected elements, or null.</param>
+        /// <param name="vis">The document context.</param>
+        public static void PlaceMissingTags(this ExportRequest sbols, List<ElementKey> gss, DocumentContext vis)
+        {
+            var wsCatIds = new List<int>();
+            var filters = new List<ElementFilter>();
+
+            foreach (var cfg in sbols.x2d9f635d5f1b68b7)
+            {
+                var so = cfg.x44db9625b8387c1b;
+
+                // Only filters that are enabled and also have the second flag set have their old
+                // tags removed.
+                if (!so.x46cb37fcc98ccd47 || !so.x1a3884462e0a91c1)
+                {
+                    continue;
+                }
+
+                wsCatIds.Add(so.x31e71640228bd994);
+                var bic = (BuiltInCategory)so.x31e71640228bd994;
+                filters.Add(new ElementCategoryFilter(bic));
+            }
+
+            if (!filters.Any())
+            {
+                return;
+            }
+
+            var doc = vis.cMv;
+
+            var lookForRn =
+                wsCatIds.Contains(Category.GetCategory(doc, BuiltInCategory.OST_Rooms).Id.IntegerValue);
+
+            var lookForSbol =
+                wsCatIds.Contains(Category.GetCategory(doc, BuiltInCategory.OST_MEPSpaces).Id.IntegerValue);
+
+            // Only elements of the chosen categories that are visible in the view count as tagged
+            // by this run.
+            var gids =
+                new FilteredElementCollector(doc, vis.cMW.DyJ.Id)
+                    .WhereElementIsNotElementType()
+                    .WherePasses(new LogicalOrFilter(filters))
+                    .ToElementIds();
+
+            var stFilVis = new List<ElementFilter>
+            {
+                new ElementClassFilter(typeof(IndependentTag)),
+                new ElementClassFilter(typeof(SpatialElementTag)),
+            };
+
+            var fec =
+                new FilteredElementCollector(doc, vis.cMW.DyJ.Id)
+                    .WhereElementIsNotElementType()
+                    .WherePasses(new LogicalOrFilter(stFilVis));
+
+            var wsids = default(ElementId[]);
+            if (sbols.xb64a961c86647dde)
+            {
+                wsids = ElementExtensions.CollectParameterIds(sbols);
+            }
+
+            var datOwnDel = new List<ElementId>();
+            foreach (var elt in fec)
+            {
+                // Pinned tags are always kept.
+                if (elt.Pinned)
+                {
+                    continue; // do not remove pinned elements
+                }
+
+                var gss2 = ElementExtensions.GetTagSourcesOf(elt).ToList();
+                if (!gss2.Any())
+                {
+                    continue;
+                }
+
+                // A null list means the whole view is being tagged, so no selection filter
+                // applies.
+                if (gss != null && !gss.Intersect(gss2).Any())
+                {
+                    // selective tagging is enabled, but the tag refers to none of the selected elements
+                    continue;
+                }
+
+                if (sbols.xb64a961c86647dde)
+                {
+                    if (!wsids.Contains(elt.GetTypeId()))
+                    {
+                        // filter element with tag types
+                        continue;
+                    }
+                }
+
+                void MarkForDeletion()
+                {
+                    datOwnDel.Add(elt.Id);
+                }
+
+                // Room and space tags are removed by category alone. Other tags are removed only
+                // when every element they tag is among the collected elements, so a tag that also
+                // points at an element outside the run is kept.
+                if (elt is RoomTag && lookForRn)
+                {
+                    MarkForDeletion();
+                }
+                else if (elt is SpaceTag && lookForSbol)
+                {
+                    MarkForDeletion();
+                }
+                else
+                {
+                    if (!(elt is IndependentTag indTag)
+                        || !ElementExtensions.GetLocalTaggedIds(indTag)
+                            .All(ei => gids.Contains(ei)))
+                    {
+                        continue;
+                    }
+
+                    MarkForDeletion();
+                }
+            }
+
+            // No transaction is opened when there is nothing to delete, which keeps an empty entry
+            // out of the undo history.
+            if (!datOwnDel.Any())
+            {
+                return;
+            }
+
+            using (var tr = new Transaction(doc, StringTable.CachedString2170()))
+            {
+                tr.Start();
+
+                by.xf79d0f58fc863580(tr);
+                doc.Delete(datOwnDel);
+                tr.Commit();
+            }
+        }
+
+        /// <summary>
+        /// Shows the MEP tagging settings.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        /// <returns>False if the user cancelled.</returns>
+        [jC("Annotation", "MEP Tagging Assistant")]
+        [Jy("TaggingSettings.png")]
+        [jd(new x9195353df3a9f211.Dh[] { x9195353df3a9f211.Dh.OB, x9195353df3a9f211.Dh.OC })]
+        [Jw("MEP Tagging")]
+        public static bool IsMepTaggingAvailable(Document doc)
+        {
+            var settings =
+                ElementExtensions.xeb852925676a7e6f();
+
+            return (bool)xcd4cb1670ff8d592.cA.xd57fc00be15e64ee(StringTable.CachedString2171(), StringTable.CachedString2172(), new object[] { doc, settings });
+        }
+
+        /// <summary>
+        /// Tags the selected MEP elements in the active view.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        /// <param name="elements">The elements.</param>
+        [jA]
+        [Jw("MEP Tagging")]
+        [jC("Annotation", "MEP Tagging Assistant")]
+        [Jy("TagSelectedElements.png")]
+        [JY("https://intranet.example/sites/DesignTechnology/SitePages/MEP-Tools.aspx#tagging-assistant")]
+        [jd(new x9195353df3a9f211.Dh[] { x9195353df3a9f211.Dh.OB, x9195353df3a9f211.Dh.OC })]
+        public static void TagMultipleMepViews(Document doc, List<Element> elements)
+        {
+            // An empty selection does nothing and does not open the settings.
+            if (!elements.Any())
+            {
+                return;
+            }
+
+            RunMepTagging(doc, elements, new List<View> { ElementExtensions.x0a3f2c34017bda10(doc) });
+        }
+
+        /// <summary>
+        /// Tags the MEP elements in the active view.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        [jA]
+        [jd(new x9195353df3a9f211.Dh[] { x9195353df3a9f211.Dh.OB, x9195353df3a9f211.Dh.OC })]
+        [JY("https://intranet.example/sites/DesignTechnology/SitePages/MEP-Tools.aspx#tagging-assistant")]
+        [Jw("MEP Tagging")]
+        [jC("Annotation", "MEP Tagging Assistant")]
+        [Jy("TagActiveView.png")]
+        public static void TagActiveMepView(Document doc)
+        {
+            RunMepTagging(doc, default(List<Element>), new List<View> { ElementExtensions.x0a3f2c34017bda10(doc) });
+        }
+
+        /// <summary>
+        /// Tags the MEP elements in the specified views.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        /// <param name="views">The views.</param>
+        [jA]
+        [Jw("MEP Tagging")]
+        [JY("https://intranet.example/sites/DesignTechnology/SitePages/MEP-Tools.aspx#tagging-assistant")]
+        [jC("Annotation", "MEP Tagging Assistant")]
+        [Jy("TagMultipleViews.png")]
+        [jd(new x9195353df3a9f211.Dh[] { x9195353df3a9f211.Dh.OB, x9195353df3a9f211.Dh.OC })]
+        public static void TagMultipleMepViews(Document doc, List<View> views)
+        {
+            RunMepTagging(doc, default(List<Element>), ElementExtensions.x2ca3ad408e96753b(views));
+        }
+
+        /// <summary>
+        /// Tags the MEP elements, or the selected ones, in the specified views.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        /// <param name="elements">The elements.</param>
+        /// <param name="views">The views.</param>
+        public static void RunMepTagging(Document doc, List<Element> elements, List<View> views = null)
+        {
+            // The settings dialog runs first. They are read again after it closes, so the user's
+            // changes apply.
+            if (!IsMepTaggingAvailable(doc))
+            {
+                // user cancelled
+                return;
+            }
+
+            var settings = ElementExtensions.xeb852925676a7e6f();
+
+            TagViews(doc, views, settings, elements);
+        }
+
+        /// <summary>
+        /// Shows the structure tagging settings.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        /// <returns>False if the user cancelled.</returns>
+        [jC("Annotation", "Structure Tagging Assistant")]
+        [jd(new x9195353df3a9f211.Dh[] { x9195353df3a9f211.Dh.Oa })]
+        [Jw("Structure Tagging")]
+        [Jy("TaggingSettingsStructure.png")]
+        public static bool IsStructureTaggingAvailable(Document doc)
+        {
+            var ss = ElementExtensions.x31a445caa30ae2ce();
+
+            return (bool)xcd4cb1670ff8d592.cA.xd57fc00be15e64ee(StringTable.CachedString2171(), StringTable.CachedString2173(), new object[] { doc, ss });
+        }
+
+        /// <summary>
+        /// Tags the selected structural elements in the active view.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        /// <param name="elements">The elements.</param>
+        [jA]
+        [jd(new x9195353df3a9f211.Dh[] { x9195353df3a9f211.Dh.Oa })]
+        [Jw("Structure Tagging")]
+        [JY("https://intranet.example/sites/DesignTechnology/SitePages/MEP-Tools.aspx#tagging-assistant")]
+        [jC("Annotation", "Structure Tagging Assistant")]
+        [Jy("TagSelectedElementsStructure.png")]
+        public static void TagMultipleStructuralViews(Document doc, List<Element> elements)
+        {
+            if (!elements.Any())
+            {
+                return;
+            }
+
+            RunStructureTagging(doc, elements, new List<View> { ElementExtensions.x0a3f2c34017bda10(doc) });
+        }
+
+        /// <summary>
+        /// Tags the structural elements in the active view.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        [jA]
+        [Jw("Structure Tagging")]
+        [jd(new x9195353df3a9f211.Dh[] { x9195353df3a9f211.Dh.Oa })]
+        [jC("Annotation", "Structure Tagging Assistant")]
+        [JY("https://intranet.example/sites/DesignTechnology/SitePages/MEP-Tools.aspx#tagging-assistant")]
+        [Jy("TagActiveViewStructure.png")]
+        public static void TagActiveStructuralView(Document doc)
+        {
+            RunStructureTagging(doc, default(List<Element>), new List<View> { ElementExtensions.x0a3f2c34017bda10(doc) });
+        }
+
+        /// <summary>
+        /// Tags the structural elements in the specified views.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        /// <param name="views">The views.</param>
+        [jC("Annotation", "Structure Tagging Assistant")]
+        [jA]
+        [jd(new x9195353df3a9f211.Dh[] { x9195353df3a9f211.Dh.Oa })]
+        [Jw("Structure Tagging")]
+        [JY("https://intranet.example/sites/DesignTechnology/SitePages/MEP-Tools.aspx#tagging-assistant")]
+        [Jy("TagMultipleViewsStructure.png")]
+        public static void TagMultipleStructuralViews(Document doc, List<View> views)
+        {
+            RunStructureTagging(doc, default(List<Element>), ElementExtensions.x2ca3ad408e96753b(views));
+        }
+
+        /// <summary>
+        /// Tags the structural elements, or the selected ones, in the specified views.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        /// <param name="elements">The elements.</param>
+        /// <param name="views">The views.</param>
+        public static void RunStructureTagging(Document doc, List<Element> elements, List<View> views = null)
+        {
+            if (!IsStructureTaggingAvailable(doc))
+            {
+                // user cancelled
+                return;
+            }
+
+            var settings = ElementExtensions.x31a445caa30ae2ce();
+
+            TagViews(doc, views, settings, elements);
+        }
+
+        /// <summary>
+        /// Writes the tag values into the tagged elements.
+        /// </summary>
+        /// <param name="doc">The document.</param>
+        /// <param name="deQue">The item bundles.</param>
+        public static void ApplyTagParameters(this Document doc, List<ItemBundle> deQue)
+        {
+            // With an empty list no transaction is started.
+            if (!deQue.Any())
+            {
+                return;
+            }
+
+            using (var tr = new Transaction(doc, StringTable.CachedString2174()))
+            {
+                tr.Start();
+                by.xf79d0f58fc863580(tr);
+
+                foreach (var d in deQue)
+                {
+                    foreach (var r in d.Items)
+                    {
+                        DispatchTagWrite(r, doc, d.Details);
+                    }
+                }
+
+                tr.Commit();
+            }
+        }
+
+        /// <summary>
+        /// Writes the tag value according to the runtime type of the filter.
+        /// </summary>
+        /// <param name="dee">The tag bounds.</param>
+        /// <param name="doc">The document.</param>
+        /// <param name="filter">The filter.</param>
+        public static void DispatchTagWrite(this TagBounds dee, Document doc, ExportFilter filter)
+        {
+            // The cast to dynamic picks the WriteTagParameter overload from the filter's runtime
+            // type rather than its declared ExportFilter type. Without it every call would bind to
+            // the ExportFilter overload and write nothing. A new filter type needs its own
+            // overload here, or it falls to the closest base type that has one.
+            WriteTagParameter((dynamic)filter, dee, doc);
+        }
+
+        /// <summary>
+        /// Writes the tag value into the configured parameter of the tagged elements.
+        /// </summary>
+        /// <param name="ly">The filter.</param>
+        /// <param name="qz">The tag bounds.</param>
+        /// <param name="doc">The document.</param>
+        public static void WriteTagParameter(xcdd244d1f2a7e250 ly, TagBounds qz, Document doc)
+        {
+            // Each tagged element gets the same value. Elements that no longer resolve in this
+            // document, and filters without a parameter name, are skipped without a message.
+            foreach (var id in qz.DyH)
+            {
+                var elt = doc.GetElement(new ElementId(id.cSP));
+                if (elt == null)
+                {
+                    continue;
+                }
+
+                var paramName = ly.x4e6b21340a8c48ad;
+
+                if (string.IsNullOrEmpty(paramName))
+                {
+                    continue;
+                }
+
+                var prm = elt.LookupParameter(paramName);
+
+                // Set is only called when the element has a parameter of that name. An element
+                // missing the parameter is left unchanged and is not reported.
+                prm?.Set(qz.Dyg);
+            }
+        }
+
+        /// <summary>
+        /// Writes nothing for structural filters.
+        /// </summary>
+        /// <param name="deg">The filter.</param>
+        /// <param name="qz">The tag bounds.</param>
+        /// <param name="doc">The document.</param>
+        public static void WriteTagParameter(x31a445caa30ae2ce deg, TagBounds qz, Document doc)
+        {
+            // not needed
+        }
+
+        /// <summary>
+        /// Writes nothing for plain filters.
+        /// </summary>
+        /// <param name="filter">The filter.</param>
+        /// <param name="qz">The tag bounds.</param>
+        /// <param name="doc">The document.</param>
+        public static void WriteTagParameter(ExportFilter filter, TagBounds qz, Document doc)
+        {
+            // not needed
+        }
+
+        /// <summary>
+        /// Logs an error for an unknown filter type.
+        /// </summary>
+        /// <param name="irt">The filter.</param>
+        /// <param name="dee">The tag bounds.</param>
+        /// <param name="doc">The document.</param>
+        public static void WriteTagParameter(Configuration2.x9336cf30928095f9 irt, TagBounds dee, Document doc)
+        {
+            Logger.x12fda70f04f7dce3(Pipeline.DataLoader.x2ba07249a818cc7f() + StringTable.CachedString2175() + irt.GetType().Name + StringTable.TextEntry164());
+        }
+    }
+}

@@ -1,0 +1,2 @@
+namespace Filters {using System;using System.Collections.Generic;using System.Linq;using System.Text;using System.Threading.Tasks;using System.Reflection;public class TypeFilter: ModelBase{public virtual Type TargetType{get{return _targetType;}set{_targetType=value;}}private Type _targetType;public virtual List<string>Names{get{return _names;}set{_names=value;}}private List<string>_names=new List<string>();}
+}

@@ -1,0 +1,2 @@
+namespace Filters {using System;using System.Collections.Generic;using System.Linq;using System.Text;using System.Threading.Tasks;using System.Reflection;public class TypeMapping: ModelBase{public virtual Type SourceType{get{return _sourceType;}set{_sourceType=value;}}private Type _sourceType;public virtual List<NameCollection>Rules{get{return _rules;}set{_rules=value;}}private List<NameCollection>_rules=new List<NameCollection>();}
+}

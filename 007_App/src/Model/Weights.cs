@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+
+using System.Diagnostics;
+using x22e585460b2c5857;
+using x6a2cd1f8a574f009;
+
+
+namespace Model
+{
+    /// <summary>
+    /// Values and Groups start null rather than empty, so readers must handle a Weights that was
+    /// never filled.
+    /// </summary>
+    public class Weights : IEntity
+    {
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private double[] values;
+        public virtual double[] Values { get => values; set => values = value; }
+
+        /// <summary>
+        /// Nothing here keeps Groups the same length as Values; any pairing by index is up to the
+        /// caller.
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private HashSet<TagRecordCache>[] groups;
+        public virtual HashSet<TagRecordCache>[] Groups { get => groups; set => groups = value; }
+
+    }
+}
