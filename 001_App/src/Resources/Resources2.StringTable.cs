@@ -1,0 +1,96 @@
+// The string table's data is not in the source. Every accessor returns a placeholder: a missing
+// accessor returns its own name; nothing is decoded.
+namespace Resources2
+{
+    internal static class StringTable
+    {
+        public static string AbsentText() => nameof(AbsentText);
+        public static string ArcKindText() => nameof(ArcKindText);
+        public static string BlankKindText() => nameof(BlankKindText);
+        public static string CircleKindText() => nameof(CircleKindText);
+        public static string ComparableMethodName() => nameof(ComparableMethodName);
+        public static string ComparableNotFoundPrefix() => nameof(ComparableNotFoundPrefix);
+        public static string ContainerPrefix() => nameof(ContainerPrefix);
+        public static string ConvertMethodName() => nameof(ConvertMethodName);
+        public static string DictionaryPrefix() => nameof(DictionaryPrefix);
+        public static string DoubleNaNKindText() => nameof(DoubleNaNKindText);
+        public static string ElementIsNull() => nameof(ElementIsNull);
+        public static string EmptyGroup() => nameof(EmptyGroup);
+        public static string EqualsFormat() => nameof(EqualsFormat);
+        public static string EvaluateMethodName() => nameof(EvaluateMethodName);
+        public static string EvaluateNotFoundPrefix() => nameof(EvaluateNotFoundPrefix);
+        public static string ExcludeText() => nameof(ExcludeText);
+        public static string ExcludedHeader() => nameof(ExcludedHeader);
+        public static string ExportPrefix() => nameof(ExportPrefix);
+        public static string ExportSeparator() => nameof(ExportSeparator);
+        public static string FallbackExcluded() => nameof(FallbackExcluded);
+        public static string FallbackIncluded() => nameof(FallbackIncluded);
+        public static string FallbackPrefix() => nameof(FallbackPrefix);
+        public static string FormatMethodName() => nameof(FormatMethodName);
+        public static string FormatNotFoundPrefix() => nameof(FormatNotFoundPrefix);
+        public static string GetCachedText536() => nameof(GetCachedText536);
+        public static string GetCachedText614() => nameof(GetCachedText614);
+        public static string GetCachedText707() => nameof(GetCachedText707);
+        public static string GroupHeaderSuffix() => nameof(GroupHeaderSuffix);
+        public static string GroupSuffix() => nameof(GroupSuffix);
+        public static string HasValuePrefix() => nameof(HasValuePrefix);
+        public static string InListSeparator() => nameof(InListSeparator);
+        public static string IncludeText() => nameof(IncludeText);
+        public static string IncludedHeader() => nameof(IncludedHeader);
+        public static string InputCommandIsNull() => nameof(InputCommandIsNull);
+        public static string InputElementIsNull() => nameof(InputElementIsNull);
+        public static string InsideRange() => nameof(InsideRange);
+        public static string ItemBullet() => nameof(ItemBullet);
+        public static string ItemIndent() => nameof(ItemIndent);
+        public static string ItemIsNull() => nameof(ItemIsNull);
+        public static string LabelOpen() => nameof(LabelOpen);
+        public static string LineKindText() => nameof(LineKindText);
+        public static string LineSeparator() => nameof(LineSeparator);
+        public static string ListPrefix() => nameof(ListPrefix);
+        public static string ListSeparator() => nameof(ListSeparator);
+        public static string LongNaNKindText() => nameof(LongNaNKindText);
+        public static string MatchText() => nameof(MatchText);
+        public static string ModeSeparator() => nameof(ModeSeparator);
+        public static string NegatedModePrefix() => nameof(NegatedModePrefix);
+        public static string NegatedValueSeparator() => nameof(NegatedValueSeparator);
+        public static string NestedPrefix() => nameof(NestedPrefix);
+        public static string NestedSeparator() => nameof(NestedSeparator);
+        public static string NoConstraint() => nameof(NoConstraint);
+        public static string NoValuePrefix() => nameof(NoValuePrefix);
+        public static string NodeIsNull() => nameof(NodeIsNull);
+        public static string NotEqualsPrefix() => nameof(NotEqualsPrefix);
+        public static string NotInListSeparator() => nameof(NotInListSeparator);
+        public static string NullKindText() => nameof(NullKindText);
+        public static string OutsideRange() => nameof(OutsideRange);
+        public static string OverloadNotExist() => nameof(OverloadNotExist);
+        public static string PlanKindText() => nameof(PlanKindText);
+        public static string PresenceMethodName() => nameof(PresenceMethodName);
+        public static string PresenceNotFoundPrefix() => nameof(PresenceNotFoundPrefix);
+        public static string PresentText() => nameof(PresentText);
+        public static string ProblemExportOptions() => nameof(ProblemExportOptions);
+        public static string ProblemProjectionPara() => nameof(ProblemProjectionPara);
+        public static string ProblemSpecialFilter() => nameof(ProblemSpecialFilter);
+        public static string PropertyIsNull() => nameof(PropertyIsNull);
+        public static string PropertyTextMethodName() => nameof(PropertyTextMethodName);
+        public static string PropertyTextNotFoundPrefix() => nameof(PropertyTextNotFoundPrefix);
+        public static string RangeSuffix() => nameof(RangeSuffix);
+        public static string RenderMethodName() => nameof(RenderMethodName);
+        public static string RenderNotFoundPrefix() => nameof(RenderNotFoundPrefix);
+        public static string SingleNaNKindText() => nameof(SingleNaNKindText);
+        public static string TargetIsNull() => nameof(TargetIsNull);
+        public static string Text001() => nameof(Text001);
+        public static string Text065() => nameof(Text065);
+        public static string Text166() => nameof(Text166);
+        public static string Text236() => nameof(Text236);
+        public static string Text238() => nameof(Text238);
+        public static string Text239() => nameof(Text239);
+        public static string Text332() => nameof(Text332);
+        public static string Text373() => nameof(Text373);
+        public static string TypeMismatchSeparator() => nameof(TypeMismatchSeparator);
+        public static string TypeNameMethodName() => nameof(TypeNameMethodName);
+        public static string TypePrefix() => nameof(TypePrefix);
+        public static string UnsetText() => nameof(UnsetText);
+        public static string UnsupportedNodePrefix() => nameof(UnsupportedNodePrefix);
+        public static string ValueSeparator() => nameof(ValueSeparator);
+    }
+}

@@ -1,0 +1,47 @@
+// Stand-in for the host's views (Autodesk.Revit.DB): view kinds, scale and directions.
+using System;
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public enum ViewType
+    {
+        Undefined = 0, FloorPlan = 1, EngineeringPlan = 115, AreaPlan = 116, CeilingPlan = 2, Elevation = 3, Section = 117,
+        Detail = 118, ThreeD = 4, Schedule = 5, DraftingView = 10, Legend = 11, Report = 8, ProjectBrowser = 7, SystemBrowser = 12,
+        CostReport = 13, LoadsReport = 14, PresureLossReport = 15, PanelSchedule = 16, ColumnSchedule = 122, Walkthrough = 124,
+        Rendering = 125, DrawingSheet = 6, Internal = 214, SystemsAnalysisReport = 127
+    }
+
+    public enum ViewDiscipline { Architectural = 1, Structural = 2, Mechanical = 4, Electrical = 8, Plumbing = 16, Coordination = 4095 }
+
+    public class View : Element
+    {
+        public View(Document document) : base(document) { }
+        public ViewType ViewType { get; set; } = ViewType.FloorPlan;
+        public int Scale { get; set; } = 100;
+        public bool IsTemplate { get; set; }
+        public ViewDiscipline Discipline { get; set; } = ViewDiscipline.Coordination;
+        public XYZ ViewDirection { get; set; } = XYZ.BasisZ;
+        public XYZ RightDirection { get; set; } = XYZ.BasisX;
+        public XYZ UpDirection { get; set; } = XYZ.BasisY;
+        public XYZ Origin { get; set; } = XYZ.Zero;
+        public Level GenLevel { get; set; }
+        public string Title => Name;
+    }
+
+    public class ViewPlan : View
+    {
+        public ViewPlan(Document document) : base(document) { ViewType = ViewType.FloorPlan; }
+    }
+
+    public class ViewSection : View
+    {
+        public ViewSection(Document document) : base(document) { ViewType = ViewType.Section; }
+    }
+
+    public class View3D : View
+    {
+        public View3D(Document document) : base(document) { ViewType = ViewType.ThreeD; }
+        public bool IsPerspective { get; set; }
+    }
+}
