@@ -4,13 +4,6 @@ namespace App.Strings
     {
 
         /// <summary>
-        /// Shared cache for every getter in this class, indexed by entry number. It is not
-        /// allocated here, so it must be assigned before the first getter runs. If it is still
-        /// null, every getter throws NullReferenceException. If it is shorter than 2517 slots, the
-        /// getters in this block throw IndexOutOfRangeException.
-        /// </summary>
-        static internal string[] CachedStrings;
-        /// <summary>
         /// Every getter has the same shape: return the cached slot, or call DecodeAndCache when
         /// that slot is null. The method number, the slot index and the first argument must all be
         /// the same number. If the slot and the first argument differ, the getter checks one slot
