@@ -5,6 +5,7 @@ using static System.Reflection.BindingFlags;
 using System.Reflection;
 using System;
 using System.Collections.ObjectModel;
+using Configuration;
 
 namespace App.Contracts3
 {
@@ -66,6 +67,12 @@ namespace App.Contracts3
         private HashSet<string> labels=new HashSet<string>();
         public virtual Dictionary<string, object> Attributes2 { get=> attributes; set {attributes=value;} }
         private Dictionary<string, object> attributes=new Dictionary<string, object>();
+        // IEntity's members stand here under other names.
+        public virtual Guid Id { get=> UniqueId; set {UniqueId=value;} }
+        public virtual string Name { get=> Description; set {Description=value;} }
+        public virtual TypeKeyedCollection Origin { get=> Collection; set {Collection=value;} }
+        public virtual HashSet<string> Tags { get=> Labels; set {Labels=value;} }
+        public virtual Dictionary<string, object> Extras { get=> Attributes2; set {Attributes2=value;} }
     }
     public class DefaultQuery:QueryConfig{}
     /// <summary>
@@ -106,6 +113,8 @@ namespace App.Contracts3
         /// </summary>
         public virtual string DisplayLabel { get=>displayLabel.Length>0?displayLabel:Key; private set {displayLabel=value;} }
         private string displayLabel=StringTable.Text010();
+        public virtual string Code => Key;
+        public virtual string Label => DisplayLabel;
         protected NamedValue(string key, string displayLabel=""){Key=key; this.displayLabel=displayLabel; }
         public override string ToString(){return Key; }
         /// <summary>
@@ -156,5 +165,6 @@ namespace App.Contracts3
     {
         public virtual string Caption { get=> caption; set {caption=value;} }
         private string caption;
+        public virtual string Description => Caption;
     }
 }

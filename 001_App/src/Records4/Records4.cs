@@ -1,0 +1,22 @@
+namespace Records4
+{
+    /// <summary>
+    /// Marker of the shapes that touch along a curve (segments, arcs, circles, polycurves).
+    /// </summary>
+    public interface Contact { }
+
+    /// <summary>
+    /// Marker of closed regions and loops.
+    /// </summary>
+    public interface IPersistable { }
+
+    /// <summary>
+    /// Marker of records with a describable shape.
+    /// </summary>
+    public interface IDescribable { }
+
+    /// <summary>
+    /// Marker of point-like components.
+    /// </summary>
+    public interface IComponent { }
+}
