@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Common;
+using App.Contracts3;
 using Diagram.Model;
 
 namespace Configuration2 {

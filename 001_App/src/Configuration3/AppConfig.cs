@@ -1,6 +1,6 @@
 using Extensions;
 using Configuration3;
-using Common;
+using App.Contracts3;
 using App.Settings2;
 using System;
 using System.Diagnostics;

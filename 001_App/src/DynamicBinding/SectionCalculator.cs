@@ -7,7 +7,7 @@ using App.Geometry;
 using App.Quoting;
 using App.Ranges;
 using Cells;
-using Common;
+using App.Contracts3;
 using Diagnostics;
 using Geometry;
 using Geometry.Sections;

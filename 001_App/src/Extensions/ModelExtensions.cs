@@ -4,7 +4,7 @@ using System.Linq;
 using App.Curves;
 using App.Geometry;
 using App.Graph2;
-using Common;
+using App.Contracts3;
 using Core.Models;
 using Diagnostics;
 using Geometry;

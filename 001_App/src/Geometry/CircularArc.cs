@@ -6,7 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using App.Geometry;
 using App.Settings2;
-using Common;
+using App.Contracts3;
 using Mechanics;
 using Records4;
 

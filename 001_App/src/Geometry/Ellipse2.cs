@@ -6,7 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using App.Geometry;
 using App.Settings2;
-using Common;
+using App.Contracts3;
 using Records4;
 
 public class Ellipse2 : Curve2, Component, IRecord, Contact, IDescribable, IPolylineSource

@@ -7,7 +7,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using App.Geometry;
 using App.Settings2;
-using Common;
+using App.Contracts3;
 using Records4;
 
 public class Polycurve : Curve2, Component, IRecord, Contact, IDescribable, Polygon, IPolylineSource, IDescribed

@@ -6,7 +6,7 @@ using System.Linq;
 using App.Conditions;
 using App.Graph;
 using App.Metrics2;
-using Common;
+using App.Contracts3;
 using Diagnostics;
 using Diffing;
 using Geo.AngleUnits;

@@ -6,7 +6,7 @@ using App.Data.Lists;
 using App.Geometry;
 using App.Graph;
 using App.Records;
-using Common;
+using App.Contracts3;
 using Diagnostics;
 using Geo.AngleUnits;
 using Geometry;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using App.Graph;
-using Common;
+using App.Contracts3;
 
 namespace Metadata
 {

@@ -1,4 +1,4 @@
-using Common;
+using App.Contracts3;
 
 namespace Nodes
 {

@@ -1,5 +1,5 @@
 using System.Diagnostics;
-using Common;
+using App.Contracts3;
 
 namespace Nodes
 {

@@ -8,7 +8,7 @@ namespace Repositories
     using App.Binding;
     using App.Contracts2;
     using App.Creation;
-    using Common;
+    using App.Contracts3;
     using Comparers;
     using DataBuilders;
     using Diagnostics;

@@ -12,7 +12,7 @@ namespace RevitExtensions
     using App.Geometry;
     using App.Graph2;
     using App.Models4;
-    using Common;
+    using App.Contracts3;
     using Constraints;
     using Core.Models;
     using Diagnostics;

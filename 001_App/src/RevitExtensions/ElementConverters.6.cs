@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using App.Geometry;
 using Autodesk.Revit.DB;
-using Common;
+using App.Contracts3;
 using Diagnostics;
 using Geo.AngleUnits;
 using Geometry;

@@ -412,7 +412,7 @@ namespace RevitExtensions
             return ba.Document.GetElement(bb);
         }
 
-        public static Element GetElementFromReference(this Common.IEntity ba, Document bb)
+        public static Element GetElementFromReference(this App.Contracts3.IEntity ba, Document bb)
         {
             // A positive id is used directly; otherwise the entity's title is tried as a unique id
             // string, and null comes back when both are absent.
@@ -437,7 +437,7 @@ namespace RevitExtensions
             return RevitHelpers2.ToElementId(result);
         }
 
-        public static ElementId GetElementIdFromReference(this Common.IEntity ba)
+        public static ElementId GetElementIdFromReference(this App.Contracts3.IEntity ba)
         {
             long ho = MetadataExtensions.GetSequenceNumber(ba);
             // A sequence number of -1 marks an entity with no stored id.

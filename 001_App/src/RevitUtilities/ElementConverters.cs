@@ -4,7 +4,7 @@ using Autodesk.Revit.DB;
 using AngleUtils;
 using App.Configuration;
 using App.Geometry;
-using Common;
+using App.Contracts3;
 using Diagnostics;
 using Geometry;
 using Geometry.Sections;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using App.Attachments;
 using App.Geometry;
-using Common;
+using App.Contracts3;
 using Configuration2;
 using Diagnostics;
 using Diagram.Model;

@@ -1,5 +1,5 @@
 using App.Geometry;
-using Common;
+using App.Contracts3;
 using Configuration2;
 using Diagnostics;
 using Diagram.Model;
@@ -443,7 +443,7 @@ namespace Routing
             else bn = ba.Markers.Select(DelegateCache.Instance2.BuildIo).ToList().BoundsOfBoxes();
 
             var bo = new List<Transform2>();
-            Common.PairHolder<List<double>, List<double>> bq;
+            App.Contracts3.PairHolder<List<double>, List<double>> bq;
             bq = ba.ComputeSampledCoordinates(bg, bh);
 
             if (bq == null)

@@ -11,7 +11,7 @@ namespace Routing
 {
     public static partial class GeometryExtensions
     {
-        public static Common.PairHolder<List<ElementNode>, List<Curve2>> PlanCuts(
+        public static App.Contracts3.PairHolder<List<ElementNode>, List<Curve2>> PlanCuts(
             this List<Curve2> curves,
             LineOptions options)
         {
@@ -78,7 +78,7 @@ namespace Routing
             // them.
             List<Curve2> remaining = curves.Where(item => signature.Contains(item) == false).ToList();
 
-            return new Common.PairHolder<List<ElementNode>, List<Curve2>>
+            return new App.Contracts3.PairHolder<List<ElementNode>, List<Curve2>>
             {
                 First = selected,
                 Second = remaining

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using Geometry;
 using Configuration2;
 using Filters;
-using Common;
+using App.Contracts3;
 using Analytics;
 using DataBuilders;
 

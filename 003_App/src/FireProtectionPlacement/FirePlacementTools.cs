@@ -6,7 +6,7 @@ using System.Linq;
 using AppRuntime;
 using Collectors;
 using Commands;
-using Common;
+using App.Contracts3;
 using Configuration;
 using Contouring.Text;
 using Diagnostics2;

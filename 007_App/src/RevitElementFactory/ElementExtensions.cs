@@ -3,7 +3,7 @@ using App.Settings;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Bindings;
-using Common;
+using App.Contracts3;
 using Configuration;
 using Context;
 using Core;

@@ -6,7 +6,7 @@ using App.Conditions2;
 using App.Graph;
 using App.Items;
 using Analytics;
-using Common;
+using App.Contracts3;
 using Diagnostics;
 using Diffing;
 using Metadata;

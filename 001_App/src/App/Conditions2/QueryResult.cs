@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using App.Entries;
-using Common;
+using App.Contracts3;
 
 namespace App.Conditions2
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
-using Common;
+using App.Contracts3;
 
 namespace App.Contracts2
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Analytics;
-using Common;
+using App.Contracts3;
 using Model.Choices;
 
 namespace App.Graph

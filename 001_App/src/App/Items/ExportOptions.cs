@@ -1,12 +1,12 @@
 using App.Graph;
-using Common;
+using App.Contracts3;
 using Metadata;
 using Model.Choices;
 using Profiles3;
 
 namespace App.Items
 {
-  public class ExportOptions : EntityBase, IRecord, IEntity, Common.IRecord
+  public class ExportOptions : EntityBase, IRecord, IEntity, App.Contracts3.IRecord
   {
     public virtual string Title2 { get; set; }
 

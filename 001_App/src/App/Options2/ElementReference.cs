@@ -1,5 +1,5 @@
 using App.Graph;
-using Common;
+using App.Contracts3;
 
 namespace App.Options2
 {

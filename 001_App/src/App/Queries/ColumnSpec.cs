@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using Common;
+using App.Contracts3;
 using Resources;
 
 namespace App.Queries;

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
-using Common;
+using App.Contracts3;
 using Resources;
 
 namespace App.Queries;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Common;
+using App.Contracts3;
 using Resources;
 
 namespace App.Queries;

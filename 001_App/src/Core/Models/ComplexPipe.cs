@@ -1,6 +1,6 @@
 using System.Diagnostics;
 using App.Settings2;
-using Common;
+using App.Contracts3;
 using Geometry;
 using Geometry.Spline;
 using Records4;

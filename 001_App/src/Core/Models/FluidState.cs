@@ -1,6 +1,6 @@
 using System.Diagnostics;
 using App.Codes;
-using Common;
+using App.Contracts3;
 
 namespace Core.Models
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Analytics;
-using Common;
+using App.Contracts3;
 using Geometry;
 
 namespace Diagram.Model

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using App.Contracts2;
-using Common;
+using App.Contracts3;
 using Geometry;
 using Model.Tracks;
 
