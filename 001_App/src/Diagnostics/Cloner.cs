@@ -1,0 +1,344 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
+using App.Attachments;
+using App.Contracts3;
+
+namespace Diagnostics
+{
+    /// <summary>
+    /// Copies of records, reflection look-ups over the add-in's own assemblies (this assembly and
+    /// every loaded assembly that references it), argument checks that log what they reject, and
+    /// the message records of <see cref="Logger"/>.
+    /// </summary>
+    public static class Cloner
+    {
+        private const BindingFlags InstanceMembers = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        // Message records.
+
+        public static List<TimestampedRecord> GetRecords() => Logger.Records;
+
+        public static List<TimestampedRecord> x5d435f0fe59befef() => Logger.Records;
+
+        // The add-in's assemblies, types and methods.
+
+        /// <summary>
+        /// This assembly and the loaded assemblies that reference it.
+        /// </summary>
+        public static List<Assembly> GetLibraryAssemblies()
+        {
+            Assembly own = typeof(Cloner).Assembly;
+            string ownName = own.GetName().Name;
+            return AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => a == own || (!a.IsDynamic && a.GetReferencedAssemblies().Any(r => r.Name == ownName)))
+                .ToList();
+        }
+
+        public static List<Assembly> GetLoadedAssemblies() => AppDomain.CurrentDomain.GetAssemblies().ToList();
+
+        private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        {
+            try { return assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException ex) { return ex.Types.Where(t => t != null); }
+        }
+
+        public static List<Type> GetAllTypes() => GetLibraryAssemblies().SelectMany(LoadableTypes).ToList();
+
+        public static List<Type> GetLoadedTypes() => GetAllTypes();
+
+        public static List<Type> xee3bd33b1fed34d0() => GetAllTypes();
+
+        public static List<Type> x21851ad6e0acb539() => GetAllTypes();
+
+        /// <summary>
+        /// The public static methods declared by the add-in's types; accessors, operators and
+        /// compiler-made methods are left out.
+        /// </summary>
+        public static List<MethodInfo> xe08983316423a98b()
+        {
+            return GetAllTypes()
+                .Where(t => !t.IsDefined(typeof(CompilerGeneratedAttribute), false))
+                .SelectMany(t =>
+                {
+                    try { return t.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly); }
+                    catch (TypeLoadException) { return new MethodInfo[0]; }
+                    catch (FileNotFoundException) { return new MethodInfo[0]; }
+                })
+                .Where(m => !m.IsSpecialName && !m.IsDefined(typeof(CompilerGeneratedAttribute), false))
+                .ToList();
+        }
+
+        public static List<MethodInfo> GetAllMethods() => xe08983316423a98b();
+
+        public static bool IsExtensionMethod(MethodBase method) => method != null && method.IsStatic && method.IsDefined(typeof(ExtensionAttribute), false);
+
+        public static string GetNamespace(Type type) => type?.Namespace;
+
+        public static string GetNamespace(MethodBase method, bool declaringType = true, bool reflected = false) => (reflected ? method?.ReflectedType : method?.DeclaringType)?.Namespace;
+
+        public static bool Implements(Type interfaceType, Type type) => interfaceType != null && type != null && interfaceType.IsAssignableFrom(type);
+
+        public static string GetVersion() => typeof(Cloner).Assembly.GetName().Version.ToString();
+
+        // Numbers.
+
+        public static bool IsIntegerType(Type type, bool includeNullable = false)
+        {
+            if (type == null) return false;
+            if (includeNullable) type = Nullable.GetUnderlyingType(type) ?? type;
+            return type == typeof(byte) || type == typeof(sbyte) || type == typeof(short) || type == typeof(ushort)
+                || type == typeof(int) || type == typeof(uint) || type == typeof(long) || type == typeof(ulong);
+        }
+
+        public static bool IsFloatingType(Type type) => type == typeof(float) || type == typeof(double) || type == typeof(decimal);
+
+        public static bool IsNumericType(Type type, bool includeNullable = false)
+        {
+            if (type == null) return false;
+            if (includeNullable) type = Nullable.GetUnderlyingType(type) ?? type;
+            return IsIntegerType(type) || IsFloatingType(type);
+        }
+
+        public static bool IsNumeric(Type type, bool includeNullable = false) => IsNumericType(type, includeNullable);
+
+        /// <summary>
+        /// The multiple of <paramref name="step"/> nearest to <paramref name="value"/>; the value
+        /// itself when the step is zero.
+        /// </summary>
+        public static double RoundTo(double value, double step) => step == 0 ? value : Math.Round(value / step) * step;
+
+        public static double RoundToNearest(double value, double step) => RoundTo(value, step);
+
+        public static double ConvertToClosestMultipleDecimal(double value, double step) => RoundTo(value, step);
+
+        /// <summary>
+        /// Rounds to the accuracy <paramref name="accuracy"/> (e.g. 0.01).
+        /// </summary>
+        public static double Round(double value, double accuracy) => RoundTo(value, accuracy);
+
+        // Text.
+
+        /// <summary>
+        /// True when <paramref name="text"/> matches the pattern, in which '*' stands for any run of
+        /// characters and '?' for one character.
+        /// </summary>
+        public static bool MatchesPattern(string text, string pattern)
+        {
+            if (text == null || pattern == null) return false;
+            string regex = "^" + Regex.Escape(pattern).Replace(@"\*", ".*").Replace(@"\?", ".") + "$";
+            return Regex.IsMatch(text, regex, RegexOptions.IgnoreCase);
+        }
+
+        public static bool SameText(string first, string second) => string.Equals(first?.Trim(), second?.Trim(), StringComparison.OrdinalIgnoreCase);
+
+        public static string GetCallStack() => Environment.StackTrace;
+
+        private static readonly string sessionId = Guid.NewGuid().ToString();
+
+        public static string GetSessionId() => sessionId;
+
+        // Argument checks: each logs an error naming the method and the argument it rejects.
+
+        private static bool Reject(string method, string argument)
+        {
+            Logger.Error(method + ": " + argument);
+            return true;
+        }
+
+        public static bool IsNullOrEmpty(object value, string method, string argument)
+        {
+            if (value == null || (value is string text && text.Length == 0) || (value is IEnumerable items && !(value is string) && !items.GetEnumerator().MoveNext()))
+                return Reject(method, argument);
+            return false;
+        }
+
+        public static bool ReportIfNullOrEmpty(object value, string method, string argument) => IsNullOrEmpty(value, method, argument);
+
+        public static bool CheckNullOrEmpty<T>(IEnumerable<T> value, string method, string argument) => IsNullOrEmpty(value, method, argument);
+
+        public static bool IsMissingList<T>(IEnumerable<T> value, string method, string argument) => IsNullOrEmpty(value, method, argument);
+
+        /// <summary>
+        /// True, with an error, when the list is null, empty or holds a null item.
+        /// </summary>
+        public static bool IsInvalid(IEnumerable value, string method, string argument)
+        {
+            if (IsNullOrEmpty(value, method, argument)) return true;
+            return value.Cast<object>().Any(item => item == null) && Reject(method, argument);
+        }
+
+        public static bool ReportIfNull(object value, string method, string argument) => value == null && Reject(method, argument);
+
+        public static bool SomeNull(object value, string method, string argument) => ReportIfNull(value, method, argument);
+
+        // Members by name.
+
+        /// <summary>
+        /// The value of the property or field <paramref name="name"/>, or of the dictionary entry
+        /// of that key; null when there is none.
+        /// </summary>
+        public static object GetPropertyValue(object target, string name)
+        {
+            if (target == null || name == null) return null;
+            if (target is IDictionary dictionary) return dictionary.Contains(name) ? dictionary[name] : null;
+            return Logger.TryGetProperty(target, name, out object value) ? value : null;
+        }
+
+        public static object GetMemberValue(object target, string name) => GetPropertyValue(target, name);
+
+        public static object GetFieldValue(object target, string name) => GetPropertyValue(target, name);
+
+        /// <summary>
+        /// Follows a dotted path of member names.
+        /// </summary>
+        public static object GetValue(object target, string path)
+        {
+            if (string.IsNullOrEmpty(path)) return target;
+            foreach (string name in path.Split('.'))
+            {
+                if (target == null) return null;
+                target = GetPropertyValue(target, name);
+            }
+            return target;
+        }
+
+        // The Origin items of an entity.
+
+        public static List<Attribute2> FindAttributes(IEntity entity, Type type) =>
+            entity?.Origin?.Where(item => item != null && type.IsInstanceOfType(item)).ToList() ?? new List<Attribute2>();
+
+        public static List<Attribute2> GetAttributes(IEntity entity, Type type) => FindAttributes(entity, type);
+
+        public static T FindAttribute<T>(IEntity entity, Type type) where T : Attribute2 =>
+            FindAttributes(entity, type ?? typeof(T)).OfType<T>().FirstOrDefault();
+
+        public static T Find<T>(IEntity entity, Type type) where T : Attribute2 => FindAttribute<T>(entity, type);
+
+        public static bool TryFindAttribute(TypeKeyedCollection origin, Type type, out Attribute2 found)
+        {
+            found = origin?.FirstOrDefault(item => item != null && type.IsInstanceOfType(item));
+            return found != null;
+        }
+
+        // Copies.
+
+        /// <summary>
+        /// A copy of the object graph: every object reachable through fields is copied once
+        /// (shared and cyclic references stay shared); strings, types, reflection objects,
+        /// delegates and the host's objects are kept as they are.
+        /// </summary>
+        public static T DeepClone<T>(T source) => (T)CopyObject(source, new Dictionary<object, object>(ReferenceComparer.Instance));
+
+        public static T Clone<T>(T source) => DeepClone(source);
+
+        public static T DeepCopy<T>(T source) => DeepClone(source);
+
+        public static T Copy<T>(T source) => DeepClone(source);
+
+        public static T Duplicate<T>(T source) => DeepClone(source);
+
+        public static T CloneGeometry<T>(T source) => DeepClone(source);
+
+        public static T x7214900d59106f62<T>(T source) => DeepClone(source);
+
+        private static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", InstanceMembers);
+
+        /// <summary>
+        /// A copy of the object alone; with <paramref name="copyCollections"/> its list and
+        /// dictionary members are new collections holding the same items.
+        /// </summary>
+        public static T ShallowClone<T>(T source, bool copyCollections = false)
+        {
+            if (source == null) return source;
+            object copy = memberwiseClone.Invoke(source, null);
+            if (copyCollections)
+                foreach (FieldInfo field in AllFields(copy.GetType()))
+                    if (field.GetValue(copy) is ICollection collection && !(collection is Array))
+                    {
+                        try { field.SetValue(copy, Activator.CreateInstance(collection.GetType(), collection)); }
+                        catch (MissingMethodException) { }
+                    }
+            return (T)copy;
+        }
+
+        /// <summary>
+        /// A new <paramref name="type"/> (T when null) whose public properties take the values of
+        /// the same-named readable properties of <paramref name="source"/>.
+        /// </summary>
+        public static T CloneAs<T>(object source, Type type = null)
+        {
+            if (source == null) return default(T);
+            type = type ?? typeof(T);
+            object target = Activator.CreateInstance(type);
+            foreach (PropertyInfo property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.CanWrite && p.GetIndexParameters().Length == 0))
+            {
+                PropertyInfo from = source.GetType().GetProperty(property.Name, BindingFlags.Instance | BindingFlags.Public);
+                if (from == null || !from.CanRead || from.GetIndexParameters().Length > 0) continue;
+                object value = from.GetValue(source);
+                if (value == null || property.PropertyType.IsInstanceOfType(value)) property.SetValue(target, DeepClone(value));
+            }
+            return (T)target;
+        }
+
+        private static IEnumerable<FieldInfo> AllFields(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo field in t.GetFields(InstanceMembers | BindingFlags.DeclaredOnly))
+                    yield return field;
+        }
+
+        private static bool IsKept(Type type) =>
+            type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(Guid)
+            || typeof(MemberInfo).IsAssignableFrom(type) || typeof(Delegate).IsAssignableFrom(type) || typeof(Assembly).IsAssignableFrom(type)
+            || type.IsPointer || type == typeof(IntPtr) || (type.Namespace != null && type.Namespace.StartsWith("Autodesk."));
+
+        private static object CopyObject(object source, Dictionary<object, object> copies)
+        {
+            if (source == null) return null;
+            Type type = source.GetType();
+            if (IsKept(type)) return source;
+            if (!type.IsValueType && copies.TryGetValue(source, out object known)) return known;
+            if (type.IsArray)
+            {
+                var array = (Array)source;
+                var arrayCopy = (Array)array.Clone();
+                copies[source] = arrayCopy;
+                if (!IsKept(type.GetElementType()))
+                {
+                    int[] index = new int[array.Rank];
+                    CopyElements(array, arrayCopy, 0, index, copies);
+                }
+                return arrayCopy;
+            }
+            object copy = memberwiseClone.Invoke(source, null);
+            if (!type.IsValueType) copies[source] = copy;
+            foreach (FieldInfo field in AllFields(type))
+                if (!(field.FieldType.IsPrimitive || field.FieldType.IsEnum || field.FieldType == typeof(string)))
+                    field.SetValue(copy, CopyObject(field.GetValue(source), copies));
+            return copy;
+        }
+
+        private static void CopyElements(Array source, Array target, int dimension, int[] index, Dictionary<object, object> copies)
+        {
+            for (int i = source.GetLowerBound(dimension); i <= source.GetUpperBound(dimension); i++)
+            {
+                index[dimension] = i;
+                if (dimension + 1 < source.Rank) CopyElements(source, target, dimension + 1, index, copies);
+                else target.SetValue(CopyObject(source.GetValue(index), copies), index);
+            }
+        }
+
+        private sealed class ReferenceComparer : IEqualityComparer<object>
+        {
+            public static readonly ReferenceComparer Instance = new ReferenceComparer();
+            public new bool Equals(object x, object y) => ReferenceEquals(x, y);
+            public int GetHashCode(object obj) => RuntimeHelpers.GetHashCode(obj);
+        }
+    }
+}
