@@ -15,7 +15,7 @@ using Formatting;
 using Models;
 using Modes;
 using Options;
-using PluginAttributes;
+using App.Options;
 using RevitExtensions;
 using RevitToolsCore;
 using SpecModels;

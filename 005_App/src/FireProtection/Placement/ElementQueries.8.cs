@@ -9,7 +9,7 @@ using Families;
 using Modes;
 using Options;
 using ParameterFilters;
-using PluginAttributes;
+using App.Options;
 using RevitToolsCore;
 using RuleSets;
 using ScheduleModels;
