@@ -9,9 +9,9 @@ namespace Annotations5
   [Flags]
   public enum MaskFlags
   {
-    Value1 = 0x01,
-    Value2 = 0x02,
-    Value4 = 0x04,
-    Value8 = 0x08,
+    OK = 0x01,
+    Ok = 0x02,
+    OL = 0x04,
+    Ol = 0x08,
   }
 }

@@ -1,4 +1,5 @@
 using Annotations5;
+using App.Options2;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -25,6 +25,8 @@ namespace Annotations5
     /// </summary>
     public virtual string FamilyName { get; } = StringTable.Text010();
 
+    public virtual string Identifier => FamilyName;
+
     public virtual ReadOnlyCollection<ViewFamily> ViewFamilies { get; }
 
     /// <summary>Creates a new <see cref="ViewFamilyAttribute"/>.</summary>

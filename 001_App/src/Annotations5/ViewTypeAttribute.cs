@@ -22,6 +22,8 @@ namespace Annotations5
   {
     public virtual string Name { get; } = StringTable.Text010();
 
+    public virtual string Identifier => Name;
+
     /// <summary>
     /// Stored as given, and only used together with the view types listed below.
     /// </summary>

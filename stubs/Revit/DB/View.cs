@@ -12,6 +12,8 @@ namespace Autodesk.Revit.DB
         Rendering = 125, DrawingSheet = 6, Internal = 214, SystemsAnalysisReport = 127
     }
 
+    public enum ViewFamily { Invalid = 0, ThreeDimensional, Walkthrough, ImageView, Schedule, CostReport, Sheet, Drafting, Legend, FloorPlan, CeilingPlan, AreaPlan, Elevation, Section, Detail, StructuralPlan }
+
     public enum ViewDiscipline { Architectural = 1, Structural = 2, Mechanical = 4, Electrical = 8, Plumbing = 16, Coordination = 4095 }
 
     public class View : Element

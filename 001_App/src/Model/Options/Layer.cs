@@ -5,7 +5,7 @@ namespace Model.Options
   /// </summary>
   public enum Layer
   {
-    Value0 = 0,
+    None = 0,
     ModelView = 1,
     Value2 = 2,
     Value3 = 3,
@@ -13,6 +13,6 @@ namespace Model.Options
     Section = 5,
     ThreeD = 6,
     Value7 = 7,
-    Value8 = 8,
+    Of = 8,
   }
 }

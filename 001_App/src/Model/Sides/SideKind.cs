@@ -1,11 +1,13 @@
 namespace Model.Sides
 {
   /// <summary>
-  /// Two values. Value0 is the default.
+  /// Two values. Default (0) is the default; Hide, Out and BestPractice name the other.
   /// </summary>
   public enum SideKind
   {
-    Value0 = 0,
-    Value1 = 1,
+    Default = 0,
+    Hide = 1,
+    Out = Hide,
+    BestPractice = Hide,
   }
 }
