@@ -102,7 +102,7 @@ namespace PointClustering
     {
       // Reads only the first entry's first three values as X, Y, Z, so every sample passed in must
       // have at least one entry with at least three values.
-      return new Vector3D() { X = a.Entries[0].Values[0], Y = a.Entries[0].Values[1], Z = a.Entries[0].Values[2] };
+      return new Vector3D() { X = a.Entries[0].Samples[0], Y = a.Entries[0].Samples[1], Z = a.Entries[0].Samples[2] };
     }
   }
 }

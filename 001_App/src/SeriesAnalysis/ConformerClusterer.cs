@@ -9,7 +9,7 @@ using App.Tracks;
 using App.Contracts3;
 using Diagnostics;
 using Resources;
-using x81cf39a32fd0fb92;
+using Configuration;
 
 namespace SeriesAnalysis
 {

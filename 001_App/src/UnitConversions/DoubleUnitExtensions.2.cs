@@ -336,13 +336,13 @@ namespace UnitConversions
             switch (unitValue)
             {
                 case ParameterId.Id1:
-                    return DensityUnit.CentigramPerDeciLiter;
+                    return DensityUnit.CentigramPerDeciliter;
                 case ParameterId.Id2:
                     return DensityUnit.CentigramPerLiter;
                 case ParameterId.Id3:
                     return DensityUnit.CentigramPerMilliliter;
                 case ParameterId.Id4:
-                    return DensityUnit.DecigramPerDeciLiter;
+                    return DensityUnit.DecigramPerDeciliter;
                 case ParameterId.Id5:
                     return DensityUnit.DecigramPerLiter;
                 case ParameterId.Id6:
@@ -354,7 +354,7 @@ namespace UnitConversions
                 case ParameterId.Id9:
                     return DensityUnit.GramPerCubicMillimeter;
                 case ParameterId.Id10:
-                    return DensityUnit.GramPerDeciLiter;
+                    return DensityUnit.GramPerDeciliter;
                 case ParameterId.Id11:
                     return DensityUnit.GramPerLiter;
                 case ParameterId.Id12:
@@ -374,7 +374,7 @@ namespace UnitConversions
                 case ParameterId.Id19:
                     return DensityUnit.MicrogramPerCubicMeter;
                 case ParameterId.Id20:
-                    return DensityUnit.MicrogramPerDeciLiter;
+                    return DensityUnit.MicrogramPerDeciliter;
                 case ParameterId.Id21:
                     return DensityUnit.MicrogramPerLiter;
                 case ParameterId.Id22:
@@ -382,19 +382,19 @@ namespace UnitConversions
                 case ParameterId.Id23:
                     return DensityUnit.MilligramPerCubicMeter;
                 case ParameterId.Id24:
-                    return DensityUnit.MilligramPerDeciLiter;
+                    return DensityUnit.MilligramPerDeciliter;
                 case ParameterId.Id25:
                     return DensityUnit.MilligramPerLiter;
                 case ParameterId.Id26:
                     return DensityUnit.MilligramPerMilliliter;
                 case ParameterId.Id27:
-                    return DensityUnit.NanogramPerDeciLiter;
+                    return DensityUnit.NanogramPerDeciliter;
                 case ParameterId.Id28:
                     return DensityUnit.NanogramPerLiter;
                 case ParameterId.Id29:
                     return DensityUnit.NanogramPerMilliliter;
                 case ParameterId.Id30:
-                    return DensityUnit.PicogramPerDeciLiter;
+                    return DensityUnit.PicogramPerDeciliter;
                 case ParameterId.Id31:
                     return DensityUnit.PicogramPerLiter;
                 case ParameterId.Id32:

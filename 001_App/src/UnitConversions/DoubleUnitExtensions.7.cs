@@ -306,13 +306,13 @@ namespace UnitConversions
         public static double ConvertThermalResistance6To1(this double value)
         {
             return (double)UnitsNet.UnitConverter.Convert((UnitsNet.QuantityValue)value,
-            UnitsNet.Units.ThermalResistanceUnit.SquareMeterKelvinPerWatt, UnitsNet.Units.ThermalResistanceUnit.HourSquareFeetDegreesFahrenheitPerBtu);
+            UnitsNet.Units.ThermalResistanceUnit.SquareMeterKelvinPerWatt, UnitsNet.Units.ThermalResistanceUnit.HourSquareFeetDegreeFahrenheitPerBtu);
         }
 
         public static double ConvertThermalResistance1To6(this double value)
         {
             return (double)UnitsNet.UnitConverter.Convert((UnitsNet.QuantityValue)value,
-            UnitsNet.Units.ThermalResistanceUnit.HourSquareFeetDegreesFahrenheitPerBtu, UnitsNet.Units.ThermalResistanceUnit.SquareMeterKelvinPerWatt);
+            UnitsNet.Units.ThermalResistanceUnit.HourSquareFeetDegreeFahrenheitPerBtu, UnitsNet.Units.ThermalResistanceUnit.SquareMeterKelvinPerWatt);
         }
         /// <summary>
         /// Converts the reciprocal of thermal resistance, such as a U-value, by inverting,

@@ -11,7 +11,7 @@ namespace UnitConversions;
 /// Volume conversions through UnitsNet, with cubic meters as the common base unit for the
 /// named-unit methods.
 /// </summary>
-public static class DoubleUnitExtensions
+public static partial class DoubleUnitExtensions
 {
 	public static double ConvertUnit7ToUnit11(this double value)
 	{

@@ -7,7 +7,7 @@ namespace UnitConversions
     /// <summary>
     /// Extension helpers (selected families) for common unit conversions.
     /// </summary>
-    public static class DoubleUnitExtensions  // unit quantity extension methods
+    public static partial class DoubleUnitExtensions  // unit quantity extension methods
     {
         #region Acceleration
         /// <summary>

@@ -20,6 +20,8 @@ namespace App.Tracks
 	/// </summary>
 	public class TrackData : App.Contracts3.EntityBase, IEntryList
 	{
+		List<SeriesRecord> IEntryList.Entries { get => Entries2; set => Entries2 = value; }
+
 		/// <summary>
 		/// The setter stores whatever list it is given, including null, so the non-null default
 		/// holds only until a caller replaces it.
@@ -119,6 +121,8 @@ namespace App.Tracks
 	/// </summary>
 	public class TrackGroup : App.Contracts3.EntityBase, IEntryList
 	{
+		List<SeriesRecord> IEntryList.Entries { get => Nodes; set => Nodes = value; }
+
 		virtual public List<SeriesRecord> Nodes {
 			get => nodes;
 			set => nodes = value;

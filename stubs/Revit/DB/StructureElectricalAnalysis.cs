@@ -1,0 +1,21 @@
+// Stand-in for the host's API (Autodesk.Revit.DB.Structure, .Electrical, .Analysis): only the members the parts call.
+namespace Autodesk.Revit.DB.Structure
+{
+    public enum StructuralType { NonStructural = 0, Beam = 1, Brace = 2, Column = 3, Footing = 4, UnknownFraming = 5 }
+}
+
+namespace Autodesk.Revit.DB.Electrical
+{
+    public class Wire : Element
+    {
+        public Wire(Document document) : base(document) { }
+    }
+}
+
+namespace Autodesk.Revit.DB.Analysis
+{
+    public class EnergyAnalysisSurface : Element
+    {
+        public EnergyAnalysisSurface(Document document) : base(document) { }
+    }
+}

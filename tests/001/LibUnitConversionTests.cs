@@ -1,0 +1,21 @@
+using Settings.Options;
+using UnitConversions;
+using Xunit;
+
+namespace Tests.Part001
+{
+    public class Part001LibUnitConversionTests
+    {
+        [Fact]
+        public void NamedUnitsConvertBothWaysAndUnknownUnitsGiveNaN()
+        {
+            // Mode3 is feet per second squared: 1 m/s2 is about 3.28084 ft/s2, by name or by option.
+            Assert.Equal(3.28084, 1.0.ConvertAccelerationToNamedUnit("Mode3"), 4);
+            Assert.Equal(1.0, 3.28084.ConvertAccelerationFromNamedUnit(ViewFilterMode.Mode3), 4);
+            Assert.True(double.IsNaN(1.0.ConvertAccelerationToNamedUnit("no such unit")));
+            Assert.True(double.IsNaN(double.NaN.ConvertAccelerationFromNamedUnit(ViewFilterMode.Mode3)));
+            // Volume: one cubic foot is 0.0283168 cubic metres.
+            Assert.Equal(0.0283168, 1.0.ConvertUnit7ToUnit11(), 6);
+        }
+    }
+}
