@@ -9,8 +9,8 @@ namespace Autodesk.Revit.DB
 {
     public class Document : IDisposable
     {
-        private readonly Dictionary<long, Element> elements = new Dictionary<long, Element>();
-        private long nextId = 1000;
+        internal readonly Dictionary<long, Element> elements = new Dictionary<long, Element>();
+        internal long nextId = 1000;
         internal int openTransactions;
 
         public Document(string title = "Project1", string pathName = "") { Title = title; PathName = pathName; }
@@ -76,6 +76,7 @@ namespace Autodesk.Revit.DB
     {
         private readonly Document document;
         private TransactionStatus status = TransactionStatus.Uninitialized;
+        private DocumentSnapshot snapshot;
 
         public Transaction(Document document) : this(document, string.Empty) { }
         public Transaction(Document document, string name) { this.document = document; Name = name; }
@@ -85,6 +86,7 @@ namespace Autodesk.Revit.DB
         public TransactionStatus Start()
         {
             if (status == TransactionStatus.Started) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The transaction has already been started.");
+            snapshot = new DocumentSnapshot(document);
             document.openTransactions++;
             return status = TransactionStatus.Started;
         }
@@ -103,6 +105,7 @@ namespace Autodesk.Revit.DB
         {
             if (status != TransactionStatus.Started) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The transaction has not been started.");
             document.openTransactions--;
+            snapshot.Restore();
             return status = TransactionStatus.RolledBack;
         }
 

@@ -29,6 +29,9 @@ namespace Autodesk.Revit.DB
         public XYZ Origin { get; set; } = XYZ.Zero;
         public Level GenLevel { get; set; }
         public string Title => Name;
+        /// <summary>The primary view of a dependent view; invalid for other views.</summary>
+        public ElementId PrimaryViewId { get; set; } = ElementId.InvalidElementId;
+        public ElementId GetPrimaryViewId() => PrimaryViewId;
     }
 
     public class ViewPlan : View

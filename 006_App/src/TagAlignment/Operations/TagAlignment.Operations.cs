@@ -4,7 +4,7 @@ using LengthTools;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TagArrangement;
+using LeaderTagging;
 using TagExtensions;
 
 namespace TagAlignment.Operations

@@ -1,0 +1,12 @@
+using Autodesk.Revit.DB;
+
+namespace ElementHelpers
+{
+    /// <summary>
+    /// Id helpers shared by the tagging code: an element id as the plain number it carries.
+    /// </summary>
+    public static class CurveProvider
+    {
+        public static long GetIdValue(ElementId id) => id.Value;
+    }
+}
