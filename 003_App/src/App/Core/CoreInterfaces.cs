@@ -10,4 +10,28 @@ namespace App.Core
 
     /// <summary>A model that carries an amount or a collection of values.</summary>
     public interface IAmount { }
+
+    /// <summary>A plain record of values (pairs, triples, slot records).</summary>
+    public interface IRecord { }
+
+    /// <summary>A value identified by its key (<see cref="NamedValue"/> compares and sorts by it).</summary>
+    public interface IKeyed
+    {
+        string Key { get; }
+    }
+
+    /// <summary>A part attached to a model, kept one per runtime type in a <see cref="ComponentCollection"/>.</summary>
+    public interface AttributeInfo { }
+
+    /// <summary>A model that carries a name or label.</summary>
+    public interface INamed { }
+
+    /// <summary>A model that holds a list of other models.</summary>
+    public interface IEntityContainer { }
+
+    /// <summary>A section of a configuration.</summary>
+    public interface IConfigSection { }
+
+    /// <summary>A source of configuration values.</summary>
+    public interface ConfigSource { }
 }
