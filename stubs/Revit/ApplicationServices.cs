@@ -1,14 +1,14 @@
 // Stand-in for the host's application services (Autodesk.Revit.ApplicationServices).
 namespace Autodesk.Revit.ApplicationServices
 {
-    public class ControlledApplication
+    public partial class ControlledApplication
     {
         public string VersionNumber { get; set; } = "2024";
         public string VersionBuild { get; set; } = "24.0.0.0";
         public string Language { get; set; } = "English_USA";
     }
 
-    public class Application : ControlledApplication
+    public partial class Application : ControlledApplication
     {
         public string Username { get; set; } = System.Environment.UserName;
     }

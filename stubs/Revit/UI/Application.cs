@@ -36,26 +36,29 @@ namespace Autodesk.Revit.UI
     }
 
     /// <summary>The host's running UI: the active document and its Idling pulse.</summary>
-    public class UIApplication
+    public partial class UIApplication
     {
         public UIApplication(Autodesk.Revit.ApplicationServices.Application application) { Application = application; }
         public Autodesk.Revit.ApplicationServices.Application Application { get; }
         public UIDocument ActiveUIDocument { get; set; }
     }
 
-    public class UIDocument
+    public partial class UIDocument
     {
         public UIDocument(Document document) { Document = document; }
         public Document Document { get; }
     }
 
     /// <summary>What an add-in gets in OnStartup: ribbon creation, events and the version.</summary>
-    public class UIControlledApplication
+    public partial class UIControlledApplication
     {
         public UIControlledApplication(Autodesk.Revit.ApplicationServices.ControlledApplication controlledApplication)
         {
             ControlledApplication = controlledApplication;
+            Started();
         }
+
+        partial void Started();
 
         public Autodesk.Revit.ApplicationServices.ControlledApplication ControlledApplication { get; }
     }
