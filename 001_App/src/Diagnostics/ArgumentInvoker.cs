@@ -1,4 +1,5 @@
 using System;
+using Configuration;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;

@@ -2,7 +2,7 @@ namespace ElementSelection;
 
 using ObjectDiffing;
 using Model.Options;
-using RibbonHelpers;
+using RevitHelpers;
 using Conversion;
 using Configuration;
 using Annotations5;

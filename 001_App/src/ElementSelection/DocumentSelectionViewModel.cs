@@ -1,4 +1,5 @@
 using System;
+using WpfDialog;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
@@ -7,7 +8,7 @@ using App.ViewModels;
 using Resources;
 using RevitExtensions;
 using RevitLinkSelection;
-using RibbonHelpers;
+using RevitHelpers;
 using Document = Autodesk.Revit.DB.Document;
 
 namespace ElementSelection

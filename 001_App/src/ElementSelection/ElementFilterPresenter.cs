@@ -44,7 +44,7 @@ namespace ElementSelection
             }
         }
 
-        public global::App.Collections.RangeObservableCollection<global::ElementSelection.SpanRecord> Results
+        public global::App.Collections.RangeObservableCollection<global::WpfDialog.SpanRecord> Results
         {
             get
             {
@@ -57,7 +57,7 @@ namespace ElementSelection
             }
         }
 
-        private global::App.Collections.RangeObservableCollection<global::ElementSelection.SpanRecord> results = new global::App.Collections.RangeObservableCollection<global::ElementSelection.SpanRecord>();
+        private global::App.Collections.RangeObservableCollection<global::WpfDialog.SpanRecord> results = new global::App.Collections.RangeObservableCollection<global::WpfDialog.SpanRecord>();
 
         public ElementFilterPresenter(
             global::Autodesk.Revit.DB.Document document, global::App.Collections.RangeObservableCollection<global::Autodesk.Revit.DB.Element> elements, bool isLiveUpdate, global::FilterModel.ElementQuery query = null
@@ -73,7 +73,7 @@ namespace ElementSelection
             }
             else
             {
-                FilterModel = global::ParameterExtensions.ParameterChoices.ConvertDataGroup(query.Filter, this);
+                FilterModel = global::Geometry5.ParameterChoices.ConvertDataGroup(query.Filter, this);
             }
         }
 
@@ -84,10 +84,10 @@ namespace ElementSelection
             // IsInverted is copied into IsLiveUpdate here, and that setter also pushes the value
             // into the current FilterModel and refreshes it before the new model replaces it.
             IsLiveUpdate = query.IsInverted;
-            FilterModel = global::ParameterExtensions.ParameterChoices.ConvertDataGroup(query.Filter, this);
+            FilterModel = global::Geometry5.ParameterChoices.ConvertDataGroup(query.Filter, this);
         }
 
-        public global::App.Graph.IParentNode ExportSettings() => global::ParameterExtensions.ParameterChoices.ToDataGroup(FilterModel);
+        public global::App.Graph.IParentNode ExportSettings() => global::Geometry5.ParameterChoices.ToDataGroup(FilterModel);
 
         /// <summary>
         /// Replaces Results in one of three ways: empty when there are no elements, every element
@@ -95,7 +95,7 @@ namespace ElementSelection
         /// </summary>
         public void UpdateResults()
         {
-            global::System.Collections.Generic.List<global::ElementSelection.SpanRecord> matches = new global::System.Collections.Generic.List<global::ElementSelection.SpanRecord>();
+            global::System.Collections.Generic.List<global::WpfDialog.SpanRecord> matches = new global::System.Collections.Generic.List<global::WpfDialog.SpanRecord>();
 
             if ((this.Elements == null)
                 || !this.Elements.Any())
@@ -108,12 +108,12 @@ namespace ElementSelection
                 // With IsLiveUpdate off, every element gets a record built with an empty flag
                 // list, so no filtering happens.
                 Results.AddRange(
-                    global::ParameterExtensions.RibbonHelpers.BuildElementRecords(this.SourceDocument, this.Elements, new global::System.Collections.Generic.List<global::Model.Groups.OptionalFlag>()));
+                    global::Geometry5.RibbonHelpers.BuildElementRecords(this.SourceDocument, this.Elements, new global::System.Collections.Generic.List<global::Model.Groups.OptionalFlag>()));
             }
             else
             {
                 global::App.Graph.IParentNode root;
-                root = global::ParameterExtensions.ParameterChoices.ToDataGroup(FilterModel);
+                root = global::Geometry5.ParameterChoices.ToDataGroup(FilterModel);
 
                 // An invalid filter empties Results instead of showing unfiltered elements.
                 if (!FilterModel.IsValid())
@@ -134,8 +134,8 @@ namespace ElementSelection
                         conditions.OfType<global::App.Graph.IGraphNode>().Select(node => node.Parent).Cast<global::App.Graph.DataItem>().ToList();
 
 
-                    global::System.Collections.Generic.List<global::ElementSelection.SpanRecord> records =
-                        global::ParameterExtensions.RibbonHelpers.BuildElementRecords(this.SourceDocument, this.Elements, dataItems);
+                    global::System.Collections.Generic.List<global::WpfDialog.SpanRecord> records =
+                        global::Geometry5.RibbonHelpers.BuildElementRecords(this.SourceDocument, this.Elements, dataItems);
 
                     // A valid filter with no conditions left after pruning matches every element.
                     if (!conditions.Any())
@@ -144,7 +144,7 @@ namespace ElementSelection
                     }
                     else
                     {
-                        global::ParameterExtensions.ProgressTracker progress = new global::ParameterExtensions.ProgressTracker();
+                        global::Geometry5.ProgressTracker progress = new global::Geometry5.ProgressTracker();
 
                         progress.Start(
                             global::Resources.StringTable.ProgressTitle(),
@@ -156,7 +156,7 @@ namespace ElementSelection
                             Autodesk.Revit.DB.Element element = this.Elements[i];
                             // records is indexed in step with Elements, so BuildElementRecords has
                             // to return one record per element, in the same order.
-                            global::ElementSelection.SpanRecord record = records[i];
+                            global::WpfDialog.SpanRecord record = records[i];
 
                             if (progress.Update(null) == global::Models2.NameKind.Kind4)
                             {

@@ -1,4 +1,5 @@
 using Annotations5;
+using WpfDialog;
 using App.Binding;
 using App.Features;
 using App.Models;

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using App.Models;
 using Model.Options;
-using ParameterExtensions;
+using Geometry5;
 
 
 namespace ElementSelection

@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using WpfDialog;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,7 +19,7 @@ using Diagnostics;
 using Geometry5;
 using Resources;
 using RevitExtensions;
-using RibbonHelpers;
+using RevitHelpers;
 
 namespace ElementSelection {
     /// <summary>

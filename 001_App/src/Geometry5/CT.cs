@@ -558,7 +558,7 @@ namespace Geometry5
 		[DefinitionAttribute(MaskFlags.OK), LabelAttribute2("Compute.png")]
 		private void ShowTypeFolderWindow()
 		{
-			WpfDialog.TypeFolderWindow window = new WpfDialog.TypeFolderWindow();
+			ElementSelection.TypeFolderWindow window = new ElementSelection.TypeFolderWindow();
 			window.ShowDialog();
 		}
 

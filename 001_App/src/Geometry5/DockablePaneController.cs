@@ -82,7 +82,7 @@ namespace Geometry5
       AddSelectDisciplineButton();
 
       // Now create and register a new instance of the dockable pane.
-      WpfDialog.DockablePage  paneProvider = new WpfDialog.DockablePage( );
+      ElementSelection.DockablePage  paneProvider = new ElementSelection.DockablePage( );
       // Registration happens in the constructor, while the dockable pane can still be registered.
       application.ControlledApplication.RegisterDockablePane(paneId, Resources.StringTable.PaneTitle(), paneProvider);
       application.ControlledApplication.Idling += 
@@ -181,7 +181,7 @@ namespace Geometry5
 
         if (!this.HasDisciplines())
         {
-          WpfDialog.SelectionDialog  discipline_setter = new WpfDialog.SelectionDialog();
+          ElementSelection.SelectionDialog  discipline_setter = new ElementSelection.SelectionDialog();
           bool? flag = discipline_setter.ShowDialog();
           if (flag.GetValueOrDefault())
           {
@@ -254,7 +254,7 @@ namespace Geometry5
       // selected leaves the pane closed.
       if(!this.HasDisciplines())
       {
-        WpfDialog.SelectionDialog  discipline_setter = new WpfDialog.SelectionDialog();
+        ElementSelection.SelectionDialog  discipline_setter = new ElementSelection.SelectionDialog();
         bool? flag = discipline_setter.ShowDialog();
         if(flag.GetValueOrDefault())
         {
@@ -275,7 +275,7 @@ namespace Geometry5
     [Annotations5.Definition(Annotations5.MaskFlags.OK)]
     private void SelectDiscipline()
     {
-      WpfDialog.SelectionDialog  discipline_setter = new WpfDialog.SelectionDialog();
+      ElementSelection.SelectionDialog  discipline_setter = new ElementSelection.SelectionDialog();
       bool?  flag = discipline_setter.ShowDialog();
       if(flag.GetValueOrDefault())
       {

@@ -9,7 +9,7 @@ using FilterModel;
 using Rules;
 using App.Graph;
 using RevitUtilities;
-using RibbonHelpers;
+using RevitHelpers;
 using App.Collections;
 using Rendering;
 using ElementSelection;

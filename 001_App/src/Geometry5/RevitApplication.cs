@@ -378,9 +378,9 @@ namespace Geometry5
                 ribbonPanel = RevitUiExtensions.GetOrCreateRibbonPanel(this.ControlledApplication, tabName, panelName);
             }
 
-            string name = global::RibbonHelpers.RevitExtensions2.GetMethodFullName(methodInfo);
+            string name = global::RevitHelpers.RevitExtensions2.GetMethodFullName(methodInfo);
 
-            string buttonText = global::RibbonHelpers.RevitExtensions2.GetMethodCaption(methodInfo, 12);
+            string buttonText = global::RevitHelpers.RevitExtensions2.GetMethodCaption(methodInfo, 12);
 
             string assemblyLocation = Assembly.GetExecutingAssembly().Location;
 
@@ -398,13 +398,13 @@ namespace Geometry5
 
             // Buttons added here carry id3, which GetCommandCategory counts together with the pane
             // controller's pane id.
-            ribbonButton.CommandParameter = new RibbonCommandParameter(methodInfo, a.Target, null, global::RibbonHelpers.RevitExtensions2.GetMethodCaption(methodInfo, 0), ribbonButton.Id, this.id3);
+            ribbonButton.CommandParameter = new RibbonCommandParameter(methodInfo, a.Target, null, global::RevitHelpers.RevitExtensions2.GetMethodCaption(methodInfo, 0), ribbonButton.Id, this.id3);
 
             ribbonButton.Width = 32;
 
             pushButton.ToolTip = Reflection.Documentation.ReflectionHelpers.GetMemberDocumentation(methodInfo, true);
 
-            string text3 = global::RibbonHelpers.RevitExtensions2.GetMethodGroup(methodInfo);
+            string text3 = global::RevitHelpers.RevitExtensions2.GetMethodGroup(methodInfo);
 
             // The icon file is resolved from the method's group under IconFolder. The small image
             // is the large one resized to 16 by 16.
@@ -416,7 +416,7 @@ namespace Geometry5
 
             pushButton.LargeImage = largeImage;
 
-            pushButton.Image = global::RibbonHelpers.GeneralExtensions.ResizeImage(largeImage, 16, 16);
+            pushButton.Image = global::RevitHelpers.GeneralExtensions.ResizeImage(largeImage, 16, 16);
 
             return ribbonButton;
         }
@@ -432,9 +432,9 @@ namespace Geometry5
 
             if (a != null)
             {
-                text = global::RibbonHelpers.RevitExtensions2.GetMethodCaption(a, 0);
+                text = global::RevitHelpers.RevitExtensions2.GetMethodCaption(a, 0);
 
-                text2 = global::RibbonHelpers.RevitExtensions2.GetMethodFullName(a);
+                text2 = global::RevitHelpers.RevitExtensions2.GetMethodFullName(a);
             }
 
             Autodesk.Windows.RibbonButton ribbonButton = RibbonHelpers.FindRibbonItem(this.workSetPanel, text2) as Autodesk.Windows.RibbonButton;
@@ -521,7 +521,7 @@ namespace Geometry5
                 }
                 catch (Exception ex)
                 {
-                    Diagnostics.Logger.x12fda70f04f7dce3(Resources.StringTable.vd() + global::RibbonHelpers.RevitExtensions2.GetMethodFullName(methodInfo) + Resources.StringTable.vE() + ex.Message);
+                    Diagnostics.Logger.x12fda70f04f7dce3(Resources.StringTable.vd() + global::RevitHelpers.RevitExtensions2.GetMethodFullName(methodInfo) + Resources.StringTable.vE() + ex.Message);
 
                     result = Result.Failed;
                 }
@@ -646,7 +646,7 @@ namespace Geometry5
 
             if (any2)
             {
-                TaskDialog.Show(Resources.StringTable.vK(), global::RibbonHelpers.RevitExtensions2.BuildSummary(list));
+                TaskDialog.Show(Resources.StringTable.vK(), global::RevitHelpers.RevitExtensions2.BuildSummary(list));
 
                 this.ShowMessageTab();
             }
@@ -897,14 +897,14 @@ namespace Geometry5
         [Annotations5.Definition(Annotations5.MaskFlags.OK)]
         private void ShowMessagesDialog()
         {
-            TaskDialog.Show(Resources.StringTable.vK(), global::RibbonHelpers.RevitExtensions2.BuildSummary(Diagnostics.Cloner.x5d435f0fe59befef()));
+            TaskDialog.Show(Resources.StringTable.vK(), global::RevitHelpers.RevitExtensions2.BuildSummary(Diagnostics.Cloner.x5d435f0fe59befef()));
         }
 
         [Annotations5.LabelAttribute2("Info.png")]
         [Annotations5.Definition(Annotations5.MaskFlags.OK)]
         private void ShowInfo()
         {
-            global::RibbonHelpers.RevitDocumentExtensions.OpenWithShell(Resources.StringTable.vo());
+            global::RevitHelpers.RevitDocumentExtensions.OpenWithShell(Resources.StringTable.vo());
         }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

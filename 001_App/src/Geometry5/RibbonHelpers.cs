@@ -1,4 +1,5 @@
 using System;
+using WpfDialog;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,7 +28,7 @@ using Reflection.Documentation;
 using Resources;
 using RevitLinkSelection;
 using RevitUtilities;
-using RibbonHelpers;
+using RevitHelpers;
 using Shared.Codes;
 namespace Geometry5
 {

@@ -16,7 +16,7 @@ namespace PaneViewModels {
 	/// edits that list, and writes it back to the row set only when Confirm runs.
 	/// </summary>
 	public class MainViewModel: ViewModelBase {
-		private ElementSelection.SelectableCollection<ElementSelection.SettingsEntry> _selectableItems;
+		private ElementSelection.SelectableCollection<WpfDialog.SettingsEntry> _selectableItems;
 
 		[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
 		private System.Windows.Input.ICommand _cancelCommand;
@@ -41,21 +41,21 @@ namespace PaneViewModels {
 
 		private IRowSet _rowSet;
 
-		public RangeObservableCollection<ElementSelection.SettingsEntry> Items {
+		public RangeObservableCollection<WpfDialog.SettingsEntry> Items {
 			get {
 				return _items;
 			}
 			set {
-				this.SetProperty<RangeObservableCollection<ElementSelection.SettingsEntry>>(ref _items, value, StringTable.ItemsPropertyName());
+				this.SetProperty<RangeObservableCollection<WpfDialog.SettingsEntry>>(ref _items, value, StringTable.ItemsPropertyName());
 			}
 		}
 
-		public ElementSelection.SelectableCollection<ElementSelection.SettingsEntry> SelectableItems {
+		public ElementSelection.SelectableCollection<WpfDialog.SettingsEntry> SelectableItems {
 			get {
 				return _selectableItems;
 			}
 			set {
-				this.SetProperty<ElementSelection.SelectableCollection<ElementSelection.SettingsEntry>>(ref _selectableItems, value, StringTable.SelectableItemsPropertyName());
+				this.SetProperty<ElementSelection.SelectableCollection<WpfDialog.SettingsEntry>>(ref _selectableItems, value, StringTable.SelectableItemsPropertyName());
 			}
 		}
 
@@ -94,7 +94,7 @@ namespace PaneViewModels {
 			set => _closeAction = value;
 		}
 
-		private RangeObservableCollection<ElementSelection.SettingsEntry> _items = new RangeObservableCollection<ElementSelection.SettingsEntry>();
+		private RangeObservableCollection<WpfDialog.SettingsEntry> _items = new RangeObservableCollection<WpfDialog.SettingsEntry>();
 
 		/// <summary>
 		/// A null Items list on the row set is treated as empty. The entries wrap the row set's own
@@ -106,10 +106,10 @@ namespace PaneViewModels {
 			List<IPrefixed> models = rowSet.Items;
 			if (models == null) models = new List<IPrefixed>();
 			foreach (IPrefixed model in models) {
-				ElementSelection.SettingsEntry entry = new ElementSelection.SettingsEntry(model);
+				WpfDialog.SettingsEntry entry = new WpfDialog.SettingsEntry(model);
 				Items.Add(entry);
 			}
-			SelectableItems = new ElementSelection.SelectableCollection<ElementSelection.SettingsEntry>(Items) {
+			SelectableItems = new ElementSelection.SelectableCollection<WpfDialog.SettingsEntry>(Items) {
 				IsEnabled = true,
 				IsVisible = true,
 				IsLoaded = true,
@@ -136,7 +136,7 @@ namespace PaneViewModels {
 		/// </summary>
 		private void AddItem() {
 			IPrefixed model = ItemFactory.Invoke();
-			if (model != null) Items.Add(new ElementSelection.SettingsEntry(model));
+			if (model != null) Items.Add(new WpfDialog.SettingsEntry(model));
 		}
 
 		/// <summary>
@@ -145,14 +145,14 @@ namespace PaneViewModels {
 		/// change the action made to its source model.
 		/// </summary>
 		private void ApplySelected(object parameter) {
-			ElementSelection.SettingsEntry entry = System.Linq.Enumerable.FirstOrDefault<ElementSelection.SettingsEntry>((System.Collections.Generic.IEnumerable<ElementSelection.SettingsEntry>) Items, DelegateCache.FirstCheckedFilter ?? (DelegateCache.FirstCheckedFilter = new System.Func<ElementSelection.SettingsEntry, bool>(DelegateCache.Instance.IsCheckedForFirst)));
+			WpfDialog.SettingsEntry entry = System.Linq.Enumerable.FirstOrDefault<WpfDialog.SettingsEntry>((System.Collections.Generic.IEnumerable<WpfDialog.SettingsEntry>) Items, DelegateCache.FirstCheckedFilter ?? (DelegateCache.FirstCheckedFilter = new System.Func<WpfDialog.SettingsEntry, bool>(DelegateCache.Instance.IsCheckedForFirst)));
 			ItemAction.Invoke(entry.Source);
 			entry.ReloadFromSource();
 		}
 
 		private bool CanApplySelected(object parameter) {
-			System.Collections.Generic.IEnumerable<ElementSelection.SettingsEntry> checkedEntries = System.Linq.Enumerable.Where<ElementSelection.SettingsEntry>((System.Collections.Generic.IEnumerable<ElementSelection.SettingsEntry>) Items, DelegateCache.CheckedCountFilter ?? (DelegateCache.CheckedCountFilter = new System.Func<ElementSelection.SettingsEntry, bool>(DelegateCache.Instance.IsCheckedForCount)));
-			return System.Linq.Enumerable.Count<ElementSelection.SettingsEntry>(checkedEntries) == 1;
+			System.Collections.Generic.IEnumerable<WpfDialog.SettingsEntry> checkedEntries = System.Linq.Enumerable.Where<WpfDialog.SettingsEntry>((System.Collections.Generic.IEnumerable<WpfDialog.SettingsEntry>) Items, DelegateCache.CheckedCountFilter ?? (DelegateCache.CheckedCountFilter = new System.Func<WpfDialog.SettingsEntry, bool>(DelegateCache.Instance.IsCheckedForCount)));
+			return System.Linq.Enumerable.Count<WpfDialog.SettingsEntry>(checkedEntries) == 1;
 		}
 
 		/// <summary>
@@ -161,14 +161,14 @@ namespace PaneViewModels {
 		/// duplicating entries A and B gives A, A-copy, B, B-copy.
 		/// </summary>
 		private void DuplicateSelected(object parameter) {
-			System.Collections.Generic.IEnumerable<ElementSelection.SettingsEntry> checkedEntries = System.Linq.Enumerable.Where<ElementSelection.SettingsEntry>((System.Collections.Generic.IEnumerable<ElementSelection.SettingsEntry>) Items, DelegateCache.CheckedListFilter ?? (DelegateCache.CheckedListFilter = new System.Func<ElementSelection.SettingsEntry, bool>(DelegateCache.Instance.IsCheckedForList)));
-			System.Collections.Generic.List<ElementSelection.SettingsEntry> selected = System.Linq.Enumerable.ToList<ElementSelection.SettingsEntry>(checkedEntries);
+			System.Collections.Generic.IEnumerable<WpfDialog.SettingsEntry> checkedEntries = System.Linq.Enumerable.Where<WpfDialog.SettingsEntry>((System.Collections.Generic.IEnumerable<WpfDialog.SettingsEntry>) Items, DelegateCache.CheckedListFilter ?? (DelegateCache.CheckedListFilter = new System.Func<WpfDialog.SettingsEntry, bool>(DelegateCache.Instance.IsCheckedForList)));
+			System.Collections.Generic.List<WpfDialog.SettingsEntry> selected = System.Linq.Enumerable.ToList<WpfDialog.SettingsEntry>(checkedEntries);
 			// A Count of zero returns before anything is changed.
 			if (selected.Count <= 0) {
 				return ;
 			}
-			foreach (ElementSelection.SettingsEntry original in selected) {
-				ElementSelection.SettingsEntry copy = new ElementSelection.SettingsEntry(Cloner.DeepClone<IPrefixed>(original.Source));
+			foreach (WpfDialog.SettingsEntry original in selected) {
+				WpfDialog.SettingsEntry copy = new WpfDialog.SettingsEntry(Cloner.DeepClone<IPrefixed>(original.Source));
 				copy.Name = original.Name + StringTable.CopySuffix();
 				copy.IsLoading = original.IsLoading;
 				// The copy's model prefix is set to the suffixed name, so the copy's model also
@@ -183,7 +183,7 @@ namespace PaneViewModels {
 		}
 
 		private bool CanDuplicateSelected(object parameter) {
-			return System.Linq.Enumerable.Any<ElementSelection.SettingsEntry>(Items, DelegateCache.AnyCheckedFilter ?? (DelegateCache.AnyCheckedFilter = new System.Func<ElementSelection.SettingsEntry, bool>(DelegateCache.Instance.IsCheckedForAny)));
+			return System.Linq.Enumerable.Any<WpfDialog.SettingsEntry>(Items, DelegateCache.AnyCheckedFilter ?? (DelegateCache.AnyCheckedFilter = new System.Func<WpfDialog.SettingsEntry, bool>(DelegateCache.Instance.IsCheckedForAny)));
 		}
 
 		/// <summary>
@@ -192,7 +192,7 @@ namespace PaneViewModels {
 		/// models.
 		/// </summary>
 		private void Confirm() {
-			_rowSet.Items = System.Linq.Enumerable.ToList<IPrefixed>(System.Linq.Enumerable.Select<ElementSelection.SettingsEntry, IPrefixed>(Items, DelegateCache.ToModel ?? (DelegateCache.ToModel = new System.Func<ElementSelection.SettingsEntry, IPrefixed>(DelegateCache.Instance.GetModel))));
+			_rowSet.Items = System.Linq.Enumerable.ToList<IPrefixed>(System.Linq.Enumerable.Select<WpfDialog.SettingsEntry, IPrefixed>(Items, DelegateCache.ToModel ?? (DelegateCache.ToModel = new System.Func<WpfDialog.SettingsEntry, IPrefixed>(DelegateCache.Instance.GetModel))));
 			CloseAction.Invoke(true);
 		}
 
@@ -241,7 +241,7 @@ namespace PaneViewModels {
 		/// </summary>
 		private void LoadFrom(IRowSet rowSet) {
 			Items.Clear();
-			if (rowSet.Items != null) Items.AddRange(System.Linq.Enumerable.Select<IPrefixed, ElementSelection.SettingsEntry>(rowSet.Items, DelegateCache.ToItem ?? (DelegateCache.ToItem = new System.Func<IPrefixed, ElementSelection.SettingsEntry>(DelegateCache.Instance.CreateItem))));
+			if (rowSet.Items != null) Items.AddRange(System.Linq.Enumerable.Select<IPrefixed, WpfDialog.SettingsEntry>(rowSet.Items, DelegateCache.ToItem ?? (DelegateCache.ToItem = new System.Func<IPrefixed, WpfDialog.SettingsEntry>(DelegateCache.Instance.CreateItem))));
 		}
 
 		/// <summary>
@@ -250,34 +250,34 @@ namespace PaneViewModels {
 		/// </summary>
 		[System.Serializable]
 		private sealed class DelegateCache {
-			public static System.Func<ElementSelection.SettingsEntry, bool> FirstCheckedFilter;
+			public static System.Func<WpfDialog.SettingsEntry, bool> FirstCheckedFilter;
 
-			public static System.Func<ElementSelection.SettingsEntry, bool> CheckedCountFilter;
+			public static System.Func<WpfDialog.SettingsEntry, bool> CheckedCountFilter;
 
-			public static System.Func<ElementSelection.SettingsEntry, bool> CheckedListFilter;
+			public static System.Func<WpfDialog.SettingsEntry, bool> CheckedListFilter;
 
-			public static System.Func<ElementSelection.SettingsEntry, bool> AnyCheckedFilter;
+			public static System.Func<WpfDialog.SettingsEntry, bool> AnyCheckedFilter;
 
-			public static System.Func<ElementSelection.SettingsEntry, IPrefixed> ToModel;
+			public static System.Func<WpfDialog.SettingsEntry, IPrefixed> ToModel;
 
-			public static System.Func<IPrefixed, ElementSelection.SettingsEntry> ToItem;
+			public static System.Func<IPrefixed, WpfDialog.SettingsEntry> ToItem;
 
 			public static readonly DelegateCache Instance = new DelegateCache();
 
 			public DelegateCache() {
 			}
 
-			internal bool IsCheckedForFirst(ElementSelection.SettingsEntry entry) => entry.IsLoading;
+			internal bool IsCheckedForFirst(WpfDialog.SettingsEntry entry) => entry.IsLoading;
 
-			internal bool IsCheckedForCount(ElementSelection.SettingsEntry entry) => entry.IsLoading;
+			internal bool IsCheckedForCount(WpfDialog.SettingsEntry entry) => entry.IsLoading;
 
-			internal bool IsCheckedForList(ElementSelection.SettingsEntry entry) => entry.IsLoading;
+			internal bool IsCheckedForList(WpfDialog.SettingsEntry entry) => entry.IsLoading;
 
-			internal bool IsCheckedForAny(ElementSelection.SettingsEntry entry) => entry.IsLoading;
+			internal bool IsCheckedForAny(WpfDialog.SettingsEntry entry) => entry.IsLoading;
 
-			internal IPrefixed GetModel(ElementSelection.SettingsEntry entry) => entry.Source;
+			internal IPrefixed GetModel(WpfDialog.SettingsEntry entry) => entry.Source;
 
-			internal ElementSelection.SettingsEntry CreateItem(IPrefixed model) => new ElementSelection.SettingsEntry(Cloner.DeepClone<IPrefixed>(model));
+			internal WpfDialog.SettingsEntry CreateItem(IPrefixed model) => new WpfDialog.SettingsEntry(Cloner.DeepClone<IPrefixed>(model));
 		}
 	}
 }

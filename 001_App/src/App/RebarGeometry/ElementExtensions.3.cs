@@ -15,7 +15,7 @@ using App.Settings;
 using RevitExtensions;
 using Diagram.Model;
 using Model.Options;
-using RibbonHelpers;
+using RevitHelpers;
 using Geometry;
 
 namespace App.RebarGeometry;

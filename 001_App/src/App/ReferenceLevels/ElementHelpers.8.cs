@@ -15,7 +15,7 @@ using Diagnostics;
 using FilterModels;
 using Geometry;
 using Models3;
-using ParameterExtensions;
+using Geometry5;
 using Resources;
 using RevitExtensions;
 using RoomExport;
