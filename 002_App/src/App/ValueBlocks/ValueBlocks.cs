@@ -38,6 +38,9 @@ namespace App.ValueBlocks
         /// Arguments map by position: a is Value1 through f is Value6. No range or NaN checks are
         /// made, so any double, including NaN or infinity, is stored as given.
         /// </summary>
+        /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
+        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value5;
+        double xe757c215f0858c52.BaseTrackSpec.Width => Value6;
         public SixValueBlock(double a, double b, double c, double d, double e, double f)
         {
             value1 = a;
@@ -90,6 +93,9 @@ namespace App.ValueBlocks
         /// Arguments map by position: a is Value1 through h is Value8. Nothing is validated or
         /// normalised.
         /// </summary>
+        /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
+        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value7;
+        double xe757c215f0858c52.BaseTrackSpec.Width => Value8;
         public EightValueBlock(double a, double b, double c, double d, double e, double f, double g, double h)
         {
             value1 = a;
@@ -135,6 +141,9 @@ namespace App.ValueBlocks
         /// <summary>
         /// Arguments map by position: a is Value1 through f is Value6, with no validation.
         /// </summary>
+        /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
+        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value5;
+        double xe757c215f0858c52.BaseTrackSpec.Width => Value6;
         public SixValueRecord(double a, double b, double c, double d, double e, double f)
         {
             value1 = a;
@@ -186,6 +195,9 @@ namespace App.ValueBlocks
         /// <summary>
         /// Arguments map by position: a is Value1 through h is Value8, with no validation.
         /// </summary>
+        /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
+        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value7;
+        double xe757c215f0858c52.BaseTrackSpec.Width => Value8;
         public EightValueRecord(double a, double b, double c, double d, double e, double f, double g, double h)
         {
             value1 = a;
@@ -232,6 +244,9 @@ namespace App.ValueBlocks
         /// The constructor ignores the declaration order: a goes to Value1, b to Value2, and so on.
         /// For example, (1, 2, 3, 4, 5, 6) gives Value2 == 2 even though Value2 is declared fourth.
         /// </summary>
+        /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
+        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value5;
+        double xe757c215f0858c52.BaseTrackSpec.Width => Value6;
         public SixValuePair(double a, double b, double c, double d, double e, double f)
         {
             value1 = a;
@@ -268,6 +283,9 @@ namespace App.ValueBlocks
         /// Arguments still map numerically: a is Value1, b is Value2, c is Value3, d is Value4. So
         /// (10, 20, 30, 40) gives Value3 == 30.
         /// </summary>
+        /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
+        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value3;
+        double xe757c215f0858c52.BaseTrackSpec.Width => Value4;
         public FourValueBlock(double a, double b, double c, double d)
         {
             value1 = a;
@@ -305,6 +323,9 @@ namespace App.ValueBlocks
         /// Arguments map numerically, a through e onto Value1 through Value5, whatever the
         /// declaration order.
         /// </summary>
+        /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
+        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value4;
+        double xe757c215f0858c52.BaseTrackSpec.Width => Value5;
         public FiveValueBlock(double a, double b, double c, double d, double e)
         {
             value1 = a;
@@ -347,6 +368,9 @@ namespace App.ValueBlocks
         /// Arguments map numerically, a through f onto Value1 through Value6. The even-first
         /// declaration order does not affect the parameter order.
         /// </summary>
+        /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
+        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value5;
+        double xe757c215f0858c52.BaseTrackSpec.Width => Value6;
         public SixValueTuple(double a, double b, double c, double d, double e, double f)
         {
             value1 = a;
@@ -381,6 +405,9 @@ namespace App.ValueBlocks
         /// <summary>
         /// Parameter order is tag, weight, offset. A null tag is accepted and stored as is.
         /// </summary>
+        /// <summary>The profile is stored, so the block has no thickness or bend radius of its own.</summary>
+        double xe757c215f0858c52.BaseTrackSpec.Thickness => 0.0;
+        double xe757c215f0858c52.BaseTrackSpec.Width => 0.0;
         public TaggedValueBlock(Geometry.Shapes.Detail a, double b, double c)
         {
             tag = a;

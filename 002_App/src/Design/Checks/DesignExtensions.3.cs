@@ -5,11 +5,8 @@ using App.ValueBlocks;
 using cca;
 using Geometry.Binding;
 using Geometry.Shapes;
-using x0656fa0a0eba7c1b;
-using x3867dcf61998ebde;
 using x4601eddca92b1660;
 using x6a2cd1f8a574f009;
-using xc372204166f462d0;
 using xe757c215f0858c52;
 
 namespace Design.Checks

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using Geometry.Common;
-using Geometry.Contracts;
 using Geometry.Frames;
 using Geometry.Metadata;
 

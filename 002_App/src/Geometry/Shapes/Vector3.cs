@@ -73,9 +73,9 @@ namespace Geometry.Shapes
         /// </summary>
         public static double operator *(Vector3 a, Vector3 b) => a.X * b.X + a.Y * b.Y + a.Z * b.Z;
 
-        public static double operator *(Vector3 a, Point2D b) => a.X * b.Dgz + a.Y * b.DHA + a.Z * b.DHa;
+        public static double operator *(Vector3 a, Point2D b) => a.X * b.X + a.Y * b.Y + a.Z * b.Z;
 
-        public static double operator *(Point2D a, Vector3 b) => a.Dgz * b.X + a.DHA * b.Y + a.DHa * b.Z;
+        public static double operator *(Point2D a, Vector3 b) => a.X * b.X + a.Y * b.Y + a.Z * b.Z;
 
 
         /// <summary>

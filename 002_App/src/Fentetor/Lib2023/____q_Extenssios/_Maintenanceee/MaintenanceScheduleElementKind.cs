@@ -1,0 +1,9 @@
+namespace Fentetor.Lib2023.____q_Extenssios._Maintenanceee
+{
+    /// <summary>The kind a summary of an assembly's or a group's parts is filed under.</summary>
+    public enum MaintenanceScheduleElementKind
+    {
+        Maximumwater,
+        FdixtureDischarge
+    }
+}

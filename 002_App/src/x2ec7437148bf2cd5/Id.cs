@@ -1,0 +1,13 @@
+using System;
+
+namespace x2ec7437148bf2cd5
+{
+    /// <summary>
+    /// Base of the descriptor classes. The descriptors are applied as attributes on the records'
+    /// properties, so the base is an attribute.
+    /// </summary>
+    public abstract class Id : Attribute { }
+
+    /// <summary>Base of the typed measures.</summary>
+    public abstract class gx { }
+}

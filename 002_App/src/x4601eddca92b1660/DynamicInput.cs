@@ -1,0 +1,7 @@
+namespace x4601eddca92b1660
+{
+    /// <summary>
+    /// An input whose summaries are chosen by its runtime type (assemblies, groups, positions).
+    /// </summary>
+    public interface DynamicInput { }
+}
