@@ -1,5 +1,6 @@
 using App.Contracts3;
 using Resources;
+using App.Enums.Misc;
 
 namespace Profiles3;
 

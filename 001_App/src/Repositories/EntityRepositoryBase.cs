@@ -21,6 +21,13 @@ namespace Repositories
     /// </summary>
     public abstract class EntityRepositoryBase : IBindingResolver
     {
+        Type IBindingResolver.ModelType => IdentityAttribute;
+        EquatableSet IBindingResolver.Binding => Options;
+        Dictionary<Type, object> IBindingResolver.Values => Registry;
+        Dictionary<Type, List<Type>> IBindingResolver.Mappings => Hierarchy;
+        List<Type> IBindingResolver.Types => KnownTypes;
+        Guid IBindingResolver.Id => Identifier;
+
         #region Events
 
         /// <summary>

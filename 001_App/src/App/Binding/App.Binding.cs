@@ -87,17 +87,17 @@ namespace App.Binding
         private bool verbose=false;}}
 namespace App.Variants
 {
-    public class PlainNode: App.Binding.DataNode, App.Contracts3.IRecord{}
-    public class ItemSourceNode: App.Binding.DataNode, App.Contracts3.IRecord
+    public class PlainNode: App.Contracts3.DataNode, App.Contracts3.IRecord{}
+    public class ItemSourceNode: App.Contracts3.DataNode, App.Contracts3.IRecord
     {
         public virtual System.Collections.Generic.IEnumerable<object> Items { get=> items; set {items=value;} }
         private System.Collections.Generic.IEnumerable<object> items;
     }
-    public class SpacerNode: App.Binding.DataNode, App.Contracts3.IRecord{}
+    public class SpacerNode: App.Contracts3.DataNode, App.Contracts3.IRecord{}
     /// <summary>
     /// Unlike ToggleState.IsVisible, this flag defaults to true.
     /// </summary>
-    public class VisibleNode: App.Binding.DataNode, App.Contracts3.IRecord
+    public class VisibleNode: App.Contracts3.DataNode, App.Contracts3.IRecord
     {
         public virtual bool IsVisible { get=> isVisible; set {isVisible=value;} }
         private bool isVisible=true;
@@ -105,7 +105,7 @@ namespace App.Variants
     /// <summary>
     /// Name and Parameters start null, so callers must check or assign them before reading entries.
     /// </summary>
-    public class ParameterNode: App.Binding.DataNode, App.Contracts3.IRecord
+    public class ParameterNode: App.Contracts3.DataNode, App.Contracts3.IRecord
     {
         public virtual string Name { get=> name; set {name=value;} }
         private string name;
@@ -115,23 +115,23 @@ namespace App.Variants
     /// <summary>
     /// Nodes are editable unless IsEditable is cleared.
     /// </summary>
-    public class EditableNode: App.Binding.DataNode, App.Contracts3.IRecord
+    public class EditableNode: App.Contracts3.DataNode, App.Contracts3.IRecord
     {
         public virtual bool IsEditable { get=> isEditable; set {isEditable=value;} }
         private bool isEditable=true;
     }
-    public class SummaryNode: App.Binding.DataNode, App.Contracts3.IRecord
+    public class SummaryNode: App.Contracts3.DataNode, App.Contracts3.IRecord
     {
         public virtual string Summary { get=> summary; set {summary=value;} }
         private string summary;
     }
-    public class PassThroughNode: App.Binding.DataNode, App.Contracts3.IRecord{}
-    public class HintNode: App.Binding.DataNode, App.Contracts3.IRecord
+    public class PassThroughNode: App.Contracts3.DataNode, App.Contracts3.IRecord{}
+    public class HintNode: App.Contracts3.DataNode, App.Contracts3.IRecord
     {
         public virtual string Hint { get=> hint; set {hint=value;} }
         private string hint;}
-    public class NullNode: App.Binding.DataNode, App.Contracts3.IRecord{}
-    public class TooltipNode: App.Binding.DataNode, App.Contracts3.IRecord
+    public class NullNode: App.Contracts3.DataNode, App.Contracts3.IRecord{}
+    public class TooltipNode: App.Contracts3.DataNode, App.Contracts3.IRecord
     {
         public virtual string Tooltip { get=> tooltip; set {tooltip=value;} }
         private string tooltip;}}

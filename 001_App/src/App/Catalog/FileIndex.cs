@@ -14,6 +14,7 @@ namespace App.Catalog
     using Analytics;
     using DataBuilders;
     using Resources;
+    using App.Enums.Misc;
 
     /// <summary>
     /// Indexes definition files under the root folder and the configured extra folders. Every cache

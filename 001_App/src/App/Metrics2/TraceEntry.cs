@@ -10,6 +10,12 @@ namespace App.Metrics2
             INoted,
             IRecord
     {
+        string INoted.Text { get => Name; set => Name = value; }
+        string INoted.Caption { get => Title; set => Title = value; }
+        object INoted.Data { get => Data2; set => Data2 = value; }
+        object INoted.Extra { get => Payload; set => Payload = value; }
+        string INoted.Hint { get => Category; set => Category = value; }
+
         public virtual string Name
         {
             get

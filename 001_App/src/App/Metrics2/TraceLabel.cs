@@ -12,6 +12,8 @@ namespace App.Metrics2
             IRecord,
             IDescribed
     {
+        string IDescribed2.Description => Text;
+
         public virtual string Text => this.text;
 
         public virtual string Subtitle => this.subtitle;

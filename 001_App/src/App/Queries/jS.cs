@@ -297,6 +297,8 @@ public class ChildContainer : EntityBase, IContainer, IRecord
 /// </summary>
 public class ColumnRef : EntityBase, IFilterable, IContainer, IRecord
 {
+    ColumnSpec IFilterable.Filter { get => Column; set => Column = value; }
+
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private int index = 0;
 
@@ -333,6 +335,8 @@ public class ColumnRef : EntityBase, IFilterable, IContainer, IRecord
 /// </summary>
 public class CellRef : EntityBase, IFilterable, IContainer, IRecord
 {
+    ColumnSpec IFilterable.Filter { get => Cell; set => Cell = value; }
+
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private int position = 0;
 
@@ -369,6 +373,8 @@ public class CellRef : EntityBase, IFilterable, IContainer, IRecord
 /// </summary>
 public class HeaderRow : EntityBase, IFilterable, IContainer, IRecord
 {
+    ColumnSpec IFilterable.Filter { get => Header; set => Header = value; }
+
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private ColumnSpec header = null;
 
@@ -390,6 +396,8 @@ public class HeaderRow : EntityBase, IFilterable, IContainer, IRecord
 /// </summary>
 public class RangeSpec : EntityBase, IFilterable, IContainer, IRecord
 {
+    ColumnSpec IFilterable.Filter { get => Start; set => Start = value; }
+
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private ColumnSpec start = null;
 
