@@ -114,7 +114,7 @@ namespace App.Controls
             // Two-way binding lets the container and the item's own property update each other.
             _itemContainerStyle.Setters.Add(new Setter {
                 Property = IsSelectedProperty,
-                Value = new Binding(StringTable.GetCachedText693()) {
+                Value = new System.Windows.Data.Binding(StringTable.GetCachedText693()) {
                     Mode = BindingMode.TwoWay
                 }
             });

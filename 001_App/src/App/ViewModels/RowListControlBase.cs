@@ -145,7 +145,7 @@ namespace App.ViewModels
                 // column path is appended to it.
                 var path = string.IsNullOrWhiteSpace(_.Value) ? basePath : basePath + Text166() + _.Value;
 
-                Binding binding = new Binding(path) { Source = this, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged };
+                System.Windows.Data.Binding binding = new System.Windows.Data.Binding(path) { Source = this, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged };
                 BindingOperations.SetBinding(a, _.Key, binding);
             }
         }
