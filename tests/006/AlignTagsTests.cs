@@ -190,3 +190,38 @@ public class Part006AlignTagsTests
         Near(4, 4, b.TagHeadPosition);
     }
 }
+
+/// <summary>How the align-tags commands take their tags from the selection in the active view.</summary>
+public class Part006TagPickerTests
+{
+    [Fact]
+    public void Selected_tags_are_used_and_pinned_or_orphaned_ones_are_skipped()
+    {
+        var doc = new Document();
+        var view = doc.AddElement(new ViewPlan(doc));
+        doc.ActiveView = view;
+        var target = doc.AddElement(new FamilyInstance(doc) { Location = new LocationPoint(XYZ.Zero) });
+        var good = doc.AddElement(new IndependentTag(doc, view, new XYZ(1, 1, 0), new Reference(target)));
+        var pinned = doc.AddElement(new IndependentTag(doc, view, new XYZ(2, 1, 0), new Reference(target)) { Pinned = true });
+        var orphan = doc.AddElement(new IndependentTag(doc, view, new XYZ(3, 1, 0), new Reference(new ElementId(99999L))));
+        var uiDocument = new Autodesk.Revit.UI.UIDocument(doc);
+        uiDocument.Selection.SetElementIds(new List<ElementId> { good.Id, pinned.Id, orphan.Id, target.Id });
+        var reporter = new WarningCollector();
+        var tags = TagAlignment.Interaction.TagPicker.PickTaggedElements(uiDocument, reporter, "prompt");
+        Assert.Equal(new[] { good.Id }, tags.Select(t => t.Id));
+        Assert.True(reporter.HasMessages);
+
+        uiDocument.Selection.SetElementIds(new List<ElementId> { pinned.Id });
+        Assert.Null(TagAlignment.Interaction.TagPicker.PickTaggedElements(uiDocument, new WarningCollector(), "prompt"));
+    }
+
+    [Fact]
+    public void A_view_the_tool_does_not_work_in_gives_no_tags()
+    {
+        var doc = new Document();
+        doc.ActiveView = doc.AddElement(new View(doc) { ViewType = ViewType.Schedule });
+        var reporter = new WarningCollector();
+        Assert.Null(TagAlignment.Interaction.TagPicker.PickTaggedElements(new Autodesk.Revit.UI.UIDocument(doc), reporter, "prompt"));
+        Assert.True(reporter.HasMessages);
+    }
+}

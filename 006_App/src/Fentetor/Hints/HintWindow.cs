@@ -1,0 +1,33 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace x342333e3c1a65f94
+{
+    /// <summary>
+    /// A modal hint: the text, a box to hide this hint from now on, and OK. Its XAML is in no file,
+    /// so the window is built here in its plainest form.
+    /// </summary>
+    public class HintWindow : Window
+    {
+        public HintWindow(Fentetor.App app, string title, string key, string text, bool hideChecked)
+        {
+            Title = title;
+            SizeToContent = SizeToContent.WidthAndHeight;
+            ResizeMode = ResizeMode.NoResize;
+            ShowInTaskbar = false;
+            WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            var hide = new CheckBox { Content = "Do not show again", IsChecked = hideChecked, Margin = new Thickness(0, 10, 0, 0) };
+            var ok = new Button { Content = "OK", IsDefault = true, Width = 80, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 10, 0, 0) };
+            ok.Click += (sender, e) =>
+            {
+                if (hide.IsChecked == true) xfff062e3fbdb361b.WindowRegistry.Hide(app, key);
+                DialogResult = true;
+            };
+            var panel = new StackPanel { Margin = new Thickness(10) };
+            panel.Children.Add(new TextBlock { Text = text, TextWrapping = TextWrapping.Wrap, MaxWidth = 400 });
+            panel.Children.Add(hide);
+            panel.Children.Add(ok);
+            Content = panel;
+        }
+    }
+}
