@@ -67,3 +67,15 @@ namespace Core
         public Metadata2(Metadata2 source) : base(source ?? new Metadata2()) { }
     }
 }
+
+namespace Core
+{
+    /// <summary>A set of strings that the usage log saves as a JSON snapshot.</summary>
+    public interface IStringSet { }
+}
+
+namespace Core
+{
+    /// <summary>The row type of a table read without a target type.</summary>
+    public class DefaultType : RecordBase { }
+}

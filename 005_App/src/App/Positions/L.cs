@@ -10,7 +10,7 @@ namespace App.Positions
         public string Label { get; set; } = null;
         public double Weight { get; set; } = -1;
         public string Description { get; set; } = null;
-        public IntPtr Handle { get; set; } = 0;
+        public IntPtr Handle { get; set; } = IntPtr.Zero;
     }
 
     /// <summary>

@@ -11,8 +11,8 @@ namespace App.Positions
         public int X;
         public int Y;
         public int Z;
-        public l Start;
-        public l End;
-        public L Anchor;
+        public ScreenPoint Start;
+        public ScreenPoint End;
+        public ScreenRect Anchor;
     }
 }

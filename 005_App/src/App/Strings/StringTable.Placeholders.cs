@@ -926,5 +926,27 @@ namespace App.Strings
         public static string yu() => nameof(yu);
         public static string yv() => nameof(yv);
         public static string yw() => nameof(yw);
+        public static string CachedString564() => nameof(CachedString564);
+        public static string CachedString565() => nameof(CachedString565);
+        public static string CachedString566() => nameof(CachedString566);
+        public static string CachedString567() => nameof(CachedString567);
+        public static string CachedString568() => nameof(CachedString568);
+        public static string CachedString569() => nameof(CachedString569);
+        public static string CachedString570() => nameof(CachedString570);
+        public static string CachedString571() => nameof(CachedString571);
+        public static string CachedString572() => nameof(CachedString572);
+        public static string CachedString573() => nameof(CachedString573);
+        public static string CachedString574() => nameof(CachedString574);
+        public static string CachedString575() => nameof(CachedString575);
+        public static string CachedString576() => nameof(CachedString576);
+        public static string CachedString577() => nameof(CachedString577);
+        public static string CachedString578() => nameof(CachedString578);
+        public static string CachedString579() => nameof(CachedString579);
+        public static string CachedString580() => nameof(CachedString580);
+        public static string CachedString581() => nameof(CachedString581);
+        public static string CachedString582() => nameof(CachedString582);
+        public static string CachedString583() => nameof(CachedString583);
+        public static string CachedString584() => nameof(CachedString584);
+        public static string anF() => nameof(anF);
     }
 }

@@ -1,0 +1,55 @@
+// Missing own type written from its callers: copies, the add-in's folders and version, and how a
+// stored item of a type is read (single value, list or list of lists). Copies and the version
+// forward to 001's Diagnostics.Cloner, which does the same.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Diagnostics;
+
+namespace AssemblyHooks
+{
+    public static class ObjectCloner
+    {
+        public static T DeepClone<T>(T source) => Cloner.DeepClone(source);
+        public static T Clone<T>(T source) => Cloner.Clone(source);
+        public static T x7214900d59106f62<T>(T source) => Cloner.x7214900d59106f62(source);
+        public static T CloneAs<T>(object source, Type type = null) => Cloner.CloneAs<T>(source, type);
+
+        public static string GetVersion() => Cloner.GetVersion();
+
+        /// <summary>The add-in's folder.</summary>
+        public static string GetAssemblyDirectory() => Path.GetDirectoryName(typeof(ObjectCloner).Assembly.Location);
+
+        /// <summary>The folder of the JSON snapshots, beside the add-in.</summary>
+        public static string GetSchemaDirectory()
+        {
+            string folder = Path.Combine(GetAssemblyDirectory(), "Schemas");
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>
+        /// How an item of <paramref name="type"/> is read from an item store: code 0 a single value,
+        /// 1 a list, 2 a list of lists; valType the element type read.
+        /// </summary>
+        public static (int code, Type valType) GetAccessorInfo(Type type)
+        {
+            Type element = ElementType(type);
+            if (element == null) return (0, type);
+            Type inner = ElementType(element);
+            return inner == null ? (1, element) : (2, inner);
+        }
+
+        private static Type ElementType(Type type)
+        {
+            if (type == null || type == typeof(string)) return null;
+            if (type.IsArray) return type.GetElementType();
+            if (!typeof(IEnumerable).IsAssignableFrom(type)) return null;
+            Type enumerable = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IEnumerable<>)
+                ? type : type.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>));
+            return enumerable?.GetGenericArguments()[0];
+        }
+    }
+}
