@@ -1,0 +1,7 @@
+namespace FilterModel
+{
+    /// <summary>
+    /// Marker of the element filters that rows and filter models hold.
+    /// </summary>
+    public interface IElementFilter { }
+}

@@ -1,0 +1,7 @@
+namespace Model.Offsets
+{
+    /// <summary>
+    /// Marker of the offset, range, scale and weight option records.
+    /// </summary>
+    public interface IOptionSet { }
+}
