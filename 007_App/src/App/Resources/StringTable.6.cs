@@ -716,55 +716,55 @@ namespace App.Resources
 
         public static string GetText5003() => (cache[5003] ?? DecodeEntry(5003, 231678, 4));
 
-        public static string GetText5004() => (cache[5004] ?? DecodeEntry(5004, 231682, 8));
+        public static string GetString5004() => (cache[5004] ?? DecodeEntry(5004, 231682, 8));
 
-        public static string GetText5005() => (cache[5005] ?? DecodeEntry(5005, 231690, 17));
+        public static string GetString5005() => (cache[5005] ?? DecodeEntry(5005, 231690, 17));
 
-        public static string GetText5006() => (cache[5006] ?? DecodeEntry(5006, 231707, 5));
+        public static string GetString5006() => (cache[5006] ?? DecodeEntry(5006, 231707, 5));
 
-        public static string GetText5007() => (cache[5007] ?? DecodeEntry(5007, 231712, 9));
+        public static string GetString5007() => (cache[5007] ?? DecodeEntry(5007, 231712, 9));
 
-        public static string GetText5008() => (cache[5008] ?? DecodeEntry(5008, 231721, 18));
+        public static string GetString5008() => (cache[5008] ?? DecodeEntry(5008, 231721, 18));
 
-        public static string GetText5009() => (cache[5009] ?? DecodeEntry(5009, 231739, 11));
+        public static string GetString5009() => (cache[5009] ?? DecodeEntry(5009, 231739, 11));
 
-        public static string GetText5010() => (cache[5010] ?? DecodeEntry(5010, 231750, 3));
+        public static string GetString5010() => (cache[5010] ?? DecodeEntry(5010, 231750, 3));
 
-        public static string GetText5011() => (cache[5011] ?? DecodeEntry(5011, 231753, 7));
+        public static string GetString5011() => (cache[5011] ?? DecodeEntry(5011, 231753, 7));
 
-        public static string GetText5012() => (cache[5012] ?? DecodeEntry(5012, 231760, 5));
+        public static string GetString5012() => (cache[5012] ?? DecodeEntry(5012, 231760, 5));
 
-        public static string GetText5013() => (cache[5013] ?? DecodeEntry(5013, 231765, 3));
+        public static string GetString5013() => (cache[5013] ?? DecodeEntry(5013, 231765, 3));
 
-        public static string GetText5014() => (cache[5014] ?? DecodeEntry(5014, 231768, 5));
+        public static string GetString5014() => (cache[5014] ?? DecodeEntry(5014, 231768, 5));
 
-        public static string GetText5015() => (cache[5015] ?? DecodeEntry(5015, 231773, 9));
+        public static string GetString5015() => (cache[5015] ?? DecodeEntry(5015, 231773, 9));
 
-        public static string GetText5016() => (cache[5016] ?? DecodeEntry(5016, 231782, 18));
+        public static string GetString5016() => (cache[5016] ?? DecodeEntry(5016, 231782, 18));
 
-        public static string GetText5017() => (cache[5017] ?? DecodeEntry(5017, 231800, 6));
+        public static string GetString5017() => (cache[5017] ?? DecodeEntry(5017, 231800, 6));
 
-        public static string GetText5018() => (cache[5018] ?? DecodeEntry(5018, 231806, 3));
+        public static string GetString5018() => (cache[5018] ?? DecodeEntry(5018, 231806, 3));
 
-        public static string GetText5019() => (cache[5019] ?? DecodeEntry(5019, 231809, 10));
+        public static string GetString5019() => (cache[5019] ?? DecodeEntry(5019, 231809, 10));
 
-        public static string GetText5020() => (cache[5020] ?? DecodeEntry(5020, 231819, 6));
+        public static string GetString5020() => (cache[5020] ?? DecodeEntry(5020, 231819, 6));
 
-        public static string GetText5021() => (cache[5021] ?? DecodeEntry(5021, 231825, 7));
+        public static string GetString5021() => (cache[5021] ?? DecodeEntry(5021, 231825, 7));
 
-        public static string GetText5022() => (cache[5022] ?? DecodeEntry(5022, 231832, 16));
+        public static string GetString5022() => (cache[5022] ?? DecodeEntry(5022, 231832, 16));
 
-        public static string GetText5023() => (cache[5023] ?? DecodeEntry(5023, 231848, 7));
+        public static string GetString5023() => (cache[5023] ?? DecodeEntry(5023, 231848, 7));
 
-        public static string GetText5024() => (cache[5024] ?? DecodeEntry(5024, 231855, 16));
+        public static string GetString5024() => (cache[5024] ?? DecodeEntry(5024, 231855, 16));
 
-        public static string GetText5025() => (cache[5025] ?? DecodeEntry(5025, 231871, 18));
+        public static string GetString5025() => (cache[5025] ?? DecodeEntry(5025, 231871, 18));
 
-        public static string GetText5026() => (cache[5026] ?? DecodeEntry(5026, 231889, 27));
+        public static string GetString5026() => (cache[5026] ?? DecodeEntry(5026, 231889, 27));
 
-        public static string GetText5027() => (cache[5027] ?? DecodeEntry(5027, 231916, 8));
+        public static string GetString5027() => (cache[5027] ?? DecodeEntry(5027, 231916, 8));
 
-        public static string GetText5028() => (cache[5028] ?? DecodeEntry(5028, 231924, 17));
+        public static string GetString5028() => (cache[5028] ?? DecodeEntry(5028, 231924, 17));
 
         public static string GetText5029() => (cache[5029] ?? DecodeEntry(5029, 231941, 3));
 

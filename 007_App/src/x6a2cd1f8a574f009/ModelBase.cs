@@ -1,0 +1,25 @@
+using System;
+
+namespace x6a2cd1f8a574f009
+{
+    /// <summary>Base of the part's data classes; the classes hold their own state.</summary>
+    public class ModelBase
+    {
+        public ModelBase() { }
+    }
+
+    /// <summary>Marker of a model record.</summary>
+    public interface IEntity { }
+
+    /// <summary>Marker of a record with bounded values.</summary>
+    public interface IBounded { }
+
+    /// <summary>Marker of a record that element filters can select.</summary>
+    public interface ElementFilterItem { }
+
+    /// <summary>Marker of a record that is stored.</summary>
+    public interface IPersistable { }
+
+    /// <summary>Base of the record attributes (the descriptors are applied as attributes).</summary>
+    public abstract class RecordBase : Attribute { }
+}
