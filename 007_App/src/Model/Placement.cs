@@ -1,3 +1,5 @@
+using xcba329c2dccf710a;
+using x22e585460b2c5857;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Drawing;
@@ -17,7 +19,7 @@ namespace Model
         /// <summary>
         /// Pivot, Region, Panel and Footer have no initializer and also start as null.
         /// </summary>
-        public virtual global::Node Pivot { get; set; }
+        public virtual x22e585460b2c5857.Node Pivot { get; set; }
         public virtual List<Segment> Segments { get; set; } = new List<Segment>();
         public virtual Caption Label { get; set; } = default!;
         public virtual Segment Region { get; set; }

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+
+namespace Model
+{
+    /// <summary>A tag record of the layout: an element to tag, its graph item and its values.</summary>
+    public interface TagRecordCache
+    {
+        bool IsEnabled { get; set; }
+        GraphItem Parent { get; set; }
+        Profile Profile { get; set; }
+    }
+
+    /// <summary>What kind of spatial element a region record stands for.</summary>
+    public enum SpaceKind { ol = 0, Other = 0, Room = 1, Space = 2, Area = 3 }
+
+    /// <summary>Which tag parameter an entry of a profile fills.</summary>
+    public enum ParamKind { PQ = 0, Default = 0, KindA, KindB, KindC, KindD, KindE, KindF, KindG, KindH }
+
+    /// <summary>Which elements a run loads.</summary>
+    public enum LoadMode { PA = 0, Segments, Selected, SelectedAll }
+
+    /// <summary>The graph-item class of an element's category: floor-like, point-like or crossing.</summary>
+    public enum ElementInfo { Other = 0, oP, op, oQ }
+
+    /// <summary>How a curve record is measured along its curve.</summary>
+    public enum DV { on = 0, Start, Middle, End }
+
+    /// <summary>Variants of a trigger node.</summary>
+    public enum Condition { None = 0, VariantA, VariantB, VariantC, VariantD, VariantE, VariantF, VariantG, VariantH, VariantI, VariantJ }
+
+    /// <summary>Variants of a spawner node.</summary>
+    public enum Template { None = 0, VariantA, VariantB, VariantC }
+
+    /// <summary>Variants of an emitter node.</summary>
+    public enum Config { None = 0, VariantA, VariantB, VariantC, VariantD }
+
+    /// <summary>Whether an MEP fitting is connected to a curve.</summary>
+    public enum ConnectionState { NotConnected = 0, Connected }
+
+    /// <summary>The view plane a layer is drawn on.</summary>
+    public class AnnotationBase : x6a2cd1f8a574f009.ModelBase
+    {
+        public virtual x22e585460b2c5857.BoundingBox ViewPlane { get; set; } = new x22e585460b2c5857.BoundingBox();
+    }
+
+    /// <summary>Where a profile entry takes its value from.</summary>
+    public class SourceContext : x6a2cd1f8a574f009.ModelBase
+    {
+        public virtual object Record { get; set; }
+    }
+
+    /// <summary>The result of one sorting step for a graph item.</summary>
+    public class ResultValue : x6a2cd1f8a574f009.ModelBase
+    {
+        public virtual bool IsResolved { get; set; }
+        public virtual double Value { get; set; }
+    }
+}

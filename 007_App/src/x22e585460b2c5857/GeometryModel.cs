@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace x22e585460b2c5857
+{
+    /// <summary>A point in model space.</summary>
+    public class Caption : ModelBase
+    {
+        public virtual double X { get; set; }
+        public virtual double Y { get; set; }
+        public virtual double Z { get; set; }
+        public double DEB { get => Z; set => Z = value; }
+
+        public static DirectionVector operator -(Caption a, Caption b) => new DirectionVector { X = a.X - b.X, Y = a.Y - b.Y, Z = a.Z - b.Z };
+        public static Caption operator +(Caption a, Caption b) => new Caption { X = a.X + b.X, Y = a.Y + b.Y, Z = a.Z + b.Z };
+        public static Caption operator +(Caption a, DirectionVector v) => new Caption { X = a.X + v.X, Y = a.Y + v.Y, Z = a.Z + v.Z };
+        public static Caption operator -(Caption a, DirectionVector v) => new Caption { X = a.X - v.X, Y = a.Y - v.Y, Z = a.Z - v.Z };
+        public static Caption operator *(Caption a, double f) => new Caption { X = a.X * f, Y = a.Y * f, Z = a.Z * f };
+        public static Caption operator *(double f, Caption a) => a * f;
+        public static Caption operator /(Caption a, double f) => new Caption { X = a.X / f, Y = a.Y / f, Z = a.Z / f };
+    }
+
+    /// <summary>A vector in model space.</summary>
+    public class DirectionVector : ModelBase
+    {
+        public virtual double X { get; set; }
+        public virtual double Y { get; set; }
+        public virtual double Z { get; set; }
+        public double cYf { get => Z; set => Z = value; }
+
+        /// <summary>The unit vector along Z.</summary>
+        public static DirectionVector bPV => new DirectionVector { Z = 1.0 };
+
+        public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
+
+        public static DirectionVector operator -(DirectionVector v) => new DirectionVector { X = -v.X, Y = -v.Y, Z = -v.Z };
+        public static DirectionVector operator +(DirectionVector a, DirectionVector b) => new DirectionVector { X = a.X + b.X, Y = a.Y + b.Y, Z = a.Z + b.Z };
+        public static DirectionVector operator -(DirectionVector a, DirectionVector b) => new DirectionVector { X = a.X - b.X, Y = a.Y - b.Y, Z = a.Z - b.Z };
+        public static DirectionVector operator *(DirectionVector v, double f) => new DirectionVector { X = v.X * f, Y = v.Y * f, Z = v.Z * f };
+        public static DirectionVector operator *(double f, DirectionVector v) => v * f;
+        public static DirectionVector operator /(DirectionVector v, double f) => new DirectionVector { X = v.X / f, Y = v.Y / f, Z = v.Z / f };
+    }
+
+    /// <summary>An axis-aligned box between two corners.</summary>
+    public class Anchor : ModelBase
+    {
+        public virtual Caption Min { get; set; }
+        public virtual Caption Max { get; set; }
+        public Caption cxX { get => Max; set => Max = value; }
+    }
+
+    /// <summary>A plane through an origin with a normal.</summary>
+    public class BoundingBox : ModelBase
+    {
+        public virtual Caption Origin { get; set; } = new Caption();
+        public virtual DirectionVector Normal { get; set; } = DirectionVector.bPV;
+        public Caption cYd { get => Origin; set => Origin = value; }
+        public DirectionVector cYE { get => Normal; set => Normal = value; }
+
+        /// <summary>The XY plane through the origin.</summary>
+        public static BoundingBox bPR => new BoundingBox();
+    }
+
+    /// <summary>Base of the curves.</summary>
+    public abstract class CurveSegment : ModelBase { }
+
+    /// <summary>A straight piece between two points.</summary>
+    public class Segment : CurveSegment
+    {
+        public virtual Caption Start { get; set; }
+        public virtual Caption End { get; set; }
+    }
+
+    /// <summary>A curve made of pieces joined end to end (a boundary when closed).</summary>
+    public class Node : CurveSegment
+    {
+        public virtual List<CurveSegment> Segments { get; set; } = new List<CurveSegment>();
+    }
+
+    /// <summary>A region: one outer boundary and its openings.</summary>
+    public class CurveChain : ModelBase
+    {
+        public virtual Node Outer { get; set; }
+        public virtual List<Node> Openings { get; set; } = new List<Node>();
+        public Node Ddy { get => Outer; set => Outer = value; }
+        public List<Node> DdZ { get => Openings; set => Openings = value; }
+    }
+
+    /// <summary>A local frame: an origin and its three axes.</summary>
+    public class FrameDefinition : ModelBase
+    {
+        public virtual Caption Origin { get; set; } = new Caption();
+        public virtual DirectionVector XAxis { get; set; } = new DirectionVector { X = 1.0 };
+        public virtual DirectionVector YAxis { get; set; } = new DirectionVector { Y = 1.0 };
+        public virtual DirectionVector ZAxis { get; set; } = DirectionVector.bPV;
+    }
+}
