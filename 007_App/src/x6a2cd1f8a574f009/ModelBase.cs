@@ -6,6 +6,12 @@ namespace x6a2cd1f8a574f009
     public class ModelBase
     {
         public ModelBase() { }
+
+        public virtual string Name { get; set; }
+
+        public virtual string Label { get; set; }
+
+        public virtual string DisplayName { get; set; }
     }
 
     /// <summary>Marker of a model record.</summary>
@@ -22,4 +28,10 @@ namespace x6a2cd1f8a574f009
 
     /// <summary>Base of the record attributes (the descriptors are applied as attributes).</summary>
     public abstract class RecordBase : Attribute { }
+}
+
+namespace x6a2cd1f8a574f009
+{
+    /// <summary>Marker of a record that holds settings.</summary>
+    public interface IConfigurable { }
 }

@@ -24,6 +24,7 @@ namespace Autodesk.Revit.DB
         public bool IsModifiable => openTransactions > 0;
         public bool IsModified { get; set; }
         public Settings Settings { get; } = new Settings();
+        public List<Workset> Worksets { get; } = new List<Workset>();
         public View ActiveView { get; set; }
         public Autodesk.Revit.ApplicationServices.Application Application { get; set; }
 

@@ -1,0 +1,33 @@
+namespace App.FileModels
+{
+    // Marker interfaces of the file and folder models.
+    public interface pd { }
+    public interface gi { }
+    public interface Ll { }
+    public interface IZ { }
+    public interface LM { }
+    public interface Lm { }
+    public interface LO { }
+    public interface LP { }
+    public interface Lp { }
+    public interface ia { }
+    public interface iA { }
+    public interface Iz { }
+
+    /// <summary>The policy of a load: how found files are taken.</summary>
+    public class ay { }
+
+    /// <summary>A file given as its folder (DWU) and its name.</summary>
+    public class pc
+    {
+        public virtual string DWU { get; set; }
+        public virtual string Name { get; set; }
+    }
+
+    /// <summary>A folder given as its parent folder (DWs) and its name.</summary>
+    public class pC
+    {
+        public virtual string DWs { get; set; }
+        public virtual string Name { get; set; }
+    }
+}

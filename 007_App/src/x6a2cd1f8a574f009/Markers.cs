@@ -1,0 +1,12 @@
+namespace x6a2cd1f8a574f009
+{
+    // Marker interfaces of the base model: they carry no members, the classes hold their own state.
+    public interface IChangeNotifier { }
+    public interface IValidatable { }
+    public interface ITrackable { }
+    public interface IBindable { }
+    public interface IDisplayable { }
+    public interface FilterItem { }
+    public interface IReportable { }
+    public interface IListEntry { }
+}
