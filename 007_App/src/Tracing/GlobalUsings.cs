@@ -1,0 +1,2 @@
+// The progress service is used without importing its namespace.
+global using Tracing;

@@ -1,0 +1,49 @@
+using System.Linq;
+using App.FileModels;
+using Geometry.Extensions;
+using x22e585460b2c5857;
+using Xunit;
+
+/// <summary>The part's pure geometry (intersections and distances of the geometry model) and its path models.</summary>
+public class Part007GeometryTests
+{
+    private static Caption P(double x, double y) => new Caption { X = x, Y = y };
+
+    [Fact]
+    public void CrossingSegmentsMeetOnceAndDistancesRespectTheSegmentEnds()
+    {
+        var first = new Segment { Start = P(0, 0), End = P(2, 2) };
+        var second = new Segment { Start = P(0, 2), End = P(2, 0) };
+
+        var points = first.FindIntersections(second);
+
+        Assert.Single(points);
+        Assert.Equal(1.0, points[0].X, 9);
+        Assert.Equal(1.0, points[0].Y, 9);
+        // Beyond the end of the piece the bounded distance is to the end point, the unbounded one to the line.
+        Assert.Equal(System.Math.Sqrt(2.0), P(3, 3).Distance(new Segment { Start = P(0, 0), End = P(2, 2) }, true), 9);
+        Assert.Equal(0.0, P(3, 3).Distance(new Segment { Start = P(0, 0), End = P(2, 2) }, false), 9);
+    }
+
+    [Fact]
+    public void APolylineDropsItsStraightVertices()
+    {
+        var polyline = new Polyline();
+        polyline.Vertices.AddRange(new[] { P(0, 0), P(1, 0), P(2, 0), P(2, 1) });
+
+        var corners = ((CurveSegment)polyline).GetPoints();
+
+        Assert.Equal(new[] { 0.0, 2.0, 2.0 }, corners.Select(c => c.X));
+        Assert.Equal(new[] { 0.0, 0.0, 1.0 }, corners.Select(c => c.Y));
+    }
+
+    [Fact]
+    public void AFilePathBuildsItsFolderChain()
+    {
+        FileNode file = "/data/library/ducts/elbow.rfa";
+
+        Assert.Equal("elbow.rfa", file.Name);
+        Assert.Equal("ducts", file.Parent.Name);
+        Assert.Equal("library", file.Parent.Parent.Name);
+    }
+}
