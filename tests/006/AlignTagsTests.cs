@@ -82,6 +82,39 @@ public class Part006AlignTagsTests
     }
 
     [Fact]
+    public void Snap_to_column_works_in_the_axes_of_a_rotated_plan()
+    {
+        double c = System.Math.Cos(System.Math.PI / 6), s = System.Math.Sin(System.Math.PI / 6);
+        view.RightDirection = new XYZ(c, s, 0);
+        view.UpDirection = new XYZ(-s, c, 0);
+        XYZ Model(double x, double y) => new XYZ(x * c - y * s, x * s + y * c, 0);
+        XYZ head = Model(0, 5), end = Model(3, 0);
+        var tag = Tag(head.X, head.Y, end.X, end.Y);
+        ShiftLeadersPrimary.Execute(Session(tag));
+        Near(Model(3, 5).X, Model(3, 5).Y, tag.TagHeadPosition);
+        Near(Model(3, 2.5).X, Model(3, 2.5).Y, Elbow(tag));
+    }
+
+    [Fact]
+    public void Leader_ends_to_center_finds_linked_and_curve_elements()
+    {
+        var linkDocument = new Document("Link");
+        var linked = linkDocument.AddElement(new FamilyInstance(linkDocument) { Location = new LocationPoint(new XYZ(1, 0, 0)) });
+        var link = doc.AddElement(new RevitLinkInstance(doc, linkDocument, Transform.CreateTranslation(new XYZ(10, 0, 0))));
+        var linkedTag = doc.AddElement(new IndependentTag(doc, view, new XYZ(11, 4, 0), new Reference(link) { LinkedElementId = linked.Id }) { HasLeader = true });
+        var wall = doc.AddElement(new Element(doc) { Location = new LocationCurve(Line.CreateBound(new XYZ(0, -5, 0), new XYZ(10, -5, 0))) });
+        var wallTag = doc.AddElement(new IndependentTag(doc, view, new XYZ(2, -2, 0), new Reference(wall)) { HasLeader = true });
+        foreach (var tag in new[] { linkedTag, wallTag })
+        {
+            tag.LeaderEndCondition = LeaderEndCondition.Free;
+            tag.SetLeaderEnd(tag.GetTaggedReferences()[0], new XYZ(0, 9, 0));
+        }
+        RepairLeaders.Execute(Session(linkedTag, wallTag));
+        Near(11, 0, End(linkedTag));
+        Near(5, -5, End(wallTag));
+    }
+
+    [Fact]
     public void Snap_to_row_puts_the_head_level_with_the_leader_end()
     {
         var tag = Tag(0, 5, 3, 0);
