@@ -29,11 +29,11 @@ namespace App.Options
     /// AllowMultiple is false, so a method carries at most one command name.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
-    public class CommandNameAttribute : Attribute, IDescribed2, IDescribable
+    public class CommandNameAttribute : Annotations5.NameAttribute, IDescribed2, IDescribable
     {
         private readonly string _alias;
         public virtual string Name => _alias;
-        public CommandNameAttribute(string alias) => _alias = alias;
+        public CommandNameAttribute(string alias) : base(alias) => _alias = alias;
     }
 
     public class DisciplineList : ScopeBase, IDescribed2, IDescribable
@@ -108,21 +108,21 @@ namespace App.Options
     }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
-    public class TagAttribute : Attribute, IDescribed2, IDescribable
+    public class TagAttribute : Annotations5.GroupAttribute, IDescribed2, IDescribable
     {
         private readonly string _label;
         public virtual string Tag => _label;
 
-        public TagAttribute(string label) => _label = label;
+        public TagAttribute(string label) : base(label) => _label = label;
     }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
-    public class DescriptionAttribute2 : Attribute, IDescribed2, IDescribable
+    public class DescriptionAttribute2 : Annotations5.LabelAttribute2, IDescribed2, IDescribable
     {
         private readonly string _description;
         public virtual string Description => _description;
 
-        public DescriptionAttribute2(string description) => _description = description;
+        public DescriptionAttribute2(string description) : base(description) => _description = description;
     }
 
     /// <summary>
@@ -158,7 +158,7 @@ namespace App.Options
     }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
-    public class MarkerAttribute : Attribute, IDescribed2, IDescribable
+    public class MarkerAttribute : Annotations5.MarkerAttribute, IDescribed2, IDescribable
     {
         public MarkerAttribute()
         {
@@ -170,7 +170,7 @@ namespace App.Options
     /// and scope.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
-    public class CategoryAttribute : Attribute, IDescribed2, IDescribable
+    public class CategoryAttribute : Annotations5.ElementGroupAttribute, IDescribed2, IDescribable
     {
         public virtual string Name { get; private set; } = string.Empty;
 
@@ -184,19 +184,19 @@ namespace App.Options
         /// Overloads differ only by the params element type; with no values after the name the call
         /// is ambiguous and will not compile, so pass at least one typed value.
         /// </summary>
-        public CategoryAttribute(string featureName, params BuiltInCategory[] categories)
+        public CategoryAttribute(string featureName, params BuiltInCategory[] categories) : base(featureName, categories)
         {
             Name = featureName;
             _categories = new CategoryList(categories);
         }
 
-        public CategoryAttribute(string featureName, params CategoryType[] types)
+        public CategoryAttribute(string featureName, params CategoryType[] types) : base(featureName, types)
         {
             Name = featureName;
             _categories = new CategoryTypeList(types);
         }
 
-        public CategoryAttribute(string featureName, params ScheduleField[] disciplines)
+        public CategoryAttribute(string featureName, params ScheduleField[] disciplines) : base(featureName, new BuiltInCategory[0])
         {
             Name = featureName;
             _categories = new DisciplineList(disciplines);
@@ -240,7 +240,7 @@ namespace App.Options
     }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
-    public class PairAttribute : Attribute, IDescribed2, IDescribable
+    public class PairAttribute : Annotations5.LabelAttribute, IDescribed2, IDescribable
     {
         private readonly string _regPath;
         private readonly string _subKey;
@@ -251,7 +251,7 @@ namespace App.Options
         /// <summary>
         /// Secondary defaults to an empty string rather than null when no subKey is given.
         /// </summary>
-        public PairAttribute(string regpath, string subKey = "")
+        public PairAttribute(string regpath, string subKey = "") : base(regpath, subKey)
         {
             _regPath = regpath;
             _subKey = subKey;
@@ -277,7 +277,7 @@ namespace App.Options
     }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
-    public class DisciplineListAttribute : Attribute, IDescribed2, IDescribable
+    public class DisciplineListAttribute : Annotations5.DisciplineAttribute, IDescribed2, IDescribable
     {
         private readonly ScheduleSort[] _disciplines;
         public virtual ScheduleSort[] Disciplines => _disciplines;
@@ -286,7 +286,7 @@ namespace App.Options
         /// The caller's array is stored without a copy, so changing it afterwards changes what
         /// Disciplines returns.
         /// </summary>
-        public DisciplineListAttribute(params ScheduleSort[] disciplines) => _disciplines = disciplines;
+        public DisciplineListAttribute(params ScheduleSort[] disciplines) : base(System.Array.ConvertAll(disciplines, d => (global::Model.Options.Layer)(int)d)) => _disciplines = disciplines;
     }
 
     public class BindingValue : BindingValueBase, IDescribed2, IDescribable

@@ -4,7 +4,7 @@ namespace App.Options
 {
     public interface IOptionLabel
     {
-        string Label
+        string Name
         {
             get;
         }
