@@ -220,6 +220,12 @@ namespace Autodesk.Revit.DB
             return null;
         }
 
+        /// <summary>Extensible storage: the entity of each schema stored on this element.</summary>
+        private readonly Dictionary<Guid, ExtensibleStorage.Entity> entities = new Dictionary<Guid, ExtensibleStorage.Entity>();
+        public ExtensibleStorage.Entity GetEntity(ExtensibleStorage.Schema schema) => schema != null && entities.TryGetValue(schema.GUID, out var e) ? e : new ExtensibleStorage.Entity();
+        public void SetEntity(ExtensibleStorage.Entity entity) { if (entity?.Schema == null) throw new Autodesk.Revit.Exceptions.ArgumentException("The entity is not valid."); entities[entity.Schema.GUID] = entity; }
+        public bool DeleteEntity(ExtensibleStorage.Schema schema) => schema != null && entities.Remove(schema.GUID);
+
         public void Dispose() { }
     }
 
