@@ -1,0 +1,4 @@
+// The part's files use the base model and the sample model without importing their namespaces;
+// these imports stand for the lost using lines.
+global using x22e585460b2c5857;
+global using x6a2cd1f8a574f009;

@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using System.Diagnostics;
+using x6a2cd1f8a574f009;
+
+namespace x0656fa0a0eba7c1b
+{
+    /// <summary>A component made for a host from the data it is given.</summary>
+    public interface IComponent : IDescribed
+    {
+        object cyX { get; set; }
+    }
+
+    /// <summary>The components attached to a host, in the order they were attached.</summary>
+    public class ComponentList : List<IDescribed>
+    {
+        public void x451c1b64ecd96eff(IDescribed component) => Add(component);
+    }
+
+    /// <summary>The components' log: each entry goes to the trace listeners as an error.</summary>
+    public static class Logger
+    {
+        public static void x12fda70f04f7dce3(string message) => Trace.TraceError(message);
+    }
+}

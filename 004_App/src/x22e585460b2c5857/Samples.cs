@@ -1,0 +1,8 @@
+namespace x22e585460b2c5857
+{
+    /// <summary>A sample of a series or a curve; the records hold samples of its kinds.</summary>
+    public class Sample : ModelBase, IIdentified { }
+
+    /// <summary>A sample at a point.</summary>
+    public class Point : Sample { }
+}

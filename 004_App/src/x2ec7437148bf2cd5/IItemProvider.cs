@@ -1,0 +1,10 @@
+using System;
+
+namespace x2ec7437148bf2cd5
+{
+    /// <summary>
+    /// Base of the item kinds. The kinds are applied as attributes on the records' properties, so
+    /// the base is an attribute.
+    /// </summary>
+    public abstract class IItemProvider : Attribute { }
+}

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using x0656fa0a0eba7c1b;
+
+namespace x6a2cd1f8a574f009
+{
+    /// <summary>Marker of a record with an identity.</summary>
+    public interface IIdentified { }
+
+    /// <summary>Marker of a record whose properties carry item attributes.</summary>
+    public interface IIndexed { }
+
+    /// <summary>Marker of a record that can be attached to a host as a component.</summary>
+    public interface IDescribed { }
+
+    /// <summary>Marker of a record that is stored.</summary>
+    public interface IPersistable { }
+
+    /// <summary>A record that holds attached components.</summary>
+    public interface ComponentHost
+    {
+        ComponentList cST { get; }
+    }
+
+    /// <summary>
+    /// Base of the part's data records: the common labels, which a record overrides under the name
+    /// it uses, a tolerance, and the components attached to the record when it is a host.
+    /// </summary>
+    public class ModelBase
+    {
+        public virtual string Name { get; set; }
+        public virtual string Label { get; set; }
+        public virtual string Caption { get; set; }
+        public virtual double Tolerance { get; set; }
+        public virtual ComponentList cST { get; } = new ComponentList();
+    }
+}

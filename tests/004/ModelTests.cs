@@ -1,0 +1,87 @@
+extern alias part004;
+
+using System;
+using System.Linq;
+using part004::App.Charting;
+using part004::App.Items;
+using part004::Components.Extensions;
+using part004::Filters;
+using part004::Metadata;
+using part004::x0656fa0a0eba7c1b;
+using part004::x6a2cd1f8a574f009;
+using part004::xb6ab6d530b7b7e21;
+using part004::xbd1787a6f6c75b32;
+using Xunit;
+
+/// <summary>Part 004's component attachment, location factory, filter defaults and item kinds.</summary>
+public class Part004ModelTests
+{
+    /// <summary>A component kind a caller attaches; the part creates it from its type.</summary>
+    public class NoteComponent : IComponent
+    {
+        public object cyX { get; set; }
+    }
+
+    private static SpanSeries Host() => part004::CoordinateMath.x50787dd150c21f7a(0, 1, 0);
+
+    [Fact]
+    public void Attach_creates_the_component_from_its_type_or_attaches_the_given_one()
+    {
+        ComponentHost host = Host();
+        host.Attach(typeof(NoteComponent), "note");
+        var created = Assert.IsType<NoteComponent>(Assert.Single(host.cST));
+        Assert.Equal("note", created.cyX);
+        // Data of exactly the component type is attached as it is.
+        var given = new NoteComponent();
+        host.Attach(typeof(NoteComponent), given);
+        Assert.Same(given, host.cST[1]);
+        // A type that is no component, or a missing host, attaches nothing.
+        host.Attach(typeof(string), "x");
+        ((ComponentHost)null).Attach(typeof(NoteComponent), "x");
+        host.Attach(new NoteComponent());
+        Assert.Equal(3, host.cST.Count);
+    }
+
+    [Fact]
+    public void CreateLocation_sets_the_extent_on_the_terrain()
+    {
+        var terrain = new part004::Terrain();
+        var span = part004::LocationFactory.CreateLocation(terrain, 2, 5, 0.5);
+        Assert.Same(terrain, span.DnI);
+        var series = Assert.IsType<SpanSeries>(span.DnH);
+        Assert.Equal(new[] { 2.0, 5.0, 0.0 }, new[] { series.Start, series.End, series.Step });
+        Assert.Equal(0.5, span.Dnh);
+        var single = part004::LocationFactory.CreateLocation(terrain, 3, 1);
+        Assert.Equal(3, Assert.IsType<SingleTerms>(single.DnH).Alpha);
+    }
+
+    [Fact]
+    public void Filter_defaults_select_the_categories_of_pipes_ducts_walls_and_floors()
+    {
+        // The ids are those of the project's own host category table (part 002).
+        long Id(App.Categories.ElementCategory c) => (long)c;
+        var primary = (FilterCriteria)new PrimaryFilter().Criteria;
+        Assert.IsType<MatchAllRule>(primary.Rules[0]);
+        Assert.Equal(new[] { Id(App.Categories.ElementCategory.Pipes) }, primary.Rules.OfType<ElementIdRule>().Single().Ids);
+        var fallback = (FilterCriteria)new PrimaryFilter().FallbackCriteria;
+        Assert.NotNull(fallback.Matcher);
+        Assert.Equal(new[] { Id(App.Categories.ElementCategory.Walls), Id(App.Categories.ElementCategory.Floors) }, fallback.Rules.OfType<ElementIdRule>().Single().Ids.OrderByDescending(i => i));
+        var secondary = (FilterCriteria)new SecondaryFilter().Filter;
+        Assert.Equal(new[] { Id(App.Categories.ElementCategory.Ducts) }, secondary.Rules.OfType<ElementIdRule>().Single().Ids);
+        Assert.Empty(new FilterGroup().Members);
+    }
+
+    [Fact]
+    public void Item_kinds_mark_the_properties_and_describe_them()
+    {
+        var start = typeof(SpanSeries).GetProperty(nameof(SpanSeries.Start));
+        var kind = Assert.IsType<SingleOrderAttribute>(Assert.Single(start.GetCustomAttributes(typeof(ItemBase), true)));
+        Assert.Equal(new[] { 1, 0, 0 }, new[] { kind.Level, kind.Index, kind.Offset });
+        Assert.Equal("aBn", kind.Title);
+        var described = start.CreateDescriptor(Host());
+        Assert.True(described.HasValue);
+        Assert.Equal(0.0, described.Value);
+        Assert.Equal(typeof(object), TypeDescriptorExtensions.CreateDescriptor("free").Type);
+        Assert.Equal(4.5, ((part004::App.Readings.Reading<ItemOne>)4.5).Amount);
+    }
+}
