@@ -9,4 +9,7 @@ public class EntryGroup<A> : ISection<A> where A : DataObject
     /// </summary>
     public virtual IEnumerable<A> Entries { get; set; } = new List<A>();
     public virtual string Prefix { get; set; } = Resources.StringTable.Text010();
+    // ISection's members stand here under other names.
+    IEnumerable<A> ISection<A>.Items => Entries;
+    string ISection<A>.Heading { get => Prefix; set => Prefix = value; }
 }

@@ -1,4 +1,5 @@
 using System;
+using App.Models;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;

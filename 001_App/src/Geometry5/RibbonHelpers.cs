@@ -60,14 +60,14 @@ namespace Geometry5
         /// Dispatches at run time to the matching overload for the concrete list type; a type with
         /// no overload throws at run time.
         /// </summary>
-        public static HashSet<Autodesk.Revit.DB.BuiltInCategory> ToBuiltInCategorySet(this jH categories)
+        public static HashSet<Autodesk.Revit.DB.BuiltInCategory> ToBuiltInCategorySet(this TargetList categories)
         {
             return ExpandBuiltInCategories(categories as dynamic);
         }
 
         public static HashSet<Autodesk.Revit.DB.BuiltInCategory> ExpandBuiltInCategories(this BuiltInCategoryList list)
         {
-            return new HashSet<Autodesk.Revit.DB.BuiltInCategory>(list.Div);
+            return new HashSet<Autodesk.Revit.DB.BuiltInCategory>(list.Categories);
         }
 
         public static HashSet<Autodesk.Revit.DB.BuiltInCategory> ExpandBuiltInCategories(this CategoryTypeList list)
@@ -296,7 +296,7 @@ namespace Geometry5
 
                 // The named-value description needs a document for unit lookup; with no document
                 // the binding's own documentation is used instead.
-                if (attribute is LabeledItemData && document != null) description = description + Environment.NewLine + ((NamedValue)(object)attribute.Binding).GetParameterDescription(document);
+                if (attribute is LabeledItemData && document != null) description = description + Environment.NewLine + ((Annotations5.NamedValue)(object)attribute.Binding).GetParameterDescription(document);
                 else if (attribute.Binding != null) description = description + Environment.NewLine + ReflectionHelpers.GetObjectDocumentation(attribute.Binding);
             }
             else
@@ -323,7 +323,7 @@ namespace Geometry5
         /// Describes a named value as its unit-spec label, adding the document's unit symbol just
         /// before the final closing character when one exists.
         /// </summary>
-        public static string GetParameterDescription(this NamedValue namedValue, Autodesk.Revit.DB.Document document)
+        public static string GetParameterDescription(this Annotations5.NamedValue namedValue, Autodesk.Revit.DB.Document document)
         {
             if (namedValue == null)
             {
@@ -376,7 +376,7 @@ namespace Geometry5
         /// whichever side was formatted in full. A marker is appended when value and default read
         /// the same.
         /// </summary>
-        public static string GetParameterDescription(this ValueHolder holder)
+        public static string GetParameterDescription(this Geo.AngleUnits.ValueHolder holder)
         {
             if (holder == null) return null;
 
@@ -944,14 +944,14 @@ namespace Geometry5
             // dialog shown and its results saved back.
             if (inputs.Count != 0)
             {
-                Dictionary<string, object> storedValues = RevitApplication.Current.ExporterService.x3b7acb8493494090(method);
+                Dictionary<string, object> storedValues = RevitApplication.Current.ExporterService.GetCachedValues(method);
                 if (storedValues != null)
                 {
                     foreach (INameSource input in inputs)
                     {
                         // Previously stored values are matched to inputs by primary name; inputs
                         // with no stored entry keep whatever default their factory gave.
-                        if (storedValues.ContainsKey(input.PrimaryName)) DialogRegistry.x702b74e65669449e(input, storedValues[input.PrimaryName]);
+                        if (storedValues.ContainsKey(input.PrimaryName)) App.Features.ListViewAndDialogExtensions.SetDefaultValue(input, storedValues[input.PrimaryName]);
                     }
                 }
 
@@ -987,7 +987,7 @@ namespace Geometry5
 
                 // Results are stored only after a complete, accepted dialog, so cancelled or
                 // mismatched runs leave the stored values untouched.
-                RevitApplication.Current.ExporterService.xb0453212d36a0011(method, results);
+                RevitApplication.Current.ExporterService.CacheValues(method, results);
             }
 
             List<object> values = new();

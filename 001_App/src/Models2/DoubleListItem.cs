@@ -49,5 +49,9 @@ namespace Models2
             get => group;
             set => group = value;
         }
+
+        // INameSource's members stand here under other names.
+        string INameSource.PrimaryName { get => Description; set => Description = value; }
+        string INameSource.SecondaryName { get => Heading; set => Heading = value; }
     }
 }

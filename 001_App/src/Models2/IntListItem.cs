@@ -29,5 +29,9 @@ namespace Models2
             get => tag;
             set => tag = value;
         }
+
+        // INameSource's members stand here under other names.
+        string INameSource.PrimaryName { get => Description; set => Description = value; }
+        string INameSource.SecondaryName { get => Tag; set => Tag = value; }
     }
 }

@@ -26,5 +26,9 @@ namespace Models2
             get => description;
             set => description = value;
         }
+
+        // INameSource's members stand here under other names.
+        string INameSource.PrimaryName { get => Description; set => Description = value; }
+        string INameSource.SecondaryName { get => Description6; set => Description6 = value; }
     }
 }

@@ -43,5 +43,9 @@ namespace Models2
             get => section;
             set => section = value;
         }
+
+        // INameSource's members stand here under other names.
+        string INameSource.PrimaryName { get => Description; set => Description = value; }
+        string INameSource.SecondaryName { get => Caption; set => Caption = value; }
     }
 }

@@ -25,5 +25,9 @@ namespace Models2
             get => label;
             set => label = value;
         }
+
+        // INameSource's members stand here under other names.
+        string INameSource.PrimaryName { get => Description; set => Description = value; }
+        string INameSource.SecondaryName { get => Label; set => Label = value; }
     }
 }

@@ -37,5 +37,9 @@ namespace Models2
             get => name;
             set => name = value;
         }
+
+        // INameSource's members stand here under other names.
+        string INameSource.PrimaryName { get => Description; set => Description = value; }
+        string INameSource.SecondaryName { get => Name7; set => Name7 = value; }
     }
 }

@@ -24,5 +24,9 @@ namespace Models2
             get => title;
             set => title = value;
         }
+
+        // INameSource's members stand here under other names.
+        string INameSource.PrimaryName { get => Description; set => Description = value; }
+        string INameSource.SecondaryName { get => Title; set => Title = value; }
     }
 }

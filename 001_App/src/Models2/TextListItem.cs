@@ -26,5 +26,9 @@ namespace Models2
             get => header;
             set => header = value;
         }
+
+        // INameSource's members stand here under other names.
+        string INameSource.PrimaryName { get => Description; set => Description = value; }
+        string INameSource.SecondaryName { get => Header; set => Header = value; }
     }
 }

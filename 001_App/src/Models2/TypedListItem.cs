@@ -27,5 +27,9 @@ namespace Models2
             get => note;
             set => note = value;
         }
+
+        // INameSource's members stand here under other names.
+        string INameSource.PrimaryName { get => Key; set => Key = value; }
+        string INameSource.SecondaryName { get => Note; set => Note = value; }
     }
 }

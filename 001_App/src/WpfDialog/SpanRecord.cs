@@ -37,5 +37,7 @@ namespace WpfDialog
             get => children;
             set => children = value;
         }
+
+        IEnumerable<IPair> IPairSource.Pairs => Children;
     }
 }

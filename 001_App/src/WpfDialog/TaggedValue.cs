@@ -49,6 +49,14 @@ namespace WpfDialog
             set => tag = value;
         }
 
+        // IPair's members stand here under other names.
+        string IPair.Label => Label7;
+        object IPair.Value => Payload;
+        object IPair.Extra => Tag;
+        string IPair.Key => Tooltip;
+        bool IPair.IsLocked => IsChecked;
+        bool? IPair.Confirmed => IsSelected;
+
         /// <summary>
         /// A whitespace-only label counts as having no label.
         /// </summary>

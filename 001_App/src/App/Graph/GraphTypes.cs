@@ -49,6 +49,8 @@ namespace App.Graph
   {
     public virtual DataItem Target { get; set; } = null;
 
+    DataItem IGraphNode.Parent { get => Target; set => Target = value; }
+
     public ValueHolder()
     {
     }
@@ -57,6 +59,8 @@ namespace App.Graph
   public class Positioning : IGraphNode, FilterItem, IRecord
   {
     public virtual DataItem Owner { get; set; } = null;
+
+    DataItem IGraphNode.Parent { get => Owner; set => Owner = value; }
 
     /// <summary>
     /// Left at its type's default value until assigned.
@@ -76,6 +80,8 @@ namespace App.Graph
   public class Collection : IGraphNode, FilterItem, IRecord
   {
     public virtual DataItem Owner { get; set; } = null;
+
+    DataItem IGraphNode.Parent { get => Owner; set => Owner = value; }
 
     /// <summary>
     /// Unlike the other lists here this starts null, so check it before adding items.
@@ -112,6 +118,8 @@ namespace App.Graph
   {
     public virtual List<FilterItem> Children2 { get; set; } = new List<FilterItem>();
 
+    List<FilterItem> IParentNode.Children { get => Children2; set => Children2 = value; }
+
     public ContainerNode()
     {
     }
@@ -121,6 +129,8 @@ namespace App.Graph
   {
     public virtual FilterItem Child { get; set; } = null;
 
+    FilterItem ILinkedNode.Next { get => Child; set => Child = value; }
+
     public SingleChildNode()
     {
     }
@@ -129,6 +139,8 @@ namespace App.Graph
   public class ListNode : IParentNode, IIdentifiable, FilterItem, IRecord
   {
     public virtual List<FilterItem> Nodes { get; set; } = new List<FilterItem>();
+
+    List<FilterItem> IParentNode.Children { get => Nodes; set => Nodes = value; }
 
     public ListNode()
     {
@@ -147,6 +159,8 @@ namespace App.Graph
   public class Binding2 : IGraphNode, FilterItem, IRecord
   {
     public virtual DataItem Owner { get; set; } = null;
+
+    DataItem IGraphNode.Parent { get => Owner; set => Owner = value; }
 
     /// <summary>
     /// Starts null; no default is given.
