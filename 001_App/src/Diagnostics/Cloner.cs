@@ -86,6 +86,91 @@ namespace Diagnostics
 
         public static string GetVersion() => typeof(Cloner).Assembly.GetName().Version.ToString();
 
+        /// <summary>
+        /// The parameters the method's Action attributes name, with the side each gives them.
+        /// </summary>
+        public static Dictionary<string, Model.Sides.SideKind> GetArgumentDefinitions(MethodBase method)
+        {
+            var sides = new Dictionary<string, Model.Sides.SideKind>();
+            if (method == null) return sides;
+            foreach (App.Attributes.ActionAttribute action in method.GetCustomAttributes<App.Attributes.ActionAttribute>())
+                if (action.Route != null && !sides.ContainsKey(action.Route)) sides[action.Route] = action.Access;
+            return sides;
+        }
+
+        public static Dictionary<string, Model.Sides.SideKind> GetParameterSides(MethodBase method) => GetArgumentDefinitions(method);
+
+        /// <summary>
+        /// The base classes and interfaces of <paramref name="type"/> marked [Component]: an entity
+        /// holds one component of each.
+        /// </summary>
+        public static List<Type> GetExclusiveBaseTypes(Type type)
+        {
+            var bases = new List<Type>();
+            if (type == null) return bases;
+            for (Type t = type.BaseType; t != null; t = t.BaseType)
+                if (t.IsDefined(typeof(App.Attributes.ComponentAttribute), false)) bases.Add(t);
+            bases.AddRange(type.GetInterfaces().Where(i => i.IsDefined(typeof(App.Attributes.ComponentAttribute), false)));
+            return bases;
+        }
+
+        /// <summary>
+        /// Whether <paramref name="component"/> may go on <paramref name="entity"/>: a component
+        /// type marked [AllowedTypes] goes only on entities of those types.
+        /// </summary>
+        public static bool CanAttach(Attribute2 component, IEntity entity)
+        {
+            if (component == null || entity == null) return false;
+            App.Attributes.AllowedTypesAttribute allowed = component.GetType().GetCustomAttribute<App.Attributes.AllowedTypesAttribute>(true);
+            return allowed == null || allowed.AllowedTypes.Any(t => t.IsInstanceOfType(entity));
+        }
+
+        /// <summary>
+        /// The dotted paths (type name, then property names) of the public readable properties of
+        /// <paramref name="type"/> and of their property types, <paramref name="depth"/> levels deep.
+        /// </summary>
+        public static HashSet<string> GetMemberPaths(Type type, int depth, bool includeCollections = false)
+        {
+            var paths = new HashSet<string>();
+            if (type != null) AddPaths(type, type.FullName, depth, includeCollections, paths, new HashSet<Type>());
+            return paths;
+        }
+
+        /// <summary>
+        /// The member paths of an instance: those of its run-time type.
+        /// </summary>
+        public static HashSet<string> GetMemberPaths(object instance, int depth) => GetMemberPaths(instance?.GetType(), depth, true);
+
+        private static void AddPaths(Type type, string prefix, int depth, bool includeCollections, HashSet<string> paths, HashSet<Type> visiting)
+        {
+            if (depth <= 0 || !visiting.Add(type)) return;
+            foreach (PropertyInfo property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.CanRead && p.GetIndexParameters().Length == 0))
+            {
+                string path = prefix + "." + property.Name;
+                paths.Add(path);
+                Type next = property.PropertyType;
+                if (includeCollections && next != typeof(string) && typeof(IEnumerable).IsAssignableFrom(next) && next.IsGenericType) next = next.GetGenericArguments().Last();
+                if (!IsKept(next) && next != typeof(object) && !typeof(IEnumerable).IsAssignableFrom(next)) AddPaths(next, path, depth - 1, includeCollections, paths, visiting);
+            }
+            visiting.Remove(type);
+        }
+
+        /// <summary>
+        /// A caption for a record: its type name and the values of its public properties that the
+        /// query does not exclude (or, with <paramref name="includedOnly"/>, that it includes).
+        /// </summary>
+        public static string GetDisplayText(IRecord record, QueryConfig query, bool includedOnly)
+        {
+            if (record == null) return string.Empty;
+            Type type = record.GetType();
+            IEnumerable<PropertyInfo> properties = type.GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && IsKept(p.PropertyType));
+            if (query != null)
+                properties = properties.Where(p => includedOnly ? query.IncludedTags.Contains(p.Name) : !query.ExcludedTags.Contains(p.Name));
+            return type.Name + "(" + string.Join(", ", properties.Select(p => p.Name + "=" + p.GetValue(record))) + ")";
+        }
+
+        public static List<Type> GetTypesCache() => GetAllTypes();
+
         // Numbers.
 
         public static bool IsIntegerType(Type type, bool includeNullable = false)

@@ -347,7 +347,7 @@ namespace Diagnostics
                     // Failed number or bool parses quietly store 0 or false instead of logging an
                     // error.
                     if (propertyType == typeof(Type))
-                        value = ArgumentInvoker.ResolveType(value as string, false, false);
+                        value = ArgumentInvoker.getTypeFromNameString(value as string, false, false);
                     else if (propertyType == typeof(double))
                     {
                         double number = 0;
