@@ -96,6 +96,7 @@ namespace Host
             Assembly assembly = Assembly.LoadFrom(entry.AssemblyPath);
             var app = (IExternalApplication)Activator.CreateInstance(assembly.GetType(entry.FullClassName, true));
             Applications.Add(app);
+            ControlledApplication.LoadedApplications.Add(app);
             return app.OnStartup(ControlledApplication);
         }
 

@@ -39,9 +39,9 @@ namespace ElementSelection
             {
                 // A folder that is already registered is skipped silently; no message is shown and
                 // the lists are not rebuilt.
-                if (!RevitApplication.AppHostUi.FolderRegistry.Folders.Contains(fd.SelectedPath))
+                if (!RevitApplication.Current.SecondaryService.ExtensionPaths.Contains(fd.SelectedPath))
                 {
-                    RevitApplication.AppHostUi.FolderRegistry.AddFolder(fd.SelectedPath);
+                    RevitApplication.Current.SecondaryService.AddPath(fd.SelectedPath);
                     точнПоискОтфильтров();
                     // Set after the results are rebuilt, so the search box is reset but its text
                     // does not filter the fresh list.
@@ -61,9 +61,9 @@ namespace ElementSelection
                 return;
             // Checked against the registry again because the row text may no longer match a
             // registered folder.
-            if (RevitApplication.AppHostUi.FolderRegistry.Folders.Contains(СПИСОКВыбор.Text))
+            if (RevitApplication.Current.SecondaryService.ExtensionPaths.Contains(СПИСОКВыбор.Text))
             {
-                RevitApplication.AppHostUi.FolderRegistry.RemoveFolder(СПИСОКВыбор.Text);
+                RevitApplication.Current.SecondaryService.RemovePath(СПИСОКВыбор.Text);
                 точнПоискОтфильтров();
                 SearchBox.Text = StringTable.Text010();
                 ТИПЫточнПоискОтфильтров();
@@ -109,13 +109,13 @@ namespace ElementSelection
 
                 // An unknown name is reported and nothing is removed, so the combo box keeps its
                 // entries.
-                Type тип = RevitApplication.AppHostUi.FolderRegistry.FindType(выбранныйТип);
+                Type тип = RevitApplication.Current.SecondaryService.FindType(выбранныйТип);
                 if (тип == null)
                 {
                     MessageBox.Show(string.Format(StringTable.TypeNotFoundFormat(), выбранныйТип));
                     return;
                 }
-                RevitApplication.AppHostUi.FolderRegistry.RemoveType(выбранныйТип);
+                RevitApplication.Current.SecondaryService.RemoveApplication(выбранныйТип);
                 // Removes the item whose text equals the typed text; if the text was typed rather
                 // than picked, no item may match.
                 TypeComboBox.Items.Remove(TypeComboBox.Text);
@@ -140,7 +140,7 @@ namespace ElementSelection
         void comboOptionsнормально()
         {
             TypeComboBox.Items.Clear();
-            foreach (Type type in RevitApplication.AppHostUi.FolderRegistry.GetLoadedTypes())
+            foreach (Type type in RevitApplication.Current.SecondaryService.EnumerateTypes())
             {
                 string name = type.ToString();
                 // Types whose string form is blank are left out so the combo box has no empty
@@ -196,14 +196,14 @@ namespace ElementSelection
                 string name = (sender as TextBlock).Text;
                 // Names are compared by ToString with the loaded types first, then the excluded
                 // ones; only a name in neither list is added.
-                if (RevitApplication.AppHostUi.FolderRegistry.GetLoadedTypes().Any(b => b.ToString() == name))
+                if (RevitApplication.Current.SecondaryService.EnumerateTypes().Any(b => b.ToString() == name))
                     MessageBox.Show(string.Format(StringTable.TypeAlreadyAddedFormat(), name));
                 else
-                if (RevitApplication.AppHostUi.FolderRegistry.GetExcludedTypes().Any(b => b.ToString() == name))
+                if (RevitApplication.Current.SecondaryService.GetRibbonTypes().Any(b => b.ToString() == name))
                     MessageBox.Show(string.Format(StringTable.TypeExcludedFormat(), name));
                 else
                 {
-                    RevitApplication.AppHostUi.FolderRegistry.AddType(name);
+                    RevitApplication.Current.SecondaryService.QueueType(name);
                     MessageBox.Show(string.Format(StringTable.TypeAddedFormat(), name));
                 }
             }
@@ -213,7 +213,7 @@ namespace ElementSelection
             var p = FolderListPanel;
             p.Children.Clear();
 
-            foreach (string folder in RevitApplication.AppHostUi.FolderRegistry.Folders)
+            foreach (string folder in RevitApplication.Current.SecondaryService.ExtensionPaths)
             {
                 TextBlock folderBlock = new TextBlock
                 {
@@ -235,6 +235,6 @@ namespace ElementSelection
         /// Label holds the ToString of each type; search and the add check both rely on that same
         /// text.
         /// </summary>
-        List<ImageItem> вычислитНовыйСписок() => RevitApplication.AppHostUi.FolderRegistry.GetAvailableTypes().Select(b => new ImageItem { Payload = b, Label = b.ToString() }).ToList();
+        List<ImageItem> вычислитНовыйСписок() => RevitApplication.Current.SecondaryService.GetLoadedTypes().Select(b => new ImageItem { Payload = b, Label = b.ToString() }).ToList();
     }
 }

@@ -214,7 +214,7 @@ namespace Geometry5
             // table.
             FieldInfo field = typeof(UIControlledApplication).GetField(Resources.StringTable.VY(), BindingFlags.Instance | BindingFlags.NonPublic);
 
-            this.UiApplication = field.GetValue(a) as UIApplication;
+            this.UiApplication = field?.GetValue(a) as UIApplication;
 
             // If the field is missing or holds no UIApplication, it is taken from the sender of
             // the first Idling event instead. Until then UiApplication stays null, and code that

@@ -183,7 +183,7 @@ namespace Geometry5
         {
             if (commandMethods == null)
                 commandMethods = Cloner.xe08983316423a98b().Where
-                    (method => method.DeclaringType.Namespace.StartsWith(StringTable.aVF())).ToList();
+                    (method => method.DeclaringType.Namespace?.StartsWith(StringTable.aVF()) == true).ToList();
         }
 
         /// <summary>

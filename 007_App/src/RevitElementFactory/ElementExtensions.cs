@@ -35,9 +35,9 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 
-namespace RevitElementFactory
+namespace RevitExtensions
 {
-    public static class ElementExtensions
+    public static class FamilyLoaderExtensions
     {
         private const BuiltInParameter FilterModeParameter = (BuiltInParameter)(-1001550);
         private const BuiltInParameter WidthParameter = (BuiltInParameter)(-1005503);

@@ -40,7 +40,7 @@ namespace Autodesk.Revit.UI
     {
         public UIApplication(Autodesk.Revit.ApplicationServices.Application application) { Application = application; }
         public Autodesk.Revit.ApplicationServices.Application Application { get; }
-        public UIDocument ActiveUIDocument { get; set; }
+        public UIDocument ActiveUIDocument { get => State.ActiveDocument; set => State.ActiveDocument = value; }
     }
 
     public partial class UIDocument

@@ -13,6 +13,9 @@ namespace Autodesk.Revit.ApplicationServices
 {
     public partial class ControlledApplication
     {
+        /// <summary>The host's UI state of this session, shared by every UIApplication made over it.</summary>
+        internal readonly Autodesk.Revit.UI.SessionState UiState = new Autodesk.Revit.UI.SessionState();
+
         public event EventHandler<DocumentOpenedEventArgs> DocumentOpened;
         public event EventHandler<DocumentCreatedEventArgs> DocumentCreated;
         public event EventHandler<DocumentChangedEventArgs> DocumentChanged;
@@ -130,19 +133,41 @@ namespace Autodesk.Revit.UI
         public void Dispose() => UIApplication.Events.Remove(this);
     }
 
+    /// <summary>What the host keeps per session: the Idling handlers, the active document and the panes.</summary>
+    internal class SessionState
+    {
+        public EventHandler<IdlingEventArgs> Idling;
+        public EventHandler<DockableFrameVisibilityChangedEventArgs> VisibilityChanged;
+        public UIDocument ActiveDocument;
+        public readonly Dictionary<Guid, DockablePane> Panes = new Dictionary<Guid, DockablePane>();
+    }
+
     public partial class UIApplication
     {
         internal static readonly List<ExternalEvent> Events = new List<ExternalEvent>();
 
-        public event EventHandler<IdlingEventArgs> Idling;
+        private readonly SessionState ownState = new SessionState();
+
+        /// <summary>Every UIApplication over the same application sees one session.</summary>
+        internal SessionState State => Application?.UiState ?? ownState;
+
+        public event EventHandler<IdlingEventArgs> Idling
+        {
+            add => State.Idling += value;
+            remove => State.Idling -= value;
+        }
 
         public IntPtr MainWindowHandle => IntPtr.Zero;
 
-        internal readonly Dictionary<Guid, DockablePane> Panes = new Dictionary<Guid, DockablePane>();
+        internal Dictionary<Guid, DockablePane> Panes => State.Panes;
 
-        public event EventHandler<DockableFrameVisibilityChangedEventArgs> DockableFrameVisibilityChanged;
+        public event EventHandler<DockableFrameVisibilityChangedEventArgs> DockableFrameVisibilityChanged
+        {
+            add => State.VisibilityChanged += value;
+            remove => State.VisibilityChanged -= value;
+        }
 
-        internal void RaiseVisibilityChanged(DockablePane pane) => DockableFrameVisibilityChanged?.Invoke(this, new DockableFrameVisibilityChangedEventArgs(pane.Id, pane.IsShown()));
+        internal void RaiseVisibilityChanged(DockablePane pane) => State.VisibilityChanged?.Invoke(this, new DockableFrameVisibilityChangedEventArgs(pane.Id, pane.IsShown()));
 
         public DockablePane GetDockablePane(DockablePaneId id) =>
             id != null && Panes.TryGetValue(id.Guid, out DockablePane pane) ? pane : throw new Autodesk.Revit.Exceptions.InvalidOperationException("The dockable pane is not registered.");
@@ -154,7 +179,7 @@ namespace Autodesk.Revit.UI
         public void RaiseIdling()
         {
             foreach (ExternalEvent externalEvent in Events.ToList()) externalEvent.Run(this);
-            Idling?.Invoke(this, new IdlingEventArgs());
+            State.Idling?.Invoke(this, new IdlingEventArgs());
         }
 
         /// <summary>Host side: opens a document and makes it the active one.</summary>
@@ -191,6 +216,9 @@ namespace Autodesk.Revit.UI
         }
 
         public IntPtr MainWindowHandle => IntPtr.Zero;
+
+        /// <summary>The applications the host started from its manifests.</summary>
+        public IList<IExternalApplication> LoadedApplications { get; } = new List<IExternalApplication>();
 
         public void RegisterDockablePane(DockablePaneId id, string title, IDockablePaneProvider provider)
         {
