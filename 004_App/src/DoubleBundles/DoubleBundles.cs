@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using App.Items;
 using x6a2cd1f8a574f009;
-using xe757c215f0858c52;
 
 namespace DoubleBundles
 {

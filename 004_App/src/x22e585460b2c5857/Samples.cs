@@ -5,4 +5,10 @@ namespace x22e585460b2c5857
 
     /// <summary>A sample at a point.</summary>
     public class Point : Sample { }
+
+    /// <summary>A reference to an instrument, held by the profiles and the annotations.</summary>
+    public class InstrumentRef : ModelBase, IIdentified { }
+
+    /// <summary>A dimension of a layout or an annotation.</summary>
+    public class Dimension : ModelBase, IIdentified { }
 }

@@ -22,13 +22,14 @@ namespace x6a2cd1f8a574f009
     }
 
     /// <summary>
-    /// Base of the part's data records: the common labels, which a record overrides under the name
+    /// Base of the part's data records: the common labels (name, label, title, caption), which a record overrides under the name
     /// it uses, a tolerance, and the components attached to the record when it is a host.
     /// </summary>
     public class ModelBase
     {
         public virtual string Name { get; set; }
         public virtual string Label { get; set; }
+        public virtual string Title { get; set; }
         public virtual string Caption { get; set; }
         public virtual double Tolerance { get; set; }
         public virtual ComponentList cST { get; } = new ComponentList();

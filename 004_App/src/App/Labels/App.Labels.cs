@@ -1,3 +1,5 @@
+using x54890d86a5d5e708;
+
 namespace App.Labels
 {
     /// <summary>

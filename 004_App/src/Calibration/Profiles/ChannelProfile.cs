@@ -3,7 +3,7 @@ namespace Calibration.Profiles
     /// <summary>
     /// Holds one channel calibration whose samples are ChannelSample rather than Sample.
     /// </summary>
-    public class ChannelProfile : global::ModelBase, global::Calibration.Profiles.ISampled<global::ChannelSample>, global::ComponentHost, global::IIdentified, global::Calibration.Profiles.IProfile
+    public class ChannelProfile : x6a2cd1f8a574f009.ModelBase, global::Calibration.Profiles.ISampled<global::ChannelSample>, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, global::Calibration.Profiles.IProfile
     {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::Calibration.Profiles.LabelledSetting label;
         public virtual global::Calibration.Profiles.LabelledSetting Label
@@ -34,8 +34,8 @@ namespace Calibration.Profiles
         /// Origin and Extent carry RangeBoundAttribute, while Margin and Padding carry
         /// TripleRangeAttribute; keep that split when editing.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::InstrumentRef origin = new global::InstrumentRef();
-        [global::App.Items.RangeBoundAttribute] public virtual global::InstrumentRef Origin
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef origin = new x22e585460b2c5857.InstrumentRef();
+        [global::App.Items.RangeBoundAttribute] public virtual x22e585460b2c5857.InstrumentRef Origin
         {
             get => origin;
             set => origin = value;
@@ -44,20 +44,20 @@ namespace Calibration.Profiles
         /// Each reference point is its own new instance, so editing one never changes another by
         /// default.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::InstrumentRef extent = new global::InstrumentRef();
-        [global::App.Items.RangeBoundAttribute] public virtual global::InstrumentRef Extent
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef extent = new x22e585460b2c5857.InstrumentRef();
+        [global::App.Items.RangeBoundAttribute] public virtual x22e585460b2c5857.InstrumentRef Extent
         {
             get => extent;
             set => extent = value;
         }
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::InstrumentRef margin = new global::InstrumentRef();
-        [global::App.Items.TripleRangeAttribute] public virtual global::InstrumentRef Margin
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef margin = new x22e585460b2c5857.InstrumentRef();
+        [global::App.Items.TripleRangeAttribute] public virtual x22e585460b2c5857.InstrumentRef Margin
         {
             get => margin;
             set => margin = value;
         }
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::InstrumentRef padding = new global::InstrumentRef();
-        [global::App.Items.TripleRangeAttribute] public virtual global::InstrumentRef Padding
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef padding = new x22e585460b2c5857.InstrumentRef();
+        [global::App.Items.TripleRangeAttribute] public virtual x22e585460b2c5857.InstrumentRef Padding
         {
             get => padding;
             set => padding = value;

@@ -4,7 +4,7 @@ namespace Calibration.Profiles
     /// A titled setting that profiles point to through Label. Title starts null and Rank starts at
     /// zero.
     /// </summary>
-    public class LabelledSetting : global::ModelBase, global::Calibration.Profiles.ITitled, global::ComponentHost, global::IIdentified
+    public class LabelledSetting : x6a2cd1f8a574f009.ModelBase, global::Calibration.Profiles.ITitled, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified
     {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::System.String title = null;
         /// <summary>
