@@ -189,6 +189,27 @@ public class Part006AlignTagsTests
     }
 
     [Fact]
+    public void Stack_horizontally_places_the_tag_nearest_the_point_first_so_leaders_do_not_cross()
+    {
+        var far = Tag(-5, 3, -6, -2);
+        var near = Tag(-2, 3, -0.5, -1);
+        ScaleTagSpacing.Execute(Session(far, near), new XYZ(0, 10, 0), 0.01);
+        Near(-1, 9.5, near.TagHeadPosition);
+        Near(-4, 9.5, far.TagHeadPosition);
+    }
+
+    [Fact]
+    public void The_warning_collector_keeps_only_messages_and_positive_counts()
+    {
+        var reporter = new WarningCollector();
+        reporter.AddMessage("  ");
+        reporter.AddCount("skipped", 0);
+        Assert.False(reporter.HasMessages);
+        reporter.AddCount("skipped", 2);
+        Assert.True(reporter.HasMessages);
+    }
+
+    [Fact]
     public void Stack_vertically_lines_heads_up_through_the_point()
     {
         var a = Tag(3, 2, 0, 3);
