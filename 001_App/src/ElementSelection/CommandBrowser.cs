@@ -283,13 +283,13 @@ public class CommandBrowser : ViewModelBase {
 		UpdateNameLists();
 		UpdateGroupStates();
 		RefreshVisibleItems();
-		RevitApplication.Current.TertiaryService.AddLayersChanged(new EventHandler(OnLayersChanged));
+		RevitApplication.Current.TertiaryService.AddChangedHandler(new EventHandler(OnLayersChanged));
 		Persistence.Subscribe(StringTable.RibbonChangedMessage(), OnRibbonChanged);
 		Persistence.Subscribe(StringTable.CommandStartedMessage(), OnCommandStarted);
 	}
 
 	private void RefreshVisibleItems() {
-		var selectedFlags = (from c in RevitApplication.Current.TertiaryService.Layers
+		var selectedFlags = (from c in RevitApplication.Current.TertiaryService.Disciplines
 		            select c).ToList();
 		
 		if (selectedFlags.Count == 0) {
@@ -375,12 +375,12 @@ public class CommandBrowser : ViewModelBase {
 
 	private void RunItem(object c) {
 		ParameterSettings d = c as ParameterSettings;
-		Guid e = RevitApplication.Current.TertiaryService.CommandGuid;
+		Guid e = RevitApplication.Current.TertiaryService.InstanceId;
 		// The tab control stays disabled until OnCommandExecuted fires, so no other action can
 		// start while the command runs.
 		TabHost.IsEnabled = false;
-		RevitApplication.Current.AddCommandExecuted(new EventHandler<ExecutionEventArgs>(OnCommandExecuted));
-		RevitApplication.Current.Invoke(e, d.Method, null, null);
+		RevitApplication.Current.CommandExecuted += new EventHandler<ExecutionEventArgs>(OnCommandExecuted);
+		RevitApplication.Current.QueueMethod(e, d.Method, null, null);
 	}
 	
 	private void OpenHelp(object c) {
@@ -522,7 +522,7 @@ public class CommandBrowser : ViewModelBase {
 
 	private void Apply() {
 		Func<IEnumerable<MethodInfo>, string, string, List<RibbonItem>> c = RevitApplication.Current.ElementCacheService.CreateRibbonItems;
-		Guid d = RevitApplication.Current.TertiaryService.RibbonGuid;
+		Guid d = RevitApplication.Current.TertiaryService.PaneGuid;
 		
 		// When the tab choice is the mixed value, every selection goes to the default tab.
 		// Otherwise all of it goes to the chosen tab, so there is always a single tab key.
@@ -536,12 +536,12 @@ public class CommandBrowser : ViewModelBase {
 				// Arguments match the CreateRibbonItems signature: the methods sorted by name, the
 				// tab name, then the panel name.
 				object[] k = [i.Select(h => h.Method).OrderBy(h => h.Name), g, j];
-				RevitApplication.Current.Invoke(d, c, k);
+				RevitApplication.Current.QueueMethod(d, c, k);
 			}
 		}
 		LoadingVisibility = Visibility.Collapsed;
 		// Host refreshes its items after the queued ribbon creation has executed.
-		RevitApplication.Current.AddCommandExecuted(new EventHandler<ExecutionEventArgs>(Host.OnItemsRefreshed));
+		RevitApplication.Current.CommandExecuted += new EventHandler<ExecutionEventArgs>(Host.OnItemsRefreshed);
 		SelectedTabIndex = 1;
 		// The selection is cleared after the buttons are queued, so a second apply does not add
 		// them again.
@@ -559,7 +559,7 @@ public class CommandBrowser : ViewModelBase {
 	}
 	
 	private void UpdateNameLists() {
-		var c = RevitApplication.Current.ElementCacheService.GetRibbonItems().ToList();
+		var c = RevitApplication.Current.ElementCacheService.EnumerateRibbonItems().ToList();
 		
 		var d = (from h in c
 		        select Geometry5.RibbonHelpers.GetItemName(h)).ToHashSet();
@@ -605,7 +605,7 @@ public class CommandBrowser : ViewModelBase {
 
 	private void OnCommandStarted(object c) {
 		TabHost.IsEnabled = false;
-		RevitApplication.Current.AddCommandExecuted(new EventHandler<ExecutionEventArgs>(OnCommandExecuted));
+		RevitApplication.Current.CommandExecuted += new EventHandler<ExecutionEventArgs>(OnCommandExecuted);
 	}
 	
 	private void OnCommandExecuted(object c,EventArgs d) {
@@ -614,7 +614,7 @@ public class CommandBrowser : ViewModelBase {
 
 	private string GetDefaultTabName() {
 		string c=StringTable.Text340();
-		Layer d = RevitApplication.Current.TertiaryService.Layers.FirstOrDefault();
+		Layer d = RevitApplication.Current.TertiaryService.Disciplines.FirstOrDefault();
 		// The layer is compared with zero. With no active layers, FirstOrDefault yields zero, and
 		// the plain default name is returned without a suffix.
 		if(d != 0) c+=StringTable.Text001()+MemberExtensions.ToEnumDisplayName(d, false);
@@ -622,7 +622,7 @@ public class CommandBrowser : ViewModelBase {
 	}
 
 	private List<string> GetLayerTabNames() {
-		var c = (from d in RevitApplication.Current.TertiaryService.Layers
+		var c = (from d in RevitApplication.Current.TertiaryService.Disciplines
 		        select StringTable.LayerPrefix()+MemberExtensions.ToEnumDisplayName(d, false)).ToList();
 		return c;
 	}

@@ -32,7 +32,7 @@ namespace ElementSelection
 
             // A saved layer that is not in Items, such as ModelView or None, makes FirstOrDefault
             // return null, and setting IsEnabled on it throws.
-            foreach (var item in RevitApplication.Current.TertiaryService.SelectedLayers)
+            foreach (var item in RevitApplication.Current.TertiaryService.Disciplines)
             {
                 Items.FirstOrDefault(x => x.EnumValue == item).IsEnabled = true;
             }
@@ -44,7 +44,7 @@ namespace ElementSelection
         /// </summary>
         public void ApplyKinds()
         {
-            RevitApplication.Current.TertiaryService.SelectedLayers =
+            RevitApplication.Current.TertiaryService.Disciplines =
             Items.Where(x => x.IsEnabled).Select(x => x.EnumValue);
         }
     }

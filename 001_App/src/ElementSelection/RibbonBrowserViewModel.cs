@@ -265,7 +265,7 @@ namespace ElementSelection
             this.Tree = treeView;
             // The handler id routes removal and import through the host's external event, since
             // the cache service is called there rather than directly from the dialog.
-            this.handlerId = Geometry5.RevitApplication.Current.TertiaryService.ItemEventId;
+            this.handlerId = Geometry5.RevitApplication.Current.TertiaryService.PaneGuid;
             this.SelectedItems = new System.Collections.ObjectModel.ObservableCollection<KeyValueText>();
             this.SelectionVisibility = System.Windows.Visibility.Collapsed;
             this.EmptyVisibility = System.Windows.Visibility.Visible;
@@ -312,7 +312,7 @@ namespace ElementSelection
         private System.Collections.Generic.List<KeyValueText> LoadItems()
         {
             System.Collections.Generic.List<KeyValueText> list = new System.Collections.Generic.List<KeyValueText>();
-            foreach (Autodesk.Windows.RibbonItem current in Geometry5.RevitApplication.Current.ElementCacheService.GetRibbonItems())
+            foreach (Autodesk.Windows.RibbonItem current in Geometry5.RevitApplication.Current.ElementCacheService.EnumerateRibbonItems())
             {
                 Configuration.HandlerBinding binding = Geometry5.RibbonHelpers.ToItemInfo(current, true);
                 KeyValueText item = new KeyValueText();
@@ -499,7 +499,7 @@ namespace ElementSelection
             System.Collections.Generic.List<System.Reflection.MethodInfo> list = (from item in this.SelectedItems
                                                                                    select item.Method).ToList<System.Reflection.MethodInfo>();
             System.Func<System.Collections.Generic.IEnumerable<System.Reflection.MethodInfo>, bool> selector = new System.Func<System.Collections.Generic.IEnumerable<System.Reflection.MethodInfo>, bool>(Geometry5.RevitApplication.Current.ElementCacheService.RemoveItems);
-            Geometry5.RevitApplication.Current.Invoke(this.handlerId, selector, new object[]
+            Geometry5.RevitApplication.Current.QueueMethod(this.handlerId, selector, new object[]
             {
                 list
             });
@@ -548,7 +548,7 @@ namespace ElementSelection
             // Nothing is written if the dialog is cancelled.
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                Geometry5.RevitApplication.Current.ElementCacheService.ExportToFile(dialog.FileName);
+                Geometry5.RevitApplication.Current.ElementCacheService.SaveConfig(dialog.FileName);
             }
         }
 
@@ -581,15 +581,15 @@ namespace ElementSelection
             });
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                System.Action<string, bool> selector = new System.Action<string, bool>(Geometry5.RevitApplication.Current.ElementCacheService.ImportFromFile);
-                Geometry5.RevitApplication.Current.Invoke(this.handlerId, selector, new object[]
+                System.Action<string, bool> selector = new System.Action<string, bool>(Geometry5.RevitApplication.Current.ElementCacheService.UpdateFromFile);
+                Geometry5.RevitApplication.Current.QueueMethod(this.handlerId, selector, new object[]
                 {
                     dialog.FileName,
                     replace
                 });
                 // The refresh handler is attached after queuing the import so it runs once the
                 // host has executed it; the handler detaches itself.
-                Geometry5.RevitApplication.Current.AddCommandExecuted(new System.EventHandler<Geometry5.ExecutionEventArgs>(this.OnItemsRefreshed));
+                Geometry5.RevitApplication.Current.CommandExecuted += new System.EventHandler<Geometry5.ExecutionEventArgs>(this.OnItemsRefreshed);
             }
         }
 
@@ -599,7 +599,7 @@ namespace ElementSelection
             // leftover value.
             Persistence.Save(Resources.StringTable.CachedString4946(), null);
             KeyValueText item = parameter as KeyValueText;
-            Geometry5.RevitApplication.Current.Invoke(Geometry5.RevitApplication.Current.TertiaryService.RunEventId, item.Method, (object)null, (object[])null);
+            Geometry5.RevitApplication.Current.QueueMethod(Geometry5.RevitApplication.Current.TertiaryService.InstanceId, item.Method, (object)null, (object[])null);
         }
 
         /// <summary>
@@ -608,7 +608,7 @@ namespace ElementSelection
         /// </summary>
         public void OnItemsRefreshed(object sender, System.EventArgs e)
         {
-            Geometry5.RevitApplication.Current.RemoveCommandExecuted(new System.EventHandler<Geometry5.ExecutionEventArgs>(this.OnItemsRefreshed));
+            Geometry5.RevitApplication.Current.CommandExecuted -= new System.EventHandler<Geometry5.ExecutionEventArgs>(this.OnItemsRefreshed);
             List<KeyValueText> list = this.LoadItems();
             // Walking backwards keeps indexes valid while removing; RemoveAt on ItemMethods
             // assumes both lists share positions, which only holds if no duplicate methods were

@@ -302,7 +302,7 @@ namespace Geometry5
 		{
 			application = RevitApplication.Current;
 			settings = RevitUiExtensions.GetOrCreateCommandInstance(typeof(NameLists)) as NameLists;
-			if (application.PrimaryService != null) application.PrimaryService.Register(settings);
+			if (application.PrimaryService != null) application.PrimaryService.RegisterProvider(settings);
 			LoadDirectories();
 			AddManagerButton();
 			RestoreApplications();

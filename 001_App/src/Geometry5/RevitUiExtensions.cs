@@ -252,7 +252,7 @@ namespace Geometry5
             }
             try
             {
-                RevitApplication.Current.TransactionGuard.Register(method, inputs);
+                RevitApplication.Current.TransactionGuard.StartProgressFor(method, inputs);
                 var ag = MemberExtensions.CompileMethodInvoker(method);
                 object agOutput = null;
                 // Methods carrying the marker attribute run without a wrapping transaction; all

@@ -1313,7 +1313,7 @@ namespace Geometry5
 
         public static object GetComboValue(Func<object> selector)
         {
-            if (RevitApplication.Current.ElementCacheService.xec1ae4b1932369bd(selector) is Autodesk.Windows.RibbonCombo combo) return combo.GetComboTag();
+            if (RevitApplication.Current.ElementCacheService.FindRibbonItem(selector) is Autodesk.Windows.RibbonCombo combo) return combo.GetComboTag();
 
             return null;
         }
@@ -1438,16 +1438,16 @@ namespace Geometry5
                 return new System.Func<System.Reflection.ParameterInfo, Autodesk.Revit.DB.Document, ObjectListItem>(ParameterChoices.BuildOptionalElementChoices).Method;
 
             if (typeof(IEnumerable<Autodesk.Revit.DB.ElementType>).IsAssignableFrom(type))
-                return new System.Func<System.Reflection.ParameterInfo, Autodesk.Revit.DB.Document, INameSource>(ParameterChoices.x28c1e09345d6255e).Method;
+                return new System.Func<System.Reflection.ParameterInfo, Autodesk.Revit.DB.Document, INameSource>(ParameterChoices.BuildElementTypeOptions).Method;
 
             if (typeof(IEnumerable<Autodesk.Revit.DB.Family>).IsAssignableFrom(type))
                 return new System.Func<System.Reflection.ParameterInfo, Autodesk.Revit.DB.Document, TypedListItem<Autodesk.Revit.DB.Family>>(ParameterChoices.BuildFamilyOptions).Method;
 
             if (typeof(IEnumerable<Autodesk.Revit.DB.Level>).IsAssignableFrom(type) || typeof(IEnumerable<Autodesk.Revit.DB.RevitLinkInstance>).IsAssignableFrom(type) || typeof(IEnumerable<Autodesk.Revit.DB.LinePatternElement>).IsAssignableFrom(type) || typeof(IEnumerable<Autodesk.Revit.DB.ParameterFilterElement>).IsAssignableFrom(type))
-                return new System.Func<System.Reflection.ParameterInfo, Autodesk.Revit.DB.Document, INameSource>(ParameterChoices.x5b44f7814f83f3f4).Method;
+                return new System.Func<System.Reflection.ParameterInfo, Autodesk.Revit.DB.Document, INameSource>(ParameterChoices.BuildElementOptions).Method;
 
             if (typeof(IEnumerable<Autodesk.Revit.DB.View>).IsAssignableFrom(type))
-                return new System.Func<System.Reflection.ParameterInfo, Autodesk.Revit.DB.Document, INameSource>(ParameterChoices.x8dff6d12829e56b9).Method;
+                return new System.Func<System.Reflection.ParameterInfo, Autodesk.Revit.DB.Document, INameSource>(ParameterChoices.BuildViewOptions).Method;
 
             // Enums, strings and decimals share the numeric factory with primitives.
             if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal))

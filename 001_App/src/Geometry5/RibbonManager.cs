@@ -360,7 +360,7 @@ namespace Geometry5
                 // These handlers capture the combo and are never removed, so the list keeps
                 // refreshing for the whole session, even after the combo is hidden. The visibility
                 // check in RefreshCombo stops any work while it is hidden.
-                RevitApplication.Current.AddCommandExecuted((sender, args) => RefreshCombo(combo));
+                RevitApplication.Current.CommandExecuted += (sender, args) => RefreshCombo(combo);
             }
             if (attribute.IsRequired)
             {
