@@ -46,7 +46,7 @@ namespace Model
     /// <summary>Where a profile entry takes its value from.</summary>
     public class SourceContext : x6a2cd1f8a574f009.ModelBase
     {
-        public virtual object Record { get; set; }
+        public virtual Contracts.IdRecord Record { get; set; }
     }
 
     /// <summary>The result of one sorting step for a graph item.</summary>
