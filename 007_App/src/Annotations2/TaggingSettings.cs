@@ -25,6 +25,12 @@ namespace Annotations2
         public int x31e71640228bd994 { get => CategoryId; set => CategoryId = value; }
     }
 
+    /// <summary>Tagging settings of a category whose elements are tagged by group, with its tag bindings.</summary>
+    public class ExportGroupHandler : ExportFilter
+    {
+        public virtual Contracts.FilterGroup Group { get; set; } = new Contracts.FilterGroup();
+    }
+
     /// <summary>A category id that may be unset.</summary>
     public struct CategoryValue
     {

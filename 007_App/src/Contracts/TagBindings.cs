@@ -2,12 +2,6 @@ using System.Collections.Generic;
 
 namespace Contracts
 {
-    /// <summary>Tagging settings of a category whose elements are tagged by group, with its tag bindings.</summary>
-    public class ExportGroupHandler : Annotations2.ExportFilter
-    {
-        public virtual FilterGroup Group { get; set; } = new FilterGroup();
-    }
-
     /// <summary>A group of tag bindings.</summary>
     public class FilterGroup
     {

@@ -15,3 +15,20 @@ namespace RevitElementFactory
         }
     }
 }
+
+namespace RevitElementFactory
+{
+    public static partial class DocumentGeometryExtensions
+    {
+        /// <summary>A name that tells elements apart: the family and type name of a type, else the name and id.</summary>
+        public static string ToUniqueString(Autodesk.Revit.DB.Element element)
+        {
+            if (element == null) return string.Empty;
+            if (element is Autodesk.Revit.DB.ElementType type && !string.IsNullOrEmpty(type.FamilyName)) return type.FamilyName + ": " + type.Name;
+            return element.Name + " [" + element.Id + "]";
+        }
+
+        /// <summary>The element's name as the summary shows it.</summary>
+        public static string x06fec9d242068f21(Autodesk.Revit.DB.Element element) => ToUniqueString(element);
+    }
+}

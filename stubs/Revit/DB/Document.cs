@@ -25,6 +25,9 @@ namespace Autodesk.Revit.DB
         public bool IsModified { get; set; }
         public Settings Settings { get; } = new Settings();
         public List<Workset> Worksets { get; } = new List<Workset>();
+        private readonly Dictionary<ElementId, ElementId> defaultTypes = new Dictionary<ElementId, ElementId>();
+        public ElementId GetDefaultFamilyTypeId(ElementId familyCategoryId) => defaultTypes.TryGetValue(familyCategoryId, out ElementId id) ? id : ElementId.InvalidElementId;
+        public void SetDefaultFamilyTypeId(ElementId familyCategoryId, ElementId familyTypeId) => defaultTypes[familyCategoryId] = familyTypeId;
         public View ActiveView { get; set; }
         public Autodesk.Revit.ApplicationServices.Application Application { get; set; }
 

@@ -226,6 +226,11 @@ namespace Autodesk.Revit.DB
         public void SetEntity(ExtensibleStorage.Entity entity) { if (entity?.Schema == null) throw new Autodesk.Revit.Exceptions.ArgumentException("The entity is not valid."); entities[entity.Schema.GUID] = entity; }
         public bool DeleteEntity(ExtensibleStorage.Schema schema) => schema != null && entities.Remove(schema.GUID);
 
+        /// <summary>The elements that depend on this one: its sketches, the instances it hosts or nests, its view's own elements.</summary>
+        public IList<ElementId> GetDependentElements(ElementFilter filter) => Document.Elements
+            .Where(e => e != this && (e is Sketch s && s.OwnerId == Id || e is FamilyInstance f && (f.Host == this || f.SuperComponent == this) || e.OwnerViewId == Id))
+            .Where(e => filter == null || filter.PassesElement(e)).Select(e => e.Id).ToList();
+
         public void Dispose() { }
     }
 
@@ -240,6 +245,7 @@ namespace Autodesk.Revit.DB
         public Family(Document document) : base(document) { }
         public Category FamilyCategory { get; set; }
         public ISet<ElementId> GetFamilySymbolIds() => new HashSet<ElementId>(Document.Elements.OfType<FamilySymbol>().Where(s => s.Family == this).Select(s => s.Id));
+        public bool IsInPlace { get; set; }
     }
 
     public class FamilySymbol : ElementType
@@ -255,6 +261,10 @@ namespace Autodesk.Revit.DB
         public FamilyInstance(Document document) : base(document) { }
         public FamilySymbol Symbol { get; set; }
         public Element Host { get; set; }
+        /// <summary>The family instance this one is nested in.</summary>
+        public MEPModel MEPModel { get; set; } // H007-SCRATCH
+        public Element SuperComponent { get; set; }
+        public ICollection<ElementId> GetSubComponentIds() => Document.Elements.OfType<FamilyInstance>().Where(f => f.SuperComponent == this).Select(f => f.Id).ToList();
         public XYZ FacingOrientation { get; set; } = XYZ.BasisY;
         public XYZ HandOrientation { get; set; } = XYZ.BasisX;
         public Transform GetTransform()

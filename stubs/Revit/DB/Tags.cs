@@ -10,6 +10,8 @@ namespace Autodesk.Revit.DB
 {
     public enum LeaderEndCondition { Attached = 0, Free = 1 }
 
+    public enum TagOrientation { Horizontal = 0, Vertical = 1, AnyModelDirection = 2 }
+
     public class LinkElementId
     {
         public LinkElementId(ElementId hostElementId) { HostElementId = hostElementId; }
@@ -98,6 +100,28 @@ namespace Autodesk.Revit.DB
         public ICollection<Element> GetTaggedLocalElements() => references
             .Where(r => r.LinkedElementId == ElementId.InvalidElementId)
             .Select(r => Document.GetElement(r.ElementId)).Where(e => e != null).ToList();
+
+        /// <summary>The single-reference view of the tag (older API generation): its first tagged element.</summary>
+        public LinkElementId TaggedElementId => GetTaggedElementIds().FirstOrDefault() ?? new LinkElementId(ElementId.InvalidElementId);
+        public Element GetTaggedLocalElement() => GetTaggedLocalElements().FirstOrDefault();
+        public Reference GetTaggedReference() => references.FirstOrDefault();
+
+        /// <summary>The free end of the first leader (only while the end condition is Free).</summary>
+        public XYZ LeaderEnd
+        {
+            get => GetLeaderEnd(references[0]);
+            set => SetLeaderEnd(references[0], value);
+        }
+
+        /// <summary>Creates a tag of the reference in the view, with its head at the point and the type as its type.</summary>
+        public static IndependentTag Create(Document document, ElementId tagTypeId, ElementId ownerViewId, Reference reference, bool addLeader, TagOrientation orientation, XYZ point)
+        {
+            var view = document.GetElement(ownerViewId) as View ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The owner view is not a view of the document.");
+            if (!document.IsModifiable) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The document is not modifiable.");
+            var tag = document.AddElement(new IndependentTag(document, view, point, reference) { HasLeader = addLeader, TypeId = tagTypeId });
+            tag.Category = document.Settings.Categories.get_Item(BuiltInCategory.OST_MultiCategoryTags);
+            return tag;
+        }
 
         public bool CanLeaderEndConditionBeAssigned(LeaderEndCondition condition) => HasLeader;
 

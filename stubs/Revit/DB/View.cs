@@ -28,6 +28,8 @@ namespace Autodesk.Revit.DB
         public XYZ UpDirection { get; set; } = XYZ.BasisY;
         public XYZ Origin { get; set; } = XYZ.Zero;
         public Level GenLevel { get; set; }
+        public BoundingBoxXYZ CropBox { get; set; }
+        public bool CropBoxActive { get; set; }
         public string Title => Name;
         /// <summary>The primary view of a dependent view; invalid for other views.</summary>
         public ElementId PrimaryViewId { get; set; } = ElementId.InvalidElementId;

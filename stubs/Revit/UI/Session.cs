@@ -178,6 +178,7 @@ namespace Autodesk.Revit.UI
         /// </summary>
         public void RaiseIdling()
         {
+            UIDocument.ApplyRequestedViewChanges();
             foreach (ExternalEvent externalEvent in Events.ToList()) externalEvent.Run(this);
             State.Idling?.Invoke(this, new IdlingEventArgs());
         }

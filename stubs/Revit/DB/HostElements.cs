@@ -1,0 +1,70 @@
+// Stand-in for the host's API (Autodesk.Revit.DB): floors and walls with their types and sketches,
+// and sub-transactions inside a transaction.
+using System;
+
+namespace Autodesk.Revit.DB
+{
+    public class FloorType : ElementType
+    {
+        public FloorType(Document document) : base(document) { }
+    }
+
+    public class Floor : Element
+    {
+        public Floor(Document document) : base(document) { }
+        public FloorType FloorType => Document.GetElement(GetTypeId()) as FloorType;
+    }
+
+    /// <summary>The sketch of a sketch-based element; the element depends on it.</summary>
+    public class Sketch : Element
+    {
+        public Sketch(Document document) : base(document) { }
+        public ElementId OwnerId { get; set; } = ElementId.InvalidElementId;
+    }
+
+    public enum WallKind { Unknown = -1, Basic = 0, Curtain = 1, Stacked = 2 }
+
+    public class WallType : ElementType
+    {
+        public WallType(Document document) : base(document) { }
+        public WallKind Kind { get; set; } = WallKind.Basic;
+    }
+
+    public class Wall : Element
+    {
+        public Wall(Document document) : base(document) { }
+        public WallType WallType => Document.GetElement(GetTypeId()) as WallType;
+    }
+
+    /// <summary>A sub-transaction: it needs an open transaction, and rolling it back undoes what it
+    /// added (elements added after it started are removed again).</summary>
+    public class SubTransaction : IDisposable
+    {
+        private readonly Document document;
+        private System.Collections.Generic.HashSet<ElementId> before;
+
+        public SubTransaction(Document document) { this.document = document; }
+
+        public TransactionStatus Start()
+        {
+            if (!document.IsModifiable) throw new Autodesk.Revit.Exceptions.InvalidOperationException("A sub-transaction needs an open transaction.");
+            before = new System.Collections.Generic.HashSet<ElementId>(System.Linq.Enumerable.Select(document.Elements, e => e.Id));
+            return TransactionStatus.Started;
+        }
+
+        public TransactionStatus Commit() { before = null; return TransactionStatus.Committed; }
+
+        public TransactionStatus RollBack()
+        {
+            if (before != null)
+            {
+                var added = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(System.Linq.Enumerable.Select(document.Elements, e => e.Id), id => !before.Contains(id)));
+                if (added.Count > 0) document.Delete(added);
+            }
+            before = null;
+            return TransactionStatus.RolledBack;
+        }
+
+        public void Dispose() { if (before != null) RollBack(); }
+    }
+}
