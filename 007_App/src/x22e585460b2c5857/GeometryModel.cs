@@ -48,6 +48,18 @@ namespace x22e585460b2c5857
         public virtual Caption Min { get; set; }
         public virtual Caption Max { get; set; }
         public Caption cxX { get => Max; set => Max = value; }
+
+        /// <summary>The box around both boxes; a missing box adds nothing.</summary>
+        public static Anchor operator +(Anchor a, Anchor b)
+        {
+            if (a == null) return b;
+            if (b == null) return a;
+            return new Anchor
+            {
+                Min = new Caption { X = Math.Min(a.Min.X, b.Min.X), Y = Math.Min(a.Min.Y, b.Min.Y), Z = Math.Min(a.Min.Z, b.Min.Z) },
+                Max = new Caption { X = Math.Max(a.Max.X, b.Max.X), Y = Math.Max(a.Max.Y, b.Max.Y), Z = Math.Max(a.Max.Z, b.Max.Z) },
+            };
+        }
     }
 
     /// <summary>A plane through an origin with a normal.</summary>

@@ -76,6 +76,15 @@ namespace Autodesk.Revit.DB
 
     public enum TransactionStatus { Uninitialized = 0, Started = 1, RolledBack = 2, Committed = 3, Pending = 4, Error = 5, Proceed = 6 }
 
+    /// <summary>How a transaction treats the warnings and errors of its changes.</summary>
+    public class FailureHandlingOptions
+    {
+        public bool ClearAfterRollback { get; private set; }
+        public bool ForcedModalHandling { get; private set; } = true;
+        public FailureHandlingOptions SetClearAfterRollback(bool value) { ClearAfterRollback = value; return this; }
+        public FailureHandlingOptions SetForcedModalHandling(bool value) { ForcedModalHandling = value; return this; }
+    }
+
     public class Transaction : IDisposable
     {
         private readonly Document document;
@@ -86,6 +95,10 @@ namespace Autodesk.Revit.DB
         public Transaction(Document document, string name) { this.document = document; Name = name; }
 
         public string Name { get; }
+
+        private FailureHandlingOptions failureHandlingOptions = new FailureHandlingOptions();
+        public FailureHandlingOptions GetFailureHandlingOptions() => failureHandlingOptions;
+        public void SetFailureHandlingOptions(FailureHandlingOptions options) => failureHandlingOptions = options;
 
         public TransactionStatus Start()
         {

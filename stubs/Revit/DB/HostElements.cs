@@ -36,35 +36,31 @@ namespace Autodesk.Revit.DB
         public WallType WallType => Document.GetElement(GetTypeId()) as WallType;
     }
 
-    /// <summary>A sub-transaction: it needs an open transaction, and rolling it back undoes what it
-    /// added (elements added after it started are removed again).</summary>
+    /// <summary>A sub-transaction: it needs an open transaction, and rolling it back restores the
+    /// document as it was when it started.</summary>
     public class SubTransaction : IDisposable
     {
         private readonly Document document;
-        private System.Collections.Generic.HashSet<ElementId> before;
+        private DocumentSnapshot snapshot;
 
         public SubTransaction(Document document) { this.document = document; }
 
         public TransactionStatus Start()
         {
             if (!document.IsModifiable) throw new Autodesk.Revit.Exceptions.InvalidOperationException("A sub-transaction needs an open transaction.");
-            before = new System.Collections.Generic.HashSet<ElementId>(System.Linq.Enumerable.Select(document.Elements, e => e.Id));
+            snapshot = new DocumentSnapshot(document);
             return TransactionStatus.Started;
         }
 
-        public TransactionStatus Commit() { before = null; return TransactionStatus.Committed; }
+        public TransactionStatus Commit() { snapshot = null; return TransactionStatus.Committed; }
 
         public TransactionStatus RollBack()
         {
-            if (before != null)
-            {
-                var added = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(System.Linq.Enumerable.Select(document.Elements, e => e.Id), id => !before.Contains(id)));
-                if (added.Count > 0) document.Delete(added);
-            }
-            before = null;
+            snapshot?.Restore();
+            snapshot = null;
             return TransactionStatus.RolledBack;
         }
 
-        public void Dispose() { if (before != null) RollBack(); }
+        public void Dispose() => RollBack();
     }
 }

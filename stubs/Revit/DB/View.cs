@@ -30,6 +30,10 @@ namespace Autodesk.Revit.DB
         public Level GenLevel { get; set; }
         public BoundingBoxXYZ CropBox { get; set; }
         public bool CropBoxActive { get; set; }
+        public bool AreAnnotationCategoriesHidden { get; set; }
+        private readonly HashSet<ElementId> hiddenCategories = new HashSet<ElementId>();
+        public bool GetCategoryHidden(ElementId categoryId) => hiddenCategories.Contains(categoryId);
+        public void SetCategoryHidden(ElementId categoryId, bool hide) { if (hide) hiddenCategories.Add(categoryId); else hiddenCategories.Remove(categoryId); }
         public string Title => Name;
         /// <summary>The primary view of a dependent view; invalid for other views.</summary>
         public ElementId PrimaryViewId { get; set; } = ElementId.InvalidElementId;

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using Catalog;
+
+namespace x85cc7741dadc55b4
+{
+    /// <summary>A result section for the grid window: a heading and its rows.</summary>
+    public class De<T> : ISection<T> where T : DataObject
+    {
+        public virtual string Heading { get; set; }
+        public virtual List<T> Rows { get; set; } = new List<T>();
+        public IEnumerable<T> Items => Rows;
+
+        public string cnX { get => Heading; set => Heading = value; }
+        public List<T> cnw { get => Rows; set => Rows = value; }
+    }
+}

@@ -1,0 +1,33 @@
+using System.ComponentModel;
+using Autodesk.Revit.DB;
+using Catalog;
+
+namespace x94f6d6b219ff468e
+{
+    /// <summary>A row of the tagging summary: an element that was not tagged, why, in which view, and
+    /// the elements (hosts, ducts, pipes, other records) in the way.</summary>
+    public class gY : DataObject
+    {
+        public ElementId TagId { get; set; }
+        public ElementId ElementId { get; set; }
+        public string Reason { get; set; }
+        public string ViewName { get; set; }
+        public ElementId ViewId { get; set; }
+        public string ElementName { get; set; }
+        public string Hosts { get; set; }
+        public string Ducts { get; set; }
+        public string Pipes { get; set; }
+        public string Records { get; set; }
+
+        [Browsable(false)] public ElementId cSq { get => TagId; set => TagId = value; }
+        [Browsable(false)] public ElementId cSR { get => ElementId; set => ElementId = value; }
+        [Browsable(false)] public string cSQ { get => Reason; set => Reason = value; }
+        [Browsable(false)] public string cSS { get => ViewName; set => ViewName = value; }
+        [Browsable(false)] public ElementId cSr { get => ViewId; set => ViewId = value; }
+        [Browsable(false)] public string cSs { get => ElementName; set => ElementName = value; }
+        [Browsable(false)] public string cSt { get => Hosts; set => Hosts = value; }
+        [Browsable(false)] public string cSU { get => Ducts; set => Ducts = value; }
+        [Browsable(false)] public string cSu { get => Pipes; set => Pipes = value; }
+        [Browsable(false)] public string cST { get => Records; set => Records = value; }
+    }
+}
