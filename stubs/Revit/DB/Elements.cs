@@ -262,7 +262,9 @@ namespace Autodesk.Revit.DB
         public FamilySymbol Symbol { get; set; }
         public Element Host { get; set; }
         /// <summary>The family instance this one is nested in.</summary>
-        public MEPModel MEPModel { get; set; } // H007-SCRATCH
+        private MEPModel mepModel;
+        /// <summary>The MEP side of the instance: its connectors.</summary>
+        public MEPModel MEPModel => mepModel ?? (mepModel = new MEPModel(this));
         public Element SuperComponent { get; set; }
         public ICollection<ElementId> GetSubComponentIds() => Document.Elements.OfType<FamilyInstance>().Where(f => f.SuperComponent == this).Select(f => f.Id).ToList();
         public XYZ FacingOrientation { get; set; } = XYZ.BasisY;

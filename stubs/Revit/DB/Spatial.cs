@@ -117,6 +117,8 @@ namespace Autodesk.Revit.DB
         public ConnectorManager ConnectorManager { get; }
     }
 
+    public enum ConnectorProfileType { Invalid = -1, Round = 0, Rectangular = 1, Oval = 2 }
+
     public class MEPSystem : Element
     {
         public MEPSystem(Document document) : base(document) { }
@@ -172,11 +174,13 @@ namespace Autodesk.Revit.DB.Mechanical
     public class Duct : MEPCurve
     {
         public Duct(Document document) : base(document) { }
+        public DuctType DuctType => Document?.GetElement(GetTypeId()) as DuctType;
     }
 
     public class DuctType : MEPCurveType
     {
         public DuctType(Document document) : base(document) { }
+        public ConnectorProfileType Shape { get; set; } = ConnectorProfileType.Round;
     }
 
     public class DuctInsulation : InsulationLiningBase
