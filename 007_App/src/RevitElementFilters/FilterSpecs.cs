@@ -36,7 +36,8 @@ namespace RevitElementFilters
     public class RowSource<T>
     {
         public virtual string Name { get; set; }
-        public virtual List<T> Items { get; set; } = new List<T>();
+        /// <summary>The rows; the table takes its columns from the runtime element type of this collection.</summary>
+        public virtual IEnumerable<T> Items { get; set; } = new List<T>();
     }
 
     /// <summary>Base of the rows of a table export; its readable properties become the columns.</summary>
