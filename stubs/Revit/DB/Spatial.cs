@@ -122,6 +122,10 @@ namespace Autodesk.Revit.DB
     public class MEPSystem : Element
     {
         public MEPSystem(Document document) : base(document) { }
+        /// <summary>The system's sections, in order.</summary>
+        public List<Mechanical.MEPSection> Sections { get; } = new List<Mechanical.MEPSection>();
+        public int SectionsCount => Sections.Count;
+        public Mechanical.MEPSection GetSectionByIndex(int index) => Sections[index];
     }
 
     /// <summary>A duct or pipe: a curve between two connectors, with its size and reference level.</summary>

@@ -10,6 +10,7 @@ using Modes;
 using Options;
 using ParameterFilters;
 using App.Options;
+using Alignment = Modes.Alignment;
 using RevitToolsCore;
 using RuleSets;
 using ScheduleModels;
