@@ -9,15 +9,6 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class Color
-    {
-        public Color(byte red, byte green, byte blue) { Red = red; Green = green; Blue = blue; }
-        public byte Red { get; }
-        public byte Green { get; }
-        public byte Blue { get; }
-        public bool IsValid => true;
-    }
-
     public class OverrideGraphicSettings
     {
         public Color SurfaceForegroundPatternColor { get; private set; }
