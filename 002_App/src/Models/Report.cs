@@ -1,4 +1,3 @@
-using Texts;
 using Placements;
 using Geometry.Metadata;
 using Entities;

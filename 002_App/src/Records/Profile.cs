@@ -1,4 +1,3 @@
-using Texts;
 using Entities;
 using System.Collections.Generic;
 

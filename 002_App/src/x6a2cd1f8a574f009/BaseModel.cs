@@ -12,9 +12,6 @@ namespace x6a2cd1f8a574f009
     /// <summary>Marker of a record whose properties carry descriptor attributes.</summary>
     public interface IAttributed { }
 
-    /// <summary>Marker of a geometric value.</summary>
-    public interface IGeometry { }
-
     /// <summary>Marker of a shape with bounds.</summary>
     public interface IBounded { }
 
@@ -56,4 +53,16 @@ namespace x6a2cd1f8a574f009
 
         public EntityMetadata(EntityMetadata other) : base(other ?? new EntityMetadata()) { }
     }
+}
+
+namespace x6a2cd1f8a574f009
+{
+    /// <summary>Marker of a record that is stored.</summary>
+    public interface IPersistable { }
+
+    /// <summary>Marker of a record that holds a collection of T.</summary>
+    public interface IEntityCollection<T> { }
+
+    /// <summary>A list of records that tells its observers of each change.</summary>
+    public class ObservableList<T> : System.Collections.ObjectModel.ObservableCollection<T> { }
 }

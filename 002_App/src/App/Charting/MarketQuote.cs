@@ -1,4 +1,3 @@
-using App.Entities;
 using Geometry.Metadata;
 using Geometry.Shapes;
 

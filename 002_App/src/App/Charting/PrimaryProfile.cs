@@ -1,5 +1,3 @@
-using App.Entities;
-using App.Notifications;
 using App.Portfolio;
 using Geometry.Metadata;
 using Geometry.Shapes;
@@ -11,7 +9,7 @@ namespace App.Charting
     /// virtual, so a subclass can override any of them. The attribute on each member tells the rest
     /// of the add-in how to treat it.
     /// </summary>
-    public class PrimaryProfile : DataEntityBase, IChartSeries, IOrderBookSide, IMarker, EntityBase, IIdentified, IDisplayable, IDescribed, IChangeNotifier, INotifyChanged
+    public class PrimaryProfile : DataEntityBase, IChartSeries, IOrderBookSide, IMarker, EntityBase, IIdentified, IDisplayable, IDescribed, x1fdc9f931fe6afce.IChangeNotifier, INotifyChanged
     {
         public override string Label { get; set; }
 

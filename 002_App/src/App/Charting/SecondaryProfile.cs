@@ -1,5 +1,3 @@
-using App.Entities;
-using App.Notifications;
 using App.Portfolio;
 using Geometry.Metadata;
 using Geometry.Shapes;
@@ -12,7 +10,7 @@ namespace App.Charting
     /// to a different descriptor than in PrimaryProfile. For example, Metric10 is ValueSet28 here
     /// but DepthAttribute there.
     /// </summary>
-    public class SecondaryProfile : DataEntityBase, IChartSeries, IOrderBookSide, IMarker, EntityBase, IIdentified, IDisplayable, IDescribed, IChangeNotifier, INotifyChanged
+    public class SecondaryProfile : DataEntityBase, IChartSeries, IOrderBookSide, IMarker, EntityBase, IIdentified, IDisplayable, IDescribed, x1fdc9f931fe6afce.IChangeNotifier, INotifyChanged
     {
         public override string Label { get; set; }
 

@@ -20,7 +20,7 @@ namespace App.Portfolio
         /// Returns null for a null source instead of throwing, so callers must handle a null
         /// basket.
         /// </summary>
-        public static explicit operator Basket(PositionAllocation a)
+        public static explicit operator Basket(PositionSet a)
         {
             if (a == null) return null;
             else

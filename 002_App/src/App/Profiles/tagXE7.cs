@@ -7,7 +7,7 @@ namespace App.Profiles {
   /// constructor and only read afterwards. Kind reports WithFlags, which tells this shape apart
   /// from the flagless kinds.
   /// </summary>
-  public class ProfileWithFlags : Model.DataEntityBase, Exposure, Model.IDescribed, Model.IIdentified, Model.IAttributed {
+  public class ProfileWithFlags : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -156,7 +156,7 @@ namespace App.Profiles {
   /// ProfileSixValues and ProfileNineValues report, so Kind alone cannot tell these three apart.
   /// Callers need the runtime type for that.
   /// </summary>
-  public class ProfileFiveValues : Model.DataEntityBase, Exposure, Model.IDescribed, Model.IIdentified, Model.IAttributed {
+  public class ProfileFiveValues : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -259,7 +259,7 @@ namespace App.Profiles {
   /// <summary>
   /// Profile with six dimensions, one flag and an outline. Kind reports SevenValues.
   /// </summary>
-  public class ProfileSevenValues : Model.DataEntityBase, Exposure, Model.IDescribed, Model.IIdentified, Model.IAttributed {
+  public class ProfileSevenValues : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -381,7 +381,7 @@ namespace App.Profiles {
   /// <summary>
   /// Profile with a single dimension and an outline. Kind reports SingleValue.
   /// </summary>
-  public class ProfileSingleValue : Model.DataEntityBase, Exposure, Model.IDescribed, Model.IIdentified, Model.IAttributed {
+  public class ProfileSingleValue : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -430,7 +430,7 @@ namespace App.Profiles {
   /// Profile with six dimensions and an outline. Kind reports Standard, shared with
   /// ProfileFiveValues and ProfileNineValues.
   /// </summary>
-  public class ProfileSixValues : Model.DataEntityBase, Exposure, Model.IDescribed, Model.IIdentified, Model.IAttributed {
+  public class ProfileSixValues : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -543,7 +543,7 @@ namespace App.Profiles {
   /// Profile with seven dimensions, Primary through Septenary, and an outline. Kind reports
   /// EightValues.
   /// </summary>
-  public class ProfileEightValues : Model.DataEntityBase, Exposure, Model.IDescribed, Model.IIdentified, Model.IAttributed {
+  public class ProfileEightValues : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -671,7 +671,7 @@ namespace App.Profiles {
   /// <summary>
   /// Profile defined by its outline alone, with no dimensions. Kind reports ListOnly.
   /// </summary>
-  public class ProfileListOnly : Model.DataEntityBase, Exposure, Model.IDescribed, Model.IIdentified, Model.IAttributed {
+  public class ProfileListOnly : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -709,7 +709,7 @@ namespace App.Profiles {
   /// Profile with nine dimensions, Primary through Nonary, and an outline. Kind reports Standard,
   /// as the five- and six-value profiles also do.
   /// </summary>
-  public class ProfileNineValues : Model.DataEntityBase, Exposure, Model.IDescribed, Model.IIdentified, Model.IAttributed {
+  public class ProfileNineValues : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]

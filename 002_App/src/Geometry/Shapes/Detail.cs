@@ -3,6 +3,9 @@ using Fentetor.Lib2023.____q_Extenssios._Maintenanceee;
 
 namespace Geometry.Shapes
 {
+    /// <summary>Marker of a geometric value.</summary>
+    public interface IGeometry { }
+
     /// <summary>Base of every shape of a profile: segments, arcs, circles, planes and paths.</summary>
     public abstract class Detail : IGeometry, IIdentified { }
 

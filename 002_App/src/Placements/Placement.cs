@@ -1,0 +1,5 @@
+namespace Placements
+{
+    /// <summary>Where and when a measured record was placed.</summary>
+    public class Placement : DataEntityBase, IIdentified { }
+}

@@ -1,0 +1,5 @@
+namespace Reporting
+{
+    /// <summary>An entry of a report.</summary>
+    public class ReportEntry : DataEntityBase, IIdentified { }
+}
