@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB.Structure;
+using App.Lookups;
 
 namespace LinkSelection
 {
@@ -49,7 +50,7 @@ namespace LinkSelection
     }
 }
 
-namespace LinkSelection
+namespace App.Lookups
 {
     /// <summary>
     /// Each criterion left null is skipped. Only NameFilter starts non-null, so a fresh instance
