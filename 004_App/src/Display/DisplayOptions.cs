@@ -10,7 +10,7 @@ namespace Display
     public class DisplayOptions : 
       x6a2cd1f8a574f009.ModelBase,
       x288f986393a2a6c6.IOptionSet,
-      x6a2cd1f8a574f009.IPersistable,
+      Portfolio.IPersistable,
       x6a2cd1f8a574f009.IIdentified
     {
         public virtual List<RoomData.CategoryOptions> Entries { get; set; }

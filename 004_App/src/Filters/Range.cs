@@ -22,5 +22,11 @@ namespace Filters
 		public Range()
 		{
 		}
+
+		public Range(double minimum, double maximum)
+		{
+			Minimum = minimum;
+			Maximum = maximum;
+		}
 	}
 }

@@ -16,7 +16,7 @@ public class PositionSet : ModelBase
     /// <summary>
     /// 各要素に重みと重み付きの値を付けて変換する
     /// </summary>
-    public static explicit operator PositionSet?(PositionBasket? basket)
+    public static explicit operator PositionSet?(WeightedBasket? basket)
     {
         //nullチェック
         if (basket == null) return null;

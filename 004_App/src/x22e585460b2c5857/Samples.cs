@@ -7,8 +7,18 @@ namespace x22e585460b2c5857
     public class Point : Sample { }
 
     /// <summary>A reference to an instrument, held by the profiles and the annotations.</summary>
-    public class InstrumentRef : ModelBase, IIdentified { }
+    public class InstrumentRef : ModelBase, IIdentified
+    {
+        public virtual double X { get; set; }
+        public virtual double Y { get; set; }
+        public virtual double Z { get; set; }
+    }
 
     /// <summary>A dimension of a layout or an annotation.</summary>
-    public class Dimension : ModelBase, IIdentified { }
+    public class Dimension : ModelBase, IIdentified
+    {
+        public virtual double X { get; set; }
+        public virtual double Y { get; set; }
+        public virtual double Z { get; set; }
+    }
 }

@@ -12,9 +12,6 @@ namespace x6a2cd1f8a574f009
     /// <summary>Marker of a record that can be attached to a host as a component.</summary>
     public interface IDescribed { }
 
-    /// <summary>Marker of a record that is stored.</summary>
-    public interface IPersistable { }
-
     /// <summary>A record that holds attached components.</summary>
     public interface ComponentHost
     {
@@ -23,7 +20,8 @@ namespace x6a2cd1f8a574f009
 
     /// <summary>
     /// Base of the part's data records: the common labels (name, label, title, caption), which a record overrides under the name
-    /// it uses, a tolerance, and the components attached to the record when it is a host.
+    /// it uses, a tolerance, the components attached to the record when it is a host, and the
+    /// properties, id, tags and upgrade state that a converted record copies.
     /// </summary>
     public class ModelBase
     {
@@ -33,5 +31,17 @@ namespace x6a2cd1f8a574f009
         public virtual string Caption { get; set; }
         public virtual double Tolerance { get; set; }
         public virtual ComponentList cST { get; } = new ComponentList();
+        public virtual Dictionary<string, object> ExtendedProperties { get; set; } = new Dictionary<string, object>();
+        public virtual System.Guid Id { get; set; } = System.Guid.NewGuid();
+        public virtual HashSet<string> Tags { get; set; } = new HashSet<string>();
+        public virtual UpgradeManager UpgradeManager { get; set; } = new UpgradeManager();
+    }
+
+    /// <summary>The upgrade state of a record; the copy constructor copies its entries.</summary>
+    public class UpgradeManager : Dictionary<string, object>
+    {
+        public UpgradeManager() { }
+
+        public UpgradeManager(UpgradeManager other) : base(other ?? new UpgradeManager()) { }
     }
 }

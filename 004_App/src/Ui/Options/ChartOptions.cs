@@ -1,4 +1,4 @@
-using xcba329c2dccf710a;
+using Filters;
 using x6a2cd1f8a574f009;
 using App.Resources;
 

@@ -1,0 +1,5 @@
+namespace Containers
+{
+    /// <summary>Base of the containers.</summary>
+    public class ContainerBase : ModelBase { }
+}

@@ -1,0 +1,5 @@
+namespace Drawing.Annotations
+{
+    /// <summary>Base of the annotations.</summary>
+    public class ShapeBase : ModelBase { }
+}

@@ -1,0 +1,5 @@
+namespace Ui.Options
+{
+    /// <summary>Base of the option controls.</summary>
+    public class ControlBase : ModelBase { }
+}
