@@ -166,3 +166,24 @@ public class Part002ShapesAndMetadataTests
         Assert.Equal((int)Autodesk.Revit.DB.BuiltInCategory.OST_Rooms, (int)App.Categories.ElementCategory.Rooms);
     }
 }
+
+/// <summary>Part 002's portfolio conversions.</summary>
+public class Part002PortfolioTests
+{
+    [Fact]
+    public void Basket_weights_each_position_by_its_proportion_and_copies_the_containers()
+    {
+        var first = new App.Portfolio.Position { Weight = 8 };
+        var set = new App.Portfolio.PositionSet(new[] { first, new App.Portfolio.Position() }, new[] { 0.25, 0.5 });
+        set.Tags.Add("a");
+        var basket = (App.Portfolio.Basket)set;
+        Assert.Equal(2.0, basket.Items[0].Weight);
+        Assert.True(double.IsNaN(basket.Items[1].Weight));
+        Assert.Same(first, basket.Items[0].Position);
+        Assert.Equal(set.Id, basket.Id);
+        Assert.NotSame(set.Tags, basket.Tags);
+        Assert.Contains("a", basket.Tags);
+        Assert.Null((App.Portfolio.Basket)(App.Portfolio.PositionSet)null);
+        Assert.Equal(new[] { 1.0 }, ((App.Portfolio.PositionSet)first).Weights);
+    }
+}

@@ -84,4 +84,19 @@ public class Part004ModelTests
         Assert.Equal(typeof(object), TypeDescriptorExtensions.CreateDescriptor("free").Type);
         Assert.Equal(4.5, ((part004::App.Readings.Reading<ItemOne>)4.5).Amount);
     }
+
+    [Fact]
+    public void PositionSet_from_a_basket_weights_each_position_by_its_ratio()
+    {
+        var first = new part004::Portfolio.Position { Weight = 4 };
+        var basket = new part004::Portfolio.WeightedBasket(new[] { first }, new[] { 0.5 });
+        basket.Tags.Add("a");
+        var set = (part004::Portfolio.PositionSet)basket;
+        var entry = Assert.Single(set.Items);
+        Assert.Equal(2.0, entry.Amount);
+        Assert.Same(first, entry.Position);
+        Assert.Equal(basket.Id, set.Id);
+        Assert.NotSame(basket.Tags, set.Tags);
+        Assert.Null((part004::Portfolio.PositionSet)(part004::Portfolio.WeightedBasket)null);
+    }
 }
