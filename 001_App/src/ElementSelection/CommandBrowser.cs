@@ -3,7 +3,7 @@ namespace ElementSelection;
 using ObjectDiffing;
 using Model.Options;
 using RevitHelpers;
-using Conversion;
+using App.Features;
 using Configuration;
 using Annotations5;
 using Resources;

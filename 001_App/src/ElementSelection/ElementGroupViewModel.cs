@@ -25,6 +25,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using Document = Autodesk.Revit.DB.Document;
+using DataObject = Catalog.DataObject;
 
 namespace ElementSelection
 {

@@ -161,9 +161,7 @@ namespace ElementSelection
         private HashSet<BuiltInCategory> worksetDependentCategories = RibbonHelpers.RevitExtensions2.GetCategories(
             new List<Bucket>()
             {
-                Bucket.Wall,
-                Bucket.Floor,
-                Bucket.Ceiling,
+                Bucket.Architecture,
             }
         );
 

@@ -525,7 +525,7 @@ namespace ElementSelection
             });
             this.SelectedItems.Clear();
             this.UpdateVisibility();
-            System.Collections.Generic.IEnumerable<System.Windows.Controls.GroupItem> groupItems = Conversion.WpfHelpers.EnumerateVisualChildren<System.Windows.Controls.GroupItem>(this.Tree, true);
+            System.Collections.Generic.IEnumerable<System.Windows.Controls.GroupItem> groupItems = App.Features.WpfHelpers.EnumerateVisualChildren<System.Windows.Controls.GroupItem>(this.Tree, true);
             foreach (System.Windows.Controls.GroupItem current in groupItems)
             {
                 GroupItemBehavior.UpdateSubgroupItemSelections(current, true);
@@ -683,7 +683,7 @@ namespace ElementSelection
 
         private void UpdateAllGroupItems()
         {
-            foreach (System.Windows.Controls.GroupItem current in Conversion.WpfHelpers.EnumerateVisualChildren<System.Windows.Controls.GroupItem>(this.Tree, true))
+            foreach (System.Windows.Controls.GroupItem current in App.Features.WpfHelpers.EnumerateVisualChildren<System.Windows.Controls.GroupItem>(this.Tree, true))
             {
                 GroupItemBehavior.UpdateSubgroupItemSelections(current, true);
             }

@@ -8,7 +8,7 @@ using System.Windows.Input;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Resources;
-using Conversion;
+using App.Features;
 using App.ViewModels;
 using FilterModel;
 

@@ -25,6 +25,7 @@ using RevitExtensions;
 using RevitHelpers;
 using RevitLinkSelection;
 using Rules;
+using IParentNode = App.Graph.IParentNode;
 
 namespace Geometry5
 {

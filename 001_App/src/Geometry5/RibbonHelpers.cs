@@ -16,7 +16,7 @@ using App.States;
 using App.Tokens;
 using App.ViewModels;
 using Configuration;
-using Conversion;
+using App.Features;
 using Diagnostics;
 using ElementSelection;
 using FilterModel;

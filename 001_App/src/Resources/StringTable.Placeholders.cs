@@ -3833,5 +3833,20 @@ namespace Resources
         public static string wx() => nameof(wx);
         public static string wy() => nameof(wy);
         public static string wz() => nameof(wz);
+        public static string GetCachedText628() => nameof(GetCachedText628);
+        public static string GetCachedText629() => nameof(GetCachedText629);
+        public static string GetCachedText630() => nameof(GetCachedText630);
+        public static string GetCachedText631() => nameof(GetCachedText631);
+        public static string GetCachedText651() => nameof(GetCachedText651);
+        public static string GetCachedText652() => nameof(GetCachedText652);
+        public static string GetCachedText653() => nameof(GetCachedText653);
+        public static string GetCachedText654() => nameof(GetCachedText654);
+        public static string GetCachedText655() => nameof(GetCachedText655);
+        public static string GetCachedText656() => nameof(GetCachedText656);
+        public static string GetCachedText658() => nameof(GetCachedText658);
+        public static string GetCachedText661() => nameof(GetCachedText661);
+        public static string GetCachedText662() => nameof(GetCachedText662);
+        public static string GetCachedText663() => nameof(GetCachedText663);
+        public static string TextDescriptionSuffix() => nameof(TextDescriptionSuffix);
     }
 }

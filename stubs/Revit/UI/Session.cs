@@ -74,13 +74,21 @@ namespace Autodesk.Revit.UI
 {
     public enum TaskDialogResult { None = 0, Ok = 1, Cancel = 2, Retry = 4, Yes = 6, No = 7, Close = 8, CommandLink1 = 1001, CommandLink2 = 1002, CommandLink3 = 1003, CommandLink4 = 1004 }
 
-    /// <summary>Task dialogs are written to the console; the stand-in user closes them at once.</summary>
+    [Flags]
+    public enum TaskDialogCommonButtons { None = 0, Ok = 1, Yes = 2, No = 4, Cancel = 8, Retry = 16, Close = 32 }
+
+    /// <summary>
+    /// Task dialogs are written to the console; the stand-in user closes them at once, or, when the
+    /// dialog asks, presses Enter on its default button.
+    /// </summary>
     public class TaskDialog
     {
         public TaskDialog(string title) { Title = title; }
         public string Title { get; set; }
         public string MainInstruction { get; set; }
         public string MainContent { get; set; }
+        public TaskDialogCommonButtons CommonButtons { get; set; }
+        public TaskDialogResult DefaultButton { get; set; }
 
         public static TaskDialogResult Show(string title, string mainInstruction)
         {
@@ -88,7 +96,11 @@ namespace Autodesk.Revit.UI
             return TaskDialogResult.Close;
         }
 
-        public TaskDialogResult Show() => Show(Title, string.IsNullOrEmpty(MainContent) ? MainInstruction : MainInstruction + Environment.NewLine + MainContent);
+        public TaskDialogResult Show()
+        {
+            TaskDialogResult closed = Show(Title, string.IsNullOrEmpty(MainContent) ? MainInstruction : MainInstruction + Environment.NewLine + MainContent);
+            return DefaultButton != TaskDialogResult.None ? DefaultButton : closed;
+        }
     }
 
     public enum ExternalEventRequest { Accepted = 0, Pending = 1, Denied = 2, TimedOut = 3 }

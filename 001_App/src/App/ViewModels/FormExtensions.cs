@@ -1,5 +1,4 @@
 using System.Windows;
-using PaneViewModels;
 using System.Windows.Media;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

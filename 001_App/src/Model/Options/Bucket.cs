@@ -1,15 +1,16 @@
 namespace Model.Options
 {
   /// <summary>
-  /// Contiguous 0 to 5. The default is Value0.
+  /// Contiguous 0 to 5: the disciplines ElementCategory names in its Disciplines attributes. The
+  /// default is Architecture.
   /// </summary>
   public enum Bucket
   {
-    Value0 = 0,
-    Value1 = 1,
-    Value2 = 2,
-    Value3 = 3,
-    Value4 = 4,
-    Value5 = 5,
+    Architecture = 0,
+    Structure = 1,
+    Mechanical = 2,
+    Electrical = 3,
+    Piping = 4,
+    Infrastructure = 5,
   }
 }

@@ -5,7 +5,7 @@ namespace Model.Options
   /// </summary>
   public enum Quadrant
   {
-    Value0 = 0,
-    Value1 = 1,
+    Automatic = 0,
+    Manual = 1,
   }
 }
