@@ -35,6 +35,23 @@ public class Interval : IRecord, IDescribed
     }
 
     /// <summary>
+    /// True when the value lies in the interval, widened by the tolerance at both ends.
+    /// </summary>
+    public bool ContainsValue(double value, double tolerance = 0)
+    {
+        return value >= Low - tolerance && value <= High + tolerance;
+    }
+
+    /// <summary>
+    /// Zero when the intervals touch or overlap; otherwise the distance between them, so [0,2] and
+    /// [5,6] give 3.
+    /// </summary>
+    public double Gap(Interval other)
+    {
+        return Math.Max(0, Math.Max(other.Low - High, Low - other.High));
+    }
+
+    /// <summary>
     /// Union hull of two intervals: [1,3] + [5,6] gives [1,6], gap included. Null on either side
     /// yields null.
     /// </summary>

@@ -23,6 +23,36 @@ public class IntervalVector : IRecord
     }
 
     /// <summary>
+    /// The first dimension as a single value: reads the low end of the first interval, and a set
+    /// makes that interval the point [value, value].
+    /// </summary>
+    public double X
+    {
+        get => Intervals[0].Low;
+        set => SetPoint(0, value);
+    }
+
+    /// <summary>
+    /// The second dimension as a single value, as <see cref="X"/> is the first.
+    /// </summary>
+    public double Y
+    {
+        get => Intervals[1].Low;
+        set => SetPoint(1, value);
+    }
+
+    private void SetPoint(int dimension, double value)
+    {
+        if (intervals == null || intervals.Length <= dimension)
+        {
+            var grown = new Interval[dimension + 1];
+            for (int i = 0; i < grown.Length; i++) grown[i] = intervals != null && i < intervals.Length ? intervals[i] : new Interval(0, 0);
+            intervals = grown;
+        }
+        intervals[dimension] = new Interval(value, value);
+    }
+
+    /// <summary>
     /// Null operand or different lengths yield null instead of throwing; a null Intervals array on
     /// either side throws.
     /// </summary>

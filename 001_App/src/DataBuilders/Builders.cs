@@ -35,7 +35,7 @@ namespace DataBuilders
         public static ProfileEntry CreateLoadResult(List<IEntity> e, ProfileDetails f, string g, DateTime? h = null)
             => new ProfileEntry() { Details = f, Records = e, Description = g, Timestamp = h == null ? DateTime.UtcNow : h.Value };
         // GlobalValue
-        public static ValueHolder<A> CreateValueBox<A>(A e, int f = 0, bool g = false) => new ValueHolder<A>() { Value = e, Rank = f, IsActive = g };
+        public static Analytics.ValueHolder<A> CreateValueBox<A>(A e, int f = 0, bool g = false) => new Analytics.ValueHolder<A>() { Value = e, Rank = f, IsActive = g };
         public static Point3D CreateGridKey(int e, int f, int g) => new Point3D() { X = e, Y = f, Z = g };
         public static Point3D CreateGridKey(Vector3D e, double f = 1)
         {

@@ -7,9 +7,9 @@ using App.Contracts3;
 using Diagnostics;
 using Geometry;
 using Resources;
-using x3783f067ebd348f3;
-using x54890d86a5d5e708;
-using xcba329c2dccf710a;
+using Analytics;
+using Models5;
+using App.Enums.Status;
 
 namespace DataBuilders
 {

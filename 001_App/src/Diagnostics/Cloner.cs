@@ -247,6 +247,90 @@ namespace Diagnostics
 
         public static bool CheckNullOrEmpty<T>(IEnumerable<T> value, string method, string argument) => IsNullOrEmpty(value, method, argument);
 
+        public static bool ReportIfNullOrEmpty<T>(IEnumerable<T> value, string method, string argument) => IsNullOrEmpty(value, method, argument);
+
+        /// <summary>True for members declared outside the add-in's own assemblies (framework and host code).</summary>
+        public static bool IsSystemMember(MemberInfo member)
+        {
+            var type = member as Type ?? member?.DeclaringType;
+            return type == null || !GetLibraryAssemblies().Contains(type.Assembly);
+        }
+
+        /// <summary>The element type of an array, a generic sequence or a nullable; otherwise the type itself.</summary>
+        public static UnwrappedType Unwrap(Type type)
+        {
+            if (type == null) return new UnwrappedType(null, false);
+            if (type.IsArray) return new UnwrappedType(type.GetElementType(), true);
+            var nullable = Nullable.GetUnderlyingType(type);
+            if (nullable != null) return new UnwrappedType(nullable, false);
+            if (type != typeof(string))
+            {
+                var sequence = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IEnumerable<>) ? type : type.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>));
+                if (sequence != null) return new UnwrappedType(sequence.GetGenericArguments()[0], true);
+            }
+            return new UnwrappedType(type, false);
+        }
+
+        /// <summary>A type with its collection shell removed.</summary>
+        public class UnwrappedType
+        {
+            public UnwrappedType(Type elementType, bool isCollection) { ElementType = elementType; IsCollection = isCollection; }
+            public Type ElementType { get; }
+            public bool IsCollection { get; }
+        }
+
+        /// <summary>The folder the add-in's assembly was loaded from.</summary>
+        public static string GetAppDirectory() => Path.GetDirectoryName(typeof(Cloner).Assembly.Location);
+
+        /// <summary>The file of the assembly that declares a type, a member or an object's type.</summary>
+        public static string GetSourceFile(object value)
+        {
+            var type = value as Type ?? (value as MemberInfo)?.DeclaringType ?? value?.GetType();
+            return type?.Assembly.Location;
+        }
+
+        /// <summary>How each named argument of a method is shown, from the method's Action attributes.</summary>
+        public static Dictionary<string, Model.Sides.SideKind> GetArgumentDefinitions(MethodBase method)
+        {
+            var result = new Dictionary<string, Model.Sides.SideKind>();
+            if (method == null) return result;
+            foreach (var action in method.GetCustomAttributes(typeof(App.Attributes.ActionAttribute), true).Cast<App.Attributes.ActionAttribute>())
+                if (action.Route != null) result[action.Route] = action.Access;
+            return result;
+        }
+
+        /// <summary>
+        /// A value read under a path, rounded to the epsilon of the precision option whose label is
+        /// the path (or, failing that, of the option without a label); without one it is returned as
+        /// it is.
+        /// </summary>
+        public static double Evaluate(double value, string path, QueryConfig config)
+        {
+            var options = config?.Triggers;
+            if (options == null || options.Count == 0) return value;
+            var option = options.FirstOrDefault(o => o.Label == path) ?? options.FirstOrDefault(o => string.IsNullOrEmpty(o.Label));
+            if (option == null || option.Epsilon <= 0) return value;
+            return Math.Round(value / option.Epsilon) * option.Epsilon;
+        }
+
+        /// <summary>
+        /// The geometry of an entity: the entity itself when it is geometry, else the result of the
+        /// add-in's public static ToComponent method that takes its type; null when there is none.
+        /// </summary>
+        public static Geometry.Component ToComponent(IEntity entity)
+        {
+            if (entity == null) return null;
+            if (entity is Geometry.Component component) return component;
+            var method = typeof(Cloner).Assembly.GetTypes()
+                .SelectMany(type => type.GetMethods(BindingFlags.Public | BindingFlags.Static))
+                .Where(m => m.Name == nameof(ToComponent) && m.ReturnType == typeof(Geometry.Component))
+                .Where(m => m.GetParameters().Length >= 1 && m.GetParameters()[0].ParameterType != typeof(IEntity) && m.GetParameters()[0].ParameterType.IsInstanceOfType(entity))
+                .FirstOrDefault();
+            if (method == null) return null;
+            var arguments = method.GetParameters().Select((p, i) => i == 0 ? entity : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
+            return (Geometry.Component)method.Invoke(null, arguments);
+        }
+
         public static bool IsMissingList<T>(IEnumerable<T> value, string method, string argument) => IsNullOrEmpty(value, method, argument);
 
         /// <summary>

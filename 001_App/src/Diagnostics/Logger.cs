@@ -48,7 +48,7 @@ namespace Diagnostics
 
         // Errors.
         public static void Error(string message) => Add(message, AccessMode.Write);
-        public static void LogError(string message) => Add(message, AccessMode.Write);
+        public static void LogError(this string message) => Add(message, AccessMode.Write);
         public static void LogError(Exception exception, string message) => AddError(message, exception);
         public static void LogException(Exception exception, string message) => AddError(message, exception);
         public static void ReportError(string message) => Add(message, AccessMode.Write);
@@ -71,7 +71,7 @@ namespace Diagnostics
         // Warnings.
         public static void Warn(string message) => Add(message, AccessMode.Append);
         public static void Warning(string message) => Add(message, AccessMode.Append);
-        public static void LogWarning(string message) => Add(message, AccessMode.Append);
+        public static void LogWarning(this string message) => Add(message, AccessMode.Append);
         public static void WarningLog(string message) => Add(message, AccessMode.Append);
         public static void WarningAdd(string message) => Add(message, AccessMode.Append);
         public static void AddWarning(string message) => Add(message, AccessMode.Append);

@@ -92,6 +92,15 @@ public class LineSegment : Curve2, Component, IRecord, Contact, IDescribable
     {
     }
 
+    /// <summary>
+    /// Constructs a segment from its two endpoints.
+    /// </summary>
+    public LineSegment(Vector3D first, Vector3D second)
+    {
+        this.first = first;
+        this.second = second;
+    }
+
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private Vector3D first = new Vector3D();
 

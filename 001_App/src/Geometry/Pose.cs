@@ -25,6 +25,12 @@ namespace Geometry {
       }
     }
 
+    /// <summary>
+    /// The normal under the other names callers use for it.
+    /// </summary>
+    public virtual Vector3 Direction { get => Normal; set => Normal = value; }
+    public virtual Vector3 Day { get => Normal; set => Normal = value; }
+
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     private Vector3 _normal = new Vector3 { Y = 0, Z = 1, X = 0 };
     public virtual Vector3 Normal {

@@ -7,7 +7,7 @@ using Geometry;
 
 namespace App.Geometry
 {
-    public static class CurveConversions
+    public static partial class CurveConversions
     {
         #region Extensions
 

@@ -54,7 +54,7 @@ namespace App.Geometry
             {
                 // Items whose bounds span more than the tolerance in Z are not planar. In that
                 // case the error is logged and every item is returned wrapped but unmerged.
-                if (curves.Any(item => item.Bounds.Max.Z - item.Bounds.Min.Z > tolerance))
+                if (curves.Any(item => GeometryExtensions3.DynamicBounds(item).Max.Z - GeometryExtensions3.DynamicBounds(item).Min.Z > tolerance))
                 {
                     Logger.Error(StringTable.GetCachedText701());
 
@@ -112,7 +112,7 @@ namespace App.Geometry
                         crossings[i] = new List<Vector3D>();
                     }
 
-                    var bounds = group.Select(item => item.Bounds).ToList();
+                    var bounds = group.Select(item => GeometryExtensions3.DynamicBounds(item)).ToList();
                     // The bounds test is a cheap filter before the full path intersection. Each
                     // crossing point is recorded on both curves so that each curve can be split at
                     // it.
@@ -140,7 +140,7 @@ namespace App.Geometry
                                 bool keep = true;
                                 // A piece is judged by its midpoint. If that point lies inside any
                                 // other member, the piece is interior to the union and is dropped.
-                                var probe = new List<Vector3D>() { GeometryExtensions3.PointAtParameter(part, 0.5) };
+                                var probe = new List<Vector3D>() { GeometryExtensions3.PointAtParameterDynamic(part, 0.5) };
                                 for (int other = 0; other < group.Count; other++)
                                 {
                                     if (index != other)

@@ -220,7 +220,7 @@ namespace App.Geometry
             return false;
         }
 
-        public static bool HasNested(this Curve2 curve) => ExpandInstrument(curve).Any(IsPyPointB);
+        public static bool HasNested(this Curve2 curve) => ExpandInstrument(curve).Any(DelegateCache.Instance.IsPyPointB);
 
         public static bool LiesOn(this LineSegment segment, Vector3D point, double ε = 1e-6)
         {
@@ -463,7 +463,7 @@ namespace App.Geometry
             if (composite == null) return false;
             // This rejects the composite when any flattened piece fails IsNotNearOne. That check
             // runs before the Polygon cast below.
-            if (FlattenInstruments(composite).Any(IsNotNearOne)) return false;
+            if (FlattenInstruments(composite).Any(DelegateCache.Instance.IsNotNearOne)) return false;
 
             // The cast throws InvalidCastException when the composite is not a Polygon.
             var corners = GetCornerPoints((Polygon)composite, 1e-6, 1e-6);

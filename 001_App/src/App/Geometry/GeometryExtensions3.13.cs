@@ -4,7 +4,7 @@ using System.Linq;
 using App.Contracts3;
 using Diagnostics;
 using Geometry;
-using Records;
+using Records4;
 using Resources;
 
 namespace App.Geometry
@@ -181,7 +181,7 @@ namespace App.Geometry
             return VectorListOf((dynamic)component);
         }
 
-        private static List<Vector3> VectorListOf(Mesh mesh)
+        private static List<Vector3> VectorListOf(PointIndexSet mesh)
         {
             return ComputeNormals(mesh);
         }

@@ -87,7 +87,7 @@ namespace App.Geometry
             // The private overloads count because they are declared in this class. Any type
             // without its own overload falls through to the Curve2 one, which logs and returns
             // null.
-            return StartPoint((dynamic)curve);
+            return StartPointOf((dynamic)curve);
         }
         private static Vector3D LogUnsupportedValue(this Curve2 curve)
         {
@@ -95,38 +95,38 @@ namespace App.Geometry
             return null;
         }
 
-        private static Vector3D StartPoint(CircularArc arc)
+        private static Vector3D StartPointOf(CircularArc arc)
         {
             return arc.PresentValue();
         }
-        private static Vector3D StartPoint(Circle circle)
+        private static Vector3D StartPointOf(Circle circle)
         {
             return circle.AnnuityValue();
         }
-        private static Vector3D StartPoint(Ellipse2 ellipse)
+        private static Vector3D StartPointOf(Ellipse2 ellipse)
         {
             return ellipse.PerpetuityValue();
         }
-        private static Vector3D StartPoint(LineSegment segment)
+        private static Vector3D StartPointOf(LineSegment segment)
         {
             return segment.StartValue();
         }
-        private static Vector3D StartPoint(ParametricCurve curve)
+        private static Vector3D StartPointOf(ParametricCurve curve)
         {
             return curve.OptionValue();
         }
-        private static Vector3D StartPoint(CompositeCurve composite)
+        private static Vector3D StartPointOf(CompositeCurve composite)
         {
             return composite.FirstAvailableValue();
         }
-        private static Vector3D StartPoint(Polyline polyline)
+        private static Vector3D StartPointOf(Polyline polyline)
         {
             return polyline.FirstCashflow();
         }
         /// <summary>
         /// This is the fallback for unsupported curve types. Callers must be ready for null.
         /// </summary>
-        private static Vector3D StartPoint(Curve2 curve)
+        private static Vector3D StartPointOf(Curve2 curve)
         {
             return curve.LogUnsupportedValue();
         }

@@ -11,13 +11,12 @@ namespace App.Geometry
     public static partial class GeometryExtensions3
     {
         #region Intersection
-        public static Vector3 PointAt(this Curve2 me, double fraction, double tolerance = 1e-6)
+        public static Vector3D PointAt(this Curve2 me, double fraction, double tolerance = 1e-6)
         {
             if (ReportIfNull(me, StringTable.Text010(), "PointAt")) return null;
-            // The dynamic cast picks the overload that matches the runtime type of me. A type with
-            // no more specific overload falls through to the Curve2 version below, which logs and
-            // returns null.
-            return ValueAtFraction((dynamic)me, fraction, tolerance);
+            // The point at the fraction of the curve, from the PointAtParameter overload of the
+            // runtime type; a type without one logs and returns null.
+            return PointAtParameterDynamic(me, fraction);
         }
 
         private static Vector3 ValueAtFraction(this Curve2 me, double fraction, double tolerance = 1e-6)

@@ -173,7 +173,7 @@ namespace App.Geometry
         #region Centroid
         public static Vector3D Centroid(this ParametricCurve curve, double tolerance = 1e-06)
         {
-            return CentroidAndArea(curve, tolerance).Centroid;
+            return CentroidAndArea(curve, tolerance).First;
         }
         #endregion Centroid
 
@@ -220,7 +220,7 @@ namespace App.Geometry
         /// result is not divided by the area; the caller must divide. Null or empty input gives a
         /// zero vector and zero area.
         /// </summary>
-        private static Vector3D WeightedCentroid(this Collections.IEnumerable<Curve2> curves, out double totalArea, double tolerance)
+        private static Vector3D WeightedCentroid(this Collections::IEnumerable<Curve2> curves, out double totalArea, double tolerance)
         {
             AreaComparer comparer = new AreaComparer
             {
@@ -274,7 +274,7 @@ namespace App.Geometry
         /// points. It returns early once a distance is within the tolerance. An empty otherPoints
         /// gives +∞. An empty points set makes ClosestPoint return null.
         /// </summary>
-        public static double ClosestDistance(this Collections.IEnumerable<Vector3D> points, Collections.IEnumerable<Vector3D> otherPoints, double tolerance = 1e-06)
+        public static double ClosestDistance(this Collections::IEnumerable<Vector3D> points, Collections::IEnumerable<Vector3D> otherPoints, double tolerance = 1e-06)
         {
             double squaredTolerance = tolerance * tolerance;
             double minDist = double.PositiveInfinity;

@@ -67,7 +67,7 @@ namespace App.Geometry {
             var rows = new Dictionary<int, int>();
             var resVal = new List<double>();
             // When NodeRange is excluded, no ranges are read and every position gets row 0.
-            if(config?.EntityTypes?.Any(ati => ati == typeof(NodeRange)) != true) {
+            if(config?.EntityTypes?.Any(ati => ati == typeof(IndexRange)) != true) {
                 for (int i = 0; i < set.Ranges.Count; i++) {
                     // When Vector3D is excluded, the raw node indices are emitted in place of the
                     // point values.
@@ -94,7 +94,7 @@ namespace App.Geometry {
             offset += 14000;
             var rows = new Dictionary<int, int>();
             var resVal = new List<double>();
-            if(config?.EntityTypes?.Any(ati => ati == typeof(NodeRange)) != true) {
+            if(config?.EntityTypes?.Any(ati => ati == typeof(IndexRange)) != true) {
                 for (int i = 0; i < mesh.Segments.Count; i++) {
                     if(config?.EntityTypes?.Any(ati => ati == typeof(Vector3D)) == true) { resVal.AddRange(GetNodeIndices(mesh.Segments[i]).Select(s => (double)s)); }
                     foreach (int c in GetNodeIndices(mesh.Segments[i])) {

@@ -471,13 +471,14 @@ namespace App.Geometry
         }
         public static bool IsSmooth(this List<Vector3D> lb, double aw = 1e-06)
         {
-            // Fewer than three points always lie in a plane, and so does a point set for which no
-            // plane can be fitted.
+            // Fewer than three points always lie on one line, and so does a point set for which no
+            // line can be fitted (all points in one place). FitPlane asks this before fitting, so
+            // the test is against the fitted line.
             if (lb.Count < 3) return true;//2个点以下默认这条线是平的，不考虑
-            var ppn = GeometryExtensions.FitPlane(lb, aw);
+            var ppn = GeometryExtensions.FitLine(lb, aw);
             if (ppn == null) return true;
             var me = aw * aw;
-            return lb.All(xf => xf.DistanceSquared(GeometryExtensions2.ProjectPointOntoPlane(xf, ppn)) < me);
+            return lb.All(xf => xf.DistanceSquared(ClosestPoint(ppn, xf, true)) < me);
         }
         public static bool IsSameArc(this LineSegment av, LineSegment aw, double ax = 1e-06)
         {

@@ -524,7 +524,7 @@ namespace App.Geometry
             return RelativeCentroid(new List<Curve2>() { g.Parent }, g.Children, tolerance);
         }
 
-        public static Vector3D PointCollectionCentroid(this SampleSet s, double tolerance = 1e-6) { return CentroidAndArea(s).Centroid; }
+        public static Vector3D PointCollectionCentroid(this SampleSet s, double tolerance = 1e-6) { return CentroidAndArea(s).First; }
 
         public static Vector3D RelativeCentroid(this IEnumerable<Curve2> outer, IEnumerable<Curve2> inner = null, double tolerance = 1e-6)
         {

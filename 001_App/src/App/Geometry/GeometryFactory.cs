@@ -705,7 +705,7 @@ namespace App.Geometry {
                 Logger.Warning(StringTable.GetCachedText785());
             }
             g = d.Count;
-            h = GeometryExtensions.FitPlane(f,e);
+            h = GeometryExtensions.FitPlaneDynamic(f,e);
             d = d.Where(x => GeometryExtensions3.IsCoincidentDynamic(x,h,e)).ToList();
             if(d.Count!=g)Logger.Warning(StringTable.GetCachedText786());
             if(d.SelectMany(x => GeometryExtensions3.ExpandInstrument(x)).Any(x => x is ParametricCurve || x is Ellipse2))Logger.Warning(StringTable.GetCachedText787());

@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Analytics;
+using App.Contracts3;
+using Geometry;
+using Mechanics;
+
+namespace App.Geometry
+{
+    /// <summary>
+    /// Members of GeometryExtensions2 that its methods use and no file held: the per-type transform
+    /// overloads behind xd2d68041b53daa75, the transform and trim names the callers use, the lambda
+    /// cache and the closure classes of the reflect, rebase, clip and normalize methods.
+    /// </summary>
+    public static partial class GeometryExtensions2
+    {
+        #region Transform by a matrix, per type
+        private static Vector3D xd2d68041b53daa75(this Vector3D shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Vector3 xd2d68041b53daa75(this Vector3 shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Pose xd2d68041b53daa75(this Pose shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static AxisSet xd2d68041b53daa75(this AxisSet shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Frame2 xd2d68041b53daa75(this Frame2 shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Curve2 xd2d68041b53daa75(this CircularArc shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Curve2 xd2d68041b53daa75(this Circle shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Curve2 xd2d68041b53daa75(this Ellipse2 shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static LineSegment xd2d68041b53daa75(this LineSegment shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static ParametricCurve xd2d68041b53daa75(this ParametricCurve shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static CompositeCurve xd2d68041b53daa75(this CompositeCurve shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Polyline xd2d68041b53daa75(this Polyline shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static ConstraintSample xd2d68041b53daa75(this ConstraintSample shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static ConstraintList xd2d68041b53daa75(this ConstraintList shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static SampleSet xd2d68041b53daa75(this SampleSet shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static ToggleSample xd2d68041b53daa75(this ToggleSample shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static ConstraintGroup xd2d68041b53daa75(this ConstraintGroup shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static NodeList xd2d68041b53daa75(this NodeList shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static PointIndexSet xd2d68041b53daa75(this PointIndexSet shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static SampledCurve xd2d68041b53daa75(this SampledCurve shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static ShapeGroup xd2d68041b53daa75(this ShapeGroup shape, Matrix4x4 transform) => TransformBy(shape, transform);
+
+        public static CurvePair TransformBy(this CurvePair pair, Matrix4x4 transform) => new CurvePair { First = pair.First == null ? null : TransformItem(pair.First, transform), Second = pair.Second };
+
+        public static Vector3D Transform(this Vector3D point, Matrix4x4 transform) => TransformBy(point, transform);
+        public static LineSegment Transform(this LineSegment segment, Matrix4x4 transform) => TransformBy(segment, transform);
+        public static ParametricCurve Transform(this ParametricCurve curve, Matrix4x4 transform) => TransformBy(curve, transform);
+        public static Curve2 Transform(this Curve2 curve, Matrix4x4 transform) => TransformItem(curve, transform);
+        public static Vector3D Translate(this Vector3D point, Vector3 offset) => x8fe147696fbf47f3(point, offset);
+        public static LineSegment Translate(this LineSegment segment, Vector3 offset) => x8fe147696fbf47f3(segment, offset);
+        public static Vector3 TransformVector(this Vector3 vector, Matrix4x4 transform) => TransformBy(vector, transform);
+        public static Polyline ApplyResolver(this Polyline polyline, Matrix4x4 transform) => TransformBy(polyline, transform);
+        private static Curve2 TransformEllipse(Ellipse2 ellipse, Matrix4x4 transform) => TransformBy(ellipse, transform);
+        #endregion
+
+        #region Trims under the callers' names
+        private static CompositeCurve Trim(this CompositeCurve curve, double startExtension, double endExtension, bool offset, double tolerance) => Extend(curve, startExtension, endExtension, offset, tolerance);
+        private static Curve2 Trim(this Curve2 curve, double startExtension, double endExtension, bool offset, double tolerance) => ExtendCurve(curve, startExtension, endExtension, offset, tolerance);
+        private static Curve2 TrimByDistances(this CircularArc arc, double startExtension, double endExtension, bool offset, double tolerance) => Extend(arc, startExtension, endExtension, offset, tolerance);
+        private static LineSegment TrimByDistances(this LineSegment segment, double startExtension, double endExtension, bool offset, double tolerance) => Extend(segment, startExtension, endExtension, offset, tolerance);
+        #endregion
+
+        #region Reversal of any curve
+        public static CircularArc Reverse(this CircularArc arc)
+        {
+            // Seen from the flipped frame (X, -Y, -Z) the angle θ reads -θ, so the arc runs from
+            // -EndAngle to -StartAngle.
+            var frame = new Frame2(arc.Frame.Rotation, arc.Frame.AxisX, NegateVector(arc.Frame.AxisY), NegateVector(arc.Frame.AxisZ));
+            return new CircularArc { Frame = frame, Radius = arc.Radius, StartAngle = -arc.EndAngle, EndAngle = -arc.StartAngle };
+        }
+
+        public static Circle Reverse(this Circle circle) => new Circle { Origin = circle.Origin, Axis = NegateVector(circle.Axis), Angle = circle.Angle };
+
+        public static Ellipse2 Reverse(this Ellipse2 ellipse) => new Ellipse2 { Center = ellipse.Center, MajorAxis = ellipse.MajorAxis, MinorAxis = NegateVector(ellipse.MinorAxis), MajorRadius = ellipse.MajorRadius, MinorRadius = ellipse.MinorRadius };
+        #endregion
+
+        /// <summary>
+        /// Stands in for Diagnostics.ObjectExtensions (RotateList), whose file does not compile yet
+        /// (it needs the reflection helpers of Diagnostics); drop this class once it does.
+        /// </summary>
+        private static class ObjectExtensions
+        {
+            /// <summary>The list turned left by offset places, so the item at offset comes first.</summary>
+            internal static List<T> RotateList<T>(List<T> list, int offset)
+            {
+                if (list.Count == 0) return new List<T>();
+                offset = ((offset % list.Count) + list.Count) % list.Count;
+                return list.Skip(offset).Concat(list.Take(offset)).ToList();
+            }
+        }
+
+        #region Lambda cache
+        private sealed class DelegateCache
+        {
+            internal static readonly DelegateCache SharedInstance = new DelegateCache();
+
+            internal double Negate(double value) => -value;
+
+            internal Curve2 ForwardPoint(Curve2 curve)
+            {
+                switch (curve)
+                {
+                    case LineSegment segment: return Reverse(segment);
+                    case CircularArc arc: return Reverse(arc);
+                    case Circle circle: return Reverse(circle);
+                    case Ellipse2 ellipse: return Reverse(ellipse);
+                    case ParametricCurve parametric: return Reverse(parametric);
+                    case CompositeCurve composite: return Reverse(composite);
+                    case Polyline polyline: return Reverse(polyline);
+                    default: return curve;
+                }
+            }
+
+            internal Tuple<Vector3D, int> PairWithIndex(Vector3D point, int index) => new Tuple<Vector3D, int>(point, index);
+
+            internal IntervalVector ToIntervalSet(Tuple<Vector3D, int> item) => new IntervalVector { Intervals = new[] { new Interval(item.Item1.X, item.Item1.X), new Interval(item.Item1.Y, item.Item1.Y), new Interval(item.Item1.Z, item.Item1.Z) } };
+
+            internal bool AlwaysTrue(Tuple<Vector3D, int> first, Tuple<Vector3D, int> second) => true;
+
+            internal Vector3D FirstOfPair(Tuple<Vector3D, int> item) => item.Item1;
+
+            internal Curve2 GetFirstDav(CurvePair pair) => pair.Second;
+
+            internal Curve2 GetSecondDav(CurvePair pair) => pair.Second;
+        }
+        #endregion
+
+        #region Closures
+        /// <summary>Reflection in a plane for points, curves and curve pairs.</summary>
+        private class MirrorScope
+        {
+            internal Pose Pose;
+            internal Vector3D ReflectPoint(Vector3D point) => Reflect(point, Pose);
+            internal Curve2 ReflectCurve(Curve2 curve) => TransformPoint(curve, Pose);
+            internal CurvePair ReflectSegment(CurvePair pair) => new CurvePair { First = pair.First == null ? null : TransformPoint(pair.First, Pose), Second = pair.Second };
+            internal CurvePair ReflectEdge(CurvePair pair) => ReflectSegment(pair);
+        }
+
+        private sealed class MirrorChainScope : MirrorScope { }
+        private sealed class MirrorLoopScope : MirrorScope { }
+        private sealed class ProfileMirrorScope : MirrorScope { }
+        private sealed class SweepMirrorScope : MirrorScope { }
+
+        /// <summary>Projection onto a plane for the parts of a surface.</summary>
+        private sealed class RebaseFaceContext
+        {
+            internal Pose Reference;
+            internal Vector3D MapPoint(Vector3D point) => ProjectPointOntoPlane(point, Reference);
+            internal CurvePair MapSegment(CurvePair pair) => new CurvePair { First = pair.First == null ? null : RebaseLoop(pair.First, Reference), Second = pair.Second };
+            internal CurvePair MapEdge(CurvePair pair) => MapSegment(pair);
+        }
+
+        /// <summary>Projection along a direction onto a plane for the parts of a surface.</summary>
+        private sealed class ClipFaceContext
+        {
+            internal Pose Reference;
+            internal Vector3 Offset;
+            internal Vector3D MapPoint(Vector3D point) => ClipPoint(point, Reference, Offset);
+            internal CurvePair MapSegment(CurvePair pair) => new CurvePair { First = pair.First == null ? null : DispatchConvert(pair.First, Reference, Offset), Second = pair.Second };
+            internal CurvePair MapEdge(CurvePair pair) => MapSegment(pair);
+        }
+
+        /// <summary>Maps knot values from [Minimum, Maximum] onto [0, 1].</summary>
+        private sealed class CurveSampler
+        {
+            internal double Minimum;
+            internal double Maximum;
+            internal double Normalize(double value) => (value - Minimum) / (Maximum - Minimum);
+        }
+
+        /// <summary>
+        /// Maps a surface's parameter space onto the unit square: values in the first direction
+        /// are shifted by Offset and scaled by Scale, those in the second by Shift and Factor; the
+        /// trim curves in parameter space (X and Y) are mapped alike.
+        /// </summary>
+        private sealed class CurveNormalizer
+        {
+            internal List<Curve2> Sources;
+            internal List<Curve2> Targets;
+            internal double Offset;
+            internal double Scale = 1;
+            internal double Shift;
+            internal double Factor = 1;
+
+            internal double ScaleValue(double value) => (value + Offset) * Scale;
+            internal double ShiftValue(double value) => (value + Shift) * Factor;
+
+            private static Curve2 Map(Curve2 curve, int axis, double offset, double scale)
+            {
+                if (curve == null) return null;
+                var elements = new double[,] { { 1, 0, 0, 0 }, { 0, 1, 0, 0 }, { 0, 0, 1, 0 }, { 0, 0, 0, 1 } };
+                elements[axis, axis] = scale;
+                elements[axis, 3] = offset * scale;
+                return TransformItem(curve, new Matrix4x4 { Elements = elements });
+            }
+
+            internal Curve2 ScaleSource(Curve2 curve) => Map(curve, 0, Offset, Scale);
+            internal Curve2 BuildScaledSeries(Curve2 curve) => Map(curve, 0, Offset, Scale);
+            internal Curve2 ShiftSource(Curve2 curve) => Map(curve, 1, Shift, Factor);
+            internal Curve2 BuildShiftedSeries(Curve2 curve) => Map(curve, 1, Shift, Factor);
+            internal CurvePair ReadSource(CurvePair pair, int index) => new CurvePair { First = pair.First, Second = Sources[index] };
+            internal CurvePair ReadTarget(CurvePair pair, int index) => new CurvePair { First = pair.First, Second = Targets[index] };
+        }
+
+        /// <summary>Point keys are near when their squared gap is within the (squared) tolerance.</summary>
+        private sealed class ComparisonFilter
+        {
+            internal double Tolerance;
+            internal bool IsWithinTolerance(IntervalVector first, IntervalVector second) => DataBuilders.SpatialExtensions.SquaredGapDistance(first, second) <= Tolerance;
+        }
+
+        /// <summary>Orders candidate centres of a rounded arc by their distance from the original centre.</summary>
+        private sealed class ArcRoundingScope
+        {
+            internal CircularArc Source;
+            internal double x29b2af85cc604eda(Vector3D candidate) => GeometryExtensions3.DistanceSquared(candidate, Source.Frame.Rotation);
+        }
+
+        /// <summary>The points where two circles meet.</summary>
+        private static List<Vector3D> xa5590a0b62b12df4(this Circle circle, Circle other, double tolerance) => GeometryExtensions3.Intersect(circle, other, tolerance);
+        #endregion
+    }
+}

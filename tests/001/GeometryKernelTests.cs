@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using App.Geometry;
+using Geometry;
+using Xunit;
+
+namespace Tests.Part001
+{
+    public class Part001GeometryKernelTests
+    {
+        private static Vector3D P(double x, double y, double z = 0) => new Vector3D { X = x, Y = y, Z = z };
+
+        private static Polyline Square(double x, double y, double size) => new Polyline { Corners = new List<Vector3D> { P(x, y), P(x + size, y), P(x + size, y + size), P(x, y + size), P(x, y) } };
+
+        [Fact]
+        public void CurvesMeasureEvaluateTransformAndProjectPoints()
+        {
+            var square = Square(0, 0, 2);
+            Assert.Equal(4.0, square.Area(), 9);
+            Assert.Equal(8.0, GeometryExtensions3.LengthDynamic(square), 9);
+
+            var segment = new LineSegment(P(0, 0), P(4, 0));
+            // The near end is GetValue, the far end EndPoint (callers also call it StartPoint).
+            Assert.Equal(0.0, GeometryExtensions3.GetValue(segment).X, 9);
+            Assert.Equal(4.0, GeometryExtensions3.EndPoint((Curve2)segment).X, 9);
+            Assert.Equal(4.0, GeometryExtensions3.StartPoint((Curve2)segment).X, 9);
+            Assert.Equal(2.0, GeometryExtensions3.PointAt(segment, 0.5).X, 9);
+            Assert.Equal(3.0, GeometryExtensions3.Length(P(1, 3), (Curve2)segment), 9);
+
+            // A quarter arc of radius 1 about Z: length pi/2, end at (0, 1).
+            var arc = new CircularArc { Frame = new Mechanics.Frame2(P(0, 0), Vector3.UnitX, Vector3.UnitY, Vector3.UnitZ), Radius = 1, StartAngle = 0, EndAngle = Math.PI / 2 };
+            Assert.Equal(Math.PI / 2, GeometryExtensions3.LengthDynamic(arc), 9);
+            Vector3D end = GeometryExtensions3.EndPoint(arc);
+            Assert.Equal(0.0, end.X, 9);
+            Assert.Equal(1.0, end.Y, 9);
+
+            // Translation by a matrix moves every corner; the box of the result follows.
+            var moved = GeometryExtensions2.TransformBy(square, GeometryFactory.TranslationMatrix(new Vector3 { X = 10, Y = 0, Z = 5 }));
+            BoundingBox box = GeometryExtensions3.DynamicBounds(moved);
+            Assert.Equal(10.0, box.Min.X, 9);
+            Assert.Equal(12.0, box.Max.X, 9);
+            Assert.Equal(5.0, box.Min.Z, 9);
+        }
+
+        [Fact]
+        public void OverlappingOutlinesIntersectToTheirCommonRegion()
+        {
+            // Two 2x2 squares offset by (1, 1) share a 1x1 square.
+            List<Polyline> common = Square(0, 0, 2).Intersection(Square(1, 1, 2));
+            Assert.Single(common);
+            Assert.Equal(1.0, Math.Abs(common[0].Area()), 6);
+
+            // Outlines apart share nothing.
+            Assert.Empty(Square(0, 0, 1).Intersection(Square(5, 5, 1)));
+        }
+    }
+}
