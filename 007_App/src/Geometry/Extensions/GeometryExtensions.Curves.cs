@@ -7,6 +7,10 @@ using x22e585460b2c5857;
 
 namespace Geometry.Extensions
 {
+    // 007's geometry model, named inside the namespace so that 001's Geometry types (the
+    // enclosing namespace) do not hide it.
+    using x22e585460b2c5857;
+
     // The curve operations the geometry extensions rest on: pieces, boxes, end points, closest
     // points, intersections and spline evaluation.
     public static partial class GeometryExtensions

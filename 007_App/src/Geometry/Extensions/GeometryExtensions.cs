@@ -8,6 +8,10 @@ using x6a2cd1f8a574f009;
 
 namespace Geometry.Extensions
 {
+    // 007's geometry model, named inside the namespace so that 001's Geometry types (the
+    // enclosing namespace) do not hide it.
+    using x22e585460b2c5857;
+
     public static partial class GeometryExtensions
     {
 		public static List<Caption> FindIntersections(this CurveSegment first, CurveSegment second, double tolerance = 1E-06)
