@@ -289,16 +289,6 @@ namespace Diagnostics
             return type?.Assembly.Location;
         }
 
-        /// <summary>How each named argument of a method is shown, from the method's Action attributes.</summary>
-        public static Dictionary<string, Model.Sides.SideKind> GetArgumentDefinitions(MethodBase method)
-        {
-            var result = new Dictionary<string, Model.Sides.SideKind>();
-            if (method == null) return result;
-            foreach (var action in method.GetCustomAttributes(typeof(App.Attributes.ActionAttribute), true).Cast<App.Attributes.ActionAttribute>())
-                if (action.Route != null) result[action.Route] = action.Access;
-            return result;
-        }
-
         /// <summary>
         /// A value read under a path, rounded to the epsilon of the precision option whose label is
         /// the path (or, failing that, of the option without a label); without one it is returned as

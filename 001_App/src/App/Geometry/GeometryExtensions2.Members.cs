@@ -74,7 +74,7 @@ namespace App.Geometry
 
         /// <summary>
         /// Stands in for Diagnostics.ObjectExtensions (RotateList), whose file does not compile yet
-        /// (it needs the reflection helpers of Diagnostics); drop this class once it does.
+        /// (it needs Diagnostics.ArgumentInvoker); drop this class once it does.
         /// </summary>
         private static class ObjectExtensions
         {
