@@ -12,7 +12,7 @@ namespace Geometry5
   {
     private RevitApplication application;
     private System.Collections.Generic.Dictionary<System.Type, Configuration.IValidatable>  settingsByType = new System.Collections.Generic.Dictionary<System.Type, Configuration.IValidatable>();
-    private System.Collections.Generic.Dictionary<System.Type, App.Settings.SettingsProvider>  providers = new System.Collections.Generic.Dictionary<System.Type, App.Settings.SettingsProvider>();
+    private System.Collections.Generic.Dictionary<System.Type, App.Contracts3.IConfigEntry>  providers = new System.Collections.Generic.Dictionary<System.Type, App.Contracts3.IConfigEntry>();
     internal PaneRegistry()
     {
       application =  RevitApplication.Current;
@@ -55,7 +55,7 @@ namespace Geometry5
             propertyInfo.SetValue(target, value);
         }
     }
-    internal bool RegisterProvider(App.Settings.SettingsProvider provider)
+    internal bool RegisterProvider(App.Contracts3.IConfigEntry provider)
     {
       // A null provider gives a null type and is rejected without logging.
       Type  type = provider?.GetType();

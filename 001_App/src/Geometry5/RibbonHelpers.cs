@@ -301,7 +301,7 @@ namespace Geometry5
             }
             else
             {
-                description = MemberExtensions.x020c8474dbf635c3(parameter.ParameterType, false, false, StringTable.Text326(), StringTable.Text238(), StringTable.Text010());
+                description = MemberExtensions.ToDisplayString(parameter.ParameterType, false, false, StringTable.Text326(), StringTable.Text238(), StringTable.Text010());
 
                 string[] parts = description.Split();
                 string lastPart = WpfHelpers.ToTitleWords(parts.Last());
@@ -1114,9 +1114,9 @@ namespace Geometry5
         /// </summary>
         public static object ConvertToInternalValue(this UnitParameterViewModel viewModel)
         {
-            if (string.IsNullOrWhiteSpace(viewModel?.SelectedUnit?.cQM)) return viewModel?.SearchText;
+            if (string.IsNullOrWhiteSpace(viewModel?.SelectedUnit?.DisplayName)) return viewModel?.SearchText;
 
-            Autodesk.Revit.DB.ForgeTypeId unitTypeId = viewModel.SelectedUnit.cQl;
+            Autodesk.Revit.DB.ForgeTypeId unitTypeId = viewModel.SelectedUnit.SpecId;
             Autodesk.Revit.DB.ForgeTypeId specTypeId = RevitExtensions2.GetSpecsForUnit(unitTypeId)[0];
 
             double factor = 1.0;

@@ -68,7 +68,7 @@ namespace Geometry5
             bindingCollection = RevitUiExtensions.GetOrCreateCommandInstance(typeof(BindingCollection)) as BindingCollection;
             // The binding collection is registered before it is applied, so the service holds the
             // same instance that later saves write out.
-            revitApplication.PrimaryService?.Register(bindingCollection);
+            revitApplication.PrimaryService?.RegisterProvider(bindingCollection);
 
             // 收集需要显示方法并对<see cref="bindingCollection"/>属性添加或删除<see cref="HandlerBinding"/>对象
             InitializeBindings();

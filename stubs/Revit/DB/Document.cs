@@ -25,6 +25,10 @@ namespace Autodesk.Revit.DB
         public bool IsModified { get; set; }
         public Settings Settings { get; } = new Settings();
         public List<Workset> Worksets { get; } = new List<Workset>();
+        public WorksetTable GetWorksetTable() => new WorksetTable(this);
+        public bool IsModelInCloud { get; set; }
+        /// <summary>The project information element (number, name …) of the stand-in project.</summary>
+        public ProjectInfo ProjectInformation { get; set; }
         private readonly Dictionary<ElementId, ElementId> defaultTypes = new Dictionary<ElementId, ElementId>();
         public ElementId GetDefaultFamilyTypeId(ElementId familyCategoryId) => defaultTypes.TryGetValue(familyCategoryId, out ElementId id) ? id : ElementId.InvalidElementId;
         public void SetDefaultFamilyTypeId(ElementId familyCategoryId, ElementId familyTypeId) => defaultTypes[familyCategoryId] = familyTypeId;
@@ -115,6 +119,7 @@ namespace Autodesk.Revit.DB
             if (status != TransactionStatus.Started) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The transaction has not been started.");
             document.openTransactions--;
             document.IsModified = true;
+            document.Application?.RaiseDocumentChanged(document);
             return status = TransactionStatus.Committed;
         }
 

@@ -82,8 +82,11 @@ namespace Autodesk.Revit.DB
 
     public class Definition
     {
-        public Definition(string name) { Name = name; }
+        public Definition(string name, ForgeTypeId dataType = null) { Name = name; dataType0 = dataType; }
         public string Name { get; }
+        private readonly ForgeTypeId dataType0;
+        /// <summary>The spec of the parameter's values (length, area, text …).</summary>
+        public ForgeTypeId GetDataType() => dataType0 ?? new ForgeTypeId(string.Empty);
     }
 
     public class InternalDefinition : Definition

@@ -28,6 +28,7 @@ namespace Autodesk.Revit.DB
         public XYZ UpDirection { get; set; } = XYZ.BasisY;
         public XYZ Origin { get; set; } = XYZ.Zero;
         public Level GenLevel { get; set; }
+        public SketchPlane SketchPlane { get; set; }
         public BoundingBoxXYZ CropBox { get; set; }
         public bool CropBoxActive { get; set; }
         public bool AreAnnotationCategoriesHidden { get; set; }
@@ -58,5 +59,32 @@ namespace Autodesk.Revit.DB
     {
         public View3D(Document document) : base(document) { ViewType = ViewType.ThreeD; }
         public bool IsPerspective { get; set; }
+    }
+
+    /// <summary>A work plane of the document.</summary>
+    public class SketchPlane : Element
+    {
+        public SketchPlane(Document document) : base(document) { }
+        public Plane GetPlane() => plane;
+        private Plane plane;
+
+        public static SketchPlane Create(Document document, Plane plane) => document.AddElement(new SketchPlane(document) { plane = plane });
+    }
+
+    /// <summary>The project information of a document.</summary>
+    public class ProjectInfo : Element
+    {
+        public ProjectInfo(Document document) : base(document) { }
+        public string Number { get; set; } = string.Empty;
+    }
+
+    /// <summary>A window rectangle in screen pixels.</summary>
+    public class Rectangle
+    {
+        public Rectangle(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
+        public int Left { get; }
+        public int Top { get; }
+        public int Right { get; }
+        public int Bottom { get; }
     }
 }

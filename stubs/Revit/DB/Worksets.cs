@@ -14,6 +14,15 @@ namespace Autodesk.Revit.DB
         public WorksetId Id { get; }
         public string Name { get; set; }
         public WorksetKind Kind { get; }
+        public bool IsOpen { get; set; } = true;
+    }
+
+    /// <summary>The worksets of a document by id.</summary>
+    public class WorksetTable
+    {
+        private readonly Document document;
+        internal WorksetTable(Document document) { this.document = document; }
+        public Workset GetWorkset(WorksetId id) => document.Worksets.FirstOrDefault(w => w.Id == id);
     }
 
     /// <summary>The worksets of a document; the document keeps them in <see cref="Document.Worksets"/>.</summary>

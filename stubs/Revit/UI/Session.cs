@@ -19,6 +19,10 @@ namespace Autodesk.Revit.ApplicationServices
         public event EventHandler<DocumentOpenedEventArgs> DocumentOpened;
         public event EventHandler<DocumentCreatedEventArgs> DocumentCreated;
         public event EventHandler<DocumentChangedEventArgs> DocumentChanged;
+        public event EventHandler<DocumentClosedEventArgs> DocumentClosed;
+
+        /// <summary>Host side: a document of the session was closed.</summary>
+        internal void RaiseDocumentClosed(int documentId) => DocumentClosed?.Invoke(this, new DocumentClosedEventArgs(documentId));
 
         /// <summary>Host side: a document was opened (or created) in the session.</summary>
         internal void RaiseDocumentOpened(Document document, bool created)
@@ -45,6 +49,12 @@ namespace Autodesk.Revit.DB.Events
     {
         public DocumentCreatedEventArgs(Document document) { Document = document; }
         public Document Document { get; }
+    }
+
+    public class DocumentClosedEventArgs : RevitAPIEventArgs
+    {
+        public DocumentClosedEventArgs(int documentId) { DocumentId = documentId; }
+        public int DocumentId { get; }
     }
 
     public class DocumentChangedEventArgs : RevitAPIEventArgs

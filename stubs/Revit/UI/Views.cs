@@ -19,6 +19,9 @@ namespace Autodesk.Revit.UI
         /// <summary>The zoom of the window: the box it shows, the view's crop box after ZoomToFit.</summary>
         public BoundingBoxXYZ Zoom { get; private set; }
 
+        /// <summary>Where the window is on the screen; the console host places every view window at one size.</summary>
+        public Rectangle GetWindowRectangle() => new Rectangle(0, 0, 1280, 720);
+
         public void ZoomToFit() => Zoom = (document.GetElement(ViewId) as View)?.CropBox;
 
         public void Close()

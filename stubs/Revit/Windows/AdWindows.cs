@@ -104,20 +104,28 @@ namespace Autodesk.Windows
 
     public enum RibbonItemSize { Standard = 0, Large = 1 }
 
-    public class RibbonItem
+    /// <summary>A ribbon control; changes of its state are announced through PropertyChanged.</summary>
+    public class RibbonItem : System.ComponentModel.INotifyPropertyChanged
     {
         private object image;
         private object largeImage;
+        private bool isVisible = true;
+        private bool isEnabled = true;
+        private string text;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        protected void OnPropertyChanged(string name) => PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(name));
 
         public string Id { get; set; }
         public string UID { get; set; }
         public string Name { get; set; }
-        public string Text { get; set; }
+        public string Text { get => text; set { text = value; OnPropertyChanged(nameof(Text)); } }
         public string Description { get; set; }
         public object ToolTip { get; set; }
         public object Tag { get; set; }
-        public bool IsVisible { get; set; } = true;
-        public bool IsEnabled { get; set; } = true;
+        public bool IsVisible { get => isVisible; set { isVisible = value; OnPropertyChanged(nameof(IsVisible)); } }
+        public bool IsEnabled { get => isEnabled; set { isEnabled = value; OnPropertyChanged(nameof(IsEnabled)); } }
         public bool ShowText { get; set; } = true;
         public bool ShowImage { get; set; } = true;
         public double Width { get; set; } = double.NaN;
@@ -129,6 +137,10 @@ namespace Autodesk.Windows
         public object HostItem { get; set; }
     }
 
+    public class RibbonLabel : RibbonItem { }
+
+    public class RibbonRowBreak : RibbonItem { }
+
     public class RibbonButton : RibbonItem
     {
         public ICommand CommandHandler { get; set; }
@@ -137,8 +149,9 @@ namespace Autodesk.Windows
 
     public class RibbonList : RibbonItem
     {
+        private object current;
         public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
-        public object Current { get; set; }
+        public object Current { get => current; set { current = value; OnPropertyChanged(nameof(Current)); } }
     }
 
     public class RibbonCombo : RibbonList { }
