@@ -45,6 +45,10 @@ namespace Host
         public static int Main(string[] args)
         {
             string manifest = args.Length > 0 ? args[0] : "App.addin";
+            // The licence code's setting points its licence, update and connectivity addresses at
+            // the refusing licence-server stand-in, unless it is set already.
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("APP_LICENSE_SERVER")))
+                Environment.SetEnvironmentVariable("APP_LICENSE_SERVER", new LicenseServer.RefusingLicenseServer().BaseAddress);
             var session = new HostSession();
             foreach (var entry in ReadManifest(manifest).Where(e => e.Type == "Application"))
             {

@@ -2,7 +2,7 @@ using Resources;
 
 namespace LicenseMessages
 {
-    public class LicenseNotice : ViewModelBase2
+    public class LicenseNotice : LicenseUi.NotifyBase
     {
         public string Title { get; set; }
 

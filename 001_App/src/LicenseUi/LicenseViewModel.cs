@@ -5,16 +5,16 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using App.Extensions;
-using App.Licensing;
+using x75fdad59d86ce68a;
 using App.Models2;
 using App.ViewModels;
 using Autodesk.Revit.UI;
-using Conversion;
+using App.Features;
 using Model.Phases;
 using Model.Segments;
 using Newtonsoft.Json.Linq;
 using Resources;
-using Fentetor.Lib.Components;
+using LicManager.Data.Enums;
 
 namespace LicenseUi
 {
@@ -165,7 +165,7 @@ namespace LicenseUi
             };
 
             var needToReplace = isLocal ? viewModel.HardwareInfo : viewModel.ProductType;
-            RegistryHelper.RemoveEntry(LicenseContext.WorkingDirectory + StringTable.Text006() + needToReplace);
+            RegistryHelper.DeleteRegistryKey(LicenseContext.WorkingDirectory + StringTable.Text006() + needToReplace);
             var isLicenseActivated = false;
 
             if (license_type == StringTable.Text106())

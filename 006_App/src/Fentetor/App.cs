@@ -18,9 +18,13 @@ namespace Fentetor
 
         public IntPtr OwnerHandle => MainWindowHandle;
 
+        /// <summary>The licence context the part's commands check before they run, for the host version it started in.</summary>
+        public static Licensing.LicensedCommandBase cFe { get; private set; }
+
         public Result OnStartup(UIControlledApplication application)
         {
             Instance = this;
+            cFe = new Licensing.LicensedCommandBase { RevitVersion = application.ControlledApplication.VersionNumber };
             return Result.Succeeded;
         }
 

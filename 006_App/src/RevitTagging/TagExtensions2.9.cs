@@ -97,12 +97,10 @@ namespace RevitTagging
         private static bool dialogAnswered = false;
         public static ElementId FirstViewId = null;
         public static ViewSheet ActiveSheet = null;
-        private static bool licenseWarned = false;
         public static List<Candidate> TagPoints = new List<Candidate>();
         public static List<GeometrySketch> SketchItems = new List<GeometrySketch>();
         public static List<TagElement> ClashElements = new List<TagElement>();
         public static List<GeometryCurve> LineSegments = new List<GeometryCurve>();
-        private static DateTime lastLicenseCheck = DateTime.Now;
         private static int progressPerView = 18;
         private static bool autoRefresh = true;
         private static int defaultTagOffset = 13;

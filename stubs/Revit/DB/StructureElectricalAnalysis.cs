@@ -19,3 +19,8 @@ namespace Autodesk.Revit.DB.Analysis
         public EnergyAnalysisSurface(Document document) : base(document) { }
     }
 }
+
+// Namespaces the parts import and take nothing from (a namespace is seen through its types).
+namespace Autodesk.Revit.DB.IFC { internal static class NamespaceMarker { } }
+namespace Autodesk.Revit.DB.Lighting { internal static class NamespaceMarker { } }
+namespace Autodesk.Revit.DB.Structure.StructuralSections { internal static class NamespaceMarker { } }

@@ -94,7 +94,7 @@ namespace App.Extensions
             var domain = Resources.StringTable.Text010();
             try
             {
-                domain = Domain.GetComputerDomain().Name;
+                domain = System.DirectoryServices.ActiveDirectory.Domain.GetComputerDomain().Name;
             }
             catch
             {
@@ -355,7 +355,7 @@ namespace App.Extensions
             try
             {
                 using (var client = new WebClient())
-                using (client.OpenRead(Resources.StringTable.Text137()))
+                using (client.OpenRead(ServerAddress.Apply(Resources.StringTable.Text137())))
                 {
                     return true;
                 }
@@ -365,7 +365,7 @@ namespace App.Extensions
                 try
                 {
                     using (var client = new WebClient())
-                    using (client.OpenRead(Resources.StringTable.Text138()))
+                    using (client.OpenRead(ServerAddress.Apply(Resources.StringTable.Text138())))
                     {
                         return true;
                     }
@@ -375,7 +375,7 @@ namespace App.Extensions
                     try
                     {
                         using (var client = new WebClient())
-                        using (client.OpenRead(Resources.StringTable.Text139()))
+                        using (client.OpenRead(ServerAddress.Apply(Resources.StringTable.Text139())))
                         {
                             return true;
                         }
@@ -385,7 +385,7 @@ namespace App.Extensions
                         try
                         {
                             using (var client = new WebClient())
-                            using (client.OpenRead(Resources.StringTable.Text140()))
+                            using (client.OpenRead(ServerAddress.Apply(Resources.StringTable.Text140())))
                             {
                                 return true;
                             }
@@ -456,7 +456,7 @@ namespace App.Extensions
                 try
                 {
                     attempt++;
-                    var request = WebRequest.Create(url) as HttpWebRequest;
+                    var request = WebRequest.Create(ServerAddress.Apply(url)) as HttpWebRequest;
                     request.ContentType = Resources.StringTable.Text143();
                     request.Method = "POST";
                     if (body != null)
@@ -546,7 +546,7 @@ namespace App.Extensions
                 catch (System.Exception)
                 { }
             }
-            return Model.Segments.ResponseCode.aE;
+            return global::Model.Segments.ResponseCode.aE;
         }
 
 

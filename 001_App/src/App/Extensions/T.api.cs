@@ -10,10 +10,11 @@ using Model.Phases;
 using App.Models2;
 using Microsoft.Win32;
 using System.Collections.Generic;
-using Fentetor.Lib.Components;
+using LicManager.Data.Enums;
 using System.Diagnostics;
 using System.Linq;
 using Resources;
+using x75fdad59d86ce68a;
 
 namespace App.Extensions {
     public static class LicenseManager {
@@ -472,7 +473,7 @@ namespace App.Extensions {
                     var staleProduct = !useProductName ? context.ProductName : context.ProductFamily;
                     string staleKeyPath = LicenseContext.RegistryRoot + StringTable.Text006() + staleProduct;
 
-                    RegistryHelper.DeleteSubKeyTree(staleKeyPath);
+                    RegistryHelper.DeleteRegistryKey(staleKeyPath);
 
                     string licenseType = values[StringTable.Text104()];
 

@@ -51,11 +51,11 @@ namespace App.Models2
         /// <summary>
         /// Phase of license validation. Its meaning comes from the PhaseKind enum.
         /// </summary>
-        public Model.Phases.PhaseKind Validation { get; set; }
+        public global::Model.Phases.PhaseKind Validation { get; set; }
         /// <summary>
         /// Defaults to null, so readers must treat a missing status as not yet set.
         /// </summary>
-        public Fentetor.Lib.Components.LicenseStatus Status { get; set; } = null;
+        public LicManager.Data.Enums.LicenseStatus? Status { get; set; } = null;
     }
     /// <summary>
     /// Hardware fingerprint fields. The JsonProperty names fix the wire keys, so renaming a C#

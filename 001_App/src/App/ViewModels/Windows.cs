@@ -92,14 +92,14 @@ namespace App.ViewModels
         }
 
         /// <summary>Advances one step; Kind4 once the user cancelled, else Kind0.</summary>
-        public Models2.NameKind Update(string message = null)
+        public global::Models2.NameKind Update(string message = null)
         {
             current++;
             ShowStep();
             if (message != null) messageText.Text = message;
             // Lets the window draw and take the Cancel click while the loop runs.
             Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => { }));
-            return cancelled ? Models2.NameKind.Kind4 : Models2.NameKind.Kind0;
+            return cancelled ? global::Models2.NameKind.Kind4 : global::Models2.NameKind.Kind0;
         }
     }
 }

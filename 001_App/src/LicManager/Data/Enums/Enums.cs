@@ -30,7 +30,13 @@ namespace LicManager.Data.Enums
         Unknown,
 
         NetworkLicenseLost,
-        SingleLicenseLost
+        SingleLicenseLost,
+
+        // The names part 006's licence gate reads: a valid licence, a valid trial, and no answer
+        // from the licence server.
+        Active = ValidLicense,
+        ActiveTrial = ValidTrial,
+        ServerUnavailable = ConnectionFailed
     }
 
     /// <summary>

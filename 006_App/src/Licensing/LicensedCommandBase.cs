@@ -1,0 +1,44 @@
+// The licence context of part 006's commands (Fentetor.App.cFe): part 001's licence state, and the
+// host objects of the command that is running, which TagExtensions2.RunLicensedCommand binds
+// before it checks the host version and the licence. Its callers name some members under other
+// names; each other name reads the same value.
+using System;
+using System.Linq;
+using App.Extensions;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using LicManager.Data.Enums;
+using x75fdad59d86ce68a;
+
+namespace Licensing
+{
+    public class LicensedCommandBase : LicenseContext
+    {
+        public UIApplication UiApplication { get; set; }
+        public Application Application { get; set; }
+        public Document Document { get; set; }
+        public UIDocument UiDocument { get; set; }
+        public Document afb => Document;
+        public UIDocument afc => UiDocument;
+        /// <summary>The host's main window, owner of the part's dialogs.</summary>
+        public IntPtr afe => j.MainWindowHandle;
+        public string[] xd8353be02a7ce0bd() => RegistryKeys.ToArray();
+        public void x934aeb1f3e065173(System.Windows.Window window, bool modal) => ShowNotification(window, modal);
+
+        /// <summary>Minutes a valid licence goes without being checked again.</summary>
+        public int CheckIntervalMinutes { get; set; } = 60;
+
+        /// <summary>The host version the licence is for.</summary>
+        public string GetTargetVersion() => RevitVersion;
+        public LicenseStatus GetLicenseStatus() => Status;
+        public int GetCheckIntervalMinutes() => CheckIntervalMinutes;
+        public void ShowLicenseWindow() => ShowNotification(new StatusNotification(this), true);
+    }
+
+    public static class LicenseValidator
+    {
+        /// <summary>Checks the licence with the licence server again and keeps the status it answers.</summary>
+        public static void Validate(LicensedCommandBase context) => context.Status = context.CheckLicense().Status ?? LicenseStatus.Unknown;
+    }
+}
