@@ -1,6 +1,6 @@
 // Stand-in for the host's built-in category and parameter enums: the members the parts name.
 // Category values come from the project's own category table (002 App/Categories/ElementCategory.cs)
-// where a member has the same name there; the others are numbered apart from them.
+// where a member has the same name there (or names the same kind: pipes, ducts, air terminals, accessories); the others are numbered apart from them.
 namespace Autodesk.Revit.DB
 {
     public enum BuiltInCategory
@@ -23,8 +23,8 @@ namespace Autodesk.Revit.DB
         OST_DetailComponents = -3000004,
         OST_Dimensions = -2000260,
         OST_Doors = -2000023,
-        OST_DuctAccessory = -3000005,
-        OST_DuctCurves = -3000006,
+        OST_DuctAccessory = -2008016,
+        OST_DuctCurves = -2008000,
         OST_DuctCurvesInsulation = -3000007,
         OST_DuctCurvesLining = -3000008,
         OST_DuctFitting = -2008010,
@@ -33,7 +33,7 @@ namespace Autodesk.Revit.DB
         OST_DuctInsulations = -2008123,
         OST_DuctLinings = -2008124,
         OST_DuctSystem = -3000011,
-        OST_DuctTerminal = -3000012,
+        OST_DuctTerminal = -2008013,
         OST_ElectricalCircuit = -3000013,
         OST_ElectricalEquipment = -2001040,
         OST_ElectricalFixtures = -2001060,
@@ -66,8 +66,8 @@ namespace Autodesk.Revit.DB
         OST_Parking = -2001180,
         OST_Parts = -2000269,
         OST_PathRein = -3000024,
-        OST_PipeAccessory = -3000025,
-        OST_PipeCurves = -3000026,
+        OST_PipeAccessory = -2008055,
+        OST_PipeCurves = -2008044,
         OST_PipeCurvesInsulation = -3000027,
         OST_PipeFitting = -2008049,
         OST_PipeFittingInsulation = -3000028,
