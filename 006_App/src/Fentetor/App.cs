@@ -21,10 +21,20 @@ namespace Fentetor
         /// <summary>The licence context the part's commands check before they run, for the host version it started in.</summary>
         public static Licensing.LicensedCommandBase cFe { get; private set; }
 
+        /// <summary>The licence context of the running command, read by the error report.</summary>
+        public static Licensing.LicensedCommandBase ActiveApp => cFe;
+
+        /// <summary>The progress and error service of the part's long runs.</summary>
+        public static ProgressService GateChecks { get; } = new ProgressService();
+
+        /// <summary>The ribbon panel of the align-tags buttons.</summary>
+        public const string AlignPanelName = "Align Tags";
+
         public Result OnStartup(UIControlledApplication application)
         {
             Instance = this;
             cFe = new Licensing.LicensedCommandBase { RevitVersion = application.ControlledApplication.VersionNumber };
+            RibbonSetup.RibbonBuilder.AddAlignButtons(application.CreateRibbonPanel(AlignPanelName), typeof(App).Assembly.Location);
             return Result.Succeeded;
         }
 

@@ -140,46 +140,11 @@ namespace RevitTagging
             }
         }
 
-        public static void ReportError(this Exception e, bool showMessageBox = true)
+        static partial void ReadSettingsForReport(ref string settingsJson)
         {
-            // A user cancelling a Revit operation is not treated as an error, so nothing is shown
-            // or sent.
-            if (e is Autodesk.Revit.Exceptions.OperationCanceledException) return;
-            var errorMessage = StringTable.LazyString344();
-            bool isNewError = Fentetor.App.GateChecks.IsNewErrorReported(errorMessage);
-
-            // The dialog is shown only when the gate check says this message was not newly
-            // reported. The report below is sent in every case.
-            if (showMessageBox && !isNewError) MessageDialog.Show(errorMessage, "x54a0e8c17ebb21a1", MessageBoxImage.Exclamation);
-
-            dynamic payload = new JObject();
-            payload.stack_trace = e.StackTrace;
-            payload.subscr_id = Fentetor.App.ActiveApp.SecretId();
-            payload.product = Fentetor.App.ActiveApp.RevitYear();
-            payload.lic_status = Fentetor.App.ActiveApp.GetLicenseResult().ToString();
             ModelRegistry registry = ModelRegistry.Instance;
             SettingsFile primary = registry?.Primary;
-            string settingsJson = primary == null ? null : TagExtensions4.SerializeTagGroup(primary);
-            payload.settings = settingsJson;
-
-            string errorString = e.GetType().FullName + StringTable.LazyString345() + e.Message;
-            // Aggregate exceptions are flattened so that nested inner exceptions are listed one by
-            // one. Other exceptions contribute only their first InnerException.
-            if (e is AggregateException aggregateException)
-            {
-                errorString += StringTable.LazyString346();
-                foreach (var exception in aggregateException.Flatten().InnerExceptions)
-                {
-                    errorString += string.Format(StringTable.LazyString347(), exception);
-                }
-            }
-            else if (e.InnerException != null) errorString = errorString + StringTable.LazyString348() + e.InnerException;
-
-            payload.message = errorString;
-            string version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            payload.version = version;
-            string url = Uri.EscapeUriString("https://reports.example/ipn/app_error_alert.php");
-            ConversionTarget response = WebRequestHelper.RequestWithRetries(url, payload);
+            settingsJson = primary == null ? null : TagExtensions4.SerializeTagGroup(primary);
         }
 
         public static void SaveSnapshot(this Document doc)
