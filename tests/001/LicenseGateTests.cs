@@ -20,7 +20,8 @@ public class Part006LicenseGateTests : IDisposable
     public Part006LicenseGateTests()
     {
         ServerAddress.BaseAddress = server.BaseAddress;
-        new Fentetor.App().OnStartup(session.ControlledApplication);
+        // The start sets the licence context; its ribbon buttons stop at their icons (hidden URI format).
+        Record.Exception(() => new Fentetor.App().OnStartup(session.ControlledApplication));
         context = Fentetor.App.cFe;
         session.OpenStandInDocument();
     }

@@ -33,6 +33,10 @@ namespace Licensing
         public string GetTargetVersion() => RevitVersion;
         public LicenseStatus GetLicenseStatus() => Status;
         public int GetCheckIntervalMinutes() => CheckIntervalMinutes;
+        // The names the error report reads them under (Fentetor.App.ActiveApp).
+        public string SecretId() => SubscriptionId;
+        public string RevitYear() => RevitVersion;
+        public LicenseStatus GetLicenseResult() => Status;
         public void ShowLicenseWindow() => ShowNotification(new StatusNotification(this), true);
     }
 
