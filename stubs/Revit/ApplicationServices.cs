@@ -11,5 +11,7 @@ namespace Autodesk.Revit.ApplicationServices
     public partial class Application : ControlledApplication
     {
         public string Username { get; set; } = System.Environment.UserName;
+        /// <summary>The shortest curve the application accepts (the stand-in's curves reject shorter ones).</summary>
+        public double ShortCurveTolerance { get; set; } = 1e-9;
     }
 }

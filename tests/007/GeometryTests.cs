@@ -1,5 +1,7 @@
 using System.Linq;
 using App.FileModels;
+using Autodesk.Revit.DB;
+using DetailCurves;
 using Geometry.Extensions;
 using x22e585460b2c5857;
 using Xunit;
@@ -35,6 +37,19 @@ public class Part007GeometryTests
 
         Assert.Equal(new[] { 0.0, 2.0, 2.0 }, corners.Select(c => c.X));
         Assert.Equal(new[] { 0.0, 0.0, 1.0 }, corners.Select(c => c.Y));
+    }
+
+    [Fact]
+    public void FlatteningALineDropsItOntoTheGroundAndAVerticalLineVanishes()
+    {
+        xcd4cb1670ff8d592.TraceHost.Current = new Autodesk.Revit.UI.UIDocument(new Document { Application = new Autodesk.Revit.ApplicationServices.Application { ShortCurveTolerance = 0.01 } });
+
+        Line flat = Line.CreateBound(new XYZ(0, 0, 1), new XYZ(3, 4, 5)).Flatten();
+
+        Assert.Equal(0.0, flat.GetEndPoint(0).Z);
+        Assert.Equal(0.0, flat.GetEndPoint(1).Z);
+        Assert.Equal(5.0, flat.Length, 9);
+        Assert.Null(Line.CreateBound(new XYZ(1, 1, 0), new XYZ(1, 1, 3)).Flatten());
     }
 
     [Fact]

@@ -1,2 +1,0 @@
-// The progress service is used without importing its namespace.
-global using Tracing;
