@@ -171,6 +171,18 @@ namespace Diagnostics
 
         public static List<Type> GetTypesCache() => GetAllTypes();
 
+        /// <summary>
+        /// A type name as JSON writes it (quoted, with escaped characters) back as the plain full
+        /// name Type.GetType takes.
+        /// </summary>
+        public static string JsonLongDescriptionToFullTypeName(string description)
+        {
+            if (string.IsNullOrWhiteSpace(description)) return description;
+            string name = description.Trim();
+            if (name.Length >= 2 && name[0] == '"' && name[name.Length - 1] == '"') name = name.Substring(1, name.Length - 2);
+            return Regex.Unescape(name);
+        }
+
         // Numbers.
 
         public static bool IsIntegerType(Type type, bool includeNullable = false)

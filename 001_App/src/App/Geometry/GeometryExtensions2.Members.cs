@@ -72,21 +72,6 @@ namespace App.Geometry
         public static Ellipse2 Reverse(this Ellipse2 ellipse) => new Ellipse2 { Center = ellipse.Center, MajorAxis = ellipse.MajorAxis, MinorAxis = NegateVector(ellipse.MinorAxis), MajorRadius = ellipse.MajorRadius, MinorRadius = ellipse.MinorRadius };
         #endregion
 
-        /// <summary>
-        /// Stands in for Diagnostics.ObjectExtensions (RotateList), whose file does not compile yet
-        /// (it needs Diagnostics.ArgumentInvoker); drop this class once it does.
-        /// </summary>
-        private static class ObjectExtensions
-        {
-            /// <summary>The list turned left by offset places, so the item at offset comes first.</summary>
-            internal static List<T> RotateList<T>(List<T> list, int offset)
-            {
-                if (list.Count == 0) return new List<T>();
-                offset = ((offset % list.Count) + list.Count) % list.Count;
-                return list.Skip(offset).Concat(list.Take(offset)).ToList();
-            }
-        }
-
         #region Lambda cache
         private sealed class DelegateCache
         {
