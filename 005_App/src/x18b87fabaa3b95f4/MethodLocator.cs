@@ -1,0 +1,17 @@
+// Missing own type written from its callers (App/ActivityReport/Registry.cs): finds the static
+// loader method of a type by name and parameter types.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace x18b87fabaa3b95f4
+{
+    public static class MethodLocator
+    {
+        /// <summary>The public or non-public static or instance method <paramref name="name"/> of <paramref name="type"/> taking exactly <paramref name="parameterTypes"/>; null when there is none.</summary>
+        public static MethodInfo xedc2149447f564a9(Type type, string name, List<Type> parameterTypes) =>
+            type?.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance)
+                .FirstOrDefault(m => m.Name == name && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(parameterTypes ?? new List<Type>()));
+    }
+}

@@ -1,0 +1,32 @@
+// Missing own type written from its callers (Plugin/gQ.Functions.cs): the base of a plug-in
+// descriptor: icon, id, name, vendor, description, priority and the menu entries it lists.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using Documents;
+
+namespace xd7264b2501420480
+{
+    public abstract class ah
+    {
+        protected Bitmap icon;
+
+        public abstract Bitmap Icon { get; protected set; }
+
+        public abstract Guid Id { get; protected set; }
+
+        public abstract string Name { get; protected set; }
+
+        public abstract string Vendor { get; protected set; }
+
+        public abstract string Description { get; protected set; }
+
+        public abstract int Priority { get; protected set; }
+
+        /// <summary>The menu entries of this plug-in.</summary>
+        public List<MenuEntry> Entries { get; private set; } = new List<MenuEntry>();
+
+        protected void x7de100427dcbf9ae(IEnumerable<MenuEntry> entries) => Entries = entries?.ToList() ?? new List<MenuEntry>();
+    }
+}
