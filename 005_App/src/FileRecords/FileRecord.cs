@@ -1,6 +1,6 @@
 // Missing own type written from its callers: one line of the plug-in registry's cache (tab-separated
 // key, role, value, detail and file time; RecordTextExtensions reads and writes it). The registry
-// reads the same fields under the short names DCK, DCj, DCi and DCk.
+// reads the same fields under the short names DCK, DCj, DCi, DCk and DCJ.
 using System;
 
 
@@ -25,5 +25,7 @@ namespace Documents
         public string DCi { get => Value; set => Value = value; }
 
         public string DCk { get => Detail; set => Detail = value; }
+
+        public DateTime DCJ { get => TimestampUtc; set => TimestampUtc = value; }
     }
 }
