@@ -234,6 +234,10 @@ namespace Autodesk.Revit.DB
             .Where(e => e != this && (e is Sketch s && s.OwnerId == Id || e is FamilyInstance f && (f.Host == this || f.SuperComponent == this) || e.OwnerViewId == Id))
             .Where(e => filter == null || filter.PassesElement(e)).Select(e => e.Id).ToList();
 
+        /// <summary>The element's geometry; set by the stand-in document's builder.</summary>
+        public GeometryElement Geometry { get; set; }
+        public virtual GeometryElement get_Geometry(Options options) => Geometry;
+
         public void Dispose() { }
     }
 
