@@ -17,6 +17,7 @@ namespace RevitLinkSelection
     {
         private readonly SelectionSettings state;
         public SelectionSettings State => state;
+        SelectionSettings IElementSelectionFilter.Rules => State;
 
         private HashSet<long> allowedLinkIds;
         private RevitLinkInstance currentLink;

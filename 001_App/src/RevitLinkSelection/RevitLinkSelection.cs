@@ -130,6 +130,8 @@ namespace RevitLinkSelection {
 			get => _settings;
 		}
 
+		SelectionSettings IElementSelectionFilter.Rules => FilterSettings;
+
 		public ElementSelectionFilter(ElementFilterCriteria criteria) {
 			_settings = new SelectionSettings {
 				Criteria = criteria
