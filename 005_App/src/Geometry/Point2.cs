@@ -1,4 +1,5 @@
-// Missing own type written from its callers: a point of 005's geometry (X, Y, Z; the origin).
+// Missing own type written from its callers: a point of 005's geometry (X, Y, Z; the origin). The
+// difference of two points is the vector between them; a point moved by a vector is a point.
 namespace Geometry
 {
     public class Point2
@@ -10,5 +11,11 @@ namespace Geometry
         public virtual double Z { get; set; }
 
         public static Point2 Origin => new Point2();
+
+        public static Vector3 operator -(Point2 a, Point2 b) => new Vector3 { X = a.X - b.X, Y = a.Y - b.Y, Z = a.Z - b.Z };
+
+        public static Point2 operator +(Point2 a, Vector3 b) => new Point2 { X = a.X + b.X, Y = a.Y + b.Y, Z = a.Z + b.Z };
+
+        public static Point2 operator -(Point2 a, Vector3 b) => new Point2 { X = a.X - b.X, Y = a.Y - b.Y, Z = a.Z - b.Z };
     }
 }
