@@ -16,7 +16,7 @@ namespace Diagnostics
     /// every loaded assembly that references it), argument checks that log what they reject, and
     /// the message records of <see cref="Logger"/>.
     /// </summary>
-    public static class Cloner
+    public static partial class Cloner
     {
         private const BindingFlags InstanceMembers = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 

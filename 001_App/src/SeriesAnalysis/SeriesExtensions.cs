@@ -39,7 +39,7 @@ namespace SeriesAnalysis
             if (entity == null) return default;
 
             var clone = Cloner.DeepClone<TEntity>(entity);
-            clone.Origin.AddAttribute(new PrioritizedItem() { Priority = index });
+            clone.Origin.AddOrReplace(new PrioritizedItem() { Priority = index });
 
             return clone;
         }

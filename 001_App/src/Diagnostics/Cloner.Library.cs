@@ -1,0 +1,110 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using App.Contracts3;
+
+namespace Diagnostics
+{
+    /// <summary>
+    /// Members of Cloner that the library services call (series clustering, diffing, persistence).
+    /// </summary>
+    public static partial class Cloner
+    {
+        /// <summary>
+        /// The add-in's public static methods with the given name whose first parameter takes the
+        /// given type, e.g. the ComputeDistance overload for one kind of clustering options.
+        /// </summary>
+        public static List<MethodInfo> GetMethodsByName(Type type, string name)
+        {
+            return GetAllMethods().Where(m => m.Name == name)
+                .Where(m => { var p = m.GetParameters(); return p.Length > 0 && p[0].ParameterType.IsAssignableFrom(type); })
+                .ToList();
+        }
+
+        /// <summary>
+        /// The attribute of the given type (or of T when no type is given) that an entity carries in
+        /// its Origin; the source itself when it already is of that type; otherwise null.
+        /// </summary>
+        public static T ConvertTo<T>(object source, Type type) where T : class
+        {
+            if (source == null) return null;
+            Type wanted = type ?? typeof(T);
+            if (wanted.IsInstanceOfType(source)) return source as T;
+            var origin = (source as IEntity)?.Origin;
+            if (origin == null) return null;
+            return origin.FirstOrDefault(item => item != null && wanted.IsInstanceOfType(item)) as T;
+        }
+
+        /// <summary>
+        /// A hash of the record's public property values: members named in the query's excluded or
+        /// forbidden tags are left out, and with checkMembersBy only the included tags count when
+        /// there are any. The identity members an entity base holds (id, origin, tags, extras) are
+        /// not part of the hash, so two copies of the same data hash alike.
+        /// </summary>
+        public static string ComputeHash(IRecord record, QueryConfig query, bool checkMembersBy)
+        {
+            if (record == null) return string.Empty;
+            var text = new StringBuilder(record.GetType().FullName);
+            foreach (var property in record.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.CanRead && p.GetIndexParameters().Length == 0)
+                .Where(p => p.DeclaringType != typeof(EntityBase) || p.Name == nameof(EntityBase.Name))
+                .OrderBy(p => p.Name, StringComparer.Ordinal))
+            {
+                if (query != null)
+                {
+                    if (query.ExcludedTags.Contains(property.Name) || query.ForbiddenTags.Contains(property.Name)) continue;
+                    if (checkMembersBy && query.IncludedTags.Any() && !query.IncludedTags.Contains(property.Name)) continue;
+                }
+                object value;
+                try { value = property.GetValue(record); }
+                catch (TargetInvocationException) { continue; }
+                text.Append('|').Append(property.Name).Append('=').Append(ValueText(value));
+            }
+            using (var sha = SHA256.Create())
+                return string.Concat(sha.ComputeHash(Encoding.UTF8.GetBytes(text.ToString())).Select(b => b.ToString("x2")));
+        }
+
+        /// <summary>The same hash as ComputeHash, taken of an entity.</summary>
+        public static string GetSignature(IEntity entity, QueryConfig query, bool checkMembersBy) => ComputeHash(entity, query, checkMembersBy);
+
+        static string ValueText(object value)
+        {
+            if (value == null) return "null";
+            if (value is string s) return s;
+            if (value is IDictionary dictionary)
+                return "{" + string.Join(",", dictionary.Keys.Cast<object>().Select(k => ValueText(k) + ":" + ValueText(dictionary[k])).OrderBy(x => x, StringComparer.Ordinal)) + "}";
+            if (value is IEnumerable sequence) return "[" + string.Join(",", sequence.Cast<object>().Select(ValueText)) + "]";
+            if (value is IFormattable formattable) return formattable.ToString(null, System.Globalization.CultureInfo.InvariantCulture);
+            return value.ToString();
+        }
+
+        /// <summary>
+        /// The largest allowed difference for the member at path: the Epsilon of the first
+        /// precision option whose label matches the path, else maxDifference (double.MinValue when
+        /// nothing is configured).
+        /// </summary>
+        public static double GetMaxDifference(HashSet<PrecisionOptions> precisions, double maxDifference, string path, bool exact)
+        {
+            var match = precisions?.FirstOrDefault(p => p?.Label != null && (exact ? p.Label == path : MatchesPattern(path, p.Label)));
+            return match != null ? match.Epsilon : maxDifference;
+        }
+
+        /// <summary>
+        /// The number of decimals compared for the member at path: the Limit of the first limit
+        /// option whose title matches the path, else decimals (int.MaxValue when nothing is
+        /// configured).
+        /// </summary>
+        /// <summary>Rounds to the given number of decimals (the diff's precision rules).</summary>
+        public static double RoundTo(double value, int decimals) => Math.Round(value, Math.Max(0, Math.Min(15, decimals)));
+
+        public static int GetPrecision(HashSet<LimitOptions> limits, int decimals, string path)
+        {
+            var match = limits?.FirstOrDefault(l => l?.Title != null && MatchesPattern(path, l.Title));
+            return match != null ? match.Limit : decimals;
+        }
+    }
+}
