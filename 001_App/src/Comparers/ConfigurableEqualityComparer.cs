@@ -34,8 +34,8 @@ namespace Comparers
             {
                 // Both records are reduced to key strings under the same KeyComparer and
                 // IgnoreCase settings, and equality is decided on those strings.
-                aHashString = Diagnostics.Cloner.xa91069147f9bd924(xa, KeyComparer, IgnoreCase);
-                bHashString = Diagnostics.Cloner.xa91069147f9bd924(xb, KeyComparer, IgnoreCase);
+                aHashString = Diagnostics.Cloner.ComputeHash(xa, KeyComparer, IgnoreCase);
+                bHashString = Diagnostics.Cloner.ComputeHash(xb, KeyComparer, IgnoreCase);
 
 
                 // With ResolveReferences set, each entity gets its computed key attached to Origin
@@ -56,14 +56,14 @@ namespace Comparers
         {
             // Hashing always passes false for case handling, while Equals honours IgnoreCase.
             if (a is App.Contracts3.IRecord)
-                return Diagnostics.Cloner.xa91069147f9bd924(a as App.Contracts3.IRecord, KeyComparer, false).GetHashCode();
+                return Diagnostics.Cloner.ComputeHash(a as App.Contracts3.IRecord, KeyComparer, false).GetHashCode();
             else
                 return a?.GetHashCode() ?? 0;
         }
 
         private T0 AttachKey<T0>(T0 a, string key) where T0 : App.Contracts3.IEntity 
         {
-            a.Origin.x451c1b64ecd96eff(new App.Contracts3.LabelledItem{Caption = key});
+            a.Origin.AddOrReplace(new App.Contracts3.LabelledItem{Caption = key});
             return a;
         }
     }

@@ -84,7 +84,7 @@ namespace Diffing
                 Enabled = includeNullProperties,
                 Sampled = includeCollectionTypes,
                 Sampler = new DefaultQuery {
-                    WeakTextReferenceValues = assemblyQualifiedClassNames
+                    EntityTypes = assemblyQualifiedClassNames?.Select(name => Type.GetType(name)).Where(type => type != null).ToList() ?? new List<Type>()
                 }
             };
 

@@ -1,0 +1,34 @@
+using App.Contracts3;
+using Diffing;
+using Xunit;
+
+namespace Tests.Part001
+{
+    public class Part001LibDiffingTests
+    {
+        public class Pipe
+        {
+            public string Name { get; set; }
+            public double Length { get; set; }
+        }
+
+        [Fact]
+        public void DifferencesAreGroupedByMemberAndSmallNumericChangesStayWithinTolerance()
+        {
+            var original = new Pipe { Name = "a", Length = 1.00 };
+            var modified = new Pipe { Name = "b", Length = 1.04 };
+
+            var all = original.GroupDifferences(modified);
+            Assert.Equal(2, all.Count);
+            Assert.Equal("a", all["Name"].Item1);
+            Assert.Equal(1.04, all["Length"].Item2);
+
+            // A maximum difference of 0.05 lets the length change pass; the name still differs.
+            var tolerant = original.GroupDifferences(modified, new DefaultQuery { Weight = 0.05 });
+            Assert.Single(tolerant);
+            Assert.True(tolerant.ContainsKey("Name"));
+            Assert.False(original.IsDeepEqual(modified));
+            Assert.True(original.IsDeepEqual(new Pipe { Name = "a", Length = 1.00 }));
+        }
+    }
+}
