@@ -82,6 +82,27 @@ namespace Diagnostics
             return value.ToString();
         }
 
+        /// <summary>The records logged in this session (messages and ready-made records).</summary>
+        public static List<object> GetItems() => GetRecords().Cast<object>().ToList();
+
+        /// <summary>The folder of the add-in's assembly, where its resource files lie.</summary>
+        public static string GetBaseDirectory() => System.IO.Path.GetDirectoryName(typeof(Cloner).Assembly.Location);
+
+        /// <summary>The folder searched for assemblies with attributed transform handlers.</summary>
+        public static string GetDefaultDirectory() => GetBaseDirectory();
+
+        /// <summary>The public static methods of the add-in's assemblies.</summary>
+        public static List<MethodInfo> GetLoadedMethods() => GetAllMethods();
+
+        /// <summary>
+        /// The marker stored with each written document: the writing assembly's name and version.
+        /// </summary>
+        public static string GetTypeMarker()
+        {
+            var name = typeof(Cloner).Assembly.GetName();
+            return name.Name + " " + name.Version;
+        }
+
         /// <summary>
         /// The largest allowed difference for the member at path: the Epsilon of the first
         /// precision option whose label matches the path, else maxDifference (double.MinValue when

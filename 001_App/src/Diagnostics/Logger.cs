@@ -13,7 +13,7 @@ namespace Diagnostics
     /// records of the current command are read back through <see cref="Cloner.GetRecords"/>; the
     /// ribbon shows errors and warnings after a command. Listeners get each record as it is added.
     /// </summary>
-    public static class Logger
+    public static partial class Logger
     {
         private static readonly List<TimestampedRecord> records = new List<TimestampedRecord>();
 
