@@ -34,6 +34,7 @@ namespace StateHolders
     {
         public virtual Vector3D Link { get; set; } = new Vector3D();
         public virtual DocumentConfig Channel { get; set; } = new DocumentConfig();
+        public virtual DocumentConfig Config { get => Channel; set => Channel = value; }
     }
 
     public class SinkHolder : ISeqHolder, IRecord

@@ -5,8 +5,8 @@ namespace Geometry2
   /// </summary>
   public enum Lane
   {
-    Value0 = 0,
-    Value1 = 1,
+    Default = 0,
+    Endpoint = 1,
     Value2 = 2,
   }
 }

@@ -9,6 +9,9 @@ namespace Geometry2
         public virtual IComparable Key { get; }
         public virtual IComparable Label5 { get; }
         public virtual double Weight { get; }
+        IComparable IMeasureTagged.TagLabel => Key;
+        IComparable IMeasureLabeled.Label => Label5;
+        double IMeasure.MeasureValue => Weight;
 
         public SortKeyBase(IComparable key, IComparable label, double weight)
         {

@@ -5,10 +5,10 @@ namespace Geometry2
   /// </summary>
   public enum Stage
   {
-    Value0 = 0,
-    Value1 = 1,
-    Value2 = 2,
-    Value3 = 3,
-    Value4 = 4,
+    Default = 0,
+    Projection = 1,
+    Closest = 2,
+    Section = 3,
+    Given = 4,
   }
 }

@@ -5,8 +5,8 @@ namespace Model
   /// </summary>
   public enum BindingKind
   {
-    Value0 = 0,
-    Value1 = 1,
+    Default = 0,
+    Linear = 1,
     Value2 = 2,
     Value3 = 3
   }

@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using App.Contracts3;
 using App.Graph2;
+using Conversion;
 using App.Settings2;
 
 namespace Models

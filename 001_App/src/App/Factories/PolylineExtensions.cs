@@ -6,6 +6,7 @@ using Geometry;
 using Geometry2;
 using App.Parsing;
 using Mechanics;
+using Frame2 = Mechanics.Frame2;
 using Resources;
 
 namespace App.Factories

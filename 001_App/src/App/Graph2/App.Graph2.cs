@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using App.Contracts3;
 using App.Settings2;
-using x4601eddca92b1660;
+using Conversion;
 using System.Diagnostics;
 
 #pragma warning disable 1591

@@ -12,6 +12,7 @@ using App.Curves;
 using Conversion;
 using Models;
 using Model;
+using Element2 = Geometry.Element2;
 
 namespace App.Graph2
 {
@@ -181,6 +182,9 @@ namespace Model
     /// </summary>
     public class DocumentRecord : EntityBase, IPivotBinding, IEntity, IRecord, ConversionInput, Contact, IDescribable, IEditable
     {
+        Curve2 IPivotBinding.Pivot { get => Header; set => Header = value; }
+        AbstractTypeRule IPivotBinding.Extent { get => Footer; set => Footer = value; }
+
         /// <summary>
         /// Прямая линия X на графике.
         /// </summary>
@@ -195,6 +199,9 @@ namespace Model
 
     public class ReportRecord : EntityBase, IPivotBinding, IEntity, IRecord, ConversionInput, Contact, IDescribable, IEditable
     {
+        Curve2 IPivotBinding.Pivot { get => Body; set => Body = value; }
+        AbstractTypeRule IPivotBinding.Extent { get => Signature; set => Signature = value; }
+
         /// <summary>
         /// Прямая линия X на графике.
         /// </summary>
@@ -209,6 +216,9 @@ namespace Model
 
     public class InvoiceRecord : EntityBase, IPivotBinding, IEntity, IRecord, ConversionInput, Contact, IDescribable, IEditable
     {
+        Curve2 IPivotBinding.Pivot { get => Title; set => Title = value; }
+        AbstractTypeRule IPivotBinding.Extent { get => Notes; set => Notes = value; }
+
         /// <summary>
         /// Линия тренда
         /// </summary>
@@ -227,6 +237,9 @@ namespace Model
 
     public class ShipmentRecord : EntityBase, IPivotBinding, IEntity, IRecord, ConversionInput, Contact, IDescribable, IEditable
     {
+        Curve2 IPivotBinding.Pivot { get => Summary; set => Summary = value; }
+        AbstractTypeRule IPivotBinding.Extent { get => Details; set => Details = value; }
+
         /// <summary>
         /// Линия тренда
         /// </summary>
@@ -245,6 +258,8 @@ namespace Model
 
     public class ContractRecord : EntityBase, IParentBinding, IEntity, IRecord, ConversionInput, IPersistable, IDescribable, IEditable
     {
+        Element2 IParentBinding.Parent { get => Start; set => Start = value; }
+
         /// <summary>
         /// Ось X
         /// </summary>
@@ -276,6 +291,11 @@ namespace Model
     /// </summary>
     public class OrderRecord : EntityBase, IBindingSet, IEntity, IRecord, ConversionInput, IPersistable, IDescribable, IEditable
     {
+        BindingKind IBindingSet.Kind { get => Status; set => Status = value; }
+        List<IParentBinding> IBindingSet.Children { get => Items; set => Items = value; }
+        ConvertedValue IBindingSet.Placement { get => Target; set => Target = value; }
+        Element2 IBindingSet.Root { get => Origin15; set => Origin15 = value; }
+
         /// <summary>
         /// Ось X
         /// </summary>
@@ -342,6 +362,9 @@ namespace Model
     /// </summary>
     public class LedgerEntry : EntityBase, IPivotBinding, IEntity, IRecord, ConversionInput, Contact, IDescribable, IEditable
     {
+        Curve2 IPivotBinding.Pivot { get => Debit; set => Debit = value; }
+        AbstractTypeRule IPivotBinding.Extent { get => Credit; set => Credit = value; }
+
         /// <summary>
         /// Прямая линия X на графике.
         /// </summary>
@@ -383,6 +406,11 @@ namespace Model
     /// </summary>
     public class ReceiptRecord : EntityBase, IBindingSet, IEntity, IRecord, ConversionInput, IPersistable, IDescribable, IEditable
     {
+        BindingKind IBindingSet.Kind { get => State; set => State = value; }
+        List<IParentBinding> IBindingSet.Children { get => Lines; set => Lines = value; }
+        ConvertedValue IBindingSet.Placement { get => Secondary; set => Secondary = value; }
+        Element2 IBindingSet.Root { get => Primary; set => Primary = value; }
+
         /// <summary>
         /// Ось X
         /// </summary>
@@ -422,6 +450,8 @@ namespace Model
     /// </summary>
     public class BatchRecord : EntityBase, IMemberBinding, IEntity, IRecord, ConversionInput, IEditable
     {
+        List<Element3> IMemberBinding.Members { get => Records; set => Records = value; }
+
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private List<Element3> records = new List<Element3>();
@@ -436,6 +466,8 @@ namespace Model
     /// </summary>
     public class NoteRecord : EntityBase, IParentBinding, IEntity, IRecord, ConversionInput, IPersistable, IDescribable
     {
+        Element2 IParentBinding.Parent { get => Ticket; set => Ticket = value; }
+
         /// <summary>
         /// Ось X
         /// </summary>
@@ -449,6 +481,11 @@ namespace Model
     /// </summary>
     public class PaymentRecord : EntityBase, IBindingSet, IEntity, IRecord, ConversionInput, IPersistable, IDescribable, IEditable
     {
+        BindingKind IBindingSet.Kind { get => Phase; set => Phase = value; }
+        List<IParentBinding> IBindingSet.Children { get => Entries; set => Entries = value; }
+        ConvertedValue IBindingSet.Placement { get => Receipt; set => Receipt = value; }
+        Element2 IBindingSet.Root { get => Issuer; set => Issuer = value; }
+
         /// <summary>
         /// Ось X
         /// </summary>
@@ -486,6 +523,8 @@ namespace Model
 
     public class RefundRecord : EntityBase, IParentBinding, IEntity, IRecord, ConversionInput, IPersistable, IDescribable, IEditable
     {
+        Element2 IParentBinding.Parent { get => Recipient; set => Recipient = value; }
+
         /// <summary>
         /// Ось X
         /// Единица X

@@ -8,6 +8,6 @@ namespace Model.Internals
   /// </summary>
   internal interface IRefHolder : IRecord
   {
-    Vector3D Reference { get; set; }
+    Vector3D Link { get; set; }
   }
 }

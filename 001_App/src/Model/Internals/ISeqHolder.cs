@@ -8,6 +8,6 @@ namespace Model.Internals
   /// </summary>
   internal interface ISeqHolder : IRecord
   {
-    LineSegment Sequence { get; set; }
+    LineSegment Sink { get; set; }
   }
 }

@@ -305,8 +305,10 @@ namespace Model.Layout
 			}
 		}
 	}
-	public class ProjectItem : App.Contracts3.EntityBase, Model.Nodes.ITargeted, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Storage.IStorable, Records4.IPersistable, Records4.IDescribable
+	public class ProjectItem : App.Contracts3.EntityBase, Model.Nodes.ITargeted, App.Contracts3.IEntity, App.Contracts3.IRecord, Storage.IStorable, Records4.IPersistable, Records4.IDescribable
 	{
+		Geometry.Curve2 Model.Nodes.ITargeted.Target { get => Node; set => Node = value; }
+
 		/// <summary>
 		/// Node starts null; a ProjectItem has no geometry until it is assigned.
 		/// </summary>
@@ -484,8 +486,10 @@ namespace Model.Layout
 			}
 		}
 	}
-	public class ProjectItemLink : App.Contracts3.EntityBase, Model.Nodes.ITargeted, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Storage.IStorable, Records4.IPersistable, Records4.IDescribable
+	public class ProjectItemLink : App.Contracts3.EntityBase, Model.Nodes.ITargeted, App.Contracts3.IEntity, App.Contracts3.IRecord, Storage.IStorable, Records4.IPersistable, Records4.IDescribable
 	{
+		Geometry.Curve2 Model.Nodes.ITargeted.Target { get => Target3; set => Target3 = value; }
+
 		/// <summary>
 		/// Target3 and Link both start null and are set independently, so either may be present
 		/// without the other.

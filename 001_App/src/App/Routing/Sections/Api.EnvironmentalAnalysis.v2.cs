@@ -6,6 +6,8 @@ using Diagnostics;
 using Geometry;
 using Geometry2;
 using Model.Tags;
+using Frame2 = Geometry2.Frame2;
+using Stage = Geometry2.Stage;
 using Resources;
 
 namespace App.Routing.Sections
