@@ -40,6 +40,15 @@ namespace Diagnostics
         }
 
         /// <summary>
+        /// The components of the given type that an entity carries in its Origin.
+        /// </summary>
+        public static List<Attribute2> FindMembers(IEntity entity, Type type)
+        {
+            if (entity?.Origin == null || type == null) return new List<Attribute2>();
+            return entity.Origin.Where(item => item != null && type.IsInstanceOfType(item)).ToList();
+        }
+
+        /// <summary>
         /// A hash of the record's public property values: members named in the query's excluded or
         /// forbidden tags are left out, and with checkMembersBy only the included tags count when
         /// there are any. The identity members an entity base holds (id, origin, tags, extras) are

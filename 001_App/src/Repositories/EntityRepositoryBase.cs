@@ -680,7 +680,7 @@ namespace Repositories
                     // otherwise. Without IsDirty, every matched entity is rewritten.
                     if (Features.IsDirty)
                     {
-                        QueryConfig query = state?.Counter?.cte;
+                        QueryConfig query = state?.Counter?.Sampler;
                         if (query == null)
                             query = new DefaultQuery();
                         IEqualityComparer<TEntity> configured = new ConfigurableEqualityComparer<TEntity>(query);

@@ -254,7 +254,7 @@ namespace App.Creation
 
             var doOnly = @this.Values.Where(c => c.Key.IsAssignableFrom( entryType ));
             if(doOnly.Any()) return doOnly.First().Value as IEqualityComparer<A>;
-            else if(ctx != null && ctx.IsVisible) return new ConfigurableEqualityComparer<A>( ctx.Counter.Value );
+            else if(ctx != null && ctx.IsVisible) return new ConfigurableEqualityComparer<A>( ctx.Counter.Sampler );
             else return EqualityComparer<A>.Default;
         }
 

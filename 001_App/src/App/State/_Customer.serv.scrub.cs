@@ -15,6 +15,8 @@ namespace App.State
 
         #region Properties
 
+        object App.Contracts3.IValueHolder.Value { get => Payload; set => Payload = value; }
+
         public virtual object Payload
         {
             get => _payload;
