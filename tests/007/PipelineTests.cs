@@ -1,0 +1,26 @@
+using System.Linq;
+using Model;
+using x22e585460b2c5857;
+using Xunit;
+
+/// <summary>The placement pipeline's sorting run over a layer: the floor and crossing items are resolved
+/// by the point items inside their boxes, and only resolved items come back.</summary>
+public class Part007PipelineTests
+{
+    private static Anchor Box(double x0, double y0, double x1, double y1)
+        => new Anchor { Min = new Caption { X = x0, Y = y0 }, Max = new Caption { X = x1, Y = y1 } };
+
+    [Fact]
+    public void RunReturnsTheItemsThatHoldAPoint()
+    {
+        var floor = new PlainGraphItem { Parent = Box(0, 0, 10, 10) };
+        var crossing = new DefaultGraphItem { Parent = Box(20, 20, 21, 21) };
+        var point = new RangedItem { Parent = Box(4, 4, 5, 5) };
+        var layer = new Layer { Lights = { floor }, Sprites = { crossing }, Cameras = { point } };
+
+        var results = Pipeline.DataLoader.Run(layer).GetAwaiter().GetResult();
+
+        Assert.Equal(new GraphItem[] { floor }, results.Keys.ToArray());
+        Assert.Equal(1.0, results[floor].Value);
+    }
+}
