@@ -18,6 +18,7 @@ using Models5;
 using Reflection.Documentation;
 using Repositories;
 using Resources;
+using TypeFilter = App.Queries.TypeFilter;
 
 namespace ObjectDiffing
 {
