@@ -139,7 +139,7 @@ namespace App.FileModel
     /// <summary>
     /// IsActive defaults to false in any implementation that does not set it.
     /// </summary>
-    public interface INamedSource : App.Binding.DataNode, App.Contracts3.IRecord
+    public interface INamedSource : App.Contracts3.DataNode, App.Contracts3.IRecord
     {
         string Title
         {

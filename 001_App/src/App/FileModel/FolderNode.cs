@@ -19,6 +19,16 @@ namespace App.FileModel
 		public virtual DateTime ChangedAt { get; set; }
 		public virtual string FullPath { get; set; }
 		public virtual List<object> Children { get; set; } = new List<object>();
+		FolderNode IFileInfo.Kind { get => Parent; set => Parent = value; }
+		string IFileInfo.Path { get => FullPath; set => FullPath = value; }
+		bool? IFileInfo.IsReadOnlyFlag { get => IsExpanded; set => IsExpanded = value; }
+		FileAttributes IFileInfo.Attributes { get => Attributes4; set => Attributes4 = value; }
+		DateTime IFileInfo.Created { get => CreatedAt; set => CreatedAt = value; }
+		DateTime IFileInfo.Modified { get => ModifiedAt; set => ModifiedAt = value; }
+		int IFileInfo.Size { get => Level; set => Level = value; }
+		public virtual string Owner { get; set; }
+		List<object> IObjectList.Entries { get => Children; set => Children = value; }
+		public virtual int Index { get; set; }
 
 		#region Implicit Convert
 		/// <summary>

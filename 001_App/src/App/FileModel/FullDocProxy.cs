@@ -19,6 +19,8 @@ namespace App.FileModel
         /// Starts as an empty list, so callers can add children without a null check.
         /// </summary>
         public virtual List<object> Children { get; set; } = new List<object>();
+        string INamed.Name5 { get => Directory; set => Directory = value; }
+        List<object> IObjectList.Entries { get => Children; set => Children = value; }
         
         public override string ToString() => Path.Combine(Directory ?? StringTable.Text010(), Description ?? StringTable.Text010());
 
@@ -33,6 +35,8 @@ namespace App.FileModel
         public override string Description { get; set; }
         
         public virtual List<object> Children { get; set; } = new List<object>();
+        string INamed.Name5 { get => Directory; set => Directory = value; }
+        List<object> IObjectList.Entries { get => Children; set => Children = value; }
 
         public override string ToString() => Path.Combine(Directory ?? StringTable.Text010(), Description ?? StringTable.Text010());
 

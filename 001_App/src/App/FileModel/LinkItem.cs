@@ -21,6 +21,13 @@ namespace App.FileModel
 		public virtual int Level { get; set; } = -1;
 		public virtual int Depth { get; set; } = -1;
 		public virtual List<object> Filters { get; set; } = new List<object>();
+		Category2 ICategorized.CategoryRef { get => Kind; set => Kind = value; }
+		string ITagged.Tag { get => Location; set => Location = value; }
+		bool ITagged.IsTagged { get => Recursive; set => Recursive = value; }
+		List<object> ITagged.Tags { get => Filters; set => Filters = value; }
+		int IScoredCategory.Score { get => Level; set => Level = value; }
+		bool IScoredCategory.IsScored { get => Overwrite; set => Overwrite = value; }
+		int IRankedCategory.Rank { get => Depth; set => Depth = value; }
 
 		#region Implicit Convert
 		public static implicit operator LinkItem(string a)

@@ -19,6 +19,11 @@ namespace App.FileModel
 		/// </summary>
 		public virtual int MaxDepth { get; set; } = -1;
 		public virtual List<object> Filters { get; set; } = new List<object>();
+		Category2 ICategorized.CategoryRef { get => Kind; set => Kind = value; }
+		string ITagged.Tag { get => Location; set => Location = value; }
+		bool ITagged.IsTagged { get => IsRecursive; set => IsRecursive = value; }
+		List<object> ITagged.Tags { get => Filters; set => Filters = value; }
+		int IRankedCategory.Rank { get => MaxDepth; set => MaxDepth = value; }
 
 		#region Implicit Convert
 		/// <summary>

@@ -11,6 +11,9 @@ namespace App.FileModel
         public string Label { get; set; }
         public string Value { get; set; }
         public bool Visible { get; set; } = true;
+        string INamedSource.Title { get => Label; set => Label = value; }
+        string INamedSource.Description { get => Value; set => Value = value; }
+        bool INamedSource.IsActive { get => Visible; set => Visible = value; }
         public bool Locked { get; set; } = false;
     }
 }

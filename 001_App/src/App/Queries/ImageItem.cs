@@ -92,6 +92,9 @@ public partial class ImageItem : EntityBase
 		private object payload;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private Bitmap CdZ;
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private string label;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
