@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Geometry;
 using Model.Switches;
+using Slicing;
 using App.Geometry;
 
 namespace Clipping

@@ -27,6 +27,12 @@ namespace App.Geometry
 
         public static Pose GetPolylinePose(this Polyline polyline) => FitPlane(polyline);
 
+        /// <summary>The plane points are flattened onto: the plane fitted through them.</summary>
+        public static Pose GetFlatteningPose(this List<Vector3D> points, double tolerance = 1e-6) => FitPlane(points, tolerance);
+
+        /// <summary>The plane of a closed polyline: the plane fitted through its corners.</summary>
+        public static Pose GetAnyPlaneOfPolyLoop(this Polyline polyline, double tolerance = 1e-6) => FitPlane(polyline.Corners, tolerance);
+
         public static Pose x7fe28f43bd307199(this List<Vector3D> points, double tolerance = 1e-6) => FitPlane(points, tolerance);
 
         public static Pose x7fe28f43bd307199(this ConstraintGroup group, double tolerance = 1e-6) => FitPlane(group, tolerance);

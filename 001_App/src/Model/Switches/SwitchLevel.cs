@@ -5,10 +5,10 @@ namespace Model.Switches
   /// </summary>
   public enum SwitchLevel
   {
-    Value0 = 0,
-    Value1 = 1,
-    Value2 = 2,
-    Value3 = 3,
-    Value4 = 4,
+    ClosedPolygon = 0,
+    ClosedLine = 1,
+    OpenButt = 2,
+    OpenSquare = 3,
+    OpenRound = 4,
   }
 }

@@ -5,10 +5,10 @@ namespace Model.Switches
   /// </summary>
   public enum SwitchMode
   {
-    Value0 = 0,
-    Value1 = 1,
-    Value2 = 2,
-    Value3 = 3,
-    Value4 = 4,
+    None = 0,
+    Intersection = 1,
+    Union = 2,
+    Difference = 3,
+    Xor = 4,
   }
 }

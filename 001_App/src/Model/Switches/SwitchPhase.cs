@@ -5,9 +5,9 @@ namespace Model.Switches
   /// </summary>
   public enum SwitchPhase
   {
-    Value0 = 0,
-    Value1 = 1,
-    Value2 = 2,
-    Value3 = 3,
+    EvenOdd = 0,
+    NonZero = 1,
+    Positive = 2,
+    Negative = 3,
   }
 }

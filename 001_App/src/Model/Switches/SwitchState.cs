@@ -5,9 +5,9 @@ namespace Model.Switches
   /// </summary>
   public enum SwitchState
   {
-    Value0 = 0,
-    Value1 = 1,
-    Value2 = 2,
-    Value3 = 3,
+    Miter = 0,
+    Square = 1,
+    Bevel = 2,
+    Round = 3,
   }
 }
