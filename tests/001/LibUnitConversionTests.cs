@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using App.Graph2;
+using Measurement.Aggregation;
 using Settings.Options;
 using UnitConversions;
 using Xunit;
@@ -16,6 +19,17 @@ namespace Tests.Part001
             Assert.True(double.IsNaN(double.NaN.ConvertAccelerationFromNamedUnit(ViewFilterMode.Mode3)));
             // Volume: one cubic foot is 0.0283168 cubic metres.
             Assert.Equal(0.0283168, 1.0.ConvertUnit7ToUnit11(), 6);
+        }
+
+        [Fact]
+        public void SeriesWeightsAreScaledToSumToOne()
+        {
+            var nodes = new List<Node> { new Node(), new Node(), new Node() };
+            var weighted = SeriesConversions.ToWeighted(nodes, new[] { 2.0, 3.0, 5.0 });
+            Assert.Equal(0.2, weighted.Weights[0], 12);
+            Assert.Equal(0.3, weighted.Weights[1], 12);
+            Assert.Equal(0.5, weighted.Weights[2], 12);
+            Assert.Null(SeriesConversions.ToWeighted(nodes, new[] { 1.0 }));
         }
     }
 }

@@ -1,7 +1,7 @@
 namespace App.Graph2
 {
     /// <summary>
-    /// Marker of the option and strength records that a node links to.
+    /// The option and strength records that a node links to (entities: their Name names the node).
     /// </summary>
-    public interface Element2 { }
+    public interface Element2 : App.Contracts3.IEntity { }
 }
