@@ -125,6 +125,7 @@ namespace ChartModel
     /// </summary>
     public class TickColorMap : App.Contracts3.EntityBase, IPalette, App.Contracts3.IEntity, App.Contracts3.IRecord
     {
+        SortedDictionary<decimal, System.Drawing.Color> IPalette.PriceColors { get => ColorMap; set => ColorMap = value; }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private SortedDictionary<decimal,System.Drawing.Color> colorMap = new SortedDictionary<decimal,System.Drawing.Color>();
 
@@ -137,6 +138,7 @@ namespace ChartModel
 
     public class SecondaryColorMap : App.Contracts3.EntityBase, IPalette, App.Contracts3.IEntity, App.Contracts3.IRecord
     {
+        SortedDictionary<decimal, System.Drawing.Color> IPalette.PriceColors { get => ColorMap; set => ColorMap = value; }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private SortedDictionary<decimal, System.Drawing.Color> colorMap = new SortedDictionary<decimal, System.Drawing.Color>();
 
@@ -149,6 +151,7 @@ namespace ChartModel
 
     public class LineStyle : ITinted, App.Contracts3.IRecord
     {
+        System.Drawing.Color ITinted.Tint { get => LineColor; set => LineColor = value; }
         public virtual Geometry.Curve2 Data
         {
             get => data;
@@ -183,6 +186,7 @@ namespace ChartModel
 
     public class SeriesStyle : ITinted, App.Contracts3.IRecord
     {
+        System.Drawing.Color ITinted.Tint { get => FillColor; set => FillColor = value; }
         public virtual Geometry.Component Data
         {
             get => data;
@@ -302,6 +306,7 @@ namespace ChartModel
 
     public class PointStyle : Geometry.Component, App.Contracts3.IRecord, Records4.IComponent, Records4.IDescribable, ITinted
     {
+        System.Drawing.Color ITinted.Tint { get => PointColor; set => PointColor = value; }
         public virtual Geometry.Vector3D Point
         {
             get => point;
@@ -334,6 +339,7 @@ namespace ChartModel
 
     public class LabelStyle : ITinted, App.Contracts3.IRecord
     {
+        System.Drawing.Color ITinted.Tint { get => BackColor; set => BackColor = value; }
         public virtual string Text
         {
             get => text;

@@ -19,6 +19,7 @@ namespace App.Contracts
         /// page.
         /// </summary>
         public virtual      string          Title { get => _title; set => _title = value; }
+        string IDisplayable.Caption { get => Title; set => Title = value; }
         /// <summary>
         /// Each instance builds its own Interval objects, so changing one ScaleOptions' range does
         /// not touch another's defaults.
@@ -39,6 +40,7 @@ namespace App.Contracts
         public virtual System.Collections.Generic.List<string> Labels { get => _labels;  set => _labels = value; }
         public virtual System.Collections.Generic.List<object> Values { get => _values;  set => _values = value; }
         public virtual string Caption2 { get => _caption2;  set => _caption2 = value; } 
+        string IDisplayable.Caption { get => Caption2; set => Caption2 = value; }
         #endregion
         #region Constructors
         public LabelSet()

@@ -201,6 +201,8 @@ namespace Diagram.Model
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] //if I use virtual fields than all this properties will only be there to permit calling base. members from other classes.    
         private Configuration2.DefaultOptions source = null;
         public virtual DefaultOptions Source { get => source; set => source = value; }
+        List<PathSegment> ICollectionHolder<PathSegment, DefaultOptions>.Items { get => Items2; set => Items2 = value; }
+        DefaultOptions ICollectionHolder<PathSegment, DefaultOptions>.Owner { get => Source; set => Source = value; }
     }
 
     /// <summary>
@@ -253,6 +255,8 @@ namespace Diagram.Model
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] //if I use virtual fields than all this properties will only be there to permit calling base. members from other classes.    
         private Configuration2.LineOptions target = null;
         public virtual LineOptions Target { get => target; set => target = value; }
+        List<List<Curve2>> IGroupedCollection<Curve2, LineOptions>.Groups { get => Paths; set => Paths = value; }
+        LineOptions IGroupedCollection<Curve2, LineOptions>.Owner { get => Target; set => Target = value; }
     }
     /// <summary>
     /// Same as PathGroup, but with a flat list of curves, all sharing the one Target.
@@ -266,6 +270,8 @@ namespace Diagram.Model
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] //if I use virtual fields than all this properties will only be there to permit calling base. members from other classes.    
         private Configuration2.LineOptions target = null;
         public virtual LineOptions Target { get => target; set => target = value; }
+        List<Curve2> ICollectionHolder<Curve2, LineOptions>.Items { get => Curves; set => Curves = value; }
+        LineOptions ICollectionHolder<Curve2, LineOptions>.Owner { get => Target; set => Target = value; }
     }
 
     /// <summary>
@@ -343,6 +349,8 @@ namespace Diagram.Model
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] //if I use virtual fields than all this properties will only be there to permit calling base. members from other classes.    
         private Configuration2.FlagOptions target = null;
         public virtual FlagOptions Target { get => target; set => target = value; }
+        List<List<Cell>> IGroupedCollection<Cell, FlagOptions>.Groups { get => Rows; set => Rows = value; }
+        FlagOptions IGroupedCollection<Cell, FlagOptions>.Owner { get => Target; set => Target = value; }
     }
     /// <summary>
     /// A flat form of CellGrid. All cells share one FlagOptions target, which is null until it is
@@ -357,6 +365,8 @@ namespace Diagram.Model
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] //if I use virtual fields than all this properties will only be there to permit calling base. members from other classes.    
         private Configuration2.FlagOptions target = null;
         public virtual FlagOptions Target { get => target; set => target = value; }
+        List<Cell> ICollectionHolder<Cell, FlagOptions>.Items { get => Cells; set => Cells = value; }
+        FlagOptions ICollectionHolder<Cell, FlagOptions>.Owner { get => Target; set => Target = value; }
     }
 
     /// <summary>
@@ -419,6 +429,9 @@ namespace Diagram.Model
         private Block2 block = null;
 
         public virtual Block2 Block { get => block; set => block = value; }
+        Network2 ISharedSettings.Primary { get => Brush; set => Brush = value; }
+        Block2 ISharedSettings.Secondary { get => Block; set => Block = value; }
+        bool ISharedSettings.IsEnabled { get => Visible; set => Visible = value; }
     }
 
     /// <summary>

@@ -440,6 +440,12 @@ namespace Geo.AngleUnits
     public class ValueHolder : App.Metrics2.INoted, App.Contracts3.IRecord
     {
         #region Properties
+        string App.Metrics2.INoted.Text { get => Name; set => Name = value; }
+        string App.Metrics2.INoted.Caption { get => Label; set => Label = value; }
+        object App.Metrics2.INoted.Data { get => Value; set => Value = value; }
+        object App.Metrics2.INoted.Extra { get => DefaultValue; set => DefaultValue = value; }
+        string App.Metrics2.INoted.Hint { get => Category; set => Category = value; }
+
 
         private string _name;
         public virtual string Name

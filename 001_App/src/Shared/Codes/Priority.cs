@@ -7,6 +7,8 @@ namespace Shared.Codes
     public enum Priority
     {
         Value1 = 1,
+        // The name the chart options give their first value.
+        Normal = Value1,
         Value2 = 2,
         Value3 = 3
     }
