@@ -5,7 +5,7 @@ namespace Model.Tags
   /// </summary>
   public enum TagLevel
   {
-    Value0 = 0,
+    Default = 0,
     Value1 = 1,
     Value2 = 2,
     Value3 = 3,

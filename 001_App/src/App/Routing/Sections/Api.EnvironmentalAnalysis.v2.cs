@@ -162,10 +162,10 @@ namespace App.Routing.Sections
                 GeometryFactory.PlaneFromPoints(node.Primary.Config.Target, upward, lateral);
 
             var matrix = GeometryFactory.FrameToMatrix(frame);
-            var outline = GeometryExtensions2.TransformPolyline(_settings.Origin10, matrix);
+            var outline = GeometryExtensions2.TransformBy(_settings.Origin10, matrix);
 
             // 获取当前格点格式化后的面体
-            var pose = GeometryExtensions.FitPose(outline, 1e-06);
+            var pose = GeometryExtensions.FitPlane(outline, 1e-06);
             pose.Normal = sunDirection;
 
             //阴影面体
