@@ -8,5 +8,6 @@ namespace Annotations5
     Value0 = 0,
     Value1 = 1,
     Value2 = 2,
+    Enabled = Value1,
   }
 }

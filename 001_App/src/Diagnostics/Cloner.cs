@@ -294,6 +294,14 @@ namespace Diagnostics
         /// <summary>The folder the add-in's assembly was loaded from.</summary>
         public static string GetAppDirectory() => Path.GetDirectoryName(typeof(Cloner).Assembly.Location);
 
+        /// <summary>
+        /// The root page of the add-in's documentation: the description of its assembly, under which
+        /// the per-type pages lie (ReflectionHelpers.BuildDocumentPath), or the add-in's folder when
+        /// the assembly has none.
+        /// </summary>
+        public static string GetDocumentationRoot() =>
+            typeof(Cloner).Assembly.GetCustomAttribute<AssemblyDescriptionAttribute>()?.Description is string root && root.Length > 0 ? root : GetAppDirectory();
+
         /// <summary>The file of the assembly that declares a type, a member or an object's type.</summary>
         public static string GetSourceFile(object value)
         {

@@ -48,7 +48,7 @@ namespace Diagnostics
 
         // Errors.
         public static void Error(string message) => Add(message, AccessMode.Write);
-        public static void LogError(this string message) => Add(message, AccessMode.Write);
+        public static void LogError(string message) => Add(message, AccessMode.Write);
         public static void LogError(Exception exception, string message) => AddError(message, exception);
         public static void LogException(Exception exception, string message) => AddError(message, exception);
         public static void ReportError(string message) => Add(message, AccessMode.Write);
@@ -71,7 +71,7 @@ namespace Diagnostics
         // Warnings.
         public static void Warn(string message) => Add(message, AccessMode.Append);
         public static void Warning(string message) => Add(message, AccessMode.Append);
-        public static void LogWarning(this string message) => Add(message, AccessMode.Append);
+        public static void LogWarning(string message) => Add(message, AccessMode.Append);
         public static void WarningLog(string message) => Add(message, AccessMode.Append);
         public static void WarningAdd(string message) => Add(message, AccessMode.Append);
         public static void AddWarning(string message) => Add(message, AccessMode.Append);
@@ -374,5 +374,15 @@ namespace Diagnostics
             if (method == null || !method.IsGenericMethodDefinition || method.GetGenericArguments().Length != array.Length) return null;
             return method.MakeGenericMethod(array);
         }
+    }
+
+    /// <summary>
+    /// The log calls that callers write on the message itself (<c>text.LogError()</c>); the plain
+    /// forms stay on <see cref="Logger"/>, where <c>using static</c> callers find them.
+    /// </summary>
+    public static class LogExtensions
+    {
+        public static void LogError(this string message) => Logger.LogError(message);
+        public static void LogWarning(this string message) => Logger.LogWarning(message);
     }
 }

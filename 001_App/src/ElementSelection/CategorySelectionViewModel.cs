@@ -96,9 +96,9 @@ namespace ElementSelection
 
             // With criteria present, only the listed categories that exist in this document
             // appear; without them, every built-in category does.
-            if (Scope?.Criteria?.Categories != null)
+            if (Scope?.Criteria?.ExcludeFilter != null)
             {
-                foreach (var bic in RevitExtensions2.ToCategories(Scope.Criteria.Categories))
+                foreach (var bic in RevitExtensions2.ToCategories(Scope.Criteria.ExcludeFilter))
                 {
                     if (_dictCats.ContainsKey(bic))
                     {

@@ -27,6 +27,7 @@ using System.Windows.Media;
 using System.Linq;
 using System.Collections.Generic;
 using System;
+using WpfDialog;
 
 public class CommandBrowser : ViewModelBase {
 	private ObservableCollection<ParameterSettings> _visibleItems;

@@ -12,6 +12,7 @@ using Catalog;
 using Diagnostics;
 using Geometry5;
 using Resources;
+using WpfDialog;
 using DataObject = Catalog.DataObject;
 
 namespace ElementSelection {

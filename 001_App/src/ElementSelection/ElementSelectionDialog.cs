@@ -26,7 +26,7 @@ namespace ElementSelection
         public System.Collections.Generic.List<Element> GetSelectedElements()
         {
 
-            return viewModel?.Selection.Elements;
+            return viewModel?.ResultPanel.FilteredElements;
         }
     }
 }

@@ -103,15 +103,15 @@ namespace ElementSelection
             {
                 Ids = CategoryFilterSource.GetSelectedIds().ToHashSet()
             };
-            var categoryFilter = this.Settings.Criteria.CategoryFilter;
-            var viewFilter = this.Settings.Criteria.ViewFilter;
-            var selectionFilter = this.Settings.Criteria.SelectionFilter;
+            var categoryFilter = this.Settings.Criteria.IncludeFilter;
+            var viewFilter = this.Settings.Criteria.IncludeRule;
+            var selectionFilter = this.Settings.Criteria.ExcludeRule;
 
             var filter = new ElementSelection2()
             {
                 Record = familysymbolFilter,
-                Conditions = new System.Collections.Generic.List<FilterRule2>() { idFilter, categoryFilter, viewFilter, selectionFilter },
-                Selection = Settings.Criteria.SelectionMode
+                FilterRules = new System.Collections.Generic.List<FilterRule2>() { idFilter, categoryFilter, viewFilter, selectionFilter },
+                Selection = Settings.Criteria.ExcludeCondition
             };
             Elements.AddRange(RevitDocumentExtensions.CollectElementsInScope(this.Document, filter, true, true, false));
         }

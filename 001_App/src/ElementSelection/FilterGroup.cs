@@ -158,7 +158,7 @@ namespace ElementSelection
         /// Categories that add the host entries when any element in the selection belongs to one of
         /// them.
         /// </summary>
-        private HashSet<BuiltInCategory> worksetDependentCategories = RibbonHelpers.RevitExtensions2.GetCategories(
+        private HashSet<BuiltInCategory> worksetDependentCategories = RevitHelpers.RevitExtensions2.GetCategories(
             new List<Bucket>()
             {
                 Bucket.Architecture,
@@ -576,10 +576,10 @@ namespace ElementSelection
             if (!multiCategoryTag.IsLocked) return;
 
             // Only these four properties change the filter. Any other property change is ignored.
-            if (eventArgs.PropertyName == nameof(multiCategoryTag.dependentParameters) ||
-                eventArgs.PropertyName == nameof(multiCategoryTag.ParameterContents) ||
-                eventArgs.PropertyName == nameof(multiCategoryTag.ParameterFamilies) ||
-                eventArgs.PropertyName == nameof(multiCategoryTag.DimensionType))
+            if (eventArgs.PropertyName == nameof(multiCategoryTag.SelectedEntry) ||
+                eventArgs.PropertyName == nameof(multiCategoryTag.SelectedSpec) ||
+                eventArgs.PropertyName == nameof(multiCategoryTag.SearchText) ||
+                eventArgs.PropertyName == nameof(multiCategoryTag.SelectedUnit))
                 _sideEffectActionHandler.Invoke();
         }
 

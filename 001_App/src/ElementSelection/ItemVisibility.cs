@@ -46,5 +46,8 @@ namespace ElementSelection
         public bool IsMatch { get; set; }
 
         public bool IsHidden { get; set; }
+
+        /// <summary>The group headers of the command browser read the selection as checked.</summary>
+        public bool IsChecked { get => IsSelected; set => IsSelected = value; }
     }
 }

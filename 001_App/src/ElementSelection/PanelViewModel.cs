@@ -245,7 +245,7 @@ namespace ElementSelection
             var row = BuildLabels(ParameterChoices.GetReferencedElement(record));
 
             var hash = new HashSet<string>(row.Select(d => d.Label7));
-            foreach (var nameTypeValue in record.Children)
+            foreach (TaggedValue nameTypeValue in record.Children)
             {
                 if (hash.Contains(nameTypeValue.Label7)) continue;
                 row.Add(nameTypeValue);
@@ -276,7 +276,7 @@ namespace ElementSelection
             {
                 System.Collections.Generic.IDictionary<string, object> expando = new System.Dynamic.ExpandoObject();
 
-                foreach (var item in user.Children)
+                foreach (TaggedValue item in user.Children)
                 {
                     var key = item.FullLabel;
                     if (!expando.ContainsKey(key))

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using WpfDialog;
 
 namespace ElementSelection
 {
@@ -498,7 +499,7 @@ namespace ElementSelection
         {
             System.Collections.Generic.List<System.Reflection.MethodInfo> list = (from item in this.SelectedItems
                                                                                    select item.Method).ToList<System.Reflection.MethodInfo>();
-            System.Func<System.Collections.Generic.IEnumerable<System.Reflection.MethodInfo>, bool> selector = new System.Func<System.Collections.Generic.IEnumerable<System.Reflection.MethodInfo>, bool>(Geometry5.RevitApplication.Current.ElementCacheService.RemoveItems);
+            System.Func<System.Collections.Generic.IEnumerable<System.Reflection.MethodInfo>, bool> selector = new System.Func<System.Collections.Generic.IEnumerable<System.Reflection.MethodInfo>, bool>(Geometry5.RevitApplication.Current.ElementCacheService.RemoveRibbonItems);
             Geometry5.RevitApplication.Current.QueueMethod(this.handlerId, selector, new object[]
             {
                 list

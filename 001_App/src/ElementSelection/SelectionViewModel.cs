@@ -18,7 +18,7 @@ namespace ElementSelection
 	/// Backs the element-picking dialog. Results refresh through a debounce timer instead of on
 	/// every change, and the outcome is reported through the Confirmed and Completed callbacks.
 	/// </summary>
-	public class SelectionViewModel : ViewModelBase
+	public partial class SelectionViewModel : ViewModelBase
 	{
 		public SelectionViewModel(RevitLinkSelection.SelectionSettings settings, bool option)
 		{
@@ -83,7 +83,7 @@ namespace ElementSelection
 			ElementSource.Elements.CollectionChanged += OnParameterCollecionChanged;
 			ResultPanel.PropertyChanged += OnParameterEquivalencyChanged;
 			FilterPresenter.PropertyChanged += OnFilterRuleChanged;
-			FilterPresenter.FilterModel.Subscribe(FilterFamilyType);
+			FilterPresenter.FilterModel.SetChangedCallback(FilterFamilyType);
 		}
 
 		private void RemoveParameterElementChangedEvents()
@@ -91,7 +91,7 @@ namespace ElementSelection
 			ElementSource.Elements.CollectionChanged -= OnParameterCollecionChanged;
 			ResultPanel.PropertyChanged -= OnParameterEquivalencyChanged;
 			FilterPresenter.PropertyChanged -= OnFilterRuleChanged;
-			FilterPresenter.FilterModel.Unsubscribe();
+			FilterPresenter.FilterModel.Detach();
 		}
 
 		private void OnParameterCollecionChanged(object sender, NotifyCollectionChangedEventArgs e) => FilterFamilyType();
@@ -139,8 +139,8 @@ namespace ElementSelection
 		{
 			ElementQuery query = new ElementQuery()
 			{
-				Ids = ElementSource.FilterSource.GetSelection(),
-				ParentIds = ElementSource.CategoryFilterSource.GetSelection(),
+				Ids = ElementSource.FilterSource.GetSelectedIds(),
+				ParentIds = ElementSource.CategoryFilterSource.GetSelectedIds(),
 				Filter = FilterPresenter.ExportSettings(),
 				IsInverted = FilterPresenter.IsLiveUpdate
 			};
@@ -148,7 +148,7 @@ namespace ElementSelection
 			string path = ListViewAndDialogExtensions.ShowSaveFileDialog(StringTable.SettingsFileFilter());
 			// The file is written only when the dialog returns a path. A cancelled dialog gives an
 			// empty path and nothing is saved.
-			if (!string.IsNullOrEmpty(path)) ConfigIO.FileUtils.WriteObjects(new List<object> { query }, path, true, true);
+			if (!string.IsNullOrEmpty(path)) App.FileExtensions.FileUtils.WriteObjects(new List<object> { query }, path, true, true);
 		}
 
 		private void Load()
@@ -156,7 +156,7 @@ namespace ElementSelection
 			string path = ListViewAndDialogExtensions.ShowOpenFileDialog(StringTable.SettingsFileFilter());
 			if (!string.IsNullOrEmpty(path))
 			{
-				List<object> objects = ConfigIO.FileUtils.ReadObjects(path, true);
+				List<object> objects = App.FileExtensions.FileUtils.ReadObjects(path, true);
 				// Only the first stored object is used. A null list or an object of another type
 				// is logged and changes nothing.
 				if (objects?.FirstOrDefault() is ElementQuery query)

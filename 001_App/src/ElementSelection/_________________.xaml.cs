@@ -10,6 +10,7 @@ using App.Controls;
 using RevitHelpers;
 using App.Features;
 using Geometry5;
+using WpfDialog;
 namespace ElementSelection
 {
     public partial class TypeTreePage : Page

@@ -26,6 +26,7 @@ using RevitHelpers;
 using RevitLinkSelection;
 using Rules;
 using IParentNode = App.Graph.IParentNode;
+using TextNode = App.Graph.TextNode;
 
 namespace Geometry5
 {
@@ -53,8 +54,8 @@ namespace Geometry5
       // and types switched on.
       if (typeof(ElementType).IsAssignableFrom(elemType))
       {
-        res.IncludeRule.IncludeInstances = false;
-        res.IncludeRule.IncludeTypes = true;
+        res.IncludeRule.IsEnabled = false;
+        res.IncludeRule.IsHidden = true;
       }
 
       HashSet<BuiltInCategory> availableBuiltInCategories = RibbonHelpers.GetParameterCategorySet(k);
@@ -726,7 +727,7 @@ namespace Geometry5
       if (k == null || entries == null || entries.Count == 0) return null;
 
       // An unassigned item matches the first entry that has no text.
-      if (!RevitExtensions2.IsAssigned(k)) return entries.FirstOrDefault(m => !m.HasText);
+      if (!RevitExtensions2.IsValid(k)) return entries.FirstOrDefault(m => !m.HasText);
 
       OptionalFlag flag = k as OptionalFlag;
       if (flag != null) return entries.FirstOrDefault(m => m.Flag == flag.Flag && m.Text == flag.Key);

@@ -28,6 +28,9 @@ using Reflection.Documentation;
 using Resources;
 using RevitLinkSelection;
 using RevitUtilities;
+using ElementExtensions = RevitExtensions.ElementExtensions;
+using ElementConverters = RevitExtensions.ElementConverters;
+using ItemCollection = Models2.ItemCollection;
 using RevitHelpers;
 using Shared.Codes;
 namespace Geometry5
@@ -951,7 +954,7 @@ namespace Geometry5
                     {
                         // Previously stored values are matched to inputs by primary name; inputs
                         // with no stored entry keep whatever default their factory gave.
-                        if (storedValues.ContainsKey(input.PrimaryName)) App.Features.ListViewAndDialogExtensions.SetDefaultValue(input, storedValues[input.PrimaryName]);
+                        if (storedValues.ContainsKey(input.PrimaryName)) App.Features.DynamicPropertyHelpers.SetDefaultValue(input, storedValues[input.PrimaryName]);
                     }
                 }
 

@@ -15,6 +15,7 @@ using Catalog;
 using RevitExtensions;
 using System.Data;
 using static Diagnostics.Logger;
+using DataObject = Catalog.DataObject;
 
 namespace RevitHelpers
 {

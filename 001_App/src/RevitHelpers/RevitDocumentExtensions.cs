@@ -13,6 +13,7 @@ using Model.Choices;
 using Rules;
 using RevitExtensions;
 using Diagnostics;
+using ObjectExtensions = App.Conditions.ObjectExtensions;
 
 namespace RevitHelpers
 {

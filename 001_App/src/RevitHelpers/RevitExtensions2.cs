@@ -26,6 +26,9 @@ using Rules;
 using Parameter = Autodesk.Revit.DB.Parameter;
 using ElementIdSet = Rules.ElementIdSet;
 using TextNode = App.Graph.TextNode;
+using IParentNode = App.Graph.IParentNode;
+using LabelAttribute = Annotations5.LabelAttribute;
+using NameAttribute = Annotations5.NameAttribute;
 
 namespace RevitHelpers
 {
@@ -1410,8 +1413,8 @@ namespace RevitHelpers
                     // Both amounts are converted with the spec of the left unit and expressed in
                     // the left unit, so the comparison is unit-independent once CanConvertUnits
                     // has passed.
-                    leftValue = UnitUtils.ConvertFromInternalUnits(ElementConverters.ToInternalUnits(leftValue, spec), leftUnit);
-                    rightValue = UnitUtils.ConvertFromInternalUnits(ElementConverters.ToInternalUnits(rightValue, spec), leftUnit);
+                    leftValue = UnitUtils.ConvertFromInternalUnits(ElementConverters.ConvertToInternal(leftValue, spec), leftUnit);
+                    rightValue = UnitUtils.ConvertFromInternalUnits(ElementConverters.ConvertToInternal(rightValue, spec), leftUnit);
                 }
                 if (pair.Extra is double step)
                 {

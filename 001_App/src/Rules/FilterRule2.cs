@@ -6,14 +6,14 @@ namespace Rules
     public interface FilterRule2 { }
 
     /// <summary>
-    /// Marker of the rules that select elements by their ids.
+    /// Marker of the rules that select elements by their ids (conditions an element is tested against).
     /// </summary>
-    public interface CategoryFilter { }
+    public interface CategoryFilter : FilterRule2, App.Graph.FilterItem { }
 
     /// <summary>
-    /// Marker of the rules that select elements by id or name.
+    /// Marker of the rules that select elements by id or name (conditions an element is tested against).
     /// </summary>
-    public interface CategoryCondition { }
+    public interface CategoryCondition : FilterRule2, App.Graph.FilterItem { }
 
     /// <summary>
     /// Marker of the rules that compare sets of values (strings, integer ids).

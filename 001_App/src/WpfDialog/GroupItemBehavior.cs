@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using FilterModel;
+using ElementSelection;
 
 namespace WpfDialog
 {

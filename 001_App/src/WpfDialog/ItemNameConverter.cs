@@ -2,6 +2,7 @@ using Geometry5;
 using System;
 using System.Windows.Data;
 using App.Features;
+using ElementSelection;
 
 namespace WpfDialog
 {

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class Document : IDisposable
+    public partial class Document : IDisposable
     {
         internal readonly Dictionary<long, Element> elements = new Dictionary<long, Element>();
         internal long nextId = 1000;

@@ -96,7 +96,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>A named value on an element. Stored as the host stores it: doubles in internal units.</summary>
-    public class Parameter
+    public partial class Parameter
     {
         private object value;
 
@@ -162,7 +162,7 @@ namespace Autodesk.Revit.DB
         public Curve Curve { get; set; }
     }
 
-    public class Element : IDisposable
+    public partial class Element : IDisposable
     {
         private readonly List<Parameter> parameters = new List<Parameter>();
 

@@ -1,6 +1,7 @@
 // Stand-in for the host's unit identifiers and conversion (Autodesk.Revit.DB): lengths are stored in
 // feet internally, as the host stores them.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -18,6 +19,7 @@ namespace Autodesk.Revit.DB
     public static class SpecTypeId
     {
         public static ForgeTypeId Length { get; } = new ForgeTypeId("autodesk.spec.aec:length-2.0.0");
+        public static ForgeTypeId Number { get; } = new ForgeTypeId("autodesk.spec.aec:number-2.0.0");
     }
 
     public static class UnitTypeId
@@ -27,6 +29,11 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId Meters { get; } = new ForgeTypeId("autodesk.unit.unit:meters-1.0.1");
         public static ForgeTypeId Centimeters { get; } = new ForgeTypeId("autodesk.unit.unit:centimeters-1.0.1");
         public static ForgeTypeId Millimeters { get; } = new ForgeTypeId("autodesk.unit.unit:millimeters-1.0.1");
+        public static ForgeTypeId FractionalInches { get; } = new ForgeTypeId("autodesk.unit.unit:fractionalInches-1.0.0");
+        public static ForgeTypeId FeetFractionalInches { get; } = new ForgeTypeId("autodesk.unit.unit:feetFractionalInches-1.0.0");
+        public static ForgeTypeId General { get; } = new ForgeTypeId("autodesk.unit.unit:general-1.0.1");
+        /// <summary>No unit: a value typed in whatever unit the user chose.</summary>
+        public static ForgeTypeId Custom { get; } = new ForgeTypeId("autodesk.unit.unit:custom-1.0.0");
     }
 
     public static class UnitUtils
@@ -36,7 +43,22 @@ namespace Autodesk.Revit.DB
         {
             [UnitTypeId.Feet] = 1.0, [UnitTypeId.Inches] = 12.0, [UnitTypeId.Meters] = 0.3048,
             [UnitTypeId.Centimeters] = 30.48, [UnitTypeId.Millimeters] = 304.8,
+            [UnitTypeId.FractionalInches] = 12.0, [UnitTypeId.FeetFractionalInches] = 1.0, [UnitTypeId.General] = 1.0,
         };
+
+        /// <summary>The measurable specs and the units each accepts, the first being its default. Add a spec in one line.</summary>
+        private static readonly Dictionary<ForgeTypeId, ForgeTypeId[]> ValidUnits = new Dictionary<ForgeTypeId, ForgeTypeId[]>
+        {
+            [SpecTypeId.Length] = new[] { UnitTypeId.Feet, UnitTypeId.FeetFractionalInches, UnitTypeId.Inches, UnitTypeId.FractionalInches, UnitTypeId.Meters, UnitTypeId.Centimeters, UnitTypeId.Millimeters },
+            [SpecTypeId.Number] = new[] { UnitTypeId.General },
+        };
+
+        public static bool IsMeasurableSpec(ForgeTypeId specTypeId) => specTypeId != null && ValidUnits.ContainsKey(specTypeId);
+        public static IList<ForgeTypeId> GetAllMeasurableSpecs() => ValidUnits.Keys.ToList();
+        public static bool IsUnit(ForgeTypeId typeId) => typeId != null && ValidUnits.Values.Any(units => units.Contains(typeId));
+
+        public static IList<ForgeTypeId> GetValidUnits(ForgeTypeId specTypeId) => IsMeasurableSpec(specTypeId)
+            ? ValidUnits[specTypeId].ToList() : throw new Autodesk.Revit.Exceptions.ArgumentException("The spec is not measurable.");
 
         public static double ConvertFromInternalUnits(double value, ForgeTypeId unitTypeId) => value * Factor(unitTypeId);
         public static double ConvertToInternalUnits(double value, ForgeTypeId unitTypeId) => value / Factor(unitTypeId);
@@ -45,5 +67,57 @@ namespace Autodesk.Revit.DB
 
         private static double Factor(ForgeTypeId unitTypeId) => PerFoot.TryGetValue(unitTypeId, out double f)
             ? f : throw new Autodesk.Revit.Exceptions.ArgumentException("The unit is not a length unit known here.");
+    }
+
+    /// <summary>A document's display units: one format (unit, rounding) per measurable spec, the spec's default unit until set.</summary>
+    public class Units
+    {
+        private readonly Dictionary<ForgeTypeId, FormatOptions> formats = new Dictionary<ForgeTypeId, FormatOptions>();
+
+        public FormatOptions GetFormatOptions(ForgeTypeId specTypeId) => formats.TryGetValue(specTypeId, out FormatOptions f)
+            ? f : new FormatOptions(UnitUtils.GetValidUnits(specTypeId)[0]);
+
+        public void SetFormatOptions(ForgeTypeId specTypeId, FormatOptions options)
+        {
+            if (!UnitUtils.GetValidUnits(specTypeId).Contains(options.GetUnitTypeId())) throw new Autodesk.Revit.Exceptions.ArgumentException("The unit is not valid for the spec.");
+            formats[specTypeId] = options;
+        }
+    }
+
+    public class FormatOptions
+    {
+        private ForgeTypeId unitTypeId;
+        public FormatOptions(ForgeTypeId unitTypeId, double accuracy = 0.01) { this.unitTypeId = unitTypeId; Accuracy = accuracy; }
+        public double Accuracy { get; set; }
+        public ForgeTypeId GetUnitTypeId() => unitTypeId;
+        public void SetUnitTypeId(ForgeTypeId value) => unitTypeId = value;
+    }
+
+    public partial class Document
+    {
+        private readonly Units units = new Units();
+        public Units GetUnits() => units;
+    }
+
+    public partial class Parameter
+    {
+        /// <summary>The unit the document shows this parameter's spec in; throws for a spec that is not measurable.</summary>
+        public ForgeTypeId GetUnitTypeId() => Element.Document.GetUnits().GetFormatOptions(Definition.GetDataType()).GetUnitTypeId();
+    }
+
+    /// <summary>Display labels: the stand-in has no localized texts, so a label is the identifier's own name.</summary>
+    public static class LabelUtils
+    {
+        public static string GetLabelFor(BuiltInCategory category) => category.ToString().Replace("OST_", string.Empty);
+        public static string GetLabelFor(BuiltInParameter parameter) => parameter.ToString();
+        public static string GetLabelForSpec(ForgeTypeId specTypeId) => NameOf(specTypeId);
+        public static string GetLabelForUnit(ForgeTypeId unitTypeId) => NameOf(unitTypeId);
+
+        private static string NameOf(ForgeTypeId id)
+        {
+            string name = id.TypeId.Substring(id.TypeId.IndexOf(':') + 1);
+            name = name.Contains('-') ? name.Substring(0, name.LastIndexOf('-')) : name;
+            return name.Length == 0 ? name : char.ToUpperInvariant(name[0]) + name.Substring(1);
+        }
     }
 }

@@ -269,6 +269,8 @@ namespace Autodesk.Revit.UI
     {
         public DockPosition DockPosition { get; set; } = DockPosition.Tabbed;
         public DockablePaneId TabBehind { get; set; }
+        public int MinimumWidth { get; set; }
+        public int MinimumHeight { get; set; }
     }
 
     public enum EditorInteractionType { Dismiss = 0, KeepAlive = 1 }

@@ -172,6 +172,7 @@ namespace App.Features
 }
 namespace App.Features
 {
+    using Models2 = global::Models2;
     using Resources;
     using System;
     using System.Drawing;
@@ -384,7 +385,7 @@ namespace App.Features
     using System.Linq;
     using System.Runtime.CompilerServices;
     using System.Windows.Media;
-    using Models2;
+    using global::Models2;
 
     public static class DynamicPropertyHelpers
     {

@@ -8,6 +8,8 @@ namespace App.Settings
 	/// </summary>
 	public class ElementOptions : SettingsBase, IExportItem<FlagOptions>
 	{
+		FlagOptions IExportItem<FlagOptions>.Item { get => Payload; set => Payload = value; }
+
 		public virtual FlagOptions Payload
 		{
 			get { return payload; }

@@ -10,6 +10,8 @@ namespace App.Settings
     /// </summary>
     public class ScaledSettings : SettingsBase, IExportItem<LineOptions>
     {
+        LineOptions IExportItem<LineOptions>.Item { get => Payload; set => Payload = value; }
+
         public virtual LineOptions Payload
         {
             get { return payload; }

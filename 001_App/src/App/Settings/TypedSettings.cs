@@ -9,6 +9,8 @@ namespace App.Settings
     /// </summary>
     public class TypedSettings : SettingsBase, IExportItem<DefaultOptions>
     {
+        DefaultOptions IExportItem<DefaultOptions>.Item { get => Payload; set => Payload = value; }
+
         public virtual DefaultOptions Payload
         {
             get { return payload; }

@@ -14,5 +14,17 @@ namespace Model.Choices
     Value6 = 6,
     Value7 = 7,
     Value8 = 8,
+
+    // The host's filter-rule comparisons, as the rule editor (Geometry5.ParameterChoices) and the
+    // rule readers name them; Default is the first, Equal.
+    Slot1 = Value0, Equal = Value0, Default = Value0,
+    Slot2 = Value1, NotEqual = Value1,
+    Slot3 = Value2, Less = Value2,
+    Slot4 = Value3, LessOrEqual = Value3,
+    Slot5 = Value4, GreaterOrEqual = Value4,
+    Slot6 = Value5, Greater = Value5,
+    Slot7 = Value6, Contains = Value6,
+    Slot8 = Value7, BeginsWith = Value7,
+    Slot9 = Value8, EndsWith = Value8,
   }
 }

@@ -77,7 +77,7 @@ namespace Reflection.Documentation
                 {
                     // Every name must resolve to a Type; one unresolvable name rules the candidate
                     // out.
-                    List<Type> types = parameterTypeNames.Select(x => ArgumentInvoker.ResolveType(x, false, false)).ToList();
+                    List<Type> types = parameterTypeNames.Select(x => ArgumentInvoker.getTypeFromNameString(x, false, false)).ToList();
                     if(types.Any(x => x == null))
                         continue;
                     bool matches = true;

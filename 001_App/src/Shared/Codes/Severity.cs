@@ -10,6 +10,13 @@ namespace Shared.Codes
         Value1 = 1,
         Value2 = 2,
         Value3 = 3,
-        Value4 = 4
+        Value4 = 4,
+
+        // A value against its earlier (or default) value: both there and different, new, or gone.
+        Modified = Value0,
+        Added = Value1, Og = Added,
+        AddedEmpty = Value2, OG = AddedEmpty,
+        Removed = Value3, OA = Removed,
+        RemovedEmpty = Value4, Oa = RemovedEmpty,
     }
 }
