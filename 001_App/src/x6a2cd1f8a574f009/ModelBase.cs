@@ -12,6 +12,9 @@ namespace x6a2cd1f8a574f009
         public virtual string Label { get; set; }
 
         public virtual string DisplayName { get; set; }
+
+        /// <summary>The record's identifier, as the logs name the record.</summary>
+        public virtual string Identifier { get; set; }
     }
 
     /// <summary>Marker of a model record.</summary>
@@ -20,8 +23,13 @@ namespace x6a2cd1f8a574f009
     /// <summary>Marker of a record with bounded values.</summary>
     public interface IBounded { }
 
-    /// <summary>Marker of a record that element filters can select.</summary>
-    public interface ElementFilterItem { }
+    /// <summary>A record that element filters can select; the logs name it by identifier and name.</summary>
+    public interface ElementFilterItem
+    {
+        string Identifier { get; }
+
+        string Name { get; }
+    }
 
     /// <summary>Marker of a record that is stored.</summary>
     public interface IPersistable { }

@@ -16,9 +16,6 @@ namespace Model
     /// <summary>Which tag parameter an entry of a profile fills.</summary>
     public enum ParamKind { PQ = 0, Default = 0, KindA, KindB, KindC, KindD, KindE, KindF, KindG, KindH }
 
-    /// <summary>Which elements a run loads.</summary>
-    public enum LoadMode { PA = 0, Segments, Selected, SelectedAll }
-
     /// <summary>The graph-item class of an element's category: floor-like, point-like or crossing.</summary>
     public enum ElementInfo { Other = 0, oP, op, oQ }
 

@@ -1,3 +1,4 @@
+using x6a2cd1f8a574f009;
 namespace Models {using Values;
 using Records2;
 

@@ -1,4 +1,4 @@
-using App.Resources;
+using Resources;
 using App.Settings;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
@@ -34,6 +34,14 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using x3b29060fd736696f;
+using xa8e7d3177ba649f6;
+using xdd93ef9b37ce4bb4;
+using ElementFilterItem = x6a2cd1f8a574f009.ElementFilterItem;
+using ModelBase = x6a2cd1f8a574f009.ModelBase;
+using IBindable = x6a2cd1f8a574f009.IBindable;
+using LoadMode = Model.LoadMode;
+using Logger = Diagnostics.Logger;
 
 namespace RevitExtensions
 {

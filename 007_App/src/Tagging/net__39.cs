@@ -1,3 +1,4 @@
-namespace Tagging {using System;using System.Linq;using Values;public class Tag: IConfigurable,IEntity,IBounded{public virtual int Id{get{return _id;}}public virtual string Text{get{return _text;}}private readonly int _id=-1;private readonly string _text=App.Resources.StringTable.TextEntry10();public Tag(int id,	string text="")
+using x6a2cd1f8a574f009;
+namespace Tagging {using System;using System.Linq;using Values;public class Tag: IConfigurable,IEntity,IBounded{public virtual int Id{get{return _id;}}public virtual string Text{get{return _text;}}private readonly int _id=-1;private readonly string _text=Resources.StringTable.TextEntry10();public Tag(int id,	string text="")
 :base()	{_id=id;_text=text;}}
 }

@@ -76,6 +76,17 @@ namespace Autodesk.Revit.DB
         public ElementId ElementId { get; }
         public ElementId LinkedElementId { get; set; } = ElementId.InvalidElementId;
         public XYZ GlobalPoint { get; set; }
+
+        /// <summary>The stand-in's stable form: the element id, then ":0:RVTLINK:" and the linked element's id for a reference into a link.</summary>
+        public string ConvertToStableRepresentation(Document document) => LinkedElementId == ElementId.InvalidElementId ? ElementId.Value.ToString() : ElementId.Value + ":0:RVTLINK:" + LinkedElementId.Value;
+
+        public static Reference ParseFromStableRepresentation(Document document, string representation)
+        {
+            var parts = representation.Split(':');
+            var reference = new Reference(new ElementId(long.Parse(parts[0])));
+            if (parts.Length > 1) reference.LinkedElementId = new ElementId(long.Parse(parts[parts.Length - 1]));
+            return reference;
+        }
     }
 
     public enum TransactionStatus { Uninitialized = 0, Started = 1, RolledBack = 2, Committed = 3, Pending = 4, Error = 5, Proceed = 6 }

@@ -245,6 +245,21 @@ namespace Autodesk.Revit.DB
     {
         public ElementType(Document document) : base(document) { }
         public string FamilyName { get; set; } = string.Empty;
+
+        /// <summary>A copy of the type under a new name, with the same parameter values.</summary>
+        public ElementType Duplicate(string name)
+        {
+            if (!Document.IsModifiable) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The document is not modifiable: no transaction is open.");
+            var copy = (ElementType)Activator.CreateInstance(GetType(), Document);
+            copy.Name = name; copy.FamilyName = FamilyName; copy.Category = Category;
+            if (this is FamilySymbol symbol) ((FamilySymbol)copy).Family = symbol.Family;
+            foreach (var p in Parameters)
+            {
+                object value = p.StorageType == StorageType.Double ? p.AsDouble() : p.StorageType == StorageType.Integer ? p.AsInteger() : p.StorageType == StorageType.String ? p.AsString() : (object)p.AsElementId();
+                copy.AddParameter(p.Definition.Name, p.StorageType, p.HasValue ? value : null, ((InternalDefinition)p.Definition).BuiltInParameter).IsReadOnly = p.IsReadOnly;
+            }
+            return Document.AddElement(copy);
+        }
     }
 
     public class Family : Element
@@ -253,6 +268,7 @@ namespace Autodesk.Revit.DB
         public Category FamilyCategory { get; set; }
         public ISet<ElementId> GetFamilySymbolIds() => new HashSet<ElementId>(Document.Elements.OfType<FamilySymbol>().Where(s => s.Family == this).Select(s => s.Id));
         public bool IsInPlace { get; set; }
+        public FamilyPlacementType FamilyPlacementType { get; set; } = FamilyPlacementType.OneLevelBased;
     }
 
     public class FamilySymbol : ElementType
@@ -290,6 +306,7 @@ namespace Autodesk.Revit.DB
         public Level(Document document) : base(document) { }
         public double Elevation { get; set; }
         public double ProjectElevation => Elevation;
+        public Reference GetPlaneReference() => new Reference(this);
     }
 
     public class WorksetId : IEquatable<WorksetId>

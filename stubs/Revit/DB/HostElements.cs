@@ -4,12 +4,12 @@ using System;
 
 namespace Autodesk.Revit.DB
 {
-    public class FloorType : ElementType
+    public class FloorType : HostObjAttributes
     {
         public FloorType(Document document) : base(document) { }
     }
 
-    public class Floor : Element
+    public class Floor : HostObject
     {
         public Floor(Document document) : base(document) { }
         public FloorType FloorType => Document.GetElement(GetTypeId()) as FloorType;
@@ -20,17 +20,18 @@ namespace Autodesk.Revit.DB
     {
         public Sketch(Document document) : base(document) { }
         public ElementId OwnerId { get; set; } = ElementId.InvalidElementId;
+        public SketchPlane SketchPlane { get; set; }
     }
 
     public enum WallKind { Unknown = -1, Basic = 0, Curtain = 1, Stacked = 2 }
 
-    public class WallType : ElementType
+    public class WallType : HostObjAttributes
     {
         public WallType(Document document) : base(document) { }
         public WallKind Kind { get; set; } = WallKind.Basic;
     }
 
-    public class Wall : Element
+    public class Wall : HostObject
     {
         public Wall(Document document) : base(document) { }
         public WallType WallType => Document.GetElement(GetTypeId()) as WallType;

@@ -69,6 +69,14 @@ namespace Autodesk.Revit.DB
         private Plane plane;
 
         public static SketchPlane Create(Document document, Plane plane) => document.AddElement(new SketchPlane(document) { plane = plane });
+        /// <summary>The work plane of a level (horizontal at its elevation) or of a reference plane.</summary>
+        public static SketchPlane Create(Document document, ElementId elementId)
+        {
+            var element = document.GetElement(elementId);
+            var plane = element is Level level ? Plane.CreateByNormalAndOrigin(XYZ.BasisZ, new XYZ(0, 0, level.Elevation)) : (element as ReferencePlane)?.GetPlane();
+            if (plane == null) throw new Autodesk.Revit.Exceptions.ArgumentException("The element has no plane.");
+            return Create(document, plane);
+        }
     }
 
     /// <summary>The project information of a document.</summary>

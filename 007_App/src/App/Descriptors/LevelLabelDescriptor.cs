@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using App.Resources;
+using Resources;
 
 namespace App.Descriptors
 {

@@ -1,0 +1,11 @@
+// Missing own type written from its callers (part 007's family loader, compiled in 001).
+using x3b29060fd736696f;
+
+namespace Context
+{
+    public static class ContextDefaults
+    {
+        /// <summary>The given tolerance, or a default one when none is given.</summary>
+        public static GeometryTolerance OrDefault(GeometryTolerance tolerance) => tolerance ?? new GeometryTolerance();
+    }
+}

@@ -1,0 +1,12 @@
+// Missing own type written from its callers (part 007's family loader, compiled in 001).
+using System.Collections.Generic;
+using x6a2cd1f8a574f009;
+
+namespace Scheduling
+{
+    /// <summary>A list of parts; the logs name it with its count.</summary>
+    public class PartList : ModelBase, ElementFilterItem
+    {
+        public virtual List<ModelBase> Items { get; set; } = new List<ModelBase>();
+    }
+}
