@@ -25,5 +25,21 @@ namespace AssemblyHooks
 
         public static string x020c8474dbf635c3(Type type, bool fullName, bool withAssembly, string open, string separator, string close) =>
             GetTypeDisplayName(type, fullName, withAssembly, open, separator, close);
+
+        /// <summary>
+        /// The text a workbook cell shows for a value (invariant culture; null stays null); with
+        /// <paramref name="useDescription"/> an enum value shows its description attribute when it has one.
+        /// </summary>
+        public static string ToText(object value, bool useDescription)
+        {
+            if (value == null) return null;
+            if (useDescription && value is Enum)
+            {
+                var field = value.GetType().GetField(value.ToString());
+                var description = field?.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false).OfType<System.ComponentModel.DescriptionAttribute>().FirstOrDefault();
+                if (description != null) return description.Description;
+            }
+            return value is IFormattable formattable ? formattable.ToString(null, System.Globalization.CultureInfo.InvariantCulture) : value.ToString();
+        }
     }
 }

@@ -5,6 +5,6 @@ namespace Categories
     /// </summary>
     public enum SheetNameStatus
     {
-        Value0, Value1, Value2, Value3, Value4, Value5, Value6,
+        cl, cj, cJ, cL, cK, ci, ck,
     }
 }

@@ -55,20 +55,3 @@ public interface IConverter<in TSource, out TTarget> : IRepository where TSource
 {
 	IEnumerable<TTarget> Convert(IEnumerable<TSource> items);
 }
-/// <summary>
-/// Value6 is the default in IContainer; renumbering changes that default.
-/// </summary>
-public enum LookupMode
-{
-	Value0,
-	Value1,
-	Value2,
-	Value3,
-	Value4,
-	Value5,
-	Value6
-}
-public enum ScopeKind
-{
-	Default
-}

@@ -34,7 +34,8 @@ namespace App.Bounds
 namespace App.Queries
 {
     /// <summary>An element row of a query result (schedule, view, sheet, phase and room records).</summary>
-    public interface ElementInfo { }
+    /// <remarks>The items of part 001's result sections (Catalog.DataObject), so the dispatcher lists 005's results too.</remarks>
+    public interface ElementInfo : global::Catalog.DataObject { }
 }
 
 namespace DataModel
@@ -45,4 +46,21 @@ namespace DataModel
 namespace FilterRules
 {
     public interface IFilterCondition { }
+}
+
+namespace App.Lookups
+{
+    /// <summary>The document scope of an element query (all elements, an id set, a filter).</summary>
+    public interface QueryContext { }
+}
+
+namespace DataModel
+{
+    /// <summary>A criterion node with several children (ChildCollection, ChildList).</summary>
+    public abstract class AnnotatedBase { }
+}
+
+namespace Annotations2
+{
+    public interface IAnnotatable { }
 }

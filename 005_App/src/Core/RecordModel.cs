@@ -54,6 +54,11 @@ namespace Core
         public virtual string Identifier { get; set; }
 
         public virtual string Text { get; set; }
+
+        /// <summary>The name a setting item's control carries (Families.IFamilyInfo): the record's name.</summary>
+        public virtual string FamilyName { get => Name; set => Name = value; }
+
+        public virtual string TypeName { get; set; }
     }
 }
 
@@ -77,5 +82,9 @@ namespace Core
 namespace Core
 {
     /// <summary>The row type of a table read without a target type.</summary>
-    public class DefaultType : RecordBase { }
+    public class DefaultType : RecordBase
+    {
+        /// <summary>The columns of the row that name no property of the type.</summary>
+        public virtual Dictionary<string, object> Extra { get; set; }
+    }
 }

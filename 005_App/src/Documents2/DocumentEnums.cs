@@ -31,7 +31,10 @@ namespace Documents2
     /// </summary>
     public enum AreaStatus
     {
-        Value0, Value1, Value2, Value3, Value4, Value5,
+        Error, InvalidLocation, InvalidArea, NoArea, NoVolume, Ok,
+        // The space commands name the statuses as the host does (placed, not placed, redundant: a
+        // boundary but no area, not enclosed: no boundary); a phase record starts unassessed.
+        NotPlaced = InvalidLocation, Redundant = InvalidArea, NotEnclosed = NoArea, Placed = Ok, fQ = Error,
     }
 
     public enum ElementKind

@@ -203,6 +203,8 @@ namespace Families {
 		private global::System.String summary;
 		public virtual global::System.Collections.Generic.List<T> Entries { get { return entries; } set { entries = value; } }
 		public virtual global::System.String Summary { get { return summary; } set { summary = value; } }
+		public virtual global::System.String FamilyName { get { return Name; } set { Name = value; } }
+		public virtual global::System.String TypeName { get; set; }
 		[global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
 		private global::System.Collections.Generic.List<T> entries = new global::System.Collections.Generic.List<T>();
 		public TypedItem() {

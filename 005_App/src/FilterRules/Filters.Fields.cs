@@ -7,10 +7,16 @@ using System.Collections.Generic;
 namespace FilterRules
 {
     /// <summary>A rule that keeps or drops elements by a set of ids.</summary>
-    public abstract class SetRuleBase { }
+    public abstract class SetRuleBase : mN { }
 
     /// <summary>A filter that keeps elements by a set of ids or names.</summary>
-    public abstract class SetFilterBase { }
+    public abstract class SetFilterBase : mm { }
+
+    /// <summary>The rules a criteria set keeps elements by category (ids or names of categories).</summary>
+    public interface mm : IFilterCondition { }
+
+    /// <summary>The rules a criteria set keeps elements by family (kept or dropped ids).</summary>
+    public interface mN : IFilterCondition { }
 
     /// <summary>A rule that matches elements by a set of numbers or names.</summary>
     public abstract class MatchRuleBase { }

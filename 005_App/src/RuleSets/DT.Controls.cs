@@ -7,7 +7,7 @@ namespace RuleSets
     /// A label rule holds a title, a description, an optional prefix and suffix, and a pair of
     /// include and exclude element criteria.
     /// </summary>
-    public class LabelRule : App.Owners.IOwnerPair, App.Owners.IOwnerName, IDescribable
+    public partial class LabelRule : App.Owners.IOwnerPair, App.Owners.IOwnerName, IDescribable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string title;

@@ -70,8 +70,14 @@ namespace App.Queries
         public PropertyBag() => Values = new Dictionary<string, object>();
     }
 
-    public class ItemGroup<A> : IQueryResults<A> where A : ElementInfo
+    public class ItemGroup<A> : IQueryResults<A>, global::Catalog.ISection<A> where A : ElementInfo
     {
+        // The results' members stand here under other names; part 001's dispatcher reads the group as a result section.
+        IEnumerable<A> IQueryResults<A>.Items => Entries;
+        string IQueryResults<A>.Description { get => GroupName; set => GroupName = value; }
+        IEnumerable<A> global::Catalog.ISection<A>.Items => Entries;
+        string global::Catalog.ISection<A>.Heading { get => GroupName; set => GroupName = value; }
+
         /// <summary>
         /// Gets the entries.
         /// </summary>

@@ -948,5 +948,17 @@ namespace App.Strings
         public static string CachedString583() => nameof(CachedString583);
         public static string CachedString584() => nameof(CachedString584);
         public static string anF() => nameof(anF);
+    
+        public static string CachedString552() => nameof(CachedString552);
+        public static string CachedString553() => nameof(CachedString553);
+        public static string CachedString554() => nameof(CachedString554);
+        public static string CachedString555() => nameof(CachedString555);
+        public static string CachedString556() => nameof(CachedString556);
+        public static string CachedString557() => nameof(CachedString557);
+        public static string CachedString558() => nameof(CachedString558);
+        public static string CachedString560() => nameof(CachedString560);
+        public static string CachedString561() => nameof(CachedString561);
+        public static string CachedString562() => nameof(CachedString562);
+        public static string CachedString563() => nameof(CachedString563);
     }
 }

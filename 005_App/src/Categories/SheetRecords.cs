@@ -1,0 +1,50 @@
+// Missing own types written from their callers (Categories.ExcelConverter): the rows and results of
+// a workbook read or write.
+using System.Collections.Generic;
+
+namespace Models
+{
+    /// <summary>One row of cells, or one record's values in column order.</summary>
+    public class MixedDataCollection : Core.RecordBase
+    {
+        public virtual List<object> Items { get; set; } = new List<object>();
+    }
+
+    /// <summary>Asks for the names of a workbook's sheets, those containing NameFilter when it is set.</summary>
+    public class SheetListRequest : DataModel.ElementCriterion, Core.IDescribable
+    {
+        public virtual string NameFilter { get; set; }
+    }
+
+    /// <summary>The name of one sheet of a workbook.</summary>
+    public class WorksheetData : Core.RecordBase
+    {
+        public virtual string SheetName { get; set; }
+    }
+
+    /// <summary>The records read for one criterion of a group.</summary>
+    public class SheetReadResult : Core.RecordBase
+    {
+        public virtual List<Core.IProperties> Records { get; set; }
+
+        public virtual DataModel.ElementCriterion Criterion { get; set; }
+    }
+}
+
+namespace Helpers
+{
+    public static class DescriptionHelper
+    {
+        /// <summary>The readable public instance properties of an object by name (part 001's reflection helper).</summary>
+        public static Dictionary<string, object> PublicInstancePropertiesHashSet(object value) => Reflection.Documentation.ReflectionHelpers.GetPropertyValues(value);
+    }
+}
+
+namespace AssemblyHooks
+{
+    public static class PropertyAccessor
+    {
+        /// <summary>Sets a property (a dotted path walks through the owners) through part 001's object extensions.</summary>
+        public static object Set(object target, string propertyName, object value) => Diagnostics.ObjectExtensions.SetPropertyValue(target, propertyName, value);
+    }
+}

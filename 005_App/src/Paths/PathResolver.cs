@@ -1,0 +1,8 @@
+// Missing own type written from its callers: resolves an export location to a full file path.
+namespace Paths
+{
+    public static class PathResolver
+    {
+        public static string GetFullPath(Containers.ExportPath path) => System.IO.Path.GetFullPath(path.FilePath);
+    }
+}
