@@ -45,7 +45,7 @@ using Logger = Diagnostics.Logger;
 
 namespace RevitExtensions
 {
-    public static class FamilyLoaderExtensions
+    public static partial class FamilyLoaderExtensions
     {
         private const BuiltInParameter FilterModeParameter = (BuiltInParameter)(-1001550);
         private const BuiltInParameter WidthParameter = (BuiltInParameter)(-1005503);

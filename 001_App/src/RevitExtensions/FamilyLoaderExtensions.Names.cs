@@ -1,0 +1,64 @@
+// The names part 001's library calls the family loader's members by (part 007's file, compiled in 001 as
+// RevitExtensions.FamilyLoaderExtensions, names them Report*, NormalizeStableReference,
+// FindElementForReference, LoadFamilyByName). Each forwards to the member it stands for, matched by
+// the arguments the callers pass and the place of the call among its twins in 005 and 007.
+using Autodesk.Revit.DB;
+using Loading;
+using Materials;
+using Models;
+using Reports;
+using Specs;
+using System;
+using x3b29060fd736696f;
+using ElementFilterItem = x6a2cd1f8a574f009.ElementFilterItem;
+
+namespace RevitExtensions
+{
+    public static partial class FamilyLoaderExtensions
+    {
+        public static Reference ParseStableReference(this Reference reference, Document document) => NormalizeStableReference(reference, document);
+        public static Element FindElementForItem(this ElementFilterItem item, Document document, GeometryTolerance tolerance = null) => FindElementForReference(item, document, tolerance);
+        public static Family LoadFamilyFromSource(this FamilyLibrary library, Document document, string familyName, string category) => LoadFamilyByName(library, document, familyName, category);
+
+        internal static void LogItemTypeName(this ElementFilterItem item) => ReportTypeFullName(item);
+        internal static void LogItemTypeMismatch(this ElementFilterItem item, Type expected) => ReportTypeMismatch(item, expected);
+        internal static void LogTypeMismatch(this ElementFilterItem item, ElementType type) => ReportTypeIdMismatch(item, type);
+        internal static void LogMissingElement(this Element element, ElementFilterItem item) => ReportMissingElement(element, item);
+        internal static void LogItemError(this ElementFilterItem item) => ReportNamedFailure(item);
+        internal static void LogItemMessageB(this ElementFilterItem item) => ReportNamedGuard(item);
+        internal static void LogItemMessageC(this ElementFilterItem item) => ReportNamedNotice(item);
+        internal static void LogNamedItem(this App.Contracts3.IEntity entity) => ReportUnexpectedType(entity);
+        internal static void LogItemNameMessage(this ContentModel model) => ReportLookupName(model);
+        internal static void LogDetailedItem(this HeaderBlock block) => ReportIdAndName(block);
+        internal static void LogFamilyItemMessage(this FamilyElementSpec spec) => ReportSourceFailure(spec);
+        internal static void LogJpItemMessage(this Junction junction) => ReportJhFailure(junction);
+        internal static void LogEmptyMessage() => ReportNoneSelected();
+
+        internal static void LogFamilyPlacementA(this FamilySymbol symbol) => ReportPlacementType(symbol);
+        internal static void LogFamilyPlacementB(this FamilySymbol symbol) => ReportPlacementTypeAlt(symbol);
+        internal static void LogFamilyPlacementC(this FamilySymbol symbol) => ReportPlacementTypeOther(symbol);
+        internal static void LogFamilySymbolId(this FamilySymbol symbol) => ReportSymbolId(symbol);
+        internal static void LogFamilySymbolIdA(this FamilySymbol symbol) => ReportSymbolIdOnly(symbol);
+        internal static void LogFamilySymbolName(this FamilySymbol symbol) => ReportInvalidTarget(symbol);
+
+        internal static void LogPlacementTypeId(this FamilyInstance instance) => ReportPlacementOfInstance(instance);
+        internal static void LogPlacementTypeIdB(this FamilyInstance instance) => ReportPlacementOfInstanceAlt(instance);
+        internal static void LogFamilyInstanceMessageB(this FamilyInstance instance) => ReportInstanceGuard(instance);
+        internal static void LogFamilyInstanceMessageD(this FamilyInstance instance) => ReportInstanceCount(instance);
+        internal static void LogFamilyInstanceMessageE(this FamilyInstance instance) => ReportInstanceTotal(instance);
+        internal static void LogFamilyInstanceIdB(this FamilyInstance instance) => ReportInstanceIdNotice(instance);
+        internal static void LogFamilyInstanceIdC(this FamilyInstance instance) => ReportInstanceIdAlert(instance);
+        internal static void LogFamilyInstanceIdD(this FamilyInstance instance) => ReportInstanceRef(instance);
+        internal static void LogFamilyInstanceIdE(this FamilyInstance instance) => ReportInstanceRefAlt(instance);
+        internal static void LogFamilyInstanceIdF(this FamilyInstance instance) => ReportInstanceSymbol(instance);
+        internal static void LogFamilyInstanceIdG(this FamilyInstance instance) => ReportInstanceKind(instance);
+
+        internal static void LogElementTypeError(this Element element) => ReportElementType(element);
+        internal static void LogElementIdMessage(Element element) => ReportElementFailure(element);
+        internal static void LogElementMessageB(this Element element) => ReportElementGuard(element);
+        internal static void LogElementMessageC(this Element element) => ReportElementNotice(element);
+        internal static void LogHostObjectMessageB(this HostObject host) => ReportHostGuard(host);
+        internal static void LogHostAttributesId(this HostObjAttributes attributes) => ReportHostAttributes(attributes);
+        internal static void LogMaterialError(this Material material) => ReportMaterialFailure(material);
+    }
+}
