@@ -89,6 +89,21 @@ namespace Autodesk.Revit.DB
     public class RevitLinkType : ElementType
     {
         public RevitLinkType(Document document) : base(document) { }
+        /// <summary>Loaded while an instance of the type reaches its linked document.</summary>
+        public LinkedFileStatus GetLinkedFileStatus() => Document.Elements.OfType<RevitLinkInstance>().Any(l => l.GetTypeId() == Id && l.GetLinkDocument() != null) ? LinkedFileStatus.Loaded : LinkedFileStatus.Unloaded;
+        /// <summary>Each phase of the host document mapped to the linked document's phase of the same name.</summary>
+        public IDictionary<ElementId, ElementId> GetPhaseMap()
+        {
+            var linked = Document.Elements.OfType<RevitLinkInstance>().FirstOrDefault(l => l.GetTypeId() == Id)?.GetLinkDocument();
+            var map = new Dictionary<ElementId, ElementId>();
+            if (linked == null) return map;
+            foreach (var phase in Document.Phases)
+            {
+                var match = linked.Phases.FirstOrDefault(p => p.Name == phase.Name);
+                if (match != null) map[phase.Id] = match.Id;
+            }
+            return map;
+        }
 
         public LinkLoadResult Reload()
         {

@@ -269,6 +269,8 @@ namespace Autodesk.Revit.DB
         public ISet<ElementId> GetFamilySymbolIds() => new HashSet<ElementId>(Document.Elements.OfType<FamilySymbol>().Where(s => s.Family == this).Select(s => s.Id));
         public bool IsInPlace { get; set; }
         public FamilyPlacementType FamilyPlacementType { get; set; } = FamilyPlacementType.OneLevelBased;
+        /// <summary>The family's own document, opened by Document.EditFamily (stubs/Revit/DB/Mep.cs).</summary>
+        public Document FamilyDocument { get; set; }
     }
 
     public class FamilySymbol : ElementType

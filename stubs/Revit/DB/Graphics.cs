@@ -125,5 +125,7 @@ namespace Autodesk.Revit.DB.Mechanical
         public double GetSegmentLength(ElementId id) => SegmentLengths.TryGetValue(id?.Value ?? -1, out double length) ? length : 0.0;
         /// <summary>The length of each curve in the section, by element id.</summary>
         public Dictionary<long, double> SegmentLengths { get; } = new Dictionary<long, double>();
+        /// <summary>The flow through the section.</summary>
+        public double Flow { get; set; }
     }
 }

@@ -33,6 +33,8 @@ namespace Autodesk.Revit.DB
 
     public class Wall : HostObject
     {
+        /// <summary>The sketch of a wall drawn by profile (an invalid id for a plain wall).</summary>
+        public ElementId SketchId { get; set; } = ElementId.InvalidElementId;
         public Wall(Document document) : base(document) { }
         public WallType WallType => Document.GetElement(GetTypeId()) as WallType;
     }

@@ -85,6 +85,17 @@ namespace Autodesk.Revit.DB
         /// <summary>The connectors this one is joined to.</summary>
         public ConnectorSet AllRefs { get; } = new ConnectorSet();
         public bool IsConnected => AllRefs.Size > 0;
+        public ConnectorProfileType Shape { get; set; } = ConnectorProfileType.Round;
+        public double Width { get; set; }
+        public double Height { get; set; }
+        public double Radius { get; set; }
+        public double Flow { get; set; }
+        public ConnectorType ConnectorType { get; set; } = ConnectorType.End;
+        /// <summary>The connector's frame: origin at the connector, Z along its direction.</summary>
+        public Transform CoordinateSystem { get; set; }
+        public MEPConnectorInfo Info { get; set; } = new MEPConnectorInfo();
+        public MEPConnectorInfo GetMEPConnectorInfo() => Info;
+        public bool IsConnectedTo(Connector other) => other != null && AllRefs.Contains(other);
         public void ConnectTo(Connector other)
         {
             if (other == null || AllRefs.Contains(other)) return;
@@ -172,6 +183,8 @@ namespace Autodesk.Revit.DB.Mechanical
     public class Space : SpatialElement
     {
         public Space(Document document) : base(document) { }
+        /// <summary>The height of the space's base above its level.</summary>
+        public double BaseOffset { get; set; }
         public bool IsPointInSpace(XYZ point) => Contains(point);
     }
 
@@ -203,6 +216,7 @@ namespace Autodesk.Revit.DB.Plumbing
     public class Pipe : MEPCurve
     {
         public Pipe(Document document) : base(document) { }
+        public PipeType PipeType => Document?.GetElement(GetTypeId()) as PipeType;
     }
 
     public class PipeType : MEPCurveType
@@ -236,5 +250,6 @@ namespace Autodesk.Revit.DB
             list.Add(partId);
         }
         public int GetNumberOfRules(RoutingPreferenceRuleGroupType group) => rules.TryGetValue(group, out var list) ? list.Count : 0;
+        public RoutingPreferenceRule GetRule(RoutingPreferenceRuleGroupType group, int index) => rules.TryGetValue(group, out var list) && index >= 0 && index < list.Count ? new RoutingPreferenceRule(list[index]) : null;
     }
 }

@@ -20,6 +20,14 @@ namespace Autodesk.Revit.DB
     {
         public static ForgeTypeId Length { get; } = new ForgeTypeId("autodesk.spec.aec:length-2.0.0");
         public static ForgeTypeId Number { get; } = new ForgeTypeId("autodesk.spec.aec:number-2.0.0");
+        public static ForgeTypeId Area { get; } = new ForgeTypeId("autodesk.spec.aec:area-2.0.0");
+        public static ForgeTypeId Volume { get; } = new ForgeTypeId("autodesk.spec.aec:volume-2.0.0");
+        public static ForgeTypeId Angle { get; } = new ForgeTypeId("autodesk.spec.aec:angle-2.0.0");
+        public static ForgeTypeId Flow { get; } = new ForgeTypeId("autodesk.spec.aec.piping:flow-2.0.0");
+        public static ForgeTypeId AirFlow { get; } = new ForgeTypeId("autodesk.spec.aec.hvac:airFlow-2.0.0");
+        public static ForgeTypeId HvacPressure { get; } = new ForgeTypeId("autodesk.spec.aec.hvac:pressure-2.0.0");
+        public static ForgeTypeId PipingPressure { get; } = new ForgeTypeId("autodesk.spec.aec.piping:pressure-2.0.0");
+        public static ForgeTypeId PipeInsulationThickness { get; } = new ForgeTypeId("autodesk.spec.aec.piping:pipeInsulationThickness-2.0.0");
     }
 
     public static class UnitTypeId

@@ -48,6 +48,14 @@ namespace Autodesk.Revit.DB
     public class ViewPlan : View
     {
         public ViewPlan(Document document) : base(document) { ViewType = ViewType.FloorPlan; }
+        /// <summary>A plan view of a level, of the given view family type.</summary>
+        public static ViewPlan Create(Document document, ElementId viewFamilyTypeId, ElementId levelId)
+        {
+            if (!(document.GetElement(levelId) is Level level)) throw new Autodesk.Revit.Exceptions.ArgumentException("The level does not exist.");
+            var view = new ViewPlan(document) { Name = level.Name, LevelId = levelId };
+            view.TypeId = viewFamilyTypeId;
+            return document.AddElement(view);
+        }
     }
 
     public class ViewSection : View
@@ -59,6 +67,12 @@ namespace Autodesk.Revit.DB
     {
         public View3D(Document document) : base(document) { ViewType = ViewType.ThreeD; }
         public bool IsPerspective { get; set; }
+        public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId)
+        {
+            var view = new View3D(document);
+            view.TypeId = viewFamilyTypeId;
+            return document.AddElement(view);
+        }
     }
 
     /// <summary>A work plane of the document.</summary>

@@ -58,6 +58,8 @@ namespace Autodesk.Revit.DB
         public Group(Document document) : base(document) { }
         public void AddMember(ElementId id) => members.Add(id);
         public IList<ElementId> GetMemberIds() => members.ToList();
+        /// <summary>Deletes the group and gives back its members.</summary>
+        public ICollection<ElementId> UngroupMembers() { var ids = members.ToList(); Document?.Delete(Id); return ids; }
     }
 
     public class AssemblyInstance : Element
