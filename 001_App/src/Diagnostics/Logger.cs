@@ -72,6 +72,7 @@ namespace Diagnostics
         public static void Warn(string message) => Add(message, AccessMode.Append);
         public static void Warning(string message) => Add(message, AccessMode.Append);
         public static void LogWarning(string message) => Add(message, AccessMode.Append);
+        public static void LogWarning(Exception exception, string message) => Add(exception == null ? message : message + Environment.NewLine + exception, AccessMode.Append);
         public static void WarningLog(string message) => Add(message, AccessMode.Append);
         public static void WarningAdd(string message) => Add(message, AccessMode.Append);
         public static void AddWarning(string message) => Add(message, AccessMode.Append);

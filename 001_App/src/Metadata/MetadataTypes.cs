@@ -57,6 +57,7 @@ namespace Metadata
   public class PrefixedItem : ILabelled, Target2, IRecord
   {
     public virtual string Prefix { get; set; } = Resources.StringTable.Text010();
+    string ILabelled.Name { get => Prefix; set => Prefix = value; }
 
     public PrefixedItem()
     {

@@ -10,6 +10,7 @@ namespace App.Conditions2
     DictionaryCondition
         : IOptionalFlag, App.Contracts3.IDescribed, App.Contracts3.IRecord
     {
+        bool? IOptionalFlag.IsSet => Flag;
         public virtual bool? Flag
         {
             get => _flag;
@@ -50,6 +51,7 @@ namespace App.Conditions2
     public class
     FlagCondition : IOptionalFlag, App.Contracts3.IDescribed, App.Contracts3.IRecord
     {
+        bool? IOptionalFlag.IsSet => Enabled;
         public virtual bool? Enabled
         {
             get => _enabled;
@@ -71,6 +73,7 @@ namespace App.Conditions2
     public class
     TypedCondition : IOptionalFlag, App.Contracts3.IDescribed, App.Contracts3.IRecord
     {
+        bool? IOptionalFlag.IsSet => Active;
         public virtual bool? Active
         {
             get => _active;
@@ -103,6 +106,7 @@ namespace App.Conditions2
     public class
     GroupCondition : IOptionalFlag, App.Contracts3.IDescribed, App.Contracts3.IRecord
     {
+        bool? IOptionalFlag.IsSet => Matched;
         public virtual bool? Matched
         {
             get => _matched;
@@ -141,6 +145,7 @@ namespace App.Conditions2
     public class
     NestedCondition : IOptionalFlag, App.Contracts3.IDescribed, App.Contracts3.IRecord
     {
+        bool? IOptionalFlag.IsSet => Negated;
         public virtual bool? Negated
         {
             get => _negated;
@@ -173,6 +178,7 @@ namespace App.Conditions2
     public class
     ValueCondition : IOptionalFlag, App.Contracts3.IDescribed, App.Contracts3.IRecord
     {
+        bool? IOptionalFlag.IsSet => Tag;
         public virtual bool? Tag
         {
             get => _tag;

@@ -25,6 +25,16 @@ namespace App.Items
 
     public virtual Target2 Theme { get; set; } = null;
 
+    ProfileDetails IRecord.Kind { get => Format; set => Format = value; }
+
+    string IRecord.Title { get => Title2; set => Title2 = value; }
+
+    string IRecord.Summary { get => Author; set => Author = value; }
+
+    string IRecord.Detail { get => Subject; set => Subject = value; }
+
+    ChoiceKind IRecord.Status { get => Status4; set => Status4 = value; }
+
     public ExportOptions()
     {
     }

@@ -10,6 +10,8 @@ namespace App.Options2
     /// </summary>
     public virtual FilterItem Target { get; set; } = null;
 
+    FilterItem ILayoutHost.Layout { get => Target; set => Target = value; }
+
     public ElementReference()
     {
     }

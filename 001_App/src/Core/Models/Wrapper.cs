@@ -7,6 +7,7 @@ namespace Core.Models
     public class Wrapper : App.Contracts3.EntityBase, Records4.IComponent, Records4.IDescribable, App.Contracts3.IRecord, Model.Nodes.ICursored, App.Contracts3.IEntity, Storage.IStorable
     {
         public virtual Geometry.Vector3D Target { get => Target__BackingField; set => Target__BackingField = value; }
+        Geometry.Vector3D Model.Nodes.ICursored.Cursor { get => Target; set => Target = value; }
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private Geometry.Vector3D Target__BackingField = null;

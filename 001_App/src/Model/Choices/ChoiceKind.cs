@@ -6,6 +6,7 @@ namespace Model.Choices
   public enum ChoiceKind
   {
     Value0 = 0,
+    Default = Value0,
     Value1 = 1,
     Value2 = 2,
   }

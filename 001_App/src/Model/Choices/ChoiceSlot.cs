@@ -26,5 +26,16 @@ namespace Model.Choices
     Slot7 = Value6, Contains = Value6,
     Slot8 = Value7, BeginsWith = Value7,
     Slot9 = Value8, EndsWith = Value8,
+
+    // The data kinds App.Conditions describes, in the order it lists them.
+    sglBlank = Value0,
+    sglNull = Value1,
+    geometryPlan = Value2,
+    geometryLine = Value3,
+    geometryCircle = Value4,
+    geometryArc = Value5,
+    sglNaN = Value6,
+    dblNaN = Value7,
+    lngNaN = Value8,
   }
 }
