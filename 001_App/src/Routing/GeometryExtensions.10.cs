@@ -6,6 +6,7 @@ using App.Geometry;
 using Configuration2;
 using Diagram.Model;
 using Geometry;
+using ShapeGroup = Diagram.Model.ShapeGroup;
 
 namespace Routing
 {

@@ -11,6 +11,7 @@ using Geometry;
 using Microsoft.CSharp.RuntimeBinder;
 using Resources;
 using Curve2 = Diagram.Model.Curve2;
+using Element2 = Diagram.Model.Element2;
 
 namespace Routing
 {

@@ -6,6 +6,7 @@ using Configuration2;
 using Diagnostics;
 using Diagram.Model;
 using Geometry;
+using Slicing;
 using Model.Switches;
 using UnitConversions;
 

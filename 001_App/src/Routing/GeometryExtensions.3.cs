@@ -8,8 +8,10 @@ using Configuration2;
 using Diagnostics;
 using Diagram.Model;
 using Geometry;
+using Slicing;
 using Model.Switches;
 using Resources;
+using Curve2 = Geometry.Curve2;
 
 namespace Routing
 {

@@ -1,5 +1,6 @@
 using Diagram.Model;
 using Geometry;
+using Slicing;
 using Model.Switches;
 using App.Attachments;
 using Configuration2;
@@ -9,6 +10,7 @@ using System.Linq;
 using App.Geometry;
 using Diagnostics;
 using System.Collections.Concurrent;
+using ShapeGroup = Diagram.Model.ShapeGroup;
 
 namespace Routing
 {

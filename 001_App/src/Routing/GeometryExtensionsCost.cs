@@ -6,6 +6,7 @@ using Diagram.Model;
 using Geometry;
 using App.Geometry;
 using Model.Switches;
+using ShapeGroup = Diagram.Model.ShapeGroup;
 
 namespace Routing {
     public static partial class GeometryExtensions {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Geometry;
 using App.Attachments;
-using Filters;
+using Diagram.Model;
 
 namespace Routing
 {

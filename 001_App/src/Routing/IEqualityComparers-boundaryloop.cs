@@ -1,7 +1,7 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Geometry;
-using Filters;
+using Diagram.Model;
 
 namespace Routing
 {

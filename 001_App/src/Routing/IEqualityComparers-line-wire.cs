@@ -6,10 +6,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using Geometry;
 using Configuration2;
-using Filters;
+using Diagram.Model;
 using App.Contracts3;
 using Analytics;
 using DataBuilders;
+using ShapeGroup = Diagram.Model.ShapeGroup;
 
 namespace Routing
 {
