@@ -136,5 +136,103 @@ namespace Diagnostics
             var match = limits?.FirstOrDefault(l => l?.Title != null && MatchesPattern(path, l.Title));
             return match != null ? match.Limit : decimals;
         }
+    
+
+        /// <summary>TryFindAttribute under the name the repositories call.</summary>
+        public static bool x9200e42f41b933d6(TypeKeyedCollection origin, Type type, out Attribute2 found) => TryFindAttribute(origin, type, out found);
+
+        /// <summary>
+        /// The parts of a composite repository item, nested composites expanded in place.
+        /// </summary>
+        public static IEnumerable<object> x900689db8e06a068(Repositories.Go composite)
+        {
+            var parts = new List<object>();
+            if (composite == null) return parts;
+            foreach (var part in composite)
+            {
+                if (part is Repositories.Go nested) parts.AddRange(x900689db8e06a068(nested));
+                else parts.Add(part);
+            }
+            return parts;
+        }
+    
+
+        /// <summary>
+        /// A type with its collection shells removed: Rank counts them (0 for a single value, 1 for
+        /// a list, 2 for a list of lists), ResolvedType is what is left.
+        /// </summary>
+        public class TypeEntry
+        {
+            public TypeEntry(Type resolvedType, int rank) { ResolvedType = resolvedType; Rank = rank; }
+            public Type ResolvedType { get; }
+            public int Rank { get; }
+            /// <summary>The rank, as the list factories' accessors are chosen by it.</summary>
+            public int Position => Rank;
+            /// <summary>The element type, as the list factories' accessors are made for it.</summary>
+            public Type Kind => ResolvedType;
+        }
+
+        public static TypeEntry GetTypeEntry(Type type)
+        {
+            int rank = 0;
+            var current = Unwrap(type);
+            while (current.IsCollection && current.ElementType != null)
+            {
+                rank++;
+                type = current.ElementType;
+                current = Unwrap(type);
+            }
+            return new TypeEntry(current.ElementType ?? type, rank);
+        }
+
+        /// <summary>GetTypeEntry under the name the list factories call.</summary>
+        public static TypeEntry GetTypedField(Type type) => GetTypeEntry(type);
+
+        /// <summary>The add-in's assembly name, the report title when the install gives none.</summary>
+        public static string GetFallbackTitle() => typeof(Cloner).Assembly.GetName().Name;
+
+        /// <summary>The name of the given culture, or of the current user interface culture.</summary>
+        public static string GetLanguage(System.Globalization.CultureInfo culture) => (culture ?? System.Globalization.CultureInfo.CurrentUICulture).Name;
+
+        /// <summary>The add-in's public static methods (GetAllMethods).</summary>
+        public static List<MethodInfo> GetAllMethodInfos() => GetAllMethods();
+
+        /// <summary>The add-in's public static methods, as method bases.</summary>
+        public static List<MethodBase> GetMethodBases() => GetAllMethods().Cast<MethodBase>().ToList();
+
+        /// <summary>The types of the add-in's assemblies (GetAllTypes).</summary>
+        public static List<Type> GetLibraryTypes() => GetAllTypes();
+
+        /// <summary>The public types of the add-in's assemblies.</summary>
+        public static List<Type> GetExportedTypes() => GetLibraryAssemblies().SelectMany(a => a.GetExportedTypes()).ToList();
+
+        /// <summary>
+        /// The public types of the host's API beside the add-in's own (elements, documents, geometry),
+        /// which the add-in's methods take and return.
+        /// </summary>
+        public static List<Type> GetExtraTypes() => typeof(Autodesk.Revit.DB.Element).Assembly.GetExportedTypes().ToList();
+    
+
+        /// <summary>The folder the add-in's data files (tag lists, synopsis) are read from.</summary>
+        public static string GetDataDirectory() => GetBaseDirectory();
+
+        /// <summary>The root folder the file index lists.</summary>
+        public static string GetRootDirectory() => GetBaseDirectory();
+
+        /// <summary>
+        /// The method that asked for the current lookup: the first caller on the stack outside the
+        /// file index and the diagnostics classes, as Type.Method.
+        /// </summary>
+        public static string GetContextName()
+        {
+            foreach (var frame in new System.Diagnostics.StackTrace().GetFrames() ?? new System.Diagnostics.StackFrame[0])
+            {
+                var method = frame.GetMethod();
+                var type = method?.DeclaringType;
+                if (type == null || type.Namespace == typeof(Cloner).Namespace || type.FullName.StartsWith("App.Catalog.FileIndex")) continue;
+                return type.Name + "." + method.Name;
+            }
+            return string.Empty;
+        }
     }
 }

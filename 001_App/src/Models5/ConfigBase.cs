@@ -12,3 +12,13 @@ namespace Models5
     /// </summary>
     public interface CompositeFilterNode : ConfigBase { }
 }
+
+namespace Models5
+{
+    /// <summary>
+    /// Configuration nodes that carry two tag lists (layout and style options); a repository
+    /// hands them to its sub-element extraction. App.Data.Lists.ITagCollections is this interface
+    /// with its lists.
+    /// </summary>
+    public interface ITagCollections : ConfigBase { }
+}

@@ -108,7 +108,7 @@ return logStream;}
         /// tick count. Names with fewer than four pieces, or whose piece is not a number, are kept.
         /// The full path is split, so separators in the folder name also count toward the four.
         /// </summary>
-        private static void DeleteOldLogs(string folder) {var now=System.DateTime.UtcNow.Ticks;var files=System.IO.Directory.GetFiles(folder).Where(name=>name.Contains(Resources.StringTable.CachedString2742())).ToList();foreach(var file in files) {var parts=file.Split(new[] {'_','.'});if(parts.Length < 4)continue;long ticks=0;if(long.TryParse(parts.Reverse().ToList()[1],out ticks)) {if(now-ticks>=MaxLogAgeTicks)System.IO.File.Delete(file);}
+        private static void DeleteOldLogs(string folder) {var now=System.DateTime.UtcNow.Ticks;var files=System.IO.Directory.GetFiles(folder).Where(name=>name.Contains(Resources.StringTable.CachedString2742())).ToList();foreach(var file in files) {var parts=file.Split(new[] {'_','.'});if(parts.Length < 4)continue;long ticks=0;if(long.TryParse(Enumerable.Reverse(parts).ToList()[1],out ticks)) {if(now-ticks>=MaxLogAgeTicks)System.IO.File.Delete(file);}
 }
 }
         private static void OnProcessExit(object sender, EventArgs e) {if(logStream!=null)logStream.Close();}
