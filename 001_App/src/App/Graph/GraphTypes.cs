@@ -15,6 +15,9 @@ namespace App.Graph
     /// </summary>
     public virtual object Value { get; set; } = 1e-06;
 
+    /// <summary>The option's id, as the condition renderer reads it: its Name.</summary>
+    public virtual string EntityId { get => Name; set => Name = value; }
+
     public Option()
     {
     }
