@@ -489,7 +489,7 @@ namespace Geometry5
 			// The default extension folder for the running host major version is always scanned
 			// first, before the user folders, and is not stored in settings.
 			LoadDirectory(Path.Combine(
-				@"C:\ProgramData\BHoM\Extensions\Revit", RibbonHelpers.GetRevitMajorVersion(application.ControlledApplication).ToString()));
+				ExtensionFolders.Apply(DefaultExtensionsDirectory), RibbonHelpers.GetRevitMajorVersion(application.ControlledApplication).ToString()));
 			foreach (string directory in
 				settings.Names)
 			{
