@@ -89,7 +89,7 @@ namespace RevitExtensions
         }
 
         /// <summary>The faces of the element's solids, those inside instances included.</summary>
-        public static List<Face> GetFaces(Element element, Options options, GeometryTolerance tolerance)
+        public static List<Face> GetFaces(Element element, Autodesk.Revit.DB.Options options, GeometryTolerance tolerance)
         {
             var faces = new List<Face>();
             CollectFaces(element.get_Geometry(options), faces);

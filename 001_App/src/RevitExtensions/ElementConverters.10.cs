@@ -4,6 +4,7 @@ namespace RevitExtensions
     using System.Collections.Generic;
     using System.Linq;
     using Autodesk.Revit.DB;
+    using LineSegment = Geometry.LineSegment;
     using Autodesk.Revit.DB.Structure;
     using Autodesk.Revit.DB.Structure.StructuralSections;
     using Annotations3;
@@ -13,7 +14,7 @@ namespace RevitExtensions
     using App.Graph2;
     using App.Models4;
     using App.Contracts3;
-    using Constraints;
+    using Pricing;
     using Core.Models;
     using Diagnostics;
     using Geometry;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using LineSegment = Geometry.LineSegment;
 using App.Contracts3;
 using App.Curves;
 using App.Geometry;

@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using LineSegment = Geometry.LineSegment;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Structure;

@@ -4,6 +4,7 @@ using System.Linq;
 using App.Contracts3;
 using App.Geometry;
 using Autodesk.Revit.DB;
+using LineSegment = Geometry.LineSegment;
 using Diagnostics;
 using Geometry;
 using Mapping;

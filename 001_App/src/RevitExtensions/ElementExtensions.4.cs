@@ -7,12 +7,13 @@ using Geometry.Spline;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ToleranceModel = Options;
 
 namespace RevitExtensions
 {
     static public partial class ElementExtensions
     {
-        public static List<Curve> GetGeometryCurves(this Element ba, Options bb, ToleranceModel.ConfigRoot bc = null, Boolean bd = false)
+        public static List<Curve> GetGeometryCurves(this Element ba, Autodesk.Revit.DB.Options bb, ToleranceModel.ConfigRoot bc = null, Boolean bd = false)
         {
             List<GeometryObject> be = GetElementGeometry(ba, bb, bc);
             if (be == null) return null;

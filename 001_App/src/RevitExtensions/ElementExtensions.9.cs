@@ -76,7 +76,6 @@ namespace RevitExtensions
             if (domains == null || !domains.Any()) return null;
             return ba.SearchPath(bb, new List<ElementId>());
         }
-        static List<Domain> domains;
         /// <summary>
         /// Depth-first search that tries the neighbours closest to bb first. bc is the path so far
         /// and also the visited set, which stops it walking back over elements already on the path.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
-namespace RevitUtilities
+namespace RevitExtensions
 {
     public static partial class ElementConverters
     {

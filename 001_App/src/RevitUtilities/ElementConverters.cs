@@ -11,7 +11,7 @@ using Geometry.Sections;
 using Options;
 using Resources;
 
-namespace RevitUtilities {
+namespace RevitExtensions {
     public static partial class ElementConverters {
 
         public static SettingEntry ToGridEntity (this MultiSegmentGrid grid, ConfigRoot root = null, Dictionary<string, List<IEntity>> cache = null) {

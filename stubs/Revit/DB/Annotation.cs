@@ -29,6 +29,7 @@ namespace Autodesk.Revit.DB
     public class Area : SpatialElement
     {
         public Area(Document document) : base(document) { }
+        public AreaScheme AreaScheme { get; set; }
     }
 
     public class TextNote : Element

@@ -39,6 +39,9 @@ namespace Autodesk.Revit.DB
         /// <summary>The primary view of a dependent view; invalid for other views.</summary>
         public ElementId PrimaryViewId { get; set; } = ElementId.InvalidElementId;
         public ElementId GetPrimaryViewId() => PrimaryViewId;
+        public ElementId ViewTemplateId { get; set; } = ElementId.InvalidElementId;
+        public ViewDetailLevel DetailLevel { get; set; } = ViewDetailLevel.Medium;
+        public bool CropBoxVisible { get; set; }
         /// <summary>Graphic overrides of elements in this view (stubs/Revit/DB/Graphics.cs).</summary>
         private readonly System.Collections.Generic.Dictionary<long, OverrideGraphicSettings> overrides = new System.Collections.Generic.Dictionary<long, OverrideGraphicSettings>();
         public void SetElementOverrides(ElementId elementId, OverrideGraphicSettings settings) => overrides[elementId.Value] = settings;

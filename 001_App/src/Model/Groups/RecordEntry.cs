@@ -7,6 +7,8 @@ namespace Model.Groups {
     /// Immutable record: every value is fixed by the constructor and there are no setters.
     /// </summary>
     public class RecordEntry : IPayload, Attribute2, IRecord, IDescribed {
+        object IPayload.Payload => Payload2;
+
 
         public virtual object Payload2 => this.payload;    
         /// <summary>

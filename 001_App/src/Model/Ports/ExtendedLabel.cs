@@ -8,6 +8,8 @@ namespace Model.Ports
     /// Label with caption, text, hint and footer; all strings start as "", never null.
     /// </summary>
     public class ExtendedLabel : EntityBase, IStartable, IEntity, IRecord {
+        TextValue IStartable.Start { get => Caption; set => Caption = value; }
+
 
         public virtual TextValue Caption
         {

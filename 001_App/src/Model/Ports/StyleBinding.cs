@@ -8,6 +8,11 @@ namespace Model.Ports {
     /// Has the same members as StyleInfo but no Name10; Style and Shape start null.
     /// </summary>
     public class StyleBinding : EntityBase, ISpan, IEntity, IRecord {
+        // ISpan's members are this record's caption, style and shape under other names.
+        TextValue ISpan.Begin { get => Caption; set => Caption = value; }
+        Component ISpan.Finish { get => Style; set => Style = value; }
+        AxisSet ISpan.Hold { get => Shape; set => Shape = value; }
+
 
         public virtual TextValue Caption
         {

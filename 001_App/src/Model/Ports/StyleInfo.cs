@@ -8,6 +8,11 @@ namespace Model.Ports {
     /// A caption with a style, a shape and a name; Style and Shape are null until assigned.
     /// </summary>
     public class StyleInfo : EntityBase, ISpan, IEntity, IRecord {
+        // ISpan's members are this record's caption, style and shape under other names.
+        TextValue ISpan.Begin { get => Caption; set => Caption = value; }
+        Component ISpan.Finish { get => Style; set => Style = value; }
+        AxisSet ISpan.Hold { get => Shape; set => Shape = value; }
+
 
         public virtual TextValue Caption
         {
