@@ -87,7 +87,7 @@ namespace App.Conditions {
             {
                 Owner = new App.Graph.TextNode { Text = fieldName },
                 Data = value,
-                Mode = Model.Choices.ChoiceSlot.Equal,
+                Mode = global::Model.Choices.ChoiceSlot.Equal,
                 Extra = extra
             };
             return condition;
@@ -99,7 +99,7 @@ namespace App.Conditions {
             {
                 Owner = new App.Graph.TextNode { Text = fieldName },
                 Data = value,
-                Mode = Model.Choices.ChoiceSlot.Greater,
+                Mode = global::Model.Choices.ChoiceSlot.Greater,
                 Extra = extra
             };
             return condition;
@@ -111,7 +111,7 @@ namespace App.Conditions {
             {
                 Owner = new App.Graph.TextNode { Text = fieldName },
                 Data = value,
-                Mode = Model.Choices.ChoiceSlot.GreaterOrEqual,
+                Mode = global::Model.Choices.ChoiceSlot.GreaterOrEqual,
                 Extra = extra
             };
             return condition;
@@ -123,7 +123,7 @@ namespace App.Conditions {
             {
                 Owner = new App.Graph.TextNode { Text = fieldName },
                 Data = value,
-                Mode = Model.Choices.ChoiceSlot.NotEqual,
+                Mode = global::Model.Choices.ChoiceSlot.NotEqual,
                 Extra = extra
             };
             return condition;
@@ -135,7 +135,7 @@ namespace App.Conditions {
             {
                 Owner = new App.Graph.TextNode { Text = fieldName },
                 Data = value,
-                Mode = Model.Choices.ChoiceSlot.Less,
+                Mode = global::Model.Choices.ChoiceSlot.Less,
                 Extra = extra
             };
             return condition;

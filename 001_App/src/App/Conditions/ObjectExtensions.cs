@@ -520,7 +520,7 @@ namespace App.Conditions
         /// Only a condition whose IsSet has a value gets the rendered detail; an unset condition
         /// shows the state text alone.
         /// </summary>
-        public static string Render(this ExportOptions gProjectionParams, ConditionNode geoFilter)
+        public static string Render(this App.Items.ExportOptions gProjectionParams, ConditionNode geoFilter)
         {
             if (gProjectionParams == null || geoFilter?.Condition == null)
             {
