@@ -19,6 +19,14 @@ namespace AssemblyHooks
 
         public static string GetVersion() => Cloner.GetVersion();
 
+        /// <summary>A value rounded to a number of decimals.</summary>
+        public static double RoundValue(double value, int decimals) => Cloner.RoundTo(value, decimals);
+
+        /// <summary>A value rounded to a multiple of the step.</summary>
+        public static double RoundToPrecision(double value, double step) => Cloner.RoundTo(value, step);
+
+        public static List<System.Reflection.Assembly> GetLoadedAssemblies() => Cloner.GetLoadedAssemblies();
+
         /// <summary>The add-in's folder.</summary>
         public static string GetAssemblyDirectory() => Path.GetDirectoryName(typeof(ObjectCloner).Assembly.Location);
 

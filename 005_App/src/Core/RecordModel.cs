@@ -24,11 +24,20 @@ namespace Core
     }
 
     /// <summary>Two values: the flag or key in DDD and the value in DDd.</summary>
-    public class Pair<A, B>
+    public class Pair<TFirst, TSecond>
     {
-        public A DDD { get; set; }
+        public TFirst DDD { get; set; }
 
-        public B DDd { get; set; }
+        public TSecond DDd { get; set; }
+
+        // Other callers name the two values A and B, or Text and Value.
+        public TFirst A { get => DDD; set => DDD = value; }
+
+        public TSecond B { get => DDd; set => DDd = value; }
+
+        public TFirst Text { get => DDD; set => DDD = value; }
+
+        public TSecond Value { get => DDd; set => DDd = value; }
     }
 
     public abstract class RecordBase : IProperties, IDescribable

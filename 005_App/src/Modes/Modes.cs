@@ -22,7 +22,7 @@ public enum Orientation
 public enum Visibility2
 {
 	Value0,
-	Value1
+	Metric
 }
 public enum Priority
 {

@@ -37,7 +37,9 @@ public enum ExportFormat
 	Value1,
 	Value2,
 	Value3,
-	Value4
+	Value4,
+	// The MEP commands name the domains: ducts (air flow, HVAC pressure), pipes (flow, piping pressure), none.
+	Duct2 = Value3, Pipe2 = Value4, None2 = Value0
 }
 /// <summary>
 /// Ten members, 0 through 9.

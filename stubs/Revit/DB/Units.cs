@@ -42,6 +42,18 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId General { get; } = new ForgeTypeId("autodesk.unit.unit:general-1.0.1");
         /// <summary>No unit: a value typed in whatever unit the user chose.</summary>
         public static ForgeTypeId Custom { get; } = new ForgeTypeId("autodesk.unit.unit:custom-1.0.0");
+        public static ForgeTypeId SquareFeet { get; } = new ForgeTypeId("autodesk.unit.unit:squareFeet-1.0.1");
+        public static ForgeTypeId SquareMeters { get; } = new ForgeTypeId("autodesk.unit.unit:squareMeters-1.0.1");
+        public static ForgeTypeId CubicFeet { get; } = new ForgeTypeId("autodesk.unit.unit:cubicFeet-1.0.1");
+        public static ForgeTypeId CubicMeters { get; } = new ForgeTypeId("autodesk.unit.unit:cubicMeters-1.0.1");
+        public static ForgeTypeId Radians { get; } = new ForgeTypeId("autodesk.unit.unit:radians-1.0.1");
+        public static ForgeTypeId Degrees { get; } = new ForgeTypeId("autodesk.unit.unit:degrees-1.0.1");
+        public static ForgeTypeId CubicFeetPerSecond { get; } = new ForgeTypeId("autodesk.unit.unit:cubicFeetPerSecond-1.0.1");
+        public static ForgeTypeId LitersPerSecond { get; } = new ForgeTypeId("autodesk.unit.unit:litersPerSecond-1.0.1");
+        public static ForgeTypeId CubicMetersPerHour { get; } = new ForgeTypeId("autodesk.unit.unit:cubicMetersPerHour-1.0.1");
+        /// <summary>The internal pressure unit (kilograms per foot-second squared).</summary>
+        public static ForgeTypeId KilogramsPerFootSecondSquared { get; } = new ForgeTypeId("autodesk.unit.unit:kilogramsPerFootSecondSquared-1.0.0");
+        public static ForgeTypeId Pascals { get; } = new ForgeTypeId("autodesk.unit.unit:pascals-1.0.1");
     }
 
     public static class UnitUtils
@@ -52,6 +64,11 @@ namespace Autodesk.Revit.DB
             [UnitTypeId.Feet] = 1.0, [UnitTypeId.Inches] = 12.0, [UnitTypeId.Meters] = 0.3048,
             [UnitTypeId.Centimeters] = 30.48, [UnitTypeId.Millimeters] = 304.8,
             [UnitTypeId.FractionalInches] = 12.0, [UnitTypeId.FeetFractionalInches] = 1.0, [UnitTypeId.General] = 1.0,
+            // Other specs: how many of each unit make one internal unit of its spec.
+            [UnitTypeId.SquareFeet] = 1.0, [UnitTypeId.SquareMeters] = 0.09290304, [UnitTypeId.CubicFeet] = 1.0, [UnitTypeId.CubicMeters] = 0.028316846592,
+            [UnitTypeId.Radians] = 1.0, [UnitTypeId.Degrees] = 180.0 / System.Math.PI,
+            [UnitTypeId.CubicFeetPerSecond] = 1.0, [UnitTypeId.LitersPerSecond] = 28.316846592, [UnitTypeId.CubicMetersPerHour] = 101.9406477312,
+            [UnitTypeId.KilogramsPerFootSecondSquared] = 1.0, [UnitTypeId.Pascals] = 1.0 / 0.3048,
         };
 
         /// <summary>The measurable specs and the units each accepts, the first being its default. Add a spec in one line.</summary>
@@ -59,6 +76,14 @@ namespace Autodesk.Revit.DB
         {
             [SpecTypeId.Length] = new[] { UnitTypeId.Feet, UnitTypeId.FeetFractionalInches, UnitTypeId.Inches, UnitTypeId.FractionalInches, UnitTypeId.Meters, UnitTypeId.Centimeters, UnitTypeId.Millimeters },
             [SpecTypeId.Number] = new[] { UnitTypeId.General },
+            [SpecTypeId.Area] = new[] { UnitTypeId.SquareFeet, UnitTypeId.SquareMeters },
+            [SpecTypeId.Volume] = new[] { UnitTypeId.CubicFeet, UnitTypeId.CubicMeters },
+            [SpecTypeId.Angle] = new[] { UnitTypeId.Degrees, UnitTypeId.Radians },
+            [SpecTypeId.Flow] = new[] { UnitTypeId.LitersPerSecond, UnitTypeId.CubicFeetPerSecond, UnitTypeId.CubicMetersPerHour },
+            [SpecTypeId.AirFlow] = new[] { UnitTypeId.LitersPerSecond, UnitTypeId.CubicFeetPerSecond, UnitTypeId.CubicMetersPerHour },
+            [SpecTypeId.HvacPressure] = new[] { UnitTypeId.Pascals, UnitTypeId.KilogramsPerFootSecondSquared },
+            [SpecTypeId.PipingPressure] = new[] { UnitTypeId.Pascals, UnitTypeId.KilogramsPerFootSecondSquared },
+            [SpecTypeId.PipeInsulationThickness] = new[] { UnitTypeId.Millimeters, UnitTypeId.Feet, UnitTypeId.Inches, UnitTypeId.Meters, UnitTypeId.Centimeters },
         };
 
         public static bool IsMeasurableSpec(ForgeTypeId specTypeId) => specTypeId != null && ValidUnits.ContainsKey(specTypeId);
@@ -74,7 +99,7 @@ namespace Autodesk.Revit.DB
             ConvertFromInternalUnits(ConvertToInternalUnits(value, currentUnitTypeId), desiredUnitTypeId);
 
         private static double Factor(ForgeTypeId unitTypeId) => PerFoot.TryGetValue(unitTypeId, out double f)
-            ? f : throw new Autodesk.Revit.Exceptions.ArgumentException("The unit is not a length unit known here.");
+            ? f : throw new Autodesk.Revit.Exceptions.ArgumentException("The unit is not a unit known here.");
     }
 
     /// <summary>A document's display units: one format (unit, rounding) per measurable spec, the spec's default unit until set.</summary>

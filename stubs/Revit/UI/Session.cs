@@ -106,6 +106,9 @@ namespace Autodesk.Revit.UI
             return TaskDialogResult.Close;
         }
 
+        /// <summary>A dialog with common buttons: the stand-in user closes it.</summary>
+        public static TaskDialogResult Show(string title, string mainInstruction, TaskDialogCommonButtons buttons) => Show(title, mainInstruction);
+
         public TaskDialogResult Show()
         {
             TaskDialogResult closed = Show(Title, string.IsNullOrEmpty(MainContent) ? MainInstruction : MainInstruction + Environment.NewLine + MainContent);

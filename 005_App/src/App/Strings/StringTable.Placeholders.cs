@@ -960,5 +960,12 @@ namespace App.Strings
         public static string CachedString561() => nameof(CachedString561);
         public static string CachedString562() => nameof(CachedString562);
         public static string CachedString563() => nameof(CachedString563);
+    
+        public static string FlagFieldDocumentation() => nameof(FlagFieldDocumentation);
+        public static string FlagFieldName() => nameof(FlagFieldName);
+        public static string PointsFieldDocumentation() => nameof(PointsFieldDocumentation);
+        public static string PointsFieldName() => nameof(PointsFieldName);
+        public static string SchemaName() => nameof(SchemaName);
+        public static string SchemaTransactionName() => nameof(SchemaTransactionName);
     }
 }

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using App.Strings;
+using xcab743cb8dda0bb6;
 using AssemblyHooks;
 using CollectionModels;
 using CurveGeometry;
@@ -187,7 +188,7 @@ namespace FireProtection.Placement
                             new XYZ(max.X, min.Y, min.Z)
                 };
 
-            GeometryElement geometryElement = lvRoom.get_Geometry(new Options());
+            GeometryElement geometryElement = lvRoom.get_Geometry(new Autodesk.Revit.DB.Options());
             foreach (GeometryObject geomObj in geometryElement)
             {
                 if (geomObj.GetType() != typeof(Solid)) continue;

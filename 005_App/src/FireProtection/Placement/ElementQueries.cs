@@ -5,6 +5,7 @@ using App.Queries;
 using App.Ribbon.Browser;
 using App.Scheduling;
 using App.Strings;
+using xcab743cb8dda0bb6;
 using AssemblyHooks;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
