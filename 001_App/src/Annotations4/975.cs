@@ -9,6 +9,7 @@ namespace Annotations4
         public virtual Geometry.Curve2 Font { get => _font;           set => _font = value; }
         public virtual string               Text { get => _text;           set => _text = value; }
         public virtual Geometry.Vector3D Location { get => _location;           set => _location = value; }
+        public virtual Geometry.Vector3D Anchor { get => Location; set => Location = value; }
         public virtual Geometry.Vector3 Size { get => _size;           set => _size = value; }
         public virtual Geometry.Vector3D Padding { get => _padding;           set => _padding = value; }
         public virtual Geometry.Vector3D Offset { get => _offset;           set => _offset = value; }

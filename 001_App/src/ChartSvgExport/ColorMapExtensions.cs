@@ -9,7 +9,7 @@ using App.Contracts3;
 using App.Geometry;
 using ChartLayout;
 using ChartModel;
-using Codes;
+using App.Enums.Export;
 using Diagnostics;
 using DynamicExtensions;
 using Geometry;
@@ -17,6 +17,7 @@ using Profiles3;
 using Resources;
 using SeriesData;
 using Styling;
+using LabelStyle = Styling.LabelStyle;
 
 namespace ChartSvgExport
 {
@@ -408,7 +409,7 @@ namespace ChartSvgExport
             }
             // Duplicate percentages make ToDictionary throw; the sorted dictionary keeps the stops
             // in ascending order.
-            structure.PriceColors = new SortedDictionary<decimal, Color>(values.Zip(percentages, (Value, Key) => new Pair3<Color, decimal>(Value, Key)).ToDictionary(item => item.Second, item => item.First));
+            structure.PriceColors = new SortedDictionary<decimal, Color>(values.Zip(percentages, (Value, Key) => new Pair2<Color, decimal>(Value, Key)).ToDictionary(item => item.Second, item => item.First));
         }
 
         public static void RenderChart(this ChartOptions options, ProfileEntry profile)

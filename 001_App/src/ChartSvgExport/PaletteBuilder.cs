@@ -42,7 +42,7 @@ namespace ChartSvgExport
             var colorScale = new TickColorMap
             {
                 ColorMap = new SortedDictionary<decimal, Color>(
-                    iterableItems.Zip(iterablePortions, (item, portion) => new Pair3<Color, decimal>(item, portion))
+                    iterableItems.Zip(iterablePortions, (item, portion) => new Pair2<Color, decimal>(item, portion))
                         .ToDictionary(item => item.Second, item => item.First))
             };
             return colorScale;
@@ -118,7 +118,7 @@ namespace ChartSvgExport
                 return new SecondaryColorMap
                 {
                     Colors = new SortedDictionary<decimal, Color>(
-                        colors.Zip(portions, (item, portion) => new Pair3<Color, decimal>(item, portion))
+                        colors.Zip(portions, (item, portion) => new Pair2<Color, decimal>(item, portion))
                             .ToDictionary(item => item.Second, item => item.First))
                 };
             }

@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 
 using App.Geometry;
 using ChartModel;
+using GroupCollection = ChartModel.GroupCollection;
 using Diagnostics;
 using Geometry;
 

@@ -234,5 +234,9 @@ namespace Diagnostics
             }
             return string.Empty;
         }
+    
+
+        /// <summary>FindAttribute under the name the chart export calls (the label an entry carries).</summary>
+        public static T FindDescendant<T>(IEntity entity, Type type) where T : Attribute2 => FindAttribute<T>(entity, type);
     }
 }

@@ -147,6 +147,8 @@ namespace ChartModel
             get => colorMap;
             set => colorMap = value;
         }
+
+        public virtual SortedDictionary<decimal, System.Drawing.Color> Colors { get => ColorMap; set => ColorMap = value; }
     }
 
     public class LineStyle : ITinted, App.Contracts3.IRecord

@@ -10,7 +10,7 @@ namespace SeriesData
         public virtual         ChartModel.IPalette Source { get => _source;        set => _source = value;  }
         public virtual         double Minimum               { get => _minimum;        set => _minimum = value;  }
         public virtual         double Maximum               { get => _maximum;        set => _maximum = value;  }
-        public virtual         x63c4e55ac700c68e.CodeKind Orientation { get => _orientation;        set => _orientation = value;  }
+        public virtual         App.Enums.Export.CodeKind Orientation { get => _orientation;        set => _orientation = value;  }
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] string                            _description = Resources.StringTable.Text010();
         /// <summary>
         /// No palette by default; readers must allow for a null Source.
@@ -22,7 +22,7 @@ namespace SeriesData
         /// </summary>
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] double               _minimum = double.NaN;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] double               _maximum = double.NaN;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] x63c4e55ac700c68e.CodeKind _orientation = x63c4e55ac700c68e.CodeKind.Code0;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] App.Enums.Export.CodeKind _orientation = App.Enums.Export.CodeKind.Code0;
         public Series() { }
     }
 }

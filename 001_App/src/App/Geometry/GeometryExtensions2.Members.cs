@@ -44,6 +44,7 @@ namespace App.Geometry
         public static LineSegment Transform(this LineSegment segment, Matrix4x4 transform) => TransformBy(segment, transform);
         public static ParametricCurve Transform(this ParametricCurve curve, Matrix4x4 transform) => TransformBy(curve, transform);
         public static Curve2 Transform(this Curve2 curve, Matrix4x4 transform) => TransformItem(curve, transform);
+        public static Frame2 Transform(this Frame2 frame, Vector3 offset) => x8fe147696fbf47f3(frame, offset);
         public static Vector3D Translate(this Vector3D point, Vector3 offset) => x8fe147696fbf47f3(point, offset);
         public static LineSegment Translate(this LineSegment segment, Vector3 offset) => x8fe147696fbf47f3(segment, offset);
         public static Vector3 TransformVector(this Vector3 vector, Matrix4x4 transform) => TransformBy(vector, transform);
