@@ -10,6 +10,12 @@ namespace Model.Tracks
     /// </summary>
     public class Entity2 : EntityBase, ILinkedItem, IEntity, IRecord
     {
+        Guid ILinkedItem.ParentId { get => Id41; set => Id41 = value; }
+        Guid ILinkedItem.ReferenceId { get => OwnerId; set => OwnerId = value; }
+        EntityRegistry ILinkedItem.Source2 { get => Registry; set => Registry = value; }
+        double ILinkedItem.Ratio { get => Weight21; set => Weight21 = value; }
+        Curve2 ILinkedItem.Box { get => Geometry; set => Geometry = value; }
+
         #region Private Fields
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
