@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace ChartSvgExport
 {
-    public static class ChartExtensions
+    public static partial class ChartExtensions
     {
         public static Geometry.BoundingBox ToBounds(this ChartModel.GroupItem2 d)
         {
@@ -496,33 +496,6 @@ namespace ChartSvgExport
                 text = text.Substring(0, text.Length - 1);
 
             return text;
-        }
-
-        /// <summary>
-        /// Only the built-in integer and floating-point types count as numeric. Char, Boolean and
-        /// null do not.
-        /// </summary>
-        public static bool IsNumeric(this object value)
-        {
-            if (value == null) return false;
-            var typeCode = Type.GetTypeCode(value.GetType());
-            switch (typeCode)
-            {
-                case TypeCode.Decimal:
-                case TypeCode.Double:
-                case TypeCode.Single:
-                case TypeCode.Int16:
-                case TypeCode.Int32:
-                case TypeCode.Int64:
-                case TypeCode.UInt16:
-                case TypeCode.UInt32:
-                case TypeCode.UInt64:
-                case TypeCode.Byte:
-                case TypeCode.SByte:
-                    return true;
-                default:
-                    return false;
-            }
         }
 
         public static System.Collections.Generic.List<Geometry.Curve2> BuildArrow2(this Styling.ArrowTarget kv, Geometry.Vector3D place, Geometry.Vector3 dir)
