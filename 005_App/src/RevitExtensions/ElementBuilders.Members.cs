@@ -1,5 +1,5 @@
-// Missing members written from their callers: conversions of ElementBuilders that the element
-// filters (ElementFiltering/FilterConverters.cs) call and that no ElementBuilders file holds.
+// Missing members written from their callers: the unit conversions and id/point conversions of
+// ElementBuilders that the MEP commands and the element filters call and no ElementBuilders file holds.
 using Autodesk.Revit.DB;
 using Geometry;
 
@@ -7,6 +7,18 @@ namespace RevitExtensions
 {
     public static partial class ElementBuilders
     {
+        /// <summary>A value in internal units in the given unit (no unit: unchanged).</summary>
+        public static double ConvertFromInternal(double value, ForgeTypeId unit) => unit == null ? value : UnitUtils.ConvertFromInternalUnits(value, unit);
+
+        /// <summary>A value of the spec in internal units in metric units (metres, square and cubic metres); other specs unchanged.</summary>
+        public static double FromInternalUnits(this double value, ForgeTypeId spec)
+        {
+            if (spec == SpecTypeId.Length) return UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.Meters);
+            if (spec == SpecTypeId.Area) return UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.SquareMeters);
+            if (spec == SpecTypeId.Volume) return UnitUtils.ConvertFromInternalUnits(value, UnitTypeId.CubicMeters);
+            return value;
+        }
+
         /// <summary>The host id of a stored id number.</summary>
         public static ElementId ToElementId(long id) => new ElementId(id);
 

@@ -499,32 +499,6 @@ namespace RevitExtensions {
             return null;
         }
         
-        /// <summary>
-        /// Creates the family name and type name string.
-        /// </summary>
-        public static string GetTypeDisplayName(this global::Autodesk.Revit.DB.Element element) {
-            if ((element == default(global::Autodesk.Revit.DB.Element))) {
-                return null;
-            }
-            
-            if ((element is global::Autodesk.Revit.DB.Family)) {
-                return null;
-            }
-            
-            global::Autodesk.Revit.DB.ElementType elementType = (element as global::Autodesk.Revit.DB.ElementType);
-            if ((elementType == default(global::Autodesk.Revit.DB.ElementType))) {
-                global::Autodesk.Revit.DB.ElementId typeId = element.GetTypeId();
-                if (((typeId == null) 
-                            || (typeId == global::Autodesk.Revit.DB.ElementId.InvalidElementId))) {
-                    return null;
-                }
-
-                elementType = (element.Document.GetElement(typeId) as global::Autodesk.Revit.DB.ElementType);
-            }
-
-            return ((elementType != default(global::Autodesk.Revit.DB.ElementType)) ? global::Mapping.MappingResolver.ComposeDisplayName(elementType.FamilyName, elementType.Name) : null);
-        }
-        
         public static object GetParameterValue(this global::Autodesk.Revit.DB.Parameter parameter) {
             return global::RevitExtensions.ElementExtensions2.GetParameterValue2(parameter);
         }

@@ -458,19 +458,6 @@ namespace RevitExtensions
             return value;
         }
 
-        public static double GetDoubleBuiltInParameter(this Element element, BuiltInParameter builtInParameter, bool convert = true)
-        {
-            double value = double.NaN;
-            Parameter parameter = element.get_Parameter(builtInParameter);
-            if (parameter?.HasValue == true)
-            {
-                value = parameter.AsDouble();
-                if (convert)
-                    value = value.FromInternalUnits(parameter.Definition.GetDataType());
-            }
-            return value;
-        }
-
         public static int GetIntParameter(this Element element, string name)
         {
             // -1 is returned when the parameter is missing or empty, so it cannot be told apart
@@ -508,24 +495,6 @@ namespace RevitExtensions
                 value = parameter.AsElementId();
             return value;
         }
-
-        public static string GetStringParameter(this Element element, IEnumerable<string> names)
-        {
-            string value = null;
-            // Empty strings are skipped. If no name gives text, the last lookup's result is
-            // returned, which may be empty. An empty list gives null.
-            foreach (string name in names)
-            {
-                value = element.GetStringParameter(name);
-                if (!string.IsNullOrEmpty(value))
-                    return value;
-            }
-            return value;
-        }
-
-        public static string GetStringParameter(this Element element, string name) => element.LookupParameter(name).GetParameterValueString();
-
-        public static string GetStringParameter(this Element element, BuiltInParameter builtInParameter) => element.get_Parameter(builtInParameter).GetParameterValueString();
 
         public static Parameter FindParameterBySpec(this Element element, ModelConfig modelConfig, Type type, string name, bool requireValue = true)
         {

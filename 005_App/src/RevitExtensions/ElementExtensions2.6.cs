@@ -112,25 +112,6 @@ namespace RevitExtensions
         public static string GetParameterSpecName(this Parameter p)
             => p.StorageType == StorageType.Double ? GetSpecName(p.Definition.GetDataType()) : StringTable.Text9() ;
 
-        /// <summary>Zwraca wartość parametru w postaci tekstu</summary>
-        public static string GetParameterValueString(this Parameter param)
-        {
-            if (param == null || !param.HasValue) return null;
-
-            switch (param.StorageType)
-            {
-                case StorageType.Double: return param.AsValueString();
-                case StorageType.Integer:
-                    // A Yes/No value or an integer whose definition has no spec id is given as
-                    // display text; any other integer is returned as its raw number.
-                    if (param.isYesNotype() || GetDefinitionSpecTypeId(param.Definition) == null) return param.AsValueString();
-                    return param.AsInteger().ToString();
-                case StorageType.String: return param.AsString();
-                case StorageType.ElementId: return param.AsValueString();
-            }
-            return null;
-        }
-
         /// <summary>Zwraca typ materiału konstrukcyjnego na podstawie przekazanego łancucha znaków</summary>
         public static StructuralMaterialType ParseStructuralMaterialType(this string typString)
         {
@@ -482,9 +463,6 @@ namespace RevitExtensions
             if (s.StorageType != StorageType.Double) return null;
             return GetUnitName(s.GetUnitTypeId());
         }
-
-        /// <summary>Zwraca wartość identyfikatora elementu jako liczbę</summary>
-        public static long ToLongId(this ElementId s) => s.Value;
 
         /// <summary>Zwraca podstawową lokalizację TagaDescriptor</summary>
         public static string GetLabelText(

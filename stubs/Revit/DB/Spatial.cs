@@ -76,7 +76,7 @@ namespace Autodesk.Revit.DB
 
     public class Connector
     {
-        public Connector(ConnectorManager manager, XYZ origin, Domain domain = Domain.DomainUndefined) { ConnectorManager = manager; Origin = origin; Domain = domain; }
+        public Connector(ConnectorManager manager, XYZ origin, Domain domain = Domain.DomainUndefined) { ConnectorManager = manager; Origin = origin; Domain = domain; CoordinateSystem = new Transform(Transform.Identity) { Origin = origin }; }
         public ConnectorManager ConnectorManager { get; }
         public Element Owner => ConnectorManager?.Owner;
         public XYZ Origin { get; set; }
@@ -158,6 +158,8 @@ namespace Autodesk.Revit.DB
     public class MEPCurveType : ElementType
     {
         public MEPCurveType(Document document) : base(document) { }
+        /// <summary>The profile of the type's curves (ducts: round, rectangular or oval; pipes: round).</summary>
+        public ConnectorProfileType Shape { get; set; } = ConnectorProfileType.Round;
     }
 
     /// <summary>Insulation or lining on a host duct or pipe.</summary>
@@ -197,7 +199,6 @@ namespace Autodesk.Revit.DB.Mechanical
     public class DuctType : MEPCurveType
     {
         public DuctType(Document document) : base(document) { }
-        public ConnectorProfileType Shape { get; set; } = ConnectorProfileType.Round;
     }
 
     public class DuctInsulation : InsulationLiningBase

@@ -28,6 +28,10 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId HvacPressure { get; } = new ForgeTypeId("autodesk.spec.aec.hvac:pressure-2.0.0");
         public static ForgeTypeId PipingPressure { get; } = new ForgeTypeId("autodesk.spec.aec.piping:pressure-2.0.0");
         public static ForgeTypeId PipeInsulationThickness { get; } = new ForgeTypeId("autodesk.spec.aec.piping:pipeInsulationThickness-2.0.0");
+        public static class Boolean
+        {
+            public static ForgeTypeId YesNo { get; } = new ForgeTypeId("autodesk.spec:spec.bool-1.0.0");
+        }
     }
 
     public static class UnitTypeId

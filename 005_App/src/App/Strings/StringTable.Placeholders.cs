@@ -967,5 +967,7 @@ namespace App.Strings
         public static string PointsFieldName() => nameof(PointsFieldName);
         public static string SchemaName() => nameof(SchemaName);
         public static string SchemaTransactionName() => nameof(SchemaTransactionName);
+    
+        public static string DisplayNameFormat() => nameof(DisplayNameFormat);
     }
 }
