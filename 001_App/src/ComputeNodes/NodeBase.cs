@@ -38,6 +38,8 @@ namespace ComputeNodes
 		protected object lastResult = null;
 
 		public virtual System.Drawing.Bitmap Icon { get; protected set; }
+		/// <summary>The icon field the nodes' Icon overrides keep.</summary>
+		protected System.Drawing.Bitmap icon;
 
 		public virtual Guid NodeId { get; protected set; }
 

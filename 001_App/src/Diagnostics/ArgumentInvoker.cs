@@ -12,7 +12,7 @@ using Resources;
 
 namespace Diagnostics
 {
-    public static class ArgumentInvoker
+    public static partial class ArgumentInvoker
     {
         private static Random randomGenerator = new Random();
         private static Dictionary<Type, Type> defaultTypeImplementations = new Dictionary<Type, Type>();

@@ -35,6 +35,7 @@ namespace Repositories
         /// EventArgs.
         /// </summary>
         public event EventHandler Changed;
+        public void AddChangedHandler(EventHandler handler) => Changed += handler;
 
         protected virtual void RaiseChanged()
         {

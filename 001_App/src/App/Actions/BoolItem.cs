@@ -4,6 +4,8 @@ using App.Queries;
 using AppResources;
 using ComputeNodes;
 using Resources;
+using Properties;
+using StringTable = AppResources.StringTable;
 
 namespace App.Actions
 {

@@ -8,6 +8,8 @@ using Diagnostics;
 using ObjectDiffing;
 using Reflection.Documentation;
 using Resources;
+using Properties;
+using StringTable = AppResources.StringTable;
 
 namespace App.Actions
 {

@@ -5,6 +5,8 @@ using AppResources;
 using ComputeNodes;
 using ObjectDiffing;
 using Resources;
+using Properties;
+using StringTable = AppResources.StringTable;
 
 namespace App.Actions
 {

@@ -6,6 +6,8 @@ using ComputeNodes;
 using ObjectDiffing;
 using Reflection.Documentation;
 using Resources;
+using Properties;
+using StringTable = AppResources.StringTable;
 
 namespace App.Actions
 {

@@ -337,7 +337,7 @@ namespace App.Actions
         /// <returns>是否成功</returns>
         public bool ApplyFilter( List<object> objects = null )
         {
-            if ( objects == null ) objects = instance.GetSelection( 0 );
+            if ( objects == null ) objects = instance.CreateObjectList( 0 );
             if ( objects.Count == 0 ) return false;
             var previous = Outputs.ToList();
             Outputs = DiffExtensions.BuildSchema( objects );

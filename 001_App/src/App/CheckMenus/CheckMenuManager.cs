@@ -128,6 +128,7 @@ namespace App.CheckMenus
         }
 
         public event EventHandler<List<int>> SelectionChanged;
+        public void AddSelectionChanged(EventHandler<List<int>> handler) => SelectionChanged += handler;
         Dictionary<int, bool> snapshot = new Dictionary<int, bool>();
 
         protected void OnDropDownOpened(object sender, EventArgs e)
