@@ -51,7 +51,7 @@ namespace Autodesk.Revit.DB
         public bool IsMasking { get; set; }
     }
 
-    public class FilledRegion : Element
+    public partial class FilledRegion : Element
     {
         public FilledRegion(Document document) : base(document) { }
         public bool IsMasking { get; set; }

@@ -69,7 +69,7 @@ namespace Autodesk.Revit.DB
         public void Dispose() { }
     }
 
-    public class Reference
+    public partial class Reference
     {
         public Reference(Element element) { ElementId = element.Id; }
         public Reference(ElementId id) { ElementId = id; }
@@ -92,7 +92,7 @@ namespace Autodesk.Revit.DB
     public enum TransactionStatus { Uninitialized = 0, Started = 1, RolledBack = 2, Committed = 3, Pending = 4, Error = 5, Proceed = 6 }
 
     /// <summary>How a transaction treats the warnings and errors of its changes.</summary>
-    public class FailureHandlingOptions
+    public partial class FailureHandlingOptions
     {
         public bool ClearAfterRollback { get; private set; }
         public bool ForcedModalHandling { get; private set; } = true;
@@ -222,7 +222,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>Collects the stand-in document's elements (optionally those owned by or shown in one view) and narrows them with filters.</summary>
-    public class FilteredElementCollector : IEnumerable<Element>
+    public partial class FilteredElementCollector : IEnumerable<Element>
     {
         private IEnumerable<Element> items;
 

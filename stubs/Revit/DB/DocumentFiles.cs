@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class ModelPath
+    public partial class ModelPath
     {
         internal ModelPath(string path, bool isCloud) { Path = path ?? string.Empty; CloudPath = isCloud; }
         internal string Path { get; }
@@ -86,7 +86,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>The type of a linked model: reloading reads the linked document again (here: finds it still in the session).</summary>
-    public class RevitLinkType : ElementType
+    public partial class RevitLinkType : ElementType
     {
         public RevitLinkType(Document document) : base(document) { }
         /// <summary>Loaded while an instance of the type reaches its linked document.</summary>

@@ -33,7 +33,7 @@ namespace Autodesk.Revit.DB
 
     public enum CategoryType { Invalid = 0, Model = 1, Annotation = 2, Internal = 3, AnalyticalModel = 4 }
 
-    public class Category
+    public partial class Category
     {
         public Category(BuiltInCategory builtInCategory, string name, CategoryType type = CategoryType.Model)
         {
@@ -53,7 +53,7 @@ namespace Autodesk.Revit.DB
         public static Category GetCategory(Document document, ElementId categoryId) => document.Settings.Categories.get_Item((BuiltInCategory)categoryId.Value);
     }
 
-    public class Categories : IEnumerable<Category>
+    public partial class Categories : IEnumerable<Category>
     {
         private readonly Dictionary<BuiltInCategory, Category> items = new Dictionary<BuiltInCategory, Category>();
 
@@ -80,7 +80,7 @@ namespace Autodesk.Revit.DB
 
     public enum StorageType { None = 0, Integer = 1, Double = 2, String = 3, ElementId = 4 }
 
-    public class Definition
+    public partial class Definition
     {
         public Definition(string name, ForgeTypeId dataType = null) { Name = name; dataType0 = dataType; }
         public string Name { get; }
@@ -89,7 +89,7 @@ namespace Autodesk.Revit.DB
         public ForgeTypeId GetDataType() => dataType0 ?? new ForgeTypeId(string.Empty);
     }
 
-    public class InternalDefinition : Definition
+    public partial class InternalDefinition : Definition
     {
         public InternalDefinition(string name, BuiltInParameter builtIn) : base(name) { BuiltInParameter = builtIn; }
         public BuiltInParameter BuiltInParameter { get; }
@@ -273,7 +273,7 @@ namespace Autodesk.Revit.DB
         public Document FamilyDocument { get; set; }
     }
 
-    public class FamilySymbol : ElementType
+    public partial class FamilySymbol : ElementType
     {
         public FamilySymbol(Document document) : base(document) { }
         public Family Family { get; set; }
@@ -281,7 +281,7 @@ namespace Autodesk.Revit.DB
         public void Activate() { IsActive = true; }
     }
 
-    public class FamilyInstance : Element
+    public partial class FamilyInstance : Element
     {
         public FamilyInstance(Document document) : base(document) { }
         public FamilySymbol Symbol { get; set; }

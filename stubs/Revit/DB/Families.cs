@@ -19,12 +19,12 @@ namespace Autodesk.Revit.DB
 
     public enum FamilyPlacementType { Invalid = -1, OneLevelBased = 0, OneLevelBasedHosted, TwoLevelsBased, ViewBased, WorkPlaneBased, CurveBased, CurveBasedDetail, CurveDrivenStructural, Adaptive }
 
-    public class HostObject : Element
+    public partial class HostObject : Element
     {
         public HostObject(Document document) : base(document) { }
     }
 
-    public class HostObjAttributes : ElementType
+    public partial class HostObjAttributes : ElementType
     {
         public HostObjAttributes(Document document) : base(document) { }
     }
@@ -44,12 +44,12 @@ namespace Autodesk.Revit.DB
         protected CurtainSystemBase(Document document) : base(document) { }
     }
 
-    public class Material : Element
+    public partial class Material : Element
     {
         public Material(Document document) : base(document) { }
     }
 
-    public class ReferencePlane : Element
+    public partial class ReferencePlane : Element
     {
         private readonly Plane plane;
         public ReferencePlane(Document document, Plane plane) : base(document) { this.plane = plane; }

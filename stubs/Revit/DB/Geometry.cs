@@ -11,7 +11,7 @@ namespace Autodesk.Revit.DB
         public virtual GeometryObject Clone() => (GeometryObject)MemberwiseClone();
     }
 
-    public class XYZ
+    public partial class XYZ
     {
         public static readonly XYZ Zero = new XYZ(0, 0, 0);
         public static readonly XYZ BasisX = new XYZ(1, 0, 0);
@@ -97,7 +97,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>Rigid (or scaled) affine transform: columns BasisX, BasisY, BasisZ and Origin.</summary>
-    public class Transform
+    public partial class Transform
     {
         public Transform(Transform source)
         {
@@ -256,7 +256,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>Parametric curve. Parameters run over [start, end]; normalized parameters over [0, 1].</summary>
-    public abstract class Curve : GeometryObject
+    public abstract partial class Curve : GeometryObject
     {
         protected double startParameter, endParameter;
         public bool IsBound { get; protected set; } = true;
@@ -394,7 +394,7 @@ namespace Autodesk.Revit.DB
         public override Curve CreateReversed() => Create(GetEndPoint(1), GetEndPoint(0), Evaluate(0.5, true));
     }
 
-    public class CurveLoop : IEnumerable<Curve>
+    public partial class CurveLoop : IEnumerable<Curve>
     {
         private readonly List<Curve> curves = new List<Curve>();
         public static CurveLoop Create(IList<Curve> curves) { var loop = new CurveLoop(); loop.curves.AddRange(curves); return loop; }
@@ -418,7 +418,7 @@ namespace Autodesk.Revit.DB
         public IEnumerator GetEnumerator() => curves.GetEnumerator();
     }
 
-    public class CurveArrArray : IEnumerable
+    public partial class CurveArrArray : IEnumerable
     {
         private readonly List<CurveArray> arrays = new List<CurveArray>();
         public int Size => arrays.Count;

@@ -22,7 +22,7 @@ namespace Autodesk.Revit.DB
         public OverrideGraphicSettings SetSurfaceBackgroundPatternVisible(bool visible) { IsSurfaceBackgroundPatternVisible = visible; return this; }
     }
 
-    public class FillPattern
+    public partial class FillPattern
     {
         public FillPattern(string name, bool isSolidFill) { Name = name; IsSolidFill = isSolidFill; }
         public string Name { get; }

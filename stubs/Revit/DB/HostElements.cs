@@ -9,7 +9,7 @@ namespace Autodesk.Revit.DB
         public FloorType(Document document) : base(document) { }
     }
 
-    public class Floor : HostObject
+    public partial class Floor : HostObject
     {
         public Floor(Document document) : base(document) { }
         public FloorType FloorType => Document.GetElement(GetTypeId()) as FloorType;
@@ -31,7 +31,7 @@ namespace Autodesk.Revit.DB
         public WallKind Kind { get; set; } = WallKind.Basic;
     }
 
-    public class Wall : HostObject
+    public partial class Wall : HostObject
     {
         /// <summary>The sketch of a wall drawn by profile (an invalid id for a plain wall).</summary>
         public ElementId SketchId { get; set; } = ElementId.InvalidElementId;

@@ -20,7 +20,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>An edge of a solid: a straight curve between two face corners.</summary>
-    public class Edge : GeometryObject
+    public partial class Edge : GeometryObject
     {
         private readonly Curve curve;
         internal Edge(Curve curve) { this.curve = curve; }
@@ -152,7 +152,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>A closed solid bounded by planar faces whose normals point out.</summary>
-    public class Solid : GeometryObject
+    public partial class Solid : GeometryObject
     {
         private readonly List<PlanarFace> faces;
 
@@ -235,7 +235,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>The geometry of an element: solids, curves, meshes and instances.</summary>
-    public class GeometryElement : GeometryObject, IEnumerable<GeometryObject>
+    public partial class GeometryElement : GeometryObject, IEnumerable<GeometryObject>
     {
         private readonly List<GeometryObject> items;
         public GeometryElement(IEnumerable<GeometryObject> items) { this.items = items.ToList(); }
@@ -257,7 +257,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>A family's geometry placed by a transform.</summary>
-    public class GeometryInstance : GeometryObject
+    public partial class GeometryInstance : GeometryObject
     {
         private readonly GeometryElement symbolGeometry;
         public GeometryInstance(GeometryElement symbolGeometry, Transform transform) { this.symbolGeometry = symbolGeometry; Transform = transform; }

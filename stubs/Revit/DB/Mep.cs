@@ -51,11 +51,11 @@ namespace Autodesk.Revit.DB
         public PhaseStatusPresentation GetPhaseStatusPresentation(ElementOnPhaseStatus status) => presentation.TryGetValue(status, out var p) ? p : PhaseStatusPresentation.ShowByCategory;
     }
 
-    public enum ElementTypeGroup { ViewTypeFloorPlan = 0, ViewTypeCeilingPlan = 1, ViewType3D = 2, ViewTypeSection = 3 }
+    public enum ElementTypeGroup { ViewTypeFloorPlan = 0, ViewTypeCeilingPlan = 1, ViewType3D = 2, ViewTypeSection = 3, GridType = 4 }
 
     public class CopyPasteOptions { }
 
-    public static class ElementTransformUtils
+    public static partial class ElementTransformUtils
     {
         /// <summary>Copies elements into another view's document (here: the same or another stand-in document), moved by the transform; the copies' ids in order.</summary>
         public static ICollection<ElementId> CopyElements(View sourceView, ICollection<ElementId> elementsToCopy, View destinationView, Transform additionalTransform, CopyPasteOptions options)
@@ -134,17 +134,17 @@ namespace Autodesk.Revit.DB
         public FamilyType CurrentType { get; set; }
     }
 
-    public class Ceiling : HostObject
+    public partial class Ceiling : HostObject
     {
         public Ceiling(Document document) : base(document) { }
     }
 
-    public class CeilingType : HostObjAttributes
+    public partial class CeilingType : HostObjAttributes
     {
         public CeilingType(Document document) : base(document) { }
     }
 
-    public class RoofBase : HostObject
+    public partial class RoofBase : HostObject
     {
         public RoofBase(Document document) : base(document) { }
     }
@@ -192,7 +192,7 @@ namespace Autodesk.Revit.Creation
     using Autodesk.Revit.DB;
 
     /// <summary>Creates elements in a document.</summary>
-    public class Document
+    public partial class Document
     {
         private readonly Autodesk.Revit.DB.Document document;
         public Document(Autodesk.Revit.DB.Document document) { this.document = document; }

@@ -61,7 +61,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>A curtain grid: its panel cells, grid lines and mullions, kept by the stand-in document's builder.</summary>
-    public class CurtainGrid
+    public partial class CurtainGrid
     {
         public List<CurtainCell> Cells { get; } = new List<CurtainCell>();
         public List<ElementId> PanelIds { get; } = new List<ElementId>();
@@ -86,7 +86,7 @@ namespace Autodesk.Revit.DB
         public CurtainSystem(Document document) : base(document) { }
     }
 
-    public abstract class CurveElement : Element
+    public abstract partial class CurveElement : Element
     {
         protected CurveElement(Document document) : base(document) { }
         public Curve GeometryCurve { get => (Location as LocationCurve)?.Curve; set => Location = new LocationCurve(value); }
@@ -124,13 +124,13 @@ namespace Autodesk.Revit.DB
         public void AddSet(ICollection<ElementId> elementIds) { foreach (var id in elementIds) ids.Add(id); }
     }
 
-    public class Grid : Element
+    public partial class Grid : Element
     {
         public Grid(Document document) : base(document) { }
         public Curve Curve { get => (Location as LocationCurve)?.Curve; set => Location = new LocationCurve(value); }
     }
 
-    public class MultiSegmentGrid : Element
+    public partial class MultiSegmentGrid : Element
     {
         private readonly List<ElementId> gridIds = new List<ElementId>();
         public MultiSegmentGrid(Document document) : base(document) { }
@@ -138,7 +138,7 @@ namespace Autodesk.Revit.DB
         public void AddGrid(ElementId id) => gridIds.Add(id);
     }
 
-    public class ViewSheet : View
+    public partial class ViewSheet : View
     {
         public ViewSheet(Document document) : base(document) { }
         public string SheetNumber { get; set; } = string.Empty;
@@ -146,7 +146,7 @@ namespace Autodesk.Revit.DB
         public ISet<ElementId> GetAllPlacedViews() => new HashSet<ElementId>(Document.Elements.OfType<Viewport>().Where(v => v.SheetId == Id).Select(v => v.ViewId));
     }
 
-    public class Viewport : Element
+    public partial class Viewport : Element
     {
         public Viewport(Document document) : base(document) { }
         public ElementId SheetId { get; set; } = ElementId.InvalidElementId;
@@ -165,7 +165,7 @@ namespace Autodesk.Revit.DB
         public XYZ ForwardDirection { get; }
     }
 
-    public class ElevationMarker : Element
+    public partial class ElevationMarker : Element
     {
         public ElevationMarker(Document document) : base(document) { }
         public int MaximumViewCount => 4;
@@ -264,7 +264,7 @@ namespace Autodesk.Revit.DB.Structure
         public double BarNominalDiameter { get; set; }
     }
 
-    public class Rebar : Element
+    public partial class Rebar : Element
     {
         public Rebar(Document document) : base(document) { }
         public IList<Curve> Curves { get; set; } = new List<Curve>();
@@ -274,7 +274,7 @@ namespace Autodesk.Revit.DB.Structure
 
     public enum MultiplanarOption { IncludeOnlyPlanarCurves = 0, IncludeAllMultiplanarCurves = 1 }
 
-    public class Truss : Element
+    public partial class Truss : Element
     {
         public Truss(Document document) : base(document) { }
     }
@@ -291,7 +291,7 @@ namespace Autodesk.Revit.DB.Structure.StructuralSections
 
 namespace Autodesk.Revit.DB.Plumbing
 {
-    public class PipeSegment : Element
+    public partial class PipeSegment : Element
     {
         public PipeSegment(Document document) : base(document) { }
         public ElementId MaterialId { get; set; } = ElementId.InvalidElementId;
@@ -302,12 +302,12 @@ namespace Autodesk.Revit.DB.Plumbing
 
 namespace Autodesk.Revit.DB.Electrical
 {
-    public class CableTrayType : MEPCurveType
+    public partial class CableTrayType : MEPCurveType
     {
         public CableTrayType(Document document) : base(document) { }
     }
 
-    public class CableTray : MEPCurve
+    public partial class CableTray : MEPCurve
     {
         public CableTray(Document document) : base(document) { }
     }

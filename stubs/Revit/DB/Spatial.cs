@@ -25,7 +25,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>A room, area or space: number, level, boundary loops (outer first) and a height above its level.</summary>
-    public class SpatialElement : Element
+    public partial class SpatialElement : Element
     {
         public SpatialElement(Document document) : base(document) { }
         public string Number { get; set; } = string.Empty;
@@ -130,7 +130,7 @@ namespace Autodesk.Revit.DB
 
     public enum ConnectorProfileType { Invalid = -1, Round = 0, Rectangular = 1, Oval = 2 }
 
-    public class MEPSystem : Element
+    public partial class MEPSystem : Element
     {
         public MEPSystem(Document document) : base(document) { }
         /// <summary>The system's sections, in order.</summary>
@@ -155,7 +155,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class MEPCurveType : ElementType
+    public partial class MEPCurveType : ElementType
     {
         public MEPCurveType(Document document) : base(document) { }
         /// <summary>The profile of the type's curves (ducts: round, rectangular or oval; pipes: round).</summary>
@@ -163,7 +163,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>Insulation or lining on a host duct or pipe.</summary>
-    public class InsulationLiningBase : Element
+    public partial class InsulationLiningBase : Element
     {
         public InsulationLiningBase(Document document) : base(document) { }
         public ElementId HostElementId { get; set; } = ElementId.InvalidElementId;
@@ -182,7 +182,7 @@ namespace Autodesk.Revit.DB.Architecture
 
 namespace Autodesk.Revit.DB.Mechanical
 {
-    public class Space : SpatialElement
+    public partial class Space : SpatialElement
     {
         public Space(Document document) : base(document) { }
         /// <summary>The height of the space's base above its level.</summary>
@@ -190,23 +190,23 @@ namespace Autodesk.Revit.DB.Mechanical
         public bool IsPointInSpace(XYZ point) => Contains(point);
     }
 
-    public class Duct : MEPCurve
+    public partial class Duct : MEPCurve
     {
         public Duct(Document document) : base(document) { }
         public DuctType DuctType => Document?.GetElement(GetTypeId()) as DuctType;
     }
 
-    public class DuctType : MEPCurveType
+    public partial class DuctType : MEPCurveType
     {
         public DuctType(Document document) : base(document) { }
     }
 
-    public class DuctInsulation : InsulationLiningBase
+    public partial class DuctInsulation : InsulationLiningBase
     {
         public DuctInsulation(Document document) : base(document) { }
     }
 
-    public class MechanicalSystem : MEPSystem
+    public partial class MechanicalSystem : MEPSystem
     {
         public MechanicalSystem(Document document) : base(document) { }
     }
@@ -214,24 +214,24 @@ namespace Autodesk.Revit.DB.Mechanical
 
 namespace Autodesk.Revit.DB.Plumbing
 {
-    public class Pipe : MEPCurve
+    public partial class Pipe : MEPCurve
     {
         public Pipe(Document document) : base(document) { }
         public PipeType PipeType => Document?.GetElement(GetTypeId()) as PipeType;
     }
 
-    public class PipeType : MEPCurveType
+    public partial class PipeType : MEPCurveType
     {
         public PipeType(Document document) : base(document) { }
         public RoutingPreferenceManager RoutingPreferenceManager { get; } = new RoutingPreferenceManager();
     }
 
-    public class PipeInsulation : InsulationLiningBase
+    public partial class PipeInsulation : InsulationLiningBase
     {
         public PipeInsulation(Document document) : base(document) { }
     }
 
-    public class PipingSystem : MEPSystem
+    public partial class PipingSystem : MEPSystem
     {
         public PipingSystem(Document document) : base(document) { }
     }

@@ -6,7 +6,7 @@ namespace Autodesk.Revit.DB.Structure
 
 namespace Autodesk.Revit.DB.Electrical
 {
-    public class Wire : Element
+    public partial class Wire : Element
     {
         public Wire(Document document) : base(document) { }
     }
@@ -14,7 +14,7 @@ namespace Autodesk.Revit.DB.Electrical
 
 namespace Autodesk.Revit.DB.Analysis
 {
-    public class EnergyAnalysisSurface : Element
+    public partial class EnergyAnalysisSurface : Element
     {
         public EnergyAnalysisSurface(Document document) : base(document) { }
     }

@@ -44,7 +44,7 @@ namespace Autodesk.Revit.DB
     /// extent (HeadWidth x HeadHeight in model units, along the owner view's right and up directions)
     /// stands in for the host's text measurement; the bounding box covers the head and its leaders.
     /// </summary>
-    public class IndependentTag : Element
+    public partial class IndependentTag : Element
     {
         private class Leader
         {

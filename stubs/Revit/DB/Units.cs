@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class ForgeTypeId
+    public partial class ForgeTypeId
     {
         public ForgeTypeId(string typeId) { TypeId = typeId; }
         public string TypeId { get; }
@@ -16,7 +16,7 @@ namespace Autodesk.Revit.DB
         public static bool operator !=(ForgeTypeId a, ForgeTypeId b) => !(a == b);
     }
 
-    public static class SpecTypeId
+    public static partial class SpecTypeId
     {
         public static ForgeTypeId Length { get; } = new ForgeTypeId("autodesk.spec.aec:length-2.0.0");
         public static ForgeTypeId Number { get; } = new ForgeTypeId("autodesk.spec.aec:number-2.0.0");
@@ -34,7 +34,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public static class UnitTypeId
+    public static partial class UnitTypeId
     {
         public static ForgeTypeId Feet { get; } = new ForgeTypeId("autodesk.unit.unit:feet-1.0.1");
         public static ForgeTypeId Inches { get; } = new ForgeTypeId("autodesk.unit.unit:inches-1.0.1");
@@ -121,7 +121,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class FormatOptions
+    public partial class FormatOptions
     {
         private ForgeTypeId unitTypeId;
         public FormatOptions(ForgeTypeId unitTypeId, double accuracy = 0.01) { this.unitTypeId = unitTypeId; Accuracy = accuracy; }
@@ -143,7 +143,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>Display labels: the stand-in has no localized texts, so a label is the identifier's own name.</summary>
-    public static class LabelUtils
+    public static partial class LabelUtils
     {
         public static string GetLabelFor(BuiltInCategory category) => category.ToString().Replace("OST_", string.Empty);
         public static string GetLabelFor(BuiltInParameter parameter) => parameter.ToString();

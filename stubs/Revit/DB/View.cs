@@ -16,7 +16,7 @@ namespace Autodesk.Revit.DB
 
     public enum ViewDiscipline { Architectural = 1, Structural = 2, Mechanical = 4, Electrical = 8, Plumbing = 16, Coordination = 4095 }
 
-    public class View : Element
+    public partial class View : Element
     {
         public View(Document document) : base(document) { }
         public ViewType ViewType { get; set; } = ViewType.FloorPlan;
@@ -48,7 +48,7 @@ namespace Autodesk.Revit.DB
         public OverrideGraphicSettings GetElementOverrides(ElementId elementId) => overrides.TryGetValue(elementId.Value, out var s) ? s : new OverrideGraphicSettings();
     }
 
-    public class ViewPlan : View
+    public partial class ViewPlan : View
     {
         public ViewPlan(Document document) : base(document) { ViewType = ViewType.FloorPlan; }
         /// <summary>A plan view of a level, of the given view family type.</summary>
@@ -61,12 +61,12 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class ViewSection : View
+    public partial class ViewSection : View
     {
         public ViewSection(Document document) : base(document) { ViewType = ViewType.Section; }
     }
 
-    public class View3D : View
+    public partial class View3D : View
     {
         public View3D(Document document) : base(document) { ViewType = ViewType.ThreeD; }
         public bool IsPerspective { get; set; }
@@ -97,7 +97,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>The project information of a document.</summary>
-    public class ProjectInfo : Element
+    public partial class ProjectInfo : Element
     {
         public ProjectInfo(Document document) : base(document) { }
         public string Number { get; set; } = string.Empty;

@@ -18,7 +18,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>The worksets of a document by id.</summary>
-    public class WorksetTable
+    public partial class WorksetTable
     {
         private readonly Document document;
         internal WorksetTable(Document document) { this.document = document; }
@@ -26,7 +26,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>The worksets of a document; the document keeps them in <see cref="Document.Worksets"/>.</summary>
-    public class FilteredWorksetCollector : IEnumerable<Workset>
+    public partial class FilteredWorksetCollector : IEnumerable<Workset>
     {
         private IEnumerable<Workset> items;
         public FilteredWorksetCollector(Document document) { items = document.Worksets; }
@@ -62,7 +62,7 @@ namespace Autodesk.Revit.DB
         public ICollection<ElementId> UngroupMembers() { var ids = members.ToList(); Document?.Delete(Id); return ids; }
     }
 
-    public class AssemblyInstance : Element
+    public partial class AssemblyInstance : Element
     {
         private readonly List<ElementId> members = new List<ElementId>();
         public AssemblyInstance(Document document) : base(document) { }
