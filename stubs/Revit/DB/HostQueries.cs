@@ -779,18 +779,9 @@ namespace Autodesk.Revit.DB
     public partial class MEPSystem
     {
         /// <summary>The elements the system serves: those whose connectors belong to it (set by the stand-in builder).</summary>
-        public ElementSet Elements { get; } = new ElementSet();
+        public List<Element> Elements { get; } = new List<Element>();
     }
 
-    public class ElementSet : IEnumerable<Element>
-    {
-        private readonly List<Element> items = new List<Element>();
-        public void Insert(Element element) { if (!items.Contains(element)) items.Add(element); }
-        public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
-        public IEnumerator<Element> GetEnumerator() => items.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-    }
 
 }
 
@@ -799,7 +790,7 @@ namespace Autodesk.Revit.DB.Mechanical
     public partial class MechanicalSystem
     {
         /// <summary>The ducts and fittings of the system (here: its elements).</summary>
-        public ElementSet DuctNetwork => Elements;
+        public List<Element> DuctNetwork => Elements;
     }
 
     public partial class Space
@@ -831,7 +822,7 @@ namespace Autodesk.Revit.DB.Plumbing
     public partial class PipingSystem
     {
         /// <summary>The pipes and fittings of the system (here: its elements).</summary>
-        public ElementSet PipingNetwork => Elements;
+        public List<Element> PipingNetwork => Elements;
     }
 
     public partial class PipeType
