@@ -567,7 +567,6 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId Candelas { get; } = new ForgeTypeId("autodesk.unit.unit:candelas-1.0.0");
         public static ForgeTypeId CandelasPerSquareMeter { get; } = new ForgeTypeId("autodesk.unit.unit:candelas-per-square-meter-1.0.0");
         public static ForgeTypeId Celsius { get; } = new ForgeTypeId("autodesk.unit.unit:celsius-1.0.0");
-        public static ForgeTypeId CubicMeters { get; } = new ForgeTypeId("autodesk.unit.unit:cubic-meters-1.0.0");
         public static ForgeTypeId CubicMetersPerSecond { get; } = new ForgeTypeId("autodesk.unit.unit:cubic-meters-per-second-1.0.0");
         public static ForgeTypeId Currency { get; } = new ForgeTypeId("autodesk.unit.unit:currency-1.0.0");
         public static ForgeTypeId Fixed { get; } = new ForgeTypeId("autodesk.unit.unit:fixed-1.0.0");
@@ -596,14 +595,11 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId NewtonsPerSquareMeter { get; } = new ForgeTypeId("autodesk.unit.unit:newtons-per-square-meter-1.0.0");
         public static ForgeTypeId OhmMeters { get; } = new ForgeTypeId("autodesk.unit.unit:ohm-meters-1.0.0");
         public static ForgeTypeId PascalSeconds { get; } = new ForgeTypeId("autodesk.unit.unit:pascal-seconds-1.0.0");
-        public static ForgeTypeId Pascals { get; } = new ForgeTypeId("autodesk.unit.unit:pascals-1.0.0");
         public static ForgeTypeId PascalsPerMeter { get; } = new ForgeTypeId("autodesk.unit.unit:pascals-per-meter-1.0.0");
         public static ForgeTypeId Percentage { get; } = new ForgeTypeId("autodesk.unit.unit:percentage-1.0.0");
-        public static ForgeTypeId Radians { get; } = new ForgeTypeId("autodesk.unit.unit:radians-1.0.0");
         public static ForgeTypeId RadiansPerSecond { get; } = new ForgeTypeId("autodesk.unit.unit:radians-per-second-1.0.0");
         public static ForgeTypeId Seconds { get; } = new ForgeTypeId("autodesk.unit.unit:seconds-1.0.0");
         public static ForgeTypeId SquareMeterKelvinsPerWatt { get; } = new ForgeTypeId("autodesk.unit.unit:square-meter-kelvins-per-watt-1.0.0");
-        public static ForgeTypeId SquareMeters { get; } = new ForgeTypeId("autodesk.unit.unit:square-meters-1.0.0");
         public static ForgeTypeId SquareMetersPerMeter { get; } = new ForgeTypeId("autodesk.unit.unit:square-meters-per-meter-1.0.0");
         public static ForgeTypeId Volts { get; } = new ForgeTypeId("autodesk.unit.unit:volts-1.0.0");
         public static ForgeTypeId Watts { get; } = new ForgeTypeId("autodesk.unit.unit:watts-1.0.0");
