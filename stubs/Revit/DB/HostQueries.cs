@@ -519,11 +519,6 @@ namespace Autodesk.Revit.DB
             => document.Elements.OfType<InsulationLiningBase>().Where(i => i.HostElementId == elementId).Select(i => i.Id).ToList();
     }
 
-    public partial class MEPCurveType
-    {
-        public ConnectorProfileType Shape { get; set; } = ConnectorProfileType.Round;
-    }
-
     public partial class IndependentTag
     {
         public ICollection<ElementId> GetTaggedLocalElementIds() => GetTaggedLocalElements().Select(e => e.Id).ToList();
@@ -611,7 +606,6 @@ namespace Autodesk.Revit.DB
 
     public static partial class SpecTypeId
     {
-        public static ForgeTypeId Boolean { get; } = new ForgeTypeId("autodesk.spec:boolean-2.0.0");
         public static ForgeTypeId CableTraySize { get; } = new ForgeTypeId("autodesk.spec.aec.electrical:cable-tray-size-2.0.0");
         public static ForgeTypeId CoolingLoad { get; } = new ForgeTypeId("autodesk.spec.aec.hvac:cooling-load-2.0.0");
         public static ForgeTypeId DuctSize { get; } = new ForgeTypeId("autodesk.spec.aec.hvac:duct-size-2.0.0");
