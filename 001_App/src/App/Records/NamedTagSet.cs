@@ -8,6 +8,9 @@ namespace App.Records {
     /// Group with a set of names; duplicates are ignored and there is no order.
     /// </summary>
     public class NamedTagSet : EntityBase, IRecord, IEntity, App.Contracts3.IRecord {
+        string IRecord.Code { get => Group; set => Group = value; }
+        HashSet<string> IRecord.Tags3 { get => Names; set => Names = value; }
+
 
         public virtual string Group
         {

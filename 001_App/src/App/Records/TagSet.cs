@@ -8,6 +8,9 @@ namespace App.Records {
     /// Category with a set of tags; a new set starts empty and removes duplicate tags.
     /// </summary>
     public class TagSet : EntityBase, IRecord, IEntity, App.Contracts3.IRecord {
+        string IRecord.Code { get => Category; set => Category = value; }
+        HashSet<string> IRecord.Tags3 { get => Tags4; set => Tags4 = value; }
+
 
         public virtual string Category
         {
