@@ -916,3 +916,294 @@ namespace Autodesk.Revit.DB.Structure
 
     public enum RebarFreeFormValidationResult { Success = 0, Failure = 1 }
 }
+
+namespace Autodesk.Revit.DB
+{
+    public enum BooleanOperationsType { Union = 0, Difference = 1, Intersect = 2 }
+
+    public class MEPSystemType : ElementType
+    {
+        public MEPSystemType(Document document) : base(document) { }
+    }
+
+    /// <summary>
+    /// Solid booleans of the stand-in: solids are taken by their bounding boxes (the stand-in's solids
+    /// are planar-faced boxes and prisms), so an intersection is the overlap box, a union the enclosing
+    /// box, a difference the first solid when the second does not cover it; a half-space cut clips the
+    /// box when the plane is axis-aligned and otherwise keeps or drops the whole solid by its centroid.
+    /// </summary>
+    public static class BooleanOperationsUtils
+    {
+        internal static Solid Box(XYZ min, XYZ max)
+        {
+            if (min.X >= max.X || min.Y >= max.Y || min.Z >= max.Z) return null;
+            var bottom = new List<Curve> { Line.CreateBound(min, new XYZ(max.X, min.Y, min.Z)), Line.CreateBound(new XYZ(max.X, min.Y, min.Z), new XYZ(max.X, max.Y, min.Z)),
+                Line.CreateBound(new XYZ(max.X, max.Y, min.Z), new XYZ(min.X, max.Y, min.Z)), Line.CreateBound(new XYZ(min.X, max.Y, min.Z), min) };
+            return GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { CurveLoop.Create(bottom) }, XYZ.BasisZ, max.Z - min.Z);
+        }
+
+        public static Solid ExecuteBooleanOperation(Solid solid0, Solid solid1, BooleanOperationsType booleanType)
+        {
+            BoundingBoxXYZ a = solid0.GetBoundingBox(), b = solid1.GetBoundingBox();
+            switch (booleanType)
+            {
+                case BooleanOperationsType.Intersect:
+                    return Box(new XYZ(Math.Max(a.Min.X, b.Min.X), Math.Max(a.Min.Y, b.Min.Y), Math.Max(a.Min.Z, b.Min.Z)), new XYZ(Math.Min(a.Max.X, b.Max.X), Math.Min(a.Max.Y, b.Max.Y), Math.Min(a.Max.Z, b.Max.Z)));
+                case BooleanOperationsType.Union:
+                    return Box(new XYZ(Math.Min(a.Min.X, b.Min.X), Math.Min(a.Min.Y, b.Min.Y), Math.Min(a.Min.Z, b.Min.Z)), new XYZ(Math.Max(a.Max.X, b.Max.X), Math.Max(a.Max.Y, b.Max.Y), Math.Max(a.Max.Z, b.Max.Z)));
+                default:
+                    bool covered = b.Min.X <= a.Min.X && b.Min.Y <= a.Min.Y && b.Min.Z <= a.Min.Z && b.Max.X >= a.Max.X && b.Max.Y >= a.Max.Y && b.Max.Z >= a.Max.Z;
+                    return covered ? null : solid0;
+            }
+        }
+
+        public static void ExecuteBooleanOperationModifyingOriginalSolid(Solid solid0, Solid solid1, BooleanOperationsType booleanType) => solid0.ReplaceWith(ExecuteBooleanOperation(solid0, solid1, booleanType));
+
+        /// <summary>The part of the solid on the side of the plane its normal points to.</summary>
+        public static Solid CutWithHalfSpace(Solid solid, Plane plane)
+        {
+            var box = solid.GetBoundingBox();
+            XYZ n = plane.Normal;
+            XYZ min = box.Min, max = box.Max;
+            if (Math.Abs(Math.Abs(n.X) - 1) < 1e-9) { if (n.X > 0) min = new XYZ(Math.Max(min.X, plane.Origin.X), min.Y, min.Z); else max = new XYZ(Math.Min(max.X, plane.Origin.X), max.Y, max.Z); return Box(min, max); }
+            if (Math.Abs(Math.Abs(n.Y) - 1) < 1e-9) { if (n.Y > 0) min = new XYZ(min.X, Math.Max(min.Y, plane.Origin.Y), min.Z); else max = new XYZ(max.X, Math.Min(max.Y, plane.Origin.Y), max.Z); return Box(min, max); }
+            if (Math.Abs(Math.Abs(n.Z) - 1) < 1e-9) { if (n.Z > 0) min = new XYZ(min.X, min.Y, Math.Max(min.Z, plane.Origin.Z)); else max = new XYZ(max.X, max.Y, Math.Min(max.Z, plane.Origin.Z)); return Box(min, max); }
+            return solid.ComputeCentroid().Subtract(plane.Origin).DotProduct(n) >= 0 ? solid : null;
+        }
+
+        public static bool CutWithHalfSpaceModifyingOriginalSolid(Solid solid, Plane plane) { var cut = CutWithHalfSpace(solid, plane); solid.ReplaceWith(cut); return cut != null; }
+    }
+
+    public partial class Solid
+    {
+        /// <summary>Takes the faces of another solid (an emptied solid when null), as the host's in-place booleans change the original.</summary>
+        internal void ReplaceWith(Solid other) { faces.Clear(); if (other != null) faces.AddRange(other.faces); }
+    }
+
+    /// <summary>Elements whose bounding box meets the outline (or lies inside it).</summary>
+    public class BoundingBoxIntersectsFilter : ElementFilter
+    {
+        private readonly Outline outline;
+        public BoundingBoxIntersectsFilter(Outline outline) { this.outline = outline; }
+        public override bool PassesElement(Element element) { var b = element.get_BoundingBox(null); return b != null && outline.Intersects(new Outline(b.Min, b.Max), 1e-9); }
+    }
+
+    public class BoundingBoxIsInsideFilter : ElementFilter
+    {
+        private readonly Outline outline;
+        public BoundingBoxIsInsideFilter(Outline outline) { this.outline = outline; }
+        public override bool PassesElement(Element element) { var b = element.get_BoundingBox(null); return b != null && outline.Contains(b.Min, 1e-9) && outline.Contains(b.Max, 1e-9); }
+    }
+
+    /// <summary>Elements whose bounding box meets the solid's bounding box.</summary>
+    public class ElementIntersectsSolidFilter : ElementFilter
+    {
+        private readonly Solid solid;
+        public ElementIntersectsSolidFilter(Solid solid) { this.solid = solid; }
+        public override bool PassesElement(Element element) { var a = solid.GetBoundingBox(); var b = element.get_BoundingBox(null); return a != null && b != null && new Outline(a.Min, a.Max).Intersects(new Outline(b.Min, b.Max), 1e-9); }
+    }
+
+    public class ElementIntersectsElementFilter : ElementFilter
+    {
+        private readonly Element other;
+        public ElementIntersectsElementFilter(Element element) { other = element; }
+        public override bool PassesElement(Element element) { if (element == other) return false; var a = other.get_BoundingBox(null); var b = element.get_BoundingBox(null); return a != null && b != null && new Outline(a.Min, a.Max).Intersects(new Outline(b.Min, b.Max), 1e-9); }
+    }
+
+    /// <summary>The instances of one family type.</summary>
+    public class FamilyInstanceFilter : ElementFilter
+    {
+        private readonly ElementId symbolId;
+        public FamilyInstanceFilter(Document document, ElementId familySymbolId) { symbolId = familySymbolId; }
+        public override bool PassesElement(Element element) => element is FamilyInstance f && (f.Symbol?.Id == symbolId || f.GetTypeId() == symbolId);
+    }
+
+    public static class HostObjectUtils
+    {
+        static IList<Reference> Faces(HostObject host, Func<XYZ, bool> side) => (host.Geometry?.OfType<Solid>() ?? Enumerable.Empty<Solid>())
+            .SelectMany(s => s.Faces.Cast<Face>()).OfType<PlanarFace>().Where(f => side(f.FaceNormal)).Select(f => f.Reference ?? (f.Reference = new Reference(host))).ToList();
+        public static IList<Reference> GetTopFaces(HostObject host) => Faces(host, n => n.Z > 1e-6);
+        public static IList<Reference> GetBottomFaces(HostObject host) => Faces(host, n => n.Z < -1e-6);
+        public static IList<Reference> GetSideFaces(HostObject host, ShellLayerType side) => Faces(host, n => Math.Abs(n.Z) <= 1e-6);
+    }
+
+    public enum ShellLayerType { Exterior = 0, Interior = 1 }
+
+    public static class WorksharingUtils
+    {
+        /// <summary>The stand-in document is not workshared: every element is owned by nobody.</summary>
+        public static CheckoutStatus GetCheckoutStatus(Document document, ElementId elementId) => CheckoutStatus.NotOwned;
+        public static CheckoutStatus GetCheckoutStatus(Document document, ElementId elementId, out string owner) { owner = string.Empty; return CheckoutStatus.NotOwned; }
+    }
+
+    public static class WallUtils
+    {
+        private static readonly HashSet<(long, int)> disallowed = new HashSet<(long, int)>();
+        public static void DisallowWallJoinAtEnd(Wall wall, int end) => disallowed.Add((wall.Id.Value, end));
+        public static void AllowWallJoinAtEnd(Wall wall, int end) => disallowed.Remove((wall.Id.Value, end));
+        public static bool IsWallJoinAllowedAtEnd(Wall wall, int end) => !disallowed.Contains((wall.Id.Value, end));
+    }
+
+    public static class JoinGeometryUtils
+    {
+        private static readonly HashSet<(long, long)> joins = new HashSet<(long, long)>();
+        public static void JoinGeometry(Document document, Element first, Element second) => joins.Add((first.Id.Value, second.Id.Value));
+        public static ICollection<ElementId> GetJoinedElements(Document document, Element element)
+            => joins.Where(j => j.Item1 == element.Id.Value || j.Item2 == element.Id.Value).Select(j => new ElementId(j.Item1 == element.Id.Value ? j.Item2 : j.Item1)).ToList();
+        public static void UnjoinGeometry(Document document, Element first, Element second) { joins.Remove((first.Id.Value, second.Id.Value)); joins.Remove((second.Id.Value, first.Id.Value)); }
+    }
+
+    /// <summary>Adaptive instances: a family instance whose placement points are reference points.</summary>
+    public static class AdaptiveComponentInstanceUtils
+    {
+        private static readonly Dictionary<long, List<ElementId>> points = new Dictionary<long, List<ElementId>>();
+        public static FamilyInstance CreateAdaptiveComponentInstance(Document document, FamilySymbol symbol)
+        {
+            var instance = document.AddElement(new FamilyInstance(document) { Symbol = symbol, TypeId = symbol.Id, Category = symbol.Category });
+            points[instance.Id.Value] = new List<ElementId>();
+            return instance;
+        }
+        public static IList<ElementId> GetInstancePlacementPointElementRefIds(FamilyInstance instance) => points.TryGetValue(instance.Id.Value, out var p) ? p : new List<ElementId>();
+        public static IList<ElementId> GetInstancePointElementRefIds(FamilyInstance instance) => GetInstancePlacementPointElementRefIds(instance);
+        public static bool IsAdaptiveComponentInstance(FamilyInstance instance) => points.ContainsKey(instance.Id.Value);
+    }
+
+    public class ReferencePoint : Element
+    {
+        public ReferencePoint(Document document) : base(document) { }
+        public XYZ Position { get => (Location as LocationPoint)?.Point; set => Location = new LocationPoint(value); }
+    }
+
+    public class ReferenceArray : IEnumerable<Reference>
+    {
+        private readonly List<Reference> items = new List<Reference>();
+        public void Append(Reference reference) => items.Add(reference);
+        public int Size => items.Count;
+        public bool IsEmpty => items.Count == 0;
+        public Reference get_Item(int index) => items[index];
+        public IEnumerator<Reference> GetEnumerator() => items.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class NurbSpline : Curve
+    {
+        private IList<XYZ> controlPoints;
+        private NurbSpline() { }
+        /// <summary>The stand-in evaluates the control polygon (a polyline through the control points).</summary>
+        public static Curve CreateCurve(int degree, IList<double> knots, IList<XYZ> controlPoints, IList<double> weights)
+        {
+            if (controlPoints == null || controlPoints.Count < 2) throw new Autodesk.Revit.Exceptions.ArgumentException("Too few control points.");
+            var spline = new NurbSpline { controlPoints = controlPoints.ToList() };
+            spline.MakeBound(0, controlPoints.Count - 1);
+            return spline;
+        }
+        public IList<XYZ> CtrlPoints => controlPoints;
+        public override XYZ EvaluateRaw(double parameter)
+        {
+            int i = Math.Max(0, Math.Min(controlPoints.Count - 2, (int)Math.Floor(parameter)));
+            double t = parameter - i;
+            return controlPoints[i].Add(controlPoints[i + 1].Subtract(controlPoints[i]).Multiply(t));
+        }
+        public override double Length { get { double s = 0; for (int i = 1; i < controlPoints.Count; i++) s += controlPoints[i].DistanceTo(controlPoints[i - 1]); return s; } }
+        public override Curve CreateTransformed(Transform transform) => CreateCurve(3, null, controlPoints.Select(transform.OfPoint).ToList(), null);
+        public override Curve CreateReversed() => CreateCurve(3, null, controlPoints.Reverse().ToList(), null);
+    }
+
+    public class HermiteSpline : Curve
+    {
+        private NurbSpline polygon;
+        private HermiteSpline() { }
+        public static HermiteSpline Create(IList<XYZ> controlPoints, bool periodic)
+        {
+            var points = controlPoints.ToList();
+            if (periodic && points.Count > 0) points.Add(points[0]);
+            var spline = new HermiteSpline { polygon = (NurbSpline)NurbSpline.CreateCurve(3, null, points, null) };
+            spline.MakeBound(0, points.Count - 1);
+            return spline;
+        }
+        public IList<XYZ> ControlPoints => polygon.CtrlPoints;
+        public override XYZ EvaluateRaw(double parameter) => polygon.EvaluateRaw(parameter);
+        public override double Length => polygon.Length;
+        public override Curve CreateTransformed(Transform transform) => Create(ControlPoints.Select(transform.OfPoint).ToList(), false);
+        public override Curve CreateReversed() => Create(ControlPoints.Reverse().ToList(), false);
+    }
+
+    public class SpatialElementGeometryCalculator
+    {
+        public SpatialElementGeometryCalculator(Document document) { Document = document; }
+        public SpatialElementGeometryCalculator(Document document, SpatialElementBoundaryOptions options) { Document = document; Options = options; }
+        public Document Document { get; }
+        public SpatialElementBoundaryOptions Options { get; }
+    }
+
+    public class DirectShape : Element
+    {
+        public DirectShape(Document document) : base(document) { }
+        public static DirectShape CreateElement(Document document, ElementId categoryId)
+            => document.AddElement(new DirectShape(document) { Category = Category.GetCategory(document, categoryId) });
+        public void AppendShape(IList<GeometryObject> shape) => Geometry = new GeometryElement((Geometry ?? new GeometryElement(new GeometryObject[0])).Concat(shape));
+        public void SetShape(IList<GeometryObject> shape) => Geometry = new GeometryElement(shape);
+    }
+}
+
+namespace Autodesk.Revit.DB.Structure
+{
+    public static class StructuralFramingUtils
+    {
+        private static readonly HashSet<(long, int)> disallowed = new HashSet<(long, int)>();
+        public static void DisallowJoinAtEnd(FamilyInstance familyInstance, int end) => disallowed.Add((familyInstance.Id.Value, end));
+        public static void AllowJoinAtEnd(FamilyInstance familyInstance, int end) => disallowed.Remove((familyInstance.Id.Value, end));
+        public static bool IsJoinAllowedAtEnd(FamilyInstance familyInstance, int end) => !disallowed.Contains((familyInstance.Id.Value, end));
+    }
+}
+
+namespace Autodesk.Revit.DB.Mechanical
+{
+    public class MechanicalSystemType : MEPSystemType { public MechanicalSystemType(Document document) : base(document) { } }
+    public class DuctInsulationType : ElementType { public DuctInsulationType(Document document) : base(document) { } }
+    public class DuctLiningType : ElementType { public DuctLiningType(Document document) : base(document) { } }
+
+    public class DuctLining : InsulationLiningBase
+    {
+        public DuctLining(Document document) : base(document) { }
+        public static DuctLining Create(Document document, ElementId ductOrContentElementId, ElementId ductLiningTypeId, double thickness)
+            => document.AddElement(new DuctLining(document) { HostElementId = ductOrContentElementId, TypeId = ductLiningTypeId, Thickness = thickness });
+    }
+
+    public static class MechanicalUtils
+    {
+        /// <summary>Splits the duct at the point: the original keeps the start, the new duct (returned) takes the rest.</summary>
+        public static ElementId BreakCurve(Document document, ElementId ductId, XYZ point) => PlumbingUtilsShared.Break(document, ductId, point, d => new Duct(d));
+    }
+}
+
+namespace Autodesk.Revit.DB.Plumbing
+{
+    public class PipingSystemType : MEPSystemType { public PipingSystemType(Document document) : base(document) { } }
+    public class PipeInsulationType : ElementType { public PipeInsulationType(Document document) : base(document) { } }
+
+    public static class PlumbingUtils
+    {
+        /// <summary>Splits the pipe at the point: the original keeps the start, the new pipe (returned) takes the rest.</summary>
+        public static ElementId BreakCurve(Document document, ElementId pipeId, XYZ point) => Mechanical.PlumbingUtilsShared.Break(document, pipeId, point, d => new Pipe(d));
+    }
+}
+
+namespace Autodesk.Revit.DB.Mechanical
+{
+    internal static class PlumbingUtilsShared
+    {
+        internal static ElementId Break(Document document, ElementId curveId, XYZ point, Func<Document, MEPCurve> create)
+        {
+            var original = document.GetElement(curveId) as MEPCurve;
+            var line = (original?.Location as LocationCurve)?.Curve;
+            if (line == null) throw new Autodesk.Revit.Exceptions.ArgumentException("The element is not a curve.");
+            XYZ start = line.GetEndPoint(0), end = line.GetEndPoint(1);
+            ((LocationCurve)original.Location).Curve = Line.CreateBound(start, point);
+            var part = document.AddElement(create(document));
+            part.TypeId = original.TypeId; part.LevelId = original.LevelId;
+            part.Location = new LocationCurve(Line.CreateBound(point, end));
+            return part.Id;
+        }
+    }
+}
