@@ -40,7 +40,7 @@ namespace FireProtection.Placement
         [DescriptionAttribute2("PlaceFireDamper.png")]
         public static ItemGroup<ElementRecord> PlaceFireDampers(Document doc, List<Element> elements)
         {
-            List<ViewRule> fireRatings = ElementExtensions.GetBranchList().Branches;
+            List<ViewRule> fireRatings = ElementExtensions.GetBranchList().Branches.OfType<ViewRule>().ToList();
             if (fireRatings.Count == 0)
             {
                 Logger.ShowMessage(StringTable.Mcp_FireRatingRulesNotFound());
@@ -159,7 +159,7 @@ namespace FireProtection.Placement
         [DescriptionAttribute2("PlaceFireCollar.png")]
         public static ItemGroup<ElementRecord> PlaceFireCollars(Document doc, List<Element> elements)
         {
-            List<LabelRule> fireRatings = ElementExtensions.GetRouteList().Routes;
+            List<LabelRule> fireRatings = ElementExtensions.GetRouteList().Routes.OfType<LabelRule>().ToList();
             if (fireRatings.Count == 0)
             {
                 Logger.ShowMessage(StringTable.Mcp_FireRatingRulesNotFound());
@@ -266,7 +266,7 @@ namespace FireProtection.Placement
 
             foreach (Element el in objsToCheck)
             {
-                BoundingBoxXYZ el2bb = GetBoundingBox(el);
+                BoundingBoxXYZ el2bb = GetCachedBoundingBox(el);
                 // The bounding-box test is a cheap pre-check with a tolerance of 0.000001, done
                 // before the geometric crossing test.
                 if (!ElementExtensions2.BoundingBoxesIntersect(elbb, el2bb, accMm)) continue;
@@ -368,14 +368,14 @@ namespace FireProtection.Placement
                         StringTable.Mcp_InSelectedModel()));
                     return;
                 }
-                fittings = PlaceFittingsAtCrossings(doc2, mepCurve, crossingElements, dampFamSymb,
+                fittings = PlaceFamilyInstances(doc2, mepCurve, crossingElements, dampFamSymb,
                     out checkedElements, out checkedInfos, format, null);
             }
             else if (format == ExportFormat.Pipe2)
             {
                 // For pipes the single collar symbol and the fireshaft value from the rule are
                 // passed, and no size lookup is done.
-                fittings = PlaceFittingsAtCrossings(doc2, elementToCheck as MEPCurve,
+                fittings = PlaceFamilyInstances(doc2, elementToCheck as MEPCurve,
                     crossingElements, damperFamilySymbol, out checkedElements, out checkedInfos, format, fireshaft);
             }
 

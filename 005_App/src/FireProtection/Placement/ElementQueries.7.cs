@@ -325,7 +325,7 @@ namespace FireProtection.Placement
         private static List<ViewRecord> BuildInsulationReportList(Document doc, ExportFormat format, List<Element> elements)
         {
             var records = new List<ViewRecord>();
-            var settings = GetSettingsFor(format);
+            var settings = GetInsulationSettings(format);
             if (settings == null)
             {
                 Logger.Error(StringTable.GetString2169());
@@ -587,7 +587,7 @@ namespace FireProtection.Placement
         private static List<ViewRecord> CheckInsulationList(ExportFormat format, List<Element> elements)
         {
             var records = new List<ViewRecord>();
-            var settings = GetSettingsFor(format);
+            var settings = GetInsulationSettings(format);
             if (settings == null)
             {
                 Logger.Error(StringTable.GetString2169());

@@ -28,7 +28,7 @@ public static partial class ElementQueries
     [DisciplineListAttribute(new ScheduleSort[] { ScheduleSort.Value4 })]
     [DescriptionAttribute2("CheckDuctInsulation.png")]
     [CategoryAttribute("elements", new BuiltInCategory[] { BuiltInCategory.OST_DuctCurves, BuiltInCategory.OST_DuctFitting, BuiltInCategory.OST_DuctAccessory, BuiltInCategory.OST_FlexDuctCurves })]
-    public static ItemGroup<ViewRecord> PlanDuctInsulation(Document doc, List<Element> sel) => CheckInsulation(doc, ExportFormat.Value3, sel);
+    public static ItemGroup<ViewRecord> PlanDuctInsulation(Document doc, List<Element> sel) => CheckInsulationElements(doc, ExportFormat.Value3, sel);
 
     [TagAttribute("https://intranet.example/sites/DesignTechnology/SitePages/MEP-Tools.aspx#insulation-tools")]
     [CommandNameAttribute("Pipe Insulation")]
@@ -36,7 +36,7 @@ public static partial class ElementQueries
     [DisciplineListAttribute(new ScheduleSort[] { ScheduleSort.Value6, ScheduleSort.Value4 })]
     [DescriptionAttribute2("ApplyPipeInsulation.png")]
     [CategoryAttribute("elements", new BuiltInCategory[] { BuiltInCategory.OST_PipeCurves, BuiltInCategory.OST_PipeFitting, BuiltInCategory.OST_PipeAccessory, BuiltInCategory.OST_FlexPipeCurves })]
-    public static ItemGroup<ViewRecord> PlanPipeInsulation(Document doc, List<Element> sel) => ApplyInsulation(doc, ExportFormat.Value4, sel);
+    public static ItemGroup<ViewRecord> PlanPipeInsulation(Document doc, List<Element> sel) => BuildInsulationReport(doc, ExportFormat.Value4, sel);
 
     [TagAttribute("https://intranet.example/sites/DesignTechnology/SitePages/MEP-Tools.aspx#insulation-tools")]
     [CommandNameAttribute("Duct Insulation")]
@@ -44,7 +44,7 @@ public static partial class ElementQueries
     [DisciplineListAttribute(new ScheduleSort[] { ScheduleSort.Value4 })]
     [DescriptionAttribute2("ApplyDuctInsulation.png")]
     [CategoryAttribute("elements", new BuiltInCategory[] { BuiltInCategory.OST_DuctCurves, BuiltInCategory.OST_DuctFitting, BuiltInCategory.OST_DuctAccessory, BuiltInCategory.OST_FlexDuctCurves })]
-    public static ItemGroup<ViewRecord> PlanDuctInsulationApply(Document doc, List<Element> sel) => ApplyInsulation(doc, ExportFormat.Value3, sel);
+    public static ItemGroup<ViewRecord> PlanDuctInsulationApply(Document doc, List<Element> sel) => BuildInsulationReport(doc, ExportFormat.Value3, sel);
 
     public static ElementType FindInsulationType(this Element ele, FilterGroup selType, ExportFormat fabType)
     {
@@ -147,13 +147,13 @@ public static partial class ElementQueries
             Logger.ShowTaskMessage(StringTable.LevelAlreadyReferenceMessage());
             return;
         }
-        FB = selectedLevel.Id;
-        // Every non-type element in the document is scanned, not just a selection. FB holds the
+        NoElementId = selectedLevel.Id;
+        // Every non-type element in the document is scanned, not just a selection. NoElementId holds the
         // selected level id only for the duration of the call below.
         var allSelFabrications = new FilteredElementCollector(doc).WhereElementIsNotElementType().ToElements().ToList();
         allSelFabrications = allSelFabrications.Where(e => e.GetElementLevels().Any(x => x.Id == selectedLevel.Id)).ToList();
         ChangeReferenceLevel(allSelFabrications, refLevel);
-        FB = null;
+        NoElementId = null;
     }
 
     [TagAttribute("https://intranet.example/sites/DesignTechnology/SitePages/BIM-Tools.aspx#reference-level-tools")]

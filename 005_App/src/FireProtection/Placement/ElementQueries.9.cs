@@ -50,8 +50,8 @@ namespace FireProtection.Placement
         private static Boolean TryAssignLevel(this Element w, Level x)
         {
             Document dc = w.Document;
-            XYZ uv = GetReferencePoint(w, Alignment.Value1);
-            List<Level> levs = GetAssociatedLevels(w);
+            XYZ uv = GetCurveMidPoint(w, Alignment.Value1);
+            List<Level> levs = GetElementLevels(w);
 
             Boolean dualPara = ElementExtensions2.FindHostLevelParameter(w) != null && ElementExtensions2.FindFamilyLevelParameter(w) != null;
 
@@ -151,7 +151,7 @@ namespace FireProtection.Placement
             // Regenerate first so the reference point reflects the level edits made in the open
             // subtransaction, not the geometry from before them.
             w.Document.Regenerate();
-            XYZ py = GetReferencePoint(w, Alignment.Value1);
+            XYZ py = GetCurveMidPoint(w, Alignment.Value1);
             // Two points count as the same location only when they are closer than 0.000001 in
             // internal units. Any leftover drift after regeneration therefore makes the level
             // change count as failed.

@@ -461,7 +461,7 @@ namespace FireProtection.Placement
                         // The probe view uses the phase of the first pending record for all of
                         // them.
                         ElementId phaseId = pending.First().Phase.Id;
-                        View3D view = GetProbeView(doc, phaseId);
+                        View3D view = CreateIsolatedView(doc, phaseId);
                         if (view == null)
                         {
                             transaction.RollBack();
@@ -469,8 +469,8 @@ namespace FireProtection.Placement
                             return null;
                         }
 
-                        ReferenceIntersector intersector = CreateIntersector(view);
-                        foreach (var record in pending) ProbeRoomLimits(record, adder.targetCollection, linkInstances, intersector);
+                        ReferenceIntersector intersector = CreateElevationIntersector(view);
+                        foreach (var record in pending) ApplyElevationMetrics(record, adder.targetCollection, linkInstances, intersector);
                         transaction.RollBack();
                     }
                 }
