@@ -1,6 +1,7 @@
 // Missing members written from their callers: the stored fields of the settings records, whose
 // properties read them and which the first commit does not declare.
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using App.Owners;
 using RoomData;
@@ -9,11 +10,23 @@ namespace CollectionModels
 {
     public partial class BranchList { private List<IOwnerName> CwW; }
 
-    public partial class NetworkList { private List<IOwnerName> cBb; }
+    public partial class NetworkList
+    {
+        private List<IOwnerName> cBb;
+
+        /// <summary>The insulation rule groups of the list.</summary>
+        public List<RuleSets.FilterGroup> Groups => Networks.OfType<RuleSets.FilterGroup>().ToList();
+    }
 
     public partial class RouteList { private List<IOwnerName> Cwv; }
 
-    public partial class SegmentList { private List<IOwnerName> cBB; }
+    public partial class SegmentList
+    {
+        private List<IOwnerName> cBB;
+
+        /// <summary>The insulation rule groups of the list.</summary>
+        public List<RuleSets.FilterGroup> Groups => Segments.OfType<RuleSets.FilterGroup>().ToList();
+    }
 
     public partial class RoomDisplaySettings
     {

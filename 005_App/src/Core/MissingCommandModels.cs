@@ -15,8 +15,6 @@ namespace ScriptDescriptors
 
 namespace CollectionModels
 {
-    public interface InsulationSettings { }
-
     public interface Ka { }
 }
 

@@ -15,3 +15,12 @@ namespace RuleSets
 {
     public partial class FilterGroup { private List<Margin> margins; }
 }
+
+namespace RuleSets
+{
+    public partial class Margin
+    {
+        /// <summary>The size a margin applies up to (its horizontal value); the insulation rules order margins by it.</summary>
+        public virtual double Scale => Horizontal;
+    }
+}

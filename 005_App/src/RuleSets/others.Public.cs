@@ -6,7 +6,7 @@ namespace RuleSets
     /// Horizontal and vertical margin values both start at 0. No range or sign check is made, so
     /// negative values are stored as given.
     /// </summary>
-    public class Margin : IDescribable
+    public partial class Margin : IDescribable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private double horizontal = 0d;

@@ -219,5 +219,10 @@ namespace Autodesk.Revit.DB
         Y_OFFSET_VALUE = -1000104,
         Z_JUSTIFICATION = -1000105,
         Z_OFFSET_VALUE = -1000106,
+        // Level and offset parameters of the reference-level tools (numbers of this stand-in).
+        INSTANCE_ELEVATION_PARAM = -1005001,
+        INSTANCE_FREE_HOST_OFFSET_PARAM = -1005002,
+        LEVEL_PARAM = -1005003,
+        RBS_END_LEVEL_PARAM = -1005004,
     }
 }

@@ -11,6 +11,7 @@ using Autodesk.Revit.DB.ExtensibleStorage;
 using CollectionModels;
 using CurveGeometry;
 using Geometry;
+using RevitExtensions;
 using RevitToolsCore;
 using RoomData;
 using RuleSets;

@@ -11,6 +11,7 @@ using Options;
 using ParameterFilters;
 using App.Options;
 using Alignment = Modes.Alignment;
+using RevitExtensions;
 using RevitToolsCore;
 using RuleSets;
 using ScheduleModels;
@@ -51,7 +52,7 @@ public static partial class ElementQueries
         var doc = ele.Document;
         var category = fabType == ExportFormat.Value4 ? BuiltInCategory.OST_PipeInsulations : BuiltInCategory.OST_DuctInsulations;
         var sysIns = new FilteredElementCollector(doc).OfCategory(category).WhereElementIsElementType().Cast<ElementType>();
-        var markComparestr = selType.GetMarkComments();
+        var markComparestr = selType.ToLabel();
         // Returns the first element type whose Mark contains the comparison text. Types without a
         // Mark never match, and null is returned when nothing matches.
         var typeMatch = sysIns.Where(t => (t.get_Parameter(BuiltInParameter.ALL_MODEL_MARK)?.AsString()?.Contains(markComparestr) ?? false)).FirstOrDefault();

@@ -27,15 +27,6 @@ namespace FireProtection.Placement
 {
     public static partial class ElementQueries
     {
-        private static object cachedLock;
-        private static BuiltInCategory[] spaceCategories;
-        private static BuiltInCategory[] spaceCategoryFilter;
-        private static ElementId NoElementId;
-        private static BuiltInParameter[] spaceParameters;
-        private static BuiltInParameter[] SecondaryLookupParameters;
-        private static BuiltInParameter[] TertiaryLookupParameters;
-        private static View cachedView;
-
         [PairAttribute("Space Placement", "")]
         [DisciplineListAttribute(new ScheduleSort[] { ScheduleSort.Value4, ScheduleSort.Value5, ScheduleSort.Value6 })]
         [MarkerAttribute]
