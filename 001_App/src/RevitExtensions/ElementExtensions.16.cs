@@ -22,6 +22,7 @@ using App.Records;
 using App.Conditions;
 using Options;
 using Model.Offsets;
+using BaseOptions = Preferences.BaseOptions;
 using Geometry.Spline;
 using Extensions;
 
