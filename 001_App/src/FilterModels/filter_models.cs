@@ -13,7 +13,7 @@ namespace FilterModels
 	/// A pair of element filters with caption text, shaped like TargetFilterPair. The secondary
 	/// filter also carries an ExtraRecord that the primary does not.
 	/// </summary>
-	public class SourceFilterPair : IPairedRow, IPrefixed, IRecord
+	public partial class SourceFilterPair : IPairedRow, IPrefixed, IRecord
 	{
 		[ DebuggerBrowsable( DebuggerBrowsableState.Never ) ]
 		private string _Title = StringTable.Text010();
@@ -76,7 +76,7 @@ namespace FilterModels
 	/// Mirrors SourceFilterPair with different member names. Only the left filter's default id
 	/// differs.
 	/// </summary>
-	public class TargetFilterPair : IPairedRow, IPrefixed, IRecord
+	public partial class TargetFilterPair : IPairedRow, IPrefixed, IRecord
 	{
 		[ DebuggerBrowsable( DebuggerBrowsableState.Never ) ]
 		private string _Heading = StringTable.Text010();
@@ -159,7 +159,7 @@ namespace FilterModels
 		}
 	}
 	
-	public class LayerDefinition : IFallbackRow, IPrefixed, IRecord
+	public partial class LayerDefinition : IFallbackRow, IPrefixed, IRecord
 	{
 		[ DebuggerBrowsable( DebuggerBrowsableState.Never ) ]
 		private string _Name = StringTable.Text010();

@@ -24,7 +24,6 @@ namespace App.ReferenceLevels
 {
     public static partial class ElementHelpers
     {
-        static Autodesk.Revit.DB.ElementId ExcludedId;
         static List<TypeReference> CollectInsulationIssues(Autodesk.Revit.DB.Document document, Priority category, List<Autodesk.Revit.DB.Element> elements)
         {
             List<TypeReference> ulAll = new List<TypeReference>();

@@ -11,5 +11,7 @@ namespace Model.Options
     Notice = 3,
     Caution = 4,
     Error = 5,
+    // A view reference starts with no finding.
+    ny = Value0,
   }
 }
