@@ -15,6 +15,7 @@ public class ElementSelection2 : IElementFilter, ConfigOptions, IRecord
     public virtual DisplayOptions Record { get; set; } = new EmptyRecord();
     public virtual List<FilterRule2> FilterRules { get; set; } = new();
     public virtual FilterItem Selection { get; set; } = null;
-    // The settings records name the rule list Dir when they set it.
+    // The settings records name the rule list Dir when they set it, the commands Rules.
     public virtual List<FilterRule2> Dir { get => FilterRules; set => FilterRules = value; }
+    public virtual List<FilterRule2> Rules { get => FilterRules; set => FilterRules = value; }
 }

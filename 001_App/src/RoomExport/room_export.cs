@@ -60,7 +60,7 @@ namespace RoomExport
 	/// Alignment rule for a segment. It is disabled and not visible by default, and both targets
 	/// start as null, so consumers must check them before use.
 	/// </summary>
-	public class SegmentRule : IRecord
+	public partial class SegmentRule : IRecord
 	{
 		[ DebuggerBrowsable( DebuggerBrowsableState.Never ) ]
 		private Alignment _Mode = Alignment.Center;

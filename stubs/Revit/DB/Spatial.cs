@@ -158,6 +158,8 @@ namespace Autodesk.Revit.DB
     public partial class MEPCurveType : ElementType
     {
         public MEPCurveType(Document document) : base(document) { }
+        /// <summary>The routing rules of the type (pipe types: segments and fittings by group).</summary>
+        public RoutingPreferenceManager RoutingPreferenceManager { get; } = new RoutingPreferenceManager();
         /// <summary>The profile of the type's curves (ducts: round, rectangular or oval; pipes: round).</summary>
         public ConnectorProfileType Shape { get; set; } = ConnectorProfileType.Round;
     }
@@ -223,7 +225,6 @@ namespace Autodesk.Revit.DB.Plumbing
     public partial class PipeType : MEPCurveType
     {
         public PipeType(Document document) : base(document) { }
-        public RoutingPreferenceManager RoutingPreferenceManager { get; } = new RoutingPreferenceManager();
     }
 
     public partial class PipeInsulation : InsulationLiningBase

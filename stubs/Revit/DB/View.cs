@@ -32,6 +32,15 @@ namespace Autodesk.Revit.DB
         public BoundingBoxXYZ CropBox { get; set; }
         public bool CropBoxActive { get; set; }
         public bool AreAnnotationCategoriesHidden { get; set; }
+        public bool ArePointCloudsHidden { get; set; }
+        public bool AreImportCategoriesHidden { get; set; }
+        public bool AreCoordinationModelHandlesHidden { get; set; }
+        public bool AreAnalyticalModelCategoriesHidden { get; set; }
+        /// <summary>Whether the category can be hidden in this view (any category of the stand-in can).</summary>
+        public bool CanCategoryBeHidden(ElementId categoryId) => categoryId != null && categoryId != ElementId.InvalidElementId;
+        private readonly Dictionary<ElementId, OverrideGraphicSettings> categoryOverrides = new Dictionary<ElementId, OverrideGraphicSettings>();
+        public OverrideGraphicSettings GetCategoryOverrides(ElementId categoryId) => categoryOverrides.TryGetValue(categoryId, out var s) ? s : new OverrideGraphicSettings();
+        public void SetCategoryOverrides(ElementId categoryId, OverrideGraphicSettings settings) => categoryOverrides[categoryId] = settings;
         private readonly HashSet<ElementId> hiddenCategories = new HashSet<ElementId>();
         public bool GetCategoryHidden(ElementId categoryId) => hiddenCategories.Contains(categoryId);
         public void SetCategoryHidden(ElementId categoryId, bool hide) { if (hide) hiddenCategories.Add(categoryId); else hiddenCategories.Remove(categoryId); }

@@ -353,7 +353,7 @@ namespace App.ReferenceLevels
             boundingPnts.Add(boundingPntMid);
             boundingPnts.Add(boundingPntMid2);
 
-            var geoms = room.get_Geometry(new Options());
+            var geoms = room.get_Geometry(new Autodesk.Revit.DB.Options());
             foreach (var geom in geoms)
             {
                 if (geom.GetType() != typeof(Solid))

@@ -41,7 +41,7 @@ namespace App.ReferenceLevels
 
             // Every settings row is validated before any change, so a bad row aborts the run
             // without touching the model.
-            foreach (var item in setting.SecondaryItems)
+            foreach (var item in setting.SecondaryItems.OfType<TargetFilterPair>())
             {
                 var dFamilySymbol = FindFamilySymbolByName(item.Subheading, document, Priority.Urgent);
                 var fFamilySymbol = FindFamilySymbolByName(item.Remarks, document, Priority.Urgent);
@@ -62,7 +62,7 @@ namespace App.ReferenceLevels
             using (TransactionGroup transactionGroup = new TransactionGroup(document, StringTable.FireDamperGroupName()))
             {
                 transactionGroup.Start();
-                foreach (var item in setting.SecondaryItems)
+                foreach (var item in setting.SecondaryItems.OfType<TargetFilterPair>())
                 {
                     var dFamilySymbol = FindFamilySymbolByName(item.Subheading, document, Priority.Urgent);
                     var fFamilySymbol = FindFamilySymbolByName(item.Remarks, document, Priority.Urgent);
@@ -106,7 +106,7 @@ namespace App.ReferenceLevels
                 return null;
             }
 
-            foreach (var item in setting.PrimaryItems)
+            foreach (var item in setting.PrimaryItems.OfType<SourceFilterPair>())
             {
                 var familySymbol = FindFamilySymbolByName(item.Caption, document, Priority.Critical);
                 if (familySymbol == null)
@@ -130,7 +130,7 @@ namespace App.ReferenceLevels
             using (TransactionGroup transactionGroup = new TransactionGroup(document, StringTable.FireCollarGroupName()))
             {
                 transactionGroup.Start();
-                foreach (var item in setting.PrimaryItems)
+                foreach (var item in setting.PrimaryItems.OfType<SourceFilterPair>())
                 {
                     var familySymbol = FindFamilySymbolByName(item.Caption, document, Priority.Critical);
                     var filteredElements1 = CollectFilteredElements(source, item.PrimaryFilter);

@@ -349,7 +349,7 @@ namespace App.ReferenceLevels
                     // When the progress tracker returns Kind4, the loop exits inside the using
                     // block. The transaction is disposed without a commit, so none of the points
                     // stored in this pass are kept.
-                    if (pb.Update(null) == Models2.NameKind.Kind4)
+                    if (pb.Update(null) == global::Models2.NameKind.Kind4)
                     {
                         pb.Reset();
                         return;

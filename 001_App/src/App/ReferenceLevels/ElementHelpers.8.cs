@@ -15,6 +15,7 @@ using Diagnostics;
 using FilterModels;
 using Geometry;
 using Models3;
+using App.Features;
 using Geometry5;
 using Resources;
 using RevitExtensions;

@@ -29,7 +29,7 @@ namespace App.ReferenceLevels
     public static partial class ElementHelpers
 	{
 		#region Space Placement
-		static object CallSiteContext;
+		static ForgeTypeId CallSiteContext;
 		static List<FamilyReference> placementResults;
 		static Dictionary<ElementId, BoundingBoxXYZ> boundingBoxCache;
 		static List<FamilyInstance> createdInstances;
@@ -407,7 +407,7 @@ namespace App.ReferenceLevels
 						{
 							Polyline outline = GeometryExtensions2.CloseLoop(new Polyline
 							{
-								Corners = points.Select(point => new Vector3D(point.X, point.Y, point.Z)).ToList()
+								Corners = points.Select(point => new Vector3D { X = point.X, Y = point.Y, Z = point.Z }).ToList()
 							}, 1e-06);
 							numericResult = GeometryExtensions3.Area((Contour)outline, 1e-06);
 							fileContent = Math.Round(numericResult, 2).ToString();

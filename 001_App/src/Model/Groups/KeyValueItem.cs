@@ -27,6 +27,11 @@ namespace Model.Groups {
         public virtual bool IsRequired => this.isRequired;
         private readonly bool isRequired;
 
+        // The commands read the name as DbN or DbName and the kind (a storage type's name) as DbO.
+        public virtual string DbN => Name;
+        public virtual string DbName => Name;
+        public virtual string DbO => Kind;
+
         /// <summary>
         /// No arguments are checked, so any of the strings or the value may be null.
         /// </summary>
