@@ -8,7 +8,7 @@ using Geometry;
 using FilterModel;
 using Rules;
 using App.Graph;
-using RevitUtilities;
+using RevitExtensions;
 using RevitHelpers;
 using App.Collections;
 using Rendering;
