@@ -131,9 +131,9 @@ namespace App.ReferenceLevels
             }
             foreach (NodeBase spaceResult in spaceResults)
             {
-                // Only the rows whose cuH equals bf.EW are kept for display. The parameter writes
-                // already made stay in the model.
-                spaceResult.Children = spaceResult.Children.Where(x => x.cuH == bf.EW).ToList();
+                // Only the rows whose old and new values differ are kept for display. The parameter
+                // writes already made stay in the model.
+                spaceResult.Children = spaceResult.Children.Where(x => x.GroupCaption != x.GroupFooter).ToList();
             }
 
             
@@ -294,7 +294,7 @@ namespace App.ReferenceLevels
             {
                 Autodesk.Revit.DB.Parameter parameter = spaceData.MechanicalSpace.LookupParameter(p.SecondaryTarget.DbN);
                 if (parameter == null) continue;
-                string parameterValue = GetParameterValue(parameter, null, null).cyl;
+                string parameterValue = GetParameterValue(parameter, null, null).First;
                 if (nameParameter is not null && parameter.Definition.Name == nameParameter)
                 {
                     spaceName = parameterValue;
@@ -386,9 +386,9 @@ namespace App.ReferenceLevels
             ElementId mostRecentViewTemplateId = doc.ActiveView.get_Parameter(BuiltInParameter.VIEW_PHASE).AsElementId();
 
             Dictionary<Palette, OverrideGraphicSettings> colors = BuildOverrideSettings(doc, folderParams);
-            // Only records whose cuw flag is false decide which level and phase plans are created.
-            // Colour overrides below still go on every record.
-            List<RoomRecord> createdSpacesOnly = spaceData.Where(ldx => !ldx.cuw).ToList();
+            // Only records that are not flagged as already placed (IsEnabled) decide which level
+            // and phase plans are created. Colour overrides below still go on every record.
+            List<RoomRecord> createdSpacesOnly = spaceData.Where(ldx => !ldx.IsEnabled).ToList();
 
 
             Schema schema = DocumentHelpers.GetOrCreateSchema(doc);
