@@ -4,7 +4,7 @@ using Configuration3;
 using Diagnostics;
 using Records4;
 using Resources;
-using Sources;
+using Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
