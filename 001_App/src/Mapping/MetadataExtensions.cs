@@ -35,10 +35,8 @@ using IRecord = App.Records.IRecord;
 
 namespace Mapping
 {
-    public static class MetadataExtensions
+    public static partial class MetadataExtensions
     {
-        private static Dictionary<Type, IEnumerable<PropertyInfo>> SerializablePropertyCache = new Dictionary<Type, IEnumerable<PropertyInfo>>();
-
         public static string GetName(this IEntity j)
         {
             var name = j != null ? GetEntry(j)?.Source : null;
@@ -128,22 +126,6 @@ namespace Mapping
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
                 if (assembly.ManifestModule.Name == name) return assembly;
             return null;
-        }
-
-        /// <summary>
-        /// The null check is always true, since ToList never returns null, so Mappings is always
-        /// replaced.
-        /// </summary>
-        public static TemplateSettings CreateModelCatalog()
-        {
-            var settings = ModelExtensions.MergeNodes(new TemplateSettings(),
-                FileIndex.GetAllItems(StringTable.CachedString1938()).Where(x => x is TypeEntries).Cast<TypeEntries>(), true);
-
-            var bindings = FileIndex.GetAllItems(StringTable.CachedString1939()).Where(x => x is TypeBinding).Cast<TypeBinding>().ToList();
-            if (bindings != null) settings.Mappings = bindings;
-
-            settings.Description = StringTable.CachedString1940();
-            return settings;
         }
 
         public static NoteKind ToCategory(this Severity j)
@@ -272,12 +254,6 @@ namespace Mapping
             var index = j.IndexOf(StringTable.Text312());
             if (index <= 0) return null;
             return j.Substring(0, index).Trim();
-        }
-
-        public static string FormatWith(this string j, string k)
-        {
-            if (string.IsNullOrWhiteSpace(j) || string.IsNullOrWhiteSpace(k)) return null;
-            return string.Format(StringTable.CachedString1946(), j, k);
         }
 
         public static string GetSuffix(this IEntity j)
@@ -631,43 +607,6 @@ namespace Mapping
         {
             if (j == null) return null;
             return j.Mappings.Where(x => x.ElementType == k).SelectMany(x => x.Aliases).ToList();
-        }
-
-        /// <summary>
-        /// Returns the public instance properties declared directly on the type that have a public
-        /// setter and an enum or simple primitive/string type. IEntity types also get one named
-        /// property that may be inherited. Results are cached per type in a plain Dictionary with
-        /// no locking, so concurrent first calls for the same type can throw on Add.
-        /// </summary>
-        public static IEnumerable<PropertyInfo> GetSerializableProperties(this Type j)
-        {
-            if (j == null) return null;
-            if (SerializablePropertyCache.ContainsKey(j)) return SerializablePropertyCache[j];
-
-            var properties = new List<PropertyInfo>();
-            // GetProperty returns null when the type has no property of this name, and the null
-            // entry would then throw in the filter loop below.
-            if (typeof(IEntity).IsAssignableFrom(j)) properties.Add(j.GetProperty(StringTable.Text117()));
-            properties.AddRange(j.GetProperties(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public));
-
-            // The loop walks backwards so that RemoveAt does not shift entries that are still to
-            // be checked.
-            for (var i = properties.Count - 1; i >= 0; i--)
-            {
-                var property = properties[i];
-                if (property.GetSetMethod() == null)
-                {
-                    properties.RemoveAt(i);
-                    continue;
-                }
-                var type = property.PropertyType;
-                if (!type.IsEnum && type != typeof(double) && type != typeof(int) && type != typeof(string)
-                    && type != typeof(long) && type != typeof(bool) && type != typeof(short))
-                    properties.RemoveAt(i);
-            }
-
-            SerializablePropertyCache.Add(j, properties);
-            return properties;
         }
 
         public static List<ValueHolder> FilterByCategory(this IEnumerable<ValueHolder> j, Severity k)
