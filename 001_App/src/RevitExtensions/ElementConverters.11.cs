@@ -102,25 +102,6 @@ namespace RevitExtensions
         }
 
         /// <summary>
-        /// Sentinel values pass through unscaled: NaN, infinities and double.MaxValue/MinValue keep
-        /// their meaning instead of being multiplied into other numbers or overflowing. Any finite
-        /// value is multiplied by the display-unit scale, so 2.5 with a scale of 0.5 gives 1.25.
-        /// </summary>
-        public static double ConvertToInternal(this double value, ForgeTypeId unit)
-            => (double.IsNaN(value) || value == double.MaxValue || value == double.MinValue || double.IsNegativeInfinity(value) || double.IsPositiveInfinity(value))? value : value * ElementExtensions.GetDisplayUnitScale(unit);
-        /// <summary>
-        /// Scale for one length unit, computed once when the class is initialised. The NaN and
-        /// limit checks in ConvertToInternal do not apply to 1.0, so this is always the plain scale
-        /// factor.
-        /// </summary>
-        static double LengthUnitFactor = 1.0.ConvertToInternal(SpecTypeId.Length);
-        /// <summary>
-        /// Reverse factor for one length unit, computed once; with ConvertFromInternal as the
-        /// inverse of ConvertToInternal, the product of this and LengthUnitFactor is 1.
-        /// </summary>
-        static double cachedScale = ConvertFromInternal(1.0, SpecTypeId.Length);
-
-        /// <summary>
         /// Parameter groups used when looking up or adding parameters; order may set lookup
         /// priority.
         /// </summary>

@@ -194,13 +194,6 @@ public static FamilyInstance CreateFamilyInstance(this x175a18244065e7d5.Compone
   PointTransforms.AddToCache(createdIds, node, instance);
   return instance;
 }
-public static Autodesk.Revit.DB.ElementId ToElementId(this int value) {
-  return new Autodesk.Revit.DB.ElementId(value);
-}
-public static Autodesk.Revit.DB.ElementId ToElementId(this long value) {
-  // The long is narrowed to int, so values outside the int range wrap around.
-  return new Autodesk.Revit.DB.ElementId((int)value);
-}
 /// <summary>
 /// Converts project and site location data into a measurement; site values stay zero and names
 /// empty when there is no site location.

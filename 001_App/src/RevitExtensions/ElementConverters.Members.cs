@@ -12,17 +12,6 @@ namespace RevitExtensions
 {
     public static partial class ElementConverters
     {
-        /// <summary>The inverse of ConvertToInternal: a value in model units back to the host's internal units.</summary>
-        public static double ConvertFromInternal(this double value, ForgeTypeId unit)
-            => (double.IsNaN(value) || value == double.MaxValue || value == double.MinValue || double.IsInfinity(value)) ? value : value / ElementExtensions.GetDisplayUnitScale(unit);
-        public static double ConvertToInternalUnits(this double value, ForgeTypeId unit) => ConvertFromInternal(value, unit);
-        public static double ToInternalUnits(this double value, ForgeTypeId unit) => ConvertFromInternal(value, unit);
-        public static double ConvertUnits(this double value, ForgeTypeId unit) => ConvertFromInternal(value, unit);
-        public static double x5171d4575feceec8(this double value, ForgeTypeId unit) => ConvertFromInternal(value, unit);
-
-        /// <summary>A model point (model units) as a host point (internal units).</summary>
-        public static XYZ ToXyz(this Vector3D point) => point == null ? null : new XYZ(point.X * cachedScale, point.Y * cachedScale, point.Z * cachedScale);
-        public static XYZ ToXyz(this Vector3 vector) => vector == null ? null : new XYZ(vector.X * cachedScale, vector.Y * cachedScale, vector.Z * cachedScale);
         static Vector3 ToVector(XYZ direction) => new Vector3 { X = direction.X, Y = direction.Y, Z = direction.Z };
 
         /// <summary>A host curve as an own curve: lines and arcs keep their kind, other curves become the polyline of their tessellation.</summary>

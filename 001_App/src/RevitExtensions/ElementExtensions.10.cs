@@ -222,24 +222,6 @@ namespace RevitExtensions
             return null;
         }
 
-        /// <summary>
-        /// Accepts either a type or an instance. Families and elements without a valid type give
-        /// null.
-        /// </summary>
-        public static string GetFamilyAndTypeName(this Element element)
-        {
-            if (element == null) return null;
-            if (element is Family) return null;
-            if (!(element is ElementType elementType))
-            {
-                var typeId = element.GetTypeId();
-                if (typeId == null || typeId == ElementId.InvalidElementId) return null;
-                elementType = element.Document.GetElement(typeId) as ElementType;
-            }
-            if (elementType == null) return null;
-            return Mapping.MetadataExtensions.FormatWith(elementType.FamilyName, elementType.Name);
-        }
-
         public static object GetParameterValue(this Parameter parameter)
         {
             return GetParameterValue2(parameter);

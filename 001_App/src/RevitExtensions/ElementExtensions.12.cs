@@ -72,11 +72,6 @@ public static partial class ElementExtensions
 		return element?.Category != null && DefaultCategories.Any((BuiltInCategory category) => element.Category.Id.IntegerValue == (int)category);
 	}
 
-	public static bool IsYesNoParameter(this Parameter parameter)
-	{
-		return parameter.Definition.GetDataType() == SpecTypeId.Boolean.YesNo;
-	}
-
 	public static bool IsUnformattedGraphicsParameter(this Parameter parameter)
 	{
 		if (parameter == null || parameter.StorageType != StorageType.String)
@@ -86,72 +81,6 @@ public static partial class ElementExtensions
 		// A string graphics parameter that has a value but no display string is taken to be
 		// unformatted.
 		return parameter.Definition.GetGroupTypeId() == GroupTypeId.Graphics && parameter.HasValue && parameter.AsValueString() == null;
-	}
-
-	public static bool ContainsPoint(this Element element, XYZ point, ConfigRoot tolerances)
-	{
-		if (point == null || element == null)
-		{
-			return false;
-		}
-		tolerances = ModelExtensions.EnsureRoot(tolerances);
-		double tolerance = tolerances.Ratio;
-		// The cheap bounding-box test runs first, so solid geometry is only built for points that
-		// could be inside.
-		BoundingBoxXYZ boundingBox = element.get_BoundingBox(null);
-		if (boundingBox == null || !boundingBox.ContainsPoint(point, tolerance))
-		{
-			return false;
-		}
-		return GetSolids(element, new Autodesk.Revit.DB.Options(), tolerances).Any((Solid solid) => solid.ContainsPoint(point, tolerance));
-	}
-
-	public static bool ContainsPoint(this Solid solid, XYZ point, double tolerance = 1E-06)
-	{
-		// Solids with near-zero volume are rejected, so empty or degenerate geometry never
-		// contains anything.
-		if (point == null || solid == null || solid.Volume < tolerance)
-		{
-			return false;
-		}
-		// Each probe is a 2-unit line through the point along one axis. The point is inside if it
-		// lies, within tolerance, on one of the segments the solid keeps. Trying three axes gives
-		// each direction a chance when another probe only grazes a face.
-		SolidCurveIntersectionOptions solidCurveIntersectionOptions = new SolidCurveIntersectionOptions
-		{
-			ResultType = SolidCurveIntersectionMode.CurveSegmentsInside
-		};
-		XYZ[] axes = new XYZ[3] { XYZ.BasisX, XYZ.BasisY, XYZ.BasisZ };
-		foreach (XYZ axis in axes)
-		{
-			Line lineBound = Line.CreateBound(point - axis, point + axis);
-			SolidCurveIntersection solidCurveIntersection = solid.IntersectWithCurve(lineBound, solidCurveIntersectionOptions);
-			if (solidCurveIntersection == null)
-			{
-				continue;
-			}
-			for (int j = 0; j < solidCurveIntersection.SegmentCount; j++)
-			{
-				Curve curveSegment = solidCurveIntersection.GetCurveSegment(j);
-				IntersectionResult intersectionResult = curveSegment.Project(point);
-				if (intersectionResult != null && intersectionResult.Distance <= tolerance)
-				{
-					return true;
-				}
-			}
-		}
-		return false;
-	}
-
-	public static bool ContainsPoint(this BoundingBoxXYZ box, XYZ point, double tolerance = 1E-06)
-	{
-		if (point == null || box == null)
-		{
-			return false;
-		}
-		XYZ max = box.Max;
-		XYZ min = box.Min;
-		return point.X >= min.X - tolerance && point.X <= max.X + tolerance && point.Y >= min.Y - tolerance && point.Y <= max.Y + tolerance && point.Z >= min.Z - tolerance && point.Z <= max.Z + tolerance;
 	}
 
 	public static bool IsTextParameter(this Parameter parameter)
@@ -340,11 +269,6 @@ public static partial class ElementExtensions
 		return dist <= tolerances.Ratio;
 	}
 
-	public static bool IsNotMappedType(this Type type)
-	{
-		return !DerivedElementTypes.Values.Any((Type[] types) => types.Contains(type));
-	}
-
 	public static bool IsHighlyTransparent(this FamilyInstance instance)
 	{
 		Material material = instance == null ? null : GetLargestFaceMaterial(instance);
@@ -427,50 +351,6 @@ public static partial class ElementExtensions
 			}
 		}
 		return false;
-	}
-
-	public static string GetDisplayLabel(this ParameterType parameterType)
-	{
-		return LabelUtils.GetLabelFor(parameterType);
-	}
-
-	public static string GetDisplayLabel(this ForgeTypeId specTypeId)
-	{
-		if (specTypeId != null)
-		{
-			return LabelUtils.GetLabelForSpec(specTypeId);
-		}
-		return null;
-	}
-
-	public static string GetDisplayLabel(this ForgeTypeId unitTypeId, bool useSymbol)
-	{
-		if (unitTypeId == null || !UnitUtils.IsUnit(unitTypeId))
-		{
-			return null;
-		}
-		if (useSymbol)
-		{
-			// These two units get fixed labels from the string table instead of the API symbol
-			// lookup.
-			if (unitTypeId == UnitTypeId.FeetFractionalInches)
-			{
-				return StringTable.Text1703();
-			}
-			if (unitTypeId == UnitTypeId.FractionalInches)
-			{
-				return StringTable.Text142();
-			}
-			// Symbols with an empty type id stand for "no symbol" and are skipped. If none remain,
-			// no label is returned.
-			List<ForgeTypeId> list = FormatOptions.GetValidSymbols(unitTypeId).Where((ForgeTypeId symbol) => !string.IsNullOrEmpty(symbol.TypeId)).ToList();
-			if (list.Count == 0)
-			{
-				return null;
-			}
-			return LabelUtils.GetLabelForSymbol(list.First());
-		}
-		return LabelUtils.GetLabelForUnit(unitTypeId);
 	}
 
 	public static Level FindLevelAtOrAbove(this Document document, double elevation, ConfigRoot tolerances = null, bool useFallback = true)

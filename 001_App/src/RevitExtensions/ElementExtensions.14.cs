@@ -175,47 +175,6 @@ namespace RevitExtensions
             return new LineSegment { First = minDot, Second = maxDot };
         }
 
-        public static XYZ GetCenterPoint(this Element element, bool spatialList = false)
-        {
-            if (element == null)
-                return null;
-
-            XYZ bestLocation = null;
-
-            FamilyInstance fi = element as FamilyInstance;
-
-            if (fi != null)
-            {
-                // A spatial calculation point is used only when the caller asks for it and the
-                // family has one. Location point comes next, then the curve midpoint, then the
-                // bounding box centre.
-                if (spatialList && fi.HasSpatialElementCalculationPoint)
-                    bestLocation = (fi).GetSpatialElementCalculationPoint();
-            }
-
-            if (bestLocation == null && element.Location is LocationPoint)
-            {
-                bestLocation = ((LocationPoint)element.Location)?.Point;
-            }
-            else
-            if (bestLocation == null && element.Location is LocationCurve)
-            {
-                Curve curve = ((LocationCurve)element.Location)?.Curve;
-                // The curve is evaluated at the normalized parameter 0.5, which is its midpoint.
-                bestLocation = curve?.Evaluate(.5, true);
-            }
-
-            if (bestLocation == null)
-            {
-                BoundingBoxXYZ box = GetCombinedBoundingBox(element, (Transform)null);
-
-                if (box != null)
-                    bestLocation = (box.Max + box.Min) / 2;
-            }
-
-            return bestLocation;
-        }
-
         public static Parameter FindParameterInGroups(this Element element, IEnumerable<string> possibleParamNames,
             IEnumerable<BuiltInParameterGroup> enumerableGroup = null)
         {
@@ -306,20 +265,6 @@ namespace RevitExtensions
             return value;
         }
 
-        public static double GetDoubleBuiltInParameter(this Element element, BuiltInParameter parameter, bool convertToInternalUnits = true)
-        {
-            double value = double.NaN;
-            Parameter parameterObj = element.get_Parameter(parameter);
-            if (parameterObj != null && parameterObj.HasValue)
-            {
-                value = parameterObj.AsDouble();
-                if (convertToInternalUnits)
-                    value = ElementConverters.ConvertToInternal(value, parameterObj.Definition.GetDataType());
-            }
-
-            return value;
-        }
-
         public static int GetIntParameter(this Element element, string parameterName)
         {
             // -1 means missing or without a value, which cannot be told apart from a stored -1.
@@ -327,16 +272,6 @@ namespace RevitExtensions
             Parameter parameter = element.LookupParameter(parameterName);
             if (parameter != null && parameter.HasValue)
                 value = parameter.AsInteger();
-
-            return value;
-        }
-
-        public static int GetIntBuiltInParameter(this Element element, BuiltInParameter parameter)
-        {
-            int value = -1;
-            Parameter parameterObj = element.get_Parameter(parameter);
-            if (parameterObj != null && parameterObj.HasValue)
-                value = parameterObj.AsInteger();
 
             return value;
         }
@@ -374,11 +309,6 @@ namespace RevitExtensions
             }
 
             return value;
-        }
-
-        public static string GetStringParameter(this Element element, string parameterName)
-        {
-            return GetParameterDisplayValue(element.LookupParameter(parameterName));
         }
 
         public static string GetStringBuiltInParameter(this Element element, BuiltInParameter parameter)

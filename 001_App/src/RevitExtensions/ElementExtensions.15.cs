@@ -284,11 +284,5 @@ namespace RevitExtensions
         /// </summary>
         public static IRecord FindByParameterName(this IEnumerable<IRecord> records, Parameter parameter) { var context = new ParameterContext { Parameter = parameter }; return records != null && context.Parameter != null && !string.IsNullOrWhiteSpace(context.Parameter.Definition.Name) ?
         records.FirstOrDefault(context.HasParameterName) : null; }
-        /// <summary>
-        /// A negative id is read as a built-in parameter. A non-negative id is looked up as a
-        /// ParameterElement, and the label is null if none is found.
-        /// </summary>
-        public static string GetParameterLabel(this Document document, long id) { var label = id < 0 ? LabelUtils.GetLabelFor((BuiltInParameter)(int)id) : (document.GetElement(ElementConverters.ToElementId(id)) as ParameterElement)?.Name;
-        return label; }
     }
 }

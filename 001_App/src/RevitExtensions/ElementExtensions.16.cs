@@ -121,21 +121,6 @@ namespace RevitExtensions
             return paramsList;
         }
 
-        /// <summary>
-        /// Returns the datatype of the definition, or null if it has none.
-        /// </summary>
-        /// <param name="definition"></param>
-        /// <returns></returns>
-        public static ForgeTypeId GetNonEmptyDataType(this Definition definition)
-        {
-            var p = definition?.GetDataType();
-            // An empty or whitespace TypeId is normalised to null, so callers only need one null
-            // check.
-            if (String.IsNullOrWhiteSpace(p?.TypeId)) p = null;
-
-            return p;
-        }
-
         public static object GetParameterValue2(this Parameter parameter)
         {
             if (parameter == null) return null;
@@ -302,27 +287,6 @@ namespace RevitExtensions
             return listOfBoundaries;
         }
 
-        public static BoundingBoxXYZ GetCombinedBoundingBox(this IEnumerable<Element> revitElements, Transform transform = null)
-        {
-            if (revitElements == null)
-            {
-                Logger.Error(StringTable.Text1744());
-                return null;
-            }
-
-            Autodesk.Revit.DB.Options options = new Autodesk.Revit.DB.Options();
-            options.DetailLevel = ViewDetailLevel.Fine; // Coarse, Medium or Fine
-            options.ComputeReferences = false;
-            options.IncludeNonVisibleObjects = false;
-
-            // Fine detail is used so the box follows the most detailed solids. Non-visible
-            // geometry is left out.
-            return ComputeBoundingBox(revitElements.SelectMany(x => x.GetSolids(options, null)), transform);
-        }
-
-        public static BoundingBoxXYZ GetCombinedBoundingBox(this Element revitElement, Transform transform = null)
-            => new List<Element>() { revitElement }.GetCombinedBoundingBox(transform);
-
         public static CurveBand GetOrCreatePipeModel(this Pipe revitPipe, ConfigRoot root = null, Dictionary<string, List<IEntity>> cache = null)
         {
             root = ModelExtensions.EnsureRoot(root);
@@ -401,43 +365,6 @@ namespace RevitExtensions
                     }
                 }
             }
-        }
-        /// <summary>
-        /// Returns the top and bottom Z elevations on a ViewPlan context.
-        /// </summary>
-        /// <param name="viewPlan"></param>
-        /// <returns></returns>
-        public static PairHolder<double, double> GetPlanViewElevations(this ViewPlan viewPlan)
-        {
-            Document doc = viewPlan.Document;
-            var viewRange = viewPlan.GetViewRange();
-
-            var topLevel = doc.GetElement(viewRange.GetLevelId(PlanViewPlane.TopClipPlane)) as Level;
-            var topOffset = viewRange.GetOffset(PlanViewPlane.TopClipPlane);
-            // A missing top level falls back to DefaultBottomOffset. A missing bottom level falls
-            // back to its negative.
-            var topElevation = topLevel != null ? topLevel.ProjectElevation + topOffset : DefaultBottomOffset;
-
-            Level bottomLevel;
-            double bottomOffset;
-
-            // Ceiling plans look upward, so their lower bound is the cut plane rather than the
-            // view depth plane.
-            if(viewPlan.ViewType == Autodesk.Revit.DB.ViewType.CeilingPlan)
-            {
-                bottomLevel = doc.GetElement(viewRange.GetLevelId(PlanViewPlane.CutPlane)) as Level;
-                bottomOffset = viewRange.GetOffset(PlanViewPlane.CutPlane);
-            }
-            else
-            {
-                bottomLevel = doc.GetElement(viewRange.GetLevelId(PlanViewPlane.ViewDepthPlane)) as Level;
-                bottomOffset = viewRange.GetOffset(PlanViewPlane.ViewDepthPlane);
-            }
-
-            var bottomElevation = bottomLevel != null ? bottomLevel.ProjectElevation + bottomOffset : -DefaultBottomOffset;
-
-            return new PairHolder<double, double>() { First = bottomElevation, Second = topElevation };
-
         }
         public static INodeInfo GetConnectorSize(this Duct duct, ConfigRoot root = null)
         {

@@ -14,40 +14,6 @@ using Resources;
 namespace RevitExtensions {
     public static partial class ElementExtensions
     {
-        /// <summary>
-        /// Returns a bound line across the depth a view cuts through. For a plan view it is a
-        /// vertical line at the origin between the two elevations from GetPlanViewElevations. For
-        /// any other view it is the line through the centre of the crop box along its depth axis.
-        /// Line.CreateBound throws if the two ends coincide, for example a plan view whose two
-        /// elevations are equal.
-        /// </summary>
-        private static Line GetViewSectionLine(this View view) {
-            if (view is ViewPlan)
-            {
-                var levels = GetPlanViewElevations(view as ViewPlan);
-                // First and Second are used as the lower and upper Z. Their order is kept as
-                // given, so the line's direction follows GetPlanViewElevations.
-                return Line.CreateBound(new XYZ(0, 0, levels.First), new XYZ(0, 0, levels.Second));
-            }
-            else {
-                // Midpoint of the crop box in its own local coordinates. The line passes through
-                // the centre of the crop region and keeps only the depth extent.
-                var cropPointMid = (view.CropBox.Min + view.CropBox.Max) / 2;
-                // The upper end sits at the crop box's maximum Z in local coordinates.
-                var cropPoint = new XYZ(cropPointMid.X, cropPointMid.Y, view.CropBox.Max.Z);
-                XYZ cropPoint2;
-                // When far clipping is 0, the crop box depth is not used. The lower point is then
-                // placed DefaultBottomOffset below the crop origin, so the line still has length.
-                if (GetIntBuiltInParameter(view, BuiltInParameter.VIEWER_BOUND_FAR_CLIPPING) == 0)
-                    cropPoint2 = new XYZ(cropPointMid.X, cropPointMid.Y, -DefaultBottomOffset);
-                else
-                    cropPoint2 = new XYZ(cropPointMid.X, cropPointMid.Y, view.CropBox.Min.Z);
-                // The lower point is the first endpoint and the upper point the second, so the
-                // line runs upward. Both points are built in crop-box coordinates and are mapped
-                // to model coordinates by the crop box transform.
-                return Line.CreateBound(view.CropBox.Transform.OfPoint(cropPoint2), view.CropBox.Transform.OfPoint(cropPoint));
-            }
-        }
         public static Autodesk.Revit.DB.ViewType ToViewType(this Shared.Codes.StatusCode code) => code;
 
         /// <summary>
@@ -131,75 +97,7 @@ namespace RevitExtensions {
         }
 
         private static Dictionary<Tuple<Type, Type>, MethodInfo> methodCache = null;
-        private static Dictionary<string, double> ValueCache = new Dictionary<string, double>();
         private static Dictionary<Document, Transform> DocumentTransforms = new Dictionary<Document, Transform>();
-        private static Dictionary<string, ForgeTypeId> UnitIdsByName = null;
-        private static Dictionary<string, ForgeTypeId> UnitIdsByNameCache = null;
-
-        /// <summary>
-        /// Fixed set of metric and general units. Lookups against this array depend on exact
-        /// ForgeTypeId equality.
-        /// </summary>
-        private static readonly ForgeTypeId[] SupportedUnits = {
-            UnitTypeId.Meters,
-            UnitTypeId.SquareMeters,
-            UnitTypeId.CubicMeters,
-            UnitTypeId.Joules,
-            UnitTypeId.PascalsPerMeter,
-            UnitTypeId.Watts,
-            UnitTypeId.WattsPerSquareMeter,
-            UnitTypeId.Pascals,
-            UnitTypeId.Celsius,
-            UnitTypeId.MetersPerSecond,
-            UnitTypeId.CubicMetersPerSecond,
-            UnitTypeId.Amperes,
-            UnitTypeId.Kilograms,
-            UnitTypeId.Volts,
-            UnitTypeId.Hertz,
-            UnitTypeId.Lux,
-            UnitTypeId.CandelasPerSquareMeter,
-            UnitTypeId.Candelas,
-            UnitTypeId.Lumens,
-            UnitTypeId.Newtons,
-            UnitTypeId.NewtonsPerMeter,
-            UnitTypeId.NewtonMeters,
-            UnitTypeId.PascalSeconds,
-            UnitTypeId.InverseDegreesCelsius,
-            UnitTypeId.NewtonMetersPerMeter,
-            UnitTypeId.WattsPerSquareMeterKelvin,
-            UnitTypeId.WattsPerCubicMeter,
-            UnitTypeId.LumensPerWatt,
-            UnitTypeId.SquareMeterKelvinsPerWatt,
-            UnitTypeId.JoulesPerKelvin,
-            UnitTypeId.MetersPerSecondSquared,
-            UnitTypeId.MetersToTheFourthPower,
-            UnitTypeId.MetersToTheSixthPower,
-            UnitTypeId.Radians,
-            UnitTypeId.RadiansPerSecond,
-            UnitTypeId.Seconds,
-            UnitTypeId.WattsPerMeterKelvin,
-            UnitTypeId.OhmMeters,
-            UnitTypeId.KelvinInterval,
-            UnitTypeId.KilogramsPerCubicMeter,
-            UnitTypeId.KilogramsPerMeter,
-            UnitTypeId.KilogramsPerSquareMeter,
-            UnitTypeId.JoulesPerKilogramDegreeCelsius,
-            UnitTypeId.NewtonsPerSquareMeter,
-            UnitTypeId.General
-        };
-
-        /// <summary>
-        /// Maps a unit to the unit it is replaced by, for example Millimeters to Meters and Kelvin
-        /// to Celsius. Percentage maps to Fixed, which is not itself in SupportedUnits.
-        /// </summary>
-        private static readonly Dictionary<ForgeTypeId, ForgeTypeId> forgeTypeMap = new Dictionary<ForgeTypeId, ForgeTypeId>()
-        {
-            { UnitTypeId.Currency, UnitTypeId.General },
-            { UnitTypeId.Kelvin, UnitTypeId.Celsius },
-            { UnitTypeId.Percentage, UnitTypeId.Fixed },
-            { UnitTypeId.SquareMetersPerMeter, UnitTypeId.Meters },
-            { UnitTypeId.Millimeters, UnitTypeId.Meters }
-        };
 
         private static readonly string[] LookupNames = {
             StringTable.LookupName01(),
@@ -389,7 +287,6 @@ namespace RevitExtensions {
                 }
             },
         };
-        private static Dictionary<BuiltInCategory, string> CategoryNames = null;
         /// <summary>
         /// Maps each element type class to the class of its instances. The keys are exact types, so
         /// a subclass of a listed type is not found by a plain lookup.
@@ -439,12 +336,6 @@ namespace RevitExtensions {
             (BuiltInCategory)(-2009642),
             (BuiltInCategory)(-2000545),
         };
-        /// <summary>
-        /// Distance in internal units used as the bottom of a section line when the view has no far
-        /// clip.
-        /// </summary>
-        private static double DefaultBottomOffset = 10000;
-        private static double LargeValueThreshold = 1000000;
         private static Dictionary<Type, HashSet<Type>> TypeRelations = new Dictionary<Type, HashSet<Type>>();
         /// <summary>
         /// Field names for each listed section shape. Some shapes map to an empty array, so callers
@@ -468,22 +359,6 @@ namespace RevitExtensions {
             { (StructuralSectionShape)17, new string[]{ StringTable.SectionField66(), StringTable.SectionField67(), StringTable.SectionField68(), StringTable.SectionField69(), StringTable.SectionField70(), StringTable.SectionField71(), StringTable.SectionField72(), StringTable.SectionField73(), StringTable.SectionField74(), StringTable.SectionField75() } },
             { (StructuralSectionShape)14, new string[]{ StringTable.SectionField76(), StringTable.SectionField77(), StringTable.SectionField78(), StringTable.SectionField79(), StringTable.SectionField80(), StringTable.SectionField81(), StringTable.SectionField82(), StringTable.SectionField83(), StringTable.SectionField84(), StringTable.SectionField85(), StringTable.SectionField86(), StringTable.SectionField87(), StringTable.SectionField88(), StringTable.SectionField89() } },
             { (StructuralSectionShape)15, new string[]{ StringTable.SectionField90(), StringTable.SectionField91(), StringTable.SectionField92(), StringTable.SectionField93(), StringTable.SectionField94(), StringTable.SectionField95(), StringTable.SectionField90(), StringTable.SectionField96() } }
-        };
-        /// <summary>
-        /// Lists known subclasses for each base Revit class. It is one level deep; for example,
-        /// ModelLine is reached from CurveElement only through ModelCurve.
-        /// </summary>
-        public static readonly Dictionary<Type, Type[]> DerivedElementTypes = new Dictionary<Type, Type[]>()
-        {
-            { typeof(CurveElement), new Type[] { typeof(CurveByPoints), typeof(DetailCurve), typeof(ModelCurve), typeof(SymbolicCurve), typeof(AreaReinforcementCurve) } },
-            { typeof(DetailCurve), new Type[] { typeof(DetailArc), typeof(DetailEllipse), typeof(DetailLine), typeof(DetailNurbSpline) } },
-            { typeof(Element), new Type[] { typeof(CombinableElement) } },
-            { typeof(FamilyInstance), new Type[] { typeof(AnnotationSymbol), typeof(Mullion), typeof(Panel) } },
-            { typeof(FamilySymbol), new Type[] { typeof(RoomTagType), typeof(AnnotationSymbolType), typeof(SpaceTagType), typeof(TrussType), typeof(AreaTagType) } },
-            { typeof(HostedSweep), new Type[] { typeof(Fascia), typeof(Gutter), typeof(SlabEdge) } },
-            { typeof(ModelCurve), new Type[] { typeof(ModelArc), typeof(ModelEllipse), typeof(ModelHermiteSpline), typeof(ModelLine), typeof(ModelNurbSpline) } },
-            { typeof(SpatialElement), new Type[] { typeof(Room), typeof(Area), typeof(Space) } },
-            { typeof(SpatialElementTag), new Type[] { typeof(AreaTag), typeof(RoomTag), typeof(SpaceTag) } }
         };
     }
 }

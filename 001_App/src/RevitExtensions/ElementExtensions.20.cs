@@ -252,17 +252,6 @@ namespace RevitExtensions
             /// </summary>
             internal bool IsBelowMaxElevation(Autodesk.Revit.DB.Level ba) => ba.ProjectElevation - this.ElevationTolerances.Ratio <= this.MaxElevation;
         }
-        private sealed class LinkDocumentPathFilter
-        {
-            public Autodesk.Revit.DB.Document HostDocument;
-            public LinkDocumentPathFilter() {
-            }
-            /// <summary>
-            /// An unloaded link has no document, so its path becomes null and is compared as null
-            /// against the host path.
-            /// </summary>
-            internal bool MatchesLinkPath(Autodesk.Revit.DB.RevitLinkInstance ba) => ba.GetLinkDocument()?.PathName == this.HostDocument.PathName;
-        }
         private sealed class HalfSpaceCutter
         {
             public Autodesk.Revit.DB.Plane CutPlane;

@@ -485,17 +485,6 @@ namespace RevitExtensions
             else return double.NaN;
         }
         
-        public static PairHolder<Guid, Guid> GetCloudIdPair(this Document doc)
-        {
-            // Only cloud models have these identifiers; local or server files return null.
-            if (doc.IsModelInCloud)
-            {
-                var cloudPath = doc.GetCloudModelPath();
-               return new PairHolder<Guid, Guid> { First = cloudPath.GetProjectGUID(), Second = cloudPath.GetModelGUID() };
-            }
-            return null;
-        }
-
         public static Color GetFaceColor(this Face face, Document doc)
         {
             var mat = doc.GetElement(face.MaterialElementId) as Material;

@@ -144,10 +144,6 @@ namespace RevitExtensions
             }
             return false;
         }
-        public static Boolean IntersectsPointSolid(this XYZ ba, Solid bb)
-        {
-            return ContainsPoint(bb, ba, 1e-06);
-        }
         public static Boolean IntersectsSolid(this Solid ba, Solid bb)
         {
             if (ba == (GeometryObject)null || bb == (GeometryObject)null) { return false; }

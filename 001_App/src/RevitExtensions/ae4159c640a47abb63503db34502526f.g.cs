@@ -207,25 +207,12 @@ namespace RevitExtensions
 			}
 			return shape.Value;
 		}
-		public static double GetDisplayUnitScale(this ForgeTypeId spec)
-		{
-			if(spec == null || !UnitUtils.IsMeasurableSpec(spec)) return 1;
-			string key = spec.TypeId;
-			if(!ValueCache.ContainsKey(key)) ValueCache.Add(key, UnitUtils.ConvertFromInternalUnits(1,GetDefaultUnit(spec)));
-			return ValueCache[key];
-		}
 		public static double GetInternalUnitScale(this ForgeTypeId spec)
 		{
 			if(spec == null || !UnitUtils.IsMeasurableSpec(spec)) return 1;
 			string key = spec.TypeId;
 			if(!ValueCache.ContainsKey(key)) ValueCache.Add(key, UnitUtils.ConvertFromInternalUnits(1,GetDefaultUnit(spec)));
 			return 1 / ValueCache[key];
-		}
-		public static List<Solid> GetSolids(this Element element, Autodesk.Revit.DB.Options options, ConfigRoot config = null)
-		{
-			List<GeometryObject> geometry = GetElementGeometry(element, options, config);
-			if(geometry == null) return null;
-			return geometry.Where(go => go is Solid).Cast<Solid>().ToList();
 		}
 		public static Space FindContainingSpace(this Element element, IEnumerable<Space> spaces, bool flag = false)
 		{
@@ -290,27 +277,6 @@ namespace RevitExtensions
 				return CodeA.Code0;
 			}
 		}
-		public static ForgeTypeId ToForgeTypeId(this string name)
-		{
-			if(UnitIdsByName == null) LoadSpecTypeIds();
-			if(!string.IsNullOrWhiteSpace(name))
-			{
-				if(UnitIdsByName.ContainsKey(name)) return UnitIdsByName[name];
-				Logger.Warning("String '" + name + "' couldn't be converted to a Revit Forge Type ID.");
-			}
-			return null;
-		}
-		private static void LoadSpecTypeIds()
-		{
-			Logger.BeginScope(true,true,true);
-			UnitIdsByName = new Dictionary<string, ForgeTypeId>();
-			foreach(PropertyInfo property in typeof(SpecTypeId).GetProperties())
-			{
-				ForgeTypeId spec = property.GetValue(null) as ForgeTypeId;
-				if(spec != null) UnitIdsByName.Add(property.Name,spec);
-			}
-			Logger.EndScope();
-		}
 		public static string GetSpecTypeName(this ForgeTypeId spec)
 		{
 			if(UnitIdsByName == null) LoadSpecTypeIds();
@@ -320,25 +286,6 @@ namespace RevitExtensions
 		public static string GetSpecTypeName(this Parameter parameter)
 		{
 			return parameter.StorageType == StorageType.Double ? GetSpecTypeName(parameter.Definition.GetDataType()) : string.Empty;
-		}
-		public static string GetParameterDisplayValue(this Parameter parameter)
-		{
-			if(parameter != null && parameter.HasValue)
-			{
-				switch (parameter.StorageType)
-				{
-					case StorageType.Double:
-						return parameter.AsValueString();
-					case StorageType.Integer:
-						if(IsYesNoParameter(parameter) || GetNonEmptyDataType(parameter.Definition) == null) return parameter.AsValueString();
-						return parameter.AsInteger().ToString();
-					case StorageType.String:
-						return parameter.AsString();
-					case StorageType.ElementId:
-						return parameter.AsValueString();
-				}
-			}
-			return null;
 		}
 		public static StructuralMaterialType ParseMaterialType(this string text)
 		{
@@ -367,14 +314,6 @@ namespace RevitExtensions
 			if(GetCategories(typeof(ShipmentRecord)).Contains(category)) type = StructuralType.Column;
 			else if(GetCategories(typeof(ReportRecord)).Contains(category)) type = StructuralType.Brace;
 			else if(GetCategories(typeof(IPivotBinding)).Contains(category)) type = StructuralType.Beam;
-			return type;
-		}
-		public static Type GetMappedBaseType(this Type type)
-		{
-			foreach(var entry in DerivedElementTypes)
-			{
-				if(entry.Value.Any(t => t == type)) return entry.Key;
-			}
 			return type;
 		}
 		public static string ToFormattedId(this ElementId id)

@@ -82,7 +82,7 @@ namespace RevitExtensions
             // returned, which may be empty. An empty list gives null.
             foreach (string name in names)
             {
-                value = element.GetStringParameter(name);
+                value = ElementExtensions.GetStringParameter(element, name);
                 if (!string.IsNullOrEmpty(value))
                     return value;
             }

@@ -156,6 +156,7 @@ namespace Autodesk.Revit.DB
     {
         public abstract bool PassesElement(Element element);
         public bool PassesFilter(Element element) => PassesElement(element);
+        public bool PassesFilter(Document document, ElementId id) { Element element = document.GetElement(id); return element != null && PassesElement(element); }
     }
 
     public class ElementCategoryFilter : ElementFilter

@@ -222,6 +222,7 @@ namespace Autodesk.Revit.DB
     public class Outline
     {
         public Outline(XYZ minimumPoint, XYZ maximumPoint) { MinimumPoint = minimumPoint; MaximumPoint = maximumPoint; }
+        public Outline(Outline other) : this(other.MinimumPoint, other.MaximumPoint) { }
         public XYZ MinimumPoint { get; set; }
         public XYZ MaximumPoint { get; set; }
         public bool IsEmpty => MinimumPoint.X > MaximumPoint.X || MinimumPoint.Y > MaximumPoint.Y || MinimumPoint.Z > MaximumPoint.Z;

@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using RevitExtensions;
+using Xunit;
+
+namespace Tests.Part001
+{
+    public class Part001GeometryHostQueryTests
+    {
+        [Fact]
+        public void QueriesReadTypeIdsParametersAndTheLinkedElementsAViewShows()
+        {
+            var host = new Document("Host", "host.rvt");
+            var type = host.AddElement(new WallType(host) { Name = "Generic 200", FamilyName = "Basic Wall" });
+            var first = host.AddElement(new Wall(host) { TypeId = type.Id });
+            first.AddParameter("Mark", StorageType.String, "W1");
+            var second = host.AddElement(new Wall(host) { TypeId = type.Id });
+            var untyped = host.AddElement(new Element(host));
+            Assert.Equal(new[] { type.Id.Value }, new Element[] { first, second, untyped }.GetTypeIds());
+            Assert.Equal("W1", ElementExtensions.GetStringParameter(first, "Mark"));
+            Assert.Null(ElementExtensions.GetStringParameter(second, "Mark"));
+
+            // A link moved 100 ft along X; the 3-D view's section box covers the link's origin only.
+            var linked = new Document("Linked", "linked.rvt");
+            var near = linked.AddElement(new Element(linked) { Location = new LocationPoint(new XYZ(1, 1, 1)) });
+            var far = linked.AddElement(new Element(linked) { Location = new LocationPoint(new XYZ(50, 50, 1)) });
+            var linkType = host.AddElement(new RevitLinkType(host));
+            var link = host.AddElement(new RevitLinkInstance(host, linked, Transform.CreateTranslation(new XYZ(100, 0, 0))) { TypeId = linkType.Id });
+            var view = host.AddElement(new View3D(host));
+            view.SetSectionBox(new BoundingBoxXYZ { Min = new XYZ(95, -5, -5), Max = new XYZ(110, 10, 10) });
+
+            List<ElementId> shown = view.GetLinkedElementIdsInView(link).ToList();
+            Assert.Contains(near.Id, shown);
+            Assert.DoesNotContain(far.Id, shown);
+            Assert.Equal("Linked", link.GetLinkDisplayName());
+            Assert.Same(link, linked.FindLinkInstanceTo(host));
+        }
+
+        [Fact]
+        public void UnitNamesAndDisplayScalesFollowTheSupportedUnits()
+        {
+            Assert.Equal(UnitTypeId.Meters, SpecTypeId.Length.GetDefaultUnit());
+            Assert.Equal(UnitTypeId.Meters, "Meters".ToForgeTypeId2());
+            Assert.Equal("Meters", UnitTypeId.Meters.GetUnitTypeName());
+            Assert.Null("NoSuchUnit".ToForgeTypeId2());
+            // A length in feet reads in metres; the sentinels pass through unscaled.
+            Assert.Equal(0.6096, 2.0.ConvertToInternal(SpecTypeId.Length), 9);
+            Assert.True(double.IsNaN(double.NaN.ConvertToInternal(SpecTypeId.Length)));
+            Assert.Equal(double.MaxValue, double.MaxValue.ConvertToInternal(SpecTypeId.Length));
+        }
+    }
+}
