@@ -66,7 +66,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>A dimension; an alignment locks two references together.</summary>
-    public class Dimension : Element
+    public partial class Dimension : Element
     {
         public Dimension(Document document) : base(document) { }
     }

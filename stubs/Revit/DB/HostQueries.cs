@@ -663,6 +663,9 @@ namespace Autodesk.Revit.DB
         public double Elevation { get; set; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }
+        public double TimeZone { get; set; }
+        public string PlaceName { get; set; } = string.Empty;
+        public string WeatherStationName { get; set; } = string.Empty;
     }
 
     public class ProjectPosition
@@ -686,11 +689,11 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>The parameter bindings of a document: definition to category binding, with its group.</summary>
-    public class BindingMap
+    public partial class BindingMap
     {
         private readonly Dictionary<string, Binding> bindings = new Dictionary<string, Binding>();
         public bool Contains(Definition definition) => bindings.ContainsKey(definition.Name);
-        public bool Insert(Definition definition, Binding binding, BuiltInParameterGroup group) { if (Contains(definition)) return false; bindings[definition.Name] = binding; definition.ParameterGroup = group; return true; }
+        public bool Insert(Definition definition, Binding binding, BuiltInParameterGroup group) { if (Contains(definition)) return false; bindings[definition.Name] = binding; definition.ParameterGroup = group; OnBound(definition); return true; }
         public bool ReInsert(Definition definition, Binding binding, BuiltInParameterGroup group) { bindings[definition.Name] = binding; definition.ParameterGroup = group; return true; }
         public Binding this[Definition definition] => bindings.TryGetValue(definition.Name, out var b) ? b : null;
         public int Size => bindings.Count;
@@ -714,7 +717,8 @@ namespace Autodesk.Revit.DB
         public ProjectLocation ActiveProjectLocation { get; set; } = new ProjectLocation();
         private readonly DocumentPreviewSettings previewSettings = new DocumentPreviewSettings();
         public DocumentPreviewSettings GetDocumentPreviewSettings() => previewSettings;
-        public BindingMap ParameterBindings { get; } = new BindingMap();
+        private BindingMap parameterBindings;
+        public BindingMap ParameterBindings => parameterBindings ?? (parameterBindings = new BindingMap { Document = this });
     }
 
     public partial class WorksetTable
@@ -849,6 +853,7 @@ namespace Autodesk.Revit.DB.Plumbing
     {
         public PipeScheduleType(Document document) : base(document) { }
         public static PipeScheduleType Create(Document document, string name) => document.AddElement(new PipeScheduleType(document) { Name = name });
+        public static ElementId GetPipeScheduleId(Document document, string name) => document.Elements.OfType<PipeScheduleType>().FirstOrDefault(t => t.Name == name)?.Id ?? ElementId.InvalidElementId;
     }
 
     public partial class PipeSegment
@@ -1066,9 +1071,10 @@ namespace Autodesk.Revit.DB
         public static IList<ElementId> GetInstancePlacementPointElementRefIds(FamilyInstance instance) => points.TryGetValue(instance.Id.Value, out var p) ? p : new List<ElementId>();
         public static IList<ElementId> GetInstancePointElementRefIds(FamilyInstance instance) => GetInstancePlacementPointElementRefIds(instance);
         public static bool IsAdaptiveComponentInstance(FamilyInstance instance) => points.ContainsKey(instance.Id.Value);
+        public static bool IsAdaptiveFamilySymbol(FamilySymbol symbol) => symbol?.Family?.FamilyPlacementType == FamilyPlacementType.Adaptive;
     }
 
-    public class ReferencePoint : Element
+    public partial class ReferencePoint : Element
     {
         public ReferencePoint(Document document) : base(document) { }
         public XYZ Position { get => (Location as LocationPoint)?.Point; set => Location = new LocationPoint(value); }

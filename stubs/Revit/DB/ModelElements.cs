@@ -320,17 +320,17 @@ namespace Autodesk.Revit.DB.Electrical
 
 namespace Autodesk.Revit.DB.Analysis
 {
-    public class EnergyAnalysisOpening : Element
+    public partial class EnergyAnalysisOpening : Element
     {
         public EnergyAnalysisOpening(Document document) : base(document) { }
     }
 
-    public class EnergyAnalysisSpace : Element
+    public partial class EnergyAnalysisSpace : Element
     {
         public EnergyAnalysisSpace(Document document) : base(document) { }
     }
 
-    public class EnergyAnalysisDetailModel : Element
+    public partial class EnergyAnalysisDetailModel : Element
     {
         public EnergyAnalysisDetailModel(Document document) : base(document) { }
     }
