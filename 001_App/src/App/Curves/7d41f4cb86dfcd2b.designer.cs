@@ -4,8 +4,12 @@ using System.Linq;
 
 namespace App.Curves
 {
+    using Geometry = global::Geometry;
     public class Curve2 : App.Contracts3.EntityBase, INodeInfo, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
+        ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Levels;
+        NodeKind INodeInfo.Kind => Kind24;
+
         public Curve2(double a, double b, double c, double d, double e, double f, double g, double h, IEnumerable<Geometry.Curve2> i)
         {
             this.rateA = a;
@@ -120,6 +124,9 @@ namespace App.Curves
     }
     public class FlaggedCurve : App.Contracts3.EntityBase, INodeInfo, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
+        ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Levels;
+        NodeKind INodeInfo.Kind => Kind19;
+
         public FlaggedCurve(double a, double b, double c, double d, double e, double f, bool g, IEnumerable<Geometry.Curve2> h)
         {
             this.rateA = a;
@@ -217,6 +224,7 @@ namespace App.Curves
 }
 namespace App.Rates
 {
+    using Geometry = global::Geometry;
     public class RateSet : App.Contracts3.EntityBase, ILoadRange, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
         [App.Settings2.SettingProfile05]
@@ -384,6 +392,7 @@ namespace App.Rates
 }
 namespace App.Configuration
 {
+    using Geometry = global::Geometry;
     public class SettingEntry : App.Contracts3.EntityBase, Records4.Contact, Records4.IDescribable, App.Contracts3.IRecord
     {
         public override string Description
@@ -422,6 +431,7 @@ namespace App.Configuration
 }
 namespace App.Portfolio
 {
+    using Geometry = global::Geometry;
     public class LevelSet : App.Contracts3.EntityBase, ILevelSource, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
         public LevelSet(IEnumerable<Geometry.Curve2> a)

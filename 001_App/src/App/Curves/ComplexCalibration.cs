@@ -15,6 +15,9 @@ namespace App.Curves
     /// </summary>
     public class ComplexCalibration : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
     {
+        ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Items;
+        NodeKind INodeInfo.Kind => Kind23;
+
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly double _primary;
 
@@ -49,7 +52,7 @@ namespace App.Curves
         private readonly NodeKind _kind = NodeKind.OP;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private readonly ReadOnlyCollection<Curve2> _items;
+        private readonly ReadOnlyCollection<global::Geometry.Curve2> _items;
 
         /// <summary>
         /// Virtual, so a subclass may report another kind while the stored field stays the same.
@@ -83,14 +86,14 @@ namespace App.Curves
         [SettingProfile05]
         public virtual double Nonary => _nonary;
 
-        public virtual ReadOnlyCollection<Curve2> Items => _items;
+        public virtual ReadOnlyCollection<global::Geometry.Curve2> Items => _items;
 
         /// <summary>
         /// The nine positional doubles share one type, so swapping two arguments compiles without
         /// error. Each parameter is stored in the field of the same name, unchecked.
         /// </summary>
         public ComplexCalibration(double primary, double secondary, double tertiary, double quaternary, double quinary, double senary, double septenary, double octonary, double nonary,
-            IEnumerable<Curve2> items)
+            IEnumerable<global::Geometry.Curve2> items)
         {
             _primary = primary;
             _secondary = secondary;
@@ -103,7 +106,7 @@ namespace App.Curves
             _nonary = nonary;
             // ToList takes a one-time snapshot, so later changes to the source are not seen. A
             // null sequence throws, and an empty one gives an empty Items.
-            _items = new ReadOnlyCollection<Curve2>(items.ToList());
+            _items = new ReadOnlyCollection<global::Geometry.Curve2>(items.ToList());
         }
     }
 }

@@ -14,6 +14,9 @@ namespace App.Curves
 	/// </summary>
 	public class BoundedRateSet : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
 	{
+		ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Items;
+		NodeKind INodeInfo.Kind => Mode;
+
 		public virtual NodeKind Mode { get; } = NodeKind.Bounded;
 
 		[SettingProfile05]
@@ -39,9 +42,9 @@ namespace App.Curves
 
 		public virtual bool IsEnabled { get; }
 
-		public virtual ReadOnlyCollection<Curve2> Items { get; }
+		public virtual ReadOnlyCollection<global::Geometry.Curve2> Items { get; }
 
-		public BoundedRateSet(double minimum, double maximum, double lower, double upper, double floor, double cap, bool isEnabled, IEnumerable<Curve2> items)
+		public BoundedRateSet(double minimum, double maximum, double lower, double upper, double floor, double cap, bool isEnabled, IEnumerable<global::Geometry.Curve2> items)
 		{
 			this.Minimum = minimum;
 			this.Maximum = maximum;
@@ -52,13 +55,16 @@ namespace App.Curves
 			this.IsEnabled = isEnabled;
 			// ToList takes a snapshot, so later changes to the source sequence don't reach Items;
 			// a null sequence throws ArgumentNullException.
-			this.Items = new ReadOnlyCollection<Curve2>(items.ToList());
+			this.Items = new ReadOnlyCollection<global::Geometry.Curve2>(items.ToList());
 		}
 	}
 	#endregion
 	#region StepBand
 	public class StepBandSet : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
 	{
+		ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Points;
+		NodeKind INodeInfo.Kind => Mode;
+
 		public virtual NodeKind Mode { get; } = NodeKind.Banded;
 
 		[SettingProfile05]
@@ -79,13 +85,13 @@ namespace App.Curves
 		[SettingProfile05]
 		public virtual double Tolerance { get; }
 
-		public virtual ReadOnlyCollection<Curve2> Points { get; }
+		public virtual ReadOnlyCollection<global::Geometry.Curve2> Points { get; }
 
 		/// <summary>
 		/// Values are stored as given; nothing here checks that start is at most end, that step is
 		/// nonzero, or that floor is at most ceiling.
 		/// </summary>
-		public StepBandSet(double floor, double ceiling, double start, double end, double step, double tolerance, IEnumerable<Curve2> points)
+		public StepBandSet(double floor, double ceiling, double start, double end, double step, double tolerance, IEnumerable<global::Geometry.Curve2> points)
 		{
 			this.Floor = floor;
 			this.Ceiling = ceiling;
@@ -93,7 +99,7 @@ namespace App.Curves
 			this.End = end;
 			this.Step = step;
 			this.Tolerance = tolerance;
-			this.Points = new ReadOnlyCollection<Curve2>(points.ToList());
+			this.Points = new ReadOnlyCollection<global::Geometry.Curve2>(points.ToList());
 		}
 	}
 	#endregion
@@ -104,6 +110,9 @@ namespace App.Curves
 	/// </summary>
 	public class ThreeValueSet : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
 	{
+		ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Points;
+		NodeKind INodeInfo.Kind => Mode;
+
 		public virtual NodeKind Mode { get; } = NodeKind.ThreeValue;
 
 		public virtual double Start { get; }
@@ -112,19 +121,22 @@ namespace App.Curves
 
 		public virtual double Step { get; }
 
-		public virtual ReadOnlyCollection<Curve2> Points { get; }
+		public virtual ReadOnlyCollection<global::Geometry.Curve2> Points { get; }
 
-		public ThreeValueSet(double start, double end, double step, IEnumerable<Curve2> points)
+		public ThreeValueSet(double start, double end, double step, IEnumerable<global::Geometry.Curve2> points)
 		{
 			this.Start = start;
 			this.End = end;
 			this.Step = step;
-			this.Points = new ReadOnlyCollection<Curve2>(points.ToList());
+			this.Points = new ReadOnlyCollection<global::Geometry.Curve2>(points.ToList());
 		}
 	}
 
 	public class ThreeValueIndexedSet : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
 	{
+		ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Points;
+		NodeKind INodeInfo.Kind => Mode;
+
 		public virtual NodeKind Mode { get; } = NodeKind.ThreeValueIndexed;
 
 		[SettingProfile05]
@@ -136,14 +148,14 @@ namespace App.Curves
 		[SettingProfile05]
 		public virtual double Step { get; }
 
-		public virtual ReadOnlyCollection<Curve2> Points { get; }
+		public virtual ReadOnlyCollection<global::Geometry.Curve2> Points { get; }
 
-		public ThreeValueIndexedSet(double start, double end, double step, IEnumerable<Curve2> points)
+		public ThreeValueIndexedSet(double start, double end, double step, IEnumerable<global::Geometry.Curve2> points)
 		{
 			this.Start = start;
 			this.End = end;
 			this.Step = step;
-			this.Points = new ReadOnlyCollection<Curve2>(points.ToList());
+			this.Points = new ReadOnlyCollection<global::Geometry.Curve2>(points.ToList());
 		}
 	}
 	#endregion
@@ -154,13 +166,16 @@ namespace App.Curves
 	/// </summary>
 	public class IndexedLookupSet : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
 	{
+		ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Points;
+		NodeKind INodeInfo.Kind => Mode;
+
 		public virtual NodeKind Mode { get; }
 
 		public virtual List<int> Indices { get; set; }
 
 		public virtual ReadOnlyDictionary<double, INodeInfo> Lookup { get; }
 
-		public virtual ReadOnlyCollection<Curve2> Points { get; }
+		public virtual ReadOnlyCollection<global::Geometry.Curve2> Points { get; }
 
 		public IndexedLookupSet(IDictionary<double, INodeInfo> lookup, List<int> indices, NodeKind mode)
 		{
@@ -170,7 +185,7 @@ namespace App.Curves
 			this.Lookup = new ReadOnlyDictionary<double, INodeInfo>(lookup);
 			// Points is always an empty, fresh collection here; this set carries its data through
 			// Lookup and Indices instead.
-			this.Points = new ReadOnlyCollection<Curve2>(new List<Curve2>());
+			this.Points = new ReadOnlyCollection<global::Geometry.Curve2>(new List<global::Geometry.Curve2>());
 			// Indices keeps the caller's list as is and has a public setter, so this is the one
 			// mutable part of these records.
 			this.Indices = indices;
@@ -187,6 +202,9 @@ namespace App.Curves
 	/// </summary>
 	public class WeightedBandSet : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
 	{
+		ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Points;
+		NodeKind INodeInfo.Kind => Mode;
+
 		public virtual NodeKind Mode { get; } = NodeKind.Weighted;
 
 		[SettingProfile05]
@@ -212,9 +230,9 @@ namespace App.Curves
 
 		public virtual bool IsEnabled { get; }
 
-		public virtual ReadOnlyCollection<Curve2> Points { get; }
+		public virtual ReadOnlyCollection<global::Geometry.Curve2> Points { get; }
 
-		public WeightedBandSet(double start, double end, double step, double tolerance, double weight, double ceiling, double floor, bool isEnabled, IEnumerable<Curve2> points)
+		public WeightedBandSet(double start, double end, double step, double tolerance, double weight, double ceiling, double floor, bool isEnabled, IEnumerable<global::Geometry.Curve2> points)
 		{
 			this.Start = start;
 			this.End = end;
@@ -224,12 +242,15 @@ namespace App.Curves
 			this.Ceiling = ceiling;
 			this.Floor = floor;
 			this.IsEnabled = isEnabled;
-			this.Points = new ReadOnlyCollection<Curve2>(points.ToList());
+			this.Points = new ReadOnlyCollection<global::Geometry.Curve2>(points.ToList());
 		}
 	}
 
 	public class WeightedRangeSet : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
 	{
+		ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Points;
+		NodeKind INodeInfo.Kind => Mode;
+
 		/// <summary>
 		/// Mode is Banded, the same as StepBandSet, so Mode alone doesn't tell these two apart.
 		/// </summary>
@@ -256,9 +277,9 @@ namespace App.Curves
 		[SettingProfile05]
 		public virtual double Floor { get; }
 
-		public virtual ReadOnlyCollection<Curve2> Points { get; }
+		public virtual ReadOnlyCollection<global::Geometry.Curve2> Points { get; }
 
-		public WeightedRangeSet(double start, double end, double step, double tolerance, double weight, double ceiling, double floor, IEnumerable<Curve2> points)
+		public WeightedRangeSet(double start, double end, double step, double tolerance, double weight, double ceiling, double floor, IEnumerable<global::Geometry.Curve2> points)
 		{
 			this.Start = start;
 			this.End = end;
@@ -267,13 +288,16 @@ namespace App.Curves
 			this.Weight = weight;
 			this.Ceiling = ceiling;
 			this.Floor = floor;
-			this.Points = new ReadOnlyCollection<Curve2>(points.ToList());
+			this.Points = new ReadOnlyCollection<global::Geometry.Curve2>(points.ToList());
 		}
 	}
 	#endregion
 	#region ToleranceBand
 	public class ToleranceBandSet : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
 	{
+		ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Points;
+		NodeKind INodeInfo.Kind => Mode;
+
 		/// <summary>
 		/// Mode is Bounded, the same as BoundedRateSet, so Mode alone doesn't tell these two apart.
 		/// </summary>
@@ -303,9 +327,9 @@ namespace App.Curves
 
 		public virtual bool IsEnabled { get; }
 
-		public virtual ReadOnlyCollection<Curve2> Points { get; }
+		public virtual ReadOnlyCollection<global::Geometry.Curve2> Points { get; }
 
-		public ToleranceBandSet(double start, double end, double step, double tolerance, double weight, double ceiling, bool isEnabled, IEnumerable<Curve2> points)
+		public ToleranceBandSet(double start, double end, double step, double tolerance, double weight, double ceiling, bool isEnabled, IEnumerable<global::Geometry.Curve2> points)
 		{
 			this.Start = start;
 			this.End = end;
@@ -314,7 +338,7 @@ namespace App.Curves
 			this.Weight = weight;
 			this.Ceiling = ceiling;
 			this.IsEnabled = isEnabled;
-			this.Points = new ReadOnlyCollection<Curve2>(points.ToList());
+			this.Points = new ReadOnlyCollection<global::Geometry.Curve2>(points.ToList());
 		}
 	}
 	#endregion
@@ -325,6 +349,9 @@ namespace App.Curves
 	/// </summary>
 	public class TwoValueSet : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
 	{
+		ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Points;
+		NodeKind INodeInfo.Kind => Mode;
+
 		public virtual NodeKind Mode { get; } = NodeKind.TwoValue;
 
 		[SettingProfile05]
@@ -333,13 +360,13 @@ namespace App.Curves
 		[SettingProfile05]
 		public virtual double Second { get; }
 
-		public virtual ReadOnlyCollection<Curve2> Points { get; }
+		public virtual ReadOnlyCollection<global::Geometry.Curve2> Points { get; }
 
-		public TwoValueSet(double first, double second, IEnumerable<Curve2> points)
+		public TwoValueSet(double first, double second, IEnumerable<global::Geometry.Curve2> points)
 		{
 			this.First = first;
 			this.Second = second;
-			this.Points = new ReadOnlyCollection<Curve2>(points.ToList());
+			this.Points = new ReadOnlyCollection<global::Geometry.Curve2>(points.ToList());
 		}
 	}
 	#endregion

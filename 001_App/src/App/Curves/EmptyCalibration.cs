@@ -14,20 +14,23 @@ namespace App.Curves
     /// </summary>
     public class EmptyCalibration : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
     {
+        ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Items;
+        NodeKind INodeInfo.Kind => Kind18;
+
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly NodeKind _kind = NodeKind.OT;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private readonly ReadOnlyCollection<Curve2> _items;
+        private readonly ReadOnlyCollection<global::Geometry.Curve2> _items;
 
         public virtual NodeKind Kind18 => _kind;
 
-        public virtual ReadOnlyCollection<Curve2> Items => _items;
+        public virtual ReadOnlyCollection<global::Geometry.Curve2> Items => _items;
 
-        public EmptyCalibration(IEnumerable<Curve2> items)
+        public EmptyCalibration(IEnumerable<global::Geometry.Curve2> items)
         {
             // Copies the sequence. A null sequence throws, and an empty one gives an empty record.
-            _items = new ReadOnlyCollection<Curve2>(items.ToList());
+            _items = new ReadOnlyCollection<global::Geometry.Curve2>(items.ToList());
         }
     }
 }

@@ -15,6 +15,9 @@ namespace App.Curves
     /// </summary>
     public class ExtendedCalibration : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
     {
+        ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Items;
+        NodeKind INodeInfo.Kind => Kind22;
+
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly double _primary;
 
@@ -43,7 +46,7 @@ namespace App.Curves
         private readonly NodeKind _kind = NodeKind.OQ;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private readonly ReadOnlyCollection<Curve2> _items;
+        private readonly ReadOnlyCollection<global::Geometry.Curve2> _items;
 
         /// <summary>
         /// Virtual, so derived types may override the kind they report.
@@ -71,12 +74,12 @@ namespace App.Curves
         [SettingProfile05]
         public virtual double Septenary => _septenary;
 
-        public virtual ReadOnlyCollection<Curve2> Items => _items;
+        public virtual ReadOnlyCollection<global::Geometry.Curve2> Items => _items;
 
         /// <summary>
         /// The seven doubles are stored unchecked, so NaN or infinity passes straight through.
         /// </summary>
-        public ExtendedCalibration(double primary, double secondary, double tertiary, double quaternary, double quinary, double senary, double septenary, IEnumerable<Curve2> items)
+        public ExtendedCalibration(double primary, double secondary, double tertiary, double quaternary, double quinary, double senary, double septenary, IEnumerable<global::Geometry.Curve2> items)
         {
             _primary = primary;
             _secondary = secondary;
@@ -89,7 +92,7 @@ namespace App.Curves
             _septenary = septenary;
             // Copying detaches Items from the caller's collection. A null sequence throws, and an
             // empty one is kept as empty.
-            _items = new ReadOnlyCollection<Curve2>(items.ToList());
+            _items = new ReadOnlyCollection<global::Geometry.Curve2>(items.ToList());
         }
     }
 }

@@ -15,6 +15,9 @@ namespace App.Curves
     /// </summary>
     public class FlaggedCalibration : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
     {
+        ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Items;
+        NodeKind INodeInfo.Kind => Kind16;
+
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly double _primary;
 
@@ -44,7 +47,7 @@ namespace App.Curves
         private readonly NodeKind _kind = NodeKind.OR;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private readonly ReadOnlyCollection<Curve2> _items;
+        private readonly ReadOnlyCollection<global::Geometry.Curve2> _items;
 
         /// <summary>
         /// Virtual like the other members, so a subclass override changes what callers see, not
@@ -72,12 +75,12 @@ namespace App.Curves
 
         public virtual bool IsEnabled => _isEnabled;
 
-        public virtual ReadOnlyCollection<Curve2> Items => _items;
+        public virtual ReadOnlyCollection<global::Geometry.Curve2> Items => _items;
 
         /// <summary>
         /// The doubles are kept as passed, with no range check.
         /// </summary>
-        public FlaggedCalibration(double primary, double secondary, double tertiary, double quaternary, double quinary, double senary, bool isEnabled, IEnumerable<Curve2> items)
+        public FlaggedCalibration(double primary, double secondary, double tertiary, double quaternary, double quinary, double senary, bool isEnabled, IEnumerable<global::Geometry.Curve2> items)
         {
             _primary = primary;
             _secondary = secondary;
@@ -88,7 +91,7 @@ namespace App.Curves
             _isEnabled = isEnabled;
             // The curves are copied into a new list, so the record does not share the caller's
             // collection. A null sequence throws, and an empty one gives an empty Items.
-            _items = new ReadOnlyCollection<Curve2>(items.ToList());
+            _items = new ReadOnlyCollection<global::Geometry.Curve2>(items.ToList());
         }
     }
 }

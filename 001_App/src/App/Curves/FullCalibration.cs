@@ -15,6 +15,9 @@ namespace App.Curves
     /// </summary>
     public class FullCalibration : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
     {
+        ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Items;
+        NodeKind INodeInfo.Kind => Kind15;
+
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly double _primary;
 
@@ -47,7 +50,7 @@ namespace App.Curves
         private readonly NodeKind _kind = NodeKind.Op;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private readonly ReadOnlyCollection<Curve2> _items;
+        private readonly ReadOnlyCollection<global::Geometry.Curve2> _items;
 
         /// <summary>
         /// Virtual, so a subclass can report a different kind without changing the stored field.
@@ -76,12 +79,12 @@ namespace App.Curves
 
         public virtual bool IsLocked => _isLocked;
 
-        public virtual ReadOnlyCollection<Curve2> Items => _items;
+        public virtual ReadOnlyCollection<global::Geometry.Curve2> Items => _items;
 
         /// <summary>
         /// No value is range-checked; NaN, infinity and negative numbers are stored as given.
         /// </summary>
-        public FullCalibration(double primary, double secondary, double tertiary, double quaternary, double quinary, double senary, bool isEnabled, bool isLocked, IEnumerable<Curve2> items)
+        public FullCalibration(double primary, double secondary, double tertiary, double quaternary, double quinary, double senary, bool isEnabled, bool isLocked, IEnumerable<global::Geometry.Curve2> items)
         {
             _primary = primary;
             _secondary = secondary;
@@ -93,7 +96,7 @@ namespace App.Curves
             _isLocked = isLocked;
             // ToList copies the sequence once, so later changes to the caller's collection never
             // show up here. A null sequence throws, and an empty one gives an empty list.
-            _items = new ReadOnlyCollection<Curve2>(items.ToList());
+            _items = new ReadOnlyCollection<global::Geometry.Curve2>(items.ToList());
         }
     }
 }

@@ -10,7 +10,7 @@ namespace App.Curves
     /// A ReadOnlyCollection blocks adding and removing through this view, but it can still reflect
     /// changes made to the list it wraps.
     /// </summary>
-    ReadOnlyCollection<Curve2> Links { get; }
+    ReadOnlyCollection<global::Geometry.Curve2> Links { get; }
     NodeKind Kind { get; }
   }
 }

@@ -15,6 +15,9 @@ namespace App.Curves
     /// </summary>
     public class PartialCalibration : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
     {
+        ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Items;
+        NodeKind INodeInfo.Kind => Kind20;
+
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly double _primary;
 
@@ -31,7 +34,7 @@ namespace App.Curves
         private readonly double _quinary;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private readonly ReadOnlyCollection<Curve2> _items;
+        private readonly ReadOnlyCollection<global::Geometry.Curve2> _items;
 
         /// <summary>
         /// The constructor has no kind parameter, so every instance carries this same kind.
@@ -56,12 +59,12 @@ namespace App.Curves
         [SettingProfile05]
         public virtual double Quinary => _quinary;
 
-        public virtual ReadOnlyCollection<Curve2> Items => _items;
+        public virtual ReadOnlyCollection<global::Geometry.Curve2> Items => _items;
 
         /// <summary>
         /// The five doubles are stored unchecked.
         /// </summary>
-        public PartialCalibration(double primary, double secondary, double tertiary, double quaternary, double quinary, IEnumerable<Curve2> items)
+        public PartialCalibration(double primary, double secondary, double tertiary, double quaternary, double quinary, IEnumerable<global::Geometry.Curve2> items)
         {
             _primary = primary;
             _secondary = secondary;
@@ -70,7 +73,7 @@ namespace App.Curves
             _quinary = quinary;
             // The snapshot copy keeps Items fixed. A null sequence throws, and an empty one is
             // allowed.
-            _items = new ReadOnlyCollection<Curve2>(items.ToList());
+            _items = new ReadOnlyCollection<global::Geometry.Curve2>(items.ToList());
         }
     }
 }

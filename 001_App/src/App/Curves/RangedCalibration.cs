@@ -15,6 +15,9 @@ namespace App.Curves
     /// </summary>
     public class RangedCalibration : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
     {
+        ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Items;
+        NodeKind INodeInfo.Kind => Kind17;
+
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly double _primary;
 
@@ -40,7 +43,7 @@ namespace App.Curves
         private readonly NodeKind _kind = NodeKind.OP;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private readonly ReadOnlyCollection<Curve2> _items;
+        private readonly ReadOnlyCollection<global::Geometry.Curve2> _items;
 
         public virtual NodeKind Kind17 => _kind;
 
@@ -62,13 +65,13 @@ namespace App.Curves
         [SettingProfile05]
         public virtual double Senary => _senary;
 
-        public virtual ReadOnlyCollection<Curve2> Items => _items;
+        public virtual ReadOnlyCollection<global::Geometry.Curve2> Items => _items;
 
         /// <summary>
         /// Readonly fields may be assigned in any order inside the constructor. Each one is written
         /// once and maps to the parameter of the same name.
         /// </summary>
-        public RangedCalibration(double primary, double secondary, double tertiary, double quaternary, double quinary, double senary, IEnumerable<Curve2> items)
+        public RangedCalibration(double primary, double secondary, double tertiary, double quaternary, double quinary, double senary, IEnumerable<global::Geometry.Curve2> items)
         {
             _primary = primary;
             _secondary = secondary;
@@ -78,7 +81,7 @@ namespace App.Curves
             _senary = senary;
             // The caller's sequence is enumerated once and copied. A null sequence throws, and an
             // empty one yields an empty Items.
-            _items = new ReadOnlyCollection<Curve2>(items.ToList());
+            _items = new ReadOnlyCollection<global::Geometry.Curve2>(items.ToList());
         }
     }
 }

@@ -15,6 +15,9 @@ namespace App.Curves
     /// </summary>
     public class SingleCalibration : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
     {
+        ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Items;
+        NodeKind INodeInfo.Kind => Kind21;
+
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly double _primary;
 
@@ -22,23 +25,23 @@ namespace App.Curves
         private readonly NodeKind _kind = NodeKind.OS;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private readonly ReadOnlyCollection<Curve2> _items;
+        private readonly ReadOnlyCollection<global::Geometry.Curve2> _items;
 
         public virtual NodeKind Kind21 => _kind;
 
         [SettingProfile05]
         public virtual double Primary => _primary;
 
-        public virtual ReadOnlyCollection<Curve2> Items => _items;
+        public virtual ReadOnlyCollection<global::Geometry.Curve2> Items => _items;
 
         /// <summary>
         /// The primary value is not validated.
         /// </summary>
-        public SingleCalibration(double primary, IEnumerable<Curve2> items)
+        public SingleCalibration(double primary, IEnumerable<global::Geometry.Curve2> items)
         {
             _primary = primary;
             // A snapshot copy. A null sequence throws, and an empty one is allowed.
-            _items = new ReadOnlyCollection<Curve2>(items.ToList());
+            _items = new ReadOnlyCollection<global::Geometry.Curve2>(items.ToList());
         }
     }
 }
