@@ -80,6 +80,7 @@ namespace Resources
         public static string AxisNotEntryList() => nameof(AxisNotEntryList);
         public static string AxisStyleLabel() => nameof(AxisStyleLabel);
         public static string AxisWithoutValueSuffix() => nameof(AxisWithoutValueSuffix);
+        public static string BAn() => nameof(BAn);
         public static string BalanceMethodName() => nameof(BalanceMethodName);
         public static string BarSizeUs4() => nameof(BarSizeUs4);
         public static string BayEndNull() => nameof(BayEndNull);

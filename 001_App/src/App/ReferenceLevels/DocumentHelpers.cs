@@ -168,27 +168,27 @@ namespace App.ReferenceLevels
 
     public static PrimaryGroup ResolvePrimaryGroup()
     {
-      return RevitApplication.Current.PrimaryService.Resolve<PrimaryGroup>();
+      return RevitApplication.Current.PrimaryService.GetPane<PrimaryGroup>();
     }
 
     public static SecondaryGroup ResolveSecondaryGroup()
     {
-      return RevitApplication.Current.PrimaryService.Resolve<SecondaryGroup>();
+      return RevitApplication.Current.PrimaryService.GetPane<SecondaryGroup>();
     }
 
     public static TertiaryGroup ResolveTertiaryGroup()
     {
-      return RevitApplication.Current.PrimaryService.Resolve<TertiaryGroup>();
+      return RevitApplication.Current.PrimaryService.GetPane<TertiaryGroup>();
     }
 
     public static RecordGroup ResolveRecordGroup()
     {
-      return RevitApplication.Current.PrimaryService.Resolve<RecordGroup>();
+      return RevitApplication.Current.PrimaryService.GetPane<RecordGroup>();
     }
 
     public static ViewStyle ResolveLpService()
     {
-      return RevitApplication.Current.PrimaryService.Resolve<ViewStyle>();
+      return RevitApplication.Current.PrimaryService.GetPane<ViewStyle>();
     }
 
     public static bool IsAreaParameter(this Parameter parameter)

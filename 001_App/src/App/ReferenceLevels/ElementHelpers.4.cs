@@ -68,7 +68,7 @@ namespace App.ReferenceLevels
                     var fFamilySymbol = FindFamilySymbolByName(item.Remarks, document, Priority.Urgent);
                     var filteredElements1 = CollectFilteredElements(source, item.LeftFilter);
                     var filteredElements2 = RevitDocumentExtensions.GetElementsByScope(document, item.RightFilter, true, true, false);
-                    var tMaximumRemainingTimeProgressBar = RevitApplication.Current.Progress;
+                    var tMaximumRemainingTimeProgressBar = RevitApplication.Current.TransactionGuard;
                     tMaximumRemainingTimeProgressBar.Start(StringTable.FireDamperProgressPrefix() + item.Heading + StringTable.GetCachedText545(), filteredElements1.Count(), StringTable.ProgressDetailText());
                     foreach (var duct in filteredElements1)
                     {
@@ -135,7 +135,7 @@ namespace App.ReferenceLevels
                     var familySymbol = FindFamilySymbolByName(item.Caption, document, Priority.Critical);
                     var filteredElements1 = CollectFilteredElements(source, item.PrimaryFilter);
                     var filteredElements2 = RevitDocumentExtensions.GetElementsByScope(document, item.SecondaryFilter, true, true, false);
-                    var tMaximumRemainingTimeProgressBar = RevitApplication.Current.Progress;
+                    var tMaximumRemainingTimeProgressBar = RevitApplication.Current.TransactionGuard;
                     tMaximumRemainingTimeProgressBar.Start(StringTable.FireCollarProgressPrefix() + item.Title + StringTable.GetCachedText545(), filteredElements1.Count(), StringTable.ProgressDetailText());
                     foreach (var pipe in filteredElements1)
                     {

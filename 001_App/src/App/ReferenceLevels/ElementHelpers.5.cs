@@ -385,7 +385,7 @@ namespace App.ReferenceLevels
             BuiltInCategory bic = category == Priority.Critical ? BuiltInCategory.OST_PipeInsulations : BuiltInCategory.OST_DuctInsulations;
             IEnumerable<ElementType> insulationTypes = new FilteredElementCollector(doc).OfCategory(bic).WhereElementIsElementType().Cast<ElementType>();
 
-            var target = insulationTypes.Where(d => rule.GetInsulationTypeName() == d.Name).FirstOrDefault();
+            var target = insulationTypes.Where(d => rule.ToLabel() == d.Name).FirstOrDefault();
 
             return target;
         }
@@ -504,7 +504,7 @@ namespace App.ReferenceLevels
 
             // Elements are picked up when they reference the old level or when their type id
             // equals it.
-            belongTo = belongTo.Where(d => d.GetLevelIds().Contains(old.Id) || d.GetTypeId().Equals(old.Id)).ToList();
+            belongTo = belongTo.Where(d => d.GetElementLevels().Any(l => l.Id == old.Id) || d.GetTypeId().Equals(old.Id)).ToList();
 
             ChangeReferenceLevelOfElements(belongTo, newLevel);
 

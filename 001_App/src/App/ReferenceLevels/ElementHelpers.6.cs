@@ -19,6 +19,7 @@ using Resources;
 using RevitExtensions;
 using RevitHelpers;
 using WpfDialog;
+using ElementSelection;
 
 namespace App.ReferenceLevels
 {

@@ -93,7 +93,7 @@ namespace App.ReferenceLevels
         static List<NodeBase> BuildSpaceRecords(this Document doc, List<RoomRecord> spaceData, ViewStyle folderParams) {
             List<NodeBase> spaceResults = new List<NodeBase>();
 
-            string nameParameter = folderParams.Rules.FirstOrDefault(x => x.SecondaryTarget == bI.BAn)?.SecondaryTarget.DbN;
+            string nameParameter = folderParams.Rules.FirstOrDefault(x => x.SecondaryTarget?.DbN == StringTable.BAn())?.SecondaryTarget.DbN;
 
             
             // Snapshot of the group ids that exist before any work. MoveSpaceFromLinkedGroup

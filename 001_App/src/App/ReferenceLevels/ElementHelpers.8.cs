@@ -408,32 +408,32 @@ namespace App.ReferenceLevels
                 case Palette.Red:
                 case Palette.Yellow:
                     if ( style.AllowRotate )
-                        color = ElementConverters.x1b669893080fe7f4( style.BackgroundColor );
+                        color = ElementConverters.ToRevitColor( style.BackgroundColor );
                     break;
                 case Palette.Green:
                     if ( style.EnableSnap )
-                        color = ElementConverters.x1b669893080fe7f4( style.PrimaryColor );
+                        color = ElementConverters.ToRevitColor( style.PrimaryColor );
                     break;
                 case Palette.Blue:
                     if ( style.EnableTooltips )
-                        color = ElementConverters.x1b669893080fe7f4( style.SecondaryColor );
+                        color = ElementConverters.ToRevitColor( style.SecondaryColor );
                     break;
                 case Palette.Black:
                     if ( style.AllowResize )
-                        color = ElementConverters.x1b669893080fe7f4( style.HighlightColor );
+                        color = ElementConverters.ToRevitColor( style.HighlightColor );
                     break;
                 case Palette.Cyan:
                 case Palette.Purple:
                     if ( style.AllowEdit )
-                        color = ElementConverters.x1b669893080fe7f4( style.AccentColor );
+                        color = ElementConverters.ToRevitColor( style.AccentColor );
                     break;
                 case Palette.Magenta:
                     if ( style.AllowDelete )
-                        color = ElementConverters.x1b669893080fe7f4( style.WarningColor );
+                        color = ElementConverters.ToRevitColor( style.WarningColor );
                     break;
                 case Palette.Brown:
                     if ( style.AllowCopy )
-                        color = ElementConverters.x1b669893080fe7f4( style.BorderColor );
+                        color = ElementConverters.ToRevitColor( style.BorderColor );
                     break;
                 default:
                     break;

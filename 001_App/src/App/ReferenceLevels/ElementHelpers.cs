@@ -162,7 +162,7 @@ namespace App.ReferenceLevels
 					EntryGroup<ScheduleReference> group = new EntryGroup<ScheduleReference> { Entries = bad, Prefix = StringTable.TQ() };
 					SelectionWindow sw = new SelectionWindow(group, new List<string> { StringTable.Tq() },
 						new List<string> { StringTable.Text117() }, false, System.Windows.Controls.VirtualizationMode.Recycling, null, false);
-					DialogRegistry.SetEmbeddedLogo(sw);
+					DialogRegistry.SetRevitOwner(sw);
 					sw.Show();
 					return true;
 				}
@@ -268,7 +268,7 @@ namespace App.ReferenceLevels
 			var total = MatchRoomsToSpaces(doc, optionalSpaces, settings);
 			List<RoomInfo> matchedRooms = new List<RoomInfo>();
 
-			var ProgBar = RevitApplication.AppHostUi.ExternalMethodRunner;
+			var ProgBar = RevitApplication.Current.TransactionGuard;
 			ProgBar.Start(StringTable.TU(), total.Count, StringTable.Tu());
 
 			foreach (var record in total)
@@ -343,7 +343,7 @@ namespace App.ReferenceLevels
 		{
 			List<RoomRecord> createdRecords = new List<RoomRecord>();
 			Room[] roomsFinished = records.Select(x => x.SourceRoom).Where(y => y != null).ToArray();
-			Document doc = RevitApplication.AppHostUi.UiApplication.ActiveUIDocument.Document;
+			Document doc = RevitApplication.Current.UiApplication.ActiveUIDocument.Document;
 			// Proposed spaces use the last phase in the project's phase list.
 			Phase phase = doc.Phases[doc.Phases.Size - 1];
 			foreach (var eachItem in linkRooms)
