@@ -4,8 +4,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Mechanical;
-using Autodesk.Revit.DB.Plumbing;
 using ElementSchema;
 using RoomExport;
 
@@ -26,32 +24,6 @@ namespace App.ReferenceLevels
 
         /// <summary>Elements with a point or curve location (the ones a level change can move).</summary>
         private static bool HasLocation(this Element element) => element.Location is LocationPoint || element.Location is LocationCurve;
-
-        /// <summary>
-        /// Gives a pipe or duct (fitting, accessory, flexible curve) the insulation type and
-        /// thickness (internal units): created when it has none, changed when it has one, removed
-        /// when the type is null. A host with several insulations is left as it is.
-        /// </summary>
-        private static void SetInsulation(this Element element, ElementType insulationType, double thickness)
-        {
-            Document doc = element.Document;
-            List<ElementId> insulationIds = InsulationLiningBase.GetInsulationIds(doc, element.Id).ToList();
-            if (insulationIds.Count == 0 && insulationType != null)
-            {
-                var category = (BuiltInCategory)element.Category.Id.IntegerValue;
-                if (element is Pipe || category == BuiltInCategory.OST_PipeFitting || category == BuiltInCategory.OST_PipeAccessory || category == BuiltInCategory.OST_FlexPipeCurves)
-                    PipeInsulation.Create(doc, element.Id, insulationType.Id, thickness);
-                else if (element is Duct || category == BuiltInCategory.OST_DuctFitting || category == BuiltInCategory.OST_DuctAccessory || category == BuiltInCategory.OST_FlexDuctCurves)
-                    DuctInsulation.Create(doc, element.Id, insulationType.Id, thickness);
-            }
-            else if (insulationIds.Count == 1 && insulationType == null)
-                doc.Delete(insulationIds[0]);
-            else if (insulationIds.Count == 1 && doc.GetElement(insulationIds[0]) is InsulationLiningBase insulation)
-            {
-                if (insulation.GetTypeId() != insulationType.Id) insulation.ChangeTypeId(insulationType.Id);
-                insulation.Thickness = thickness;
-            }
-        }
 
         /// <summary>Whether a record's phase is the active view's phase.</summary>
         private sealed class ActiveViewMatcher
