@@ -142,14 +142,6 @@ namespace RevitExtensions
             return assembly;
         }
 
-        public static Color ToRevitColor(this System.Drawing.Color color)
-        {
-            return new Color(
-                color.R,
-                color.G,
-                color.B);
-        }
-
         public static CurveElement CreateCurveElement(
             this StyleBinding binding,
             Document document,

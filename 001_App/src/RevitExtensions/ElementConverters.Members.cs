@@ -59,6 +59,9 @@ namespace RevitExtensions
         /// <summary>A plane as a frame: origin (model units) and its axes.</summary>
         public static Frame2 ToFrameData(this Plane plane) => plane == null ? null : new Frame2(plane.Origin.XyzToPointData(), ToVector(plane.XVec), ToVector(plane.YVec), ToVector(plane.Normal));
 
+        /// <summary>A fitted plane as a host plane: its location (model units to internal) and normal.</summary>
+        public static Plane ToPlane(this Pose pose) => Plane.CreateByNormalAndOrigin(pose.Normal.ToXyz().Normalize(), pose.Location.ToXyz());
+
         /// <summary>The inverse of ToMatrixData: basis from the first three columns, origin from the fourth (model units to internal).</summary>
         public static Transform ToTransform(this Matrix4x4 matrix)
         {

@@ -1,64 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using AngleUtils;
-using App.Configuration;
 using App.Geometry;
 using App.Contracts3;
 using Diagnostics;
 using Geometry;
-using Geometry.Sections;
 using Options;
 using Resources;
 
 namespace RevitExtensions {
     public static partial class ElementConverters {
-
-        public static SettingEntry ToGridEntity (this MultiSegmentGrid grid, ConfigRoot root = null, Dictionary<string, List<IEntity>> cache = null) {
-            root = ModelExtensions.EnsureRoot (root);
-            // A cached entry keyed by the element id is returned as is, so repeated calls within
-            // one conversion share one entity and the parameters are applied only once.
-            var cached = ElementExtensions.GetSingleElementByKey <SettingEntry> (cache, grid.Id);
-            if (cached != null) return cached;
-            var grids = grid.GetGridIds ().Select (id => grid.Document.GetElement (id) as Grid).ToList ();
-            if (grids.Count == 0) return null;
-            // A multi-segment grid with a single member is converted as that plain grid, so it
-            // gets the plain grid's cached entry rather than one keyed by the multi-segment id.
-            if (grids.Count == 1) return ToGridEntity (grids [0], root, cache);
-
-            // Each grid segment becomes curve data and segments whose ends lie within 1e-6 are
-            // joined; anything other than exactly one merged chain means the segments do not form
-            // a single path, so the grid is logged and skipped.
-            var chains = GeometryExtensions.MergeCloseChains (grids.Select (g => ToCurveData (g.Curve)).ToList (), 1e-6);
-            if (chains.Count != 1) {
-                Logger.Log (string.Format (StringTable.GridProcessingFailed (), grid.Id));
-                return null;
-            }
-            var entity = SectionFactory.CreateLabel (chains [0], StringTable.Text010 ());
-            entity.Description = grid.Name;
-            PointTransforms.CopyElementInfo (entity, grid);
-            PointTransforms.ApplyParameters (entity, grid, root.Templates);
-            PointTransforms.ApplyTypeParameters (entity, grid, root.Templates);
-
-            // Only entities that converted successfully are cached; a null result is not stored,
-            // so a failing element is retried on the next call.
-            PointTransforms.AddToCache (cache, grid.Id, entity);
-            return entity;
-        }
-
-        public static ValuedSetting ToLevelEntity (this Level level, ConfigRoot root = null, Dictionary<string, List<IEntity>> cache = null) {
-            root = ModelExtensions.EnsureRoot (root);
-            var cached = ElementExtensions.GetSingleElementByKey <ValuedSetting> (cache, level.Id);
-            if (cached != null) return cached;
-            var entity = SectionFactory.CreateDimension (ConvertToInternal (level.ProjectElevation, SpecTypeId.Length));
-            entity.Description = level.Name;
-            PointTransforms.CopyElementInfo (entity, level);
-            PointTransforms.ApplyParameters (entity, level, root.Templates);
-            PointTransforms.ApplyTypeParameters (entity, level, root.Templates);
-
-            PointTransforms.AddToCache (cache, level.Id, entity);
-            return entity;
-        }
 
         public static PointIndexSet ToMeshData (this Mesh mesh) {
             if (mesh == null) return null;
@@ -90,39 +41,6 @@ namespace RevitExtensions {
             X = point.X * LengthUnitFactor, Y = point.Y * LengthUnitFactor, Z = point.Z * LengthUnitFactor
         };
 
-        public static ConstraintGroup ToPlanarFaceData (this PlanarFace face) {
-            if (face == null) return null;
-            var outer = ToCompositeCurve (ElementExtensions.GetOuterCurveLoop (face));
-            var origin = GeometryExtensions3.BoundsOfShapeGroup (outer);
-            CompositeCurve[] loops = face.GetEdgesAsCurveLoops ().Select (l => ToCompositeCurve (l)).ToArray ();
-            // A hole is any edge loop whose bounds differ from the outer loop's bounds; the outer
-            // loop itself is dropped this way, and any other loop with exactly the same bounds is
-            // dropped too.
-            var inner = loops.Where (l => !Equals (GeometryExtensions3.BoundsOfShapeGroup (l), origin)).Cast <Curve2> ().ToList ();
-            return new ConstraintGroup (outer, inner);
-        }
-
-        public static Element2 ToSurfaceData (this Face face) {
-            if (face is PlanarFace planar) return planar.ToPlanarFaceData ();
-            return ReportUnsupportedFace (face);
-        }
-
-        private static Element2 ReportUnsupportedFace (this Face face) {
-            Logger.Log (string.Format (StringTable.UnsupportedFaceType (), face.GetType ()));
-            return null;
-        }
-        
-        public static List<Element2> ToSurfaceDataList (this List<Face> faces) =>
-            faces?.Select (f => f.ToSurfaceData ()).ToList ();
-        
-        public static List<Element2> ToSurfaceDataFromArray (this FaceArray faces) {
-            if (faces == null) return null;
-            List<Element2> result = new List<Element2> ();
-            foreach (Face face in faces)
-                result.Add (face.ToSurfaceData ());
-            return result;
-        }
-        
         public static Matrix4x4 ToMatrixData (this Transform transform) {
             if (transform == null) return null;
             Matrix4x4 matrix = new Matrix4x4 ();

@@ -776,7 +776,7 @@ namespace RevitExtensions
             // when the library has no folder, or when no file is found.
             var path = ElementIdCodec.FindFamilyFiles(library.Folder, familyName, category, null)?.FirstOrDefault();
             if (path == null) return null;
-            document.LoadFamily(path, new Families.FamilyLoadOptions(library), out var family);
+            document.LoadFamily(path, new RevitExtensions.FamilyLoadOptions(library), out var family);
             return family;
         }
 
@@ -786,7 +786,7 @@ namespace RevitExtensions
             var path = ElementIdCodec.FindFamilyFiles(library.Folder, familyName, category, symbolName)?.FirstOrDefault();
             if (path == null) return null;
             // The symbol is activated only when loading reports success.
-            if (document.LoadFamilySymbol(path, symbolName, new Families.FamilyLoadOptions(library), out var symbol))
+            if (document.LoadFamilySymbol(path, symbolName, new RevitExtensions.FamilyLoadOptions(library), out var symbol))
             {
                 if (!symbol.IsActive) symbol.Activate();
             }

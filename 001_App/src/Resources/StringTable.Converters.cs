@@ -1,0 +1,10 @@
+// Missing string-table accessors of the host conversions (RevitExtensions.ElementConverters and
+// RevitHelpers2). The data is not in the source: each returns its own name.
+namespace Resources
+{
+    internal partial class StringTable
+    {
+        public static string FaceCreationFailed() => nameof(FaceCreationFailed);
+        public static string UnsupportedFaceType() => nameof(UnsupportedFaceType);
+    }
+}

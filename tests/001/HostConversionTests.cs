@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Geometry;
+using Mechanics;
+using RevitExtensions;
+using Xunit;
+using CircularArc = Geometry.CircularArc;
+using LineSegment = Geometry.LineSegment;
+using Polyline = Geometry.Polyline;
+
+namespace Tests.Part001
+{
+    /// <summary>Host geometry into the own model and back (RevitExtensions.ElementConverters, DocumentExportContext).</summary>
+    public class Part001HostConversionTests
+    {
+        // Model lengths are in the display unit of lengths (metres); the host's are internal feet.
+        private const double Metre = 1 / 0.3048;
+
+        private static Vector3D Point(double x, double y, double z) => new Vector3D { X = x, Y = y, Z = z };
+        private static Vector3 Direction(double x, double y, double z) => new Vector3 { X = x, Y = y, Z = z };
+
+        [Fact]
+        public void A_host_mesh_and_transform_become_model_points_triangles_and_a_matrix()
+        {
+            var mesh = new Mesh(new[] { new XYZ(0, 0, 0), new XYZ(Metre, 0, 0), new XYZ(Metre, 2 * Metre, 0), new XYZ(0, 2 * Metre, 3 * Metre) },
+                new List<int[]> { new[] { 0, 1, 2 }, new[] { 0, 2, 3 } });
+
+            PointIndexSet data = mesh.ToMeshData();
+
+            Assert.Equal(new[] { (0.0, 0.0, 0.0), (1.0, 0.0, 0.0), (1.0, 2.0, 0.0), (0.0, 2.0, 3.0) },
+                data.Positions.Select(p => (Math.Round(p.X, 9), Math.Round(p.Y, 9), Math.Round(p.Z, 9))));
+            Assert.Equal(new[] { (0, 1, 2), (0, 2, 3) }, data.Ranges.Select(r => (r.SourceIndex, r.TargetIndex, r.SourceOffset)));
+
+            // A quarter turn about Z placed 10 m along X: the basis is copied as it is, only the origin is a length.
+            var transform = Transform.CreateRotation(XYZ.BasisZ, Math.PI / 2);
+            transform.Origin = new XYZ(10 * Metre, 0, 0);
+            Matrix4x4 matrix = transform.ToMatrixData();
+
+            Assert.Equal(0, matrix.Elements[0, 0], 9);
+            Assert.Equal(1, matrix.Elements[1, 0], 9);
+            Assert.Equal(-1, matrix.Elements[0, 1], 9);
+            Assert.Equal(1, matrix.Elements[2, 2], 9);
+            Assert.Equal(10, matrix.Elements[0, 3], 9);
+            Assert.Equal(1, matrix.Elements[3, 3]);
+        }
+
+        [Fact]
+        public void The_export_context_records_what_the_active_view_shows_per_document_and_enters_loaded_links()
+        {
+            var link = new Document("Link", "link.rvt");
+            var linkedWall = link.AddElement(new Wall(link));
+            var host = new Document("Host", "host.rvt");
+            var view = host.AddElement(new ViewPlan(host));
+            host.ActiveView = view;
+            var wall = host.AddElement(new Wall(host));
+            var loaded = host.AddElement(new RevitLinkInstance(host, link, Transform.Identity));
+            var unloaded = host.AddElement(new RevitLinkInstance(host, null, Transform.Identity));
+
+            var context = new DocumentExportContext2D(host, null);
+            new CustomExporter(host, context).Export(new List<ElementId> { view.Id });
+
+            var map = context.GetDocumentElementMap();
+            Assert.Equal(new[] { wall.Id, loaded.Id, unloaded.Id }.OrderBy(id => id.IntegerValue), map[host].OrderBy(id => id.IntegerValue));
+            Assert.Equal(new[] { linkedWall.Id }, map[link]);
+
+            // Limited to another model, the link is not entered (its document has no ids) and no whole-walk map is given.
+            var limited = new DocumentExportContext2D(host, new Document("Other", "other.rvt"));
+            new CustomExporter(host, limited).Export(new List<ElementId> { view.Id });
+            Assert.Null(limited.GetDocumentElementMap());
+            Assert.Null(limited.GetElementIds(link));
+        }
+
+        [Fact]
+        public void A_model_outline_becomes_a_closed_host_curve_loop()
+        {
+            // A half disc of radius 1 m: the arc from -Y round +X to +Y, closed by the segment back down.
+            var arc = new CircularArc { Frame = new Frame2(Point(0, 0, 0), Direction(1, 0, 0), Direction(0, 1, 0), Direction(0, 0, 1)), Radius = 1, StartAngle = -Math.PI / 2, EndAngle = Math.PI / 2 };
+            var outline = new CompositeCurve { Curves = new List<Curve2> { arc, new LineSegment(Point(0, 1, 0), Point(0, -1, 0)) } };
+
+            CurveLoop loop = outline.ToCurveLoop();
+
+            Assert.False(loop.IsOpen());
+            var curves = loop.ToList();
+            var hostArc = Assert.IsType<Arc>(curves[0]);
+            Assert.Equal(Metre, hostArc.Radius, 9);
+            Assert.True(hostArc.GetEndPoint(0).IsAlmostEqualTo(new XYZ(0, -Metre, 0)));
+            Assert.True(hostArc.Evaluate(0.5, true).IsAlmostEqualTo(new XYZ(Metre, 0, 0)));
+            Assert.IsType<Line>(curves[1]);
+        }
+
+        [Fact]
+        public void A_full_turn_arc_splits_in_two_halves_and_only_single_pieces_convert_to_one_curve()
+        {
+            var frame = new Frame2(Point(2, 0, 0), Direction(1, 0, 0), Direction(0, 1, 0), Direction(0, 0, 1));
+            var full = new CircularArc { Frame = frame, Radius = 1, StartAngle = 0, EndAngle = 2 * Math.PI };
+
+            var halves = full.ToCurves();
+            Assert.Equal(2, halves.Count);
+            Assert.True(halves[0].GetEndPoint(1).IsAlmostEqualTo(halves[1].GetEndPoint(0)));
+            Assert.True(halves[1].GetEndPoint(1).IsAlmostEqualTo(halves[0].GetEndPoint(0)));
+            Assert.Single(new CircularArc { Frame = frame, Radius = 1, StartAngle = 0, EndAngle = Math.PI }.ToCurves());
+
+            var polyline = new Polyline();
+            polyline.Corners.AddRange(new[] { Point(0, 0, 0), Point(1, 0, 0) });
+            Assert.IsType<Line>(polyline.ToCurve());
+            polyline.Corners.Add(Point(1, 1, 0));
+            Assert.Null(polyline.ToCurve());
+            Assert.Null(new CompositeCurve { Curves = new List<Curve2> { new LineSegment(Point(0, 0, 0), Point(1, 0, 0)), new LineSegment(Point(1, 0, 0), Point(1, 1, 0)) } }.ToCurve());
+        }
+    }
+}
