@@ -10,7 +10,7 @@ namespace App.Autocomplete
     using System.Text.RegularExpressions;
     using System.Windows.Forms;
     using Annotations;
-    using Tracker;
+    using ObjectDiffing;
     using Diagnostics;
     using Properties;
     /// <summary>

@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.Linq;
+using App.Queries;
+using DataBuilders;
+using ObjectDiffing;
+using Autodesk.Revit.UI;
+using Xunit;
+
+namespace Tests.Part003
+{
+    /// <summary>Issue 6's jobs 2-5, run through the twins part 001 builds (README Part 003).</summary>
+    public class Part003TwinJobsTests
+    {
+        private class Request : Model.Segments.ExternalEventRequest<string>
+        {
+            public readonly List<string> Runs = new List<string>();
+            public override void Execute(UIApplication app, string args) => Runs.Add(args);
+        }
+
+        // Job 2's FailureLogger.OnFailuresProcessing cannot run here: the method shows a WPF
+        // message box, and Mono cannot compile a method that names PresentationFramework.
+
+        /// <summary>Job 2: requests raised before the host's idle run once on the API thread, with the last arguments.</summary>
+        [Fact]
+        public void ExternalEventRequestRunsOnIdleWithTheLastArguments()
+        {
+            var request = new Request();
+            var ui = new UIApplication(new Autodesk.Revit.ApplicationServices.Application());
+            request.Raise("first");
+            request.Raise("second");
+            ui.RaiseIdling();
+            ui.RaiseIdling();
+            Assert.Equal(new[] { "second" }, request.Runs);
+        }
+
+        static ImageItem Item(string label, double scale = 1) => new ImageItem { Label = label, Payload = label, Scale = scale };
+
+        /// <summary>Job 4: the search pop-up ranks by keyword score (an exact scope first), drops items without every word and caps the list.</summary>
+        [Fact]
+        public void SearchPopupRanksCandidatesByKeywords()
+        {
+            var items = new List<ImageItem> { Item("App.WallTool"), Item("Door"), Item("Walls.Height"), Item("wall.Join"), Item("wall.Split", 0) };
+            var found = items.SearchRanked("Wall ", 2);
+            Assert.Equal(new[] { "wall.Join", "Walls.Height" }, found.Select(i => i.Label));
+            Assert.Empty(items.SearchRanked(" "));
+        }
+
+        /// <summary>Job 5: the plug-in menus' tree is built from the item paths, and overloads are grouped under their name.</summary>
+        [Fact]
+        public void PluginMenuTreeGroupsOverloadsUnderTheirName()
+        {
+            var root = Builders.CreateTreeNode(new List<string> { "m1", "m2", "r1" },
+                new List<List<string>> { new List<string> { "Geo", "Move(a)" }, new List<string> { "Geo", "Move(b)" }, new List<string> { "Geo", "Rotate(a)" } }, "root").MergeOverloads();
+            var geo = root.ChildrenByKey["Geo"];
+            Assert.Equal(new[] { "Move", "Rotate" }, geo.ChildrenByKey.Keys.OrderBy(k => k));
+            Assert.Equal(new[] { "m1", "m2" }, geo.ChildrenByKey["Move"].ChildrenByKey.Values.Select(n => n.Payload).OrderBy(p => p));
+            Assert.Equal("r1", geo.ChildrenByKey["Rotate"].Payload);
+        }
+    }
+}
