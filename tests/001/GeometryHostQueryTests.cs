@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Plumbing;
 using RevitExtensions;
 using Xunit;
 
@@ -48,6 +49,49 @@ namespace Tests.Part001
             Assert.Equal(0.6096, 2.0.ConvertToInternal(SpecTypeId.Length), 9);
             Assert.True(double.IsNaN(double.NaN.ConvertToInternal(SpecTypeId.Length)));
             Assert.Equal(double.MaxValue, double.MaxValue.ConvertToInternal(SpecTypeId.Length));
+        }
+        private static Pipe AddPipe(Document document, XYZ start, XYZ end, Domain domain = Domain.DomainPiping)
+        {
+            var pipe = Pipe.Create(document, ElementId.InvalidElementId, ElementId.InvalidElementId, ElementId.InvalidElementId, start, end);
+            pipe.ConnectorManager.Connectors.Insert(new Connector(pipe.ConnectorManager, start, domain));
+            pipe.ConnectorManager.Connectors.Insert(new Connector(pipe.ConnectorManager, end, domain));
+            return pipe;
+        }
+
+        private static void Join(MEPCurve a, MEPCurve b, XYZ at)
+            => a.ConnectorManager.Connectors.First(c => c.Origin.IsAlmostEqualTo(at)).ConnectTo(b.ConnectorManager.Connectors.First(c => c.Origin.IsAlmostEqualTo(at)));
+
+        [Fact]
+        public void ConnectionPathLeavesDeadEndBranchesOutAndNeedsASharedDomain()
+        {
+            var doc = new Document("Host", "host.rvt");
+            // a - b, then b branches to c (on to the target f) and to d, a dead end nearer to f.
+            var a = AddPipe(doc, new XYZ(0, 0, 0), new XYZ(10, 0, 0));
+            var b = AddPipe(doc, new XYZ(10, 0, 0), new XYZ(20, 0, 0));
+            var c = AddPipe(doc, new XYZ(20, 0, 0), new XYZ(20, -30, 0));
+            var d = AddPipe(doc, new XYZ(20, 0, 0), new XYZ(40, -40, 0));
+            var f = AddPipe(doc, new XYZ(20, -30, 0), new XYZ(40, -30, 0));
+            Join(a, b, new XYZ(10, 0, 0));
+            Join(b, c, new XYZ(20, 0, 0));
+            Join(b, d, new XYZ(20, 0, 0));
+            Join(c, f, new XYZ(20, -30, 0));
+            Assert.True(d.GetDistanceTo(f) < c.GetDistanceTo(f));
+
+            Assert.Equal(new[] { a.Id, b.Id, c.Id, f.Id }, a.FindConnectionPath(f));
+            Assert.Null(d.FindConnectionPath(new Wall(doc)));
+            var duct = AddPipe(doc, new XYZ(0, 5, 0), new XYZ(10, 5, 0), Domain.DomainHvac);
+            Assert.Null(a.FindConnectionPath(duct));
+        }
+
+        [Fact]
+        public void BoxesOverlapInModelCoordinatesWithinTheTolerance()
+        {
+            var box = new BoundingBoxXYZ { Min = new XYZ(0, 0, 0), Max = new XYZ(1, 1, 1) };
+            var moved = new BoundingBoxXYZ { Min = new XYZ(0, 0, 0), Max = new XYZ(1, 1, 1), Transform = Transform.CreateTranslation(new XYZ(1.5, 0, 0)) };
+            Assert.False(box.BoxesOverlap(moved));
+            Assert.True(box.BoxesOverlap(moved, 0.6));
+            moved.Transform = Transform.CreateRotation(XYZ.BasisZ, 0.5);
+            Assert.False(box.BoxesOverlap(moved, 10));
         }
     }
 }

@@ -65,28 +65,6 @@ namespace RevitExtensions
         }
 
         /// <summary>
-        /// The material of the largest-area face across all solids is used as the element's main
-        /// material. On equal areas the first face found is kept. Null instance or no geometry
-        /// gives null.
-        /// </summary>
-        public static Material GetLargestFaceMaterial(this FamilyInstance familyInstance)
-        {
-            var geoObjs = familyInstance != null ? GetSolids(familyInstance, new Autodesk.Revit.DB.Options(), null) : null;
-            if (geoObjs == null)
-                return null;
-            Face madeOfFace = null;
-            foreach (var geoObj in geoObjs)
-            {
-                foreach (Face face in geoObj.Faces)
-                {
-                    if (madeOfFace == null || madeOfFace.Area < face.Area)
-                        madeOfFace = face;
-                }
-            }
-            return madeOfFace != null ? familyInstance.Document.GetElement(madeOfFace.MaterialElementId) as Material : null;
-        }
-
-        /// <summary>
         /// Windows count as glass. Curtain panels count as glass only when highly transparent, and
         /// otherwise as Invalid. Doors are frames, and any other category is a panel.
         /// </summary>

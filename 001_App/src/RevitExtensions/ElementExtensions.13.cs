@@ -202,11 +202,6 @@ namespace RevitExtensions
             return new List<Face>();
         }
 
-        public static Transform GetLinkTransform(this Document document)
-        {
-            return FindLinkInstanceOfActiveDocument(document)?.GetTotalTransform();
-        }
-
         public static Transform GetElementOrientation(this Element element)
         {
             var tolerance = new ToleranceHolder();

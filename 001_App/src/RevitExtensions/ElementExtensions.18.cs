@@ -287,55 +287,6 @@ namespace RevitExtensions {
                 }
             },
         };
-        /// <summary>
-        /// Maps each element type class to the class of its instances. The keys are exact types, so
-        /// a subclass of a listed type is not found by a plain lookup.
-        /// </summary>
-        private static Dictionary<Type, Type> ElementTypeMap = new Dictionary<Type, Type>()
-        {
-            { typeof(WallType), typeof(Wall) },
-            { typeof(FloorType), typeof(Floor) },
-            { typeof(RoofType), typeof(RoofBase) },
-            { typeof(CeilingType), typeof(Ceiling) },
-            { typeof(CurtainSystemType), typeof(CurtainSystem) },
-            { typeof(PanelType), typeof(Panel) },
-            { typeof(MullionType), typeof(Mullion) },
-            { typeof(DuctType), typeof(Duct) },
-            { typeof(FlexDuctType), typeof(FlexDuct) },
-            { typeof(DuctInsulationType), typeof(DuctInsulation) },
-            { typeof(PipeType), typeof(Pipe) },
-            { typeof(FlexPipeType), typeof(FlexPipe) },
-            { typeof(PipeInsulationType), typeof(PipeInsulation) },
-            { typeof(ConduitType), typeof(Conduit) },
-            { typeof(CableTrayType), typeof(CableTray) },
-            { typeof(GroupType), typeof(Group) }
-        };
-        private static BuiltInCategory[] DefaultCategories =
-        {
-            (BuiltInCategory)(-2009645),
-            (BuiltInCategory)(-2009648),
-            (BuiltInCategory)(-2009647),
-            (BuiltInCategory)(-2009646),
-            (BuiltInCategory)(-2000984),
-            (BuiltInCategory)(-2000983),
-            (BuiltInCategory)(-2001333),
-            (BuiltInCategory)(-2009630),
-            (BuiltInCategory)(-2009633),
-            (BuiltInCategory)(-2009636),
-            (BuiltInCategory)(-2001332),
-            (BuiltInCategory)(-2001344),
-            (BuiltInCategory)(-2009639),
-            (BuiltInCategory)(-2000546),
-            (BuiltInCategory)(-2001353),
-            (BuiltInCategory)(-2009643),
-            (BuiltInCategory)(-2001331),
-            (BuiltInCategory)(-2009641),
-            (BuiltInCategory)(-2009657),
-            (BuiltInCategory)(-2009644),
-            (BuiltInCategory)(-2009640),
-            (BuiltInCategory)(-2009642),
-            (BuiltInCategory)(-2000545),
-        };
         private static Dictionary<Type, HashSet<Type>> TypeRelations = new Dictionary<Type, HashSet<Type>>();
         /// <summary>
         /// Field names for each listed section shape. Some shapes map to an empty array, so callers

@@ -70,61 +70,6 @@ namespace RevitExtensions
             return null;
         }
 
-        public static BoundingBoxXYZ TransformBoundingBox(this BoundingBoxXYZ box, Transform transform)
-        {
-            if (box == null) return null;
-
-            // A new box is built so that the caller's box is never modified. Its own Transform is
-            // applied first, which brings Min and Max into model coordinates.
-            BoundingBoxXYZ ret = new BoundingBoxXYZ { Min = box.Min, Max = box.Max };
-
-            Transform t = box.Transform ?? Transform.Identity;
-            if (!t.IsIdentity)
-            {
-                ret.Min = t.OfPoint(ret.Min);
-                ret.Max = t.OfPoint(ret.Max);
-            }
-
-            // When there is no extra transform, the result is just the box in model coordinates.
-            if (transform == null || transform.IsIdentity)
-                return ret;
-
-            double minX = ret.Min.X;
-            double minY = ret.Min.Y;
-            double minZ = ret.Min.Z;
-
-            double maxX = ret.Max.X;
-            double maxY = ret.Max.Y;
-            double maxZ = ret.Max.Z;
-
-            // All eight corners are mapped, because a rotation can move any corner to become the
-            // new extreme. For example, a 45 degree turn of a unit square widens X to about 1.414.
-            XYZ pt0 = new XYZ(minX, minY, minZ);
-            XYZ pt1 = new XYZ(minX, maxY, minZ);
-            XYZ pt2 = new XYZ(minX, minY, maxZ);
-            XYZ pt3 = new XYZ(minX, maxY, maxZ);
-            XYZ pt4 = new XYZ(maxX, minY, minZ);
-            XYZ pt5 = new XYZ(maxX, maxY, minZ);
-            XYZ pt6 = new XYZ(maxX, minY, maxZ);
-            XYZ pt7 = new XYZ(maxX, maxY, maxZ);
-
-            List<XYZ> points = new List<XYZ>
-            {
-                pt0, pt1, pt2, pt3, pt4, pt5, pt6, pt7
-            };
-            List<XYZ> transformedPoints = points.Select(x => transform.OfPoint(x)).ToList();
-
-            double minProjX = transformedPoints.OrderBy(x => x.X).First().X;
-            double minProjY = transformedPoints.OrderBy(x => x.Y).First().Y;
-            double minProjZ = transformedPoints.OrderBy(x => x.Z).First().Z;
-            double maxProjX = transformedPoints.OrderByDescending(x => x.X).First().X;
-            double maxProjY = transformedPoints.OrderByDescending(x => x.Y).First().Y;
-            double maxProjZ = transformedPoints.OrderByDescending(x => x.Z).First().Z;
-            ret.Min = new XYZ(minProjX, minProjY, minProjZ);
-            ret.Max = new XYZ(maxProjX, maxProjY, maxProjZ);
-            return ret;
-        }
-
         public static HashSet<BuiltInCategory> GetCategories(this TextValueList list, bool caseSensitive = true)
         {
             // Names that don't match any category map to INVALID, and the HashSet keeps at most

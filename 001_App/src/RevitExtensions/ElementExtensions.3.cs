@@ -353,42 +353,6 @@ namespace RevitExtensions
         }
 
         /// <summary>
-        /// 取得簽出狀態。
-        /// </summary>
-        /// <param name="ele">構件</param>
-        /// <returns>簽出狀態。</returns>
-        public static CheckoutStatus? GetCheckoutStatus(this Element ele)
-        {
-            if (ele == null)
-            {
-                Logger.Warning(PluginText.EleNullCheckStatus);
-                return default;
-            }
-            return WorksharingUtils.GetCheckoutStatus(ele.Document, ele.Id);
-        }
-
-        /// <summary>
-        /// 取得簽出狀態與擁有者。
-        /// </summary>
-        /// <param name="ele">構件</param>
-        /// <param name="info">擁有者名稱，無擁有者時為可編輯。</param>
-        /// <returns>簽出狀態。</returns>
-        public static CheckoutStatus? GetCheckoutStatusWithOwner(this Element ele, out string info)
-        {
-            if (ele == null)
-            {
-                Logger.Warning(PluginText.EleNullCheckStatus);
-                info = null;
-                return default;
-            }
-            var status = WorksharingUtils.GetCheckoutStatus(ele.Document, ele.Id, out var owner);
-            // An empty owner means nobody holds the element, and the text "可編輯" is reported
-            // instead.
-            info = string.IsNullOrEmpty(owner) ? "可編輯" : owner;
-            return status;
-        }
-
-        /// <summary>
         /// 取得距離最近的構件。
         /// </summary>
         /// <param name="distance">最大搜尋距離。</param>

@@ -58,25 +58,6 @@ namespace RevitExtensions
            return Math.Abs(ba.Normal.DotProduct(bb - ba.Origin));
         }
 
-        public static bool IntersectsElement(this Element ba, Element bb)
-        {
-            if (ba == null || bb == null) { return false; }
-            Transform ah = GetLinkTransform(ba.Document) ?? Transform.Identity;
-            Transform bc = GetLinkTransform(bb.Document) ?? Transform.Identity;
-            // When both documents share the same placement, the native element filter can compare
-            // them directly; otherwise the second element's solids are moved into the first
-            // element's coordinates.
-            if ((ah.IsIdentity && bc.IsIdentity) || ah.AlmostEqual(bc))
-            {
-                ElementIntersectsElementFilter fil = new ElementIntersectsElementFilter(bb);
-                return fil.PassesFilter(ba);
-            }
-            // Maps from the first element's link space into the second's placement frame by
-            // undoing the first transform and then applying the second.
-            Transform bd = bc.Multiply(ah.Inverse);
-            return ba.IntersectsTransformed(bb, bd);
-        }
-
         public static bool IntersectsBoundingBox(this BoundingBoxXYZ ba, Element bb, Transform bc = null)
         {
             if (ba == null || bb == null) { return false; }
@@ -159,17 +140,6 @@ namespace RevitExtensions
                 Diagnostics.Logger.LogError(Resources.StringTable.BooleanFailedText() + ex.Message + Resources.StringTable.Text220());
                 return false;
             }
-        }
-        static Boolean IntersectsTransformed(this Element ba, Element bb, Transform bc)
-        {
-            List<Solid> bd = GetSolids(bb, new Options(), null);
-            foreach (Solid bf in bd)
-            {
-                Solid mySolid = SolidUtils.CreateTransformed(bf, bc);
-                ElementIntersectsSolidFilter fil = new ElementIntersectsSolidFilter(mySolid);
-                if (fil.PassesFilter(ba)) return true;
-            }
-            return false;
         }
         static Boolean IntersectsOutline(this Element ba, Outline bb)
         {

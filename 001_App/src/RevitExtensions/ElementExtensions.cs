@@ -13,8 +13,6 @@ namespace RevitExtensions
 {
 	public static partial class ElementExtensions
 	{
-		private static List<Domain> domains = null;
-
 		public static WorksetId GetActiveWorksetId(this Document document)
 		{
 			if (document == null)

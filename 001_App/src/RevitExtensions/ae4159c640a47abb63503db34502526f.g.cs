@@ -181,15 +181,6 @@ namespace RevitExtensions
 			}
 			return curves;
 		}
-		public static ConnectorProfileType GetConnectorProfileType(this MEPCurve curve, ConfigRoot config = null)
-		{
-			if(curve == null)
-			{
-				Logger.Error("MEP curve is null.");
-				return (ConnectorProfileType)(-1);
-			}
-			return (curve.Document.GetElement(curve.GetTypeId()) as MEPCurveType).Shape;
-		}
 		public static ConnectorProfileType GetConnectorProfileType(this FamilySymbol symbol, ConfigRoot config = null)
 		{
 			if(symbol == null)

@@ -106,11 +106,7 @@ namespace RevitExtensions
         }
 
         /// <summary>The connectors of a duct, pipe or MEP family instance (none for other elements).</summary>
-        public static List<Connector> GetConnectors(this Element element)
-        {
-            ConnectorManager manager = (element as MEPCurve)?.ConnectorManager ?? (element as FamilyInstance)?.MEPModel?.ConnectorManager;
-            return manager == null ? new List<Connector>() : manager.Connectors.ToList();
-        }
+        public static List<Connector> GetConnectors(this Element element) => ElementExtensions.GetConnectors(element) ?? new List<Connector>();
 
         /// <summary>
         /// The elements joined to the element's connectors, each once; along a curve they come in
@@ -118,7 +114,7 @@ namespace RevitExtensions
         /// </summary>
         public static List<Element> GetConnectedElements(this Element element)
         {
-            IEnumerable<Connector> connectors = element.GetConnectors();
+            IEnumerable<Connector> connectors = GetConnectors(element);
             Curve curve = (element.Location as LocationCurve)?.Curve;
             if (curve != null)
             {

@@ -1,5 +1,6 @@
 // Stand-in for the host's API: the element subclasses the host query library (001 RevitExtensions)
-// lists by base class (curve elements, hosted sweeps, annotation and tag types, panels, trusses).
+// lists by base class (curve elements, hosted sweeps, annotation and tag types, panels, trusses,
+// curtain system, panel and group types; the surface base of planes).
 // Names only, each on its base class; no behaviour beyond the base.
 namespace Autodesk.Revit.DB
 {
@@ -19,6 +20,15 @@ namespace Autodesk.Revit.DB
     public class AnnotationSymbolType : FamilySymbol { public AnnotationSymbolType(Document document) : base(document) { } }
     public class AreaTagType : FamilySymbol { public AreaTagType(Document document) : base(document) { } }
     public class SlabEdge : HostedSweep { public SlabEdge(Document document) : base(document) { } }
+    public class CurtainSystemType : ElementType { public CurtainSystemType(Document document) : base(document) { } }
+    public class PanelType : FamilySymbol { public PanelType(Document document) : base(document) { } }
+    public class GroupType : ElementType { public GroupType(Document document) : base(document) { } }
+
+    /// <summary>The base of the host's surfaces: projection of a point onto the surface.</summary>
+    public abstract class Surface : GeometryObject
+    {
+        public abstract void Project(XYZ point, out UV uv, out double distance);
+    }
 
     public static partial class LabelUtils
     {

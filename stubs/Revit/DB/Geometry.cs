@@ -169,7 +169,7 @@ namespace Autodesk.Revit.DB
         public bool AlmostEqual(Transform other) => BasisX.IsAlmostEqualTo(other.BasisX) && BasisY.IsAlmostEqualTo(other.BasisY) && BasisZ.IsAlmostEqualTo(other.BasisZ) && Origin.IsAlmostEqualTo(other.Origin);
     }
 
-    public class Plane : GeometryObject
+    public class Plane : Surface
     {
         private Plane(XYZ normal, XYZ origin, XYZ xVec, XYZ yVec) { Normal = normal; Origin = origin; XVec = xVec; YVec = yVec; }
         public XYZ Normal { get; }
@@ -194,7 +194,7 @@ namespace Autodesk.Revit.DB
             return new Plane(n, p1, x, n.CrossProduct(x));
         }
 
-        public void Project(XYZ point, out UV uv, out double distance)
+        public override void Project(XYZ point, out UV uv, out double distance)
         {
             XYZ d = point.Subtract(Origin);
             uv = new UV(d.DotProduct(XVec), d.DotProduct(YVec));

@@ -219,12 +219,14 @@ namespace Autodesk.Revit.DB
 
     public enum SolidCurveIntersectionMode { CurveSegmentsInside = 0, CurveSegmentsOutside = 1 }
 
-    public class SolidCurveIntersection
+    public class SolidCurveIntersection : IEnumerable<Curve>
     {
         private readonly List<Curve> segments;
         internal SolidCurveIntersection(List<Curve> segments) { this.segments = segments; }
         public int SegmentCount => segments.Count;
         public Curve GetCurveSegment(int index) => segments[index];
+        public IEnumerator<Curve> GetEnumerator() => segments.GetEnumerator();
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public partial class Solid

@@ -1,0 +1,48 @@
+// Members of ElementExtensions that FindConnectionPath (ElementExtensions.MepQueries.cs, from .9) calls and
+// no file holds, written from their callers: an element's connectors, the elements joined to
+// them, whether an element can take part in a connected run, and the distance that orders the
+// search.
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+
+namespace RevitExtensions
+{
+    public static partial class ElementExtensions
+    {
+        /// <summary>
+        /// The connectors of a duct, pipe or MEP family instance; null for an element that has no
+        /// connector manager.
+        /// </summary>
+        public static List<Connector> GetConnectors(this Element element)
+        {
+            ConnectorManager manager = (element as MEPCurve)?.ConnectorManager ?? (element as FamilyInstance)?.MEPModel?.ConnectorManager;
+            return manager?.Connectors.ToList();
+        }
+
+        /// <summary>Whether the element has at least one connector.</summary>
+        public static bool IsConnectable(this Element element) => element.GetConnectors()?.Any() == true;
+
+        /// <summary>The elements joined to the element's connectors, each once, the element itself left out.</summary>
+        public static List<Element> GetAdjacentElements(this Element element)
+        {
+            var adjacent = new List<Element>();
+            foreach (Connector connector in element.GetConnectors() ?? new List<Connector>())
+                foreach (Connector other in connector.AllRefs)
+                    if (other.Owner != null && other.Owner.Id != element.Id && !adjacent.Any(e => e.Id == other.Owner.Id))
+                        adjacent.Add(other.Owner);
+            return adjacent;
+        }
+
+        /// <summary>
+        /// The distance between the two elements' centre points (GetCenterPoint); the largest value
+        /// when either has no centre.
+        /// </summary>
+        public static double GetDistanceTo(this Element element, Element other)
+        {
+            XYZ from = element.GetCenterPoint();
+            XYZ to = other?.GetCenterPoint();
+            return from == null || to == null ? double.MaxValue : from.DistanceTo(to);
+        }
+    }
+}

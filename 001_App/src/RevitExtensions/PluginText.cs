@@ -1,0 +1,9 @@
+// Missing string table of the host query library (no file holds it; its data is hidden like the
+// other string tables): each accessor returns its own name as a placeholder.
+namespace RevitExtensions
+{
+    internal static class PluginText
+    {
+        public static string EleNullCheckStatus => nameof(EleNullCheckStatus);
+    }
+}
