@@ -3,12 +3,12 @@ namespace Records4
     /// <summary>
     /// Marker of the shapes that touch along a curve (segments, arcs, circles, polycurves).
     /// </summary>
-    public interface Contact { }
+    public interface Contact : IDescribable { }
 
     /// <summary>
     /// Marker of closed regions and loops.
     /// </summary>
-    public interface IPersistable { }
+    public interface IPersistable : IDescribable { }
 
     /// <summary>
     /// Marker of records with a describable shape.
@@ -18,5 +18,5 @@ namespace Records4
     /// <summary>
     /// Marker of point-like components.
     /// </summary>
-    public interface IComponent { }
+    public interface IComponent : IDescribable { }
 }

@@ -225,7 +225,7 @@ namespace App.Curves
 namespace App.Rates
 {
     using Geometry = global::Geometry;
-    public class RateSet : App.Contracts3.EntityBase, ILoadRange, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
+    public partial class RateSet : App.Contracts3.EntityBase, ILoadRange, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
         [App.Settings2.SettingProfile05]
         public virtual double RateA
@@ -265,7 +265,7 @@ namespace App.Rates
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double rateC;
     }
-    public class RateBlock : App.Contracts3.EntityBase, ILoadRange, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
+    public partial class RateBlock : App.Contracts3.EntityBase, ILoadRange, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
         [App.Settings2.SettingProfile05]
         public virtual double RateA
@@ -327,7 +327,7 @@ namespace App.Rates
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double rateE;
     }
-    public class RatePoints : App.Contracts3.EntityBase, ILoadRange, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
+    public partial class RatePoints : App.Contracts3.EntityBase, ILoadRange, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
         [App.Settings2.SettingProfile05]
         public virtual double RateA

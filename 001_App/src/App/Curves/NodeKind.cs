@@ -6,19 +6,19 @@ namespace App.Curves
   /// </summary>
   public enum NodeKind
   {
-    Value0 = 0,
-    Value1 = 1,
-    Value2 = 2,
-    Value3 = 3,
-    Value4 = 4,
-    Value5 = 5,
-    Value6 = 6,
-    Value7 = 7,
-    Value8 = 8,
-    Value9 = 9,
-    Value22 = 22,
-    Value23 = 23,
-    Value25 = 25,
-    Value30 = 30
+    OP = 0,
+    Op = 1,
+    OQ = 2,
+    Curve = 3,
+    OR = 4,
+    FlaggedCurve = 5,
+    OS = 6,
+    Bounded = 7,
+    OT = 8,
+    Banded = 9,
+    ThreeValue = 22,
+    ThreeValueIndexed = 23,
+    Weighted = 25,
+    TwoValue = 30
   }
 }

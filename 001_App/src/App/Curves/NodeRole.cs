@@ -5,9 +5,9 @@ namespace App.Curves
   /// </summary>
   public enum NodeRole
   {
-    Value0 = 0,
-    Value1 = 1,
-    Value2 = 2,
-    Value3 = 3,
+    None = 0,
+    Both = 1,
+    ReverseOnly = 2,
+    LateralOnly = 3,
   }
 }

@@ -13,6 +13,7 @@ using Conversion;
 using Models;
 using Model;
 using Element2 = Geometry.Element2;
+using Curve2 = Geometry.Curve2;
 
 namespace App.Graph2
 {

@@ -5,15 +5,15 @@ namespace App.Portfolio
   /// </summary>
   public enum Region
   {
-    Value0 = 0,
-    Value1 = 1,
-    Value2 = 2,
-    Value3 = 3,
-    Value4 = 4,
-    Value5 = 5,
-    Value6 = 6,
-    Value7 = 7,
-    Value8 = 8,
-    Value9 = 9,
+    Weighted = 0,
+    BottomLeft = 1,
+    BottomCenter = 2,
+    BottomRight = 3,
+    MiddleLeft = 4,
+    Center = 5,
+    MiddleRight = 6,
+    TopLeft = 7,
+    TopCenter = 8,
+    TopRight = 9,
   }
 }

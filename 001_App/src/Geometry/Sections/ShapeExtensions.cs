@@ -1123,7 +1123,7 @@ namespace Geometry.Sections
           if (count == 0) continue;
           if (count == 1)
           {
-            result.Add(GeometryExtensions3.PointAtParameter(curve, 0.5));
+            result.Add(GeometryExtensions3.PointAtParameterDynamic(curve, 0.5));
             continue;
           }
 
@@ -1300,7 +1300,7 @@ namespace Geometry.Sections
         // One point goes at the segment midpoint. For more, the segment is sampled at count-1,
         // matching the open-curve rule in DiscretizeByCount.
         if (counts[i] == 1)
-          points.Add(GeometryExtensions3.SegmentPointAt(segments[i], 0.5));
+          points.Add(GeometryExtensions3.PointAtParameterDynamic(segments[i], 0.5));
         else
           points.AddRange(GeometryExtensions3.SampleAtCount(segments[i], counts[i] - 1));
       }

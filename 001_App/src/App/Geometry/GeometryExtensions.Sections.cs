@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using Geometry;
+
+namespace App.Geometry
+{
+    /// <summary>
+    /// Members that Geometry.Sections calls under these names and forms; each one is the kernel
+    /// operation of the same meaning.
+    /// </summary>
+    public static partial class GeometryExtensions2
+    {
+        public static Vector3D TransformPoint(this Vector3D point, Matrix4x4 transform) => TransformItem((Component)point, transform) as Vector3D;
+
+        public static Vector3D TranslatePoint(this Vector3D point, Vector3 offset) => Translate(point, offset);
+    }
+
+    public static partial class GeometryExtensions3
+    {
+        public static Vector3D GetCenter(this Curve2 curve, double tolerance = 1e-06) => CentroidDynamic(curve, tolerance);
+
+        public static bool IsValidPointSet(this List<Vector3D> points, double tolerance = 1e-06) => HasValidPoints(points, tolerance);
+
+        public static bool ContainsAllVertices(this CompositeCurve composite, List<Vector3D> points, bool inside = true, double tolerance = 1e-06) => IsWithinRegion(composite, points, inside, tolerance);
+
+        public static double LengthDynamic(this Vector3D point, Curve2 curve) => Length(point, curve);
+
+        public static double Length(this Curve2 curve, Curve2 other, double tolerance = 1e-06)
+        {
+            var pair = GeometryExtensions.ClosestPointsOrdered(curve, other, tolerance);
+            return Distance(pair.First, pair.Second);
+        }
+    }
+}

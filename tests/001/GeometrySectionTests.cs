@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using System.Linq;
+using App.Curves;
+using App.Rates;
+using Geometry;
+using Geometry.Sections;
+using Xunit;
+using Curve2 = Geometry.Curve2;
+
+namespace Tests.Part001
+{
+    public class Part001GeometrySectionTests
+    {
+        private static Vector3D P(double x, double y) => new Vector3D { X = x, Y = y };
+
+        private static Polyline Square(double x, double y, double size) => new Polyline { Corners = new List<Vector3D> { P(x, y), P(x + size, y), P(x + size, y + size), P(x, y + size), P(x, y) } };
+
+        [Fact]
+        public void SectionAreaSubtractsHolesIntegratesLookupsAndNormalizesStations()
+        {
+            // A 10 x 10 outline around a 4 x 4 hole: the hole lies inside the outline, so it counts
+            // negative.
+            var section = new TwoValueSet(1, 2, new Curve2[] { Square(0, 0, 10), Square(3, 3, 4) });
+            Assert.Equal(84.0, section.ComputeSectionArea(), 6);
+            Assert.Equal(NodeRole.Both, section.ClassifyShape());
+
+            // Stations 2 and 6: the area is integrated with the trapezoid rule over the keys, and
+            // Normalize rescales the keys to 0 and 1 through the section factory.
+            var lookup = new IndexedLookupSet(new Dictionary<double, INodeInfo> { { 2, section }, { 6, section } }, new List<int> { 0, 1 }, NodeKind.TwoValue);
+            Assert.Equal(336.0, lookup.ComputeSectionArea(), 6);
+            var normalized = lookup.Normalize();
+            Assert.Equal(new[] { 0.0, 1.0 }, normalized.Lookup.Keys.ToArray());
+            Assert.Equal(NodeKind.TwoValue, normalized.Mode);
+            Assert.Equal(336.0 / 4, normalized.ComputeSectionArea(), 6);
+
+            // A range record stores its third and fourth arguments crosswise (RateD, then RateC):
+            // 2 * (4 + 3) / 2 + 1 * 4.
+            Assert.Equal(11.0, ShapeExtensions.SectionAreaDynamic(new RateBlock(2, 4, 1, 3, 0)), 9);
+        }
+    }
+}
