@@ -344,6 +344,8 @@ namespace Analytics2
       get => this.table;
       set => this.table = value;
     }
+
+    public virtual string Description { get; set; }
   }
 
   public class NamedNode<A> : Base, IDescribable

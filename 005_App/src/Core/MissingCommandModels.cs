@@ -5,12 +5,16 @@ using Autodesk.Revit.DB;
 
 namespace App.Owners
 {
-    public interface CommandArgs { }
+    /// <summary>
+    /// The command settings; they are the settings the start's store (part 001's PaneRegistry)
+    /// registers, keeps and saves.
+    /// </summary>
+    public interface CommandArgs : global::Configuration.IValidatable, global::App.Contracts3.Command { }
 }
 
 namespace ScriptDescriptors
 {
-    public interface IScriptDescriptor { }
+    public interface IScriptDescriptor : global::Configuration.IValidatable, global::App.Contracts3.Command { }
 }
 
 namespace CollectionModels

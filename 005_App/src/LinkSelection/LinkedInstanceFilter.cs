@@ -17,7 +17,7 @@ namespace LinkSelection
         private readonly FilterContext filterContext;
         private readonly HashSet<long> linkIds;
         private RevitLinkInstance currentLink;
-        public FilterContext Filters => filterContext;
+        public FilterContext Context => filterContext;
 
         public LinkedInstanceFilter(IEnumerable<RevitLinkInstance> b, FilterCriteria c)
         {
@@ -41,7 +41,7 @@ namespace LinkSelection
                 var _LinkDoc = currentLink.GetLinkDocument();
                 // A link whose document is unloaded gives null here, so the reference is rejected.
                 var _LinkElem = _LinkDoc?.GetElement(b.LinkedElementId);
-                return _LinkElem != null && Filters.Criteria.Matches(_LinkElem);
+                return _LinkElem != null && Context.Criteria.Matches(_LinkElem);
             }
 
             return true;

@@ -402,20 +402,6 @@ namespace RevitExtensions
             Logger.CloseModule();
         }
 
-        /// <summary>Zwraca typ ForgeTypeId jednostki dla przekazanego typu SoecTypeId</summary>
-        public static ForgeTypeId GetUnitTypeForSpec(
-            this ForgeTypeId s,
-            Document doc
-            )
-        {
-            // Only measurable specs have format options in the document units; any other spec, or
-            // null, gives null.
-            if (s != null && UnitUtils.IsMeasurableSpec(s))
-                return doc.GetUnits().GetFormatOptions(s).GetUnitTypeId();
-
-            return null;
-        }
-
         /// <summary>Zwraca łańcuch znaków parametru przeliczonego z jednostek metrycznych i imperialnych</summary>
         public static string GetParameterDisplayString(
             this Parameter param,

@@ -37,9 +37,6 @@ namespace RevitExtensions {
         private static readonly ForgeTypeId[] ForgeTypeIds;
         private static readonly string[] stringNames;
         private static BuiltInCategory[] builtInCategories;
-        private static BuiltInParameter[] LevelBuiltInParameters;
-        private static BuiltInParameter[] HostLevelParameters;
-        private static BuiltInParameter[] FamilyLevelParameters;
         private static double defaultElevation;
         private static double maximumTolerance;
         public static WorksetId GetActiveWorksetId(this Document document) {

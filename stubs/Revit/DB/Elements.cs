@@ -266,6 +266,7 @@ namespace Autodesk.Revit.DB
     {
         public Family(Document document) : base(document) { }
         public Category FamilyCategory { get; set; }
+        public ElementId FamilyCategoryId => FamilyCategory?.Id;
         public ISet<ElementId> GetFamilySymbolIds() => new HashSet<ElementId>(Document.Elements.OfType<FamilySymbol>().Where(s => s.Family == this).Select(s => s.Id));
         public bool IsInPlace { get; set; }
         public FamilyPlacementType FamilyPlacementType { get; set; } = FamilyPlacementType.OneLevelBased;

@@ -20,7 +20,7 @@ namespace App.Lookups
         /// <summary>
         /// Gets the query.
         /// </summary>
-        public virtual Items.IParentItem? Query { get; set; }
+        public virtual global::Items.IParentItem? Query { get; set; }
 
         /// <summary>
         /// Gets a value indicating whether the filter is inverted.

@@ -9,7 +9,6 @@ using AssemblyHooks;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using CollectionModels;
-using CurveGeometry;
 using Geometry;
 using RevitExtensions;
 using RevitToolsCore;
@@ -96,23 +95,6 @@ public static partial class ElementExtensions
         // The schema id is fixed at type load, so every document looks up and creates the same
         // schema.
         ElementExtensions.schemaGuid = new Guid(StringTable.vk());
-    }
-
-    public static IList<XYZ> GetBoundaryPoints(this SpatialElement a, SpatialElementBoundaryOptions b)
-    {
-        List<Point2> mpList = new List<Point2>();
-        // Every boundary loop (outer and inner) is tessellated and flattened into one point list
-        // before fitting, so loop separation is not kept.
-        foreach (IList<BoundarySegment> boundarySegment in a.GetBoundarySegments(b))
-        {
-            foreach (BoundarySegment boundarySegment1 in boundarySegment)
-                mpList.AddRange(boundarySegment1.GetCurve().Tessellate().Select<XYZ, Point2>(v => ElementBuilders.xa46afe74d94e4cdc(PointExtensions.Flatten(v))));
-        }
-        // Points are fitted and rebuilt into a single outline with a 1e-6 tolerance, then
-        // simplified with the same tolerance.
-        Barrier outline = ArcFactory.x15e68967bb48d1e6(LineFitter.xc34049c3f401061f(mpList, 1E-06));
-        outline = ShapeTransforms.x7d9eb7acb13e2462(outline, 1E-06);
-        return GeometryExtensions.xe238b0a74689aed7((Measure)outline, 1E-06, 1E-06).Select<Point2, XYZ>(v => ElementBuilders.x1b669893080fe7f4(v)).ToList<XYZ>();
     }
 
     public static Style LoadStyle()

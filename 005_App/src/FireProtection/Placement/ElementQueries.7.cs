@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using App.Lookups;
+using x44c5cb90bf355eb0;
 using App.Options;
 using App.Queries;
 using App.Scheduling;
@@ -195,7 +196,7 @@ namespace FireProtection.Placement
                 // The named parameter gets the length of the segment inside the element.
                 // Regeneration happens only if the set succeeded.
                 if (line != null && parameterName != null)
-                    if (RevitExtensions.ElementExtensions.SetParameterValue(placed.LookupParameter(parameterName), ElementBuilders.ToInternalUnits(line.Length, SpecTypeId.Length), null))
+                    if (PointTransforms.SetValue(placed.LookupParameter(parameterName), ElementBuilders.ToInternalUnits(line.Length, SpecTypeId.Length), null))
                         doc.Regenerate();
 
                 before = ElementExtensions2.GetConnectedElements(placed).Where(e => e is Pipe || e is Duct).ToList();
@@ -436,7 +437,7 @@ namespace FireProtection.Placement
             }
             else if (insulationType == null)
             {
-                RevitExtensions.ElementExtensions.ApplyInsulation(element, insulationType, thickness);
+                RevitExtensions.ElementExtensions.SetInsulation(element, insulationType, thickness);
                 highlight.Footer = StringTable.GetString2177();
             }
             else if (double.IsNaN(thickness))
@@ -460,7 +461,7 @@ namespace FireProtection.Placement
                 {
                     // The thickness is converted from display units to internal units before it is
                     // applied.
-                    RevitExtensions.ElementExtensions.ApplyInsulation(element, insulationType, ElementBuilders.ToInternalUnits(thickness, SpecTypeId.PipeInsulationThickness));
+                    RevitExtensions.ElementExtensions.SetInsulation(element, insulationType, ElementBuilders.ToInternalUnits(thickness, SpecTypeId.PipeInsulationThickness));
                     highlight.Footer = StringTable.GetString2181();
                 }
             }

@@ -15,6 +15,7 @@ using RevitExtensions;
 using RevitToolsCore;
 using RuleSets;
 using ScheduleModels;
+using ElementSelectionWindow2 = ElementSelection.SelectionWindow;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,0 +1,12 @@
+// Missing own type written from its callers: windows of the loaded plug-in assemblies, shown by name.
+// It is the start's RevitUiExtensions.ShowDialogWindow (part 001) under the commands' name.
+using Geometry5;
+
+namespace RevitToolsCore
+{
+    public static class DialogService
+    {
+        /// <summary>Shows the named window of the plug-in assembly built for the running host version, with these constructor arguments.</summary>
+        public static void ShowWindow(string assemblyName, string windowName, object[] arguments) => RevitUiExtensions.ShowDialogWindow(assemblyName, windowName, arguments);
+    }
+}
