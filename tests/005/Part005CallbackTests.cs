@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using App.Lookups;
 using App.Positions;
+using Autodesk.Revit.DB;
+using LinkSelection;
 using Autodesk.Revit.UI;
 using Xunit;
 
@@ -24,6 +27,29 @@ namespace Tests.Part005
             ui.RaiseIdling();
             ui.RaiseIdling();
             Assert.Equal(new[] { "second" }, request.Runs);
+        }
+
+        /// <summary>
+        /// Job 3, link selection filter: only the listed link is accepted, and in it only the
+        /// elements the criteria's category rule keeps (the rule runs as a host category filter).
+        /// </summary>
+        [Fact]
+        public void LinkedPickAcceptsListedLinksAndElementsOfTheCriteria()
+        {
+            var host = new Document("host");
+            var linked = new Document("linked");
+            var duct = linked.AddElement(new Autodesk.Revit.DB.Mechanical.Duct(linked) { Category = Category.GetCategory(linked, BuiltInCategory.OST_DuctCurves) });
+            var wall = linked.AddElement(new Wall(linked) { Category = Category.GetCategory(linked, BuiltInCategory.OST_Walls) });
+            var link = host.AddElement(new RevitLinkInstance(host, linked, null));
+            var other = host.AddElement(new RevitLinkInstance(host, new Document("other"), null));
+            var criteria = new FilterCriteria { CategoryFilter = new FilterRules.IdSetFilter { Ids = { (long)BuiltInCategory.OST_DuctCurves } } };
+            var filter = new LinkedInstanceFilter(new[] { link }, criteria);
+
+            Assert.False(filter.AllowElement(other));
+            Assert.False(filter.AllowElement(duct));
+            Assert.True(filter.AllowElement(link));
+            Assert.True(filter.AllowReference(new Reference(link) { LinkedElementId = duct.Id }, null));
+            Assert.False(filter.AllowReference(new Reference(link) { LinkedElementId = wall.Id }, null));
         }
     }
 }

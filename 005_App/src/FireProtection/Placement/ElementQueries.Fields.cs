@@ -76,10 +76,4 @@ namespace FireProtection.Placement
         /// <summary>Whether the element takes part in a reference-level change: insulation and lining follow their host.</summary>
         private static bool ValidateIfItsInsulation(this Element element) => !(element is InsulationLiningBase);
     }
-
-    public static partial class ElementExtensions
-    {
-        /// <summary>The categories IsInTrackedCategories accepts (set in the static constructor).</summary>
-        private static List<BuiltInCategory> FE;
-    }
 }

@@ -1,0 +1,12 @@
+// The stored field of ElementExtensions that its static constructor fills and no file declares.
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace FireProtection.Placement
+{
+    public static partial class ElementExtensions
+    {
+        /// <summary>The categories IsInTrackedCategories accepts (set in the static constructor).</summary>
+        private static List<BuiltInCategory> FE;
+    }
+}
