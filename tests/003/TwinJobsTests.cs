@@ -33,6 +33,24 @@ namespace Tests.Part003
             Assert.Equal(new[] { "second" }, request.Runs);
         }
 
+        /// <summary>Job 3: the view-filtered 2-D export walks only the chosen view (the base context walks the active one) and maps its elements to the document.</summary>
+        [Fact]
+        public void SingleViewExportRecordsTheElementsOfTheChosenView()
+        {
+            var doc = new Autodesk.Revit.DB.Document("Plans", "plans.rvt");
+            var active = doc.AddElement(new Autodesk.Revit.DB.ViewPlan(doc));
+            var chosen = doc.AddElement(new Autodesk.Revit.DB.ViewPlan(doc));
+            doc.ActiveView = active;
+            var model = doc.AddElement(new Autodesk.Revit.DB.Element(doc));
+            var note = doc.AddElement(new Autodesk.Revit.DB.Element(doc) { OwnerViewId = chosen.Id });
+            var other = doc.AddElement(new Autodesk.Revit.DB.Element(doc) { OwnerViewId = active.Id });
+            var context = new App.RebarGeometry.SingleViewExport(doc, null, chosen);
+            new Autodesk.Revit.DB.CustomExporter(doc, context) { IncludeGeometricObjects = false }.Export(new List<Autodesk.Revit.DB.ElementId> { active.Id, chosen.Id });
+            var ids = context.GetDocumentElementMap()[doc];
+            Assert.Equal(new[] { model.Id, note.Id }, ids.OrderBy(id => id.Value));
+            Assert.DoesNotContain(other.Id, ids);
+        }
+
         static ImageItem Item(string label, double scale = 1) => new ImageItem { Label = label, Payload = label, Scale = scale };
 
         /// <summary>Job 4: the search pop-up ranks by keyword score (an exact scope first), drops items without every word and caps the list.</summary>
