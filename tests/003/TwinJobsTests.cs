@@ -63,6 +63,17 @@ namespace Tests.Part003
             Assert.Empty(items.SearchRanked(" "));
         }
 
+        /// <summary>Job 4: for methods every word must be in the label; the class name and the method name as scope add to the score.</summary>
+        [Fact]
+        public void SearchPopupScoresMethodsByClassAndName()
+        {
+            ImageItem Method(System.Type type) => new ImageItem { Label = type.Name + ".Exists", Payload = type.GetMethod("Exists") };
+            var items = new List<ImageItem> { Method(typeof(System.IO.File)), Method(typeof(System.IO.Directory)) };
+            Assert.Equal(new[] { "File.Exists" }, items.SearchRanked("file exists").Select(i => i.Label));
+            Assert.Equal(new[] { 29d, 0d }, items.Select(i => i.ScoreByKeywords(new[] { "file", "exists" })));
+            Assert.Equal(new[] { "Directory.Exists", "File.Exists" }, items.SearchRanked("exists").Select(i => i.Label));
+        }
+
         /// <summary>Job 5: the plug-in menus' tree is built from the item paths, and overloads are grouped under their name.</summary>
         [Fact]
         public void PluginMenuTreeGroupsOverloadsUnderTheirName()
