@@ -15,10 +15,14 @@ namespace BsonTools
     {
         static BsonConverter()
         {
+            // The GUID serializer's own representation applies to writing and reading alike, so a
+            // document written here reads back (the default mode writes legacy GUIDs).
+            BsonDefaults.GuidRepresentationMode = GuidRepresentationMode.V3;
             try { BsonSerializer.RegisterSerializer(new GuidSerializer(GuidRepresentation.Standard)); }
             catch (BsonSerializationException) { }
             try { BsonSerializer.RegisterSerializer(new ObjectSerializer(type => true)); }
             catch (BsonSerializationException) { }
+            BsonSerializer.RegisterSerializationProvider(new MethodInfoSerializationProvider());
         }
 
         const string TypeKey = "_t";

@@ -60,9 +60,15 @@ namespace Diagnostics
         /// The public static methods declared by the add-in's types; accessors, operators and
         /// compiler-made methods are left out.
         /// </summary>
-        public static List<MethodInfo> xe08983316423a98b()
+        public static List<MethodInfo> xe08983316423a98b() => GetPublicStaticMethods(GetAllTypes());
+
+        /// <summary>
+        /// The public static methods declared by <paramref name="types"/>, by the rule of
+        /// <see cref="xe08983316423a98b"/>.
+        /// </summary>
+        public static List<MethodInfo> GetPublicStaticMethods(IEnumerable<Type> types)
         {
-            return GetAllTypes()
+            return types
                 .Where(t => !t.IsDefined(typeof(CompilerGeneratedAttribute), false))
                 .SelectMany(t =>
                 {

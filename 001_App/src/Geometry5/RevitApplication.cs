@@ -531,8 +531,10 @@ namespace Geometry5
                     Current.TransactionGuard.Reset();
                 }
             }
-            // Logging runs on a thread-pool task so that the command path does not wait for it.
-            Task.Run(() => this.LogCommandExecution(this.pendingCommand));
+            // Logging runs on a thread-pool task so that the command path does not wait for it;
+            // the task gets this command, since ExecuteCommand clears pendingCommand on return.
+            RibbonCommandParameter executedCommand = this.pendingCommand;
+            Task.Run(() => this.LogCommandExecution(executedCommand));
 
             ExecutionEventArgs executionArgs = new ExecutionEventArgs(this.UiApplication.ActiveUIDocument?.Document, this.pendingCommand.CommandMethod, this.pendingCommand.Target, array);
 
