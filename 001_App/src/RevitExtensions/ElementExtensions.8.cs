@@ -12,6 +12,7 @@ using Resources;
 
 namespace RevitExtensions
 {
+	using Options = Autodesk.Revit.DB.Options;
 	public static partial class ElementExtensions
 	{
 		/// <summary>

@@ -1,7 +1,7 @@
-// The members of ElementExtensions that the MEP commands (001 App/ReferenceLevels, part 005's
-// FireProtection) call, with what they and ElementExtensions.12.cs need, moved unchanged out of
-// the numbered ElementExtensions files (and ae4159c6...g.cs) so that they build before the rest of
-// the class.
+// The members of ElementExtensions that the MEP and space commands (001 App/ReferenceLevels, part
+// 005's FireProtection) call, with what they and ElementExtensions.12.cs need, moved unchanged out
+// of the numbered ElementExtensions files (and ae4159c6...g.cs) so that they build before the rest
+// of the class.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +12,7 @@ using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using Diagnostics;
 using Resources;
+using Shared.Codes;
 using ConfigRoot = Options.ConfigRoot;
 
 namespace RevitExtensions
@@ -399,5 +400,37 @@ namespace RevitExtensions
             (BuiltInCategory)(-2009642),
             (BuiltInCategory)(-2000545),
         };
+
+		public static CodeA GetSpatialStatus(this SpatialElement element)
+		{
+			if(element == null) return CodeA.Code5;
+			if(element.Area == 0)
+			{
+				if(element.Location == null)
+				{
+					return CodeA.Code1;
+				}
+				else if(element.GetBoundarySegments(new SpatialElementBoundaryOptions()).Count > 0)
+				{
+					return CodeA.Code3;
+				}
+				else
+				{
+					return CodeA.Code2;
+				}
+			}
+			else
+			{
+				if(AreaVolumeSettings.GetAreaVolumeSettings(element.Document).ComputeVolumes)
+				{
+					Room room = element as Room;
+					if((room != null && room.Volume == 0) || (element is Space space && space.Volume == 0))
+					{
+						return CodeA.Code4;
+					}
+				}
+				return CodeA.Code0;
+			}
+		}
     }
 }

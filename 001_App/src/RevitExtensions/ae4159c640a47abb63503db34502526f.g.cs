@@ -237,37 +237,6 @@ namespace RevitExtensions
 			if(!transform.IsIdentity) point = transform.Inverse.OfPoint(point);
 			return space.IsPointInSpace(point);
 		}
-		public static CodeA GetSpatialStatus(this SpatialElement element)
-		{
-			if(element == null) return CodeA.Code5;
-			if(element.Area == 0)
-			{
-				if(element.Location == null)
-				{
-					return CodeA.Code1;
-				}
-				else if(element.GetBoundarySegments(new SpatialElementBoundaryOptions()).Count > 0)
-				{
-					return CodeA.Code3;
-				}
-				else
-				{
-					return CodeA.Code2;
-				}
-			}
-			else
-			{
-				if(AreaVolumeSettings.GetAreaVolumeSettings(element.Document).ComputeVolumes)
-				{
-					Room room = element as Room;
-					if((room != null && room.Volume == 0) || (element is Space space && space.Volume == 0))
-					{
-						return CodeA.Code4;
-					}
-				}
-				return CodeA.Code0;
-			}
-		}
 		public static string GetSpecTypeName(this ForgeTypeId spec)
 		{
 			if(UnitIdsByName == null) LoadSpecTypeIds();

@@ -41,6 +41,8 @@ namespace Autodesk.Revit.DB.Analysis
         private readonly List<EnergyAnalysisSpace> spaces = new List<EnergyAnalysisSpace>();
         public EnergyAnalysisDetailModelOptions Options { get; private set; }
         public IList<EnergyAnalysisSpace> GetAnalyticalSpaces() => spaces.ToList();
+        /// <summary>The document's energy model (the last one created), null when there is none.</summary>
+        public static EnergyAnalysisDetailModel GetMainEnergyAnalysisDetailModel(Document document) => document.Elements.OfType<EnergyAnalysisDetailModel>().LastOrDefault();
         public IList<EnergyAnalysisSurface> GetAnalyticalShadingSurfaces() => new List<EnergyAnalysisSurface>();
         public IList<EnergyAnalysisSurface> GetAnalyticalSurfaces() => spaces.SelectMany(s => s.GetAnalyticalSurfaces()).Distinct().ToList();
 

@@ -441,6 +441,8 @@ namespace Autodesk.Revit.Exceptions
     {
         public ArgumentException() { }
         public ArgumentException(string message) : base(message) { }
+        public ArgumentException(string message, string paramName) : base(message) { ParamName = paramName; }
+        public string ParamName { get; }
     }
 
     public class ArgumentsInconsistentException : ArgumentException
