@@ -164,6 +164,11 @@ public class Part001StartTests
         Assert.DoesNotContain(carrier, tools.Source.MainPanelItemsView);
         Assert.Null(ranOn);
 
+        // A document parameter needs no dialog: the argument step takes the active document.
+        ParameterInfo documentParameter = command.GetParameters().Single();
+        Assert.Null(ParameterChoices.InvokeValueFactory(documentParameter, doc));
+        Assert.Same(doc, RibbonHelpers.GetParameterValue(documentParameter, doc));
+
         // What InvokeRibbonCommand runs (the private method it names is a hidden string), with the
         // request ExecuteCommand holds while the host runs it.
         Set(app, "pendingCommand", new RibbonCommandParameter(command, null, new object[] { doc }, "", carrier.Id, id));
