@@ -15,7 +15,7 @@ namespace Forces
     /// validates input: null curves or nodes and any double, including NaN or negatives, are stored
     /// as given.
     /// </summary>
-    public class ValuedPosition : App.Contracts3.EntityBase, IShaped, App.Contracts3.IEntity, App.Contracts3.IRecord
+    public partial class ValuedPosition : App.Contracts3.EntityBase, IShaped, App.Contracts3.IEntity, App.Contracts3.IRecord
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private Geometry.Curve2 _curve;
@@ -106,7 +106,7 @@ namespace Forces
     /// Same members and behavior as ValuedPosition, declared as a separate type. A change to one
     /// class is not picked up by the other, so keep the two in step when editing.
     /// </summary>
-    public class TimedPosition : App.Contracts3.EntityBase, IShaped, App.Contracts3.IEntity, App.Contracts3.IRecord
+    public partial class TimedPosition : App.Contracts3.EntityBase, IShaped, App.Contracts3.IEntity, App.Contracts3.IRecord
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private Geometry.Curve2 _curve;
@@ -157,7 +157,7 @@ namespace Instruments
     /// Three-value exposure. The values are readonly and set only by the constructor, so an
     /// instance cannot change after creation. Any double is accepted as given.
     /// </summary>
-    public class Coefficients3 : App.Contracts3.EntityBase, Forces.IExtent, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
+    public partial class Coefficients3 : App.Contracts3.EntityBase, Forces.IExtent, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double _first;
@@ -201,7 +201,7 @@ namespace Instruments
     /// <summary>
     /// Four-value exposure, readonly from construction in the same way as Coefficients3.
     /// </summary>
-    public class Coefficients4 : App.Contracts3.EntityBase, Forces.IExtent, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
+    public partial class Coefficients4 : App.Contracts3.EntityBase, Forces.IExtent, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double _first;
@@ -255,7 +255,7 @@ namespace Instruments
     /// <summary>
     /// Five-value exposure, fixed at construction.
     /// </summary>
-    public class Coefficients5 : App.Contracts3.EntityBase, Forces.IExtent, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
+    public partial class Coefficients5 : App.Contracts3.EntityBase, Forces.IExtent, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double _first;
@@ -320,7 +320,7 @@ namespace Instruments
     /// Members and constructor match Coefficients5 exactly, but it is a distinct type. A type check
     /// against one will not match an instance of the other.
     /// </summary>
-    public class CoefficientsSet5 : App.Contracts3.EntityBase, Forces.IExtent, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
+    public partial class CoefficientsSet5 : App.Contracts3.EntityBase, Forces.IExtent, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double _first;
@@ -380,7 +380,7 @@ namespace Instruments
     /// <summary>
     /// Six-value exposure, fixed at construction.
     /// </summary>
-    public class Coefficients6 : App.Contracts3.EntityBase, Forces.IExtent, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
+    public partial class Coefficients6 : App.Contracts3.EntityBase, Forces.IExtent, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double _first;
@@ -455,7 +455,7 @@ namespace Instruments
     /// Same shape as Coefficients6 but a separate type, so code that switches on the concrete
     /// exposure type must handle both.
     /// </summary>
-    public class CoefficientsSet6 : App.Contracts3.EntityBase, Forces.IExtent, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
+    public partial class CoefficientsSet6 : App.Contracts3.EntityBase, Forces.IExtent, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double _first;

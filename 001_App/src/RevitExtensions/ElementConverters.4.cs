@@ -16,6 +16,9 @@ using Mapping;
 using Model;
 using Options;
 using Resources;
+using DocumentRecord = Model.DocumentRecord;
+using ElementFilterItem = x6a2cd1f8a574f009.ElementFilterItem;
+using LineSegment = Geometry.LineSegment;
 
 namespace RevitExtensions
 {
@@ -81,7 +84,7 @@ namespace RevitExtensions
 
             if (symbol == null)
             {
-                FamilyLoaderExtensions.LogItemTypeName(revitBeam);
+                FamilyLoaderExtensions.LogItemTypeName((ElementFilterItem)revitBeam);
                 return null;
             }
 
@@ -95,7 +98,7 @@ namespace RevitExtensions
                 && familyType != FamilyPlacementType.CurveDrivenStructural
                 && familyType != FamilyPlacementType.TwoLevelsBased)
             {
-                FamilyLoaderExtensions.LogTypeMismatch(revitBeam, symbol);
+                FamilyLoaderExtensions.LogTypeMismatch((ElementFilterItem)revitBeam, symbol);
                 return null;
             }
 
@@ -138,7 +141,7 @@ namespace RevitExtensions
             // The document is regenerated so the new instance's parameters and geometry are
             // current before logging and the later parameter writes.
             dbDoc.Regenerate();
-            FamilyLoaderExtensions.LogMissingElement(beam, revitBeam);
+            FamilyLoaderExtensions.LogMissingElement(beam, (ElementFilterItem)revitBeam);
             if (beam == null) return null;
 
             if (revitBeam.Extent is PriceQuote rebarMaterial &&

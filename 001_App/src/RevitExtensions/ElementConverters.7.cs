@@ -15,6 +15,7 @@ using Mapping;
 using Model.Groups;
 using Model.Ports;
 using Text;
+using LineSegment = Geometry.LineSegment;
 
 namespace RevitExtensions
 {
@@ -51,7 +52,7 @@ public static partial class ElementConverters
             return default;
         }
 
-        var line = ToLine(mepCurve);
+        var line = ToCurve(mepCurve);
         if (line is null)
         {
             return default;

@@ -62,6 +62,17 @@ namespace RevitExtensions
         /// <summary>A fitted plane as a host plane: its location (model units to internal) and normal.</summary>
         public static Plane ToPlane(this Pose pose) => Plane.CreateByNormalAndOrigin(pose.Normal.ToXyz().Normalize(), pose.Location.ToXyz());
 
+        /// <summary>An own axis set as a host transform at the origin (directions are unitless).</summary>
+        public static Transform ToTransform(this AxisSet axes)
+        {
+            if (axes == null) return null;
+            var transform = Transform.Identity;
+            transform.BasisX = new XYZ(axes.AxisX.X, axes.AxisX.Y, axes.AxisX.Z);
+            transform.BasisY = new XYZ(axes.AxisY.X, axes.AxisY.Y, axes.AxisY.Z);
+            transform.BasisZ = new XYZ(axes.AxisZ.X, axes.AxisZ.Y, axes.AxisZ.Z);
+            return transform;
+        }
+
         /// <summary>The inverse of ToMatrixData: basis from the first three columns, origin from the fourth (model units to internal).</summary>
         public static Transform ToTransform(this Matrix4x4 matrix)
         {

@@ -30,6 +30,9 @@ namespace RevitExtensions
         internal static void LogNamedItem(this App.Contracts3.IEntity entity) => ReportUnexpectedType(entity);
         internal static void LogItemNameMessage(this ContentModel model) => ReportLookupName(model);
         internal static void LogDetailedItem(this HeaderBlock block) => ReportIdAndName(block);
+        // 001's ExtendedLabel is the twin of 007's HeaderBlock (a caption and three texts; Footer = Footnote);
+        // both classes have their own bases, so the label is handed on as a header block.
+        internal static void LogDetailedItem(this Model.Ports.ExtendedLabel label) => ReportIdAndName(label == null ? null : new HeaderBlock { DisplayName = label.Name, Footnote = label.Footer });
         internal static void LogFamilyItemMessage(this FamilyElementSpec spec) => ReportSourceFailure(spec);
         internal static void LogJpItemMessage(this Junction junction) => ReportJhFailure(junction);
         internal static void LogEmptyMessage() => ReportNoneSelected();

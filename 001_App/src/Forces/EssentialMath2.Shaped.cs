@@ -1,0 +1,65 @@
+// IShaped's members stand in ValuedPosition and TimedPosition under other names, in the same order
+// and with the same attributes: Anchor = Curve, Offset = Rate, Shape = Discount, Scale = Volatility.
+// RevitExtensions.ElementConverters reads a bar through IShaped (its curve, nominal size and radius).
+// IExtent's two bounds stand in the coefficient sets the same way, by order: Upper = First,
+// Lower = Second (nothing reads them through IExtent).
+using App.Graph2;
+using Geometry;
+
+namespace Forces
+{
+    public partial class ValuedPosition
+    {
+        Curve2 IShaped.Anchor { get => Curve; set => Curve = value; }
+        double IShaped.Offset { get => Rate; set => Rate = value; }
+        Node IShaped.Shape { get => Discount; set => Discount = value; }
+        double IShaped.Scale { get => Volatility; set => Volatility = value; }
+    }
+
+    public partial class TimedPosition
+    {
+        Curve2 IShaped.Anchor { get => Curve; set => Curve = value; }
+        double IShaped.Offset { get => Rate; set => Rate = value; }
+        Node IShaped.Shape { get => Discount; set => Discount = value; }
+        double IShaped.Scale { get => Volatility; set => Volatility = value; }
+    }
+}
+
+namespace Instruments
+{
+    public partial class Coefficients3
+    {
+        double Forces.IExtent.Upper => First;
+        double Forces.IExtent.Lower => Second;
+    }
+
+    public partial class Coefficients4
+    {
+        double Forces.IExtent.Upper => First;
+        double Forces.IExtent.Lower => Second;
+    }
+
+    public partial class Coefficients5
+    {
+        double Forces.IExtent.Upper => First;
+        double Forces.IExtent.Lower => Second;
+    }
+
+    public partial class CoefficientsSet5
+    {
+        double Forces.IExtent.Upper => First;
+        double Forces.IExtent.Lower => Second;
+    }
+
+    public partial class Coefficients6
+    {
+        double Forces.IExtent.Upper => First;
+        double Forces.IExtent.Lower => Second;
+    }
+
+    public partial class CoefficientsSet6
+    {
+        double Forces.IExtent.Upper => First;
+        double Forces.IExtent.Lower => Second;
+    }
+}

@@ -1,0 +1,28 @@
+// The lambda cache of ElementConverters (the compiler's class of its lambdas), which no file held:
+// the predicates and selectors its methods pass by name. The lambda bodies are not in the source;
+// each is written from its name and its call.
+using System;
+using App.Contracts3;
+using Autodesk.Revit.DB;
+
+namespace RevitExtensions
+{
+    public static partial class ElementConverters
+    {
+        [Serializable]
+        private sealed class DelegateCache
+        {
+            public static readonly DelegateCache Instance = new DelegateCache();
+
+            /// <summary>Any element passes (the first hook type found is taken).</summary>
+            internal bool IsElementAlt2(Element element) => element != null;
+
+            /// <summary>The host element id an entity was converted from (kept in its Extras), or the invalid id.</summary>
+            internal ElementId GetElementIdOfGo2(IEntity entity) =>
+                entity?.Extras != null && entity.Extras.TryGetValue(PointTransforms.ElementIdKey, out var value) && value != null
+                    ? new ElementId(Convert.ToInt64(value)) : ElementId.InvalidElementId;
+
+            internal bool IsElementIdValid2(ElementId id) => id != null && id != ElementId.InvalidElementId;
+        }
+    }
+}
