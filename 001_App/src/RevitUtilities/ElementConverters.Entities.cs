@@ -4,7 +4,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using AngleUtils;
 using App.Configuration;
 using App.Geometry;
 using App.Contracts3;
