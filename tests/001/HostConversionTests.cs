@@ -109,6 +109,5 @@ namespace Tests.Part001
             Assert.Null(polyline.ToCurve());
             Assert.Null(new CompositeCurve { Curves = new List<Curve2> { new LineSegment(Point(0, 0, 0), Point(1, 0, 0)), new LineSegment(Point(1, 0, 0), Point(1, 1, 0)) } }.ToCurve());
         }
-
     }
 }
