@@ -1211,6 +1211,17 @@ namespace Autodesk.Revit.DB.Mechanical
             var part = document.AddElement(create(document));
             part.TypeId = original.TypeId; part.LevelId = original.LevelId;
             part.Location = new LocationCurve(Line.CreateBound(point, end));
+            // The original keeps its start; its end connector moves to the break, and the new
+            // piece takes over what that end was joined to.
+            var moved = original.ConnectorManager.Connectors.FirstOrDefault(c => c.Origin.IsAlmostEqualTo(end));
+            var far = new Connector(part.ConnectorManager, end, moved?.Domain ?? Domain.DomainUndefined);
+            part.ConnectorManager.Connectors.Insert(new Connector(part.ConnectorManager, point, far.Domain));
+            part.ConnectorManager.Connectors.Insert(far);
+            if (moved != null)
+            {
+                foreach (var joined in moved.AllRefs.ToList()) { moved.DisconnectFrom(joined); far.ConnectTo(joined); }
+                moved.Origin = point;
+            }
             return part.Id;
         }
     }

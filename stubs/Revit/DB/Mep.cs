@@ -203,6 +203,9 @@ namespace Autodesk.Revit.Creation
             var space = document.AddElement(new DB.Mechanical.Space(document) { LevelId = level?.Id ?? ElementId.InvalidElementId });
             var at = new XYZ(point.U, point.V, level?.Elevation ?? 0.0);
             space.Location = new LocationPoint(at);
+            // A new space has a name and comments, as every space does.
+            space.AddParameter("Name", StorageType.String, "Space", BuiltInParameter.ROOM_NAME);
+            space.AddParameter("Comments", StorageType.String, string.Empty, BuiltInParameter.ROOM_COMMENTS);
             return space;
         }
 

@@ -102,6 +102,7 @@ namespace Autodesk.Revit.DB
             AllRefs.Insert(other);
             other.AllRefs.Insert(this);
         }
+        public void DisconnectFrom(Connector other) { AllRefs.Erase(other); other?.AllRefs.Erase(this); }
     }
 
     public class ConnectorSet : IEnumerable<Connector>
@@ -110,6 +111,7 @@ namespace Autodesk.Revit.DB
         public int Size => items.Count;
         public bool IsEmpty => items.Count == 0;
         public void Insert(Connector connector) { if (!items.Contains(connector)) items.Add(connector); }
+        public void Erase(Connector connector) => items.Remove(connector);
         public bool Contains(Connector connector) => items.Contains(connector);
         public IEnumerator<Connector> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

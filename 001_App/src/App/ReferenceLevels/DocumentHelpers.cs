@@ -26,7 +26,7 @@ namespace App.ReferenceLevels
     /// Cached after the first successful load so the resource dictionary is parsed only once per
     /// session.
     /// </summary>
-    private static Style _classifyStyle;
+    private static object _classifyStyle;
 
     //open/create the schema
     private static Schema _mySchema = null;
@@ -424,7 +424,7 @@ namespace App.ReferenceLevels
 
     public static Style LoadResourceStyle()
     {
-      if (_classifyStyle != null) return _classifyStyle;
+      if (_classifyStyle != null) return (Style)_classifyStyle;
       try
       {
         string assName = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
@@ -438,7 +438,7 @@ namespace App.ReferenceLevels
         // Null when the dictionary has no ClassifyStyle entry or it is not a Style; that null is
         // not cached, so the load is retried.
         _classifyStyle = resdict["ClassifyStyle"] as Style;
-        return _classifyStyle;
+        return (Style)_classifyStyle;
       }
 
       catch (Exception e)

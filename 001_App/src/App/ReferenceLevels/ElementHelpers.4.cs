@@ -30,7 +30,7 @@ namespace App.ReferenceLevels
         [LabelAttribute("Fire Damper", "")]
         [MarkerAttribute]
         [GroupAttribute("https://docs.example/SitePages/MEP-Tools.aspx#fire-damper-placement")]
-        public static EntryGroup<FamilyReference> PlaceFireDampers(Document document, List<Element> source)
+        public static EntryGroup<FamilyReference> PlaceFireDampers(Document document, List<Element> mepElements)
         {
             var setting = DocumentHelpers.ResolveSecondaryGroup();
             if (setting.SecondaryItems.Count == 0)
@@ -53,7 +53,7 @@ namespace App.ReferenceLevels
             }
 
             // An empty selection means the whole document is processed.
-            if (source.Count == 0) source = DocumentHelpers.CollectInstancesFiltered(document, null, true, true, false);
+            if (mepElements.Count == 0) mepElements = DocumentHelpers.CollectInstancesFiltered(document, null, true, true, false);
             // The bounding box cache and results are static and shared, so they are reset at the
             // start of each run.
             boundingBoxCache.Clear();
@@ -66,7 +66,7 @@ namespace App.ReferenceLevels
                 {
                     var dFamilySymbol = FindFamilySymbolByName(item.Subheading, document, Priority.Urgent);
                     var fFamilySymbol = FindFamilySymbolByName(item.Remarks, document, Priority.Urgent);
-                    var filteredElements1 = CollectFilteredElements(source, item.LeftFilter);
+                    var filteredElements1 = CollectFilteredElements(mepElements, item.LeftFilter);
                     var filteredElements2 = RevitDocumentExtensions.GetElementsByScope(document, item.RightFilter, true, true, false);
                     var tMaximumRemainingTimeProgressBar = RevitApplication.Current.TransactionGuard;
                     tMaximumRemainingTimeProgressBar.Start(StringTable.FireDamperProgressPrefix() + item.Heading + StringTable.GetCachedText545(), filteredElements1.Count(), StringTable.ProgressDetailText());
@@ -97,7 +97,7 @@ namespace App.ReferenceLevels
         [LabelAttribute("Fire Collar", "")]
         [DisciplineAttribute(new Layer[] { Layer.ThreeD })]
         [LabelAttribute2("PlaceFireCollar.png")]
-        public static EntryGroup<FamilyReference> PlaceFireCollars(Document document, List<Element> source)
+        public static EntryGroup<FamilyReference> PlaceFireCollars(Document document, List<Element> mepElements)
         {
             var setting = DocumentHelpers.ResolvePrimaryGroup();
             if (setting.PrimaryItems.Count == 0)
@@ -124,7 +124,7 @@ namespace App.ReferenceLevels
                 }
             }
 
-            if (source.Count == 0) source = DocumentHelpers.CollectInstances(document, null, true, true, false);
+            if (mepElements.Count == 0) mepElements = DocumentHelpers.CollectInstances(document, null, true, true, false);
             boundingBoxCache.Clear();
             placementResults = new List<FamilyReference>();
             using (TransactionGroup transactionGroup = new TransactionGroup(document, StringTable.FireCollarGroupName()))
@@ -133,7 +133,7 @@ namespace App.ReferenceLevels
                 foreach (var item in setting.PrimaryItems.OfType<SourceFilterPair>())
                 {
                     var familySymbol = FindFamilySymbolByName(item.Caption, document, Priority.Critical);
-                    var filteredElements1 = CollectFilteredElements(source, item.PrimaryFilter);
+                    var filteredElements1 = CollectFilteredElements(mepElements, item.PrimaryFilter);
                     var filteredElements2 = RevitDocumentExtensions.GetElementsByScope(document, item.SecondaryFilter, true, true, false);
                     var tMaximumRemainingTimeProgressBar = RevitApplication.Current.TransactionGuard;
                     tMaximumRemainingTimeProgressBar.Start(StringTable.FireCollarProgressPrefix() + item.Title + StringTable.GetCachedText545(), filteredElements1.Count(), StringTable.ProgressDetailText());

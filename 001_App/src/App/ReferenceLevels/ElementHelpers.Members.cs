@@ -1,6 +1,9 @@
 // Missing members written from their callers (the space commands) and from their twin in part
 // 005 (FireProtection/Placement/ElementQueries*.cs, which writes the same steps as lambdas): the
-// lambda cache's selectors, and the small closure classes the decompiled lambdas became.
+// lambda cache's selectors, the small closure classes the decompiled lambdas became, and the
+// starting values of the shared fields (the static constructor that set them is not in the
+// source; the values are those of the twin's ElementQueries.Fields.cs, the level lists split as
+// their callers read them).
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -11,6 +14,21 @@ namespace App.ReferenceLevels
 {
     public static partial class ElementHelpers
     {
+        static ElementHelpers()
+        {
+            // The unit the space comparison converts metres into.
+            CallSiteContext = UnitTypeId.Millimeters;
+            boundingBoxCache = new Dictionary<ElementId, BoundingBoxXYZ>();
+            // An element's single level, and the offset paired with it.
+            PrimaryLevelParameters = new[] { BuiltInParameter.FAMILY_LEVEL_PARAM, BuiltInParameter.INSTANCE_REFERENCE_LEVEL_PARAM, BuiltInParameter.RBS_START_LEVEL_PARAM, BuiltInParameter.LEVEL_PARAM, BuiltInParameter.ROOF_LEVEL_PARAM, BuiltInParameter.GROUP_LEVEL, BuiltInParameter.INSTANCE_SCHEDULE_ONLY_LEVEL_PARAM };
+            GroupLevelParameters = new[] { BuiltInParameter.INSTANCE_ELEVATION_PARAM, BuiltInParameter.RBS_OFFSET_PARAM, BuiltInParameter.INSTANCE_FREE_HOST_OFFSET_PARAM, BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM, BuiltInParameter.CEILING_HEIGHTABOVELEVEL_PARAM, BuiltInParameter.ROOF_LEVEL_OFFSET_PARAM };
+            // Elements with two levels: base level and its offset, top level and its offset.
+            SecondaryLevelParameters = new[] { BuiltInParameter.WALL_BASE_CONSTRAINT, BuiltInParameter.FAMILY_BASE_LEVEL_PARAM };
+            TopLevelParameters = new[] { BuiltInParameter.WALL_BASE_OFFSET, BuiltInParameter.FAMILY_BASE_LEVEL_OFFSET_PARAM, BuiltInParameter.RBS_START_LEVEL_OFFSET_PARAM };
+            BaseLevelParameters = new[] { BuiltInParameter.WALL_HEIGHT_TYPE, BuiltInParameter.FAMILY_TOP_LEVEL_PARAM };
+            OffsetParameters = new[] { BuiltInParameter.WALL_TOP_OFFSET, BuiltInParameter.FAMILY_TOP_LEVEL_OFFSET_PARAM, BuiltInParameter.RBS_END_LEVEL_OFFSET_PARAM };
+        }
+
         private sealed partial class DelegateCache
         {
             /// <summary>Records with a creation phase: the spaces that are placed or moved.</summary>

@@ -66,12 +66,12 @@ namespace App.ReferenceLevels
 		GroupAttribute("https://intranet.example/sites/DesignTechnology/SitePages/MEP-Tools.aspx#space-placement-tool"),
 		HelpUrl("SpacePlacementToolTip2.png"),
 		Name("Space Placement")]
-		public static void PlaceSelectedSpaces(Document doc, List<RevitLinkInstance> _selectedProjectLinks, List<Space> _selectedSpaces){
-			if (_selectedSpaces.Count == 0){
+		public static void PlaceSelectedSpaces(Document doc, List<RevitLinkInstance> _selectedProjectLinks, List<Space> spaces){
+			if (spaces.Count == 0){
 				Logger.ShowMessageBox(StringTable.TI());
 				return;
 			}
-			PlaceSpacesCore(doc, _selectedSpaces, _selectedProjectLinks);
+			PlaceSpacesCore(doc, spaces, _selectedProjectLinks);
 		}
 		static void PlaceSpacesCore(Document doc, List<Space> optionalSpaces, List<RevitLinkInstance> _selectedProjectLinks)
 		{
