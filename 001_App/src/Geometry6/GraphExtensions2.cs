@@ -9,6 +9,7 @@ using App.Serialization;
 using Diagnostics;
 using Geometry;
 using Geometry.Sections;
+using GraphBuilding;
 using Model.Nodes;
 using Model.Tracks;
 using Records3;
@@ -62,7 +63,7 @@ namespace Geometry6
                 Logger.Error($"EntityRegistryが指定されていません");
                 return string.Empty;
             }
-            var pattern = @"[\[\]\{\}\>\<\=\+\-\_\^\*\%\\\|\,]+";
+            var pattern = @"[\[\]\{\}\>\<\=\+\-_\^\*\%\\\|\,]+";
             var replacement = @"_";
             var regex = new Regex(pattern);
 
@@ -206,7 +207,7 @@ namespace Geometry6
                     elist.Add(j);
                     break;
                 case Axis.Inverse:
-                    elist.Add(BondOps.Invert(j));
+                    elist.Add(BondOps.Reversed(j));
                     break;
                 case Axis.Both:
                     elist.Add(j);
@@ -227,7 +228,7 @@ namespace Geometry6
             {
                 Id41 = a.Start.Id,
                 OwnerId = a.End.Id,
-                Geometry = (Curve2)Cloner.AsGeometry(a),
+                Geometry = (Curve2)ShapeExtensions.AsSegment(a),
             };
 
 
@@ -308,8 +309,8 @@ namespace Geometry6
             {
                 if (!g.Entities.ContainsKey(pair.Value.Id)) g.Entities.Add(pair.Value.Id, pair.Value);
             }
-            g = BondOps.Merge(g, mergedNodes);
-            BondOps.Rebuild(g);
+            g = BondOps.Remap(g, mergedNodes);
+            BondOps.MakeNamesUnique(g);
             if (g.Relations.Count == 0) Logger.Warning(StringTable.NoRelationsMessage());
             return g;
         }
@@ -373,7 +374,7 @@ namespace Geometry6
                 }
             });
             l.Relations = elist;
-            BondOps.Rebuild(l);
+            BondOps.MakeNamesUnique(l);
             return l;
         }
 
@@ -406,7 +407,7 @@ namespace Geometry6
                     n.AddRange(ExpandBond(u, h));
                 }
             }
-            BondOps.Rebuild(l);
+            BondOps.MakeNamesUnique(l);
             m.ForEach(component => l.Entities.Add(((IEntity)component).Id, (IEntity)component));
             l.Relations = n;
             return l;
@@ -462,7 +463,7 @@ namespace Geometry6
                     }
                 }
             }
-            BondOps.Rebuild(g);
+            BondOps.MakeNamesUnique(g);
             return g;
         }
         /// <summary>

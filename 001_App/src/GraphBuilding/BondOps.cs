@@ -94,7 +94,7 @@ namespace GraphBuilding
             // clone to keep the caller's graph intact.
             var copy = Cloner.DeepClone<EntityRegistry>(registry);
             ProfileEntry profile = BuildProfile(copy, holder.Payload);
-            ColorMapExtensions.ApplyProfile(holder.Payload, profile);
+            ColorMapExtensions.RenderLayer(holder.Payload, profile);
             copy.Collection.Add(Cloner.ConvertTo<LabelGroup>(profile, null));
             return copy;
         }

@@ -24,7 +24,7 @@ namespace Styling
     /// <summary>
     /// Label formatting: prefix, suffix, format string, pattern, rotation and visibility.
     /// </summary>
-    public class LabelStyle : App.Contracts3.EntityBase,  ILabelStyle, App.Contracts3.IEntity, App.Contracts3.IRecord
+    public partial class LabelStyle : App.Contracts3.EntityBase,  ILabelStyle, App.Contracts3.IEntity, App.Contracts3.IRecord
     {
         public virtual string Prefix { get => _prefix;           set => _prefix = value; }
         public virtual string Suffix { get => _suffix;           set => _suffix = value; }

@@ -13,7 +13,7 @@ using App.Curves;
 using App.Geometry;
 
 namespace Geometry.Sections {
-    public static class SeriesExtensions {
+    public static partial class SeriesExtensions {
         public static IndexedLookupSet Normalize(
             this IndexedLookupSet c
         ) {
