@@ -137,25 +137,6 @@ namespace RevitExtensions
         }
 
         /// <summary>
-        /// Gathers loose faces plus the faces of every solid. Null geometry gives null, not an
-        /// empty list.
-        /// </summary>
-        public static List<Face> GetFaces(this Element element, Autodesk.Revit.DB.Options geoOptions, Options.ConfigRoot dic3Contents = null)
-        {
-            var geoEles = GetElementGeometry(element, geoOptions, dic3Contents);
-            if (geoEles == null) return null;
-            var faces = geoEles.OfType<Face>().ToList();
-            foreach (var so in geoEles.OfType<Solid>().Where(g => g.Faces != null))
-            {
-                foreach (Face f1 in so.Faces)
-                {
-                    faces.Add(f1);
-                }
-            }
-            return faces;
-        }
-
-        /// <summary>
         /// Maps detail level to a scale: coarse is 0, fine is 1, and medium or undefined is 0.3.
         /// </summary>
         public static double GetDetailLevelScale(this ViewDetailLevel viewDetailLevel)

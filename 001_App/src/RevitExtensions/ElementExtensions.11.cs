@@ -105,35 +105,6 @@ namespace RevitExtensions
             return null;
         }
 
-        /// <summary>
-        /// Compares the text with the localized label of every group. The first match wins, and
-        /// INVALID is returned when no label matches.
-        /// </summary>
-        public static BuiltInParameterGroup ParseParameterGroup(this string label )
-        {
-            BuiltInParameterGroup result = BuiltInParameterGroup.INVALID;
-
-            foreach (BuiltInParameterGroup p_group in Enum.GetValues(typeof(BuiltInParameterGroup)))
-            {
-                if (LabelUtils.GetLabelFor(p_group) == label)
-                {
-                    result = p_group;
-
-                    break;
-                }
-            }
-
-            return result;
-        }
-
-        public static string GetParameterGroupLabel(this BuiltInParameterGroup group)
-             => LabelUtils.GetLabelFor(group);
-
-        public static BuiltInParameterGroup GetParameterGroup(this Definition definition)
-        {
-            return definition.ParameterGroup;
-        }
-
         #endregion
 
         #region Element

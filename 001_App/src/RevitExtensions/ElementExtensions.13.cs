@@ -62,35 +62,6 @@ namespace RevitExtensions
             return null;
         }
 
-        public static RevitLinkInstance FindLinkInstanceByName(this Document document, string linkName)
-        {
-            if (document == null)
-            {
-                Logger.LogError(StringTable.NullSearchDocumentMessage());
-                return null;
-            }
-
-            if (string.IsNullOrWhiteSpace(linkName))
-            {
-                return null;
-            }
-
-            List<ElementId> linkInstanceIds = GetLinkInstanceIds(document, linkName, true, null);
-            if (linkInstanceIds.Count > 1)
-            {
-                Logger.LogWarning(StringTable.MultipleLinksMessagePrefix() + linkName + StringTable.MultipleLinksMessageInfix() + document.Title + StringTable.Text166());
-            }
-
-            if (linkInstanceIds.Count != 0)
-            {
-                // When several links share the name, the first id is used after the warning is
-                // logged.
-                return document.GetElement(linkInstanceIds[0]) as RevitLinkInstance;
-            }
-
-            return null;
-        }
-
         public static List<Face> GetHostReferenceFaces(this HostObject host, ConfigRoot config)
         {
             // The dynamic cast picks the GetReferenceFaces overload at run time from the host's

@@ -311,11 +311,6 @@ namespace RevitExtensions
             return value;
         }
 
-        public static string GetStringBuiltInParameter(this Element element, BuiltInParameter parameter)
-        {
-            return GetParameterDisplayValue(element.get_Parameter(parameter));
-        }
-
         public static Parameter FindParameterByLookup(this Element element, TemplateSettings paramConf, Type expectedType, string paramName,
             bool searchForType = true)
         {

@@ -345,16 +345,6 @@ namespace RevitExtensions
             return (ViewDetailLevel)vdl; 
         }
 
-        public static ViewFamilyType FindViewFamilyType(this Document doc, ViewFamily viewFamily)
-        {
-            // Returns the first family type of the requested family, or null if the document has
-            // none.
-            return new FilteredElementCollector(doc)
-                .OfClass(typeof(ViewFamilyType))
-                .Cast<ViewFamilyType>()
-                .FirstOrDefault(vft => vft.ViewFamily == viewFamily);
-        }
-
         #endregion
     }
 }

@@ -171,20 +171,6 @@ namespace RevitExtensions
             return FeatureFactory.CreateSegment(new Node(), cableTrayWidth, StringTable.Text010());
         }
 
-        public static CategorySet CreateBoundParameterCategorySet(this Document document)
-        {
-            CategorySet categories = document.Application.Create.NewCategorySet();
-            foreach (Category cat in document.Settings.Categories)
-            {
-                // Only categories that accept bound parameters are included, because binding a
-                // parameter to any other category is not allowed.
-                if (cat.AllowsBoundParameters)
-                    categories.Insert(cat);
-            }
-
-            return categories;
-        }
-
         public static string GetCategoryLabel(this BuiltInCategory category)
         {
             var bic = GetCategoryLabels();

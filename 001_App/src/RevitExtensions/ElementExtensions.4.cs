@@ -52,12 +52,6 @@ namespace RevitExtensions
             else return myviews.FirstOrDefault(b => b.Name == "{3D}");
         }
 
-        public static Double DistanceToPlane(this Plane ba, XYZ bb)
-        {
-           // Normal is taken as unit length, so this is the unsigned perpendicular distance.
-           return Math.Abs(ba.Normal.DotProduct(bb - ba.Origin));
-        }
-
         public static bool IntersectsBoundingBox(this BoundingBoxXYZ ba, Element bb, Transform bc = null)
         {
             if (ba == null || bb == null) { return false; }

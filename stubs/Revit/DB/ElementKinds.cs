@@ -33,6 +33,7 @@ namespace Autodesk.Revit.DB
     public static partial class LabelUtils
     {
         public static string GetLabelFor(ParameterType parameterType) => parameterType.ToString();
+        public static string GetLabelFor(BuiltInParameterGroup parameterGroup) => parameterGroup.ToString();
     }
 }
 
