@@ -37,5 +37,17 @@ namespace Tests.Part001
             // 2 * (4 + 3) / 2 + 1 * 4.
             Assert.Equal(11.0, ShapeExtensions.SectionAreaDynamic(new RateBlock(2, 4, 1, 3, 0)), 9);
         }
+        [Fact]
+        public void SectionPropertiesOfARectangleFromItsSampledProfiles()
+        {
+            // A 2 wide, 4 high rectangle: area 8, centroid (1, 2), second moments b h^3 / 12 about
+            // each centroidal axis. The dictionary keys are hidden strings (here their placeholders).
+            var properties = DynamicBinding.SectionCalculator.ComputeSectionProperties(new List<Curve2> { new LineSegment(P(0, 0), P(2, 0)), new LineSegment(P(2, 0), P(2, 4)), new LineSegment(P(2, 4), P(0, 4)), new LineSegment(P(0, 4), P(0, 0)) });
+            Assert.Equal(8.0, (double)properties["AreaKey"], 2);
+            Assert.Equal(1.0, (double)properties["CentroidXKey"], 2);
+            Assert.Equal(2.0, (double)properties["CentroidYKey"], 2);
+            Assert.Equal(2.0 * 64 / 12, (double)properties["SecondMomentYKey"], 1);
+            Assert.Equal(4.0 * 8 / 12, (double)properties["SecondMomentXKey"], 1);
+        }
     }
 }

@@ -31,3 +31,16 @@ namespace App.Geometry
         }
     }
 }
+
+namespace App.Geometry
+{
+    /// <summary>
+    /// Translation of a contour that keeps its type, as SectionCalculator calls it.
+    /// </summary>
+    public static partial class GeometryExtensions2
+    {
+        public static CompositeCurve Translate(this CompositeCurve curve, Vector3 offset) => (CompositeCurve)Translate((Component)curve, offset);
+
+        public static Polyline Translate(this Polyline polyline, Vector3 offset) => (Polyline)Translate((Component)polyline, offset);
+    }
+}
