@@ -35,36 +35,6 @@ namespace RevitExtensions
         }
 
         /// <summary>
-        /// Takes the first closed counterclockwise loop as the outline. If none qualifies, it takes
-        /// the loop whose tessellated XY polygon has the largest area, measured with tolerance
-        /// 1e-6. A face with no loops gives null.
-        /// </summary>
-        public static CurveLoop GetOuterCurveLoop(this PlanarFace planarFace)
-        {
-            var faceContext = new FaceLoopContext { Face = planarFace };
-            var curveLoops = faceContext.Face.GetEdgesAsCurveLoops().ToList();
-            var outlineCurveLoop = curveLoops.FirstOrDefault(faceContext.IsClosedCounterclockwise);
-            if (outlineCurveLoop == null) //If no CounterClockwise CurveLoops found,
-            {
-                // Starting from MinValue lets even a zero-area loop be chosen, so some loop is
-                // returned whenever one exists.
-                var maxArea = double.MinValue;
-                foreach (var cl in curveLoops)
-                {
-                    var xys = new List<Geometry.Vector3D>();
-                    foreach (var c in cl) xys.AddRange(c.Tessellate().Select(x => x.ToXY()));
-                    var area = App.Geometry.GeometryExtensions3.Area((Geometry.Contour)new Geometry.Polyline { Corners = xys }, 1e-06);
-                    if (area > maxArea)
-                    {
-                        maxArea = area;
-                        outlineCurveLoop = cl;
-                    }
-                }
-            }
-            return outlineCurveLoop;
-        }
-
-        /// <summary>
         /// Windows count as glass. Curtain panels count as glass only when highly transparent, and
         /// otherwise as Invalid. Doors are frames, and any other category is a panel.
         /// </summary>

@@ -110,17 +110,6 @@ namespace RevitExtensions
             internal bool MatchesFamilyAndTypeName(TType ba) => ((Autodesk.Revit.DB.ElementType)ba).FamilyName == this.FamilyName && ((Autodesk.Revit.DB.Element)ba).Name == this.TypeName;
             internal bool MatchesTypeName(Autodesk.Revit.DB.Element ba) => ba.Name == this.TypeName;
         }
-        private sealed class FaceLoopContext
-        {
-            public Autodesk.Revit.DB.PlanarFace Face;
-            public FaceLoopContext() {
-            }
-            /// <summary>
-            /// Keeps only closed loops that turn counterclockwise about the face normal. Open loops
-            /// are rejected before orientation is tested.
-            /// </summary>
-            internal bool IsClosedCounterclockwise(Autodesk.Revit.DB.CurveLoop ba) => !ba.IsOpen() && ba.IsCounterclockwise(this.Face.FaceNormal);
-        }
         private sealed class FamilyLookupContext
         {
             public Model.Ports.TextValueList NameSource;

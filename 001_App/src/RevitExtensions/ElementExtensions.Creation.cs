@@ -1,5 +1,5 @@
 // The members of ElementExtensions that element creation (RevitHelpers2: family placement, views,
-// sheets, shared parameters) calls, moved unchanged out of the numbered ElementExtensions files so
+// sheets, shared parameters) and the host conversions (RevitUtilities) call, moved unchanged out of the numbered ElementExtensions files so
 // that they build before the rest of the class.
 using System;
 using System.Collections.Generic;
@@ -122,6 +122,48 @@ namespace RevitExtensions
         public static string GetStringBuiltInParameter(this Element element, BuiltInParameter parameter)
         {
             return GetParameterDisplayValue(element.get_Parameter(parameter));
+        }
+
+        /// <summary>
+        /// Takes the first closed counterclockwise loop as the outline. If none qualifies, it takes
+        /// the loop whose tessellated XY polygon has the largest area, measured with tolerance
+        /// 1e-6. A face with no loops gives null.
+        /// </summary>
+        public static CurveLoop GetOuterCurveLoop(this PlanarFace planarFace)
+        {
+            var faceContext = new FaceLoopContext { Face = planarFace };
+            var curveLoops = faceContext.Face.GetEdgesAsCurveLoops().ToList();
+            var outlineCurveLoop = curveLoops.FirstOrDefault(faceContext.IsClosedCounterclockwise);
+            if (outlineCurveLoop == null) //If no CounterClockwise CurveLoops found,
+            {
+                // Starting from MinValue lets even a zero-area loop be chosen, so some loop is
+                // returned whenever one exists.
+                var maxArea = double.MinValue;
+                foreach (var cl in curveLoops)
+                {
+                    var xys = new List<Geometry.Vector3D>();
+                    foreach (var c in cl) xys.AddRange(c.Tessellate().Select(x => x.ToXY()));
+                    var area = App.Geometry.GeometryExtensions3.Area((Geometry.Contour)new Geometry.Polyline { Corners = xys }, 1e-06);
+                    if (area > maxArea)
+                    {
+                        maxArea = area;
+                        outlineCurveLoop = cl;
+                    }
+                }
+            }
+            return outlineCurveLoop;
+        }
+
+        private sealed class FaceLoopContext
+        {
+            public Autodesk.Revit.DB.PlanarFace Face;
+            public FaceLoopContext() {
+            }
+            /// <summary>
+            /// Keeps only closed loops that turn counterclockwise about the face normal. Open loops
+            /// are rejected before orientation is tested.
+            /// </summary>
+            internal bool IsClosedCounterclockwise(Autodesk.Revit.DB.CurveLoop ba) => !ba.IsOpen() && ba.IsCounterclockwise(this.Face.FaceNormal);
         }
     }
 }

@@ -286,11 +286,6 @@ namespace Autodesk.Revit.DB
         public void set_Basis(int index, XYZ basis) { if (index == 0) BasisX = basis; else if (index == 1) BasisY = basis; else BasisZ = basis; }
     }
 
-    public partial class XYZ
-    {
-        public UV ToXY() => new UV(X, Y);
-    }
-
     public partial class View
     {
         public TemporaryViewModes TemporaryViewModes { get; } = new TemporaryViewModes();

@@ -1,7 +1,7 @@
-// Members of ElementExtensions that FindConnectionPath (ElementExtensions.MepQueries.cs, from .9) calls and
-// no file holds, written from their callers: an element's connectors, the elements joined to
-// them, whether an element can take part in a connected run, and the distance that orders the
-// search.
+// Members of ElementExtensions that no file holds, written from their callers: for
+// FindConnectionPath (ElementExtensions.MepQueries.cs, from .9) an element's connectors, the
+// elements joined to them, whether an element can take part in a connected run, and the distance
+// that orders the search; for GetOuterCurveLoop (.10) a host point in the XY plane.
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -44,5 +44,8 @@ namespace RevitExtensions
             XYZ to = other?.GetCenterPoint();
             return from == null || to == null ? double.MaxValue : from.DistanceTo(to);
         }
+
+        /// <summary>The point dropped onto the XY plane (Z = 0), as an own point.</summary>
+        public static Geometry.Vector3D ToXY(this XYZ point) => new Geometry.Vector3D { X = point.X, Y = point.Y, Z = 0 };
     }
 }
