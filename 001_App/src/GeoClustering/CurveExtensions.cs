@@ -622,7 +622,7 @@ namespace GeoClustering {
                         ends[e] = nearest;
                     }
                 }
-                var middle = GeometryExtensions3.PointAtParameter(curve, 0.5);
+                var middle = GeometryExtensions3.PointAtParameterDynamic(curve, 0.5);
                 // After splitting at the new ends, the piece nearest the midpoint of the extended
                 // curve is the trimmed or extended result.
                 curve = GeometryExtensions2.SplitItem(curve, ends.ToList(), tol).OrderBy(piece => GeometryExtensions.DistanceBetween((Contact)piece, (IComponent)middle)).First();
@@ -867,7 +867,7 @@ namespace GeoClustering {
                     var count = (int)Math.Ceiling(GeometryExtensions3.LengthDynamic(parts[q]) / step);
                     var fraction = 1d / count;
                     for(int t = 0; t < count; t++) {
-                        pieces.Add(GeometryFactory.CreateSegment(GeometryExtensions3.PointAtParameter(parts[q], t * fraction), GeometryExtensions3.PointAtParameter(parts[q], (t + 1) * fraction)));
+                        pieces.Add(GeometryFactory.CreateSegment(GeometryExtensions3.PointAtParameterDynamic(parts[q], t * fraction), GeometryExtensions3.PointAtParameterDynamic(parts[q], (t + 1) * fraction)));
                     }
                 }
                 var polyline = GeometryFactory.CreatePointChainFromSegments(pieces);
@@ -894,7 +894,7 @@ namespace GeoClustering {
                 var count = (int)Math.Ceiling(GeometryExtensions3.LengthDynamic(curves[t]) / step);
                 var fraction = 1d / count;
                 for(int w = 0; w < count; w++) {
-                    pieces.Add((Contact)GeometryFactory.CreateSegment(GeometryExtensions3.PointAtParameter(curves[t], w * fraction), GeometryExtensions3.PointAtParameter(curves[t], (w + 1) * fraction)));
+                    pieces.Add((Contact)GeometryFactory.CreateSegment(GeometryExtensions3.PointAtParameterDynamic(curves[t], w * fraction), GeometryExtensions3.PointAtParameterDynamic(curves[t], (w + 1) * fraction)));
                 }
             }
             var result = SeriesExtensions.WithSegments(region, pieces);

@@ -17,7 +17,7 @@ using Resources;
 namespace GeoClustering
 {
 
-    public static class PolygonClustering
+    public static partial class PolygonClustering
     {
         /// <summary>
         /// Groups nearly parallel edges of the shapes and replaces each near group by one

@@ -44,3 +44,35 @@ namespace App.Geometry
         public static Polyline Translate(this Polyline polyline, Vector3 offset) => (Polyline)Translate((Component)polyline, offset);
     }
 }
+
+namespace App.Geometry
+{
+    /// <summary>
+    /// Kernel operations under the names and forms GeoClustering calls them by.
+    /// </summary>
+    public static partial class GeometryExtensions2
+    {
+        public static LineSegment ExtendSegment(this LineSegment segment, double atStart = 0d, double atEnd = 0d, bool byOffset = false, double tolerance = 1e-06) => Extend(segment, atStart, atEnd, byOffset, tolerance);
+
+        public static Vector3D ScalePoint(this Vector3D point, Vector3D origin, Vector3 factors) => Scale(point, origin, factors);
+    }
+
+    public static partial class GeometryExtensions3
+    {
+        public static bool AreCoplanar(this List<Vector3D> points, double tolerance = 1e-06) => IsPlanar(points, tolerance);
+
+        /// <summary>
+        /// Whether the points of two regions, taken together, lie in one plane.
+        /// </summary>
+        public static bool xc9b339f3307a407b(this List<Vector3D> points, double tolerance = 1e-06) => IsPlanar(points, tolerance);
+
+        public static bool ContainsArcVertices(this CompositeCurve composite, List<Vector3D> points, bool inside = true, double tolerance = 1e-06) => IsWithinRegion(composite, points, inside, tolerance);
+
+        public static bool ContainsCurve(this CompositeCurve composite, Curve2 curve, bool inside = true, double tolerance = 1e-06) => IsWithinRegion(composite, curve, inside, tolerance);
+
+        /// <summary>
+        /// The diagonal of the box, from its minimum to its maximum corner.
+        /// </summary>
+        public static Vector3 Direction(this BoundingBox box) => box.Max - box.Min;
+    }
+}

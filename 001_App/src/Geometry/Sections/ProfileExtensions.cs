@@ -26,5 +26,40 @@ namespace Geometry.Sections
     /// </summary>
     public static Pose Summarize(this IPersistable region, bool outerOnly = false, double tolerance = 1e-06) =>
       GeometryExtensions.FitPlane(ShapeExtensions.CollectPointsOfRegion(region, outerOnly), tolerance);
+
+    /// <summary>
+    /// The plane fitted through the contact's curve.
+    /// </summary>
+    public static Pose Summarize(this Contact contact, double tolerance = 1e-06) =>
+      GeometryExtensions.FitPlaneDynamic(ShapeExtensions.AsSegment(contact), tolerance);
+
+    /// <summary>
+    /// Sorts closed loops into groups of an outer loop followed by the loops directly inside it.
+    /// A loop inside an odd number of others is a hole of the innermost loop around it; one inside
+    /// an even number starts a group of its own. Without nesting, every loop is its own group.
+    /// </summary>
+    public static List<List<List<Contact>>> GroupPeaks(this List<List<Contact>> loops, bool nest = true, double tolerance = 1e-06)
+    {
+      if (!nest) return loops.Select(loop => new List<List<Contact>> {loop}).ToList();
+
+      var contours = loops.Select(loop => new CompositeCurve {Curves = loop.Select(ShapeExtensions.AsSegment).ToList()}).ToList();
+      var inside = new List<List<int>>();
+      for (var i = 0; i < loops.Count; i++)
+      {
+        var start = GeometryExtensions3.GetValue(contours[i]);
+        inside.Add(Enumerable.Range(0, loops.Count).Where(j => j != i && GeometryExtensions3.IsWithinRegion(contours[j], new List<Vector3D> {start}, true, tolerance)).ToList());
+      }
+
+      var groups = new Dictionary<int, List<List<Contact>>>();
+      for (var i = 0; i < loops.Count; i++)
+        if (inside[i].Count % 2 == 0) groups[i] = new List<List<Contact>> {loops[i]};
+      for (var i = 0; i < loops.Count; i++)
+      {
+        if (inside[i].Count % 2 == 0) continue;
+        var outer = inside[i].Where(j => inside[j].Count == inside[i].Count - 1).DefaultIfEmpty(-1).First();
+        if (outer >= 0) groups[outer].Add(loops[i]);
+      }
+      return groups.OrderBy(pair => pair.Key).Select(pair => pair.Value).ToList();
+    }
   }
 }

@@ -19,5 +19,18 @@ namespace Geometry.Sections
       for (var i = 0; i < stations.Count && i < sections.Count; i++) lookup[stations[i]] = sections[i];
       return new IndexedLookupSet(lookup, indices, sections.Select(section => section.Kind).FirstOrDefault());
     }
+
+    /// <summary>
+    /// A labelled entry for a merged edge: the segment as its target, with the given text.
+    /// </summary>
+    public static App.Configuration.SettingEntry CreateLabel(Curve2 target, string description) =>
+      new App.Configuration.SettingEntry {Target = target, Description = description};
+
+    /// <summary>
+    /// A bounding-box tree over the shapes (leaf size, fan-out and split limit as the tree builder
+    /// takes them), for neighbour searches.
+    /// </summary>
+    public static Analytics.TreeNode<A> ToSectionGrid<A>(IEnumerable<A> shapes, int leafSize = 16, int fanOut = 16, int splits = 60) where A : Records4.IDescribable =>
+      DataBuilders.Builders.BuildTree(shapes, shape => App.Geometry.CurveConversions.ToCurveSet(ShapeExtensions.BoundingBoxDynamic(shape)), leafSize, fanOut, splits);
   }
 }

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using System.Linq;
+using App.Geometry;
+using Geometry;
+using Geometry.Sections;
+using Records4;
+
+namespace GeoClustering
+{
+    /// <summary>
+    /// Written from its caller (CurveExtensions.SplitSegments).
+    /// </summary>
+    public static partial class PolygonClustering
+    {
+        /// <summary>
+        /// The leaf split at those of the points that lie on it within tol, each piece a copy of the
+        /// leaf carrying its part of the curve.
+        /// </summary>
+        public static List<Contact> SplitByPoints(Contact leaf, List<Vector3D> points, double tol = 1e-06) =>
+            GeometryExtensions2.SplitItem(ShapeExtensions.AsSegment(leaf), points, tol).Select(piece => leaf.WithGeometry(piece)).ToList();
+    }
+}
