@@ -2,3 +2,5 @@
 // rest of the program gives it.
 global using x6a2cd1f8a574f009;
 global using Logger = Diagnostics.Logger;
+// Handler's base is the reflected-method node of 001 (003's ComponentBase under its 001 name).
+global using ComponentBase = ComputeNodes.NodeBase;

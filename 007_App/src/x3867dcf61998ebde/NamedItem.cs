@@ -1,0 +1,5 @@
+namespace x3867dcf61998ebde
+{
+    /// <summary>The format of a project document (ProjectDocument.Format), a named item.</summary>
+    public class NamedItem { }
+}
