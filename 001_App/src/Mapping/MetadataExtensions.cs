@@ -20,7 +20,6 @@ using Geometry;
 using Model;
 using Model.Groups;
 using Model.Ports;
-using Model4;
 using Models5;
 using Options;
 using Preferences;
@@ -29,8 +28,6 @@ using Reporting.Options;
 using Resources;
 using Shared.Codes;
 using Text;
-using Valuation;
-using Workspaces;
 using IRecord = App.Records.IRecord;
 
 namespace Mapping
@@ -387,18 +384,6 @@ namespace Mapping
             return GetLinkedObject((dynamic)j);
         }
 
-        private static IEntity GetLinkedObject(this Workspace j) => j.Owner;
-
-        private static IEntity GetLinkedObject(this Order j) => j.Contact;
-
-        private static IEntity GetLinkedObject(this Shipment j) => j.Recipient;
-
-        private static IEntity GetLinkedObject(this Node j) => j.Operations;
-
-        private static IEntity GetLinkedObject(this Edge j) => j.Axis;
-
-        private static IEntity GetLinkedObject(this Group2 j) => j.Extent;
-
         private static IEntity GetLinkedObject(this IPivotBinding j) => j.Extent;
 
         private static IEntity GetLinkedObject(this ContractRecord j) => j.Limits;
@@ -414,10 +399,6 @@ namespace Mapping
         private static IEntity GetLinkedObject(this PositionInfo j) => j.Caption;
 
         private static IEntity GetLinkedObject(this ExtendedLabel j) => j.Caption;
-
-        private static IEntity GetLinkedObject(this DataRecord j) => j.Schedule;
-
-        private static IEntity GetLinkedObject(this Catalog2 j) => j.Info;
 
         private static IEntity GetLinkedObject(this ReportOptions j) => j.Layout;
 
@@ -1013,32 +994,6 @@ namespace Mapping
         private static void InvokeInternalStorageInfoMethod(StorageInfo ownerStorageInfo)
         {
             GetInternalMethod(ownerStorageInfo, StringTable.CachedString1985());
-        }
-
-        /// <summary>
-        /// The mode text is compared in lower case. The midpoint mode joins the average of the two
-        /// curves' GetValue points to the average of their start points. An unknown or missing mode
-        /// logs an error and falls back to the pivot.
-        /// </summary>
-        public static Curve2 ResolveValue(this IPivotBinding j)
-        {
-            if (j == null) return null;
-            var mode = LookupValue(j, StringTable.CachedString1986())?.ToString().ToLower();
-
-            if (mode == StringTable.CachedString1987()) return SectionExtensions.ComputeItemResult(j);
-            if (mode == StringTable.CachedString1988()) return SectionExtensions.GetOffsetCurve(j);
-            if (mode == StringTable.CachedString1989())
-            {
-                var itemCurve = SectionExtensions.ComputeItemResult(j);
-                var offsetCurve = SectionExtensions.GetOffsetCurve(j);
-                Vector3D first = (GeometryExtensions3.GetValue(itemCurve) + GeometryExtensions3.GetValue(offsetCurve)) * 0.5;
-                Vector3D second = (GeometryExtensions3.StartPoint(itemCurve) + GeometryExtensions3.StartPoint(offsetCurve)) * 0.5;
-                return new LineSegment { First = first, Second = second };
-            }
-            if (mode == StringTable.CachedString1990()) return j.Pivot;
-
-            Logger.Error(StringTable.CachedString1991());
-            return j.Pivot;
         }
     }
 }

@@ -19,6 +19,8 @@ using Records;
 using Resources;
 using Shared.Codes;
 using Text;
+using Models5;
+using IRecord = App.Records.IRecord;
 
 namespace Mapping
 {

@@ -7,6 +7,7 @@ using System.Collections.Generic;
     /// Mutable list of KeyValueItem records; it starts empty, not null.
     /// </summary>
     public class ItemList : EntityBase, IParentNode, Attribute2, IRecord {
+        IList<KeyValueItem> IParentNode.Children => Items;
 
         public virtual IList<KeyValueItem> Items
         {

@@ -8,6 +8,7 @@ using System.Collections.Generic;
     /// Fixed, read-only list of KeyValueItem records copied at construction.
     /// </summary>
     public class ReadOnlyItems : EntityBase, IParentNode, Attribute2, IRecord, IDescribed {
+        IList<KeyValueItem> IParentNode.Children => Entries;
 
         public virtual IList<KeyValueItem> Entries => this.entries;	
         private readonly IList<KeyValueItem> entries;
