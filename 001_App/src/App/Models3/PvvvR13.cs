@@ -10,7 +10,7 @@ using Model.Nodes;
 using Pricing;
 using Records4;
 using Transforms;
-using xb6ac13f9b7a28cc1;
+using Storage;
 
 namespace App.Models3
 {
@@ -18,7 +18,7 @@ namespace App.Models3
     /// A record with two route keys, a schedule, a weight, a rule label, a fill category, a border
     /// style and a pivot pair. Only Category has a non-null default.
     /// </summary>
-    public class DataRecord : EntityBase, Contact, IDescribable, IRecord, IEditable, IRange<Route>, IEntity, IStorable
+    public partial class DataRecord : EntityBase, Contact, IDescribable, IRecord, IEditable, IRange<Route>, IEntity, IStorable
     {
         /// <summary>
         /// Both keys start as null. Nothing here stops them from being equal or both unset.
@@ -107,7 +107,7 @@ namespace App.Models3
     /// A link that joins a curve anchor to a border style and an axis style. All three start as
     /// null.
     /// </summary>
-    public class RecordLink : EntityBase, Contact, IDescribable, IRecord, IOriginated, IEntity, IStorable
+    public partial class RecordLink : EntityBase, Contact, IDescribable, IRecord, IOriginated, IEntity, IStorable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private Curve2 anchor = null;
@@ -141,7 +141,7 @@ namespace App.Models3
     /// A collection of route entries and sample batches. Both lists start empty and each can be
     /// replaced as a whole.
     /// </summary>
-    public class RecordCollection : EntityBase, IFilled, IEntity, IRecord, IEditable, IGroupNode<Route, SampleBatch>, IStorable
+    public partial class RecordCollection : EntityBase, IFilled, IEntity, IRecord, IEditable, IGroupNode<Route, SampleBatch>, IStorable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private List<Route> entries = new List<Route>();

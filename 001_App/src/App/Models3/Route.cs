@@ -4,21 +4,21 @@ namespace App.Models3
     /// Record pairing a source vector with a target axis set and an optional axis style; every part
     /// may be null.
     /// </summary>
-    public class Route : App.Contracts3.EntityBase, Records4.IComponent, Records4.IDescribable, App.Contracts3.IRecord, Model.Nodes.ICursored, App.Contracts3.IEntity, Storage.IStorable
+    public partial class Route : App.Contracts3.EntityBase, Records4.IComponent, Records4.IDescribable, App.Contracts3.IRecord, global::Model.Nodes.ICursored, App.Contracts3.IEntity, Storage.IStorable
     {
-        public virtual Geometry.Vector3D Source { get => _source; set => _source = value; }
-        public virtual Geometry.AxisSet Target { get => _target; set => _target = value; }
+        public virtual global::Geometry.Vector3D Source { get => _source; set => _source = value; }
+        public virtual global::Geometry.AxisSet Target { get => _target; set => _target = value; }
         public virtual App.Styling.AxisStyle Extra { get => _extra; set => _extra = value; }
         #region Implementations for field: Source
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private Geometry.Vector3D _source = null;
+        private global::Geometry.Vector3D _source = null;
 
         #endregion
         #region Implementations for field: Target
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private Geometry.AxisSet _target = null;
+        private global::Geometry.AxisSet _target = null;
 
         #endregion
         #region Implementations for field: Extra
@@ -31,7 +31,7 @@ namespace App.Models3
         /// <summary>
         /// Builds a route with only Source set; Target and Extra stay null.
         /// </summary>
-        public static explicit operator Route(Geometry.Vector3D vector) {
+        public static explicit operator Route(global::Geometry.Vector3D vector) {
             return new Route { Source = vector };
         }
         /// <summary>
@@ -39,7 +39,7 @@ namespace App.Models3
         /// frame, so a null frame throws here.
         /// </summary>
         public static explicit operator Route(Mechanics.Frame2 frame) {
-            return new Route { Source = frame.Rotation, Target = (Geometry.AxisSet)frame };
+            return new Route { Source = frame.Rotation, Target = (global::Geometry.AxisSet)frame };
         }
 
     }

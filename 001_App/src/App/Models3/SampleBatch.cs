@@ -6,7 +6,7 @@ namespace App.Models3
     /// <summary>
     /// Plain record holding a list of sample ids and a weight; it keeps no rule linking the two.
     /// </summary>
-    public class SampleBatch : App.Contracts3.EntityBase, Model.Nodes.IIndexed, App.Contracts3.IEntity, App.Contracts3.IRecord, Storage.IStorable
+    public partial class SampleBatch : App.Contracts3.EntityBase, global::Model.Nodes.IIndexed, App.Contracts3.IEntity, App.Contracts3.IRecord, Storage.IStorable
     {
         /// <summary>
         /// The setter stores the list as given, so assigning null replaces the empty default and

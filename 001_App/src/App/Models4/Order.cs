@@ -11,7 +11,7 @@ namespace App.Models4
     /// <summary>
     /// Lines and Shipments start as empty lists; Contact alone defaults to null.
     /// </summary>
-    public class Order : EntityBase, Container, IEntity, IRecord, IBandedNode<Record, Shipment>, IStorable, IPersistable, IDescribable, IEditable
+    public partial class Order : EntityBase, Container, IEntity, IRecord, IBandedNode<Record, Shipment>, IStorable, IPersistable, IDescribable, IEditable
     {
         public virtual List<Record> Lines { get; set; } = new List<Record>();
 

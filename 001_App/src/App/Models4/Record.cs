@@ -7,7 +7,7 @@ using Storage;
 
 namespace App.Models4
 {
-    public class Record : EntityBase, Container, IEntity, IRecord, IOriginated, IStorable, Contact, IDescribable
+    public partial class Record : EntityBase, Container, IEntity, IRecord, IOriginated, IStorable, Contact, IDescribable
     {
         /// <summary>
         /// Defaults to an empty Polyline instance, so Details is non-null on a new record.

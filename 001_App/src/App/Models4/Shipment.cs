@@ -8,7 +8,7 @@ using Storage;
 
 namespace App.Models4
 {
-    public class Shipment : EntityBase, Container, IEntity, IRecord, IEntryNode<Record>, IStorable, IPersistable, IDescribable, IEditable
+    public partial class Shipment : EntityBase, Container, IEntity, IRecord, IEntryNode<Record>, IStorable, IPersistable, IDescribable, IEditable
     {
         /// <summary>
         /// Items and Returns are separate lists, each created empty per instance.

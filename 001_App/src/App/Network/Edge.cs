@@ -10,7 +10,7 @@ namespace App.Network
     /// <summary>
     /// Sources starts empty but Axis starts null, so only Axis needs a null check on a new edge.
     /// </summary>
-    public class Edge : EntityBase, Records.IRecord, IEntity, IRecord, IEntryNode<Node>, IStorable, IPersistable, IDescribable, IEditable
+    public partial class Edge : EntityBase, Records.IRecord, IEntity, IRecord, IEntryNode<Node>, IStorable, IPersistable, IDescribable, IEditable
     {
         // ===================================================
         #region Edge

@@ -11,7 +11,7 @@ namespace App.Network
     /// Measure and Operations both start null, so a new node carries neither a curve nor an
     /// operation list until they are assigned.
     /// </summary>
-    public class Node : EntityBase, IOriginated, IEntity, IRecord, IStorable, Contact, IDescribable, IEditable
+    public partial class Node : EntityBase, IOriginated, IEntity, IRecord, IStorable, Contact, IDescribable, IEditable
     {
         // ===================================================
         #region Node

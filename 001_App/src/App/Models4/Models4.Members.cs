@@ -1,0 +1,25 @@
+// The node contracts' members stand in these records under other names: IOriginated.Origin11 =
+// Record.Details (its curve), IEntryNode.Entries = Shipment.Items (its first record list),
+// IBandedNode Groups/Bands = Order.Shipments/Lines.
+using System.Collections.Generic;
+using Geometry;
+using Model.Nodes;
+
+namespace App.Models4
+{
+    public partial class Record
+    {
+        Curve2 IOriginated.Origin11 { get => Details; set => Details = value; }
+    }
+
+    public partial class Shipment
+    {
+        List<Record> IEntryNode<Record>.Entries { get => Items; set => Items = value; }
+    }
+
+    public partial class Order
+    {
+        List<Shipment> IBandedNode<Record, Shipment>.Groups { get => Shipments; set => Shipments = value; }
+        List<Record> IBandedNode<Record, Shipment>.Bands { get => Lines; set => Lines = value; }
+    }
+}
