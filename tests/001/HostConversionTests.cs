@@ -109,5 +109,20 @@ namespace Tests.Part001
             Assert.Null(polyline.ToCurve());
             Assert.Null(new CompositeCurve { Curves = new List<Curve2> { new LineSegment(Point(0, 0, 0), Point(1, 0, 0)), new LineSegment(Point(1, 0, 0), Point(1, 1, 0)) } }.ToCurve());
         }
+
+        [Fact]
+        public void A_planar_host_face_becomes_its_outline_in_model_units_without_holes()
+        {
+            var face = new PlanarFace(new[] { new XYZ(0, 0, 0), new XYZ(2 * Metre, 0, 0), new XYZ(2 * Metre, Metre, 0), new XYZ(0, Metre, 0) });
+
+            var surface = Assert.IsType<ConstraintGroup>(face.ToSurfaceData());
+
+            var outline = Assert.IsType<CompositeCurve>(surface.Parent);
+            Assert.Equal(4, outline.Curves.Count);
+            var corners = outline.Curves.Cast<LineSegment>().Select(s => (Math.Round(s.First.X, 9), Math.Round(s.First.Y, 9))).OrderBy(c => c).ToList();
+            Assert.Equal(new[] { (0.0, 0.0), (0.0, 1.0), (2.0, 0.0), (2.0, 1.0) }, corners);
+            // The outer loop is not repeated among the holes.
+            Assert.Empty(surface.Children);
+        }
     }
 }

@@ -26,6 +26,11 @@ namespace Geometry
 
         /// <summary>The box moved by an offset.</summary>
         public static BoundingBox operator +(BoundingBox a, Vector3 offset) => a == null ? null : new BoundingBox { Min = a.Min + offset, Max = a.Max + offset };
+
+        /// <summary>Boxes with equal corners are equal (callers compare loop bounds with Equals, as Vector3D does).</summary>
+        public override bool Equals(object obj) => obj is BoundingBox other && other.GetType() == GetType() && Equals(Min, other.Min) && Equals(Max, other.Max);
+
+        public override int GetHashCode() => ((Min?.GetHashCode() ?? 0) * 397) ^ (Max?.GetHashCode() ?? 0);
     }
 
     /// <summary>
