@@ -50,6 +50,21 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void A_library_that_does_not_overwrite_declines_reloading_a_family_already_loaded()
+        {
+            var document = new Document();
+            // The library's reload flag is the device state's IsOnline, read by RevitExtensions.FamilyLoadOptions.
+            var library = new FamilyLibrary { Folder = folder, IsOnline = false };
+            using (var transaction = new Transaction(document, "load"))
+            {
+                transaction.Start();
+                Assert.NotNull(library.LoadFamilyByName(document, "Casement", "Windows"));
+                Assert.Null(library.LoadFamilyByName(document, "Casement", "Windows"));
+                transaction.Commit();
+            }
+        }
+
+        [Fact]
         public void Rule_branches_map_to_the_elements_they_name_and_a_branch_naming_two_is_refused()
         {
             var document = new Document();
