@@ -53,6 +53,21 @@ public class Part007GeometryTests
     }
 
     [Fact]
+    public void ARationalQuarterCircleHasItsPointAndTangentOnTheCircle()
+    {
+        double w = System.Math.Sqrt(0.5);
+        var arc = new Spline { Knots = { 0, 0, 1, 1 }, ControlPoints = { P(1, 0), P(1, 1), P(0, 1) }, Weights = { 1, w, 1 } };
+
+        DirectionVector point = arc.IntegrateMoment(0.25, 0);
+        DirectionVector tangent = arc.IntegrateMoment(0.25, 1);
+
+        Assert.Equal(1.0, point.Length, 9);
+        // The first derivative (with the weight term, not zero off the middle) is square to the radius.
+        Assert.Equal(0.0, tangent.X * point.X + tangent.Y * point.Y, 9);
+        Assert.True(tangent.Length > 0);
+    }
+
+    [Fact]
     public void AFilePathBuildsItsFolderChain()
     {
         FileNode file = "/data/library/ducts/elbow.rfa";
