@@ -57,5 +57,82 @@ namespace Tests.Part005
             Assert.DoesNotContain(logged, m => m.StartsWith("CachedString6109"));
             Assert.False(File.Exists(path));
         }
+
+        /// <summary>
+        /// Job 1, fire dampers and collars: where the duct passes through the rated wall a fitting of
+        /// the damper type is placed at the middle of the piece inside the wall (the duct is broken
+        /// there and joined again through it), recorded with the wall as its host.
+        /// </summary>
+        [Fact]
+        public void FireDamperIsPlacedInTheMiddleOfTheDuctPieceInsideTheWall()
+        {
+            var doc = new Document("dampers");
+            var type = doc.AddElement(new DuctType(doc) { Name = "Rect", Shape = ConnectorProfileType.Rectangular });
+            var duct = AddDuct(doc, type, XYZ.Zero, new XYZ(20, 0, 0));
+            var wall = doc.AddElement(new Wall(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_Walls) });
+            XYZ[] corners = { new XYZ(9, -5, -5), new XYZ(10, -5, -5), new XYZ(10, 5, -5), new XYZ(9, 5, -5) };
+            var profile = CurveLoop.Create(corners.Select((c, k) => (Curve)Line.CreateBound(c, corners[(k + 1) % 4])).ToList());
+            wall.Geometry = new GeometryElement(new GeometryObject[] { GeometryCreationUtilities.CreateExtrusionGeometry(new[] { profile }, XYZ.BasisZ, 10) });
+            var family = doc.AddElement(new Family(doc) { FamilyPlacementType = FamilyPlacementType.OneLevelBased });
+            var damper = doc.AddElement(new FamilySymbol(doc) { Family = family, Name = "Damper" });
+
+            var placed = doc.PlaceFamilyInstances(duct, new System.Collections.Generic.List<Element> { wall }, damper, out var hosts, out var messages, Options.ExportFormat.Duct2);
+
+            var fitting = Assert.Single(placed);
+            Assert.NotNull(fitting);
+            Assert.Equal(damper.Id, fitting.GetTypeId());
+            Assert.True(new XYZ(9.5, 0, 0).IsAlmostEqualTo(((LocationPoint)fitting.Location).Point));
+            Assert.Same(wall, Assert.Single(hosts));
+            Assert.Equal("GetString2167", Assert.Single(messages));
+        }
+
+        /// <summary>
+        /// Job 1, insulation check: which insulation an element takes is decided by kind, pipes
+        /// (and pipe fittings) before ducts (and duct fittings); anything else takes none. (The
+        /// thickness lookup reads the size through a class with a WPF field, which does not load
+        /// under Mono.)
+        /// </summary>
+        [Fact]
+        public void InsulationKindIsPipeOrDuctByClassAndCategory()
+        {
+            var doc = new Document("insulation");
+            var duct = doc.AddElement(new Duct(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_DuctCurves) });
+            var pipe = doc.AddElement(new Autodesk.Revit.DB.Plumbing.Pipe(doc));
+            var pipeFitting = doc.AddElement(new FamilyInstance(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_PipeFitting) });
+            var ductFitting = doc.AddElement(new FamilyInstance(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_DuctFitting) });
+            var wall = doc.AddElement(new Wall(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_Walls) });
+
+            Assert.Equal(Options.ExportFormat.Value3, duct.ClassifyInsulationKind());
+            Assert.Equal(Options.ExportFormat.Value4, pipe.ClassifyInsulationKind());
+            Assert.Equal(Options.ExportFormat.Value4, pipeFitting.ClassifyInsulationKind());
+            Assert.Equal(Options.ExportFormat.Value3, ductFitting.ClassifyInsulationKind());
+            Assert.Equal(Options.ExportFormat.Value0, wall.ClassifyInsulationKind());
+        }
+
+        /// <summary>
+        /// Job 1, reference levels: the level an element stands on is its own level, else the first
+        /// single-level parameter that holds a level (one with a value before one without), else its
+        /// base level; the reference-level tools read and reassign elements by it.
+        /// </summary>
+        [Fact]
+        public void ElementLevelComesFromItsLevelThenLevelParametersThenBaseLevel()
+        {
+            var doc = new Document("levels");
+            var ground = doc.AddElement(new Level(doc) { Name = "Ground" });
+            var first = doc.AddElement(new Level(doc) { Name = "First" });
+            var onLevel = doc.AddElement(new FamilyInstance(doc) { LevelId = first.Id });
+            var byParameter = doc.AddElement(new FamilyInstance(doc));
+            byParameter.AddParameter("Reference Level", StorageType.ElementId, null, BuiltInParameter.INSTANCE_REFERENCE_LEVEL_PARAM);
+            byParameter.AddParameter("Level", StorageType.ElementId, first.Id, BuiltInParameter.FAMILY_LEVEL_PARAM);
+            byParameter.AddParameter("Base Level", StorageType.ElementId, ground.Id, BuiltInParameter.FAMILY_BASE_LEVEL_PARAM);
+            var column = doc.AddElement(new FamilyInstance(doc));
+            column.AddParameter("Base Level", StorageType.ElementId, ground.Id, BuiltInParameter.FAMILY_BASE_LEVEL_PARAM);
+            column.AddParameter("Top Level", StorageType.ElementId, first.Id, BuiltInParameter.FAMILY_TOP_LEVEL_PARAM);
+
+            Assert.Same(first, RevitExtensions.ElementExtensions2.GetElementLevel(onLevel));
+            Assert.Same(first, RevitExtensions.ElementExtensions2.GetElementLevel(byParameter));
+            Assert.Same(ground, RevitExtensions.ElementExtensions2.GetElementLevel(column));
+            Assert.Equal(first.Id, RevitExtensions.ElementExtensions2.FindFamilyLevelParameter(column).AsElementId());
+        }
     }
 }

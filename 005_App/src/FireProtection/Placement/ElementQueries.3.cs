@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using ElementBinding = ElementModels.ElementBinding;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Mechanical;
 using System;

@@ -65,10 +65,10 @@ namespace FireProtection.Placement {
             BuiltInCategory.OST_PipeFitting,
             BuiltInCategory.OST_FlexPipeCurves})]
         [Pair("Manage", "Excel")]
-        public static void ExportConnectedPath(this Element w, Element x, Visibility2 z, string aa,
+        public static void ExportConnectedPath(this Element startingElement, Element endingElement, Visibility2 z, string aa,
             bool ab = true) {
-            var document = w.Document;
-            List<Element> ad = ElementExtensions2.GetPathElementIds(w, x)
+            var document = startingElement.Document;
+            List<Element> ad = ElementExtensions2.GetPathElementIds(startingElement, endingElement)
                 .Select(ac => document.GetElement(ac))
                 .ToList();
             // This branch is reached only if the path query itself returns null; an empty path

@@ -39,7 +39,7 @@ namespace FireProtection.Placement
         [Marker()]
         [Tag("https://intranet.example/mep-tools#fire-damper-placement")]
         [DescriptionAttribute2("PlaceFireDamper.png")]
-        public static ItemGroup<ElementRecord> PlaceFireDampers(Document doc, List<Element> elements)
+        public static ItemGroup<ElementRecord> PlaceFireDampers(Document doc, List<Element> mepElements)
         {
             List<ViewRule> fireRatings = ElementExtensions.GetBranchList().Branches.OfType<ViewRule>().ToList();
             if (fireRatings.Count == 0)
@@ -93,7 +93,7 @@ namespace FireProtection.Placement
             }
 
             // An empty selection means the whole model, collected here.
-            if (elements.Count == 0) elements = ElementExtensions.CollectSecondaryElements(doc, null, true, true, false);
+            if (mepElements.Count == 0) mepElements = ElementExtensions.CollectSecondaryElements(doc, null, true, true, false);
 
             // PlacedIds and Results are static and shared, so they are reset at the start of each
             // run. The returned group holds this same Results list.
@@ -115,7 +115,7 @@ namespace FireProtection.Placement
                     }
 
                     var (rect, round) = sels;
-                    List<Element> objsToCheck = elements.FilterElementsByIds(spec.PrimaryFilter);
+                    List<Element> objsToCheck = mepElements.FilterElementsByIds(spec.PrimaryFilter);
                     // Hosts are collected from the whole document by the rule's secondary filter,
                     // not from the selection.
                     List<Element> walls = ElementFilters.GetElements(doc, spec.SecondaryFilter, true, true, false);
@@ -158,7 +158,7 @@ namespace FireProtection.Placement
         [DisciplineList(new[] { ScheduleSort.Value6 })]
         [Marker()]
         [DescriptionAttribute2("PlaceFireCollar.png")]
-        public static ItemGroup<ElementRecord> PlaceFireCollars(Document doc, List<Element> elements)
+        public static ItemGroup<ElementRecord> PlaceFireCollars(Document doc, List<Element> mepElements)
         {
             List<LabelRule> fireRatings = ElementExtensions.GetRouteList().Routes.OfType<LabelRule>().ToList();
             if (fireRatings.Count == 0)
@@ -185,7 +185,7 @@ namespace FireProtection.Placement
                 }
             }
 
-            if (elements.Count == 0) elements = ElementExtensions.CollectPrimaryElements(doc, null, true, true, false);
+            if (mepElements.Count == 0) mepElements = ElementExtensions.CollectPrimaryElements(doc, null, true, true, false);
 
             PlacedIds.Clear();
             Results = new List<ElementRecord>();
@@ -199,7 +199,7 @@ namespace FireProtection.Placement
                     // The symbol is looked up again, and the check above guarantees it is non-null
                     // here.
                     FamilySymbol fireFamilySymbol = FindFamilySymbol(fireRating.Prefix, doc, ExportFormat.Pipe2);
-                    List<Element> objsToCheck = elements.FilterElementsByIds(fireRating.IncludeFilter);
+                    List<Element> objsToCheck = mepElements.FilterElementsByIds(fireRating.IncludeFilter);
                     // Hosts for collars come from the rule's ExcludeFilter and are found across
                     // the whole document.
                     List<Element> floors = ElementFilters.GetElements(doc, fireRating.ExcludeFilter, true, true, false);

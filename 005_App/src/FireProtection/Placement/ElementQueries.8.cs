@@ -30,7 +30,7 @@ public static partial class ElementQueries
     [DisciplineListAttribute(new ScheduleSort[] { ScheduleSort.Value4 })]
     [DescriptionAttribute2("CheckDuctInsulation.png")]
     [CategoryAttribute("elements", new BuiltInCategory[] { BuiltInCategory.OST_DuctCurves, BuiltInCategory.OST_DuctFitting, BuiltInCategory.OST_DuctAccessory, BuiltInCategory.OST_FlexDuctCurves })]
-    public static ItemGroup<ViewRecord> PlanDuctInsulation(Document doc, List<Element> sel) => CheckInsulationElements(doc, ExportFormat.Value3, sel);
+    public static ItemGroup<ViewRecord> PlanDuctInsulation(Document doc, List<Element> elements) => CheckInsulationElements(doc, ExportFormat.Value3, elements);
 
     [TagAttribute("https://intranet.example/sites/DesignTechnology/SitePages/MEP-Tools.aspx#insulation-tools")]
     [CommandNameAttribute("Pipe Insulation")]
@@ -38,7 +38,7 @@ public static partial class ElementQueries
     [DisciplineListAttribute(new ScheduleSort[] { ScheduleSort.Value6, ScheduleSort.Value4 })]
     [DescriptionAttribute2("ApplyPipeInsulation.png")]
     [CategoryAttribute("elements", new BuiltInCategory[] { BuiltInCategory.OST_PipeCurves, BuiltInCategory.OST_PipeFitting, BuiltInCategory.OST_PipeAccessory, BuiltInCategory.OST_FlexPipeCurves })]
-    public static ItemGroup<ViewRecord> PlanPipeInsulation(Document doc, List<Element> sel) => BuildInsulationReport(doc, ExportFormat.Value4, sel);
+    public static ItemGroup<ViewRecord> PlanPipeInsulation(Document doc, List<Element> elements) => BuildInsulationReport(doc, ExportFormat.Value4, elements);
 
     [TagAttribute("https://intranet.example/sites/DesignTechnology/SitePages/MEP-Tools.aspx#insulation-tools")]
     [CommandNameAttribute("Duct Insulation")]
@@ -46,7 +46,7 @@ public static partial class ElementQueries
     [DisciplineListAttribute(new ScheduleSort[] { ScheduleSort.Value4 })]
     [DescriptionAttribute2("ApplyDuctInsulation.png")]
     [CategoryAttribute("elements", new BuiltInCategory[] { BuiltInCategory.OST_DuctCurves, BuiltInCategory.OST_DuctFitting, BuiltInCategory.OST_DuctAccessory, BuiltInCategory.OST_FlexDuctCurves })]
-    public static ItemGroup<ViewRecord> PlanDuctInsulationApply(Document doc, List<Element> sel) => BuildInsulationReport(doc, ExportFormat.Value3, sel);
+    public static ItemGroup<ViewRecord> PlanDuctInsulationApply(Document doc, List<Element> elements) => BuildInsulationReport(doc, ExportFormat.Value3, elements);
 
     public static ElementType FindInsulationType(this Element ele, FilterGroup selType, ExportFormat fabType)
     {

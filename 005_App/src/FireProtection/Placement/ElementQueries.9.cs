@@ -17,7 +17,7 @@ using ElementFiltering;
 using App.Strings;
 using App.Queries;
 using CollectionModels;
-using PageEditor.ViewModels;
+using PageEditorViewModel = PaneViewModels.MainViewModel;
 using RevitExtensions;
 using RoomData;
 

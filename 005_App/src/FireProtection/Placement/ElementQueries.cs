@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using App.Options;
 using App.Queries;
-using App.Ribbon.Browser;
+using ElementSelectionWindow2 = ElementSelection.SelectionWindow;
 using App.Scheduling;
 using App.Strings;
 using xcab743cb8dda0bb6;
