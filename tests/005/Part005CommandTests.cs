@@ -134,5 +134,31 @@ namespace Tests.Part005
             Assert.Same(ground, RevitExtensions.ElementExtensions2.GetElementLevel(column));
             Assert.Equal(first.Id, RevitExtensions.ElementExtensions2.FindFamilyLevelParameter(column).AsElementId());
         }
+
+        /// <summary>
+        /// Job 1, command attributes: the start's dispatcher reads 005's pick filters
+        /// ([Category] = Annotations5.ElementGroupAttribute) on the parameter they name, so every
+        /// element parameter of the MEP commands gets its category set.
+        /// </summary>
+        [Fact]
+        public void PickFiltersNameTheCommandsElementParameters()
+        {
+            var elements = new[] { typeof(Document), typeof(System.Collections.Generic.List<Element>) };
+            var parameters = new[]
+            {
+                typeof(ElementQueries).GetMethod("ExportConnectedPath").GetParameters()[0],
+                typeof(ElementQueries).GetMethod("ExportConnectedPath").GetParameters()[1],
+                typeof(ElementQueries).GetMethod("PlaceFireDampers", elements).GetParameters()[1],
+                typeof(ElementQueries).GetMethod("PlaceFireCollars", elements).GetParameters()[1],
+                typeof(ElementQueries).GetMethod("CheckPipeInsulation", elements).GetParameters()[1],
+                typeof(ElementQueries).GetMethod("PlanDuctInsulation", elements).GetParameters()[1],
+                typeof(ElementQueries).GetMethod("PlanPipeInsulation", elements).GetParameters()[1],
+                typeof(ElementQueries).GetMethod("PlanDuctInsulationApply", elements).GetParameters()[1],
+            };
+            // The rule of RibbonHelpers.GetParameterCategorySet (which binds dynamically over WPF
+            // signatures and does not run under Mono).
+            foreach (var parameter in parameters)
+                Assert.Contains(System.Reflection.CustomAttributeExtensions.GetCustomAttributes<Annotations5.ElementGroupAttribute>(parameter.Member), a => a.GroupName == parameter.Name);
+        }
     }
 }
