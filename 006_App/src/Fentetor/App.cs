@@ -24,6 +24,14 @@ namespace Fentetor
         /// <summary>The licence context of the running command, read by the error report.</summary>
         public static Licensing.LicensedCommandBase ActiveApp => cFe;
 
+        /// <summary>The host objects of the running command (bound by the licence check), as the part's tools name them.</summary>
+        public static Licensing.LicensedCommandBase Context => cFe;
+
+        /// <summary>Which grid bubbles the grid bubble tool shows: set from its window, read under the second name.</summary>
+        public static SettingsModels.DisplayFlags AnnotationSettings { get; set; } = new SettingsModels.DisplayFlags();
+
+        public static SettingsModels.DisplayFlags GridBubbleFlags => AnnotationSettings;
+
         /// <summary>The progress and error service of the part's long runs.</summary>
         public static ProgressService GateChecks { get; } = new ProgressService();
 

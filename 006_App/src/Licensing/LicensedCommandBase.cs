@@ -21,6 +21,7 @@ namespace Licensing
         public UIDocument UiDocument { get; set; }
         public Document afb => Document;
         public UIDocument afc => UiDocument;
+        public UIDocument UIDocument => UiDocument;
         /// <summary>The host's main window, owner of the part's dialogs.</summary>
         public IntPtr afe => j.MainWindowHandle;
         public string[] xd8353be02a7ce0bd() => RegistryKeys.ToArray();

@@ -138,43 +138,6 @@ namespace RevitTagging
             }
         }
 
-        /// <summary>
-        /// Takes a collection of ordinary grids, filters out multi-segment grids,
-        /// and returns both lists in a pair
-        /// </summary>
-        static GridPair<List<Grid>, List<MultiSegmentGrid>> PartitionGrids(this List<Grid> grids)
-        {
-            var plainGrids = new List<Grid>();
-            var multiGrids = new List<MultiSegmentGrid>();
-
-            if (grids.Count == 0)
-            {
-                var emptyPair = new GridPair<List<Grid>, List<MultiSegmentGrid>>();
-                emptyPair.SetFirst(plainGrids);
-                emptyPair.SetSecond(multiGrids);
-                return emptyPair;
-            }
-
-            // The collector scans the whole document, so every multi-segment grid is considered,
-            // not just those whose segments were passed in.
-            var allMultiGrids = new FilteredElementCollector(grids[0].Document)
-                     .OfClass(typeof(MultiSegmentGrid))
-                     .Cast<MultiSegmentGrid>()
-                     .ToList();
-            // Segment ids of all multi-segment grids are excluded from the plain list so their
-            // bubbles are driven per chain rather than per segment.
-            var excluded = new HashSet<long>(allMultiGrids.SelectMany(m => m.GetGridIds()).Select(id => id.Value));
-            plainGrids = grids.Where(g => !excluded.Contains(g.Id.Value)).ToList();
-            var included = new HashSet<long>(grids.Select(g => g.Id.Value));
-            // A multi-segment grid is returned once if any of its segments was in the input, even
-            // when only one segment was selected.
-            multiGrids = allMultiGrids.Where(m => m.GetGridIds().Any(id => included.Contains(id.Value))).ToList();
-
-            var pair = new GridPair<List<Grid>, List<MultiSegmentGrid>>();
-            pair.SetFirst(plainGrids);
-            pair.SetSecond(multiGrids);
-            return pair;
-        }
 
         public static void OpenStoredSettings()
         {

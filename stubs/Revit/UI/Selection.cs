@@ -83,9 +83,10 @@ namespace Autodesk.Revit.UI
 {
     public partial class UIDocument
     {
-        private Selection.Selection selection;
+        // One selection per document, as in the host: every UIDocument of a document sees it.
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Document, Selection.Selection> selections = new System.Runtime.CompilerServices.ConditionalWeakTable<Document, Selection.Selection>();
 
-        public Selection.Selection Selection => selection ?? (selection = new Selection.Selection(Document));
+        public Selection.Selection Selection => selections.GetValue(Document, document => new Selection.Selection(document));
 
         public View ActiveView { get; set; }
 

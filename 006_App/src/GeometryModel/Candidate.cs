@@ -1,0 +1,28 @@
+namespace GeometryModel
+{
+    /// <summary>
+    /// A point of the tagging engine, in the engine's length unit (metres, see
+    /// ElementHelpers.VectorConverter).
+    /// </summary>
+    public class Candidate
+    {
+        private readonly double x;
+        private readonly double y;
+        private readonly double z;
+
+        public Candidate(double x, double y, double z)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+        }
+
+        public double GetX() => x;
+        public double GetY() => y;
+        public double GetZ() => z;
+
+        /// <summary>How far the other point lies from this one along the direction.</summary>
+        public double ProjectedOffset(Candidate other, DirectionInfo direction) =>
+            (other.x - x) * direction.X + (other.y - y) * direction.Y + (other.z - z) * direction.Z;
+    }
+}
