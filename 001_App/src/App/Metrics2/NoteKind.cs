@@ -5,8 +5,8 @@ namespace App.Metrics2
   /// </summary>
   public enum NoteKind
   {
-    Value0 = 0,
-    Value1 = 1,
-    Value2 = 2,
+    Added = 0,
+    Removed = 1,
+    Modified = 2,
   }
 }
