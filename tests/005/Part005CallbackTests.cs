@@ -51,5 +51,30 @@ namespace Tests.Part005
             Assert.True(filter.AllowReference(new Reference(link) { LinkedElementId = duct.Id }, null));
             Assert.False(filter.AllowReference(new Reference(link) { LinkedElementId = wall.Id }, null));
         }
+
+        /// <summary>
+        /// Job 3, view-scoped export context: of the views walked, only the scoped one is entered
+        /// (not the active one, which the base context enters), so its view-owned elements are
+        /// recorded and another view's are not.
+        /// </summary>
+        [Fact]
+        public void ViewScopedExportRecordsOnlyTheScopedView()
+        {
+            var host = new Document("Host", "host.rvt");
+            var active = host.AddElement(new ViewPlan(host));
+            var scoped = host.AddElement(new ViewPlan(host));
+            host.ActiveView = active;
+            var wall = host.AddElement(new Wall(host));
+            var noteInActive = host.AddElement(new TextNote(host, active, XYZ.Zero, "a") { OwnerViewId = active.Id });
+            var noteInScoped = host.AddElement(new TextNote(host, scoped, XYZ.Zero, "b") { OwnerViewId = scoped.Id });
+
+            var context = new App.Collections2.ViewScopedExportContext(host, null, scoped);
+            new CustomExporter(host, context).Export(new List<ElementId> { active.Id, scoped.Id });
+
+            var recorded = context.GetDocumentElementMap()[host];
+            Assert.Contains(wall.Id, recorded);
+            Assert.Contains(noteInScoped.Id, recorded);
+            Assert.DoesNotContain(noteInActive.Id, recorded);
+        }
     }
 }

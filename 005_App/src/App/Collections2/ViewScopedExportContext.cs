@@ -1,5 +1,6 @@
 using RevitExtensions;
 using Autodesk.Revit.DB;
+using LinkedExport2DContext = RevitExtensions.DocumentExportContext2D;
 
 namespace App.Collections2;
 
