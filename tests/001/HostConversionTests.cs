@@ -124,5 +124,26 @@ namespace Tests.Part001
             // The outer loop is not repeated among the holes.
             Assert.Empty(surface.Children);
         }
+
+        [Fact]
+        public void Model_curves_in_one_plane_share_a_sketch_plane_and_a_curve_elsewhere_gets_its_own()
+        {
+            var document = new Document();
+            Arc Circle(double x, double z) => Arc.Create(new XYZ(x, 0, z), 1, 0, Math.PI, XYZ.BasisX, XYZ.BasisY);
+
+            ModelCurve first, second, raised;
+            using (var transaction = new Transaction(document, "curves"))
+            {
+                transaction.Start();
+                first = RevitHelpers2.CreateModelCurve(document, Circle(0, 0));
+                second = RevitHelpers2.CreateModelCurve(document, Circle(5, 0));
+                raised = RevitHelpers2.CreateModelCurve(document, Circle(0, 3));
+                transaction.Commit();
+            }
+
+            Assert.Same(first.SketchPlane, second.SketchPlane);
+            Assert.NotSame(first.SketchPlane, raised.SketchPlane);
+            Assert.Equal(2, document.Elements.OfType<SketchPlane>().Count());
+        }
     }
 }
