@@ -145,5 +145,33 @@ namespace Tests.Part001
             Assert.NotSame(first.SketchPlane, raised.SketchPlane);
             Assert.Equal(2, document.Elements.OfType<SketchPlane>().Count());
         }
+
+        [Fact]
+        public void A_family_type_is_placed_by_its_placement_kind_on_the_level_at_or_below_the_point()
+        {
+            var document = new Document();
+            document.AddElement(new Level(document) { Elevation = 0 });
+            var upper = document.AddElement(new Level(document) { Elevation = 10 });
+            var family = document.AddElement(new Family(document) { FamilyPlacementType = FamilyPlacementType.OneLevelBased });
+            var symbol = document.AddElement(new FamilySymbol(document) { Family = family });
+
+            // Facing along Y: the instance is turned a quarter about its vertical.
+            var facing = Transform.Identity;
+            facing.BasisX = XYZ.BasisY;
+            facing.BasisY = -XYZ.BasisX;
+            var transaction = new Transaction(document, "place");
+            transaction.Start();
+            FamilyInstance instance = RevitHelpers2.PlaceFamilyInstance(document, symbol, new XYZ(5, 2, 12), facing);
+
+            Assert.True(symbol.IsActive);
+            Assert.Equal(upper.Id, instance.LevelId);
+            Assert.True(((LocationPoint)instance.Location).Point.IsAlmostEqualTo(new XYZ(5, 2, 12)));
+            Assert.True(instance.HandOrientation.IsAlmostEqualTo(XYZ.BasisY));
+
+            // A view-based type is not placed from a model point.
+            family.FamilyPlacementType = FamilyPlacementType.ViewBased;
+            Assert.Null(RevitHelpers2.PlaceFamilyInstance(document, symbol, new XYZ(0, 0, 0)));
+            transaction.Commit();
+        }
     }
 }

@@ -88,21 +88,6 @@ namespace RevitExtensions
                 return entity.GetType().GetCategories();
         }
 
-        public static HashSet<BuiltInCategory> GetCategories(this Type type)
-        {
-            HashSet<BuiltInCategory> var = new HashSet<BuiltInCategory>();
-            foreach (Type supportedType in CategoriesByType.Keys)
-            {
-                // The test runs in the assignable-from direction, so a base type or interface
-                // collects the categories of every registered type that derives from it.
-                if (type.IsAssignableFrom(supportedType))
-                {
-                    foreach (BuiltInCategory bic in CategoriesByType[supportedType])
-                        var.Add(bic);
-                }
-            }
-            return var;
-        }
 
         /// <summary>
         /// Lookup is a linear scan of the label dictionary. If several categories share a label,

@@ -268,14 +268,6 @@ namespace RevitExtensions
 					return StructuralMaterialType.Undefined;
 			}
 		}
-		public static StructuralType GetStructuralType(this BuiltInCategory category)
-		{
-			StructuralType type = StructuralType.NonStructural;
-			if(GetCategories(typeof(ShipmentRecord)).Contains(category)) type = StructuralType.Column;
-			else if(GetCategories(typeof(ReportRecord)).Contains(category)) type = StructuralType.Brace;
-			else if(GetCategories(typeof(IPivotBinding)).Contains(category)) type = StructuralType.Beam;
-			return type;
-		}
 		public static string ToFormattedId(this ElementId id)
 		{
 			return string.Format(CultureInfo.InvariantCulture,"[ElemId_{0}]",GetIntegerId(id));

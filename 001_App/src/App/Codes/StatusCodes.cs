@@ -45,7 +45,9 @@ namespace App.Codes
 		Item10,
 		Item11,
 		Item12,
-		Item13
+		Item13,
+		// A caller's name (not in the source): the first free slot.
+		Center = Item0
 	}
 
 	/// <summary>

@@ -9,5 +9,7 @@ namespace App.Models3
     Value1 = 1,
     Value2 = 2,
     Value3 = 3,
+    // Callers' names (not in the source): an unset kind is None.
+    None = Value0,
   }
 }

@@ -25,5 +25,7 @@ namespace App.Models4
     Value17 = 17,
     Value18 = 18,
     Value19 = 19,
+    // Callers' names (not in the source): an unset code is Default.
+    Default = Value0,
   }
 }

@@ -16,5 +16,7 @@ namespace App.Models4
     Value8 = 8,
     Value9 = 9,
     Value10 = 10,
+    // Callers' names (not in the source): an unset role is Default.
+    Default = Value0,
   }
 }

@@ -12,5 +12,7 @@ namespace App.Network
     Value4 = 4,
     Value5 = 5,
     Value6 = 6,
+    // Callers' names (not in the source): an unset grade is Default.
+    Default = Value0,
   }
 }

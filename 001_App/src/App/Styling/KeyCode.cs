@@ -19,5 +19,21 @@ namespace App.Styling
     Value11 = 11,
     Value12 = 12,
     Value13 = 13,
+    // Callers' obfuscated names, in the obfuscator's sequence (aci, acJ, acj, acK, ... acP: the
+    // fourteen slots in order, as App.Curves.NodeKind's OP, Op, OQ ...).
+    aci = Value0,
+    acJ = Value1,
+    acj = Value2,
+    acK = Value3,
+    ack = Value4,
+    acL = Value5,
+    acl = Value6,
+    acM = Value7,
+    acm = Value8,
+    acN = Value9,
+    acn = Value10,
+    acO = Value11,
+    aco = Value12,
+    acP = Value13,
   }
 }
