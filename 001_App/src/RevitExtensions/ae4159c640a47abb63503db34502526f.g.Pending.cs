@@ -1,0 +1,115 @@
+// Members of ae4159c640a47abb63503db34502526f.g.cs moved out unchanged: they do not compile yet (see the README,
+// Part 001); the rest of the file builds. This file stays out of the build.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using App.Contracts3;
+using App.Geometry;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Structure;
+using Autodesk.Revit.DB.Structure.StructuralSections;
+using ChartModel;
+using ChartSvgExport;
+using Diagnostics;
+using Geometry;
+using Model;
+using Options;
+using Shared.Codes;
+
+namespace RevitExtensions
+{
+    public static partial class ElementExtensions
+    {
+		public static TripleHolder<XYZ, XYZ, double> GetClosestPointsBetweenCurves(this Curve curve, Curve other)
+		{
+			LineSegment firstLine = ElementConverters.ToCurveData(curve) as LineSegment;
+			LineSegment secondLine = ElementConverters.ToCurveData(other) as LineSegment;
+			if(firstLine != null && secondLine != null && GeometryExtensions3.CompareDirection(firstLine, secondLine, 1e-06) == 1)
+			{
+				PairHolder<Vector3D, Vector3D> points = GeometryExtensions.ClosestPoints(firstLine, secondLine, 1e-06);
+				XYZ firstPoint = ElementConverters.ToXyz(points.First);
+				XYZ secondPoint = ElementConverters.ToXyz(points.Second);
+				return new TripleHolder<XYZ, XYZ, double> { First = firstPoint, Second = secondPoint, Third = firstPoint.DistanceTo(secondPoint) };
+			}
+			IList<ClosestPointsPairBetweenTwoCurves> pairs = new List<ClosestPointsPairBetweenTwoCurves>();
+            try
+            {
+                curve.ComputeClosestPoints(other, true, true, false, out pairs);
+            }
+            catch
+            {
+                return null;
+            }
+			ClosestPointsPairBetweenTwoCurves pair = pairs.FirstOrDefault();
+			return new TripleHolder<XYZ, XYZ, double> { First = pair.XYZPointOnFirstCurve, Second = pair.XYZPointOnSecondCurve, Third = pair.Distance };
+		}
+
+		public static List<SeriesCollection> ToColoredMeshes(this Element element, Autodesk.Revit.DB.Options options, ConfigRoot config = null)
+		{
+			if(element == null) return null;
+			List<SeriesCollection> result = new List<SeriesCollection>();
+			foreach(Face face in GetFaces(element, options, config))
+			{
+				SeriesCollection series = SvgHelpers.ToChartModel(ElementConverters.ToMeshData(face.Triangulate(GetDetailLevelScale(options.DetailLevel))));
+				System.Drawing.Color color = GetFaceColor(face, element.Document);
+				foreach(PointStyle point in series.Points)
+				{
+					point.PointColor = color;
+				}
+				result.Add(series);
+			}
+			foreach(Curve curve in GetGeometryCurves(element, options, config, false))
+			{
+				SeriesCollection series = SvgHelpers.ToChartModel(ElementConverters.CurveToMeshData(curve));
+				System.Drawing.Color color = GetCurveColor(curve, element.Document);
+				foreach(PointStyle point in series.Points)
+				{
+					point.PointColor = color;
+				}
+				result.Add(series);
+			}
+			result.AddRange(GetElementGeometry(element, options, config).Where(go => go is Mesh).Cast<Mesh>().Select(mesh => SvgHelpers.ToChartModel(ElementConverters.ToMeshData(mesh))));
+			return result;
+		}
+
+		public static Space FindContainingSpace(this Element element, IEnumerable<Space> spaces, bool flag = false)
+		{
+			if(element == null) return null;
+			Space space = element as Space;
+			if(space != null) return space;
+			FamilyInstance instance = element as FamilyInstance;
+			if(instance != null && instance.Space != null) return instance.Space;
+			if(spaces == null)
+			{
+				Document document = element.Document;
+				spaces = new FilteredElementCollector(document).OfClass(typeof(SpatialElement)).OfType<Space>().ToList();
+			}
+			else
+			{
+				DocumentTransforms = spaces.GroupBy(s => s.Document).Where(grp => grp.Key.IsLinked).ToDictionary(grp => grp.Key,grp => ((Instance)FindLinkInstanceOfActiveDocument(grp.Key)).GetTotalTransform());
+			}
+			XYZ point = GetCenterPoint(element, flag);
+			if(point == null) return null;
+			Transform transform = element.Document.IsLinked ? ((Instance)FindLinkInstanceOfActiveDocument(element.Document)).GetTotalTransform() : Transform.Identity;
+			if(!transform.IsIdentity) point = transform.OfPoint(point);
+			foreach(Space candidate in spaces)
+			{
+				if(IsPointInLinkedSpace(point, candidate)) return candidate;
+			}
+			return null;
+		}
+
+		public static IEnumerable<Type> GetImplicitConversionTargets(this Type type)
+		{
+			if(TypeRelations.ContainsKey(type)) return TypeRelations[type];
+			Type enumerableType = typeof(IEnumerable<>).MakeGenericType(type);
+			HashSet<Type> targets = new HashSet<Type>(GetDescriptorMethodCache().Where(m => m.Key.Item1 == enumerableType && m.Key.Item2 != type).Select(kvp => kvp.Key.Item2));
+			TypeRelations.Add(type, targets);
+			return targets;
+		}
+    }
+}
