@@ -12,6 +12,7 @@ using Geometry;
 using Geometry.Sections;
 using Options;
 using Resources;
+using Mapping;
 
 
 namespace RevitExtensions {
