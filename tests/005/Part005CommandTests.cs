@@ -59,6 +59,57 @@ namespace Tests.Part005
         }
 
         /// <summary>
+        /// Job 1, fire dampers and collars: where the duct passes through the rated wall a fitting of
+        /// the damper type is placed at the middle of the piece inside the wall (the duct is broken
+        /// there and joined again through it), recorded with the wall as its host.
+        /// </summary>
+        [Fact]
+        public void FireDamperIsPlacedInTheMiddleOfTheDuctPieceInsideTheWall()
+        {
+            var doc = new Document("dampers");
+            var type = doc.AddElement(new DuctType(doc) { Name = "Rect", Shape = ConnectorProfileType.Rectangular });
+            var duct = AddDuct(doc, type, XYZ.Zero, new XYZ(20, 0, 0));
+            var wall = doc.AddElement(new Wall(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_Walls) });
+            XYZ[] corners = { new XYZ(9, -5, -5), new XYZ(10, -5, -5), new XYZ(10, 5, -5), new XYZ(9, 5, -5) };
+            var profile = CurveLoop.Create(corners.Select((c, k) => (Curve)Line.CreateBound(c, corners[(k + 1) % 4])).ToList());
+            wall.Geometry = new GeometryElement(new GeometryObject[] { GeometryCreationUtilities.CreateExtrusionGeometry(new[] { profile }, XYZ.BasisZ, 10) });
+            var family = doc.AddElement(new Family(doc) { FamilyPlacementType = FamilyPlacementType.OneLevelBased });
+            var damper = doc.AddElement(new FamilySymbol(doc) { Family = family, Name = "Damper" });
+
+            var placed = doc.PlaceFamilyInstances(duct, new System.Collections.Generic.List<Element> { wall }, damper, out var hosts, out var messages, Options.ExportFormat.Duct2);
+
+            var fitting = Assert.Single(placed);
+            Assert.NotNull(fitting);
+            Assert.Equal(damper.Id, fitting.GetTypeId());
+            Assert.True(new XYZ(9.5, 0, 0).IsAlmostEqualTo(((LocationPoint)fitting.Location).Point));
+            Assert.Same(wall, Assert.Single(hosts));
+            Assert.Equal("GetString2167", Assert.Single(messages));
+        }
+
+        /// <summary>
+        /// Job 1, insulation check: which insulation an element takes is decided by kind, pipes
+        /// (and pipe fittings) before ducts (and duct fittings); anything else takes none. (The
+        /// thickness lookup reads the size through a class with a WPF field, which does not load
+        /// under Mono.)
+        /// </summary>
+        [Fact]
+        public void InsulationKindIsPipeOrDuctByClassAndCategory()
+        {
+            var doc = new Document("insulation");
+            var duct = doc.AddElement(new Duct(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_DuctCurves) });
+            var pipe = doc.AddElement(new Autodesk.Revit.DB.Plumbing.Pipe(doc));
+            var pipeFitting = doc.AddElement(new FamilyInstance(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_PipeFitting) });
+            var ductFitting = doc.AddElement(new FamilyInstance(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_DuctFitting) });
+            var wall = doc.AddElement(new Wall(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_Walls) });
+
+            Assert.Equal(Options.ExportFormat.Value3, duct.ClassifyInsulationKind());
+            Assert.Equal(Options.ExportFormat.Value4, pipe.ClassifyInsulationKind());
+            Assert.Equal(Options.ExportFormat.Value4, pipeFitting.ClassifyInsulationKind());
+            Assert.Equal(Options.ExportFormat.Value3, ductFitting.ClassifyInsulationKind());
+            Assert.Equal(Options.ExportFormat.Value0, wall.ClassifyInsulationKind());
+        }
+
+        /// <summary>
         /// Job 1, reference levels: the level an element stands on is its own level, else the first
         /// single-level parameter that holds a level (one with a value before one without), else its
         /// base level; the reference-level tools read and reassign elements by it.
@@ -82,6 +133,32 @@ namespace Tests.Part005
             Assert.Same(first, RevitExtensions.ElementExtensions2.GetElementLevel(byParameter));
             Assert.Same(ground, RevitExtensions.ElementExtensions2.GetElementLevel(column));
             Assert.Equal(first.Id, RevitExtensions.ElementExtensions2.FindFamilyLevelParameter(column).AsElementId());
+        }
+
+        /// <summary>
+        /// Job 1, command attributes: the start's dispatcher reads 005's pick filters
+        /// ([Category] = Annotations5.ElementGroupAttribute) on the parameter they name, so every
+        /// element parameter of the MEP commands gets its category set.
+        /// </summary>
+        [Fact]
+        public void PickFiltersNameTheCommandsElementParameters()
+        {
+            var elements = new[] { typeof(Document), typeof(System.Collections.Generic.List<Element>) };
+            var parameters = new[]
+            {
+                typeof(ElementQueries).GetMethod("ExportConnectedPath").GetParameters()[0],
+                typeof(ElementQueries).GetMethod("ExportConnectedPath").GetParameters()[1],
+                typeof(ElementQueries).GetMethod("PlaceFireDampers", elements).GetParameters()[1],
+                typeof(ElementQueries).GetMethod("PlaceFireCollars", elements).GetParameters()[1],
+                typeof(ElementQueries).GetMethod("CheckPipeInsulation", elements).GetParameters()[1],
+                typeof(ElementQueries).GetMethod("PlanDuctInsulation", elements).GetParameters()[1],
+                typeof(ElementQueries).GetMethod("PlanPipeInsulation", elements).GetParameters()[1],
+                typeof(ElementQueries).GetMethod("PlanDuctInsulationApply", elements).GetParameters()[1],
+            };
+            // The rule of RibbonHelpers.GetParameterCategorySet (which binds dynamically over WPF
+            // signatures and does not run under Mono).
+            foreach (var parameter in parameters)
+                Assert.Contains(System.Reflection.CustomAttributeExtensions.GetCustomAttributes<Annotations5.ElementGroupAttribute>(parameter.Member), a => a.GroupName == parameter.Name);
         }
     }
 }
