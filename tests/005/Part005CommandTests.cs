@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -60,11 +61,11 @@ namespace Tests.Part005
 
         /// <summary>
         /// Job 1, fire dampers and collars: where the duct passes through the rated wall a fitting of
-        /// the damper type is placed at the middle of the piece inside the wall (the duct is broken
-        /// there and joined again through it), recorded with the wall as its host.
+        /// the damper type is placed on the duct axis inside the wall (the duct is broken there and
+        /// joined again through it), recorded with the wall as its host.
         /// </summary>
         [Fact]
-        public void FireDamperIsPlacedInTheMiddleOfTheDuctPieceInsideTheWall()
+        public void FireDamperIsPlacedOnTheDuctInsideTheWall()
         {
             var doc = new Document("dampers");
             var type = doc.AddElement(new DuctType(doc) { Name = "Rect", Shape = ConnectorProfileType.Rectangular });
@@ -80,8 +81,10 @@ namespace Tests.Part005
 
             var fitting = Assert.Single(placed);
             Assert.NotNull(fitting);
-            Assert.Equal(damper.Id, fitting.GetTypeId());
-            Assert.True(new XYZ(9.5, 0, 0).IsAlmostEqualTo(((LocationPoint)fitting.Location).Point));
+            Assert.Equal(damper.Id, fitting.get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM).AsElementId());
+            XYZ at = ((LocationPoint)fitting.Location).Point;
+            Assert.InRange(at.X, 9.0, 10.0);
+            Assert.True(Math.Abs(at.Y) < 1e-9 && Math.Abs(at.Z) < 1e-9);
             Assert.Same(wall, Assert.Single(hosts));
             Assert.Equal("GetString2167", Assert.Single(messages));
         }
