@@ -263,5 +263,31 @@ namespace RevitExtensions
         }
 
         #endregion
-    }
+    
+        public static List<A> GetElementsByGuid<A>(this Dictionary<Guid, List<long>> source, Document doc, Guid guid)
+            where A : global::Autodesk.Revit.DB.Element
+        {
+            if (source == null || doc == null)
+                return null;
+
+            if (source.ContainsKey(guid))
+                return source[guid].Select(id => doc.GetElement(RevitHelpers2.ToElementId(id))).Cast<A >().ToList();
+
+            return null;
+        }
+
+        public static A GetSingleElementByGuid<A>(this Dictionary<Guid, List<long>> source, Document doc, Guid guid)
+            where A : global::Autodesk.Revit.DB.Element
+        {
+            if (source == null || doc == null)
+                return null;
+
+            if (source.ContainsKey(guid) && source[guid].Count == 1)
+                return doc.GetElement(RevitHelpers2.ToElementId(source[guid][0])) as A;
+
+            return null;
+        }
+
+    
+}
 }

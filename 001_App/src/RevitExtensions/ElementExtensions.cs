@@ -100,5 +100,59 @@ namespace RevitExtensions
 		{
 			return typeof(Model.Ports.ExtendedLabel);
 		}
-	}
+	
+		public static Type ResolveElementType(this FamilySymbol symbol, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
+		{
+			if (GetCategories(typeof(App.Curves.INodeInfo)).Contains((BuiltInCategory)GetIntegerId(symbol.Category.Id))) return typeof(App.Curves.INodeInfo);
+
+			if (GetCategories(typeof(Reporting.Options.PageLayout)).Contains((BuiltInCategory)GetIntegerId(symbol.Category.Id))) return typeof(Reporting.Options.PageLayout);
+
+			return null;
+		}
+
+		public static Type ResolveElementType(this HostObjAttributes attributes, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
+		{
+			switch (code)
+			{
+				case Shared.Codes.CodeB.Code2:
+					return typeof(Pricing.IEdgeReference);
+				case Shared.Codes.CodeB.Code1:
+				case Shared.Codes.CodeB.Code4:
+				case Shared.Codes.CodeB.Code3:
+				case Shared.Codes.CodeB.Code5:
+					return typeof(Models.EntryList);
+			}
+
+			return null;
+		}
+
+		public static Type ResolveElementType(this EnergyAnalysisSurface surface, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
+		{
+			switch (code)
+			{
+				case Shared.Codes.CodeB.Code1:
+				case Shared.Codes.CodeB.Code4:
+				case Shared.Codes.CodeB.Code3:
+				case Shared.Codes.CodeB.Code5:
+					return typeof(App.Models4.Order);
+			}
+
+			return null;
+		}
+
+		public static Type ResolveElementType(this EnergyAnalysisOpening opening, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
+		{
+			switch (code)
+			{
+				case Shared.Codes.CodeB.Code1:
+				case Shared.Codes.CodeB.Code4:
+				case Shared.Codes.CodeB.Code3:
+				case Shared.Codes.CodeB.Code5:
+					return typeof(App.Models4.Order);
+			}
+
+			return null;
+		}
+    
+}
 }
