@@ -93,5 +93,19 @@ namespace Tests.Part001
             moved.Transform = Transform.CreateRotation(XYZ.BasisZ, 0.5);
             Assert.False(box.BoxesOverlap(moved, 10));
         }
+
+        [Fact]
+        public void ElementsByGuidAreFoundOnlyWhenTheGuidNamesOneElement()
+        {
+            var doc = new Document("Host", "host.rvt");
+            var wall = doc.AddElement(new Wall(doc));
+            var other = doc.AddElement(new Wall(doc));
+            System.Guid one = System.Guid.NewGuid(), two = System.Guid.NewGuid();
+            var source = new Dictionary<System.Guid, List<long>> { [one] = new List<long> { wall.Id.Value }, [two] = new List<long> { wall.Id.Value, other.Id.Value } };
+            Assert.Same(wall, source.GetSingleElementByGuid<Wall>(doc, one));
+            Assert.Null(source.GetSingleElementByGuid<Wall>(doc, two));
+            Assert.Equal(2, source.GetElementsByGuid<Wall>(doc, two).Count);
+            Assert.Null(source.GetElementsByGuid<Wall>(doc, System.Guid.NewGuid()));
+        }
     }
 }
