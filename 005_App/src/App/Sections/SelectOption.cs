@@ -16,6 +16,7 @@ namespace App.Sections
 			this.hint = hint;
 			this.isSelected = isSelected;
 		}
+		public virtual string Name => Label;
 		public virtual string Label
 		{
 			get

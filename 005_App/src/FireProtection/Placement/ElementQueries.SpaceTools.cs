@@ -1,0 +1,25 @@
+// Missing members of the space tools written from their callers (ElementQueries.4.cs, .11.cs) and
+// part 001's twin (App/ReferenceLevels/ElementHelpers.3.cs, .8.cs): decompiler-named lambdas and the
+// colour conversion of the space colour overrides.
+using RoomData;
+
+namespace FireProtection.Placement
+{
+    public static partial class ElementQueries
+    {
+        /// <summary>A row whose difference is set and not zero (a value that changed).</summary>
+        private static bool HasChangedValue(ElementStyle style) => style.Suffix != null && style.Suffix != "0";
+
+        /// <summary>A property name as the band names are matched against it (lower case).</summary>
+        private static string Normalize(string name) => name.ToLowerInvariant();
+    }
+}
+
+namespace RevitExtensions
+{
+    public static partial class ElementBuilders
+    {
+        /// <summary>A settings colour as a host colour.</summary>
+        public static Autodesk.Revit.DB.Color x1b669893080fe7f4(System.Drawing.Color color) => ElementConverters.ToRevitColor(color);
+    }
+}
