@@ -29,12 +29,10 @@ namespace Diagnostics
         // The add-in's assemblies, types and methods.
 
         /// <summary>
-        /// This assembly and the loaded assemblies that reference it, among them the add-in's other
-        /// parts beside it (loaded here, as nothing else loads a part without an application).
+        /// This assembly and the loaded assemblies that reference it.
         /// </summary>
         public static List<Assembly> GetLibraryAssemblies()
         {
-            Logger.FindAssemblies(null, "*_App.dll");
             Assembly own = typeof(Cloner).Assembly;
             string ownName = own.GetName().Name;
             return AppDomain.CurrentDomain.GetAssemblies()
