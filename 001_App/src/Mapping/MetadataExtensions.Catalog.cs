@@ -94,5 +94,55 @@ namespace Mapping
             SerializablePropertyCache.Add(j, properties);
             return properties;
         }
+
+        public static string GetName(this IEntity j)
+        {
+            var name = j != null ? GetEntry(j)?.Source : null;
+            if (string.IsNullOrWhiteSpace(name) && j is ISpan span)
+                name = span.Begin.Text;
+            return name;
+        }
+
+        /// <summary>
+        /// Returns -1 when there is no entity or no record entry. Otherwise the entry's Size is
+        /// returned.
+        /// </summary>
+        public static long GetSequenceNumber(this IEntity j)
+        {
+            if (j == null) return -1;
+            var entry = GetEntry(j);
+            if (entry != null) return entry.Size;
+            return -1;
+        }
+
+        /// <summary>
+        /// A separator at position 0, or no separator at all, gives null. Otherwise the text before
+        /// it is returned, trimmed.
+        /// </summary>
+        public static string GetPrefixText(this string j)
+        {
+            if (string.IsNullOrWhiteSpace(j)) return null;
+            var index = j.IndexOf(StringTable.Text312());
+            if (index <= 0) return null;
+            return j.Substring(0, index).Trim();
+        }
+
+        /// <summary>
+        /// Only the first separator counts, and everything after it is returned. Like
+        /// GetPrefixText, the code assumes the separator is one character long.
+        /// </summary>
+        public static string GetSuffixText(this string j)
+        {
+            if (string.IsNullOrWhiteSpace(j)) return null;
+            var index = j.IndexOf(StringTable.Text312());
+            if (index <= 0) return null;
+            return j.Substring(index + 1).Trim();
+        }
+
+        public static RecordEntry GetEntry(this IEntity j)
+        {
+            return j?.Origin?.FirstOrDefault(x => x is RecordEntry) as RecordEntry;
+        }
+
     }
 }

@@ -34,14 +34,6 @@ namespace Mapping
 {
     public static partial class MetadataExtensions
     {
-        public static string GetName(this IEntity j)
-        {
-            var name = j != null ? GetEntry(j)?.Source : null;
-            if (string.IsNullOrWhiteSpace(name) && j is ISpan span)
-                name = span.Begin.Text;
-            return name;
-        }
-
         /// <summary>
         /// Returns the file name from the first file-information block whose type element has the
         /// expected value. The namespace comes from a root attribute, and the result is null when
@@ -185,18 +177,6 @@ namespace Mapping
         }
 
         /// <summary>
-        /// Returns -1 when there is no entity or no record entry. Otherwise the entry's Size is
-        /// returned.
-        /// </summary>
-        public static long GetSequenceNumber(this IEntity j)
-        {
-            if (j == null) return -1;
-            var entry = GetEntry(j);
-            if (entry != null) return entry.Size;
-            return -1;
-        }
-
-        /// <summary>
         /// Builds one text value for each tag of the entry, with the entry's name as text. A null
         /// filter takes every tag. When the entry has no prefix, the result is null rather than an
         /// empty table.
@@ -241,34 +221,10 @@ namespace Mapping
             return GetEntry(j)?.Target;
         }
 
-        /// <summary>
-        /// A separator at position 0, or no separator at all, gives null. Otherwise the text before
-        /// it is returned, trimmed.
-        /// </summary>
-        public static string GetPrefixText(this string j)
-        {
-            if (string.IsNullOrWhiteSpace(j)) return null;
-            var index = j.IndexOf(StringTable.Text312());
-            if (index <= 0) return null;
-            return j.Substring(0, index).Trim();
-        }
-
         public static string GetSuffix(this IEntity j)
         {
             if (j == null) return null;
             return GetEntry(j)?.Reference;
-        }
-
-        /// <summary>
-        /// Only the first separator counts, and everything after it is returned. Like
-        /// GetPrefixText, the code assumes the separator is one character long.
-        /// </summary>
-        public static string GetSuffixText(this string j)
-        {
-            if (string.IsNullOrWhiteSpace(j)) return null;
-            var index = j.IndexOf(StringTable.Text312());
-            if (index <= 0) return null;
-            return j.Substring(index + 1).Trim();
         }
 
         /// <summary>
@@ -408,11 +364,6 @@ namespace Mapping
             if (record == null)
                 Logger.Error(StringTable.CachedString1955() + j.GetType().FullName + StringTable.CachedString1956());
             return record;
-        }
-
-        public static RecordEntry GetEntry(this IEntity j)
-        {
-            return j?.Origin?.FirstOrDefault(x => x is RecordEntry) as RecordEntry;
         }
 
         public static KeyValueItem FindItemByName(this IEntity j, string k)

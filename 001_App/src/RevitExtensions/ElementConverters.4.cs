@@ -590,5 +590,33 @@ namespace RevitExtensions
         #endregion
 
         #endregion
+
+        public static FamilySymbol ResolveFamilySymbol(
+            this AbstractTypeRule w,
+            Document x,
+            IEnumerable<BuiltInCategory> y = null,
+            ConfigRoot aa = null,
+            Dictionary<Guid, List<long>> ab = null
+        )
+        {
+            if (w == null || x == null)
+                return null;
+            // Types found in the cache for this GUID are returned without re-applying properties.
+            var elementAe = ElementExtensions.GetSingleElementByGuid<FamilySymbol>(ab, x, w.Id);
+            if (elementAe != null)
+                return elementAe;
+
+            aa = ModelExtensions.EnsureRoot(aa);
+            elementAe = ElementExtensions.FindTypeInCategories(w, x, y, aa) as FamilySymbol;
+            if (elementAe == null)
+                return null;
+
+            // Properties are applied to the found type itself, so repeated calls with different
+            // records change one shared type.
+            PointTransforms.WithOtherProperties(elementAe, w, aa);
+            PointTransforms.TryAddToCache(ab, w, elementAe);
+            return elementAe;
+        }
+
     }
 }

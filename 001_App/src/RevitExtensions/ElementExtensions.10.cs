@@ -119,38 +119,6 @@ namespace RevitExtensions
             }
         }
 
-        /// <summary>
-        /// First looks in the document for a family with the description's name, limited to the
-        /// given categories when any valid ones are given. If none is found and a source is given,
-        /// it tries to load the family, trying valid categories in order until one loads. A blank
-        /// description or null document gives null.
-        /// </summary>
-        public static Family FindFamily(this Model.Ports.TextValueList materialModel, Document skinModelGeneratorRevitDoc, IEnumerable<BuiltInCategory> builtinCategories, Options.DeviceState offset = null)
-        {
-            if (!(materialModel != null && !string.IsNullOrWhiteSpace(materialModel.Description)) || skinModelGeneratorRevitDoc == null) return null;
-            var familyCollector = new FilteredElementCollector(skinModelGeneratorRevitDoc).OfClass(typeof(Family));
-            // INVALID entries are dropped. If only INVALID entries remain, the filter is skipped
-            // and every family is searched.
-            if (builtinCategories != null && builtinCategories.Any(builtinCategory => builtinCategory != BuiltInCategory.INVALID))
-                familyCollector = familyCollector.WherePasses(new LogicalOrFilter(builtinCategories.Where(builtinCategory => builtinCategory != BuiltInCategory.INVALID).Select<BuiltInCategory, ElementFilter>(builtinCategory => new ElementCategoryFilter(builtinCategory)).ToList()));
-            var matchFamily = familyCollector.FirstOrDefault(ele => ele.Name == materialModel.Description) as Family;
-            if (matchFamily != null) return matchFamily;
-            if (offset != null)
-            {
-                if (builtinCategories != null && builtinCategories.Any(builtinCategory => builtinCategory != BuiltInCategory.INVALID))
-                {
-                    foreach (var builtInCategory in builtinCategories)
-                    {
-                        if (builtInCategory == BuiltInCategory.INVALID) continue;
-                        matchFamily = FamilyLoaderExtensions.LoadFamilyFromSource(offset, skinModelGeneratorRevitDoc, GetCategoryLabel(builtInCategory), materialModel.Description);
-                        if (matchFamily != null) return matchFamily;
-                    }
-                }
-                else return FamilyLoaderExtensions.LoadFamilyFromSource(offset, skinModelGeneratorRevitDoc, null, materialModel.Description);
-            }
-            return null;
-        }
-
         public static object GetParameterValue(this Parameter parameter)
         {
             return GetParameterValue2(parameter);

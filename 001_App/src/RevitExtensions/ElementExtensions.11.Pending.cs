@@ -33,61 +33,6 @@ namespace RevitExtensions
             return null;
         }
 
-        public static Element ResolveElement(this IEntity item, Document doc,
-        ConfigRoot config, bool findIfMissing = false)
-        {
-            if (item == null)
-            {
-                Logger.Error(StringTable.CachedString1101());
-
-                return null;
-            }
-
-            if (doc == null)
-            {
-                Logger.Error(StringTable.CachedString1102());
-
-                return null;
-            }
-
-            config = ModelExtensions.EnsureRoot(config);
-
-            Element result_sample = null;
-
-            IdentityRecord identity = Cloner.ConvertTo<IdentityRecord>(item, null);
-
-
-            // An id of -1 means the record holds no direct reference; in that case the element is
-            // searched for only when findIfMissing is set.
-            if (identity != null && identity.Id != -1)
-            {
-                Document linked_doc = doc;
-
-                // A non-blank name means the id belongs to a linked model. If no link instance
-                // with that name is found, or its document is not loaded, the method logs an error
-                // and returns null instead of looking in the host document.
-                if (!string.IsNullOrWhiteSpace(identity.Name))
-                {
-                    var li = FindLinkInstanceByName(doc, identity.Name);
-
-                    linked_doc = li?.GetLinkDocument();
-
-                    if (linked_doc == null)
-                    {
-                        Logger.Error(StringTable.CachedString1104());
-
-                        return null;
-                    }
-                }
-
-                result_sample = linked_doc.GetElement(ElementConverters.ToElementId(identity.Id));
-            }
-            else if (findIfMissing)
-                result_sample = FamilyLoaderExtensions.FindElementForItem(item, doc, config);
-
-            return result_sample;
-        }
-
         public static IdentityRecord GetHostReference(this FamilyInstance famInst)
         {
             var father = famInst?.Host;

@@ -70,65 +70,6 @@ namespace RevitExtensions
             return null;
         }
 
-        public static HashSet<BuiltInCategory> GetCategories(this TextValueList list, bool caseSensitive = true)
-        {
-            // Names that don't match any category map to INVALID, and the HashSet keeps at most
-            // one of them. A null list or null Values gives null, not an empty set.
-            return list?.Values?.Select(x => x.Text.ParseCategory(caseSensitive)).ToHashSet();
-        }
-
-        public static HashSet<BuiltInCategory> GetCategories(this IEntity entity, bool caseSensitive = true)
-        {
-            // An entity whose name is itself a category label maps to just that category.
-            // Otherwise its categories come from its runtime type.
-            var builtInCategory = entity.GetName().ParseCategory(caseSensitive);
-            if (builtInCategory != BuiltInCategory.INVALID)
-                return new HashSet<BuiltInCategory>() { builtInCategory };
-            else
-                return entity.GetType().GetCategories();
-        }
-
-
-        /// <summary>
-        /// Lookup is a linear scan of the label dictionary. If several categories share a label,
-        /// the first one found wins. No match returns INVALID.
-        /// </summary>
-        public static BuiltInCategory ParseCategory(this string name, bool caseSensitive = true)
-        {
-            var bic = GetCategoryLabels();
-            if (caseSensitive)
-            {
-                if (bic.ContainsValue(name))
-                {
-                    var kvp = bic.FirstOrDefault(x => x.Value == name);
-                    return kvp.Key;
-                }
-            }
-            else
-            {
-                // A null name becomes a null lower-case string, which never equals any label, so
-                // the result is INVALID.
-                string lwName = name?.ToLower();
-                foreach (var kvp in bic)
-                {
-                    if (kvp.Value.ToLower() == lwName)
-                        return kvp.Key;
-                }
-            }
-
-            return BuiltInCategory.INVALID;
-
-        }
-
-        public static BuiltInCategory ParseCategory(this ISpan span, bool caseSensitive = true)
-        {
-            return span?.Begin.ParseCategory(caseSensitive) ?? BuiltInCategory.INVALID;
-        }
-
-        public static BuiltInCategory ParseCategory(this TextValue textValue, bool caseSensitive = true)
-        {
-            return textValue?.Text.ParseCategory(caseSensitive) ?? BuiltInCategory.INVALID;
-        }
 
         public static ControlFrame ConvertCableTray(this CableTray cableTray, ConfigRoot config = null)
         {
@@ -156,16 +97,5 @@ namespace RevitExtensions
             return FeatureFactory.CreateSegment(new Node(), cableTrayWidth, StringTable.Text010());
         }
 
-        public static string GetCategoryLabel(this BuiltInCategory category)
-        {
-            var bic = GetCategoryLabels();
-            foreach (var kvp in bic)
-            {
-                if (kvp.Key == category)
-                    return kvp.Value;
-            }
-
-            return null;
-        }
     }
 }

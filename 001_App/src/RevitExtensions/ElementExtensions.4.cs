@@ -398,13 +398,5 @@ namespace RevitExtensions
             return RevitHelpers2.ToElementId(result);
         }
 
-        public static ElementId GetElementIdFromReference(this App.Contracts3.IEntity ba)
-        {
-            long ho = MetadataExtensions.GetSequenceNumber(ba);
-            // A sequence number of -1 marks an entity with no stored id.
-            if (ho == -1L) return ElementId.InvalidElementId;
-            return RevitHelpers2.ToElementId(ho);
-        }
-
     }
 }

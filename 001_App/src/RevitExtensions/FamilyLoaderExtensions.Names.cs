@@ -17,8 +17,11 @@ namespace RevitExtensions
     public static partial class FamilyLoaderExtensions
     {
         public static Reference ParseStableReference(this Reference reference, Document document) => NormalizeStableReference(reference, document);
-        public static Element FindElementForItem(this ElementFilterItem item, Document document, GeometryTolerance tolerance = null) => FindElementForReference(item, document, tolerance);
-        public static Family LoadFamilyFromSource(this FamilyLibrary library, Document document, string familyName, string category) => LoadFamilyByName(library, document, familyName, category);
+        // 001's records are entities (EntityBase is the loader's ElementFilterItem); 001 hands its settings root, not a tolerance.
+        public static Element FindElementForItem(this App.Contracts3.IEntity item, Document document, Options.ConfigRoot config = null) => FindElementForReference(item as ElementFilterItem, document);
+        // 001 passes its settings' DeviceState (a FamilyLibrary when a family folder is set) and the category before the name.
+        public static Family LoadFamilyFromSource(this Options.DeviceState source, Document document, string category, string familyName) => LoadFamilyByName(source as FamilyLibrary, document, familyName, category);
+        public static FamilySymbol LoadFamilySymbolFromSource(this Options.DeviceState source, Document document, string category, string familyName, string symbolName) => LoadFamilySymbolByName(source as FamilyLibrary, document, familyName, category, symbolName);
 
         internal static void LogItemTypeName(this ElementFilterItem item) => ReportTypeFullName(item);
         internal static void LogItemTypeMismatch(this ElementFilterItem item, Type expected) => ReportTypeMismatch(item, expected);

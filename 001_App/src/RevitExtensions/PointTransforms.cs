@@ -162,6 +162,8 @@ namespace RevitExtensions
         public static void ApplyStructuralParameters(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void MapParameters(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void CopyParameters(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
+        public static void ApplyParameters(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
+        public static void WithOtherProperties(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void ApplyMaterialLink(Element material, IEntity entity) => WriteBack(material, entity);
         public static void CopyMaterialProperties(IEntity entity, Element material) { Identity(entity, material); Parameters(entity, material); }
         public static void AddSpatialDetails(Element spatialElement, IEntity entity, ConfigRoot options, Dictionary<string, List<IEntity>> cache) { Identity(entity, spatialElement); Parameters(entity, spatialElement); Put(cache, spatialElement, new[] { entity }); }
