@@ -20,7 +20,7 @@ namespace UnitConversion
 		/// </summary>
 		public static double x3b87ce7b42fcda8e(this double a)
         {
-            return UnitConverter.Convert(a / 100, ElectricConductivityUnit.SiemensPerCentimeter, ElectricConductivityUnit.SiemensPerMeter);
+            return UnitConverter.Convert(a, ElectricConductivityUnit.CentisiemensPerCentimeter, ElectricConductivityUnit.SiemensPerMeter);
         }
         /// <summary>
         /// 1 S/m is 0.3048 S/ft, since one foot is 0.3048 m.
