@@ -53,6 +53,26 @@ public class Part007GeometryTests
     }
 
     [Fact]
+    public void ABoxIsDrawnAsFourDetailLinesOnThePlanViewPlane()
+    {
+        var doc = new Document();
+        var view = doc.AddElement(new ViewPlan(doc) { Name = "Level 1", Origin = new XYZ(0, 0, 1) });
+        var box = new Anchor { Min = new Caption { X = 0, Y = 0, Z = 3 }, Max = new Caption { X = 2, Y = 1, Z = 3 } };
+
+        DetailCurveArray curves = doc.CreateRectangleCurves(box, view);
+
+        var lines = curves.Cast<DetailCurve>().Select(c => c.GeometryCurve).ToList();
+        Assert.Equal(4, lines.Count);
+        Assert.All(curves.Cast<DetailCurve>(), c => Assert.Equal(view.Id, c.OwnerViewId));
+        // Corners at Z = 3 and Z = 0 alike are projected onto the view plane (Z = 1).
+        Assert.All(lines, l => { Assert.Equal(1.0, l.GetEndPoint(0).Z, 9); Assert.Equal(1.0, l.GetEndPoint(1).Z, 9); });
+        Assert.Equal(6.0, lines.Sum(l => l.Length), 9);
+        // Nothing to draw gives null, and a line along the view direction is dropped.
+        Assert.Null(doc.CreateFromLines(new System.Collections.Generic.List<Line>(), view));
+        Assert.Equal(1, doc.CreateFromLines(new System.Collections.Generic.List<Line> { Line.CreateBound(new XYZ(0, 0, 0), new XYZ(0, 0, 2)), Line.CreateBound(XYZ.Zero, XYZ.BasisX) }, view).Size);
+    }
+
+    [Fact]
     public void ARationalQuarterCircleHasItsPointAndTangentOnTheCircle()
     {
         double w = System.Math.Sqrt(0.5);

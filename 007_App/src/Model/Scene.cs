@@ -25,7 +25,7 @@ namespace Model
         public virtual List<x22e585460b2c5857.Node> Nodes { get; set; } = new List<x22e585460b2c5857.Node>();
         public virtual List<x22e585460b2c5857.Node> Edges { get; set; } = new List<x22e585460b2c5857.Node>();
         public virtual Anchor Target { get; set; } = default!;
-        public virtual List<Segment> Zones { get; set; } = new List<Segment>();
+        public virtual List<x22e585460b2c5857.Segment> Zones { get; set; } = new List<x22e585460b2c5857.Segment>();
         public virtual Caption Caption { get; set; } = default!;
 
     }

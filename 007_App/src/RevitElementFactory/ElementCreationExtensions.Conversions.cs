@@ -16,6 +16,20 @@ namespace RevitElementFactory
 
         public static XYZ ToRevit(DirectionVector vector) => vector == null ? null : new XYZ(vector.X, vector.Y, vector.Z);
 
+        public static Line ToRevit(Segment segment) => segment == null ? null : Line.CreateBound(ToXyz(segment.Start), ToXyz(segment.End));
+
+        /// <summary>A value in internal units in the program's unit of the spec (lengths: the project's length unit).</summary>
+        public static double FromInternalUnits(double value, ForgeTypeId spec) => value * RevitExtensions.ElementExtensions.GetDisplayUnitScale(spec);
+
+        /// <summary>The line projected onto the plane; null when it shrinks to a point (a line along the normal).</summary>
+        public static Line FixHeight(this Line line, Plane plane)
+        {
+            XYZ start = Project(line.GetEndPoint(0), plane), end = Project(line.GetEndPoint(1), plane);
+            return start.IsAlmostEqualTo(end) ? null : Line.CreateBound(start, end);
+        }
+
+        private static XYZ Project(XYZ point, Plane plane) => point - plane.Normal * plane.Normal.DotProduct(point - plane.Origin);
+
         public static Plane ToRevit(BoundingBox plane) => plane == null ? null : Plane.CreateByNormalAndOrigin(ToRevit(plane.Normal), ToXyz(plane.Origin));
     }
 }

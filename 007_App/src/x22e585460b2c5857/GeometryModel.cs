@@ -84,10 +84,12 @@ namespace x22e585460b2c5857
         public virtual Caption End { get; set; }
     }
 
-    /// <summary>A curve made of pieces joined end to end (a boundary when closed).</summary>
+    /// <summary>A curve made of pieces joined end to end (a boundary when closed), then of the
+    /// straight pieces through its points.</summary>
     public class Node : CurveSegment
     {
         public virtual List<CurveSegment> Segments { get; set; } = new List<CurveSegment>();
+        public virtual List<Caption> Points { get; set; } = new List<Caption>();
     }
 
     /// <summary>A region: one outer boundary and its openings.</summary>

@@ -49,6 +49,8 @@ namespace Autodesk.Revit.DB
     {
         public FilledRegionType(Document document) : base(document) { }
         public bool IsMasking { get; set; }
+        public ElementId ForegroundPatternId { get; set; } = ElementId.InvalidElementId;
+        public ElementId BackgroundPatternId { get; set; } = ElementId.InvalidElementId;
     }
 
     public partial class FilledRegion : Element

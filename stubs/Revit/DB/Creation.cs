@@ -111,6 +111,15 @@ namespace Autodesk.Revit.Creation
             return Add(new DetailCurve(document) { GeometryCurve = geometryCurve, OwnerViewId = view.Id });
         }
 
+        /// <summary>One detail line in the view per curve of the array.</summary>
+        public DetailCurveArray NewDetailCurveArray(View view, CurveArray geometryCurveArray)
+        {
+            if (view == null || geometryCurveArray == null) throw new Autodesk.Revit.Exceptions.ArgumentNullException(view == null ? nameof(view) : nameof(geometryCurveArray));
+            var result = new DetailCurveArray();
+            foreach (Curve curve in geometryCurveArray) result.Append(NewDetailCurve(view, curve));
+            return result;
+        }
+
         /// <summary>A model line on a work plane; the curve must lie in the plane.</summary>
         public ModelCurve NewModelCurve(Curve curve, SketchPlane sketchPlane)
         {
@@ -255,6 +264,16 @@ namespace Autodesk.Revit.DB
         public bool IsEmpty => items.Count == 0;
         public void Append(ModelCurve modelCurve) => items.Add(modelCurve);
         public ModelCurve get_Item(int index) => items[index];
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public class DetailCurveArray : IEnumerable
+    {
+        private readonly List<DetailCurve> items = new List<DetailCurve>();
+        public int Size => items.Count;
+        public bool IsEmpty => items.Count == 0;
+        public void Append(DetailCurve detailCurve) => items.Add(detailCurve);
+        public DetailCurve get_Item(int index) => items[index];
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 

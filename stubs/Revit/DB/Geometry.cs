@@ -287,6 +287,20 @@ namespace Autodesk.Revit.DB
         public abstract Curve CreateReversed();
 
         /// <summary>Closest point by sampling then refining on the parameter range.</summary>
+        /// <summary>The point at the parameter (Origin) and the first, second and third derivatives
+        /// (BasisX, BasisY, BasisZ) by central differences over the raw parameter.</summary>
+        public Transform ComputeDerivatives(double parameter, bool normalized)
+        {
+            double t = normalized ? ComputeRawParameter(parameter) : parameter;
+            double h = 1e-4 * Math.Max(1.0, Math.Abs(endParameter - startParameter));
+            XYZ p0 = EvaluateRaw(t), pm = EvaluateRaw(t - h), pp = EvaluateRaw(t + h), pm2 = EvaluateRaw(t - 2 * h), pp2 = EvaluateRaw(t + 2 * h);
+            var derivatives = new Transform(Transform.Identity) { Origin = p0 };
+            derivatives.BasisX = pp.Subtract(pm).Divide(2 * h);
+            derivatives.BasisY = pp.Subtract(p0.Multiply(2)).Add(pm).Divide(h * h);
+            derivatives.BasisZ = pp2.Subtract(pp.Multiply(2)).Add(pm.Multiply(2)).Subtract(pm2).Divide(2 * h * h * h);
+            return derivatives;
+        }
+
         public virtual IntersectionResult Project(XYZ point)
         {
             double best = startParameter, bestD = double.MaxValue;

@@ -52,7 +52,7 @@ namespace Geometry.Extensions
             switch (curve)
             {
                 case null: return Enumerable.Empty<CurveSegment>();
-                case Node node: return node.Segments.SelectMany(Decompose);
+                case Node node: return node.Segments.SelectMany(Decompose).Concat(PolylinePieces(node.Points));
                 case CurveChain2 chain: return chain.Segments.SelectMany(Decompose);
                 case ShapeSet shapes: return (shapes.Curves ?? Enumerable.Empty<CurveSegment>()).SelectMany(Decompose);
                 case Polyline polyline: return PolylinePieces(polyline.Vertices);
@@ -77,6 +77,12 @@ namespace Geometry.Extensions
             }
             return result;
         }
+
+        /// <summary>The straight pieces of a boundary.</summary>
+        public static List<Segment> GetSegments(Node node) => node == null ? null : ToSegments(node);
+
+        /// <summary>The length of a curve, summed over its straight pieces.</summary>
+        public static double GetLength(CurveSegment curve) => ToSegments(curve).Sum(s => Math.Sqrt(SquaredDistance(s.Start, s.End)));
 
         private static List<Caption> SamplePoints(CurveSegment piece)
         {
