@@ -148,7 +148,7 @@ namespace Forces
     }
 }
 
-namespace Instruments
+namespace App.Metrics
 {
     using App.Contracts3;
     using App.Settings2;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Sources;
+using Model;
 using Geometry;
 using App.Geometry;
 using App.Contracts3;
@@ -48,31 +48,6 @@ namespace Valuation
                 w.Add(l as OrderRecord);
             }
             return w;
-        }
-        public static double GetOffset(this LinkedPosition k)
-        {
-            if(ReportMissing(k, StringTable.Text010(), StringTable.OffsetMethodText())){
-                // A missing position yields an offset of 0 after ReportMissing has handled it.
-                return 0;
-            }
-            return k.Exposure.GetOffset();
-        }
-        public static double GetOffset(this IExtent k)
-        {
-            if(ReportMissing(k, StringTable.Text010(), StringTable.OffsetMethodText())){
-                return 0;
-            }
-            string n = GetModelKind(k);
-            if(n == StringTable.ExtentKindText())
-            {
-                // The clearance is five times Upper, but never below 0.09, plus Upper itself and
-                // the kind factor. For Upper = 0.01 that is max(0.05, 0.09) + 0.01 = 0.10; for
-                // Upper = 0.03 it is 0.15 + 0.03 = 0.18, each before the factor is added.
-                return Math.Max(5 * k.Upper, 0.09) + k.Upper + GetFactorForKind(k);
-            }
-            Logger.Error(StringTable.UnsupportedExtentText());
-            // Extents of any other model kind log an error and yield 0.
-            return 0;
         }
         public static Graph3 BuildGraph(this IBindingSet k)
         {
@@ -178,7 +153,7 @@ namespace Valuation
         {
             return k?.Pivot;
         }
-        public static Element2 GetShape(this IBindingSet k)
+        public static Geometry.Element2 GetShape(this IBindingSet k)
         {
             Curve2 l = (k?.Root as ConstraintGroup)?.Parent;
             if(l == (Curve2)null){

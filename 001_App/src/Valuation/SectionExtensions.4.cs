@@ -7,7 +7,7 @@ using App.Metrics;
 using Diagnostics;
 using Forces;
 using Geometry;
-using Inputs;
+using Conversion;
 using Model;
 using Records4;
 using Resources;
@@ -98,31 +98,6 @@ namespace Valuation
             // The dynamic call sends k to the IBindingSet or IParentBinding overload by its
             // runtime type. A type matching neither fails at run time.
             return xa2367d2ffda54993((dynamic)k);
-        }
-        public static List<Polyline> xa2367d2ffda54993(this IBindingSet k)
-        {
-            if (k == null)
-            {
-                Logger.LogError(
-                    "Pier shaft is null!. Cannot convert null to vertical rebars, hence defaulting to new List<PierWallMeasured>()."
-                    );
-                return new List<Polyline>();
-            }
-            // Each segment of Root becomes one polyline through SolveFirstRoot, in segment order.
-            return GeometryExtensions3.ToSegmentList(k.Root).Select<Curve2, Polyline>(SolveFirstRoot).ToList();
-        }
-        public static List<Polyline> xa2367d2ffda54993(this IParentBinding k)
-        {
-            if (k == null)
-            {
-                Logger.LogError(
-                    "Pier Shaft cannot be null! Cannot convert its null to rebar, hence defaulting to new List<PierWallRebar>()."
-                    );
-                return new List<Polyline>();
-            }
-            // Same as the IBindingSet overload, but it reads Parent and maps each segment through
-            // SolveSecondRoot.
-            return GeometryExtensions3.ToSegmentList(k.Parent).Select<Curve2, Polyline>(SolveSecondRoot).ToList();
         }
         /// <summary>
         /// A missing position is false, and Exposure is not touched in that case.

@@ -4,7 +4,7 @@ using System.Linq;
 using App.Geometry;
 using App.Graph2;
 using App.Metrics;
-using Conversions;
+using Conversion;
 using Diagnostics;
 using Forces;
 using Geometry;
@@ -13,7 +13,7 @@ using Measurement.Aggregation;
 using Models;
 using Records4;
 using Resources;
-using Sources;
+using Model;
 
 namespace Valuation;
 
@@ -132,34 +132,7 @@ public static partial class SectionExtensions
         return 0.0;
     }
 
-    /// <summary>
-    /// The record is checked first, then its exposure is passed on. A missing record gives 0.
-    /// </summary>
-    public static double ComputeChainedValue(this LinkedPosition k)
-    {
-        return ReportMissing(k, StringTable.Text010(), StringTable.ComputeRateValueName()) ? 0.0 : ComputeRateValue(k.Exposure);
-    }
 
-    public static double ComputeRateValue(this IExtent k)
-    {
-        if (ReportMissing(k, StringTable.Text010(), StringTable.ComputeRateValueName()))
-        {
-            return 0.0;
-        }
-
-        // Only the one rate kind is supported. Any other kind logs an error and gives 0.
-        string text = GetModelKind(k);
-        var text2 = text;
-        if (text2 != StringTable.RateKindName())
-        {
-            Logger.Error(StringTable.UnknownRateKindMessage());
-            return 0.0;
-        }
-
-        // 10·Upper is floored at 0.09 before Upper and the kind factor are added. For example,
-        // Upper=0.005 gives max(0.05, 0.09)+0.005+factor = 0.095+factor.
-        return Math.Max(10.0 * k.Upper, 0.09) + k.Upper + GetFactorForKind(k);
-    }
 
     /// <summary>
     /// The node value is multiplied by the sum of each node scaled by its weight. Zip pairs
@@ -362,85 +335,8 @@ public static partial class SectionExtensions
         return (NodeSet)k.Unit;
     }
 
-    public static double ComputeDiscountChain(this LinkedPosition k)
-    {
-        return ReportMissing(k, StringTable.Text010(), StringTable.ComputeDiscountFactorName()) ? 0.0 : ComputeDiscountFactor(k.Exposure);
-    }
 
-    public static double ComputeDiscountFactor(this IExtent k)
-    {
-        if (ReportMissing(k, StringTable.Text010(), StringTable.ComputeDiscountFactorName()))
-        {
-            return 0.0;
-        }
 
-        string text = GetModelKind(k);
-        var text2 = text;
-        if (text2 != StringTable.RateKindName())
-        {
-            Logger.Error(StringTable.UnknownDiscountKindMessage());
-            return 0.0;
-        }
-
-        return coefficientTable.InterpolateRate(k.Upper);
-    }
-
-    /// <summary>
-    /// Linear lookup over a key-to-value table. The table must hold at least one entry, because its
-    /// first and last keys set the allowed range. Its keys must enumerate in ascending order, since
-    /// the scan treats neighbouring entries as an interval. For example, with entries 10→1.0 and
-    /// 20→3.0, a query of 15 gives (3.0−1.0)/(20−10)·(15−10)+1.0 = 2.0.
-    /// </summary>
-    private static double InterpolateRate(this Dictionary<double, double> k, double botm)
-    {
-        double value = 0.0;
-        // An exact key match is taken directly. If the key is absent, value stays 0 and the
-        // interpolation below runs instead.
-        k.TryGetValue(botm, out value);
-        // Queries outside the first..last key range are logged and give 0 rather than being
-        // extrapolated.
-        if (botm < k.ElementAt(0).Key)
-        {
-            Logger.Error(StringTable.BelowTableMessage());
-            return 0.0;
-        }
-
-        if (botm > k.ElementAt(k.Count - 1).Key)
-        {
-            Logger.Error(StringTable.AboveTableMessage());
-            return 0.0;
-        }
-
-        // A stored value of exactly 0 also falls through to interpolation. At that key the offset
-        // botm−key is 0, so the result is still that stored 0.
-        if (value == 0.0)
-        {
-            for (var i = 0; i < k.Count - 1; i++)
-            {
-                double key = k.ElementAt(i + 1)
-                              .Key;
-                // This finds the first key strictly above the query, so the query lies in [key i,
-                // key i+1).
-                if (key - botm > 0.0)
-                {
-                    return (value = (k.ElementAt(i + 1)
-                                      .Value
-                                   - k.ElementAt(i)
-                                      .Value) /
-                                    (k.ElementAt(i + 1)
-                                      .Key
-                                   - k.ElementAt(i)
-                                      .Key) *
-                                    (botm - k.ElementAt(i)
-                                             .Key) +
-                                    k.ElementAt(i)
-                                     .Value);
-                }
-            }
-        }
-
-        return value;
-    }
 
     public static Vector3 ToSchedule(this IPivotBinding k)
     {

@@ -15,35 +15,16 @@ using Measurement.Aggregation;
 using Model;
 using Models;
 using Resources;
+using Curve2 = Geometry.Curve2;
+using Sample = Models.Sample;
 
 
 namespace Valuation
 {
 	public static partial class SectionExtensions
 	{
-		/// <summary>
-		/// A missing extent is reported and yields the Text010 placeholder instead of a kind.
-		/// </summary>
-		public static string GetModelKind(this IExtent v)
-		{
-			if (ReportMissing(v, StringTable.Text010(), StringTable.MissingExtentText())) return StringTable.Text010();
-			return GetNamespaceSegment(v.GetType());
-		}
 
 
-		/// <summary>
-		/// Returns the text after the last separator in the type's namespace. If there is no
-		/// separator, LastIndexOf gives -1, the index becomes 0, and the whole namespace is
-		/// returned. A type with no namespace gives a null name, and LastIndexOf then throws.
-		/// </summary>
-		public static string GetNamespaceSegment(this Type v)
-		{
-			if (v == null) return StringTable.Text010();
-			string name = v.Namespace;
-			int index = name.LastIndexOf(StringTable.Text166()) + 1;
-			string classWithoutNamespace = name.Substring(index, name.Length - index);
-			return classWithoutNamespace;
-		}
 
 		public static List<ReceiptRecord> SelectRdItems(this List<IEntity> l)
 		{
@@ -56,49 +37,9 @@ namespace Valuation
 			return outList;
 		}
 
-		public static double GetFactorForChain(this LinkedPosition position)
-		{
-			return ReportMissing(position, StringTable.Text010(), StringTable.MissingFactorSourceText()) ? 0 : GetFactorForKind(position.Exposure);
-		}
 
-		public static double GetFactorForKind(this IExtent extent)
-		{
-			if (ReportMissing(extent, StringTable.Text010(), StringTable.MissingFactorSourceText())) return 0;
-			string model = GetModelKind(extent);
-			return ScaleByCode(extent.Upper, model);
-		}
 
-		/// <summary>
-		/// Scales a bare value using the namespace segment of T instead of a live extent, so it
-		/// needs no instance.
-		/// </summary>
-		public static double GetScaledFactor<T>(this double inches) where T : IExtent
-		{
-			string model = GetNamespaceSegment(typeof(T));
-			return ScaleByCode(inches, model);
-		}
 
-		/// <summary>
-		/// Only the model key from StringTable has a rule: below 0.02 the factor is 2 × inches,
-		/// otherwise 3.5 × inches. For example, 0.01 gives 0.02 and 0.04 gives 0.14. Any other
-		/// model logs an error and returns 0.
-		/// </summary>
-		private static double ScaleByCode(this double inches, string model)
-		{
-			if (model == StringTable.FactorModelKey())
-			{
-				if (inches < 0.02)
-				{
-					return 2 * inches;
-				}
-				else
-				{
-					return 3.5 * inches;
-				}
-			}
-			Logger.AddError(StringTable.UnknownFactorModelText());
-			return 0;
-		}
 
 		public static double ComputeItemValue(this IPivotBinding binding)
 		{
@@ -194,35 +135,8 @@ namespace Valuation
 				+ childSeries.Sum(x => DelegateCache.Instance.ComputeCurveValue(x));
 		}
 
-		public static double ConvertKQToDouble(this ConvertedValue v)
-		{
-			object value = v;
-			// A null value takes the EntryList branch and reaches SumLoadValues as null, which
-			// logs the missing list and returns 0. Any other runtime type returns 0.
-			if (value == null || value is EntryList) return SumLoadValues(value as EntryList);
-			return SumUnknownValues(value);
-		}
 
-		public static double SumLoadValues(this EntryList v)
-		{
-			if (v == null)
-			{
-				Logger.AddError(StringTable.MissingEntryListText());
-				return 0;
-			}
-			double allOutputs = 0;
-			// Adds the raw weights with no filtering, so zero and negative weights both count.
-			foreach (Sample i in v.Entries)
-			{
-				allOutputs += i.Weight;
-			}
-			return allOutputs;
-		}
 
-		private static double SumUnknownValues(this object v)
-		{
-			return 0;
-		}
 
 		public static Curve2 ComputeItemResult(this IPivotBinding binding)
 		{
@@ -503,22 +417,6 @@ namespace Valuation
 			return outList;
 		}
 
-		/// <summary>
-		/// Lookup keys are exact double values, so a key only matches if it is bit-for-bit equal to
-		/// one of these entries.
-		/// </summary>
-		private static readonly Dictionary<double, double> coefficientTable = new Dictionary<double, double>
-		{
-			{ 0.006, 2.6 },
-			{ 0.008, 2.75 },
-			{ 0.01, 3.5 },
-			{ 0.012, 4.25 },
-			{ 0.016, 7.5 },
-			{ 0.02, 14 },
-			{ 0.025, 30 },
-			{ 0.032, 43 },
-			{ 0.04, 58 },
-		};
 
 		[Serializable]
 		private sealed partial class DelegateCache

@@ -7,20 +7,22 @@ using Diagnostics;
 using App.Graph2;
 using Configuration3;
 using Geometry;
-using Numerics2;
+using Mechanics;
 using Forces;
 using App.Metrics;
 using App.Curves;
-using Sources;
+using Model;
 using Models;
 using Measurement.Aggregation;
+using Curve2 = Geometry.Curve2;
+using Sample = Models.Sample;
 
 namespace Valuation
 {
     /// <summary>
     /// Factory methods for records, positions and shape parameter sets.
     /// </summary>
-    public static class ShapeFactory
+    public static partial class ShapeFactory
     {
         /// <summary>
         /// Creates a new <see cref="DocumentRecord"/> instance.
@@ -135,24 +137,6 @@ namespace Valuation
         /// </summary>
         public static Sample CreateSample(string a = "", Node b = null, double c = 0) => new Sample {Description = a, Details = b, Weight = c};
             
-        /// <summary>
-        /// Creates a new <see cref="Node"/> instance.
-        /// </summary>
-        public static Node CreateNode(string a = "", List<App.Graph2.Element2> b = null, double c = double.NaN, ParameterSet d = null)
-        {
-            b = b ?? new List<App.Graph2.Element2>();
-
-            // NaN means no weight was given. The weight is then aggregated from the links that are
-            // IStrength, so an explicit 0 is kept as 0.
-            if (double.IsNaN(c))
-            {
-                var profileList = b.OfType<IStrength>().ToList();
-                // The third argument tells the aggregation whether d was supplied.
-                c = SeriesExtensions2.Aggregate(profileList, d, d != null);
-            }
-
-            return new Node {Description = a, Links = b, Weight = c};
-        }
 
         /// <summary>
         /// Creates a new <see cref="Node"/> instance.
@@ -198,19 +182,6 @@ namespace Valuation
             return new LedgerEntry {Debit = a, Credit = b, Description = c};
         }
 
-        /// <summary>
-        /// Creates a new <see cref="EntryGroup"/> instance.
-        /// </summary>
-        public static EntryGroup CreateEntryGroup(Account slotCl, List<LedgerEntry> circulationSlotsCl, string c = "")
-        {
-            // A collision gives null with no log entry here. AsReadOnly wraps the list rather than
-            // copying it, so later changes to the list show in the group.
-            var ms = SectionExtensions.IsFreeOfCollisions(slotCl, circulationSlotsCl, 1e-06) ? new EntryGroup(slotCl, circulationSlotsCl.AsReadOnly()) : null;
-            if (ms != null)
-                ms.Description = c;
-            
-            return ms;
-        }
 
         /// <summary>
         /// Creates a new <see cref="ValuedPosition"/> instance.

@@ -11,7 +11,7 @@ namespace App.Metrics {
 	/// Immutable six-value record: every field is readonly and set only in the constructor, and the
 	/// getters have no side effects.
 	/// </summary>
-	public class Sextet : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
+	public partial class Sextet : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
 		
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		readonly double value1;
@@ -95,7 +95,7 @@ namespace App.Metrics {
 	/// Immutable eight-value record; the fields are declared out of numeric order, but only the
 	/// constructor decides which argument lands where.
 	/// </summary>
-	public class Octet : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
+	public partial class Octet : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
 		
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		readonly double value1;
@@ -197,7 +197,7 @@ namespace App.Metrics {
 	/// Same shape as Sextet with the fields in numeric order; the two types are distinct, so one
 	/// cannot stand in for the other.
 	/// </summary>
-	public class SextetTwo : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
+	public partial class SextetTwo : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
 		
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		readonly double value1;
@@ -275,7 +275,7 @@ namespace App.Metrics {
 	/// <summary>
 	/// Same shape as Octet; values are fixed at construction.
 	/// </summary>
-	public class OctetTwo : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
+	public partial class OctetTwo : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
 		
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		readonly double value1;
@@ -375,7 +375,7 @@ namespace App.Metrics {
 	/// <summary>
 	/// Third six-value record with the same positional constructor contract as Sextet.
 	/// </summary>
-	public class SextetThree : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
+	public partial class SextetThree : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
 		
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		readonly double value1;
@@ -451,7 +451,7 @@ namespace App.Metrics {
 	/// Four-value record; the fields are declared 3, 4, 1, 2, but the constructor still fills
 	/// Value1 to Value4 from a to d.
 	/// </summary>
-	public class Quartet : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
+	public partial class Quartet : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
 		
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		readonly double value3;
@@ -504,7 +504,7 @@ namespace App.Metrics {
 	/// <summary>
 	/// Five-value record; declaration order does not affect the constructor mapping.
 	/// </summary>
-	public class Quintet : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
+	public partial class Quintet : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
 		
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		readonly double value3;
@@ -569,7 +569,7 @@ namespace App.Metrics {
 	/// Six-value record whose fields are declared in reverse-like order; the constructor still uses
 	/// a to Value1 through f to Value6.
 	/// </summary>
-	public class SextetFour : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
+	public partial class SextetFour : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
 		
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		readonly double value4;
@@ -644,7 +644,7 @@ namespace App.Metrics {
 	/// <summary>
 	/// Pairs a curve with a scale and an offset; all three are readonly after construction.
 	/// </summary>
-	public class LabeledTriple : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
+	public partial class LabeledTriple : EntityBase, Forces.IExtent, IEntity, IRecord, IDescribed {
 		
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		readonly Curve2 handle;

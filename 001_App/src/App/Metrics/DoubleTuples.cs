@@ -12,7 +12,7 @@ namespace App.Metrics
     /// fields are readonly. No range is enforced, so NaN, infinities and negative zero are stored
     /// exactly as passed.
     /// </summary>
-    public class QuintetRecord : EntityBase, IExtent, IEntity, IRecord, IDescribed
+    public partial class QuintetRecord : EntityBase, IExtent, IEntity, IRecord, IDescribed
 	{
 		/// <summary>
 		/// Hidden from the debugger so each number appears once, under its ValueN property, instead
@@ -73,7 +73,7 @@ namespace App.Metrics
 	/// Eight-value counterpart of QuintetRecord, with the same rules: readonly fields, virtual
 	/// attributed getters and no validation.
 	/// </summary>
-	public class OctetRecord : EntityBase, IExtent, IEntity, IRecord, IDescribed
+	public partial class OctetRecord : EntityBase, IExtent, IEntity, IRecord, IDescribed
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private readonly double _value1;
@@ -143,7 +143,7 @@ namespace App.Metrics
 	/// Has the same shape and rules as OctetRecord, but it is a separate type. An instance of one
 	/// cannot be passed where the other is expected, even with equal numbers.
 	/// </summary>
-	public class OctetSeries : EntityBase, IExtent, IEntity, IRecord, IDescribed
+	public partial class OctetSeries : EntityBase, IExtent, IEntity, IRecord, IDescribed
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private readonly double _value1;
@@ -213,7 +213,7 @@ namespace App.Metrics
 	/// Another eight-value record with the same layout and rules as OctetRecord and OctetSeries.
 	/// Any change to one of these types has to be repeated in the others by hand.
 	/// </summary>
-	public class OctetBlock : EntityBase, IExtent, IEntity, IRecord, IDescribed
+	public partial class OctetBlock : EntityBase, IExtent, IEntity, IRecord, IDescribed
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private readonly double _value1;
@@ -283,7 +283,7 @@ namespace App.Metrics
 	/// Seven-value record. Its fields are readonly and fixed after construction, while its getters
 	/// stay virtual and carry the storage attribute.
 	/// </summary>
-	public class SeptetRecord : EntityBase, IExtent, IEntity, IRecord, IDescribed
+	public partial class SeptetRecord : EntityBase, IExtent, IEntity, IRecord, IDescribed
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private readonly double _value1;
@@ -345,7 +345,7 @@ namespace App.Metrics
 	/// Same layout and rules as SeptetRecord, but a distinct type that is not interchangeable with
 	/// it.
 	/// </summary>
-	public class SeptetSeries : EntityBase, IExtent, IEntity, IRecord, IDescribed
+	public partial class SeptetSeries : EntityBase, IExtent, IEntity, IRecord, IDescribed
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private readonly double _value1;
@@ -406,7 +406,7 @@ namespace App.Metrics
 	/// <summary>
 	/// Eight-value record with the same rules as the other Octet types.
 	/// </summary>
-	public class OctetPanel : EntityBase, IExtent, IEntity, IRecord, IDescribed
+	public partial class OctetPanel : EntityBase, IExtent, IEntity, IRecord, IDescribed
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private readonly double _value1;
@@ -475,7 +475,7 @@ namespace App.Metrics
 	/// Six-value record. The fields are set once and hidden from the debugger, and the getters are
 	/// virtual and attributed for storage.
 	/// </summary>
-	public class SextetRecord : EntityBase, IExtent, IEntity, IRecord, IDescribed
+	public partial class SextetRecord : EntityBase, IExtent, IEntity, IRecord, IDescribed
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private readonly double _value1;
@@ -529,7 +529,7 @@ namespace App.Metrics
 	/// <summary>
 	/// Same layout and rules as SextetRecord, but a separate type.
 	/// </summary>
-	public class SextetSeries : EntityBase, IExtent, IEntity, IRecord, IDescribed
+	public partial class SextetSeries : EntityBase, IExtent, IEntity, IRecord, IDescribed
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private readonly double _value1;
@@ -583,7 +583,7 @@ namespace App.Metrics
 	/// <summary>
 	/// Third six-value type with the same rules as SextetRecord and SextetSeries.
 	/// </summary>
-	public class SextetBlock : EntityBase, IExtent, IEntity, IRecord, IDescribed
+	public partial class SextetBlock : EntityBase, IExtent, IEntity, IRecord, IDescribed
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private readonly double _value1;

@@ -10,7 +10,7 @@ namespace App.Metrics
     /// between third and fourth; a call that passes six values must follow this order. Nothing is
     /// validated in the constructor.
     /// </summary>
-    public class FlaggedSextetValues : EntityBase, IDescribed, IRecord, IEntity, IExtent
+    public partial class FlaggedSextetValues : EntityBase, IDescribed, IRecord, IEntity, IExtent
     {
         public FlaggedSextetValues(double first, double second, double third, bool flag, double fourth, double fifth)
         {

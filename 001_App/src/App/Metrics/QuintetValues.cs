@@ -10,7 +10,7 @@ namespace App.Metrics
     /// so a value never changes after creation and one instance can be shared. The constructor does
     /// no range or NaN check; it stores what it is given.
     /// </summary>
-    public class QuintetValues : EntityBase, IDescribed, IRecord, IEntity, IExtent
+    public partial class QuintetValues : EntityBase, IDescribed, IRecord, IEntity, IExtent
     {
         public QuintetValues(double first, double second, double third, double fourth, double fifth)
         {

@@ -10,7 +10,7 @@ namespace App.Metrics
     /// within another, so callers must supply them consistently and in parameter order. The fields
     /// are readonly, so an instance never changes after creation.
     /// </summary>
-    public class SeptetBounds : EntityBase, IDescribed, IRecord, IEntity, IExtent
+    public partial class SeptetBounds : EntityBase, IDescribed, IRecord, IEntity, IExtent
     {
         public SeptetBounds(double first, double second, double third, double fourth, double fifth, double sixth, double seventh)
         {

@@ -10,7 +10,7 @@ namespace App.Metrics
     /// order, so an instance can be shared. Negative, zero, NaN and infinite values are all stored
     /// as given, since nothing is checked.
     /// </summary>
-    public class SeptetOffsets : EntityBase, IDescribed, IRecord, IEntity, IExtent
+    public partial class SeptetOffsets : EntityBase, IDescribed, IRecord, IEntity, IExtent
     {
         public SeptetOffsets(double first, double second, double third, double fourth, double fifth, double sixth, double seventh)
         {

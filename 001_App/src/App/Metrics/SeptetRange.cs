@@ -10,7 +10,7 @@ namespace App.Metrics
     /// Nothing here checks that any value lies at or below another; the constructor stores the
     /// arguments as given, in parameter order.
     /// </summary>
-    public class SeptetRange : EntityBase, IDescribed, IRecord, IEntity, IExtent
+    public partial class SeptetRange : EntityBase, IDescribed, IRecord, IEntity, IExtent
     {
         public SeptetRange(double first, double second, double third, double fourth, double fifth, double sixth, double seventh)
         {

@@ -10,7 +10,7 @@ namespace App.Metrics
     /// instance can be passed around without being copied. The arguments are stored in parameter
     /// order without validation, so NaN or infinity is kept as is.
     /// </summary>
-    public class SeptetSample : EntityBase, IDescribed, IRecord, IEntity, IExtent
+    public partial class SeptetSample : EntityBase, IDescribed, IRecord, IEntity, IExtent
     {
         public SeptetSample(double first, double second, double third, double fourth, double fifth, double sixth, double seventh)
         {

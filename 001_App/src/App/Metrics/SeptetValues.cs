@@ -10,7 +10,7 @@ namespace App.Metrics
     /// so a value stays fixed once the object exists. Arguments are stored in parameter order with
     /// no range, order or NaN check.
     /// </summary>
-    public class SeptetValues : EntityBase, IDescribed, IRecord, IEntity, IExtent
+    public partial class SeptetValues : EntityBase, IDescribed, IRecord, IEntity, IExtent
     {
         public SeptetValues(double first, double second, double third, double fourth, double fifth, double sixth, double seventh)
         {

@@ -10,7 +10,7 @@ namespace App.Metrics
     /// another, so a reversed pair is stored unchanged. The fields are readonly and set only here,
     /// so the record never changes afterwards.
     /// </summary>
-    public class SeptetWindow : EntityBase, IDescribed, IRecord, IEntity, IExtent
+    public partial class SeptetWindow : EntityBase, IDescribed, IRecord, IEntity, IExtent
     {
         public SeptetWindow(double first, double second, double third, double fourth, double fifth, double sixth, double seventh)
         {

@@ -10,7 +10,7 @@ namespace App.Metrics
     /// order. No check is made on order or magnitude, so reversed or NaN values are stored
     /// unchanged.
     /// </summary>
-    public class SextetBounds : EntityBase, IDescribed, IRecord, IEntity, IExtent
+    public partial class SextetBounds : EntityBase, IDescribed, IRecord, IEntity, IExtent
     {
         public SextetBounds(double first, double second, double third, double fourth, double fifth, double sixth)
         {

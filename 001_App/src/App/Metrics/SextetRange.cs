@@ -10,7 +10,7 @@ namespace App.Metrics
     /// never changes after creation. Arguments are stored in parameter order with no validation, so
     /// a reversed pair or a NaN is kept as is.
     /// </summary>
-    public class SextetRange : EntityBase, IDescribed, IRecord, IEntity, IExtent
+    public partial class SextetRange : EntityBase, IDescribed, IRecord, IEntity, IExtent
     {
         public SextetRange(double first, double second, double third, double fourth, double fifth, double sixth)
         {

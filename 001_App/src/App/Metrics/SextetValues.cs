@@ -10,7 +10,7 @@ namespace App.Metrics
     /// so an instance can be shared without being copied. The constructor stores its arguments as
     /// given, with no check for order, NaN or infinity.
     /// </summary>
-    public class SextetValues : EntityBase, IDescribed, IRecord, IEntity, IExtent
+    public partial class SextetValues : EntityBase, IDescribed, IRecord, IEntity, IExtent
     {
         public SextetValues(double first, double second, double third, double fourth, double fifth, double sixth)
         {
