@@ -21,47 +21,6 @@ namespace RevitExtensions
 {
     public static partial class ElementExtensions2
     {
-        /// <summary>Informuje jak obliczyć dane pomieszczenie ze wzgledu na prawidłowe lub nieprawidłowe umiejscowienie</summary>
-        public static AreaStatus GetAreaStatus(this SpatialElement s)
-        {
-            if (s == null) return AreaStatus.Error; //pomieszczenie nie może mieć wartości NULL
-
-            // A zero area alone does not say why, so the location and boundaries tell apart a
-            // misplaced element, one with boundaries but no area, and one that is simply unplaced.
-            if (s.Area == 0) // badanie dzialania dla pól o wartosci zero
-            {
-                if (s.Location == null)
-                {
-                    return AreaStatus.InvalidLocation; //pomieszczenie ZLE umiejscowione
-                }
-                // Segments that exist while the area is zero mean the boundaries do not enclose a
-                // region; an empty list means nothing bounds the element at all.
-                var segments = s.GetBoundarySegments(new SpatialElementBoundaryOptions());
-                if (segments.Count > 0)
-                {
-                    return AreaStatus.InvalidArea; //pomieszczeni ma nieprawidłowo umieszczone granice
-                }
-                else
-                {
-                    return AreaStatus.NoArea; // pomieszczenie ni ma wgl pola
-                }
-            }
-            else // analizujemy obiekty ktore maja niezerowe pole
-            {
-                // Volume is checked only when the document computes volumes; otherwise every
-                // volume reads zero and each room or space would wrongly report NoVolume.
-                if (AreaVolumeSettings.GetAreaVolumeSettings(s.Document).ComputeVolumes)
-                {
-                    // Elements that are neither Room nor Space skip this test and report Ok
-                    // whenever their area is non-zero.
-                    if (s is Room room && room.Volume == 0 ||
-                        s is Space space && space.Volume == 0)
-                        return AreaStatus.NoVolume;
-                }
-                return AreaStatus.Ok;  // pomieszczene dziala poprawnie
-            }
-        }
-
         /// <summary>Zwraca wewnętrzny ID typu danych na podstawie łańcucha znaków</summary>
         public static ForgeTypeId SpecTypeIdFromName(this string s)
         {

@@ -16,7 +16,11 @@ namespace App.Sections
 			this.hint = hint;
 			this.isSelected = isSelected;
 		}
+		// Names the space tools read (as part 001's KeyValueItem: its name, and the fourth value, the storage type).
 		public virtual string Name => Label;
+		public virtual string ParameterName => Label;
+		public virtual string StorageTypeName => Hint;
+		public virtual string TypeName => Hint;
 		public virtual string Label
 		{
 			get

@@ -149,7 +149,7 @@ public static partial class ElementQueries
                     continue;
                 }
 
-                var pts = ElementExtensions.GetBoundaryPoints(xEle, opt);
+                var pts = App.ReferenceLevels.DocumentHelpers.GetBoundaryPoints(xEle, opt);
                 var ent = new Entity(schema);
                 // Points are stored in feet, Revit's internal length unit.
                 ent.Set(field, pts, UnitTypeId.Feet);

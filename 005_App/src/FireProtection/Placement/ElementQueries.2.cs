@@ -83,14 +83,14 @@ namespace FireProtection.Placement
                         List<XYZ> roomBoundaries = ReadBoundaryPoints(roomRecord.MechanicalSpace);
                         if (roomBoundaries != null)
                         {
-                            Barrier shape = ShapeTransforms.Simplify(new Barrier
+                            Polyline shape = App.Geometry.GeometryExtensions2.CloseLoop(new Polyline
                             {
-                                Points = roomBoundaries.Select(DelegateCache.Instance.ToPoint).ToList()
+                                Corners = roomBoundaries.Select(DelegateCache.Instance.ToPoint).ToList()
                             }, 1e-06);
                             // The outline is simplified and measured with the same 1e-06
                             // tolerance; without a stored boundary the area stays -1 and the text
                             // stays empty.
-                            roomNumber = GeometryExtensions.ComputeArea((Measure)shape, 1e-06);
+                            roomNumber = App.Geometry.GeometryExtensions3.Area((Contour)shape, 1e-06);
                             roomValue = Math.Round(roomNumber, 2).ToString();
                         }
                     }
@@ -386,7 +386,7 @@ namespace FireProtection.Placement
                 boundaryHolder.Points = ReadBoundaryPoints(re);
                 if (boundaryHolder.Points is not null)
                 {
-                    var boundaryLocations = ElementExtensions.GetBoundaryPoints(re, options).ToList();
+                    var boundaryLocations = App.ReferenceLevels.DocumentHelpers.GetBoundaryPoints(re, options).ToList();
 
                     // The space is flagged when any current boundary point lies outside the stored
                     // outline.

@@ -124,7 +124,7 @@ namespace FireProtection.Placement
                         // The room's box is in link coordinates. Its eight corners are transformed
                         // and a new axis-aligned box is taken around them, so a rotated link still
                         // gives a box that encloses the room in host coordinates.
-                        var bbpoints = ElementExtensions2.Get8Points(bb).Select(X => X.OfPoint(linkOut.transform)).ToArray();
+                        var bbpoints = ElementExtensions2.Get8Points(bb).Select(X => linkOut.transform.OfPoint(X)).ToArray();
 
                         var bbminX = bbpoints.Min(X => X.X);
                         var bbminY = bbpoints.Min(X => X.Y);

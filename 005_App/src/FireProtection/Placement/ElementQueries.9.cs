@@ -138,13 +138,13 @@ namespace FireProtection.Placement
                 // checks and parameter writes work on.
                 List<TableDefinition> nSt = dc.BuildReports(nsIs, kp);
 
-                CheckAgainstExistingSpaces(dc, nsIs, els);
+                StoreSpaceBoundaries(dc, nsIs, els);
                 WriteParameterValues(dc, kp, esIs, nsIs);
-                GatherOverlappingSpaceIssues(dc, nsIs);
+                CopyElementsBetweenViews(dc, nsIs);
 
                 if (nSt.Count > 0)
                 {
-                    if (kp.ShowNumbers) SetSelectedPointsAsNewSpaceParameters(dc, nsIs, kp);
+                    if (kp.ShowNumbers) CreateRoomViews(dc, nsIs, kp);
                     nSt.ShowReport();
                 }
                 else TaskDialog.Show("Oops!", "No errors encountered.");
@@ -177,7 +177,7 @@ namespace FireProtection.Placement
         {
             List<TableDefinition> us = new List<TableDefinition>();
 
-            String pp = kp.Bands.FirstOrDefault(q => "COMMENTS" == q.Name)?.Background.ParameterName;
+            String pp = kp.Bands.FirstOrDefault(q => "COMMENTS" == q.Background?.Name)?.Background.ParameterName;
             // Group ids that exist before placement are recorded so RelocateSpace can tell which
             // group it created itself.
             List<ElementId> gIdsUsed = new FilteredElementCollector(d)
@@ -202,9 +202,9 @@ namespace FireProtection.Placement
                             else us.Add(ws.BuildSpaceReport(pp, kp));
                             break;
                         case Density.Value4:
-                            us.Add(CreateNewLevelInstance(d, ws, pp, kp)); break;
+                            us.Add(BuildElementRecord(d, ws, pp, kp)); break;
                         case Density.Value12:
-                            us.Add(CreateCurveInstance(d, ws, pp, kp)); break;
+                            us.Add(BuildSkippedRecord(d, ws, pp, kp)); break;
                     }
                 }
                 jy.Commit();
@@ -265,7 +265,7 @@ namespace FireProtection.Placement
                 {
                     // A row is added only when the value was actually written. Read-only and
                     // hidden parameters never show up in the report.
-                    if (ParameterSetString(qk, rzzz)) u.Rows.Add(v.ToParameterChange(r.MechanicalSpace));
+                    if (TrySetParameterValue(qk, rzzz)) u.Rows.Add(v.ToParameterChange(r.MechanicalSpace));
                 }
             }
 
