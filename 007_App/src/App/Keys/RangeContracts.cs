@@ -1,0 +1,15 @@
+// Written from their callers (App/Sorting: SortableItem, SortableGroup): the contracts the sortable
+// items and groups implement. No caller reads a member of them.
+namespace App.Keys
+{
+    public interface IRangeStep { }
+
+    public interface IRangeValue { }
+
+    public interface IPayloadCarrier { }
+
+    public interface IRangeKey { }
+
+    /// <summary>A group sorted by its keys, holding items of T.</summary>
+    public interface SortKeyBase<T> { }
+}

@@ -1,0 +1,21 @@
+// Written from their callers (PriceDetail, PriceSnapshot): the records' contracts and the markers on
+// their values. No caller reads a member of them.
+using System;
+
+namespace PriceMetrics
+{
+    public interface IPriceDetail { }
+
+    public interface IPriceSnapshot { }
+}
+
+namespace App.Descriptors
+{
+    /// <summary>Marks a value of a snapshot.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class MetricAttribute : Attribute { }
+
+    /// <summary>Marks a main value of a snapshot.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class PrimaryMetricAttribute : Attribute { }
+}
