@@ -85,5 +85,47 @@ namespace Tests.Part003
             Assert.Equal(new[] { "m1", "m2" }, geo.ChildrenByKey["Move"].ChildrenByKey.Values.Select(n => n.Payload).OrderBy(p => p));
             Assert.Equal("r1", geo.ChildrenByKey["Rotate"].Payload);
         }
+
+        /// <summary>Job 5: the plug-in registry (005's twin of PluginManager) reads its cache into menu entries keyed by kind; bad lines are skipped.</summary>
+        [Fact]
+        public void PluginRegistryBuildsMenuEntriesFromItsCache()
+        {
+            string cache = System.IO.Path.GetTempFileName();
+            string before = App.ActivityReport.Registry.FilePath;
+            long time = new System.DateTime(2020, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).ToFileTimeUtc();
+            System.IO.File.WriteAllLines(cache, new[]
+            {
+                "Tools.Cache.Rebuild()\tValue1\tToolsAsm\t{}\t" + time,
+                "Tools.Misc.Free()\tValue5\tToolsAsm\t{}\t" + time,
+                "too\tshort",
+                "Tools.Bad()\tNoRole\tToolsAsm\t{}\t" + time,
+            });
+            try
+            {
+                App.ActivityReport.Registry.FilePath = cache;
+                try
+                {
+                    // No plug-in folder exists here, so the last step fails; the menu entries are built all the same.
+                    Assert.False(App.ActivityReport.Registry.Refresh());
+                    var cached = App.ActivityReport.Registry.Entries.Single(e => e.Dqd == "Tools.Cache.Rebuild()");
+                    Assert.Equal(typeof(Plugin.CachePlugin), cached.DqC);
+                    Assert.Null(App.ActivityReport.Registry.Entries.Single(e => e.Dqd == "Tools.Misc.Free()").DqC);
+                }
+                catch (System.IO.FileNotFoundException)
+                {
+                    // Mono: the library scan after the cache stops at the first method that names a WPF type.
+                }
+                // The cache is read first: the two good lines, by role, assembly and time.
+                var records = App.ActivityReport.Registry.Records;
+                Assert.Equal(new[] { Documents.ItemRole.Value1, Documents.ItemRole.Value5 }, records.Select(r => r.Role).ToArray());
+                Assert.Equal("ToolsAsm", records[0].Value);
+                Assert.Equal(2020, records[0].TimestampUtc.Year);
+            }
+            finally
+            {
+                App.ActivityReport.Registry.FilePath = before;
+                System.IO.File.Delete(cache);
+            }
+        }
     }
 }

@@ -47,6 +47,9 @@ namespace AssemblyHooks
         public static void RegisterEvent(string message) => Diag.Log(message);
         public static void x7fc88e13b0d7f6ee(string message) => Diag.x7fc88e13b0d7f6ee(message);
 
+        /// <summary>Logs an object (its text) as information.</summary>
+        public static void xb174ed52183cfcb9(object value) => Diag.x7fc88e13b0d7f6ee(Convert.ToString(value));
+
         /// <summary>Logs again a message that a listener has picked out.</summary>
         public static void x49e47c507682c670(LogEventArgs e) => Diag.Log(e?.Djv);
 

@@ -27,6 +27,17 @@ namespace AssemblyHooks
 
         public static List<System.Reflection.Assembly> GetLoadedAssemblies() => Cloner.GetLoadedAssemblies();
 
+        /// <summary>Whether an assembly of this simple name is loaded in the domain.</summary>
+        public static bool IsLoaded(string assemblyName) => AppDomain.CurrentDomain.GetAssemblies().Any(a => string.Equals(a.GetName().Name, assemblyName, StringComparison.OrdinalIgnoreCase));
+        public static bool xa691cb45213663b7(string assemblyName) => IsLoaded(assemblyName);
+
+        /// <summary>The folder the add-in's helper assemblies are loaded from.</summary>
+        public static string GetBaseDirectory() => Cloner.GetBaseDirectory();
+        public static string xae9765de957e82a9() => GetBaseDirectory();
+
+        /// <summary>The user's application-data folder (where the plug-in catalogue cache is kept).</summary>
+        public static string x013325a346742f5d() => Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+
         /// <summary>The add-in's folder.</summary>
         public static string GetAssemblyDirectory() => Path.GetDirectoryName(typeof(ObjectCloner).Assembly.Location);
 

@@ -23,6 +23,10 @@ namespace Core
         string Title { get; }
 
         string Description { get; }
+
+        string DDB { get; }
+
+        string DDb { get; }
     }
 
     /// <summary>

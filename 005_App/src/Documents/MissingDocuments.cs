@@ -45,7 +45,7 @@ namespace Documents
 
         public string Dqd { get; set; }
 
-        public string Dqc { get; set; }
+        public object Dqc { get; set; }
 
         public string Dqe { get; set; }
 

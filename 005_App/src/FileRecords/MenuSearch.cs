@@ -7,7 +7,7 @@ using App.Strings;
 
 namespace FileRecords
 {
-    public static class MenuSearch
+    public static partial class MenuSearch
     {
         public static string GetLogDirectory()
         {

@@ -1,5 +1,6 @@
 // Missing own type written from its callers (Plugin/gQ.Functions.cs): the base of a plug-in
-// descriptor: icon, id, name, vendor, description, priority and the menu entries it lists.
+// descriptor: icon, id, name, vendor, description, priority and the menu entries it lists; the
+// first use refreshes the plug-in registry (its twins: 003 Ui.Binding.ComponentBase, 001 NodeBase).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -10,6 +11,13 @@ namespace xd7264b2501420480
 {
     public abstract class ah
     {
+        /// <summary>
+        /// Runs once, before the first plug-in is created: the registry reads its cache, builds the
+        /// menu entries the plug-ins list and runs the configured plug-in methods (as 003's
+        /// ComponentBase does with PluginManager.Refresh).
+        /// </summary>
+        static ah() => App.ActivityReport.Registry.Refresh();
+
         protected Bitmap icon;
 
         public abstract Bitmap Icon { get; protected set; }

@@ -8,6 +8,20 @@ using App.Strings;
 using Core;
 using Documents;
 using Plugin;
+using ConstructorItem = App.Actions.CountAction;
+using MethodItem = App.Actions.ConditionalAction;
+using FieldAccessItem = App.Actions.FlaggedAction;
+using OperatorItem = App.Actions.EventWatchAction;
+using IndexerItem = App.Actions.CollectionCompareAction;
+using ExtensionItem = App.Actions.SimplePlugin;
+using ConversionItem = App.Actions.CountedField;
+using NamespaceItem = App.Actions.SelectionFilterPlugin;
+using ParameterItem = App.Actions.TypedResultField;
+using ReturnItem = App.Actions.PropertyPathField;
+using DestructorItem = App.Actions.ReflectionPlugin;
+using AttributeItem = App.Actions.DateRangePlugin;
+using EnumItem = App.Actions.MultiValueField;
+using LambdaItem = App.Actions.DictionaryItem;
 
 namespace App.ActivityReport;
 
