@@ -131,6 +131,20 @@ namespace Diagnostics
         /// <summary>Rounds to the given number of decimals (the diff's precision rules).</summary>
         public static double RoundTo(double value, int decimals) => Math.Round(value, Math.Max(0, Math.Min(15, decimals)));
 
+        /// <summary>
+        /// A number as the display rules give it for the member at path (exact labels only): rounded
+        /// to a multiple of the configured difference when one applies, else to the configured
+        /// decimals; unchanged when neither is configured (double.MinValue, int.MaxValue).
+        /// </summary>
+        public static double ApplyPrecision(double value, string path, HashSet<PrecisionOptions> precisions, double maxDifference, HashSet<LimitOptions> limits, int decimals)
+        {
+            double step = GetMaxDifference(precisions, maxDifference, path, true);
+            if (step != double.MinValue && step > 0) return RoundTo(value, step);
+            var match = limits?.FirstOrDefault(l => l?.Title != null && l.Title == path);
+            int precision = match != null ? match.Limit : decimals;
+            return precision != int.MaxValue ? RoundTo(value, precision) : value;
+        }
+
         public static int GetPrecision(HashSet<LimitOptions> limits, int decimals, string path)
         {
             var match = limits?.FirstOrDefault(l => l?.Title != null && MatchesPattern(path, l.Title));

@@ -34,7 +34,7 @@ namespace Mapping
         /// <param name="excludePaths">除外パス</param>
         /// <param name="logPaths">Log記録する場所指定</param>
         /// <returns>新規の<see cref="ProcessingOptions"/>クラス</returns>
-        public static ProcessingOptions CreateRequest(List<string> excludePaths, List<string> logPaths = null) => new() { LogPaths = logPaths, ExcludePaths = excludePaths };
+        public static ProcessingOptions CreateRequest(List<string> excludePaths, List<string> logPaths = null) => new() { IncludePaths = logPaths, ExcludePaths = excludePaths };
 
         /// <summary>
         /// 外部処理の初期設定ユーティリティ
@@ -44,8 +44,8 @@ namespace Mapping
         /// <returns>新規の<see cref="ProcessingOptions"/>クラス</returns>
         public static ProcessingOptions CreateRequest(List<string> excludePaths, bool useDefaultLog = false)
         {
-            // With the default log off, LogPaths is an empty list rather than null.
-            return new ProcessingOptions { ExcludePaths = excludePaths, LogPaths = useDefaultLog ? [StringTable.DefaultLogPath()] : [] };
+            // With the default log off, IncludePaths is an empty list rather than null.
+            return new ProcessingOptions { ExcludePaths = excludePaths, IncludePaths = useDefaultLog ? [StringTable.DefaultLogPath()] : [] };
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace Mapping
                 EnableRetry = enableRetry,
                 EnableValidation = enableValidation,
                 ExcludePaths = excludePaths,
-                LogPaths = useDefaultLog ? [StringTable.DefaultLogPath()] : logPaths,
+                IncludePaths = useDefaultLog ? [StringTable.DefaultLogPath()] : logPaths,
             };
         }
 
@@ -268,7 +268,7 @@ namespace Mapping
             // -1 means no index, so no optional output is attached. Any other value, including
             // other negatives, adds a record.
             if (index != -1)
-                result.OptionalOutputs.Add(new IdentityRecord(index, option));
+                result.Origin.Add(new IdentityRecord(index, option));
 
             return result;
         }
@@ -278,7 +278,7 @@ namespace Mapping
             if (source == null || style == null) return null;
             var result = new StyleBinding() { Caption = source, Name = source.Name, Style = style };
             if (index != -1)
-                result.OptionalOutputs.Add(new IdentityRecord(index, option));
+                result.Origin.Add(new IdentityRecord(index, option));
 
             return result;
         }
@@ -336,8 +336,8 @@ namespace Mapping
             if (entity == null) return null;
             // Caption and binding each receive their own copy of the extras, so changing one
             // dictionary does not change the other.
-            TextValue dummyInfo = new() { Name = entity.Name, Properties = new Dictionary<string, object>(entity.Extras) };
-            return new StyleBinding() { Name = entity.Name, Caption = dummyInfo, Properties = new Dictionary<string, object>(entity.Extras) };
+            TextValue dummyInfo = new() { Name = entity.Name, Extras = new Dictionary<string, object>(entity.Extras) };
+            return new StyleBinding() { Name = entity.Name, Caption = dummyInfo, Extras = new Dictionary<string, object>(entity.Extras) };
         }
 
         #region RenameCsvGatherOutputer

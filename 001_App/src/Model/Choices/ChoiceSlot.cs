@@ -18,6 +18,8 @@ namespace Model.Choices
     // The host's filter-rule comparisons, as the rule editor (Geometry5.ParameterChoices) and the
     // rule readers name them; Default is the first, Equal.
     Slot1 = Value0, Equal = Value0, Default = Value0,
+    // An id value record (Mapping.ObjectFactory.CreateValueRecord) matches the number itself.
+    Number = Value0,
     Slot2 = Value1, NotEqual = Value1,
     Slot3 = Value2, Less = Value2,
     Slot4 = Value3, LessOrEqual = Value3,
