@@ -86,6 +86,17 @@ namespace Tests.Part003
             Assert.Equal("r1", geo.ChildrenByKey["Rotate"].Payload);
         }
 
+        /// <summary>Job 7: a path mask (003 FileOps/PathMask, built as 001's PathExtensions) becomes a pattern only when the name holds more than an extension dot.</summary>
+        [Fact]
+        public void PathMaskParsesPatternsButNotPlainFileNames()
+        {
+            Assert.False(App.FileExtensions.PathExtensions.TryParseWildcard("report.txt", out var none));
+            Assert.Null(none);
+            Assert.True(App.FileExtensions.PathExtensions.TryParseWildcard("rep[0-9].txt", out var mask));
+            Assert.Matches(mask, "rep5.txt");
+            Assert.DoesNotMatch(mask, "repX.txt");
+        }
+
         /// <summary>Job 5: the plug-in registry (005's twin of PluginManager) reads its cache into menu entries keyed by kind; bad lines are skipped.</summary>
         [Fact]
         public void PluginRegistryBuildsMenuEntriesFromItsCache()
