@@ -40,7 +40,7 @@ namespace FileRecords
             records.AddRange(DiffExtensions.GetInstantiableTypes().Select(t => CreateRecord(t,
                 typeof(Models5.ConfigBase).IsAssignableFrom(t) ? ItemRole.Value2 : ItemRole.Value3, t.DescribeType(5, 40), t)));
             records.AddRange(DiffExtensions.GetPublicTypes().Select(t => CreateRecord(t, ItemRole.Value4, t.ToDisplayString(true), t)));
-            records.AddRange(DiffExtensions.GetEntityMethods().Select(m => CreateRecord(m.DeclaringType, MethodRole(m), m.ToDisplayString(false), m)));
+            records.AddRange(DiffExtensions.GetEntityMethods().Select(m => CreateRecord(m.DeclaringType, MethodRole(m), m.ToDisplayString(true, showName: false), m)));
             records.AddRange(DiffExtensions.GetAllMethods().Select(m => CreateRecord(m.DeclaringType, ItemRole.Value8, m.ToDisplayString(true), m)));
             records.AddRange(DiffExtensions.GetPrimitiveAndCandidateTypes().Select(t => CreateRecord(t, ItemRole.Value13, t.ToDisplayString(true), t)));
             return records;
