@@ -1,3 +1,4 @@
+using x22e585460b2c5857;
 using App.Resources;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

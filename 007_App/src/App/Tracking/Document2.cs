@@ -1,3 +1,4 @@
+using x22e585460b2c5857;
 namespace App.Tracking
 {
     using System.Collections.Generic;
@@ -226,9 +227,9 @@ namespace App.Tracking
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private global::Caption metadata = new global::Caption(); 
+        private x22e585460b2c5857.Caption metadata = new x22e585460b2c5857.Caption(); 
         
-        public virtual global::Caption Metadata
+        public virtual x22e585460b2c5857.Caption Metadata
         {
             get
             {
@@ -246,7 +247,7 @@ namespace App.Tracking
         /// as ElementRef.Target.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private CurveSegment origin = new global::Node(); 
+        private CurveSegment origin = new x22e585460b2c5857.Node(); 
         
         public virtual CurveSegment Origin
         {

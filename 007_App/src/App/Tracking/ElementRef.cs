@@ -1,3 +1,4 @@
+using x22e585460b2c5857;
 namespace App.Tracking
 {
     using System.Collections.Generic;
@@ -14,7 +15,7 @@ namespace App.Tracking
         /// assignable to CurveSegment for this initializer to compile.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private CurveSegment target = new global::Node(); 
+        private CurveSegment target = new x22e585460b2c5857.Node(); 
         
         public virtual CurveSegment Target
         {

@@ -1,3 +1,4 @@
+using x22e585460b2c5857;
 namespace App.Tracking
 {
     using System.Diagnostics;
@@ -25,7 +26,7 @@ namespace App.Tracking
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private CurveSegment reference = new global::Node(); 
+        private CurveSegment reference = new x22e585460b2c5857.Node(); 
         
         public virtual CurveSegment Reference
         {

@@ -1,0 +1,30 @@
+// Written from their callers (x9e6a0648e8163e59/*): the list the records keep their entries in, the
+// contracts they implement, their mode and category (only Default is named) and the source of a linked
+// record; the entries themselves (Record, Note) are in the imported namespace xd976920652bbdd67.
+// Which namespace holds which type is not in the source. No caller reads a member of them.
+using System.Collections.Generic;
+
+namespace x9e6a0648e8163e59
+{
+    /// <summary>A record's entries.</summary>
+    public class RecordList<T> : List<T> { }
+
+    public interface IStore<T> { }
+
+    public interface IValued { }
+
+    public interface INamed { }
+
+    public enum RecordMode { Default }
+
+    public enum ItemCategory { Default }
+
+    public class RecordSource { }
+}
+
+namespace xd976920652bbdd67
+{
+    public class Record { }
+
+    public class Note { }
+}
