@@ -157,6 +157,8 @@ namespace Tests.Part005
                 typeof(ElementQueries).GetMethod("PlanDuctInsulation", elements).GetParameters()[1],
                 typeof(ElementQueries).GetMethod("PlanPipeInsulation", elements).GetParameters()[1],
                 typeof(ElementQueries).GetMethod("PlanDuctInsulationApply", elements).GetParameters()[1],
+                typeof(ElementQueries).GetMethod("CompareSelectedSpaces").GetParameters()[2],
+                typeof(ElementQueries).GetMethod("PlaceSpacesInLinks", new[] { typeof(Document), typeof(System.Collections.Generic.List<RevitLinkInstance>), typeof(System.Collections.Generic.List<Autodesk.Revit.DB.Mechanical.Space>) }).GetParameters()[2],
             };
             // The rule of RibbonHelpers.GetParameterCategorySet (which binds dynamically over WPF
             // signatures and does not run under Mono).

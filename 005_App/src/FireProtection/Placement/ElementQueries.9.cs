@@ -73,12 +73,12 @@ namespace FireProtection.Placement
           CategoryAttribute("spaces", new BuiltInCategory[] { BuiltInCategory.OST_MEPSpaces }),
           Pair("Space Placement", ""),
           DisciplineList(new ScheduleSort[] { ScheduleSort.Value4, ScheduleSort.Value5, ScheduleSort.Value6 })]
-        public static void PlaceSpacesInLinks(Document d, List<RevitLinkInstance> r, List<Space> s)
+        public static void PlaceSpacesInLinks(Document d, List<RevitLinkInstance> r, List<Space> spaces)
         {
             // An empty selection only logs a warning. The private overload is never reached with
             // an empty space list, though the check-all path passes null instead.
-            if (s.Count == 0) Logger.Warn("Nothing is selected.");
-            else PlaceSpacesInLinks(d, s, r);
+            if (spaces.Count == 0) Logger.Warn("Nothing is selected.");
+            else PlaceSpacesInLinks(d, spaces, r);
         }
 
         private static void PlaceSpacesInLinks(Document d, List<Space> s,

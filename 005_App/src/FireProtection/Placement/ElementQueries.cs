@@ -47,17 +47,17 @@ namespace FireProtection.Placement
         [TokenAttribute("SpacePlacementToolTip2.png")]
         [CommandNameAttribute("Space Placement")]
         [DescriptionAttribute2("SpacePlacement_CompareSelected.png")]
-        public static void CompareSelectedSpaces(Document doc, List<RevitLinkInstance> linkInstances, List<Space> selectedSpaces)
+        public static void CompareSelectedSpaces(Document doc, List<RevitLinkInstance> linkInstances, List<Space> spaces)
         {
             // An empty selection is rejected here because RunComparison treats a null list, not an
             // empty one, as compare all.
-            if (selectedSpaces.Count == 0)
+            if (spaces.Count == 0)
             {
                 Logger.Warn(StringTable.NoSpacesSelected());
                 return;
             }
 
-            RunComparison(doc, selectedSpaces, linkInstances);
+            RunComparison(doc, spaces, linkInstances);
         }
 
         private static void RunComparison(Document doc, List<Space> spaces, List<RevitLinkInstance> linkInstances)
