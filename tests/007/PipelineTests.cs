@@ -23,4 +23,18 @@ public class Part007PipelineTests
         Assert.Equal(new GraphItem[] { floor }, results.Keys.ToArray());
         Assert.Equal(1.0, results[floor].Value);
     }
+
+    [Fact]
+    public void ExportKeepsTheResolvedItemsOfTheRunBefore()
+    {
+        var floor = new PlainGraphItem { Parent = Box(0, 0, 10, 10) };
+        var point = new RangedItem { Parent = Box(4, 4, 5, 5) };
+        Pipeline.DataLoader.Run(new Layer { Lights = { floor }, Cameras = { point } }).GetAwaiter().GetResult();
+
+        // Unlike Run, Export does not start from an empty result, so the floor of the run before stays.
+        var other = new PlainGraphItem { Parent = Box(50, 50, 60, 60) };
+        var results = Pipeline.DataLoader.Export(new Layer { Lights = { other } }).GetAwaiter().GetResult();
+
+        Assert.Equal(new GraphItem[] { floor }, results.Keys.ToArray());
+    }
 }
