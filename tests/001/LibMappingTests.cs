@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using App.Records;
+using Geo.AngleUnits;
+using Model.Groups;
 using Mapping;
 using Options;
 using Xunit;
@@ -25,6 +27,21 @@ namespace Tests.Part001
             Assert.Equal(new[] { "x", "y" }, rule.Entries[0].Tags3.OrderBy(t => t));
             Assert.Equal(new[] { "x" }, existing.Tags4);
             Assert.Single(catalog.Rules[0].Entries);
+        }
+
+        [Fact]
+        public void ItemsAreFormattedWithThePrecisionRuleOfTheirPath()
+        {
+            var options = new ProcessingOptions { Weight = double.MinValue };
+            options.Handlers.Add(new App.Contracts3.PrecisionOptions { Label = "len", Epsilon = 0.5 });
+            var item = new KeyValueItem("Length", 3.26, null, null, false);
+
+            Assert.Equal(3.5.ToString(), item.FormatItem("len", options));
+            // No rule for the path: the number stays as it is.
+            Assert.Equal(3.26.ToString(), item.FormatItem("width", options));
+            // A name on the include list is left out.
+            options.IncludePaths.Add("Length");
+            Assert.Null(item.FormatItem("len", options));
         }
     }
 }

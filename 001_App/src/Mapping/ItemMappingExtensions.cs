@@ -16,6 +16,8 @@ using Models5;
 using Preferences;
 using Reflection.Documentation;
 using Resources;
+using ItemList = Model.Groups.ItemList;
+using ObjectExtensions = Diagnostics.ObjectExtensions;
 
 #endregion
 
