@@ -8,5 +8,8 @@ namespace ElementHelpers
     public static class CurveProvider
     {
         public static long GetIdValue(ElementId id) => id.Value;
+
+        /// <summary>An element id as an int (category ids are compared with built-in category values).</summary>
+        public static int GetIntegerValue(this ElementId id) => (int)GetIdValue(id);
     }
 }

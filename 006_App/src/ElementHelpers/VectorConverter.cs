@@ -18,5 +18,34 @@ namespace ElementHelpers
 
         /// <summary>A host direction as an engine direction.</summary>
         public static DirectionInfo ToDirection(this XYZ vector) => new DirectionInfo(vector.X, vector.Y, vector.Z);
+
+        /// <summary>A host value in the engine's units (the name the dimension code calls it by).</summary>
+        public static double Convert(double value, ForgeTypeId specTypeId) => FromInternalUnits(value, specTypeId);
+
+        /// <summary>An engine point as a host point (lengths back in the host's internal unit).</summary>
+        public static XYZ ToXyz(this Candidate point) => new XYZ(
+            UnitUtils.ConvertToInternalUnits(point.GetX(), UnitTypeId.Meters), UnitUtils.ConvertToInternalUnits(point.GetY(), UnitTypeId.Meters), UnitUtils.ConvertToInternalUnits(point.GetZ(), UnitTypeId.Meters));
+
+        /// <summary>A host line or arc as an engine curve; other curves (and unbound ones) have none.</summary>
+        public static GridOffset ToGeometry(Curve curve)
+        {
+            if (curve == null || !curve.IsBound) return null;
+            if (curve is Line)
+            {
+                GeometryCurve line = new GeometryCurve();
+                line.SetStart(ToCandidate(curve.GetEndPoint(0)));
+                line.SetEnd(ToCandidate(curve.GetEndPoint(1)));
+                return line;
+            }
+            if (curve is Arc arc)
+            {
+                Candidate center = ToCandidate(arc.Center);
+                Candidate start = ToCandidate(arc.GetEndPoint(0));
+                double startAngle = System.Math.Atan2(start.GetY() - center.GetY(), start.GetX() - center.GetX());
+                double sweep = System.Math.Sign(arc.Normal.Z == 0 ? 1 : arc.Normal.Z) * arc.Length / arc.Radius;
+                return new GeometryArc(center, FromInternalUnits(arc.Radius, SpecTypeId.Length), startAngle, sweep);
+            }
+            return null;
+        }
     }
 }

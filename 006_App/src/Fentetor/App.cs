@@ -27,6 +27,19 @@ namespace Fentetor
         /// <summary>The host objects of the running command (bound by the licence check), as the part's tools name them.</summary>
         public static Licensing.LicensedCommandBase Context => cFe;
 
+        /// <summary>The same host objects under the names the dimension and settings code uses.</summary>
+        public static Licensing.LicensedCommandBase Session => cFe;
+
+        public static Licensing.LicensedCommandBase RevitSession => cFe;
+
+        /// <summary>How columns are dimensioned to grids: set from the options window, read as the defaults.</summary>
+        public static SettingsModels.DimensionOptions DimensionSettings { get; set; } = new SettingsModels.DimensionOptions();
+
+        public static SettingsModels.DimensionOptions DimensionDefaults => DimensionSettings;
+
+        /// <summary>The dimension type chosen in the options window (kept in the options' Prefix).</summary>
+        public static string GridDimensionTypeName => DimensionSettings.Prefix;
+
         /// <summary>Which grid bubbles the grid bubble tool shows: set from its window, read under the second name.</summary>
         public static SettingsModels.DisplayFlags AnnotationSettings { get; set; } = new SettingsModels.DisplayFlags();
 

@@ -21,6 +21,10 @@ namespace GeometryModel
         public double GetY() => y;
         public double GetZ() => z;
 
+        public static DirectionInfo operator -(Candidate a, Candidate b) => new DirectionInfo(a.x - b.x, a.y - b.y, a.z - b.z);
+        public static Candidate operator +(Candidate a, DirectionInfo d) => new Candidate(a.x + d.X, a.y + d.Y, a.z + d.Z);
+        public static Candidate operator -(Candidate a, DirectionInfo d) => new Candidate(a.x - d.X, a.y - d.Y, a.z - d.Z);
+
         /// <summary>How far the other point lies from this one along the direction.</summary>
         public double ProjectedOffset(Candidate other, DirectionInfo direction) =>
             (other.x - x) * direction.X + (other.y - y) * direction.Y + (other.z - z) * direction.Z;

@@ -13,5 +13,9 @@ namespace GeometryModel
         public double X { get; }
         public double Y { get; }
         public double Z { get; }
+
+        public double GetLength() => System.Math.Sqrt(X * X + Y * Y + Z * Z);
+
+        public static DirectionInfo operator *(DirectionInfo d, double factor) => new DirectionInfo(d.X * factor, d.Y * factor, d.Z * factor);
     }
 }

@@ -22,6 +22,8 @@ namespace Licensing
         public Document afb => Document;
         public UIDocument afc => UiDocument;
         public UIDocument UIDocument => UiDocument;
+        public Document ActiveDocument => Document;
+        public UIDocument ActiveUIDocument => UiDocument;
         /// <summary>The host's main window, owner of the part's dialogs.</summary>
         public IntPtr afe => j.MainWindowHandle;
         public string[] xd8353be02a7ce0bd() => RegistryKeys.ToArray();

@@ -28,12 +28,6 @@ namespace RevitTagging
             return UnitUtils.Convert(value, UnitTypeId.Millimeters, unit);
         }
 
-        public static double ProjectUnitsToFeet(this double value)
-        {
-            ForgeTypeId unit = TagExtensions3.GetLengthUnitId();
-            return UnitUtils.Convert(value, unit, UnitTypeId.Feet);
-        }
-
         public static double ProjectUnitsToMillimeters(this double value)
         {
             ForgeTypeId unit = TagExtensions3.GetLengthUnitId();

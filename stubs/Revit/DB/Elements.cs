@@ -282,7 +282,7 @@ namespace Autodesk.Revit.DB
         public void Activate() { IsActive = true; }
     }
 
-    public partial class FamilyInstance : Element
+    public partial class FamilyInstance : Instance
     {
         public FamilyInstance(Document document) : base(document) { }
         public FamilySymbol Symbol { get; set; }

@@ -263,6 +263,7 @@ namespace Autodesk.Revit.DB
         public GeometryInstance(GeometryElement symbolGeometry, Transform transform) { this.symbolGeometry = symbolGeometry; Transform = transform; }
         public Transform Transform { get; }
         public GeometryElement GetSymbolGeometry() => symbolGeometry;
+        public GeometryElement SymbolGeometry => symbolGeometry;
         public GeometryElement GetSymbolGeometry(Transform transform) => symbolGeometry.GetTransformed(transform);
         public GeometryElement GetInstanceGeometry() => symbolGeometry.GetTransformed(Transform);
         public GeometryElement GetInstanceGeometry(Transform transform) => symbolGeometry.GetTransformed(transform.Multiply(Transform));

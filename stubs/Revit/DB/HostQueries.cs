@@ -129,7 +129,7 @@ namespace Autodesk.Revit.DB
         public StructuralType StructuralType { get; set; } = StructuralType.NonStructural;
         public StructuralInstanceUsage StructuralUsage { get; set; }
         public ElementId StructuralMaterialId { get; set; } = ElementId.InvalidElementId;
-        public StructuralMaterialType StructuralMaterialType => (Document?.GetElement(StructuralMaterialId) as Material) == null ? StructuralMaterialType.Undefined : StructuralMaterialType.Other;
+        public StructuralMaterialType StructuralMaterialType => !(Document?.GetElement(StructuralMaterialId) is Material material) ? StructuralMaterialType.Undefined : System.Enum.TryParse(material.MaterialClass, true, out StructuralMaterialType kind) && kind != StructuralMaterialType.Undefined ? kind : StructuralMaterialType.Other;
         public bool IsSlantedColumn { get; set; }
         public Mechanical.Space Space { get; set; }
         public Reference HostFace { get; set; }
@@ -139,7 +139,7 @@ namespace Autodesk.Revit.DB
         public bool ModifiedGeometry { get; set; }
         public bool HasModifiedGeometry() => ModifiedGeometry;
         /// <summary>The instance's placement in the document (its own transform; nesting is not modelled).</summary>
-        public Transform GetTotalTransform() => GetTransform();
+        public override Transform GetTotalTransform() => GetTransform();
         public Structure.Analytical.AnalyticalModel GetAnalyticalModel() => null;
     }
 

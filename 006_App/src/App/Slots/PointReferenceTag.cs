@@ -1,7 +1,6 @@
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Options = Autodesk.Revit.DB.Options;
 
 namespace App.Slots;
 
@@ -19,7 +18,7 @@ public class PointReferenceTag : TagTarget {
     /// be found.
     /// </summary>
     public PointReferenceTag(FamilyInstance instance, List<GridIntersection> intersections) : base(instance, intersections) {
-        Options opt = new Options { ComputeReferences = true, DetailLevel = ViewDetailLevel.Fine, IncludeNonVisibleObjects = true };
+        Autodesk.Revit.DB.Options opt = new Autodesk.Revit.DB.Options { ComputeReferences = true, DetailLevel = ViewDetailLevel.Fine, IncludeNonVisibleObjects = true };
         
         foreach (var geometryObject in instance.get_Geometry(opt)) {
             if (geometryObject is Autodesk.Revit.DB.Point point) {

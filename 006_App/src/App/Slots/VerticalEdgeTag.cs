@@ -6,7 +6,6 @@ using CurveHelpers;
 using GeometryModel;
 using RevitTagging;
 using ElementHelpers;
-using Options = Autodesk.Revit.DB.Options;
 
 namespace App.Slots;
 
@@ -31,7 +30,7 @@ public class VerticalEdgeTag : TagTarget {
 
     public VerticalEdgeTag(FamilyInstance instance, List<GridIntersection> intersections) : base(instance, intersections) {
         References = new List<Reference>();
-        var options = new Options { ComputeReferences = true };
+        var options = new Autodesk.Revit.DB.Options { ComputeReferences = true };
         var totalTransform = (instance as Instance).GetTotalTransform();
         var localPoints = new List<Candidate>();
         var boxPoints = new List<Candidate>();

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GeometryModel;
+
+namespace CurveHelpers
+{
+    /// <summary>
+    /// Measures of the tagging engine's points, vectors and curves (engine units): written from the
+    /// callers, with only the members they call. Intersections and closest points work in the plan
+    /// (X, Y); a result takes the height of the first curve.
+    /// </summary>
+    public static partial class CurveMeasures
+    {
+        public static double Distance(Candidate a, Candidate b) => (a - b).GetLength();
+
+        public static double Dot(DirectionInfo a, DirectionInfo b) => a.X * b.X + a.Y * b.Y + a.Z * b.Z;
+
+        public static DirectionInfo CrossProduct(DirectionInfo a, DirectionInfo b) =>
+            new DirectionInfo(a.Y * b.Z - a.Z * b.Y, a.Z * b.X - a.X * b.Z, a.X * b.Y - a.Y * b.X);
+
+        public static double GetLength(DirectionInfo vector) => vector.GetLength();
+
+        /// <summary>The mean of the points.</summary>
+        public static Candidate Average(List<Candidate> points) => new Candidate(
+            points.Average(p => p.GetX()), points.Average(p => p.GetY()), points.Average(p => p.GetZ()));
+
+        /// <summary>How far the point lies from the origin along the direction (negative behind it).</summary>
+        public static double SignedDistance(Candidate origin, Candidate point, DirectionInfo direction) =>
+            Dot(point - origin, CurveTransforms.Normalize(direction));
+
+        public static bool ContainsPoint(Candidate point, List<Candidate> points, double tolerance) =>
+            points.Any(other => Distance(point, other) < tolerance);
+
+        /// <summary>The points in order, each one only once (points closer than 1e-6 are one).</summary>
+        public static List<Candidate> RemoveDuplicates(List<Candidate> points)
+        {
+            List<Candidate> result = new List<Candidate>();
+            foreach (Candidate point in points)
+                if (!ContainsPoint(point, result, 1e-6)) result.Add(point);
+            return result;
+        }
+
+        /// <summary>The point of the line nearest the point; within the segment unless extend is set.</summary>
+        public static Candidate ClosestPoint(GeometryCurve line, Candidate point, bool extend)
+        {
+            DirectionInfo along = line.GetEnd() - line.GetStart();
+            double lengthSquared = along.X * along.X + along.Y * along.Y;
+            if (lengthSquared == 0) return line.GetStart();
+            double t = ((point.GetX() - line.GetStart().GetX()) * along.X + (point.GetY() - line.GetStart().GetY()) * along.Y) / lengthSquared;
+            if (!extend) t = Math.Max(0, Math.Min(1, t));
+            return line.GetStart() + along * t;
+        }
+
+        /// <summary>The point of the arc nearest the point: on its circle where the arc covers that direction, else its nearer end.</summary>
+        public static Candidate ClosestPoint(GeometryArc arc, Candidate point, double tolerance)
+        {
+            double angle = Math.Atan2(point.GetY() - arc.Center.GetY(), point.GetX() - arc.Center.GetX());
+            if (arc.CoversAngle(angle, tolerance)) return arc.PointAt(angle);
+            return Distance(point, arc.GetStart()) <= Distance(point, arc.GetEnd()) ? arc.GetStart() : arc.GetEnd();
+        }
+
+        /// <summary>Where two lines cross in the plan: none when parallel; within both segments unless extend is set.</summary>
+        public static List<Candidate> IntersectLines(GeometryCurve first, GeometryCurve second, bool extend, double tolerance)
+        {
+            DirectionInfo a = first.GetEnd() - first.GetStart();
+            DirectionInfo b = second.GetEnd() - second.GetStart();
+            DirectionInfo offset = second.GetStart() - first.GetStart();
+            double denominator = a.X * b.Y - a.Y * b.X;
+            List<Candidate> result = new List<Candidate>();
+            if (Math.Abs(denominator) < tolerance * tolerance) return result;
+            double t = (offset.X * b.Y - offset.Y * b.X) / denominator;
+            double u = (offset.X * a.Y - offset.Y * a.X) / denominator;
+            double slackT = tolerance / a.GetLength();
+            double slackU = tolerance / b.GetLength();
+            if (extend || (t >= -slackT && t <= 1 + slackT && u >= -slackU && u <= 1 + slackU))
+                result.Add(first.GetStart() + a * t);
+            return result;
+        }
+
+        /// <summary>Where a line segment meets an arc in the plan.</summary>
+        public static List<Candidate> Intersect(GeometryCurve line, GeometryArc arc, double tolerance)
+        {
+            DirectionInfo along = line.GetEnd() - line.GetStart();
+            double fx = line.GetStart().GetX() - arc.Center.GetX(), fy = line.GetStart().GetY() - arc.Center.GetY();
+            double a = along.X * along.X + along.Y * along.Y;
+            double b = 2 * (fx * along.X + fy * along.Y);
+            double c = fx * fx + fy * fy - arc.Radius * arc.Radius;
+            double discriminant = b * b - 4 * a * c;
+            List<Candidate> result = new List<Candidate>();
+            if (a == 0 || discriminant < -tolerance) return result;
+            double root = Math.Sqrt(Math.Max(0, discriminant));
+            double slack = tolerance / Math.Sqrt(a);
+            foreach (double t in root < tolerance ? new[] { -b / (2 * a) } : new[] { (-b - root) / (2 * a), (-b + root) / (2 * a) })
+            {
+                if (t < -slack || t > 1 + slack) continue;
+                Candidate point = line.GetStart() + along * t;
+                double angle = Math.Atan2(point.GetY() - arc.Center.GetY(), point.GetX() - arc.Center.GetX());
+                if (arc.CoversAngle(angle, tolerance / Math.Max(arc.Radius, tolerance))) result.Add(point);
+            }
+            return result;
+        }
+
+        public static List<Candidate> Intersect(GeometryArc arc, GeometryCurve line, double tolerance) =>
+            Intersect(line, arc, tolerance).Select(p => new Candidate(p.GetX(), p.GetY(), arc.Center.GetZ())).ToList();
+
+        /// <summary>Where two arcs meet in the plan.</summary>
+        public static List<Candidate> Intersect(GeometryArc first, GeometryArc second, double tolerance)
+        {
+            List<Candidate> result = new List<Candidate>();
+            double dx = second.Center.GetX() - first.Center.GetX(), dy = second.Center.GetY() - first.Center.GetY();
+            double d = Math.Sqrt(dx * dx + dy * dy);
+            if (d < tolerance || d > first.Radius + second.Radius + tolerance || d < Math.Abs(first.Radius - second.Radius) - tolerance) return result;
+            double a = (first.Radius * first.Radius - second.Radius * second.Radius + d * d) / (2 * d);
+            double h = Math.Sqrt(Math.Max(0, first.Radius * first.Radius - a * a));
+            double mx = first.Center.GetX() + a * dx / d, my = first.Center.GetY() + a * dy / d;
+            var points = h < tolerance
+                ? new[] { new Candidate(mx, my, first.Center.GetZ()) }
+                : new[] { new Candidate(mx + h * dy / d, my - h * dx / d, first.Center.GetZ()), new Candidate(mx - h * dy / d, my + h * dx / d, first.Center.GetZ()) };
+            foreach (Candidate point in points)
+            {
+                double angle1 = Math.Atan2(point.GetY() - first.Center.GetY(), point.GetX() - first.Center.GetX());
+                double angle2 = Math.Atan2(point.GetY() - second.Center.GetY(), point.GetX() - second.Center.GetX());
+                if (first.CoversAngle(angle1, tolerance / first.Radius) && second.CoversAngle(angle2, tolerance / second.Radius)) result.Add(point);
+            }
+            return result;
+        }
+    }
+}

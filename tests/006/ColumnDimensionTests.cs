@@ -1,0 +1,110 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using RevitTagging;
+using Xunit;
+
+/// <summary>
+/// The auto-tagging tool's column dimension job on a stand-in plan view: each selected structural
+/// column is dimensioned to the grids of its nearest grid intersection, with the dimension type the
+/// tool's options name. It runs behind the licence check, on the host objects the check binds.
+/// </summary>
+[Collection("Licence server")]
+public class Part006ColumnDimensionTests
+{
+    private readonly Host.HostSession session = new Host.HostSession();
+    private readonly Document doc;
+    private readonly ViewPlan view;
+
+    public Part006ColumnDimensionTests()
+    {
+        Record.Exception(() => new Fentetor.App().OnStartup(session.ControlledApplication));
+        doc = session.OpenStandInDocument();
+        view = doc.AddElement(new ViewPlan(doc) { Scale = 100 });
+        doc.ActiveView = view;
+        // What RunLicensedCommand binds once the check lets a command through.
+        Fentetor.App.cFe.Document = doc;
+        Fentetor.App.cFe.UiDocument = new UIDocument(doc);
+    }
+
+    private FamilyInstance AddColumn(XYZ point, string materialClass)
+    {
+        var material = doc.AddElement(new Material(doc) { MaterialClass = materialClass });
+        var column = doc.AddElement(new FamilyInstance(doc)
+        {
+            Category = Category.GetCategory(doc, BuiltInCategory.OST_StructuralColumns),
+            Location = new LocationPoint(point),
+            StructuralMaterialId = material.Id,
+        });
+        var centre = Point.Create(point);
+        centre.Reference = new Reference(column);
+        column.Geometry = new GeometryElement(new GeometryObject[] { centre });
+        return column;
+    }
+
+    [Fact]
+    public void A_selected_steel_column_is_dimensioned_left_to_the_crossing_grid_and_up_to_the_other()
+    {
+        var alongX = Grid.Create(doc, Line.CreateBound(new XYZ(-10, 0, 0), new XYZ(10, 0, 0)));
+        var alongY = Grid.Create(doc, Line.CreateBound(new XYZ(0, -10, 0), new XYZ(0, 10, 0)));
+        var column = AddColumn(new XYZ(2, 3, 0), "Steel");
+        var type = doc.AddElement(new DimensionType(doc) { Name = "Grid dimension" });
+        var unselected = AddColumn(new XYZ(-4, 5, 0), "Steel");
+        session.UIApplication.ActiveUIDocument.Selection.SetElementIds(new[] { column.Id });
+        var saved = Fentetor.App.DimensionSettings;
+        Fentetor.App.DimensionSettings = new SettingsModels.DimensionOptions { Prefix = type.Name };
+        try
+        {
+            TagExtensions2.DimensionSelectedGrids(doc);
+        }
+        finally
+        {
+            Fentetor.App.DimensionSettings = saved;
+        }
+
+        // Default options: the left side (to the grid running along Y) and the top side (to the
+        // grid running along X), in that order.
+        var dimensions = doc.Elements.OfType<Dimension>().ToList();
+        Assert.Equal(2, dimensions.Count);
+        Assert.All(dimensions, d => Assert.Same(type, d.DimensionType));
+        Assert.All(dimensions, d => Assert.Equal(view.Id, d.OwnerViewId));
+        var left = dimensions[0];
+        var top = dimensions[1];
+        Assert.Equal(new[] { alongY.Id, column.Id }, left.References.Cast<Reference>().Select(r => r.ElementId));
+        Assert.Equal(new[] { alongX.Id, column.Id }, top.References.Cast<Reference>().Select(r => r.ElementId));
+        // The left dimension runs along X, left of the column; the top one along Y, above it.
+        var leftLine = (Line)((LocationCurve)left.Location).Curve;
+        var topLine = (Line)((LocationCurve)top.Location).Curve;
+        Assert.Equal(0, leftLine.Direction.Y, 6);
+        Assert.True(leftLine.GetEndPoint(0).X < 2);
+        Assert.Equal(0, topLine.Direction.X, 6);
+        Assert.True(topLine.GetEndPoint(0).Y > 3);
+    }
+
+    [Fact]
+    public void Without_the_named_dimension_type_or_a_plan_view_nothing_is_dimensioned()
+    {
+        Grid.Create(doc, Line.CreateBound(new XYZ(-10, 0, 0), new XYZ(10, 0, 0)));
+        Grid.Create(doc, Line.CreateBound(new XYZ(0, -10, 0), new XYZ(0, 10, 0)));
+        var column = AddColumn(new XYZ(2, 3, 0), "Steel");
+        doc.AddElement(new DimensionType(doc) { Name = "Grid dimension" });
+        session.UIApplication.ActiveUIDocument.Selection.SetElementIds(new[] { column.Id });
+
+        // No type chosen in the options: the tool stops with a message.
+        TagExtensions2.DimensionSelectedGrids(doc);
+        Assert.Empty(doc.Elements.OfType<Dimension>());
+
+        doc.ActiveView = doc.AddElement(new ViewDrafting(doc));
+        var saved = Fentetor.App.DimensionSettings;
+        Fentetor.App.DimensionSettings = new SettingsModels.DimensionOptions { Prefix = "Grid dimension" };
+        try
+        {
+            TagExtensions2.DimensionSelectedGrids(doc);
+        }
+        finally
+        {
+            Fentetor.App.DimensionSettings = saved;
+        }
+        Assert.Empty(doc.Elements.OfType<Dimension>());
+    }
+}
