@@ -4,6 +4,7 @@
 using System;
 using App.Contracts3;
 using Autodesk.Revit.DB;
+using Geometry;
 
 namespace RevitExtensions
 {
@@ -23,6 +24,15 @@ namespace RevitExtensions
                     ? new ElementId(Convert.ToInt64(value)) : ElementId.InvalidElementId;
 
             internal bool IsElementIdValid2(ElementId id) => id != null && id != ElementId.InvalidElementId;
+        }
+
+        /// <summary>The closure of ConvertElement: the adaptive instance whose placement points it reads.</summary>
+        private sealed class FamilyInstancePositionResolver
+        {
+            public FamilyInstance familyInstance;
+
+            /// <summary>The position of one of the instance's placement points (a reference point) as a model point.</summary>
+            internal Component GetReferencePointPosition(ElementId id) => (familyInstance.Document.GetElement(id) as ReferencePoint)?.Position.XyzToPointData();
         }
     }
 }

@@ -38,6 +38,10 @@ namespace RevitExtensions
         internal static void LogDetailedItem(this Model.Ports.ExtendedLabel label) => ReportIdAndName(label == null ? null : new HeaderBlock { DisplayName = label.Name, Footnote = label.Footer });
         internal static void LogFamilyItemMessage(this FamilyElementSpec spec) => ReportSourceFailure(spec);
         internal static void LogJpItemMessage(this Junction junction) => ReportJhFailure(junction);
+        // 001's records (entities are the loader's ElementFilterItem) are handed to the junction and
+        // lookup-name logs as the twin records those logs read (identifier; display name).
+        internal static void LogJpItemMessage(this ElementFilterItem item) => ReportJhFailure(item == null ? null : new Junction { Identifier = item.Identifier });
+        internal static void LogItemNameMessage(this App.Contracts3.IEntity entity) => ReportLookupName(new ContentModel { DisplayName = entity?.Name });
         internal static void LogEmptyMessage() => ReportNoneSelected();
 
         internal static void LogFamilyPlacementA(this FamilySymbol symbol) => ReportPlacementType(symbol);
@@ -60,6 +64,7 @@ namespace RevitExtensions
         internal static void LogFamilyInstanceIdG(this FamilyInstance instance) => ReportInstanceKind(instance);
 
         internal static void LogElementTypeError(this Element element) => ReportElementType(element);
+        internal static void LogElementIdOnly(this Element element) => ReportElementIdOnly(element);
         internal static void LogElementIdMessage(Element element) => ReportElementFailure(element);
         internal static void LogElementMessageB(this Element element) => ReportElementGuard(element);
         internal static void LogElementMessageC(this Element element) => ReportElementNotice(element);

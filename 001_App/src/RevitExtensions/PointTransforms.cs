@@ -164,6 +164,8 @@ namespace RevitExtensions
         public static void CopyParameters(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void ApplyParameters(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void WithOtherProperties(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
+        public static void xf72fed69f8890da8(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
+        public static void TransferParameters(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void ApplyMaterialLink(Element material, IEntity entity) => WriteBack(material, entity);
         public static void CopyMaterialProperties(IEntity entity, Element material) { Identity(entity, material); Parameters(entity, material); }
         public static void AddSpatialDetails(Element spatialElement, IEntity entity, ConfigRoot options, Dictionary<string, List<IEntity>> cache) { Identity(entity, spatialElement); Parameters(entity, spatialElement); Put(cache, spatialElement, new[] { entity }); }

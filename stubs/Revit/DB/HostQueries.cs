@@ -417,8 +417,17 @@ namespace Autodesk.Revit.DB
     {
         public CurtainGrid CurtainGrid { get; set; }
         public ElementId StackedWallOwnerId { get; set; } = ElementId.InvalidElementId;
+        /// <summary>A wall on the level, unconnected at the top: its base and top constraint parameters as the host gives a new wall.</summary>
         public static Wall Create(Document document, IList<Curve> profile, ElementId wallTypeId, ElementId levelId, bool structural)
-            => document.AddElement(new Wall(document) { TypeId = wallTypeId, LevelId = levelId, Location = profile.Count > 0 ? new LocationCurve(profile[0]) : null });
+        {
+            var wall = document.AddElement(new Wall(document) { TypeId = wallTypeId, LevelId = levelId, Location = profile.Count > 0 ? new LocationCurve(profile[0]) : null });
+            wall.AddParameter("Base Constraint", StorageType.ElementId, levelId, BuiltInParameter.WALL_BASE_CONSTRAINT);
+            wall.AddParameter("Base Offset", StorageType.Double, 0.0, BuiltInParameter.WALL_BASE_OFFSET);
+            wall.AddParameter("Top Constraint", StorageType.ElementId, ElementId.InvalidElementId, BuiltInParameter.WALL_HEIGHT_TYPE);
+            wall.AddParameter("Top Offset", StorageType.Double, 0.0, BuiltInParameter.WALL_TOP_OFFSET);
+            wall.AddParameter("Unconnected Height", StorageType.Double, 10.0, BuiltInParameter.WALL_USER_HEIGHT_PARAM);
+            return wall;
+        }
         public static Wall Create(Document document, Curve curve, ElementId levelId, bool structural)
             => document.AddElement(new Wall(document) { LevelId = levelId, Location = new LocationCurve(curve) });
     }
