@@ -7,7 +7,7 @@ namespace Annotations3
     /// <summary>
     /// Annotation line from a start point to an end point, plus an angle.
     /// </summary>
-    public class Annotation : EntityBase, IAnalysisBounded, IAnalysisBase, Attribute2, IRecord, Element2, IEntity, Presentation.IDescribed, IStrength
+    public partial class Annotation : EntityBase, IAnalysisBounded, IAnalysisBase, Attribute2, IRecord, Element2, IEntity, Presentation.IDescribed, IStrength
     {
         private string description;
         /// <summary>

@@ -3,6 +3,7 @@ using App.Contracts3;
 using App.Graph2;
 using App.Settings2;
 using Geometry;
+using Element2 = App.Graph2.Element2;
 
 namespace Annotations3
 {
@@ -16,7 +17,7 @@ namespace Annotations3
 	/// SettingProfile32, apart from Metric21. The setters do no checking, so any double is
 	/// accepted, including negative values, zero, NaN and infinity.
 	/// </summary>
-	public class MetricSet : EntityBase, IAnalysisWeighted, IAnalysisCore, IAnalysisBase, Attribute2, IRecord, Element2, IEntity, Presentation.IDescribed, IStrength
+	public partial class MetricSet : EntityBase, IAnalysisWeighted, IAnalysisCore, IAnalysisBase, Attribute2, IRecord, Element2, IEntity, Presentation.IDescribed, IStrength
 	{
 		/// <summary>
 		/// Backing fields are hidden from the debugger so the tagged properties appear there
@@ -418,7 +419,7 @@ namespace Annotations3
 	/// AltMetric28 matches Metric30. Code that maps one set onto the other has to apply that shift
 	/// of two.
 	/// </summary>
-	public class MetricSetAlt : EntityBase, IAnalysisWeighted, IAnalysisCore, IAnalysisBase, Attribute2, IRecord, Element2, IEntity, Presentation.IDescribed, IStrength
+	public partial class MetricSetAlt : EntityBase, IAnalysisWeighted, IAnalysisCore, IAnalysisBase, Attribute2, IRecord, Element2, IEntity, Presentation.IDescribed, IStrength
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private string description;

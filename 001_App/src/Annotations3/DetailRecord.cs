@@ -7,7 +7,7 @@ namespace Annotations3 {
     /// This record implements both IAnalysisWeighted and IAnalysisCore, and holds eighteen numeric
     /// channels plus four vectors.
     /// </summary>
-    public class DetailRecord: App.Contracts3.EntityBase, IAnalysisWeighted, IAnalysisCore, IAnalysisBase, App.Contracts3.Attribute2, App.Contracts3.IRecord, Element2, App.Contracts3.IEntity, IDescribed,
+    public partial class DetailRecord: App.Contracts3.EntityBase, IAnalysisWeighted, IAnalysisCore, IAnalysisBase, App.Contracts3.Attribute2, App.Contracts3.IRecord, Element2, App.Contracts3.IEntity, IDescribed,
         IStrength {
     private string description;
 

@@ -7,7 +7,7 @@ namespace Annotations3 {
     /// Unlike the score and summary records, this one implements IAnalysisCore rather than
     /// IAnalysisBounded, and four of its settings are Geometry.Vector3 instead of double.
     /// </summary>
-    public class ItemRecord: App.Contracts3.EntityBase, IAnalysisCore, IAnalysisBase, App.Contracts3.Attribute2, App.Contracts3.IRecord, Element2, App.Contracts3.IEntity, IDescribed,
+    public partial class ItemRecord: App.Contracts3.EntityBase, IAnalysisCore, IAnalysisBase, App.Contracts3.Attribute2, App.Contracts3.IRecord, Element2, App.Contracts3.IEntity, IDescribed,
         IStrength {
     private string description;
 

@@ -3,7 +3,7 @@ namespace Annotations3 {
     using App.Graph2;
     using Presentation;
 
-    public class ScoreRecord: App.Contracts3.EntityBase, IAnalysisBounded, IAnalysisBase, App.Contracts3.Attribute2, App.Contracts3.IRecord, Element2, App.Contracts3.IEntity, IDescribed,
+    public partial class ScoreRecord: App.Contracts3.EntityBase, IAnalysisBounded, IAnalysisBase, App.Contracts3.Attribute2, App.Contracts3.IRecord, Element2, App.Contracts3.IEntity, IDescribed,
         IStrength {
     /// <summary>
     /// Description is the only string setting here; every other setting is a plain double with no

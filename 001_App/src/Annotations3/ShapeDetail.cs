@@ -2,6 +2,7 @@ using App.Contracts3;
 using App.Graph2;
 using App.Settings2;
 using Geometry;
+using Element2 = App.Graph2.Element2;
 
 namespace Annotations3
 {
@@ -9,7 +10,7 @@ namespace Annotations3
     /// Same shape as ShapeRecord: every member is virtual, there is a parameterless constructor,
     /// and no property has an initializer or validation.
     /// </summary>
-    public class ShapeDetail : EntityBase, IAnalysisWeighted, IAnalysisCore, IAnalysisBase, Attribute2, IRecord, Element2, IEntity, Presentation.IDescribed, IStrength
+    public partial class ShapeDetail : EntityBase, IAnalysisWeighted, IAnalysisCore, IAnalysisBase, Attribute2, IRecord, Element2, IEntity, Presentation.IDescribed, IStrength
     {
         public override string Description { get; set; }
 

@@ -2,6 +2,7 @@ using App.Contracts3;
 using App.Graph2;
 using App.Settings2;
 using Geometry;
+using Element2 = App.Graph2.Element2;
 
 namespace Annotations3
 {
@@ -10,7 +11,7 @@ namespace Annotations3
     /// parameterless constructor, so subclasses and anything that creates instances by reflection
     /// can override or populate each property.
     /// </summary>
-    public class ShapeRecord : EntityBase, IAnalysisWeighted, IAnalysisCore, IAnalysisBase, Attribute2, IRecord, Element2, IEntity, Presentation.IDescribed, IStrength
+    public partial class ShapeRecord : EntityBase, IAnalysisWeighted, IAnalysisCore, IAnalysisBase, Attribute2, IRecord, Element2, IEntity, Presentation.IDescribed, IStrength
     {
         public override string Description { get; set; }
 

@@ -8,7 +8,7 @@ namespace Annotations3
     /// Summary statistics with no logic. Each value is stored as given and none is derived from
     /// another here.
     /// </summary>
-    public class ShapeSummary : EntityBase, IAnalysisBounded, IAnalysisBase, Attribute2, IRecord, Element2, IEntity, Presentation.IDescribed, IStrength
+    public partial class ShapeSummary : EntityBase, IAnalysisBounded, IAnalysisBase, Attribute2, IRecord, Element2, IEntity, Presentation.IDescribed, IStrength
     {
         public override string Description { get; set; }
 

@@ -3,7 +3,7 @@ namespace Annotations3 {
     using App.Graph2;
     using Presentation;
 
-    public class SummaryRecord: App.Contracts3.EntityBase, IAnalysisBounded, IAnalysisBase, App.Contracts3.Attribute2, App.Contracts3.IRecord, Element2, App.Contracts3.IEntity, IDescribed,
+    public partial class SummaryRecord: App.Contracts3.EntityBase, IAnalysisBounded, IAnalysisBase, App.Contracts3.Attribute2, App.Contracts3.IRecord, Element2, App.Contracts3.IEntity, IDescribed,
         IStrength {
     /// <summary>
     /// Every setter stores the value unchanged, with no validation or change notification, so
