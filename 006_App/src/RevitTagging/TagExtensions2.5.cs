@@ -162,31 +162,6 @@ namespace RevitTagging
                 transaction.RollBack();
             }
         }
-
-        public static List<ElementId> DeleteElementsAndReport(Document document, List<ElementId> elementIds)
-        {
-            // With an empty list, nothing is opened or deleted. The user gets a message and an
-            // empty list comes back.
-            if (!elementIds.Any())
-            {
-                MessageDialog.Show(StringTable.LazyString315(), StringTable.LazyString316(), MessageBoxImage.Asterisk);
-                return new List<ElementId>();
-            }
-
-            using (Transaction transaction = new Transaction(document, StringTable.LazyString317()))
-            {
-                transaction.Start();
-                document.Delete(elementIds);
-                transaction.Commit();
-            }
-
-            // An id counts as deleted when GetElement returns null after the commit. Ids that
-            // still resolve are left out of the count and of the returned list.
-            var missing = elementIds.Where(id => document.GetElement(id) == null).ToList();
-            MessageDialog.Show(string.Format(StringTable.LazyString318(), missing.Count), StringTable.LazyString316(), MessageBoxImage.Asterisk);
-
-            return missing;
-        }
         private static void RunSyncSteps(this ItemContext context, RequestSource source, bool skipLayout)
         {
             TagSessionManager.Current().SetContext(context);
