@@ -127,3 +127,30 @@ namespace CurveHelpers
         }
     }
 }
+
+namespace CurveHelpers
+{
+    public static partial class CurveMeasures
+    {
+        /// <summary>The angle between two directions, in radians (0 to pi).</summary>
+        public static double AngleBetween(DirectionInfo a, DirectionInfo b)
+        {
+            double lengths = a.GetLength() * b.GetLength();
+            return lengths == 0 ? 0 : Math.Acos(Math.Max(-1, Math.Min(1, Dot(a, b) / lengths)));
+        }
+
+        /// <summary>How far the point lies from the origin along the direction (not normalised).</summary>
+        public static double MeasureAlong(Candidate origin, Candidate point, DirectionInfo direction) => Dot(point - origin, direction);
+
+        /// <summary>The box around all the boxes; none for none.</summary>
+        public static BoundsInfo CombineBounds(this List<BoundsInfo> boxes)
+        {
+            if (boxes == null || boxes.Count == 0) return null;
+            return new BoundsInfo(
+                new Candidate(boxes.Min(b => b.GetMin().GetX()), boxes.Min(b => b.GetMin().GetY()), boxes.Min(b => b.GetMin().GetZ())),
+                new Candidate(boxes.Max(b => b.GetMax().GetX()), boxes.Max(b => b.GetMax().GetY()), boxes.Max(b => b.GetMax().GetZ())));
+        }
+
+        public static BoundsInfo MergeBounds(List<BoundsInfo> boxes) => CombineBounds(boxes);
+    }
+}

@@ -16,6 +16,8 @@ namespace CurveHelpers
             return length == 0 ? vector : vector * (1 / length);
         }
 
+        public static DirectionInfo Cross(DirectionInfo a, DirectionInfo b) => CurveMeasures.CrossProduct(a, b);
+
         /// <summary>The point in the frame.</summary>
         public static Candidate Transform(Candidate point, LeaderBuilder builder)
         {

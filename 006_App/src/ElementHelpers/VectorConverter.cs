@@ -19,6 +19,11 @@ namespace ElementHelpers
         /// <summary>A host direction as an engine direction.</summary>
         public static DirectionInfo ToDirection(this XYZ vector) => new DirectionInfo(vector.X, vector.Y, vector.Z);
 
+        public static DirectionInfo FromXyz(XYZ vector) => ToDirection(vector);
+
+        /// <summary>An engine direction (or offset) as a host vector.</summary>
+        public static XYZ ToXyz(this DirectionInfo vector) => new XYZ(vector.X, vector.Y, vector.Z);
+
         /// <summary>A host value in the engine's units (the name the dimension code calls it by).</summary>
         public static double Convert(double value, ForgeTypeId specTypeId) => FromInternalUnits(value, specTypeId);
 

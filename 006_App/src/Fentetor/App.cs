@@ -32,6 +32,9 @@ namespace Fentetor
 
         public static Licensing.LicensedCommandBase RevitSession => cFe;
 
+        /// <summary>The tool's options per document (grid dimension options, ...), kept for the session.</summary>
+        public static DocumentSettings Settings { get; } = new DocumentSettings();
+
         /// <summary>How columns are dimensioned to grids: set from the options window, read as the defaults.</summary>
         public static SettingsModels.DimensionOptions DimensionSettings { get; set; } = new SettingsModels.DimensionOptions();
 

@@ -3,9 +3,10 @@ using System.Collections.Generic;
 namespace Fentetor
 {
     /// <summary>
-    /// The part's progress and error service (<c>Fentetor.App.GateChecks</c>). Its progress
-    /// window, steps, log and cancel checks serve the auto-tagging tool, which is not built; only
-    /// the member the error report calls is here.
+    /// The part's progress and error service (<c>Fentetor.App.GateChecks</c>): the error report's
+    /// once-per-session check and the progress log of multi-view runs. Its window (WPF, not here)
+    /// shows the log and sets <see cref="CancelRequested"/>; only the members that built code calls
+    /// are here.
     /// </summary>
     public class ProgressService
     {
@@ -16,5 +17,34 @@ namespace Fentetor
         /// session, so its message box is shown once.
         /// </summary>
         public bool IsNewErrorReported(string message) => !reportedErrors.Add(message);
+
+        public string Title { get; private set; }
+        public int Total { get; private set; }
+        public int Done { get; private set; }
+        public bool CancelRequested { get; set; }
+        public List<string> Lines { get; } = new List<string>();
+
+        /// <summary>Starts a run of the given number of steps, with an empty log.</summary>
+        public void Start(string title, int total)
+        {
+            Title = title;
+            Total = total;
+            Done = 0;
+            CancelRequested = false;
+            Lines.Clear();
+        }
+
+        public void Log(string line) => Lines.Add(line);
+
+        public void AddSeparator() => Lines.Add(string.Empty);
+
+        /// <summary>Counts one step done; true when the user asked to stop.</summary>
+        public bool Advance()
+        {
+            Done++;
+            return CancelRequested;
+        }
+
+        public void Finish() => Total = Done;
     }
 }

@@ -17,6 +17,9 @@ namespace GeometryModel
             this.z = z;
         }
 
+        /// <summary>The model's origin, the point the grid corners are measured from.</summary>
+        public static Candidate Origin { get; } = new Candidate(0, 0, 0);
+
         public double GetX() => x;
         public double GetY() => y;
         public double GetZ() => z;

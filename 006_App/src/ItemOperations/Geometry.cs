@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using GeometryModel;
 using CurveHelpers;
 
@@ -8,6 +9,17 @@ namespace ItemOperations
     {
         /// <summary>The vector from the curve's start to its end.</summary>
         public static DirectionInfo GetVector(GridOffset curve) => curve.GetEnd() - curve.GetStart();
+
+        /// <summary>The eight corners of the box between the two points.</summary>
+        public static List<Candidate> GetCorners(Candidate min, Candidate max)
+        {
+            List<Candidate> corners = new List<Candidate>();
+            foreach (double z in new[] { min.GetZ(), max.GetZ() })
+                foreach (double y in new[] { min.GetY(), max.GetY() })
+                    foreach (double x in new[] { min.GetX(), max.GetX() })
+                        corners.Add(new Candidate(x, y, z));
+            return corners;
+        }
 
         /// <summary>Whether two straight curves run the same or the opposite way (sine of the angle within the tolerance); arcs are never parallel.</summary>
         public static bool AreParallel(GridOffset first, GridOffset second, double tolerance)

@@ -292,42 +292,6 @@ public static partial class TagExtensions2
 		}
 	}
 
-	private sealed class GridBoundsSelector
-	{
-		public View View;
-
-		public DirectionInfo Plane;
-
-		public DirectionInfo SecondaryPlane;
-
-		internal BoundingBoxXYZ GetBounds((Grid Grid, Curve Curve) x)
-		{
-			return x.Grid.get_BoundingBox(View);
-		}
-
-		internal double ComputeAlongPlane(Candidate w)
-		{
-			// Measured from the shared Candidate.Origin along the primary direction; the secondary
-			// variants use SecondaryPlane.
-			return CurveHelpers.CurveMeasures.MeasureAlong(Candidate.Origin, w, Plane);
-		}
-
-		internal double ComputeAlongPlaneAlt(Candidate w)
-		{
-			return CurveHelpers.CurveMeasures.MeasureAlong(Candidate.Origin, w, Plane);
-		}
-
-		internal double ComputeAlongSecondary(Candidate w)
-		{
-			return CurveHelpers.CurveMeasures.MeasureAlong(Candidate.Origin, w, SecondaryPlane);
-		}
-
-		internal double ComputeAlongSecondaryAlt(Candidate w)
-		{
-			return CurveHelpers.CurveMeasures.MeasureAlong(Candidate.Origin, w, SecondaryPlane);
-		}
-	}
-
 	private sealed class NegatedFilter
 	{
 		public ExclusionRule Exclusion;

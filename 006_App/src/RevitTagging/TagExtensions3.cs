@@ -247,30 +247,6 @@ namespace RevitTagging
             return dic;
         }
 
-        public static List<Grid> GetSelectedGrids(this Document doc, out Dictionary<ElementId, ElementId> childrenAndParentDictionary)
-        {
-            List<Grid> targetGridList = new List<Grid>();
-            childrenAndParentDictionary = new Dictionary<ElementId, ElementId>();
-            foreach (var elementId in RevitSession.ActiveUIDocument.Selection.GetElementIds())
-            {
-                var element = doc.GetElement(elementId);
-                if (element is Grid grid)
-                {
-                    targetGridList.Add(grid);
-                }
-                else if (element is MultiSegmentGrid multiSegmentGrid)
-                {
-                    var gridIds = multiSegmentGrid.GetGridIds();
-                    foreach (var id in gridIds)
-                    {
-                        childrenAndParentDictionary[id] = multiSegmentGrid.Id;
-                        targetGridList.Add(doc.GetElement(id) as Grid);
-                    }
-                }
-            }
-            return targetGridList.GroupBy(gt => CurveProvider.GetIdValue(gt.Id)).Select(gt => gt.First()).ToList();
-        }
-
         public static Element ResolveElement(this ElementKey elementKey)
         {
             Element element = null;

@@ -5,24 +5,25 @@ using RevitTagging;
 using Xunit;
 
 /// <summary>
-/// The auto-tagging tool's column dimension job on a stand-in plan view: each selected structural
+/// The auto-tagging tool's dimension jobs (columns to grids, grids in views) on a stand-in plan view. The column dimension job on a stand-in plan view: each selected structural
 /// column is dimensioned to the grids of its nearest grid intersection, with the dimension type the
 /// tool's options name. It runs behind the licence check, on the host objects the check binds.
 /// </summary>
 [Collection("Licence server")]
-public class Part006ColumnDimensionTests
+public class Part006DimensionTests
 {
     private readonly Host.HostSession session = new Host.HostSession();
     private readonly Document doc;
     private readonly ViewPlan view;
 
-    public Part006ColumnDimensionTests()
+    public Part006DimensionTests()
     {
         Record.Exception(() => new Fentetor.App().OnStartup(session.ControlledApplication));
         doc = session.OpenStandInDocument();
         view = doc.AddElement(new ViewPlan(doc) { Scale = 100 });
         doc.ActiveView = view;
         // What RunLicensedCommand binds once the check lets a command through.
+        Fentetor.App.cFe.Application = session.UIApplication.Application;
         Fentetor.App.cFe.Document = doc;
         Fentetor.App.cFe.UiDocument = new UIDocument(doc);
     }
@@ -106,5 +107,30 @@ public class Part006ColumnDimensionTests
             Fentetor.App.DimensionSettings = saved;
         }
         Assert.Empty(doc.Elements.OfType<Dimension>());
+    }
+
+    [Fact]
+    public void Selected_parallel_grids_get_one_dimension_across_their_top_ends()
+    {
+        var first = Grid.Create(doc, Line.CreateBound(new XYZ(0, 0, 0), new XYZ(0, 30, 0)));
+        var second = Grid.Create(doc, Line.CreateBound(new XYZ(10, 0, 0), new XYZ(10, 30, 0)));
+        var third = Grid.Create(doc, Line.CreateBound(new XYZ(20, 0, 0), new XYZ(20, 30, 0)));
+        Grid.Create(doc, Line.CreateBound(new XYZ(30, 0, 0), new XYZ(30, 30, 0)));
+        var type = doc.AddElement(new DimensionType(doc) { Name = "Grid dimension" });
+        // The grid options of this document, as the dimension window leaves them.
+        Fentetor.App.Settings.GetOrCreate(doc, () => new SettingsModels.GridOptions()).GridLabel = type.Name;
+        session.UIApplication.ActiveUIDocument.Selection.SetElementIds(new[] { first.Id, second.Id, third.Id });
+
+        TagExtensions2.DimensionViews(doc);
+
+        // Default options: labels (top) on, the rest off; the line runs across the grids at the end
+        // of the first one, and the unselected grid is not measured.
+        var dimension = Assert.Single(doc.Elements.OfType<Dimension>());
+        Assert.Same(type, dimension.DimensionType);
+        Assert.Equal(new[] { first.Id, second.Id, third.Id }, dimension.References.Cast<Reference>().Select(r => r.ElementId));
+        var line = (Line)((LocationCurve)dimension.Location).Curve;
+        Assert.Equal(0, line.Direction.Y, 6);
+        Assert.Equal(30, line.GetEndPoint(0).Y, 6);
+        Assert.Equal(0, line.GetEndPoint(0).X, 6);
     }
 }
