@@ -133,4 +133,28 @@ public class Part006DimensionTests
         Assert.Equal(30, line.GetEndPoint(0).Y, 6);
         Assert.Equal(0, line.GetEndPoint(0).X, 6);
     }
+
+    [Fact]
+    public void A_column_on_a_grid_line_is_not_dimensioned_to_that_grid()
+    {
+        var alongX = Grid.Create(doc, Line.CreateBound(new XYZ(-10, 0, 0), new XYZ(10, 0, 0)));
+        Grid.Create(doc, Line.CreateBound(new XYZ(0, -10, 0), new XYZ(0, 10, 0)));
+        var column = AddColumn(new XYZ(0, 3, 0), "Steel");
+        var type = doc.AddElement(new DimensionType(doc) { Name = "Grid dimension" });
+        session.UIApplication.ActiveUIDocument.Selection.SetElementIds(new[] { column.Id });
+        var saved = Fentetor.App.DimensionSettings;
+        Fentetor.App.DimensionSettings = new SettingsModels.DimensionOptions { Prefix = type.Name };
+        try
+        {
+            TagExtensions2.DimensionSelectedGrids(doc);
+        }
+        finally
+        {
+            Fentetor.App.DimensionSettings = saved;
+        }
+
+        // The left side would measure from the grid along Y to itself: only the top one is made.
+        var dimension = Assert.Single(doc.Elements.OfType<Dimension>());
+        Assert.Equal(new[] { alongX.Id, column.Id }, dimension.References.Cast<Reference>().Select(r => r.ElementId));
+    }
 }
