@@ -157,4 +157,21 @@ public class Part006DimensionTests
         var dimension = Assert.Single(doc.Elements.OfType<Dimension>());
         Assert.Equal(new[] { alongX.Id, column.Id }, dimension.References.Cast<Reference>().Select(r => r.ElementId));
     }
+
+    [Fact]
+    public void Several_views_run_with_progress_and_an_id_that_is_no_view_is_skipped()
+    {
+        var first = Grid.Create(doc, Line.CreateBound(new XYZ(0, 0, 0), new XYZ(0, 30, 0)));
+        var second = Grid.Create(doc, Line.CreateBound(new XYZ(10, 0, 0), new XYZ(10, 30, 0)));
+        var type = doc.AddElement(new DimensionType(doc) { Name = "Grid dimension" });
+        Fentetor.App.Settings.GetOrCreate(doc, () => new SettingsModels.GridOptions()).GridLabel = type.Name;
+        var other = doc.AddElement(new ViewPlan(doc) { Scale = 50 });
+        session.UIApplication.ActiveUIDocument.Selection.SetElementIds(new[] { first.Id, second.Id });
+
+        TagExtensions2.DimensionViews(doc, new System.Collections.Generic.List<ElementId> { view.Id, first.Id, other.Id });
+
+        // One dimension in each plan view; the grid's id is counted as a step and left out.
+        Assert.Equal(new[] { view.Id, other.Id }, doc.Elements.OfType<Dimension>().Select(d => d.OwnerViewId));
+        Assert.Equal(3, Fentetor.App.GateChecks.Done);
+    }
 }
