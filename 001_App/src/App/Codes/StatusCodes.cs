@@ -11,7 +11,10 @@ namespace App.Codes
 		Item2,
 		Item3,
 		Item4,
-		Item5
+		Item5,
+		// The one name a caller gives (Measurements2.ForceSettings' default mode); the order is not
+		// in the source.
+		Horizontal = Item0
 	}
 
 	public enum AlignmentKind
@@ -100,7 +103,10 @@ namespace App.Codes
 		Item3,
 		Item4,
 		Item5,
-		Item6
+		Item6,
+		// The one name a caller gives (Measurements2.Reading: "Auto rather than the enum's first
+		// member"); the order is not in the source.
+		Auto = Item1
 	}
 
 	public enum ProfileMode
