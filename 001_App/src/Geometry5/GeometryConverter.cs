@@ -78,7 +78,7 @@ public static class GeometryConverter
     {
         var vertices = new List<XYZ>();
         var indices = new List<int[]>();
-        var options = new Options()
+        var options = new Autodesk.Revit.DB.Options()
         {
             ComputeReferences = false,
             IncludeNonVisibleObjects = false,
@@ -143,7 +143,7 @@ public static class GeometryConverter
         var positions = new List<XYZ>();
         var normals = new List<XYZ>();
         var faces = new List<int[]>();
-        var options = new Options()
+        var options = new Autodesk.Revit.DB.Options()
         {
             ComputeReferences = false,
             IncludeNonVisibleObjects = false,

@@ -1,9 +1,9 @@
 namespace Rules
 {
     /// <summary>
-    /// Marker of the rules an element filter holds (id, name, type and flag sets).
+    /// Marker of the rules an element filter holds (id, name, type and flag sets); each is a filter item.
     /// </summary>
-    public interface FilterRule2 { }
+    public interface FilterRule2 : App.Graph.FilterItem { }
 
     /// <summary>
     /// Marker of the rules that select elements by their ids (conditions an element is tested against).
