@@ -174,4 +174,37 @@ public class Part006DimensionTests
         Assert.Equal(new[] { view.Id, other.Id }, doc.Elements.OfType<Dimension>().Select(d => d.OwnerViewId));
         Assert.Equal(3, Fentetor.App.GateChecks.Done);
     }
+
+    [Fact]
+    public void A_rectangular_concrete_column_is_dimensioned_from_the_grid_to_its_edges_on_each_side()
+    {
+        var alongX = Grid.Create(doc, Line.CreateBound(new XYZ(-10, 0, 0), new XYZ(10, 0, 0)));
+        var alongY = Grid.Create(doc, Line.CreateBound(new XYZ(0, -10, 0), new XYZ(0, 10, 0)));
+        var column = AddColumn(new XYZ(2, 3, 0), "Concrete");
+        var footprint = CurveLoop.Create(new System.Collections.Generic.List<Curve>
+        {
+            Line.CreateBound(new XYZ(1.5, 2.5, 0), new XYZ(2.5, 2.5, 0)), Line.CreateBound(new XYZ(2.5, 2.5, 0), new XYZ(2.5, 3.5, 0)),
+            Line.CreateBound(new XYZ(2.5, 3.5, 0), new XYZ(1.5, 3.5, 0)), Line.CreateBound(new XYZ(1.5, 3.5, 0), new XYZ(1.5, 2.5, 0)),
+        });
+        column.Geometry = new GeometryElement(new GeometryObject[] { GeometryCreationUtilities.CreateExtrusionGeometry(new[] { footprint }, XYZ.BasisZ, 10) });
+        var type = doc.AddElement(new DimensionType(doc) { Name = "Grid dimension" });
+        session.UIApplication.ActiveUIDocument.Selection.SetElementIds(new[] { column.Id });
+        var saved = Fentetor.App.DimensionSettings;
+        Fentetor.App.DimensionSettings = new SettingsModels.DimensionOptions { Prefix = type.Name };
+        try
+        {
+            TagExtensions2.DimensionSelectedGrids(doc);
+        }
+        finally
+        {
+            Fentetor.App.DimensionSettings = saved;
+        }
+
+        // The location lies inside the footprint of the vertical edges: the left side measures the
+        // grid along Y to the two left edges, the top side the grid along X to the two top edges.
+        var dimensions = doc.Elements.OfType<Dimension>().ToList();
+        Assert.Equal(2, dimensions.Count);
+        Assert.Equal(new[] { alongY.Id, column.Id, column.Id }, dimensions[0].References.Cast<Reference>().Select(r => r.ElementId));
+        Assert.Equal(new[] { alongX.Id, column.Id, column.Id }, dimensions[1].References.Cast<Reference>().Select(r => r.ElementId));
+    }
 }

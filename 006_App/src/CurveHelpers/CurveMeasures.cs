@@ -29,15 +29,61 @@ namespace CurveHelpers
         public static double SignedDistance(Candidate origin, Candidate point, DirectionInfo direction) =>
             Dot(point - origin, CurveTransforms.Normalize(direction));
 
-        public static bool ContainsPoint(Candidate point, List<Candidate> points, double tolerance) =>
-            points.Any(other => Distance(point, other) < tolerance);
+        /// <summary>
+        /// Whether the point lies in the plan outline the points span (their convex hull, within the
+        /// tolerance): a column's location inside the footprint its vertical edges make.
+        /// </summary>
+        public static bool ContainsPoint(Candidate point, List<Candidate> points, double tolerance)
+        {
+            List<Candidate> hull = PlanHull(points, tolerance);
+            if (hull.Count == 0) return false;
+            if (hull.Count == 1) return PlanDistance(point, hull[0]) <= tolerance;
+            if (hull.Count == 2)
+            {
+                GeometryCurve segment = new GeometryCurve();
+                segment.SetStart(hull[0]);
+                segment.SetEnd(hull[1]);
+                return PlanDistance(point, ClosestPoint(segment, point, false)) <= tolerance;
+            }
+            for (int i = 0; i < hull.Count; i++)
+            {
+                Candidate a = hull[i], b = hull[(i + 1) % hull.Count];
+                DirectionInfo edge = b - a;
+                double cross = edge.X * (point.GetY() - a.GetY()) - edge.Y * (point.GetX() - a.GetX());
+                if (cross < -tolerance * Math.Sqrt(edge.X * edge.X + edge.Y * edge.Y)) return false;
+            }
+            return true;
+        }
+
+        private static double PlanDistance(Candidate a, Candidate b) => Math.Sqrt(Math.Pow(a.GetX() - b.GetX(), 2) + Math.Pow(a.GetY() - b.GetY(), 2));
+
+        /// <summary>The counter-clockwise convex hull of the points in the plan (monotone chain).</summary>
+        private static List<Candidate> PlanHull(List<Candidate> points, double tolerance)
+        {
+            List<Candidate> sorted = points.OrderBy(p => p.GetX()).ThenBy(p => p.GetY()).ToList();
+            if (sorted.Count < 3) return RemoveDuplicates(sorted);
+            double Turn(Candidate o, Candidate a, Candidate b) =>
+                (a.GetX() - o.GetX()) * (b.GetY() - o.GetY()) - (a.GetY() - o.GetY()) * (b.GetX() - o.GetX());
+            List<Candidate> hull = new List<Candidate>();
+            foreach (var pass in new[] { sorted, Enumerable.Reverse(sorted).ToList() })
+            {
+                int start = hull.Count;
+                foreach (Candidate p in pass)
+                {
+                    while (hull.Count >= start + 2 && Turn(hull[hull.Count - 2], hull[hull.Count - 1], p) <= tolerance * tolerance) hull.RemoveAt(hull.Count - 1);
+                    hull.Add(p);
+                }
+                hull.RemoveAt(hull.Count - 1);
+            }
+            return RemoveDuplicates(hull);
+        }
 
         /// <summary>The points in order, each one only once (points closer than 1e-6 are one).</summary>
         public static List<Candidate> RemoveDuplicates(List<Candidate> points)
         {
             List<Candidate> result = new List<Candidate>();
             foreach (Candidate point in points)
-                if (!ContainsPoint(point, result, 1e-6)) result.Add(point);
+                if (!result.Any(other => Distance(point, other) < 1e-6)) result.Add(point);
             return result;
         }
 

@@ -236,7 +236,12 @@ namespace Autodesk.Revit.DB
 
         /// <summary>The element's geometry; set by the stand-in document's builder.</summary>
         public GeometryElement Geometry { get; set; }
-        public virtual GeometryElement get_Geometry(Options options) => Geometry;
+        public virtual GeometryElement get_Geometry(Options options)
+        {
+            if (options != null && options.ComputeReferences && Geometry != null)
+                foreach (var solid in Geometry.OfType<Solid>()) solid.Owner = this;
+            return Geometry;
+        }
 
         public void Dispose() { }
     }

@@ -158,6 +158,9 @@ namespace Autodesk.Revit.DB
 
         public Solid(IEnumerable<PlanarFace> faces) { this.faces = faces.ToList(); }
 
+        /// <summary>The element whose geometry was read with references: its edges refer to it.</summary>
+        internal Element Owner { get; set; }
+
         public FaceArray Faces { get { var a = new FaceArray(); foreach (var f in faces) a.Append(f); return a; } }
 
         /// <summary>Every face edge once (an edge shared by two faces is listed once).</summary>
@@ -173,7 +176,7 @@ namespace Autodesk.Revit.DB
                         XYZ a = face.Corners[i], b = face.Corners[(i + 1) % face.Corners.Count];
                         if (seen.Any(s => (s.Item1.IsAlmostEqualTo(a) && s.Item2.IsAlmostEqualTo(b)) || (s.Item1.IsAlmostEqualTo(b) && s.Item2.IsAlmostEqualTo(a)))) continue;
                         seen.Add((a, b));
-                        result.Append(new Edge(Line.CreateBound(a, b)));
+                        result.Append(new Edge(Line.CreateBound(a, b)) { Reference = Owner == null ? null : new Reference(Owner) });
                     }
                 return result;
             }
