@@ -24,6 +24,8 @@ namespace Licensing
         public UIDocument UIDocument => UiDocument;
         public Document ActiveDocument => Document;
         public UIDocument ActiveUIDocument => UiDocument;
+        public UIDocument UIDoc => UiDocument;
+        public UIApplication UIApp => UiApplication;
         /// <summary>The host's main window, owner of the part's dialogs.</summary>
         public IntPtr afe => j.MainWindowHandle;
         public string[] xd8353be02a7ce0bd() => RegistryKeys.ToArray();

@@ -194,52 +194,6 @@ namespace RevitTagging
             TagExtensions5.RestoreLeaderIds(settings);
         }
 
-        public static void SelectElements(List<ISourceElement> elements)
-        {
-            ICollection<ElementId> elementIds = elements.Select(element => element.SourceElementId).ToList();
-
-            Fentetor.App.ActiveApp.UIDoc.Selection.SetElementIds(elementIds);
-        }
-
-        #region ElementId
-        public static void ShowElement(ISourceElement element)
-        {
-            // The list always holds one id, so the emptiness check never returns early here.
-            ICollection<ElementId> elementIds = new List<ElementId> { element.SourceElementId };
-            if (!elementIds.Any()) return;
-            var doc = Fentetor.App.ActiveApp.UIApp.ActiveUIDocument.Document;
-            // choose elementIds in the active document
-            var activeDocElementIds = elementIds.Where(id => doc.GetElement(id) != null).ToList();
-
-            // if there are no tag ids in the active document show a task dialog
-            if (activeDocElementIds.Count == 0) TaskDialog.Show(StringTable.LazyString351(), StringTable.LazyString352());
-            // otherwise show the elements and change selection
-            else
-            {
-                Fentetor.App.ActiveApp.UIDoc.ShowElements(activeDocElementIds);
-                Fentetor.App.ActiveApp.UIDoc.Selection.SetElementIds(activeDocElementIds);
-            }
-        }
-
-        public static void ShowElements(List<ISourceElement> elements)
-        {
-            ICollection<ElementId> elementIds = elements.Select(element => element.SourceElementId).ToList();
-            if (!elementIds.Any()) return;
-            var doc = Fentetor.App.ActiveApp.UIApp.ActiveUIDocument.Document;
-            // choose elementIds in the active document
-            var activeDocElementIds = elementIds.Where(id => doc.GetElement(id) != null).ToList();
-
-            // if there are no tag ids in the active document show a task dialog
-            if (activeDocElementIds.Count == 0) TaskDialog.Show(StringTable.LazyString351(), StringTable.LazyString352());
-            // otherwise show the elements and change selection
-            else
-            {
-                Fentetor.App.ActiveApp.UIDoc.ShowElements(activeDocElementIds);
-                Fentetor.App.ActiveApp.UIDoc.Selection.SetElementIds(activeDocElementIds);
-            }
-        }
-        #endregion  ElementId
-
         /// <summary>
         /// Returns up to nPerm layouts with distinct fitness values, lowest fitness first. Layouts
         /// that tie on fitness collapse to the first one recorded, so fewer than nPerm can come

@@ -12,6 +12,8 @@ namespace App.ElementExport {
     /// </summary>
     public class FamilyViewInfo : PageEntry, ISourceElement {
         public ElementId ElementKey { get; set; }
+        // The empty-tag list sets the tag as ElementKey; the select and show steps read it as the source element.
+        ElementId ISourceElement.SourceElementId { get => ElementKey; set => ElementKey = value; }
 
 		/// <summary>
 		/// The name of the data's category
