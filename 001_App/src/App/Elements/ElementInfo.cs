@@ -4,7 +4,7 @@ namespace App.Elements
     /// Plain holder for element details; every field starts null, so each Revit id and text value
     /// may be absent until filled in.
     /// </summary>
-    public class ElementInfo : Catalog.DataObject
+    public class ElementInfo : global::Catalog.DataObject
     {
         public virtual string Name
         {

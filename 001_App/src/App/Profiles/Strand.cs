@@ -11,5 +11,7 @@ namespace App.Profiles
     Value3 = 3,
     Value4 = 4,
     Value5 = 5,
+    // The one name a caller gives (App.Profiles' defaults): the zero slot, as an unset field holds.
+    Default = Value0,
   }
 }
