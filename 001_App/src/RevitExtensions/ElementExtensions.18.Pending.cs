@@ -17,8 +17,6 @@ namespace RevitExtensions
 {
     public static partial class ElementExtensions
     {
-        public static Autodesk.Revit.DB.ViewType ToViewType(this Shared.Codes.StatusCode code) => code;
-
         /// <summary>
         /// Builds a series of material volume per reassigned division for one element. The loop
         /// uses GetMaterialIds(false), so paint materials are not included. The settings object is

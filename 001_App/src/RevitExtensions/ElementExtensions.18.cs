@@ -91,5 +91,7 @@ namespace RevitExtensions {
             { (StructuralSectionShape)14, new string[]{ StringTable.SectionField76(), StringTable.SectionField77(), StringTable.SectionField78(), StringTable.SectionField79(), StringTable.SectionField80(), StringTable.SectionField81(), StringTable.SectionField82(), StringTable.SectionField83(), StringTable.SectionField84(), StringTable.SectionField85(), StringTable.SectionField86(), StringTable.SectionField87(), StringTable.SectionField88(), StringTable.SectionField89() } },
             { (StructuralSectionShape)15, new string[]{ StringTable.SectionField90(), StringTable.SectionField91(), StringTable.SectionField92(), StringTable.SectionField93(), StringTable.SectionField94(), StringTable.SectionField95(), StringTable.SectionField90(), StringTable.SectionField96() } }
         };
+
+        public static Autodesk.Revit.DB.ViewType ToViewType(this Shared.Codes.StatusCode code) => (Autodesk.Revit.DB.ViewType)code;
     }
 }

@@ -346,11 +346,6 @@ namespace RevitExtensions
         return geometry is Solid;
       }
 
-        internal IEnumerable<Curve> GetSolidEdges(Solid solid)
-      {
-        return ElementExtensions.GetEdgeCurves(solid);
-      }
-
           /// <summary>
           /// All three checks are needed: templates have no model content, and perspective views
           /// cannot be used where an orthographic 3D view is expected.
@@ -378,11 +373,6 @@ namespace RevitExtensions
         return ElementConverters.ToCurveData(((CurveElement) line).GeometryCurve);
       }
 
-        internal ElementId GetHostElementId(App.Contracts3.IEntity entity)
-      {
-        return ElementExtensions.GetElementIdFromReference(entity);
-      }
-
           internal bool IsValidId(ElementId id) => id != null;
 
         internal ElementId ToElementId(long value)
@@ -408,18 +398,6 @@ namespace RevitExtensions
         internal bool IsWallType(Type type)
       {
         return typeof (Wall).IsAssignableFrom(type);
-      }
-
-        /// <summary>
-        /// The helper object carries the group entry into the filter predicate, so each call
-        /// captures its own entry and calls do not share state.
-        /// </summary>
-        internal IEnumerable<Element> GetGroupElements(KeyValuePair<FilterItem, List<Element>> entry)
-      {
-        ElementExtensions.GroupKeyMatcher matcher = new ElementExtensions.GroupKeyMatcher();
-        matcher.GroupEntry = entry;
-        // An entry with an empty element list yields an empty sequence rather than null.
-        return Enumerable.Where<Element>((IEnumerable<Element>) matcher.GroupEntry.Value, new Func<Element, bool>(matcher.MatchesGroupKey));
       }
 
         internal ElementId GetElementIdThird(Element element)

@@ -121,5 +121,82 @@ namespace RevitExtensions
             }
             else return Color.Black;
         }
+
+        /// <summary>
+        /// 取得此構件的幾何中心。
+        /// </summary>
+        /// <param name="Element">欲計算的構件。</param>
+        /// <returns>構建的幾何中心</returns>
+        public static XYZ GetElementCentroid(this Element Element, Autodesk.Revit.DB.Options opt)
+          => GetSolids(Element, opt, null).GetSolidsCentroid();
+
+        /// <summary>
+        /// 取得所有實體的幾何中心。
+        /// </summary>
+        /// <param name="solids">欲計算的實體列表。</param>
+        /// <returns>所有實體的幾何中心。</returns>
+        public static XYZ GetSolidsCentroid(this IEnumerable<Solid> solids)
+        {
+            solids = solids?.Where(x => x.Volume > 0).ToList();
+            if (solids == null || !solids.Any()) { Logger.Error(PluginText.NullOrWithoutSolids); return null; }
+            var midPoints = solids.Select(x => x.ComputeCentroid() * x.Volume);
+            // The result is a volume-weighted average; only solids with positive volume count, and
+            // null is returned when none remain.
+            var midPoint = midPoints.Aggregate((x0, x1) => x0 + x1) / solids.Sum(x => x.Volume);
+            return midPoint;
+        }
+
+        /// <summary>
+        /// 取得距離最近的構件。
+        /// </summary>
+        /// <param name="distance">最大搜尋距離。</param>
+        public static Element FindNearestElement(this Document doc, Element argument, double distance = double.MaxValue, BuiltInCategory cat = default(BuiltInCategory), bool fromLink = false)
+        {
+            // A distance of zero returns null at once; the default, double.MaxValue, means the
+            // search is unbounded.
+            if (doc == null || argument == null || distance == 0) return null;
+            var linkDocs = new List<Document> { doc };
+            if (fromLink)
+            {
+                var ids = GetLinkInstanceIds(doc, null, true, null);
+                if (ids.Any())
+                {
+                    foreach (var id in ids)
+                    {
+                        var linkInstance = doc.GetElement(id) as RevitLinkInstance;
+                        var linkDoc = linkInstance?.GetLinkDocument();
+                        if (linkDoc != null) linkDocs.Add(linkDoc);
+                    }
+                }
+            }
+            var target = GetReferencePoint(argument);
+            if (target == null) {Logger.Warning(string.Format(PluginText.NullWithId, argument.Id, argument.Name)); return null;}
+            // The target is moved into host coordinates when the argument comes from a linked
+            // model; the candidates in each linked document are transformed the same way.
+            if (argument.Document.IsLinked) target = TransformGeometry(target, GetLinkTransform(argument.Document));
+            var nearest = distance;
+            Element nearestEle = null;
+            foreach (var activeDoc in linkDocs)
+            {
+                Transform linkDocTransform = null;
+                if (activeDoc.IsLinked) linkDocTransform = GetLinkTransform(activeDoc);
+                var sets = new FilteredElementCollector(activeDoc).WhereElementIsNotElementType();
+                if (cat != default(BuiltInCategory)) sets.OfCategory(cat);
+                foreach (var set in sets)
+                {
+                    var geo1 = GetReferencePoint(set);
+                    if (geo1 == null) continue;
+                    geo1 = TransformGeometry(geo1, linkDocTransform);
+                    var temDistance = MeasureDistance(target, geo1);
+                    // Pairs MeasureDistance cannot measure give NaN and are skipped; only a
+                    // strictly smaller distance replaces the current nearest, so the first match
+                    // wins a tie.
+                    if (double.IsNaN(temDistance) || !(temDistance < nearest)) continue;
+                    nearestEle = set;
+                    nearest = temDistance;
+                }
+            }
+            return nearestEle;
+        }
     }
 }

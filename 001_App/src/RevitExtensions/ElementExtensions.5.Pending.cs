@@ -19,14 +19,6 @@ namespace RevitExtensions
 {
     public static partial class ElementExtensions
     {
-        /// <summary>
-        /// Entities whose host id fails the validity check are skipped, unlike raw long ids, which
-        /// are all converted without any check.
-        /// </summary>
-        private static List<ElementId> GetElementIds(this List<IEntity> entities) => entities.Select(DelegateCache.SharedInstance.GetHostElementId).Where(DelegateCache.SharedInstance.IsValidId).ToList();
-
-        private static List<ElementId> GetElementIds(this List<long> longIds) => longIds.Select(DelegateCache.SharedInstance.ToElementId).ToList();
-
         public static IEnumerable<ElementId> GetElementIds(this NoteProfile node, Document document, CodeB mode = CodeB.Code0,
             ConfigRoot config = null, IEnumerable<ElementId> scope = null) =>
             GetFilteredElementIds(document, node, mode, config, scope);
@@ -50,6 +42,37 @@ namespace RevitExtensions
 
             return result;
         }
+
+        /// <summary>
+        /// Entities whose host id fails the validity check are skipped, unlike raw long ids, which
+        /// are all converted without any check.
+        /// </summary>
+        private static List<ElementId> GetElementIds(this List<IEntity> entities) => entities.Select(DelegateCache.SharedInstance.GetHostElementId).Where(DelegateCache.SharedInstance.IsValidId).ToList();
+
+        public static IEnumerable<ElementId> GetElementIds(this TypedValueNode node, Document document, CodeB mode = CodeB.Code0,
+            ConfigRoot config = null, IEnumerable<ElementId> scope = null)
+        {
+            // Both filters below are optional and applied in sequence, each narrowing the previous
+            // result; with neither present the scope is returned unchanged, and that can be null.
+            IEnumerable<ElementId> result = scope;
+            // The ids-or-names filter applies only when the property holds a list; any other value
+            // is ignored.
+            if (node.Properties.TryGetValue(StringTable.GetCachedText504(), out object value) && value is System.Collections.IList list)
+                result = GetElementIdsByIdsOrNames(document, list, result);
+            if (node.ValueType != null) result = GetElementIdsOfType(document, node.ValueType, config, result);
+            // A name on this node does not take part in matching, so it is only reported as an
+            // error and the ids are still returned.
+            if (!string.IsNullOrWhiteSpace(node.Name)) Logger.LogError(StringTable.NameIgnoredText());
+            return result;
+        }
+
+        public static IEnumerable<ElementId> GetElementIds(this PasswordProfile node, Document document, CodeB mode = CodeB.Code0,
+            ConfigRoot config = null, IEnumerable<ElementId> scope = null) =>
+            GetElementIdsByAssemblyType(document, StringTable.AssemblyTypeText(), node.Password, scope);
+
+        public static IEnumerable<ElementId> GetElementIds(this ResourceHolder node, Document document, CodeB mode = CodeB.Code0,
+            ConfigRoot config = null, IEnumerable<ElementId> scope = null) => GetElementIdsByRule(document, node, mode, config, scope);
+
         /// <summary>
         /// Mixed input list: only long values and IEntity items are converted, and anything else is
         /// dropped.
@@ -76,42 +99,8 @@ namespace RevitExtensions
             return result;
         }
 
-        public static IEnumerable<ElementId> GetElementIds(this TypedValueNode node, Document document, CodeB mode = CodeB.Code0,
-            ConfigRoot config = null, IEnumerable<ElementId> scope = null)
-        {
-            // Both filters below are optional and applied in sequence, each narrowing the previous
-            // result; with neither present the scope is returned unchanged, and that can be null.
-            IEnumerable<ElementId> result = scope;
-            // The ids-or-names filter applies only when the property holds a list; any other value
-            // is ignored.
-            if (node.Properties.TryGetValue(StringTable.GetCachedText504(), out object value) && value is System.Collections.IList list)
-                result = GetElementIdsByIdsOrNames(document, list, result);
-            if (node.ValueType != null) result = GetElementIdsOfType(document, node.ValueType, config, result);
-            // A name on this node does not take part in matching, so it is only reported as an
-            // error and the ids are still returned.
-            if (!string.IsNullOrWhiteSpace(node.Name)) Logger.LogError(StringTable.NameIgnoredText());
-            return result;
-        }
-
         public static IEnumerable<ElementId> GetElementIds(this UserProfile node, Document document, CodeB mode = CodeB.Code0,
             ConfigRoot config = null, IEnumerable<ElementId> scope = null) =>
             GetElementIdsByCategoryName(document, node.UserName, node.IsActive, scope);
-
-        public static IEnumerable<ElementId> GetElementIds(this PasswordProfile node, Document document, CodeB mode = CodeB.Code0,
-            ConfigRoot config = null, IEnumerable<ElementId> scope = null) =>
-            GetElementIdsByAssemblyType(document, StringTable.AssemblyTypeText(), node.Password, scope);
-
-        public static IEnumerable<ElementId> GetElementIds(this ResourceHolder node, Document document, CodeB mode = CodeB.Code0,
-            ConfigRoot config = null, IEnumerable<ElementId> scope = null) => GetElementIdsByRule(document, node, mode, config, scope);
-
-        public static IEnumerable<ElementId> GetElementIds(this HolderSetting node, Document document, CodeB mode = CodeB.Code0,
-            ConfigRoot config = null, IEnumerable<ElementId> scope = null) =>
-            GetViewIdsByType(document, ToViewType(node.Style), scope);
-        public static IEnumerable<ElementId> GetElementIds(this AccountProfile node, Document document, CodeB mode = CodeB.Code0,
-            ConfigRoot config = null, IEnumerable<ElementId> scope = null) =>
-            GetElementIdsByFamilyName(document, node.Email, node.Phone, node.IsVerified, scope);
-
-        public static IEnumerable<ElementId> GetElementIds(this TimestampHolder node, Document document, CodeB mode = CodeB.Code0,
-            ConfigRoot config = null, IEnumerable<ElementId> scope = null) => GetElementIdsByTypeId(document, node.Timestamp, scope);
     }
 }

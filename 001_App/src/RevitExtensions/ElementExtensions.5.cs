@@ -134,5 +134,18 @@ namespace RevitExtensions
         public static IEnumerable<ElementId> ResolveElementIds(this ConfigBase node, Document document, CodeB mode = CodeB.Code0,
             ConfigRoot config = null, IEnumerable<ElementId> scope = null) =>
             (object)document == null || node == null ? null : GetElementIds((dynamic)node, document, mode, config, scope);
+
+        private static List<ElementId> GetElementIds(this List<long> longIds) => longIds.Select(DelegateCache.SharedInstance.ToElementId).ToList();
+
+        public static IEnumerable<ElementId> GetElementIds(this HolderSetting node, Document document, CodeB mode = CodeB.Code0,
+            ConfigRoot config = null, IEnumerable<ElementId> scope = null) =>
+            GetViewIdsByType(document, ToViewType(node.Style), scope);
+
+        public static IEnumerable<ElementId> GetElementIds(this AccountProfile node, Document document, CodeB mode = CodeB.Code0,
+            ConfigRoot config = null, IEnumerable<ElementId> scope = null) =>
+            GetElementIdsByFamilyName(document, node.Email, node.Phone, node.IsVerified, scope);
+
+        public static IEnumerable<ElementId> GetElementIds(this TimestampHolder node, Document document, CodeB mode = CodeB.Code0,
+            ConfigRoot config = null, IEnumerable<ElementId> scope = null) => GetElementIdsByTypeId(document, node.Timestamp, scope);
     }
 }

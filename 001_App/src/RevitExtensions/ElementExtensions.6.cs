@@ -73,5 +73,78 @@ namespace RevitExtensions
 
             return ret;
         }
+
+        public static IEnumerable<ElementId> GetElementIdsByTypeId(this Document doc, long id, IEnumerable<ElementId> ids = null)
+        {
+            if (doc == null) return null;
+            // The scope check comes before the type lookup, so an empty scope returns without
+            // warning even for an invalid id.
+            if (ids != null && ids.Count() == 0) return new List<ElementId>();
+
+            var type = doc.GetElement(ElementConverters.ToElementId(id)) as ElementType;
+
+            if (type == null)
+            {
+                Logger.WarnString2RevitUser(String.Format(StringTable.statusGetUnretrievableTypeById(), id));
+
+                return new List<ElementId>(); // Don't break, weird but it could happen.
+            }
+
+            return GetElementIdsByElementType(doc, type, ids);
+        }
+
+        public static IEnumerable<ElementId> GetElementIdsByFamilyName(this Document doc, string typeName, string categoryName = null, bool isCaseSensitive = true, IEnumerable<ElementId> ids = null)
+        {
+            if (doc == null) return null;
+
+            var ret = new List<ElementId>();
+
+            if (String.IsNullOrEmpty(typeName) && String.IsNullOrEmpty(categoryName))
+            {
+                Logger.WarnString2RevitUser(StringTable.statusNothingPassedToTypeNameRetrieval());
+
+                return ret;
+            }
+
+            // Type ids are searched over the whole document; the scope only applies when
+            // collecting instances.
+            foreach (var typeId in GetTypeElementIds(doc, typeName, categoryName, isCaseSensitive, null))
+            {
+                var type = doc.GetElement(typeId) as ElementType;
+                ret.AddRange(GetElementIdsByElementType(doc, type, ids));
+            }
+
+            return ret;
+        }
+
+        /// <summary>
+        /// Does not check doc or rootType for null; callers such as GetElementIdsByFamilyName may
+        /// pass a null type when an id is not an ElementType.
+        /// </summary>
+        public static IEnumerable<ElementId> GetElementIdsByElementType(this Document doc, ElementType rootType, IEnumerable<ElementId> ids = null)
+        {
+            var ret = new List<ElementId>();
+            var fec = ids == null ? new FilteredElementCollector(doc) : new FilteredElementCollector(doc, ids.ToList());
+
+            // Family symbols use the dedicated instance filter; other types go through a class
+            // filter or all instances, then a per-element type id test.
+            if (rootType is FamilySymbol)
+            {
+                ret.AddRange(fec.WherePasses(new FamilyInstanceFilter(doc, rootType.Id)).ToElementIds());
+            }
+            else
+            {
+                // Simplest way to get a type for filtering:
+                var type = GetMappedType(rootType);
+
+                // Fallback:
+                if (type != null) fec = fec.OfClass(type);
+                else fec = fec.WhereElementIsNotElementType();
+
+                ret.AddRange(fec.Where(x => MatchesTypeId(rootType, x)).Select(x => x.Id));
+            }
+
+            return ret;
+        }
     }
 }

@@ -1,7 +1,8 @@
 // Members of ElementExtensions that no file holds, written from their callers: for
 // FindConnectionPath (ElementExtensions.MepQueries.cs, from .9) an element's connectors, the
 // elements joined to them, whether an element can take part in a connected run, and the distance
-// that orders the search; for GetOuterCurveLoop (.10) a host point in the XY plane.
+// that orders the search; for GetOuterCurveLoop (.10) a host point in the XY plane; for
+// GetElementIdsByElementType (.6) the test of an element's type.
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -47,5 +48,8 @@ namespace RevitExtensions
 
         /// <summary>The point dropped onto the XY plane (Z = 0), as an own point.</summary>
         public static Geometry.Vector3D ToXY(this XYZ point) => new Geometry.Vector3D { X = point.X, Y = point.Y, Z = 0 };
+    
+        /// <summary>Whether the element is an instance of the given type.</summary>
+        private static bool MatchesTypeId(ElementType rootType, Element element) => element.GetTypeId() == rootType.Id;
     }
 }

@@ -154,5 +154,53 @@ namespace RevitExtensions
 			return null;
 		}
     
+		/// <summary>
+		/// Builds, once, a cache of public static converter methods keyed by (element parameter
+		/// type, return type). Later calls return the same dictionary without scanning again.
+		/// Duplicate keys make Add throw.
+		/// </summary>
+		public static Dictionary<System.Tuple<Type, Type>, MethodInfo> GetDescriptorMethodCache()
+		{
+			if (methodCache == null)
+			{
+				methodCache = new Dictionary<System.Tuple<Type, Type>, MethodInfo>();
+				BindingFlags flags = BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly;
+				foreach (Type type in Assembly.GetExecutingAssembly().GetTypes())
+				{
+					// Only abstract, non-interface types pass this test (static classes count as
+					// abstract), and only when their name matches the cached string.
+					if (!(!type.IsInterface && type.IsAbstract) || type.Name != Resources.StringTable.GetCachedText471()) continue;
+
+					MethodInfo[] methods = type.GetMethods(flags);
+					foreach (MethodInfo method in methods.Where(DelegateCache.MethodSuffixFilter ??= DelegateCache.SharedInstance.HasMatchingSuffix))
+					{
+						Type returnType = method.ReturnType;
+						// A method is kept only if it returns an IEntity or an
+						// IEnumerable<IEntity>.
+						if (!typeof(App.Contracts3.IEntity).IsAssignableFrom(returnType) && !typeof(IEnumerable<App.Contracts3.IEntity>).IsAssignableFrom(returnType))
+						{
+							continue;
+						}
+
+						ParameterInfo[] parameters = method.GetParameters();
+						if (parameters?.Length != 3) continue;
+
+						Type elementType = parameters[0].ParameterType;
+						// The general Element to IEntity overload is skipped so it never becomes a
+						// cache entry.
+						if (returnType == typeof(App.Contracts3.IEntity) && elementType == typeof(Element))
+						{
+							continue;
+						}
+
+						// The signature must be (Element subtype, ConfigRoot, Dictionary<string,
+						// List<IEntity>>). Any other three-parameter method is ignored.
+						if (typeof(Element).IsAssignableFrom(elementType) && parameters[1].ParameterType == typeof(Options.ConfigRoot) && parameters[2].ParameterType == typeof(Dictionary<string, List<App.Contracts3.IEntity>>)) methodCache.Add(new System.Tuple<Type, Type>(elementType, returnType), method);
+					}
+				}
+			}
+
+			return methodCache;
+		}
 }
 }

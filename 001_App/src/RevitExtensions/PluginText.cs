@@ -5,5 +5,7 @@ namespace RevitExtensions
     internal static class PluginText
     {
         public static string EleNullCheckStatus => nameof(EleNullCheckStatus);
+        public static string NullOrWithoutSolids => nameof(NullOrWithoutSolids);
+        public static string NullWithId => nameof(NullWithId);
     }
 }
