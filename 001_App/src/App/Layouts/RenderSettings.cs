@@ -8,7 +8,7 @@ namespace App.Layouts
     /// Layout settings. Each list starts empty, not null, so callers can add to it without creating
     /// it first.
     /// </summary>
-    public class RenderSettings : ILayoutItem, ITagCollections, ConfigBase, IRecord
+    public partial class RenderSettings : ILayoutItem, ITagCollections, ConfigBase, IRecord
     {
         public virtual Spacing Kind { get; set; } = Spacing.Small;
         public virtual Orientation Layout { get; set; } = Orientation.Horizontal;

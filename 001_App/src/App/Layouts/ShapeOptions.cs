@@ -10,7 +10,7 @@ namespace App.Layouts
     /// Shape settings. Geometry starts null and must be set before anything reads it; the lists
     /// start empty.
     /// </summary>
-    public class ShapeOptions : ILayoutItem, ITagCollections, ConfigBase, IRecord
+    public partial class ShapeOptions : ILayoutItem, ITagCollections, ConfigBase, IRecord
     {
         public virtual ShapeRole Shape { get; set; } = ShapeRole.Role0;
         public virtual ShapeKind Fill { get; set; } = ShapeKind.Shape0;

@@ -7,7 +7,7 @@ namespace App.Layouts
     /// <summary>
     /// Style settings. The mode defaults to Fill and every list starts empty, not null.
     /// </summary>
-    public class StyleOptions : ILayoutItem, ITagCollections, ConfigBase, IRecord
+    public partial class StyleOptions : ILayoutItem, ITagCollections, ConfigBase, IRecord
     {
         public virtual Sizing Mode { get; set; } = Sizing.Fill;
         public virtual List<object> Tags { get; set; } = new List<object>();

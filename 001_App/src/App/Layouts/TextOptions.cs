@@ -9,7 +9,7 @@ namespace App.Layouts
     /// Text settings with left alignment and forward direction by default. The three lists start
     /// empty, not null.
     /// </summary>
-    public class TextOptions : ILayoutItem, ITagCollections, ConfigBase, IRecord
+    public partial class TextOptions : ILayoutItem, ITagCollections, ConfigBase, IRecord
     {
         public virtual Anchor Alignment { get; set; } = Anchor.Left;
         public virtual Direction Font { get; set; } = Direction.Forward;

@@ -1,0 +1,11 @@
+// ILayoutItem.Labels stands in ShapeOptions as its one list of strings (as in LayoutItems.Labels.cs);
+// out of the build with ShapeOptions.cs, which names the App.Ranges enums.
+using System.Collections.Generic;
+
+namespace App.Layouts
+{
+    public partial class ShapeOptions
+    {
+        List<string> ILayoutItem.Labels { get => Keys; set => Keys = value; }
+    }
+}
