@@ -42,6 +42,9 @@ namespace App.Geometry
         public static CompositeCurve Translate(this CompositeCurve curve, Vector3 offset) => (CompositeCurve)Translate((Component)curve, offset);
 
         public static Polyline Translate(this Polyline polyline, Vector3 offset) => (Polyline)Translate((Component)polyline, offset);
+
+        /// <summary>An arc moved as a curve of a section outline (Valuation's lipped sections).</summary>
+        public static CircularArc Translate(this CircularArc arc, Vector3 offset) => (CircularArc)Translate((Component)arc, offset);
     }
 }
 
