@@ -60,6 +60,7 @@ namespace App.Codes
 	public enum ProfileKind
 	{
 		Item0,
+		Default = Item0,
 		Item1,
 		Item2,
 		Item3,
@@ -112,6 +113,7 @@ namespace App.Codes
 	public enum ProfileMode
 	{
 		Item0,
+		Default = Item0,
 		Item1,
 		Item2,
 		Item3,

@@ -6,6 +6,9 @@ namespace Core.Models
     /// </summary>
     public class Anchor : App.Contracts3.EntityBase, ILinkedPair, App.Contracts3.IEntity, App.Contracts3.IRecord, Records4.Contact, Records4.IDescribable, Records4.IEditable
     {
+        // ILinkedPair's two ends (read by Extensions.ModelExtensions) are this record's Start and End.
+        Geometry.Vector3D ILinkedPair.Primary { get => Start; set => Start = value; }
+        Geometry.Vector3D ILinkedPair.Secondary { get => End; set => End = value; }
         public virtual Geometry.Vector3D Start { get => Start__BackingField; set => Start__BackingField = value; }
         public virtual Geometry.Vector3D End { get => End__BackingField; set => End__BackingField = value; }
         /// <summary>

@@ -13,6 +13,9 @@ namespace Core.Models
     /// </summary>
     public class ComplexPipe : EntityBase, ILinkedPair, IEntity, IRecord, Contact, IDescribable, IEditable
     {
+        // ILinkedPair's two ends (read by Extensions.ModelExtensions) are this record's InletNode and OutletNode.
+        Geometry.Vector3D ILinkedPair.Primary { get => InletNode; set => InletNode = value; }
+        Geometry.Vector3D ILinkedPair.Secondary { get => OutletNode; set => OutletNode = value; }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private Vector3D inletNode = null;
 

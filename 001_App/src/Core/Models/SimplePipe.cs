@@ -13,6 +13,9 @@ namespace Core.Models
     /// </summary>
     public class SimplePipe : EntityBase, Contact, IDescribable, IRecord, IEditable, ILinkedPair, IEntity
     {
+        // ILinkedPair's two ends (read by Extensions.ModelExtensions) are this record's StartNode and EndNode.
+        Geometry.Vector3D ILinkedPair.Primary { get => StartNode; set => StartNode = value; }
+        Geometry.Vector3D ILinkedPair.Secondary { get => EndNode; set => EndNode = value; }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private Vector3D startNode = null;
 

@@ -17,6 +17,7 @@ using RoomData;
 using ScheduleModels;
 
 namespace FireProtection.Placement;
+using Metrics = RoomData.Metrics; // 001 has a namespace Metrics (Metrics.Profiles); the room record is meant here
 
 public static partial class ElementQueries
 {

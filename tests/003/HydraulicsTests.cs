@@ -1,0 +1,46 @@
+using Core.Models;
+using Extensions;
+using Geometry;
+using Xunit;
+
+namespace Tests.Part003
+{
+    /// <summary>Issue 6 job 6, hydraulics and heat: 003's Hydraulics/* runs through its part 001 twins (README Part 003).</summary>
+    public class Part003HydraulicsTests
+    {
+        /// <summary>A pipe's section dimensions are scaled by the length between its inlet and outlet nodes.</summary>
+        [Fact]
+        public void PipeCoefficientsScaleTheSectionByTheLengthBetweenItsEnds()
+        {
+            var pipe = new ComplexPipe
+            {
+                InletNode = new Vector3D { X = 1, Y = 1, Z = 0 },
+                OutletNode = new Vector3D { X = 1, Y = 4, Z = 4 },
+                Section = new Geometry.Spline.CurveSegment(null, 0.5, 0.25, 0.2, 1, 0, 0, 0, 0),
+            };
+
+            var c = pipe.ToCoefficients();
+
+            Assert.Equal(2.5, c.First, 9);
+            Assert.Equal(1.0, c.Second, 9);
+            Assert.Equal(1.25, c.Third, 9);
+        }
+
+        /// <summary>A rectangular duct's equivalent diameter (metres).</summary>
+        [Fact]
+        public void EquivalentDiameterOfARectangularDuct()
+        {
+            var duct = new App.Curves.PartialCalibration(0.3, 0.2, 0, 0, 0, new Curve2[0]);
+            Assert.Equal(0.2664, duct.ToDouble(), 4);
+        }
+
+        /// <summary>Heat duty (003 Formulas2.ComputeHeatDuty = 001 Formulas.ComputeScaledDelta): the default factor applies when none is given.</summary>
+        [Fact]
+        public void HeatDutyUsesTheDefaultFactorWhenNoneIsGiven()
+        {
+            Assert.Equal(24540, Calculations.Formulas.ComputeScaledDelta(0.5, 70, 50), 6);
+            Assert.Equal(20, Calculations.Formulas.ComputeScaledDelta(0.5, 70, 50, 2), 6);
+            Assert.Equal(-1, Calculations.Formulas.ComputeScaledDelta(double.NaN, 70, 50));
+        }
+    }
+}
