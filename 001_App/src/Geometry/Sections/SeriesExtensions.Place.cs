@@ -13,13 +13,15 @@ namespace Geometry.Sections
 namespace Geometry.Sections
 {
     /// <summary>
-    /// The copy-with members under the names GeoClustering calls them by.
+    /// The copy-with members under the names GeoClustering (and Geometry.Offsetting) call them by.
     /// </summary>
     public static partial class SeriesExtensions
     {
         public static Records4.IPersistable WithSegments(this Records4.IPersistable c, System.Collections.Generic.List<Records4.Contact> d) => WithLeafNodes(c, d);
 
         public static Records4.IPersistable WithEdges(this Records4.IPersistable c, System.Collections.Generic.List<Records4.Contact> d) => WithLeafNodes(c, d);
+
+        public static Records4.IPersistable RebuildFromPoints(this Records4.IPersistable c, System.Collections.Generic.List<Records4.Contact> d) => WithLeafNodes(c, d);
 
         public static Records4.IPersistable WithHoles(this Records4.IPersistable c, System.Collections.Generic.List<Records4.IPersistable> d) => WithSubRegions(c, d);
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Core.Models;
 using Extensions;
 using Geometry;
@@ -41,6 +43,25 @@ namespace Tests.Part003
             Assert.Equal(24540, Calculations.Formulas.ComputeScaledDelta(0.5, 70, 50), 6);
             Assert.Equal(20, Calculations.Formulas.ComputeScaledDelta(0.5, 70, 50, 2), 6);
             Assert.Equal(-1, Calculations.Formulas.ComputeScaledDelta(double.NaN, 70, 50));
+        }
+    }
+
+    /// <summary>Issue 6 job 6, offsetting: 003's Geometry/Offsetting (OffsetOps, OffsetExtensions) runs through 001's Geometry.Offsetting twin.</summary>
+    public class Part003OffsettingTests
+    {
+        private static Vector3D P(double x, double y) => new Vector3D { X = x, Y = y, Z = 0 };
+
+        /// <summary>A positive distance shrinks a closed outline; with mitred corners every edge moves by the full distance.</summary>
+        [Fact]
+        public void ClosedOutlineShrinksByTheDistanceAtEachEdge()
+        {
+            var square = new Polyline { Corners = new List<Vector3D> { P(0, 0), P(2, 0), P(2, 2), P(0, 2), P(0, 0) } };
+
+            var track = Geometry.Offsetting.ShapeExtensions.ToOutline(square, 0.5, true, false);
+
+            var xy = track.Entries2.Select(e => (System.Math.Round(e.Samples[0], 9), System.Math.Round(e.Samples[1], 9))).ToList();
+            Assert.Equal(new[] { (0.5, 0.5), (1.5, 0.5), (1.5, 1.5), (0.5, 1.5) }, xy);
+            Assert.Null(Geometry.Offsetting.ShapeExtensions.ToOutline(new Polyline { Corners = new List<Vector3D> { P(0, 0), P(2, 0), P(2, 2) } }, 0.5, true, false));
         }
     }
 }
