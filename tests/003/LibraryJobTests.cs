@@ -64,4 +64,26 @@ namespace Tests.Part003
             Assert.Null(Geometry.Offsetting.ShapeExtensions.ToOutline(new Polyline { Corners = new List<Vector3D> { P(0, 0), P(2, 0), P(2, 2) } }, 0.5, true, false));
         }
     }
+
+    /// <summary>Issue 6 job 6, contours: 003's ContourGenerator.BuildContour runs through 001's Analysis.GridPlanner.PlanLayout.</summary>
+    public class Part003ContourTests
+    {
+        private static Vector3D P(double x, double y) => new Vector3D { X = x, Y = y, Z = 0 };
+        private static Polyline Square(double min, double max) => new Polyline { Corners = new List<Vector3D> { P(min, min), P(max, min), P(max, max), P(min, max), P(min, min) } };
+
+        /// <summary>Grid points sit at cell centres inside the outline shrunk by the margin, skip the grown holes, rank from 1 and are lifted along the outline's normal.</summary>
+        [Fact]
+        public void PlanLayoutSamplesTheOutlineOutsideItsHoles()
+        {
+            var group = Analysis.GridPlanner.PlanLayout(Square(0, 1), new List<Polyline> { Square(0.45, 0.55) }, 7, "slab", 0.2, 0.1, 0.5);
+
+            var xy = group.Items.Select(r => (System.Math.Round(r.Source.X, 9), System.Math.Round(r.Source.Y, 9))).ToList();
+            Assert.Equal(12, xy.Count);
+            Assert.Contains((0.2, 0.2), xy);
+            Assert.DoesNotContain((0.4, 0.4), xy);
+            Assert.All(group.Items, r => Assert.Equal(0.5, System.Math.Abs(r.Source.Z), 9));
+            Assert.Equal(Enumerable.Range(1, 12), group.Items.Select(r => r.Rank));
+            Assert.Equal(7, group.Depth);
+        }
+    }
 }

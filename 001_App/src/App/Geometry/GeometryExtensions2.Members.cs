@@ -44,6 +44,7 @@ namespace App.Geometry
         public static Vector3D Transform(this Vector3D point, Matrix4x4 transform) => TransformBy(point, transform);
         public static LineSegment Transform(this LineSegment segment, Matrix4x4 transform) => TransformBy(segment, transform);
         public static ParametricCurve Transform(this ParametricCurve curve, Matrix4x4 transform) => TransformBy(curve, transform);
+        public static Polyline Transform(this Polyline polyline, Matrix4x4 transform) => TransformBy(polyline, transform);
         public static Curve2 Transform(this Curve2 curve, Matrix4x4 transform) => TransformItem(curve, transform);
         public static Frame2 Transform(this Frame2 frame, Vector3 offset) => x8fe147696fbf47f3(frame, offset);
         public static Vector3D Translate(this Vector3D point, Vector3 offset) => x8fe147696fbf47f3(point, offset);

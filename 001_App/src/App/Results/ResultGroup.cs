@@ -1,7 +1,7 @@
 namespace App.Results
 {
 using Resources;
-using Geometry;
+using global::Geometry; // inside namespace App.Results a plain "Geometry" is App.Geometry
 using App.Contracts3;
 using System.Diagnostics;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 namespace App.Results
 {
-using Geometry;
-using Model.Nodes;
+using global::Geometry; // inside namespace App.Results a plain "Geometry" is App.Geometry
+using global::Model.Nodes; // a plain "Model" is App.Model here
 using App.Contracts3;
 using App.Model.Basic;
 using Storage;
@@ -21,6 +21,9 @@ using System.Collections.Generic;
         /// Source starts null; Rank defaults to -1 until assigned.
         /// </summary>
         public virtual Vector3D Source { get; set; } = null;
+
+        // ICursored's cursor is the item's point.
+        Vector3D ICursored.Cursor { get => Source; set => Source = value; }
 
         public virtual int Rank { get; set; } = -1;
 
