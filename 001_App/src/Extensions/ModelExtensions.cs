@@ -66,7 +66,7 @@ namespace Extensions
             double d1 = 1000*b.Primary;
             double d2 = 1000*b.Secondary;
             // Example: sides 0.3 and 0.2 give d1=300 and d2=200, so 1.30*60000^0.625/500^0.25,
-            // about 266.4 mm, which returns 0.2664.
+            // about 264.5 mm, which returns 0.2645.
             double output = 1.30d*Math.Pow(d1*d2,5.0/8)/Math.Pow(d1+d2, 0.25)/1000;
             return output;
         }
