@@ -277,6 +277,7 @@ namespace RevitExtensions
 
         public static UnitCode? ToCategoryKind(this BuiltInCategory category) => category switch { BuiltInCategory.OST_Ceilings => (UnitCode?)UnitCode.Ceiling, BuiltInCategory.OST_Roofs => UnitCode.Roof,
         BuiltInCategory.OST_Floors => UnitCode.Floor, BuiltInCategory.OST_Walls => UnitCode.Wall, _ => null, };
+
         /// <summary>
         /// A null category gives null, and so do categories other than ceilings, roofs, floors and
         /// walls.

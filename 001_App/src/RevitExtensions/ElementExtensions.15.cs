@@ -20,5 +20,6 @@ namespace RevitExtensions
         /// </summary>
         public static IRecord FindByParameterName(this IEnumerable<IRecord> records, Parameter parameter) { var context = new ParameterContext { Parameter = parameter }; return records != null && context.Parameter != null && !string.IsNullOrWhiteSpace(context.Parameter.Definition.Name) ?
         records.FirstOrDefault(context.HasParameterName) : null; }
+
     }
 }

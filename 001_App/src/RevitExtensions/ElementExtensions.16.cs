@@ -209,5 +209,138 @@ namespace RevitExtensions
                 }
             }
         }
+
+        public static bool Evaluate(this Element element, NoteProfile filter, CodeB mode = CodeB.Code0, ConfigRoot root = null)
+        {
+            if (!ValidateElementAndFilter(element, filter)) return false;
+
+            // Code0 is treated as Code4 for this filter kind.
+            if (mode == CodeB.Code0) mode = CodeB.Code4;
+            root = ModelExtensions.EnsureRoot(root);
+            Type conversionType = GetAssociatedType(element, mode, root);
+
+            TemplateSettings templates = root?.Templates;
+            TypeEntries entry = templates != null ? MetadataExtensions.FindEntryByType(templates, conversionType) : null;
+
+            if (entry != null)
+            {
+                Logger.Warn(string.Format(StringTable.Text1741(), conversionType.Name, mode));
+            }
+
+            // Matches when the parameter's presence equals IsPinned, so IsPinned false selects
+            // elements lacking the parameter.
+            return element.LookupParameter(filter.Note) != null == filter.IsPinned;
+        }
+
+        public static TripleHolder<XYZ, XYZ, double> GetMinimumDistance(this Solid solid1, Solid solid2, double tolerance = 0.001)
+        {
+            // Intersecting solids short-circuit to distance 0 with no points set, so callers must
+            // not rely on First and Second when Third is 0.
+            if (IntersectsSolid(solid1, solid2)) return new TripleHolder<XYZ, XYZ, double>() { Third = 0 };
+
+            // Faces with area at or below the tolerance are dropped. With the default 0.001 this
+            // skips slivers, but a solid made only of tiny faces yields no candidates and the
+            // result becomes NaN.
+            var faces1 = solid1.Faces.Cast<Face>().Where(f => f.Area > tolerance).ToList();
+            var faces2 = solid2.Faces.Cast<Face>().Where(f => f.Area > tolerance).ToList();
+
+            /// This method uses a heuristic approach to determine the proximity between two solids. 
+            /// Instead of performing a computationally expensive exhaustive search, it focuses on analyzing 
+            /// the closest regions between the solids.
+
+            TripleHolder<XYZ, XYZ, double> l = new TripleHolder<XYZ, XYZ, double>() { Third = double.MaxValue };
+
+            // Step 1: Update the closest distance
+            foreach (var f1 in faces1)
+            {
+                BoundingBoxUV f1Box = f1.GetBoundingBox();
+                // Uses the 3D point at the midpoint of the face's UV box corners as a probe. It is
+                // only a seed for the face-pair search, and on a curved or trimmed face it may not
+                // lie on the face.
+                XYZ fp1 = (f1.Evaluate(f1Box.Min) + f1.Evaluate(f1Box.Max)) / 2;
+                foreach (var f2 in faces2)
+                {
+                    TripleHolder<XYZ, XYZ, double> o = GetClosestPointsBetweenFaces(f1, f2, fp1, tolerance);
+                    if (double.IsNaN(o.Third)) continue;
+                    // Any pair closer than the tolerance counts as touching and ends the search at
+                    // once, so the result is then the first such pair found, not necessarily the
+                    // smallest.
+                    if (o.Third < tolerance) return o;
+                    if (o.Third < l.Third) l = o;
+                }
+            }
+
+            // The second pass swaps the roles so each face of solid2 is also used as a probe
+            // against solid1. A single direction can miss the closest pair when it is near a face
+            // of solid2 whose UV-box midpoint is far from solid1.
+            foreach (var f2 in faces2)
+            {
+                BoundingBoxUV f2Box = f2.GetBoundingBox();
+                XYZ fp2 = (f2.Evaluate(f2Box.Min) + f2.Evaluate(f2Box.Max)) / 2;
+                foreach (var f1 in faces1)
+                {
+                    TripleHolder<XYZ, XYZ, double> o = GetClosestPointsBetweenFaces(f2, f1, fp2, tolerance);
+                    if (double.IsNaN(o.Third)) continue;
+                    if (o.Third < tolerance) return o;
+                    if (o.Third < l.Third) l = o;
+                }
+            }
+
+            // MaxValue still in place means no face pair gave a usable distance. NaN is returned
+            // so callers can tell "no result" apart from a real distance.
+            if (l.Third == double.MaxValue)
+                l.Third = double.NaN;
+
+            return l;
+        }
+
+        public static TripleHolder<XYZ, XYZ, double> GetMinimumDistance(this IEnumerable<Solid> solids1, IEnumerable<Solid> solids2, double tolerance = 0.001)
+        {
+            TripleHolder<XYZ, XYZ, double> l = new TripleHolder<XYZ, XYZ, double>() { Third = double.MaxValue };
+
+            foreach (var s1 in solids1)
+                foreach (var s2 in solids2)
+                {
+                    TripleHolder<XYZ, XYZ, double> o = GetMinimumDistance(s1, s2, tolerance);
+                    if (double.IsNaN(o.Third)) continue;
+                    // An early exit at the tolerance skips the remaining solid pairs. It is only
+                    // exact for the first touching pair found.
+                    if (o.Third < tolerance)
+                        return o;
+                    if (o.Third < l.Third)
+                        l = o;
+                }
+
+            // Same convention as the per-solid overload: NaN means no solid pair produced a
+            // distance, including when either sequence is empty.
+            if (l.Third == double.MaxValue)
+                l.Third = double.NaN;
+
+            return l;
+        }
+
+        public static TripleHolder<XYZ, XYZ, double> GetMinimumDistance(this Element element1, Element element2, Autodesk.Revit.DB.Options options = null, double tolerance = 0.001)
+        {
+
+            if (options == null)
+            {
+                options = new Autodesk.Revit.DB.Options();
+                options.DetailLevel = ViewDetailLevel.Medium;
+                options.IncludeNonVisibleObjects = false;
+            }
+            // ComputeReferences is forced off even on caller-supplied options, which changes the
+            // caller's object.
+            options.ComputeReferences = false;
+
+            var element1Solids = element1.GetSolids(options, null);
+            var element2Solids = element2.GetSolids(options, null);
+
+            TripleHolder<XYZ, XYZ, double> a = GetMinimumDistance(element1Solids, element2Solids, tolerance);
+
+            // A NaN distance is logged and still returned, so callers must check Third themselves.
+            if (double.IsNaN(a.Third)) Logger.Warn(string.Format(StringTable.Text1747(), element1.Id.GetIntegerId(), element2.Id.GetIntegerId()));
+
+            return a;
+        }
     }
 }

@@ -1,6 +1,5 @@
-// Members of ElementExtensions.19.cs moved out unchanged: GetGroupElements needs the closure class
-// ElementExtensions.GroupKeyMatcher, which no file holds, and nothing calls it; the others call
-// members of files not in the build yet (see the README,
+// Member of ElementExtensions.19.cs moved out unchanged: it needs the closure class
+// ElementExtensions.GroupKeyMatcher, which no file holds, and nothing calls it (see the README,
 // Part 001). This file stays out of the build.
 using System;
 using System.Collections.Generic;
@@ -25,16 +24,6 @@ namespace RevitExtensions
         matcher.GroupEntry = entry;
         // An entry with an empty element list yields an empty sequence rather than null.
         return Enumerable.Where<Element>((IEnumerable<Element>) matcher.GroupEntry.Value, new Func<Element, bool>(matcher.MatchesGroupKey));
-      }
-
-        internal IEnumerable<Curve> GetSolidEdges(Solid solid)
-      {
-        return ElementExtensions.GetEdgeCurves(solid);
-      }
-
-        internal ElementId GetHostElementId(App.Contracts3.IEntity entity)
-      {
-        return ElementExtensions.GetElementIdFromReference(entity);
       }
       }
   }

@@ -346,6 +346,11 @@ namespace RevitExtensions
         return geometry is Solid;
       }
 
+        internal IEnumerable<Curve> GetSolidEdges(Solid solid)
+      {
+        return ElementExtensions.GetEdgeCurves(solid);
+      }
+
           /// <summary>
           /// All three checks are needed: templates have no model content, and perspective views
           /// cannot be used where an orthographic 3D view is expected.
@@ -371,6 +376,11 @@ namespace RevitExtensions
         internal Curve2 GetDetailLineRecord(DetailLine line)
       {
         return ElementConverters.ToCurveData(((CurveElement) line).GeometryCurve);
+      }
+
+        internal ElementId GetHostElementId(App.Contracts3.IEntity entity)
+      {
+        return ElementExtensions.GetElementIdFromReference(entity);
       }
 
           internal bool IsValidId(ElementId id) => id != null;

@@ -6,7 +6,6 @@ using Autodesk.Revit.DB.Electrical;
 using Diagnostics;
 using Options;
 using Mapping;
-using Extensions;
 using Resources;
 using Categorization;
 using Shared.Codes;
@@ -24,22 +23,6 @@ namespace RevitExtensions
 {
     public static partial class ElementExtensions
     {
-        public static Type GetAssociatedType(this global::Autodesk.Revit.DB.Material material, CodeB code, ConfigRoot config = null)
-        {
-            switch(code)
-            {
-                case CodeB.Code1:
-                    return typeof(ExtendedRecord);
-                case CodeB.Code2:
-                    return typeof(IAnalysisBase);
-                case CodeB.Code4:
-                case CodeB.Code5:
-                    return typeof(Node);
-                default:
-                    return null;
-            }
-        }
-
         public static Type GetAssociatedType(this global::Autodesk.Revit.DB.Family family, CodeB code, ConfigRoot config = null)
         {
             return typeof(TextValueList);
@@ -70,32 +53,6 @@ namespace RevitExtensions
             return null;
         }
 
-
-        public static ControlFrame ConvertCableTray(this CableTray cableTray, ConfigRoot config = null)
-        {
-            config = ModelExtensions.EnsureRoot(config);
-
-            INodeInfo dimension = cableTray.GetConnectorSize(config);
-            if (dimension != null)
-            {
-                // The size is passed as dynamic, so the overload is picked at run time from the
-                // actual type of the size.
-                return FeatureFactory.xcafb1e8240b18c47((dynamic)dimension, 0, 0);
-            }
-            else
-            {
-                return null;
-            }
-        }
-
-        public static CurveSample BuildCableTrayDescription(this CableTray cableTray, ConfigRoot config = null)
-        {
-            config = ModelExtensions.EnsureRoot(config);
-
-            ControlFrame cableTrayWidth = cableTray.ConvertCableTray(config);
-            // If the tray has no connector size, the width is null and is passed on as it is.
-            return FeatureFactory.CreateSegment(new Node(), cableTrayWidth, StringTable.Text010());
-        }
 
     }
 }

@@ -55,14 +55,6 @@ namespace RevitExtensions
             }
         }
 
-        private sealed class FaceTriangulator
-        {
-            public Autodesk.Revit.DB.Options Options;
-            public FaceTriangulator() {
-            }
-            internal global::Geometry.PointIndexSet TriangulateFace(Autodesk.Revit.DB.Face ba) => ElementConverters.ToMeshData(ba.Triangulate(ElementExtensions.GetDetailLevelScale(this.Options.DetailLevel)));
-        }
-
         private sealed class DocumentContext
         {
             public Autodesk.Revit.DB.Document Document;
@@ -117,6 +109,7 @@ namespace RevitExtensions
             }
             internal bool IsNamedWorksetPreview(Autodesk.Revit.DB.Workset ba) => ((Autodesk.Revit.DB.WorksetPreview)ba).Name == this.WorksetName;
         }
+
         private sealed class ElementIdWithInsertsSelector
         {
             public Shared.Codes.CodeB InsertLookup;

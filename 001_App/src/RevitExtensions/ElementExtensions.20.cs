@@ -615,5 +615,13 @@ namespace RevitExtensions
             }
         }
 
+        private sealed class FaceTriangulator
+        {
+            public Autodesk.Revit.DB.Options Options;
+            public FaceTriangulator() {
+            }
+            internal global::Geometry.PointIndexSet TriangulateFace(Autodesk.Revit.DB.Face ba) => ElementConverters.ToMeshData(ba.Triangulate(ElementExtensions.GetDetailLevelScale(this.Options.DetailLevel)));
+        }
+
     }
 }

@@ -1,13 +1,13 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.DB.Mechanical;
-using AngleUtils;
 using App.Curves;
 using Geometry.Spline;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using ToleranceModel = Options;
+using Mapping;
 
 namespace RevitExtensions
 {
@@ -106,7 +106,7 @@ namespace RevitExtensions
         {
             if (ba == null || bb == null) { return false; }
 
-            List<Solid> bd = GetSolids(bb, new Options(), null);
+            List<Solid> bd = GetSolids(bb, new Autodesk.Revit.DB.Options(), null);
             // Solids of a linked element are moved into host coordinates before the point test.
             Transform bc = bb.Document.IsLinked ? GetLinkTransform(bb.Document) : Transform.Identity;
             if (!bc.IsIdentity)
@@ -264,28 +264,6 @@ namespace RevitExtensions
             return ww;
         }
 
-        public static ControlFrame GetDuctInfo(this Duct ba, ToleranceModel.ConfigRoot bb = null)
-        {
-            // The tolerance root is resolved here so the same one is passed to the connector
-            // lookup.
-            bb = ModelExtensions.EnsureRoot(bb);
-            INodeInfo bc = GetConnectorSize(ba, bb);
-            Double d1 = GetDoubleBuiltInParameter(ba, BuiltInParameter.RBS_CURVE_WIDTH_PARAM, true);
-            // Missing width or height is read as zero, for example on round ducts.
-            if (Double.IsNaN(d1)) d1 = 0;
-            Double d2 = GetDoubleBuiltInParameter(ba, BuiltInParameter.RBS_CURVE_HEIGHT_PARAM, true);
-            if (Double.IsNaN(d2)) d2 = 0;
-            if (bc == null) return null;
-            return Extensions.FeatureFactory.xcafb1e8240b18c47((dynamic)bc, d1, d2);
-        }
-
-        public static CurveSegment CalculateDuctResult(this Duct ba, ToleranceModel.ConfigRoot bb = null)
-        {
-            bb = ModelExtensions.EnsureRoot(bb);
-            ControlFrame oe = ba.GetDuctInfo(bb);
-            return Extensions.FeatureFactory.CreateAnnotatedSegment(oe, null, null, null, Resources.StringTable.Text010());
-        }
-
         public static List<Curve> GetEdgeCurves(this Solid ba)
         {
             if (ba == (GeometryObject)null) return null;
@@ -295,41 +273,6 @@ namespace RevitExtensions
                 bb.Add(bd.AsCurve());
             }
             return bb;
-        }
-
-        public static List<Geometry.CompositeCurve> GetHostCurtainPanels(this FamilyInstance ba)
-        {
-            HostObject bb = ba.Host as HostObject;
-            if (bb == null) return null;
-            List<CurtainGrid> bc = GetCurtainGrids(bb);
-            foreach (CurtainGrid bf in bc)
-            {
-                List<ElementId> bl = bf.GetPanelIds().ToList();
-                List<CurtainCell> bm = bf.GetCurtainCells().ToList();
-                // Panel ids and curtain cells are paired by index, so both lists must come in the
-                // same order.
-                for (Int32 bn = 0; bn < bl.Count; bn++)
-                {
-                    if (GetIntegerId(bl[bn]) == GetIntegerId(ba.Id))
-                    {
-                        // A cell without planarized loops yields null, which differs from the
-                        // empty list returned when the panel is not found.
-                        if (!HasPlanarizedCurveLoops(bm[bn])) return null;
-                        List<Geometry.CompositeCurve> bq = new List<Geometry.CompositeCurve>();
-                        foreach (CurveArray bt in bm[bn].CurveLoops)
-                        {
-                            Geometry.CompositeCurve bu = new Geometry.CompositeCurve();
-                            foreach (Curve bw in bt)
-                            {
-                                bu.Curves.Add(new Geometry.LineSegment() { First = ElementConverters.XyzToPointData(bw.GetEndPoint(0)), Second = ElementConverters.XyzToPointData(bw.GetEndPoint(1)) });
-                            }
-                            bq.Add(bu);
-                        }
-                        return bq;
-                    }
-                }
-            }
-            return new List<Geometry.CompositeCurve>();
         }
 
         public static Element GetElementFromLink(this Document ba, String bb, String bc = null)

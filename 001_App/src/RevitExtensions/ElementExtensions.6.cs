@@ -146,5 +146,88 @@ namespace RevitExtensions
 
             return ret;
         }
+
+        public static IEnumerable<ElementId> GetElementIdsByAssemblyType(this Document doc, string assemblyName, string qualifiedTypeName, IEnumerable<ElementId> ids = null)
+        {
+            if (doc == null || String.IsNullOrWhiteSpace(assemblyName) || String.IsNullOrWhiteSpace(qualifiedTypeName)) return null;
+
+            var assembly = MetadataExtensions.FindLoadedAssembly(assemblyName);
+
+            if (assembly == null)
+            {
+                Logger.WarnString2RevitUser(String.Format(StringTable.statusGetByUnretrievableAssembly(), assemblyName));
+
+                return null;
+            }
+
+            // Revit's type retrieval functions are too smart for this.
+            string pos = null;
+
+            // For the Revit API assembly the name is prefixed when it lacks the prefix, so a short
+            // name such as a bare class name can be resolved by GetType.
+            if (assemblyName == StringTable.assemblyRevitAPIName())
+            {
+                if (!qualifiedTypeName.StartsWith(StringTable.assemblyLastDot())) pos = StringTable.assemblyLastDot() + qualifiedTypeName;
+                else pos = qualifiedTypeName;
+            }
+
+            Type type = null;
+
+            try
+            {
+                // For other assemblies pos stays null; the exception is swallowed and the lookup
+                // falls through to the name scan below.
+                type = assembly.GetType(pos, false, false);
+            }
+            catch { }
+
+            if (type == null)
+            {
+                // Matches the simple Name only, taking the first defined type with that name.
+                foreach (var dt in assembly.DefinedTypes)
+                {
+                    if (dt.Name == qualifiedTypeName)
+                    {
+                        type = dt.AsType();
+
+                        break;
+                    }
+                }
+            }
+
+            if (type == null)
+            {
+                Logger.WarnString2RevitUser(String.Format(StringTable.statusGetByUnretrievableType(), qualifiedTypeName));
+
+                // An unknown type name returns an empty list instead of null, so a caller
+                // combining several lookups keeps going.
+                return new List<ElementId>(); // Don't break.
+            }
+
+            if (ids != null && ids.Count() == 0) return new List<ElementId>();
+
+            var fec = ids == null ? new FilteredElementCollector(doc) : new FilteredElementCollector(doc, ids.ToList());
+
+            return fec.OfClass(type).ToElementIds();
+        }
+
+        public static IEnumerable<ElementId> GetElementIdsByCategoryName(this Document doc, string codename, bool isCaseSensitive = true, IEnumerable<ElementId> ids = null)
+        {
+            if (doc == null) return null;
+
+            var bic = ParseCategory(codename, isCaseSensitive);
+
+            if (bic == BuiltInCategory.INVALID)
+            {
+                Logger.WarnString2RevitUser(StringTable.statusGetByInvalidBic() + codename + StringTable.Text166()); // Handles INVALID
+                return new List<ElementId>();
+            }
+
+            if (ids != null && ids.Count() == 0) return new List<ElementId>();
+
+            var fec = ids == null ? new FilteredElementCollector(doc) : new FilteredElementCollector(doc, ids.ToList());
+            
+            return fec.OfCategory(bic).ToElementIds();
+        }
     }
 }

@@ -2,7 +2,8 @@
 // FindConnectionPath (ElementExtensions.MepQueries.cs, from .9) an element's connectors, the
 // elements joined to them, whether an element can take part in a connected run, and the distance
 // that orders the search; for GetOuterCurveLoop (.10) a host point in the XY plane; for
-// GetElementIdsByElementType (.6) the test of an element's type.
+// GetElementIdsByElementType (.6) the test of an element's type; for GetPreviewCurves (.4) a
+// curve element's curve as an own curve.
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -51,5 +52,8 @@ namespace RevitExtensions
     
         /// <summary>Whether the element is an instance of the given type.</summary>
         private static bool MatchesTypeId(ElementType rootType, Element element) => element.GetTypeId() == rootType.Id;
+    
+        /// <summary>The element's curve as an own curve.</summary>
+        public static Geometry.Curve2 ToGeometryCurve(this CurveElement element) => ElementConverters.ToCurveData(element.GeometryCurve);
     }
 }

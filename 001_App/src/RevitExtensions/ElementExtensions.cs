@@ -202,5 +202,19 @@ namespace RevitExtensions
 
 			return methodCache;
 		}
+
+		/// <summary>
+		/// Returns the element's oriented bounding box as a solid. The solids are brought into the
+		/// element's local frame, boxed there, and the box is moved back out. This gives a box
+		/// aligned to the element rather than to the world axes.
+		/// </summary>
+		public static Solid GetTransformedSolid(this Element element, Autodesk.Revit.DB.Options geometryOptions)
+		{
+			SolidHolder holder = new SolidHolder();
+			holder.Transform = GetElementOrientation(element);
+			List<Solid> solids = GetSolids(element, geometryOptions, null).Select(holder.ApplyInverseTransform).ToList();
+			BoundingBoxXYZ box = ComputeBoundingBox(solids.Select(DelegateCache.BoundingBoxSelector ??= DelegateCache.SharedInstance.GetBoundingBox3));
+			return SolidUtils.CreateTransformed(ElementConverters.ToSolid(box, null), holder.Transform);
+		}
 }
 }

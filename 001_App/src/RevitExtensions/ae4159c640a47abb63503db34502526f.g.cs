@@ -211,5 +211,14 @@ namespace RevitExtensions
 		{
 			return new List<ElementId> { tag.Area?.Id };
 		}
+
+		public static IEnumerable<Type> GetImplicitConversionTargets(this Type type)
+		{
+			if(TypeRelations.ContainsKey(type)) return TypeRelations[type];
+			Type enumerableType = typeof(IEnumerable<>).MakeGenericType(type);
+			HashSet<Type> targets = new HashSet<Type>(GetDescriptorMethodCache().Where(m => m.Key.Item1 == enumerableType && m.Key.Item2 != type).Select(kvp => kvp.Key.Item2));
+			TypeRelations.Add(type, targets);
+			return targets;
+		}
 	}
 }

@@ -146,6 +146,8 @@ namespace Autodesk.Revit.DB.Analysis
         public string OpeningName { get; set; } = string.Empty;
         public string CADObjectUniqueId { get; set; } = string.Empty;
         public string CADLinkUniqueId { get; set; } = string.Empty;
+        /// <summary>Text naming the element the opening comes from, its id between markers.</summary>
+        public string OriginatingElementDescription { get; set; } = string.Empty;
         internal List<XYZ> Polyloop { get; } = new List<XYZ>();
         public IList<XYZ> GetPolyloop() => Polyloop.ToList();
     }
