@@ -62,5 +62,20 @@ namespace Tests.Part001
             Assert.True(face.FaceNormal.IsAlmostEqualTo(XYZ.BasisZ));
             Assert.True(floor.GetElementCentroid(new Autodesk.Revit.DB.Options()).IsAlmostEqualTo(new XYZ(2, 1, 0.5)));
         }
+    
+        /// An element of a loaded link by its linked id or unique id; an unknown link gives null.
+        [Fact]
+        public void LinkedElementsAreFoundThroughTheirLinkInstance()
+        {
+            var host = new Document("Host", "host.rvt");
+            var linked = new Document("Linked", "linked.rvt");
+            var column = linked.AddElement(new Element(linked));
+            var link = host.AddElement(new RevitLinkInstance(host, linked, Transform.Identity));
+
+            Assert.Same(column, host.GetLinkedElement(new LinkElementId(link.Id, column.Id)));
+            Assert.Same(link, host.GetLinkedElement(new LinkElementId(link.Id)));
+            Assert.Same(column, host.GetElementFromLink(column.UniqueId, link.UniqueId));
+            Assert.Null(host.GetElementFromLink(column.UniqueId, "no-such-link"));
+        }
     }
 }
