@@ -9,7 +9,7 @@ using Polyline = Geometry.Polyline;
 
 namespace Tests.Part001
 {
-    /// <summary>Own model records back into host elements (RevitExtensions.ElementConverters.4/.7): floors and framing.</summary>
+    /// <summary>Own model records back into host elements (RevitExtensions.ElementConverters.4/.7): floors, walls and framing.</summary>
     public class Part001ElementCreationTests
     {
         // Model lengths are in metres; the host's are internal feet.
@@ -52,6 +52,34 @@ namespace Tests.Part001
             var unknown = new Model.OrderRecord { Name = "Timber 90", Origin15 = new ConstraintGroup(Square(0, 0, 6, 0), new List<Curve2>()) };
             Assert.Null(unknown.CreateFloor(document));
             Assert.Single(document.Elements.OfType<Floor>());
+        }
+
+        [Fact]
+        public void A_wall_record_stands_on_the_level_below_its_profile_with_the_offset_and_height_of_its_bounds()
+        {
+            var document = new Document();
+            document.AddElement(new Level(document) { Elevation = 0 });
+            var first = document.AddElement(new Level(document) { Elevation = 3 * Metre });
+            var wallType = Typed(document, new WallType(document), BuiltInCategory.OST_Walls, "Brick 250");
+            // A vertical outline 6 m long from 3.5 m to 6.5 m.
+            var outline = new Polyline { Corners = new List<Vector3D> { P(0, 0, 3.5), P(6, 0, 3.5), P(6, 0, 6.5), P(0, 0, 6.5), P(0, 0, 3.5) } };
+            var record = new Model.PaymentRecord { Name = "Brick 250", Issuer = new ConstraintGroup(outline, new List<Curve2>()) };
+
+            Wall wall;
+            using (var transaction = new Transaction(document, "wall"))
+            {
+                transaction.Start();
+                wall = record.CreateWall(document);
+                transaction.Commit();
+            }
+
+            Assert.Equal(wallType.Id, wall.GetTypeId());
+            Assert.Equal(first.Id, wall.LevelId);
+            Assert.Equal(0.5 * Metre, wall.get_Parameter(BuiltInParameter.WALL_BASE_OFFSET).AsDouble(), 6);
+            Assert.Equal(3 * Metre, wall.get_Parameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM).AsDouble(), 6);
+
+            // A record without an outline creates nothing.
+            Assert.Null(new Model.PaymentRecord { Name = "Brick 250" }.CreateWall(document));
         }
 
         [Fact]

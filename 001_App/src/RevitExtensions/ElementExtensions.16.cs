@@ -342,5 +342,65 @@ namespace RevitExtensions
 
             return a;
         }
+
+        public static object GetParameterValue2(this Parameter parameter)
+        {
+            if (parameter == null) return null;
+
+            switch (parameter.StorageType)
+            {
+                case StorageType.Double:
+                    // Doubles are passed through the definition's data type before being returned,
+                    // so the result is in the converted unit, not the raw internal value.
+                    return ElementConverters.ConvertToInternal(parameter.AsDouble(), parameter.Definition.GetDataType());
+
+                case StorageType.ElementId:
+
+                    ElementId id = parameter.AsElementId();
+                    // Element ids come back as plain integers, and InvalidElementId as its integer
+                    // value, not as null.
+                    return id?.GetIntegerId();
+
+                case StorageType.Integer:
+                    if (parameter.IsYesNoParameter())
+                    {
+                        return parameter.AsInteger() == 1;
+                    }
+
+                    if (parameter.IsUnformattedGraphicsParameter())
+                    {
+                        int iColor = parameter.AsInteger();
+
+                        // Unpacks the integer as red in the low byte, then green, then blue. For
+                        // example, 0x0000FF gives pure red (255, 0, 0).
+                        return ElementConverters.ToDrawingColor(new Autodesk.Revit.DB.Color((byte)(iColor & 0xFF), (byte)((iColor >> 8) & 0xFF), (byte)((iColor >> 16) & 0xFF)));
+                    }
+
+                    if (parameter.IsTextParameter())
+                    {
+                        return parameter.AsValueString();
+                    }
+
+                    // An integer whose display string is empty is treated as having no value, so
+                    // it returns null rather than 0.
+                    if (string.IsNullOrEmpty(parameter.AsValueString()))
+                    {
+                        return null;
+                    }
+
+                    return parameter.AsInteger(); 
+
+
+                case StorageType.String:
+                    return parameter.AsString();
+
+                case StorageType.None:
+                    return parameter.AsValueString();
+
+                default:
+                    return null;
+            }
+        }
+
     }
 }
