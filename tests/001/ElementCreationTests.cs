@@ -83,6 +83,21 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void A_record_made_for_an_element_id_resolves_to_that_element_and_one_without_an_id_to_none()
+        {
+            var document = new Document();
+            var wall = document.AddElement(new Wall(document) { Name = "W1" });
+            var source = new Text.TextValue { Name = "Basic wall" };
+
+            // The factory keeps the element id as the record's identity; resolving reads it back.
+            var known = Mapping.ObjectFactory.CreateEnvelope(source, P(0, 0, 0), null, (int)wall.Id.Value);
+            var unknown = Mapping.ObjectFactory.CreateEnvelope(source, P(0, 0, 0));
+
+            Assert.Same(wall, ElementExtensions.ResolveElement(known, document, null));
+            Assert.Null(ElementExtensions.ResolveElement(unknown, document, null));
+        }
+
+        [Fact]
         public void A_beam_record_becomes_a_framing_instance_along_its_axis_and_is_reused_from_the_cache()
         {
             var document = new Document();
