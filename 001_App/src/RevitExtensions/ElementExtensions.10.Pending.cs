@@ -199,9 +199,5 @@ namespace RevitExtensions
             return osModel;
         }
 
-        public static object GetParameterValue(this Parameter parameter)
-        {
-            return GetParameterValue2(parameter);
-        }
     }
 }

@@ -140,5 +140,9 @@ namespace RevitExtensions
             return rotVec;
         }
 
+        public static object GetParameterValue(this Parameter parameter)
+        {
+            return GetParameterValue2(parameter);
+        }
     }
 }

@@ -327,58 +327,6 @@ namespace RevitExtensions
 			return null;
 		}
 
-		public static Type ResolveElementType(this CableTray cableTray, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
-		{
-			switch (code)
-			{
-				case Shared.Codes.CodeB.Code1:
-				case Shared.Codes.CodeB.Code4:
-				case Shared.Codes.CodeB.Code3:
-					return typeof(Core.Models.SimplePipe);
-			}
-
-			return null;
-		}
-
-		public static Type ResolveElementType(this Duct duct, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
-		{
-			switch (code)
-			{
-				case Shared.Codes.CodeB.Code1:
-				case Shared.Codes.CodeB.Code4:
-				case Shared.Codes.CodeB.Code3:
-					return typeof(Core.Models.ComplexPipe);
-			}
-
-			return null;
-		}
-
-		public static Type ResolveElementType(this Pipe pipe, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
-		{
-			switch (code)
-			{
-				case Shared.Codes.CodeB.Code1:
-				case Shared.Codes.CodeB.Code4:
-				case Shared.Codes.CodeB.Code3:
-					return typeof(Core.Models.Segment);
-			}
-
-			return null;
-		}
-
-		public static Type ResolveElementType(this Wire wire, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
-		{
-			switch (code)
-			{
-				case Shared.Codes.CodeB.Code1:
-				case Shared.Codes.CodeB.Code4:
-				case Shared.Codes.CodeB.Code3:
-					return typeof(Core.Models.SegmentList);
-			}
-
-			return null;
-		}
-
 		public static Type ResolveElementType(this SpatialElement spatialElement, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
 		{
 			switch (code)
