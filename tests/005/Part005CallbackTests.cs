@@ -76,5 +76,39 @@ namespace Tests.Part005
             Assert.Contains(noteInScoped.Id, recorded);
             Assert.DoesNotContain(noteInActive.Id, recorded);
         }
+
+        /// <summary>
+        /// Job 3, failure preprocessor: with a keyword in the list (standing for its hidden
+        /// string-table entry), a matching warning of a transaction is deleted and the commit goes
+        /// on, another warning stays; a matching error is resolved; the placeholder keyword, not
+        /// lowercase, matches no lowercased description.
+        /// </summary>
+        [Fact]
+        public void FailurePreprocessorDeletesKeywordWarningsAndResolvesKeywordErrors()
+        {
+            var doc = new Document("host");
+            var other = new FailureMessageAccessor(FailureSeverity.Warning, "Lines overlap");
+            var matching = new FailureMessageAccessor(FailureSeverity.Warning, "Elements are slightly OFF axis");
+            var error = new FailureMessageAccessor(FailureSeverity.Error, "Off axis join", null, FailureResolutionType.Default, "Unjoin");
+            var preprocessor = new FailureHandling2.FailurePreprocessor();
+            var keywords = App.Collections2.ExportNameList.Kw;
+            var placeholder = new FailuresAccessor(doc, "Place", new[] { matching });
+            Assert.Equal(FailureProcessingResult.Continue, preprocessor.PreprocessFailures(placeholder));
+            Assert.Single(placeholder.GetFailureMessages());
+            try
+            {
+                App.Collections2.ExportNameList.Kw = new List<string> { "off axis" };
+                var warnings = new FailuresAccessor(doc, "Place", new[] { other, matching });
+                Assert.Equal(FailureProcessingResult.ProceedWithCommit, preprocessor.PreprocessFailures(warnings));
+                Assert.Equal(new[] { other }, warnings.GetFailureMessages());
+                var errors = new FailuresAccessor(doc, "Place", new[] { error });
+                Assert.Equal(FailureProcessingResult.ProceedWithCommit, preprocessor.PreprocessFailures(errors));
+                Assert.Empty(errors.GetFailureMessages());
+            }
+            finally
+            {
+                App.Collections2.ExportNameList.Kw = keywords;
+            }
+        }
     }
 }
