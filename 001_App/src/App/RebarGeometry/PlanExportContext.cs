@@ -318,7 +318,7 @@ public class PlanExportContext : IExportContext2D
 		return RenderNodeAction.Skip;
 	}
 
-	public void OnLineSegment(LineSegment segment)
+	public void OnLineSegment(Autodesk.Revit.DB.LineSegment segment)
 	{
 	}
 

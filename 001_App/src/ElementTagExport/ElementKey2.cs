@@ -1,0 +1,51 @@
+namespace ElementTagExport
+{
+    /// <summary>
+    /// Dictionary key of one element: its id value and the id of the link instance that holds it
+    /// (-1 for the host document). Written from its callers (ToIdPair, IExportSettings maps).
+    /// </summary>
+    public class ElementKey2
+    {
+        public long ElementIdValue { get; set; } = -1;
+
+        public long LinkId { get; set; } = -1;
+
+        public override bool Equals(object obj)
+        {
+            return obj is ElementKey2 other && other.ElementIdValue == ElementIdValue && other.LinkId == LinkId;
+        }
+
+        public override int GetHashCode()
+        {
+            return (ElementIdValue.GetHashCode() * 397) ^ LinkId.GetHashCode();
+        }
+    }
+
+    /// <summary>
+    /// Key of a hosting space: the space id and the link instance id (-1 for the host document).
+    /// Written from its caller (ElementQueries GroupByHost).
+    /// </summary>
+    public class ElementKey
+    {
+        public long HostId { get; set; } = -1;
+
+        public long LinkId { get; set; } = -1;
+
+        public override bool Equals(object obj)
+        {
+            return obj is ElementKey other && other.HostId == HostId && other.LinkId == LinkId;
+        }
+
+        public override int GetHashCode()
+        {
+            return (HostId.GetHashCode() * 397) ^ LinkId.GetHashCode();
+        }
+    }
+
+    /// <summary>
+    /// Cached sizes of an element, kept per element key in IExportSettings.Overrides.
+    /// </summary>
+    public class CachedDimensions
+    {
+    }
+}
