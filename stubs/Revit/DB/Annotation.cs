@@ -16,6 +16,8 @@ namespace Autodesk.Revit.DB
         public XYZ TagHeadPosition { get; set; }
         public bool HasLeader { get; set; }
         public XYZ LeaderEnd { get; set; }
+        public bool HasElbow { get; set; }
+        public XYZ LeaderElbow { get; set; }
         public virtual bool IsOrphaned => true;
     }
 

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public enum LeaderEndCondition { Attached = 0, Free = 1 }
+    public enum LeaderEndCondition { Attached = 0, Free = 1, None = 2 }
 
     public enum TagOrientation { Horizontal = 0, Vertical = 1, AnyModelDirection = 2 }
 

@@ -6,7 +6,8 @@ using ElementTagExport;
 using Filters;
 using Geometry;
 using Resources;
-using RevitUtilities;
+using RevitExtensions;
+using Diagram.Model;
 using Routing;
 using System;
 using System.Collections.Generic;
@@ -90,78 +91,12 @@ namespace App.RebarGeometry
             else
                 return e.HasLeaderElbow(r);
         }
-		public static bool IsLabelShown(this ElementNode tag)
-		{
-			if (tag is Cell2 tags && tags.IsLabelShown())
-				return true;
-
-			if (tag is Layer tagx && tagx.IsLabelShown())
-				return true;
-			
-			return false;
-		}
-		public static bool IsLabelShown(this Layer tag)
-		{
-			var ceiling = GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind1)?.Context?.IsEnabled ?? false;
-			// This requires both the kind match and the enabled range; the non-short-circuit &
-			// evaluates both sides either way.
-			var elem = GeometryExtensions.MatchesKindB(tag, SharedKindL.Kind1) & ceiling;
-			if (elem)
-				return true;
-
-			if (GeometryExtensions.MatchesKindB(tag, SharedKindL.Kind4))
-			{
-				if (GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind2)?.Context.IsEnabled ?? false)
-				{
-					return true;
-				}
-			}
-
-			if (GeometryExtensions.MatchesKindB(tag, SharedKindL.Kind3))
-			{
-				if (GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind0)?.Context.IsEnabled ?? false)
-				{
-					return true;
-				}
-				if (GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind3)?.Context.IsEnabled ?? false)
-                {
-					return true;
-                }
-            }
-			return false;
-		}
-		public static bool IsLabelShown(this Cell2 tag)
-		{
-			var ceiling = GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind1)?.Context?.IsEnabled ?? false;
-			return GeometryExtensions.MatchesKindA(tag, SharedKindO.Kind1) & ceiling;
-		}
 		public static double GetTypeWidth(this Block2 _0, Autodesk.Revit.DB.Document _1, Autodesk.Revit.DB.View _2, long typeId)
         {
 			if (_1.GetElement(ElementConverters.ToElementId(typeId)) is not
 				Autodesk.Revit.DB.FamilySymbol type)
 				return 0.0;
 			return type.GetTypeWidth(_2);
-        }
-        public static double GetTypeWidth(this Autodesk.Revit.DB.Element elem, Autodesk.Revit.DB.View tag)
-        {
-			var TypeId = elem.GetTypeId();
-			// No type or an invalid type id counts as zero width and is not cached.
-			if (TypeId == null || TypeId == Autodesk.Revit.DB.ElementId.InvalidElementId)
-				return 0.0;
-			else if (elementValues.TryGetValue(TypeId, out var v))
-				return v;
-
-            var type = elem.Document.GetElement(TypeId);
-			double tagLen;
-			if (type == null || type is not Autodesk.Revit.DB.FamilySymbol elementType)
-				tagLen = 0.0;
-			else
-				tagLen = elementType.GetTypeWidth(tag);
-			// The width is cached per type id, including a zero result for a missing or non-family
-			// type, so later calls for that type skip the parameter lookups.
-			elementValues[TypeId] = tagLen;
-			
-			return tagLen;
         }
         public static double GetTypeWidth(this Autodesk.Revit.DB.FamilySymbol type, Autodesk.Revit.DB.View tag)
         {
@@ -337,34 +272,6 @@ namespace App.RebarGeometry
             corners.Add(overrideCenter - yDelta);
             return corners;
         }
-        public static Autodesk.Revit.DB.XYZ GetSideDirection(this Autodesk.Revit.DB.FamilyInstance elem)
-        {
-            // Rebar categories have no side direction.
-            var bac = (Autodesk.Revit.DB.BuiltInCategory)elem.Category.Id.GetIntegerId();
-            if (CategoryPresets.RebarCategories.Contains(bac))
-                return null;
-
-			var famtype = elem.Document.GetElement(elem.GetTypeId()) as Autodesk.Revit.DB.FamilySymbol;
-			if (famtype != null)
-			{
-				var hostpar = famtype.Family?.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.FAMILY_WORK_PLANE_BASED);
-				if (hostpar != null)
-				{
-					var hostie = (Autodesk.Revit.DB.FamilyHostingBehavior)hostpar.AsInteger();
-					// Any hosting behavior other than None is treated as having no side direction.
-					if (hostie != Autodesk.Revit.DB.FamilyHostingBehavior.None)
-						return null;
-				}
-			}
-
-			var normal = elem.FacingOrientation;
-			// When the facing points straight up, the hand orientation is used instead, so the
-			// cross product with Z does not collapse to zero.
-			if (normal.IsAlmostEqualTo(Autodesk.Revit.DB.XYZ.BasisZ))
-				normal = elem.HandOrientation;
-			
-			return normal.CrossProduct(Autodesk.Revit.DB.XYZ.BasisZ);
-       }
         public static double GetRotationAngle(this Autodesk.Revit.DB.Element e, IExportSettings settings, Vector3 _0, Vector3 _1)
         {
 			// With no second direction there is nothing to measure against, so the angle is zero.
@@ -386,41 +293,6 @@ namespace App.RebarGeometry
 			}
 
 			return angle;
-        }
-        public static Dictionary<double, List<Autodesk.Revit.DB.Element>> GroupElementsByValue(this Dictionary<Autodesk.Revit.DB.ElementId, ElementNode> _0, Autodesk.Revit.DB.Document _1, Dictionary<ElementNode, SettingsBase> _2)
-        {
-            var distances = new Dictionary<double, List<Autodesk.Revit.DB.Element>>();
-            foreach (var kvp in _0)
-            {
-                var tag = kvp.Value;
-                // Tags without settings data are logged and skipped. Tags without a position are
-                // skipped silently.
-                if (!_2.TryGetValue(tag, out var calc))
-                {
-                    Logger.Warn(string.Format(StringTable.MissingTagDataFormat(), ToIdPair(tag).FirstId, ToIdPair(tag).SecondId));
-                    
-                    continue;
-                }
-                if (tag.Style.Position == null)
-                    continue;
-                var p = _1.GetElement(kvp.Key);
-
-                var distTuples = GetSourceKey(calc).Render;
-                
-                double distance;
-				// Cells of a matching kind are grouped by Floor and all others by Width. NaN
-				// values are dropped, so those elements appear in no group.
-				if (tag is Cell2 spatial && GeometryExtensions.IsMatchingKind(spatial.Profile))
-				{
-					distance = distTuples.Floor;
-                }
-				else
-                    distance = distTuples.Width;
-
-                if (!double.IsNaN(distance))
-                    PathExtensions.AddToListDictionary(distances, distance, p);
-            }
-            return distances;
         }
         public static List<Vector3D> GetTextBoundsPoints(this Vector3 _0, Vector3 _1, double _2, double _3, Vector3D _4, Autodesk.Revit.DB.HorizontalTextAlignment _5, Autodesk.Revit.DB.VerticalTextAlignment _6)
         {
@@ -460,122 +332,6 @@ namespace App.RebarGeometry
             var br = centerMax - 2 * _1;
 
             return new() { center, tl, centerMax, br };
-        }
-        public static List<Segment2> BuildTagGroups(this ChangeSets coll, IExportSettings settings, double elevation, List<ElementKey2> types, ModelGroups family, ExportOptions _13)
-        {
-            var plane = settings.Profile.Left;
-            var movers = new List<Segment2>();
-            var tagDirections = FilterTagGroups(coll.Tags, settings, types, family.Frames.Cast<Network2>().ToList());
-
-            foreach (var tag in tagDirections)
-            {
-				// The category of the first element decides the options for the whole group, so
-				// the group must hold at least one element.
-				var cat = (Autodesk.Revit.DB.BuiltInCategory)tag.Elements.First().Category.Id.GetIntegerId();
-                if (!(WrapElementForCategory(tag.Settings, cat, settings) is DefaultOptions info))
-                    continue;
-
-                // Walls whose normal lies within this angle of the profile border are skipped.
-                var checkHeight = DoubleUnitExtensions.ConvertAngle5To14(1.0);
-
-                var hostCalcs = new List<PathSegment>();
-                for (var j=0; j<tag.Elements.Count; j += 1)
-                {
-                    var host = tag.Elements[j];
-                    // Elements and Blocks are indexed together and must be the same length and
-                    // order.
-                    var calc = tag.Blocks[j];
-                    if (host == null)
-                        continue;
-
-                    if (host is Autodesk.Revit.DB.Wall && settings.Profile.IsVisible)
-                    {
-                        var wallNormal = GetBoundaryPoint(host, settings);
-                        if (wallNormal != null)
-                        {
-                            var polarAngle = wallNormal.UnitEdgeVector(1e-6).AcuteVectorAngle(settings.Profile.Border);
-                            if (polarAngle < checkHeight)
-                                continue;
-						}
-                    }
-
-                    var hostCalc = new PathSegment { Kind = GetSpatialKind(host), Block = calc, };
-                    ViewTagExtensions.AssignSource(hostCalc, host, GetLinkInstanceId(host, settings));
-                    var faces = GetTaggableFaces(host, settings);
-
-                    if (!faces.Any())
-                    {
-                        hostCalc.Anchor =
-                            (host.Location as Autodesk.Revit.DB.LocationPoint)?.Point.XyzToPointData()
-                            .ProjectPointOntoPlane(plane);
-                        if (hostCalc.Anchor == null)
-                            continue;
-
-						hostCalc.IsClosed = false;
-                        // Hosts without taggable faces get a square area around their location
-                        // point, three times the largest item dimension on each side. Hosts
-                        // without a point location are skipped.
-                        var distanceFromLeaderForSafetyMin = 3.0 * calc.Items.Select(x => x.MaxDimension).Max();
-                        var rect = hostCalc.Anchor.GetOutlinePoints(distanceFromLeaderForSafetyMin,
-                            distanceFromLeaderForSafetyMin, settings.Profile);
-                        var boundary = new Polyline { Corners = rect }.CloseLoop(1e-6);
-                        hostCalc.Handles.Add(new(boundary, new()));
-                        hostCalc.Markers = hostCalc.Handles;
-                        var alignedBB = hostCalc.Markers.Select(x => x.BoundsOfMesh()).ToList().BoundsOfBoxes();
-                        hostCalc.Brush = new ExtendedNetwork
-                        {
-                            Source = alignedBB
-                        };
-                    }
-                    else
-                    {
-                        var boundaries = BuildFaceLoops(faces, settings, elevation, _13);
-                        if (!boundaries.Any())
-                            continue;
-
-                        var potentialPath = new List<Autodesk.Revit.DB.XYZ>();
-                        var tempPaths = new List<Vector3D>();
-                        foreach (var face in faces)
-                        {
-                            var box = face.GetBoundingBox();
-                            var midPoint = (box.Min + box.Max) / 2.0;
-                            tempPaths.Add(face.Evaluate(midPoint).XyzToPointData());
-                            // Every host bounding box corner is added once per face. Corners are
-                            // moved by the transform stored for the host's document path when one
-                            // exists, so linked elements land in host coordinates.
-                            var bbox = host.get_BoundingBox(settings.Profile.ActiveView);
-                            var allPoints = bbox.GetBoxCornerPoints();
-
-
-                            if (settings.TransformsByName.TryGetValue(host.Document.PathName, out var matrix))
-                            {
-                                allPoints = allPoints.Select(a => matrix.OfPoint(a)).ToList();
-                            }
-
-                            potentialPath.AddRange(allPoints);
-                        }
-
-                        hostCalc.Brush = new ExtendedNetwork
-                        {
-                            Source = potentialPath.Select(p => p.XyzToPointData().ProjectPointOntoPlane(plane)).ToList().BoundsOfBoxes()
-                        };
-                        // The anchor is the centroid of the face midpoints, projected onto the
-                        // profile plane.
-                        var renderPath = tempPaths.PointCentroid();
-
-                        hostCalc.Anchor = renderPath.ProjectPointOntoPlane(plane);
-                        hostCalc.Joint = new() { Location = renderPath, Normal = Vector3.UnitZ };
-                        hostCalc.Handles = boundaries.Select(x => x.RebaseSolid(hostCalc.Joint)).ToList();
-                        hostCalc.Markers = boundaries.Select(x => x.RebaseSolid(plane)).ToList();
-                    }
-
-                    hostCalcs.Add(hostCalc);
-                }
-
-                var heightMover = new Segment2 { Items2 = hostCalcs, Source = info };
-				movers.Add(heightMover);
-            }
-            return movers;
         }
     }
 }

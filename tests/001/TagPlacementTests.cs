@@ -1,0 +1,67 @@
+using App.RebarGeometry;
+using Autodesk.Revit.DB;
+using ElementTagExport;
+using Xunit;
+
+namespace Tests.Part001
+{
+    public class Part001TagPlacementTests
+    {
+        private static (Document doc, View view, Wall wall) Model()
+        {
+            var doc = new Document("tags");
+            var view = doc.AddElement(new ViewPlan(doc) { Name = "Level 1", Scale = 100 });
+            var wall = doc.AddElement(new Wall(doc) { Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))) });
+            return (doc, view, wall);
+        }
+
+        private static void AssertPoint(double x, double y, XYZ point)
+        {
+            Assert.NotNull(point);
+            Assert.Equal(x, point.X, 6);
+            Assert.Equal(y, point.Y, 6);
+        }
+
+        /// The leader of a tag is laid out from the side of the tag head nearest its elbow (or its
+        /// end when it has none) to the leader end; a tag without a leader has no layout.
+        [Fact]
+        public void LeaderLayoutStartsAtTheHeadSideNearestTheElbow()
+        {
+            var (doc, view, wall) = Model();
+            var reference = new Reference(wall);
+            var tag = doc.AddElement(new IndependentTag(doc, view, new XYZ(5, 3, 0), reference) { HasLeader = true });
+            tag.LeaderEndCondition = LeaderEndCondition.Free;
+            tag.SetLeaderEnd(reference, new XYZ(5, 0, 0));
+            var placement = new PlacementInfo { SourceElement = tag, Origin = new XYZ(5, 3, 0), Scale = 2, Rotation = 1, Placement = Transform.Identity };
+
+            var straight = placement.BuildTagLeaderLayout();
+            AssertPoint(5, 2.5, straight.StartPoint);
+            AssertPoint(5, 0, straight.EndPoint);
+
+            tag.SetLeaderElbow(reference, new XYZ(7, 3.2, 0));
+            AssertPoint(6, 3, placement.BuildTagLeaderLayout().StartPoint);
+
+            tag.HasLeader = false;
+            Assert.Null(placement.BuildTagLeaderLayout());
+        }
+
+        /// An attached leader meets a curve element where its elbow projects onto the curve; a free
+        /// leader keeps its own end.
+        [Fact]
+        public void AttachedLeaderAnchorIsTheElbowProjectedOntoTheTaggedCurve()
+        {
+            var (doc, view, wall) = Model();
+            var reference = new Reference(wall);
+            var tag = doc.AddElement(new IndependentTag(doc, view, new XYZ(2, 4, 0), reference) { HasLeader = true });
+            tag.SetLeaderElbow(reference, new XYZ(3, 2, 0));
+
+            AssertPoint(3, 0, tag.GetLeaderAnchorPoint(tag.TagHeadPosition, view));
+            Assert.Empty(tag.GetLeaderEnds());
+            Assert.Single(tag.GetLeaderElbows());
+
+            tag.LeaderEndCondition = LeaderEndCondition.Free;
+            tag.SetLeaderEnd(reference, new XYZ(8, -1, 0));
+            AssertPoint(8, -1, tag.GetLeaderAnchorPoint(tag.TagHeadPosition, view));
+        }
+    }
+}
