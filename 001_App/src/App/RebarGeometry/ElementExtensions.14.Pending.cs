@@ -1,0 +1,381 @@
+// Members of ElementExtensions.14.cs moved out unchanged: they do not compile yet (see the README,
+// Part 001); the rest of the file builds. This file stays out of the build.
+using System.Collections.Generic;
+using System.Linq;
+using App.Geometry;
+using App.Settings;
+using Autodesk.Revit.DB;
+using Diagram.Model;
+using ElementTagExport;
+using Geometry;
+using RevitExtensions;
+using Routing;
+using Shared.Codes;
+using RevitElementExtensions = RevitExtensions.ElementExtensions;
+
+namespace App.RebarGeometry
+{
+    /// These extension methods are used in data structures principally during various collection manipulation steps. 
+    /// 
+    public static partial class ElementExtensions
+    {
+        /// <summary>
+        /// Collects the crop outlines of the section and callout markers shown in the view.
+        /// </summary>
+        public static void ComputeViewBounds(this ViewExportContext data, ExportOptions migrationData)
+        {
+            var viewL = data.ActiveView;
+            var refDoc = data.ActiveView.Document;
+            if (migrationData.Primary.Enabled)
+            {
+                var scope = new DependencyFilterScope();
+                scope.ViewsByName = new Dictionary<string, View>();
+                List<Element> viewPorts;
+                // Views can share a name, so the first one enumerated is kept and later ones are
+                // skipped; the name map then points at a single view.
+                foreach (View elem in new FilteredElementCollector(refDoc).OfClass(typeof(View)))
+                {
+                    if (!scope.ViewsByName.ContainsKey(elem.Name))
+                    {
+                        scope.ViewsByName[elem.Name] = elem;
+                    }
+                }
+                scope.VisibleIds = viewL.GetReferenceCallouts();
+
+                // The active view goes first, followed by every section view, and viewer markers
+                // are kept only when they pass the dependent check against this list.
+                scope.AllowedIds = new List<ElementId> { viewL.Id };
+                scope.AllowedIds.AddRange(new FilteredElementCollector(refDoc).OfClass(typeof(ViewSection)).ToElementIds());
+
+                viewPorts = new FilteredElementCollector(refDoc, viewL.Id)
+                        .OfCategory(BuiltInCategory.OST_Viewers)
+                        .Where(scope.HasNoDependentAllowed)
+                        .ToList();
+
+                // Records that resolve to a null point are dropped before normalising, so Notes
+                // and Columns stay the same length and in the same order.
+                data.Notes = viewPorts.Select(scope.CreateVisibilityRecord).Where(DelegateCache.Instance.IsNotNullPoint).Select(DelegateCache.Instance.NormalizeCurvePoint).ToList();
+                data.Columns = data.Notes.Select(DelegateCache.Instance.ToLoopHandle).ToList();
+            }
+        }
+        public static List<BoundingBox> ComputeBoundingOutlines(this List<ElementGroup> groups, IExportSettings settings, List<Block2> blocks)
+        {
+            var collector = new ElementCollector();
+            if (!groups.Any())
+            {
+                return null;
+            }
+
+            var points = new List<Vector3D>();
+            Pose pose = settings.Profile.Left;
+            foreach (ElementGroup group in groups)
+            {
+                foreach (Element element in group.Elements)
+                {
+                    if (element.Document.IsLinked)
+                    {
+                        // A linked element is counted only when its document path has a transform;
+                        // otherwise it is skipped without notice. Its box is read with no view and
+                        // then moved into host coordinates.
+                        if (settings.TransformsByName.TryGetValue(element.Document.PathName, out Transform linkTransform))
+                        {
+                            BoundingBoxXYZ box = element.get_BoundingBox(null);
+                            if (box != null)
+                            {
+                                Vector3D min = ElementConverters.XyzToPointData(linkTransform.OfPoint(box.Min));
+                                Vector3D max = ElementConverters.XyzToPointData(linkTransform.OfPoint(box.Max));
+                                points.AddRange(GeometryExtensions.GetBoxCorners(min, max));
+                            }
+                        }
+                    }
+                    else
+                    {
+                        // A host element's box is read in the profile's active view, so it
+                        // reflects that view's visibility and crop rather than the full model
+                        // extent.
+                        BoundingBox bounds = ElementConverters.ToBoundingBoxData(element.get_BoundingBox(settings.Profile.ActiveView));
+                        if (bounds != null)
+                        {
+                            points.AddRange(GeometryExtensions.GetBoxCorners(bounds.Min, bounds.Max));
+                        }
+                    }
+                }
+            }
+
+            // Max throws on an empty block list, so at least one block must be passed even when
+            // groups is not empty. For example, with a largest scale of 2 the margin is 10 on each
+            // axis.
+            double scale = blocks.Select(DelegateCache.Instance.MeasureMatrixScale).Max();
+            Vector3 margin = new Vector3 { X = scale, Y = scale, Z = scale } * 5d;
+            collector.Other = GeometryExtensions3.BoundsOfBoxes(points);
+            // The corners are padded outward first and then projected onto the profile plane, so
+            // the padding is applied before the depth is flattened.
+            Vector3D lower = GeometryExtensions2.ProjectPointOntoPlane(collector.Other.Min - margin, pose);
+            Vector3D upper = GeometryExtensions2.ProjectPointOntoPlane(collector.Other.Max + margin, pose);
+            collector.Other = GeometryExtensions3.BoundsOfBoxes(new List<Vector3D> { lower, upper });
+            return settings.Profile.Rows.Select(collector.ComputeMidpoint).ToList();
+        }
+        public static Vector3 GetSplitOffset(this ViewCropRegionShapeManager manager, int index)
+        {
+            return ElementConverters.ToVectorData(manager.GetSplitRegionOffset(index));
+        }
+        public static SharedKindI ToOrientation(this Vector3 direction)
+        {
+            if (GeometryExtensions.IsParallel(direction, Vector3.UnitZ, 1e-06))
+            {
+                return SharedKindI.Kind1;
+            }
+            if (GeometryExtensions.IsParallel(direction, Vector3.UnitX, 1e-06))
+            {
+                return SharedKindI.Kind3;
+            }
+            if (GeometryExtensions.IsParallel(direction, Vector3.UnitY, 1e-06))
+            {
+                return SharedKindI.Kind2;
+            }
+            return SharedKindI.Kind0;
+        }
+        /// <summary>
+        /// Tests whether a spatial element belongs to the view. When the element is transformed (intended for the
+        /// geometry of spaces in linked models) then the boundaries are transformed as well.
+        /// </summary>
+        public static bool IntersectsSpace(this SpatialElement spatialElement, Transform transform, ViewExportContext viewData)
+        {
+            // When the view is visible, only the projected bounding box of the space is compared
+            // with the rows, and its boundary segments are not read.
+            if (viewData.IsVisible)
+            {
+                var boxFilter = new BoxFilterBuilder();
+                var box = spatialElement.get_BoundingBox(null);
+                // A space with no bounding box, for example one that is not placed, is treated as
+                // outside.
+                if (box == null)
+                    return false;
+
+                Vector3D lower = GeometryExtensions2.ProjectPointOntoPlane(ElementConverters.XyzToPointData(transform.OfPoint(box.Min)), viewData.Left);
+                Vector3D upper = GeometryExtensions2.ProjectPointOntoPlane(ElementConverters.XyzToPointData(transform.OfPoint(box.Max)), viewData.Left);
+                boxFilter.Reference = GeometryExtensions3.BoundsOfBoxes(new List<Vector3D> { lower, upper });
+                return viewData.Rows.Any(boxFilter.MatchesReference);
+            }
+
+            {
+                var boundsChecker = new SpaceBoundsChecker();
+                // The stored status can settle the answer early; only an undecided status goes on
+                // to the geometric checks.
+                CodeA status = RevitElementExtensions.GetSpatialStatus(spatialElement);
+                if (status == CodeA.Code1)
+                    return false;
+                if (status == CodeA.Code2)
+                    return true;
+
+                var assocBox = spatialElement.get_BoundingBox(null);
+                if (assocBox == null)
+                    return false;
+
+                List<BoundingBox> faces = viewData.Faces;
+                // The test height is the middle of the first face, so faces must not be empty. For
+                // example, a face from Z 0 to 10 gives a probe height of 5.
+                var levelHeight = (faces.First().Min.Z + faces.First().Max.Z) / 2d;
+
+                var lowerPoint = ElementConverters.XyzToPointData(transform.OfPoint(assocBox.Min));
+                var upperPoint = ElementConverters.XyzToPointData(transform.OfPoint(assocBox.Max));
+                // Z is taken from the untransformed box, so a linked space keeps its own heights
+                // while X and Y follow the transform.
+                lowerPoint.Z = ElementConverters.ConvertToInternal(assocBox.Min.Z, SpecTypeId.Length);
+                upperPoint.Z = ElementConverters.ConvertToInternal(assocBox.Max.Z, SpecTypeId.Length);
+
+                boundsChecker.Reference = GeometryExtensions3.BoundsOfBoxes(new List<Vector3D> { lowerPoint, upperPoint });
+                // This is a cheap box rejection. The space is dropped only when it lies outside
+                // every face; otherwise its boundary points are tested.
+                if (faces.All(boundsChecker.IsOutsideReference))
+                    return false;
+
+                SpatialElementBoundaryOptions boundaryOptions = new SpatialElementBoundaryOptions
+                {
+                    SpatialElementBoundaryLocation = SpatialElementBoundaryLocation.Finish
+                };
+                // The boundary loops will be offset to the inside surface of
+                // the surrounding walls and columns.
+
+                foreach (var loop in spatialElement.GetBoundarySegments(boundaryOptions))
+                {
+                    foreach (var segment in loop)
+                    {
+                        Curve curve = segment.GetCurve();
+                        // Each tessellated boundary point is moved into host coordinates and then
+                        // placed at the level height, so only the plan position is compared with
+                        // the faces.
+                        var curvePoints = curve.Tessellate();
+                        foreach (var spacePoint in curvePoints)
+                        {
+                            var probe = new PointProbe();
+                            probe.Reference = ElementConverters.XyzToPointData(transform.OfPoint(spacePoint));
+                            probe.Reference = GeometryFactory.CreatePoint(probe.Reference.X, probe.Reference.Y, levelHeight);
+                            if (faces.Any(probe.MatchesReverseReference))
+                            {
+                                return true;
+                            }
+                        }
+                    }
+                }
+
+                return false;
+            }
+        }
+        public static List<Vector3D> BuildFaceQuad(this Vector3D first, Vector3D second, Table table)
+        {
+            Vector3D start = GeometryExtensions2.ProjectPointOntoPlane(first, table.Left);
+            Vector3D end = GeometryExtensions2.ProjectPointOntoPlane(second, table.Left);
+            var startHeader = new LineSegment { First = start, Second = start + table.Header, IsClosed = true };
+            var startFooter = new LineSegment { First = start, Second = start + table.Footer, IsClosed = true };
+            var endHeader = new LineSegment { First = end, Second = end + table.Header, IsClosed = true };
+            var endFooter = new LineSegment { First = end, Second = end + table.Footer, IsClosed = true };
+            // The two corners opposite first and second come from crossing the header line through
+            // one end with the footer line through the other, which gives the four points of a
+            // face in the Left plane.
+            Vector3D firstCorner = GeometryExtensions3.IntersectionPoint(startHeader, endFooter, true, 1e-06, 1e-06);
+            Vector3D secondCorner = GeometryExtensions3.IntersectionPoint(startFooter, endHeader, true, 1e-06, 1e-06);
+            // The points are ordered first, corner, second, corner, so they go around the quad
+            // instead of crossing it.
+            return new List<Vector3D> { first, firstCorner, second, secondCorner };
+        }
+        public static BoundingBoxIntersectsFilter CreateBoxFilter(this ViewExportContext context, Transform transform)
+        {
+            var state = new BoxFilterState();
+            state.Transform = transform;
+            View view = context.ActiveView;
+            // Only the first row is used, and Rows must not be empty.
+            Vector3D min = context.Rows.First().Min;
+            Vector3D max = context.Rows.First().Max;
+            Vector3D lower = GeometryFactory.CreatePoint(min.X, min.Y, min.Z);
+            Vector3D upper = GeometryFactory.CreatePoint(max.X, max.Y, max.Z);
+            List<XYZ> points;
+            if (view.CropBoxActive)
+            {
+                points = BuildFaceQuad(lower, upper, context).Select(DelegateCache.Instance.ToPointFromLine).ToList();
+                // With an active crop, the start point of every edge of the view solid is added,
+                // so the outline covers the crop volume and not only the projected quad.
+                foreach (Edge edge in RevitElementExtensions.GetViewSolid(view, false).Edges)
+                {
+                    points.Add(edge.AsCurve().GetEndPoint(0));
+                }
+            }
+            else
+            {
+                List<Vector3D> corners = BuildFaceQuad(lower, upper, context);
+                // Without a crop, the first two corners are given the context's depth range so
+                // that the outline has some thickness.
+                corners[0].Z = context.MinimumX;
+                corners[1].Z = context.MaximumX;
+                points = corners.Select(DelegateCache.Instance.ToEndPointFromLine).ToList();
+            }
+
+            if (state.Transform != null)
+            {
+                points = points.Select(state.TransformPoint).ToList();
+            }
+
+            // The outline starts as a single point at the first point and then grows to hold each
+            // point, which needs points to contain at least one entry.
+            state.Outline = new Outline(points[0], points[0]);
+            points.ForEach(state.AddPointToOutline);
+            return new BoundingBoxIntersectsFilter(state.Outline);
+        }
+        public static Dictionary<long, List<long>> ExportElementMap(this Document document, IExportSettings settings, Dictionary<Document, HashSet<ElementId>> elementsByDocument)
+        {
+            var result = new Dictionary<long, List<long>>();
+            foreach (KeyValuePair<Document, HashSet<ElementId>> entry in elementsByDocument)
+            {
+                Document entryDocument = entry.Key;
+                long linkId = GetLinkInstanceId(entryDocument, settings);
+                // A linked document with no link instance id is left out. The host keeps -1 as its
+                // key.
+                if (linkId == -1 && entryDocument.IsLinked)
+                {
+                    continue;
+                }
+
+                List<ElementId> ids = entry.Value.ToList();
+                // The id list is extended with intersecting elements before it is converted to raw
+                // values, so the map holds more than the view-exported ids.
+                AddIntersectingElementIds(ids, entryDocument, settings);
+                result[linkId] = ids.Select(DelegateCache.Instance.GetElementIdValue).ToList();
+            }
+            return result;
+        }
+        static public Polyline GetCropOutline(this Element element, bool referenceCallout, Dictionary<string, View> allViews)
+        {
+            Document refDoc = element.Document;
+            ViewCropRegionShapeManager regionShapeManager = null;
+            var referenceCalloutFilter = new ElementCategoryFilter(BuiltInCategory.OST_ReferenceViewer);
+            IList<CurveLoop> loopList;
+            Element callout;
+
+            if (referenceCallout)
+            {
+                regionShapeManager = View.GetCropRegionShapeManagerForReferenceCallout(refDoc, element.Id);
+            }
+            else
+            {
+                var dependents = element.GetDependentElements(referenceCalloutFilter);
+                if (!dependents.Any())
+                {
+                    var stringName = element.get_Parameter(ReferenceNameParameter)?.AsString();
+                    // With no dependent reference callout, the view is looked up by the name
+                    // stored on the element. The callout is used only if it has exactly that name.
+                    if (stringName != null && allViews.TryGetValue(stringName, out View callout2))
+                        dependents.Add(callout2.Id);
+                }
+                // Only the first dependent is used; the loop breaks after one pass, so when there
+                // are several dependents, which one wins depends on enumeration order.
+                foreach (ElementId depId in dependents)
+                {
+                    callout = refDoc.GetElement(depId) as View;
+                    regionShapeManager = (callout as View).GetCropRegionShapeManager();
+                    break;
+                }
+            }
+
+            // If no dependent callout was found and no view matched the name, the manager is still
+            // null here and the call throws; a dependent that is not a View fails the same way one
+            // step earlier.
+            loopList = regionShapeManager.GetCropShape();
+            // Only the first crop loop is converted, so a split crop region gives only its first
+            // piece; an empty shape returns null.
+            var crv = loopList.FirstOrDefault();
+            if (crv == null)
+            {
+                return null;
+            }
+            return CurveConversions.ToPolyline(ElementConverters.ToCurveLoopData(crv));
+        }
+        static public bool HasTransparentOverrides(this View referenceView)
+        {
+            foreach (ElementId elemId in referenceView.GetFilters())
+            {
+                if (referenceView.GetIsFilterEnabled(elemId))
+                {
+                    OverrideGraphicSettings ogs = referenceView.GetFilterOverrides(elemId);
+                    if (ogs.Transparency != 0)
+                    {
+                        return true;
+                    }
+                }
+            }
+
+            foreach (Category cat in referenceView.Document.Settings.Categories)
+            {
+                if (cat.get_AllowsVisibilityControl(referenceView))
+                {
+                    OverrideGraphicSettings ogs = referenceView.GetCategoryOverrides(cat.Id);
+                    if (ogs.Transparency != 0)
+                    {
+                        return true;
+                    }
+                }
+            }
+
+            return false;
+        }
+}
+}
