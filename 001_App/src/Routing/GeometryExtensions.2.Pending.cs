@@ -1,0 +1,319 @@
+// Members of GeometryExtensions.2.cs moved out unchanged: they do not compile yet (see the README,
+// Part 001); the rest of the file builds. This file stays out of the build.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using App.Geometry;
+using Configuration2;
+using Diagnostics;
+using Diagram.Model;
+using Geometry;
+using Slicing;
+using Model.Switches;
+using UnitConversions;
+
+namespace Routing
+{
+    public static partial class GeometryExtensions
+    {
+
+        public static List<Route> SplitAtVertex(this Route route, Geometry.Vector3D vertex)
+        {
+            var head = route.Head;
+            var axis = ComputePrincipalAxis(route.Head);
+
+            var corners = head.Corners;
+            // If the vertex is not on the head, index is -1 and the neighbour lookups below pick
+            // the wrong corners or throw.
+            var index = corners.FindIndex(corner => App.Geometry.GeometryExtensions3.Distance(corner, vertex) <= 1e-06);
+            var previous = index == 0 ? corners.Last() : corners[index - 1];
+            var next = index == corners.Count - 1 ? corners.First() : corners[index + 1];
+            var toPrevious = vertex - previous;
+            var toNext = vertex - next;
+            double previousAngle = toPrevious.AcuteVectorAngle(axis);
+            double nextAngle = toNext.AcuteVectorAngle(axis);
+            // The cut runs toward whichever neighbour's edge makes the larger acute angle with the
+            // principal axis. It is then lengthened by 1000 at both ends so it crosses the whole
+            // outline.
+            var target = previousAngle > nextAngle ? previous : next;
+            var cut = new Geometry.LineSegment { First = vertex, Second = target };
+            cut = cut.Extend(1000, 1000, false, 1e-06);
+            var result = new List<Route>();
+            // A self-intersecting head is not clipped, and the route is returned unchanged as the
+            // only piece.
+            var pieces = head.IsSelfIntersecting(1e-06) ? null : head.ClipWithBoundaries(new List<Geometry.LineSegment> { cut }, 1e-06);
+            if (pieces == null)
+            {
+                result.Add(route);
+            }
+            else
+            {
+                foreach (var piece in pieces)
+                {
+                    // Pieces with two or fewer corners have no area and are dropped, along with
+                    // any stops inside them.
+                    if (piece.Corners.Count <= 2)
+                        continue;
+                    result.Add(new Route
+                    {
+                        Sequence = route.Sequence,
+                        Head = piece.CloseLoop(1e-06),
+                        Stops = route.Stops.Where(stop => stop.IsInside(piece, 1e-06)).ToList()
+                    });
+                }
+            }
+            return result;
+        }
+
+        public static Route JoinRingsAt(this Route route, Geometry.Vector3D stopPoint, Geometry.Vector3D headPoint)
+        {
+            var stop = route.Stops.Where(candidate => candidate.Corners.Contains(stopPoint)).FirstOrDefault();
+            if (stop == null)
+                return null;
+            // Corners are deep-cloned so that the rotation and simplification below leave the
+            // stop's own ring untouched.
+            var stopCorners = Cloner.DeepClone<List<Geometry.Vector3D>>(stop.Corners);
+            int stopIndex = stopCorners.FindIndex(corner => corner == stopPoint);
+            if (stopIndex != 0)
+            {
+                stopCorners = ObjectExtensions.RotateList(stopCorners, stopIndex);
+                // After rotation the ring is re-closed on its new first point, then simplified to
+                // drop the duplicate and any collinear corners.
+                stopCorners.Add(stopCorners.First());
+                stopCorners = PathExtensions.SimplifyPolyline(stopCorners, 1E-06);
+            }
+            var headCorners = Cloner.DeepClone<List<Geometry.Vector3D>>(route.Head.Corners);
+            // The stop corner is matched by exact equality. A head point that is not found gives
+            // -1 and passes to RotateList unchecked.
+            int headIndex = headCorners.IndexOf(headPoint);
+            if (headIndex != 0)
+            {
+                headCorners = ObjectExtensions.RotateList(headCorners, headIndex);
+                headCorners.Add(headCorners.First());
+                headCorners = PathExtensions.SimplifyPolyline(headCorners, 1E-06);
+            }
+            // The head ring, starting at headPoint, is followed by the stop ring, starting at
+            // stopPoint. The joined outline bridges the two rings at those points and then
+            // replaces the head.
+            headCorners.AddRange(stopCorners);
+            var joined = new Geometry.Polyline { Corners = headCorners };
+            route.Head = joined.CloseLoop(1E-06);
+            // route is modified in place: the merged stop is removed, and the same instance is
+            // returned.
+            route.Stops.RemoveAt(route.Stops.IndexOf(stop));
+            return route;
+        }
+        // 检查两多段线是否相交
+        public static bool Intersects(this Geometry.Polyline polyline, Geometry.Polyline other, Network2 network)
+        {
+            double tolerance = 1E-06;
+            var table = SharedState.Instance.Root.Table;
+            var alignment = table.Alignment;
+            // When alignment is not Kind0, the polygon overlap test is used first, then the
+            // polyline's own edge group in the network.
+            if (alignment != SharedKindI.Kind0)
+            {
+                bool overlaps = IntersectsPolygon(polyline, other, alignment);
+                if (overlaps)
+                    return true;
+                else if (network != null)
+                {
+                    if (network.EdgeGroups.TryGetValue(polyline, out var edges))
+                    {
+                        if (edges.Any(edge => edge.Intersects(other, tolerance)))
+                            return true;
+                    }
+                }
+                return false;
+            }
+            else
+            {
+                // The Kind0 branch dereferences network without a null check, so the caller must
+                // supply one. Each edge of other is tested against the selected edges.
+                foreach (var segment in other.ToPeriods())
+                {
+                    if (table.IsVisible)
+                    {
+                        if (network.SelectedEdges.Any(edge => edge.Intersects(segment, tolerance)))
+                            return true;
+                    }
+                    else if (network.SelectedEdges.Any(edge => edge.Intersects(segment, network, tolerance)))
+                        return true;
+                }
+            }
+            return false;
+        }
+        // 判断两直线是否平行，或夹角小于给定角度
+        public static bool IsNearlyEqual(this ISharedSettings settings, Network2 network, double maxAngle)
+        {
+            if ((settings is Diagram.Model.Curve2 curve) == false)
+                return false;
+            if ((network is Connection connection) == false)
+                return false;
+            // 求两条线段直线的方向向量
+            Geometry.Vector3 curveDirection = GetPathDirection(curve.Curvature);
+            Geometry.Vector3 connectionDirection = GetPathDirection(connection.End);
+            if (curveDirection.IsParallel(connectionDirection))
+                return true;
+            else
+            {
+                double angle = curveDirection.AcuteVectorAngle(connectionDirection);//两向量角度
+                return angle < maxAngle;
+            }
+        }
+
+        #endregion
+
+        #region Step sizes
+        public static List<double> ComputeStepSizes(this Diagram.Model.Curve2 curve, Viewport2 viewport)
+        {
+            Geometry.Polyline path = curve.Curvature;
+            if (path == null)
+                return null;
+            Block2 block = curve.Block;
+            App.Contracts3.PairHolder<double, double> bounds = OrderSideBounds(block.Items.First(), GetPathDirection(path));
+            double firstBound = bounds.First;
+            double secondBound = bounds.Second;
+            double unitLength = viewport.Source.Settings.UnitLength;
+            // The step is the largest of a fifth of the first side bound and the tension in view
+            // units. For example, bounds of 10 and a tension/unitLength of 1.5 give 2. A fifth of
+            // the second bound is added only when either range setting is enabled.
+            var candidates = new List<double> { firstBound / 5, (curve.Tension / unitLength) };
+            if (FindRangeSettings(block, SharedKindP.Kind0)?.Context.IsEnabled == true || FindRangeSettings(block, SharedKindP.Kind1)?.Context.IsEnabled == true)
+            {
+                candidates.Add(secondBound / 5);
+            }
+            double maxStep = candidates.Max<double>();
+            double minFraction = 1 / viewport.Source.Settings.MaxSteps;
+            // The fraction is capped by 1/MaxSteps. For example, a path length of 20 with maxStep
+            // 2 gives 0.1; with MaxSteps 5 the fraction becomes min(0.2, 0.1) = 0.1.
+            double fraction = Math.Min(minFraction, 1 / (path.PathLength() / maxStep));
+            return SymmetricSequence(0.5, 0, 1, fraction);
+        }
+        /// <summary>
+        /// The caller must pass two lists of equal count, because both are indexed modulo the first
+        /// count. Each starting offset is tried in both directions, so the cost is up to 2·n² point
+        /// comparisons.
+        /// </summary>
+        public static bool IsCyclicRotation(IReadOnlyList<IntPoint> first, IReadOnlyList<IntPoint> second)
+        {
+            int count = first.Count;
+
+            // 循环位移匹配
+            for (int shift = 0; shift < count; shift++)
+            {
+                // 检查正向顺序
+                bool forwardMatch = true;
+                for (int i = 0; i < count; i++)
+                {
+                    // Forward pass: first[i] is compared with second[i + shift], wrapping modulo
+                    // count, so the same ring read from a different starting point still matches.
+                    if (first[i] != second[(i + shift) % count])
+                    {
+                        forwardMatch = false;
+                        break;
+                    }
+                }
+                if (forwardMatch) return true;
+
+                // 检查反向顺序
+                bool backwardMatch = true;
+                for (int i = 0; i < count; i++)
+                {
+                    // Backward pass: second is read in reverse from index shift. Adding count
+                    // before subtracting i keeps the index non-negative, since a negative % in C#
+                    // stays negative. For example, with count = 4 and shift = 1, i = 0..3 reads
+                    // indices 1, 0, 3, 2.
+                    if (first[i] != second[(count + shift - i) % count])
+                    {
+                        backwardMatch = false;
+                        break;
+                    }
+                }
+                if (backwardMatch) return true;
+            }
+            return false;
+        }
+    
+        public static List<Route> SliceAlongCut(this Route route, Anchor anchor)
+        {
+            var primary = anchor.Primary;
+            var secondary = anchor.Secondary;
+            var result = new List<Route>();
+            if (secondary == null)
+            {
+                result.AddRange(route.SplitAtVertex(primary));
+            }
+            else
+            {
+                result.Add(route.JoinRingsAt(primary, secondary));
+            }
+            return result;
+        }
+        #endregion
+
+
+        #region LineSegment list
+        public static double MaxOffsetDistance(this List<LineSegment> segments, LineSegment reference, Vector3 direction, bool extend = false)
+        {
+            double maxDistance = double.NaN;
+            reference.IsClosed = true;
+            var bounds = ToClosedPolyline(segments);
+            // The ray is five bounding-box diagonals long, so it crosses reference wherever the
+            // segment region reaches it.
+            double rayLength = bounds.Min.Distance(bounds.Max) * 5;// 保险起见，将区域扩大5倍
+            foreach (var segment in segments)
+            {
+                Geometry.Vector3D start = segment.First;
+                Geometry.LineSegment ray = new Geometry.LineSegment
+                {
+                    First = start,
+                    Second = start + direction * rayLength
+                };
+                // 新射线与旧射线相交后产生的新点
+                Geometry.Vector3D intersection = ray.IntersectionPoint(reference, extend, 1e-06, 1e-06);
+                if (intersection == null)
+                    continue;
+
+                double distance = intersection.Distance(start);
+                // 如果与其他射线没有交点，则剔除
+                // 否则记录相交处到上一个点的最大距离
+                if (double.IsNaN(maxDistance) || distance > maxDistance)
+                    maxDistance = distance;
+            }
+            return maxDistance;
+        }
+
+        #endregion
+
+        #region IntPoint list
+        /// <summary>
+        /// 判定两个多边形的环状点列是否等价（允许起点不同和顺/逆序）
+        /// </summary>
+        /// <param name="first">第一个顶点列表（逆时针/顺时针，长度≥3）</param>
+        /// <param name="second">第二个顶点列表</param>
+        public static bool IsCyclicEqual(this List<IntPoint> first, List<IntPoint> second)
+        {
+            if (first == null || second == null) return false;
+            var firstPoints = new List<IntPoint>(first);
+            var secondPoints = new List<IntPoint>(second);
+            if (firstPoints.Count != secondPoints.Count || firstPoints.Count < 3) return false;
+            if (firstPoints.Count != secondPoints.Count)
+                return false;
+            return IsCyclicRotation(firstPoints, secondPoints);
+        }
+        #endregion
+
+        #region Cycle
+        public static bool IsCyclicEqual(this Cycle first, Cycle second)
+        {
+            if (first == null || second == null) return false;
+            var firstPoints = new List<IntPoint>(first);
+            var secondPoints = new List<IntPoint>(second);
+            // Rings shorter than three points are rejected, so two degenerate rings are never
+            // reported as equal.
+            if (firstPoints.Count != secondPoints.Count || firstPoints.Count < 3) return false;
+            return firstPoints.IsCyclicEqual(secondPoints);
+        }
+}
+}
