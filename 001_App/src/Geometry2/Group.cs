@@ -35,6 +35,7 @@ namespace StateHolders
         public virtual Vector3D Link { get; set; } = new Vector3D();
         public virtual DocumentConfig Channel { get; set; } = new DocumentConfig();
         public virtual DocumentConfig Config { get => Channel; set => Channel = value; }
+        public virtual DocumentConfig Frame { get => Channel; set => Channel = value; }
     }
 
     public class SinkHolder : ISeqHolder, IRecord
@@ -109,6 +110,8 @@ namespace StateHolders
         public virtual LinkHolder Secondary { get; set; } = new LinkHolder();
         public virtual Vector3D Target { get; set; } = new Vector3D();
         public virtual Vector3 Band { get; set; } = new Vector3();
+        public virtual Vector3D Left { get => Primary.Link; set => Primary.Link = value; }
+        public virtual Vector3D Right { get => Secondary.Link; set => Secondary.Link = value; }
     }
 
     public class ScaleHolder : ISeqHolder, IRecord

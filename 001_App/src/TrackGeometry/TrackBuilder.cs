@@ -8,6 +8,8 @@ using Diagnostics;
 using App.Geometry;
 using App.Routing.Sections;
 using Model.Tags;
+using Frame2 = Model.Tags.Frame2;
+using Stage = Model.Tags.Stage;
 
 namespace TrackGeometry
 {
@@ -528,16 +530,6 @@ namespace TrackGeometry
 				Width = x10,
 				Height = x11,
 			};
-		}
-
-		public static TagLevel ToLayoutKind(int y)
-		{
-			// Values above count − 2 fall back to 0, so the last enum member cannot be produced
-			// from an integer.
-			int z = Enum.GetNames(typeof(TagLevel)).Length;
-			if (y > z - 2) y = 0;
-
-			return (TagLevel)y;
 		}
 
 		public static RunOptions CreateDefaultGapSettings(double scale = 1)

@@ -9,5 +9,9 @@ namespace Model.Tags
     Value1 = 1,
     Value2 = 2,
     Value3 = 3,
+    Long = Value0,
+    Short = Value1,
+    Corner = Value2,
+    Free = Value3,
   }
 }

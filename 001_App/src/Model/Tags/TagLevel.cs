@@ -11,5 +11,11 @@ namespace Model.Tags
     Value3 = 3,
     Value4 = 4,
     Value5 = 5,
+    Rounded = Value1,
+    Free = Value2,
+    Chamfered = Value3,
+    Rectangular = Value4,
+    Circular = Value5,
+    Custom = 6,
   }
 }

@@ -14,5 +14,16 @@ namespace Model.Tags
     Value6 = 6,
     Value7 = 7,
     Value8 = 8,
+    LongToCorner = Value0,
+    CornerToShort = Value1,
+    Corner = Value2,
+    CornerAlt = Value3,
+    CornerToLong = Value4,
+    ShortToCorner = Value5,
+    Long = Value6,
+    Short = Value7,
+    Free = Value8,
+    UA = 9,
+    UE = 10,
   }
 }
