@@ -24,7 +24,7 @@ namespace Tests.Part005
 
         /// <summary>
         /// The parallel sweep's cells: a cell's phase wraps negative coordinates, and its
-        /// neighbourhood is the (2r+1)^2 block around it.
+        /// neighbourhood is the (2r+1)^2 block around it, and a box falls in the cell of its centre.
         /// </summary>
         [Fact]
         public void GridCellsWrapIntoPhasesAndNeighbourhoods()
@@ -34,6 +34,9 @@ namespace Tests.Part005
             var block = RoutePlanner.EnumerateNeighborCells((0, 0), 1).ToList();
             Assert.Equal(9, block.Distinct().Count());
             Assert.Equal(4, block.Select(c => RoutePlanner.ComputeWrappedIndex(c.Item1, c.Item2, 1)).Distinct().Count());
+            // A box centred at (-0.5, 1.5) lies in cell (-1, 1): floor, not truncation.
+            var bounds = new Geometry.BoundingVolume { Min = new Geometry.Point2 { X = -1, Y = 1 }, Max = new Geometry.Point2 { X = 0, Y = 2 } };
+            Assert.Equal((-1, 1), RoutePlanner.ToCellCoordinate(bounds, 1.0));
         }
     }
 }

@@ -69,3 +69,6 @@ namespace SpecModels { }
 namespace ParameterFilters { }
 namespace Formatting { }
 namespace Presentation { }
+namespace Comparison { }
+namespace App.Comparison { }
+namespace Attributes { }

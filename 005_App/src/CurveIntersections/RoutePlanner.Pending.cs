@@ -375,16 +375,6 @@ namespace CurveIntersections
             return index;
         }
 
-        public static (int, int) ToCellCoordinate(BoundingVolume bounds, double cellSize) {
-            var centerX = 0.5 * (bounds.DFJ.DLr + bounds.DFj.DLr);
-            var centerY = 0.5 * (bounds.DFJ.DLS + bounds.DFj.DLS);
-            // Floor, not truncation, so -0.5 cells maps to -1 rather than 0. Otherwise cells would
-            // double up around zero.
-            int cx = (int)Math.Floor(centerX / cellSize);
-            int cy = (int)Math.Floor(centerY / cellSize);
-            return (cx, cy);
-        }
-
         /// <summary>
         /// Returns the replacement's cell only when it differs from the current item's cell.
         /// Returns null when either bound is missing.

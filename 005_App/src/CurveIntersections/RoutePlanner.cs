@@ -38,6 +38,16 @@ namespace CurveIntersections
             return wrappedX * size + wrappedY;
         }
 
+        public static (int, int) ToCellCoordinate(BoundingVolume bounds, double cellSize) {
+            var centerX = 0.5 * (bounds.DFJ.DLr + bounds.DFj.DLr);
+            var centerY = 0.5 * (bounds.DFJ.DLS + bounds.DFj.DLS);
+            // Floor, not truncation, so -0.5 cells maps to -1 rather than 0. Otherwise cells would
+            // double up around zero.
+            int cx = (int)Math.Floor(centerX / cellSize);
+            int cy = (int)Math.Floor(centerY / cellSize);
+            return (cx, cy);
+        }
+
         /// <summary>
         /// This is a Hungarian-style assignment solver. It overwrites the cost matrix. Marker 1
         /// means starred and marker 2 means primed. The loop ends when the starred columns equal

@@ -6,5 +6,6 @@ namespace Levels
     public enum Kind
     {
         Value0, Value1, Value2, Value3, Value4,
+        Default = Value0,
     }
 }
