@@ -78,7 +78,7 @@ namespace Tests.Part003
         [Fact]
         public void PluginMenuTreeGroupsOverloadsUnderTheirName()
         {
-            var root = Builders.CreateTreeNode(new List<string> { "m1", "m2", "r1" },
+            var root = DataBuilders.Builders.CreateTreeNode(new List<string> { "m1", "m2", "r1" },
                 new List<List<string>> { new List<string> { "Geo", "Move(a)" }, new List<string> { "Geo", "Move(b)" }, new List<string> { "Geo", "Rotate(a)" } }, "root").MergeOverloads();
             var geo = root.ChildrenByKey["Geo"];
             Assert.Equal(new[] { "Move", "Rotate" }, geo.ChildrenByKey.Keys.OrderBy(k => k));

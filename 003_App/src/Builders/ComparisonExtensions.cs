@@ -14,6 +14,7 @@ using App.Model;
 using App.Parameters2;
 using Contouring.Text;
 using Records;
+using Lm = App.Flags.FlagBase;
 
 
 namespace Builders
@@ -273,12 +274,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				Diagnostics2.Logger.LogError(StringTable.arT());
 				return null;
 			}
-			if (binding?.DLk == null)
+			if (binding?.ParentNode == null)
 			{
 				Diagnostics2.Logger.LogError(StringTable.art());
 				return null;
 			}
-			return InvokeMethodResult(value, binding.DLk);
+			return InvokeMethodResult(value, binding.ParentNode);
 		}
 		public static Pair<bool, object> ResolvePath(this object value, Label2 label)
 		{
@@ -487,7 +488,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			var inner = value.ResolveOperand(link.Parent);
 			// Negation keeps null as null, so an undecided child stays undecided rather than
 			// becoming true.
-			return new FlagParent(inner?.Dkz == null ? (bool?)null : !inner.Dkz.Value, inner);
+			return new FlagParent(inner?.Enabled == null ? (bool?)null : !inner.Enabled.Value, inner);
 		}
 		public static FlagGroup Evaluate(this object value, NodeBase group)
 		{
@@ -502,11 +503,11 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				return null;
 			}
 			// An empty group has no outcome, which is null rather than true or false.
-			if (group.dFM.Count == 0)
+			if (group.Children.Count == 0)
 				return new FlagGroup(null, new List<Lm>());
 
 			var results = new List<Lm>();
-			foreach (var child in group.dFM)
+			foreach (var child in group.Children)
 			{
 				if (child == null)
 					continue;
@@ -516,9 +517,9 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 
 			bool? outcome;
 			if (group is ChildList)
-				outcome = results.Any(x => x == null) ? (bool?)null : results.All(x => x.Dkz.GetValueOrDefault());
+				outcome = results.Any(x => x == null) ? (bool?)null : results.All(x => x.Enabled.GetValueOrDefault());
 			else if (group is EntryList)
-				outcome = results.Any(x => x != null && x.Dkz.GetValueOrDefault());
+				outcome = results.Any(x => x != null && x.Enabled.GetValueOrDefault());
 			else
 			{
 				Diagnostics2.Logger.LogError(StringTable.arZ() + group.GetType().Name + StringTable.QH());
@@ -546,9 +547,9 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			// The range is inclusive at both ends, widened by Weight as tolerance. The upper bound
 			// is checked only when the lower bound passes, so a false or null lower result is kept
 			// as is.
-			inRange = current.CompareValues(node.Mode.DfK, Trigger.aDl, node.Weight);
+			inRange = current.CompareValues(node.Mode.Low, Trigger.aDl, node.Weight);
 			if (inRange == true)
-				inRange = current.CompareValues(node.Mode.Dfk, Trigger.aDL, node.Weight);
+				inRange = current.CompareValues(node.Mode.High, Trigger.aDL, node.Weight);
 			return new FlagValue(inRange, current);
 		}
 		public static FlagValue Evaluate(this object value, ObjectList list)
@@ -794,9 +795,9 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 					rebuilt += StringTable.aSh();
 					expression = rebuilt;
 				}
-				if (field.DEL != null)
+				if (field.Tolerance != null)
 				{
-					if (field.DEL is double tolerance)
+					if (field.Tolerance is double tolerance)
 					{
 						if (double.IsNaN(tolerance) || tolerance < 0)
 						{

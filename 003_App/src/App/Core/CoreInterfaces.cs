@@ -5,8 +5,16 @@ namespace App.Core
     /// <summary>A model whose values are read and written through its properties (saved, compared, listed).</summary>
     public interface IValued { }
 
-    /// <summary>A model that can be created empty and filled again (rows read back from a store).</summary>
-    public interface IResettable { }
+    /// <summary>
+    /// A model that can be created empty and filled again (rows read back from a store); rules
+    /// read its name, its components and its stored values (Builders/ComparisonExtensions.cs).
+    /// </summary>
+    public interface IResettable
+    {
+        string cxA { get; }
+        ComponentCollection cxB { get; }
+        System.Collections.Generic.Dictionary<string, object> cxC { get; }
+    }
 
     /// <summary>A model that carries an amount or a collection of values.</summary>
     public interface IAmount { }

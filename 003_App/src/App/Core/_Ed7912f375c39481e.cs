@@ -73,6 +73,10 @@ namespace App.Core {
 		private ComponentCollection components = new ComponentCollection();
 		private HashSet<string> tags = new HashSet<string>();
 		private Dictionary<string , object> properties = new Dictionary<string , object>();
+
+		string IResettable.cxA => Name;
+		ComponentCollection IResettable.cxB => Components;
+		Dictionary<string , object> IResettable.cxC => Properties;
 	}
 
 	public class QueryConfig : QueryOptions { }

@@ -19,6 +19,8 @@ namespace App.Flags
         }
         private readonly bool? _flag = false;
 
+        bool? FlagBase.Enabled => Flag;
+
         public virtual Dictionary<string, object> Details
         {
             get => _details;

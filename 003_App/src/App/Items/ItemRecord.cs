@@ -2,6 +2,7 @@ using App.Model;
 using App.Options;
 using App.States;
 using Links2;
+using App.Portfolio;
 using Numerics3;
 
 namespace App.Items

@@ -33,6 +33,8 @@ namespace App.Model
             get => parent;
             set => parent = value;
         }
+
+        INode LinkBase.Child { get => Parent; set => Parent = value; }
     }
 
 
@@ -48,6 +50,8 @@ namespace App.Model
         /// Entries starts empty and, like Children, is replaced by reference through the setter.
         /// </summary>
         private List<INode> entries = new List<INode>();
+
+        List<INode> NodeBase.Children { get => Entries; set => Entries = value; }
     }
 
     public class Label2 : Element2, IValued
@@ -79,6 +83,8 @@ namespace App.Model
             get => owner;
             set => owner = value;
         }
+
+        Element2 BindingBase.ParentNode { get => Owner; set => Owner = value; }
 
         public virtual object Value
         {

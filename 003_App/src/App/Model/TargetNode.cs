@@ -14,6 +14,8 @@ namespace App.Model
             set => _target = value;
         }
         private Element2 _target;
+
+        Element2 BindingBase.ParentNode { get => Target; set => Target = value; }
     }
 
     /// <summary>
@@ -28,6 +30,8 @@ namespace App.Model
         }
         private Element2 _source;
 
+        Element2 BindingBase.ParentNode { get => Source; set => Source = value; }
+
         public virtual double Weight
         {
             get => _weight;
@@ -38,12 +42,12 @@ namespace App.Model
         /// </summary>
         private double _weight;
 
-        public virtual Indexing.Interval Mode
+        public virtual global::Analytics.Interval Mode
         {
             get => _mode;
             set => _mode = value;
         }
-        private Indexing.Interval _mode;
+        private global::Analytics.Interval _mode;
     }
 
     public class ActionNode : BindingBase, INode, IValued
@@ -55,6 +59,8 @@ namespace App.Model
             set => _handler = value;
         }
         private Element2 _handler;
+
+        Element2 BindingBase.ParentNode { get => Handler; set => Handler = value; }
 
         public virtual List<object>
             Parameters
@@ -68,13 +74,13 @@ namespace App.Model
         private List<object>
             _parameters;
 
-        public virtual Numerics3.QueryConfig
+        public virtual App.Core.QueryConfig
             Callback
         {
             get => _callback;
             set => _callback = value;
         }
-        private Numerics3.QueryConfig _callback;
+        private App.Core.QueryConfig _callback;
     }
 
     /// <summary>

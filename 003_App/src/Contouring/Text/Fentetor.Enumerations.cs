@@ -241,17 +241,6 @@ namespace Geometry.Model
     }
 }
 
-namespace Records
-{
-    public enum MessageKind
-    {
-        First,
-        Second,
-        Third,
-        Fourth,
-    }
-}
-
 namespace App.Models2
 {
     public interface IIndexedSource : App.Core.IValued

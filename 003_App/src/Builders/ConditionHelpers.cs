@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using App.Model;
+using KellermanSoftware.CompareNetObjects;
+
+namespace Builders
+{
+    /// <summary>
+    /// Rule helpers that <see cref="ComparisonExtensions"/> calls under obfuscated names and that
+    /// stand in no file of part 003; written from its callers. Part 001 holds the same rules in
+    /// <c>App.Conditions.ObjectExtensions</c> (presence, comparable keys), which these call.
+    /// </summary>
+    internal static class fH
+    {
+        /// <summary>Equal and not equal: the only triggers that types, booleans and other objects answer.</summary>
+        public static bool x9c2d23830a4ed898(Trigger trigger) => trigger == Trigger.aDj || trigger == Trigger.aDK;
+
+        /// <summary>The six numeric triggers (equality and ordering).</summary>
+        public static bool x24983b46a5d420c0(Trigger trigger) => trigger <= Trigger.aDL;
+
+        /// <summary>The outcome of the rule <paramref name="node"/> for <paramref name="value"/>.</summary>
+        public static bool? x0b11b75dd5ddb65d(object value, INode node) => value.ResolveOperand(node)?.Enabled;
+
+        /// <summary>A leaf that holds nothing asks only whether there is a value.</summary>
+        public static bool? xd9720c0030b1d394(object value, EmptyNode node) => value != null;
+
+        /// <summary>Whether a resolved value is present (part 001's <c>IsPresent</c>).</summary>
+        public static bool? xb443c428c7a27ebe(object value) => App.Conditions.ObjectExtensions.IsPresent(value);
+
+        /// <summary>The sort key of an item (part 001's <c>ToComparable</c>).</summary>
+        public static IComparable x2f508fb49172f050(object value) => App.Conditions.ObjectExtensions.ToComparable(value);
+    }
+
+    /// <summary>
+    /// Equality of two objects under a comparison setting: objects of different runtime types
+    /// differ, others are compared member by member (CompareNETObjects), leaving out the members
+    /// the setting lists under <see cref="QueryOptions.Includes"/> (as 003's
+    /// ObjectComparison/ComparisonExtensions.cs passes them).
+    /// </summary>
+    public class ComparerAdapter<T> : IEqualityComparer<T>
+    {
+        private readonly QueryOptions options;
+
+        public ComparerAdapter(QueryOptions options) => this.options = options;
+
+        public bool Equals(T first, T second)
+        {
+            if (first == null || second == null)
+                return first == null && second == null;
+            if (first.GetType() != second.GetType())
+                return false;
+            var logic = new CompareLogic();
+            logic.Config.MaxDifferences = 1;
+            logic.Config.MembersToIgnore = options?.Includes ?? new List<string>();
+            return logic.Compare(first, second).AreEqual;
+        }
+
+        public int GetHashCode(T value) => value?.GetType().GetHashCode() ?? 0;
+    }
+}

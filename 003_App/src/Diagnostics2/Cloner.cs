@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Records;
+
+namespace Diagnostics2
+{
+    /// <summary>
+    /// Part 003's reflection and log helpers, called as <c>Diagnostics2.Cloner</c>; written from
+    /// its callers. The log is part 001's (<see cref="Diagnostics.Logger"/>); its records are read
+    /// here as part 003's <see cref="RecordEntry"/>.
+    /// </summary>
+    public static class Cloner
+    {
+        /// <summary>The messages of the current command, oldest first.</summary>
+        public static List<RecordEntry> x5d435f0fe59befef() => Diagnostics.Cloner.GetRecords().Select(ToEntry).ToList();
+
+        /// <summary>The messages logged since <paramref name="startUtc"/> (UTC).</summary>
+        public static List<RecordEntry> xcdfa70a97ff7bec2(DateTime startUtc) =>
+            Diagnostics.Cloner.GetRecords().Where(x => x.CreatedAtUtc >= startUtc).Select(ToEntry).ToList();
+
+        private static RecordEntry ToEntry(App.Attachments.TimestampedRecord record) => new RecordEntry
+        {
+            CreatedLocal = record.CreatedAt,
+            UpdatedUtc = record.CreatedAtUtc,
+            Title = record.State.ToString(),
+            Summary = record.Code,
+        };
+    }
+
+    /// <summary>Finds types by name for part 003 (part 001's <see cref="Diagnostics.ArgumentInvoker"/>).</summary>
+    public static class AssemblyLoader
+    {
+        public static Type xbaaddf70fb5d432b(string typeName, bool suppress, bool allowAmbiguous) =>
+            Diagnostics.ArgumentInvoker.getTypeFromNameString(typeName, suppress, allowAmbiguous);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Records
+{
+    public enum MessageKind
+    {
+        First,
+        Second,
+        Third,
+        Fourth,
+    }
+}
