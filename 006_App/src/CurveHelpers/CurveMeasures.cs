@@ -198,5 +198,13 @@ namespace CurveHelpers
         }
 
         public static BoundsInfo MergeBounds(List<BoundsInfo> boxes) => CombineBounds(boxes);
+
+        /// <summary>Whether the point lies in the plan of the box (its corners in either order), within the tolerance.</summary>
+        public static bool LineEqual(Candidate point, BoundsInfo box, double tolerance)
+        {
+            Candidate a = box.GetMin(), b = box.GetMax();
+            return point.GetX() >= Math.Min(a.GetX(), b.GetX()) - tolerance && point.GetX() <= Math.Max(a.GetX(), b.GetX()) + tolerance
+                && point.GetY() >= Math.Min(a.GetY(), b.GetY()) - tolerance && point.GetY() <= Math.Max(a.GetY(), b.GetY()) + tolerance;
+        }
     }
 }

@@ -26,6 +26,9 @@ namespace CurveHelpers
             return new Candidate(offset.X * axis.X + offset.Y * axis.Y, offset.Y * axis.X - offset.X * axis.Y, offset.Z);
         }
 
+        /// <summary>The point in a user coordinate system (the tag export's name for the frame change).</summary>
+        public static Candidate Multiply(Candidate point, LeaderBuilder ucs) => Transform(point, ucs);
+
         /// <summary>The curve in the frame.</summary>
         public static GridOffset Apply(GridOffset curve, LeaderBuilder builder)
         {

@@ -16,6 +16,11 @@ namespace ElementHelpers
         public static Candidate ToCandidate(this XYZ point) => new Candidate(
             FromInternalUnits(point.X, SpecTypeId.Length), FromInternalUnits(point.Y, SpecTypeId.Length), FromInternalUnits(point.Z, SpecTypeId.Length));
 
+        /// <summary>A host point as an engine point, under the names the tag export uses.</summary>
+        public static Candidate AsLine(XYZ point) => ToCandidate(point);
+
+        public static BoundsInfo AsBounds(BoundingBoxXYZ box) => new BoundsInfo(box);
+
         /// <summary>A host direction as an engine direction.</summary>
         public static DirectionInfo ToDirection(this XYZ vector) => new DirectionInfo(vector.X, vector.Y, vector.Z);
 

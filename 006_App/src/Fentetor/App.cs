@@ -32,6 +32,8 @@ namespace Fentetor
 
         public static Licensing.LicensedCommandBase RevitSession => cFe;
 
+        public static Licensing.LicensedCommandBase revitContext => cFe;
+
         /// <summary>The tool's options per document (grid dimension options, ...), kept for the session.</summary>
         public static DocumentSettings Settings { get; } = new DocumentSettings();
 
@@ -50,6 +52,9 @@ namespace Fentetor
 
         /// <summary>The progress and error service of the part's long runs.</summary>
         public static ProgressService GateChecks { get; } = new ProgressService();
+
+        /// <summary>The same service under the name the empty-text tag search reports to.</summary>
+        public static ProgressService progressReporter => GateChecks;
 
         /// <summary>The ribbon panel of the align-tags buttons.</summary>
         public const string AlignPanelName = "Align Tags";

@@ -46,5 +46,17 @@ namespace Fentetor
         }
 
         public void Finish() => Total = Done;
+
+        // The same run under the names the empty-text tag search calls.
+        public void ChangeMainWindow(string title, int total) => Start(title, total);
+
+        /// <summary>Logs the step and counts it; Stopped when the user asked to stop.</summary>
+        public global::App.Codes.DisplayMode ProgressWindow_ShowAResult(string line)
+        {
+            Log(line);
+            return Advance() ? global::App.Codes.DisplayMode.Stopped : global::App.Codes.DisplayMode.Running;
+        }
+
+        public void FinalizeMainWindow() => Finish();
     }
 }

@@ -8,8 +8,8 @@ namespace GeometryModel
     /// <summary>An axis-aligned box of the tagging engine (engine units): its lowest and highest corners. Written from its callers.</summary>
     public class BoundsInfo
     {
-        private readonly Candidate min;
-        private readonly Candidate max;
+        private Candidate min;
+        private Candidate max;
 
         public BoundsInfo(Candidate min, Candidate max)
         {
@@ -21,6 +21,12 @@ namespace GeometryModel
 
         public Candidate GetMin() => min;
         public Candidate GetMax() => max;
+
+        // The corners under the names the tag export reads and moves them by.
+        public Candidate GetXYZDirection() => min;
+        public Candidate GetYXZDirection() => max;
+        public void UpdateXYZDirection(Candidate corner) => min = corner;
+        public void UpdateYXZDirection(Candidate corner) => max = corner;
     }
 
     /// <summary>Tells grid directions apart: two directions are one axis when they are parallel (either way) within the angle tolerance.</summary>

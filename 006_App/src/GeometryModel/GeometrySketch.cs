@@ -9,6 +9,7 @@ namespace GeometryModel
         private List<Candidate> points = new List<Candidate>();
 
         public void SetPoints(List<Candidate> points) => this.points = points;
+        public void Update(List<Candidate> points) => SetPoints(points);
         public Candidate GetFirstPoint() => points.FirstOrDefault();
         public Candidate GetLastPoint() => points.LastOrDefault();
     }

@@ -94,7 +94,6 @@ namespace RevitTagging
         }
         public static List<ClashItem> FixtureElements = new List<ClashItem>();
         public static List<List<TagElement>> ClashGroups = new List<List<TagElement>>();
-        private static bool dialogAnswered = false;
         public static ElementId FirstViewId = null;
         public static ViewSheet ActiveSheet = null;
         public static List<Candidate> TagPoints = new List<Candidate>();

@@ -41,21 +41,6 @@ namespace RevitTagging
             w.Activate();
         }
 
-        public static void CloseUiView(this Document w,
-            ElementId x)
-        {
-            var uiDocument = new UIDocument(w);
-            var openUIViews = uiDocument.GetOpenUIViews();
-            // A view is never closed when it is the only open UI view.
-            if (openUIViews.Count == 1) return;
-            foreach (var item in openUIViews)
-            {
-                if (item.ViewId != x) continue;
-                item.Close();
-                break;
-            }
-        }
-
         /// <summary>
         /// Matches each review entry w[i] to the tag style x[i] by index and must be given
         /// equal-length lists, or nothing happens. It then, inside one transaction group, updates

@@ -232,21 +232,6 @@ namespace RevitTagging
             return string.IsNullOrEmpty(doc.PathName) ? doc.Title : doc.PathName;
         }
 
-        public static Dictionary<ElementId, TagRecord> ExportGeometry(this List<ElementId> ids, Document targetDoc, ExclusionRule exclusionRule)
-        {
-            TagExportContext exportContext = new TagExportContext(ids, targetDoc, exclusionRule);
-            CustomExporter customExporter1 = new CustomExporter(targetDoc, exportContext);
-
-            customExporter1.ShouldStopOnError = false;
-            customExporter1.IncludeGeometricObjects = true;
-            customExporter1.Export2DIncludingAnnotationObjects = true;
-
-            customExporter1.Export(new List<ElementId>() { ActiveViewAccessor.GetActiveView(targetDoc).Id });
-
-            var dic = exportContext.CollectTagRecords();
-            return dic;
-        }
-
         public static Element ResolveElement(this ElementKey elementKey)
         {
             Element element = null;
@@ -381,33 +366,6 @@ namespace RevitTagging
             if (selectionFilter == null)
                 return null;
             return selectionFilter.GetElementIds().Select(id => doc.GetElement(id)).ToList();
-        }
-
-        public static string GetTypeName(this Element element)
-        {
-            if (element == null)
-                return null;
-            if (element is Family)
-                return null;
-
-            ElementType elementType = element as ElementType;
-            if (elementType == null)
-            {
-                ElementId typeId = element.GetTypeId();
-                if (typeId == null || typeId == ElementId.InvalidElementId)
-                    return null;
-                elementType = element.Document.GetElement(typeId) as ElementType;
-            }
-            if (elementType == null)
-                return null;
-            return GetTypeName(elementType.FamilyName, elementType.Name);
-        }
-
-        public static string GetTypeName(this string familyName, string typeName)
-        {
-            if (string.IsNullOrWhiteSpace(familyName) || string.IsNullOrWhiteSpace(typeName))
-                return null;
-            return string.Format(StringTable.LazyString381(), familyName, typeName);
         }
 
         public static TagPlacement CreateTagLayout(this ClashSettings settings, List<ElementKey> keys, AlignConfig config, LayoutRules rules, List<Element> existingElements = null)
@@ -1045,20 +1003,6 @@ namespace RevitTagging
             return settings;
         }
 
-        public static Element GetOwnerView(this Element element)
-        {
-            Document doc = element.Document;
-            if (element is IndependentTag independentTag)
-            {
-                return doc.GetElement(independentTag.OwnerViewId);
-            }
-            else if (element is SpatialElementTag spatialTag)
-            {
-                return spatialTag.View;
-            }
-            return null;
-        }
-
         public static List<TagElementItem> GetViewSheetSets(this Document doc)
         {
             List<TagElementItem> items = new List<TagElementItem>();
@@ -1523,45 +1467,6 @@ namespace RevitTagging
         {
             BuiltInParameter parameter = view is ViewSheet ? BuiltInParameter.SHEET_NAME : BuiltInParameter.VIEWPORT_SHEET_NAME;
             return view.get_Parameter(parameter)?.AsString();
-        }
-
-        public static bool IsLinkedTag(this Element element)
-        {
-            Document doc = element.Document;
-            if (element is IndependentTag independentTag)
-            {
-                List<LinkElementId> taggedIds = independentTag.GetTaggedElementIds().ToList();
-                foreach (LinkElementId taggedId in taggedIds)
-                {
-                    if (IsUnloadedLink(taggedId, doc))
-                        return true;
-                }
-            }
-            else if (element is SpatialElementTag spatialTag)
-            {
-                if (!spatialTag.IsTaggingLink)
-                    return false;
-                if (spatialTag is RoomTag roomTag)
-                    return IsUnloadedLink(roomTag.TaggedRoomId, doc);
-                if (spatialTag is SpaceTag || spatialTag is AreaTag)
-                    return true;
-            }
-            return false;
-        }
-
-        private static bool IsUnloadedLink(this LinkElementId linkElementId, Document doc)
-        {
-            if (linkElementId == null)
-                return false;
-            if (linkElementId.LinkInstanceId == ElementId.InvalidElementId)
-                return false;
-
-            Element element = doc.GetElement(linkElementId.LinkInstanceId);
-            if (element == null)
-                return false;
-            if (!(element is RevitLinkInstance linkInstance))
-                return false;
-            return linkInstance.GetLinkDocument() == null;
         }
 
         public static LogicalOrFilter CreateViewFilter()

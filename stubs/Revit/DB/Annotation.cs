@@ -19,6 +19,12 @@ namespace Autodesk.Revit.DB
         public bool HasElbow { get; set; }
         public XYZ LeaderElbow { get; set; }
         public virtual bool IsOrphaned => true;
+        /// <summary>The text the tag shows.</summary>
+        public string TagText { get; set; } = string.Empty;
+        /// <summary>The view the tag is in.</summary>
+        public View View => Document.GetElement(OwnerViewId) as View;
+        /// <summary>Whether the tag tags an element of a linked model.</summary>
+        public virtual bool IsTaggingLink => false;
     }
 
     public class AreaTag : SpatialElementTag
@@ -72,6 +78,7 @@ namespace Autodesk.Revit.DB.Architecture
         public ElementId TaggedLocalRoomId => TaggedRoomId.LinkInstanceId == ElementId.InvalidElementId ? TaggedRoomId.HostElementId : ElementId.InvalidElementId;
         public Room Room => Document.GetElement(TaggedLocalRoomId) as Room;
         public override bool IsOrphaned => TaggedRoomId.LinkInstanceId == ElementId.InvalidElementId && Room == null;
+        public override bool IsTaggingLink => TaggedRoomId.LinkInstanceId != ElementId.InvalidElementId;
     }
 
     public class RoomTagType : FamilySymbol

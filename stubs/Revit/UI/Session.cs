@@ -159,7 +159,7 @@ namespace Autodesk.Revit.UI
     }
 
     /// <summary>What the host keeps per session: the Idling handlers, the active document and the panes.</summary>
-    internal class SessionState
+    internal partial class SessionState
     {
         public EventHandler<IdlingEventArgs> Idling;
         public EventHandler<DockableFrameVisibilityChangedEventArgs> VisibilityChanged;
