@@ -56,6 +56,32 @@ namespace Fentetor
         /// <summary>The same service under the name the empty-text tag search reports to.</summary>
         public static ProgressService progressReporter => GateChecks;
 
+        /// <summary>
+        /// The external event the modeless review windows raise to have the host run their requests
+        /// (TagCommands.TagDialogHandler). Not created yet: its handler needs the tagging engine.
+        /// </summary>
+        public static CommandInfrastructure.CommandBase<System.Windows.Window> ModelessEvent
+        {
+            get => (CommandInfrastructure.CommandBase<System.Windows.Window>)modelessEvent;
+            set => modelessEvent = value;
+        }
+
+        // The window slots are held as objects: a field of a WPF type would stop the class from
+        // loading where WPF is missing (the console host under Mono).
+        private static object modelessEvent;
+        private static object itemWindow;
+        private static object pageWindow;
+
+        /// <summary>The open empty-text tag list: set as the search opens it, read by the host event handlers, cleared as it closes.</summary>
+        public static System.Windows.Window progressWindowSingle { get => (System.Windows.Window)itemWindow; set => itemWindow = value; }
+
+        public static System.Windows.Window ItemWindow => progressWindowSingle;
+
+        public static System.Windows.Window ItemListWindowInstance { get => progressWindowSingle; set => progressWindowSingle = value; }
+
+        /// <summary>The open tag review list, read by the host event handlers.</summary>
+        public static System.Windows.Window PageWindow { get => (System.Windows.Window)pageWindow; set => pageWindow = value; }
+
         /// <summary>The ribbon panel of the align-tags buttons.</summary>
         public const string AlignPanelName = "Align Tags";
 

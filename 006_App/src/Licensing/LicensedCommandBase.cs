@@ -30,6 +30,10 @@ namespace Licensing
         public IntPtr afe => j.MainWindowHandle;
         public string[] xd8353be02a7ce0bd() => RegistryKeys.ToArray();
         public void x934aeb1f3e065173(System.Windows.Window window, bool modal) => ShowNotification(window, modal);
+        public void ShowWindow(System.Windows.Window window, bool modal) => ShowNotification(window, modal);
+
+        /// <summary>Where the part's windows were closed, for the session.</summary>
+        public WindowServices.WindowPlacement WindowPlacement { get; } = new WindowServices.WindowPlacement();
 
         /// <summary>Minutes a valid licence goes without being checked again.</summary>
         public int CheckIntervalMinutes { get; set; } = 60;

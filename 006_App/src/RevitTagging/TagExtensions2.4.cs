@@ -24,46 +24,6 @@ namespace RevitTagging
 {
     public static partial class TagExtensions2
     {
-        public static void ShowTagReview(Document doc, List<ElementId> viewIdList)
-        {
-            // Get Elements
-            List<ElementId> elementIds = doc.CollectOutdatedTags(viewIdList);
-            if (elementIds.Count == 0)
-            {
-                MessageDialog.Show(StringTable.LazyString305(), StringTable.LazyString44(), MessageBoxImage.Asterisk);
-                return;
-            }
-
-            // Close the previous window
-            if (Fentetor.App.progressWindowSingle != null)
-            {
-                Fentetor.App.progressWindowSingle.Close();
-                Fentetor.App.progressWindowSingle = null;
-            }
-
-            // Cache The Found IndependentTags And SpatialElementTags Information 
-            List<FamilyViewInfo> MyElementInfoCaches = new List<FamilyViewInfo>();
-            foreach (ElementId elementId in elementIds)
-            {
-                Element element = doc.GetElement(elementId);
-                // A type name with no colon puts the whole name into both FamilyName and TypeName;
-                // with several colons only the first and last pieces are kept.
-                string[] familyName_typeName = TagExtensions3.GetTypeName(element).Split(':');
-                FamilyViewInfo myTemp = new FamilyViewInfo()
-                {
-                    ElementKey = element.Id,
-                    CategoryName = element.Category?.Name,
-                    ViewName = TagExtensions3.GetOwnerView(element)?.Name,
-                    FamilyName = familyName_typeName.First(),
-                    TypeName = familyName_typeName.Last()
-                };
-                MyElementInfoCaches.Add(myTemp);
-            }
-            Fentetor.App.progressWindowSingle = new ItemListWindow(MyElementInfoCaches);
-            SubscribeEvents();
-            Fentetor.App.revitContext.ShowWindow(Fentetor.App.progressWindowSingle, true);
-        }
-
         public static List<TagElement> BuildTagAssignments(this List<TagViewEntry> entries, FilterSet filterSet, DirectionInfo leaderDirection)
         {
             NegatedFilter filter = new NegatedFilter();

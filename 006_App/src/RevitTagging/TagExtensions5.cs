@@ -8,7 +8,7 @@ namespace RevitTagging
     using App.Strings;
     using CoreExtensions;
 
-    public static class TagExtensions5
+    public static partial class TagExtensions5
     {
         /// <summary>
         /// For each multi-host tag, adds the references of every host except the one it already
@@ -566,38 +566,6 @@ namespace RevitTagging
         }
 
         /// <summary>
-        /// Builds the maps from link path to link instance and to transform. Unloaded links are
-        /// skipped, and when two instances share a path, the first one found wins.
-        /// </summary>
-        public static void RefreshLinkTransforms(this App.Codes.FilterSet c, Autodesk.Revit.DB.Document d)
-        {
-            if (c?.Criteria == null || d == null)
-                return;
-
-            Dictionary<string, Autodesk.Revit.DB.RevitLinkInstance> e =
-                new Dictionary<string, Autodesk.Revit.DB.RevitLinkInstance>();
-
-            foreach (Autodesk.Revit.DB.Element f in new Autodesk.Revit.DB.FilteredElementCollector(d).
-                OfClass(typeof(Autodesk.Revit.DB.RevitLinkInstance)))
-            {
-                Autodesk.Revit.DB.RevitLinkInstance h = f as Autodesk.Revit.DB.RevitLinkInstance;
-
-                Autodesk.Revit.DB.Document i = h.GetLinkDocument();
-
-                if (i == null)
-                    continue;
-
-                string j = i.PathName;
-
-                if (!e.ContainsKey(j))
-                    e[j] = h;
-            }
-
-            c.Criteria.SetLinks(e);
-            c.Criteria.SetLinkTransforms(e.ToDictionary(x => x.Key, x => x.Value.GetTotalTransform()));
-        }
-
-        /// <summary>
         /// Parses the JSON and replaces the value at a three-level path with an empty array. An
         /// earlier level that is missing throws.
         /// </summary>
@@ -871,23 +839,6 @@ namespace RevitTagging
                     i.AttachLeaderHandle(g.SortOrder);
                     c.GetTagItems().Add(i);
                 }
-            }
-        }
-
-        /// <summary>
-        /// Items in d are marked selected; otherwise, items in e are deselected. An item found in
-        /// both lists is only ever selected.
-        /// </summary>
-        public static void SyncSelectionState(this IEnumerable<App.ElementExport.PageEntry> c,
-        List<App.ElementExport.PageEntry> d, List<App.ElementExport.PageEntry> e)
-        {
-            foreach (App.ElementExport.PageEntry g in c)
-            {
-                if (d != null && d.Contains(g) && !g.IsSelected)
-                    g.IsSelected = true;
-
-                else if (e != null && e.Contains(g) && g.IsSelected)
-                    g.IsSelected = false;
             }
         }
     }

@@ -130,7 +130,7 @@ namespace Autodesk.Revit.DB
             if (status != TransactionStatus.Started) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The transaction has not been started.");
             document.openTransactions--;
             document.IsModified = true;
-            document.Application?.RaiseDocumentChanged(document);
+            document.Application?.RaiseDocumentChanged(document, snapshot.Deleted, snapshot.Modified);
             return status = TransactionStatus.Committed;
         }
 

@@ -1,8 +1,10 @@
 // Stand-in for the host's undo of a rolled-back transaction (Autodesk.Revit.DB): the state of the
-// in-memory document when a transaction starts, put back when it is rolled back.
+// in-memory document when a transaction starts, put back when it is rolled back; on commit, the
+// elements deleted and changed since (for the document-changed event).
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace Autodesk.Revit.DB
@@ -33,6 +35,35 @@ namespace Autodesk.Revit.DB
             foreach (var pair in elements) document.elements[pair.Key] = pair.Value;
             document.nextId = nextId;
             foreach (var pair in states) Put(pair.Key, pair.Value);
+        }
+
+        /// <summary>The elements the document held when the snapshot was taken and holds no more.</summary>
+        public List<ElementId> Deleted() => elements.Where(pair => !document.elements.ContainsKey(pair.Key)).Select(pair => pair.Value.Id).ToList();
+
+        /// <summary>The elements the document held then and still holds whose state has changed since.</summary>
+        public List<ElementId> Modified() => elements
+            .Where(pair => document.elements.TryGetValue(pair.Key, out Element now) && ReferenceEquals(now, pair.Value) && Changed(now, new HashSet<object>(ReferenceComparer.Instance)))
+            .Select(pair => pair.Value.Id).ToList();
+
+        private bool Changed(object owner, HashSet<object> seen)
+        {
+            if (!seen.Add(owner) || !states.TryGetValue(owner, out object[] before)) return false;
+            object[] now;
+            if (owner is IList list) { now = new object[list.Count]; list.CopyTo(now, 0); }
+            else if (owner is IDictionary dictionary)
+            {
+                now = new object[dictionary.Count * 2];
+                int i = 0;
+                foreach (DictionaryEntry entry in dictionary) { now[i++] = entry.Key; now[i++] = entry.Value; }
+            }
+            else now = Fields(owner.GetType()).Select(field => field.GetValue(owner)).ToArray();
+            if (now.Length != before.Length) return true;
+            for (int i = 0; i < now.Length; i++)
+            {
+                if (!Equals(now[i], before[i])) return true;
+                if (Owned(now[i]) && Changed(now[i], seen)) return true;
+            }
+            return false;
         }
 
         private static bool Owned(object value) =>

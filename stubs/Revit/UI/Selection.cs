@@ -31,7 +31,11 @@ namespace Autodesk.Revit.UI.Selection
 
         public ICollection<ElementId> GetElementIds() => selected.ToList();
 
-        public void SetElementIds(ICollection<ElementId> elementIds) => selected = elementIds?.ToList() ?? new List<ElementId>();
+        public void SetElementIds(ICollection<ElementId> elementIds)
+        {
+            selected = elementIds?.ToList() ?? new List<ElementId>();
+            UIApplication.RaiseSelectionChanged(document, selected);
+        }
 
         private static Autodesk.Revit.Exceptions.OperationCanceledException Cancelled() => new Autodesk.Revit.Exceptions.OperationCanceledException("The user aborted the pick operation.");
 

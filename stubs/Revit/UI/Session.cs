@@ -31,7 +31,11 @@ namespace Autodesk.Revit.ApplicationServices
             else DocumentOpened?.Invoke(this, new DocumentOpenedEventArgs(document));
         }
 
-        internal void RaiseDocumentChanged(Document document) => DocumentChanged?.Invoke(this, new DocumentChangedEventArgs(document));
+        /// <summary>Host side: a transaction was committed; the deleted and changed elements are worked out for the handlers.</summary>
+        internal void RaiseDocumentChanged(Document document, Func<List<ElementId>> deleted, Func<List<ElementId>> modified)
+        {
+            if (DocumentChanged != null) DocumentChanged.Invoke(this, new DocumentChangedEventArgs(document, deleted(), modified()));
+        }
     }
 }
 
@@ -59,9 +63,13 @@ namespace Autodesk.Revit.DB.Events
 
     public class DocumentChangedEventArgs : RevitAPIEventArgs
     {
-        public DocumentChangedEventArgs(Document document) { document0 = document; }
+        public DocumentChangedEventArgs(Document document, ICollection<ElementId> deleted, ICollection<ElementId> modified) { document0 = document; this.deleted = deleted; this.modified = modified; }
         private readonly Document document0;
+        private readonly ICollection<ElementId> deleted;
+        private readonly ICollection<ElementId> modified;
         public Document GetDocument() => document0;
+        public ICollection<ElementId> GetDeletedElementIds() => deleted;
+        public ICollection<ElementId> GetModifiedElementIds() => modified;
     }
 }
 

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using Autodesk.Revit.DB;
+using App.Codes;
+using App.ElementExport;
+
+namespace CategoryEditor
+{
+    /// <summary>
+    /// The view model of the tag review list (PageSelectionWindow), with only the members the host
+    /// event handlers call (written from them): the reviewed tags, the tag filter of the run, and
+    /// whether the list itself drives the host's selection.
+    /// </summary>
+    public class PageListViewModel
+    {
+        public ObservableCollection<TagViewEntry> ComponentResults { get; } = new ObservableCollection<TagViewEntry>();
+
+        public FilterSet TargetTags { get; set; }
+
+        public bool ShouldIgnoreSelection { get; set; }
+
+        /// <summary>Selects the rows of the tags selected in the host, and only those.</summary>
+        public void RefreshSelectionList(List<ElementId> selectedIds)
+        {
+            foreach (TagViewEntry entry in ComponentResults) entry.IsSelected = selectedIds.Contains(entry.TagElementId);
+        }
+    }
+}

@@ -1,0 +1,61 @@
+namespace RevitTagging
+{
+    using System.Collections.Generic;
+    using System.Linq;
+
+    /// <summary>
+    /// The review lists' selection sync and the link maps of their tag filter (issue 8, job 2), moved
+    /// unchanged out of TagExtensions5.cs, whose other members need the tagging engine.
+    /// </summary>
+    public static partial class TagExtensions5
+    {
+        /// <summary>
+        /// Builds the maps from link path to link instance and to transform. Unloaded links are
+        /// skipped, and when two instances share a path, the first one found wins.
+        /// </summary>
+        public static void RefreshLinkTransforms(this App.Codes.FilterSet c, Autodesk.Revit.DB.Document d)
+        {
+            if (c?.Criteria == null || d == null)
+                return;
+
+            Dictionary<string, Autodesk.Revit.DB.RevitLinkInstance> e =
+                new Dictionary<string, Autodesk.Revit.DB.RevitLinkInstance>();
+
+            foreach (Autodesk.Revit.DB.Element f in new Autodesk.Revit.DB.FilteredElementCollector(d).
+                OfClass(typeof(Autodesk.Revit.DB.RevitLinkInstance)))
+            {
+                Autodesk.Revit.DB.RevitLinkInstance h = f as Autodesk.Revit.DB.RevitLinkInstance;
+
+                Autodesk.Revit.DB.Document i = h.GetLinkDocument();
+
+                if (i == null)
+                    continue;
+
+                string j = i.PathName;
+
+                if (!e.ContainsKey(j))
+                    e[j] = h;
+            }
+
+            c.Criteria.SetLinks(e);
+            c.Criteria.SetLinkTransforms(e.ToDictionary(x => x.Key, x => x.Value.GetTotalTransform()));
+        }
+
+        /// <summary>
+        /// Items in d are marked selected; otherwise, items in e are deselected. An item found in
+        /// both lists is only ever selected.
+        /// </summary>
+        public static void SyncSelectionState(this IEnumerable<App.ElementExport.PageEntry> c,
+        List<App.ElementExport.PageEntry> d, List<App.ElementExport.PageEntry> e)
+        {
+            foreach (App.ElementExport.PageEntry g in c)
+            {
+                if (d != null && d.Contains(g) && !g.IsSelected)
+                    g.IsSelected = true;
+
+                else if (e != null && e.Contains(g) && g.IsSelected)
+                    g.IsSelected = false;
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace ScheduleModel
+{
+    // Types of the tagging engine that the built review records (App.Codes.FilterSet, ElementGroup,
+    // App.ElementExport.TagViewEntry) name; no built code calls a member of them yet.
+    public class ItemContext
+    {
+    }
+
+    public class TagElement
+    {
+    }
+
+    public class ScaleSource
+    {
+    }
+
+    public class RuleEntry
+    {
+    }
+
+    public class ExclusionEntry
+    {
+    }
+
+    public class ConditionEntry
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Media;
+
+namespace VisualHelpers
+{
+    /// <summary>Visual tree lookups of the part's windows (written from their callers).</summary>
+    public static class TreeHelper
+    {
+        /// <summary>The nearest element of the type above the given one in the visual tree, or null.</summary>
+        public static T FindParent<T>(DependencyObject element) where T : DependencyObject
+        {
+            for (DependencyObject current = element; current != null; current = VisualTreeHelper.GetParent(current))
+                if (current is T match) return match;
+            return null;
+        }
+    }
+}
