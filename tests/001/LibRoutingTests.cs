@@ -4,6 +4,8 @@ using App.Geometry;
 using App.Routing.Sections;
 using Geometry;
 using Geometry2;
+using Diagram.Model;
+using Routing;
 using Xunit;
 
 namespace Tests.Part001
@@ -39,6 +41,29 @@ namespace Tests.Part001
             Assert.Equal(8, frames[1].Top, 6);
             Assert.Equal(3, frames[1].Right, 6);
             Assert.Equal(Math.Sqrt(73), frames[1].Bottom, 6);
+        }
+
+        static Vector3D P(double x, double y) => GeometryFactory.CreatePoint(x, y, 0);
+
+        [Fact]
+        public void ANodeIsBlockedWhereItsStripMeetsTheOtherCellAndForRoutedKindsOnlyWhereAnEndSegmentCrossesItsOutline()
+        {
+            // The other node: a 2 x 2 cell built as the router builds cells (bounds of the outline).
+            var other = new ElementNode { Style = P(0, 0).ToCell(new List<Vector3D> { P(0, 0), P(2, 0), P(2, 2), P(0, 2) }) };
+            var node = new ElementNode();
+            node.Style.Strip = new BoundingBox { Min = P(1, 1), Max = P(3, 3) };
+            node.Style.StartSegment = new LineSegment(P(3, 3), P(4, 4));
+
+            Assert.True(node.IsBlockedBy(other, SharedKindJ.Kind0));
+            Assert.True(node.IsBlockedBy(other, SharedKindJ.Kind1));
+            // Kind2: the strip overlaps, but the start segment stays outside the outline.
+            Assert.False(node.IsBlockedBy(other, SharedKindJ.Kind2));
+            // An end segment across the top edge of the cell blocks.
+            node.Style.EndSegment = new LineSegment(P(1, 3), P(1, 1));
+            Assert.True(node.IsBlockedBy(other, SharedKindJ.Kind3));
+            // A strip away from the cell never blocks.
+            node.Style.Strip = new BoundingBox { Min = P(5, 5), Max = P(6, 6) };
+            Assert.False(node.IsBlockedBy(other, SharedKindJ.Kind0));
         }
     }
 }

@@ -80,6 +80,24 @@ namespace Routing
         }
 
         /// <summary>
+        /// 判断各节点首段方向是否存在不平行
+        /// </summary>
+        public static bool HasMixedOrientation(this List<ElementNode> ba)
+        {
+            // This assumes a non-empty list whose first node has at least one child. Each node is
+            // compared with the first one, including the first itself.
+            Vector3 bb = GetLineDirection(ba[0].Children[0].Style.StartSegment);
+            foreach (ElementNode bd in ba)
+            {
+                if (!IsParallel(GetLineDirection(bd.Children[0].Style.StartSegment), bb, 1e-06))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// 判断两点沿边框方向的点积是否为负
         /// </summary>
         public static bool IsOnNegativeSide(this Vector3D ba, Vector3D bb, Table bc)
@@ -106,6 +124,21 @@ namespace Routing
             if (ba.Terminal == null || bb.Terminal == null) return null;
             Table bc = SharedState.Instance.Root.Root;
             return ba.Terminal.IsOnNegativeSide(bb.Terminal, bc);
+        }
+
+        /// <summary>
+        /// 计算节点及其子节点的线段总长度
+        /// </summary>
+        public static double TotalLength(this ElementNode ba)
+        {
+            double bb = 0;
+            // A null style adds nothing. Child totals are added recursively.
+            LineSegment bc = ba.Style?.StartSegment;
+            if (bc != null) bb += GeometryExtensions3.SegmentLength(bc);
+            LineSegment bd = ba.Style?.EndSegment;
+            if (bd != null) bb += GeometryExtensions3.SegmentLength(bd);
+            foreach (ElementNode bh in ba.Children) bb += bh.TotalLength();
+            return bb;
         }
 
         /// <summary>

@@ -405,77 +405,6 @@ namespace Routing
             }
             return false;
         }
-
-
-
-        //區塊模數是否一樣
-        public static bool IsMirroredPair(this ElementNode first, ElementNode second)
-        {
-            if (first.Style.Strip == null || second.Style.Strip == null)
-                return false;
-
-            if (GeometryExtensions3.Intersects(first.Style.Strip, second.Style.Strip, 1E-06))
-            {
-                return SharesEdge(second, first) ? true : false;
-            }
-            return false;
-        }
-
-        public static double ComputeOverlapScore(this ElementNode node, Network2 t, Viewport2 asc, bool bd, List<Network2> asm, double WidthTol = 0.003)
-        {
-            var isWeb = ReferenceEquals(node.Owner.Primary, t);
-            if (GeometryExtensions3.Intersects(t.Source, node.Style.Bounds, WidthTol))
-            {
-                var hk = ClassifyRelation(node, t, WidthTol, asc, isWeb);
-                if (hk > 0)
-                {
-                    // A positive relation score is multiplied by 4 for enabled or locked networks
-                    // and by 2 otherwise. For example, 3 becomes 12 or 6.
-                    if (t.IsEnabled || t.IsLocked)
-                        hk *= 4;
-                    else
-                        hk *= 2;
-
-                    return hk;
-
-                }
-            }
-            return 0;
-        }
-
-
-        #endregion
-
-
-        //連線是否順向相同掛帳
-        public static bool IsBlockedBy(this ElementNode first, ElementNode second, SharedKindJ kind)
-        {
-            if (first.Style.Strip != null)
-            {
-
-                if (GeometryExtensions3.Intersects(first.Style.Strip, second.Style.Bounds, 1E-06))
-                {
-                    // For the default kind and Kind1, any strip overlap blocks. Other kinds need
-                    // the outline to touch the start or end segment.
-                    if (kind != default(SharedKindJ) && kind != SharedKindJ.Kind1)
-                    {
-                        var pd1 = first.Style.StartSegment;
-                        var pd2 = first.Style.EndSegment;
-                        var pp = second.Style.Outline;
-
-                        if ((pd1 != null && pp.Intersects(pd1, 1E-06))
-                        || (pd2 != null && pp.Intersects(pd2, 1E-06)))
-                        {
-                            return true;
-                        }
-                    }
-                    else
-                        return true;
-                }
-
-            }
-            return false;
-        }
     
 
         #endregion
@@ -574,6 +503,43 @@ namespace Routing
             }
 
             return false;
+        }
+
+
+
+        //區塊模數是否一樣
+        public static bool IsMirroredPair(this ElementNode first, ElementNode second)
+        {
+            if (first.Style.Strip == null || second.Style.Strip == null)
+                return false;
+
+            if (GeometryExtensions3.Intersects(first.Style.Strip, second.Style.Strip, 1E-06))
+            {
+                return SharesEdge(second, first) ? true : false;
+            }
+            return false;
+        }
+
+        public static double ComputeOverlapScore(this ElementNode node, Network2 t, Viewport2 asc, bool bd, List<Network2> asm, double WidthTol = 0.003)
+        {
+            var isWeb = ReferenceEquals(node.Owner.Primary, t);
+            if (GeometryExtensions3.Intersects(t.Source, node.Style.Bounds, WidthTol))
+            {
+                var hk = ClassifyRelation(node, t, WidthTol, asc, isWeb);
+                if (hk > 0)
+                {
+                    // A positive relation score is multiplied by 4 for enabled or locked networks
+                    // and by 2 otherwise. For example, 3 becomes 12 or 6.
+                    if (t.IsEnabled || t.IsLocked)
+                        hk *= 4;
+                    else
+                        hk *= 2;
+
+                    return hk;
+
+                }
+            }
+            return 0;
         }
 }
 }

@@ -42,6 +42,7 @@ namespace Routing
         }
 
 
+        #region Line Vectors
 
         //繞線大致向量方向
         public static Vector3 GetPathDirection(this Polyline path)
@@ -133,6 +134,40 @@ namespace Routing
                 {
                     return true;
                 }
+            }
+            return false;
+        }
+
+
+        #endregion
+
+
+        //連線是否順向相同掛帳
+        public static bool IsBlockedBy(this ElementNode first, ElementNode second, SharedKindJ kind)
+        {
+            if (first.Style.Strip != null)
+            {
+
+                if (GeometryExtensions3.Intersects(first.Style.Strip, second.Style.Bounds, 1E-06))
+                {
+                    // For the default kind and Kind1, any strip overlap blocks. Other kinds need
+                    // the outline to touch the start or end segment.
+                    if (kind != default(SharedKindJ) && kind != SharedKindJ.Kind1)
+                    {
+                        var pd1 = first.Style.StartSegment;
+                        var pd2 = first.Style.EndSegment;
+                        var pp = second.Style.Outline;
+
+                        if ((pd1 != null && pp.Intersects(pd1, 1E-06))
+                        || (pd2 != null && pp.Intersects(pd2, 1E-06)))
+                        {
+                            return true;
+                        }
+                    }
+                    else
+                        return true;
+                }
+
             }
             return false;
         }

@@ -11,6 +11,11 @@ using ShapeGroup = Diagram.Model.ShapeGroup;
 namespace Routing {
     public static partial class GeometryExtensions {
 
+        public static void AddRelation( this ElementNode node, ElementNode other ) {
+            node.Transform.RelatedNodes.Add( other );
+            node.Transform.RelatedOwners.Add( other.Owner );
+        }
+
         public static bool Crosses( this Polyline polyline, LineSegment segment, double tolerance = 1E-06 ) {
             var hits = new List<( double, Vector3 )>();
             return polyline.FindCrossings( segment, tolerance, ref hits, true, false );

@@ -91,7 +91,7 @@ namespace Diagram.Model
     /// Every reference member except Links starts as null, so a fresh Frame2 only marks a frame to
     /// be filled. Read its members only after they have been set.
     /// </summary>
-    public class Frame2 : IRecord
+    public partial class Frame2 : IRecord
     {
 
         public virtual Vector3D Start { get => _start; set => _start = value; }
@@ -161,7 +161,7 @@ namespace Diagram.Model
     /// All size and weight figures start at 0. The sets start empty, so adding the same item twice
     /// keeps one copy, as long as the element types use their default equality.
     /// </summary>
-    public class Metrics3 : IRecord
+    public partial class Metrics3 : IRecord
     {
 
 

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using Geometry;
+
+namespace Diagram.Model
+{
+    /// <summary>
+    /// Frame members under the names the routing code reads them by. The collision test of
+    /// Routing/GeometryExtensionsCost.cs (Crosses of two nodes) reads Cursor, Root, Focus, Edge and
+    /// Connector; TryMergeOverlap, IsMirroredPair and IsBlockedBy of GeometryExtensions.3.cs run the
+    /// same tests, branch for branch and with the same tolerances, on Bounds, Outline, Strip,
+    /// StartSegment and EndSegment; ToCell sets Cursor to the bounds of Root.
+    /// </summary>
+    public partial class Frame2
+    {
+        public virtual BoundingBox Bounds { get => Cursor; set => Cursor = value; }
+        public virtual Polyline Outline { get => Root; set => Root = value; }
+        public virtual BoundingBox Strip { get => Focus; set => Focus = value; }
+        public virtual LineSegment StartSegment { get => Edge; set => Edge = value; }
+        public virtual LineSegment EndSegment { get => Connector; set => Connector = value; }
+    }
+
+    /// <summary>
+    /// Routing figures of a node: the owners and nodes it collides with are the only sets of those
+    /// element types (Items, Components); the collision cost and the merge count are held by no
+    /// member (Weight and Density are not read by the routing code).
+    /// </summary>
+    public partial class Metrics3
+    {
+        public virtual HashSet<ISharedSettings> RelatedOwners { get => Items; set => Items = value; }
+        public virtual HashSet<ElementNode> RelatedNodes { get => Components; set => Components = value; }
+        public virtual double Cost { get; set; }
+        public virtual double Extension { get; set; }
+    }
+}
