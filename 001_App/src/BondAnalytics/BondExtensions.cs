@@ -16,6 +16,7 @@ using Resources;
 
 namespace BondAnalytics
 {
+    using Records = App.Records; // the network records' Records.IRecord (named inside App.Network)
     public static class BondExtensions
     {
 
@@ -55,7 +56,7 @@ namespace BondAnalytics
             }
 
             // Only the first merged chain of the contact's own segments is compared.
-            CompositeCurve e = GeometryExtensions.MergeCloseChains(ShapeExtensions.CollectSelfSegment(b, true), 1e-6)[0];
+            CompositeCurve e = App.Geometry.GeometryExtensions.MergeCloseChains(ShapeExtensions.CollectSelfSegment(b, true), 1e-6)[0];
 
             foreach (var i in c)
             {
@@ -339,7 +340,7 @@ namespace BondAnalytics
                 // openings are found.
                 if (ShapeExtensions.GetSubPaths(i).Count > 0)
                 {
-                    List<CompositeCurve> cuves = GeometryExtensions.BuildRegions(ShapeExtensions.GetSubPaths(i), 1e-6);
+                    List<CompositeCurve> cuves = App.Geometry.GeometryExtensions.BuildRegions(ShapeExtensions.GetSubPaths(i), 1e-6);
                     List<Curve2> curveLoopOriginal = new List<Curve2>();
 
                     foreach (var k in cuves)

@@ -134,7 +134,7 @@ namespace BondAnalytics
             
             // Chains are merged from the unexpanded input curves, while nodes come from the
             // expanded segments in f.
-            List<CompositeCurve> h = GeometryExtensions.MergeCloseChains(b.ToList(), 1e-06);
+            List<CompositeCurve> h = App.Geometry.GeometryExtensions.MergeCloseChains(b.ToList(), 1e-06);
             if (h.Count == 0) { Logger.Error(StringTable.NoChainFound()); return null; }
             // An edge must form exactly one closed chain; zero or several chains give null.
             if (h.Count > 1) { Logger.Error(StringTable.MultipleChainsFound()); return null; }
@@ -148,7 +148,7 @@ namespace BondAnalytics
 
             List<Curve2> h = b.SelectMany(x => GeometryExtensions3.ExpandInstrument(x)).ToList();
 
-            List<CompositeCurve> i = GeometryExtensions.MergeCloseChains(b.ToList(), 1e-06);
+            List<CompositeCurve> i = App.Geometry.GeometryExtensions.MergeCloseChains(b.ToList(), 1e-06);
             if (i.Count == 0) { Logger.Error(StringTable.NoChainFormed()); return null; }
             if (i.Count > 1) { Logger.Error(StringTable.MultipleChainsFound()); return null; }
             if (GeometryExtensions3.IsClosedLoop(i[0], 1e-06))

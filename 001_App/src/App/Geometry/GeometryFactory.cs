@@ -668,7 +668,7 @@ namespace App.Geometry {
                 return new ToggleSample {Target = f, Priority = h*c.NextDouble(), Active = c.NextDouble()>=0.5};
             }
         }
-        public static ConstraintGroup DecomposeShape(Curve2 c, List<Curve2> d = null, double e = 1e-06) {
+        public static ConstraintGroup DecomposeShape(this Curve2 c, List<Curve2> d = null, double e = 1e-06) {
             Curve2 f;
             int g;
             Pose h;
@@ -916,7 +916,7 @@ namespace App.Geometry {
             }
             return new PointSequence(e);
         }
-        public static Polyline CreatePointChain(IEnumerable<Vector3D> c) {
+        public static Polyline CreatePointChain(this IEnumerable<Vector3D> c) {
             return new Polyline {Corners = c.ToList()};
         }
         public static Polyline CreatePointChainFromSegments(List<LineSegment> c) {

@@ -10,7 +10,7 @@ namespace App.Network
     /// <summary>
     /// Members and Links start empty; Extent starts null until assigned.
     /// </summary>
-    public class Group2 : EntityBase, Records.IRecord, IEntity, IRecord, IBandedNode<Node, Edge>, IStorable, IPersistable, IDescribable, IEditable
+    public partial class Group2 : EntityBase, Records.IRecord, IEntity, IRecord, IBandedNode<Node, Edge>, IStorable, IPersistable, IDescribable, IEditable
     {
         // ===================================================
         #region Group2

@@ -10,5 +10,8 @@ namespace App.Network
     Value2 = 2,
     Value3 = 3,
     Value4 = 4,
+    // Callers' names (not in the source): an unset mark is Default, also named None.
+    Default = Value0,
+    None = Value0,
   }
 }

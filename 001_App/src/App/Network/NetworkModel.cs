@@ -10,7 +10,7 @@ namespace App.Network
     /// Both lists start empty, not null, so a new model can be iterated at once; the edges
     /// presumably link nodes held here.
     /// </summary>
-    public class NetworkModel : EntityBase, Records.IRecord, IEntity, IRecord, IBandedNode<Node, Edge>, IStorable, IPersistable, IDescribable, IEditable
+    public partial class NetworkModel : EntityBase, Records.IRecord, IEntity, IRecord, IBandedNode<Node, Edge>, IStorable, IPersistable, IDescribable, IEditable
     {
         // ===================================================
         #region NetworkModel

@@ -29,7 +29,7 @@ namespace Measurement.Aggregation {
         /// have every statistic added field by field, so Mean, Variance and the other fields hold
         /// sums afterwards. For example, means of 2 and 3 give 5.
         /// </summary>
-        public static App.Graph2.Graph3 MergeGroups(System.Collections.Generic.IEnumerable<App.Graph2.Graph3> groups, App.Contracts3.QueryConfig config = null) {
+        public static App.Graph2.Graph3 MergeGroups(this System.Collections.Generic.IEnumerable<App.Graph2.Graph3> groups, App.Contracts3.QueryConfig config = null) {
             if (groups == null) {
                 Diagnostics.Logger.LogError(Resources.StringTable.GroupsNullError());
                 return null;
@@ -82,7 +82,7 @@ namespace Measurement.Aggregation {
         /// normalizes so the results add up to 1. For example, set weights 2 and 1 on single nodes
         /// A and B with node weight 1 give 2/3 for A and 1/3 for B.
         /// </summary>
-        public static App.Graph2.NodeSet WeightedAverage(System.Collections.Generic.IEnumerable<App.Graph2.NodeSet> sets, System.Collections.Generic.IEnumerable<double> weights, App.Contracts3.QueryConfig config = null) {
+        public static App.Graph2.NodeSet WeightedAverage(this System.Collections.Generic.IEnumerable<App.Graph2.NodeSet> sets, System.Collections.Generic.IEnumerable<double> weights, App.Contracts3.QueryConfig config = null) {
             if (sets == null) {
                 Diagnostics.Logger.LogError(Resources.StringTable.SetsNullError());
                 return null;

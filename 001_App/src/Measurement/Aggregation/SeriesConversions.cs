@@ -24,7 +24,7 @@ namespace Measurement.Aggregation
 {
     public static class SeriesConversions
     {
-        public static Graph3 AsTable(Series c)
+        public static Graph3 AsTable(this Series c)
         {
             if (c == null)
             {
@@ -130,7 +130,7 @@ namespace Measurement.Aggregation
         /// Weights are multiplied by scale without renormalising, so a set summing to 1 with scale
         /// 100 gives values summing to 100.
         /// </summary>
-        public static Series ToWeightings(NodeSet c, double scale)
+        public static Series ToWeightings(this NodeSet c, double scale)
         {
             if (c == null)
             {
