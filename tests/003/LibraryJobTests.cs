@@ -87,3 +87,40 @@ namespace Tests.Part003
         }
     }
 }
+
+namespace Tests.Part003
+{
+    /// <summary>Issue 6 job 6, graphs and path planning: 003's Factories/GraphExtensions and PathPlanning run through their part 001 twins.</summary>
+    public class Part003GraphAndPathTests
+    {
+        /// <summary>The search queue (003 Factories/GraphExtensions Push/Pop, 001 DataBuilders HeapPush/HeapPop) gives its entries smallest first.</summary>
+        [Fact]
+        public void SearchQueueGivesItsEntriesSmallestFirst()
+        {
+            var queue = new Analytics.Ranking<int>();
+            foreach (int entry in new[] { 5, 1, 4, 2, 3, 1 })
+                DataBuilders.GraphExtensions.HeapPush(queue, entry);
+            var popped = Enumerable.Range(0, 6).Select(_ => DataBuilders.GraphExtensions.HeapPop(queue)).ToArray();
+            Assert.Equal(new[] { 1, 1, 2, 3, 4, 5 }, popped);
+            Assert.Empty(queue.Entries);
+        }
+
+        /// <summary>Route candidates meet where their directions cross (003 PathPlanning IntersectSegments/ComputeLineIntersection, 001 Routing FindIntersection/SolveIntersectionPoint); parallel runs never meet.</summary>
+        [Fact]
+        public void RouteRunsMeetWhereTheirDirectionsCross()
+        {
+            var start = new Vector3D { X = 0, Y = 0, Z = 2 };
+            var other = new Vector3D { X = 5, Y = -5, Z = 0 };
+            var along = new Vector3 { X = 1 };
+            var up = new Vector3 { Y = 1 };
+
+            // In 3-D the runs meet only in one plane; the plan solution keeps the first run's height.
+            var met = Routing.GeometryExtensions.FindIntersection(new Vector3D { X = 0, Y = 0, Z = 0 }, other, along, up);
+            Assert.Equal(5, met.X, 6);
+            Assert.Equal(0, met.Y, 6);
+            var solved = Routing.GeometryExtensions.SolveIntersectionPoint(start, other, along, up);
+            Assert.Equal(new[] { 5.0, 0, 2 }, new[] { solved.X, solved.Y, solved.Z });
+            Assert.Null(Routing.GeometryExtensions.FindIntersection(start, other, along, new Vector3 { X = 2 }));
+        }
+    }
+}
