@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.Part003
 {
-    /// <summary>Issue 6 jobs 4 and 7 through the twins that parts 001 and 005 build (README Part 003).</summary>
+    /// <summary>Issue 6 jobs 4, 5 and 7 through the twins that parts 001 and 005 build (README Part 003).</summary>
     public class Part003TwinLibraryTests
     {
         public class Clearance : App.Contracts3.Command
@@ -50,6 +50,21 @@ namespace Tests.Part003
             var sheets = new Categories.ExcelConverter(stream).ReadRecords(new Models.SheetListRequest { NameFilter = "DUCT" });
 
             Assert.Equal(new[] { "Ducts", "Duct fittings" }, sheets.Cast<Models.WorksheetData>().Select(s => s.SheetName));
+        }
+
+        /// <summary>Job 5, API catalogue (003 FileRecords/ApiScanner.DiffMembers, built as 001 ObjectDiffing.DiffExtensions.DiffLists): the steps from the new member list back to the old one: an added member, a changed type, a move, a removed member.</summary>
+        [Fact]
+        public void MemberListDifferencesBecomeSteps()
+        {
+            App.Queries.ColumnSpec Column(string name, Type type) => new App.Queries.ColumnSpec { Description = name, TargetType = type };
+            var old = new List<App.Queries.ColumnSpec> { Column("A", typeof(int)), Column("B", typeof(string)), Column("C", typeof(double)) };
+            var now = new List<App.Queries.ColumnSpec> { Column("B", typeof(string)), Column("A", typeof(long)), Column("D", typeof(bool)) };
+
+            var steps = ObjectDiffing.DiffExtensions.DiffLists(old, now, false);
+
+            Assert.Equal(new[] { "HeaderRow D", "RangeSpec A", "CellRef A", "ColumnRef C" }, steps.Select(s => s.GetType().Name + " " + ((dynamic)s).Description));
+            Assert.Equal(0, ((App.Queries.CellRef)steps[2]).Position);
+            Assert.Equal(2, ((App.Queries.ColumnRef)steps[3]).Index);
         }
 
         /// <summary>Job 4, recent-error window (003 App/Dependencies/ErrorReporter, built as 001 App/Autocomplete/TraceReport): when a timed check ends, the warnings recorded since it began are shown in one window, which a cancel closes.</summary>
