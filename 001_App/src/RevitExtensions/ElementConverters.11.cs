@@ -16,6 +16,8 @@ using Curve = Autodesk.Revit.DB.Curve;
 using DataFormats = System.Windows.Forms.DataFormats;
 using File = System.IO.File;
 using Path = System.IO.Path;
+using Cells = App.Models3;
+using x175a18244065e7d5 = Model.Components;
 namespace RevitExtensions
 {
     public static partial class ElementConverters
@@ -35,17 +37,8 @@ namespace RevitExtensions
         public static Autodesk.Revit.DB.Element ResolveElement(this Model.Groups.DocumentInfo source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<System.Guid, List<long>> elementIds = null)
             => ResolveParameter(source, document, config, elementIds);
 
-        public static Autodesk.Revit.DB.Element ResolveElement(this x175a18244065e7d5.ComponentNode source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<System.Guid, List<long>> elementIds = null)
-            => CreateFamilyInstance(source, document, config, elementIds);
-
         public static Autodesk.Revit.DB.Element ResolveElement(this Model.Ports.GroupList source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<System.Guid, List<long>> elementIds = null)
             => CreateAssemblyInstance(source, document, config, elementIds);
-
-        /// <summary>
-        /// Shares the family-instance path with ComponentNode, so both produce placed components.
-        /// </summary>
-        public static Autodesk.Revit.DB.Element ResolveElement(this Reporting.Options.ReportOptions source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<System.Guid, List<long>> elementIds = null)
-            => CreateFamilyInstance(source, document, config, elementIds);
 
         /// <summary>
         /// Records of this type have no element mapping; the mismatch is logged against the
@@ -54,15 +47,6 @@ namespace RevitExtensions
         public static Autodesk.Revit.DB.Element ResolveElement(this Cells.DataRecord source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<Guid, List<long>> elementIds = null)
         {
             FamilyLoaderExtensions.LogItemTypeMismatch(source, typeof(Model.IPivotBinding));
-            return null;
-        }
-
-        /// <summary>
-        /// Logged as a mismatch against the binding-set type and never converted.
-        /// </summary>
-        public static Autodesk.Revit.DB.Element ResolveElement(this Cells.Catalog2 source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<Guid, List<long>> elementIds = null)
-        {
-            FamilyLoaderExtensions.LogItemTypeMismatch(source, typeof(Model.IBindingSet));
             return null;
         }
 

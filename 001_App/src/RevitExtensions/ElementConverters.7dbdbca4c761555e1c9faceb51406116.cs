@@ -6,6 +6,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Diagnostics;
 using Autodesk.Revit.DB.Analysis;
+using x175a18244065e7d5 = Model.Components;
+using x949649992c505442 = Model.Layout;
 
 namespace RevitExtensions
 {

@@ -8,7 +8,7 @@ using App.Curves;
 using App.Geometry;
 using App.Models3;
 using App.Quoting;
-using AngleUtils;
+using Mapping; // the using line named AngleUtils, declared nowhere (EnsureRoot, MetadataExtensions)
 using Annotations3;
 using Diagnostics;
 using DynamicBinding;

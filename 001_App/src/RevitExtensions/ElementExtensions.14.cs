@@ -8,6 +8,7 @@ using App.Curves;
 using App.Geometry;
 using App.Graph2;
 using App.Operations;
+using Mapping; // the using line named AngleUtils, declared nowhere (EnsureRoot, MetadataExtensions)
 using Diagnostics;
 using Geometry;
 using Loading;
@@ -245,5 +246,59 @@ namespace RevitExtensions
             return displayName;
         }
 
+        public static List<Vector3D> GetConnectors(this FamilyInstance column, ConfigRoot anglesAndLengths = null)
+        {
+            anglesAndLengths = ModelExtensions.EnsureRoot(anglesAndLengths);
+
+            if (column == null)
+            {
+                Logger.LogError(StringTable.NoColumnConnectorsMessage());
+                return null;
+            }
+
+            MEPModel mepModel = column.MEPModel;
+
+            if (mepModel == null)
+            {
+                Logger.LogError(StringTable.NoMepModelMessage());
+                return null;
+            }
+
+            ConnectorManager connectorManager = mepModel.ConnectorManager;
+
+            if (connectorManager == null)
+            {
+                Logger.LogError(StringTable.NoMepModelMessage());
+                return null;
+            }
+
+            ConnectorSet connectors = connectorManager.Connectors;
+
+            List<Connector> connectorList = connectors.Cast<Connector>().ToList();
+
+            return connectorList.Select(x => ElementConverters.XyzToPointData(x.Origin)).ToList();
+        }
+        public static LineSegment GetBoundingSegment(this Autodesk.Revit.DB.FamilyInstance door, ConfigRoot anglesAndLengths = null)
+        {
+            anglesAndLengths = ModelExtensions.EnsureRoot(anglesAndLengths);
+
+            BoundingBoxXYZ hostBox = door.get_BoundingBox(null);
+            // The segment runs vertically through the middle of the bounding box in plan, from the
+            // box bottom to the box top.
+            XYZ midPoint = (hostBox.Min + hostBox.Max) / 2;
+            Vector3D maxDot = ElementConverters.XyzToPointData(new XYZ(midPoint.X, midPoint.Y, hostBox.Max.Z));
+            Vector3D minDot = ElementConverters.XyzToPointData(new XYZ(midPoint.X, midPoint.Y, hostBox.Min.Z));
+
+            double heaadWidth = GetDoubleParameter(door, StringTable.HeadWidthName(), true);
+
+            // The top end is lowered by the head width only when that parameter can be read;
+            // otherwise the full height is kept and a warning is logged.
+            if (!double.IsNaN(heaadWidth))
+                maxDot.Z -= heaadWidth;
+            else
+                Logger.LogWarning(string.Format(StringTable.MissingHeadWidthFormat(), GetIntegerId(door.Id)));
+
+            return new LineSegment { First = minDot, Second = maxDot };
+        }
     }
 }

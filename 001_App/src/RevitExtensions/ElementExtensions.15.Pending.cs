@@ -11,6 +11,7 @@ using App.Records;
 using Diagnostics;
 using Geometry;
 using Options;
+using LineSegment = Geometry.LineSegment; // the host stand-in has a LineSegment too
 
 namespace RevitExtensions
 {
@@ -275,13 +276,5 @@ namespace RevitExtensions
             return loops;
         }
 
-        public static UnitCode? ToCategoryKind(this BuiltInCategory category) => category switch { BuiltInCategory.OST_Ceilings => (UnitCode?)UnitCode.Ceiling, BuiltInCategory.OST_Roofs => UnitCode.Roof,
-        BuiltInCategory.OST_Floors => UnitCode.Floor, BuiltInCategory.OST_Walls => UnitCode.Wall, _ => null, };
-
-        /// <summary>
-        /// A null category gives null, and so do categories other than ceilings, roofs, floors and
-        /// walls.
-        /// </summary>
-        public static UnitCode? ToCategoryKind(this Category category) => category == null ? null : ToCategoryKind((BuiltInCategory)(int)GetIntegerId(category.Id));
     }
 }

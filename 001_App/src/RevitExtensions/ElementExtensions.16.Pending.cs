@@ -25,51 +25,15 @@ using Options;
 using Model.Offsets;
 using BaseOptions = Preferences.BaseOptions;
 using Geometry.Spline;
+using Curve2 = Geometry.Curve2; // App.Curves holds a rate curve of that name
+using ObjectExtensions = App.Conditions.ObjectExtensions; // EvaluateCondition
 using Extensions;
+using ModelExtensions = Mapping.ModelExtensions; // Extensions holds another ModelExtensions (EnsureRoot is Mapping's)
 
 namespace RevitExtensions
 {
     public static partial class ElementExtensions
     {
-
-        public static bool Evaluate(this Element element, ResourceHolder filter, CodeB mode = CodeB.Code0, ConfigRoot root = null)
-        {
-            bool? result = ObjectExtensions.EvaluateCondition(element, filter.Resource);
-            // A null condition result counts as no match.
-            return result.GetValueOrDefault();
-        }
-
-        /// <summary>
-        /// Returns closed boundaries.
-        /// </summary>
-        /// <param name="spatialElement"></param>
-        /// <param name="root"></param>
-        /// <returns></returns>
-        public static List<CompositeCurve> GetRoomBoundaryLoops(this SpatialElement spatialElement, ConfigRoot root = null)
-        {
-            if (spatialElement == null) return null;
-
-            // Default boundary options are used. Each inner list becomes one loop, and null inner
-            // lists are skipped rather than producing empty loops.
-            IList<IList<BoundarySegment>> boundaryList = spatialElement.GetBoundarySegments(new Autodesk.Revit.DB.SpatialElementBoundaryOptions());
-            if (boundaryList == null) return null;
-
-            var listOfBoundaries = new List<CompositeCurve>();
-
-            foreach (IList<BoundarySegment> boundaries in boundaryList)
-            {
-                if (boundaries == null) continue;
-                List<Curve2> curveList = new List<Curve2>();
-
-                foreach (BoundarySegment boundary in boundaries)
-                {
-                    curveList.Add(ElementConverters.ToCurveData(boundary.GetCurve()));
-                }
-
-                listOfBoundaries.Add(GeometryFactory.CreateLoop(curveList));
-            }
-            return listOfBoundaries;
-        }
 
         public static CurveBand GetOrCreatePipeModel(this Pipe revitPipe, ConfigRoot root = null, Dictionary<string, List<IEntity>> cache = null)
         {

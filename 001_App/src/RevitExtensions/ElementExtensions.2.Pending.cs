@@ -9,6 +9,7 @@ using Diagnostics;
 using Options;
 using Mapping;
 using Extensions;
+using ModelExtensions = Mapping.ModelExtensions; // Extensions holds another ModelExtensions (EnsureRoot is Mapping's)
 using Resources;
 using Categorization;
 using Shared.Codes;

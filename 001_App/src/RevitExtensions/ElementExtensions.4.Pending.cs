@@ -3,7 +3,7 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.DB.Mechanical;
-using AngleUtils;
+using Mapping; // the using line named AngleUtils, declared nowhere (EnsureRoot, MetadataExtensions)
 using App.Curves;
 using Geometry.Spline;
 using System;

@@ -27,7 +27,7 @@ namespace RevitExtensions
         internal static void LogItemTypeMismatch(this ElementFilterItem item, Type expected) => ReportTypeMismatch(item, expected);
         internal static void LogTypeMismatch(this ElementFilterItem item, ElementType type) => ReportTypeIdMismatch(item, type);
         internal static void LogMissingElement(this Element element, ElementFilterItem item) => ReportMissingElement(element, item);
-        internal static void LogItemError(this ElementFilterItem item) => ReportNamedFailure(item);
+        internal static void LogItemError(this App.Contracts3.IEntity item) => ReportNamedFailure(item as ElementFilterItem); // 001 hands any record (EntityBase is an ElementFilterItem)
         internal static void LogItemMessageB(this ElementFilterItem item) => ReportNamedGuard(item);
         internal static void LogItemMessageC(this ElementFilterItem item) => ReportNamedNotice(item);
         internal static void LogNamedItem(this App.Contracts3.IEntity entity) => ReportUnexpectedType(entity);

@@ -19,34 +19,12 @@ using Geometry;
 using Model;
 using Options;
 using Shared.Codes;
+using LineSegment = Geometry.LineSegment; // the host stand-in has a LineSegment too
 
 namespace RevitExtensions
 {
     public static partial class ElementExtensions
     {
-		public static TripleHolder<XYZ, XYZ, double> GetClosestPointsBetweenCurves(this Curve curve, Curve other)
-		{
-			LineSegment firstLine = ElementConverters.ToCurveData(curve) as LineSegment;
-			LineSegment secondLine = ElementConverters.ToCurveData(other) as LineSegment;
-			if(firstLine != null && secondLine != null && GeometryExtensions3.CompareDirection(firstLine, secondLine, 1e-06) == 1)
-			{
-				PairHolder<Vector3D, Vector3D> points = GeometryExtensions.ClosestPoints(firstLine, secondLine, 1e-06);
-				XYZ firstPoint = ElementConverters.ToXyz(points.First);
-				XYZ secondPoint = ElementConverters.ToXyz(points.Second);
-				return new TripleHolder<XYZ, XYZ, double> { First = firstPoint, Second = secondPoint, Third = firstPoint.DistanceTo(secondPoint) };
-			}
-			IList<ClosestPointsPairBetweenTwoCurves> pairs = new List<ClosestPointsPairBetweenTwoCurves>();
-            try
-            {
-                curve.ComputeClosestPoints(other, true, true, false, out pairs);
-            }
-            catch
-            {
-                return null;
-            }
-			ClosestPointsPairBetweenTwoCurves pair = pairs.FirstOrDefault();
-			return new TripleHolder<XYZ, XYZ, double> { First = pair.XYZPointOnFirstCurve, Second = pair.XYZPointOnSecondCurve, Third = pair.Distance };
-		}
 
 		public static List<SeriesCollection> ToColoredMeshes(this Element element, Autodesk.Revit.DB.Options options, ConfigRoot config = null)
 		{

@@ -27,5 +27,16 @@ namespace App.Models4
     Value19 = 19,
     // Callers' names (not in the source): an unset code is Default.
     Default = Value0,
+    // ToCategoryKind's names in order of first use (the order is inferred, not in the source); the
+    // element converters name the same kinds in the plural, and Generic for the other categories.
+    Ceiling = Value1,
+    Roof = Value2,
+    Floor = Value3,
+    Wall = Value4,
+    Ceilings = Ceiling,
+    Roofs = Roof,
+    Floors = Floor,
+    Walls = Wall,
+    Generic = Value5,
   }
 }

@@ -316,4 +316,81 @@ public static partial class ElementExtensions
 	
 	
 	
+	public static bool IsVisibleInDiscipline( 
+		this Element ay,
+		ViewExportContext az)
+	{
+		// Architectural views and elements without a category are never counted as visible.
+		if (ay.Category == null || az.ActiveView.Discipline == ViewDiscipline.Architectural)
+		{
+			return false;
+		}
+
+		if (ay.Category.CategoryType 
+			!= CategoryType.Model)
+		{
+			return false;
+		}
+
+		ViewDiscipline ba = 
+			az.ActiveView.Discipline;
+
+		BuiltInCategory bb = 
+			(BuiltInCategory)(int)RevitElementExtensions.GetIntegerId(ay.Category.Id);
+
+		if (ba == ViewDiscipline.Structural)
+		{
+			if (CategoryPresets.ViewCategories.Contains(bb))
+			{
+				return true;
+			}
+
+			if (ay is Wall)
+			{
+				Parameter bh = ay.get_Parameter(
+					(BuiltInParameter)(-1001596));
+
+				return bh != null && bh.AsInteger() == 1;
+			}
+		}
+		else if (ba is ViewDiscipline.Mechanical
+			or ViewDiscipline.Electrical
+			or ViewDiscipline.Plumbing)
+		{
+			// The category list is built on first use and then reused for the mechanical,
+			// electrical and plumbing views.
+			if (categoryCache == null)
+			{
+				categoryCache = BuildDisciplineCategories();
+			}
+
+			return categoryCache.Contains(bb);
+		}
+
+		return false;
+	}
+	public static List<BuiltInCategory> 
+		BuildDisciplineCategories() 
+	{
+		var ay = RevitExtensions2.GetCategories(Bucket.Mechanical).ToList();
+		ay.AddRange(RevitExtensions2.GetCategories(Bucket.Electrical));
+		ay.AddRange(RevitExtensions2.GetCategories(Bucket.Piping));
+
+		HashSet<BuiltInCategory> az = RevitExtensions2.GetCategories(Bucket.Architecture);
+		HashSet<BuiltInCategory> ba = RevitExtensions2.GetCategories(Bucket.Structure);
+		HashSet<BuiltInCategory> bb = RevitExtensions2.GetCategories(Bucket.Coordination);
+
+		// The set removed is only the categories shared by all three of the architectural,
+		// structural and coordination buckets.
+		HashSet<BuiltInCategory> bc = 
+			ba.Intersect(az)
+			.Intersect(bb)
+			.ToHashSet();
+
+		ay = ay.Except(bc).ToList();
+
+		// The three buckets can list the same category more than once, so duplicates are removed
+		// at the end.
+		return ay.Distinct().ToList();
+	}
 }

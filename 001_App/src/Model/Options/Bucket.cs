@@ -12,5 +12,7 @@ namespace Model.Options
     Electrical = 3,
     Piping = 4,
     Infrastructure = 5,
+    // Named by BuildDisciplineCategories and by no discipline data (integrator decision 04:28).
+    Coordination = 6,
   }
 }
