@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.Electrical;
+using Geometry;
+using RevitExtensions;
+using Xunit;
+
+namespace Tests.Part001
+{
+    /// <summary>Records into MEP host elements through ElementConverters.ToElementOrReport (.11, Autodesk.Revit.DB.MEP.cs), and room boundary loops back.</summary>
+    public class Part001HostMepConversionTests
+    {
+        private const double Metre = 1 / 0.3048;
+
+        private static Vector3D P(double x, double y, double z) => new Vector3D { X = x, Y = y, Z = z };
+
+        [Fact]
+        public void A_simple_pipe_record_becomes_a_cable_tray_of_its_section_type_on_the_level_below_and_is_reused()
+        {
+            var document = new Document();
+            var ground = document.AddElement(new Level(document) { Elevation = 0 });
+            document.AddElement(new Level(document) { Elevation = 3 * Metre });
+            var trayType = document.AddElement(new CableTrayType(document) { Name = "Ladder 300", Category = new Category(BuiltInCategory.OST_CableTray, "Cable trays") });
+            var pipe = new Core.Models.SimplePipe { StartNode = P(0, 0, 2.5), EndNode = P(4, 0, 2.5), Elevation = 2.5, Section = new Geometry.Spline.CurveSample(null, null, 0.3, 0.1) { Name = "Ladder 300" } };
+            var cache = new Dictionary<System.Guid, List<long>>();
+
+            Element tray, again;
+            using (var transaction = new Transaction(document, "tray"))
+            {
+                transaction.Start();
+                tray = pipe.ToElementOrReport(document, null, cache);
+                again = pipe.ToElementOrReport(document, null, cache);
+                transaction.Commit();
+            }
+
+            var created = Assert.IsType<CableTray>(tray);
+            Assert.Equal(trayType.Id, created.GetTypeId());
+            Assert.Equal(ground.Id, created.LevelId);
+            Assert.True(((Line)((LocationCurve)created.Location).Curve).GetEndPoint(1).IsAlmostEqualTo(new XYZ(4 * Metre, 0, 2.5 * Metre)));
+            Assert.Same(tray, again);
+
+            // A section whose type the document lacks gives no tray; a record without an element mapping gives none either.
+            var unknown = new Core.Models.SimplePipe { StartNode = P(0, 0, 2.5), EndNode = P(4, 0, 2.5), Section = new Geometry.Spline.CurveSample(null, new Geometry.Spline.ControlFrame(null, null, null), 0.1, 0.05) { Name = "Wire mesh 100" } };
+            Assert.Null(unknown.ToElementOrReport(document));
+            Assert.Null(new App.Models3.DataRecord().ToElementOrReport(document));
+            Assert.Single(document.Elements.OfType<CableTray>());
+        }
+
+        [Fact]
+        public void A_rooms_boundary_segments_become_one_closed_loop_per_boundary()
+        {
+            var document = new Document();
+            var room = document.AddElement(new Room(document));
+            XYZ Corner(double x, double y) => new XYZ(x * Metre, y * Metre, 0);
+            var corners = new[] { Corner(0, 0), Corner(5, 0), Corner(5, 4), Corner(0, 4) };
+            room.Boundary.Add(Enumerable.Range(0, 4).Select(i => new BoundarySegment(Line.CreateBound(corners[i], corners[(i + 1) % 4]))).ToList<BoundarySegment>());
+
+            var loops = room.GetRoomBoundaryLoops();
+
+            var loop = Assert.Single(loops);
+            Assert.Equal(4, loop.Curves.Count);
+            Assert.Equal(20, App.Geometry.GeometryExtensions3.Area(loop), 6);
+        }
+    }
+}
