@@ -11,6 +11,7 @@ namespace Records
     /// </summary>
     public class ExtendedQuoteRecord : RecordBase, IViewSource, IProperties, IDescribable, IComparableRecord
     {
+        IBeam IViewSource.Template { get => Snapshot; set => Snapshot = value; }
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         string mLabel;
 

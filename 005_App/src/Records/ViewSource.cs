@@ -23,6 +23,7 @@ namespace Records
     public enum PriceMode
     {
         Value0, Value1, Value2, Value3, Value4,
+        Default = Value0,
     }
 
     /// <summary>

@@ -10,6 +10,12 @@ namespace App.Records;
 /// </summary>
 public class LogEntry : IStampRecord, IDescribable
 {
+    string IStampRecord.Label => Name;
+
+    StampKind IStampRecord.Kind => Status;
+
+    DateTime IStampRecord.Stamped => Timestamp;
+
     public virtual string Name { get; set; } = StringTable.GetEmptyText();
 
     public virtual StampKind Status { get; set; } = StampKind.Value0;

@@ -8,6 +8,7 @@ namespace App.Sections
 	/// </summary>
 	public class ItemRecord : IValued, IHasKey, IDescribable, IDescribed2
 	{
+		object IValued.Value => Payload;
 		/// <summary>
 		/// Text arguments default to "" and numeric ones to -1, so an omitted offset, size or tick
 		/// count reads as -1, which is not a valid value for those fields.

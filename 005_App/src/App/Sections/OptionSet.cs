@@ -7,6 +7,7 @@ namespace App.Sections
 	/// </summary>
 	public class OptionSet : RecordBase, ISectionHost, IHasKey, IDescribable
 	{
+		IList<SelectOption> ISectionHost.Sections => Options;
 		public virtual IList<SelectOption> Options
 		{
 			get

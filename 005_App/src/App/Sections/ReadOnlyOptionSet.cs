@@ -6,6 +6,7 @@ namespace App.Sections
 {
 	public class ReadOnlyOptionSet : RecordBase, ISectionHost, IHasKey, IDescribable, IDescribed2
 	{
+		IList<SelectOption> ISectionHost.Sections => ReadOnlyOptions;
 		/// <summary>
 		/// Copies the options with ToList, so later changes to the source do not show here; a null
 		/// source throws.
