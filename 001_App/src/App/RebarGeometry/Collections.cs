@@ -4,6 +4,8 @@ using System.Diagnostics;
 using Diagram.Model;
 using ElementTagExport;
 using Geometry;
+using ElementNode = Diagram.Model.ElementNode;
+using LineSegment = Geometry.LineSegment;
 
 namespace App.RebarGeometry
 {

@@ -12,7 +12,9 @@ using ElementTagExport;
 using Geometry;
 using RevitExtensions;
 using Routing;
+using GeometryExtensions = Routing.GeometryExtensions;
 using LineSegment = Geometry.LineSegment;
+using ElementNode = Autodesk.Revit.DB.ElementNode;
 
 namespace App.RebarGeometry
 {

@@ -118,11 +118,11 @@ public class PlanExportContext : IExportContext2D
 				// curves or faces alone have no name.
 				if (record.Name6 != null)
 				{
-					record.Name6 = Routing.PathExtensions.RemoveDuplicateChars(cleanupPattern.Replace(record.Name6, Resources.StringTable.Text010()));
+					record.Name6 = global::Routing.PathExtensions.RemoveDuplicateChars(cleanupPattern.Replace(record.Name6, Resources.StringTable.Text010()));
 				}
 				Diagram.Model.SharedKindI alignment = exportContext.Alignment;
-				List<Polyline> children = Routing.GeometryExtensions.DistinctPathsByAxis(record.Children, alignment, false);
-				List<Polyline> neighbors = Routing.GeometryExtensions.DistinctPathsByAxis(record.Neighbors, alignment, false);
+				List<Polyline> children = global::Routing.GeometryExtensions.DistinctPathsByAxis(record.Children, alignment, false);
+				List<Polyline> neighbors = global::Routing.GeometryExtensions.DistinctPathsByAxis(record.Neighbors, alignment, false);
 				// Chains are merged before the closed check so that open pieces joined end to end
 				// can still form a closed loop. Only closed loops survive, longest first, so index
 				// 0 is the largest outline.
@@ -149,7 +149,7 @@ public class PlanExportContext : IExportContext2D
 				}
 				Vector3D center = GeometryExtensions3.CenterOfBox(bounds);
 				record.Parent2 = GeometryExtensions2.ProjectPointOntoPlane(GeometryExtensions2.TransformPoint(center, rotation), exportContext.Left);
-				List<Vector3D> outline = Routing.GeometryExtensions.GetOutlinePoints(center, record.StartOffset, record.EndOffset, Vector3.UnitX, Vector3.UnitY, Vector3D.Zero);
+				List<Vector3D> outline = global::Routing.GeometryExtensions.GetOutlinePoints(center, record.StartOffset, record.EndOffset, Vector3.UnitX, Vector3.UnitY, Vector3D.Zero);
 				List<Vector3D> corners = outline.Select((Vector3D point) => GeometryExtensions2.ProjectPointOntoPlane(GeometryExtensions2.TransformPoint(point, rotation), exportContext.Left)).ToList();
 				record.Parent = GeometryExtensions2.CloseLoop(new Polyline
 				{
@@ -352,7 +352,7 @@ public class PlanExportContext : IExportContext2D
 		{
 			return RenderNodeAction.Skip;
 		}
-		currentBounds = Routing.PathExtensions.TransformSegment(ElementConverters.ToBoundingBoxData(currentElement.get_BoundingBox(view)), exportContext.Left);
+		currentBounds = global::Routing.PathExtensions.TransformSegment(ElementConverters.ToBoundingBoxData(currentElement.get_BoundingBox(view)), exportContext.Left);
 		double angle = GeometryExtensions3.PlaneRelativeAngle(Vector3.UnitX, exportContext.Header, Pose.Forward);
 		// Folds the view angle so it is never above pi/2, which treats upside-down text like its
 		// upright direction. For example, 2.5 rad becomes about -0.64 rad.
@@ -417,7 +417,7 @@ public class PlanExportContext : IExportContext2D
 		}
 		// Face points are scaled by the view scale first, and then mapped back through the inverse
 		// of the resolved rotation.
-		List<Vector3D> modelPoints = Routing.PathExtensions.SimplifyPolyline(curveLoop.SelectMany((Curve curve) => curve.Tessellate()).Select((XYZ point) => ElementConverters.XyzToPointData(point)).Select((Vector3D point) => point * (double)exportContext.Scale)
+		List<Vector3D> modelPoints = global::Routing.PathExtensions.SimplifyPolyline(curveLoop.SelectMany((Curve curve) => curve.Tessellate()).Select((XYZ point) => ElementConverters.XyzToPointData(point)).Select((Vector3D point) => point * (double)exportContext.Scale)
 			.ToList(), 1E-06);
 		ElementId id = currentElement.Id;
 		Matrix4x4 faceRotation = ResolveRotation(currentElement, out _);
@@ -543,7 +543,7 @@ public class PlanExportContext : IExportContext2D
 		Vector3 upDirection = GeometryExtensions2.Normalize(GeometryExtensions2.ProjectVectorOntoPlane(ElementConverters.ToVectorData(node.UpDirection), exportContext.Left));
 		// Parallel base and up directions give no usable text plane. The position is mapped into
 		// the header and footer frame, and those axes are used instead.
-		if (Routing.GeometryExtensions.IsParallel(baseDirection, upDirection, 1E-06))
+		if (global::Routing.GeometryExtensions.IsParallel(baseDirection, upDirection, 1E-06))
 		{
 			Frame2 frame = GeometryFactory.PlaneFromPoints(Vector3D.Zero, exportContext.Header, exportContext.Footer);
 			Transform transform = ElementConverters.ToTransform(GeometryFactory.FrameToMatrix(frame));

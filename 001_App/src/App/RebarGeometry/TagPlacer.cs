@@ -11,9 +11,12 @@ using Diagram.Model;
 using ElementTagExport;
 using Geometry;
 using Resources;
-using RevitUtilities;
+using RevitExtensions;
 using Routing;
+using GeometryExtensions = Routing.GeometryExtensions;
 using DiagramCurve = Diagram.Model.Curve2;
+using ElementNode = Diagram.Model.ElementNode;
+using ExportOptions = App.Settings.ExportOptions;
 
 namespace App.RebarGeometry
 {

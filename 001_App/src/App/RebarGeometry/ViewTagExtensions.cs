@@ -17,8 +17,11 @@ using Models2;
 using Resources;
 using RevitExtensions;
 using Routing;
+using GeometryExtensions = Routing.GeometryExtensions;
 using UnitConversions;
-using xd245eddba7837fb6;
+using ElementNode = Diagram.Model.ElementNode;
+using Element2 = Diagram.Model.Element2;
+using ExportOptions = App.Settings.ExportOptions;
 
 namespace App.RebarGeometry
 {

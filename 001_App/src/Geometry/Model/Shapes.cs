@@ -41,6 +41,9 @@ namespace Geometry
     {
         public virtual double[,] Elements { get; set; } = { { 1, 0, 0, 0 }, { 0, 1, 0, 0 }, { 0, 0, 1, 0 }, { 0, 0, 0, 1 } };
 
+        /// <summary>A new identity transform (each call gives its own instance).</summary>
+        public static Matrix4x4 Identity => new Matrix4x4();
+
         /// <summary>Matrix product: (a * b) applied to a point applies b first, then a.</summary>
         public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
         {

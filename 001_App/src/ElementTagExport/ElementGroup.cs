@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace ElementTagExport
+{
+    /// <summary>
+    /// Elements of one export step that share their settings (ChangeSets' Inputs/Outputs/…,
+    /// GroupByKey, ToGroupEntry). Written from its callers.
+    /// </summary>
+    public class ElementGroup
+    {
+        public List<Element> Elements { get; set; } = new List<Element>();
+
+        public App.Settings.SettingsBase Settings { get; set; }
+    }
+}
