@@ -63,5 +63,27 @@ namespace Tests.Part001
             tag.SetLeaderEnd(reference, new XYZ(8, -1, 0));
             AssertPoint(8, -1, tag.GetLeaderAnchorPoint(tag.TagHeadPosition, view));
         }
+
+        /// A tag is created in the view for a host element with its head where asked and the tag
+        /// type as its type; a tag type that is not a family symbol gives no tag.
+        [Fact]
+        public void IndependentTagIsCreatedInTheViewOnlyForAFamilySymbolTagType()
+        {
+            var (doc, view, wall) = Model();
+            var tagType = doc.AddElement(new FamilySymbol(doc) { Name = "Wall Tag" });
+            using (var transaction = new Transaction(doc, "tag"))
+            {
+                transaction.Start();
+                var tag = TagPlacer.CreateIndependentTag(wall, doc, view, tagType.Id, null, new XYZ(4, 2, 0));
+
+                Assert.NotNull(tag);
+                Assert.Equal(tagType.Id, tag.GetTypeId());
+                Assert.Equal(view.Id, tag.OwnerViewId);
+                Assert.Same(wall, tag.GetTaggedLocalElement());
+                AssertPoint(4, 2, tag.TagHeadPosition);
+                Assert.Null(TagPlacer.CreateIndependentTag(wall, doc, view, wall.Id, null, new XYZ(4, 2, 0)));
+                transaction.Commit();
+            }
+        }
     }
 }
