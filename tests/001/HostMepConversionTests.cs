@@ -63,5 +63,17 @@ namespace Tests.Part001
             Assert.Equal(4, loop.Curves.Count);
             Assert.Equal(20, App.Geometry.GeometryExtensions3.Area(loop), 6);
         }
+
+        [Fact]
+        public void An_openings_kind_follows_its_category_and_a_curtain_panel_without_a_clear_material_is_invalid()
+        {
+            var document = new Document();
+            App.Network.Grade Kind(BuiltInCategory category) => document.AddElement(new FamilyInstance(document) { Category = new Category(category, category.ToString()) }).GetOpeningKind();
+
+            Assert.Equal(App.Network.Grade.Glass, Kind(BuiltInCategory.OST_Windows));
+            Assert.Equal(App.Network.Grade.Frame, Kind(BuiltInCategory.OST_Doors));
+            Assert.Equal(App.Network.Grade.Invalid, Kind(BuiltInCategory.OST_CurtainWallPanels));
+            Assert.Equal(App.Network.Grade.Panel, Kind(BuiltInCategory.OST_GenericModel));
+        }
     }
 }

@@ -11,24 +11,6 @@ namespace RevitExtensions
     {
 
         /// <summary>
-        /// Windows count as glass. Curtain panels count as glass only when highly transparent, and
-        /// otherwise as Invalid. Doors are frames, and any other category is a panel.
-        /// </summary>
-        public static App.Network.Grade GetOpeningKind(this FamilyInstance curtainPanelFamilyInstance)
-        {
-            var cateId = (BuiltInCategory)(int)GetIntegerId(curtainPanelFamilyInstance.Category.Id);
-            if (cateId == BuiltInCategory.OST_Windows)
-                return App.Network.Grade.Glass;
-            else if (cateId == BuiltInCategory.OST_CurtainWallPanels)
-            {
-                if (IsHighlyTransparent(curtainPanelFamilyInstance)) return App.Network.Grade.Glass;
-                else return App.Network.Grade.Invalid;
-            }
-            else if (cateId == BuiltInCategory.OST_Doors) return App.Network.Grade.Frame;
-            else return App.Network.Grade.Panel;
-        }
-
-        /// <summary>
         /// A panel hosted in a wall takes the wall type's layers, keyed by the wall. An instance in
         /// the walls category uses its own type. Everything else falls back to a single layer from
         /// the largest face material.

@@ -37,6 +37,8 @@ namespace RevitExtensions
         // both classes have their own bases, so the label is handed on as a header block.
         internal static void LogDetailedItem(this Model.Ports.ExtendedLabel label) => ReportIdAndName(label == null ? null : new HeaderBlock { DisplayName = label.Name, Footnote = label.Footer });
         internal static void LogFamilyItemMessage(this FamilyElementSpec spec) => ReportSourceFailure(spec);
+        // 001's analytical-curve check hands its record (an entity: EntityBase is an ElementFilterItem); the log reads only the identifier.
+        internal static void LogFamilyItemMessage(this Model.IPivotBinding binding) => ReportSourceFailure(binding == null ? null : new FamilyElementSpec { Identifier = (binding as ElementFilterItem)?.Identifier });
         internal static void LogJpItemMessage(this Junction junction) => ReportJhFailure(junction);
         // 001's records (entities are the loader's ElementFilterItem) are handed to the junction and
         // lookup-name logs as the twin records those logs read (identifier; display name).
