@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
-using Components;
+using Model.Components; // ComponentNode
 using Diagnostics;
 using Geometry;
 using Mechanics;
 using Records4;
 using Resources;
-using Workspaces;
+using Model.Layout; // Workspace, ProjectItem, ProjectItemLink
 using App.Geometry;
 
 namespace Geometry3

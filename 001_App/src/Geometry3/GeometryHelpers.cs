@@ -4,7 +4,7 @@ using System.Linq;
 using Diagnostics;
 using Geometry;
 using Resources;
-using Workspaces;
+using Model.Layout; // Workspace, ProjectItem, ProjectItemLink
 using App.Geometry;
 
 namespace Geometry3

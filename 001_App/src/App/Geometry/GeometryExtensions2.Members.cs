@@ -46,6 +46,8 @@ namespace App.Geometry
         public static ParametricCurve Transform(this ParametricCurve curve, Matrix4x4 transform) => TransformBy(curve, transform);
         public static Polyline Transform(this Polyline polyline, Matrix4x4 transform) => TransformBy(polyline, transform);
         public static Curve2 Transform(this Curve2 curve, Matrix4x4 transform) => TransformItem(curve, transform);
+        public static Frame2 Move(this Frame2 frame, Matrix4x4 transform) => TransformBy(frame, transform);
+        public static Vector3D Move(this Vector3D point, Matrix4x4 transform) => TransformBy(point, transform);
         public static Frame2 Transform(this Frame2 frame, Vector3 offset) => x8fe147696fbf47f3(frame, offset);
         public static Vector3D Translate(this Vector3D point, Vector3 offset) => x8fe147696fbf47f3(point, offset);
         public static LineSegment Translate(this LineSegment segment, Vector3 offset) => x8fe147696fbf47f3(segment, offset);

@@ -278,6 +278,8 @@ namespace App.Geometry
 
         public static int[] ToIndexArray(this IndexRange range) => GetNodeIndices(range).ToArray();
 
+        public static IEnumerable<Curve2> ExpandComponent(this Curve2 curve) => ExpandInstrument(curve);
+
         /// <summary>The edges of one face of a mesh, the last corner joined back to the first.</summary>
         public static IEnumerable<LineSegment> ToEdges(this IndexRange range, PointIndexSet mesh)
         {

@@ -594,7 +594,7 @@ namespace Model.Components
 	/// Holds a node's info, priority and body frame; properties are virtual so derived types can
 	/// override them.
 	/// </summary>
-	public class ComponentNode : App.Contracts3.EntityBase, Records4.IComponent, Records4.IDescribable, App.Contracts3.IRecord
+	public partial class ComponentNode : App.Contracts3.EntityBase, Records4.IComponent, Records4.IDescribable, App.Contracts3.IRecord
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private App.Curves.INodeInfo nodeInfo = null;
