@@ -3,6 +3,7 @@ using System.Linq;
 using App.Network;
 using App.Operations;
 using BondAnalytics;
+using Measurement.Aggregation;
 using Geometry;
 using Xunit;
 
@@ -40,6 +41,20 @@ namespace Tests.Part001
             Assert.Null(GraphBuilder.BuildEdge(new List<Curve2> { Square(0, 0, 1), Square(5, 5, 1) }, (Models.ConvertedValue)null, null, ""));
             Assert.Null(GraphBuilder.CreateCluster(open));
             Assert.Null(new Edge { Priority = Grade.Unsupported }.ComputeBondYield());
+        }
+
+        [Fact]
+        public void WeightedAverageMergesNodesOfTheSameDataAndNormalises()
+        {
+            // The node sets of an assembly's parts are blended by weight; copies of one node merge.
+            App.Graph2.Node N(string name) => new App.Graph2.Node { Name = name };
+            App.Graph2.NodeSet Set(App.Graph2.Node node) => new App.Graph2.NodeSet(new[] { node }, new[] { 1d });
+            var sets = new List<App.Graph2.NodeSet> { Set(N("A")), Set(N("B")), Set(N("A")) };
+            App.Graph2.NodeSet blend = sets.WeightedAverage(new List<double> { 1, 1, 2 });
+            Assert.Equal(2, blend.Elements.Count);
+            Assert.Equal(0.75, blend.Weights[blend.Elements.ToList().FindIndex(node => node.Name == "A")], 9);
+            Assert.Equal(0.25, blend.Weights[blend.Elements.ToList().FindIndex(node => node.Name == "B")], 9);
+            Assert.Null(sets.WeightedAverage(new List<double> { 1 }));
         }
     }
 }

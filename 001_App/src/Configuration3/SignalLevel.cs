@@ -9,5 +9,9 @@ namespace Configuration3
     Value1 = 1,
     Value2 = 2,
     Value3 = 3,
+    // Callers' names in the free slots, in order of first use (the order is not in the source).
+    Average = Value1,
+    Max = Value2,
+    Min = Value3,
   }
 }

@@ -80,6 +80,9 @@ namespace Diagnostics
         /// <summary>The same hash as ComputeHash, taken of an entity.</summary>
         public static string GetSignature(IEntity entity, QueryConfig query, bool checkMembersBy) => ComputeHash(entity, query, checkMembersBy);
 
+        /// <summary>The same hash as ComputeHash: the merge key of a sample's or set's node.</summary>
+        public static string ComputeKey(IRecord record, QueryConfig query, bool checkMembersBy) => ComputeHash(record, query, checkMembersBy);
+
         static string ValueText(object value)
         {
             if (value == null) return "null";
