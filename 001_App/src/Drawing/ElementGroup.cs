@@ -48,7 +48,7 @@ namespace Drawing
     /// <summary>
     /// Connects a source axis set to a target curve. Both stay null until they are assigned.
     /// </summary>
-    public class ElementBinding2 : EntityBase, ITargeted, IEntity, IRecord, IStorable, IPersistable, IDescribable
+    public partial class ElementBinding2 : EntityBase, ITargeted, IEntity, IRecord, IStorable, IPersistable, IDescribable
     {
         public virtual AxisSet Source { get; set; } = null;
         public virtual Curve2 Target2 { get; set; } = null;

@@ -8,7 +8,7 @@ namespace Drawing
     /// <summary>
     /// Single drawn element. Bounds has no default and stays null until assigned.
     /// </summary>
-    public class ElementNode : EntityBase, IDimensioned, IEntity, IRecord
+    public partial class ElementNode : EntityBase, IDimensioned, IEntity, IRecord
     {
         public virtual StyleKind Style { get; set; }
         [SettingProfile05]

@@ -8,7 +8,7 @@ namespace Drawing
     /// <summary>
     /// Positioned annotation anchor. A new placement is hidden, unrotated and at scale 1.
     /// </summary>
-    public class Placement : EntityBase, IDimensioned, IEntity, IRecord
+    public partial class Placement : EntityBase, IDimensioned, IEntity, IRecord
     {
         public virtual AnchorKind Anchor { get; set; }
         [SettingProfile05]

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace DynamicBinding
+namespace Geometry4
 {
   // Moved unchanged from DynamicBindingHelpers.4.cs (left out of the build): the shear factor that
   // SectionCalculator.ComputeSectionProperties reads.

@@ -10,6 +10,7 @@ using Geometry.Sections;
 using Mechanics;
 using Resources;
 using Curve2 = Geometry.Curve2;
+using Geometry4;
 
 namespace DynamicBinding
 {

@@ -39,13 +39,18 @@ using Node = App.Graph2.Node;
 using Element2 = App.Graph2.Element2;
 using RateSet = App.Quoting.RateSet;
 using RangeRecord = Pricing.RangeRecord;
+using Series = App.Profiles2.Series;
+using FillStyle = App.Models3.FillStyle;
+using Placement = Drawing.Placement;
+using ShapeExtensions = Geometry.Sections.ShapeExtensions;
+using DynamicBinding;
 
 namespace Geometry4
 {
     /// <summary>
     /// Class that holds the functions that build the parts of an analysis model
     /// </summary>
-    public static class ModelFactory
+    public static partial class ModelFactory
     {
         #region Supports
 
@@ -478,63 +483,6 @@ namespace Geometry4
             };
         }
 
-        /// <summary>
-        /// Function that defines a new straight member
-        /// </summary>
-        /// <param name="line">Line defining the geometry of the member</param>
-        /// <param name="section">Section of the member</param>
-        /// <param name="orientation">Vector that determines the local rotation of the member</param>
-        /// <param name="support">End conditions of the member</param>
-        /// <param name="kind">Type of the member</param>
-        /// <param name="name">Name of the member</param>
-        /// <returns>A straight member</returns>
-        public static DataRecord CreateFrameMember(LineSegment line, IAnalysisMetrics section = null, Vector3 orientation = null,
-            App.Styling.Label2 support = null, FillKind kind = FillKind.Beam, string name = "")
-        {
-            // Returns null when the angle cannot be computed, for example with a null or zero
-            // orientation.
-            double rotation = ProfileExtensions.AngleBetween(orientation, line);
-
-            if (double.IsNaN(rotation)) return null;
-            else
-                return CreateFrameMember(line, section, rotation, support, kind, name);
-        }
-
-        /// <summary>
-        /// Function that defines a new curved member
-        /// </summary>
-        /// <param name="curve">Curve defining the geometry of the member</param>
-        /// <param name="section">Section of the member</param>
-        /// <param name="offset">Offset of the member</param>
-        /// <param name="name">Name of the member</param>
-        /// <returns>A curved member</returns>
-        public static RecordCollection CreateCurveMember(PointIndexSet curve, IEdgeReference section = null,
-            Vector3 offset = null, string name = null)
-        {
-            if (GeometryExtensions3.ReportIfNull(curve, StringTable.Text010(), StringTable.CachedString4126())) return null;
-
-            RecordCollection member = new RecordCollection();
-            member.Entries = curve.Positions.Select(p => (Route)p).ToList();
-            foreach (IndexRange range in curve.Ranges)
-            {
-                SampleBatch batch = new SampleBatch();
-                batch.Samples.Add(range.SourceIndex);
-                batch.Samples.Add(range.TargetIndex);
-                batch.Samples.Add(range.SourceOffset);
-                // Quad ranges carry a fourth index; other ranges store three.
-                if (GeometryExtensions3.IsQuad(range)) batch.Samples.Add(range.TargetOffset);
-                member.Lines.Add(batch);
-            }
-
-            if (section != null) member.Summary = section;
-            if (name != null) member.Description = name;
-
-            if (offset != null)
-                return ModelExtensions.OffsetGroup(member, offset);
-            else
-                return member;
-        }
-
         #endregion
 
         #region Nodes and Regions
@@ -611,18 +559,6 @@ namespace Geometry4
             };
         }
 
-        public static Track CreateSection(double width, double height, MarkerStyle style = null, Frame2 frame = null, double length = 0)
-        {
-            // The outline is built at the origin and moved only when a frame is supplied; the
-            // frame itself is not stored.
-            CompositeCurve outline = GeometryExtensions.MergeCloseChains(SectionFactory.CreateRoundedRectangle(height, width, 0).Edges.ToList<Curve2>(), 1e-06)[0];
-
-            if (frame == null) frame = new Frame2();
-            else GeometryExtensions2.TransformToInterval(outline, new Frame2(), frame);
-
-            return CreateSection(outline, (IEdgeReference)style, length);
-        }
-
         public static Catalog2 CreateRegion(List<RecordLink> outline, List<Group2> openings = null, IEdgeReference details = null, Vector3 offset = null, string name = "")
         {
             if (Cloner.ReportIfNullOrEmpty(outline, StringTable.Text010(), StringTable.CachedString4131()) ||
@@ -660,42 +596,6 @@ namespace Geometry4
                 .ToList();
 
             return CreateRegion(links, holes, details, offset, name);
-        }
-
-        public static List<Catalog2> CreateRegion(List<Curve2> curves, IEdgeReference details = null, Vector3 offset = null, string name = "", double tolerance = 1e-06)
-        {
-            if (Cloner.ReportIfNullOrEmpty(curves, StringTable.Text010(), StringTable.CachedString4131()) ||
-                curves.Any(x => GeometryExtensions3.ReportIfNull(x, StringTable.Text010(), StringTable.CachedString4131()))) return null;
-
-            List<Catalog2> regions = new List<Catalog2>();
-            List<List<Contact>> loops = curves
-                .Select(x => GeometryExtensions3.ExpandInstrument(x).Select<Curve2, Contact>(y => new RecordLink { Anchor = y }).ToList())
-                .ToList();
-            // Loops are grouped so the first loop of each group is the outer boundary and the rest
-            // are its holes.
-            List<List<List<Contact>>> groups = ProfileExtensions.GroupPeaks(loops, true, tolerance);
-
-            foreach (List<List<Contact>> group in groups)
-            {
-                Catalog2 region = new Catalog2();
-                region = BondOps.WithVertices((IBandedNode<RecordLink, Group2>)region, group[0]) as Catalog2;
-
-                List<Group2> holes = new List<Group2>();
-                foreach (List<Contact> loop in group.Skip(1))
-                {
-                    Group2 hole = BondOps.WithVertices((IEntryNode<RecordLink>)new Group2(), loop) as Group2;
-                    holes.Add(hole);
-                }
-
-                region.Children = holes;
-                region.Info = details;
-                region.Description = name;
-
-                if (offset != null) regions.Add(ModelExtensions.OffsetWindow(region, offset));
-                else regions.Add(region);
-            }
-
-            return regions;
         }
 
         public static Catalog2 CreateRegion(ConstraintGroup group, IEdgeReference details = null, Vector3 offset = null, string name = "", double tolerance = 1e-06)
@@ -740,80 +640,6 @@ namespace Geometry4
                 Primary = track,
                 Secondaries = segments
             };
-        }
-
-        public static Region CreateLoop(List<Plan> segments, double radius = 0, MarkerStyle style = null, double length = 0)
-        {
-            List<Vector3D> points = new List<Vector3D>();
-            foreach (Plan segment in segments)
-            {
-                points.Add(segment.Head.Source);
-            }
-
-            List<Vector3D> ordered = GeometryExtensions.OrderPoints(points, 1e-06);
-            // The first point is appended again to close the outline.
-            ordered.Add(ordered[0]);
-
-            CompositeCurve outline = (CompositeCurve)GeometryExtensions2.xb1a1e8e3cf7c522e(GeometryFactory.CreatePointChain(ordered), radius, (Vector3)null, false, 1e-06, 1e-06);
-            return CreateLoop(CreateSection(outline, (IEdgeReference)style, length), segments);
-        }
-
-        public static Profile CreateConnection(Sensor sensor, Track track, double offset, double width, double mass, double depth = 0)
-        {
-            if (DynamicBindingHelpers.Validate(sensor, StringTable.CachedString4134(), StringTable.Text010()) ||
-                DynamicBindingHelpers.Validate(track, StringTable.CachedString4134(), StringTable.Text010())) return null;
-
-            if (!DynamicBindingHelpers.AreCompatible(sensor, track)) return null;
-
-            return new Profile()
-            {
-                Sensor = sensor,
-                Reading = track,
-                Offset = offset,
-                Width = width,
-                Mass = mass,
-                Depth = depth
-            };
-        }
-
-        public static Profile CreateConnection(LineSegment line, double height, Vector3 direction, double thickness, double startOffset, double endOffset, MarkerStyle style, double width, double mass)
-        {
-            // Returns null when both ends are missing; a single missing end still continues.
-            if (GeometryExtensions3.ReportIfNull(line, StringTable.Text010(), StringTable.CachedString4134()) ||
-                (line.First == null && line.Second == null)) return null;
-            else if (!GeometryExtensions3.IsCoincident(line, GeometryFactory.CreatePlaneRay(line.First, Vector3.UnitZ), 1e-06))
-            {
-                Logger.Error(StringTable.CachedString4135());
-                return null;
-            }
-
-            CompositeCurve layerOutline = new CompositeCurve();
-            CompositeCurve sectionOutline = new CompositeCurve();
-            Vector3 normal = GeometryExtensions2.Normalize(direction);
-
-            // Each side is offset by half the thickness plus its own offset, on opposite sides of
-            // the line.
-            LineSegment left = GeometryExtensions2.OffsetSegment(line, normal * (startOffset + thickness / 2));
-            LineSegment right = GeometryExtensions2.SwapSegmentEnds(GeometryExtensions2.OffsetSegment(line, normal * (endOffset + thickness / 2) * -1));
-            sectionOutline.Curves = new List<Curve2>
-            {
-                left,
-                GeometryFactory.CreateSegment(left.Second, right.First),
-                right,
-                GeometryFactory.CreateSegment(right.Second, left.First)
-            };
-
-            // The layer is a vertical rectangle from the line up to the given height.
-            LineSegment top = GeometryExtensions2.SwapSegmentEnds(GeometryExtensions2.OffsetSegment(line, Vector3.UnitZ * height));
-            layerOutline.Curves = new List<Curve2>
-            {
-                line,
-                GeometryFactory.CreateSegment(line.Second, top.First),
-                top,
-                GeometryFactory.CreateSegment(top.Second, line.First)
-            };
-
-            return CreateConnection(CreateLayer(layerOutline, thickness, normal, null), CreateSection(sectionOutline, (IEdgeReference)style, 0), height, width, mass, 0);
         }
 
         public static Sensor CreateLayer(CompositeCurve outline, double radius, double angle, Vector3 direction, IAnalysisBase material = null)
@@ -1229,80 +1055,6 @@ namespace Geometry4
             };
         }
 
-        public static IDirected CreateElementFromType(LoadType type, Label2 label, List<double> values, string name, Direction direction, bool flag, string unit = "kN")
-        {
-            // Returns null without logging when the name is null or empty.
-            if (Cloner.ReportIfNullOrEmpty(values, StringTable.Text010(), StringTable.CachedString4148()) || string.IsNullOrEmpty(name)) return null;
-
-            // The unit is upper-cased before matching, so the comparison strings must be in upper
-            // case.
-            unit = unit.ToUpper();
-            // Throws NullReferenceException if unit is passed explicitly as null.
-            unit = unit.Replace(StringTable.Text001(), StringTable.Text010());
-
-            double factor;
-            if (unit == StringTable.CachedString3185() || unit == StringTable.CachedString4149() || unit == StringTable.CachedString4150())
-                factor = 1;
-            else if (unit == StringTable.CachedString4151() || unit == StringTable.CachedString4152() || unit == StringTable.CachedString4153())
-                factor = 1000;
-            else if (unit == StringTable.CachedString4154() || unit == StringTable.CachedString4155() || unit == StringTable.CachedString4156() || unit == StringTable.CachedString4157())
-                factor = 1;
-            else
-            {
-                Logger.Error(StringTable.CachedString4158());
-                return null;
-            }
-
-            Vector3 force = null;
-            Vector3 moment = null;
-
-            // Cannot be reached: the empty check above already returned null for an empty list.
-            if (values.Count < 1)
-            {
-                Logger.Error(StringTable.CachedString4159());
-                return null;
-            }
-
-            // Only the magnitude is scaled here; with fewer than three values the force stays
-            // null, and the load types that require it then log an error and return null.
-            double magnitude = values[0] * factor;
-            // The force uses the first three values and the moment the next three; a list of four
-            // or five values gives a force with no moment.
-            if (values.Count > 2) force = new Vector3 { X = values[0], Y = values[1], Z = values[2] } * factor;
-            if (values.Count > 5) moment = new Vector3 { X = values[3], Y = values[4], Z = values[5] } * factor;
-
-            switch (type)
-            {
-                case LoadType.Assignment:
-                    EntityList<EntityBase> entities = new EntityList<EntityBase>() { Description = name };
-                    return new Sequence() { Label = label, Origin13 = force, Children = entities, Description = name };
-                case LoadType.Area:
-                    EntityList<Route> areaNodes = new EntityList<Route>() { Description = name };
-                    return CreateAreaLoad(label, areaNodes, force, moment, direction, name);
-                case LoadType.Surface:
-                    EntityList<Route> surfaceNodes = new EntityList<Route>() { Description = name };
-                    return CreateSurfaceLoad(label, surfaceNodes, force, moment, direction, name);
-                case LoadType.Volume:
-                    EntityList<Route> volumeNodes = new EntityList<Route>() { Description = name };
-                    return CreateVolumeLoad(label, volumeNodes, force, moment, direction, name);
-                case LoadType.Line:
-                    EntityList<Route> lineNodes = new EntityList<Route>() { Description = name };
-                    return CreateLineLoad(label, lineNodes, force, moment, direction, name);
-                case LoadType.Distributed:
-                    EntityList<DataRecord> distributedMembers = new EntityList<DataRecord>() { Description = name };
-                    return CreateDistributedLoad(label, distributedMembers, force, moment, direction, flag, name);
-                case LoadType.Vector:
-                    EntityList<DataRecord> vectorMembers = new EntityList<DataRecord>() { Description = name };
-                    return new App.Profiles2.RangeRecord() { Label = label, Ratio = magnitude, Samples = vectorMembers, Mode = direction, IsLocked = flag, Description = name };
-                case LoadType.Group:
-                    EntityList<IFilled> targets = new EntityList<IFilled>() { Description = name };
-                    return new PointSetTwo() { Reference = label, Bounds = force, Entries = targets, Category = direction, IsVisible = flag, Description = name };
-            }
-
-            Logger.Error(StringTable.CachedString4160());
-            return null;
-        }
-
         public static Series CreateWeightedSum(string name, int rank, List<Label2> cases, List<double> factors, bool skipZero = true)
         {
             // Throws instead of logging, unlike the other factories in this class; null lists
@@ -1509,230 +1261,10 @@ namespace Geometry4
                 Secondary = new Vector3() { X = x2, Y = y2, Z = z2 }
             };
         }
-
         #endregion
-
         #region Analysis Models
-
-        public static PriceQuote CreateAnalysisModel(IAnalysisMetrics section, double rotation = 0, string name = "")
-        {
-            if (DynamicBindingHelpers.Validate(section, StringTable.Text010(), StringTable.CachedString4166())) return null;
-
-            INodeInfo shape = null;
-            // A section that is not an analysis record still yields a model, but with no shape.
-            if (section is IAnalysisRecord) shape = (section as IAnalysisRecord).Result;
-            else Logger.Warning(StringTable.CachedString4167());
-
-            Node material = null;
-            if (section.Baseline != null)
-            {
-                string materialName = section.Baseline.Name ?? StringTable.Text010();
-                material = ShapeFactory.CreateMaterial(materialName, new List<Element2> { (Element2)section.Baseline }, double.NaN, (Configuration3.ParameterSet)null);
-            }
-            else
-            {
-                Logger.Warning(StringTable.CachedString4168());
-            }
-
-            // An empty name falls back to the section's own name.
-            name = string.IsNullOrEmpty(name) ? section.Name : name;
-            return ShapeFactory.CreateSection(shape, material, rotation, name);
-        }
-
-        public static OrderRecord CreateSurfaceModel(Catalog2 region)
-        {
-            if (DynamicBindingHelpers.Validate(region, StringTable.Text010(), StringTable.CachedString4169())) return null;
-
-            IEdgeReference details = region.Info;
-            EntryList boundary = null;
-            if (details == null) Logger.Warning(StringTable.CachedString4170());
-            else boundary = DynamicBindingHelpers.ToBoundary(region.Info);
-
-            CompositeCurve outline = GeometryFactory.CreateLoop(region.Entries.Select(x => x.Anchor));
-            List<CompositeCurve> openings = region.Children
-                .Select(x => GeometryFactory.CreateLoop(x.Items.Select(y => y.Anchor)))
-                .ToList();
-
-            OrderRecord surface = ShapeFactory.CreateSurface(boundary, (Curve2)outline, openings);
-            string name = region.Description ?? StringTable.Text010();
-            surface.Description = name;
-
-            // The region is still built; grouping or scale attributes only raise a warning.
-            if (Cloner.FindAttribute<ElementGroup>(region, null) != null || Cloner.FindAttribute<ScalarFactors>(region.Info, null) != null)
-            {
-                Logger.Warning(StringTable.CachedString4171());
-            }
-
-            return surface;
-        }
-
-        public static IPivotBinding CreateMemberModel(DataRecord member, FillRole role = FillRole.Auto)
-        {
-            if (DynamicBindingHelpers.Validate(member, StringTable.Text010(), StringTable.CachedString4172())) return null;
-
-            IAnalysisMetrics section = member.Schedule;
-            PriceQuote model = null;
-            if (section == null) Logger.Warning(StringTable.CachedString4173());
-            else model = CreateAnalysisModel(member.Schedule, member.Weight, StringTable.Text010());
-
-            LineSegment line = DynamicBindingHelpers.GetEndpointPair(member);
-            string name = member.Description ?? StringTable.Text010();
-
-            IPivotBinding element;
-            switch (role)
-            {
-                case FillRole.Bar:
-                    element = ShapeFactory.CreateBar((Curve2)line, (AbstractTypeRule)model, name);
-                    break;
-                case FillRole.Cable:
-                    element = ShapeFactory.CreateCable(line, model, name);
-                    break;
-                case FillRole.Column:
-                    element = ShapeFactory.CreateColumn(line, model, name);
-                    break;
-                case FillRole.Tie:
-                    element = ShapeFactory.CreateTie(line, model, name);
-                    break;
-                case FillRole.Beam:
-                default:
-                    element = ShapeFactory.CreateBeam(line, model, name);
-                    break;
-            }
-
-            // Loads are attached only when at least one entry is built; an empty list adds no
-            // group.
-            if (DynamicBindingHelpers.HasLoads(member))
-            {
-                List<IShaped> loads = DynamicBindingHelpers.BuildLoadEntries(member);
-                if (loads.Count != 0)
-                {
-                    element.Origin.Add(new PositionGroup() { Holdings = loads });
-                }
-            }
-
-            return element;
-        }
-
-        public static IBindingSet CreateModelForRegion(Catalog2 region, FillStyle style = FillStyle.Auto)
-        {
-            if (DynamicBindingHelpers.Validate(region, StringTable.Text010(), StringTable.GetCachedText765())) return null;
-
-            // An explicit style wins; Auto reads a style from the region details when one is
-            // stored there and otherwise falls back to the orientation test below.
-            if (style == FillStyle.Auto)
-            {
-                IEdgeReference details = region.Info;
-                object value = details == null ? null : Cloner.GetPropertyValue(details, StringTable.CachedString4174());
-                if (value is FillStyle)
-                {
-                    style = (FillStyle)value;
-                }
-            }
-
-            switch (style)
-            {
-                case FillStyle.Wall:
-                    return CreateShellModel(region);
-                case FillStyle.Slab:
-                case FillStyle.Plate:
-                case FillStyle.Membrane:
-                    return CreateSurfaceModel(region);
-            }
-
-            // A region whose direction is within 1e-6 of vertical, by dot product with Z, becomes
-            // a surface model, and one within 1e-6 of horizontal becomes a shell. Anything
-            // between, for example a 45 degree tilt with a dot product of about 0.707, is
-            // rejected.
-            double alignment = GeometryExtensions3.Dot(ShapeExtensions.GetDirection(region), Vector3.UnitZ);
-            if (1 - Math.Abs(alignment) <= 1e-06) return CreateSurfaceModel(region);
-            else if (Math.Abs(alignment) <= 1e-06) return CreateShellModel(region);
-            else
-            {
-                Logger.Error(StringTable.CachedString4175());
-                return null;
-            }
-        }
-
-        public static PaymentRecord CreateShellModel(Catalog2 region)
-        {
-            if (DynamicBindingHelpers.Validate(region, StringTable.Text010(), StringTable.CachedString1487())) return null;
-
-            IEdgeReference details = region.Info;
-            EntryList boundary = null;
-            if (details == null) Logger.Warning(StringTable.CachedString4170());
-            else boundary = DynamicBindingHelpers.ToBoundary(region.Info);
-
-            CompositeCurve outline = GeometryFactory.CreateLoop(region.Entries.Select(x => x.Anchor));
-            List<CompositeCurve> openings = region.Children
-                .Select(x => GeometryFactory.CreateLoop(x.Items.Select(y => y.Anchor)))
-                .ToList();
-
-            PaymentRecord shell = ShapeFactory.CreateShell((ConvertedValue)boundary, (Curve2)outline, openings);
-            string name = region.Description ?? StringTable.Text010();
-            shell.Description = name;
-
-            if (Cloner.FindAttribute<ElementGroup>(region, null) != null || Cloner.FindAttribute<ScalarFactors>(region.Info, null) != null)
-            {
-                Logger.Warning(StringTable.CachedString4171());
-            }
-
-            return shell;
-        }
-
         #endregion
-
         #region Reinforcement
-
-        public static ElementNode CreateCircularCrossSection(double barDiameter, double area, double spacing, double start = 0, double end = 1, IAnalysisBase material = null)
-        {
-            // The area floor is the square of the length tolerance, so area uses the same scale as
-            // the diameter and spacing checks.
-            if (barDiameter < 1e-06 || area < Math.Pow(1e-06, 2) || spacing < 1e-06)
-            {
-                Logger.Error(StringTable.CachedString4176());
-                return null;
-            }
-
-            // Bar count is the required area divided by one bar's area, rounded up so the provided
-            // area never falls short. Example: area 1000 with a 20 diameter bar (about 314.16
-            // each) gives 3.18, so 4 bars.
-            int count = (int)Math.Ceiling(area / (barDiameter * barDiameter * Math.PI / 4));
-            return CreateLayeredCrossSection(barDiameter, count, spacing, spacing, Vector3.UnitX, 0, App.Portfolio.Region.Filled, start, end, material);
-        }
-
-        public static ElementNode CreateGeneralCrossSection(double barDiameter, int count, Vector3 direction = null, double angle = 0, App.Portfolio.Region region = App.Portfolio.Region.Filled,
-            double start = 0, double end = 1, IAnalysisBase material = null)
-        {
-            if (barDiameter < 1e-06 || count <= 0)
-            {
-                Logger.Error(StringTable.CachedString4177());
-                return null;
-            }
-
-            return CreateSectionFromShape(SectionFactory.CreateRadialPattern(count, direction, angle, region), barDiameter, start, end, material);
-        }
-
-        public static ElementNode CreateSectionFromShape(IPositionSource shape, double barDiameter, double start = 0, double end = 1, IAnalysisBase material = null)
-        {
-            if (ShapeExtensions.CheckNullJq(shape, StringTable.Text010(), StringTable.CachedString4178())) return null;
-            else if (barDiameter < 1e-06)
-            {
-                Logger.Error(StringTable.CachedString4179());
-                return null;
-            }
-
-            // Start and end are clamped to 0..1 and swapped if reversed, each correction logged as
-            // a warning rather than rejected.
-            ClampRange(ref start, ref end);
-            return new ElementNode()
-            {
-                Style = shape,
-                Opacity = barDiameter,
-                Bounds = material ?? DynamicBindingHelpers.ResolveFormatProvider(CoreRole.Role4),
-                OffsetX = start,
-                ScaleX = end
-            };
-        }
 
         private static void ClampRange(ref double start, ref double end)
         {
@@ -1769,65 +1301,6 @@ namespace Geometry4
             }
         }
 
-        public static ElementNode CreateLayeredCrossSection(double barDiameter, int count, double spacingX, double spacingY, Vector3 direction = null, double angle = 0,
-            App.Portfolio.Region region = App.Portfolio.Region.Filled, double start = 0, double end = 1, IAnalysisBase material = null)
-        {
-            if (barDiameter < 1e-06 || count <= 0 || spacingX < 1e-06 || spacingY < 1e-06)
-            {
-                Logger.Error(StringTable.CachedString4185());
-                return null;
-            }
-
-            // Grid pitch is clear spacing plus one bar diameter, so the spacing arguments are
-            // taken as the gap between bar faces.
-            return CreateSectionFromShape(SectionFactory.CreateGridWithSpacing(count, spacingX + barDiameter, spacingY + barDiameter, direction, angle, region), barDiameter, start, end, material);
-        }
-
-        public static ElementNode CreateCrossSectionFromCount(double barDiameter, int count, bool enabled = false, double start = 0, double end = 1, IAnalysisBase material = null)
-        {
-            if (barDiameter < 1e-06 || count <= 0)
-            {
-                Logger.Error(StringTable.CachedString4177());
-                return null;
-            }
-
-            return CreateSectionFromShape(new Toggle() { Count = count, Enabled = enabled }, barDiameter, start, end, material);
-        }
-
-        public static ElementNode CreateTubularSection(double barDiameter, double area, double spacing, double start = 0, double end = 1, IAnalysisBase material = null)
-        {
-            if (barDiameter < 1e-06 || area < Math.Pow(1e-06, 2) || spacing < 1e-06)
-            {
-                Logger.Error(StringTable.CachedString4176());
-                return null;
-            }
-
-            int count = (int)Math.Ceiling(area / (barDiameter * barDiameter * Math.PI / 4));
-            return CreateLayeredCrossSection(barDiameter, count, spacing, spacing, Vector3.UnitX, 0, App.Portfolio.Region.Ring, start, end, material);
-        }
-
-        public static Placement CreateRectangularCrossSection(IPositionArray shape, double width, double height, bool visible = true, double start = 0, double end = 1, IAnalysisBase material = null)
-        {
-            if (ShapeExtensions.CheckNullJQ(shape, StringTable.Text010(), StringTable.CachedString4186())) return null;
-            else if (width < 1e-06 || height < 1e-06)
-            {
-                Logger.Error(StringTable.CachedString4187());
-                return null;
-            }
-
-            ClampRange(ref start, ref end);
-            return new Placement()
-            {
-                Anchor = shape,
-                X = width,
-                Y = height,
-                Visible = visible,
-                Region = material ?? DynamicBindingHelpers.ResolveFormatProvider(CoreRole.Role4),
-                Rotation = start,
-                Scale9 = end
-            };
-        }
-
         #endregion
 
         #region Options
@@ -1857,66 +1330,6 @@ namespace Geometry4
             };
         }
 
-        public static ITagCollections CreateOptionsForType(Type type, IEnumerable<object> tagsA = null, IEnumerable<object> tagsB = null, int depth = 5)
-        {
-            ITagCollections options = null;
-            if (typeof(OrderedRecord2).IsAssignableFrom(type))
-            {
-                Spacing spacing = Spacing.Small;
-                if (type == typeof(SpanRecord)) spacing = Spacing.Small;
-                else if (type == typeof(RangeRecordA)) spacing = Spacing.Medium;
-                else if (type == typeof(ScoredRecord)) spacing = Spacing.Large;
-                else if (type == typeof(WideRecord)) spacing = Spacing.XLarge;
-                else if (type == typeof(RangeRecordB)) spacing = Spacing.Auto;
-                else if (type == typeof(GapRecord)) spacing = Spacing.Compact;
-                else Logger.Warning(StringTable.CachedString4188() + spacing.ToString());
-
-                options = new RenderSettings() { Depth = depth, Layout = Orientation.Horizontal, Kind = spacing };
-            }
-            else if (typeof(App.Ranges.Node).IsAssignableFrom(type) || typeof(OrderedRecord).IsAssignableFrom(type))
-            {
-                ShapeRole role = ShapeRole.Role0;
-                if (type == typeof(DetailedRecord2)) role = ShapeRole.Role0;
-                else if (type == typeof(RangedNode)) role = ShapeRole.Role1;
-                else if (type == typeof(WeightedNode)) role = ShapeRole.Role3;
-                else if (type == typeof(TimedRecord)) role = ShapeRole.Role2;
-                else if (type == typeof(CalibratedRecord)) role = ShapeRole.Role4;
-                else Logger.Warning(StringTable.CachedString4188() + role.ToString());
-
-                options = new ShapeOptions() { Shape = role };
-            }
-            else if (typeof(SortableRecord).IsAssignableFrom(type))
-            {
-                Sizing sizing = Sizing.Fill;
-                if (type == typeof(PairedRecord)) sizing = Sizing.Fill;
-                else if (type == typeof(MetricsRecord)) sizing = Sizing.Fit;
-                else Logger.Warning(StringTable.CachedString4188() + sizing.ToString());
-
-                options = new StyleOptions() { Mode = sizing };
-            }
-            else if (typeof(BaseNode).IsAssignableFrom(type))
-            {
-                Anchor anchor = Anchor.Left;
-                if (type == typeof(ScaledNode)) anchor = Anchor.Left;
-                else if (type == typeof(ExtentNode)) anchor = Anchor.Right;
-                else if (type == typeof(MeasuredNode)) anchor = Anchor.Bottom;
-                else if (type == typeof(SampleStats)) anchor = Anchor.Top;
-                else if (type == typeof(PointNode)) anchor = Anchor.Center;
-                else if (type == typeof(PairedNode)) anchor = Anchor.Start;
-                else Logger.Warning(StringTable.CachedString4188() + anchor.ToString());
-
-                options = new TextOptions() { Alignment = anchor };
-            }
-            else
-            {
-                return null;
-            }
-
-            if (tagsA != null) options.TagsA = tagsA.ToList();
-            if (tagsB != null) options.TagsB = tagsB.ToList();
-            return options;
-        }
-
         public static ShapeOptions CreateFieldOptions(ShapeRole role = ShapeRole.Role0, ShapeKind kind = ShapeKind.Shape0, ShapeSide side = ShapeSide.Side4, double weight = 0,
             AxisSet geometry = null, List<object> points = null, List<string> keys = null, List<object> hints = null)
         {
@@ -1944,109 +1357,8 @@ namespace Geometry4
                 Spans = spans ?? new List<object>()
             };
         }
-
         #endregion
-
         #region Sections
-
-        public static Sensitivities CreateProfileSection(INodeInfo shape, Annotation material = null, string name = "")
-        {
-            if (ShapeExtensions.CheckNullSection(shape, StringTable.Text010(), StringTable.CachedString4189())) return null;
-
-            TripleHolder<string, INodeInfo, Dictionary<string, double>> prepared = PrepareSection(name, shape);
-            name = prepared.First;
-            shape = prepared.Second;
-            Dictionary<string, double> properties = prepared.Third;
-
-            Sensitivities section = new Sensitivities(shape,
-                properties[StringTable.CachedString2010()], properties[StringTable.CachedString4076()], properties[StringTable.CachedString4077()],
-                properties[StringTable.CachedString4190()], properties[StringTable.CachedString4072()], properties[StringTable.CachedString4073()],
-                properties[StringTable.CachedString4191()], properties[StringTable.CachedString4083()], properties[StringTable.CachedString4082()],
-                properties[StringTable.CachedString4074()], properties[StringTable.CachedString4075()], properties[StringTable.CachedString4068()],
-                properties[StringTable.CachedString4069()], properties[StringTable.CachedString4080()], properties[StringTable.CachedString4081()],
-                properties[StringTable.CachedString4078()], properties[StringTable.CachedString4079()], properties[StringTable.CachedString4084()],
-                properties[StringTable.CachedString4085()]);
-
-            return ApplyMaterial(section, name, material, CoreRole.Role0);
-        }
-
-        public static GreeksSnapshot CreateCompositeSection(StyledShape shape, ILoadRange range, double offset = 0, string name = "")
-        {
-            StepBandSet band = shape.Outline as StepBandSet;
-            if (band == null)
-            {
-                Logger.Error(StringTable.CachedString4192());
-                return null;
-            }
-
-            band = MergeMetadata(band, shape);
-            double width = GetWidth(range);
-            double top = GetTopOffset(range);
-            // Depth is half the width plus the top offset plus the band floor, less the inner
-            // offset and the caller's offset. Example: width 200, top 10, floor 5, inner 0, offset
-            // 0 gives 100 + 10 + 5 = 115.
-            double depth = width / 2 + top + band.Floor - GetInnerOffset(range) - offset;
-
-            App.Curves.Curve2 composite = SectionFactory.CreateLippedChannel(depth, width + top, band.Ceiling, band.Start, band.End, band.Step, band.Tolerance);
-            if (composite == null) return null;
-
-            StepBandSet box = SectionFactory.CreateBoxTube(depth, band.Ceiling, band.Start, band.End, band.Step, band.Tolerance);
-            return BuildCompositeSection(composite, box, range, band, shape.Transform as ShapeSummary, name);
-        }
-
-        public static GreeksSnapshot CreateCompositeSection(StyledShape shape, double depth, ILoadRange range, string name = "")
-        {
-            StepBandSet band = shape.Outline as StepBandSet;
-            if (band == null)
-            {
-                Logger.Error(StringTable.CachedString4192());
-                return null;
-            }
-
-            band = MergeMetadata(band, shape);
-            double width = GetWidth(range);
-            // This overload takes depth as given; unlike the other overload it does not subtract
-            // an inner offset or the caller's offset.
-            double top = GetTopOffset(range);
-
-            App.Curves.Curve2 composite = SectionFactory.CreateLippedChannel(depth, width + top, band.Ceiling, band.Start, band.End, band.Step, band.Tolerance);
-            if (composite == null) return null;
-
-            StepBandSet box = SectionFactory.CreateBoxTube(depth, band.Ceiling, band.Start, band.End, band.Step, band.Tolerance);
-            return BuildCompositeSection(composite, box, range, band, shape.Transform as ShapeSummary, name);
-        }
-
-        private static GreeksSnapshot BuildCompositeSection(App.Curves.Curve2 composite, StepBandSet box, ILoadRange range, StepBandSet band, ShapeSummary material, string name = "")
-        {
-            Dictionary<string, double> properties = SectionCalculator.ComputeDirectionalMetrics(composite.Levels.ToList<Curve2>(), 1e-09, false);
-            Dictionary<string, double> boxProperties = SectionCalculator.ComputeDirectionalMetrics(box.Points.ToList<Curve2>(), 1e-09, false);
-
-            properties[StringTable.CachedString4190()] = DynamicBindingHelpers.GetSectionFactor(composite);
-            properties[StringTable.CachedString4191()] = DynamicBindingHelpers.GetSectionValue(composite);
-            // Overwrites the computed entry with a value built from the composite's own rates, so
-            // the calculator's value for this key is discarded.
-            properties[StringTable.CachedString4085()] = composite.RateE * (composite.RateA - composite.RateB - 2 * composite.RateF);
-            properties[StringTable.CachedString4084()] = 2 * composite.RateD * composite.RateF;
-
-            double minLoad = range.MinLoad;
-            double maxLoad = range.MaxLoad;
-            // Blends the box value and the composite value by the load ratio. When minLoad equals
-            // maxLoad this reduces to the box value; a minLoad of zero divides by zero and yields
-            // an infinite or NaN property.
-            properties[StringTable.CachedString4072()] = (maxLoad * boxProperties[StringTable.CachedString4072()] + (minLoad - maxLoad) * properties[StringTable.CachedString4072()]) / minLoad;
-            properties[StringTable.CachedString4076()] = (maxLoad * boxProperties[StringTable.CachedString4076()] + (minLoad - maxLoad) * properties[StringTable.CachedString4076()]) / minLoad;
-
-            GreeksSnapshot section = new GreeksSnapshot(composite, box, range, band,
-                properties[StringTable.CachedString2010()], properties[StringTable.CachedString4076()], properties[StringTable.CachedString4077()],
-                properties[StringTable.CachedString4190()], properties[StringTable.CachedString4072()], properties[StringTable.CachedString4073()],
-                properties[StringTable.CachedString4191()], properties[StringTable.CachedString4083()], properties[StringTable.CachedString4082()],
-                properties[StringTable.CachedString4074()], properties[StringTable.CachedString4075()], properties[StringTable.CachedString4068()],
-                properties[StringTable.CachedString4069()], properties[StringTable.CachedString4080()], properties[StringTable.CachedString4081()],
-                properties[StringTable.CachedString4078()], properties[StringTable.CachedString4079()], properties[StringTable.CachedString4084()],
-                properties[StringTable.CachedString4085()]);
-
-            return ApplyMaterial(section, name, material, CoreRole.Role1);
-        }
 
         private static StepBandSet MergeMetadata(this StepBandSet band, StyledShape shape)
         {
@@ -2136,118 +1448,6 @@ namespace Geometry4
             return 0;
         }
 
-        public static ParameterSet CreateDiscreteSectionFromValue(double diameter, ScoreRecord material = null, string name = "", GroupNode group = null)
-        {
-            return CreateDiscreteSection(SectionFactory.CreateRoundBar(diameter), material, name, group);
-        }
-
-        public static ParameterSet CreateDiscreteSectionFromPoints(List<Curve2> curves, ScoreRecord material = null, string name = "", GroupNode group = null)
-        {
-            if (curves.Count != 0 && !curves.Any(x => GeometryExtensions3.ReportIfNull(x, StringTable.Text010(), StringTable.CachedString5014())))
-                return CreateDiscreteSection(SectionFactory.AnalyzeProfile(curves, true), material, name, group);
-            else
-                return null;
-        }
-
-        public static ParameterSet CreateDiscreteSectionFromRange(double width, double height, ScoreRecord material = null, string name = "", GroupNode group = null)
-        {
-            return CreateDiscreteSection(SectionFactory.CreateRoundedRectangle(width, height, 0), material, name, group);
-        }
-
-        public static ParameterSet CreateDiscreteSection(INodeInfo shape, ScoreRecord material = null, string name = "", GroupNode group = null)
-        {
-            if (ShapeExtensions.CheckNullSection(shape, StringTable.Text010(), StringTable.CachedString4193())) return null;
-
-            TripleHolder<string, INodeInfo, Dictionary<string, double>> prepared = PrepareSection(name, shape);
-            name = prepared.First;
-            shape = prepared.Second;
-            Dictionary<string, double> properties = prepared.Third;
-
-            ParameterSet section = new ParameterSet(shape,
-                properties[StringTable.CachedString2010()], properties[StringTable.CachedString4076()], properties[StringTable.CachedString4077()],
-                properties[StringTable.CachedString4190()], properties[StringTable.CachedString4072()], properties[StringTable.CachedString4073()],
-                properties[StringTable.CachedString4191()], properties[StringTable.CachedString4083()], properties[StringTable.CachedString4082()],
-                properties[StringTable.CachedString4074()], properties[StringTable.CachedString4075()], properties[StringTable.CachedString4068()],
-                properties[StringTable.CachedString4069()], properties[StringTable.CachedString4080()], properties[StringTable.CachedString4081()],
-                properties[StringTable.CachedString4078()], properties[StringTable.CachedString4079()], properties[StringTable.CachedString4084()],
-                properties[StringTable.CachedString4085()], group);
-
-            return ApplyMaterial(section, name, material, CoreRole.Role2);
-        }
-
-        public static ParameterSet CreateDiscreteSectionFromParams(double width, double height, double thickness, double cap, ScoreRecord material = null, string name = "", GroupNode group = null)
-        {
-            return CreateDiscreteSection(SectionFactory.CreateCappedSection(width, thickness, height, cap, 0, 0, false), material, name, group);
-        }
-
-        public static RateSet CreateGenericSection(INodeInfo shape, IAnalysisBase material = null, string name = "")
-        {
-            if (ShapeExtensions.CheckNullSection(shape, StringTable.Text010(), StringTable.CachedString4194())) return null;
-
-            TripleHolder<string, INodeInfo, Dictionary<string, double>> prepared = PrepareSection(name, shape);
-            name = prepared.First;
-            shape = prepared.Second;
-            Dictionary<string, double> properties = prepared.Third;
-
-            RateSet section = new RateSet(shape,
-                properties[StringTable.CachedString2010()], properties[StringTable.CachedString4076()], properties[StringTable.CachedString4077()],
-                properties[StringTable.CachedString4190()], properties[StringTable.CachedString4072()], properties[StringTable.CachedString4073()],
-                properties[StringTable.CachedString4191()], properties[StringTable.CachedString4083()], properties[StringTable.CachedString4082()],
-                properties[StringTable.CachedString4074()], properties[StringTable.CachedString4075()], properties[StringTable.CachedString4068()],
-                properties[StringTable.CachedString4069()], properties[StringTable.CachedString4080()], properties[StringTable.CachedString4081()],
-                properties[StringTable.CachedString4078()], properties[StringTable.CachedString4079()], properties[StringTable.CachedString4084()],
-                properties[StringTable.CachedString4085()]);
-
-            return ApplyMaterial(section, name, material, CoreRole.Role8);
-        }
-
-        public static IAnalysisRecord CreateSectionByKind(INodeInfo shape, IAnalysisBase material = null, string name = "")
-        {
-            if (ShapeExtensions.CheckNullSection(shape, StringTable.Text010(), StringTable.CachedString4195())) return null;
-
-            // Without a material the generic role is used; roles without a case fall through to a
-            // generic section with a warning.
-            CoreRole role = material == null ? CoreRole.Role8 : DynamicBindingHelpers.GetCoreRole(material);
-            switch (role)
-            {
-                case CoreRole.Role1:
-                    return CreateSectionCore(shape, material as ShapeSummary, name);
-                case CoreRole.Role2:
-                    return CreateDiscreteSection(shape, material as ScoreRecord, name, null);
-                case CoreRole.Role0:
-                    return CreateProfileSection(shape, material as Annotation, name);
-                case CoreRole.Role3:
-                    return CreateTrussMemberSection(shape, material as ShapeDetail, name);
-            }
-
-            Logger.Warning(StringTable.CachedString4196() + role.ToString() + StringTable.CachedString4197());
-            return CreateGenericSection(shape, material, name);
-        }
-
-        private static TripleHolder<string, INodeInfo, Dictionary<string, double>> PrepareSection(string name, INodeInfo shape)
-        {
-            // A blank name takes the shape's name; if both are missing the name stays blank and
-            // ApplyMaterial keeps it.
-            if (string.IsNullOrWhiteSpace(name) && shape.Name != null) name = shape.Name;
-            if (shape.Links.Count == 0)
-            {
-                Logger.Warning(StringTable.CachedString4198() + shape.Name + StringTable.CachedString4199() + name + StringTable.CachedString4200());
-            }
-
-            PairHolder<INodeInfo, Dictionary<string, double>> computed = SectionCalculator.ComputeSectionProperties(shape, 1e-09);
-            shape = computed.First;
-            Dictionary<string, double> properties = computed.Second;
-            properties[StringTable.CachedString4190()] = DynamicBindingHelpers.GetSectionFactor(shape);
-            properties[StringTable.CachedString4191()] = DynamicBindingHelpers.GetSectionValue(shape);
-
-            return new TripleHolder<string, INodeInfo, Dictionary<string, double>>()
-            {
-                First = name,
-                Second = shape,
-                Third = properties
-            };
-        }
-
         private static T ApplyMaterial<T>(T section, string name, IAnalysisBase material, CoreRole role) where T : IAnalysisMetrics
         {
             name = name ?? StringTable.Text010();
@@ -2261,107 +1461,6 @@ namespace Geometry4
 
             section.Baseline = material;
             return section;
-        }
-
-        public static StyledShape CreateRectangularSection(double width, double height, double thickness, double wall, double radius = 0, ShapeSummary material = null, string name = null)
-        {
-            return CreateSectionCore(SectionFactory.CreateTubeSection(width, height, thickness, wall, wall, radius), material, name);
-        }
-
-        public static StyledShape CreateCircularSection(double width, double height, double thickness, double wall, double radius = 0, double offset = 0, ShapeSummary material = null, string name = null)
-        {
-            return CreateSectionCore(SectionFactory.CreateRectangleSection(width, thickness, height, wall, radius, offset, false, false), material, name);
-        }
-
-        public static StyledShape CreateHollowSection(double width, double height, double thickness, double radius = 0, double offset = 0, ShapeSummary material = null, string name = null)
-        {
-            return CreateSectionCore(SectionFactory.CreateChannelSection(width, height, thickness, offset, radius), material, name);
-        }
-
-        public static StyledShape CreateUniformSection(double diameter, ShapeSummary material = null, string name = null)
-        {
-            return CreateSectionCore(SectionFactory.CreateRoundBar(diameter), material, name);
-        }
-
-        public static StyledShape CreateTaperedSection(double height, double flangeWidth, double webThickness, double flangeThickness, double bottomWidth, double bottomThickness,
-            double radius = 0, ShapeSummary material = null, string name = null)
-        {
-            return CreateSectionCore(SectionFactory.CreateIBeamSection(height, webThickness, bottomWidth, flangeWidth, flangeThickness, bottomThickness, radius), material, name);
-        }
-
-        public static StyledShape CreateSectionFromPoints(List<Curve2> curves, ShapeSummary material = null, string name = null)
-        {
-            if (curves.Count != 0 && !curves.Any(x => GeometryExtensions3.ReportIfNull(x, StringTable.Text010(), StringTable.CachedString5015())))
-                return CreateSectionCore(SectionFactory.AnalyzeProfile(curves, true), material, name);
-            else
-                return null;
-        }
-
-        public static StyledShape CreateChannelSection(double height, double width, double thickness, double lip, double radius = 0, double offset = 0, ShapeSummary material = null, string name = null)
-        {
-            return CreateSectionCore(SectionFactory.CreateBoxTube(height, thickness, width, lip, radius, offset), material, name);
-        }
-
-        public static StyledShape CreateAngleSection(double width, double height, double radius = 0, ShapeSummary material = null, string name = null)
-        {
-            return CreateSectionCore(SectionFactory.CreateRoundedRectangle(width, height, radius), material, name);
-        }
-
-        public static StyledShape CreateSectionCore(INodeInfo shape, ShapeSummary material = null, string name = "")
-        {
-            if (ShapeExtensions.CheckNullSection(shape, StringTable.Text010(), StringTable.CachedString4201())) return null;
-
-            TripleHolder<string, INodeInfo, Dictionary<string, double>> prepared = PrepareSection(name, shape);
-            name = prepared.First;
-            shape = prepared.Second;
-            Dictionary<string, double> properties = prepared.Third;
-
-            StyledShape section = new StyledShape(shape,
-                properties[StringTable.CachedString2010()], properties[StringTable.CachedString4076()], properties[StringTable.CachedString4077()],
-                properties[StringTable.CachedString4190()], properties[StringTable.CachedString4072()], properties[StringTable.CachedString4073()],
-                properties[StringTable.CachedString4191()], properties[StringTable.CachedString4083()], properties[StringTable.CachedString4082()],
-                properties[StringTable.CachedString4074()], properties[StringTable.CachedString4075()], properties[StringTable.CachedString4068()],
-                properties[StringTable.CachedString4069()], properties[StringTable.CachedString4080()], properties[StringTable.CachedString4081()],
-                properties[StringTable.CachedString4078()], properties[StringTable.CachedString4079()], properties[StringTable.CachedString4084()],
-                properties[StringTable.CachedString4085()]);
-
-            return ApplyMaterial(section, name, material, CoreRole.Role1);
-        }
-
-        public static StyledShape CreateIsoSectionCore(double width, double height, double thickness, double cap, double radius = 0, double offset = 0, ShapeSummary material = null, string name = null)
-        {
-            return CreateSectionCore(SectionFactory.CreateCappedSection(width, thickness, height, cap, radius, offset, false), material, name);
-        }
-
-        public static StyledShape CreateAxialSection(double diameter, double thickness, ShapeSummary material = null, string name = null)
-        {
-            return CreateSectionCore(SectionFactory.CreateHalfCircle(diameter, thickness), material, name);
-        }
-
-        public static PlainShape CreateBarSection(double width, double height, double radius = 0, IAnalysisWeighted material = null, string name = "")
-        {
-            return CreateTrussMemberSection(SectionFactory.CreateRoundedRectangle(width, height, radius), material, name);
-        }
-
-        public static PlainShape CreateTrussMemberSection(INodeInfo shape, IAnalysisWeighted material = null, string name = "")
-        {
-            if (ShapeExtensions.CheckNullSection(shape, StringTable.Text010(), StringTable.CachedString4202())) return null;
-
-            TripleHolder<string, INodeInfo, Dictionary<string, double>> prepared = PrepareSection(name, shape);
-            name = prepared.First;
-            shape = prepared.Second;
-            Dictionary<string, double> properties = prepared.Third;
-
-            PlainShape section = new PlainShape(shape,
-                properties[StringTable.CachedString2010()], properties[StringTable.CachedString4076()], properties[StringTable.CachedString4077()],
-                properties[StringTable.CachedString4190()], properties[StringTable.CachedString4072()], properties[StringTable.CachedString4073()],
-                properties[StringTable.CachedString4191()], properties[StringTable.CachedString4083()], properties[StringTable.CachedString4082()],
-                properties[StringTable.CachedString4074()], properties[StringTable.CachedString4075()], properties[StringTable.CachedString4068()],
-                properties[StringTable.CachedString4069()], properties[StringTable.CachedString4080()], properties[StringTable.CachedString4081()],
-                properties[StringTable.CachedString4078()], properties[StringTable.CachedString4079()], properties[StringTable.CachedString4084()],
-                properties[StringTable.CachedString4085()]);
-
-            return ApplyMaterial(section, name, material, CoreRole.Role3);
         }
 
         #endregion

@@ -7,7 +7,7 @@ namespace Pricing
   /// <summary>
   /// Five numeric fill adjustments, three references, and a blend and quality choice.
   /// </summary>
-  public class FillStyle : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+  public partial class FillStyle : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
   {
     public override string Description { get; set; }
 

@@ -10,7 +10,7 @@ namespace Pricing
 
 
 
-    public class ProfileRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+    public partial class ProfileRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
     {
         public override string Description { get; set; }
 
@@ -48,7 +48,7 @@ namespace Pricing
 
 
 
-    public class ChannelRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+    public partial class ChannelRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
     {
         public override string Description { get; set; }
 
@@ -124,7 +124,7 @@ namespace Pricing
     }
 
 
-    public class GroupRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+    public partial class GroupRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
     {
         public override string Description { get; set; }
 
@@ -141,7 +141,7 @@ namespace Pricing
 
 
 
-    public class LevelRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+    public partial class LevelRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
     {
 
         public override string Description { get; set; }
@@ -158,7 +158,7 @@ namespace Pricing
 
 
 
-    public class PointRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+    public partial class PointRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
     {
         public override string Description { get; set; }
 
@@ -188,7 +188,7 @@ namespace Pricing
 
 
 
-    public class ExtentRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+    public partial class ExtentRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
     {
         public override string Description { get; set; }
 
@@ -214,7 +214,7 @@ namespace Pricing
 
 
 
-    public class SegmentRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+    public partial class SegmentRecord : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
     {
         public override string Description { get; set; }
 

@@ -7,7 +7,7 @@ namespace Pricing
   /// <summary>
   /// Depth, elevation and angles for a line between Origin3 and Target.
   /// </summary>
-  public class LineStyle : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+  public partial class LineStyle : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
   {
     public override string Description { get; set; }
 

@@ -7,7 +7,7 @@ namespace Pricing
   /// <summary>
   /// The smallest style: one size, one position and a side.
   /// </summary>
-  public class MarkerStyle : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+  public partial class MarkerStyle : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
   {
     public override string Description { get; set; }
 

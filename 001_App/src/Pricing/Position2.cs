@@ -8,7 +8,7 @@ namespace Pricing
     /// Editable record with Kind defaulting to Side1; Settings has no initializer, so it stays null
     /// until assigned.
     /// </summary>
-    public class Position2 : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+    public partial class Position2 : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
     {
         public override string Description { get; set; }
 

@@ -8,7 +8,7 @@ namespace Pricing
     /// Editable record whose Kind defaults to Side1, and whose Reference3 starts null until another
     /// record is linked.
     /// </summary>
-    public class Quote : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+    public partial class Quote : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
     {
         public override string Description { get; set; }
 

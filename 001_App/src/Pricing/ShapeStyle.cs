@@ -8,7 +8,7 @@ namespace Pricing
   /// Edge offsets, thickness and start and end references for a shape, plus a corner direction and
   /// a side.
   /// </summary>
-  public class ShapeStyle : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+  public partial class ShapeStyle : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
   {
     public override string Description { get; set; }
 

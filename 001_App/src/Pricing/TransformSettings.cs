@@ -7,7 +7,7 @@ namespace Pricing
   /// <summary>
   /// Settings for position, size, opacity, scale and rotation, with one side choice.
   /// </summary>
-  public class TransformSettings : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
+  public partial class TransformSettings : EntityBase, IEdgeReference, IEntity, IRecord, Presentation.IDescribed
   {
     public override string Description { get; set; }
 

@@ -6,7 +6,7 @@ namespace App.Models3
     /// Banded node: flat record-link entries plus child groups, both starting as empty lists so
     /// callers can add without a null check.
     /// </summary>
-    public class Catalog2 : App.Contracts3.EntityBase, IFilled, App.Contracts3.IEntity, App.Contracts3.IRecord, Records4.IEditable, Records4.IPersistable, Records4.IDescribable, Model.Nodes.IBandedNode<RecordLink, Group2>, Storage.IStorable
+    public partial class Catalog2 : App.Contracts3.EntityBase, IFilled, App.Contracts3.IEntity, App.Contracts3.IRecord, Records4.IEditable, Records4.IPersistable, Records4.IDescribable, global::Model.Nodes.IBandedNode<RecordLink, Group2>, Storage.IStorable
     {
         public virtual List<RecordLink> Entries { get => _entries; set => _entries = value; }
         /// <summary>

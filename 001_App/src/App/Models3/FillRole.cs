@@ -11,5 +11,14 @@ namespace App.Models3
     Value3 = 3,
     Value4 = 4,
     Value5 = 5,
+    // Callers' names (integrator decisions 01:16/04:28; not in the source): None the zero slot,
+    // the others the free slots in order of first use, then appended.
+    None = 0,
+    Auto = 1,
+    Bar = 2,
+    Cable = 3,
+    Column = 4,
+    Tie = 5,
+    Beam = 6,
   }
 }

@@ -10,5 +10,11 @@ namespace App.Models3
     Value2 = 2,
     Value3 = 3,
     Value4 = 4,
+    // Callers' names (integrator decisions 01:16/04:28; not in the source), in order of first use.
+    Auto = 0,
+    Wall = 1,
+    Slab = 2,
+    Plate = 3,
+    Membrane = 4,
   }
 }

@@ -5,7 +5,7 @@ namespace App.Models3
     /// <summary>
     /// Node whose entries are record links; the list starts empty, not null.
     /// </summary>
-    public class Group2 : App.Contracts3.EntityBase, Records4.IPersistable, Records4.IDescribable, App.Contracts3.IRecord, Model.Nodes.IEntryNode<RecordLink>, App.Contracts3.IEntity, Storage.IStorable
+    public partial class Group2 : App.Contracts3.EntityBase, Records4.IPersistable, Records4.IDescribable, App.Contracts3.IRecord, global::Model.Nodes.IEntryNode<RecordLink>, App.Contracts3.IEntity, Storage.IStorable
     {
         /// <summary>
         /// The setter accepts any list, including null, with no copy made.

@@ -3,16 +3,16 @@ namespace App.Models3
     /// <summary>
     /// Link joins an element, an edge reference and a panel style.
     /// </summary>
-    public class Link : App.Contracts3.EntityBase, IFilled, App.Contracts3.IEntity, App.Contracts3.IRecord, Records4.IEditable, Model.Nodes.IAnchored, Storage.IStorable
+    public partial class Link : App.Contracts3.EntityBase, IFilled, App.Contracts3.IEntity, App.Contracts3.IRecord, Records4.IEditable, global::Model.Nodes.IAnchored, Storage.IStorable
     {
         /// <summary>
         /// Gauge, Probe and Signal all start null and each may stay null on its own.
         /// </summary>
-        public virtual Geometry.Element2 Gauge { get => _gauge; set => _gauge = value; }
+        public virtual global::Geometry.Element2 Gauge { get => _gauge; set => _gauge = value; }
         #region Implementations for field: Gauge
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private Geometry.Element2 _gauge = null;
+        private global::Geometry.Element2 _gauge = null;
 
         #endregion
         public virtual Pricing.IEdgeReference Probe { get => _probe; set => _probe = value; }

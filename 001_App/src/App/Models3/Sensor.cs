@@ -3,13 +3,13 @@ namespace App.Models3
     /// <summary>
     /// Sensor placed on a curve with a radius, an angle and a vector, plus an analysis shape.
     /// </summary>
-    public class Sensor : App.Contracts3.EntityBase, Model.Nodes.ITargeted, App.Contracts3.IEntity, App.Contracts3.IRecord, Storage.IStorable, Records4.IPersistable, Records4.IDescribable, Records4.IEditable
+    public partial class Sensor : App.Contracts3.EntityBase, global::Model.Nodes.ITargeted, App.Contracts3.IEntity, App.Contracts3.IRecord, Storage.IStorable, Records4.IPersistable, Records4.IDescribable, Records4.IEditable
     {
-        public virtual Geometry.Curve2 Anchor { get => _anchor; set => _anchor = value; }
+        public virtual global::Geometry.Curve2 Anchor { get => _anchor; set => _anchor = value; }
         #region Implementations for field: Anchor
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private Geometry.Curve2 _anchor;
+        private global::Geometry.Curve2 _anchor;
 
         #endregion
         /// <summary>
@@ -21,7 +21,7 @@ namespace App.Models3
         /// <summary>
         /// Kind is a vector value, not an enum, despite its name.
         /// </summary>
-        public virtual Geometry.Vector3 Kind { get => _kind; set => _kind = value; }
+        public virtual global::Geometry.Vector3 Kind { get => _kind; set => _kind = value; }
         public virtual Annotations3.IAnalysisBase Shape { get => _shape; set => _shape = value; }
         #region Implementations for field: Radius
 
@@ -41,7 +41,7 @@ namespace App.Models3
         /// Kind and Anchor have no initializer and read as their defaults until set.
         /// </summary>
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private Geometry.Vector3 _kind;
+        private global::Geometry.Vector3 _kind;
 
         #endregion
         #region Implementations for field: Shape

@@ -4,17 +4,17 @@ namespace App.Models3
     /// Model item holding a curve, an edge reference and a length; none of these is checked or
     /// derived from another.
     /// </summary>
-    public class Track : App.Contracts3.EntityBase, IModelItem, App.Contracts3.IEntity, App.Contracts3.IRecord, IFilled, Records4.IEditable, Model.Nodes.ITargeted, Storage.IStorable, Records4.IPersistable, Records4.IDescribable
+    public partial class Track : App.Contracts3.EntityBase, IModelItem, App.Contracts3.IEntity, App.Contracts3.IRecord, IFilled, Records4.IEditable, global::Model.Nodes.ITargeted, Storage.IStorable, Records4.IPersistable, Records4.IDescribable
     {
         /// <summary>
         /// Origin20 has no initializer, so it reads as null until set.
         /// </summary>
-        public virtual Geometry.Curve2 Origin20 { get => _origin; set => _origin = value; }
+        public virtual global::Geometry.Curve2 Origin20 { get => _origin; set => _origin = value; }
         public virtual Pricing.IEdgeReference Details { get => _details; set => _details = value; }
         #region Implementations for field: Origin20
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private Geometry.Curve2 _origin;
+        private global::Geometry.Curve2 _origin;
 
         #endregion
         #region Implementations for field: Details

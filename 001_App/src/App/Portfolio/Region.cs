@@ -15,5 +15,13 @@ namespace App.Portfolio
     TopLeft = 7,
     TopCenter = 8,
     TopRight = 9,
+    // Callers' other names (integrator decision 04:28): the same corners, and two regions with no
+    // counterpart appended.
+    LowerLeft = BottomLeft,
+    LowerRight = BottomRight,
+    UpperLeft = TopLeft,
+    UpperRight = TopRight,
+    Filled = 10,
+    Ring = 11,
   }
 }

@@ -6,7 +6,7 @@ using App.Models3;
 
 namespace App.Profiles2
 {
-	public class ValueCell: EntityBase, ISeriesHolder<DataRecord>, IEntity, IRecord, IDirected
+	public partial class ValueCell: EntityBase, ISeriesHolder<DataRecord>, IEntity, IRecord, IDirected
 	{
 		/// <summary>
 		/// The attribute marks this value for the settings profile. Properties without one, like
@@ -56,7 +56,7 @@ namespace App.Profiles2
 		private bool m_isEnabled = false;
 	}
 
-	public class ValueRecord : EntityBase, ISeriesHolder<DataRecord>, IEntity, IRecord, IDirected
+	public partial class ValueRecord : EntityBase, ISeriesHolder<DataRecord>, IEntity, IRecord, IDirected
 	{
 		[App.Settings2.SettingProfile01]
 		public virtual double Scale { get => m_scale; set => m_scale = value; }
@@ -80,7 +80,7 @@ namespace App.Profiles2
 		private bool m_isVisible = false;
 	}
 
-	public class RangeCell : EntityBase, ISeriesHolder<DataRecord>, IEntity, IRecord, IDirected
+	public partial class RangeCell : EntityBase, ISeriesHolder<DataRecord>, IEntity, IRecord, IDirected
 	{
 		/// <summary>
 		/// Origin12 and Extent carry different profile attributes, 02 and 15. The same pairing is
@@ -113,7 +113,7 @@ namespace App.Profiles2
 		private bool m_isActive = false;
 	}
 
-	public class RangeRecord : EntityBase, ISeriesHolder<DataRecord>, IEntity, IRecord, IDirected
+	public partial class RangeRecord : EntityBase, ISeriesHolder<DataRecord>, IEntity, IRecord, IDirected
 	{
 		[App.Settings2.SettingProfile33]
 		public virtual double Ratio { get => m_ratio; set => m_ratio = value; } // length
@@ -137,7 +137,7 @@ namespace App.Profiles2
 		private bool m_isLocked = false;
 	}
 
-	public class BoundedCell: EntityBase, ISeriesHolder<DataRecord>, IEntity, IRecord, IDirected
+	public partial class BoundedCell: EntityBase, ISeriesHolder<DataRecord>, IEntity, IRecord, IDirected
 	{
 		/// <summary>
 		/// Offset and Length are separate doubles that both default to 0. Neither is tied to the
@@ -196,7 +196,7 @@ namespace App.Profiles2
 		private bool m_isSelected = true;
 	}
 
-	public class KeyedCell: EntityBase, IDirected, IEntity, IRecord
+	public partial class KeyedCell: EntityBase, IDirected, IEntity, IRecord
 	{
 		public virtual Label2 Label { get => m_label; set => m_label = value; }	// Description
 
@@ -242,7 +242,7 @@ namespace App.Profiles2
 		private Polyline m_formatter = null;
 	}
 
-	public class KeyedBinding : EntityBase, ISeriesHolder<IFilled>, IEntity, IRecord, IDirected
+	public partial class KeyedBinding : EntityBase, ISeriesHolder<IFilled>, IEntity, IRecord, IDirected
 	{
 		public virtual Label2 Label { get => m_label; set => m_label = value; } // Description
 
@@ -300,7 +300,7 @@ namespace App.Profiles2
 		private EntityList<IFilled> m_entries = new EntityList<IFilled>();
 	}
 
-	public class Sequence: EntityBase, ISeriesHolder<EntityBase>, IEntity, IRecord, IDirected
+	public partial class Sequence: EntityBase, ISeriesHolder<EntityBase>, IEntity, IRecord, IDirected
 	{
 		public virtual Vector3 Origin13 { get => m_origin; set => m_origin = value; } // Cable Deployment Slack env='lower_clearence'
 
@@ -332,7 +332,7 @@ namespace App.Profiles2
 		private bool m_isVisible = false;
 	}
 
-	public class Label2: EntityBase, ICounted, IEntity, IRecord
+	public partial class Label2: EntityBase, ICounted, IEntity, IRecord
 	{
 		public override string Description { get => m_description; set => m_description = value; }
 
@@ -354,7 +354,7 @@ namespace App.Profiles2
 		private string m_description;
 	}
 
-	public class Series: EntityBase, ICounted, IEntity, IRecord
+	public partial class Series: EntityBase, ICounted, IEntity, IRecord
 	{
 		public override string Description { get => m_description; set => m_description = value; }
 

@@ -16,5 +16,7 @@ namespace App.Profiles2
     Value8 = 8,
     Value9 = 9,
     Value10 = 10,
+    // The name its caller uses for the zero slot (what an unset field holds).
+    None = 0,
   }
 }

@@ -6,6 +6,13 @@ namespace App.Profiles2
   public enum Direction
   {
     Value0 = 0,
-    Value1 = 1
+    Value1 = 1,
+    // Names its callers use (integrator decision 04:28): None is the zero slot, the others the
+    // free slot and then appended values, in order of first use; the real order is not in the source.
+    None = 0,
+    Horizontal = 1,
+    Vertical = 2,
+    Global = 3,
+    Forward = 4
   }
 }

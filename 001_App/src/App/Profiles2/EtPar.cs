@@ -13,7 +13,7 @@ namespace App.Profiles2
     /// only in the attributes on Inputs and Outputs, so a change to one shape usually belongs in
     /// all four.
     /// </summary>
-    public class PrimaryChannel : EntityBase, ISeriesHolder<Route>, IEntity, IRecord, IDirected
+    public partial class PrimaryChannel : EntityBase, ISeriesHolder<Route>, IEntity, IRecord, IDirected
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private Vector3 inputs = new Vector3();
@@ -97,7 +97,7 @@ namespace App.Profiles2
     /// <summary>
     /// The same members as PrimaryChannel, with other attributes on Inputs and Outputs.
     /// </summary>
-    public class SecondaryChannel : EntityBase, ISeriesHolder<Route>, IEntity, IRecord, IDirected
+    public partial class SecondaryChannel : EntityBase, ISeriesHolder<Route>, IEntity, IRecord, IDirected
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private Vector3 inputs = new Vector3();
@@ -159,7 +159,7 @@ namespace App.Profiles2
     /// <summary>
     /// The same members as PrimaryChannel, with other attributes on Inputs and Outputs.
     /// </summary>
-    public class TertiaryChannel : EntityBase, ISeriesHolder<Route>, IEntity, IRecord, IDirected
+    public partial class TertiaryChannel : EntityBase, ISeriesHolder<Route>, IEntity, IRecord, IDirected
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private Vector3 inputs = new Vector3();
@@ -221,7 +221,7 @@ namespace App.Profiles2
     /// <summary>
     /// The same members as PrimaryChannel, with other attributes on Inputs and Outputs.
     /// </summary>
-    public class QuaternaryChannel : EntityBase, ISeriesHolder<Route>, IEntity, IRecord, IDirected
+    public partial class QuaternaryChannel : EntityBase, ISeriesHolder<Route>, IEntity, IRecord, IDirected
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private Vector3 inputs = new Vector3();

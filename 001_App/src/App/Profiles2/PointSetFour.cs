@@ -9,7 +9,7 @@ namespace App.Profiles2
     /// Unlike the other point sets, this one defaults to Vertical. Lookup and Grouping have no
     /// initializer and start unset, with Lookup null until assigned.
     /// </summary>
-    public class PointSetFour : EntityBase, ISeriesHolder<DataRecord>, IEntity, IRecord, IDirected
+    public partial class PointSetFour : EntityBase, ISeriesHolder<DataRecord>, IEntity, IRecord, IDirected
     {
         [SettingProfile33]
         public virtual Dictionary<double, double> Lookup { get; set; }

@@ -9,7 +9,7 @@ namespace App.Profiles2
     /// Samples has no initializer and starts as null, unlike Items. Callers must assign it before
     /// reading or adding entries.
     /// </summary>
-    public class PointSetOne : EntityBase, ISeriesHolder<IFilled>, IEntity, IRecord, IDirected
+    public partial class PointSetOne : EntityBase, ISeriesHolder<IFilled>, IEntity, IRecord, IDirected
     {
         [SettingProfile33]
         public virtual Dictionary<double, double> Samples { get; set; }

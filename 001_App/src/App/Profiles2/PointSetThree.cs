@@ -7,7 +7,7 @@ namespace App.Profiles2
     /// <summary>
     /// Total starts explicitly at 0, Values at an empty list and Primary at null.
     /// </summary>
-    public class PointSetThree : EntityBase, ISeriesHolder<IFilled>, IEntity, IRecord, IDirected
+    public partial class PointSetThree : EntityBase, ISeriesHolder<IFilled>, IEntity, IRecord, IDirected
     {
         [SettingProfile33]
         public virtual double Total { get; set; } = 0d;

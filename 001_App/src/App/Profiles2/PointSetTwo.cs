@@ -9,7 +9,7 @@ namespace App.Profiles2
     /// Bounds and Entries are created on construction, so they are non-null from the start.
     /// Reference is not and starts as null.
     /// </summary>
-    public class PointSetTwo : EntityBase, ISeriesHolder<IFilled>, IEntity, IRecord, IDirected
+    public partial class PointSetTwo : EntityBase, ISeriesHolder<IFilled>, IEntity, IRecord, IDirected
     {
         [SettingProfile24]
         public virtual Vector3 Bounds { get; set; } = new Vector3();

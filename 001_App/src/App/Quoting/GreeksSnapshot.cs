@@ -11,7 +11,7 @@ namespace App.Quoting
     /// Only Description, Style, OptionType and Underlying can change after construction. Every
     /// other value is readonly, so a changed figure needs a new instance.
     /// </summary>
-    public class GreeksSnapshot : EntityBase, IAnalysisSettings, IAnalysisRecord, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
+    public partial class GreeksSnapshot : EntityBase, IAnalysisSettings, IAnalysisRecord, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string description;

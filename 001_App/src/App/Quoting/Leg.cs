@@ -8,7 +8,7 @@ namespace App.Quoting
     /// Analysis record whose values come only from the constructor; only Description and Parameters
     /// can change afterwards.
     /// </summary>
-    public class Leg : EntityBase, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
+    public partial class Leg : EntityBase, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
     {
         /// <summary>
         /// The parameter order here differs from the assignment order below (count follows

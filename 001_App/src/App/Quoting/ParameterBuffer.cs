@@ -9,7 +9,7 @@ namespace App.Quoting
     /// Mutable scratch record of nineteen weights plus a curve. Unlike ParameterSet and RateSet, it
     /// has no basis node and no source, and every value can be rewritten after construction.
     /// </summary>
-    public class ParameterBuffer : EntityBase, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed
+    public partial class ParameterBuffer : EntityBase, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string description;

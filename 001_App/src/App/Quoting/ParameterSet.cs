@@ -12,7 +12,7 @@ namespace App.Quoting
     /// Curve stay settable afterwards. Each factor property carries a setting-profile tag, so
     /// renumbering or retagging a factor changes which profile governs it.
     /// </summary>
-    public class ParameterSet : EntityBase, IAnalysisRecord, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
+    public partial class ParameterSet : EntityBase, IAnalysisRecord, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string description;

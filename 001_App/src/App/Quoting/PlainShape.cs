@@ -17,7 +17,7 @@ namespace App.Quoting
 	/// Same layout as StyledShape, but with no Style or LineStyle and without IAnalysisSettings;
 	/// its nineteen weights are fixed at construction.
 	/// </summary>
-	public class PlainShape : EntityBase, IAnalysisRecord, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
+	public partial class PlainShape : EntityBase, IAnalysisRecord, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
 	{
         private readonly INodeInfo _outline;
 

@@ -9,7 +9,7 @@ namespace App.Quoting
     /// sensitivities. Only Description and Curve can change after construction. Every other value
     /// is readonly, so a different result needs a new instance.
     /// </summary>
-    public class PricedPosition : EntityBase, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
+    public partial class PricedPosition : EntityBase, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string description;

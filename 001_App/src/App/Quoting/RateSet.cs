@@ -10,7 +10,7 @@ namespace App.Quoting
     /// Read-only set of nineteen rates tied to a basis node. It shares ParameterSet's interfaces
     /// but has no Source. Only Description and Curve can change after construction.
     /// </summary>
-    public class RateSet : EntityBase, IAnalysisRecord, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
+    public partial class RateSet : EntityBase, IAnalysisRecord, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string description;

@@ -9,7 +9,7 @@ namespace App.Quoting
     /// Analysis record whose measures are fixed by the constructor and have no setters, so changing
     /// a value means building a new instance.
     /// </summary>
-    public class Sensitivities : EntityBase, IAnalysisRecord, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
+    public partial class Sensitivities : EntityBase, IAnalysisRecord, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
     {
         /// <summary>
         /// Twenty arguments are copied in order; delta and gamma are both doubles, so swapping

@@ -17,7 +17,7 @@ namespace App.Quoting
 	/// Holds a model node reference and nineteen numeric factors that are fixed at construction,
 	/// while the description, style, line style and analysis link stay settable afterwards.
 	/// </summary>
-	public class StyledShape : EntityBase, IAnalysisSettings, IAnalysisRecord, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
+	public partial class StyledShape : EntityBase, IAnalysisSettings, IAnalysisRecord, IAnalysisMetrics, IEntity, IRecord, Presentation.IDescribed, App.Contracts3.IDescribed
 	{
         private readonly INodeInfo _outline;
 

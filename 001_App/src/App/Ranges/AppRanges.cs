@@ -176,7 +176,7 @@ namespace App.Ranges
             get;
         }
 
-        Geometry.AxisSet LineStyleRef
+        global::Geometry.AxisSet LineStyleRef
         {
             get;
         }

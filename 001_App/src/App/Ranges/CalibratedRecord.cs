@@ -10,7 +10,7 @@ namespace App.Ranges
     /// Ordered record with six offsets, separate from the inherited Offset. The first three carry
     /// SettingProfile05 and the last three are marked TitleEntry.
     /// </summary>
-    public class CalibratedRecord : OrderedRecord, IDescribed, IRecord, ILineShape, IDimensionedShape, IMeasureTagged, IOrderable, IComparable<IOrderable>, IMeasureLabeled, IMeasure, IMeasurable
+    public partial class CalibratedRecord : OrderedRecord, IDescribed, IRecord, ILineShape, IDimensionedShape, IMeasureTagged, IOrderable, IComparable<IOrderable>, IMeasureLabeled, IMeasure, IMeasurable
     {
         [SettingProfile05]
         public virtual double FirstOffset { get; }

@@ -71,7 +71,7 @@ namespace App.Ranges
     /// that every variant carries and that CompareTo orders by. All state is set once in the
     /// constructor and never changes afterward.
     /// </summary>
-    public abstract class OrderedRecord2 : IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasureExtended
+    public abstract partial class OrderedRecord2 : IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasureExtended
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly IComparable primaryKey;
@@ -569,7 +569,7 @@ namespace App.Ranges
     /// Variant built on SortableRecord rather than OrderedRecord2. Its base takes only keys, rank
     /// and weight, with no offset or level. Its six gains are split between two attribute groups.
     /// </summary>
-    public class PairedRecord : SortableRecord, IPointShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasurable
+    public partial class PairedRecord : SortableRecord, IPointShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasurable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly double gain1;

@@ -20,7 +20,7 @@ namespace App.Ranges
 	/// Implements the same contracts as RangeRecordB, so code that treats records only through
 	/// those contracts cannot tell the two types apart.
 	/// </summary>
-	public class GapRecord : OrderedRecord2, IRadialShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, App.Contracts3.IDescribed, IMeasureLabeled, IMeasure, IBoundsShape, IMeasurable
+	public partial class GapRecord : OrderedRecord2, IRadialShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, App.Contracts3.IDescribed, IMeasureLabeled, IMeasure, IBoundsShape, IMeasurable
 	{
         private readonly double _gap1;
 

@@ -13,7 +13,7 @@ namespace App.Ranges
     /// Container record whose Children are fixed when it is built; Node orders only against other
     /// Nodes by key and against other record kinds by type name.
     /// </summary>
-    public class Node : Rd<OrderedRecord>, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureCollection<OrderedRecord>, IDimensionedShape, IMeasureLabeled, IMeasure
+    public partial class Node : Rd<OrderedRecord>, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureCollection<OrderedRecord>, IDimensionedShape, IMeasureLabeled, IMeasure
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         readonly IComparable _primaryKey;
@@ -265,7 +265,7 @@ namespace App.Ranges
     /// Record with start, end and mid values on two axes. Mid is stored as passed rather than
     /// computed from start and end, so it need not lie between them.
     /// </summary>
-    public class ExtentNode : BaseNode, IRanged, IBoundsShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasurable
+    public partial class ExtentNode : BaseNode, IRanged, IBoundsShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasurable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         readonly double _startA;
@@ -349,7 +349,7 @@ namespace App.Ranges
     /// Twelve values plus a CurveKind. Only Value7 to Value12 carry the SettingProfile07 attribute;
     /// Value1 to Value6 carry none.
     /// </summary>
-    public class CompositeNode : BaseNode, IRanged, IBoundsShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasurable
+    public partial class CompositeNode : BaseNode, IRanged, IBoundsShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasurable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         readonly double _value1;
@@ -448,7 +448,7 @@ namespace App.Ranges
     /// Two groups of front, back and side values. The first group is tagged SettingProfile05 and
     /// the second TitleEntry, the same split ExtentNode uses.
     /// </summary>
-    public class PairedNode : BaseNode, IRanged, IBoundsShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasurable
+    public partial class PairedNode : BaseNode, IRanged, IBoundsShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasurable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         readonly double _front1;
@@ -500,7 +500,7 @@ namespace App.Ranges
     /// <summary>
     /// Three bias and three gain values, tagged SettingProfile01 and SettingProfile13 respectively.
     /// </summary>
-    public class ScaledNode : BaseNode, IPointShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasurable
+    public partial class ScaledNode : BaseNode, IPointShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasurable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         readonly double _bias1;
@@ -553,7 +553,7 @@ namespace App.Ranges
     /// Common base for the fixed-dimension records. It holds the two keys, the rank, the weight and
     /// the axis mode, and it defines the ordering that all subclasses share.
     /// </summary>
-    public abstract class BaseNode : IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, RE
+    public abstract partial class BaseNode : IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, RE
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         readonly IComparable _primaryKey;

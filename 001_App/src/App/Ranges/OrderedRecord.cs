@@ -9,7 +9,7 @@ namespace App.Ranges
     /// Base for records with four keys plus placement data. The key order in the comparison differs
     /// from the constructor's argument order.
     /// </summary>
-    public abstract class OrderedRecord : IDimensionedShape, IMeasureDual, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureTagged, IMeasureLabeled, IMeasure
+    public abstract partial class OrderedRecord : IDimensionedShape, IMeasureDual, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureTagged, IMeasureLabeled, IMeasure
     {
         public virtual System.IComparable PrimaryKey { get; }
         public virtual System.IComparable SecondaryKey { get; }

@@ -20,7 +20,7 @@ namespace App.Ranges
 	/// An ordered record with six extra fixed limits; ordering, the lower and upper bounds and the
 	/// rank come from the base record.
 	/// </summary>
-	public class RangeRecordA : OrderedRecord2, IBoundsShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, App.Contracts3.IDescribed, IMeasureLabeled, IMeasure, IMeasurable
+	public partial class RangeRecordA : OrderedRecord2, IBoundsShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, App.Contracts3.IDescribed, IMeasureLabeled, IMeasure, IMeasurable
 	{
         private readonly double _limit1;
         private readonly double _limit2;

@@ -18,7 +18,7 @@ namespace App.Ranges
 	/// Same shape as RangeRecordA but also implements IRadialShape; its six bounds are fixed at
 	/// construction.
 	/// </summary>
-	public class RangeRecordB : OrderedRecord2, IRadialShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, App.Contracts3.IDescribed, IMeasureLabeled, IMeasure, IBoundsShape, IMeasurable
+	public partial class RangeRecordB : OrderedRecord2, IRadialShape, IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, App.Contracts3.IDescribed, IMeasureLabeled, IMeasure, IBoundsShape, IMeasurable
 	{
         private readonly double _bound1;
 		private readonly double _bound2;

@@ -8,7 +8,7 @@ namespace App.Ranges
     /// Base for records ordered by Key, then SecondaryKey, then Rank, then Score. All four are set
     /// once in the constructor and never change, so a record's position in a sorted list stays put.
     /// </summary>
-    public abstract class SortableRecord : IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasurable
+    public abstract partial class SortableRecord : IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IMeasurable
     {
         public virtual System.IComparable Key { get; }
         public virtual System.IComparable SecondaryKey { get; }

@@ -10,7 +10,7 @@ namespace App.Ranges
     /// Ordered record with six measures. The first three carry SettingProfile05 and the last three
     /// are marked TitleEntry.
     /// </summary>
-    public class TimedRecord : OrderedRecord, IDescribed, IRecord, ILineShape, IDimensionedShape, IMeasureTagged, IOrderable, IComparable<IOrderable>, IMeasureLabeled, IMeasure, IMeasurable
+    public partial class TimedRecord : OrderedRecord, IDescribed, IRecord, ILineShape, IDimensionedShape, IMeasureTagged, IOrderable, IComparable<IOrderable>, IMeasureLabeled, IMeasure, IMeasurable
     {
         [SettingProfile05]
         public virtual double FirstMeasure { get; }

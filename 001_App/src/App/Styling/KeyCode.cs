@@ -35,5 +35,15 @@ namespace App.Styling
     acO = Value11,
     aco = Value12,
     acP = Value13,
+    // Readable names other callers use (integrator decisions 01:16/04:28; not in the source): None
+    // the zero slot; the others, with no free slot left, appended in order of first use (a switch
+    // names None, Default, Inherit and Auto apart, so they are four values).
+    None = Value0,
+    Fixed = 14,
+    Free = 15,
+    Spring = 16,
+    Default = 17,
+    Inherit = 18,
+    Auto = 19,
   }
 }

@@ -1,0 +1,91 @@
+using System;
+using System.Linq;
+using Annotations3;
+using App.Curves;
+using App.Geometry;
+using App.Graph2;
+using App.Models3;
+using App.Quoting;
+using App.Ranges;
+using Diagnostics;
+using Geometry;
+using Geometry.Sections;
+using Pricing;
+using Resources;
+using Curve2 = Geometry.Curve2;
+using FillStyle = Pricing.FillStyle;
+using Node = App.Graph2.Node;
+namespace Geometry4
+{
+    public static partial class DynamicBindingHelpers
+    {
+        /// <summary>
+        /// count is the number of whole YThickness steps from YBottom to offset, rounded down.
+        /// Offsets below YBottom give a negative count.
+        /// </summary>
+        private static double IntegrateSegment(GreeksSnapshot snapshot, double offset)
+        {
+            double area = ShapeExtensions.ComputeSectionArea(snapshot.Strike);
+            double count = Math.Floor((offset - snapshot.Market.YBottom) / snapshot.Market.YThickness);
+            return area * offset - count * ShapeExtensions.SectionAreaDynamic(snapshot.Market) * snapshot.Strike.Start;
+        }
+
+        /// <summary>
+        /// The result is null whenever Validate reports the record as invalid. Normalization is
+        /// skipped in that case, so callers get null rather than an exception.
+        /// </summary>
+        public static Vector3 ComputeSpanDifference(this DataRecord record, bool normalize = false)
+        {
+            Vector3 difference = Validate(record, StringTable.Text010(), StringTable.Text4463()) ? null : record.SecondaryKey.Location - record.PrimaryKey.Location;
+            if (!normalize) return difference;
+            return difference is null ? null : GeometryExtensions2.Normalize(difference);
+        }
+
+        public static double GetTorsionConstant(this Curve2 section)
+        {
+            if (ShapeExtensions.CheckNullSection(section, StringTable.Text010(), StringTable.Text4464())) return 0;
+            double rateD = section.RateD;
+            double rateA = section.RateA;
+            double rateF = section.RateF;
+            double rateE = section.RateE;
+            double rateG = section.RateG;
+            double shear = ComputeShearCoefficientA(rateE, rateF, rateG);
+            double centroid = ComputeCentroidTerm(rateE, rateF, rateG);
+            return (2 * rateD * Math.Pow(rateF, 3) + (rateA - section.RateB - 2 * rateF) * Math.Pow(rateE, 3)) / 3 + 2 * shear * Math.Pow(centroid, 4) - 0.42 * Math.Pow(rateF, 4);
+        }
+
+        /// <summary>
+        /// Total thickness of a group is the sum of its items, each resolved by its own runtime
+        /// type. A group can contain groups, and those recurse through GetThicknessDynamic.
+        /// </summary>
+        public static double GetThickness(this GroupRecord group)
+        {
+            if (Validate(group, StringTable.Text010(), StringTable.Text4470())) return 0;
+            // Null items only trigger a warning. They are still passed to GetThicknessDynamic,
+            // which runs the same Validate check before dispatching.
+            if (group.Items.Any(item => item == null)) Logger.Warning(StringTable.Text4472());
+            return group.Items.Sum(item => item.GetThicknessDynamic());
+        }
+            /// <summary>
+        /// Returns null in two cases: when the node is null, which is logged as an error, and when
+        /// HasSingleEntry fails, which is logged as a warning. Otherwise it returns the first link
+        /// implementing IAnalysisBase, or null if there is none.
+        /// </summary>
+        public static IAnalysisBase FindFirstMatch(this Node node)
+        {
+            if (node == null)
+            {
+                Logger.Error(StringTable.Text4460());
+                return null;
+            }
+
+            if (!HasSingleEntry(node))
+            {
+                Logger.Warning(StringTable.Text4461() + node.Description + StringTable.Text4462());
+                return null;
+            }
+
+            return node.Links.Where(link => link is IAnalysisBase).Cast<IAnalysisBase>().FirstOrDefault();
+        }
+}
+}

@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using App.Geometry;
+using App.Models3;
+using App.Profiles2;
+using Diagnostics;
+using Geometry;
+using Geometry.Sections;
+using Pricing;
+using Records4;
+using Resources;
+using RangeRecord = Pricing.RangeRecord;
+namespace Geometry4
+{
+    public static partial class DynamicBindingHelpers
+    {
+
+
+        private static List<AxisSet> ToFaceList(Catalog2 catalog)
+        {
+            return new List<AxisSet>()
+            {
+               GetCatalogAxes(catalog)
+            };
+        }
+
+
+        private static List<List<Curve2>> ToLineLoops(RecordCollection collection)
+        {
+            List<List<Curve2>> loops = new List<List<Curve2>>();
+            foreach (var line in collection.Lines)
+            {
+                List<Curve2> segments = new List<Curve2>();
+                for (int index = 0; index < line.Samples.Count; index++)
+                {
+                    // The modulo wraps the last sample back to the first, which closes each loop.
+                    // A single sample yields one zero-length segment, and no samples yield an
+                    // empty loop.
+                    int next = (index + 1) % line.Samples.Count;
+                    segments.Add(new LineSegment
+                    {
+                        First = collection.Entries[line.Samples[index]].Location,
+                        Second = collection.Entries[line.Samples[next]].Location,
+                    });
+                }
+                loops.Add(segments);
+            }
+            return loops;
+        }
+
+
+        private static List<Curve2> BuildSymmetricPoints(IEnumerable<Curve2> curves, Vector3 size,
+            bool combined, AxisSet axes = null, int steps = 1, bool hexagonal = true)
+        {
+            // Each curve is divided into 5 points for hexagonal glyphs or 7 for arc glyphs.
+            int count = hexagonal ? 5 : 7;
+            List<Vector3D> points = new List<Vector3D>();
+            List<Curve2> result = new List<Curve2>();
+            points = curves.SelectMany(_ => _.DivideIntoPoints(count)).ToList();
+            result = CollectPoints(points, size, combined, out var directions, axes, steps, hexagonal);
+            // Only hexagonal output also carries the source curves' own elements. Arc output holds
+            // just the glyphs.
+            if (hexagonal)
+                result.AddRange(curves.SelectMany(_ => _));
+            return result;
+        }
+
+        private static List<Curve2> CollectPoints(IEnumerable<Vector3D> points, Vector3 size, bool combined,
+            out Vector3[] directions, AxisSet axes = null, int steps = 1,
+            bool hexagonal = true)
+        {
+            List<Curve2> result = new List<Curve2>();
+            List<Curve2> glyph = new List<Curve2>();
+            // The glyph is built once at the origin and then translated to each point. Because of
+            // this, directions are the tip positions relative to zero.
+            glyph = GenerateSamplePoints(Vector3D.Zero, size, hexagonal, combined, out Vector3D[] ends, axes, steps);
+            directions = ends.Select(_ => _.ToVector3()).ToArray();
+            foreach (var point in points)
+            {
+                Vector3 offset = point - Vector3D.Zero;
+                // An empty points sequence yields an empty result, although the glyph and
+                // directions are still computed.
+                result.AddRange(glyph.Select(_ => _ + offset));
+            }
+            return result;
+        }
+            private static List<List<Vector3D>> ToEdgeLoops(Catalog2 catalog)
+        {
+            return new List<List<Vector3D>>()
+            {
+                GetSampleGrid(catalog),
+            };
+        }
+
+
+        /// <summary>
+        /// With Global direction and scale set, each vector is scaled by the length of the span's
+        /// component perpendicular to it, which is the sine of the angle between them. A vector
+        /// perpendicular to the span keeps its size, and one parallel to it becomes zero. With any
+        /// other direction, axes come from the record and the vectors are returned unchanged.
+        /// </summary>
+        private static Vector3[] ComputeResolvedPair(DataRecord record, Vector3 first, Vector3 second,
+            Direction direction, bool scale, out AxisSet axes)
+        {
+            if (direction == Direction.Global)
+            {
+                axes = null;
+                if (scale)
+                {
+                    Vector3 span = ComputeSpanDifference(record, false);
+                    Vector3 spanUnit = GeometryExtensions2.Normalize(span);
+                    Vector3 firstUnit = GeometryExtensions2.Normalize(first);
+                    Vector3 secondUnit = GeometryExtensions2.Normalize(second);
+                    double firstFactor = GeometryExtensions3.Magnitude(spanUnit - GeometryExtensions3.Dot(spanUnit, firstUnit) * firstUnit);
+                    double secondFactor = GeometryExtensions3.Magnitude(spanUnit - GeometryExtensions3.Dot(spanUnit, secondUnit) * secondUnit);
+                    return new Vector3[] { first * firstFactor, second * secondFactor };
+                }
+                else
+                {
+                    return new Vector3[] { first, second };
+                }
+            }
+            else
+            {
+                axes = (AxisSet)GetSurfaceBounds(record);
+                return new Vector3[] { first, second };
+            }
+        }
+
+        private static List<Curve2> CollectPoints(IEnumerable<Vector3D> points, Vector3 size, bool combined,
+            AxisSet axes = null, int steps = 1, bool hexagonal = true)
+        {
+            Vector3[] directions;
+            return CollectPoints(points, size, combined, out directions, axes, steps, hexagonal);
+        }
+        private static List<List<Vector3D>> ToEdgeLoops(RecordCollection collection)
+        {
+            return GetPolygonRings(collection);
+        }
+        private static List<List<Vector3D>> ConvertToEdgeLoops(IFilled shape)
+        {
+            List<List<Vector3D>> loops = null;
+            // Dynamic dispatch picks the Catalog2 or RecordCollection overload at run time. Other
+            // types have no overload here and fail binding.
+            loops = ToEdgeLoops((dynamic)shape);
+            return loops;
+        }
+
+
+        private static List<AxisSet> ToFaceList(RecordCollection collection)
+        {
+            return ToCashFlowList(collection);
+        }
+        private static List<AxisSet> GetFaceList(IFilled shape)
+        {
+            List<AxisSet> faces = null;
+            faces = ToFaceList((dynamic)shape);
+            return faces;
+        }
+}
+}

@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Model;
+using Geometry;
+using App.Geometry;
+using App.Contracts3;
+using Records4;
+using Forces;
+using Models;
+using Measurement.Aggregation;
+using App.Graph2;
+using Geometry.Sections;
+using Loading;
+using Diffing;
+using Diagnostics;
+using Resources;
+namespace Valuation
+{
+    public static partial class SectionExtensions
+    {
+        public static List<OrderRecord> ToOrderRecords(this List<IEntity> k)
+        {
+            // After filtering, every item is an OrderRecord, so the as casts below keep each one.
+            k = Cloner.FilterByType(k, typeof(OrderRecord));
+            List<OrderRecord> w = new List<OrderRecord>();
+            foreach(IEntity l in k)
+            {
+                w.Add(l as OrderRecord);
+            }
+            return w;
+        }
+        public static Graph3 BuildGraph(this IBindingSet k)
+        {
+            if(k == (IBindingSet)null){
+                Logger.Error(StringTable.GraphBindingSetNullText());
+                return null;
+            }
+            if(k.Root == null){
+                Logger.Error(StringTable.GraphRootNullText());
+                return null;
+            }
+            if(k.Placement == null){
+                Logger.Error(StringTable.GraphPlacementNullText());
+                return null;
+            }
+            double n = 0;
+            List<Graph3> o = new List<Graph3>();
+            foreach(IParentBinding p in k.Children)
+            {
+                Graph3 q = p.ToGraph();
+                if(q == (Graph3)null){
+                    // One child without a graph makes the whole set return null rather than a
+                    // partial merge.
+                    return null;
+                }
+                o.Add(q);
+                n += ShapeExtensions.ComputeRegionArea((IPersistable)p);
+            }
+            // The placement gets what is left of the root loop's area after the children's regions
+            // are taken out. A root of 10 with children of 2 and 3 leaves 5 for the placement
+            // graph.
+            o.Add(k.Placement.ToGraph(GeometryExtensions3.LoopArea(k.Root, 1e-06) - n));
+            return PortfolioAggregator.MergeGroups(o, (QueryConfig)null);
+        }
+        public static Graph3 BuildGraph(this EntryList k, double l)
+        {
+            if(k == (EntryList)null){
+                return null;
+            }
+            Graph3 m = new Graph3();
+            foreach(Models.Sample n in k.Entries)
+            {
+                App.Graph2.Sample q = new App.Graph2.Sample();
+                q.Anchor = n.Details;
+                // Each entry's bounds scale with the area: for l = 4, Weight = 0.5 and Factor =
+                // 1.2 this gives LowerBound 2, Mean 4 and UpperBound 2.4.
+                q.LowerBound = l * n.Weight;
+                q.Mean = l;
+                q.UpperBound = n.Details.Factor * l * n.Weight;
+                q.SampleCount = 1;
+                m.Nodes.Add(q);
+            }
+            return m;
+        }
+        public static Component BuildSolid(this IPivotBinding k)
+        {
+            if(k == (IPivotBinding)null){
+                Logger.Error(StringTable.PivotBindingNullText());
+                return null;
+            }
+            if(k.Pivot == null){
+                Logger.Error(StringTable.PivotNullText());
+                return null;
+            }
+            LineSegment l = k.Pivot as LineSegment;
+            if(l == (LineSegment)null){
+                Polyline m = k.Pivot as Polyline;
+                // A polyline pivot is reduced to the straight chord from its first to its last
+                // corner, so any intermediate corners are ignored.
+                if(m != (Polyline)null){
+                    l = new LineSegment();
+                    l.First = m.Corners.First();
+                    l.Second = m.Corners.Last();
+                }
+                // More than two corners only raises a warning; the chord is still used.
+                if(m == (Polyline)null || m != (Polyline)null && m.Corners.Count() > 2){
+                    Logger.Warning(StringTable.PivotCurveTypeText() + k.Pivot.GetType().Name + StringTable.Text166());
+                }
+            }
+            // This vector keeps its length and becomes the extrusion bias for every profile curve.
+            // Only the normalized copy goes into the placement matrix.
+            Vector3 n = GeometryFactory.VectorBetween(l.First, l.Second);
+            Vector3 o = GeometryExtensions3.OffsetCurve(l, 0);
+            AbstractTypeRule p = k.Extent;
+            PriceQuote q = p as PriceQuote;
+            if(q == (PriceQuote)null){
+                Logger.Error(StringTable.ExtentNotQuoteText());
+                return null;
+            }
+            List<Curve2> r = q.Source.Curves.ToList();
+            if(r == (List<Curve2>)null || !r.Any()){
+                Logger.Error(StringTable.QuoteSourceEmptyText() + k.GetType().Name + StringTable.Text166());
+                return null;
+            }
+            // The profile is placed at the pivot start, with its frame built from the pivot
+            // direction and the offset vector.
+            Matrix4x4 s = GetPlacementMatrix(l.First, GeometryExtensions2.Normalize(n), o);
+            return PlaceCurves(r, s, n);
+        }
+            public static Graph3 ToGraph(this ConvertedValue k, double l)
+        {
+            // The runtime type of k picks the BuildGraph overload, with l passed on as the area.
+            return BuildGraph((dynamic)k, l);
+        }
+        public static Component GetShape(this EntryGroup k)
+        {
+            List<Component> l = new List<Component>();
+            Component m = k.Parent.GetShape();
+            if(m != (Component)null){
+                l.Add(m);
+            }else{
+                // A group whose parent shape is missing still builds a collection from its
+                // children.
+                Logger.Warning(StringTable.GroupParentMissingText());
+            }
+            List<Curve2> n = k.Children.Select<LedgerEntry, Curve2>(DelegateCache.Instance.GetSectionFromItem).ToList();
+            foreach(Curve2 o in n)
+            {
+                // Null child sections are skipped with a warning, so the collection may hold fewer
+                // members than Children.
+                if(o != (Curve2)null){
+                    l.Add((Component)o);
+                }else{
+                    Logger.Warning(StringTable.GroupChildMissingText());
+                }
+            }
+            return GeometryFactory.CreateCollection(l);
+        }
+        public static bool IsSameAs(this IPivotBinding k, IPivotBinding l)
+        {
+            if(k == (IPivotBinding)null || l == (IPivotBinding)null){
+                return false;
+            }
+            if(k.GetType() != l.GetType()){
+                return false;
+            }
+            if(!(k.Pivot != null && !(GeometryExtensions3.LengthDynamic(k.Pivot) < 1e-06) && l.Pivot != null) || GeometryExtensions3.LengthDynamic(l.Pivot) < 1e-06){
+                return false;
+            }
+            if(!GeometryExtensions3.IsClosedDynamic(k.Pivot, 1e-06) || !GeometryExtensions3.IsClosedDynamic(l.Pivot, 1e-06)){
+                Logger.Warning(StringTable.CurveNotClosedText());
+                return false;
+            }
+            // Only a CompareDirection result of 1 counts as a match.
+            int u = GeometryExtensions3.CompareDirection(GeometryExtensions3.ToAmount(k.Pivot), GeometryExtensions3.ToAmount(l.Pivot), 1e-06);
+            if(u != 1){
+                return false;
+            }
+            // The two bindings must agree within an angle of 1e-06, in addition to the direction
+            // check.
+            if(GeometryExtensions3.VectorAngle(ToSchedule(k), ToSchedule(l)) > 1e-06){
+                return false;
+            }
+            // If both extents are the same reference, or both are null, the bindings match here
+            // without any property comparison.
+            if(k.Extent == l.Extent){
+                return true;
+            }
+            if(k.Extent == (AbstractTypeRule)null || l.Extent == (AbstractTypeRule)null){
+                return false;
+            }
+            if(k.Extent.Name != l.Extent.Name){
+                return false;
+            }
+            // A null or empty difference map means the extents are equivalent.
+            Dictionary<string, Tuple<object, object>> v = ComparisonExtensions.GroupDifferences(k.Extent, l.Extent, new DefaultQuery());
+            return v == (Dictionary<string, Tuple<object, object>>)null || !v.Any();
+        }
+        public static Graph3 BuildGraph(this RefundRecord k)
+        {
+            if(k == (RefundRecord)null){
+                Logger.Error(StringTable.RecordNullText());
+                return null;
+            }
+            if(k.Recipient == null){
+                Logger.Error(StringTable.RecordGroupNullText());
+                return null;
+            }
+            if(!(k.Signer is EntryList)){
+                Logger.Error(StringTable.RecordEntriesInvalidText());
+                return null;
+            }
+            return k.Signer.ToGraph(GeometryExtensions3.LoopArea(k.Recipient, 1e-06));
+        }
+        public static Graph3 BuildGraph(this ContractRecord k)
+        {
+            if(k == (ContractRecord)null){
+                Logger.Error(StringTable.RecordNullText());
+                return null;
+            }
+            if(k.Start == null){
+                Logger.Error(StringTable.RecordGroupNullText());
+                return null;
+            }
+            if(!(k.Limits is EntryList)){
+                Logger.Error(StringTable.RecordEntriesInvalidText());
+                return null;
+            }
+            return k.Limits.ToGraph(GeometryExtensions3.LoopArea(k.Start, 1e-06));
+        }
+}
+}

@@ -1,0 +1,302 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using App.Contracts3;
+using App.Curves;
+using App.Geometry;
+using App.Graph2;
+using Diagnostics;
+using Diffing;
+using Forces;
+using Geometry;
+using Geometry.Sections;
+using Loading;
+using Measurement.Aggregation;
+using Model;
+using Models;
+using Resources;
+using Curve2 = Geometry.Curve2;
+using Sample = Models.Sample;
+namespace Valuation
+{
+	public static partial class SectionExtensions
+    {
+
+
+
+		public static List<ReceiptRecord> SelectRdItems(this List<IEntity> l)
+		{
+			// The list is first narrowed by Cloner to the record type, and each item is then cast
+			// with `as`. Any item that is not that type ends up as a null element, not an
+			// exception.
+			l = Cloner.FromAtoB(l, typeof(ReceiptRecord));
+			List<ReceiptRecord> outList = new List<ReceiptRecord>();
+			foreach (IEntity i in l) outList.Add(i as ReceiptRecord);
+			return outList;
+		}
+
+
+
+
+
+		public static double ComputeItemValue(this IPivotBinding binding)
+		{
+			if (binding == null)
+			{
+				Logger.AddError(StringTable.MissingPivotBindingText());
+				return 0;
+			}
+			else if (binding.Extent == null)
+			{
+				Logger.AddError(StringTable.MissingPivotExtentText());
+				return 0;
+			}
+			else return ShapeExtensions.GetLength(binding.Pivot) * ToNumber(binding.Extent);
+		}
+
+		public static double ComputeSetValue(this IBindingSet set)
+		{
+			Series series = SeriesExtensions2.ResolveSeries(set, true);
+			if (series == null) return double.NaN;
+			else return SeriesExtensions2.SumOf(series);
+		}
+
+		public static double ComputeSumOfItems(this BatchRecord batch)
+		{
+			if (batch == null || batch.Records == null)
+			{
+				Logger.AddError(StringTable.MissingRecordsText());
+				return double.NaN;
+			}
+			else
+			{
+				// A zero or negative sum is logged and collapsed to 0, so callers never see a
+				// negative total. A missing batch or records list gives NaN instead.
+				double n = batch.Records.Sum(x => DelegateCache.Instance.ComputeQuoteValue(x));
+				if (n <= 0)
+				{
+					Logger.AddError(StringTable.NonPositiveValueText());
+					return 0;
+				}
+				else return n;
+			}
+		}
+
+
+		public static double ComputeNodeValue(this IParentBinding c)
+		{
+			Series comp = ResolveNodeSection(c);
+			if (comp == null) return double.NaN;
+			else return SeriesExtensions2.SumOf(comp);
+		}
+
+		public static double ComputeSpanValue(this Account account)
+		{
+			if (ReportMissing(account, StringTable.Text010(), StringTable.MissingValueSourceText())) return double.NaN;
+			Series series = SeriesExtensions2.ResolveSeries(account, true);
+			if (series == null) return double.NaN;
+			else return SeriesExtensions2.SumOf(series);
+		}
+
+		public static double ComputeGroupValue(this EntryGroup group)
+		{
+			if (ReportMissing(group, StringTable.Text010(), StringTable.MissingValueSourceText())) return double.NaN;
+			Series series = SeriesExtensions2.ResolveSeries(group.Parent, true);
+			if (series == null) return double.NaN;
+			List<Series> childSeries = group.Children.Select(x => DelegateCache.Instance.ResolveForwardCurve(x)).ToList();
+			// Result = parent series sum − effective area of the children (tolerance 1e-09) + the
+			// summed child curve values. A null parent series returns NaN before the child curves
+			// are resolved.
+			return SeriesExtensions2.SumOf(series)
+				- ComputeEffectiveArea(group.Parent, group.Children.ToList(), 1e-09)
+				+ childSeries.Sum(x => DelegateCache.Instance.ComputeCurveValue(x));
+		}
+
+
+
+
+		public static Curve2 ComputeItemResult(this IPivotBinding binding)
+		{
+			if (binding == null)
+			{
+				Logger.AddError(StringTable.MissingResultSourceText());
+				return null;
+			}
+			Curve2 curve = binding.Pivot;
+			Vector3 schedule = null;
+			// Any exception from building the schedule is logged and turned into a null result
+			// instead of being passed up.
+			try
+			{
+				schedule = ToSchedule(binding);
+			}
+			catch
+			{
+				Logger.AddError(StringTable.ScheduleFailedText());
+				return null;
+			}
+			if (schedule == null)
+			{
+				Logger.AddError(StringTable.MissingScheduleText());
+				return null;
+			}
+			else if (binding.Extent is PriceQuote)
+			{
+				PriceQuote quote = binding.Extent as PriceQuote;
+				INodeInfo source = quote.Source;
+				BoundingBox box = ShapeExtensions.GetBoundingBoxOfShapes(source.Links);
+				// The curve is shifted by the schedule vector scaled by the top Y of the bounding
+				// box around the quote source's links. Only PriceQuote extents are supported.
+				return GeometryExtensions2.TranslatePrimitive(curve, schedule * box.Max.Y);
+			}
+			else
+			{
+				Logger.AddError(StringTable.UnsupportedExtentText());
+				return null;
+			}
+		}
+
+		public static List<EntryList> FilterActiveLoads(this List<EntryList> loads, bool excl = false)
+		{
+			// The cached tag is always included. The second tag is added only when excl is false,
+			// so excl narrows the match set.
+			var o = new DefaultQuery { IncludedTags = new List<string> { StringTable.GetCachedText432() }, Weight = 1e-06 };
+			if (!excl)
+				o.IncludedTags.Add(StringTable.Text117());
+
+			// Lists without a value are dropped before the hierarchy lookup.
+			List<EntryList> active = loads.Where(x => DelegateCache.Instance.HasValue(x)).ToList();
+			List<EntryList> output = ObjectHierarchy.GetChildObjectsT<EntryList>(active, o, true).ToList();
+			return output;
+		}
+
+		public static double ComputeLoadTotal(this EntryList k)
+		{
+			if (k == null)
+			{
+				Logger.AddError(StringTable.MissingLoadListText());
+				return 0;
+			}
+			else if (Cloner.IsMissingList<Sample>(k.Entries, StringTable.Text010(), StringTable.MissingLoadEntriesText())) return 0;
+			// Entries that lack a value only raise a warning. They are then left out of the sum
+			// rather than counted as zero.
+			if (k.Entries.Any(x => DelegateCache.Instance.LacksDun(x)))
+				Logger.AddWarning(StringTable.EntriesWithoutValueText());
+			return k.Entries
+				.Where(x => DelegateCache.Instance.HasDunPresent(x))
+				.Sum(x => DelegateCache.Instance.GetDuOValue(x));
+		}
+
+		public static Series BuildCompositeSection(this IBindingSet set)
+		{
+			if (set == null)
+			{
+				Logger.AddError(StringTable.MissingBindingSetText());
+				return null;
+			}
+			else if (set.Root == null)
+			{
+				Logger.AddError(StringTable.MissingBindingRootText());
+				return null;
+			}
+			else if (set.Placement == null)
+			{
+				Logger.AddError(StringTable.MissingBindingPlacementText());
+				return null;
+			}
+			double usedArea = 0;
+			List<Series> parts = new List<Series>();
+			foreach (IParentBinding child in set.Children)
+			{
+				Series part = ResolveNodeSection(child);
+				// One unresolved child makes the whole composite null, so no partial sum is ever
+				// returned.
+				if (part == null) return null;
+				parts.Add(part);
+				usedArea += ShapeExtensions.ComputeRegionArea((Records4.IPersistable)child);
+			}
+			// The root loop area minus the summed child region areas is added as one more section.
+			// Example: a root of 10 with children of 3 and 2 adds a remainder section over an area
+			// of 5. Children are walked first because the remainder depends on their total.
+			parts.Add(BuildScaledSection(GeometryExtensions3.LoopArea(set.Root, 1e-06) - usedArea, set.Placement));
+			return PortfolioAggregator.CombineLedgers(parts, (QueryConfig)null);
+		}
+
+		public static Series BuildSpanSection(this Account k)
+		{
+			if (ReportMissing(k, StringTable.Text010(), StringTable.MissingSectionSourceText())) return null;
+			return BuildScaledSection(ShapeExtensions.ComputeAreaDynamic(k.Owner), k.Balance);
+		}
+
+		public static Series BuildMemberSection(this LedgerEntry i)
+		{
+			if (ReportMissing(i, StringTable.Text010(), StringTable.MissingSectionSourceText())) return null;
+			else return SeriesConversions.ToWeightings(ToNodeSet((IPivotBinding)i), ComputeItemValue(i));
+		}
+
+		public static Series BuildGroupSection(this EntryGroup i)
+		{
+			if (ReportMissing(i, StringTable.Text010(), StringTable.MissingSectionSourceText())) return null;
+			else return SeriesConversions.ToWeightings(ToNodeSet(i), ComputeGroupValue(i));
+		}
+
+
+		public static List<PaymentRecord> SelectFRecords(this List<IEntity> l)
+		{
+			l = Cloner.FromAtoB(l, typeof(PaymentRecord));
+			List<PaymentRecord> outList = new List<PaymentRecord>();
+			foreach (IEntity i in l) outList.Add(i as PaymentRecord);
+			return outList;
+		}
+
+		public static List<RefundRecord> SelectSectionItems(this List<IEntity> l)
+		{
+			l = Cloner.FromAtoB(l, typeof(RefundRecord));
+			List<RefundRecord> outList = new List<RefundRecord>();
+			foreach (IEntity i in l) outList.Add(i as RefundRecord);
+			return outList;
+		}
+
+			internal Curve2 GetSectionFromItem(LedgerEntry k) => GetPivotCurve((IPivotBinding)k);
+    		public static double ConvertKQToDoubleValue(this ConvertedValue v)
+		{
+			if (v == null)
+			{
+				Logger.AddError(StringTable.MissingEntryListText());
+				return 0;
+			}
+			object value = v;
+			// Unlike ConvertKQToDouble, this version logs an error for unsupported types and sums
+			// only the entries that have a value.
+			if (value is EntryList entries) return ComputeLoadTotal(entries);
+			return ReportUnsupportedLoad(value);
+		}
+
+		/// <summary>
+		/// Sends each supported binding kind to its own section builder. Any other kind throws
+		/// NotSupportedException instead of returning null.
+		/// </summary>
+		public static Series ResolveNodeSection(this IParentBinding h)
+		{
+			switch (h)
+			{
+				case ContractRecord bar:
+					return BuildBarSection(bar);
+				case LedgerEntry entry:
+					return BuildMemberSection(entry);
+				case RefundRecord refund:
+					return BuildPlainSection(refund);
+				case NoteRecord note:
+					return BuildEmptySection(note);
+				case EntryGroup group:
+					return BuildGroupSection(group);
+				case Account account:
+					return BuildSpanSection(account);
+				case IBindingSet set:
+					return BuildCompositeSection(set);
+				default:
+					throw new NotSupportedException();
+			}
+		}
+}
+}

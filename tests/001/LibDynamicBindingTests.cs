@@ -1,0 +1,35 @@
+using System;
+using Geometry4;
+using Pricing;
+using Xunit;
+
+namespace Tests.Part001
+{
+    public class Part001LibDynamicBindingTests
+    {
+        [Fact]
+        public void RangeModelsFromTheFactoryAreValuedByTheOverloadOfTheirRangesRuntimeType()
+        {
+            // A plain range (RangeRecord) is valued at its minimum; its void fraction is the
+            // Minimum x Maximum rectangle outside a circle of diameter Minimum: (8 - pi) / 8.
+            ChannelRecord plain = ModelFactory.CreateRangeModel(5, 2, 4);
+            Assert.IsType<RangeRecord>(plain.Range);
+            Assert.Equal(2, plain.GetPartialVolume());
+            Assert.Equal((8 - Math.PI) / 8, plain.GetSurfaceArea(), 9);
+            // A bounded range (MeasurementRecord) is valued at its start: (20 - pi - 4) / 20.
+            ChannelRecord bounded = ModelFactory.CreateBoundedRange(5, 4, 2, 5);
+            Assert.IsType<MeasurementRecord>(bounded.Range);
+            Assert.Equal(4, bounded.GetPartialVolume());
+            Assert.Equal((20 - Math.PI - 4) / 20, bounded.GetSurfaceArea(), 9);
+            // Any other range reaches the IRange fallback: NaN.
+            Assert.True(double.IsNaN(new ChannelRecord { Range = new OtherRange() }.GetPartialVolume()));
+            // The factories refuse a weight under the minimum and a start under the middle.
+            Assert.Null(ModelFactory.CreateRangeModel(1, 2, 4));
+            Assert.Null(ModelFactory.CreateBoundedRange(5, 1, 2, 5));
+        }
+
+        private class OtherRange : App.Contracts3.EntityBase, IRange
+        {
+        }
+    }
+}
