@@ -19,6 +19,7 @@ using Math = System.Math;
 using Node = App.Network.Node;
 using GraphNode = App.Graph2.Node;
 using Sample = Models.Sample;
+using ShapeExtensions = Geometry.Sections.ShapeExtensions;
 using System.Collections.Generic;
 using System.Linq;
 using System;
