@@ -75,5 +75,25 @@ namespace Tests.Part001
             Assert.Equal(App.Network.Grade.Invalid, Kind(BuiltInCategory.OST_CurtainWallPanels));
             Assert.Equal(App.Network.Grade.Panel, Kind(BuiltInCategory.OST_GenericModel));
         }
+
+        [Fact]
+        public void A_ducts_connector_size_is_a_rectangular_tube_or_a_round_tube_by_its_types_shape()
+        {
+            var document = new Document();
+            var rectangular = document.AddElement(new Autodesk.Revit.DB.Mechanical.DuctType(document) { Shape = ConnectorProfileType.Rectangular });
+            var round = document.AddElement(new Autodesk.Revit.DB.Mechanical.DuctType(document) { Shape = ConnectorProfileType.Round });
+            var wide = document.AddElement(new Autodesk.Revit.DB.Mechanical.Duct(document) { TypeId = rectangular.Id, Width = 0.8, Height = 0.4 });
+            var pipe = document.AddElement(new Autodesk.Revit.DB.Mechanical.Duct(document) { TypeId = round.Id, Diameter = 0.5 });
+
+            var box = Assert.IsType<App.Curves.PartialCalibration>(wide.GetConnectorSize());
+            var tube = Assert.IsType<App.Curves.TwoValueSet>(pipe.GetConnectorSize());
+
+            // Height first, then width, in model units; the outline is the outer and the inner rectangle.
+            var scale = box.Secondary / 0.8;
+            Assert.Equal(0.4 * scale, box.Primary, 9);
+            Assert.Equal(2, box.Items.Count);
+            Assert.Equal(0.5 * scale, tube.First, 9);
+            Assert.Equal(2, tube.Points.Count);
+        }
     }
 }

@@ -441,5 +441,73 @@ namespace RevitExtensions
             // A null condition result counts as no match.
             return result.GetValueOrDefault();
         }
+        public static INodeInfo GetConnectorSize(this Duct duct, ConfigRoot root = null)
+        {
+            root = ModelExtensions.EnsureRoot(root);
+
+            var profileType = duct.GetConnectorProfileType(root);
+
+            switch (profileType)
+            {
+                case ConnectorProfileType.Round:
+
+                    double diameterOD = ElementConverters.ConvertToInternal(duct.Diameter, SpecTypeId.DuctSize);
+                    // A fixed wall thickness is used for every duct. Round sections have no
+                    // separate inner diameter.
+                    double thickness = 0.001519;
+                    return SectionFactory.CreateHalfCircle(diameterOD, thickness);
+
+                case ConnectorProfileType.Rectangular:
+
+                    double height = ElementConverters.ConvertToInternal(duct.Height, SpecTypeId.DuctSize);
+                    double width = ElementConverters.ConvertToInternal(duct.Width, SpecTypeId.DuctSize);
+                    double thicknessR = 0.001519;
+                    double insideDiameterR = 0;
+                    double outsideDiameterR = 0;
+
+                    return SectionFactory.CreateChannelSection(height, width, thicknessR, insideDiameterR, outsideDiameterR);
+
+                // Oval profiles are not modelled; they are logged with the duct id and give null.
+                case ConnectorProfileType.Oval:
+                    Logger.Error(StringTable.Text1746() + duct.Id);
+                    return null;
+            }
+            return null;
+        }
+        public static INodeInfo GetConnectorSize(this CableTray cableTray, ConfigRoot root = null)
+        {
+            root = ModelExtensions.EnsureRoot(root);
+
+            double height = ElementConverters.ConvertToInternal(cableTray.Height, SpecTypeId.CableTraySize);
+            double width = ElementConverters.ConvertToInternal(cableTray.Width, SpecTypeId.CableTraySize);
+            double thickness = 0.001519;
+            double insideDiameter = 0;
+            double outsideDiameter = 0;
+
+            return SectionFactory.CreateChannelSection(height, width, thickness, insideDiameter, outsideDiameter);
+        }
+        public static INodeInfo GetConnectorSize(this Pipe pipe, ConfigRoot root = null)
+        {
+            root = ModelExtensions.EnsureRoot(root);
+
+            double diameterOD = ElementConverters.ConvertToInternal(pipe.Diameter, SpecTypeId.PipeSize);
+            double outsideDiameter = pipe.GetDoubleBuiltInParameter(BuiltInParameter.RBS_PIPE_OUTER_DIAMETER, true);
+            double insideDiameter = pipe.GetDoubleBuiltInParameter(BuiltInParameter.RBS_PIPE_INNER_DIAM_PARAM, true);
+            // Wall thickness is half the difference between outer and inner diameter. For example,
+            // OD 0.12 and ID 0.10 give 0.01.
+            double thickness = (outsideDiameter - insideDiameter) / 2;
+
+            return SectionFactory.CreateHalfCircle(diameterOD, thickness);
+        }
+        public static INodeInfo GetConnectorSize(this Wire wireLink, ConfigRoot root = null)
+        {
+            root = ModelExtensions.EnsureRoot(root);
+
+            double diameterOD = ElementConverters.ConvertToInternal(wireLink.Diameter, SpecTypeId.WireDiameter);
+            // Wires are modelled as solid sections with zero wall thickness.
+            double thickness = 0;
+
+            return SectionFactory.CreateHalfCircle(diameterOD, thickness);
+        }
     }
 }
