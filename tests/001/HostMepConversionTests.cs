@@ -95,5 +95,21 @@ namespace Tests.Part001
             Assert.Equal(0.5 * scale, tube.First, 9);
             Assert.Equal(2, tube.Points.Count);
         }
+
+        [Fact]
+        public void A_walls_record_type_follows_the_code_and_a_curtain_grid_makes_it_a_network()
+        {
+            var document = new Document();
+            var wall = document.AddElement(new Wall(document));
+
+            Assert.Equal(typeof(App.Models4.Order), wall.ResolveElementType(Shared.Codes.CodeB.Code1));
+            Assert.Equal(typeof(Model.PaymentRecord), wall.ResolveElementType(Shared.Codes.CodeB.Code3));
+            Assert.Equal(typeof(App.Network.Group2), wall.ResolveElementType(Shared.Codes.CodeB.Code5));
+            // Code2 maps to a catalogue only when the wall's flag parameter is set.
+            Assert.Null(wall.ResolveElementType(Shared.Codes.CodeB.Code2));
+
+            wall.CurtainGrid = new CurtainGrid();
+            Assert.Equal(typeof(App.Network.NetworkModel), wall.ResolveElementType(Shared.Codes.CodeB.Code5));
+        }
     }
 }

@@ -22,14 +22,6 @@ namespace RevitExtensions
 {
     public static partial class ElementConverters
     {
-        /// <summary>
-        /// Logged as a mismatch against the binding-set type and never converted.
-        /// </summary>
-        public static Autodesk.Revit.DB.Element ResolveElement(this Cells.Catalog2 source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<Guid, List<long>> elementIds = null)
-        {
-            FamilyLoaderExtensions.LogItemTypeMismatch(source, typeof(Model.IBindingSet));
-            return null;
-        }
         public static Autodesk.Revit.DB.Element ResolveElement(this x175a18244065e7d5.ComponentNode source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<System.Guid, List<long>> elementIds = null)
             => CreateFamilyInstance(source, document, config, elementIds);
         /// <summary>

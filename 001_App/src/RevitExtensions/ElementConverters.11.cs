@@ -288,5 +288,13 @@ namespace RevitExtensions
             Resources.StringTable.CachedString1428(),
             Resources.StringTable.CachedString1429()
         };
+        /// <summary>
+        /// Logged as a mismatch against the binding-set type and never converted.
+        /// </summary>
+        public static Autodesk.Revit.DB.Element ResolveElement(this Cells.Catalog2 source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<Guid, List<long>> elementIds = null)
+        {
+            FamilyLoaderExtensions.LogItemTypeMismatch(source, typeof(Model.IBindingSet));
+            return null;
+        }
     }
 }

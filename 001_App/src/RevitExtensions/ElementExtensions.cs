@@ -459,5 +459,69 @@ namespace RevitExtensions
 
 			return null;
 		}
+		public static Type ResolveElementType(this Wall wall, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
+		{
+			switch (code)
+			{
+				case Shared.Codes.CodeB.Code1:
+					return typeof(App.Models4.Order);
+				case Shared.Codes.CodeB.Code2:
+					// Under Code2 the element maps to Catalog2 only when this built-in parameter
+					// equals 1. Any other value gives null.
+					if (GetIntBuiltInParameter(wall, (BuiltInParameter)(-1001596)) == 1)
+						return typeof(App.Models3.Catalog2);
+
+					break;
+				case Shared.Codes.CodeB.Code5:
+					// A wall with a curtain grid maps to NetworkModel, and any other wall maps to
+					// Group2.
+					if (wall.CurtainGrid != null)
+						return typeof(App.Network.NetworkModel);
+
+					return typeof(App.Network.Group2);
+				case Shared.Codes.CodeB.Code3:
+				case Shared.Codes.CodeB.Code4:
+					return typeof(Model.PaymentRecord);
+			}
+
+			return null;
+		}
+		public static Type ResolveElementType(this Floor floor, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
+		{
+			switch (code)
+			{
+				case Shared.Codes.CodeB.Code1:
+					return typeof(App.Models4.Order);
+				case Shared.Codes.CodeB.Code2:
+					// This follows the same rule as walls: Catalog2 only when the parameter equals
+					// 1.
+					if (GetIntBuiltInParameter(floor, (BuiltInParameter)(-1001954)) == 1)
+						return typeof(App.Models3.Catalog2);
+
+					break;
+				case Shared.Codes.CodeB.Code4:
+				case Shared.Codes.CodeB.Code5:
+				case Shared.Codes.CodeB.Code3:
+					return typeof(Model.OrderRecord);
+			}
+
+			return null;
+		}
+		public static Type ResolveElementType(this RoofBase roof, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
+		{
+			switch (code)
+			{
+				case Shared.Codes.CodeB.Code1:
+					return typeof(App.Models4.Order);
+				case Shared.Codes.CodeB.Code2:
+					return typeof(App.Models3.Catalog2);
+				case Shared.Codes.CodeB.Code4:
+				case Shared.Codes.CodeB.Code5:
+				case Shared.Codes.CodeB.Code3:
+					return typeof(Model.ReceiptRecord);
+			}
+
+			return null;
+		}
 }
 }
