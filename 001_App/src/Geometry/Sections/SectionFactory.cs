@@ -58,6 +58,139 @@ namespace Geometry.Sections
       return new PartialCalibration(height, width, thickness, innerRadius, outerRadius, outline);
     }
 
+    /// <summary>
+    /// A solid rectangle of the height and width centred on the origin (Start = height, End = width,
+    /// Step = corner radius), its corners rounded by the radius as in the channel section.
+    /// </summary>
+    public static ThreeValueIndexedSet CreateRoundedRectangle(double height, double width, double radius) =>
+      new ThreeValueIndexedSet(height, width, radius, new List<Geometry.Curve2> {RoundedRectangle(width, height, radius)});
+
+    /// <summary>
+    /// An angle (L): a vertical leg of the height and web thickness on the left, a horizontal leg of
+    /// the width and flange thickness at the foot, the root corner rounded by the web fillet and the
+    /// two leg tips by the flange fillet. The flags mirror it left-right (isEnabled) and upside down
+    /// (isLocked); a mirror of the section toggles isEnabled.
+    /// </summary>
+    public static FullCalibration CreateRectangleSection(double height, double width, double webThickness, double flangeThickness, double webFillet, double flangeFillet, bool isEnabled, bool isLocked)
+    {
+      var outline = Outline(isEnabled, isLocked, (0, 0, 0), (width, 0, 0), (width, flangeThickness, flangeFillet), (webThickness, flangeThickness, webFillet), (webThickness, height, flangeFillet), (0, height, 0));
+      return new FullCalibration(height, width, webThickness, flangeThickness, webFillet, flangeFillet, isEnabled, isLocked, outline);
+    }
+
+    /// <summary>
+    /// A channel (C): a web of the height and web thickness on the left, flanges of the width and
+    /// flange thickness at head and foot, root corners rounded by the web fillet and flange tips by
+    /// the flange fillet; isEnabled mirrors it left-right (a mirror of the section toggles it).
+    /// </summary>
+    public static FlaggedCalibration CreateBoxSection(double height, double width, double webThickness, double flangeThickness, double webFillet, double flangeFillet, bool isEnabled)
+    {
+      var outline = Outline(isEnabled, false, (0, 0, 0), (width, 0, 0), (width, flangeThickness, flangeFillet), (webThickness, flangeThickness, webFillet),
+        (webThickness, height - flangeThickness, webFillet), (width, height - flangeThickness, flangeFillet), (width, height, 0), (0, height, 0));
+      return new FlaggedCalibration(height, width, webThickness, flangeThickness, webFillet, flangeFillet, isEnabled, outline);
+    }
+
+    /// <summary>
+    /// A doubly symmetric I section: flanges of the width and flange thickness at head and foot, a
+    /// centred web of the web thickness, root corners rounded by the web fillet and the inner flange
+    /// tips by the flange fillet.
+    /// </summary>
+    public static StepBandSet CreateBoxTube(double height, double width, double webThickness, double flangeThickness, double webFillet, double flangeFillet)
+    {
+      var outline = IOutline(height, width, width, webThickness, flangeThickness, flangeThickness, webFillet, flangeFillet);
+      return new StepBandSet(height, width, webThickness, flangeThickness, webFillet, flangeFillet, outline);
+    }
+
+    /// <summary>
+    /// A tee: a flange of the width and flange thickness at the head, a centred web of the web
+    /// thickness down to the foot, root corners rounded by the web fillet and the flange tips' under
+    /// side by the flange fillet; isEnabled mirrors it left-right (the tee is symmetric, so a
+    /// mirror of the section returns it unchanged).
+    /// </summary>
+    public static ToleranceBandSet CreateCappedSection(double height, double width, double webThickness, double flangeThickness, double webFillet, double flangeFillet, bool isEnabled)
+    {
+      double left = (width - webThickness) / 2, right = (width + webThickness) / 2, under = height - flangeThickness;
+      var outline = Outline(isEnabled, false, (left, 0, 0), (right, 0, 0), (right, under, webFillet), (width, under, flangeFillet), (width, height, 0),
+        (0, height, 0), (0, under, flangeFillet), (left, under, webFillet));
+      return new ToleranceBandSet(height, width, webThickness, flangeThickness, webFillet, flangeFillet, isEnabled, outline);
+    }
+
+    /// <summary>
+    /// A welded I section of the height with its own top and bottom flange widths and thicknesses, a
+    /// centred web of the web thickness, root corners rounded by the fillet radius.
+    /// </summary>
+    public static ExtendedCalibration CreateIBeamSection(double height, double topFlangeWidth, double bottomFlangeWidth, double webThickness, double topFlangeThickness, double bottomFlangeThickness, double filletRadius)
+    {
+      var outline = IOutline(height, topFlangeWidth, bottomFlangeWidth, webThickness, topFlangeThickness, bottomFlangeThickness, filletRadius, 0);
+      return new ExtendedCalibration(height, topFlangeWidth, bottomFlangeWidth, webThickness, topFlangeThickness, bottomFlangeThickness, filletRadius, outline);
+    }
+
+    /// <summary>
+    /// A cold-formed Z: a centred web of the height and web thickness, the foot flange of the flange
+    /// length to the right and the head flange of the same length to the left, both of the flange
+    /// thickness, root corners rounded by the inner fillet and the flange tips by the flange fillet.
+    /// </summary>
+    public static FlaggedCurve CreatePlaceholderSection(double height, double flangeLength, double flangeThickness, double webThickness, double innerFillet, double flangeFillet)
+    {
+      var outline = Outline(false, false, (0, 0, 0), (flangeLength, 0, 0), (flangeLength, flangeThickness, flangeFillet), (webThickness, flangeThickness, innerFillet), (webThickness, height, 0),
+        (webThickness - flangeLength, height, 0), (webThickness - flangeLength, height - flangeThickness, flangeFillet), (0, height - flangeThickness, innerFillet));
+      return new FlaggedCurve(height, flangeLength, flangeThickness, webThickness, innerFillet, flangeFillet, false, outline);
+    }
+
+    /// <summary>
+    /// A solid round bar of the diameter, outlined by its circle.
+    /// </summary>
+    public static SingleCalibration CreateRoundBar(double diameter) =>
+      new SingleCalibration(diameter, new List<Geometry.Curve2> {new Geometry.Circle {Origin = new Geometry.Vector3D(), Axis = Geometry.Vector3.UnitZ, Angle = diameter / 2}});
+
+    private static List<Geometry.Curve2> IOutline(double height, double topWidth, double bottomWidth, double webThickness, double topThickness, double bottomThickness, double webFillet, double flangeFillet)
+    {
+      double half = System.Math.Max(topWidth, bottomWidth) / 2, web = webThickness / 2, top = height - topThickness;
+      return Outline(false, false, (half - bottomWidth / 2, 0, 0), (half + bottomWidth / 2, 0, 0), (half + bottomWidth / 2, bottomThickness, flangeFillet),
+        (half + web, bottomThickness, webFillet), (half + web, top, webFillet), (half + topWidth / 2, top, flangeFillet), (half + topWidth / 2, height, 0),
+        (half - topWidth / 2, height, 0), (half - topWidth / 2, top, flangeFillet), (half - web, top, webFillet), (half - web, bottomThickness, webFillet),
+        (half - bottomWidth / 2, bottomThickness, flangeFillet));
+    }
+
+    /// <summary>
+    /// The closed outline through the corners (x, y, fillet radius), counter-clockwise, centred on
+    /// the origin by its extent and mirrored left-right and/or upside down; each rounded corner is
+    /// cut back by its radius and swept in eight chords.
+    /// </summary>
+    private static List<Geometry.Curve2> Outline(bool mirrorX, bool mirrorY, params (double X, double Y, double Radius)[] corners)
+    {
+      double cx = (corners.Min(c => c.X) + corners.Max(c => c.X)) / 2, cy = (corners.Min(c => c.Y) + corners.Max(c => c.Y)) / 2;
+      var points = new List<Geometry.Vector3D>();
+      for (var i = 0; i < corners.Length; i++)
+      {
+        var (x, y, r) = corners[i];
+        var prev = corners[(i + corners.Length - 1) % corners.Length];
+        var next = corners[(i + 1) % corners.Length];
+        double ux = prev.X - x, uy = prev.Y - y, vx = next.X - x, vy = next.Y - y;
+        double lu = System.Math.Sqrt(ux * ux + uy * uy), lv = System.Math.Sqrt(vx * vx + vy * vy);
+        var half = System.Math.Acos(System.Math.Max(-1, System.Math.Min(1, (ux * vx + uy * vy) / (lu * lv)))) / 2;
+        var cut = r > 0 && half > 1e-9 ? r / System.Math.Tan(half) : 0;
+        if (cut <= 0 || cut > lu || cut > lv)
+        {
+          points.Add(new Geometry.Vector3D {X = x, Y = y});
+          continue;
+        }
+        // The fillet centre lies on the bisector at r / sin(half); the arc runs between the two cut points.
+        double bx = ux / lu + vx / lv, by = uy / lu + vy / lv, lb = System.Math.Sqrt(bx * bx + by * by);
+        double ox = x + bx / lb * r / System.Math.Sin(half), oy = y + by / lb * r / System.Math.Sin(half);
+        double a0 = System.Math.Atan2(y + uy / lu * cut - oy, x + ux / lu * cut - ox), a1 = System.Math.Atan2(y + vy / lv * cut - oy, x + vx / lv * cut - ox);
+        var sweep = a1 - a0;
+        while (sweep > System.Math.PI) sweep -= 2 * System.Math.PI;
+        while (sweep < -System.Math.PI) sweep += 2 * System.Math.PI;
+        for (var k = 0; k <= 8; k++)
+          points.Add(new Geometry.Vector3D {X = ox + r * System.Math.Cos(a0 + sweep * k / 8), Y = oy + r * System.Math.Sin(a0 + sweep * k / 8)});
+      }
+      points.Add(new Geometry.Vector3D {X = points[0].X, Y = points[0].Y});
+      var placed = points.Select(p => new Geometry.Vector3D {X = (mirrorX ? cx - p.X : p.X - cx), Y = (mirrorY ? cy - p.Y : p.Y - cy)}).ToList();
+      // A mirror in one axis turns the outline clockwise; reversing keeps it counter-clockwise.
+      if (mirrorX != mirrorY) placed.Reverse();
+      return new List<Geometry.Curve2> {new Geometry.Polyline {Corners = placed}};
+    }
+
     private static Geometry.Polyline RoundedRectangle(double width, double height, double radius)
     {
       radius = System.Math.Max(0, System.Math.Min(radius, System.Math.Min(width, height) / 2));
