@@ -6,6 +6,7 @@ namespace Model2
   public enum MarkSlot
   {
     Value0 = 0,
+    Default = Value0,
     Value1 = 1,
     Value2 = 2,
     Value3 = 3,

@@ -1,3 +1,4 @@
+using IMeasured = App.Contracts2.IMeasurable;
 using System;
 using System.Diagnostics;
 using App.Contracts3;

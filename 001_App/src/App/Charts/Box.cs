@@ -1,3 +1,4 @@
+using App.Contracts2;
 using App.Contracts3;
 using App.Settings2;
 using Elements2;

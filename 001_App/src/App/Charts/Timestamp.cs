@@ -1,3 +1,4 @@
+using App.Contracts2;
 using App.Contracts3;
 using Elements2;
 

@@ -1,3 +1,7 @@
+using LayoutOptions = Model.Layout.LayoutOptions;
+using Size2 = App.Charts.Size2;
+using Placement = Model2.Placement;
+using Element2 = Model2.Element2;
 using System.Collections.Generic;
 using App.Charts;
 using App.Contracts3;
@@ -14,7 +18,7 @@ namespace App.Models4
     /// <summary>
     /// Every reference property starts with a fresh instance, so none is null on a new document.
     /// </summary>
-    public class Document2 : EntityBase, Container, IEntity, IRecord, ITargeted, IStorable, IPersistable, IDescribable
+    public partial class Document2 : EntityBase, Container, IEntity, IRecord, ITargeted, IStorable, IPersistable, IDescribable
     {
         public virtual List<string> Labels5 { get; set; } = new List<string>();
 

@@ -1,6 +1,7 @@
 // The node contracts' members stand in these records under other names: IOriginated.Origin11 =
 // Record.Details (its curve), IEntryNode.Entries = Shipment.Items (its first record list),
-// IBandedNode Groups/Bands = Order.Shipments/Lines.
+// IBandedNode Groups/Bands = Order.Shipments/Lines; ITargeted.Target = Document2.Attributes (its
+// only Curve2).
 using System.Collections.Generic;
 using Geometry;
 using Model.Nodes;
@@ -21,5 +22,10 @@ namespace App.Models4
     {
         List<Shipment> IBandedNode<Record, Shipment>.Groups { get => Shipments; set => Shipments = value; }
         List<Record> IBandedNode<Record, Shipment>.Bands { get => Lines; set => Lines = value; }
+    }
+
+    public partial class Document2
+    {
+        Curve2 ITargeted.Target { get => Attributes; set => Attributes = value; }
     }
 }

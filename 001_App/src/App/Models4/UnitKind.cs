@@ -6,6 +6,7 @@ namespace App.Models4
   public enum UnitKind
   {
     Value0 = 0,
+    Default = Value0,
     Value1 = 1,
     Value2 = 2,
     Value3 = 3,

@@ -8,6 +8,7 @@ namespace App.Models4
   public enum UnitLevel
   {
     Value0 = 0,
+    Default = Value0,
     Value1 = 1,
     Value2 = 2,
     Value3 = 3,

@@ -6,7 +6,7 @@ namespace App.Model.Records
     /// Measurement record in which every numeric field starts at 0, Title starts from the string
     /// table, and both enum fields start at Default. The setters do no validation.
     /// </summary>
-    public class MeasurementRecord
+    public partial class MeasurementRecord
         : App.Contracts3.EntityBase,
             ICurve,
             App.Contracts3.IEntity,
@@ -72,7 +72,7 @@ namespace App.Model.Records
     /// Wider measurement record with the same base type and interfaces as MeasurementRecord but
     /// different property names, so values do not carry across between the two by name.
     /// </summary>
-    public class ExtendedRecord
+    public partial class ExtendedRecord
         : App.Contracts3.EntityBase,
             ICurve,
             App.Contracts3.IEntity,

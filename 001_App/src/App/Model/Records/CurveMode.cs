@@ -6,6 +6,7 @@ namespace App.Model.Records
   public enum CurveMode
   {
     Value0 = 0,
+    Default = Value0,
     Value1 = 1,
     Value2 = 2,
     Value3 = 3,
