@@ -28,21 +28,6 @@ namespace RevitExtensions
     public static partial class ElementExtensions
     {
 
-        public static Type GetAssociatedType(this global::Autodesk.Revit.DB.Material material, CodeB code, ConfigRoot config = null)
-        {
-            switch(code)
-            {
-                case CodeB.Code1:
-                    return typeof(ExtendedRecord);
-                case CodeB.Code2:
-                    return typeof(IAnalysisBase);
-                case CodeB.Code4:
-                case CodeB.Code5:
-                    return typeof(Node);
-                default:
-                    return null;
-            }
-        }
 
         public static ControlFrame ConvertCableTray(this CableTray cableTray, ConfigRoot config = null)
         {

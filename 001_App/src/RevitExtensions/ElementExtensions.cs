@@ -523,5 +523,45 @@ namespace RevitExtensions
 
 			return null;
 		}
+
+		public static Type ResolveElementType(this ProjectInfo projectInfo, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
+		{
+			switch (code)
+			{
+				case Shared.Codes.CodeB.Code1:
+					return typeof(App.Models4.Measurement2);
+			}
+
+			return null;
+		}
+
+		public static Type ResolveElementType(this SpatialElement spatialElement, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
+		{
+			switch (code)
+			{
+				case Shared.Codes.CodeB.Code1:
+					return typeof(App.Models4.Document2);
+				case Shared.Codes.CodeB.Code4:
+				case Shared.Codes.CodeB.Code5:
+				case Shared.Codes.CodeB.Code3:
+					return typeof(x949649992c505442.ProjectItemLink);
+			}
+
+			return null;
+		}
+
+		public static Type ResolveElementType(this EnergyAnalysisSpace space, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
+		{
+			switch (code)
+			{
+				case Shared.Codes.CodeB.Code1:
+				case Shared.Codes.CodeB.Code4:
+				case Shared.Codes.CodeB.Code3:
+				case Shared.Codes.CodeB.Code5:
+					return typeof(App.Models4.Document2);
+			}
+
+			return null;
+		}
 }
 }

@@ -1,0 +1,304 @@
+// Members of ElementConverters.7dbdbca4c761555e1c9faceb51406116.cs moved out unchanged: they do not
+// compile yet (see the README, Part 001); the rest of the file builds. This file stays out of the build.
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Diagnostics;
+using Autodesk.Revit.DB.Analysis;
+using x175a18244065e7d5 = Model.Components;
+using x949649992c505442 = Model.Layout;
+
+namespace RevitExtensions
+{
+public static partial class ElementConverters
+{
+/// <summary>
+/// Builds a workspace from a ceiling's boundary loops and hatch lines. Returns the cached workspace
+/// when one exists for this ceiling id; null input gives null.
+/// </summary>
+public static x949649992c505442.Workspace ConvertCeiling(this Ceiling ceiling, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
+  if (ceiling == null) return null;
+  options = Mapping.ModelExtensions.EnsureRoot(options);
+  x949649992c505442.Workspace workspace = ElementExtensions.GetSingleElementByKey<x949649992c505442.Workspace>(cache, ceiling.Id);
+  if (workspace != null) return workspace;
+  Models.EntryList owner = ConvertHostAttributes(ceiling.Document.GetElement(ceiling.GetTypeId()) as HostObjAttributes, null, options, cache);
+  Geometry.Element2 source = null;
+  System.Collections.Generic.Dictionary<Geometry.ConstraintGroup, System.Collections.Generic.List<Geometry.ConstraintGroup>> groups;
+  ElementGraphModels.ElementLookupMap lookupMap = ElementExtensions.GetSingleElementByKey<ElementGraphModels.ElementLookupMap>(cache, ElementExtensions.ToFormattedId(ceiling.Id));
+  // A lookup map cached under the formatted id is reused; otherwise the boundary groups are
+  // computed from the ceiling geometry.
+  if (lookupMap != null) groups = lookupMap.ItemGroups; else groups = ElementExtensions.BuildElementMap(ceiling, null, options);
+  System.Collections.Generic.List<Geometry.LineSegment> hatchLines;
+  if (groups != null && groups.Count > 0) {
+    System.Collections.Generic.List<Geometry.Element2> loops = new System.Collections.Generic.List<Geometry.Element2>();
+    foreach (System.Collections.Generic.KeyValuePair<Geometry.ConstraintGroup, System.Collections.Generic.List<Geometry.ConstraintGroup>> group in groups) {
+      // Each group becomes one loop: the key is the outer boundary and its values are the inner
+      // boundaries.
+      loops.Add(new Geometry.ConstraintGroup(group.Key.Parent, group.Value.Select(o => o.Parent).ToList()));
+    }
+    // A single loop is used directly; several loops are wrapped in a node list. With no groups the
+    // source stays null, which is logged but still produces a workspace.
+    if (loops.Count == 1) source = loops[0]; else source = new Geometry.NodeList {
+      Nodes = loops
+    };
+  }
+  else {
+    FamilyLoaderExtensions.LogElementTypeError(ceiling);
+  }
+  workspace = new x949649992c505442.Workspace {
+    Source = source,
+    Owner = owner,
+    Description = ceiling.GetFamilyAndTypeName()
+  };
+  hatchLines = new System.Collections.Generic.List<Geometry.LineSegment>();
+  // Hatch lines are gathered per loop; nested node lists or other element kinds contribute none.
+  if (source is Geometry.ConstraintGroup) hatchLines.AddRange(ElementExtensions.GetCeilingHatchLines(ceiling, options, source as Geometry.ConstraintGroup)); else if (source is Geometry.NodeList) {
+    foreach (Geometry.Element2 node in ((Geometry.NodeList)source).Nodes) {
+      if (node is Geometry.ConstraintGroup) hatchLines.AddRange(ElementExtensions.GetCeilingHatchLines(ceiling, options, node as Geometry.ConstraintGroup));
+    }
+  }
+  // Items are fitted only when hatch lines were found; otherwise they are left unset.
+  if (hatchLines.Count > 0) workspace.Items = Geometry3.GeometryHelpers.ComputeBestFit(workspace, hatchLines, 1e-06, 1e-06);
+  // The warning fires when any group has at least one inner boundary; null value lists count as
+  // zero.
+  if (groups != null && groups.Values.Where(o => o != null).Sum(o => o.Count) > 0) Diagnostics.Logger.Warn(Resources.StringTable.CeilingHolesWarning());
+  PointTransforms.CopyIdentity(workspace, ceiling);
+  PointTransforms.MapParameters(workspace, ceiling, options.Templates);
+  PointTransforms.CopyParameters(workspace, ceiling, options.Templates);
+  PointTransforms.AddToCache(cache, ceiling.Id, workspace);
+  return workspace;
+}
+/// <summary>
+/// Builds a component node from a family instance, taking its section from a diameter parameter or,
+/// failing that, from two dimension parameters.
+/// </summary>
+public static x175a18244065e7d5.ComponentNode ConvertFamilyInstance(this FamilyInstance instance, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
+  if (instance == null) {
+    Diagnostics.Logger.Error(Resources.StringTable.NullConversionPrefix() + typeof(FamilyInstance).Name + Resources.StringTable.Text327() + typeof(x175a18244065e7d5.ComponentNode).Name + Resources.StringTable.NullConversionSuffix());
+    return null;
+  }
+  options = Mapping.ModelExtensions.EnsureRoot(options);
+  x175a18244065e7d5.ComponentNode node = ElementExtensions.GetSingleElementByKey<x175a18244065e7d5.ComponentNode>(cache, instance.Id);
+  if (node != null) return node;
+  node = new x175a18244065e7d5.ComponentNode {
+    Description = instance.GetFamilyAndTypeName(),
+    Body = instance.GetFrame()
+  };
+  App.Curves.INodeInfo section = null;
+  // A diameter takes precedence; the two-dimension rectangle is tried only when no diameter
+  // parameter is found.
+  Parameter diameterParameter = instance.FindParameterByLookup(options.Templates, typeof(x175a18244065e7d5.ComponentNode), Resources.StringTable.DiameterParameterName(), true);
+  if (diameterParameter != null) {
+    double diameter = ConvertToInternal(diameterParameter.AsDouble(), diameterParameter.Definition.GetDataType());
+    section = Geometry.Sections.SectionFactory.CreateRoundBar(diameter);
+  }
+  if (section == null) {
+    Parameter firstParameter = instance.FindParameterByLookup(options.Templates, typeof(x175a18244065e7d5.ComponentNode), Resources.StringTable.FirstDimensionParameterName(), true);
+    Parameter secondParameter = instance.FindParameterByLookup(options.Templates, typeof(x175a18244065e7d5.ComponentNode), Resources.StringTable.SecondDimensionParameterName(), true);
+    if (firstParameter != null && secondParameter != null) {
+      double first = ConvertToInternal(firstParameter.AsDouble(), firstParameter.Definition.GetDataType());
+      double second = ConvertToInternal(secondParameter.AsDouble(), secondParameter.Definition.GetDataType());
+      // Arguments are passed as second then first with a zero corner radius, so a first of 0.2 and
+      // second of 0.3 gives CreateRoundedRectangle(0.3, 0.2, 0).
+      section = Geometry.Sections.SectionFactory.CreateRoundedRectangle(second, first, 0);
+    }
+  }
+  // A node without a section is still returned and cached, only with a warning.
+  if (section == null) Diagnostics.Logger.Warn(string.Format(Resources.StringTable.MissingSectionFormat(), instance.Id) + Resources.StringTable.MissingSectionSuffix());
+  node.Section = section;
+  Parameter priorityParameter = instance.FindParameterByLookup(options.Templates, typeof(x175a18244065e7d5.ComponentNode), Resources.StringTable.PriorityParameterName(), true);
+  if (priorityParameter != null) {
+    double priority = ConvertToInternal(priorityParameter.AsDouble(), priorityParameter.Definition.GetDataType());
+    node.Priority = priority;
+  }
+  else {
+    Diagnostics.Logger.Warn(string.Format(Resources.StringTable.MissingPriorityFormat(), instance.Id) + Resources.StringTable.MissingPrioritySuffix());
+  }
+  Geo.AngleUnits.EmptyRecord typeRecord = null;
+  Autodesk.Revit.DB.ElementType elementType = instance.Document.GetElement(instance.GetTypeId()) as Autodesk.Revit.DB.ElementType;
+  if (elementType != null) typeRecord = ConvertLoadType(elementType, options, cache);
+  // The type record is added only when the type resolves and converts to a non-null record.
+  if (typeRecord != null) node.Collection.Add(typeRecord);
+  PointTransforms.CopyIdentity(node, instance);
+  PointTransforms.MapParameters(node, instance, options.Templates);
+  PointTransforms.CopyParameters(node, instance, options.Templates);
+  PointTransforms.AddToCache(cache, instance.Id, node);
+  return node;
+}
+public static System.Collections.Generic.List<App.Contracts3.IEntity> ConvertEnergyModel(this EnergyAnalysisDetailModel model, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
+  // Linked documents are rejected before the cache is read, so a linked model always yields null
+  // even if it was converted before.
+  if (model.Document.IsLinked) {
+    Diagnostics.Logger.Error(Resources.StringTable.LinkedDocumentPrefix() + model.Document.PathName + Resources.StringTable.LinkedDocumentSuffix());
+    return null;
+  }
+  options = Mapping.ModelExtensions.EnsureRoot(options);
+  ElementId modelId = model.Id;
+  // The whole result list is cached under the model id, so a second call returns the same list
+  // without rebuilding the energy model.
+  System.Collections.Generic.List<App.Contracts3.IEntity> entities = ElementExtensions.GetElementsByKey<App.Contracts3.IEntity>(cache, model.Id);
+  if (entities != null) return entities;
+  Document document = model.Document;
+  ProjectInfo projectInfo = new FilteredElementCollector(document).OfClass(typeof(ProjectInfo)).FirstOrDefault() as ProjectInfo;
+  if (projectInfo == null) Diagnostics.Logger.Error(Resources.StringTable.ProjectInfoNotFound());
+  else projectInfo.ConvertProjectInfo(options, cache);
+  // The transaction exists only so the energy model can be built; it is always rolled back at the
+  // end, so the zone edits and energy settings below never persist in the document.
+  using (Transaction transaction = new Transaction(document, Resources.StringTable.EnergyTransactionName())) {
+    transaction.Start();
+    FailureWarningRemover failureRemover = new FailureWarningRemover();
+    FailureHandlingOptions failureOptions = transaction.GetFailureHandlingOptions();
+    failureOptions.SetFailuresPreprocessor(failureRemover);
+    transaction.SetFailureHandlingOptions(failureOptions);
+    EnergyAnalysisDetailModelOptions modelOptions = new EnergyAnalysisDetailModelOptions {
+      Tier = EnergyAnalysisDetailModelTier.SecondLevelBoundaries,
+      EnergyModelType = EnergyModelType.SpatialElement,
+      ExportMullions = true,
+      IncludeShadingSurfaces = true,
+      SimplifyCurtainSystems = false
+    };
+    EnergyDataSettings energySettings = EnergyDataSettings.GetFromDocument(document);
+    energySettings.ExportComplexity = gbXMLExportComplexity.ComplexWithMullionsAndShadingSurfaces;
+    energySettings.ExportDefaults = false;
+    energySettings.SliverSpaceTolerance = ConvertFromInternal(0.005, SpecTypeId.Length);
+    energySettings.AnalysisType = AnalysisMode.ConceptualMasses;
+    energySettings.EnergyModel = false;
+    System.Collections.Generic.IEnumerable<Element> zones = new FilteredElementCollector(document).OfCategory((BuiltInCategory)(-2001271));
+    // Each zone is unpinned before its parameters are set; only writable parameters are changed,
+    // and missing ones are skipped.
+    foreach (Element zone in zones) {
+      if (zone.Pinned) zone.Pinned = false;
+      Parameter parameter = null;
+      parameter = zone.get_Parameter((BuiltInParameter)(-1150192));
+      if (parameter != null && !parameter.IsReadOnly) parameter.Set(0.0);
+      parameter = zone.get_Parameter((BuiltInParameter)(-1150191));
+      if (parameter != null && !parameter.IsReadOnly) parameter.Set(0.0);
+      parameter = zone.get_Parameter((BuiltInParameter)(-1150193));
+      if (parameter != null && !parameter.IsReadOnly) parameter.Set(0.0);
+      parameter = zone.get_Parameter((BuiltInParameter)(-1150193));
+      if (parameter != null && !parameter.IsReadOnly) parameter.Set(0.0);
+      parameter = zone.get_Parameter((BuiltInParameter)(-1150194));
+      if (parameter != null && !parameter.IsReadOnly) parameter.Set(0.0);
+    }
+    // The passed-in model is replaced by a freshly created one, so the spaces and surfaces read
+    // below come from this regenerated model with the options set above, not from the caller's
+    // instance.
+    model = EnergyAnalysisDetailModel.Create(document, modelOptions);
+    System.Collections.Generic.IList<EnergyAnalysisSpace> spaces = model.GetAnalyticalSpaces();
+    // Surfaces are shared between adjacent spaces, so they are collected by surface name first;
+    // the first surface seen for a name wins and each is exported only once.
+    System.Collections.Generic.Dictionary<string, EnergyAnalysisSurface> surfaces = new System.Collections.Generic.Dictionary<string, EnergyAnalysisSurface>();
+    foreach (EnergyAnalysisSpace space in spaces) {
+      try {
+        ConvertEnergySpace(space, options, cache);
+        foreach (EnergyAnalysisSurface surface in space.GetAnalyticalSurfaces()) {
+          if (!surfaces.ContainsKey(surface.SurfaceName)) surfaces.Add(surface.SurfaceName, surface);
+        }
+      }
+      catch {
+        FamilyLoaderExtensions.LogElementMessageB(space);
+      }
+    }
+    foreach (System.Collections.Generic.KeyValuePair<string, EnergyAnalysisSurface> entry in surfaces) {
+      try {
+        App.Models4.Order order = ExportEnergySurface(entry.Value, options, cache);
+        foreach (EnergyAnalysisOpening opening in entry.Value.GetAnalyticalOpenings()) {
+          App.Models4.Shipment shipment = ConvertOpening(opening, options, cache);
+          order.Shipments.Add(shipment);
+        }
+      }
+      catch {
+        FamilyLoaderExtensions.LogElementMessageB(entry.Value);
+      }
+    }
+    System.Collections.Generic.IList<EnergyAnalysisSurface> shadingSurfaces = model.GetAnalyticalShadingSurfaces();
+    foreach (EnergyAnalysisSurface shadingSurface in shadingSurfaces) {
+      try {
+        App.Models4.Order order = ExportEnergySurface(shadingSurface, options, cache);
+        foreach (EnergyAnalysisOpening opening in shadingSurface.GetAnalyticalOpenings()) {
+          App.Models4.Shipment shipment = ConvertOpening(opening, options, cache);
+          order.Shipments.Add(shipment);
+        }
+      }
+      catch {
+        FamilyLoaderExtensions.LogElementMessageB(shadingSurface);
+      }
+    }
+    // Rolling back discards the temporary energy model and every setting change made above; all
+    // converted results must already be in the cache by this point.
+    transaction.RollBack();
+  }
+  // Levels are converted after the rollback, so they are read from the document as it was before
+  // this method ran.
+  System.Collections.Generic.IEnumerable<Level> levels = new FilteredElementCollector(document).OfClass(typeof(Level)).Cast<Level>();
+  foreach (Level level in levels) {
+    ToLevelEntity(level, options, cache);
+  }
+  entities = new System.Collections.Generic.List<App.Contracts3.IEntity>();
+  // The returned list is every entity in the cache, not only those from this model, so entries
+  // from earlier calls sharing the cache are included. With no cache the list is always empty.
+  if (cache != null) foreach (System.Collections.Generic.List<App.Contracts3.IEntity> values in cache.Values) if (values != null) entities.AddRange(values);
+  PointTransforms.AddToCache(cache, modelId, entities);
+  return entities;
+}
+/// <summary>
+/// Openings with an originating element are described from that element and its type; others only
+/// from the opening itself. Both are cached under the opening id.
+/// </summary>
+public static App.Models4.Shipment ConvertOpening(this EnergyAnalysisOpening opening, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
+  options = Mapping.ModelExtensions.EnsureRoot(options);
+  Autodesk.Revit.DB.Element source = ElementExtensions.GetOriginatingElement(opening);
+  if (source == null) {
+    App.Models4.Shipment shipment = ElementExtensions.GetSingleElementByKey<App.Models4.Shipment>(cache, opening.Id);
+    if (shipment != null) return shipment;
+    Geometry.Curve2 polyloop = ToPolyloopCurve(opening.GetPolyloop());
+    shipment = new App.Models4.Shipment {
+      Items = Analysis.GeometryExtensions.ExpandToRecords(polyloop)
+    };
+    App.Profiles.TextFields textFields = new App.Profiles.TextFields();
+    textFields.Code = ElementExtensions.GetIntegerId(opening.Id).ToString();
+    textFields.Tag = opening.OpeningName;
+    PointTransforms.CopyParameters(textFields, opening, options.Templates);
+    shipment.AddComponent(textFields, false);
+    shipment.Shape = ElementExtensions.GetOpeningShape(opening, options);
+    shipment.Status = App.Models4.UnitRole.Undefined;
+    PointTransforms.CopyIdentity(shipment, opening);
+    PointTransforms.MapParameters(shipment, opening, options.Templates);
+    PointTransforms.CopyParameters(shipment, opening, options.Templates);
+    PointTransforms.AddToCache(cache, opening.Id, shipment);
+    return shipment;
+  }
+  else {
+    // This lookup keys by the integer id while storing uses the element id, so hits depend on both
+    // producing the same cache key.
+    App.Models4.Shipment shipment = ElementExtensions.GetSingleElementByKey<App.Models4.Shipment>(cache, ElementExtensions.GetIntegerId(opening.Id));
+    if (shipment != null) return shipment;
+    Autodesk.Revit.DB.ElementType elementType = source.Document.GetElement(source.GetTypeId()) as Autodesk.Revit.DB.ElementType;
+    Geometry.Curve2 polyloop = ToPolyloopCurve(opening.GetPolyloop());
+    shipment = new App.Models4.Shipment {
+      Items = Analysis.GeometryExtensions.ExpandToRecords(polyloop),
+      Description = source.GetFamilyAndTypeName()
+    };
+    App.Profiles.TextFields textFields = new App.Profiles.TextFields {
+      Code = ElementExtensions.GetIntegerId(source.Id).ToString(),
+      Tag = source.GetFamilyAndTypeName()
+    };
+    PointTransforms.CopyParameters(textFields, source, options.Templates);
+    PointTransforms.CopyParameters(textFields, elementType, options.Templates);
+    shipment.AddComponent(textFields, false);
+    shipment.Shape = ElementExtensions.GetOpeningShape(opening, options);
+    App.Models4.UnitRole? role = ElementExtensions.GetUnitRole(source.Category);
+    // Categories without a known role fall back to Undefined.
+    if (role.HasValue) shipment.Status = role.Value; else shipment.Status = App.Models4.UnitRole.Undefined;
+    PointTransforms.CopyIdentity(shipment, source);
+    PointTransforms.MapParameters(shipment, source, options.Templates);
+    PointTransforms.CopyParameters(shipment, source, options.Templates);
+    PointTransforms.AddToCache(cache, opening.Id, shipment);
+    return shipment;
+  }
+}
+}
+}
