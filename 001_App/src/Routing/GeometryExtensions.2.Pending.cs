@@ -64,45 +64,6 @@ namespace Routing
             }
             return result;
         }
-
-        public static Route JoinRingsAt(this Route route, Geometry.Vector3D stopPoint, Geometry.Vector3D headPoint)
-        {
-            var stop = route.Stops.Where(candidate => candidate.Corners.Contains(stopPoint)).FirstOrDefault();
-            if (stop == null)
-                return null;
-            // Corners are deep-cloned so that the rotation and simplification below leave the
-            // stop's own ring untouched.
-            var stopCorners = Cloner.DeepClone<List<Geometry.Vector3D>>(stop.Corners);
-            int stopIndex = stopCorners.FindIndex(corner => corner == stopPoint);
-            if (stopIndex != 0)
-            {
-                stopCorners = ObjectExtensions.RotateList(stopCorners, stopIndex);
-                // After rotation the ring is re-closed on its new first point, then simplified to
-                // drop the duplicate and any collinear corners.
-                stopCorners.Add(stopCorners.First());
-                stopCorners = PathExtensions.SimplifyPolyline(stopCorners, 1E-06);
-            }
-            var headCorners = Cloner.DeepClone<List<Geometry.Vector3D>>(route.Head.Corners);
-            // The stop corner is matched by exact equality. A head point that is not found gives
-            // -1 and passes to RotateList unchecked.
-            int headIndex = headCorners.IndexOf(headPoint);
-            if (headIndex != 0)
-            {
-                headCorners = ObjectExtensions.RotateList(headCorners, headIndex);
-                headCorners.Add(headCorners.First());
-                headCorners = PathExtensions.SimplifyPolyline(headCorners, 1E-06);
-            }
-            // The head ring, starting at headPoint, is followed by the stop ring, starting at
-            // stopPoint. The joined outline bridges the two rings at those points and then
-            // replaces the head.
-            headCorners.AddRange(stopCorners);
-            var joined = new Geometry.Polyline { Corners = headCorners };
-            route.Head = joined.CloseLoop(1E-06);
-            // route is modified in place: the merged stop is removed, and the same instance is
-            // returned.
-            route.Stops.RemoveAt(route.Stops.IndexOf(stop));
-            return route;
-        }
         // 检查两多段线是否相交
         public static bool Intersects(this Geometry.Polyline polyline, Geometry.Polyline other, Network2 network)
         {

@@ -104,21 +104,7 @@ namespace Routing
             foreach (T item in items) collection.Add(item);
         }
 
-        /// <summary>
-        /// The list cut at the given indices: each index starts a new piece. Indices outside the
-        /// list (such as -1) cut nothing; empty pieces are dropped.
-        /// </summary>
-        public static List<List<T>> SplitAtIndices<T>(List<T> items, List<int> indices)
-        {
-            var result = new List<List<T>>();
-            var current = new List<T>();
-            for (int i = 0; i < items.Count; i++)
-            {
-                if (indices.Contains(i) && current.Count > 0) { result.Add(current); current = new List<T>(); }
-                current.Add(items[i]);
-            }
-            if (current.Count > 0) result.Add(current);
-            return result;
-        }
+        /// <summary>The list cut at the given indices, as ObjectExtensions.SplitList cuts it (the item at each index is dropped).</summary>
+        public static List<List<T>> SplitAtIndices<T>(List<T> items, List<int> indices) => Diagnostics.ObjectExtensions.SplitList(items, indices);
     }
 }
