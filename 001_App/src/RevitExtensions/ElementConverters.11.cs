@@ -296,5 +296,8 @@ namespace RevitExtensions
             FamilyLoaderExtensions.LogItemTypeMismatch(source, typeof(Model.IBindingSet));
             return null;
         }
+
+        public static Autodesk.Revit.DB.Element ResolveElement(this x175a18244065e7d5.ComponentNode source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<System.Guid, List<long>> elementIds = null)
+            => CreateFamilyInstance(source, document, config, elementIds);
     }
 }

@@ -6,7 +6,7 @@ using Storage;
 
 namespace App.Models4
 {
-    public class Annotation : EntityBase, ITargeted, IEntity, IRecord, IStorable, IPersistable, IDescribable
+    public partial class Annotation : EntityBase, ITargeted, IEntity, IRecord, IStorable, IPersistable, IDescribable
     {
         /// <summary>
         /// Text and Note both start non-null: an empty string and a fresh Polyline.

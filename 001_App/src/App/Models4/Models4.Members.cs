@@ -1,7 +1,7 @@
 // The node contracts' members stand in these records under other names: IOriginated.Origin11 =
 // Record.Details (its curve), IEntryNode.Entries = Shipment.Items (its first record list),
-// IBandedNode Groups/Bands = Order.Shipments/Lines; ITargeted.Target = Document2.Attributes (its
-// only Curve2).
+// IBandedNode Groups/Bands = Order.Shipments/Lines; ITargeted.Target = Document2.Attributes and
+// Annotation.Note (each one's only Curve2).
 using System.Collections.Generic;
 using Geometry;
 using Model.Nodes;
@@ -27,5 +27,10 @@ namespace App.Models4
     public partial class Document2
     {
         Curve2 ITargeted.Target { get => Attributes; set => Attributes = value; }
+    }
+
+    public partial class Annotation
+    {
+        Curve2 ITargeted.Target { get => Note; set => Note = value; }
     }
 }
