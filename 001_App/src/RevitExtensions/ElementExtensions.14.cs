@@ -300,5 +300,56 @@ namespace RevitExtensions
 
             return new LineSegment { First = minDot, Second = maxDot };
         }
+
+        public static Parameter FindParameterByLookup(this Element element, TemplateSettings paramConf, Type expectedType, string paramName,
+            bool searchForType = true)
+        {
+            if (element == null || paramConf == null || expectedType == null)
+                return null;
+
+            // The given name is tried before any configured instance aliases.
+            List<string> parameterAliases = new List<string> { paramName };
+
+            HashSet<string> instParams = MetadataExtensions.GetNameSet(paramConf, expectedType, paramName, false);
+            if (instParams != null)
+                parameterAliases.AddRange(instParams);
+
+            foreach (string alias in parameterAliases)
+            {
+                Parameter parameter = element.LookupParameter(alias);
+
+                if (parameter == null)
+                    continue;
+
+                // With searchForType true, an instance parameter that has no value is passed over
+                // so the type can supply one. With it false, the first parameter found is returned
+                // even if it is empty.
+                if (parameter.HasValue || !searchForType)
+                    return parameter;
+            }
+
+            HashSet<string> typeParams = MetadataExtensions.GetNameSet(paramConf, expectedType, paramName, true);
+            // The type is searched only through its configured type aliases; the plain parameter
+            // name is not tried on the type.
+            if (typeParams == null || typeParams.Count == 0)
+                return null;
+
+            Element type = element.Document.GetElement(element.GetTypeId());
+            if (type == null)
+                return null;
+
+            foreach (string alias in typeParams)
+            {
+                Parameter parameter = type.LookupParameter(alias);
+
+                if (parameter == null)
+                    continue;
+
+                if (parameter.HasValue || !searchForType)
+                    return parameter;
+            }
+
+            return null;
+        }
     }
 }
