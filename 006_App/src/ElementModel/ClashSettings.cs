@@ -8,7 +8,7 @@ namespace ElementModel
     /// code calls (written from them): the model's loaded links by path and their transforms, which
     /// the review list refreshes when links change.
     /// </summary>
-    public class ClashSettings
+    public partial class ClashSettings
     {
         private Dictionary<string, RevitLinkInstance> links = new Dictionary<string, RevitLinkInstance>();
         private Dictionary<string, Transform> linkTransforms = new Dictionary<string, Transform>();
@@ -32,7 +32,7 @@ namespace ElementModel
     {
     }
 
-    public class ElementKey
+    public partial class ElementKey
     {
     }
 }

@@ -8,7 +8,7 @@ namespace ElementModel
     /// What the 2-D export of a tag gathers (written from its callers): the tag's element id, its text
     /// and the points of its line geometry.
     /// </summary>
-    public class TagRecord
+    public partial class TagRecord
     {
         private ElementId elementId;
         private string tagText;

@@ -47,6 +47,15 @@ namespace Fentetor
 
         public void Finish() => Total = Done;
 
+        /// <summary>Logs step <paramref name="step"/> of <paramref name="total"/> of a run; true when the user asked to stop.</summary>
+        public bool ShouldAbort(string title, int step, int total)
+        {
+            Title = title;
+            Total = total;
+            Done = step;
+            return CancelRequested;
+        }
+
         // The same run under the names the empty-text tag search calls.
         public void ChangeMainWindow(string title, int total) => Start(title, total);
 

@@ -6,7 +6,7 @@ namespace ScheduleModel
     /// The export rule of the tag search (written from its callers): the scale of the view whose tags
     /// are exported, by which a tag's text offsets (paper space) are scaled to the model.
     /// </summary>
-    public class ExclusionRule
+    public partial class ExclusionRule
     {
         private double scaleFactor = 1;
 
@@ -20,7 +20,7 @@ namespace ScheduleModel
     /// A rule that also carries the user coordinate system the exported points are moved into (the
     /// export context casts its rule to this type for every point).
     /// </summary>
-    public class ExportTransformContext : ExclusionRule
+    public partial class ExportTransformContext : ExclusionRule
     {
         private LeaderBuilder ucs = LeaderBuilder.Identity;
 

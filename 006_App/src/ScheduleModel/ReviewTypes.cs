@@ -2,11 +2,11 @@ namespace ScheduleModel
 {
     // Types of the tagging engine that the built review records (App.Codes.FilterSet, ElementGroup,
     // App.ElementExport.TagViewEntry) name; no built code calls a member of them yet.
-    public class ItemContext
+    public partial class ItemContext
     {
     }
 
-    public class TagElement
+    public partial class TagElement
     {
     }
 

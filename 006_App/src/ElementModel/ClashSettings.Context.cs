@@ -1,0 +1,16 @@
+using ScheduleModel;
+
+namespace ElementModel
+{
+    /// <summary>The settings' view context (written from its callers): the view of the run, its scale and frame.</summary>
+    public partial class ClashSettings
+    {
+        private ExclusionRule context = new ExportTransformContext();
+
+        public ExclusionRule GetContext() => context;
+
+        public void SetContext(ExclusionRule value) => context = value;
+
+        public Autodesk.Revit.DB.Document GetDocument() => context.GetView()?.Document;
+    }
+}

@@ -1,0 +1,20 @@
+using RequestModel;
+
+namespace LayoutModel
+{
+    public partial class FilterElement
+    {
+        private RequestSource request = new RequestSource();
+
+        public RequestSource GetRequest() => request;
+    }
+
+    /// <summary>
+    /// A setting row of dimension-like tags (its leader angle decides the leader end); the category
+    /// calls of the callers reach the row itself.
+    /// </summary>
+    public class DimensionLayoutBase : FilterElement
+    {
+        public FilterElement GetCategoryInfo() => this;
+    }
+}

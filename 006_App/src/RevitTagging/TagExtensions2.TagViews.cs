@@ -1,0 +1,398 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using App.Codes;
+using App.ElementExport;
+using App.Slots;
+using App.Strings;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI.Selection;
+using ElementModel;
+using GeometryModel;
+using KeyHelpers;
+using ScheduleModel;
+using SettingsModels;
+using Sessions;
+using Fentetor.Dialogs;
+using x49477a8d420d3da1;
+
+namespace RevitTagging
+{
+   /// <summary>
+   /// The tagging run over views (issue 8, job 2): moved unchanged out of TagExtensions2.2.cs, whose
+   /// other members serve the review of existing tags.
+   /// </summary>
+   public static partial class TagExtensions2
+   {
+
+      public static List<ElementId> TaggedElementIds
+      {
+         get => pendingIds;
+         set => pendingIds = value;
+      }
+
+      private static void TagViews(this Document document, List<View> views, AlignConfig config, List<Element> elements, int mode, bool trackProgress, bool option)
+      {
+         if (trackProgress)
+         {
+            // The progress total is the per-view step times the number of views matching the
+            // delegate's filter.
+            int viewCount = views.Count(DelegateCache.DelegateTargets.xce05547457f64137);
+            Fentetor.App.GateChecks.x0df6f1cad36c49da(StringTable.LazyString275(), progressPerView * viewCount);
+         }
+         // When no layout entry matches, a message is logged and the run ends without opening a
+         // transaction group.
+         if (!config.Layout.xb7fd863dbd8adb6e().Where(DelegateCache.DelegateTargets.x9f096a60769ab497).Any())
+         {
+            Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString276());
+            Fentetor.App.GateChecks.xa6c7a84baa6750fc();
+         }
+         else
+         {
+            using (TransactionGroup transactionGroup = new TransactionGroup(document, StringTable.LazyString6()))
+            {
+               _ = transactionGroup.Start();
+               ElementId previousViewId = null;
+               List<ElementGroup> groups = new List<ElementGroup>();
+               foreach (View view in views)
+               {
+                  bool viewOption = Sessions.ModelRegistry.Instance.Primary.xf880375a34d1f919.xb3c3fffba3eb3bd3;
+                  TagViewOps.xd5eb6dd35ff53a6d(document, view, previousViewId, viewOption);
+                  previousViewId = view.Id;
+                  // Only the first view in the list is processed; the loop ends on any later view,
+                  // after its activation call has already run with the previous view's id.
+                  if (views.IndexOf(view) != 0) { break; }
+                  // A sheet as the first view is never tagged: the pending tagged ids are cleared
+                  // and the run ends before any layout work.
+                  if (view is ViewSheet) {
+                     TaggedElementIds.Clear();
+                     Fentetor.App.GateChecks.xa6c7a84baa6750fc();
+                     return;
+                  }
+                  bool viewToggled = false;
+                  KeyHelpers.TagRecord viewState = null;
+                  TagRestore restore = null;
+                  LayoutRules rules = TagExtensions3.BuildTagStyleMap(config, mode, view);
+                  viewState = TagViewOps.xd687ce4a58d5e73f(document, view, elements);
+                  Fentetor.App.GateChecks.xde44b4a7ac5349a4();
+                  Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString277() + view.Name + StringTable.LazyString278());
+                  try
+                  {
+                     ElementKeyMapper keyMapper = new ElementKeyMapper();
+                     restore = ClashHelpers.x22a54d21bd5a810c(view);
+                     ResetViewState(document, view);
+                     keyMapper.KeyContext = TagExtensions3.CreateTagContext(rules, document, view);
+                     // Each cancellation check returns straight away; the finally block still
+                     // restores the view and the transaction group is left without being
+                     // assimilated.
+                     if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
+                     // A null element list yields null keys, which is how a whole-document run is
+                     // passed down the layout steps.
+                     List<ElementKey> keys = elements != null ? elements.Where(DelegateCache.DelegateTargets.xf808d1335212a4b1).Select(keyMapper.MapKey).ToList() : null;
+                     Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString268());
+                     TagViewOps.x144f8d122f775db8(rules, keys, keyMapper.KeyContext);
+                     if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
+                     // Read before the layout work so the crop state the user had is passed on,
+                     // not one changed during the pass.
+                     bool cropActive = view.CropBoxActive;
+                     keyMapper.KeyContext.x550675efe743bc1d(ActiveViewAccessor.x13c7718ad63f8c18(rules, keyMapper.KeyContext));
+                     if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
+                     TagPlacement placement = TagExtensions3.CreateTagLayout(keyMapper.KeyContext, keys, config, rules, null);
+                     if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
+                     // The returned flag records whether the view was actually changed, so only a
+                     // change made here is put back later.
+                     viewToggled = ClashHelpers.x23fd7955e1e6eec7(document, view, false);
+                     ResetViewState(document, view);
+                     ElementGroup group = BuildViewTags(view, rules, keyMapper.KeyContext, keys, placement, 1, out List<ElementCollection> collections, null, cropActive);
+                     if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
+                     if (viewToggled)
+                     {
+                        _ = ClashHelpers.x23fd7955e1e6eec7(document, view, true);
+                        viewToggled = false;
+                     }
+                     TagBatch batch = new TagBatch();
+                     if (group.Rows.Any())
+                     {
+                        bool multileader = config.GroupStyle == Fentetor.Data.LeaderGroupStyle.Multileader;
+                        TagExtensions5.ApplyLeaderGroupStyle(group, config.GroupStyle, collections, keyMapper.KeyContext, null);
+                        Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString279());
+                        // Oversized groups are removed only when snapping to tags is on; the
+                        // multileader flag is passed so the removal can follow that style.
+                        if (config.SnapToTags) TagExtensions5.RemoveOversizedGroups(group, config.MinGroupSize, multileader);
+                        batch.xd9ad0f553903db8a((long)group.GroupId);
+                        batch.x130cc56e1dd1cc87(group.Label);
+                        ((TagGroup)batch).xfb9a1f5dfe689149(group.Rows.First());
+                        List<TagElement> placed = TagHelpers.PlaceTags(batch, keyMapper.KeyContext, placement, rules);
+                        if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
+                        if (multileader) TagExtensions5.AddLeaderReferencesToTags(placed);
+                        ((TagGroup)batch).xfb9a1f5dfe689149(placed);
+                        MapTagElements(batch, group);
+                        groups.Add(group);
+                     }
+                     // Sheet activation or the review window comes only after the last view; an
+                     // ActiveSheet set before the run takes precedence and skips the review
+                     // window.
+                     if (views.IndexOf(view) == views.Count - 1)
+                     {
+                        if (ActiveSheet != null)
+                        {
+                           TagViewOps.xd5eb6dd35ff53a6d(document, ActiveSheet, view.Id, true);
+                           TaggedElementIds.Clear();
+                           ActiveSheet = null;
+                           Fentetor.App.GateChecks.xa6c7a84baa6750fc();
+                        }
+                        else
+                        {
+                           Fentetor.App.GateChecks.x7d9eb7acb13e2462();
+                           TaggedElementIds.Clear();
+                           // The review window opens only when at least one tag was placed.
+                           if (((TagGroup)batch).x00b80c631f297964().Any()) ShowTagResults(batch, group, keyMapper.KeyContext, collections, rules);
+                        }
+                     }
+                  }
+                  catch (Exception ex)
+                  {
+                     // Errors are reported instead of rethrown so the finally cleanup and the
+                     // group's assimilate still run.
+                     ReportError(ex, true);
+                  }
+                  finally
+                  {
+                     // The finally block undoes each view change the run made, whether the pass
+                     // finished, returned early or threw, so the view is not left cropped, toggled
+                     // or zoomed.
+                     if (viewState?.x1652f27b95c528cf() == true)
+                     {
+                        ClashHelpers.x962f8d7e3a3cb589(document, view, viewState.x4bf676ce4fd4d46b(), viewState.x09779e8f9f8d7434());
+                     }
+                     if (viewState?.x444ad0e817685724() == true)
+                     {
+                        ClashHelpers.x1f93475b0859594c(document, view, viewState.xd67dc340408ca326());
+                     }
+                     // The toggle is reset to false on the normal path once it is restored, so
+                     // this restores it again only when an exception or early return came in
+                     // between.
+                     if (viewToggled)
+                     {
+                        _ = ClashHelpers.x23fd7955e1e6eec7(document, view, true);
+                        viewToggled = false;
+                     }
+                     ClashHelpers.xf56bc25a4160905e(view, restore);
+                     TagViewOps.x7a5d87a626d7f36c(document, view);
+                     Fentetor.App.GateChecks.x96cd4c0f20c15e04();
+                  }
+               }
+               // Assimilate merges every transaction of the run into one undo step, and runs only
+               // while the group is still started, so an early return or a rolled-back group is
+               // left alone.
+               if (transactionGroup.GetStatus() == TransactionStatus.Started) transactionGroup.Assimilate();
+            }
+         }
+      }
+
+      private static ElementGroup BuildViewTags(this View view, LayoutRules rules, ClashSettings settings, List<ElementKey> keys, TagPlacement placement, int mode, out List<ElementCollection> collections, FilterSet filter = null, bool cropActive = false)
+      {
+         collections = ActiveViewAccessor.x47562f18dd28e882(placement);
+         // No collections means nothing to tag; an empty group is returned so the caller skips
+         // placement.
+         if (!collections.Any())
+         {
+            LogNoTagsFound();
+            return new ElementGroup();
+         }
+         ItemContext context = CreateTagLayout(rules, settings, keys, placement, collections, cropActive, filter);
+         if (context == null) return new ElementGroup();
+         Dictionary<ElementKey, CenterBase> centers = TagViewOps.x4d860a37723defde(context);
+         Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString280());
+         context.xe97ba789d1c931de(ActiveViewAccessor.xc78cdf4544ffb717(settings, centers).Cast<ReferenceBase>().ToList());
+         TagViewOps.xf511cd2d2142f9b8(context, centers, settings);
+         TagViewOps.xee5defcedf55973c(context);
+         ElementGroup group = ApplySheetResult(context, rules, mode);
+         group.Source = context;
+         group.Style = settings.x5314243767b13bda();
+         return group;
+      }
+
+      private static ItemContext CreateTagLayout(this LayoutRules rules, ClashSettings settings, List<ElementKey> keys, TagPlacement placement, List<ElementCollection> collections, bool cropActive, FilterSet filter = null)
+      {
+         Document document = settings.xfc11da8bd0db7da3();
+         if (filter != null)
+         {
+            TagExtensions5.AssignLeaderOffsets(collections, filter);
+            foreach (ElementCollection collection in collections)
+            {
+               // Iterates backwards so RemoveAt does not shift the indices still to be checked;
+               // the two lists are removed at the same index to stay aligned.
+               for (int index = collection.xf38dbfa589c43d73().Count - 1; index >= 0; index--)
+               {
+                  if (collection.xca72329b4b1ac992()[index] == null)
+                  {
+                     collection.xca72329b4b1ac992().RemoveAt(index);
+                     collection.xf38dbfa589c43d73().RemoveAt(index);
+                  }
+               }
+            }
+         }
+         else
+         {
+            TagExtensions5.ArrangeTagLeaders(collections, placement, settings, rules);
+            if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return null;
+         }
+         List<ElementKey> collectionKeys = ActiveViewAccessor.x35bf5450e8b1e4d4(collections, settings);
+         // When the collection keys equal the summed count, the run is treated as having nothing
+         // to tag and stops.
+         if (collectionKeys.Count == collections.Sum(DelegateCache.DelegateTargets.xf591c348c79f233c))
+         {
+            LogNoTagsFound();
+            return null;
+         }
+         List<ScaleSource> scales = ActiveViewAccessor.xa4c0bd359b5ae7d7(collections);
+         // The smallest scale over all collections divided by ten, e.g. a minimum of 50 gives 5.
+         // Min throws on an empty list.
+         double minScale = scales.Select(DelegateCache.DelegateTargets.x82ec901b11689658).Min() / 10d;
+         Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString281());
+         settings.xba24355c34539593().x2371fec54e303992(ActiveViewAccessor.x890b948989e19df8(collections, settings, scales));
+         ClashHelpers.x68ab5664ba5ae0ae(settings.xba24355c34539593(), cropActive);
+         View view = settings.xba24355c34539593().x46c19f9a45d03fe5();
+         if (keys != null && ActiveViewAccessor.x4160daf01a99f2be(view) == null && settings.xba24355c34539593().x54610d9605883f2f()?.Any() == true)
+         {
+            BoundsInfo bounds = CurveHelpers.CurveMeasures.x806c5477434bcb02(settings.xba24355c34539593().x54610d9605883f2f());
+            XYZ min = ElementHelpers.VectorConverter.x1b669893080fe7f4(bounds.x7278e4b2ae66963b());
+            XYZ max = ElementHelpers.VectorConverter.x1b669893080fe7f4(bounds.xfcdd721ecc4cc36c());
+            // A flat box gets a minimum height of 0.01 so min and max Z differ, e.g. Z 3.0 and 3.0
+            // become 3.0 and 3.01.
+            if (max.Z - min.Z < 0.01) max = new XYZ(max.X, max.Y, min.Z + 0.01);
+            BoundingBoxXYZ box = new BoundingBoxXYZ() { Min = min, Max = max };
+            BoundingBoxXYZ previousBox = null;
+            bool boxChanged = false;
+            ClashHelpers.x962f8d7e3a3cb589(document, view, box, ref previousBox, ref boxChanged);
+         }
+         TagBuckets buckets;
+         // With a filter the buckets come from its stored rules, exclusions and conditions;
+         // otherwise they are built from the placement.
+         if (filter != null)
+         {
+            buckets = BuildLayoutBuckets(filter);
+         }
+         else
+         {
+            buckets = TagExtensions3.BuildTagLayout(placement, document, rules, minScale, settings);
+         }
+         if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return null;
+         Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString282());
+         TagOffsets offsets = ActiveViewAccessor.x8a0f16caccb133c7(placement, settings);
+         TagBounds tagBounds = ActiveViewAccessor.xb0c024d343d3ed99(placement, keys, settings, collectionKeys, buckets, rules);
+         List<ElementSource> sources = ActiveViewAccessor.x10c0557169c62d62(placement, settings, minScale, collectionKeys, buckets, rules);
+         ItemContext context = TagPlanner.xfc1ef2cff3802601(document, settings, offsets, tagBounds, sources, buckets);
+         return context;
+      }
+
+      private static TagBuckets BuildLayoutBuckets(this FilterSet filter)
+      {
+         // The combined list holds rules, exclusions and conditions, in that order, before each
+         // set is also stored on its own.
+         List<ClashItem> items = filter.Rules.Cast<ClashItem>().Concat(filter.Exclusions).Concat(filter.Conditions).ToList();
+         TagBuckets buckets = new TagBuckets();
+         buckets.xc2e2f9c84aa2e640(items);
+         buckets.x04b555f3e7190ed1(filter.Conditions);
+         buckets.xc7903960f4da09c2(filter.Exclusions);
+         buckets.x83337ff1a841053b(filter.Rules);
+         return buckets;
+      }
+
+      private static ElementGroup ApplySheetResult(this ItemContext context, LayoutRules rules, int mode)
+      {
+         ItemFilter itemFilter = new ItemFilter();
+         itemFilter.Context = context;
+         // The shared lists are cleared first so items from an earlier view do not carry into this
+         // result.
+         ClearPendingLists();
+         // The async result is waited on synchronously; the call blocks the calling thread until
+         // it completes.
+         ElementGroup group = ExecuteAsync(itemFilter.Context, rules.xf6c3c312a9e2df6d(), mode).GetAwaiter().GetResult();
+         // Mode 1 filters the items inside every row; any other mode keeps only rows in which
+         // every item matches.
+         if (mode == 1)
+         {
+            List<List<TagElement>> filteredRows = group.Rows.Select(itemFilter.FilterItems).ToList();
+            group.Rows = filteredRows;
+         }
+         else
+         {
+            List<List<TagElement>> matchingRows = group.Rows.Where(itemFilter.AllMatch).Select(DelegateCache.DelegateTargets.xa0cb79955cc749b1).ToList();
+            group.Rows = matchingRows;
+         }
+         return group;
+      }
+
+      private static void ClearPendingLists()
+      {
+         LineSegments.Clear();
+         TagPoints.Clear();
+         SketchItems.Clear();
+         FixtureElements.Clear();
+         ClashElements.Clear();
+         ClashGroups.Clear();
+      }
+
+      private static void LogNoTagsFound()
+      {
+         Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString283());
+      }
+
+      private static void MapTagElements(TagBatch batch, ElementGroup group)
+      {
+         Dictionary<ElementKey, ElementId> attached = new Dictionary<ElementKey, ElementId>();
+         // Ids attached to leaders are collected by key first; a later tag with the same key
+         // overwrites an earlier one.
+         foreach (TagElement tag in ((TagGroup)batch).x00b80c631f297964())
+         {
+            ElementId attachedId = TagExtensions3.GetLeaderData(tag)?.drM;
+            if (attachedId != null) attached[ActiveViewAccessor.x271106e3b6b232ca(tag)] = attachedId;
+         }
+         foreach (List<TagElement> row in group.Rows)
+         {
+            foreach (TagElement tag in row)
+            {
+               ElementKey key = ActiveViewAccessor.x271106e3b6b232ca(tag);
+               // Tags whose key has no attached id are left unchanged.
+               if (attached.TryGetValue(key, out ElementId attachedId))
+               {
+                  TagExtensions5.SetAttachedElementId(tag, attachedId);
+               }
+            }
+         }
+      }
+
+      private static void ShowTagResults(TagBatch batch, ElementGroup group, ClashSettings settings, List<ElementCollection> collections, LayoutRules rules)
+      {
+         // The filter snapshot of the layout lets the review window work from this pass's results.
+         FilterSet filter = new FilterSet()
+         {
+            Criteria = settings,
+            Scope = group.Source,
+            Conditions = group.Source.x8e62b6172cefdb0d(),
+            Exclusions = group.Source.x5614ad48b227477e(),
+            Rules = group.Source.x11a52d0bdbd7b39b(),
+            Bindings = group.Source.xaad2be8b4d74f4ea().Select(DelegateCache.DelegateTargets.x6d16da645374aa98).ToList(),
+            Appearance = ActiveViewAccessor.x13c7718ad63f8c18(rules, settings)
+         };
+         TagExtensions5.MapLeaderEntries(filter, settings, collections);
+         List<TagViewEntry> entries = TagExtensions4.ToTagRecords(((TagGroup)batch).x00b80c631f297964());
+         // The window is kept on the app so the subscribed events can reach it.
+         Fentetor.App.cFg = new PageSelectionWindow(entries, filter, false, false);
+         SubscribeEvents();
+         Fentetor.App.cFe.x934aeb1f3e065173(Fentetor.App.cFg, true);
+      }
+
+      private static void ResetViewState(this Document document, View view)
+      {
+         // Sheets are reset through the activation helper, other views are zoomed.
+         if (view is ViewSheet) TagViewOps.x7a5d87a626d7f36c(document, view);
+         else TagExtensions5.ZoomToView(document, view);
+      }
+   }
+}
+
+#pragma warning restore CS8019

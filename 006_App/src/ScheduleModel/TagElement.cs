@@ -1,0 +1,158 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+using App.Codes;
+
+namespace ScheduleModel
+{
+    /// <summary>
+    /// One element of a tagging run (written from its callers): the element to tag, as its
+    /// <see cref="CenterBase"/>, and the links to the tags placed for it.
+    /// </summary>
+    public partial class TagElement
+    {
+        private CenterBase center;
+        private List<ElementLink> links = new List<ElementLink>();
+
+        public TagElement()
+        {
+        }
+
+        public TagElement(CenterBase center)
+        {
+            this.center = center;
+        }
+
+        public CenterBase GetCenter() => center;
+
+        public List<ElementLink> GetLinks() => links;
+    }
+
+    /// <summary>
+    /// An element to tag as the engine sees it: the element (in the model, or in a link with its
+    /// link instance) and the point in the view where its tag goes.
+    /// </summary>
+    public class CenterBase
+    {
+        private readonly Element element;
+        private readonly RevitLinkInstance link;
+        private readonly XYZ point;
+
+        public CenterBase(Element element, XYZ point, RevitLinkInstance link = null)
+        {
+            this.element = element;
+            this.point = point;
+            this.link = link;
+        }
+
+        public Element GetElement() => element;
+
+        public RevitLinkInstance GetLink() => link;
+
+        public XYZ GetPoint() => point;
+    }
+
+    /// <summary>An element of a run that one tag points at with several leaders.</summary>
+    public partial class ItemRecord : TagElement
+    {
+        private readonly List<CenterBase> centers = new List<CenterBase>();
+
+        public List<CenterBase> GetCenters() => centers;
+    }
+
+    /// <summary>An element of a run that stands for several planar pieces, tagged once.</summary>
+    public class PlanarElement : TagElement
+    {
+        private readonly List<CenterBase> centers = new List<CenterBase>();
+
+        public List<CenterBase> GetCenters() => centers;
+    }
+
+    /// <summary>The elements of one row of a run, tagged together.</summary>
+    public class TagGroup
+    {
+        private List<TagElement> elements = new List<TagElement>();
+
+        public List<TagElement> GetElements() => elements;
+
+        public void SetElements(List<TagElement> value) => elements = value;
+    }
+
+    /// <summary>
+    /// The tag settings of a run (written from its callers): the setting rows that apply, each for
+    /// one category of elements.
+    /// </summary>
+    public class TagPlacement
+    {
+        private readonly List<LayoutModel.FilterElement> filters = new List<LayoutModel.FilterElement>();
+
+        public List<LayoutModel.FilterElement> GetFilters() => filters;
+    }
+
+    /// <summary>
+    /// How leaders end: free by default, attached to the element when all leaders are attached
+    /// (the callers name that value both ways).
+    /// </summary>
+    public enum LeaderMode
+    {
+        Free = 0,
+        AllLeadersAttached = 1,
+        Attached = AllLeadersAttached
+    }
+}
+
+namespace ScheduleModel
+{
+    using System.Collections.Generic;
+    using GeometryModel;
+
+    /// <summary>The side of its element a tag is attached at (callers name only Bottom; None is the unset side).</summary>
+    public enum AttachmentPoint
+    {
+        None = 0,
+        Bottom = 1
+    }
+
+    public partial class TagElement
+    {
+        private CenterBase host;
+        private AttachmentPoint side = AttachmentPoint.None;
+
+        /// <summary>The element as its host kind (grouped, connected); the element itself when none is set.</summary>
+        public CenterBase GetHost() => host ?? center;
+
+        public void SetHost(CenterBase value) => host = value;
+
+        public AttachmentPoint GetSide() => side;
+
+        public void SetSide(AttachmentPoint value) => side = value;
+    }
+
+    public partial class ItemRecord
+    {
+        /// <summary>The elements the one tag points at (the callers read the same list under three names).</summary>
+        public List<CenterBase> GetConnected() => GetCenters();
+
+        public List<CenterBase> GetTargets() => GetCenters();
+    }
+
+    /// <summary>An element tagged as a member of a group.</summary>
+    public class GroupedElement : CenterBase
+    {
+        public GroupedElement(Autodesk.Revit.DB.Element element, Autodesk.Revit.DB.XYZ point, Autodesk.Revit.DB.RevitLinkInstance link = null) : base(element, point, link)
+        {
+        }
+    }
+
+    /// <summary>An element along a path (a run of connected elements), tagged along its path.</summary>
+    public class ConnectedElement : CenterBase
+    {
+        private readonly GeometrySketch path;
+
+        public ConnectedElement(Autodesk.Revit.DB.Element element, Autodesk.Revit.DB.XYZ point, GeometrySketch path, Autodesk.Revit.DB.RevitLinkInstance link = null) : base(element, point, link)
+        {
+            this.path = path;
+        }
+
+        public GeometrySketch GetPath() => path;
+    }
+}
