@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
 using CurveIntersections;
+using Geometry;
+using Materials;
+using CurveSettings = Materials.CurveSettings;
 using Xunit;
 
 namespace Tests.Part005
@@ -37,6 +41,38 @@ namespace Tests.Part005
             // A box centred at (-0.5, 1.5) lies in cell (-1, 1): floor, not truncation.
             var bounds = new Geometry.BoundingVolume { Min = new Geometry.Point2 { X = -1, Y = 1 }, Max = new Geometry.Point2 { X = 0, Y = 2 } };
             Assert.Equal((-1, 1), RoutePlanner.ToCellCoordinate(bounds, 1.0));
+        }
+
+        /// <summary>
+        /// Job 5, the search: annealing leaves the short leader whose tag covers the other
+        /// element's tag for the free one (no collision left), the improvement sweep keeps it (the
+        /// colliding option is over its load bar), and the refinement halves its leader once: the
+        /// next half would bring the tag within its clearance of the element's outline.
+        /// </summary>
+        [Fact]
+        public void SearchChoosesFreePlacementAndShortensItsLeader()
+        {
+            Barrier Square(double x, double y, double half) => new Barrier { Points = new List<Point2> { new Point2 { X = x - half, Y = y - half }, new Point2 { X = x + half, Y = y - half }, new Point2 { X = x + half, Y = y + half }, new Point2 { X = x - half, Y = y + half } } };
+            BoundingVolume Box(double x, double y) => new BoundingVolume { Min = new Point2 { X = x - 1, Y = y - 0.5 }, Max = new Point2 { X = x + 1, Y = y + 0.5 } };
+            var sampleA = new Sample { Finish = new CurveInfo { DPk = Square(0, 0, 1) }, dgL = Square(0, 0, 1), Texture = new CurveSettings { DpP = { new PointSet { DPD = new PointSize { xde46b35ec67ffcd3 = 0.5 } } } } };
+            var sampleB = new Sample();
+            var tagB = new Candidate { DPy = sampleB, DpA = new FragmentShape { Dbf = Box(20, 0) }, DPz = new ho { DbM = 1 } };
+            var shortA = new Candidate { DPy = sampleA, DpA = new FragmentShape { Dbf = Box(20, 0.5), Dbh = new Vector3 { X = 3 } }, DPz = new ho { DbM = 3 } };
+            var freeA = new Candidate { DPy = sampleA, DpA = new FragmentShape { Dbf = Box(0, 8), DbG = new Barrier { Points = Square(0, 8, 1).Points }, Dbh = new Vector3 { Y = 8 } }, DPz = new ho { DbM = 8 } };
+            Runtime2.cUP.cUL = new SolverConfig { DpF = { new Hint { DpK = new SearchSettings(), Dpj = { sampleA } } } };
+            Runtime2.cUP.cUl = new Contracts.SearchContext();
+            Runtime2.cUP.cUl.x7252e7ce008587e1.Stats = new Contracts.SearchStats { x3c23cb42ea7c0135 = 10, x9ca9346b0a305593 = 200, x42b148df17a86b23 = 1.0 };
+            var options = new List<List<Fragment>> { new List<Fragment> { freeA, shortA }, new List<Fragment> { tagB } };
+
+            var routes = options.AnnealSolution();
+            Assert.Same(freeA, routes[0]);
+            Assert.Equal(0, routes.Sum(route => route.DPz.Dbm));
+
+            routes.ImproveSolution(options);
+            Assert.Same(freeA, routes[0]);
+            Assert.Equal(4, freeA.DpA.Dbh.Y, 9);
+            Assert.Equal(4, freeA.DPz.DbM, 9);
+            Assert.Equal(3.5, freeA.DpA.Dbf.Min.Y, 9);
         }
     }
 }

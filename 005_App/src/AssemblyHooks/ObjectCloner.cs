@@ -15,6 +15,8 @@ namespace AssemblyHooks
         public static T DeepClone<T>(T source) => Cloner.DeepClone(source);
         public static T Clone<T>(T source) => Cloner.Clone(source);
         public static T x7214900d59106f62<T>(T source) => Cloner.x7214900d59106f62(source);
+        /// <summary>A copy of the object alone (the route planner then copies a placement's state sets itself).</summary>
+        public static T x57287637d2b95144<T>(T source) => Cloner.ShallowClone(source);
         public static T CloneAs<T>(object source, Type type = null) => Cloner.CloneAs<T>(source, type);
 
         public static string GetVersion() => Cloner.GetVersion();

@@ -11,6 +11,7 @@ using CurveGeometry;
 using Frames;
 using Geometry;
 using Materials;
+using Tolerance = Materials.Tolerance;
 
 namespace CurveIntersections
 {
@@ -312,5 +313,466 @@ namespace CurveIntersections
             }
         }
 
+
+        public static void ImproveSolution(this List<Fragment> items, List<List<Fragment>> options, Dictionary<IMaterialProperties, List<Intersection>> alternatives = null, List<Fragment> fixedItems = null)
+        {
+            // The caller passes the result of this function as the stage name to be logged. It
+            // runs before the empty check, so the stage is reported even when there is nothing to
+            // improve.
+            ReportStage(StringTable.aaN());
+            if (items.Count == 0) return;
+            // Below 300 items a single ordered sweep is used. At or above 300 the work is split by
+            // a spatial grid and cells are processed in parallel.
+            if (items.Count < 300)
+            {
+                ImproveSequential(items, options, alternatives, fixedItems);
+            }
+            else
+            {
+                // Fast mode is the default kind or Py. In fast mode, items whose state is all zero
+                // are skipped, and the option loop stops after the first replacement of such an
+                // item.
+                var mode = Runtime2.cUP.cUl.x7252e7ce008587e1.Mode;
+                var isFastMode = mode == default(CurveKind) || mode == CurveKind.Py;
+                var gridRadius = 1;
+                // Cell edge length comes from the spread of item bounds; see ComputeThreshold.
+                var cellSize = ComputeThreshold(items);
+                // With radius 1 there are (1+1)*(1+1) = 4 phases. Each cell belongs to exactly one
+                // phase, so every cell is visited once per pass.
+                int phaseCount = (gridRadius + 1) * (gridRadius + 1);
+                var syncRoot = new object();
+                // A null value means every cell takes part in the first pass. Later passes only
+                // revisit cells that received a replacement.
+                HashSet<(int, int)> activeCells = null;
+                // The pass limit bounds the run time even if replacements keep landing in new
+                // cells.
+                int maxPasses = 3;
+                for (int pass = 0; pass < maxPasses; pass++)
+                {
+                    var changed = false;
+                    var changedCells = new ConcurrentDictionary<(int, int), byte>();
+                    // The index is rebuilt every pass because the previous pass may have moved
+                    // items into other cells.
+                    var cellIndex = BuildCellIndex(items, cellSize);
+                    for (int phase = 0; phase < phaseCount; phase++)
+                    {
+                        // Keeps only the cells of this phase and, after the first pass, only the
+                        // active cells.
+                        var cells = cellIndex.Keys.Where(c => (ComputeWrappedIndex(c.Item1, c.Item2, gridRadius) == phase) && ((activeCells == null) || activeCells.Contains(c))).ToList();
+                        Parallel.ForEach(cells, cell =>
+                        {
+                            // Collects indexes from the 3x3 block around the cell, so an item is
+                            // judged against its nearby items as well as its own cell.
+                            var neighbourIndexes = new HashSet<int>();
+                            foreach (var neighbour in EnumerateNeighborCells(cell, gridRadius))
+                            {
+                                // The list is copied before it is iterated. This keeps the loop
+                                // from reading a list that is being changed.
+                                if (cellIndex.TryGetValue(neighbour, out var indexes)) foreach (var index in indexes.ToList()) neighbourIndexes.Add(index);
+                            }
+                            if (neighbourIndexes.Count == 0) return;
+                            // This is a per-thread working copy of the neighbourhood. Feasibility
+                            // and cost checks for this cell run against it rather than against the
+                            // shared list.
+                            var local = neighbourIndexes.ToList().Select(index => items[index]).ToList();
+                            // Maps each fragment to its slot in the local list. An item missing
+                            // from the map is skipped.
+                            var positions = new Dictionary<Fragment, int>(local.Count);
+                            for (int i = 0; i < local.Count; i++) positions[local[i]] = i;
+                            if (!cellIndex.TryGetValue(cell, out var cellItems)) return;
+                            var moved = false;
+                            foreach (var itemIndex in cellItems)
+                            {
+                                var current = items[itemIndex];
+                                if (isFastMode && IsEmptyState(current)) continue;
+                                if (current is IntersectionResult2 && IsEmptyState(current)) continue;
+                                if (!positions.TryGetValue(current, out var position)) continue;
+                                var replaced = false;
+                                // Once anything in this neighbourhood has moved, the current item
+                                // is recomputed against the updated local list, so its baseline
+                                // cost reflects those moves.
+                                if (moved) DZ.x71d51a69ad3ecd6b(current, local, mode, true);
+                                var state = DZ.x0d42a5a2515a54d5(current, -1.0);
+                                var snapshot = DZ.x626846e35150b001(local);
+                                foreach (var option in options[itemIndex])
+                                {
+                                    if (!IsFeasibleReplacement(option, position, local, fixedItems, state, mode)) continue;
+                                    var cost = DZ.x99ea1671ce2167b1(option, Tolerance.pT);
+                                    // The test is written as a negated less-than, so a NaN cost is
+                                    // never taken as an improvement. Only strictly cheaper options
+                                    // replace the current item.
+                                    if (!(cost < state.Dbx)) continue;
+                                    // Gets the cell the option moves into, if it differs from the
+                                    // current cell. That cell is queued for the next pass.
+                                    var crossing = GetCrossingCell(current, option, cellSize);
+                                    // The shared list is written under the lock. Parallel cells
+                                    // may write to it at the same time.
+                                    lock (syncRoot) { changed = true; items[itemIndex] = option; }
+                                    local[position] = option; replaced = true; moved = true;
+                                    // The accepted cost becomes the new bar, so later options must
+                                    // beat it.
+                                    state = DZ.x0d42a5a2515a54d5(option, cost);
+                                    snapshot = DZ.x626846e35150b001(local);
+                                    if (crossing.HasValue) changedCells.TryAdd(crossing.Value, 0);
+                                    if (isFastMode && IsEmptyState(current)) break;
+                                }
+                                // Alternatives are tried only when no ordinary option was
+                                // accepted, and only for intersections that have a DPy key.
+                                if ((!replaced) && (alternatives != null) && (current is Intersection intersection) && (intersection.DPy != null))
+                                {
+                                    alternatives.TryGetValue(intersection.DPy, out var candidates);
+                                    if (candidates == null) continue;
+                                    foreach (var alternative in candidates)
+                                    {
+                                        if (!IsFeasibleReplacement(alternative, position, local, fixedItems, state, mode)) continue;
+                                        var cost = DZ.x99ea1671ce2167b1(alternative, Tolerance.pU);
+                                        // Alternatives are compared with a different tolerance and
+                                        // a different state field from ordinary options.
+                                        if (!(cost < state.DbY)) continue;
+                                        var crossing = GetCrossingCell(current, alternative, cellSize);
+                                        lock (syncRoot) { changed = true; items[itemIndex] = alternative; }
+                                        local[position] = alternative; replaced = true; moved = true;
+                                        state = DZ.x0d42a5a2515a54d5(alternative, -1.0);
+                                        // The replacement takes over the dgE value of the
+                                        // intersection it replaces.
+                                        snapshot = DZ.x626846e35150b001(local); alternative.dgE = intersection.dgE;
+                                        if (crossing.HasValue) changedCells.TryAdd(crossing.Value, 0);
+                                        if (isFastMode && IsEmptyState(current)) break;
+                                    }
+                                }
+                            }
+                        });
+                    }
+                    // If nothing changed in a whole pass, later passes would find nothing either.
+                    if (!changed) break;
+                    var nextCells = changedCells.Keys.ToList();
+                    if (nextCells.Count == 0) break;
+                    activeCells = new HashSet<(int, int)>(nextCells);
+                }
+                // The final refinement and relaxation run once, after all passes.
+                RefineItems(items); ApplyRelaxation(items, fixedItems, mode);
+            }
+        }
+
+        public static void ApplyRelaxation(this List<Fragment> items, List<Fragment> fixedItems, CurveKind mode)
+        {
+            // Fixed items take part in relaxation as obstacles, but only the movable items are
+            // relaxed.
+            var all = fixedItems != null ? items.Concat(fixedItems).ToList() : new List<Fragment>(items);
+            Parallel.ForEach(items, item => DZ.x71d51a69ad3ecd6b(item, all, mode, true));
+        }
+
+        public static void ImproveSequential(this List<Fragment> items, List<List<Fragment>> options, Dictionary<IMaterialProperties, List<Intersection>> alternatives = null, List<Fragment> fixedItems = null) {
+            if (items.Count == 0) return;
+            var mode = Runtime2.cUP.cUl.x7252e7ce008587e1.Mode; var isFastMode = mode == default(CurveKind) || mode == CurveKind.Py;
+            // This is one forward sweep with no repeat passes. Each index is considered once.
+            var moved = false; var index = 0; while (index < items.Count)
+            {
+                var current = items[index];
+                if (isFastMode && IsEmptyState(current)) { index++; continue; }
+                if (current is IntersectionResult2 && IsEmptyState(current)) { index++; continue; }
+                var replaced = false;
+                // Once an earlier item has moved, this item is recomputed against the current list
+                // before its cost is read.
+                if (moved) DZ.x71d51a69ad3ecd6b(current, items, mode, true);
+                var state = DZ.x0d42a5a2515a54d5(current, -1.0);
+                var snapshot = DZ.x626846e35150b001(items);
+                foreach (var option in options[index])
+                {
+                    if (!IsFeasibleReplacement(option, index, items, fixedItems, state, mode)) continue;
+                    var cost = DZ.x99ea1671ce2167b1(option, Tolerance.pT);
+                    if (!(cost < state.Dbx)) continue;
+                    items[index] = option; replaced = true; moved = true;
+                    state = DZ.x0d42a5a2515a54d5(option, cost);
+                    snapshot = DZ.x626846e35150b001(items);
+                    if (isFastMode && IsEmptyState(current)) break;
+                }
+                if ((!replaced) && (alternatives != null) && (current is Intersection intersection) && (intersection.DPy != null) && alternatives.TryGetValue(intersection.DPy, out var candidates) && candidates != null)
+                {
+                    foreach (var alternative in candidates)
+                    {
+                        if (!IsFeasibleReplacement(alternative, index, items, fixedItems, state, mode)) continue;
+                        var cost = DZ.x99ea1671ce2167b1(alternative, Tolerance.pU);
+                        if (!(cost < state.DbY)) continue;
+                        items[index] = alternative; replaced = true; moved = true;
+                        state = DZ.x0d42a5a2515a54d5(alternative, -1.0);
+                        snapshot = DZ.x626846e35150b001(items); alternative.dgE = intersection.dgE;
+                        if (isFastMode && IsEmptyState(current)) break;
+                    }
+                }
+                index++;
+            }
+            RefineItems(items); ApplyRelaxation(items, fixedItems, mode);
+        }
+
+        /// <summary>
+        /// Rejects the candidate when its own cost is above the Dbz limit, or when its load after
+        /// placement goes over Dby + DbZ. For example, with Dby = 2 and DbZ = 1, a load of 3 passes
+        /// and a load of 3.1 fails.
+        /// </summary>
+        public static bool IsFeasibleReplacement(this Fragment candidate, int index, List<Fragment> items, List<Fragment> fixedItems, hS limits, CurveKind mode) {
+            if (DZ.x99ea1671ce2167b1(candidate, Tolerance.pt) > limits.Dbz) return false;
+            // Every item is cloned, so the trial placement below does not change the live items or
+            // their state.
+            var copies = items.Select(item => CloneItem(item)).ToList();
+            var clone = CloneItem(candidate);
+            copies[index] = clone;
+            var all = copies;
+            if (fixedItems != null)
+            {
+                all = new List<Fragment>(copies);
+                all.AddRange(fixedItems.Select(item => CloneItem(item)));
+            }
+            // Recomputes the clone's state against all the other clones and the cloned fixed
+            // items.
+            LoopHelper.x061eb3df44c3be14(all, clone, mode);
+            var load = clone.DPz.Dbm + clone.DPz.DbN;
+            var limit = limits.Dby + limits.DbZ;
+            return !(load > limit);
+        }
+        /// <summary>
+        /// Returns null for a null item. The state object is rebuilt and its sets are copied, so a
+        /// clone's state can change without affecting the original's sets.
+        /// </summary>
+        public static Fragment CloneItem(this Fragment item) {
+            if (item == null) return null;
+            var copy = ObjectCloner.x57287637d2b95144(item);
+            copy.DPz = new ho{ Dbm = item.DPz.Dbm, DbM = item.DPz.DbM, Dbl = item.DPz.Dbl, DbL = item.DPz.DbL, DbN = item.DPz.DbN, Dbp = new HashSet<Fragment>(item.DPz.Dbp), DbP = new HashSet<IMaterialProperties>(item.DPz.DbP), Dbo = new HashSet<CurveInfo>(item.DPz.Dbo), DbO = new HashSet<CurveInfo>(item.DPz.DbO), Dbn = new HashSet<CurveInfo>(item.DPz.Dbn) };
+            return copy;
+        }
+
+        /// <summary>
+        /// An item counts as empty only when all five state values are exactly 0.0.
+        /// </summary>
+        public static bool IsEmptyState(this Fragment item) { return (item.DPz.DbL == 0.0) && (item.DPz.Dbl == 0.0) && (item.DPz.DbM == 0.0) && (item.DPz.Dbm == 0.0) && (item.DPz.DbN == 0.0); }
+
+        /// <summary>
+        /// Repeatedly moves each eligible item halfway back along its Dbh vector. Each step is kept
+        /// only if the cost does not rise, the item does not leave its bounds, and it stays at
+        /// least minDistance away. Otherwise the step is undone and refinement of that item stops.
+        /// </summary>
+        public static void RefineItems(this List<Fragment> items) {
+            var settings = Runtime2.cUP.cUL.DpB; var mode = Runtime2.cUP.cUl.x7252e7ce008587e1.Mode;
+            var labels = BuildLabelMap(Runtime2.cUP.cUL);
+            var all = new List<Fragment>(items);
+            foreach (var item in items)
+            {
+                // Skips items without a Dbh vector and items that have sub-fragments.
+                if ((item?.DpA.Dbh == null) || Enumerable.Any(item.Dpa)) continue;
+                var candidate = item as Candidate;
+                if (candidate?.DPy == null) continue;
+                var bounds = item.DPy?.Finish?.DPk;
+                // Items that already fail the bounds test are left unchanged.
+                if ((bounds != null) && GeometryExtensions.x4425de03a11b9f02(bounds, item.DpA.Dbf, 0.000001)) continue;
+                var sample = candidate.DPy as Sample;
+                if (!labels.TryGetValue(sample, out var searchSettings)) continue;
+                var points = item.DPy.Texture.DpP.First();
+                double minDistance = DZ.x9b390b2fc7dd8f67(searchSettings.x16197ba214b1935e, points);
+                // The minimum distance is at least twice the point's own size value.
+                minDistance = Math.Max(minDistance, points.DPD.xde46b35ec67ffcd3 * 2);
+                var span = ComputeSpan(item);
+                while (true) {
+                    // The step is half the vector's length in the reverse direction. A vector of
+                    // length 4 gives a step of length 2, then 1, then 0.5, and so on until it
+                    // drops below 1e-6.
+                    var offset = -GeometryExtensions.x9c8a9579abe55bdc(item.DpA.Dbh, 0.000001) * GeometryExtensions.xadc95605a1b30c73(item.DpA.Dbh) / 2.0;
+                    if (GeometryExtensions.xadc95605a1b30c73(offset) < 0.000001) break;
+                    // The state is saved so it can be restored exactly if the step is undone.
+                    var saved = ObjectCloner.x57287637d2b95144(item.DPz);
+                    double before = DZ.x99ea1671ce2167b1(item, Tolerance.pU);
+                    LoopHelper.x699604e6456f425d(item, span, offset, null, true);
+                    DZ.x71d51a69ad3ecd6b(item, all, mode, true);
+                    LoopHelper.x549e5556a542f21b(item, Runtime2.cUP.cUL, Runtime2.cUP.cUl, null, null);
+                    double after = DZ.x99ea1671ce2167b1(item, Tolerance.pU);
+                    if (!(!(after > before) && (bounds == null || !GeometryExtensions.x4425de03a11b9f02(bounds, item.DpA.Dbf, 0.000001)) && !(GeometryExtensions.xadc95605a1b30c73(item.DpA.Dbh) < minDistance)) || ComputeMinCost(item, sample, settings) < minDistance)
+                    {
+                        // The move is undone by applying the opposite offset, and the saved state
+                        // is restored.
+                        LoopHelper.x699604e6456f425d(item, span, -offset, null, true);
+                        item.DPz = saved;
+                        break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns -1 when there is no first vector and 0 when there is only the first. Otherwise
+        /// the result is computed from both normalized vectors.
+        /// </summary>
+        public static double ComputeSpan(this Fragment item) {
+            var first = item.DpA.Dbh; var second = item.DpA.DbJ;
+            if (first == null) return -1.0;
+            if (second == null) return 0.0;
+            return x5d3d05d77ca6e508.@do.x9c0ce2042e92bddd(GeometryExtensions.xa65323dd34a7a192(GeometryExtensions.x9c8a9579abe55bdc(first, 0.000001), GeometryExtensions.x9c8a9579abe55bdc(second, 0.000001)));
+        }
+
+        /// <summary>
+        /// Later assignments overwrite earlier ones, so a sample listed under both a hint and a
+        /// level takes the level's label.
+        /// </summary>
+        public static Dictionary<Sample, SearchSettings> BuildLabelMap(this SolverConfig network) {
+            var map = new Dictionary<Sample, SearchSettings>();
+            foreach (var hint in network.DpF) { var label = hint.DpK; hint.Dpj.ForEach(sample => map[sample] = label); }
+            foreach (var level in network.Dpf) { var label = level.DpJ; level.Dpi.ForEach(group => group.ForEach(sample => map[sample] = label)); }
+            return map;
+        }
+
+        /// <summary>
+        /// Returns 0 when the test on DbG and dgL holds. Otherwise it returns the smallest distance
+        /// from any segment point to dgL, minus half the sample width. This can be negative when a
+        /// point is closer than that half width.
+        /// </summary>
+        public static double ComputeMinCost(this Fragment item, Sample sample, GridSettings settings) {
+            if (DZ.xb30bb5173c256686(item.DpA.DbG, sample.dgL, 0.000001)) return 0.0;
+            var halfWidth = 0.5 * (settings.DpS ? sample.dgK : sample.dgj);
+            var points = GeometryExtensions.x5b720fe5dc0b2ff1(item.DpA.DbG).Select(segment => segment.dEM).ToArray();
+            return points.Min(point => GeometryExtensions.xb7bdf7a2d6e73e58(point, sample.dgL) - halfWidth);
+        }
+
+        /// <summary>
+        /// Returns the cell size: twice the 80th-percentile bound size. Only positive sizes are
+        /// counted. With no usable bounds the result is 1.0, and the result is never below 1e-5.
+        /// </summary>
+        public static double ComputeThreshold(List<Fragment> items) { 
+            var fragments = new List<Fragment>(); 
+            foreach (var item in items)
+            {
+                // Items without DPy are represented by their sub-fragments.
+                if (item.DPy == null) { fragments.AddRange(item.Dpa); continue; }
+                fragments.Add(item);
+            }
+            var distances = new List<double>();
+            var settings = Runtime2.cUP.cUL.DpB; foreach (var fragment in fragments)
+            {
+                var bounds = fragment != null ? fragment.DpA?.Dbf : null; if (bounds == null) continue;
+                double first = GeometryExtensions.xbfda23a619b5c22d(bounds.DFJ, bounds.DFj, settings.DpT); double second = GeometryExtensions.xbfda23a619b5c22d(bounds.DFJ, bounds.DFj, settings.Dpt); double d = Math.Max(first, second); if (d > 0.0) distances.Add(d);
+            } if (distances.Count == 0) return 1.0; distances.Sort();
+            // Gives the nearest-rank index. For 10 sizes: ceil(0.8 * 10) - 1 = 7, which is the 8th
+            // smallest value. For 1 size the index is clamped to 0.
+            int position = (int)Math.Ceiling(0.8 * distances.Count) - 1; position = Math.Max(0, Math.Min(position, distances.Count - 1));
+            double percentile = distances[position];
+            double cellSize = Math.Max(percentile * 2.0, 9.999999999999999E-06); return cellSize;
+        }
+
+        /// <summary>
+        /// Maps each cell to the indexes of the items whose bound centre falls in it. Items without
+        /// RangeSeries bounds are left out and so are never improved in the parallel path.
+        /// </summary>
+        public static Dictionary<(int, int), List<int>> BuildCellIndex(List<Fragment> items, double cellSize) {
+            var index = new Dictionary<(int, int), List<int>>();
+            for (int i = 0; i < items.Count; i++)
+            {
+                var item = items[i];
+                var bounds = item.DpA?.Dbe is RangeSeries series ? DZ.x743f68aa3b3bafe3(series) : null;
+                if (bounds == null) continue;
+                var cell = ToCellCoordinate(bounds, cellSize);
+                if (index.TryGetValue(cell, out var list)) list.Add(i);
+                else index[cell] = new List<int> { i };
+            }
+            return index;
+        }
+
+        /// <summary>
+        /// Returns the replacement's cell only when it differs from the current item's cell.
+        /// Returns null when either bound is missing.
+        /// </summary>
+        public static (int, int)? GetCrossingCell(Fragment current, Fragment replacement, double cellSize) {
+            var currentBounds = current?.DpA?.Dbe is RangeSeries d1 ? DZ.x743f68aa3b3bafe3(d1) : null;
+            var replacementBounds = replacement?.DpA?.Dbe is RangeSeries d2 ? DZ.x743f68aa3b3bafe3(d2) : null;
+            if (currentBounds == null || replacementBounds == null) return null;
+            var currentCell = ToCellCoordinate(currentBounds, cellSize);
+            var replacementCell = ToCellCoordinate(replacementBounds, cellSize);
+            if (currentCell != replacementCell) return replacementCell;
+            return null;
+        }
+
+        /// <summary>
+        /// This is simulated annealing over one choice per group. It starts from the cheapest
+        /// option of each group and returns the best list seen, relaxed.
+        /// </summary>
+        public static List<Fragment> AnnealSolution(this List<List<Fragment>> options, List<Fragment> fixedItems = null) {
+            ReportStage(StringTable.aan()); if (!options.Any()) return new List<Fragment>();
+            // Each group is pre-sorted by cost so that SelectRepresentatives starts from cheap
+            // options.
+            options = options.Select(group => group.OrderBy(item => DZ.x99ea1671ce2167b1(item, Tolerance.pT)).ToList()).ToList();
+            var config = Runtime2.cUP.cUl.x7252e7ce008587e1;
+            var best = SelectRepresentatives(options);
+            ApplyRelaxation(best, fixedItems, config.Mode);
+            double bestCost = DZ.x99ea1671ce2167b1(best);
+            double currentCost = bestCost;
+            var current = new List<Fragment>(best);
+            var snapshot = DZ.x626846e35150b001(current);
+            int failures = 0;
+            var random = new Random();
+            // The failure budget grows with the number of groups.
+            var maxFailures = (options.Count() * config.Stats.x3c23cb42ea7c0135);
+            var iterations = config.Stats.x9ca9346b0a305593;
+            var cooling = 0.99;
+            for (int step = 0; step < iterations; step++)
+            {
+                // A zero cost cannot be improved, so the search stops early.
+                if (bestCost == 0) break;
+                int index = random.Next(current.Count);
+                var existing = current[index];
+                var replacement = PickDifferentItem(options[index], existing, random);
+                if (replacement == null) continue;
+                var candidate = BuildCandidate(current, index, replacement, fixedItems, config.Mode);
+                double candidateCost = DZ.x99ea1671ce2167b1(candidate);
+                bool improved = candidateCost < bestCost;
+                if (improved)
+                {
+                    best = candidate;
+                    bestCost = candidateCost;
+                }
+                // Geometric cooling: after 100 steps the temperature is 0.99^100, about 0.37 of
+                // the start value.
+                double temperature = config.Stats.x42b148df17a86b23 * Math.Pow(cooling, step);
+                bool accepted = improved || ShouldAccept(candidateCost, currentCost, temperature, random);
+                // A rejected move is rolled back to the snapshot. The candidate was evaluated in
+                // place on shared fragments.
+                if (accepted) { currentCost = candidateCost; current = candidate; snapshot = DZ.x626846e35150b001(current); } else LoopHelper.x674e641c1b0d2707(current, snapshot);
+                // Stopping on a cold temperature is checked only after a step that brought no
+                // improvement.
+                if (!improved) { failures++; if (failures > maxFailures || temperature < 1.0e-3) break; }
+            }
+            ApplyRelaxation(best, fixedItems, config.Mode);
+            return best;
+        }
+
+        public static List<Fragment> SelectRepresentatives(this List<List<Fragment>> options) {
+            var result = new List<Fragment>();
+            foreach (var group in options)
+            {
+                if (!group.Any()) continue;
+                // Among the options with the lowest cost, the one with the smallest secondary
+                // measure is chosen.
+                var chosen = group.GroupBy(item => DZ.x99ea1671ce2167b1(item, Tolerance.pT)).OrderBy(g => g.Key).First().OrderBy(item => DZ.x687c9fa40a78be08(item)).First();
+                result.Add(chosen);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Returns null for groups with fewer than two options, so the caller skips the step.
+        /// </summary>
+        public static Fragment PickDifferentItem(this List<Fragment> options, Fragment current, Random random) {
+            Fragment picked = null;
+            if (options.Count > 1) { do { picked = options[random.Next(options.Count)]; } while (ReferenceEquals(picked, current)); }
+            return picked;
+        }
+
+        public static List<Fragment> BuildCandidate(this List<Fragment> items, int index, Fragment replacement, List<Fragment> fixedItems, CurveKind mode) {
+            var candidate = new List<Fragment>(items);
+            candidate[index] = replacement;
+            var all = candidate;
+            if (fixedItems != null)
+            {
+                all = new List<Fragment>(candidate);
+                all.AddRange(fixedItems);
+            }
+            LoopHelper.x061eb3df44c3be14(all, replacement, mode);
+            return candidate;
+        }
     }
 }

@@ -27,6 +27,8 @@ namespace Materials
     public enum CurveKind
     {
         Value0, Value1, Value2, Value3,
+        // The route planner's name (its fast mode besides the default); slot by first use (not in the source).
+        Py = Value1,
     }
 
     public enum Maneuver
@@ -103,5 +105,7 @@ namespace Materials
     public enum Tolerance
     {
         Value0, Value1, Value2,
+        // The route planner's cost kinds; slots by first use (not in the source).
+        pT = Value0, pU = Value1, pt = Value2,
     }
 }

@@ -1,0 +1,188 @@
+// Missing own types written from their callers (RoutePlanner.cs, the route and tag-placement
+// search): the shared run state (Runtime2), the cost and state kernel (DZ) and the placement
+// kernel (LoopHelper), only the members the search calls, under the callers' names. What they
+// compute follows part 001's twin of this engine where it has one (Routing: PropagateCost = the
+// relaxation, ComputeCost/ToMetrics = the costs and bars, ToSnapshot = the snapshot): a
+// placement's collision measure counts the other elements' placements whose boxes it overlaps.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Analytics2;
+using Contracts;
+using CurveGeometry;
+using Geometry;
+using Materials;
+using Tolerance = Materials.Tolerance;
+
+namespace CurveIntersections
+{
+    /// <summary>The network and the search run the planner works on, set when a run starts.</summary>
+    public class Runtime2
+    {
+        public static Runtime2 cUP { get; } = new Runtime2();
+
+        public SolverConfig cUL { get; set; } = new SolverConfig();
+
+        public SearchContext cUl { get; set; } = new SearchContext();
+    }
+
+    /// <summary>Collision measures and element sets of a list of placements, to put back after a rejected move.</summary>
+    public class FragmentSnapshot
+    {
+        public double[] Values { get; set; }
+
+        public HashSet<IMaterialProperties>[] Sets { get; set; }
+    }
+
+    public static class DZ
+    {
+        /// <summary>
+        /// Relaxation: the placement's collisions against the others. A placement of no element
+        /// sums its sub-placements; placements of the same element never collide; a group among
+        /// the others is entered.
+        /// </summary>
+        public static void x71d51a69ad3ecd6b(Fragment item, List<Fragment> others, CurveKind mode, bool reset)
+        {
+            if (reset)
+            {
+                item.DPz.Dbm = 0;
+                item.DPz.Dbp = new HashSet<Fragment>();
+                item.DPz.DbP = new HashSet<IMaterialProperties>();
+            }
+            if (item.DPy == null)
+            {
+                item.Dpa.ForEach(child => x71d51a69ad3ecd6b(child, others, mode, true));
+                item.DPz.Dbm += item.Dpa.Sum(child => child.DPz.Dbm);
+                item.DPz.DbP = new HashSet<IMaterialProperties>(item.Dpa.SelectMany(child => child.DPz.DbP));
+                return;
+            }
+            foreach (var other in others)
+            {
+                if (ReferenceEquals(other, item)) continue;
+                if (other.DPy == null)
+                {
+                    x71d51a69ad3ecd6b(item, other.Dpa, mode, false);
+                    continue;
+                }
+                if (ReferenceEquals(other.DPy, item.DPy)) continue;
+                if (item.DpA?.Dbf == null || other.DpA?.Dbf == null) continue;
+                if (!GeometryExtensions.Intersects(item.DpA.Dbf, other.DpA.Dbf, 1e-06)) continue;
+                item.DPz.Dbm += 1;
+                item.DPz.Dbp.Add(other);
+                item.DPz.DbP.Add(other.DPy);
+            }
+        }
+
+        /// <summary>The bars of a placement: its primary cost (computed when -1 is given), the other two costs and its load.</summary>
+        public static hS x0d42a5a2515a54d5(Fragment item, double primary)
+        {
+            return new hS
+            {
+                Dbx = primary == -1.0 ? x99ea1671ce2167b1(item, Tolerance.pT) : primary,
+                DbY = x99ea1671ce2167b1(item, Tolerance.pU),
+                Dbz = x99ea1671ce2167b1(item, Tolerance.pt),
+                Dby = item.DPz.Dbm,
+                DbZ = item.DPz.DbN,
+            };
+        }
+
+        public static FragmentSnapshot x626846e35150b001(List<Fragment> items)
+        {
+            return new FragmentSnapshot
+            {
+                Values = items.Select(item => item.DPz.Dbm).ToArray(),
+                Sets = items.Select(item => new HashSet<IMaterialProperties>(item.DPz.DbP)).ToArray(),
+            };
+        }
+
+        /// <summary>
+        /// The cost of one placement: pT and pU add its five measures, pt the first two (collisions
+        /// and leader length); a placement of no element adds its sub-placements' costs.
+        /// </summary>
+        public static double x99ea1671ce2167b1(Fragment item, Tolerance kind)
+        {
+            var state = item.DPz;
+            double cost = kind == Tolerance.pt ? state.Dbm + state.DbM : state.Dbm + state.DbM + state.Dbl + state.DbL + state.DbN;
+            if (item.DPy == null) cost += item.Dpa.Sum(child => x99ea1671ce2167b1(child, kind));
+            return cost;
+        }
+
+        /// <summary>The cost of a solution: the collisions of its placements.</summary>
+        public static double x99ea1671ce2167b1(List<Fragment> items) => items.Sum(item => item.DPz.Dbm);
+
+        /// <summary>The secondary measure of a placement: its leader length.</summary>
+        public static double x687c9fa40a78be08(Fragment item) => item.DpA?.Dbh == null ? 0.0 : GeometryExtensions.xadc95605a1b30c73(item.DpA.Dbh);
+
+        /// <summary>The distance the tag type of the point set's display mode keeps from its element (0 when the set lists none).</summary>
+        public static double x9b390b2fc7dd8f67(ValueSet tagTypes, PointSet points)
+        {
+            return tagTypes?.Items.Where(pair => pair.Kind == points.Kind).Select(pair => pair.Value).DefaultIfEmpty(0.0).Max() ?? 0.0;
+        }
+
+        /// <summary>Whether two outlines touch (within the tolerance).</summary>
+        public static bool xb30bb5173c256686(Barrier first, Barrier second, double tolerance) => GeometryExtensions.OutlinesOverlap(first, second, tolerance);
+
+        /// <summary>The box of the ranges (X, Y, Z); a missing range is 0.</summary>
+        public static BoundingVolume x743f68aa3b3bafe3(RangeSeries series)
+        {
+            double Low(int i) => series.Ranges != null && series.Ranges.Length > i ? series.Ranges[i].Low : 0.0;
+            double High(int i) => series.Ranges != null && series.Ranges.Length > i ? series.Ranges[i].High : 0.0;
+            return new BoundingVolume { Min = new Point2 { X = Low(0), Y = Low(1), Z = Low(2) }, Max = new Point2 { X = High(0), Y = High(1), Z = High(2) } };
+        }
+    }
+
+    public static partial class LoopHelper
+    {
+        /// <summary>
+        /// Places a placement among others: its collisions are computed again, and so are those
+        /// of the placements it now collides with and of those that collided with it or with a
+        /// placement no longer in the list (the one it replaced); this changes them in place.
+        /// </summary>
+        public static void x061eb3df44c3be14(List<Fragment> all, Fragment item, CurveKind mode)
+        {
+            var members = new HashSet<Fragment>(all);
+            var touched = all.Where(other => other.DPz.Dbp.Any(related => ReferenceEquals(related, item) || !members.Contains(related))).ToList();
+            DZ.x71d51a69ad3ecd6b(item, all, mode, true);
+            foreach (var other in touched.Concat(item.DPz.Dbp).Distinct().ToList())
+            {
+                if (!ReferenceEquals(other, item)) DZ.x71d51a69ad3ecd6b(other, all, mode, true);
+            }
+        }
+
+        /// <summary>Puts the collision measures and element sets of a snapshot back.</summary>
+        public static void x674e641c1b0d2707(List<Fragment> items, FragmentSnapshot snapshot)
+        {
+            for (int i = 0; i < items.Count && i < snapshot.Values.Length; i++)
+            {
+                items[i].DPz.Dbm = snapshot.Values[i];
+                items[i].DPz.DbP = new HashSet<IMaterialProperties>(snapshot.Sets[i]);
+            }
+        }
+
+        /// <summary>
+        /// Moves a placement by an offset: its box and outline, and its leader (which runs from the
+        /// element to the placement) lengthens by it. Nothing moves without a leader (span -1);
+        /// with others given, its collisions are computed again.
+        /// </summary>
+        public static void x699604e6456f425d(Fragment item, double span, Vector3 offset, List<Fragment> others, bool moveShape)
+        {
+            if (span < 0 || item.DpA?.Dbh == null) return;
+            item.DpA.Dbh = item.DpA.Dbh + offset;
+            if (moveShape)
+            {
+                if (item.DpA.Dbf != null) item.DpA.Dbf = new BoundingVolume { Min = item.DpA.Dbf.Min + offset, Max = item.DpA.Dbf.Max + offset };
+                if (item.DpA.DbG != null) item.DpA.DbG = new Barrier { Points = item.DpA.DbG.Points.Select(point => point + offset).ToList() };
+            }
+            if (others != null) DZ.x71d51a69ad3ecd6b(item, others, Runtime2.cUP.cUl.x7252e7ce008587e1.Mode, true);
+        }
+
+        /// <summary>Brings a moved placement's measures up to date: its leader length; with others given, its collisions too.</summary>
+        public static void x549e5556a542f21b(Fragment item, SolverConfig network, SearchContext context, List<Fragment> others, List<Fragment> fixedItems)
+        {
+            item.DPz.DbM = DZ.x687c9fa40a78be08(item);
+            if (others == null) return;
+            var all = fixedItems == null ? others : others.Concat(fixedItems).ToList();
+            DZ.x71d51a69ad3ecd6b(item, all, context.x7252e7ce008587e1.Mode, true);
+        }
+    }
+}

@@ -1,0 +1,228 @@
+// Missing own types written from their callers (CurveIntersections/RoutePlanner.cs, the route and
+// tag-placement search): a placement candidate (Fragment) with its shape and its state, the
+// elements it belongs to (Sample, CurveInfo, CurveSettings), the search network and its settings.
+// Only the members the search calls; their obfuscated names are the callers'. Part 001 holds the
+// same model under readable names (Diagram.Model ElementNode Owner/Transform/Style/Children,
+// Metrics3's five measures and sets, Metrics4), but 005 keeps its own owner interface
+// (IMaterialProperties), so the two cannot be one class.
+using System.Collections.Generic;
+using Geometry;
+
+namespace Materials
+{
+    /// <summary>A placement candidate of one element (DPy): its shape, its sub-placements and its state.</summary>
+    public class Fragment
+    {
+        public virtual FragmentShape DpA { get; set; } = new FragmentShape();
+
+        /// <summary>Sub-placements of a placement that belongs to no element.</summary>
+        public virtual List<Fragment> Dpa { get; set; } = new List<Fragment>();
+
+        /// <summary>The element the placement belongs to; null for a group of sub-placements.</summary>
+        public virtual IMaterialProperties DPy { get; set; }
+
+        public virtual ho DPz { get; set; } = new ho();
+    }
+
+    /// <summary>An intersection placement; dgE is carried over to the alternative that replaces it.</summary>
+    public class Intersection : Fragment
+    {
+        public virtual double dgE { get; set; }
+    }
+
+    public class IntersectionResult2 : Fragment { }
+
+    public class Candidate : Fragment { }
+
+    /// <summary>
+    /// The shape of a placement: its leader (Dbh, from the element to the placement) and second
+    /// leader direction (DbJ), its box (Dbf), its bounds as ranges (Dbe) and its outline (DbG).
+    /// </summary>
+    public class FragmentShape
+    {
+        public virtual Vector3 Dbh { get; set; }
+
+        public virtual Vector3 DbJ { get; set; }
+
+        public virtual BoundingVolume Dbf { get; set; }
+
+        public virtual object Dbe { get; set; }
+
+        public virtual Barrier DbG { get; set; }
+    }
+
+    /// <summary>
+    /// The state of a placement: five measures (Dbm: the collisions found by the relaxation, DbM:
+    /// the leader length, then three measures its maker sets) and the placements, elements and
+    /// curves it collides with.
+    /// </summary>
+    public class ho
+    {
+        public virtual double Dbm { get; set; }
+
+        public virtual double DbM { get; set; }
+
+        public virtual double Dbl { get; set; }
+
+        public virtual double DbL { get; set; }
+
+        public virtual double DbN { get; set; }
+
+        public virtual HashSet<Fragment> Dbp { get; set; } = new HashSet<Fragment>();
+
+        public virtual HashSet<IMaterialProperties> DbP { get; set; } = new HashSet<IMaterialProperties>();
+
+        public virtual HashSet<CurveInfo> Dbo { get; set; } = new HashSet<CurveInfo>();
+
+        public virtual HashSet<CurveInfo> DbO { get; set; } = new HashSet<CurveInfo>();
+
+        public virtual HashSet<CurveInfo> Dbn { get; set; } = new HashSet<CurveInfo>();
+    }
+
+    /// <summary>
+    /// The bars a replacement must meet: the three costs of the current placement (Dbx, DbY, Dbz)
+    /// and its load (Dby collisions, DbZ the fifth measure).
+    /// </summary>
+    public class hS
+    {
+        public virtual double Dbx { get; set; }
+
+        public virtual double DbY { get; set; }
+
+        public virtual double Dbz { get; set; }
+
+        public virtual double Dby { get; set; }
+
+        public virtual double DbZ { get; set; }
+    }
+
+    /// <summary>An element placements are made for: its outline (dgL) and its width and height (dgK, dgj).</summary>
+    public class Sample : IMaterialProperties
+    {
+        public virtual bool IsOpaque { get; set; }
+
+        public virtual CurveInfo Finish { get; set; }
+
+        public virtual CurveSettings Texture { get; set; }
+
+        public virtual Barrier dgL { get; set; }
+
+        public virtual double dgK { get; set; }
+
+        public virtual double dgj { get; set; }
+    }
+
+    /// <summary>The host curve or element of a placement; DPk is its outline.</summary>
+    public class CurveInfo
+    {
+        public virtual Barrier DPk { get; set; }
+    }
+
+    /// <summary>The point sets (text sizes per display mode) of an element's placements.</summary>
+    public class CurveSettings
+    {
+        public virtual List<PointSet> DpP { get; set; } = new List<PointSet>();
+    }
+
+    public class PointSet
+    {
+        public virtual DisplayMode Kind { get; set; }
+
+        public virtual PointSize DPD { get; set; } = new PointSize();
+    }
+
+    /// <summary>The size of a point set's text (xde46b35ec67ffcd3).</summary>
+    public class PointSize
+    {
+        public virtual double xde46b35ec67ffcd3 { get; set; }
+    }
+
+    /// <summary>A tag type of a display mode, with the distance its placements keep from their element.</summary>
+    public class IdValuePair
+    {
+        public virtual DisplayMode Kind { get; set; }
+
+        public virtual double Value { get; set; }
+    }
+
+    /// <summary>Search settings of a group of elements: the tag types per display mode.</summary>
+    public class SearchSettings
+    {
+        public virtual Contracts.ValueSet x16197ba214b1935e { get; set; } = new Contracts.ValueSet();
+    }
+
+    /// <summary>Elements placed with one search setting (DpK).</summary>
+    public class Hint
+    {
+        public virtual SearchSettings DpK { get; set; }
+
+        public virtual List<Sample> Dpj { get; set; } = new List<Sample>();
+    }
+
+    /// <summary>Groups of elements placed with one search setting (DpJ).</summary>
+    public class Level2
+    {
+        public virtual SearchSettings DpJ { get; set; }
+
+        public virtual List<List<Sample>> Dpi { get; set; } = new List<List<Sample>>();
+    }
+
+    /// <summary>
+    /// The view grid: DpS picks the element width (else its height) for the clearance; DpT and
+    /// Dpt are the two axes sizes are measured along.
+    /// </summary>
+    public class GridSettings
+    {
+        public virtual bool DpS { get; set; }
+
+        public virtual Vector3 DpT { get; set; } = Vector3.UnitX;
+
+        public virtual Vector3 Dpt { get; set; } = Vector3.UnitY;
+    }
+
+    /// <summary>The search network: the grid (DpB) and the elements by hint (DpF) and level (Dpf).</summary>
+    public class SolverConfig
+    {
+        public virtual GridSettings DpB { get; set; } = new GridSettings();
+
+        public virtual List<Hint> DpF { get; set; } = new List<Hint>();
+
+        public virtual List<Level2> Dpf { get; set; } = new List<Level2>();
+    }
+}
+
+namespace Contracts
+{
+    /// <summary>The tag types of a search setting, one per display mode.</summary>
+    public class ValueSet
+    {
+        public virtual List<Materials.IdValuePair> Items { get; set; } = new List<Materials.IdValuePair>();
+    }
+
+    /// <summary>The search run: its options (x7252e7ce008587e1).</summary>
+    public class SearchContext
+    {
+        public virtual SearchOptions x7252e7ce008587e1 { get; set; } = new SearchOptions();
+    }
+
+    /// <summary>The search mode (Mode; the default and Py are the fast modes) and its annealing figures.</summary>
+    public class SearchOptions
+    {
+        public virtual Materials.CurveKind Mode { get; set; }
+
+        public virtual SearchStats Stats { get; set; } = new SearchStats();
+    }
+
+    /// <summary>
+    /// Annealing figures: failures allowed per group (x3c23cb42ea7c0135), iterations
+    /// (x9ca9346b0a305593) and the starting temperature (x42b148df17a86b23).
+    /// </summary>
+    public class SearchStats
+    {
+        public virtual int x3c23cb42ea7c0135 { get; set; }
+
+        public virtual int x9ca9346b0a305593 { get; set; }
+
+        public virtual double x42b148df17a86b23 { get; set; }
+    }
+}
