@@ -7,6 +7,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
+using Visibility = System.Windows.Visibility;
 using App.Attributes;
 using App.Conditions;
 using App.Contracts3;

@@ -47,5 +47,8 @@ namespace ElementTagExport
     /// </summary>
     public class CachedDimensions
     {
+        public double Width { get; set; }
+
+        public double Height { get; set; }
     }
 }

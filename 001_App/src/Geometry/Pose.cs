@@ -31,6 +31,11 @@ namespace Geometry {
     public virtual Vector3 Direction { get => Normal; set => Normal = value; }
     public virtual Vector3 Day { get => Normal; set => Normal = value; }
 
+    /// <summary>
+    /// The location under the name callers use for it.
+    /// </summary>
+    public virtual Vector3D Origin { get => Location; set => Location = value; }
+
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     private Vector3 _normal = new Vector3 { Y = 0, Z = 1, X = 0 };
     public virtual Vector3 Normal {

@@ -24,32 +24,6 @@ namespace Routing
 
         #region Outline
 
-        //通過展開絞線
-        public static Cycle ToProjectedFaces(this Polyline path, SharedKindI axis, double scale = 1000000.0)
-        {
-            // Work on a copy so the caller's path keeps its corners. A closed path repeats its
-            // first corner at the end, so one copy is dropped to keep the cycle free of a
-            // duplicate vertex.
-            var corners = new List<Vector3D>(path.Corners);
-            if (path.IsClosed2(1e-06))
-                corners.RemoveAt(0);
-            // Each corner is flattened onto the plane chosen by the axis and then turned into an
-            // integer point for the cycle.
-            return new Cycle(corners.Select(m => m.ProjectToPlane(axis, scale)).Select(n => n.ToIntPoint()));
-        }
-
-        //通過展開絞線
-        public static List<IntPoint> ToProjectedList(this Polyline path, SharedKindI axis, double scale = 1000000.0)
-        {
-            var corners = new List<Vector3D>(path.Corners);//直線法描邊點集合
-            // The closing duplicate is removed for the same reason as in ToProjectedFaces, so the
-            // list and the cycle hold the same points.
-            if (path.IsClosed2(1e-06))
-                corners.RemoveAt(0);
-            var datLst = corners.Select(m => m.ProjectToPlane(axis, scale)).Select(n => n.ToIntPoint()).ToList();//輪廓資訊集合
-            return datLst;
-        }
-
         #endregion
 
         #region 絞線離奇點 = 近似直線
@@ -229,37 +203,6 @@ namespace Routing
             var outers = Loops.DistinctPathsByAxis(axis, useLar);
 
             return outers;
-        }
-
-        /// <summary>
-        /// 繞線絞線的最外緣環線過濾
-        /// </summary>
-        public static List<Polyline> DistinctPathsByAxis(this IEnumerable<Polyline> Loops, SharedKindI eDx, bool useLar = false)
-        {
-            var outers = new List<Polyline>();
-
-            var axis = eDx;
-
-            foreach (var item in Loops)
-            {
-                // When useLar is set, oversized loops are skipped and are never treated as outer
-                // loops.
-                if (useLar && IsOversized(item))
-                    continue;
-
-                // A loop is kept unless an already kept loop contains it. The input order
-                // therefore matters, because an outer loop that comes after its inner loop will
-                // not remove the inner one.
-                if (!outers.Any(n => IsInsidePolygon(n, item, axis, 1e-06)))
-                    outers.Add(item);
-            }
-
-            // If every loop was skipped, the unfiltered input is returned rather than an empty
-            // list.
-            if (outers.Any())
-                return outers;
-
-            return Loops.ToList();
         }
 
         //將繞線包框數值轉成輪廓用數值

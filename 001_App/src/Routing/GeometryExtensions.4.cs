@@ -101,5 +101,32 @@ namespace Routing
 
 
 
+
+		/// <summary>
+		/// 判断一个多边形的点是否都不在另一个多边形之外
+		/// </summary>
+		/// <param name="outLoop"></param>
+		/// <param name="inLoop"></param>
+		/// <returns></returns>
+		public static bool IsInsidePolygon(this Polyline outLoop , Polyline inLoop , SharedKindI bc, double be = 1e-6) 
+		{
+			if (outLoop != null && outLoop.Corners.Count>=3 && inLoop!=null && inLoop.Corners.Count>=3 )
+			{
+				double scale = 1 / be;
+				Cycle cx = outLoop.ToProjectedFaces(bc, scale);
+
+				List<IntPoint> pp = inLoop.ToProjectedList(bc, scale);
+				foreach (var item in pp)
+				{
+					var t = PointLocator.Locate(item, cx);
+					// Points on the boundary are accepted; only a point strictly outside fails the
+					// test.
+					if (t == SwitchFlags.Outside) return false;
+				}
+
+				return true;
+			}
+			return false ;
+		}
 	}
 }

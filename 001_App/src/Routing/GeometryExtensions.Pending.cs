@@ -270,31 +270,6 @@ namespace Routing
             return groups.Where(DelegateCache.Instance2.HasItems).ToList();
         }
 
-        public static List<Vector3D> CollectEdges(this Network2 network)
-        {
-            EdgeCollector collector = new EdgeCollector();
-            collector.Results = network.Labels4.SelectMany(DelegateCache.Instance2.ExpandBa).ToList();
-            List<Polyline> edges = new List<Polyline>(network.SelectedEdges);
-            // Selected edges take priority; only when none are selected are the current, pending
-            // and removed edges all used.
-            if (!edges.Any())
-            {
-                edges.AddRange(network.Edges);
-                edges.AddRange(network.PendingEdges);
-                edges.AddRange(network.RemovedEdges);
-            }
-            foreach (Polyline edge in edges)
-            {
-                collector.Results.AddRange(GeometryExtensions3.SamplePoints(edge));
-                List<Polyline> group;
-                if (network.EdgeGroups.TryGetValue(edge, out group))
-                {
-                    group.ForEach(collector.AddSegments);
-                }
-            }
-            return collector.Results;
-        }
-
         public static List<Route> Subdivide(this Route route, double maxOffset)
         {
             List<Vector3D> corners = route.Head.Corners;

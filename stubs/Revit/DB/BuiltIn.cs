@@ -53,6 +53,7 @@ namespace Autodesk.Revit.DB
         OST_FurnitureSystems = -2001100,
         OST_GenericAnnotation = -2000150,
         OST_GenericModel = -2000151,
+        OST_HiddenLines = -2000064,
         OST_HVAC_Zones = -3000037,
         OST_Grids = -2000220,
         OST_IOSAttachedDetailGroups = -3000020,

@@ -1,6 +1,7 @@
 // Stand-in for the host's custom export (Autodesk.Revit.DB.CustomExporter and the export context
 // interfaces): the exporter walks the elements of a view or a list, enters linked documents, and
-// hands each element's curves, solid edges and faces to the context as the host's export nodes.
+// hands each element's curves, solid edges and faces (and, with annotations, a tag's text) to the
+// context as the host's export nodes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -248,7 +249,11 @@ namespace Autodesk.Revit.DB
                 else if (context2D != null && IncludeGeometricObjects)
                 {
                     var elementNode = new ElementNode(doc, id, linkInstanceId);
-                    if (context2D.OnElementBegin2D(elementNode) == RenderNodeAction.Proceed) ExportGeometry(element, context2D, transform);
+                    if (context2D.OnElementBegin2D(elementNode) == RenderNodeAction.Proceed)
+                    {
+                        ExportGeometry(element, context2D, transform);
+                        if (Export2DIncludingAnnotationObjects) SendText(element, context2D, transform);
+                    }
                     context2D.OnElementEnd2D(elementNode);
                 }
                 context.OnElementEnd(id);
@@ -261,6 +266,27 @@ namespace Autodesk.Revit.DB
             var geometry = element.get_Geometry(new Options());
             if (geometry == null) return;
             foreach (var item in geometry.GetTransformed(transform)) SendObject(item, context2D);
+        }
+
+        /// <summary>
+        /// The text of a tag, as the host hands on the text of annotation objects: centred on the
+        /// tag head, along the owner view's right and up directions, as wide and high as the head.
+        /// </summary>
+        private static void SendText(Element element, IExportContext2D context2D, Transform transform)
+        {
+            if (!(element is IndependentTag tag) || string.IsNullOrEmpty(tag.TagText) || tag.TagHeadPosition == null) return;
+            var view = element.Document.GetElement(element.OwnerViewId) as View;
+            context2D.OnText(new TextNode
+            {
+                Text = tag.TagText,
+                Position = transform.OfPoint(tag.TagHeadPosition),
+                BaseDirection = transform.OfVector(view?.RightDirection ?? XYZ.BasisX),
+                UpDirection = transform.OfVector(view?.UpDirection ?? XYZ.BasisY),
+                Width = tag.HeadWidth,
+                Height = tag.HeadHeight,
+                HorizontalAlignment = HorizontalTextAlignment.Center,
+                VerticalAlignment = VerticalTextAlignment.Middle
+            });
         }
 
         private static void SendObject(GeometryObject item, IExportContext2D context2D)

@@ -9,7 +9,11 @@ namespace Autodesk.Revit.DB
     public class GeometryObject
     {
         public virtual GeometryObject Clone() => (GeometryObject)MemberwiseClone();
+        /// <summary>Whether the object is drawn; objects are visible unless set otherwise.</summary>
+        public Visibility Visibility { get; set; } = Visibility.Visible;
     }
+
+    public enum Visibility { Visible = 0, Invisible = 1 }
 
     public partial class XYZ
     {

@@ -68,6 +68,8 @@ namespace Autodesk.Revit.DB
         public ElementId MaterialElementId { get; set; } = ElementId.InvalidElementId;
         public ElementId GraphicsStyleId { get; set; } = ElementId.InvalidElementId;
         public bool IsTwoSided { get; set; }
+        /// <summary>The face's id within its solid; -1 for a face made on its own.</summary>
+        public int Id { get; set; } = -1;
     }
 
     /// <summary>A planar polygon face: one outer loop of corners, in the order that makes FaceNormal point out.</summary>

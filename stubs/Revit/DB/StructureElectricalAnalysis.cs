@@ -9,7 +9,12 @@ namespace Autodesk.Revit.DB.Electrical
     public partial class Wire : Element
     {
         public Wire(Document document) : base(document) { }
+        public WiringType WiringType { get; set; }
+        /// <summary>The count of the wire's vertices: its ends and the points it bends at.</summary>
+        public int NumberOfVertices { get; set; } = 2;
     }
+
+    public enum WiringType { Chamfer = 0, Arc = 1 }
 }
 
 namespace Autodesk.Revit.DB.Analysis

@@ -91,6 +91,12 @@ namespace App.Geometry
 
         public static double Length(this Vector3D point, Polyline polyline) => Distance(point, ClosestPoint(polyline, point));
 
+        /// <summary>The distance from a point to the nearest point of a polyline (= Length).</summary>
+        public static double Distance(this Vector3D point, Polyline polyline) => Length(point, polyline);
+
+        /// <summary>The signed length of the step from one point to another along a direction (= Routing DotWithDirection).</summary>
+        public static double DistanceAlong(this Vector3D from, Vector3D to, Vector3 direction) => global::Routing.GeometryExtensions.DotWithDirection(from, to, direction);
+
         public static double Length(this Vector3D point, Curve2 curve) => Distance(point, ClosestPointDynamic(curve, point));
 
         public static double DistanceTo(this CircularArc arc, Vector3D point, out Vector3D closest)

@@ -14,6 +14,7 @@ using RevitExtensions;
 using Routing;
 using GeometryExtensions = Routing.GeometryExtensions;
 using LineSegment = Geometry.LineSegment;
+using Curve2 = Geometry.Curve2;
 using ElementNode = Autodesk.Revit.DB.ElementNode;
 
 namespace App.RebarGeometry

@@ -1,0 +1,17 @@
+using Autodesk.Revit.DB;
+using Geometry;
+
+namespace RevitExtensions {
+    /// <summary>
+    /// Members of ElementConverters that the 2-D export contexts call and no file held: a host
+    /// box as an own box, its corners converted like every other point (XyzToPointData).
+    /// </summary>
+    public static partial class ElementConverters {
+
+        public static BoundingBox ToBoundsData (this BoundingBoxXYZ box) => box == null ? null : new BoundingBox {
+            Min = box.Min.XyzToPointData (), Max = box.Max.XyzToPointData ()
+        };
+
+        public static BoundingBox ToBoundingBoxData (this BoundingBoxXYZ box) => ToBoundsData (box);
+    }
+}
