@@ -157,6 +157,11 @@ namespace Projects
             set { _Doc = value; }
         }
 
+        // IProjectContext names the document, view settings and tag lists Document, Settings and Selection.
+        Autodesk.Revit.DB.Document IProjectContext.Document { get => RevitDocument; set => RevitDocument = value; }
+        ViewContext IProjectContext.Settings { get => ViewSettings; set => ViewSettings = value; }
+        TagLists IProjectContext.Selection { get => Options; set => Options = value; }
+
         ViewContext _ViewData;
         public virtual ViewContext ViewSettings
         {

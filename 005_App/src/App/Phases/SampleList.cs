@@ -15,6 +15,10 @@ namespace App.Phases
 
 		public virtual ReadOnlyCollection<Curve2> Samples { get; }
 
+		// IPhaseSource names the record's code and samples Code and Elements.
+		PhaseCode IPhaseSource.Code => Kind;
+		ReadOnlyCollection<Curve2> IPhaseSource.Elements => Samples;
+
 		public SampleList(IEnumerable<Curve2> samples)
 		{
 			// ToList copies the input, so Samples does not follow later edits to it; null throws.
