@@ -47,6 +47,8 @@ namespace Materials
     public enum DisplayMode
     {
         Value0, Value1, Value2, Value3, Value4, Value5, Value6, Value7, Value8,
+        // The starting mode of a selected element (Projects.ElementSelection); slot by first use (not in the source).
+        po = Value0,
     }
 
     /// <summary>

@@ -42,6 +42,9 @@ namespace App.Phases
 		public virtual bool SecondFlag { get; }
 
 		public virtual ReadOnlyCollection<Curve2> Samples { get; }
+		// IPhaseSource names the record's code and curves Code and Elements.
+		PhaseCode IPhaseSource.Code => Kind;
+		ReadOnlyCollection<Curve2> IPhaseSource.Elements => Samples;
 
 		public BandSettings(double firstValue, double secondValue, double thirdValue, double fourthValue, double fifthValue, double sixthValue, bool firstFlag, bool secondFlag, IEnumerable<Curve2> samples)
 		{

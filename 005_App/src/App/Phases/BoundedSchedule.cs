@@ -26,6 +26,9 @@ public class BoundedSchedule : RecordBase, IPhaseSource, IProperties, IDescribab
     public virtual double Rate6 { get; }
     public virtual bool IsEnabled { get; }
     public virtual ReadOnlyCollection<Curve2> Items { get; }
+    // IPhaseSource names the record's code and curves Code and Elements.
+    PhaseCode IPhaseSource.Code => Kind;
+    ReadOnlyCollection<Curve2> IPhaseSource.Elements => Items;
 
     public BoundedSchedule(double rate1, double rate2, double rate3, double rate4, double rate5, double rate6, bool isEnabled, IEnumerable<Curve2> items) {
         Rate1 = rate1;

@@ -16,6 +16,9 @@ public class CompactSchedule : RecordBase, IPhaseSource, IProperties, IDescribab
     public virtual double Rate2 { get; }
     public virtual double Rate3 { get; }
     public virtual ReadOnlyCollection<Curve2> Items { get; }
+    // IPhaseSource names the record's code and curves Code and Elements.
+    PhaseCode IPhaseSource.Code => Kind;
+    ReadOnlyCollection<Curve2> IPhaseSource.Elements => Items;
 
     public CompactSchedule(double rate1, double rate2, double rate3, IEnumerable<Curve2> items) {
         Rate1 = rate1;

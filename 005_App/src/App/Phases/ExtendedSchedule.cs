@@ -32,6 +32,9 @@ public class ExtendedSchedule : RecordBase, IPhaseSource, IProperties, IDescriba
     public virtual double Rate7 { get; }
     public virtual bool IsEnabled { get; }
     public virtual ReadOnlyCollection<Curve2> Items { get; }
+    // IPhaseSource names the record's code and curves Code and Elements.
+    PhaseCode IPhaseSource.Code => Kind;
+    ReadOnlyCollection<Curve2> IPhaseSource.Elements => Items;
 
     public ExtendedSchedule(double rate1, double rate2, double rate3, double rate4, double rate5, double rate6, double rate7, bool isEnabled, IEnumerable<Curve2> items) {
         Rate1 = rate1;

@@ -45,6 +45,9 @@ namespace App.Phases
 		public virtual double NinthValue { get; }
 
 		public virtual ReadOnlyCollection<Curve2> Samples { get; }
+		// IPhaseSource names the record's code and curves Code and Elements.
+		PhaseCode IPhaseSource.Code => Kind;
+		ReadOnlyCollection<Curve2> IPhaseSource.Elements => Samples;
 
 		/// <summary>
 		/// Nine doubles are matched by position only, so an argument placed out of order compiles

@@ -39,6 +39,9 @@ namespace App.Phases
 		public virtual double SeventhValue { get; }
 
 		public virtual ReadOnlyCollection<Curve2> Samples { get; }
+		// IPhaseSource names the record's code and curves Code and Elements.
+		PhaseCode IPhaseSource.Code => Kind;
+		ReadOnlyCollection<Curve2> IPhaseSource.Elements => Samples;
 
 		/// <summary>
 		/// Parameters map one-to-one by position to the Value properties; swapping two arguments of

@@ -37,6 +37,9 @@ namespace App.Phases
 		public virtual double SixthValue { get; }
 
 		public virtual ReadOnlyCollection<Curve2> Samples { get; }
+		// IPhaseSource names the record's code and curves Code and Elements.
+		PhaseCode IPhaseSource.Code => Kind;
+		ReadOnlyCollection<Curve2> IPhaseSource.Elements => Samples;
 
 		public GainSettings(double firstValue, double secondValue, double thirdValue, double fourthValue, double fifthValue, double sixthValue, IEnumerable<Curve2> samples)
 		{

@@ -15,6 +15,9 @@ public class LookupSchedule : RecordBase, IPhaseSource, IProperties, IDescribabl
     public virtual List<int> Ids { get; set; }
     public virtual ReadOnlyDictionary<double, IPhaseSource> Lookup { get; }
     public virtual ReadOnlyCollection<Curve2> Items { get; }
+    // IPhaseSource names the record's code and curves Code and Elements.
+    PhaseCode IPhaseSource.Code => Kind;
+    ReadOnlyCollection<Curve2> IPhaseSource.Elements => Items;
 
     public LookupSchedule(IDictionary<double, IPhaseSource> lookup, List<int> ids, PhaseCode kind) {
         // Wraps the caller's dictionary without copying, so later changes to it show through

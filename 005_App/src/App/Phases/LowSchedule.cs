@@ -20,6 +20,9 @@ public class LowSchedule : RecordBase, IPhaseSource, IProperties, IDescribable, 
     [Exposed]
     public virtual double Rate3 { get; }
     public virtual ReadOnlyCollection<Curve2> Items { get; }
+    // IPhaseSource names the record's code and curves Code and Elements.
+    PhaseCode IPhaseSource.Code => Kind;
+    ReadOnlyCollection<Curve2> IPhaseSource.Elements => Items;
 
     public LowSchedule(double rate1, double rate2, double rate3, IEnumerable<Curve2> items) {
         Rate1 = rate1;

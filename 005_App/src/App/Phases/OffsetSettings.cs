@@ -18,6 +18,9 @@ namespace App.Phases
 		public virtual double FirstValue { get; }
 
 		public virtual ReadOnlyCollection<Curve2> Samples { get; }
+		// IPhaseSource names the record's code and curves Code and Elements.
+		PhaseCode IPhaseSource.Code => Kind;
+		ReadOnlyCollection<Curve2> IPhaseSource.Elements => Samples;
 
 		public OffsetSettings(double firstValue, IEnumerable<Curve2> samples)
 		{

@@ -34,6 +34,9 @@ namespace App.Phases
 		public virtual double FifthValue { get; }
 
 		public virtual ReadOnlyCollection<Curve2> Samples { get; }
+		// IPhaseSource names the record's code and curves Code and Elements.
+		PhaseCode IPhaseSource.Code => Kind;
+		ReadOnlyCollection<Curve2> IPhaseSource.Elements => Samples;
 
 		public RangeSettings(double firstValue, double secondValue, double thirdValue, double fourthValue, double fifthValue, IEnumerable<Curve2> samples)
 		{

@@ -29,6 +29,9 @@ public class ShortSchedule : RecordBase, IPhaseSource, IProperties, IDescribable
     /// collection.
     /// </summary>
     public virtual ReadOnlyCollection<Curve2> Items { get; }
+    // IPhaseSource names the record's code and curves Code and Elements.
+    PhaseCode IPhaseSource.Code => Kind;
+    ReadOnlyCollection<Curve2> IPhaseSource.Elements => Items;
 
     public ShortSchedule(double rate1, double rate2, double rate3, double rate4, double rate5, double rate6, IEnumerable<Curve2> items) {
         Rate1 = rate1;

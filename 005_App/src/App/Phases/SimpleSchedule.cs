@@ -17,6 +17,9 @@ public class SimpleSchedule : RecordBase, IPhaseSource, IProperties, IDescribabl
     [Exposed]
     public virtual double Rate2 { get; }
     public virtual ReadOnlyCollection<Curve2> Items { get; }
+    // IPhaseSource names the record's code and curves Code and Elements.
+    PhaseCode IPhaseSource.Code => Kind;
+    ReadOnlyCollection<Curve2> IPhaseSource.Elements => Items;
 
     public SimpleSchedule(double rate1, double rate2, IEnumerable<Curve2> items) {
         Rate1 = rate1;

@@ -40,6 +40,9 @@ namespace App.Phases
 		public virtual bool FirstFlag { get; }
 
 		public virtual ReadOnlyCollection<Curve2> Samples { get; }
+		// IPhaseSource names the record's code and curves Code and Elements.
+		PhaseCode IPhaseSource.Code => Kind;
+		ReadOnlyCollection<Curve2> IPhaseSource.Elements => Samples;
 
 		public ThresholdSettings(double firstValue, double secondValue, double thirdValue, double fourthValue, double fifthValue, double sixthValue, bool firstFlag, IEnumerable<Curve2> samples)
 		{

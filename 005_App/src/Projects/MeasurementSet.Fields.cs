@@ -1,0 +1,10 @@
+// Missing member written from its callers: the list behind Items (the constructor fills it).
+using System.Collections.Generic;
+
+namespace Projects
+{
+    public partial class MeasurementSet
+    {
+        private List<ElementSelection> Lv;
+    }
+}
