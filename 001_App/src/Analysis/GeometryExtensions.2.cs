@@ -180,7 +180,7 @@ namespace Analysis {
 		public static List<ItemSet> FilterEntries(this List<ItemSet> aa, Rank ab) {
 			List<ItemSet> ac = new List<ItemSet>();
 			foreach (ItemSet ae in aa) {
-				List<App.Model.Basic.Sample> ad = ae.Entries.Where(af => af.SourceKind == ab).ToList();
+				List<App.Model.Basic.Sample> ad = ae.Entries.Where(af => af.Style == ab).ToList();
 				// A new ItemSet is built for each kept set, so the input sets keep their entries.
 				// Sets left with no matching entries are dropped.
 				if (ad.Count > 0) ac.Add(new ItemSet { Description = ae.Description, Kind = ae.Kind, Entries = ad });
@@ -205,7 +205,7 @@ namespace Analysis {
 		public static List<ItemSet> FilterSubsets(this List<ItemSet> aa, Cue ab) {
 			List<ItemSet> ac = new List<ItemSet>();
 			foreach (ItemSet ae in aa) {
-				List<App.Model.Basic.Sample> ad = ae.Entries.Where(af => af.Status == ab).ToList();
+				List<App.Model.Basic.Sample> ad = ae.Entries.Where(af => af.Cue == ab).ToList();
 				// A new ItemSet is built for each kept set, so the input is not altered. Sets with
 				// no entry of status ab are dropped.
 				if (ad.Count > 0) ac.Add(new ItemSet { Description = ae.Description, Kind = ae.Kind, Entries = ad });

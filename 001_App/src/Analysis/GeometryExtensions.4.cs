@@ -5,7 +5,6 @@ using App.Graph2;
 using App.Model.Records;
 using App.Models4;
 using App.Profiles;
-using Colors;
 using Diagnostics;
 using Elements2;
 using Geometry;
@@ -17,6 +16,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Valuation;
+using EntryList = Models.EntryList;
 
 namespace Analysis
 {

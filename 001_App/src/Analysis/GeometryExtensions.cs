@@ -15,6 +15,7 @@ using Models;
 using Records4;
 using Resources;
 using Valuation;
+using Sample = Models.Sample;
 
 
 namespace Analysis

@@ -17,6 +17,7 @@ using App.Charts;
 using Models;
 using App.Model.Records;
 using Model;
+using Sample = Models.Sample;
 
 namespace Analysis
 {

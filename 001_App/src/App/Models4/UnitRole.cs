@@ -18,5 +18,20 @@ namespace App.Models4
     Value10 = 10,
     // Callers' names (not in the source): an unset role is Default.
     Default = Value0,
+    None = Value0,
+    // Analysis' names, each a distinct case, in order of first use (the order is inferred, not in
+    // the source): the free slots 1-10, then appended.
+    Void = Value1,
+    Solid = Value2,
+    Dashed = Value3,
+    Dotted = Value4,
+    DashDot = Value5,
+    Hidden = Value6,
+    Center = Value7,
+    Phantom = Value8,
+    Border = Value9,
+    Divide = Value10,
+    Contract = 11,
+    Standard = 12,
   }
 }

@@ -11,7 +11,7 @@ namespace Model.Nodes
     /// <summary>
     /// Sortable item ordered by its primary key, then its secondary key and then its weight
     /// </summary>
-    public class SortableItem : IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure
+    public partial class SortableItem : IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure
     {
         #region Private Fields
 

@@ -24,7 +24,7 @@ namespace App.Model.Basic {
     /// Tolerance starts at zero. The TitleEntry attribute marks the property for the settings
     /// module, and its handling lives there.
     /// </summary>
-    public class ToleranceSetting:EntityBase, ITolerance, IEntity, IRecord, IScalable {
+    public partial class ToleranceSetting:EntityBase, ITolerance, IEntity, IRecord, IScalable {
         #region ITolerance Members
         [App.Settings2.TitleEntry]
         public virtual double Tolerance { get => tolerance; set => tolerance = value; }
@@ -46,7 +46,7 @@ namespace App.Model.Basic {
     /// IPrecision with one ShiftEntry-marked value. Each starts at zero, and none checks its sign
     /// or range.
     /// </summary>
-    public class PrecisionSetting:EntityBase, IPrecision, IEntity, IRecord, IScalable {
+    public partial class PrecisionSetting:EntityBase, IPrecision, IEntity, IRecord, IScalable {
         #region IPrecision Members
         [App.Settings2.ShiftEntry]
         public virtual double Precision { get => precision; set => precision = value; }
@@ -58,7 +58,7 @@ namespace App.Model.Basic {
     /// Threshold sits in the IPrecision region even though it is a differently named property. The
     /// interface's own members are defined elsewhere.
     /// </summary>
-    public class ThresholdSetting:EntityBase, IPrecision, IEntity, IRecord, IScalable {
+    public partial class ThresholdSetting:EntityBase, IPrecision, IEntity, IRecord, IScalable {
         #region IPrecision Members
         [App.Settings2.ShiftEntry]
         public virtual double Threshold { get => threshold; set => threshold = value; }
@@ -66,7 +66,7 @@ namespace App.Model.Basic {
         private double threshold = 0.0d;
         #endregion IPrecision Members
     }
-    public class SensitivitySetting:EntityBase, IPrecision, IEntity, IRecord, IScalable {
+    public partial class SensitivitySetting:EntityBase, IPrecision, IEntity, IRecord, IScalable {
         #region IPrecision Members
         [App.Settings2.ShiftEntry]
         public virtual double Sensitivity { get => sensitivity; set => sensitivity = value; }
@@ -74,7 +74,7 @@ namespace App.Model.Basic {
         private double sensitivity = 0.0d;
         #endregion IPrecision Members
     }
-    public class LimitSetting:EntityBase, IPrecision, IEntity, IRecord, IScalable {
+    public partial class LimitSetting:EntityBase, IPrecision, IEntity, IRecord, IScalable {
         #region IPrecision Members
         [App.Settings2.ShiftEntry]
         public virtual double Limit { get => limit; set => limit = value; }

@@ -5,7 +5,7 @@ namespace App.Model.Basic
     /// <summary>
     /// Record carrying one Weight value; a new instance starts at 0 until a caller assigns it.
     /// </summary>
-    public class WeightedItem
+    public partial class WeightedItem
         : App.Contracts3.EntityBase,
             IWeighted,
             App.Contracts3.IEntity,
@@ -31,7 +31,7 @@ namespace App.Model.Basic
     /// Holds one Scale value, 0 until set. The setter does no range check, so negative, zero and
     /// NaN values are stored as given.
     /// </summary>
-    public class ScaledItem
+    public partial class ScaledItem
         : App.Contracts3.EntityBase,
             IScalable,
             App.Contracts3.IEntity,
@@ -48,7 +48,7 @@ namespace App.Model.Basic
     /// IScalable is listed twice, once with the global qualifier; both spellings resolve to the
     /// same interface, so the class implements it only once.
     /// </summary>
-    public class RatedItem
+    public partial class RatedItem
         : App.Contracts3.EntityBase,
             global::IScalable,
             App.Contracts3.IEntity,
@@ -65,7 +65,7 @@ namespace App.Model.Basic
     /// <summary>
     /// Offset is stored exactly as set, with no clamping, and defaults to 0.
     /// </summary>
-    public class OffsetItem
+    public partial class OffsetItem
         : App.Contracts3.EntityBase,
             IShiftable,
             App.Contracts3.IEntity,
@@ -83,7 +83,7 @@ namespace App.Model.Basic
     /// Same shape and settings attribute as OffsetItem, but it exposes Bias. Serialisers that key
     /// on property names treat the two as different records.
     /// </summary>
-    public class BiasedItem
+    public partial class BiasedItem
         : App.Contracts3.EntityBase,
             IShiftable,
             App.Contracts3.IEntity,
@@ -100,7 +100,7 @@ namespace App.Model.Basic
     /// <summary>
     /// Duration is a plain double; nothing here fixes a unit or rejects negative values.
     /// </summary>
-    public class TimedItem
+    public partial class TimedItem
         : App.Contracts3.EntityBase,
             ITimed,
             App.Contracts3.IEntity,
@@ -118,7 +118,7 @@ namespace App.Model.Basic
     /// The bound-type records from here to GainItem share one settings attribute. They differ only
     /// in the property name, and each defaults to 0.
     /// </summary>
-    public class ShiftedItem
+    public partial class ShiftedItem
         : App.Contracts3.EntityBase,
             IBoundable,
             App.Contracts3.IEntity,
@@ -132,7 +132,7 @@ namespace App.Model.Basic
         private double _shift = 0;
     }
 
-    public class CappedItem
+    public partial class CappedItem
         : App.Contracts3.EntityBase,
             IBoundable,
             App.Contracts3.IEntity,
@@ -146,7 +146,7 @@ namespace App.Model.Basic
         private double _cap = 0;
     }
 
-    public class FloorItem
+    public partial class FloorItem
         : App.Contracts3.EntityBase,
             IBoundable,
             App.Contracts3.IEntity,
@@ -160,7 +160,7 @@ namespace App.Model.Basic
         private double _floor = 0;
     }
 
-    public class LimitedItem
+    public partial class LimitedItem
         : App.Contracts3.EntityBase,
             IBoundable,
             App.Contracts3.IEntity,
@@ -174,7 +174,7 @@ namespace App.Model.Basic
         private double _limit = 0;
     }
 
-    public class RangedItem
+    public partial class RangedItem
         : App.Contracts3.EntityBase,
             IBoundable,
             App.Contracts3.IEntity,
@@ -188,7 +188,7 @@ namespace App.Model.Basic
         private double _range = 0;
     }
 
-    public class ThresholdItem
+    public partial class ThresholdItem
         : App.Contracts3.EntityBase,
             IBoundable,
             App.Contracts3.IEntity,
@@ -202,7 +202,7 @@ namespace App.Model.Basic
         private double _threshold = 0;
     }
 
-    public class GainItem
+    public partial class GainItem
         : App.Contracts3.EntityBase,
             IBoundable,
             App.Contracts3.IEntity,
@@ -220,7 +220,7 @@ namespace App.Model.Basic
     /// Score defaults to 0. The attribute applied to it differs from the one on the other numeric
     /// records.
     /// </summary>
-    public class ScoredItem
+    public partial class ScoredItem
         : App.Contracts3.EntityBase,
             IScorable,
             App.Contracts3.IEntity,

@@ -55,6 +55,8 @@ namespace App.Model.Basic
     Value46 = 46,
     Value47 = 47,
     Value48 = 48,
-    Value49 = 49
+    Value49 = 49,
+    // Callers' name (not in the source): an unset value is Default, the zero slot.
+    Default = Value0,
   }
 }

@@ -8,7 +8,7 @@ namespace App.Model.Sortable
     /// Ordered key with three comparable parts and a numeric tie-breaker; derived types set all
     /// four through the protected constructor.
     /// </summary>
-    public abstract class SortableKey
+    public abstract partial class SortableKey
         : App.Contracts2.IMeasureTagged,
             App.Contracts2.IOrderable,
             App.Contracts3.IRecord,
@@ -77,7 +77,7 @@ namespace App.Model.Sortable
     /// <summary>
     /// Group of keys, ordered by GroupKey, then GroupName, then GroupWeight.
     /// </summary>
-    public class SortableGroup
+    public partial class SortableGroup
         : App.Contracts2.IMeasureTagged,
             App.Contracts2.IOrderable,
             App.Contracts3.IRecord,
