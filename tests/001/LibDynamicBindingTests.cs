@@ -28,6 +28,23 @@ namespace Tests.Part001
             Assert.Null(ModelFactory.CreateBoundedRange(5, 1, 2, 5));
         }
 
+        [Fact]
+        public void SegmentIsWeightedOverTheNodesOfItsStartAndEndByTrapezoidShares()
+        {
+            // Area = Duration + Gain x Loss / 2 (Lower 0) = 10 + 1.5; the end takes Gain x Loss = 3,
+            // the start the rest (8.5); the shares are scaled to sum to one.
+            var start = new Annotations3.ScoreRecord();
+            var end = new Annotations3.ScoreRecord();
+            var segment = new SegmentRecord { Start = start, End = end, Duration = 10, Gain = 2, Loss = 1.5, Upper = 1 };
+            App.Graph2.NodeSet set = segment.ToWeighted();
+            Assert.Same(start, set.Elements[0].Links[0]);
+            Assert.Same(end, set.Elements[1].Links[0]);
+            Assert.Equal(8.5 / 11.5, set.Weights[0], 9);
+            Assert.Equal(3 / 11.5, set.Weights[1], 9);
+            // A segment without its end element is refused.
+            Assert.Null(new SegmentRecord { Start = start, Upper = 1 }.ToWeighted());
+        }
+
         private class OtherRange : App.Contracts3.EntityBase, IRange
         {
         }

@@ -9,20 +9,20 @@ namespace Drawing
     }
 
     /// <summary>
-    /// Written from its one user, ElementNode.Style (no implementer is named anywhere). Callers
-    /// disagree on what it stands for: DynamicBinding passes it where an
-    /// App.Portfolio.IPositionSource is taken, Geometry4 where an ILevelSource is; so it stays a
-    /// marker and those callers stay out.
+    /// Written from its one user, ElementNode.Style (no implementer is named anywhere).
+    /// DynamicBinding passes it where an App.Portfolio.IPositionSource is taken, Geometry4 where an
+    /// ILevelSource is: it extends both.
     /// </summary>
-    public interface StyleKind
+    public interface StyleKind : App.Portfolio.IPositionSource, App.Portfolio.ILevelSource
     {
     }
 
     /// <summary>
     /// Written from its one user, Placement.Anchor (no implementer is named anywhere). As with
-    /// StyleKind, DynamicBinding passes it as an ILevelSource and Geometry4 as an IPositionSource.
+    /// StyleKind, DynamicBinding passes it as an ILevelSource and Geometry4 as an IPositionSource:
+    /// it extends both.
     /// </summary>
-    public interface AnchorKind
+    public interface AnchorKind : App.Portfolio.IPositionSource, App.Portfolio.ILevelSource
     {
     }
 }

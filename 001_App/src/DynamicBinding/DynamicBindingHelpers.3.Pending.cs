@@ -223,14 +223,6 @@ namespace Geometry4
 
             return ShapeExtensions.DiscretizeDynamic(node.Style, offsetCurves, offsetOpenings);
         }
-
-        public static List<Curve2> GetLineFeatures(this Placement placement, double offset, List<Curve2> curves, List<Curve2> openings = null)
-        {
-            if (Validate((IDimensioned)placement, StringTable.Text010(), StringTable.FeaturesSource()) || curves.Any(curve => curve == null))
-                return null;
-
-            return ShapeExtensions.OffsetEdgesDynamic(placement.Anchor, curves, openings, offset);
-        }
             /// <summary>
         /// Resolves the direction of a filled item according to its runtime type.
         /// </summary>

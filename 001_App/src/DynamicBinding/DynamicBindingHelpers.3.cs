@@ -78,5 +78,14 @@ namespace Geometry4
             // An empty list, not null, signals an unsupported type here.
             return new List<Vector3D>();
         }
+
+
+        public static List<Curve2> GetLineFeatures(this Placement placement, double offset, List<Curve2> curves, List<Curve2> openings = null)
+        {
+            if (Validate((IDimensioned)placement, StringTable.Text010(), StringTable.FeaturesSource()) || curves.Any(curve => curve == null))
+                return null;
+
+            return ShapeExtensions.OffsetEdgesDynamic(placement.Anchor, curves, openings, offset);
+        }
     }
 }

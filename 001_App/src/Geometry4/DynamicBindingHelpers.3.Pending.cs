@@ -284,18 +284,6 @@ namespace Geometry4
             // prices the contract as balance × baseline and ignores any more specific overload.
             return Validate((IAnalysisMetrics)ad, StringTable.Text010(), StringTable.ValueCheckName()) ? 0 : ad.PricingModel.ComputeValue() + ((IAnalysisMetrics)ad.Contract).ComputeValue();
         }
-
-        public static NodeSet ToWeighted(this IFilled ad)
-        {
-            if (ad.IsMissingAndReport(StringTable.Text010(), StringTable.WeightingCheckName()) || ad.Outline.Validate(StringTable.Text010(), StringTable.WeightingCheckName()))
-                return null;
-            // A nested element group is not included in the weighting. A warning is logged and the
-            // result is built from the outline alone.
-            if (Cloner.Find<ElementGroup>(ad, null) != null)
-                Logger.Warning(StringTable.GroupIgnoredText());
-            ScalarFactors ws = Cloner.Find<ScalarFactors>(ad, null);
-            return ad.Outline.ToWeighted(ws);
-        }
         public static List<AxisSet> ToCashFlowList(this RecordCollection ad)
         {
             return Validate(ad, true, true, null, StringTable.Text010(), StringTable.CashFlowCheckName())

@@ -291,5 +291,18 @@ namespace Geometry4
             // when this call runs.
             return Validate(ad, StringTable.Text010(), "ToDouble") ? 0 : ComputeCost((dynamic)ad);
         }
+
+
+        public static NodeSet ToWeighted(this IFilled ad)
+        {
+            if (ad.IsMissingAndReport(StringTable.Text010(), StringTable.WeightingCheckName()) || ad.Outline.Validate(StringTable.Text010(), StringTable.WeightingCheckName()))
+                return null;
+            // A nested element group is not included in the weighting. A warning is logged and the
+            // result is built from the outline alone.
+            if (Cloner.Find<ElementGroup>(ad, null) != null)
+                Logger.Warning(StringTable.GroupIgnoredText());
+            ScalarFactors ws = Cloner.Find<ScalarFactors>(ad, null);
+            return ad.Outline.ToWeighted(ws);
+        }
     }
 }

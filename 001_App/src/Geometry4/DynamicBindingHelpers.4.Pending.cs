@@ -20,20 +20,6 @@ namespace Geometry4
 {
     public static partial class DynamicBindingHelpers
     {
-        public static NodeSet ToWeighted(this ProfileRecord ad, ScalarFactors ae = null)
-        {
-            // Each overload returns null when the record or one of the parts it needs fails
-            // validation, and callers get null instead of an exception.
-            if (ad.Validate(StringTable.Text010(), StringTable.ToWeightedName()) || ad.Origin4.Validate(StringTable.Text010(), StringTable.ToWeightedName()))
-                return null;
-
-            // Profile records have no blending of their own, so any factors passed in are logged
-            // and dropped.
-            if (ae != null)
-                Logger.Warning(StringTable.ProfileScalingIgnored());
-
-            return (NodeSet)ShapeFactory.ToNode(ad.Origin4);
-        }
 
         public static NodeSet ToWeighted(this Quote ad, ScalarFactors ae = null)
         {
@@ -57,144 +43,6 @@ namespace Geometry4
                 : ad.Parameters.ToWeighted(ae);
 
             return PortfolioAggregator.WeightedAverage(new List<NodeSet>() { a1, a2 }, new List<double>() { a, h });
-        }
-
-        public static NodeSet ToWeighted(this SegmentRecord ad, ScalarFactors ae = null)
-        {
-
-
-            if (ad.Validate(StringTable.Text010(), StringTable.ToWeightedName()) ||
-                ad.Start.Validate(StringTable.Text010(), StringTable.ToWeightedName()) || ad.End.Validate(StringTable.Text010(), StringTable.ToWeightedName()))
-                return null;
-
-            // tempA is the area given to the end element, and h is the remaining trapezoid area
-            // for the start element. For example an area of 10 with Gain 2 and Loss 1.5 leaves 7
-            // for the start and 3 for the end.
-            double tempA = ad.Gain * ad.Loss;
-            double h = ComputeTrapezoidArea(ad) - tempA;
-            if (ae != null && ae.Source != null)
-            {
-                var steel = ad.Start.ToWeighted(ae);
-
-                // The share of h carried by the source is taken from the second weight of the
-                // start element's own blend, so that blend must hold at least two entries, which
-                // happens only when the start element actually blends with the source.
-                var concA = h * steel.Weights[1];
-                h -= concA;
-
-                return SeriesConversions.ToWeighted(
-                    new List<Node>() {
-                        (Node)ShapeFactory.ToNode(ad.Start),
-                        (Node)ShapeFactory.ToNode(ad.End),
-                        (Node)ShapeFactory.ToNode(ae.Source) },
-                    new List<double>() { h, tempA, concA });
-            }
-            else
-            {
-                return SeriesConversions.ToWeighted(
-                    new List<Node>() {
-                        (Node)ShapeFactory.ToNode(ad.Start),
-                        (Node)ShapeFactory.ToNode(ad.End) },
-                    new List<double>() { h, tempA });
-            }
-        }
-
-        public static NodeSet ToWeighted(this FillStyle ad, ScalarFactors ae = null)
-        {
-            if (ad.Validate(StringTable.Text010(), StringTable.ToWeightedName()) || ad.Primary.Validate(StringTable.Text010(), StringTable.ToWeightedName()))
-                return null;
-
-            if (ad.Secondary == null && ad.Tertiary == null)
-                return ad.Primary.ToWeighted(ae);
-
-            IAnalysisBase f_w = ad.Primary;
-            IAnalysisBase f_fr = ad.Tertiary ?? ad.Primary;
-            IAnalysisBase w_fr = ad.Secondary ?? ad.Primary;
-
-            // Gamma × (Saturation / Exposure) is the weight of the third part. When an optional
-            // part is missing, Primary takes its place, so Primary counts more than once in the
-            // average.
-            var tempA = ad.Gamma * (ad.Saturation / ad.Exposure);
-
-            return PortfolioAggregator.WeightedAverage(
-                new List<NodeSet>() { f_w.ToWeighted(ae), f_fr.ToWeighted(ae), w_fr.ToWeighted(ae) },
-                new List<double>() { ad.Brightness, ad.Contrast, tempA });
-        }
-
-        public static NodeSet ToWeighted(this LineStyle ad, ScalarFactors ae = null)
-        {
-            if (ad.Validate(StringTable.Text010(), StringTable.ToWeightedName()) || ad.Origin3.Validate(StringTable.Text010(), StringTable.ToWeightedName()))
-                return null;
-
-            if (ad.Target == null)
-                return ad.Origin3.ToWeighted(ae);
-
-            IAnalysisBase f_w = ad.Origin3;
-            IAnalysisBase f_fr = ad.Target ?? ad.Origin3;
-
-            // Same form as the fill-style weight. When Exposure or Yaw is zero, the result is
-            // infinity or NaN and no exception is thrown.
-            var tempA = ad.Pitch * (ad.Elevation / ad.Yaw);
-
-            return PortfolioAggregator.WeightedAverage(
-                new List<NodeSet>() { f_w.ToWeighted(ae), f_fr.ToWeighted(ae) },
-                new List<double>() { ad.Depth, tempA });
-        }
-
-        public static NodeSet ToWeighted(this ShapeStyle ad, ScalarFactors ae = null)
-        {
-            if (ad.Validate(StringTable.Text010(), StringTable.ToWeightedName()) || ad.Start.Validate(StringTable.Text010(), StringTable.ToWeightedName()))
-                return null;
-
-            IAnalysisBase f_w = ad.Start;
-            IAnalysisBase f_fr = ad.End ?? ad.Start;
-
-            var isWeqSpécialisé = false;
-            var isProvSpecialisé = false;
-
-            // Factors go to both sides when both or neither side is a ScoreRecord. When only one
-            // side is, the factors go to the end element only, whichever side matched.
-            if (ae != null)
-            {
-                var m = f_fr is ScoreRecord;
-                var n = f_w is ScoreRecord;
-                var cond = m && n;
-                if (cond) { isWeqSpécialisé = isProvSpecialisé = true; }
-                else if (m) { isProvSpecialisé = true; Logger.Info(StringTable.EndOnlyScoreRecord()); }
-                else if (n) { isProvSpecialisé = true; Logger.Info(StringTable.StartOnlyScoreRecord()); }
-                else { isWeqSpécialisé = isProvSpecialisé = true; Logger.Info(StringTable.NoScoreRecord()); }
-            }
-
-            // The flags above are settled and logged before this check, so the info messages
-            // appear even when there is no end element to blend.
-            if (ad.End == null)
-                return ad.Start.ToWeighted(ae);
-
-            // Weight for the end element, for example Right 1, Top 3 and Bottom 2 give 1 × (6 / 2)
-            // = 3. A Bottom of zero gives infinity or NaN rather than an exception, because the
-            // arithmetic is double.
-            var tempA = ad.Right * ((ad.Top * 2) / ad.Bottom);
-
-            return PortfolioAggregator.WeightedAverage(
-                new List<NodeSet>() { f_w.ToWeighted(isWeqSpécialisé ? ae: null), f_fr.ToWeighted(isProvSpecialisé ? ae: null) },
-                new List<double>() { ad.Left, tempA });
-        }
-
-        public static NodeSet ToWeighted(this Region ad)
-        {
-            if (ad.Validate(StringTable.ToWeightedName(), StringTable.Text010()))
-                return null;
-
-            // The parts are converted here but the results are not used, and the average is built
-            // from the parts themselves.
-            var rootPart = ad.Primary.ToWeighted();
-            var childParts = ad.Secondaries.Select(x => x.ToWeighted()).ToList();
-
-
-            var parts = new List<IEditable>();
-            parts.Add(ad.Primary);
-            parts.AddRange(ad.Secondaries);
-            return PortfolioAggregator.WeightedAverage(parts);
         }
 
         public static NodeSet ToWeighted(this Sensor ad)
@@ -238,59 +86,6 @@ namespace Geometry4
             }
             else
                 return PortfolioAggregator.WeightedAverage(parts);
-        }
-
-        private static NodeSet ToWeighted(this IAnalysisMetrics ad)
-        {
-            if (ad.Validate(StringTable.Text010(), StringTable.ToWeightedName()))
-                return null;
-
-            return (NodeSet)ShapeFactory.ToNode(ad.Baseline);
-        }
-
-        private static NodeSet ToWeighted(this IEdgeReference ad, ScalarFactors ae = null)
-        {
-            if (ad.Validate(StringTable.Text010(), StringTable.ToWeightedName()) ||
-                ad.Reference.Validate(StringTable.Text010(), StringTable.ToWeightedName()))
-                return null;
-
-            return ae == null ?
-                (NodeSet)ShapeFactory.ToNode(ad.Reference) :
-                ad.Reference.ToWeighted(ae);
-        }
-
-        private static NodeSet ToWeighted(this IAnalysisBase ad, ScalarFactors ae)
-        {
-            // A missing source, zero strength or zero factor means no blend is possible, and the
-            // zero check also keeps the division below from dividing by zero.
-            if (ae?.Source == null || ae.Source.Strength == 0 || ae.Factor == 0)
-                return (NodeSet)ShapeFactory.ToNode(ad);
-
-
-            if (ae.Source.Strength < 0)
-                Logger.Warning(StringTable.NegativeStrength());
-
-            if (ae.Factor < 0)
-                Logger.Warning(StringTable.NegativeFactor());
-
-
-            // The blend weight is Factor relative to Strength, for example Factor 20 and Strength
-            // 80 give 0.25 for the source and 0.75 for the base. Values above 1 or below 0 are
-            // only logged, so the base weight can come out negative.
-            var tempA = ae.Factor / ae.Source.Strength;
-            if (tempA > 1)
-            {
-                Logger.Warning(StringTable.FactorExceedsStrength());
-            }
-
-            var trueStl = 1 - tempA;
-
-            return new NodeSet(
-                new List<Node>() {
-                    (Node)ShapeFactory.ToNode(ad),
-                    (Node)ShapeFactory.ToNode(ae.Source)
-                },
-                new List<double>() { trueStl, tempA });
         }
 
 
@@ -363,8 +158,6 @@ namespace Geometry4
 
             return GeometryExtensions2.Normalize(a);
         }
-            public static NodeSet DispatchToWeighted(this IEdgeReference ad, ScalarFactors ae = null) =>
-            ad.Validate(StringTable.Text010(), nameof(DispatchToWeighted)) ? null : ToWeighted((dynamic)ad, ae);
         
 
         public static List<Vector3> SelectAngles(this RecordCollection ad) =>

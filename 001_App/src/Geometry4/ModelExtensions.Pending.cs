@@ -60,16 +60,6 @@ namespace Geometry4
             return constructed;
         }
 
-        static App.Curves.INodeInfo MirrorSectionCore(App.Curves.FullCalibration i)
-        {
-            return SectionFactory.CreateRectangleSection(i.Primary, i.Secondary, i.Tertiary, i.Quaternary, i.Quinary, i.Senary, !i.IsEnabled, i.IsLocked);
-        }
-
-        static App.Curves.INodeInfo MirrorSectionCore(App.Curves.FlaggedCalibration i)
-        {
-            return SectionFactory.CreateBoxSection(i.Primary, i.Secondary, i.Tertiary, i.Quaternary, i.Quinary, i.Senary, !i.IsEnabled);
-        }
-
         static App.Curves.INodeInfo MirrorSectionCore(App.Curves.EmptyCalibration i)
         {
             var pointList = i.Items.ToList();

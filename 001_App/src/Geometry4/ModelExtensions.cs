@@ -649,6 +649,18 @@ namespace Geometry4
             i.SecondaryLink = new Geometry.Vector3() { X = o_TextTextMargin, Y = o_TitleMargin, Z = o_TextTextMargin * i.PrimaryLink.Z / i.PrimaryLink.X };
         }
         #endregion
+
+
+        static App.Curves.INodeInfo MirrorSectionCore(App.Curves.FullCalibration i)
+        {
+            return SectionFactory.CreateRectangleSection(i.Primary, i.Secondary, i.Tertiary, i.Quaternary, i.Quinary, i.Senary, !i.IsEnabled, i.IsLocked);
+        }
+
+
+        static App.Curves.INodeInfo MirrorSectionCore(App.Curves.FlaggedCalibration i)
+        {
+            return SectionFactory.CreateBoxSection(i.Primary, i.Secondary, i.Tertiary, i.Quaternary, i.Quinary, i.Senary, !i.IsEnabled);
+        }
     }
 
 }

@@ -34,60 +34,6 @@ public static partial class SectionExtensions
         return ComputeNodeValue(k) * nodeSet.Elements.Zip(nodeSet.Weights, (Node node, double weight) => node.ScaleByCurve(weight)).Sum();
     }
 
-    public static NodeSet ToWeighted(this IBindingSet k)
-    {
-        Series series = SeriesExtensions2.ResolveSeries(k, true);
-        if (series == null)
-        {
-            return null;
-        }
-
-        return SeriesConversions.ToWeighted(series);
-    }
-
-    public static NodeSet ToWeighted(this Account k)
-    {
-        if (ReportMissing(k, StringTable.Text010(), StringTable.ToWeightedName()))
-        {
-            return null;
-        }
-
-        Series series = SeriesExtensions2.ResolveSeries(k, true);
-        if (series == null)
-        {
-            return null;
-        }
-
-        return SeriesConversions.ToWeighted(series);
-    }
-
-    /// <summary>
-    /// The child series come first and the parent series, when it resolves, is appended last before
-    /// the list is combined. A parent that does not resolve is simply left out.
-    /// </summary>
-    public static NodeSet ToWeighted(this EntryGroup k)
-    {
-        if (ReportMissing(k, StringTable.Text010(), StringTable.ToWeightedName()))
-        {
-            return null;
-        }
-
-        Series series = SeriesExtensions2.ResolveSeries(k.Parent, true);
-        List<Series> list = k.Children.Select(entry => SeriesExtensions2.ResolveSeries(entry)).ToList();
-        if (series != null)
-        {
-            list.Add(series);
-        }
-
-        Series combined = PortfolioAggregator.CombineLedgers(list, null);
-        if (combined == null)
-        {
-            return null;
-        }
-
-        return SeriesConversions.ToWeighted(combined);
-    }
-
     /// <summary>
     /// Null input or null entries give null. An empty entry list is only a warning and gives an
     /// empty set, so callers can tell "nothing to weigh" apart from "invalid".

@@ -298,4 +298,61 @@ public static partial class SectionExtensions
     {
         return ToPolylines((dynamic)k);
     }
+
+
+    public static NodeSet ToWeighted(this IBindingSet k)
+    {
+        Series series = SeriesExtensions2.ResolveSeries(k, true);
+        if (series == null)
+        {
+            return null;
+        }
+
+        return SeriesConversions.ToWeighted(series);
+    }
+
+
+    public static NodeSet ToWeighted(this Account k)
+    {
+        if (ReportMissing(k, StringTable.Text010(), StringTable.ToWeightedName()))
+        {
+            return null;
+        }
+
+        Series series = SeriesExtensions2.ResolveSeries(k, true);
+        if (series == null)
+        {
+            return null;
+        }
+
+        return SeriesConversions.ToWeighted(series);
+    }
+
+
+    /// <summary>
+    /// The child series come first and the parent series, when it resolves, is appended last before
+    /// the list is combined. A parent that does not resolve is simply left out.
+    /// </summary>
+    public static NodeSet ToWeighted(this EntryGroup k)
+    {
+        if (ReportMissing(k, StringTable.Text010(), StringTable.ToWeightedName()))
+        {
+            return null;
+        }
+
+        Series series = SeriesExtensions2.ResolveSeries(k.Parent, true);
+        List<Series> list = k.Children.Select(entry => SeriesExtensions2.ResolveSeries(entry)).ToList();
+        if (series != null)
+        {
+            list.Add(series);
+        }
+
+        Series combined = PortfolioAggregator.CombineLedgers(list, null);
+        if (combined == null)
+        {
+            return null;
+        }
+
+        return SeriesConversions.ToWeighted(combined);
+    }
 }

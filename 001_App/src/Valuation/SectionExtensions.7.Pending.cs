@@ -54,13 +54,6 @@ namespace Valuation
 			else return ShapeExtensions.GetLength(binding.Pivot) * ToNumber(binding.Extent);
 		}
 
-		public static double ComputeSetValue(this IBindingSet set)
-		{
-			Series series = SeriesExtensions2.ResolveSeries(set, true);
-			if (series == null) return double.NaN;
-			else return SeriesExtensions2.SumOf(series);
-		}
-
 		public static double ComputeSumOfItems(this BatchRecord batch)
 		{
 			if (batch == null || batch.Records == null)
@@ -88,14 +81,6 @@ namespace Valuation
 			Series comp = ResolveNodeSection(c);
 			if (comp == null) return double.NaN;
 			else return SeriesExtensions2.SumOf(comp);
-		}
-
-		public static double ComputeSpanValue(this Account account)
-		{
-			if (ReportMissing(account, StringTable.Text010(), StringTable.MissingValueSourceText())) return double.NaN;
-			Series series = SeriesExtensions2.ResolveSeries(account, true);
-			if (series == null) return double.NaN;
-			else return SeriesExtensions2.SumOf(series);
 		}
 
 		public static double ComputeGroupValue(this EntryGroup group)

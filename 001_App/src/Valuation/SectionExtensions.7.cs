@@ -203,5 +203,22 @@ namespace Valuation
 
 			internal bool IsPointSet(Curve2 k) => k != null;
 		}
+
+
+		public static double ComputeSetValue(this IBindingSet set)
+		{
+			Series series = SeriesExtensions2.ResolveSeries(set, true);
+			if (series == null) return double.NaN;
+			else return SeriesExtensions2.SumOf(series);
+		}
+
+
+		public static double ComputeSpanValue(this Account account)
+		{
+			if (ReportMissing(account, StringTable.Text010(), StringTable.MissingValueSourceText())) return double.NaN;
+			Series series = SeriesExtensions2.ResolveSeries(account, true);
+			if (series == null) return double.NaN;
+			else return SeriesExtensions2.SumOf(series);
+		}
 	}
 }

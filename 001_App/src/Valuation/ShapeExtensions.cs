@@ -84,5 +84,58 @@ namespace Valuation
             result.Children = result.Children == null ? null : result.Children.Select(a => a == null ? null : a.ApplyTransformToFace(transform, tolerance)).ToList();
             return result;
         }
+
+
+        public static IBindingSet ApplySourcePlacementToShell(this IBindingSet bindingSet, List<Contact> contacts)
+        {
+            if (bindingSet == null)
+            {
+                Logger.Error(StringTable.MissingBindingSetForPlacementMessage());
+                return null;
+            }
+
+            var result = (IBindingSet)Cloner.DeepClone(bindingSet);
+
+            // Single throws unless the contacts merge into exactly one chain at the 1e-6
+            // tolerance, and also throws when the list is empty.
+            Curve2 chain = contacts.Select(a => (Curve2)a.AsSegment()).ToList().MergeCloseChains(1e-6).Single();
+            result.Root = chain.DecomposeShape();
+            return result;
+        }
+
+
+        public static IParentBinding ApplySourcePlacementToFace(this IParentBinding binding, List<Contact> contacts)
+        {
+            if (binding == null)
+            {
+                Logger.Error(StringTable.MissingParentBindingMessage());
+                return null;
+            }
+
+            var result = (IParentBinding)Cloner.DeepClone(binding);
+            Curve2 chain = contacts.Select(a => (Curve2)a.AsSegment()).ToList().MergeCloseChains(1e-6).Single();
+            result.Parent = chain.DecomposeShape();
+            return result;
+        }
+
+
+        public static Account ApplySourcePlacementToWire(this Account account, List<Contact> contacts)
+        {
+            if (account.ReportMissing(StringTable.Text010(), StringTable.AccountLabel())) return null;
+
+            var result = (Account)Cloner.DeepClone(account);
+            var chains = contacts.Select(a => (Curve2)a.AsSegment()).ToList().MergeCloseChains(1e-6);
+            // Unlike the shell and face versions, a wire with zero or several chains logs an error
+            // and returns null instead of throwing.
+            if (chains.Count == 1)
+                result.Owner = chains.Single().DecomposeShape();
+            else
+            {
+                Logger.Error(StringTable.AmbiguousChainMessage());
+                return null;
+            }
+
+            return result;
+        }
     }
 }

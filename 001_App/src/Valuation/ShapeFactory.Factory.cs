@@ -1097,5 +1097,24 @@ namespace Valuation
             // null could also match the List<IParentBinding> overload.
             return CreatePaymentRecord(a, b, (IEnumerable<Curve2>) null);
         }
+
+        /// <summary>
+        /// Creates a new <see cref="Node"/> instance.
+        /// </summary>
+        public static Node CreateNode(string a = "", List<App.Graph2.Element2> b = null, double c = double.NaN, ParameterSet d = null)
+        {
+            b = b ?? new List<App.Graph2.Element2>();
+
+            // NaN means no weight was given. The weight is then aggregated from the links that are
+            // IStrength, so an explicit 0 is kept as 0.
+            if (double.IsNaN(c))
+            {
+                var profileList = b.OfType<IStrength>().ToList();
+                // The third argument tells the aggregation whether d was supplied.
+                c = SeriesExtensions2.Aggregate(profileList, d, d != null);
+            }
+
+            return new Node {Description = a, Links = b, Weight = c};
+        }
     }
 }

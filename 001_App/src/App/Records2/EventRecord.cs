@@ -5,7 +5,7 @@ namespace App.Records2 {
     /// Name and Description default to the same string table entry; Timestamp is taken in UTC when
     /// the instance is created.
     /// </summary>
-    public class EventRecord : IStamped, App.Contracts3.IRecord {
+    public partial class EventRecord : IStamped, App.Contracts3.IRecord {
         public virtual string Name { get; set; } = Resources.StringTable.Text010();
 
         public virtual Condition Kind { get; set; } = Condition.acp;

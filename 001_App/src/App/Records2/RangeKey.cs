@@ -13,7 +13,7 @@ namespace App.Records2 {
     /// Immutable range key; ordering uses EndKey first, then StartKey, then Scale, and ignores
     /// Weight and Entries.
     /// </summary>
-    public class RangeKey : IMeasureCollection<TextSortableRecord>, IOrderable, IRecord, IComparable<IOrderable>, IDescribed {
+    public partial class RangeKey : IMeasureCollection<TextSortableRecord>, IOrderable, IRecord, IComparable<IOrderable>, IDescribed {
         private readonly IComparable startKey;
         private readonly IComparable endKey;
         private readonly Type keyType;

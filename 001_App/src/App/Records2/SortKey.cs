@@ -15,7 +15,7 @@ namespace App.Records2 {
     /// Immutable key whose fields are set once in the constructor; ordering uses only HighKey,
     /// LowKey, Label3 and Category.
     /// </summary>
-    public class SortKey : IMeasureTagged, IOrderable, IRecord, System.IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure {
+    public partial class SortKey : IMeasureTagged, IOrderable, IRecord, System.IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure {
         private readonly System.IComparable lowKey;
         private readonly System.IComparable highKey;
         private readonly string label;

@@ -4,7 +4,7 @@ namespace App.Records2
     /// Immutable record ordered by item type name, then source, label, order and rank; weight,
     /// priority, minimum, maximum, scale and offset never take part in the ordering.
     /// </summary>
-    public class SortableRecord
+    public partial class SortableRecord
         : App.Contracts2.IMeasureTagged, App.Contracts2.IOrderable, App.Contracts3.IRecord, System.IComparable<App.Contracts2.IOrderable>, App.Contracts3.IDescribed, App.Contracts2.IMeasureLabeled, App.Contracts2.IMeasure
     {
         #region Fields
@@ -163,7 +163,7 @@ namespace App.Records2
     /// Immutable record ordered by end key, then start key, then title; ratio, key type, category
     /// and description never affect the order.
     /// </summary>
-    public class TextSortableRecord
+    public partial class TextSortableRecord
         : App.Contracts2.IMeasureTagged, App.Contracts2.IOrderable, App.Contracts3.IRecord, System.IComparable<App.Contracts2.IOrderable>, App.Contracts3.IDescribed, App.Contracts2.IMeasureLabeled, App.Contracts2.IMeasure
     {
         #region Fields
@@ -265,7 +265,7 @@ namespace App.Records2
     /// Mutable tree node; name, path and comment start from the shared table text and the timestamp
     /// from creation time in UTC.
     /// </summary>
-    public class TreeItem
+    public partial class TreeItem
         : App.Trees.IStamped, App.Contracts3.IRecord
     {
         #region Fields
