@@ -454,12 +454,15 @@ namespace Diagnostics
 
         /// <summary>
         /// A new <paramref name="type"/> (T when null) whose public properties take the values of
-        /// the same-named readable properties of <paramref name="source"/>.
+        /// the same-named readable properties of <paramref name="source"/>. For an attribute type
+        /// of an entity it is a copy of the entity's attribute of that type, or null without one.
         /// </summary>
         public static T CloneAs<T>(object source, Type type = null)
         {
             if (source == null) return default(T);
             type = type ?? typeof(T);
+            if (source is IEntity entity && typeof(Attribute2).IsAssignableFrom(type))
+                return (T)(object)DeepClone(FindAttributes(entity, type).FirstOrDefault());
             object target = Activator.CreateInstance(type);
             foreach (PropertyInfo property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.CanWrite && p.GetIndexParameters().Length == 0))
             {

@@ -10,6 +10,18 @@ namespace ElementTagExport
 
         public long LinkId { get; set; } = -1;
 
+        // The same two values under the other names callers use.
+
+        public long Id { get => ElementIdValue; set => ElementIdValue = value; }
+
+        public long IdValue { get => ElementIdValue; set => ElementIdValue = value; }
+
+        public long cVf { get => ElementIdValue; set => ElementIdValue = value; }
+
+        public long LinkInstanceId { get => LinkId; set => LinkId = value; }
+
+        public long cVG { get => LinkId; set => LinkId = value; }
+
         public override bool Equals(object obj)
         {
             return obj is ElementKey2 other && other.ElementIdValue == ElementIdValue && other.LinkId == LinkId;
