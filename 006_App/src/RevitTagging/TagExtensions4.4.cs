@@ -13,41 +13,6 @@ namespace RevitTagging
 {
     public static partial class TagExtensions4
     {
-        public static DimensionOptions ToDimensionSettings(this SettingsViewModel view)
-        {
-            double spacing = MillimetersToProjectUnits(view.OffsetFromHost);
-            return new DimensionOptions
-            {
-                Spacing = spacing,
-                Style = view.DimStyle,
-                ShowPrimary = view.AnnotateTop,
-                ShowSecondary = view.AnnotateLeft,
-                IsTagged = view.AnnotateRight,
-                IsHidden = view.AnnotateBottom,
-                Prefix = view.SelectedDimensionType?.Name
-            };
-        }
-
-        public static SettingsViewModel ToDimensionModel(this DimensionOptions options)
-        {
-            double off = ProjectUnitsToMillimeters(options.Spacing);
-            var y = new SettingsViewModel
-            {
-                OffsetFromHost = off,
-                DimStyle = options.Style,
-                AnnotateTop = options.ShowPrimary,
-                AnnotateLeft = options.ShowSecondary,
-                AnnotateRight = options.IsTagged,
-                AnnotateBottom = options.IsHidden
-            };
-            if (options.Prefix != null)
-            {
-                y.SelectedDimensionType = y.DimensionTypes
-                    .FirstOrDefault(q => q.Name == options.Prefix);
-            }
-            return y;
-        }
-
         public static AlignConfig ToGroupSettings(this MainViewModel view)
         {
             var config = new AlignConfig

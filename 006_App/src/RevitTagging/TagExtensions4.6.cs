@@ -22,18 +22,6 @@ namespace RevitTagging
             return UnitUtils.Convert(value, UnitTypeId.Feet, unit);
         }
 
-        public static double MillimetersToProjectUnits(this double value)
-        {
-            ForgeTypeId unit = TagExtensions3.GetLengthUnitId();
-            return UnitUtils.Convert(value, UnitTypeId.Millimeters, unit);
-        }
-
-        public static double ProjectUnitsToMillimeters(this double value)
-        {
-            ForgeTypeId unit = TagExtensions3.GetLengthUnitId();
-            return UnitUtils.Convert(value, unit, UnitTypeId.Millimeters);
-        }
-
         public static string SerializeTagGroup(this SettingsFile file)
         {
             if (file.Session != null)

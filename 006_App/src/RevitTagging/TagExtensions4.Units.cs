@@ -3,7 +3,7 @@ using Autodesk.Revit.DB;
 namespace RevitTagging
 {
     /// <summary>
-    /// Unit conversion of the column dimension spacing, moved unchanged out of TagExtensions4.6.cs.
+    /// Unit conversion of the column dimension spacing, and of the dimension options (millimetres), moved unchanged out of TagExtensions4.6.cs.
     /// </summary>
     public static partial class TagExtensions4
     {
@@ -11,6 +11,18 @@ namespace RevitTagging
         {
             ForgeTypeId unit = TagExtensions3.GetLengthUnitId();
             return UnitUtils.Convert(value, unit, UnitTypeId.Feet);
+        }
+
+        public static double MillimetersToProjectUnits(this double value)
+        {
+            ForgeTypeId unit = TagExtensions3.GetLengthUnitId();
+            return UnitUtils.Convert(value, UnitTypeId.Millimeters, unit);
+        }
+
+        public static double ProjectUnitsToMillimeters(this double value)
+        {
+            ForgeTypeId unit = TagExtensions3.GetLengthUnitId();
+            return UnitUtils.Convert(value, unit, UnitTypeId.Millimeters);
         }
     }
 }
