@@ -4,6 +4,7 @@ using System.Linq;
 
 namespace App.RebarGeometry
 {
+    using Configuration2 = global::Configuration2;
     public static partial class ElementExtensions
     {
         private sealed partial class DelegateCache
@@ -521,17 +522,7 @@ namespace App.RebarGeometry
                 return ay;
             }
 
-            internal bool IsDashSegment(Autodesk.Revit.DB.LinePatternSegment ay)
-            {
-                // Keeps only gap segments of a line pattern. The dash and dot segments are the
-                // rest.
-                return ay.Type == Autodesk.Revit.DB.LinePatternSegmentType.Space;
-            }
 
-            internal bool IsDashSegmentCheck(Autodesk.Revit.DB.LinePatternSegment ay)
-            {
-                return ay.Type == Autodesk.Revit.DB.LinePatternSegmentType.Space;
-            }
 
             internal double PointMeasure(global::Geometry.Vector3D ay)
             {

@@ -14,9 +14,12 @@ using Resources;
 using RevitExtensions;
 
 using Curve2 = Geometry.Curve2;
+using ExportOptions = App.Settings.ExportOptions;
+using Diagram.Model;
 
 namespace App.RebarGeometry
 {
+    using Filters = Diagram.Model;
     public static partial class ElementExtensions
     {
         public static long GetLinkInstanceId(this Element Element, IExportSettings DataModel)

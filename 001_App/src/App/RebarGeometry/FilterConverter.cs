@@ -9,6 +9,7 @@ using Model.Choices;
 using FilterModel;
 using Resources;
 using RevitElementExtensions = RevitExtensions.ElementExtensions;
+using IParentNode = App.Graph.IParentNode;
 
 namespace App.RebarGeometry
 {
