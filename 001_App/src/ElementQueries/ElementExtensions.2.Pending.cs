@@ -21,6 +21,14 @@ namespace App.RebarGeometry
     public static partial class ElementExtensions
     {
 
+
+
+
+
+
+
+
+
         /// <summary>
         /// Pairs each Warnings group with the settings of the Inputs group that held its first
         /// element; groups whose first element is absent from Inputs are dropped.
@@ -78,87 +86,6 @@ namespace App.RebarGeometry
             }
             return result;
         }
-            /// <summary>
-        /// Returns the tag elements in the active view whose tagged hosts match the section's host
-        /// category. When hostKeys is non-null, only tags sharing at least one key with it are
-        /// kept; a null list keeps every tag that has any host key.
-        /// </summary>
-        public static List<Element> GetTaggableElements(this SettingsBase settings, IExportSettings exportSettings, List<ElementKey2> hostKeys)
-        {
-            Document document = exportSettings.Document;
-            ProjectSettings detail =
-            settings.Detail;
-            // The tag and host categories are read from numeric fields of the detail settings and
-            // cast straight to BuiltInCategory, so those fields must hold category ids.
-            BuiltInCategory tagCategory =
-            (BuiltInCategory)detail.ExpiryTicks;
-            BuiltInCategory hostCategory =
-            (BuiltInCategory)detail.MaxAgeTicks;
-            ElementFilter filter =
-            null;
-            List<ElementId> viewHostIds = null;
-            // For framing host categories, tags are taken by tag category alone and no view-host
-            // list is built, so the per-host visibility check further down is skipped.
-            if (CategoryPresets.FramingCategories.Contains(hostCategory))
-            {
-                filter =
-                new ElementCategoryFilter(tagCategory);
-            }
-            else
-            {
-                // Host ids visible in the active view; tags on hosts outside this list are dropped
-                // below.
-                viewHostIds =
-                new FilteredElementCollector(document, exportSettings.Profile.ActiveView.Id).
-                WhereElementIsNotElementType().
-                WherePasses(new ElementCategoryFilter(hostCategory)).ToElementIds().ToList();
-                // Besides the configured tag category, a second fixed category is also collected
-                // here.
-                filter =
-                new LogicalOrFilter(
-                new List<ElementFilter>()
-                {
-                    new ElementCategoryFilter(tagCategory),
-                    new ElementCategoryFilter((BuiltInCategory)(-2005022))
-                });
-            }
-            List<Element> candidates =
-            new FilteredElementCollector(document, exportSettings.Profile.ActiveView.Id).
-            WhereElementIsNotElementType().
-            WherePasses(filter).ToList();
-            List<Element> result = new
-            List<Element>();
-            foreach (Element element in candidates)
-            {
-                List<ElementKey2> keys =
-                GetTaggedHostRefs(element)?.ToList();
-                // Elements with no tagged-host references cannot be grouped by host, so they are
-                // skipped.
-                if (keys == null || !keys.Any())
-                {
-                    continue;
-                }
-                if (null != hostKeys &&
-                !hostKeys.Intersect(keys).Any())
-                {
-                    continue;
-                }
-                // Only IndependentTag instances get this check. Every locally tagged element must
-                // be visible in the view; a tag on several hosts is dropped if even one is
-                // missing.
-                if (null != viewHostIds &&
-                element is IndependentTag tag)
-                {
-                    if (!GetTaggedLocalElementIds(tag).All(
-                    id => viewHostIds.Contains(id)))
-                    {
-                        continue;
-                    }
-                }
-                result.Add(element);
-            }
-            return result;
-        }
 
         /// <summary>
         /// Builds output records for independent tags that already have exported geometry in
@@ -205,7 +132,6 @@ namespace App.RebarGeometry
             }
             return result;
         }
-
         /// <summary>
         /// Same as the independent-tag pass, for room and space tags, which are handled together as
         /// SpatialElementTag. Leader segments are appended to any existing Connections, not
@@ -288,7 +214,6 @@ namespace App.RebarGeometry
             }
             return result;
         }
-
         /// <summary>
         /// Builds records for text notes from their own coordinates, directions and size rather
         /// than from exported geometry. Notes whose corner points give no bounds are skipped.
@@ -399,7 +324,6 @@ namespace App.RebarGeometry
             }
             return result;
         }
-
         /// <summary>
         /// Runs a CustomExporter over the active view only and returns per-element geometry records
         /// collected by PlanExportContext. The optional offset and settings maps are passed to the
@@ -426,7 +350,6 @@ namespace App.RebarGeometry
             context.BuildElementResults();
             return results;
         }
-
         /// <summary>
         /// Collects taggable elements from the host document and every linked document in the view,
         /// and groups them by the settings that apply to each. Returns an empty list when no
@@ -566,7 +489,6 @@ namespace App.RebarGeometry
             }
             return ToGroupList(elementsBySettings);
         }
-
         /// <summary>
         /// Areas are always rejected. Other spatial elements must be in the given phase, and placed
         /// when PlacedOnly is set. Linked ones also need a transform, must not be of the excluded
@@ -606,7 +528,6 @@ namespace App.RebarGeometry
             }
             return true;
         }
-
         /// <summary>
         /// ORs category filters for enabled sections whose host category is a primary category, and
         /// returns null when none qualify, which callers use to skip collection.
@@ -637,6 +558,88 @@ namespace App.RebarGeometry
             }
             if (!filters.Any()) return null;
             return new LogicalOrFilter(filters);
+        }
+
+            /// <summary>
+        /// Returns the tag elements in the active view whose tagged hosts match the section's host
+        /// category. When hostKeys is non-null, only tags sharing at least one key with it are
+        /// kept; a null list keeps every tag that has any host key.
+        /// </summary>
+        public static List<Element> GetTaggableElements(this SettingsBase settings, IExportSettings exportSettings, List<ElementKey2> hostKeys)
+        {
+            Document document = exportSettings.Document;
+            ProjectSettings detail =
+            settings.Detail;
+            // The tag and host categories are read from numeric fields of the detail settings and
+            // cast straight to BuiltInCategory, so those fields must hold category ids.
+            BuiltInCategory tagCategory =
+            (BuiltInCategory)detail.ExpiryTicks;
+            BuiltInCategory hostCategory =
+            (BuiltInCategory)detail.MaxAgeTicks;
+            ElementFilter filter =
+            null;
+            List<ElementId> viewHostIds = null;
+            // For framing host categories, tags are taken by tag category alone and no view-host
+            // list is built, so the per-host visibility check further down is skipped.
+            if (CategoryPresets.FramingCategories.Contains(hostCategory))
+            {
+                filter =
+                new ElementCategoryFilter(tagCategory);
+            }
+            else
+            {
+                // Host ids visible in the active view; tags on hosts outside this list are dropped
+                // below.
+                viewHostIds =
+                new FilteredElementCollector(document, exportSettings.Profile.ActiveView.Id).
+                WhereElementIsNotElementType().
+                WherePasses(new ElementCategoryFilter(hostCategory)).ToElementIds().ToList();
+                // Besides the configured tag category, a second fixed category is also collected
+                // here.
+                filter =
+                new LogicalOrFilter(
+                new List<ElementFilter>()
+                {
+                    new ElementCategoryFilter(tagCategory),
+                    new ElementCategoryFilter((BuiltInCategory)(-2005022))
+                });
+            }
+            List<Element> candidates =
+            new FilteredElementCollector(document, exportSettings.Profile.ActiveView.Id).
+            WhereElementIsNotElementType().
+            WherePasses(filter).ToList();
+            List<Element> result = new
+            List<Element>();
+            foreach (Element element in candidates)
+            {
+                List<ElementKey2> keys =
+                GetTaggedHostRefs(element)?.ToList();
+                // Elements with no tagged-host references cannot be grouped by host, so they are
+                // skipped.
+                if (keys == null || !keys.Any())
+                {
+                    continue;
+                }
+                if (null != hostKeys &&
+                !hostKeys.Intersect(keys).Any())
+                {
+                    continue;
+                }
+                // Only IndependentTag instances get this check. Every locally tagged element must
+                // be visible in the view; a tag on several hosts is dropped if even one is
+                // missing.
+                if (null != viewHostIds &&
+                element is IndependentTag tag)
+                {
+                    if (!GetTaggedLocalElementIds(tag).All(
+                    id => viewHostIds.Contains(id)))
+                    {
+                        continue;
+                    }
+                }
+                result.Add(element);
+            }
+            return result;
         }
 }
 }

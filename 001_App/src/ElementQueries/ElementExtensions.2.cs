@@ -63,5 +63,6 @@ namespace App.RebarGeometry
             }
             return result;
         }
+
     }
 }

@@ -124,6 +124,7 @@ namespace App.RebarGeometry
             // the dot product rounded to three decimals.
             return Math.Round(GeometryExtensions3.Dot(ElementConverters.ToVectorData(normal), _item.Left.Direction), 3) == 0;
         }
+
         #endregion
 
     }

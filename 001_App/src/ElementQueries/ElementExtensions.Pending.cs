@@ -9,6 +9,13 @@ namespace App.RebarGeometry
     using Geometry = global::Geometry;
     public static partial class ElementExtensions
     {
+
+
+
+
+
+    
+
         /// <summary>
         /// Returns the element's simplified curve, or null when none can be derived. A null result
         /// is cached too, so an element without a curve is not worked out again.
@@ -80,7 +87,6 @@ namespace App.RebarGeometry
                     return defaultCurves;
             }
         }
-
         /// <summary>
         /// With a single layout, this merges the driving curves into one chain and keeps the first
         /// chain. With a set layout, it builds one point per existing bar and joins the points into
@@ -155,7 +161,6 @@ namespace App.RebarGeometry
 
             return result;
         }
-
         /// <summary>
         /// Returns the longest family line, of a primary style, that is parallel or antiparallel to
         /// the location line in plan. When there is none, it returns the location line itself, and
@@ -223,66 +228,6 @@ namespace App.RebarGeometry
 
             return candidates.OrderByDescending(candidate => candidate.Length).First();
         }
-
-        /// <summary>
-        /// First holds the groups of two or more elements that share a host. Second holds
-        /// unassigned elements plus any host group with a single member.
-        /// </summary>
-        public static App.Contracts3.PairHolder<List<List<Autodesk.Revit.DB.Element>>, List<Autodesk.Revit.DB.Element>> PartitionElements(
-            this List<Autodesk.Revit.DB.Element> elements, ElementTagExport.IExportSettings settings, App.Settings.ExportOptions options)
-        {
-            if (!elements.Any())
-            {
-                return new App.Contracts3.PairHolder<List<List<Autodesk.Revit.DB.Element>>, List<Autodesk.Revit.DB.Element>>
-                {
-                    First = new List<List<Autodesk.Revit.DB.Element>>(),
-                    Second = new List<Autodesk.Revit.DB.Element>()
-                };
-            }
-
-            var groups = GroupByHost(elements, settings, options);
-            // GroupByHost always seeds the unassigned key, so this branch is not reached from the
-            // shown code.
-            if (!groups.Any())
-            {
-                return new App.Contracts3.PairHolder<List<List<Autodesk.Revit.DB.Element>>, List<Autodesk.Revit.DB.Element>>
-                {
-                    First = new List<List<Autodesk.Revit.DB.Element>>(),
-                    Second = elements
-                };
-            }
-
-            // The unassigned list is taken from the dictionary as is, so adding singles to it
-            // below also changes the dictionary that GroupByHost returned.
-            if (!groups.TryGetValue(UnassignedKey, out var singles))
-            {
-                singles = new List<Autodesk.Revit.DB.Element>();
-            }
-
-            var clusters = new List<List<Autodesk.Revit.DB.Element>>();
-            foreach (var group in groups)
-            {
-                if (group.Key == UnassignedKey)
-                {
-                    continue;
-                }
-
-                if (group.Value.Count == 1)
-                {
-                    singles.Add(group.Value[0]);
-                    continue;
-                }
-
-                clusters.Add(group.Value);
-            }
-
-            return new App.Contracts3.PairHolder<List<List<Autodesk.Revit.DB.Element>>, List<Autodesk.Revit.DB.Element>>
-            {
-                First = clusters,
-                Second = singles
-            };
-        }
-
         /// <summary>
         /// Finds the containing space for each element, trying each document in turn. Once an
         /// element is assigned it is removed from later tries, so the first document that holds it
@@ -409,7 +354,6 @@ namespace App.RebarGeometry
 
             return groups.ToDictionary(entry => entry.Key, entry => entry.Value);
         }
-
         /// <summary>
         /// Splits each host group into clusters by position. Groups whose first element has no
         /// settings are dropped, so they appear in neither output.
@@ -479,7 +423,65 @@ namespace App.RebarGeometry
                 Second = singles
             };
         }
-    
+
+        /// <summary>
+        /// First holds the groups of two or more elements that share a host. Second holds
+        /// unassigned elements plus any host group with a single member.
+        /// </summary>
+        public static App.Contracts3.PairHolder<List<List<Autodesk.Revit.DB.Element>>, List<Autodesk.Revit.DB.Element>> PartitionElements(
+            this List<Autodesk.Revit.DB.Element> elements, ElementTagExport.IExportSettings settings, App.Settings.ExportOptions options)
+        {
+            if (!elements.Any())
+            {
+                return new App.Contracts3.PairHolder<List<List<Autodesk.Revit.DB.Element>>, List<Autodesk.Revit.DB.Element>>
+                {
+                    First = new List<List<Autodesk.Revit.DB.Element>>(),
+                    Second = new List<Autodesk.Revit.DB.Element>()
+                };
+            }
+
+            var groups = GroupByHost(elements, settings, options);
+            // GroupByHost always seeds the unassigned key, so this branch is not reached from the
+            // shown code.
+            if (!groups.Any())
+            {
+                return new App.Contracts3.PairHolder<List<List<Autodesk.Revit.DB.Element>>, List<Autodesk.Revit.DB.Element>>
+                {
+                    First = new List<List<Autodesk.Revit.DB.Element>>(),
+                    Second = elements
+                };
+            }
+
+            // The unassigned list is taken from the dictionary as is, so adding singles to it
+            // below also changes the dictionary that GroupByHost returned.
+            if (!groups.TryGetValue(UnassignedKey, out var singles))
+            {
+                singles = new List<Autodesk.Revit.DB.Element>();
+            }
+
+            var clusters = new List<List<Autodesk.Revit.DB.Element>>();
+            foreach (var group in groups)
+            {
+                if (group.Key == UnassignedKey)
+                {
+                    continue;
+                }
+
+                if (group.Value.Count == 1)
+                {
+                    singles.Add(group.Value[0]);
+                    continue;
+                }
+
+                clusters.Add(group.Value);
+            }
+
+            return new App.Contracts3.PairHolder<List<List<Autodesk.Revit.DB.Element>>, List<Autodesk.Revit.DB.Element>>
+            {
+                First = clusters,
+                Second = singles
+            };
+        }
         /// <summary>
         /// Yields a segment only for elements whose simplified curve has exactly two corners.
         /// Curves with more corners give null.

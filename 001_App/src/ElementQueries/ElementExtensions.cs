@@ -36,5 +36,6 @@ namespace App.RebarGeometry
 
             return transform;
         }
+
     }
 }

@@ -21,6 +21,7 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
+
         public static ElementKey2 ToIdPair(this Network2 network)
         {
             if (network == null) return null;
@@ -53,10 +54,6 @@ namespace App.RebarGeometry
             if (network == null) return -1;
             var pairId = Cloner.Find<ElementHandle>(network, null);
             return pairId == null ? -1 : pairId.LinkId;
-        }
-        public static bool IsSpecialKind(this SharedKindP kind)
-        {
-            return (kind == SharedKindP.Kind7 || GeometryExtensions.IsMatchingKind(kind));
         }
         public static void AddConnectedNodes(this ConnectorTree cq, ConnectorNode d)
         {
@@ -259,6 +256,7 @@ namespace App.RebarGeometry
             }
             return elementCats;
         }
+
         /// <summary>
         /// Uses the owner first, then the first child. A node with neither gives a key with default
         /// values.
@@ -336,6 +334,7 @@ namespace App.RebarGeometry
                 results.VisitNode(dinst);
             });
         }
+
         public static List<List<ElementId>> GetSystemPaths(this MEPSystem ms, bool checkElementsDownstream, bool viewOnly, Dictionary<ElementId, List<Wire>> multipleNetwork = null)
         {
             // Electrical systems are refused here, even though the tree builder can handle them.

@@ -266,6 +266,11 @@ namespace App.RebarGeometry
             return uiDoc.ActiveGraphicalView;
         }
 
+        public static bool IsSpecialKind(this SharedKindP kind)
+        {
+            return (kind == SharedKindP.Kind7 || GeometryExtensions.IsMatchingKind(kind));
+        }
+
 
 
 

@@ -11,6 +11,7 @@ namespace App.RebarGeometry
 {
   public static partial class ElementExtensions 
   {    
+
     public static Configuration2.OptionsBase WrapElementForCategory( this App.Settings.SettingsBase ay , 
     Autodesk.Revit.DB.BuiltInCategory az , ElementTagExport.IExportSettings ba )
     {
@@ -32,16 +33,11 @@ namespace App.RebarGeometry
       else
       return GetSourceKey(ay );
     }
-    public static System.Collections.Generic.List<ElementTagExport.ElementGroup> ToGroupList( 
-    this System.Collections.Generic.Dictionary<App.Settings.SettingsBase,System.Collections.Generic.List<Autodesk.Revit.DB.Element>> ay )
-    {
-      return ay . Select ( bc => new ElementTagExport.ElementGroup ( ) 
-      { Elements = bc.Value, Settings = bc.Key   } ).ToList();
-    }
     public static App.Settings.SettingsProvider ResolveViewService()
     {
       return Geometry5.RevitApplication.Current.PrimaryService.Resolve<App.Settings.SettingsProvider>(  );
     }
+
     public static System.Collections.Generic.List<Diagram.Model.Block2> GetNonEmptyItems( 
     this System.Collections.Generic.List<ElementTagExport.ElementGroup> ay )
     {
@@ -58,48 +54,9 @@ namespace App.RebarGeometry
       }
       return az;
     }
-    public static System.Collections.Generic.Dictionary<Diagram.Model.ElementNode,App.Settings.SettingsBase> MapItemsToValues( 
-    this System.Collections.Generic.List<Diagram.Model.ElementNode> ay , ChangeSets az , ElementTagExport.IExportSettings ba )
-    {
-      System.Collections.Generic.Dictionary<ElementTagExport.ElementKey2,App.Settings.SettingsBase> bb = 
-      new System.Collections.Generic.Dictionary<ElementTagExport.ElementKey2,App.Settings.SettingsBase>(  );
-      foreach( ElementTagExport.ElementGroup be in CollectAllTags( az) )
-      {
-        foreach( Autodesk.Revit.DB.Element bg in be.Elements )
-        {
-          ElementTagExport.ElementKey2 bh = ToIdPair(bg ,ba );
-          // When one element appears in several tag groups, the last group's settings win.
-          bb[ bh ] = be.Settings;
-        }
-      }
-      var bc = 
-      new System.Collections.Generic.Dictionary<Diagram.Model.ElementNode,App.Settings.SettingsBase>(  );
-      foreach( Diagram.Model.ElementNode bj in ay )
-      {
-        ElementTagExport.ElementKey2 bl = ToIdPair(bj.Owner );
-        App.Settings.SettingsBase bm;
-        // Nodes whose owner has no tag settings are left out of the result rather than mapped to
-        // null.
-        if( bb.TryGetValue( bl , out bm ) )
-        {
-          bc[ bj ] = bm;
-        }
-      }
-      return bc;
-    }
     public static App.Settings.CompositeSettings ResolveService()
     {
       return Geometry5.RevitApplication.Current.PrimaryService.Resolve<App.Settings.CompositeSettings>(  );
-    }
-    public static App.Settings.ExportOptions ApplyDistance(this App.Settings.ExportOptions ay, double az)
-    {
-      // The options are deep-cloned so scaling the sections never changes the caller's object.
-      var ba = Diagnostics.Cloner.DeepClone<App.Settings.ExportOptions>( ay );
-      foreach(var bc in ba.Sections)
-      {
-        ViewTagExtensions.ScaleGeometryDynamic( bc , az );
-      }
-      return ba;
     }
     public static System.Collections.Generic.Dictionary<ElementTagExport.ElementKey2,Diagram.Model.Bundle> BuildRoomPlacements( 
     this Autodesk.Revit.DB.Document ay , Autodesk.Revit.DB.RevitLinkInstance az , ElementTagExport.IExportSettings ba , 
@@ -301,33 +258,6 @@ namespace App.RebarGeometry
       }
       return ba;
     }
-    public static Autodesk.Revit.DB.XYZ GetPointAtLevel( 
-    this Autodesk.Revit.DB.Element ay , Autodesk.Revit.DB.Level az , 
-    Autodesk.Revit.DB.Transform ba = null )
-    {
-      Autodesk.Revit.DB.XYZ bb = null;
-      Autodesk.Revit.DB.Location bc = ay.Location;
-      if(bc is Autodesk.Revit.DB.LocationPoint bd )
-      bb = bd . Point ;
-      else if( bc is Autodesk.Revit.DB.LocationCurve
-      be )
-      bb = be.Curve.Evaluate( 0.5,true );
-      if( bb == null )
-      return null ;
-      if(ba != null )
-      {
-        bb = ba.OfPoint( bb );
-      }
-      // With a level given, only the height is replaced, by the level elevation plus levelOffset;
-      // X and Y are kept.
-      if(az != null )
-      {
-        System.Double bl = 
-        az.ProjectElevation + levelOffset;
-        bb = new Autodesk.Revit.DB.XYZ( bb.X , bb.Y , bl );
-      }
-      return bb;
-    }
     public static Autodesk.Revit.DB.SpatialElement FindContainingSpace( 
     this Autodesk.Revit.DB.Element ay , Autodesk.Revit.DB.Document az , 
     System.Collections.Generic.List<Autodesk.Revit.DB.Phase> ba , 
@@ -359,33 +289,6 @@ namespace App.RebarGeometry
       }
       return null;
     }
-    public static System.Collections.Generic.List<Autodesk.Revit.DB.XYZ> GetProbePoints( 
-    this Autodesk.Revit.DB.Element ay , Autodesk.Revit.DB.XYZ az , ElementTagExport.IExportSettings ba )
-    {
-      // The given point is probed first, then four points pointOffset away along the element's
-      // hand direction and its perpendicular, then the point projected onto the view plane and
-      // raised by one unit.
-      System.Collections.Generic.List<Autodesk.Revit.DB.XYZ> 
-      bb = new System.Collections.Generic.List<Autodesk.Revit.DB.XYZ>(  ){ az };
-      Autodesk.Revit.DB.XYZ bc = Autodesk.Revit.DB.XYZ.BasisX, 
-      bd = Autodesk.Revit.DB.XYZ.BasisY ;
-      if( ay is Autodesk.Revit.DB.FamilyInstance )
-      {
-        bc = ( ay as Autodesk.Revit.DB.FamilyInstance ).HandOrientation;
-        // The perpendicular is hand × Z, which lies in the horizontal plane when the hand
-        // direction is horizontal.
-        bd=bc.CrossProduct( Autodesk.Revit.DB.XYZ.BasisZ );
-      }
-      foreach(Autodesk.Revit.DB.XYZ be in 
-      new Autodesk.Revit.DB.XYZ[] { bc , -bc , bd , -bd } )
-      {
-        bb . Add ( az + ( be * pointOffset ) );
-      }
-      global::Geometry.Pose bf = ba.Profile . Left;
-      bb . Add ( RevitExtensions.PointTransforms.ProjectOntoPlane( az, RevitExtensions.ElementConverters.ToPlane( bf ) ) + 
-      Autodesk.Revit.DB.XYZ.BasisZ );
-      return bb;
-    }
     public static System.Collections.Generic.List<global::Geometry.Vector3D> GetBoundingBoxCorners( 
     this Autodesk.Revit.DB.Element ay , ElementTagExport.IExportSettings az )
     {
@@ -412,6 +315,36 @@ namespace App.RebarGeometry
       new System.Collections.Generic.List<global::Geometry.Vector3D>(  ){ bg+( bb * bh ), bg - ( bb * bh ), 
       bg+( bc * bi ), bg - ( bc * bi ) };
     }
+
+    public static System.Collections.Generic.Dictionary<Diagram.Model.ElementNode,App.Settings.SettingsBase> MapItemsToValues( 
+    this System.Collections.Generic.List<Diagram.Model.ElementNode> ay , ChangeSets az , ElementTagExport.IExportSettings ba )
+    {
+      System.Collections.Generic.Dictionary<ElementTagExport.ElementKey2,App.Settings.SettingsBase> bb = 
+      new System.Collections.Generic.Dictionary<ElementTagExport.ElementKey2,App.Settings.SettingsBase>(  );
+      foreach( ElementTagExport.ElementGroup be in CollectAllTags( az) )
+      {
+        foreach( Autodesk.Revit.DB.Element bg in be.Elements )
+        {
+          ElementTagExport.ElementKey2 bh = ToIdPair(bg ,ba );
+          // When one element appears in several tag groups, the last group's settings win.
+          bb[ bh ] = be.Settings;
+        }
+      }
+      var bc = 
+      new System.Collections.Generic.Dictionary<Diagram.Model.ElementNode,App.Settings.SettingsBase>(  );
+      foreach( Diagram.Model.ElementNode bj in ay )
+      {
+        ElementTagExport.ElementKey2 bl = ToIdPair(bj.Owner );
+        App.Settings.SettingsBase bm;
+        // Nodes whose owner has no tag settings are left out of the result rather than mapped to
+        // null.
+        if( bb.TryGetValue( bl , out bm ) )
+        {
+          bc[ bj ] = bm;
+        }
+      }
+      return bc;
+    }
     public static Autodesk.Revit.DB.XYZ ComputeBoundaryPoint( 
     this Autodesk.Revit.DB.FamilyInstance ay , Autodesk.Revit.DB.BoundingBoxXYZ az , 
     ElementTagExport.IExportSettings ba )
@@ -432,6 +365,17 @@ namespace App.RebarGeometry
       // family coordinates.
       Autodesk.Revit.DB.XYZ bf = bc.Inverse.OfPoint( be );
       return bd.OfPoint( bf );
+    }
+
+    public static App.Settings.ExportOptions ApplyDistance(this App.Settings.ExportOptions ay, double az)
+    {
+      // The options are deep-cloned so scaling the sections never changes the caller's object.
+      var ba = Diagnostics.Cloner.DeepClone<App.Settings.ExportOptions>( ay );
+      foreach(var bc in ba.Sections)
+      {
+        ViewTagExtensions.ScaleGeometryDynamic( bc , az );
+      }
+      return ba;
     }
 }
 }

@@ -83,5 +83,66 @@ namespace App.RebarGeometry
       }
       return null;
     }
+
+    public static System.Collections.Generic.List<ElementTagExport.ElementGroup> ToGroupList( 
+    this System.Collections.Generic.Dictionary<App.Settings.SettingsBase,System.Collections.Generic.List<Autodesk.Revit.DB.Element>> ay )
+    {
+      return ay . Select ( bc => new ElementTagExport.ElementGroup ( ) 
+      { Elements = bc.Value, Settings = bc.Key   } ).ToList();
+    }
+    public static Autodesk.Revit.DB.XYZ GetPointAtLevel( 
+    this Autodesk.Revit.DB.Element ay , Autodesk.Revit.DB.Level az , 
+    Autodesk.Revit.DB.Transform ba = null )
+    {
+      Autodesk.Revit.DB.XYZ bb = null;
+      Autodesk.Revit.DB.Location bc = ay.Location;
+      if(bc is Autodesk.Revit.DB.LocationPoint bd )
+      bb = bd . Point ;
+      else if( bc is Autodesk.Revit.DB.LocationCurve
+      be )
+      bb = be.Curve.Evaluate( 0.5,true );
+      if( bb == null )
+      return null ;
+      if(ba != null )
+      {
+        bb = ba.OfPoint( bb );
+      }
+      // With a level given, only the height is replaced, by the level elevation plus levelOffset;
+      // X and Y are kept.
+      if(az != null )
+      {
+        System.Double bl = 
+        az.ProjectElevation + levelOffset;
+        bb = new Autodesk.Revit.DB.XYZ( bb.X , bb.Y , bl );
+      }
+      return bb;
+    }
+    public static System.Collections.Generic.List<Autodesk.Revit.DB.XYZ> GetProbePoints( 
+    this Autodesk.Revit.DB.Element ay , Autodesk.Revit.DB.XYZ az , ElementTagExport.IExportSettings ba )
+    {
+      // The given point is probed first, then four points pointOffset away along the element's
+      // hand direction and its perpendicular, then the point projected onto the view plane and
+      // raised by one unit.
+      System.Collections.Generic.List<Autodesk.Revit.DB.XYZ> 
+      bb = new System.Collections.Generic.List<Autodesk.Revit.DB.XYZ>(  ){ az };
+      Autodesk.Revit.DB.XYZ bc = Autodesk.Revit.DB.XYZ.BasisX, 
+      bd = Autodesk.Revit.DB.XYZ.BasisY ;
+      if( ay is Autodesk.Revit.DB.FamilyInstance )
+      {
+        bc = ( ay as Autodesk.Revit.DB.FamilyInstance ).HandOrientation;
+        // The perpendicular is hand × Z, which lies in the horizontal plane when the hand
+        // direction is horizontal.
+        bd=bc.CrossProduct( Autodesk.Revit.DB.XYZ.BasisZ );
+      }
+      foreach(Autodesk.Revit.DB.XYZ be in 
+      new Autodesk.Revit.DB.XYZ[] { bc , -bc , bd , -bd } )
+      {
+        bb . Add ( az + ( be * pointOffset ) );
+      }
+      global::Geometry.Pose bf = ba.Profile . Left;
+      bb . Add ( RevitExtensions.PointTransforms.ProjectOntoPlane( az, RevitExtensions.ElementConverters.ToPlane( bf ) ) + 
+      Autodesk.Revit.DB.XYZ.BasisZ );
+      return bb;
+    }
   }
 }

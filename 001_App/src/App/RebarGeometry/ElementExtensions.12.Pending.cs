@@ -21,6 +21,7 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
+
         public static List<CellGrid> BuildTagGroups(this List<ElementGroup> groups, IExportSettings settings)
         {
             // Keyed by element so the second pass can find each element's tag block without index
@@ -201,79 +202,6 @@ namespace App.RebarGeometry
 
             return tag.GetTaggedHostRefs().FirstOrDefault();
         }
-        public static List<PlacementInfo> BuildTagCopies(
-            this List<Element> allTagsAndElements, Table table,
-            Dictionary<ElementId, ElementRecord> properBoundingBoxes)
-        {
-            var eleExistingTagLocations = new List<PlacementInfo>();
-            if (!allTagsAndElements.Any()) return eleExistingTagLocations;
-
-            var viewsCorrespondingToElements = allTagsAndElements
-                .Select(ele => ele.OwnerViewId)
-                .Distinct().ToList();
-
-            // All elements must belong to one owner view. A mix is logged and gives an empty
-            // result, because one view transform and plane are applied to all of them.
-            if (viewsCorrespondingToElements.Count > 1)
-            {
-                Logger.Error(StringTable.MultipleViewsText());
-                return eleExistingTagLocations;
-            }
-
-            var document = allTagsAndElements[0].Document;
-
-            var eleView = document.GetElement(viewsCorrespondingToElements[0]) as View;
-
-            if (!(eleView is ViewPlan) && !(eleView is ViewSection) && !(eleView is ViewDrafting) && !(eleView is View3D))
-            {
-                Logger.Error(StringTable.UnsupportedViewText());
-                return eleExistingTagLocations;
-            }
-
-            Plane viewPlane = ElementConverters.ToPlane(table.Left);
-
-            var eleViewTransform = GetViewTransform(eleView) ?? Transform.Identity;
-
-            // Pinned tags are skipped and get no placement.
-            var allTags = allTagsAndElements.Where(ele => !ele.Pinned).ToList();
-
-            using (SubTransaction subTrans = new SubTransaction(document))
-            {
-                subTrans.Start();
-                foreach (var tag in allTags)
-                {
-                    var eleExistingTagLocation = tag.CreateTagCopy(eleView, eleViewTransform, properBoundingBoxes);
-
-                    if (eleExistingTagLocation != null)
-                        eleExistingTagLocations.Add(eleExistingTagLocation);
-                }
-
-                // Rolling back the sub-transaction discards any model changes made while the
-                // copies were measured; only the PlacementInfo objects gathered inside it are
-                // kept.
-                subTrans.RollBack();
-            }
-
-            foreach (var coo in eleExistingTagLocations)
-            {
-                // Placements without an origin keep their Direction unset.
-                if (coo.Origin == null) continue;
-
-                if (coo.SourceElement is IndependentTag independentTag)
-                {
-                    coo.Direction = PointTransforms.ProjectToPlane(
-                        independentTag.GetLeaderAnchorPoint(coo.Origin, eleView), viewPlane);
-                }
-                else if (coo.SourceElement is SpatialElementTag spatialElementTag)
-                {
-                    // A spatial element tag's leader end is used directly, without the
-                    // linked-element lookup that IndependentTag needs.
-                    coo.Direction = PointTransforms.ProjectToPlane(spatialElementTag.LeaderEnd, viewPlane);
-                }
-            }
-
-            return eleExistingTagLocations;
-        }
         public static PlacementInfo CreateTagCopy(
             this Element tag, View view, Transform transform,
             Dictionary<ElementId, ElementRecord> properBoundingBoxes)
@@ -404,64 +332,79 @@ namespace App.RebarGeometry
 
             return schema;
         }
-        public static Dictionary<BuiltInCategory, string> GetCategoryNames(this Document document)
+
+        public static List<PlacementInfo> BuildTagCopies(
+            this List<Element> allTagsAndElements, Table table,
+            Dictionary<ElementId, ElementRecord> properBoundingBoxes)
         {
-            // Categories are collected only from the active graphical view.
-            var activeView = new UIDocument(document).ActiveGraphicalView;
+            var eleExistingTagLocations = new List<PlacementInfo>();
+            if (!allTagsAndElements.Any()) return eleExistingTagLocations;
 
-            var elements = new FilteredElementCollector(document, activeView.Id)
-                .WhereElementIsNotElementType()
-                .Where(element => element.Category != null && element.Category.CategoryType == CategoryType.Model)
-                .GroupBy(element => element.Category.Id)
-                .ToArray();
+            var viewsCorrespondingToElements = allTagsAndElements
+                .Select(ele => ele.OwnerViewId)
+                .Distinct().ToList();
 
-            var categoriesIdNameDictionary = new Dictionary<BuiltInCategory, string>();
-
-            foreach (var multipleElementsGroup in elements)
+            // All elements must belong to one owner view. A mix is logged and gives an empty
+            // result, because one view transform and plane are applied to all of them.
+            if (viewsCorrespondingToElements.Count > 1)
             {
-                var categoryId = multipleElementsGroup.Key;
-                var multipleElements = multipleElementsGroup.ToList();
-
-                RecordTypeName(categoriesIdNameDictionary, document, categoryId, multipleElements);
+                Logger.Error(StringTable.MultipleViewsText());
+                return eleExistingTagLocations;
             }
 
-            //Also look for the element category of elements in groups and add that to the list
-            var subLinkElements = new FilteredElementCollector(document,
-                    activeView.Id)
-                .WhereElementIsNotElementType()
-                .OfCategory(BuiltInCategory.OST_IOSAttachedDetailGroups)
-                .GroupBy(element =>
-                    element
-                        .Category
-                        .Id)
-                .ToArray();
+            var document = allTagsAndElements[0].Document;
 
-            foreach (var multipleElementsGroup in subLinkElements)
+            var eleView = document.GetElement(viewsCorrespondingToElements[0]) as View;
+
+            if (!(eleView is ViewPlan) && !(eleView is ViewSection) && !(eleView is ViewDrafting) && !(eleView is View3D))
             {
-                var categoryId = multipleElementsGroup.Key;
-                // The category id's integer value is cast straight to BuiltInCategory, so this
-                // holds only for built-in categories.
-                var categoryWithEnumConverted =
-                    (BuiltInCategory)(int)RevitElementExtensions.GetIntegerId(categoryId);
+                Logger.Error(StringTable.UnsupportedViewText());
+                return eleExistingTagLocations;
+            }
 
-                // A category already recorded from plain model elements takes precedence over one
-                // found through groups.
-                if (categoriesIdNameDictionary.ContainsKey(categoryWithEnumConverted))
+            Plane viewPlane = ElementConverters.ToPlane(table.Left);
+
+            var eleViewTransform = GetViewTransform(eleView) ?? Transform.Identity;
+
+            // Pinned tags are skipped and get no placement.
+            var allTags = allTagsAndElements.Where(ele => !ele.Pinned).ToList();
+
+            using (SubTransaction subTrans = new SubTransaction(document))
+            {
+                subTrans.Start();
+                foreach (var tag in allTags)
                 {
-                    continue;
+                    var eleExistingTagLocation = tag.CreateTagCopy(eleView, eleViewTransform, properBoundingBoxes);
+
+                    if (eleExistingTagLocation != null)
+                        eleExistingTagLocations.Add(eleExistingTagLocation);
                 }
 
-                // Group categories missing from CategoryPresets.CategoryPairMap are ignored.
-                // Mapped ones are recorded under the compatible category id, not their own.
-                if (CategoryPresets.CategoryPairMap.TryGetValue(categoryWithEnumConverted, out var compatibleType))
+                // Rolling back the sub-transaction discards any model changes made while the
+                // copies were measured; only the PlacementInfo objects gathered inside it are
+                // kept.
+                subTrans.RollBack();
+            }
+
+            foreach (var coo in eleExistingTagLocations)
+            {
+                // Placements without an origin keep their Direction unset.
+                if (coo.Origin == null) continue;
+
+                if (coo.SourceElement is IndependentTag independentTag)
                 {
-                    var multipleElements = multipleElementsGroup.ToList();
-                    var compatibleCategoryId = new ElementId(compatibleType);
-                    RecordTypeName(categoriesIdNameDictionary, document, compatibleCategoryId, multipleElements);
+                    coo.Direction = PointTransforms.ProjectToPlane(
+                        independentTag.GetLeaderAnchorPoint(coo.Origin, eleView), viewPlane);
+                }
+                else if (coo.SourceElement is SpatialElementTag spatialElementTag)
+                {
+                    // A spatial element tag's leader end is used directly, without the
+                    // linked-element lookup that IndependentTag needs.
+                    coo.Direction = PointTransforms.ProjectToPlane(spatialElementTag.LeaderEnd, viewPlane);
                 }
             }
 
-            return categoriesIdNameDictionary;
+            return eleExistingTagLocations;
         }
         public static List<ElementKey2> GetTaggedHostRefs(this IndependentTag tag)
         {

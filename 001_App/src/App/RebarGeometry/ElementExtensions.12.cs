@@ -113,5 +113,65 @@ namespace App.RebarGeometry
             return tag.GetTaggedReferences().ToList();
         }
 
+        public static Dictionary<BuiltInCategory, string> GetCategoryNames(this Document document)
+        {
+            // Categories are collected only from the active graphical view.
+            var activeView = new UIDocument(document).ActiveGraphicalView;
+
+            var elements = new FilteredElementCollector(document, activeView.Id)
+                .WhereElementIsNotElementType()
+                .Where(element => element.Category != null && element.Category.CategoryType == CategoryType.Model)
+                .GroupBy(element => element.Category.Id)
+                .ToArray();
+
+            var categoriesIdNameDictionary = new Dictionary<BuiltInCategory, string>();
+
+            foreach (var multipleElementsGroup in elements)
+            {
+                var categoryId = multipleElementsGroup.Key;
+                var multipleElements = multipleElementsGroup.ToList();
+
+                RecordTypeName(categoriesIdNameDictionary, document, categoryId, multipleElements);
+            }
+
+            //Also look for the element category of elements in groups and add that to the list
+            var subLinkElements = new FilteredElementCollector(document,
+                    activeView.Id)
+                .WhereElementIsNotElementType()
+                .OfCategory(BuiltInCategory.OST_IOSAttachedDetailGroups)
+                .GroupBy(element =>
+                    element
+                        .Category
+                        .Id)
+                .ToArray();
+
+            foreach (var multipleElementsGroup in subLinkElements)
+            {
+                var categoryId = multipleElementsGroup.Key;
+                // The category id's integer value is cast straight to BuiltInCategory, so this
+                // holds only for built-in categories.
+                var categoryWithEnumConverted =
+                    (BuiltInCategory)(int)RevitElementExtensions.GetIntegerId(categoryId);
+
+                // A category already recorded from plain model elements takes precedence over one
+                // found through groups.
+                if (categoriesIdNameDictionary.ContainsKey(categoryWithEnumConverted))
+                {
+                    continue;
+                }
+
+                // Group categories missing from CategoryPresets.CategoryPairMap are ignored.
+                // Mapped ones are recorded under the compatible category id, not their own.
+                if (CategoryPresets.CategoryPairMap.TryGetValue(categoryWithEnumConverted, out var compatibleType))
+                {
+                    var multipleElements = multipleElementsGroup.ToList();
+                    var compatibleCategoryId = new ElementId(compatibleType);
+                    RecordTypeName(categoriesIdNameDictionary, document, compatibleCategoryId, multipleElements);
+                }
+            }
+
+            return categoriesIdNameDictionary;
+        }
+
     }
 }

@@ -23,6 +23,7 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
+
         public static ElementId[] CollectElementIds(this ExportOptions options)
         {
             // A set is used so that a type id shared by several sections is only returned once.
@@ -106,6 +107,7 @@ namespace App.RebarGeometry
             ComputeViewBounds(wkp, options);
             return wkp;
         }
+
         public static bool AllEntriesMatch(this GeometrySettings settings)
         {
             return settings.Primary.Options.Segments.All(
@@ -424,6 +426,7 @@ namespace App.RebarGeometry
 
             context.Rules = polygons;
         }
+
         public static List<BoundingBox> BuildCropRegions(this ViewExportContext context)
         {
             var view = context.ActiveView;

@@ -82,5 +82,6 @@ namespace App.RebarGeometry
 
 
 
+
     }
 }

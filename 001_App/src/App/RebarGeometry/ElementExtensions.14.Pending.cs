@@ -19,6 +19,7 @@ namespace App.RebarGeometry
     /// 
     public static partial class ElementExtensions
     {
+
         /// <summary>
         /// Collects the crop outlines of the section and callout markers shown in the view.
         /// </summary>
@@ -58,6 +59,7 @@ namespace App.RebarGeometry
                 data.Columns = data.Notes.Select(DelegateCache.Instance.ToLoopHandle).ToList();
             }
         }
+
         public static List<BoundingBox> ComputeBoundingOutlines(this List<ElementGroup> groups, IExportSettings settings, List<Block2> blocks)
         {
             var collector = new ElementCollector();

@@ -178,5 +178,6 @@ namespace App.RebarGeometry
             return exportContext.GetDocumentElementMap();
         }
 
+
     }
 }

@@ -10,13 +10,21 @@ namespace App.RebarGeometry
     {
         private sealed partial class DelegateCache
         {
+
+        }
+
+        private sealed partial class DelegateCache
+        {
+        }
+
+        private sealed partial class DelegateCache
+        {
             internal bool IsDashSegment(Autodesk.Revit.DB.LinePatternSegment ay)
             {
                 // Keeps only gap segments of a line pattern. The dash and dot segments are the
                 // rest.
                 return ay.Type == Autodesk.Revit.DB.LinePatternSegmentType.Space;
             }
-
             internal bool IsDashSegmentCheck(Autodesk.Revit.DB.LinePatternSegment ay)
             {
                 return ay.Type == Autodesk.Revit.DB.LinePatternSegmentType.Space;
@@ -52,16 +60,6 @@ namespace App.RebarGeometry
                 // Same as IsBrdAligned, but tested against the X axis.
                 return Routing.GeometryExtensions.IsParallel(App.Geometry.GeometryExtensions3.ToAmount(ay), global::Geometry.Vector3.UnitX, 1E-06);
             }
-            internal global::Geometry.Polyline CurveInfoOf(Autodesk.Revit.DB.Curve ay)
-            {
-                return ElementExtensions.ToProfile(ay);
-            }
-            internal int ElementTypeCode(Autodesk.Revit.DB.Element ay)
-            {
-                // The grouping key is the summed connector air flow truncated to int. Elements
-                // with equal sums fall into the same group.
-                return ElementExtensions.SumConnectorAirFlow(ay);
-            }
             internal ElementTagExport.ElementKey2 ToIdBox(Autodesk.Revit.DB.ElementId ay)
             {
                 // Stores the id as a plain integer so it can be serialized and later turned back
@@ -92,10 +90,6 @@ namespace App.RebarGeometry
                 // The check delegate is created on first use and cached in IsHandleEnabled. Any
                 // returns false for an empty entry list.
                 return System.Linq.Enumerable.Any(ElementExtensions.GetSourceKey(ay).Render.Entries, IsHandleEnabled ?? (IsHandleEnabled = new Func<Diagram.Model.Reading, bool>(ElementExtensions.DelegateCache.Instance.MatchesSpec)));
-            }
-            internal bool MatchesSpec(Diagram.Model.Reading ay)
-            {
-                return ElementExtensions.IsSpecialKind(ay.Kind);
             }
             internal Autodesk.Revit.DB.BuiltInCategory CategoryOfKey2(App.Settings.SettingsBase ay)
             {
@@ -147,11 +141,6 @@ namespace App.RebarGeometry
             {
                 return ay.Detail.CategoryId;
             }
-            internal bool IsNotLinkLoaded(Autodesk.Revit.DB.RevitLinkInstance ay)
-            {
-                // Returns true when IsNestedLinkInstance is false for the link.
-                return !ElementExtensions.IsNestedLinkInstance(ay);
-            }
             internal bool IsSpecialDetailKey(App.Settings.SettingsBase ay)
             {
                 // Both conditions must hold: the detail must be flagged and the settings must be
@@ -186,6 +175,25 @@ namespace App.RebarGeometry
             internal bool IsKeyFlaggedE(App.Settings.SettingsBase ay)
             {
                 return ay.Detail.IsFlagged;
+            }
+        }
+
+        private sealed partial class DelegateCache
+        {
+            internal global::Geometry.Polyline CurveInfoOf(Autodesk.Revit.DB.Curve ay)
+            {
+                return ElementExtensions.ToProfile(ay);
+            }
+            internal int ElementTypeCode(Autodesk.Revit.DB.Element ay)
+            {
+                // The grouping key is the summed connector air flow truncated to int. Elements
+                // with equal sums fall into the same group.
+                return ElementExtensions.SumConnectorAirFlow(ay);
+            }
+            internal bool IsNotLinkLoaded(Autodesk.Revit.DB.RevitLinkInstance ay)
+            {
+                // Returns true when IsNestedLinkInstance is false for the link.
+                return !ElementExtensions.IsNestedLinkInstance(ay);
             }
         }
     }

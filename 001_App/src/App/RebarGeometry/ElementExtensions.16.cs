@@ -700,6 +700,10 @@ namespace App.RebarGeometry
                 return System.Linq.Enumerable.First(ay);
             }
 
+            internal bool MatchesSpec(Diagram.Model.Reading ay)
+            {
+                return ElementExtensions.IsSpecialKind(ay.Kind);
+            }
         }
     }
 }

@@ -25,9 +25,42 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
+
+
+        private sealed partial class DelegateCache
+        {
+        }
+
         private sealed class ContextHolder2
         {
             public BundleContext Settings;
+        }
+        private sealed class ElementIdFilter
+        {
+            public List<ElementId> AllowedIds;
+            public Document Document;
+            public List<ElementId> FirstIds;
+            public List<ElementId> SecondIds;
+            public ElementCategoryInfo Options;
+
+            internal bool IsAllowedId(ElementId ay)
+            {
+                return AllowedIds.Contains(ay);
+            }
+
+            internal Element GetElementById(ElementId ay)
+            {
+                return Document.GetElement(ay);
+            }
+
+            /// <summary>
+            /// Delegates the full eligibility test to IsEligibleForSizing; IsAllowedId checks only
+            /// the allowed list.
+            /// </summary>
+            internal bool PassesIdFilter(ElementId ay)
+            {
+                return IsEligibleForSizing(ay, Document, FirstIds, SecondIds, AllowedIds, Options);
+            }
         }
 
         private sealed class DocumentElementMatcher
@@ -58,33 +91,6 @@ namespace App.RebarGeometry
                 return Document.GetElement(ay);
             }
         }
-        private sealed class ElementIdFilter
-        {
-            public List<ElementId> AllowedIds;
-            public Document Document;
-            public List<ElementId> FirstIds;
-            public List<ElementId> SecondIds;
-            public ElementCategoryInfo Options;
-
-            internal bool IsAllowedId(ElementId ay)
-            {
-                return AllowedIds.Contains(ay);
-            }
-
-            internal Element GetElementById(ElementId ay)
-            {
-                return Document.GetElement(ay);
-            }
-
-            /// <summary>
-            /// Delegates the full eligibility test to IsEligibleForSizing; IsAllowedId checks only
-            /// the allowed list.
-            /// </summary>
-            internal bool PassesIdFilter(ElementId ay)
-            {
-                return IsEligibleForSizing(ay, Document, FirstIds, SecondIds, AllowedIds, Options);
-            }
-        }
 
         private sealed partial class DelegateCache
         {
@@ -113,14 +119,6 @@ namespace App.RebarGeometry
             {
                 return GeometryExtensions.GetExtentLength(GeometryExtensions3.BoundsOfShapeGroupWrapper(ay));
             }
-            internal ElementKey2 ToElementHandle(Network2 ay)
-            {
-                return ToIdPair(ay);
-            }
-            internal ElementKey2 ToElementHandleFromLink(LinkElementId ay)
-            {
-                return ToHostRef(ay);
-            }
             internal bool IsValidPoint(Reading ay)
             {
                 return GeometryExtensions.IsMatchingKind(ay.Kind);
@@ -132,55 +130,6 @@ namespace App.RebarGeometry
             internal double MeasureMatrixScale(Block2 ay)
             {
                 return GeometryExtensions.MaxExtent(ay);
-            }
-        }
-        private sealed class ResultAccumulator
-        {
-            public ConnectorTree Accumulator;
-
-            internal void AccumulateItem(ConnectorNode ay)
-            {
-                VisitNode(Accumulator, ay);
-            }
-        }
-        private sealed class IndexedElementResolver
-        {
-            public List<ElementId> Ids;
-            public Document Document;
-            public IExportSettings Context;
-            public Func<ElementId, Element> ElementResolver;
-            public Func<MEPCurve, double> LengthSelector;
-
-            /// <summary>
-            /// Returns -1 for an id not in the list, which callers must handle before using it as
-            /// an index.
-            /// </summary>
-            internal int IndexOfId(ElementId ay)
-            {
-                return Ids.IndexOf(ay);
-            }
-
-            internal Element ResolveElement(ElementId ay)
-            {
-                return Document.GetElement(ay);
-            }
-
-            /// <summary>
-            /// The true flag passed to GetElementLength is fixed for every curve measured here, as
-            /// in BalanceContext.
-            /// </summary>
-            internal double MeasureCurveLength(MEPCurve ay)
-            {
-                return GetElementLength(ay, Context, true);
-            }
-        }
-        private sealed class BalanceContext
-        {
-            public IExportSettings Context;
-
-            internal double MeasureMepLength(MEPCurve ay)
-            {
-                return GetElementLength(ay, Context, true);
             }
         }
         private sealed class CategoryVisibilityFilter
@@ -321,5 +270,28 @@ namespace App.RebarGeometry
                     PathExtensions.TransformSegment(GeometryExtensions3.BoundsOfShapeGroupWrapper(Region), Owner.Set), 1e-06);
             }
         }
+
+        private sealed partial class DelegateCache
+        {
+            internal ElementKey2 ToElementHandle(Network2 ay)
+            {
+                return ToIdPair(ay);
+            }
+            internal ElementKey2 ToElementHandleFromLink(LinkElementId ay)
+            {
+                return ToHostRef(ay);
+            }
+        }
+
+        private sealed class ResultAccumulator
+        {
+            public ConnectorTree Accumulator;
+
+            internal void AccumulateItem(ConnectorNode ay)
+            {
+                VisitNode(Accumulator, ay);
+            }
+        }
+
     }
 }

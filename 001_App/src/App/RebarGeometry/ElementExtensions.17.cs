@@ -674,5 +674,46 @@ namespace App.RebarGeometry
                 return ay.Document.PathName == PathNamePair.Key;
             }
         }
+
+        private sealed class IndexedElementResolver
+        {
+            public List<ElementId> Ids;
+            public Document Document;
+            public IExportSettings Context;
+            public Func<ElementId, Element> ElementResolver;
+            public Func<MEPCurve, double> LengthSelector;
+
+            /// <summary>
+            /// Returns -1 for an id not in the list, which callers must handle before using it as
+            /// an index.
+            /// </summary>
+            internal int IndexOfId(ElementId ay)
+            {
+                return Ids.IndexOf(ay);
+            }
+
+            internal Element ResolveElement(ElementId ay)
+            {
+                return Document.GetElement(ay);
+            }
+
+            /// <summary>
+            /// The true flag passed to GetElementLength is fixed for every curve measured here, as
+            /// in BalanceContext.
+            /// </summary>
+            internal double MeasureCurveLength(MEPCurve ay)
+            {
+                return GetElementLength(ay, Context, true);
+            }
+        }
+        private sealed class BalanceContext
+        {
+            public IExportSettings Context;
+
+            internal double MeasureMepLength(MEPCurve ay)
+            {
+                return GetElementLength(ay, Context, true);
+            }
+        }
     }
 }

@@ -22,6 +22,8 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
+
+
         /// <summary>
         /// 將元素列表依照類型分群後交給鋼筋組分群處理
         /// 只有單一元素的類型群組會直接列為未分群元素
@@ -283,75 +285,6 @@ namespace App.RebarGeometry
             return GeometryExtensions3.Distance(firstProjected, secondProjected) <= tolerance;
         }
         /// <summary>
-        /// 將 MEP Curve 列表按照容許長度限制進行分段
-        /// 會分別從延伸方向順序和反序各嘗試一次分段，選擇分段長度較均勻（方差較小）的方案
-        /// </summary>
-        /// <param name="curves">要分段的管線或風管列表</param>
-        /// <param name="maxLength">容許長度</param>
-        /// <param name="settings">打標系統設定</param>
-        /// <returns>分段後的管線或風管列表，每個子列表代表一段連續的管線或風管</returns>
-        public static List<List<MEPCurve>> SplitCurvesByLength(
-            this List<MEPCurve> curves,
-            double maxLength,
-            IExportSettings settings
-        )
-        {
-            // 嘗試從正序開始分段
-            var forward = ChunkBySum(curves, maxLength, settings);
-
-            // 嘗試從反序開始分段
-            var reversedCurves = curves.AsEnumerable()
-                .Reverse()
-                .ToList();
-
-            // The run is split from both ends because greedy chunking leaves its short remainder
-            // at the end it finishes on.
-            var backward = ChunkBySum(reversedCurves, maxLength, settings);
-
-            // 計算每個分段方案的各段延伸長度
-            var forwardLengths = forward.Select(x => x.Sum(c => GetElementLength(c, settings, true))).ToList();
-            var backwardLengths = backward.Select(x => x.Sum(c => GetElementLength(c, settings, true))).ToList();
-
-            // Lower variance means more even segment lengths. On a tie the forward split wins.
-            var forwardVariance = forwardLengths.PopulationVariance();
-            var backwardVariance = backwardLengths.PopulationVariance();
-
-            // 選擇分段長度方差較小的方案，如果相等則選擇正序
-            return (forwardVariance <= backwardVariance) ? forward : backward;
-        }
-        public static List<List<MEPCurve>> ChunkBySum(
-        this List<MEPCurve> curves,
-        double maxLength,
-        IExportSettings settings
-        )
-        {
-            // Both the running list and the total are reset only after a chunk is closed.
-            var current = new List<MEPCurve>();
-            var chunks = new List<List<MEPCurve>>();
-            foreach (var curve in curves)
-            {
-                current.Add(curve);
-                var length = GetElementLength(curve, settings, true);
-                // The total is recomputed over the whole chunk on every step, which is quadratic
-                // in the chunk size.
-                var total = current.Sum(c => GetElementLength(c, settings, true));
-                // A chunk closes only after it goes over maxLength, so each closed chunk includes
-                // the curve that pushed it past the limit. For example, lengths 4, 4, 4 with a
-                // limit of 6 give [4, 4] and [4]. A single curve longer than the limit forms a
-                // chunk of its own.
-                if (total > maxLength)
-                {
-                    chunks.Add(current);
-                    current = new List<MEPCurve>();
-                }
-            }
-            // The leftover tail can be shorter than the limit.
-            if (current.Count > 0)
-                chunks.Add(current);
-            // 返回分段後的結果，每個子列表代表一段
-            return chunks.Select(x => x.OrderByDescending(c => GetElementLength(c, settings, true)).ToList()).ToList();
-        }
-        /// <summary>
         /// 將元素陣列依照分群條件分群
         /// 
         /// 分群流程：
@@ -424,6 +357,7 @@ namespace App.RebarGeometry
 
             return result;
         }
+
         /// <summary>
         /// 對元素列表精確分群為兩部分
         /// 輸出兩個陣列，分別代表"成功分群"和"無法分群"的元素陣列

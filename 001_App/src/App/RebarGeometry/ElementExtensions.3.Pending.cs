@@ -24,6 +24,8 @@ namespace App.RebarGeometry;
 
 public static partial class ElementExtensions
 {
+}
+
 	public static SharedKindH GetConnectionKind( 
 		this Element ay,
 		BundleContext az)
@@ -183,7 +185,7 @@ public static partial class ElementExtensions
 		};
 
 		return bk;
-	}
+
 	public static int SumConnectorAirFlow( 
 		this Element ay)
 	{
@@ -292,6 +294,7 @@ public static partial class ElementExtensions
 		// Null means there is nothing to collect, which is different from an empty collector.
 		return null;
 	}
+
 	public static List<ElementRecord> CollectTagRecords( 
 		this IExportSettings ay,
 		Dictionary<ElementKey2, ISharedSettings> az)
@@ -337,20 +340,7 @@ public static partial class ElementExtensions
 		
 		return be;
 	}
-	public static bool IsNonMaskingRegion( 
-		this Element ay)
-	{
-		if (ay is FilledRegion)
-		{
-			if (ay.Document.GetElement(
-				ay.GetTypeId()) is FilledRegionType ba)
-			{
-				return ba.IsMasking == false;
-			}
-		}
 
-		return false;
-	}
 	public static Vector3 GetHandOrientation( 
 		this Element ay,
 		IExportSettings az)
@@ -370,4 +360,4 @@ public static partial class ElementExtensions
 
 		return ba;
 	}
-}
+	}

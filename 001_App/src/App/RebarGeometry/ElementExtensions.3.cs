@@ -393,4 +393,19 @@ public static partial class ElementExtensions
 		// at the end.
 		return ay.Distinct().ToList();
 	}
+
+	public static bool IsNonMaskingRegion( 
+		this Element ay)
+	{
+		if (ay is FilledRegion)
+		{
+			if (ay.Document.GetElement(
+				ay.GetTypeId()) is FilledRegionType ba)
+			{
+				return ba.IsMasking == false;
+			}
+		}
+
+		return false;
+	}
 }

@@ -34,6 +34,7 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
+
         public static PairHolder<List<Element>, List<List<Element>>> GroupElementsByProximity(this List<Element> elements, IExportSettings settings, SettingsBase source, ExportOptions options)
         {
             // When no render segment is a room parameter, nothing is grouped and every element is

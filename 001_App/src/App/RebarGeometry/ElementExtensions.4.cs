@@ -46,5 +46,6 @@ namespace App.RebarGeometry
             }
             return ids;
         }
+
     }
 }

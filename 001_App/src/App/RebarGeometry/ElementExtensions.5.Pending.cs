@@ -15,6 +15,117 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
+
+        public static ElementGroups PartitionByCategory(this List<Autodesk.Revit.DB.Element> elements, BundleContext bundle, App.Settings.ExportOptions options, Dictionary<Autodesk.Revit.DB.Element, App.Settings.SettingsBase> elementMap)
+        {
+            var categoryScope = new
+            {
+                Categories = options.Sections.Where(section => section.Rendering.Segments.Any(reading => reading.Name == "Height")).Select(section => section.Source.Category).ToArray(),
+            };
+
+            var bundleCandidates = new List<Autodesk.Revit.DB.Element>();
+            var filteredElements = new List<Autodesk.Revit.DB.Element>();
+            var looseElements = new List<Autodesk.Revit.DB.Element>();
+
+            // Elements with a null Category always go to the loose list. The category id is cast
+            // to BuiltInCategory, so this test only matches built-in categories.
+            foreach (var grouping in elements.GroupBy(element => element.Category != null && categoryScope.Categories.Contains((BuiltInCategory)element.Category.Id.Value)))
+            {
+                var inCategories = grouping.Key;
+                var groupElements = grouping.ToList();
+
+                if (inCategories)
+                {
+                    foreach (var element in groupElements)
+                    {
+                        // An in-category element without settings appears in no output list.
+                        if (elementMap.TryGetValue(element, out var settings))
+                        {
+                            // The order of these tests matters. An element whose settings are both
+                            // instance-based and "Belowground" is treated as a bundle candidate
+                            // first.
+                            if (settings.IsExcludedType())
+                                bundleCandidates.Add(element);
+                            else if (settings.HasFilters())
+                                filteredElements.Add(element);
+                            else
+                                looseElements.Add(element);
+                        }
+                    }
+                }
+                else
+                {
+                    looseElements.AddRange(groupElements);
+                }
+            }
+
+            // If bundling returns null, the bundle candidates are dropped from the output
+            // entirely.
+            var bundled = GroupElementsForBundling(bundleCandidates, bundle, options, elementMap);
+
+            var elementGroupList = new List<List<Autodesk.Revit.DB.Element>>();
+            if (bundled != null)
+            {
+                var bundledLists = bundled.First;
+                foreach (var bundledList in bundledLists)
+                {
+                    // A bundle of one is not kept as a group. It falls back to filter clustering
+                    // or to the loose list, following the same rule used for unbundled leftovers.
+                    if (bundledList.Count == 0)
+                        continue;
+                    else if (bundledList.Count > 1)
+                        elementGroupList.Add(bundledList);
+                    else
+                    {
+                        var single = bundledList[0];
+
+                        if (elementMap.TryGetValue(single, out var singleSettings))
+                        {
+                            if (singleSettings.HasFilters())
+                            {
+                                filteredElements.Add(single);
+                                continue;
+                            }
+                        }
+
+                        looseElements.Add(single);
+                    }
+                }
+
+                // Candidates that bundling did not place are sorted the same way as singles.
+                var remaining = bundled.Second;
+                foreach (var element in remaining)
+                {
+                    if (elementMap.TryGetValue(element, out var remainingSettings))
+                    {
+                        if (remainingSettings.HasFilters())
+                        {
+                            filteredElements.Add(element);
+                            continue;
+                        }
+                    }
+
+                    looseElements.Add(element);
+                }
+            }
+
+            var batches = new List<List<Autodesk.Revit.DB.Element>>();
+            var clusters = ClusterElementsByGroup(filteredElements, bundle, options, elementMap, false);
+            // Clusters follow the same rule: two or more elements form a batch, one element goes
+            // to the loose list, and empty clusters are skipped.
+            foreach (var cluster in clusters)
+            {
+                if (cluster.Count == 0)
+                    continue;
+                else if (cluster.Count > 1)
+                    batches.Add(cluster);
+                else
+                    looseElements.Add(cluster[0]);
+            }
+            
+            return new ElementGroups { ElementGroupList = elementGroupList, ElementGroupBatches = batches, LooseElements = looseElements };
+        }
+
         /// <summary>
         /// Splits elements into three tag groups: Primaries (loose elements grouped by settings),
         /// Secondaries (partitioned groups with no exact match in tagLists) and Tertiaries
@@ -133,63 +244,6 @@ namespace App.RebarGeometry
             return elements;
         }
         /// <summary>
-        /// Elements missing from elementMap are dropped silently. Group order follows the first
-        /// appearance of each settings object, because that is how LINQ GroupBy orders its groups.
-        /// </summary>
-        public static List<ElementGroup> GroupByKey(this List<Autodesk.Revit.DB.Element> elements, Dictionary<Autodesk.Revit.DB.Element, App.Settings.SettingsBase> elementMap)
-        {
-            var mapped = elements.Where(element => elementMap.ContainsKey(element)).ToArray();
-            var pairs = new List<(App.Settings.SettingsBase settings, Autodesk.Revit.DB.Element element)>();
-            foreach (var element in mapped)
-            {
-                var settings = elementMap[element];
-                pairs.Add((settings, element));
-            }
-            var groups = pairs.GroupBy(pair => pair.settings, pair => pair.element).Select(grouping =>
-            {
-                var key = grouping.Key;
-                var groupElements = grouping.ToList();
-                return new ElementGroup
-                {
-                    Elements = groupElements,
-                    Settings = key
-                };
-            }).ToList();
-            return groups;
-        }
-        /// <summary>
-        /// Each inner list is split further by settings, so one inner list can yield several
-        /// groups. Unlike GroupByKey, every element must be present in elementMap, or the indexer
-        /// throws KeyNotFoundException.
-        /// </summary>
-        public static List<ElementGroup> GroupNestedByKey(this List<List<Autodesk.Revit.DB.Element>> elementLists, Dictionary<Autodesk.Revit.DB.Element, App.Settings.SettingsBase> elementMap, bool convert)
-        {
-            var groups = new List<ElementGroup>();
-            foreach (var elements in elementLists)
-            {
-                var pairs = new List<(App.Settings.SettingsBase settings, Autodesk.Revit.DB.Element element)>();
-                foreach (var element in elements)
-                {
-                    var settings = elementMap[element];
-                    pairs.Add((settings, element));
-                }
-                var groupings = pairs.GroupBy(pair => pair.settings, pair => pair.element).ToArray();
-
-                foreach (var grouping in groupings)
-                {
-                    var key = grouping.Key;
-                    if (convert)
-                        key = key.ConvertDynamic();
-                    groups.Add(new ElementGroup
-                    {
-                        Elements = grouping.ToList(),
-                        Settings = key
-                    });
-                }
-            }
-            return groups;
-        }
-        /// <summary>
         /// "Belowground" marks settings whose elements go through filter clustering in
         /// PartitionByCategory. The SettingsBase overload below applies the same test.
         /// </summary>
@@ -210,115 +264,6 @@ namespace App.RebarGeometry
                 return elements.PartitionByCategory(bundle, options, elementMap);
             else
                 return new ElementGroups { LooseElements = elements };
-        }
-        public static ElementGroups PartitionByCategory(this List<Autodesk.Revit.DB.Element> elements, BundleContext bundle, App.Settings.ExportOptions options, Dictionary<Autodesk.Revit.DB.Element, App.Settings.SettingsBase> elementMap)
-        {
-            var categoryScope = new
-            {
-                Categories = options.Sections.Where(section => section.Rendering.Segments.Any(reading => reading.Name == "Height")).Select(section => section.Source.Category).ToArray(),
-            };
-
-            var bundleCandidates = new List<Autodesk.Revit.DB.Element>();
-            var filteredElements = new List<Autodesk.Revit.DB.Element>();
-            var looseElements = new List<Autodesk.Revit.DB.Element>();
-
-            // Elements with a null Category always go to the loose list. The category id is cast
-            // to BuiltInCategory, so this test only matches built-in categories.
-            foreach (var grouping in elements.GroupBy(element => element.Category != null && categoryScope.Categories.Contains((BuiltInCategory)element.Category.Id.Value)))
-            {
-                var inCategories = grouping.Key;
-                var groupElements = grouping.ToList();
-
-                if (inCategories)
-                {
-                    foreach (var element in groupElements)
-                    {
-                        // An in-category element without settings appears in no output list.
-                        if (elementMap.TryGetValue(element, out var settings))
-                        {
-                            // The order of these tests matters. An element whose settings are both
-                            // instance-based and "Belowground" is treated as a bundle candidate
-                            // first.
-                            if (settings.IsExcludedType())
-                                bundleCandidates.Add(element);
-                            else if (settings.HasFilters())
-                                filteredElements.Add(element);
-                            else
-                                looseElements.Add(element);
-                        }
-                    }
-                }
-                else
-                {
-                    looseElements.AddRange(groupElements);
-                }
-            }
-
-            // If bundling returns null, the bundle candidates are dropped from the output
-            // entirely.
-            var bundled = GroupElementsForBundling(bundleCandidates, bundle, options, elementMap);
-
-            var elementGroupList = new List<List<Autodesk.Revit.DB.Element>>();
-            if (bundled != null)
-            {
-                var bundledLists = bundled.First;
-                foreach (var bundledList in bundledLists)
-                {
-                    // A bundle of one is not kept as a group. It falls back to filter clustering
-                    // or to the loose list, following the same rule used for unbundled leftovers.
-                    if (bundledList.Count == 0)
-                        continue;
-                    else if (bundledList.Count > 1)
-                        elementGroupList.Add(bundledList);
-                    else
-                    {
-                        var single = bundledList[0];
-
-                        if (elementMap.TryGetValue(single, out var singleSettings))
-                        {
-                            if (singleSettings.HasFilters())
-                            {
-                                filteredElements.Add(single);
-                                continue;
-                            }
-                        }
-
-                        looseElements.Add(single);
-                    }
-                }
-
-                // Candidates that bundling did not place are sorted the same way as singles.
-                var remaining = bundled.Second;
-                foreach (var element in remaining)
-                {
-                    if (elementMap.TryGetValue(element, out var remainingSettings))
-                    {
-                        if (remainingSettings.HasFilters())
-                        {
-                            filteredElements.Add(element);
-                            continue;
-                        }
-                    }
-
-                    looseElements.Add(element);
-                }
-            }
-
-            var batches = new List<List<Autodesk.Revit.DB.Element>>();
-            var clusters = ClusterElementsByGroup(filteredElements, bundle, options, elementMap, false);
-            // Clusters follow the same rule: two or more elements form a batch, one element goes
-            // to the loose list, and empty clusters are skipped.
-            foreach (var cluster in clusters)
-            {
-                if (cluster.Count == 0)
-                    continue;
-                else if (cluster.Count > 1)
-                    batches.Add(cluster);
-                else
-                    looseElements.Add(cluster[0]);
-            }
-            
-            return new ElementGroups { ElementGroupList = elementGroupList, ElementGroupBatches = batches, LooseElements = looseElements };
         }
         public static List<ElementGroup> CollectGroups(this IExportSettings exportSettings, TagLists tagLists, List<ElementKey2> keys, List<Autodesk.Revit.DB.BuiltInCategory> additionalCategories, App.Settings.ExportOptions options)
         {

@@ -27,6 +27,7 @@ namespace App.RebarGeometry
     /// </summary>
     public static partial class ElementExtensions
     {
+
         /// <summary>
         /// Cuts the polyline's segments against a solid and keeps the parts that lie inside it.
         /// Segments shorter than the buffer are skipped.
@@ -385,6 +386,7 @@ namespace App.RebarGeometry
             ElementHandle handle = Cloner.CloneAs<ElementHandle>(self, null);
             return handle == null ? -1 : handle.IdValue;
         }
+
         /// <summary>
         /// Builds the profile outline of a column or structural framing symbol from the
         /// faces that point against its placement direction. Results are cached per symbol.

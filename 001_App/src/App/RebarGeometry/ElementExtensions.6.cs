@@ -153,5 +153,6 @@ namespace App.RebarGeometry
         }
 
 
+
     }
 }

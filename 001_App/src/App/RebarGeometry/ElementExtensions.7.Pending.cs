@@ -22,6 +22,8 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
+
+
         public static List<(LineOptions, List<Element>)> ExcludeRedundantRunElements(
             this List<(LineOptions, List<Element>)> groups, IExportSettings settings, List<ElementGroup> elementGroups
         )
@@ -153,97 +155,6 @@ namespace App.RebarGeometry
 
             return dictionary;
         }
-        public static List<ElementId> CollectShortRunIds(List<MEPCurve> ducts, List<ElementId> pathIds,
-            List<ElementId> specifiedIds, IExportSettings singleLinkDescription, double maxLength)
-        {
-            Document doc = ducts.FirstOrDefault()?.Document;
-            if (doc == null) return new List<ElementId>();
-
-            List<int> splitIndices = specifiedIds
-                .Select(id => pathIds.IndexOf(id))
-                .OrderBy(index => index)
-                .ToList();
-            // Each segment runs between consecutive specified ids; ids missing from pathIds give
-            // index -1 and are sorted to the front as split points.
-            List<List<ElementId>> segments = PathExtensions.SplitAtIndices(pathIds, splitIndices);
-
-            var resultIds = new List<ElementId>();
-            foreach (List<ElementId> segment in segments)
-            {
-                List<MEPCurve> segmentDucts = segment
-                    .Select(id => doc.GetElement(id))
-                    .Where(e => e is MEPCurve)
-                    .Cast<MEPCurve>()
-                    .ToList();
-                if (segmentDucts.Count == 0)
-                {
-                    continue;
-                }
-
-                // A segment whose summed length stays within the category limit is dropped
-                // entirely, so none of its ids survive the later filter.
-                double length = segmentDucts.Sum(s => GetElementLength(s, singleLinkDescription, false));
-                if (length <= maxLength)
-                {
-                    resultIds.AddRange(segment);
-                    continue;
-                }
-
-                // Longer segments are chunked by cumulative length, and each chunk keeps exactly
-                // one curve, the rest being filtered out.
-                List<List<MEPCurve>> chunks = ChunkBySum(segmentDucts, maxLength, singleLinkDescription);
-                foreach (List<MEPCurve> chunk in chunks)
-                {
-                    // One quarter of the category limit is the length a single curve needs to be
-                    // picked outright; with a limit of 20 that is 5.
-                    double minimumLength = maxLength / 4.0;
-                    Element selected = SelectBalancedCurve(chunk, minimumLength, singleLinkDescription);
-                    resultIds.AddRange(chunk.Select(s => s.Id).Where(s => s != selected.Id));
-                }
-            }
-
-            return resultIds;
-        }
-        public static Element SelectBalancedCurve(this List<MEPCurve> ducts, double maxSize,
-            IExportSettings singleLinkDescription)
-        {
-            MEPCurve fit2 = null;
-            List<MEPCurve> ordered = ducts
-                .OrderByDescending(s => GetElementLength(s, singleLinkDescription, false))
-                .ToList();
-            // The longest curve is measured again with the flag set to true, so the threshold
-            // check may use a different length than the ordering did.
-            double longest = GetElementLength(ordered.First(), singleLinkDescription, true);
-
-            if (longest >= maxSize)
-            {
-                fit2 = ordered.First();
-            }
-            else
-            {
-                // When no curve reaches the threshold, the choice is the shorter half reversed and
-                // paired with the longer half; the first pair's first element wins, which is the
-                // middle entry of the descending order. With 5 curves ordered A..E, firstHalf is
-                // B,A and secondHalf is C,D,E, so B is chosen. A single-curve list has an empty
-                // first half, so its only curve is returned.
-                List<MEPCurve> firstHalf = ordered.Take(ordered.Count / 2).Reverse().ToList();
-                List<MEPCurve> secondHalf = ordered.Skip(ordered.Count / 2).ToList();
-                int pairCount = Math.Min(firstHalf.Count, secondHalf.Count);
-                List<MEPCurve[]> pairs = new List<MEPCurve[]>();
-                for (int i = 0; i < pairCount; i++)
-                {
-                    pairs.Add(new[] { firstHalf[i], secondHalf[i] });
-                }
-
-                List<MEPCurve> interleaved = pairs
-                    .SelectMany(pair => pair)
-                    .Concat(secondHalf.Skip(firstHalf.Count))
-                    .ToList();
-                fit2 = interleaved.First();
-            }
-
-            return fit2;
-        }
         public static List<string> GetRootLinkTypeNames(this Document document)
         {
             Dictionary<string, List<ElementId>> dictionary = new Dictionary<string, List<ElementId>>();
@@ -291,58 +202,6 @@ namespace App.RebarGeometry
 
             return filenames;
         }
-        public static PairHolder<List<ElementKey2>, List<ElementKey2>> CompareElementsAfterDelete(this Document document, IExportSettings singleLinkDescription)
-        {
-            DeleteContext deleteContext = new DeleteContext();
-            deleteContext.Context = singleLinkDescription;
-            // Everything done inside this transaction is rolled back on both exits, so the model
-            // is left unchanged.
-            using (Transaction transaction = new Transaction(document, StringTable.Vv()))
-            {
-                transaction.Start();
-
-                View view = GetActiveViewOrPlan(document);
-                // Turning the crop box off lets both collections see every element of the view,
-                // not only those inside the crop.
-                view.CropBoxActive = false;
-                document.Regenerate();
-                ElementKey2[] first2 = (from i in new FilteredElementCollector(document, view.Id)
-                        .WhereElementIsNotElementType()
-                    select deleteContext.MapElementFirst(i)).ToArray();
-                var fd = new FilteredElementCollector(document, GetActiveViewOrPlan(document).Id)
-                    .WhereElementIsNotElementType()
-                    .OfCategory((BuiltInCategory)(-2000191))
-                    .ToElementIds();
-
-                // Without elements of this category to delete there is nothing to compare, so two
-                // empty lists come back.
-                if (fd.Count == 0)
-                {
-                    transaction.RollBack();
-                    return new PairHolder<List<ElementKey2>, List<ElementKey2>>
-                    {
-                        First = new List<ElementKey2>(),
-                        Second = new List<ElementKey2>()
-                    };
-                }
-
-                document.Delete(fd);
-                document.Regenerate();
-                ElementKey2[] items2 = (from i in new FilteredElementCollector(document, view.Id)
-                        .WhereElementIsNotElementType()
-                    select deleteContext.MapElementSecond(i)).ToArray();
-
-                // Second holds keys that appear only after the deletion, and First holds keys that
-                // disappear; both rely on ElementKey2 equality.
-                List<ElementKey2> hes = items2.Except(first2).ToList();
-                List<ElementKey2> list = first2.Except(items2).ToList();
-                transaction.RollBack();
-                return new PairHolder<List<ElementKey2>, List<ElementKey2>>
-                {
-                    First = list, Second = hes
-                };
-            }
-        }
         public static bool IsNestedLinkInstance(this RevitLinkInstance linkInstance)
         {
             var revitLinkType =
@@ -350,76 +209,6 @@ namespace App.RebarGeometry
 
             return revitLinkType.IsNestedLink;
         }
-        public static List<Document> GetAllLinkedDocuments(
-            this Document document
-        )
-        {
-            List<Document> list = (from rli in new FilteredElementCollector(document).OfClass(typeof(RevitLinkInstance))
-                    .Cast<RevitLinkInstance>()
-                where rli.GetLinkDocument() != null
-                select rli.GetLinkDocument()).ToList();
-            // The host document always comes first, followed by every loaded link in collector
-            // order; unloaded links are left out.
-            list.Insert(0, document);
-            return list;
-        }
-        public static Dictionary<BuiltInCategory, BuiltInCategory> BuildCategorySingularMap(
-            this Document document
-        )
-        {
-            // A preset map with more than 30 pairs is used as is and the document categories are
-            // not scanned.
-            if (CategoryPresets.CategoryPairMap.Count > 30)
-            {
-                return CategoryPresets.CategoryPairMap;
-            }
-
-            Dictionary<BuiltInCategory, BuiltInCategory> dictionary = new Dictionary<BuiltInCategory, BuiltInCategory>();
-            foreach (Category item in document.Settings.Categories)
-            {
-                if (!item.AllowsBoundParameters || !item.IsVisibleInUI)
-                {
-                    continue;
-                }
-
-                var categoryId = item.Id;
-                BuiltInCategory builtInCategory = (BuiltInCategory)RevitElementExtensions.GetIntegerId(categoryId);
-
-                if (builtInCategory.ToString().EndsWith(StringTable.Text260()))
-                {
-                    continue;
-                }
-
-                string text = builtInCategory.ToString().Replace(StringTable.Vu(), StringTable.Text010());
-                if (text.EndsWith(StringTable.VV()))
-                {
-                    // The suffix lengths cut here must match the lengths of the strings tested
-                    // just above.
-                    text = text.Substring(0, text.Length - 6);
-                }
-                else if (text.EndsWith(StringTable.Sv()))
-                {
-                    text = text.Substring(0, text.Length - 5);
-                }
-
-                List<string> list = WpfHelpers.ToTitleWords(text).Split().ToList();
-                // Only the last word is singularized; the earlier words stay as they are.
-                string value = PluralizationService.CreateService(new CultureInfo(StringTable.Text000())).Singularize(list.Last());
-                list[list.Count - 1] = value;
-                string value2 = StringTable.Vu() + string.Join(StringTable.Text010(), list) + StringTable.Text260();
-                // Names whose singular form is not a defined BuiltInCategory are left out of the
-                // map.
-                if (!Enum.TryParse(value2, out BuiltInCategory result))
-                {
-                    continue;
-                }
-
-                dictionary[builtInCategory] = result;
-            }
-
-            return dictionary;
-        }
-
         public static List<Document>
             GetLinkedDocumentsInView(this Document source, IExportSettings singleLinkDescription)
         {

@@ -19,6 +19,7 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
+
         public static ElementCategoryInfo ToExtractionResult(this App.Settings.ExportOptions options, Document document, View view)
         {
             switch (options)
@@ -125,6 +126,7 @@ namespace App.RebarGeometry
                 }
             }
         }
+
         public static List<List<ElementId>> GetMepSystemGroups(this Document document, View view, List<MEPCurve> curves)
         {
             // Only system types that actually occur on the given curves are collected, and curves

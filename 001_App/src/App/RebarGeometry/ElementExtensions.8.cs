@@ -17,5 +17,6 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
+
     }
 }

@@ -10,6 +10,7 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
+
         public static List<Element> CollectCategoryElements(this Document document, List<BuiltInCategory> categories, ElementTagExport.IExportSettings settings, Dictionary<string, List<ElementId>> allowedIdsByPath, App.Settings.ExportOptions options, List<Element> existing, List<Element> extra)
         {
             var result = new List<Element>(); if (categories.Count == 0) return result;

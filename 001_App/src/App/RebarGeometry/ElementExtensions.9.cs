@@ -17,5 +17,6 @@ namespace App.RebarGeometry
         /// null.
         /// </summary>
         public static global::Configuration2.OptionsBase GetSourceKey(this App.Settings.SettingsBase source) { if (source is App.Settings.ElementOptions elementOptions) return elementOptions.Payload; if (source is App.Settings.ScaledSettings scaledSettings) return scaledSettings.Payload; if (source is App.Settings.TypedSettings typedSettings) return typedSettings.Payload; if (source is App.Settings.NamedOptions namedOptions) return namedOptions.Payload; if (source is App.Settings.GeometrySettings geometrySettings) return geometrySettings.Payload; if (source is App.Settings.DefaultSettings defaultSettings) return defaultSettings.Payload; return null; }
+
     }
 }

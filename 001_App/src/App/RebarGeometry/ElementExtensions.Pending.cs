@@ -16,168 +16,7 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
-        public static ModelGroups BuildCache(this ChangeSets changes, Document document, App.Settings.ExportOptions options, double scale, IExportSettings settings)
-        {
-            var mapper = new ElementMapper();
-            mapper.Context = settings;
 
-            var categories = mapper.Context.IncludedCategories;
-            // Host groups contribute their PendingElements, linked groups their Elements, and the
-            // change-set errors their Elements. All three are merged into allElements below.
-            var groups = CollectGroups(mapper.Context, new TagLists(), null, categories, options);
-            var linkedGroups = CollectLinkedElements(mapper.Context, new TagLists(), null, options).Groups;
-
-            var groupElements =
-                groups.SelectMany(group => group.PendingElements).ToList();
-            var linkedElements =
-                linkedGroups.SelectMany(group => group.Elements).ToList();
-            var errorElements =
-                changes.Errors.SelectMany(group => group.Elements).ToList();
-            var allElements = groupElements.Concat(linkedElements).Concat(errorElements).ToList();
-
-            // Ids are grouped by document path, so the host and each linked file get their own id
-            // lists. An element found in several sources is listed once per occurrence.
-            var idsByPath = allElements.GroupBy
-                (element => element.Document.PathName).ToDictionary
-                (group => group.Key, group => group.Select(element => element.Id).ToList());
-            var errorIdsByPath = errorElements.GroupBy
-                (element => element.Document.PathName).ToDictionary
-                (group => group.Key, group => group.Select(element => element.Id).ToList());
-
-            List<Element> schedulable = CollectSchedulableElements(document, errorElements, categories, mapper.Context, idsByPath, options).ToList();
-            var bounded = CollectBoundedElements(document, errorElements, mapper.Context, idsByPath, options);
-            List<Element> categoryElements = CollectCategoryElements
-                                     (document, categories, mapper.Context, idsByPath, options, schedulable, bounded);
-            ElementTagExport.ExportOptions[] filters = options.Filters.ToArray();
-            List<long> enabledIds = filters.Where(filter => filter.IsEnabled)
-                .Select(filter => filter.CategoryId).ToList();
-
-            List<long> hiddenIds = filters.Where(filter => !filter.IsEnabled)
-                .Select(filter => filter.CategoryId).ToList();
-
-            long[] excluded =
-                mapper.Context.ExcludedCategories.Select(category => (long)category)
-                                      .ToArray();
-            // Excluded categories and enabled tag ids are appended to both lists, so they count as
-            // enabled and as hidden at the same time.
-            enabledIds.AddRange(excluded);
-            hiddenIds.AddRange(excluded);
-
-            HashSet<long> lampIds = changes.GetEnabledElementIds();
-
-            enabledIds.AddRange(lampIds);
-            hiddenIds.AddRange(lampIds);
-            // This runs after the excluded and tag ids are added, so a pairing source that comes
-            // from those additions also gets its partner.
-            AddPairedCategoryId(enabledIds);
-            AddPairedCategoryId(hiddenIds);
-
-            // This category id is added to both lists only when it is in the included categories.
-            var extraCategory = (BuiltInCategory)(-2000278);
-            if (
-                categories.Contains(extraCategory))
-            {
-                enabledIds.Add((long)extraCategory);
-                hiddenIds.Add((long)extraCategory);
-            }
-
-            var cache = new ExportCache
-            {
-                Settings = mapper.Context
-                , ErrorIdsByPath = errorIdsByPath
-                , HiddenCategoryIds = hiddenIds
-                , EnabledCategoryIds = enabledIds
-                , Categories = categories
-                , Scale = scale
-            };
-
-            var keys = allElements.Select(mapper.MapElementWithContext).ToList();
-
-            return
-                cache.BuildCache(schedulable, bounded, categoryElements, keys, mapper.Context);
-        }
-        public static HashSet<long> GetEnabledElementIds(this ChangeSets changes)
-        {
-            var lampElements = changes.Inputs
-                .Concat(changes.Notes)
-                .Concat(changes.Tags)
-                .ToArray();
-
-            var lampIds = new HashSet<long>();
-
-            foreach (var lampElement in lampElements)
-            {
-                var lampParams = lampElement.Settings.Detail;
-                if (lampParams.IsEnabled)
-                {
-                    // The value added is MaxAgeTicks from the detail settings, not an element id,
-                    // and only for enabled entries. Duplicates collapse in the set.
-                    lampIds.Add(lampParams.MaxAgeTicks);
-                }
-            }
-
-            return lampIds;
-        }
-        public static ModelGroups BuildCache(this ExportCache cache, List<Element> okElements,
-            List<Element> warningElements, List<Element> errorElements,
-            List<ElementKey2> keys, IExportSettings settings)
-        {
-            var index = new ElementIndex();
-
-            {
-                index.StatusByElement = new Dictionary<ElementId, SharedKindG>();
-
-                // Marking runs in ok, warning, error order. If an element is in more than one
-                // list, the later mark presumably overwrites the earlier one.
-                okElements.ForEach(index.MarkStatusOk);
-                warningElements.ForEach(index.MarkStatusWarning);
-                errorElements.ForEach(index.MarkStatusError);
-
-                List<Element> all = new List<Element>(okElements);
-                {
-                    all.AddRange(warningElements);
-                    all.AddRange(errorElements);
-                }
-
-                ProgressTracker tracker = RevitApplication
-                    .Current.TransactionGuard;
-                // The tracker is stopped only on the normal path. If the export throws, Stop is
-                // not reached.
-                tracker.Start(StringTable.ExportProgressTitle(), 2, StringTable.ExportProgressStatus());
-                tracker.Update(null);
-                ModelGroups result = all.ExportGroupedElements(cache, keys, settings,
-                    index.StatusByElement);
-                tracker.Stop();
-                return result;
-            }
-        }
-        public static ModelGroups ExportGroupedElements(this List<Element> elements, ExportCache cache, List<ElementKey2> keys, IExportSettings settings, Dictionary<ElementId, SharedKindG> statuses)
-        {
-            // Empty input returns an empty ModelGroups without creating an exporter.
-            if (elements.Count == 0) return new ModelGroups();
-
-            var idsByLink = new Dictionary<long, List<ElementId>>();
-            foreach (Element element in elements)
-            {
-                // Host-document elements are keyed under -1. Linked elements are keyed by the id
-                // of the link instance found by their document path.
-                long linkId = -1L;
-                RevitLinkInstance link;
-                if (cache.Settings.LinksByName.TryGetValue(element.Document.PathName, out link))
-                {
-                    linkId = link.Id.GetIntegerId();
-                }
-                if (!idsByLink.ContainsKey(linkId)) idsByLink[linkId] = new List<ElementId>();
-                idsByLink[linkId].Add(element.Id);
-            }
-
-            Document document = cache.Settings.Document;
-            // An element can appear several times across the ok, warning and error lists. Ids are
-            // made distinct per link before the exporter context receives them.
-            var distinctIdsByLink = idsByLink.ToDictionary(pair => pair.Key, pair => pair.Value.Distinct().ToList());
-            var context = new GeometryExportContext(document, distinctIdsByLink, true, cache, keys, statuses);
-            return ExportElement(context, document, true, cache.Settings.Profile);
-        }
         public static ModelGroups ExportElement(this GeometryExportContext context, Document document, bool includeAnnotations, ViewExportContext viewContext)
         {
             // The exporter stops at the first error, and includes annotation objects only when
@@ -270,6 +109,154 @@ namespace App.RebarGeometry
             // an id collapse to one element.
             return result.GroupBy(element => element.Id).Select(group => group.First()).ToList();
         }
+
+        public static ModelGroups BuildCache(this ChangeSets changes, Document document, App.Settings.ExportOptions options, double scale, IExportSettings settings)
+        {
+            var mapper = new ElementMapper();
+            mapper.Context = settings;
+
+            var categories = mapper.Context.IncludedCategories;
+            // Host groups contribute their PendingElements, linked groups their Elements, and the
+            // change-set errors their Elements. All three are merged into allElements below.
+            var groups = CollectGroups(mapper.Context, new TagLists(), null, categories, options);
+            var linkedGroups = CollectLinkedElements(mapper.Context, new TagLists(), null, options).Groups;
+
+            var groupElements =
+                groups.SelectMany(group => group.PendingElements).ToList();
+            var linkedElements =
+                linkedGroups.SelectMany(group => group.Elements).ToList();
+            var errorElements =
+                changes.Errors.SelectMany(group => group.Elements).ToList();
+            var allElements = groupElements.Concat(linkedElements).Concat(errorElements).ToList();
+
+            // Ids are grouped by document path, so the host and each linked file get their own id
+            // lists. An element found in several sources is listed once per occurrence.
+            var idsByPath = allElements.GroupBy
+                (element => element.Document.PathName).ToDictionary
+                (group => group.Key, group => group.Select(element => element.Id).ToList());
+            var errorIdsByPath = errorElements.GroupBy
+                (element => element.Document.PathName).ToDictionary
+                (group => group.Key, group => group.Select(element => element.Id).ToList());
+
+            List<Element> schedulable = CollectSchedulableElements(document, errorElements, categories, mapper.Context, idsByPath, options).ToList();
+            var bounded = CollectBoundedElements(document, errorElements, mapper.Context, idsByPath, options);
+            List<Element> categoryElements = CollectCategoryElements
+                                     (document, categories, mapper.Context, idsByPath, options, schedulable, bounded);
+            ElementTagExport.ExportOptions[] filters = options.Filters.ToArray();
+            List<long> enabledIds = filters.Where(filter => filter.IsEnabled)
+                .Select(filter => filter.CategoryId).ToList();
+
+            List<long> hiddenIds = filters.Where(filter => !filter.IsEnabled)
+                .Select(filter => filter.CategoryId).ToList();
+
+            long[] excluded =
+                mapper.Context.ExcludedCategories.Select(category => (long)category)
+                                      .ToArray();
+            // Excluded categories and enabled tag ids are appended to both lists, so they count as
+            // enabled and as hidden at the same time.
+            enabledIds.AddRange(excluded);
+            hiddenIds.AddRange(excluded);
+
+            HashSet<long> lampIds = changes.GetEnabledElementIds();
+
+            enabledIds.AddRange(lampIds);
+            hiddenIds.AddRange(lampIds);
+            // This runs after the excluded and tag ids are added, so a pairing source that comes
+            // from those additions also gets its partner.
+            AddPairedCategoryId(enabledIds);
+            AddPairedCategoryId(hiddenIds);
+
+            // This category id is added to both lists only when it is in the included categories.
+            var extraCategory = (BuiltInCategory)(-2000278);
+            if (
+                categories.Contains(extraCategory))
+            {
+                enabledIds.Add((long)extraCategory);
+                hiddenIds.Add((long)extraCategory);
+            }
+
+            var cache = new ExportCache
+            {
+                Settings = mapper.Context
+                , ErrorIdsByPath = errorIdsByPath
+                , HiddenCategoryIds = hiddenIds
+                , EnabledCategoryIds = enabledIds
+                , Categories = categories
+                , Scale = scale
+            };
+
+            var keys = allElements.Select(mapper.MapElementWithContext).ToList();
+
+            return
+                cache.BuildCache(schedulable, bounded, categoryElements, keys, mapper.Context);
+        }
+        public static ModelGroups BuildCache(this ExportCache cache, List<Element> okElements,
+            List<Element> warningElements, List<Element> errorElements,
+            List<ElementKey2> keys, IExportSettings settings)
+        {
+            var index = new ElementIndex();
+
+            {
+                index.StatusByElement = new Dictionary<ElementId, SharedKindG>();
+
+                // Marking runs in ok, warning, error order. If an element is in more than one
+                // list, the later mark presumably overwrites the earlier one.
+                okElements.ForEach(index.MarkStatusOk);
+                warningElements.ForEach(index.MarkStatusWarning);
+                errorElements.ForEach(index.MarkStatusError);
+
+                List<Element> all = new List<Element>(okElements);
+                {
+                    all.AddRange(warningElements);
+                    all.AddRange(errorElements);
+                }
+
+                ProgressTracker tracker = RevitApplication
+                    .Current.TransactionGuard;
+                // The tracker is stopped only on the normal path. If the export throws, Stop is
+                // not reached.
+                tracker.Start(StringTable.ExportProgressTitle(), 2, StringTable.ExportProgressStatus());
+                tracker.Update(null);
+                ModelGroups result = all.ExportGroupedElements(cache, keys, settings,
+                    index.StatusByElement);
+                tracker.Stop();
+                return result;
+            }
+        }
+        public static ModelGroups ExportGroupedElements(this List<Element> elements, ExportCache cache, List<ElementKey2> keys, IExportSettings settings, Dictionary<ElementId, SharedKindG> statuses)
+        {
+            // Empty input returns an empty ModelGroups without creating an exporter.
+            if (elements.Count == 0) return new ModelGroups();
+
+            var idsByLink = new Dictionary<long, List<ElementId>>();
+            foreach (Element element in elements)
+            {
+                // Host-document elements are keyed under -1. Linked elements are keyed by the id
+                // of the link instance found by their document path.
+                long linkId = -1L;
+                RevitLinkInstance link;
+                if (cache.Settings.LinksByName.TryGetValue(element.Document.PathName, out link))
+                {
+                    linkId = link.Id.GetIntegerId();
+                }
+                if (!idsByLink.ContainsKey(linkId)) idsByLink[linkId] = new List<ElementId>();
+                idsByLink[linkId].Add(element.Id);
+            }
+
+            Document document = cache.Settings.Document;
+            // An element can appear several times across the ok, warning and error lists. Ids are
+            // made distinct per link before the exporter context receives them.
+            var distinctIdsByLink = idsByLink.ToDictionary(pair => pair.Key, pair => pair.Value.Distinct().ToList());
+            var context = new GeometryExportContext(document, distinctIdsByLink, true, cache, keys, statuses);
+            return ExportElement(context, document, true, cache.Settings.Profile);
+        }
+        public static List<Element> FilterElements(this List<Element> elements, IExportSettings settings, List<Element> sameDocumentElements, List<ElementKey2> keys, App.Settings.SettingsBase settingsBase, Dictionary<ElementKey2, Block2> blocks)
+        {
+            var bundle = settings as BundleContext;
+            if (bundle != null) return FilterElementsByLinkScope(elements, bundle, sameDocumentElements, keys, settingsBase, blocks);
+            return elements;
+        }
+
         public static XYZ GetElementLocation(this Element element, IExportSettings settings)
         {
             Polyline curves = GetElementCurves(element, settings);
@@ -288,49 +275,6 @@ namespace App.RebarGeometry
                 }
             }
             return direction;
-        }
-        public static double GetElementLength(this Element element, IExportSettings settings, bool converted = true)
-        {
-            ElementKey2 key = ToIdPair(element, settings);
-            double length;
-            // Lengths are memoised per element key in settings.Scales. A missing parameter caches
-            // 0 as well, so later calls return 0 without querying the element again.
-            if (settings.Scales.TryGetValue(key, out length))
-            {
-                // On a cache hit the stored value is treated as internal units and converted back
-                // when converted is false. This mirrors the fresh path, which returns the raw
-                // parameter value.
-                return converted ? length : ElementConverters.ConvertFromInternal(length, SpecTypeId.Length);
-            }
-
-            Parameter parameter = null;
-            // The first built-in parameter present on the element wins, so the order of
-            // builtInParameters decides which length is used.
-            foreach (BuiltInParameter builtInParameter in builtInParameters)
-            {
-                parameter = element.get_Parameter(builtInParameter);
-                if (parameter != null)
-                {
-                    break;
-                }
-            }
-
-            if (parameter == null)
-            {
-                settings.Scales[key] = 0d;
-                return 0d;
-            }
-
-            double internalValue = parameter.AsDouble();
-            length = ElementConverters.ConvertToInternal(internalValue, SpecTypeId.Length);
-            settings.Scales[key] = length;
-            return converted ? length : internalValue;
-        }
-        public static List<Element> FilterElements(this List<Element> elements, IExportSettings settings, List<Element> sameDocumentElements, List<ElementKey2> keys, App.Settings.SettingsBase settingsBase, Dictionary<ElementKey2, Block2> blocks)
-        {
-            var bundle = settings as BundleContext;
-            if (bundle != null) return FilterElementsByLinkScope(elements, bundle, sameDocumentElements, keys, settingsBase, blocks);
-            return elements;
         }
 }
 }

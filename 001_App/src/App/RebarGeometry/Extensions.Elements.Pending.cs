@@ -24,6 +24,8 @@ namespace App.RebarGeometry
     using Filters = Diagram.Model;
     public static partial class ElementExtensions
     {
+
+
         public static List<ConstraintGroup> BuildFaceLoops(List<Face> Faces, IExportSettings DataModel, double ChopDistance, ExportOptions Export)
         {
             var Scope = new FaceContext();
@@ -305,15 +307,6 @@ namespace App.RebarGeometry
             }
             return Result;
         }
-        public static ParameterSets BuildConnectorData(this ChangeSets Changes, IExportSettings DataModel)
-        {
-            return new ParameterSets
-            {
-                Rules = GroupElementsByNetwork(Changes.Outputs, DataModel),
-                Exclusions = BuildTagGroups(Changes.Warnings, DataModel),
-                Inclusions = BuildTagGroups(Changes.Errors, DataModel)
-            };
-        }
         public static List<CellList> GroupElementsByNetwork(this List<ElementGroup> Groups, IExportSettings DataModel)
         {
             // Blocks are keyed by the element itself, so an element listed in more than one group
@@ -358,6 +351,15 @@ namespace App.RebarGeometry
             return CellsByOptions.Select(d => DelegateCache.Instance.ToKeyedElementGroup(d)).ToList();
         }
 
+        public static ParameterSets BuildConnectorData(this ChangeSets Changes, IExportSettings DataModel)
+        {
+            return new ParameterSets
+            {
+                Rules = GroupElementsByNetwork(Changes.Outputs, DataModel),
+                Exclusions = BuildTagGroups(Changes.Warnings, DataModel),
+                Inclusions = BuildTagGroups(Changes.Errors, DataModel)
+            };
+        }
         public static Filters.Curve2 CreateCurveRecord(this Element Element, IExportSettings DataModel, Dictionary<ElementKey2, Block2> BlocksByKey)
         {
             var Key = ToIdPair(Element, DataModel);

@@ -69,5 +69,6 @@ namespace App.RebarGeometry
 
 
 
+
     }
 }

@@ -30,6 +30,28 @@ namespace App.RebarGeometry
     public static class TagPlacer
     {
 
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+    
+
+
+
+
         /// <summary>
         /// For an unlinked cell with more than one content, this writes the content count into the
         /// parameter named by settings.Title on every unlinked content element before tagging. A
@@ -67,14 +89,12 @@ namespace App.RebarGeometry
             // placed it rather than at the element.
             return CreateIndependentTag(element, document, view, tagTypeId, context, ElementConverters.ToXyz(node.Style.HeadPosition));
         }
-
         public static Element PlaceForSettings(ElementNode node, SettingsBase settings, Element element, ElementId tagTypeId, IExportSettings context)
         {
             View view = context.Profile.View;
             Document document = view.Document;
             return CreateIndependentTag(element, document, view, tagTypeId, context, ElementConverters.ToXyz(node.Style.HeadPosition));
         }
-
         /// <summary>
         /// Order matters here. Tags are created first, then rotation offsets are computed, geometry
         /// is exported, tags are moved onto leaders and leaders are routed. Only after that are end
@@ -123,26 +143,6 @@ namespace App.RebarGeometry
             }
             return tags;
         }
-
-        /// <summary>
-        /// Re-exports geometry for the given tags and reuses the shapes from the first export, then
-        /// routes each leader. The records dictionary is updated in place, so later steps see the
-        /// new geometry.
-        /// </summary>
-        public static void AttachLeaders(this Dictionary<ElementId, ElementRecord> records, List<ElementId> tagIds, IExportSettings context, Dictionary<ElementId, double> offsets)
-        {
-            Dictionary<ElementId, List<ISharedSettings>> shapesByTag = records.ToDictionary(pair => pair.Key, pair => pair.Value.Shapes);
-            Dictionary<ElementId, ElementRecord> updated = ElementExtensions.ExportElementGeometry(tagIds, context, offsets, null, shapesByTag);
-            foreach (KeyValuePair<ElementId, ElementRecord> pair in updated)
-            {
-                IndependentTag tag = context.Document.GetElement(pair.Key) as IndependentTag;
-                // Tags that are not IndependentTag, such as room and space tags, keep their new
-                // record but are not rerouted.
-                if (tag != null) ViewTagExtensions.ApplyLeaderRouting(pair.Value, tag, context, context.Document);
-                records[pair.Key] = pair.Value;
-            }
-        }
-
         /// <summary>
         /// Creates one tag per node that has settings and returns a map from tag id to node. A tag
         /// with no bounding box in the view is deleted before the commit. It still belongs to the
@@ -200,7 +200,6 @@ namespace App.RebarGeometry
             }
             return placed;
         }
-
         /// <summary>
         /// Finds the tagged element, in a link document when the owner carries a paired link id. It
         /// then creates a room tag, a space tag or an independent tag according to the element's
@@ -244,7 +243,6 @@ namespace App.RebarGeometry
             }
             return tag;
         }
-
         /// <summary>
         /// Turns on a free-ended leader and sets its end, and its elbow when one is given, on the
         /// first tagged reference. A tag with no tagged references keeps the leader switched on but
@@ -272,7 +270,6 @@ namespace App.RebarGeometry
                 ViewTagExtensions.SetTagLeaderElbow(tag, reference, ElementConverters.ToXyz(node.Style.LeaderElbow));
             }
         }
-
         /// <summary>
         /// Returns, per tag id, the element's rotation angle relative to the view's right
         /// direction. Layers with a shown label and zero angles are left out.
@@ -307,7 +304,6 @@ namespace App.RebarGeometry
             }
             return offsets;
         }
-
         /// <summary>
         /// Picks a leader end condition from the node's kind and its settings. Cells with several
         /// contents or a matching profile attach for door or opening categories. Straight
@@ -392,7 +388,6 @@ namespace App.RebarGeometry
             }
             return condition;
         }
-
         public static RoomTag PlaceRoomTag(Room room, IExportSettings context, SharedKindP kind, ExportOptions options)
         {
             Document document = context.Document;
@@ -415,7 +410,6 @@ namespace App.RebarGeometry
                 return null;
             return CreateRoomTag(room, document, context.Profile.View, ElementConverters.ToElementId(tagTypeIdValue), linkInstance, context);
         }
-
         public static SpaceTag PlaceSpaceTag(Space space, Document document, IExportSettings context, SharedKindP kind, ExportOptions options)
         {
             int spaceTagCategoryId = -2000485;
@@ -429,7 +423,6 @@ namespace App.RebarGeometry
                 return null;
             return CreateSpaceTag(space, document, context.Profile.View, ElementConverters.ToElementId(tagTypeIdValue), context);
         }
-
         /// <summary>
         /// Places the tag at the profile tag point, or at the room location point when there is
         /// none. If placement regions exist and the point projects outside all of them, it uses the
@@ -494,7 +487,6 @@ namespace App.RebarGeometry
             tag.ChangeTypeId(tagTypeId);
             return tag;
         }
-
         /// <summary>
         /// Creates the room tag with no context, so it starts at the room's location point. The tag
         /// is then moved to the node's head position, and its leader is shown only when the head
@@ -526,7 +518,6 @@ namespace App.RebarGeometry
             tag.HasLeader = !isInside;
             return tag;
         }
-
         /// <summary>
         /// Follows the same placement rules as CreateRoomTag, but without any link transform.
         /// Spaces are tagged only in the host document.
@@ -572,7 +563,6 @@ namespace App.RebarGeometry
             tag.ChangeTypeId(tagTypeId);
             return tag;
         }
-
         /// <summary>
         /// Moves the space tag to the head position. The leader is hidden for open path segments or
         /// when the style has no leader end. Otherwise it is shown only when the head is outside
@@ -610,7 +600,6 @@ namespace App.RebarGeometry
             }
             return tag;
         }
-
         /// <summary>
         /// For Kind7 on an unlinked element, this writes 22 into the parameter named by
         /// settings.Title when that parameter is writable, then tags using the type id from the
@@ -638,7 +627,6 @@ namespace App.RebarGeometry
                 tag = CreateTagForSettings(element, tagTypeIdValue, context);
             return tag;
         }
-
         /// <summary>
         /// An entry that is not found gives null. A found entry is tagged even when its record id
         /// is -1, which then becomes an invalid type id.
@@ -651,14 +639,31 @@ namespace App.RebarGeometry
             else
                 return null;
         }
-
         public static IndependentTag CreateTagForSettings(Element element, long tagTypeIdValue, IExportSettings context)
         {
             Document document = context.Document;
             XYZ tagPoint = context.Profile.TagPoint;
             return CreateIndependentTag(element, document, context.Profile.View, ElementConverters.ToElementId(tagTypeIdValue), context, tagPoint);
         }
-    
+
+        /// <summary>
+        /// Re-exports geometry for the given tags and reuses the shapes from the first export, then
+        /// routes each leader. The records dictionary is updated in place, so later steps see the
+        /// new geometry.
+        /// </summary>
+        public static void AttachLeaders(this Dictionary<ElementId, ElementRecord> records, List<ElementId> tagIds, IExportSettings context, Dictionary<ElementId, double> offsets)
+        {
+            Dictionary<ElementId, List<ISharedSettings>> shapesByTag = records.ToDictionary(pair => pair.Key, pair => pair.Value.Shapes);
+            Dictionary<ElementId, ElementRecord> updated = ElementExtensions.ExportElementGeometry(tagIds, context, offsets, null, shapesByTag);
+            foreach (KeyValuePair<ElementId, ElementRecord> pair in updated)
+            {
+                IndependentTag tag = context.Document.GetElement(pair.Key) as IndependentTag;
+                // Tags that are not IndependentTag, such as room and space tags, keep their new
+                // record but are not rerouted.
+                if (tag != null) ViewTagExtensions.ApplyLeaderRouting(pair.Value, tag, context, context.Document);
+                records[pair.Key] = pair.Value;
+            }
+        }
         public static Element PlaceForElement(ElementNode node, SettingsBase settings, Element element, ElementId tagTypeId, IExportSettings context)
         {
             // The dynamic cast picks the PlaceForSettings overload from the runtime type of
@@ -667,7 +672,6 @@ namespace App.RebarGeometry
             // overload changes which one runs.
             return (Element)PlaceForSettings(node, (dynamic)settings, element, tagTypeId, context);
         }
-
         public static void ApplyLeaderEndConditions(this List<Element> tags, ExportOptions options, IExportSettings context, Dictionary<ElementNode, SettingsBase> settingsByNode, Dictionary<ElementId, ElementNode> nodesByTag)
         {
             // Attached is the default only for quality Kind1. Every other quality defaults to
@@ -690,7 +694,6 @@ namespace App.RebarGeometry
                 }
             }
         }
-
         /// <summary>
         /// Chooses the room, space or independent tag path from the element's runtime type.
         /// </summary>
@@ -708,7 +711,6 @@ namespace App.RebarGeometry
             }
             return tag;
         }
-
         public static IndependentTag CreateTagDynamic(Element element, SettingsBase settings, SharedKindP kind, IExportSettings context)
         {
             return (IndependentTag)CreateTagForSettings(element, (dynamic)settings, kind, context);

@@ -91,5 +91,6 @@ namespace App.RebarGeometry
             Document2 request = new Document2() { CellLists = parameterSets.Rules, Grids = parameterSets.Exclusions, Overlays = parameterSets.Inclusions, Paths = registry.Profiles, PathGroups = registry.Summaries, Segments = segments, Rules = groups.Markers, Frames = groups.Sections, Stripes = groups.Frames, Root = context.Profile };
             return request;
         }
+
     }
 }

@@ -29,6 +29,37 @@ namespace App.RebarGeometry
 {
 	public static class ViewTagExtensions
 	{
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+    
+
+
+
+
+
+
+
+
 		public static void UpdateLinkedElementEntries(this IExportSettings settings, Document document, RevitLinkInstance linkInstance, ExportOptions options)
 		{
 			long linkId = ((linkInstance == null) ? (-1L) : RevitExtensions.ElementExtensions.GetIntegerId(linkInstance.Id));
@@ -43,7 +74,6 @@ namespace App.RebarGeometry
 				}
 			}
 		}
-
 		public static void AddHandle(this Element2 target, ElementKey2 key)
 		{
 			target.Collection.x451c1b64ecd96eff(new ElementHandle
@@ -52,7 +82,6 @@ namespace App.RebarGeometry
 				DbZ = key.cVG
 			});
 		}
-
 		public static void AddHandle(this Element2 target, Element element, long documentId)
 		{
 			target.Collection.x451c1b64ecd96eff(new ElementHandle
@@ -61,7 +90,6 @@ namespace App.RebarGeometry
 				DbZ = documentId
 			});
 		}
-
 		public static void AddHandle(this Network2 target, Element element, long documentId)
 		{
 			target.Collection.x451c1b64ecd96eff(new ElementHandle
@@ -70,17 +98,6 @@ namespace App.RebarGeometry
 				DbZ = documentId
 			});
 		}
-
-		public static void StoreDocumentCurves(this IExportSettings settings, Document document, List<MEPCurve> curves)
-		{
-			// Curve groups are computed once per document path; later calls for the same path keep
-			// the first result even when the curves differ.
-			if (!settings.ParameterPaths.ContainsKey(document.PathName))
-			{
-				settings.ParameterPaths[document.PathName] = ElementExtensions.GetMepSystemGroups(document, settings.Profile.ActiveView, curves);
-			}
-		}
-
 		public static void ApplyTagLayout(this List<ElementGroup> groups, ChangeSets changeSets, IExportSettings settings, ExportOptions options)
 		{
 			Document document = settings.Document;
@@ -125,7 +142,6 @@ namespace App.RebarGeometry
 				transaction.RollBack();
 			}
 		}
-
 		public static List<List<DimensionGroup>> ComputeLayoutCandidates(this List<ElementGroup> groups, List<ElementKey2> warningKeys, List<ElementKey2> errorKeys, IExportSettings settings, ExportOptions options)
 		{
 			ProgressTracker progress = RevitApplication.Current.TransactionGuard;
@@ -151,7 +167,6 @@ namespace App.RebarGeometry
 			progress.Stop();
 			return result;
 		}
-
 		public static void ApplyLayoutResults(this List<ElementGroup> groups, List<List<DimensionGroup>> candidates, Document document, IExportSettings settings, Dictionary<ElementId, ElementRecord> records)
 		{
 			for (int i = 0; i < groups.Count; i++)
@@ -212,7 +227,6 @@ namespace App.RebarGeometry
 				}
 			}
 		}
-
 		public static List<DimensionGroup> BuildCandidatesForElements(this Document document, List<Element> elements, List<ElementKey2> warningKeys, List<ElementKey2> errorKeys, IExportSettings settings, SettingsBase groupSettings, ExportOptions options)
 		{
 			List<DimensionGroup> list = new List<DimensionGroup>();
@@ -283,7 +297,6 @@ namespace App.RebarGeometry
 			}
 			return list;
 		}
-
 		public static void ResolveFamilySymbols(this List<SettingsBase> settingsList, Document document, View view)
 		{
 			List<FamilySymbol> symbols = new FilteredElementCollector(document).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().ToList();
@@ -317,7 +330,6 @@ namespace App.RebarGeometry
 				}
 			}
 		}
-
 		public static void ScaleGeometry(this SettingsBase settings, double factor)
 		{
 			RenderOptions renderOptions = ElementExtensions.GetSourceKey(settings).x16197ba214b1935e;
@@ -344,7 +356,6 @@ namespace App.RebarGeometry
 				renderOptions.Epsilon *= factor;
 			}
 		}
-
 		public static void ScaleGeometry(this GeometrySettings settings, double factor)
 		{
 			((SettingsBase)settings).ScaleGeometry(factor);
@@ -352,7 +363,6 @@ namespace App.RebarGeometry
 			settings.Tolerance *= factor;
 			settings.Payload.x963c6904238eb1be *= factor;
 		}
-
 		public static void ApplyLeaderRouting(this ElementRecord record, IndependentTag tag, IExportSettings settings, Document document)
 		{
 			Pose plane = settings.Profile.Left;
@@ -420,7 +430,365 @@ namespace App.RebarGeometry
 				}
 			}
 		}
+		#region 引出線付きのタグの移動
 
+		/// <summary>
+		/// 移動分の差し引いた位置にタグ頭位置を移動させる。
+		/// </summary>
+		public static void PositionIndependentTag(this IndependentTag tag, ElementNode node, IExportSettings settings, Dictionary<ElementId, ElementRecord> records)
+		{
+			XYZ offset = null;
+			XYZ leaderEnd = null;
+			XYZ elbow = null;
+			Reference reference = null;
+			Pose plane = settings.Profile.Left;
+			if (records.TryGetValue(tag.Id, out var record))
+			{
+				// The offset is null when the node start already sits on the record's parent point
+				// in the plane, so the tag is not moved.
+				offset = node.ComputeLeaderOffset(record, plane);
+				elbow = (node.Style.Extent is null) ? null : ElementConverters.ToXyz(node.Style.Extent);
+				long targetId = ElementExtensions.ToIdPair(node.Owner).cVf;
+				// Picks the tagged reference whose host or linked element id equals the owner's
+				// id, so tags on linked elements are matched too.
+				reference = ElementExtensions.GetTaggedReferenceList(tag).FirstOrDefault((Reference taggedReference) => RevitExtensions.ElementExtensions.GetIntegerId(taggedReference.ElementId) == targetId || RevitExtensions.ElementExtensions.GetIntegerId(taggedReference.LinkedElementId) == targetId);
+				leaderEnd = (node.Style.End is null) ? null : ElementConverters.ToXyz(node.Style.End);
+			}
+			// With an elbow but no end point, the leader end defaults to the centre of the owner's
+			// source box, projected onto the plane.
+			if (leaderEnd == null && elbow != null)
+			{
+				leaderEnd = ElementConverters.ToXyz(GeometryExtensions2.ProjectPointOntoPlane(GeometryExtensions3.CenterOfBox(node.Owner.Primary.Source), plane));
+			}
+			if (offset != null)
+			{
+				tag.Location.Move(offset);
+			}
+			// The leader is turned on only when an end point is known, and its end is set free so
+			// it can be moved.
+			tag.HasLeader = leaderEnd != null;
+			if (tag.HasLeader)
+			{
+				tag.LeaderEndCondition = LeaderEndCondition.Free;
+			}
+			// With no elbow from the layout, a moved tag whose record had a bent leader gets an
+			// elbow halfway between its current leader end and the nearest corner of the moved
+			// box. For example, a corner at (0,0,0) and an end at (4,2,0) give an elbow at
+			// (2,1,0).
+			if (elbow == null && offset != null && record != null && record.Connections.Count > 1)
+			{
+				XYZ movedParent = ElementConverters.ToXyz(record.Parent2) + offset;
+				List<XYZ> corners = ElementExtensions.GetCornerPoints(record, settings.Profile, movedParent);
+				XYZ currentEnd = ElementExtensions.GetLeaderEndPoint(tag);
+				if (currentEnd != null)
+				{
+					XYZ nearest = corners.OrderBy((XYZ corner) => corner.DistanceTo(currentEnd)).First();
+					elbow = (nearest + currentEnd) / 2.0;
+				}
+			}
+			if (elbow != null)
+			{
+				SetLeaderElbow(tag, elbow);
+			}
+			// The leader end is set only when a matching reference was found; otherwise the end
+			// point is dropped.
+			if (reference != null && leaderEnd != null)
+			{
+				tag.SetLeaderEnd(reference, leaderEnd);
+			}
+		}
+		/// <summary>
+		/// 移動分の差し引いた位置にタグ頭位置を移動させる。
+		/// </summary>
+		public static void PositionSpatialTag(this SpatialElementTag tag, ElementNode node, IExportSettings settings, Dictionary<ElementId, ElementRecord> records)
+		{
+			XYZ offset = null;
+			XYZ leaderEnd = null;
+			XYZ elbow = null;
+			Document document = tag.Document;
+			Reference reference = null;
+			Pose plane = settings.Profile.Left;
+			if (records.TryGetValue(tag.Id, out var record))
+			{
+				offset = node.ComputeLeaderOffset(record, plane);
+				elbow = (node.Style.Extent is null) ? null : ElementConverters.ToXyz(node.Style.Extent);
+				leaderEnd = (node.Style.End is null) ? null : ElementConverters.ToXyz(node.Style.End);
+			}
+			if (leaderEnd == null && elbow != null)
+			{
+				leaderEnd = ElementConverters.ToXyz(GeometryExtensions2.ProjectPointOntoPlane(GeometryExtensions3.CenterOfBox(node.Owner.Primary.Source), plane));
+			}
+			PathSegment segment = node.Owner as PathSegment;
+			bool isOpenPath = segment != null && !segment.IsClosed;
+			if (offset != null)
+			{
+				// For a tag that already has a leader and no layout end point, the offset also
+				// pulls the tag's location onto the record's parent point, so the head lands on
+				// the node start.
+				if (!isOpenPath && tag.HasLeader && node.Style.End == null)
+				{
+					Vector3D location = GeometryExtensions2.ProjectPointOntoPlane(ElementConverters.XyzToPointData((tag.Location as LocationPoint).Point), plane);
+					Vector3 shift = GeometryExtensions2.ProjectPointOntoPlane(record.Parent2, plane) - location;
+					offset += ElementConverters.ToXyz(shift);
+				}
+				// The move runs in its own sub-transaction, inside the caller's transaction.
+				using (SubTransaction subTransaction = new SubTransaction(document))
+				{
+					subTransaction.Start();
+					tag.Location.Move(offset);
+					subTransaction.Commit();
+				}
+			}
+			// On an open path an existing leader is kept; otherwise a leader is added only when
+			// the node start lies more than half the cursor extent from the path anchor.
+			if (isOpenPath)
+			{
+				if (!tag.HasLeader)
+				{
+					double halfExtent = GeometryExtensions.GetExtentLength(node.Style.Cursor) / 2.0;
+					tag.HasLeader = GeometryExtensions3.Distance(node.Style.Start, segment.Anchor) > halfExtent;
+				}
+			}
+			else
+			{
+				tag.HasLeader = leaderEnd != null;
+			}
+			if (leaderEnd != null)
+			{
+				// The reference is always null here; for spatial tags only the point is used.
+				SetLeaderEndPointAt(tag, reference, leaderEnd);
+			}
+			if (elbow != null)
+			{
+				SetLeaderElbow(tag, elbow);
+			}
+		}
+		public static void ResetLeaderElbow(this PlacementInfo placement, Table profile, Dictionary<ElementKey2, ElementNode> nodes)
+		{
+			if (nodes == null || !nodes.TryGetValue(placement.Frame, out ElementNode node))
+			{
+				return;
+			}
+			LineSegment edge = node.Style.Edge;
+			if (edge == null)
+			{
+				return;
+			}
+			if (placement.SourceElement is SpatialElementTag spatialElementTag)
+			{
+				// Spatial tags move their end to the node end and, when they have an elbow, put it
+				// at the middle of the node edge.
+				SetLeaderEndPoint(spatialElementTag, ElementConverters.ToXyz(node.Style.End));
+				if (spatialElementTag.HasElbow)
+				{
+					XYZ midpoint = ElementConverters.ToXyz((edge.First + edge.Second) / 2.0);
+					spatialElementTag.LeaderElbow = midpoint;
+				}
+				return;
+			}
+			Vector3 direction = null;
+			Network2 network = node.Owner?.Primary;
+			// For connections the shift direction is the end line's direction; for other owners it
+			// is the normal to the edge, used only when the edge runs along a view axis.
+			if (network is Connection connection)
+			{
+				direction = (connection.End == null) ? null : GeometryExtensions.GetLineDirection(connection.End);
+			}
+			else
+			{
+				Vector3 edgeDirection = GeometryExtensions3.UnitEdgeVector(node.Style.Edge, 1E-06);
+				if (GeometryExtensions.IsParallel(edgeDirection, profile.Header, 1E-06) || GeometryExtensions.IsParallel(edgeDirection, profile.Footer, 1E-06))
+				{
+					direction = GeometryExtensions3.Cross(edgeDirection, profile.Border);
+				}
+			}
+			Element element = placement.SourceElement;
+			// With no direction the end stays put, and only the elbow moves to the normal when the
+			// label is hidden.
+			if (direction == null)
+			{
+				if (!ElementExtensions.IsLabelShown(node))
+				{
+					SetLeaderElbow(element, placement.Normal);
+				}
+				return;
+			}
+			// The gap between the placement normal and the edge end is projected onto the
+			// direction, so the leader end moves only along it.
+			XYZ shift = placement.Normal - ElementConverters.ToXyz(node.Style.Edge.Second);
+			shift = ElementConverters.ToXyz(GeometryExtensions2.ProjectVectorOntoVector(ElementConverters.ToVectorData(shift), direction));
+			XYZ leaderEnd = ElementExtensions.GetLeaderEndPoint(element);
+			if (leaderEnd != null)
+			{
+				XYZ movedEnd = leaderEnd + shift;
+				SetLeaderEndPoint(element, movedEnd);
+				if (!ElementExtensions.IsLabelShown(node))
+				{
+					SetLeaderElbow(element, placement.Normal);
+				}
+			}
+		}
+		public static void ClearViewSurfaceTransparency(this View view)
+		{
+			// Views with no transparent overrides are left as they are and no transaction is
+			// opened.
+			if (!ElementExtensions.HasTransparentOverrides(view))
+			{
+				return;
+			}
+			Document document = view.Document;
+			using (Transaction transaction = new Transaction(document, StringTable.Vo()))
+			{
+				transaction.Start();
+				// Enables temporary view properties mode, so these zero-transparency overrides are
+				// made in that mode; DisableTemporaryViewMode ends it.
+				view.EnableTemporaryViewPropertiesMode(view.Id);
+				foreach (ElementId filter in view.GetFilters())
+				{
+					OverrideGraphicSettings filterOverrides = view.GetFilterOverrides(filter);
+					filterOverrides.SetSurfaceTransparency(0);
+					view.SetFilterOverrides(filter, filterOverrides);
+				}
+				foreach (Category category in document.Settings.Categories)
+				{
+					if (category.get_AllowsVisibilityControl(view))
+					{
+						OverrideGraphicSettings categoryOverrides = view.GetCategoryOverrides(category.Id);
+						categoryOverrides.SetSurfaceTransparency(0);
+						view.SetCategoryOverrides(category.Id, categoryOverrides);
+					}
+				}
+				transaction.Commit();
+			}
+		}
+		public static void DisableTemporaryViewMode(this View view)
+		{
+			using (Transaction transaction = new Transaction(view.Document, StringTable.VP()))
+			{
+				transaction.Start();
+				view.DisableTemporaryViewMode(TemporaryViewMode.TemporaryViewProperties);
+				transaction.Commit();
+			}
+		}
+		/// <summary>
+		/// 透過種別を不透明に切り替え、ビューテンプレートを解除する。
+		/// </summary>
+		public static ViewContext SaveViewOverrides(this View view)
+		{
+			if (!ElementExtensions.HasTransparentOverrides(view))
+			{
+				return null;
+			}
+			Document document = view.Document;
+			ElementId viewTemplateId = view.ViewTemplateId;
+			Dictionary<ElementId, int> filterTransparencies = new Dictionary<ElementId, int>();
+			Dictionary<ElementId, int> categoryTransparencies = new Dictionary<ElementId, int>();
+			ViewContext context = new ViewContext();
+			using (Transaction transaction = new Transaction(document, StringTable.Vp()))
+			{
+				transaction.Start();
+				// The template is detached first because a template can keep the view's overrides
+				// from being changed; its id is kept for RestoreViewOverrides.
+				if (viewTemplateId != null && viewTemplateId != ElementId.InvalidElementId)
+				{
+					context.LevelId = viewTemplateId;
+					view.ViewTemplateId = ElementId.InvalidElementId;
+					//view template will be set to "none" from below for the primary view version of it
+					ElementId primaryViewId = view.GetPrimaryViewId();
+					if (RevitExtensions.ElementExtensions.GetIntegerId(primaryViewId) != -1)
+					{
+						View primaryView = document.GetElement(primaryViewId) as View;
+						primaryView.ViewTemplateId = ElementId.InvalidElementId;
+						context.ActiveView = primaryView;
+					}
+				}
+				foreach (Category category in document.Settings.Categories)
+				{
+					if (category.IsVisibleInUI && category.get_AllowsVisibilityControl(view) && view.IsCategoryOverridable(category.Id))
+					{
+						OverrideGraphicSettings categoryOverrides = view.GetCategoryOverrides(category.Id);
+						// Only non-zero transparencies are recorded and cleared, so a restore
+						// touches nothing that was already opaque.
+						if (categoryOverrides.Transparency != 0)
+						{
+							categoryTransparencies[category.Id] = categoryOverrides.Transparency;
+							categoryOverrides.SetSurfaceTransparency(0);
+							view.SetCategoryOverrides(category.Id, categoryOverrides);
+						}
+					}
+				}
+				foreach (ElementId filter in view.GetFilters())
+				{
+					OverrideGraphicSettings filterOverrides = view.GetFilterOverrides(filter);
+					if (filterOverrides.Transparency != 0)
+					{
+						filterTransparencies[filter] = filterOverrides.Transparency;
+						filterOverrides.SetSurfaceTransparency(0);
+						view.SetFilterOverrides(filter, filterOverrides);
+					}
+				}
+				transaction.Commit();
+			}
+			// Returns null when there was nothing to save, which RestoreViewOverrides treats as a
+			// no-op.
+			context.CountsById = categoryTransparencies;
+			context.IndexById = filterTransparencies;
+			return context;
+		}
+		public static void RestoreViewOverrides(this View view, ViewContext context)
+		{
+			if (context == null)
+			{
+				return;
+			}
+			using (Transaction transaction = new Transaction(view.Document, StringTable.VQ()))
+			{
+				transaction.Start();
+				// Categories are restored first, then filters, then the template, in the reverse
+				// of the order SaveViewOverrides cleared them.
+				foreach (KeyValuePair<ElementId, int> item in context.CountsById)
+				{
+					ElementId categoryId = item.Key;
+					// Categories that are no longer overridable are skipped.
+					if (!view.IsCategoryOverridable(categoryId))
+					{
+						continue;
+					}
+					OverrideGraphicSettings categoryOverrides = view.GetCategoryOverrides(categoryId);
+					categoryOverrides.SetSurfaceTransparency(item.Value);
+					view.SetCategoryOverrides(categoryId, categoryOverrides);
+				}
+				foreach (KeyValuePair<ElementId, int> item2 in context.IndexById)
+				{
+					OverrideGraphicSettings filterOverrides = view.GetFilterOverrides(item2.Key);
+					filterOverrides.SetSurfaceTransparency(item2.Value);
+					view.SetFilterOverrides(item2.Key, filterOverrides);
+				}
+				if (context.LevelId != null)
+				{
+					view.ViewTemplateId = context.LevelId;
+					if (context.ActiveView != null)
+					{
+						context.ActiveView.ViewTemplateId = context.LevelId;
+					}
+				}
+				transaction.Commit();
+			}
+		}
+		#endregion
+
+		#region フィールド
+		private static IFailuresPreprocessor FailuresPreprocessor = new CH();
+
+		public static void StoreDocumentCurves(this IExportSettings settings, Document document, List<MEPCurve> curves)
+		{
+			// Curve groups are computed once per document path; later calls for the same path keep
+			// the first result even when the curves differ.
+			if (!settings.ParameterPaths.ContainsKey(document.PathName))
+			{
+				settings.ParameterPaths[document.PathName] = ElementExtensions.GetMepSystemGroups(document, settings.Profile.ActiveView, curves);
+			}
+		}
 		public static List<ElementId> PlaceLeaderTags(this Dictionary<double, List<Element>> tagsByAngle, Dictionary<ElementId, ElementRecord> records, IExportSettings settings, Dictionary<ElementKey2, ElementNode> nodes)
 		{
 			Table profile = settings.Profile;
@@ -504,142 +872,6 @@ namespace App.RebarGeometry
 			settings.ApplyLeaderFlags(records);
 			return list;
 		}
-
-		#region 引出線付きのタグの移動
-
-		/// <summary>
-		/// 移動分の差し引いた位置にタグ頭位置を移動させる。
-		/// </summary>
-		public static void PositionIndependentTag(this IndependentTag tag, ElementNode node, IExportSettings settings, Dictionary<ElementId, ElementRecord> records)
-		{
-			XYZ offset = null;
-			XYZ leaderEnd = null;
-			XYZ elbow = null;
-			Reference reference = null;
-			Pose plane = settings.Profile.Left;
-			if (records.TryGetValue(tag.Id, out var record))
-			{
-				// The offset is null when the node start already sits on the record's parent point
-				// in the plane, so the tag is not moved.
-				offset = node.ComputeLeaderOffset(record, plane);
-				elbow = (node.Style.Extent is null) ? null : ElementConverters.ToXyz(node.Style.Extent);
-				long targetId = ElementExtensions.ToIdPair(node.Owner).cVf;
-				// Picks the tagged reference whose host or linked element id equals the owner's
-				// id, so tags on linked elements are matched too.
-				reference = ElementExtensions.GetTaggedReferenceList(tag).FirstOrDefault((Reference taggedReference) => RevitExtensions.ElementExtensions.GetIntegerId(taggedReference.ElementId) == targetId || RevitExtensions.ElementExtensions.GetIntegerId(taggedReference.LinkedElementId) == targetId);
-				leaderEnd = (node.Style.End is null) ? null : ElementConverters.ToXyz(node.Style.End);
-			}
-			// With an elbow but no end point, the leader end defaults to the centre of the owner's
-			// source box, projected onto the plane.
-			if (leaderEnd == null && elbow != null)
-			{
-				leaderEnd = ElementConverters.ToXyz(GeometryExtensions2.ProjectPointOntoPlane(GeometryExtensions3.CenterOfBox(node.Owner.Primary.Source), plane));
-			}
-			if (offset != null)
-			{
-				tag.Location.Move(offset);
-			}
-			// The leader is turned on only when an end point is known, and its end is set free so
-			// it can be moved.
-			tag.HasLeader = leaderEnd != null;
-			if (tag.HasLeader)
-			{
-				tag.LeaderEndCondition = LeaderEndCondition.Free;
-			}
-			// With no elbow from the layout, a moved tag whose record had a bent leader gets an
-			// elbow halfway between its current leader end and the nearest corner of the moved
-			// box. For example, a corner at (0,0,0) and an end at (4,2,0) give an elbow at
-			// (2,1,0).
-			if (elbow == null && offset != null && record != null && record.Connections.Count > 1)
-			{
-				XYZ movedParent = ElementConverters.ToXyz(record.Parent2) + offset;
-				List<XYZ> corners = ElementExtensions.GetCornerPoints(record, settings.Profile, movedParent);
-				XYZ currentEnd = ElementExtensions.GetLeaderEndPoint(tag);
-				if (currentEnd != null)
-				{
-					XYZ nearest = corners.OrderBy((XYZ corner) => corner.DistanceTo(currentEnd)).First();
-					elbow = (nearest + currentEnd) / 2.0;
-				}
-			}
-			if (elbow != null)
-			{
-				SetLeaderElbow(tag, elbow);
-			}
-			// The leader end is set only when a matching reference was found; otherwise the end
-			// point is dropped.
-			if (reference != null && leaderEnd != null)
-			{
-				tag.SetLeaderEnd(reference, leaderEnd);
-			}
-		}
-
-		/// <summary>
-		/// 移動分の差し引いた位置にタグ頭位置を移動させる。
-		/// </summary>
-		public static void PositionSpatialTag(this SpatialElementTag tag, ElementNode node, IExportSettings settings, Dictionary<ElementId, ElementRecord> records)
-		{
-			XYZ offset = null;
-			XYZ leaderEnd = null;
-			XYZ elbow = null;
-			Document document = tag.Document;
-			Reference reference = null;
-			Pose plane = settings.Profile.Left;
-			if (records.TryGetValue(tag.Id, out var record))
-			{
-				offset = node.ComputeLeaderOffset(record, plane);
-				elbow = (node.Style.Extent is null) ? null : ElementConverters.ToXyz(node.Style.Extent);
-				leaderEnd = (node.Style.End is null) ? null : ElementConverters.ToXyz(node.Style.End);
-			}
-			if (leaderEnd == null && elbow != null)
-			{
-				leaderEnd = ElementConverters.ToXyz(GeometryExtensions2.ProjectPointOntoPlane(GeometryExtensions3.CenterOfBox(node.Owner.Primary.Source), plane));
-			}
-			PathSegment segment = node.Owner as PathSegment;
-			bool isOpenPath = segment != null && !segment.IsClosed;
-			if (offset != null)
-			{
-				// For a tag that already has a leader and no layout end point, the offset also
-				// pulls the tag's location onto the record's parent point, so the head lands on
-				// the node start.
-				if (!isOpenPath && tag.HasLeader && node.Style.End == null)
-				{
-					Vector3D location = GeometryExtensions2.ProjectPointOntoPlane(ElementConverters.XyzToPointData((tag.Location as LocationPoint).Point), plane);
-					Vector3 shift = GeometryExtensions2.ProjectPointOntoPlane(record.Parent2, plane) - location;
-					offset += ElementConverters.ToXyz(shift);
-				}
-				// The move runs in its own sub-transaction, inside the caller's transaction.
-				using (SubTransaction subTransaction = new SubTransaction(document))
-				{
-					subTransaction.Start();
-					tag.Location.Move(offset);
-					subTransaction.Commit();
-				}
-			}
-			// On an open path an existing leader is kept; otherwise a leader is added only when
-			// the node start lies more than half the cursor extent from the path anchor.
-			if (isOpenPath)
-			{
-				if (!tag.HasLeader)
-				{
-					double halfExtent = GeometryExtensions.GetExtentLength(node.Style.Cursor) / 2.0;
-					tag.HasLeader = GeometryExtensions3.Distance(node.Style.Start, segment.Anchor) > halfExtent;
-				}
-			}
-			else
-			{
-				tag.HasLeader = leaderEnd != null;
-			}
-			if (leaderEnd != null)
-			{
-				// The reference is always null here; for spatial tags only the point is used.
-				SetLeaderEndPointAt(tag, reference, leaderEnd);
-			}
-			if (elbow != null)
-			{
-				SetLeaderElbow(tag, elbow);
-			}
-		}
-
 		public static void SetLeaderEndPoint(this Element element, XYZ point)
 		{
 			if (element is SpatialElementTag spatialElementTag)
@@ -667,243 +899,6 @@ namespace App.RebarGeometry
 				}
 			}
 		}
-
-		public static void ResetLeaderElbow(this PlacementInfo placement, Table profile, Dictionary<ElementKey2, ElementNode> nodes)
-		{
-			if (nodes == null || !nodes.TryGetValue(placement.Frame, out ElementNode node))
-			{
-				return;
-			}
-			LineSegment edge = node.Style.Edge;
-			if (edge == null)
-			{
-				return;
-			}
-			if (placement.SourceElement is SpatialElementTag spatialElementTag)
-			{
-				// Spatial tags move their end to the node end and, when they have an elbow, put it
-				// at the middle of the node edge.
-				SetLeaderEndPoint(spatialElementTag, ElementConverters.ToXyz(node.Style.End));
-				if (spatialElementTag.HasElbow)
-				{
-					XYZ midpoint = ElementConverters.ToXyz((edge.First + edge.Second) / 2.0);
-					spatialElementTag.LeaderElbow = midpoint;
-				}
-				return;
-			}
-			Vector3 direction = null;
-			Network2 network = node.Owner?.Primary;
-			// For connections the shift direction is the end line's direction; for other owners it
-			// is the normal to the edge, used only when the edge runs along a view axis.
-			if (network is Connection connection)
-			{
-				direction = (connection.End == null) ? null : GeometryExtensions.GetLineDirection(connection.End);
-			}
-			else
-			{
-				Vector3 edgeDirection = GeometryExtensions3.UnitEdgeVector(node.Style.Edge, 1E-06);
-				if (GeometryExtensions.IsParallel(edgeDirection, profile.Header, 1E-06) || GeometryExtensions.IsParallel(edgeDirection, profile.Footer, 1E-06))
-				{
-					direction = GeometryExtensions3.Cross(edgeDirection, profile.Border);
-				}
-			}
-			Element element = placement.SourceElement;
-			// With no direction the end stays put, and only the elbow moves to the normal when the
-			// label is hidden.
-			if (direction == null)
-			{
-				if (!ElementExtensions.IsLabelShown(node))
-				{
-					SetLeaderElbow(element, placement.Normal);
-				}
-				return;
-			}
-			// The gap between the placement normal and the edge end is projected onto the
-			// direction, so the leader end moves only along it.
-			XYZ shift = placement.Normal - ElementConverters.ToXyz(node.Style.Edge.Second);
-			shift = ElementConverters.ToXyz(GeometryExtensions2.ProjectVectorOntoVector(ElementConverters.ToVectorData(shift), direction));
-			XYZ leaderEnd = ElementExtensions.GetLeaderEndPoint(element);
-			if (leaderEnd != null)
-			{
-				XYZ movedEnd = leaderEnd + shift;
-				SetLeaderEndPoint(element, movedEnd);
-				if (!ElementExtensions.IsLabelShown(node))
-				{
-					SetLeaderElbow(element, placement.Normal);
-				}
-			}
-		}
-
-		public static void ClearViewSurfaceTransparency(this View view)
-		{
-			// Views with no transparent overrides are left as they are and no transaction is
-			// opened.
-			if (!ElementExtensions.HasTransparentOverrides(view))
-			{
-				return;
-			}
-			Document document = view.Document;
-			using (Transaction transaction = new Transaction(document, StringTable.Vo()))
-			{
-				transaction.Start();
-				// Enables temporary view properties mode, so these zero-transparency overrides are
-				// made in that mode; DisableTemporaryViewMode ends it.
-				view.EnableTemporaryViewPropertiesMode(view.Id);
-				foreach (ElementId filter in view.GetFilters())
-				{
-					OverrideGraphicSettings filterOverrides = view.GetFilterOverrides(filter);
-					filterOverrides.SetSurfaceTransparency(0);
-					view.SetFilterOverrides(filter, filterOverrides);
-				}
-				foreach (Category category in document.Settings.Categories)
-				{
-					if (category.get_AllowsVisibilityControl(view))
-					{
-						OverrideGraphicSettings categoryOverrides = view.GetCategoryOverrides(category.Id);
-						categoryOverrides.SetSurfaceTransparency(0);
-						view.SetCategoryOverrides(category.Id, categoryOverrides);
-					}
-				}
-				transaction.Commit();
-			}
-		}
-
-		public static void DisableTemporaryViewMode(this View view)
-		{
-			using (Transaction transaction = new Transaction(view.Document, StringTable.VP()))
-			{
-				transaction.Start();
-				view.DisableTemporaryViewMode(TemporaryViewMode.TemporaryViewProperties);
-				transaction.Commit();
-			}
-		}
-
-		/// <summary>
-		/// 透過種別を不透明に切り替え、ビューテンプレートを解除する。
-		/// </summary>
-		public static ViewContext SaveViewOverrides(this View view)
-		{
-			if (!ElementExtensions.HasTransparentOverrides(view))
-			{
-				return null;
-			}
-			Document document = view.Document;
-			ElementId viewTemplateId = view.ViewTemplateId;
-			Dictionary<ElementId, int> filterTransparencies = new Dictionary<ElementId, int>();
-			Dictionary<ElementId, int> categoryTransparencies = new Dictionary<ElementId, int>();
-			ViewContext context = new ViewContext();
-			using (Transaction transaction = new Transaction(document, StringTable.Vp()))
-			{
-				transaction.Start();
-				// The template is detached first because a template can keep the view's overrides
-				// from being changed; its id is kept for RestoreViewOverrides.
-				if (viewTemplateId != null && viewTemplateId != ElementId.InvalidElementId)
-				{
-					context.LevelId = viewTemplateId;
-					view.ViewTemplateId = ElementId.InvalidElementId;
-					//view template will be set to "none" from below for the primary view version of it
-					ElementId primaryViewId = view.GetPrimaryViewId();
-					if (RevitExtensions.ElementExtensions.GetIntegerId(primaryViewId) != -1)
-					{
-						View primaryView = document.GetElement(primaryViewId) as View;
-						primaryView.ViewTemplateId = ElementId.InvalidElementId;
-						context.ActiveView = primaryView;
-					}
-				}
-				foreach (Category category in document.Settings.Categories)
-				{
-					if (category.IsVisibleInUI && category.get_AllowsVisibilityControl(view) && view.IsCategoryOverridable(category.Id))
-					{
-						OverrideGraphicSettings categoryOverrides = view.GetCategoryOverrides(category.Id);
-						// Only non-zero transparencies are recorded and cleared, so a restore
-						// touches nothing that was already opaque.
-						if (categoryOverrides.Transparency != 0)
-						{
-							categoryTransparencies[category.Id] = categoryOverrides.Transparency;
-							categoryOverrides.SetSurfaceTransparency(0);
-							view.SetCategoryOverrides(category.Id, categoryOverrides);
-						}
-					}
-				}
-				foreach (ElementId filter in view.GetFilters())
-				{
-					OverrideGraphicSettings filterOverrides = view.GetFilterOverrides(filter);
-					if (filterOverrides.Transparency != 0)
-					{
-						filterTransparencies[filter] = filterOverrides.Transparency;
-						filterOverrides.SetSurfaceTransparency(0);
-						view.SetFilterOverrides(filter, filterOverrides);
-					}
-				}
-				transaction.Commit();
-			}
-			// Returns null when there was nothing to save, which RestoreViewOverrides treats as a
-			// no-op.
-			context.CountsById = categoryTransparencies;
-			context.IndexById = filterTransparencies;
-			return context;
-		}
-
-		public static void RestoreViewOverrides(this View view, ViewContext context)
-		{
-			if (context == null)
-			{
-				return;
-			}
-			using (Transaction transaction = new Transaction(view.Document, StringTable.VQ()))
-			{
-				transaction.Start();
-				// Categories are restored first, then filters, then the template, in the reverse
-				// of the order SaveViewOverrides cleared them.
-				foreach (KeyValuePair<ElementId, int> item in context.CountsById)
-				{
-					ElementId categoryId = item.Key;
-					// Categories that are no longer overridable are skipped.
-					if (!view.IsCategoryOverridable(categoryId))
-					{
-						continue;
-					}
-					OverrideGraphicSettings categoryOverrides = view.GetCategoryOverrides(categoryId);
-					categoryOverrides.SetSurfaceTransparency(item.Value);
-					view.SetCategoryOverrides(categoryId, categoryOverrides);
-				}
-				foreach (KeyValuePair<ElementId, int> item2 in context.IndexById)
-				{
-					OverrideGraphicSettings filterOverrides = view.GetFilterOverrides(item2.Key);
-					filterOverrides.SetSurfaceTransparency(item2.Value);
-					view.SetFilterOverrides(item2.Key, filterOverrides);
-				}
-				if (context.LevelId != null)
-				{
-					view.ViewTemplateId = context.LevelId;
-					if (context.ActiveView != null)
-					{
-						context.ActiveView.ViewTemplateId = context.LevelId;
-					}
-				}
-				transaction.Commit();
-			}
-		}
-
-		#region フィールド
-		private static IFailuresPreprocessor FailuresPreprocessor = new CH();
-    
-		public static void ProcessMepCurvesByDocument(this IExportSettings settings, List<Element> elements)
-		{
-			// Elements are grouped by document path, so host and linked elements get separate
-			// entries.
-			List<IGrouping<string, Element>> groups = elements.GroupBy((Element element) => element.Document.PathName).ToList();
-			foreach (IGrouping<string, Element> group in groups)
-			{
-				List<MEPCurve> curves = group.Where((Element element) => element is MEPCurve).Cast<MEPCurve>().ToList();
-				if (curves.Any())
-				{
-					Document document = curves.First().Document;
-					settings.StoreDocumentCurves(document, curves);
-				}
-			}
-		}
-
 		//失敗のポップアップを発生させない
 		public static void SuppressFailureWarnings(this Transaction transaction)
 		{
@@ -912,14 +907,12 @@ namespace App.RebarGeometry
 			failureHandlingOptions.SetClearAfterRollback(true);
 			transaction.SetFailureHandlingOptions(failureHandlingOptions);
 		}
-
 		public static void ScaleGeometryDynamic(this SettingsBase settings, double factor)
 		{
 			// The dynamic cast picks the overload from the runtime type, so a GeometrySettings
 			// instance also scales its tolerance and payload.
 			ScaleGeometry((dynamic)settings, factor);
 		}
-
 		public static List<ElementId> MoveTagsToLeaders(this List<ElementNode> nodes, List<Element> tags, Dictionary<ElementId, ElementRecord> records, IExportSettings settings)
 		{
 			if (!tags.Any())
@@ -953,7 +946,6 @@ namespace App.RebarGeometry
 			}
 			return list;
 		}
-
 		public static void AdjustLeaderDirection(this PlacementInfo placement, XYZ direction, XYZ rotatedDirection, Dictionary<ElementKey2, ElementNode> nodes, Table profile)
 		{
 			// When the two directions are effectively the same, the elbow is reset instead of
@@ -1017,6 +1009,21 @@ namespace App.RebarGeometry
 			SetLeaderElbow(element, elbow);
 		}
 
+		public static void ProcessMepCurvesByDocument(this IExportSettings settings, List<Element> elements)
+		{
+			// Elements are grouped by document path, so host and linked elements get separate
+			// entries.
+			List<IGrouping<string, Element>> groups = elements.GroupBy((Element element) => element.Document.PathName).ToList();
+			foreach (IGrouping<string, Element> group in groups)
+			{
+				List<MEPCurve> curves = group.Where((Element element) => element is MEPCurve).Cast<MEPCurve>().ToList();
+				if (curves.Any())
+				{
+					Document document = curves.First().Document;
+					settings.StoreDocumentCurves(document, curves);
+				}
+			}
+		}
 		public static void RotateLeaderElbow(this PlacementInfo placement, Table profile, XYZ direction, double angle, Dictionary<ElementKey2, ElementNode> nodes = null)
 		{
 			if (!ElementExtensions.HasLeader(placement.SourceElement))
@@ -1044,7 +1051,6 @@ namespace App.RebarGeometry
 			}
 			placement.AdjustLeaderDirection(direction, rotatedDirection, nodes, profile);
 		}
-
 		public static bool SetViewBooleanParameter(this Document document, View view, bool enable)
 		{
 			Parameter parameter = view.get_Parameter((BuiltInParameter)(-1005094));
@@ -1109,5 +1115,6 @@ namespace App.RebarGeometry
 				RotateLeaderElbow(placement, profile, ElementConverters.ToXyz(vertical), Math.PI / 2.0);
 			}
 		}
+		#endregion
 }
 }

@@ -165,5 +165,6 @@ namespace App.RebarGeometry
 		}
 
 		private static double MinimumAngle = DoubleUnitExtensions.ConvertAngle5To14(0.5);
+
 	}
 }
