@@ -19,6 +19,8 @@ using UnitConversions;
 namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
+    {
+
         public static List<Segment2> BuildTagGroups(this ChangeSets coll, IExportSettings settings, double elevation, List<ElementKey2> types, ModelGroups family, ExportOptions _13)
         {
             var plane = settings.Profile.Left;
@@ -135,16 +137,7 @@ namespace App.RebarGeometry
             }
             return movers;
         }
-		public static bool IsLabelShown(this ElementNode tag)
-		{
-			if (tag is Cell2 tags && tags.IsLabelShown())
-				return true;
 
-			if (tag is Layer tagx && tagx.IsLabelShown())
-				return true;
-			
-			return false;
-		}
 		public static bool IsLabelShown(this Layer tag)
 		{
 			var ceiling = GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind1)?.Context?.IsEnabled ?? false;
@@ -180,27 +173,6 @@ namespace App.RebarGeometry
 			var ceiling = GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind1)?.Context?.IsEnabled ?? false;
 			return GeometryExtensions.MatchesKindA(tag, SharedKindO.Kind1) & ceiling;
 		}
-        public static double GetTypeWidth(this Autodesk.Revit.DB.Element elem, Autodesk.Revit.DB.View tag)
-        {
-			var TypeId = elem.GetTypeId();
-			// No type or an invalid type id counts as zero width and is not cached.
-			if (TypeId == null || TypeId == Autodesk.Revit.DB.ElementId.InvalidElementId)
-				return 0.0;
-			else if (elementValues.TryGetValue(TypeId, out var v))
-				return v;
-
-            var type = elem.Document.GetElement(TypeId);
-			double tagLen;
-			if (type == null || type is not Autodesk.Revit.DB.FamilySymbol elementType)
-				tagLen = 0.0;
-			else
-				tagLen = elementType.GetTypeWidth(tag);
-			// The width is cached per type id, including a zero result for a missing or non-family
-			// type, so later calls for that type skip the parameter lookups.
-			elementValues[TypeId] = tagLen;
-			
-			return tagLen;
-        }
         public static Autodesk.Revit.DB.XYZ GetSideDirection(this Autodesk.Revit.DB.FamilyInstance elem)
         {
             // Rebar categories have no side direction.

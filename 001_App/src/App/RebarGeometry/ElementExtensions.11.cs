@@ -333,5 +333,37 @@ namespace App.RebarGeometry
 
             return new() { center, tl, centerMax, br };
         }
+
+		public static bool IsLabelShown(this ElementNode tag)
+		{
+			if (tag is Cell2 tags && tags.IsLabelShown())
+				return true;
+
+			if (tag is Layer tagx && tagx.IsLabelShown())
+				return true;
+			
+			return false;
+		}
+        public static double GetTypeWidth(this Autodesk.Revit.DB.Element elem, Autodesk.Revit.DB.View tag)
+        {
+			var TypeId = elem.GetTypeId();
+			// No type or an invalid type id counts as zero width and is not cached.
+			if (TypeId == null || TypeId == Autodesk.Revit.DB.ElementId.InvalidElementId)
+				return 0.0;
+			else if (elementValues.TryGetValue(TypeId, out var v))
+				return v;
+
+            var type = elem.Document.GetElement(TypeId);
+			double tagLen;
+			if (type == null || type is not Autodesk.Revit.DB.FamilySymbol elementType)
+				tagLen = 0.0;
+			else
+				tagLen = elementType.GetTypeWidth(tag);
+			// The width is cached per type id, including a zero result for a missing or non-family
+			// type, so later calls for that type skip the parameter lookups.
+			elementValues[TypeId] = tagLen;
+			
+			return tagLen;
+        }
     }
 }

@@ -24,8 +24,6 @@ namespace App.RebarGeometry;
 
 public static partial class ElementExtensions
 {
-}
-
 	public static SharedKindH GetConnectionKind( 
 		this Element ay,
 		BundleContext az)
@@ -185,7 +183,7 @@ public static partial class ElementExtensions
 		};
 
 		return bk;
-
+	}
 	public static int SumConnectorAirFlow( 
 		this Element ay)
 	{
@@ -294,7 +292,6 @@ public static partial class ElementExtensions
 		// Null means there is nothing to collect, which is different from an empty collector.
 		return null;
 	}
-
 	public static List<ElementRecord> CollectTagRecords( 
 		this IExportSettings ay,
 		Dictionary<ElementKey2, ISharedSettings> az)
@@ -340,7 +337,6 @@ public static partial class ElementExtensions
 		
 		return be;
 	}
-
 	public static Vector3 GetHandOrientation( 
 		this Element ay,
 		IExportSettings az)
@@ -360,4 +356,4 @@ public static partial class ElementExtensions
 
 		return ba;
 	}
-	}
+}
