@@ -23,7 +23,6 @@ namespace Analysis
 {
     public static partial class GeometryExtensions
     {
-        #region 比较两个网格的几何是否相同
         public static bool HasEqualGeometry(this Order aa, Order ab)
         {
             if (aa == null || ab == null)
