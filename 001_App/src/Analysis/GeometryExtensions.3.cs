@@ -64,6 +64,33 @@ namespace Analysis {
                 return bounds.Max.Z - bounds.Min.Z;
             }
         }
+        public static System.Collections.Generic.List<App.Models4.Order> SelectRelatedAtoms(this App.Models4.Order order, System.Collections.Generic.List<App.Models4.Order> candidates) {
+            System.Collections.Generic.List<App.Models4.Order> related = new System.Collections.Generic.List<App.Models4.Order>();
+            foreach (App.Models4.Order candidate in candidates) {
+                // Comparing UniqueId keeps the order itself out of its own result, even when the
+                // candidate list includes it.
+                if (order.UniqueId != candidate.UniqueId && Relations.AreConnected(order, candidate)) related.Add(candidate);
+            }
+            return related;
+        }
+        public static double ComputeAngle(this Elements2.Container container) {
+            if (container == null) {
+                Diagnostics.Logger.Error(Resources.StringTable.NullContainerAngleMessage());
+                return -1d;
+            } else {
+                Geometry.Polyline polyline = ToPolyline(container);
+                // The plane is built from the first three extracted vertices. This needs at least
+                // three vertices, and they must not lie on one line for the plane to have a
+                // meaningful normal.
+                System.Collections.Generic.List<Geometry.Vector3D> vertices = App.Geometry.GeometryExtensions3.ExtractVertices((Geometry.Contour)polyline, 1e-06, 1e-06);
+                Geometry.Pose plane = App.Geometry.GeometryFactory.CreatePlaneFromPoints(vertices[0], vertices[1], vertices[2]);
+                Geometry.Vector3 up = App.Geometry.GeometryFactory.CreateVector(0d, 0d, 1d);
+                // The angle between the plane normal and the Z axis is converted from radians to
+                // degrees using 180/π, about 57.2958. A horizontal outline gives 0, a vertical one
+                // gives 90, and an example tilt of 0.5 rad gives about 28.65 degrees.
+                return App.Geometry.GeometryExtensions3.VectorAngle(plane.Normal, up) * 57.29577951308232;
+            }
+        }
         public static System.Collections.Generic.List<Records4.IPersistable> GetBondedMembers(this App.Models4.Order order) {
             if (order == null) {
                 Diagnostics.Logger.Error(Resources.StringTable.NullOrderMembersMessage());
@@ -118,6 +145,51 @@ namespace Analysis {
             if (groups[6].Count > 0) Diagnostics.Logger.Warning(Resources.StringTable.ClassificationMessage7());
             if (groups[7].Count > 0) Diagnostics.Logger.Warning(Resources.StringTable.ClassificationMessage8());
             return groups;
+        }
+        /// <summary>
+        /// The result is true only when every distinct segment from every order matches at least
+        /// two segments in the full list, meaning each edge is shared. It returns false on the
+        /// first edge matched fewer than twice. An empty input list has no segments to check and
+        /// yields true.
+        /// </summary>
+        public static bool HasRedundantContacts(this System.Collections.Generic.List<App.Models4.Order> orders, double tolerance = 1e-06) {
+            // A single scope carries the tolerance and is shared by every ContactFilter created in
+            // the loop.
+            GeometryExtensions.Scope scope = new GeometryExtensions.Scope();
+            scope.Weight = tolerance;
+            System.Collections.Generic.List<Geometry.LineSegment> segments = new System.Collections.Generic.List<Geometry.LineSegment>();
+            foreach (App.Models4.Order order in orders) segments.AddRange((System.Collections.Generic.IEnumerable<Geometry.LineSegment>)ExpandToPoints(order));
+            // Distinct only removes duplicates for the outer loop. The count on the next lines
+            // still runs over the full list, so an edge used by two orders counts twice.
+            System.Collections.Generic.List<Geometry.LineSegment> distinctSegments = System.Linq.Enumerable.ToList<Geometry.LineSegment>(System.Linq.Enumerable.Distinct<Geometry.LineSegment>((System.Collections.Generic.IEnumerable<Geometry.LineSegment>)segments));
+            using (System.Collections.Generic.List<Geometry.LineSegment>.Enumerator enumerator = distinctSegments.GetEnumerator()) {
+                while (enumerator.MoveNext()) {
+                    GeometryExtensions.ContactFilter filter = new GeometryExtensions.ContactFilter();
+                    filter.scope = scope;
+                    filter.target = enumerator.Current;
+                    // A segment always matches itself, so a count below 2 means no other order or
+                    // line supplies the same edge within the scope tolerance.
+                    if (System.Linq.Enumerable.ToList<Geometry.LineSegment>(System.Linq.Enumerable.Where<Geometry.LineSegment>((System.Collections.Generic.IEnumerable<Geometry.LineSegment>)segments, new System.Func<Geometry.LineSegment, bool>(filter.Matches))).Count < 2) return false;
+                }
+            }
+            return true;
+        }
+        public static bool ContainsAtom(this System.Collections.Generic.List<System.Collections.Generic.List<App.Models4.Order>> groups, App.Models4.Order order) {
+            GeometryExtensions.AtomMatcher matcher = new GeometryExtensions.AtomMatcher();
+            matcher.target = order;
+            foreach (System.Collections.Generic.List<App.Models4.Order> group in groups) {
+                // The result is true as soon as any group holds an order that SameId matches. The
+                // predicate is created once and reused for every group.
+                if (System.Linq.Enumerable.FirstOrDefault<App.Models4.Order>(System.Linq.Enumerable.Where<App.Models4.Order>((System.Collections.Generic.IEnumerable<App.Models4.Order>)group, matcher.predicate ?? (matcher.predicate = new System.Func<App.Models4.Order, bool>(matcher.SameId)))) != null) return true;
+            }
+            return false;
+        }
+        public static bool ContainsPlane(this System.Collections.Generic.List<Geometry.Vector3D> points, Geometry.Vector3D point) {
+            GeometryExtensions.PlaneMatcher matcher = new GeometryExtensions.PlaneMatcher();
+            matcher.target = point;
+            // The result is true when any point in the list is matched by SamePoint against the
+            // target. An empty list gives false.
+            return System.Linq.Enumerable.FirstOrDefault<Geometry.Vector3D>(System.Linq.Enumerable.Where<Geometry.Vector3D>((System.Collections.Generic.IEnumerable<Geometry.Vector3D>)points, new System.Func<Geometry.Vector3D, bool>(matcher.SamePoint))) != (Geometry.Vector3D)null;
         }
     }
 }

@@ -109,7 +109,7 @@ namespace Analysis
                     {
                         Models.Sample ah = af.Current;
                         App.Graph2.Node ai = ab.Where(a => a.Description == ah.Details.Description).FirstOrDefault();
-                        if(ai == null) ab.Add(ai);
+                        if(ai == null) ab.Add(ah.Details);
                     }
             }
             return ab;

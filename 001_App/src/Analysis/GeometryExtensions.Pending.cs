@@ -154,16 +154,6 @@ namespace Analysis
             return aj;
         }
 
-        public static List<List<Order>> FilterClosedPaths(this List<List<Order>> aa)
-        {
-            List<List<Order>> ab = new List<List<Order>>();
-            foreach (List<Order> ad in aa)
-            {
-                if (HasRedundantContacts(ad, 1E-06)) ab.Add(ad);
-            }
-            return ab;
-        }
-
         public static string MostCommonLabel(this List<Order> aa)
         {
             Dictionary<string, int> ab;
@@ -185,16 +175,6 @@ namespace Analysis
             // null.
             KeyValuePair<string, int> ah = ab.Where(ai => ai.Value == ab.Values.Max()).FirstOrDefault();
             return ah.Key;
-        }
-
-        public static List<Order> ExcludePaths(this List<Order> aa, List<List<Order>> ab)
-        {
-            List<Order> ac = new List<Order>();
-            foreach (Order ae in aa)
-            {
-                if (!ContainsAtom(ab, ae)) ac.Add(ae);
-            }
-            return ac;
         }
 
         public static TripleHolder<List<Curve2>, List<Curve2>, List<Curve2>> GetAllResults(this Container aa, double ab = 1E-06, double ac = 1E-06, double ad = 1E-06)
@@ -268,23 +248,6 @@ namespace Analysis
                 return null;
             }
             return FindOppositePoint(GetGeoCurve(aa), ab);
-        }
-
-        /// <summary>
-        /// Mutates the caller's list by nulling later duplicates in place. The first occurrence of
-        /// each coordinate set is kept.
-        /// </summary>
-        public static List<Order> RemoveDuplicateFeatures(this List<Order> aa)
-        {
-            for (int ab = 0; ab < aa.Count; ab++)
-            {
-                if (aa[ab] == null) continue;
-                for (int ad = ab + 1; ad < aa.Count; ad++)
-                {
-                    if (HasSameCoordinates(aa[ab], aa[ad])) aa[ad] = null;
-                }
-            }
-            return aa.Where(a => a != null).ToList();
         }
 }
 }

@@ -253,8 +253,33 @@ namespace Analysis
             return af;
         }
 
+        public static List<List<Order>> FilterClosedPaths(this List<List<Order>> aa)
+        {
+            List<List<Order>> ab = new List<List<Order>>();
+            foreach (List<Order> ad in aa)
+            {
+                if (HasRedundantContacts(ad, 1E-06)) ab.Add(ad);
+            }
+            return ab;
+        }
 
 
+        /// <summary>
+        /// Mutates the caller's list by nulling later duplicates in place. The first occurrence of
+        /// each coordinate set is kept.
+        /// </summary>
+        public static List<Order> RemoveDuplicateFeatures(this List<Order> aa)
+        {
+            for (int ab = 0; ab < aa.Count; ab++)
+            {
+                if (aa[ab] == null) continue;
+                for (int ad = ab + 1; ad < aa.Count; ad++)
+                {
+                    if (HasSameCoordinates(aa[ab], aa[ad])) aa[ad] = null;
+                }
+            }
+            return aa.Where(a => a != null).ToList();
+        }
 
         /// <summary>
         /// Two groups count as duplicates when they have equal size and the first's items are all
@@ -306,6 +331,15 @@ namespace Analysis
             return new DateTime(aa.Year, aa.Month, aa.Day, aa.Hour, aa.Minute, aa.Second, aa.Millisecond);
         }
 
+        public static List<Order> ExcludePaths(this List<Order> aa, List<List<Order>> ab)
+        {
+            List<Order> ac = new List<Order>();
+            foreach (Order ae in aa)
+            {
+                if (!ContainsAtom(ab, ae)) ac.Add(ae);
+            }
+            return ac;
+        }
 
         public static bool IsValidFeature(this Order aa)
         {

@@ -145,6 +145,34 @@ namespace Analysis
             return copy;
         }
 
+        /// <summary>
+        /// Works as a greedy cover. The first pending order becomes the representative of its
+        /// group, and every order related to it is taken out of pending. Relations are searched in
+        /// the full input, not only among orders still pending.
+        /// </summary>
+        public static List<Order> GroupConnectedNodes(this List<Order> orders)
+        {
+            List<Order> pending = new List<Order>(orders);
+
+            List<Order> representatives = new List<Order>();
+
+            while (pending.Count > 0)
+            {
+                // pending must still hold current at index 0 when RemoveAt runs. If
+                // SelectRelatedAtoms returns current itself, the Remove above takes it out first,
+                // and RemoveAt then drops the next order.
+                Order current = pending[0];
+                List<Order> related = GeometryExtensions.SelectRelatedAtoms(current, orders);
+
+                foreach (Order order in related)
+                    pending.Remove(order);
+
+                representatives.Add(current);
+                pending.RemoveAt(0);
+            }
+
+            return representatives;
+        }
 
 
 
@@ -820,6 +848,188 @@ namespace Analysis
             return parts;
         }
 
+        public static List<Order> SplitAllNodes(this List<Order> orders)
+        {
+            List<Order> copies =
+                new List<Order>(orders.Select(order => Cloner.DeepClone(order)).ToList());
+
+            List<Order> result = new List<Order>();
+            // Each order's neighbours are collected once, up front, from the same deep copies that
+            // are later split, so dictionary lookups by reference line up with the keys used
+            // below.
+            Dictionary<Order, List<Order>> neighbours =
+                new Dictionary<Order, List<Order>>();
+
+            foreach (Order order in copies)
+                neighbours.Add(order, GeometryExtensions.SelectRelatedAtoms(order, copies));
+
+            foreach (KeyValuePair<Order, List<Order>> entry in neighbours)
+            {
+                Dictionary<Order, List<Order>> splitOrders =
+                    new Dictionary<Order, List<Order>>();
+
+                Dictionary<Order, List<Polyline>> allPieces =
+                    new Dictionary<Order, List<Polyline>>();
+
+                Polyline outline = GeometryExtensions.ToPolyline(entry.Key);
+
+                foreach (Order neighbour in entry.Value)
+                {
+                    Polyline neighbourOutline = GeometryExtensions.ToPolyline(neighbour);
+
+                    Dictionary<Order, List<Polyline>> pieces =
+                        new Dictionary<Order, List<Polyline>>();
+
+                    // Both the current order and this neighbour start with an empty piece list, so
+                    // a pair with no overlap contributes an empty list for each and nothing else.
+                    pieces.Add(entry.Key, new List<Polyline>());
+                    pieces.Add(neighbour, new List<Polyline>());
+
+                    List<Polyline> overlaps =
+                        (App.Geometry.GeometryExtensions.Intersection(outline, neighbourOutline, 1E-06, 1E-06));
+
+                    // Each outline is cut at the corners of every overlap region, so one outline
+                    // can yield several open pieces per overlap.
+                    foreach (Polyline overlap in overlaps)
+                    {
+                        pieces[entry.Key].
+                            AddRange(
+                                (GeometryExtensions2.SplitAtIntersections(outline, overlap.Corners, 1E-06)));
+
+                        pieces[neighbour].AddRange(
+                            (GeometryExtensions2.SplitAtIntersections(neighbourOutline, overlap.Corners, 1E-06)));
+                    }
+
+                    // A piece that touches any overlap corner is dropped; only pieces lying wholly
+                    // outside every overlap are kept and closed below.
+                    foreach (KeyValuePair<Order, List<Polyline>> piecesOfOrder in pieces)
+                    {
+                        List<Polyline> toRemove = new List<Polyline>();
+
+                        foreach (Polyline piece in piecesOfOrder.Value)
+                        {
+                            bool outside = true;
+
+                            foreach (Vector3D corner in piece.Corners)
+                            {
+                                foreach (Polyline overlap in overlaps)
+                                {
+                                    if (overlap.Corners.Contains(corner))
+                                        outside = false;
+                                    if (!outside)
+                                        break;
+                                }
+
+                                if (!outside)
+                                    break;
+                            }
+
+                            if (!outside)
+                                toRemove.Add(piece);
+                        }
+
+                        foreach (Polyline piece in toRemove)
+                            piecesOfOrder.Value.Remove(piece);
+                    }
+
+                    foreach (KeyValuePair<Order, List<Polyline>> piecesOfOrder in pieces)
+                    {
+                        foreach (Polyline piece in piecesOfOrder.Value)
+                        {
+                            // An open piece is walked closed by adding overlap corners that share
+                            // a coordinate with its current end point. The loop ends once the gap
+                            // is 0.01 or less.
+                            while (
+                                    GeometryExtensions3.Distance(
+                                        (piece.Corners.Last()),
+                                        (piece.Corners.First())) >
+                                    0.01)
+                            {
+                                bool added = false;
+
+                                // Only the first overlap's corners are tried when closing a piece,
+                                // even when the pair has several overlaps.
+                                foreach (Vector3D corner in overlaps[0].Corners)
+                                {
+                                    if (!piece.Corners.Contains(corner) &&
+                                        !GeometryExtensions.ToPolyline(piecesOfOrder.Key).Corners
+                                            .Contains(
+                                                corner) &&
+                                        GeometryExtensions.ShareCoordinate(corner, piece.Corners.Last()))
+                                    {
+                                        piece.Corners.Add(corner);
+                                        added = true;
+                                    }
+                                }
+
+                                // When no corner can be added, the piece is closed straight back
+                                // to its first corner, which brings the gap to zero and ends the
+                                // while loop.
+                                if (!added)
+                                    piece.Corners.Add(piece.Corners[0]);
+                            }
+                        }
+                    }
+
+                    foreach (KeyValuePair<Order, List<Polyline>> piecesOfOrder in pieces)
+                    {
+                        if (!allPieces.ContainsKey(piecesOfOrder.Key))
+                            allPieces.Add(piecesOfOrder.Key, new List<Polyline>());
+
+                        allPieces[piecesOfOrder.Key].AddRange(piecesOfOrder.Value);
+                    }
+                }
+
+                // An order with no neighbours gets an empty entry, so the lookup by entry.Key
+                // further down finds a key and the order is passed through unchanged.
+                if (allPieces.Count == 0)
+                    splitOrders.Add(entry.Key, new List<Order>());
+
+                foreach (KeyValuePair<Order, List<Polyline>> piecesOfOrder in allPieces)
+                {
+                    Order order = piecesOfOrder.Key;
+
+                    // With two or more pieces, each piece becomes a shallow copy of the order that
+                    // takes that piece's outline.
+                    if (piecesOfOrder.Value.Count > 1)
+                    {
+                        foreach (Polyline piece in piecesOfOrder.Value)
+                        {
+                            Order split =
+                                (Cloner.ShallowClone(order));
+                            if (split.Lines.Count == 0)
+                                split.Lines =
+                                    new List<Record>(order.Lines);
+                            split.Lines =
+                                ShapeConversions.ToUnits(piece);
+
+                            if (!splitOrders.ContainsKey(order))
+                                splitOrders.Add(order, new List<Order>());
+
+                            splitOrders[order].Add(split);
+                        }
+                    }
+                    else if (piecesOfOrder.Value.Count == 0)
+                    {
+                        if (!splitOrders.ContainsKey(order))
+                            splitOrders.Add(order, new List<Order>());
+                        splitOrders[order].Add(order);
+                    }
+                    else if (piecesOfOrder.Value.Count == 1)
+                        splitOrders.Add(order, new List<Order>());
+                }
+
+                // An empty split list means the order is kept as it is; otherwise its pieces
+                // replace it. Neighbour pieces made in this pass are dropped here and rebuilt when
+                // that neighbour's own entry is processed.
+                if (splitOrders[entry.Key].Count == 0)
+                    result.Add(entry.Key);
+                else
+                    result.AddRange(splitOrders[entry.Key]);
+            }
+
+            return result;
+        }
 
         /// <summary>
         /// Each clipped piece becomes a shallow copy of the opening with that piece's outline.
@@ -853,6 +1063,41 @@ namespace Analysis
             return pieces;
         }
 
+        public static List<Order> ExpandGroups(this List<Order> orders)
+        {
+            List<Order> result = new List<Order>();
+
+            List<Order> pending =
+                new List<Order>(orders.Select(order => Cloner.DeepClone(order)).ToList());
+
+            // Orders are taken one at a time. Each is cut along the outline segments of related
+            // orders that are still pending or already placed in the result.
+            while (pending.Count > 0)
+            {
+                Order current = pending[0];
+
+                List<Order> related = GeometryExtensions.SelectRelatedAtoms(current, pending);
+
+                related.AddRange(GeometryExtensions.SelectRelatedAtoms(current, result));
+
+                // An order related to nothing passes through whole.
+                if (related.Count == 0)
+                    result.Add(current);
+                else
+                {
+                    List<LineSegment> boundaries = new List<LineSegment>();
+
+                    foreach (Order order in related)
+                        boundaries.AddRange(GeometryExtensions3.ToPeriods(GeometryExtensions.ToPolyline(order)));
+
+                    result.AddRange(SplitNodeByRings(current, boundaries));
+                }
+
+                pending.RemoveAt(0);
+            }
+
+            return result;
+        }
 
         public static List<Order> ReduceGroups(this List<Order> orders)
         {

@@ -245,25 +245,6 @@ namespace Analysis
             return new PairHolder<List<Order>, List<Order>>() { First = ad, Second = ac };//返回非边、边界网格集
         }
 
-        public static bool HasSameCoordinates(this Order aa, Order ab)
-        {
-            if (aa == null || ab == null)
-                return false;
-
-            List<Vector3D> ac = GetOutline(aa).AsPointList();
-            List<Vector3D> ad = GetOutline(ab).AsPointList();
-
-            // Differing vertex counts fail early. After that, each vertex only has to be found
-            // somewhere in the other list, so order and direction are ignored.
-            if (ac.Count != ad.Count)
-                return false;
-
-            bool ae = true;
-            foreach (Vector3D ak in ac)
-                ae &= ContainsPlane(ad, ak);
-            return ae;
-        }
-
         public static bool HasPositiveExtent(this Sample aa)
         {
             if (aa == null || aa.Details == null) 
@@ -343,20 +324,6 @@ namespace Analysis
             }
 
             return GetOutline(aa).IsOutsideGroups(ab, ac);
-        }
-
-        public static List<List<Order>> RemoveClosedChains(this List<List<Order>> aa)
-        {
-            List<List<Order>> ab = new List<List<Order>>();//用于记录有效网格
-
-            foreach (List<Order> ad in aa)
-            {
-                // A group is kept only when it has no redundant contacts, and kept groups stay in
-                // their input order.
-                if (!HasRedundantContacts(ad, 1e-06)) ab.Add(ad);//检查网格的有效性
-            }
-
-            return ab;
         }
 
         public static ValuedSetting FindMatchingLevel(this List<Order> aa, List<ValuedSetting> ab)

@@ -30,6 +30,24 @@ namespace Analysis
         #endregion
 
         #region 按位置相同判断两个网格是否相同（暂时不考虑方向相同）
+        public static bool HasSameCoordinates(this Order aa, Order ab)
+        {
+            if (aa == null || ab == null)
+                return false;
+
+            List<Vector3D> ac = GetOutline(aa).AsPointList();
+            List<Vector3D> ad = GetOutline(ab).AsPointList();
+
+            // Differing vertex counts fail early. After that, each vertex only has to be found
+            // somewhere in the other list, so order and direction are ignored.
+            if (ac.Count != ad.Count)
+                return false;
+
+            bool ae = true;
+            foreach (Vector3D ak in ac)
+                ae &= ContainsPlane(ad, ak);
+            return ae;
+        }
         #endregion
 
         #region 判断网格是否可用
@@ -354,6 +372,19 @@ namespace Analysis
         #endregion
 
         #region 筛选无效网格
+        public static List<List<Order>> RemoveClosedChains(this List<List<Order>> aa)
+        {
+            List<List<Order>> ab = new List<List<Order>>();//用于记录有效网格
+
+            foreach (List<Order> ad in aa)
+            {
+                // A group is kept only when it has no redundant contacts, and kept groups stay in
+                // their input order.
+                if (!HasRedundantContacts(ad, 1e-06)) ab.Add(ad);//检查网格的有效性
+            }
+
+            return ab;
+        }
         #endregion
 
         #region 筛选特定类型的网格

@@ -1,0 +1,69 @@
+// The lambda holders (captured values and predicates) that GeometryExtensions' members create,
+// written from those members: their fields, names and the comments beside the calls.
+using System;
+using App.Models4;
+using Geometry;
+using G3 = App.Geometry.GeometryExtensions3;
+
+namespace Analysis
+{
+    public static partial class GeometryExtensions
+    {
+        private const double PointTolerance = 1e-06;
+
+        /// <summary>The tolerance shared by the ContactFilters of one HasRedundantContacts call.</summary>
+        internal sealed class Scope
+        {
+            public double Weight;
+        }
+
+        /// <summary>A segment matches the target when both ends coincide, in either direction, within the scope's tolerance.</summary>
+        internal sealed class ContactFilter
+        {
+            public Scope scope;
+            public LineSegment target;
+
+            public bool Matches(LineSegment segment) =>
+                segment != null && target != null
+                && ((G3.Distance(segment.First, target.First) <= scope.Weight && G3.Distance(segment.Second, target.Second) <= scope.Weight)
+                    || (G3.Distance(segment.First, target.Second) <= scope.Weight && G3.Distance(segment.Second, target.First) <= scope.Weight));
+        }
+
+        /// <summary>An order matches when it has the target's UniqueId.</summary>
+        internal sealed class AtomMatcher
+        {
+            public Order target;
+            public Func<Order, bool> predicate;
+
+            public bool SameId(Order order) => order != null && order.UniqueId == target.UniqueId;
+        }
+
+        /// <summary>A point matches when it lies on the target point.</summary>
+        internal sealed class PlaneMatcher
+        {
+            public Vector3D target;
+
+            public bool SamePoint(Vector3D point) => point != (Vector3D)null && G3.Distance(point, target) <= PointTolerance;
+        }
+    }
+
+    /// <summary>
+    /// Written from its caller (GeometryExtensions.SelectRelatedAtoms, which GroupConnectedNodes uses
+    /// to group the orders that touch): two orders are connected when a corner of one lies on the
+    /// other's outline.
+    /// </summary>
+    internal static class Relations
+    {
+        public static bool AreConnected(Order first, Order second)
+        {
+            Polyline a = GeometryExtensions.ToProfileCurveLoops(first);
+            Polyline b = GeometryExtensions.ToProfileCurveLoops(second);
+            if (a == null || b == null) return false;
+            foreach (Vector3D corner in a.Corners) if (G3.Distance(corner, b) <= Tolerance) return true;
+            foreach (Vector3D corner in b.Corners) if (G3.Distance(corner, a) <= Tolerance) return true;
+            return false;
+        }
+
+        private const double Tolerance = 1e-06;
+    }
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using System.Linq;
+using Analysis;
+using App.Models4;
+using Geometry;
+using Xunit;
+
+namespace Tests.Part001
+{
+    public class Part001LibAnalysisTests
+    {
+        private static Vector3D P(double x, double y) => new Vector3D { X = x, Y = y, Z = 0 };
+
+        private static Order Square(string name, double x, double y) => new Order
+        {
+            Name = name,
+            Lines = ShapeConversions.ToUnits(new Polyline { Corners = new List<Vector3D> { P(x, y), P(x + 1, y), P(x + 1, y + 1), P(x, y + 1), P(x, y) } }),
+        };
+
+        [Fact]
+        public void OutlinesSplitIntoEdgeRecordsAndTouchingOnesGroupedTogether()
+        {
+            // An outline is split into one record per edge and read back as one closed polyline.
+            Order left = Square("left", 0, 0);
+            Assert.Equal(4, left.Lines.Count);
+            Assert.Equal(5, GeometryExtensions.ToProfileCurveLoops(left).Corners.Count);
+
+            // left and right share an edge, apart stands alone: one representative per group.
+            var orders = new List<Order> { left, Square("right", 1, 0), Square("apart", 5, 5) };
+            Assert.Equal(new[] { "left", "apart" }, orders.GroupConnectedNodes().Select(o => o.Name));
+            // The outer edges of the pair are used once only.
+            Assert.False(orders.Take(2).ToList().HasRedundantContacts());
+        }
+    }
+}
