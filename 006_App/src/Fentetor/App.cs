@@ -37,6 +37,9 @@ namespace Fentetor
         /// <summary>The tool's options per document (grid dimension options, ...), kept for the session.</summary>
         public static DocumentSettings Settings { get; } = new DocumentSettings();
 
+        /// <summary>The same store, as the dialog handler saves a window's options into it.</summary>
+        public static DocumentSettings SettingsStore => Settings;
+
         /// <summary>How columns are dimensioned to grids: set from the options window, read as the defaults.</summary>
         public static SettingsModels.DimensionOptions DimensionSettings { get; set; } = new SettingsModels.DimensionOptions();
 
@@ -58,13 +61,26 @@ namespace Fentetor
 
         /// <summary>
         /// The external event the modeless review windows raise to have the host run their requests
-        /// (TagCommands.TagDialogHandler). Not created yet: its handler needs the tagging engine.
+        /// (TagCommands.TagDialogHandler).
         /// </summary>
         public static CommandInfrastructure.CommandBase<System.Windows.Window> ModelessEvent
         {
             get => (CommandInfrastructure.CommandBase<System.Windows.Window>)modelessEvent;
             set => modelessEvent = value;
         }
+
+        /// <summary>The external event the tool's dialogs raise (the same handler, its own pending request).</summary>
+        public static CommandInfrastructure.CommandBase<System.Windows.Window> DialogEvent
+        {
+            get => (CommandInfrastructure.CommandBase<System.Windows.Window>)dialogEvent;
+            set => dialogEvent = value;
+        }
+
+        private static object dialogEvent;
+        private static object mainWindow;
+
+        /// <summary>The open settings editor, cleared as it closes.</summary>
+        public static System.Windows.Window MainWindowInstance { get => (System.Windows.Window)mainWindow; set => mainWindow = value; }
 
         // The window slots are held as objects: a field of a WPF type would stop the class from
         // loading where WPF is missing (the console host under Mono).
@@ -81,6 +97,9 @@ namespace Fentetor
 
         /// <summary>The open tag review list, read by the host event handlers.</summary>
         public static System.Windows.Window PageWindow { get => (System.Windows.Window)pageWindow; set => pageWindow = value; }
+
+        /// <summary>The same slot, as the review list clears it when it closes.</summary>
+        public static System.Windows.Window PageSelectionDialog { get => PageWindow; set => PageWindow = value; }
 
         /// <summary>The ribbon panel of the align-tags buttons.</summary>
         public const string AlignPanelName = "Align Tags";

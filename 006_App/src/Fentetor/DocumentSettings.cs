@@ -19,5 +19,8 @@ namespace Fentetor
             if (!values.TryGetValue(key, out object value)) values[key] = value = create();
             return (T)value;
         }
+
+        /// <summary>Keeps the options a window set for the document (<c>Fentetor.App.SettingsStore</c>).</summary>
+        public void Save<T>(Document document, T value) => values[(string.IsNullOrEmpty(document.PathName) ? document.Title : document.PathName, typeof(T))] = value;
     }
 }

@@ -24,5 +24,10 @@ namespace WindowServices
             window.Width = placement[2];
             window.Height = placement[3];
         }
+
+        // The option and review windows call the two steps by shorter names.
+        public void Save(Window window, Guid windowId) => SavePlacement(window, windowId);
+
+        public void Restore(Window window, Guid windowId) => RestorePlacement(window, windowId);
     }
 }

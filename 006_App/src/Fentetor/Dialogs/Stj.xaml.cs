@@ -10,7 +10,7 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using App.Codes;
 using App.Strings;
-using AutomationHelpers;
+using RevitTagging;
 using CategoryEditor;
 
 namespace Fentetor.Dialogs
@@ -35,7 +35,7 @@ namespace Fentetor.Dialogs
         public OptionsWindow()
         {
             InitializeComponent();
-            viewModel = TagExtensions4.ToLeaderModel(Fentetor.App.Settings);
+            viewModel = TagExtensions4.ToDimensionModel(Fentetor.App.DimensionDefaults);
             DataContext = viewModel;
         }
 
