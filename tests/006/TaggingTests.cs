@@ -74,3 +74,4 @@ public class Part006TaggingTests
         Assert.Equal(tags[1].Id, placed[1].GetLinks().Single().Target.GetTagId());
     }
 }
+

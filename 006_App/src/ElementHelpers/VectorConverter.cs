@@ -22,6 +22,8 @@ namespace ElementHelpers
         public static BoundsInfo AsBounds(BoundingBoxXYZ box) => new BoundsInfo(box);
 
         /// <summary>A host direction as an engine direction.</summary>
+        public static ElementId ToElementId(long value) => new ElementId(value);
+
         public static DirectionInfo ToDirection(this XYZ vector) => new DirectionInfo(vector.X, vector.Y, vector.Z);
 
         public static DirectionInfo FromXyz(XYZ vector) => ToDirection(vector);

@@ -11,6 +11,12 @@ namespace ElementModel
 
         public void SetContext(ExclusionRule value) => context = value;
 
+        private SettingsModels.LayoutRules rules;
+
+        public SettingsModels.LayoutRules GetRules() => rules;
+
+        public void SetRules(SettingsModels.LayoutRules value) => rules = value;
+
         public Autodesk.Revit.DB.Document GetDocument() => context.GetView()?.Document;
     }
 }

@@ -24,7 +24,10 @@ namespace ElementModel
 
         public long GetValue() => value;
 
-        public long GetLinkValue() => linkValue;
+        /// <summary>The same two values under the names the element lookup reads them by.</summary>
+        public long GetElementIdValue() => value;
+
+        public long GetLinkIdValue() => linkValue;
 
         public override bool Equals(object obj) => obj is ElementKey other && other.value == value && other.linkValue == linkValue;
 

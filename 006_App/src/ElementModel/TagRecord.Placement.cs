@@ -40,5 +40,8 @@ namespace ElementModel
 
         public List<CenterBase> GetCenters() => centers;
         public void SetCenters(List<CenterBase> value) => centers = value;
+
+        /// <summary>The elements the tag points at, under the name the review reads them by.</summary>
+        public List<CenterBase> GetTargets() => GetCenters();
     }
 }

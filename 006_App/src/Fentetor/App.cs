@@ -34,6 +34,9 @@ namespace Fentetor
 
         public static Licensing.LicensedCommandBase revitContext => cFe;
 
+        /// <summary>The same host objects under the name the review's rearranging reads them by.</summary>
+        public static Licensing.LicensedCommandBase ActiveCommand => cFe;
+
         /// <summary>The tool's options per document (grid dimension options, ...), kept for the session.</summary>
         public static DocumentSettings Settings { get; } = new DocumentSettings();
 

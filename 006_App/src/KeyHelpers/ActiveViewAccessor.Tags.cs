@@ -12,12 +12,34 @@ namespace KeyHelpers
     public static partial class ActiveViewAccessor
     {
         /// <summary>The key of the element a run item stands for (value -1 when it has none).</summary>
-        public static ElementKey GetKey(TagElement element)
+        public static ElementKey GetKey(TagElement element) => GetElementKey(element?.GetCenter());
+
+        /// <summary>Sets the run's settings up for the view: its context and the rules' setting rows.</summary>
+        public static void Initialize(ClashSettings settings, SettingsModels.LayoutRules rules, Document document, View view)
         {
-            CenterBase center = element?.GetCenter();
+            settings.GetContext().SetView(view ?? document.ActiveView);
+            settings.SetRules(rules);
+        }
+
+        /// <summary>The key of an element of the run.</summary>
+        public static ElementKey GetElementKey(CenterBase center)
+        {
             if (center?.GetElement() == null) return new ElementKey();
             return new ElementKey(center.GetElement().Id.Value, center.GetLink()?.Id.Value ?? -1L);
         }
+
+        /// <summary>The first enabled setting row of the run's rules for the element's category (null without one).</summary>
+        public static FilterElement FindFilter(ClashSettings settings, Element element)
+        {
+            if (element?.Category == null || settings.GetRules() == null) return null;
+            return settings.GetRules().GetFilters().FirstOrDefault(f => f.IsEnabled() && f.GetCategoryId() == element.Category.Id.Value);
+        }
+
+        /// <summary>The review's name for <see cref="GroupByRow"/>.</summary>
+        public static Dictionary<double, List<Element>> GroupTagsBySize(Dictionary<ElementId, TagElement> tags, Document document, Dictionary<TagElement, FilterElement> filters) => GroupByRow(tags, document, filters);
+
+        /// <summary>The review's name for <see cref="GetTagRecords"/> with widths only.</summary>
+        public static Dictionary<ElementId, TagRecord> CreateTagRecords(List<ElementId> tagIds, ClashSettings settings, Dictionary<ElementId, double> widths) => GetTagRecords(tagIds, settings, widths, null, null);
 
         /// <summary>The request of a setting row.</summary>
         public static RequestModel.RequestSource GetRequest(FilterElement filter) => filter.GetRequest();
@@ -59,8 +81,8 @@ namespace KeyHelpers
                     if (independentTag.HasLeaderElbow(reference)) record.SetElbow(independentTag.GetLeaderElbow(reference));
                 }
                 BoundingBoxXYZ box = tag.get_BoundingBox(view);
-                double width = widths != null && widths.TryGetValue(tagId, out double givenWidth) ? givenWidth : ClashHelpers.GetExtent(box, view.RightDirection);
-                double height = heights != null && heights.TryGetValue(tagId, out double givenHeight) ? givenHeight : ClashHelpers.GetExtent(box, view.UpDirection);
+                double width = widths != null && widths.TryGetValue(tagId, out double givenWidth) && givenWidth > 0 ? givenWidth : ClashHelpers.GetExtent(box, view.RightDirection);
+                double height = heights != null && heights.TryGetValue(tagId, out double givenHeight) && givenHeight > 0 ? givenHeight : ClashHelpers.GetExtent(box, view.UpDirection);
                 record.SetSize(width, height);
                 if (centersByTag != null && centersByTag.TryGetValue(tagId, out List<CenterBase> centers)) record.SetCenters(centers);
                 records[tagId] = record;

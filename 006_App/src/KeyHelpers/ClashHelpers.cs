@@ -14,20 +14,28 @@ namespace KeyHelpers
     /// </summary>
     public static class ClashHelpers
     {
-        /// <summary>The ids of the tags whose box overlaps the box of a tag before them.</summary>
+        /// <summary>
+        /// The ids of the tags whose box overlaps the box of a tag before them. The elements and the
+        /// tags are paired by index; each element's tag clashes are set to the tags its tag overlaps.
+        /// </summary>
         public static List<ElementId> FindClashes(List<TagElement> elements, List<Element> tags, Dictionary<ElementId, TagRecord> records, ClashSettings settings)
         {
             View view = settings.GetContext().GetView();
             List<TagRecord> checkedRecords = new List<TagRecord>();
             List<ElementId> clashIds = new List<ElementId>();
-            foreach (Element tag in tags)
+            for (int i = 0; i < tags.Count; i++)
             {
+                Element tag = tags[i];
                 if (tag == null || !records.TryGetValue(tag.Id, out TagRecord record)) continue;
+                if (i < elements.Count) SetTagClashes(elements[i], record, records.Values, view);
                 if (OverlapsAny(record, checkedRecords, view)) clashIds.Add(tag.Id);
                 checkedRecords.Add(record);
             }
             return clashIds;
         }
+
+        /// <summary>The review's name for <see cref="FindClashes"/>.</summary>
+        public static List<ElementId> FindClashingTags(List<TagElement> elements, List<Element> tags, Dictionary<ElementId, TagRecord> records, ClashSettings settings) => FindClashes(elements, tags, records, settings);
 
         /// <summary>
         /// Moves the tags of each row, in order along the view's right direction, to the heads their
@@ -35,7 +43,17 @@ namespace KeyHelpers
         /// </summary>
         public static void ArrangeRows(Dictionary<double, List<Element>> rows, Dictionary<ElementId, TagRecord> records, ClashSettings settings, Dictionary<ElementKey, TagElement> keys)
         {
+            ResolveClashes(rows, records, settings, keys);
+        }
+
+        /// <summary>
+        /// Moves the tags of each row to the heads their records plan (see <see cref="ArrangeRows"/>)
+        /// and returns the moved tags; the moved tags' elements get their tag clashes again.
+        /// </summary>
+        public static List<ElementId> ResolveClashes(Dictionary<double, List<Element>> rows, Dictionary<ElementId, TagRecord> records, ClashSettings settings, Dictionary<ElementKey, TagElement> keys)
+        {
             View view = settings.GetContext().GetView();
+            List<ElementId> moved = new List<ElementId>();
             foreach (List<Element> row in rows.OrderBy(pair => pair.Key).Select(pair => pair.Value))
             {
                 foreach (Element tag in row.OrderBy(tag => Along(HeadOf(tag), view.RightDirection)))
@@ -53,8 +71,61 @@ namespace KeyHelpers
                         spatialTag.TagHeadPosition = record.GetHeadPosition();
                         spatialTag.HasLeader = true;
                     }
+                    moved.Add(tag.Id);
                 }
             }
+            foreach (Element tag in rows.Values.SelectMany(row => row))
+            {
+                if (!records.TryGetValue(tag.Id, out TagRecord record)) continue;
+                if (keys != null && keys.TryGetValue(KeyOfTagged(tag), out TagElement element)) SetTagClashes(element, record, records.Values, view);
+            }
+            return moved;
+        }
+
+        /// <summary>
+        /// Switches a yes/no override of the view on or off in its own transaction (as part 001's
+        /// sibling does); true only when the value changed and was committed.
+        /// </summary>
+        public static bool SetViewOverride(Document document, View view, bool enable)
+        {
+            Parameter parameter = view.get_Parameter((BuiltInParameter)(-1005094));
+            if (parameter == null || parameter.IsReadOnly) return false;
+            int value = -1;
+            if (enable && parameter.AsInteger() == 0) value = 1;
+            else if (!enable && parameter.AsInteger() == 1) value = 0;
+            if (value == -1) return false;
+            using (Transaction transaction = new Transaction(document, App.Strings.StringTable.LazyString258()))
+            {
+                transaction.Start();
+                SuppressWarnings(transaction);
+                parameter.Set(value);
+                return transaction.Commit() == TransactionStatus.Committed;
+            }
+        }
+
+        /// <summary>Reads a tag's head, leader end and elbow into its record.</summary>
+        public static void UpdateRecord(TagRecord record, IndependentTag tag, ClashSettings settings, Document document)
+        {
+            record.SetHeadPosition(tag.TagHeadPosition);
+            if (!tag.HasLeader) return;
+            Reference reference = tag.GetTaggedReference();
+            if (reference == null) return;
+            if (tag.LeaderEndCondition == LeaderEndCondition.Free) record.SetLeaderEnd(tag.GetLeaderEnd(reference));
+            else if (tag.GetTaggedLocalElement()?.Location is LocationPoint location) record.SetLeaderEnd(location.Point);
+            if (tag.HasLeaderElbow(reference)) record.SetElbow(tag.GetLeaderElbow(reference));
+        }
+
+        private static void SetTagClashes(TagElement element, TagRecord record, IEnumerable<TagRecord> records, View view)
+        {
+            List<ClashItem> clashes = element.GetClashes().GetTagClashes();
+            clashes.Clear();
+            clashes.AddRange(records.Where(other => other != record && Overlaps(record, other, view)).Select(other => new ClashItem(other.GetTagId())));
+        }
+
+        private static ElementKey KeyOfTagged(Element tag)
+        {
+            Element tagged = (tag as IndependentTag)?.GetTaggedLocalElement();
+            return tagged == null ? new ElementKey() : new ElementKey(tagged.Id.Value);
         }
 
         /// <summary>Lets the transaction commit without showing the host's warnings (part 001's remover).</summary>

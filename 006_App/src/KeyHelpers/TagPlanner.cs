@@ -49,6 +49,9 @@ namespace KeyHelpers
             return placed;
         }
 
+        /// <summary>The review's name for <see cref="ResolveClashes"/>: plans the clashing tags' new heads.</summary>
+        public static void CaptureTagState(Dictionary<ElementId, TagRecord> records, List<ElementId> clashIds, ClashSettings settings, Dictionary<ElementId, double> widths) => ResolveClashes(records, clashIds, settings, widths);
+
         /// <summary>The setting row of the element a tag was placed for (null when it has none).</summary>
         public static FilterElement FindFilter(IndependentTag tag, Dictionary<ElementId, TagElement> tags, Dictionary<TagElement, FilterElement> filters)
         {
@@ -79,7 +82,7 @@ namespace KeyHelpers
             foreach (ElementId tagId in clashIds)
             {
                 if (!records.TryGetValue(tagId, out TagRecord record) || record.GetHeadPosition() == null) continue;
-                double step = widths != null && widths.TryGetValue(tagId, out double width) ? width : record.GetWidth();
+                double step = widths != null && widths.TryGetValue(tagId, out double width) && width > 0 ? width : record.GetWidth();
                 if (step <= 0) continue;
                 // Each record can block the tag at most once, so this many steps always find a free place.
                 for (int attempt = 0; attempt <= records.Count && ClashHelpers.OverlapsAny(record, records.Values, view); attempt++)

@@ -475,16 +475,6 @@ public static partial class TagExtensions2
 		}
 	}
 
-	private sealed class ReferenceElementLookup
-	{
-		public Document Document;
-
-		internal Element GetElementByRef(TagViewEntry w)
-		{
-			return Document.GetElement(w.TagElementId);
-		}
-	}
-
 	private sealed class DocumentHolder2
 	{
 		public Document Document;
@@ -707,18 +697,6 @@ public static partial class TagExtensions2
 			// Keeps the created detail curves so they can be removed or inspected later;
 			// CreateDetail draws the same preview without keeping it.
 			Curves.Add(PreviewPolyline(Document, w, View, false));
-		}
-	}
-
-	private sealed class ParameterMatcher
-	{
-		public CategoryKey Category;
-
-		internal bool MatchesCategory(ItemWrapper w)
-		{
-			// Equality against the stored category key decides membership; wrappers from another
-			// category are rejected.
-			return w.GetSource().GetCategoryKey() == Category;
 		}
 	}
 

@@ -101,7 +101,6 @@ namespace RevitTagging
         public static List<TagElement> ClashElements = new List<TagElement>();
         public static List<GeometryCurve> LineSegments = new List<GeometryCurve>();
         private static int progressPerView = 18;
-        private static bool autoRefresh = true;
         private static int defaultTagOffset = 13;
         private static int spacing = 8;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

@@ -3,6 +3,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using App.Modes;
 using CurveHelpers;
+using ElementHelpers;
 using ElementModel;
 using GeometryModel;
 using ItemOperations;
@@ -10,13 +11,14 @@ using KeyHelpers;
 using LayoutModel;
 using ScheduleModel;
 using FilterElement = LayoutModel.FilterElement;
+using static Fentetor.App;
 
 namespace RevitTagging
 {
     using Geometry = ItemOperations.Geometry;
 
     /// <summary>
-    /// The leader end a placed tag gets (issue 8, job 2): moved unchanged out of TagExtensions3.cs
+    /// The leader end a placed tag gets and the element of a key (issue 8, job 2): moved unchanged out of TagExtensions3.cs
     /// (its other members need more of the tagging engine).
     /// </summary>
     public static partial class TagExtensions3
@@ -73,6 +75,28 @@ namespace RevitTagging
                 }
             }
             return result;
+        }
+
+        public static Element ResolveElement(this ElementKey elementKey)
+        {
+            Element element = null;
+            Document doc = RevitSession.ActiveDocument;
+            ElementId elementId = VectorConverter.ToElementId(elementKey.GetElementIdValue());
+            if (elementKey.GetLinkIdValue() == -1)
+            {
+                element = doc.GetElement(elementId);
+            }
+            else
+            {
+                var linkIns = doc.GetElement(VectorConverter.ToElementId(elementKey.GetLinkIdValue()));
+                if (linkIns != null)
+                {
+                    var revitLink = linkIns as RevitLinkInstance;
+                    element = revitLink?.GetLinkDocument()?.GetElement(elementId);
+                }
+            }
+
+            return element;
         }
     }
 }

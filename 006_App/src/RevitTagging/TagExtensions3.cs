@@ -218,28 +218,6 @@ namespace RevitTagging
             return string.IsNullOrEmpty(doc.PathName) ? doc.Title : doc.PathName;
         }
 
-        public static Element ResolveElement(this ElementKey elementKey)
-        {
-            Element element = null;
-            Document doc = RevitSession.ActiveDocument;
-            ElementId elementId = VectorConverter.ToElementId(elementKey.GetElementIdValue());
-            if (elementKey.GetLinkIdValue() == -1)
-            {
-                element = doc.GetElement(elementId);
-            }
-            else
-            {
-                var linkIns = doc.GetElement(VectorConverter.ToElementId(elementKey.GetLinkIdValue()));
-                if (linkIns != null)
-                {
-                    var revitLink = linkIns as RevitLinkInstance;
-                    element = revitLink?.GetLinkDocument()?.GetElement(elementId);
-                }
-            }
-
-            return element;
-        }
-
         public static List<ExportOption> GetParameterItems(this BuiltInCategory builtInCategory)
         {
             Document doc = RevitSession.ActiveDocument;

@@ -24,6 +24,9 @@ namespace ScheduleModel
 
         public CenterBase GetCenter() => center;
 
+        /// <summary>The element as the review reads it (the same centre).</summary>
+        public CenterBase GetSource() => center;
+
         public List<ElementLink> GetLinks() => links;
     }
 
@@ -49,6 +52,14 @@ namespace ScheduleModel
         public RevitLinkInstance GetLink() => link;
 
         public XYZ GetPoint() => point;
+
+        private readonly List<ItemWrapper> tagTypes = new List<ItemWrapper>();
+
+        /// <summary>The element's family as the review reads it: its family calls reach the element itself.</summary>
+        public CenterBase GetFamily() => this;
+
+        /// <summary>The tag types offered for the element (none until the run's settings add them).</summary>
+        public List<ItemWrapper> GetTagTypes() => tagTypes;
     }
 
     /// <summary>An element of a run that one tag points at with several leaders.</summary>
@@ -75,17 +86,6 @@ namespace ScheduleModel
         public List<TagElement> GetElements() => elements;
 
         public void SetElements(List<TagElement> value) => elements = value;
-    }
-
-    /// <summary>
-    /// The tag settings of a run (written from its callers): the setting rows that apply, each for
-    /// one category of elements.
-    /// </summary>
-    public class TagPlacement
-    {
-        private readonly List<LayoutModel.FilterElement> filters = new List<LayoutModel.FilterElement>();
-
-        public List<LayoutModel.FilterElement> GetFilters() => filters;
     }
 
     /// <summary>
@@ -125,6 +125,55 @@ namespace ScheduleModel
         public AttachmentPoint GetSide() => side;
 
         public void SetSide(AttachmentPoint value) => side = value;
+    }
+
+    public partial class TagElement
+    {
+        private ClashSet clashes;
+
+        /// <summary>What the element's tag clashes with, keyed by the element.</summary>
+        public ClashSet GetClashes() => clashes ?? (clashes = new ClashSet(KeyHelpers.ActiveViewAccessor.GetKey(this)));
+    }
+
+    /// <summary>
+    /// The clashes of one tag (written from its callers): with other tags, elements, linked elements
+    /// and annotations, under the key of the tagged element.
+    /// </summary>
+    public class ClashSet
+    {
+        private readonly ElementModel.ElementKey key;
+        private readonly List<ClashItem> tagClashes = new List<ClashItem>();
+        private readonly List<ClashItem> elementClashes = new List<ClashItem>();
+        private readonly List<ClashItem> linkClashes = new List<ClashItem>();
+        private readonly List<ClashItem> annotationClashes = new List<ClashItem>();
+
+        public ClashSet(ElementModel.ElementKey key)
+        {
+            this.key = key;
+        }
+
+        public ElementModel.ElementKey GetKey() => key;
+
+        public List<ClashItem> GetTagClashes() => tagClashes;
+
+        public List<ClashItem> GetElementClashes() => elementClashes;
+
+        public List<ClashItem> GetLinkClashes() => linkClashes;
+
+        public List<ClashItem> GetAnnotationClashes() => annotationClashes;
+    }
+
+    /// <summary>One clash: the element (a tag, for tag clashes) that is clashed with.</summary>
+    public class ClashItem
+    {
+        private readonly Autodesk.Revit.DB.ElementId elementId;
+
+        public ClashItem(Autodesk.Revit.DB.ElementId elementId)
+        {
+            this.elementId = elementId;
+        }
+
+        public Autodesk.Revit.DB.ElementId GetElementId() => elementId;
     }
 
     public partial class ItemRecord

@@ -146,6 +146,10 @@ namespace SettingsModels
             get => layout;
             set => layout = value;
         }
+
+        /// <summary>The layout rules under the name the review reads them by.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public LayoutRules Rules => Layout;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private System.Collections.Generic.List<RowSettings> rows = new System.Collections.Generic.List<RowSettings>();
         public System.Collections.Generic.List<RowSettings> Rows

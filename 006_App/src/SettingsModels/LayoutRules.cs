@@ -10,6 +10,11 @@ namespace SettingsModels
     {
         private LeaderMode leaderMode = LeaderMode.Free;
 
+        private readonly System.Collections.Generic.List<LayoutModel.FilterElement> filters = new System.Collections.Generic.List<LayoutModel.FilterElement>();
+
+        /// <summary>The setting rows of the run.</summary>
+        public System.Collections.Generic.List<LayoutModel.FilterElement> GetFilters() => filters;
+
         public LeaderMode GetLeaderMode() => leaderMode;
 
         public void SetLeaderMode(LeaderMode value) => leaderMode = value;

@@ -40,6 +40,9 @@ namespace SettingsModels
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private HostOptions layout = null;
         public AlignConfig Catalog { get => catalog; set => catalog = value; }
+        /// <summary>The catalog under the name the review reads it by.</summary>
+        [JsonIgnore]
+        public AlignConfig Settings => Catalog;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private AlignConfig catalog = null;
         /// <summary>

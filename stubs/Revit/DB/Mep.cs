@@ -22,6 +22,7 @@ namespace Autodesk.Revit.DB
         public TransactionStatus Assimilate() => Status = TransactionStatus.Committed;
         public TransactionStatus RollBack() { snapshot?.Restore(); return Status = TransactionStatus.RolledBack; }
         public bool HasStarted() => Status == TransactionStatus.Started;
+        public TransactionStatus GetStatus() => Status;
         public void Dispose() { if (Status == TransactionStatus.Started) RollBack(); }
     }
 

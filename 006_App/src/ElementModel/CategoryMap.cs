@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
-namespace RevitTagging
+namespace ElementModel
 {
     /// <summary>
     /// The category lists of the tagging tool (written from its callers, the tagging engine's members

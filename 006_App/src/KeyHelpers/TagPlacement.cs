@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using LayoutModel;
+
+namespace KeyHelpers
+{
+    /// <summary>
+    /// The tag settings of a run (written from its callers): the setting rows that apply, each for
+    /// one category of elements.
+    /// </summary>
+    public class TagPlacement
+    {
+        private readonly List<FilterElement> filters = new List<FilterElement>();
+
+        public List<FilterElement> GetFilters() => filters;
+    }
+}
