@@ -85,5 +85,20 @@ namespace Tests.Part001
                 transaction.Commit();
             }
         }
+
+        /// Runs of tagged segments are bundled only when their projections overlap by at least half
+        /// the shortest segment; candidate bundles are all combinations of at least the asked size.
+        [Fact]
+        public void SegmentBundlesNeedEnoughCommonProjection()
+        {
+            Geometry.Vector3D P(double x, double y) => new Geometry.Vector3D { X = x, Y = y };
+            var a = new Geometry.LineSegment(P(0, 0), P(4, 0));
+            var b = new Geometry.LineSegment(P(1, 2), P(5, 2));
+            var c = new Geometry.LineSegment(P(3.5, 4), P(9, 4));
+
+            Assert.True(new System.Collections.Generic.List<Geometry.LineSegment> { a, b }.HasSufficientSpread());
+            Assert.False(new System.Collections.Generic.List<Geometry.LineSegment> { a, c }.HasSufficientSpread());
+            Assert.Equal(4, new System.Collections.Generic.List<Geometry.LineSegment> { a, b, c }.GetCombinationsUpTo(2).Count);
+        }
     }
 }

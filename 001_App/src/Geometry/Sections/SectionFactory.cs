@@ -142,6 +142,19 @@ namespace Geometry.Sections
     public static SingleCalibration CreateRoundBar(double diameter) =>
       new SingleCalibration(diameter, new List<Geometry.Curve2> {new Geometry.Circle {Origin = new Geometry.Vector3D(), Axis = Geometry.Vector3.UnitZ, Angle = diameter / 2}});
 
+    /// <summary>
+    /// A general section of the given outline curves (no standard shape's values). With joinChains
+    /// the curves are put in chain order first (pieces that meet end to start follow each other, one
+    /// closed or open chain after another); without it they stay in the order given.
+    /// </summary>
+    public static EmptyCalibration AnalyzeProfile(IEnumerable<Geometry.Curve2> curves, bool joinChains)
+    {
+      var list = curves.ToList();
+      if (joinChains && list.Count > 1)
+        list = App.Geometry.GeometryExtensions.MergeCloseChains(list).SelectMany(chain => chain.Curves).ToList();
+      return new EmptyCalibration(list);
+    }
+
     private static List<Geometry.Curve2> IOutline(double height, double topWidth, double bottomWidth, double webThickness, double topThickness, double bottomThickness, double webFillet, double flangeFillet)
     {
       double half = System.Math.Max(topWidth, bottomWidth) / 2, web = webThickness / 2, top = height - topThickness;
