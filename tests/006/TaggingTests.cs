@@ -75,3 +75,54 @@ public class Part006TaggingTests
     }
 }
 
+
+/// <summary>
+/// The tag review's rearranging on a stand-in plan view: the selected review rows' tags that overlap
+/// are moved apart along their row in one undo step, and the rows' clash counts are read again.
+/// </summary>
+[Collection("Licence server")]
+public class Part006TagRearrangeTests
+{
+    [Fact]
+    public void Overlapping_tags_of_the_selected_rows_are_moved_apart_and_their_clash_counts_cleared()
+    {
+        var session = new Host.HostSession();
+        Record.Exception(() => new Fentetor.App().OnStartup(session.ControlledApplication));
+        var doc = session.OpenStandInDocument();
+        var view = doc.AddElement(new ViewPlan(doc) { Scale = 100 });
+        doc.ActiveView = view;
+        // What RunLicensedCommand binds once the check lets a command through.
+        Fentetor.App.cFe.Application = session.UIApplication.Application;
+        Fentetor.App.cFe.Document = doc;
+        Fentetor.App.cFe.UiDocument = new UIDocument(doc);
+        Sessions.ModelRegistry.Instance.Primary = new SettingsModels.SettingsFile();
+        var points = new[] { new XYZ(0, 0, 0), new XYZ(0.4, 0, 0), new XYZ(0, 5, 0) };
+        var elements = points.Select(p => doc.AddElement(new FamilyInstance(doc)
+        {
+            Category = Category.GetCategory(doc, BuiltInCategory.OST_Furniture),
+            Location = new LocationPoint(p),
+        })).ToList();
+        List<IndependentTag> tags;
+        using (var t = new Transaction(doc, "tags"))
+        {
+            t.Start();
+            tags = elements.Select(e => IndependentTag.Create(doc, ElementId.InvalidElementId, view.Id, new Reference(e), false, TagOrientation.Horizontal, ((LocationPoint)e.Location).Point)).ToList();
+            t.Commit();
+        }
+        var filter = new App.Codes.FilterSet();
+        ActiveViewAccessor.Initialize(filter.Criteria, new SettingsModels.LayoutRules(), doc, view);
+        var records = ActiveViewAccessor.CreateTagRecords(tags.Select(t => t.Id).ToList(), filter.Criteria, null);
+        var styles = elements.Select(e => new TagElement(new CenterBase(e, ((LocationPoint)e.Location).Point))).ToList();
+        var entries = tags.Select((t, i) => new App.ElementExport.TagViewEntry { TagElementId = t.Id, LeaderSettings = records[t.Id], IsSelected = true }).ToList();
+
+        TagExtensions2.ApplyTagUpdates(entries, styles, filter, false);
+
+        Assert.True(tags[0].TagHeadPosition.IsAlmostEqualTo(XYZ.Zero));
+        Assert.True(tags[2].TagHeadPosition.IsAlmostEqualTo(new XYZ(0, 5, 0)));
+        Assert.True(tags[1].TagHeadPosition.X >= tags[0].HeadWidth - 1e-9);
+        Assert.True(tags[1].HasLeader);
+        Assert.All(entries, e => Assert.Equal(0, e.TagClashCount));
+        Assert.Same(styles[1], entries[1].TagStyle);
+        Assert.True(entries[1].LeaderSettings.GetHeadPosition().IsAlmostEqualTo(tags[1].TagHeadPosition));
+    }
+}

@@ -37,6 +37,8 @@ namespace Fentetor
         /// <summary>The same host objects under the name the review's rearranging reads them by.</summary>
         public static Licensing.LicensedCommandBase ActiveCommand => cFe;
 
+        public static Licensing.LicensedCommandBase Host => cFe;
+
         /// <summary>The tool's options per document (grid dimension options, ...), kept for the session.</summary>
         public static DocumentSettings Settings { get; } = new DocumentSettings();
 

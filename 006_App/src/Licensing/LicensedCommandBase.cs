@@ -45,6 +45,11 @@ namespace Licensing
         // The names the error report reads them under (Fentetor.App.ActiveApp).
         public string SecretId() => SubscriptionId;
         public string RevitYear() => RevitVersion;
+
+        /// <summary>The host's version and its user, which new settings record (as <c>Fentetor.App.Host</c>).</summary>
+        public string GetRevitVersion() => Application?.VersionNumber ?? RevitVersion;
+
+        public string GetProfileName() => Application?.Username;
         public LicenseStatus GetLicenseResult() => Status;
         public void ShowLicenseWindow() => ShowNotification(new StatusNotification(this), true);
     }

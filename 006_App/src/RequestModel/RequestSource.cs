@@ -9,6 +9,28 @@ namespace RequestModel
         private TagRequest tagRequest = new TagRequest();
 
         public TagRequest GetTagRequest() => tagRequest;
+
+        private RequestContext context;
+
+        public RequestContext GetContext() => context;
+
+        public void SetContext(RequestContext value) => context = value;
+
+        /// <summary>The settings' name for <see cref="SetContext"/> (the domain's request context).</summary>
+        public void SetDomainMode(RequestContext value) => SetContext(value);
+    }
+
+    /// <summary>The context requests are made in (written from its callers): its item mode.</summary>
+    public class RequestContext
+    {
+        private readonly ScheduleModel.ItemMode mode;
+
+        public RequestContext(ScheduleModel.ItemMode mode)
+        {
+            this.mode = mode;
+        }
+
+        public ScheduleModel.ItemMode GetMode() => mode;
     }
 
     /// <summary>What a setting row asks of its tags (written from its callers): the leader angle.</summary>

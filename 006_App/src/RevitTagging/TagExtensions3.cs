@@ -269,11 +269,6 @@ namespace RevitTagging
             return AppDomain.CurrentDomain.GetAssemblies().Any(assembly => string.Equals(assembly.GetName().Name, assemblyName, StringComparison.OrdinalIgnoreCase));
         }
 
-        public static bool HasDomainMarkers(this string path)
-        {
-            return path != null && path.Contains(StringTable.LazyString377()) && path.Contains(StringTable.LazyString378()) && path.Contains(StringTable.LazyString379());
-        }
-
         public static bool IsPrintableView(this View k) => k != null && k.CanBePrinted && ViewTypeCatalog.ViewTypeNames.ContainsKey(k.ViewType);
 
         public static bool IsMultiLeaderTag(this ElementId TargetTagId, Document doc)
@@ -1008,26 +1003,6 @@ namespace RevitTagging
         public static ElementLink GetLeaderData(this TagElement tagElement)
         {
             return ListExtensions.ConvertTo<ElementLink>(tagElement, null);
-        }
-
-        public static RequestContext DetermineDomainMode()
-        {
-            string domainName = GetDomainName()?.ToLower();
-            if (HasDomainMarkers(domainName))
-                return Geometry.CreateContext(ItemMode.Connected);
-            return Geometry.CreateContext(ItemMode.Offline);
-        }
-
-        public static string GetDomainName()
-        {
-            try
-            {
-                return IPGlobalProperties.GetIPGlobalProperties().DomainName;
-            }
-            catch (Exception)
-            {
-                return null;
-            }
         }
 
         public static string GetHardwareSerial()

@@ -88,6 +88,14 @@ namespace ScheduleModel
         public void SetElements(List<TagElement> value) => elements = value;
     }
 
+    /// <summary>How requests are made: the callers' names, in order of first use (not in the source).</summary>
+    public enum ItemMode
+    {
+        Typed = 0,
+        Connected = 1,
+        Offline = 2
+    }
+
     /// <summary>
     /// How leaders end: free by default, attached to the element when all leaders are attached
     /// (the callers name that value both ways).

@@ -15,6 +15,13 @@ namespace SettingsModels
         /// <summary>The setting rows of the run.</summary>
         public System.Collections.Generic.List<LayoutModel.FilterElement> GetFilters() => filters;
 
+        private readonly RequestModel.RequestSource request = new RequestModel.RequestSource();
+
+        public RequestModel.RequestSource GetRequest() => request;
+
+        /// <summary>The settings' name for <see cref="GetRequest"/>.</summary>
+        public RequestModel.RequestSource GetCurrent() => GetRequest();
+
         public LeaderMode GetLeaderMode() => leaderMode;
 
         public void SetLeaderMode(LeaderMode value) => leaderMode = value;
