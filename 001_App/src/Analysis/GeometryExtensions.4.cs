@@ -57,6 +57,27 @@ namespace Analysis
             }
             return newBlks;
         }
+        /// <summary>
+        /// Each point in aa only needs some point in bb within the limit. Matches are not removed,
+        /// so [p, p] against [p, q] passes, and the check is not symmetric beyond the equal-count
+        /// test.
+        /// </summary>
+        public static bool AllMatchWithin(this List<Vector3D> aa, List<Vector3D> bb, double boundary = 0.000001)
+        {
+            EpsilonHolder limit = new EpsilonHolder();
+            limit.Limit = boundary;
+            if (aa.Count != bb.Count) return false;
+            foreach (Vector3D a in aa)
+            {
+                DistanceThresholdFilter filter = new DistanceThresholdFilter();
+                filter.Bounds = limit;
+                filter.Anchor = a;
+                Vector3D corr = bb.Where(filter.WithinLimit).FirstOrDefault();
+                if (corr == null) return false;
+            }
+
+            return true;
+        }
     }
 
     public static partial class GeometryExtensions
@@ -148,6 +169,21 @@ namespace Analysis
             Logger.Warn(StringTable.UnsupportedTypeText() + aa.GetType());
             return null;
         }
+        public static ValuedSetting FindNearestCandidate(this ITargeted aa, List<ValuedSetting> candidates, double radius = 0.000001, double tolerance = 0.000001)
+        {
+            CenteredRangeFilter filter = new CenteredRangeFilter();
+            filter.Radius = radius;
+            if (aa == null || candidates == null)
+            {
+                Logger.Warn(StringTable.NullCandidateText());
+                return null;
+            }
+
+            // The centre is taken from the discretized target with the parameter 3; the first
+            // candidate within Radius of it wins, not the closest.
+            filter.Center = GetMinY(GeometryExtensions2.DiscretizeDynamic(aa.Target, tolerance, 100), 3);
+            return candidates.Where(filter.WithinRadius).FirstOrDefault();
+        }
 
 
 
@@ -183,6 +219,35 @@ namespace Analysis
                 }
                 return rstMain + rstSub;
             }
+        }
+        public static List<Document2> FilterByName(this List<Document2> aa, string name)
+        {
+            NameFilter filter = new NameFilter();
+            filter.Name = name;
+            return aa.Where(filter.NameMatches).ToList();
+        }
+        public static Polyline FindMatchingCenter(this ValuedSetting aa, List<List<Order>> groups)
+        {
+            CenterMatcher matcher = new CenterMatcher();
+            matcher.Point = aa;
+            List<List<Order>> matched = groups.FindAll(matcher.ContainsPoint).ToList();
+            if (matched.Count == 0) return null;
+
+            List<Vector3D> points = new List<Vector3D>();
+            foreach (List<Order> group in matched)
+            {
+                foreach (Order order in group)
+                {
+                    foreach (Vector3D point in GeometryExtensions3.AsPointList(order.ToProfileCurveLoops()))
+                    {
+                        // Only outline points at the setting's Amount height, within ±1e-6,
+                        // contribute to the hull.
+                        if (point.Z > aa.Amount - 0.000001 && point.Z < aa.Amount + 0.000001) points.Add(point);
+                    }
+                }
+            }
+
+            return App.Geometry.GeometryExtensions.ConvexHull(App.Geometry.GeometryExtensions.CollapseClusters(points, 0.000001));
         }
 
 

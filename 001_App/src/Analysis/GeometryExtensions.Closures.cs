@@ -45,6 +45,47 @@ namespace Analysis
 
             public bool SamePoint(Vector3D point) => point != (Vector3D)null && G3.Distance(point, target) <= PointTolerance;
         }
+
+        /// <summary>The distance limit shared by the DistanceThresholdFilters of one AllMatchWithin call.</summary>
+        internal sealed class EpsilonHolder
+        {
+            public double Limit;
+        }
+
+        /// <summary>A point matches when it lies within the limit of the anchor.</summary>
+        internal sealed class DistanceThresholdFilter
+        {
+            public EpsilonHolder Bounds;
+            public Vector3D Anchor;
+
+            public bool WithinLimit(Vector3D point) => point != (Vector3D)null && G3.Distance(point, Anchor) <= Bounds.Limit;
+        }
+
+        /// <summary>A document matches when it has the name.</summary>
+        internal sealed class NameFilter
+        {
+            public string Name;
+
+            public bool NameMatches(Document2 document) => document != null && document.Name == Name;
+        }
+
+        /// <summary>A setting matches when its amount lies within the radius of the centre height.</summary>
+        internal sealed class CenteredRangeFilter
+        {
+            public double Radius;
+            public double Center;
+
+            public bool WithinRadius(App.Configuration.ValuedSetting setting) => setting != null && Math.Abs(setting.Amount - Center) <= Radius;
+        }
+
+        /// <summary>A group matches when an outline of its orders has a point at the setting's amount height.</summary>
+        internal sealed class CenterMatcher
+        {
+            public App.Configuration.ValuedSetting Point;
+
+            public bool ContainsPoint(System.Collections.Generic.List<Order> group) =>
+                group != null && group.Exists(order => order?.ToProfileCurveLoops()?.Corners.Exists(corner => Math.Abs(corner.Z - Point.Amount) < PointTolerance) == true);
+        }
     }
 
     /// <summary>
