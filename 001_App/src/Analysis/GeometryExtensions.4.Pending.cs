@@ -60,8 +60,6 @@ namespace Analysis
             };
         }
 
-
-
         public static CurveMode GetMidGrade(this EntryList aa)
         {
             // Averages the modes of the first curve on the first entry and on the last entry.
@@ -170,7 +168,6 @@ namespace Analysis
             return rstAreaMain + aa.Shipments.Sum(DelegateCache.Instance.ReadNfValue);
         }
 
-
         public static List<Document2> CastToRecords(this List<IEntity> aa)
         {
             // Any item that is not a Document2 after conversion is added as null.
@@ -195,7 +192,6 @@ namespace Analysis
             foreach (Container l in containers) drawRoot.Add(l as Document2);
             return drawRoot;
         }
-
 
         public static double ComputeCircleAngle(
             this Polyline aa,

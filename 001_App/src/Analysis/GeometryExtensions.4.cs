@@ -57,6 +57,12 @@ namespace Analysis
             }
             return newBlks;
         }
+    }
+
+    public static partial class GeometryExtensions
+    {
+
+
         /// <summary>
         /// Each point in aa only needs some point in bb within the limit. Matches are not removed,
         /// so [p, p] against [p, q] passes, and the check is not symmetric beyond the equal-count
@@ -78,12 +84,6 @@ namespace Analysis
 
             return true;
         }
-    }
-
-    public static partial class GeometryExtensions
-    {
-
-
 
         public static Polyline ToProfileCurveLoops(this Record aa)
         {
@@ -169,6 +169,7 @@ namespace Analysis
             Logger.Warn(StringTable.UnsupportedTypeText() + aa.GetType());
             return null;
         }
+
         public static ValuedSetting FindNearestCandidate(this ITargeted aa, List<ValuedSetting> candidates, double radius = 0.000001, double tolerance = 0.000001)
         {
             CenteredRangeFilter filter = new CenteredRangeFilter();
@@ -184,7 +185,6 @@ namespace Analysis
             filter.Center = GetMinY(GeometryExtensions2.DiscretizeDynamic(aa.Target, tolerance, 100), 3);
             return candidates.Where(filter.WithinRadius).FirstOrDefault();
         }
-
 
 
 
@@ -220,12 +220,15 @@ namespace Analysis
                 return rstMain + rstSub;
             }
         }
+
         public static List<Document2> FilterByName(this List<Document2> aa, string name)
         {
             NameFilter filter = new NameFilter();
             filter.Name = name;
             return aa.Where(filter.NameMatches).ToList();
         }
+
+
         public static Polyline FindMatchingCenter(this ValuedSetting aa, List<List<Order>> groups)
         {
             CenterMatcher matcher = new CenterMatcher();
@@ -249,9 +252,6 @@ namespace Analysis
 
             return App.Geometry.GeometryExtensions.ConvexHull(App.Geometry.GeometryExtensions.CollapseClusters(points, 0.000001));
         }
-
-
-
 
         public static double GetMagnitude(this Order aa)
         {
