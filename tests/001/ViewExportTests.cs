@@ -44,7 +44,7 @@ namespace Tests.Part001
         [Fact]
         public void A_floor_in_a_plan_view_is_exported_as_its_outline_seen_from_above()
         {
-            var doc = new Document("Host", "host.rvt");
+            var doc = new Document("Host", "host.rvt") { Application = new Autodesk.Revit.ApplicationServices.Application() };
             var view = doc.AddElement(new ViewPlan(doc));
             doc.ActiveView = view;
             var outline = new List<Curve>
@@ -85,10 +85,14 @@ namespace Tests.Part001
             doc.ActiveView = view;
             var wall = doc.AddElement(new Wall(doc));
             Category tags = doc.Settings.Categories.get_Item(BuiltInCategory.OST_MultiCategoryTags);
+            // A tag family whose flag parameter (the one IsSymbolEnabled reads) is on.
+            var family = doc.AddElement(new Family(doc));
+            family.AddParameter("Flag", StorageType.Integer, 1, (BuiltInParameter)(-1012807));
+            var tagType = doc.AddElement(new FamilySymbol(doc) { Family = family });
             var tag = doc.AddElement(new IndependentTag(doc, view, new XYZ(10 * Metre, 5 * Metre, 0), new Reference(wall))
-                { TagText = "W1", HeadWidth = 2 * Metre, HeadHeight = Metre, Category = tags });
-            var other = doc.AddElement(new IndependentTag(doc, view, new XYZ(-10 * Metre, 0, 0), new Reference(wall))
-                { TagText = "W2", Category = tags });
+                { TagText = "W1", HeadWidth = 2 * Metre, HeadHeight = Metre, Category = tags, TypeId = tagType.Id });
+            doc.AddElement(new IndependentTag(doc, view, new XYZ(-10 * Metre, 0, 0), new Reference(wall))
+                { TagText = "W2", Category = tags, TypeId = tagType.Id });
 
             Dictionary<ElementId, ElementRecord> records = ElementExtensions.ExportElementGeometry(new List<ElementId> { tag.Id }, PlanSettings(doc, view));
 

@@ -64,5 +64,32 @@ namespace App.RebarGeometry
             return result;
         }
 
+
+        /// <summary>
+        /// Runs a CustomExporter over the active view only and returns per-element geometry records
+        /// collected by PlanExportContext. The optional offset and settings maps are passed to the
+        /// context unchanged.
+        /// </summary>
+        public static Dictionary<ElementId, ElementRecord> ExportElementGeometry(this List<ElementId> elementIds, IExportSettings exportSettings, Dictionary<ElementId, double> startOffsets = null, Dictionary<ElementId, double> endOffsets = null, Dictionary<ElementId, List<ISharedSettings>> sharedSettings = null)
+        {
+            Document document =
+            exportSettings.Profile.ActiveView.Document;
+            PlanExportContext context =
+            new PlanExportContext(elementIds, exportSettings, startOffsets, endOffsets, sharedSettings);
+            // Annotation objects are included because tags and notes are annotations; pattern
+            // lines are left out so fill patterns do not add geometry.
+            CustomExporter exporter =
+            new CustomExporter(document, context)
+            {
+                ShouldStopOnError = true,
+                IncludeGeometricObjects = true,
+                Export2DIncludingAnnotationObjects = true,
+                Export2DGeometricObjectsIncludingPatternLines = false
+            };
+            exporter.Export(new List<ElementId>() { exportSettings.Profile.ActiveView.Id });
+            Dictionary<ElementId, ElementRecord> results =
+            context.BuildElementResults();
+            return results;
+        }
     }
 }

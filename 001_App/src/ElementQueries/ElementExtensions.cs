@@ -5,6 +5,7 @@ using System.Linq;
 namespace App.RebarGeometry
 {
     using Geometry = global::Geometry;
+    using Routing = global::Routing;
     public static partial class ElementExtensions
     {
 
@@ -37,5 +38,220 @@ namespace App.RebarGeometry
             return transform;
         }
 
+
+        /// <summary>
+        /// Returns the element's simplified curve, or null when none can be derived. A null result
+        /// is cached too, so an element without a curve is not worked out again.
+        /// </summary>
+        public static Geometry.Polyline GetElementCurves(this Autodesk.Revit.DB.Element element, ElementTagExport.IExportSettings settings)
+        {
+            var key = ToIdPair(element, settings);
+            Geometry.Polyline result;
+            // The main cache is keyed by the pair from ToIdPair, so one element can hold different
+            // entries under different settings.
+            if (settings.ViewStatesB.TryGetValue(key, out result))
+            {
+                return result;
+            }
+
+            switch (element)
+            {
+                case Autodesk.Revit.DB.Structure.Rebar rebar:
+                    var rebarCurves = rebar.GetRebarCurves(settings);
+                    settings.ViewStatesB[key] = rebarCurves;
+                    return rebarCurves;
+                case Autodesk.Revit.DB.FamilyInstance familyInstance:
+                    var view = settings.Profile.View;
+                    // The plan line is used for braces only in coarse plan views. Braces in other
+                    // views take the location or driving-curve branch below.
+                    var isCoarsePlan = view is Autodesk.Revit.DB.ViewPlan && view.DetailLevel == Autodesk.Revit.DB.ViewDetailLevel.Coarse;
+                    var isBrace = familyInstance != null && familyInstance.StructuralType == Autodesk.Revit.DB.Structure.StructuralType.Brace;
+                    if (isBrace && isCoarsePlan)
+                    {
+                        // Braces in coarse plans are cached in ViewStatesA, apart from
+                        // ViewStatesB. The check on ViewStatesB at the top never returns these
+                        // values.
+                        if (settings.ViewStatesA.TryGetValue(key, out var cachedCurves))
+                        {
+                            return cachedCurves;
+                        }
+
+                        var primaryLine = familyInstance.GetPrimaryLine(settings);
+                        var primaryCurves = primaryLine != null ? ToProfile(primaryLine) : null;
+                        settings.ViewStatesA[key] = primaryCurves;
+                        return primaryCurves;
+                    }
+                    else
+                    {
+                        var curve = (familyInstance.Location as Autodesk.Revit.DB.LocationCurve)?.Curve;
+                        if (familyInstance.HasSweptProfile())
+                        {
+                            // GetIntegerId turns the category id into a long, so it can be
+                            // compared with the framing constant below.
+                            var categoryId = RevitExtensions.ElementExtensions.GetIntegerId(element.Category.Id);
+                            const long StructuralFraming = -2001320L;
+                            if (categoryId == StructuralFraming)
+                            {
+                                // For swept framing, the sweep's driving curve takes the place of
+                                // the location curve. Other categories keep the location curve
+                                // even when they have a swept profile.
+                                curve = familyInstance.GetSweptProfile().GetDrivingCurve();
+                            }
+                        }
+
+                        var curves = curve != null ? ToProfile(curve) : null;
+                        settings.ViewStatesB[key] = curves;
+                        return curves;
+                    }
+                default:
+                    var locationCurve = (element.Location as Autodesk.Revit.DB.LocationCurve)?.Curve;
+                    var defaultCurves = locationCurve != null ? ToProfile(locationCurve) : null;
+                    settings.ViewStatesB[key] = defaultCurves;
+                    return defaultCurves;
+            }
+        }
+
+        /// <summary>
+        /// With a single layout, this merges the driving curves into one chain and keeps the first
+        /// chain. With a set layout, it builds one point per existing bar and joins the points into
+        /// a path across the set.
+        /// </summary>
+        public static Geometry.Polyline GetRebarCurves(this Autodesk.Revit.DB.Structure.Rebar rebar, ElementTagExport.IExportSettings settings)
+        {
+            Geometry.Polyline result = null;
+            if (rebar.LayoutRule == Autodesk.Revit.DB.Structure.RebarLayoutRule.Single)
+            {
+                var accessor = rebar.GetShapeDrivenAccessor();
+                // MergeChains may return more than one chain. Only the first is kept, and an empty
+                // result gives null.
+                result = App.Geometry.GeometryExtensions.MergeChains(accessor.ComputeDrivingCurves().Select(curve => ToProfile(curve)).ToList(), 1E-06).FirstOrDefault();
+            }
+            else
+            {
+                var workPlane = settings.Profile.WorkPlane;
+                // Positions without a bar are skipped, so a set of 5 with 2 bars removed gives 3
+                // sample points.
+                var positions = Enumerable.Range(0, rebar.NumberOfBarPositions).Where(position => rebar.DoesBarExistAtPosition(position)).ToList();
+                // Fewer than two bars cannot form a path across the set, so the result is null.
+                if (positions.Count < 2)
+                {
+                    return null;
+                }
+
+                var points = new List<Geometry.Vector3D>();
+                foreach (var position in positions)
+                {
+                    // The bar centerline curves are tessellated and projected onto the view's work
+                    // plane, so the points from every bar lie in one plane.
+                    var centerlineCurves = rebar.GetTransformedCenterlineCurves(true, true, true, Autodesk.Revit.DB.Structure.MultiplanarOption.IncludeAllMultiplanarCurves, position);
+                    var barPoints = centerlineCurves.SelectMany(curve => curve.Tessellate())
+                        .Select(point => RevitExtensions.ElementConverters.XyzToPointData(
+                            RevitExtensions.PointTransforms.ProjectOntoPlane(point, RevitExtensions.ElementConverters.ToPlane(workPlane)))).ToList();
+                    // A smooth bar is stood for by the midpoint of its fitted line. A bent bar is
+                    // stood for by the centroid of its points. A bar whose fit or centroid is null
+                    // adds no point.
+                    if (App.Geometry.GeometryExtensions3.IsSmooth(barPoints, 1E-06))
+                    {
+                        var fittedLine = App.Geometry.GeometryExtensions.FitLine(barPoints, 1E-06);
+                        var midPoint = fittedLine != null ? App.Geometry.GeometryExtensions3.PointAt(fittedLine, 0.5) : null;
+                        if (midPoint != null)
+                        {
+                            points.Add(midPoint);
+                        }
+
+                        continue;
+                    }
+
+                    var centroid = App.Geometry.GeometryExtensions3.PointCentroid(barPoints);
+                    if (centroid != null)
+                    {
+                        points.Add(centroid);
+                    }
+                }
+
+                if (points.Count == 0)
+                {
+                    return null;
+                }
+
+                result = new Geometry.Polyline
+                {
+                    Corners = points
+                };
+                // SimplifyPath is applied to the path of per-bar points, one point per existing
+                // bar in position order.
+                result = Routing.GeometryExtensions.SimplifyPath(result);
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Returns the longest family line, of a primary style, that is parallel or antiparallel to
+        /// the location line in plan. When there is none, it returns the location line itself, and
+        /// null when the location is not a straight line.
+        /// </summary>
+        public static Autodesk.Revit.DB.Line GetPrimaryLine(this Autodesk.Revit.DB.FamilyInstance familyInstance, ElementTagExport.IExportSettings settings)
+        {
+            var locationLine = (familyInstance.Location as Autodesk.Revit.DB.LocationCurve)?.Curve as Autodesk.Revit.DB.Line;
+            if (locationLine == null)
+            {
+                return null;
+            }
+
+            var options = new Autodesk.Revit.DB.Options
+            {
+                View = settings.Profile.View,
+                IncludeNonVisibleObjects = true
+            };
+            var direction = locationLine.Direction;
+            var candidates = new List<Autodesk.Revit.DB.Line>();
+            foreach (var geometryObject in familyInstance.get_Geometry(options))
+            {
+                if (!(geometryObject is Autodesk.Revit.DB.GeometryInstance instance))
+                {
+                    continue;
+                }
+
+                using (var enumerator = instance.GetInstanceGeometry().GetEnumerator())
+                {
+                    while (enumerator.MoveNext())
+                    {
+                        if (!(enumerator.Current is Autodesk.Revit.DB.Line line))
+                        {
+                            continue;
+                        }
+
+                        var styleId = line.GraphicsStyleId;
+                        if (styleId == null && styleId == Autodesk.Revit.DB.ElementId.InvalidElementId)
+                        {
+                            continue;
+                        }
+
+                        if (!(familyInstance.Document.GetElement(styleId) is Autodesk.Revit.DB.GraphicsStyle style) || !IsPrimaryLineStyle(style))
+                        {
+                            continue;
+                        }
+
+                        // Angles are measured around Z, so only plan direction matters. The
+                        // opposite direction is also checked, so a line drawn end to start still
+                        // matches.
+                        var angle = Math.Abs(line.Direction.AngleOnPlaneTo(direction, Autodesk.Revit.DB.XYZ.BasisZ));
+                        var oppositeAngle = Math.Abs(line.Direction.AngleOnPlaneTo(-direction, Autodesk.Revit.DB.XYZ.BasisZ));
+                        if (Math.Min(angle, oppositeAngle) <= 1E-06)
+                        {
+                            candidates.Add(line);
+                        }
+                    }
+                }
+            }
+
+            if (!candidates.Any())
+            {
+                return locationLine;
+            }
+
+            return candidates.OrderByDescending(candidate => candidate.Length).First();
+        }
     }
 }

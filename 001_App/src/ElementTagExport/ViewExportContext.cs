@@ -25,6 +25,10 @@ namespace ElementTagExport
 		private		View						activeView		=	null ;
 		public		virtual	View				ActiveView { get { return	activeView;	} set { activeView		=	value ; } }
 		
+		/// <summary>The active view and the view plane (Left) under the names callers use.</summary>
+		public		virtual	View				View { get { return	ActiveView;	} set { ActiveView		=	value ; } }
+		public		virtual	Pose				WorkPlane { get { return	Left;	} set { Left		=	value ; } }
+		
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private		int							scale		=	1 ;
 		public		virtual	int					Scale { get { return	scale;	} set { scale		=	value ; } }

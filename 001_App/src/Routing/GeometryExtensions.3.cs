@@ -231,5 +231,25 @@ namespace Routing
 
             return Loops.ToList();
         }
+
+        //繞線移除離奇散點
+        public static Polyline SimplifyPath(this Polyline edgeloop)
+        {
+            var pts = edgeloop.Corners;
+            // A path with fewer than two corners has no distinct ends to keep, so it is returned
+            // unchanged.
+            if (pts.Count < 2)
+                return edgeloop;
+            var first = pts.First();
+            var fList = new List<Vector3D>() { first };
+            //中間的散點
+            var rest = pts.Skip(1).Take(pts.Count - 2).ToList();
+            var fp = GeometryExtensions3.SimplifyPoints(new Polyline { Corners = rest }, 1e-06, 1.0);
+            fList.AddRange(fp);
+            fList.Add(pts.Last());
+
+            return new Polyline { Corners = fList };
+
+        }
     }
 }

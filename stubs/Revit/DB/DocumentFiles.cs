@@ -132,6 +132,7 @@ namespace Autodesk.Revit.DB
     {
         public GraphicsStyle(Document document) : base(document) { }
         public Category GraphicsStyleCategory { get; set; }
+        public GraphicsStyleType GraphicsStyleType { get; set; } = GraphicsStyleType.Projection;
     }
 }
 

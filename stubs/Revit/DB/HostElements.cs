@@ -13,6 +13,8 @@ namespace Autodesk.Revit.DB
     {
         public Floor(Document document) : base(document) { }
         public FloorType FloorType => Document.GetElement(GetTypeId()) as FloorType;
+        /// <summary>The sketch of the floor's boundary (an invalid id for a floor made without one).</summary>
+        public ElementId SketchId { get; set; } = ElementId.InvalidElementId;
     }
 
     /// <summary>The sketch of a sketch-based element; the element depends on it.</summary>

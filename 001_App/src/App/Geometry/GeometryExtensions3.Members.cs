@@ -91,6 +91,21 @@ namespace App.Geometry
 
         public static double Length(this Vector3D point, Polyline polyline) => Distance(point, ClosestPoint(polyline, point));
 
+        /// <summary>
+        /// The corners of a path without its stray points: corners closer than the tolerance to the
+        /// one kept before them, and corners where the path turns by no more than the angle
+        /// (degrees), so that nearly straight runs keep only their ends.
+        /// </summary>
+        public static List<Vector3D> SimplifyPoints(this Polyline path, double tolerance, double angleDegrees)
+        {
+            var kept = new List<Vector3D>();
+            foreach (Vector3D point in path.Corners)
+                if (kept.Count == 0 || Distance(kept[kept.Count - 1], point) > tolerance) kept.Add(point);
+            for (int i = kept.Count - 2; i >= 1; i--)
+                if (AngleTo(kept[i] - kept[i - 1], kept[i + 1] - kept[i]) <= angleDegrees * Math.PI / 180d) kept.RemoveAt(i);
+            return kept;
+        }
+
         /// <summary>The distance from a point to the nearest point of a polyline (= Length).</summary>
         public static double Distance(this Vector3D point, Polyline polyline) => Length(point, polyline);
 

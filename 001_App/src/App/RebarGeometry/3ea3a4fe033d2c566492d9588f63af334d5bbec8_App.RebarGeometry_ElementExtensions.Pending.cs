@@ -22,17 +22,6 @@ namespace App.RebarGeometry
     public static partial class ElementExtensions
     {
 
-        public static ElementKey2 ToIdPair(this Network2 network)
-        {
-            if (network == null) return null;
-            else
-            {
-                var pairId = Cloner.Find<ElementHandle>(network, null);
-                // Without a handle, both parts of the key are -1.
-                if (pairId == null) return new ElementKey2() { ElementIdValue = -1, LinkId = -1 };
-                else return new ElementKey2() { ElementIdValue = pairId.ElementIdValue, LinkId = pairId.LinkId };
-            }
-        }
         public static ElementKey2 ToIdPair(this ISharedSettings settings)
         {
             if (settings == null) return null;
@@ -48,12 +37,6 @@ namespace App.RebarGeometry
                 }
                 return new ElementKey2() { ElementIdValue = revitId, LinkId = linkId };
             }
-        }
-        public static long GetPairedId(this Network2 network)
-        {
-            if (network == null) return -1;
-            var pairId = Cloner.Find<ElementHandle>(network, null);
-            return pairId == null ? -1 : pairId.LinkId;
         }
         public static void AddConnectedNodes(this ConnectorTree cq, ConnectorNode d)
         {

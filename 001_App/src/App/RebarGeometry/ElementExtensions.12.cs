@@ -173,5 +173,121 @@ namespace App.RebarGeometry
             return categoriesIdNameDictionary;
         }
 
+
+        public static Element GetTaggedElement(this SpatialElementTag tag, out Transform transform)
+        {
+            // Unlike the IndependentTag overload, transform is always non-null here: it is
+            // identity for local elements and for every early return.
+            transform = Transform.Identity;
+
+            var elementSearchData = GetTaggedHostRefs((Element)tag).FirstOrDefault();
+            if (elementSearchData == null) return null;
+
+            var doc = tag.Document;
+            var thisTaggedElement = ElementConverters.ToElementId(elementSearchData.Id);
+
+            // A link instance id of -1 marks a host-document element, as set by GetTaggedHostRefs
+            // for space, area and local room tags.
+            if (elementSearchData.LinkInstanceId == -1)
+            {
+                return doc.GetElement(thisTaggedElement);
+            }
+
+            var thisLink = doc.GetElement(ElementConverters.ToElementId(elementSearchData.LinkInstanceId)) as RevitLinkInstance;
+            var linkDoc = thisLink?.GetLinkDocument();
+            if (linkDoc == null) return null;
+
+            transform = thisLink.GetTotalTransform();
+            return linkDoc.GetElement(thisTaggedElement);
+        }
+
+        public static List<ElementKey2> GetTaggedHostRefs(this Element element)
+        {
+            if (element is IndependentTag independentTag)
+            {
+                return GetTaggedHostRefs(independentTag);
+            }
+
+            // Orphaned non-independent tags give an empty list. Element types other than the tag
+            // kinds handled below give null, so callers must check for both.
+            if (IsOrphanedTag(element))
+            {
+                return new List<ElementKey2>();
+            }
+
+            if (element is SpaceTag spaceTag)
+            {
+                var space = spaceTag.Space;
+                return new List<ElementKey2>
+                {
+                    new ElementKey2 { Id = RevitElementExtensions.GetIntegerId(space.Id), LinkInstanceId = -1 }
+                };
+            }
+
+            if (element is AreaTag areaTag)
+            {
+                var area = areaTag.Area;
+                return new List<ElementKey2>
+                {
+                    new ElementKey2 { Id = RevitElementExtensions.GetIntegerId(area.Id), LinkInstanceId = -1 }
+                };
+            }
+
+            if (element is RoomTag roomTag)
+            {
+                ElementKey2 key;
+                var linkInstanceId = roomTag.TaggedRoomId.LinkInstanceId;
+                // A null or -1 link instance id means the room is in the host document, so the
+                // local room id is used instead of the linked one.
+                if (linkInstanceId == null || RevitElementExtensions.GetIntegerId(linkInstanceId) == -1)
+                {
+                    key = new ElementKey2
+                    {
+                        Id = RevitElementExtensions.GetIntegerId(roomTag.TaggedLocalRoomId),
+                        LinkInstanceId = -1
+                    };
+                }
+                else
+                {
+                    key = new ElementKey2
+                    {
+                        Id = RevitElementExtensions.GetIntegerId(roomTag.TaggedRoomId.LinkedElementId),
+                        LinkInstanceId = RevitElementExtensions.GetIntegerId(roomTag.TaggedRoomId.LinkInstanceId)
+                    };
+                }
+
+                return new List<ElementKey2> { key };
+            }
+
+            return null;
+        }
+
+        public static List<ElementKey2> GetTaggedHostRefs(this IndependentTag tag)
+        {
+            if (tag.IsOrphaned) return new List<ElementKey2>();
+
+            return tag.GetTaggedElementIds().Select(id => id.ToHostRef()).ToList();
+        }
+
+        public static ElementKey2 ToHostRef(this LinkElementId linkElementId)
+        {
+            var schema = new ElementKey2
+            {
+                LinkInstanceId = RevitElementExtensions.GetIntegerId(linkElementId.LinkInstanceId)
+            };
+
+            // References to host elements carry no valid linked id, so the host element id is
+            // used. LinkInstanceId still holds whatever the reference reports.
+            if (linkElementId.LinkedElementId == null || linkElementId.LinkedElementId == ElementId.InvalidElementId)
+            {
+                schema.Id = RevitElementExtensions.GetIntegerId(linkElementId.HostElementId);
+            }
+            else
+            {
+                schema.Id = RevitElementExtensions.GetIntegerId(linkElementId.LinkedElementId);
+            }
+
+            return schema;
+        }
     }
 }

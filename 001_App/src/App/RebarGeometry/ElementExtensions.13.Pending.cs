@@ -122,24 +122,6 @@ namespace App.RebarGeometry
             return segments.Any(reading =>
                 reading.GetValue("f5d6e568-3b8b-46c1-a70b-7ac8346f697c") == "MU Daylight Zone");
         }
-        public static bool IsSymbolEnabled(this Element element, SharedKindP kind = SharedKindP.Kind0)
-        {
-            // When this check on the kind matches, the method returns false without looking at the
-            // element.
-            if (GeometryExtensions.IsMatchingKind(kind)) return false;
-
-            var typeId = element.GetTypeId();
-
-            bool hasCached;
-            // The result is cached per type id, so each family is read only once. Changes made to
-            // the family later are not seen.
-            if (elementFlags.TryGetValue(typeId, out hasCached)) return hasCached;
-
-            hasCached =
-                (element.Document.GetElement(element.GetTypeId()) as FamilySymbol).IsSymbolEnabled();
-            elementFlags[typeId] = hasCached;
-            return hasCached;
-        }
         public static ElementId GetTagTypeId(this ElementNode node)
         {
             var block = node.Owner.Block;

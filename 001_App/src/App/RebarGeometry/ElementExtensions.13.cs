@@ -16,6 +16,7 @@ using Geometry;
 using Model.Groups;
 using RevitExtensions;
 using Routing;
+using GeometryExtensions = Routing.GeometryExtensions;
 
 namespace App.RebarGeometry
 {
@@ -83,5 +84,24 @@ namespace App.RebarGeometry
 
 
 
+
+        public static bool IsSymbolEnabled(this Element element, SharedKindP kind = SharedKindP.Kind0)
+        {
+            // When this check on the kind matches, the method returns false without looking at the
+            // element.
+            if (GeometryExtensions.IsMatchingKind(kind)) return false;
+
+            var typeId = element.GetTypeId();
+
+            bool hasCached;
+            // The result is cached per type id, so each family is read only once. Changes made to
+            // the family later are not seen.
+            if (elementFlags.TryGetValue(typeId, out hasCached)) return hasCached;
+
+            hasCached =
+                (element.Document.GetElement(element.GetTypeId()) as FamilySymbol).IsSymbolEnabled();
+            elementFlags[typeId] = hasCached;
+            return hasCached;
+        }
     }
 }

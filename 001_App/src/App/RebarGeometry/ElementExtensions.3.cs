@@ -408,4 +408,27 @@ public static partial class ElementExtensions
 
 		return false;
 	}
+
+	public static bool IsLargeGeometry( 
+		this Element ay,
+		Network2 az)
+	{
+		// A floor counts as large only when it has no sketch, whatever the size of the network.
+		if (ay is Floor ba)
+		{
+			return ba.SketchId == ElementId.InvalidElementId;
+		}
+
+		int bc = 500;
+
+		double[] bd = new double[] { 
+			az.Labels4.Count, 
+			az.Edges.Count, 
+			az.RemovedEdges.Count, 
+			az.PendingEdges.Count };
+
+		// Large means more than 500 entries in any one of the four collections; exactly 500 does
+		// not count.
+		return bd.Max() > bc;
+	}
 }

@@ -29,39 +29,6 @@ namespace App.RebarGeometry
     {
 
         /// <summary>
-        /// Cuts the polyline's segments against a solid and keeps the parts that lie inside it.
-        /// Segments shorter than the buffer are skipped.
-        /// </summary>
-        /// <param name="self"></param>
-        /// <param name="solid"></param>
-        /// <param name="buffer"></param>
-        /// <returns></returns>
-        public static List<LineSegment> IntersectCurvesWithSolid(this Polyline self, Solid solid, double buffer)
-        {
-            List<LineSegment> cutLines = new List<LineSegment>();
-
-            foreach (var line in GeometryExtensions3.ToPeriods(self))
-            {
-                // Segments shorter than the buffer are never cut, so they add nothing to the
-                // result.
-                if (GeometryExtensions3.SegmentLength(line) < buffer)
-                {
-                    continue;
-                }
-
-                var solidCurveIntersection = solid.IntersectWithCurve(ElementConverters.ToLine(line), intersectionOptions);
-
-                // A segment that misses the solid yields no parts. A segment that passes through
-                // it several times yields one part per pass.
-                for (int i = 0; i < solidCurveIntersection.SegmentCount; i++)
-                {
-                    cutLines.Add(ElementConverters.ToLineSegment(solidCurveIntersection.GetCurveSegment(i) as Line));
-                }
-            }
-
-            return cutLines;
-        }
-        /// <summary>
         /// Computes host-relative facing orientation.
         /// </summary>
         /// <param name="self"></param>
@@ -366,25 +333,9 @@ namespace App.RebarGeometry
             }
             return result;
         }
-        public static Polyline ToProfile(this Curve2 self)
-        {
-            List<Vector3D> points = PathExtensions.SimplifyPolyline((List<Vector3D>)GeometryExtensions3.AsPointList(self), 1e-6);
-            return GeometryExtensions2.CloseLoop(new Polyline() { Corners = points }, 1e-6);
-        }
         public static long GetElementIdValue(this ISharedSettings self)
         {
             return ToIdPair(self).IdValue;
-        }
-        public static long GetElementIdValue(this Network2 self)
-        {
-            if (self == null)
-            {
-                // -1 is returned both for null input and when the clone yields no handle.
-                return -1;
-            }
-
-            ElementHandle handle = Cloner.CloneAs<ElementHandle>(self, null);
-            return handle == null ? -1 : handle.IdValue;
         }
 
         /// <summary>
@@ -481,25 +432,6 @@ namespace App.RebarGeometry
             EmptyCalibration profile = new EmptyCalibration(curves);
             settings.ViewFilters[key] = profile;
             return profile;
-        }
-        public static Polyline ToProfile(this CurveLoop self)
-        {
-            // Tessellated points are simplified and the loop is closed, which gives a closed
-            // profile with duplicate points removed.
-            List<Vector3D> points = PathExtensions.SimplifyPolyline(self.SelectMany(curve => curve.Tessellate()).Select(point => new Vector3D(point.X, point.Y, point.Z)).ToList(), 1e-6);
-            return GeometryExtensions2.CloseLoop(new Polyline() { Corners = points }, 1e-6);
-        }
-        public static Polyline ToProfile(this Curve self)
-        {
-            if (self == null)
-            {
-                return null;
-            }
-
-            // Unlike the other overloads, this polyline is neither simplified nor closed.
-            List<Vector3D> points = self.Tessellate().Select(point => new Vector3D(point.X, point.Y, point.Z)).ToList();
-            Polyline polyline = new Polyline() { Corners = points };
-            return polyline;
         }
 }
 }

@@ -17,6 +17,9 @@ using Records4;
 using RevitExtensions;
 using Routing;
 using RevitElementExtensions = RevitExtensions.ElementExtensions;
+using LineSegment = Geometry.LineSegment;
+using Curve2 = Geometry.Curve2;
+using Network2 = Diagram.Model.Network2;
 
 namespace App.RebarGeometry
 {
@@ -154,5 +157,78 @@ namespace App.RebarGeometry
 
 
 
+
+        /// <summary>
+        /// Cuts the polyline's segments against a solid and keeps the parts that lie inside it.
+        /// Segments shorter than the buffer are skipped.
+        /// </summary>
+        /// <param name="self"></param>
+        /// <param name="solid"></param>
+        /// <param name="buffer"></param>
+        /// <returns></returns>
+        public static List<LineSegment> IntersectCurvesWithSolid(this Polyline self, Solid solid, double buffer)
+        {
+            List<LineSegment> cutLines = new List<LineSegment>();
+
+            foreach (var line in GeometryExtensions3.ToPeriods(self))
+            {
+                // Segments shorter than the buffer are never cut, so they add nothing to the
+                // result.
+                if (GeometryExtensions3.SegmentLength(line) < buffer)
+                {
+                    continue;
+                }
+
+                var solidCurveIntersection = solid.IntersectWithCurve(ElementConverters.ToLine(line), intersectionOptions);
+
+                // A segment that misses the solid yields no parts. A segment that passes through
+                // it several times yields one part per pass.
+                for (int i = 0; i < solidCurveIntersection.SegmentCount; i++)
+                {
+                    cutLines.Add(ElementConverters.ToLineSegment(solidCurveIntersection.GetCurveSegment(i) as Line));
+                }
+            }
+
+            return cutLines;
+        }
+
+        public static Polyline ToProfile(this Curve2 self)
+        {
+            List<Vector3D> points = PathExtensions.SimplifyPolyline((List<Vector3D>)GeometryExtensions3.AsPointList(self), 1e-6);
+            return GeometryExtensions2.CloseLoop(new Polyline() { Corners = points }, 1e-6);
+        }
+
+        public static long GetElementIdValue(this Network2 self)
+        {
+            if (self == null)
+            {
+                // -1 is returned both for null input and when the clone yields no handle.
+                return -1;
+            }
+
+            ElementHandle handle = Cloner.CloneAs<ElementHandle>(self, null);
+            return handle == null ? -1 : handle.IdValue;
+        }
+
+        public static Polyline ToProfile(this CurveLoop self)
+        {
+            // Tessellated points are simplified and the loop is closed, which gives a closed
+            // profile with duplicate points removed.
+            List<Vector3D> points = PathExtensions.SimplifyPolyline(self.SelectMany(curve => curve.Tessellate()).Select(point => ElementConverters.XyzToPointData(point)).ToList(), 1e-6);
+            return GeometryExtensions2.CloseLoop(new Polyline() { Corners = points }, 1e-6);
+        }
+
+        public static Polyline ToProfile(this Curve self)
+        {
+            if (self == null)
+            {
+                return null;
+            }
+
+            // Unlike the other overloads, this polyline is neither simplified nor closed.
+            List<Vector3D> points = self.Tessellate().Select(point => ElementConverters.XyzToPointData(point)).ToList();
+            Polyline polyline = new Polyline() { Corners = points };
+            return polyline;
+        }
     }
 }

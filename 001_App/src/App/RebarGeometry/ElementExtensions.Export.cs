@@ -52,6 +52,9 @@ namespace App.RebarGeometry
             return category != null && (category.BuiltInCategory == BuiltInCategory.OST_HiddenLines || category.Parent?.BuiltInCategory == BuiltInCategory.OST_HiddenLines);
         }
 
+        /// <summary>A primary (projection) line style, as opposed to a cut style.</summary>
+        public static bool IsPrimaryLineStyle(this GraphicsStyle style) => style.GraphicsStyleType == GraphicsStyleType.Projection;
+
         /// <summary>A loop that can stand for a face outline: curves joined end to start, and closed.</summary>
         public static bool IsValidLoop(this CurveLoop loop)
         {

@@ -17,20 +17,6 @@ namespace App.RebarGeometry
     public static partial class ElementExtensions
     {
 
-        public static ModelGroups ExportElement(this GeometryExportContext context, Document document, bool includeAnnotations, ViewExportContext viewContext)
-        {
-            // The exporter stops at the first error, and includes annotation objects only when
-            // requested. Only the active view of viewContext is exported.
-            var exporter = new CustomExporter(document, context)
-            {
-                ShouldStopOnError = true,
-                IncludeGeometricObjects = true,
-                Export2DIncludingAnnotationObjects = includeAnnotations
-            };
-            var viewIds = new List<ElementId> { viewContext.ActiveView.Id };
-            exporter.Export(viewIds);
-            return context.CollectGeometry(viewContext);
-        }
         public static List<Element> FilterElementsByLinkScope(this List<Element> elements, BundleContext bundle, List<Element> sameDocumentElements, List<ElementKey2> keys, App.Settings.SettingsBase settingsBase, Dictionary<ElementKey2, Block2> blocks)
         {
             var holder = new ContextHolder2();
@@ -222,33 +208,6 @@ namespace App.RebarGeometry
                 tracker.Stop();
                 return result;
             }
-        }
-        public static ModelGroups ExportGroupedElements(this List<Element> elements, ExportCache cache, List<ElementKey2> keys, IExportSettings settings, Dictionary<ElementId, SharedKindG> statuses)
-        {
-            // Empty input returns an empty ModelGroups without creating an exporter.
-            if (elements.Count == 0) return new ModelGroups();
-
-            var idsByLink = new Dictionary<long, List<ElementId>>();
-            foreach (Element element in elements)
-            {
-                // Host-document elements are keyed under -1. Linked elements are keyed by the id
-                // of the link instance found by their document path.
-                long linkId = -1L;
-                RevitLinkInstance link;
-                if (cache.Settings.LinksByName.TryGetValue(element.Document.PathName, out link))
-                {
-                    linkId = link.Id.GetIntegerId();
-                }
-                if (!idsByLink.ContainsKey(linkId)) idsByLink[linkId] = new List<ElementId>();
-                idsByLink[linkId].Add(element.Id);
-            }
-
-            Document document = cache.Settings.Document;
-            // An element can appear several times across the ok, warning and error lists. Ids are
-            // made distinct per link before the exporter context receives them.
-            var distinctIdsByLink = idsByLink.ToDictionary(pair => pair.Key, pair => pair.Value.Distinct().ToList());
-            var context = new GeometryExportContext(document, distinctIdsByLink, true, cache, keys, statuses);
-            return ExportElement(context, document, true, cache.Settings.Profile);
         }
         public static List<Element> FilterElements(this List<Element> elements, IExportSettings settings, List<Element> sameDocumentElements, List<ElementKey2> keys, App.Settings.SettingsBase settingsBase, Dictionary<ElementKey2, Block2> blocks)
         {

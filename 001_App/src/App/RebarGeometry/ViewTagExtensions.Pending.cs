@@ -90,14 +90,6 @@ namespace App.RebarGeometry
 				DbZ = documentId
 			});
 		}
-		public static void AddHandle(this Network2 target, Element element, long documentId)
-		{
-			target.Collection.x451c1b64ecd96eff(new ElementHandle
-			{
-				Dby = RevitExtensions.ElementExtensions.GetIntegerId(element.Id),
-				DbZ = documentId
-			});
-		}
 		public static void ApplyTagLayout(this List<ElementGroup> groups, ChangeSets changeSets, IExportSettings settings, ExportOptions options)
 		{
 			Document document = settings.Document;

@@ -166,5 +166,17 @@ namespace App.RebarGeometry
 
 		private static double MinimumAngle = DoubleUnitExtensions.ConvertAngle5To14(0.5);
 
+
+		public static void AddHandle(this Network2 target, Element element, long documentId)
+		{
+			target.Collection.x451c1b64ecd96eff(new ElementHandle
+			{
+				Dby = RevitExtensions.ElementExtensions.GetIntegerId(element.Id),
+				DbZ = documentId
+			});
+		}
+
+		/// <summary>AddHandle under the name the 2-D export calls it by: the record keeps its element's id and link id.</summary>
+		public static void InitializeRecord(this Network2 target, Element element, long documentId) => AddHandle(target, element, documentId);
 	}
 }

@@ -4,7 +4,8 @@ using Geometry;
 namespace RevitExtensions {
     /// <summary>
     /// Members of ElementConverters that the 2-D export contexts call and no file held: a host
-    /// box as an own box, its corners converted like every other point (XyzToPointData).
+    /// box as an own box, its corners converted like every other point (XyzToPointData), and a
+    /// segment to a host line and back (= ToCurve / ToCurveData).
     /// </summary>
     public static partial class ElementConverters {
 
@@ -13,5 +14,9 @@ namespace RevitExtensions {
         };
 
         public static BoundingBox ToBoundingBoxData (this BoundingBoxXYZ box) => ToBoundsData (box);
+
+        public static Line ToLine (this Geometry.LineSegment segment) => ToCurve (segment);
+
+        public static Geometry.LineSegment ToLineSegment (this Line line) => (Geometry.LineSegment) ToCurveData (line);
     }
 }
