@@ -65,5 +65,32 @@ namespace Tests.Part001
             node.Style.Strip = new BoundingBox { Min = P(5, 5), Max = P(6, 6) };
             Assert.False(node.IsBlockedBy(other, SharedKindJ.Kind0));
         }
+
+        static Frame2 Square(double x, double y) => P(x, y).ToCell(new List<Vector3D> { P(x, y), P(x + 2, y), P(x + 2, y + 2), P(x, y + 2) });
+
+        [Fact]
+        public void CollisionCostOfAContainerIsTheSumOfItsChildrenAgainstTheNodesOfOtherOwners()
+        {
+            SharedState.Instance.Root = new Document2 { Root = new Table() };
+            var ownerA = new Diagram.Model.Element2();
+            var ownerB = new Diagram.Model.Element2();
+            var child = new ElementNode { Owner = ownerA, Style = Square(0, 0) };
+            var other = new ElementNode { Owner = ownerB, Style = Square(1, 1) };
+            var sibling = new ElementNode { Owner = ownerA, Style = Square(1, 1) };
+            var far = new ElementNode { Owner = ownerB, Style = Square(10, 10) };
+            var container = new ElementNode();
+            container.Children.Add(child);
+
+            // Kind2: the overlapping outlines of the other owner's node merge (cost 3, merge count
+            // 3, both record each other); the same owner's node and a far node add nothing.
+            container.PropagateCost(new List<ElementNode> { other, sibling, far }, SharedKindJ.Kind2);
+
+            Assert.Equal(3, child.Transform.Cost);
+            Assert.Equal(3, child.Transform.Extension);
+            Assert.Contains(other, child.Transform.RelatedNodes);
+            Assert.Contains(child, other.Transform.RelatedNodes);
+            Assert.Equal(3, container.Transform.Cost);
+            Assert.Equal(new ISharedSettings[] { ownerB }, container.Transform.RelatedOwners);
+        }
     }
 }

@@ -251,5 +251,169 @@ namespace Routing
             return new Polyline { Corners = fList };
 
         }
+
+        //搾出Asm參考用的H box
+        public static Endpoints GetBoundingBox(this BoundingBox box, Table table)
+        {
+            var xf = table.Left.Origin;//原點
+            var xv = table.Header;
+            var yv = table.Footer;
+
+            var rs = box.Min;
+            var re = box.Max;
+
+            // These are all eight corners of the box, Min-Z face first. Projecting every corner
+            // gives the box's full extent in the table's frame.
+            var ps = new[] {
+                new Vector3D { X = rs.X, Y = rs.Y, Z = rs.Z },
+                new Vector3D { X = re.X, Y = rs.Y, Z = rs.Z },
+                new Vector3D { X = re.X, Y = re.Y, Z = rs.Z },
+                new Vector3D { X = rs.X, Y = re.Y, Z = rs.Z },
+
+                new Vector3D { X = rs.X, Y = rs.Y, Z = re.Z },
+                new Vector3D { X = re.X, Y = rs.Y, Z = re.Z },
+                new Vector3D { X = re.X, Y = re.Y, Z = re.Z },
+                new Vector3D { X = rs.X, Y = re.Y, Z = re.Z }
+            };
+
+            var left = Double.PositiveInfinity;
+            var right = Double.NegativeInfinity;
+            var bottom = Double.PositiveInfinity;
+            var top = Double.NegativeInfinity;
+
+            foreach (var item in ps)
+            {
+                // The extent is measured along the header and footer axes relative to the
+                // left-plane origin. Starting the minimum at +infinity and the maximum at
+                // -infinity lets the first corner set both.
+                var r = item - xf;
+
+                var left_y = GeometryExtensions3.Dot(r, xv);
+                var bottom_x = GeometryExtensions3.Dot(r, yv);
+
+                if (left_y < left) left = left_y;
+                if (left_y > right) right = left_y;
+
+                if (bottom_x < bottom) bottom = bottom_x;
+                if (bottom_x > top) top = bottom_x;
+            }
+
+            var ptLeftBottom = xf + xv * left + yv * bottom;
+            var ptRightBottom = xf + xv * right + yv * bottom;
+            var ptRightTop = xf + xv * right + yv * top;
+            var ptLeftTop = xf + xv * left + yv * top;
+
+            // Source and Destination are the top corners, while Upper and Lower are the bottom
+            // corners.
+            return new Endpoints
+            {
+                Source = ptLeftTop,
+                Destination = ptRightTop,
+                Upper = ptLeftBottom,
+                Lower = ptRightBottom
+            };
+        }
+
+
+
+
+        //確認繞線有無包到線段(點位不算)
+        public static bool ContainsSegment(this Polyline loop, LineSegment segment, double tol = 1E-06)
+        {
+            if (loop.IsClosed2(tol))
+            {
+                var layers = new List<ValueTuple<double, Vector3>>();
+                // A segment with a true crossing is rejected. Segments with no layer data are also
+                // rejected, so points alone never count as contained.
+                var con = !FindCrossings(loop, segment, tol, ref layers, true, true);
+                if (con && layers.Count > 0)
+                    return LiesInsideLayers(segment, layers, tol);
+            }
+            return false;
+        }
+
+
+
+
+
+        //區塊模數是否一樣
+        public static bool TryMergeOverlap(this ElementNode first, ElementNode second, SharedKindJ kind)
+        {
+            // Only elements whose bounds overlap within 0.01 can merge. For the default kind and
+            // Kind1, overlap alone is enough and nothing is merged.
+            if (GeometryExtensions3.Intersects(first.Style.Bounds, second.Style.Bounds, 0.01))
+            {
+                if (kind != default(SharedKindJ) && kind != SharedKindJ.Kind1)
+                {
+                    var ozs = second.Style.Outline;
+                    var cng = first.Style.Outline;
+                    var np = OverlapsOutline(cng, ozs, null) || OverlapsOutline(ozs, cng, null);
+
+                    if (np)
+                    {
+                        // The second element's extension is bumped by 3 before it is merged into
+                        // the first.
+                        second.Transform.Extension += 3;
+                        MergeInto(second, first);
+                        return true;
+                    }
+                }
+                else
+                    return true;
+
+            }
+            return false;
+        }
+
+    
+
+
+
+        //確認繞線是否包含另一繞線的所有線段
+        public static bool IsCoveredBy(this Polyline outer, Polyline inner, double tol = 1E-06)
+        {
+            // Every segment of the inner path must lie inside the outer path. An inner path with
+            // no segments counts as covered.
+            return inner.ToPeriods().All(m => outer.ContainsSegment(m, tol));
+        }
+
+
+        //確認繞線有無包到線段
+        public static bool ContainsSegmentWithRules(this Polyline loop, LineSegment segment, Network2 network, double tol = 1E-06)
+        {
+            if (loop.ContainsSegment(segment, tol))
+            {
+                List<Polyline> list;
+                // A loop with listed groups requires every group to contain the segment too. A
+                // loop without groups needs only the first test.
+                if (network != null && network.EdgeGroups.TryGetValue(loop, out list))
+                {
+                    if (list.All(m => m.ContainsSegment(segment, tol)))
+                    {
+                        return true;
+                    }
+                }
+                else
+                    return true;
+            }
+
+            return false;
+        }
+
+
+
+
+        //區塊模數是否一樣
+        public static bool IsMirroredPair(this ElementNode first, ElementNode second)
+        {
+            if (first.Style.Strip == null || second.Style.Strip == null)
+                return false;
+
+            if (GeometryExtensions3.Intersects(first.Style.Strip, second.Style.Strip, 1E-06))
+            {
+                return SharesEdge(second, first) ? true : false;
+            }
+            return false;
+        }
     }
 }

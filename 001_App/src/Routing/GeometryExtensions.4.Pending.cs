@@ -74,26 +74,6 @@ namespace Routing
 			return false ;
 		}
 
-		public static bool OverlapsRegion(this ElementNode ba , ElementNode bb , SharedKindJ bc)
-		{
-			if (ba.Style.Extent != null)
-			{
-				if (GeometryExtensions3.Intersects(ba.Style.Extent, bb.Style.Box, 1e-6)  )
-				{
-					// Kind0 and Kind1 stop at the extent overlap; any other kind also requires a
-					// segment to cross the outline.
-					if (bc==SharedKindJ.Kind0 || bc==SharedKindJ.Kind1)	return true  ;
-					var first = ba.Style.Segment;
-					var second = ba.Style.AltSegment;
-					var outline = bb.Style.Outline;
-					bool b = first!=null && Intersects(outline, first,  1e-6) ;
-					bool c = second!=null && Intersects(outline, second,  1e-6) ;
-					if (b||c) return true  ;
-				}
-			} 
-			return false  ;
-		}
-
 
 
 
@@ -125,24 +105,6 @@ namespace Routing
                 {
                     if (oa==null || ob == null) continue ;
                     if (Intersects(oa, ob, 1e-6)) return true  ;
-                }
-            }
-
-            return false;
-        }
-
-		public static bool SharesEdge(this ElementNode ba , ElementNode bb)
-		{
-            var first = new List<LineSegment> { ba.Style.Segment, ba.Style.AltSegment  };
-			var second = new List<LineSegment> { bb.Style.Segment, bb.Style.AltSegment  };
-
-            foreach (var o in first)
-            {
-                foreach (var o3 in second)
-                {
-                    // Either style segment may be null, so null pairs are skipped.
-                    if (o == null || o3 == null) continue;
-                    if (Intersects(o, o3, 1e-6)) return true  ;
                 }
             }
 
@@ -326,43 +288,6 @@ namespace Routing
             if (HasConflict(ba,bb,kind) ) return 2;
 			return 0; 
 		}
-    
-
-
-
-
-		public static bool IsInsideRing(this Polyline ba , List<Vector3D> bb , SharedKindI bc , bool bd = true , double be = 1e-6) 
-		{
-            // Fewer than three corners cannot enclose an area, and an empty point list returns
-            // false rather than vacuously true.
-            if (ba != null && bb != null && ba.Corners.Count >= 3 && bb.Count>0 )
-			{
-				// Kind0 is handled by the general containment test instead of the planar integer
-				// projection used below.
-				if (bc == SharedKindI.Kind0 )  return GeometryExtensions3.ContainsAllVertices(ba, bb, true, 1e-6);
-
-                double scale = 1 / be;
-				// The ring is scaled by the fixed 1e6 while test points use 1/be, so both sit on
-				// the same integer grid only when be is 1e-6; other tolerances compare points and
-				// ring at different scales.
-				Cycle cx = ba.ToProjectedFaces(bc, 1e6);
-				foreach (var o in bb)
-				{
-					// Each point is projected onto the same plane as the ring before scaling, so
-					// only the two in-plane coordinates reach the locator.
-					var tt2 = o.ProjectToPlane(bc, 1e6) ;
-					IntPoint f = tt2.ToScaledPoint(scale) ;
-
-					var t = PointLocator.Locate(f, cx);
-					if (t == SwitchFlags.Outside) return false ;
-					// With bd false a point lying exactly on the ring boundary counts as outside;
-					// with bd true boundary points are accepted.
-					if (bd==false && t == SwitchFlags.OnEdge) return false ;
-				}
-				return true;
-			}
-			return false ;
-		}
 
 
 
@@ -461,62 +386,6 @@ namespace Routing
 			}
             return rvs;
 		}
-
-
-		/// <summary>
-		/// 两个多边形经过布尔相交运算后是否有结果
-		/// </summary>
-		/// <param name="ba"></param>
-		/// <param name="bb"></param>
-		/// <param name="bc"></param>
-		/// <returns></returns>
-		public static bool IntersectsPolygon(this Polyline ba , Polyline bb, SharedKindI bc )
-		{
-            if (ba != null && bb != null && ba.Corners.Count >= 3 && bb.Corners.Count >= 3)
-			{
-				Cycle KK = ba.ToProjectedFaces(bc, 1e6) ;
-				Cycle KKK = bb.ToProjectedFaces(bc, 1e6) ;
-
-				// 布尔相交
-				BooleanOperator clipper = new BooleanOperator();
-
-				clipper.AddSubject(KK);
-				clipper.AddClip(KKK);
-
-				PathList results = new PathList();
-				clipper.Execute(SwitchMode.Intersection, SwitchPhase.NonZero , results);
-
-				return results.Count > 0;
-			}
-			return false ;
-		}
-        /// <summary>
-        /// 两个多边形相交，判断是否区域重叠
-        /// </summary>
-        /// <param name="ba"></param>
-        /// <param name="bb"></param>
-        /// <param name="bc"></param>
-        /// <returns></returns>
-        public static bool OverlapsPolygon(this Polyline ba, Polyline bb, SharedKindI bc)
-        {
-            if (ba != null && bb != null && ba.Corners.Count >= 3 && bb.Corners.Count >= 3)
-            {
-                Cycle KK = ba.ToProjectedFaces(bc, 1e6);
-                Cycle KKK = bb.ToProjectedFaces(bc, 1e6);
-
-                // 布尔相交
-                BooleanOperator clipper = new BooleanOperator();
-
-                clipper.AddSubject(KK);
-                clipper.AddClip(KKK);
-
-                PathList results = new PathList();
-                clipper.Execute(SwitchMode.Intersection, SwitchPhase.NonZero, results);
-
-                return results.Count > 0;
-            }
-            return false;
-        }
         public static bool IsSameShape(this Polyline ba, Polyline bb, SharedKindI bc , bool _force = false, double tolerance = 1e-3)
 		{
 			if (ba == null || bb == null) return false ;
@@ -583,47 +452,5 @@ namespace Routing
 			}
 			return rvs;
 		}
-
-		public static bool IsInsidePolygonTopology(this Polyline outLoop, Polyline inLoop, SharedKindI bc ,Network2 bd , double be = 1e-6)
-		{
-			// Kind0 skips the hole check below and defers entirely to the general region test.
-			if (bc == SharedKindI.Kind0 )  return GeometryExtensions3.InvokeIsWithinRegion(outLoop, inLoop, true, 1e-6);
-
-			var t = outLoop.IsInsidePolygon(inLoop, bc , be) ;
-			if(t == false) return false ;
-
-			// Each entry in EdgeGroups for the outer loop is treated as a hole: if the inner loop
-			// also lies inside any of them, it is not inside the region.
-			if (bd != null && bd.EdgeGroups.TryGetValue(outLoop, out List<Polyline> lf7) )
-			{
-				if (lf7.Any(  o => o.IsInsidePolygon(inLoop, bc , be ) ) ) return false ;
-			}
-
-
-			return true;
-		}
-		public static bool IntersectsPolygonTopology(this Polyline ba , Polyline bb, SharedKindI bc , Network2 bd)
-		{
-			if (ba.IntersectsPolygon(bb,bc) ) return true ;
-
-			if (bd != null && bd.EdgeGroups.TryGetValue(ba, out List<Polyline> lf7) )
-			{
-				// Overlap with any grouped polygon of ba also counts as intersecting.
-				if (lf7.Any( o => o.IntersectsPolygon(bb,bc )) ) return true ;
-			}
-			return false;
-		}
-
-        public static bool OverlapsPolygonTopology(this Polyline ba, Polyline bb, SharedKindI bc, Network2 bd)
-        {
-            bool f86 = ba.OverlapsPolygon(bb, bc);
-            if (f86) return true;
-
-            if (bd != null && bd.EdgeGroups.TryGetValue(ba, out List<Polyline> lf7))
-            {
-                if (lf7.Any(o => o.OverlapsPolygon(bb, bc))) return true;
-            }
-            return false;
-        }
 }
 }

@@ -182,5 +182,92 @@ namespace Routing {
 
             return false;
         }
+
+
+        /// <summary>
+        /// In projection kind Kind0, the test falls back to edge-by-edge checks. Every other kind
+        /// uses a polygon topology test in that projection.
+        /// </summary>
+        public static bool Overlaps( this Polyline polyline, Polyline other, Network2 network ) {
+            var kind = SharedState.Instance.Root.Settings.ProjectionKind;
+            switch ( kind ) {
+                case SharedKindI.Kind0: break;
+                default:    return polyline.OverlapsPolygonTopology( other, kind, network );
+            }
+
+            return polyline.ToPeriods().Any( edge => other.Overlaps( edge, network ) );
+        }
+
+            /// <summary>
+        /// Adds collision cost to node against nodes and records the owners it collides with. Nodes
+        /// without an Owner act as containers. Their cost is the sum of their children's costs, and
+        /// their owners are the children's owners with duplicates removed by Primary.
+        /// </summary>
+        public static void PropagateCost(this ElementNode node, List<ElementNode> nodes, SharedKindJ mode, bool reset = true ) {
+            // Nested calls pass reset false so that cost keeps accumulating across container
+            // children instead of being wiped on each visit.
+            if ( reset ) {
+                node.Transform.Cost = 0;
+                node.Transform.RelatedOwners.Clear();
+            }
+            
+            if ( node.Owner == null ) {
+                node.Children.ForEach( child => child.PropagateCost( nodes, mode ) );
+                node.Transform.Cost += node.Children.Sum( child => child.Transform.Cost );
+                node.Transform.RelatedOwners = node.Children.SelectMany( child => child.Transform.RelatedOwners ).GroupBy( owner => owner.Primary ).Select( group => group.First() ).ToHashSet();
+            }
+            else {
+                foreach ( var other in nodes ) {
+                    if ( other.Owner == null ) {
+                        // Unless either side is a Cell2 of the matching kind, a container that
+                        // already holds one of node's own owner's children is skipped, so a node
+                        // is not charged for its own siblings.
+                        if ( !( node is Cell2 cell && IsMatchingKind( cell.Profile ) ) && !( other is Cell2 otherCell && IsMatchingKind( otherCell.Profile ) ) ) {
+                            var owner = node.Owner;
+                            if ( owner != null && other.Children.Any( child => child.Owner == owner ) ) continue;
+                        }
+                        
+                        node.PropagateCost( other.Children.Cast<ElementNode>().ToList(), mode, false );
+                    }
+                    else {
+                        // Nodes of the same owner never add cost against each other.
+                        if ( ReferenceEquals( node.Owner, other.Owner ) ) continue;
+                        
+                        // Only the first matching test applies. Its weights order the severity: a
+                        // merged overlap costs 3, a block or region overlap costs 2, and a
+                        // mirrored pair costs 1.
+                        if ( other.TryMergeOverlap( node, mode ) ) {
+                            node.Transform.Cost += 3;
+                            node.AddRelation( other );
+                        }
+                        else if ( other.IsMirroredPair( node ) ) {
+                            node.Transform.Cost += 1;
+                            node.AddRelation( other );
+                        }
+                        else if ( other.IsBlockedBy( node, mode ) ) {
+                            node.Transform.Cost += 2;
+                            node.AddRelation( other );
+                        }
+                        else if ( node.OverlapsRegion( other, mode ) ) {
+                            node.Transform.Cost += 2;
+                            node.AddRelation( other );
+                        }
+                    }
+                }
+            }
+        }
+
+
+        public static bool Overlaps( this Polyline polyline, Polyline other, double tolerance = 1E-06 ) {
+            // Two outlines overlap if any edge of other meets or lies inside polyline. Otherwise
+            // polyline may lie wholly within other, which IsCoveredBy checks.
+            if ( other.ToPeriods().Any( edge => polyline.Overlaps( edge, tolerance ) ) ) return true;
+            return polyline.IsCoveredBy( other, tolerance );
+        }
+
+
+        public static bool Overlaps( this Polyline polyline, LineSegment segment, Network2 network, double tolerance = 1E-06 ) {
+            return polyline.Crosses( segment, network, tolerance ) || polyline.ContainsSegmentWithRules( segment, network, tolerance );
+        }
     }
 }

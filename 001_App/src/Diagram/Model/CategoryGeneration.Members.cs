@@ -17,6 +17,25 @@ namespace Diagram.Model
         public virtual BoundingBox Strip { get => Focus; set => Focus = value; }
         public virtual LineSegment StartSegment { get => Edge; set => Edge = value; }
         public virtual LineSegment EndSegment { get => Connector; set => Connector = value; }
+        // OverlapsRegion/SharesEdge (GeometryExtensions.4) run the same test as IsBlockedBy with the
+        // node's Extent point in the other's Box: the bounds of its outline, and its two segments.
+        public virtual BoundingBox Box { get => Cursor; set => Cursor = value; }
+        public virtual LineSegment Segment { get => Edge; set => Edge = value; }
+        public virtual LineSegment AltSegment { get => Connector; set => Connector = value; }
+    }
+
+    /// <summary>
+    /// The routing code reads the drawing's projection kind (SharedKindI) as Settings.ProjectionKind
+    /// of the document; the document holds one table, whose Alignment is its only SharedKindI.
+    /// </summary>
+    public partial class Document2
+    {
+        public virtual Table Settings { get => Root; set => Root = value; }
+    }
+
+    public partial class Table
+    {
+        public virtual SharedKindI ProjectionKind { get => Alignment; set => Alignment = value; }
     }
 
     /// <summary>

@@ -115,7 +115,7 @@ namespace Diagram.Model
     /// Holds every collection of one drawing. Each list starts empty and can be replaced whole
     /// through its setter.
     /// </summary>
-    public class Document2 : EntityBase
+    public partial class Document2 : EntityBase
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] //if I use virtual fields than all this properties will only be there to permit calling base. members from other classes.    
         private Table root = null;

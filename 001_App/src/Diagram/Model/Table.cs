@@ -3,7 +3,7 @@ using App.Contracts3;
 using Geometry;
 
 namespace Diagram.Model {
-		public class Table : EntityBase {
+		public partial class Table : EntityBase {
 				public virtual bool IsEnabled { get; set; } = false;
 				public virtual bool IsVisible { get; set; } = false;
 				public virtual bool IsLocked { get; set; } = false;
