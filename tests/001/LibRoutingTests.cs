@@ -66,7 +66,7 @@ namespace Tests.Part001
             Assert.False(node.IsBlockedBy(other, SharedKindJ.Kind0));
         }
 
-        static Frame2 Square(double x, double y) => P(x, y).ToCell(new List<Vector3D> { P(x, y), P(x + 2, y), P(x + 2, y + 2), P(x, y + 2) });
+        static Diagram.Model.Frame2 Square(double x, double y) => P(x, y).ToCell(new List<Vector3D> { P(x, y), P(x + 2, y), P(x + 2, y + 2), P(x, y + 2) });
 
         [Fact]
         public void CollisionCostOfAContainerIsTheSumOfItsChildrenAgainstTheNodesOfOtherOwners()
