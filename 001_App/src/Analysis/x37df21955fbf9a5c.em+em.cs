@@ -18,6 +18,7 @@ using Models;
 using App.Model.Records;
 using Model;
 using Sample = Models.Sample;
+using ShapeExtensions = Geometry.Sections.ShapeExtensions;
 
 namespace Analysis
 {
@@ -135,6 +136,63 @@ namespace Analysis
         #endregion
 
         #region 列表按状态记性分类
+        public static QuintHolder<List<Document2>, List<Document2>, List<Document2>, List<Document2>, List<Document2>> PartitionByCondition(this List<Document2> aa, double ab = 1e-06, double ac = 1e-06, double ad = 1e-06)
+        {
+            if (aa == null)
+            {
+                Logger.Error("RR集合分类错误：输入为空");
+                return null;
+            }
+
+            List<Document2> ae = new List<Document2>();
+            List<Document2> af = new List<Document2>();
+            List<Document2> ah = new List<Document2>();
+            List<Document2> ai = new List<Document2>();
+            List<Document2> aj = new List<Document2>();
+            foreach (Document2 an in aa)
+            {
+                // Null items are silently dropped. Items with null Attributes go only to the fifth
+                // list.
+                if (an == null) continue;
+
+                if(an.Attributes == null)
+                {
+                    aj.Add(an);
+                    continue;
+                }
+
+                // One item can land in several of the second, third and fourth lists. It goes in
+                // the first list only if it passed all three checks.
+                bool ao = true;
+                if (ShapeExtensions.HasZeroLengthOfRegion(an, ab))
+                {
+                    af.Add(an);
+                    ao = false;
+                }
+
+                double ap = ShapeExtensions.GetLength(an.Attributes);
+
+                // A length within ±ac of zero counts as zero length.
+                if (ap >= 0 - ac && ap <= 0 + ac)
+                {
+                    ah.Add(an);
+                    ao = false;
+                }
+
+                if (!an.Attributes.IsClosedLoop(ad))
+                {
+                    ai.Add(an);
+                    ao = false;
+                }
+
+                if (ao)
+                {
+                    ae.Add(an);
+                }
+            }
+
+            return new QuintHolder<List<Document2>, List<Document2>, List<Document2>, List<Document2>, List<Document2>>() { First = ae, Second = af, Third = ah, Fourth = ai, Fifth = aj };
+        }
         #endregion
 
         #region 判断地理坐标系是否有效
