@@ -143,5 +143,62 @@ public static App.Models4.Measurement2 ConvertProjectInfo(this ProjectInfo proje
   return measurement;
 }
 #endregion
+/// <summary>
+/// Builds a component node from a family instance, taking its section from a diameter parameter or,
+/// failing that, from two dimension parameters.
+/// </summary>
+public static x175a18244065e7d5.ComponentNode ConvertFamilyInstance(this FamilyInstance instance, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
+  if (instance == null) {
+    Diagnostics.Logger.Error(Resources.StringTable.NullConversionPrefix() + typeof(FamilyInstance).Name + Resources.StringTable.Text327() + typeof(x175a18244065e7d5.ComponentNode).Name + Resources.StringTable.NullConversionSuffix());
+    return null;
+  }
+  options = Mapping.ModelExtensions.EnsureRoot(options);
+  x175a18244065e7d5.ComponentNode node = ElementExtensions.GetSingleElementByKey<x175a18244065e7d5.ComponentNode>(cache, instance.Id);
+  if (node != null) return node;
+  node = new x175a18244065e7d5.ComponentNode {
+    Description = instance.GetFamilyAndTypeName(),
+    Body = instance.GetFrame()
+  };
+  App.Curves.INodeInfo section = null;
+  // A diameter takes precedence; the two-dimension rectangle is tried only when no diameter
+  // parameter is found.
+  Parameter diameterParameter = instance.FindParameterByLookup(options.Templates, typeof(x175a18244065e7d5.ComponentNode), Resources.StringTable.DiameterParameterName(), true);
+  if (diameterParameter != null) {
+    double diameter = ConvertToInternal(diameterParameter.AsDouble(), diameterParameter.Definition.GetDataType());
+    section = Geometry.Sections.SectionFactory.CreateRoundBar(diameter);
+  }
+  if (section == null) {
+    Parameter firstParameter = instance.FindParameterByLookup(options.Templates, typeof(x175a18244065e7d5.ComponentNode), Resources.StringTable.FirstDimensionParameterName(), true);
+    Parameter secondParameter = instance.FindParameterByLookup(options.Templates, typeof(x175a18244065e7d5.ComponentNode), Resources.StringTable.SecondDimensionParameterName(), true);
+    if (firstParameter != null && secondParameter != null) {
+      double first = ConvertToInternal(firstParameter.AsDouble(), firstParameter.Definition.GetDataType());
+      double second = ConvertToInternal(secondParameter.AsDouble(), secondParameter.Definition.GetDataType());
+      // Arguments are passed as second then first with a zero corner radius, so a first of 0.2 and
+      // second of 0.3 gives CreateRoundedRectangle(0.3, 0.2, 0).
+      section = Geometry.Sections.SectionFactory.CreateRoundedRectangle(second, first, 0);
+    }
+  }
+  // A node without a section is still returned and cached, only with a warning.
+  if (section == null) Diagnostics.Logger.Warn(string.Format(Resources.StringTable.MissingSectionFormat(), instance.Id) + Resources.StringTable.MissingSectionSuffix());
+  node.Section = section;
+  Parameter priorityParameter = instance.FindParameterByLookup(options.Templates, typeof(x175a18244065e7d5.ComponentNode), Resources.StringTable.PriorityParameterName(), true);
+  if (priorityParameter != null) {
+    double priority = ConvertToInternal(priorityParameter.AsDouble(), priorityParameter.Definition.GetDataType());
+    node.Priority = priority;
+  }
+  else {
+    Diagnostics.Logger.Warn(string.Format(Resources.StringTable.MissingPriorityFormat(), instance.Id) + Resources.StringTable.MissingPrioritySuffix());
+  }
+  Geo.AngleUnits.EmptyRecord typeRecord = null;
+  Autodesk.Revit.DB.ElementType elementType = instance.Document.GetElement(instance.GetTypeId()) as Autodesk.Revit.DB.ElementType;
+  if (elementType != null) typeRecord = ConvertLoadType(elementType, options, cache);
+  // The type record is added only when the type resolves and converts to a non-null record.
+  if (typeRecord != null) node.Collection.Add(typeRecord);
+  PointTransforms.CopyIdentity(node, instance);
+  PointTransforms.MapParameters(node, instance, options.Templates);
+  PointTransforms.CopyParameters(node, instance, options.Templates);
+  PointTransforms.AddToCache(cache, instance.Id, node);
+  return node;
+}
 }
 }

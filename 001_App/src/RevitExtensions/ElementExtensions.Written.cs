@@ -22,6 +22,10 @@ namespace RevitExtensions
             return manager?.Connectors.ToList();
         }
 
+        /// <summary>The element's connectors of one kind (end, curve, ...), for GetRotationAngle(MEPCurve) (19_CONTEXT).</summary>
+        public static List<Connector> GetConnectors(this Element element, ConnectorType connectorType)
+            => element.GetConnectors()?.Where(connector => connector.ConnectorType == connectorType).ToList() ?? new List<Connector>();
+
         /// <summary>Whether the element has at least one connector.</summary>
         public static bool IsConnectable(this Element element) => element.GetConnectors()?.Any() == true;
 

@@ -131,6 +131,37 @@ namespace RevitExtensions
         public static void WithOtherProperties(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
         public static void ApplyLayerParameters(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
         public static void WithCommonParameters(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
+
+        /// <summary>
+        /// The element's parameter values written into the same-named writable properties of a
+        /// record component (text fields, value sets, flags): text as text, numbers and flags
+        /// converted to the property's type; parameters without a value leave the property as is.
+        /// A component that is an entity too is written as an entity (identity and Extras).
+        /// </summary>
+        static void Fields(Attribute2 component, Element element)
+        {
+            if (component == null || element == null) return;
+            if (component is IEntity entity) { Identity(entity, element); Parameters(entity, element); return; }
+            foreach (var property in component.GetType().GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+            {
+                if (!property.CanWrite || property.GetIndexParameters().Length != 0) continue;
+                object value = ReadValue(element.LookupParameter(property.Name));
+                if (value == null) continue;
+                Type type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+                try
+                {
+                    if (type == typeof(string)) property.SetValue(component, value.ToString());
+                    else if (type == typeof(bool)) property.SetValue(component, Convert.ToDouble(value) != 0);
+                    else if (type.IsPrimitive || type == typeof(decimal)) property.SetValue(component, Convert.ChangeType(value, type));
+                }
+                catch (FormatException) { }
+                catch (InvalidCastException) { }
+                catch (OverflowException) { }
+            }
+        }
+        public static void WriteParameters<T>(T component, Element element, TemplateSettings templates = null) where T : Attribute2 => Fields(component, element);
+        public static void FillTextFields<T>(T component, Element element, TemplateSettings templates = null) where T : Attribute2 => Fields(component, element);
+        public static void CopyParameters<T>(T component, Element element, TemplateSettings templates = null) where T : Attribute2 => Fields(component, element);
         #endregion
 
         #region entity values back into the host element
