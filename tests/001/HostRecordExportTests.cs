@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 using App.Contracts3;
 using RevitExtensions;
@@ -30,6 +31,35 @@ namespace Tests.Part001
             Assert.Null(node.Section);
             Assert.Single(node.Collection);
             Assert.Same(node, instance.ConvertFamilyInstance(null, cache));
+        }
+
+        [Fact]
+        public void A_floor_becomes_one_order_per_top_face_with_its_outline_and_its_types_layers_shared_and_cached()
+        {
+            var document = new Document();
+            var concrete = document.AddElement(new Material(document) { Name = "Concrete" });
+            var floorType = document.AddElement(new FloorType(document) { Name = "Slab 250", FamilyName = "Floor", Category = Category.GetCategory(document, BuiltInCategory.OST_Floors) });
+            floorType.CompoundStructure = CompoundStructure.CreateSimpleCompoundStructure(new[] { new CompoundStructureLayer(0.25 / 0.3048, MaterialFunctionAssignment.Structure, concrete.Id) });
+            var corners = new[] { new XYZ(0, 0, 0), new XYZ(20, 0, 0), new XYZ(20, 10, 0), new XYZ(0, 10, 0) };
+            var outline = CurveLoop.Create(Enumerable.Range(0, 4).Select(i => (Curve)Line.CreateBound(corners[i], corners[(i + 1) % 4])).ToList());
+            var floor = document.AddElement(new Floor(document) { TypeId = floorType.Id, Category = floorType.Category });
+            floor.Geometry = new GeometryElement(new GeometryObject[] { GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { outline }, -XYZ.BasisZ, 1) });
+            var cache = new Dictionary<string, List<IEntity>>();
+
+            var orders = floor.ExportFloors(null, cache);
+
+            // One top face: one order, its outline as records, the floor's kind and name.
+            var order = Assert.Single(orders);
+            Assert.NotEmpty(order.Lines);
+            Assert.Equal(App.Models4.UnitCode.Floors, order.Priority);
+            Assert.Equal(floor.GetFamilyAndTypeName(), order.Description);
+            // The type's one layer: its material and its width in display units (as the section readers take it).
+            var layers = floorType.ExportLayers(null, null, cache);
+            Assert.Same(layers, order.Contact);
+            var layer = Assert.Single(layers.Entries);
+            Assert.Equal("Concrete", layer.Details.Description);
+            Assert.Equal(ElementConverters.ConvertToInternal(0.25 / 0.3048, SpecTypeId.SectionDimension), layer.Weight, 9);
+            Assert.Same(orders.Single(), floor.ExportFloors(null, cache).Single());
         }
     }
 }

@@ -3849,5 +3849,8 @@ namespace Resources
         public static string GetCachedText662() => nameof(GetCachedText662);
         public static string GetCachedText663() => nameof(GetCachedText663);
         public static string TextDescriptionSuffix() => nameof(TextDescriptionSuffix);
+        public static string UnsupportedHostPrefix() => nameof(UnsupportedHostPrefix);
+        public static string UnsupportedHostSuffix() => nameof(UnsupportedHostSuffix);
+        public static string WallWithoutLineMessage() => nameof(WallWithoutLineMessage);
     }
 }

@@ -335,5 +335,34 @@ namespace RevitExtensions
                 StringTable.ElementIdFormat(),
                 GetIntegerId(id));
         }
+        /// <summary>
+        /// Curtain panels count as windows. Every category other than windows and doors maps to
+        /// null.
+        /// </summary>
+        public static UnitRole? ToUnitRole(
+            this BuiltInCategory category) {
+            switch (category) {
+                case BuiltInCategory.OST_CurtainWallPanels:
+                case BuiltInCategory.OST_Windows:
+                    return UnitRole.Window;
+                case BuiltInCategory.OST_Doors:
+                    return UnitRole.Door;
+                default:
+                    return null;
+            }
+        }
+
+        public static UnitRole? ToUnitRole(
+            this Category category) {
+            if (category == null) {
+                return null;
+            }
+
+            // The category ID is read as a built-in category value; user-defined categories hit
+            // the default case and give null.
+            return ((BuiltInCategory)(int)
+                GetIntegerId(category.Id)).
+                ToUnitRole();
+        }
     }
 }

@@ -289,5 +289,53 @@ namespace RevitExtensions
         }
 
     
+        /// <summary>
+        /// Code1 returns every insert. Code2 and unlisted codes return null. Codes 3 to 5 return
+        /// null for ceilings and hosts with curtain grids, or for hosts with no bounding box;
+        /// otherwise they return only the family instances whose boxes intersect the host's box.
+        /// </summary>
+        public static IList<ElementId> GetInsertIds(this HostObject collector,
+            CodeB side)
+        {
+            switch (side)
+            {
+                case CodeB.Code1:
+                    return collector.FindInserts(true, true, true, true);
+                case CodeB.Code2:
+                    return null;
+                case CodeB.Code3:
+                case CodeB.Code4:
+                case CodeB.Code5:
+                    if (collector is Ceiling || GetHostedCurtainGrids(collector).Count != 0)
+                        return null;
+
+                    var bb = collector.get_BoundingBox(null);
+
+                    if (bb == null)
+                        return null;
+
+                    var vv = collector.FindInserts(true, true, true, true);
+
+
+                    List<Element> all_elements = new List<Element>();
+
+                    if (vv.Count != 0)
+                    {
+                        BoundingBoxIntersectsFilter bbintfilter =
+                            new BoundingBoxIntersectsFilter(new Outline(bb.Min, bb.Max));
+
+                        all_elements =
+                            new FilteredElementCollector(collector.Document, vv)
+                                .WherePasses(bbintfilter)
+                                .ToList();
+                    }
+
+                    return all_elements.Where(e => e is FamilyInstance)
+                        .Select(e => e.Id)
+                        .ToList();
+            }
+
+            return null;
+        }
 }
 }

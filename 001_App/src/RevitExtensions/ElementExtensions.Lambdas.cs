@@ -15,6 +15,12 @@ namespace RevitExtensions
             internal double GetPointValue(KeyValuePair<XYZ, double> entry) => entry.Value;
 
             internal XYZ GetPointKey(KeyValuePair<XYZ, double> entry) => entry.Key;
+
+            /// <summary>GetPlanarFaceLoops (.15) keeps the planar faces of a host.</summary>
+            internal bool IsPlanarFace(Face face) => face is PlanarFace;
+
+            /// <summary>GetPlanarFaceLoops (.15): an inner loop as a region of its own, without holes.</summary>
+            internal Geometry.ConstraintGroup WrapSegmentNode(Geometry.Curve2 loop) => new Geometry.ConstraintGroup(loop, new List<Geometry.Curve2>());
         }
     }
 }

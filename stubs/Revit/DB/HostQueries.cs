@@ -23,7 +23,8 @@ namespace Autodesk.Revit.DB
         public void ChangeTypeId(ElementId typeId) => TypeId = typeId;
         public ICollection<ElementId> GetGeneratingElementIds(GeometryObject geometryObject) => new List<ElementId> { Id };
         public GeometryObject GetGeometryObjectFromReference(Reference reference)
-            => Geometry?.OfType<Solid>().SelectMany(s => s.Faces.Cast<Face>()).FirstOrDefault(f => f.Reference != null && f.Reference.ElementId == reference?.ElementId);
+            => Geometry?.OfType<Solid>().SelectMany(s => s.Faces.Cast<Face>()).FirstOrDefault(f => ReferenceEquals(f.Reference, reference))
+            ?? Geometry?.OfType<Solid>().SelectMany(s => s.Faces.Cast<Face>()).FirstOrDefault(f => f.Reference != null && f.Reference.ElementId == reference?.ElementId);
     }
 
     public partial class HostObject

@@ -33,5 +33,11 @@ namespace App.Models4
     Divide = Value10,
     Contract = 11,
     Standard = 12,
+    // Names of the host conversions (RevitExtensions 19_CONTEXT, ElementConverters.7dbdbca4…):
+    // windows and doors appended (order inferred); a category without a role is Undefined, the
+    // unset role.
+    Window = 13,
+    Door = 14,
+    Undefined = Value0,
   }
 }

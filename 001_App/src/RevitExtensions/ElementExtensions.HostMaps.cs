@@ -1,0 +1,97 @@
+// Members of ElementExtensions that no file holds, written from their callers in the host
+// conversions (ElementConverters.cs, .3, .7dbdbca4…, ElementExtensions.11/.15): the planar face
+// loops of a host under the name the exporters call, the faces they are read from, and a host's
+// curtain grids. Only the members those callers use.
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Diagnostics;
+using Geometry;
+using Options;
+using Resources;
+
+namespace RevitExtensions
+{
+    public static partial class ElementExtensions
+    {
+        /// <summary>
+        /// The host's planar faces as outer loop → inner loops, the edges lying on faces generated
+        /// by the given inserts left out: GetPlanarFaceLoops (.15) under the name the exporters
+        /// (ElementConverters Export*, ConvertCeiling, walls of .3) call.
+        /// </summary>
+        public static Dictionary<ConstraintGroup, List<ConstraintGroup>> BuildElementMap(this HostObject host, IEnumerable<ElementId> insertIds = null, ConfigRoot config = null)
+            => GetPlanarFaceLoops(host, insertIds, Mapping.ModelExtensions.EnsureRoot(config));
+
+        /// <summary>
+        /// The faces a host's outline is read from (GetPlanarFaceLoops): a wall's section on the
+        /// vertical plane through its location line, a floor's and a roof's top faces, a ceiling's
+        /// bottom faces; other hosts log a warning and give none. A wall without a straight
+        /// location line logs an error and gives null.
+        /// </summary>
+        public static List<Face> GetHostFaces(this HostObject host, ConfigRoot config)
+        {
+            config = Mapping.ModelExtensions.EnsureRoot(config);
+            switch (host)
+            {
+                case Wall wall:
+                    return GetWallFaces(wall, config);
+                case Floor floor:
+                    return PlanarFaces(floor, HostObjectUtils.GetTopFaces(floor));
+                case Ceiling ceiling:
+                    return PlanarFaces(ceiling, HostObjectUtils.GetBottomFaces(ceiling));
+                case RoofBase roof:
+                    return PlanarFaces(roof, HostObjectUtils.GetTopFaces(roof));
+                default:
+                    Logger.LogWarning(StringTable.UnsupportedHostPrefix() + host?.GetType().Name + StringTable.UnsupportedHostSuffix());
+                    return new List<Face>();
+            }
+        }
+
+        /// <summary>The planar faces the references point at; others are skipped.</summary>
+        static List<Face> PlanarFaces(HostObject host, IEnumerable<Reference> references)
+            => references.Select(reference => host.GetGeometryObjectFromReference(reference)).OfType<PlanarFace>().Cast<Face>().ToList();
+
+        /// <summary>
+        /// The wall's solids cut by the vertical plane through its location line; the cut faces
+        /// are the planar faces parallel to that plane (within config.Scale) lying on it (within
+        /// config.Ratio).
+        /// </summary>
+        static List<Face> GetWallFaces(Wall wall, ConfigRoot config)
+        {
+            Line line = (wall?.Location as LocationCurve)?.Curve as Line;
+            if (line == null)
+            {
+                Logger.LogError(StringTable.WallWithoutLineMessage());
+                return null;
+            }
+            XYZ normal = line.Direction.CrossProduct(XYZ.BasisZ);
+            Plane plane = Plane.CreateByNormalAndOrigin(normal, line.Origin);
+            var faces = new List<Face>();
+            foreach (Solid solid in GetSolids(wall, new Autodesk.Revit.DB.Options(), null))
+            {
+                Solid cut = BooleanOperationsUtils.CutWithHalfSpace(solid, plane);
+                if (cut == null || cut.Volume <= 0) continue;
+                foreach (Face face in cut.Faces)
+                    if (face is PlanarFace planar
+                        && 1 - System.Math.Abs(planar.FaceNormal.DotProduct(normal)) <= config.Scale
+                        && System.Math.Abs(normal.DotProduct(planar.Origin - plane.Origin)) <= config.Ratio)
+                        faces.Add(planar);
+            }
+            return faces;
+        }
+
+        /// <summary>A wall's curtain grid (the one a curtain wall has); other hosts have none here.</summary>
+        public static List<CurtainGrid> GetCurtainGrids(this HostObject host)
+        {
+            var grids = new List<CurtainGrid>();
+            if (host is Wall wall && wall.CurtainGrid != null) grids.Add(wall.CurtainGrid);
+            return grids;
+        }
+
+        /// <summary>An opening's role by its category (ConvertOpening's name): ToUnitRole (19_CONTEXT).</summary>
+        public static App.Models4.UnitRole? GetUnitRole(this Category category) => ToUnitRole(category);
+
+        /// <summary>The host's curtain grids, as GetInsertIds asks for them: GetCurtainGrids.</summary>
+        public static List<CurtainGrid> GetHostedCurtainGrids(this HostObject host) => GetCurtainGrids(host);
+    }
+}
