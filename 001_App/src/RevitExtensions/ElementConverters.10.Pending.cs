@@ -292,14 +292,6 @@ namespace RevitExtensions
             return result;
         }
 
-        /// <summary>
-        /// Each ResolveElement overload sends one imported model type to its matching creation or
-        /// lookup routine, passing the settings and id cache through unchanged.
-        /// </summary>
-        public static Element ResolveElement(this SettingEntry entry, Document document, ConfigRoot settings = null, Dictionary<Guid, List<long>> cache = null)
-        {
-            return GetOrCreateGrid(entry, document, settings, cache);
-        }
 
         public static Element ResolveElement(this ValuedSetting setting, Document document, ConfigRoot settings = null, Dictionary<Guid, List<long>> cache = null)
         {

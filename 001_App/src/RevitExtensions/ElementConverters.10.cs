@@ -177,5 +177,13 @@ namespace RevitExtensions
         {
             return CreatePipeSegment(offsetOptions, document, settings, cache);
         }
+        /// <summary>
+        /// Each ResolveElement overload sends one imported model type to its matching creation or
+        /// lookup routine, passing the settings and id cache through unchanged.
+        /// </summary>
+        public static Element ResolveElement(this SettingEntry entry, Document document, ConfigRoot settings = null, Dictionary<Guid, List<long>> cache = null)
+        {
+            return GetOrCreateGrid(entry, document, settings, cache);
+        }
     }
 }

@@ -1,10 +1,10 @@
-// GetOrCreateGrid, moved unchanged out of ElementConverters.2.cs: it takes a settings record of
-// App.Configuration, which is not in the build yet; the curve conversions of that file build without it.
+// GetOrCreateGrid, moved unchanged out of ElementConverters.2.cs (a grid record into a host grid).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using App.Geometry;
+using Mapping;
 using static System.Math;
 
 namespace RevitExtensions;

@@ -55,7 +55,7 @@ namespace RevitExtensions
         public static void StoreElementGeometry(Dictionary<Guid, List<long>> map, IEntity entity, Element element) => Put(map, entity, element);
         public static void x451c1b64ecd96eff(Dictionary<string, List<IEntity>> cache, object key, IEntity entity) => Put(cache, key, new[] { entity });
         public static void x451c1b64ecd96eff<T>(Dictionary<string, List<IEntity>> cache, object key, IEnumerable<T> entities) where T : IEntity => Put(cache, key, entities?.Cast<IEntity>() ?? Enumerable.Empty<IEntity>());
-        public static void x451c1b64ecd96eff(Dictionary<Guid, List<long>> map, IEntity entity, Element element) => Put(map, entity, element);
+        public static void x451c1b64ecd96eff(this Dictionary<Guid, List<long>> map, IEntity entity, Element element) => Put(map, entity, element);
         public static void RegisterElement(Dictionary<string, List<IEntity>> cache, object key, IEntity entity) => Put(cache, key, new[] { entity });
         public static void RegisterElement<T>(Dictionary<string, List<IEntity>> cache, object key, IEnumerable<T> entities) where T : IEntity => Put(cache, key, entities?.Cast<IEntity>() ?? Enumerable.Empty<IEntity>());
         public static void RegisterElement(Dictionary<Guid, List<long>> map, IEntity entity, Element element) => Put(map, entity, element);
@@ -195,7 +195,7 @@ namespace RevitExtensions
         public static void CopyParameters(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void ApplyParameters(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void WithOtherProperties(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
-        public static void xf72fed69f8890da8(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
+        public static void xf72fed69f8890da8(this Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void TransferParameters(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void ApplyMaterialLink(Element material, IEntity entity) => WriteBack(material, entity);
         public static void CopyMaterialProperties(IEntity entity, Element material) { Identity(entity, material); Parameters(entity, material); }
