@@ -18,5 +18,8 @@ namespace Configuration2 {
 		/// </summary>
 		public abstract class OptionsBase : EntityBase {
 				public virtual RenderOptions Render { get; set; } = new RenderOptions();
+				// The names the tag placement callers give Render (FindEntry reads its readings).
+				public virtual RenderOptions Source { get => Render; set => Render = value; }
+				public virtual RenderOptions x16197ba214b1935e { get => Render; set => Render = value; }
 		}
 }

@@ -68,5 +68,21 @@ namespace ElementTagExport
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private		BoundingBox							outline		=	null ;
 		public		virtual	BoundingBox					Outline { get { return	outline;	} set { outline		=	value ; } }
+
+		// The names the tag placement callers give the members that CreateViewState fills: the
+		// view's right, up and depth directions (Header, Footer, Border), its plane (Left), the
+		// point temporary tags are placed at (Origin6), the crop polygons (Cells) and the outline
+		// boxes (Rows).
+		public		virtual	Vector3				RightDirection { get { return	Header;	} set { Header		=	value ; } }
+		public		virtual	Vector3				UpDirection { get { return	Footer;	} set { Footer		=	value ; } }
+		public		virtual	Vector3				ViewDirection { get { return	Border;	} set { Border		=	value ; } }
+		public		virtual	Vector3				Direction { get { return	Border;	} set { Border		=	value ; } }
+		public		virtual	Pose				BasePose { get { return	Left;	} set { Left		=	value ; } }
+		public		virtual	Pose				Frame { get { return	Left;	} set { Left		=	value ; } }
+		public		virtual	Pose				ViewPlane { get { return	Left;	} set { Left		=	value ; } }
+		public		virtual	XYZ					TagPoint { get { return	origin;	} set { origin		=	value ; } }
+		public		virtual	List<Polyline>		Regions { get { return	Cells;	} set { Cells		=	value ; } }
+		public		virtual	List<Polyline>		PlacementRegions { get { return	Cells;	} set { Cells		=	value ; } }
+		public		virtual	List<BoundingBox>	Boxes { get { return	Rows;	} set { Rows		=	value ; } }
 	}
 }

@@ -77,6 +77,23 @@ namespace App.Settings
             get { return tags5; }
             set { tags5 = value; }
         }
+        // The category id of the section (the enabled-category list reads it as MaxAgeTicks) under
+        // the names the tag placement callers give it.
+        public virtual long CategoryId
+        {
+            get { return maxAgeTicks; }
+            set { maxAgeTicks = value; }
+        }
+        public virtual long Category
+        {
+            get { return maxAgeTicks; }
+            set { maxAgeTicks = value; }
+        }
+        // Two switches that only the tag layout reads, under the names its callers give them (no
+        // member above is read for them): skip tags with no name when measuring, and match the
+        // readings to the document's tag types by family and type name.
+        public virtual bool xb3aae810664f14e1 { get; set; }
+        public virtual bool x46cb37fcc98ccd47 { get; set; }
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         bool isEnabled = false;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
