@@ -1,3 +1,4 @@
+using System.Linq;
 using App.RebarGeometry;
 using Autodesk.Revit.DB;
 using ElementTagExport;
@@ -99,6 +100,47 @@ namespace Tests.Part001
             Assert.True(new System.Collections.Generic.List<Geometry.LineSegment> { a, b }.HasSufficientSpread());
             Assert.False(new System.Collections.Generic.List<Geometry.LineSegment> { a, c }.HasSufficientSpread());
             Assert.Equal(4, new System.Collections.Generic.List<Geometry.LineSegment> { a, b, c }.GetCombinationsUpTo(2).Count);
+        }
+            /// The layout pass places, per element and tag kind of its settings, a temporary tag of the
+        /// kind's tag type at the view's tag point, measures its text box and records it in the
+        /// group's block (a Kind0 measure again as Kind3); the pass is rolled back, so no tag stays.
+        [Fact]
+        public void TagLayoutMeasuresTemporaryTagsIntoTheGroupBlocksAndRollsBack()
+        {
+            var app = (Geometry5.RevitApplication)System.Activator.CreateInstance(typeof(Geometry5.RevitApplication), true);
+            typeof(Geometry5.RevitApplication).GetField("selfHandle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, app);
+            typeof(Geometry5.RevitApplication).GetProperty(nameof(Geometry5.RevitApplication.UiApplication)).SetValue(app, new Autodesk.Revit.UI.UIApplication(new Autodesk.Revit.ApplicationServices.Application()));
+            typeof(Geometry5.RevitApplication).GetProperty(nameof(Geometry5.RevitApplication.TransactionGuard)).SetValue(app, System.Activator.CreateInstance(typeof(Geometry5.ProgressTracker), true));
+            var (doc, view, wall) = Model();
+            doc.ActiveView = view;
+            wall.Name = "W1";
+            var family = doc.AddElement(new Family(doc));
+            family.AddParameter("Flag", StorageType.Integer, 1, (BuiltInParameter)(-1012807));
+            var tagType = doc.AddElement(new FamilySymbol(doc) { Family = family });
+            var reading = new Diagram.Model.Reading { Kind = Diagram.Model.SharedKindP.Kind0 };
+            reading.Collection.x451c1b64ecd96eff(new Model.Groups.RecordEntry("", tagType.Id.IntegerValue));
+            var settings = new App.Settings.ElementOptions();
+            settings.Payload.Render.Segments.Add(reading);
+            var group = new ElementGroup { Elements = new System.Collections.Generic.List<Element> { wall }, Settings = settings };
+            var context = new BundleContext
+            {
+                Document = doc,
+                Profile = new ViewExportContext
+                {
+                    ActiveView = view, Origin6 = new XYZ(2, 3, 0), Scale = 1,
+                    Header = new Geometry.Vector3 { X = 1 }, Footer = new Geometry.Vector3 { Y = 1 }, Border = new Geometry.Vector3 { Z = 1 },
+                    Left = new Geometry.Pose { Location = new Geometry.Vector3D(), Normal = new Geometry.Vector3 { Z = 1 } },
+                    Outline = new Geometry.BoundingBox { Min = new Geometry.Vector3D { X = -100, Y = -100, Z = -100 }, Max = new Geometry.Vector3D { X = 100, Y = 100, Z = 100 } },
+                    Boundaries = new System.Collections.Generic.List<Geometry.BoundingBox> { new Geometry.BoundingBox { Min = new Geometry.Vector3D { X = -100, Y = -100, Z = -1 }, Max = new Geometry.Vector3D { X = 100, Y = 100, Z = 1 } } }
+                }
+            };
+
+            new System.Collections.Generic.List<ElementGroup> { group }.ApplyTagLayout(new ChangeSets(), context, new App.Settings.CompositeSettings());
+
+            var block = Assert.Single(group.Blocks);
+            Assert.Equal(new[] { Diagram.Model.SharedKindP.Kind0, Diagram.Model.SharedKindP.Kind3 }, block.Items.Select(range => range.Context.Kind).ToArray());
+            Assert.All(block.Items, range => Assert.True(range.MaxValue > 0 && range.MinValue > 0));
+            Assert.Empty(new FilteredElementCollector(doc).OfClass(typeof(IndependentTag)).ToElements());
         }
     }
 }

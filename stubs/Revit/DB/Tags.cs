@@ -120,6 +120,8 @@ namespace Autodesk.Revit.DB
             if (!document.IsModifiable) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The document is not modifiable.");
             var tag = document.AddElement(new IndependentTag(document, view, point, reference) { HasLeader = addLeader, TypeId = tagTypeId });
             tag.Category = document.Settings.Categories.get_Item(BuiltInCategory.OST_MultiCategoryTags);
+            // The label shows the tagged element's name (the stand-in has no tag family labels).
+            tag.TagText = tag.GetTaggedLocalElement()?.Name ?? string.Empty;
             return tag;
         }
 

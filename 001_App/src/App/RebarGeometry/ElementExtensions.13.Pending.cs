@@ -116,12 +116,6 @@ namespace App.RebarGeometry
                 ).All(attribute => ((RecordEntry)attribute).Size is double &&
                                    Math.Abs((double)((RecordEntry)attribute).Size) > 1e-6));
         }
-        public static bool HasEntries(this RenderOptions options)
-        {
-            var segments = options.Segments;
-            return segments.Any(reading =>
-                reading.GetValue("f5d6e568-3b8b-46c1-a70b-7ac8346f697c") == "MU Daylight Zone");
-        }
         public static ElementId GetTagTypeId(this ElementNode node)
         {
             var block = node.Owner.Block;

@@ -103,5 +103,11 @@ namespace App.RebarGeometry
             elementFlags[typeId] = hasCached;
             return hasCached;
         }
+        public static bool HasEntries(this RenderOptions options)
+        {
+            var segments = options.Segments;
+            return segments.Any(reading =>
+                reading.GetValue("f5d6e568-3b8b-46c1-a70b-7ac8346f697c") == "MU Daylight Zone");
+        }
     }
 }

@@ -315,23 +315,4 @@ public static partial class ElementExtensions
 		
 		return be;
 	}
-	public static Vector3 GetHandOrientation( 
-		this Element ay,
-		IExportSettings az)
-	{
-		Vector3 ba = null;
-
-		if (ay is MEPCurve bb)
-		{
-			ba = ElementConverters.ToVectorData(
-				bb.GetElementLocation(az));
-		}
-		else if (ay is FamilyInstance bd)
-		{
-			ba = ElementConverters.ToVectorData(
-				bd.HandOrientation);
-		}
-
-		return ba;
-	}
 }

@@ -431,4 +431,23 @@ public static partial class ElementExtensions
 		// not count.
 		return bd.Max() > bc;
 	}
+	public static Vector3 GetHandOrientation( 
+		this Element ay,
+		IExportSettings az)
+	{
+		Vector3 ba = null;
+
+		if (ay is MEPCurve bb)
+		{
+			ba = ElementConverters.ToVectorData(
+				bb.GetElementLocation(az));
+		}
+		else if (ay is FamilyInstance bd)
+		{
+			ba = ElementConverters.ToVectorData(
+				bd.HandOrientation);
+		}
+
+		return ba;
+	}
 }

@@ -154,5 +154,24 @@ namespace App.RebarGeometry
             exporter.Export(viewIds);
             return context.CollectGeometry(viewContext);
         }
+        public static XYZ GetElementLocation(this Element element, IExportSettings settings)
+        {
+            Polyline curves = GetElementCurves(element, settings);
+            // Returns null, not a zero vector, when the element yields no curves.
+            if (curves == null) return null;
+
+            XYZ direction = ElementConverters.ToXyz(GeometryExtensions.GetPathDirection(curves));
+            // The direction is only transformed for linked documents that have a transform in
+            // TransformsByName. Otherwise it stays in the link's own coordinates.
+            if (element.Document.IsLinked)
+            {
+                Transform transform;
+                if (settings.TransformsByName.TryGetValue(element.Document.PathName, out transform))
+                {
+                    direction = transform.OfVector(direction);
+                }
+            }
+            return direction;
+        }
     }
 }

@@ -388,105 +388,6 @@ namespace App.RebarGeometry
             }
             return condition;
         }
-        public static RoomTag PlaceRoomTag(Room room, IExportSettings context, SharedKindP kind, ExportOptions options)
-        {
-            Document document = context.Document;
-            RevitLinkInstance linkInstance = null;
-            if (room.Document.IsLinked)
-            {
-                // The link is looked up by document path. The indexer throws when the linked
-                // document's path is not in LinksByName.
-                linkInstance = context.LinksByName[room.Document.PathName];
-            }
-            int roomTagCategoryId = -2000480;
-            // The first section for the room tag category whose entry has a record id other than
-            // -1 supplies the type. With no matching section, FirstOrDefault gives 0, not -1, so
-            // the null return below is skipped.
-            long tagTypeIdValue = options.Sections
-                .Where(section => section.Detail.CategoryId == roomTagCategoryId)
-                .Select(section => ElementExtensions.GetRecordId(ElementExtensions.FindEntry(ElementExtensions.GetSourceKey(section).Source, kind)))
-                .FirstOrDefault(id => id != -1);
-            if (tagTypeIdValue == -1)
-                return null;
-            return CreateRoomTag(room, document, context.Profile.View, ElementConverters.ToElementId(tagTypeIdValue), linkInstance, context);
-        }
-        public static SpaceTag PlaceSpaceTag(Space space, Document document, IExportSettings context, SharedKindP kind, ExportOptions options)
-        {
-            int spaceTagCategoryId = -2000485;
-            long[] tagTypeIds = options.Sections
-                .Where(section => section.Detail.CategoryId == spaceTagCategoryId)
-                .Select(section => ElementExtensions.GetRecordId(ElementExtensions.FindEntry(ElementExtensions.GetSourceKey(section).Source, kind)))
-                .ToArray();
-            // As with room tags, an empty result gives 0 rather than -1.
-            long tagTypeIdValue = tagTypeIds.FirstOrDefault(id => id != -1);
-            if (tagTypeIdValue == -1)
-                return null;
-            return CreateSpaceTag(space, document, context.Profile.View, ElementConverters.ToElementId(tagTypeIdValue), context);
-        }
-        /// <summary>
-        /// Places the tag at the profile tag point, or at the room location point when there is
-        /// none. If placement regions exist and the point projects outside all of them, it uses the
-        /// first boundary start vertex that falls inside any region. Only the X and Y of the result
-        /// are used.
-        /// </summary>
-        public static RoomTag CreateRoomTag(Room room, Document document, View view, ElementId tagTypeId, RevitLinkInstance linkInstance, IExportSettings context = null)
-        {
-            if (!ElementExtensions.IsRoomTagType(document, tagTypeId))
-                return null;
-            LocationPoint location = room.Location as LocationPoint;
-            if (location == null)
-                return null;
-            List<Polyline> regions = context != null ? context.Profile.PlacementRegions : null;
-            Plane viewPlane = context != null ? ElementConverters.ToPlane(context.Profile.ViewPlane) : null;
-            XYZ tagPoint = context != null ? context.Profile.TagPoint : null;
-            if (tagPoint == null)
-            {
-                tagPoint = location.Point;
-            }
-            XYZ point = tagPoint;
-            Transform transform = linkInstance != null ? linkInstance.GetTotalTransform() : Transform.Identity;
-            // The point is moved into host coordinates with the link's total transform. For a link
-            // room this applies to both the profile point and the room location.
-            if (point != null && linkInstance != null)
-                point = transform.OfPoint(point);
-            if (regions != null)
-            {
-                List<Vector3D> projectedPoint = new List<Vector3D>() { ElementConverters.XyzToPointData(PointTransforms.ProjectToPlane(point, viewPlane)) };
-                if (regions.All(region => !GeometryExtensions3.ContainsAllVertices(region, projectedPoint, true, 0.000001)))
-                {
-                    // The break leaves only the inner loop. A later loop with an inside vertex
-                    // overwrites the point chosen from an earlier loop.
-                    foreach (IList<BoundarySegment> loop in room.GetBoundarySegments(BoundaryOptions))
-                    {
-                        foreach (BoundarySegment segment in loop)
-                        {
-                            XYZ vertex = segment.GetCurve().GetEndPoint(0);
-                            if (linkInstance != null)
-                                vertex = transform.OfPoint(vertex);
-                            Vector3D projectedVertex = ElementConverters.XyzToPointData(PointTransforms.ProjectToPlane(vertex, viewPlane));
-                            if (regions.Any(region => GeometryExtensions3.ContainsAllVertices(region, new List<Vector3D>() { projectedVertex }, true, 0.000001)))
-                            {
-                                point = vertex;
-                                break;
-                            }
-                        }
-                    }
-                }
-            }
-            if (point == null)
-                return null;
-            LinkElementId roomId;
-            if (linkInstance != null)
-                roomId = new LinkElementId(linkInstance.Id, room.Id);
-            else
-                roomId = new LinkElementId(room.Id);
-            UV tagLocation = new UV(point.X, point.Y);
-            RoomTag tag = document.Create.NewRoomTag(roomId, tagLocation, view.Id);
-            // NewRoomTag uses the default room tag type, so the requested type is applied
-            // afterwards.
-            tag.ChangeTypeId(tagTypeId);
-            return tag;
-        }
         /// <summary>
         /// Creates the room tag with no context, so it starts at the room's location point. The tag
         /// is then moved to the node's head position, and its leader is shown only when the head
@@ -516,51 +417,6 @@ namespace App.RebarGeometry
             else
                 isInside = room.IsPointInRoom(headPosition);
             tag.HasLeader = !isInside;
-            return tag;
-        }
-        /// <summary>
-        /// Follows the same placement rules as CreateRoomTag, but without any link transform.
-        /// Spaces are tagged only in the host document.
-        /// </summary>
-        public static SpaceTag CreateSpaceTag(Space space, Document document, View view, ElementId tagTypeId, IExportSettings context = null)
-        {
-            if (!ElementExtensions.IsSpaceTagType(document, tagTypeId))
-                return null;
-            LocationPoint location = space.Location as LocationPoint;
-            if (location == null)
-                return null;
-            XYZ tagPoint = context != null ? context.Profile.TagPoint : null;
-            if (tagPoint == null)
-            {
-                tagPoint = location.Point;
-            }
-            XYZ point = tagPoint;
-            Plane viewPlane = context != null ? ElementConverters.ToPlane(context.Profile.ViewPlane) : null;
-            List<Polyline> regions = context != null ? context.Profile.PlacementRegions : null;
-            UV tagLocation;
-            if (regions != null)
-            {
-                List<Vector3D> projectedPoint = new List<Vector3D>() { ElementConverters.XyzToPointData(PointTransforms.ProjectToPlane(point, viewPlane)) };
-                if (regions.All(region => !GeometryExtensions3.ContainsAllVertices(region, projectedPoint, true, 0.000001)))
-                {
-                    foreach (IList<BoundarySegment> loop in space.GetBoundarySegments(BoundaryOptions))
-                    {
-                        foreach (BoundarySegment segment in loop)
-                        {
-                            XYZ vertex = segment.GetCurve().GetEndPoint(0);
-                            Vector3D projectedVertex = ElementConverters.XyzToPointData(PointTransforms.ProjectToPlane(vertex, viewPlane));
-                            if (regions.Any(region => GeometryExtensions3.ContainsAllVertices(region, new List<Vector3D>() { projectedVertex }, true, 0.000001)))
-                            {
-                                point = vertex;
-                                break;
-                            }
-                        }
-                    }
-                }
-            }
-            tagLocation = new UV(point.X, point.Y);
-            SpaceTag tag = document.Create.NewSpaceTag(space, tagLocation, view);
-            tag.ChangeTypeId(tagTypeId);
             return tag;
         }
         /// <summary>
@@ -600,52 +456,6 @@ namespace App.RebarGeometry
             }
             return tag;
         }
-        /// <summary>
-        /// For Kind7 on an unlinked element, this writes 22 into the parameter named by
-        /// settings.Title when that parameter is writable, then tags using the type id from the
-        /// settings entry. A record id of -1 gives no tag.
-        /// </summary>
-        public static IndependentTag CreateTagForSettings(Element element, NamedOptions settings, SharedKindP kind, IExportSettings context)
-        {
-            IndependentTag tag = null;
-            long tagTypeIdValue;
-            if (kind == SharedKindP.Kind7 && !element.Document.IsLinked)
-            {
-                string parameterName = settings.Title;
-                if (!string.IsNullOrEmpty(parameterName))
-                {
-                    Parameter parameter = element.LookupParameter(parameterName);
-                    if (parameter != null && !parameter.IsReadOnly)
-                    {
-                        int value = 22;
-                        parameter.Set(value);
-                    }
-                }
-            }
-            tagTypeIdValue = ElementExtensions.GetRecordId(ElementExtensions.FindEntry(ElementExtensions.GetSourceKey(settings).Source, kind));
-            if (tagTypeIdValue != -1)
-                tag = CreateTagForSettings(element, tagTypeIdValue, context);
-            return tag;
-        }
-        /// <summary>
-        /// An entry that is not found gives null. A found entry is tagged even when its record id
-        /// is -1, which then becomes an invalid type id.
-        /// </summary>
-        public static IndependentTag CreateTagForSettings(Element element, SettingsBase settings, SharedKindP kind, IExportSettings context)
-        {
-            Reading entry = ElementExtensions.FindEntry(ElementExtensions.GetSourceKey(settings).Source, kind);
-            if (entry != null)
-                return CreateTagForSettings(element, ElementExtensions.GetRecordId(entry), context);
-            else
-                return null;
-        }
-        public static IndependentTag CreateTagForSettings(Element element, long tagTypeIdValue, IExportSettings context)
-        {
-            Document document = context.Document;
-            XYZ tagPoint = context.Profile.TagPoint;
-            return CreateIndependentTag(element, document, context.Profile.View, ElementConverters.ToElementId(tagTypeIdValue), context, tagPoint);
-        }
-
         /// <summary>
         /// Re-exports geometry for the given tags and reuses the shapes from the first export, then
         /// routes each leader. The records dictionary is updated in place, so later steps see the
@@ -693,27 +503,6 @@ namespace App.RebarGeometry
                         tag.LeaderEndCondition = condition;
                 }
             }
-        }
-        /// <summary>
-        /// Chooses the room, space or independent tag path from the element's runtime type.
-        /// </summary>
-        public static Element PlaceTagForElement(Element element, SharedKindP kind, SettingsBase settings, IExportSettings context, ExportOptions options)
-        {
-            Document document = context.Document;
-            Element tag;
-            Room room = element as Room;
-            if (room != null) tag = PlaceRoomTag(room, context, kind, options);
-            else
-            {
-                Space space = element as Space;
-                if (space != null) tag = PlaceSpaceTag(space, document, context, kind, options);
-                else tag = CreateTagDynamic(element, settings, kind, context);
-            }
-            return tag;
-        }
-        public static IndependentTag CreateTagDynamic(Element element, SettingsBase settings, SharedKindP kind, IExportSettings context)
-        {
-            return (IndependentTag)CreateTagForSettings(element, (dynamic)settings, kind, context);
         }
 }
 }

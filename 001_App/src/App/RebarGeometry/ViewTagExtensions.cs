@@ -178,5 +178,212 @@ namespace App.RebarGeometry
 
 		/// <summary>AddHandle under the name the 2-D export calls it by: the record keeps its element's id and link id.</summary>
 		public static void InitializeRecord(this Network2 target, Element element, long documentId) => AddHandle(target, element, documentId);
+		private static IFailuresPreprocessor FailuresPreprocessor = new FailureWarningRemover();
+		public static void ApplyTagLayout(this List<ElementGroup> groups, ChangeSets changeSets, IExportSettings settings, ExportOptions options)
+		{
+			Document document = settings.Document;
+			List<ElementGroup> errorGroups = changeSets.Errors;
+			List<ElementKey2> errorKeys = errorGroups.SelectMany((ElementGroup group) => group.cPD.Select((Element element) => ElementExtensions.ToIdPair(element, settings))).ToList();
+			List<ElementKey2> warningKeys = changeSets.Warnings.SelectMany((ElementGroup group) => group.cPD).Select((Element element) => ElementExtensions.ToIdPair(element, settings)).ToList();
+			using (Transaction transaction = new Transaction(document, StringTable.VN()))
+			{
+				transaction.Start();
+				transaction.SuppressFailureWarnings();
+				List<List<DimensionGroup>> candidates = groups.ComputeLayoutCandidates(warningKeys, errorKeys, settings, options);
+				// A cancel during candidate building rolls back at once, so no partial
+				// measurements reach ApplyLayoutResults.
+				if (RevitApplication.Current.TransactionGuard.IsCancelled())
+				{
+					transaction.RollBack();
+					return;
+				}
+				HashSet<ElementId> elementIds = new HashSet<ElementId>();
+				Dictionary<ElementId, double> widths = new Dictionary<ElementId, double>();
+				Dictionary<ElementId, double> heights = new Dictionary<ElementId, double>();
+				foreach (DimensionGroup candidate in candidates.SelectMany((List<DimensionGroup> row) => row))
+				{
+					foreach (ElementSelection2 selection in candidate.Selections)
+					{
+						ElementId id = selection.SelectedElement.Id;
+						elementIds.Add(id);
+						if (selection.IsLocked)
+						{
+							widths[id] = candidate.Width;
+							heights[id] = candidate.Height;
+						}
+					}
+				}
+				// Widths and heights are passed only for locked selections; unlocked tags are
+				// measured without a fixed size.
+				Dictionary<ElementId, ElementRecord> records = ElementExtensions.ExportElementGeometry(elementIds.ToList(), settings, heights, widths, null);
+				groups.ApplyLayoutResults(candidates, document, settings, records);
+				// The whole layout pass runs inside a transaction that is always rolled back:
+				// temporary tags are placed only to measure them, and nothing placed here stays in
+				// the document.
+				transaction.RollBack();
+			}
+		}
+		public static List<List<DimensionGroup>> ComputeLayoutCandidates(this List<ElementGroup> groups, List<ElementKey2> warningKeys, List<ElementKey2> errorKeys, IExportSettings settings, ExportOptions options)
+		{
+			ProgressTracker progress = RevitApplication.Current.TransactionGuard;
+			progress.Start(StringTable.Vn(), groups.Count, StringTable.Tu());
+			List<List<DimensionGroup>> result = new List<List<DimensionGroup>>();
+			foreach (ElementGroup group in groups)
+			{
+				// Stops on cancel, so the result may be shorter than groups; callers check
+				// IsCancelled before they use it.
+				if (progress.Update(null) == NameKind.Kind4)
+				{
+					break;
+				}
+				SettingsBase groupSettings = group.cPE;
+				List<DimensionGroup> candidates = settings.Document.BuildCandidatesForElements(group.cPD, warningKeys, errorKeys, settings, groupSettings, options);
+				// A null candidate list is not added, which also shortens the result relative to
+				// groups.
+				if (candidates != null)
+				{
+					result.Add(candidates);
+				}
+			}
+			progress.Stop();
+			return result;
+		}
+		public static void ApplyLayoutResults(this List<ElementGroup> groups, List<List<DimensionGroup>> candidates, Document document, IExportSettings settings, Dictionary<ElementId, ElementRecord> records)
+		{
+			for (int i = 0; i < groups.Count; i++)
+			{
+				ElementGroup group = groups[i];
+				// Indexes candidates by group position, so candidates must hold exactly one list
+				// per group in the same order. ComputeLayoutCandidates can break early on cancel
+				// or skip null lists, which would shift or shorten this list.
+				List<DimensionGroup> groupCandidates = candidates[i];
+				SettingsBase groupSettings = group.cPE;
+				bool skipUnnamed = groupSettings.Detail.xb3aae810664f14e1;
+				for (int j = 0; j < group.cPD.Count; j++)
+				{
+					// Relies on BuildCandidatesForElements adding one entry per element, including
+					// a null placeholder for skipped error elements; a null candidate here throws
+					// on Selections.
+					DimensionGroup candidate = groupCandidates[j];
+					Block2 block = new Block2();
+					foreach (ElementSelection2 selection in candidate.Selections)
+					{
+						ElementId id = selection.SelectedElement.Id;
+						SharedKindP kind = selection.SelectionMode;
+						if (!records.TryGetValue(id, out var record))
+						{
+							continue;
+						}
+						if (skipUnnamed && (string.IsNullOrEmpty(record.Name6) || record.Name6 == StringTable.Text247()))
+						{
+							continue;
+						}
+						long typeId = ElementExtensions.GetRecordId(ElementExtensions.FindEntry(ElementExtensions.GetSourceKey(groupSettings).x16197ba214b1935e, kind));
+						Reading reading = new Reading
+						{
+							Kind = kind,
+							IsValid = selection.IsLocked,
+							Value = ElementExtensions.GetTypeWidth(block, document, settings.Profile.ActiveView, typeId)
+						};
+						reading.Collection.x451c1b64ecd96eff(new RecordEntry(StringTable.Text010(), typeId, StringTable.Text010(), StringTable.Text010(), StringTable.Text010(), -1L, StringTable.Text010(), -1L, -1L, StringTable.Text010()));
+						RangeSettings range = new RangeSettings
+						{
+							Context = reading,
+							MinValue = record.StartOffset,
+							MaxValue = record.EndOffset,
+							Target = record.Origin5
+						};
+						block.Items.Add(range);
+						// A Kind0 selection is recorded twice, the second copy as Kind3, so both
+						// kinds share the same measured range. The copy is cloned so changing its
+						// Kind leaves the original untouched.
+						if (kind == SharedKindP.Kind0)
+						{
+							RangeSettings copy = Cloner.x7214900d59106f62(range);
+							copy.Context.Kind = SharedKindP.Kind3;
+							block.Items.Add(copy);
+						}
+					}
+					group.cPd.Add(block);
+				}
+			}
+		}
+		public static List<DimensionGroup> BuildCandidatesForElements(this Document document, List<Element> elements, List<ElementKey2> warningKeys, List<ElementKey2> errorKeys, IExportSettings settings, SettingsBase groupSettings, ExportOptions options)
+		{
+			List<DimensionGroup> list = new List<DimensionGroup>();
+			RenderOptions renderOptions = ElementExtensions.GetSourceKey(groupSettings).x16197ba214b1935e;
+			bool hasNoEntries = !ElementExtensions.HasEntries(renderOptions);
+			// The sub-transaction is committed, but the tags it creates still go away when the
+			// enclosing transaction in ApplyTagLayout rolls back.
+			using (SubTransaction subTransaction = new SubTransaction(document))
+			{
+				subTransaction.Start();
+				foreach (Element element in elements)
+				{
+					ElementKey2 key = ElementExtensions.ToIdPair(element, settings);
+					// An element with an error key is skipped only when the render options have no
+					// entries, but a null is still added so list positions stay aligned with the
+					// element list.
+					if (hasNoEntries && errorKeys.Contains(key))
+					{
+						list.Add(null);
+						continue;
+					}
+					Vector3 handOrientation = ElementExtensions.GetHandOrientation(element, settings);
+					DimensionGroup candidate = new DimensionGroup
+					{
+						Height = ElementExtensions.GetRotationAngle(element, settings, Vector3.UnitX, handOrientation),
+						Width = ElementExtensions.GetRotationAngle(element, settings, settings.Profile.Header, handOrientation)
+					};
+					// Caches one placed tag per tag type, so kinds that resolve to the same type
+					// reuse a single tag instead of placing duplicates.
+					Dictionary<long, (Element, bool)> tagsByType = new Dictionary<long, (Element, bool)>();
+					foreach (Reading entry in renderOptions.Segments)
+					{
+						SharedKindP kind = entry.Kind;
+						// Kind7 entries apply only to elements that have warnings.
+						if (kind == SharedKindP.Kind7 && !warningKeys.Contains(key))
+						{
+							continue;
+						}
+						// Matching kinds apply only to elements that have errors.
+						if (GeometryExtensions.IsMatchingKind(kind) && !errorKeys.Contains(key))
+						{
+							continue;
+						}
+						long typeId = ElementExtensions.GetRecordId(ElementExtensions.FindEntry(ElementExtensions.GetSourceKey(groupSettings).x16197ba214b1935e, kind));
+						if (!tagsByType.TryGetValue(typeId, out (Element, bool) value))
+						{
+							Element tag = TagPlacer.PlaceTagForElement(element, kind, groupSettings, settings, options);
+							// A tag that could not be placed or has no bounding box in the active
+							// view cannot be measured, so the entry is dropped and nothing is
+							// cached for its type; a later kind with the same type will try again.
+							if (tag == null || tag.get_BoundingBox(settings.Profile.ActiveView) == null)
+							{
+								continue;
+							}
+							value = (tag, ElementExtensions.IsSymbolEnabled(tag, kind));
+							tagsByType[typeId] = value;
+						}
+						candidate.Selections.Add(new ElementSelection2
+						{
+							SelectedElement = value.Item1,
+							SelectionMode = kind,
+							IsLocked = value.Item2
+						});
+					}
+					list.Add(candidate);
+				}
+				subTransaction.Commit();
+			}
+			return list;
+		}
+		public static void SuppressFailureWarnings(this Transaction transaction)
+		{
+			FailureHandlingOptions failureHandlingOptions = transaction.GetFailureHandlingOptions();
+			failureHandlingOptions.SetFailuresPreprocessor(FailuresPreprocessor);
+			failureHandlingOptions.SetClearAfterRollback(true);
+			transaction.SetFailureHandlingOptions(failureHandlingOptions);
+		}
 	}
 }
