@@ -90,72 +90,6 @@ namespace App.RebarGeometry
 				DbZ = documentId
 			});
 		}
-		public static void ResolveFamilySymbols(this List<SettingsBase> settingsList, Document document, View view)
-		{
-			List<FamilySymbol> symbols = new FilteredElementCollector(document).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().ToList();
-			Dictionary<string, FamilySymbol> symbolsByName = new Dictionary<string, FamilySymbol>();
-			foreach (FamilySymbol symbol in symbols)
-			{
-				string name = RevitExtensions.ElementExtensions.GetFamilyAndTypeName(symbol);
-				// When several symbols share a family and type name, the first one collected wins.
-				if (!symbolsByName.ContainsKey(name))
-				{
-					symbolsByName.Add(name, symbol);
-				}
-			}
-			foreach (SettingsBase settings in settingsList)
-			{
-				// Only settings with this flag set are matched to symbols; entries whose
-				// Description matches no symbol keep their old values.
-				if (!settings.Detail.x46cb37fcc98ccd47)
-				{
-					continue;
-				}
-				foreach (Reading entry in ElementExtensions.GetSourceKey(settings).x16197ba214b1935e.Segments)
-				{
-					if (!symbolsByName.TryGetValue(entry.Description, out FamilySymbol matchedSymbol))
-					{
-						continue;
-					}
-					entry.IsValid = ElementExtensions.IsSymbolEnabled(matchedSymbol);
-					entry.Collection.x451c1b64ecd96eff(new RecordEntry(StringTable.Text010(), RevitExtensions.ElementExtensions.GetIntegerId(matchedSymbol.Id), StringTable.Text010(), StringTable.Text010(), StringTable.Text010(), -1L, StringTable.Text010(), -1L, -1L, StringTable.Text010()));
-					entry.Value = ElementExtensions.GetTypeWidth(matchedSymbol, view);
-				}
-			}
-		}
-		public static void ScaleGeometry(this SettingsBase settings, double factor)
-		{
-			RenderOptions renderOptions = ElementExtensions.GetSourceKey(settings).x16197ba214b1935e;
-			// NaN marks an unset value and is left NaN; any other value is multiplied, so a factor
-			// of 2 turns 5 into 10.
-			if (!double.IsNaN(renderOptions.Height))
-			{
-				renderOptions.Height *= factor;
-			}
-			if (!double.IsNaN(renderOptions.Depth))
-			{
-				renderOptions.Depth *= factor;
-			}
-			if (!double.IsNaN(renderOptions.Smoothing))
-			{
-				renderOptions.Smoothing *= factor;
-			}
-			if (!double.IsNaN(renderOptions.Precision))
-			{
-				renderOptions.Precision *= factor;
-			}
-			if (!double.IsNaN(renderOptions.Epsilon))
-			{
-				renderOptions.Epsilon *= factor;
-			}
-		}
-		public static void ScaleGeometry(this GeometrySettings settings, double factor)
-		{
-			((SettingsBase)settings).ScaleGeometry(factor);
-			// Tolerance and payload are scaled after the base values and without a NaN check.
-			settings.Tolerance *= factor;
-			settings.Payload.x963c6904238eb1be *= factor;
-		}
 		public static void ApplyLeaderRouting(this ElementRecord record, IndependentTag tag, IExportSettings settings, Document document)
 		{
 			Pose plane = settings.Profile.Left;
@@ -664,34 +598,40 @@ namespace App.RebarGeometry
 			settings.ApplyLeaderFlags(records);
 			return list;
 		}
-		public static void SetLeaderEndPoint(this Element element, XYZ point)
+		#endregion
+		public static void ScaleGeometry(this SettingsBase settings, double factor)
 		{
-			if (element is SpatialElementTag spatialElementTag)
+			RenderOptions renderOptions = ElementExtensions.GetSourceKey(settings).x16197ba214b1935e;
+			// NaN marks an unset value and is left NaN; any other value is multiplied, so a factor
+			// of 2 turns 5 into 10.
+			if (!double.IsNaN(renderOptions.Height))
 			{
-				// Keeps the current Z of the leader end, so only X and Y move.
-				XYZ leaderEnd = new XYZ(point.X, point.Y, spatialElementTag.LeaderEnd.Z);
-				Element taggedElement = ElementExtensions.GetTaggedElement(spatialElementTag, out Transform transform);
-				// An end outside the tagged space or room is rejected; room points are first
-				// mapped into the link's coordinates.
-				if (taggedElement is Space space && !space.IsPointInSpace(leaderEnd))
-				{
-					return;
-				}
-				if (taggedElement is Room room && !room.IsPointInRoom(transform.Inverse.OfPoint(leaderEnd)))
-				{
-					return;
-				}
-				spatialElementTag.LeaderEnd = leaderEnd;
+				renderOptions.Height *= factor;
 			}
-			else if (element is IndependentTag independentTag && independentTag.HasLeader && independentTag.LeaderEndCondition == LeaderEndCondition.Free)
+			if (!double.IsNaN(renderOptions.Depth))
 			{
-				foreach (Reference reference in independentTag.GetTaggedReferences())
-				{
-					independentTag.SetLeaderEnd(reference, point);
-				}
+				renderOptions.Depth *= factor;
+			}
+			if (!double.IsNaN(renderOptions.Smoothing))
+			{
+				renderOptions.Smoothing *= factor;
+			}
+			if (!double.IsNaN(renderOptions.Precision))
+			{
+				renderOptions.Precision *= factor;
+			}
+			if (!double.IsNaN(renderOptions.Epsilon))
+			{
+				renderOptions.Epsilon *= factor;
 			}
 		}
-		//失敗のポップアップを発生させない
+		public static void ScaleGeometry(this GeometrySettings settings, double factor)
+		{
+			((SettingsBase)settings).ScaleGeometry(factor);
+			// Tolerance and payload are scaled after the base values and without a NaN check.
+			settings.Tolerance *= factor;
+			settings.Payload.x963c6904238eb1be *= factor;
+		}
 		public static void ScaleGeometryDynamic(this SettingsBase settings, double factor)
 		{
 			// The dynamic cast picks the overload from the runtime type, so a GeometrySettings
@@ -730,6 +670,21 @@ namespace App.RebarGeometry
 				transaction.Commit();
 			}
 			return list;
+		}
+		public static void ProcessMepCurvesByDocument(this IExportSettings settings, List<Element> elements)
+		{
+			// Elements are grouped by document path, so host and linked elements get separate
+			// entries.
+			List<IGrouping<string, Element>> groups = elements.GroupBy((Element element) => element.Document.PathName).ToList();
+			foreach (IGrouping<string, Element> group in groups)
+			{
+				List<MEPCurve> curves = group.Where((Element element) => element is MEPCurve).Cast<MEPCurve>().ToList();
+				if (curves.Any())
+				{
+					Document document = curves.First().Document;
+					settings.StoreDocumentCurves(document, curves);
+				}
+			}
 		}
 		public static void AdjustLeaderDirection(this PlacementInfo placement, XYZ direction, XYZ rotatedDirection, Dictionary<ElementKey2, ElementNode> nodes, Table profile)
 		{
@@ -793,22 +748,6 @@ namespace App.RebarGeometry
 			}
 			SetLeaderElbow(element, elbow);
 		}
-
-		public static void ProcessMepCurvesByDocument(this IExportSettings settings, List<Element> elements)
-		{
-			// Elements are grouped by document path, so host and linked elements get separate
-			// entries.
-			List<IGrouping<string, Element>> groups = elements.GroupBy((Element element) => element.Document.PathName).ToList();
-			foreach (IGrouping<string, Element> group in groups)
-			{
-				List<MEPCurve> curves = group.Where((Element element) => element is MEPCurve).Cast<MEPCurve>().ToList();
-				if (curves.Any())
-				{
-					Document document = curves.First().Document;
-					settings.StoreDocumentCurves(document, curves);
-				}
-			}
-		}
 		public static void RotateLeaderElbow(this PlacementInfo placement, Table profile, XYZ direction, double angle, Dictionary<ElementKey2, ElementNode> nodes = null)
 		{
 			if (!ElementExtensions.HasLeader(placement.SourceElement))
@@ -836,38 +775,6 @@ namespace App.RebarGeometry
 			}
 			placement.AdjustLeaderDirection(direction, rotatedDirection, nodes, profile);
 		}
-		public static bool SetViewBooleanParameter(this Document document, View view, bool enable)
-		{
-			Parameter parameter = view.get_Parameter((BuiltInParameter)(-1005094));
-			if (parameter == null || parameter.IsReadOnly)
-			{
-				return false;
-			}
-			// -1 means no change is needed: the flag is only flipped from 0 to 1 or from 1 to 0.
-			int value = -1;
-			if (enable && parameter.AsInteger() == 0)
-			{
-				value = 1;
-			}
-			else if (!enable && parameter.AsInteger() == 1)
-			{
-				value = 0;
-			}
-			if (value == -1)
-			{
-				return false;
-			}
-			string transactionName = ((value != 1) ? StringTable.Vq() : StringTable.VR());
-			using (Transaction transaction = new Transaction(document, transactionName))
-			{
-				transaction.Start();
-				transaction.SuppressFailureWarnings();
-				parameter.Set(value);
-				// Returns true only when the commit went through.
-				return transaction.Commit() == TransactionStatus.Committed;
-			}
-		}
-
 		public static void PlaceElbowAtNearestSide(this PlacementInfo placement, Table profile)
 		{
 			XYZ leaderPoint = placement.Direction;
@@ -900,6 +807,5 @@ namespace App.RebarGeometry
 				RotateLeaderElbow(placement, profile, ElementConverters.ToXyz(vertical), Math.PI / 2.0);
 			}
 		}
-		#endregion
 }
 }

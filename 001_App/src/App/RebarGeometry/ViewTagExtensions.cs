@@ -385,5 +385,97 @@ namespace App.RebarGeometry
 			failureHandlingOptions.SetClearAfterRollback(true);
 			transaction.SetFailureHandlingOptions(failureHandlingOptions);
 		}
+		public static void ResolveFamilySymbols(this List<SettingsBase> settingsList, Document document, View view)
+		{
+			List<FamilySymbol> symbols = new FilteredElementCollector(document).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().ToList();
+			Dictionary<string, FamilySymbol> symbolsByName = new Dictionary<string, FamilySymbol>();
+			foreach (FamilySymbol symbol in symbols)
+			{
+				string name = RevitExtensions.ElementExtensions.GetFamilyAndTypeName(symbol);
+				// When several symbols share a family and type name, the first one collected wins.
+				if (!symbolsByName.ContainsKey(name))
+				{
+					symbolsByName.Add(name, symbol);
+				}
+			}
+			foreach (SettingsBase settings in settingsList)
+			{
+				// Only settings with this flag set are matched to symbols; entries whose
+				// Description matches no symbol keep their old values.
+				if (!settings.Detail.x46cb37fcc98ccd47)
+				{
+					continue;
+				}
+				foreach (Reading entry in ElementExtensions.GetSourceKey(settings).x16197ba214b1935e.Segments)
+				{
+					if (!symbolsByName.TryGetValue(entry.Description, out FamilySymbol matchedSymbol))
+					{
+						continue;
+					}
+					entry.IsValid = ElementExtensions.IsSymbolEnabled(matchedSymbol);
+					entry.Collection.x451c1b64ecd96eff(new RecordEntry(StringTable.Text010(), RevitExtensions.ElementExtensions.GetIntegerId(matchedSymbol.Id), StringTable.Text010(), StringTable.Text010(), StringTable.Text010(), -1L, StringTable.Text010(), -1L, -1L, StringTable.Text010()));
+					entry.Value = ElementExtensions.GetTypeWidth(matchedSymbol, view);
+				}
+			}
+		}
+		public static void SetLeaderEndPoint(this Element element, XYZ point)
+		{
+			if (element is SpatialElementTag spatialElementTag)
+			{
+				// Keeps the current Z of the leader end, so only X and Y move.
+				XYZ leaderEnd = new XYZ(point.X, point.Y, spatialElementTag.LeaderEnd.Z);
+				Element taggedElement = ElementExtensions.GetTaggedElement(spatialElementTag, out Transform transform);
+				// An end outside the tagged space or room is rejected; room points are first
+				// mapped into the link's coordinates.
+				if (taggedElement is Space space && !space.IsPointInSpace(leaderEnd))
+				{
+					return;
+				}
+				if (taggedElement is Room room && !room.IsPointInRoom(transform.Inverse.OfPoint(leaderEnd)))
+				{
+					return;
+				}
+				spatialElementTag.LeaderEnd = leaderEnd;
+			}
+			else if (element is IndependentTag independentTag && independentTag.HasLeader && independentTag.LeaderEndCondition == LeaderEndCondition.Free)
+			{
+				foreach (Reference reference in independentTag.GetTaggedReferences())
+				{
+					independentTag.SetLeaderEnd(reference, point);
+				}
+			}
+		}
+		//失敗のポップアップを発生させない
+		public static bool SetViewBooleanParameter(this Document document, View view, bool enable)
+		{
+			Parameter parameter = view.get_Parameter((BuiltInParameter)(-1005094));
+			if (parameter == null || parameter.IsReadOnly)
+			{
+				return false;
+			}
+			// -1 means no change is needed: the flag is only flipped from 0 to 1 or from 1 to 0.
+			int value = -1;
+			if (enable && parameter.AsInteger() == 0)
+			{
+				value = 1;
+			}
+			else if (!enable && parameter.AsInteger() == 1)
+			{
+				value = 0;
+			}
+			if (value == -1)
+			{
+				return false;
+			}
+			string transactionName = ((value != 1) ? StringTable.Vq() : StringTable.VR());
+			using (Transaction transaction = new Transaction(document, transactionName))
+			{
+				transaction.Start();
+				transaction.SuppressFailureWarnings();
+				parameter.Set(value);
+				// Returns true only when the commit went through.
+				return transaction.Commit() == TransactionStatus.Committed;
+			}
+		}
 	}
 }
