@@ -163,5 +163,62 @@ namespace Analysis
             }
         }
 
+        /// <summary>
+        /// Converts an element to an order whose lines come from the element's merged curves and whose shipments come from its segments.
+        /// </summary>
+        ///
+        /// <param name="c">
+        /// (Required) The element to be converted.
+        /// </param>
+        ///
+        /// <param name="d">
+        /// (Optional) The note stored on the order; a new identifier is used when none is given.
+        /// DEFAULT: null
+        /// </param>
+        /// 
+        /// <param name="e">
+        /// (Optional) The epsilon value used for floating-point comparisons.
+        /// DEFAULT: 0.000001
+        /// </param>
+        /// 
+        /// <param name="f">
+        /// (Optional) The priority of the order.
+        /// DEFAULT: UnitCode.Standard
+        /// </param>
+        ///
+        /// <returns>
+        /// The order, or null if the element is a sample set.
+        /// </returns>
+        ///
+        public static Order ToSection(this Element2 c, string d = default, double e = 0.000001, UnitCode f = UnitCode.Standard)
+        {
+            // Exact type check; a subclass of SampleSet is not caught here.
+            if (c.GetType() == typeof(SampleSet))
+            {
+                Logger.LogError(StringTable.TextSampleSetNotSupported());
+                return null;
+            }
+            else
+            {
+                if (d == default) d = Guid.NewGuid().ToString();
+                List<Polyline> listrTier = new List<Polyline>();
+                // Each segment is discretised into a shipment marked as Void; an element with no
+                // segment list gives an order with no shipments.
+                if (GeometryExtensions3.ToSegmentList(c) != null) listrTier = GeometryExtensions3.ToSegmentList(c).Select(n => GeometryExtensions2.DiscretizeDynamic(n, e, 100)).ToList();
+                List<Shipment> listnSolids = new List<Shipment>();
+                foreach (Polyline r in listrTier) { listnSolids.Add(new Shipment { Items = ShapeConversions.ToUnits(r), Status = UnitRole.Void }); }
+                List<Curve2> listGridlines = GeometryExtensions3.AsLinkList(c);
+                if (listGridlines == null)
+                {
+                    // Missing curves are logged and replaced by an empty list, so the order still
+                    // gets built with no lines.
+                    Logger.LogWarning(StringTable.TextNoCurvesStart() + d + StringTable.TextNoCurvesMiddle() + c.GetType().Name + StringTable.Text166());
+                    listGridlines = new List<Curve2>();
+                }
+                // Curves are discretised, merged into chains, then split into records, so
+                // connected curves end up in shared records.
+                return new Order() { Lines = ShapeConversions.ToUnits((App.Geometry.GeometryExtensions.MergeChains(listGridlines.Select(n => GeometryExtensions2.DiscretizeDynamic(n, e, 100)).ToList(), 1e-06))), Notes = new List<string> { d }, Shipments = listnSolids, Priority = f };
+            }
+        }
     }
 }

@@ -91,5 +91,86 @@ namespace App.RebarGeometry
             context.BuildElementResults();
             return results;
         }
+            /// <summary>
+        /// Returns the tag elements in the active view whose tagged hosts match the section's host
+        /// category. When hostKeys is non-null, only tags sharing at least one key with it are
+        /// kept; a null list keeps every tag that has any host key.
+        /// </summary>
+        public static List<Element> GetTaggableElements(this SettingsBase settings, IExportSettings exportSettings, List<ElementKey2> hostKeys)
+        {
+            Document document = exportSettings.Document;
+            ProjectSettings detail =
+            settings.Detail;
+            // The tag and host categories are read from numeric fields of the detail settings and
+            // cast straight to BuiltInCategory, so those fields must hold category ids.
+            BuiltInCategory tagCategory =
+            (BuiltInCategory)detail.ExpiryTicks;
+            BuiltInCategory hostCategory =
+            (BuiltInCategory)detail.MaxAgeTicks;
+            ElementFilter filter =
+            null;
+            List<ElementId> viewHostIds = null;
+            // For framing host categories, tags are taken by tag category alone and no view-host
+            // list is built, so the per-host visibility check further down is skipped.
+            if (CategoryPresets.FramingCategories.Contains(hostCategory))
+            {
+                filter =
+                new ElementCategoryFilter(tagCategory);
+            }
+            else
+            {
+                // Host ids visible in the active view; tags on hosts outside this list are dropped
+                // below.
+                viewHostIds =
+                new FilteredElementCollector(document, exportSettings.Profile.ActiveView.Id).
+                WhereElementIsNotElementType().
+                WherePasses(new ElementCategoryFilter(hostCategory)).ToElementIds().ToList();
+                // Besides the configured tag category, a second fixed category is also collected
+                // here.
+                filter =
+                new LogicalOrFilter(
+                new List<ElementFilter>()
+                {
+                    new ElementCategoryFilter(tagCategory),
+                    new ElementCategoryFilter((BuiltInCategory)(-2005022))
+                });
+            }
+            List<Element> candidates =
+            new FilteredElementCollector(document, exportSettings.Profile.ActiveView.Id).
+            WhereElementIsNotElementType().
+            WherePasses(filter).ToList();
+            List<Element> result = new
+            List<Element>();
+            foreach (Element element in candidates)
+            {
+                List<ElementKey2> keys =
+                GetTaggedHostRefs(element)?.ToList();
+                // Elements with no tagged-host references cannot be grouped by host, so they are
+                // skipped.
+                if (keys == null || !keys.Any())
+                {
+                    continue;
+                }
+                if (null != hostKeys &&
+                !hostKeys.Intersect(keys).Any())
+                {
+                    continue;
+                }
+                // Only IndependentTag instances get this check. Every locally tagged element must
+                // be visible in the view; a tag on several hosts is dropped if even one is
+                // missing.
+                if (null != viewHostIds &&
+                element is IndependentTag tag)
+                {
+                    if (!GetTaggedLocalElementIds(tag).All(
+                    id => viewHostIds.Contains(id)))
+                    {
+                        continue;
+                    }
+                }
+                result.Add(element);
+            }
+            return result;
+        }
     }
 }

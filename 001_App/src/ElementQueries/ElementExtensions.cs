@@ -253,5 +253,21 @@ namespace App.RebarGeometry
 
             return candidates.OrderByDescending(candidate => candidate.Length).First();
         }
+        /// <summary>
+        /// Yields a segment only for elements whose simplified curve has exactly two corners.
+        /// Curves with more corners give null.
+        /// </summary>
+        public static Geometry.LineSegment GetBoundaryPoint(this Autodesk.Revit.DB.Element element, ElementTagExport.IExportSettings settings)
+        {
+            var curves = GetElementCurves(element, settings);
+            if (curves == null || curves.Corners.Count != 2)
+            {
+                return null;
+            }
+            else
+            {
+                return App.Geometry.GeometryExtensions3.ToPeriods(curves).FirstOrDefault();
+            }
+        }
     }
 }

@@ -60,12 +60,6 @@ namespace Geometry4
             return constructed;
         }
 
-        static App.Curves.INodeInfo MirrorSectionCore(App.Curves.EmptyCalibration i)
-        {
-            var pointList = i.Items.ToList();
-            return SectionFactory.AnalyzeProfile(pointList.Select(j => App.Geometry.GeometryExtensions2.TransformPoint(j, App.Geometry.GeometryFactory.CreatePlaneRay(new Geometry.Vector3D(), Geometry.Vector3.UnitX))), true);
-        }
-
         static App.Curves.INodeInfo MirrorSectionCore(App.Curves.BoundedRateSet i)
         {
             return SectionFactory.CreateZSection(i.Minimum, i.Maximum, i.Floor, i.Cap, i.Lower, i.Upper, i.IsEnabled);

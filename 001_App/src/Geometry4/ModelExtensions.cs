@@ -661,6 +661,11 @@ namespace Geometry4
         {
             return SectionFactory.CreateBoxSection(i.Primary, i.Secondary, i.Tertiary, i.Quaternary, i.Quinary, i.Senary, !i.IsEnabled);
         }
+        static App.Curves.INodeInfo MirrorSectionCore(App.Curves.EmptyCalibration i)
+        {
+            var pointList = i.Items.ToList();
+            return SectionFactory.AnalyzeProfile(pointList.Select(j => App.Geometry.GeometryExtensions2.TransformPoint(j, App.Geometry.GeometryFactory.CreatePlaneRay(new Geometry.Vector3D(), Geometry.Vector3.UnitX))), true);
+        }
     }
 
 }

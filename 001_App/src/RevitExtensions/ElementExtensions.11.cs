@@ -337,5 +337,17 @@ namespace RevitExtensions
 
             return null;
         }
+        public static CurtainGrid GetHostCurtainGrid(this FamilyInstance instance)
+        {
+            // The curtain grid is the first grid on the host whose panel ids contain this
+            // instance; null when the host is not a HostObject, has no grids or none holds the
+            // instance.
+            if (instance?.Host is HostObject host &&
+                GetCurtainGrids(host) is List<CurtainGrid> grids)
+                return grids.FirstOrDefault(grid =>
+                    Enumerable.Where(grid.GetPanelIdsSafe(), id => id == instance.Id).Any());
+
+            return null;
+        }
 }
 }

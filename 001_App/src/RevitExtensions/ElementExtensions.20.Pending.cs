@@ -109,17 +109,5 @@ namespace RevitExtensions
             }
             internal bool IsNamedWorksetPreview(Autodesk.Revit.DB.Workset ba) => ((Autodesk.Revit.DB.WorksetPreview)ba).Name == this.WorksetName;
         }
-
-        private sealed class ElementIdWithInsertsSelector
-        {
-            public Shared.Codes.CodeB InsertLookup;
-            public System.Func<Autodesk.Revit.DB.HostObject, System.ValueTuple<Autodesk.Revit.DB.ElementId, System.Collections.Generic.IEnumerable<Autodesk.Revit.DB.ElementId>>> InsertSelector;
-            public ElementIdWithInsertsSelector() {
-            }
-            /// <summary>
-            /// Pairs each host id with the ids of its inserts, as looked up through InsertLookup.
-            /// </summary>
-            internal System.ValueTuple<Autodesk.Revit.DB.ElementId, System.Collections.Generic.IEnumerable<Autodesk.Revit.DB.ElementId>> SelectIdWithGenerated(Autodesk.Revit.DB.HostObject ba) => new System.ValueTuple<Autodesk.Revit.DB.ElementId, System.Collections.Generic.IEnumerable<Autodesk.Revit.DB.ElementId>>(((Autodesk.Revit.DB.Element)ba).Id, (System.Collections.Generic.IEnumerable<Autodesk.Revit.DB.ElementId>)ElementExtensions.GetInsertIds(ba, this.InsertLookup));
-        }
     }
 }

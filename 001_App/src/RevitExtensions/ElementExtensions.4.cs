@@ -341,5 +341,39 @@ namespace RevitExtensions
             return RevitHelpers2.ToElementId(result);
         }
 
+        public static List<Geometry.CompositeCurve> GetHostCurtainPanels(this FamilyInstance ba)
+        {
+            HostObject bb = ba.Host as HostObject;
+            if (bb == null) return null;
+            List<CurtainGrid> bc = GetCurtainGrids(bb);
+            foreach (CurtainGrid bf in bc)
+            {
+                List<ElementId> bl = bf.GetPanelIds().ToList();
+                List<CurtainCell> bm = bf.GetCurtainCells().ToList();
+                // Panel ids and curtain cells are paired by index, so both lists must come in the
+                // same order.
+                for (Int32 bn = 0; bn < bl.Count; bn++)
+                {
+                    if (GetIntegerId(bl[bn]) == GetIntegerId(ba.Id))
+                    {
+                        // A cell without planarized loops yields null, which differs from the
+                        // empty list returned when the panel is not found.
+                        if (!HasPlanarizedCurveLoops(bm[bn])) return null;
+                        List<Geometry.CompositeCurve> bq = new List<Geometry.CompositeCurve>();
+                        foreach (CurveArray bt in bm[bn].CurveLoops)
+                        {
+                            Geometry.CompositeCurve bu = new Geometry.CompositeCurve();
+                            foreach (Curve bw in bt)
+                            {
+                                bu.Curves.Add(new Geometry.LineSegment() { First = ElementConverters.XyzToPointData(bw.GetEndPoint(0)), Second = ElementConverters.XyzToPointData(bw.GetEndPoint(1)) });
+                            }
+                            bq.Add(bu);
+                        }
+                        return bq;
+                    }
+                }
+            }
+            return new List<Geometry.CompositeCurve>();
+        }
     }
 }

@@ -21,23 +21,6 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
-
-        public static ElementKey2 ToIdPair(this ISharedSettings settings)
-        {
-            if (settings == null) return null;
-            else
-            {
-                long revitId = -1;
-                long linkId = -1;
-                var pairId = Cloner.Find<ElementHandle>(settings as Element2, null);
-                if (pairId != null)
-                {
-                    revitId = pairId.ElementIdValue;
-                    linkId = pairId.LinkId;
-                }
-                return new ElementKey2() { ElementIdValue = revitId, LinkId = linkId };
-            }
-        }
         public static void AddConnectedNodes(this ConnectorTree cq, ConnectorNode d)
         {
             var element = currentDocument.GetElement(d.NodeId);
@@ -238,29 +221,6 @@ namespace App.RebarGeometry
                 elementCats.AddRange(CategoryPresets.SpaceCategories);
             }
             return elementCats;
-        }
-
-        /// <summary>
-        /// Uses the owner first, then the first child. A node with neither gives a key with default
-        /// values.
-        /// </summary>
-        public static ElementKey2 ToIdPair(this ElementNode loc)
-        {
-            if (loc == null) return null;
-            else if (loc.Owner != null)
-            {
-                return ToIdPair(loc.Owner);
-            }
-            else if (loc.Children.Count > 0)
-            {
-                return ToIdPair(loc.Children[0]);
-            }
-            else return new ElementKey2();
-        }
-        public static long GetPairedId(this ISharedSettings settings)
-        {
-            // A null settings object makes ToIdPair return null, so this call fails on null input.
-            return ToIdPair(settings).LinkId;
         }
         public static ConnectorTree BuildSystemTree(this MEPSystem ms, bool checkElementsDownstream, bool viewOnly, Dictionary<ElementId, List<Autodesk.Revit.DB.Electrical.Wire>> multipleNetWork)
         {

@@ -295,5 +295,43 @@ namespace App.RebarGeometry
                 else return new ElementKey2() { ElementIdValue = pairId.ElementIdValue, LinkId = pairId.LinkId };
             }
         }
+        public static ElementKey2 ToIdPair(this ISharedSettings settings)
+        {
+            if (settings == null) return null;
+            else
+            {
+                long revitId = -1;
+                long linkId = -1;
+                var pairId = Cloner.Find<ElementHandle>(settings as Element2, null);
+                if (pairId != null)
+                {
+                    revitId = pairId.ElementIdValue;
+                    linkId = pairId.LinkId;
+                }
+                return new ElementKey2() { ElementIdValue = revitId, LinkId = linkId };
+            }
+        }
+        /// <summary>
+        /// Uses the owner first, then the first child. A node with neither gives a key with default
+        /// values.
+        /// </summary>
+        public static ElementKey2 ToIdPair(this ElementNode loc)
+        {
+            if (loc == null) return null;
+            else if (loc.Owner != null)
+            {
+                return ToIdPair(loc.Owner);
+            }
+            else if (loc.Children.Count > 0)
+            {
+                return ToIdPair(loc.Children[0]);
+            }
+            else return new ElementKey2();
+        }
+        public static long GetPairedId(this ISharedSettings settings)
+        {
+            // A null settings object makes ToIdPair return null, so this call fails on null input.
+            return ToIdPair(settings).LinkId;
+        }
     }
 }

@@ -144,5 +144,86 @@ namespace App.RebarGeometry
       Autodesk.Revit.DB.XYZ.BasisZ );
       return bb;
     }
+    public static System.Collections.Generic.List<Diagram.Model.Block2> GetNonEmptyItems( 
+    this System.Collections.Generic.List<ElementTagExport.ElementGroup> ay )
+    {
+      System.Collections.Generic.List<Diagram.Model.Block2> az = 
+      new System.Collections.Generic.List<Diagram.Model.Block2>(  );
+      foreach( ElementTagExport.ElementGroup bb in ay )
+      {
+        foreach( Diagram.Model.Block2 bd in bb.Blocks )
+        {
+          // Null blocks and blocks with no items are both skipped.
+          if( bd?.Items.Any(  ) ?? false )
+          az.Add( bd );
+        }
+      }
+      return az;
+    }
+    public static System.Collections.Generic.List<global::Geometry.Vector3D> GetBoundingBoxCorners( 
+    this Autodesk.Revit.DB.Element ay , ElementTagExport.IExportSettings az )
+    {
+      Autodesk.Revit.DB.BoundingBoxXYZ 
+      ba = ay.get_BoundingBox( az.Profile.View );
+      if(ba == null )
+      return null ;
+      global::Geometry.Vector3 
+      bb = az.Profile.Header;
+      global::Geometry.Vector3 
+      bc = az.Profile.Footer;
+      global::Geometry.Pose bd = az.Profile . Left ;
+      global::Geometry.Vector3D be = App.Geometry.GeometryExtensions2.ProjectPointOntoPlane( 
+      RevitExtensions.ElementConverters.XyzToPointData( ba.Min ), bd  );
+      global::Geometry.Vector3D bf = App.Geometry.GeometryExtensions2.ProjectPointOntoPlane( 
+      RevitExtensions.ElementConverters.XyzToPointData( ba.Max ), bd  );
+      // The box centre is the midpoint of the projected Min and Max; each half extent is half the
+      // distance between them along the header or footer axis.
+      global::Geometry.Vector3D bg = ( be + bf )/2;
+      System.Double bh = App.Geometry.GeometryExtensions3.DistanceAlong( be , bf ,bb )/2;
+      System.Double bi = App.Geometry.GeometryExtensions3.DistanceAlong( be , bf ,bc )/2;
+      // Corners come in the order: plus header, minus header, plus footer, minus footer.
+      return 
+      new System.Collections.Generic.List<global::Geometry.Vector3D>(  ){ bg+( bb * bh ), bg - ( bb * bh ), 
+      bg+( bc * bi ), bg - ( bc * bi ) };
+    }
+    public static System.Collections.Generic.Dictionary<Diagram.Model.ElementNode,App.Settings.SettingsBase> MapItemsToValues( 
+    this System.Collections.Generic.List<Diagram.Model.ElementNode> ay , ChangeSets az , ElementTagExport.IExportSettings ba )
+    {
+      System.Collections.Generic.Dictionary<ElementTagExport.ElementKey2,App.Settings.SettingsBase> bb = 
+      new System.Collections.Generic.Dictionary<ElementTagExport.ElementKey2,App.Settings.SettingsBase>(  );
+      foreach( ElementTagExport.ElementGroup be in CollectAllTags( az) )
+      {
+        foreach( Autodesk.Revit.DB.Element bg in be.Elements )
+        {
+          ElementTagExport.ElementKey2 bh = ToIdPair(bg ,ba );
+          // When one element appears in several tag groups, the last group's settings win.
+          bb[ bh ] = be.Settings;
+        }
+      }
+      var bc = 
+      new System.Collections.Generic.Dictionary<Diagram.Model.ElementNode,App.Settings.SettingsBase>(  );
+      foreach( Diagram.Model.ElementNode bj in ay )
+      {
+        ElementTagExport.ElementKey2 bl = ToIdPair(bj.Owner );
+        App.Settings.SettingsBase bm;
+        // Nodes whose owner has no tag settings are left out of the result rather than mapped to
+        // null.
+        if( bb.TryGetValue( bl , out bm ) )
+        {
+          bc[ bj ] = bm;
+        }
+      }
+      return bc;
+    }
+    public static App.Settings.ExportOptions ApplyDistance(this App.Settings.ExportOptions ay, double az)
+    {
+      // The options are deep-cloned so scaling the sections never changes the caller's object.
+      var ba = Diagnostics.Cloner.DeepClone<App.Settings.ExportOptions>( ay );
+      foreach(var bc in ba.Sections)
+      {
+        ViewTagExtensions.ScaleGeometryDynamic( bc , az );
+      }
+      return ba;
+    }
   }
 }

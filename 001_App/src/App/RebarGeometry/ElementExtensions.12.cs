@@ -289,5 +289,23 @@ namespace App.RebarGeometry
 
             return schema;
         }
+        public static ElementKey2 GetFirstTaggedHostId(this IndependentTag tag)
+        {
+            if (tag.IsOrphaned) return null;
+
+            var listOfElementRef = tag.GetTaggedElementIds().ToList();
+            // The loop returns on its first pass, so only the first tagged reference is used. The
+            // fallback is reached only when the tag has no references, and then yields null.
+            foreach (var elementRef in listOfElementRef)
+            {
+                return new ElementKey2
+                {
+                    Id = RevitElementExtensions.GetIntegerId(elementRef.LinkedElementId),
+                    LinkInstanceId = RevitElementExtensions.GetIntegerId(elementRef.LinkInstanceId)
+                };
+            }
+
+            return tag.GetTaggedHostRefs().FirstOrDefault();
+        }
     }
 }

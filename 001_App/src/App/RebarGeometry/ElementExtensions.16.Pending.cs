@@ -8,14 +8,6 @@ namespace App.RebarGeometry
 {
     public static partial class ElementExtensions
     {
-        private sealed partial class DelegateCache
-        {
-
-        }
-
-        private sealed partial class DelegateCache
-        {
-        }
 
         private sealed partial class DelegateCache
         {

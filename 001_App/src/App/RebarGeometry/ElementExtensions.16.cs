@@ -705,5 +705,12 @@ namespace App.RebarGeometry
                 return ElementExtensions.IsSpecialKind(ay.Kind);
             }
         }
+        private sealed partial class DelegateCache
+        {
+
+        }
+        private sealed partial class DelegateCache
+        {
+        }
     }
 }

@@ -715,5 +715,163 @@ namespace App.RebarGeometry
                 return GetElementLength(ay, Context, true);
             }
         }
+        private sealed partial class DelegateCache
+        {
+        }
+        private sealed class ContextHolder2
+        {
+            public BundleContext Settings;
+        }
+        private sealed class DocumentElementMatcher
+        {
+            public Document Document;
+            public ContextHolder2 Holder;
+
+            /// <summary>
+            /// Elements are matched on document path name, not on document identity, so two open
+            /// documents that share a path are treated as one.
+            /// </summary>
+            internal bool IsInSameDocument(Element ay)
+            {
+                return ay.Document.PathName == Document.PathName;
+            }
+
+            /// <summary>
+            /// Compares a key's link instance id with the id that GetLinkInstanceId works out for
+            /// this document and the holder's settings.
+            /// </summary>
+            internal bool MatchesDocumentKey(ElementKey2 ay)
+            {
+                return ay.LinkInstanceId == GetLinkInstanceId(Document, Holder.Settings);
+            }
+
+            internal Element GetDocumentElement(ElementId ay)
+            {
+                return Document.GetElement(ay);
+            }
+        }
+        private sealed class CategoryVisibilityFilter
+        {
+            public BuiltInCategory[] FirstCategories;
+            public BuiltInCategory[] SecondCategories;
+            public IExportSettings Context;
+            public Func<Vector3D, bool> LineFilter;
+
+            internal bool IsInEitherCategory(BuiltInCategory ay)
+            {
+                return FirstCategories.Contains(ay) || SecondCategories.Contains(ay);
+            }
+
+            /// <summary>
+            /// A point matches when it lies on any profile region within a 1e-06 tolerance.
+            /// </summary>
+            internal bool HasMatchingRegion(Vector3D ay)
+            {
+                var matcher = new SingleLineMatcher();
+                matcher.Line = ay;
+                return Context.Profile.Regions.Any(matcher.MatchesLineWithTolerance);
+            }
+        }
+        private sealed class BoundingBoxFilter
+        {
+            public List<BuiltInCategory> ExcludedCategories;
+            public List<BuiltInCategory> SecondExcludedCategories;
+            public IExportSettings Context;
+            public Func<Element, bool> ElementPredicate;
+
+            internal bool IsNotExcludedCategory(BuiltInCategory ay)
+            {
+                return !ExcludedCategories.Contains(ay) && !SecondExcludedCategories.Contains(ay);
+            }
+
+            /// <summary>
+            /// Elements with no bounding box in the profile's view are excluded, which drops
+            /// elements that view does not display.
+            /// </summary>
+            internal bool HasBoundingBox(Element ay)
+            {
+                return ay.get_BoundingBox(Context.Profile.View) != null;
+            }
+        }
+        private sealed class BoundaryContext
+        {
+            public IExportSettings Context;
+            public Func<XYZ, Vector3D> PointMapper;
+
+            /// <summary>
+            /// Converts the Revit point to point data, then projects it onto the plane of the
+            /// profile's frame.
+            /// </summary>
+            internal Vector3D MapPointToLocation(XYZ ay)
+            {
+                return GeometryExtensions2.ProjectPointOntoPlane(ElementConverters.XyzToPointData(ay), Context.Profile.Frame);
+            }
+        }
+        private sealed class RebarHolder
+        {
+            public Rebar Rebar;
+
+            internal bool BarExistsAtPosition(int ay)
+            {
+                return Rebar.DoesBarExistAtPosition(ay);
+            }
+        }
+        private sealed class FaceContext
+        {
+            public IExportSettings Context;
+            public Pose Set;
+            public double Tolerance;
+            public Func<Polyline, bool> RegionPredicate;
+            public Func<Polyline, Polyline> RegionMapper;
+
+            /// <summary>
+            /// A region counts if its transformed bounds intersect any profile box within 1e-06.
+            /// </summary>
+            internal bool IntersectsAnyRegion(Polyline ay)
+            {
+                var tester = new IntersectionTester();
+                tester.Owner = this;
+                tester.Region = ay;
+                return Context.Profile.Boxes.Any(tester.IntersectsCurve);
+            }
+
+            /// <summary>
+            /// Replaces the corners with a simplified copy at the given tolerance; other region
+            /// data is not carried over.
+            /// </summary>
+            internal Polyline OffsetRegion(Polyline ay)
+            {
+                return new Polyline()
+                {
+                    Corners = PathExtensions.SimplifyPolyline(ay.Corners, Tolerance)
+                };
+            }
+        }
+        private sealed class IntersectionTester
+        {
+            public Polyline Region;
+            public FaceContext Owner;
+
+            /// <summary>
+            /// The region's bounds are moved into the owner's pose frame before being tested
+            /// against the box.
+            /// </summary>
+            internal bool IntersectsCurve(BoundingBox ay)
+            {
+                return GeometryExtensions3.Intersects(ay,
+                    PathExtensions.TransformSegment(GeometryExtensions3.BoundsOfShapeGroupWrapper(Region), Owner.Set), 1e-06);
+            }
+        }
+        private sealed partial class DelegateCache
+        {
+            internal ElementKey2 ToElementHandle(Network2 ay)
+            {
+                return ToIdPair(ay);
+            }
+            internal ElementKey2 ToElementHandleFromLink(LinkElementId ay)
+            {
+                return ToHostRef(ay);
+            }
+        }
     }
 }

@@ -185,5 +185,235 @@ namespace App.RebarGeometry
             return chunks.Select(x => x.OrderByDescending(c => GetElementLength(c, settings, true)).ToList()).ToList();
         }
 
+        /// <summary>
+        /// 將元素列表依照座標位置分群
+        /// 以元素在打標平面上的投影點進行分群，同一位置的元素會被分在同一群
+        /// 沒有位置資訊的元素各自成為一群
+        /// </summary>
+        /// <param name="elements">要分群的元素列表</param>
+        /// <param name="settings">打標系統設定（用於取得打標平面）</param>
+        /// <param name="options">打標類型設定</param>
+        /// <param name="maxDistance">最大分群距離</param>
+        /// <param name="limitByBoundingBox">是否依元素外框尺寸限制分群距離</param>
+        /// <returns>分群後的元素列表</returns>
+        public static List<List<Element>> ClusterByPosition(
+            this List<Element> elements,
+            IExportSettings settings,
+            ExportOptions options,
+            double maxDistance,
+            bool limitByBoundingBox = true
+        )
+        {
+            // Without a work plane there is nothing to project onto, so each element is returned
+            // as its own group.
+            Plane 平面 = settings != null ? ElementConverters.ToPlane(settings.Profile.WorkPlane) : null;
+            if (平面 == null)
+            {
+                Logger.Warn(StringTable.ElementNotOnDrawingPlane());
+                return elements.Select(x => new List<Element> { x }).ToList();
+            }
+
+            var boundingBoxes = new List<BoundingBoxXYZ>();
+            // The list starts with 0 so sizes.Max() never throws when no element has a bounding
+            // box. In that case the size limit works out to 0.
+            var sizes = new List<double> { 0 };
+            var projectedPoints = new Dictionary<ElementId, Vector3D>();
+
+            var result = new List<List<Element>>();
+
+            // --- 1. 預先計算所有元素在工作平面上的投影座標 ---
+            foreach (var element in elements)
+            {
+                XYZ point = null;
+
+                var location = element.Location;
+                if (location == null)
+                {
+                    result.Add(new List<Element>() { element });
+                    continue;
+                }
+
+                switch (location)
+                {
+                    case LocationPoint lp:
+                        point = lp.Point;
+                        break;
+                    case LocationCurve lc:
+                        // With normalized parameters, 0.5 is the midpoint of the curve, so linear
+                        // elements cluster by their centre.
+                        point = lc.Curve.Evaluate(0.5, true);
+                        break;
+                }
+
+                // Elements with any other kind of location, or a failed projection, become their
+                // own single-element group and are left out of clustering.
+                var projected = point != null ? ElementConverters.XyzToPointData(PointTransforms.ProjectOntoPlane(point, 平面)) : null;
+
+                if (projected == null)
+                {
+                    result.Add(new List<Element>() { element });
+                    continue;
+                }
+
+                projectedPoints[element.Id] = projected;
+
+                // The projected diagonal of the box is a rough size for the element on the plane.
+                var box = element.get_BoundingBox(null);
+                if (box is not null)
+                    sizes.Add(
+                            PointTransforms.ProjectOntoPlane(box.Min, 平面)
+                            .DistanceTo(PointTransforms.ProjectOntoPlane(box.Max, 平面))
+                    );
+            }
+
+            // --- 2. 分群邏輯 ---
+            var distance = maxDistance;
+
+            if (limitByBoundingBox == true)
+            {
+                // Caps the cluster distance at three times the largest projected size. For
+                // example, a largest diagonal of 0.4 and a maxDistance of 5 give a distance of
+                // 1.2.
+                var sizeLimit = 3 * ElementConverters.ConvertToInternal(sizes.Max(), SpecTypeId.Length);
+                distance = Math.Min(sizeLimit, maxDistance);
+            }
+
+            var points = projectedPoints.Values.ToList();
+            var clusters = GeometryExtensions.ClusterPoints(points, distance, 1);
+
+            // If every point ended up alone, retry with three times the closest pair spacing,
+            // still capped at maxDistance. For example, a closest spacing of 0.5 gives 1.5. The
+            // comparison counts all elements, including the ones already split off above.
+            if (clusters.Count == elements.Count)
+            {
+                var widenedDistance = Math.Min(maxDistance, RoutingGeometry.MinPairwiseDistance(points) * 3.0);
+                // The retry happens only when it actually widens the distance, so it never makes
+                // clusters tighter than the first pass.
+                if (widenedDistance > distance)
+                {
+                    clusters = GeometryExtensions.ClusterPoints(points, widenedDistance, 1);
+                }
+            }
+
+            foreach (var cluster in clusters)
+            {
+                var members = new List<Element>();
+                foreach (var clusterPoint in cluster)
+                {
+                    foreach (var candidate in elements)
+                    {
+                        // Elements that share the same projected point would match every one of
+                        // those points, so one that is already added is skipped to avoid
+                        // duplicates.
+                        if (members.Contains(candidate))
+                            continue;
+
+                        if (projectedPoints.TryGetValue(candidate.Id, out var candidatePoint))
+                        {
+                            // Cluster points are matched back to elements by near-equality of
+                            // coordinates, not by identity.
+                            if (GeometryExtensions3.Distance(candidatePoint, clusterPoint) <= 0.000001)
+                                members.Add(candidate);
+                        }
+                    }
+                }
+
+                result.Add(members);
+            }
+
+            return result;
+        }
+        public static bool IsWithinDistanceOnPlane(Element first, Element second, IExportSettings settings, double tolerance = 0.000001)
+        {
+            // Both elements must already be in the cache, otherwise the indexer throws.
+            var firstPoint = elementInfoCache[first];
+            var secondPoint = elementInfoCache[second];
+            var pose = settings.Profile.WorkPlane;
+            var firstProjected = GeometryExtensions2.ProjectPointOntoPlane(firstPoint, pose);
+            var secondProjected = GeometryExtensions2.ProjectPointOntoPlane(secondPoint, pose);
+            return GeometryExtensions3.Distance(firstProjected, secondProjected) <= tolerance;
+        }
+        /// <summary>
+        /// 對元素列表精確分群為兩部分
+        /// 輸出兩個陣列，分別代表"成功分群"和"無法分群"的元素陣列
+        /// "精確分群"不允許有一個元素同時屬於兩個分群
+        /// </summary>
+        public static PairHolder<List<List<Element>>, List<Element>> FindBestPointPairSubset(
+            this List<Element> elements,
+            IExportSettings settings,
+            double ratio = 0.5,
+            double side = 0.000001,
+            double tolerance = 0.000001
+        )
+        {
+            // A single element cannot form a pair. A null list is returned as an empty list.
+            if (elements == null || elements.Count < 2)
+                return new PairHolder<List<List<Element>>, List<Element>>() { First = new List<List<Element>>(), Second = elements ?? new List<Element>() };
+
+            var pairs = new List<ValueTuple<Element, LineSegment>>();
+            foreach (var element in elements)
+            {
+                // Elements whose curve lookup throws, or whose curve does not have exactly two
+                // corners, are left unpaired and end up in the remaining list.
+                try
+                {
+                    var curve = GetElementCurves(element, settings);
+                    if (curve == null || curve.Corners.Count != 2)
+                        continue;
+
+                    var segment = new LineSegment()
+                    {
+                        First = curve.Corners[0],
+                        Second = curve.Corners[1],
+                    };
+
+                    pairs.Add((element, segment));
+                }
+                catch { }
+            }
+
+            // At least two usable segments are needed before any combination can be tested.
+            if (pairs.Count < 2)
+                return new PairHolder<List<List<Element>>, List<Element>>() { First = new List<List<Element>>(), Second = elements };
+
+            var segments = pairs.Select(x => x.Item2).ToList();
+
+            var best = new List<LineSegment>();
+            int bestCount = 0;
+
+            // Every combination of size 2 up to the full count is built, which grows exponentially
+            // with the number of segments. Only larger combinations can replace the best one, so
+            // among equal sizes the first one that passes is kept.
+            foreach (var candidate in segments.GetCombinationsUpTo(2))
+            {
+                if (candidate.Count <= bestCount)
+                    continue;
+
+                if (candidate.HasSufficientSpread(ratio, tolerance))
+                {
+                    best = candidate;
+                    bestCount = candidate.Count;
+                }
+            }
+
+            // 如果沒有找到可分群的元素，返回原始列表
+            if (best.Count == 0)
+                return new PairHolder<List<List<Element>>, List<Element>>() { First = new List<List<Element>>(), Second = elements };
+
+            // 找出已分群的元素
+            var grouped = best.Select(s => pairs.First(p => p.Item2 == s).Item1).ToList();
+
+            // 從原始列表中找出剩餘的未分群元素
+            var remaining = elements.Where(x => !grouped.Contains(x)).ToList();
+
+            // 繼續嘗試分群剩餘元素
+            var next = remaining.FindBestPointPairSubset(settings, ratio, side, tolerance);
+
+            // 結果：當前分群 + 後續遞歸的分群
+            var groupedResult = new List<List<Element>>() { grouped };
+            groupedResult.AddRange(next.First);
+
+            return new PairHolder<List<List<Element>>, List<Element>>() { First = groupedResult, Second = next.Second };
+        }
     }
 }

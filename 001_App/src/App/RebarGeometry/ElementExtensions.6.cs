@@ -230,5 +230,117 @@ namespace App.RebarGeometry
             Polyline polyline = new Polyline() { Corners = points };
             return polyline;
         }
+        /// <summary>
+        /// Collects the segments of the duct or pipe run that the curve belongs to,
+        /// following the stored element chains from both ends.
+        /// </summary>
+        /// <param name="curve"></param>
+        /// <param name="segment"></param>
+        /// <param name="settings"></param>
+        /// <returns></returns>
+        public static List<LineSegment> GetConnectedCurves(MEPCurve curve, LineSegment segment, IExportSettings settings)
+        {
+            Document doc = curve.Document;
+            Dictionary<ElementId, LineSegment> entries = new Dictionary<ElementId, LineSegment>() { { curve.Id, segment } };
+
+            // When the document has no stored chains, the result is an empty list rather than the
+            // segment itself. For an MEP curve that then leads to no hits and Kind0.
+            if (!settings.ParameterPaths.TryGetValue(doc.PathName, out List<List<ElementId>> chains))
+            {
+                return new List<LineSegment>();
+            }
+            if (!chains.Any())
+            {
+                return new List<LineSegment>() { segment };
+            }
+
+            List<ElementId> chain = chains.FirstOrDefault(ids => ids.Contains(curve.Id));
+            if (chain == null)
+            {
+                return new List<LineSegment>() { segment };
+            }
+
+            Vector3D midpoint = GeometryExtensions3.PointAt(segment, 0.5);
+            // Matching compares plan positions with the midpoint of the starting segment. A
+            // segment qualifies only if both of its ends sit over that point in plan, so the run
+            // is followed vertically.
+            List<(ElementId, LineSegment)> matches = CollectMatchingCurves(doc, chain, midpoint, entries, settings);
+            matches.ForEach(match => entries[match.Item1] = match.Item2);
+
+            // Both ends of the starting chain are followed, through every chain that shares that
+            // end element.
+            List<ElementId> ends = new List<ElementId>() { chain.First(), chain.Last() };
+
+            foreach (ElementId endId in ends)
+            {
+                List<List<ElementId>> branches = chains.Where(ids => ids.Contains(endId)).ToList();
+                for (int i = 0; i < branches.Count; i++)
+                {
+                    List<ElementId> branch = branches[i];
+                    // The walk moves from chain to chain through the far end. It stops at the
+                    // first chain that adds no new segment. Ids already in entries are skipped by
+                    // CollectMatchingCurves, so revisiting a chain adds nothing and ends the loop.
+                    while (branch != null)
+                    {
+                        int index = branch.IndexOf(endId);
+                        int farIndex = index == 0 ? branch.Count - 1 : 0;
+                        List<(ElementId, LineSegment)> found = CollectMatchingCurves(doc, branch, midpoint, entries, settings);
+                        if (!found.Any())
+                        {
+                            break;
+                        }
+                        found.ForEach(match => entries[match.Item1] = match.Item2);
+                        ElementId nextId = branch[farIndex];
+                        branch = chains.FirstOrDefault(ids => ids.Contains(nextId));
+                    }
+                }
+            }
+
+            // The result holds each element id once, and includes the starting curve's own
+            // segment.
+            return entries.Values.ToList();
+        }
+        /// <summary>
+        /// Returns the not yet known duct and pipe segments of the chain whose ends both lie
+        /// on the given point in plan.
+        /// </summary>
+        /// <param name="doc"></param>
+        /// <param name="ids"></param>
+        /// <param name="point"></param>
+        /// <param name="known"></param>
+        /// <param name="settings"></param>
+        /// <returns></returns>
+        public static List<(ElementId, LineSegment)> CollectMatchingCurves(this Document doc, List<ElementId> ids, Vector3D point, Dictionary<ElementId, LineSegment> known, IExportSettings settings)
+        {
+            List<(ElementId, LineSegment)> result = new List<(ElementId, LineSegment)>();
+            foreach (ElementId id in ids)
+            {
+                // Known ids are skipped so each element is reported once and the caller's chain
+                // walk can end.
+                if (known.ContainsKey(id))
+                {
+                    continue;
+                }
+
+                MEPCurve mepCurve = doc.GetElement(id) as MEPCurve;
+                if (mepCurve == null)
+                {
+                    continue;
+                }
+
+                LineSegment segment = GetBoundaryPoint(mepCurve, settings);
+                if (segment == null)
+                {
+                    continue;
+                }
+
+                // The tolerance is in the model's internal length units.
+                if (IsWithinDistance(segment.First, point, 0.001) && IsWithinDistance(segment.Second, point, 0.001))
+                {
+                    result.Add((id, segment));
+                }
+            }
+            return result;
+        }
     }
 }

@@ -289,24 +289,6 @@ namespace App.RebarGeometry
                 Record.Axis = Design;
             }
         }
-        public static List<ElementKey2> CollectElementKeys(this List<ElementGroup> Groups, IExportSettings DataModel)
-        {
-            var Result = new List<ElementKey2>();
-            foreach (var Group in Groups)
-            {
-                for (int i = 0; i < Group.Elements.Count; i++)
-                {
-                    var Block = Group.Blocks[i];
-                    // Elements whose block is null or empty are collected; GroupElementsByNetwork
-                    // skips exactly these.
-                    if (Block == null || !Block.Items.Any())
-                    {
-                        Result.Add(ToIdPair(Group.Elements[i], DataModel));
-                    }
-                }
-            }
-            return Result;
-        }
         public static List<CellList> GroupElementsByNetwork(this List<ElementGroup> Groups, IExportSettings DataModel)
         {
             // Blocks are keyed by the element itself, so an element listed in more than one group

@@ -70,5 +70,23 @@ namespace App.RebarGeometry
 
 
 
+        public static List<ElementKey2> CollectElementKeys(this List<ElementGroup> Groups, IExportSettings DataModel)
+        {
+            var Result = new List<ElementKey2>();
+            foreach (var Group in Groups)
+            {
+                for (int i = 0; i < Group.Elements.Count; i++)
+                {
+                    var Block = Group.Blocks[i];
+                    // Elements whose block is null or empty are collected; GroupElementsByNetwork
+                    // skips exactly these.
+                    if (Block == null || !Block.Items.Any())
+                    {
+                        Result.Add(ToIdPair(Group.Elements[i], DataModel));
+                    }
+                }
+            }
+            return Result;
+        }
     }
 }

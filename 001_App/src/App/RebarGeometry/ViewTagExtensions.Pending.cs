@@ -74,22 +74,6 @@ namespace App.RebarGeometry
 				}
 			}
 		}
-		public static void AddHandle(this Element2 target, ElementKey2 key)
-		{
-			target.Collection.x451c1b64ecd96eff(new ElementHandle
-			{
-				Dby = key.cVf,
-				DbZ = key.cVG
-			});
-		}
-		public static void AddHandle(this Element2 target, Element element, long documentId)
-		{
-			target.Collection.x451c1b64ecd96eff(new ElementHandle
-			{
-				Dby = RevitExtensions.ElementExtensions.GetIntegerId(element.Id),
-				DbZ = documentId
-			});
-		}
 		public static void ApplyLeaderRouting(this ElementRecord record, IndependentTag tag, IExportSettings settings, Document document)
 		{
 			Pose plane = settings.Profile.Left;
@@ -599,44 +583,12 @@ namespace App.RebarGeometry
 			return list;
 		}
 		#endregion
-		public static void ScaleGeometry(this SettingsBase settings, double factor)
-		{
-			RenderOptions renderOptions = ElementExtensions.GetSourceKey(settings).x16197ba214b1935e;
-			// NaN marks an unset value and is left NaN; any other value is multiplied, so a factor
-			// of 2 turns 5 into 10.
-			if (!double.IsNaN(renderOptions.Height))
-			{
-				renderOptions.Height *= factor;
-			}
-			if (!double.IsNaN(renderOptions.Depth))
-			{
-				renderOptions.Depth *= factor;
-			}
-			if (!double.IsNaN(renderOptions.Smoothing))
-			{
-				renderOptions.Smoothing *= factor;
-			}
-			if (!double.IsNaN(renderOptions.Precision))
-			{
-				renderOptions.Precision *= factor;
-			}
-			if (!double.IsNaN(renderOptions.Epsilon))
-			{
-				renderOptions.Epsilon *= factor;
-			}
-		}
 		public static void ScaleGeometry(this GeometrySettings settings, double factor)
 		{
 			((SettingsBase)settings).ScaleGeometry(factor);
 			// Tolerance and payload are scaled after the base values and without a NaN check.
 			settings.Tolerance *= factor;
 			settings.Payload.x963c6904238eb1be *= factor;
-		}
-		public static void ScaleGeometryDynamic(this SettingsBase settings, double factor)
-		{
-			// The dynamic cast picks the overload from the runtime type, so a GeometrySettings
-			// instance also scales its tolerance and payload.
-			ScaleGeometry((dynamic)settings, factor);
 		}
 		public static List<ElementId> MoveTagsToLeaders(this List<ElementNode> nodes, List<Element> tags, Dictionary<ElementId, ElementRecord> records, IExportSettings settings)
 		{
