@@ -28,7 +28,7 @@ namespace Fentetor.Dialogs
         public static void AddSwitch(StackPanel panel, string path)
         {
             var box = new CheckBox { Content = path, Margin = new Thickness(2) };
-            box.SetBinding(System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty, new Binding(path));
+            box.SetBinding(System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty, new System.Windows.Data.Binding(path));
             panel.Children.Add(box);
         }
 
