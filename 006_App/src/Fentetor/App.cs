@@ -8,7 +8,7 @@ namespace Fentetor
     /// The part's application: the host starts it from the add-in manifest and it keeps the
     /// process-wide objects the part's windows and commands reach through it.
     /// </summary>
-    public class App : IExternalApplication
+    public partial class App : IExternalApplication
     {
         /// <summary>The running application, set when the host starts it.</summary>
         public static App Instance { get; private set; }
