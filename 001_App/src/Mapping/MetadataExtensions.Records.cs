@@ -35,27 +35,10 @@ using IRecord = App.Records.IRecord;
 
 namespace Mapping
 {
-    // Moved unchanged from MetadataExtensions.cs: the linked objects of the record types that are
-    // left out of the build (App/Models3, App/Models4, App/Network, Model.Layout workspaces) and
-    // the pivot value that Valuation.SectionExtensions computes (Valuation is left out).
+    // Moved unchanged from MetadataExtensions.cs: the pivot value that Valuation.SectionExtensions
+    // computes (ComputeItemResult and GetOffsetCurve are still pending there).
     public static partial class MetadataExtensions
     {
-        private static IEntity GetLinkedObject(this Workspace j) => j.Owner;
-
-        private static IEntity GetLinkedObject(this Order j) => j.Contact;
-
-        private static IEntity GetLinkedObject(this Shipment j) => j.Recipient;
-
-        private static IEntity GetLinkedObject(this Node j) => j.Operations;
-
-        private static IEntity GetLinkedObject(this Edge j) => j.Axis;
-
-        private static IEntity GetLinkedObject(this Group2 j) => j.Extent;
-
-        private static IEntity GetLinkedObject(this DataRecord j) => j.Schedule;
-
-        private static IEntity GetLinkedObject(this Catalog2 j) => j.Info;
-
         /// <summary>
         /// The mode text is compared in lower case. The midpoint mode joins the average of the two
         /// curves' GetValue points to the average of their start points. An unknown or missing mode

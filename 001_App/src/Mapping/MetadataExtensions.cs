@@ -29,6 +29,10 @@ using Resources;
 using Shared.Codes;
 using Text;
 using IRecord = App.Records.IRecord;
+using Workspace = Model.Layout.Workspace;
+using Order = App.Models4.Order;
+using Shipment = App.Models4.Shipment;
+using Group2 = App.Network.Group2;
 using IdentityRecord = Records.IdentityRecord;
 
 namespace Mapping
@@ -341,6 +345,18 @@ namespace Mapping
             return GetLinkedObject((dynamic)j);
         }
 
+        private static IEntity GetLinkedObject(this Workspace j) => j.Owner;
+
+        private static IEntity GetLinkedObject(this Order j) => j.Contact;
+
+        private static IEntity GetLinkedObject(this Shipment j) => j.Recipient;
+
+        private static IEntity GetLinkedObject(this Node j) => j.Operations;
+
+        private static IEntity GetLinkedObject(this Edge j) => j.Axis;
+
+        private static IEntity GetLinkedObject(this Group2 j) => j.Extent;
+
         private static IEntity GetLinkedObject(this IPivotBinding j) => j.Extent;
 
         private static IEntity GetLinkedObject(this ContractRecord j) => j.Limits;
@@ -356,6 +372,10 @@ namespace Mapping
         private static IEntity GetLinkedObject(this PositionInfo j) => j.Caption;
 
         private static IEntity GetLinkedObject(this ExtendedLabel j) => j.Caption;
+
+        private static IEntity GetLinkedObject(this DataRecord j) => j.Schedule;
+
+        private static IEntity GetLinkedObject(this Catalog2 j) => j.Info;
 
         private static IEntity GetLinkedObject(this ReportOptions j) => j.Layout;
 

@@ -8,7 +8,7 @@ namespace Measurements3
     /// A is used only as a type tag; new() requires a public parameterless marker, so a Quantity
     /// cannot be tied to SchemaEntryBase itself.
     /// </summary>
-    public class Quantity<A> : IWeighted, IRecord where A : SchemaEntryBase, new()
+    public partial class Quantity<A> : IWeighted, IRecord where A : SchemaEntryBase, new()
     {
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

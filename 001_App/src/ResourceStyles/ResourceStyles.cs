@@ -7,6 +7,7 @@ namespace ResourceStyles {
 	using System.CodeDom.Compiler;
 	using System.ComponentModel;
 	using Resources;
+	using WpfDialog;
 
 	public class ExpanderResources: ResourceDictionary, IComponentConnector, IStyleConnector {
 		private bool _contentLoaded;

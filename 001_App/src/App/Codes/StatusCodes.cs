@@ -27,7 +27,10 @@ namespace App.Codes
 		Item5,
 		Item6,
 		Item7,
-		Item8
+		Item8,
+		// The one name a caller gives (Dispatch.Telemetry: its default, "not the enum's zero value");
+		// the order is not in the source.
+		HalfIncludeSuport = Item1
 	}
 
 	/// <summary>
@@ -93,7 +96,10 @@ namespace App.Codes
 		Item6,
 		Item7,
 		Item8,
-		Item9
+		Item9,
+		// The one name a caller gives (Dispatch.Telemetry's default): the zero slot, as an unset
+		// field holds; the order is not in the source.
+		Default = Item0
 	}
 
 	public enum QualityGrade
@@ -144,7 +150,10 @@ namespace App.Codes
 		Item15,
 		Item16,
 		Item17,
-		Item18
+		Item18,
+		// The one name a caller gives (Dispatch.Telemetry's default): the zero slot, as an unset
+		// field holds; the order is not in the source.
+		Default = Item0
 	}
 
 	public enum PhaseKind
@@ -154,6 +163,9 @@ namespace App.Codes
 		Item2,
 		Item3,
 		Item4,
-		Item5
+		Item5,
+		// The one name a caller gives (Core.Models.FluidState's default): the zero slot, as an
+		// unset field holds; the order is not in the source.
+		Unknown = Item0
 	}
 }

@@ -16,6 +16,9 @@ namespace App.Models4
     public partial class Shipment
     {
         List<Record> IEntryNode<Record>.Entries { get => Items; set => Items = value; }
+
+        /// <summary>The receiver, as MetadataExtensions.GetLinkedObject names it.</summary>
+        public global::Models.ConvertedValue Recipient => Receiver;
     }
 
     public partial class Order

@@ -12,7 +12,7 @@ namespace App.Ordering
     /// <summary>
     /// Group sorted by GroupKey and then SubKey. Its member records play no part in ordering.
     /// </summary>
-    public class OrderedGroup : MeasureCollectionBase<OrderedRecord>, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureCollection<OrderedRecord>, IMeasureLabeled
+    public partial class OrderedGroup : MeasureCollectionBase<OrderedRecord>, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureCollection<OrderedRecord>, IMeasureLabeled
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         readonly IReadOnlyList<OrderedRecord> members;

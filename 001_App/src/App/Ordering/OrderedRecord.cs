@@ -12,7 +12,7 @@ namespace App.Ordering
     /// Base for records sorted by four keys, compared in the order primary, secondary, tertiary,
     /// quaternary. This order differs from the constructor's argument order.
     /// </summary>
-    public abstract class OrderedRecord : IMeasureDual, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureTagged, IMeasureLabeled, IMeasureRecord
+    public abstract partial class OrderedRecord : IMeasureDual, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureTagged, IMeasureLabeled, IMeasureRecord
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         readonly IComparable quaternaryKey;

@@ -21,7 +21,7 @@ namespace Model.Offsets
     /// Min and Max both default to zero. Nothing enforces Min not exceeding Max, so setters may
     /// leave an inverted range, for example Min 5 and Max 2.
     /// </summary>
-    public class RangeOptions : App.Contracts3.EntityBase, IOptionSet, App.Contracts3.IEntity, App.Contracts3.IRecord, IOffset, App.Contracts3.Attribute2, App.Graph2.Element2
+    public partial class RangeOptions : App.Contracts3.EntityBase, IOptionSet, App.Contracts3.IEntity, App.Contracts3.IRecord, IOffset, App.Contracts3.Attribute2, App.Graph2.Element2
     {
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]

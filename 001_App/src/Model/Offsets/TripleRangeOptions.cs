@@ -21,7 +21,7 @@ namespace Model.Offsets
     /// Low, Mid and High all default to zero. No ordering is enforced between them, so Mid may fall
     /// outside Low and High, for example Low 4, Mid 1, High 3.
     /// </summary>
-    public class TripleRangeOptions : App.Contracts3.EntityBase, IOptionSet, App.Contracts3.IEntity, App.Contracts3.IRecord, IOffset, App.Contracts3.Attribute2, App.Graph2.Element2
+    public partial class TripleRangeOptions : App.Contracts3.EntityBase, IOptionSet, App.Contracts3.IEntity, App.Contracts3.IRecord, IOffset, App.Contracts3.Attribute2, App.Graph2.Element2
     {
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]

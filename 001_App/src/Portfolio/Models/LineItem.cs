@@ -2,7 +2,7 @@ namespace Portfolio.Models {
     /// <summary>
     /// A line item with an origin point and a rank, where a rank of -1 means unranked.
     /// </summary>
-    public class LineItem: App.Contracts3.EntityBase, Records4.IComponent, Records4.IDescribable, App.Contracts3.IRecord, Model.Nodes.ICursored, App.Contracts3.IEntity, Storage.IStorable {
+    public partial class LineItem: App.Contracts3.EntityBase, Records4.IComponent, Records4.IDescribable, App.Contracts3.IRecord, Model.Nodes.ICursored, App.Contracts3.IEntity, Storage.IStorable {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private Geometry.Vector3D origin = null;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
