@@ -11,12 +11,13 @@ namespace RevitExtensions
     using App.Geometry;
     using App.Models4;
     using App.Profiles;
-    using AngleUtils;
+    using Mapping; // AngleUtils: no file declares it; ModelExtensions.EnsureRoot is in Mapping
     using Diagnostics;
     using Geometry;
+    using LineSegment = Geometry.LineSegment; // the host stand-in has a LineSegment too
     using Options;
     using Resources;
-    using Sources;
+    using Model; // Sources: no file declares it; ShipmentRecord, LedgerEntry, IPivotBinding are in Model
 
     public static partial class ElementExtensions
     {

@@ -200,5 +200,61 @@ public static x175a18244065e7d5.ComponentNode ConvertFamilyInstance(this FamilyI
   PointTransforms.AddToCache(cache, instance.Id, node);
   return node;
 }
+/// <summary>
+/// Openings with an originating element are described from that element and its type; others only
+/// from the opening itself. Both are cached under the opening id.
+/// </summary>
+public static App.Models4.Shipment ConvertOpening(this EnergyAnalysisOpening opening, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
+  options = Mapping.ModelExtensions.EnsureRoot(options);
+  Autodesk.Revit.DB.Element source = ElementExtensions.GetOriginatingElement(opening);
+  if (source == null) {
+    App.Models4.Shipment shipment = ElementExtensions.GetSingleElementByKey<App.Models4.Shipment>(cache, opening.Id);
+    if (shipment != null) return shipment;
+    Geometry.Curve2 polyloop = ToPolyloopCurve(opening.GetPolyloop());
+    shipment = new App.Models4.Shipment {
+      Items = Analysis.GeometryExtensions.ExpandToRecords(polyloop)
+    };
+    App.Profiles.TextFields textFields = new App.Profiles.TextFields();
+    textFields.Code = ElementExtensions.GetIntegerId(opening.Id).ToString();
+    textFields.Tag = opening.OpeningName;
+    PointTransforms.CopyParameters(textFields, opening, options.Templates);
+    shipment.AddComponent(textFields, false);
+    shipment.Shape = ElementExtensions.GetOpeningShape(opening, options);
+    shipment.Status = App.Models4.UnitRole.Undefined;
+    PointTransforms.CopyIdentity(shipment, opening);
+    PointTransforms.MapParameters(shipment, opening, options.Templates);
+    PointTransforms.CopyParameters(shipment, opening, options.Templates);
+    PointTransforms.AddToCache(cache, opening.Id, shipment);
+    return shipment;
+  }
+  else {
+    // This lookup keys by the integer id while storing uses the element id, so hits depend on both
+    // producing the same cache key.
+    App.Models4.Shipment shipment = ElementExtensions.GetSingleElementByKey<App.Models4.Shipment>(cache, ElementExtensions.GetIntegerId(opening.Id));
+    if (shipment != null) return shipment;
+    Autodesk.Revit.DB.ElementType elementType = source.Document.GetElement(source.GetTypeId()) as Autodesk.Revit.DB.ElementType;
+    Geometry.Curve2 polyloop = ToPolyloopCurve(opening.GetPolyloop());
+    shipment = new App.Models4.Shipment {
+      Items = Analysis.GeometryExtensions.ExpandToRecords(polyloop),
+      Description = source.GetFamilyAndTypeName()
+    };
+    App.Profiles.TextFields textFields = new App.Profiles.TextFields {
+      Code = ElementExtensions.GetIntegerId(source.Id).ToString(),
+      Tag = source.GetFamilyAndTypeName()
+    };
+    PointTransforms.CopyParameters(textFields, source, options.Templates);
+    PointTransforms.CopyParameters(textFields, elementType, options.Templates);
+    shipment.AddComponent(textFields, false);
+    shipment.Shape = ElementExtensions.GetOpeningShape(opening, options);
+    App.Models4.UnitRole? role = ElementExtensions.GetUnitRole(source.Category);
+    // Categories without a known role fall back to Undefined.
+    if (role.HasValue) shipment.Status = role.Value; else shipment.Status = App.Models4.UnitRole.Undefined;
+    PointTransforms.CopyIdentity(shipment, source);
+    PointTransforms.MapParameters(shipment, source, options.Templates);
+    PointTransforms.CopyParameters(shipment, source, options.Templates);
+    PointTransforms.AddToCache(cache, opening.Id, shipment);
+    return shipment;
+  }
+}
 }
 }

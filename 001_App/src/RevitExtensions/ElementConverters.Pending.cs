@@ -87,39 +87,5 @@ namespace RevitExtensions
             return result;
         }
 
-        /// <summary>
-        /// This gets boundaries using centre-line location and no free faces.
-        /// </summary>
-        public static App.Models4.Document2 GetSpatialBoundaries(this Autodesk.Revit.DB.SpatialElement spatialElement, Options.ConfigRoot config = null, Dictionary<string, List<App.Contracts3.IEntity>> cache = null)
-        {
-            config = Mapping.ModelExtensions.EnsureRoot(config);
-            Autodesk.Revit.DB.SpatialElementBoundaryOptions spatialElementBoundaryOptions = new Autodesk.Revit.DB.SpatialElementBoundaryOptions();
-            // Boundaries are measured at wall centre lines, and free boundary faces are not kept.
-            spatialElementBoundaryOptions.SpatialElementBoundaryLocation = SpatialElementBoundaryLocation.Center;
-            spatialElementBoundaryOptions.StoreFreeBoundaryFaces = false;
-            return spatialElement.GetSpatialBoundariesWithOptions(spatialElementBoundaryOptions, config, cache);
-        }
-
-        /// <summary>
-        /// This gets boundaries using the caller's options through a spatial geometry calculator.
-        /// </summary>
-        public static App.Models4.Document2 GetSpatialBoundariesWithOptions(this Autodesk.Revit.DB.SpatialElement spatialElement, Autodesk.Revit.DB.SpatialElementBoundaryOptions boundaryOptions, Options.ConfigRoot config = null, Dictionary<string, List<App.Contracts3.IEntity>> cache = null)
-        {
-            App.Models4.Document2 result;
-            // A null element or null options give an empty document instead of null, so callers
-            // can use the result without a null check.
-            if(spatialElement == null || boundaryOptions == null)
-            {
-                result = new App.Models4.Document2();
-            }
-            else
-            {
-                // A new geometry calculator is created on every call from the given options and
-                // document, so results follow the current options.
-                Autodesk.Revit.DB.SpatialElementGeometryCalculator spatialElementGeometryCalculator = new Autodesk.Revit.DB.SpatialElementGeometryCalculator(spatialElement.Document, boundaryOptions);
-                result = spatialElement.GetSpatialBoundariesFromCalculator(spatialElementGeometryCalculator, config, cache);
-            }
-            return result;
-        }
     }
 }

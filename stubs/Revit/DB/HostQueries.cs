@@ -1147,6 +1147,23 @@ namespace Autodesk.Revit.DB
         public SpatialElementGeometryCalculator(Document document, SpatialElementBoundaryOptions options) { Document = document; Options = options; }
         public Document Document { get; }
         public SpatialElementBoundaryOptions Options { get; }
+        /// <summary>The element's volume: its outer boundary loop (at its level) raised by its height.</summary>
+        public SpatialElementGeometryResults CalculateSpatialElementGeometry(SpatialElement spatialElement)
+        {
+            var outer = spatialElement.GetBoundarySegments(Options ?? new SpatialElementBoundaryOptions()).FirstOrDefault();
+            if (outer == null || outer.Count < 3) return new SpatialElementGeometryResults(null);
+            double bottom = spatialElement.Level?.Elevation ?? 0.0;
+            var corners = outer.Select(s => s.GetCurve().GetEndPoint(0)).Select(p => new XYZ(p.X, p.Y, bottom)).ToList();
+            var loop = CurveLoop.Create(corners.Select((p, i) => (Curve)Line.CreateBound(p, corners[(i + 1) % corners.Count])).ToList());
+            return new SpatialElementGeometryResults(GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, XYZ.BasisZ, spatialElement.UnboundedHeight));
+        }
+    }
+
+    public class SpatialElementGeometryResults
+    {
+        private readonly Solid geometry;
+        internal SpatialElementGeometryResults(Solid geometry) { this.geometry = geometry; }
+        public Solid GetGeometry() => geometry;
     }
 
     public class DirectShape : Element
