@@ -67,5 +67,8 @@ namespace Fentetor
         }
 
         public void FinalizeMainWindow() => Finish();
+
+        /// <summary>Redraws the progress window after a step the review ran; its window is WPF and not here, so nothing is drawn.</summary>
+        public void Refresh() { }
     }
 }

@@ -64,7 +64,10 @@ namespace Autodesk.Revit.DB
 
         public void Regenerate() { }
 
-        public bool Close(bool saveModified = false) => true;
+        public bool Close(bool saveModified = false) { IsValidObject = false; return true; }
+
+        /// <summary>False once the document is closed.</summary>
+        public bool IsValidObject { get; private set; } = true;
 
         public void Dispose() { }
     }
