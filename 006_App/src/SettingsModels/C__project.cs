@@ -152,7 +152,9 @@ namespace SettingsModels
         public LayoutRules Rules => Layout;
 
         /// <summary>The review's name for <see cref="MaxPerRow"/>: how many arrangements it builds to cycle through (its options count).</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public int GroupLimit => MaxPerRow;
+
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private System.Collections.Generic.List<RowSettings> rows = new System.Collections.Generic.List<RowSettings>();
         public System.Collections.Generic.List<RowSettings> Rows
