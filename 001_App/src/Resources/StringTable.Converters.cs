@@ -6,5 +6,6 @@ namespace Resources
     {
         public static string FaceCreationFailed() => nameof(FaceCreationFailed);
         public static string UnsupportedFaceType() => nameof(UnsupportedFaceType);
+        public static string GridProcessingFailed() => nameof(GridProcessingFailed);
     }
 }

@@ -5,6 +5,7 @@ namespace RevitExtensions
     using System.Linq;
     using Autodesk.Revit.DB;
     using LineSegment = Geometry.LineSegment;
+    using Curve2 = Geometry.Curve2;
     using Autodesk.Revit.DB.Structure;
     using Autodesk.Revit.DB.Structure.StructuralSections;
     using Annotations3;
@@ -184,6 +185,199 @@ namespace RevitExtensions
         public static Element ResolveElement(this SettingEntry entry, Document document, ConfigRoot settings = null, Dictionary<Guid, List<long>> cache = null)
         {
             return GetOrCreateGrid(entry, document, settings, cache);
+        }
+
+        private static INodeInfo GetFaceEdgeProfile(this FamilySymbol symbol, ConfigRoot settings)
+        {
+            var context = new ProfileContext();
+            context.Tolerance = settings;
+            XYZ direction;
+            // Curve-driven structural families are profiled across the X axis. Level-based
+            // families and mullions are profiled across Z. Any other placement type gives no
+            // profile.
+            if (symbol.Family.FamilyPlacementType == FamilyPlacementType.CurveDrivenStructural)
+                direction = XYZ.BasisX;
+            else if (symbol.Family.FamilyPlacementType == FamilyPlacementType.OneLevelBased ||
+                     symbol.Family.FamilyPlacementType == FamilyPlacementType.TwoLevelsBased ||
+                     symbol is MullionType)
+                direction = XYZ.BasisZ;
+            else
+            {
+                Logger.Log(StringTable.ProfilePlaneNotFoundMessage() + ElementExtensions.GetIntegerId(symbol.Id).ToString());
+                return null;
+            }
+
+            List<Solid> solids = null;
+            var options = new Autodesk.Revit.DB.Options();
+            options.DetailLevel = ViewDetailLevel.Fine;
+            options.IncludeNonVisibleObjects = false;
+            // An inactive symbol is activated and regenerated first so that it yields geometry.
+            if (!symbol.IsActive)
+            {
+                var document = symbol.Document;
+                // A full transaction can only be opened when the document is not already
+                // modifiable. Inside an open transaction a sub-transaction has to be used instead.
+                // Either way the activation is rolled back, so the document is left as it was.
+                if (!document.IsModifiable)
+                {
+                    using (var transaction = new Transaction(document, StringTable.ActivateSymbolTransactionName()))
+                    {
+                        transaction.Start();
+                        symbol.Activate();
+                        document.Regenerate();
+                        solids = ElementExtensions.GetSolids(symbol, options, null);
+                        // The solids are cloned before the rollback because the rollback undoes
+                        // the activation and regeneration that produced the geometry.
+                        if (solids != null) solids = solids.Select(solid => SolidUtils.Clone(solid)).ToList();
+                        transaction.RollBack();
+                    }
+                }
+                else
+                {
+                    using (var subTransaction = new SubTransaction(document))
+                    {
+                        subTransaction.Start();
+                        symbol.Activate();
+                        document.Regenerate();
+                        solids = ElementExtensions.GetSolids(symbol, options, null);
+                        if (solids != null) solids = solids.Select(solid => SolidUtils.Clone(solid)).ToList();
+                        subTransaction.RollBack();
+                    }
+                }
+            }
+            else
+                solids = ElementExtensions.GetSolids(symbol, options, null);
+
+            // Zero-volume solids are dropped. They add nothing to the profile, and they would take
+            // part in the centroid weighting below.
+            solids = solids != null ? solids.Where(solid => solid.Volume > 0).ToList() : null;
+            if (solids == null || solids.Count == 0)
+            {
+                Logger.Log(StringTable.NoSolidsMessage() + ElementExtensions.GetIntegerId(symbol.Id).ToString());
+                return null;
+            }
+
+            var curves = new List<Curve2>();
+            foreach (var solid in solids)
+            {
+                Face selectedFace = null;
+                foreach (Face face in solid.Faces)
+                {
+                    // Only planar faces whose normal points against the placement direction count,
+                    // compared with a tolerance of 0.001. Each solid must have exactly one such
+                    // face; none or several ends the whole profile with null.
+                    if (face is PlanarFace planarFace && planarFace.FaceNormal.Normalize().IsAlmostEqualTo(-direction, 0.001))
+                    {
+                        if (selectedFace == null)
+                            selectedFace = face;
+                        else
+                        {
+                            Logger.Log(StringTable.ProfilePlaneNotFoundMessage() + ElementExtensions.GetIntegerId(symbol.Id).ToString());
+                            return null;
+                        }
+                    }
+                }
+                if (selectedFace == null)
+                {
+                    Logger.Log(StringTable.ProfilePlaneNotFoundMessage() + ElementExtensions.GetIntegerId(symbol.Id).ToString());
+                    return null;
+                }
+                foreach (EdgeArray loop in selectedFace.EdgeLoops)
+                    foreach (Edge edge in loop)
+                    {
+                        var curve = ToCurveData(edge.AsCurve());
+                        if (curve == null)
+                        {
+                            Logger.Log(StringTable.EdgeConversionFailedMessage() + ElementExtensions.GetIntegerId(symbol.Id).ToString());
+                            return null;
+                        }
+                        curves.Add(curve);
+                    }
+            }
+
+            if (curves.Count != 0)
+            {
+                var transform = new ProfileTransform();
+                // The centroid is weighted by volume across all solids. For example, a solid of
+                // volume 2 with its centroid at x=0 and a solid of volume 1 at x=3 give
+                // x=(0*2+3*1)/3=1. The solids list has no zero-volume entries here, so the divisor
+                // is positive.
+                var centroid = XyzToPointData(solids.Select(solid => solid.ComputeCentroid() * solid.Volume).Aggregate((a, b) => a + b) / solids.Sum(solid => solid.Volume));
+                var axis = GeometryExtensions2.Normalize(ToVectorData(direction));
+                // Moves the profile so its volume-weighted centroid sits at the origin. The
+                // component of the centroid offset along the placement axis is kept out, so the
+                // curves stay in the plane of the first curve instead of being pulled to the
+                // centroid's depth.
+                transform.Mode = Vector3D.Zero - centroid + GeometryExtensions3.Dot(centroid - GeometryExtensions3.GetValue(curves[0]), axis) * axis;
+                if (GeometryExtensions3.Magnitude(transform.Mode) > context.Tolerance.Ratio)
+                    curves = curves.Select(curve => transform.Transform(curve)).ToList();
+                // Mullion profiles get a further quarter-turn offset after centring.
+                if (symbol is MullionType)
+                {
+                    var rotation = new MullionRotation();
+                    rotation.Offset = -Math.PI / 2;
+                    curves = curves.Select(curve => rotation.ApplyOffset(curve)).ToList();
+                }
+                // Curve-driven structural profiles get two successive quarter-turn offsets,
+                // applied as separate passes in this order.
+                if (symbol.Family.FamilyPlacementType == FamilyPlacementType.CurveDrivenStructural)
+                {
+                    var dualTransform = new DualOffsetTransform();
+                    dualTransform.Offset = -Math.PI / 2;
+                    curves = curves.Select(curve => dualTransform.ApplyFirstOffset(curve)).ToList();
+                    curves = curves.Select(curve => dualTransform.ApplySecondOffset(curve)).ToList();
+                }
+            }
+
+            // A single full circle is reported as a round bar, using twice the circle's Angle
+            // value.
+            if (curves.Count == 1 && curves[0] is Circle circle)
+                return SectionFactory.CreateRoundBar(circle.Angle * 2);
+
+            // Several arcs are treated as a round bar only when all of them pass the tolerance
+            // check against the first arc's radius. They must also merge into one closed chain
+            // whose area matches pi times the mean radius squared within tolerance. For example, a
+            // mean radius of 0.5 expects an area of about 0.785. Anything else falls through to
+            // general profile analysis.
+            if (curves.Count > 1 && curves.All(curve => curve is CircularArc))
+            {
+                var check = new ElevationCheck();
+                check.Settings = context;
+                var arcs = curves.Cast<CircularArc>().ToList();
+                check.Value = arcs[0].Radius;
+                if (arcs.All(arc => check.IsWithinTolerance(arc)))
+                {
+                    var chains = GeometryExtensions.MergeCloseChains(curves, check.Settings.Tolerance.Ratio);
+                    if (chains.Count == 1 &&
+                        Math.Abs(GeometryExtensions3.Area((Polygon)chains[0], 1e-06) - Math.PI * Math.Pow(arcs.Average(arc => arc.Radius), 2)) <= check.Settings.Tolerance.Ratio)
+                        return SectionFactory.CreateRoundBar(check.Value * 2);
+                }
+            }
+            // Reached with an empty curve list when no edges were collected.
+            return SectionFactory.AnalyzeProfile(curves, true);
+        }
+
+        public static Element ResolveElement(this ValuedSetting setting, Document document, ConfigRoot settings = null, Dictionary<Guid, List<long>> cache = null)
+        {
+            return CreateLevel(setting, document, settings, cache);
+        }
+
+        /// <summary>
+        /// Elements in the lines category become curve elements. Every other category goes to
+        /// styled element creation.
+        /// </summary>
+        public static Element ResolveElement(this StyleBinding binding, Document document, ConfigRoot settings = null, Dictionary<Guid, List<long>> cache = null)
+        {
+            var category = ElementExtensions.ParseCategory((ISpan)binding, true);
+            if (category == BuiltInCategory.OST_Lines) return CreateCurveElement(binding, document, settings, cache);
+            return CreateElement(binding, document, settings, cache);
+        }
+
+        public static Element ResolveElement(this StyleInfo style, Document document, ConfigRoot settings = null, Dictionary<Guid, List<long>> cache = null)
+        {
+            var category = ElementExtensions.ParseCategory((ISpan)style, true);
+            if (category == BuiltInCategory.OST_Lines) return CreateCurveElement(style, document, settings, cache);
+            return CreateElement(style, document, settings, cache);
         }
     }
 }

@@ -22,6 +22,7 @@ using Autodesk.Revit.DB;
 using MathN = System.Math;
 using StructType = Autodesk.Revit.DB.Structure.StructuralMaterialType;
 using SectType = Autodesk.Revit.DB.Structure.StructuralSections.StructuralSectionShape;
+using Curve2 = Geometry.Curve2;
 namespace RevitExtensions
 {
   public static partial class ElementConverters
@@ -75,6 +76,149 @@ namespace RevitExtensions
         return SectionFactory.CreateIBeamSection(
           height, topFlangeWidth, bottomFlangeWidth, webThickness, topFlangeThickness, bottomFlangeThickness, filletRadius);
       return null;
+    }
+
+    public static INodeInfo GetSectionProfile(this FamilySymbol symbol
+        , ConfigRoot config = null, Dictionary<string, List<IEntity>> cache = null) {
+      config = ModelExtensions.EnsureRoot(config);
+      var profile = ElementExtensions.GetSingleElementByKey<INodeInfo>(cache, symbol.Id);
+      if(profile != null)
+        return profile;
+      var record = FileIndex.FindItem(
+        StringTable.SectionLibraryKey(), symbol.Name, true, true) as IAnalysisRecord;
+      // A library profile is cloned, so that the identity and name written below do not touch the
+      // library record.
+      if(record != null)
+        profile = Cloner.CloneAs<INodeInfo>(record.Result);
+      if(profile is null) {
+        var shapeParameter = symbol.get_Parameter(
+          (BuiltInParameter)(-1005501));
+        SectType shape;
+        if(shapeParameter != null)
+          shape = (SectType)shapeParameter.AsInteger();
+        else {
+          var defaultShape = 0;
+          shape = (SectType)defaultShape;
+        }
+        // A shape value of zero from the parameter, or a missing parameter, falls back to parsing
+        // the family name.
+        if(shape == (SectType)0)
+          shape = ElementExtensions.ParseSectionShape(symbol.Family.Name);
+        // Shapes with no case here leave the profile null, so face-edge geometry is used as the
+        // last resort.
+        switch(shape) {
+          case (SectType)13:
+          case (SectType)35:
+            profile = ToBoxProfile(symbol);
+            break;
+          case (SectType)16:
+            profile = GetWeldedISectionProfile(symbol);
+            break;
+          case (SectType)2:
+          case (SectType)12:
+          case (SectType)31:
+            profile = ToRectangleProfile(symbol);
+            break;
+          case (SectType)11:
+          case (SectType)23:
+            profile = ToAngleProfile(symbol);
+            break;
+          case (SectType)14:
+            profile = ToHollowRectangleProfile(symbol);
+            break;
+          case (SectType)9:
+          case (SectType)20:
+            profile = ToChannelProfile(symbol);
+            break;
+          case (SectType)6:
+          case (SectType)8:
+            profile = ToIProfile(symbol);
+            break;
+          case (SectType)17:
+          case (SectType)19:
+          case (SectType)33:
+            profile = ToTProfile(symbol);
+            break;
+          case (SectType)25:
+            profile = GetZProfileSection(symbol);
+            break;
+          case (SectType)5:
+          case (SectType)15:
+            profile = GetRoundSection(symbol);
+            break;
+        }
+      }
+      if(profile is null)
+        profile = GetFaceEdgeProfile(symbol, config);
+      // Nothing is cached when every source fails, so a later call retries the lookup.
+      if(profile is null)
+         return null;
+      PointTransforms.CopyIdentity(profile, symbol);
+      PointTransforms.ApplyTemplates(profile, symbol, config.Templates);
+      PointTransforms.ApplyParameterMappings(profile, symbol, config.Templates);
+      profile.Name = symbol.Name;
+      PointTransforms.StoreInCache(cache, symbol.Id, profile);
+      return profile;
+    }
+
+    public static INodeInfo GetSectionProfile(this Autodesk.Revit.DB.MullionType mullionType
+        , ConfigRoot config = null, Dictionary<string, List<IEntity>> cache = null) {
+      var context = new MullionContext();
+      context.TargetType = mullionType;
+      config = ModelExtensions.EnsureRoot(config);
+      var profile = ElementExtensions.GetSingleElementByKey<INodeInfo>(cache, mullionType.Id);
+      if(profile != null)
+        return profile;
+      Document document = mullionType.Document;
+      // Any placed mullion of this type serves as the starting reference. Without one, the type
+      // cannot be measured, and null is returned uncached.
+      context.Target = Enumerable.FirstOrDefault(
+        new FilteredElementCollector(document).OfClass(typeof(FamilyInstance))
+          .Where(DelegateCache.Instance.IsElementNamedAlt2).Cast<Mullion>(), context.HasSameMullionType);
+      if(context.Target is null) {
+        Logger.LogError(string.Format(StringTable.MissingMullionError(), ElementExtensions.GetIntegerId(mullionType.Id)));
+        return null;
+      }
+      var mullions = new FilteredElementCollector(document).OfClass(typeof(FamilyInstance))
+        .Where(DelegateCache.Instance.IsElementPresent2).Cast<Mullion>()
+        .Where(context.HasSameHostAndType).ToList();
+      var reference = GetMullionEndPoints(context.Target);
+      var direction = GeometryExtensions3.UnitEdgeVector(reference, 1E-06);
+      // Only mullions collinear with the current reference are compared. Each one that starts
+      // further along the direction becomes the new target and reference, so later mullions are
+      // measured against it.
+      foreach(var mullion in mullions) {
+        var line = GetMullionEndPoints(mullion);
+        // Mullions without end points are ignored rather than failing the search.
+        if(line is null)
+          continue;
+        if(!GeometryExtensions3.IsSameArc(line, reference, 1E-06))
+          continue;
+        double projection = GeometryExtensions3.Dot(line.First - reference.First, direction);
+        if(projection > 0) {
+          context.Target = mullion;
+          reference = line;
+        }
+      }
+      Autodesk.Revit.DB.Options options = new Autodesk.Revit.DB.Options();
+      options.DetailLevel = ViewDetailLevel.Fine;
+      options.IncludeNonVisibleObjects = false;
+      // Only the first geometry instance is inspected. Its symbol supplies the face-edge profile.
+      GeometryInstance instance = Enumerable.FirstOrDefault(context.Target.get_Geometry(options)
+        , e => e is GeometryInstance) as GeometryInstance;
+      var symbol = ElementExtensions.GetSymbol(instance) as MullionType;
+      if(symbol != null)
+        profile = GetFaceEdgeProfile(symbol, config);
+      if(profile is null)
+         return null;
+      // The profile is stored under the requested type's id and name, even when the geometry came
+      // from the symbol of the chosen instance.
+      PointTransforms.CopyIdentity(profile, mullionType);
+      PointTransforms.ApplyTemplates(profile, mullionType, config.Templates);
+      PointTransforms.ApplyParameterMappings(profile, mullionType, config.Templates);
+      profile.Name = mullionType.Name;
+      PointTransforms.StoreInCache(cache, mullionType.Id, profile);
+      return profile;
     }
   }
 }

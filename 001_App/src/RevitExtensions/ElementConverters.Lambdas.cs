@@ -24,6 +24,11 @@ namespace RevitExtensions
                     ? new ElementId(Convert.ToInt64(value)) : ElementId.InvalidElementId;
 
             internal bool IsElementIdValid2(ElementId id) => id != null && id != ElementId.InvalidElementId;
+
+            /// <summary>The family instances that are mullions (GetSectionProfile casts what passes to Mullion).</summary>
+            internal bool IsElementNamedAlt2(Element element) => element is Mullion;
+
+            internal bool IsElementPresent2(Element element) => element is Mullion;
         }
 
         /// <summary>The closure of ConvertElement: the adaptive instance whose placement points it reads.</summary>

@@ -314,6 +314,7 @@ namespace Autodesk.Revit.DB
         public Level(Document document) : base(document) { }
         public double Elevation { get; set; }
         public double ProjectElevation => Elevation;
+        public static Level Create(Document document, double elevation) => document.AddElement(new Level(document) { Elevation = elevation });
         public Reference GetPlaneReference() => new Reference(this);
     }
 

@@ -27,6 +27,12 @@ namespace Geometry.Sections
       new App.Configuration.SettingEntry {Target = target, Description = description};
 
     /// <summary>
+    /// A level record at the given elevation (its name is set by the caller).
+    /// </summary>
+    public static App.Configuration.ValuedSetting CreateDimension(double amount) =>
+      new App.Configuration.ValuedSetting {Amount = amount};
+
+    /// <summary>
     /// A bounding-box tree over the shapes (leaf size, fan-out and split limit as the tree builder
     /// takes them), for neighbour searches.
     /// </summary>

@@ -1,0 +1,34 @@
+// CreateLevel, which no file held, written from its caller (ResolveElement of a level record in
+// ElementConverters.10.cs) and its closure class LevelMatcher (RevitUtilities/ElementConverters.2.cs):
+// a level record (name, elevation) becomes the host level of that name, else the one at that
+// elevation, else a new level.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using App.Configuration;
+using Options;
+
+namespace RevitExtensions
+{
+    public static partial class ElementConverters
+    {
+        public static Level CreateLevel(this ValuedSetting setting, Document document, ConfigRoot settings = null, Dictionary<Guid, List<long>> cache = null)
+        {
+            var level = ElementExtensions.GetSingleElementByGuid<Level>(cache, document, setting.UniqueId);
+            if (level != null) return level;
+            var matcher = new LevelMatcher { NameSource = setting, Tolerance = Mapping.ModelExtensions.EnsureRoot(settings) };
+            matcher.Elevation = ToInternalUnits(setting.Amount, SpecTypeId.Length);
+            var levels = new FilteredElementCollector(document).OfClass(typeof(Level)).Cast<Level>().ToList();
+            level = levels.FirstOrDefault(matcher.HasLevelName) ?? levels.FirstOrDefault(matcher.HasElevation);
+            if (level == null)
+            {
+                level = Level.Create(document, matcher.Elevation);
+                level.Name = setting.Description;
+            }
+            PointTransforms.xf72fed69f8890da8(level, setting, matcher.Tolerance);
+            PointTransforms.x451c1b64ecd96eff(cache, setting, level);
+            return level;
+        }
+    }
+}
