@@ -5,7 +5,7 @@ namespace ElementHelpers
     /// <summary>
     /// Id helpers shared by the tagging code: an element id as the plain number it carries.
     /// </summary>
-    public static class CurveProvider
+    public static partial class CurveProvider
     {
         public static long GetIdValue(ElementId id) => id.Value;
 

@@ -28,7 +28,7 @@ namespace ElementModel
 
     // Types of the tagging engine that the built review records name; no built code calls a member
     // of them yet.
-    public class TagCollections
+    public partial class TagCollections
     {
     }
 

@@ -8,7 +8,7 @@ namespace Fentetor
     /// shows the log and sets <see cref="CancelRequested"/>; only the members that built code calls
     /// are here.
     /// </summary>
-    public class ProgressService
+    public partial class ProgressService
     {
         private readonly HashSet<string> reportedErrors = new HashSet<string>();
 

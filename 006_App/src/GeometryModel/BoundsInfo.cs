@@ -6,7 +6,7 @@ using ElementHelpers;
 namespace GeometryModel
 {
     /// <summary>An axis-aligned box of the tagging engine (engine units): its lowest and highest corners. Written from its callers.</summary>
-    public class BoundsInfo
+    public partial class BoundsInfo
     {
         private Candidate min;
         private Candidate max;

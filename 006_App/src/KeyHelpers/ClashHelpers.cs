@@ -12,7 +12,7 @@ namespace KeyHelpers
     /// Finds clashing tags and moves tags to their planned places (written from its callers,
     /// plainest working form): two tags clash when their head boxes overlap in the view.
     /// </summary>
-    public static class ClashHelpers
+    public static partial class ClashHelpers
     {
         /// <summary>
         /// The ids of the tags whose box overlaps the box of a tag before them. The elements and the

@@ -7,7 +7,7 @@ namespace KeyHelpers
     /// The tag settings of a run (written from its callers): the setting rows that apply, each for
     /// one category of elements.
     /// </summary>
-    public class TagPlacement
+    public partial class TagPlacement
     {
         private readonly List<FilterElement> filters = new List<FilterElement>();
 

@@ -15,7 +15,7 @@ namespace KeyHelpers
     /// head box overlaps another tag's box is planned further along its row, to the first place where
     /// it overlaps none.
     /// </summary>
-    public static class TagPlanner
+    public static partial class TagPlanner
     {
         /// <summary>
         /// Creates one tag for each element that has a setting row, at the element's point, in one
@@ -91,5 +91,21 @@ namespace KeyHelpers
                 }
             }
         }
+    }
+}
+
+namespace KeyHelpers
+{
+    public static partial class TagPlanner
+    {
+        /// <summary>
+        /// The context of a run over a view (issue 8, job 2; written from its callers): its settings and
+        /// item sources; the run's offset, bounds and obstacles are on the settings and placement.
+        /// </summary>
+        public static ScheduleModel.ItemContext Plan(Autodesk.Revit.DB.Document document, ElementModel.ClashSettings settings, ScheduleModel.TagOffsets offsets, ScheduleModel.TagBounds bounds, List<ScheduleModel.ElementSource> sources, ScheduleModel.TagBuckets buckets)
+            => new ScheduleModel.ItemContext(settings, sources);
+
+        public static ScheduleModel.ItemContext xfc1ef2cff3802601(Autodesk.Revit.DB.Document document, ElementModel.ClashSettings settings, ScheduleModel.TagOffsets offsets, ScheduleModel.TagBounds bounds, List<ScheduleModel.ElementSource> sources, ScheduleModel.TagBuckets buckets)
+            => Plan(document, settings, offsets, bounds, sources, buckets);
     }
 }

@@ -15,6 +15,5 @@ namespace LayoutModel
     /// </summary>
     public class DimensionLayoutBase : FilterElement
     {
-        public FilterElement GetCategoryInfo() => this;
     }
 }

@@ -4,7 +4,7 @@ namespace RequestModel
     /// The request of a setting row or of the layout rules (written from its callers): the tag
     /// request it carries.
     /// </summary>
-    public class RequestSource
+    public partial class RequestSource
     {
         private TagRequest tagRequest = new TagRequest();
 
@@ -21,7 +21,7 @@ namespace RequestModel
     }
 
     /// <summary>The context requests are made in (written from its callers): its item mode.</summary>
-    public class RequestContext
+    public partial class RequestContext
     {
         private readonly ScheduleModel.ItemMode mode;
 

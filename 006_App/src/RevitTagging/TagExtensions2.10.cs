@@ -39,42 +39,6 @@ public static partial class TagExtensions2
 		}
 	}
 
-	private sealed class ItemAppenderWithContext
-	{
-		public List<TagElement> Items;
-
-		public RequestContext Context;
-
-		internal void AddItem(TagElement w)
-		{
-			// The trailing true is passed to Append; ItemBatchAdder passes false to the same call.
-			ItemOperations.Geometry.Append(w, Items, Context.GetMode(), true);
-		}
-	}
-
-	private sealed class ItemAppenderFromHolder
-	{
-		public List<TagElement> Items;
-
-		public ItemAppenderWithContext Holder;
-
-		internal void AddItem(TagElement w)
-		{
-			ItemOperations.Geometry.Append(w, Items, Holder.Context.GetMode(), true);
-		}
-	}
-
-	private sealed class SumAccumulator
-	{
-		public double Total;
-
-		internal void Accumulate(TagElement w)
-		{
-			// Running sum; it starts at zero, so an empty sequence yields a total of 0.
-			Total += ElementValue(w);
-		}
-	}
-
 	private sealed class TagAssignment
 	{
 		public List<TagElement> Items;
@@ -107,47 +71,6 @@ public static partial class TagExtensions2
 			// Throws a NullReferenceException if the reference no longer resolves to an element in
 			// Document.
 			return Document.GetElement(w).Id;
-		}
-	}
-
-	private sealed class ElementKeyMapper
-	{
-		public ClashSettings KeyContext;
-
-		internal ElementKey MapKey(Element w)
-		{
-			return ActiveViewAccessor.GetKey(w, KeyContext);
-		}
-	}
-
-	private sealed class ItemFilter
-	{
-		public ItemContext Context;
-
-		public Func<TagElement, bool> CachedPredicate;
-
-		public Func<TagElement, bool> CachedAllPredicate;
-
-		internal List<TagElement> FilterItems(List<TagElement> w)
-		{
-			// The predicate delegate is created on first use and cached, so later calls reuse the
-			// same Func instead of allocating a new one.
-			return Enumerable.Where(w, CachedPredicate ?? (CachedPredicate = Matches)).ToList();
-		}
-
-		internal bool Matches(TagElement w)
-		{
-			return ItemOperations.Geometry.Matches(w, Context.GetTransformContext());
-		}
-
-		internal bool AllMatch(List<TagElement> w)
-		{
-			return Enumerable.All(w, CachedAllPredicate ?? (CachedAllPredicate = MatchesAlt));
-		}
-
-		internal bool MatchesAlt(TagElement w)
-		{
-			return ItemOperations.Geometry.Matches(w, Context.GetTransformContext());
 		}
 	}
 
@@ -497,61 +420,6 @@ public static partial class TagExtensions2
 		internal Element GetElementByReference(Reference w)
 		{
 			return Document.GetElement(w);
-		}
-	}
-
-	private sealed class PlacementContext
-	{
-		public ItemContext Context;
-
-		public List<List<TagElement>> Groups;
-
-		public Dictionary<CenterBase, List<ItemRecord>> Map;
-
-		internal GroupResult GetWrapper()
-		{
-			return GroupingService.BuildGroups(Context);
-		}
-
-		internal CollisionResult GetPlan()
-		{
-			return GroupingService.FindCollisions(Context);
-		}
-
-		internal List<List<TagElement>> GetGroups()
-		{
-			return GroupingService.GetGroupLists(Context);
-		}
-
-		internal void Collect(List<TagElement> w)
-		{
-			// Groups and Map are filled in place and are passed in by the caller.
-			ItemOperations.GroupingService.CollectGroups(w, Groups, Map, null);
-		}
-	}
-
-	private sealed class TagSetContext
-	{
-		public ItemMode Mode;
-	}
-
-	private sealed class ItemBatchAdder
-	{
-		public List<TagElement> Items;
-
-		public TagSetContext Holder;
-
-		public Action<TagElement> Action;
-
-		internal void AddAll(List<TagElement> w)
-		{
-			// Items are appended one at a time with the mode held in Holder, in list order.
-			w.ForEach(Action ?? (Action = AddOne));
-		}
-
-		internal void AddOne(TagElement w)
-		{
-			ItemOperations.Geometry.Append(w, Items, Holder.Mode, false);
 		}
 	}
 

@@ -11,6 +11,8 @@ using Utilities;
 
 namespace RevitTagging
 {
+    using Geometry = ItemOperations.Geometry;
+
     public static partial class TagExtensions2
     {
         /// <summary>

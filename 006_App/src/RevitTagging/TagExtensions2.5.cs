@@ -162,64 +162,6 @@ namespace RevitTagging
                 transaction.RollBack();
             }
         }
-        private static void RunSyncSteps(this ItemContext context, RequestSource source, bool skipLayout)
-        {
-            TagSessionManager.Current().SetContext(context);
-            TagSessionManager.Current().SetRequestSource(source);
-            TagSessionManager.Current().SetScope(context.GetScope());
-
-            // Progress runs as steps out of 5. Each check returns early on cancel, leaving the
-            // session values already set in place.
-            if (Fentetor.App.GateChecks.IsCancelled(StringTable.LazyString319(), 1, 5)) return;
-            // Calculate point spot
-            if (!skipLayout)
-            {
-                Fentetor.App.GateChecks.BeginProgress(StringTable.LazyString319());
-                GroupingService.AssignGroups(context);
-            }
-
-            // Calculate leader segments elbow
-            if (!skipLayout)
-            {
-                if (Fentetor.App.GateChecks.IsCancelled(StringTable.LazyString319(), 2, 5)) return;
-                SyncTagDictionaries(context);
-            }
-
-            // Groups are resolved even when layout is skipped. Placements and heads then use
-            // whatever snapshots the session already holds.
-            GroupingService.ResolveGroups(context);
-
-            // Calculate other projections
-            if (!skipLayout)
-            {
-                if (Fentetor.App.GateChecks.IsCancelled(StringTable.LazyString319(), 3, 5)) return;
-                GroupingService.ProjectGroups(context);
-            }
-
-            TagSessionManager.Current().SetPlacements(GroupingService.BuildPlacements(context));
-            GroupingService.ApplyPlacements(context);
-
-            // Calculate tag head
-            if (Fentetor.App.GateChecks.IsCancelled(StringTable.LazyString319(), 4, 5)) return;
-            // Heads are computed from the session snapshots, so SyncTagDictionaries must already
-            // have run in this or an earlier request.
-            context.SetHeads(Geometry.ComputeHeads(context.GetItems(), TagSessionManager.Current().GetSnapshots()));
-        }
-        public static void SyncTagDictionaries(this ItemContext context)
-        {
-            // Blocks the calling thread until the async capture finishes. The Revit API must stay
-            // on this thread.
-            var snapshots = Geometry.CaptureSnapshotsAsync(context).GetAwaiter().GetResult();
-            TagDictionaryHelper.Normalize(snapshots.Values.ToList());
-            GroupingService.ApplySnapshots(context, snapshots);
-
-            // Calculate leader points
-            Dictionary<ClashItem, TagSnapshot> leaderSnapshots = Geometry.CaptureLeaderSnapshotsAsync(context).GetAwaiter().GetResult();
-            TagSessionManager.Current().SetSnapshots(GroupingService.MergeSnapshots(snapshots, leaderSnapshots));
-            // Normalize again because merging leader snapshots can bring in entries that were not
-            // normalized.
-            TagDictionaryHelper.Normalize(TagSessionManager.Current().GetSnapshots().Values.ToList());
-        }
 
 
     }

@@ -71,7 +71,7 @@ namespace RevitTagging
                      return;
                   }
                   bool viewToggled = false;
-                  KeyHelpers.TagRecord viewState = null;
+                  ElementModel.TagRecord viewState = null;
                   TagRestore restore = null;
                   LayoutRules rules = TagExtensions3.BuildTagStyleMap(config, mode, view);
                   viewState = TagViewOps.xd687ce4a58d5e73f(document, view, elements);

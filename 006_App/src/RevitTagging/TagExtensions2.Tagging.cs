@@ -14,6 +14,7 @@ using TagCommands;
 using Fentetor.Data;
 using Fentetor.Data.Enums;
 using Fentetor.Dialogs;
+using KeyHelpers;
 
 namespace RevitTagging
 {

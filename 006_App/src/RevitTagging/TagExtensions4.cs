@@ -96,55 +96,6 @@ namespace RevitTagging
             return entry;
         }
 
-        public static List<TagViewEntry> ToTagRecords(this List<TagElement> tags)
-        {
-            var result = new List<TagViewEntry>();
-            foreach (var one in tags)
-            {
-                var entry = ToTagRecord(one);
-                var oldRecord = TagExtensions3.GetLeaderData(one).Record;
-                entry.LeaderSettings = oldRecord;
-                result.Add(entry);
-            }
-            return result;
-        }
-
-        private static TagViewEntry ToTagRecord(this TagElement tag)
-        {
-            List<ElementKey> hosts = new List<ElementKey>();
-            if (tag is ItemRecord itemRecord && itemRecord.GetItems().Any())
-            {
-                hosts = itemRecord.GetItems().Select(item => ActiveViewAccessor.GetKey(item)).ToList();
-            }
-            else
-            {
-                hosts.Add(ActiveViewAccessor.GetKey(tag));
-            }
-
-            int clashCount = tag.GetClashSet().GetHostClashes()
-                .Concat<ClashItem>(tag.GetClashSet().GetLinkClashes())
-                .Concat<ClashItem>(tag.GetClashSet().GetTagClashes())
-                .Count();
-
-            var doc = RevitContext.ActiveDocument;
-            var tagEle = doc.GetElement(TagExtensions3.GetLeaderData(tag)?.TagId);
-            var splitted = TagExtensions3.GetTypeName(tagEle).Split(':');
-
-            var entry = new TagViewEntry
-            {
-                Hosts = hosts,
-                TagElementId = tagEle.Id,
-                TagStyle = tag,
-                ElementClashCount = clashCount,
-                ViewName = TagExtensions3.GetOwnerView(tagEle)?.Name,
-                CategoryName = tagEle.Category?.Name,
-                TagClashCount = TagExtensions3.GetLeaderCount(tag),
-                FamilyName = splitted.First(),
-                TypeName = splitted.Last()
-            };
-            return entry;
-        }
-
         public static List<TagElement> ToTagModels(
             this List<TagRecord> records,
             FilterSet filterSet
@@ -413,17 +364,6 @@ namespace RevitTagging
                 doc = lEle?.GetLinkDocument();
             }
             return doc?.GetElement(VectorConverter.ToElementId(hostId));
-        }
-
-        public static int ToGroupStyleCode(this TagGroupStyle style)
-        {
-            switch (style)
-            {
-                case TagGroupStyle.Room: return 0;
-                case TagGroupStyle.Space: return 1;
-                case TagGroupStyle.Distance: return 2;
-                default: return 4;
-            }
         }
 
         public static List<Element> GetTaggedElements(this IndependentTag tag)

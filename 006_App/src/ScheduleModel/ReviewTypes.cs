@@ -10,19 +10,19 @@ namespace ScheduleModel
     {
     }
 
-    public class ScaleSource
+    public partial class ScaleSource
     {
     }
 
-    public class RuleEntry
+    public class RuleEntry : ClashItem
     {
     }
 
-    public class ExclusionEntry
+    public class ExclusionEntry : ClashItem
     {
     }
 
-    public class ConditionEntry
+    public class ConditionEntry : ClashItem
     {
     }
 }

@@ -71,7 +71,7 @@ namespace ScheduleModel
     }
 
     /// <summary>An element of a run that stands for several planar pieces, tagged once.</summary>
-    public class PlanarElement : TagElement
+    public partial class PlanarElement : TagElement
     {
         private readonly List<CenterBase> centers = new List<CenterBase>();
 
@@ -79,7 +79,7 @@ namespace ScheduleModel
     }
 
     /// <summary>The elements of one row of a run, tagged together.</summary>
-    public class TagGroup
+    public partial class TagGroup
     {
         private List<TagElement> elements = new List<TagElement>();
 
@@ -147,7 +147,7 @@ namespace ScheduleModel
     /// The clashes of one tag (written from its callers): with other tags, elements, linked elements
     /// and annotations, under the key of the tagged element.
     /// </summary>
-    public class ClashSet
+    public partial class ClashSet
     {
         private readonly ElementModel.ElementKey key;
         private readonly List<ClashItem> tagClashes = new List<ClashItem>();
@@ -175,6 +175,11 @@ namespace ScheduleModel
     public class ClashItem
     {
         private readonly Autodesk.Revit.DB.ElementId elementId;
+
+        /// <summary>A rule entry of a run's filter (no element).</summary>
+        public ClashItem()
+        {
+        }
 
         public ClashItem(Autodesk.Revit.DB.ElementId elementId)
         {

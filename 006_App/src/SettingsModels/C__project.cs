@@ -276,7 +276,7 @@ namespace SettingsModels
     /// Host display options. The host is hidden by default, the container type defaults to Room,
     /// and auto size is on.
     /// </summary>
-    public class HostOptions
+    public partial class HostOptions
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private bool showHost = false;

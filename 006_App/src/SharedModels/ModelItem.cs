@@ -8,5 +8,7 @@ namespace SharedModels
 
     public class ModelItem : IModelItem
     {
+        /// <summary>What kind of item this is (a tagging run tells its items' categories apart by it).</summary>
+        public virtual string GetDiagnosticCategorySignature() => GetType().Name;
     }
 }

@@ -93,6 +93,19 @@ namespace Autodesk.Revit.DB
 
         public IList<Reference> GetTaggedReferences() => references.ToList();
 
+        /// <summary>Tags more elements with the one tag (a leader each).</summary>
+        public void AddReferences(IList<Reference> taggedReferences)
+        {
+            foreach (Reference reference in taggedReferences)
+            {
+                references.Add(reference);
+                leaders[reference] = new Leader();
+            }
+        }
+
+        /// <summary>Whether the leaders of a multi-reference tag share one elbow.</summary>
+        public bool MergeElbows { get; set; }
+
         public ICollection<LinkElementId> GetTaggedElementIds() => references
             .Select(r => r.LinkedElementId != ElementId.InvalidElementId ? new LinkElementId(r.ElementId, r.LinkedElementId) : new LinkElementId(r.ElementId))
             .ToList();

@@ -17,12 +17,20 @@ namespace Autodesk.Revit.UI
         public ElementId ViewId { get; }
 
         /// <summary>The zoom of the window: the box it shows, the view's crop box after ZoomToFit.</summary>
-        public BoundingBoxXYZ Zoom { get; private set; }
+        public BoundingBoxXYZ ZoomBox { get; private set; }
+
+        /// <summary>Zooms by the factor about the middle of the shown box (below 1 shows more).</summary>
+        public void Zoom(double factor)
+        {
+            if (ZoomBox == null || factor <= 0) return;
+            XYZ middle = (ZoomBox.Min + ZoomBox.Max) / 2;
+            ZoomBox = new BoundingBoxXYZ { Min = middle + (ZoomBox.Min - middle) / factor, Max = middle + (ZoomBox.Max - middle) / factor };
+        }
 
         /// <summary>Where the window is on the screen; the console host places every view window at one size.</summary>
         public Rectangle GetWindowRectangle() => new Rectangle(0, 0, 1280, 720);
 
-        public void ZoomToFit() => Zoom = (document.GetElement(ViewId) as View)?.CropBox;
+        public void ZoomToFit() => ZoomBox = (document.GetElement(ViewId) as View)?.CropBox;
 
         public void Close()
         {

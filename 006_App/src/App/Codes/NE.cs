@@ -91,7 +91,7 @@ namespace App.Codes
     /// Links a model item to one Revit element. TargetId and Target are set separately and can
     /// disagree or both be null.
     /// </summary>
-    public class ElementLink : SharedModels.ModelItem, SharedModels.IModelItem
+    public partial class ElementLink : SharedModels.ModelItem, SharedModels.IModelItem
     {
         public virtual Autodesk.Revit.DB.ElementId TargetId { get => targetId; set => targetId = value; }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

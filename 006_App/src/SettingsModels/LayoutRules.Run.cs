@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.Linq;
+using ScheduleModel;
+
+namespace SettingsModels
+{
+    /// <summary>The rules' members a tagging run over views reads (issue 8, job 2; written from its callers).</summary>
+    public partial class LayoutRules
+    {
+        private LayoutMode mode = LayoutMode.Default;
+
+        public LayoutMode GetMode() => mode;
+
+        public void SetMode(LayoutMode value) => mode = value;
+
+        public bool IsCompact() => mode == LayoutMode.Compact;
+
+        /// <summary>Each setting row's category: tagged when the row is enabled, an obstacle always.</summary>
+        public List<CategoryRule> GetCategoryRules() => GetFilters().Select(filter => new CategoryRule(filter.GetCategoryId(), filter.IsEnabled(), true)).ToList();
+
+        public List<LayoutModel.FilterElement> xb7fd863dbd8adb6e() => GetFilters();
+
+        public RequestModel.RequestSource xf6c3c312a9e2df6d() => GetRequest();
+    }
+}
+
+namespace LayoutModel
+{
+    /// <summary>The setting row's members a tagging run over views reads (issue 8, job 2; written from its callers).</summary>
+    public partial class FilterElement
+    {
+        private List<string> filterNames = new List<string>();
+
+        /// <summary>The row's label (its name), by which the settings' tag sets are matched.</summary>
+        public string GetLabel() => GetName();
+
+        /// <summary>The row as the holder of its category's filter names.</summary>
+        public FilterElement GetCategoryInfo() => this;
+
+        public void SetFilterNames(List<string> value) => filterNames = value;
+
+        public List<string> GetFilterNames() => filterNames;
+    }
+}
