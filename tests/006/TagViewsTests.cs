@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using RevitTagging;
+using Xunit;
+
+/// <summary>
+/// The auto-tagging tool's run over the active view on a stand-in plan view: the elements of the
+/// settings' enabled rows that the view shows get a tag each, in one undo step, and elements that
+/// have a tag already are left out. It runs behind the licence check, on the host objects the check
+/// binds. The commands (TagActiveView, ...) and PlaceTags name WPF types (message boxes, the result
+/// window), which Mono cannot load, so the test starts the run where PlaceTags hands the active view
+/// to it (TagViews, private).
+/// </summary>
+[Collection("Licence server")]
+public class Part006TagViewsTests
+{
+    private readonly Host.HostSession session = new Host.HostSession();
+    private readonly Document doc;
+    private readonly ViewPlan view;
+
+    public Part006TagViewsTests()
+    {
+        Record.Exception(() => new Fentetor.App().OnStartup(session.ControlledApplication));
+        doc = session.OpenStandInDocument();
+        view = doc.AddElement(new ViewPlan(doc) { Scale = 100 });
+        doc.ActiveView = view;
+        // What RunLicensedCommand binds once the check lets a command through.
+        Fentetor.App.cFe.Application = session.UIApplication.Application;
+        Fentetor.App.cFe.Document = doc;
+        Fentetor.App.cFe.UiDocument = new UIDocument(doc);
+    }
+
+    private FamilyInstance AddFurniture(XYZ point) => doc.AddElement(new FamilyInstance(doc)
+    {
+        Category = Category.GetCategory(doc, BuiltInCategory.OST_Furniture),
+        Location = new LocationPoint(point),
+    });
+
+    [Fact]
+    public void Tagging_the_active_view_tags_each_untagged_element_of_an_enabled_row()
+    {
+        var tagType = doc.AddElement(new FamilySymbol(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_MultiCategoryTags) });
+        doc.SetDefaultFamilyTypeId(new ElementId(BuiltInCategory.OST_MultiCategoryTags), tagType.Id);
+        var first = AddFurniture(new XYZ(0, 0, 0));
+        var second = AddFurniture(new XYZ(0, 5, 0));
+        var tagged = AddFurniture(new XYZ(8, 0, 0));
+        var existing = doc.AddElement(new IndependentTag(doc, view, new XYZ(8, 1, 0), new Reference(tagged)));
+        Sessions.ModelRegistry.Instance.Primary = new SettingsModels.SettingsFile();
+        var row = new LayoutModel.FilterElement();
+        row.SetName("Furniture");
+        row.SetEnabled(true);
+        row.SetCategoryId((long)BuiltInCategory.OST_Furniture);
+        row.SetTagCategoryId((int)BuiltInCategory.OST_MultiCategoryTags);
+        Sessions.ModelRegistry.Instance.Primary.Catalog.Layout.GetFilters().Add(row);
+
+        // As TagActiveView -> PlaceTags(document, null, [view], 2) calls it.
+        typeof(TagExtensions2).GetMethod("TagViews", BindingFlags.NonPublic | BindingFlags.Static)
+            .Invoke(null, new object[] { doc, new List<View> { view }, Sessions.ModelRegistry.Instance.Primary.Catalog, null, 2, true, false });
+
+        var tags = new FilteredElementCollector(doc, view.Id).OfClass(typeof(IndependentTag)).Cast<IndependentTag>().Where(t => t.Id != existing.Id).ToList();
+        Assert.Equal(new[] { first.Id, second.Id }, tags.Select(t => t.GetTaggedLocalElement().Id).OrderBy(id => id.Value));
+        Assert.All(tags, t => Assert.Equal(tagType.Id, t.GetTypeId()));
+        Assert.Contains(tags, t => t.TagHeadPosition.IsAlmostEqualTo(new XYZ(0, 5, 0)));
+    }
+}
