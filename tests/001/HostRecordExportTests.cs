@@ -61,5 +61,29 @@ namespace Tests.Part001
             Assert.Equal(ElementConverters.ConvertToInternal(0.25 / 0.3048, SpecTypeId.SectionDimension), layer.Weight, 9);
             Assert.Same(orders.Single(), floor.ExportFloors(null, cache).Single());
         }
+            [Fact]
+        public void A_ceiling_becomes_a_workspace_of_its_bottom_outline_with_its_types_layers_and_no_hatch_without_a_pattern()
+        {
+            var document = new Document();
+            var board = document.AddElement(new Material(document) { Name = "Gypsum" });
+            var ceilingType = document.AddElement(new CeilingType(document) { Name = "Board 15", FamilyName = "Compound Ceiling", Category = Category.GetCategory(document, BuiltInCategory.OST_Ceilings) });
+            ceilingType.CompoundStructure = CompoundStructure.CreateSimpleCompoundStructure(new[] { new CompoundStructureLayer(0.015 / 0.3048, MaterialFunctionAssignment.Finish1, board.Id) });
+            var corners = new[] { new XYZ(0, 0, 9), new XYZ(12, 0, 9), new XYZ(12, 8, 9), new XYZ(0, 8, 9) };
+            var outline = CurveLoop.Create(Enumerable.Range(0, 4).Select(i => (Curve)Line.CreateBound(corners[i], corners[(i + 1) % 4])).ToList());
+            var ceiling = document.AddElement(new Ceiling(document) { TypeId = ceilingType.Id, Category = ceilingType.Category });
+            ceiling.Geometry = new GeometryElement(new GeometryObject[] { GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { outline }, XYZ.BasisZ, 0.05) });
+            var cache = new Dictionary<string, List<IEntity>>();
+
+            var workspace = ceiling.ConvertCeiling(null, cache);
+
+            // One bottom face without holes: its loop is the source; the type's layers are the owner.
+            var loop = Assert.IsType<Geometry.ConstraintGroup>(workspace.Source);
+            Assert.Empty(loop.Children);
+            Assert.Equal(ceiling.GetFamilyAndTypeName(), workspace.Description);
+            Assert.Equal("Gypsum", Assert.Single(workspace.Owner.Entries).Details.Description);
+            // The material has no surface pattern: no hatch lines, so nothing is fitted.
+            Assert.Empty(workspace.Items);
+            Assert.Same(workspace, ceiling.ConvertCeiling(null, cache));
+        }
     }
 }

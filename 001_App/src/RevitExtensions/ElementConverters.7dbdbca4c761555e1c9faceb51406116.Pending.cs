@@ -15,62 +15,6 @@ namespace RevitExtensions
 {
 public static partial class ElementConverters
 {
-/// <summary>
-/// Builds a workspace from a ceiling's boundary loops and hatch lines. Returns the cached workspace
-/// when one exists for this ceiling id; null input gives null.
-/// </summary>
-public static x949649992c505442.Workspace ConvertCeiling(this Ceiling ceiling, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
-  if (ceiling == null) return null;
-  options = Mapping.ModelExtensions.EnsureRoot(options);
-  x949649992c505442.Workspace workspace = ElementExtensions.GetSingleElementByKey<x949649992c505442.Workspace>(cache, ceiling.Id);
-  if (workspace != null) return workspace;
-  Models.EntryList owner = ConvertHostAttributes(ceiling.Document.GetElement(ceiling.GetTypeId()) as HostObjAttributes, null, options, cache);
-  Geometry.Element2 source = null;
-  System.Collections.Generic.Dictionary<Geometry.ConstraintGroup, System.Collections.Generic.List<Geometry.ConstraintGroup>> groups;
-  ElementGraphModels.ElementLookupMap lookupMap = ElementExtensions.GetSingleElementByKey<ElementGraphModels.ElementLookupMap>(cache, ElementExtensions.ToFormattedId(ceiling.Id));
-  // A lookup map cached under the formatted id is reused; otherwise the boundary groups are
-  // computed from the ceiling geometry.
-  if (lookupMap != null) groups = lookupMap.ItemGroups; else groups = ElementExtensions.BuildElementMap(ceiling, null, options);
-  System.Collections.Generic.List<Geometry.LineSegment> hatchLines;
-  if (groups != null && groups.Count > 0) {
-    System.Collections.Generic.List<Geometry.Element2> loops = new System.Collections.Generic.List<Geometry.Element2>();
-    foreach (System.Collections.Generic.KeyValuePair<Geometry.ConstraintGroup, System.Collections.Generic.List<Geometry.ConstraintGroup>> group in groups) {
-      // Each group becomes one loop: the key is the outer boundary and its values are the inner
-      // boundaries.
-      loops.Add(new Geometry.ConstraintGroup(group.Key.Parent, group.Value.Select(o => o.Parent).ToList()));
-    }
-    // A single loop is used directly; several loops are wrapped in a node list. With no groups the
-    // source stays null, which is logged but still produces a workspace.
-    if (loops.Count == 1) source = loops[0]; else source = new Geometry.NodeList {
-      Nodes = loops
-    };
-  }
-  else {
-    FamilyLoaderExtensions.LogElementTypeError(ceiling);
-  }
-  workspace = new x949649992c505442.Workspace {
-    Source = source,
-    Owner = owner,
-    Description = ceiling.GetFamilyAndTypeName()
-  };
-  hatchLines = new System.Collections.Generic.List<Geometry.LineSegment>();
-  // Hatch lines are gathered per loop; nested node lists or other element kinds contribute none.
-  if (source is Geometry.ConstraintGroup) hatchLines.AddRange(ElementExtensions.GetCeilingHatchLines(ceiling, options, source as Geometry.ConstraintGroup)); else if (source is Geometry.NodeList) {
-    foreach (Geometry.Element2 node in ((Geometry.NodeList)source).Nodes) {
-      if (node is Geometry.ConstraintGroup) hatchLines.AddRange(ElementExtensions.GetCeilingHatchLines(ceiling, options, node as Geometry.ConstraintGroup));
-    }
-  }
-  // Items are fitted only when hatch lines were found; otherwise they are left unset.
-  if (hatchLines.Count > 0) workspace.Items = Geometry3.GeometryHelpers.ComputeBestFit(workspace, hatchLines, 1e-06, 1e-06);
-  // The warning fires when any group has at least one inner boundary; null value lists count as
-  // zero.
-  if (groups != null && groups.Values.Where(o => o != null).Sum(o => o.Count) > 0) Diagnostics.Logger.Warn(Resources.StringTable.CeilingHolesWarning());
-  PointTransforms.CopyIdentity(workspace, ceiling);
-  PointTransforms.MapParameters(workspace, ceiling, options.Templates);
-  PointTransforms.CopyParameters(workspace, ceiling, options.Templates);
-  PointTransforms.AddToCache(cache, ceiling.Id, workspace);
-  return workspace;
-}
 public static System.Collections.Generic.List<App.Contracts3.IEntity> ConvertEnergyModel(this EnergyAnalysisDetailModel model, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
   // Linked documents are rejected before the cache is read, so a linked model always yields null
   // even if it was converted before.

@@ -24,6 +24,10 @@ namespace Autodesk.Revit.DB
     public partial class Dimension
     {
         public DimensionType DimensionType { get; set; }
+        /// <summary>The dimension line.</summary>
+        public Curve Curve => (Location as LocationCurve)?.Curve;
+        /// <summary>The middle of the dimension line.</summary>
+        public XYZ Origin => Curve == null ? null : Curve.GetEndPoint(0).Add(Curve.GetEndPoint(1)).Divide(2);
     }
 
     /// <summary>A point object of an element's geometry.</summary>
