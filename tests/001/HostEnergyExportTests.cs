@@ -20,7 +20,8 @@ namespace Tests.Part001
             var document = new Document();
             var level = document.AddElement(new Level(document) { Elevation = 3 });
             var corners = new[] { new XYZ(0, 0, 3), new XYZ(20, 0, 3), new XYZ(20, 10, 3), new XYZ(0, 10, 3) };
-            var wall = document.AddElement(new Wall(document) { Location = new LocationCurve(Line.CreateBound(corners[0], corners[1])) });
+            var wallType = document.AddElement(new WallType(document) { Name = "Brick 200", FamilyName = "Basic Wall", Category = Category.GetCategory(document, BuiltInCategory.OST_Walls) });
+            var wall = document.AddElement(new Wall(document) { TypeId = wallType.Id, Category = wallType.Category, Location = new LocationCurve(Line.CreateBound(corners[0], corners[1])) });
             var room = document.AddElement(new Room(document) { Name = "Office", LevelId = level.Id, Location = new LocationPoint(new XYZ(10, 5, 3)) });
             room.Boundary.Add(Enumerable.Range(0, 4).Select(i => new BoundarySegment(Line.CreateBound(corners[i], corners[(i + 1) % 4]), i == 0 ? wall.Id : null)).ToList<BoundarySegment>());
             var door = document.AddElement(new FamilyInstance(document) { Name = "Door 900", Host = wall, Location = new LocationPoint(new XYZ(5, 0, 3)), BoundingBox = new BoundingBoxXYZ { Min = new XYZ(4.5, -0.5, 3), Max = new XYZ(7.5, 0.5, 10) } });
@@ -68,6 +69,32 @@ namespace Tests.Part001
             Assert.Equal(10 * Foot, shape.Corners.Max(c => c.Z), 9);
             Assert.Equal(App.Models4.UnitRole.Undefined, shipment.Status);
             Assert.Same(shipment, opening.ConvertOpening(null, cache));
+        }
+            [Fact]
+        public void The_energy_model_exports_spaces_wall_surfaces_with_their_openings_and_levels_and_leaves_the_document_as_it_was()
+        {
+            var (document, room, _) = RoomWithDoor();
+            EnergyAnalysisDetailModel model;
+            using (var transaction = new Transaction(document, "energy"))
+            {
+                transaction.Start();
+                model = EnergyAnalysisDetailModel.Create(document, new EnergyAnalysisDetailModelOptions());
+                transaction.Commit();
+            }
+            int elements = document.Elements.Count();
+            var cache = new Dictionary<string, List<IEntity>>();
+
+            var entities = model.ConvertEnergyModel(null, cache);
+
+            // The room's record, the one surface made from a model element (the wall) with the door's opening, the level.
+            Assert.Equal("Office", Assert.Single(entities.OfType<App.Models4.Document2>()).Description);
+            var wallSurface = Assert.Single(entities.OfType<App.Models4.Order>());
+            Assert.Equal(App.Models4.UnitCode.Walls, wallSurface.Priority);
+            Assert.NotNull(Assert.Single(wallSurface.Shipments).Shape);
+            Assert.Single(entities.OfType<App.Configuration.ValuedSetting>());
+            // The model built inside is rolled back.
+            Assert.Equal(elements, document.Elements.Count());
+            Assert.Equal(entities, model.ConvertEnergyModel(null, cache));
         }
     }
 }
