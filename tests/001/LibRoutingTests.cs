@@ -92,5 +92,23 @@ namespace Tests.Part001
             Assert.Equal(3, container.Transform.Cost);
             Assert.Equal(new ISharedSettings[] { ownerB }, container.Transform.RelatedOwners);
         }
+
+        static Polyline Ring(double x0, double y0, double size) => new Polyline { Corners = new List<Vector3D> { P(x0, y0), P(x0 + size, y0), P(x0 + size, y0 + size), P(x0, y0 + size) } };
+
+        [Fact]
+        public void OuterLoopsAreFilteredInThePlaneOfTheDocumentsLayoutAxis()
+        {
+            // The layout axis of the drawing's one table: Kind1 = the XY plane.
+            SharedState.Instance.Root = new Document2 { Root = new Table { Alignment = SharedKindI.Kind1 } };
+            var outer = Ring(0, 0, 10);
+            var inner = Ring(2, 2, 2);
+            var apart = Ring(20, 0, 2);
+
+            var outers = new List<Polyline> { outer, inner, apart }.DistinctPaths();
+
+            Assert.Equal(new[] { outer, apart }, outers);
+            // An inner loop met before its outer loop is kept (input order decides).
+            Assert.Equal(2, new List<Polyline> { inner, outer }.DistinctPaths().Count);
+        }
     }
 }

@@ -58,15 +58,6 @@ namespace Analysis
             return (aa.Links.Where(ac => ac is ExtendedRecord).First() as ExtendedRecord).Rho > 0;//检测样条曲线的封闭性
         }
 
-        public static List<ValuedSetting> ToLevelList(this List<IEntity> aa)
-        {
-            aa = Cloner.FilterOfType(aa, typeof(ValuedSetting));
-            List<ValuedSetting> ab = new List<ValuedSetting>();
-            foreach (IEntity ad in aa)
-                ab.Add(ad as ValuedSetting);
-            return ab;
-        }
-
         public static bool IsOutsideGroups(this Polyline aa, List<Order> ab, double ac = 1e-06)
         {
             List<Vector3D> ad = new List<Vector3D>();
@@ -119,15 +110,6 @@ namespace Analysis
             if (IntersectsAnyPlane(ab, GeometryExtensions2.Offset(ae, ah.Normal * 0.01), false, 1e-06)) return false;//区域内部或本身网格不可用则点不在区域内或区域上
 
             return true;
-        }
-
-        public static List<Shipment> ToFeatureList(this List<IEntity> aa)
-        {
-            aa = Cloner.FilterOfType(aa, typeof(Shipment));
-            List<Shipment> ab = new List<Shipment>();
-            foreach (IEntity ad in aa)
-                ab.Add(ad as Shipment);
-            return ab;
         }
     
 

@@ -542,5 +542,23 @@ namespace Analysis
             return ac ? 2 * Math.PI - ae.PlaneRelativeAngle(af, ad) : ae.VectorAngle(af);
         }
         #endregion
+
+        public static List<ValuedSetting> ToLevelList(this List<IEntity> aa)
+        {
+            aa = Cloner.FilterOfType(aa, typeof(ValuedSetting));
+            List<ValuedSetting> ab = new List<ValuedSetting>();
+            foreach (IEntity ad in aa)
+                ab.Add(ad as ValuedSetting);
+            return ab;
+        }
+
+        public static List<Shipment> ToFeatureList(this List<IEntity> aa)
+        {
+            aa = Cloner.FilterOfType(aa, typeof(Shipment));
+            List<Shipment> ab = new List<Shipment>();
+            foreach (IEntity ad in aa)
+                ab.Add(ad as Shipment);
+            return ab;
+        }
     }
 }

@@ -48,6 +48,10 @@ namespace Diagnostics
             return entity.Origin.Where(item => item != null && type.IsInstanceOfType(item)).ToList();
         }
 
+        /// <summary>The entities of a list that are of the given type, in their order (Analysis level and shipment lists).</summary>
+        public static List<IEntity> FilterOfType(List<IEntity> entities, Type type) =>
+            entities?.Where(item => item != null && type.IsInstanceOfType(item)).ToList() ?? new List<IEntity>();
+
         /// <summary>
         /// A hash of the record's public property values: members named in the query's excluded or
         /// forbidden tags are left out, and with checkMembersBy only the included tags count when

@@ -7,6 +7,7 @@ using Configuration2;
 using Diagram.Model;
 using Geometry;
 using ShapeGroup = Diagram.Model.ShapeGroup;
+using Curve2 = Geometry.Curve2;
 
 namespace Routing
 {

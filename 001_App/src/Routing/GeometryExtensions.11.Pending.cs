@@ -12,6 +12,7 @@ using App.Geometry;
 using Configuration2;
 using Diagram.Model;
 using UnitConversions;
+using ShapeGroup = Diagram.Model.ShapeGroup;
 
 #endregion
 
@@ -358,40 +359,6 @@ public static partial class GeometryExtensions
 		}
 
 		return pairs;
-	}
-
-	public static Vector3[] GetDirectionVectors(this double angle, Vector3 axis = null)
-	{
-		// An angle of 0 with an axis gives just that axis, normalized.
-		if (angle == 0d && axis != (Vector3) null)
-		{
-			return new[] { GeometryExtensions2.Normalize(axis) };
-		}
-
-		Table table = SharedState.Instance.Root.Table;
-		// At 90 degrees the table's own item directions are returned instead of rotated ones.
-		if (angle == 90d)
-		{
-			return table.Items;
-		}
-
-		Vector3 normal = table.Border;
-		Vector3 baseDirection = table.Header;
-		double radians = DoubleUnitExtensions.ConvertAngle5To14(angle);
-		double supplement = System.Math.PI - radians;
-		// The header is rotated by the angle and by its supplement, each both ways around the
-		// border normal, giving four mirrored directions.
-		Vector3 first = GeometryExtensions2.Normalize(GeometryExtensions2.RotateAroundAxis(baseDirection, radians, normal));
-		Vector3 second = GeometryExtensions2.Normalize(GeometryExtensions2.RotateAroundAxis(baseDirection, radians, -normal));
-		Vector3 third = GeometryExtensions2.Normalize(GeometryExtensions2.RotateAroundAxis(baseDirection, supplement, normal));
-		Vector3 fourth = GeometryExtensions2.Normalize(GeometryExtensions2.RotateAroundAxis(baseDirection, supplement, -normal));
-		return new[] { first, second, third, fourth };
-	}
-
-	public static List<Vector3D> GetOutlinePoints(this Vector3D center, double width, double height, Vector3 right, Vector3 up)
-	{
-		Vector3D origin = SharedState.Instance.Root.Table.Left.Location;
-		return GetOutlinePoints(center, width, height, right, up, origin);
 	}
 
 	public static bool IsPointBlocked(this ElementNode node, Vector3D point)

@@ -92,5 +92,63 @@ namespace Routing
             var value = valueSite.Target(valueSite, item);
             return convertSite.Target(convertSite, value);
         }
+
+        public static double GetMinimumClearance(this Curve2 ColumnDetail,
+               LineOptions ArchColumn,
+               RangeSettings Column_Stair_Aperture_Detail)
+        {
+            Table table = SharedState.Instance.Root.Table;
+            // The base is 60% of End when the table is visible and 60% of Start otherwise. For
+            // example, End 10 gives 6.
+            double val = (table.IsVisible ? ColumnDetail.End : ColumnDetail.Start) * 0.6;
+            double AccColAngle = ArchColumn.Render.Width;
+            // First() throws if the block has no items.
+            double num = ColumnDetail.Block.Items.First().Context.Value;
+            // Only widths of exactly 0 or 90 raise the base to at least the first item's context
+            // value, or to Start when that value is NaN or not positive.
+            if (AccColAngle == 0.0 || AccColAngle == 90.0)
+            {
+                if (!double.IsNaN(num) && num > 0.0)
+                {
+                    val = Math.Max(val, num);
+                }
+                else
+                {
+                    val = Math.Max(val, ColumnDetail.Start);
+                }
+            }
+
+            // The context value is added on top of the base even when the base already took it as
+            // its maximum. For num 4 and val 6, the result is 10 before it is compared with the
+            // resolved spacing.
+            var result1 = num + val;
+            var result2 = ResolveSpacing(ArchColumn.Render, Column_Stair_Aperture_Detail);
+            return Math.Max(result1, result2);
+        }
+
+        public static PairHolder<double, double> OrderSideBounds(this RangeSettings mF,
+               Vector3 Direction)
+        {
+            var door_L_width = mF.MinValue;
+            var door_Y_width = mF.MaxValue;
+
+            var GML_Envelope = SharedState.Instance.Root.Table;
+            var X_Length = door_L_width;
+            var Y_Length = door_Y_width;
+            var YXVector = GML_Envelope.Header;
+            var Angle = GeometryExtensions3.AcuteVectorAngle(Direction, YXVector);
+            // When the direction is more than 90 degrees from the table header, the min and max
+            // sides are swapped, so First is the side length along the direction's axis.
+            if (Angle > Math.PI / 2)
+            {
+                X_Length = door_Y_width;
+                Y_Length = door_L_width;
+            }
+            return new PairHolder<double, double>()
+            {
+                First = X_Length,
+                Second = Y_Length
+            };
+        }
     }
 }

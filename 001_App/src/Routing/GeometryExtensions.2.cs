@@ -479,5 +479,46 @@ namespace Routing
             route.Stops.RemoveAt(route.Stops.IndexOf(stop));
             return route;
         }
+
+        // 检查两多段线是否相交
+        public static bool Intersects(this Geometry.Polyline polyline, Geometry.Polyline other, Network2 network)
+        {
+            double tolerance = 1E-06;
+            var table = SharedState.Instance.Root.Table;
+            var alignment = table.Alignment;
+            // When alignment is not Kind0, the polygon overlap test is used first, then the
+            // polyline's own edge group in the network.
+            if (alignment != SharedKindI.Kind0)
+            {
+                bool overlaps = IntersectsPolygon(polyline, other, alignment);
+                if (overlaps)
+                    return true;
+                else if (network != null)
+                {
+                    if (network.EdgeGroups.TryGetValue(polyline, out var edges))
+                    {
+                        if (edges.Any(edge => edge.Intersects(other, tolerance)))
+                            return true;
+                    }
+                }
+                return false;
+            }
+            else
+            {
+                // The Kind0 branch dereferences network without a null check, so the caller must
+                // supply one. Each edge of other is tested against the selected edges.
+                foreach (var segment in other.ToPeriods())
+                {
+                    if (table.IsVisible)
+                    {
+                        if (network.SelectedEdges.Any(edge => edge.Intersects(segment, tolerance)))
+                            return true;
+                    }
+                    else if (network.SelectedEdges.Any(edge => edge.Intersects(segment, network, tolerance)))
+                        return true;
+                }
+            }
+            return false;
+        }
     }
 }

@@ -415,5 +415,124 @@ namespace Routing
             }
             return false;
         }
+
+        //True when no normal can be computed for the path
+        public static bool HasNoValidTrace(this Polyline path)
+        {
+            // The listener is attached only while the normal is computed, so log records raised
+            // during this check go to LogWhenFiltered.
+            Logger.AddListener(new EventHandler<TimestampedRecord>(RoutingExtensions.LogWhenFiltered));
+            var normal = GeometryExtensions3.PolygonNormal(path, 1e-06);
+            Logger.RemoveListener(new EventHandler<TimestampedRecord>(RoutingExtensions.LogWhenFiltered));
+            // A null normal counts as having no valid trace.
+            return normal == null;
+        }
+
+        /// <summary>
+        /// 繞線絞線的最外緣環線過濾
+        /// </summary>
+        public static List<Polyline> DistinctPaths(this IEnumerable<Polyline> Loops, bool useLar = false)
+        {
+            var cnt = Loops.Count();
+            // With zero or one loop there is nothing to filter, so a copy is returned as it is.
+            if (cnt < 2)
+                return Loops.ToList();
+
+            //投影到axis 展開方向
+            var axis = SharedState.Instance.Root.Layout.Alignment;
+
+            var outers = Loops.DistinctPathsByAxis(axis, useLar);
+
+            return outers;
+        }
+
+        //將繞線包框數值轉成輪廓用數值
+        public static Polyline ToPathFromSegments(this Cycle cycle, SharedKindI axis, double level, double scale = 1000000.0)
+        {
+            // This undoes ToProjectedFaces. Each point is scaled back from integers, the plane
+            // coordinates are put back on their axes, and the level fills the dropped coordinate.
+            // The loop is then closed again.
+            var pts = cycle.Select(m => m.ToVector3D(scale).MovePointAlongAxis(axis, level)).ToList();
+            var er = GeometryExtensions2.CloseLoop(new Polyline { Corners = pts }, 1e-06);
+            return er;
+        }
+
+        public static Polyline ToPathFromList(this List<IntPoint> points, SharedKindI axis, double level, double scale = 1000000.0)
+        {
+            var pts = points.Select(m => m.ToVector3D(scale).MovePointAlongAxis(axis, level)).ToList();
+            var er = GeometryExtensions2.CloseLoop(new Polyline { Corners = pts }, 1e-06);
+            return er;
+        }
+
+        public static bool IsCoveredByWithRules(this Polyline outer, Polyline inner, Network2 network, double tol = 1E-06)
+        {
+            var axis = SharedState.Instance.Root.Layout.Alignment;
+            // When a layout alignment is set, a planar containment test is used instead of the
+            // segment-by-segment test.
+            if (axis != default(SharedKindI))
+                return IsInsidePolygon(outer, inner, axis, tol);
+            return inner.ToPeriods().All(m => outer.ContainsSegmentWithRules(m, network, tol));
+        }
+
+        public static bool ContainsAllPoints(this Network2 network, List<Vector3D> points)
+        {
+            var with = new List<Vector3D>(points);
+            foreach (var fk in network.SelectedEdges)
+            {
+                if (!with.Any())
+                {
+                    break;
+                }
+
+
+                List<Polyline> holes = null;
+                // A loop with no entry in EdgeGroups has no holes.
+                if (network != null)
+                    network.EdgeGroups.TryGetValue(fk, out holes);
+
+                // The loop runs backwards so that removing a point keeps the lower indices valid.
+                // A point is settled by the first edge that holds it outside that edge's holes.
+                for (int i = with.Count - 1; i >= 0; i--)
+                {
+                    //point to be checked
+                    var init = new List<Vector3D> { with[i] };
+
+                    if (IsInsideRingDefault(fk, init, true, 1e-06))
+                    {
+                        if (holes == null || !holes.ContainsAllPointsInPaths(init, true, 1e-06))
+                            with.RemoveAt(i);
+                    }
+                }
+            }
+            // This is true only when every point was placed. An empty point list is always true.
+            return with.Count == 0;
+        }
+
+        //檢查多段線是否在繞線夠內部
+        public static bool ContainsAllPointsInPaths(this List<Polyline> loops, List<Vector3D> points, bool useBound = true, double tol = 1E-06)
+        {
+            var with = new List<Vector3D>(points);
+            foreach (var fk in loops)
+            {
+                if (!with.Any())
+                {
+                    break;
+                }
+
+
+
+                for (int i = with.Count - 1; i >= 0; i--)
+                {
+                    //point to be checked
+                    var init = new List<Vector3D> { with[i] };
+
+                    if (IsInsideRingDefault(fk, init, useBound, tol))
+                    {
+                        with.RemoveAt(i);
+                    }
+                }
+            }
+            return with.Count == 0;
+        }
     }
 }

@@ -145,49 +145,6 @@ namespace Routing
 
 		}
 
-        public static bool IsInsideRingDefault(this Polyline ba, List<Vector3D> bb, bool bc = true, double bd = 1e-6)
-        {
-            var projection = SharedState.Instance.Root.Settings.Projection;
-            return ba.IsInsideRing(bb, projection, bc, bd);
-        }
-
-        public static List<Polyline> SplitByPolygonsDefault(this Polyline ba, List<Polyline> bb)
-        {
-            SharedKindI bc = SharedState.Instance.Root.Settings.Projection;
-            List<Polyline> rvs;
-            if (bc != SharedKindI.Kind0)
-            {
-                rvs = ba.SplitByPolygons(bb, bc);
-            }
-            else
-            {
-                // The logging handler is attached only for the duration of the general difference
-                // call and detached right after.
-                Logger.Subscribe(RoutingExtensions.LogWhenFiltered);
-                rvs = App.Geometry.GeometryExtensions.Difference(ba, bb, 1e-6);
-                Logger.Unsubscribe(RoutingExtensions.LogWhenFiltered);
-            }
-            return rvs;
-        }
-
-		public static List<Polyline> ClipPolygonsDefault(this Polyline ba, Polyline bb)
-		{
-            SharedKindI bc = SharedState.Instance.Root.Settings.Projection;
-
-            List<Polyline> rvs;
-            if (bc != SharedKindI.Kind0)
-            {
-                rvs = ba.ClipPolygons(bb, bc);
-            }
-            else
-            {
-                Logger.Subscribe(RoutingExtensions.LogWhenFiltered);
-                rvs = App.Geometry.GeometryExtensions.Intersection(ba, bb, 1e-6, 1e-6);
-                Logger.Unsubscribe(RoutingExtensions.LogWhenFiltered);
-            }
-            return rvs;
-		}
-
 
 
         /// <summary>
@@ -221,35 +178,6 @@ namespace Routing
 
 			return bb.Corners.All(pset.ContainsNearEdge);
         }
-
-
-		/// <summary>
-		/// 合并多边形
-		/// </summary>
-		/// <param name="ba"></param>
-		/// <returns></returns>
-		public static List<Polyline> UnionAllDefault(this List<Polyline> ba )
-		{
-			var merged = new List<Polyline>();
-			SharedKindI bc = SharedState.Instance.Root.Settings.Projection;
-			if (bc == SharedKindI.Kind0)  
-			{
-				merged.AddRange(ba.MergePolygons()) ;
-                return merged;
-            }
-
-            return ba.UnionAll(bc);
-		}
-
-
-		public static List<Polyline> MergePolygons(this List<Polyline> ba )
-		{
-			Logger.Subscribe(RoutingExtensions.LogWhenMatched); 
-		    List<Polyline> rvs = App.Geometry.GeometryExtensions.BuildRegions(ba, 1e-6)  ;
-			Logger.Unsubscribe(RoutingExtensions.LogWhenMatched); 
-
-            return rvs ;
-		}
 
 
         /// <summary>
@@ -288,104 +216,6 @@ namespace Routing
             if (HasConflict(ba,bb,kind) ) return 2;
 			return 0; 
 		}
-
-
-
-
-
-
-
-
-        public static List<Polyline> SplitByPolygons(this Polyline ba, List<Polyline> bb, SharedKindI bc  )
-		{
-			// 预处理
-			if (!(ba != null && bb != null)) return null ;
-			if (ba.Corners.Count < 3) return null  ;
-			if (bb.Count == 0) return new List<Polyline> { ba } ;
-
-			// The coordinate along the projection axis is taken from the first corner and reused
-			// to lift every result back to 3D, so results all lie on that one plane.
-			var be = ba.Corners[0].GetCoordinate(bc) ;
-			Cycle K = ba.ToProjectedFaces(bc, 1e6) ;
-
-			PathList nb = new PathList();
-			foreach (var c2 in bb)
-			{
-				if (c2 == null) continue;
-				if (c2.Corners.Count < 3) continue ;
-				Cycle bf0 = c2.ToProjectedFaces(bc, 1e6) ;
-				nb.Add(bf0);
-			}
-
-			// When every clip polygon was null or degenerate, the input is returned unchanged
-			// rather than run through the clipper.
-			if (nb.Count == 0) return new List<Polyline> { ba } ;
-
-
-			// 布尔减法
-			BooleanOperator clipper = new BooleanOperator();
-
-			clipper.AddSubject(K);
-			clipper.AddClip(nb);
-			
-			
-			PathList results = new PathList();
-			clipper.Execute(SwitchMode.Difference, SwitchPhase.NonZero , results);
-			// An empty difference means the clip polygons cover the whole outline, so an empty
-			// list is returned, unlike the null returned for invalid input.
-			if (results.Count == 0) return new List<Polyline>();
-
-			// 结果转换
-			List<Polyline> rvs = new List<Polyline>();
-			foreach (Cycle item in results)
-			{
-				// Results are converted back with the same 1e6 scale used for projection, so
-				// coordinates round-trip within 1e-6.
-				rvs.Add(item.ToPathFromSegments(bc, be, 1e6));
-			}
-			return rvs;
-		}
-
-		/// <summary>
-		/// 两个多边形布尔相交运算
-		/// </summary>
-		/// <param name="ba"></param>
-		/// <param name="bb"></param>
-		/// <param name="bc"></param>
-		/// <returns></returns>
-		public static List<Polyline> ClipPolygons(this Polyline ba, Polyline bb, SharedKindI bc ) 
-		{
-            if (ba == null || bb == null) return null;
-            if (ba.Corners.Count < 3) return null;
-            if (bb.Corners.Count < 3) return null;
-
-			var be = ba.Corners[0].GetCoordinate(bc) ;
-
-			// Both outlines are projected with the same 1e6 scale so the clipper works on one
-			// integer grid.
-			Cycle KK = ba.ToProjectedFaces(bc, 1e6) ;
-			Cycle KKK = bb.ToProjectedFaces(bc, 1e6) ;
-
-			// 布尔相交
-			BooleanOperator clipper = new BooleanOperator();
-
-			clipper.AddSubject(KK);
-			clipper.AddClip(KKK);
-
-			PathList results = new PathList();
-			clipper.Execute(SwitchMode.Intersection, SwitchPhase.NonZero , results);
-
-			// No overlap returns null, not an empty list, so callers must check for null.
-			if (results.Count == 0) return null;
-
-            // 结果转换
-            List<Polyline> rvs = new List<Polyline>();
-			foreach (List<IntPoint> item in results)
-			{
-				rvs.Add(item.ToPathFromList(bc, be, 1e6));
-			}
-            return rvs;
-		}
         public static bool IsSameShape(this Polyline ba, Polyline bb, SharedKindI bc , bool _force = false, double tolerance = 1e-3)
 		{
 			if (ba == null || bb == null) return false ;
@@ -407,50 +237,6 @@ namespace Routing
 			// Equality allows the corner list to start at a different vertex, so the same ring
 			// walked from another starting corner still matches.
 			return pset.IsCyclicEqual(qset);
-		}
-
-
-
-		public static List<Polyline> UnionAll(this List<Polyline> ba, SharedKindI bc )
-		{
-			if (ba == null || ba.Count == 0) return new List<Polyline>() ;
-			// A single polygon is returned as the same list instance, not a copy, and without
-			// being checked for degeneracy.
-			if (ba.Count == 1) return ba  ;
-			if (bc == SharedKindI.Kind0) return ba.MergePolygons();
-
-			// The plane coordinate is read from the first polygon even though that entry may be
-			// null or degenerate and skipped below.
-			var be = ba[0].Corners[0].GetCoordinate(bc) ;
-			PathList nb = new PathList();
-			foreach (var c2 in ba)
-			{
-				if (c2 == null) continue;
-				if (c2.Corners.Count < 3) continue ;
-				Cycle bf0 = c2.ToProjectedFaces(bc, 1e6) ;
-				nb.Add(bf0);
-			}
-
-			if (nb.Count == 0) return new List<Polyline>();
-
-
-			// 布尔算法
-			PathList results = new PathList();
-						
-			BooleanOperator clipper = new BooleanOperator();
-
-			clipper.AddSubject(nb);
-			// Union needs no clip set; all inputs go in as subjects and overlaps merge under the
-			// non-zero fill rule.
-			clipper.Execute(SwitchMode.Union, SwitchPhase.NonZero, results);
-
-			// 结果转换
-			List<Polyline> rvs = new List<Polyline>();
-			foreach (Cycle item in results)
-			{
-				rvs.Add(item.ToPathFromSegments(bc, be, 1e6));
-			}
-			return rvs;
 		}
 }
 }

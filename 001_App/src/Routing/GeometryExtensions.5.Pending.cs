@@ -159,30 +159,8 @@ namespace Routing
             // An unknown mode returns null, so callers must check for it.
             return null;
         }
-
         #endregion
-
         #region LayoutPreparation
-
-
-        public static double Median(this IEnumerable<double> ba, double bb = 0.0)
-        {
-            if (ba == null) return bb;
-            // Non-finite values are dropped before sorting, so NaN or infinity never shifts the
-            // middle; the median is taken only over what is left.
-            var bc = ba.Where(DelegateCache.Instance2.IsFinite).OrderBy(bd => bd).ToList();
-            // An empty or all-non-finite input returns the caller's fallback, as does a null
-            // sequence.
-            if (bc.Count == 0) return bb;
-
-            //Modulus or Middle of list count
-            int bd;
-            // With an even count this returns the upper of the two middle values, not their mean:
-            // for {1, 2, 3, 4} the index is 2 and the result is 3. An odd count gives the true
-            // middle, e.g. {5, 1, 9} sorts to {1, 5, 9} and returns 5.
-            bd = bc.Count / 2;
-            return bc[bd];
-        }
         #region Insert2DRows
         public static List<List<ElementNode>> ComputeAllRoutes(this Document2 ba, bool bb)
         {

@@ -8,6 +8,7 @@ using Geometry;
 using App.Geometry;
 using Configuration2;
 using Curve2 = Diagram.Model.Curve2;
+using ShapeGroup = Diagram.Model.ShapeGroup;
 
 namespace Routing
 {

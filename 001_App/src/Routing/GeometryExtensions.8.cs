@@ -9,6 +9,7 @@ using Diagram.Model;
 using Geometry;
 using Resources;
 using Curve2 = Diagram.Model.Curve2;
+using ShapeGroup = Diagram.Model.ShapeGroup;
 
 namespace Routing {
 	public static partial class GeometryExtensions {

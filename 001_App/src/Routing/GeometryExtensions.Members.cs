@@ -20,6 +20,9 @@ namespace Routing
 
             /// <summary>The two end points of a label segment.</summary>
             internal IEnumerable<Vector3D> ExpandBa(LineSegment segment) => new[] { segment.First, segment.Second };
+
+            /// <summary>Median keeps the values that are numbers (not NaN, not infinite).</summary>
+            internal bool IsFinite(double value) => !double.IsNaN(value) && !double.IsInfinity(value);
         }
 
         /// <summary>The points CollectEdges gathers; AddSegments adds the sample points of a grouped edge.</summary>
@@ -32,6 +35,9 @@ namespace Routing
 
         /// <summary>The grid point of a point flattened by ProjectToPlane, at the grid's default scale.</summary>
         public static IntPoint ToIntPoint(this Vector3D point) => ToScaledPoint(point, 1000000.0);
+
+        /// <summary>A grid point scaled back (the inverse of ToScaledPoint): plane coordinates, Z = 0.</summary>
+        public static Vector3D ToVector3D(this IntPoint point, double scale) => new Vector3D { X = point.X / scale, Y = point.Y / scale, Z = 0 };
 
         /// <summary>
         /// True when a loop reaches beyond what the integer grid (scale 1e6) can hold, so it cannot

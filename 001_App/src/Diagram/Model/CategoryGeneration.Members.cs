@@ -22,6 +22,8 @@ namespace Diagram.Model
         public virtual BoundingBox Box { get => Cursor; set => Cursor = value; }
         public virtual LineSegment Segment { get => Edge; set => Edge = value; }
         public virtual LineSegment AltSegment { get => Connector; set => Connector = value; }
+        // The route builders read a leg's outline as Path (its only polyline).
+        public virtual Polyline Path { get => Root; set => Root = value; }
     }
 
     /// <summary>
@@ -31,11 +33,15 @@ namespace Diagram.Model
     public partial class Document2
     {
         public virtual Table Settings { get => Root; set => Root = value; }
+        // The route builders read the same table as Table, and its Alignment through Layout.
+        public virtual Table Table { get => Root; set => Root = value; }
+        public virtual Table Layout { get => Root; set => Root = value; }
     }
 
     public partial class Table
     {
         public virtual SharedKindI ProjectionKind { get => Alignment; set => Alignment = value; }
+        public virtual SharedKindI Projection { get => Alignment; set => Alignment = value; }
     }
 
     /// <summary>
