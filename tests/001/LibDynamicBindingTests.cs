@@ -45,6 +45,18 @@ namespace Tests.Part001
             Assert.Null(new SegmentRecord { Start = start, Upper = 1 }.ToWeighted());
         }
 
+        [Fact]
+        public void ASegmentCostsItsEndRateOverGainTimesLossAndItsStartRateOverTheRestOfItsArea()
+        {
+            // Area 11.5 as above: the end rate (4) prices Gain x Loss = 3, the start rate (2) the
+            // other 8.5, chosen at run time by the record's type.
+            var segment = new SegmentRecord { Start = new Annotations3.ItemRecord { Cost = 2 }, End = new Annotations3.ItemRecord { Cost = 4 }, Duration = 10, Gain = 2, Loss = 1.5, Upper = 1 };
+            Assert.Equal(8.5 * 2 + 3 * 4, ((IEdgeReference)segment).ToDouble(), 9);
+            // A fill style with a ratio Saturation/Exposure outside (0, 1] has no cost.
+            var fill = new FillStyle { Primary = new Annotations3.ItemRecord { Cost = 1 }, Saturation = 2, Exposure = 1 };
+            Assert.True(double.IsNaN(((IEdgeReference)fill).ToDouble()));
+        }
+
         private class OtherRange : App.Contracts3.EntityBase, IRange
         {
         }

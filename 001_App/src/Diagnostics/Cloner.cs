@@ -265,6 +265,8 @@ namespace Diagnostics
 
         public static bool CheckNullOrEmpty<T>(IEnumerable<T> value, string method, string argument) => IsNullOrEmpty(value, method, argument);
 
+        public static bool IsNullOrEmpty<T>(IEnumerable<T> value, string method, string argument) => IsNullOrEmpty((object)value, method, argument);
+
         public static bool ReportIfNullOrEmpty<T>(IEnumerable<T> value, string method, string argument) => IsNullOrEmpty(value, method, argument);
 
         /// <summary>True for members declared outside the add-in's own assemblies (framework and host code).</summary>

@@ -36,3 +36,14 @@ namespace Drawing
         double global::Drawing.IDimensioned.Scale { get => Scale9; set => Scale9 = value; }
     }
 }
+
+namespace Drawing
+{
+    // GroupNode's members under the names the DynamicBinding callers use: Members = its one list
+    // (Children), Clearance = its one double (Weight).
+    public partial class GroupNode
+    {
+        public List<IDimensioned> Members => Children;
+        public double Clearance => Weight;
+    }
+}

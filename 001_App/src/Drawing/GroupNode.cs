@@ -8,7 +8,7 @@ namespace Drawing
     /// Container node. Children accepts any IDimensioned, so ElementNode and Placement can both be
     /// added.
     /// </summary>
-    public class GroupNode : EntityBase, IContainerNode, IEntity, IRecord
+    public partial class GroupNode : EntityBase, IContainerNode, IEntity, IRecord
     {
         public virtual List<IDimensioned> Children { get; set; } = new List<IDimensioned>();
         [SettingProfile05]

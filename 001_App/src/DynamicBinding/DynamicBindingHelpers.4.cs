@@ -85,6 +85,39 @@ namespace Geometry4
     /// records fall back to Metric0 × length.
     /// </summary>
     private static double Integrate(App.Quoting.IAnalysisRecord record, double length) { if (record.Result is App.Curves.IndexedLookupSet) { return Geometry.Sections.ShapeExtensions.ComputeSectionArea((App.Curves.INodeInfo)(App.Curves.IndexedLookupSet)record.Result) * length; } else { return record.Metric0 * length; } }
+
+    private static List<Drawing.ElementNode> GetPgItems(this App.Quoting.ParameterSet parameters)
+    {
+      if (parameters == null || parameters.Source == null || Diagnostics.Cloner.IsNullOrEmpty<Drawing.IDimensioned>(parameters.Source.Members, Resources.StringTable.Text010(), Resources.StringTable.GetPgItemsName()))
+        return new List<Drawing.ElementNode>();
+      return parameters.Source.Members.Where((Drawing.IDimensioned member) => member is Drawing.ElementNode).Cast<Drawing.ElementNode>().ToList();
+    }
+
+    private static List<Drawing.Placement> GetPiItems(this App.Quoting.ParameterSet parameters)
+    {
+      if (parameters == null || parameters.Source == null || Diagnostics.Cloner.IsNullOrEmpty<Drawing.IDimensioned>(parameters.Source.Members, Resources.StringTable.Text010(), Resources.StringTable.GetPiItemsName()))
+        return new List<Drawing.Placement>();
+      return parameters.Source.Members.Where((Drawing.IDimensioned member) => member is Drawing.Placement).Cast<Drawing.Placement>().ToList();
+    }
+
+    public static List<double> GetDistinctCoordinates(this App.Quoting.ParameterSet parameters, double tolerance = 0.000001)
+    {
+      if (parameters == null || parameters.Source == null || Diagnostics.Cloner.IsNullOrEmpty<Drawing.IDimensioned>(parameters.Source.Members, Resources.StringTable.Text010(), Resources.StringTable.DistinctCoordinatesName()))
+        return new List<double>();
+      // Values are snapped to integer multiples of the tolerance, so depths and scales closer than
+      // half a tolerance collapse into one entry. For example, 0.3000004 with tolerance 1e-6
+      // becomes key 300000, which maps back to 0.3.
+      HashSet<int> keys = new HashSet<int>();
+      foreach (var member in parameters.Source.Members)
+      {
+        keys.Add((int)Math.Round(member.Depth / tolerance));
+        keys.Add((int)Math.Round(member.Scale / tolerance));
+      }
+      var coordinates = keys.Select((int key) => key * tolerance).ToList();
+      // The coordinates are returned in ascending order, with no duplicates.
+      coordinates.Sort();
+      return coordinates;
+    }
     #endregion
   }
 }

@@ -32,5 +32,76 @@ namespace Geometry4
             Logger.Warn(StringTable.UnsupportedTypeMessage() + source.GetType().Name);
             return new List<Component>();
         }
+
+        public static List<Curve2> BuildCurves(this PrimaryChannel source, double scale = 1.0, bool showFirst = true, bool showSecond = true, bool showDetails = true)
+        {
+            if (Validate(source, StringTable.Text010(), StringTable.BuildCurvesCaller()))
+                return null;
+            var curves = new List<Curve2>();
+            // The inputs and outputs are multiplied by 1000 here, as in the primary, secondary and
+            // quaternary channels.
+            var inputLoad = source.Inputs * scale * 1000.0;
+            var outputLoad = source.Outputs * scale * 1000.0;
+            foreach (Route route in source.Items.Elements)
+            {
+                if (showFirst)
+                    curves.AddRange(GenerateSamplePoints(route.Source, inputLoad, true, showDetails, null, 1));
+                if (showSecond)
+                    curves.AddRange(GenerateSamplePoints(route.Source, outputLoad, false, showDetails, null, 1));
+            }
+            return curves;
+        }
+
+        public static List<Curve2> BuildCurves(this SecondaryChannel source, double scale = 1.0, bool showFirst = true, bool showSecond = true, bool showDetails = true)
+        {
+            if (Validate(source, StringTable.Text010(), StringTable.BuildCurvesCaller()))
+                return null;
+            var curves = new List<Curve2>();
+            var inputLoad = source.Inputs * scale * 1000.0;
+            var outputLoad = source.Outputs * scale * 1000.0;
+            foreach (Route route in source.Items.Elements)
+            {
+                if (showFirst)
+                    curves.AddRange(GenerateSamplePoints(route.Source, inputLoad, true, showDetails, null, 1));
+                if (showSecond)
+                    curves.AddRange(GenerateSamplePoints(route.Source, outputLoad, false, showDetails, null, 1));
+            }
+            return curves;
+        }
+
+        public static List<Curve2> BuildCurves(this TertiaryChannel source, double scale = 1.0, bool showFirst = true, bool showSecond = true, bool showDetails = true)
+        {
+            if (Validate(source, StringTable.Text010(), StringTable.BuildCurvesCaller()))
+                return null;
+            var curves = new List<Curve2>();
+            // Unlike the other channel builders, no factor of 1000 is applied here.
+            var inputLoad = source.Inputs * scale;
+            var outputLoad = source.Outputs * scale;
+            foreach (Route route in source.Items.Elements)
+            {
+                if (showFirst)
+                    curves.AddRange(GenerateSamplePoints(route.Source, inputLoad, true, showDetails, null, 1));
+                if (showSecond)
+                    curves.AddRange(GenerateSamplePoints(route.Source, outputLoad, false, showDetails, null, 1));
+            }
+            return curves;
+        }
+
+        public static List<Curve2> BuildCurves(this QuaternaryChannel source, double scale = 1.0, bool showFirst = true, bool showSecond = true, bool showDetails = true)
+        {
+            if (Validate(source, StringTable.Text010(), StringTable.BuildCurvesCaller()))
+                return null;
+            var curves = new List<Curve2>();
+            var inputLoad = source.Inputs * scale * 1000.0;
+            var outputLoad = source.Outputs * scale * 1000.0;
+            foreach (Route route in source.Items.Elements)
+            {
+                if (showFirst)
+                    curves.AddRange(GenerateSamplePoints(route.Source, inputLoad, true, showDetails, null, 1));
+                if (showSecond)
+                    curves.AddRange(GenerateSamplePoints(route.Source, outputLoad, false, showDetails, null, 1));
+            }
+            return curves;
+        }
     }
 }

@@ -82,43 +82,6 @@ namespace Geometry4
 
             return GeometryFactory.CreateCollection(ae);
         }
-            /// <summary> パレットを分割する </summary>
-        public static List<Vector3D> SampleTimePoints(this DataRecord ad, int ae, double af = 0d, double ah = 0d) {
-            if (Validate(ad, StringTable.Text010(), StringTable.apu())) return null;
-            // A count below 1 is logged and raised to 1, so the division below never uses zero or
-            // a negative count and at least two points are returned.
-            if (ae < 1) {
-                Logger.xdb7fa1a37a59bfc0(StringTable.apV());
-                ae = 1;
-            }
-
-            Vector3D ai;
-            Vector3 aj;
-            // With no end offsets the step is the full span over ae. With offsets the span is
-            // first scaled to a unit-length direction, the start moves af along it, and the step
-            // covers length - ah - af. For example, length 10, af = 1, ah = 2 and ae = 7 give a
-            // start at 1 and a step of 1.
-            if (af == 0d && ah == 0d) {
-                ai = ad.PrimaryKey.Source;
-                aj = ComputeSpanDifference(ad, false) / ae;
-            } else {
-                var ao = ShapeExtensions.GetLength(ad);
-                aj = ComputeSpanDifference(ad, false) / ao;
-                ai = ad.PrimaryKey.Source + aj * af;
-                // If ah + af is greater than the length, the step points backwards. Nothing here
-                // guards against that.
-                aj *= (ao - ah - af) / ae;
-            }
-
-            var ak = new List<Vector3D>();
-            // Emits ae + 1 points, from index 0 through ae inclusive, so both ends of the span are
-            // included. With ae = 4 there are five points and four equal gaps.
-            for (int ap = 0; ap <= ae; ap++) {
-                ak.Add(ai + aj * ap);
-            }
-
-            return ak;
-        }
 
         /// <summary> 線リストに変換する。 </summary>
         public static List<Component> BuildGeometry(this DataRecord ad, bool ae = false) {

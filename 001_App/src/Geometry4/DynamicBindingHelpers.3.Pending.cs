@@ -64,132 +64,9 @@ namespace Geometry4
             return weighted.Elements.Zip(weighted.Weights, context.Weigh).Sum();
         }
 
-        public static double ComputeCost(this MarkerStyle c)
-        {
-            if (Validate((IEdgeReference)c, StringTable.Text010(), StringTable.CostCheckName()))
-                return 0;
-            return Validate(c.Position, StringTable.Text010(), StringTable.CostCheckName()) ? 0 : c.Size * c.Position.Value;
-        }
-
-        public static double ComputeCost(this ExtentRecord c)
-        {
-            if (Validate((IEdgeReference)c, StringTable.Text010(), StringTable.CostCheckName()))
-                return 0;
-            return Validate(c.Bounds, StringTable.Text010(), StringTable.CostCheckName()) ? 0 : GetCapacityValueFromPair(c) * c.Bounds.Value;
-        }
-
-        public static double ComputeCost(this Position2 c)
-        {
-            if (Validate((IEdgeReference)c, StringTable.Text010(), StringTable.CostCheckName()))
-                return 0;
-            return Validate(c.Settings, StringTable.Text010(), StringTable.CostCheckName()) ? 0 : ComputeLinearOffset(c) * c.Settings.Value;
-        }
-
-        public static double ComputeCost(this GroupRecord c)
-        {
-            if (Validate((IEdgeReference)c, StringTable.Text010(), StringTable.CostCheckName()))
-                return 0;
-            double result = 0;
-            bool hasError = false;
-            // Items with no rate are skipped and reported with a single warning after the loop.
-            // The total then covers only the items that have a rate, instead of failing.
-            foreach (ScaleRecord dur in c.Items)
-            {
-                if (dur.Pivot == null)
-                    hasError = true;
-                else
-                    result += dur.Bias * dur.Pivot.Value;
-            }
-
-            if (hasError)
-                Logger.Warning(StringTable.MissingRateText());
-            return result;
-        }
-
-        public static double ComputeCost(this SegmentRecord c)
-        {
-            if (Validate((IEdgeReference)c, StringTable.Text010(), StringTable.CostCheckName()))
-                return 0;
-            // The End rate is applied to the Gain × Loss portion, and the Start rate to the rest
-            // of the trapezoid area. If either rate fails validation, that portion contributes 0
-            // and no NaN is produced.
-            double e = c.Gain * c.Loss;
-            double e1 = ComputeTrapezoidArea(c) - e;
-            double t = Validate(c.End, StringTable.Text010(), StringTable.CostCheckName()) ? 0 : e * c.End.Value;
-            double t1 = Validate(c.Start, StringTable.Text010(), StringTable.CostCheckName()) ? 0 : e1 * c.Start.Value;
-            return t1 + t;
-        }
-
-        public static double ComputeCost(this ProfileRecord c)
-        {
-            if (Validate((IEdgeReference)c, StringTable.Text010(), StringTable.CostCheckName()))
-                return 0;
-            return Validate(c.Origin4, StringTable.Text010(), StringTable.CostCheckName()) ? 0 : c.Scale * c.Ratio * c.Origin4.Value;
-        }
-
-        public static double ComputeCost(this FillStyle c)
-        {
-            // The style cost methods return NaN on bad input, while the record cost methods return
-            // 0. A sum that includes styles can therefore become NaN.
-            if (Validate((IEdgeReference)c, StringTable.Text010(), StringTable.CostCheckName()) || Validate(c.Primary, StringTable.Text010(), StringTable.CostCheckName()))
-                return double.NaN;
-            // The ratio Saturation/Exposure must lie in (0, 1]. Saturation > 0 also means Exposure
-            // > 0, which rules out division by zero. For example, Saturation 2 and Exposure 4 give
-            // t = Gamma × 0.5.
-            if (c.Saturation <= 0 || c.Exposure < c.Saturation)
-            {
-                Logger.Error(StringTable.InvalidFillRatioText());
-                return double.NaN;
-            }
-            double t = c.Gamma * (c.Saturation / c.Exposure);
-            // If Tertiary or Secondary is null, the Primary rate is used in its place.
-            return c.Brightness * c.Primary.Value + c.Contrast * (c.Tertiary ?? c.Primary).Value +
-                   t * (c.Secondary ?? c.Primary).Value;
-        }
-
-        public static double ComputeCost(this LineStyle c)
-        {
-            if (Validate((IEdgeReference)c, StringTable.Text010(), StringTable.CostCheckName()) || Validate(c.Origin3, StringTable.Text010(), StringTable.CostCheckName()))
-                return double.NaN;
-            if (c.Elevation <= 0 || c.Yaw < c.Elevation)
-            {
-                Logger.Error(StringTable.InvalidLineRatioText());
-                return double.NaN;
-            }
-            double t = c.Pitch * (c.Elevation / c.Yaw);
-            return c.Depth * c.Origin3.Value + t * (c.Target ?? c.Origin3).Value;
-        }
-
-        public static double ComputeCost(this ShapeStyle c)
-        {
-            if (Validate((IEdgeReference)c, StringTable.Text010(), StringTable.CostCheckName()) || Validate(c.Start, StringTable.Text010(), StringTable.CostCheckName()))
-                return double.NaN;
-            // The ratio 2·Top/Bottom must lie in (0, 1]. For example, Top 3 and Bottom 12 give t =
-            // Right × 0.5.
-            if (c.Top <= 0 || c.Bottom < c.Top * 2)
-            {
-                Logger.Error(StringTable.InvalidShapeRatioText());
-                return double.NaN;
-            }
-            double t = c.Right * (c.Top * 2 / c.Bottom);
-            return c.Left * c.Start.Value + t * (c.End ?? c.Start).Value;
-        }
-
-        public static double ComputeValue(this ParameterSet ad)
-        {
-            // The same validation is evaluated twice, so the second check can never change the
-            // result.
-            return Validate((IAnalysisMetrics)ad, StringTable.Text010(), StringTable.ValueCheckName()) ? 0 : Validate((IAnalysisMetrics)ad, StringTable.Text010(), StringTable.ValueCheckName()) ? 0 : ad.Factor01 * ad.Curve.Value;
-        }
-
-        public static double ComputeValue(this Leg ad)
-        {
-            return Validate((IAnalysisMetrics)ad, StringTable.Text010(), StringTable.ValueCheckName()) ? 0 : ad.Premium * ad.Parameters.Value;
-        }
-
         private static double ComputeValue(this IAnalysisMetrics ad)
         {
-            return Validate(ad, StringTable.Text010(), StringTable.ValueCheckName()) ? 0 : ConvertBalanceToDouble(ad) * ad.Baseline.Value;
+            return Validate(ad, StringTable.Text010(), StringTable.ValueCheckName()) ? 0 : ConvertBalanceToDouble(ad) * ad.Baseline.Threshold;
         }
 
         public static NodeSet ToWeighted(this DataRecord ad)
@@ -273,27 +150,12 @@ namespace Geometry4
             IEnumerable<ScaleRecord> g = ad.Items.Where(d => d?.Pivot != null);
             return SeriesConversions.ToWeighted(g.Select(s => s.Pivot), g.Select(s => s.Bias));
         }
-            public static AxisSet ToAxisSet(this SampleBatch ad, RecordCollection records)
-        {
-            return Validate(ad, records, StringTable.Text010(), StringTable.AxisCheckName()) ? null : ToAxisSet(ToAngle(ad, records), ad.Weight);
-        }
 
         public static double ComputeValue(this PricedPosition ad)
         {
             // The cast chooses the private IAnalysisMetrics overload for Contract. That overload
             // prices the contract as balance × baseline and ignores any more specific overload.
             return Validate((IAnalysisMetrics)ad, StringTable.Text010(), StringTable.ValueCheckName()) ? 0 : ad.PricingModel.ComputeValue() + ((IAnalysisMetrics)ad.Contract).ComputeValue();
-        }
-        public static List<AxisSet> ToCashFlowList(this RecordCollection ad)
-        {
-            return Validate(ad, true, true, null, StringTable.Text010(), StringTable.CashFlowCheckName())
-                ? null
-                : ad.Lines.Select(s => s.ToAxisSet(ad)).ToList();
-        }
-
-        public static double ToRiskTerm(this IAnalysisMetrics ad)
-        {
-            return Validate(ad, StringTable.Text010(), "ToRiskTerm") ? 0 : ComputeValue((dynamic)ad);
         }
 }
 }

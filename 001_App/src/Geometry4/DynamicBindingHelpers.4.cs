@@ -281,5 +281,50 @@ namespace Geometry4
 
             public static NodeSet DispatchToWeighted(this IEdgeReference ad, ScalarFactors ae = null) =>
             ad.Validate(StringTable.Text010(), nameof(DispatchToWeighted)) ? null : ToWeighted((dynamic)ad, ae);
+        
+
+        public static Vector3 ToAngle(this SampleBatch ad, RecordCollection ae)
+        {
+            if (ad.Validate(ae, StringTable.Text010(), StringTable.CachedString928()))
+                return null;
+
+            // Only triangles and quads are handled: fewer than three points define no plane, and
+            // more than four are rejected rather than fitted.
+            if (ad.Samples.Count < 3)
+            {
+                Logger.Error(StringTable.TooFewSamples());
+                return null;
+            }
+            else if (ad.Samples.Count > 4)
+            {
+                Logger.Error(StringTable.TooManySamples());
+                return null;
+            }
+
+            // Samples hold indices into ae.Entries, and an index out of range throws here.
+            var w1 = ae.Entries[ad.Samples[0]].Position;
+            var w2 = ae.Entries[ad.Samples[1]].Position;
+            var w3 = ae.Entries[ad.Samples[2]].Position;
+
+            Vector3 a;
+
+            if (ad.Samples.Count == 3)
+                a = GeometryExtensions3.Cross(w2 - w1, w3 - w2);
+            else
+            {
+                var w4 = ae.Entries[ad.Samples[3]].Position;
+                // For a quad, the two cross products each pair edges at opposite corners (w1 and
+                // w3), so their sum gives a normal that averages the two triangles instead of
+                // trusting one corner of a possibly non-planar face.
+                a = GeometryExtensions3.Cross(w1 - w4, w2 - w1) + GeometryExtensions3.Cross(w3 - w2, w4 - w3);
+            }
+
+            return GeometryExtensions2.Normalize(a);
+        }
+        
+
+        public static List<Vector3> SelectAngles(this RecordCollection ad) =>
+            ad.Validate(true, true, null, StringTable.Text010(), StringTable.SelectAnglesName()) ?
+                null : ad.Lines.Select(x => x.ToAngle(ad)).ToList();
     }
 }

@@ -30,17 +30,6 @@ namespace Geometry4
             return area * offset - count * ShapeExtensions.SectionAreaDynamic(snapshot.Market) * snapshot.Strike.Start;
         }
 
-        /// <summary>
-        /// The result is null whenever Validate reports the record as invalid. Normalization is
-        /// skipped in that case, so callers get null rather than an exception.
-        /// </summary>
-        public static Vector3 ComputeSpanDifference(this DataRecord record, bool normalize = false)
-        {
-            Vector3 difference = Validate(record, StringTable.Text010(), StringTable.Text4463()) ? null : record.SecondaryKey.Location - record.PrimaryKey.Location;
-            if (!normalize) return difference;
-            return difference is null ? null : GeometryExtensions2.Normalize(difference);
-        }
-
         public static double GetTorsionConstant(this Curve2 section)
         {
             if (ShapeExtensions.CheckNullSection(section, StringTable.Text010(), StringTable.Text4464())) return 0;

@@ -511,5 +511,16 @@ namespace Geometry4
             Logger.Error(layer.GetType().Name + StringTable.Text4473());
             return double.NaN;
         }
+
+        /// <summary>
+        /// The result is null whenever Validate reports the record as invalid. Normalization is
+        /// skipped in that case, so callers get null rather than an exception.
+        /// </summary>
+        public static Vector3 ComputeSpanDifference(this DataRecord record, bool normalize = false)
+        {
+            Vector3 difference = Validate(record, StringTable.Text010(), StringTable.Text4463()) ? null : record.SecondaryKey.Location - record.PrimaryKey.Location;
+            if (!normalize) return difference;
+            return difference is null ? null : GeometryExtensions2.Normalize(difference);
+        }
     }
 }

@@ -26,30 +26,6 @@ namespace Geometry4
         }
 
 
-        private static List<List<Curve2>> ToLineLoops(RecordCollection collection)
-        {
-            List<List<Curve2>> loops = new List<List<Curve2>>();
-            foreach (var line in collection.Lines)
-            {
-                List<Curve2> segments = new List<Curve2>();
-                for (int index = 0; index < line.Samples.Count; index++)
-                {
-                    // The modulo wraps the last sample back to the first, which closes each loop.
-                    // A single sample yields one zero-length segment, and no samples yield an
-                    // empty loop.
-                    int next = (index + 1) % line.Samples.Count;
-                    segments.Add(new LineSegment
-                    {
-                        First = collection.Entries[line.Samples[index]].Location,
-                        Second = collection.Entries[line.Samples[next]].Location,
-                    });
-                }
-                loops.Add(segments);
-            }
-            return loops;
-        }
-
-
         private static List<Curve2> BuildSymmetricPoints(IEnumerable<Curve2> curves, Vector3 size,
             bool combined, AxisSet axes = null, int steps = 1, bool hexagonal = true)
         {
@@ -145,18 +121,6 @@ namespace Geometry4
             // types have no overload here and fail binding.
             loops = ToEdgeLoops((dynamic)shape);
             return loops;
-        }
-
-
-        private static List<AxisSet> ToFaceList(RecordCollection collection)
-        {
-            return ToCashFlowList(collection);
-        }
-        private static List<AxisSet> GetFaceList(IFilled shape)
-        {
-            List<AxisSet> faces = null;
-            faces = ToFaceList((dynamic)shape);
-            return faces;
         }
 }
 }

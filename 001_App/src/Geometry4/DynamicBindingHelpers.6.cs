@@ -336,5 +336,41 @@ namespace Geometry4
             double added = (extent.Thickness - extent.Length) * (extent.Breadth / extent.Slope);
             return extent.Length + added;
         }
+
+
+        private static List<List<Curve2>> ToLineLoops(RecordCollection collection)
+        {
+            List<List<Curve2>> loops = new List<List<Curve2>>();
+            foreach (var line in collection.Lines)
+            {
+                List<Curve2> segments = new List<Curve2>();
+                for (int index = 0; index < line.Samples.Count; index++)
+                {
+                    // The modulo wraps the last sample back to the first, which closes each loop.
+                    // A single sample yields one zero-length segment, and no samples yield an
+                    // empty loop.
+                    int next = (index + 1) % line.Samples.Count;
+                    segments.Add(new LineSegment
+                    {
+                        First = collection.Entries[line.Samples[index]].Location,
+                        Second = collection.Entries[line.Samples[next]].Location,
+                    });
+                }
+                loops.Add(segments);
+            }
+            return loops;
+        }
+
+
+        private static List<AxisSet> ToFaceList(RecordCollection collection)
+        {
+            return ToCashFlowList(collection);
+        }
+        private static List<AxisSet> GetFaceList(IFilled shape)
+        {
+            List<AxisSet> faces = null;
+            faces = ToFaceList((dynamic)shape);
+            return faces;
+        }
     }
 }

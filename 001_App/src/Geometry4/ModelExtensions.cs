@@ -666,6 +666,40 @@ namespace Geometry4
             var pointList = i.Items.ToList();
             return SectionFactory.AnalyzeProfile(pointList.Select(j => App.Geometry.GeometryExtensions2.TransformPoint(j, App.Geometry.GeometryFactory.CreatePlaneRay(new Geometry.Vector3D(), Geometry.Vector3.UnitX))), true);
         }
+
+        public static App.Models3.SampleBatch OffsetItem(this App.Models3.SampleBatch i, App.Models3.RecordCollection curve, Geometry.Vector3 unitVector)
+        {
+            if (DynamicBindingHelpers.Validate(i, StringTable.Text010(), StringTable.OffsetTitle()) || DynamicBindingHelpers.Validate(curve, true, true, null, StringTable.Text010(), StringTable.OffsetTitle()) || App.Geometry.GeometryExtensions3.ReportIfNull(unitVector, StringTable.Text010(), StringTable.OffsetTitle())) return null;
+            var constructed = Diagnostics.Cloner.DeepClone(i);
+            Geometry.Vector3 preUnitVector = DynamicBindingHelpers.ToAngle(i, curve);
+            double signedRadian = SectionCalculator.ComputeAlignmentFactor(preUnitVector, unitVector);
+            if (double.IsNaN(signedRadian) == false) constructed.Weight = signedRadian;
+            return constructed;
+        }
+        public static App.Models3.SampleBatch RotateItem(this App.Models3.SampleBatch i, App.Models3.RecordCollection curve, Geometry.Vector3D direction)
+        {
+            if (DynamicBindingHelpers.Validate(i, StringTable.Text010(), StringTable.RotateTitle()) || DynamicBindingHelpers.Validate(curve, true, true, null, StringTable.Text010(), StringTable.RotateTitle()) || App.Geometry.GeometryExtensions3.ReportIfNull(direction, StringTable.Text010(), StringTable.RotateTitle())) return null;
+            // The centroid of the batch's sample sources is the base. Each sample value must be a
+            // valid index into curve.Entries.
+            var directionStart = App.Geometry.GeometryExtensions3.PointCentroid(i.Samples.Select(j => curve.Entries[j].Source));
+            var validDirection = App.Geometry.GeometryExtensions2.Normalize(direction - directionStart);
+            return i.OffsetItem(curve, validDirection);
+        }
+
+        public static App.Models3.RecordCollection OffsetGroup(this App.Models3.RecordCollection i, Geometry.Vector3 unitVector)
+        {
+            if (DynamicBindingHelpers.Validate(i, true, true, null, StringTable.Text010(), StringTable.OffsetGroupTitle()) || App.Geometry.GeometryExtensions3.ReportIfNull(unitVector, StringTable.Text010(), StringTable.OffsetGroupTitle())) return null;
+            var geom = Diagnostics.Cloner.DeepClone(i);
+            geom.Lines = geom.Lines.Select(j => j.OffsetItem(i, unitVector)).ToList();
+            return geom;
+        }
+        public static App.Models3.RecordCollection RotateGroup(this App.Models3.RecordCollection i, Geometry.Vector3D direction)
+        {
+            if (DynamicBindingHelpers.Validate(i, true, true, null, StringTable.Text010(), StringTable.RotateTitle()) || App.Geometry.GeometryExtensions3.ReportIfNull(direction, StringTable.Text010(), StringTable.RotateTitle())) return null;
+            var geom = Diagnostics.Cloner.DeepClone(i);
+            geom.Lines = geom.Lines.Select(j => j.RotateItem(i, direction)).ToList();
+            return geom;
+        }
     }
 
 }

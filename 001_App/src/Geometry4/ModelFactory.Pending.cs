@@ -915,39 +915,5 @@ namespace Geometry4
 
             return ApplyMaterial(section, name, material, CoreRole.Role3);
         }
-        /// <summary>
-        /// Function that defines a new curved member
-        /// </summary>
-        /// <param name="curve">Curve defining the geometry of the member</param>
-        /// <param name="section">Section of the member</param>
-        /// <param name="offset">Offset of the member</param>
-        /// <param name="name">Name of the member</param>
-        /// <returns>A curved member</returns>
-        public static RecordCollection CreateCurveMember(PointIndexSet curve, IEdgeReference section = null,
-            Vector3 offset = null, string name = null)
-        {
-            if (GeometryExtensions3.ReportIfNull(curve, StringTable.Text010(), StringTable.CachedString4126())) return null;
-
-            RecordCollection member = new RecordCollection();
-            member.Entries = curve.Positions.Select(p => (Route)p).ToList();
-            foreach (IndexRange range in curve.Ranges)
-            {
-                SampleBatch batch = new SampleBatch();
-                batch.Samples.Add(range.SourceIndex);
-                batch.Samples.Add(range.TargetIndex);
-                batch.Samples.Add(range.SourceOffset);
-                // Quad ranges carry a fourth index; other ranges store three.
-                if (GeometryExtensions3.IsQuad(range)) batch.Samples.Add(range.TargetOffset);
-                member.Lines.Add(batch);
-            }
-
-            if (section != null) member.Summary = section;
-            if (name != null) member.Description = name;
-
-            if (offset != null)
-                return ModelExtensions.OffsetGroup(member, offset);
-            else
-                return member;
-        }
 }
 }

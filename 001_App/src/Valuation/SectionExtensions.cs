@@ -592,5 +592,201 @@ namespace Valuation
                 Curves = new List<Curve2> { pY, pw, pY2, pw2, pY3, pw3, pY4 }
             };
         }
+            /// <summary>
+        /// Outline made of a sloped leg, two rounded corners and a return to the origin. Points are
+        /// laid out from the top end back toward the origin.
+        /// </summary>
+        private static Curve2 ToPath(this SeptetWindow k)
+        {
+            // num is the centreline radius: Seventh plus half of Sixth.
+            double num = k.Seventh + k.Sixth / 2.0;
+            // Acos needs Fifth / First to lie between -1 and 1. Outside that range, a is NaN and
+            // every point that depends on it is NaN too.
+            double a = Math.Acos(k.Fifth / k.First);
+            // num2 is the extra length the sloped side takes up at the corner. It scales with
+            // sin(a/2) and is 0 when a is 0.
+            double num2 = (k.Seventh + k.Sixth) * Math.Sin(a / 2.0);
+            Vector3D ln = new Vector3D
+            {
+                Y = k.Third - num - k.Sixth / 2.0
+            };
+            Vector3D ln2 = GeometryExtensions2.Offset(ln, new Vector3
+            {
+                X = 0.0 - num
+            });
+            Vector3D ln3 = GeometryExtensions2.Offset(ln2, new Vector3
+            {
+                Y = num
+            });
+            Vector3D ln4 = GeometryExtensions2.Offset(ln3, new Vector3
+            {
+                X = 0.0 - k.Second + num + k.Sixth / 2.0 + num2
+            });
+            Vector3D ln5 = GeometryExtensions2.Offset(ln4, new Vector3
+            {
+                Y = 0.0 - num
+            });
+            // ln6 is the start of the sloped leg. It is moved by half the thickness along the
+            // direction set by a, so the leg follows the centreline.
+            Vector3D ln6 = new Vector3D
+            {
+                X = 0.0 - k.Second - k.Fifth + k.Sixth / 2.0 * (1.0 + Math.Cos(a)),
+                Y = k.Third - k.Fourth + k.Sixth / 2.0 * Math.Sin(a)
+            };
+            // FindTangentPoints returns more than one candidate. Index 1 is the one this outline
+            // uses, so changing the point order here changes which side the arc bends to.
+            Vector3D ln7 = FindTangentPoints(ln5, ln6, num)[1];
+            LineSegment pY = new LineSegment
+            {
+                First = ln6,
+                Second = ln7
+            };
+            CircularArc pW = GeometryFactory.CircleFromThreePoints(ln5, ln7, ln4, 1E-06);
+            LineSegment pY2 = new LineSegment
+            {
+                First = ln4,
+                Second = ln3
+            };
+            CircularArc pw = GeometryFactory.CircleFromThreePoints(ln2, ln3, ln, 1E-06);
+            LineSegment pY3 = new LineSegment
+            {
+                First = ln,
+                Second = new Vector3D()
+            };
+            CompositeCurve rU = new CompositeCurve();
+            rU.Curves = new List<Curve2> { pY, pW, pY2, pw, pY3 };
+            return rU;
+        }
+        /// <summary>
+        /// Same outline as the SeptetWindow one, mirrored in Y. Every Y term has the opposite sign,
+        /// and the corner offset steps down instead of up.
+        /// </summary>
+        private static Curve2 ToPath(this SeptetOffsets k)
+        {
+            double num = k.Seventh + k.Sixth / 2.0;
+            double a = Math.Acos(k.Fifth / k.First);
+            double num2 = (k.Seventh + k.Sixth) * Math.Sin(a / 2.0);
+            Vector3D ln = new Vector3D
+            {
+                Y = 0.0 - k.Third + num + k.Sixth / 2.0
+            };
+            Vector3D ln2 = GeometryExtensions2.Offset(ln, new Vector3
+            {
+                X = 0.0 - num
+            });
+            Vector3D ln3 = GeometryExtensions2.Offset(ln2, new Vector3
+            {
+                Y = 0.0 - num
+            });
+            Vector3D ln4 = GeometryExtensions2.Offset(ln3, new Vector3
+            {
+                X = 0.0 - k.Second + num + k.Sixth / 2.0 + num2
+            });
+            Vector3D ln5 = GeometryExtensions2.Offset(ln4, new Vector3
+            {
+                Y = 0.0 - num
+            });
+            Vector3D ln6 = new Vector3D
+            {
+                X = 0.0 - k.Second - k.Fifth + k.Sixth / 2.0 * (1.0 + Math.Cos(a)),
+                Y = 0.0 - k.Third - k.Fourth + k.Sixth / 2.0 * Math.Sin(a)
+            };
+            Vector3D ln7 = FindTangentPoints(ln5, ln6, num)[1];
+            LineSegment pY = new LineSegment
+            {
+                First = ln6,
+                Second = ln7
+            };
+            CircularArc pW = GeometryFactory.CircleFromThreePoints(ln5, ln7, ln4, 1E-06);
+            LineSegment pY2 = new LineSegment
+            {
+                First = ln4,
+                Second = ln3
+            };
+            CircularArc pw = GeometryFactory.CircleFromThreePoints(ln2, ln3, ln, 1E-06);
+            LineSegment pY3 = new LineSegment
+            {
+                First = ln,
+                Second = new Vector3D()
+            };
+            CompositeCurve rU = new CompositeCurve();
+            rU.Curves = new List<Curve2> { pY, pW, pY2, pw, pY3 };
+            return rU;
+        }
+        /// <summary>
+        /// Two equal-radius corners joined by a common tangent line. The tangent points come from
+        /// the circles rather than from a closed formula.
+        /// </summary>
+        private static Curve2 ToPath(this SeptetBounds k)
+        {
+            double num = k.Seventh + k.Sixth / 2.0;
+            // The slope rise here leaves out both corner radii: Fourth − Sixth − 2·Seventh.
+            double num2 = Math.Atan(k.Fifth / (k.Fourth - k.Sixth - 2.0 * k.Seventh));
+            // num3 is how far the upper corner's tangent point sits back from X = First − Fifth.
+            // It depends on the slope angle num2.
+            double num3 = 2.0 * (num + k.Sixth / 2.0) * Math.Sin((Math.PI / 2.0 - num2) / 2.0) * Math.Cos(Math.PI / 4.0 - num2 / 2.0);
+            Vector3D ln = new Vector3D
+            {
+                X = k.First - num - k.Sixth / 2.0
+            };
+            Vector3D tp = ln + new Vector3
+            {
+                Y = num
+            };
+            // Both circles are built with the same value num, on centres tp and tp2.
+            Circle rt = new Circle
+            {
+                Origin = tp,
+                Axis = Vector3.UnitZ,
+                Angle = num
+            };
+            Vector3D ln2 = new Vector3D
+            {
+                X = k.First - k.Third - k.Fifth,
+                Y = k.Fourth - k.Sixth
+            };
+            Vector3D ln3 = new Vector3D
+            {
+                X = k.First - k.Fifth - num3,
+                Y = k.Fourth - k.Sixth
+            };
+            Vector3D tp2 = GeometryExtensions2.Offset(ln3, new Vector3
+            {
+                Y = 0.0 - num
+            });
+            Circle rt2 = new Circle
+            {
+                Origin = tp2,
+                Axis = Vector3.UnitZ,
+                Angle = num
+            };
+            // The closest points between the two circles lie on the line through their centres.
+            // Turning them by −π/2 and +π/2 about their own centres moves them to where the shared
+            // tangent touches each circle.
+            Vector3D tP = GeometryExtensions2.RotateAroundAxis(GeometryExtensions.ClosestPointPair(rt, rt2, 1E-06).First, tp, Vector3.UnitZ, 0.0 - Math.PI / 2.0);
+            Vector3D tP2 = GeometryExtensions2.RotateAroundAxis(GeometryExtensions.ClosestPointPair(rt2, rt, 1E-06).First, tp2, Vector3.UnitZ, Math.PI / 2.0);
+            LineSegment pY = new LineSegment
+            {
+                First = new Vector3D(),
+                Second = ln
+            };
+            CircularArc pW = GeometryFactory.CircleFromThreePoints(tp, ln, tP, 1E-06);
+            LineSegment pY2 = new LineSegment
+            {
+                First = tP,
+                Second = tP2
+            };
+            // This arc ends at ln3, where the flat top leg to ln2 begins.
+            CircularArc pw = GeometryFactory.CircleFromThreePoints(tp2, tP2, ln3, 1E-06);
+            LineSegment pY3 = new LineSegment
+            {
+                First = ln3,
+                Second = ln2
+            };
+            return new CompositeCurve
+            {
+                Curves = new List<Curve2> { pY, pW, pY2, pw, pY3 }
+            };
+        }
     }
 }

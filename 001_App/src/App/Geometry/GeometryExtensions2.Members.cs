@@ -50,6 +50,7 @@ namespace App.Geometry
         public static Vector3D Move(this Vector3D point, Matrix4x4 transform) => TransformBy(point, transform);
         public static Frame2 Transform(this Frame2 frame, Vector3 offset) => x8fe147696fbf47f3(frame, offset);
         public static Vector3D Translate(this Vector3D point, Vector3 offset) => x8fe147696fbf47f3(point, offset);
+        public static Vector3D Offset(this Vector3D point, Vector3 offset) => x8fe147696fbf47f3(point, offset);
         public static LineSegment Translate(this LineSegment segment, Vector3 offset) => x8fe147696fbf47f3(segment, offset);
         public static Vector3 TransformVector(this Vector3 vector, Matrix4x4 transform) => TransformBy(vector, transform);
         public static Polyline ApplyResolver(this Polyline polyline, Matrix4x4 transform) => TransformBy(polyline, transform);

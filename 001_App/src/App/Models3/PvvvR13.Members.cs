@@ -12,6 +12,12 @@ namespace App.Models3
     public partial class Route
     {
         Vector3D ICursored.Cursor { get => Source; set => Source = value; }
+
+        /// <summary>The point, as the Geometry4/DynamicBinding callers name it.</summary>
+        public Vector3D Location => Source;
+
+        /// <summary>The point, as DynamicBindingHelpers.ToAngle names it.</summary>
+        public Vector3D Position => Source;
     }
 
     public partial class SampleBatch
