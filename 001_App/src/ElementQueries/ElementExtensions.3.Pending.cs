@@ -49,26 +49,6 @@ namespace App.RebarGeometry
             }
             return exports;
         }
-        public static FilteredElementCollector WherePasses(this FilteredElementCollector _collector, Document _doc, ExportOptions _atlas)
-        {
-            // Despite its name, MaxAgeTicks is compared against category ids here and in
-            // IsRuleMatch, so it is read as the category a rule section targets.
-            var enabledCategoryIds = _atlas.Sections.Where(e => e.Detail.IsEnabled).Select(e => e.Detail.MaxAgeTicks).ToList();
-            var filters = new List<ElementFilter>();
-            foreach (Category category in _doc.Settings.Categories)
-            {
-                long categoryId = category.Id.GetIntegerId();
-                if (enabledCategoryIds.Contains(categoryId))
-                {
-                    filters.Add(new ElementCategoryFilter((BuiltInCategory)categoryId));
-                }
-            }
-            // Level categories are always added, so levels pass even when no section enables them,
-            // and the filter list is never empty at this point.
-            CategoryPresets.LevelCategories.ForEach(category => filters.Add(new ElementCategoryFilter(category)));
-            if (filters.Any()) return _collector.WherePasses(new LogicalOrFilter(filters));
-            return _collector;
-        }
         public static List<SettingsBase> CollectMatchingRules(this ElementCategoryInfo _collection, Element _element)
         {
             var matchs = new List<SettingsBase>();
@@ -162,13 +142,6 @@ namespace App.RebarGeometry
                 result = ObjectExtensions.EvaluateCondition(_element, ruleF.Store) ?? false;
             }
             return result;
-        }
-        public static bool IsParallelTo(this LineSegment _xyz, Table _item, double _minDegree = 15)
-        {
-            var xyz = GeometryExtensions3.UnitEdgeVector(_xyz, 1e-06);
-            // Parallel means within the given angle of the table direction, 15 degrees by default.
-            // The angle is acute, so opposite directions also count.
-            return GeometryExtensions3.AcuteVectorAngle(xyz, _item.Left.Direction) < DoubleUnitExtensions.ConvertAngle5To14(_minDegree);
         }
 
         public static SettingsBase GetMatchedRule(this IExportSettings _config, Element _element)

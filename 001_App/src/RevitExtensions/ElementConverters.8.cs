@@ -220,5 +220,59 @@ namespace RevitExtensions
       PointTransforms.StoreInCache(cache, mullionType.Id, profile);
       return profile;
     }
+
+    public static IAnalysisBase GetMaterialAsset(this Autodesk.Revit.DB.Material material
+        , ConfigRoot config = null, Dictionary<string, List<IEntity>> cache = null)
+      => GetMaterialAsset(material, null, config, cache);
+
+    public static IAnalysisBase GetMaterialAsset(this Autodesk.Revit.DB.Material material
+        , string suffix = null, ConfigRoot config = null, Dictionary<string, List<IEntity>> cache = null) {
+      if(material is null)
+        return null;
+      // The suffix is part of the cache key, so one material converted with different suffixes
+      // produces separate cached assets.
+      var key = ElementExtensions.FormatIdLabel(material.Id, suffix);
+      var asset = ElementExtensions.GetSingleElementByKey<IAnalysisBase>(cache, key);
+      if(asset != null)
+        return asset;
+      config = ModelExtensions.EnsureRoot(config);
+      var materialType = ElementExtensions.ParseMaterialType(material.MaterialClass);
+      // A hit by type and suffix is returned without being cached or renamed. Only the generic
+      // fallback below is stored.
+      asset = ElementExtensions.FindMaterialByName(materialType, suffix);
+      if(asset != null)
+        return asset;
+      FamilyLoaderExtensions.LogMaterialError(material);
+      // Concrete and precast share one asset class. Unlisted material types are logged and get a
+      // generic record.
+      switch(materialType) {
+        case StructType.Concrete:
+        case StructType.PrecastConcrete:
+          asset = new ScoreRecord();
+          break;
+        case StructType.Aluminum:
+          asset = new Annotation();
+          break;
+        case StructType.Steel:
+          asset = new ShapeSummary();
+          break;
+        case StructType.Wood:
+          asset = new ShapeDetail();
+          break;
+        default:
+          Logger.LogWarning(string.Format(StringTable.UnknownMaterialTypeWarning(), materialType, ElementExtensions.GetIntegerId(material.Id)));
+          asset = new SummaryRecord();
+          break;
+      }
+      PointTransforms.CopyMaterialProperties(asset, material);
+      var name = material.Name;
+      // A blank or whitespace suffix leaves the material name unchanged. Otherwise the separator
+      // and suffix are appended, which keeps the cached name distinct per suffix.
+      if(!string.IsNullOrWhiteSpace(suffix))
+        name += StringTable.NameSuffixSeparator() + suffix;
+      asset.Name = name;
+      PointTransforms.StoreInCache(cache, key, asset);
+      return asset;
+    }
   }
 }

@@ -305,5 +305,46 @@ namespace RevitExtensions
 
             return segment;
         }
+
+        public static IAnalysisBase FindMaterialByName(this StructuralMaterialType materialType, string materialName)
+        {
+            if (string.IsNullOrWhiteSpace(materialName))
+            {
+                return null;
+            }
+
+            Func<IEntity, bool> filter;
+            switch (materialType)
+            {
+                case StructuralMaterialType.Concrete:
+                case StructuralMaterialType.PrecastConcrete:
+                    filter = DelegateCache.SharedInstance.IsSvGeometry;
+                    break;
+                case StructuralMaterialType.Steel:
+                    filter = DelegateCache.SharedInstance.IsSxGeometry;
+                    break;
+                case StructuralMaterialType.Aluminum:
+                    filter = DelegateCache.SharedInstance.IsSolidVolumeGeometry;
+                    break;
+                case StructuralMaterialType.Wood:
+                    filter = DelegateCache.SharedInstance.IsScGeometry;
+                    break;
+                default:
+                    return null;
+            }
+
+            foreach (IEntity entity in FileIndex.GetAllItems(StringTable.MaterialCatalogKey()).Where(filter))
+            {
+                // The match is a substring test of the catalog entry name inside the given name,
+                // and the first entry in catalog order wins, so an entry whose name is contained
+                // in another's can shadow it.
+                if (materialName.Contains(entity.Name))
+                {
+                    return entity as IAnalysisBase;
+                }
+            }
+
+            return null;
+        }
     }
 }

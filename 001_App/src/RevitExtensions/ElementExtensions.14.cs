@@ -351,5 +351,18 @@ namespace RevitExtensions
 
             return null;
         }
+
+        public static List<App.Graph2.Element2> GetMaterialLayers(this Material material, string mullionType = null,
+            ConfigRoot anglesAndLengths = null, Dictionary<string, List<IEntity>> limits = null)
+        {
+            anglesAndLengths = ModelExtensions.EnsureRoot(anglesAndLengths);
+
+            List<App.Graph2.Element2> allLayers = new List<App.Graph2.Element2>();
+            allLayers.Add((App.Graph2.Element2)ElementConverters.ExportMaterial(material, anglesAndLengths, limits));
+            allLayers.Add((App.Graph2.Element2)ElementConverters.GetMaterialAsset(material, mullionType, anglesAndLengths, limits));
+            // Either conversion may return null; those entries are dropped, so the list holds
+            // zero, one or two layers.
+            return allLayers.Where(p => p != null).ToList();
+        }
     }
 }

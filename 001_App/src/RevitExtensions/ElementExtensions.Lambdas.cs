@@ -12,6 +12,16 @@ namespace RevitExtensions
             /// <summary>A half-space cut leaves no solid when the whole solid lies on the cut side.</summary>
             internal bool IsSolidPresent(Solid solid) => solid != null;
 
+            /// <summary>Catalog materials by structural kind (FindMaterialByName): the asset classes that
+            /// ElementConverters.GetMaterialAsset builds for concrete, steel, aluminium and wood.</summary>
+            internal bool IsSvGeometry(App.Contracts3.IEntity entity) => entity is Annotations3.ScoreRecord;
+
+            internal bool IsSxGeometry(App.Contracts3.IEntity entity) => entity is Annotations3.ShapeSummary;
+
+            internal bool IsSolidVolumeGeometry(App.Contracts3.IEntity entity) => entity is Annotations3.Annotation;
+
+            internal bool IsScGeometry(App.Contracts3.IEntity entity) => entity is Annotations3.ShapeDetail;
+
             internal double GetPointValue(KeyValuePair<XYZ, double> entry) => entry.Value;
 
             internal XYZ GetPointKey(KeyValuePair<XYZ, double> entry) => entry.Key;

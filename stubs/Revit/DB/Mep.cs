@@ -210,6 +210,14 @@ namespace Autodesk.Revit.Creation
             return space;
         }
 
+        /// <summary>A room at a point on a level.</summary>
+        public DB.Architecture.Room NewRoom(Level level, UV point)
+        {
+            var room = document.AddElement(new DB.Architecture.Room(document) { LevelId = level?.Id ?? ElementId.InvalidElementId });
+            room.Location = new LocationPoint(new XYZ(point.U, point.V, level?.Elevation ?? 0.0));
+            return room;
+        }
+
         /// <summary>A group of the elements.</summary>
         public Group NewGroup(ICollection<ElementId> elementIds)
         {
