@@ -39,15 +39,12 @@ public class Part006TagViewsTests
         Location = new LocationPoint(point),
     });
 
-    [Fact]
-    public void Tagging_the_active_view_tags_each_untagged_element_of_an_enabled_row()
+    private static readonly MethodInfo tagViews = typeof(TagExtensions2).GetMethod("TagViews", BindingFlags.NonPublic | BindingFlags.Static);
+
+    private FamilySymbol AddTagType()
     {
         var tagType = doc.AddElement(new FamilySymbol(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_MultiCategoryTags) });
         doc.SetDefaultFamilyTypeId(new ElementId(BuiltInCategory.OST_MultiCategoryTags), tagType.Id);
-        var first = AddFurniture(new XYZ(0, 0, 0));
-        var second = AddFurniture(new XYZ(0, 5, 0));
-        var tagged = AddFurniture(new XYZ(8, 0, 0));
-        var existing = doc.AddElement(new IndependentTag(doc, view, new XYZ(8, 1, 0), new Reference(tagged)));
         Sessions.ModelRegistry.Instance.Primary = new SettingsModels.SettingsFile();
         var row = new LayoutModel.FilterElement();
         row.SetName("Furniture");
@@ -55,14 +52,59 @@ public class Part006TagViewsTests
         row.SetCategoryId((long)BuiltInCategory.OST_Furniture);
         row.SetTagCategoryId((int)BuiltInCategory.OST_MultiCategoryTags);
         Sessions.ModelRegistry.Instance.Primary.Catalog.Layout.GetFilters().Add(row);
+        return tagType;
+    }
+
+    private List<IndependentTag> TagsIn(View owner) => new FilteredElementCollector(doc, owner.Id).OfClass(typeof(IndependentTag)).Cast<IndependentTag>().ToList();
+
+    [Fact]
+    public void Tagging_the_active_view_tags_each_untagged_element_of_an_enabled_row()
+    {
+        var tagType = AddTagType();
+        var first = AddFurniture(new XYZ(0, 0, 0));
+        var second = AddFurniture(new XYZ(0, 5, 0));
+        var tagged = AddFurniture(new XYZ(8, 0, 0));
+        var existing = doc.AddElement(new IndependentTag(doc, view, new XYZ(8, 1, 0), new Reference(tagged)));
 
         // As TagActiveView -> PlaceTags(document, null, [view], 2) calls it.
-        typeof(TagExtensions2).GetMethod("TagViews", BindingFlags.NonPublic | BindingFlags.Static)
-            .Invoke(null, new object[] { doc, new List<View> { view }, Sessions.ModelRegistry.Instance.Primary.Catalog, null, 2, true, false });
+        tagViews.Invoke(null, new object[] { doc, new List<View> { view }, Sessions.ModelRegistry.Instance.Primary.Catalog, null, 2, true, false });
 
-        var tags = new FilteredElementCollector(doc, view.Id).OfClass(typeof(IndependentTag)).Cast<IndependentTag>().Where(t => t.Id != existing.Id).ToList();
+        var tags = TagsIn(view).Where(t => t.Id != existing.Id).ToList();
         Assert.Equal(new[] { first.Id, second.Id }, tags.Select(t => t.GetTaggedLocalElement().Id).OrderBy(id => id.Value));
         Assert.All(tags, t => Assert.Equal(tagType.Id, t.GetTypeId()));
         Assert.Contains(tags, t => t.TagHeadPosition.IsAlmostEqualTo(new XYZ(0, 5, 0)));
+    }
+
+    [Fact]
+    public void Tagging_a_selection_tags_only_the_selected_elements()
+    {
+        AddTagType();
+        var picked = AddFurniture(new XYZ(0, 0, 0));
+        AddFurniture(new XYZ(0, 5, 0));
+
+        // As TagPickedElements -> PlaceTags(document, elements, [view], 2) calls it.
+        tagViews.Invoke(null, new object[] { doc, new List<View> { view }, Sessions.ModelRegistry.Instance.Primary.Catalog, new List<Element> { picked }, 2, true, false });
+
+        Assert.Equal(new[] { picked.Id }, TagsIn(view).Select(t => t.GetTaggedLocalElement().Id));
+    }
+
+    [Fact]
+    public void Tagging_a_sheet_tags_its_placed_view_and_returns_to_the_sheet()
+    {
+        AddTagType();
+        var furniture = AddFurniture(new XYZ(2, 3, 0));
+        var sheet = ViewSheet.Create(doc, ElementId.InvalidElementId);
+        Viewport.Create(doc, sheet.Id, view.Id, XYZ.Zero);
+        doc.ActiveView = sheet;
+
+        // What TagSheetViews keeps for the run, and TagRemainingViews -> PlaceTags(document, null, views, 4, true, true).
+        TagExtensions2.ActiveSheet = sheet;
+        TagExtensions2.TaggedElementIds = KeyHelpers.ActiveViewAccessor.GetPlacedViews(sheet).Select(v => v.Id).ToList();
+        tagViews.Invoke(null, new object[] { doc, new List<View> { view }, Sessions.ModelRegistry.Instance.Primary.Catalog, null, 4, true, true });
+
+        Assert.Equal(new[] { furniture.Id }, TagsIn(view).Select(t => t.GetTaggedLocalElement().Id));
+        Assert.Same(sheet, doc.ActiveView);
+        Assert.Null(TagExtensions2.ActiveSheet);
+        Assert.Empty(TagExtensions2.TaggedElementIds);
     }
 }

@@ -13,7 +13,27 @@ namespace CategoryEditor
     /// </summary>
     public class PageListViewModel
     {
+        public PageListViewModel()
+        {
+        }
+
+        /// <summary>The review list of a tagging run: its rows and the run's tag filter (the window's first option is kept).</summary>
+        public PageListViewModel(List<TagViewEntry> entries, FilterSet filterSet, bool firstOption)
+        {
+            foreach (TagViewEntry entry in entries) ComponentResults.Add(entry);
+            TargetTags = filterSet;
+            FirstOption = firstOption;
+        }
+
         public ObservableCollection<TagViewEntry> ComponentResults { get; } = new ObservableCollection<TagViewEntry>();
+
+        /// <summary>The rows under the name the review window reads them by.</summary>
+        public ObservableCollection<TagViewEntry> Entries => ComponentResults;
+
+        /// <summary>The row the user opened (double click).</summary>
+        public TagViewEntry ActiveEntry { get; set; }
+
+        public bool FirstOption { get; }
 
         public FilterSet TargetTags { get; set; }
 

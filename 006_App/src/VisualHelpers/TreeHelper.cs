@@ -13,5 +13,8 @@ namespace VisualHelpers
                 if (current is T match) return match;
             return null;
         }
+
+        /// <summary>The review window's name for <see cref="FindParent{T}"/>.</summary>
+        public static T FindAncestor<T>(DependencyObject element) where T : DependencyObject => FindParent<T>(element);
     }
 }

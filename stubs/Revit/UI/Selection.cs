@@ -92,7 +92,8 @@ namespace Autodesk.Revit.UI
 
         public Selection.Selection Selection => selections.GetValue(Document, document => new Selection.Selection(document));
 
-        public View ActiveView { get; set; }
+        /// <summary>The document's active view; setting it makes the view active (its window opens).</summary>
+        public View ActiveView { get => Document.ActiveView; set => Document.ActiveView = value; }
 
         /// <summary>Zooms to the elements: the console host only selects them.</summary>
         public void ShowElements(ICollection<ElementId> elementIds) => Selection.SetElementIds(elementIds);
