@@ -85,5 +85,27 @@ namespace Tests.Part001
             Assert.Empty(workspace.Items);
             Assert.Same(workspace, ceiling.ConvertCeiling(null, cache));
         }
+            [Fact]
+        public void A_curtain_panel_with_its_cell_outline_becomes_a_record_of_that_outline_and_its_types_materials_without_caching_the_panel()
+        {
+            var document = new Document();
+            var glass = document.AddElement(new Material(document) { Name = "Glass" });
+            var panelType = document.AddElement(new PanelType(document) { Name = "Glazed 24", FamilyName = "System Panel", Category = Category.GetCategory(document, BuiltInCategory.OST_CurtainWallPanels) });
+            panelType.SetMaterialQuantity(glass.Id, 1, 0.02);
+            var panel = document.AddElement(new Panel(document) { Symbol = panelType, TypeId = panelType.Id, Category = panelType.Category });
+            var cell = new Geometry.ConstraintGroup(new Geometry.Polyline(), new List<Geometry.Curve2>());
+            var cache = new Dictionary<string, List<IEntity>>();
+
+            var record = panel.ResolveFamilyInstanceOfType(cell, null, cache);
+
+            Assert.Same(cell, record.Recipient);
+            Assert.Equal(panel.GetFamilyAndTypeName(), record.Description);
+            var layers = panelType.GetLayerMap(null, cache);
+            Assert.Same(layers, record.Signer);
+            Assert.Equal("Glass", Assert.Single(layers.Entries).Description);
+            // The type's map is shared through the cache; the panel's record is made anew each time.
+            Assert.Same(layers, panel.ResolveFamilyInstanceOfType(cell, null, cache).Signer);
+            Assert.NotSame(record, panel.ResolveFamilyInstanceOfType(cell, null, cache));
+        }
     }
 }

@@ -21,28 +21,6 @@ namespace RevitExtensions
     public static partial class ElementConverters
     {
         /// <summary>
-        /// Uses the supplied geometry instead of looking it up, and never reads or writes the
-        /// cache, so each call builds a new record.
-        /// </summary>
-        public static RefundRecord ResolveFamilyInstanceOfType(
-            this FamilyInstance w,
-            Element2 x = null,
-            ConfigRoot y = null,
-            Dictionary<string, List<IEntity>> z = null)
-        {
-            if (w == null || x == null)
-                return null;
-
-            y = ModelExtensions.EnsureRoot(y);
-            var elementRab = new RefundRecord { Recipient = x, Description = ElementExtensions.GetFamilyAndTypeName(w) };
-            var typer = w.Document.GetElement(w.GetTypeId()) as FamilySymbol;
-            elementRab.Signer = typer == null ? null : GetLayerMap(typer, y, z);
-            PointTransforms.WithCommonParameters(elementRab, w);
-            PointTransforms.WithOtherProperties(elementRab, w, y.Templates);
-            PointTransforms.WithMaterialLayerMaps(elementRab, w, y.Templates);
-            return elementRab;
-        }
-        /// <summary>
         /// Convert from FamilyInstance to RefundRecord.
         /// </summary>
         /// <param name="w">FamilyInstance to process</param>
@@ -95,23 +73,6 @@ namespace RevitExtensions
             this FamilyInstance w,
             ConfigRoot x = null,
             Dictionary<string, List<IEntity>> y = null) => w.ResolveHostedFamilyInstance(null, x, y);
-        private static PaymentRecord BuildCurtainWall(
-            this Wall w,
-            ConfigRoot x = null,
-            Dictionary<string, List<IEntity>> y = null
-        )
-        {
-            var bindings = ElementExtensions.ConvertCurtainGrid(w.CurtainGrid, w.Document, x, y);
-            Element2 issuer = null;
-            if (bindings == null || bindings.Count == 0)
-                Logger.LogWarning(string.Format(StringTable.CurtainWallHasNoPanels(), ElementExtensions.GetIntegerId(w.Id)));
-            else if (bindings.Count == 1)
-                issuer = bindings[0].Parent;
-            else
-                issuer = new NodeList { Nodes = bindings.Select(t => t.Parent).ToList() };
-
-            return new PaymentRecord { Issuer = issuer, Entries = bindings };
-        }
         private static PaymentRecord BuildBoundedWall(
             this Wall w,
             ConfigRoot x = null,
@@ -219,43 +180,6 @@ namespace RevitExtensions
             // Cache only after all parameter passes so a cached record is always complete.
             PointTransforms.TryAddToCache(y, w.Id, elementRab);
             return elementRab;
-        }
-        private static ReceiptRecord BuildRoof(
-            this RoofBase w,
-            ConfigRoot x = null,
-            Dictionary<string, List<IEntity>> y = null
-        )
-        {
-            var bindings = new List<IParentBinding>();
-            var grids = ElementExtensions.GetCurtainGrids(w);
-            var hasFailedGrid = false;
-            Element2 primary;
-            // A grid that fails to convert does not stop the others; the roof is still built from
-            // the grids that succeeded, and a warning is logged afterwards.
-            foreach (var grid in grids)
-            {
-                var gridBindings = ElementExtensions.ConvertCurtainGrid(grid, w.Document, x, y);
-                if (gridBindings == null)
-                    hasFailedGrid = true;
-                else
-                    bindings.AddRange(gridBindings);
-            }
-
-            primary = null;
-            if (bindings == null || bindings.Count == 0)
-                Logger.LogWarning(string.Format(StringTable.RoofHasNoPanels(), ElementExtensions.GetIntegerId(w.Id)));
-            else
-            {
-                if (hasFailedGrid)
-                    Logger.LogWarning(string.Format(StringTable.RoofHasFailedGrids(), ElementExtensions.GetIntegerId(w.Id)));
-                // One panel becomes the primary directly; several are grouped so callers always
-                // read one primary node.
-                primary = bindings.Count == 1
-                    ? bindings[0].Parent
-                    : new NodeList { Nodes = bindings.Select(t => t.Parent).ToList() };
-            }
-
-            return new ReceiptRecord { Primary = primary, Lines = bindings };
         }
     }
 }

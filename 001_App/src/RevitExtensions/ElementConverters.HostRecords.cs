@@ -1,6 +1,6 @@
 // Members of ElementConverters that no file holds, written from their callers in the host-to-model
 // conversions (ElementConverters.cs, .3, .7dbdbca4…): an instance's placement frame, a host type's
-// layers. Only the members those callers use.
+// layers, a family type's layer map. Only the members those callers use.
 using System.Collections.Generic;
 using App.Contracts3;
 using Autodesk.Revit.DB;
@@ -49,6 +49,29 @@ namespace RevitExtensions
         /// <summary>The type's layers under the name ConvertCeiling calls: ExportLayers.</summary>
         public static Models.EntryList ConvertHostAttributes(this HostObjAttributes hostType, string prefix = null, Options.ConfigRoot config = null, Dictionary<string, List<IEntity>> cache = null)
             => ExportLayers(hostType, prefix, config, cache);
+
+        /// <summary>
+        /// A family type's layer map as the hosted-instance records (.3) keep it: an entry list named
+        /// by the type, one entry per material the type uses (its material node), with the type's
+        /// identity and parameters. Cached under the type id.
+        /// </summary>
+        public static Models.EntryList GetLayerMap(this FamilySymbol symbol, Options.ConfigRoot config = null, Dictionary<string, List<IEntity>> cache = null)
+        {
+            if (symbol == null) return null;
+            config = Mapping.ModelExtensions.EnsureRoot(config);
+            Models.EntryList list = ElementExtensions.GetSingleElementByKey<Models.EntryList>(cache, symbol.Id);
+            if (list != null) return list;
+            list = new Models.EntryList { Description = ElementExtensions.GetFamilyAndTypeName(symbol) };
+            foreach (ElementId materialId in symbol.GetMaterialIds(false))
+            {
+                Material material = symbol.Document.GetElement(materialId) as Material;
+                if (material != null) list.Entries.Add(new Models.Sample { Description = material.Name, Details = ExportMaterialNode(material, cache) });
+            }
+            PointTransforms.ApplyTypeInfo(list, symbol);
+            PointTransforms.ApplyParameters(list, symbol, config.Templates);
+            PointTransforms.AddToCache(cache, symbol.Id, list);
+            return list;
+        }
 
         /// <summary>A layer's material as a node: its name and parameters, cached under the material id.</summary>
         static App.Graph2.Node ExportMaterialNode(Material material, Dictionary<string, List<IEntity>> cache)

@@ -88,6 +88,32 @@ namespace RevitExtensions
             return grids;
         }
 
+        /// <summary>
+        /// A curtain grid's panels as records (the curtain walls and roofs of ElementConverters.3):
+        /// each panel with the loops of its cell (panel ids and cells pair by index, as
+        /// GetHostCurtainPanels reads them; the first loop outer, the rest holes) through
+        /// ResolveFamilyInstanceOfType. Panels that are no family instance or whose cell has no
+        /// loops are skipped; a grid whose panels and cells do not pair gives null.
+        /// </summary>
+        public static List<Model.IParentBinding> ConvertCurtainGrid(this CurtainGrid grid, Document document, ConfigRoot config = null, Dictionary<string, List<App.Contracts3.IEntity>> cache = null)
+        {
+            List<ElementId> panelIds = grid?.GetPanelIds().ToList();
+            List<CurtainCell> cells = grid?.GetCurtainCells().ToList();
+            if (panelIds == null || cells == null || panelIds.Count != cells.Count) return null;
+            var bindings = new List<Model.IParentBinding>();
+            for (int index = 0; index < panelIds.Count; index++)
+            {
+                FamilyInstance panel = document.GetElement(panelIds[index]) as FamilyInstance;
+                if (panel == null || !HasPlanarizedCurveLoops(cells[index])) continue;
+                List<Curve2> loops = new List<Curve2>();
+                foreach (CurveArray loop in cells[index].CurveLoops)
+                    loops.Add(new Geometry.CompositeCurve { Curves = loop.Cast<Autodesk.Revit.DB.Curve>().Select(curve => (Curve2)new Geometry.LineSegment { First = ElementConverters.XyzToPointData(curve.GetEndPoint(0)), Second = ElementConverters.XyzToPointData(curve.GetEndPoint(1)) }).ToList() });
+                Model.IParentBinding binding = ElementConverters.ResolveFamilyInstanceOfType(panel, new ConstraintGroup(loops[0], loops.Skip(1).ToList()), config, cache);
+                if (binding != null) bindings.Add(binding);
+            }
+            return bindings;
+        }
+
         /// <summary>An opening's role by its category (ConvertOpening's name): ToUnitRole (19_CONTEXT).</summary>
         public static App.Models4.UnitRole? GetUnitRole(this Category category) => ToUnitRole(category);
 
