@@ -22,6 +22,11 @@ namespace ElementTagExport
 
         public long cVG { get => LinkId; set => LinkId = value; }
 
+        // GroupElementsByValue logs a tag without settings by FirstId and SecondId.
+        public long FirstId { get => ElementIdValue; set => ElementIdValue = value; }
+
+        public long SecondId { get => LinkId; set => LinkId = value; }
+
         public override bool Equals(object obj)
         {
             return obj is ElementKey2 other && other.ElementIdValue == ElementIdValue && other.LinkId == LinkId;

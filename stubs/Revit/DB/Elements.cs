@@ -147,19 +147,25 @@ namespace Autodesk.Revit.DB
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public class Location { }
+    public class Location
+    {
+        /// <summary>Moves the element by the translation; false where its location cannot move.</summary>
+        public virtual bool Move(XYZ translation) => false;
+    }
 
     public class LocationPoint : Location
     {
         public LocationPoint(XYZ point, double rotation = 0) { Point = point; Rotation = rotation; }
         public XYZ Point { get; set; }
         public double Rotation { get; set; }
+        public override bool Move(XYZ translation) { Point = Point + translation; return true; }
     }
 
     public class LocationCurve : Location
     {
         public LocationCurve(Curve curve) { Curve = curve; }
         public Curve Curve { get; set; }
+        public override bool Move(XYZ translation) { Curve = Curve.CreateTransformed(Transform.CreateTranslation(translation)); return true; }
     }
 
     public partial class Element : IDisposable

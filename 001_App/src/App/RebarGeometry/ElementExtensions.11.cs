@@ -13,6 +13,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnitConversions;
+using ExportOptions = App.Settings.ExportOptions;
+using GeometryExtensions = Routing.GeometryExtensions;
 
 namespace App.RebarGeometry
 {

@@ -17,6 +17,7 @@ using Model.Groups;
 using RevitExtensions;
 using Routing;
 using GeometryExtensions = Routing.GeometryExtensions;
+using ExportOptions = App.Settings.ExportOptions;
 
 namespace App.RebarGeometry
 {

@@ -20,6 +20,9 @@ using RevitElementExtensions = RevitExtensions.ElementExtensions;
 using LineSegment = Geometry.LineSegment;
 using Curve2 = Geometry.Curve2;
 using Network2 = Diagram.Model.Network2;
+using ISharedSettings = Diagram.Model.ISharedSettings;
+using SharedKindC = Diagram.Model.SharedKindC;
+using Cell = Diagram.Model.Cell;
 
 namespace App.RebarGeometry
 {

@@ -18,6 +18,7 @@ using Resources;
 using RevitExtensions;
 using Routing;
 using GeometryExtensions = Routing.GeometryExtensions;
+using LineSegment = Geometry.LineSegment;
 using UnitConversions;
 using ElementNode = Diagram.Model.ElementNode;
 using Element2 = Diagram.Model.Element2;

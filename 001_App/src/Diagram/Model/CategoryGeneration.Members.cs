@@ -24,6 +24,12 @@ namespace Diagram.Model
         public virtual LineSegment AltSegment { get => Connector; set => Connector = value; }
         // The route builders read a leg's outline as Path (its only polyline).
         public virtual Polyline Path { get => Root; set => Root = value; }
+        // The tag placer (App/RebarGeometry/TagPlacer) reads the node's head, leader end and elbow
+        // by these names; ViewTagExtensions reads the same points as Start (the head it measures the
+        // tag's offset from), End (leader end) and Extent (leader elbow).
+        public virtual Vector3D HeadPosition { get => Start; set => Start = value; }
+        public virtual Vector3D LeaderEnd { get => End; set => End = value; }
+        public virtual Vector3D LeaderElbow { get => Extent; set => Extent = value; }
     }
 
     /// <summary>
