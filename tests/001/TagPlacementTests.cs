@@ -142,5 +142,47 @@ namespace Tests.Part001
             Assert.All(block.Items, range => Assert.True(range.MaxValue > 0 && range.MinValue > 0));
             Assert.Empty(new FilteredElementCollector(doc).OfClass(typeof(IndependentTag)).ToElements());
         }
+
+        /// Moving tags onto the layout: each tag's head goes where its node's head is (the move is
+        /// the head less the exported head, both in the view plane) and its leader is freed to the
+        /// node's leader end; a tag already at its node's head stays and a node without a leader
+        /// end leaves its tag without a leader.
+        [Fact]
+        public void TagsMoveToTheirNodeHeadsWithFreeLeaders()
+        {
+            var (doc, view, wall) = Model();
+            var tagType = doc.AddElement(new FamilySymbol(doc) { Name = "Wall Tag" });
+            // The layout's points are in model units; the tags' heads in the host's feet.
+            Geometry.Vector3D Point(double x, double y) => new Geometry.Vector3D { X = x, Y = y };
+            XYZ Feet(double x, double y) => RevitExtensions.ElementConverters.ToXyz(Point(x, y));
+            IndependentTag moved, kept;
+            using (var transaction = new Transaction(doc, "tags"))
+            {
+                transaction.Start();
+                moved = TagPlacer.CreateIndependentTag(wall, doc, view, tagType.Id, null, Feet(0, 5));
+                kept = TagPlacer.CreateIndependentTag(wall, doc, view, tagType.Id, null, Feet(1, 1));
+                transaction.Commit();
+            }
+            var nodes = new System.Collections.Generic.List<Diagram.Model.ElementNode>
+            {
+                new Diagram.Model.ElementNode { Owner = new Diagram.Model.Element2(), Style = new Diagram.Model.Frame2 { Start = Point(4, 5), End = Point(5, 0) } },
+                new Diagram.Model.ElementNode { Owner = new Diagram.Model.Element2(), Style = new Diagram.Model.Frame2 { Start = Point(1, 1) } }
+            };
+            var records = new System.Collections.Generic.Dictionary<ElementId, ElementRecord>
+            {
+                [moved.Id] = new ElementRecord { Parent2 = Point(0, 5) },
+                [kept.Id] = new ElementRecord { Parent2 = Point(1, 1) }
+            };
+            var context = new BundleContext { Document = doc, Profile = new ViewExportContext { ActiveView = view, Left = new Geometry.Pose { Location = new Geometry.Vector3D(), Normal = new Geometry.Vector3 { Z = 1 } } } };
+
+            var ids = nodes.MoveTagsToLeaders(new System.Collections.Generic.List<Element> { moved, kept }, records, context);
+
+            Assert.Equal(new[] { moved.Id, kept.Id }, ids);
+            AssertPoint(Feet(4, 5).X, Feet(4, 5).Y, moved.TagHeadPosition);
+            Assert.True(moved.HasLeader);
+            Assert.Equal(LeaderEndCondition.Free, moved.LeaderEndCondition);
+            AssertPoint(Feet(1, 1).X, Feet(1, 1).Y, kept.TagHeadPosition);
+            Assert.False(kept.HasLeader);
+        }
     }
 }

@@ -11,6 +11,7 @@ namespace Autodesk.Revit.DB
         {
             OwnerViewId = ownerView.Id;
             TagHeadPosition = headPosition;
+            Location = new TagHeadLocation(() => TagHeadPosition, point => TagHeadPosition = point);
         }
 
         public XYZ TagHeadPosition { get; set; }

@@ -156,9 +156,20 @@ namespace Autodesk.Revit.DB
     public class LocationPoint : Location
     {
         public LocationPoint(XYZ point, double rotation = 0) { Point = point; Rotation = rotation; }
-        public XYZ Point { get; set; }
+        public virtual XYZ Point { get; set; }
         public double Rotation { get; set; }
         public override bool Move(XYZ translation) { Point = Point + translation; return true; }
+    }
+
+    /// <summary>The location of a tag: its head point, so moving the location moves the head.</summary>
+    internal sealed class TagHeadLocation : LocationPoint
+    {
+        private readonly System.Func<XYZ> getHead;
+        private readonly System.Action<XYZ> setHead;
+
+        public TagHeadLocation(System.Func<XYZ> getHead, System.Action<XYZ> setHead) : base(null) { this.getHead = getHead; this.setHead = setHead; }
+
+        public override XYZ Point { get => getHead?.Invoke(); set => setHead?.Invoke(value); }
     }
 
     public class LocationCurve : Location

@@ -61,6 +61,7 @@ namespace Autodesk.Revit.DB
         {
             OwnerViewId = ownerView.Id;
             TagHeadPosition = headPosition;
+            Location = new TagHeadLocation(() => TagHeadPosition, point => TagHeadPosition = point);
             foreach (Reference reference in taggedReferences)
             {
                 references.Add(reference);

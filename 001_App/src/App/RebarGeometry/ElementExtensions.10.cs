@@ -7,6 +7,7 @@ using Autodesk.Revit.DB.Electrical;
 
 namespace App.RebarGeometry 
 {
+    using Configuration2 = global::Configuration2;
   public static partial class ElementExtensions 
   {    
 

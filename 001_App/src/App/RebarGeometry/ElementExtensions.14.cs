@@ -10,6 +10,7 @@ using RevitExtensions;
 using Routing;
 using Shared.Codes;
 using RevitElementExtensions = RevitExtensions.ElementExtensions;
+using ExportOptions = App.Settings.ExportOptions;
 
 namespace App.RebarGeometry
 {

@@ -11,20 +11,6 @@ namespace App.RebarGeometry
 
         private sealed partial class DelegateCache
         {
-            internal bool IsDashSegment(Autodesk.Revit.DB.LinePatternSegment ay)
-            {
-                // Keeps only gap segments of a line pattern. The dash and dot segments are the
-                // rest.
-                return ay.Type == Autodesk.Revit.DB.LinePatternSegmentType.Space;
-            }
-            internal bool IsDashSegmentCheck(Autodesk.Revit.DB.LinePatternSegment ay)
-            {
-                return ay.Type == Autodesk.Revit.DB.LinePatternSegmentType.Space;
-            }
-        }
-
-        private sealed partial class DelegateCache
-        {
             /// <summary>
             /// The group is copied with ToList before the cast. Non-MEPCurve members become null
             /// here, so callers apply this only to the true group from an "is MEPCurve" split.

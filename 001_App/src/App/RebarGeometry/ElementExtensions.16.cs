@@ -712,5 +712,19 @@ namespace App.RebarGeometry
         private sealed partial class DelegateCache
         {
         }
+
+        private sealed partial class DelegateCache
+        {
+            internal bool IsDashSegment(Autodesk.Revit.DB.LinePatternSegment ay)
+            {
+                // Keeps only gap segments of a line pattern. The dash and dot segments are the
+                // rest.
+                return ay.Type == Autodesk.Revit.DB.LinePatternSegmentType.Space;
+            }
+            internal bool IsDashSegmentCheck(Autodesk.Revit.DB.LinePatternSegment ay)
+            {
+                return ay.Type == Autodesk.Revit.DB.LinePatternSegmentType.Space;
+            }
+        }
     }
 }

@@ -17,6 +17,7 @@ using Diagram.Model;
 using Model.Options;
 using RevitHelpers;
 using Geometry;
+using ExportOptions = App.Settings.ExportOptions;
 
 namespace App.RebarGeometry;
 

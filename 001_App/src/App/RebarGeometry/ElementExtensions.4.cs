@@ -27,6 +27,7 @@ using Diagram.Model;
 using Routing;
 using App.Contracts3;
 using Resources;
+using ExportOptions = App.Settings.ExportOptions;
 
 namespace App.RebarGeometry
 {

@@ -345,5 +345,57 @@ namespace App.RebarGeometry
             }
             return result;
         }
+
+        /// <summary>
+        /// Classifies the element by dispatching on the runtime type of the settings.
+        /// </summary>
+        /// <param name="self"></param>
+        /// <param name="settings"></param>
+        /// <param name="options"></param>
+        /// <returns></returns>
+        public static SharedKindC ClassifyElement(this Element self, IExportSettings settings, SettingsBase options)
+        {
+            // The dynamic cast picks the ClassifyByOptions overload from the runtime type of
+            // options, so ElementSettings and GeometrySettings get their own rules and any other
+            // settings type falls through to the SettingsBase overload, which always returns
+            // Kind0.
+            return ClassifyByOptions(self, settings, (dynamic)options);
+        }
+
+        public static SharedKindC ClassifyByOptions(this Element self, IExportSettings settings, SettingsBase options)
+        {
+            return SharedKindC.Kind0;
+        }
+
+        public static SharedKindC ClassifyByOptions(this Element self, IExportSettings settings, ElementSettings options)
+        {
+            // The category id is cast to BuiltInCategory so it can be checked against the opening
+            // category list.
+            if (!CategoryPresets.OpeningCategories.Contains((BuiltInCategory)(int)RevitElementExtensions.GetIntegerId(self.Category.Id)))
+            {
+                return SharedKindC.Kind0;
+            }
+
+            LineSegment boundary = GetBoundaryPoint(self, settings);
+            if (boundary == null)
+            {
+                return SharedKindC.Kind0;
+            }
+
+            ViewExportContext context = settings.Profile;
+            // Same 45° test as the geometry rule. Boundaries within a quarter turn of
+            // perpendicular to the border return Kind0.
+            double deviation = Math.Abs(GeometryExtensions3.AcuteVectorAngle(GeometryExtensions3.UnitEdgeVector(boundary, 1e-6), context.Border) - Math.PI / 2);
+            if (deviation < Math.PI / 4)
+            {
+                return SharedKindC.Kind0;
+            }
+            return SharedKindC.Kind5;
+        }
+
+        public static long GetElementIdValue(this ISharedSettings self)
+        {
+            return ToIdPair(self).IdValue;
+        }
     }
 }

@@ -29,72 +29,6 @@ namespace App.RebarGeometry
     /// </summary>
     public static class TagPlacer
     {
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-    
-
-
-
-
-        /// <summary>
-        /// For an unlinked cell with more than one content, this writes the content count into the
-        /// parameter named by settings.Title on every unlinked content element before tagging. A
-        /// cell with one content, or a linked owner, is tagged without that write.
-        /// </summary>
-        public static Element PlaceForSettings(ElementNode node, NamedOptions settings, Element element, ElementId tagTypeId, IExportSettings context)
-        {
-            View view = context.Profile.View;
-            Document document = view.Document;
-            Cell2 cell = node as Cell2;
-            if (cell != null && ElementExtensions.GetPairedId(cell.Owner) == -1)
-            {
-                int count = cell.Contents.Count;
-                if (count > 1)
-                {
-                    foreach (ISharedSettings content in cell.Contents)
-                    {
-                        // Contents that come from a linked model are skipped, because their
-                        // elements live in the link document and cannot be edited from the host.
-                        if (ElementExtensions.GetPairedId(content) != -1)
-                        {
-                            continue;
-                        }
-                        string parameterName = settings.Title;
-                        if (!string.IsNullOrEmpty(parameterName))
-                        {
-                            Element target = document.GetElement(ElementConverters.ToElementId(ElementExtensions.GetElementIdValue(content)));
-                            Parameter parameter = target?.LookupParameter(parameterName);
-                            if (parameter != null) parameter.Set(count);
-                        }
-                    }
-                }
-            }
-            // The head position comes from the node style, so the tag is created where the diagram
-            // placed it rather than at the element.
-            return CreateIndependentTag(element, document, view, tagTypeId, context, ElementConverters.ToXyz(node.Style.HeadPosition));
-        }
-        public static Element PlaceForSettings(ElementNode node, SettingsBase settings, Element element, ElementId tagTypeId, IExportSettings context)
-        {
-            View view = context.Profile.View;
-            Document document = view.Document;
-            return CreateIndependentTag(element, document, view, tagTypeId, context, ElementConverters.ToXyz(node.Style.HeadPosition));
-        }
         /// <summary>
         /// Order matters here. Tags are created first, then rotation offsets are computed, geometry
         /// is exported, tags are moved onto leaders and leaders are routed. Only after that are end
@@ -242,67 +176,6 @@ namespace App.RebarGeometry
                 else tag = PlaceForElement(node, settings, element, tagTypeId, context);
             }
             return tag;
-        }
-        /// <summary>
-        /// Turns on a free-ended leader and sets its end, and its elbow when one is given, on the
-        /// first tagged reference. A tag with no tagged references keeps the leader switched on but
-        /// gets no end.
-        /// </summary>
-        public static void ConfigureLeader(this IndependentTag tag, ElementNode node)
-        {
-            if (tag == null)
-            {
-                return;
-            }
-            tag.HasLeader = true;
-            // The end condition must be Free before SetLeaderEnd can move the end.
-            // ApplyLeaderEndConditions may switch it back later.
-            tag.LeaderEndCondition = LeaderEndCondition.Free;
-            List<Reference> references = ElementExtensions.GetTaggedReferenceList(tag);
-            Reference reference = references.FirstOrDefault();
-            if (reference == null)
-            {
-                return;
-            }
-            tag.SetLeaderEnd(reference, ElementConverters.ToXyz(node.Style.LeaderEnd));
-            if (node.Style.LeaderElbow != (Vector3D)null)
-            {
-                ViewTagExtensions.SetTagLeaderElbow(tag, reference, ElementConverters.ToXyz(node.Style.LeaderElbow));
-            }
-        }
-        /// <summary>
-        /// Returns, per tag id, the element's rotation angle relative to the view's right
-        /// direction. Layers with a shown label and zero angles are left out.
-        /// </summary>
-        public static Dictionary<ElementId, double> ComputeTagOffsets(this Dictionary<ElementId, ElementNode> nodesByTag, IExportSettings context)
-        {
-            Document document = context.Profile.View.Document;
-            Dictionary<ElementId, double> offsets = new Dictionary<ElementId, double>();
-            foreach (KeyValuePair<ElementId, ElementNode> pair in nodesByTag)
-            {
-                ElementId tagId = pair.Key;
-                ElementNode node = pair.Value;
-                Layer layer = node as Layer;
-                if (layer != null && ElementExtensions.IsLabelShown(layer))
-                    continue;
-                Document sourceDocument = document;
-                long linkIdValue = ElementExtensions.GetPairedId(node.Owner);
-                if (linkIdValue != -1)
-                {
-                    Element link = document.GetElement(ElementConverters.ToElementId(linkIdValue));
-                    // The as-cast is not null-checked. A paired id that resolves to a non-link
-                    // element fails here instead of falling back to the host document.
-                    if (link != null) sourceDocument = (link as RevitLinkInstance).GetLinkDocument();
-                }
-                Element element = sourceDocument.GetElement(ElementConverters.ToElementId(ElementExtensions.GetElementIdValue(node.Owner)));
-                Vector3 handOrientation = ElementExtensions.GetHandOrientation(element, context);
-                double angle = ElementExtensions.GetRotationAngle(element, context, context.Profile.RightDirection, handOrientation);
-                if (angle != 0)
-                {
-                    offsets[tagId] = angle;
-                }
-            }
-            return offsets;
         }
         /// <summary>
         /// Picks a leader end condition from the node's kind and its settings. Cells with several
@@ -455,32 +328,6 @@ namespace App.RebarGeometry
                 tag.HasLeader = !isInside;
             }
             return tag;
-        }
-        /// <summary>
-        /// Re-exports geometry for the given tags and reuses the shapes from the first export, then
-        /// routes each leader. The records dictionary is updated in place, so later steps see the
-        /// new geometry.
-        /// </summary>
-        public static void AttachLeaders(this Dictionary<ElementId, ElementRecord> records, List<ElementId> tagIds, IExportSettings context, Dictionary<ElementId, double> offsets)
-        {
-            Dictionary<ElementId, List<ISharedSettings>> shapesByTag = records.ToDictionary(pair => pair.Key, pair => pair.Value.Shapes);
-            Dictionary<ElementId, ElementRecord> updated = ElementExtensions.ExportElementGeometry(tagIds, context, offsets, null, shapesByTag);
-            foreach (KeyValuePair<ElementId, ElementRecord> pair in updated)
-            {
-                IndependentTag tag = context.Document.GetElement(pair.Key) as IndependentTag;
-                // Tags that are not IndependentTag, such as room and space tags, keep their new
-                // record but are not rerouted.
-                if (tag != null) ViewTagExtensions.ApplyLeaderRouting(pair.Value, tag, context, context.Document);
-                records[pair.Key] = pair.Value;
-            }
-        }
-        public static Element PlaceForElement(ElementNode node, SettingsBase settings, Element element, ElementId tagTypeId, IExportSettings context)
-        {
-            // The dynamic cast picks the PlaceForSettings overload from the runtime type of
-            // settings. A NamedOptions instance goes to the overload that also writes the cell
-            // count, and anything else goes to the SettingsBase overload. Adding a more specific
-            // overload changes which one runs.
-            return (Element)PlaceForSettings(node, (dynamic)settings, element, tagTypeId, context);
         }
         public static void ApplyLeaderEndConditions(this List<Element> tags, ExportOptions options, IExportSettings context, Dictionary<ElementNode, SettingsBase> settingsByNode, Dictionary<ElementId, ElementNode> nodesByTag)
         {

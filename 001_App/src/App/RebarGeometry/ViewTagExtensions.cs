@@ -526,5 +526,430 @@ namespace App.RebarGeometry
 			// instance also scales its tolerance and payload.
 			ScaleGeometry((dynamic)settings, factor);
 		}
+
+		public static void ApplyLeaderRouting(this ElementRecord record, IndependentTag tag, IExportSettings settings, Document document)
+		{
+			Pose plane = settings.Profile.Left;
+			foreach (Reference taggedReference in ElementExtensions.GetTaggedReferenceList(tag))
+			{
+				Vector3D leaderEnd = null;
+				Vector3D elbow = null;
+				if (ElementExtensions.HasLeader(tag) && tag.HasLeaderElbow(taggedReference))
+				{
+					elbow = GeometryExtensions2.ProjectPointOntoPlane(ElementConverters.XyzToPointData(ElementExtensions.GetLeaderElbowAt(tag, taggedReference)), plane);
+				}
+				// A free leader end is read from the tag; reading it can throw
+				// InvalidOperationException, which is caught, and then no leader end is known and
+				// this reference is skipped.
+				if (tag.LeaderEndCondition == LeaderEndCondition.Free)
+				{
+					try
+					{
+						leaderEnd = GeometryExtensions2.ProjectPointOntoPlane(ElementConverters.XyzToPointData(ElementExtensions.GetLeaderEndAt(tag, taggedReference)), plane);
+					}
+					catch (Autodesk.Revit.Exceptions.InvalidOperationException)
+					{
+					}
+				}
+				else
+				{
+					Element element = document.GetElement(taggedReference.ElementId);
+					List<Vector3D> corners = ElementExtensions.GetBoundingBoxCorners(element, settings);
+					leaderEnd = ((elbow != null) ? GeometryExtensions3.ClosestPoint(elbow, corners) : GeometryExtensions3.ClosestPoint(GeometryExtensions2.ProjectPointOntoPlane(ElementConverters.XyzToPointData(tag.TagHeadPosition), plane), corners));
+				}
+				if (leaderEnd == null)
+				{
+					continue;
+				}
+				// The leader starts at Bounds when it is set and otherwise at Parent2.
+				Vector3D start = (record.Bounds ?? record.Parent2);
+				start = GeometryExtensions2.ProjectPointOntoPlane(start, plane);
+				leaderEnd = GeometryExtensions2.ProjectPointOntoPlane(leaderEnd, plane);
+				// Connections are cleared per reference, so with several tagged references only
+				// the last one's leader segments remain.
+				record.Connections.Clear();
+				// With an elbow the leader is stored as two segments, start to elbow and elbow to
+				// end; without one, as a single straight segment.
+				if (elbow != null)
+				{
+					Vector3D projectedElbow = GeometryExtensions2.ProjectPointOntoPlane(elbow, plane);
+					record.Connections.Add(new LineSegment
+					{
+						First = start,
+						Second = projectedElbow
+					});
+					record.Connections.Add(new LineSegment
+					{
+						First = projectedElbow,
+						Second = leaderEnd
+					});
+				}
+				else
+				{
+					record.Connections.Add(new LineSegment
+					{
+						First = start,
+						Second = leaderEnd
+					});
+				}
+			}
+		}
+
+		/// <summary>
+		/// 移動分の差し引いた位置にタグ頭位置を移動させる。
+		/// </summary>
+		public static void PositionIndependentTag(this IndependentTag tag, ElementNode node, IExportSettings settings, Dictionary<ElementId, ElementRecord> records)
+		{
+			XYZ offset = null;
+			XYZ leaderEnd = null;
+			XYZ elbow = null;
+			Reference reference = null;
+			Pose plane = settings.Profile.Left;
+			if (records.TryGetValue(tag.Id, out var record))
+			{
+				// The offset is null when the node start already sits on the record's parent point
+				// in the plane, so the tag is not moved.
+				offset = node.ComputeLeaderOffset(record, plane);
+				elbow = (node.Style.Extent is null) ? null : ElementConverters.ToXyz(node.Style.Extent);
+				long targetId = ElementExtensions.ToIdPair(node.Owner).cVf;
+				// Picks the tagged reference whose host or linked element id equals the owner's
+				// id, so tags on linked elements are matched too.
+				reference = ElementExtensions.GetTaggedReferenceList(tag).FirstOrDefault((Reference taggedReference) => RevitExtensions.ElementExtensions.GetIntegerId(taggedReference.ElementId) == targetId || RevitExtensions.ElementExtensions.GetIntegerId(taggedReference.LinkedElementId) == targetId);
+				leaderEnd = (node.Style.End is null) ? null : ElementConverters.ToXyz(node.Style.End);
+			}
+			// With an elbow but no end point, the leader end defaults to the centre of the owner's
+			// source box, projected onto the plane.
+			if (leaderEnd == null && elbow != null)
+			{
+				leaderEnd = ElementConverters.ToXyz(GeometryExtensions2.ProjectPointOntoPlane(GeometryExtensions3.CenterOfBox(node.Owner.Primary.Source), plane));
+			}
+			if (offset != null)
+			{
+				tag.Location.Move(offset);
+			}
+			// The leader is turned on only when an end point is known, and its end is set free so
+			// it can be moved.
+			tag.HasLeader = leaderEnd != null;
+			if (tag.HasLeader)
+			{
+				tag.LeaderEndCondition = LeaderEndCondition.Free;
+			}
+			// With no elbow from the layout, a moved tag whose record had a bent leader gets an
+			// elbow halfway between its current leader end and the nearest corner of the moved
+			// box. For example, a corner at (0,0,0) and an end at (4,2,0) give an elbow at
+			// (2,1,0).
+			if (elbow == null && offset != null && record != null && record.Connections.Count > 1)
+			{
+				XYZ movedParent = ElementConverters.ToXyz(record.Parent2) + offset;
+				List<XYZ> corners = ElementExtensions.GetCornerPoints(record, settings.Profile, movedParent);
+				XYZ currentEnd = ElementExtensions.GetLeaderEndPoint(tag);
+				if (currentEnd != null)
+				{
+					XYZ nearest = corners.OrderBy((XYZ corner) => corner.DistanceTo(currentEnd)).First();
+					elbow = (nearest + currentEnd) / 2.0;
+				}
+			}
+			if (elbow != null)
+			{
+				SetLeaderElbow(tag, elbow);
+			}
+			// The leader end is set only when a matching reference was found; otherwise the end
+			// point is dropped.
+			if (reference != null && leaderEnd != null)
+			{
+				tag.SetLeaderEnd(reference, leaderEnd);
+			}
+		}
+
+		/// <summary>
+		/// 移動分の差し引いた位置にタグ頭位置を移動させる。
+		/// </summary>
+		public static void PositionSpatialTag(this SpatialElementTag tag, ElementNode node, IExportSettings settings, Dictionary<ElementId, ElementRecord> records)
+		{
+			XYZ offset = null;
+			XYZ leaderEnd = null;
+			XYZ elbow = null;
+			Document document = tag.Document;
+			Reference reference = null;
+			Pose plane = settings.Profile.Left;
+			if (records.TryGetValue(tag.Id, out var record))
+			{
+				offset = node.ComputeLeaderOffset(record, plane);
+				elbow = (node.Style.Extent is null) ? null : ElementConverters.ToXyz(node.Style.Extent);
+				leaderEnd = (node.Style.End is null) ? null : ElementConverters.ToXyz(node.Style.End);
+			}
+			if (leaderEnd == null && elbow != null)
+			{
+				leaderEnd = ElementConverters.ToXyz(GeometryExtensions2.ProjectPointOntoPlane(GeometryExtensions3.CenterOfBox(node.Owner.Primary.Source), plane));
+			}
+			PathSegment segment = node.Owner as PathSegment;
+			bool isOpenPath = segment != null && !segment.IsClosed;
+			if (offset != null)
+			{
+				// For a tag that already has a leader and no layout end point, the offset also
+				// pulls the tag's location onto the record's parent point, so the head lands on
+				// the node start.
+				if (!isOpenPath && tag.HasLeader && node.Style.End == null)
+				{
+					Vector3D location = GeometryExtensions2.ProjectPointOntoPlane(ElementConverters.XyzToPointData((tag.Location as LocationPoint).Point), plane);
+					Vector3 shift = GeometryExtensions2.ProjectPointOntoPlane(record.Parent2, plane) - location;
+					offset += ElementConverters.ToXyz(shift);
+				}
+				// The move runs in its own sub-transaction, inside the caller's transaction.
+				using (SubTransaction subTransaction = new SubTransaction(document))
+				{
+					subTransaction.Start();
+					tag.Location.Move(offset);
+					subTransaction.Commit();
+				}
+			}
+			// On an open path an existing leader is kept; otherwise a leader is added only when
+			// the node start lies more than half the cursor extent from the path anchor.
+			if (isOpenPath)
+			{
+				if (!tag.HasLeader)
+				{
+					double halfExtent = GeometryExtensions.GetExtentLength(node.Style.Cursor) / 2.0;
+					tag.HasLeader = GeometryExtensions3.Distance(node.Style.Start, segment.Anchor) > halfExtent;
+				}
+			}
+			else
+			{
+				tag.HasLeader = leaderEnd != null;
+			}
+			if (leaderEnd != null)
+			{
+				// The reference is always null here; for spatial tags only the point is used.
+				SetLeaderEndPointAt(tag, reference, leaderEnd);
+			}
+			if (elbow != null)
+			{
+				SetLeaderElbow(tag, elbow);
+			}
+		}
+
+		public static void ResetLeaderElbow(this PlacementInfo placement, Table profile, Dictionary<ElementKey2, ElementNode> nodes)
+		{
+			if (nodes == null || !nodes.TryGetValue(placement.Frame, out ElementNode node))
+			{
+				return;
+			}
+			LineSegment edge = node.Style.Edge;
+			if (edge == null)
+			{
+				return;
+			}
+			if (placement.SourceElement is SpatialElementTag spatialElementTag)
+			{
+				// Spatial tags move their end to the node end and, when they have an elbow, put it
+				// at the middle of the node edge.
+				SetLeaderEndPoint(spatialElementTag, ElementConverters.ToXyz(node.Style.End));
+				if (spatialElementTag.HasElbow)
+				{
+					XYZ midpoint = ElementConverters.ToXyz((edge.First + edge.Second) / 2.0);
+					spatialElementTag.LeaderElbow = midpoint;
+				}
+				return;
+			}
+			Vector3 direction = null;
+			Network2 network = node.Owner?.Primary;
+			// For connections the shift direction is the end line's direction; for other owners it
+			// is the normal to the edge, used only when the edge runs along a view axis.
+			if (network is Connection connection)
+			{
+				direction = (connection.End == null) ? null : GeometryExtensions.GetLineDirection(connection.End);
+			}
+			else
+			{
+				Vector3 edgeDirection = GeometryExtensions3.UnitEdgeVector(node.Style.Edge, 1E-06);
+				if (GeometryExtensions.IsParallel(edgeDirection, profile.Header, 1E-06) || GeometryExtensions.IsParallel(edgeDirection, profile.Footer, 1E-06))
+				{
+					direction = GeometryExtensions3.Cross(edgeDirection, profile.Border);
+				}
+			}
+			Element element = placement.SourceElement;
+			// With no direction the end stays put, and only the elbow moves to the normal when the
+			// label is hidden.
+			if (direction == null)
+			{
+				if (!ElementExtensions.IsLabelShown(node))
+				{
+					SetLeaderElbow(element, placement.Normal);
+				}
+				return;
+			}
+			// The gap between the placement normal and the edge end is projected onto the
+			// direction, so the leader end moves only along it.
+			XYZ shift = placement.Normal - ElementConverters.ToXyz(node.Style.Edge.Second);
+			shift = ElementConverters.ToXyz(GeometryExtensions2.ProjectVectorOntoVector(ElementConverters.ToVectorData(shift), direction));
+			XYZ leaderEnd = ElementExtensions.GetLeaderEndPoint(element);
+			if (leaderEnd != null)
+			{
+				XYZ movedEnd = leaderEnd + shift;
+				SetLeaderEndPoint(element, movedEnd);
+				if (!ElementExtensions.IsLabelShown(node))
+				{
+					SetLeaderElbow(element, placement.Normal);
+				}
+			}
+		}
+
+		public static List<ElementId> MoveTagsToLeaders(this List<ElementNode> nodes, List<Element> tags, Dictionary<ElementId, ElementRecord> records, IExportSettings settings)
+		{
+			if (!tags.Any())
+			{
+				return new List<ElementId>();
+			}
+			List<ElementId> list = new List<ElementId>();
+			Document document = tags.First().Document;
+			using (Transaction transaction = new Transaction(document, StringTable.VO()))
+			{
+				transaction.Start();
+				transaction.SuppressFailureWarnings();
+				// Tags and nodes are paired by index, so tags must hold at least as many items as
+				// nodes, in matching order; extra tags are ignored.
+				for (int i = 0; i < nodes.Count; i++)
+				{
+					Element element = tags[i];
+					ElementNode node = nodes[i];
+					if (element is IndependentTag independentTag)
+					{
+						independentTag.PositionIndependentTag(node, settings, records);
+					}
+					else if (element is SpatialElementTag spatialElementTag)
+					{
+						spatialElementTag.PositionSpatialTag(node, settings, records);
+					}
+					// Every tag is returned, including those of other types that were not moved.
+					list.Add(element.Id);
+				}
+				transaction.Commit();
+			}
+			return list;
+		}
+
+		public static void AdjustLeaderDirection(this PlacementInfo placement, XYZ direction, XYZ rotatedDirection, Dictionary<ElementKey2, ElementNode> nodes, Table profile)
+		{
+			// When the two directions are effectively the same, the elbow is reset instead of
+			// intersecting near-parallel lines.
+			if (GeometryExtensions3.AcuteVectorAngle(ElementConverters.ToVectorData(direction), ElementConverters.ToVectorData(rotatedDirection)) <= 1E-06)
+			{
+				ResetLeaderElbow(placement, profile, nodes);
+				return;
+			}
+			XYZ target = null;
+			if (nodes != null && nodes.TryGetValue(placement.Frame, out ElementNode node))
+			{
+				Vector3D nodeEnd = node.Style?.End;
+				target = (nodeEnd is null) ? null : ElementConverters.ToXyz(nodeEnd);
+			}
+			if (target == null)
+			{
+				target = placement.Direction;
+			}
+			Vector3D start = ElementConverters.XyzToPointData(placement.Normal);
+			Vector3D end = ElementConverters.XyzToPointData(target);
+			Vector3 startDirection = ElementConverters.ToVectorData(direction);
+			Vector3 endDirection = ElementConverters.ToVectorData(rotatedDirection);
+			// The elbow is where the line from start along the original direction meets the line
+			// from end along the rotated one; with no intersection nothing changes.
+			Vector3D crossPoint = GeometryExtensions.FindIntersection(start, end, startDirection, endDirection);
+			if (crossPoint == null)
+			{
+				return;
+			}
+			Vector3 toStart = crossPoint - start;
+			Vector3 toEnd = crossPoint - end;
+			double cornerAngle = Math.Round(DoubleUnitExtensions.ConvertAngle14To5(GeometryExtensions3.VectorAngle(toStart, toEnd)));
+			// An acute corner is tried again with the end direction mirrored across the plane
+			// through start and end. The mirrored point is kept only when end minus that point is
+			// parallel to the end direction; otherwise the first crossing stays.
+			if (cornerAngle < 90.0)
+			{
+				Vector3 normal = GeometryExtensions3.Cross(start - end, profile.Border);
+				Pose mirror = new Pose
+				{
+					Location = start,
+					Day = normal
+				};
+				Vector3 reflectedDirection = GeometryExtensions2.Reflect(endDirection, mirror);
+				Vector3D adjustedPoint = GeometryExtensions.FindIntersection(start, end, startDirection, reflectedDirection);
+				Vector3 offset = end - adjustedPoint;
+				if (GeometryExtensions.IsParallel(offset, endDirection, 1E-06))
+				{
+					crossPoint = adjustedPoint;
+				}
+			}
+			Element element = placement.SourceElement;
+			XYZ elbow = ElementConverters.ToXyz(crossPoint);
+			XYZ currentElbow = ElementExtensions.GetLeaderElbowPoint(element);
+			// Skips the write when the elbow is already there within tolerance.
+			if (currentElbow != null && elbow.IsAlmostEqualTo(currentElbow))
+			{
+				return;
+			}
+			SetLeaderElbow(element, elbow);
+		}
+
+		public static void RotateLeaderElbow(this PlacementInfo placement, Table profile, XYZ direction, double angle, Dictionary<ElementKey2, ElementNode> nodes = null)
+		{
+			if (!ElementExtensions.HasLeader(placement.SourceElement))
+			{
+				return;
+			}
+			PointPair layout = ElementExtensions.BuildTagLeaderLayout(placement);
+			XYZ leader = layout.EndPoint - layout.StartPoint;
+			// A leader shorter than 1E-06 has no direction to rotate, so nothing changes.
+			if (leader.GetLength() < 1E-06)
+			{
+				return;
+			}
+			View view = ElementExtensions.GetOwnerView(placement.SourceElement);
+			XYZ viewDirection = view.ViewDirection;
+			// Rotation is about the owner view's direction; turns smaller than MinimumAngle, 0.5
+			// in the unit that ConvertAngle5To14 converts from, are ignored.
+			Transform rotation = Transform.CreateRotation(viewDirection, angle);
+			direction = direction.Normalize();
+			XYZ rotatedDirection = rotation.OfVector(direction);
+			double rotatedAngle = GeometryExtensions3.AcuteVectorAngle(ElementConverters.ToVectorData(direction), ElementConverters.ToVectorData(rotatedDirection));
+			if (rotatedAngle < MinimumAngle)
+			{
+				return;
+			}
+			placement.AdjustLeaderDirection(direction, rotatedDirection, nodes, profile);
+		}
+
+		public static void PlaceElbowAtNearestSide(this PlacementInfo placement, Table profile)
+		{
+			XYZ leaderPoint = placement.Direction;
+			if (ElementExtensions.HasLeaderElbow(placement.SourceElement))
+			{
+				leaderPoint = ElementExtensions.GetLeaderElbowPoint(placement.SourceElement);
+			}
+			Vector3 leader = GeometryExtensions2.ProjectVectorOntoPlane(ElementConverters.ToVectorData(leaderPoint - placement.Origin), profile.Left);
+			Vector3 horizontal = profile.Header;
+			Vector3 vertical = profile.Footer;
+			// NaN angles, as from a zero-length leader, count as 0, so with both NaN the leader
+			// falls to the vertical branch.
+			double horizontalAngle = GeometryExtensions3.AcuteVectorAngle(leader, horizontal);
+			double verticalAngle = GeometryExtensions3.AcuteVectorAngle(leader, vertical);
+			if (double.IsNaN(horizontalAngle))
+			{
+				horizontalAngle = 0.0;
+			}
+			if (double.IsNaN(verticalAngle))
+			{
+				verticalAngle = 0.0;
+			}
+			// The leader is rotated a quarter turn from whichever view axis it lies closer to.
+			if (horizontalAngle < verticalAngle)
+			{
+				RotateLeaderElbow(placement, profile, ElementConverters.ToXyz(horizontal), Math.PI / 2.0);
+			}
+			else
+			{
+				RotateLeaderElbow(placement, profile, ElementConverters.ToXyz(vertical), Math.PI / 2.0);
+			}
+		}
 	}
 }

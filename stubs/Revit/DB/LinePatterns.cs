@@ -1,0 +1,19 @@
+// Stand-in for the host's API: the segments of a line pattern (dash, gap, dot and their length).
+namespace Autodesk.Revit.DB
+{
+    public enum LinePatternSegmentType
+    {
+        Dash,
+        Space,
+        Dot
+    }
+
+    public class LinePatternSegment
+    {
+        public LinePatternSegment(LinePatternSegmentType type, double length) { Type = type; Length = length; }
+
+        public LinePatternSegmentType Type { get; set; }
+
+        public double Length { get; set; }
+    }
+}
