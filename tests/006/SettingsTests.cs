@@ -53,4 +53,21 @@ public class Part006SettingsTests
         Assert.Null(other.SelectedDimensionType);
         Assert.Null(other.ToDimensionSettings().Prefix);
     }
+
+    [Fact]
+    public void Settings_file_load_stops_at_the_hidden_cipher_key()
+    {
+        // What the settings editor's Load button reads: the file is decrypted with the hidden key
+        // and salt (string-table placeholders here, not base64), so the load stops there.
+        string path = System.IO.Path.GetTempFileName();
+        try
+        {
+            System.IO.File.WriteAllBytes(path, new byte[32]);
+            Assert.Throws<System.FormatException>(() => SettingsFile.LoadFromFile(path));
+        }
+        finally
+        {
+            System.IO.File.Delete(path);
+        }
+    }
 }

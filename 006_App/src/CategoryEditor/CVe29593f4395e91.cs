@@ -11,6 +11,7 @@ using App.ElementExport;
 using RevitTagging;
 using x6f2f0f250316006f;
 using x24566c21d4b81933;
+using Commands;
 using Sessions;
 using ElementHelpers;
 using ElementModel;

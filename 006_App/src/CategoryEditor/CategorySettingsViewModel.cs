@@ -13,9 +13,10 @@ using RevitTagging;
 using Sessions;
 using SettingsModels;
 using Fentetor.Lib2024;
+using Commands;
 namespace CategoryEditor
 {
-  public class CategorySettingsViewModel : ViewModelBase
+  public partial class CategorySettingsViewModel : ViewModelBase
   {
     private bool isSelectedAllConfigs;
     private ObservableCollection<TagConfigViewModel> configsModelList;

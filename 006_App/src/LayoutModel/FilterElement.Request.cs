@@ -11,7 +11,7 @@ namespace LayoutModel
 
     /// <summary>
     /// A setting row of dimension-like tags (its leader angle decides the leader end); the category
-    /// calls of the callers reach the row itself.
+    /// calls of the callers reach the row itself (<see cref="FilterElement.GetCategoryInfo"/>).
     /// </summary>
     public class DimensionLayoutBase : FilterElement
     {

@@ -278,16 +278,6 @@ namespace RevitTagging
             return tagHost.MultiLeader == true;
         }
 
-        public static string ExtractMatch(this string text)
-        {
-            string pattern = StringTable.LazyString380();
-            Regex regex = new Regex(pattern);
-            Match match = regex.Match(text);
-            if (match.Success)
-                return match.Value;
-            return null;
-        }
-
         public static string GetDocumentTitle(this Document doc)
         {
             if (!doc.IsValidObject)
@@ -726,38 +716,6 @@ namespace RevitTagging
             return results;
         }
 
-        public static ViewMode GetTagTargetKind(this FilterElement filter)
-        {
-            Type filterType = filter.GetType();
-            if (typeof(DimensionLayoutBase).IsAssignableFrom(filterType))
-            {
-                BuiltInCategory category = (BuiltInCategory)filter.GetCategoryInfo().GetCategoryId();
-                if (CategoryMap.LargeCategories.Contains(category))
-                    return ViewMode.Large;
-                return ViewMode.Medium;
-            }
-            else if (typeof(RowLayoutBase).IsAssignableFrom(filterType))
-            {
-                return ViewMode.Small;
-            }
-            else if (typeof(LeaderLayoutBase).IsAssignableFrom(filterType))
-            {
-                return ViewMode.Wide;
-            }
-            return ViewMode.Tall;
-        }
-
-        public static ViewMode GetTagTargetKind(this BuiltInCategory category)
-        {
-            if (CategoryMap.LargeCategories.Contains(category))
-                return ViewMode.Large;
-            else if (CategoryMap.MediumCategories.Contains(category))
-                return ViewMode.Medium;
-            else if (CategoryMap.WideCategories.Contains(category) || CategoryMap.ExtraWideCategories.Contains(category))
-                return ViewMode.Wide;
-            return ViewMode.Small;
-        }
-
         public static SettingsFile GetCachedConfig(this Document doc)
         {
             // 从内存中读取
@@ -939,51 +897,6 @@ namespace RevitTagging
             ForgeTypeId unitTypeId = GetLengthUnitId();
             string label = LabelUtils.GetLabelForUnit(unitTypeId);
             return label.ToLower();
-        }
-
-        public static FilterElement CreateTagAccessor(this TagConfigViewModel viewModel, LayoutSource source, TagRequest request)
-        {
-            FilterElement filter = null;
-            switch (viewModel.TagKind)
-            {
-                case ViewMode.Small:
-                    RowLayout rowLayout = new RowLayout();
-                    rowLayout.SetSource(source);
-                    RowRequest rowRequest = new RowRequest();
-                    rowRequest.SetTagRequest(request);
-                    rowLayout.SetRequest(rowRequest);
-                    filter = rowLayout;
-                    break;
-                case ViewMode.Medium:
-                case ViewMode.Large:
-                    DimensionFormat dimensionFormat = new DimensionFormat();
-                    dimensionFormat.SetSource(source);
-                    DimensionRequest dimensionRequest = new DimensionRequest();
-                    dimensionRequest.SetTagRequest(request);
-                    dimensionFormat.SetRequest(dimensionRequest);
-                    filter = dimensionFormat;
-                    break;
-                case ViewMode.Wide:
-                    LeaderStyleOptions leaderStyle = new LeaderStyleOptions();
-                    leaderStyle.SetSource(source);
-                    LeaderRequest leaderRequest = new LeaderRequest();
-                    leaderRequest.SetTagRequest(request);
-                    leaderStyle.SetRequest(leaderRequest);
-                    filter = leaderStyle;
-                    break;
-            }
-            return filter;
-        }
-
-        public static FilterElement GetAccessorSource(this TagSetBase tagSet)
-        {
-            if (tagSet is RowSettings rowSettings)
-                return rowSettings.RowOptions;
-            if (tagSet is DimensionSettings dimensionSettings)
-                return dimensionSettings.Dimension;
-            if (tagSet is AlignmentSettings alignmentSettings)
-                return alignmentSettings.LeaderStyle;
-            return null;
         }
 
         public static List<string> GetMatchingResourceNames()

@@ -10,8 +10,8 @@ using ElementModel;
 using RequestModel;
 using Sessions;
 using SettingsModels;
-using TagRules;
-using FilterElement = TagRules.FilterElement;
+using LayoutModel;
+using FilterElement = LayoutModel.FilterElement;
 
 namespace RevitTagging
 {

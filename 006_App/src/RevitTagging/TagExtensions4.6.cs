@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Autodesk.Revit.DB;
-using Fentetor.App;
+using static Fentetor.App;
 using App.ElementExport;
 using App.Strings;
 using SettingsModels;
-using FilterElement = TagRules.FilterElement;
+using FilterElement = LayoutModel.FilterElement;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -7,7 +7,7 @@ namespace SettingsModels
     /// <see cref="FilterElement"/>): a row layout (row settings), a dimension format (dimension
     /// settings, dimension-like tags) and a leader style (alignment settings).
     /// </summary>
-    public partial class RowLayout : FilterElement
+    public partial class RowLayout : RowLayoutBase
     {
     }
 
@@ -15,7 +15,7 @@ namespace SettingsModels
     {
     }
 
-    public partial class LeaderStyleOptions : FilterElement
+    public partial class LeaderStyleOptions : LeaderLayoutBase
     {
     }
 }

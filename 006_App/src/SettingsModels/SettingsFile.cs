@@ -46,6 +46,19 @@ namespace SettingsModels
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private AlignConfig catalog = null;
         /// <summary>
+        /// Runtime view models are excluded from JSON, so after LoadFromFile both Session and
+        /// Lookup are null until reattached.
+        /// </summary>
+        [JsonIgnore]
+        public CategoryEditor.ViewSetEditorViewModel Session { get => session; set => session = value; }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private CategoryEditor.ViewSetEditorViewModel session = null;
+        [JsonIgnore]
+        public CategoryEditor.MainViewModel Lookup { get => lookup; set => lookup = value; }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private CategoryEditor.MainViewModel lookup = null;
+
+        /// <summary>
         /// Salt and key are static and shared by all instances. Changing either makes every
         /// existing settings file undecryptable.
         /// </summary>
@@ -67,6 +80,32 @@ namespace SettingsModels
             Catalog = new AlignConfig();
             Layout = new HostOptions();
             Catalog.Layout.GetCurrent().SetDomainMode(RevitTagging.TagExtensions3.DetermineDomainMode());
+        }
+
+        /// <summary>
+        /// Serialize, UTF-8 encode, then encrypt. WriteAllBytes replaces any existing file at that
+        /// path in full.
+        /// </summary>
+        public void SaveToFile(string a)
+        {
+            string b = RevitTagging.TagExtensions4.SerializeTagGroup(this);
+            byte[] c = Encoding.UTF8.GetBytes(b);
+            byte[] d = Crypto.FileCipher.Encrypt(c, cipherKey, cipherSalt);
+
+            File.WriteAllBytes(a, d);
+        }
+
+        /// <summary>
+        /// The exact inverse of SaveToFile. I/O, decryption and JSON failures are not caught here
+        /// and reach the caller.
+        /// </summary>
+        public static SettingsFile LoadFromFile(string a)
+        {
+            byte[] b = File.ReadAllBytes(a);
+            byte[] c = Crypto.FileCipher.Decrypt(b, cipherKey, cipherSalt);
+
+            string d = Encoding.UTF8.GetString(c);
+            return RevitTagging.TagExtensions4.DeserializeTagGroup(d);
         }
     }
 }

@@ -117,6 +117,13 @@ namespace Autodesk.Revit.UI
         /// <summary>A dialog with common buttons: the stand-in user closes it.</summary>
         public static TaskDialogResult Show(string title, string mainInstruction, TaskDialogCommonButtons buttons) => Show(title, mainInstruction);
 
+        /// <summary>A dialog with common buttons and a default one: the stand-in user presses Enter on the default.</summary>
+        public static TaskDialogResult Show(string title, string mainInstruction, TaskDialogCommonButtons buttons, TaskDialogResult defaultButton)
+        {
+            Show(title, mainInstruction);
+            return defaultButton;
+        }
+
         public TaskDialogResult Show()
         {
             TaskDialogResult closed = Show(Title, string.IsNullOrEmpty(MainContent) ? MainInstruction : MainInstruction + Environment.NewLine + MainContent);

@@ -200,8 +200,8 @@ namespace App.ElementExport
             // card.
             this.TagItems = new ObservableCollection<CategoryInfo>(Sessions.ModelRegistry.Instance.Entries);
 
-            Filters.FilterElement estiloConfig = null;
-            Filters.FilterElement estiloDeseado = TagExtensions3.GetAccessorSource(tagSet);
+            LayoutModel.FilterElement estiloConfig = null;
+            LayoutModel.FilterElement estiloDeseado = TagExtensions3.GetAccessorSource(tagSet);
             // Without a stored style the card starts enabled and TagKind keeps its default value.
             if (estiloDeseado != null)
             {

@@ -1,0 +1,58 @@
+using RequestModel;
+
+namespace LayoutModel
+{
+    /// <summary>The settings side of a setting row (written from the settings editor's callers).</summary>
+    public partial class FilterElement
+    {
+        private LayoutSource source;
+
+        /// <summary>Takes over the card's host category, tag category and switch as the row's scope.</summary>
+        public void SetSource(LayoutSource value)
+        {
+            source = value;
+            SetEnabled(value.IsEnabled());
+            SetCategoryId(value.GetHostCategoryId());
+            SetTagCategoryId((int)value.GetTagCategoryId());
+        }
+
+        public LayoutSource GetSource() => source;
+
+        public void SetRequest(RequestSource value) => request = value;
+
+        /// <summary>The row's scope, under the names the settings code reads it by.</summary>
+        public FilterElement GetSettings() => GetScope();
+    }
+
+    /// <summary>The bases of the row and leader setting rows, as the settings code tells them apart.</summary>
+    public class RowLayoutBase : FilterElement
+    {
+    }
+
+    public class LeaderLayoutBase : FilterElement
+    {
+    }
+}
+
+namespace SettingsModels
+{
+    public partial class RowLayout
+    {
+        private string typicalPropertyName;
+        private string typicalCountName;
+
+        public void SetTypicalPropertyName(string value) => typicalPropertyName = value;
+
+        public void SetTypicalCountName(string value) => typicalCountName = value;
+    }
+
+    public partial class DimensionFormat
+    {
+        private double duplicateTolerance;
+        private double angleTolerance;
+
+        public void SetDuplicateTolerance(double value) => duplicateTolerance = value;
+
+        public void SetAngleTolerance(double value) => angleTolerance = value;
+    }
+}

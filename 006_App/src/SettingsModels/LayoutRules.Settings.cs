@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+
+namespace SettingsModels
+{
+    /// <summary>
+    /// The settings side of the layout rules (written from the settings editor's callers): the
+    /// checked categories, the linked/imported switches, the element scope and the setting rows.
+    /// </summary>
+    public partial class LayoutRules
+    {
+        private List<CategorySelection> categories = new List<CategorySelection>();
+        private bool processLinked;
+        private bool processImports;
+        private readonly ElementIdSelection selection = new ElementIdSelection();
+
+        /// <summary>The setting rows of the rules (the same list the review reads as its filters).</summary>
+        public List<LayoutModel.FilterElement> GetRules() => GetFilters();
+
+        public List<LayoutModel.FilterElement> GetElements() => GetFilters();
+
+        public void AddRules(IEnumerable<LayoutModel.FilterElement> rules) => GetFilters().AddRange(rules);
+
+        public ElementIdSelection GetSelection() => selection;
+
+        public void SetCategories(List<CategorySelection> value) => categories = value;
+
+        public List<CategorySelection> GetCategories() => categories;
+
+        public List<CategorySelection> x472d22b709e2aadc() => GetCategories();
+
+        public void SetProcessLinked(bool value) => processLinked = value;
+
+        public bool xffacdb2faa39fe1e() => processLinked;
+
+        public void SetProcessImports(bool value) => processImports = value;
+
+        public bool xd346b2cb15057754() => processImports;
+    }
+
+    /// <summary>A checked category of the rules (written from its callers).</summary>
+    public class CategorySelection
+    {
+        private string name;
+        private bool included;
+        private bool visible;
+        private int categoryId;
+
+        public void SetName(string value) => name = value;
+
+        public void SetIncluded(bool value) => included = value;
+
+        public void SetVisible(bool value) => visible = value;
+
+        public void SetCategoryId(int value) => categoryId = value;
+
+        public int GetCategoryId() => categoryId;
+
+        public int x22ace4471162ce05() => GetCategoryId();
+    }
+
+    public static class ElementIdSelectionExtensions
+    {
+        /// <summary>Takes over the element ids of the editor's scope.</summary>
+        public static void Apply(this ElementIdSelection target, ElementIdSelection scope)
+        {
+            target.ElementIds = new List<long>(scope?.ElementIds ?? new List<long>());
+        }
+    }
+}
