@@ -244,5 +244,32 @@ namespace RevitExtensions
 			ClosestPointsPairBetweenTwoCurves pair = pairs.FirstOrDefault();
 			return new TripleHolder<XYZ, XYZ, double> { First = pair.XYZPointOnFirstCurve, Second = pair.XYZPointOnSecondCurve, Third = pair.Distance };
 		}
+
+		public static Space FindContainingSpace(this Element element, IEnumerable<Space> spaces, bool flag = false)
+		{
+			if(element == null) return null;
+			Space space = element as Space;
+			if(space != null) return space;
+			FamilyInstance instance = element as FamilyInstance;
+			if(instance != null && instance.Space != null) return instance.Space;
+			if(spaces == null)
+			{
+				Document document = element.Document;
+				spaces = new FilteredElementCollector(document).OfClass(typeof(SpatialElement)).OfType<Space>().ToList();
+			}
+			else
+			{
+				DocumentTransforms = spaces.GroupBy(s => s.Document).Where(grp => grp.Key.IsLinked).ToDictionary(grp => grp.Key,grp => ((Instance)FindLinkInstanceOfActiveDocument(grp.Key)).GetTotalTransform());
+			}
+			XYZ point = GetCenterPoint(element, flag);
+			if(point == null) return null;
+			Transform transform = element.Document.IsLinked ? ((Instance)FindLinkInstanceOfActiveDocument(element.Document)).GetTotalTransform() : Transform.Identity;
+			if(!transform.IsIdentity) point = transform.OfPoint(point);
+			foreach(Space candidate in spaces)
+			{
+				if(IsPointInLinkedSpace(point, candidate)) return candidate;
+			}
+			return null;
+		}
 	}
 }

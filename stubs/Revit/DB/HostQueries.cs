@@ -474,6 +474,8 @@ namespace Autodesk.Revit.DB
     public partial class Reference
     {
         public Reference CreateLinkReference(RevitLinkInstance linkInstance) => this;
+        /// <summary>A reference of an element of a linked document as a reference in the host document (the same reference here).</summary>
+        public Reference CreateReferenceInLink() => this;
     }
 
     public partial class ModelPath

@@ -21,7 +21,7 @@ namespace Autodesk.Revit.DB
         public ElementId LinkedElementId { get; } = ElementId.InvalidElementId;
     }
 
-    public class RevitLinkInstance : Element
+    public class RevitLinkInstance : Instance
     {
         public RevitLinkInstance(Document document, Document linkDocument, Transform transform) : base(document)
         {
@@ -31,7 +31,7 @@ namespace Autodesk.Revit.DB
         public Document LinkDocument { get; set; }
         public Transform Transform { get; set; }
         public Document GetLinkDocument() => LinkDocument;
-        public Transform GetTotalTransform() => Transform;
+        public override Transform GetTotalTransform() => Transform;
     }
 
     public class ViewDrafting : View
