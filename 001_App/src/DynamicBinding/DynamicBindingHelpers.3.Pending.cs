@@ -223,25 +223,6 @@ namespace Geometry4
 
             return ShapeExtensions.DiscretizeDynamic(node.Style, offsetCurves, offsetOpenings);
         }
-            /// <summary>
-        /// Resolves the direction of a filled item according to its runtime type.
-        /// </summary>
-        public static Vector3 ToDuration(this IFilled filled)
-        {
-            // Validate returns true for unusable input, and the method then returns null.
-            if (Validate(filled, StringTable.Text010(), nameof(ToDuration)))
-                return null;
-
-            switch (filled)
-            {
-                case DataRecord record:
-                    return ToAngle(record);
-                case Catalog2 catalog:
-                    return ComputeTravelTime(catalog);
-                default:
-                    return ReportUnsupportedTravel(filled);
-            }
-        }
 
         public static List<List<Vector3D>> GetPolygonRings(this RecordCollection collection)
         {

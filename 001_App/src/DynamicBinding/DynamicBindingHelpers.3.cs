@@ -87,5 +87,24 @@ namespace Geometry4
 
             return ShapeExtensions.OffsetEdgesDynamic(placement.Anchor, curves, openings, offset);
         }
+            /// <summary>
+        /// Resolves the direction of a filled item according to its runtime type.
+        /// </summary>
+        public static Vector3 ToDuration(this IFilled filled)
+        {
+            // Validate returns true for unusable input, and the method then returns null.
+            if (Validate(filled, StringTable.Text010(), nameof(ToDuration)))
+                return null;
+
+            switch (filled)
+            {
+                case DataRecord record:
+                    return ToAngle(record);
+                case Catalog2 catalog:
+                    return ComputeTravelTime(catalog);
+                default:
+                    return ReportUnsupportedTravel(filled);
+            }
+        }
     }
 }

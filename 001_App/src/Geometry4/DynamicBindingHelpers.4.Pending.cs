@@ -113,10 +113,5 @@ namespace Geometry4
             if (stiff == null) return null;
             return new double[] { stiff.Alpha, stiff.Beta, stiff.Gamma, stiff.Delta, stiff.Epsilon, stiff.Zeta };
         }
-
-
-        public static Vector3 ToAngle(this DataRecord ad) =>
-            ad.Validate(StringTable.Text010(), StringTable.CachedString928()) ?
-                null : GeometryExtensions3.OffsetCurve(ad.GetEndpointPair(), ad.Weight);
 }
 }

@@ -326,5 +326,10 @@ namespace Geometry4
         public static List<Vector3> SelectAngles(this RecordCollection ad) =>
             ad.Validate(true, true, null, StringTable.Text010(), StringTable.SelectAnglesName()) ?
                 null : ad.Lines.Select(x => x.ToAngle(ad)).ToList();
+
+
+        public static Vector3 ToAngle(this DataRecord ad) =>
+            ad.Validate(StringTable.Text010(), StringTable.CachedString928()) ?
+                null : GeometryExtensions3.OffsetCurve(ad.GetEndpointPair(), ad.Weight);
     }
 }

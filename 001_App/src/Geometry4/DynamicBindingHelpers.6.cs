@@ -372,5 +372,40 @@ namespace Geometry4
             faces = ToFaceList((dynamic)shape);
             return faces;
         }
+
+
+        /// <summary>
+        /// With Global direction and scale set, each vector is scaled by the length of the span's
+        /// component perpendicular to it, which is the sine of the angle between them. A vector
+        /// perpendicular to the span keeps its size, and one parallel to it becomes zero. With any
+        /// other direction, axes come from the record and the vectors are returned unchanged.
+        /// </summary>
+        private static Vector3[] ComputeResolvedPair(DataRecord record, Vector3 first, Vector3 second,
+            Direction direction, bool scale, out AxisSet axes)
+        {
+            if (direction == Direction.Global)
+            {
+                axes = null;
+                if (scale)
+                {
+                    Vector3 span = ComputeSpanDifference(record, false);
+                    Vector3 spanUnit = GeometryExtensions2.Normalize(span);
+                    Vector3 firstUnit = GeometryExtensions2.Normalize(first);
+                    Vector3 secondUnit = GeometryExtensions2.Normalize(second);
+                    double firstFactor = GeometryExtensions3.Magnitude(spanUnit - GeometryExtensions3.Dot(spanUnit, firstUnit) * firstUnit);
+                    double secondFactor = GeometryExtensions3.Magnitude(spanUnit - GeometryExtensions3.Dot(spanUnit, secondUnit) * secondUnit);
+                    return new Vector3[] { first * firstFactor, second * secondFactor };
+                }
+                else
+                {
+                    return new Vector3[] { first, second };
+                }
+            }
+            else
+            {
+                axes = (AxisSet)GetSurfaceBounds(record);
+                return new Vector3[] { first, second };
+            }
+        }
     }
 }

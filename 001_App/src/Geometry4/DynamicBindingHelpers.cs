@@ -119,5 +119,61 @@ namespace Geometry4
 			}
 			return null;
 		}
+
+		public static Matrix4x4 GetTransform(this DataRecord ad)
+		{
+			if (Validate(ad, StringTable.Text010(), StringTable.TransformMethodName()))
+			{
+				return null;
+			}
+			// The origin is taken from the primary key point, expressed as a vector from zero.
+			Vector3 translation = ad.PrimaryKey.Source - Vector3D.Zero;
+			Vector3 unitX = Vector3.UnitX;
+			Vector3 unitY = Vector3.UnitY;
+			Vector3 unitZ = Vector3.UnitZ;
+			Vector3 xAxis = ComputeSpanDifference(ad, true);
+			Vector3 zAxis = ToAngle(ad);
+			// With zAxis first, Cross(z, x) gives a right-handed y, provided x and z are
+			// orthogonal unit vectors.
+			Vector3 yAxis = GeometryExtensions3.Cross(zAxis, xAxis);
+			// Each column holds the world components of one local axis (x, y, z), so this matrix
+			// maps local coordinates to world coordinates.
+			Matrix4x4 rotation = new Matrix4x4();
+			rotation.Elements[0, 0] = GeometryExtensions3.Dot(unitX, xAxis);
+			rotation.Elements[0, 1] = GeometryExtensions3.Dot(unitX, yAxis);
+			rotation.Elements[0, 2] = GeometryExtensions3.Dot(unitX, zAxis);
+			rotation.Elements[1, 0] = GeometryExtensions3.Dot(unitY, xAxis);
+			rotation.Elements[1, 1] = GeometryExtensions3.Dot(unitY, yAxis);
+			rotation.Elements[1, 2] = GeometryExtensions3.Dot(unitY, zAxis);
+			rotation.Elements[2, 0] = GeometryExtensions3.Dot(unitZ, xAxis);
+			rotation.Elements[2, 1] = GeometryExtensions3.Dot(unitZ, yAxis);
+			rotation.Elements[2, 2] = GeometryExtensions3.Dot(unitZ, zAxis);
+			rotation.Elements[3, 3] = 1.0;
+			// Applied right to left: the axis swap first, then rotation, then translation. As a
+			// result, an input's z runs along the member axis (xAxis), its x along yAxis and its y
+			// along zAxis.
+			return GeometryFactory.TranslationMatrix(translation) * rotation * AxisSwapMatrix;
+		}
+
+		public static List<Curve2> GetSegments(this DataRecord ad, double ae = 1E-06)
+		{
+			if (Validate(ad, StringTable.Text010(), StringTable.SegmentsMethodName()))
+			{
+				return null;
+			}
+			GreeksSnapshot sd = ad.Schedule as GreeksSnapshot;
+			// A schedule that is not a GreeksSnapshot gives an empty list, not null. Null is
+			// returned only when validation fails.
+			return (sd == null) ? new List<Curve2>() : ShapeExtensions.SplitAtBoundary(sd.Market, GetEndpointPair(ad), ToAngle(ad), ae);
+		}
+
+		public static Frame2 GetSurfaceBounds(this DataRecord ad)
+		{
+			// A null record yields null axes and therefore a null frame instead of an exception.
+			Vector3 xAxis = (ad != null) ? ComputeSpanDifference(ad, true) : null;
+			Vector3 direction = (ad != null) ? ToAngle(ad) : null;
+			Vector3 yAxis = ((object)direction != null) ? GeometryExtensions3.Cross(direction, xAxis) : null;
+			return (xAxis != null && yAxis != null) ? GeometryFactory.PlaneFromPoints(ad.PrimaryKey.Source, xAxis, yAxis) : null;
+		}
 	}
 }

@@ -73,17 +73,6 @@ namespace Geometry4
             return SectionFactory.CreateArcSection(Math.Tan(i.End / 2) * i.Start, Math.PI - i.End, i.Step);
         }
         static App.Curves.INodeInfo MirrorSectionCore(App.Curves.WeightedBandSet i) => SectionFactory.CreateStiffenedSection(i.Start, i.End, i.Step, i.Tolerance, i.Weight, i.Ceiling, i.Floor, !i.IsEnabled);
-
-        public static App.Models3.DataRecord AdjustAngle(this App.Models3.DataRecord i, Geometry.Vector3 unitVector)
-        {
-            if (DynamicBindingHelpers.Validate(i, StringTable.Text010(), StringTable.AdjustAngleTitle()) || App.Geometry.GeometryExtensions3.ReportIfNull(unitVector, StringTable.Text010(), StringTable.AdjustAngleTitle())) return null;
-            var signedRadian = ProfileExtensions.AngleBetween(unitVector, DynamicBindingHelpers.GetEndpointPair(i));
-            // A NaN angle returns the original instance rather than a clone.
-            if (double.IsNaN(signedRadian)) return i;
-            var constructed = Diagnostics.Cloner.DeepClone(i);
-            constructed.Weight = signedRadian;
-            return constructed;
-        }
         //MTransform
         public static App.Models3.Route Transform(this App.Models3.Route i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
         {
@@ -257,19 +246,6 @@ namespace Geometry4
             var geom_Mir = ModelFactory.CreateTrussMemberSection(word_mir_0, (Annotations3.IAnalysisWeighted)i.Transform, i.Description);
             geom_Mir.Collection = i.Collection;
             return geom_Mir;
-        }
-
-
-        //MSetPolar
-        public static App.Models3.DataRecord RotateAroundPoint(this App.Models3.DataRecord i, Geometry.Vector3D direction)
-        {
-            if (DynamicBindingHelpers.Validate(i, StringTable.Text010(), StringTable.RotateTitle()) || App.Geometry.GeometryExtensions3.ReportIfNull(direction, StringTable.Text010(), StringTable.RotateTitle())) return null;
-            // The nearest point on the record's endpoint pair to the target is taken as the base.
-            // The direction from that base to the target is then normalized, and AdjustAngle sets
-            // the record's angle from it.
-            var baisStart = App.Geometry.GeometryExtensions3.ClosestPoint(DynamicBindingHelpers.GetEndpointPair(i), direction, false);
-            var validDirection = App.Geometry.GeometryExtensions2.Normalize(direction - baisStart);
-            return i.AdjustAngle(validDirection);
         }
 
         public static App.Models3.Session Transform(this App.Models3.Session i, Geometry.Matrix4x4 translation, double rounder = 1e-6)

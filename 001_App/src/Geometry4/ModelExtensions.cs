@@ -700,6 +700,30 @@ namespace Geometry4
             geom.Lines = geom.Lines.Select(j => j.RotateItem(i, direction)).ToList();
             return geom;
         }
+
+        public static App.Models3.DataRecord AdjustAngle(this App.Models3.DataRecord i, Geometry.Vector3 unitVector)
+        {
+            if (DynamicBindingHelpers.Validate(i, StringTable.Text010(), StringTable.AdjustAngleTitle()) || App.Geometry.GeometryExtensions3.ReportIfNull(unitVector, StringTable.Text010(), StringTable.AdjustAngleTitle())) return null;
+            var signedRadian = ProfileExtensions.AngleBetween(unitVector, DynamicBindingHelpers.GetEndpointPair(i));
+            // A NaN angle returns the original instance rather than a clone.
+            if (double.IsNaN(signedRadian)) return i;
+            var constructed = Diagnostics.Cloner.DeepClone(i);
+            constructed.Weight = signedRadian;
+            return constructed;
+        }
+
+
+        //MSetPolar
+        public static App.Models3.DataRecord RotateAroundPoint(this App.Models3.DataRecord i, Geometry.Vector3D direction)
+        {
+            if (DynamicBindingHelpers.Validate(i, StringTable.Text010(), StringTable.RotateTitle()) || App.Geometry.GeometryExtensions3.ReportIfNull(direction, StringTable.Text010(), StringTable.RotateTitle())) return null;
+            // The nearest point on the record's endpoint pair to the target is taken as the base.
+            // The direction from that base to the target is then normalized, and AdjustAngle sets
+            // the record's angle from it.
+            var baisStart = App.Geometry.GeometryExtensions3.ClosestPoint(DynamicBindingHelpers.GetEndpointPair(i), direction, false);
+            var validDirection = App.Geometry.GeometryExtensions2.Normalize(direction - baisStart);
+            return i.AdjustAngle(validDirection);
+        }
     }
 
 }

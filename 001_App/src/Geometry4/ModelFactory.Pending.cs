@@ -142,27 +142,6 @@ namespace Geometry4
                 Scale9 = end
             };
         }
-            /// <summary>
-        /// Function that defines a new straight member
-        /// </summary>
-        /// <param name="line">Line defining the geometry of the member</param>
-        /// <param name="section">Section of the member</param>
-        /// <param name="orientation">Vector that determines the local rotation of the member</param>
-        /// <param name="support">End conditions of the member</param>
-        /// <param name="kind">Type of the member</param>
-        /// <param name="name">Name of the member</param>
-        /// <returns>A straight member</returns>
-        public static DataRecord CreateFrameMember(LineSegment line, IAnalysisMetrics section = null, Vector3 orientation = null,
-            App.Styling.Label2 support = null, FillKind kind = FillKind.Beam, string name = "")
-        {
-            // Returns null when the angle cannot be computed, for example with a null or zero
-            // orientation.
-            double rotation = ProfileExtensions.AngleBetween(orientation, line);
-
-            if (double.IsNaN(rotation)) return null;
-            else
-                return CreateFrameMember(line, section, rotation, support, kind, name);
-        }
 
         public static Track CreateSection(double width, double height, MarkerStyle style = null, Frame2 frame = null, double length = 0)
         {

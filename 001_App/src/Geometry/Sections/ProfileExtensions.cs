@@ -11,6 +11,18 @@ namespace Geometry.Sections
   public static class ProfileExtensions
   {
     /// <summary>
+    /// Written from its callers: the angle (radians) of a vector about a line, counted from the
+    /// line's upward normal as GeometryExtensions3.OffsetCurve counts it (its inverse).
+    /// </summary>
+    public static double AngleBetween(Geometry.Vector3 vector, Geometry.LineSegment line)
+    {
+      Geometry.Vector3 axis = GeometryExtensions2.Normalize(line.Second - line.First);
+      Geometry.Vector3 normal = GeometryExtensions3.RollReference(axis);
+      Geometry.Vector3 side = GeometryExtensions3.Cross(axis, normal);
+      return System.Math.Atan2(GeometryExtensions3.Dot(vector, side), GeometryExtensions3.Dot(vector, normal));
+    }
+
+    /// <summary>
     /// Each value rescaled against the range's minimum and maximum (0 at the minimum, 1 at the
     /// maximum).
     /// </summary>
