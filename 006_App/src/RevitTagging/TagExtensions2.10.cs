@@ -39,17 +39,6 @@ public static partial class TagExtensions2
 		}
 	}
 
-	private sealed class TagAssignment
-	{
-		public List<TagElement> Items;
-
-		internal void AddTyped(TagElement w)
-		{
-			// Adds with ItemMode.Typed whatever mode the request carries.
-			ItemOperations.Geometry.Append(w, Items, ItemMode.Typed, true);
-		}
-	}
-
 	private sealed class ElementIdFilter
 	{
 		public HashSet<long> IdSet;

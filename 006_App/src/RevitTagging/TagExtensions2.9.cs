@@ -30,27 +30,6 @@ namespace RevitTagging
             Fentetor.App.GateChecks.x7d9eb7acb13e2462();
         }
 
-        // assign Tag Clash Size for each Tag  
-        public static void AssignClashCounts(this List<TagViewEntry> w)
-        {
-            // Items is filled before AddTyped runs over it, so every entry's style is registered
-            // before counts are read.
-            var assignment = new TagAssignment();
-            assignment.Items = w.Select(x => x.TagStyle).ToList();
-            assignment.Items.ForEach(assignment.AddTyped);
-
-            foreach (TagViewEntry ub in w)
-            {
-                foreach (TagElement re in assignment.Items)
-                {
-                    // Entries sharing a style each receive the same leader count; the loop keeps
-                    // scanning, so a repeated style sets the count again with the same value.
-                    if (ub.TagStyle != re) continue;
-
-                    ub.TagClashCount = TagExtensions3.GetLeaderCount(re);
-                }
-            }
-        }
         public static void LogIfEnabled(this string w)
         {
             // Messages are dropped silently unless this flag is set on the primary model.

@@ -338,6 +338,5 @@ namespace RevitTagging
 			ItemOperations.Geometry.Append(w, Items, Holder.Context.GetMode(), true);
 		}
 	}
-//@@END
     }
 }

@@ -449,6 +449,5 @@ namespace RevitTagging
             return elementLink == null ? null : elementLink.TargetId;
         }
         public static int GetLeaderCount(this TagElement tagElement) => tagElement.GetReferenceList().GetLeaderRefs().Count;
-//@@END
     }
 }

@@ -79,6 +79,5 @@ namespace RevitTagging
                 default: return 4;
             }
         }
-//@@END
     }
 }

@@ -385,6 +385,5 @@ namespace RevitTagging
                 }
             }
         }
-//@@END
     }
 }

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using System.Linq;
+using App.ElementExport;
+using ScheduleModel;
+
+namespace RevitTagging
+{
+    /// <summary>
+    /// The review rows' tag clash counts (issue 8, job 2; the dialog handler calls it): moved unchanged
+    /// out of TagExtensions2.9.cs (AssignClashCounts) and TagExtensions2.10.cs (TagAssignment).
+    /// </summary>
+    public static partial class TagExtensions2
+    {
+        // assign Tag Clash Size for each Tag  
+        public static void AssignClashCounts(this List<TagViewEntry> w)
+        {
+            // Items is filled before AddTyped runs over it, so every entry's style is registered
+            // before counts are read.
+            var assignment = new TagAssignment();
+            assignment.Items = w.Select(x => x.TagStyle).ToList();
+            assignment.Items.ForEach(assignment.AddTyped);
+
+            foreach (TagViewEntry ub in w)
+            {
+                foreach (TagElement re in assignment.Items)
+                {
+                    // Entries sharing a style each receive the same leader count; the loop keeps
+                    // scanning, so a repeated style sets the count again with the same value.
+                    if (ub.TagStyle != re) continue;
+
+                    ub.TagClashCount = TagExtensions3.GetLeaderCount(re);
+                }
+            }
+        }
+	private sealed class TagAssignment
+	{
+		public List<TagElement> Items;
+
+		internal void AddTyped(TagElement w)
+		{
+			// Adds with ItemMode.Typed whatever mode the request carries.
+			ItemOperations.Geometry.Append(w, Items, ItemMode.Typed, true);
+		}
+	}
+
+    }
+}
