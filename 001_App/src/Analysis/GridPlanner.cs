@@ -220,5 +220,47 @@ namespace Analysis
                 return new Order() { Lines = ShapeConversions.ToUnits((App.Geometry.GeometryExtensions.MergeChains(listGridlines.Select(n => GeometryExtensions2.DiscretizeDynamic(n, e, 100)).ToList(), 1e-06))), Notes = new List<string> { d }, Shipments = listnSolids, Priority = f };
             }
         }
+
+        /// <summary>
+        /// Collects the rounded lowest and highest heights of the targets of a list of nodes as settings.
+        /// </summary>
+        ///
+        /// <param name="c">
+        /// (Required) The list of targeted nodes.
+        /// </param>
+        /// 
+        /// <param name="d">
+        /// (Optional) The number of decimal places to round to.
+        /// DEFAULT: 6
+        /// </param>
+        /// 
+        /// <param name="e">
+        /// (Optional) The epsilon value used for floating-point comparisons.
+        /// DEFAULT: 0.000001
+        /// </param>
+        ///
+        /// <returns>
+        /// A list of settings holding the lowest height of each target, and its highest height when it differs.
+        /// </returns>
+        ///
+        public static List<ValuedSetting> ComputeBounds(List<ITargeted> c, int d = 6, double e = 0.000001)
+        {
+            // Output is flat, so a target can add one entry or two; callers cannot tell by
+            // position which target an entry belongs to.
+            List<ValuedSetting> ListTempResult = new List<ValuedSetting>();
+            foreach (ITargeted n in c)
+            {
+                Polyline rTemp = GeometryExtensions2.DiscretizeDynamic(n.Target, e, 100);
+                // The name dYTop holds the minimum Y and dYBottom the maximum; the order of
+                // entries is lowest first.
+                double dYTop = GeometryExtensions.GetMinY(rTemp, d);
+                double dYBottom = GeometryExtensions.GetMaxY(rTemp, d);
+                ListTempResult.Add(SectionFactory.CreateDimension(Math.Round(dYTop, d)));
+                // The highest value is added only when it differs from the lowest, so a flat
+                // target adds a single entry.
+                if (dYTop != dYBottom) ListTempResult.Add(SectionFactory.CreateDimension(Math.Round(dYBottom, d)));
+            }
+            return ListTempResult;
+        }
     }
 }

@@ -23,6 +23,12 @@ namespace Slicing
         }
 
         internal Point64 ToPoint64() => new Point64(X, Y);
+
+        // Grid points compare by value (the routing code compares loop corners with == and !=).
+        public static bool operator ==(IntPoint a, IntPoint b) => a.X == b.X && a.Y == b.Y;
+        public static bool operator !=(IntPoint a, IntPoint b) => !(a == b);
+        public override bool Equals(object obj) => obj is IntPoint other && this == other;
+        public override int GetHashCode() => X.GetHashCode() * 31 + Y.GetHashCode();
     }
 
     /// <summary>

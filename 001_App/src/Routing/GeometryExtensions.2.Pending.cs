@@ -111,50 +111,6 @@ namespace Routing
             double fraction = Math.Min(minFraction, 1 / (path.PathLength() / maxStep));
             return SymmetricSequence(0.5, 0, 1, fraction);
         }
-        /// <summary>
-        /// The caller must pass two lists of equal count, because both are indexed modulo the first
-        /// count. Each starting offset is tried in both directions, so the cost is up to 2·n² point
-        /// comparisons.
-        /// </summary>
-        public static bool IsCyclicRotation(IReadOnlyList<IntPoint> first, IReadOnlyList<IntPoint> second)
-        {
-            int count = first.Count;
-
-            // 循环位移匹配
-            for (int shift = 0; shift < count; shift++)
-            {
-                // 检查正向顺序
-                bool forwardMatch = true;
-                for (int i = 0; i < count; i++)
-                {
-                    // Forward pass: first[i] is compared with second[i + shift], wrapping modulo
-                    // count, so the same ring read from a different starting point still matches.
-                    if (first[i] != second[(i + shift) % count])
-                    {
-                        forwardMatch = false;
-                        break;
-                    }
-                }
-                if (forwardMatch) return true;
-
-                // 检查反向顺序
-                bool backwardMatch = true;
-                for (int i = 0; i < count; i++)
-                {
-                    // Backward pass: second is read in reverse from index shift. Adding count
-                    // before subtracting i keeps the index non-negative, since a negative % in C#
-                    // stays negative. For example, with count = 4 and shift = 1, i = 0..3 reads
-                    // indices 1, 0, 3, 2.
-                    if (first[i] != second[(count + shift - i) % count])
-                    {
-                        backwardMatch = false;
-                        break;
-                    }
-                }
-                if (backwardMatch) return true;
-            }
-            return false;
-        }
     
         public static List<Route> SliceAlongCut(this Route route, Anchor anchor)
         {
@@ -204,37 +160,9 @@ namespace Routing
             }
             return maxDistance;
         }
-
         #endregion
-
         #region IntPoint list
-        /// <summary>
-        /// 判定两个多边形的环状点列是否等价（允许起点不同和顺/逆序）
-        /// </summary>
-        /// <param name="first">第一个顶点列表（逆时针/顺时针，长度≥3）</param>
-        /// <param name="second">第二个顶点列表</param>
-        public static bool IsCyclicEqual(this List<IntPoint> first, List<IntPoint> second)
-        {
-            if (first == null || second == null) return false;
-            var firstPoints = new List<IntPoint>(first);
-            var secondPoints = new List<IntPoint>(second);
-            if (firstPoints.Count != secondPoints.Count || firstPoints.Count < 3) return false;
-            if (firstPoints.Count != secondPoints.Count)
-                return false;
-            return IsCyclicRotation(firstPoints, secondPoints);
-        }
         #endregion
-
         #region Cycle
-        public static bool IsCyclicEqual(this Cycle first, Cycle second)
-        {
-            if (first == null || second == null) return false;
-            var firstPoints = new List<IntPoint>(first);
-            var secondPoints = new List<IntPoint>(second);
-            // Rings shorter than three points are rejected, so two degenerate rings are never
-            // reported as equal.
-            if (firstPoints.Count != secondPoints.Count || firstPoints.Count < 3) return false;
-            return firstPoints.IsCyclicEqual(secondPoints);
-        }
 }
 }
