@@ -1,6 +1,5 @@
 // ToGridEntity and ToLevelEntity, moved unchanged out of ElementConverters.cs: they build
-// settings records of App.Configuration through Geometry.Sections.SectionFactory, which are not
-// in the build yet; the host-geometry converters of that file build without them.
+// settings records of App.Configuration through Geometry.Sections.SectionFactory.
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
