@@ -3,12 +3,13 @@ using System.Collections.ObjectModel;
 using Autodesk.Revit.DB;
 using App.Codes;
 using App.ElementExport;
+using ScheduleModel;
 
 namespace CategoryEditor
 {
     /// <summary>
     /// The view model of the tag review list (PageSelectionWindow), with only the members the host
-    /// event handlers call (written from them): the reviewed tags, the tag filter of the run, and
+    /// event handlers and the dialog handler call (written from them): the reviewed tags, the tag filter of the run, and
     /// whether the list itself drives the host's selection.
     /// </summary>
     public class PageListViewModel
@@ -38,6 +39,18 @@ namespace CategoryEditor
         public FilterSet TargetTags { get; set; }
 
         public bool ShouldIgnoreSelection { get; set; }
+
+        /// <summary>The run's tag filter under the name the dialog handler reads it by.</summary>
+        public FilterSet Filter => TargetTags;
+
+        /// <summary>The opened row under the name the dialog handler shows it by.</summary>
+        public TagViewEntry SelectedEntry => ActiveEntry;
+
+        /// <summary>Set by the dialog handler while it selects the rows' tags in the host, so the selection handler does not echo the change back.</summary>
+        public bool IsSelecting { get => ShouldIgnoreSelection; set => ShouldIgnoreSelection = value; }
+
+        /// <summary>The review's tag arrangements, built once per set of selected tags (key: their sorted ids) and cycled through on each call.</summary>
+        public Dictionary<string, List<List<TagElement>>> CachedArrangements { get; } = new Dictionary<string, List<List<TagElement>>>();
 
         /// <summary>Selects the rows of the tags selected in the host, and only those.</summary>
         public void RefreshSelectionList(List<ElementId> selectedIds)

@@ -4,6 +4,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Mechanical;
 using App.Strings;
+using ElementHelpers;
 using ElementModel;
 using KeyHelpers;
 using ScheduleModel;
@@ -111,6 +112,19 @@ namespace RevitTagging
             if (!(element is RevitLinkInstance linkInstance))
                 return false;
             return linkInstance.GetLinkDocument() == null;
+        }
+
+        public static string ToSortedIdString(this IEnumerable<ElementId> elements) => string.Join(StringTable.LazyString376(), elements.OrderBy(q => CurveProvider.GetIdValue(q)).Select(q => CurveProvider.GetIdValue(q).ToString()));
+
+        public static bool IsMultiLeaderTag(this ElementId TargetTagId, Document doc)
+        {
+            if (TargetTagId == null)
+                return false;
+
+            if (!(doc.GetElement(TargetTagId) is IndependentTag tagHost))
+                return false;
+
+            return tagHost.MultiLeader == true;
         }
     }
 }

@@ -207,8 +207,6 @@ namespace RevitTagging
             }
         }
 
-        public static string ToSortedIdString(this IEnumerable<ElementId> elements) => string.Join(StringTable.LazyString376(), elements.OrderBy(q => CurveProvider.GetIdValue(q)).Select(q => CurveProvider.GetIdValue(q).ToString()));
-
         public static string GetDocumentName(this Document doc)
         {
             return string.IsNullOrEmpty(doc.PathName) ? doc.Title : doc.PathName;
@@ -266,17 +264,6 @@ namespace RevitTagging
         }
 
         public static bool IsPrintableView(this View k) => k != null && k.CanBePrinted && ViewTypeCatalog.ViewTypeNames.ContainsKey(k.ViewType);
-
-        public static bool IsMultiLeaderTag(this ElementId TargetTagId, Document doc)
-        {
-            if (TargetTagId == null)
-                return false;
-
-            if (!(doc.GetElement(TargetTagId) is IndependentTag tagHost))
-                return false;
-
-            return tagHost.MultiLeader == true;
-        }
 
         public static string GetDocumentTitle(this Document doc)
         {

@@ -57,5 +57,32 @@ namespace RevitTagging
                     g.IsSelected = false;
             }
         }
+
+        /// <summary>
+        /// Rotates the list left by d positions in place; a negative d rotates right. An empty list
+        /// throws DivideByZeroException here.
+        /// </summary>
+        public static void RotateItems<A>(this List<A> c, int d)
+        {
+            // e is the whole number of turns. For d = 7 and Count = 3, e = 2 and d becomes 1, so
+            // the list [a,b,c] ends as [b,c,a].
+            int e = d / c.Count;
+
+            // Integer division truncates toward zero, so a negative d needs one turn less to leave
+            // d in 0..Count-1. For d = -1 and Count = 3, e becomes -1 and d becomes 2, so the list
+            // [a,b,c] ends as [c,a,b].
+            if (d < 0)
+                e -= 1;
+
+            // For d = -3 and Count = 3, the result is d = 3. GetRange(0, 3) then copies the whole
+            // list and the removal restores it, so the net effect is no rotation.
+            d -= e * c.Count;
+
+            // The head is appended before it is removed, so at no point does the list lose
+            // elements.
+            List<A> f = c.GetRange(0, d);
+            c.AddRange(f);
+            c.RemoveRange(0, d);
+        }
     }
 }
