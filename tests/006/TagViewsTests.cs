@@ -12,7 +12,8 @@ using Xunit;
 /// have a tag already are left out. It runs behind the licence check, on the host objects the check
 /// binds. The commands (TagActiveView, ...) and PlaceTags name WPF types (message boxes, the result
 /// window), which Mono cannot load, so the test starts the run where PlaceTags hands the active view
-/// to it (TagViews, private).
+/// to it (TagViews, private). After the last view the run opens the review window (WPF): the active
+/// view and selection runs here queue a next view, so that they end before it.
 /// </summary>
 [Collection("Licence server")]
 public class Part006TagViewsTests
@@ -66,8 +67,10 @@ public class Part006TagViewsTests
         var tagged = AddFurniture(new XYZ(8, 0, 0));
         var existing = doc.AddElement(new IndependentTag(doc, view, new XYZ(8, 1, 0), new Reference(tagged)));
 
-        // As TagActiveView -> PlaceTags(document, null, [view], 2) calls it.
-        tagViews.Invoke(null, new object[] { doc, new List<View> { view }, Sessions.ModelRegistry.Instance.Primary.Catalog, null, 2, true, false });
+        // As PlaceTags calls it, with a next view queued: after the last view the run opens the
+        // review window (PageSelectionWindow, WPF), which Mono cannot load.
+        var next = doc.AddElement(new ViewPlan(doc) { Scale = 100 });
+        tagViews.Invoke(null, new object[] { doc, new List<View> { view, next }, Sessions.ModelRegistry.Instance.Primary.Catalog, null, 2, true, false });
 
         var tags = TagsIn(view).Where(t => t.Id != existing.Id).ToList();
         Assert.Equal(new[] { first.Id, second.Id }, tags.Select(t => t.GetTaggedLocalElement().Id).OrderBy(id => id.Value));
@@ -82,8 +85,10 @@ public class Part006TagViewsTests
         var picked = AddFurniture(new XYZ(0, 0, 0));
         AddFurniture(new XYZ(0, 5, 0));
 
-        // As TagPickedElements -> PlaceTags(document, elements, [view], 2) calls it.
-        tagViews.Invoke(null, new object[] { doc, new List<View> { view }, Sessions.ModelRegistry.Instance.Primary.Catalog, new List<Element> { picked }, 2, true, false });
+        // As TagPickedElements -> PlaceTags(document, elements, [view], 2) calls it, with a next view
+        // queued so that the run stops before the review window (WPF, which Mono cannot load).
+        var next = doc.AddElement(new ViewPlan(doc) { Scale = 100 });
+        tagViews.Invoke(null, new object[] { doc, new List<View> { view, next }, Sessions.ModelRegistry.Instance.Primary.Catalog, new List<Element> { picked }, 2, true, false });
 
         Assert.Equal(new[] { picked.Id }, TagsIn(view).Select(t => t.GetTaggedLocalElement().Id));
     }

@@ -306,6 +306,9 @@ namespace CategoryEditor
         #region Props
         private List<CategoryEntry> categories = new();
 
+        /// <summary>The categories, under the name the settings editor reads them by.</summary>
+        public List<CategoryEntry> Entries => Categories;
+
         public List<CategoryEntry> Categories
         {
             get

@@ -48,6 +48,20 @@ namespace CategoryEditor
 
         /// <summary>The same panel, under the name the cards reach it by.</summary>
         public CategorySettingsViewModel ConfigPanel => CategorySettings;
+
+        // Members the settings editor window (TagCommands.MainWindow) reads, written from it.
+
+        /// <summary>The setting cards with their tag target types, the data of the editor's first tab.</summary>
+        public CategorySettingsViewModel TargetTypes => CategorySettings;
+
+        /// <summary>The category filter, the data of the editor's options group.</summary>
+        public CategoryFilterViewModel CategoryFilter => ProcessingOptions;
+
+        /// <summary>Set by the editor window: closes it as confirmed.</summary>
+        public Action CloseAction { get; set; }
+
+        /// <summary>Set by the editor window: shows the notice that lists hosts tagged one by one.</summary>
+        public Action<List<string>> HostWarningAction { get; set; }
     }
 
     /// <summary>

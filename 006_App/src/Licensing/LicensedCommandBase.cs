@@ -28,6 +28,7 @@ namespace Licensing
         public UIApplication UIApp => UiApplication;
         /// <summary>The host's main window, owner of the part's dialogs.</summary>
         public IntPtr afe => j.MainWindowHandle;
+        public IntPtr OwnerHandle => afe;
         public string[] xd8353be02a7ce0bd() => RegistryKeys.ToArray();
         public void x934aeb1f3e065173(System.Windows.Window window, bool modal) => ShowNotification(window, modal);
         public void ShowWindow(System.Windows.Window window, bool modal) => ShowNotification(window, modal);

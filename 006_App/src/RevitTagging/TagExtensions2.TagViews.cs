@@ -365,10 +365,26 @@ namespace RevitTagging
          }
       }
 
-      // The review window after a run (PageSelectionWindow, Fentetor/Dialogs/Stg.xaml.cs) does not build
-      // yet: its body waits unchanged in TagExtensions2.TagViews.Pending.cs, and while that file is out
-      // of the build this call compiles away.
-      static partial void ShowTagResults(TagBatch batch, ElementGroup group, ClashSettings settings, List<ElementCollection> collections, LayoutRules rules);
+      private static void ShowTagResults(TagBatch batch, ElementGroup group, ClashSettings settings, List<ElementCollection> collections, LayoutRules rules)
+      {
+         // The filter snapshot of the layout lets the review window work from this pass's results.
+         FilterSet filter = new FilterSet()
+         {
+            Criteria = settings,
+            Scope = group.Source,
+            Conditions = group.Source.x8e62b6172cefdb0d(),
+            Exclusions = group.Source.x5614ad48b227477e(),
+            Rules = group.Source.x11a52d0bdbd7b39b(),
+            Bindings = group.Source.xaad2be8b4d74f4ea().Select(DelegateCache.DelegateTargets.x6d16da645374aa98).ToList(),
+            Appearance = ActiveViewAccessor.x13c7718ad63f8c18(rules, settings)
+         };
+         TagExtensions5.MapLeaderEntries(filter, settings, collections);
+         List<TagViewEntry> entries = TagExtensions4.ToTagRecords(((TagGroup)batch).x00b80c631f297964());
+         // The window is kept on the app so the subscribed events can reach it.
+         Fentetor.App.cFg = new PageSelectionWindow(entries, filter, false, false);
+         SubscribeEvents();
+         Fentetor.App.cFe.x934aeb1f3e065173(Fentetor.App.cFg, true);
+      }
 
       private static void ResetViewState(this Document document, View view)
       {

@@ -207,10 +207,6 @@ namespace RevitTagging
             }
         }
 
-        public static string GetDocumentName(this Document doc)
-        {
-            return string.IsNullOrEmpty(doc.PathName) ? doc.Title : doc.PathName;
-        }
 
         public static List<ExportOption> GetParameterItems(this BuiltInCategory builtInCategory)
         {

@@ -13,7 +13,8 @@ using System.Windows.Navigation;
 using App.Codes;
 using App.ElementExport;
 using App.Strings;
-using AutomationHelpers;
+using RevitTagging;
+using VisualHelpers;
 using CategoryEditor;
 using TagCommands;
 

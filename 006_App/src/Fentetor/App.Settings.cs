@@ -1,0 +1,9 @@
+namespace Fentetor
+{
+    /// <summary>The application's members the settings editor reads (issue 8, job 2; written from its callers).</summary>
+    public partial class App
+    {
+        /// <summary>The window registry key of the notice that lists hosts tagged one by one.</summary>
+        public const string HostTagNoticeKey = nameof(HostTagNoticeKey);
+    }
+}

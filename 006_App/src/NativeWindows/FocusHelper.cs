@@ -1,0 +1,14 @@
+using System;
+
+namespace NativeWindows
+{
+    /// <summary>Gives the focus back to the host window when a tool window closes (written from its caller).</summary>
+    public static class FocusHelper
+    {
+        public static void ActivateOwner(IntPtr ownerHandle)
+        {
+            if (ownerHandle != IntPtr.Zero)
+                Model.Segments.NativeMethods.SetForegroundWindow(ownerHandle);
+        }
+    }
+}
