@@ -207,7 +207,6 @@ namespace RevitTagging
             }
         }
 
-
         public static List<ExportOption> GetParameterItems(this BuiltInCategory builtInCategory)
         {
             Document doc = RevitSession.ActiveDocument;
