@@ -4,7 +4,7 @@ namespace GeometryModel
     /// A point of the tagging engine, in the engine's length unit (metres, see
     /// ElementHelpers.VectorConverter).
     /// </summary>
-    public class Candidate
+    public partial class Candidate
     {
         private readonly double x;
         private readonly double y;

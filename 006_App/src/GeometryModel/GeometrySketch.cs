@@ -4,7 +4,7 @@ using System.Linq;
 namespace GeometryModel
 {
     /// <summary>A polyline of the tagging engine: its points in order.</summary>
-    public class GeometrySketch
+    public partial class GeometrySketch
     {
         private List<Candidate> points = new List<Candidate>();
 

@@ -108,7 +108,7 @@ namespace ItemOperations
     }
 
     /// <summary>The run's checks of its item lists and snapshots.</summary>
-    public static class TagDictionaryHelper
+    public static partial class TagDictionaryHelper
     {
         /// <summary>Drops empty groups and repeated items of a group.</summary>
         public static void xc7ffa92ab45231fb(List<List<TagElement>> groups)
@@ -125,7 +125,7 @@ namespace ItemOperations
     }
 
     /// <summary>Copies of the run's objects.</summary>
-    public static class ListExtensions
+    public static partial class ListExtensions
     {
         private static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 

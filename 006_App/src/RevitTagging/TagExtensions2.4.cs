@@ -22,6 +22,8 @@ using TextUtilities;
 
 namespace RevitTagging
 {
+    using Geometry = ItemOperations.Geometry;
+
     public static partial class TagExtensions2
     {
         public static List<TagElement> BuildTagAssignments(this List<TagViewEntry> entries, FilterSet filterSet, DirectionInfo leaderDirection)

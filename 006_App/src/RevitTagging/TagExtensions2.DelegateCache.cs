@@ -23,6 +23,10 @@ namespace RevitTagging
                 internal static double x82ec901b11689658(ScheduleModel.ScaleSource scale) => scale.GetScale();
                 internal static System.Collections.Generic.List<ScheduleModel.TagElement> xa0cb79955cc749b1(System.Collections.Generic.List<ScheduleModel.TagElement> row) => new System.Collections.Generic.List<ScheduleModel.TagElement>(row);
                 internal static ElementModel.TagRecord x6d16da645374aa98(ScheduleModel.ReferenceBase reference) => reference as ElementModel.TagRecord;
+                // The review's leader directions (BuildTagAssignments): group origins.
+                internal static Candidate GetLocation(ScheduleModel.TagElement tag) => tag.GetGeometry().GetCenter();
+                internal static double GetLength(ScheduleModel.TagElement tag) => tag.GetGeometry().GetLength();
+                internal static Candidate GetCenter(ScheduleModel.CenterBase center) => new ScheduleModel.ElementGeometry(center).GetCenter();
             }
         }
     }

@@ -98,7 +98,17 @@ namespace ScheduleModel
     {
         Attached = 0,
         Detached = 1,
-        MultiCategory = 2
+        MultiCategory = 2,
+        Start,
+        Above,
+        Below,
+        End,
+        Both,
+        BothStart,
+        BothEnd,
+        Inline,
+        AnyModelDirection,
+        Horizontal
     }
 
     /// <summary>An axis of a point.</summary>
@@ -140,7 +150,7 @@ namespace ScheduleModel
     }
 
     /// <summary>The run items of one collection of elements (one setting row).</summary>
-    public class ElementSource
+    public partial class ElementSource
     {
         public List<TagElement> Items { get; set; } = new List<TagElement>();
 
@@ -291,7 +301,7 @@ namespace ScheduleModel
     }
 
     /// <summary>An element of a run that stands for a solid (counted by its volume).</summary>
-    public class SolidElement : TagElement
+    public partial class SolidElement : TagElement
     {
         public double xf60e2b4b53e4584d() => 0d;
     }

@@ -34,7 +34,7 @@ namespace ScheduleModel
     /// An element to tag as the engine sees it: the element (in the model, or in a link with its
     /// link instance) and the point in the view where its tag goes.
     /// </summary>
-    public class CenterBase
+    public class CenterBase : SharedModels.ModelItem
     {
         private readonly Element element;
         private readonly RevitLinkInstance link;
@@ -113,11 +113,14 @@ namespace ScheduleModel
     using System.Collections.Generic;
     using GeometryModel;
 
-    /// <summary>The side of its element a tag is attached at (callers name only Bottom; None is the unset side).</summary>
+    /// <summary>The side of its element a tag is attached at (the callers' names; None is the unset side).</summary>
     public enum AttachmentPoint
     {
         None = 0,
-        Bottom = 1
+        Bottom = 1,
+        Top,
+        Side,
+        Middle
     }
 
     public partial class TagElement
@@ -206,7 +209,7 @@ namespace ScheduleModel
     }
 
     /// <summary>An element along a path (a run of connected elements), tagged along its path.</summary>
-    public class ConnectedElement : CenterBase
+    public partial class ConnectedElement : CenterBase
     {
         private readonly GeometrySketch path;
 

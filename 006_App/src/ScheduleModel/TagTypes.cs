@@ -32,7 +32,7 @@ namespace ScheduleModel
     /// A tag type offered for an element (written from its callers): the type item it stands for
     /// and the parameter group that holds the type's id.
     /// </summary>
-    public class ItemWrapper
+    public partial class ItemWrapper
     {
         private readonly TagGroupItem source;
         private readonly ParameterGroup definition;

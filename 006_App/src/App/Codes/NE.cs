@@ -7,7 +7,7 @@ namespace App.Codes
     /// One group of tag rows that share a source context and a tag style. Nothing ties GroupId,
     /// Source or Style to Rows, so callers have to keep them consistent.
     /// </summary>
-    public class ElementGroup
+    public partial class ElementGroup
     {
         /// <summary>
         /// -1 marks a group that has no id assigned yet. Real ids have to be distinguishable from
