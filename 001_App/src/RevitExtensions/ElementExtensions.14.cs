@@ -364,5 +364,59 @@ namespace RevitExtensions
             // zero, one or two layers.
             return allLayers.Where(p => p != null).ToList();
         }
+        public static Geometry.Element2 FindHostedPart(this FamilyInstance door, HostObject possibleHost = null, ConfigRoot anglesAndLengths = null)
+        {
+            if (door == null)
+                return null;
+
+            anglesAndLengths = ModelExtensions.EnsureRoot(anglesAndLengths);
+
+            Element superComponent = door.SuperComponent;
+            long superComponentId = -1;
+
+            if (superComponent != null)
+                superComponentId = GetIntegerId(door.SuperComponent.Id);
+
+            List<HostObject> possibleHosts;
+
+            // A supplied host skips the bounding-box search completely, and its type is not
+            // restricted to walls or floors.
+            if (possibleHost != null)
+                possibleHosts = new List<HostObject>() { possibleHost };
+            else
+            {
+                BoundingBoxXYZ scanBox = door.get_BoundingBox(null);
+                if (scanBox == null)
+                    return null;
+                BoundingBoxIntersectsFilter intersectFilter = new BoundingBoxIntersectsFilter(new Outline(scanBox.Min, scanBox.Max));
+                possibleHosts = new FilteredElementCollector(door.Document)
+                    .OfClass(typeof(HostObject))
+                    .WherePasses(intersectFilter)
+                    .Cast<HostObject>()
+                    .ToList();
+
+                // The bounding-box filter only finds candidates; of those, only walls and floors
+                // are kept.
+                possibleHosts = possibleHosts.Where(x => x is Wall || x is Floor).ToList();
+            }
+
+            List<Geometry.Element2> intersectedHosts;
+
+            // Documents that are not linked go through ReplaceOnHosts. Linked ones only log a
+            // warning and read host profiles.
+            if (!door.Document.IsLinked)
+                intersectedHosts = ReplaceOnHosts(door, possibleHosts, superComponent, anglesAndLengths);
+            else
+            {
+                Logger.LogWarning(StringTable.LinkedDoorMessage());
+                intersectedHosts = GetHostProfiles(door, possibleHosts, superComponent, anglesAndLengths);
+            }
+
+            if (intersectedHosts == null || intersectedHosts.Count == 0)
+                return null;
+
+            // A single host is returned directly; several hosts are wrapped in one NodeList.
+            return intersectedHosts.Count == 1 ? intersectedHosts[0] : new NodeList() { Nodes = intersectedHosts };
+        }
     }
 }

@@ -201,6 +201,7 @@ namespace RevitExtensions
         public static void CopyMaterialProperties(IEntity entity, Element material) { Identity(entity, material); Parameters(entity, material); }
         public static void AddSpatialDetails(Element spatialElement, IEntity entity, ConfigRoot options, Dictionary<string, List<IEntity>> cache) { Identity(entity, spatialElement); Parameters(entity, spatialElement); Put(cache, spatialElement, new[] { entity }); }
         public static void CopyParameters(Element source, Element target, IEnumerable<string> names) => CopyValues(source, target, names?.ToList());
+        public static void CopyParameters(Element source, Element target, IEnumerable<BuiltInParameter> parameterIds) { foreach (var id in parameterIds) SetValue(target?.get_Parameter(id), ReadValue(source?.get_Parameter(id)), null); }
 
         /// <summary>Sets a parameter that exists and is not read-only; a string, number, integer or id value is converted to its storage type.</summary>
         public static bool SetValue(Parameter parameter, object value, object unit)

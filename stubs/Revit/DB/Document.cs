@@ -145,6 +145,8 @@ namespace Autodesk.Revit.DB
             return status = TransactionStatus.RolledBack;
         }
 
+        public TransactionStatus RollBack(FailureHandlingOptions options) { failureHandlingOptions = options; return RollBack(); }
+
         public TransactionStatus GetStatus() => status;
         public bool HasStarted() => status == TransactionStatus.Started;
         public bool HasEnded() => status == TransactionStatus.Committed || status == TransactionStatus.RolledBack;

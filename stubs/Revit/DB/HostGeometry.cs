@@ -278,6 +278,7 @@ namespace Autodesk.Revit.DB
     {
         public static Solid CreateTransformed(Solid solid, Transform transform) => solid.Transformed(transform);
         public static Solid Clone(Solid solid) => solid.Transformed(Transform.Identity);
+        public static IList<Solid> SplitVolumes(Solid solid) => HostOpenings.SplitVolumes(solid);
     }
 
     public static class GeometryCreationUtilities

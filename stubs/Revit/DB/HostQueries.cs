@@ -966,6 +966,7 @@ namespace Autodesk.Revit.DB
                 case BooleanOperationsType.Union:
                     return Box(new XYZ(Math.Min(a.Min.X, b.Min.X), Math.Min(a.Min.Y, b.Min.Y), Math.Min(a.Min.Z, b.Min.Z)), new XYZ(Math.Max(a.Max.X, b.Max.X), Math.Max(a.Max.Y, b.Max.Y), Math.Max(a.Max.Z, b.Max.Z)));
                 default:
+                    if (HostOpenings.TryDifference(solid0, solid1, out Solid difference)) return difference;
                     bool covered = b.Min.X <= a.Min.X && b.Min.Y <= a.Min.Y && b.Min.Z <= a.Min.Z && b.Max.X >= a.Max.X && b.Max.Y >= a.Max.Y && b.Max.Z >= a.Max.Z;
                     return covered ? null : solid0;
             }
@@ -991,7 +992,7 @@ namespace Autodesk.Revit.DB
     public partial class Solid
     {
         /// <summary>Takes the faces of another solid (an emptied solid when null), as the host's in-place booleans change the original.</summary>
-        internal void ReplaceWith(Solid other) { faces.Clear(); if (other != null) faces.AddRange(other.faces); }
+        internal void ReplaceWith(Solid other) { if (ReferenceEquals(other, this)) return; faces.Clear(); if (other != null) faces.AddRange(other.faces); }
     }
 
     /// <summary>Elements whose bounding box meets the outline (or lies inside it).</summary>

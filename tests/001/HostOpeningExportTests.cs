@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using App.Contracts3;
+using RevitExtensions;
+using Xunit;
+
+namespace Tests.Part001
+{
+    /// <summary>Hosted family instances into the own records through their opening in the host (ElementConverters.cs/.3, FindHostedPart) on a stand-in document.</summary>
+    public class Part001HostOpeningExportTests
+    {
+        private const double Foot = 0.3048;
+
+        /// <summary>A 20 ft wall along X, 1 ft thick and 10 ft high, hosting a 3 x 7 ft door at x 4.5..7.5.</summary>
+        private static (Document Document, Wall Wall, FamilyInstance Door) WallWithDoor()
+        {
+            var document = new Document();
+            var wallType = document.AddElement(new WallType(document) { Name = "Brick 300", FamilyName = "Basic Wall", Category = Category.GetCategory(document, BuiltInCategory.OST_Walls) });
+            var wall = document.AddElement(new Wall(document) { TypeId = wallType.Id, Category = wallType.Category, Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(20, 0, 0))), BoundingBox = new BoundingBoxXYZ { Min = new XYZ(0, -0.5, 0), Max = new XYZ(20, 0.5, 10) } });
+            var outline = new[] { new XYZ(0, -0.5, 0), new XYZ(20, -0.5, 0), new XYZ(20, 0.5, 0), new XYZ(0, 0.5, 0) };
+            wall.Geometry = new GeometryElement(new GeometryObject[] { GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { CurveLoop.Create(Enumerable.Range(0, 4).Select(i => (Curve)Line.CreateBound(outline[i], outline[(i + 1) % 4])).ToList()) }, XYZ.BasisZ, 10) });
+            var symbol = document.AddElement(new FamilySymbol(document) { Name = "900x2100", FamilyName = "Single Door", Category = Category.GetCategory(document, BuiltInCategory.OST_Doors) });
+            var door = document.AddElement(new FamilyInstance(document) { Symbol = symbol, TypeId = symbol.Id, Category = symbol.Category, Host = wall, Location = new LocationPoint(new XYZ(6, 0, 0)), BoundingBox = new BoundingBoxXYZ { Min = new XYZ(4.5, -0.5, 0), Max = new XYZ(7.5, 0.5, 7) } });
+            return (document, wall, door);
+        }
+
+        [Fact]
+        public void A_hosted_door_becomes_an_order_of_its_opening_outline_read_with_the_host_filled_and_the_document_left_as_it_was()
+        {
+            var (document, wall, door) = WallWithDoor();
+            var cache = new Dictionary<string, List<IEntity>>();
+
+            var order = door.ExportFamilyInstance(null, cache);
+
+            Assert.NotNull(order);
+            Assert.NotEmpty(order.Lines);
+            Assert.Equal(door.GetFamilyAndTypeName(), order.Description);
+            Assert.Equal(App.Models4.UnitCode.Generic, order.Priority);
+            Assert.Same(order, door.ExportFamilyInstance(null, cache));
+            // The opening: the 3 x 7 ft rectangle on the wall's middle plane.
+            var opening = Assert.IsType<Geometry.ConstraintGroup>(door.FindHostedPart());
+            var corners = App.Geometry.GeometryExtensions3.ExpandInstrument(opening.Parent).Cast<Geometry.LineSegment>().Select(s => s.First).ToList();
+            Assert.Equal(4, corners.Count);
+            Assert.All(corners, c => Assert.Equal(0, c.Y, 9));
+            Assert.Equal(new[] { 4.5 * Foot, 7.5 * Foot }.Select(x => System.Math.Round(x, 9)), corners.Select(c => System.Math.Round(c.X, 9)).Distinct().OrderBy(x => x));
+            Assert.Equal(new[] { 0, 7 * Foot }.Select(z => System.Math.Round(z, 9)), corners.Select(c => System.Math.Round(c.Z, 9)).Distinct().OrderBy(z => z));
+            // Both temporary edits were rolled back: the door is there and still cuts the wall.
+            Assert.Same(door, document.GetElement(door.Id));
+            Assert.Equal(3, wall.get_Geometry(new Autodesk.Revit.DB.Options()).OfType<Solid>().Count());
+        }
+    }
+}
