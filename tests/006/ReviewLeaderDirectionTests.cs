@@ -11,8 +11,9 @@ using Xunit;
 /// The review's leader directions on a stand-in plan view: for the selected rows of the review list,
 /// BuildTagAssignments reads each tag's head and leader as it stands (in a transaction it rolls
 /// back) and builds a copy of its tag model whose leader is aimed in the asked direction about the
-/// element's point. The dialog handler (TagDialogHandler, WPF) hands it the review's filter and the
-/// direction of the review's reverse button; the test calls it the same way.
+/// element's point; ApplyTagUpdates then moves the tags there in one undo step. The dialog handler
+/// (TagDialogHandler, WPF) runs both with the review's filter and the direction of the review's
+/// reverse button; the test calls them the same way.
 /// </summary>
 [Collection("Licence server")]
 public class Part006ReviewLeaderDirectionTests
@@ -28,6 +29,7 @@ public class Part006ReviewLeaderDirectionTests
         // What RunLicensedCommand binds once the check lets a command through.
         Fentetor.App.cFe.Document = doc;
         Fentetor.App.cFe.UiDocument = new UIDocument(doc);
+        Sessions.ModelRegistry.Instance.Primary = new SettingsModels.SettingsFile();
         var element = doc.AddElement(new FamilyInstance(doc)
         {
             Category = Category.GetCategory(doc, BuiltInCategory.OST_Furniture),
@@ -64,5 +66,10 @@ public class Part006ReviewLeaderDirectionTests
         // The preview let go of the attached leader only inside the rolled-back transaction.
         Assert.Equal(LeaderEndCondition.Attached, tag.LeaderEndCondition);
         Assert.True(tag.TagHeadPosition.IsAlmostEqualTo(new XYZ(6, 0, 0)));
+
+        // The handler then applies the copies to the selected rows: the tag moves to the planned head.
+        TagExtensions2.ApplyTagUpdates(entries, result, filter, true);
+        Assert.True(tag.TagHeadPosition.IsAlmostEqualTo(new XYZ(-6, 0, 0)));
+        Assert.Same(copy, entries[0].TagStyle);
     }
 }

@@ -16,7 +16,8 @@ namespace KeyHelpers
     {
         /// <summary>
         /// The ids of the tags whose box overlaps the box of a tag before them. The elements and the
-        /// tags are paired by index; each element's tag clashes are set to the tags its tag overlaps.
+        /// tags are paired by index; each element's planned head is taken first, and its tag clashes
+        /// are set to the tags its tag overlaps.
         /// </summary>
         public static List<ElementId> FindClashes(List<TagElement> elements, List<Element> tags, Dictionary<ElementId, TagRecord> records, ClashSettings settings)
         {
@@ -27,6 +28,7 @@ namespace KeyHelpers
             {
                 Element tag = tags[i];
                 if (tag == null || !records.TryGetValue(tag.Id, out TagRecord record)) continue;
+                if (i < elements.Count) AdoptPlannedHead(elements[i], record);
                 if (i < elements.Count) SetTagClashes(elements[i], record, records.Values, view);
                 if (OverlapsAny(record, checkedRecords, view)) clashIds.Add(tag.Id);
                 checkedRecords.Add(record);
@@ -113,6 +115,17 @@ namespace KeyHelpers
             if (tag.LeaderEndCondition == LeaderEndCondition.Free) record.SetLeaderEnd(tag.GetLeaderEnd(reference));
             else if (tag.GetTaggedLocalElement()?.Location is LocationPoint location) record.SetLeaderEnd(location.Point);
             if (tag.HasLeaderElbow(reference)) record.SetElbow(tag.GetLeaderElbow(reference));
+        }
+
+        /// <summary>
+        /// A tag model whose geometry plans a head (the review's arrangements and leader directions,
+        /// TagSession in engine units) hands it to its tag's record, so the tag is moved there; the
+        /// run's own models plan none and keep the record's head.
+        /// </summary>
+        private static void AdoptPlannedHead(TagElement element, TagRecord record)
+        {
+            GeometryModel.Candidate head = element.GetSession().GetHeadPoint();
+            if (head != null) record.SetHeadPosition(ElementHelpers.VectorConverter.ToXyz(head));
         }
 
         private static void SetTagClashes(TagElement element, TagRecord record, IEnumerable<TagRecord> records, View view)
