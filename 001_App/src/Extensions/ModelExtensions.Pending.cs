@@ -63,28 +63,6 @@ namespace Extensions
             return new TripleHolder<double, double, double>() { First = output_length, Second = output_width, Third = output_height };
         }
 
-        public static double ComputeDiameterFactor(this INodeInfo b, double quantity)
-        {
-            if (b == null)
-            {
-                Logger.Error(StringTable.NullNodeInfoForDiameterMessage());
-                return -1;
-            }
-
-            // Curves closer than 1E-6 are merged and then split into chains using the same
-            // tolerance.
-            var l = GeometryExtensions.SplitIntoChains(GeometryExtensions.MergeCloseChains(b.Links.ToList<Curve2>(), 1E-6).Cast<Curve2>().ToList(), 1E-06);
-
-            List<Curve2> lL = new List<Curve2>();
-
-            // The first curve of each chain is left out of the summed length.
-            foreach (List<Curve2> ll in l) lL.AddRange(ll.Skip(1));
-
-            // Gives 4*quantity divided by the summed length. If no curves remain the divisor is 0,
-            // and the result is infinity or NaN.
-            return 4 * quantity / lL.Sum(p => GeometryExtensions3.LengthDynamic(p));
-        }
-
         public static NodeSet ToPolynomial(this Segment b)
         {
             List<Node> orders = null;

@@ -8,7 +8,7 @@ namespace Filters3
 	/// Implementations map one entity sequence to another; the interface does not require the
 	/// output count to match the input.
 	/// </summary>
-	public interface IStreamFilter : w
+	public interface IStreamFilter : IBindingBase
 	{
 		IEnumerable<IEntity> Process(IEnumerable<IEntity> items);
 	}

@@ -5,8 +5,8 @@ using Diagnostics;
 using App.Geometry;
 using Geometry;
 using Pricing;
-using GeometryHelpers;
-using Cells;
+using Geometry.Sections;
+using App.Models3;
 using Records4;
 
 using Resources;

@@ -2,7 +2,8 @@ using App.Curves;
 using Geometry.Sections;
 using Mechanics;
 using Model.Tags;
-using Nodes;
+using Model.Components;
+using Frame2 = Mechanics.Frame2;
 
 namespace PlacementFactory
 {

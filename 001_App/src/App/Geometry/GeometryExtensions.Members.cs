@@ -71,6 +71,12 @@ namespace App.Geometry
 
         public static List<List<Curve2>> GroupByContainment(this List<Curve2> curves, double tolerance = 1e-6) => GroupWithHoles(curves, tolerance);
 
+        /// <summary>
+        /// ModelExtensions.ComputeDiameterFactor's name for the outline-with-holes grouping (part 003's
+        /// twin calls GroupByProximity3 there): each group is an outline followed by its holes.
+        /// </summary>
+        public static List<List<Curve2>> SplitIntoChains(this List<Curve2> curves, double tolerance = 1e-6) => GroupWithHoles(curves, tolerance);
+
         /// <summary>The pieces of a segment between the given points that lie on it.</summary>
         static List<LineSegment> SampleAround(LineSegment segment, List<Vector3D> points) => GeometryExtensions2.SplitAtIntersections(segment, points, 1e-6);
 

@@ -1,4 +1,6 @@
 using System;
+using SegmentEnd = Model.Segments.Offset;
+using SegmentSize = Model.Segments.Bounds;
 
 namespace Model.Segments
 {
