@@ -118,7 +118,7 @@ namespace RequestModel
     {
     }
 
-    public class DimensionRequest : RequestSource
+    public partial class DimensionRequest : RequestSource
     {
     }
 

@@ -9,7 +9,7 @@ namespace RequestModel
     public partial class RequestSource
     {
         /// <summary>The row's search options (its tag request).</summary>
-        public TagRequest GetSearchOptions() => GetTagRequest();
+        public override TagRequest GetSearchOptions() => GetTagRequest();
 
         public RequestContext x00e1e2054feea56f() => GetContext() ?? new RequestContext(ItemMode.Typed);
     }

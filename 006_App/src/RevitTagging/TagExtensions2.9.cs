@@ -37,6 +37,5 @@ namespace RevitTagging
                 Fentetor.App.GateChecks.x21e49eb2b299c9f7(w);
         }
         private static int defaultTagOffset = 13;
-        private static int spacing = 8;
     }
 }

@@ -171,5 +171,13 @@ namespace RevitTagging
             }
         }
 
+        private static void ApplyLayoutOptions(this TagLayout.FilterElement c, SettingsModels.AlignConfig d)
+        {
+            c.GetOptions().SetShowGuides(d.ShowGuides);
+            c.GetOptions().SetKeepOrder(d.KeepOrder);
+            // The pass count is fixed at 5 and does not depend on the config.
+            c.GetOptions().SetPassCount(5);
+            c.GetOptions().SetKeepSpacing(d.KeepSpacing);
+        }
     }
 }

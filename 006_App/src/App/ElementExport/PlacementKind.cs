@@ -30,5 +30,11 @@ namespace App.ElementExport
 
         [Newtonsoft.Json.JsonIgnore]
         public Fentetor.Data.EnumParameter EnumParameter => MyEnum;
+
+        [Newtonsoft.Json.JsonIgnore]
+        public Fentetor.Data.EnumParameter EnumKey => MyEnum;
+
+        [Newtonsoft.Json.JsonIgnore]
+        public Fentetor.Data.TextParameter TextKey => TextParameter;
     }
 }

@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.Mechanical;
+
+namespace ElementModel
+{
+    // The run members that building the review's tag groups reads (TagExtensions2.BuildTagGroups,
+    // TagExtensions5.BuildTagSelection; issue 8 job 2; written from their callers).
+
+    public partial class ClashSettings
+    {
+        /// <summary>The view's existing tags the run works around (the selection leaves out the tags being rearranged).</summary>
+        public void SetSelection(TagCollections value) => x550675efe743bc1d(value);
+
+        public ElementKey GetKey(Element element) => KeyHelpers.ActiveViewAccessor.GetKey(element, this);
+
+        /// <summary>The key of an element as the host of tags: its own key (a run here has no nested hosts).</summary>
+        public ElementKey GetHostKey(Element element) => GetKey(element);
+    }
+
+    public partial class TagCollections
+    {
+        private List<ElementId> elementIds = new List<ElementId>();
+        private List<RoomTag> roomTags = new List<RoomTag>();
+        private List<SpaceTag> spaceTags = new List<SpaceTag>();
+        private List<TextNote> textNotes = new List<TextNote>();
+
+        /// <summary>The ids of the tagged elements.</summary>
+        public List<ElementId> GetElementIds() => elementIds;
+
+        public void SetElementIds(List<ElementId> value) => elementIds = value;
+
+        public List<RoomTag> GetRoomTags() => roomTags;
+
+        public void SetRoomTags(List<RoomTag> value) => roomTags = value;
+
+        public List<SpaceTag> GetSpaceTags() => spaceTags;
+
+        public void SetSpaceTags(List<SpaceTag> value) => spaceTags = value;
+
+        public List<TextNote> GetTextNotes() => textNotes;
+
+        public void SetTextNotes(List<TextNote> value) => textNotes = value;
+    }
+
+    public partial class ElementKey
+    {
+        /// <summary>The element of the key in the active document, or in the document of its link instance (null when gone).</summary>
+        public Element GetElement()
+        {
+            Document document = Fentetor.App.Session.ActiveDocument;
+            if (document == null) return null;
+            if (GetLinkIdValue() != -1L)
+                document = (document.GetElement(new ElementId(GetLinkIdValue())) as RevitLinkInstance)?.GetLinkDocument();
+            return document?.GetElement(new ElementId(GetElementIdValue()));
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+using ScheduleModel;
+using FilterElement = LayoutModel.FilterElement;
+
+namespace KeyHelpers
+{
+    // The view steps that building the review's tag groups calls (TagExtensions2.BuildTagGroups;
+    // issue 8 job 2; written from its callers). The template protection and view state are the run's
+    // view steps, which TagViews calls under their scrambled names.
+    public static partial class ClashHelpers
+    {
+        /// <summary>
+        /// Marks each setting row active when it is enabled and its category is shown in the view
+        /// (a hidden category leaves the row inactive).
+        /// </summary>
+        public static void ApplyFilters(List<FilterElement> filters, Document document, View view)
+        {
+            foreach (FilterElement filter in filters)
+                filter.SetActive(filter.IsEnabled() && !view.GetCategoryHidden(new ElementId(filter.GetCategoryId())));
+        }
+
+        public static bool SetTemplateProtection(Document document, View view, bool restore) => x23fd7955e1e6eec7(document, view, restore);
+
+        public static TagRestore CaptureState(View view) => x22a54d21bd5a810c(view);
+
+        public static void RestoreState(View view, TagRestore restore) => xf56bc25a4160905e(view, restore);
+    }
+
+    public static partial class ActiveViewAccessor
+    {
+        /// <summary>The run's categories are those of the rules' setting rows (the settings read them from their rules).</summary>
+        public static void CollectCategories(SettingsModels.LayoutRules rules, ElementModel.ClashSettings settings) => settings.SetRules(rules);
+
+        public static ElementModel.ElementKey ToKey(TagElement element) => GetKey(element);
+    }
+}
