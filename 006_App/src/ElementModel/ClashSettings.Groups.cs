@@ -23,8 +23,6 @@ namespace ElementModel
     public partial class TagCollections
     {
         private List<ElementId> elementIds = new List<ElementId>();
-        private List<RoomTag> roomTags = new List<RoomTag>();
-        private List<SpaceTag> spaceTags = new List<SpaceTag>();
         private List<TextNote> textNotes = new List<TextNote>();
 
         /// <summary>The ids of the tagged elements.</summary>
@@ -32,11 +30,7 @@ namespace ElementModel
 
         public void SetElementIds(List<ElementId> value) => elementIds = value;
 
-        public List<RoomTag> GetRoomTags() => roomTags;
-
         public void SetRoomTags(List<RoomTag> value) => roomTags = value;
-
-        public List<SpaceTag> GetSpaceTags() => spaceTags;
 
         public void SetSpaceTags(List<SpaceTag> value) => spaceTags = value;
 
