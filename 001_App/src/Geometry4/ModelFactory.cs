@@ -44,6 +44,8 @@ using FillStyle = App.Models3.FillStyle;
 using Placement = Drawing.Placement;
 using ShapeExtensions = Geometry.Sections.ShapeExtensions;
 using DynamicBinding;
+using BondOps = GraphBuilding.BondOps;
+using IPositionArray = Drawing.AnchorKind;
 
 namespace Geometry4
 {
@@ -1607,5 +1609,137 @@ namespace Geometry4
         }
 
         #endregion
+
+        public static List<Catalog2> CreateRegion(List<Curve2> curves, IEdgeReference details = null, Vector3 offset = null, string name = "", double tolerance = 1e-06)
+        {
+            if (Cloner.ReportIfNullOrEmpty(curves, StringTable.Text010(), StringTable.CachedString4131()) ||
+                curves.Any(x => GeometryExtensions3.ReportIfNull(x, StringTable.Text010(), StringTable.CachedString4131()))) return null;
+
+            List<Catalog2> regions = new List<Catalog2>();
+            List<List<Contact>> loops = curves
+                .Select(x => GeometryExtensions3.ExpandInstrument(x).Select<Curve2, Contact>(y => new RecordLink { Anchor = y }).ToList())
+                .ToList();
+            // Loops are grouped so the first loop of each group is the outer boundary and the rest
+            // are its holes.
+            List<List<List<Contact>>> groups = ProfileExtensions.GroupPeaks(loops, true, tolerance);
+
+            foreach (List<List<Contact>> group in groups)
+            {
+                Catalog2 region = new Catalog2();
+                region = BondOps.WithVertices((IBandedNode<RecordLink, Group2>)region, group[0]) as Catalog2;
+
+                List<Group2> holes = new List<Group2>();
+                foreach (List<Contact> loop in group.Skip(1))
+                {
+                    Group2 hole = BondOps.WithVertices((IEntryNode<RecordLink>)new Group2(), loop) as Group2;
+                    holes.Add(hole);
+                }
+
+                region.Children = holes;
+                region.Info = details;
+                region.Description = name;
+
+                if (offset != null) regions.Add(ModelExtensions.OffsetWindow(region, offset));
+                else regions.Add(region);
+            }
+
+            return regions;
+        }
+
+        public static IDirected CreateElementFromType(LoadType type, Label2 label, List<double> values, string name, Direction direction, bool flag, string unit = "kN")
+        {
+            // Returns null without logging when the name is null or empty.
+            if (Cloner.ReportIfNullOrEmpty(values, StringTable.Text010(), StringTable.CachedString4148()) || string.IsNullOrEmpty(name)) return null;
+
+            // The unit is upper-cased before matching, so the comparison strings must be in upper
+            // case.
+            unit = unit.ToUpper();
+            // Throws NullReferenceException if unit is passed explicitly as null.
+            unit = unit.Replace(StringTable.Text001(), StringTable.Text010());
+
+            double factor;
+            if (unit == StringTable.CachedString3185() || unit == StringTable.CachedString4149() || unit == StringTable.CachedString4150())
+                factor = 1;
+            else if (unit == StringTable.CachedString4151() || unit == StringTable.CachedString4152() || unit == StringTable.CachedString4153())
+                factor = 1000;
+            else if (unit == StringTable.CachedString4154() || unit == StringTable.CachedString4155() || unit == StringTable.CachedString4156() || unit == StringTable.CachedString4157())
+                factor = 1;
+            else
+            {
+                Logger.Error(StringTable.CachedString4158());
+                return null;
+            }
+
+            Vector3 force = null;
+            Vector3 moment = null;
+
+            // Cannot be reached: the empty check above already returned null for an empty list.
+            if (values.Count < 1)
+            {
+                Logger.Error(StringTable.CachedString4159());
+                return null;
+            }
+
+            // Only the magnitude is scaled here; with fewer than three values the force stays
+            // null, and the load types that require it then log an error and return null.
+            double magnitude = values[0] * factor;
+            // The force uses the first three values and the moment the next three; a list of four
+            // or five values gives a force with no moment.
+            if (values.Count > 2) force = new Vector3 { X = values[0], Y = values[1], Z = values[2] } * factor;
+            if (values.Count > 5) moment = new Vector3 { X = values[3], Y = values[4], Z = values[5] } * factor;
+
+            switch (type)
+            {
+                case LoadType.Assignment:
+                    EntityList<EntityBase> entities = new EntityList<EntityBase>() { Description = name };
+                    return new Sequence() { Label = label, Origin13 = force, Children = entities, Description = name };
+                case LoadType.Area:
+                    EntityList<Route> areaNodes = new EntityList<Route>() { Description = name };
+                    return CreateAreaLoad(label, areaNodes, force, moment, direction, name);
+                case LoadType.Surface:
+                    EntityList<Route> surfaceNodes = new EntityList<Route>() { Description = name };
+                    return CreateSurfaceLoad(label, surfaceNodes, force, moment, direction, name);
+                case LoadType.Volume:
+                    EntityList<Route> volumeNodes = new EntityList<Route>() { Description = name };
+                    return CreateVolumeLoad(label, volumeNodes, force, moment, direction, name);
+                case LoadType.Line:
+                    EntityList<Route> lineNodes = new EntityList<Route>() { Description = name };
+                    return CreateLineLoad(label, lineNodes, force, moment, direction, name);
+                case LoadType.Distributed:
+                    EntityList<DataRecord> distributedMembers = new EntityList<DataRecord>() { Description = name };
+                    return CreateDistributedLoad(label, distributedMembers, force, moment, direction, flag, name);
+                case LoadType.Vector:
+                    EntityList<DataRecord> vectorMembers = new EntityList<DataRecord>() { Description = name };
+                    return new App.Profiles2.RangeRecord() { Label = label, Ratio = magnitude, Samples = vectorMembers, Mode = direction, IsLocked = flag, Description = name };
+                case LoadType.Group:
+                    EntityList<IFilled> targets = new EntityList<IFilled>() { Description = name };
+                    return new PointSetTwo() { Reference = label, Bounds = force, Entries = targets, Category = direction, IsVisible = flag, Description = name };
+            }
+
+            Logger.Error(StringTable.CachedString4160());
+            return null;
+        }
+
+        public static Placement CreateRectangularCrossSection(IPositionArray shape, double width, double height, bool visible = true, double start = 0, double end = 1, IAnalysisBase material = null)
+        {
+            if (ShapeExtensions.CheckNullJQ(shape, StringTable.Text010(), StringTable.CachedString4186())) return null;
+            else if (width < 1e-06 || height < 1e-06)
+            {
+                Logger.Error(StringTable.CachedString4187());
+                return null;
+            }
+
+            ClampRange(ref start, ref end);
+            return new Placement()
+            {
+                Anchor = shape,
+                X = width,
+                Y = height,
+                Visible = visible,
+                Region = material ?? DynamicBindingHelpers.ResolveFormatProvider(CoreRole.Role4),
+                Rotation = start,
+                Scale9 = end
+            };
+        }
     }
 }

@@ -19,7 +19,7 @@ using Resources;
 
 namespace GraphBuilding
 {
-    public static class BondOps
+    public static partial class BondOps
     {
         public static void SmoothTarget(
             this ITargeted targeted,

@@ -23,6 +23,7 @@ using MathN = System.Math;
 using StructType = Autodesk.Revit.DB.Structure.StructuralMaterialType;
 using SectType = Autodesk.Revit.DB.Structure.StructuralSections.StructuralSectionShape;
 using Curve2 = Geometry.Curve2;
+using ModelFactory = Geometry4.ModelFactory;
 namespace RevitExtensions
 {
   public static partial class ElementConverters
@@ -274,5 +275,96 @@ namespace RevitExtensions
       PointTransforms.StoreInCache(cache, key, asset);
       return asset;
     }
+
+    #region f3d creation
+
+    public static List<Catalog2> GetHostObjectParts(this Autodesk.Revit.DB.Wall wall
+        , ConfigRoot config = null, Dictionary<string, List<IEntity>> cache = null)
+      => GetHostObjectParts(wall as HostObject, config, cache);
+
+    public static List<Catalog2> GetHostObjectParts(this Autodesk.Revit.DB.Floor floor
+        , ConfigRoot config = null, Dictionary<string, List<IEntity>> cache = null)
+      => GetHostObjectParts(floor as HostObject, config, cache);
+
+    public static List<Catalog2> GetHostObjectParts(this Autodesk.Revit.DB.RoofBase roof
+        , ConfigRoot config = null, Dictionary<string, List<IEntity>> cache = null)
+      => GetHostObjectParts(roof as HostObject, config, cache);
+    
+    private static List<Catalog2> GetHostObjectParts(this Autodesk.Revit.DB.HostObject hostObject
+        , ConfigRoot config = null, Dictionary<string, List<IEntity>> cache = null) {
+      config = ModelExtensions.EnsureRoot(config);
+      var regions = ElementExtensions.GetElementsByKey<Catalog2>(cache, hostObject.Id);
+      // Unlike the instance cache, an empty cached list here is treated as a miss, and the element
+      // is rebuilt.
+      if(regions != null && regions.Count > 0)
+        return regions;
+      var hostType = hostObject.Document.GetElement(hostObject.GetTypeId())
+          as Autodesk.Revit.DB.HostObjAttributes;
+      string suffix = ElementExtensions.GetSanitizedParameterText(hostObject, config);
+      IEdgeReference layerInfo = hostType != null ?
+        GetCompoundLayerInfo(hostType, suffix, config, cache) : null;
+      if(layerInfo is null)
+        Logger.LogError(string.Format(StringTable.MissingLayerInfoError(), hostType.Id));
+      List<Curve2> curves;
+      var itemList = ElementExtensions.GetSingleElementByKey<ElementItemList>(cache, ElementExtensions.ToFormattedId(hostObject.Id));
+      // Curves and groups prepared earlier under the formatted id are preferred over recomputing
+      // them from the host.
+      if(itemList != null)
+        curves = itemList.Items;
+      else
+        curves = ElementExtensions.GetAnalyticalCurves(hostObject, config);
+      if(curves != null && curves.Count != 0) {
+        FamilyLoaderExtensions.LogElementIdMessage(hostObject);
+        regions = ModelFactory.CreateRegion(curves, layerInfo, null, hostObject.Name, 0.000780368637062501);
+      }
+      else {
+        Dictionary<ConstraintGroup, List<ConstraintGroup>> groups;
+        var lookupMap = ElementExtensions.GetSingleElementByKey<ElementLookupMap>(cache, ElementExtensions.ToFormattedId(hostObject.Id));
+        if(lookupMap != null)
+          groups = lookupMap.ItemGroups;
+        else
+          groups = ElementExtensions.BuildElementMap(hostObject, null, config);
+        regions = new List<Catalog2>();
+        if(groups != null) {
+          var offset = new Vector3();
+          // For floors and roofs with this layer kind, the boundary is shifted down by half the
+          // Size along Z. For example, a Size of 0.3 gives an offset of (0, 0, -0.15). Walls are
+          // never shifted.
+          if(layerInfo is MarkerStyle && (hostObject is Autodesk.Revit.DB.Floor || hostObject is Autodesk.Revit.DB.RoofBase))
+            offset = -((MarkerStyle)layerInfo).Size * 0.5 * Vector3.UnitZ;
+          foreach(var group in groups.Keys) {
+            // Groups without a parent loop are skipped. Their child loops are dropped rather than
+            // promoted to outer boundaries.
+            if(group.Parent is null)
+              continue;
+            List<Curve2> loops = new List<Curve2>();
+            if(groups[group] != null)
+              loops.AddRange(groups[group].Select(e =>
+                GeometryExtensions2.TranslatePrimitive(e, offset)));
+            regions.Add(ModelFactory.CreateRegion(
+              GeometryExtensions2.TranslatePrimitive(group.Parent, offset), loops, layerInfo, null, hostObject.Name, 0.000780368637062501));
+          }
+          // A warning is given when only some groups produced regions. A result of no regions at
+          // all is handled by the fallback below instead.
+          if((regions.Count != 0) && (regions.Count < groups.Count))
+            Logger.LogWarning(string.Format(StringTable.PartialRegionWarning(), hostObject.Id));
+        }
+      }
+      // Every host yields at least one region. The placeholder carries only the name and layer
+      // info.
+      if(regions.Count == 0) {
+        regions.Add(new Catalog2 { Description = hostObject.Name, Info = layerInfo });
+        Logger.LogWarning(string.Format(StringTable.MissingRegionWarning(), hostObject.Id));
+      }
+      foreach(Catalog2 region in regions) {
+        PointTransforms.CopyIdentity(region, hostObject);
+        PointTransforms.ApplyTemplates(region, hostObject, config.Templates);
+        PointTransforms.ApplyParameterMappings(region, hostObject, config.Templates);
+      }
+      PointTransforms.StoreInCache(cache, hostObject.Id, regions);
+      return regions;
+    }
+
+    #endregion
   }
 }

@@ -346,5 +346,26 @@ namespace RevitExtensions
 
             return null;
         }
+
+        public static Curve2 GetFamilyInstanceGeometry(this FamilyInstance familyInstance, ConfigRoot config = null)
+        {
+            config = ModelExtensions.EnsureRoot(config);
+            Curve2 geometry = null;
+            var category = (BuiltInCategory)(int)GetIntegerId(familyInstance.Category.Id);
+            if (GetCategories(typeof(ShipmentRecord)).Contains(category))
+            {
+                geometry = GetColumnSegment(familyInstance, config);
+            }
+            else if (GetCategories(typeof(LedgerEntry)).Contains(category))
+            {
+                geometry = GetBoundingSegment(familyInstance, config);
+            }
+            else if (GetCategories(typeof(IPivotBinding)).Contains(category))
+            {
+                geometry = GetCurveBasedGeometry(familyInstance, config);
+            }
+
+            return geometry;
+        }
     }
 }

@@ -563,5 +563,46 @@ namespace RevitExtensions
 
 			return null;
 		}
+
+		/// <summary>
+		/// Returns the active analytical curves merged into chains. Returns null when the host has
+		/// no analytical model, or when any merged curve fails the IsNotNearZero filter.
+		/// </summary>
+		public static List<Geometry.Curve2> GetAnalyticalCurves(this HostObject hostObject, Options.ConfigRoot config = null)
+		{
+			config = Mapping.ModelExtensions.EnsureRoot(config);
+			List<Geometry.Curve2> curves = new List<Geometry.Curve2>();
+			Autodesk.Revit.DB.Structure.AnalyticalModel model = hostObject.GetAnalyticalModel();
+			if (model == null)
+				return null;
+
+			foreach (Curve revitCurve in model.GetCurves(AnalyticalCurveType.ActiveCurves))
+			{
+				Geometry.Curve2 curve = ElementConverters.ToCurve(revitCurve);
+				// Parametric curves are replaced by their tessellated polyline, so the result
+				// holds only straight-segment curves.
+				if (curve is Geometry.ParametricCurve)
+				{
+					Diagnostics.Logger.Warn(Resources.StringTable.TessellatedCurveMessage());
+					curve = new Geometry.Polyline
+					{
+						Corners = revitCurve.Tessellate().Select(DelegateCache.PointRecordSelector ??= DelegateCache.SharedInstance.ToPointRecord).ToList()
+					};
+				}
+
+				curves.Add(curve);
+			}
+
+			// Ends closer than 0.000780368637062501 (in model units) are joined into chains before
+			// the result is checked.
+			curves = App.Geometry.GeometryExtensions.MergeCloseChains(curves, 0.000780368637062501).ConvertAll(DelegateCache.CurveRecordConverter ??= DelegateCache.SharedInstance.ToCurveRecord);
+			if (curves.Any(DelegateCache.CurveRecordFilter ??= DelegateCache.SharedInstance.IsNotNearZero))
+			{
+				FamilyLoaderExtensions.LogHostObjectMessageB(hostObject);
+				return null;
+			}
+
+			return curves;
+		}
 }
 }

@@ -467,12 +467,18 @@ namespace Autodesk.Revit.DB.Structure
 {
     public enum AnalyticalCurveType { RigidLinkHead = 0, RigidLinkTail = 1, ActiveCurves = 2, RawCurves = 3, ApproximatedCurves = 4 }
 
+    /// <summary>The analytical model of an element (a host's boundary, a member's stick): its curves.</summary>
+    public class AnalyticalModel : Element
+    {
+        public AnalyticalModel(Document document) : base(document) { }
+        public List<Curve> Curves { get; } = new List<Curve>();
+        public IList<Curve> GetCurves(AnalyticalCurveType curveType) => Curves.ToList();
+    }
+
     /// <summary>The analytical stick (line) of a framing member or column: its curves.</summary>
     public class AnalyticalModelStick : Analytical.AnalyticalModel
     {
         public AnalyticalModelStick(Document document) : base(document) { }
-        public List<Curve> Curves { get; } = new List<Curve>();
-        public IList<Curve> GetCurves(AnalyticalCurveType curveType) => Curves.ToList();
     }
 }
 

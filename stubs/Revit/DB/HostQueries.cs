@@ -32,7 +32,8 @@ namespace Autodesk.Revit.DB
         /// <summary>The instances hosted by this element (doors, windows, openings, embedded walls).</summary>
         public IList<ElementId> FindInserts(bool addRectOpenings, bool includeShadows, bool includeEmbeddedWalls, bool includeSharedEmbeddedInserts)
             => Document.Elements.OfType<FamilyInstance>().Where(f => f.Host == this).Select(f => f.Id).ToList();
-        public Structure.Analytical.AnalyticalModel GetAnalyticalModel() => null;
+        public Structure.Analytical.AnalyticalModel AnalyticalModel { get; set; }
+        public Structure.Analytical.AnalyticalModel GetAnalyticalModel() => AnalyticalModel;
     }
 
     public partial class HostObjAttributes
@@ -141,7 +142,8 @@ namespace Autodesk.Revit.DB
         public bool HasModifiedGeometry() => ModifiedGeometry;
         /// <summary>The instance's placement in the document (its own transform; nesting is not modelled).</summary>
         public override Transform GetTotalTransform() => GetTransform();
-        public Structure.Analytical.AnalyticalModel GetAnalyticalModel() => null;
+        public Structure.Analytical.AnalyticalModel AnalyticalModel { get; set; }
+        public Structure.Analytical.AnalyticalModel GetAnalyticalModel() => AnalyticalModel;
     }
 
     public partial class FamilySymbol
@@ -557,7 +559,7 @@ namespace Autodesk.Revit.DB.Structure.StructuralSections
 
 namespace Autodesk.Revit.DB.Structure.Analytical
 {
-    public class AnalyticalModel : Element
+    public class AnalyticalModel : Structure.AnalyticalModel
     {
         public AnalyticalModel(Document document) : base(document) { }
     }

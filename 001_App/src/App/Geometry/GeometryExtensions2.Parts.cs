@@ -1,0 +1,11 @@
+// GetHostObjectParts (RevitExtensions/ElementConverters.8) translates the inner loops of a host's
+// face map, which the map holds as groups wrapping one loop each (ElementExtensions.BuildElementMap),
+// and keeps the results as curves; no file held that overload.
+using Geometry;
+
+namespace App.Geometry {
+    public static partial class GeometryExtensions2 {
+        /// <summary>The group's loop (its Parent) moved by the offset.</summary>
+        public static Curve2 TranslatePrimitive(this ConstraintGroup group, Vector3 offset) => TranslatePrimitive(group?.Parent, offset);
+    }
+}
