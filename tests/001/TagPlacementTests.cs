@@ -184,5 +184,54 @@ namespace Tests.Part001
             AssertPoint(Feet(1, 1).X, Feet(1, 1).Y, kept.TagHeadPosition);
             Assert.False(kept.HasLeader);
         }
+            /// Tag creation for a diagram group: each node whose owner stands for an element with tag
+        /// settings gets a tag of its block's tag type at the node's head, with a free leader to the
+        /// node's leader end; the tags are committed and returned.
+        [Fact]
+        public void CreateTagsPlacesATagOfTheBlockTypeAtEachNodeHead()
+        {
+            var (doc, view, wall) = Model();
+            wall.Name = "W1";
+            var family = doc.AddElement(new Family(doc));
+            family.AddParameter("Flag", StorageType.Integer, 1, (BuiltInParameter)(-1012807));
+            var tagType = doc.AddElement(new FamilySymbol(doc) { Name = "Wall Tag", Family = family });
+            Geometry.Vector3D Point(double x, double y) => new Geometry.Vector3D { X = x, Y = y };
+            XYZ Feet(double x, double y) => RevitExtensions.ElementConverters.ToXyz(Point(x, y));
+            var reading = new Diagram.Model.Reading { Kind = Diagram.Model.SharedKindP.Kind0 };
+            reading.Collection.x451c1b64ecd96eff(new Model.Groups.RecordEntry("", tagType.Id.IntegerValue));
+            var block = new Diagram.Model.Block2();
+            block.Items.Add(new Diagram.Model.RangeSettings { Context = reading });
+            var owner = new Diagram.Model.Element2 { Block = block };
+            owner.Collection.x451c1b64ecd96eff(new ElementHandle { ElementIdValue = wall.Id.IntegerValue, LinkId = -1 });
+            var node = new Diagram.Model.ElementNode { Owner = owner, Style = new Diagram.Model.Frame2 { Start = Point(4, 5), End = Point(5, 0) } };
+            var group = new Diagram.Model.Group2();
+            group.Nodes.Add(node);
+            var settings = new App.Settings.ElementOptions();
+            settings.Payload.Render.Width = 0;
+            var changeSets = new ChangeSets();
+            changeSets.Tags.Add(new ElementGroup { Elements = new System.Collections.Generic.List<Element> { wall }, Settings = settings });
+            var context = new BundleContext
+            {
+                Document = doc,
+                Profile = new ViewExportContext
+                {
+                    ActiveView = view, Scale = 1,
+                    Header = new Geometry.Vector3 { X = 1 }, Footer = new Geometry.Vector3 { Y = 1 }, Border = new Geometry.Vector3 { Z = 1 },
+                    Left = new Geometry.Pose { Location = new Geometry.Vector3D(), Normal = new Geometry.Vector3 { Z = 1 } },
+                    Outline = new Geometry.BoundingBox { Min = new Geometry.Vector3D { X = -100, Y = -100, Z = -100 }, Max = new Geometry.Vector3D { X = 100, Y = 100, Z = 100 } }
+                }
+            };
+
+            var tags = TagPlacer.CreateTags(group, context, changeSets, new App.Settings.CompositeSettings());
+
+            var tag = Assert.IsType<IndependentTag>(Assert.Single(tags));
+            Assert.Same(tag, doc.GetElement(tag.Id));
+            Assert.Equal(tagType.Id, tag.GetTypeId());
+            Assert.Same(wall, tag.GetTaggedLocalElement());
+            AssertPoint(Feet(4, 5).X, Feet(4, 5).Y, tag.TagHeadPosition);
+            Assert.True(tag.HasLeader);
+            Assert.Equal(LeaderEndCondition.Free, tag.LeaderEndCondition);
+            AssertPoint(Feet(5, 0).X, Feet(5, 0).Y, tag.GetLeaderEnd(new Reference(wall)));
+        }
     }
 }

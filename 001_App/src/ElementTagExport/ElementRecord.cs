@@ -53,5 +53,7 @@ namespace ElementTagExport
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private		HashSet<ElementKey>					referencedElements		=	new	HashSet<ElementKey>() ;
 		public		virtual	HashSet<ElementKey>			ReferencedElements { get { return	referencedElements;	} set { referencedElements		=	value ; } }
+		// The tag copies read the element's exported 2-D box (Pivot, set by BuildElementResults) as RotatedBoundingBox.
+		public		virtual	BoundingBox			RotatedBoundingBox { get { return	Pivot;	} set { Pivot		=	value ; } }
 	}
 }

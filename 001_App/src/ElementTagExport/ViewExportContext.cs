@@ -84,5 +84,8 @@ namespace ElementTagExport
 		public		virtual	List<Polyline>		Regions { get { return	Cells;	} set { Cells		=	value ; } }
 		public		virtual	List<Polyline>		PlacementRegions { get { return	Cells;	} set { Cells		=	value ; } }
 		public		virtual	List<BoundingBox>	Boxes { get { return	Rows;	} set { Rows		=	value ; } }
+		// The room and space tag placement tests the head against the node's box instead of the
+		// room in section views (IsVisible, set for a ViewSection by CreateViewState).
+		public		virtual	bool				UseBoundingBoxes { get { return	IsVisible;	} set { IsVisible		=	value ; } }
 	}
 }

@@ -11,6 +11,8 @@ using Resources;
 using RevitExtensions;
 using Diagram.Model;
 using Routing;
+using ExportOptions = App.Settings.ExportOptions;
+using GeometryExtensions = Routing.GeometryExtensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -201,40 +203,5 @@ namespace App.RebarGeometry
 			
 			return normal.CrossProduct(Autodesk.Revit.DB.XYZ.BasisZ);
        }
-        public static Dictionary<double, List<Autodesk.Revit.DB.Element>> GroupElementsByValue(this Dictionary<Autodesk.Revit.DB.ElementId, ElementNode> _0, Autodesk.Revit.DB.Document _1, Dictionary<ElementNode, SettingsBase> _2)
-        {
-            var distances = new Dictionary<double, List<Autodesk.Revit.DB.Element>>();
-            foreach (var kvp in _0)
-            {
-                var tag = kvp.Value;
-                // Tags without settings data are logged and skipped. Tags without a position are
-                // skipped silently.
-                if (!_2.TryGetValue(tag, out var calc))
-                {
-                    Logger.Warn(string.Format(StringTable.MissingTagDataFormat(), ToIdPair(tag).FirstId, ToIdPair(tag).SecondId));
-                    
-                    continue;
-                }
-                if (tag.Style.Position == null)
-                    continue;
-                var p = _1.GetElement(kvp.Key);
-
-                var distTuples = GetSourceKey(calc).Render;
-                
-                double distance;
-				// Cells of a matching kind are grouped by Floor and all others by Width. NaN
-				// values are dropped, so those elements appear in no group.
-				if (tag is Cell2 spatial && GeometryExtensions.IsMatchingKind(spatial.Profile))
-				{
-					distance = distTuples.Floor;
-                }
-				else
-                    distance = distTuples.Width;
-
-                if (!double.IsNaN(distance))
-                    PathExtensions.AddToListDictionary(distances, distance, p);
-            }
-            return distances;
-        }
 }
 }

@@ -307,5 +307,128 @@ namespace App.RebarGeometry
 
             return tag.GetTaggedHostRefs().FirstOrDefault();
         }
+        public static PlacementInfo CreateTagCopy(
+            this Element tag, View view, Transform transform,
+            Dictionary<ElementId, ElementRecord> properBoundingBoxes)
+        {
+            // Tags without a precomputed rotated box can't be placed, so they yield null and are
+            // left out by the caller.
+            if (!properBoundingBoxes.TryGetValue(tag.Id, out var theTag)) return null;
+
+            if (theTag.RotatedBoundingBox == null) return null;
+
+            var tagRotatedBoundingBox = new BoundingBoxXYZ
+            {
+                Min = ElementConverters.ToXyz(theTag.RotatedBoundingBox.Min),
+                Max = ElementConverters.ToXyz(theTag.RotatedBoundingBox.Max)
+            };
+
+            // The stored rotated box is in view space. Taking the inverse of the view transform
+            // brings its corners into the same frame as the head position.
+            var minTransform = transform.Inverse;
+
+            var bmax = minTransform.OfPoint(tagRotatedBoundingBox.Max);
+
+            var bmin = minTransform.OfPoint(tagRotatedBoundingBox.Min);
+
+            var originalTagHeadPosition = GetTagHeadPosition(tag);
+            var taggedHost = tag.GetTaggedHostRefs().FirstOrDefault();
+
+            if (originalTagHeadPosition == null || taggedHost == null) return null;
+
+            // Offset from the tag head to the centre of the rotated box, worked out in view
+            // coordinates, where the box was stored. For a box from (0,0,0) to (2,1,0) with the
+            // head at (0,0,0) under an identity transform, the offset is (1,0.5,0).
+            var eleExistingTagLocationInExistingView =
+                (bmax + bmin) / 2 - minTransform.OfPoint(originalTagHeadPosition);
+
+            // The offset is turned back into model space with OfVector, not OfPoint, so the
+            // transform's translation is not applied twice.
+            var eleExistingTagLocation =
+                originalTagHeadPosition + transform.OfVector(eleExistingTagLocationInExistingView);
+
+            return new PlacementInfo
+            {
+                SourceElement = tag,
+                Frame = taggedHost,
+                Origin = eleExistingTagLocation,
+                Placement = transform,
+                Scale = GetExtentAlong(bmin, bmax, XYZ.BasisX),
+                Rotation = GetExtentAlong(bmin, bmax, XYZ.BasisY)
+            };
+        }
+        public static List<PlacementInfo> BuildTagCopies(
+            this List<Element> allTagsAndElements, Table table,
+            Dictionary<ElementId, ElementRecord> properBoundingBoxes)
+        {
+            var eleExistingTagLocations = new List<PlacementInfo>();
+            if (!allTagsAndElements.Any()) return eleExistingTagLocations;
+
+            var viewsCorrespondingToElements = allTagsAndElements
+                .Select(ele => ele.OwnerViewId)
+                .Distinct().ToList();
+
+            // All elements must belong to one owner view. A mix is logged and gives an empty
+            // result, because one view transform and plane are applied to all of them.
+            if (viewsCorrespondingToElements.Count > 1)
+            {
+                Logger.Error(StringTable.MultipleViewsText());
+                return eleExistingTagLocations;
+            }
+
+            var document = allTagsAndElements[0].Document;
+
+            var eleView = document.GetElement(viewsCorrespondingToElements[0]) as View;
+
+            if (!(eleView is ViewPlan) && !(eleView is ViewSection) && !(eleView is ViewDrafting) && !(eleView is View3D))
+            {
+                Logger.Error(StringTable.UnsupportedViewText());
+                return eleExistingTagLocations;
+            }
+
+            Plane viewPlane = ElementConverters.ToPlane(table.Left);
+
+            var eleViewTransform = GetViewTransform(eleView) ?? Transform.Identity;
+
+            // Pinned tags are skipped and get no placement.
+            var allTags = allTagsAndElements.Where(ele => !ele.Pinned).ToList();
+
+            using (SubTransaction subTrans = new SubTransaction(document))
+            {
+                subTrans.Start();
+                foreach (var tag in allTags)
+                {
+                    var eleExistingTagLocation = tag.CreateTagCopy(eleView, eleViewTransform, properBoundingBoxes);
+
+                    if (eleExistingTagLocation != null)
+                        eleExistingTagLocations.Add(eleExistingTagLocation);
+                }
+
+                // Rolling back the sub-transaction discards any model changes made while the
+                // copies were measured; only the PlacementInfo objects gathered inside it are
+                // kept.
+                subTrans.RollBack();
+            }
+
+            foreach (var coo in eleExistingTagLocations)
+            {
+                // Placements without an origin keep their Direction unset.
+                if (coo.Origin == null) continue;
+
+                if (coo.SourceElement is IndependentTag independentTag)
+                {
+                    coo.Direction = PointTransforms.ProjectToPlane(
+                        independentTag.GetLeaderAnchorPoint(coo.Origin, eleView), viewPlane);
+                }
+                else if (coo.SourceElement is SpatialElementTag spatialElementTag)
+                {
+                    // A spatial element tag's leader end is used directly, without the
+                    // linked-element lookup that IndependentTag needs.
+                    coo.Direction = PointTransforms.ProjectToPlane(spatialElementTag.LeaderEnd, viewPlane);
+                }
+            }
+
+            return eleExistingTagLocations;
+        }
     }
 }

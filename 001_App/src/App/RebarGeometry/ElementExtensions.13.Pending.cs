@@ -18,6 +18,8 @@ using Geometry;
 using Model.Groups;
 using RevitExtensions;
 using Routing;
+using ExportOptions = App.Settings.ExportOptions;
+using GeometryExtensions = Routing.GeometryExtensions;
 
 namespace App.RebarGeometry
 {
@@ -115,106 +117,6 @@ namespace App.RebarGeometry
                     attribute => attribute.Kind == AttributeKind.TypeId && attribute.IsEnabled
                 ).All(attribute => ((RecordEntry)attribute).Size is double &&
                                    Math.Abs((double)((RecordEntry)attribute).Size) > 1e-6));
-        }
-        public static ElementId GetTagTypeId(this ElementNode node)
-        {
-            var block = node.Owner.Block;
-            // The Kind0 entry is the default. Node kinds that have no case below keep it, and it
-            // may be null.
-            var reading = GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind0)?.Value;
-
-            switch (node)
-            {
-                case Cell2 cell:
-                {
-                    switch (cell.Profile)
-                    {
-                        case SharedKindO.Kind1:
-                            // Unlike the default lookup above, these lookups use .Value with no
-                            // null check. The block must have the mapped entry.
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind1).Value;
-                            break;
-                        case SharedKindO.Kind9:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind7).Value;
-                            break;
-                        case SharedKindO.Kind6:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind4).Value;
-                            break;
-                        case SharedKindO.Kind7:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind5).Value;
-                            break;
-                        case SharedKindO.Kind8:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind6).Value;
-                            break;
-                        case SharedKindO.Kind0:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind0).Value;
-                            break;
-                        case SharedKindO.Kind2:
-                        case SharedKindO.Kind4:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind3).Value;
-                            break;
-                        case SharedKindO.Kind3:
-                        case SharedKindO.Kind5:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind2).Value;
-                            break;
-                    }
-                    break;
-                }
-                case Layer layer:
-                {
-                    switch (layer.Rule)
-                    {
-                        case SharedKindL.Kind1:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind1).Value;
-                            break;
-                        case SharedKindL.Kind2:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind8).Value;
-                            break;
-                        case SharedKindL.Kind4:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind2).Value;
-                            break;
-                    }
-                    break;
-                }
-                case Transform2 transform:
-                {
-                    switch (transform.Placement)
-                    {
-                        case SharedKindK.Kind0:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind1).Value;
-                            break;
-                        case SharedKindK.Kind3:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind2).Value;
-                            break;
-                        case SharedKindK.Kind1:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind0).Value;
-                            break;
-                        case SharedKindK.Kind2:
-                            reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind3).Value;
-                            break;
-                    }
-                    break;
-                }
-            }
-
-            // When no entry was found, the result is null instead of an id.
-            if (reading == null) return null;
-            return ElementConverters.ToElementId(GetRecordId(reading));
         }
         public static List<ElementId> CollectElementIds(this SettingsBase settings)
         {

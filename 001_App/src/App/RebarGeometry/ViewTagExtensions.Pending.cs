@@ -13,6 +13,7 @@ using Diagnostics;
 using Diagram.Model;
 using ElementTagExport;
 using Geometry;
+using LineSegment = Geometry.LineSegment;
 using Geometry5;
 using Model.Groups;
 using Models2;
@@ -232,89 +233,6 @@ namespace App.RebarGeometry
 			{
 				settings.ParameterPaths[document.PathName] = ElementExtensions.GetMepSystemGroups(document, settings.Profile.ActiveView, curves);
 			}
-		}
-		public static List<ElementId> PlaceLeaderTags(this Dictionary<double, List<Element>> tagsByAngle, Dictionary<ElementId, ElementRecord> records, IExportSettings settings, Dictionary<ElementKey2, ElementNode> nodes)
-		{
-			Table profile = settings.Profile;
-			List<ElementId> list = new List<ElementId>();
-			foreach (KeyValuePair<double, List<Element>> item in tagsByAngle)
-			{
-				if (!item.Value.Any())
-				{
-					continue;
-				}
-				double angle = item.Key;
-				Document document = item.Value.First().Document;
-				List<PlacementInfo> placements = ElementExtensions.BuildTagCopies(item.Value, profile, records);
-				using (SubTransaction subTransaction = new SubTransaction(document))
-				{
-					subTransaction.Start();
-					foreach (PlacementInfo placement in placements)
-					{
-						// Bounds from the record, when present, replaces the placement normal;
-						// placements still lacking a normal are skipped and not returned.
-						if (records.TryGetValue(placement.SourceElement.Id, out var record) && record.Bounds != null)
-						{
-							placement.Normal = ElementConverters.ToXyz(record.Bounds);
-						}
-						if (placement.Normal == null)
-						{
-							continue;
-						}
-						ElementNode node = null;
-						if (nodes.TryGetValue(placement.Frame, out node))
-						{
-							bool matchesKind = GeometryExtensions.MatchesKindB(node, SharedKindL.Kind2);
-							bool isMatchingCell = node is Cell2 cell && GeometryExtensions.IsMatchingKind(cell.Profile);
-							// Angle -1.0 acts as a marker key: matching cells get the node-driven
-							// rotation only in that group.
-							if (matchesKind || (isMatchingCell && angle == -1.0))
-							{
-								Vector3 direction = GeometryExtensions3.UnitEdgeVector(node.Style.Connector, 1E-06);
-								double leaderAngle = ComputeLeaderAngle(node, settings);
-								// A leader angle under 0.001 radians counts as straight, so the
-								// elbow is reset instead of rotated.
-								if (Math.Abs(leaderAngle) < 0.001)
-								{
-									ResetLeaderElbow(placement, profile, nodes);
-								}
-								else
-								{
-									RotateLeaderElbow(placement, profile, ElementConverters.ToXyz(direction), leaderAngle, nodes);
-								}
-								list.Add(placement.SourceElement.Id);
-								continue;
-							}
-						}
-						// Key 0 resets the elbow, key 90 snaps it to the nearest side, and any
-						// other key rotates it by the node's angle; the last two need a node with
-						// an Extent.
-						if (angle == 0.0)
-						{
-							ResetLeaderElbow(placement, profile, nodes);
-						}
-						else if (node?.Style.Extent != null)
-						{
-							if (angle == 90.0)
-							{
-								PlaceElbowAtNearestSide(placement, profile);
-							}
-							else
-							{
-								Vector3 direction = GeometryExtensions3.UnitEdgeVector(node.Style.Connector, 1E-06);
-								double leaderAngle = ComputeLeaderAngle(node, settings);
-								RotateLeaderElbow(placement, profile, ElementConverters.ToXyz(direction), leaderAngle, nodes);
-							}
-						}
-						list.Add(placement.SourceElement.Id);
-					}
-					subTransaction.Commit();
-				}
-			}
-			// Runs after every group has been processed, over all records, not only the placed
-			// ones.
-			settings.ApplyLeaderFlags(records);
-			return list;
 		}
 		#endregion
 		public static void ScaleGeometry(this GeometrySettings settings, double factor)

@@ -158,5 +158,11 @@ namespace Diagram.Model
             get;
             set;
         }
+
+        // The tag placer reads the owner's block (Secondary) as Block; Element2 holds it so.
+        Block2 Block
+        {
+            get;
+        }
     }
 }

@@ -92,6 +92,14 @@ namespace Diagram.Model
             set => source = value;
         }
 
+        // The tag placer tests a head point against the owner's box as Bounds (Source, as the
+        // routing code tests points against Primary.Source).
+        public virtual global::Geometry.BoundingBox Bounds
+        {
+            get => Source;
+            set => Source = value;
+        }
+
         public virtual global::Geometry.Vector3D Terminal
         {
             get => terminal;

@@ -30,6 +30,13 @@ namespace Diagram.Model
             set => context = value;
         }
 
+        // The tag placer reads a block entry's reading as Value.
+        public virtual global::Diagram.Model.Reading Value
+        {
+            get => Context;
+            set => Context = value;
+        }
+
         public virtual double MinValue
         {
             get => minValue;
