@@ -49,5 +49,34 @@ namespace Tests.Part001
             Assert.Same(door, document.GetElement(door.Id));
             Assert.Equal(3, wall.get_Geometry(new Autodesk.Revit.DB.Options()).OfType<Solid>().Count());
         }
+
+        [Fact]
+        public void A_wall_becomes_a_record_of_its_outline_its_types_layers_its_door_as_a_hosted_record_and_another_insert_as_its_opening()
+        {
+            var (document, wall, door) = WallWithDoor();
+            var brick = document.AddElement(new Material(document) { Name = "Brick" });
+            var wallType = (WallType)document.GetElement(wall.GetTypeId());
+            wallType.CompoundStructure = CompoundStructure.CreateSimpleCompoundStructure(new[] { new CompoundStructureLayer(1, MaterialFunctionAssignment.Structure, brick.Id) });
+            var ventType = document.AddElement(new FamilySymbol(document) { Name = "3x3", FamilyName = "Vent", Category = Category.GetCategory(document, BuiltInCategory.OST_GenericModel) });
+            document.AddElement(new FamilyInstance(document) { Symbol = ventType, TypeId = ventType.Id, Category = ventType.Category, Host = wall, Location = new LocationPoint(new XYZ(13.5, 0, 3)), BoundingBox = new BoundingBoxXYZ { Min = new XYZ(12, -0.5, 3), Max = new XYZ(15, 0.5, 6) } });
+            var cache = new Dictionary<string, List<IEntity>>();
+
+            var record = wall.ResolveWall(null, cache);
+
+            Assert.NotNull(record.Issuer);
+            var layers = wallType.ExportLayers(null, null, cache);
+            Assert.Same(layers, record.Receipt);
+            Assert.Equal("Brick", Assert.Single(layers.Entries).Description);
+            // The door (a door role) as a hosted-instance record of its opening; the vent as its opening only.
+            var doorRecord = Assert.Single(record.Entries.OfType<Model.RefundRecord>());
+            Assert.Equal(door.GetFamilyAndTypeName(), doorRecord.Description);
+            Assert.IsType<Geometry.ConstraintGroup>(doorRecord.Recipient);
+            var vent = Assert.IsType<Geometry.ConstraintGroup>(Assert.Single(record.Entries.OfType<Model.NoteRecord>()).Ticket);
+            var heights = App.Geometry.GeometryExtensions3.ExpandInstrument(vent.Parent).Cast<Geometry.LineSegment>().Select(s => System.Math.Round(s.First.Z, 9)).Distinct().OrderBy(z => z);
+            Assert.Equal(new[] { 3 * Foot, 6 * Foot }.Select(z => System.Math.Round(z, 9)), heights);
+            Assert.Same(record, wall.ResolveWall(null, cache));
+            // Without a given host the door finds the wall by its box.
+            Assert.IsType<Geometry.ConstraintGroup>(door.ResolveFamilyInstance(null, cache).Recipient);
+        }
     }
 }
