@@ -78,5 +78,24 @@ namespace Tests.Part001
             // Without a given host the door finds the wall by its box.
             Assert.IsType<Geometry.ConstraintGroup>(door.ResolveFamilyInstance(null, cache).Recipient);
         }
+
+        [Fact]
+        public void Without_an_opening_a_hosted_instance_gives_no_record_while_an_unhosted_one_keeps_a_record_without_geometry()
+        {
+            var (document, wall, door) = WallWithDoor();
+            var symbol = door.Symbol;
+            var lone = document.AddElement(new FamilyInstance(document) { Symbol = symbol, TypeId = symbol.Id, Category = symbol.Category, Location = new LocationPoint(new XYZ(50, 50, 0)), BoundingBox = new BoundingBoxXYZ { Min = new XYZ(49, 49, 0), Max = new XYZ(51, 51, 7) } });
+            var cache = new Dictionary<string, List<IEntity>>();
+
+            // No host near the instance: no order and nothing cached; the unhosted record is kept without geometry.
+            Assert.Null(lone.ExportFamilyInstance(null, cache));
+            Assert.Empty(cache);
+            var record = lone.ResolveFamilyInstance(null, cache);
+            Assert.Null(record.Recipient);
+            Assert.Equal(lone.GetFamilyAndTypeName(), record.Description);
+            // A host without geometry gives the door no opening: the hosted conversion gives none.
+            wall.Geometry = null;
+            Assert.Null(door.ResolveHostedFamilyInstance(wall, null, cache));
+        }
     }
 }
