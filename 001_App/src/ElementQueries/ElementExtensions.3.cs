@@ -13,9 +13,11 @@ using Routing;
 using UnitConversions;
 using ExportOptions = App.Settings.ExportOptions;
 using LineSegment = Geometry.LineSegment;
+using GeometryExtensions = Routing.GeometryExtensions;
 
 namespace App.RebarGeometry
 {
+    using Options = Autodesk.Revit.DB.Options;
     public static partial class ElementExtensions
     {
         #region Export Element
@@ -157,6 +159,107 @@ namespace App.RebarGeometry
             // Parallel means within the given angle of the table direction, 15 degrees by default.
             // The angle is acute, so opposite directions also count.
             return GeometryExtensions3.AcuteVectorAngle(xyz, _item.Left.Direction) < DoubleUnitExtensions.ConvertAngle5To14(_minDegree);
+        }
+
+        public static List<Face> GetBottomFaces(this Element _element, IExportSettings _config)
+        {
+            var returns = new List<Face>();
+            Transform trans = null;
+            if (_element.Document.IsLinked)
+            {
+                // Linked elements are moved into host coordinates. The link must be registered
+                // under the document path, or the indexer throws.
+                var link = _config.LinksByName[_element.Document.PathName];
+                trans = link.GetTotalTransform();
+            }
+            foreach(var geo in _element.get_Geometry(new Options()))
+            {
+                if (!( geo is Solid) ) continue;
+                var solid = geo as Solid;
+                if(trans != null)
+                {
+                    solid = SolidUtils.CreateTransformed(solid, trans);
+                }
+                foreach(Face face in solid.Faces)
+                {
+                    var pFace = face as PlanarFace;
+                    if (pFace == null) continue;
+                    var normal = pFace.GetCenterNormal();
+                    // Only planar faces whose centre normal points straight down, rounded to three
+                    // decimals, are kept. A normal Z of -0.9996 rounds to -1 and passes.
+                    if (Math.Round(normal.Z, 3) != -1 ) continue;
+                    returns.Add(pFace);
+                }
+            }
+            return returns;
+        }
+
+        public static CurveLoop GetOuterCurveLoop(this Face _face)
+        {
+            var curveLoops = _face.GetEdgesAsCurveLoops().ToList();
+            // The first closed counterclockwise loop about the face normal is taken as the outer
+            // loop.
+            var curveLoop = curveLoops.FirstOrDefault(c => !c.IsOpen() && c.IsCounterclockwise(_face.GetCenterNormal()));
+            if (curveLoop == null)
+            {
+                // Fallback: the loop with the largest bounding extent of its tessellated points is
+                // used. It stays null only when the face has no loops.
+                var length = double.MinValue;
+                foreach (var sLoop in curveLoops)
+                {
+                    var points = new List<Vector3D>();
+                    foreach (Curve curve in sLoop)
+                        points.AddRange(curve.Tessellate().Select(p => p.ToVector3D()));
+                    var checkLength = GeometryExtensions.GetExtentLength(GeometryExtensions3.BoundsOfShapeGroupWrapper(new Polyline { Corners = points }));
+                    if (checkLength > length)
+                    {
+                        length = checkLength;
+                        curveLoop = sLoop;
+                    }
+                }
+            }
+            return curveLoop;
+        }
+
+        public static bool IsDashed(this Face _face, Document _doc)
+        {
+            var results = new List<bool>();
+            foreach (EdgeArray loop in _face.EdgeLoops)
+            {
+                foreach (Edge edge in loop)
+                {
+                    var style = _doc.GetElement(edge.GraphicsStyleId) as GraphicsStyle;
+                    results.Add(IsDashed(style));
+                }
+            }
+            // A face counts as dashed only when it has edges and every edge style is dashed. Edges
+            // with no graphics style count as not dashed.
+            return results.Any() && results.All(e => e);
+        }
+
+        public static bool IsDashed(this LineProperties _lp, Document _doc)
+        {
+            var style = _doc.GetElement(_lp.PatternId) as LinePatternElement;
+            if (style == null) return false;
+            return style.GetLinePattern().GetSegments().Any(s => s.Type == LinePatternSegmentType.Dash);
+        }
+
+        public static bool IsDashed(this Solid _solid, Document _doc)
+        {
+            var style = _doc.GetElement(_solid.GraphicsStyleId) as GraphicsStyle;
+            return IsDashed(style);
+        }
+
+        public static bool IsDashed(this GraphicsStyle _gs)
+        {
+            if (_gs == null) return false;
+            var patternid = _gs.GraphicsStyleCategory.GetLinePatternId(GraphicsStyleType.Projection);
+            var linePattern = (LinePatternElement.GetLinePattern((_gs as Element).Document, patternid));
+            if (linePattern == null)
+            {
+                return false;
+            }
+            return linePattern.GetSegments().Any(s => s.Type == LinePatternSegmentType.Dash);
         }
     }
 }

@@ -121,6 +121,9 @@ namespace Autodesk.Revit.DB
     public class LinePatternElement : Element
     {
         public LinePatternElement(Document document) : base(document) { }
+        public LinePattern LinePattern { get; set; }
+        public LinePattern GetLinePattern() => LinePattern;
+        public static LinePattern GetLinePattern(Document document, ElementId id) => (document?.GetElement(id) as LinePatternElement)?.GetLinePattern();
     }
 
     public class ParameterFilterElement : Element

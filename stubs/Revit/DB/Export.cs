@@ -93,6 +93,7 @@ namespace Autodesk.Revit.DB
         public ElementId GraphicsStyleId { get; set; } = ElementId.InvalidElementId;
         public ElementId LinePatternId { get; set; } = ElementId.InvalidElementId;
         public int LineWeight { get; set; } = 1;
+        public ElementId PatternId { get => LinePatternId; set => LinePatternId = value; }
     }
 
     /// <summary>A 2-D drawing node: its line properties and the view it is drawn in.</summary>

@@ -77,6 +77,9 @@ namespace Autodesk.Revit.DB
     public partial class Category
     {
         public bool IsVisibleInUI { get; set; } = true;
+        /// <summary>The line pattern the category's lines of a style type are drawn in (one for all types here).</summary>
+        public ElementId LinePatternId { get; set; } = ElementId.InvalidElementId;
+        public ElementId GetLinePatternId(GraphicsStyleType graphicsStyleType) => LinePatternId;
         public Color LineColor { get; set; } = new Color(0, 0, 0);
         public Material Material { get; set; }
         private readonly Dictionary<GraphicsStyleType, int> lineWeights = new Dictionary<GraphicsStyleType, int>();
@@ -213,6 +216,7 @@ namespace Autodesk.Revit.DB
         public Face Face0 { get; set; }
         public Face Face1 { get; set; }
         public Face GetFace(int index) => index == 0 ? Face0 : Face1;
+        public ElementId GraphicsStyleId { get; set; } = ElementId.InvalidElementId;
     }
 
     public class SolidCurveIntersectionOptions
@@ -234,6 +238,7 @@ namespace Autodesk.Revit.DB
 
     public partial class Solid
     {
+        public ElementId GraphicsStyleId { get; set; } = ElementId.InvalidElementId;
         /// <summary>The parts of a line inside (or outside) the solid's bounding box; other curves are sampled.</summary>
         public SolidCurveIntersection IntersectWithCurve(Curve curve, SolidCurveIntersectionOptions options)
         {
