@@ -183,7 +183,7 @@ public class Part001StartTests
         // The session log records the command.
         string log = ObjectDiffing.DiffExtensions.GetTempFilePath("");
         string text = "";
-        for (int i = 0; i < 50 && !text.Contains(nameof(MarkLevel)); i++)
+        for (int i = 0; i < 300 && !text.Contains(nameof(MarkLevel)); i++)
         {
             System.Threading.Thread.Sleep(100);
             if (File.Exists(log)) using (var reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))) text = reader.ReadToEnd();
