@@ -1,9 +1,15 @@
 namespace Fentetor
 {
-    /// <summary>The application's members the settings editor reads (issue 8, job 2; written from its callers).</summary>
+    /// <summary>The application's members the settings editor and its session read (issue 8, job 2; written from its callers).</summary>
     public partial class App
     {
         /// <summary>The window registry key of the notice that lists hosts tagged one by one.</summary>
         public const string HostTagNoticeKey = nameof(HostTagNoticeKey);
+
+        // Held as an object, as the other window slots (App.cs).
+        private static object sessionWindow;
+
+        /// <summary>The open settings editor of the session (StartTagSession opens one at a time).</summary>
+        public static System.Windows.Window SessionWindow { get => (System.Windows.Window)sessionWindow; set => sessionWindow = value; }
     }
 }

@@ -27,21 +27,6 @@ namespace RevitTagging
     public static partial class TagExtensions2
     {
         /// <summary>
-        /// Brings a window to the foreground. A minimized window is restored first, because
-        /// activating it while minimized would leave it out of sight.
-        /// </summary>
-        public static void BringToFront(
-            this Window w)
-        {
-            if (w.WindowState == WindowState.Minimized) w.WindowState = WindowState.Normal;
-            // Turning Topmost on and then off raises the window above the others without leaving
-            // it pinned on top.
-            w.Topmost = true;
-            w.Topmost = false;
-            w.Activate();
-        }
-
-        /// <summary>
         /// Tags elements of the active view, or only the ids in x when x is given, and opens the
         /// review window. Any review window already open is closed first so only one exists at a
         /// time.

@@ -179,5 +179,29 @@ namespace RevitTagging
             c.GetOptions().SetPassCount(5);
             c.GetOptions().SetKeepSpacing(d.KeepSpacing);
         }
+
+        /// <summary>
+        /// Parses the JSON and replaces the value at a three-level path with an empty array. An
+        /// earlier level that is missing throws.
+        /// </summary>
+        public static string AddEmptyJsonArrays(this string c)
+        {
+            Newtonsoft.Json.Linq.JObject d = Newtonsoft.Json.Linq.JObject.Parse(c);
+
+            string e = StringTable.LazyString367();
+            string f = StringTable.LazyString368();
+            string g = StringTable.LazyString183();
+
+            // The presence of a marker in the raw text decides whether the key names are hashed.
+            bool h = c.Contains(StringTable.LazyString369());
+
+            e = TagExtensions3.ToHashedName(e, h);
+            f = TagExtensions3.ToHashedName(f, h);
+            g = TagExtensions3.ToHashedName(g, h);
+
+            d[e][f][g] = new Newtonsoft.Json.Linq.JArray();
+            c = d.ToString();
+            return c;
+        }
     }
 }

@@ -24,6 +24,7 @@ using SettingsModels;
 using Fentetor.Data;
 using VisualHelpers;
 using FilterElement = LayoutModel.FilterElement;
+using CategoryItem = SettingsModels.CategorySelection;
 
 namespace RevitTagging
 {
@@ -136,5 +137,24 @@ namespace RevitTagging
 		/// file holds a category's default parameter list, so there are none besides the category entry.
 		/// </summary>
 		private static List<TagEntry> GetRcList(BuiltInCategory category) => new List<TagEntry>();
+
+		public static List<CategoryItem> GetTaggableCategories(Document doc)
+		{
+			List<CategoryItem> catAndBICList = new List<CategoryItem>();
+			// Distinct stops a category listed twice from appearing twice. Categories missing from
+			// the document return null and are skipped.
+			foreach (BuiltInCategory bic in CategoryMap.TaggableCategories.Distinct())
+			{
+				Category cat = Category.GetCategory(doc, bic);
+				if (cat is null) continue;
+				CategoryItem categoryItem = new CategoryItem();
+				categoryItem.SetName(cat.Name);
+				categoryItem.SetIsChecked(true);
+				categoryItem.SetIsEnabled(true);
+				categoryItem.SetCategoryId((int)bic);
+				catAndBICList.Add(categoryItem);
+			}
+			return catAndBICList;
+		}
 	}
 }

@@ -62,25 +62,6 @@ namespace RevitTagging
 		#region Method 1:
 		#endregion
 		#region Method 2:
-		public static List<CategoryItem> GetTaggableCategories(Document doc)
-		{
-			List<CategoryItem> catAndBICList = new List<CategoryItem>();
-			// Distinct stops a category listed twice from appearing twice. Categories missing from
-			// the document return null and are skipped.
-			foreach (BuiltInCategory bic in CategoryMap.TaggableCategories.Distinct())
-			{
-				Category cat = Category.GetCategory(doc, bic);
-				if (cat is null) continue;
-				CategoryItem categoryItem = new CategoryItem();
-				categoryItem.SetName(cat.Name);
-				categoryItem.SetIsChecked(true);
-				categoryItem.SetIsEnabled(true);
-				categoryItem.SetCategoryId((int)bic);
-				catAndBICList.Add(categoryItem);
-			}
-			return catAndBICList;
-		}
-
 		#endregion
 	}
 }

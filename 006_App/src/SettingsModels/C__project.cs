@@ -57,6 +57,12 @@ namespace SettingsModels
     /// </summary>
     public class TagSetBase
     {
+        // The default tag type of a category that the start dialog reads from the active view
+        // (StartTagSession; written from the caller, not saved with the settings).
+        [Newtonsoft.Json.JsonIgnore]
+        public Autodesk.Revit.DB.BuiltInCategory Category { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public Autodesk.Revit.DB.ElementId TagSymbolId { get; set; }
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private bool isLocked;
         public bool IsLocked

@@ -56,6 +56,11 @@ namespace SettingsModels
         public int GetCategoryId() => categoryId;
 
         public int x22ace4471162ce05() => GetCategoryId();
+
+        // The names GetTaggableCategories (TagHelpers) sets them under, as a CategoryItem.
+        public void SetIsChecked(bool value) => SetIncluded(value);
+
+        public void SetIsEnabled(bool value) => SetVisible(value);
     }
 
     public static class ElementIdSelectionExtensions

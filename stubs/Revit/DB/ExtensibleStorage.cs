@@ -113,6 +113,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public Schema Schema { get; }
         public bool IsValid() => Schema != null;
+        public bool IsValidObject => true;
 
         public void Set<T>(Field field, T value) => Set(field?.FieldName, value);
         public void Set<T>(Field field, T value, ForgeTypeId unitTypeId) => Set(field?.FieldName, value, unitTypeId);
@@ -134,5 +135,12 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             if (Schema == null || Schema.GetField(fieldName) == null) throw new Autodesk.Revit.Exceptions.ArgumentException("The entity's schema has no field of this name.");
             return fieldName;
         }
+    }
+
+    /// <summary>An element that only holds entities (settings stored in the model).</summary>
+    public class DataStorage : Element
+    {
+        public DataStorage(Document document) : base(document) { }
+        public static DataStorage Create(Document document) => document.AddElement(new DataStorage(document));
     }
 }

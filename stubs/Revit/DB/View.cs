@@ -22,6 +22,7 @@ namespace Autodesk.Revit.DB
         public ViewType ViewType { get; set; } = ViewType.FloorPlan;
         public int Scale { get; set; } = 100;
         public bool IsTemplate { get; set; }
+        public bool CanBePrinted => !IsTemplate;
         public ViewDiscipline Discipline { get; set; } = ViewDiscipline.Coordination;
         public XYZ ViewDirection { get; set; } = XYZ.BasisZ;
         public XYZ RightDirection { get; set; } = XYZ.BasisX;
