@@ -6,10 +6,10 @@ namespace Fentetor
         /// <summary>The window registry key of the notice that lists hosts tagged one by one.</summary>
         public const string HostTagNoticeKey = nameof(HostTagNoticeKey);
 
-        // Held as an object, as the other window slots (App.cs).
-        private static object sessionWindow;
-
-        /// <summary>The open settings editor of the session (StartTagSession opens one at a time).</summary>
-        public static System.Windows.Window SessionWindow { get => (System.Windows.Window)sessionWindow; set => sessionWindow = value; }
+        /// <summary>
+        /// The open settings editor of the session (StartTagSession opens one at a time): the editor's
+        /// slot, which the editor clears as it closes (MainWindowInstance).
+        /// </summary>
+        public static System.Windows.Window SessionWindow { get => MainWindowInstance; set => MainWindowInstance = value; }
     }
 }

@@ -30,8 +30,11 @@ namespace Licensing
         public IntPtr afe => j.MainWindowHandle;
         public IntPtr OwnerHandle => afe;
         public string[] xd8353be02a7ce0bd() => RegistryKeys.ToArray();
-        public void x934aeb1f3e065173(System.Windows.Window window, bool modal) => ShowNotification(window, modal);
-        public void ShowWindow(System.Windows.Window window, bool modal) => ShowNotification(window, modal);
+        // The part's windows pass true for the windows that stay open beside the host (the review
+        // lists, which raise external events and follow the host's selection), false for dialogs
+        // whose result the caller reads (the start dialog's DialogResult, the editor's FinishDialog).
+        public void x934aeb1f3e065173(System.Windows.Window window, bool modeless) => ShowNotification(window, !modeless);
+        public void ShowWindow(System.Windows.Window window, bool modeless) => ShowNotification(window, !modeless);
 
         /// <summary>Where the part's windows were closed, for the session.</summary>
         public WindowServices.WindowPlacement WindowPlacement { get; } = new WindowServices.WindowPlacement();
