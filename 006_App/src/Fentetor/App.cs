@@ -114,7 +114,20 @@ namespace Fentetor
             Instance = this;
             cFe = new Licensing.LicensedCommandBase { RevitVersion = application.ControlledApplication.VersionNumber };
             RibbonSetup.RibbonBuilder.AddAlignButtons(application.CreateRibbonPanel(AlignPanelName), typeof(App).Assembly.Location);
+            CreateEvents();
             return Result.Succeeded;
+        }
+
+        /// <summary>
+        /// Creates the external events the part's windows raise: one dialog handler each, which
+        /// creates its own host event (its base's constructor) and runs the window it is raised with.
+        /// A method of its own, so that OnStartup still loads where WPF is missing (the handler's
+        /// base names System.Windows.Window).
+        /// </summary>
+        private static void CreateEvents()
+        {
+            DialogEvent = new TagCommands.TagDialogHandler();
+            ModelessEvent = new TagCommands.TagDialogHandler();
         }
 
         public Result OnShutdown(UIControlledApplication application) => Result.Succeeded;
