@@ -9,8 +9,20 @@ namespace ScheduleModel
         /// <summary>
         /// The placement of the element's tag (written from its caller, the review's arrangement
         /// cycling in TagDialogHandler): the record of the first tag linked to it, null without one.
+        /// A link that holds only the tag's id (as the review's models and arrangements attach it)
+        /// gives the tag's head as it stands in the document.
         /// </summary>
-        public ElementModel.TagRecord GetLayout() => GetLinks().FirstOrDefault()?.Target;
+        public ElementModel.TagRecord GetLayout()
+        {
+            App.Codes.ElementLink link = GetLinks().FirstOrDefault();
+            if (link == null || link.Target != null || link.TargetId == null) return link?.Target;
+            Autodesk.Revit.DB.Element tag = Fentetor.App.Context?.Document?.GetElement(link.TargetId);
+            if (tag == null) return null;
+            ElementModel.TagRecord record = new ElementModel.TagRecord();
+            record.SetElementIds(tag.Id);
+            record.SetHeadPosition(KeyHelpers.ClashHelpers.HeadOf(tag));
+            return record;
+        }
     }
 }
 
