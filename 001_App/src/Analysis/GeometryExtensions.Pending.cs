@@ -37,11 +37,6 @@ namespace Analysis
             return ab;
         }
 
-        public static List<EntryList> FindByName(this List<EntryList> aa, string ab)
-        {
-            return SectionExtensions.FilterByName(aa, ab);
-        }
-    
 
         public static double Measure(this List<Order> aa)
         {

@@ -360,5 +360,10 @@ namespace Analysis
             // logged, so they simply match nothing or whatever has that many notes.
             return aa.Where(ac => ac.Notes.Count == ab).ToList();
         }
+
+        public static List<EntryList> FindByName(this List<EntryList> aa, string ab)
+        {
+            return SectionExtensions.FilterByName(aa, ab);
+        }
     }
 }

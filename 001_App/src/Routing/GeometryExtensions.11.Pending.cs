@@ -314,17 +314,6 @@ public static partial class GeometryExtensions
 		return accumulator.Total;
 	}
 
-	public static double ComputeTertiaryCost(this ElementNode node)
-	{
-		TertiaryAccumulator accumulator = new TertiaryAccumulator();
-		PageLimits limits = SharedState.Instance.Config.Target;
-		accumulator.Total = 0d;
-		if (!double.IsNaN(node.Transform.Width)) accumulator.Total = accumulator.Total + limits.MinWidth * node.Transform.Width;
-		if (!double.IsNaN(node.Transform.Height)) accumulator.Total = accumulator.Total + limits.MaxHeight * node.Transform.Height;
-		if (node.Owner == null) node.Children.ForEach(accumulator.AccumulateVolume);
-		return accumulator.Total;
-	}
-
 	public static Vector3D FindClosestIntersection(this ElementNode node, LineSegment region, Vector3D reference)
 	{
 		ClosestIntersectionFinder finder = new ClosestIntersectionFinder();

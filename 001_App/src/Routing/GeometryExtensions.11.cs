@@ -180,4 +180,15 @@ public static partial class GeometryExtensions
 		Vector3D origin = SharedState.Instance.Root.Table.Left.Location;
 		return GetOutlinePoints(center, width, height, right, up, origin);
 	}
+
+	public static double ComputeTertiaryCost(this ElementNode node)
+	{
+		TertiaryAccumulator accumulator = new TertiaryAccumulator();
+		PageLimits limits = SharedState.Instance.Config.Target;
+		accumulator.Total = 0d;
+		if (!double.IsNaN(node.Transform.Width)) accumulator.Total = accumulator.Total + limits.MinWidth * node.Transform.Width;
+		if (!double.IsNaN(node.Transform.Height)) accumulator.Total = accumulator.Total + limits.MaxHeight * node.Transform.Height;
+		if (node.Owner == null) node.Children.ForEach(accumulator.AccumulateVolume);
+		return accumulator.Total;
+	}
 }

@@ -235,5 +235,95 @@ namespace Routing
             bf = (bf + bb - 1) / bb * bb;
             return bf;
         }
+
+        /// <summary>
+        /// 判断点是否可达
+        /// </summary>
+        public static bool IsReachable(this Vector3D ba, Diagram.Model.Element2 bb, double bc = 1.0E-06)
+        {
+            ProximityCheck bd = new ProximityCheck();
+            bd.Reference = ba;
+            bd.Tolerance = bc;
+            // A null point is logged and reported as reachable, not as a failure.
+            if (bd.Reference == null)
+            {
+                Logger.Warn(StringTable.NullPointMessage());
+                return true;
+            }
+            Dictionary<Network2, BagContainer> be = SharedState.Instance.Owners;
+            BagContainer bf;
+            // A brush with no owner entry is unreachable.
+            if (!be.TryGetValue(bb.Brush, out bf)) return false;
+            if (bf is ThresholdedBag bg)
+            {
+                if (bg.Items.Any(bd.IsNearRegion)) return true;
+            }
+            // An owner with an empty locked list imposes no limit, so the point counts as
+            // reachable.
+            if (bf is LockedSegmentList bh && !bh.Segments.Any()) return true;
+            Pose bi = SharedState.Instance.Root.Root.Left;
+            // The projected point is always checked. Cells also require every edge point of their
+            // brush to be near an entry.
+            var bj = new List<Vector3D>() { GeometryExtensions2.ProjectPointOntoPlane(bd.Reference, bi) };
+            if (bb is Cell) bj.AddRange(CollectEdges(bb.Brush));
+            bd.Items = new List<Polyline>(bf.Entries);
+            return bj.All(bd.HasItemNear);
+        }
+
+        /// <summary>
+        /// 判断单元是否可达
+        /// </summary>
+        public static bool IsReachable(this Cell ba, double bb = 1.0E-06)
+        {
+            // A cell is reachable if either its anchor point or its brush network passes.
+            return ba.Anchor.IsReachable(ba, bb) || ba.Brush.IsReachable(ba, bb);
+        }
+
+        /// <summary>
+        /// 判断线段是否被覆盖
+        /// </summary>
+        public static bool IsFullyCovered(this LineSegment ba)
+        {
+            PointCoincidence bb = new PointCoincidence();
+            bb.Point = ba;
+            Table bc = SharedState.Instance.Root.Root;
+            if (bc.IsEnabled) return true;
+            return bc.Rows.Any(bb.IsCoincidentPoint);
+        }
+
+        /// <summary>
+        /// 判断点是否被覆盖
+        /// </summary>
+        public static bool IsFullyCovered(this Vector3D ba)
+        {
+            CoincidenceCheck bb = new CoincidenceCheck();
+            Table bc = SharedState.Instance.Root.Root;
+            // An enabled table short-circuits to covered before any projection is done.
+            if (bc.IsEnabled) return true;
+            bb.Reference = GeometryExtensions2.ProjectPointOntoPlane(ba, bc.Left);
+            // The point is projected onto the table's left pose first, so the comparison ignores
+            // the offset along that plane's normal.
+            if (!bc.Rows.Any(bb.IsCoincident)) return false;
+            // When the table is locked, the projected point must also match a cell, not just a
+            // row.
+            if (bc.IsLocked)
+            {
+                ListMembership bg = new ListMembership();
+                bg.Items = new List<Vector3D>() { bb.Reference };
+                if (!bc.Cells.Any(bg.IsInItems)) return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 判断网络是否可达
+        /// </summary>
+        public static bool IsReachable(this Network2 ba, Diagram.Model.Element2 bb, double bc = 1.0E-06)
+        {
+            ModelThresholdCheck bd = new ModelThresholdCheck();
+            bd.Model = bb;
+            bd.Threshold = bc;
+            return CollectEdges(ba).All(bd.IsWithinModel);
+        }
     }
 }

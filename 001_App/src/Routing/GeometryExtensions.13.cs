@@ -39,4 +39,63 @@ public static Frame2 ToCell(this Vector3D start, List<Vector3D> points) {
       Links = links
    };
 }
+
+public static List<Polyline> FindSharedLoops(this Network2 first, Network2 second, bool? negative)
+{
+   var loops = new List<Polyline>();
+   // The listener is added for the duration of the search and removed before the dedup. An
+   // exception in the loop would leave it attached.
+   Diagnostics.Logger.AddListener(RoutingExtensions.LogWhenFiltered);
+
+   var firstEdges = first.SelectedEdges;
+   var secondEdges = second.SelectedEdges;
+   var firstBounds = first.HighlightedNodes;
+   var secondBounds = second.HighlightedNodes;
+
+   if (GeometryExtensions3.Intersects(first.Source, second.Source, 1e-6))
+   {
+      // When one member's edge points all lie inside the other, the other's whole edge list is
+      // returned as is and the pairwise clipping is skipped. This returned list is the member's
+      // own SelectedEdges, not a copy.
+      if (negative == false && ContainsAllPoints(second, CollectEdges(first)))
+         return second.SelectedEdges;
+      if (negative == true && ContainsAllPoints(first, CollectEdges(second)))
+         return first.SelectedEdges;
+   }
+   for (var i = 0; i < firstEdges.Count; i++)
+      for (int j = 0; j < secondEdges.Count; j++)
+      {
+         // HighlightedNodes are indexed in step with SelectedEdges, so index i bounds edge i;
+         // pairs whose bounds miss each other are not clipped.
+         if (!GeometryExtensions3.Intersects(firstBounds[i], secondBounds[j], 1e-6))
+            continue;
+         var firstEdge = firstEdges[i];
+         var secondEdge = secondEdges[j];
+         // Edges with fewer than three corners cannot enclose an area and are skipped.
+         if (firstEdge.Corners.Count < 3 || secondEdge.Corners.Count < 3)
+            continue;
+
+         var clipped = ClipPolygonsDefault(firstEdge, secondEdge);
+         if (clipped == null) continue;
+         // A single clipped piece equal to one input means that input lies inside the other, so
+         // the containing edge is kept whole for the given side.
+         if (clipped.Count == 1)
+         {
+            var single = clipped.First();
+            if (IsSameShapeDefault(single, firstEdge) && negative == false)
+               loops.Add(secondEdge);
+            else if (IsSameShapeDefault(single, secondEdge) && negative == true)
+               loops.Add(firstEdge);
+            else
+               loops.AddRange(clipped);
+         }
+         else
+            loops.AddRange(clipped);
+      }
+   Diagnostics.Logger.RemoveListener(RoutingExtensions.LogWhenFiltered);
+
+   // The same loop can come from several edge pairs, so duplicates are dropped before returning.
+   loops = DistinctPaths(loops, false);
+   return loops;
+}
 }}

@@ -131,35 +131,6 @@ namespace Routing
 
 
         #region LineSegment list
-        public static double MaxOffsetDistance(this List<LineSegment> segments, LineSegment reference, Vector3 direction, bool extend = false)
-        {
-            double maxDistance = double.NaN;
-            reference.IsClosed = true;
-            var bounds = ToClosedPolyline(segments);
-            // The ray is five bounding-box diagonals long, so it crosses reference wherever the
-            // segment region reaches it.
-            double rayLength = bounds.Min.Distance(bounds.Max) * 5;// 保险起见，将区域扩大5倍
-            foreach (var segment in segments)
-            {
-                Geometry.Vector3D start = segment.First;
-                Geometry.LineSegment ray = new Geometry.LineSegment
-                {
-                    First = start,
-                    Second = start + direction * rayLength
-                };
-                // 新射线与旧射线相交后产生的新点
-                Geometry.Vector3D intersection = ray.IntersectionPoint(reference, extend, 1e-06, 1e-06);
-                if (intersection == null)
-                    continue;
-
-                double distance = intersection.Distance(start);
-                // 如果与其他射线没有交点，则剔除
-                // 否则记录相交处到上一个点的最大距离
-                if (double.IsNaN(maxDistance) || distance > maxDistance)
-                    maxDistance = distance;
-            }
-            return maxDistance;
-        }
         #endregion
         #region IntPoint list
         #endregion

@@ -512,5 +512,58 @@ namespace Routing
 			}
 			return rvs;
 		}
+
+        public static bool IsSameShape(this Polyline ba, Polyline bb, SharedKindI bc , bool _force = false, double tolerance = 1e-3)
+		{
+			if (ba == null || bb == null) return false ;
+			if (ba.Corners.Count != bb.Corners.Count) return false;
+
+			if (bc == SharedKindI.Kind0) return ba.HasSameVertexSet(bb);
+				
+
+			var be = ba.Corners[0].GetCoordinate(bc) ;
+			var bf = bb.Corners[0].GetCoordinate(bc) ;
+
+			// A tolerance of 1e-3 gives scale 1000, so corners within about half a millimetre-unit
+			// round to the same point before the cyclic comparison.
+			var scale = 1 / tolerance;
+
+			List<IntPoint> pset = ba.ToProjectedList(bc , scale);
+			List<IntPoint> qset = bb.ToProjectedList(bc, scale);
+
+			// Equality allows the corner list to start at a different vertex, so the same ring
+			// walked from another starting corner still matches.
+			return pset.IsCyclicEqual(qset);
+		}
+
+        public static bool HasSameVertexSet(this Polyline ba, Polyline bb)
+        {
+            if (ba.Corners.Count != bb.Corners.Count) return false;
+
+            var pset = new DistinctSetContext { Edges = new HashSet<Vector3D>(ba.Corners) } ;
+
+			return bb.Corners.All(pset.ContainsNearEdge);
+        }
+
+        /// <summary>
+        /// 判断两个多边形是否形状相同
+        /// </summary>
+        /// <param name="ba"></param>
+        /// <param name="bb"></param>
+        /// <returns></returns>
+        public static bool IsSameShapeDefault(this Polyline ba, Polyline bb)
+        {
+            // Differing corner counts fail early before the projection setting is read; this
+            // dereferences both arguments without a null check.
+            if (ba.Corners.Count != bb.Corners.Count) return false;
+
+            SharedKindI bc = SharedState.Instance.Root.Settings.Projection;
+            if (bc != SharedKindI.Kind0) return ba.IsSameShape(bb, bc, true, 1e-3);
+
+            var vertices = new NearVertexClosure { Vertices = new HashSet<Vector3D>(ba.Corners) };
+            // Each corner of bb must be near some corner of ba; order and winding are ignored in
+            // this branch.
+            return bb.Corners.All(vertices.ContainsNear);
+        }
 	}
 }

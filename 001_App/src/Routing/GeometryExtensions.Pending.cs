@@ -43,18 +43,6 @@ namespace Routing
             return GeometryExtensions2.Normalize(GeometryExtensions2.Transform(start, rotation));
         }
 
-        public static BoundingBox ToClosedPolyline(this List<LineSegment> segments)
-        {
-            if (segments == null || segments.Count == 0)
-            {
-                return null;
-            }
-            List<Vector3D> points = segments.Select(DelegateCache.Instance2.SelectDzo).ToList();
-            // The first point is appended again so the point list ends where it began.
-            points.Add(segments.First().First);
-            return GeometryExtensions3.BoundsOfBoxes(points);
-        }
-
         public static List<List<Cell>> GroupByCluster(this List<Cell> cells, double tolerance)
         {
             if (cells == null || cells.Count == 0)

@@ -228,5 +228,17 @@ namespace Routing
             }
             return collector.Results;
         }
+
+        public static BoundingBox ToClosedPolyline(this List<LineSegment> segments)
+        {
+            if (segments == null || segments.Count == 0)
+            {
+                return null;
+            }
+            List<Vector3D> points = segments.Select(DelegateCache.Instance2.SelectDzo).ToList();
+            // The first point is appended again so the point list ends where it began.
+            points.Add(segments.First().First);
+            return GeometryExtensions3.BoundsOfBoxes(points);
+        }
     }
 }

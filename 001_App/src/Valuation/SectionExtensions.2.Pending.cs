@@ -195,33 +195,6 @@ namespace Valuation
             return new CompositeCurve { Curves = curves };
         }
 
-        /// <summary>
-        /// Samples segmentCount + 1 evenly spaced parameters from the sampler and lifts each point
-        /// by parameter * rise, so the polyline climbs linearly from Z 0 to Z rise. With 100
-        /// segments and rise -2, the point at parameter 0.5 sits 1 lower than the flat curve.
-        /// </summary>
-        private static Polyline Discretize(this Curve2 curve, int segmentCount, double rise)
-        {
-            ArcSampler sampler = new ArcSampler();
-            sampler.Denominator = segmentCount;
-            // Range runs to Denominator inclusive so both ends of the curve are emitted; the
-            // polyline always has segmentCount + 1 corners.
-            IEnumerable<double> parameters = Enumerable.Range(0, sampler.Denominator + 1).Select(sampler.Divide);
-            List<Vector3D> points = new List<Vector3D>();
-            foreach (double parameter in parameters)
-            {
-                points.Add(GeometryExtensions3.PointAt(curve, parameter) + new Vector3 { Z = parameter * rise });
-            }
-            return new Polyline { Corners = points };
-        }
-
-        public static List<EntryList> FilterByName(this List<EntryList> entries, string name)
-        {
-            NameFilter filter = new NameFilter();
-            filter.TargetName = name;
-            return entries.Where(filter.MatchesName).ToList();
-        }
-
         public static List<ContractRecord> ToRcList(this List<IEntity> entities)
         {
             // After filtering by type every element is a ContractRecord, so the as-cast gives no
