@@ -50,9 +50,9 @@ namespace Routing
             public LineSegment Region;
             public LineSegment OtherRegion;
 
-            public IEnumerable<Vector3D> FindInRegion(Polyline rule) => GeometryExtensions3.IntersectPolyline(rule, Region, true);
+            public IEnumerable<Vector3D> FindInRegion(Polyline rule) => GeometryExtensions3.IntersectPolyline(rule, Region);
 
-            public IEnumerable<Vector3D> FindInOtherRegion(Polyline rule) => GeometryExtensions3.IntersectPolyline(rule, OtherRegion, true);
+            public IEnumerable<Vector3D> FindInOtherRegion(Polyline rule) => GeometryExtensions3.IntersectPolyline(rule, OtherRegion);
 
             public double MeasureFromOrigin(Vector3D point) => GeometryExtensions3.Distance(Origin, point);
 
