@@ -149,47 +149,6 @@ namespace App.RebarGeometry
                 return ElementConverters.ToElementId(((RecordEntry)handle).Size);
             return null;
         }
-        public static void ComputeViewBounds(this ViewExportContext context)
-        {
-            var view = context.ActiveView;
-            context.Geometry = view.GetViewSolid(true);
-            var boundingBox =
-                view is ViewPlan planView
-                    ? planView.ComputeBoundingBox()
-                    : context.Geometry.GetBoundingBox();
-            context.Outline = ElementConverters.ToBoxData(boundingBox);
-            var maximum =
-                GeometryExtensions2.TransformPoint(
-                    ElementConverters.XyzToPointData(boundingBox.Max),
-                    ElementConverters.ToMatrixData(boundingBox.Transform)
-                ).Z;
-            var minimum =
-                GeometryExtensions2.TransformPoint(
-                    ElementConverters.XyzToPointData(boundingBox.Min),
-                    ElementConverters.ToMatrixData(boundingBox.Transform)
-                ).Z;
-            context.MaximumX = maximum;
-            context.MinimumX = minimum;
-
-            if (view is ViewPlan viewPlan)
-            {
-                var viewRange = viewPlan.GetViewRange();
-                var level =
-                    (Level)view.Document.GetElement(
-                        viewRange.GetLevelId(PlanViewPlane.CutPlane)
-                    );
-                // The cut height is the elevation of the cut plane's level plus the cut plane
-                // offset. A level at 3.0 with an offset of 1.2 gives 4.2, which is then converted.
-                var cutHeight = level.ProjectElevation +
-                                viewRange.GetOffset(PlanViewPlane.CutPlane);
-                context.Height =
-                    ElementConverters
-                        .ConvertToInternal(
-                            cutHeight,
-                            SpecTypeId.Length
-                        );
-            }
-        }
         public static List<List<Vector3D>> GetCropLoops(this ViewCropRegionShapeManager manager, ViewExportContext context)
         {
             var cropShape = manager.GetCropShape();

@@ -3,6 +3,16 @@
 using System.Linq;
 using Autodesk.Revit.DB;
 using Diagram.Model;
+using Geometry;
+
+namespace RevitExtensions
+{
+    public static partial class ElementConverters
+    {
+        /// <summary>ToBoxData is ToBoundsData under the name the view bounds step calls it by.</summary>
+        public static BoundingBox ToBoxData(this BoundingBoxXYZ box) => ToBoundsData(box);
+    }
+}
 
 namespace Routing
 {
@@ -34,6 +44,6 @@ namespace Diagram.Model
     {
         // The tag grouping skips a node without a position: the node's head point (Start, which
         // the tag placer also reads as HeadPosition).
-        public virtual Geometry.Vector3D Position { get => Start; set => Start = value; }
+        public virtual Vector3D Position { get => Start; set => Start = value; }
     }
 }
