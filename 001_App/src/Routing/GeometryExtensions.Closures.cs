@@ -8,9 +8,10 @@ namespace Routing
 {
     /// <summary>
     /// Closure classes of GeometryExtensions members, held by no file and written from their calls
-    /// (only where the call and its comments show what the body does): the lambda-cache selector of
-    /// ToClosedPolyline, the corner matches of IsSameShapeDefault/HasSameVertexSet, the nearest rule
-    /// hits of FindNearestPoints, the child costs of ComputeTertiaryCost, the proximity tests of
+    /// (only where the call and its comments show what the body does): the lambda-cache selectors of
+    /// ToClosedPolyline and GroupByCluster, the corner matches of IsSameShapeDefault and
+    /// HasSameVertexSet, the nearest rule hits of FindNearestPoints, the child costs of
+    /// ComputeTertiaryCost, the proximity tests of
     /// IsReachable(Vector3D, Element2), the edge points of IsReachable(Network2, Element2) (each
     /// through the point overload with the captured element and tolerance) and the row and cell
     /// tests of IsFullyCovered(Vector3D)/IsFullyCovered(LineSegment).
@@ -21,6 +22,9 @@ namespace Routing
         {
             /// <summary>ToClosedPolyline: each segment gives its start point; the first is appended again after.</summary>
             internal Vector3D SelectDzo(LineSegment segment) => segment.First;
+
+            /// <summary>GroupByCluster: a cell is clustered at its point, Anchor.</summary>
+            internal Vector3D SelectDCO(Cell cell) => cell.Anchor;
         }
 
         /// <summary>IsSameShapeDefault: a corner of one outline lies at some corner of the other.</summary>

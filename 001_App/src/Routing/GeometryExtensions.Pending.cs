@@ -43,49 +43,6 @@ namespace Routing
             return GeometryExtensions2.Normalize(GeometryExtensions2.Transform(start, rotation));
         }
 
-        public static List<List<Cell>> GroupByCluster(this List<Cell> cells, double tolerance)
-        {
-            if (cells == null || cells.Count == 0)
-            {
-                return new List<List<Cell>>();
-            }
-            List<Vector3D> points = cells.Select(DelegateCache.Instance2.SelectDCO).ToList();
-            List<List<Vector3D>> clusters = App.Geometry.GeometryExtensions.ClusterPoints(points, tolerance, 1);
-            // Several cells may share one point. Each match takes the first index still unused, so
-            // every cell is used at most once even when points repeat.
-            Dictionary<Vector3D, List<int>> indicesByPoint = new Dictionary<Vector3D, List<int>>();
-            for (int i = 0; i < points.Count; i++)
-            {
-                Vector3D point = points[i];
-                if (!indicesByPoint.ContainsKey(point))
-                {
-                    indicesByPoint[point] = new List<int>();
-                }
-                indicesByPoint[point].Add(i);
-            }
-            List<List<Cell>> groups = new List<List<Cell>>();
-            foreach (List<Vector3D> cluster in clusters)
-            {
-                List<Cell> group = new List<Cell>();
-                foreach (Vector3D point in cluster)
-                {
-                    List<int> indices;
-                    if (indicesByPoint.TryGetValue(point, out indices) && indices.Any())
-                    {
-                        int index = indices[0];
-                        indices.RemoveAt(0);
-                        group.Add(cells[index]);
-                    }
-                }
-                // Clusters whose points match no cell that is still unused are not added.
-                if (group.Any())
-                {
-                    groups.Add(group);
-                }
-            }
-            return groups;
-        }
-
         public static List<List<Cell>> PartitionIntoClusters(this List<Cell> cells, int clusterCount)
         {
             ClusterContext context = new ClusterContext();
