@@ -31,5 +31,28 @@ namespace Tests.Part001
             // The outer edges of the pair are used once only.
             Assert.False(orders.Take(2).ToList().HasRedundantContacts());
         }
+
+        private static Shipment Tagged(string tag)
+        {
+            var shipment = new Shipment();
+            if (tag != null) shipment.Origin.Add(new App.Profiles.TextFields { Tag = tag });
+            return shipment;
+        }
+
+        [Fact]
+        public void AnEdgeKindGoesToCopiesOfTheShipmentsWhoseTextFieldsTagIsListed()
+        {
+            var kind = new Models.EntryList();
+            var shipments = new List<Shipment> { Tagged("T1"), Tagged("T2"), Tagged(null) };
+
+            var marked = shipments.AssignEdgeKind(kind, new List<string> { "T1" });
+
+            Assert.Same(kind, marked[0].Contact);
+            Assert.Null(marked[1].Contact);
+            Assert.Null(marked[2].Contact);
+            // The inputs stay untouched; without a tag list every copy gets the kind.
+            Assert.Null(shipments[0].Contact);
+            Assert.All(shipments.AssignEdgeKind(kind), s => Assert.Same(kind, s.Contact));
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using App.Geometry;
 using App.Routing.Sections;
 using Geometry;
@@ -109,6 +110,54 @@ namespace Tests.Part001
             Assert.Equal(new[] { outer, apart }, outers);
             // An inner loop met before its outer loop is kept (input order decides).
             Assert.Equal(2, new List<Polyline> { inner, outer }.DistinctPaths().Count);
+        }
+
+        static RangeSettings Range(SharedKindP kind, double value, double min = double.NaN, double max = double.NaN) =>
+            new RangeSettings { Context = new Reading { Kind = kind, Value = value }, MinValue = min, MaxValue = max };
+
+        [Fact]
+        public void LayerGridRepeatsTheCellsFirstPriorityRangeOffsetsPerLayerClampedByTheDoorSideEnvelope()
+        {
+            var settings = new Configuration2.AppSettings();
+            settings.Layout.LayerCount = 2;
+            SharedState.Instance.Config = new Configuration2.Viewport2 { Source = settings };
+            // Kind2 is the first of the priority kinds (0, 2, 3, 7) the block holds; Kind5 is the door side.
+            var cell = new Diagram.Model.Cell { Block = new Block2 { Items = new List<RangeSettings> { Range(SharedKindP.Kind5, 1.4), Range(SharedKindP.Kind2, 1, 6, 10) } } };
+            var options = new Configuration2.FlagOptions { Render = new Configuration2.RenderOptions { Depth = 0.5 } };
+
+            var grid = cell.BuildLayerGrid(options, SharedKindP.Kind5);
+
+            // Offsets: max(6 * 0.5, 1, 0.5) = 3 and max(10 * 0.25, 1, 0.5) = 2.5, twice; the door
+            // side's envelope max(0.5, 2 * 1.4) = 2.8 lifts 2.5.
+            Assert.Equal(2, grid.Count);
+            Assert.All(grid, row => Assert.Equal(new[] { 3, 2.8, 3, 2.8 }, row, new ToleranceComparer()));
+            // A block without any priority kind gives no grid.
+            Assert.Null(new Diagram.Model.Cell { Block = new Block2 { Items = new List<RangeSettings> { Range(SharedKindP.Kind1, 1, 6, 10) } } }.BuildLayerGrid(options, SharedKindP.Kind5));
+        }
+
+        sealed class ToleranceComparer : IEqualityComparer<double>
+        {
+            public bool Equals(double a, double b) => Math.Abs(a - b) < 1e-9;
+            public int GetHashCode(double value) => 0;
+        }
+
+        [Fact]
+        public void CandidateDirectionsFollowTheGuideOrTheAxisProjectedOntoTheTableHeader()
+        {
+            var table = new Table { Header = new Vector3 { X = 1 }, Footer = new Vector3 { Y = 1 } };
+            var layer = new Layer();
+            layer.Style.Axis = new LineSegment(P(0, 0), P(2, 0));
+
+            // An axis along the header starts both ways along the footer.
+            var starts = layer.GetStartDirections(table);
+            Assert.Equal(new[] { 1.0, -1.0 }, starts.Select(v => (double)v.Y));
+            // Without a guide the axis, projected onto the header, gives the side.
+            var sides = layer.GetCandidateDirections(table, starts[0], layer.Style.Axis.GetLineDirection());
+            Assert.Single(sides);
+            Assert.Equal(1, sides[0].X, 6);
+            // A guide parallel to the start leaves no side.
+            layer.Style.Guide = new LineSegment(P(0, 0), P(0, 3));
+            Assert.Empty(layer.GetCandidateDirections(table, starts[0], layer.Style.Axis.GetLineDirection()));
         }
     }
 }

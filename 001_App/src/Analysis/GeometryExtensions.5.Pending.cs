@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Diagnostics;
 
-
 namespace Analysis
 {
     public static partial class GeometryExtensions
@@ -35,52 +34,6 @@ namespace Analysis
             // appended, not merged.
             ac.AddRange(aa.Where(a => a.Target != null).Where(a => a.Loads != null).Select(a => a.Loads));
             return Valuation.SectionExtensions.FilterActiveLoads(ac, ab);
-        }
-
-        public static List<IComparable> DistinctKeys(this List<App.Model.Sortable.SortableGroup> aa)
-        {
-            return aa.Select(a => a.LeftKey).Distinct().ToList();
-        }
-
-        public static List<App.Models4.Shipment> FilterUniqueMarkedJunctions(this List<App.Models4.Shipment> aa)
-        {
-            List<App.Models4.Shipment> ab;
-            ab = new List<App.Models4.Shipment>();
-            foreach (App.Models4.Shipment ad in aa)
-            {
-                App.Profiles.TextFields ae;
-                // Only items that can be cloned as TextFields are considered. The first item per
-                // Id is kept, and input order is preserved.
-                ae = Cloner.CloneAs<App.Profiles.TextFields>(ad, typeof(App.Profiles.TextFields));
-                if (ae == null) continue;
-                App.Models4.Shipment ah;
-                ah = ab.Where(ai => ai.Id == ae.Id).FirstOrDefault();
-                if (ah == null) ab.Add(ad);
-            }
-            return ab;
-        }
-
-        public static List<App.Models4.Order> FilterUniqueMarkedRoads(this List<App.Models4.Order> aa)
-        {
-            List<App.Models4.Order> ab;
-            ab = new List<App.Models4.Order>();
-            foreach (App.Models4.Order ad in aa)
-            {
-                App.Profiles.TextFields ae;
-                // Only items that can be cloned as TextFields are considered. The first item per
-                // Id is kept, and input order is preserved.
-                ae = Cloner.CloneAs<App.Profiles.TextFields>(ad, typeof(App.Profiles.TextFields));
-                if (ae == null) continue;
-                App.Models4.Order ah;
-                ah = ab.Where(ai => ai.Id == ae.Id).FirstOrDefault();
-                if (ah == null) ab.Add(ad);
-            }
-            return ab;
-        }
-
-        public static List<IComparable> DistinctSortKeys(this List<App.Model.Sortable.SortableGroup> aa)
-        {
-            return aa.Select(a => a.RightKey).Distinct().ToList();
         }
 
         public static List<string> GetDistinctLabels(this List<App.Models4.Order> aa)

@@ -1229,5 +1229,158 @@ namespace Analysis
 
             return document;
         }
+
+        public static Shipment ResolveEdgeGroups(this Shipment shipment)
+        {
+            if (shipment == null)
+            { Logger.Error(StringTable.NullShipmentForGroups()); return null; }
+
+            Shipment copy = Cloner.DeepClone(shipment);
+
+            List<EntryList> entryLists =
+                (from IEntity entity in FileIndex.GetAllItems(StringTable.EntryListKey()) select (entity as EntryList)).ToList();
+
+            if (entryLists.Count == 0)
+            { Logger.Error(StringTable.NoEntryLists()); return copy; }
+
+            if (copy.Contact != null)
+                Logger.Warning(string.Format(StringTable.ReplacingShipmentContactFormat(), copy.UniqueId));
+            else
+                Logger.Info(string.Format(StringTable.AssigningShipmentContactFormat(), copy.UniqueId));
+
+            // Every case, including default, resolves to the same chain entry list.
+            switch (copy.Status)
+            {
+                case UnitRole.None:
+                case UnitRole.Solid:
+                case UnitRole.Dashed:
+                case UnitRole.Dotted:
+                case UnitRole.DashDot:
+                case UnitRole.Hidden:
+                case UnitRole.Center:
+                case UnitRole.Phantom:
+                case UnitRole.Border:
+                case UnitRole.Divide:
+                    {
+                        copy.Contact = entryLists.Where(entry => entry.Description == StringTable.ChainKindName()).FirstOrDefault();
+                        break;
+                    }
+                default:
+                    {
+                        copy.Contact = entryLists.Where(entry => entry.Description == StringTable.ChainKindName()).FirstOrDefault();
+                        break;
+                    }
+            }
+
+            return copy;
+        }
+
+        public static List<Shipment> AssignEdgeKind(this List<Shipment> shipments, ConvertedValue kind,
+            List<string> tags = null)
+        {
+            List<Shipment> copies =
+                 new List<Shipment>(shipments.Select(shipment => Cloner.DeepClone(shipment)).ToList());
+
+            List<Shipment> result = new List<Shipment>();
+
+            foreach (Shipment shipment in copies)
+            {
+                // Unlike the order version, an empty tag list here matches nothing, because only
+                // null applies kind to all.
+                if (tags == null)
+                    shipment.Contact = kind;
+                else
+                {
+                    TextFields fields = Cloner.CloneAs<TextFields>(shipment, typeof(TextFields));
+                    if (fields != null && tags.Contains(fields.Tag))
+                        shipment.Contact = kind;
+                }
+
+                result.Add(shipment);
+            }
+
+            return result;
+        }
+
+    
+
+        /// <summary>
+        /// Picks the catalogue entry list from Priority: terminal kinds, ring kinds, DoubleLabeled,
+        /// and everything else each map to their own description. An existing Contact is
+        /// overwritten, and a warning is logged first.
+        /// </summary>
+        public static Order ResolveNodeGroups(this Order order, bool includeShipments = false)
+        {
+            if (order == null)
+            { Logger.Error(StringTable.NullOrderForGroups()); return null; }
+
+            Order copy =
+                Cloner.DeepClone(order);
+
+            List<EntryList> entryLists =
+                (from IEntity entity in FileIndex.GetAllItems(StringTable.EntryListKey()) select (entity as EntryList)).ToList();
+
+            if (entryLists.Count == 0)
+            { Logger.Error(StringTable.NoEntryLists()); return copy; }
+
+            if (copy.Contact != null)
+                Logger.Warning(string.Format(StringTable.ReplacingContactFormat(), copy.UniqueId));
+            else
+                Logger.Info(string.Format(StringTable.AssigningContactFormat(), copy.UniqueId));
+
+            switch (copy.Priority)
+            {
+                case UnitCode.TerminalStart:
+                case UnitCode.TerminalEnd:
+                case UnitCode.TerminalSingle:
+                case UnitCode.TerminalInner:
+                case UnitCode.TerminalDouble:
+                case UnitCode.TerminalOuter:
+                    {
+                        // FirstOrDefault leaves Contact null when the catalogue has no list with
+                        // this description.
+                        copy.Contact = entryLists.Where(entry => entry.Description == StringTable.FirstKindName()).FirstOrDefault();
+                        break;
+                    }
+                case UnitCode.RingDouble:
+                case UnitCode.RingSingle:
+                case UnitCode.RingInner:
+                    {
+                        copy.Contact = entryLists.Where(entry => entry.Description == StringTable.SecondKindName()).FirstOrDefault();
+                        break;
+                    }
+                case UnitCode.DoubleLabeled:
+                    {
+                        copy.Contact = entryLists.Where(entry => entry.Description == StringTable.ThirdKindName()).FirstOrDefault();
+                        break;
+                    }
+                default:
+                    {
+                        copy.Contact = entryLists.Where(entry => entry.Description == StringTable.FourthKindName()).FirstOrDefault();
+                        break;
+                    }
+            }
+
+            // Runs only when asked, and needs copy.Shipments to be non-null.
+            if (includeShipments)
+                for (int index = 0; index < copy.Shipments.Count; index++)
+                    copy.Shipments[index] = ResolveEdgeGroups(copy.Shipments[index]);
+
+            return copy;
+        }
+
+        public static List<Order> AssignNodeKindsDeep(this List<Order> orders, ConvertedValue kind,
+            List<string> tags = null)
+        {
+            List<Order> copies = new List<Order>(orders.Select(order => Cloner.DeepClone(order)).ToList());
+
+            foreach (Order order in copies)
+            {
+                order.Shipments =
+                    order.Shipments.AssignEdgeKind(kind, tags);
+            }
+
+            return copies;
+        }
     }
 }

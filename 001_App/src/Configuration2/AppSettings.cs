@@ -4,7 +4,7 @@ namespace Configuration2
     /// Every nested settings object is created at construction, so a fresh instance never holds
     /// null parts; a setter can still assign null.
     /// </summary>
-    public class AppSettings : App.Contracts3.EntityBase
+    public partial class AppSettings : App.Contracts3.EntityBase
     {
         /// <summary>
         /// DebuggerBrowsable Never hides each backing field so the debugger lists only the

@@ -7,7 +7,7 @@ namespace Configuration2 {
 		/// Width starts as NaN and Floor as -1, values that are never set by default; the
 		/// tolerances below are small fractions.
 		/// </summary>
-		public class RenderOptions : EntityBase, IMeasurable {
+		public partial class RenderOptions : EntityBase, IMeasurable {
 				/// <summary>
 				/// Starts empty, so a new instance has no readings.
 				/// </summary>

@@ -16,8 +16,6 @@ using ShapeGroup = Diagram.Model.ShapeGroup;
 
 #endregion
 
-
-
 public static partial class GeometryExtensions
 {
 	#region Get Extended Routes With Offset
@@ -118,7 +116,6 @@ public static partial class GeometryExtensions
 	// Get Routes
 	//===========================================
 
-
 	public static List<Cell2> BuildRoutesWithFallback(this Cell ba, int route_number, List<LineSegment> curves, FlagOptions project,
 		SharedKindO profile)
 	{
@@ -198,33 +195,7 @@ public static partial class GeometryExtensions
 
 		return bf;
 	}
-
 	#endregion
-
-	public static List<double> GetCandidateAngles(this LineSegment segment, Cell cell, RangeSettings settings, Table table,
-		FlagOptions options)
-	{
-		Vector3D foot = GeometryExtensions2.ProjectPointOntoLine(cell.Anchor, segment);
-		double start = GeometryExtensions3.ProjectOntoSegment(segment, foot, 1e-06);
-		// Highlighted options try only the foot of the perpendicular from the anchor.
-		if (options.IsHighlighted) return new List<double> { start };
-
-		double size = settings.MinValue;
-		// Segments pointing more than 90 degrees away from the header use the maximum range as the
-		// step size. All others use the minimum.
-		if (GeometryExtensions3.AcuteVectorAngle(GeometryExtensions3.UnitEdgeVector(segment, 1e-06), table.Header) > System.Math.PI / 2d)
-			size = settings.MaxValue;
-		Viewport2 viewport = SharedState.Instance.Config;
-		double scale = viewport.Source.Display.Scale;
-		// The step is a fraction of the segment's parameter range: size / view scale / length. For
-		// example, size 10, scale 100 and length 0.5 give a step of 0.2.
-		double step = size / scale / GeometryExtensions3.SegmentLength(segment);
-		List<double> forward = GenerateRange(start, 1d, step);
-		List<double> backward = GenerateRange(start, 0d, step);
-		// Forward and backward parameters are merged alternately, so candidates nearest the foot
-		// come first on both sides.
-		return Interleave(forward, backward);
-	}
 
 	public static bool AllSegmentsValid(this OptionsBase options)
 	{
@@ -325,29 +296,6 @@ public static partial class GeometryExtensions
 		// Projected points that fail the distance test are dropped. The nearest remaining point to
 		// the reference wins, or null if none remain.
 		return projected.Where(finder.IsValidDistance).OrderBy(finder.MeasureDistanceToReference).FirstOrDefault();
-	}
-
-	public static List<(Vector3, LineSegment)> CreateCandidatePairs(this Cell cell, FlagOptions options)
-	{
-		double angle = options.Render.Angle;
-		Pose plane = SharedState.Instance.Root.Table.Left;
-		List<(Vector3, LineSegment)> pairs = new List<(Vector3, LineSegment)>();
-		// An angle of -1 or 0 produces no candidate rays. Otherwise each ray starts at the anchor
-		// projected onto the table plane and is 300 units long.
-		if (angle != -1d && !(angle == 0d))
-		{
-			foreach (Vector3 direction in GetDirectionVectors(angle, null))
-			{
-				LineSegment segment = new LineSegment
-				{
-					First = GeometryExtensions2.ProjectPointOntoPlane(cell.Anchor, plane),
-					Second = GeometryExtensions2.ProjectPointOntoPlane(cell.Anchor, plane) + direction * 300d
-				};
-				pairs.Add((direction, segment));
-			}
-		}
-
-		return pairs;
 	}
 
 	public static bool IsPointBlocked(this ElementNode node, Vector3D point)

@@ -150,5 +150,171 @@ namespace Routing
                 Second = Y_Length
             };
         }
+
+        public static List<List<double>> BuildLayerGrid(this
+               Cell ra,
+               OptionsBase ax,
+               SharedKindP doorDirection)
+        {
+            var renderOptions = ax.Render;
+            var aperture_Details = ra.GetCandidateOffsets(renderOptions);
+            if (aperture_Details == null) return null;
+
+            // A render width of exactly 0 scales each candidate offset by 1.5; any other width
+            // leaves it unscaled.
+            var infact_Envelope = renderOptions.Width == 0 ? 1.5 : 1.0;
+            var Global_MFD = SharedState.Instance.Config;
+
+            var doorDetail = ra.Block.FindByKind(doorDirection);
+            var prioritySideEnvelope = renderOptions.ResolveSpacing(doorDetail);
+            if (doorDetail != null)
+            {
+                var topRetainWallDepth = doorDetail.Context.Value;
+                // The door-side envelope is at least twice the door's context value. For a value
+                // of 3 it becomes max(spacing, 6).
+                prioritySideEnvelope = Math.Max(prioritySideEnvelope, 2 * topRetainWallDepth);
+            }
+            var prioritySideDetail = new List<List<double>>();
+            // Every layer gets an identical copy of the clamped offsets, so the grid has
+            // LayerCount rows of four values each. A LayerCount of 0 gives an empty list, not
+            // null.
+            for (int i = 0; i < Global_MFD.Source.Layout.LayerCount; i++)
+            {
+                // Each offset is clamped from below by the envelope. For example, an envelope of 5
+                // with scaled offsets [3, 8] gives [5, 8].
+                var details = aperture_Details.Select(j => Math.Max(prioritySideEnvelope, j * infact_Envelope))
+                                              .ToList();
+                prioritySideDetail.Add(details);
+            }
+            return prioritySideDetail;
+        }
+
+        public static List<CellGrid> FilterEmptyGroups(this List<CellGrid> ls,
+                                                          Dictionary<Network2, BagContainer> SF_Dict = null)
+        {
+            var re_ls = new List<CellGrid>();
+            foreach (var l in ls)
+            {
+                var nl = new List<List<Cell>>();
+                foreach (var o in l.Rows)
+                {
+                    // Cells whose node matches the exclusion dictionary are dropped, and rows left
+                    // empty are removed. The grid itself is always kept, even when it ends up with
+                    // no rows.
+                    var o2 = o.Where(j => !j.Node.Matches(SF_Dict)).ToList();
+                    if (o2.Any())
+                        nl.Add(o2);
+                }
+                re_ls.Add(new CellGrid { Rows = nl, Target = l.Target });
+            }
+            return re_ls;
+        }
+
+        public static List<PathGroup> FilterEmptyGroups(this List<PathGroup> ls,
+                                                          Dictionary<Network2, BagContainer> SF_Dict = null)
+        {
+            var re_ls = new List<PathGroup>();
+            foreach (var l in ls)
+            {
+                var nl = new List<List<Curve2>>();
+                foreach (var o in l.Paths)
+                {
+                    // Same rule as the cell overload: curves whose owner matches are dropped and
+                    // empty paths are removed, but every group is kept.
+                    var o2 = o.Where(j => !j.Owner.Matches(SF_Dict)).ToList();
+                    if (o2.Any())
+                        nl.Add(o2);
+                }
+                re_ls.Add(new PathGroup { Paths = nl, Target = l.Target });
+            }
+            return re_ls;
+        }
+
+        public static RangeSettings FindByKind(this Block2 GMD,
+               SharedKindP Direction)
+            => GMD.Items.FirstOrDefault((RangeSettings x) => x.Direction == Direction);
+
+        /// <summary>
+        /// Returns the first item whose kind is in the set, following the block's item order rather
+        /// than the order of the set.
+        /// </summary>
+        public static RangeSettings FindByKind(this Block2 GMD,
+               IEnumerable<SharedKindP> Direction)
+            => GMD.Items.FirstOrDefault((RangeSettings x) => Direction.Contains(x.Direction));
+
+    
+        public static List<double> GetCandidateOffsets(this Cell ra,
+               RenderOptions MembershipArchZYinfo)
+        {
+            var GMD = ra.Block;
+            RangeSettings Column_Stair_Aperture_Detail = null;
+            // Kinds are tried in this order and the first one found wins. If none of them exists
+            // in the block, the method returns null, and BuildLayerGrid then returns null as well.
+            var priorityDoorDirection = new SharedKindP[] { SharedKindP.Kind0, SharedKindP.Kind2, SharedKindP.Kind3, SharedKindP.Kind7 };
+            foreach (var doorDirection in priorityDoorDirection)
+            {
+                Column_Stair_Aperture_Detail = GMD.FindByKind(doorDirection);
+                if (Column_Stair_Aperture_Detail != null) break;
+            }
+            if (Column_Stair_Aperture_Detail == null) return null;
+
+            // The larger side gets ratio 0.5 and the smaller side 0.25. For MinValue 4 and
+            // MaxValue 8, the entries are max(1, depth, spacing) and max(4, depth, spacing).
+            var Lratio = 0.25;
+            var Yratio = 0.5;
+            if (Column_Stair_Aperture_Detail.MinValue < Column_Stair_Aperture_Detail.MaxValue)
+            {
+                Yratio = 0.25;
+                Lratio = 0.5;
+            }
+            var EqEn = MembershipArchZYinfo.ResolveSpacing(Column_Stair_Aperture_Detail);
+            var ResistorDepth = Column_Stair_Aperture_Detail.Context.Value;
+            var aperture_Details = new List<double>()
+                  {
+                     new List<double>(){ Column_Stair_Aperture_Detail.MinValue * Lratio, ResistorDepth, EqEn}.Max(),
+                     new List<double>(){ Column_Stair_Aperture_Detail.MaxValue * Yratio, ResistorDepth, EqEn}.Max()
+                  };
+            // Appends the list to itself, so the result always has four entries in the order [min
+            // side, max side, min side, max side]. For example, [3, 5] becomes [3, 5, 3, 5].
+            aperture_Details.AddRange(aperture_Details);
+            return aperture_Details;
+        }
+
+        public static RangeSettings Lookup(this Cell DP,
+               SharedKindO AT)
+        {
+            var GMD = DP.Block;
+            // Several kinds share a setting here. Unlisted kinds, including Kind0, fall back to
+            // Kind0, and the result is null if the block has no match.
+            if (AT == SharedKindO.Kind1) return GMD.FindByKind(SharedKindP.Kind1);
+            else if (AT == SharedKindO.Kind2 || AT == SharedKindO.Kind4) return GMD.FindByKind(SharedKindP.Kind3);
+            else if (AT == SharedKindO.Kind3 || AT == SharedKindO.Kind5) return GMD.FindByKind(SharedKindP.Kind2);
+            else if (AT == SharedKindO.Kind6) return GMD.FindByKind(SharedKindP.Kind4);
+            else if (AT == SharedKindO.Kind7) return GMD.FindByKind(SharedKindP.Kind5);
+            else if (AT == SharedKindO.Kind8) return GMD.FindByKind(SharedKindP.Kind6);
+            else if (AT == SharedKindO.Kind9) return GMD.FindByKind(SharedKindP.Kind7);
+            else return GMD.FindByKind(SharedKindP.Kind0);
+        }
+
+        public static RangeSettings Lookup(this Curve2 DP,
+               SharedKindL DT)
+        {
+            var GMD = DP.Block;
+            // Kind3 and any unlisted kind both map to Kind0.
+            if (DT == SharedKindL.Kind1) return GMD.FindByKind(SharedKindP.Kind1);
+            else if (DT == SharedKindL.Kind3) return GMD.FindByKind(SharedKindP.Kind0);
+            else if (DT == SharedKindL.Kind4) return GMD.FindByKind(SharedKindP.Kind2);
+            else if (DT == SharedKindL.Kind2) return GMD.FindByKind(SharedKindP.Kind8);
+            else return GMD.FindByKind(SharedKindP.Kind0);
+        }
+
+        public static RangeSettings Lookup(this PathSegment DP,
+               SharedKindK DS)
+        {
+            var GMD = DP.Block;
+            // Only Kind0 has a setting; every other kind yields null.
+            if (DS == SharedKindK.Kind0) return GMD.FindByKind(SharedKindP.Kind1);
+            else return null;
+        }
     }
 }

@@ -197,57 +197,6 @@ namespace Routing
             return result;
         }
 
-        public static List<Vector3> GetStartDirections(
-            this Layer layer,
-            Table table)
-        {
-            List<Vector3> directions = new List<Vector3>();
-            Vector3 axis = layer.Style.Axis.GetLineDirection();
-            // When the axis is not aligned with the header, the start runs along the axis
-            // projected onto the footer. Otherwise both footer directions are tried.
-            if (axis.AcuteVectorAngle(table.Header) > 1e-06)
-            {
-                directions.Add(axis.ProjectVectorOntoVector(table.Footer).Normalize());
-            }
-            else
-            {
-                directions.Add(table.Footer);
-                directions.Add(-table.Footer);
-            }
-
-            return directions;
-        }
-
-        public static List<Vector3> GetCandidateDirections(
-            this Layer layer,
-            Table table,
-            Vector3 start,
-            Vector3 axis)
-        {
-            Vector3 guide = layer.Style.Guide?.GetLineDirection();
-            List<Vector3> directions = new List<Vector3>();
-            // A guide parallel to the start direction leaves no room to offset sideways, so no
-            // directions are returned.
-            if (guide != null && guide.IsParallel(start, 1e-06))
-                return new List<Vector3>();
-            if (guide != null) directions.Add(guide);
-            else
-            {
-                if (axis.IsParallel(table.Footer, 1e-06) == false)
-                {
-                    guide = axis.ProjectVectorOntoVector(table.Header).Normalize();
-                    directions.Add(guide);
-                }
-                else
-                {
-                    directions.Add(table.Header);
-                    directions.Add(-table.Header);
-                }
-            }
-
-            return directions;
-        }
-
         public static Vector3 FindEdgeDirection(
             this Vector3 side,
             Vector3 direction,

@@ -207,10 +207,6 @@ namespace Routing {
 			return routes.OrderBy(DelegateCache.Instance2.SumDCFDCf).ToList();
 		}
 
-		public static double ClampToMinimum(this Layer layer, double minimum) {
-			return Math.Max(minimum, layer.Style.Offset);
-		}
-
 		public static Layer TryCreateDirectRoute(
 			this Curve2 curve, double fraction, Vector3D point, double distance, LineOptions options) {
 			RangeSettings setting = FindSetting(curve.Block, SharedKindP.Kind1);

@@ -41,5 +41,9 @@ namespace Routing {
 					return true;
 			}
 		}
+
+		public static double ClampToMinimum(this Layer layer, double minimum) {
+			return Math.Max(minimum, layer.Style.Offset);
+		}
 	}
 }

@@ -19,16 +19,6 @@ namespace Routing
     public static partial class GeometryExtensions
     {
 
-        public static bool IsPassableTo(this Network2 source, Network2 target)
-        {
-            // While routing options are frozen, no network can pass to another.
-            if (SharedState.Instance.Root.RoutingOptions.IsFrozen)
-            {
-                return false;
-            }
-            return source.IsSelected || !target.IsDirty;
-        }
-
         public static Vector3 Slerp(this Vector3 from, Vector3 to)
         {
             Vector3 start = GeometryExtensions2.Normalize(from);

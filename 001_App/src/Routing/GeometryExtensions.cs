@@ -283,5 +283,15 @@ namespace Routing
             }
             return groups;
         }
+
+        public static bool IsPassableTo(this Network2 source, Network2 target)
+        {
+            // While routing options are frozen, no network can pass to another.
+            if (SharedState.Instance.Root.RoutingOptions.IsFrozen)
+            {
+                return false;
+            }
+            return source.IsSelected || !target.IsDirty;
+        }
     }
 }

@@ -502,7 +502,7 @@ namespace App.Profiles
     /// Name, Label, Code and Tag all equal, and none of them distinguishes one record from another
     /// until it is set.
     /// </summary>
-    public class TextFields : Attribute2, IRecord
+    public partial class TextFields : Attribute2, IRecord
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string name = Resources.StringTable.Text010();

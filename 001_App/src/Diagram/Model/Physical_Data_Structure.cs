@@ -278,7 +278,7 @@ namespace Diagram.Model
     /// Axis starts at Kind0. Curvature and Weight start as null, so geometry readers must allow for
     /// them being missing.
     /// </summary>
-    public class Curve2 : Element2
+    public partial class Curve2 : Element2
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] //if I use virtual fields than all this properties will only be there to permit calling base. members from other classes.    
         private SharedKindA axis = SharedKindA.Kind0;
@@ -373,7 +373,7 @@ namespace Diagram.Model
     /// Anchor, Label, Origin7, Extent and Padding all start as null. Only Tags6 starts as an empty
     /// list.
     /// </summary>
-    public class Cell : Element2
+    public partial class Cell : Element2
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] //if I use virtual fields than all this properties will only be there to permit calling base. members from other classes.    
         private Geometry.Vector3D anchor = null;

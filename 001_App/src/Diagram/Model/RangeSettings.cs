@@ -3,7 +3,7 @@ namespace Diagram.Model
     /// <summary>
     /// Settings for a value range bound to a reading and a target point.
     /// </summary>
-    public class RangeSettings : global::App.Contracts3.EntityBase
+    public partial class RangeSettings : global::App.Contracts3.EntityBase
     {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         private global::Diagram.Model.Reading context;

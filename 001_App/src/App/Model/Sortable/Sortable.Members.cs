@@ -18,6 +18,10 @@ namespace App.Model.Sortable
         System.IComparable IMeasureLabeled.Label => GroupName;
         double IMeasure.MeasureValue => GroupWeight;
         System.Collections.Generic.IReadOnlyList<SortableKey> IMeasureCollection<SortableKey>.Members => Children;
+
+        /// <summary>The first and second key under the names Analysis DistinctKeys/DistinctSortKeys read.</summary>
+        public System.IComparable LeftKey => GroupKey;
+        public System.IComparable RightKey => GroupName;
     }
 }
 

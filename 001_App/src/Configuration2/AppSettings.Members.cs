@@ -1,0 +1,43 @@
+// Settings groups that the Routing code reads from AppSettings and no type holds (issue 5):
+// written from their callers, with only the members read. The values are not in the source: each
+// starts at 1 (one layer/step, unit scale); README "### Part 001" says so.
+namespace Configuration2
+{
+    public partial class AppSettings
+    {
+        // The routing mode, read as Kind.
+        public virtual Diagram.Model.SharedKindJ Kind { get => Mode; set => Mode = value; }
+        public virtual RouteLimits Limits { get; set; } = new RouteLimits();
+        public virtual RouteLayout Layout { get; set; } = new RouteLayout();
+        public virtual RouteDisplay Display { get; set; } = new RouteDisplay();
+        public virtual RouteSteps Settings { get; set; } = new RouteSteps();
+    }
+
+    public class RouteLimits : App.Contracts3.IRecord
+    {
+        public virtual int MaxCount { get; set; } = 1;
+        public virtual int LayerCount { get; set; } = 1;
+        public virtual int StepDivisor { get; set; } = 1;
+        public virtual int StepCount { get; set; } = 1;
+        public virtual int MaxSteps { get; set; } = 1;
+        public virtual int MaxSegmentCount { get; set; } = 1;
+        public virtual int MaxSegmentsReturned { get; set; } = 1;
+    }
+
+    public class RouteLayout : App.Contracts3.IRecord
+    {
+        public virtual int LayerCount { get; set; } = 1;
+        public virtual int SectionCount { get; set; } = 1;
+    }
+
+    public class RouteDisplay : App.Contracts3.IRecord
+    {
+        public virtual double Scale { get; set; } = 1;
+    }
+
+    public class RouteSteps : App.Contracts3.IRecord
+    {
+        public virtual double UnitLength { get; set; } = 1;
+        public virtual double MaxSteps { get; set; } = 1;
+    }
+}
