@@ -32,6 +32,8 @@ namespace Tests.Part001
             Assert.False(orders.Take(2).ToList().HasRedundantContacts());
         }
 
+        private sealed class Kind : App.Contracts3.EntityBase, Models.ConvertedValue { }
+
         private static Shipment Tagged(string tag)
         {
             var shipment = new Shipment();
@@ -42,7 +44,7 @@ namespace Tests.Part001
         [Fact]
         public void AnEdgeKindGoesToCopiesOfTheShipmentsWhoseTextFieldsTagIsListed()
         {
-            var kind = new Models.EntryList();
+            var kind = new Kind();
             var shipments = new List<Shipment> { Tagged("T1"), Tagged("T2"), Tagged(null) };
 
             var marked = shipments.AssignEdgeKind(kind, new List<string> { "T1" });

@@ -118,7 +118,8 @@ namespace Tests.Part001
         [Fact]
         public void LayerGridRepeatsTheCellsFirstPriorityRangeOffsetsPerLayerClampedByTheDoorSideEnvelope()
         {
-            var settings = new Configuration2.AppSettings();
+            // AppSettings is declared in parts 001 and 007: the viewport's own property type is used.
+            var settings = New(new Configuration2.Viewport2().Source);
             settings.Layout.LayerCount = 2;
             SharedState.Instance.Config = new Configuration2.Viewport2 { Source = settings };
             // Kind2 is the first of the priority kinds (0, 2, 3, 7) the block holds; Kind5 is the door side.
@@ -134,6 +135,8 @@ namespace Tests.Part001
             // A block without any priority kind gives no grid.
             Assert.Null(new Diagram.Model.Cell { Block = new Block2 { Items = new List<RangeSettings> { Range(SharedKindP.Kind1, 1, 6, 10) } } }.BuildLayerGrid(options, SharedKindP.Kind5));
         }
+
+        static T New<T>(T typed) where T : new() => new T();
 
         sealed class ToleranceComparer : IEqualityComparer<double>
         {
