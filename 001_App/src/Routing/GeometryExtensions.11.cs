@@ -239,4 +239,82 @@ public static partial class GeometryExtensions
 
 		return pairs;
 	}
+
+	public static double ComputeCost(this ElementNode node, SharedKindN kind = SharedKindN.Kind0)
+	{
+		if (kind == SharedKindN.Kind0) return ComputePrimaryCost(node);
+		if (kind == SharedKindN.Kind1) return ComputeTertiaryCost(node);
+		if (kind == SharedKindN.Kind2) return ComputeSecondaryCost(node);
+		// Kinds other than these three have no cost and yield NaN.
+		return double.NaN;
+	}
+
+	public static double ComputeSecondaryCost(this ElementNode node)
+	{
+		AreaAccumulator accumulator = new AreaAccumulator();
+		PageLimits limits = SharedState.Instance.Config.Target;
+		accumulator.Total = 0d;
+		if (!double.IsNaN(node.Transform.Width)) accumulator.Total = accumulator.Total + limits.MinWidth * node.Transform.Width;
+		if (!double.IsNaN(node.Transform.Height)) accumulator.Total = accumulator.Total + limits.MaxHeight * node.Transform.Height;
+		if (!double.IsNaN(node.Transform.Depth)) accumulator.Total = accumulator.Total + limits.MinHeight * node.Transform.Depth;
+		if (!double.IsNaN(node.Transform.Right)) accumulator.Total = accumulator.Total + limits.MaxWidth * node.Transform.Right;
+		if (!double.IsNaN(node.Transform.Bottom)) accumulator.Total = accumulator.Total + limits.MaxWidth * node.Transform.Bottom;
+		// Children are added only for top-level nodes, as in the primary cost.
+		if (node.Owner == null) node.Children.ForEach(accumulator.AccumulateArea);
+		return accumulator.Total;
+	}
+
+	public static double ComputePrimaryCost(this ElementNode node)
+	{
+		LengthAccumulator accumulator = new LengthAccumulator();
+		accumulator.Total = 0d;
+		PageLimits limits = SharedState.Instance.Config.Target;
+		// NaN measurements are skipped rather than making the whole total NaN.
+		if (!double.IsNaN(node.Transform.Width)) accumulator.Total = accumulator.Total + node.Transform.Width * limits.MinWidth;
+		if (!double.IsNaN(node.Transform.Height)) accumulator.Total = accumulator.Total + node.Transform.Height * limits.MaxHeight;
+		if (!double.IsNaN(node.Transform.Depth)) accumulator.Total = accumulator.Total + node.Transform.Depth * limits.MinHeight;
+		if (!double.IsNaN(node.Transform.Right)) accumulator.Total = accumulator.Total + node.Transform.Right * limits.MaxWidth;
+		if (!double.IsNaN(node.Transform.Bottom)) accumulator.Total = accumulator.Total + node.Transform.Bottom * limits.MaxWidth;
+
+		if (node is Cell2 cell)
+		{
+			if (!double.IsNaN(cell.Energy)) accumulator.Total = accumulator.Total + cell.Energy * limits.StepX;
+			if (!double.IsNaN(cell.Heat)) accumulator.Total = accumulator.Total + cell.Heat * limits.StepY;
+		}
+		else if (node is Layer layer)
+		{
+			if (!double.IsNaN(layer.Opacity)) accumulator.Total = accumulator.Total + layer.Opacity * limits.Padding;
+			if (!double.IsNaN(layer.Thickness)) accumulator.Total = accumulator.Total + layer.Thickness * limits.Spacing;
+		}
+		else if (node is Transform2 transform)
+		{
+			if (!double.IsNaN(transform.Rotation)) accumulator.Total = accumulator.Total + transform.Rotation * limits.Columns;
+			if (!double.IsNaN(transform.Pitch)) accumulator.Total = accumulator.Total + transform.Pitch * limits.Margin;
+		}
+
+		// Children are added only for a node without an owner, so nested nodes are not counted
+		// twice through their parents.
+		if (node.Owner == null) node.Children.ForEach(accumulator.AccumulateLength);
+		return accumulator.Total;
+	}
+
+	public static Metrics4 ToMetrics(this ElementNode node, double primary = -1d)
+	{
+		double left = primary;
+		// -1 marks the primary cost as not supplied, so it is computed here. Any other value,
+		// including 0, is used as given.
+		if (left == -1d)
+		{
+			left = ComputeCost(node, SharedKindN.Kind0);
+		}
+
+		return new Metrics4
+		{
+			Left = left,
+			Right = node.Transform.Right,
+			Bottom = node.Transform.Bottom,
+			Top = ComputeCost(node, SharedKindN.Kind2),
+			Scale = ComputeCost(node, SharedKindN.Kind1)
+		};
+	}
 }

@@ -11,7 +11,7 @@ namespace Routing
     /// (only where the call and its comments show what the body does): the lambda-cache selectors of
     /// ToClosedPolyline and GroupByCluster, the corner matches of IsSameShapeDefault and
     /// HasSameVertexSet, the nearest rule hits of FindNearestPoints, the child costs of
-    /// ComputeTertiaryCost, the proximity tests of
+    /// ComputePrimaryCost/ComputeSecondaryCost/ComputeTertiaryCost, the proximity tests of
     /// IsReachable(Vector3D, Element2), the edge points of IsReachable(Network2, Element2) (each
     /// through the point overload with the captured element and tolerance) and the row and cell
     /// tests of IsFullyCovered(Vector3D)/IsFullyCovered(LineSegment).
@@ -61,6 +61,22 @@ namespace Routing
             public double MeasureFromOrigin(Vector3D point) => GeometryExtensions3.Distance(Origin, point);
 
             public double MeasureToOrigin(Vector3D point) => GeometryExtensions3.Distance(point, Origin);
+        }
+
+        /// <summary>ComputePrimaryCost: a top-level node adds the primary cost of each child.</summary>
+        private sealed class LengthAccumulator
+        {
+            public double Total;
+
+            public void AccumulateLength(ElementNode child) => Total = Total + ComputePrimaryCost(child);
+        }
+
+        /// <summary>ComputeSecondaryCost: a top-level node adds the secondary cost of each child.</summary>
+        private sealed class AreaAccumulator
+        {
+            public double Total;
+
+            public void AccumulateArea(ElementNode child) => Total = Total + ComputeSecondaryCost(child);
         }
 
         /// <summary>ComputeTertiaryCost: a top-level node adds the tertiary cost of each child.</summary>
