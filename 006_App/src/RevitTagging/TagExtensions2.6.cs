@@ -138,25 +138,6 @@ namespace RevitTagging
             }
         }
 
-
-        public static void OpenStoredSettings()
-        {
-            var document = Fentetor.App.UiContext.Document;
-            var title = TagExtensions3.GetDocumentTitle(document);
-            Dictionary<string, SettingsFile> lookup = ModelRegistry.Instance
-               .Lookup;
-
-            // Stored settings are used only when their defaults flag is set; otherwise the cached
-            // configuration for the document is tried instead.
-            if (!lookup.TryGetValue(title, out var settings) || !settings.UseDefaults)
-                settings = TagExtensions3.GetCachedConfig(document);
-            // Nothing opens unless the settings that end up chosen also ask for defaults.
-            if (settings == null || !settings.UseDefaults)
-                return;
-            settings.Session = TagExtensions4.ToGroupingModel(settings.Layout);
-            Fentetor.App.UiContext.ShowWindow(new ColumnWindow(), false);
-        }
-
         public static void OpenTagWindow()
         {
             string title = ViewTypeCatalog.Title;

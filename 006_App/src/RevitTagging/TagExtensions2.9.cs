@@ -15,20 +15,6 @@ namespace RevitTagging
 {
     public static partial class TagExtensions2
     {
-        public static void RunRefreshCycle()
-        {
-            Fentetor.App.GateChecks.x0df6f1cad36c49da(StringTable.LazyString354(), 5);
-            // Five steps of ten 500 ms sleeps block the calling thread for about 25 seconds in
-            // all, between the opening and closing gate calls.
-            for (int i = 0; i < 5; i++)
-            {
-                for (int j = 0; j < 10; j++)
-                {
-                    Thread.Sleep(500);
-                }
-            }
-            Fentetor.App.GateChecks.x7d9eb7acb13e2462();
-        }
 
         public static void LogIfEnabled(this string w)
         {
@@ -36,6 +22,5 @@ namespace RevitTagging
             if (ModelRegistry.Instance.Primary.xa3b94c787031c72e.x3ea970e38402dda6)
                 Fentetor.App.GateChecks.x21e49eb2b299c9f7(w);
         }
-        private static int defaultTagOffset = 13;
     }
 }

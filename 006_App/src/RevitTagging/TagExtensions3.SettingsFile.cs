@@ -108,11 +108,5 @@ namespace RevitTagging
         }
 
 
-        // Written from their caller (TagHelpers.CreateTagSetting, generic settings only): no file
-        // holds the per-kind angles or the per-category flags, so a generic setting keeps the
-        // defaults of the other settings (45 degrees; not hidden, no attached leader, not aligned).
-        public static double GetTagAngle(ViewMode kind) => 45d;
-
-        public static (bool, bool, bool, bool) GetTagFlags(BuiltInCategory category) => (false, false, false, false);
     }
 }

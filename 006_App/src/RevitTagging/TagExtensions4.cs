@@ -62,51 +62,5 @@ namespace RevitTagging
 
             return result;
         }
-
-        private static TagViewEntry BuildTagRecord(
-            this TagElement tag,
-            TagRecord record,
-            List<ElementKey> hosts,
-            double offset
-        )
-        {
-            int clashCount = tag.GetClashSet().GetHostClashes()
-                .Concat<ClashItem>(tag.GetClashSet().GetLinkClashes())
-                .Concat<ClashItem>(tag.GetClashSet().GetTagClashes())
-                .Count();
-
-            var doc = RevitContext.ActiveDocument;
-            var tagElement = doc.GetElement(TagExtensions3.GetLeaderData(tag).TagId);
-            var splitted = TagExtensions3.GetTypeName(tagElement).Split(':');
-            var entry = new TagViewEntry
-            {
-                Hosts = hosts,
-                TagElementId = tagElement.Id,
-                LeaderSettings = record,
-                TagStyle = tag,
-                CategoryName = tagElement.Category?.Name,
-                ElementClashCount = clashCount,
-                ViewName = TagExtensions3.GetOwnerView(tagElement)?.Name,
-                TagClashCount = TagExtensions3.GetLeaderCount(tag),
-                FamilyName = splitted.First(),
-                TypeName = splitted.Last(),
-                Offset = Math.Max(offset, 0d)
-            };
-
-            return entry;
-        }
-
-        public static List<TagElement> ToTagModels(
-            this List<TagRecord> records,
-            FilterSet filterSet
-        )
-        {
-            var lookup = filterSet.BuildTagLookup();
-
-            return records
-                .Select(record => record.CreateTagModel(filterSet, lookup))
-                .Where(tag => tag != null)
-                .ToList();
-        }
     }
 }

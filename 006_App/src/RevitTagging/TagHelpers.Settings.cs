@@ -132,11 +132,6 @@ namespace RevitTagging
 		}
 
 
-		/// <summary>
-		/// The default filter entries of a category for generic settings (written from its caller): no
-		/// file holds a category's default parameter list, so there are none besides the category entry.
-		/// </summary>
-		private static List<TagEntry> GetRcList(BuiltInCategory category) => new List<TagEntry>();
 
 		public static List<CategoryItem> GetTaggableCategories(Document doc)
 		{

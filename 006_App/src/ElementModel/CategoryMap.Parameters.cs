@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace ElementModel
+{
+    /// <summary>
+    /// Two more category lists, written from their caller (<c>TagHelpers.GetDefaultTagParameters</c>:
+    /// family tag categories get the angle options, lighting fixtures no nested-component option).
+    /// No file holds their contents, so they start empty like the other lists of this map.
+    /// </summary>
+    public static partial class CategoryMap
+    {
+        public static List<BuiltInCategory> FamilyTagTypes { get; set; } = new List<BuiltInCategory>();
+
+        public static List<BuiltInCategory> LightingFixtures { get; set; } = new List<BuiltInCategory>();
+    }
+}
