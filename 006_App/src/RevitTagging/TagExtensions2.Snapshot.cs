@@ -55,7 +55,7 @@ namespace RevitTagging
                 t.Start();
                 DataStorage mySmallData = TagExtensions3.FindDataStorage(doc, schema, true);
                 var entity = new Entity(schema);
-                entity.Set(TagExtensions3.dataFieldName, TagExtensions3.GetStorageKey(doc));
+                entity.Set(TagStorageFields.dataFieldName, TagExtensions3.GetStorageKey(doc));
                 // TypeNameHandling.All writes type names into the JSON. Whatever reads this
                 // storage back needs matching type handling to rebuild the derived types.
                 var serializerSettings = new JsonSerializerSettings() { Formatting = Formatting.Indented, TypeNameHandling = TypeNameHandling.All };
@@ -72,7 +72,7 @@ namespace RevitTagging
                     Console.WriteLine(StringTable.LazyString350());
                     Console.WriteLine(e.Message);
                 }
-                entity.Set(TagExtensions3.dataJsonField, jsonString);
+                entity.Set(TagStorageFields.dataJsonField, jsonString);
                 mySmallData.SetEntity(entity);
                 t.Commit();
             }

@@ -50,22 +50,6 @@ namespace RevitTagging
     public static partial class TagExtensions3
     {
 
-        public static Element ResolveLinkedElement(this Document doc, ElementKey elementKey)
-        {
-            var document = doc;
-
-            if (elementKey.GetLinkIdValue() != -1)
-            {
-                var revitLinkInstance =
-                    doc.GetElement(VectorConverter.ToElementId(elementKey.GetLinkIdValue())) as RevitLinkInstance;
-                document = revitLinkInstance?.GetLinkDocument(); // 链接文档可能为空
-            }
-            if (document != null)
-                return document.GetElement(VectorConverter.ToElementId(elementKey.GetElementIdValue()));
-
-            return null;
-        }
-
         public static FilterSet TagDocumentElements(this Document doc, Dictionary<ElementKey, ElementId> tagIds)
         {
             View view = ActiveViewAccessor.GetActiveView(doc);
