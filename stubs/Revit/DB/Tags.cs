@@ -104,6 +104,16 @@ namespace Autodesk.Revit.DB
             }
         }
 
+        /// <summary>Lets the tag go of some of its elements (their leaders go with them).</summary>
+        public void RemoveReferences(IList<Reference> taggedReferences)
+        {
+            foreach (Reference reference in taggedReferences)
+            {
+                references.Remove(reference);
+                leaders.Remove(reference);
+            }
+        }
+
         /// <summary>Whether the leaders of a multi-reference tag share one elbow.</summary>
         public bool MergeElbows { get; set; }
 
