@@ -162,5 +162,33 @@ namespace Tests.Part001
             layer.Style.Guide = new LineSegment(P(0, 0), P(0, 3));
             Assert.Empty(layer.GetCandidateDirections(table, starts[0], layer.Style.Axis.GetLineDirection()));
         }
+
+        [Fact]
+        public void MetricsOfANodeWeighItsSizesByThePageLimitsAndAddItsChildrenWhenItHasNoOwner()
+        {
+            SharedState.Instance.Config = new Configuration2.Viewport2();
+            var node = new ElementNode();
+            node.Transform.Width = 1;
+            node.Transform.Height = 2;
+            node.Transform.Depth = 3;
+            node.Transform.Right = 4;
+            node.Transform.Bottom = double.NaN;
+            var child = new ElementNode();
+            child.Transform.Width = 1;
+            node.Children.Add(child);
+
+            var metrics = node.ToMetrics();
+
+            // Default limits: MinWidth 50, MaxHeight 60, MinHeight 10, MaxWidth 300; a NaN size is
+            // skipped. 1*50 + 2*60 + 3*10 + 4*300 plus the child's 50.
+            Assert.Equal(1450, metrics.Left, 6);
+            Assert.Equal(1450, metrics.Top, 6);
+            Assert.Equal(50 + 120 + 50, metrics.Scale, 6);
+            Assert.Equal(4, metrics.Right);
+            // A given primary cost is kept; a node with an owner leaves its children out.
+            Assert.Equal(7, node.ToMetrics(7).Left);
+            node.Owner = new Diagram.Model.Element2();
+            Assert.Equal(1400, node.ComputeCost(SharedKindN.Kind0), 6);
+        }
     }
 }

@@ -20,12 +20,10 @@ namespace Routing
     {
         /// <summary>
         /// The entry of a node's block whose reading is of the given kind (ApplyLayoutResults keeps
-        /// one range per tag kind in a block), or null when the block has none.
+        /// one range per tag kind in a block), or null when the block has none: the first-commit
+        /// FindByKind (GeometryExtensions.14) under the tag placer's name.
         /// </summary>
-        public static RangeSettings FindBlockEntry(this Block2 block, SharedKindP kind)
-        {
-            return block.Items.FirstOrDefault(entry => entry.Context.Kind == kind);
-        }
+        public static RangeSettings FindBlockEntry(this Block2 block, SharedKindP kind) => block.FindByKind(kind);
     }
 }
 
