@@ -8,14 +8,5 @@ namespace TrackGeometry
 	// the callers, in order of first use).
 	public static partial class TrackBuilder
 	{
-		public static TagLevel ToLayoutKind(int y)
-		{
-			// Values above count − 2 fall back to 0, so the last enum member cannot be produced
-			// from an integer.
-			int z = Enum.GetNames(typeof(TagLevel)).Length;
-			if (y > z - 2) y = 0;
-
-			return (TagLevel)y;
-		}
 	}
 }

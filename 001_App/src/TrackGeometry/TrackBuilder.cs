@@ -2103,5 +2103,15 @@ namespace TrackGeometry
 		}
 
 	#endregion Main Class
+
+		public static TagLevel ToLayoutKind(int y)
+		{
+			// Values above count − 2 fall back to 0, so the last enum member cannot be produced
+			// from an integer.
+			int z = Enum.GetNames(typeof(TagLevel)).Length;
+			if (y > z - 2) y = 0;
+
+			return (TagLevel)y;
+		}
 	}
 }

@@ -187,5 +187,41 @@ namespace Valuation
             }
             return new Polyline { Corners = points };
         }
+
+            /// <summary>
+        /// Splits a circle at two points that mirror each other, keeps the first piece flat, and
+        /// turns the second piece into a helix that drops by Value3. A copy of the first piece is
+        /// placed at that depth.
+        /// </summary>
+        private static Curve2 BuildFlangeProfile(this Quartet quartet)
+        {
+            // The angle in radians is the ratio Value2 / Value1. A Value1 of zero gives an
+            // infinite or NaN angle.
+            double angle = quartet.Value2 / quartet.Value1;
+            double radius = quartet.Value1 / 2d - quartet.Value3 / 2d;
+            Vector3D center = new Vector3D();
+            Vector3D start = new Vector3D { X = radius * Math.Sin(angle), Y = -radius * Math.Cos(angle) };
+            Vector3D mirrored = GeometryExtensions2.Reflect(start, Pose.Reverse);
+
+            List<Curve2> pieces = GeometryExtensions2.SplitAtIntersections(
+                new Circle { Origin = center, Axis = Vector3.UnitZ, Angle = radius },
+                new List<Vector3D> { start, mirrored },
+                1e-06);
+            // SplitAtIntersections is expected to return at least two pieces here; fewer than two
+            // throws on the index.
+            Curve2 first = pieces[0];
+            Curve2 second = pieces[1];
+            Polyline helix = Discretize(second, 100, -quartet.Value3);
+
+            return new CompositeCurve
+            {
+                Curves = new List<Curve2>
+                {
+                    first,
+                    helix,
+                    GeometryExtensions2.TranslatePrimitive(first, new Vector3 { Z = -quartet.Value3 })
+                }
+            };
+        }
     }
 }
