@@ -4,7 +4,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Mechanical;
-using Fentetor.App;
+using static Fentetor.App;
 using Fentetor.Data;
 using App.Codes;
 using App.ElementExport;

@@ -1,0 +1,8 @@
+namespace LayoutModel
+{
+    /// <summary>The row's category as an id, as the review of a view's tags reads it (issue 8; written from its caller).</summary>
+    public partial class FilterElement
+    {
+        public Autodesk.Revit.DB.ElementId CategoryId => new Autodesk.Revit.DB.ElementId(categoryId);
+    }
+}
