@@ -1,8 +1,11 @@
 namespace LayoutModel
 {
-    /// <summary>The row's category as an id, as the review of a view's tags reads it (issue 8; written from its caller).</summary>
+    /// <summary>
+    /// The row's tag category as an id, as the review of a view's tags reads it to collect the view's
+    /// tags of the rows (issue 8; written from its caller).
+    /// </summary>
     public partial class FilterElement
     {
-        public Autodesk.Revit.DB.ElementId CategoryId => new Autodesk.Revit.DB.ElementId(categoryId);
+        public Autodesk.Revit.DB.ElementId CategoryId => new Autodesk.Revit.DB.ElementId(tagCategoryId);
     }
 }
