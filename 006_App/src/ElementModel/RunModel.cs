@@ -37,11 +37,11 @@ namespace ElementModel
     }
 
     /// <summary>A leader segment of a run: the tags it moves (handles) and its start and end along the view's right direction.</summary>
-    public class LeaderSegment
+    public partial class LeaderSegment
     {
         private readonly List<SegmentHandle> handles;
-        private readonly double start;
-        private readonly double end;
+        private double start;
+        private double end;
 
         public LeaderSegment(List<SegmentHandle> handles, double start, double end)
         {
@@ -58,10 +58,10 @@ namespace ElementModel
     }
 
     /// <summary>A tag on a leader segment, and whether the segment moves it.</summary>
-    public class SegmentHandle
+    public partial class SegmentHandle
     {
-        private readonly Element element;
-        private readonly bool moved;
+        private Element element;
+        private bool moved;
 
         public SegmentHandle(Element element, bool moved)
         {

@@ -1,7 +1,7 @@
 namespace GeometryModel
 {
     /// <summary>A direction of the tagging engine (a unitless vector).</summary>
-    public class DirectionInfo
+    public partial class DirectionInfo
     {
         public DirectionInfo(double x, double y, double z)
         {

@@ -23,7 +23,7 @@ namespace ItemOperations
     // layout takes each group's first candidate, and a layout's value is the weighted count of its
     // items' clashes (TagExtensions2.TotalValue).
 
-    public static class GroupingService
+    public static partial class GroupingService
     {
         /// <summary>Multi-host groups of the context's items: none in a plain run (each item has one host).</summary>
         public static GroupResult BuildGroups(ItemContext context) => new GroupResult(new List<List<ItemRecord>>(), new Dictionary<CenterBase, List<ItemRecord>>());
@@ -151,7 +151,7 @@ namespace ItemOperations
     }
 
     /// <summary>The session of a tagging run: its context, request, scope, planned heads and snapshots, and the machine's settings.</summary>
-    public class TagSessionManager
+    public partial class TagSessionManager
     {
         private static readonly TagSessionManager current = new TagSessionManager();
         private readonly MachineSettings machineSettings = new MachineSettings();

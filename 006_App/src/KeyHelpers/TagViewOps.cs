@@ -11,7 +11,7 @@ namespace KeyHelpers
     /// The view and context steps of a tagging run over views (issue 8, job 2), written from their
     /// callers (TagExtensions2.TagViews) in the plainest working form.
     /// </summary>
-    public static class TagViewOps
+    public static partial class TagViewOps
     {
         /// <summary>Makes the view the active one; with the flag, the window of the view before is closed.</summary>
         public static void xd5eb6dd35ff53a6d(Document document, View view, ElementId previousViewId, bool closePrevious)

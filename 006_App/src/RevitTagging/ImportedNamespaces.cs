@@ -1,3 +1,11 @@
 // A namespace TagExtensions5.cs imports and no file declares (its one member, RemoveTagReferences,
 // names nothing from it); declared empty so that the file builds unchanged.
 namespace CoreExtensions { }
+
+// Namespaces TagExtensions3.cs imports and no file declares (nothing it names comes from them);
+// declared empty so that the file builds unchanged.
+namespace CollectionUtilities { }
+namespace CoreModel { }
+namespace Layouts { }
+namespace TreeUtilities { }
+namespace Visuals { }

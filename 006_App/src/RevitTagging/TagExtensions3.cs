@@ -19,7 +19,7 @@ using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Structure;
 using Newtonsoft.Json;
-using Fentetor.App;
+using static Fentetor.App;
 using Fentetor.Data;
 using App.Codes;
 using App.ElementExport;
@@ -47,6 +47,10 @@ using FilterElement = LayoutModel.FilterElement;
 
 namespace RevitTagging
 {
+    using Geometry = ItemOperations.Geometry;
+    using VectorConverter = ElementHelpers.VectorConverter;
+    using TreeHelper = VisualHelpers.TreeHelper;
+
     public static partial class TagExtensions3
     {
 

@@ -14,15 +14,15 @@ namespace ScheduleModel
     {
     }
 
-    public class RuleEntry : ClashItem
+    public class RuleEntry : RuleItem
     {
     }
 
-    public class ExclusionEntry : ClashItem
+    public class ExclusionEntry : ExclusionItem
     {
     }
 
-    public class ConditionEntry : ClashItem
+    public class ConditionEntry : ConditionItem
     {
     }
 }

@@ -35,7 +35,7 @@ namespace ScheduleModel
     }
 
     /// <summary>The elements of the view a run works around (its obstacles), by role, with the run's rule lists.</summary>
-    public class TagBuckets
+    public partial class TagBuckets
     {
         private List<Element> elements = new List<Element>();
         private Dictionary<ElementId, ElementRole> roles = new Dictionary<ElementId, ElementRole>();
@@ -120,7 +120,7 @@ namespace ScheduleModel
     }
 
     /// <summary>The tag offset of a run in model length: the view's paper offset times its scale.</summary>
-    public class TagOffsets
+    public partial class TagOffsets
     {
         private readonly double offset;
 
@@ -133,7 +133,7 @@ namespace ScheduleModel
     }
 
     /// <summary>The keys a run tags and the keys whose elements are tagged already (left out).</summary>
-    public class TagBounds
+    public partial class TagBounds
     {
         private readonly List<ElementKey> keys;
         private readonly List<ElementKey> taggedKeys;

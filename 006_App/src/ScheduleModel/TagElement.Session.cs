@@ -128,7 +128,7 @@ namespace ScheduleModel
     }
 
     /// <summary>A set of runs of connected elements (each run tagged as one group).</summary>
-    public class ConnectionSet
+    public partial class ConnectionSet
     {
         private readonly List<List<ConnectedElement>> groups = new List<List<ConnectedElement>>();
 

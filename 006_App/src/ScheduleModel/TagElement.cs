@@ -175,7 +175,7 @@ namespace ScheduleModel
     }
 
     /// <summary>One clash: the element (a tag, for tag clashes) that is clashed with.</summary>
-    public class ClashItem
+    public partial class ClashItem
     {
         private readonly Autodesk.Revit.DB.ElementId elementId;
 

@@ -4,7 +4,7 @@ using System.Windows.Media;
 namespace VisualHelpers
 {
     /// <summary>Visual tree lookups of the part's windows (written from their callers).</summary>
-    public static class TreeHelper
+    public static partial class TreeHelper
     {
         /// <summary>The nearest element of the type above the given one in the visual tree, or null.</summary>
         public static T FindParent<T>(DependencyObject element) where T : DependencyObject
