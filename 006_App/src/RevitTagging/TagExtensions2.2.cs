@@ -23,53 +23,6 @@ namespace RevitTagging
 {
    public static partial class TagExtensions2
    {
-      private static Dictionary<ElementId, double> ComputeTagLengths(Document document, List<Element> elements, FilterSet filter)
-      {
-         ClashSettings settings = filter.Criteria;
-         Dictionary<ElementId, double> lengths = new Dictionary<ElementId, double>();
-         for (int index = 0; index < elements.Count; index++)
-         {
-            // A true result from the gate check stops the pass and returns the lengths gathered so
-            // far.
-            if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString268(), index, elements.Count)) {
-               return lengths;
-            }
-            Element element = elements[index];
-            Element tagged = TagExtensions4.GetTaggedElement(element);
-            // Elements whose tagged element cannot be resolved get no entry.
-            if (tagged == null)
-               continue;
-            Fentetor.App.GateChecks.x21e49eb2b299c9f7(string.Format(StringTable.LazyString269(), tagged.Id));
-            if (element is IndependentTag)
-            {
-               DirectionInfo direction = ActiveViewAccessor.xe3d11242200fe8f2(tagged, settings);
-               double length = ActiveViewAccessor.x1231d8de29abae8c(tagged, settings, ((ExportTransformContext)settings.xba24355c34539593()).x7b1a5fe7d6b35a3b(), direction);
-               // A zero length is not stored, so callers must treat a missing id as zero.
-               if (length != 0)
-                  lengths[element.Id] = length;
-            }
-         }
-         return lengths;
-      }
-
-      private static void ArrangeTagGroup(List<TagElement> tags)
-      {
-         // The helper takes a list of groups, so the single tag list is wrapped as a one-item
-         // group; Wait blocks until it finishes.
-         List<List<TagElement>> groups = new List<List<TagElement>> { tags };
-         ItemOperations.TagDictionaryHelper.x8be360c36dff5b5f(groups, null).Wait();
-         ItemMode mode = Sessions.ModelRegistry.Instance.Primary.xa3b94c787031c72e.Layout.xf6c3c312a9e2df6d().x00e1e2054feea56f().xb753b9377d674a68();
-         int count = tags.Count;
-         for (int index = 0; index < count; index++)
-         {
-            // A true result stops arranging; tags before this index stay arranged.
-            if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString270(), index, count)) return;
-            TagElement tag = tags[index];
-            Fentetor.App.GateChecks.x21e49eb2b299c9f7(string.Format(StringTable.LazyString271(), TagExtensions3.x05fc52271fbf7f57(tag)));
-            ItemOperations.Geometry.x71d51a69ad3ecd6b(tag, tags, mode, true);
-         }
-      }
-
       public static void TagSelectedElements(Document document)
       {
          ReferenceToIdMapper mapper = new ReferenceToIdMapper();

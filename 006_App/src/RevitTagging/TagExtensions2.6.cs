@@ -17,6 +17,10 @@ using Fentetor.Dialogs;
 
 namespace RevitTagging
 {
+    using ElementHelpers;
+    using KeyHelpers;
+    using Options = Autodesk.Revit.DB.Options;
+
     public static partial class TagExtensions2
     {
         /// <summary>

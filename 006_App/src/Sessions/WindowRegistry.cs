@@ -9,7 +9,7 @@ namespace Sessions
     /// (the tagging tool's registry, written from its callers; the align-tags hints keep theirs in
     /// xfff062e3fbdb361b.WindowRegistry).
     /// </summary>
-    public static class WindowRegistry
+    public static partial class WindowRegistry
     {
         private static readonly ConditionalWeakTable<LicensedCommandBase, HashSet<string>> suppressed = new ConditionalWeakTable<LicensedCommandBase, HashSet<string>>();
 

@@ -143,7 +143,7 @@ namespace SettingsModels
     /// Top-level alignment settings. Every collection starts empty and non-null, but each setter
     /// accepts null.
     /// </summary>
-    public class AlignConfig
+    public partial class AlignConfig
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private LayoutRules layout = new LayoutRules();

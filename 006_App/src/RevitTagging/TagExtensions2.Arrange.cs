@@ -1,0 +1,305 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using App.Codes;
+using App.ElementExport;
+using App.Slots;
+using App.Strings;
+using Autodesk.Revit.DB;
+using ElementHelpers;
+using ElementModel;
+using GeometryModel;
+using ItemOperations;
+using KeyHelpers;
+using RequestModel;
+using ScheduleModel;
+using Sessions;
+using SettingsModels;
+
+// The review's arranging and measuring of existing tags (issue 8, job 2): ComputeTagLengths and
+// ArrangeTagGroup moved unchanged from TagExtensions2.2.cs, the closure classes from
+// TagExtensions2.10.cs (all but DetailCurveBuilder, which needs the preview helpers of 2.7/2.8).
+namespace RevitTagging
+{
+   using CurveHelpers;
+   using Options = Autodesk.Revit.DB.Options;
+
+   public static partial class TagExtensions2
+   {
+      private static Dictionary<ElementId, double> ComputeTagLengths(Document document, List<Element> elements, FilterSet filter)
+      {
+         ClashSettings settings = filter.Criteria;
+         Dictionary<ElementId, double> lengths = new Dictionary<ElementId, double>();
+         for (int index = 0; index < elements.Count; index++)
+         {
+            // A true result from the gate check stops the pass and returns the lengths gathered so
+            // far.
+            if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString268(), index, elements.Count)) {
+               return lengths;
+            }
+            Element element = elements[index];
+            Element tagged = TagExtensions4.GetTaggedElement(element);
+            // Elements whose tagged element cannot be resolved get no entry.
+            if (tagged == null)
+               continue;
+            Fentetor.App.GateChecks.x21e49eb2b299c9f7(string.Format(StringTable.LazyString269(), tagged.Id));
+            if (element is IndependentTag)
+            {
+               DirectionInfo direction = ActiveViewAccessor.xe3d11242200fe8f2(tagged, settings);
+               double length = ActiveViewAccessor.x1231d8de29abae8c(tagged, settings, ((ExportTransformContext)settings.xba24355c34539593()).x7b1a5fe7d6b35a3b(), direction);
+               // A zero length is not stored, so callers must treat a missing id as zero.
+               if (length != 0)
+                  lengths[element.Id] = length;
+            }
+         }
+         return lengths;
+      }
+
+      private static void ArrangeTagGroup(List<TagElement> tags)
+      {
+         // The helper takes a list of groups, so the single tag list is wrapped as a one-item
+         // group; Wait blocks until it finishes.
+         List<List<TagElement>> groups = new List<List<TagElement>> { tags };
+         ItemOperations.TagDictionaryHelper.x8be360c36dff5b5f(groups, null).Wait();
+         ItemMode mode = Sessions.ModelRegistry.Instance.Primary.xa3b94c787031c72e.Layout.xf6c3c312a9e2df6d().x00e1e2054feea56f().xb753b9377d674a68();
+         int count = tags.Count;
+         for (int index = 0; index < count; index++)
+         {
+            // A true result stops arranging; tags before this index stay arranged.
+            if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString270(), index, count)) return;
+            TagElement tag = tags[index];
+            Fentetor.App.GateChecks.x21e49eb2b299c9f7(string.Format(StringTable.LazyString271(), TagExtensions3.x05fc52271fbf7f57(tag)));
+            ItemOperations.Geometry.x71d51a69ad3ecd6b(tag, tags, mode, true);
+         }
+      }
+
+	private sealed partial class DocumentHolder
+	{
+		internal bool IsPresent(ElementId w)
+		{
+			return Source.GetElement(w) != null;
+		}
+	}
+
+	private sealed class GridLineContext
+	{
+		public XYZ Start;
+
+		public XYZ End;
+
+		public Func<XYZ, double> DistanceKey;
+
+		internal double MidpointDistance((Grid Grid, Curve Curve) x)
+		{
+			// The curve is sampled at normalized parameter 0.5, its midpoint, and that point is
+			// projected onto the Start–End line to sort grids along it.
+			return ActiveViewAccessor.ProjectDistance(x.Curve.Evaluate(0.5, true), Start, End);
+		}
+
+		internal XYZ NearestPoint(List<XYZ> w)
+		{
+			// Throws if the list is empty, because First is called on the ordered points; callers
+			// must pass at least one point.
+			return Enumerable.OrderBy(w, DistanceKey ?? (DistanceKey = DistanceFromStart)).First();
+		}
+
+		internal double DistanceFromStart(XYZ w)
+		{
+			return ActiveViewAccessor.ProjectDistance(w, Start, End);
+		}
+
+		internal double DistanceFromStartAlt(XYZ w)
+		{
+			return ActiveViewAccessor.ProjectDistance(w, Start, End);
+		}
+
+		internal double DistanceFromStartThird(XYZ w)
+		{
+			return ActiveViewAccessor.ProjectDistance(w, Start, End);
+		}
+	}
+
+	private sealed class GridCurveExtractor
+	{
+		public Options Options;
+
+		public Func<Grid, Curve> Selector;
+
+		internal Curve GetFirstCurve(Grid w)
+		{
+			// Returns null both when the helper yields no list and when the list is empty, so
+			// callers get one null case for a grid without geometry.
+			List<Curve> list = CurveProvider.GetCurves(w, Options, null, false);
+			if (list != null)
+			{
+				return list.FirstOrDefault();
+			}
+			return null;
+		}
+	}
+
+	private sealed class GridFirstCurve
+	{
+		public Options Options;
+
+		public Func<Grid, Curve> Selector;
+
+		internal Curve GetFirstCurveAlt(Grid w)
+		{
+			List<Curve> list = CurveProvider.GetCurves(w, Options, null, false);
+			if (list != null)
+			{
+				return list.FirstOrDefault();
+			}
+			return null;
+		}
+	}
+
+	private sealed class LineCollector
+	{
+		public List<Line> Lines;
+
+		public Action<GeometryCurve> Action;
+
+		internal void AddLine(GeometryCurve w)
+		{
+			Lines.Add(VectorConverter.ToRevit(w));
+		}
+	}
+
+	private sealed class EdgeCollector
+	{
+		public double Threshold;
+
+		public List<Line> Lines;
+
+		public Func<GeometryCurve, bool> Predicate;
+
+		public Action<GeometryCurve> Action;
+
+		public Func<GeometryCurve, bool> PredicateAlt;
+
+		public Action<GeometryCurve> ActionAlt;
+
+		public Action<GeometrySketch> SketchAction;
+
+		internal bool IsLongerThan(GeometryCurve w)
+		{
+			// Strictly longer than Threshold; a curve exactly at the threshold length is skipped.
+			return CurveHelpers.CurveMeasures.Length(w) > Threshold;
+		}
+
+		internal void AddLine(GeometryCurve w)
+		{
+			Lines.Add(VectorConverter.ToRevit(w));
+		}
+
+		internal void AddLongLines(GeometrySketch w)
+		{
+			// Only segments of the sketch longer than Threshold are converted to Revit lines and
+			// appended; shorter ones are discarded.
+			Enumerable.Where(CurveHelpers.CurveMeasures.GetSegments(w), PredicateAlt ?? (PredicateAlt = IsLongerThanAlt)).ToList().ForEach(ActionAlt ?? (ActionAlt = AddLineAlt));
+		}
+
+		internal bool IsLongerThanAlt(GeometryCurve w)
+		{
+			return CurveHelpers.CurveMeasures.Length(w) > Threshold;
+		}
+
+		internal void AddLineAlt(GeometryCurve w)
+		{
+			Lines.Add(VectorConverter.ToRevit(w));
+		}
+	}
+
+	private sealed class LineGenerator
+	{
+		public XYZ End;
+
+		public XYZ Start;
+
+		internal IEnumerable<Line> GetLines(Candidate w)
+		{
+			// End is passed before Start to CreateCrossLines.
+			return CreateCrossLines(VectorConverter.ToRevit(w), End, Start);
+		}
+	}
+
+	private sealed partial class AsyncExecutor : IAsyncStateMachine
+	{
+		public int State;
+
+		public AsyncTaskMethodBuilder<ElementGroup> Builder;
+
+		public ItemContext Context;
+
+		public RequestSource Source;
+
+		public int Mode2;
+
+		private PlacementContext Settings;
+
+		private int Phase;
+
+		private Task<GroupResult> GroupTask;
+
+		private Task<CollisionResult> PlanTask;
+
+		private Task<List<List<TagElement>>> GroupsTask;
+
+		private List<List<TagElement>> Groups;
+
+		private List<List<TagElement>> Result;
+
+		private List<List<TagElement>> Pending;
+
+		private bool Completed;
+
+		private List<List<TagElement>> Buffer;
+
+		private TagSetContext Mode;
+
+		private int Index;
+
+		private ItemBatchAdder Helper;
+
+		private List<List<TagElement>> Aggregate;
+
+		private List<TagElement> Current;
+
+		private ConfiguredTaskAwaitable.ConfiguredTaskAwaiter Awaiter;
+	}
+
+	// Written from the pieces above: DocumentHolder's piece reads a Source its class did not have,
+	// and the state machine AsyncExecutor had no steps in any file.
+	private sealed partial class DocumentHolder
+	{
+		public Document Source;
+	}
+
+	private sealed partial class AsyncExecutor
+	{
+		// Its fields are PlaceTagsAsync's arguments and locals (context, source, sample count, the
+		// placement, the three collector tasks, ...): it is that method's state machine, so a step
+		// runs PlaceTagsAsync and hands on its result.
+		void IAsyncStateMachine.MoveNext()
+		{
+			try
+			{
+				Builder.SetResult(PlaceTagsAsync(Context, Source, Mode2).GetAwaiter().GetResult());
+			}
+			catch (Exception exception)
+			{
+				Builder.SetException(exception);
+			}
+		}
+
+		void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine)
+		{
+			Builder.SetStateMachine(stateMachine);
+		}
+	}
+   }
+}

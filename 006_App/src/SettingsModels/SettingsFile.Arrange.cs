@@ -1,0 +1,18 @@
+namespace SettingsModels
+{
+    public partial class SettingsFile
+    {
+        /// <summary>The settings the review's arranging and its log read (<see cref="Catalog"/>, as <c>Settings</c>).</summary>
+        public AlignConfig xa3b94c787031c72e => Catalog;
+    }
+
+    public partial class AlignConfig
+    {
+        /// <summary>
+        /// Whether the run's messages go to the progress log (TagExtensions2.LogIfEnabled drops them
+        /// otherwise). Guess: a session switch, off, kept out of the saved settings.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool x3ea970e38402dda6 { get; set; }
+    }
+}
