@@ -6,7 +6,7 @@ namespace Geometry {
   /// <summary>
   /// A mathematical 3D vector defined by X, Y, and Z Cartesian coordinates.
   /// </summary>
-  public class Vector3D : Component, IRecord, IComparable<Vector3D>, Records4.IComponent, Records4.IDescribable {
+  public partial class Vector3D : Component, IRecord, IComparable<Vector3D>, Records4.IComponent, Records4.IDescribable {
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     private double _x = 0;
 

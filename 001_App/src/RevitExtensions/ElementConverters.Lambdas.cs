@@ -11,7 +11,7 @@ namespace RevitExtensions
     public static partial class ElementConverters
     {
         [Serializable]
-        private sealed class DelegateCache
+        private sealed partial class DelegateCache
         {
             public static readonly DelegateCache Instance = new DelegateCache();
 

@@ -44,7 +44,7 @@ namespace Geometry
     /// <summary>
     /// A chain of curves, each starting where the previous one ends.
     /// </summary>
-    public class CompositeCurve : Contour, Polygon, IRecord, IPolylineSource
+    public partial class CompositeCurve : Contour, Polygon, IRecord, IPolylineSource
     {
         public virtual List<Curve2> Curves { get; set; } = new List<Curve2>();
     }

@@ -7,7 +7,7 @@ namespace Geometry
     /// <summary>
     /// Axis-aligned box from Min to Max.
     /// </summary>
-    public class BoundingBox : Element3, IRecord
+    public partial class BoundingBox : Element3, IRecord
     {
         public virtual Vector3D Min { get; set; } = new Vector3D();
         public virtual Vector3D Max { get; set; } = new Vector3D();
