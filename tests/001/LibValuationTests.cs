@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using App.Metrics;
 using Forces;
 using Valuation;
@@ -20,6 +22,38 @@ namespace Tests.Part001
             Assert.Equal(0, new LinkedPosition().ComputeValue());
             // The factory refuses a leading size under 1e-06 before building the record.
             Assert.Null(ShapeFactory.CreateCoefficients4(0, 5, 1, 2));
+        }
+
+        // Adds an entry of the list's own type (parts 002 and 007 hold other Models types).
+        private static void Entry<T>(List<T> entries, string name, double factor, double weight) where T : new()
+        {
+            dynamic entry = new T();
+            entry.Details = new App.Graph2.Node { Name = name, Weight = factor };
+            entry.Weight = weight;
+            entries.Add(entry);
+        }
+
+        [Fact]
+        public void ContractGraphWeighsItsEntriesByTheAreaOfItsOutline()
+        {
+            // A 4 x 4 region (area 16) whose limits list two entries: each gives the area times
+            // its weight as lower bound, the area as mean, and that times its node's factor above.
+            var entries = ShapeFactory.CreateEntryList();
+            Entry(entries.Entries, "A", 1.5, 0.25);
+            Entry(entries.Entries, "B", 2, 0.5);
+            var corners = new[] { (0, 0), (4, 0), (4, 4), (0, 4), (0, 0) }.Select(c => new Geometry.Vector3D { X = c.Item1, Y = c.Item2 }).ToList();
+            var contract = new Model.ContractRecord { Start = new Geometry.ConstraintGroup(new Geometry.Polyline { Corners = corners }, new List<Geometry.Curve2>()), Limits = entries };
+
+            App.Graph2.Graph3 graph = SectionExtensions.ToGraph((Model.IParentBinding)contract);
+
+            Assert.Equal(2, graph.Nodes.Count);
+            App.Graph2.Sample a = graph.Nodes.Single(sample => sample.Anchor.Name == "A");
+            Assert.Equal(4, a.LowerBound, 9);
+            Assert.Equal(16, a.Mean, 9);
+            Assert.Equal(6, a.UpperBound, 9);
+            Assert.Equal(16, graph.Nodes.Single(sample => sample.Anchor.Name == "B").UpperBound, 9);
+            // Limits that are no entry list give no graph.
+            Assert.Null(SectionExtensions.ToGraph((Model.IParentBinding)new Model.ContractRecord { Start = contract.Start, Limits = null }));
         }
     }
 }

@@ -1192,5 +1192,83 @@ namespace BondAnalytics
 
                 return dk + iB;
             }
+            public static Graph3 ToGraph(this Group2 d)
+            {
+                if (d == null)
+                {
+                    Logger.Error(StringTable.NullGroupForGraph());
+
+                    return null;
+                }
+
+                if (d.Members == null)
+                {
+                    Logger.Error(StringTable.NullMembersForGraph());
+
+                    return null;
+                }
+
+                if (d.Extent == null)
+                {
+                    Logger.Error(StringTable.NullExtentForGraph());
+
+                    return null;
+                }
+
+                List<Graph3> ls = new List<Graph3>();
+
+                foreach (var s in d.Links)
+                {
+                    Graph3 c = s.ToGraph();
+                    if (c == null)
+                        continue;
+
+                    ls.Add(c);
+                }
+
+                foreach (var r in d.Members)
+                {
+                    ls.Add(r.ToGraph());
+                }
+
+                ls.Add(SectionExtensions.ToGraph(d.Extent, d.ComputeRegionArea()));
+
+                return ls.MergeGroups(null);
+            }
+
+            public static Graph3 ToGraph(this Edge d)
+            {
+                if (d == null)
+                {
+                    Logger.Error(StringTable.NullEdgeForGraph());
+
+                    return null;
+                }
+
+                if (d.Sources == null)
+                {
+                    Logger.Error(StringTable.NullSourcesForGraph());
+
+                    return null;
+                }
+
+                if (!((object)d.Axis is EntryList))
+                {
+                    Logger.Error(StringTable.AxisNotEntryList());
+
+                    return null;
+                }
+
+                List<Graph3> ls = new List<Graph3>();
+
+                foreach (var p in d.Sources)
+                {
+                    ls.Add(p.ToGraph());
+                }
+
+                ls.Add(SectionExtensions.ToGraph(d.Axis, d.ExcessValueAndAccrued().First));
+
+                return ls.MergeGroups(null);
+            }
     }
 }

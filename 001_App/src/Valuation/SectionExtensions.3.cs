@@ -244,5 +244,65 @@ namespace Valuation
             // The load factor is dispatched on the runtime type of k, like ToGraph.
             return ComputeLoadFactor((dynamic)k);
         }
+        public static Graph3 BuildGraph(this EntryList k, double l)
+        {
+            if(k == (EntryList)null){
+                return null;
+            }
+            Graph3 m = new Graph3();
+            foreach(Models.Sample n in k.Entries)
+            {
+                App.Graph2.Sample q = new App.Graph2.Sample();
+                q.Anchor = n.Details;
+                // Each entry's bounds scale with the area: for l = 4, Weight = 0.5 and Factor =
+                // 1.2 this gives LowerBound 2, Mean 4 and UpperBound 2.4.
+                q.LowerBound = l * n.Weight;
+                q.Mean = l;
+                q.UpperBound = n.Details.Factor * l * n.Weight;
+                q.SampleCount = 1;
+                m.Nodes.Add(q);
+            }
+            return m;
+        }
+
+            public static Graph3 ToGraph(this ConvertedValue k, double l)
+        {
+            // The runtime type of k picks the BuildGraph overload, with l passed on as the area.
+            return BuildGraph((dynamic)k, l);
+        }
+
+        public static Graph3 BuildGraph(this RefundRecord k)
+        {
+            if(k == (RefundRecord)null){
+                Logger.Error(StringTable.RecordNullText());
+                return null;
+            }
+            if(k.Recipient == null){
+                Logger.Error(StringTable.RecordGroupNullText());
+                return null;
+            }
+            if(!(k.Signer is EntryList)){
+                Logger.Error(StringTable.RecordEntriesInvalidText());
+                return null;
+            }
+            return k.Signer.ToGraph(GeometryExtensions3.LoopArea(k.Recipient, 1e-06));
+        }
+
+        public static Graph3 BuildGraph(this ContractRecord k)
+        {
+            if(k == (ContractRecord)null){
+                Logger.Error(StringTable.RecordNullText());
+                return null;
+            }
+            if(k.Start == null){
+                Logger.Error(StringTable.RecordGroupNullText());
+                return null;
+            }
+            if(!(k.Limits is EntryList)){
+                Logger.Error(StringTable.RecordEntriesInvalidText());
+                return null;
+            }
+            return k.Limits.ToGraph(GeometryExtensions3.LoopArea(k.Start, 1e-06));
+        }
     }
 }

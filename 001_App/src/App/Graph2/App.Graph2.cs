@@ -62,7 +62,7 @@ namespace App.Graph2 {
 	/// <summary>
 	/// Weight starts as NaN, so an unset weight is distinguishable from zero.
 	/// </summary>
-	public class Node : EntityBase, ConversionInput, IEntity, IRecord {
+	public partial class Node : EntityBase, ConversionInput, IEntity, IRecord {
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		double weight = double.NaN;
 		
