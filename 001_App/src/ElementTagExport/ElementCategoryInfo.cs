@@ -9,7 +9,7 @@ namespace ElementTagExport
     /// on as the export settings): the view state, the links, the filters and the per-element
     /// maps. Written from its callers; the maps start empty.
     /// </summary>
-    public class ElementCategoryInfo : IExportSettings
+    public partial class ElementCategoryInfo : IExportSettings
     {
         public Document Document { get; set; }
 

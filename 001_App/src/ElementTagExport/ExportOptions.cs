@@ -8,7 +8,7 @@ namespace ElementTagExport
 	/// <summary>
 	/// Export switches layered on EntityBase.
 	/// </summary>
-	public	class	ExportOptions  : App.Contracts3.EntityBase
+	public	partial	class	ExportOptions  : App.Contracts3.EntityBase
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private		int							depth		=	0 ;

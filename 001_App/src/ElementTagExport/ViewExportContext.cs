@@ -15,7 +15,7 @@ namespace ElementTagExport
 	/// <summary>
 	/// Per-view state gathered for one export pass.
 	/// </summary>
-	public	class	ViewExportContext  : Table
+	public	partial	class	ViewExportContext  : Table
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private		long						sourceId		=	-1 ;

@@ -10,7 +10,7 @@ namespace Routing
     /// in-line corners, boxes laid onto a view plane, a band around a view curve, list helpers.
     /// Written from the callers; only the members they call.
     /// </summary>
-    public static class PathExtensions
+    public static partial class PathExtensions
     {
         /// <summary>The points without repeated points and without corners that lie on the line of their neighbours.</summary>
         public static List<Vector3D> SimplifyPolyline(List<Vector3D> points, double tolerance) => SimplifyPolylineWithRemovals(points, out _, tolerance);

@@ -299,6 +299,10 @@ namespace Autodesk.Revit.DB
         public TemporaryViewModes TemporaryViewModes { get; } = new TemporaryViewModes();
         private ViewCropRegionShapeManager cropManager;
         public ViewCropRegionShapeManager GetCropRegionShapeManager() => cropManager ?? (cropManager = new ViewCropRegionShapeManager(this));
+        /// <summary>The reference callouts shown in this view: views of the reference viewer category that the view owns.</summary>
+        public IList<ElementId> GetReferenceCallouts() => Document.Elements.Where(e => e is View && e.OwnerViewId == Id && e.Category?.Id?.IntegerValue == (int)BuiltInCategory.OST_ReferenceViewer).Select(e => e.Id).ToList();
+        /// <summary>A reference callout of the stand-in is a view: its crop is its own.</summary>
+        public static ViewCropRegionShapeManager GetCropRegionShapeManagerForReferenceCallout(Document document, ElementId callout) => (document.GetElement(callout) as View)?.GetCropRegionShapeManager();
     }
 
     public enum PreviewFamilyVisibilityMode { Off = 0, On = 1, Uncut = 2 }
@@ -318,6 +322,23 @@ namespace Autodesk.Revit.DB
         public bool ShapeSet => shape != null;
         public void SetCropShape(CurveLoop boundary) => shape = boundary;
         public void RemoveCropRegionShape() => shape = null;
+        /// <summary>The annotation crop's distances outside the crop, in paper length.</summary>
+        public double BottomAnnotationCropOffset { get; set; }
+        public double RightAnnotationCropOffset { get; set; }
+        public double TopAnnotationCropOffset { get; set; }
+        public double LeftAnnotationCropOffset { get; set; }
+        /// <summary>The stand-in crop is never split: no region is moved.</summary>
+        public XYZ GetSplitRegionOffset(int index) => XYZ.Zero;
+        /// <summary>The crop box grown on each side by its annotation offset times the view scale.</summary>
+        public CurveLoop GetAnnotationCropShape()
+        {
+            var box = view.CropBox;
+            if (box == null) return null;
+            double s = view.Scale;
+            XYZ a = new XYZ(box.Min.X - LeftAnnotationCropOffset * s, box.Min.Y - BottomAnnotationCropOffset * s, box.Min.Z), c = new XYZ(box.Max.X + RightAnnotationCropOffset * s, box.Max.Y + TopAnnotationCropOffset * s, box.Min.Z);
+            XYZ b = new XYZ(c.X, a.Y, a.Z), d = new XYZ(a.X, c.Y, a.Z);
+            return CurveLoop.Create(new List<Curve> { Line.CreateBound(a, b), Line.CreateBound(b, c), Line.CreateBound(c, d), Line.CreateBound(d, a) });
+        }
         public IList<CurveLoop> GetCropShape()
         {
             if (shape != null) return new List<CurveLoop> { shape };
@@ -505,6 +526,8 @@ namespace Autodesk.Revit.DB
         public ModelPath LinkPath { get; set; }
         public ExternalFileReference GetExternalFileReference() => new ExternalFileReference(LinkPath);
         public bool IsFromLocalPath() => LinkPath != null;
+        /// <summary>A link type held by a linked document (a link nested in a link).</summary>
+        public bool IsNestedOverlay() => Document != null && Document.IsLinked;
     }
 
     public partial class ProjectInfo

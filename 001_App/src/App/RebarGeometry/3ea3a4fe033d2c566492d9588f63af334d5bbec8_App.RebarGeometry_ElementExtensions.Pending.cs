@@ -200,28 +200,6 @@ namespace App.RebarGeometry
 
             return resultList;
         }
-        public static List<BuiltInCategory> GetPrimaryCategories(this IExportSettings settings)
-        {
-            var dissolutionLevelCats = new List<BuiltInCategory>(CategoryPresets.StructuralCategories);
-            // Floor categories join the primary list only when IncludeFloors is set.
-            // GetAlternateCategories adds space categories only when it is not set, so the two
-            // lists switch together.
-            if (settings.Profile.IncludeFloors)
-            {
-                dissolutionLevelCats.AddRange(CategoryPresets.FloorCategories);
-            }
-
-            return dissolutionLevelCats;
-        }
-        public static List<BuiltInCategory> GetAlternateCategories(this IExportSettings settings)
-        {
-            var elementCats = new List<BuiltInCategory>(CategoryPresets.ArchitecturalCategories);
-            if (!settings.Profile.IncludeFloors)
-            {
-                elementCats.AddRange(CategoryPresets.SpaceCategories);
-            }
-            return elementCats;
-        }
         public static ConnectorTree BuildSystemTree(this MEPSystem ms, bool checkElementsDownstream, bool viewOnly, Dictionary<ElementId, List<Autodesk.Revit.DB.Electrical.Wire>> multipleNetWork)
         {
             // These fields are shared static state read by VisitNode, AddConnectedNodes,

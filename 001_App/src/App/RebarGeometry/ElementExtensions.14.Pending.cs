@@ -20,45 +20,6 @@ namespace App.RebarGeometry
     public static partial class ElementExtensions
     {
 
-        /// <summary>
-        /// Collects the crop outlines of the section and callout markers shown in the view.
-        /// </summary>
-        public static void ComputeViewBounds(this ViewExportContext data, ExportOptions migrationData)
-        {
-            var viewL = data.ActiveView;
-            var refDoc = data.ActiveView.Document;
-            if (migrationData.Primary.Enabled)
-            {
-                var scope = new DependencyFilterScope();
-                scope.ViewsByName = new Dictionary<string, View>();
-                List<Element> viewPorts;
-                // Views can share a name, so the first one enumerated is kept and later ones are
-                // skipped; the name map then points at a single view.
-                foreach (View elem in new FilteredElementCollector(refDoc).OfClass(typeof(View)))
-                {
-                    if (!scope.ViewsByName.ContainsKey(elem.Name))
-                    {
-                        scope.ViewsByName[elem.Name] = elem;
-                    }
-                }
-                scope.VisibleIds = viewL.GetReferenceCallouts();
-
-                // The active view goes first, followed by every section view, and viewer markers
-                // are kept only when they pass the dependent check against this list.
-                scope.AllowedIds = new List<ElementId> { viewL.Id };
-                scope.AllowedIds.AddRange(new FilteredElementCollector(refDoc).OfClass(typeof(ViewSection)).ToElementIds());
-
-                viewPorts = new FilteredElementCollector(refDoc, viewL.Id)
-                        .OfCategory(BuiltInCategory.OST_Viewers)
-                        .Where(scope.HasNoDependentAllowed)
-                        .ToList();
-
-                // Records that resolve to a null point are dropped before normalising, so Notes
-                // and Columns stay the same length and in the same order.
-                data.Notes = viewPorts.Select(scope.CreateVisibilityRecord).Where(DelegateCache.Instance.IsNotNullPoint).Select(DelegateCache.Instance.NormalizeCurvePoint).ToList();
-                data.Columns = data.Notes.Select(DelegateCache.Instance.ToLoopHandle).ToList();
-            }
-        }
 
         public static List<BoundingBox> ComputeBoundingOutlines(this List<ElementGroup> groups, IExportSettings settings, List<Block2> blocks)
         {
@@ -116,26 +77,6 @@ namespace App.RebarGeometry
             Vector3D upper = GeometryExtensions2.ProjectPointOntoPlane(collector.Other.Max + margin, pose);
             collector.Other = GeometryExtensions3.BoundsOfBoxes(new List<Vector3D> { lower, upper });
             return settings.Profile.Rows.Select(collector.ComputeMidpoint).ToList();
-        }
-        public static Vector3 GetSplitOffset(this ViewCropRegionShapeManager manager, int index)
-        {
-            return ElementConverters.ToVectorData(manager.GetSplitRegionOffset(index));
-        }
-        public static SharedKindI ToOrientation(this Vector3 direction)
-        {
-            if (GeometryExtensions.IsParallel(direction, Vector3.UnitZ, 1e-06))
-            {
-                return SharedKindI.Kind1;
-            }
-            if (GeometryExtensions.IsParallel(direction, Vector3.UnitX, 1e-06))
-            {
-                return SharedKindI.Kind3;
-            }
-            if (GeometryExtensions.IsParallel(direction, Vector3.UnitY, 1e-06))
-            {
-                return SharedKindI.Kind2;
-            }
-            return SharedKindI.Kind0;
         }
         /// <summary>
         /// Tests whether a spatial element belongs to the view. When the element is transformed (intended for the
@@ -224,23 +165,6 @@ namespace App.RebarGeometry
                 return false;
             }
         }
-        public static List<Vector3D> BuildFaceQuad(this Vector3D first, Vector3D second, Table table)
-        {
-            Vector3D start = GeometryExtensions2.ProjectPointOntoPlane(first, table.Left);
-            Vector3D end = GeometryExtensions2.ProjectPointOntoPlane(second, table.Left);
-            var startHeader = new LineSegment { First = start, Second = start + table.Header, IsClosed = true };
-            var startFooter = new LineSegment { First = start, Second = start + table.Footer, IsClosed = true };
-            var endHeader = new LineSegment { First = end, Second = end + table.Header, IsClosed = true };
-            var endFooter = new LineSegment { First = end, Second = end + table.Footer, IsClosed = true };
-            // The two corners opposite first and second come from crossing the header line through
-            // one end with the footer line through the other, which gives the four points of a
-            // face in the Left plane.
-            Vector3D firstCorner = GeometryExtensions3.IntersectionPoint(startHeader, endFooter, true, 1e-06, 1e-06);
-            Vector3D secondCorner = GeometryExtensions3.IntersectionPoint(startFooter, endHeader, true, 1e-06, 1e-06);
-            // The points are ordered first, corner, second, corner, so they go around the quad
-            // instead of crossing it.
-            return new List<Vector3D> { first, firstCorner, second, secondCorner };
-        }
         public static BoundingBoxIntersectsFilter CreateBoxFilter(this ViewExportContext context, Transform transform)
         {
             var state = new BoxFilterState();
@@ -282,74 +206,6 @@ namespace App.RebarGeometry
             state.Outline = new Outline(points[0], points[0]);
             points.ForEach(state.AddPointToOutline);
             return new BoundingBoxIntersectsFilter(state.Outline);
-        }
-        public static Dictionary<long, List<long>> ExportElementMap(this Document document, IExportSettings settings, Dictionary<Document, HashSet<ElementId>> elementsByDocument)
-        {
-            var result = new Dictionary<long, List<long>>();
-            foreach (KeyValuePair<Document, HashSet<ElementId>> entry in elementsByDocument)
-            {
-                Document entryDocument = entry.Key;
-                long linkId = GetLinkInstanceId(entryDocument, settings);
-                // A linked document with no link instance id is left out. The host keeps -1 as its
-                // key.
-                if (linkId == -1 && entryDocument.IsLinked)
-                {
-                    continue;
-                }
-
-                List<ElementId> ids = entry.Value.ToList();
-                // The id list is extended with intersecting elements before it is converted to raw
-                // values, so the map holds more than the view-exported ids.
-                AddIntersectingElementIds(ids, entryDocument, settings);
-                result[linkId] = ids.Select(DelegateCache.Instance.GetElementIdValue).ToList();
-            }
-            return result;
-        }
-        static public Polyline GetCropOutline(this Element element, bool referenceCallout, Dictionary<string, View> allViews)
-        {
-            Document refDoc = element.Document;
-            ViewCropRegionShapeManager regionShapeManager = null;
-            var referenceCalloutFilter = new ElementCategoryFilter(BuiltInCategory.OST_ReferenceViewer);
-            IList<CurveLoop> loopList;
-            Element callout;
-
-            if (referenceCallout)
-            {
-                regionShapeManager = View.GetCropRegionShapeManagerForReferenceCallout(refDoc, element.Id);
-            }
-            else
-            {
-                var dependents = element.GetDependentElements(referenceCalloutFilter);
-                if (!dependents.Any())
-                {
-                    var stringName = element.get_Parameter(ReferenceNameParameter)?.AsString();
-                    // With no dependent reference callout, the view is looked up by the name
-                    // stored on the element. The callout is used only if it has exactly that name.
-                    if (stringName != null && allViews.TryGetValue(stringName, out View callout2))
-                        dependents.Add(callout2.Id);
-                }
-                // Only the first dependent is used; the loop breaks after one pass, so when there
-                // are several dependents, which one wins depends on enumeration order.
-                foreach (ElementId depId in dependents)
-                {
-                    callout = refDoc.GetElement(depId) as View;
-                    regionShapeManager = (callout as View).GetCropRegionShapeManager();
-                    break;
-                }
-            }
-
-            // If no dependent callout was found and no view matched the name, the manager is still
-            // null here and the call throws; a dependent that is not a View fails the same way one
-            // step earlier.
-            loopList = regionShapeManager.GetCropShape();
-            // Only the first crop loop is converted, so a split crop region gives only its first
-            // piece; an empty shape returns null.
-            var crv = loopList.FirstOrDefault();
-            if (crv == null)
-            {
-                return null;
-            }
-            return CurveConversions.ToPolyline(ElementConverters.ToCurveLoopData(crv));
         }
         static public bool HasTransparentOverrides(this View referenceView)
         {

@@ -9,7 +9,7 @@ namespace App.Settings
     /// Common base for cell settings: a label, which starts null, and a ProjectSettings instance
     /// created per object, so instances never share it.
     /// </summary>
-    public abstract class SettingsBase : EntityBase
+    public abstract partial class SettingsBase : EntityBase
     {
         public virtual string Label
         {

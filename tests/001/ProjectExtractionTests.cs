@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using System.Linq;
+using App.RebarGeometry;
+using App.Settings;
+using Autodesk.Revit.DB;
+using Diagram.Model;
+using ElementTagExport;
+using Xunit;
+
+namespace Tests.Part001
+{
+    /// <summary>
+    /// The project extraction (ElementExtensions.ToExtractionResult -> BuildProjectExtraction ->
+    /// FillExtraction): what one export of a cropped plan view gathers about a stand-in document.
+    /// </summary>
+    public class Part001ProjectExtractionTests
+    {
+        // Model lengths are in the display unit of lengths (metres); the host's are internal feet.
+        private const double Metre = 1 / 0.3048;
+
+        [Fact]
+        public void A_cropped_plan_view_of_a_project_gives_its_view_state_levels_floor_faces_and_tag_categories()
+        {
+            var doc = new Document("Host", "host.rvt") { Application = new Autodesk.Revit.ApplicationServices.Application() };
+            var level = doc.AddElement(new Level(doc) { Name = "First", Elevation = 3 * Metre });
+            level.AddParameter("Building story", StorageType.Integer, 1, (BuiltInParameter)(-1007111));
+            level.AddParameter("Datum text", StorageType.String, null, BuiltInParameter.DATUM_TEXT);
+            var view = doc.AddElement(new ViewPlan(doc) { GenLevel = level, Scale = 100, CropBoxActive = true,
+                CropBox = new BoundingBoxXYZ { Min = new XYZ(0, 0, -10 * Metre), Max = new XYZ(10 * Metre, 8 * Metre, 10 * Metre) } });
+            doc.ActiveView = view;
+            var outline = new List<Curve>
+            {
+                Line.CreateBound(new XYZ(0, 0, 3 * Metre), new XYZ(4 * Metre, 0, 3 * Metre)),
+                Line.CreateBound(new XYZ(4 * Metre, 0, 3 * Metre), new XYZ(4 * Metre, 2 * Metre, 3 * Metre)),
+                Line.CreateBound(new XYZ(4 * Metre, 2 * Metre, 3 * Metre), new XYZ(0, 2 * Metre, 3 * Metre)),
+                Line.CreateBound(new XYZ(0, 2 * Metre, 3 * Metre), new XYZ(0, 0, 3 * Metre))
+            };
+            var floor = doc.AddElement(new Floor(doc) { LevelId = level.Id, Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Floors) });
+            floor.AddParameter("Room bounding", StorageType.Integer, 1, (BuiltInParameter)(-1001954));
+            floor.Geometry = new GeometryElement(new GeometryObject[] { GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { CurveLoop.Create(outline) }, XYZ.BasisZ, 0.3 * Metre) });
+            var section = new DefaultSettings();
+            section.Detail.Category = (long)BuiltInCategory.OST_DuctCurves;
+            section.Target.Host.Level = level;
+            var options = new CompositeSettings
+            {
+                Sections = new List<SettingsBase> { section },
+                Filters = new List<ElementTagExport.ExportOptions>
+                {
+                    new ElementTagExport.ExportOptions { Category = BuiltInCategory.OST_MechanicalEquipment },
+                    new ElementTagExport.ExportOptions { Category = BuiltInCategory.OST_DuctCurves }
+                }
+            };
+
+            var info = Assert.IsType<BundleContext>(options.ToExtractionResult(doc, view));
+
+            Assert.Same(doc, info.Document);
+            // The view state of a plan: looking down Z, one crop polygon (closed rectangle) from the crop box.
+            Assert.Same(view, info.ViewState.ActiveView);
+            Assert.Equal(SharedKindI.Kind1, info.ViewState.Alignment);
+            Assert.Equal(1, info.ViewState.Border.Z, 9);
+            Geometry.Polyline crop = Assert.Single(info.ViewState.Cells);
+            Assert.Equal(5, crop.Corners.Count);
+            Assert.Equal(10, crop.Corners.Max(p => p.X), 6);
+            Assert.Equal(8, crop.Corners.Max(p => p.Y), 6);
+            Assert.True(info.ViewState.ElementMap.ContainsKey(-1L));
+            // The section hosted on the level is grouped by it; the level gives a pose at its elevation.
+            Assert.Same(section, Assert.Single(info.SectionsByLevel[level.Id.Value]));
+            Assert.Equal(3, Assert.Single(info.LevelPoses).Location.Z, 6);
+            // The floor gives its top and bottom faces.
+            Assert.Equal(2, info.FloorFaces.Count);
+            // The filters' categories are tagged, but for the MEP curve ones (alternate categories); a plan
+            // excludes the horizontal host categories.
+            Assert.Equal(new List<BuiltInCategory> { BuiltInCategory.OST_MechanicalEquipment }, info.ExtractionCategories);
+            Assert.Contains(BuiltInCategory.OST_Floors, info.ElementCategories);
+        }
+    }
+}
