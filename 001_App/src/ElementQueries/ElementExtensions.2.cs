@@ -11,6 +11,8 @@ using Routing;
 using App.Geometry;
 using Diagram.Model;
 using ExportOptions = App.Settings.ExportOptions;
+using GeometryExtensions = Routing.GeometryExtensions;
+using LineSegment = Geometry.LineSegment;
 
 
 
@@ -169,6 +171,301 @@ namespace App.RebarGeometry
                     }
                 }
                 result.Add(element);
+            }
+            return result;
+        }
+        /// <summary>
+        /// Pairs each Warnings group with the settings of the Inputs group that held its first
+        /// element; groups whose first element is absent from Inputs are dropped.
+        /// </summary>
+        public static List<TagGroup> BuildTagGroups(this ChangeSets changeSets, IExportSettings exportSettings)
+        {
+            ElementRecordMapScope recordScope = new ElementRecordMapScope();
+            recordScope.Context = exportSettings;
+            List<ElementGroup> inputs =
+            changeSets.Inputs;
+            Dictionary<Element, SettingsBase> settingsByElement =
+            new Dictionary<Element, SettingsBase>();
+            // When an element appears in several input groups, the settings of the last group win.
+            foreach (ElementGroup group in inputs)
+            {
+                foreach (Element element in
+                group.Elements)
+                {
+                    settingsByElement[element] =
+                    group.Settings;
+                }
+            }
+            List<TagGroup> result =
+            new List<TagGroup>();
+            foreach (ElementGroup group in
+            changeSets.Warnings)
+            {
+                HandleGroup handles = new HandleGroup();
+                List<Element> elements =
+                group.Elements;
+                handles.Records =
+                elements.Select(recordScope.ToRecord).ToArray();
+                List<ElementRecord> records =
+                recordScope.Context.Options.Entries.Where(
+                handles.IntersectsRecords).ToList();
+                // Indexing elements[0] assumes every Warnings group has at least one element.
+                if (!settingsByElement.TryGetValue(elements[0], out SettingsBase settings))
+                {
+                    continue;
+                }
+                // Priority is the number of elements in the group, so larger groups rank higher.
+                // Records matched by more than one group keep the values of the last group
+                // processed.
+                foreach (ElementRecord record in records)
+                {
+                    record.Priority = handles.Records.Count();
+                    record.ReferencedElements = handles.Records.ToHashSet();
+                }
+                result.Add(
+                new TagGroup()
+                {
+                    Records = records,
+                    Settings = settings
+                });
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Builds output records for independent tags that already have exported geometry in
+        /// records; tags without a record are skipped. Records are changed in place and returned in
+        /// tag order.
+        /// </summary>
+        public static List<ElementRecord> BuildIndependentTagEntries(this Document document, TagLists tagLists, Dictionary<ElementId, ElementRecord> records, IExportSettings exportSettings, Dictionary<ElementKey2, ISharedSettings> sharedSettings)
+        {
+            List<ElementRecord> result =
+            new List<ElementRecord>();
+            foreach (
+            IndependentTag tag in
+            tagLists.IndependentTags)
+            {
+                if (!records.TryGetValue(tag.Id, out ElementRecord record))
+                {
+                    continue;
+                }
+                List<ElementKey2> keys =
+                GetTaggedHostRefs(tag);
+                if (!keys.Any())
+                {
+                    continue;
+                }
+                // Replaces any existing Shapes with the shared settings of each tagged host that
+                // has an entry. Hosts without one are left out silently, so Shapes can end up
+                // empty.
+                record.Shapes =
+                keys.Where(key => sharedSettings.ContainsKey(key)).
+                Select(key => sharedSettings[key]).ToList();
+                // Tags without a leader keep their current Target; only leadered tags get it
+                // rebuilt from their connections.
+                if (!tag.HasLeader)
+                {
+                    result.Add(record);
+                    continue;
+                }
+                // Leader routing must fill record.Connections before the closed target outline is
+                // derived from them.
+                ViewTagExtensions.ApplyLeaderRouting(record, tag, exportSettings, document);
+                record.Target =
+                GeometryExtensions.ToClosedPolyline(record.Connections);
+                result.Add(record);
+            }
+            return result;
+        }
+        /// <summary>
+        /// Same as the independent-tag pass, for room and space tags, which are handled together as
+        /// SpatialElementTag. Leader segments are appended to any existing Connections, not
+        /// replaced.
+        /// </summary>
+        public static List<ElementRecord> BuildSpatialTagEntries(this Document document, TagLists tagLists, Dictionary<ElementId, ElementRecord> records, IExportSettings exportSettings, Dictionary<ElementKey2, ISharedSettings> sharedSettings)
+        {
+            List<ElementRecord> result =
+            new List<ElementRecord>();
+            Pose viewPose =
+            exportSettings.Profile.ViewPose;
+            List<SpatialElementTag> tags =
+            tagLists.RoomTags.Cast<SpatialElementTag>().
+            Concat(tagLists.SpaceTags).ToList();
+            foreach (SpatialElementTag tag in tags)
+            {
+                if (!records.TryGetValue(tag.Id, out ElementRecord record))
+                {
+                    continue;
+                }
+                if (tag.HasLeader)
+                {
+                    Vector3D leaderEnd =
+                    GeometryExtensions2.ProjectPointOntoPlane(
+                    ElementConverters.XyzToPointData(tag.LeaderEnd), viewPose);
+                    // The leader starts at the record's Bounds point when set, otherwise at
+                    // Parent2. It is projected onto the view plane so it shares a plane with the
+                    // projected end and elbow.
+                    Vector3D leaderStart =
+                    record.Bounds ?? record.Parent2;
+                    leaderStart =
+                    GeometryExtensions2.ProjectPointOntoPlane(leaderStart, viewPose);
+                    // With an elbow the leader is two segments, start to elbow and elbow to end;
+                    // otherwise one straight segment.
+                    if (tag.HasElbow)
+                    {
+                        Vector3D elbow =
+                        GeometryExtensions2.ProjectPointOntoPlane(
+                        ElementConverters.XyzToPointData(tag.LeaderElbow), viewPose);
+                        record.Connections.Add(
+                        new LineSegment()
+                        {
+                            First = leaderStart,
+                            Second = elbow
+                        });
+                        record.Connections.Add(
+                        new LineSegment()
+                        {
+                            First = elbow,
+                            Second = leaderEnd
+                        });
+                    }
+                    else
+                    {
+                        record.Connections.Add(
+                        new LineSegment()
+                        {
+                            First = leaderStart,
+                            Second = leaderEnd
+                        });
+                    }
+                }
+                // Only the first tagged host is used. A tag with no host is skipped after its
+                // leader segments were already added to the record, and it is left out of the
+                // result.
+                ElementKey2 hostKey =
+                GetTaggedHostRefs((Element)tag).FirstOrDefault();
+                if (hostKey == null)
+                {
+                    continue;
+                }
+                // Shapes are appended here, unlike the independent-tag pass, which replaces them.
+                if (sharedSettings.TryGetValue(hostKey, out ISharedSettings shared))
+                {
+                    record.Shapes.Add(shared);
+                }
+                record.Target =
+                GeometryExtensions.ToClosedPolyline(record.Connections);
+                result.Add(record);
+            }
+            return result;
+        }
+        /// <summary>
+        /// Builds records for text notes from their own coordinates, directions and size rather
+        /// than from exported geometry. Notes whose corner points give no bounds are skipped.
+        /// </summary>
+        public static List<ElementRecord> BuildTextNoteEntries(this Document document, TagLists tagLists, ViewExportContext viewContext)
+        {
+            List<ElementRecord> result =
+            new List<ElementRecord>();
+            foreach (TextNote note in
+            tagLists.TextNotes)
+            {
+                Vector3D origin =
+                ElementConverters.XyzToPointData(note.Coord);
+                // Base and up directions are projected onto the view plane and then normalised, so
+                // a note lying skewed to the view still gives unit in-plane axes for its box.
+                Vector3 baseDirection =
+                GeometryExtensions2.Normalize(
+                GeometryExtensions2.ProjectVectorOntoPlane(
+                ElementConverters.ToVectorData(note.BaseDirection), viewContext.ViewPose));
+                Vector3 upDirection =
+                GeometryExtensions2.Normalize(
+                GeometryExtensions2.ProjectVectorOntoPlane(
+                ElementConverters.ToVectorData(note.UpDirection), viewContext.ViewPose));
+                // Width and height are converted to internal length units and multiplied by the
+                // view scale to get model-space extents. For example, a width of 0.1 at scale 50
+                // gives 5.
+                double width =
+                ElementConverters.ConvertToInternal(note.Width, SpecTypeId.Length) *
+                viewContext.Scale;
+                double height =
+                ElementConverters.ConvertToInternal(note.Height, SpecTypeId.Length) *
+                viewContext.Scale;
+                List<Vector3D> corners =
+                GetTextBoundsPoints(baseDirection, upDirection, width, height, origin,
+                note.HorizontalAlignment, note.VerticalAlignment);
+                BoundingBox bounds =
+                GeometryExtensions3.BoundsOfBoxes(corners);
+                if (bounds == null)
+                {
+                    continue;
+                }
+                ElementRecord record =
+                new ElementRecord()
+                {
+                    StartOffset = width,
+                    LevelId = note.Id,
+                    EndOffset = height,
+                    Parent2 = origin,
+                    Pivot = bounds,
+                    Children = new List<Polyline>()
+                    {
+                        GeometryExtensions2.CloseLoop(
+                        new Polyline()
+                        {
+                            Corners =
+                            corners
+                        }, 1E-6)
+                    }
+                };
+                // Each leader adds one or two segments to the same Connections list, so a note
+                // with several leaders gets all of them in one Target outline.
+                foreach (Leader leader in
+                note.GetLeaders())
+                {
+                    Vector3D end =
+                    GeometryExtensions2.ProjectPointOntoPlane(
+                    ElementConverters.XyzToPointData(leader.End), viewContext.ViewPose);
+                    Vector3D anchor =
+                    GeometryExtensions2.ProjectPointOntoPlane(
+                    ElementConverters.XyzToPointData(leader.Anchor), viewContext.ViewPose);
+                    Vector3D elbow = null;
+                    // An elbow equal to the anchor means there is no bend, so a single
+                    // anchor-to-end segment is used.
+                    if (!leader.Elbow.IsAlmostEqualTo(leader.Anchor))
+                    {
+                        elbow =
+                        GeometryExtensions2.ProjectPointOntoPlane(
+                        ElementConverters.XyzToPointData(leader.Elbow), viewContext.ViewPose);
+                    }
+                    if (elbow != null)
+                    {
+                        record.Connections.Add(
+                        new LineSegment()
+                        {
+                            First = anchor,
+                            Second = elbow
+                        });
+                        record.Connections.Add(
+                        new LineSegment()
+                        {
+                            First = elbow,
+                            Second = end
+                        });
+                    }
+                    else
+                    {
+                        record.Connections.Add(
+                        new LineSegment()
+                        {
+                            First = anchor,
+                            Second = end
+                        });
+                    }
+                }
+                record.Target =
+                GeometryExtensions.ToClosedPolyline(record.Connections);
+                result.Add(record);
             }
             return result;
         }

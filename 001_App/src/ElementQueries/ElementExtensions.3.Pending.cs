@@ -13,6 +13,9 @@ using Geometry;
 using RevitExtensions;
 using Routing;
 using UnitConversions;
+using ExportOptions = App.Settings.ExportOptions;
+using LineSegment = Geometry.LineSegment;
+using GeometryExtensions = Routing.GeometryExtensions;
 
 namespace App.RebarGeometry
 {

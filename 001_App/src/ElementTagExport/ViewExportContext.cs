@@ -80,6 +80,7 @@ namespace ElementTagExport
 		public		virtual	Pose				BasePose { get { return	Left;	} set { Left		=	value ; } }
 		public		virtual	Pose				Frame { get { return	Left;	} set { Left		=	value ; } }
 		public		virtual	Pose				ViewPlane { get { return	Left;	} set { Left		=	value ; } }
+		public		virtual	Pose				ViewPose { get { return	Left;	} set { Left		=	value ; } }
 		public		virtual	XYZ					TagPoint { get { return	origin;	} set { origin		=	value ; } }
 		public		virtual	List<Polyline>		Regions { get { return	Cells;	} set { Cells		=	value ; } }
 		public		virtual	List<Polyline>		PlacementRegions { get { return	Cells;	} set { Cells		=	value ; } }

@@ -52,6 +52,23 @@ namespace Autodesk.Revit.DB
 
         public XYZ Coord { get; set; }
         public string Text { get; set; }
+        public XYZ BaseDirection { get; set; } = XYZ.BasisX;
+        public XYZ UpDirection { get; set; } = XYZ.BasisY;
+        /// <summary>The text box size on paper (feet).</summary>
+        public double Width { get; set; }
+        public double Height { get; set; }
+        public HorizontalTextAlignment HorizontalAlignment { get; set; }
+        public VerticalTextAlignment VerticalAlignment { get; set; }
+        public IList<Leader> Leaders { get; } = new List<Leader>();
+        public IList<Leader> GetLeaders() => Leaders;
+    }
+
+    /// <summary>A text note's leader: where it starts at the note (Anchor), bends (Elbow) and ends.</summary>
+    public class Leader
+    {
+        public XYZ Anchor { get; set; }
+        public XYZ Elbow { get; set; }
+        public XYZ End { get; set; }
     }
 
     public class FilledRegionType : ElementType

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace ElementTagExport
+{
+    /// <summary>
+    /// The records of one warnings group with the settings of the input group that held its first
+    /// element (ElementQueries BuildTagGroups). Written from its caller.
+    /// </summary>
+    public class TagGroup
+    {
+        public List<ElementRecord> Records { get; set; } = new List<ElementRecord>();
+
+        public App.Settings.SettingsBase Settings { get; set; }
+    }
+}
