@@ -5,6 +5,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using ElementModel;
 using RevitTagging;
+using ScheduleModel;
 using Xunit;
 
 /// <summary>
@@ -12,7 +13,7 @@ using Xunit;
 /// the view's tags of the enabled rows' tag categories are collected and each tagged element's key
 /// is mapped to its tag, before the document-wide run re-plans them. TagViewElements names WPF types
 /// (message boxes, the review window), which Mono cannot load, so the test makes its first steps in
-/// its order on a stand-in plan view.
+/// its order on a stand-in plan view, then its last step: the review rows of the run's tag models.
 /// </summary>
 [Collection("Licence server")]
 public class Part006TagReviewTests
@@ -59,5 +60,43 @@ public class Part006TagReviewTests
         Assert.Equal(multi.Id, lookup[new ElementKey(furniture[1].Id.Value)]);
         Assert.Equal(multi.Id, lookup[new ElementKey(furniture[2].Id.Value)]);
         Assert.Equal(3, lookup.Count);
+    }
+
+    [Fact]
+    public void The_review_rows_carry_each_tag_with_its_element_key_clashes_and_measured_length()
+    {
+        var session = new Host.HostSession();
+        Record.Exception(() => new Fentetor.App().OnStartup(session.ControlledApplication));
+        var doc = session.OpenStandInDocument();
+        var view = doc.AddElement(new ViewPlan(doc) { Scale = 100 });
+        doc.ActiveView = view;
+        Fentetor.App.cFe.Document = doc;
+        Fentetor.App.cFe.UiDocument = new UIDocument(doc);
+        var furniture = Enumerable.Range(0, 2).Select(i => doc.AddElement(new FamilyInstance(doc)
+        {
+            Category = Category.GetCategory(doc, BuiltInCategory.OST_Furniture),
+            Location = new LocationPoint(new XYZ(i, 0, 0)),
+        })).ToList();
+        // Overlapping heads: each tag clashes with the other.
+        var tagType = doc.AddElement(new FamilySymbol(doc) { FamilyName = "Furniture Tag", Name = "Small" });
+        var tags = furniture.Select((e, i) => doc.AddElement(new IndependentTag(doc, view, new XYZ(i * 0.5, 3, 0), new Reference(e)) { TypeId = tagType.Id })).ToList();
+        // The filter and records as the document run leaves them; the tag models and clashes as TagViewElements makes them.
+        var settings = new ClashSettings();
+        settings.GetContext().SetView(view);
+        var centers = furniture.Select(e => new CenterBase(e, ((LocationPoint)e.Location).Point)).ToList();
+        var source = new ElementSource();
+        centers.ForEach(center => source.Items.Add(new TagElement(center)));
+        var filter = new App.Codes.FilterSet { Criteria = settings, Scope = new ItemContext(settings, new List<ElementSource> { source }) };
+        var records = KeyHelpers.ActiveViewAccessor.GetTagRecords(tags.Select(t => t.Id).ToList(), settings, null, null,
+            Enumerable.Range(0, 2).ToDictionary(i => tags[i].Id, i => new List<CenterBase> { centers[i] })).Values.ToList();
+        var models = records.ToTagModels(filter);
+        Call("ArrangeTagGroup", models);
+
+        var rows = models.BuildTagRecords(records, filter, new Dictionary<ElementId, double> { [tags[0].Id] = 0.75 });
+
+        Assert.Equal(tags.Select(t => t.Id), rows.Select(r => r.TagElementId));
+        Assert.Equal(furniture.Select(e => new ElementKey(e.Id.Value)), rows.Select(r => r.Hosts.Single()));
+        Assert.Equal(new[] { 1, 1 }, rows.Select(r => r.TagClashCount));
+        Assert.Equal(new[] { 0.75, 0d }, rows.Select(r => r.Offset));
     }
 }

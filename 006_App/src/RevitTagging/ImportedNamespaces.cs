@@ -9,3 +9,8 @@ namespace CoreModel { }
 namespace Layouts { }
 namespace TreeUtilities { }
 namespace Visuals { }
+
+// Namespaces TagExtensions2.cs imports and no file of the part declares (nothing it names comes
+// from them); declared empty so that the file builds unchanged.
+namespace Parameters { }
+namespace TypeIds { }
