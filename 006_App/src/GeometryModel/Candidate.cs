@@ -6,9 +6,9 @@ namespace GeometryModel
     /// </summary>
     public partial class Candidate
     {
-        private readonly double x;
-        private readonly double y;
-        private readonly double z;
+        private double x;
+        private double y;
+        private double z;
 
         public Candidate(double x, double y, double z)
         {

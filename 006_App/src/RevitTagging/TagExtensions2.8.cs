@@ -30,49 +30,6 @@ namespace RevitTagging
     public static partial class TagExtensions2
     {
         [In("doc",  "The current Revit document.")]
-        [In("pLine", "A polyline whose geometry we want to see in the active view.")]
-        [In("needTransaction", "Whether to open a new transaction when creating elements.")]
-        [Out("detailCurveArray", "Detail curves in the active view to help preview a polyline' geometry.")]
-        public static DetailCurveArray PreviewPolyline(
-            this 
-            Document doc, 
-            GeometrySketch pLine, 
-            Autodesk.Revit.DB.View view = null, 
-            bool needTransaction = true)
-        {
-            if (view == null) view = ViewHelper.GetActiveView(doc);
-            // Segments of length 0.000780368637062501 or less are dropped, so degenerate or
-            // near-zero pieces of the polyline never become detail lines.
-            var lines = CurveMeasures.BetweenPoints(pLine).Where(line => CurveMeasures.GetLength(line) > 0.000780368637062501).Select(line => VectorConverter.GetLine(line)).ToList();
-           
-            return doc.PreviewCurveList(lines, view, needTransaction);
-        }
-
-        public static List<DetailCurveArray> PreviewPolylines(this Document doc, List<GeometrySketch> pLines, Autodesk.Revit.DB.View view = null, bool needTransaction = true)
-        {
-            if (view == null) view = ViewHelper.GetActiveView(doc);
-            var detailCurveArrays = new List<DetailCurveArray>();
-            // An empty list returns before any transaction is opened, so no empty transaction is
-            // committed.
-            if (!pLines.Any()) return detailCurveArrays;
-            if (needTransaction)
-            {
-                using (Transaction t = new Transaction(doc, StringTable.LazyString342()))
-                {
-                    t.Start();
-                    // Each polyline is previewed with needTransaction false, so all of them share
-                    // the single outer transaction rather than each trying to open its own.
-                    pLines.ForEach(polyLine => { detailCurveArrays.Add(doc.PreviewPolyline(polyLine, view, false)); });
-                    t.Commit();
-                }
-            }
-            else
-                pLines.ForEach(polyLine => { detailCurveArrays.Add(doc.PreviewPolyline(polyLine, view, false)); });
-
-            return detailCurveArrays;
-        }
-
-        [In("doc",  "The current Revit document.")]
         [In("tags",  "ProvisionalTags whose geometry we want to preview in the active view.")]
         [In("needTransaction", "Define whether we need a transaction when creating preview detail curves.")]
         [Out("detailCurveArray", "Detail curves in the active view to help preview a provisional tag' geometry.")]

@@ -1,6 +1,7 @@
 using Fentetor.Data;
 using App.Modes;
 using ScheduleModel;
+using HostContainerCode = ScheduleModel.LayoutMode;
 
 namespace RevitTagging
 {
