@@ -92,6 +92,43 @@ namespace Tests.Part001
             Assert.Contains(child, other.Transform.RelatedNodes);
             Assert.Equal(3, container.Transform.Cost);
             Assert.Equal(new ISharedSettings[] { ownerB }, container.Transform.RelatedOwners);
+
+            // A snapshot keeps each node's cost and a copy of its owners; a list costs their sum.
+            var nodes = new List<ElementNode> { container, far };
+            var snapshot = nodes.ToSnapshot();
+            container.Transform.RelatedOwners.Clear();
+            Assert.Equal(new double[] { 3, 0 }, snapshot.Values);
+            Assert.Equal(new ISharedSettings[] { ownerB }, snapshot.Buckets[0]);
+            Assert.Empty(snapshot.Buckets[1]);
+            Assert.Equal(3, nodes.ComputeCost());
+        }
+
+        [Fact]
+        public void APointIsBlockedInsideAChildsOutlineOrOnItsSegmentWithinTheSegmentBox()
+        {
+            var child = new ElementNode { Owner = new Diagram.Model.Element2(), Style = Square(0, 0) };
+            child.Style.Strip = new BoundingBox { Min = P(2, 0), Max = P(5, 1) };
+            child.Style.StartSegment = new LineSegment(P(2, 1), P(5, 1));
+            var container = new ElementNode();
+            container.Children.Add(child);
+
+            Assert.True(container.IsPointBlocked(P(1, 1)));
+            Assert.True(container.IsPointBlocked(P(4, 1)));
+            Assert.False(container.IsPointBlocked(P(4, 0.5)));
+            // The segment beyond its box is not tested.
+            child.Style.Strip = new BoundingBox { Min = P(2, 0), Max = P(3, 1) };
+            Assert.False(container.IsPointBlocked(P(4, 1)));
+        }
+
+        [Fact]
+        public void PrincipalAxisOfAnOutlineFollowsTheLongestSpreadOfItsCorners()
+        {
+            // A 6 x 2 rectangle turned so that its long side runs along (1, 1).
+            var outline = new Polyline { Corners = new List<Vector3D> { P(0, 0), P(6, 6), P(5, 7), P(-1, 1) } };
+            Vector3 axis = outline.ComputePrincipalAxis();
+            Assert.Equal(System.Math.Abs(axis.X), System.Math.Abs(axis.Y), 6);
+            Assert.Equal(0, axis.Z, 6);
+            Assert.True(axis.X * axis.Y > 0);
         }
 
         static Polyline Ring(double x0, double y0, double size) => new Polyline { Corners = new List<Vector3D> { P(x0, y0), P(x0 + size, y0), P(x0 + size, y0 + size), P(x0, y0 + size) } };

@@ -202,20 +202,6 @@ public static partial class GeometryExtensions
 		return options.Render.Readings.All(DelegateCache.Instance2.IsPxFourth);
 	}
 
-	public static ValueBuckets ToSnapshot(this List<ElementNode> nodes)
-	{
-		return new ValueBuckets
-		{
-			Values = nodes.Select<ElementNode, double>(DelegateCache.Instance2.GetDLCcxBCopy).ToArray(),
-			Buckets = nodes.Select<ElementNode, HashSet<ISharedSettings>>(DelegateCache.Instance2.GetDLCcxdSet).ToArray()
-		};
-	}
-
-	public static double ComputeCost(this List<ElementNode> nodes)
-	{
-		return nodes.Select<ElementNode, double>(DelegateCache.Instance2.ComputeDLCcxB).Sum();
-	}
-
 	public static Vector3D FindClosestIntersection(this ElementNode node, LineSegment region, Vector3D reference)
 	{
 		ClosestIntersectionFinder finder = new ClosestIntersectionFinder();
@@ -229,32 +215,5 @@ public static partial class GeometryExtensions
 		return projected.Where(finder.IsValidDistance).OrderBy(finder.MeasureDistanceToReference).FirstOrDefault();
 	}
 
-	public static bool IsPointBlocked(this ElementNode node, Vector3D point)
-	{
-		MembershipCheck check = new MembershipCheck();
-		check.Reference = point;
-		// A node without an owner is blocked if any of its children contains the point.
-		if (node.Owner == null)
-		{
-			return node.Children.Any(check.IsContained);
-		}
-
-		// The bounds test is a cheap prefilter before the exact ring test.
-		if (GeometryExtensions3.Intersects(check.Reference, node.Style.Bounds, 1e-06))
-		{
-			if (IsInsideRingDefault(node.Style.Outline, new List<Vector3D> { check.Reference }, true, 1e-06)) return true;
-		}
-
-		if (node.Style.SegmentBounds != null && GeometryExtensions3.Intersects(check.Reference, node.Style.SegmentBounds, 1e-06))
-		{
-			LineSegment baseSegment = node.Style.BaseSegment;
-			if (baseSegment != null && IsPointOnSegment(check.Reference, baseSegment, 1e-06)) return true;
-			LineSegment secondarySegment = node.Style.SecondarySegment;
-			if (secondarySegment != null && IsPointOnSegment(check.Reference, secondarySegment, 1e-06)) return true;
-		}
-
-		return false;
-	}
-    
 }
 }

@@ -317,4 +317,43 @@ public static partial class GeometryExtensions
 			Scale = ComputeCost(node, SharedKindN.Kind1)
 		};
 	}
+	public static ValueBuckets ToSnapshot(this List<ElementNode> nodes)
+	{
+		return new ValueBuckets
+		{
+			Values = nodes.Select<ElementNode, double>(DelegateCache.Instance2.GetDLCcxBCopy).ToArray(),
+			Buckets = nodes.Select<ElementNode, HashSet<ISharedSettings>>(DelegateCache.Instance2.GetDLCcxdSet).ToArray()
+		};
+	}
+
+	public static double ComputeCost(this List<ElementNode> nodes)
+	{
+		return nodes.Select<ElementNode, double>(DelegateCache.Instance2.ComputeDLCcxB).Sum();
+	}
+	public static bool IsPointBlocked(this ElementNode node, Vector3D point)
+	{
+		MembershipCheck check = new MembershipCheck();
+		check.Reference = point;
+		// A node without an owner is blocked if any of its children contains the point.
+		if (node.Owner == null)
+		{
+			return node.Children.Any(check.IsContained);
+		}
+
+		// The bounds test is a cheap prefilter before the exact ring test.
+		if (GeometryExtensions3.Intersects(check.Reference, node.Style.Bounds, 1e-06))
+		{
+			if (IsInsideRingDefault(node.Style.Outline, new List<Vector3D> { check.Reference }, true, 1e-06)) return true;
+		}
+
+		if (node.Style.SegmentBounds != null && GeometryExtensions3.Intersects(check.Reference, node.Style.SegmentBounds, 1e-06))
+		{
+			LineSegment baseSegment = node.Style.BaseSegment;
+			if (baseSegment != null && IsPointOnSegment(check.Reference, baseSegment, 1e-06)) return true;
+			LineSegment secondarySegment = node.Style.SecondarySegment;
+			if (secondarySegment != null && IsPointOnSegment(check.Reference, secondarySegment, 1e-06)) return true;
+		}
+
+		return false;
+	}
 }

@@ -293,5 +293,38 @@ namespace Routing
             }
             return source.IsSelected || !target.IsDirty;
         }
+        public static Vector3 ComputePrincipalAxis(this Polyline polyline)
+        {
+            CovarianceState state = new CovarianceState();
+            IEnumerable<double> xs = polyline.Corners.Select(DelegateCache.Instance2.GetDgx);
+            IEnumerable<double> ys = polyline.Corners.Select(DelegateCache.Instance2.GetDgY);
+            IEnumerable<double> zs = polyline.Corners.Select(DelegateCache.Instance2.GetDgy);
+            state.OffsetX = xs.Average();
+            state.OffsetY = ys.Average();
+            state.OffsetZ = zs.Average();
+            xs = xs.Select(state.SubtractX);
+            ys = ys.Select(state.SubtractY);
+            zs = zs.Select(state.SubtractZ);
+
+            double varianceX = xs.Select(DelegateCache.Instance2.Squared).Average();
+            double varianceY = ys.Select(DelegateCache.Instance2.SquaredValue).Average();
+            double varianceZ = zs.Select(DelegateCache.Instance2.SquareOf).Average();
+            double covarianceXY = AverageProduct(xs, ys);
+            double covarianceXZ = AverageProduct(xs, zs);
+            double covarianceYZ = AverageProduct(ys, zs);
+
+            Matrix4x4 covariance = new Matrix4x4();
+            covariance.Elements = new double[,]
+            {
+                { varianceX, covarianceXY, covarianceXZ },
+                { covarianceXY, varianceY, covarianceYZ },
+                { covarianceXZ, covarianceYZ, varianceZ }
+            };
+            List<double> eigenvalues = App.Geometry.GeometryExtensions.Eigenvalues(covariance, 1e-06).ToList();
+            Vector3[] eigenvectors = App.Geometry.GeometryExtensions.Eigenvectors(covariance, 1e-06);
+            // Eigenvector indexing relies on the index of the largest eigenvalue being doubled. If
+            // eigenvalues tie, the first maximum is used.
+            return eigenvectors[eigenvalues.IndexOf(eigenvalues.Max()) * 2];
+        }
     }
 }

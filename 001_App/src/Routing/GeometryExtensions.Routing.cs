@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using Diagram.Model;
+using Geometry;
+
+namespace Routing
+{
+    /// <summary>
+    /// Closure and lambda-cache members held by no file, written from their calls where the call
+    /// fixes the body: the coordinate and square selectors and the centring of ComputePrincipalAxis
+    /// (a covariance matrix of the corners), and the per-node values of ToSnapshot and
+    /// ComputeCost(List&lt;ElementNode&gt;): a node's collision cost and the owners it collides with,
+    /// the two figures PropagateCost resets and accumulates (the set is Metrics3's only set of
+    /// owners; the two delegate names share the cost's); the children of a container in
+    /// IsPointBlocked, each tested as a node (the file's container rule, as in IsFullyCovered).
+    /// </summary>
+    public static partial class GeometryExtensions
+    {
+        private sealed partial class DelegateCache
+        {
+            internal double GetDgx(Vector3D corner) => corner.X;
+
+            internal double GetDgY(Vector3D corner) => corner.Y;
+
+            internal double GetDgy(Vector3D corner) => corner.Z;
+
+            internal double Squared(double value) => value * value;
+
+            internal double SquaredValue(double value) => value * value;
+
+            internal double SquareOf(double value) => value * value;
+
+            internal double GetDLCcxBCopy(ElementNode node) => node.Transform.Cost;
+
+            internal HashSet<ISharedSettings> GetDLCcxdSet(ElementNode node) => new HashSet<ISharedSettings>(node.Transform.RelatedOwners);
+
+            internal double ComputeDLCcxB(ElementNode node) => node.Transform.Cost;
+        }
+
+        /// <summary>ComputePrincipalAxis: each coordinate less the mean of its axis.</summary>
+        private sealed class CovarianceState
+        {
+            public double OffsetX;
+            public double OffsetY;
+            public double OffsetZ;
+
+            public double SubtractX(double x) => x - OffsetX;
+
+            public double SubtractY(double y) => y - OffsetY;
+
+            public double SubtractZ(double z) => z - OffsetZ;
+        }
+
+        /// <summary>IsPointBlocked: a container's child blocks the point as a node does.</summary>
+        private sealed class MembershipCheck
+        {
+            public Vector3D Reference;
+
+            public bool IsContained(ElementNode child) => IsPointBlocked(child, Reference);
+        }
+    }
+}
