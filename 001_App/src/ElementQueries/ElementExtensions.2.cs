@@ -469,5 +469,75 @@ namespace App.RebarGeometry
             }
             return result;
         }
+        /// <summary>
+        /// Areas are always rejected. Other spatial elements must be in the given phase, and placed
+        /// when PlacedOnly is set. Linked ones also need a transform, must not be of the excluded
+        /// category, and must intersect the profile.
+        /// </summary>
+        public static bool IsValidSpatialElement(this SpatialElement spatialElement, Transform linkTransform, IExportSettings exportSettings, int excludedCategoryId, ElementId phaseId)
+        {
+            if (spatialElement is Area) return false;
+            if (exportSettings.Profile.PlacedOnly)
+            {
+                // A non-zero spatial status counts as not placed.
+                if (0 != (int)RevitExtensions.ElementExtensions.GetSpatialStatus(spatialElement))
+                    return false;
+            }
+            // The element's phase comes from a fixed built-in parameter and must equal phaseId; a
+            // missing parameter gives null and fails the check.
+            if (spatialElement.get_Parameter((BuiltInParameter)(-1012113))?.AsElementId() !=
+            phaseId)
+            {
+                return false;
+            }
+            if (spatialElement.Document.IsLinked)
+            {
+                if (null == linkTransform)
+                {
+                    return false;
+                }
+                if (RevitExtensions.ElementExtensions.GetIntegerId(spatialElement.Category.Id) == excludedCategoryId)
+                {
+                    return false;
+                }
+                if (!IntersectsSpace(spatialElement, linkTransform,
+                exportSettings.Profile))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+        /// <summary>
+        /// ORs category filters for enabled sections whose host category is a primary category, and
+        /// returns null when none qualify, which callers use to skip collection.
+        /// </summary>
+        public static LogicalOrFilter BuildCategoryFilter(this IExportSettings exportSettings, ExportOptions options)
+        {
+            CategoryFilterBuilder2 builder = new CategoryFilterBuilder2();
+            builder.Context = exportSettings;
+            List<long> categoryKeys =
+            GetPrimaryCategories(builder.Context).
+            Select(builder.GetCategoryKey).ToList();
+            List<ElementFilter> filters =
+            new List<ElementFilter>();
+            foreach (SettingsBase section in
+            options.Sections)
+            {
+                if (false ==
+                section.Detail.IsEnabled)
+                {
+                    continue;
+                }
+                long categoryKey =
+                section.Detail.MaxAgeTicks;
+                if (categoryKeys.Contains(categoryKey))
+                    filters.Add(
+                    new ElementCategoryFilter(
+                    ElementConverters.ToElementId(categoryKey)));
+            }
+            if (!filters.Any()) return null;
+            return new LogicalOrFilter(filters);
+        }
     }
 }

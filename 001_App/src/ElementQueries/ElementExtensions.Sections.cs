@@ -1,8 +1,10 @@
-// The closure classes of BuildTagGroups (ElementExtensions.2), held by no file; written from
-// their use there.
+// The closure classes of BuildTagGroups, BuildCategoryFilter (ElementExtensions.2) and
+// IntersectsSpace (.14), held by no file; written from their use there.
 using System.Linq;
 using Autodesk.Revit.DB;
 using ElementTagExport;
+using Geometry;
+using App.Geometry;
 
 namespace App.RebarGeometry
 {
@@ -28,6 +30,39 @@ namespace App.RebarGeometry
 
             /// <summary>A record that refers to any of the group's elements (guess).</summary>
             internal bool IntersectsRecords(ElementRecord record) => record.ReferencedElements.Overlaps(Records);
+        }
+
+        /// <summary>The category keys of the export settings' document.</summary>
+        private sealed class CategoryFilterBuilder2
+        {
+            public IExportSettings Context;
+
+            /// <summary>The id of a built-in category in the document (a section's category key).</summary>
+            internal long GetCategoryKey(BuiltInCategory category) => RevitExtensions.ElementExtensions.GetIntegerId(Category.GetCategory(Context.Document, category).Id);
+        }
+
+        /// <summary>A space's box projected onto the view plane.</summary>
+        private sealed class BoxFilterBuilder
+        {
+            public BoundingBox Reference;
+
+            internal bool MatchesReference(BoundingBox row) => row.Intersects(Reference);
+        }
+
+        /// <summary>A space's box in host coordinates.</summary>
+        private sealed class SpaceBoundsChecker
+        {
+            public BoundingBox Reference;
+
+            internal bool IsOutsideReference(BoundingBox face) => !face.Intersects(Reference);
+        }
+
+        /// <summary>A point of a space's boundary at the level height.</summary>
+        private sealed class PointProbe
+        {
+            public Vector3D Reference;
+
+            internal bool MatchesReverseReference(BoundingBox face) => face.ContainsVertex(Reference);
         }
     }
 }

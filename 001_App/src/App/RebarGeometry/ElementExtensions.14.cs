@@ -180,5 +180,92 @@ namespace App.RebarGeometry
         }
 
 
+        /// <summary>
+        /// Tests whether a spatial element belongs to the view. When the element is transformed (intended for the
+        /// geometry of spaces in linked models) then the boundaries are transformed as well.
+        /// </summary>
+        public static bool IntersectsSpace(this SpatialElement spatialElement, Transform transform, ViewExportContext viewData)
+        {
+            // When the view is visible, only the projected bounding box of the space is compared
+            // with the rows, and its boundary segments are not read.
+            if (viewData.IsVisible)
+            {
+                var boxFilter = new BoxFilterBuilder();
+                var box = spatialElement.get_BoundingBox(null);
+                // A space with no bounding box, for example one that is not placed, is treated as
+                // outside.
+                if (box == null)
+                    return false;
+
+                Vector3D lower = GeometryExtensions2.ProjectPointOntoPlane(ElementConverters.XyzToPointData(transform.OfPoint(box.Min)), viewData.Left);
+                Vector3D upper = GeometryExtensions2.ProjectPointOntoPlane(ElementConverters.XyzToPointData(transform.OfPoint(box.Max)), viewData.Left);
+                boxFilter.Reference = GeometryExtensions3.BoundsOfBoxes(new List<Vector3D> { lower, upper });
+                return viewData.Rows.Any(boxFilter.MatchesReference);
+            }
+
+            {
+                var boundsChecker = new SpaceBoundsChecker();
+                // The stored status can settle the answer early; only an undecided status goes on
+                // to the geometric checks.
+                CodeA status = RevitElementExtensions.GetSpatialStatus(spatialElement);
+                if (status == CodeA.Code1)
+                    return false;
+                if (status == CodeA.Code2)
+                    return true;
+
+                var assocBox = spatialElement.get_BoundingBox(null);
+                if (assocBox == null)
+                    return false;
+
+                List<BoundingBox> faces = viewData.Faces;
+                // The test height is the middle of the first face, so faces must not be empty. For
+                // example, a face from Z 0 to 10 gives a probe height of 5.
+                var levelHeight = (faces.First().Min.Z + faces.First().Max.Z) / 2d;
+
+                var lowerPoint = ElementConverters.XyzToPointData(transform.OfPoint(assocBox.Min));
+                var upperPoint = ElementConverters.XyzToPointData(transform.OfPoint(assocBox.Max));
+                // Z is taken from the untransformed box, so a linked space keeps its own heights
+                // while X and Y follow the transform.
+                lowerPoint.Z = ElementConverters.ConvertToInternal(assocBox.Min.Z, SpecTypeId.Length);
+                upperPoint.Z = ElementConverters.ConvertToInternal(assocBox.Max.Z, SpecTypeId.Length);
+
+                boundsChecker.Reference = GeometryExtensions3.BoundsOfBoxes(new List<Vector3D> { lowerPoint, upperPoint });
+                // This is a cheap box rejection. The space is dropped only when it lies outside
+                // every face; otherwise its boundary points are tested.
+                if (faces.All(boundsChecker.IsOutsideReference))
+                    return false;
+
+                SpatialElementBoundaryOptions boundaryOptions = new SpatialElementBoundaryOptions
+                {
+                    SpatialElementBoundaryLocation = SpatialElementBoundaryLocation.Finish
+                };
+                // The boundary loops will be offset to the inside surface of
+                // the surrounding walls and columns.
+
+                foreach (var loop in spatialElement.GetBoundarySegments(boundaryOptions))
+                {
+                    foreach (var segment in loop)
+                    {
+                        Curve curve = segment.GetCurve();
+                        // Each tessellated boundary point is moved into host coordinates and then
+                        // placed at the level height, so only the plan position is compared with
+                        // the faces.
+                        var curvePoints = curve.Tessellate();
+                        foreach (var spacePoint in curvePoints)
+                        {
+                            var probe = new PointProbe();
+                            probe.Reference = ElementConverters.XyzToPointData(transform.OfPoint(spacePoint));
+                            probe.Reference = GeometryFactory.CreatePoint(probe.Reference.X, probe.Reference.Y, levelHeight);
+                            if (faces.Any(probe.MatchesReverseReference))
+                            {
+                                return true;
+                            }
+                        }
+                    }
+                }
+
+                return false;
+            }
+        }
     }
 }
