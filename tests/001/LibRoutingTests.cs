@@ -121,6 +121,17 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void AnOutlineCrossesItselfWhereItsUnionInTheDocumentsProjectionPlaneSplitsOrReordersIt()
+        {
+            SharedState.Instance.Root = new Document2 { Root = new Table { Alignment = SharedKindI.Kind1 } };
+            Assert.False(Ring(0, 0, 2).HasSelfIntersection());
+            var bowTie = new Polyline { Corners = new List<Vector3D> { P(0, 0), P(2, 2), P(2, 0), P(0, 2) } };
+            Assert.True(bowTie.HasSelfIntersection());
+            // Fewer than three corners never cross.
+            Assert.False(new Polyline { Corners = new List<Vector3D> { P(0, 0), P(2, 2) } }.HasSelfIntersection());
+        }
+
+        [Fact]
         public void PrincipalAxisOfAnOutlineFollowsTheLongestSpreadOfItsCorners()
         {
             // A 6 x 2 rectangle turned so that its long side runs along (1, 1).

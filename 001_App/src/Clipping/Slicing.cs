@@ -76,6 +76,9 @@ namespace Slicing
 
         public void AddSubject(PathList paths) => subjects.AddRange(paths.ToPaths64());
 
+        /// <summary>Routing's IsSelfIntersecting adds its one ring list so, for a union: as subjects.</summary>
+        public void AddPaths(PathList paths) => AddSubject(paths);
+
         public void AddClip(Cycle path) => clips.Add(path.ToPath64());
 
         public void AddClip(PathList paths) => clips.AddRange(paths.ToPaths64());

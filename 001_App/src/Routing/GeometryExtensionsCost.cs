@@ -6,6 +6,7 @@ using Diagram.Model;
 using Geometry;
 using App.Geometry;
 using Model.Switches;
+using Slicing;
 using ShapeGroup = Diagram.Model.ShapeGroup;
 
 namespace Routing {
@@ -268,6 +269,36 @@ namespace Routing {
 
         public static bool Overlaps( this Polyline polyline, LineSegment segment, Network2 network, double tolerance = 1E-06 ) {
             return polyline.Crosses( segment, network, tolerance ) || polyline.ContainsSegmentWithRules( segment, network, tolerance );
+        }
+        public static bool HasSelfIntersection( this Polyline polyline ) {
+            return polyline.IsSelfIntersecting( SharedState.Instance.Root.Settings.ProjectionKind );
+        }
+
+        /// <summary>
+        /// Kind0 uses the plain planar test. For other kinds, the outline is projected and scaled
+        /// by 1000000 onto integer-style paths, and a NonZero union is taken. If the union differs
+        /// from the input, in the number of pieces or the cyclic vertex order, the outline crosses
+        /// itself.
+        /// </summary>
+        public static bool IsSelfIntersecting( this Polyline polyline, SharedKindI kind ) {
+            if ( kind == SharedKindI.Kind0 ) return GeometryExtensions3.IsSelfIntersecting( polyline, 1E-06 );
+            // Fewer than three corners cannot enclose an area, so such an outline is never
+            // reported as self-intersecting.
+            if ( polyline == null || polyline.Corners.Count < 3 ) return false;
+
+            var coordinate = polyline.Corners[ 0 ].GetCoordinate( kind );
+            var projected = polyline.ToProjectedFaces( kind, 1000000 );
+
+            var subjects = new PathList(){projected};
+
+            var solution = new PathList();
+            var booleanOperator = new BooleanOperator();
+            booleanOperator.AddPaths( subjects );
+            booleanOperator.Execute( SwitchMode.Union, SwitchPhase.NonZero, solution );
+            if ( solution.Count != 1 ) return true;
+            if ( solution[ 0 ].IsCyclicEqual( projected ) == false ) return true;
+            
+            return false;
         }
     }
 }
