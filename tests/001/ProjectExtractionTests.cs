@@ -73,5 +73,44 @@ namespace Tests.Part001
             Assert.Equal(new List<BuiltInCategory> { BuiltInCategory.OST_MechanicalEquipment }, info.ExtractionCategories);
             Assert.Contains(BuiltInCategory.OST_Floors, info.ElementCategories);
         }
+        private static Connector End(MEPCurve curve, XYZ at, MEPSystem system)
+        {
+            var connector = new Connector(curve.ConnectorManager, at, Domain.DomainHvac) { MEPSystem = system };
+            curve.ConnectorManager.Connectors.Insert(connector);
+            return connector;
+        }
+
+        [Fact]
+        public void A_duct_system_is_split_into_runs_at_elements_where_it_branches_or_ends()
+        {
+            var doc = new Document("Host", "host.rvt");
+            var view = doc.AddElement(new ViewPlan(doc));
+            var system = doc.AddElement(new Autodesk.Revit.DB.Mechanical.MechanicalSystem(doc) { BoundingBox = new BoundingBoxXYZ { Min = XYZ.Zero, Max = new XYZ(20, 1, 1) } });
+            var family = doc.AddElement(new Family(doc));
+            family.AddParameter("Part type", StorageType.Integer, 0, BuiltInParameter.FAMILY_CONTENT_PART_TYPE);
+            var symbol = doc.AddElement(new FamilySymbol(doc) { Family = family });
+            FamilyInstance Instance(BuiltInCategory category, XYZ at)
+            {
+                var instance = doc.AddElement(new FamilyInstance(doc) { TypeId = symbol.Id, Category = doc.Settings.Categories.get_Item(category) });
+                instance.MEPModel.ConnectorManager.Connectors.Insert(new Connector(instance.MEPModel.ConnectorManager, at, Domain.DomainHvac) { MEPSystem = system });
+                system.Elements.Add(instance);
+                return instance;
+            }
+            var fan = Instance(BuiltInCategory.OST_MechanicalEquipment, XYZ.Zero);
+            var terminal = Instance(BuiltInCategory.OST_DuctTerminal, new XYZ(20, 0, 0));
+            system.BaseEquipment = fan;
+            var first = Autodesk.Revit.DB.Mechanical.Duct.Create(doc, ElementId.InvalidElementId, ElementId.InvalidElementId, ElementId.InvalidElementId, XYZ.Zero, new XYZ(10, 0, 0));
+            var second = Autodesk.Revit.DB.Mechanical.Duct.Create(doc, ElementId.InvalidElementId, ElementId.InvalidElementId, ElementId.InvalidElementId, new XYZ(10, 0, 0), new XYZ(20, 0, 0));
+            fan.MEPModel.ConnectorManager.Connectors.Cast<Connector>().Single().ConnectTo(End(first, XYZ.Zero, system));
+            End(first, new XYZ(10, 0, 0), system).ConnectTo(End(second, new XYZ(10, 0, 0), system));
+            End(second, new XYZ(20, 0, 0), system).ConnectTo(terminal.MEPModel.ConnectorManager.Connectors.Cast<Connector>().Single());
+
+            List<List<ElementId>> groups = ElementExtensions.GetMepSystemGroups(doc, view, new List<MEPCurve> { first, second });
+
+            // Each duct also reaches back to the element before it, so it has two neighbours and ends
+            // the run it is in; the next run starts after it.
+            string Name(ElementId id) => id == fan.Id ? "fan" : id == first.Id ? "first" : id == second.Id ? "second" : id == terminal.Id ? "terminal" : id.ToString();
+            Assert.Equal(new[] { "fan,first", "second,terminal" }, groups.Select(g => string.Join(",", g.Select(Name))));
+        }
     }
 }

@@ -312,7 +312,8 @@ namespace Autodesk.Revit.DB
         /// <summary>The family instance this one is nested in.</summary>
         private MEPModel mepModel;
         /// <summary>The MEP side of the instance: its connectors.</summary>
-        public MEPModel MEPModel => mepModel ?? (mepModel = new MEPModel(this));
+        public MEPModel MEPModel => mepModel ?? (mepModel = Category?.Id?.IntegerValue == (int)BuiltInCategory.OST_MechanicalEquipment ? new Mechanical.MechanicalEquipment(this)
+            : Category?.Id?.IntegerValue == (int)BuiltInCategory.OST_ElectricalEquipment ? new Electrical.ElectricalEquipment(this) : new MEPModel(this));
         public Element SuperComponent { get; set; }
         public ICollection<ElementId> GetSubComponentIds() => Document.Elements.OfType<FamilyInstance>().Where(f => f.SuperComponent == this).Select(f => f.Id).ToList();
         public XYZ FacingOrientation { get; set; } = XYZ.BasisY;

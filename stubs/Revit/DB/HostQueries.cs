@@ -813,6 +813,8 @@ namespace Autodesk.Revit.DB
     {
         /// <summary>The elements the system serves: those whose connectors belong to it (set by the stand-in builder).</summary>
         public List<Element> Elements { get; } = new List<Element>();
+        /// <summary>The equipment the system starts at.</summary>
+        public FamilyInstance BaseEquipment { get; set; }
     }
 
 
@@ -820,6 +822,12 @@ namespace Autodesk.Revit.DB
 
 namespace Autodesk.Revit.DB.Mechanical
 {
+    /// <summary>The MEP side of a mechanical equipment instance.</summary>
+    public class MechanicalEquipment : MEPModel
+    {
+        public MechanicalEquipment(Element owner) : base(owner) { }
+    }
+
     public partial class MechanicalSystem
     {
         /// <summary>The ducts and fittings of the system (here: its elements).</summary>
@@ -925,6 +933,8 @@ namespace Autodesk.Revit.DB.Electrical
     public partial class Wire
     {
         public double Diameter { get; set; }
+        /// <summary>The circuit the wire belongs to (set by the stand-in builder).</summary>
+        public MEPSystem MEPSystem { get; set; }
     }
 }
 

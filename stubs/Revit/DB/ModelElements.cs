@@ -315,6 +315,14 @@ namespace Autodesk.Revit.DB.Electrical
     public class ElectricalSystem : MEPSystem
     {
         public ElectricalSystem(Document document) : base(document) { }
+        /// <summary>A circuit run over several networks of wires.</summary>
+        public bool IsMultipleNetwork { get; set; }
+    }
+
+    /// <summary>The MEP side of an electrical equipment instance.</summary>
+    public class ElectricalEquipment : MEPModel
+    {
+        public ElectricalEquipment(Element owner) : base(owner) { }
     }
 }
 

@@ -103,6 +103,8 @@ namespace Autodesk.Revit.DB
             other.AllRefs.Insert(this);
         }
         public void DisconnectFrom(Connector other) { AllRefs.Erase(other); other?.AllRefs.Erase(this); }
+        /// <summary>The system the connector belongs to (set by the stand-in builder).</summary>
+        public MEPSystem MEPSystem { get; set; }
     }
 
     public class ConnectorSet : IEnumerable<Connector>

@@ -26,6 +26,8 @@ namespace Autodesk.Revit.UI
         public bool IsEmpty => items.Count == 0;
         public void Insert(Element element) => items.Add(element);
         public System.Collections.IEnumerator GetEnumerator() => items.GetEnumerator();
+        /// <summary>The stand-in's system networks are lists of elements.</summary>
+        public static implicit operator ElementSet(List<Element> elements) { var set = new ElementSet(); elements.ForEach(set.Insert); return set; }
     }
 
     public class ExternalCommandData
