@@ -21,5 +21,6 @@ namespace Configuration2 {
 				// The names the tag placement callers give Render (FindEntry reads its readings).
 				public virtual RenderOptions Source { get => Render; set => Render = value; }
 				public virtual RenderOptions x16197ba214b1935e { get => Render; set => Render = value; }
+				public virtual RenderOptions RenderOptions { get => Render; set => Render = value; }
 		}
 }

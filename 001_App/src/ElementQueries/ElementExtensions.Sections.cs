@@ -64,5 +64,19 @@ namespace App.RebarGeometry
 
             internal bool MatchesReverseReference(BoundingBox face) => face.ContainsVertex(Reference);
         }
+
+        /// <summary>
+        /// How an element lies in the view (CollectMatchingRules, GetMatchedRule; written from its
+        /// callers, guess): Kind1 when its location line runs in the view plane, Kind2 when it runs
+        /// along the view direction, else Kind0.
+        /// </summary>
+        public static Diagram.Model.SharedKindA ClassifyPlacement(this Element element, IExportSettings settings, App.Settings.SettingsBase rule)
+        {
+            if (!(element.Location is LocationCurve location) || !(location.Curve is Line line)) return Diagram.Model.SharedKindA.Kind0;
+            XYZ viewDirection = settings.Profile.ActiveView.ViewDirection;
+            double along = System.Math.Abs(line.Direction.Normalize().DotProduct(viewDirection.Normalize()));
+            if (along < 1e-6) return Diagram.Model.SharedKindA.Kind1;
+            return 1 - along < 1e-6 ? Diagram.Model.SharedKindA.Kind2 : Diagram.Model.SharedKindA.Kind0;
+        }
     }
 }

@@ -69,7 +69,7 @@ namespace ElementTagExport
     }
 
     /// <summary>The settings of an export of the host model (BuildProjectExtraction).</summary>
-    public class BundleContext : ElementCategoryInfo
+    public partial class BundleContext : ElementCategoryInfo
     {
         /// <summary>The MEP system curve groups per document path (StoreDocumentCurves keeps them in ParameterPaths).</summary>
         public Dictionary<string, List<List<ElementId>>> CurveGroupsByPath { get => ParameterPaths; set => ParameterPaths = value; }

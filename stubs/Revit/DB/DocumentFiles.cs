@@ -129,6 +129,8 @@ namespace Autodesk.Revit.DB
     public class ParameterFilterElement : Element
     {
         public ParameterFilterElement(Document document) : base(document) { }
+        public ElementFilter ElementFilter { get; set; }
+        public ElementFilter GetElementFilter() => ElementFilter;
     }
 
     public class GraphicsStyle : Element

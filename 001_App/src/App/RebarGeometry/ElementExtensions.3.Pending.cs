@@ -24,49 +24,6 @@ namespace App.RebarGeometry;
 
 public static partial class ElementExtensions
 {
-	public static SharedKindH GetConnectionKind( 
-		this Element ay,
-		BundleContext az)
-	{
-		// Results are cached per id pair on the context, so each element's connectors are walked
-		// only once per bundle.
-		if (az.ConnectionKinds.TryGetValue(
-			ay.ToIdPair((IExportSettings)az), out SharedKindH ba))
-		{
-			return ba;
-		}
-
-		ba = SharedKindH.Kind1;
-
-		if (ay is FamilyInstance bb)
-		{
-			ConnectorSet bf = bb.MEPModel.ConnectorManager?.Connectors;
-
-			if (bf != null)
-			{
-				foreach (Connector bi in bf)
-				{
-					foreach (Connector bl in bi.AllRefs)
-					{
-						if (bl.Owner is MEPCurve)
-						{
-							// One reference owned by an MEP curve settles the result; this break
-							// leaves only the inner loop, so the remaining connectors are still
-							// scanned but cannot change the value.
-							ba = SharedKindH.Kind2;
-							break;
-						}
-					}
-				}
-			}
-		}
-
-		// The default Kind1 is cached too, so elements without connectors are not checked again.
-		az.ConnectionKinds[ay.ToIdPair((IExportSettings)az)] 
-			= ba;
-
-		return ba;
-	}
 	public static TagLists CreateTagBundle( 
 		this ExportOptions ay,
 		IExportSettings az)
@@ -230,45 +187,6 @@ public static partial class ElementExtensions
 				return new ElementKey2(bb, RevitElementExtensions.GetIntegerId(bf));
 			})
 			.ToList();
-	}
-	public static FilteredElementCollector GetFilteredCollector( 
-		this Document ay,
-		List<ElementId> az,
-		IExportSettings ba)
-	{
-		// An explicit id list wins; otherwise the profile's element links for this document's link
-		// id are used, -1 standing for the host.
-		if (az != null && az.Any())
-		{
-			return new FilteredElementCollector(ay, az);
-		}
-
-		long bb = -1L;
-
-		if (ay.IsLinked)
-		{
-			if (ba.LinksByName.TryGetValue(
-				ay.PathName, out RevitLinkInstance bf))
-			{
-				bb = RevitElementExtensions.GetIntegerId(bf.Id);
-			}
-		}
-
-		if (ba.Profile.ElementLinks.TryGetValue(
-			bb, out List<long> bc))
-		{
-			var bi = bc
-				.Select(DelegateCache.Instance.IdFromLong)
-				.ToList();
-
-			if (bi.Any())
-			{
-				return new FilteredElementCollector(ay, bi);
-			}
-		}
-
-		// Null means there is nothing to collect, which is different from an empty collector.
-		return null;
 	}
 	public static List<ElementRecord> CollectTagRecords( 
 		this IExportSettings ay,
