@@ -18,6 +18,8 @@ using Model.Ports;
 using Model.Groups;
 using Geometry.Spline;
 using Text;
+using Extensions;
+using ModelExtensions = Mapping.ModelExtensions; // Extensions holds another ModelExtensions (EnsureRoot is Mapping's)
 
 namespace RevitExtensions 
 {
@@ -70,5 +72,32 @@ namespace RevitExtensions
                     return null;
             }
         }
+
+        public static ControlFrame ConvertCableTray(this CableTray cableTray, ConfigRoot config = null)
+        {
+            config = ModelExtensions.EnsureRoot(config);
+
+            INodeInfo dimension = cableTray.GetConnectorSize(config);
+            if (dimension != null)
+            {
+                // The size is passed as dynamic, so the overload is picked at run time from the
+                // actual type of the size.
+                return FeatureFactory.CreateFrame((dynamic)dimension, 0, 0);
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        public static CurveSample BuildCableTrayDescription(this CableTray cableTray, ConfigRoot config = null)
+        {
+            config = ModelExtensions.EnsureRoot(config);
+
+            ControlFrame cableTrayWidth = cableTray.ConvertCableTray(config);
+            // If the tray has no connector size, the width is null and is passed on as it is.
+            return FeatureFactory.CreateSegment(new Node(), cableTrayWidth, StringTable.Text010());
+        }
+    
     }
 }

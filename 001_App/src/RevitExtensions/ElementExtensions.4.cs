@@ -375,5 +375,28 @@ namespace RevitExtensions
             }
             return new List<Geometry.CompositeCurve>();
         }
+
+        public static ControlFrame GetDuctInfo(this Duct ba, ToleranceModel.ConfigRoot bb = null)
+        {
+            // The tolerance root is resolved here so the same one is passed to the connector
+            // lookup.
+            bb = ModelExtensions.EnsureRoot(bb);
+            INodeInfo bc = GetConnectorSize(ba, bb);
+            Double d1 = GetDoubleBuiltInParameter(ba, BuiltInParameter.RBS_CURVE_WIDTH_PARAM, true);
+            // Missing width or height is read as zero, for example on round ducts.
+            if (Double.IsNaN(d1)) d1 = 0;
+            Double d2 = GetDoubleBuiltInParameter(ba, BuiltInParameter.RBS_CURVE_HEIGHT_PARAM, true);
+            if (Double.IsNaN(d2)) d2 = 0;
+            if (bc == null) return null;
+            return Extensions.FeatureFactory.CreateFrame((dynamic)bc, d1, d2);
+        }
+
+        public static CurveSegment CalculateDuctResult(this Duct ba, ToleranceModel.ConfigRoot bb = null)
+        {
+            bb = ModelExtensions.EnsureRoot(bb);
+            ControlFrame oe = ba.GetDuctInfo(bb);
+            return Extensions.FeatureFactory.CreateAnnotatedSegment(oe, null, null, null, Resources.StringTable.Text010());
+        }
+    
     }
 }

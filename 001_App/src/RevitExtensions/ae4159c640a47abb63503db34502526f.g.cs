@@ -271,5 +271,35 @@ namespace RevitExtensions
 			}
 			return null;
 		}
+
+		public static List<SeriesCollection> ToColoredMeshes(this Element element, Autodesk.Revit.DB.Options options, ConfigRoot config = null)
+		{
+			if(element == null) return null;
+			List<SeriesCollection> result = new List<SeriesCollection>();
+			foreach(Face face in GetFaces(element, options, config))
+			{
+				SeriesCollection series = SvgHelpers.ToChartModel(ElementConverters.ToMeshData(face.Triangulate(GetDetailLevelScale(options.DetailLevel))));
+				System.Drawing.Color color = GetFaceColor(face, element.Document);
+				foreach(PointStyle point in series.Points)
+				{
+					point.PointColor = color;
+				}
+				result.Add(series);
+			}
+			foreach(Curve curve in GetGeometryCurves(element, options, config, false))
+			{
+				SeriesCollection series = SvgHelpers.ToChartModel(ElementConverters.CurveToMeshData(curve));
+				System.Drawing.Color color = GetCurveColor(curve, element.Document);
+				foreach(PointStyle point in series.Points)
+				{
+					point.PointColor = color;
+				}
+				result.Add(series);
+			}
+			result.AddRange(GetElementGeometry(element, options, config).Where(go => go is Mesh).Cast<Mesh>().Select(mesh => SvgHelpers.ToChartModel(ElementConverters.ToMeshData(mesh))));
+			return result;
+		}
+
+    
 	}
 }

@@ -16,7 +16,12 @@ namespace Autodesk.Revit.DB
     public class ModelNurbSpline : ModelCurve { public ModelNurbSpline(Document document) : base(document) { } }
     public class CombinableElement : Element { public CombinableElement(Document document) : base(document) { } }
     public class AnnotationSymbol : FamilyInstance { public AnnotationSymbol(Document document) : base(document) { } }
-    public class Panel : FamilyInstance { public Panel(Document document) : base(document) { } }
+    public class Panel : FamilyInstance
+    {
+        public Panel(Document document) : base(document) { }
+        /// <summary>The wall the panel stands in (its host), or null.</summary>
+        public ElementId FindHostPanel() => (Host as Wall)?.Id;
+    }
     public class AnnotationSymbolType : FamilySymbol { public AnnotationSymbolType(Document document) : base(document) { } }
     public class AreaTagType : FamilySymbol { public AreaTagType(Document document) : base(document) { } }
     public class SlabEdge : HostedSweep { public SlabEdge(Document document) : base(document) { } }
