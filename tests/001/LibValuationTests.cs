@@ -52,6 +52,9 @@ namespace Tests.Part001
             Assert.Equal(16, a.Mean, 9);
             Assert.Equal(6, a.UpperBound, 9);
             Assert.Equal(16, graph.Nodes.Single(sample => sample.Anchor.Name == "B").UpperBound, 9);
+            // An order set without children: its placement's entries share the whole root area.
+            var order = new Model.OrderRecord { Origin15 = contract.Start, Target = entries };
+            Assert.Equal(6, SectionExtensions.BuildGraph(order).Nodes.Single(sample => sample.Anchor.Name == "A").UpperBound, 9);
             // Limits that are no entry list give no graph.
             Assert.Null(SectionExtensions.ToGraph((Model.IParentBinding)new Model.ContractRecord { Start = contract.Start, Limits = null }));
         }

@@ -30,39 +30,6 @@ namespace Valuation
             }
             return w;
         }
-        public static Graph3 BuildGraph(this IBindingSet k)
-        {
-            if(k == (IBindingSet)null){
-                Logger.Error(StringTable.GraphBindingSetNullText());
-                return null;
-            }
-            if(k.Root == null){
-                Logger.Error(StringTable.GraphRootNullText());
-                return null;
-            }
-            if(k.Placement == null){
-                Logger.Error(StringTable.GraphPlacementNullText());
-                return null;
-            }
-            double n = 0;
-            List<Graph3> o = new List<Graph3>();
-            foreach(IParentBinding p in k.Children)
-            {
-                Graph3 q = p.ToGraph();
-                if(q == (Graph3)null){
-                    // One child without a graph makes the whole set return null rather than a
-                    // partial merge.
-                    return null;
-                }
-                o.Add(q);
-                n += ShapeExtensions.ComputeRegionArea((IPersistable)p);
-            }
-            // The placement gets what is left of the root loop's area after the children's regions
-            // are taken out. A root of 10 with children of 2 and 3 leaves 5 for the placement
-            // graph.
-            o.Add(k.Placement.ToGraph(GeometryExtensions3.LoopArea(k.Root, 1e-06) - n));
-            return PortfolioAggregator.MergeGroups(o, (QueryConfig)null);
-        }
         public static Component BuildSolid(this IPivotBinding k)
         {
             if(k == (IPivotBinding)null){
