@@ -582,5 +582,37 @@ namespace Geometry4
 		}
 
 		#endregion Validate
+
+		/// <summary>
+		/// Returns true when any of the values differs from one.
+		/// </summary>
+		public static bool HasNonUnitValue(this IEdgeReference sF)
+		{
+			if (sF.Validate(StringTable.Text010(), StringTable.NonUnitValueMethodName())) return false;
+			var mtrxc = ToValueArray(sF);
+			if (mtrxc != null)
+			{
+				// The comparison with 1 is exact, so a value like 0.9999999 counts as differing. A
+				// null array gives false.
+				return mtrxc.Any(x => !(x == 1));
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// Returns true when any of the values differs from one.
+		/// </summary>
+		public static bool HasNonUnitValue(this IAnalysisMetrics sF)
+		{
+			if (sF.Validate(StringTable.Text010(), StringTable.NonUnitValueMethodName())) return false;
+			var mtrxc = ToValueArray(sF);
+			if (mtrxc != null)
+			{
+				return mtrxc.Any(x => !(x == 1));
+			}
+
+			return false;
+		}
 	}
 }
