@@ -81,7 +81,7 @@ namespace Tests.Part001
         }
 
         [Fact]
-        public void A_duct_system_is_split_into_runs_at_elements_where_it_branches_or_ends()
+        public void The_duct_systems_of_the_curves_are_kept_per_document_as_runs_split_where_elements_branch_or_end()
         {
             var doc = new Document("Host", "host.rvt");
             var view = doc.AddElement(new ViewPlan(doc));
@@ -105,7 +105,10 @@ namespace Tests.Part001
             End(first, new XYZ(10, 0, 0), system).ConnectTo(End(second, new XYZ(10, 0, 0), system));
             End(second, new XYZ(20, 0, 0), system).ConnectTo(terminal.MEPModel.ConnectorManager.Connectors.Cast<Connector>().Single());
 
-            List<List<ElementId>> groups = ElementExtensions.GetMepSystemGroups(doc, view, new List<MEPCurve> { first, second });
+            var settings = new BundleContext { Profile = new ViewExportContext { ActiveView = view } };
+            settings.ProcessMepCurvesByDocument(new List<Element> { fan, first, second, terminal });
+
+            List<List<ElementId>> groups = settings.CurveGroupsByPath["host.rvt"];
 
             // Each duct also reaches back to the element before it, so it has two neighbours and ends
             // the run it is in; the next run starts after it.

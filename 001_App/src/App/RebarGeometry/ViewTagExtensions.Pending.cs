@@ -225,15 +225,6 @@ namespace App.RebarGeometry
 
 		#region フィールド
 
-		public static void StoreDocumentCurves(this IExportSettings settings, Document document, List<MEPCurve> curves)
-		{
-			// Curve groups are computed once per document path; later calls for the same path keep
-			// the first result even when the curves differ.
-			if (!settings.ParameterPaths.ContainsKey(document.PathName))
-			{
-				settings.ParameterPaths[document.PathName] = ElementExtensions.GetMepSystemGroups(document, settings.Profile.ActiveView, curves);
-			}
-		}
 		#endregion
 		public static void ScaleGeometry(this GeometrySettings settings, double factor)
 		{
@@ -241,21 +232,6 @@ namespace App.RebarGeometry
 			// Tolerance and payload are scaled after the base values and without a NaN check.
 			settings.Tolerance *= factor;
 			settings.Payload.x963c6904238eb1be *= factor;
-		}
-		public static void ProcessMepCurvesByDocument(this IExportSettings settings, List<Element> elements)
-		{
-			// Elements are grouped by document path, so host and linked elements get separate
-			// entries.
-			List<IGrouping<string, Element>> groups = elements.GroupBy((Element element) => element.Document.PathName).ToList();
-			foreach (IGrouping<string, Element> group in groups)
-			{
-				List<MEPCurve> curves = group.Where((Element element) => element is MEPCurve).Cast<MEPCurve>().ToList();
-				if (curves.Any())
-				{
-					Document document = curves.First().Document;
-					settings.StoreDocumentCurves(document, curves);
-				}
-			}
 		}
 }
 }

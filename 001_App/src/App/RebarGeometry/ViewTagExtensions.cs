@@ -26,7 +26,7 @@ using ExportOptions = App.Settings.ExportOptions;
 
 namespace App.RebarGeometry
 {
-	public static class ViewTagExtensions
+	public static partial class ViewTagExtensions
 	{
 
 		public static void FlattenGroups(this Group2 group)
