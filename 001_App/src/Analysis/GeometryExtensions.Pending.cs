@@ -22,11 +22,6 @@ namespace Analysis
 {
     public static partial class GeometryExtensions
     {
-        public static double Measure(this Order aa)
-        {
-            return ShapeExtensions.ComputeRegionArea((IPersistable)aa);
-        }
-
         public static List<Measurement2> ToSegmentList(this List<IEntity> aa)
         {
             // The list is cloned first, so the caller's entities are not mutated. Entries that are

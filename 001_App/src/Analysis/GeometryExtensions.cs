@@ -16,6 +16,7 @@ using Records4;
 using Resources;
 using Valuation;
 using Sample = Models.Sample;
+using ShapeExtensions = Geometry.Sections.ShapeExtensions;
 
 
 namespace Analysis
@@ -364,6 +365,10 @@ namespace Analysis
         public static List<EntryList> FindByName(this List<EntryList> aa, string ab)
         {
             return SectionExtensions.FilterByName(aa, ab);
+        }
+        public static double Measure(this Order aa)
+        {
+            return ShapeExtensions.ComputeRegionArea((IPersistable)aa);
         }
     }
 }

@@ -195,16 +195,6 @@ namespace Valuation
             return new CompositeCurve { Curves = curves };
         }
 
-        public static List<ContractRecord> ToRcList(this List<IEntity> entities)
-        {
-            // After filtering by type every element is a ContractRecord, so the as-cast gives no
-            // nulls.
-            entities = Cloner.FilterByType(entities, typeof(ContractRecord));
-            List<ContractRecord> records = new List<ContractRecord>();
-            foreach (IEntity entity in entities) records.Add(entity as ContractRecord);
-            return records;
-        }
-
         /// <summary>
         /// Sums the item values of entries whose last point lies above the account's fitted plane
         /// once the plane is offset by the balance. Any failed precondition returns 0 rather than

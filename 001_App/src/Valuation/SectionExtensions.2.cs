@@ -223,5 +223,14 @@ namespace Valuation
                 }
             };
         }
+        public static List<ContractRecord> ToRcList(this List<IEntity> entities)
+        {
+            // After filtering by type every element is a ContractRecord, so the as-cast gives no
+            // nulls.
+            entities = Cloner.FilterOfType(entities, typeof(ContractRecord));
+            List<ContractRecord> records = new List<ContractRecord>();
+            foreach (IEntity entity in entities) records.Add(entity as ContractRecord);
+            return records;
+        }
     }
 }

@@ -19,17 +19,6 @@ namespace Valuation
 {
     public static partial class SectionExtensions
     {
-        public static List<OrderRecord> ToOrderRecords(this List<IEntity> k)
-        {
-            // After filtering, every item is an OrderRecord, so the as casts below keep each one.
-            k = Cloner.FilterByType(k, typeof(OrderRecord));
-            List<OrderRecord> w = new List<OrderRecord>();
-            foreach(IEntity l in k)
-            {
-                w.Add(l as OrderRecord);
-            }
-            return w;
-        }
         public static Component BuildSolid(this IPivotBinding k)
         {
             if(k == (IPivotBinding)null){

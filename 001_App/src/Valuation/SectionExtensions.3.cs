@@ -337,5 +337,16 @@ namespace Valuation
             o.Add(k.Placement.ToGraph(GeometryExtensions3.LoopArea(k.Root, 1e-06) - n));
             return PortfolioAggregator.MergeGroups(o, (QueryConfig)null);
         }
+        public static List<OrderRecord> ToOrderRecords(this List<IEntity> k)
+        {
+            // After filtering, every item is an OrderRecord, so the as casts below keep each one.
+            k = Cloner.FilterOfType(k, typeof(OrderRecord));
+            List<OrderRecord> w = new List<OrderRecord>();
+            foreach(IEntity l in k)
+            {
+                w.Add(l as OrderRecord);
+            }
+            return w;
+        }
     }
 }
