@@ -316,5 +316,37 @@ namespace RevitExtensions
         }
 
         #endregion
+
+        /// <summary>
+        /// Returns the pose of the closed outline of a truss.
+        /// </summary>
+        /// <param name="tr"></param>
+        /// <returns></returns>
+        public static Pose GetTrussOutline(this Truss tr, ConfigRoot Settings = null)
+        {
+            if (tr is null)
+            {
+                Logger.DebugAdd(StringTable.EmptyTruss());
+                return null;
+            }
+            Settings = ModelExtensions.EnsureRoot(Settings);
+            List<Vector3D> consolidated = new List<Vector3D>();
+            // Joint points are not deduplicated here. The closed-loop test and the pose creation
+            // work on the raw concatenation, with Settings.Ratio as the tolerance.
+            foreach (Curve c in tr.Curves)
+            {
+                consolidated.AddRange(c.Tessellate().Select(pt => (Vector3D)pt));
+            }
+
+            // An open truss outline yields null and is logged, never a partial pose.
+            if (!GeometryExtensions3.IsClosedLoop(consolidated, Settings.Ratio))
+            {
+                Logger.DebugAdd(StringTable.NotClosedProfile());
+                return null;
+            }
+            else
+                return GeometryExtensions.FitPlane(consolidated, Settings.Ratio);
+        }
+    
     }
 }
