@@ -132,5 +132,27 @@ namespace Analysis {
 			}
 			return aa.Details;
 		}
+
+		/// <summary>
+		/// Returns null when no order lies below the flat level or when no region can be built.
+		/// </summary>
+		public static Polyline FindPeakSolution(this List<Order> aa, double ab = 1e-6) {
+			double ac = 10000000000;
+			// Find the lowest level among flat orders, meaning those whose min and max Y agree
+			// when rounded to 3. The starting value of 1e10 stands in when no flat order exists,
+			// so every order then passes the next filter.
+			foreach (var ad in aa) if (GetMinY(ad, 3) == GetMaxY(ad, 3)) ac = Math.Min(ac, GetMinY(ad, 3));
+			// Keep only orders lying strictly below that lowest flat level.
+			List<Order> ad2 = aa.Where(b => GetMaxY(b, 3) < ac).ToList();
+			if (ad2.Count == 0) return null;
+			List<Polyline> ae = ad2.Select(a => a.ToRecord() as Polyline).ToList();
+			List<Polyline> af = App.Geometry.GeometryExtensions.BuildRegions(ae, ab);
+			if (af.Count < 1) return null;
+			Polyline ah = af[0];
+			// Pick the region with the largest area. Strict > means the earliest region wins a
+			// tie.
+			foreach (var ap in af) if (GeometryExtensions3.Area((Contour)ap, 1e-6) > GeometryExtensions3.Area((Contour)ah, 1e-6)) ah = ap;
+			return ah;
+		}
 	}
 }

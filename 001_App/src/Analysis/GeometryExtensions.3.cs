@@ -191,5 +191,37 @@ namespace Analysis {
             // target. An empty list gives false.
             return System.Linq.Enumerable.FirstOrDefault<Geometry.Vector3D>(System.Linq.Enumerable.Where<Geometry.Vector3D>((System.Collections.Generic.IEnumerable<Geometry.Vector3D>)points, new System.Func<Geometry.Vector3D, bool>(matcher.SamePoint))) != (Geometry.Vector3D)null;
         }
+
+        public static bool IntersectsAnyPlane(this System.Collections.Generic.List<App.Models4.Order> orders, Geometry.Vector3D point, bool inclusive = false, double tolerance = 1e-06) {
+            if (orders == null) {
+                Diagnostics.Logger.Error(Resources.StringTable.NullOrderListMessage());
+                return false;
+            } else {
+                System.Collections.Generic.List<Geometry.Polyline> polylines = new System.Collections.Generic.List<Geometry.Polyline>();
+                foreach (App.Models4.Order order in orders) polylines.Add(ToPolyline(order));
+                // Only the single result for the one point is taken. A null orders list returns
+                // false here, while IntersectsPlanes below returns a one-item list holding false.
+                return System.Linq.Enumerable.First<bool>((System.Collections.Generic.IEnumerable<bool>)App.Geometry.GeometryExtensions3.IntersectsPlanes(polylines, new System.Collections.Generic.List<Geometry.Vector3D>(){point}, inclusive, tolerance));
+            }
+        }
+
+        public static System.Collections.Generic.List<bool> IntersectsPlanes(this System.Collections.Generic.List<App.Models4.Order> orders, System.Collections.Generic.List<Geometry.Vector3D> points, bool inclusive = false, double tolerance = 1e-06) {
+            if (orders == null) {
+                Diagnostics.Logger.Error(Resources.StringTable.NullOrderListMessage());
+                // On null input this returns a single false rather than one entry per point, so
+                // the result length may not match the points list.
+                return new System.Collections.Generic.List<bool>(){false};
+            } else {
+                System.Collections.Generic.List<Geometry.Polyline> polylines = new System.Collections.Generic.List<Geometry.Polyline>();
+                foreach (App.Models4.Order order in orders) polylines.Add(ToPolyline(order));
+                return App.Geometry.GeometryExtensions3.IntersectsPlanes(polylines, points, inclusive, tolerance);
+            }
+        }
+
+        public static bool IntersectsPlane(this App.Models4.Order order, Geometry.Vector3D point, bool inclusive = false, double tolerance = 1e-06) {
+            // Null order or null point gives false without logging. Other cases are passed on as a
+            // one-item list so they share the list-based check.
+            if (order == null || point == (Geometry.Vector3D)null) return false; else return IntersectsAnyPlane(new System.Collections.Generic.List<App.Models4.Order>(){order}, point, inclusive, tolerance);
+        }
     }
 }

@@ -301,5 +301,75 @@ namespace Analysis
             }
             return GeometryExtensions3.ToPeriods(GeometryExtensions2.DiscretizeDynamic(aa.Details, 0.000001, 100));
         }
+
+        public static double ComputeCircleAngle(
+            this Polyline aa,
+            double tolerance = 0.000001,
+            double boundary = 0.000001)
+        {
+            if (aa == null)
+            {
+                Logger.Warn(StringTable.NullPolylineText());
+                return -1;
+            }
+
+            double rst = 0;
+            List<Vector3D> lns = GeometryExtensions3.GetProfiles((Contour)aa, tolerance, boundary);
+            if (lns.Count < 3 || !GeometryExtensions3.IsClosed2(aa, tolerance) || !GeometryExtensions3.IsValid(aa, tolerance)) return -1;
+
+            // Smoothing happens only after the closed and valid checks, so those checks see the
+            // unsmoothed outline.
+            aa = GeometryExtensions2.Smooth(aa, boundary, 0.000001);
+            Pose standardLine = App.Geometry.GeometryExtensions.GetOutsideLine(aa, tolerance);
+            // The reference line's direction is flipped unless the outline runs counter-clockwise
+            // relative to it, so the same shape gives the same angle whatever order its points
+            // were drawn in.
+            if (!GeometryExtensions3.IsCounterClockwise((Contour)aa, standardLine.Direction, tolerance)) standardLine.Direction = -standardLine.Direction;
+
+            // Radians to degrees: 57.29577951308232 is 180/π, so a direction at π/2 radians from
+            // the forward axis gives 90.
+            rst = GeometryExtensions3.VectorAngle(standardLine.Direction, Pose.Forward.Direction) * 57.295779513082320;
+
+            return rst;
+        }
+
+        public static Vector3D ComputeEnvelope(this List<Order> aa)
+        {
+            Polyline profileCurve = FindPeakSolution(aa, 0.000001);
+            Vector3D rect = GeometryExtensions3.FindFeasiblePoint(profileCurve, false, 0.000001);
+
+            double additional = 0;
+            foreach (Order temp in aa) additional = Math.Max(additional, ComputeDistance(temp));
+            // Only half of the largest distance among the entries is added to Z, lifting the point
+            // to the middle of the thickest entry. For example, distances 0.2 and 0.3 add 0.15.
+            rect.Z += additional / 2;
+            return rect;
+        }
+
+        /// <summary>
+        /// Returns -1 for a null container and also when the outline is rejected (fewer than three
+        /// profiles, open or invalid), so -1 means "no angle", not a direction. A null outline from
+        /// an unsupported container type reaches ComputeCircleAngle and also yields -1.
+        /// </summary>
+        public static double ComputeAngle(
+            this Container aa,
+            double tolerance = 0.000001,
+            double boundary = 0.000001)
+        {
+            if (aa == null)
+            {
+                Logger.Warn(StringTable.NullContainerAngleText());
+                return -1;
+            }
+
+            return aa.ToProfileCurveLoops().ComputeCircleAngle(tolerance, boundary);
+        }
+
+        public static List<Vector3D> ComputeEnvelopes(this List<List<Order>> aa)
+        {
+            List<Vector3D> rects = new List<Vector3D>();
+            foreach (List<Order> temp in aa) rects.Add(temp.ComputeEnvelope());
+            return rects;
+        }
     }
 }

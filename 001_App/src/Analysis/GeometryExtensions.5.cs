@@ -242,5 +242,118 @@ namespace Analysis
         {
             return aa.Select(a => a.RightKey).Distinct().ToList();
         }
+
+        public static Geometry.Vector3D FindCrossingEdge(this Geometry.Polyline aa, List<App.Models4.Order> ab)
+        {
+            if (aa == null)
+            {
+                Logger.WriteLine(Resources.StringTable.CrossingPolylineNullText());
+                return null;
+            }
+            if (ab == null)
+            {
+                Logger.WriteLine(Resources.StringTable.CrossingPolylineOrdersNullText());
+                return null;
+            }
+            Geometry.Vector3 ac;
+            ac = App.Geometry.GeometryExtensions3.PolygonNormal(aa, 0.000001);
+            // The normal is taken from the reversed outline unless the outline is outside the
+            // given groups. This flips the ray's direction to match.
+            if (!IsOutsideGroups(aa, ab, 0.000001)) ac = App.Geometry.GeometryExtensions3.PolygonNormal(App.Geometry.GeometryExtensions2.Reverse(aa), 0.000001);
+            if (ac == null) return null;
+            Geometry.Vector3D ad;
+            ad = App.Geometry.GeometryExtensions3.PolyhedronCentroid(aa, 0.000001);
+            // If the solid centroid cannot be computed, it falls back to the mean of the corners
+            // after close corners are merged.
+            if (ad == null) ad = App.Geometry.GeometryExtensions3.PointCentroid(App.Geometry.GeometryExtensions.CollapseClusters(aa.Corners, 0.000001));
+            Geometry.LineSegment ae;
+            ae = new Geometry.LineSegment() { First = ad, Second = App.Geometry.GeometryExtensions2.Translate(ad, ac) };
+            List<Geometry.Vector3D> af;
+            af = App.Geometry.GeometryExtensions3.GetVertices(aa, 0.000001, 0.000001);
+            bool ah = false;
+            Geometry.Matrix4x4 ai = null;
+            // When every vertex has the same X, the outline lies in a constant-X plane. The
+            // polyline is rotated about the X axis through its centroid, and the normal ray is
+            // rebuilt, so the left-of-segment test below gets a usable orientation.
+            if (af.Min(a => a.X) == af.Max(a => a.X))
+            {
+                ai = App.Geometry.GeometryFactory.RotationAboutAxis(App.Geometry.GeometryExtensions3.PolyhedronCentroid(aa, 0.000001), new Geometry.Vector3() { X = 1, Y = 0, Z = 0 }, 1.5708);
+                aa = App.Geometry.GeometryExtensions2.Transform(aa, ai);
+                af = aa.Corners;
+                ae.Second = App.Geometry.GeometryExtensions2.Translate(ae.First, App.Geometry.GeometryExtensions3.PolygonNormal(aa, 0.000001));
+                ah = true;
+            }
+            Geometry.Vector3D aj = null;
+            foreach (Geometry.Vector3D @as in af)
+            {
+                // Among vertices not left of the normal ray, the highest by Z is kept. On equal Z
+                // the first one found stays.
+                if (!IsLeftOfSegment(ae, @as) && (aj == null || aj.Z < @as.Z)) aj = @as;
+            }
+            // Only a vertex found after rotation is mapped back, using the inverse of the same
+            // matrix, so the result is in the caller's coordinates.
+            if (ah)
+                if (aj != null) aj = App.Geometry.GeometryExtensions2.Transform(aj, App.Geometry.GeometryExtensions2.Inverse(ai));
+            return aj;
+        }
+
+        public static Geometry.Curve2 FindWidestCrossing(this Elements2.Container aa, double ab = 0.000001, double ac = 0.000001, double ad = 0.000001)
+        {
+            if (aa == null) return null;
+            double ae = ComputeAngle(aa, ab, ac);
+            // Angles within ad degrees of 0 or 180 count as parallel, so there is no crossing to
+            // pick. With the default ad of 0.000001, only near-exact alignment is rejected.
+            if ((ae >= 0 - ad && ae <= 0 + ad) || (ae >= 180 - ad && ae <= 180 + ad))
+            {
+                Logger.Write(Resources.StringTable.ParallelCrossingText());
+                return null;
+            }
+            Geometry.Polyline af;
+            af = ToPolyline(aa);
+            if(af == null) return null;
+            double ah = double.MinValue;
+            Geometry.Curve2 ai = null;
+            foreach (Geometry.Curve2 ao in App.Geometry.GeometryExtensions2.SplitAtIntersections(af, App.Geometry.GeometryExtensions3.GetVertices(af, 0.000001, 0.000001), 0.000001))
+            {
+                Geometry.Vector3D ap = App.Geometry.GeometryExtensions3.GetValue(ao);
+                Geometry.Vector3D aq = App.Geometry.GeometryExtensions3.StartPoint(ao);
+                // This keeps the piece whose lower end is highest. A later piece that ties the
+                // current floor replaces the earlier one, so the last of equal pieces wins.
+                if (aq.Z >= ah && ap.Z >= ah)
+                {
+                    // The floor becomes the lower of the two end heights. For ends at Z 3 and 5,
+                    // the floor rises to 3, and later pieces must have both ends at least 3.
+                    ah = Math.Min(aq.Z, ap.Z);
+                    ai = ao;
+                }
+            }
+            return ai;
+        }
+
+        public static Geometry.Vector3D FindCrossingEdge(this App.Models4.Order aa, List<App.Models4.Order> ab)
+        {
+            if (aa == null)
+            {
+                Logger.WriteLine(Resources.StringTable.CrossingOrderNullText());
+                return null;
+            }
+            if (ab == null)
+            {
+                Logger.WriteLine(Resources.StringTable.CrossingOrdersNullText());
+                return null;
+            }
+            return ToPolyline(aa).FindCrossingEdge(ab);
+        }
+
+        public static double MaxSpread(this List<App.Models4.Order> aa)
+        {
+            double ab;
+            ab = 0;
+            foreach (App.Models4.Order ad in aa)
+                ab = Math.Max(ab, GetMaxY(ad, 3) - GetMinY(ad, 3));
+            // This is the widest Y extent of any single order, rounded by GetMaxY and GetMinY at
+            // 3, and then scaled by Measure of the whole list.
+            return Measure(aa) * ab;
+        }
     }
 }

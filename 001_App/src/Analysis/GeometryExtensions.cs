@@ -18,7 +18,6 @@ using Valuation;
 using Sample = Models.Sample;
 using ShapeExtensions = Geometry.Sections.ShapeExtensions;
 
-
 namespace Analysis
 {
     public static partial class GeometryExtensions
@@ -42,8 +41,6 @@ namespace Analysis
             return a;
         }
        
-
-
         public static double ComputeArea(this Sample aa)
         {
             if (aa == null || aa.Details == null)
@@ -53,8 +50,6 @@ namespace Analysis
             }
             return aa.Details.ComputeArea();
         }
-
-
 
         public static double ComputeArea(this Node aa)
         {
@@ -79,8 +74,6 @@ namespace Analysis
             }
             return 1 - B;
         }
-
-
 
         public static List<List<Order>> FilterPathsContaining(this Order aa, List<List<Order>> ab)
         {
@@ -160,9 +153,6 @@ namespace Analysis
             }
             return ae;
         }
-
-
-
 
         public static BoundingBox ToCircle(this Order aa)
         {
@@ -263,7 +253,6 @@ namespace Analysis
             }
             return ab;
         }
-
 
         /// <summary>
         /// Mutates the caller's list by nulling later duplicates in place. The first occurrence of
@@ -366,9 +355,182 @@ namespace Analysis
         {
             return SectionExtensions.FilterByName(aa, ab);
         }
+
         public static double Measure(this Order aa)
         {
             return ShapeExtensions.ComputeRegionArea((IPersistable)aa);
+        }
+
+        public static double Measure(this List<Order> aa)
+        {
+            // FindPeakSolution is evaluated twice with the same tolerance. A null result yields an
+            // area of 0.
+            if (FindPeakSolution(aa, 1E-06) == null) return 0;
+            return GeometryExtensions3.Area((Contour)FindPeakSolution(aa, 1E-06), 1E-06);
+        }
+
+        public static Vector3D FindCrossingPoint(this Polyline aa, List<Order> ab)
+        {
+            if (aa == null)
+            {
+                Logger.Debug(StringTable.PolylineIsNullForCrossing());
+                return null;
+            }
+            else if (ab == null)
+            {
+                Logger.Debug(StringTable.OrdersAreNullForPolylineCrossing());
+                return null;
+            }
+            Vector3 ac = GeometryExtensions3.PolygonNormal(aa, 1E-06);
+            // The normal is flipped when the outline is not outside the groups, so the split line
+            // always points the same way relative to them.
+            if (!IsOutsideGroups(aa, ab, 1E-06)) ac = GeometryExtensions3.PolygonNormal(GeometryExtensions2.Reverse(aa), 1E-06);
+            if (ac == null) return null;
+            Vector3D ad = GeometryExtensions3.PolyhedronCentroid(aa, 1E-06);
+            // Falls back to the mean of the clustered corners when no polyhedron centroid can be
+            // formed.
+            if (ad == null) ad = GeometryExtensions3.PointCentroid(App.Geometry.GeometryExtensions.CollapseClusters(aa.Corners, 1E-06));
+            LineSegment ae = new LineSegment() { First = ad, Second = GeometryExtensions2.Translate(ad, ac) };
+            List<Vector3D> af = GeometryExtensions3.GetVertices(aa, 1E-06, 1E-06);
+            bool ah = false;
+            Matrix4x4 ai = null;
+            // When every vertex has the same Z after rounding to 6 places, the outline is
+            // horizontal. Picking the lowest point by Z would then be meaningless, so the outline
+            // is rotated about the X axis through its centroid by about 90 degrees (1.5708 rad)
+            // first.
+            if (af.Min(at => Math.Round(at.Z, 6)) == af.Max(au => Math.Round(au.Z, 6)))
+            {
+                ai = GeometryFactory.RotationAboutAxis(GeometryExtensions3.PolyhedronCentroid(aa, 1E-06), new Vector3 { X = 1, Y = 0, Z = 0 }, 1.5708);
+                aa = GeometryExtensions2.Transform(aa, ai);
+                af = aa.Corners;
+                ae.Second = GeometryExtensions2.Translate(ae.First, GeometryExtensions3.PolygonNormal(aa, 1E-06));
+                ah = true;
+            }
+            Vector3D aj = null;
+            // Among the vertices on the left of the centroid-to-normal line, the one with the
+            // lowest Z wins; ties keep the first seen. The result is null when no vertex
+            // qualifies.
+            foreach (Vector3D ak in af)
+            {
+                if (IsLeftOfSegment(ae, ak))
+                {
+                    if (aj == null || aj.Z > ak.Z)
+                    {
+                        aj = ak;
+                    }
+                }
+            }
+            // Maps the chosen vertex back through the inverse rotation so the caller gets it in
+            // the original frame.
+            if (ah && aj != null) aj = GeometryExtensions2.Transform(aj, GeometryExtensions2.Inverse(ai));
+            return aj;
+        }
+
+        public static Vector3D FindOppositePoint(this Polyline aa, List<Order> ab)
+        {
+            if (aa == null)
+            {
+                Logger.Debug(StringTable.PolylineIsNullForOpposite());
+                return null;
+            }
+            else if (ab == null)
+            {
+                Logger.Debug(StringTable.OrdersAreNullForPolylineOpposite());
+                return null;
+            }
+            Vector3 ac = GeometryExtensions3.PolygonNormal(aa, 1E-06);
+            if (!IsOutsideGroups(aa, ab, 1E-06)) ac = GeometryExtensions3.PolygonNormal(GeometryExtensions2.Reverse(aa), 1E-06);
+            if (ac == null) return null;
+            Vector3D ad = GeometryExtensions3.PolyhedronCentroid(aa, 1E-06);
+            if (ad == null) ad = GeometryExtensions3.PointCentroid(App.Geometry.GeometryExtensions.CollapseClusters(aa.Corners, 1E-06));
+            LineSegment ae = new LineSegment() { First = ad, Second = GeometryExtensions2.Translate(ad, ac) };
+            List<Vector3D> af = GeometryExtensions3.GetVertices(aa, 1E-06, 1E-06);
+            bool ah = false;
+            Matrix4x4 ai = null;
+            if (af.Min(a => Math.Round(a.Z, 6)) == af.Max(b => Math.Round(b.Z, 6)))
+            {
+                ai = GeometryFactory.RotationAboutAxis(GeometryExtensions3.PolyhedronCentroid(aa, 1E-06), new Vector3 { X = 1, Y = 0, Z = 0 }, 1.5708);
+                aa = GeometryExtensions2.Transform(aa, ai);
+                af = aa.Corners;
+                ae.Second = GeometryExtensions2.Translate(ae.First, GeometryExtensions3.PolygonNormal(aa, 1E-06));
+                ah = true;
+            }
+            Vector3D aj = null;
+            foreach (Vector3D ak in af)
+            {
+                // Mirror of FindCrossingPoint: keeps the lowest vertex on the other side of the
+                // centroid-to-normal line.
+                if (!IsLeftOfSegment(ae, ak))
+                {
+                    if (aj == null || aj.Z > ak.Z)
+                    {
+                        aj = ak;
+                    }
+                }
+            }
+            if (ah && aj != null) aj = GeometryExtensions2.Transform(aj, GeometryExtensions2.Inverse(ai));
+            return aj;
+        }
+
+        public static Curve2 FindNearestEdge(this Container aa, double ab = 1E-06, double ac = 1E-06, double ad = 1E-06)
+        {
+            if (aa == null) return null;
+            double ae = ComputeAngle(aa, ab, ac);
+            // Rejects angles within ad of 0 or 180; those cases return null after a user-visible
+            // message.
+            if ((ae >= 0 - ad && ae <= 0 + ad) || ae >= 180 - ad && ae <= 180 + ad)
+            {
+                Logger.Display(StringTable.AngleNotSupported());
+                return null;
+            }
+            Polyline af = GetGeoCurve(aa);
+            if (af == null) return null;
+            double ah = double.MaxValue;
+            Curve2 ai = null;
+            foreach (Curve2 ao in GeometryExtensions2.SplitAtIntersections(af, GeometryExtensions3.GetVertices(af, 1E-06, 1E-06), 1E-06))
+            {
+                Vector3D ap = GeometryExtensions3.GetValue(ao);
+                Vector3D aq = GeometryExtensions3.StartPoint(ao);
+                // An edge is taken when both of its ends are at or below the best high-end so far.
+                // The bar is then lowered to this edge's higher end, so the last edge that ties
+                // wins.
+                if (aq.Z <= ah && ap.Z <= ah)
+                {
+                    ah = Math.Max(aq.Z, ap.Z);
+                    ai = ao;
+                }
+            }
+            return ai;
+        }
+
+        public static Vector3D FindCrossingPoint(this Order aa, List<Order> ab)
+        {
+            if (aa == null)
+            {
+                Logger.Debug(StringTable.OrderIsNullForCrossing());
+                return null;
+            }
+            else if (ab == null)
+            {
+                Logger.Debug(StringTable.OrdersAreNullForCrossing());
+                return null;
+            }
+            return FindCrossingPoint(GetGeoCurve(aa), ab);
+        }
+
+        public static Vector3D FindOppositePoint(this Order aa, List<Order> ab)
+        {
+            if (aa == null)
+            {
+                Logger.Debug(StringTable.OrderIsNullForOpposite());
+                return null;
+            }
+            else if (ab == null)
+            {
+                Logger.Debug(StringTable.OrdersAreNullForOpposite());
+                return null;
+            }
+            return FindOppositePoint(GetGeoCurve(aa), ab);
         }
     }
 }

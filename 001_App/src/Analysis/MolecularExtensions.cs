@@ -57,9 +57,6 @@ namespace Analysis
             return new List<Order>() { copy }.SetSecondLabelAll(label)[0];
         }
 
-
-
-
         public static Order ReplaceLabel(this Order order, string oldLabel, string newLabel)
         {
             if (order == null)
@@ -173,8 +170,6 @@ namespace Analysis
 
             return representatives;
         }
-
-
 
         /// <summary>
         /// When the opening areas add up exactly to the outline area, the openings are rebuilt as
@@ -297,7 +292,6 @@ namespace Analysis
                 copies.Where(order => order.UniqueId != excluded.UniqueId)
                 );
 
-
             return remaining;
         }
 
@@ -402,7 +396,6 @@ namespace Analysis
 
             return result;
         }
-
 
         /// <summary>
         /// The terminal level is the lowest Y of any order whose min Y equals its max Y, with both
@@ -562,7 +555,6 @@ namespace Analysis
             return copy;
         }
 
-
         /// <summary>
         /// Deep-copies the whole list, so the caller's openings keep their Status.
         /// </summary>
@@ -680,7 +672,6 @@ namespace Analysis
             return copies;
         }
 
-
         /// <summary>
         /// Changes and returns the same node objects. A node whose feasible point lies in no ring
         /// gets a null Target.
@@ -706,7 +697,6 @@ namespace Analysis
             return result;
         }
 
-
         /// <summary>
         /// Returns null rather than a list when the code is not supported, so callers must check
         /// for null.
@@ -728,7 +718,6 @@ namespace Analysis
 
             return copies;
         }
-
 
         /// <summary>
         /// Each segment is applied in turn to every part made so far, so after all segments, parts
@@ -1302,8 +1291,6 @@ namespace Analysis
             return result;
         }
 
-    
-
         /// <summary>
         /// Picks the catalogue entry list from Priority: terminal kinds, ring kinds, DoubleLabeled,
         /// and everything else each map to their own description. An existing Contact is
@@ -1378,6 +1365,134 @@ namespace Analysis
             {
                 order.Shipments =
                     order.Shipments.AssignEdgeKind(kind, tags);
+            }
+
+            return copies;
+        }
+
+        /// <summary>
+        /// Works in place. Orders and openings that are not on the outside of the set get their
+        /// point order reversed, so outer loops and inner loops end up with different directions.
+        /// </summary>
+        public static void RefreshDirections(this List<Order> orders)
+        {
+            if (orders == null)
+                return;
+
+            foreach (Order order in orders)
+            {
+                if (!GeometryExtensions.IsOutsideGroups(order, orders, 1E-06))
+                    order.Lines = ShapeConversions.ToUnits(GeometryExtensions2.Reverse(GeometryExtensions.ToPolyline(order)));
+                for (int index = 0; index < order.Shipments.Count; index++)
+                {
+                    if (!GeometryExtensions.IsOutsideGroups(GeometryExtensions.ToPolyline(order.Shipments[index]), orders, 1E-06))
+                        order.Shipments[index].Items = ShapeConversions.ToUnits(GeometryExtensions2.Reverse(GeometryExtensions.ToPolyline(order.Shipments[index])));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Works in place. An order whose angle lies within [minAngle, maxAngle] and whose outline
+        /// crosses any segment gets code. An order crossing several segments is simply set again.
+        /// </summary>
+        public static void MarkNodesInRanges(this List<Order> orders,
+            List<LineSegment> segments, UnitCode code, double minAngle = 88, double maxAngle = 92, double angleTolerance = 1E-06,
+            double lengthTolerance = 1E-06)
+        {
+            if (orders == null || segments == null)
+                return;
+
+            foreach (LineSegment segment in segments)
+            {
+                for (int index = 0; index < orders.Count; index++)
+                {
+                    double angle = GeometryExtensions.ComputeAngle((Container)orders[index], angleTolerance, lengthTolerance);
+
+                    if (angle >= minAngle && angle <= maxAngle && (GeometryExtensions3.IntersectPolyline(
+                            GeometryExtensions.ToPolyline(orders[index]),
+                            segment, false, 1E-06).Count > 0))
+                    {
+                        orders[index].Priority = code;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Candidates are orders not lying at the lowest level, with an angle rounded to 92 or
+        /// more, or 88 or less. These are classed by label count. A RingDouble candidate whose max
+        /// Y is not the top level is then changed to lowerKind.
+        /// </summary>
+        public static List<Order> AssignRingTypes(this List<Order> orders,
+            UnitCode singleLabelKind = UnitCode.RingSingle,
+            UnitCode doubleLabelKind = UnitCode.RingDouble, UnitCode lowerKind = UnitCode.TerminalSingle)
+        {
+            List<Order> copies =
+                new List<Order>(orders.Select(order => Cloner.DeepClone(order)).ToList());
+
+            double minimum = 1E+10;
+            double maximum = -1E+10;
+
+            foreach (Order order in copies)
+            {
+                if (GeometryExtensions.GetMinY(order, 3) ==
+                    GeometryExtensions.GetMaxY(order, 3))
+                {
+                    minimum = Math.Min(minimum, GeometryExtensions.GetMinY(order, 3));
+
+                    maximum = Math.Max(maximum, GeometryExtensions.GetMaxY(order, 3));
+                }
+            }
+
+            List<Order> candidates = copies.Where(order => GeometryExtensions.GetMaxY(order, 3) != minimum &&
+                (Math.Round(GeometryExtensions.ComputeAngle((Container)order, 1E-06, 1E-06)) >= 92 ||
+                 Math.Round(GeometryExtensions.ComputeAngle((Container)order, 1E-06, 1E-06)) <= 88)).ToList();
+
+            foreach (Order order in candidates)
+            {
+                if (order.Notes.Where(note => note != StringTable.DefaultLabel()).ToList().Count == 1)
+                    order.Priority = singleLabelKind;
+                else if (order.Notes.Where(note => note != StringTable.DefaultLabel()).ToList().Count == 2)
+                    order.Priority = doubleLabelKind;
+            }
+
+            foreach (Order order in candidates)
+            {
+                // This check compares against RingDouble itself rather than doubleLabelKind, so it
+                // only applies when the default kinds are used.
+                if (order.Priority == UnitCode.RingDouble)
+                {
+                    if (!(GeometryExtensions.GetMaxY(order, 3) == maximum))
+                        order.Priority = lowerKind;
+                }
+            }
+
+            return copies;
+        }
+
+        /// <summary>
+        /// Only orders whose angle lies strictly between 88 and 92 are classed here. That is the
+        /// complement of the angle test in AssignRingTypes.
+        /// </summary>
+        public static List<Order> ClassifyByRingSize(this List<Order> orders,
+            UnitCode singleLabelKind = UnitCode.SingleLabeled, UnitCode doubleLabelKind = UnitCode.DoubleLabeled)
+        {
+            List<Order> copies =
+                new List<Order>(orders.Select(order => Cloner.DeepClone(order)).ToList());
+
+            List<Order> candidates = copies.Where(order =>
+                GeometryExtensions.ComputeAngle((Container)order, 1E-06, 1E-06) < 92 &&
+                GeometryExtensions.ComputeAngle((Container)order, 1E-06, 1E-06) > 88).ToList();
+
+            if (candidates.Count == 0)
+            { Logger.Warning(StringTable.NoRingOrders()); return copies; }
+
+            foreach (Order order in candidates)
+            {
+                if (order.Notes.Where(note => note != StringTable.DefaultLabel()).ToList().Count == 1)
+                    order.Priority = singleLabelKind;
+                else if (order.Notes.Where(note => note != StringTable.DefaultLabel()).ToList().Count == 2)
+                    order.Priority = doubleLabelKind;
             }
 
             return copies;

@@ -137,16 +137,6 @@ namespace Geometry4
 			return Validate(ad, true, true, null, StringTable.Text010(), StringTable.AreaMethodName()) ? 0.0 : GeometryExtensions3.Area(GraphExtensions.ToSurface<Route, SampleBatch>(ad), 1E-06);
 		}
 
-		public static EntryList BuildPolygon(this MarkerStyle ad)
-		{
-			if (Validate((IEdgeReference)ad, StringTable.Text010(), StringTable.BuildMethodName()))
-			{
-				return null;
-			}
-			Sample sample = ShapeFactory.CreateSample(ad.Description, ShapeFactory.ToNode((Element2)ad.Position), ad.Size);
-			return ShapeFactory.CreateEntryList(ad.Description, new List<Sample> { sample });
-		}
-
 		public static EntryList BuildPolyhedron(this GroupRecord ad)
 		{
 			if (Validate((IEdgeReference)ad, StringTable.Text010(), StringTable.BuildMethodName()))
@@ -206,11 +196,6 @@ namespace Geometry4
 				Logger.Info(StringTable.RemainderMessage());
 			}
 			return ShapeFactory.CreateEntryList(ad.Name, list);
-		}
-
-		private static Node ToNode(IAnalysisBase ad)
-		{
-			return (ad == null) ? null : ShapeFactory.ToNode((Element2)ad);
 		}
 
 		public static Frame2 GetSourceBounds(this Catalog2 ad)

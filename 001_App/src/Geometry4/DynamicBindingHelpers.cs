@@ -23,6 +23,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ShapeExtensions = Geometry.Sections.ShapeExtensions;
 using Sample = Models.Sample;
+using Element2 = App.Graph2.Element2;
 namespace Geometry4
 {
 	public static partial class DynamicBindingHelpers
@@ -174,6 +175,21 @@ namespace Geometry4
 			Vector3 direction = (ad != null) ? ToAngle(ad) : null;
 			Vector3 yAxis = ((object)direction != null) ? GeometryExtensions3.Cross(direction, xAxis) : null;
 			return (xAxis != null && yAxis != null) ? GeometryFactory.PlaneFromPoints(ad.PrimaryKey.Source, xAxis, yAxis) : null;
+		}
+
+		public static EntryList BuildPolygon(this MarkerStyle ad)
+		{
+			if (Validate((IEdgeReference)ad, StringTable.Text010(), StringTable.BuildMethodName()))
+			{
+				return null;
+			}
+			Sample sample = ShapeFactory.CreateSample(ad.Description, ShapeFactory.ToNode((Element2)ad.Position), ad.Size);
+			return ShapeFactory.CreateEntryList(ad.Description, new List<Sample> { sample });
+		}
+
+		private static Node ToNode(IAnalysisBase ad)
+		{
+			return (ad == null) ? null : ShapeFactory.ToNode((Element2)ad);
 		}
 	}
 }
