@@ -207,5 +207,22 @@ namespace RevitExtensions
         public static IEnumerable<ElementId> GetElementIds(this UserProfile node, Document document, CodeB mode = CodeB.Code0,
             ConfigRoot config = null, IEnumerable<ElementId> scope = null) =>
             GetElementIdsByCategoryName(document, node.UserName, node.IsActive, scope);
+
+        public static IEnumerable<ElementId> GetElementIds(this TypedValueNode node, Document document, CodeB mode = CodeB.Code0,
+            ConfigRoot config = null, IEnumerable<ElementId> scope = null)
+        {
+            // Both filters below are optional and applied in sequence, each narrowing the previous
+            // result; with neither present the scope is returned unchanged, and that can be null.
+            IEnumerable<ElementId> result = scope;
+            // The ids-or-names filter applies only when the property holds a list; any other value
+            // is ignored.
+            if (node.Properties.TryGetValue(StringTable.GetCachedText504(), out object value) && value is System.Collections.IList list)
+                result = GetElementIdsByIdsOrNames(document, list, result);
+            if (node.ValueType != null) result = GetElementIdsOfType(document, node.ValueType, config, result);
+            // A name on this node does not take part in matching, so it is only reported as an
+            // error and the ids are still returned.
+            if (!string.IsNullOrWhiteSpace(node.Name)) Logger.LogError(StringTable.NameIgnoredText());
+            return result;
+        }
     }
 }

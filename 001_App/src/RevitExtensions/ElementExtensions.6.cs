@@ -229,5 +229,114 @@ namespace RevitExtensions
             
             return fec.OfCategory(bic).ToElementIds();
         }
+
+        public static IEnumerable<ElementId> GetElementIdsOfType(this Document doc, Type type, ConfigRoot tagModel, IEnumerable<ElementId> ids = null)
+        {
+            if (doc == null || type == null) return null;
+
+            tagModel = ModelExtensions.EnsureRoot(tagModel);
+
+            var ret = new HashSet<ElementId>();
+
+            // Only types implementing IEntity are supported; anything else warns the user and
+            // yields an empty set rather than null, so callers can still union results.
+            if (!typeof(IEntity).IsAssignableFrom(type))
+            {
+                Logger.WarnString2RevitUser(String.Format(StringTable.statusGetElementsUnsupportedType(), type));
+                return ret;
+            }
+
+            // These types pass the IEntity check but have no lookup yet, so they are rejected
+            // explicitly with their own warning.
+            if (
+                type == typeof(StyleBinding) ||
+                type == typeof(ISpan) ||
+                type == typeof(TextValue) ||
+                type == typeof(IEntity) ||
+                type == typeof(EntityBase) ||
+                type == typeof(Element2)
+            )
+            {
+                Logger.WarnString2RevitUser(String.Format(StringTable.statusGetElementsNotYetImplementedType(), type));
+                return ret;
+            }
+
+            if (typeof(AbstractTypeRule).IsAssignableFrom(type))
+            {
+                Logger.WarnString2RevitUser(StringTable.statusGetElementsFiltersUnsupported());
+                return ret;
+            }
+
+            // An explicit but empty scope means nothing can match; returning early also avoids
+            // constructing a collector from an empty id list.
+            if (ids != null && ids.Count() == 0) return ret;
+
+            // A null scope searches the whole document, a non-null one restricts the collector to
+            // the given ids.
+            var fec = ids == null ? new FilteredElementCollector(doc) : new FilteredElementCollector(doc, ids.ToList());
+
+            // Shortcuts
+            if (type == typeof(StyleInfo))
+            {
+                // Inverted category filter: keeps every non-type element except sketch lines, then
+                // narrows to view-specific annotations.
+                ret.UnionWith(fec.WhereElementIsNotElementType().WherePasses(new ElementCategoryFilter(BuiltInCategory.OST_SketchLines, true)).Where(x => IsViewSpecificAnnotation(x)).Select(x => x.Id));
+                
+                return ret;
+            }
+
+            var subTypes = GetImplicitConversionTargets(type);
+
+            // A type with no implicit conversion targets cannot be turned into Revit class
+            // filters, so the result would always be empty.
+            if (subTypes == null || subTypes.Count() == 0)
+            {
+                Logger.WarnString2RevitUser(String.Format(StringTable.statusGetElementsFailedToGetTypes(), type));
+                return ret;
+            }
+
+            var tagMode = MetadataExtensions.GetTypeCategory(type);
+
+            // Code0 from the type category is replaced by Code4 before the per-element match
+            // below.
+            if (tagMode == CodeB.Code0)
+            {
+                tagMode = CodeB.Code4;
+            }
+
+            var filters = new List<ElementFilter>();
+            var classFilterTypes = new List<Tuple<Type, Type>>();
+
+            // Unmapped subtypes become native class filters in one LogicalOrFilter; mapped ones
+            // are collected by their mapped base class and checked element by element.
+            foreach (var subType in subTypes)
+            {
+                if (IsNotMappedType(subType)) filters.Add(new ElementClassFilter(subType));
+                else classFilterTypes.Add(new Tuple<Type, Type>(subType, GetMappedBaseType(subType)));
+            }
+
+            // Filter to just the allowed types.
+            ret.UnionWith(fec.WherePasses(new LogicalOrFilter(filters)).ToElementIds());
+
+            foreach (var classFilterType in classFilterTypes)
+            {
+                ret.UnionWith(fec.OfClass(classFilterType.Item2).Where(x => MatchesExactType(classFilterType, x)).Select(x => x.Id));
+            }
+
+            // Every candidate from both passes is checked against the requested type, so neither
+            // pass alone decides membership.
+            ret = new HashSet<ElementId>(ret.Where(x => MatchesTargetType(doc, type, tagModel, tagMode, x)));
+
+            if (type == typeof(Document2) || type == typeof(Order)) ret = new HashSet<ElementId>(PointTransforms.FilterForHostCategoryGate(ret, doc));
+            if (subTypes.Any(x => IsWallType(x))) ret = PointTransforms.FilterLoadedFamilyInstancesForIsTaggableUsingModelTag(ret, doc);
+
+            // Sometimes we want another round of filtering.
+            if (type == typeof(RefundRecord)) ret = PointTransforms.FilterForAreaSchemePresent(ret, doc);
+
+            // Runs on every call that gets this far, even when the result is empty.
+            FamilyLoaderExtensions.ReportMissingFamilies(type, doc, tagModel.Templates);
+
+            return ret;
+        }
     }
 }

@@ -1,5 +1,6 @@
 // Members of ElementExtensions that no file holds, written from their callers (ToColoredMeshes in
-// ae4159c6….g.cs). Only the members those callers use.
+// ae4159c6….g.cs; GetElementIdsOfType in .6). Only the members those callers use.
+using System;
 using Autodesk.Revit.DB;
 
 namespace RevitExtensions
@@ -16,5 +17,22 @@ namespace RevitExtensions
             var color = style?.GraphicsStyleCategory?.LineColor;
             return color != null ? System.Drawing.Color.FromArgb(255, color.Red, color.Green, color.Blue) : System.Drawing.Color.Black;
         }
+
+        /// <summary>A view-specific annotation (filled region, or located by a point or a curve): the lambda-cache entry of that name.</summary>
+        static bool IsViewSpecificAnnotation(Element element) => DelegateCache.SharedInstance.IsViewSpecificAnnotation(element);
+
+        /// <summary>An element collected under a mapped base class is of the subtype itself (its run-time type).</summary>
+        static bool MatchesExactType(Tuple<Type, Type> types, Element element) => element.GetType() == types.Item1;
+
+        /// <summary>An element whose record type for the mode (GetDynamicType) is the requested type or derives from it.</summary>
+        static bool MatchesTargetType(Document document, Type type, Options.ConfigRoot config, Shared.Codes.CodeB code, ElementId id)
+        {
+            Element element = document.GetElement(id);
+            Type recordType = element == null ? null : GetDynamicType(element, code, config);
+            return recordType != null && type.IsAssignableFrom(recordType);
+        }
+
+        /// <summary>A host class of family instances (guess from its use: its ids are then filtered to the taggable family instances).</summary>
+        static bool IsWallType(Type type) => typeof(FamilyInstance).IsAssignableFrom(type);
     }
 }
