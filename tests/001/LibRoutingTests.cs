@@ -132,6 +132,26 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void TheBestSplitOfARouteIsItsLongestStopBridgeWhenThatOutreachesTheDeepestCorner()
+        {
+            // A 10 x 10 route whose corners all lie on its boundary (depth 0) and one stop near the
+            // corner (10, 10): the bridge runs from the stop's nearer end to that corner.
+            var outline = new Polyline { Corners = new List<Vector3D> { P(0, 0), P(10, 0), P(10, 10), P(0, 10), P(0, 0) } };
+            var stop = new Polyline { Corners = new List<Vector3D> { P(5, 5), P(8, 8) } };
+            var route = new Route { Head = outline, Tail = outline, Stops = new List<Polyline> { stop } };
+
+            Anchor split = route.FindBestSplit();
+
+            Assert.Equal(0, split.Offset);
+            Assert.Equal(8, split.Primary.X, 9);
+            Assert.Equal(10, split.Secondary.X, 9);
+            Assert.Equal(10, split.Secondary.Y, 9);
+            // Without stops the deepest corner is the anchor.
+            route.Stops = new List<Polyline>();
+            Assert.Null(route.FindBestSplit().Secondary);
+        }
+
+        [Fact]
         public void PrincipalAxisOfAnOutlineFollowsTheLongestSpreadOfItsCorners()
         {
             // A 6 x 2 rectangle turned so that its long side runs along (1, 1).

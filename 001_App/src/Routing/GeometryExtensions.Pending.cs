@@ -258,42 +258,5 @@ namespace Routing
             return pieces;
         }
 
-        public static Anchor FindBestSplit(this Route route)
-        {
-            BestSplitState state = new BestSplitState();
-            state.Model = route;
-            state.Model.Waypoints = ExtractRuns(state.Model);
-            Vector3D primary = null;
-            // Radius becomes the greatest corner distance to the boundary, and that corner is the
-            // default primary anchor.
-            state.Radius = double.MinValue;
-            foreach (Vector3D corner in state.Model.Head.Corners)
-            {
-                double distance = MeasureDistanceToBoundary(corner, state.Model);
-                if (distance > state.Radius)
-                {
-                    state.Radius = distance;
-                    primary = corner;
-                }
-            }
-
-            Vector3D secondary = null;
-            if (state.Model.Stops.Any())
-            {
-                Segment longest = state.Model.Stops
-                    .Select(state.FindNearest)
-                    .OrderByDescending(DelegateCache.Instance2.GetCxI)
-                    .First();
-                // A bridge longer than the deepest corner replaces it; its two ends become the
-                // anchors.
-                if (longest.Length > state.Radius)
-                {
-                    primary = longest.Begin;
-                    secondary = longest.Finish;
-                }
-            }
-            return new Anchor { Offset = state.Radius, Secondary = secondary, Primary = primary };
-        }
-
     }
 }

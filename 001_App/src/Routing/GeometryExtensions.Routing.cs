@@ -11,7 +11,8 @@ namespace Routing
     /// ComputeCost(List&lt;ElementNode&gt;): a node's collision cost and the owners it collides with,
     /// the two figures PropagateCost resets and accumulates (the set is Metrics3's only set of
     /// owners; the two delegate names share the cost's); the children of a container in
-    /// IsPointBlocked, each tested as a node (the file's container rule, as in IsFullyCovered).
+    /// IsPointBlocked, each tested as a node (the file's container rule, as in IsFullyCovered); the
+    /// stop bridges of FindBestSplit and their lengths.
     /// </summary>
     public static partial class GeometryExtensions
     {
@@ -34,6 +35,8 @@ namespace Routing
             internal HashSet<ISharedSettings> GetDLCcxdSet(ElementNode node) => new HashSet<ISharedSettings>(node.Transform.RelatedOwners);
 
             internal double ComputeDLCcxB(ElementNode node) => node.Transform.Cost;
+
+            internal double GetCxI(Segment bridge) => bridge.Length;
         }
 
         /// <summary>ComputePrincipalAxis: each coordinate less the mean of its axis.</summary>
@@ -48,6 +51,18 @@ namespace Routing
             public double SubtractY(double y) => y - OffsetY;
 
             public double SubtractZ(double z) => z - OffsetZ;
+        }
+
+        /// <summary>
+        /// FindBestSplit: each stop's bridge, as EvaluateBridge (which nothing else calls) builds it
+        /// from the stop, the route and a margin: the closure holds the route and the radius.
+        /// </summary>
+        private sealed class BestSplitState
+        {
+            public Route Model;
+            public double Radius;
+
+            public Segment FindNearest(Polyline stop) => EvaluateBridge(stop, Model, Radius);
         }
 
         /// <summary>IsPointBlocked: a container's child blocks the point as a node does.</summary>
