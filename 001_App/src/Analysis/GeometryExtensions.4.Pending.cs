@@ -151,23 +151,6 @@ namespace Analysis
             return rstLineToLine;
         }
 
-        public static double ComputeWeight(this Order aa)
-        {
-            if (aa == null)
-            {
-                Logger.Warn(StringTable.NullOrderWeightText());
-                return 0;
-            }
-
-            double rstThick = 0;
-            if (aa.Contact != null) rstThick = SectionExtensions.ConvertKQToDouble(aa.Contact);
-
-            // Main area times the contact thickness, plus each shipment's own value; a missing
-            // Contact makes only the main part zero.
-            double rstAreaMain = Measure(aa) * rstThick;
-            return rstAreaMain + aa.Shipments.Sum(DelegateCache.Instance.ReadNfValue);
-        }
-
         public static List<Document2> CastToRecords(this List<IEntity> aa)
         {
             // Any item that is not a Document2 after conversion is added as null.

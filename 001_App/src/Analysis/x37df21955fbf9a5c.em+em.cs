@@ -655,5 +655,45 @@ namespace Analysis
 
             return null;
         }
+
+        public static NodeSet ToGeometry(this Order aa)
+        {
+            if (aa == null)
+            {
+                Logger.Error("将网格转化为几何体失败：网格数据异常");
+                return null;
+            }
+
+            if (aa.Contact == null || aa.Contact.ConvertKQToDouble() < 1e-06)
+            {
+                Logger.Error("将网格转化为几何体失败：边界线为空或终止线缺失");
+                return null;
+            }
+
+            NodeSet ab = aa.Contact.ToCurveFromKQ();//提取边界
+            if (aa.Shipments != null && aa.Shipments.Count != 0)//若存在开洞则循环进行挖空
+            {
+                List<NodeSet> ah = new List<NodeSet>() { ab };
+                // Slot 0 is the base boundary's weight. Each opening then adds its own weight and
+                // subtracts it from slot 0. For example, a base weight of 100 with openings of 20
+                // and 30 gives the weights [50, 20, 30].
+                List<double> ai = new List<double>() { ComputeWeight(aa) };//此处用来用来记录被洞使用掉的底
+                foreach (Shipment ak in aa.Shipments)
+                {
+                    ah.Add(ak.ToGeometry());//增加开洞
+
+                    double al = ComputeLength(ak);
+                    ai.Add(al);//增加开洞对应高度
+                    ai[0] -= al;//在基础单元中去除开洞占去的高度
+                }
+                // The geometry list and the weight list are built in step, so index i of one pairs
+                // with index i of the other.
+                return PortfolioAggregator.WeightedAverage(ah, ai, null);
+            }
+            else
+            {
+                return ab;//未检测到洞
+            }
+        }
     }
 }
