@@ -16,16 +16,6 @@ namespace Geometry4
     public static partial class DynamicBindingHelpers
     {
 
-
-        private static List<AxisSet> ToFaceList(Catalog2 catalog)
-        {
-            return new List<AxisSet>()
-            {
-               GetCatalogAxes(catalog)
-            };
-        }
-
-
         private static List<Curve2> BuildSymmetricPoints(IEnumerable<Curve2> curves, Vector3 size,
             bool combined, AxisSet axes = null, int steps = 1, bool hexagonal = true)
         {

@@ -407,5 +407,13 @@ namespace Geometry4
                 return new Vector3[] { first, second };
             }
         }
+
+        private static List<AxisSet> ToFaceList(Catalog2 catalog)
+        {
+            return new List<AxisSet>()
+            {
+               GetCatalogAxes(catalog)
+            };
+        }
     }
 }

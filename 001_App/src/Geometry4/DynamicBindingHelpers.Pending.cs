@@ -198,29 +198,6 @@ namespace Geometry4
 			return ShapeFactory.CreateEntryList(ad.Name, list);
 		}
 
-		public static Frame2 GetSourceBounds(this Catalog2 ad)
-		{
-			AxisSet axes = (ad != null) ? GetAxes(ad) : null;
-			Vector3D origin;
-			try
-			{
-				// A failure to find the nearest point is treated the same as having no point.
-				origin = (ad != null) ? ShapeExtensions.NearestPointOfRegion((IPersistable)ad, 1E-06) : null;
-			}
-			catch
-			{
-				origin = null;
-			}
-			// When axes exist but no origin was found, the centroid of the region's points is used
-			// as the frame origin.
-			if (axes != null && origin == null)
-			{
-				Logger.Warning(StringTable.CentroidFallbackWarning());
-				origin = GeometryExtensions3.PointCentroid(ShapeExtensions.CollectPointsOfRegion((IPersistable)ad, false));
-			}
-			return (axes != null) ? new Frame2(origin, axes.AxisX, axes.AxisY, axes.AxisZ) : null;
-		}
-
 		public static Frame2 GetBoundsFor(this SampleBatch ad, RecordCollection ae)
 		{
 			AxisSet axes = (ad != null) ? GetAxes(ad, ae) : null;

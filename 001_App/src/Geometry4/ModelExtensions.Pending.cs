@@ -73,147 +73,7 @@ namespace Geometry4
             return SectionFactory.CreateArcSection(Math.Tan(i.End / 2) * i.Start, Math.PI - i.End, i.Step);
         }
         static App.Curves.INodeInfo MirrorSectionCore(App.Curves.WeightedBandSet i) => SectionFactory.CreateStiffenedSection(i.Start, i.End, i.Step, i.Tolerance, i.Weight, i.Ceiling, i.Floor, !i.IsEnabled);
-        //MTransform
-        public static App.Models3.Route Transform(this App.Models3.Route i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
-        {
-            if (i == null)
-            {
-                Logger.LogError(StringTable.NullRouteMessage());
-                return null;
-            }
-            // Only matrices that pass the rotation check within the given tolerance are applied.
-            // Any other matrix logs an error and returns null.
-            if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
-            {
-                Logger.LogError(StringTable.InvalidTransformMessage());
-                return null;
-            }
-            App.Models3.Route constructed = Diagnostics.Cloner.DeepClone(i);
-            constructed.Source = App.Geometry.GeometryExtensions2.Transform(constructed.Source, translation);
-            constructed.Target = constructed.Target == null ? null : App.Geometry.GeometryExtensions2.Transform(constructed.Target, translation);
-            return constructed;
-        }
 
-        public static App.Models3.DataRecord Transform(this App.Models3.DataRecord i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
-        {
-            if (i == null)
-            {
-                Logger.LogError(StringTable.NullRecordMessage());
-                return null;
-            }
-            else if ((i.PrimaryKey?.Source == null) || (i.SecondaryKey?.Source == null))
-            {
-                Logger.LogWarning(StringTable.MissingEndpointMessage());
-                return i;
-            }
-            if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
-            {
-                Logger.LogError(StringTable.InvalidTransformMessage());
-                return null;
-            }
-            App.Models3.DataRecord constructed = Diagnostics.Cloner.DeepClone(i);
-            constructed.PrimaryKey = constructed.PrimaryKey.Transform(translation, rounder);
-            constructed.SecondaryKey = constructed.SecondaryKey.Transform(translation, rounder);
-            // The original axis is offset by the old weight and then transformed. The new weight
-            // is its angle against the transformed end line, so the orientation is carried through
-            // the matrix.
-            var ori = new Geometry.LineSegment() { First = i.PrimaryKey.Source, Second = i.SecondaryKey.Source };
-            var entityAxis = App.Geometry.GeometryExtensions3.OffsetCurve(ori, i.Weight);
-            var transformedAixs = App.Geometry.GeometryExtensions2.Transform(entityAxis, translation);
-            var transformedAixs_end = new Geometry.LineSegment() { First = constructed.PrimaryKey.Source, Second = constructed.SecondaryKey.Source };
-            constructed.Weight = ProfileExtensions.AngleBetween(transformedAixs, transformedAixs_end);
-            return constructed;
-        }
-
-        public static App.Models3.Catalog2 Transform(this App.Models3.Catalog2 i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
-        {
-            if (i == null)
-            {
-                Logger.LogError(StringTable.NullCatalogMessage());
-                return null;
-            }
-            if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
-            {
-                Logger.LogError(StringTable.InvalidTransformMessage());
-                return null;
-            }
-            App.Models3.Catalog2 constructed = Diagnostics.Cloner.DeepClone(i);
-            constructed.Entries = constructed.Entries.Select(j => j.Transform(translation, rounder)).ToList();
-            constructed.Children = constructed.Children.Select(j => j.Transform(translation, rounder)).ToList();
-            var axis2plcsForDist = DynamicBindingHelpers.GetAxisSet(i);
-            var axis = axis2plcsForDist == null ? null : App.Geometry.GeometryExtensions2.Transform(axis2plcsForDist, translation);
-            if (axis != null) constructed.Scale = SectionCalculator.ComputeAlignmentFactor(axis.AxisZ, axis.AxisX);
-            else Logger.LogWarning(StringTable.CatalogAxisMessage());
-            return constructed;
-        }
-
-        public static App.Models3.RecordCollection Transform(this App.Models3.RecordCollection i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
-        {
-            if (i == null)
-            {
-                Logger.LogError(StringTable.NullCollectionMessage());
-                return null;
-            }
-            if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
-            {
-                Logger.LogError(StringTable.InvalidTransformMessage());
-                return null;
-            }
-            App.Models3.RecordCollection constructed = Diagnostics.Cloner.DeepClone(i);
-            constructed.Entries = constructed.Entries.Select(j => j.Transform(translation, rounder)).ToList();
-            var axis2plcsForDist = DynamicBindingHelpers.ToCashFlowList(i);
-            // Lines is copied into a new list so that each entry can be replaced in place. The
-            // line at index v is re-offset along the transformed X axis of placement v, which
-            // assumes there are at least as many lines as placements.
-            constructed.Lines = new List<App.Models3.SampleBatch>(i.Lines);
-            for (var v = 0; v < axis2plcsForDist.Count; v++)
-            {
-                var direction = App.Geometry.GeometryExtensions2.Transform(axis2plcsForDist[v], translation).AxisX;
-                constructed.Lines[v] = constructed.Lines[v].OffsetItem(constructed, direction);
-            }
-            return constructed;
-        }
-
-        public static App.Models3.Track Transform(this App.Models3.Track i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
-        {
-            // An invalid track or a null matrix returns the input unchanged. A non-rotation matrix
-            // returns null.
-            if (DynamicBindingHelpers.Validate(i, StringTable.TransformTitle(), StringTable.Text010())) return i;
-            else if (App.Geometry.GeometryExtensions3.ReportIfNull(translation, StringTable.Text010(), StringTable.TransformTitle()) == true) return i;
-            else if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
-            {
-                Logger.LogError(StringTable.InvalidTransformMessage());
-                return null;
-            }
-
-            App.Models3.Track constructed = Diagnostics.Cloner.DeepClone(i);
-            constructed.Origin20 = App.Geometry.GeometryExtensions2.TransformItem(constructed.Origin20, translation);
-            var axis2plcsForDist = DynamicBindingHelpers.GetAxisSet(i);
-            var axis = axis2plcsForDist == null ? null : App.Geometry.GeometryExtensions2.Transform(axis2plcsForDist, translation);
-            if (axis != null) constructed.Length = SectionCalculator.ComputeAlignmentFactor(axis.AxisZ, axis.AxisX);
-            else Logger.LogWarning(StringTable.TrackAxisMessage());
-            return constructed;
-        }
-
-        public static App.Models3.Plan Transform(this App.Models3.Plan i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
-        {
-            if (DynamicBindingHelpers.Validate(i, StringTable.TransformTitle(), StringTable.Text010())) return i;
-            else if (App.Geometry.GeometryExtensions3.ReportIfNull(translation, StringTable.Text010(), StringTable.TransformTitle()) == true) return i;
-            else if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
-            {
-                Logger.LogError(StringTable.InvalidTransformMessage());
-                return null;
-            }
-
-            App.Models3.Plan constructed = Diagnostics.Cloner.DeepClone(i);
-            constructed.Head = constructed.Head.Transform(translation, rounder);
-            constructed.Tail = constructed.Tail.Transform(translation, rounder);
-            // This applies the same angle carry-over as the DataRecord overload. Ratio plays the
-            // role of the weight and is measured against the transformed head-to-tail line.
-            var transformCarts = App.Geometry.GeometryExtensions2.Transform(App.Geometry.GeometryExtensions3.OffsetCurve(new Geometry.LineSegment() { First = i.Head.Source, Second = i.Tail.Source }, i.Ratio), translation);
-            constructed.Ratio = ProfileExtensions.AngleBetween(transformCarts, new Geometry.LineSegment() { First = constructed.Head.Source, Second = constructed.Tail.Source });
-            return constructed;
-        }
             static App.Quoting.IAnalysisMetrics MirrorAnalysisCore(App.Quoting.Sensitivities i)
         {
             var mirrored_word0 = MirrorSection(i.Curve);
@@ -248,21 +108,55 @@ namespace Geometry4
             return geom_Mir;
         }
 
-        public static App.Models3.Session Transform(this App.Models3.Session i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
+
+        public static App.Models3.DataRecord Transform(this App.Models3.DataRecord i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
         {
             if (i == null)
             {
-                Logger.LogError(StringTable.NullSessionMessage());
+                Logger.LogError(StringTable.NullRecordMessage());
                 return null;
+            }
+            else if ((i.PrimaryKey?.Source == null) || (i.SecondaryKey?.Source == null))
+            {
+                Logger.LogWarning(StringTable.MissingEndpointMessage());
+                return i;
             }
             if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
             {
                 Logger.LogError(StringTable.InvalidTransformMessage());
                 return null;
             }
-            App.Models3.Session constructed = Diagnostics.Cloner.DeepClone(i);
-            constructed.Focus = constructed.Focus.Transform(translation, rounder);
-            constructed.Candidates = constructed.Candidates.Select(j => j.Transform(translation, rounder)).ToList();
+            App.Models3.DataRecord constructed = Diagnostics.Cloner.DeepClone(i);
+            constructed.PrimaryKey = constructed.PrimaryKey.Transform(translation, rounder);
+            constructed.SecondaryKey = constructed.SecondaryKey.Transform(translation, rounder);
+            // The original axis is offset by the old weight and then transformed. The new weight
+            // is its angle against the transformed end line, so the orientation is carried through
+            // the matrix.
+            var ori = new Geometry.LineSegment() { First = i.PrimaryKey.Source, Second = i.SecondaryKey.Source };
+            var entityAxis = App.Geometry.GeometryExtensions3.OffsetCurve(ori, i.Weight);
+            var transformedAixs = App.Geometry.GeometryExtensions2.Transform(entityAxis, translation);
+            var transformedAixs_end = new Geometry.LineSegment() { First = constructed.PrimaryKey.Source, Second = constructed.SecondaryKey.Source };
+            constructed.Weight = ProfileExtensions.AngleBetween(transformedAixs, transformedAixs_end);
+            return constructed;
+        }
+
+        public static App.Models3.Plan Transform(this App.Models3.Plan i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
+        {
+            if (DynamicBindingHelpers.Validate(i, StringTable.TransformTitle(), StringTable.Text010())) return i;
+            else if (App.Geometry.GeometryExtensions3.ReportIfNull(translation, StringTable.Text010(), StringTable.TransformTitle()) == true) return i;
+            else if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
+            {
+                Logger.LogError(StringTable.InvalidTransformMessage());
+                return null;
+            }
+
+            App.Models3.Plan constructed = Diagnostics.Cloner.DeepClone(i);
+            constructed.Head = constructed.Head.Transform(translation, rounder);
+            constructed.Tail = constructed.Tail.Transform(translation, rounder);
+            // This applies the same angle carry-over as the DataRecord overload. Ratio plays the
+            // role of the weight and is measured against the transformed head-to-tail line.
+            var transformCarts = App.Geometry.GeometryExtensions2.Transform(App.Geometry.GeometryExtensions3.OffsetCurve(new Geometry.LineSegment() { First = i.Head.Source, Second = i.Tail.Source }, i.Ratio), translation);
+            constructed.Ratio = ProfileExtensions.AngleBetween(transformCarts, new Geometry.LineSegment() { First = constructed.Head.Source, Second = constructed.Tail.Source });
             return constructed;
         }
 

@@ -169,7 +169,6 @@ namespace Geometry4
             return i;
         }
 
-
         public static App.Portfolio.IPositionSource MirrorGroup(this App.Portfolio.IPositionSource i)
         {
             if (ShapeExtensions.CheckNullJq(i, StringTable.Text010(), StringTable.GetCachedText813())) return null;
@@ -399,7 +398,6 @@ namespace Geometry4
             // warning.
             ApplyStandardLayout(i as dynamic, canvas, direction, overlap, marginAdjustRate, titleAdjustRate);
         }
-
 
         //MStandardUISetting - for Pricing.IEdgeReference (2)
         static void ApplyStandardLayoutCore(this Pricing.IEdgeReference i, Annotations3.CoreFlag canvas, Annotations3.CoreMode direction, Annotations3.CoreKind overlap, double marginAdjustRate, double titleAdjustRate)
@@ -650,12 +648,10 @@ namespace Geometry4
         }
         #endregion
 
-
         static App.Curves.INodeInfo MirrorSectionCore(App.Curves.FullCalibration i)
         {
             return SectionFactory.CreateRectangleSection(i.Primary, i.Secondary, i.Tertiary, i.Quaternary, i.Quinary, i.Senary, !i.IsEnabled, i.IsLocked);
         }
-
 
         static App.Curves.INodeInfo MirrorSectionCore(App.Curves.FlaggedCalibration i)
         {
@@ -712,7 +708,6 @@ namespace Geometry4
             return constructed;
         }
 
-
         //MSetPolar
         public static App.Models3.DataRecord RotateAroundPoint(this App.Models3.DataRecord i, Geometry.Vector3D direction)
         {
@@ -723,6 +718,115 @@ namespace Geometry4
             var baisStart = App.Geometry.GeometryExtensions3.ClosestPoint(DynamicBindingHelpers.GetEndpointPair(i), direction, false);
             var validDirection = App.Geometry.GeometryExtensions2.Normalize(direction - baisStart);
             return i.AdjustAngle(validDirection);
+        }
+
+        //MTransform
+        public static App.Models3.Route Transform(this App.Models3.Route i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
+        {
+            if (i == null)
+            {
+                Logger.LogError(StringTable.NullRouteMessage());
+                return null;
+            }
+            // Only matrices that pass the rotation check within the given tolerance are applied.
+            // Any other matrix logs an error and returns null.
+            if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
+            {
+                Logger.LogError(StringTable.InvalidTransformMessage());
+                return null;
+            }
+            App.Models3.Route constructed = Diagnostics.Cloner.DeepClone(i);
+            constructed.Source = App.Geometry.GeometryExtensions2.Transform(constructed.Source, translation);
+            constructed.Target = constructed.Target == null ? null : App.Geometry.GeometryExtensions2.Transform(constructed.Target, translation);
+            return constructed;
+        }
+
+        public static App.Models3.RecordCollection Transform(this App.Models3.RecordCollection i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
+        {
+            if (i == null)
+            {
+                Logger.LogError(StringTable.NullCollectionMessage());
+                return null;
+            }
+            if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
+            {
+                Logger.LogError(StringTable.InvalidTransformMessage());
+                return null;
+            }
+            App.Models3.RecordCollection constructed = Diagnostics.Cloner.DeepClone(i);
+            constructed.Entries = constructed.Entries.Select(j => j.Transform(translation, rounder)).ToList();
+            var axis2plcsForDist = DynamicBindingHelpers.ToCashFlowList(i);
+            // Lines is copied into a new list so that each entry can be replaced in place. The
+            // line at index v is re-offset along the transformed X axis of placement v, which
+            // assumes there are at least as many lines as placements.
+            constructed.Lines = new List<App.Models3.SampleBatch>(i.Lines);
+            for (var v = 0; v < axis2plcsForDist.Count; v++)
+            {
+                var direction = App.Geometry.GeometryExtensions2.Transform(axis2plcsForDist[v], translation).AxisX;
+                constructed.Lines[v] = constructed.Lines[v].OffsetItem(constructed, direction);
+            }
+            return constructed;
+        }
+
+        public static App.Models3.Session Transform(this App.Models3.Session i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
+        {
+            if (i == null)
+            {
+                Logger.LogError(StringTable.NullSessionMessage());
+                return null;
+            }
+            if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
+            {
+                Logger.LogError(StringTable.InvalidTransformMessage());
+                return null;
+            }
+            App.Models3.Session constructed = Diagnostics.Cloner.DeepClone(i);
+            constructed.Focus = constructed.Focus.Transform(translation, rounder);
+            constructed.Candidates = constructed.Candidates.Select(j => j.Transform(translation, rounder)).ToList();
+            return constructed;
+        }
+
+        public static App.Models3.Catalog2 Transform(this App.Models3.Catalog2 i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
+        {
+            if (i == null)
+            {
+                Logger.LogError(StringTable.NullCatalogMessage());
+                return null;
+            }
+            if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
+            {
+                Logger.LogError(StringTable.InvalidTransformMessage());
+                return null;
+            }
+            App.Models3.Catalog2 constructed = Diagnostics.Cloner.DeepClone(i);
+            constructed.Entries = constructed.Entries.Select(j => j.Transform(translation, rounder)).ToList();
+            constructed.Children = constructed.Children.Select(j => j.Transform(translation, rounder)).ToList();
+            var axis2plcsForDist = DynamicBindingHelpers.GetAxisSet(i);
+            var axis = axis2plcsForDist == null ? null : App.Geometry.GeometryExtensions2.Transform(axis2plcsForDist, translation);
+            if (axis != null) constructed.Scale = SectionCalculator.ComputeAlignmentFactor(axis.AxisZ, axis.AxisX);
+            else Logger.LogWarning(StringTable.CatalogAxisMessage());
+            return constructed;
+        }
+
+        public static App.Models3.Track Transform(this App.Models3.Track i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
+        {
+            // An invalid track or a null matrix returns the input unchanged. A non-rotation matrix
+            // returns null.
+            if (DynamicBindingHelpers.Validate(i, StringTable.TransformTitle(), StringTable.Text010())) return i;
+            else if (App.Geometry.GeometryExtensions3.ReportIfNull(translation, StringTable.Text010(), StringTable.TransformTitle()) == true) return i;
+            else if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
+            {
+                Logger.LogError(StringTable.InvalidTransformMessage());
+                return null;
+            }
+
+            App.Models3.Track constructed = Diagnostics.Cloner.DeepClone(i);
+            constructed.Origin20 = App.Geometry.GeometryExtensions2.TransformItem(constructed.Origin20, translation);
+            var axis2plcsForDist = DynamicBindingHelpers.GetAxisSet(i);
+            var axis = axis2plcsForDist == null ? null : App.Geometry.GeometryExtensions2.Transform(axis2plcsForDist, translation);
+            if (axis != null) constructed.Length = SectionCalculator.ComputeAlignmentFactor(axis.AxisZ, axis.AxisX);
+            else Logger.LogWarning(StringTable.TrackAxisMessage());
+            return constructed;
         }
     }
 
