@@ -222,7 +222,7 @@ namespace RevitExtensions
             // Code0 is treated as Code4 for this filter kind.
             if (mode == CodeB.Code0) mode = CodeB.Code4;
             root = ModelExtensions.EnsureRoot(root);
-            Type conversionType = GetAssociatedType(element, mode, root);
+            Type conversionType = ResolveElementType(element, mode, root);
 
             TemplateSettings templates = root?.Templates;
             TypeEntries entry = templates != null ? MetadataExtensions.FindEntryByType(templates, conversionType) : null;

@@ -518,6 +518,18 @@ namespace RevitExtensions
           internal ElementId GetViewIdSecond(View view) => view.Id;
 
           internal ElementId GetViewIdThird(View view) => view.Id;
+
+        /// <summary>
+        /// The helper object carries the group entry into the filter predicate, so each call
+        /// captures its own entry and calls do not share state.
+        /// </summary>
+        internal IEnumerable<Element> GetGroupElements(KeyValuePair<FilterItem, List<Element>> entry)
+      {
+        ElementExtensions.GroupKeyMatcher matcher = new ElementExtensions.GroupKeyMatcher();
+        matcher.GroupEntry = entry;
+        // An entry with an empty element list yields an empty sequence rather than null.
+        return Enumerable.Where<Element>((IEnumerable<Element>) matcher.GroupEntry.Value, new Func<Element, bool>(matcher.MatchesGroupKey));
+      }
       }
     }
 }

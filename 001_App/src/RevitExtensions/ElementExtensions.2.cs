@@ -25,39 +25,39 @@ namespace RevitExtensions
 {
     public static partial class ElementExtensions
     {
-        public static Type GetAssociatedType(this global::Autodesk.Revit.DB.Family family, CodeB code, ConfigRoot config = null)
+        public static Type ResolveElementType(this global::Autodesk.Revit.DB.Family family, CodeB code, ConfigRoot config = null)
         {
             return typeof(TextValueList);
         }
 
-        public static Type GetAssociatedType(this global::Autodesk.Revit.DB.CurveElement curveElement, CodeB code, ConfigRoot config = null)
+        public static Type ResolveElementType(this global::Autodesk.Revit.DB.CurveElement curveElement, CodeB code, ConfigRoot config = null)
         {
             return typeof(ISpan);
         }
 
-        public static Type GetAssociatedType(this global::Autodesk.Revit.DB.AssemblyInstance assembly, CodeB code, ConfigRoot config = null)
+        public static Type ResolveElementType(this global::Autodesk.Revit.DB.AssemblyInstance assembly, CodeB code, ConfigRoot config = null)
         {
             return typeof(GroupList);
         }
 
-        public static Type GetAssociatedType(this global::Autodesk.Revit.DB.FilledRegion region, CodeB code, ConfigRoot config = null)
+        public static Type ResolveElementType(this global::Autodesk.Revit.DB.FilledRegion region, CodeB code, ConfigRoot config = null)
         {
             return typeof(StyleInfo);
         }
 
-        public static Type GetAssociatedType(this global::Autodesk.Revit.DB.ParameterElement parameterElement, CodeB code, ConfigRoot config = null)
+        public static Type ResolveElementType(this global::Autodesk.Revit.DB.ParameterElement parameterElement, CodeB code, ConfigRoot config = null)
         {
             return typeof(DocumentInfo);
         }
 
-        private static Type GetAssociatedType(this global::Autodesk.Revit.DB.Element element, CodeB code, ConfigRoot config = null)
+        private static Type ResolveElementType(this global::Autodesk.Revit.DB.Element element, CodeB code, ConfigRoot config = null)
         {
             return null;
         }
 
 
 
-        public static Type GetAssociatedType(this global::Autodesk.Revit.DB.Material material, CodeB code, ConfigRoot config = null)
+        public static Type ResolveElementType(this global::Autodesk.Revit.DB.Material material, CodeB code, ConfigRoot config = null)
         {
             switch(code)
             {

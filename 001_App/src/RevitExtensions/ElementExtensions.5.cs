@@ -224,5 +224,12 @@ namespace RevitExtensions
             if (!string.IsNullOrWhiteSpace(node.Name)) Logger.LogError(StringTable.NameIgnoredText());
             return result;
         }
+        public static IEnumerable<ElementId> GetElementIds(this NoteProfile node, Document document, CodeB mode = CodeB.Code0,
+            ConfigRoot config = null, IEnumerable<ElementId> scope = null) =>
+            GetFilteredElementIds(document, node, mode, config, scope);
+
+
+        public static IEnumerable<ElementId> GetElementIds(this ResourceHolder node, Document document, CodeB mode = CodeB.Code0,
+            ConfigRoot config = null, IEnumerable<ElementId> scope = null) => GetElementIdsByRule(document, node, mode, config, scope);
     }
 }
