@@ -8,11 +8,15 @@ namespace Autodesk.Revit.DB
 {
     public enum WorksetKind { OtherWorkset = 0, UserWorkset = 1, FamilyWorkset = 2, StandardWorkset = 3, ViewWorkset = 4 }
 
-    public class Workset
+    public class WorksetPreview
+    {
+        public string Name { get; set; }
+    }
+
+    public class Workset : WorksetPreview
     {
         public Workset(WorksetId id, string name, WorksetKind kind = WorksetKind.UserWorkset) { Id = id; Name = name; Kind = kind; }
         public WorksetId Id { get; }
-        public string Name { get; set; }
         public WorksetKind Kind { get; }
         public bool IsOpen { get; set; } = true;
     }
