@@ -4,7 +4,7 @@ namespace ElementTagExport
     /// Dictionary key of one element: its id value and the id of the link instance that holds it
     /// (-1 for the host document). Written from its callers (ToIdPair, IExportSettings maps).
     /// </summary>
-    public class ElementKey2
+    public partial class ElementKey2
     {
         public long ElementIdValue { get; set; } = -1;
 

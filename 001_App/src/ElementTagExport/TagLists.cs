@@ -64,6 +64,16 @@ namespace ElementTagExport
         private List<Autodesk.Revit.DB.ElementId> elementIds = new List<Autodesk.Revit.DB.ElementId>();
 
         /// <summary>
+        /// The tagged element ids above under the name ExcludeRedundantRunElements reads them by
+        /// (ids already tagged split a run).
+        /// </summary>
+        public virtual List<Autodesk.Revit.DB.ElementId> cpD
+        {
+            get { return ElementIds; }
+            set { ElementIds = value; }
+        }
+
+        /// <summary>
         /// Récupére l'information à propose des IndependentTag contenu dans la vue 
         /// </summary>
         public virtual List<Autodesk.Revit.DB.IndependentTag> IndependentTags

@@ -528,6 +528,10 @@ namespace Autodesk.Revit.DB
         public bool IsFromLocalPath() => LinkPath != null;
         /// <summary>A link type held by a linked document (a link nested in a link).</summary>
         public bool IsNestedOverlay() => Document != null && Document.IsLinked;
+        /// <summary>The link type this nested link is loaded through (invalid for a top-level link).</summary>
+        public ElementId ParentId { get; set; } = ElementId.InvalidElementId;
+        public ElementId GetParentId() => ParentId;
+        public bool IsNestedLink => GetParentId() != ElementId.InvalidElementId;
     }
 
     public partial class ProjectInfo

@@ -90,6 +90,8 @@ namespace Autodesk.Revit.DB
         public double Height { get; set; }
         public double Radius { get; set; }
         public double Flow { get; set; }
+        /// <summary>The flow assigned to the connector (read in internal units).</summary>
+        public double AssignedFlow { get; set; }
         public ConnectorType ConnectorType { get; set; } = ConnectorType.End;
         /// <summary>The connector's frame: origin at the connector, Z along its direction.</summary>
         public Transform CoordinateSystem { get; set; }

@@ -533,4 +533,96 @@ public static partial class ElementExtensions
 		// Null means there is nothing to collect, which is different from an empty collector.
 		return null;
 	}
+	public static int SumConnectorAirFlow( 
+		this Element ay)
+	{
+		ConnectorSet az = (ay as FamilyInstance)
+			?.MEPModel?.ConnectorManager?.Connectors;
+
+		if (az == null)
+		{
+			// A -1 result means the element has no connector set; an instance whose connectors all
+			// carry zero flow returns 0 instead.
+			return -1;
+		}
+
+		int ba = 0;
+
+		foreach (Connector be in az)
+		{
+			// AssignedFlow is converted to internal air-flow units and scaled by 1000, so each
+			// connector adds a whole-number value; Convert.ToInt32 rounds half to even, e.g. 2.5
+			// becomes 2 and 3.5 becomes 4.
+			double bf = ElementConverters.ConvertToInternal(
+				be.AssignedFlow, SpecTypeId.AirFlow) * 1000.0;
+
+			int bg = Convert.ToInt32(bf);
+
+			ba += bg;
+		}
+
+		return ba;
+	}
+	public static List<ElementKey2> GetMemberIds( 
+		this Element ay,
+		IExportSettings az)
+	{
+		List<ElementId> ba = ay.GetMemberIds();
+
+		long bb = ay.Document
+			.GetLinkInstanceId(az);
+
+		// Every member key shares the link instance id of the element's document, which is -1 for
+		// a host document.
+		return ba.Select(delegate(ElementId bf) 
+			{
+				return new ElementKey2(bb, RevitElementExtensions.GetIntegerId(bf));
+			})
+			.ToList();
+	}
+	public static List<ElementRecord> CollectTagRecords( 
+		this IExportSettings ay,
+		Dictionary<ElementKey2, ISharedSettings> az)
+	{
+		TagLists ba = ay.Options;
+
+		List<ElementId> bb = ba.IndependentTags
+			.Select(t => t.Id)
+			.Concat(ba.RoomTags.Select(t => t.Id))
+			.Concat(ba.SpaceTags.Select(t => t.Id))
+			.ToList();
+
+		// Geometry for all tag kinds is exported in a single call and then shared by the spatial
+		// and independent entry builders.
+		Dictionary<ElementId, ElementRecord> bc = bb
+			.ExportElementGeometry(ay, null, null, null);
+
+		Document bd = ay.Document;
+
+		var be = new List<ElementRecord>();
+
+		be.AddRange(bd
+			.BuildSpatialTagEntries(
+				ba, bc, ay, az));
+
+		be.AddRange(bd
+			.BuildIndependentTagEntries(
+				ba, bc, ay, az));
+
+		var bf = (BuiltInCategory)(int)
+			RevitElementExtensions.GetIntegerId(Category.GetCategory(
+				bd, 
+				BuiltInCategory.OST_TextNotes).Id);
+
+		// Text-note entries are added only when the text-note category is included in the
+		// settings.
+		if (ay.IncludedCategories.Contains(bf))
+		{
+			be.AddRange(bd.BuildTextNoteEntries(
+				ba, 
+				ay.Profile));
+		}
+		
+		return be;
+	}
 }

@@ -23,6 +23,7 @@ using Network2 = Diagram.Model.Network2;
 using ISharedSettings = Diagram.Model.ISharedSettings;
 using SharedKindC = Diagram.Model.SharedKindC;
 using Cell = Diagram.Model.Cell;
+using GeometryExtensions = GeoClustering.GeometryExtensions;
 
 namespace App.RebarGeometry
 {
@@ -396,6 +397,156 @@ namespace App.RebarGeometry
         public static long GetElementIdValue(this ISharedSettings self)
         {
             return ToIdPair(self).IdValue;
+        }
+
+        /// <summary>
+        /// Computes host-relative facing orientation.
+        /// </summary>
+        /// <param name="self"></param>
+        /// <param name="familyInstance"></param>
+        /// <param name="plane"></param>
+        /// <returns></returns>
+        public static XYZ GetProjectedFacingDirection(this Cell self, FamilyInstance familyInstance, Plane plane)
+        {
+            // A vertical facing orientation cannot be projected into the plan, so the hand
+            // orientation is used instead.
+            XYZ tagfx = familyInstance.FacingOrientation;
+            if (tagfx.IsAlmostEqualTo(XYZ.BasisZ))
+                tagfx = familyInstance.HandOrientation;
+
+            tagfx = PointTransforms.ProjectOntoPlane(tagfx, plane);
+
+            // If the projection collapses, the hand orientation is tried as-is. With neither
+            // direction usable the method returns null.
+            if (tagfx.GetLength() < 1e-6)
+            {
+                tagfx = familyInstance.HandOrientation;
+
+                if (tagfx.GetLength() < 1e-6) //No facing orientation at all. We can't process this tag.
+                    return null;
+            }
+
+            XYZ p0 = ElementConverters.ToXyz(self.Label.Start);
+            XYZ p1 = ElementConverters.ToXyz(self.Label.End);
+
+            Vector3 centerlinevector = ElementConverters.ToVectorData(PointTransforms.ProjectOntoPlane(p1 - p0, plane));
+
+            //Project to plane
+            XYZ tagfxProj = PointTransforms.ProjectOntoPlane(tagfx, plane);
+            // This is the horizontal direction perpendicular to the projected facing.
+            XYZ propSideDir_X = tagfxProj.CrossProduct(XYZ.BasisZ);
+
+            double dotFX = GeometryExtensions3.AcuteVectorAngle(centerlinevector, ElementConverters.ToVectorData(tagfxProj));
+            double dotSX = GeometryExtensions3.AcuteVectorAngle(centerlinevector, ElementConverters.ToVectorData(propSideDir_X));
+
+            // Of the facing direction and its side direction, the one making the larger angle with
+            // the label's centerline is returned.
+            XYZ chosen = dotFX > dotSX ? tagfxProj : propSideDir_X;
+            return chosen;
+        }
+        public static SharedKindC ClassifyByOptions(this Element self, IExportSettings settings, GeometrySettings options)
+        {
+            if (!CategoryPresets.OpeningCategories.Contains((BuiltInCategory)(int)RevitElementExtensions.GetIntegerId(self.Category.Id)))
+            {
+                return SharedKindC.Kind0;
+            }
+
+            Polyline curves = GetElementCurves(self, settings);
+            // More than two corners means the curves are not a single straight segment, so the
+            // element is not classified. The First() call below relies on at least one segment
+            // being present.
+            if (curves == null || curves.Corners.Count > 2)
+            {
+                return SharedKindC.Kind0;
+            }
+
+            LineSegment segment = GeometryExtensions3.ToPeriods(curves).First();
+            ViewExportContext context = settings.Profile;
+            // The deviation is how far the angle between the segment and the view border is from a
+            // right angle. For example, an angle of 60° gives a deviation of 30°, which is under
+            // the 45° limit, so the result is Kind0. An angle of 10° gives 80° and goes on to the
+            // next checks.
+            double deviation = Math.Abs(GeometryExtensions3.AcuteVectorAngle(GeometryExtensions3.UnitEdgeVector(segment, 1e-6), context.Border) - Math.PI / 2);
+            if (deviation < Math.PI / 4)
+            {
+                return SharedKindC.Kind0;
+            }
+            if (context.IsVisible)
+            {
+                return SharedKindC.Kind5;
+            }
+
+            List<LineSegment> segments = new List<LineSegment>() { segment };
+            MEPCurve mepCurve = self as MEPCurve;
+            if (mepCurve != null)
+            {
+                // Only ducts and pipes are extended along their connected run. Other MEP curves
+                // keep just their own segment.
+                if (mepCurve is Duct || mepCurve is Pipe)
+                {
+                    segments = GetConnectedCurves(mepCurve, segment, settings);
+                }
+            }
+
+            // The 1e-6 raise means a hit exactly at the level elevation counts as at or below the
+            // level, not above it.
+            double levelElevation = ElementConverters.ConvertToInternal(context.ActiveView.GenLevel.ProjectElevation, SpecTypeId.Length) + 1e-6;
+            List<Pose> sheets = settings.Sheets;
+            List<Vector3D> hits = new List<Vector3D>();
+
+            if (options.ShowAnnotations)
+            {
+                foreach (Pose plane in sheets)
+                {
+                    foreach (LineSegment part in segments)
+                    {
+                        Vector3D hit = GeometryExtensions3.IntersectSegmentWithLine(part, plane, true, 1e-6);
+                        if (hit != null)
+                        {
+                            hits.Add(hit);
+                        }
+                    }
+                }
+            }
+
+            if (options.ExcludeLinked)
+            {
+                foreach (ConstraintGroup group in settings.Views)
+                {
+                    foreach (LineSegment part in segments)
+                    {
+                        List<Vector3D> traced = GeometryExtensions.TraceFromSegment((IPersistable)group, part, false, 1e-6);
+                        hits.AddRange(traced);
+                    }
+                }
+            }
+
+            if (!hits.Any())
+            {
+                // With no section or trace hits, a duct, pipe or other MEP curve is left
+                // unclassified (Kind0) and any other opening gets Kind5.
+                return mepCurve != null ? SharedKindC.Kind0 : SharedKindC.Kind5;
+            }
+
+            double lowest = hits.Min(point => point.Z);
+            double highest = hits.Max(point => point.Z);
+
+            // The order matters here. If every hit is at or below the level the result is Kind2,
+            // if every hit is above it the result is Kind1, and if the hits straddle it the result
+            // is Kind3.
+            if (highest <= levelElevation)
+            {
+                return SharedKindC.Kind2;
+            }
+            if (lowest > levelElevation)
+            {
+                return SharedKindC.Kind1;
+            }
+            if (lowest <= levelElevation && levelElevation < highest)
+            {
+                return SharedKindC.Kind3;
+            }
+            return SharedKindC.Kind0;
         }
     }
 }

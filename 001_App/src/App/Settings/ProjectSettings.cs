@@ -89,6 +89,12 @@ namespace App.Settings
             get { return maxAgeTicks; }
             set { maxAgeTicks = value; }
         }
+        // BuildMinimumSizeMap keys a group's tolerance by this category id too.
+        public virtual long x31e71640228bd994
+        {
+            get { return maxAgeTicks; }
+            set { maxAgeTicks = value; }
+        }
         // Two switches that only the tag layout reads, under the names its callers give them (no
         // member above is read for them): skip tags with no name when measuring, and match the
         // readings to the document's tag types by family and type name.
