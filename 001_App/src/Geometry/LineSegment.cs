@@ -8,7 +8,7 @@ using App.Settings2;
 using App.Contracts3;
 using Records4;
 
-public class LineSegment : Curve2, Component, IRecord, Contact, IDescribable
+public partial class LineSegment : Curve2, Component, IRecord, Contact, IDescribable
 {
     /// <summary>
     /// The first endpoint.

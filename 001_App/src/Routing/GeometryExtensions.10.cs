@@ -32,5 +32,15 @@ namespace Routing
                 foreach (Cell2 section in group) section.Contents = members;
             }
         }
+
+        public static Cell2 CreateSection(this Cell cell, FlagOptions options, Vector3D point, double heat, double energy, Vector3 extent = null, SharedKindO kind = SharedKindO.Kind0)
+        {
+            List<Vector3D> trace = TraceNodes(cell, point, kind, extent);
+            if (trace == null) return null;
+
+            // A section is created disabled when the render options mark it selected.
+            Cell2 section = new Cell2() { Owner = cell, Profile = kind, Energy = energy, Heat = heat, Style = ToCell(point, trace), Enabled = !options.Render.IsSelected };
+            return section;
+        }
     }
 }

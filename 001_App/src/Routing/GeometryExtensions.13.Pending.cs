@@ -196,64 +196,6 @@ public static void MergeWirePairs(this List<Network2[]> pairs, double tolerance)
    }
 }
 
-/// <summary>
-/// Each network gets one state, which is created on first use and cached. Later calls return the
-/// same object, so additions made by the merge methods accumulate.
-/// </summary>
-public static BagContainer GetState(this Network2 network)
-{
-   BagContainer state;
-   if (segmentCache.TryGetValue(network, out state))
-      return state;
-
-   if (network is Segment3)
-      state = new LockedSegmentList { Segments = CollectEdges(network).Where(point => point.IsZero).ToList() };
-   else if (network is Connection)
-      state = new ThresholdedBag();
-   else
-      state = new BagContainer();
-
-   segmentCache[network] = state;
-   return state;
-}
-public static List<LineSegment> CollectIntersections(this Network2 network, Geometry.Curve2 curve, double tolerance)
-{
-   var segments = new List<LineSegment>();
-
-   foreach (Polyline edge in network.SelectedEdges)
-   {
-      var dividing = GetDividingSegments(edge, curve, network, tolerance, true, 1e-6);
-      segments.AddRange(dividing);
-   }
-   return segments.OrderByDescending(segment => segment.Length).ToList();
-}
-public static List<Polyline> FindCrossingLoops(this Network2 network, Network2 other)
-{
-   var segments = new List<LineSegment>();
-   var loops = new List<Polyline>();
-   for (int i = 0; i < network.SelectedEdges.Count; i++)
-      for (int j = 0; j < other.Labels4.Count; j++)
-      {
-         // Bounds are taken from the other network's Nodes while the labels come from Labels4 at
-         // the same index, so the two lists are assumed to line up.
-         if (!GeometryExtensions3.Intersects(network.HighlightedNodes[i], other.Nodes[j], 1e-6))
-            continue;
-         var edge = network.SelectedEdges[i];
-         var label = other.Labels4[j];
-         segments.AddRange(GetDividingSegments(edge, label, network, 1e-6, true, 1e-6));
-      }
-
-   if (!segments.Any())
-      return loops;
-
-   // All crossing pieces are merged into one box, so at most one loop is returned.
-   var bounds = GeometryExtensions3.BoundsOfBoxes(segments.SelectMany(segment => segment.Points).ToList());
-   var loop = BuildLoopFromSegment(bounds);
-   if (loop != null)
-      loops.Add(loop);
-
-   return loops;
-}
 public static void UpdateWireLength(this Diagram.Model.Curve2 edge, Table rules)
 {
    if (edge.Brush == null)
@@ -302,90 +244,7 @@ public static void RemoveNodesFromSheet(this LockedSegmentList sheet, Polyline e
    }
 }
 
-public static void MergeWireStates(this List<Network2[]> pairs, double tolerance)
-{
-   int i;
-   for (i = 0; i < pairs.Count; i++)
-   {
-      var pair = pairs[i];
-      var first = pair[0] as Connection;
-      var second = pair[1] as Connection;
 
-      if ((first.IsHidden && second.IsHidden))
-         continue;
-
-      if (first.IsDirty && second.IsDirty)
-         continue;
-
-      if (!GeometryExtensions3.Intersects(first.Source, second.Source, 1e-6))
-         continue;
-
-      var firstState = GetState (first) as ThresholdedBag;
-      var secondState = GetState (second) as ThresholdedBag;
-
-      bool? negative = IsOnNegativeSide (first, second);
-      if (negative == true && second.IsDirty)
-         continue;
-
-      if (negative == false && first.IsDirty)
-         continue;
-
-      // The end intersections are only collected for the connection that receives and has an end;
-      // this is done in addition to the loop step below.
-      if (first.End != null && negative == false)
-      {
-         PathExtensions.AddRange(firstState.Items, CollectIntersections(second, first.End, tolerance));
-
-         firstState.Markers.Add(second);
-      }
-
-      if (second.End != null && negative == true)
-      {
-         PathExtensions.AddRange(secondState.Items, CollectIntersections(first, second.End, tolerance));
-         secondState.Markers.Add(first);
-      }
-
-      var loops = FindSharedLoops(first, second, negative);
-
-      if (negative == true)
-      {
-         PathExtensions.AddRange(secondState.Entries, loops);
-         secondState.Markers.Add(first);
-      }
-      else if (negative == false)
-      {
-         PathExtensions.AddRange(firstState.Entries, loops);
-         firstState.Markers.Add(second);
-      }
-      else
-      {
-         PathExtensions.AddRange(firstState.Entries, loops);
-         PathExtensions.AddRange(secondState.Entries, loops);
-         firstState.Markers.Add(second);
-         secondState.Markers.Add(first);
-      }
-   }
-}
-public static List<Vector3D> TraceNodes(this Cell cell, Vector3D origin, SharedKindO kind, Vector3 direction = null)
-{
-   var range = GetRangeSettings(cell, kind);
-
-   if (range == null)
-      return null;
-
-   var min = range.MinValue;
-   var max = range.MaxValue;
-
-   if (double.IsNaN(min) || double.IsNaN(max))
-      return null;
-
-   var root = SharedState.Instance.Root.Root;
-   var axis = direction ?? root.Header;
-   axis = GeometryExtensions2.Normalize (axis);
-   var normal = GeometryExtensions3.Cross(axis, root.Border);
-
-   return GetOutlinePoints (origin, min, max, axis, normal);
-}
 public static List<Vector3D> TraceNodes(this Diagram.Model.Curve2 curve, Vector3D origin, SharedKindL kind, double offset, Vector3 direction = null)
 {
    var root = SharedState.Instance.Root.Root;
@@ -420,23 +279,6 @@ public static List<Vector3D> TraceNodes(this Diagram.Model.Curve2 curve, Vector3
       return null;
 
    var normal = GeometryExtensions3.Cross (axis, root.Border);
-   return GetOutlinePoints (origin, min, max, axis, normal);
-}
-public static List<Vector3D> TraceNodes(this PathSegment segment, Vector3D origin, SharedKindK kind = SharedKindK.Kind0, Vector3 direction = null)
-{
-   var range = GetRangeSettings(segment, kind);
-
-   var min = range.MinValue;
-   var max = range.MaxValue;
-
-   if (double.IsNaN(min) || double.IsNaN(max))
-      return null;
-
-   var root = SharedState.Instance.Root.Root;
-   var axis = direction ?? root.Header;
-   axis = GeometryExtensions2.Normalize(axis);
-   var normal = GeometryExtensions3.Cross(axis, root.Border);
-
    return GetOutlinePoints (origin, min, max, axis, normal);
 }
     }

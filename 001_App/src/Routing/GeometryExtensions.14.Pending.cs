@@ -19,18 +19,6 @@ namespace Routing
 {
     public static partial class GeometryExtensions
     {
-        public static Vector3D SelectClosestCandidate(this ElementNode node,
-               Vector3D target)
-        {
-            // A null target returns null. If the style has no segments, FirstOrDefault also yields
-            // null.
-            if (target == null) return null;
-            var array = node.Style.Segments.Select((LineSegment PY) => PY.Midpoint).ToList();
-            // Picks the segment midpoint with the smallest acute angle to the target. On ties,
-            // OrderBy keeps the segment order, so the earlier segment wins.
-            var result = array.OrderBy((Vector3D q) => GeometryExtensions3.AcuteVectorAngle(q, target)).FirstOrDefault();
-            return result;
-        }
 
         public static List<CellList> RemoveEmptyRoutes(this List<CellList> ls)
         {
@@ -59,8 +47,5 @@ namespace Routing
             return re_ls;
         }
 
-        public static Reading Lookup(this IMeasurable measurable,
-               SharedKindP kind)
-            => measurable.Segments.FirstOrDefault(j => j.Kind.Matches(kind));
 }
 }

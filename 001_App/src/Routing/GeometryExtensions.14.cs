@@ -316,5 +316,22 @@ namespace Routing
             if (DS == SharedKindK.Kind0) return GMD.FindByKind(SharedKindP.Kind1);
             else return null;
         }
+
+        public static Reading Lookup(this IMeasurable measurable,
+               SharedKindP kind)
+            => measurable.Segments.FirstOrDefault(j => j.Kind.Matches(kind));
+
+        public static Vector3D SelectClosestCandidate(this ElementNode node,
+               Vector3D target)
+        {
+            // A null target returns null. If the style has no segments, FirstOrDefault also yields
+            // null.
+            if (target == null) return null;
+            var array = node.Style.Segments.Select((LineSegment PY) => PY.Midpoint).ToList();
+            // Picks the segment midpoint with the smallest acute angle to the target. On ties,
+            // OrderBy keeps the segment order, so the earlier segment wins.
+            var result = array.OrderBy((Vector3D q) => GeometryExtensions3.AcuteVectorAngle(q, target)).FirstOrDefault();
+            return result;
+        }
     }
 }

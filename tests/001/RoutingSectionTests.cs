@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using App.Geometry;
+using Configuration2;
+using Diagram.Model;
+using Geometry;
+using Routing;
+using Xunit;
+
+namespace Tests.Part001
+{
+    public class Part001RoutingSectionTests
+    {
+        [Fact]
+        public void SectionOfACellIsTheRangeRectangleAroundThePointInTheTablePlane()
+        {
+            // Table plane z = 0, header +X, border +Z: the section's width (min 2) runs along the
+            // header and its height (max 4) along header x border.
+            SharedState.Instance.Root = new Document2 { Root = new Table { Header = Vector3.UnitX, Border = Vector3.UnitZ, Left = GeometryFactory.CreatePlaneRay(new Vector3D(), Vector3.UnitZ) } };
+            var range = new RangeSettings { Context = new Reading { Kind = SharedKindP.Kind1 }, MinValue = 2, MaxValue = 4 };
+            var cell = new Cell { Block = new Block2 { Items = new List<RangeSettings> { range } } };
+
+            Cell2 section = cell.CreateSection(new FlagOptions(), new Vector3D { X = 10, Z = 3 }, 0, 5, null, SharedKindO.Kind1);
+            Assert.Same(cell, section.Owner);
+            Assert.Equal(5, section.Energy);
+            Assert.True(section.Enabled);
+            BoundingBox box = section.Style.Cursor;
+            Assert.Equal(9, box.Min.X, 9);
+            Assert.Equal(11, box.Max.X, 9);
+            Assert.Equal(-2, box.Min.Y, 9);
+            Assert.Equal(2, box.Max.Y, 9);
+            Assert.Equal(0, box.Max.Z, 9);
+
+            // A kind whose range the block does not hold gives no section.
+            Assert.Null(cell.CreateSection(new FlagOptions(), new Vector3D { X = 10 }, 0, 5, null, SharedKindO.Kind6));
+        }
+    }
+}
