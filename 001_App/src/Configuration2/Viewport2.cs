@@ -16,7 +16,7 @@ namespace Configuration2 {
 		/// <summary>
 		/// Every options type gets its own new RenderOptions instance rather than a shared one.
 		/// </summary>
-		public abstract class OptionsBase : EntityBase {
+		public abstract partial class OptionsBase : EntityBase {
 				public virtual RenderOptions Render { get; set; } = new RenderOptions();
 				// The names the tag placement callers give Render (FindEntry reads its readings).
 				public virtual RenderOptions Source { get => Render; set => Render = value; }

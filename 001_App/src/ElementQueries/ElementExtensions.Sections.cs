@@ -1,5 +1,5 @@
-// The closure classes of BuildTagGroups, BuildCategoryFilter (ElementExtensions.2) and
-// IntersectsSpace (.14), held by no file; written from their use there.
+// The closure classes of BuildTagGroups, BuildCategoryFilter, GatherTagSources (ElementExtensions.2)
+// and IntersectsSpace (.14), held by no file; written from their use there.
 using System.Linq;
 using Autodesk.Revit.DB;
 using ElementTagExport;
@@ -63,6 +63,38 @@ namespace App.RebarGeometry
             public Vector3D Reference;
 
             internal bool MatchesReverseReference(BoundingBox face) => face.ContainsVertex(Reference);
+        }
+
+        /// <summary>The export settings GatherTagSources collects for.</summary>
+        private sealed class ElementKeyHolder
+        {
+            public IExportSettings Context;
+        }
+
+        /// <summary>One document (host or link) GatherTagSources collects from.</summary>
+        private sealed class LinkScope
+        {
+            public ElementKeyHolder Holder;
+            public Document Document;
+
+            /// <summary>A key of this document: its link id is the document's link instance id (-1 for the host).</summary>
+            internal bool MatchesContextKey(ElementKey2 key) => key.LinkId == (Document.IsLinked && Holder.Context.LinksByName.TryGetValue(Document.PathName, out RevitLinkInstance link) ? RevitExtensions.ElementExtensions.GetIntegerId(link.Id) : -1L);
+        }
+
+        /// <summary>An element's box in host coordinates and the tolerance it is compared with.</summary>
+        private sealed class TagBounds
+        {
+            public BoundingBox Point;
+            public double Tolerance;
+
+            /// <summary>A profile face the element's box does not reach within the tolerance.</summary>
+            internal bool IsBeyondTolerance(BoundingBox face) => !face.Intersects(Point, Tolerance);
+        }
+
+        private sealed partial class DelegateCache
+        {
+            /// <summary>The host id of an element key.</summary>
+            internal ElementId BoxedIdOf(ElementKey2 key) => RevitExtensions.RevitHelpers2.ToElementId(key.ElementIdValue);
         }
 
         /// <summary>

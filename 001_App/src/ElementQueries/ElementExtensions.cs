@@ -269,5 +269,75 @@ namespace App.RebarGeometry
                 return App.Geometry.GeometryExtensions3.ToPeriods(curves).FirstOrDefault();
             }
         }
+
+        /// <summary>
+        /// Splits each host group into clusters by position. Groups whose first element has no
+        /// settings are dropped, so they appear in neither output.
+        /// </summary>
+        public static App.Contracts3.PairHolder<List<List<Autodesk.Revit.DB.Element>>, List<Autodesk.Revit.DB.Element>> GroupRebarSets(
+            this List<List<Autodesk.Revit.DB.Element>> groups, ElementTagExport.IExportSettings settings, App.Settings.ExportOptions options,
+            Dictionary<Autodesk.Revit.DB.Element, App.Settings.SettingsBase> settingsByElement)
+        {
+            var singles = new List<Autodesk.Revit.DB.Element>();
+            var clusters = new List<List<Autodesk.Revit.DB.Element>>();
+            var ductTerminalCategoryId = Autodesk.Revit.DB.Category.GetCategory(settings.Document, Autodesk.Revit.DB.BuiltInCategory.OST_DuctTerminal).Id;
+            foreach (var group in groups)
+            {
+                if (!group.Any())
+                {
+                    continue;
+                }
+
+                if (!settingsByElement.TryGetValue(group.First(), out var elementSettings))
+                {
+                    continue;
+                }
+
+                var tolerance = GetSourceKey(elementSettings).Clustering.Tolerance;
+                var categoryId = group.First().Category.Id;
+                var namedOptions = elementSettings as App.Settings.NamedOptions;
+                // When the option is on, duct terminals are sub-grouped by element id. Because ids
+                // are unique, every element becomes its own sub-group and lands in the singles
+                // list.
+                var groupById = categoryId == ductTerminalCategoryId && namedOptions != null && namedOptions.IsEnabled;
+                var subGroups = new List<List<Autodesk.Revit.DB.Element>>();
+                if (groupById)
+                {
+                    // IntegerValue is used here instead of GetIntegerId.
+                    subGroups = group.GroupBy(element => element.Id.IntegerValue).Select(x => x.ToList()).ToList();
+                }
+                else if (namedOptions?.Description5 != null)
+                {
+                    subGroups = group.GroupBy(element => global::RevitHelpers.RevitExtensions2.FormatTemplate(element, namedOptions.Description5)).Select(x => x.ToList()).ToList();
+                }
+
+                if (subGroups.Any())
+                {
+                    foreach (var subGroup in subGroups)
+                    {
+                        // A sub-group of one skips clustering and goes straight to the singles
+                        // list.
+                        if (subGroup.Count == 1)
+                        {
+                            singles.Add(subGroup[0]);
+                            continue;
+                        }
+
+                        var subClusters = ClusterByPosition(subGroup, settings, options, tolerance, true);
+                        clusters.AddRange(subClusters);
+                    }
+                }
+                else
+                {
+                    clusters.AddRange(ClusterByPosition(group, settings, options, tolerance, true));
+                }
+            }
+
+            return new App.Contracts3.PairHolder<List<List<Autodesk.Revit.DB.Element>>, List<Autodesk.Revit.DB.Element>>
+            {
+                First = clusters,
+                Second = singles
+            };
+        }
     }
 }

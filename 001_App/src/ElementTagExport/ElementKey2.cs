@@ -39,8 +39,9 @@ namespace ElementTagExport
     }
 
     /// <summary>
-    /// Key of a hosting space: the space id and the link instance id (-1 for the host document).
-    /// Written from its caller (ElementQueries GroupByHost).
+    /// Key of a hosting space: the space id, the link instance id (-1 for the host document) and
+    /// the region (route) of the space's outline (-1: none). Written from its caller (ElementQueries
+    /// GroupByHost).
     /// </summary>
     public class ElementKey
     {
@@ -48,14 +49,16 @@ namespace ElementTagExport
 
         public long LinkId { get; set; } = -1;
 
+        public int RegionIndex { get; set; } = -1;
+
         public override bool Equals(object obj)
         {
-            return obj is ElementKey other && other.HostId == HostId && other.LinkId == LinkId;
+            return obj is ElementKey other && other.HostId == HostId && other.LinkId == LinkId && other.RegionIndex == RegionIndex;
         }
 
         public override int GetHashCode()
         {
-            return (HostId.GetHashCode() * 397) ^ LinkId.GetHashCode();
+            return (((HostId.GetHashCode() * 397) ^ LinkId.GetHashCode()) * 397) ^ RegionIndex;
         }
     }
 

@@ -323,6 +323,8 @@ namespace Diagram.Model
 
 
         public virtual Polyline Head { get => _head; set => _head = value; }
+        // Head under the name GroupByHost reads it by: the outline of a room's region (BuildRoomPlacements).
+        public virtual Polyline Outline { get => Head; set => Head = value; }
 
 
 
