@@ -18,6 +18,7 @@ namespace Autodesk.Revit.DB
     public enum FamilySource { Family = 0, Project = 1 }
 
     public enum FamilyPlacementType { Invalid = -1, OneLevelBased = 0, OneLevelBasedHosted, TwoLevelsBased, ViewBased, WorkPlaneBased, CurveBased, CurveBasedDetail, CurveDrivenStructural, Adaptive }
+    public enum FamilyHostingBehavior { None = 0, Wall, Floor, Ceiling, Roof, Face }
 
     public partial class HostObject : Element
     {

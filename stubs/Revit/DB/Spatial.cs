@@ -261,3 +261,21 @@ namespace Autodesk.Revit.DB
         public RoutingPreferenceRule GetRule(RoutingPreferenceRuleGroupType group, int index) => rules.TryGetValue(group, out var list) && index >= 0 && index < list.Count ? new RoutingPreferenceRule(list[index]) : null;
     }
 }
+
+namespace Autodesk.Revit.DB
+{
+    public partial class Document
+    {
+        /// <summary>The room containing the point, of the phase when one is given (its phase parameter holds the phase id).</summary>
+        public Architecture.Room GetRoomAtPoint(XYZ point, Phase phase) => Elements.OfType<Architecture.Room>().FirstOrDefault(r => InPhase(r, phase) && r.IsPointInRoom(point));
+
+        /// <summary>The space containing the point, of the phase when one is given.</summary>
+        public Mechanical.Space GetSpaceAtPoint(XYZ point, Phase phase) => Elements.OfType<Mechanical.Space>().FirstOrDefault(s => InPhase(s, phase) && s.IsPointInSpace(point));
+
+        private static bool InPhase(SpatialElement element, Phase phase)
+        {
+            var parameter = phase == null ? null : element.get_Parameter((BuiltInParameter)(-1012113));
+            return parameter == null || parameter.AsElementId() == phase.Id;
+        }
+    }
+}

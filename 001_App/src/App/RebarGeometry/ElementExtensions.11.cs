@@ -336,6 +336,69 @@ namespace App.RebarGeometry
             return new() { center, tl, centerMax, br };
         }
 
+		public static bool IsLabelShown(this Layer tag)
+		{
+			var ceiling = GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind1)?.Context?.IsEnabled ?? false;
+			// This requires both the kind match and the enabled range; the non-short-circuit &
+			// evaluates both sides either way.
+			var elem = GeometryExtensions.MatchesKindB(tag, SharedKindL.Kind1) & ceiling;
+			if (elem)
+				return true;
+
+			if (GeometryExtensions.MatchesKindB(tag, SharedKindL.Kind4))
+			{
+				if (GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind2)?.Context.IsEnabled ?? false)
+				{
+					return true;
+				}
+			}
+
+			if (GeometryExtensions.MatchesKindB(tag, SharedKindL.Kind3))
+			{
+				if (GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind0)?.Context.IsEnabled ?? false)
+				{
+					return true;
+				}
+				if (GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind3)?.Context.IsEnabled ?? false)
+                {
+					return true;
+                }
+            }
+			return false;
+		}
+		public static bool IsLabelShown(this Cell2 tag)
+		{
+			var ceiling = GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind1)?.Context?.IsEnabled ?? false;
+			return GeometryExtensions.MatchesKindA(tag, SharedKindO.Kind1) & ceiling;
+		}
+        public static Autodesk.Revit.DB.XYZ GetSideDirection(this Autodesk.Revit.DB.FamilyInstance elem)
+        {
+            // Rebar categories have no side direction.
+            var bac = (Autodesk.Revit.DB.BuiltInCategory)elem.Category.Id.GetIntegerId();
+            if (CategoryPresets.RebarCategories.Contains(bac))
+                return null;
+
+			var famtype = elem.Document.GetElement(elem.GetTypeId()) as Autodesk.Revit.DB.FamilySymbol;
+			if (famtype != null)
+			{
+				var hostpar = famtype.Family?.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.FAMILY_WORK_PLANE_BASED);
+				if (hostpar != null)
+				{
+					var hostie = (Autodesk.Revit.DB.FamilyHostingBehavior)hostpar.AsInteger();
+					// Any hosting behavior other than None is treated as having no side direction.
+					if (hostie != Autodesk.Revit.DB.FamilyHostingBehavior.None)
+						return null;
+				}
+			}
+
+			var normal = elem.FacingOrientation;
+			// When the facing points straight up, the hand orientation is used instead, so the
+			// cross product with Z does not collapse to zero.
+			if (normal.IsAlmostEqualTo(Autodesk.Revit.DB.XYZ.BasisZ))
+				normal = elem.HandOrientation;
+			
+			return normal.CrossProduct(Autodesk.Revit.DB.XYZ.BasisZ);
+       }
 		public static bool IsLabelShown(this ElementNode tag)
 		{
 			if (tag is Cell2 tags && tags.IsLabelShown())

@@ -25,7 +25,6 @@ namespace App.RebarGeometry
     public static partial class ElementExtensions
     {
 
-
         public static List<ConstraintGroup> BuildFaceLoops(List<Face> Faces, IExportSettings DataModel, double ChopDistance, ExportOptions Export)
         {
             var Scope = new FaceContext();
@@ -91,22 +90,6 @@ namespace App.RebarGeometry
                 Result.Add(new ConstraintGroup(Simplified, Holes));
             }
             return Result;
-        }
-        public static ConstraintGroup ConvertFace(this Face Face)
-        {
-            var Checker = new CurveEqualityChecker();
-            // The checker is created before the null test, but a null face still returns null
-            // before any geometry is read.
-            if (Face == null) return null;
-            var Outer = ElementConverters.ToCompositeCurve(GetOuterCurveLoop(Face));
-            Checker.Point = GeometryExtensions3.BoundsOfShapeGroup(Outer);
-            var Loops = Face.GetEdgesAsCurveLoops().Select(d => DelegateCache.Instance.ToLoopFromCurveLoop(d)).ToArray();
-            // Edge loops that the checker finds different from the outer loop's bounds are kept as
-            // holes, so the outer boundary is not returned a second time.
-            var Inners = Loops.Where(Checker.IsDifferentCurve).ToList();
-            var Rebased = GeometryExtensions2.RebasePathGroup(Outer, Pose.Forward);
-            var Holes = Inners.Select(d => DelegateCache.Instance.NormalizeLoop(d)).Cast<Curve2>().ToList();
-            return new ConstraintGroup(Rebased, Holes);
         }
         public static ModelRegistry BuildNetworkResult(this ChangeSets Changes, List<ElementKey2> Excluded, IExportSettings DataModel, List<ElementKey2> Keys, ModelGroups Groups, ExportOptions Export)
         {
@@ -222,22 +205,6 @@ namespace App.RebarGeometry
                 Result[PathName] = Groups;
             }
             return Result;
-        }
-        public static void RemoveShortRuns(this List<List<Element>> Runs, SettingsBase Settings)
-        {
-            var GeometrySetting = Settings as GeometrySettings;
-            var Options = GetSourceKey(GeometrySetting) as LineOptions;
-            if (!Options.IsFilled) return;
-            var Threshold = Options.Opacity;
-            // The check reads IsFilled and Opacity from the line options as the on switch and the
-            // minimum diameter; when the switch is off every run is kept.
-            for (int i = Runs.Count - 1; i >= 0; i--)
-            {
-                // A run is measured by its widest member, so one pipe at or above the threshold
-                // keeps the whole run. The cast expects every element in a run to be an MEPCurve.
-                var Diameter = Runs[i].Cast<MEPCurve>().Max(d => DelegateCache.Instance.GetPipeDiameterInLength(d));
-                if (Diameter < Threshold) Runs.RemoveAt(i);
-            }
         }
         public static Filters.Curve2 CreateCurveRecord(this Element Element, IExportSettings DataModel, Block2 Block)
         {

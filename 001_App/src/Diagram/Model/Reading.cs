@@ -8,6 +8,9 @@ namespace Diagram.Model {
 		public class Reading : EntityBase {
 				public virtual double Value { get; set; } = 0;
 				public virtual bool IsValid { get; set; } = false;
+				// IsValid under the name the label test reads it by (the layout sets it from the tag
+				// type's enabled flag).
+				public virtual bool IsEnabled { get => IsValid; set => IsValid = value; }
 				public virtual SharedKindP Kind { get; set; } = SharedKindP.Kind0;
 		}
 }

@@ -1,0 +1,64 @@
+// Members the tag placement and view export files (ElementExtensions .10-.17, Extensions.Elements,
+// ViewTagExtensions) call and no file holds, written from their callers (README, Part 001, issue 4).
+using System;
+using Geometry;
+
+namespace App.RebarGeometry
+{
+    public static partial class ElementExtensions
+    {
+        /// <summary>
+        /// A solid left out of an instance's body (guess): a solid drawn in a dashed style, the
+        /// IsDashed of ElementQueries .3 under the name the centroid step calls it by.
+        /// </summary>
+        public static bool IsExcludedSolid(this Autodesk.Revit.DB.Solid solid, Autodesk.Revit.DB.Document document) => IsDashed(solid, document);
+
+        private sealed partial class DelegateCache
+        {
+            // The delegates the selectors build on first use and reuse after.
+            internal static Func<Autodesk.Revit.DB.Element, Autodesk.Revit.DB.MEPCurve> ElementAsMepCurve;
+            internal static Func<Diagram.Model.Reading, bool> IsHandleEnabled;
+            internal static Func<Autodesk.Revit.DB.Element, Autodesk.Revit.DB.ElementId> ElementIdOfRecord;
+        }
+    }
+}
+
+namespace Configuration2
+{
+    public partial class RenderOptions
+    {
+        // The readings of the options (Segments) under the name the spec test reads them by.
+        public virtual System.Collections.Generic.List<Diagram.Model.Reading> Entries { get => Segments; set => Segments = value; }
+    }
+}
+
+namespace Routing
+{
+    public static partial class GeometryExtensions
+    {
+        /// <summary>
+        /// The range of a block for a reading kind, or null: the first-commit FindByKind
+        /// (GeometryExtensions.14) under the name the label test calls it by.
+        /// </summary>
+        public static Diagram.Model.RangeSettings FindRange(this Diagram.Model.Block2 block, Diagram.Model.SharedKindP kind) => block.FindByKind(kind);
+    }
+}
+
+namespace App.Geometry
+{
+    public static partial class GeometryExtensions3
+    {
+        /// <summary>Two boxes are equal when their min and max corners are, within the tolerance.</summary>
+        public static bool AreEqual(this BoundingBox box, BoundingBox other, double tolerance) =>
+            box.Min.NearlyEquals(other.Min, tolerance) && box.Max.NearlyEquals(other.Max, tolerance);
+    }
+}
+
+namespace RevitExtensions
+{
+    public static partial class ElementConverters
+    {
+        /// <summary>ToBoundingBox is ToBoundsData under the name the centroid step calls it by.</summary>
+        public static BoundingBox ToBoundingBox(this Autodesk.Revit.DB.BoundingBoxXYZ box) => ToBoundsData(box);
+    }
+}
