@@ -507,5 +507,62 @@ namespace RevitExtensions
 
             return centerLine;
         }
+
+        public static List<PointIndexSet> GetGeometryItems(this Element element, Autodesk.Revit.DB.Options ptions,
+            ConfigRoot anglesAndLengths = null)
+        {
+            if (element == null)
+                return null;
+            List<PointIndexSet> elementFaces = GetFaces(element, ptions, anglesAndLengths)
+                .Select(new FaceTriangulator { Options = ptions }.TriangulateFace)
+                .ToList();
+
+            elementFaces.AddRange(GetElementGeometry(element, ptions, anglesAndLengths).Where(g => g.GetType() == typeof(Mesh))
+                .Cast<Mesh>().Select(ElementConverters.ToMeshData));
+
+            elementFaces.AddRange(GetGeometryCurves(element, ptions, anglesAndLengths, false).Select(ElementConverters.CurveToMeshData));
+
+            return elementFaces.Where(f => !f.IsEmpty).ToList();
+        }
+
+        public static OperationList CreateMullionRecord(this Mullion mullion, ConfigRoot anglesAndLengths,
+            Dictionary<string, List<IEntity>> limits = null)
+        {
+            if (mullion?.Symbol == null)
+                return null;
+
+            // A record already stored under this mullion id is returned as is, so each mullion is
+            // built only once per limits cache.
+            OperationList mullionFace = GetSingleElementByKey<OperationList>(limits, mullion.Id);
+
+            if (mullionFace != null)
+                return mullionFace;
+
+            Node mullionCurves = BuildInstanceMaterial(mullion, anglesAndLengths, limits);
+            INodeInfo mullionProfile = ElementConverters.GetSectionProfile(mullion.MullionType, anglesAndLengths, limits);
+
+            // A missing profile is only logged; the extrusion is still attempted with a null
+            // profile.
+            if (mullionProfile == null)
+                Logger.LogWarning(string.Format(StringTable.MullionProfileMissingFormat(), GetIntegerId(mullion.Id)));
+
+            double mullionDepth = GetMullionAngle(mullion, anglesAndLengths);
+
+            List<PriceQuote> extrusion = new List<PriceQuote>() { Valuation.ShapeFactory.CreatePriceQuote(mullionProfile, mullionCurves, mullionDepth, mullion.Symbol.Name) };
+
+            mullionFace = new OperationList() { Description = mullion.Symbol.Name, Operations = extrusion };
+
+            PointTransforms.StoreMullionGeometry(mullionFace, mullion.Symbol);
+
+            PointTransforms.SaveUniqueFaces(mullionFace, mullion.Symbol, anglesAndLengths.Templates);
+
+            PointTransforms.SaveTemplateValues(mullionFace, mullion.Symbol, anglesAndLengths.Templates);
+
+            // Storing under the mullion id is what lets the cache lookup above find this record on
+            // later calls.
+            PointTransforms.StoreElementGeometry(limits, mullion.Id, mullionFace);
+
+            return mullionFace;
+        }
     }
 }
