@@ -91,12 +91,6 @@ namespace App.RebarGeometry
             internal bool IsBeyondTolerance(BoundingBox face) => !face.Intersects(Point, Tolerance);
         }
 
-        private sealed partial class DelegateCache
-        {
-            /// <summary>The host id of an element key.</summary>
-            internal ElementId BoxedIdOf(ElementKey2 key) => RevitExtensions.RevitHelpers2.ToElementId(key.ElementIdValue);
-        }
-
         /// <summary>
         /// How an element lies in the view (CollectMatchingRules, GetMatchedRule; written from its
         /// callers, guess): Kind1 when its location line runs in the view plane, Kind2 when it runs
