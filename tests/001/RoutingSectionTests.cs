@@ -33,5 +33,23 @@ namespace Tests.Part001
             // A kind whose range the block does not hold gives no section.
             Assert.Null(cell.CreateSection(new FlagOptions(), new Vector3D { X = 10 }, 0, 5, null, SharedKindO.Kind6));
         }
+
+        static Polyline Square(double x0, double y0, double x1, double y1) => new Polyline { Corners = new List<Vector3D> { new Vector3D { X = x0, Y = y0 }, new Vector3D { X = x1, Y = y0 }, new Vector3D { X = x1, Y = y1 }, new Vector3D { X = x0, Y = y1 }, new Vector3D { X = x0, Y = y0 } } };
+
+        [Fact]
+        public void SectionIsCoveredOnlyWhenARuleHoldsItsOutline()
+        {
+            var table = new Table { Header = Vector3.UnitX, Border = Vector3.UnitZ, Left = GeometryFactory.CreatePlaneRay(new Vector3D(), Vector3.UnitZ) };
+            SharedState.Instance.Root = new Document2 { Root = table };
+            var range = new RangeSettings { Context = new Reading { Kind = SharedKindP.Kind1 }, MinValue = 2, MaxValue = 4 };
+            var cell = new Cell { Block = new Block2 { Items = new List<RangeSettings> { range } } };
+            Cell2 section = cell.CreateSection(new FlagOptions(), new Vector3D { X = 10 }, 0, 0, null, SharedKindO.Kind1);
+
+            // The outline spans x 9..11, y -2..2: a rule around it covers it, one cutting it does not.
+            table.Rules = new List<Polyline> { Square(10, -5, 20, 5) };
+            Assert.False(section.IsFullyCovered());
+            table.Rules.Add(Square(0, -5, 20, 5));
+            Assert.True(section.IsFullyCovered());
+        }
     }
 }

@@ -16,52 +16,7 @@ namespace Routing
     public static partial class GeometryExtensions
     {
 
-        /// <summary>
-        /// 根据角度获取方向列表
-        /// </summary>
-        public static Vector3[] GetAxisVectors(this double ba, Vector3 bb)
-        {
-            // An angle of zero returns the input direction unchanged. An angle of 90 returns the
-            // two perpendiculars. Any other angle returns the direction projected onto the header
-            // plane, so it exact-matches only these two values.
-            if (ba == 0) return new Vector3[] { bb };
-            Table bc = SharedState.Instance.Root.Root;
-            switch (ba)
-            {
-                case 90:
-                    {
-                        Vector3 bf = GeometryExtensions2.Normalize(GeometryExtensions3.Cross(bb, bc.Border));
-                        return new Vector3[] { bf, -bf };
-                    }
 
-                default:
-                    return new Vector3[] { GeometryExtensions2.Normalize(GeometryExtensions2.ProjectVectorOntoPlane(bb, bc.Header)) };
-            }
-        }
-
-        /// <summary>
-        /// 判断主网络是否与某个注释区域匹配
-        /// </summary>
-        public static bool HasMatchingFace(this ISharedSettings ba)
-        {
-            List<Polyline> bb = SharedState.Instance.Root.Root.Notes;
-            if (!bb.Any()) return false;
-            List<BoundingBox> bc = SharedState.Instance.Root.Root.Columns;
-            for (int be = 0; be < bb.Count; be++)
-            {
-                // This indexes Columns by the position in Notes, so Columns must have at least as
-                // many items as Notes.
-                if (GeometryExtensions3.Intersects(bc[be], ba.Primary.Source, 1e-06))
-                {
-                    AnchorEquality bg = new AnchorEquality();
-                    bg.Anchor = bb[be];
-                    // Both the selected edges and the labels must all lie on the same note for a
-                    // match.
-                    if (ba.Primary.SelectedEdges.All(bg.IsSameAsAnchor)) if (ba.Primary.Labels4.All(bg.IsOnAnchorRegion)) return true;
-                }
-            }
-            return false;
-        }
 
         /// <summary>
         /// 判断节点是否与某个注释区域匹配
@@ -104,63 +59,6 @@ namespace Routing
             return bd.All(bc.IsWithinThreshold);
         }
 
-        /// <summary>
-        /// 判断节点在给定表中是否被完全覆盖
-        /// </summary>
-        public static bool IsFullyCovered(this ElementNode ba, Table bb)
-        {
-            DominanceContext bc = new DominanceContext();
-            bc.Model = ba;
-            // A node without an owner is judged only by its children. An owner-less node with no
-            // children is therefore covered.
-            if (bc.Model.Owner == null) return bc.Model.Children.All(IsFullyCovered);
-            List<Polyline> bd = bb.Rules;
-            bc.Anchor = bc.Model.Style.Outline;
-            Vector3 be = bb.Border;
-            // The coverage tolerance is 0.001, coarser than the 1e-06 used elsewhere in this file.
-            bc.Tolerance = 0.001;
-            // The point-wise checks are used only when the table is not visible and its border
-            // lies on a coordinate axis. A visible table or an oblique border falls back to the
-            // sampled-polyline matches.
-            if (bb.IsVisible || !IsParallel(be, Vector3.UnitX, 1e-06) && !IsParallel(be, Vector3.UnitY, 1e-06) && !IsParallel(be, Vector3.UnitZ, 1e-06))
-            {
-                // Each test fails only when no rule matches. One matching rule per part is enough.
-                if (bd.All(bc.IsNotEqualToAnchor)) return false;
-                if (bc.Model.Style.StartSegment != null)
-                {
-                    ConnectionContext bj = new ConnectionContext();
-                    bj.Holder = bc;
-                    bj.Anchor = new Polyline
-                    {
-                        Corners = GeometryExtensions3.SamplePoints(bj.Holder.Model.Style.StartSegment)
-                    };
-                    if (bd.All(bj.IsNotAnchorMatch)) return false;
-                }
-                if (bc.Model.Style.EndSegment != null)
-                {
-                    ArcContext bn = new ArcContext();
-                    bn.Holder = bc;
-                    bn.Anchor = new Polyline
-                    {
-                        Corners = GeometryExtensions3.SamplePoints(bn.Holder.Model.Style.EndSegment)
-                    };
-                    if (bd.All(bn.IsNotAnchorMatchAlt)) return false;
-                }
-            }
-            else
-            {
-                if (bd.All(bc.IsNotAnchor)) return false;
-                if (bc.Model.Style.StartSegment != null)
-                {
-                    if (bd.All(bc.IsNotStartPoint)) return false;
-                }
-                if (bc.Model.Style.EndSegment != null)
-                {
-                    if (bd.All(bc.IsNotEndPoint)) return false;
-                }
-            }
-            return true;
-        }
 
         /// <summary>
         /// 判断网络是否可扩展
@@ -201,38 +99,6 @@ namespace Routing
             }
             return true;
         }
-        /// <summary>
-        /// 生成计算集合（第二步）
-        /// </summary>
-        public static void ForEachPairInParallel(this List<Network2> ba, List<Network2> bb, Action<List<Network2[]>> bc)
-        {
-            // If either side is null or empty, nothing is enumerated and the callback is never
-            // invoked.
-            if (ba == null || bb == null || !ba.Any() || !bb.Any()) return;
-            // 动态计算最佳批处理大小
-            long bd = (long)ba.Count * (long)bb.Count;
-            int be = ComputeBatchSize(bd);
-            var bf = new List<Network2[]>();
-            foreach (var bi in EnumeratePairs(ba, bb))
-            {
-                bf.Add(bi);
-                if (bf.Count >= be)
-                {
-                    // Each full batch is handed off as soon as it reaches the batch size. This
-                    // keeps the pending list bounded instead of materialising every pair.
-                    ParallelRunner.Instance.ProcessChunks(bf, bc);
-                    // The same list instance is reused after the call. This is only sound if
-                    // ProcessChunks has finished with the list before it returns.
-                    bf.Clear();
-                }
-            }
-            // Flushes the final partial batch. Without it, up to batch size minus one trailing
-            // pairs would never be processed.
-            if (bf.Count > 0)
-            {
-                ParallelRunner.Instance.ProcessChunks(bf, bc);
-            }
-        }
 
         /// <summary>
         /// 收集启用的连接与网络对并并行处理
@@ -272,34 +138,5 @@ namespace Routing
             ParallelRunner.Instance.ProcessChunks(be, bf);
         }
     
-        /// <summary>
-        /// 判断节点是否被完全覆盖
-        /// </summary>
-        public static bool IsFullyCovered(this ElementNode ba)
-        {
-            return ba.IsFullyCovered(SharedState.Instance.Root.Root);
-        }
-
-        /// <summary>
-        /// 判断共享设置是否可扩展
-        /// </summary>
-        public static bool IsExpandable(this ISharedSettings ba, Dictionary<Network2, BagContainer> bb = null)
-        {
-            // A missing primary or secondary, or a visible primary, is never expandable. The face
-            // match is checked before any threshold.
-            if (ba.Primary == null || ba.Primary.IsVisible || ba.Secondary == null) return false;
-            if (ba.HasMatchingFace()) return false;
-            if (bb != null)
-            {
-                if (bb.TryGetValue(ba.Primary, out BagContainer bc))
-                {
-                    if (bc is ThresholdedBag bd)
-                    {
-                        if (bd.Threshold <= 1.0E-06) return false;
-                    }
-                }
-            }
-            return true;
-        }
 }
 }

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+using System.Linq;
 using Configuration2;
 using Diagram.Model;
+using Geometry;
 using Curve2 = Diagram.Model.Curve2;
 
 namespace Routing
@@ -27,5 +30,65 @@ namespace Routing
 
         /// <summary>A reading's kind is the asked kind (SharedKindP is no flag set).</summary>
         public static bool Matches(this SharedKindP kind, SharedKindP other) => kind == other;
+
+        /// <summary>ForEachPairInParallel: every pair of an item of the first list with an item of the second, in order.</summary>
+        public static IEnumerable<Network2[]> EnumeratePairs(List<Network2> first, List<Network2> second)
+        {
+            foreach (Network2 a in first)
+                foreach (Network2 b in second)
+                    yield return new[] { a, b };
+        }
+    
+        /// <summary>
+        /// IsFullyCovered(ElementNode, Table): a rule covers the node's outline (Anchor), or the
+        /// start or end segment, when their points lie inside the rule's ring within Tolerance. The
+        /// point-wise tests (IsNotAnchor, IsNotStartPoint, IsNotEndPoint) take the corners and the
+        /// segment ends; the others the sampled polylines.
+        /// </summary>
+        private sealed class DominanceContext
+        {
+            public ElementNode Model;
+            public Polyline Anchor;
+            public double Tolerance;
+
+            public bool IsNotEqualToAnchor(Polyline rule) => !IsInsideRingDefault(rule, Anchor.Corners, true, Tolerance);
+
+            public bool IsNotAnchor(Polyline rule) => !IsInsideRingDefault(rule, Anchor.Corners, true, Tolerance);
+
+            public bool IsNotStartPoint(Polyline rule) => !IsInsideRingDefault(rule, Model.Style.StartSegment.Points, true, Tolerance);
+
+            public bool IsNotEndPoint(Polyline rule) => !IsInsideRingDefault(rule, Model.Style.EndSegment.Points, true, Tolerance);
+        }
+
+        /// <summary>IsFullyCovered(ElementNode, Table): the sampled start segment (Anchor) lies inside a rule.</summary>
+        private sealed class ConnectionContext
+        {
+            public DominanceContext Holder;
+            public Polyline Anchor;
+
+            public bool IsNotAnchorMatch(Polyline rule) => !IsInsideRingDefault(rule, Anchor.Corners, true, Holder.Tolerance);
+        }
+
+        /// <summary>IsFullyCovered(ElementNode, Table): the sampled end segment (Anchor) lies inside a rule.</summary>
+        private sealed class ArcContext
+        {
+            public DominanceContext Holder;
+            public Polyline Anchor;
+
+            public bool IsNotAnchorMatchAlt(Polyline rule) => !IsInsideRingDefault(rule, Anchor.Corners, true, Holder.Tolerance);
+        }
+
+        /// <summary>
+        /// HasMatchingFace(ISharedSettings): a selected edge of the primary network is the note
+        /// (Anchor) itself (IsSameShapeDefault), a label lies inside it (both ends).
+        /// </summary>
+        private sealed class AnchorEquality
+        {
+            public Polyline Anchor;
+
+            public bool IsSameAsAnchor(Polyline edge) => IsSameShapeDefault(edge, Anchor);
+
+            public bool IsOnAnchorRegion(LineSegment label) => IsInsideRingDefault(Anchor, label.Points, true, 1e-06);
+        }
     }
 }
