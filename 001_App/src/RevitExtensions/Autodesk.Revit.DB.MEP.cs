@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using DocumentRecord = Model.DocumentRecord;
+using Curve2 = Geometry.Curve2; // App.Curves holds a rate curve of that name
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
@@ -465,5 +466,31 @@ namespace RevitExtensions
             return pipeSegment;
         }
 
+        /// <summary>
+        /// Does the reverse of the other methods: it builds a model record from a Revit family
+        /// instance. The record is keyed by the element id in modelMap, and an existing record is
+        /// returned first.
+        /// </summary>
+        public static DocumentRecord GetOrCreateFamilyInstanceModel(this FamilyInstance instance, ConfigRoot config = null, Dictionary<string, List<IEntity>> modelMap = null)
+        {
+            config = ModelExtensions.EnsureRoot(config);
+
+            // Unlike the other methods, there is no null check, so a null instance throws at this
+            // point.
+            DocumentRecord record = ElementExtensions.GetSingleElementByKey<DocumentRecord>(modelMap, instance.Id);
+            if (record != null) return record;
+
+            Curve2 geometry = ElementExtensions.GetCurveBasedGeometry(instance, config);
+
+            AbstractTypeRule typeModel = ElementExtensions.GetOrCreateInstanceModel(instance, config, modelMap);
+
+            record = ShapeFactory.CreateDocumentRecord(geometry, typeModel, ElementExtensions.GetFamilyAndTypeName(instance));
+
+            PointTransforms.CopyIdentity(record, instance);
+            PointTransforms.ApplyModelData(record, instance, config.Templates);
+            PointTransforms.ApplyParameters(record, instance, config.Templates);
+            PointTransforms.RegisterMapping(modelMap, instance.Id, record);
+            return record;
+        }
     }
 }

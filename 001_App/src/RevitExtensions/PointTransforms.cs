@@ -114,6 +114,7 @@ namespace RevitExtensions
         public static void StoreMullionGeometry(IEntity entity, Element element) => Identity(entity, element);
         public static void WriteParameters(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
         public static void ApplyParameters(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
+        public static void ApplyModelData(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
         public static void ApplyTypeParameters(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
         public static void TransferParameters(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
         public static void TransferExtendedData(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }

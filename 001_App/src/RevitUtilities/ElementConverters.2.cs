@@ -298,5 +298,33 @@ namespace RevitExtensions
             public static CallSite<Func<CallSite, Type, object, object>> ConvertSite;
             public static CallSite<Func<CallSite, object, List<Autodesk.Revit.DB.Curve>>> CurveListCastSite;
         }
+        private sealed partial class NonTemplateViewFilter
+        {
+            /// <summary>
+            /// A sheet matches only when it is neither a template nor a placeholder and its number
+            /// equals Source.Text exactly, so the comparison is case-sensitive and ignores
+            /// surrounding spaces in neither value.
+            /// </summary>
+            internal bool MatchesSheetNumber(Autodesk.Revit.DB.ViewSheet w) => !w.IsTemplate && !w.IsPlaceholder && w.SheetNumber == Source.Text;
+        }
+
+        private sealed class SweepContext
+        {
+            public Geometry.Vector3 Mode;
+            public Func<Geometry.ConstraintGroup, Geometry.Curve2> Mapper;
+
+            internal Geometry.Curve2 Transform(Geometry.ConstraintGroup w) => App.Geometry.GeometryExtensions2.Translate(w.Parent, Mode);
+        }
+
+        private sealed class PlanarFaceContext
+        {
+            public Geometry.BoundingBox Origin;
+
+            /// <summary>
+            /// Bounds within 1e-06 of Origin count as the same, so only shapes whose bounds differ
+            /// beyond that tolerance are kept.
+            /// </summary>
+            internal bool IsDistinctPoint(Geometry.CompositeCurve w) => !App.Geometry.GeometryExtensions3.IsAlmostEqual(App.Geometry.GeometryExtensions3.BoundsOfShapeGroup(w), Origin, 1e-06);
+        }
     }
 }
