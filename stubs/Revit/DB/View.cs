@@ -123,3 +123,33 @@ namespace Autodesk.Revit.DB
         public int Bottom { get; }
     }
 }
+
+namespace Autodesk.Revit.DB
+{
+    public enum TemporaryViewMode { RevealHiddenElements = 0, TemporaryHideIsolate, WorksharingDisplay, RevealConstraints, TemporaryViewProperties }
+
+    /// <summary>Stand-in view filters (each with its overrides and an enabled flag) and the temporary view properties mode.</summary>
+    public partial class View
+    {
+        private readonly Dictionary<ElementId, OverrideGraphicSettings> filterOverrides = new Dictionary<ElementId, OverrideGraphicSettings>();
+        private readonly Dictionary<ElementId, bool> filterEnabled = new Dictionary<ElementId, bool>();
+        public void AddFilter(ElementId filterId) { if (!filterOverrides.ContainsKey(filterId)) { filterOverrides[filterId] = new OverrideGraphicSettings(); filterEnabled[filterId] = true; } }
+        public ICollection<ElementId> GetFilters() => new List<ElementId>(filterOverrides.Keys);
+        public bool GetIsFilterEnabled(ElementId filterId) => filterEnabled.TryGetValue(filterId, out var enabled) && enabled;
+        public void SetIsFilterEnabled(ElementId filterId, bool enabled) { AddFilter(filterId); filterEnabled[filterId] = enabled; }
+        public OverrideGraphicSettings GetFilterOverrides(ElementId filterId) => filterOverrides.TryGetValue(filterId, out var s) ? s : new OverrideGraphicSettings();
+        public void SetFilterOverrides(ElementId filterId, OverrideGraphicSettings settings) { AddFilter(filterId); filterOverrides[filterId] = settings; }
+        public bool IsCategoryOverridable(ElementId categoryId) => CanCategoryBeHidden(categoryId);
+        /// <summary>The template whose properties the view shows for now; invalid when the mode is off.</summary>
+        public ElementId TemporaryViewPropertiesId { get; private set; } = ElementId.InvalidElementId;
+        public bool IsTemporaryViewPropertiesModeEnabled() => TemporaryViewPropertiesId != ElementId.InvalidElementId;
+        public bool EnableTemporaryViewPropertiesMode(ElementId templateId) { TemporaryViewPropertiesId = templateId; return true; }
+        public bool DisableTemporaryViewMode(TemporaryViewMode mode) { if (mode == TemporaryViewMode.TemporaryViewProperties) TemporaryViewPropertiesId = ElementId.InvalidElementId; return true; }
+    }
+
+    public partial class Category
+    {
+        /// <summary>Whether the category's visibility can be set in the view.</summary>
+        public bool get_AllowsVisibilityControl(View view) => view.CanCategoryBeHidden(Id);
+    }
+}

@@ -20,7 +20,6 @@ namespace App.RebarGeometry
     public static partial class ElementExtensions
     {
 
-
         public static List<BoundingBox> ComputeBoundingOutlines(this List<ElementGroup> groups, IExportSettings settings, List<Block2> blocks)
         {
             var collector = new ElementCollector();
@@ -119,34 +118,6 @@ namespace App.RebarGeometry
             state.Outline = new Outline(points[0], points[0]);
             points.ForEach(state.AddPointToOutline);
             return new BoundingBoxIntersectsFilter(state.Outline);
-        }
-        static public bool HasTransparentOverrides(this View referenceView)
-        {
-            foreach (ElementId elemId in referenceView.GetFilters())
-            {
-                if (referenceView.GetIsFilterEnabled(elemId))
-                {
-                    OverrideGraphicSettings ogs = referenceView.GetFilterOverrides(elemId);
-                    if (ogs.Transparency != 0)
-                    {
-                        return true;
-                    }
-                }
-            }
-
-            foreach (Category cat in referenceView.Document.Settings.Categories)
-            {
-                if (cat.get_AllowsVisibilityControl(referenceView))
-                {
-                    OverrideGraphicSettings ogs = referenceView.GetCategoryOverrides(cat.Id);
-                    if (ogs.Transparency != 0)
-                    {
-                        return true;
-                    }
-                }
-            }
-
-            return false;
         }
 }
 }

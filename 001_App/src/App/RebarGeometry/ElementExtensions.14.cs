@@ -267,5 +267,33 @@ namespace App.RebarGeometry
                 return false;
             }
         }
+        static public bool HasTransparentOverrides(this View referenceView)
+        {
+            foreach (ElementId elemId in referenceView.GetFilters())
+            {
+                if (referenceView.GetIsFilterEnabled(elemId))
+                {
+                    OverrideGraphicSettings ogs = referenceView.GetFilterOverrides(elemId);
+                    if (ogs.Transparency != 0)
+                    {
+                        return true;
+                    }
+                }
+            }
+
+            foreach (Category cat in referenceView.Document.Settings.Categories)
+            {
+                if (cat.get_AllowsVisibilityControl(referenceView))
+                {
+                    OverrideGraphicSettings ogs = referenceView.GetCategoryOverrides(cat.Id);
+                    if (ogs.Transparency != 0)
+                    {
+                        return true;
+                    }
+                }
+            }
+
+            return false;
+        }
     }
 }

@@ -818,6 +818,17 @@ namespace App.RebarGeometry
             {
                 return ElementExtensions.ToProfile(ay);
             }
+            internal int ElementTypeCode(Autodesk.Revit.DB.Element ay)
+            {
+                // The grouping key is the summed connector air flow truncated to int. Elements
+                // with equal sums fall into the same group.
+                return ElementExtensions.SumConnectorAirFlow(ay);
+            }
+            internal bool IsNotLinkLoaded(Autodesk.Revit.DB.RevitLinkInstance ay)
+            {
+                // Returns true when IsNestedLinkInstance is false for the link.
+                return !ElementExtensions.IsNestedLinkInstance(ay);
+            }
         }
 
         private sealed partial class DelegateCache
