@@ -23,5 +23,16 @@ namespace Tests.Part001
             Assert.False(orders.IntersectsAnyPlane(P(3, 1)));
             Assert.Equal(new List<bool> { true, false }, orders.IntersectsPlanes(new List<Vector3D> { P(1, 1), P(1, 5) }));
         }
+
+        [Fact]
+        public void AnOpeningGoesToTheOrderThatHoldsItsCentre()
+        {
+            var orders = new List<Order> { Square(0, 0), Square(5, 0) };
+            var opening = new Shipment { Items = ShapeConversions.ToUnits(new Polyline { Corners = new List<Vector3D> { P(5.5, 0.5), P(6, 0.5), P(6, 1), P(5.5, 1), P(5.5, 0.5) } }) };
+            var result = orders.AssignMatchingRings(new List<Shipment> { opening });
+            Assert.Empty(result[0].Shipments);
+            Assert.Single(result[1].Shipments);
+            Assert.Empty(orders[1].Shipments);
+        }
     }
 }

@@ -86,6 +86,34 @@ namespace Analysis
             public bool ContainsPoint(System.Collections.Generic.List<Order> group) =>
                 group != null && group.Exists(order => order?.ToProfileCurveLoops()?.Corners.Exists(corner => Math.Abs(corner.Z - Point.Amount) < PointTolerance) == true);
         }
+
+        /// <summary>
+        /// SplitByAxis' filter: an order matches when the reference point lies in its outline
+        /// (IntersectsPlane, with the boundary rule and tolerance given); the rest are the orders
+        /// whose Description is not among the matched ones.
+        /// </summary>
+        internal sealed class RangeFilter
+        {
+            public Vector3D Reference;
+            public bool IncludeBoundary;
+            public double Tolerance;
+            public System.Collections.Generic.IEnumerable<string> ExcludedIds;
+
+            public bool MatchesReachable(Order order) => IntersectsPlane(order, Reference, IncludeBoundary, Tolerance);
+
+            public bool NotInExcluded(Order order) => order != null && !System.Linq.Enumerable.Contains(ExcludedIds, order.Description);
+        }
+
+        /// <summary>
+        /// FilterByLabel's filter: a record matches when its label is the title (guess: of the four
+        /// texts a TextFields holds, Name, Label, Code and Tag, the one FilterByLabel names).
+        /// </summary>
+        internal sealed class LabelFilter
+        {
+            public string TitleName;
+
+            public bool HasTitle(Elements2.Container container) => container is App.Profiles.TextFields fields && fields.Label == TitleName;
+        }
     }
 
     /// <summary>

@@ -22,16 +22,18 @@ namespace Analysis
     public static partial class GeometryExtensions
     {
 
-        public static List<Measurement2> ToSegmentList(this List<IEntity> aa)
-        {
-            // The list is cloned first, so the caller's entities are not mutated. Entries that are
-            // not Measurement2 become null items.
-            aa = Cloner.CloneList(aa, typeof(Measurement2));
-            List<Measurement2> ab = new List<Measurement2>();
-            foreach (IEntity ad in aa) ab.Add(ad as Measurement2);
-            return ab;
-        }
 
+        public static TripleHolder<List<Curve2>, List<Curve2>, List<Curve2>> GetAllResults(this Container aa, double ab = 1E-06, double ac = 1E-06, double ad = 1E-06)
+        {
+            TripleHolder<List<Curve2>, List<Curve2>, List<Curve2>> ae = new TripleHolder<List<Curve2>, List<Curve2>, List<Curve2>>() { First = new List<Curve2>(), Second = new List<Curve2>(), Third = new List<Curve2>() };
+            if (aa == null) return ae;
+            // FindNearestEdge may return null, and that null is still added, so First holds one
+            // element that can be null.
+            ae.First.Add(FindNearestEdge(aa, ab, ac, ad));
+            ae.Second.AddRange(GetInlierArcs(aa, ab, ac, ad));
+            ae.Third.Add(FindWidestCrossing(aa, ab, ac, ad));
+            return ae;
+        }
 
         public static string MostCommonLabel(this List<Order> aa)
         {
@@ -54,18 +56,6 @@ namespace Analysis
             // null.
             KeyValuePair<string, int> ah = ab.Where(ai => ai.Value == ab.Values.Max()).FirstOrDefault();
             return ah.Key;
-        }
-
-        public static TripleHolder<List<Curve2>, List<Curve2>, List<Curve2>> GetAllResults(this Container aa, double ab = 1E-06, double ac = 1E-06, double ad = 1E-06)
-        {
-            TripleHolder<List<Curve2>, List<Curve2>, List<Curve2>> ae = new TripleHolder<List<Curve2>, List<Curve2>, List<Curve2>>() { First = new List<Curve2>(), Second = new List<Curve2>(), Third = new List<Curve2>() };
-            if (aa == null) return ae;
-            // FindNearestEdge may return null, and that null is still added, so First holds one
-            // element that can be null.
-            ae.First.Add(FindNearestEdge(aa, ab, ac, ad));
-            ae.Second.AddRange(GetInlierArcs(aa, ab, ac, ad));
-            ae.Third.Add(FindWidestCrossing(aa, ab, ac, ad));
-            return ae;
         }
 }
 }

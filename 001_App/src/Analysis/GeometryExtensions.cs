@@ -532,5 +532,16 @@ namespace Analysis
             }
             return FindOppositePoint(GetGeoCurve(aa), ab);
         }
+
+        public static List<Measurement2> ToSegmentList(this List<IEntity> aa)
+        {
+            // The list is cloned first, so the caller's entities are not mutated. Entries that are
+            // not Measurement2 become null items.
+            aa = Cloner.FilterOfType(aa, typeof(Measurement2));
+            List<Measurement2> ab = new List<Measurement2>();
+            foreach (IEntity ad in aa) ab.Add(ad as Measurement2);
+            return ab;
+        }
+
     }
 }

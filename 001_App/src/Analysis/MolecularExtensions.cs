@@ -17,7 +17,7 @@ using Resources;
 
 namespace Analysis
 {
-    public static class MolecularExtensions
+    public static partial class MolecularExtensions
     {
 
         /// <summary>
@@ -1496,6 +1496,47 @@ namespace Analysis
             }
 
             return copies;
+        }
+
+        /// <summary>
+        /// Each opening goes to the first order that SplitByAxis matches with the opening's
+        /// centroid. Openings with no centroid or no match are dropped from the result, and inputs
+        /// are never changed.
+        /// </summary>
+        public static List<Order> AssignMatchingRings(this List<Order> orders, List<Shipment> shipments,
+            double centroidTolerance = 1E-06, double axisTolerance = 1E-06)
+        {
+            if (orders == null)
+            { Logger.Error(StringTable.NullOrdersForRings()); return orders; }
+            if (shipments == null)
+            { Logger.Error(StringTable.NullShipmentsForRings()); return orders; }
+
+            List<Order> orderCopies =
+                new List<Order>(orders.Select(order => Cloner.DeepClone(order)).ToList());
+            List<Shipment> shipmentCopies =
+                new List<Shipment>(shipments.Select(shipment => Cloner.DeepClone(shipment)).ToList());
+
+            foreach (Shipment shipment in shipmentCopies)
+            {
+                Vector3D center = GeometryExtensions3.PolyhedronCentroid(
+                    (Contour)GeometryExtensions.ToPolyline(shipment), centroidTolerance);
+
+                if (center != null)
+                {
+                    Order match = GeometryExtensions.SplitByAxis(orderCopies, center, false, axisTolerance).First.FirstOrDefault();
+                    if (match != null)
+                    {
+                        // A matched order may have a null opening list. It is created here on
+                        // first use.
+                        if (match.Shipments == null)
+                            match.Shipments = new List<Shipment>();
+                        match.Shipments.Add(shipment);
+                    }
+                }
+
+            }
+
+            return orderCopies;
         }
     }
 }

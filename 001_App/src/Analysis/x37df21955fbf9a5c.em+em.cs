@@ -695,5 +695,47 @@ namespace Analysis
                 return ab;//未检测到洞
             }
         }
+
+        public static bool HasEqualGeometry(this Order aa, Order ab)
+        {
+            if (aa == null || ab == null)
+            {
+                Logger.Error("判断相等错误：输入为空");
+                return false;
+            }
+
+            // Outlines compare within 1e-06. Null inputs are logged and treated as unequal.
+            return GetOutline(aa).IsSameShape(GetOutline(ab), 1e-06);
+        }
+
+        public static bool HasPositiveExtent(this Node aa)
+        {
+            if (aa == null)
+            {
+                Logger.Error("判断多边形闭合性错误，输入为空");
+                return false;
+            }
+
+            // The checks run in order: no curve gives false, any arc gives true, no spline gives
+            // false. Otherwise only the first spline's Rho decides the result.
+            if (aa.Links.Where(ac => ac is ICurve).FirstOrDefault() == null)//检测多边形内是否含Line
+                return false;
+
+            if (aa.Links.Where(ac => ac is ArcRecord).FirstOrDefault() != null)//检测多边形内是否含Arc
+                return true;//含有则无需判断线的封闭性
+
+            if (aa.Links.Where(ac => ac is ExtendedRecord).FirstOrDefault() == null)//检测多边形内是否含Spline
+                return false;
+
+            return (aa.Links.Where(ac => ac is ExtendedRecord).First() as ExtendedRecord).Rho > 0;//检测样条曲线的封闭性
+        }
+
+        public static bool HasPositiveExtent(this Sample aa)
+        {
+            if (aa == null || aa.Details == null) 
+                return false;
+
+            return aa.Details.HasPositiveExtent();
+        }
     }
 }

@@ -24,17 +24,6 @@ namespace Valuation
 
 
 
-		public static List<ReceiptRecord> SelectRdItems(this List<IEntity> l)
-		{
-			// The list is first narrowed by Cloner to the record type, and each item is then cast
-			// with `as`. Any item that is not that type ends up as a null element, not an
-			// exception.
-			l = Cloner.FromAtoB(l, typeof(ReceiptRecord));
-			List<ReceiptRecord> outList = new List<ReceiptRecord>();
-			foreach (IEntity i in l) outList.Add(i as ReceiptRecord);
-			return outList;
-		}
-
 
 
 
@@ -225,22 +214,6 @@ namespace Valuation
 			else return SeriesConversions.ToWeightings(ToNodeSet(i), ComputeGroupValue(i));
 		}
 
-
-		public static List<PaymentRecord> SelectFRecords(this List<IEntity> l)
-		{
-			l = Cloner.FromAtoB(l, typeof(PaymentRecord));
-			List<PaymentRecord> outList = new List<PaymentRecord>();
-			foreach (IEntity i in l) outList.Add(i as PaymentRecord);
-			return outList;
-		}
-
-		public static List<RefundRecord> SelectSectionItems(this List<IEntity> l)
-		{
-			l = Cloner.FromAtoB(l, typeof(RefundRecord));
-			List<RefundRecord> outList = new List<RefundRecord>();
-			foreach (IEntity i in l) outList.Add(i as RefundRecord);
-			return outList;
-		}
 
 			internal Curve2 GetSectionFromItem(LedgerEntry k) => GetPivotCurve((IPivotBinding)k);
     		public static double ConvertKQToDoubleValue(this ConvertedValue v)

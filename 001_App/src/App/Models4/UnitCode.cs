@@ -83,5 +83,12 @@ namespace App.Models4
     Deleted = 45,
     Drawing = 46,
     CrossZone = 47,
+    // PartitionAtoms' kind tests (Analysis DelegateCache IsKindYf…IsKindYoOrYp) name five more,
+    // appended in order of first use (integrator decision; the order is inferred, not in the source).
+    Yf = 48,
+    Yg = 49,
+    Yh = 50,
+    Compact = 51,
+    Yp = 52,
   }
 }

@@ -38,6 +38,19 @@ namespace App.Models4
     // unset role.
     Window = 13,
     Door = 14,
+    // PartitionAtoms' shipment tests (Analysis DelegateCache IsShapeYA…IsShapeYF), appended in order
+    // of first use (integrator decision; the order is inferred, not in the source).
+    YA = 15,
+    Ya = 16,
+    YB = 17,
+    Yb = 18,
+    YC = 19,
+    Yc = 20,
+    Yd = 21,
+    Ye = 22,
+    YD = 23,
+    YE = 24,
+    YF = 25,
     Undefined = Value0,
   }
 }
