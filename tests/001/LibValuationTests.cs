@@ -58,5 +58,18 @@ namespace Tests.Part001
             // Limits that are no entry list give no graph.
             Assert.Null(SectionExtensions.ToGraph((Model.IParentBinding)new Model.ContractRecord { Start = contract.Start, Limits = null }));
         }
+
+        [Fact]
+        public void ALoadListIsValuedByTheWeightsOfItsEntriesThatHaveANode()
+        {
+            var loads = ShapeFactory.CreateEntryList();
+            Entry(loads.Entries, "A", 1, 0.25);
+            Entry(loads.Entries, "B", 1, 0.5);
+            Entry(loads.Entries, "C", 1, 7);
+            loads.Entries[2].Details = null;
+            // The entry without a node is warned about and left out of the sum.
+            Assert.Equal(0.75, SectionExtensions.ConvertKQToDoubleValue(loads), 9);
+            Assert.Equal(0, SectionExtensions.ConvertKQToDoubleValue(null));
+        }
     }
 }

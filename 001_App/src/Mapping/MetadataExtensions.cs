@@ -34,6 +34,7 @@ using Order = App.Models4.Order;
 using Shipment = App.Models4.Shipment;
 using Group2 = App.Network.Group2;
 using IdentityRecord = Records.IdentityRecord;
+using SectionExtensions = Valuation.SectionExtensions;
 
 namespace Mapping
 {
@@ -1078,5 +1079,31 @@ namespace Mapping
             return j?.Origin?.FirstOrDefault(x => x is RecordEntry) as RecordEntry;
         }
 
+
+        /// <summary>
+        /// The mode text is compared in lower case. The midpoint mode joins the average of the two
+        /// curves' GetValue points to the average of their start points. An unknown or missing mode
+        /// logs an error and falls back to the pivot.
+        /// </summary>
+        public static Curve2 ResolveValue(this IPivotBinding j)
+        {
+            if (j == null) return null;
+            var mode = LookupValue(j, StringTable.CachedString1986())?.ToString().ToLower();
+
+            if (mode == StringTable.CachedString1987()) return SectionExtensions.ComputeItemResult(j);
+            if (mode == StringTable.CachedString1988()) return SectionExtensions.GetOffsetCurve(j);
+            if (mode == StringTable.CachedString1989())
+            {
+                var itemCurve = SectionExtensions.ComputeItemResult(j);
+                var offsetCurve = SectionExtensions.GetOffsetCurve(j);
+                Vector3D first = (GeometryExtensions3.GetValue(itemCurve) + GeometryExtensions3.GetValue(offsetCurve)) * 0.5;
+                Vector3D second = (GeometryExtensions3.StartPoint(itemCurve) + GeometryExtensions3.StartPoint(offsetCurve)) * 0.5;
+                return new LineSegment { First = first, Second = second };
+            }
+            if (mode == StringTable.CachedString1990()) return j.Pivot;
+
+            Logger.Error(StringTable.CachedString1991());
+            return j.Pivot;
+        }
     }
 }

@@ -355,4 +355,71 @@ public static partial class SectionExtensions
 
         return SeriesConversions.ToWeighted(combined);
     }
+
+    /// <summary>
+    /// Null input or null entries give null. An empty entry list is only a warning and gives an
+    /// empty set, so callers can tell "nothing to weigh" apart from "invalid".
+    /// </summary>
+    private static NodeSet ToWeighted(this EntryList k)
+    {
+        if (k == null)
+        {
+            Logger.Error(StringTable.NullEntryListMessage());
+            return null;
+        }
+
+        if (k.Entries == null)
+        {
+            Logger.Error(StringTable.NullEntriesMessage());
+            return null;
+        }
+
+        if (k.Entries.Count == 0)
+        {
+            Logger.Warning(StringTable.EmptyEntriesPrefix() +
+                           (string.IsNullOrEmpty(k.Description) ? StringTable.UnnamedLabel() : k.Description) +
+                           StringTable.EmptyEntriesSuffix());
+            return new NodeSet(new List<Node>(), new List<double>());
+        }
+
+        // The result is null only when every sample lacks the value. If just some lack it, those
+        // samples are dropped with a warning.
+        if (k.Entries.All((Sample sample) => sample.HasNoDun()))
+        {
+            Logger.Error(StringTable.AllEntriesMissingMessage());
+            return null;
+        }
+
+        if (k.Entries.Any((Sample sample) => sample.IsDunEmpty()))
+        {
+            Logger.Warning(StringTable.SomeEntriesMissingMessage());
+        }
+
+        // Both projections enumerate the same filtered sequence in the same order, so each node
+        // stays paired with its own weight.
+        IEnumerable<Sample> enumerable = k.Entries.Where(sample => sample.HasDun());
+        return SeriesConversions.ToWeighted(enumerable.Select(sample => sample.GetDun()), enumerable.Select(sample => sample.GetDuO()));
+    }
+
+    public static Vector3 ToSchedule(this IPivotBinding k)
+    {
+        if (k == null)
+        {
+            Logger.Error(StringTable.NullPivotBindingScheduleMessage());
+            return null;
+        }
+
+        // Extents that are not price quotes are only warned about, and the pivot is offset by 0.
+        double num = 0.0;
+        if (!(k.Extent is PriceQuote quote))
+        {
+            Logger.Warning(StringTable.NotPriceQuoteMessage());
+        }
+        else
+        {
+            num = quote.Amount;
+        }
+
+        return GeometryExtensions3.OffsetCurve(k.Pivot, num);
+    }
 }

@@ -28,21 +28,6 @@ namespace Valuation
 
 
 
-		public static double ComputeItemValue(this IPivotBinding binding)
-		{
-			if (binding == null)
-			{
-				Logger.AddError(StringTable.MissingPivotBindingText());
-				return 0;
-			}
-			else if (binding.Extent == null)
-			{
-				Logger.AddError(StringTable.MissingPivotExtentText());
-				return 0;
-			}
-			else return ShapeExtensions.GetLength(binding.Pivot) * ToNumber(binding.Extent);
-		}
-
 		public static double ComputeSumOfItems(this BatchRecord batch)
 		{
 			if (batch == null || batch.Records == null)
@@ -89,47 +74,6 @@ namespace Valuation
 
 
 
-		public static Curve2 ComputeItemResult(this IPivotBinding binding)
-		{
-			if (binding == null)
-			{
-				Logger.AddError(StringTable.MissingResultSourceText());
-				return null;
-			}
-			Curve2 curve = binding.Pivot;
-			Vector3 schedule = null;
-			// Any exception from building the schedule is logged and turned into a null result
-			// instead of being passed up.
-			try
-			{
-				schedule = ToSchedule(binding);
-			}
-			catch
-			{
-				Logger.AddError(StringTable.ScheduleFailedText());
-				return null;
-			}
-			if (schedule == null)
-			{
-				Logger.AddError(StringTable.MissingScheduleText());
-				return null;
-			}
-			else if (binding.Extent is PriceQuote)
-			{
-				PriceQuote quote = binding.Extent as PriceQuote;
-				INodeInfo source = quote.Source;
-				BoundingBox box = ShapeExtensions.GetBoundingBoxOfShapes(source.Links);
-				// The curve is shifted by the schedule vector scaled by the top Y of the bounding
-				// box around the quote source's links. Only PriceQuote extents are supported.
-				return GeometryExtensions2.TranslatePrimitive(curve, schedule * box.Max.Y);
-			}
-			else
-			{
-				Logger.AddError(StringTable.UnsupportedExtentText());
-				return null;
-			}
-		}
-
 		public static List<EntryList> FilterActiveLoads(this List<EntryList> loads, bool excl = false)
 		{
 			// The cached tag is always included. The second tag is added only when excl is false,
@@ -142,23 +86,6 @@ namespace Valuation
 			List<EntryList> active = loads.Where(x => DelegateCache.Instance.HasValue(x)).ToList();
 			List<EntryList> output = ObjectHierarchy.GetChildObjectsT<EntryList>(active, o, true).ToList();
 			return output;
-		}
-
-		public static double ComputeLoadTotal(this EntryList k)
-		{
-			if (k == null)
-			{
-				Logger.AddError(StringTable.MissingLoadListText());
-				return 0;
-			}
-			else if (Cloner.IsMissingList<Sample>(k.Entries, StringTable.Text010(), StringTable.MissingLoadEntriesText())) return 0;
-			// Entries that lack a value only raise a warning. They are then left out of the sum
-			// rather than counted as zero.
-			if (k.Entries.Any(x => DelegateCache.Instance.LacksDun(x)))
-				Logger.AddWarning(StringTable.EntriesWithoutValueText());
-			return k.Entries
-				.Where(x => DelegateCache.Instance.HasDunPresent(x))
-				.Sum(x => DelegateCache.Instance.GetDuOValue(x));
 		}
 
 		public static Series BuildCompositeSection(this IBindingSet set)
@@ -187,7 +114,7 @@ namespace Valuation
 				// returned.
 				if (part == null) return null;
 				parts.Add(part);
-				usedArea += ShapeExtensions.ComputeRegionArea((Records4.IPersistable)child);
+				usedArea += Geometry.Sections.ShapeExtensions.ComputeRegionArea((Records4.IPersistable)child);
 			}
 			// The root loop area minus the summed child region areas is added as one more section.
 			// Example: a root of 10 with children of 3 and 2 adds a remainder section over an area
@@ -196,40 +123,17 @@ namespace Valuation
 			return PortfolioAggregator.CombineLedgers(parts, (QueryConfig)null);
 		}
 
-		public static Series BuildSpanSection(this Account k)
-		{
-			if (ReportMissing(k, StringTable.Text010(), StringTable.MissingSectionSourceText())) return null;
-			return BuildScaledSection(ShapeExtensions.ComputeAreaDynamic(k.Owner), k.Balance);
-		}
-
-		public static Series BuildMemberSection(this LedgerEntry i)
-		{
-			if (ReportMissing(i, StringTable.Text010(), StringTable.MissingSectionSourceText())) return null;
-			else return SeriesConversions.ToWeightings(ToNodeSet((IPivotBinding)i), ComputeItemValue(i));
-		}
-
 		public static Series BuildGroupSection(this EntryGroup i)
 		{
 			if (ReportMissing(i, StringTable.Text010(), StringTable.MissingSectionSourceText())) return null;
-			else return SeriesConversions.ToWeightings(ToNodeSet(i), ComputeGroupValue(i));
+			else return SeriesConversions.ToWeightings(ToWeighted(i), ComputeGroupValue(i));
 		}
 
 
-			internal Curve2 GetSectionFromItem(LedgerEntry k) => GetPivotCurve((IPivotBinding)k);
-    		public static double ConvertKQToDoubleValue(this ConvertedValue v)
+		private sealed partial class DelegateCache
 		{
-			if (v == null)
-			{
-				Logger.AddError(StringTable.MissingEntryListText());
-				return 0;
-			}
-			object value = v;
-			// Unlike ConvertKQToDouble, this version logs an error for unsupported types and sums
-			// only the entries that have a value.
-			if (value is EntryList entries) return ComputeLoadTotal(entries);
-			return ReportUnsupportedLoad(value);
+			internal Curve2 GetSectionFromItem(LedgerEntry k) => GetPivotCurve((IPivotBinding)k);
 		}
-
 		/// <summary>
 		/// Sends each supported binding kind to its own section builder. Any other kind throws
 		/// NotSupportedException instead of returning null.

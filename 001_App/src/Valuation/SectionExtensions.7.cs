@@ -247,5 +247,104 @@ namespace Valuation
 			foreach (IEntity i in l) outList.Add(i as RefundRecord);
 			return outList;
 		}
+
+		public static double ComputeItemValue(this IPivotBinding binding)
+		{
+			if (binding == null)
+			{
+				Logger.AddError(StringTable.MissingPivotBindingText());
+				return 0;
+			}
+			else if (binding.Extent == null)
+			{
+				Logger.AddError(StringTable.MissingPivotExtentText());
+				return 0;
+			}
+			else return Geometry.Sections.ShapeExtensions.GetLength(binding.Pivot) * ToNumber(binding.Extent);
+		}
+
+		public static Curve2 ComputeItemResult(this IPivotBinding binding)
+		{
+			if (binding == null)
+			{
+				Logger.AddError(StringTable.MissingResultSourceText());
+				return null;
+			}
+			Curve2 curve = binding.Pivot;
+			Vector3 schedule = null;
+			// Any exception from building the schedule is logged and turned into a null result
+			// instead of being passed up.
+			try
+			{
+				schedule = ToSchedule(binding);
+			}
+			catch
+			{
+				Logger.AddError(StringTable.ScheduleFailedText());
+				return null;
+			}
+			if (schedule == null)
+			{
+				Logger.AddError(StringTable.MissingScheduleText());
+				return null;
+			}
+			else if (binding.Extent is PriceQuote)
+			{
+				PriceQuote quote = binding.Extent as PriceQuote;
+				INodeInfo source = quote.Source;
+				BoundingBox box = Geometry.Sections.ShapeExtensions.GetBoundingBoxOfShapes(source.Links);
+				// The curve is shifted by the schedule vector scaled by the top Y of the bounding
+				// box around the quote source's links. Only PriceQuote extents are supported.
+				return GeometryExtensions2.TranslatePrimitive(curve, schedule * box.Max.Y);
+			}
+			else
+			{
+				Logger.AddError(StringTable.UnsupportedExtentText());
+				return null;
+			}
+		}
+
+		public static double ComputeLoadTotal(this EntryList k)
+		{
+			if (k == null)
+			{
+				Logger.AddError(StringTable.MissingLoadListText());
+				return 0;
+			}
+			else if (Cloner.IsMissingList<Sample>(k.Entries, StringTable.Text010(), StringTable.MissingLoadEntriesText())) return 0;
+			// Entries that lack a value only raise a warning. They are then left out of the sum
+			// rather than counted as zero.
+			if (k.Entries.Any(x => DelegateCache.Instance.LacksDun(x)))
+				Logger.AddWarning(StringTable.EntriesWithoutValueText());
+			return k.Entries
+				.Where(x => DelegateCache.Instance.HasDunPresent(x))
+				.Sum(x => DelegateCache.Instance.GetDuOValue(x));
+		}
+
+		public static Series BuildSpanSection(this Account k)
+		{
+			if (ReportMissing(k, StringTable.Text010(), StringTable.MissingSectionSourceText())) return null;
+			return BuildScaledSection(Geometry.Sections.ShapeExtensions.ComputeAreaDynamic(k.Owner), k.Balance);
+		}
+
+		public static Series BuildMemberSection(this LedgerEntry i)
+		{
+			if (ReportMissing(i, StringTable.Text010(), StringTable.MissingSectionSourceText())) return null;
+			else return SeriesConversions.ToWeightings(ToWeighted((IPivotBinding)i), ComputeItemValue(i));
+		}
+
+    		public static double ConvertKQToDoubleValue(this ConvertedValue v)
+		{
+			if (v == null)
+			{
+				Logger.AddError(StringTable.MissingEntryListText());
+				return 0;
+			}
+			object value = v;
+			// Unlike ConvertKQToDouble, this version logs an error for unsupported types and sums
+			// only the entries that have a value.
+			if (value is EntryList entries) return ComputeLoadTotal(entries);
+			return ReportUnsupportedLoad(value);
+		}
 	}
 }

@@ -108,7 +108,7 @@ namespace Valuation
                     continue;
                 }
 
-                var tt = or.Source.Curves.ToList();
+                var tt = or.Source.Links.ToList();
                 // Each curve is moved to the projected point, then turned about the vertical axis
                 // through that point by Amount plus π/2 (2π/4). Translating first puts the pivot
                 // at the shape's placed position.

@@ -1,0 +1,34 @@
+// The sample lambdas of SectionExtensions (ToWeighted(EntryList), ComputeLoadTotal,
+// ComputeWeightedSum), held by no file and written from their calls: a Models.Sample holds one node
+// (Details) and one number (Weight); the cache fields of DelegateCache (LoadFlagA-C, LoadToSection,
+// LoadToValue, LoadNotZero, LoadPositive, LoadMagnitude, SectionValueFunc) are typed so. Guess: the
+// hidden "Dun" is the node, "DuO" the weight; a node scaled by a weight is its Factor times it.
+using App.Graph2;
+using Sample = Models.Sample;
+
+namespace Valuation
+{
+    public static partial class SectionExtensions
+    {
+        private static bool HasDun(this Sample sample) => sample?.Details != null;
+
+        private static bool HasNoDun(this Sample sample) => !HasDun(sample);
+
+        private static bool IsDunEmpty(this Sample sample) => !HasDun(sample);
+
+        private static Node GetDun(this Sample sample) => sample.Details;
+
+        private static double GetDuO(this Sample sample) => sample.Weight;
+
+        private static double ScaleByCurve(this Node node, double weight) => node.Factor * weight;
+
+        private sealed partial class DelegateCache
+        {
+            internal bool LacksDun(Sample sample) => HasNoDun(sample);
+
+            internal bool HasDunPresent(Sample sample) => HasDun(sample);
+
+            internal double GetDuOValue(Sample sample) => GetDuO(sample);
+        }
+    }
+}
