@@ -28,6 +28,8 @@ using Routing;
 using App.Contracts3;
 using Resources;
 using ExportOptions = App.Settings.ExportOptions;
+using GeometryExtensions = Routing.GeometryExtensions;
+using LineSegment = Geometry.LineSegment;
 
 namespace App.RebarGeometry
 {
@@ -48,5 +50,77 @@ namespace App.RebarGeometry
             return ids;
         }
 
+        public static List<List<Element>> MergeAdjacentGroups(this List<List<Element>> groups, BundleContext context, ExportOptions options, GeometrySettings geometry)
+        {
+            var segments = new Dictionary<ElementId, LineSegment>();
+            foreach (var group in groups) foreach (var element in group)
+                {
+                    // Segments are rebased onto the layout frame first, so direction and distance
+                    // tests all work in one coordinate system.
+                    segments[element.Id] = GeometryExtensions2.RebaseSegment(ElementConverters.ToLineSegment((element.Location as LocationCurve).Curve as Line), context.Layout.Left);
+                }
+            var result = new List<List<Element>>();
+            var maxDistance = geometry.Payload.Render.Smoothing;
+            var partners = new Dictionary<ElementId, ElementId>();
+            foreach (var group in groups)
+            {
+                var candidates = new List<List<Element>>();
+                foreach (var first in group)
+                {
+                    var matched = new List<Element> { first };
+                    foreach (var second in group)
+                    {
+                        if (first == second) continue;
+                        // A pair already matched while looping over the other element is accepted
+                        // without being measured again, so the match holds in both directions.
+                        if ((partners.TryGetValue(first.Id, out var firstPartner) && firstPartner == second.Id) || (partners.TryGetValue(second.Id, out var secondPartner) && secondPartner == first.Id))
+                        {
+                            matched.Add(second);
+                            continue;
+                        }
+                        var firstSegment = segments[first.Id];
+                        var secondSegment = segments[second.Id];
+                        // The normal lies across the run within the layout plane, so the distance
+                        // along it is the side-to-side gap between the two parallel runs.
+                        var normal = GeometryExtensions3.Cross(GeometryExtensions3.UnitEdgeVector(firstSegment, 0.000001), context.Layout.Border);
+                        var distance = GeometryExtensions3.DistanceAlong(firstSegment.First, secondSegment.First, normal);
+                        // Runs further apart than the smoothing value are never merged.
+                        if (distance > maxDistance)
+                        {
+                            continue;
+                        }
+                        var plane = new Pose() 
+                        { 
+                            Location = firstSegment.First,
+                            Normal = normal
+                        };
+                        var projected = GeometryExtensions2.RebaseSegment(secondSegment, plane);
+                        var overlap = GeometryExtensions.ComputeProjectionOverlap(new List<LineSegment>() { firstSegment, projected }, 0.000001);
+                        // Runs on the same line that do not overlap when projected are kept apart,
+                        // whatever their gap.
+                        if(overlap == 0d)
+                        {
+                            continue;
+                        }
+                        // Each run must overlap by at least half the shorter one: with lengths 10
+                        // and 4 that is 2, so an overlap of 1.5 is rejected.
+                        var minOverlap = Math.Min(GeometryExtensions3.SegmentLength(firstSegment), GeometryExtensions3.SegmentLength(secondSegment)) / 2d;
+                        if (overlap < minOverlap)
+                        {
+                            continue;
+                        }
+                        matched.Add(second);
+                        partners[first.Id] = second.Id;
+                        partners[second.Id] = first.Id;
+                    }
+                    candidates.Add(matched);
+                }
+                // Each element starts its own candidate list, so matching elements give the same
+                // list more than once, and those repeats are removed here.
+                var distinct = candidates.Distinct(new ElementListComparer()).ToList();
+                result.AddRange(distinct);
+            }
+            return result;
+        }
     }
 }

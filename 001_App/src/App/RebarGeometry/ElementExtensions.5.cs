@@ -81,5 +81,53 @@ namespace App.RebarGeometry
 
 
 
+        /// <summary>
+        /// Keeps only elements whose own Id value equals the RuleId of a section that is enabled
+        /// and whose rendering has entries. If no section qualifies, the result is empty.
+        /// </summary>
+        public static List<Autodesk.Revit.DB.Element> GetElementsNotExcluded(this List<ElementGroup> groups, IExportSettings exportSettings, App.Settings.ExportOptions options)
+        {
+            var idScope = new
+            {
+                CategoryIds = new List<long>()
+            };
+            foreach (var section in options.Sections)
+            {
+                var rendering = section.GetSourceKey().Rendering;
+                if (section.Detail.IsEnabled == true)
+                {
+                    if (rendering.HasEntries())
+                    {
+                        idScope.CategoryIds.Add(section.Detail.RuleId);
+                    }
+                }
+            }
+
+            var elements = groups.SelectMany(group => group.Elements).Where(element => idScope.CategoryIds.Contains(element.Id.Value)).ToList();
+            return elements;
+        }
+        /// <summary>
+        /// "Belowground" marks settings whose elements go through filter clustering in
+        /// PartitionByCategory. The SettingsBase overload below applies the same test.
+        /// </summary>
+        public static bool HasFilters(this ElementGroup group)
+        {
+            var segments = GetSourceKey(group.Settings).Rendering.Segments;
+            return segments.Any(reading => reading.Name == "Belowground");
+        }
+        public static bool HasFilters(this App.Settings.SettingsBase settings)
+        {
+            var segments = GetSourceKey(settings).Rendering.Segments;
+            return segments.Any(reading => reading.Name == "Belowground");
+        }
+        /// <summary>
+        /// Treats settings as an excluded type when any rendering segment is instance-based. Such
+        /// elements become bundle candidates in PartitionByCategory.
+        /// </summary>
+        public static bool IsExcludedType(this App.Settings.SettingsBase settings)
+        {
+            var segments = GetSourceKey(settings).Rendering.Segments;
+            return segments.Any(reading => DelegateCache.Instance.IsInstanceParameter(reading));
+        }
     }
 }

@@ -176,39 +176,6 @@ namespace App.RebarGeometry
             return
                 cache.BuildCache(schedulable, bounded, categoryElements, keys, mapper.Context);
         }
-        public static ModelGroups BuildCache(this ExportCache cache, List<Element> okElements,
-            List<Element> warningElements, List<Element> errorElements,
-            List<ElementKey2> keys, IExportSettings settings)
-        {
-            var index = new ElementIndex();
-
-            {
-                index.StatusByElement = new Dictionary<ElementId, SharedKindG>();
-
-                // Marking runs in ok, warning, error order. If an element is in more than one
-                // list, the later mark presumably overwrites the earlier one.
-                okElements.ForEach(index.MarkStatusOk);
-                warningElements.ForEach(index.MarkStatusWarning);
-                errorElements.ForEach(index.MarkStatusError);
-
-                List<Element> all = new List<Element>(okElements);
-                {
-                    all.AddRange(warningElements);
-                    all.AddRange(errorElements);
-                }
-
-                ProgressTracker tracker = RevitApplication
-                    .Current.TransactionGuard;
-                // The tracker is stopped only on the normal path. If the export throws, Stop is
-                // not reached.
-                tracker.Start(StringTable.ExportProgressTitle(), 2, StringTable.ExportProgressStatus());
-                tracker.Update(null);
-                ModelGroups result = all.ExportGroupedElements(cache, keys, settings,
-                    index.StatusByElement);
-                tracker.Stop();
-                return result;
-            }
-        }
         public static List<Element> FilterElements(this List<Element> elements, IExportSettings settings, List<Element> sameDocumentElements, List<ElementKey2> keys, App.Settings.SettingsBase settingsBase, Dictionary<ElementKey2, Block2> blocks)
         {
             var bundle = settings as BundleContext;

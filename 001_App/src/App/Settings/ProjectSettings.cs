@@ -100,6 +100,12 @@ namespace App.Settings
             get { return maxAgeTicks; }
             set { maxAgeTicks = value; }
         }
+        // GetElementsNotExcluded collects it as a section's category id (guess, from its list name).
+        public virtual long RuleId
+        {
+            get { return maxAgeTicks; }
+            set { maxAgeTicks = value; }
+        }
         // Two switches that only the tag layout reads, under the names its callers give them (no
         // member above is read for them): skip tags with no name when measuring, and match the
         // readings to the document's tag types by family and type name.
