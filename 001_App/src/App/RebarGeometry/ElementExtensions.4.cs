@@ -122,5 +122,102 @@ namespace App.RebarGeometry
             }
             return result;
         }
+
+        public static PairHolder<List<Element>, List<List<Element>>> GroupElementsByProximity(this List<Element> elements, IExportSettings settings, SettingsBase source, ExportOptions options)
+        {
+            // When no render segment is a room parameter, nothing is grouped and every element is
+            // handed back as a single with an empty group list.
+            if (!GetSourceKey(source).Render.Segments.Any(x => DelegateCache.Instance.IsRoomParameter(x))) return new PairHolder<List<Element>, List<List<Element>>>() { First = elements, Second = new List<List<Element>>() };
+            if (settings is BundleContext context && source is GeometrySettings geometry)
+            {
+                return elements.GroupElementsRecursive(context, geometry, options);
+            }
+            return new PairHolder<List<Element>, List<List<Element>>>() { First = elements, Second = new List<List<Element>>() };
+        }
+        public static PairHolder<List<Element>, List<List<Element>>> GroupElementsRecursive(this List<Element> elements, BundleContext context, GeometrySettings geometry, ExportOptions options, int depth = 0)
+        {
+            var singles = new List<Element>();
+            var candidates = new List<Element>();
+            foreach (var element in elements)
+            {
+                // Only window-category elements can be grouped, and every other category goes
+                // straight to singles.
+                if (CategoryPresets.WindowCategories.Contains((BuiltInCategory)(int)element.Category.Id.GetIntegerId())) candidates.Add(element);
+                else singles.Add(element);
+            }
+            var groups = new List<List<Element>>();
+            var result = new PairHolder<List<Element>, List<List<Element>>>() { First = singles, Second = groups };
+            if (candidates == null || !candidates.Any()) return result;
+            // A width of -1 turns grouping off, and every window-category element is then returned
+            // as a single.
+            if (geometry.Payload.Render.Width == -1)
+            {
+                singles.AddRange(candidates);
+                return result;
+            }
+            var comparer = new SegmentComparer(DoubleUnitExtensions.ConvertAngle5To14(1));
+            IEnumerable<IGrouping<Vector3, Element>> byDirection = candidates.GroupBy(x => context.GetDirection(x), comparer);
+            var directionGroups = byDirection.Select(x => x.ToList()).ToList();
+            List<List<Element>> merged;
+            // Adjacent and shared groups are merged only at the top level, and deeper calls reuse
+            // their direction groups as they stand, so merging happens once per call tree.
+            if(depth == 0)
+            {
+                merged = directionGroups.MergeAdjacentGroups(context, options, geometry);
+                PathExtensions.MergeSharedGroups(merged);
+            }
+            else
+            {
+                merged = directionGroups;
+            }
+            // long curve needs to separate
+            var pairs = new List<List<Element>>();
+            foreach (var group in merged)
+            {
+                if (group.Count == 1)
+                {
+                    // The cast gives null for an element that is not an MEPCurve, so a null entry
+                    // can end up in singles.
+                    singles.Add(group.First() as MEPCurve);
+                }
+                else
+                {
+                    var weighted = group.Select(PathExtensions.ToWeightedElement).OrderBy(x => x.Second).ToArray();
+                    // The cut-off is one third of the longest run in the group, so a group
+                    // weighted 3, 6 and 12 gives 4, and only the runs of 6 and 12 count as long.
+                    var threshold = weighted.Last().Second / 3d;
+                    var longCurves = weighted.Where(x => x.Second >= threshold).Select(x => x.First).ToList();
+                    // Except relies on element equality, so the short runs are the group members
+                    // that were not picked as long.
+                    var shortCurves = group.Except(longCurves).ToList();
+                    // The pairs found here are final, and only the leftover short runs are grouped
+                    // again one level deeper.
+                    var subset = FindBestPointPairSubset(shortCurves, context, 0.5, 0.000001, 0.000001);
+                    pairs.AddRange(subset.First);
+                    // Recursion ends once depth reaches batchSize, and whatever has not been
+                    // paired by then is left untagged as singles instead of being split further.
+                    if (depth >= batchSize)
+                    {
+                        singles.AddRange(subset.Second);
+                        singles.AddRange(longCurves);
+                    }
+                    else
+                    {
+                        // Short and long runs are regrouped on their own, which lets a long run
+                        // pair with another long run without a short one getting in between.
+                        var shortResult = subset.Second.GroupElementsRecursive(context, geometry, options, depth + 1);
+                        singles.AddRange(shortResult.First);
+                        groups.AddRange(shortResult.Second);
+                        var longResult = longCurves.GroupElementsRecursive(context, geometry, options, depth + 1);
+                        singles.AddRange(longResult.First);
+                        groups.AddRange(longResult.Second);
+                    }
+                }
+            }
+            // Pairs are added after the recursive groups, so they always come last in the group
+            // list.
+            groups.AddRange(pairs);
+            return new PairHolder<List<Element>, List<List<Element>>>() { First = singles, Second = groups };
+        }
     }
 }

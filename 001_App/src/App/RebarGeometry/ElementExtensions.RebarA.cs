@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using App.Geometry;
 using Diagram.Model;
+using ElementTagExport;
+using Geometry;
+using RevitExtensions;
 
 namespace App.RebarGeometry
 {
@@ -12,6 +16,17 @@ namespace App.RebarGeometry
         /// GeometryExportContext.CreateElementRecord reads: segments, connections, extended
         /// networks). A later mark replaces an earlier one.
         /// </summary>
+        /// <summary>
+        /// The direction of a run (a pipe or cable tray on a location line) in the view plane, as
+        /// MergeAdjacentGroups rebases the same runs (written from GroupElementsRecursive, which
+        /// groups runs by it within an angle).
+        /// </summary>
+        public static Vector3 GetDirection(this BundleContext context, Element element)
+        {
+            var segment = GeometryExtensions2.RebaseSegment(ElementConverters.ToLineSegment((element.Location as LocationCurve).Curve as Line), context.Layout.Left);
+            return GeometryExtensions3.UnitEdgeVector(segment, 1e-6);
+        }
+
         private sealed class ElementIndex
         {
             public Dictionary<ElementId, SharedKindG> StatusByElement;
