@@ -106,20 +106,6 @@ namespace App.RebarGeometry
             }
             return new PairHolder<List<ElementGroup>, List<ElementGroup>>() { First = primary.ToGroupList(), Second = secondary.ToGroupList() };
         }
-        public static List<long> GetEligibleElementIds(this ExportOptions options)
-        {
-            var ids = new List<long>();
-            foreach(var section in options.Sections)
-            {
-                var detail = section.Detail;
-                if (!detail.IsEnabled || detail.MaxRetries == 0) continue;
-                var render = GetSourceKey(section).Render;
-                // MaxAgeTicks is added as a category id here, and it is compared with category ids
-                // in CollectLinkedElements.
-                if (render.Segments.Any(x => x.Value.IsParameterBound)) ids.Add(detail.MaxAgeTicks);
-            }
-            return ids;
-        }
         public static ChangeSets GroupSpaces(this IExportSettings settings, List<ElementKey2> keys, ExportOptions options)
         {
             ProgressTracker progress = RevitApplication.Current.Progress;

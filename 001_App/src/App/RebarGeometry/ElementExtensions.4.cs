@@ -219,5 +219,19 @@ namespace App.RebarGeometry
             groups.AddRange(pairs);
             return new PairHolder<List<Element>, List<List<Element>>>() { First = singles, Second = groups };
         }
+        public static List<long> GetEligibleElementIds(this ExportOptions options)
+        {
+            var ids = new List<long>();
+            foreach(var section in options.Sections)
+            {
+                var detail = section.Detail;
+                if (!detail.IsEnabled || detail.MaxRetries == 0) continue;
+                var render = GetSourceKey(section).Render;
+                // MaxAgeTicks is added as a category id here, and it is compared with category ids
+                // in CollectLinkedElements.
+                if (render.Segments.Any(x => DelegateCache.Instance.IsParameterBound(x))) ids.Add(detail.MaxAgeTicks);
+            }
+            return ids;
+        }
     }
 }
