@@ -51,5 +51,26 @@ namespace Tests.Part001
             table.Rules.Add(Square(0, -5, 20, 5));
             Assert.True(section.IsFullyCovered());
         }
+
+        [Fact]
+        public void WireThresholdIsTheLengthOfItsUncoveredPeriodsInsideTheRules()
+        {
+            var table = new Table { Rules = new List<Polyline> { Square(-1, -1, 20, 1) } };
+            SharedState.Instance.Root = new Document2 { Root = table };
+            var wire = new Connection();
+            var state = (ThresholdedBag)wire.GetState();
+            Assert.Same(state, wire.GetState());
+            state.Items.Add(new LineSegment(new Vector3D(), new Vector3D { X = 3 }));
+            var edge = new Diagram.Model.Curve2 { Brush = wire, Tension = 99 };
+
+            // Without a curvature the tension is the threshold.
+            edge.UpdateWireLength(table);
+            Assert.Equal(99, state.Threshold);
+
+            // A period of 10 with 3 of it covered leaves 7.
+            edge.Curvature = new Polyline { Corners = new List<Vector3D> { new Vector3D(), new Vector3D { X = 10 } } };
+            edge.UpdateWireLength(table);
+            Assert.Equal(7, state.Threshold, 6);
+        }
     }
 }

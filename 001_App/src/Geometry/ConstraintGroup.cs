@@ -5,7 +5,7 @@ namespace Geometry {
   /// <summary>
   /// Holds a parent curve and its child curves, both fixed when the group is built.
   /// </summary>
-  public class ConstraintGroup : Element2, Component, IRecord, IDescribed, Records4.IPersistable, Records4.IDescribable {
+  public partial class ConstraintGroup : Element2, Component, IRecord, IDescribed, Records4.IPersistable, Records4.IDescribable {
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     private readonly Curve2 _parent;
 

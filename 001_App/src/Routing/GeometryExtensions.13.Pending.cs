@@ -196,35 +196,6 @@ public static void MergeWirePairs(this List<Network2[]> pairs, double tolerance)
    }
 }
 
-public static void UpdateWireLength(this Diagram.Model.Curve2 edge, Table rules)
-{
-   if (edge.Brush == null)
-      return;
-
-   var tension = edge.Tension;
-
-   BagContainer hs;
-   if (!segmentCache.TryGetValue(edge.Brush, out hs))
-      return;
-   if (!(hs is ThresholdedBag curve))
-      return;
-
-   // Without a curvature the whole tension becomes the threshold. Otherwise the threshold is the
-   // length of the curvature periods not covered by the collected intersections and allowed by the
-   // rules. For example, periods of 10 with items covering 3 give 7.
-   if (edge.Curvature == null)
-   {
-      curve.Threshold = tension;
-      return;
-   }
-
-   var periods = GeometryExtensions3.ToPeriods(edge.Curvature);
-   var items = curve.Items.ToList();
-
-   var remaining = App.Geometry.GeometryExtensions.Difference(periods, items, 1e-6);
-   remaining = remaining.Where(segment => segment.IsWithin(rules)).ToList();
-   curve.Threshold = remaining.Select(segment => segment.Length).Sum();
-}
 
 public static void RemoveNodesFromSheet(this LockedSegmentList sheet, Polyline edge, Network2 network)
 {
@@ -245,41 +216,5 @@ public static void RemoveNodesFromSheet(this LockedSegmentList sheet, Polyline e
 }
 
 
-public static List<Vector3D> TraceNodes(this Diagram.Model.Curve2 curve, Vector3D origin, SharedKindL kind, double offset, Vector3 direction = null)
-{
-   var root = SharedState.Instance.Root.Root;
-
-   Vector3 axis = direction ?? SharedState.Instance.Root.Root.Header;
-   axis = GeometryExtensions2.Normalize(axis);
-
-   if (curve.Weight != null)
-   {
-      // The weight replaces the axis when the kind's matching block setting is enabled. The second
-      // alternative applies only with a zero offset and kinds other than Kind1 and Kind2.
-      bool useWeight =
-         (kind == SharedKindL.Kind1)
-         && GetBlockRangeSettings(curve.Block, SharedKindP.Kind1)?.Context.IsEnabled == true
-      || !(kind is SharedKindL.Kind1 or SharedKindL.Kind2)
-         && offset == 0d
-         && GetBlockRangeSettings(curve.Block, SharedKindP.Kind0)?.Context.IsEnabled == true
-      || kind == SharedKindL.Kind4
-         && GetBlockRangeSettings(curve.Block, SharedKindP.Kind2)?.Context.IsEnabled == true;
-
-      if (useWeight)
-         axis = curve.Weight;
-   }
-
-   // Unlike the Cell overload, a null range is not checked here before it is read.
-   var range = GetRangeSettings(curve, kind);
-
-   var min = range.MinValue;
-   var max = range.MaxValue;
-
-   if (double.IsNaN(min) || double.IsNaN(max))
-      return null;
-
-   var normal = GeometryExtensions3.Cross (axis, root.Border);
-   return GetOutlinePoints (origin, min, max, axis, normal);
-}
     }
 }

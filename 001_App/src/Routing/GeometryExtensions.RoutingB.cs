@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using App.Geometry;
 using Configuration2;
 using Diagram.Model;
 using Geometry;
@@ -90,5 +91,44 @@ namespace Routing
 
             public bool IsOnAnchorRegion(LineSegment label) => IsInsideRingDefault(Anchor, label.Points, true, 1e-06);
         }
+
+        /// <summary>
+        /// UpdateWireLength keeps the uncovered periods of a wire "allowed by the rules": a period
+        /// lies inside one of the table's rule rings (both ends; guess, as IsFullyCovered's rules).
+        /// </summary>
+        public static bool IsWithin(this LineSegment segment, Table rules) => rules.Rules != null && rules.Rules.Any(rule => IsInsideRingDefault(rule, segment.Points, true, 1e-06));
+
+        /// <summary>IsReachable(PathSegment): each marker point is reachable for the segment (the point overload, as ModelThresholdCheck).</summary>
+        private sealed class CurveCollector
+        {
+            public PathSegment Model;
+            public double Threshold;
+
+            public bool IsWithinThreshold(Vector3D point) => IsReachable(point, Model, Threshold);
+        }
+
+        /// <summary>
+        /// IsExpandable(Network2): the network's state (Context) and whether an edge point lies at a
+        /// corner of one of its entries (HasNearbyPoint) or on one of them (HasNearbyEdge), within
+        /// 1e-06 (guess: the names tell the two apart, no call shows the tolerance).
+        /// </summary>
+        private sealed class ExpansionContext
+        {
+            public BagContainer Context;
+
+            public bool HasNearbyPoint(Vector3D point) => Context.Entries.Any(entry => entry.Corners.Any(corner => GeometryExtensions3.Distance(corner, point) <= 1e-06));
+
+            public bool HasNearbyEdge(Vector3D point) => Context.Entries.Any(entry => GeometryExtensions3.Distance(point, entry) <= 1e-06);
+        }
+    }
+
+    /// <summary>
+    /// The kind of a path segment as IsReachable(PathSegment) names it: PathSegment.Kind is a
+    /// SharedKindF, whose Default is Kind0, the kind GetSpatialKind gives what is no room, space
+    /// or area (guess).
+    /// </summary>
+    internal static class PathSegmentKind
+    {
+        public const SharedKindF Default = SharedKindF.Kind0;
     }
 }
