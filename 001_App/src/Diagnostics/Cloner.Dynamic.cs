@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using App.Contracts3;
 
@@ -13,6 +14,21 @@ namespace Diagnostics
         public static T GetComponent<T>(this IEntity entity) where T : class
         {
             return entity?.Origin?.OfType<T>().FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The value component of the given type read off a record (the callers' name for ConvertTo).
+        /// </summary>
+        public static T GetParameter<T>(object source, Type type) where T : class => ConvertTo<T>(source, type);
+
+        /// <summary>
+        /// The key type the records are matched by: the given one when it is a value holder, else
+        /// the type of the first value holder the entity carries (null when it carries none).
+        /// </summary>
+        public static Type ResolveKeyType(IEntity entity, Type keyType)
+        {
+            if (keyType != null) return typeof(IValueHolder).IsAssignableFrom(keyType) ? keyType : null;
+            return entity?.Origin?.OfType<IValueHolder>().FirstOrDefault()?.GetType();
         }
     }
 }

@@ -13,21 +13,6 @@ namespace Geometry4
 {
     public static partial class DynamicBindingHelpers
     {
-        public static double ComputeFilteredSum(this GroupRecord X)
-        {
-
-            if (Validate((IEdgeReference)X, StringTable.Text010(), StringTable.ValueMethodName())) return 0;
-
-            // Negative items are only reported here. The sum below keeps strictly positive DVq, so
-            // both negative and zero items add nothing.
-            if (X.Items.Any(g => g.DVq < 0))
-            {
-                Logger.Warning(StringTable.NegativeItemText());
-            }
-
-            return X.Items.Where(g => g.DVq > 0).Sum(g => g.DVq * g.DVx);
-        }
-
 
 
 
@@ -46,32 +31,6 @@ namespace Geometry4
             return (value1_RM - value2_Lambda_u);
         }
 
-            public static double ConvertToDouble(this IEdgeReference item)
-        {
-            if (Validate(item, StringTable.Text010(), nameof(ConvertToDouble))) return 0;
-
-            // A type pattern switch matches the first case that fits. A subtype must be listed
-            // before its base type, or the base handler takes it.
-            switch (item)
-            {
-                case Position2 position: return ComputeLinearOffset(position);
-                case LevelRecord level: return ReportUnsupportedPa(level);
-                case GroupRecord group: return ComputeFilteredSum(group);
-                case SegmentRecord segment: return ComputeTrapezoidArea(segment);
-                case ProfileRecord profile: return ComputeProduct(profile);
-                case PointRecord point: return ComputeInterpolatedValue(point);
-                case TransformSettings transform: return ComputeWeightedValue(transform);
-                case ChannelRecord channel: return ComputeResidualValue(channel);
-                case Quote quote: return ComputeOffsetSum(quote);
-                case FillStyle fill: return ComputeSecondaryValue(fill);
-                case LineStyle line: return ComputeTailValue(line);
-                case ShapeStyle shape: return ComputeDoubledRatioValue(shape);
-                // Unknown kinds return NaN so that they stay visible in later sums. Unknown
-                // sections, by contrast, return 0.
-                default: return ReportUnsupportedKind(item);
-            }
-        }
-
         public static double ConvertBalanceToDouble(this IAnalysisMetrics item)
         {
             if (Validate(item, StringTable.Text010(), nameof(ConvertBalanceToDouble))) return 0;
@@ -87,17 +46,5 @@ namespace Geometry4
             }
         }
 
-        public static double ComputeOffsetSum(this Quote OppPa)
-        {
-
-            if (Validate((IEdgeReference)OppPa, StringTable.Text010(), StringTable.ValueMethodName())) return double.NaN;
-            // Reference3 is checked separately because it is dispatched again through
-            // ConvertToDouble. A failure there would otherwise show up as 0, not NaN.
-            if (Validate(OppPa.Reference3, StringTable.Text010(), StringTable.ValueMethodName())) return double.NaN;
-
-            // Reference3 can be any supported record kind, so this result inherits that kind's NaN
-            // or zero rules.
-            return ConvertToDouble(OppPa.Reference3) + OppPa.Amount;
-        }
 }
 }

@@ -4,7 +4,7 @@ namespace Geometry {
   /// <summary>
   /// Right-handed Cartesian frame defined perpendicular X, Y, Z axes.
   /// </summary>
-  public class AxisSet : Component, IRecord, IDescribed {
+  public partial class AxisSet : Component, IRecord, IDescribed {
     /// <summary>
     /// The axes are stored as given; they are not checked for being perpendicular, unit length or
     /// right-handed.

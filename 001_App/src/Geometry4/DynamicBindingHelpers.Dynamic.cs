@@ -1,5 +1,10 @@
+using System;
+using System.Linq;
+using App.Contracts3;
 using App.Models3;
 using Geometry;
+using Pricing;
+using Resources;
 
 namespace Geometry4
 {
@@ -16,5 +21,29 @@ namespace Geometry4
         public static AxisSet GetAxisSet(Catalog2 catalog) => ToAxisSet(catalog);
 
         public static AxisSet GetAxisSet(Track track) => ToAxisSet(track);
+
+        private static AxisSet GetAxes(SampleBatch batch, RecordCollection records) => ToAxisSet(batch, records);
+
+        /// <summary>The point a batch index names: the collection's entry at that index.</summary>
+        private static Vector3D GetVertex(RecordCollection records, int index) => records.Entries[index].Source;
+
+        // Written from their callers (r20dyn); guesses marked in the README.
+
+        /// <summary>
+        /// A style's numbers are reported only when any of them is set (guess: a style whose numeric
+        /// settings are all zero is reported by its kinds alone).
+        /// </summary>
+        private static bool IsDetailed(IEntity ad) =>
+            ad.GetType().GetProperties().Where(p => p.PropertyType == typeof(double) && p.GetIndexParameters().Length == 0)
+                .Any(p => (double)p.GetValue(ad) != 0d);
+
+        /// <summary>A label compared as text (record labels are IComparable).</summary>
+        private static string ToUpper(this IComparable label) => label?.ToString().ToUpper();
+
+        /// <summary>The depth a catalog or track is given: its layer's thickness (guess).</summary>
+        private static double GetScale(IEdgeReference layer) => GetThicknessDynamic(layer);
+
+        /// <summary>A profile counts when it passes the usual check.</summary>
+        private static bool IsFinite(Profile profile) => !Validate(profile, StringTable.Text010(), StringTable.IntegrateName());
     }
 }

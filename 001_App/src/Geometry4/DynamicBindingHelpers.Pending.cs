@@ -128,15 +128,6 @@ namespace Geometry4
 			return list;
 		}
 
-		/// <summary>
-		/// Validate returns true when the input is unusable, and in that case every measure here
-		/// returns 0.
-		/// </summary>
-		public static double GetSurfaceArea(this RecordCollection ad)
-		{
-			return Validate(ad, true, true, null, StringTable.Text010(), StringTable.AreaMethodName()) ? 0.0 : GeometryExtensions3.Area(GraphExtensions.ToSurface<Route, SampleBatch>(ad), 1E-06);
-		}
-
 		public static EntryList BuildPolyhedron(this GroupRecord ad)
 		{
 			if (Validate((IEdgeReference)ad, StringTable.Text010(), StringTable.BuildMethodName()))
@@ -198,13 +189,6 @@ namespace Geometry4
 			return ShapeFactory.CreateEntryList(ad.Name, list);
 		}
 
-		public static Frame2 GetBoundsFor(this SampleBatch ad, RecordCollection ae)
-		{
-			AxisSet axes = (ad != null) ? GetAxes(ad, ae) : null;
-			// The origin is the centroid of the batch's vertices, each looked up through the
-			// owning collection.
-			return (axes != null) ? new Frame2(GeometryExtensions3.PointCentroid(ad.Samples.Select(index => GetVertex(ae, index))), axes.AxisX, axes.AxisY, axes.AxisZ) : null;
-		}
     		private static IAnalysisMetrics BuildSourceModel(PriceQuote ad)
 		{
 			Node unit = ad.Unit;
@@ -232,31 +216,6 @@ namespace Geometry4
 			return ModelFactory.CreateSectionByKind(ad.Source, model, ad.Description);
 		}
 
-		/// <summary>
-		/// Dispatches on the runtime type, so the more specific types must be tested before the
-		/// fallback region area.
-		/// </summary>
-		public static double ToDouble(this IFilled ad)
-		{
-			if (IsMissingAndReport(ad, StringTable.Text010(), nameof(ToDouble)))
-			{
-				return 0.0;
-			}
-			if (ad is ElementNode element)
-			{
-				return GetCylinderVolume(element);
-			}
-			if (ad is RecordCollection collection)
-			{
-				return GetSurfaceArea(collection);
-			}
-			if (ad is Link link)
-			{
-				return GetVolume(link);
-			}
-			return GetDefaultMeasure((IPersistable)ad);
-		}
-
 		public static EntryList ToBoundary(this IEdgeReference ad)
 		{
 			if (Validate(ad, StringTable.Text010(), nameof(ToBoundary)))
@@ -274,9 +233,5 @@ namespace Geometry4
 			return BuildShape(ad);
 		}
 
-		public static List<Frame2> GetAllBounds(this RecordCollection ad)
-		{
-			return Validate(ad, true, true, null, StringTable.Text010(), StringTable.FrameMethodName()) ? null : ad.Lines.Select(batch => GetBoundsFor(batch, ad)).ToList();
-		}
 }
 }

@@ -6,7 +6,7 @@ using Records4;
 
 namespace GraphBuilding
 {
-    public static class GraphExtensions
+    public static partial class GraphExtensions
     {
         /// <summary>
         /// For each item, whether it lies on the wall's target curve within offset: a cursor point

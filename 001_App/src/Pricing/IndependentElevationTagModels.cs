@@ -106,7 +106,7 @@ namespace Pricing
     /// Derives only from EntityBase and implements none of the record interfaces, so it exists as
     /// an element of GroupRecord.Items.
     /// </summary>
-    public class ScaleRecord : EntityBase
+    public partial class ScaleRecord : EntityBase
     {
 
         public virtual IAnalysisBase Pivot { get; set; }

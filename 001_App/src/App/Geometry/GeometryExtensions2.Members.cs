@@ -17,7 +17,7 @@ namespace App.Geometry
     {
         #region Transform by a matrix, per type
         public static AxisSet TransformAxes(this AxisSet axes, Matrix4x4 transform) => TransformBy(axes, transform);
-        private static Vector3D xd2d68041b53daa75(this Vector3D shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        public static Vector3D xd2d68041b53daa75(this Vector3D shape, Matrix4x4 transform) => TransformBy(shape, transform);
         private static Vector3 xd2d68041b53daa75(this Vector3 shape, Matrix4x4 transform) => TransformBy(shape, transform);
         private static Pose xd2d68041b53daa75(this Pose shape, Matrix4x4 transform) => TransformBy(shape, transform);
         private static AxisSet xd2d68041b53daa75(this AxisSet shape, Matrix4x4 transform) => TransformBy(shape, transform);

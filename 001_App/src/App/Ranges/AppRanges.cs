@@ -141,6 +141,12 @@ namespace App.Ranges
     /// </summary>
     public interface ILineShape : IDimensionedShape, App.Contracts2.IMeasureTagged, App.Contracts2.IOrderable, App.Contracts3.IRecord, System.IComparable<App.Contracts2.IOrderable>, App.Contracts3.IDescribed, App.Contracts2.IMeasureLabeled, App.Contracts2.IMeasure, App.Contracts2.IMeasurable
     {
+        // The key a shape is matched to its record by (DynamicBindingHelpers.BuildMeshFromSamples).
+        System.IComparable ElementId
+        {
+            get;
+        }
+
         double LineStartX
         {
             get;

@@ -16,6 +16,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FillStyle = Pricing.FillStyle;
+using Curve2 = Geometry.Curve2;
 namespace Geometry4
 {
     public static partial class DynamicBindingHelpers

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using App.Models3;
+using App.Styling;
+using Geometry;
+using Geometry4;
+using Pricing;
+using Xunit;
+
+namespace Tests.Part001
+{
+    public class Part001LibDynamicValueTests
+    {
+        [Fact]
+        public void AFilledCollectionIsItsMeshAreaTimesTheValueOfItsOutlineRecord()
+        {
+            // Three entries and one triangle over them: area 0.5; the outline is a profile record
+            // valued Scale x Ratio = 6.
+            var collection = new RecordCollection
+            {
+                Entries = new List<Route>
+                {
+                    new Route { Source = new Vector3D { X = 0, Y = 0, Z = 0 } },
+                    new Route { Source = new Vector3D { X = 1, Y = 0, Z = 0 } },
+                    new Route { Source = new Vector3D { X = 0, Y = 1, Z = 0 } },
+                },
+                Lines = new List<SampleBatch> { new SampleBatch { Samples = new List<int> { 0, 1, 2 } } },
+                Summary = new ProfileRecord { Scale = 2, Ratio = 3 },
+            };
+            Assert.Equal(0.5, collection.ToDouble(), 6);
+            Assert.Equal(3.0, ((IFilled)collection).Integrate(), 6);
+        }
+
+        [Fact]
+        public void AStyleRecordReachesItsOwnReportAndShowsItsNumbersOnlyWhenAnyIsSet()
+        {
+            Presentation.IDescribed plain = new Panel2();
+            Presentation.IDescribed set = new Panel2 { Opacity = 0.5 };
+            string plainText = plain.ToDynamicString();
+            string setText = set.ToDynamicString();
+            // The string table returns each entry's own name here (placeholders).
+            Assert.NotEqual("Text010", plainText);
+            Assert.Equal(plainText + "PanelFormat", setText);
+        }
+    }
+}
