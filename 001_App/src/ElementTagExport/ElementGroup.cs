@@ -25,5 +25,9 @@ namespace ElementTagExport
         public App.Settings.SettingsBase Source { get => Settings; set => Settings = value; }
 
         public List<Diagram.Model.Block2> cPd { get => Blocks; set => Blocks = value; }
+
+        public List<Diagram.Model.Block2> TagGroups { get => Blocks; set => Blocks = value; }
+
+        public App.Settings.SettingsBase InstallationReference { get => Settings; set => Settings = value; }
     }
 }

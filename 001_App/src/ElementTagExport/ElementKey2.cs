@@ -65,7 +65,7 @@ namespace ElementTagExport
     /// <summary>
     /// Cached sizes of an element, kept per element key in IExportSettings.Overrides.
     /// </summary>
-    public class CachedDimensions
+    public partial class CachedDimensions
     {
         public double Width { get; set; }
 

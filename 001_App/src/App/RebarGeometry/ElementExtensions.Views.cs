@@ -62,3 +62,40 @@ namespace RevitExtensions
         public static BoundingBox ToBoundingBox(this Autodesk.Revit.DB.BoundingBoxXYZ box) => ToBoundsData(box);
     }
 }
+
+namespace App.RebarGeometry
+{
+    public static partial class ViewTagExtensions
+    {
+        /// <summary>
+        /// A record keeps the element it stands for as an ElementHandle among its attributes, as
+        /// AddHandle does for a network (ToIdPair reads it back): by element and link id, or by key.
+        /// </summary>
+        public static void AssignSource(this Diagram.Model.Element2 target, Autodesk.Revit.DB.Element element, long documentId) =>
+            AssignKey(target, new ElementTagExport.ElementKey2(documentId, RevitExtensions.ElementExtensions.GetIntegerId(element.Id)));
+
+        public static void AssignKey(this Diagram.Model.Element2 target, ElementTagExport.ElementKey2 key) =>
+            target.Collection.x451c1b64ecd96eff(new ElementTagExport.ElementHandle { ElementIdValue = key.ElementIdValue, LinkId = key.LinkId });
+
+        public static void AssignElementKey(this Diagram.Model.Element2 target, ElementTagExport.ElementKey2 key) => AssignKey(target, key);
+    }
+}
+
+namespace App.Geometry
+{
+    public static partial class GeometryExtensions2
+    {
+        /// <summary>ApplyTransform of a path is TransformBy under the name the curve record step calls it by.</summary>
+        public static Polyline ApplyTransform(this Polyline polyline, Matrix4x4 transform) => polyline.TransformBy(transform);
+    }
+}
+
+namespace ElementTagExport
+{
+    public partial class CachedDimensions
+    {
+        // A curve record's two section sizes (FillElementRecord), in the order written: width, height (guess).
+        public double Start { get => Width; set => Width = value; }
+        public double End { get => Height; set => Height = value; }
+    }
+}

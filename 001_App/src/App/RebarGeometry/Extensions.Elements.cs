@@ -20,6 +20,7 @@ using Diagram.Model;
 namespace App.RebarGeometry
 {
     using Filters = Diagram.Model;
+    using Routing = global::Routing;
     public static partial class ElementExtensions
     {
         public static long GetLinkInstanceId(this Element Element, IExportSettings DataModel)
@@ -119,6 +120,115 @@ namespace App.RebarGeometry
                 var Diameter = Runs[i].Cast<MEPCurve>().Max(d => DelegateCache.Instance.GetPipeDiameterInLength(d));
                 if (Diameter < Threshold) Runs.RemoveAt(i);
             }
+        }
+        public static Filters.Curve2 CreateCurveRecord(this Element Element, IExportSettings DataModel, Block2 Block)
+        {
+            var PathLine = GetElementCurves(Element, DataModel);
+            if (PathLine == null)
+            {
+                Logger.Warn(string.Format(StringTable.ElementCurveMissingText(), RevitExtensions.ElementExtensions.GetIntegerId(Element.Id), Element.Document.Title));
+                return null;
+            }
+            // Linked geometry is first moved into host coordinates with that link's transform, and
+            // only then rebased onto the base pose, so both steps share one frame.
+            if (Element.Document.IsLinked)
+            {
+                if (DataModel.TransformsByName.TryGetValue(Element.Document.PathName, out var LinkTransform))
+                {
+                    PathLine = GeometryExtensions2.ApplyTransform(PathLine, ElementConverters.ToMatrixData(LinkTransform));
+                }
+            }
+            PathLine = GeometryExtensions2.RebasePointList(PathLine, DataModel.Profile.BasePose);
+            // Paths with more than two corners are rebuilt from regions; the result replaces the
+            // path only when exactly one region comes back, otherwise the original corners stay.
+            if (PathLine.Corners.Count > 2)
+            {
+                var Segments = GeometryExtensions.BuildRegions(GeometryExtensions3.ToPeriods(PathLine), 1e-6, false);
+                if (Segments.Count == 1) PathLine = new Polyline { Corners = GeometryExtensions3.SamplePoints(Segments.First()) };
+            }
+            var Record = new Filters.Curve2
+            {
+                Curvature = PathLine,
+                Block = Block,
+                Tension = GetElementLength(Element, DataModel, true),
+                Visible = Routing.GeometryExtensions.IsParallel(ElementConverters.ToVectorData(GetElementLocation(Element, DataModel)), DataModel.Profile.Direction, 1e-6)
+            };
+            var Key = ToIdPair(Element, DataModel);
+            ViewTagExtensions.AssignKey(Record, Key);
+            FillElementRecord(Record, Element, DataModel);
+            return Record;
+        }
+        public static void FillElementRecord(this Filters.Curve2 Record, Element Element, IExportSettings DataModel)
+        {
+            // A record without a path keeps its default start, end, weight and axis.
+            if (Record.Curvature == null) return;
+            var Dimensions = GetCachedDimensions(Element, DataModel, true);
+            Record.Start = Dimensions.Start;
+            Record.End = Dimensions.End;
+            Record.Weight = GeometryExtensions2.Normalize(GeometryExtensions2.ProjectVectorOntoPlane(Routing.GeometryExtensions.GetPathDirection(Record.Curvature), DataModel.Profile.BasePose));
+            if (DataModel.DesignByElement.TryGetValue(ToIdPair(Element, DataModel), out var Design))
+            {
+                Record.Axis = Design;
+            }
+        }
+        public static List<CellList> GroupElementsByNetwork(this List<ElementGroup> Groups, IExportSettings DataModel)
+        {
+            // Blocks are keyed by the element itself, so an element listed in more than one group
+            // keeps the block from the last group seen.
+            var BlocksByElement = new Dictionary<Element, Block2>();
+            foreach (var Group in Groups)
+            {
+                for (int i = 0; i < Group.Elements.Count; i++)
+                {
+                    var Block = Group.Blocks[i];
+                    if (Block == null || !Block.Items.Any())
+                    {
+                        continue;
+                    }
+                    BlocksByElement[Group.Elements[i]] = Block;
+                }
+            }
+            var CellsByOptions = new Dictionary<FlagOptions, List<Cell>>();
+            foreach (var Group in Groups)
+            {
+                var Cells = new List<Cell>();
+                foreach (var Item in Group.Elements)
+                {
+                    if (BlocksByElement.TryGetValue(Item, out var Block))
+                    {
+                        var TagInfo = CreateTagInfo(Item, DataModel, Block);
+                        ViewTagExtensions.AssignKey(TagInfo, ToIdPair(Item, DataModel));
+                        Cells.Add(TagInfo);
+                    }
+                }
+                var Options = GetSourceKey(Group.Settings) as FlagOptions;
+                // Groups whose settings do not give FlagOptions are skipped even when their cells
+                // were built.
+                if (Options == null)
+                {
+                    continue;
+                }
+                // Groups that share the same options are merged into one cell list.
+                if (CellsByOptions.TryGetValue(Options, out var Existing)) Existing.AddRange(Cells);
+                else CellsByOptions[Options] = Cells;
+            }
+            return CellsByOptions.Select(d => DelegateCache.Instance.ToKeyedElementGroup(d)).ToList();
+        }
+        public static ParameterSets BuildConnectorData(this ChangeSets Changes, IExportSettings DataModel)
+        {
+            return new ParameterSets
+            {
+                Rules = GroupElementsByNetwork(Changes.Outputs, DataModel),
+                Exclusions = BuildTagGroups(Changes.Warnings, DataModel),
+                Inclusions = BuildTagGroups(Changes.Errors, DataModel)
+            };
+        }
+        public static Filters.Curve2 CreateCurveRecord(this Element Element, IExportSettings DataModel, Dictionary<ElementKey2, Block2> BlocksByKey)
+        {
+            var Key = ToIdPair(Element, DataModel);
+            // Elements without a block registered under their key give no record.
+            if (!BlocksByKey.TryGetValue(Key, out var Block)) return null;
+            return CreateCurveRecord(Element, DataModel, Block);
         }
     }
 }

@@ -351,6 +351,9 @@ namespace Diagram.Model
         public virtual FlagOptions Target { get => target; set => target = value; }
         List<List<Cell>> IGroupedCollection<Cell, FlagOptions>.Groups { get => Rows; set => Rows = value; }
         FlagOptions IGroupedCollection<Cell, FlagOptions>.Owner { get => Target; set => Target = value; }
+        public CellGrid() { }
+        // The grid of one source key, one row per group (BuildTagGroups).
+        public CellGrid(FlagOptions target, List<List<Cell>> rows) { Target = target; Rows = rows; }
     }
     /// <summary>
     /// A flat form of CellGrid. All cells share one FlagOptions target, which is null until it is
