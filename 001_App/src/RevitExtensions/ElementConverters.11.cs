@@ -299,5 +299,10 @@ namespace RevitExtensions
 
         public static Autodesk.Revit.DB.Element ResolveElement(this x175a18244065e7d5.ComponentNode source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<System.Guid, List<long>> elementIds = null)
             => CreateFamilyInstance(source, document, config, elementIds);
+        /// <summary>
+        /// Shares the family-instance path with ComponentNode, so both produce placed components.
+        /// </summary>
+        public static Autodesk.Revit.DB.Element ResolveElement(this Reporting.Options.ReportOptions source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<System.Guid, List<long>> elementIds = null)
+            => CreateFamilyInstance(source, document, config, elementIds);
     }
 }
