@@ -13,7 +13,7 @@ namespace Configuration2
         public virtual RouteSteps Settings { get; set; } = new RouteSteps();
     }
 
-    public class RouteLimits : App.Contracts3.IRecord
+    public partial class RouteLimits : App.Contracts3.IRecord
     {
         public virtual int MaxCount { get; set; } = 1;
         public virtual int LayerCount { get; set; } = 1;

@@ -534,5 +534,122 @@ namespace Routing
             }
             return with.Count == 0;
         }
+
+        public static PairHolder<List<double>, List<double>> ComputeSampledCoordinates(this PathSegment segment, Table table, Viewport2 viewport)
+        {
+            #region Outline that covers by ASM
+
+            PairHolder<List<double>, List<double>> aTmp = null;
+            // A null result means there is nothing to sample. Callers must handle null as well as
+            // empty lists.
+            if (segment?.Markers == null)
+                return aTmp;
+
+            // The Kind1 range is preferred. Otherwise the block's first range is used, and with no
+            // range at all null is returned.
+            RangeSettings range = FindRange(segment.Block, SharedKindP.Kind1);
+            if (range == null)
+                range = segment.Block.Ranges.FirstOrDefault();
+            if (range == null)
+                return aTmp;
+            #endregion
+
+            var listRep = new List<BoundingBox>();
+            // A visible table samples only the brush source box. Otherwise each marker outline is
+            // cut by every table cell, and each piece contributes its bounds.
+            if (table.IsVisible == true)
+            {
+                listRep.Add(segment.Brush.Source);
+            }
+            else
+            {
+
+
+                foreach (var group in segment.Markers)
+                {
+
+                    var rv = group.Parent as Polyline;//Outline
+                    // One outline with no computable normal makes the whole call return null, even
+                    // after earlier markers were processed.
+                    if (HasNoValidTrace(rv)) return null;
+
+                    var sel = table.Cells
+                        .SelectMany(m => rv.IntersectWith(m, 1e-06))//交集
+                        .ToList();
+
+                    // The pieces are added largest area first, so the boxes near the front of the
+                    // list belong to the biggest overlaps.
+                    sel.OrderByDescending(n => n.GetArea()).ToList().ForEach(m => listRep.Add(m.GetBounds()));
+                }
+            }
+
+
+            var dist_Asm_top = new List<double>();
+            var dist_Asm_lef = new List<double>();
+
+            foreach (var rec in listRep)
+            {
+                var pts = GeometryExtensions3.CenterOfBox(rec);
+
+                var top = ToLocalCoordinates(rec.Min, table);
+                var fmat = ToLocalCoordinates(rec.Max, table);
+                var recH = ToLocalCoordinates(pts, table);
+
+                #region Sort by Asm module
+
+                var zh = viewport.Source.Sampling;
+
+                var row = zh.Divisions;
+                var col = zh.MaxSegments;
+
+                var l_u = range.MinValue;
+                var l_v = range.MaxValue;
+
+                //相對平面座標，Distance against origin (0,0,0)
+                var nmls = recH.Item1;
+                var nmlf = top.Item1;
+                var nmle = fmat.Item1;
+
+                // The step starts at the range length divided by the division count. It doubles
+                // until the sequence fits the segment limit, so each doubling roughly halves the
+                // count. For example, 40 values against a limit of 12 go to about 20 and then
+                // about 10.
+                var du = l_u / row;
+                var mls = SymmetricSequence(nmls, nmlf, nmle, du);
+                //repeat re-assign the values of du
+                while (mls.Count > col)
+                {
+                    du *= 2;
+                    mls = SymmetricSequence(nmls, nmlf, nmle, du);
+                }
+
+
+                //相對平面座標，Distance against origin (0,0,0)
+                var nmvs = recH.Item2;
+                var nmvf = top.Item2;
+                var nmve = fmat.Item2;
+                var dv = l_v / row;
+                var mvs = SymmetricSequence(nmvs, nmvf, nmve, dv);
+                while (mvs.Count > col)
+                {
+                    dv *= 2;
+                    mvs = SymmetricSequence(nmvs, nmvf, nmve, dv);
+                }
+
+                #endregion
+
+                // The values from every box are appended into one list per direction, without
+                // sorting or removing duplicates.
+                dist_Asm_top.AddRange(mls);
+                dist_Asm_lef.AddRange(mvs);
+            }
+
+            return new PairHolder<List<double>, List<double>>()
+            {
+                First = dist_Asm_top,
+                Second = dist_Asm_lef
+            };
+
+        }
     }
 }

@@ -440,7 +440,7 @@ namespace Diagram.Model
     /// <summary>
     /// Items holds the range settings of one block and starts as an empty list.
     /// </summary>
-    public class Block2 : EntityBase
+    public partial class Block2 : EntityBase
     {
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] //if I use virtual fields than all this properties will only be there to permit calling base. members from other classes.    

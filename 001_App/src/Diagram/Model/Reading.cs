@@ -5,7 +5,7 @@ namespace Diagram.Model {
 		/// A single measured value; IsValid starts false, so a new reading is not marked valid
 		/// until set.
 		/// </summary>
-		public class Reading : EntityBase {
+		public partial class Reading : EntityBase {
 				public virtual double Value { get; set; } = 0;
 				public virtual bool IsValid { get; set; } = false;
 				// IsValid under the name the label test reads it by (the layout sets it from the tag
