@@ -9,20 +9,17 @@ namespace Routing
 {
     /// <summary>
     /// Members of GeometryExtensions that the routing code calls and no file held, written from
-    /// their calls (issue 5 job 3): a block's range setting by the kind of its reading (called as
-    /// GetRangeSettings, FindRangeSettings and FindRange), the clustering context of
+    /// their calls (issue 5 job 3): the clustering context of
     /// PartitionIntoClusters, and the forms the calls use of members that stand under other names.
     /// </summary>
     public static partial class GeometryExtensions
     {
-        /// <summary>The block's range setting whose reading has the kind, or null.</summary>
-        public static RangeSettings GetRangeSettings(this Block2 block, SharedKindP kind) => block?.Items?.FirstOrDefault(range => range.Context != null && range.Direction == kind);
+        // A block's range setting by kind is FindByKind (.14), under the names the calls use.
+        public static RangeSettings GetRangeSettings(this Block2 block, SharedKindP kind) => FindByKind(block, kind);
 
-        public static RangeSettings FindRangeSettings(this Block2 block, SharedKindP kind) => GetRangeSettings(block, kind);
+        public static RangeSettings FindRangeSettings(this Block2 block, SharedKindP kind) => FindByKind(block, kind);
 
-        public static RangeSettings FindRange(this Block2 block, SharedKindP kind) => GetRangeSettings(block, kind);
-
-        public static RangeSettings FindBlock(this Block2 block, SharedKindP kind) => GetRangeSettings(block, kind);
+        public static RangeSettings FindBlock(this Block2 block, SharedKindP kind) => FindByKind(block, kind);
 
         /// <summary>An outline lies inside another (SplitAtVertex keeps the stops inside each piece), in the document's projection.</summary>
         public static bool IsInside(this Polyline inner, Polyline outer, double tolerance) => outer.IsInsidePolygon(inner, SharedState.Instance.Root.Settings.Projection, tolerance);

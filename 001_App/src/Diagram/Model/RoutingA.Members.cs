@@ -34,8 +34,7 @@ namespace Diagram.Model
 
     public partial class Reading
     {
-        // A reading's only flag, read as enabled (ComputeStepSizes) and visible (IsFlagged: a hidden block).
-        public virtual bool IsEnabled { get => IsValid; set => IsValid = value; }
+        // A reading's only flag, read as visible too (IsFlagged: a hidden block).
         public virtual bool IsVisible { get => IsValid; set => IsValid = value; }
     }
 }
