@@ -5,6 +5,7 @@ using Diagram.Model;
 using ElementTagExport;
 using Geometry;
 using RevitExtensions;
+using Curve2 = Geometry.Curve2;
 
 namespace App.RebarGeometry
 {
@@ -25,6 +26,21 @@ namespace App.RebarGeometry
         {
             var segment = GeometryExtensions2.RebaseSegment(ElementConverters.ToLineSegment((element.Location as LocationCurve).Curve as Line), context.Layout.Left);
             return GeometryExtensions3.UnitEdgeVector(segment, 1e-6);
+        }
+
+        /// <summary>
+        /// A profile curve turned about the Y or Z axis through the origin (written from
+        /// GetSymbolProfile, which centres a framing profile on the origin first); the curve's own
+        /// RotateAroundAxis overload is picked by its runtime type.
+        /// </summary>
+        private static Curve2 RotateAboutY(this Curve2 curve, double angle)
+        {
+            return (Curve2)GeometryExtensions2.RotateAroundAxis((dynamic)curve, Vector3D.Zero, Vector3.UnitY, angle);
+        }
+
+        private static Curve2 RotateAboutZ(this Curve2 curve, double angle)
+        {
+            return (Curve2)GeometryExtensions2.RotateAroundAxis((dynamic)curve, Vector3D.Zero, Vector3.UnitZ, angle);
         }
 
         private sealed class ElementIndex
