@@ -9,6 +9,8 @@ namespace Configuration2 {
 				public virtual bool IsEnabled { get; set; } = false;
 				public virtual bool IsActive { get; set; } = true;
 				public virtual AppSettings Source { get; set; } = null;
+				// Source under the name the face loop step reads its mode (Kind) by.
+				public virtual AppSettings Outline { get => Source; set => Source = value; }
 				public virtual PageLimits Target { get; set; } = new PageLimits();
 		}
 }

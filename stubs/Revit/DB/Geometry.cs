@@ -97,6 +97,7 @@ namespace Autodesk.Revit.DB
         public static UV operator +(UV a, UV b) => a.Add(b);
         public static UV operator -(UV a, UV b) => a.Subtract(b);
         public static UV operator *(UV a, double d) => a.Multiply(d);
+        public static UV operator /(UV a, double d) => a.Multiply(1.0 / d);
         public override string ToString() => $"({U:0.000000000}, {V:0.000000000})";
     }
 

@@ -77,47 +77,5 @@ namespace App.RebarGeometry
             collector.Other = GeometryExtensions3.BoundsOfBoxes(new List<Vector3D> { lower, upper });
             return settings.Profile.Rows.Select(collector.ComputeMidpoint).ToList();
         }
-        public static BoundingBoxIntersectsFilter CreateBoxFilter(this ViewExportContext context, Transform transform)
-        {
-            var state = new BoxFilterState();
-            state.Transform = transform;
-            View view = context.ActiveView;
-            // Only the first row is used, and Rows must not be empty.
-            Vector3D min = context.Rows.First().Min;
-            Vector3D max = context.Rows.First().Max;
-            Vector3D lower = GeometryFactory.CreatePoint(min.X, min.Y, min.Z);
-            Vector3D upper = GeometryFactory.CreatePoint(max.X, max.Y, max.Z);
-            List<XYZ> points;
-            if (view.CropBoxActive)
-            {
-                points = BuildFaceQuad(lower, upper, context).Select(DelegateCache.Instance.ToPointFromLine).ToList();
-                // With an active crop, the start point of every edge of the view solid is added,
-                // so the outline covers the crop volume and not only the projected quad.
-                foreach (Edge edge in RevitElementExtensions.GetViewSolid(view, false).Edges)
-                {
-                    points.Add(edge.AsCurve().GetEndPoint(0));
-                }
-            }
-            else
-            {
-                List<Vector3D> corners = BuildFaceQuad(lower, upper, context);
-                // Without a crop, the first two corners are given the context's depth range so
-                // that the outline has some thickness.
-                corners[0].Z = context.MinimumX;
-                corners[1].Z = context.MaximumX;
-                points = corners.Select(DelegateCache.Instance.ToEndPointFromLine).ToList();
-            }
-
-            if (state.Transform != null)
-            {
-                points = points.Select(state.TransformPoint).ToList();
-            }
-
-            // The outline starts as a single point at the first point and then grows to hold each
-            // point, which needs points to contain at least one entry.
-            state.Outline = new Outline(points[0], points[0]);
-            points.ForEach(state.AddPointToOutline);
-            return new BoundingBoxIntersectsFilter(state.Outline);
-        }
 }
 }

@@ -11,7 +11,36 @@ namespace App.RebarGeometry
         /// A solid left out of an instance's body (guess): a solid drawn in a dashed style, the
         /// IsDashed of ElementQueries .3 under the name the centroid step calls it by.
         /// </summary>
+        /// <summary>
+        /// The faces BuildTagGroups tags a host by: GetBottomFaces (ElementQueries .3, which has no
+        /// other caller) under that name (guess).
+        /// </summary>
+        public static System.Collections.Generic.List<Autodesk.Revit.DB.Face> GetTaggableFaces(this Autodesk.Revit.DB.Element element, ElementTagExport.IExportSettings settings) => GetBottomFaces(element, settings);
+
+        /// <summary>The eight corners of a box, from its min and max points.</summary>
+        public static System.Collections.Generic.List<Autodesk.Revit.DB.XYZ> GetBoxCornerPoints(this Autodesk.Revit.DB.BoundingBoxXYZ box)
+        {
+            var corners = new System.Collections.Generic.List<Autodesk.Revit.DB.XYZ>();
+            foreach (var x in new[] { box.Min.X, box.Max.X })
+                foreach (var y in new[] { box.Min.Y, box.Max.Y })
+                    foreach (var z in new[] { box.Min.Z, box.Max.Z })
+                        corners.Add(new Autodesk.Revit.DB.XYZ(x, y, z));
+            return corners;
+        }
+
         public static bool IsExcludedSolid(this Autodesk.Revit.DB.Solid solid, Autodesk.Revit.DB.Document document) => IsDashed(solid, document);
+
+        // The state CreateBoxFilter keeps: the link transform its points are moved by and the
+        // outline they grow.
+        private sealed class BoxFilterState
+        {
+            public Autodesk.Revit.DB.Transform Transform;
+            public Autodesk.Revit.DB.Outline Outline;
+
+            internal Autodesk.Revit.DB.XYZ TransformPoint(Autodesk.Revit.DB.XYZ point) => Transform.OfPoint(point);
+
+            internal void AddPointToOutline(Autodesk.Revit.DB.XYZ point) => Outline.AddPoint(point);
+        }
 
         private sealed partial class DelegateCache
         {
@@ -29,6 +58,15 @@ namespace Configuration2
     {
         // The readings of the options (Segments) under the name the spec test reads them by.
         public virtual System.Collections.Generic.List<Diagram.Model.Reading> Entries { get => Segments; set => Segments = value; }
+    }
+}
+
+namespace Diagram.Model
+{
+    public partial class RangeSettings
+    {
+        // The larger of the two bounds, as the selector GetMaxDimension (ElementExtensions.17) reads it.
+        public virtual double MaxDimension => System.Math.Max(MinValue, MaxValue);
     }
 }
 

@@ -230,5 +230,71 @@ namespace App.RebarGeometry
             if (!BlocksByKey.TryGetValue(Key, out var Block)) return null;
             return CreateCurveRecord(Element, DataModel, Block);
         }
+        public static List<ConstraintGroup> BuildFaceLoops(List<Face> Faces, IExportSettings DataModel, double ChopDistance, ExportOptions Export)
+        {
+            var Scope = new FaceContext();
+            Scope.Context = DataModel;
+            Scope.Tolerance = ChopDistance;
+            Scope.Set = Scope.Context.Profile.BasePose;
+            var Result = new List<ConstraintGroup>();
+            var Kind = Export.Primary.Outline.Kind;
+            foreach (var Face in Faces)
+            {
+                Polyline Outer;
+                var Inners = new List<Polyline>();
+                ConstraintGroup Loop = null;
+                if (Face is PlanarFace Planar)
+                {
+                    Loop = ElementConverters.ToPlanarFaceData(Planar);
+                }
+                else
+                {
+                    Loop = ConvertFace(Face);
+                }
+                if (Loop == null)
+                {
+                    // A single face that cannot be converted makes the whole call return null, and
+                    // any loops already built are dropped.
+                    return null;
+                }
+                if (Kind == SharedKindJ.Kind3)
+                {
+                    Outer = MergeLoopCurves(Loop.Parent);
+                    // A self-intersecting outer loop is split into simple loops and the longest
+                    // one is kept as the outline.
+                    if (GeometryExtensions3.IsSelfIntersecting(Outer, 1e-6))
+                    {
+                        Outer = GeometryExtensions.BuildOutline(Outer, 1e-6).OrderByDescending(d => DelegateCache.Instance.MeasureLoopLength(d)).First();
+                    }
+                    foreach (var Inner in Loop.Children.Select(d => DelegateCache.Instance.ResolveBoundaryLoop(d)))
+                    {
+                        if (GeometryExtensions3.IsSelfIntersecting(Inner, 1e-6))
+                        {
+                            Inners.Add(GeometryExtensions.BuildOutline(Inner, 1e-6).OrderByDescending(d => DelegateCache.Instance.MeasureLoopPerimeter(d)).First());
+                        }
+                        else
+                        {
+                            Inners.Add(Inner);
+                        }
+                    }
+                }
+                else
+                {
+                    Outer = MergeLoopCurves(Loop.Parent);
+                    // In this mode inner loops that do not intersect any region are dropped.
+                    Inners = Loop.Children.Select(d => DelegateCache.Instance.ResolveOpenLoop(d)).Where(Scope.IntersectsAnyRegion).ToList();
+                }
+                var Corners = Routing.PathExtensions.SimplifyPolyline(Outer.Corners, Scope.Tolerance);
+                // Faces whose simplified corners come out smooth are skipped and add no group.
+                if (GeometryExtensions3.IsSmooth(Corners, 1e-6))
+                {
+                    continue;
+                }
+                var Simplified = new Polyline { Corners = Corners };
+                var Holes = Inners.Select(d => Scope.OffsetRegion(d)).Cast<Curve2>().ToList();
+                Result.Add(new ConstraintGroup(Simplified, Holes));
+            }
+            return Result;
+        }
     }
 }
