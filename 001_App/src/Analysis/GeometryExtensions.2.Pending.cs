@@ -101,12 +101,6 @@ namespace Analysis {
 			return aa.Where(ad => ((ad as RangeGroup)?.Key).IsAtMost(ab) || (ad as ValueGroup)?.Key == ab).ToList();
 		}
 
-		public static T ConvertFirstMatch<T>(this Models.Sample aa, Type ab) {
-			// Matches the exact runtime type, so subclasses of ab are not selected.
-			Element2 ac = aa.Details.Elements.Where(c => c.GetType() == ab).FirstOrDefault();
-			return (T)(Object)Convert.ChangeType(ac, ab);
-		}
-
 		public static List<Shipment> FilterBelowLimit(this List<Shipment> aa, ValuedSetting ab) {
 			// A null list or null limit returns null rather than an empty list, after logging.
 			if (aa == null) {

@@ -16,6 +16,7 @@ using App.Contracts3;
 using App.Model.Basic;
 using App.Model.Sortable;
 using App.Profiles;
+using Element2 = App.Graph2.Element2;
 
 namespace Analysis {
 	public static partial class GeometryExtensions {
@@ -153,6 +154,12 @@ namespace Analysis {
 			// tie.
 			foreach (var ap in af) if (GeometryExtensions3.Area((Contour)ap, 1e-6) > GeometryExtensions3.Area((Contour)ah, 1e-6)) ah = ap;
 			return ah;
+		}
+
+		public static T ConvertFirstMatch<T>(this Models.Sample aa, Type ab) {
+			// Matches the exact runtime type, so subclasses of ab are not selected.
+			Element2 ac = aa.Details.Links.Where(c => c.GetType() == ab).FirstOrDefault();
+			return (T)(Object)Convert.ChangeType(ac, ab);
 		}
 	}
 }

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using App.Tracks;
 using Diagnostics;
-using x81cf39a32fd0fb92;
+using Configuration;
+using Records4;
 using SeriesAnalysis;
 using App.Geometry;
 using App.Contracts3;
 using Resources;
-using xf21e3c166a23d2d0;
 
 namespace Geometry.Offsetting
 {
@@ -54,7 +54,7 @@ namespace Geometry.Offsetting
                 return new PairHolder<List<List<Contact>>, List<MeasurementSet>>();
             }
             // Clusters by the height (Z) of the point at the given ratio.
-            var samples = contacts.Select(_ => GeometryExtensions3.PointAtRatio(Sections.ShapeExtensions.AsSegment(_), ratio))
+            var samples = contacts.Select(_ => GeometryExtensions3.PointAtParameterDynamic(Sections.ShapeExtensions.AsSegment(_), ratio))
                 .Select(_ => SeriesFactory.ToSample(new List<double> { _.Z }, StringTable.HeightSeriesName()))
                 .ToList();
 
@@ -79,7 +79,7 @@ namespace Geometry.Offsetting
 
             // Clusters by the plan position (X, Y) of the point at the given ratio. Here the full
             // tolerance is used rather than half.
-            var samples = contacts.Select(_ => GeometryExtensions3.PointAtRatio(Sections.ShapeExtensions.AsSegment(_), ratio))
+            var samples = contacts.Select(_ => GeometryExtensions3.PointAtParameterDynamic(Sections.ShapeExtensions.AsSegment(_), ratio))
                 .Select(_ => SeriesFactory.ToSample(new List<double> { _.X, _.Y }, StringTable.PlanSeriesName()))
                 .ToList();
 
@@ -286,7 +286,7 @@ namespace Geometry.Offsetting
                 // Repeats the first corner so the outline is a closed ring before it is turned
                 // into segments.
                 outline.Corners.Add(outline.Corners[0]);
-                var region = Sections.SeriesExtensions.FromContacts(template, GeometryExtensions3.ToPeriods(outline).Cast<Contact>().ToList());
+                var region = Sections.SeriesExtensions.WithLeafNodes(template, GeometryExtensions3.ToPeriods(outline).Cast<Contact>().ToList());
                 if (!groupOutlines.ContainsKey(clusterIndex))
                     groupOutlines[clusterIndex] = new List<IPersistable>();
                 groupOutlines[clusterIndex].Add(SeriesAnalysis.SeriesExtensions.AttachIndexIfContainer(region, clusterIndex + baseIndex));
@@ -307,7 +307,7 @@ namespace Geometry.Offsetting
                 };
 
                 outline.Corners.Add(outline.Corners[0]);
-                var region = Sections.SeriesExtensions.FromContacts(template, GeometryExtensions3.ToPeriods(outline).Cast<Contact>().ToList());
+                var region = Sections.SeriesExtensions.WithLeafNodes(template, GeometryExtensions3.ToPeriods(outline).Cast<Contact>().ToList());
                 centers.Add(SeriesAnalysis.SeriesExtensions.AttachIndexIfContainer(region, centerIndex).ToLocalFrame());
                 centerIndex++;
             }

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using App.Geometry;
+using Geometry;
+using Geometry.Offsetting;
+using Xunit;
+
+namespace Tests.Part001
+{
+    public class Part001GeometryOffsetGroupTests
+    {
+        private static Vector3D P(double x, double y) => new Vector3D { X = x, Y = y, Z = 0 };
+
+        [Fact]
+        public void PathsFewerThanTheGroupCountAreEachOffsetIntoTheirOwnGroup()
+        {
+            var square = new Polyline { Corners = new List<Vector3D> { P(0, 0), P(2, 0), P(2, 2), P(0, 2), P(0, 0) } };
+            var open = new Polyline { Corners = new List<Vector3D> { P(0, 0), P(2, 0), P(2, 2), P(0, 2) } };
+
+            var result = PersistenceExtensions.GroupPathsByCount(new List<Polyline> { square, open }, 2, 0.5);
+
+            // The open path is dropped; the square gives its ring offset half a unit inwards
+            // (2 x 2 to 1 x 1) as a group, then the group of the paths as given.
+            Assert.Equal(2, result.First.Count);
+            Assert.Equal(1, result.First[0][0].Area(), 6);
+            Assert.Same(square, result.First[1][0]);
+        }
+    }
+}
