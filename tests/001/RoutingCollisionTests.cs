@@ -35,5 +35,27 @@ namespace Tests.Part001
             Assert.False(new List<ElementNode> { node, other }.HasConflicts());
             Assert.False(Node(ownerA, 0, 0).Crosses(Node(ownerA, 1, 1, new LineSegment(P(-1, 1), P(3, 1)))));
         }
+
+        [Fact]
+        public void ANodeConflictsWithANetworkWhereItsPointLiesInANodeBoxOnTheLabelOrOnASelectedEdge()
+        {
+            SharedState.Instance.Root = new Document2 { Root = new Table() };
+            var network = new Network2();
+            network.Nodes.Add(new BoundingBox { Min = P(0, 0), Max = P(2, 2) });
+            network.Labels4.Add(new LineSegment(P(0, 1), P(2, 1)));
+            var node = new ElementNode();
+            node.Style.Extent = P(1, 1);
+
+            Assert.True(node.HasConflict(network, SharedKindJ.Kind2));
+            // Off the label: inside the box is enough only for Kind1 (and Kind0 always conflicts).
+            node.Style.Extent = P(1, 1.5);
+            Assert.False(node.HasConflict(network, SharedKindJ.Kind2));
+            Assert.True(node.HasConflict(network, SharedKindJ.Kind1));
+            Assert.True(node.HasConflict(new Network2(), SharedKindJ.Kind0));
+            // A highlighted box whose selected edge runs through the point.
+            network.HighlightedNodes.Add(new BoundingBox { Min = P(0, 1), Max = P(2, 2) });
+            network.SelectedEdges.Add(new Polyline { Corners = new List<Vector3D> { P(0, 1.5), P(2, 1.5) } });
+            Assert.True(node.HasConflict(network, SharedKindJ.Kind2));
+        }
     }
 }

@@ -4,7 +4,7 @@ namespace Configuration2
     /// Retry defaults are 3 attempts starting at 100 ms; Scale 6 and Ratio 4 are stored as given,
     /// with no range check in the setters.
     /// </summary>
-    public class RetrySettings : App.Contracts3.IRecord
+    public partial class RetrySettings : App.Contracts3.IRecord
     {
         /// <summary>
         /// Attempts and DelayMs keep whatever is assigned, so callers must reject zero or negative

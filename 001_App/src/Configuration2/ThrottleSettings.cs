@@ -4,7 +4,7 @@ namespace Configuration2
     /// Throttle defaults are one task at a time with 150 ms between steps; the setters accept any
     /// value, including zero or negative.
     /// </summary>
-    public class ThrottleSettings : App.Contracts3.IRecord
+    public partial class ThrottleSettings : App.Contracts3.IRecord
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private int _concurrency = 1;

@@ -651,5 +651,27 @@ namespace Routing
             };
 
         }
+
+        public static double ComputeOverlapScore(this ElementNode node, Network2 t, Viewport2 asc, bool bd, List<Network2> asm, double WidthTol = 0.003)
+        {
+            var isWeb = ReferenceEquals(node.Owner.Primary, t);
+            if (GeometryExtensions3.Intersects(t.Source, node.Style.Bounds, WidthTol))
+            {
+                var hk = ClassifyRelation(node, t, WidthTol, asc, isWeb);
+                if (hk > 0)
+                {
+                    // A positive relation score is multiplied by 4 for enabled or locked networks
+                    // and by 2 otherwise. For example, 3 becomes 12 or 6.
+                    if (t.IsEnabled || t.IsLocked)
+                        hk *= 4;
+                    else
+                        hk *= 2;
+
+                    return hk;
+
+                }
+            }
+            return 0;
+        }
     }
 }

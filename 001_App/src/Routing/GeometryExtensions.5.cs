@@ -103,5 +103,168 @@ namespace Routing
             bd = bc.Count / 2;
             return bc[bd];
         }
+
+        public static Layer BuildCandidate(this Diagram.Model.Curve2 ba, double bb,Vector3D bc, double bd, LineOptions be, SharedKindL bf = SharedKindL.Kind0)
+        {
+            // If no nodes can be traced, the result is null and no layer is built.
+            var bg = ba.TraceNodes(bc, bf, be.Render.Width, null);
+            if (bg == null) return null;
+            // The layer is disabled when the render options are selected.
+            var bh = new Layer{
+                Owner = ba,
+                Style = bc.ToCell(bg),
+                Enabled = !be.Render.IsSelected,
+                Rule = bf,
+                Opacity = bb,
+                Thickness = bd
+                };
+            return bh;
+        }
+
+        public static Transform2 CreateOutcome(this PathSegment ba, Vector3D bb, double bc, double bd)
+        {
+            var be = ba.TraceNodes(bb, SharedKindK.Kind0, null);
+            if (be == null) return null;
+            return new Transform2 { Owner = ba, Style = bb.ToCell(be), Placement = SharedKindK.Kind0, Rotation = bc, Pitch = bd };
+        }
+
+        public static AppSettings CreateSettingsFor(this SharedKindJ ba)
+        {
+            if (ba == SharedKindJ.Kind0)
+            {
+                var bc = new AppSettings { Mode = SharedKindJ.Kind0 };
+                bc.Retry.Level = 3;
+
+                bc.Network.Limit = 15;
+                bc.Network.Step = 2;
+
+                bc.Diagnostics.Depth = 1;
+                bc.Throttle.Depth = 2;
+
+                bc.Retry.Spacing = 4;
+                bc.Retry.Offset = 2;
+
+                bc.General.Ratio = 0.95;
+                bc.General.Budget = 1000;
+                bc.Diagnostics.Passes = 1;
+                bc.General.Threshold = 100;
+                bc.General.Samples = 10;
+                return bc;
+            }
+            else if (ba == SharedKindJ.Kind1)
+            {
+                var be = new AppSettings { Mode = SharedKindJ.Kind1 };
+                be.Retry.Level = 4;
+
+                be.Network.Limit = 15;
+                be.Network.Step = 2;
+
+                be.Diagnostics.Depth = 2;
+                be.Throttle.Depth = 4;
+
+                be.Retry.Spacing = 8d;               
+                be.Retry.Offset = 2;
+
+                be.General.Ratio = 0.99;
+                be.Diagnostics.Passes = 1;
+                be.General.Budget = 1500;
+                be.General.Threshold = 100;
+                be.General.Samples = 10;
+                return be;
+            }
+            else if (ba == SharedKindJ.Kind2)
+            {
+                var bg = new AppSettings { Mode = SharedKindJ.Kind2 };
+                bg.Retry.Level = 4;
+                bg.Retry.Spacing = 8;
+                bg.Retry.Offset = 4;
+
+                bg.Diagnostics.Depth = 3;
+                bg.Throttle.Depth = 6;
+
+                bg.Network.Limit = 20;
+                bg.Network.Step = 3;
+
+                bg.General.Ratio = 0.99;
+                bg.General.Budget = 2000;
+                bg.Diagnostics.Passes = 1;
+                bg.General.Threshold = 1000;
+                bg.General.Samples = 20;
+                return bg;
+            }
+            else if (ba == SharedKindJ.Kind3)
+            {
+                var bi = new AppSettings { Mode = SharedKindJ.Kind3 };
+                bi.Retry.Level = 7;
+                bi.Retry.Range = 150;
+                bi.Retry.Spacing = 12;
+                bi.Retry.Offset = 8;
+
+                bi.Diagnostics.Depth = 8;
+                bi.Diagnostics.Length = 10;
+                bi.Diagnostics.Range = 300;
+                bi.Diagnostics.MaxPunchCount = 48;
+
+                bi.Throttle.Depth = 8;
+                bi.Throttle.Range = 200;
+
+                bi.Network.Limit = 30;
+                bi.Network.Step = 5;
+
+                bi.General.Ratio = 0.99;
+                bi.General.Budget = 3000;
+                bi.Diagnostics.Passes = 2;
+                bi.General.Threshold = 1000;
+                bi.General.Samples = 30;
+                return bi;
+            }
+            // An unknown mode returns null, so callers must check for it.
+            return null;
+        }
+
+        public static bool HasConflict(this ElementNode ba, Network2 bb, SharedKindJ bc)
+        {
+            var bd = new CaptureNone();
+            bd.FaceRef = bb;
+            // Kind0 always reports a conflict without inspecting the network.
+            if (bc == SharedKindJ.Kind0) return true;
+            var be = SharedState.Instance.Root.Root.IsVisible;
+            for (int bg = 0; bg < bd.FaceRef.Nodes.Count; bg++)
+            {
+                if (bd.FaceRef.Nodes[bg].Intersects(ba.Style.Extent, 0.000001))
+                {
+                    // Under Kind1 any extent overlap counts as a conflict; other modes also
+                    // require the point to coincide with the label of the same node index.
+                    if (bc == SharedKindJ.Kind1) return true;
+                    if (ba.Style.Point.IsCoincident(bd.FaceRef.Labels4[bg], 0.000001)) return true;
+                }
+            }
+
+            for (int bm = 0; bm < bd.FaceRef.HighlightedNodes.Count; bm++)
+            {
+                if (bd.FaceRef.HighlightedNodes[bm].Intersects(ba.Style.Extent, 0.000001))
+                {
+                    var bo = new MatchSampleFilter();
+                    bo.Bounds = bd;
+                    if (bc == SharedKindJ.Kind1) return true;
+                    bo.Anchor = ba.Style.Point;
+
+                    if (bo.Bounds.FaceRef.IsTerminal())
+                    {
+                        if (bo.Bounds.FaceRef.SelectedEdges.Any(bo.IsWithinBounds)) return true;
+                    }
+                    else
+                    {
+                        // SelectedEdges is indexed with the highlighted-node index, so the two
+                        // lists are expected to line up and SelectedEdges must hold at least as
+                        // many entries as HighlightedNodes.
+                        Polyline bt = bo.Bounds.FaceRef.SelectedEdges[bm];
+                        if (bt.IsCoincident(bo.Anchor, null) || bo.Anchor.IsCoincident(bt, bo.Bounds.FaceRef)) return true;
+                    }
+                }
+            }
+
+            return false;
+        }
     }
 }

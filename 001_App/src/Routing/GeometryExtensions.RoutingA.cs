@@ -91,6 +91,42 @@ namespace Routing
             public bool AnyMatchesSecond(LineSegment connection) => connection != null && Loop(Second.Connections).ContainsSegment(connection, 1e-6);
         }
 
+        /// <summary>
+        /// ClassifyRelation returns 3 for a node on its own network when the node is flagged
+        /// (IsFlagged, the one test of a node alone that the cost code holds and nothing else calls; guess).
+        /// </summary>
+        public static bool IsStandalone(this ElementNode node) => IsFlagged(node);
+
+        /// <summary>HasConflict: a box holds a point (GeometryExtensions3.Intersects of the point and the box).</summary>
+        public static bool Intersects(this BoundingBox box, Vector3D point, double tolerance) => GeometryExtensions3.Intersects(point, box, tolerance);
+
+        /// <summary>HasConflict: a point lies on a label segment.</summary>
+        public static bool IsCoincident(this Vector3D point, LineSegment segment, double tolerance) => IsPointOnSegment(point, segment, tolerance);
+
+        /// <summary>HasConflict: a point lies on an edge, or on an edge the network groups with it.</summary>
+        public static bool IsCoincident(this Polyline edge, Vector3D point, Network2 network)
+        {
+            if (GeometryExtensions3.Distance(point, edge) <= 1e-06) return true;
+            return network != null && network.EdgeGroups.TryGetValue(edge, out List<Polyline> group) && group.Any(item => GeometryExtensions3.Distance(point, item) <= 1e-06);
+        }
+
+        public static bool IsCoincident(this Vector3D point, Polyline edge, Network2 network) => IsCoincident(edge, point, network);
+
+        /// <summary>HasConflict: the network tested.</summary>
+        private sealed class CaptureNone
+        {
+            public Network2 FaceRef;
+        }
+
+        /// <summary>HasConflict on a network of end points: the node's point lies on a selected edge (as the indexed edge is tested otherwise).</summary>
+        private sealed class MatchSampleFilter
+        {
+            public CaptureNone Bounds;
+            public Vector3D Anchor;
+
+            public bool IsWithinBounds(Polyline edge) => edge.IsCoincident(Anchor, Bounds.FaceRef);
+        }
+
         private sealed partial class DelegateCache
         {
             /// <summary>PartitionIntoClusters: the first and second plane coordinate of a cell.</summary>

@@ -18,6 +18,9 @@ namespace Diagram.Model
         // The second box of a node, paired with its second segment (Connector) as Marker is in
         // TouchesRemovedEdge; null when the node has none.
         public virtual Geometry.BoundingBox AltBounds { get => Marker; set => Marker = value; }
+        // A node's point, tested in a network node's box and on its label (HasConflict), as
+        // OverlapsRegion tests the Extent point (guess).
+        public virtual Geometry.Vector3D Point { get => Extent; set => Extent = value; }
     }
 
     public partial class Block2
