@@ -202,6 +202,7 @@ namespace Autodesk.Revit.DB
         private readonly List<ElementFilter> filters;
         public LogicalOrFilter(ElementFilter a, ElementFilter b) { filters = new List<ElementFilter> { a, b }; }
         public LogicalOrFilter(IList<ElementFilter> filters) { this.filters = filters.ToList(); }
+        public IList<ElementFilter> GetFilters() => filters;
         public override bool PassesElement(Element element) => filters.Any(f => f.PassesElement(element));
     }
 
@@ -210,6 +211,7 @@ namespace Autodesk.Revit.DB
         private readonly List<ElementFilter> filters;
         public LogicalAndFilter(ElementFilter a, ElementFilter b) { filters = new List<ElementFilter> { a, b }; }
         public LogicalAndFilter(IList<ElementFilter> filters) { this.filters = filters.ToList(); }
+        public IList<ElementFilter> GetFilters() => filters;
         public override bool PassesElement(Element element) => filters.All(f => f.PassesElement(element));
     }
 

@@ -10,6 +10,7 @@ using FilterModel;
 using Resources;
 using RevitElementExtensions = RevitExtensions.ElementExtensions;
 using IParentNode = App.Graph.IParentNode;
+using TextNode = App.Graph.TextNode;
 
 namespace App.RebarGeometry
 {
