@@ -5,7 +5,7 @@ namespace Configuration2 {
 		/// Starts active but not enabled; Source is null until assigned, while Target already holds
 		/// default page limits.
 		/// </summary>
-		public class Viewport2 : EntityBase, IToggleable {
+		public partial class Viewport2 : EntityBase, IToggleable {
 				public virtual bool IsEnabled { get; set; } = false;
 				public virtual bool IsActive { get; set; } = true;
 				public virtual AppSettings Source { get; set; } = null;

@@ -356,4 +356,22 @@ public static partial class GeometryExtensions
 
 		return false;
 	}
+
+	public static bool AllSegmentsValid(this OptionsBase options)
+	{
+		return options.Render.Readings.All(DelegateCache.Instance2.IsPxFourth);
+	}
+
+	public static Vector3D FindClosestIntersection(this ElementNode node, LineSegment region, Vector3D reference)
+	{
+		ClosestIntersectionFinder finder = new ClosestIntersectionFinder();
+		finder.Model = node;
+		finder.Region = region;
+		finder.Reference = reference;
+		Table table = SharedState.Instance.Root.Table;
+		List<Vector3D> projected = table.Items.Select<Vector3, Vector3D>(finder.ProjectToRegion).ToList();
+		// Projected points that fail the distance test are dropped. The nearest remaining point to
+		// the reference wins, or null if none remain.
+		return projected.Where(finder.IsValidDistance).OrderBy(finder.MeasureDistanceToReference).FirstOrDefault();
+	}
 }

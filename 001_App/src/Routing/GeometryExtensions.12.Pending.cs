@@ -18,31 +18,6 @@ namespace Routing
 
 
 
-        /// <summary>
-        /// 判断节点是否与某个注释区域匹配
-        /// </summary>
-        public static bool HasMatchingFace(this ElementNode ba)
-        {
-            IntersectionMatcher bb = new IntersectionMatcher();
-            bb.Model = ba;
-            // When face matching is disabled in config, the method always returns false, before
-            // any note is examined.
-            if (!SharedState.Instance.Config.EnableFaceMatching) return false;
-            List<Polyline> bc = SharedState.Instance.Root.Root.Notes;
-            if (bc.Any(bb.IsSameAsStart)) return true;
-            if (bc.Any(bb.IsOnBoundary)) return true;
-            bb.Region1 = bb.Model.Style.StartSegment;
-            if (bb.Region1 != null)
-            {
-                if (bc.Any(bb.IsInFirstRegion)) return true;
-            }
-            bb.Region2 = bb.Model.Style.EndSegment;
-            if (bb.Region2 != null)
-            {
-                if (bc.Any(bb.IsInSecondRegion)) return true;
-            }
-            return false;
-        }
 
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace Geometry
     /// A polyline through its corners; a closed polyline repeats no corner, IsClosed joins the last
     /// corner to the first.
     /// </summary>
-    public class Polyline : Contour, Polygon, IRecord, IPolylineSource
+    public partial class Polyline : Contour, Polygon, IRecord, IPolylineSource
     {
         public Polyline()
         {

@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using System.Linq;
+using App.Geometry;
+using Diagram.Model;
+using Geometry;
+
+namespace Routing
+{
+    /// <summary>
+    /// Route-offset members the route builders (GeometryExtensions.8-.11) call and no file held,
+    /// written from their calls (issue 5 job 3; guesses, see the README).
+    /// </summary>
+    public static partial class PathExtensions
+    {
+        /// <summary>
+        /// The node's tag moved by offset: its head, outline, the outline's periods and box. The
+        /// callers build a section at a point and move it so that its edge, not its centre, sits
+        /// on the search line; the angle, direction and flag they pass change nothing a call shows.
+        /// </summary>
+        public static void ShiftRoute(ElementNode node, double angle, Vector3 offset, Vector3 direction, bool moveOutline)
+        {
+            if (node == null || offset == null) return;
+            Frame2 style = node.Style;
+            if (style.Start != null) style.Start = style.Start + offset;
+            if (style.Root == null) return;
+            style.Root = new Polyline { Corners = style.Root.Corners.Select(corner => corner + offset).ToList() };
+            style.Links = GeometryExtensions3.ToPeriods(style.Root);
+            style.Cursor = GeometryExtensions3.BoundsOfShapeGroupWrapper(style.Root);
+        }
+
+        /// <summary>
+        /// The node's leader from the end point it tags (LeaderEnd) to the tag: the first segment
+        /// (Edge) runs from the end to the bend, when one is given or already set (Intersection), or
+        /// straight to the tag; the second (Connector) from the bend to the tag. The point on the tag
+        /// is the one given, else EndPoint when set, else where the line from the last leader point
+        /// to the head meets the outline, else the head. Each segment gets its box (Label, Marker),
+        /// Focus holds them all. Without an end point, or with a first segment of no length, the
+        /// node is left without a base segment.
+        /// </summary>
+        public static void SetRouteEndpoints(ElementNode node, Vector3D bend, Vector3D end, Vector3D attach)
+        {
+            Frame2 style = node.Style;
+            if (bend != null) style.Extent = bend;
+            style.End = end;
+            style.Edge = null;
+            style.Connector = null;
+            style.Label = null;
+            style.Marker = null;
+            style.Focus = null;
+            if (end == null) return;
+            bend = style.Extent;
+            Vector3D from = bend ?? end;
+            Vector3D onTag = attach ?? style.EndPoint;
+            if (onTag == null && style.Root != null && style.Start != null)
+                onTag = GeometryExtensions3.IntersectPolyline(style.Root, new LineSegment { First = from, Second = style.Start }, false, 1e-06)
+                    .OrderBy(point => GeometryExtensions3.Distance(point, from)).FirstOrDefault();
+            onTag = onTag ?? style.Start;
+            if (onTag == null) return;
+            var first = new LineSegment { First = end, Second = bend ?? onTag };
+            if (GeometryExtensions3.Distance(first.First, first.Second) < 1e-06) return;
+            style.Edge = first;
+            style.Label = GeometryExtensions3.BoundsOfPointPair(first);
+            var points = new List<Vector3D> { end, first.Second };
+            if (bend != null && GeometryExtensions3.Distance(bend, onTag) >= 1e-06)
+            {
+                style.Connector = new LineSegment { First = bend, Second = onTag };
+                style.Marker = GeometryExtensions3.BoundsOfPointPair(style.Connector);
+                points.Add(onTag);
+            }
+            style.Focus = GeometryExtensions3.BoundsOfBoxes(points);
+        }
+
+        /// <summary>
+        /// Side i of a closed outline moved outward (away from the outline's centre, square to the
+        /// side) by offsets[i]; as many sides as both lists hold.
+        /// </summary>
+        public static List<LineSegment> OffsetPoints(List<LineSegment> sides, List<double> offsets)
+        {
+            var moved = new List<LineSegment>();
+            if (sides == null || !sides.Any()) return moved;
+            double x = sides.Average(side => side.First.X), y = sides.Average(side => side.First.Y), z = sides.Average(side => side.First.Z);
+            var centre = new Vector3D { X = x, Y = y, Z = z };
+            for (int i = 0; i < sides.Count && i < offsets.Count; i++)
+            {
+                LineSegment side = sides[i];
+                Vector3 along = side.Second - side.First;
+                Vector3 away = GeometryExtensions3.PointAtParameter(side, 0.5) - centre;
+                // The part of the way out of the centre square to the side.
+                Vector3 normal = away - along * (away.Dot(along) / along.Dot(along));
+                Vector3 shift = GeometryExtensions2.Normalize(normal) * offsets[i];
+                moved.Add(new LineSegment { First = side.First + shift, Second = side.Second + shift });
+            }
+            return moved;
+        }
+
+        /// <summary>
+        /// OffsetRing with the plane given by its normal (through the ring's first corner). Generic
+        /// so that a call passing a null plane still picks the Pose overload.
+        /// </summary>
+        public static Polyline OffsetRing<TNormal>(Polyline ring, List<double> distances, TNormal normal, double tolerance) where TNormal : Vector3
+            => OffsetRing(ring, distances, normal == null || !ring.Corners.Any() ? null : GeometryFactory.CreatePlaneRay(ring.Corners[0], normal), tolerance);
+    }
+}
