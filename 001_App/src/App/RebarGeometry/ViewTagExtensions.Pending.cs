@@ -31,24 +31,6 @@ namespace App.RebarGeometry
 	public static class ViewTagExtensions
 	{
 
-		public static void UpdateLinkedElementEntries(this IExportSettings settings, Document document, RevitLinkInstance linkInstance, ExportOptions options)
-		{
-			long linkId = ((linkInstance == null) ? (-1L) : RevitExtensions.ElementExtensions.GetIntegerId(linkInstance.Id));
-			// Entries are built once per link: if any key already carries this link's id, nothing
-			// is rebuilt. The host document uses -1 as its id.
-			if (!settings.MaterialByElement.Keys.Any((ElementKey2 key) => key.cVG == linkId))
-			{
-				Dictionary<ElementKey2, Bundle> placements = ElementExtensions.BuildRoomPlacements(document, linkInstance, settings, options);
-				foreach (KeyValuePair<ElementKey2, Bundle> item in placements)
-				{
-					settings.MaterialByElement[item.Key] = item.Value;
-				}
-			}
-		}
-
-		#region フィールド
-
-		#endregion
 		public static void ScaleGeometry(this GeometrySettings settings, double factor)
 		{
 			((SettingsBase)settings).ScaleGeometry(factor);
