@@ -355,5 +355,20 @@ namespace Analysis
             // 3, and then scaled by Measure of the whole list.
             return Measure(aa) * ab;
         }
+
+        public static double InverseStopSum(this Models.EntryList aa)
+        {
+            if (aa == null)
+            {
+                Logger.WriteLine(Resources.StringTable.InverseSumNullText());
+                // Null input returns 0 rather than an infinite or undefined value.
+                return 0;
+            }
+            double ab = 0;
+            foreach (Models.Sample af in aa.Entries) ab += GetRatio(af);
+            // This is the reciprocal of the summed ratios. For ratios 0.5 and 0.25, the result is
+            // 1 / 0.75, about 1.333.
+            return 1 / ab;
+        }
     }
 }

@@ -37,34 +37,6 @@ public static partial class SectionExtensions
 
 
 
-    /// <summary>
-    /// Null input gives an empty list, and each edge of the root is solved into one polyline.
-    /// </summary>
-    public static List<Polyline> ToPolylines(this IBindingSet k)
-    {
-        if (k == null)
-        {
-            Logger.Error(StringTable.NullBindingSetPolylinesMessage());
-            return new List<Polyline>();
-        }
-
-        return GeometryExtensions3.ToEdges(k.Root)
-                 .Select((Curve2 curve) => curve.SolveThirdRoot())
-                 .ToList();
-    }
-
-    public static List<Polyline> ToPolylines(this IParentBinding k)
-    {
-        if (k == null)
-        {
-            Logger.Error(StringTable.NullParentBindingPolylinesMessage());
-            return new List<Polyline>();
-        }
-
-        return GeometryExtensions3.ToEdges(k.Parent)
-                 .Select((Curve2 curve) => curve.SolveFourthRoot())
-                 .ToList();
-    }
         public static NodeSet ToWeighted(this IParentBinding k)
     {
         Series series = ResolveNodeSection(k);

@@ -21,33 +21,6 @@ namespace Valuation
     public static partial class SectionExtensions
     {
 
-        public static List<Polyline> xa2367d2ffda54993(this IBindingSet k)
-        {
-            if (k == null)
-            {
-                Logger.LogError(
-                    "Pier shaft is null!. Cannot convert null to vertical rebars, hence defaulting to new List<PierWallMeasured>()."
-                    );
-                return new List<Polyline>();
-            }
-            // Each segment of Root becomes one polyline through SolveFirstRoot, in segment order.
-            return GeometryExtensions3.ToSegmentList(k.Root).Select<Curve2, Polyline>(SolveFirstRoot).ToList();
-        }
-
-        public static List<Polyline> xa2367d2ffda54993(this IParentBinding k)
-        {
-            if (k == null)
-            {
-                Logger.LogError(
-                    "Pier Shaft cannot be null! Cannot convert its null to rebar, hence defaulting to new List<PierWallRebar>()."
-                    );
-                return new List<Polyline>();
-            }
-            // Same as the IBindingSet overload, but it reads Parent and maps each segment through
-            // SolveSecondRoot.
-            return GeometryExtensions3.ToSegmentList(k.Parent).Select<Curve2, Polyline>(SolveSecondRoot).ToList();
-        }
-
         /// <summary>
         /// Returns true only if every entry's Credit location is within Balance of the Owner's plan
         /// curve, every projected point lies inside the Owner's outline, and no rotated Credit
