@@ -31,6 +31,23 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void ARotatedMemberRecordMovesItsEndsAndKeepsItsRollAboutItsLine()
+        {
+            var member = new DataRecord
+            {
+                PrimaryKey = new Route { Source = new Vector3D { X = 0, Y = 0, Z = 0 } },
+                SecondaryKey = new Route { Source = new Vector3D { X = 2, Y = 0, Z = 0 } },
+                Weight = 0.3,
+            };
+            var quarterTurn = App.Geometry.GeometryFactory.RotationAboutAxis(new Vector3D(), Vector3.UnitZ, System.Math.PI / 2);
+            var turned = member.Transform(quarterTurn);
+            Assert.Equal(0, turned.SecondaryKey.Source.X, 6);
+            Assert.Equal(2, turned.SecondaryKey.Source.Y, 6);
+            Assert.Equal(0.3, turned.Weight, 6);
+            Assert.Equal(2, member.SecondaryKey.Source.X, 6);
+        }
+
+        [Fact]
         public void AStyleRecordReachesItsOwnReportAndShowsItsNumbersOnlyWhenAnyIsSet()
         {
             Presentation.IDescribed plain = new Panel2();

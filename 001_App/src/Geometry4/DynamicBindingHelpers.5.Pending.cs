@@ -30,19 +30,6 @@ namespace Geometry4
             return area * offset - count * ShapeExtensions.SectionAreaDynamic(snapshot.Market) * snapshot.Strike.Start;
         }
 
-        public static double GetTorsionConstant(this Curve2 section)
-        {
-            if (ShapeExtensions.CheckNullSection(section, StringTable.Text010(), StringTable.Text4464())) return 0;
-            double rateD = section.RateD;
-            double rateA = section.RateA;
-            double rateF = section.RateF;
-            double rateE = section.RateE;
-            double rateG = section.RateG;
-            double shear = ComputeShearCoefficientA(rateE, rateF, rateG);
-            double centroid = ComputeCentroidTerm(rateE, rateF, rateG);
-            return (2 * rateD * Math.Pow(rateF, 3) + (rateA - section.RateB - 2 * rateF) * Math.Pow(rateE, 3)) / 3 + 2 * shear * Math.Pow(centroid, 4) - 0.42 * Math.Pow(rateF, 4);
-        }
-
         /// <summary>
         /// Total thickness of a group is the sum of its items, each resolved by its own runtime
         /// type. A group can contain groups, and those recurse through GetThicknessDynamic.

@@ -51,31 +51,12 @@ namespace Geometry4
             }
             return result;
         }
-            private static List<List<Vector3D>> ToEdgeLoops(Catalog2 catalog)
-        {
-            return new List<List<Vector3D>>()
-            {
-                GetSampleGrid(catalog),
-            };
-        }
 
         private static List<Curve2> CollectPoints(IEnumerable<Vector3D> points, Vector3 size, bool combined,
             AxisSet axes = null, int steps = 1, bool hexagonal = true)
         {
             Vector3[] directions;
             return CollectPoints(points, size, combined, out directions, axes, steps, hexagonal);
-        }
-        private static List<List<Vector3D>> ToEdgeLoops(RecordCollection collection)
-        {
-            return GetPolygonRings(collection);
-        }
-        private static List<List<Vector3D>> ConvertToEdgeLoops(IFilled shape)
-        {
-            List<List<Vector3D>> loops = null;
-            // Dynamic dispatch picks the Catalog2 or RecordCollection overload at run time. Other
-            // types have no overload here and fail binding.
-            loops = ToEdgeLoops((dynamic)shape);
-            return loops;
         }
 }
 }

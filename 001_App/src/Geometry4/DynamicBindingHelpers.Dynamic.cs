@@ -43,6 +43,14 @@ namespace Geometry4
         /// <summary>The depth a catalog or track is given: its layer's thickness (guess).</summary>
         private static double GetScale(IEdgeReference layer) => GetThicknessDynamic(layer);
 
+        /// <summary>A curve turned about an axis through the origin (= DispatchRotation).</summary>
+        private static Curve2 Rotate(this Curve2 curve, Vector3 axis, double angle) =>
+            App.Geometry.GeometryExtensions2.DispatchRotation(curve, Vector3D.Zero, axis, angle);
+
+        /// <summary>A curve offset in its plane by the distance (= OffsetPoint).</summary>
+        private static Curve2 Offset(this Curve2 curve, double distance) =>
+            App.Geometry.GeometryExtensions2.OffsetPoint(curve, distance);
+
         /// <summary>A profile counts when it passes the usual check.</summary>
         private static bool IsFinite(Profile profile) => !Validate(profile, StringTable.Text010(), StringTable.IntegrateName());
     }

@@ -9,5 +9,7 @@ namespace App.Curves
     Both = 1,
     ReverseOnly = 2,
     LateralOnly = 3,
+    // The callers' name for a section symmetric both ways (Geometry4.ModelExtensions.MirrorSection; guess).
+    Symmetric = Both,
   }
 }

@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using App.Geometry;
+using App.Contracts3;
+using App.Models3;
+using App.Quoting;
+using App.Ranges;
+using Diagnostics;
+using Drawing;
+using Geometry;
+using Geometry.Sections;
+using Records4;
+using Resources;
+using Placement = Drawing.Placement;
+namespace Geometry4
+{
+    public static partial class DynamicBindingHelpers
+    {
+        /// <summary>
+        /// Samples a 9 x 9 grid over the outline and keeps the points that lie inside it and outside of its openings.
+        /// </summary>
+        public static List<Vector3D> GetSampleGrid(this Catalog2 catalog)
+        {
+            if (Validate(catalog, StringTable.Text010(), StringTable.PointsSource()))
+                return null;
+
+            List<Curve2> outline = ShapeExtensions.CollectOwnSegments(catalog, true);
+            List<CompositeCurve> outerLoops = GeometryExtensions.MergeCloseChains(outline, 1e-06);
+            List<CompositeCurve> holeLoops = GeometryExtensions.MergeCloseChains(ShapeExtensions.CollectDescendantSegments(catalog, true), 1e-06);
+            // The plane is fitted only to the first outer loop. First() throws when no loop was
+            // merged.
+            Pose plane = GeometryExtensions.FitPlane(outerLoops.First(), 1e-06);
+            Vector3 up = Vector3.UnitZ;
+            double angle = GeometryExtensions3.VectorAngle(plane.Normal, up);
+            Vector3 axis = GeometryExtensions3.Cross(plane.Normal, up);
+            Matrix4x4 rotation = GeometryFactory.RotationAboutAxis(Vector3D.Zero, axis, angle);
+            List<CompositeCurve> flatLoops = GeometryExtensions.MergeCloseChains(outline.Select(curve => curve.Rotate(axis, angle)).ToList(), 1e-06);
+
+            // Bounds start from the first flattened loop and are grown by every other loop, so the
+            // grid covers all of them.
+            BoundingBox bounds = GeometryExtensions3.BoundsOfShapeGroup(flatLoops.First());
+            for (int index = 1; index < flatLoops.Count; index++)
+                bounds += GeometryExtensions3.BoundsOfShapeGroup(flatLoops[index]);
+
+            double minimumX = bounds.Min.X, minimumY = bounds.Min.Y, minimumZ = bounds.Min.Z;
+            const int resolution = 9;
+            // Each step is a ninth of the extent, and indices run from 0 to 8, so the maximum X
+            // and Y edges are never sampled. A width of 9 gives X offsets 0 through 8.
+            double stepX = (bounds.Max.X - minimumX) / resolution, stepY = (bounds.Max.Y - minimumY) / resolution;
+
+            List<Vector3D> points = new List<Vector3D>();
+            Matrix4x4 backTransform = GeometryExtensions2.CopyTransform(rotation);
+
+            for (int x = 0; x < resolution; x++)
+            {
+                double currentX = minimumX + stepX * x;
+                for (int y = 0; y < resolution; y++)
+                {
+                    Vector3D testPoint = new Vector3D { X = currentX, Y = minimumY + stepY * y, Z = minimumZ };
+                    // Z stays at the minimum of the flattened bounds for every grid point.
+                    bool containsPoint = false;
+                    // Grid points are laid out in the flattened frame. Each one is mapped by the
+                    // copied rotation before being tested against the outer and hole loops, which
+                    // keep the catalog's own orientation.
+                    testPoint = GeometryExtensions2.TransformPoint(testPoint, backTransform);
+
+                    foreach (CompositeCurve loop in outerLoops)
+                    {
+                        List<Vector3D> candidate = new List<Vector3D> { testPoint };
+                        if (GeometryExtensions3.ContainsAllVertices(loop, candidate, true, 0.001))
+                        {
+                            // A point inside any hole is rejected. The same hole test repeats for
+                            // every outer loop, so no other outer loop can accept it.
+                            if (!holeLoops.Any(hole => GeometryExtensions3.ContainsAllVertices(hole, candidate, true, 0.001)))
+                            {
+                                containsPoint = true;
+                                break;
+                            }
+                        }
+                    }
+
+                    if (containsPoint)
+                        points.Add(testPoint);
+                }
+            }
+
+            return points;
+        }
+
+        /// <summary>
+        /// Returns the ring's vertices followed by the midpoints of its edges and its centroid.
+        /// </summary>
+        public static List<Vector3D> GetRingVertices(this SampleBatch batch, RecordCollection collection)
+        {
+            if (Validate(batch, StringTable.Text010(), StringTable.PointsSource()) || Validate(collection, true, true, (List<int>)null, StringTable.Text010(), StringTable.PointsSource()))
+                return null;
+
+            List<Vector3D> vertices = batch.Samples.Select(index => collection.Points[index]).ToList();
+            List<Vector3D> midpoints = new List<Vector3D>();
+            for (int index = 0; index < vertices.Count; index++)
+            {
+                // The modulo wraps the last vertex back to the first, so the closing edge also
+                // gets a midpoint. With 4 vertices, index 3 pairs with index 0.
+                int next = (index + 1) % vertices.Count;
+                midpoints.Add((vertices[index] + vertices[next]) / 2d);
+            }
+
+            vertices.AddRange(midpoints);
+            // The centroid is taken after the midpoints are appended, so it averages both vertices
+            // and midpoints. The result has n vertices, then n midpoints, then one centroid: 4
+            // corners give 9 points.
+            vertices.Add(GeometryExtensions3.PointCentroid(vertices));
+            return vertices;
+        }
+
+        public static List<Vector3D> GetPolygonFeatures(this ElementNode node, double offset, List<Curve2> curves, List<Curve2> openings = null)
+        {
+            // A single null curve rejects the whole input with null.
+            if (Validate((IDimensioned)node, StringTable.Text010(), StringTable.FeaturesSource()) || curves.Any(curve => curve == null))
+                return null;
+
+            // Null openings are treated as no openings.
+            openings = openings ?? new List<Curve2>();
+            // Curves are offset by the given offset plus half of Opacity. An offset of 10 with
+            // Opacity 4 gives 12.
+            double distance = offset + node.Opacity / 2d;
+            // Curves whose offset yields null are dropped. An error is logged only when none
+            // survive.
+            IEnumerable<Curve2> offsetCurves = curves.Select(curve => curve.Offset(distance)).Where(curve => curve != null).ToList();
+            IEnumerable<Curve2> offsetOpenings = openings.Select(curve => curve.Offset(distance)).Where(curve => curve != null).ToList();
+
+            if (offsetCurves.Count() == 0)
+            {
+                Logger.Error(StringTable.NoLinesMessage());
+                return null;
+            }
+
+            return ShapeExtensions.DiscretizeDynamic(node.Style, offsetCurves, offsetOpenings);
+        }
+
+        public static List<List<Vector3D>> GetPolygonRings(this RecordCollection collection)
+        {
+            return Validate(collection, true, true, (List<int>)null, StringTable.Text010(), StringTable.PointsSource())
+                ? null
+                : collection.Lines.Select(line => GetRingVertices(line, collection)).ToList();
+        }
+
+        /// <summary>
+        /// Resolves the points of a filled item according to its runtime type.
+        /// </summary>
+        public static List<Vector3D> ToPointList(this IFilled filled)
+        {
+            // A missing item gives null, while an unsupported type gives an empty list.
+            if (IsMissingAndReport(filled, StringTable.Text010(), nameof(ToPointList)))
+                return null;
+
+            switch (filled)
+            {
+                case Catalog2 catalog:
+                    return GetSampleGrid(catalog);
+                default:
+                    return ReportUnsupportedPoints(filled);
+            }
+        }
+
+    }
+}

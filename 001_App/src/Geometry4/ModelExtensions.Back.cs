@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Resources;
+using Diagnostics;
+using Geometry.Sections;
+using DynamicBinding;
+namespace Geometry4
+{
+    public static partial class ModelExtensions
+    {
+        static App.Curves.INodeInfo MirrorSection(App.Curves.INodeInfo i)
+        {
+            // Sections that classify as symmetric within 1e-6 are returned as the same instance,
+            // so no new object is built and Name and Origin are not reassigned.
+            if (ShapeExtensions.ClassifyShape(i, 1e-6) == App.Curves.NodeRole.Symmetric) return i;
+            // The dynamic call picks the MirrorSectionCore overload from the runtime type. A type
+            // with no specific overload falls through to the INodeInfo overload, which logs a
+            // warning and returns the input unchanged.
+            dynamic dynamicGeom = i as dynamic;
+            App.Curves.INodeInfo constructed = MirrorSectionCore(dynamicGeom);
+            // Name and Origin are copied after dispatch because the factory-built sections do not
+            // receive them.
+            constructed.Name = i.Name;
+            constructed.Origin = i.Origin;
+            return constructed;
+        }
+
+            static App.Quoting.IAnalysisMetrics MirrorAnalysisCore(App.Quoting.Sensitivities i)
+        {
+            var mirrored_word0 = MirrorSection(i.Curve);
+            var mirrored_geo = ModelFactory.CreateProfileSection(mirrored_word0, (Annotations3.Annotation)i.Parameters, i.Description);
+            mirrored_geo.Collection = i.Collection;
+            return mirrored_geo;
+        }
+
+        static App.Quoting.IAnalysisMetrics MirrorAnalysisCore(App.Quoting.RateSet i)
+        {
+            var word_mir_0 = MirrorSection(i.Basis);
+            var geom_Mir = ModelFactory.CreateGenericSection(word_mir_0, i.Curve, i.Description);
+            geom_Mir.Collection = i.Collection;
+            return geom_Mir;
+        }
+
+        static App.Quoting.IAnalysisMetrics MirrorAnalysisCore(App.Quoting.StyledShape i)
+        {
+            var mirrored_word = MirrorSection(i.Outline);
+            var mirrored_geo = ModelFactory.CreateSectionCore(mirrored_word, (Annotations3.ShapeSummary)i.Transform, i.Description);
+            mirrored_geo.Collection = i.Collection;
+            mirrored_geo.Style = i.Style;
+            mirrored_geo.LineStyle = i.LineStyle;
+            return mirrored_geo;
+        }
+
+        static App.Quoting.IAnalysisMetrics MirrorAnalysisCore(App.Quoting.PlainShape i)
+        {
+            var word_mir_0 = MirrorSection(i.Outline);
+            var geom_Mir = ModelFactory.CreateTrussMemberSection(word_mir_0, (Annotations3.IAnalysisWeighted)i.Transform, i.Description);
+            geom_Mir.Collection = i.Collection;
+            return geom_Mir;
+        }
+
+
+        public static App.Models3.DataRecord Transform(this App.Models3.DataRecord i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
+        {
+            if (i == null)
+            {
+                Logger.LogError(StringTable.NullRecordMessage());
+                return null;
+            }
+            else if ((i.PrimaryKey?.Source == null) || (i.SecondaryKey?.Source == null))
+            {
+                Logger.LogWarning(StringTable.MissingEndpointMessage());
+                return i;
+            }
+            if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
+            {
+                Logger.LogError(StringTable.InvalidTransformMessage());
+                return null;
+            }
+            App.Models3.DataRecord constructed = Diagnostics.Cloner.DeepClone(i);
+            constructed.PrimaryKey = constructed.PrimaryKey.Transform(translation, rounder);
+            constructed.SecondaryKey = constructed.SecondaryKey.Transform(translation, rounder);
+            // The original axis is offset by the old weight and then transformed. The new weight
+            // is its angle against the transformed end line, so the orientation is carried through
+            // the matrix.
+            var ori = new Geometry.LineSegment() { First = i.PrimaryKey.Source, Second = i.SecondaryKey.Source };
+            var entityAxis = App.Geometry.GeometryExtensions3.OffsetCurve(ori, i.Weight);
+            var transformedAixs = App.Geometry.GeometryExtensions2.Transform(entityAxis, translation);
+            var transformedAixs_end = new Geometry.LineSegment() { First = constructed.PrimaryKey.Source, Second = constructed.SecondaryKey.Source };
+            constructed.Weight = ProfileExtensions.AngleBetween(transformedAixs, transformedAixs_end);
+            return constructed;
+        }
+
+        public static App.Models3.Plan Transform(this App.Models3.Plan i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
+        {
+            if (DynamicBindingHelpers.Validate(i, StringTable.TransformTitle(), StringTable.Text010())) return i;
+            else if (App.Geometry.GeometryExtensions3.ReportIfNull(translation, StringTable.Text010(), StringTable.TransformTitle()) == true) return i;
+            else if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
+            {
+                Logger.LogError(StringTable.InvalidTransformMessage());
+                return null;
+            }
+
+            App.Models3.Plan constructed = Diagnostics.Cloner.DeepClone(i);
+            constructed.Head = constructed.Head.Transform(translation, rounder);
+            constructed.Tail = constructed.Tail.Transform(translation, rounder);
+            // This applies the same angle carry-over as the DataRecord overload. Ratio plays the
+            // role of the weight and is measured against the transformed head-to-tail line.
+            var transformCarts = App.Geometry.GeometryExtensions2.Transform(App.Geometry.GeometryExtensions3.OffsetCurve(new Geometry.LineSegment() { First = i.Head.Source, Second = i.Tail.Source }, i.Ratio), translation);
+            constructed.Ratio = ProfileExtensions.AngleBetween(transformCarts, new Geometry.LineSegment() { First = constructed.Head.Source, Second = constructed.Tail.Source });
+            return constructed;
+        }
+
+        public static App.Models3.Region Transform(this App.Models3.Region i, Geometry.Matrix4x4 translation, double rounder = 1e-6)
+        {
+            if (DynamicBindingHelpers.Validate(i, StringTable.TransformTitle(), StringTable.Text010())) return i;
+            else if (App.Geometry.GeometryExtensions3.ReportIfNull(translation, StringTable.Text010(), StringTable.TransformTitle()) == true) return i;
+            else if (App.Geometry.GeometryExtensions3.IsRotationMatrix(translation, rounder) == false)
+            {
+                Logger.LogError(StringTable.InvalidTransformMessage());
+                return null;
+            }
+
+            App.Models3.Region constructed = Diagnostics.Cloner.DeepClone(i);
+            constructed.Primary = constructed.Primary.Transform(translation, rounder);
+            constructed.Secondaries = constructed.Secondaries.Select(j => j.Transform(translation, rounder)).ToList();
+            return constructed;
+        }
+    }
+}
