@@ -43,5 +43,14 @@ namespace Geometry4
 			return group;
 		}
 
+		public static Component ToComponent(this Profile ad)
+		{
+			if (ad.Validate(StringTable.Text358(), StringTable.Text010())) return null;
+			var group = new ShapeGroup();
+			group.Members.Add(ToComponent(ad.Sensor));
+			group.Members.Add(ToComponent(ad.Reading));
+			return group;
+		}
+
     }
 }

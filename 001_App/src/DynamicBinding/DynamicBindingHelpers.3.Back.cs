@@ -164,5 +164,81 @@ namespace Geometry4
             }
         }
 
+        /// <summary>
+        /// Builds the result diagrams of all records whose value matches the given spans.
+        /// </summary>
+        public static List<Curve2> BuildIsochrones(this List<DataRecord> records, List<SpanRecord> spans, Type valueType, double scale = 1d, object filter = null, bool showFx = true, bool showFy = true, bool showFz = true, bool showMx = true, bool showMy = true, bool showMz = true)
+        {
+            // Type problems return an empty list, not null, so callers can always append the
+            // result.
+            if (valueType == null)
+            {
+                Logger.Error(StringTable.MissingTypeMessage());
+                return new List<Curve2>();
+            }
+
+            if (!typeof(IValueHolder).IsAssignableFrom(valueType))
+            {
+                Logger.Error(StringTable.Text162() + valueType.Name + StringTable.Text163() + typeof(IValueHolder).Name + StringTable.Text164());
+                return new List<Curve2>();
+            }
+
+            spans = FilterByText(spans, filter);
+            List<Curve2> curves = new List<Curve2>();
+
+            foreach (DataRecord record in records)
+            {
+                // Records that cannot be converted to the value type are logged and skipped. The
+                // remaining records are still processed.
+                IValueHolder holder = Cloner.ConvertTo<IValueHolder>(record, valueType);
+                if (holder == null)
+                {
+                    Logger.Warning(StringTable.MissingValueMessage());
+                    continue;
+                }
+
+                string valueText = holder.Value.ToString();
+                // Spans match a record when their Name equals the text of the holder's value, so
+                // the comparison depends on ToString formatting.
+                List<SpanRecord> matching = spans.Where(span => span.Name == valueText).ToList();
+                // Sorting relies on SpanRecord's own ordering. It puts the points in order, so the
+                // chained offset points follow that order.
+                matching.Sort();
+                curves.AddRange(BuildIsochroneBands(record, matching, scale, showFx, showFy, showFz, showMx, showMy, showMz));
+            }
+
+            return curves;
+        }
+
+        private static List<Curve2> BuildIsochroneBands(DataRecord record, List<SpanRecord> results, double scale = 1d, bool showFx = true, bool showFy = true, bool showFz = true, bool showMx = true, bool showMy = true, bool showMz = true)
+        {
+            Vector3 span = ComputeSpanDifference(record, false);
+            Vector3 normal = GeometryExtensions2.Normalize(span);
+            Vector3 direction = ToAngle(record);
+            Vector3 perpendicular = GeometryExtensions3.Cross(direction, normal);
+            // Result values are divided by 1000 before use as offsets. With scale 1, a value of
+            // 2500 moves its point 2.5 along the diagram direction.
+            scale = scale / 1000d;
+
+            // Position is a fraction of the span vector from StartPoint: 0 is the start and 0.5 is
+            // the midpoint.
+            List<Vector3D> basePoints = results.Select(result => record.StartPoint + span * result.Position).ToList();
+            List<Curve2> curves = new List<Curve2>();
+
+            if (showFx)
+                curves.AddRange(BuildBandPolygon(direction, basePoints, results.Select(result => result.Fx * scale).ToList()));
+            if (showFy)
+                curves.AddRange(BuildBandPolygon(perpendicular, basePoints, results.Select(result => result.Fy * scale).ToList()));
+            if (showFz)
+                curves.AddRange(BuildBandPolygon(direction, basePoints, results.Select(result => result.Fz * scale).ToList()));
+            if (showMx)
+                curves.AddRange(BuildBandPolygon(direction, basePoints, results.Select(result => result.Mx * scale).ToList()));
+            if (showMy)
+                curves.AddRange(BuildBandPolygon(direction, basePoints, results.Select(result => result.My * scale).ToList()));
+            if (showMz)
+                curves.AddRange(BuildBandPolygon(perpendicular, basePoints, results.Select(result => result.Mz * scale).ToList()));
+
+            return curves;
+        }
     }
 }

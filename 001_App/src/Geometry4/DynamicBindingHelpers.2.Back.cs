@@ -16,6 +16,7 @@ using Pricing;
 using Records4;
 using Resources;
 using Curve2 = Geometry.Curve2;
+using GraphExtensions = GraphBuilding.GraphExtensions;
 namespace Geometry4
 {
     public static partial class DynamicBindingHelpers
@@ -79,5 +80,24 @@ namespace Geometry4
             // one transformed segment per merged chain.
             return ae ? BuildBoxFaces(ah, aj, ai) : BuildSegments(ah, aj, ai);
         }
+        /// <summary> 戻り値用の線リストを取得する </summary>
+        public static Component ToGroup(this Region ad) {
+            var ae = new List<Component> { (Component)GraphExtensions.ToNode((ITargeted)ad.Primary) };
+            // Each secondary is converted recursively through the same Region overload, so nesting
+            // follows the region tree.
+            ae.AddRange(ad.Secondaries.Select(b => b.ToGroup()));
+            return GeometryFactory.CreateCollection(ae);
+        }
+
+        /// <summary> 戻り値用の線リストを取得する </summary>
+        public static Component ToGroup(this Profile ad) {
+            var ae = new List<Component> {
+                new ConstraintGroup(ad.Sensor.dFf, null),
+                new ConstraintGroup(ad.Reading.dFE, null)
+            };
+
+            return GeometryFactory.CreateCollection(ae);
+        }
+
     }
 }

@@ -51,6 +51,9 @@ namespace Geometry4
         private static Curve2 Offset(this Curve2 curve, double distance) =>
             App.Geometry.GeometryExtensions2.OffsetPoint(curve, distance);
 
+        /// <summary>The section factor a composite section is given (= GetTorsionConstantDynamic, as ModelFactory.Sections names it).</summary>
+        public static double GetSectionFactor(App.Curves.INodeInfo section) => GetTorsionConstantDynamic(section);
+
         /// <summary>A profile counts when it passes the usual check.</summary>
         private static bool IsFinite(Profile profile) => !Validate(profile, StringTable.Text010(), StringTable.IntegrateName());
     }

@@ -15,6 +15,7 @@ using App.Styling;
 using App.Graph2;
 using Annotations3;
 using Diagnostics;
+using DynamicBinding;
 using Drawing;
 using Forces;
 using Geometry;
@@ -122,6 +123,37 @@ namespace Geometry4
         public static PlainShape CreateBarSection(double width, double height, double radius = 0, IAnalysisWeighted material = null, string name = "")
         {
             return CreateTrussMemberSection(SectionFactory.CreateRoundedRectangle(width, height, radius), material, name);
+        }
+        private static GreeksSnapshot BuildCompositeSection(App.Curves.Curve2 composite, StepBandSet box, ILoadRange range, StepBandSet band, ShapeSummary material, string name = "")
+        {
+            Dictionary<string, double> properties = SectionCalculator.ComputeDirectionalMetrics(composite.Levels.ToList<Curve2>(), 1e-09, false);
+            Dictionary<string, double> boxProperties = SectionCalculator.ComputeDirectionalMetrics(box.Points.ToList<Curve2>(), 1e-09, false);
+
+            properties[StringTable.CachedString4190()] = DynamicBindingHelpers.GetSectionFactor(composite);
+            properties[StringTable.CachedString4191()] = DynamicBindingHelpers.GetSectionValue(composite);
+            // Overwrites the computed entry with a value built from the composite's own rates, so
+            // the calculator's value for this key is discarded.
+            properties[StringTable.CachedString4085()] = composite.RateE * (composite.RateA - composite.RateB - 2 * composite.RateF);
+            properties[StringTable.CachedString4084()] = 2 * composite.RateD * composite.RateF;
+
+            double minLoad = range.MinLoad;
+            double maxLoad = range.MaxLoad;
+            // Blends the box value and the composite value by the load ratio. When minLoad equals
+            // maxLoad this reduces to the box value; a minLoad of zero divides by zero and yields
+            // an infinite or NaN property.
+            properties[StringTable.CachedString4072()] = (maxLoad * boxProperties[StringTable.CachedString4072()] + (minLoad - maxLoad) * properties[StringTable.CachedString4072()]) / minLoad;
+            properties[StringTable.CachedString4076()] = (maxLoad * boxProperties[StringTable.CachedString4076()] + (minLoad - maxLoad) * properties[StringTable.CachedString4076()]) / minLoad;
+
+            GreeksSnapshot section = new GreeksSnapshot(composite, box, range, band,
+                properties[StringTable.CachedString2010()], properties[StringTable.CachedString4076()], properties[StringTable.CachedString4077()],
+                properties[StringTable.CachedString4190()], properties[StringTable.CachedString4072()], properties[StringTable.CachedString4073()],
+                properties[StringTable.CachedString4191()], properties[StringTable.CachedString4083()], properties[StringTable.CachedString4082()],
+                properties[StringTable.CachedString4074()], properties[StringTable.CachedString4075()], properties[StringTable.CachedString4068()],
+                properties[StringTable.CachedString4069()], properties[StringTable.CachedString4080()], properties[StringTable.CachedString4081()],
+                properties[StringTable.CachedString4078()], properties[StringTable.CachedString4079()], properties[StringTable.CachedString4084()],
+                properties[StringTable.CachedString4085()]);
+
+            return ApplyMaterial(section, name, material, CoreRole.Role1);
         }
     }
 }

@@ -31,5 +31,11 @@ namespace GraphBuilding
             }
             return mesh;
         }
+
+        /// <summary>
+        /// The line a targeted item stands on (its Target), as a region's outline is collected
+        /// (Geometry4.DynamicBindingHelpers.ToGroup).
+        /// </summary>
+        public static Curve2 ToNode(ITargeted item) => item?.Target;
     }
 }

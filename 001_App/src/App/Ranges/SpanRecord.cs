@@ -12,7 +12,7 @@ namespace App.Ranges
 	/// A lighter ordered record that implements only the measurable and ordering contracts, with
 	/// six spans fixed at construction.
 	/// </summary>
-	public class SpanRecord : OrderedRecord2, IMeasurable, IOrderable, IRecord, IComparable<IOrderable>, App.Contracts3.IDescribed
+	public partial class SpanRecord : OrderedRecord2, IMeasurable, IOrderable, IRecord, IComparable<IOrderable>, App.Contracts3.IDescribed
 	{
         private readonly double _span1;
 
