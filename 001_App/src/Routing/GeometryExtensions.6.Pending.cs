@@ -85,41 +85,6 @@ namespace Routing
             return result;
         }
 
-        public static List<Cell2> FilterLegs(this
-            List<Cell2> legs, List<Geometry.Curve2> markerCurves,
-            List<Polyline> obstacles, List<BoundingBox> blockedBoxes)
-        {
-            var kept = new List<Cell2>();
-
-            foreach (var leg in legs)
-            {
-                // Legs whose first or last corner is one of the segment's own marker curves are
-                // kept without the obstacle test. Touching their own markers is expected, and
-                // testing them would drop every leg that starts on its tag.
-                if (markerCurves.Any(curve => curve == leg.Style.Path.Corners.First() || curve == leg.Style.Path.Corners.Last()))
-                {
-                    kept.Add(leg);
-                    continue;
-                }
-
-                // A leg is dropped as soon as one sampled point falls inside any blocked box or
-                // obstacle polyline. With both lists empty, every leg is kept.
-                if (!leg.HasBlockedEdge(obstacles, blockedBoxes)) kept.Add(leg);
-            }
-
-            return kept;
-        }
-
-        public static void ApplyRouteDetails(
-            this List<Cell2> legs, Cell candidate)
-        {
-            var reference = GeometryExtensions3.CenterOfBox(candidate.Label);
-            var divisor = GetExtentLength(candidate.Label);
-            // Energy is the distance from the leg's last corner to the label center, divided by
-            // the label extent length. For example, a corner 3 units from the center of a label
-            // with extent length 6 gets energy 0.5. A zero extent length gives infinity or NaN.
-            legs.ForEach(leg => leg.Energy = (leg.Style.Path.Corners.Last() - reference).Length / divisor);
-        }
 
         public static List<Cell> CreateRouteCandidates(
             this PathSegment segment, Table table)
@@ -171,18 +136,6 @@ namespace Routing
             return records;
         }
 
-        public static bool HasBlockedEdge(this Cell2 leg,
-            List<Polyline> obstacles, List<BoundingBox> blockedBoxes)
-        {
-            foreach (var point in GeometryExtensions3.SamplePoints(leg.Style.Path))
-            {
-                if (blockedBoxes.Any(box => box.Contains(point))
-                    || obstacles.Any(obstacle => obstacle.Contains(point)))
-                    return true;
-            }
-
-            return false;
-        }
 
         public static Cell CreateRouteCandidate(this PathSegment segment,
             Vector3D start, Polyline outline = null)
@@ -257,77 +210,6 @@ namespace Routing
             return candidate;
         }
 
-        public static List<Transform2> ConvertToResultLegs(this
-            List<Cell2> legs, PathSegment segment)
-        {
-            var table = SharedState.Instance.Root.Table;
-            var results = new List<Transform2>();
-
-            foreach (var leg in legs)
-            {
-                var points = new List<Vector3D>(leg.Style.Path.Corners);
-                // The first corner is removed before counting the penalty, so the leg's starting
-                // point is never charged.
-                points.RemoveAt(0);
-                var penalty = CountPenalty(points, segment, table, false);
-
-                var result = new Transform2
-                {
-                    Owner = leg.Owner,
-                    Style = leg.Style,
-                    Pitch = penalty,
-                    Rotation = 1.0 + leg.Energy
-                };
-
-                // Profile maps to placement as Kind0 to Kind1, Kind2 to Kind2, and Kind3 or Kind5
-                // to Kind3. Any other profile falls back to Kind0.
-                if (leg.Profile == SharedKindO.Kind0)
-                {
-                    result.Placement = SharedKindK.Kind1;
-                }
-                else if (leg.Profile == SharedKindO.Kind2)
-                {
-                    result.Placement = SharedKindK.Kind2;
-                }
-                else if (leg.Profile == SharedKindO.Kind3 || leg.Profile == SharedKindO.Kind5)
-                {
-                    result.Placement = SharedKindK.Kind3;
-                }
-                else
-                    result.Placement = SharedKindK.Kind0;
-
-                results.Add(result);
-            }
-
-            return results;
-        }
-
-        public static Vector3D RefineEndpoint(this
-            Cell candidate, Vector3D start, PathSegment segment)
-        {
-            var midpoints = candidate.Tags6.Select(edge => edge.Midpoint).ToList();
-            var attempts = Enumerable.Repeat(start, midpoints.Count).ToList();
-            // Each attempt moves halfway toward its own edge midpoint every round. After 10 rounds
-            // it lies within 1/1024 of the original gap from that midpoint. Attempts are checked
-            // before each move, so the unmoved start is tried first.
-            for (int round = 0; round < 10; round++)
-            {
-                for (int index = 0; index < attempts.Count; index++)
-                {
-                    var attempt = attempts[index];
-                    if (IsFullyCovered(attempt) && LiesWithinAnyRegion(attempt, segment.Markers, 1e-06))
-                    {
-                        return attempt;
-                    }
-
-                    attempts[index] = (midpoints[index] + attempt) / 2.0;
-                }
-            }
-
-            // If no attempt becomes both covered and inside a marker region, the unrefined start
-            // is returned unchanged.
-            return start;
-        }
         
         public static Vector3D ResolveStartPoint(this PathSegment segment, Table table)
         {
@@ -481,39 +363,50 @@ namespace Routing
             return longest >= options.Opacity;
         }
     
-        public static List<Vector3D> FindIntersectionPoints(
-            this PathSegment segment, Table table)
+
+        public static List<Transform2> ConvertToResultLegs(this
+            List<Cell2> legs, PathSegment segment)
         {
-            var points = new List<Vector3D>();
+            var table = SharedState.Instance.Root.Table;
+            var results = new List<Transform2>();
 
-            Viewport2 viewport = SharedState.Instance.Config;
-            var coordinates = ComputeSampledCoordinates(segment, table, viewport);
-
-            // A null coordinate set means there is nothing to sample, so the result is an empty
-            // list, never null.
-            if (coordinates == null) return points;
-
-            foreach (var u in coordinates.First)
+            foreach (var leg in legs)
             {
-                foreach (var v in coordinates.Second)
+                var points = new List<Vector3D>(leg.Style.Path.Corners);
+                // The first corner is removed before counting the penalty, so the leg's starting
+                // point is never charged.
+                points.RemoveAt(0);
+                var penalty = CountPenalty(points, segment, table, false);
+
+                var result = new Transform2
                 {
-                    var point = GeometryExtensions2.ProjectPointOntoPlane(Vector3D.Zero +
-                                table.Header * u +
-                                table.Footer * v, table.Left);
+                    Owner = leg.Owner,
+                    Style = leg.Style,
+                    Pitch = penalty,
+                    Rotation = 1.0 + leg.Energy
+                };
 
-                    // A grid point is kept only if it is fully covered, not reachable, and inside
-                    // a handle region. These checks run in order, cheapest rejection first.
-                    if (!IsFullyCovered(point)) continue;
-
-                    if (IsReachable(point, segment, 1e-06)) continue;
-
-                    if (!LiesWithinAnyRegion(point, segment.Handles, 1e-06)) continue;
-
-                    points.Add(point);
+                // Profile maps to placement as Kind0 to Kind1, Kind2 to Kind2, and Kind3 or Kind5
+                // to Kind3. Any other profile falls back to Kind0.
+                if (leg.Profile == SharedKindO.Kind0)
+                {
+                    result.Placement = SharedKindK.Kind1;
                 }
+                else if (leg.Profile == SharedKindO.Kind2)
+                {
+                    result.Placement = SharedKindK.Kind2;
+                }
+                else if (leg.Profile == SharedKindO.Kind3 || leg.Profile == SharedKindO.Kind5)
+                {
+                    result.Placement = SharedKindK.Kind3;
+                }
+                else
+                    result.Placement = SharedKindK.Kind0;
+
+                results.Add(result);
             }
 
-            return points;
+            return results;
         }
 }
 }

@@ -100,6 +100,11 @@ namespace Routing
         /// <summary>HasConflict: a box holds a point (GeometryExtensions3.Intersects of the point and the box).</summary>
         public static bool Intersects(this BoundingBox box, Vector3D point, double tolerance) => GeometryExtensions3.Intersects(point, box, tolerance);
 
+        /// <summary>HasBlockedEdge: a sampled point lies in a blocked box (boundary included) or strictly inside an obstacle outline.</summary>
+        public static bool Contains(this BoundingBox box, Vector3D point) => GeometryExtensions3.ContainsVertex(box, point, true, 1e-06);
+
+        public static bool Contains(this Polyline outline, Vector3D point) => GeometryExtensions3.IsWithinRegion(outline, new List<Vector3D> { point }, false, 1e-06);
+
         /// <summary>HasConflict: a point lies on a label segment.</summary>
         public static bool IsCoincident(this Vector3D point, LineSegment segment, double tolerance) => IsPointOnSegment(point, segment, tolerance);
 

@@ -7,7 +7,7 @@ namespace Geometry
     /// A direction or displacement in 3-D (a point is a <see cref="Vector3D"/>). Mutable reference
     /// type; equality follows the components.
     /// </summary>
-    public class Vector3 : Component, IRecord, System.IComparable<Vector3>
+    public partial class Vector3 : Component, IRecord, System.IComparable<Vector3>
     {
         public virtual double X { get => x; set => x = value; }
         public virtual double Y { get => y; set => y = value; }
