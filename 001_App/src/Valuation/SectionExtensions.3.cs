@@ -435,5 +435,30 @@ namespace Valuation
             Dictionary<string, Tuple<object, object>> v = ComparisonExtensions.GroupDifferences(k.Extent, l.Extent, new DefaultQuery());
             return v == (Dictionary<string, Tuple<object, object>>)null || !v.Any();
         }
+
+        public static Component GetShape(this EntryGroup k)
+        {
+            List<Component> l = new List<Component>();
+            Component m = k.Parent.GetShape();
+            if(m != (Component)null){
+                l.Add(m);
+            }else{
+                // A group whose parent shape is missing still builds a collection from its
+                // children.
+                Logger.Warning(StringTable.GroupParentMissingText());
+            }
+            List<Curve2> n = k.Children.Select<LedgerEntry, Curve2>(DelegateCache.Instance.GetSectionFromItem).ToList();
+            foreach(Curve2 o in n)
+            {
+                // Null child sections are skipped with a warning, so the collection may hold fewer
+                // members than Children.
+                if(o != (Curve2)null){
+                    l.Add((Component)o);
+                }else{
+                    Logger.Warning(StringTable.GroupChildMissingText());
+                }
+            }
+            return GeometryFactory.CreateCollection(l);
+        }
     }
 }

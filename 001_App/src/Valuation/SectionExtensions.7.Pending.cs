@@ -130,10 +130,6 @@ namespace Valuation
 		}
 
 
-		private sealed partial class DelegateCache
-		{
-			internal Curve2 GetSectionFromItem(LedgerEntry k) => GetPivotCurve((IPivotBinding)k);
-		}
 		/// <summary>
 		/// Sends each supported binding kind to its own section builder. Any other kind throws
 		/// NotSupportedException instead of returning null.

@@ -202,6 +202,8 @@ namespace Valuation
 			internal Curve2 GetPointFromNode(IParentBinding k) => (k?.Parent as ConstraintGroup)?.Parent;
 
 			internal bool IsPointSet(Curve2 k) => k != null;
+
+			internal Curve2 GetSectionFromItem(LedgerEntry k) => GetPivotCurve((IPivotBinding)k);
 		}
 
 

@@ -22,6 +22,13 @@ namespace Valuation
 
         private static double ScaleByCurve(this Node node, double weight) => node.Factor * weight;
 
+        /// <summary>
+        /// The pivot curve of a binding (GetShape of an entry group collects its entries' sections
+        /// through DelegateCache.GetSectionFromItem; guess from the name: the pivot itself, null
+        /// when there is none, which GetShape skips with a warning).
+        /// </summary>
+        private static Geometry.Curve2 GetPivotCurve(Model.IPivotBinding k) => k?.Pivot;
+
         private sealed partial class DelegateCache
         {
             internal bool LacksDun(Sample sample) => HasNoDun(sample);
