@@ -35,5 +35,35 @@ namespace Tests.Part001
             // A cell without a tag range gives none.
             Assert.Null(new Cell { Block = new Block2() }.BuildSegment(new Vector3D(), Vector3.UnitX, 1, 0, 1, new Vector3D(), new FlagOptions(), Vector3.UnitY));
         }
+
+        static Polyline Square(double x0, double y0, double x1, double y1) => new Polyline { Corners = new List<Vector3D> { new Vector3D { X = x0, Y = y0 }, new Vector3D { X = x1, Y = y0 }, new Vector3D { X = x1, Y = y1 }, new Vector3D { X = x0, Y = y1 }, new Vector3D { X = x0, Y = y0 } } };
+
+        [Fact]
+        public void FallbackTagIsPlacedWhereTheRayFromTheAnchorMeetsTheOffsetOutline()
+        {
+            Table table = PlanTable();
+            table.Rules = new List<Polyline> { Square(-10, -10, 10, 10) };
+            SharedState.Instance.Root = new Document2 { Root = table };
+            SharedState.Instance.Config = new Viewport2();
+            SharedState.Instance.Nodes = new List<Diagram.Model.ShapeGroup>();
+            // A 2 x 2 cell outline around its anchor; its Kind2 tag is 2 wide, 1 high and points -X.
+            var range = new RangeSettings { Context = new Reading { Kind = SharedKindP.Kind2 }, MinValue = 2, MaxValue = 1, Target = -Vector3.UnitX };
+            Polyline outline = Square(-1, -1, 1, 1);
+            var cell = new Cell { Anchor = new Vector3D(), Tags6 = GeometryExtensions3.ToPeriods(outline), Block = new Block2 { Items = new List<RangeSettings> { range } } };
+            var options = new FlagOptions();
+            options.Render.Depth = 0.5;
+            options.Render.UseRay = true;
+
+            // Offsets 1.5 / 1 (half size + spacing): the ray along +X meets the right side moved to x = 2.
+            List<Cell2> sections = cell.GenerateFallbackSections(options, 10);
+            Cell2 tag = Assert.Single(sections);
+            Assert.Equal(SharedKindO.Kind5, tag.Profile);
+            Assert.Equal(2, tag.Style.Start.X, 9);
+            Assert.Equal(0, tag.Style.Start.Y, 9);
+
+            // Outside every rule the tag is not covered and none is placed.
+            table.Rules = new List<Polyline> { Square(-10, -10, 2.5, 10) };
+            Assert.Empty(cell.GenerateFallbackSections(options, 10));
+        }
     }
 }

@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using App.Geometry;
+using Configuration2;
 using Diagram.Model;
 using Geometry;
 
@@ -99,5 +101,28 @@ namespace Routing
         /// </summary>
         public static Polyline OffsetRing<TNormal>(Polyline ring, List<double> distances, TNormal normal, double tolerance) where TNormal : Vector3
             => OffsetRing(ring, distances, normal == null || !ring.Corners.Any() ? null : GeometryFactory.CreatePlaneRay(ring.Corners[0], normal), tolerance);
+    
+        /// <summary>
+        /// BuildRoutesAlongSegment: the route built at the hit is moved off the target segment as
+        /// BuildRoutes moves a cell's section (same steps, guess): by 0.75 of the larger of the
+        /// setting's minimum and the spacing, along the axis when it runs with the segment, else
+        /// along the direction's part on the table header; plus half the setting's minimum (along
+        /// the header) or maximum along the direction.
+        /// </summary>
+        public static void ApplyOffsetDelta(Layer route, LineSegment segment, Vector3 axis, Vector3 direction, Vector3D hit, LineSegment ray,
+            double angle, OptionsBase options, Vector3D origin, SharedKindL kind)
+        {
+            RangeSettings setting = route.Owner is Diagram.Model.Curve2 curve ? GeometryExtensions.GetRangeSettings(curve, kind) : null;
+            if (setting == null) return;
+            Table table = SharedState.Instance.Root.Table;
+            double offset = Math.Max(setting.MinValue, GeometryExtensions.ResolveSpacing(options.Render, setting)) * 0.75;
+            Vector3 along = GeometryExtensions.GetLineDirection(segment);
+            double toAxis = GeometryExtensions3.AcuteVectorAngle(along, axis);
+            if (GeometryExtensions3.CompareDirection(along, axis, 1e-06) == 1) toAxis = 0d;
+            Vector3 shift = toAxis < 1e-06 ? axis * offset
+                : GeometryExtensions2.Normalize(GeometryExtensions2.ProjectVectorOntoVector(direction, table.Header)) * offset;
+            shift += GeometryExtensions3.AcuteVectorAngle(direction, table.Header) < 1e-06 ? direction * setting.MinValue / 2d : direction * setting.MaxValue / 2d;
+            ShiftRoute(route, angle, shift, null, true);
+        }
     }
 }
