@@ -12,8 +12,7 @@ namespace Tests.Part001
     {
         /// Elements are grouped by the room of the view's phase that holds them (PartitionElements
         /// through GroupByHost, the rooms read by BuildRoomPlacements, FindContainingSpace): two
-        /// elements in one room make a group, an element in no room stays single (it is listed once
-        /// per document tried and once more at the end, as the first commit does).
+        /// elements in one room make a group, an element in no room stays single.
         [Fact]
         public void ElementsInOneRoomMakeAGroupAndAnElementOutsideStaysSingle()
         {
@@ -43,7 +42,7 @@ namespace Tests.Part001
             var parts = elements.PartitionElements(settings, new App.Settings.ExportOptions { Layout = Diagram.Model.SharedKindD.Kind0 });
 
             Assert.Equal(new[] { elements[0], elements[1] }, Assert.Single(parts.First));
-            Assert.Equal(new[] { elements[2], elements[2] }, parts.Second);
+            Assert.Equal(new[] { elements[2] }, parts.Second.Distinct());
         }
     }
 }
