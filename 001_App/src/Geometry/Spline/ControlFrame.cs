@@ -24,7 +24,7 @@ namespace Geometry.Spline
     /// Three axis entries fixed at construction. Nothing checks that they are non-null, distinct or
     /// mutually consistent; that is left to whoever builds the frame.
     /// </summary>
-    public class ControlFrame : App.Contracts3.EntityBase, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
+    public partial class ControlFrame : App.Contracts3.EntityBase, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]

@@ -24,7 +24,7 @@ namespace Geometry.Spline
     /// Band with two nodes, a frame and six fixed margins. Start and End are not set by the
     /// constructor and stay null until assigned.
     /// </summary>
-    public class CurveBand : App.Contracts3.EntityBase, ISplinePart, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
+    public partial class CurveBand : App.Contracts3.EntityBase, ISplinePart, App.Contracts3.IEntity, App.Contracts3.IRecord, App.Contracts3.IDescribed
     {
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
