@@ -29,5 +29,23 @@ namespace Tests.Part001
             Assert.Equal(expected.Length, route.Head.Corners.Count);
             for (int i = 0; i < expected.Length; i++) Assert.True(expected[i] == route.Head.Corners[i], "corner " + i);
         }
+
+        [Fact]
+        public void RemoveEmptyRoutesDropsCellsAndCurvesOfLinkedElements()
+        {
+            Network2 Owner(long linkId)
+            {
+                var network = new Network2();
+                network.Collection.AddOrReplace(new ElementTagExport.ElementHandle { ElementIdValue = 5, LinkId = linkId });
+                return network;
+            }
+            var host = new Cell { Brush = Owner(-1) };
+            var cells = new List<CellList> { new CellList { Cells = new List<Cell> { host, new Cell { Brush = Owner(3) } } } }.RemoveEmptyRoutes();
+            Assert.Equal(new[] { host }, cells[0].Cells);
+
+            // A set left with no unlinked curve is dropped.
+            var sets = new List<PathSet> { new PathSet { Curves = new List<Diagram.Model.Curve2> { new Diagram.Model.Curve2 { Brush = Owner(3) } } } }.RemoveEmptyRoutes();
+            Assert.Empty(sets);
+        }
     }
 }

@@ -230,6 +230,33 @@ namespace Routing
             return re_ls;
         }
 
+        public static List<CellList> RemoveEmptyRoutes(this List<CellList> ls)
+        {
+            var re_ls = new List<CellList>();
+            foreach (var l in ls)
+            {
+                // Unlike the PathSet overload, a list that ends up empty is still returned, so the
+                // output count matches the input.
+                var r = l.Cells.Where(j => !j.Node.IsLinked).ToList();
+                re_ls.Add(new CellList { Cells = r, Target = l.Target });
+            }
+            return re_ls;
+        }
+
+        public static List<PathSet> RemoveEmptyRoutes(this List<PathSet> ls)
+        {
+            var re_ls = new List<PathSet>();
+            foreach (var l in ls)
+            {
+                var r = l.Curves.Where(j => !j.Owner.IsLinked).ToList();
+                // Sets with no unlinked curves are skipped, so the output may be shorter than the
+                // input.
+                if (!r.Any()) continue;
+                re_ls.Add(new PathSet { Curves = r, Target = l.Target });
+            }
+            return re_ls;
+        }
+
         public static RangeSettings FindByKind(this Block2 GMD,
                SharedKindP Direction)
             => GMD.Items.FirstOrDefault((RangeSettings x) => x.Direction == Direction);

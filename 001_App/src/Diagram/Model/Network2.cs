@@ -8,7 +8,7 @@ namespace Diagram.Model
     /// Plain data holder for one network. Every collection starts empty rather than null, but the
     /// setters accept null.
     /// </summary>
-    public class Network2 : global::App.Contracts3.EntityBase
+    public partial class Network2 : global::App.Contracts3.EntityBase
     {
         /// <summary>
         /// Keys are compared with Polyline's own equality. Two polylines with the same geometry are
