@@ -251,5 +251,66 @@ namespace App.RebarGeometry
                         );
             }
         }
+
+        public static ElementId[] CollectElementIds(this ExportOptions options)
+        {
+            // A set is used so that a type id shared by several sections is only returned once.
+            var elementIds = new HashSet<ElementId>();
+
+            foreach (var section in options.Sections)
+            {
+                var detail = section.Detail;
+                if (!detail.IsEnabled) continue;
+                var sectionSettings = section;
+                foreach (var elementId in sectionSettings.CollectElementIds())
+                {
+                    elementIds.Add(elementId);
+                }
+            }
+
+            return elementIds.ToArray();
+        }
+
+        // A reading's tag type id attribute is its RecordEntry (IsFaceTypeHandle, as GetRecordId reads
+        // it); the attribute's enabled flag is the reading's (set with the entry from the tag type).
+        public static bool AllEntriesMatch(this GeometrySettings settings)
+        {
+            return settings.Payload.Render.Segments.All(
+                reading => reading.Collection.Where(
+                    attribute => DelegateCache.Instance.IsFaceTypeHandle(attribute) && reading.IsEnabled
+                ).All(attribute => ((RecordEntry)attribute).Size is double &&
+                                   Math.Abs((double)((RecordEntry)attribute).Size) > 1e-6));
+        }
+        public static List<ElementId> CollectElementIds(this SettingsBase settings)
+        {
+            var elementIds = new List<ElementId>();
+            var detail = settings.Detail;
+            // A disabled section gives an empty list, not null.
+            if (!detail.IsEnabled) return elementIds;
+            var source = GetSourceKey(settings);
+            var segments = source.Render.Segments;
+
+            foreach (var reading in segments)
+            {
+                var tagTypeId = reading.GetTagTypeId();
+
+                if (tagTypeId != null)
+                    elementIds.Add(tagTypeId);
+            }
+
+            return elementIds;
+        }
+        public static ElementId GetTagTypeId(this Reading reading)
+        {
+            // Only the first enabled TypeId attribute is used. A reading without one gives no id.
+            var handle = reading.Collection
+                .FirstOrDefault(
+                    attribute => DelegateCache.Instance.IsFaceTypeHandle(attribute) &&
+                                 reading.IsEnabled
+                );
+            if (handle != null)
+                return ElementConverters.ToElementId(((RecordEntry)handle).Size);
+            return null;
+        }
     }
 }
