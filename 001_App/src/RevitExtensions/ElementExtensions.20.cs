@@ -490,6 +490,17 @@ namespace RevitExtensions
             }
             internal System.Collections.Generic.IEnumerable<Autodesk.Revit.DB.Solid> GetElementSolids(Autodesk.Revit.DB.Element ba) => ElementExtensions.GetSolids(ba, this.Options, null);
         }
+        private sealed class PipeScheduleLookup
+        {
+            public Autodesk.Revit.DB.ElementId MaterialId;
+            public Autodesk.Revit.DB.ElementId ScheduleTypeId;
+            public PipeScheduleLookup() {
+            }
+            /// <summary>
+            /// The material and the schedule type must both match.
+            /// </summary>
+            internal bool MatchesPipeMaterialAndType(Autodesk.Revit.DB.Plumbing.PipeSegment ba) => ((Autodesk.Revit.DB.Segment)ba).MaterialId == this.MaterialId && ba.ScheduleTypeId == this.ScheduleTypeId;
+        }
         private sealed class FaceAreaFilter
         {
             public double MinArea;

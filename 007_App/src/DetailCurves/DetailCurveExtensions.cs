@@ -4,6 +4,7 @@ using Autodesk.Revit.DB;
 using Geometry.Extensions;
 using RevitElementFactory;
 using x22e585460b2c5857;
+using Segment = x22e585460b2c5857.Segment;
 
 namespace DetailCurves
 {

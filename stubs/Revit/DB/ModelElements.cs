@@ -289,12 +289,21 @@ namespace Autodesk.Revit.DB.Structure.StructuralSections
     }
 }
 
+namespace Autodesk.Revit.DB
+{
+    /// <summary>Stand-in of the host's MEP segment (base of PipeSegment): its material.</summary>
+    public class Segment : Element
+    {
+        public Segment(Document document) : base(document) { }
+        public ElementId MaterialId { get; set; } = ElementId.InvalidElementId;
+    }
+}
+
 namespace Autodesk.Revit.DB.Plumbing
 {
-    public partial class PipeSegment : Element
+    public partial class PipeSegment : Segment
     {
         public PipeSegment(Document document) : base(document) { }
-        public ElementId MaterialId { get; set; } = ElementId.InvalidElementId;
         public ElementId ScheduleTypeId { get; set; } = ElementId.InvalidElementId;
         public double Roughness { get; set; }
     }
