@@ -844,5 +844,49 @@ namespace App.RebarGeometry
                 return ay.Type == Autodesk.Revit.DB.LinePatternSegmentType.Space;
             }
         }
+        private sealed partial class DelegateCache
+        {
+            internal bool IsKeyFlagged(App.Settings.SettingsBase ay)
+            {
+                return ay.Detail.IsEnabled;
+            }
+            internal bool IsDetailKey(App.Settings.SettingsBase ay)
+            {
+                return ay.Detail.IsEnabled;
+            }
+            internal int KeyCategoryCode(App.Settings.SettingsBase ay)
+            {
+                // Returns the code computed by GetPriority for the settings, used as a sort or
+                // group key.
+                return ElementExtensions.GetPriority(ay);
+            }
+            internal bool IsKeyFlaggedB(App.Settings.SettingsBase ay)
+            {
+                return ay.Detail.IsEnabled;
+            }
+            internal bool IsSpecialDetailKey(App.Settings.SettingsBase ay)
+            {
+                // Both conditions must hold: the detail must be flagged and the settings must be
+                // TypedSettings.
+                if (ay.Detail.IsEnabled)
+                {
+                    return ay is App.Settings.TypedSettings;
+                }
+
+                return false;
+            }
+            internal bool IsKeyFlaggedC(App.Settings.SettingsBase ay)
+            {
+                return ay.Detail.IsEnabled;
+            }
+            internal bool IsKeyFlaggedD(App.Settings.SettingsBase ay)
+            {
+                return ay.Detail.IsEnabled;
+            }
+            internal bool IsKeyFlaggedE(App.Settings.SettingsBase ay)
+            {
+                return ay.Detail.IsEnabled;
+            }
+        }
     }
 }

@@ -97,49 +97,6 @@ namespace App.RebarGeometry
             }
             return Registry;
         }
-        public static Dictionary<string, List<List<ElementId>>> CollectLinkedElementIds(IExportSettings DataModel, List<Element> Elements, List<ElementKey2> Excluded)
-        {
-            var Collector = new ElementMapCollector();
-            Collector.Context = DataModel;
-            Collector.Results = Excluded;
-            var Result = new Dictionary<string, List<List<ElementId>>>();
-            foreach (var Pair in Collector.Context.ParameterPaths)
-            {
-                var Link = new LinkScope2();
-                Link.Collector = Collector;
-                Link.PathNamePair = Pair;
-                var Scope = new ElementRecordScope();
-                Scope.Context = Link;
-                var PathName = Pair.Key;
-                Scope.Document = DataModel.Document;
-                // Paths other than the host document's are resolved through their link instance;
-                // if that gives no document, the path is skipped and gets no entry in the result.
-                if (Scope.Document.PathName != PathName)
-                {
-                    if (DataModel.LinksByName.TryGetValue(PathName, out var LinkInstance))
-                    {
-                        Scope.Document = LinkInstance.GetLinkDocument();
-                    }
-                }
-                if (Scope.Document == null)
-                {
-                    continue;
-                }
-                Scope.Records = Elements.Where(Link.HasSamePathName).Select(Collector.MapToCollection).ToList();
-                var Groups = new List<List<ElementId>>();
-                foreach (var Ids in Pair.Value)
-                {
-                    var Bucket = new ElementIdBucket();
-                    Bucket.RecordList = Ids.Select(Scope.CreateRecord).ToList();
-                    // Positions of excluded records inside one id list become split points, so
-                    // each list is cut into separate groups around them.
-                    var Indices = Bucket.RecordList.Where(Scope.IsExcludedRecord).Select(Bucket.GetRecordIndex).ToList();
-                    Groups.AddRange(ObjectExtensions.SplitList(Ids, Indices));
-                }
-                Result[PathName] = Groups;
-            }
-            return Result;
-        }
 
     }
 }
