@@ -16,7 +16,7 @@ namespace ElementTagExport
 	/// Per-element data kept on top of ShapeGroup: level, display name, offsets, linked vectors,
 	/// priority and referenced keys.
 	/// </summary>
-	public	class	ElementRecord  : Diagram.Model.ShapeGroup
+	public	partial	class	ElementRecord  : Diagram.Model.ShapeGroup
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private		ElementId					levelId		=	null ;

@@ -24,51 +24,6 @@ namespace App.RebarGeometry
     {
 
 
-        /// <summary>
-        /// 將元素列表依照類型分群後交給鋼筋組分群處理
-        /// 只有單一元素的類型群組會直接列為未分群元素
-        /// </summary>
-        public static PairHolder<List<List<Element>>, List<Element>> GroupElementsForBundling(
-            this List<Element> elements,
-            BundleContext context,
-            ExportOptions options,
-            Dictionary<Element, SettingsBase> elementSettings
-        )
-        {
-            var singles = new List<Element>();
-            var groups = new List<List<Element>>() { elements };
-
-            // Only these two layouts are partitioned first. Every other layout treats all elements
-            // as one group.
-            if ((options.Layout == SharedKindD.埋入) || (options.Layout == SharedKindD.Kind1))
-            {
-                var partition = PartitionElements(elements, context, options);
-                groups = partition.First;
-                singles = partition.Second;
-            }
-
-            var typeGroups = new List<List<Element>>();
-            foreach (var group in groups)
-            {
-                foreach (var typeGroup in group.GroupBy(x => x.GetTypeId()))
-                {
-                    var members = typeGroup.ToList();
-                    // A type that has only one element cannot be bundled, so it goes straight to
-                    // the singles.
-                    if (members.Count == 1)
-                        singles.Add(members[0]);
-                    else
-                        typeGroups.Add(members);
-                }
-            }
-
-            var rebarSets = GroupRebarSets(typeGroups, context, options, elementSettings);
-            var grouped = rebarSets.First;
-            // Elements that GroupRebarSets returns as leftovers are added to the singles.
-            singles.AddRange(rebarSets.Second);
-
-            return new PairHolder<List<List<Element>>, List<Element>>() { First = grouped, Second = singles };
-        }
         public static List<ElementGroup> GroupElementsInPanels(
             this List<ElementGroup> groups,
             IExportSettings settings
@@ -133,79 +88,6 @@ namespace App.RebarGeometry
                     });
                 }
             }
-            return result;
-        }
-        /// <summary>
-        /// 將元素陣列依照分群條件分群
-        /// 
-        /// 分群流程：
-        /// 1. 依打標類型先將元素分割為可分群及排除的元素
-        /// 2. 可分群的元素依元素類型及位置分群
-        /// 3. 排除的元素依類別及位置分群
-        /// </summary>
-        /// <param name="elements">要分群的元素列表</param>
-        /// <param name="settings">打標系統設定（用於取得打標平面）</param>
-        /// <param name="options">打標類型設定</param>
-        /// <param name="elementSettings">元素對應的設定</param>
-        /// <param name="limitByBoundingBox">是否依元素外框尺寸限制分群距離</param>
-        /// <returns>分群後的元素列表</returns>
-        public static List<List<Element>> ClusterElementsByGroup(
-            this List<Element> elements,
-            IExportSettings settings,
-            ExportOptions options,
-            Dictionary<Element, SettingsBase> elementSettings,
-            bool limitByBoundingBox
-        )
-        {
-            // Empty input returns no groups, so group.First() below is never reached on an empty
-            // list.
-            if (!elements.Any())
-                return new List<List<Element>>();
-
-            var excluded = new List<Element>();
-            var groups = new List<List<Element>>() { elements };
-
-            // 1. 依打標類型先進行分割
-            if ((options.Layout == SharedKindD.埋入) || (options.Layout == SharedKindD.Kind1))
-            {
-                var partition = PartitionElements(elements, settings, options);
-                groups = partition.First;
-                excluded = partition.Second;
-            }
-
-            // 2. 依元素類型及位置分群
-            var result = new List<List<Element>>();
-
-            foreach (var group in groups)
-            {
-                // A group is skipped entirely when the settings for its first element are missing,
-                // and none of its elements appear in the result.
-                if (!elementSettings.TryGetValue(group.First(), out var groupSettings))
-                    continue;
-
-                var maxDistance = GetSourceKey(groupSettings).Grouping.MaxDistance;
-                foreach (var typeGroup in group.GroupBy(x => x.GetTypeId()))
-                {
-                    result.AddRange(
-                        typeGroup.ToList().ClusterByPosition(settings, options, maxDistance, limitByBoundingBox)
-                    );
-                }
-            }
-
-            // 3. 排除的元素依類別及位置分群
-            foreach (var categoryGroup in excluded.GroupBy(x => x.Category.Id))
-            {
-                // The same rule applies here: missing settings for the first element drop the
-                // whole category group.
-                if (!elementSettings.TryGetValue(categoryGroup.First(), out var groupSettings))
-                    continue;
-
-                var maxDistance = GetSourceKey(groupSettings).Grouping.MaxDistance;
-                result.AddRange(
-                    categoryGroup.ToList().ClusterByPosition(settings, options, maxDistance, limitByBoundingBox)
-                );
-            }
-
             return result;
         }
     }

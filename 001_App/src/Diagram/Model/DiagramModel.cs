@@ -30,7 +30,10 @@ namespace Diagram.Model
     {
         Kind0,
         Kind1,
-        Kind2
+        Kind2,
+        // Kind0 (the room layout: FindContainingSpace looks up rooms for it, Kind1 spaces) under
+        // the name GroupElementsForBundling and ClusterElementsByGroup test beside Kind1 (guess).
+        埋入 = Kind0
     }
 
     public enum SharedKindE
