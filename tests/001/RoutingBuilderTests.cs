@@ -65,5 +65,35 @@ namespace Tests.Part001
             table.Rules = new List<Polyline> { Square(-10, -10, 2.5, 10) };
             Assert.Empty(cell.GenerateFallbackSections(options, 10));
         }
+
+        [Fact]
+        public void TurnCandidateOfAPathSegmentIsTheFallbackTagAsAKind3Leg()
+        {
+            Table table = PlanTable();
+            table.Rules = new List<Polyline> { Square(-10, -10, 10, 10) };
+            // The covered area ends at x = 3, inside the tag.
+            table.Rows = new List<BoundingBox> { GeometryExtensions3.BoundsOfShapeGroupWrapper(Square(-10, -10, 3, 10)) };
+            SharedState.Instance.Root = new Document2 { Root = table };
+            SharedState.Instance.Config = new Viewport2 { Source = SharedKindJ.Kind0.CreateSettingsFor() };
+            SharedState.Instance.Nodes = new List<Diagram.Model.ShapeGroup>();
+            var range = new RangeSettings { Context = new Reading { Kind = SharedKindP.Kind2 }, MinValue = 2, MaxValue = 1, Target = -Vector3.UnitX };
+            // A segment at the origin in a 2 x 2 box, with one marker region around it.
+            var segment = new PathSegment { Anchor = new Vector3D(), Brush = new Network2 { Source = GeometryExtensions3.BoundsOfShapeGroupWrapper(Square(-1, -1, 1, 1)) }, Block = new Block2 { Items = new List<RangeSettings> { range } } };
+            segment.Markers.Add(new ConstraintGroup(Square(-1, -1, 1, 1), new List<Geometry.Curve2>()));
+            var options = new DefaultOptions();
+            options.Render.Depth = 0.5;
+            options.Render.UseRay = true;
+
+            Transform2 leg = Assert.Single(segment.GenerateTurnCandidates(options, new List<Polyline>(), new List<BoundingBox>()));
+            Assert.Equal(SharedKindK.Kind3, leg.Placement);
+            // The ray along +X meets the box side moved out by 1.5 (the first offset falls on it).
+            Assert.Equal(2.5, leg.Style.Start.X, 9);
+            Assert.Equal(1, leg.Rotation, 9);
+            // Its two corners past x = 3 are outside the covered rows: 2 each.
+            Assert.Equal(4, leg.Pitch, 9);
+
+            // A blocked box over the tag drops it.
+            Assert.Empty(segment.GenerateTurnCandidates(options, new List<Polyline>(), new List<BoundingBox> { leg.Style.Cursor }));
+        }
     }
 }

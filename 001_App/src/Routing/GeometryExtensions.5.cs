@@ -266,5 +266,170 @@ namespace Routing
 
             return false;
         }
+
+
+        public static double CountPenalty(this List<Vector3D> ba, PathSegment bb, Table bc, bool bd)
+        {
+            var be = new ToleranceChecks();
+            be.Source = bb;
+            double bf = 0;
+
+            if (bd)
+            {
+                if (bc.IsVisible) bf = ba.Where(be.IsBeyondTolerance).Count();
+                else bf = ba.Where(be.IsOutsideZone).Count();
+            }
+
+            var bg = ba.Where(DelegateCache.Instance2.IsNotEmpty).Count();
+            // Each point passing IsNotEmpty adds 2 on top of the tolerance count: 3
+            // out-of-tolerance points plus 2 such points give 3 + 4 = 7.
+            bf += bg * 2;
+
+            return bf;
+        }
+
+        public static List<Transform2> GenerateStraightCandidates(this PathSegment ba, DefaultOptions bb, bool bc)
+        {
+            var bd = ba.Block;
+            var be = bd.GetRangeSettings(SharedKindP.Kind1);
+            if (be == null) return new List<Transform2>();
+
+            var bf = SharedState.Instance.Root;
+            var bg = SharedState.Instance.Root.Root;
+            var bh = SharedState.Instance.Config;
+            var bi = SharedState.Instance.Nodes;
+            var bj = SharedState.Instance.Config.Source.Mode;
+            // Only the Kind0 and Kind1 modes may stop early at the first perfect candidate.
+            var bl = (bj == SharedKindJ.Kind0 || bj == SharedKindJ.Kind1);
+            Vector3D bm = ba.ResolveStartPoint(bg);
+
+            BoundingBox bn = null;
+            if (bg.IsVisible) bn = ba.Brush.Source;
+            else bn = ba.Markers.Select(DelegateCache.Instance2.BuildIo).ToList().BoundsOfBoxes();
+
+            var bo = new List<Transform2>();
+            App.Contracts3.PairHolder<List<double>, List<double>> bq;
+            bq = ba.ComputeSampledCoordinates(bg, bh);
+
+            if (bq == null)
+            {
+                // With no sampled coordinates, the result falls back to a single candidate at the
+                // segment anchor, or to none if no anchor exists.
+                if (ba?.Anchor == null) return bo;
+                return new List<Transform2> { ba.CreateOutcome(ba.Anchor,0,0) };
+            }
+
+            bool br = false;
+            // The diagonal of the bounds normalises distances: a point 5 units from the start with
+            // a 20-unit diagonal gets a rotation value of 0.25.
+            double bs = bn.Min.Distance(bn.Max);            
+
+            foreach (var bz in bq.First)
+            {
+                if (br == true)
+                {
+                    break;
+                }
+
+                foreach (var cc in bq.Second)
+                {
+                    var cd = new EdgeHolder();
+                    cd.Edge = Vector3D.Zero + bg.Header * bz + bg.Footer * cc;
+                    cd.Edge = cd.Edge.ProjectPointOntoPlane(bg.Left);
+
+                    
+                    if (!cd.Edge.IsFullyCovered()) continue;
+                    if (cd.Edge.IsReachable(ba, 0.000001)) continue;
+
+                    if (bg.IsVisible)
+                    {
+                        if (!cd.Edge.Intersects(ba.Brush.Source, 0.000001)) continue;
+                        if(ba.Kind != default)                      
+                        {
+                            var cm = cd.Edge.ProjectPointOntoPlane(ba.Joint);
+                            if(!cm.LiesWithinAnyRegion(ba.Handles, 0.000001)) continue;                            
+                        }
+                    }
+                    else
+                    {
+                        // An expanded brush allows a tiny positive tolerance; otherwise a negative
+                        // one pulls the region test slightly inward.
+                        double co = ba.Brush.IsExpanded ? 0.000001 : -0.001;
+                        if (!cd.Edge.LiesWithinAnyRegion(ba.Markers,co)) continue;
+                    }
+
+                    // The checks against existing nodes run only after the first candidate is
+                    // accepted, so the first valid candidate never goes through them.
+                    if (bo.Any())
+                    {
+                        var cr = new PolygonEdgeCheck();
+                        cr.Holder = cd;
+
+                        cr.Edges = new List<Vector3D> { cr.Holder.Edge };
+                        if (bi.Any(cr.IsCoincidentWithAnyEdge)) continue;
+                    }
+
+                    var ce = cd.Edge.Distance(bm) / bs;
+                    var cf = cd.Edge.GetOutlinePoints(be.MinValue, be.MaxValue, bg.Header, bg.Footer);
+                    var cg = cf.CountPenalty(ba, bg, true);
+
+                    var ch = ba.CreateOutcome(cd.Edge,ce,cg);
+                    if (ch == null || !ch.IsFullyCovered() || ch.HasMatchingFace()) continue;
+
+                    if (bo.Any() && ch.OverlapsAny(bi)) continue;
+                                        
+                    // A zero-penalty, zero-cost candidate replaces all earlier ones and ends both
+                    // loops via br.
+                    if(bl && !bc && cg == 0 && ch.ComputeCost(SharedKindN.Kind2) == 0)
+                    {
+                        bo = new List<Transform2> { ch };
+                        br = true;
+                        break;
+                    }
+
+                    bo.Add(ch);
+
+                }
+            }
+            return bo;
+        }
+
+
+        public static List<Transform2> GenerateTurnCandidates(this PathSegment ba, DefaultOptions bb, List<Polyline> bc, List<BoundingBox> bd)
+        {
+            var be = SharedState.Instance.Root.Root;
+            var bf = ba.CreateRouteCandidates(be);
+            var bg = new List<Cell2>();
+
+            var bh = ba.Markers.SelectMany(bo => bo.Children).ToList();
+
+            var bi = SharedState.Instance.Config.Source.Retry.Range;
+
+            foreach (var bm in bf)
+            {
+                var bn = new FlagOptions { Render = bb.Render };                                                
+                var bo = bm.GenerateFallbackSections(bn,bi);
+                
+                List<Cell2> bq = new List<Cell2>();
+                foreach (var br in bo)
+                {
+                    var bs = new StartPointMatch();
+                    bs.Context = br;
+                    // Sections that start at a child polyline's start point are kept even if an
+                    // edge is blocked.
+                    if (bh.Any(bs.IsAtStartPoint))
+                    {
+                        bq.Add(br);
+                    }
+                    else if (!br.HasBlockedEdge(bc, bd)) bq.Add(br);                    
+                }
+
+                bg.AddRange(bq);
+            }
+
+            var bj = bg.ConvertToResultLegs(ba);
+            return bj;
+            
+        }
     }
 }

@@ -123,5 +123,255 @@ namespace Routing
             // is returned unchanged.
             return start;
         }
+
+        public static List<Transform2> ExpandPrimaryRoutes(this PathSegment segment,
+            DefaultOptions options, List<Polyline> obstacles, List<BoundingBox> blockedBoxes)
+        {
+            Table table = SharedState.Instance.Root.Table;
+            var candidates = segment.CreateRouteCandidates(table);
+            var legs = new List<Cell2>();
+
+            var markerCurves = segment.Markers.SelectMany(group => group.Curves).ToList();
+
+            int sectionCount = SharedState.Instance.Config.Source.Layout.SectionCount;
+
+            foreach (var candidate in candidates)
+            {
+                var flags = new FlagOptions
+                {
+                    Render = options.Render
+                };
+                // Opposite sections use Kind2 and the configured section count. Secondary routes
+                // use Kind0 instead.
+                var sections = GenerateOppositeSections(candidate, flags, SharedKindO.Kind2, sectionCount);
+
+                var kept = FilterLegs(sections, markerCurves, obstacles, blockedBoxes);
+                ApplyRouteDetails(kept, candidate);
+
+                legs.AddRange(kept);
+            }
+
+            var result = ConvertToResultLegs(legs, segment);
+            return result;
+        }
+
+
+        public static List<Cell> CreateRouteCandidates(
+            this PathSegment segment, Table table)
+        {
+            var records = new List<Cell>();
+
+            if (table.IsVisible)
+            {
+                var points = segment.FindIntersectionPoints(table);
+
+                var outlines = segment.Brush.Outlines;
+                if (outlines.Any())
+                {
+                    foreach (var outline in outlines)
+                    {
+                        var direction = table.Footer;
+                        var center = GeometryExtensions3.CenterOfBox(GeometryExtensions3.BoundsOfShapeGroupWrapper(outline));
+                        var starts = new List<Vector3D> { center };
+
+                        // Only intersection points inside this outline seed extra starts. Each one
+                        // is shifted along the footer direction by its distance along that
+                        // direction from the center.
+                        var nearby = points.Where(point => outline.Contains(point)).ToList();
+                        // An outline with no intersection points inside it adds no candidates at
+                        // all, not even its center.
+                        if (nearby.Any())
+                        {
+                            foreach (var point in nearby)
+                            {
+                                double distance = GeometryExtensions3.DistanceAlong(point, center, direction);
+                                starts.Add(point + direction * distance);
+                            }
+
+                            starts.ForEach(start => records.Add(segment.CreateRouteCandidate(start, outline)));
+                        }
+                    }
+                }
+                else
+                {
+                    // There are no outlines, so the segment anchor is the single start.
+                    records.Add(segment.CreateRouteCandidate(segment.Anchor));
+                }
+            }
+            else
+            {
+                records.Add(segment.CreateRouteCandidate(segment.Anchor));
+            }
+
+            return records;
+        }
+
+
+        public static Cell CreateRouteCandidate(this PathSegment segment,
+            Vector3D start, Polyline outline = null)
+        {
+            var candidate = new Cell();
+
+            candidate.Brush = segment.Brush;
+            candidate.Visible = segment.Visible;
+            // The block is deep-cloned so each candidate can be changed without touching the
+            // segment or the other candidates.
+            candidate.Block = Cloner.DeepClone<Block2>(segment.Block);
+
+            if (outline != null)
+                candidate.Label = GeometryExtensions3.BoundsOfShapeGroupWrapper(outline);
+            else
+                candidate.Label = segment.Brush.Bounds;
+
+            var table = SharedState.Instance.Root.Table;
+
+            if (!IsFullyCovered(start))
+            {
+                var curves = new List<Geometry.Curve2>();
+
+                if (table.IsVisible)
+                {
+                    var bounds = segment.Brush.Bounds;
+                    var corners = GetCornerPoints(bounds.Min, bounds.Max, table);
+                    curves.Add(GeometryExtensions2.CloseLoop(new Polyline
+                    {
+                        Corners = corners
+                    }, 1e-06));
+                }
+                else
+                    curves = segment.Markers.Select(group => group.Outline).ToList();
+
+                foreach (var cellOutline in table.Cells)
+                {
+                    foreach (var curve in curves)
+                    {
+                        var pieces = App.Geometry.GeometryExtensions.Intersection(curve, cellOutline, 1e-06);
+                        foreach (var piece in pieces)
+                        {
+                            var centroid = GeometryExtensions3.Centroid(piece, 1e-06);
+                            // The break leaves only the piece loop. Later curves and cells can
+                            // still overwrite the start, so the last covered centroid wins, not
+                            // the first.
+                            if (IsFullyCovered(centroid))
+                            {
+                                start = centroid;
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+
+            var outlinePoints = GetCornerPoints(candidate.Label.Min, candidate.Label.Max, table);
+
+            candidate.Tags6 = GeometryExtensions3.FlattenInstruments(GeometryExtensions2.CloseLoop(new Polyline
+            {
+                Corners = outlinePoints
+            }, 1e-06));
+
+            // Refinement only runs when the table is hidden and the start lies outside every
+            // marker region.
+            if (!table.IsVisible && !LiesWithinAnyRegion(start, segment.Markers, 1e-06))
+                start = candidate.RefineEndpoint(start, segment);
+
+            candidate.Anchor = start;
+            candidate.Collection = segment.Collection;
+
+            return candidate;
+        }
+
+        
+        public static Vector3D ResolveStartPoint(this PathSegment segment, Table table)
+        {
+            var start = default(Vector3D);
+            
+            if(table.IsVisible)
+                start = GeometryExtensions3.CenterOfBox(segment.Brush.Bounds);
+            else
+                start = segment.Anchor;
+
+            // The covered-centroid search only runs when the table is hidden. A visible table
+            // always uses the brush center as it stands.
+            if (!table.IsVisible && !IsFullyCovered(start))
+            {
+                var curves = segment.Markers.Select(group => group.Outline).ToList();
+                foreach (var cellOutline in table.Cells)
+                {
+                    foreach (var curve in curves)
+                    {
+                        var pieces = App.Geometry.GeometryExtensions.Intersection(curve, cellOutline, 1e-06);
+                        foreach (var piece in pieces)
+                        {
+                            var centroid = GeometryExtensions3.Centroid(piece, 1e-06);
+                            if (IsFullyCovered(centroid))
+                            {
+                                start = centroid;
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+
+            return start;
+        }
+
+        public static bool HasLongPart(
+            this IEnumerable<Diagram.Model.Curve2> parts, LineOptions options)
+        {
+            // Targets that are not filled have no length rule, so any parts pass.
+            if (!options.IsFilled) return true;
+
+            // Max throws on an empty sequence when the target is filled.
+            var longest = parts.Max(part => part.Length);
+
+            return longest >= options.Opacity;
+        }
+    
+
+        public static List<Transform2> ConvertToResultLegs(this
+            List<Cell2> legs, PathSegment segment)
+        {
+            var table = SharedState.Instance.Root.Table;
+            var results = new List<Transform2>();
+
+            foreach (var leg in legs)
+            {
+                var points = new List<Vector3D>(leg.Style.Path.Corners);
+                // The first corner is removed before counting the penalty, so the leg's starting
+                // point is never charged.
+                points.RemoveAt(0);
+                var penalty = CountPenalty(points, segment, table, false);
+
+                var result = new Transform2
+                {
+                    Owner = leg.Owner,
+                    Style = leg.Style,
+                    Pitch = penalty,
+                    Rotation = 1.0 + leg.Energy
+                };
+
+                // Profile maps to placement as Kind0 to Kind1, Kind2 to Kind2, and Kind3 or Kind5
+                // to Kind3. Any other profile falls back to Kind0.
+                if (leg.Profile == SharedKindO.Kind0)
+                {
+                    result.Placement = SharedKindK.Kind1;
+                }
+                else if (leg.Profile == SharedKindO.Kind2)
+                {
+                    result.Placement = SharedKindK.Kind2;
+                }
+                else if (leg.Profile == SharedKindO.Kind3 || leg.Profile == SharedKindO.Kind5)
+                {
+                    result.Placement = SharedKindK.Kind3;
+                }
+                else
+                    result.Placement = SharedKindK.Kind0;
+
+                results.Add(result);
+            }
+
+            return results;
+        }
     }
 }
