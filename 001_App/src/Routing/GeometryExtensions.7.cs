@@ -87,5 +87,168 @@ namespace Routing
 
             return directions;
         }
+
+        public static List<ElementNode> GenerateSegments(
+            this Layer layer,
+            List<Curve2> curves,
+            Vector3 direction,
+            LineOptions options,
+            SharedKindL kind)
+        {
+            Table table = SharedState.Instance.Root.Layout;
+            List<ShapeGroup> obstacles = SharedState.Instance.Nodes;
+            Vector3 axis = layer.Style.Axis.GetLineDirection();
+            double reach = options.Render.Offset * (curves.Count() + 2);
+            RangeSettings range = layer.Owner.Secondary.GetRange(kind.ToCategory());
+            var profiles = curves.Select(item => item.Secondary.GetRange(kind.ToCategory())).ToArray();
+
+            double gap = options.Render.Gap;
+            if (double.IsNaN(gap))
+            {
+                // With no configured gap, a quarter of the widest profile is used. Example: a
+                // largest MaxValue of 8 gives a gap of 2.
+                double largest = profiles.Max(profile => profile.MaxValue);
+                gap = largest / 4;
+            }
+
+            List<ElementNode> result = new List<ElementNode>();
+            foreach (Vector3 start in layer.GetStartDirections(table))
+            {
+                foreach (Vector3 side in layer.GetCandidateDirections(table, start, axis))
+                {
+                    Vector3 edge = side.FindEdgeDirection(direction, start, table, options, range);
+
+                    Vector3D cursor = layer.Style.Origin - (side * (range.MinValue / 2));
+                    cursor -= start * range.MaxValue / 2;
+
+                    Vector3D anchor = layer.Style.Midpoint;
+                    if (anchor == null) anchor = layer.Style.Axis.PointAt(0.5);
+
+                    ElementNode node = new ElementNode();
+                    for (int index = 0; index < curves.Count; index++)
+                    {
+                        RangeSettings profile = profiles[index];
+                        Curve2 curve = curves[index];
+
+                        // The first curve moves the cursor by its own width only. Each later curve
+                        // also adds the gap, so the segments are laid side by side with spacing.
+                        // Example: widths 4 and 6 with gap 1 advance the cursor by 4, then 7.
+                        if (index == 0) cursor += start * profile.MaxValue;
+                        else cursor += start * (profile.MaxValue + gap);
+                        // The segment is centered half a width back from the cursor and shifted
+                        // half its depth toward the side.
+                        Vector3D position = cursor - (start * profile.MaxValue / 2);
+                        position += side * profile.MinValue / 2;
+                        Layer candidate = curve.BuildCandidate(
+                            layer.Opacity, position, layer.Thickness, options,
+                            SharedKindL.Kind2);
+                        // A missing or partly covered candidate ends this arrangement. Later
+                        // curves cannot be placed past a break, so each node holds a prefix of the
+                        // ordered curves.
+                        if (candidate == null || candidate.IsFullyCovered() == false)
+                        {
+                            break;
+                        }
+
+                        Vector3D hit = anchor.FindIntersection(position, edge, table.Header);
+                        // When no hit is found, only this curve is skipped; the cursor still
+                        // advances, so later curves keep their slots.
+                        if (hit == null)
+                        {
+                            continue;
+                        }
+                        // A hit inside the candidate's own outline would route the connector
+                        // through the segment, so the arrangement stops here.
+                        if (candidate.Style.Bounds.ContainsVertex(hit, true, 1e-06)
+                            && candidate.Style.Outline.IsInsideRingDefault(new List<Vector3D> { hit }, true, 1e-06))
+                        {
+                            break;
+                        }
+
+                        LineSegment ray = new LineSegment
+                        {
+                            First = hit,
+                            Second = hit - axis * reach * 100
+                        };
+                        var crossing = ray.IntersectPaths(curve.Curvature, 1e-06).FirstOrDefault();
+                        if (crossing == null
+                            || crossing.IsFullyCovered() == false
+                            || crossing.IsReachable(curve, 1e-06))
+                        {
+                            break;
+                        }
+
+                        PathExtensions.SetRouteEndpoints(candidate, hit, crossing, null);
+
+                        // A colliding candidate is dropped but does not end the loop, so later
+                        // curves may still be placed.
+                        if (candidate.CollidesWith(obstacles, false) == false
+                            && candidate.HasMatchingFace() == false)
+                        {
+                            candidate.Members = curves.Cast<ISharedSettings>().ToList();
+                            node.Children.Add(candidate);
+                        }
+                    }
+
+                    if (node.Children.Any()) result.Add(node);
+                }
+            }
+
+            return result;
+        }
+
+        public static Vector3 FindEdgeDirection(
+            this Vector3 side,
+            Vector3 direction,
+            Vector3 start,
+            Table table,
+            LineOptions options,
+            RangeSettings range)
+        {
+            Vector3 projected = (-side).ProjectVectorOntoVector(direction).Normalize();
+            // If the projection is non-zero and already parallel to the start, it is used directly
+            // with no slerp or clamping.
+            if (projected.Magnitude() != 0
+                && projected.IsParallel(start, 1e-06))
+                return projected;
+
+            Vector3 edge = start.Slerp(projected);
+            // The edge must point away from the side, so if it makes an acute angle with it, the
+            // opposite projection is used.
+            if (edge.VectorAngle(side) < Math.PI / 2)
+            {
+                edge = start.Slerp(-projected);
+            }
+
+            double step = options.Render.AngleStep;
+            if (step != 0)
+            {
+                for (int index = 0; index < 180 / step; index++)
+                    edge = start.Slerp(edge);
+            }
+
+            Vector3 pivot = table.Border;
+            double angle = start.PlaneRelativeAngle(edge, table.Left);
+            // Angles past pi are measured the other way, and the pivot is flipped so the rotation
+            // below turns the correct way.
+            if (angle > Math.PI)
+            {
+                angle = edge.PlaneRelativeAngle(start, table.Left);
+                pivot = -pivot;
+            }
+
+            double gap = options.Render.Gap;
+            if (double.IsNaN(gap)) gap = range.MaxValue / 4;
+            // The edge may not come closer to the start than atan(gap/width). Example: gap 2 with
+            // width 8 gives about 0.245 rad.
+            var minimum = Math.Atan(gap / range.MaxValue);
+            if (angle < minimum)
+            {
+                edge = start.RotateAroundAxis(minimum, pivot);
+            }
+
+            return edge;
+        }
+    
     }
 }

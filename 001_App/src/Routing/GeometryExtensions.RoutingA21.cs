@@ -60,5 +60,8 @@ namespace Routing
 
         /// <summary>GenerateStraightCandidates: a candidate collides with a placed group (Crosses, as the twin passes false).</summary>
         public static bool OverlapsAny(this ElementNode node, List<ShapeGroup> groups) => Crosses(node, groups, false);
+
+        /// <summary>GenerateSegments: a placed segment collides with the groups (Crosses, same arguments).</summary>
+        public static bool CollidesWith(this ElementNode node, List<ShapeGroup> groups, bool checkTargets) => Crosses(node, groups, checkTargets);
     }
 }
