@@ -34,5 +34,35 @@ namespace Tests.Part001
             Assert.Single(result[1].Shipments);
             Assert.Empty(orders[1].Shipments);
         }
+
+        [Fact]
+        public void ASlopedOutlineSplitsIntoItsLowEdgeItsSidesAndItsHighEdge()
+        {
+            // A 4 x 2 outline tilted by 45 degrees: the eave at height 0, the ridge at height 2.
+            var corners = new List<Vector3D> { P(0, 0), P(4, 0), new Vector3D { X = 4, Y = 2, Z = 2 }, new Vector3D { X = 0, Y = 2, Z = 2 }, P(0, 0) };
+            var roof = new Order { Lines = ShapeConversions.ToUnits(new Polyline { Corners = corners }) };
+            var result = roof.GetAllResults();
+            Assert.Equal(0, App.Geometry.GeometryExtensions3.StartPoint(result.First[0]).Z, 9);
+            Assert.Equal(0, App.Geometry.GeometryExtensions3.GetValue(result.First[0]).Z, 9);
+            // The sides run from the eave to the ridge; the two level edges are no sides.
+            Assert.Equal(2, result.Second.Count);
+            Assert.All(result.Second, side => Assert.Equal(2, System.Math.Abs(App.Geometry.GeometryExtensions3.GetValue(side).Z - App.Geometry.GeometryExtensions3.StartPoint(side).Z), 9));
+            Assert.Equal(2, App.Geometry.GeometryExtensions3.StartPoint(result.Third[0]).Z, 9);
+            // A level outline has no slope to split by.
+            Assert.Null(Square(0, 0).GetInlierArcs());
+        }
+
+        [Fact]
+        public void OrdersAreGroupedByTheCommentsTheirElementGave()
+        {
+            var orders = new List<Order> { Square(0, 0), Square(5, 0), Square(10, 0) };
+            orders[0].Extras["COMMENTS"] = "north";
+            orders[1].Extras["COMMENTS"] = "south";
+            orders[2].Extras["COMMENTS"] = "north";
+            var groups = orders.GroupByLabel();
+            Assert.Equal(2, groups.Count);
+            Assert.Equal(new List<Order> { orders[0], orders[2] }, groups[0]);
+            Assert.Equal(new List<Order> { orders[1] }, groups[1]);
+        }
     }
 }

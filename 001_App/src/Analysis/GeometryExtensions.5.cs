@@ -370,5 +370,37 @@ namespace Analysis
             // 1 / 0.75, about 1.333.
             return 1 / ab;
         }
+
+        public static List<App.Models4.Order> FilterByLabel2(this List<App.Models4.Order> aa, string ab)
+        {
+            List<App.Models4.Order> ad;
+            // The comparison is exact and case-sensitive. A null label matches only a null ab.
+            ad = aa.Where(ac => ac.GetParameterValue("COMMENTS", false) as string == ab).ToList();
+            if (ad.Count == 0) Logger.Write(Resources.StringTable.NoLabelMatchText() + ab);
+            // Fewer than five matches is logged, but the matches are still returned.
+            if (ad.Count > 0 && ad.Count < 5) Logger.Write(Resources.StringTable.FewLabelMatchesText() + ad.Count + Resources.StringTable.FewLabelMatchesInfixText() + ab);
+            return ad;
+        }
+
+        public static List<string> GetDistinctLabels(this List<App.Models4.Order> aa)
+        {
+            List<string> ab = new List<string>();
+            // An order with no COMMENTS text is grouped under a placeholder label. One label value
+            // is then dropped from the result.
+            aa.ForEach(ac => ab.Add((ac.GetParameterValue("COMMENTS", false) as string) ?? Resources.StringTable.Text006()));
+            return ab.Distinct().Where(a => a != Resources.StringTable.Text097()).ToList();
+        }
+
+        public static List<List<App.Models4.Order>> GroupByLabel(this List<App.Models4.Order> aa)
+        {
+            List<List<App.Models4.Order>> ab;
+            ab = new List<List<App.Models4.Order>>();
+            List<string> ac;
+            ac =  aa.GetDistinctLabels();
+            // Each distinct label yields one group, so an order appears in the group for its own
+            // label only.
+            foreach (string ae in ac) ab.Add(aa.FilterByLabel2(ae));
+            return ab;
+        }
     }
 }

@@ -114,6 +114,21 @@ namespace Analysis
 
             public bool HasTitle(Elements2.Container container) => container is App.Profiles.TextFields fields && fields.Label == TitleName;
         }
+
+        /// <summary>
+        /// GetInlierArcs' holder of the two largest readings of an outline's points (DelegateCache
+        /// ReadDgy, ReadDgyB): a point matches when its reading is exactly that value, as the points
+        /// tested are the outline's own.
+        /// </summary>
+        internal sealed class ArcBuilder
+        {
+            public double FirstValue;
+            public double SecondValue;
+
+            public bool EqualsFirstValue(Vector3D point) => point != (Vector3D)null && DelegateCache.Instance.ReadDgy(point) == FirstValue;
+
+            public bool EqualsSecondValue(Vector3D point) => point != (Vector3D)null && DelegateCache.Instance.ReadDgyB(point) == SecondValue;
+        }
     }
 
     /// <summary>

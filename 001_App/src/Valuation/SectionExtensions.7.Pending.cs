@@ -28,28 +28,6 @@ namespace Valuation
 
 
 
-		public static double ComputeSumOfItems(this BatchRecord batch)
-		{
-			if (batch == null || batch.Records == null)
-			{
-				Logger.AddError(StringTable.MissingRecordsText());
-				return double.NaN;
-			}
-			else
-			{
-				// A zero or negative sum is logged and collapsed to 0, so callers never see a
-				// negative total. A missing batch or records list gives NaN instead.
-				double n = batch.Records.Sum(x => DelegateCache.Instance.ComputeQuoteValue(x));
-				if (n <= 0)
-				{
-					Logger.AddError(StringTable.NonPositiveValueText());
-					return 0;
-				}
-				else return n;
-			}
-		}
-
-
 		public static double ComputeNodeValue(this IParentBinding c)
 		{
 			Series comp = ResolveNodeSection(c);

@@ -36,6 +36,11 @@ namespace Valuation
             internal bool HasDunPresent(Sample sample) => HasDun(sample);
 
             internal double GetDuOValue(Sample sample) => GetDuO(sample);
+
+            // ComputeSumOfItems' value of a batch record (held by no file; its cache field
+            // SetValueSelector is a Func<Element3, double>): the record's measure, the one number
+            // the library reads off an Element3 (guess).
+            internal double ComputeQuoteValue(Geometry.Element3 record) => App.Geometry.GeometryExtensions3.GetMeasure(record);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Valuation
             Geometry.Curve2 best_curve = null;
 
             foreach (var a in first)
-            foreach (var b in App.Geometry.GeometryExtensions2.SplitAtIntersections(a, App.Geometry.GeometryExtensions3.GetIntersectionPoints(a, l, 0.000001), 0.000001))
+            foreach (var b in App.Geometry.GeometryExtensions2.SplitAtIntersections(a, App.Geometry.GeometryExtensions3.GetVertices(a, l, 0.000001), 0.000001))
             {
                 var c = App.Geometry.GeometryExtensions3.GetValue(b);
                 var d = App.Geometry.GeometryExtensions3.StartPoint(b);
