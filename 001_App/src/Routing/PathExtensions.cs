@@ -92,7 +92,7 @@ namespace Routing
         }
 
         /// <summary>Adds the value to the key's list, making the list when the key is new.</summary>
-        public static void AddToListDictionary<K, V>(Dictionary<K, List<V>> dictionary, K key, V value)
+        public static void AddToListDictionary<K, V>(this Dictionary<K, List<V>> dictionary, K key, V value)
         {
             if (!dictionary.TryGetValue(key, out List<V> list)) dictionary[key] = list = new List<V>();
             list.Add(value);
