@@ -49,5 +49,26 @@ namespace Tests.Part001
             Assert.Equal(2.0 * 64 / 12, (double)properties["SecondMomentYKey"], 1);
             Assert.Equal(4.0 * 8 / 12, (double)properties["SecondMomentXKey"], 1);
         }
+
+        [Fact]
+        public void ATaperedScheduleSplitsAlongItsMembersWithBlendedSectionsAtTheirEnds()
+        {
+            // Two members in a chain from x = 0 to 2 under a round bar growing from 10 to 20
+            // (linear, power 1): each member gets the sections at its own ends, the joint at 15.
+            App.Models3.Route At(double x) => new App.Models3.Route { Source = P(x, 0) };
+            var records = new List<App.Models3.DataRecord>
+            {
+                new App.Models3.DataRecord { PrimaryKey = At(0), SecondaryKey = At(1) },
+                new App.Models3.DataRecord { PrimaryKey = At(1), SecondaryKey = At(2) },
+            };
+            var taper = new IndexedLookupSet(new Dictionary<double, INodeInfo> { { 0, SectionFactory.CreateRoundBar(10) }, { 1, SectionFactory.CreateRoundBar(20) } }, new List<int> { 1 }, NodeKind.OS);
+            var split = (List<IndexedLookupSet>)typeof(DynamicBinding.SectionCalculator)
+                .GetMethod("ResolveGroups", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static, null, new[] { records.GetType(), typeof(IndexedLookupSet) }, null)
+                .Invoke(null, new object[] { records, taper });
+            Assert.Equal(new[] { 0.0, 0.5 }, split[0].Lookup.Keys.ToArray());
+            Assert.Equal(15.0, ((SingleCalibration)split[0].Lookup[0.5]).Primary, 9);
+            Assert.Equal(15.0, ((SingleCalibration)split[1].Lookup[0.5]).Primary, 9);
+            Assert.Equal(20.0, ((SingleCalibration)split[1].Lookup[1]).Primary, 9);
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace Geometry.Sections
   /// <summary>
   /// Written from its callers: profile values rescaled to a range, and the plane of a region.
   /// </summary>
-  public static class ProfileExtensions
+  public static partial class ProfileExtensions
   {
     /// <summary>
     /// Written from its callers: the angle (radians) of a vector about a line, counted from the
