@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using App.Models3;
 using App.Styling;
 using Geometry;
@@ -57,6 +58,26 @@ namespace Tests.Part001
             // The string table returns each entry's own name here (placeholders).
             Assert.NotEqual("Text010", plainText);
             Assert.Equal(plainText + "PanelFormat", setText);
+        }
+
+        [Fact]
+        public void ACatalogIsASlabOfItsOutlineAsThickAsItsLayer()
+        {
+            // A 4 x 3 outline in four links, no openings, a layer 2 thick: two caps 2 apart and a
+            // side per link.
+            var corners = new[] { new Vector3D { X = 0, Y = 0 }, new Vector3D { X = 4, Y = 0 }, new Vector3D { X = 4, Y = 3 }, new Vector3D { X = 0, Y = 3 } };
+            var catalog = new Catalog2
+            {
+                Entries = System.Linq.Enumerable.Range(0, 4).Select(i => new RecordLink { Anchor = new LineSegment { First = corners[i], Second = corners[(i + 1) % 4] } }).ToList(),
+                Children = new List<Group2>(),
+                Info = new MarkerStyle { Size = 2 },
+            };
+            var slab = (ShapeGroup)catalog.ToComponent();
+            Assert.Equal(6, slab.Members.Count);
+            Assert.Equal(4, slab.Members.OfType<ConstraintSample>().Count());
+            var caps = slab.Members.OfType<ConstraintGroup>().Select(cap => App.Geometry.GeometryExtensions3.DynamicBounds(cap.Parent)).ToList();
+            Assert.Equal(new[] { 1.0, -1.0 }, caps.Select(box => box.Max.Z).ToArray());
+            Assert.Equal(4, caps[0].Max.X - caps[0].Min.X, 9);
         }
     }
 }

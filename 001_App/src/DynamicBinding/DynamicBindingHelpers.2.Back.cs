@@ -52,5 +52,41 @@ namespace Geometry4
 			return group;
 		}
 
-    }
+    
+		public static Component ToComponent(this Catalog2 ad, bool outlineOnly = false)
+		{
+			if (ad.Validate(StringTable.Text010(), StringTable.Text358())) return null;
+
+			// Anchors closer than 1e-6 are merged into chains, and only the first chain becomes
+			// the outline. The children's curves are passed as the inner parts.
+			ConstraintGroup outline = GeometryFactory.DecomposeShape(
+				GeometryExtensions.MergeCloseChains(ad.Entries.Select<RecordLink, Curve2>(x => x.Anchor).ToList(), 1e-6).FirstOrDefault(),
+				ad.Children.SelectMany(x => GetCurves(x)).Cast<Curve2>().ToList(), 1e-6);
+			if (outlineOnly) return outline;
+
+			var group = new ShapeGroup();
+			Vector3 normal = GeometryExtensions2.Normalize(GeometryExtensions3.GetOutlineCentroid(outline));
+			double width = GetScale(ad.Info);
+			// Sides start at -width/2 along the normal and extend by width, so they end at
+			// +width/2. With width 4, they run from -2 to +2 and meet the caps placed at -2 and +2
+			// below.
+			Vector3 leftOffset = normal * -width / 2d;
+			Vector3 rightOffset = normal * width;
+			Vector3 upShift = normal * width / 2d;
+			Vector3 downShift = normal * -width / 2d;
+			// The upper and lower caps sit half the width above and below the outline, which
+			// matches the side extent.
+			ConstraintGroup upper = GeometryExtensions2.TranslateVertex(outline, upShift) as ConstraintGroup;
+			ConstraintGroup lower = GeometryExtensions2.TranslateVertex(outline, downShift) as ConstraintGroup;
+			var shiftedSegments = ShapeExtensions.CollectDescendantSegments(ad, true).Select(x => GeometryExtensions2.TranslatePrimitive(x, leftOffset));
+			var segmentSides = shiftedSegments.Select(x => GeometryFactory.CreateOrientedItem(x, rightOffset, true));
+			var shiftedEntries = ad.Entries.Select(x => GeometryExtensions2.TranslatePrimitive(x.Anchor, leftOffset));
+			var entrySides = shiftedEntries.Select(x => GeometryFactory.CreateOrientedItem(x, rightOffset, true));
+			group.Members.Add(upper);
+			group.Members.Add(lower);
+			group.Members.AddRange(segmentSides);
+			group.Members.AddRange(entrySides);
+			return group;
+		}
+}
 }

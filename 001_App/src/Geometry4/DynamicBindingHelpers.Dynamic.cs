@@ -43,6 +43,13 @@ namespace Geometry4
         /// <summary>The depth a catalog or track is given: its layer's thickness (guess).</summary>
         private static double GetScale(IEdgeReference layer) => GetThicknessDynamic(layer);
 
+        /// <summary>
+        /// The curves of a catalog's child group, as those of the catalog itself (r21dyn): its
+        /// region's segments, arcs and chains expanded.
+        /// </summary>
+        private static System.Collections.Generic.IEnumerable<Curve2> GetCurves(this Group2 ad) =>
+            Geometry.Sections.ShapeExtensions.CollectSegments((Records4.IPersistable)ad, true);
+
         /// <summary>A curve turned about an axis through the origin (= DispatchRotation).</summary>
         private static Curve2 Rotate(this Curve2 curve, Vector3 axis, double angle) =>
             App.Geometry.GeometryExtensions2.DispatchRotation(curve, Vector3D.Zero, axis, angle);

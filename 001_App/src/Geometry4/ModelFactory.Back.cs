@@ -155,5 +155,102 @@ namespace Geometry4
 
             return ApplyMaterial(section, name, material, CoreRole.Role1);
         }
+
+        public static Track CreateSection(double width, double height, MarkerStyle style = null, Frame2 frame = null, double length = 0)
+        {
+            // The outline is built at the origin and moved only when a frame is supplied; the
+            // frame itself is not stored.
+            CompositeCurve outline = GeometryExtensions.MergeCloseChains(SectionFactory.CreateRoundedRectangle(height, width, 0).Edges.ToList<Curve2>(), 1e-06)[0];
+
+            if (frame == null) frame = new Frame2();
+            else GeometryExtensions2.TransformToInterval(outline, new Frame2(), frame);
+
+            return CreateSection(outline, (IEdgeReference)style, length);
+        }
+
+        public static PriceQuote CreateAnalysisModel(IAnalysisMetrics section, double rotation = 0, string name = "")
+        {
+            if (DynamicBindingHelpers.Validate(section, StringTable.Text010(), StringTable.CachedString4166())) return null;
+
+            INodeInfo shape = null;
+            // A section that is not an analysis record still yields a model, but with no shape.
+            if (section is IAnalysisRecord) shape = (section as IAnalysisRecord).Result;
+            else Logger.Warning(StringTable.CachedString4167());
+
+            Node material = null;
+            if (section.Baseline != null)
+            {
+                string materialName = section.Baseline.Name ?? StringTable.Text010();
+                material = ShapeFactory.CreateMaterial(materialName, new List<Element2> { (Element2)section.Baseline }, double.NaN, (Configuration3.ParameterSet)null);
+            }
+            else
+            {
+                Logger.Warning(StringTable.CachedString4168());
+            }
+
+            // An empty name falls back to the section's own name.
+            name = string.IsNullOrEmpty(name) ? section.Name : name;
+            return ShapeFactory.CreateSection(shape, material, rotation, name);
+        }
+
+        public static ITagCollections CreateOptionsForType(Type type, IEnumerable<object> tagsA = null, IEnumerable<object> tagsB = null, int depth = 5)
+        {
+            ITagCollections options = null;
+            if (typeof(OrderedRecord2).IsAssignableFrom(type))
+            {
+                Spacing spacing = Spacing.Small;
+                if (type == typeof(SpanRecord)) spacing = Spacing.Small;
+                else if (type == typeof(RangeRecordA)) spacing = Spacing.Medium;
+                else if (type == typeof(ScoredRecord)) spacing = Spacing.Large;
+                else if (type == typeof(WideRecord)) spacing = Spacing.XLarge;
+                else if (type == typeof(RangeRecordB)) spacing = Spacing.Auto;
+                else if (type == typeof(GapRecord)) spacing = Spacing.Compact;
+                else Logger.Warning(StringTable.CachedString4188() + spacing.ToString());
+
+                options = new RenderSettings() { Depth = depth, Layout = Orientation.Horizontal, Kind = spacing };
+            }
+            else if (typeof(App.Ranges.Node).IsAssignableFrom(type) || typeof(OrderedRecord).IsAssignableFrom(type))
+            {
+                ShapeRole role = ShapeRole.Role0;
+                if (type == typeof(DetailedRecord2)) role = ShapeRole.Role0;
+                else if (type == typeof(RangedNode)) role = ShapeRole.Role1;
+                else if (type == typeof(WeightedNode)) role = ShapeRole.Role3;
+                else if (type == typeof(TimedRecord)) role = ShapeRole.Role2;
+                else if (type == typeof(CalibratedRecord)) role = ShapeRole.Role4;
+                else Logger.Warning(StringTable.CachedString4188() + role.ToString());
+
+                options = new ShapeOptions() { Shape = role };
+            }
+            else if (typeof(SortableRecord).IsAssignableFrom(type))
+            {
+                Sizing sizing = Sizing.Fill;
+                if (type == typeof(PairedRecord)) sizing = Sizing.Fill;
+                else if (type == typeof(MetricsRecord)) sizing = Sizing.Fit;
+                else Logger.Warning(StringTable.CachedString4188() + sizing.ToString());
+
+                options = new StyleOptions() { Mode = sizing };
+            }
+            else if (typeof(BaseNode).IsAssignableFrom(type))
+            {
+                Anchor anchor = Anchor.Left;
+                if (type == typeof(ScaledNode)) anchor = Anchor.Left;
+                else if (type == typeof(ExtentNode)) anchor = Anchor.Right;
+                else if (type == typeof(MeasuredNode)) anchor = Anchor.Bottom;
+                else if (type == typeof(SampleStats)) anchor = Anchor.Top;
+                else if (type == typeof(PointNode)) anchor = Anchor.Center;
+                else if (type == typeof(PairedNode)) anchor = Anchor.Start;
+                else Logger.Warning(StringTable.CachedString4188() + anchor.ToString());
+
+                options = new TextOptions() { Alignment = anchor };
+            }
+            else
+            {
+                return null;
+            }
+
+            if (tagsA != null) options.TagsA = tagsA.ToList();
+            if (tagsB != null) options.TagsB = tagsB.ToList();
+            return options;
+        }
     }
 }

@@ -18,7 +18,13 @@ namespace Models5
     /// <summary>
     /// Configuration nodes that carry two tag lists (layout and style options); a repository
     /// hands them to its sub-element extraction. App.Data.Lists.ITagCollections is this interface
-    /// with its lists.
+    /// with its lists; ModelFactory.CreateOptionsForType fills them through this one, so they
+    /// stand here (each layout record's two object lists, in their order).
     /// </summary>
-    public interface ITagCollections : ConfigBase { }
+    public interface ITagCollections : ConfigBase
+    {
+        System.Collections.Generic.List<object> TagsA { get; set; }
+
+        System.Collections.Generic.List<object> TagsB { get; set; }
+    }
 }

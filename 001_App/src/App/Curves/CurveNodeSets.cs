@@ -132,7 +132,7 @@ namespace App.Curves
 		}
 	}
 
-	public class ThreeValueIndexedSet : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
+	public partial class ThreeValueIndexedSet : EntityBase, INodeInfo, IEntity, IRecord, IDescribed
 	{
 		ReadOnlyCollection<global::Geometry.Curve2> INodeInfo.Links => Points;
 		NodeKind INodeInfo.Kind => Mode;

@@ -24,7 +24,7 @@ namespace App.Layouts {
     }
     
     /// <summary>
-    /// Auto and Custom come after the fixed sizes, so a numeric range check from Small to XLarge
+    /// Auto and Compact come after the fixed sizes, so a numeric range check from Small to XLarge
     /// leaves them out.
     /// </summary>
     public enum Spacing {
@@ -39,7 +39,7 @@ namespace App.Layouts {
         
         Auto = 4,
         
-        Custom = 5,
+        Compact = 5,
     }
     
     /// <summary>

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using App.Curves;
+using App.Graph2;
+using Loading;
+
+namespace Valuation
+{
+    // Written from their caller, ModelFactory.CreateAnalysisModel (r21dyn).
+    public static partial class ShapeFactory
+    {
+        /// <summary>
+        /// The analysis model of a section: CreatePriceQuote under the name the caller gives it
+        /// (shape, material node, rotation as the amount, name), as BuildSourceModel reads it back.
+        /// </summary>
+        public static PriceQuote CreateSection(INodeInfo a, Node b, double c = 0, string d = "") => CreatePriceQuote(a, b, c, d);
+
+        /// <summary>
+        /// A material node: its name, its linked records and its weight (NaN when unset, as a new
+        /// node has it). The parameter set has no place in a node; its one caller passes none
+        /// (guess).
+        /// </summary>
+        public static Node CreateMaterial(string a, List<App.Graph2.Element2> b, double c = double.NaN, Configuration3.ParameterSet d = null) =>
+            new Node {Description = a, Links = b, Weight = c};
+    }
+}
