@@ -252,5 +252,21 @@ namespace Geometry4
             if (tagsB != null) options.TagsB = tagsB.ToList();
             return options;
         }
+
+        public static Region CreateLoop(List<Plan> segments, double radius = 0, MarkerStyle style = null, double length = 0)
+        {
+            List<Vector3D> points = new List<Vector3D>();
+            foreach (Plan segment in segments)
+            {
+                points.Add(segment.Head.Source);
+            }
+
+            List<Vector3D> ordered = GeometryExtensions.OrderPoints(points, 1e-06);
+            // The first point is appended again to close the outline.
+            ordered.Add(ordered[0]);
+
+            CompositeCurve outline = (CompositeCurve)GeometryExtensions2.xb1a1e8e3cf7c522e(GeometryFactory.CreatePointChain(ordered), radius, (Vector3)null, false, 1e-06, 1e-06);
+            return CreateLoop(CreateSection(outline, (IEdgeReference)style, length), segments);
+        }
     }
 }
