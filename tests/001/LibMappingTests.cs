@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using App.Records;
 using Geo.AngleUnits;
 using Model.Groups;
 using Mapping;
+using Reflection.Documentation;
 using Options;
 using Xunit;
 
@@ -42,6 +44,22 @@ namespace Tests.Part001
             // A name on the include list is left out.
             options.IncludePaths.Add("Length");
             Assert.Null(item.FormatItem("len", options));
+        }
+
+        static int One() => 1;
+        static int Two() => 2;
+        static int Sum() => One() + Two() + One();
+        abstract class Shape { public abstract double Area(); }
+
+        [Fact]
+        public void CalledMethodsAreReadOffTheIlOnceEach()
+        {
+            const BindingFlags any = BindingFlags.NonPublic | BindingFlags.Static;
+            var called = typeof(Part001LibMappingTests).GetMethod(nameof(Sum), any).GetCalledMethods();
+
+            Assert.Equal(new[] { nameof(One), nameof(Two) }, called.Select(m => m.Name));
+            // A method with no body calls nothing.
+            Assert.Empty(typeof(Shape).GetMethod(nameof(Shape.Area)).GetCalledMethods());
         }
     }
 }

@@ -1,4 +1,12 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using App.Binding;
+using App.Contracts3;
 using App.Serialization;
+using Models5;
+using Repositories;
 using Xunit;
 
 namespace Tests.Part001
@@ -30,6 +38,38 @@ namespace Tests.Part001
             Assert.Equal("offset", document["Name"].AsString);
             var back = Assert.IsType<Setting>(document.ToObject());
             Assert.Equal(0.25, back.Value);
+        }
+
+        public class Key : IValueHolder
+        {
+            public object Value { get; set; }
+        }
+
+        // A repository as an add-in hands it in: the store answers queries and deletes, the base does the rest.
+        class ListRepository : EntityRepositoryBase
+        {
+            public List<IEntity> Items = new List<IEntity>();
+            public List<object> Deleted = new List<object>();
+            protected override IEnumerable<IEntity> QueryEntities(Type type, IList keys, ToggleState state = null) => Items.Where(x => x.GetType() == type).ToList();
+            protected override int DeleteEntities(Type type, IEnumerable<object> keys, ToggleState state = null) { Deleted.AddRange(keys); return Deleted.Count; }
+        }
+
+        [Fact]
+        public void ReleasingATagCountsAndDeletesTheEntitiesThatCarryOnlyThatTag()
+        {
+            var repository = new ListRepository { IdentityAttribute = typeof(Key) };
+            foreach (var (id, tags) in new[] { (1, new[] { "pipes" }), (2, new[] { "pipes", "ducts" }), (3, new[] { "ducts" }) })
+            {
+                var entity = new EntityBase { Tags = new HashSet<string>(tags) };
+                repository.AttachIdentity(entity, id);
+                repository.Items.Add(entity);
+            }
+
+            // CountAction.CountMatches makes these calls; its node type does not load under Mono (WPF base).
+            var count = repository.CountMatches(new TypedValueNode { ValueType = typeof(EntityBase), Name = "pipes" });
+
+            Assert.Equal(1, count);
+            Assert.Equal(new object[] { 1 }, repository.Deleted);
         }
     }
 }
