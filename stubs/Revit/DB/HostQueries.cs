@@ -77,6 +77,7 @@ namespace Autodesk.Revit.DB
     public partial class Category
     {
         public bool IsVisibleInUI { get; set; } = true;
+        public bool CanAddSubcategory { get; set; } = true;
         /// <summary>The line pattern the category's lines of a style type are drawn in (one for all types here).</summary>
         public ElementId LinePatternId { get; set; } = ElementId.InvalidElementId;
         public ElementId GetLinePatternId(GraphicsStyleType graphicsStyleType) => LinePatternId;

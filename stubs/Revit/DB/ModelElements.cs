@@ -357,3 +357,14 @@ namespace Autodesk.Revit.DB.Analysis
         public HVACLoadType(Document document) : base(document) { }
     }
 }
+
+namespace Autodesk.Revit.DB.Architecture
+{
+    /// <summary>A railing and the ids of its hand rails (as the stand-in document's builder gives them).</summary>
+    public class Railing : Element
+    {
+        public Railing(Document document) : base(document) { }
+        public List<ElementId> HandRailIds { get; } = new List<ElementId>();
+        public IList<ElementId> GetHandRails() => HandRailIds;
+    }
+}

@@ -68,5 +68,90 @@ namespace App.RebarGeometry
                 var memberIds = GetMemberIds(element); if (!memberIds.Any()) continue; var members = memberIds.Select(id => element.Document.GetElement(id)).ToArray(); members = members.Where(member => !keys.Contains(new ElementTagExport.ElementKey2(member, settings))).ToArray(); result.AddRange(members);
             }
         }
+        public static List<Element> CollectBoundedElements(this Document document, List<Element> existing, ElementTagExport.IExportSettings settings, Dictionary<string, List<ElementId>> allowedIdsByPath, App.Settings.ExportOptions options)
+        {
+            var result = new List<Element>();
+            var existingIds = existing.Select(element => element.Id).ToList();
+            var sectionCategories = options.Sections.Where(section => section.Detail.IsEnabled).Select(section => (BuiltInCategory)(int)section.Detail.CategoryId).ToArray();
+            var filterCategories = options.Filters.Select(entry => entry.Category).ToArray();
+            // Only alternate categories that also appear as a category or subcategory section, or
+            // in a filter, are searched. With none of these, the result is empty.
+            var categories = GetAlternateCategories(settings).Where(category => sectionCategories.Contains(category) || filterCategories.Contains(category)).ToList();
+            if (!categories.Any()) return new List<Element>();
+            var categoryFilters = categories.Select(category => (ElementFilter)new ElementCategoryFilter(category)).ToList();
+            ElementFilter filter = null; if (categoryFilters.Count == 1) filter = categoryFilters[0]; else filter = new LogicalOrFilter(categoryFilters);
+            var view = settings.Document.GetElement(RevitExtensions.ElementConverters.ToElementId(settings.Profile.ActiveViewId)) as View;
+            foreach (var linkedDocument in GetLinkedDocumentsInView(document, settings))
+            {
+                var collector = GetFilteredCollector(linkedDocument, null, settings); if (collector == null) continue; collector.WhereElementIsNotElementType().WherePasses(filter);
+                // A path missing from allowedIdsByPath becomes an empty list. For a linked,
+                // uncompressed document this rejects every element.
+                if (existingIds.Any()) collector.Excluding(existingIds); if (!allowedIdsByPath.TryGetValue(linkedDocument.PathName, out var allowedIds)) allowedIds = new List<ElementId>();
+                foreach (var element in collector)
+                {
+                    // Host-document elements must have a bounding box in the profile's active
+                    // view. Linked elements are judged only by the allowed list.
+                    if (linkedDocument.IsLinked && !options.IsCompressed && !allowedIds.Contains(element.Id)) continue; if (!linkedDocument.IsLinked && element.get_BoundingBox(settings.Profile.ActiveView) == null) continue;
+                    // A wire is kept only if at least one corner of the quad built from its box in
+                    // the view lies inside the profile region. A wire with no box in that view is
+                    // dropped.
+                    if (element is Wire) { var box = element.get_BoundingBox(view); if (box == null) continue; var corners = BuildFaceQuad(RevitExtensions.ElementConverters.XyzToPointData(box.Min), RevitExtensions.ElementConverters.XyzToPointData(box.Max), settings.Profile); if (corners.Any(corner => settings.Profile.IsInRegion(corner))) result.Add(element); } else { result.Add(element); }
+                }
+            }
+            return result.GroupBy(element => element.Id).Select(group => group.First()).ToList();
+        }
+        public static List<Element> CollectSchedulableElements(this Document document, List<Element> existing, List<BuiltInCategory> categories, ElementTagExport.IExportSettings settings, Dictionary<string, List<ElementId>> allowedIdsByPath, App.Settings.ExportOptions options)
+        {
+            var modelCategories = GetAlternateCategories(settings);
+            var annotationCategories = GetPrimaryCategories(settings);
+            var sectionCategories = options.Sections.Where(section => section.Detail.IsEnabled).Select(section => (BuiltInCategory)section.Detail.CategoryCode).Where(category => !modelCategories.Contains(category) && !annotationCategories.Contains(category)).ToList();
+            var boundCategories = new List<BuiltInCategory>(); foreach (Category category in settings.Document.Settings.Categories) if (category.AllowsBoundParameters) boundCategories.Add((BuiltInCategory)(int)RevitExtensions.ElementExtensions.GetIntegerId(category.Id)); var filterCategories = options.Filters.Select(entry => entry.Category).ToList();
+            var unfilteredCategories = boundCategories.Except(filterCategories).ToList();
+            // Each filter is inverted and they are combined with AND, so an element passes only if
+            // it is in none of the excluded categories. Section categories are removed from this
+            // set so that they stay collectable.
+            var excludedCategories = modelCategories.Concat(annotationCategories).Concat(categories).Concat(unfilteredCategories).Except(sectionCategories).ToList(); var categoryFilters = excludedCategories.Select(category => ((ElementFilter)new ElementCategoryFilter(category, true))).ToList(); ElementFilter filter = null; if (categoryFilters.Count == 1) filter = categoryFilters[0]; else if (categoryFilters.Count > 1) filter = new LogicalAndFilter(categoryFilters);
+            var skipInPlace = options.IsEditable;
+            var result = new List<Element>();
+            foreach (var linkedDocument in GetLinkedDocumentsInView(document, settings))
+            {
+                var collector = GetFilteredCollector(linkedDocument, null, settings); if (collector == null) continue; WherePasses(collector.WhereElementIsNotElementType(), linkedDocument); if (filter != null) collector.WherePasses(filter);
+                List<ElementId> allowedIds = null; if (linkedDocument.IsLinked && !options.IsCompressed) allowedIdsByPath.TryGetValue(linkedDocument.PathName, out allowedIds);
+                var found = new List<Element>(); var elements = collector.ToElements();
+                foreach (var element in elements)
+                {
+                    if (allowedIds != null && !allowedIds.Contains(element.Id)) continue; var instance = element as FamilyInstance; if (skipInPlace && instance != null && IsInPlaceFamily(instance)) continue;
+                    // Only visible model categories that allow subcategories and bound parameters
+                    // are gathered. Elements of any other category are dropped.
+                    var category = element.Category; if (category != null && category.IsVisibleInUI && category.CanAddSubcategory && category.AllowsBoundParameters && category.CategoryType == CategoryType.Model)
+                    {
+                        if (instance != null)
+                        {
+                            // A family instance contributes its nested components in place of
+                            // itself.
+                            var nestedIds = GetNestedComponentIds(instance);
+                            found.AddRange(nestedIds.Select(id => linkedDocument.GetElement(id)));
+                            continue;
+                        }
+                        if (element is Autodesk.Revit.DB.Architecture.Railing railing)
+                        {
+                            // A railing contributes its handrails in place of itself.
+                            var handRailIds = railing.GetHandRails();
+                            found.AddRange(handRailIds.Select(id => linkedDocument.GetElement(id)));
+                            continue;
+                        }
+                        found.Add(element);
+                    }
+                }
+                // Existing elements are appended once per document searched. The grouping at the
+                // end removes the repeats.
+                found.AddRange(existing);
+                // In the host document this bounding-box check also drops existing elements that
+                // have no box in the active view.
+                if (!linkedDocument.IsLinked) found = found.Where(element => element.get_BoundingBox(settings.Profile.ActiveView) != null).ToList();
+                result.AddRange(found);
+            }
+            return result.GroupBy(element => element.Id).Select(group => group.First()).ToList();
+        }
     }
 }
