@@ -12,34 +12,10 @@ namespace App.RebarGeometry
 {
     /// <summary>
     /// Members of ElementExtensions that the 2-D view export (GeometryExportContext) calls and no
-    /// file held. "Parallel to the view" is parallel to its view direction (Border): a curve seen
-    /// end-on, a face seen edge-on. Written from the callers.
+    /// file held. Written from the callers.
     /// </summary>
     public static partial class ElementExtensions
     {
-        /// <summary>True when the segment runs along the view direction within the angle (degrees).</summary>
-        public static bool IsParallelToView(this LineSegment segment, Table view, double toleranceDegrees)
-            => IsAlongViewDirection(segment.Second - segment.First, view, toleranceDegrees);
-
-        /// <summary>True when the curve's chord runs along the view direction within the angle (degrees).</summary>
-        public static bool IsParallelToView(this Curve curve, Table view, double toleranceDegrees)
-            => IsAlongViewDirection(ElementConverters.ToVectorData(curve.GetEndPoint(1) - curve.GetEndPoint(0)), view, toleranceDegrees);
-
-        /// <summary>True when a planar face, placed by the transform, holds the view direction (it is seen edge-on).</summary>
-        public static bool IsParallelToView(this Face face, Table view, Transform transform)
-        {
-            if (!(face is PlanarFace planarFace)) return false;
-            Vector3 normal = ElementConverters.ToVectorData(transform.OfVector(planarFace.FaceNormal));
-            return Math.Abs(GeometryExtensions3.AngleTo(normal, view.Border) - Math.PI / 2d) < 1e-6;
-        }
-
-        private static bool IsAlongViewDirection(Vector3 direction, Table view, double toleranceDegrees)
-        {
-            if (GeometryExtensions3.Magnitude(direction) < 1e-9) return false;
-            double angle = GeometryExtensions3.AngleTo(direction, view.Border);
-            return Math.Min(angle, Math.PI - angle) <= toleranceDegrees * Math.PI / 180d;
-        }
-
         /// <summary>True when the face is drawn in a hidden-line style of the document.</summary>
         public static bool IsHiddenInDocument(this Face face, Document document) => IsHiddenLineStyle(face.GraphicsStyleId, document);
 

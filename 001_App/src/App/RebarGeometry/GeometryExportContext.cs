@@ -286,7 +286,7 @@ namespace App.RebarGeometry
                     LineSegment first = GeometryExtensions3.ToPeriods(curves).FirstOrDefault();
                     // Only the first segment's direction is tested against the view, with a
                     // 15-degree tolerance.
-                    if (first != null) needsBuffer = !ElementExtensions.IsParallelToView(first, viewContext, 15d);
+                    if (first != null) needsBuffer = !ElementExtensions.IsParallelTo(first, viewContext, 15d);
                 }
             }
             if (needsBuffer)
@@ -433,7 +433,7 @@ namespace App.RebarGeometry
             bool skipElementTransform = face.IsTwoSided && RevitExtensions.ElementExtensions.GetIntegerId(face.GraphicsStyleId) != -1 && face.Id == -1;
             var transform = this.GetCurrentTransform(skipElementTransform);
 
-            if (face.Visibility != Visibility.Visible || face is PlanarFace && ElementExtensions.IsParallelToView(face, viewContext, transform))
+            if (face.Visibility != Visibility.Visible || face is PlanarFace && ElementExtensions.IsParallelTo(face, viewContext, transform))
             { return null; }
 
             if (!this.curveCategoryIds.Contains(this.currentCategoryId) && ElementExtensions.IsHiddenInDocument(face, doc))
@@ -507,7 +507,7 @@ namespace App.RebarGeometry
         {
             if (element is FamilyInstance && element.Location is LocationCurve locationCurve)
             {
-                return !ElementExtensions.IsParallelToView(locationCurve.Curve, view, 1d);
+                return !ElementExtensions.IsParallelTo(locationCurve.Curve, view, 1d);
             }
             return false;
         }
@@ -765,7 +765,7 @@ namespace App.RebarGeometry
             // The cast assumes a curve location.
             if (ElementExtensions.IsRoundPipeOrDuct(this.currentElement))
             {
-                if (!ElementExtensions.IsParallelToView((this.currentElement.Location as LocationCurve).Curve, viewContext, 15d))
+                if (!ElementExtensions.IsParallelTo((this.currentElement.Location as LocationCurve).Curve, viewContext, 15d))
                 {
                     if (!this.recordsByKey.ContainsKey(this.currentKey))
                     {
