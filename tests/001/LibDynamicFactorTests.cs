@@ -22,5 +22,26 @@ namespace Tests.Part001
             Assert.True(scaled.HasNonUnitValue());
             Assert.Null(plain.ToValueArray());
         }
+
+        [Fact]
+        public void AGroupLayerIsWeighedByItsItemsBiasesOverTheirPivots()
+        {
+            // Biases 1 and 3 sum to 4, so the two pivots weigh 0.25 and 0.75; an item without a
+            // pivot is left out.
+            var steel = new Annotations3.SummaryRecord { Description = "steel" };
+            var timber = new Annotations3.SummaryRecord { Description = "timber" };
+            IEdgeReference group = new GroupRecord
+            {
+                Items = new System.Collections.Generic.List<ScaleRecord>
+                {
+                    new ScaleRecord { Pivot = steel, Bias = 1 },
+                    new ScaleRecord { Bias = 5 },
+                    new ScaleRecord { Pivot = timber, Bias = 3 },
+                },
+            };
+            var weighted = group.DispatchToWeighted();
+            Assert.Equal(new[] { 0.25, 0.75 }, weighted.Weights);
+            Assert.Same(timber, weighted.Elements[1].Links[0]);
+        }
     }
 }

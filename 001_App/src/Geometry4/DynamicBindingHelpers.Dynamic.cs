@@ -44,6 +44,12 @@ namespace Geometry4
         private static double GetScale(IEdgeReference layer) => GetThicknessDynamic(layer);
 
         /// <summary>
+        /// A node as a weighted set (r21dyn): the one-node set of weight 1, the conversion
+        /// SeriesConversions.ToWeighted(Node) makes.
+        /// </summary>
+        private static App.Graph2.NodeSet ToNodeSet(this App.Graph2.Node node) => Measurement.Aggregation.SeriesConversions.ToWeighted(node);
+
+        /// <summary>
         /// The curves of a catalog's child group, as those of the catalog itself (r21dyn): its
         /// region's segments, arcs and chains expanded.
         /// </summary>

@@ -22,7 +22,7 @@ using Resources;
 #endregion
 namespace Measurement.Aggregation
 {
-    public static class SeriesConversions
+    public static partial class SeriesConversions
     {
         public static Graph3 AsTable(this Series c)
         {
