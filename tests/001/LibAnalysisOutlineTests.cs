@@ -64,5 +64,15 @@ namespace Tests.Part001
             Assert.Equal(new List<Order> { orders[0], orders[2] }, groups[0]);
             Assert.Equal(new List<Order> { orders[1] }, groups[1]);
         }
+
+        [Fact]
+        public void AnOrdersStopsComeFromItsLoadListOnceEach()
+        {
+            var loads = Valuation.ShapeFactory.CreateEntryList();
+            foreach (var stop in new[] { "A", "B", "A" }) loads.Entries.Add(Valuation.ShapeFactory.CreateSample(stop, new App.Graph2.Node { Description = stop }));
+            var orders = new List<Order> { new Order { Contact = loads }, new Order() };
+            var stops = orders.CollectUniqueStops();
+            Assert.Equal(new List<string> { "A", "B" }, stops.ConvertAll(stop => stop.Description));
+        }
     }
 }

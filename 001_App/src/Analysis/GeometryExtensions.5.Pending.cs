@@ -1,3 +1,5 @@
+// CollectSegments(List<Shipment>) stays out: which of a shipment's two values (Source, Target) its
+// Loads is, nothing shows (README Part 001, issue 5).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,14 +9,6 @@ namespace Analysis
 {
     public static partial class GeometryExtensions
     {
-        public static List<Models.EntryList> CollectSegments(this List<App.Models4.Order> aa, bool ab = false)
-        {
-            List<Models.EntryList> ac;
-            // Orders without a Source or without Loads are skipped before filtering.
-            ac = aa.Where(a => a.Source != null).Where(a => a.Loads != null).Select(a => a.Loads).ToList();
-            return Valuation.SectionExtensions.FilterActiveLoads(ac, ab);
-        }
-
         public static List<Models.EntryList> CollectSegments(this List<App.Models4.Shipment> aa, bool ab = false)
         {
             List<Models.EntryList> ac;
@@ -23,28 +17,6 @@ namespace Analysis
             // appended, not merged.
             ac.AddRange(aa.Where(a => a.Target != null).Where(a => a.Loads != null).Select(a => a.Loads));
             return Valuation.SectionExtensions.FilterActiveLoads(ac, ab);
-        }
-
-        public static List<Models.EntryList> CollectSegments(this List<List<App.Models4.Order>> aa, bool ab = false)
-        {
-            List<App.Models4.Order> ac;
-            ac = new List<App.Models4.Order>();
-            // Orders in several groups are not merged here, so duplicates pass into
-            // CollectSegments.
-            foreach (List<App.Models4.Order> ae in aa) ac.AddRange(ae);
-            return ac.CollectSegments(ab);
-        }
-
-        public static List<App.Graph2.Node> CollectUniqueStops(this List<App.Models4.Order> aa)
-        {
-            return aa.CollectSegments().CollectUniqueStops();
-        }
-
-        public static List<App.Graph2.Node> CollectUniqueStops(this List<List<App.Models4.Order>> aa)
-        {
-            // Orders are de-duplicated by Id before segments are gathered, unlike the single-list
-            // overload.
-            return aa.FlattenUniqueRoads().CollectSegments().CollectUniqueStops();
         }
 
 }

@@ -47,8 +47,8 @@ namespace Valuation
             // plancp and plantaspoints are built in the same order as l, so index t (and c below)
             // refer to the same entry in all three lists.
             var plancp = l.Select(bg => bg.Credit.GetLocation()).ToList();
-            var dInPlanNf = GeometryExtensions.ToPlanCurve(k.Owner, 1e-6);
-            var plantaspoints = plancp.Select(n => n.ProjectOnto(dInPlanNf)).ToList();
+            var dInPlanNf = GeometryExtensions.FitPlane(k.Owner, 1e-6);
+            var plantaspoints = plancp.Select(n => n.ProjectPointOntoPlane(dInPlanNf)).ToList();
             var offset = k.Balance.ConvertKQToDouble();
             for (var t = 0; t < plancp.Count; t++)
             {
