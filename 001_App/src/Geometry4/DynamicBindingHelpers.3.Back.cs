@@ -85,5 +85,18 @@ namespace Geometry4
             IEnumerable<ScaleRecord> g = ad.Items.Where(d => d?.Pivot != null);
             return SeriesConversions.ToWeighted(g.Select(s => s.Pivot), g.Select(s => s.Bias));
         }
+
+        public static bool HasSingleEntry(this Node p)
+        {
+            if (p == null)
+            {
+                Logger.Error(StringTable.NullNodeText());
+                return false;
+            }
+            // Links that fail validation are left out of the count. A node with one valid link and
+            // several invalid ones still counts as a single entry.
+            return p.Links.Where(q => q.Validate()).Count() == 1;
+
+        }
 }
 }

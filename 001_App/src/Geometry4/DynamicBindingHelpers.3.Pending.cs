@@ -23,19 +23,6 @@ namespace Geometry4
     public static partial class DynamicBindingHelpers
     {
 
-        public static bool HasSingleEntry(this Node p)
-        {
-            if (p == null)
-            {
-                Logger.Error(StringTable.NullNodeText());
-                return false;
-            }
-            // Links that fail validation are left out of the count. A node with one valid link and
-            // several invalid ones still counts as a single entry.
-            return p.Links.Where(q => q.Validate()).Count() == 1;
-
-        }
-
         public static double ComputeTotal(this DataRecord ad)
         {
             var context = new ValueContext();

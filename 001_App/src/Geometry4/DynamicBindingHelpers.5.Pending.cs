@@ -42,26 +42,5 @@ namespace Geometry4
             if (group.Items.Any(item => item == null)) Logger.Warning(StringTable.Text4472());
             return group.Items.Sum(item => item.GetThicknessDynamic());
         }
-            /// <summary>
-        /// Returns null in two cases: when the node is null, which is logged as an error, and when
-        /// HasSingleEntry fails, which is logged as a warning. Otherwise it returns the first link
-        /// implementing IAnalysisBase, or null if there is none.
-        /// </summary>
-        public static IAnalysisBase FindFirstMatch(this Node node)
-        {
-            if (node == null)
-            {
-                Logger.Error(StringTable.Text4460());
-                return null;
-            }
-
-            if (!HasSingleEntry(node))
-            {
-                Logger.Warning(StringTable.Text4461() + node.Description + StringTable.Text4462());
-                return null;
-            }
-
-            return node.Links.Where(link => link is IAnalysisBase).Cast<IAnalysisBase>().FirstOrDefault();
-        }
 }
 }

@@ -44,6 +44,13 @@ namespace Geometry4
         private static double GetScale(IEdgeReference layer) => GetThicknessDynamic(layer);
 
         /// <summary>
+        /// A binding's extent rule traced as the quote it is (r21dyn): TraceAll hands the rule, a
+        /// rule that is no quote is a missing quote (TraceRays logs it and builds no member).
+        /// </summary>
+        private static System.Collections.Generic.List<DataRecord> TraceRays(Loading.AbstractTypeRule ad, Curve2 ae, string af, double ah, int ai,
+            ref System.Collections.Generic.Dictionary<Loading.AbstractTypeRule, object> aj) => TraceRays(ad as Loading.PriceQuote, ae, af, ah, ai, ref aj);
+
+        /// <summary>
         /// A node as a weighted set (r21dyn): the one-node set of weight 1, the conversion
         /// SeriesConversions.ToWeighted(Node) makes.
         /// </summary>
