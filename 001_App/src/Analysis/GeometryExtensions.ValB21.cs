@@ -1,6 +1,6 @@
-// Analysis.GeometryExtensions.CollectSegments (orders, order groups) and CollectUniqueStops x2 moved
-// unchanged from GeometryExtensions.5.Pending.cs (issue 5 job 3); they run on Order.Loads
-// (App/Models4/Order.ValB21.cs) and Valuation FilterActiveLoads.
+// Analysis.GeometryExtensions.CollectSegments x3 and CollectUniqueStops x2 moved unchanged from
+// GeometryExtensions.5.Pending.cs (issue 5 job 3); they run on Order.Loads / Shipment.Loads
+// (App/Models4/*.ValB21.cs) and Valuation FilterActiveLoads.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +15,16 @@ namespace Analysis
             List<Models.EntryList> ac;
             // Orders without a Source or without Loads are skipped before filtering.
             ac = aa.Where(a => a.Source != null).Where(a => a.Loads != null).Select(a => a.Loads).ToList();
+            return Valuation.SectionExtensions.FilterActiveLoads(ac, ab);
+        }
+
+        public static List<Models.EntryList> CollectSegments(this List<App.Models4.Shipment> aa, bool ab = false)
+        {
+            List<Models.EntryList> ac;
+            ac = aa.Where(a => a.Source != null).Where(a => a.Loads != null).Select(a => a.Loads).ToList();
+            // Shipments with a Source and also a Target add their Loads twice. The two passes are
+            // appended, not merged.
+            ac.AddRange(aa.Where(a => a.Target != null).Where(a => a.Loads != null).Select(a => a.Loads));
             return Valuation.SectionExtensions.FilterActiveLoads(ac, ab);
         }
 
