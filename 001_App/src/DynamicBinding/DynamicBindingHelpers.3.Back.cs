@@ -240,5 +240,12 @@ namespace Geometry4
 
             return curves;
         }
+
+        public static List<Contact> GetLinkedPoints(this Track track)
+        {
+            return Validate(track, StringTable.LinkedPointsSource(), StringTable.Text010())
+                ? null
+                : GeometryExtensions3.ExpandInstrument(track.Origin20).ToList<Contact>();
+        }
     }
 }

@@ -18,14 +18,6 @@ namespace Geometry4
     public static partial class DynamicBindingHelpers
     {
 
-        public static List<Contact> GetLinkedPoints(this Track track)
-        {
-            return Validate(track, StringTable.LinkedPointsSource(), StringTable.Text010())
-                ? null
-                : GeometryExtensions3.ExpandInstrument(track.Origin20).ToList();
-        }
-
-
         public static List<Vector3D> GetPointsAt(this ParameterSet parameters, double position = -1d)
         {
             if (Validate((IAnalysisMetrics)parameters, StringTable.Text010(), StringTable.PointsAtSource()))
