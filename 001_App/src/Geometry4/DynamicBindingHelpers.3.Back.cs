@@ -98,5 +98,24 @@ namespace Geometry4
             return p.Links.Where(q => q.Validate()).Count() == 1;
 
         }
+
+        public static NodeSet ToWeighted(this DataRecord ad)
+        {
+            if (ad.Validate(StringTable.Text010(), StringTable.WeightingCheckName()))
+                return null;
+            // The null-conditional operators guard the chain, but ad has already passed validation
+            // here. This check mainly catches a missing Schedule or Baseline.
+            if (ad?.Schedule?.Baseline == null)
+            {
+                Logger.Error(StringTable.MissingBaselineText());
+                return null;
+            }
+            // Scalar factors are optional. When none are found, the baseline is weighted without
+            // them.
+            ScalarFactors ws = Cloner.Find<ScalarFactors>(ad, null);
+            if (ws == null)
+                return ad.Schedule.Baseline.ToWeighted();
+            return ad.Schedule.Baseline.ToWeighted(ws);
+        }
 }
 }

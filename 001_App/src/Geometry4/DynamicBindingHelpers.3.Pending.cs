@@ -56,25 +56,6 @@ namespace Geometry4
             return Validate(ad, StringTable.Text010(), StringTable.ValueCheckName()) ? 0 : ConvertBalanceToDouble(ad) * ad.Baseline.Threshold;
         }
 
-        public static NodeSet ToWeighted(this DataRecord ad)
-        {
-            if (ad.Validate(StringTable.Text010(), StringTable.WeightingCheckName()))
-                return null;
-            // The null-conditional operators guard the chain, but ad has already passed validation
-            // here. This check mainly catches a missing Schedule or Baseline.
-            if (ad?.Schedule?.Baseline == null)
-            {
-                Logger.Error(StringTable.MissingBaselineText());
-                return null;
-            }
-            // Scalar factors are optional. When none are found, the baseline is weighted without
-            // them.
-            ScalarFactors ws = Cloner.Find<ScalarFactors>(ad, null);
-            if (ws == null)
-                return ad.Schedule.Baseline.ToWeighted();
-            return ad.Schedule.Baseline.ToWeighted(ws);
-        }
-
         public static double ComputeValue(this PricedPosition ad)
         {
             // The cast chooses the private IAnalysisMetrics overload for Contract. That overload

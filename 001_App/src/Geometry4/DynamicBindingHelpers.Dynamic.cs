@@ -44,6 +44,12 @@ namespace Geometry4
         private static double GetScale(IEdgeReference layer) => GetThicknessDynamic(layer);
 
         /// <summary>
+        /// A baseline record weighed without factors (r21dyn): ToWeighted(DataRecord) calls it so;
+        /// the factor overload gives the record's one-node set when no factors are given.
+        /// </summary>
+        private static App.Graph2.NodeSet ToWeighted(this Annotations3.IAnalysisBase ad) => ToWeighted(ad, null);
+
+        /// <summary>
         /// A binding's extent rule traced as the quote it is (r21dyn): TraceAll hands the rule, a
         /// rule that is no quote is a missing quote (TraceRays logs it and builds no member).
         /// </summary>
