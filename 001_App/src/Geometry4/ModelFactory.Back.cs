@@ -190,7 +190,7 @@ namespace Geometry4
 
             // An empty name falls back to the section's own name.
             name = string.IsNullOrEmpty(name) ? section.Name : name;
-            return ShapeFactory.CreateSection(shape, material, rotation, name);
+            return ShapeFactory.CreatePriceQuote(shape, material, rotation, name);
         }
 
         public static ITagCollections CreateOptionsForType(Type type, IEnumerable<object> tagsA = null, IEnumerable<object> tagsB = null, int depth = 5)

@@ -376,7 +376,7 @@ namespace Routing
                     var ch = ba.CreateOutcome(cd.Edge,ce,cg);
                     if (ch == null || !ch.IsFullyCovered() || ch.HasMatchingFace()) continue;
 
-                    if (bo.Any() && ch.OverlapsAny(bi)) continue;
+                    if (bo.Any() && ch.Crosses(bi, false)) continue;
                                         
                     // A zero-penalty, zero-cost candidate replaces all earlier ones and ends both
                     // loops via br.

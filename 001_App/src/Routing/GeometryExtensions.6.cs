@@ -131,7 +131,7 @@ namespace Routing
             var candidates = segment.CreateRouteCandidates(table);
             var legs = new List<Cell2>();
 
-            var markerCurves = segment.Markers.SelectMany(group => group.Curves).ToList();
+            var markerCurves = segment.Markers.SelectMany(group => group.Children).ToList();
 
             int sectionCount = SharedState.Instance.Config.Source.Layout.SectionCount;
 
@@ -239,7 +239,7 @@ namespace Routing
                     }, 1e-06));
                 }
                 else
-                    curves = segment.Markers.Select(group => group.Outline).ToList();
+                    curves = segment.Markers.Select(group => group.Parent).ToList();
 
                 foreach (var cellOutline in table.Cells)
                 {
@@ -294,7 +294,7 @@ namespace Routing
             // always uses the brush center as it stands.
             if (!table.IsVisible && !IsFullyCovered(start))
             {
-                var curves = segment.Markers.Select(group => group.Outline).ToList();
+                var curves = segment.Markers.Select(group => group.Parent).ToList();
                 foreach (var cellOutline in table.Cells)
                 {
                     foreach (var curve in curves)

@@ -98,7 +98,7 @@ namespace Routing
             Table table = SharedState.Instance.Root.Layout;
             List<ShapeGroup> obstacles = SharedState.Instance.Nodes;
             Vector3 axis = layer.Style.Axis.GetLineDirection();
-            double reach = options.Render.Offset * (curves.Count() + 2);
+            double reach = options.Render.Depth * (curves.Count() + 2);
             RangeSettings range = layer.Owner.Secondary.GetRange(kind.ToCategory());
             var profiles = curves.Select(item => item.Secondary.GetRange(kind.ToCategory())).ToArray();
 
@@ -182,7 +182,7 @@ namespace Routing
 
                         // A colliding candidate is dropped but does not end the loop, so later
                         // curves may still be placed.
-                        if (candidate.CollidesWith(obstacles, false) == false
+                        if (candidate.Crosses(obstacles, false) == false
                             && candidate.HasMatchingFace() == false)
                         {
                             candidate.Members = curves.Cast<ISharedSettings>().ToList();
@@ -220,7 +220,7 @@ namespace Routing
                 edge = start.Slerp(-projected);
             }
 
-            double step = options.Render.AngleStep;
+            double step = options.Render.Angle;
             if (step != 0)
             {
                 for (int index = 0; index < 180 / step; index++)

@@ -57,11 +57,5 @@ namespace Routing
 
             public bool IsAtStartPoint(Geometry.Curve2 curve) => curve == Context.Style.Path.Corners.First();
         }
-
-        /// <summary>GenerateStraightCandidates: a candidate collides with a placed group (Crosses, as the twin passes false).</summary>
-        public static bool OverlapsAny(this ElementNode node, List<ShapeGroup> groups) => Crosses(node, groups, false);
-
-        /// <summary>GenerateSegments: a placed segment collides with the groups (Crosses, same arguments).</summary>
-        public static bool CollidesWith(this ElementNode node, List<ShapeGroup> groups, bool checkTargets) => Crosses(node, groups, checkTargets);
     }
 }

@@ -5,15 +5,9 @@ using Loading;
 
 namespace Valuation
 {
-    // Written from their caller, ModelFactory.CreateAnalysisModel (r21dyn).
+    // Written from its caller, ModelFactory.CreateAnalysisModel (r21dyn).
     public static partial class ShapeFactory
     {
-        /// <summary>
-        /// The analysis model of a section: CreatePriceQuote under the name the caller gives it
-        /// (shape, material node, rotation as the amount, name), as BuildSourceModel reads it back.
-        /// </summary>
-        public static PriceQuote CreateSection(INodeInfo a, Node b, double c = 0, string d = "") => CreatePriceQuote(a, b, c, d);
-
         /// <summary>
         /// A material node: its name, its linked records and its weight (NaN when unset, as a new
         /// node has it). The parameter set has no place in a node; its one caller passes none
