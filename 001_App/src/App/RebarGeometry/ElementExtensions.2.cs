@@ -508,7 +508,7 @@ namespace App.RebarGeometry
                 if (!elementSettings.TryGetValue(group.First(), out var groupSettings))
                     continue;
 
-                var maxDistance = GetSourceKey(groupSettings).Grouping.MaxDistance;
+                var maxDistance = GetSourceKey(groupSettings).Clustering.MaxDistance;
                 foreach (var typeGroup in group.GroupBy(x => x.GetTypeId()))
                 {
                     result.AddRange(
@@ -525,7 +525,7 @@ namespace App.RebarGeometry
                 if (!elementSettings.TryGetValue(categoryGroup.First(), out var groupSettings))
                     continue;
 
-                var maxDistance = GetSourceKey(groupSettings).Grouping.MaxDistance;
+                var maxDistance = GetSourceKey(groupSettings).Clustering.MaxDistance;
                 result.AddRange(
                     categoryGroup.ToList().ClusterByPosition(settings, options, maxDistance, limitByBoundingBox)
                 );

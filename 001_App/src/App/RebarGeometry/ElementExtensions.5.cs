@@ -93,7 +93,7 @@ namespace App.RebarGeometry
             };
             foreach (var section in options.Sections)
             {
-                var rendering = section.GetSourceKey().Rendering;
+                var rendering = section.GetSourceKey().Render;
                 if (section.Detail.IsEnabled == true)
                 {
                     if (rendering.HasEntries())
@@ -112,12 +112,12 @@ namespace App.RebarGeometry
         /// </summary>
         public static bool HasFilters(this ElementGroup group)
         {
-            var segments = GetSourceKey(group.Settings).Rendering.Segments;
+            var segments = GetSourceKey(group.Settings).Render.Segments;
             return segments.Any(reading => reading.Name == "Belowground");
         }
         public static bool HasFilters(this App.Settings.SettingsBase settings)
         {
-            var segments = GetSourceKey(settings).Rendering.Segments;
+            var segments = GetSourceKey(settings).Render.Segments;
             return segments.Any(reading => reading.Name == "Belowground");
         }
         /// <summary>
@@ -126,14 +126,14 @@ namespace App.RebarGeometry
         /// </summary>
         public static bool IsExcludedType(this App.Settings.SettingsBase settings)
         {
-            var segments = GetSourceKey(settings).Rendering.Segments;
+            var segments = GetSourceKey(settings).Render.Segments;
             return segments.Any(reading => DelegateCache.Instance.IsInstanceParameter(reading));
         }
         public static ElementGroups PartitionByCategory(this List<Autodesk.Revit.DB.Element> elements, BundleContext bundle, App.Settings.ExportOptions options, Dictionary<Autodesk.Revit.DB.Element, App.Settings.SettingsBase> elementMap)
         {
             var categoryScope = new
             {
-                Categories = options.Sections.Where(section => section.Rendering.Segments.Any(reading => reading.Name == "Height")).Select(section => section.Source.Category).ToArray(),
+                Categories = options.Sections.Where(section => section.GetSourceKey().Render.Segments.Any(reading => reading.Name == "Height")).Select(section => section.Target.Category).ToArray(),
             };
 
             var bundleCandidates = new List<Autodesk.Revit.DB.Element>();
@@ -288,7 +288,7 @@ namespace App.RebarGeometry
             // The indexer throws if a secondary element is missing from elementMap. It cannot be
             // missing here, because secondaryElements comes from secondaryGroups, and every
             // element of those groups was added above.
-            var withEntries = secondaryElements.Where(element => GetSourceKey(elementMap[element]).Rendering.HasEntries()).ToList();
+            var withEntries = secondaryElements.Where(element => GetSourceKey(elementMap[element]).Render.HasEntries()).ToList();
             var clusters = ClusterElementsByGroup(withEntries, context.Context, options, elementMap, true);
             // Passing true converts each group's settings with ConvertDynamic. Unmatched
             // secondaries below pass false and keep their settings unchanged.
@@ -356,7 +356,7 @@ namespace App.RebarGeometry
             // Categories of sections with a "Height" segment are removed from the query, unless
             // they are in the alternate set. Alternate categories remain even when they have
             // height sections.
-            var heightCategories = options.Sections.Where(section => section.Rendering.Segments.Any(reading => reading.Name == "Height")).Select(section => section.Source.Category).Where(category => !scope.Excluded.Contains(category)).ToList();
+            var heightCategories = options.Sections.Where(section => section.GetSourceKey().Render.Segments.Any(reading => reading.Name == "Height")).Select(section => section.Target.Category).Where(category => !scope.Excluded.Contains(category)).ToList();
             var filterCategories = options.Filters.Select(filterOption => filterOption.Category).ToList();
             var categories = scope.Excluded.Concat(scope.Included).Concat(additionalCategories).Concat(filterCategories).Except(heightCategories).ToList();
 
