@@ -215,5 +215,197 @@ namespace Routing {
 			if (Overlaps(route, curve.Brush, -0.001)) return null;
 			return route;
 		}
+
+		/// <summary>
+		///     This method finds all possible routes along the given curve
+		/// </summary>
+		/// <param name="curve">The curve along which the routes are placed</param>
+		/// <param name="options">Route options from the UI</param>
+		/// <param name="placement">The placement kind of the routes</param>
+		/// <param name="direction">
+		///     A direction which has to be taken by the potential route instead of the defined one
+		/// </param>
+		public static List<Layer> FindRoutes(
+			this Curve2 curve, LineOptions options,
+			SharedKindL placement, Vector3 direction = null) {
+			CandidateState state = new CandidateState();
+			state.Key = placement;
+			state.Range = curve;
+			Reading[] readings = state.Range.Block.Items.Select(DelegateCache.Instance2.GetDkf).ToArray();
+			// Return null, not an empty list, when a forced direction is given but every reading
+			// belongs to another key. Callers have to check for null.
+			if (direction != null && readings.All(state.IsOtherKey)) {
+				return null;
+			}
+
+			Table table = SharedState.Instance.Root.Root;
+			Viewport2 config = SharedState.Instance.Config;
+			int maxCount = config.Source.Limits.MaxCount;
+			SharedKindJ kind = config.Source.Kind;
+			bool inRangeMode = kind == SharedKindJ.Kind2 || kind == SharedKindJ.Kind3;
+			List<Layer> routes = new List<Layer>();
+			Vector3D midPoint = GeometryExtensions2.ProjectPointOntoPlane(
+				GeometryExtensions3.PointAt(state.Range.Curvature, 0.5), table.Left);
+			List<double> steps = ComputeStepSizes(state.Range, config);
+			// A null step list means no fractions apply, so an empty list is returned.
+			if (steps == null) return routes;
+
+			if (SharedState.Instance.Owners.TryGetValue(state.Range.Brush, out BagContainer bag)
+				&& bag is ThresholdedBag thresholded
+				&& !IsWithinLimits(thresholded.Threshold, state.Range, options)) {
+				return routes;
+			}
+
+			double stepSize = 0d;
+			RangeSettings first = state.Range.Block.Items.First();
+			double halfWidth = OrderSideBounds(first, GetPathDirection(state.Range.Curvature)).Second / 2d;
+			double clearance = GetMinimumClearance(state.Range, options, first);
+			List<List<LineSegment>> layerSegments = new List<List<LineSegment>>();
+			List<List<Vector3>> layerDirections = new List<List<Vector3>>();
+			int stepCount = config.Source.Limits.StepCount;
+			foreach (double fraction in steps) {
+				PointProximity proximity = new PointProximity();
+				// The cap is tested with ">" before each fraction, so the list can end up holding
+				// more than maxCount routes: one more at least, and a whole batch if a single side
+				// adds many.
+				if (routes.Count > maxCount) {
+					break;
+				}
+
+				proximity.Reference = GeometryExtensions2.ProjectPointOntoPlane(
+					GeometryExtensions3.PointAt(state.Range.Curvature, fraction), table.Left);
+				// Skip points that did not project, are not fully covered, or are already
+				// reachable within 1e-06.
+				if (proximity.Reference == null || !IsFullyCovered(proximity.Reference)
+					|| IsReachable(proximity.Reference, state.Range, 1e-06)) {
+					continue;
+				}
+
+				LineSegment startSegment;
+				// With only two points there is one period, so First() is enough. Otherwise the
+				// period near the projected point is picked. First(predicate) throws if no period
+				// matches.
+				if (state.Range.Curvature.Points.Count == 2)
+					startSegment = GeometryExtensions3.ToPeriods(state.Range.Curvature).First();
+				else
+					startSegment = GeometryExtensions3.ToPeriods(state.Range.Curvature).First(proximity.IsCloseTo);
+				double distance = GeometryExtensions3.Distance(proximity.Reference, midPoint);
+				if (direction == null && GetReading(options.Render, SharedKindP.Kind1) != null) {
+					Layer directRoute = TryCreateDirectRoute(state.Range, fraction, proximity.Reference, distance, options);
+					if (directRoute != null) {
+						bool blocked = false;
+						if (table.IsVisible && !AllSegmentsValid(options))
+							blocked = config.IsActive ? Overlaps(directRoute, state.Range.Brush, 1e-06) : false;
+						if (!blocked) routes.Add(directRoute);
+					}
+				}
+
+				// The stepped search below runs only when at least one item passes IsNotPX.
+				if (!state.Range.Block.Items.Any(DelegateCache.Instance2.IsNotPX)) {
+					continue;
+				}
+
+				for (int step = 0; step < stepCount; step++) {
+					// Same cap inside the step loop. Routes found for both sides of one step are
+					// added before it is checked again.
+					if (routes.Count > maxCount) {
+						break;
+					}
+
+					PairHolder<List<LineSegment>, List<Vector3>> layer = null;
+					if (state.Range.Curvature.Points.Count == 2) {
+						// A curve with two points is a single straight segment. Its offset
+						// segments for each step are built once, kept in layerSegments and
+						// layerDirections, and reused for later fractions.
+						layer = GetOrCreateLayer(state.Range, stepSize, step, clearance, layerSegments, layerDirections);
+					}
+
+					foreach (int side in new int[] { 0, 1 }) {
+						LineSegment segment;
+						Vector3 sideDirection;
+						if (layer != null) {
+							segment = layer.First[side];
+							sideDirection = layer.Second[side];
+						} else {
+							Vector3 tangent = GeometryExtensions3.ValueAtFraction(state.Range.Curvature, fraction, 1e-06);
+							Vector3 normal = side == 0 ? table.Border : -table.Border;
+							sideDirection = GeometryExtensions3.Cross(tangent, normal);
+							// The offset is never less than halfWidth. With clearance 2, stepSize
+							// 1.5, step 2 and halfWidth 3, this gives Math.Max(3, 2 + 3) = 5.
+							double offset = Math.Max(halfWidth, clearance + step * stepSize);
+							segment = GeometryExtensions2.xb1a1e8e3cf7c522e(startSegment, offset, normal, false, 1e-06, 1e-06);
+							segment.IsClosed = true;
+						}
+
+						if (!IsDirectionAllowed(sideDirection, options, table)) {
+							continue;
+						}
+
+						// With a forced direction, only sides whose direction is within one degree
+						// of opposite to it are kept, meaning an angle between 179 and 181
+						// degrees.
+						if (direction != null
+							&& Math.Abs(GeometryExtensions3.VectorAngle(sideDirection, direction) - Math.PI) > Math.PI / 180) {
+							continue;
+						}
+
+						bool stepRouteTried = false;
+						// The stepped placement is tried here only at step 0. The flag stops the
+						// branch below from building the same route a second time.
+						if (direction == null && options.Render.IsVisible && step == 0) {
+							Layer stepRoute = CreateRouteAtStep(state.Range, proximity.Reference, distance, sideDirection, options,
+								segment, stepSize, step);
+							stepRouteTried = true;
+							if (stepRoute != null) routes.Add(stepRoute);
+						}
+
+						List<Layer> found = new List<Layer>();
+						if (direction != null && state.Range.Axis == SharedKindA.Kind0) {
+							List<Layer> built = BuildRoutesAlongSegment(state.Range, proximity.Reference, segment, sideDirection,
+								step, distance, clearance, options, state.Key);
+							if (inRangeMode)
+								found = built.Where(state.IsInRange).ToList();
+							else
+								found = built.Where(state.IsBelowThreshold).ToList();
+							// stepSize is overwritten with the first setting's MaxValue here, so
+							// every later step of this fraction is spaced by that value and not by
+							// the size of the first route found.
+							stepSize = first.MaxValue;
+						} else if (direction != null) {
+							found = BuildRoutesAlongSegment(state.Range, proximity.Reference, segment, sideDirection, step,
+								distance, clearance, options, state.Key);
+						} else if (!stepRouteTried && (options.Render.Width == -1d
+							|| options.Render.Segments.Any(DelegateCache.Instance2.IsPx))) {
+							// A stepped route needs a spacing above zero. If no side has set one
+							// yet, it is taken from the first route found so far, and never
+							// smaller than halfWidth.
+							if (step > 0 && stepSize == 0d && routes.Any()) {
+								stepSize = ClampToMinimum(routes.First(), halfWidth);
+							}
+
+							Layer route = CreateRouteAtStep(state.Range, proximity.Reference, distance, sideDirection, options,
+								segment, stepSize, step);
+							if (route != null) found.Add(route);
+						} else {
+							found = BuildRoutesAlongSegment(state.Range, proximity.Reference, segment, sideDirection, step,
+								distance, clearance, options, state.Key);
+						}
+
+						if (!found.Any()) {
+							continue;
+						}
+
+						routes.AddRange(found);
+						// Only the first non-empty batch sets the spacing. After that, stepSize
+						// keeps its value for the rest of the call, across all later fractions.
+						if (stepSize == 0d) stepSize = ClampToMinimum(found.First(), halfWidth);
+					}
+				}
+			}
+
+			// Candidates from every step and side are returned together, ordered by the key that
+			// DelegateCache.Instance2.SumDCFDCf computes for each route.
+			return routes.OrderBy(DelegateCache.Instance2.SumDCFDCf).ToList();
+		}
 	}
 }

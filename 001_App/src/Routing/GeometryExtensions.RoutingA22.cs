@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.Linq;
+using App.Geometry;
+using Diagram.Model;
+using Geometry;
+using Curve2 = Diagram.Model.Curve2;
+
+namespace Routing
+{
+    /// <summary>
+    /// Closures and lambda-cache entries of the route finders (GeometryExtensions.5/.6/.8/.9) held by
+    /// no file, written from their calls (issue 5 job 3, round 22; guesses marked in the README).
+    /// </summary>
+    public static partial class GeometryExtensions
+    {
+        private sealed partial class DelegateCache
+        {
+            /// <summary>FindRoutes: a curve's range setting gives its reading (as GenerateSegments(Cell) reads them).</summary>
+            internal Reading GetDkf(RangeSettings range) => range.Context;
+
+            /// <summary>FilterAndLinkRoutes: a straight reading (Kind1, the range GenerateStraightCandidates reads; guess).</summary>
+            internal bool IsPX(Reading reading) => reading.Kind == SharedKindP.Kind1;
+
+            /// <summary>FilterAndLinkRoutes, FindRoutes: a stepped/turn reading (Kind2, the range GenerateFallbackSections and CreateRouteAtStep read; guess).</summary>
+            internal bool IsPx(Reading reading) => reading.Kind == SharedKindP.Kind2;
+
+            /// <summary>FindRoutes: a range setting other than the direct one (Kind1) lets the stepped search run (guess).</summary>
+            internal bool IsNotPX(RangeSettings range) => range.Direction != SharedKindP.Kind1;
+
+            /// <summary>FindRoutes: routes are ordered by their weight plus their distance from the curve's middle (Opacity + Thickness, as BuildCandidate sets them; guess).</summary>
+            internal double SumDCFDCf(Layer route) => route.Opacity + route.Thickness;
+        }
+
+        /// <summary>
+        /// FindRoutes: the placement kind and curve being routed. A reading of another kind than
+        /// the placement's (ToCategory); a found route is kept when its distance from the curve's
+        /// middle (Thickness) lies within the placement's range setting (IsInRange) or below its
+        /// upper bound (IsBelowThreshold); an unset (NaN) bound keeps it (guesses).
+        /// </summary>
+        private sealed class CandidateState
+        {
+            public SharedKindL Key;
+            public Curve2 Range;
+
+            public bool IsOtherKey(Reading reading) => reading.Kind != ToCategory(Key);
+
+            public bool IsInRange(Layer route)
+            {
+                RangeSettings setting = Lookup(Range, Key);
+                if (setting == null) return true;
+                return !(route.Thickness < setting.MinValue) && !(route.Thickness > setting.MaxValue);
+            }
+
+            public bool IsBelowThreshold(Layer route)
+            {
+                RangeSettings setting = Lookup(Range, Key);
+                if (setting == null) return true;
+                return !(route.Thickness > setting.MaxValue);
+            }
+        }
+
+        /// <summary>FindRoutes: the period of the curve that holds the projected point (within 1e-06).</summary>
+        private sealed class PointProximity
+        {
+            public Vector3D Reference;
+
+            public bool IsCloseTo(LineSegment period) => IsPointOnSegment(Reference, period, 1e-06);
+        }
+    }
+}
