@@ -195,5 +195,186 @@ namespace Routing
             if (angle == 90d) return false;
             return IsSelfIntersecting(nodes);
         }
+
+        public static PairHolder<List<Cell2>, List<Cell2>> GenerateSegments(this Cell cell, FlagOptions options, SharedKindO kind)
+        {
+            Vector3D start = cell.Anchor;
+            List<Cell2> extra = new List<Cell2>();
+            List<Cell2> sections = new List<Cell2>();
+            PairHolder<List<Cell2>, List<Cell2>> result = new PairHolder<List<Cell2>, List<Cell2>> { First = sections, Second = extra };
+
+            // A reachable anchor yields the empty pair right away.
+            if (IsReachable(start, cell, 1e-06)) return result;
+
+            Document2 root = SharedState.Instance.Root;
+            Viewport2 config = SharedState.Instance.Config;
+            List<ShapeGroup> nodes = SharedState.Instance.Nodes;
+
+            int maxCount = config.Source.Limits.MaxCount;
+
+            List<Vector3D> candidates = new List<Vector3D> { start };
+
+            // If any sheet meets the anchor, nothing is generated.
+            if (root.Sheets.Any(group => group.MeetAAngles(candidates))) return result;
+
+            Reading reading = GetReading(options.Render, SharedKindP.Kind1);
+            if (reading != null)
+            {
+                Vector3 extent = reading.IsValid ? cell.Extent : null;
+                if (extent != null) extent = GeometryExtensions2.ProjectVectorOntoPlane(extent, root.Root.Left);
+
+                Cell2 section = CreateSection(cell, options, cell.Anchor, 0d, 0d, extent, SharedKindO.Kind1);
+                if (section != null && IsFullyCovered(section))
+                {
+                    bool blocked = false;
+                    // The brush obstruction check runs only when not all segments are valid and
+                    // the config is active; otherwise the section counts as unblocked.
+                    if (!AllSegmentsValid(options)) blocked = config.IsActive ? IsObstructed(section, cell.Brush, 1e-06) : false;
+                    if (!blocked)
+                    {
+                        if (!HasMatchingFace((ElementNode)section) && !IsObstructed(section, nodes, false)) sections.Add(section);
+                    }
+                }
+            }
+
+            List<Vector3D> points = cell.Tags6.Select(segment => segment.First).ToList();
+            // If simplifying the outline removes any point, the outline is treated as unusable and
+            // only the section built so far is returned.
+            if (!(PathExtensions.SimplifyPolyline(points, 1e-06).Count == points.Count)) return result;
+
+            List<List<double>> layers = BuildLayerGrid(cell, options, SharedKindP.Kind0);
+            if (layers == null) return result;
+
+            Table table = SharedState.Instance.Root.Root;
+            Polyline ring = GeometryExtensions2.CloseLoop(new Polyline { Corners = points }, 1e-06);
+            Reading[] readings = cell.Block.Items.Select(range => range.Context).ToArray();
+
+            double width = options.Render.Width;
+
+            for (int i = 0; i < config.Source.Limits.LayerCount; i++)
+            {
+                // The check uses >, so up to maxCount + 1 sections are allowed before stopping,
+                // and one layer may push the count further past it.
+                if (sections.Count > maxCount)
+                {
+                    break;
+                }
+
+                // layers[i] is read for every layer up to LayerCount, so BuildLayerGrid must
+                // return at least that many entries.
+                List<LineSegment> segments = GeometryExtensions3.FlattenInstruments(PathExtensions.OffsetRing(ring, layers[i], -table.Border, 1e-06));
+
+                if (cell.Padding != null) segments = segments.Where(segment => !cell.Padding.Intersection(segment, 1e-6, 1e-6)).ToList();
+
+                // Branch order matters: width 0 or all non-negative Cheap values win over the -1
+                // and all-90 cases, so an all-90 input only reaches the third branch when width is
+                // not 0.
+                if (width == 0d || readings.All(item => item.Value >= 0))
+                {
+                    sections.AddRange(BuildRoutesWithFallback(cell, i, segments, options, kind));
+                }
+                else if (width == -1d || readings.All(item => item.Value <= 0))
+                {
+                    sections.AddRange(GenerateFallbackSections(cell, options, maxCount));
+                }
+                else if (readings.All(item => item.Value == 90))
+                {
+                    sections.AddRange(BuildRoutes(cell, i, segments, options, SharedKindO.Kind9));
+                }
+                else
+                    sections.AddRange(BuildRoutes(cell, i, segments, options, kind));
+            }
+
+            // Each extra source is capped at half of maxCount; integer division gives 0 for a
+            // maxCount of 1.
+            if (width != 0d && options.Render.IsLocked) extra.AddRange(GenerateOppositeSections(cell, options, kind, maxCount / 2));
+            if (width != -1d && options.Render.IsVisible) extra.AddRange(GenerateFallbackSections(cell, options, maxCount / 2));
+
+            // With width -1 the extra sections are also merged into the main list, while Second
+            // still holds them, so they appear in both.
+            if (options.Render.Width == -1d) sections.AddRange(extra);
+
+            return result;
+        }
+
+
+
+    
+        /// <summary>
+        /// Grid rows and cell lists are each turned into routes ordered by ascending Energy; the
+        /// extra sections from GenerateSegments are keyed by their cell, and a later entry for the
+        /// same cell overwrites an earlier one.
+        /// </summary>
+        public static PairHolder<List<List<Cell2>>, Dictionary<ISharedSettings, List<Cell2>>> BuildFromTopology(this Document2 document)
+        {
+            List<List<Cell2>> routes = new List<List<Cell2>>();
+            Dictionary<ISharedSettings, List<Cell2>> shared = new Dictionary<ISharedSettings, List<Cell2>>();
+
+            foreach (CellGrid grid in document.Grids)
+            {
+                foreach (List<Cell> row in grid.Rows)
+                {
+                    List<Cell2> sections = new List<Cell2>();
+
+                    foreach (Cell cell in row)
+                    {
+                        PairHolder<List<Cell2>, List<Cell2>> pair = GenerateSegments(cell, grid.Target, SharedKindO.Kind9);
+
+                        sections.AddRange(pair.First);
+
+                        // Only cells that produced extra sections get an entry, so a lookup can
+                        // miss.
+                        if (pair.Second.Any()) shared[cell] = pair.Second;
+                    }
+
+                    if (!sections.Any()) continue;
+
+                    // All sections of a row share one Contents list holding every cell of that
+                    // row, including cells that produced no sections.
+                    List<ISharedSettings> members = row.Cast<ISharedSettings>().ToList();
+                    sections.ForEach(section => section.Contents = members);
+
+                    routes.Add(sections.OrderBy(section => section.Energy).ToList());
+                }
+            }
+            foreach (CellList list in document.CellLists)
+            {
+                foreach (Cell cell in list.Cells)
+                {
+                    PairHolder<List<Cell2>, List<Cell2>> pair = GenerateSegments(cell, list.Target, SharedKindO.Kind0);
+
+                    List<Cell2> sections = pair.First;
+
+                    if (pair.Second.Any()) shared[cell] = pair.Second;
+
+                    if (sections.Any()) routes.Add(sections.OrderBy(section => section.Energy).ToList());
+                }
+            }
+
+            return new PairHolder<List<List<Cell2>>, Dictionary<ISharedSettings, List<Cell2>>> { First = routes, Second = shared };
+        }
+
+        /// <summary>
+        /// Like the cell-list part of BuildFromTopology, but extra sections are dropped and no
+        /// Contents are assigned.
+        /// </summary>
+        public static List<List<Cell2>> BuildFromBoundaries(this List<CellList> lists)
+        {
+            List<List<Cell2>> routes = new List<List<Cell2>>();
+
+            foreach (CellList list in lists)
+            {
+                foreach (Cell cell in list.Cells)
+                {
+                    PairHolder<List<Cell2>, List<Cell2>> pair = GenerateSegments(cell, list.Target, SharedKindO.Kind0);
+                    List<Cell2> sections = pair.First;
+                    if (sections.Any())
+                    {
+                        routes.Add(sections.OrderBy(section => section.Energy).ToList());
+                    }
+                }
+            }
+            return routes;
+        }
     }
 }
