@@ -55,6 +55,8 @@ namespace ElementTagExport
 
         public Dictionary<ElementKey2, CachedDimensions> Overrides { get; set; } = new Dictionary<ElementKey2, CachedDimensions>();
 
+        public Dictionary<ElementKey2, List<ElementId>> ExistingTags { get; set; } = new Dictionary<ElementKey2, List<ElementId>>();
+
         // The names FillExtraction gives the members above.
 
         public ViewExportContext ViewState { get => Profile; set => Profile = value; }

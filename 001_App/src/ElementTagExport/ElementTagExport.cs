@@ -162,6 +162,16 @@ namespace ElementTagExport
             get;
             set;
         }
+
+        /// <summary>
+        /// The view's tags by the key of the element each one tags (CollectLinkedElements leaves
+        /// a tagged element out unless the options ask to retag it).
+        /// </summary>
+        Dictionary<ElementKey2, List<ElementId>> ExistingTags
+        {
+            get;
+            set;
+        }
     }
 
     public enum ExportKind

@@ -131,5 +131,19 @@ namespace App.Settings
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private bool isArchived = false;
+
+        /// <summary>
+        /// Keys of elements that already carry a tag in the view but are to be tagged again
+        /// (CollectLinkedElements keeps them beside the untagged ones). Written from its caller;
+        /// starts empty.
+        /// </summary>
+        public virtual List<ElementKey2> RetagKeys
+        {
+            get { return retagKeys; }
+            set { retagKeys = value; }
+        }
+
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private List<ElementKey2> retagKeys = new List<ElementKey2>();
     }
 }
