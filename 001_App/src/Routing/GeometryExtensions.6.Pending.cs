@@ -14,46 +14,6 @@ namespace Routing
     public static partial class GeometryExtensions
     {
 
-        public static List<Transform2> ExpandSecondaryRoutes(this PathSegment segment,
-            DefaultOptions options, List<Polyline> obstacles, List<BoundingBox> blockedBoxes)
-        {
-            var legs = new List<Cell2>();
-
-            Table table = SharedState.Instance.Root.Table;
-            var candidates = segment.CreateRouteCandidates(table);
-            var markerCurves = segment.Markers.SelectMany(group => group.Curves).ToList();
-
-            foreach (var candidate in candidates)
-            {
-                if (table.IsVisible && candidate.Brush?.Origin != null)
-                {
-                    // The filtered-log handler is subscribed only around the handle-normal lookup
-                    // and is removed straight after.
-                    Logger.Subscribe(RoutingExtensions.LogWhenFiltered);
-                    var direction = segment.Handles.Select(handle => handle.Normal).FirstOrDefault(vector => vector != null);
-                    Logger.Unsubscribe(RoutingExtensions.LogWhenFiltered);
-                    // Padding is set to null when no handle has a normal.
-                    candidate.Padding = direction != null ? GeometryExtensions2.ProjectVectorOntoPlane(direction, table.Left) : null;
-                }
-
-                var flags = new FlagOptions
-                {
-                    Render = options.Render
-                };
-
-                var segments = GenerateSegments(candidate, flags, SharedKindO.Kind0);
-
-                // Only the first set from GenerateSegments is filtered and scored. The second is
-                // not used.
-                var kept = FilterLegs(segments.First, markerCurves, obstacles, blockedBoxes);
-                ApplyRouteDetails(kept, candidate);
-
-                legs.AddRange(kept);
-            }
-
-            var result = ConvertToResultLegs(legs, segment);
-            return result;
-        }
 
         public static App.Contracts3.PairHolder<List<List<ElementNode>>, List<PathSet>> SplitRouteGroups(this
             List<PathGroup> groups)

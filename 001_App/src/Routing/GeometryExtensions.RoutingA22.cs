@@ -59,6 +59,17 @@ namespace Routing
             }
         }
 
+        /// <summary>
+        /// ComputeAllRoutes: a chunk of the document's segments is filtered and linked with the
+        /// flag given to the call (FilterAndLinkRoutes fills the route cache).
+        /// </summary>
+        private sealed class FlagBatch
+        {
+            public bool Flag;
+
+            public void ApplyFlag(List<Segment2> segments) => FilterAndLinkRoutes(segments, Flag);
+        }
+
         /// <summary>FindRoutes: the period of the curve that holds the projected point (within 1e-06).</summary>
         private sealed class PointProximity
         {
