@@ -43,5 +43,26 @@ namespace Tests.Part001
             Assert.Equal(new[] { 0.25, 0.75 }, weighted.Weights);
             Assert.Same(timber, weighted.Elements[1].Links[0]);
         }
+
+        private sealed class KeyHolder : App.Contracts3.IValueHolder
+        {
+            public object Value { get; set; }
+        }
+
+        [Fact]
+        public void AHandlerAttachesOnlyWhenItIsAValueHolderCarriedByEveryItemOfTheSeries()
+        {
+            var keyed = new App.Models3.DataRecord();
+            keyed.Origin.Add(new KeyHolder { Value = "A" });
+            var cell = new App.Profiles2.ValueCell();
+            var series = new App.Contracts3.EntityList<App.Models3.DataRecord> { Entries = new System.Collections.Generic.List<App.Models3.DataRecord> { keyed } };
+            ((App.Profiles2.ISeriesHolder<App.Models3.DataRecord>)cell).Series = series;
+            Assert.True(cell.CanAttachHandler(typeof(KeyHolder)));
+            // Not a value holder.
+            Assert.False(cell.CanAttachHandler(typeof(string)));
+            // An item carrying no components.
+            series.Entries.Add(new App.Models3.DataRecord());
+            Assert.False(cell.CanAttachHandler(typeof(KeyHolder)));
+        }
     }
 }

@@ -79,5 +79,62 @@ namespace Tests.Part001
             Assert.Equal(new[] { 1.0, -1.0 }, caps.Select(box => box.Max.Z).ToArray());
             Assert.Equal(4, caps[0].Max.X - caps[0].Min.X, 9);
         }
+
+        private sealed class ChargeAnchor : App.Portfolio.Charge, Drawing.AnchorKind
+        {
+            public ChargeAnchor(double amount) : base(amount) { }
+        }
+
+        private static List<Curve2> Square(double half) => Enumerable.Range(0, 4).Select(i =>
+        {
+            var c = new[] { new Vector3D { X = -half, Y = -half }, new Vector3D { X = half, Y = -half }, new Vector3D { X = half, Y = half }, new Vector3D { X = -half, Y = half } };
+            return (Curve2)new LineSegment { First = c[i], Second = c[(i + 1) % 4] };
+        }).ToList();
+
+        private static DataRecord Member(List<Curve2> outline, Drawing.GroupNode bars) => new DataRecord
+        {
+            PrimaryKey = new Route { Source = new Vector3D { X = 0, Y = 0, Z = 0 } },
+            SecondaryKey = new Route { Source = new Vector3D { X = 2000, Y = 0, Z = 0 } },
+            Schedule = new App.Quoting.ParameterSet(new App.Curves.StepBandSet(0, 0, 0, 0, 0, 0, outline), 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, bars),
+        };
+
+        [Fact]
+        public void ATieSitsInsideTheDeeperOfCoverAndItsLevelPlusHalfItsWidthAndIsRepeatedAlongTheMember()
+        {
+            // A 300 x 300 section, cover 40, a tie 10 wide at pitch 150 over the whole member.
+            var tie = new Drawing.Placement { Anchor = new ChargeAnchor(30), X = 10, Y = 150, Rotation = 0, Scale9 = 1 };
+            var member = Member(Square(150), new Drawing.GroupNode { Children = new List<Drawing.IDimensioned> { tie }, Weight = 40 });
+            var set = (App.Quoting.ParameterSet)member.Schedule;
+            // Cover 40 beats the level's 30: the tie line is 40 + 5 in from the outline (210 wide).
+            var line = App.Geometry.GeometryExtensions3.DynamicBounds(set.GetLinesAt().Single());
+            Assert.Equal(105, line.Max.X, 6);
+            // A level 60 deep raises the cover: 65 in (170 wide).
+            tie.Anchor = new ChargeAnchor(60);
+            Assert.Equal(85, App.Geometry.GeometryExtensions3.DynamicBounds(set.GetLinesAt().Single()).Max.X, 6);
+
+            // Along a 2000 member at offset 45: 1900 free; 12 gaps of the nominal 150 (13 ties from 50
+            // to 1850), or, spread evenly, 13 gaps of 146.15 (14 ties up to 1950).
+            tie.Anchor = new ChargeAnchor(30);
+            var outline = App.Geometry.GeometryExtensions.MergeCloseChains(Square(150), 1e-6).Cast<Curve2>().ToList();
+            var ties = tie.BuildPiSpacing(45, outline, new List<Curve2>(), 2000, member.GetTransform());
+            Assert.Equal(13, ties.Count);
+            Assert.Equal(new[] { 50.0, 200.0, 1850.0 }, new[] { ties[0], ties[1], ties[12] }.Select(t => System.Math.Round(App.Geometry.GeometryExtensions3.DynamicBounds(t).Min.X, 6)).ToArray());
+            tie.Visible = true;
+            ties = tie.BuildPiSpacing(45, outline, new List<Curve2>(), 2000, member.GetTransform());
+            Assert.Equal(14, ties.Count);
+            Assert.Equal(1950, App.Geometry.GeometryExtensions3.DynamicBounds(ties.Last()).Min.X, 6);
+        }
+
+        [Fact]
+        public void AMemberAsOneComponentIsTheOutlineOfItsSectionNotAHole()
+        {
+            var links = Square(50);
+            links.AddRange(Square(150));
+            var member = Member(links, null);
+            var outline = (ConstraintSample)member.ToComponent();
+            var box = App.Geometry.GeometryExtensions3.DynamicBounds(outline.Constraint);
+            Assert.Equal(300, box.Max.Y - box.Min.Y, 6);
+            Assert.Equal(2, ((ShapeGroup)member.ToComponent(false)).Members.Count);
+        }
     }
 }

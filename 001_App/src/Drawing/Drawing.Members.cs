@@ -26,6 +26,7 @@ namespace Drawing
         IAnalysisBase global::Drawing.IDimensioned.Analysis { get => Bounds; set => Bounds = value; }
         double global::Drawing.IDimensioned.Depth { get => OffsetX; set => OffsetX = value; }
         double global::Drawing.IDimensioned.Scale { get => ScaleX; set => ScaleX = value; }
+        App.Portfolio.ILevelSource global::Drawing.IDimensioned.Level => Style;
     }
 
     public partial class Placement
@@ -34,6 +35,7 @@ namespace Drawing
         IAnalysisBase global::Drawing.IDimensioned.Analysis { get => Region; set => Region = value; }
         double global::Drawing.IDimensioned.Depth { get => Rotation; set => Rotation = value; }
         double global::Drawing.IDimensioned.Scale { get => Scale9; set => Scale9 = value; }
+        App.Portfolio.ILevelSource global::Drawing.IDimensioned.Level => Anchor;
     }
 }
 

@@ -17,5 +17,8 @@ namespace Drawing
     double Depth { get; set; }
 
     double Scale { get; set; }
+
+    /// <summary>Written from DynamicBindingHelpers.BuildLoadEntries (round 22, guess): the level source the item is offset by.</summary>
+    App.Portfolio.ILevelSource Level { get; }
   }
 }
