@@ -72,6 +72,66 @@ namespace Tests.Part001
             Assert.Equal(0, SectionExtensions.ConvertKQToDoubleValue(null));
         }
 
+        private static Geometry.Polyline Square(double x0, double y0, double size, double z = 0)
+        {
+            var corners = new[] { (0, 0), (1, 0), (1, 1), (0, 1), (0, 0) }.Select(c => new Geometry.Vector3D { X = x0 + c.Item1 * size, Y = y0 + c.Item2 * size, Z = z }).ToList();
+            return new Geometry.Polyline { Corners = corners };
+        }
+
+        // A column-like entry: its pivot runs up to (x, y, top), its quote places a 0.2 x 0.2 profile there.
+        private static Model.LedgerEntry Column(double x, double y, double top)
+        {
+            var pivot = new Geometry.LineSegment { First = new Geometry.Vector3D { X = x, Y = y, Z = top - 3 }, Second = new Geometry.Vector3D { X = x, Y = y, Z = top } };
+            var profile = new App.Curves.EmptyCalibration(new List<Geometry.Curve2> { Square(-0.1, -0.1, 0.2) });
+            return new Model.LedgerEntry { Debit = pivot, Credit = new Loading.PriceQuote { Source = profile } };
+        }
+
+        [Fact]
+        public void AnEntryGroupIsMadeOnlyWhenItsEntriesSitInsideTheAccountsOutline()
+        {
+            // A 10 x 10 outline at height 0 whose balance is 0.5.
+            var balance = ShapeFactory.CreateEntryList();
+            Entry(balance.Entries, "A", 1, 0.5);
+            var account = new Model.Account { Owner = new Geometry.ConstraintGroup(Square(0, 0, 10), new List<Geometry.Curve2>()), Balance = balance };
+
+            var entries = new List<Model.LedgerEntry> { Column(2, 2, 0.25), Column(5, 5, 0) };
+            Model.EntryGroup group = ShapeFactory.CreateEntryGroup(account, entries, "G");
+            Assert.NotNull(group);
+            Assert.Same(account, group.Parent);
+            Assert.Equal(2, group.Children.Count);
+            // An entry whose top is farther from the outline's plane than the balance.
+            Assert.Null(ShapeFactory.CreateEntryGroup(account, new List<Model.LedgerEntry> { Column(2, 2, 2) }));
+            // An entry outside the outline.
+            Assert.Null(ShapeFactory.CreateEntryGroup(account, new List<Model.LedgerEntry> { Column(12, 2, 0) }));
+            // An entry inside whose turned profile crosses the outline.
+            Assert.Null(ShapeFactory.CreateEntryGroup(account, new List<Model.LedgerEntry> { Column(9.95, 5, 0) }));
+            // An entry without a quote, and an account whose balance is zero.
+            Assert.Null(ShapeFactory.CreateEntryGroup(account, new List<Model.LedgerEntry> { new Model.LedgerEntry { Debit = entries[0].Debit } }));
+            var none = new Model.Account { Owner = account.Owner, Balance = ShapeFactory.CreateEntryList() };
+            Assert.Null(ShapeFactory.CreateEntryGroup(none, entries));
+        }
+
+        [Fact]
+        public void ANodeIsValuedByTheSectionOfItsKind()
+        {
+            var entries = ShapeFactory.CreateEntryList();
+            Entry(entries.Entries, "A", 1.5, 0.25);
+            Entry(entries.Entries, "B", 2, 0.5);
+            // A 4 x 4 contract (area 16) valued at its area times the summed weights (0.75).
+            var contract = new Model.ContractRecord { Start = new Geometry.ConstraintGroup(Square(0, 0, 4), new List<Geometry.Curve2>()), Limits = entries };
+            Assert.Equal(12, SectionExtensions.ComputeNodeValue(contract), 9);
+            // An order over a 10 x 10 root without children: the whole root area at the same
+            // weights (a child's region area is read by the hidden leaf-node name, so it stops here).
+            var order = new Model.OrderRecord { Origin15 = new Geometry.ConstraintGroup(Square(0, 0, 10), new List<Geometry.Curve2>()), Target = entries };
+            Assert.Equal(75, Measurement.Aggregation.SeriesExtensions2.SumOf(SectionExtensions.BuildCompositeSection(order)), 9);
+            // A child without a section makes the whole composite null.
+            order.Items.Add(new Model.ContractRecord { Start = contract.Start });
+            Assert.Null(SectionExtensions.BuildCompositeSection(order));
+            Assert.Null(SectionExtensions.BuildCompositeSection(new Model.OrderRecord()));
+            // A note has an empty section.
+            Assert.Empty(SectionExtensions.ResolveNodeSection(new Model.NoteRecord()).Values);
+        }
+
         [Fact]
         public void TheNearestCurveOfABindingIsTheLowestPieceOfItsOutline()
         {

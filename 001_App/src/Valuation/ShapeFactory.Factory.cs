@@ -1116,5 +1116,19 @@ namespace Valuation
 
             return new Node {Description = a, Links = b, Weight = c};
         }
+
+        /// <summary>
+        /// Creates a new <see cref="EntryGroup"/> instance.
+        /// </summary>
+        public static EntryGroup CreateEntryGroup(Account slotCl, List<LedgerEntry> circulationSlotsCl, string c = "")
+        {
+            // A collision gives null with no log entry here. AsReadOnly wraps the list rather than
+            // copying it, so later changes to the list show in the group.
+            var ms = SectionExtensions.IsFreeOfCollisions(slotCl, circulationSlotsCl, 1e-06) ? new EntryGroup(slotCl, circulationSlotsCl.AsReadOnly()) : null;
+            if (ms != null)
+                ms.Description = c;
+            
+            return ms;
+        }
     }
 }

@@ -40,13 +40,13 @@ namespace Valuation
 			if (ReportMissing(group, StringTable.Text010(), StringTable.MissingValueSourceText())) return double.NaN;
 			Series series = SeriesExtensions2.ResolveSeries(group.Parent, true);
 			if (series == null) return double.NaN;
-			List<Series> childSeries = group.Children.Select(x => DelegateCache.Instance.ResolveForwardCurve(x)).ToList();
+			List<Series> childSeries = group.Children.Select(x => BuildMemberSection(x)).ToList();
 			// Result = parent series sum − effective area of the children (tolerance 1e-09) + the
 			// summed child curve values. A null parent series returns NaN before the child curves
 			// are resolved.
 			return SeriesExtensions2.SumOf(series)
 				- ComputeEffectiveArea(group.Parent, group.Children.ToList(), 1e-09)
-				+ childSeries.Sum(x => DelegateCache.Instance.ComputeCurveValue(x));
+				+ childSeries.Sum(x => SeriesExtensions2.SumOf(x));
 		}
 
 

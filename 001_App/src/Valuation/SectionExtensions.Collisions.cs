@@ -1,5 +1,5 @@
-// Members of SectionExtensions moved unchanged from SectionExtensions.4/.5.cs; they wait on
-// members no file holds (README Part 001), and this file stays out of the build with them.
+// Members of SectionExtensions moved unchanged from SectionExtensions.4/.5.cs (built since round 22,
+// README Part 001).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,7 +46,7 @@ namespace Valuation
 
             // plancp and plantaspoints are built in the same order as l, so index t (and c below)
             // refer to the same entry in all three lists.
-            var plancp = l.Select(bg => bg.Credit.GetLocation()).ToList();
+            var plancp = l.Select(bg => DelegateCache.Instance.SelectLastByValue(bg)).ToList();
             var dInPlanNf = GeometryExtensions.FitPlane(k.Owner, 1e-6);
             var plantaspoints = plancp.Select(n => n.ProjectPointOntoPlane(dInPlanNf)).ToList();
             var offset = k.Balance.ConvertKQToDouble();
@@ -62,7 +62,7 @@ namespace Valuation
                 }
             }
 
-            var yn = k.Owner.Outline;
+            var yn = k.Owner.Parent;
             if (!GeometryExtensions3.InvokeIsWithinRegion(yn, plantaspoints, true, m))
             {
                 Logger.Error(StringTable.Text3914());
