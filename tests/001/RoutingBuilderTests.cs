@@ -95,5 +95,36 @@ namespace Tests.Part001
             // A blocked box over the tag drops it.
             Assert.Empty(segment.GenerateTurnCandidates(options, new List<Polyline>(), new List<BoundingBox> { leg.Style.Cursor }));
         }
+
+        [Fact]
+        public void AllRoutesOfADocumentAreTheTurnCandidatesOfItsMarkedSegments()
+        {
+            Table table = PlanTable();
+            table.Rules = new List<Polyline> { Square(-10, -10, 10, 10) };
+            table.Rows = new List<BoundingBox> { GeometryExtensions3.BoundsOfShapeGroupWrapper(Square(-10, -10, 3, 10)) };
+            var document = new Document2 { Root = table };
+            SharedState.Instance.Root = document;
+            SharedState.Instance.Config = new Viewport2 { Source = SharedKindJ.Kind0.CreateSettingsFor() };
+            SharedState.Instance.Nodes = new List<Diagram.Model.ShapeGroup>();
+            // The segment's brush has no owner entry, so its marker corners are not reachable yet.
+            SharedState.Instance.Owners = new Dictionary<Network2, BagContainer>();
+            var range = new RangeSettings { Context = new Reading { Kind = SharedKindP.Kind2 }, MinValue = 2, MaxValue = 1, Target = -Vector3.UnitX };
+            var segment = new PathSegment { Anchor = new Vector3D(), Brush = new Network2 { Source = GeometryExtensions3.BoundsOfShapeGroupWrapper(Square(-1, -1, 1, 1)) }, Block = new Block2 { Items = new List<RangeSettings> { range } } };
+            segment.Markers.Add(new ConstraintGroup(Square(-1, -1, 1, 1), new List<Geometry.Curve2>()));
+            var options = new DefaultOptions();
+            options.Render.Depth = 0.5;
+            options.Render.UseRay = true;
+            document.Segments = new List<Segment2> { new Segment2 { Source = options, Items2 = new List<PathSegment> { segment } } };
+
+            // No turn (Kind2) reading in the render options: no candidate, no entry.
+            Assert.Empty(document.ComputeAllRoutes(false));
+
+            // With one, the segment's routes are its turn candidate (the fallback tag as a Kind3 leg).
+            options.Render.Segments.Add(new Reading { Kind = SharedKindP.Kind2 });
+            List<ElementNode> routes = Assert.Single(document.ComputeAllRoutes(false));
+            Transform2 leg = Assert.IsType<Transform2>(Assert.Single(routes));
+            Assert.Equal(SharedKindK.Kind3, leg.Placement);
+            Assert.Equal(2.5, leg.Style.Start.X, 9);
+        }
     }
 }
