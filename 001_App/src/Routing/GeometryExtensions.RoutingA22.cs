@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using App.Geometry;
+using Configuration2;
 using Diagram.Model;
 using Geometry;
 using Curve2 = Diagram.Model.Curve2;
@@ -30,6 +31,13 @@ namespace Routing
             /// <summary>FindRoutes: routes are ordered by their weight plus their distance from the curve's middle (Opacity + Thickness, as BuildCandidate sets them; guess).</summary>
             internal double SumDCFDCf(Layer route) => route.Opacity + route.Thickness;
         }
+
+        /// <summary>
+        /// SplitRouteGroups: a cut node is kept when it has more children than the target's
+        /// Opacity (strictly), as 005's twin SplitGroups keeps a fragment with more entries than
+        /// MinimumWeight.
+        /// </summary>
+        public static bool HasLongPart(this List<ElementNode> children, LineOptions options) => children.Count > options.Opacity;
 
         /// <summary>
         /// FindRoutes: the placement kind and curve being routed. A reading of another kind than
