@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using App.Geometry;
+using Configuration2;
+using Diagram.Model;
 using Geometry;
 using ShapeGroup = Diagram.Model.ShapeGroup;
 
@@ -32,6 +34,18 @@ namespace Routing
         {
             if (GeometryExtensions3.Distance(segment.First, segment.Second) < tolerance) return false;
             return GeometryExtensions3.CompareDirection(direction, GeometryExtensions3.UnitEdgeVector(segment, tolerance), angleTolerance) != 0;
+        }
+
+        /// <summary>
+        /// ApplyLateralLimit: the tag moved by the offset (its head, outline, sides and box, as
+        /// ShiftRoute moves them), then its leader set again from the end it tags through its bend
+        /// (SetRouteEndpoints) (guess from the name: the points moved, the line set).
+        /// </summary>
+        public static void XYZsSetLine(this Frame2 style, Vector3 offset, FlagOptions options)
+        {
+            var node = new ElementNode { Style = style };
+            PathExtensions.ShiftRoute(node, options.Render.AllowableAngleDeviation, offset, null, true);
+            PathExtensions.SetRouteEndpoints(node, null, style.End, null);
         }
     }
 }
