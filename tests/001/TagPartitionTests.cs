@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using App.RebarGeometry;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Plumbing;
 using Diagram.Model;
 using ElementTagExport;
 using Xunit;
@@ -43,6 +44,47 @@ namespace Tests.Part001
             Assert.Equal(new[] { near1, near2 }, Assert.Single(log.Tertiaries).Elements);
             Assert.Equal(new[] { other, far }, Assert.Single(log.Primaries).Elements);
             Assert.Empty(log.Secondaries);
+        }
+
+        /// A note group's elements are filtered before they are grouped into runs (FilterElements
+        /// through FilterElementsByLinkScope, FilterElementsByEntry, CollectMepCurveIds and
+        /// ElementIdFilter): an element without a tag entry in its block is dropped; a pipe of a
+        /// system shown in the view comes back only through the system's path, where an excluded
+        /// key or an element already in an error group is left out; a pipe without a system stays
+        /// unless it runs along the view direction (a riser in a plan).
+        [Fact]
+        public void NoteGroupElementsAreFilteredByBlockSystemPathAndViewDirection()
+        {
+            var doc = new Document("Host", "host.rvt");
+            var view = doc.AddElement(new ViewPlan(doc));
+            var system = doc.AddElement(new PipingSystem(doc) { BoundingBox = new BoundingBoxXYZ { Min = XYZ.Zero, Max = new XYZ(30, 1, 1) } });
+            Pipe Run(XYZ start, XYZ end, MEPSystem of) => doc.AddElement(new Pipe(doc)
+                { Category = Category.GetCategory(doc, BuiltInCategory.OST_PipeCurves), Location = new LocationCurve(Line.CreateBound(start, end)), MEPSystem = of });
+            var tagged = Run(XYZ.Zero, new XYZ(10, 0, 0), system);
+            var excluded = Run(new XYZ(10, 0, 0), new XYZ(20, 0, 0), system);
+            var inError = Run(new XYZ(20, 0, 0), new XYZ(30, 0, 0), system);
+            var loose = Run(new XYZ(0, 5, 0), new XYZ(10, 5, 0), null);
+            var riser = Run(new XYZ(0, 8, 0), new XYZ(0, 8, 10), null);
+            var fixture = doc.AddElement(new FamilyInstance(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_PlumbingFixtures), Location = new LocationPoint(new XYZ(5, 2, 0)) });
+            var untagged = doc.AddElement(new FamilyInstance(doc) { Category = Category.GetCategory(doc, BuiltInCategory.OST_PlumbingFixtures), Location = new LocationPoint(new XYZ(6, 2, 0)) });
+            var elements = new List<Element> { tagged, excluded, inError, loose, riser, fixture, untagged };
+            var settings = new BundleContext
+            {
+                Document = doc,
+                Profile = new ViewExportContext
+                {
+                    ActiveView = view,
+                    Left = new Geometry.Pose { Location = new Geometry.Vector3D(), Normal = new Geometry.Vector3 { Z = 1 } },
+                    ElementLinks = new Dictionary<long, List<long>> { [-1] = elements.Select(e => e.Id.Value).ToList() }
+                },
+                CurveGroupsByPath = new Dictionary<string, List<List<ElementId>>> { ["host.rvt"] = new List<List<ElementId>> { new List<ElementId> { tagged.Id, excluded.Id, inError.Id } } }
+            };
+            var blocks = elements.ToDictionary(e => e.ToIdPair(settings), e => new Block2 { Items = e == untagged ? new List<RangeSettings>() : new List<RangeSettings> { new RangeSettings() } });
+            var keys = new List<ElementKey2> { excluded.ToIdPair(settings) };
+
+            var kept = elements.FilterElements(settings, new List<Element> { inError }, keys, new App.Settings.GeometrySettings(), blocks);
+
+            Assert.Equal(new Element[] { fixture, tagged, loose }, kept);
         }
     }
 }

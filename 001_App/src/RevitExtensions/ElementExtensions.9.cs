@@ -57,6 +57,15 @@ namespace RevitExtensions
             // category that is hidden from the UI gives false.
             return ba.Where(bb => bb?.Category?.IsVisibleInUI != false).ToList();
         }
+        public static List<Element> FilterRecognized(this List<Element> ba)
+        {
+            if (ba == null)
+            {
+                Logger.Error(StringTable.FilterRecognizedNullList());
+                return null;
+            }
+            return ba.Where(bb => !bb.IsUnrecognized()).ToList();
+        }
         public static List<Element> FilterConnectable(this List<Element> ba)
         {
             if (ba == null)

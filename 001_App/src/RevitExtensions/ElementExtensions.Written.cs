@@ -3,7 +3,7 @@
 // elements joined to them, whether an element can take part in a connected run, and the distance
 // that orders the search; for GetOuterCurveLoop (.10) a host point in the XY plane; for
 // GetElementIdsByElementType (.6) the test of an element's type; for GetPreviewCurves (.4) a
-// curve element's curve as an own curve.
+// curve element's curve as an own curve; for FilterRecognized (.9) which element is unrecognized.
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -25,6 +25,12 @@ namespace RevitExtensions
         /// <summary>The element's connectors of one kind (end, curve, ...), for GetRotationAngle(MEPCurve) (19_CONTEXT).</summary>
         public static List<Connector> GetConnectors(this Element element, ConnectorType connectorType)
             => element.GetConnectors()?.Where(connector => connector.ConnectorType == connectorType).ToList() ?? new List<Connector>();
+
+        /// <summary>
+        /// Whether the element is one the filters cannot place: a null entry or an element with no
+        /// category (FilterRecognized, .9; guess).
+        /// </summary>
+        public static bool IsUnrecognized(this Element element) => element?.Category == null;
 
         /// <summary>Whether the element has at least one connector.</summary>
         public static bool IsConnectable(this Element element) => element.GetConnectors()?.Any() == true;

@@ -300,6 +300,34 @@ namespace App.RebarGeometry
         }
 
 
+        private sealed class ElementIdFilter
+        {
+            public List<ElementId> AllowedIds;
+            public Document Document;
+            public List<ElementId> FirstIds;
+            public List<ElementId> SecondIds;
+            public ElementCategoryInfo Options;
+
+            internal bool IsAllowedId(ElementId ay)
+            {
+                return AllowedIds.Contains(ay);
+            }
+
+            internal Element GetElementById(ElementId ay)
+            {
+                return Document.GetElement(ay);
+            }
+
+            /// <summary>
+            /// Delegates the full eligibility test to IsEligibleForSizing; IsAllowedId checks only
+            /// the allowed list.
+            /// </summary>
+            internal bool PassesIdFilter(ElementId ay)
+            {
+                return IsEligibleForSizing(ay, Document, FirstIds, SecondIds, AllowedIds, Options);
+            }
+        }
+
         private sealed class ConnectedCurveContext
         {
             public MEPCurve Curve;

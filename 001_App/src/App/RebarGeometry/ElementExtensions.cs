@@ -206,5 +206,91 @@ namespace App.RebarGeometry
                 return result;
             }
         }
+
+        public static List<Element> FilterElements(this List<Element> elements, IExportSettings settings, List<Element> sameDocumentElements, List<ElementKey2> keys, App.Settings.SettingsBase settingsBase, Dictionary<ElementKey2, Block2> blocks)
+        {
+            var bundle = settings as BundleContext;
+            if (bundle != null) return FilterElementsByLinkScope(elements, bundle, sameDocumentElements, keys, settingsBase, blocks);
+            return elements;
+        }
+
+        public static List<Element> FilterElementsByLinkScope(this List<Element> elements, BundleContext bundle, List<Element> sameDocumentElements, List<ElementKey2> keys, App.Settings.SettingsBase settingsBase, Dictionary<ElementKey2, Block2> blocks)
+        {
+            var holder = new ContextHolder2();
+            holder.Settings = bundle;
+            var geometrySettings = settingsBase as App.Settings.GeometrySettings;
+            var result = new List<Element>();
+            List<Element> candidates = FilterElementsByEntry(elements, holder.Settings, geometrySettings, blocks);
+            var byDocument = candidates.GroupBy(element => element.Document.PathName).ToList();
+
+            foreach (var documentGroup in byDocument)
+            {
+                var matcher = new DocumentElementMatcher();
+                matcher.Holder = holder;
+                matcher.Document = documentGroup.First().Document;
+                var ids = new List<ElementId>();
+                // Split by kind: non-curve elements pass straight into ids, while MEP curves are
+                // re-collected group by group through CollectMepCurveIds.
+                var byKind = documentGroup.GroupBy(element => element is MEPCurve).ToList();
+                var mepCurves = byKind.Where(group => group.Key).SelectMany(group => group.Cast<MEPCurve>()).ToList();
+                var others = byKind.Where(group => !group.Key).SelectMany(group => group).ToList();
+                ids.AddRange(others.Select(element => element.Id));
+
+                List<List<ElementId>> curveGroups;
+                matcher.Holder.Settings.CurveGroupsByPath.TryGetValue(matcher.Document.PathName, out curveGroups);
+                // A document with no curve groups is skipped entirely. Its non-curve elements,
+                // already gathered into ids, are dropped from this pass and can only come back
+                // through the candidate loop below.
+                if (curveGroups == null) continue;
+
+                var mepCurveIds = mepCurves.Select(curve => curve.Id).ToList();
+                var sameDocumentIds = sameDocumentElements.Where(matcher.IsInSameDocument).Select(element => element.Id).ToList();
+                var keyIds = keys != null
+                    ? keys.Where(matcher.MatchesDocumentKey).Select(key => key.Id).ToList()
+                    : null;
+                foreach (List<ElementId> curveGroup in curveGroups)
+                {
+                    ids.AddRange(CollectMepCurveIds(curveGroup, matcher.Document, mepCurveIds, keyIds, sameDocumentIds, matcher.Holder.Settings, geometrySettings));
+                }
+                result.AddRange(ids.Distinct().Select(matcher.GetDocumentElement));
+            }
+
+            foreach (Element candidate in candidates)
+            {
+                long id = candidate.Id.GetIntegerId();
+                // Candidates are checked against the values of the view's element link map by
+                // integer id. Elements not referenced there are skipped entirely.
+                if (!GeometryExtensions.ContainsInAnyValue(holder.Settings.ViewContext.ElementLinks, id)) continue;
+
+                var category = (BuiltInCategory)candidate.Category.Id.GetIntegerId();
+                if (CategoryPresets.OpeningCategories.Contains(category))
+                {
+                    var locationCurve = candidate.Location as LocationCurve;
+                    // Opening-category elements with a location curve are dropped when
+                    // IsCurveExcluded reports true for the view context with a value of 15.
+                    if (locationCurve != null && IsParallelTo(locationCurve.Curve, (Diagram.Model.Table)holder.Settings.ViewContext, 15d))
+                    {
+                        continue;
+                    }
+                }
+
+                var mepCurve = candidate as MEPCurve;
+                if (mepCurve != null)
+                {
+                    MEPSystem system = mepCurve.MEPSystem;
+                    // Curves with no system, or whose system has no bounding box in the active
+                    // view, are kept here. Curves whose system is visible are not added by this
+                    // pass.
+                    if (system == null || system.get_BoundingBox(holder.Settings.ViewContext.ActiveView) == null) result.Add(candidate);
+                }
+                else result.Add(candidate);
+            }
+
+            // Elements can be added twice, once by the per-document curve-group pass and again by
+            // the candidate pass. Dedupe by ElementId and keep the first, so the curve-group
+            // result wins. Ids are only unique within one document, so two linked files that share
+            // an id collapse to one element.
+            return result.GroupBy(element => element.Id).Select(group => group.First()).ToList();
+        }
     }
 }
