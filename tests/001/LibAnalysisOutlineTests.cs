@@ -74,5 +74,26 @@ namespace Tests.Part001
             var stops = orders.CollectUniqueStops();
             Assert.Equal(new List<string> { "A", "B" }, stops.ConvertAll(stop => stop.Description));
         }
+
+        [Fact]
+        public void OrdersAndGroupsAreFilteredOnlyByTheKindsThatCarryTheField()
+        {
+            var orders = new List<Order> { new Order { Name = "A" }, new NamedOrder { Name = "A" }, new LevelledOrder { Name = "A", Elevation = 3 }, new LevelledOrder { Elevation = 3.0000001 } };
+            Assert.Same(orders[1], Assert.Single(orders.FilterGroupByName("A")));
+            // The elevation must match exactly.
+            Assert.Same(orders[2], Assert.Single(orders.FilterByScore(3)));
+            // Range groups from their key on; a value group only when its key is the bound itself.
+            var groups = new List<App.Model.Sortable.SortableGroup>
+            {
+                new App.Model.Sortable.RangeGroup(1, "a", 0, null),
+                new App.Model.Sortable.RangeGroup(5, "b", 0, null),
+                new App.Model.Sortable.ValueGroup(3, "c", 0, null),
+                new App.Model.Sortable.SortableGroup(9, "d", 0, null),
+            };
+            Assert.Equal(new[] { "b" }, groups.FilterByLowerBound(3).ConvertAll(g => (string)g.GroupName));
+            Assert.Equal(new[] { "a" }, groups.FilterByUpperBound(3).ConvertAll(g => (string)g.GroupName));
+            System.IComparable key = groups[2].GroupKey;
+            Assert.Equal(new[] { "a", "c" }, groups.FilterByUpperBound(key).ConvertAll(g => (string)g.GroupName));
+        }
     }
 }

@@ -34,10 +34,6 @@ namespace Analysis {
 			return aa.Where(ad => (ILevelled)ad != null && ad.Value.Middle.Elevation == ab).ToList();
 		}
 
-		public static List<Shipment> FilterByName2(this List<Shipment> aa, string ab) {
-			return aa.Where(ad => ad is NamedShipment && ((NamedShipment)ad).Name == ab).ToList();
-		}
-
 		/// <summary>
 		/// First holds primary shipments matched on Role, Second holds secondary ones matched on
 		/// SecondaryRole. A shipment matching neither appears in neither list.
@@ -69,14 +65,6 @@ namespace Analysis {
 			return aa.Where(ad => (Polyline)ad != null && ad.Value.Middle.Elevation == ab).ToList();
 		}
 
-		public static List<Order> FilterGroupByName(this List<Order> aa, string ab) {
-			return aa.Where(ad => ad is NamedOrder && ((NamedOrder)ad).Name == ab).ToList();
-		}
-
-		public static List<Order> FilterByScore(this List<Order> aa, double ab) {
-			return aa.Where(ad => ad is LevelledOrder && ((LevelledOrder)ad).Elevation == ab).ToList();
-		}
-
 		public static List<Order> FilterByInterval(this List<Order> aa, double ab, double ac) {
 			// Both bounds are exclusive, so a height equal to ab or ac is left out.
 			return aa.Where(ad => ad is LevelledOrder && ad.Height > ab && ad.Height < ac).ToList();
@@ -91,14 +79,6 @@ namespace Analysis {
 				First = aa.Where(ad => ab.Classify(GeometryExtensions2.GetUnitCode(((NamedOrder)ad).Value.Curve, 1e-6)) == 1).ToList(),
 				Second = aa.Where(ad => ab.Classify(GeometryExtensions2.GetUnitCode(((NamedOrder)ad).Value.Curve, 1e-6)) == 2).ToList()};
 			return ac;
-		}
-
-		public static List<SortableGroup> FilterByLowerBound(this List<SortableGroup> aa, IComparable ab) {
-			return aa.Where(ad => ((ad as RangeGroup)?.Key).IsAtLeast(ab) || (ad as ValueGroup)?.Key == ab).ToList();
-		}
-
-		public static List<SortableGroup> FilterByUpperBound(this List<SortableGroup> aa, IComparable ab) {
-			return aa.Where(ad => ((ad as RangeGroup)?.Key).IsAtMost(ab) || (ad as ValueGroup)?.Key == ab).ToList();
 		}
 
 		public static List<Shipment> FilterBelowLimit(this List<Shipment> aa, ValuedSetting ab) {

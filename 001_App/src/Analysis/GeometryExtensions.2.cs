@@ -161,5 +161,25 @@ namespace Analysis {
 			Element2 ac = aa.Details.Links.Where(c => c.GetType() == ab).FirstOrDefault();
 			return (T)(Object)Convert.ChangeType(ac, ab);
 		}
+
+		public static List<Shipment> FilterByName2(this List<Shipment> aa, string ab) {
+			return aa.Where(ad => ad is NamedShipment && ((NamedShipment)ad).Name == ab).ToList();
+		}
+
+		public static List<Order> FilterGroupByName(this List<Order> aa, string ab) {
+			return aa.Where(ad => ad is NamedOrder && ((NamedOrder)ad).Name == ab).ToList();
+		}
+
+		public static List<Order> FilterByScore(this List<Order> aa, double ab) {
+			return aa.Where(ad => ad is LevelledOrder && ((LevelledOrder)ad).Elevation == ab).ToList();
+		}
+
+		public static List<SortableGroup> FilterByLowerBound(this List<SortableGroup> aa, IComparable ab) {
+			return aa.Where(ad => ((ad as RangeGroup)?.GroupKey).IsAtLeast(ab) || (ad as ValueGroup)?.GroupKey == ab).ToList();
+		}
+
+		public static List<SortableGroup> FilterByUpperBound(this List<SortableGroup> aa, IComparable ab) {
+			return aa.Where(ad => ((ad as RangeGroup)?.GroupKey).IsAtMost(ab) || (ad as ValueGroup)?.GroupKey == ab).ToList();
+		}
 	}
 }
