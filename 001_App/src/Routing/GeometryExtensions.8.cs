@@ -407,5 +407,28 @@ namespace Routing {
 			// DelegateCache.Instance2.SumDCFDCf computes for each route.
 			return routes.OrderBy(DelegateCache.Instance2.SumDCFDCf).ToList();
 		}
+
+		/// <summary>
+		/// Each row of every overlay grid is routed on its own. Cells that could not be grouped are
+		/// kept in a list per row, together with the grid's target. Rows with no remaining cells
+		/// add no entry.
+		/// </summary>
+		public static PairHolder<List<List<Cell2>>, List<CellList>> SplitIntoGroups(this Document2 document) {
+			List<List<Cell2>> groups = new List<List<Cell2>>();
+			List<CellList> remainingLists = new List<CellList>();
+			foreach (CellGrid grid in document.Overlays) {
+				FlagOptions target = grid.Target;
+				foreach (List<Cell> row in grid.Rows) {
+					PairHolder<List<List<Cell2>>, List<Cell>> routed = Route(row, target, true);
+					groups.AddRange(routed.First);
+					List<Cell> remaining = routed.Second;
+					if (remaining.Any()) {
+						remainingLists.Add(new CellList { Cells = remaining, Target = target });
+					}
+				}
+			}
+
+			return new PairHolder<List<List<Cell2>>, List<CellList>> { First = groups, Second = remainingLists };
+		}
 	}
 }

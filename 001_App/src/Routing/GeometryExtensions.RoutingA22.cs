@@ -30,6 +30,21 @@ namespace Routing
 
             /// <summary>FindRoutes: routes are ordered by their weight plus their distance from the curve's middle (Opacity + Thickness, as BuildCandidate sets them; guess).</summary>
             internal double SumDCFDCf(Layer route) => route.Opacity + route.Thickness;
+
+            /// <summary>CreateRouteCandidates: a cell with a box and an anchor can be measured and routed (guess).</summary>
+            internal bool IsNotZero(Cell cell) => cell.Label != null && cell.Anchor != null;
+
+            /// <summary>Route: a placed tag gives the cell it belongs to (its owner).</summary>
+            internal ISharedSettings GetDLBThird(ElementNode node) => node.Owner;
+
+            /// <summary>Route(bounds, …): a column tag that, after layout, lies on a placed node (guess).</summary>
+            internal bool IsNotEmptyMh(ElementNode node) => Overlaps(node, SharedState.Instance.Nodes, false);
+
+            /// <summary>Route(bounds, …): a column candidate is grouped by the number of tags it places.</summary>
+            internal int CountDLDqy(Cell2 candidate) => candidate.Children.Count;
+
+            /// <summary>Route(bounds, …): the group key, the number of tags placed.</summary>
+            internal int GetKeyQy(IGrouping<int, Cell2> group) => group.Key;
         }
 
         /// <summary>
@@ -76,6 +91,38 @@ namespace Routing
             public bool Flag;
 
             public void ApplyFlag(List<Segment2> segments) => FilterAndLinkRoutes(segments, Flag);
+        }
+
+        /// <summary>
+        /// Route: the cells placed by the first candidate; each candidate of the set is given
+        /// them as its contents (guess).
+        /// </summary>
+        private sealed class CandidateSet
+        {
+            public List<ISharedSettings> Values;
+
+            public void AssignValues(Cell2 candidate) => candidate.Contents = Values;
+        }
+
+        /// <summary>
+        /// Route(bounds, …): the table the column is laid out on; a cell's leader goes to its anchor
+        /// in the table plane (for the cells ordered by angle and for those ordered on the side of
+        /// a 90-degree column; guess).
+        /// </summary>
+        private sealed class ConnectionMapper
+        {
+            public Table Source;
+
+            public Vector3D SelectPrimary(Cell cell) => GeometryExtensions2.ProjectPointOntoPlane(cell.Anchor, Source.Left);
+        }
+
+        /// <summary>Route(bounds, …): the distance from the column start to an anchor along the table's Footer.</summary>
+        private sealed class DistanceCheck
+        {
+            public ConnectionMapper Mapper;
+            public Vector3D Point;
+
+            public double MeasureDistance(Vector3D anchor) => System.Math.Abs(DotWithDirection(Point, anchor, Mapper.Source.Footer));
         }
 
         /// <summary>FindRoutes: the period of the curve that holds the projected point (within 1e-06).</summary>
