@@ -86,5 +86,75 @@ namespace Tests.Part001
 
             Assert.Equal(new Element[] { fixture, tagged, loose }, kept);
         }
+
+        /// Elements seen end-on are kept one per panel (GroupElementsInPanels): two vertical runs
+        /// at the same place on a plan view make one panel, of which only the lower (first along
+        /// the run direction turned to the view plane's normal) is kept; a run elsewhere keeps
+        /// its own panel.
+        [Fact]
+        public void StackedRunsOnAPlanKeepOnlyTheFirstAlongTheirDirection()
+        {
+            var doc = new Document("panels");
+            Element Run(double x, double z) => doc.AddElement(new Element(doc)
+                { Category = Category.GetCategory(doc, BuiltInCategory.OST_PipeCurves), Location = new LocationCurve(Line.CreateBound(new XYZ(x, 0, z + 1), new XYZ(x, 0, z))) });
+            var upper = Run(0, 10);
+            var lower = Run(0, 0);
+            var apart = Run(5, 0);
+            var section = new App.Settings.TypedSettings();
+            var settings = new BundleContext
+            {
+                Document = doc,
+                Profile = new ViewExportContext { Left = new Geometry.Pose { Location = new Geometry.Vector3D(), Normal = new Geometry.Vector3 { Z = 1 } } }
+            };
+
+            var panels = new List<ElementGroup> { new ElementGroup { Elements = new List<Element> { upper, lower, apart }, Source = section } }.GroupElementsInPanels(settings);
+
+            Assert.Equal(new[] { lower, apart }, panels.Select(panel => Assert.Single(panel.Elements)));
+            Assert.All(panels, panel => Assert.Same(section, panel.Source));
+        }
+
+        /// The view's elements already tagged are left out of the collection unless the options
+        /// mark them for retagging (CollectLinkedElements): of three pipes two carry a tag, one of
+        /// them is to be tagged again; the untagged and the retagged one are gathered under their
+        /// rule.
+        [Fact]
+        public void TaggedElementsAreLeftOutUnlessMarkedForRetagging()
+        {
+            var doc = new Document("retag");
+            var view = doc.AddElement(new ViewPlan(doc));
+            Element Pipe(double x) => doc.AddElement(new Element(doc)
+            {
+                Category = Category.GetCategory(doc, BuiltInCategory.OST_PipeCurves),
+                Location = new LocationCurve(Line.CreateBound(new XYZ(x, 0, 0), new XYZ(x, 10, 0))),
+                BoundingBox = new BoundingBoxXYZ { Min = new XYZ(x, 0, 0), Max = new XYZ(x + 1, 10, 1) }
+            });
+            var tagged = Pipe(0);
+            var retagged = Pipe(5);
+            var untagged = Pipe(10);
+            var rule = new App.Settings.ElementSettings { Detail = new App.Settings.ProjectSettings { IsEnabled = true, MaxAgeTicks = (long)BuiltInCategory.OST_PipeCurves } };
+            var settings = new ElementCategoryInfo
+            {
+                Document = doc,
+                Profile = new ViewExportContext
+                {
+                    ActiveView = view, Header = new Geometry.Vector3 { X = 1 }, Footer = new Geometry.Vector3 { Y = 1 }, Border = new Geometry.Vector3 { Z = 1 },
+                    Left = new Geometry.Pose { Location = new Geometry.Vector3D(), Normal = new Geometry.Vector3 { Z = 1 } }
+                }
+            };
+            settings.Profile.ElementLinks[-1] = new List<long>();
+            settings.Profile.Rows = new List<Geometry.BoundingBox> { new Geometry.BoundingBox { Min = new Geometry.Vector3D { X = -100, Y = -100, Z = -100 }, Max = new Geometry.Vector3D { X = 100, Y = 100, Z = 100 } } };
+            settings.RulesByCategory[(long)BuiltInCategory.OST_PipeCurves] = new List<App.Settings.SettingsBase> { rule };
+            ElementKey2 Key(Element element) => new ElementKey2(-1, element.Id.Value);
+            settings.ExistingTags[Key(tagged)] = new List<ElementId>();
+            settings.ExistingTags[Key(retagged)] = new List<ElementId>();
+            var options = new App.Settings.ExportOptions { Sections = { rule }, RetagKeys = { Key(retagged) } };
+
+            var found = settings.CollectLinkedElements(new TagLists(), new List<ElementKey2> { Key(tagged), Key(retagged), Key(untagged) }, options);
+
+            var group = Assert.Single(found.First);
+            Assert.Same(rule, group.Settings);
+            Assert.Equal(new[] { retagged, untagged }, group.Elements);
+            Assert.Empty(found.Second);
+        }
     }
 }

@@ -305,5 +305,38 @@ namespace App.RebarGeometry
             }
             return new PairHolder<List<ElementGroup>, List<ElementGroup>>() { First = primary.ToGroupList(), Second = secondary.ToGroupList() };
         }
+        public static ChangeSets GroupSpaces(this IExportSettings settings, List<ElementKey2> keys, ExportOptions options)
+        {
+            ProgressTracker progress = RevitApplication.Current.TransactionGuard;
+            // The progress count of 5 matches the five Update calls below, so the steps must stay
+            // in step with it.
+            progress.Start(StringTable.ProgressTitle(), 5, StringTable.ProgressMessage());
+            TagLists tagLists = settings.Options;
+            List<BuiltInCategory> categories = settings.IncludedCategories;
+            List<ElementGroup> tagSources = settings.GatherTagSources(tagLists, keys, options);
+            progress.Update(null);
+            List<ElementGroup> groups = settings.CollectGroups(tagLists, keys, categories, options);
+            progress.Update(null);
+            var linked = settings.CollectLinkedElements(tagLists, keys, options);
+            progress.Update(null);
+            var primary = linked.First;
+            var panels = linked.Second;
+            // Only the aligned panel elements are regrouped, and the primary elements are passed
+            // through as notes.
+            panels = GroupElementsInPanels(panels, settings);
+            progress.Update(null);
+            ChangeLog log = PartitionElements(groups, panels, tagLists, settings, options);
+            progress.Update(null);
+
+            progress.Stop();
+            return new ChangeSets()
+            {
+                Outputs = log.Primaries,
+                Warnings = log.Secondaries,
+                Errors = log.Tertiaries,
+                Notes = primary,
+                Tags = tagSources
+            };
+        }
     }
 }
