@@ -164,7 +164,7 @@ namespace Geometry4
                     var record = child as DataRecord;
                     // A record with no schedule or no schedule content is logged and skipped, and
                     // the loop carries on with the rest.
-                    if (record.Schedule == null || record.Schedule.Content == null)
+                    if (record.Schedule == null || record.Schedule.Baseline == null)
                     {
                         Logger.Warn(StringTable.MissingScheduleMessage());
                     }
@@ -223,7 +223,7 @@ namespace Geometry4
                 axes = ToAxisSet(source.Formatter.PolygonNormal(1e-06), 0.0);
                 load = bounds;
             }
-            curves.AddRange(BuildSymmetricPoints(source.Formatter.GetSegments(), load, showDetails, axes, 1, true));
+            curves.AddRange(BuildSymmetricPoints(source.Formatter.ToPeriods(), load, showDetails, axes, 1, true));
             return curves;
         }
 

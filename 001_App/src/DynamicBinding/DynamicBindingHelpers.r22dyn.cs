@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using App.Contracts3;
 using App.Geometry;
+using App.Models3;
 using Geometry;
 
 namespace Geometry4
@@ -25,5 +27,10 @@ namespace Geometry4
         /// An item accepts a handler of the given type when it carries a component of that type.
         /// </summary>
         private static bool SupportsHandler(IEntity item, Type handlerType) => item.Origin.Any(component => handlerType.IsInstanceOfType(component));
+
+        /// <summary>
+        /// The boundary of a filled item BuildCurves draws a load on: the curves of all its loops.
+        /// </summary>
+        private static List<Curve2> GetBoundaryCurves(IFilled surface) => GetLineLoops(surface).SelectMany(loop => loop).ToList();
     }
 }

@@ -13,6 +13,8 @@ namespace App.Profiles2
     Horizontal = 1,
     Vertical = 2,
     Global = 3,
-    Forward = 4
+    Forward = 4,
+    // Round 22: the other sense of a load's direction, which BuildCurves reads (appended, as above).
+    Local = 5
   }
 }
