@@ -52,18 +52,18 @@ namespace Tests.Part001
             // The other node: a 2 x 2 cell built as the router builds cells (bounds of the outline).
             var other = new ElementNode { Style = P(0, 0).ToCell(new List<Vector3D> { P(0, 0), P(2, 0), P(2, 2), P(0, 2) }) };
             var node = new ElementNode();
-            node.Style.Strip = new BoundingBox { Min = P(1, 1), Max = P(3, 3) };
-            node.Style.StartSegment = new LineSegment(P(3, 3), P(4, 4));
+            node.Style.Focus = new BoundingBox { Min = P(1, 1), Max = P(3, 3) };
+            node.Style.Edge = new LineSegment(P(3, 3), P(4, 4));
 
             Assert.True(node.IsBlockedBy(other, SharedKindJ.Kind0));
             Assert.True(node.IsBlockedBy(other, SharedKindJ.Kind1));
             // Kind2: the strip overlaps, but the start segment stays outside the outline.
             Assert.False(node.IsBlockedBy(other, SharedKindJ.Kind2));
             // An end segment across the top edge of the cell blocks.
-            node.Style.EndSegment = new LineSegment(P(1, 3), P(1, 1));
+            node.Style.Connector = new LineSegment(P(1, 3), P(1, 1));
             Assert.True(node.IsBlockedBy(other, SharedKindJ.Kind3));
             // A strip away from the cell never blocks.
-            node.Style.Strip = new BoundingBox { Min = P(5, 5), Max = P(6, 6) };
+            node.Style.Focus = new BoundingBox { Min = P(5, 5), Max = P(6, 6) };
             Assert.False(node.IsBlockedBy(other, SharedKindJ.Kind0));
         }
 
@@ -88,15 +88,15 @@ namespace Tests.Part001
 
             Assert.Equal(3, child.Transform.Cost);
             Assert.Equal(3, child.Transform.Extension);
-            Assert.Contains(other, child.Transform.RelatedNodes);
-            Assert.Contains(child, other.Transform.RelatedNodes);
+            Assert.Contains(other, child.Transform.Components);
+            Assert.Contains(child, other.Transform.Components);
             Assert.Equal(3, container.Transform.Cost);
-            Assert.Equal(new ISharedSettings[] { ownerB }, container.Transform.RelatedOwners);
+            Assert.Equal(new ISharedSettings[] { ownerB }, container.Transform.Items);
 
             // A snapshot keeps each node's cost and a copy of its owners; a list costs their sum.
             var nodes = new List<ElementNode> { container, far };
             var snapshot = nodes.ToSnapshot();
-            container.Transform.RelatedOwners.Clear();
+            container.Transform.Items.Clear();
             Assert.Equal(new double[] { 3, 0 }, snapshot.Values);
             Assert.Equal(new ISharedSettings[] { ownerB }, snapshot.Buckets[0]);
             Assert.Empty(snapshot.Buckets[1]);
@@ -107,8 +107,8 @@ namespace Tests.Part001
         public void APointIsBlockedInsideAChildsOutlineOrOnItsSegmentWithinTheSegmentBox()
         {
             var child = new ElementNode { Owner = new Diagram.Model.Element2(), Style = Square(0, 0) };
-            child.Style.Strip = new BoundingBox { Min = P(2, 0), Max = P(5, 1) };
-            child.Style.StartSegment = new LineSegment(P(2, 1), P(5, 1));
+            child.Style.Focus = new BoundingBox { Min = P(2, 0), Max = P(5, 1) };
+            child.Style.Edge = new LineSegment(P(2, 1), P(5, 1));
             var container = new ElementNode();
             container.Children.Add(child);
 
@@ -116,7 +116,7 @@ namespace Tests.Part001
             Assert.True(container.IsPointBlocked(P(4, 1)));
             Assert.False(container.IsPointBlocked(P(4, 0.5)));
             // The segment beyond its box is not tested.
-            child.Style.Strip = new BoundingBox { Min = P(2, 0), Max = P(3, 1) };
+            child.Style.Focus = new BoundingBox { Min = P(2, 0), Max = P(3, 1) };
             Assert.False(container.IsPointBlocked(P(4, 1)));
         }
 
@@ -217,18 +217,18 @@ namespace Tests.Part001
         {
             var table = new Table { Header = new Vector3 { X = 1 }, Footer = new Vector3 { Y = 1 } };
             var layer = new Layer();
-            layer.Style.Axis = new LineSegment(P(0, 0), P(2, 0));
+            layer.Style.Edge = new LineSegment(P(0, 0), P(2, 0));
 
             // An axis along the header starts both ways along the footer.
             var starts = layer.GetStartDirections(table);
             Assert.Equal(new[] { 1.0, -1.0 }, starts.Select(v => (double)v.Y));
             // Without a guide the axis, projected onto the header, gives the side.
-            var sides = layer.GetCandidateDirections(table, starts[0], layer.Style.Axis.GetLineDirection());
+            var sides = layer.GetCandidateDirections(table, starts[0], layer.Style.Edge.GetLineDirection());
             Assert.Single(sides);
             Assert.Equal(1, sides[0].X, 6);
             // A guide parallel to the start leaves no side.
-            layer.Style.Guide = new LineSegment(P(0, 0), P(0, 3));
-            Assert.Empty(layer.GetCandidateDirections(table, starts[0], layer.Style.Axis.GetLineDirection()));
+            layer.Style.Connector = new LineSegment(P(0, 0), P(0, 3));
+            Assert.Empty(layer.GetCandidateDirections(table, starts[0], layer.Style.Edge.GetLineDirection()));
         }
 
         [Fact]
@@ -239,8 +239,8 @@ namespace Tests.Part001
             node.Transform.Width = 1;
             node.Transform.Height = 2;
             node.Transform.Depth = 3;
-            node.Transform.Right = 4;
-            node.Transform.Bottom = double.NaN;
+            node.Transform.Weight = 4;
+            node.Transform.Density = double.NaN;
             var child = new ElementNode();
             child.Transform.Width = 1;
             node.Children.Add(child);

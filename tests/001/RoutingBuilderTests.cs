@@ -28,8 +28,8 @@ namespace Tests.Part001
             Assert.Equal(0, tag.Style.Cursor.Min.Y, 9);
             Assert.Equal(1, tag.Style.Cursor.Max.Y, 9);
             // No bend (deviation 0): one leader segment from the anchor to the tag's near side.
-            Assert.Same(cell.Anchor, tag.Style.BaseSegment.First);
-            Assert.Equal(10, tag.Style.BaseSegment.Second.X, 9);
+            Assert.Same(cell.Anchor, tag.Style.Edge.First);
+            Assert.Equal(10, tag.Style.Edge.Second.X, 9);
             Assert.Null(tag.Style.Connector);
 
             // A cell without a tag range gives none.

@@ -5,8 +5,6 @@ namespace Configuration2
 {
     public partial class AppSettings
     {
-        // The routing mode, read as Kind.
-        public virtual Diagram.Model.SharedKindJ Kind { get => Mode; set => Mode = value; }
         public virtual RouteLimits Limits { get; set; } = new RouteLimits();
         public virtual RouteLayout Layout { get; set; } = new RouteLayout();
         public virtual RouteDisplay Display { get; set; } = new RouteDisplay();

@@ -6,7 +6,5 @@ namespace Configuration2 {
 		}
 		public class ClusterOptions : App.Contracts3.IRecord {
 				public virtual double Tolerance { get; set; }
-				// Tolerance under the name ClusterElementsByGroup reads it by (Grouping.MaxDistance).
-				public virtual double MaxDistance { get => Tolerance; set => Tolerance = value; }
 		}
 }

@@ -412,7 +412,7 @@ namespace Geometry4
         {
             return new List<AxisSet>()
             {
-               GetCatalogAxes(catalog)
+               ToAxisSet(catalog)
             };
         }
     }

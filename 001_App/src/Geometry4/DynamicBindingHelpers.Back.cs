@@ -39,7 +39,7 @@ namespace Geometry4
 
 		public static Frame2 GetBoundsFor(this SampleBatch ad, RecordCollection ae)
 		{
-			AxisSet axes = (ad != null) ? GetAxes(ad, ae) : null;
+			AxisSet axes = (ad != null) ? ToAxisSet(ad, ae) : null;
 			// The origin is the centroid of the batch's vertices, each looked up through the
 			// owning collection.
 			return (axes != null) ? new Frame2(GeometryExtensions3.PointCentroid(ad.Samples.Select(index => GetVertex(ae, index))), axes.AxisX, axes.AxisY, axes.AxisZ) : null;

@@ -8,22 +8,8 @@ using Resources;
 
 namespace Geometry4
 {
-    /// <summary>
-    /// The axes of a catalog, track or sample batch under the names the frame, face and transform
-    /// members call them by (GetAxes, GetCatalogAxes, GetAxisSet) = ToAxisSet.
-    /// </summary>
     public static partial class DynamicBindingHelpers
     {
-        private static AxisSet GetAxes(Catalog2 ad) => ToAxisSet(ad);
-
-        private static AxisSet GetCatalogAxes(Catalog2 catalog) => ToAxisSet(catalog);
-
-        public static AxisSet GetAxisSet(Catalog2 catalog) => ToAxisSet(catalog);
-
-        public static AxisSet GetAxisSet(Track track) => ToAxisSet(track);
-
-        private static AxisSet GetAxes(SampleBatch batch, RecordCollection records) => ToAxisSet(batch, records);
-
         /// <summary>The point a batch index names: the collection's entry at that index.</summary>
         private static Vector3D GetVertex(RecordCollection records, int index) => records.Entries[index].Source;
 

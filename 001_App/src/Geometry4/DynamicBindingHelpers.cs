@@ -194,7 +194,7 @@ namespace Geometry4
 
 		public static Frame2 GetSourceBounds(this Catalog2 ad)
 		{
-			AxisSet axes = (ad != null) ? GetAxes(ad) : null;
+			AxisSet axes = (ad != null) ? ToAxisSet(ad) : null;
 			Vector3D origin;
 			try
 			{

@@ -801,7 +801,7 @@ namespace Geometry4
             App.Models3.Catalog2 constructed = Diagnostics.Cloner.DeepClone(i);
             constructed.Entries = constructed.Entries.Select(j => j.Transform(translation, rounder)).ToList();
             constructed.Children = constructed.Children.Select(j => j.Transform(translation, rounder)).ToList();
-            var axis2plcsForDist = DynamicBindingHelpers.GetAxisSet(i);
+            var axis2plcsForDist = DynamicBindingHelpers.ToAxisSet(i);
             var axis = axis2plcsForDist == null ? null : App.Geometry.GeometryExtensions2.Transform(axis2plcsForDist, translation);
             if (axis != null) constructed.Scale = SectionCalculator.ComputeAlignmentFactor(axis.AxisZ, axis.AxisX);
             else Logger.LogWarning(StringTable.CatalogAxisMessage());
@@ -822,7 +822,7 @@ namespace Geometry4
 
             App.Models3.Track constructed = Diagnostics.Cloner.DeepClone(i);
             constructed.Origin20 = App.Geometry.GeometryExtensions2.TransformItem(constructed.Origin20, translation);
-            var axis2plcsForDist = DynamicBindingHelpers.GetAxisSet(i);
+            var axis2plcsForDist = DynamicBindingHelpers.ToAxisSet(i);
             var axis = axis2plcsForDist == null ? null : App.Geometry.GeometryExtensions2.Transform(axis2plcsForDist, translation);
             if (axis != null) constructed.Length = SectionCalculator.ComputeAlignmentFactor(axis.AxisZ, axis.AxisX);
             else Logger.LogWarning(StringTable.TrackAxisMessage());

@@ -155,7 +155,7 @@ public static partial class GeometryExtensions
 			return new[] { GeometryExtensions2.Normalize(axis) };
 		}
 
-		Table table = SharedState.Instance.Root.Table;
+		Table table = SharedState.Instance.Root.Root;
 		// At 90 degrees the table's own item directions are returned instead of rotated ones.
 		if (angle == 90d)
 		{
@@ -177,7 +177,7 @@ public static partial class GeometryExtensions
 
 	public static List<Vector3D> GetOutlinePoints(this Vector3D center, double width, double height, Vector3 right, Vector3 up)
 	{
-		Vector3D origin = SharedState.Instance.Root.Table.Left.Location;
+		Vector3D origin = SharedState.Instance.Root.Root.Left.Location;
 		return GetOutlinePoints(center, width, height, right, up, origin);
 	}
 
@@ -220,7 +220,7 @@ public static partial class GeometryExtensions
 	public static List<(Vector3, LineSegment)> CreateCandidatePairs(this Cell cell, FlagOptions options)
 	{
 		double angle = options.Render.Angle;
-		Pose plane = SharedState.Instance.Root.Table.Left;
+		Pose plane = SharedState.Instance.Root.Root.Left;
 		List<(Vector3, LineSegment)> pairs = new List<(Vector3, LineSegment)>();
 		// An angle of -1 or 0 produces no candidate rays. Otherwise each ray starts at the anchor
 		// projected onto the table plane and is 300 units long.
@@ -257,8 +257,8 @@ public static partial class GeometryExtensions
 		if (!double.IsNaN(node.Transform.Width)) accumulator.Total = accumulator.Total + limits.MinWidth * node.Transform.Width;
 		if (!double.IsNaN(node.Transform.Height)) accumulator.Total = accumulator.Total + limits.MaxHeight * node.Transform.Height;
 		if (!double.IsNaN(node.Transform.Depth)) accumulator.Total = accumulator.Total + limits.MinHeight * node.Transform.Depth;
-		if (!double.IsNaN(node.Transform.Right)) accumulator.Total = accumulator.Total + limits.MaxWidth * node.Transform.Right;
-		if (!double.IsNaN(node.Transform.Bottom)) accumulator.Total = accumulator.Total + limits.MaxWidth * node.Transform.Bottom;
+		if (!double.IsNaN(node.Transform.Weight)) accumulator.Total = accumulator.Total + limits.MaxWidth * node.Transform.Weight;
+		if (!double.IsNaN(node.Transform.Density)) accumulator.Total = accumulator.Total + limits.MaxWidth * node.Transform.Density;
 		// Children are added only for top-level nodes, as in the primary cost.
 		if (node.Owner == null) node.Children.ForEach(accumulator.AccumulateArea);
 		return accumulator.Total;
@@ -273,8 +273,8 @@ public static partial class GeometryExtensions
 		if (!double.IsNaN(node.Transform.Width)) accumulator.Total = accumulator.Total + node.Transform.Width * limits.MinWidth;
 		if (!double.IsNaN(node.Transform.Height)) accumulator.Total = accumulator.Total + node.Transform.Height * limits.MaxHeight;
 		if (!double.IsNaN(node.Transform.Depth)) accumulator.Total = accumulator.Total + node.Transform.Depth * limits.MinHeight;
-		if (!double.IsNaN(node.Transform.Right)) accumulator.Total = accumulator.Total + node.Transform.Right * limits.MaxWidth;
-		if (!double.IsNaN(node.Transform.Bottom)) accumulator.Total = accumulator.Total + node.Transform.Bottom * limits.MaxWidth;
+		if (!double.IsNaN(node.Transform.Weight)) accumulator.Total = accumulator.Total + node.Transform.Weight * limits.MaxWidth;
+		if (!double.IsNaN(node.Transform.Density)) accumulator.Total = accumulator.Total + node.Transform.Density * limits.MaxWidth;
 
 		if (node is Cell2 cell)
 		{
@@ -311,8 +311,8 @@ public static partial class GeometryExtensions
 		return new Metrics4
 		{
 			Left = left,
-			Right = node.Transform.Right,
-			Bottom = node.Transform.Bottom,
+			Right = node.Transform.Weight,
+			Bottom = node.Transform.Density,
 			Top = ComputeCost(node, SharedKindN.Kind2),
 			Scale = ComputeCost(node, SharedKindN.Kind1)
 		};
@@ -341,16 +341,16 @@ public static partial class GeometryExtensions
 		}
 
 		// The bounds test is a cheap prefilter before the exact ring test.
-		if (GeometryExtensions3.Intersects(check.Reference, node.Style.Bounds, 1e-06))
+		if (GeometryExtensions3.Intersects(check.Reference, node.Style.Cursor, 1e-06))
 		{
-			if (IsInsideRingDefault(node.Style.Outline, new List<Vector3D> { check.Reference }, true, 1e-06)) return true;
+			if (IsInsideRingDefault(node.Style.Root, new List<Vector3D> { check.Reference }, true, 1e-06)) return true;
 		}
 
-		if (node.Style.SegmentBounds != null && GeometryExtensions3.Intersects(check.Reference, node.Style.SegmentBounds, 1e-06))
+		if (node.Style.Focus != null && GeometryExtensions3.Intersects(check.Reference, node.Style.Focus, 1e-06))
 		{
-			LineSegment baseSegment = node.Style.BaseSegment;
+			LineSegment baseSegment = node.Style.Edge;
 			if (baseSegment != null && IsPointOnSegment(check.Reference, baseSegment, 1e-06)) return true;
-			LineSegment secondarySegment = node.Style.SecondarySegment;
+			LineSegment secondarySegment = node.Style.Connector;
 			if (secondarySegment != null && IsPointOnSegment(check.Reference, secondarySegment, 1e-06)) return true;
 		}
 
@@ -368,7 +368,7 @@ public static partial class GeometryExtensions
 		finder.Model = node;
 		finder.Region = region;
 		finder.Reference = reference;
-		Table table = SharedState.Instance.Root.Table;
+		Table table = SharedState.Instance.Root.Root;
 		List<Vector3D> projected = table.Items.Select<Vector3, Vector3D>(finder.ProjectToRegion).ToList();
 		// Projected points that fail the distance test are dropped. The nearest remaining point to
 		// the reference wins, or null if none remain.
@@ -380,7 +380,7 @@ public static partial class GeometryExtensions
 	{
 		RangeSettings bf = FindRangeSettings(ba.Block, ToCategory(be));
 		if (bf == null) return new List<Cell2>();
-		Table bg = SharedState.Instance.Root.Table;
+		Table bg = SharedState.Instance.Root.Root;
 		List<ShapeGroup> bh = SharedState.Instance.Nodes;
 		List<Cell2> bi = new List<Cell2>();
 		foreach ((Vector3, LineSegment) bn in CreateCandidatePairs(ba, bd))
@@ -447,7 +447,7 @@ public static partial class GeometryExtensions
 
 				PathExtensions.SetRouteEndpoints(cc, ch, GeometryExtensions2.ProjectPointOntoPlane(ba.Anchor, bg.Left), null);
 				// Routes left without a base segment after their endpoints are set are dropped.
-				if (cc.Style.BaseSegment == null)
+				if (cc.Style.Edge == null)
 				{
 					continue;
 				}
@@ -474,7 +474,7 @@ public static partial class GeometryExtensions
         if (grid == null) grid = FindRangeSettings(ba.Block, ToCategory(SharedKindO.Kind2));
 		if (grid == null) return bf;
 
-        Table repo = SharedState.Instance.Root.Table;
+        Table repo = SharedState.Instance.Root.Root;
 		List<ShapeGroup> grids = SharedState.Instance.Nodes;
 
 		foreach (LineSegment routecurve in curves)
@@ -526,7 +526,7 @@ public static partial class GeometryExtensions
 				if (bq == (Vector3) null)
 					bq = GeometryExtensions2.Normalize(bt - ba.Anchor);
 
-                by = MaxOffsetDistance(bx.Style.Vertices, routecurve, bq, false);
+                by = MaxOffsetDistance(bx.Style.Links, routecurve, bq, false);
 				// A NaN offset means no shift distance was found, so the route keeps its position
 				// and is still considered.
 				if (!double.IsNaN(by))

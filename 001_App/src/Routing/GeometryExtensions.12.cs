@@ -86,10 +86,10 @@ namespace Routing
         {
             // This assumes a non-empty list whose first node has at least one child. Each node is
             // compared with the first one, including the first itself.
-            Vector3 bb = GetLineDirection(ba[0].Children[0].Style.StartSegment);
+            Vector3 bb = GetLineDirection(ba[0].Children[0].Style.Edge);
             foreach (ElementNode bd in ba)
             {
-                if (!IsParallel(GetLineDirection(bd.Children[0].Style.StartSegment), bb, 1e-06))
+                if (!IsParallel(GetLineDirection(bd.Children[0].Style.Edge), bb, 1e-06))
                 {
                     return true;
                 }
@@ -133,9 +133,9 @@ namespace Routing
         {
             double bb = 0;
             // A null style adds nothing. Child totals are added recursively.
-            LineSegment bc = ba.Style?.StartSegment;
+            LineSegment bc = ba.Style?.Edge;
             if (bc != null) bb += GeometryExtensions3.SegmentLength(bc);
-            LineSegment bd = ba.Style?.EndSegment;
+            LineSegment bd = ba.Style?.Connector;
             if (bd != null) bb += GeometryExtensions3.SegmentLength(bd);
             foreach (ElementNode bh in ba.Children) bb += bh.TotalLength();
             return bb;
@@ -423,7 +423,7 @@ namespace Routing
             // children is therefore covered.
             if (bc.Model.Owner == null) return bc.Model.Children.All(IsFullyCovered);
             List<Polyline> bd = bb.Rules;
-            bc.Anchor = bc.Model.Style.Outline;
+            bc.Anchor = bc.Model.Style.Root;
             Vector3 be = bb.Border;
             // The coverage tolerance is 0.001, coarser than the 1e-06 used elsewhere in this file.
             bc.Tolerance = 0.001;
@@ -434,23 +434,23 @@ namespace Routing
             {
                 // Each test fails only when no rule matches. One matching rule per part is enough.
                 if (bd.All(bc.IsNotEqualToAnchor)) return false;
-                if (bc.Model.Style.StartSegment != null)
+                if (bc.Model.Style.Edge != null)
                 {
                     ConnectionContext bj = new ConnectionContext();
                     bj.Holder = bc;
                     bj.Anchor = new Polyline
                     {
-                        Corners = GeometryExtensions3.SamplePoints(bj.Holder.Model.Style.StartSegment)
+                        Corners = GeometryExtensions3.SamplePoints(bj.Holder.Model.Style.Edge)
                     };
                     if (bd.All(bj.IsNotAnchorMatch)) return false;
                 }
-                if (bc.Model.Style.EndSegment != null)
+                if (bc.Model.Style.Connector != null)
                 {
                     ArcContext bn = new ArcContext();
                     bn.Holder = bc;
                     bn.Anchor = new Polyline
                     {
-                        Corners = GeometryExtensions3.SamplePoints(bn.Holder.Model.Style.EndSegment)
+                        Corners = GeometryExtensions3.SamplePoints(bn.Holder.Model.Style.Connector)
                     };
                     if (bd.All(bn.IsNotAnchorMatchAlt)) return false;
                 }
@@ -458,11 +458,11 @@ namespace Routing
             else
             {
                 if (bd.All(bc.IsNotAnchor)) return false;
-                if (bc.Model.Style.StartSegment != null)
+                if (bc.Model.Style.Edge != null)
                 {
                     if (bd.All(bc.IsNotStartPoint)) return false;
                 }
-                if (bc.Model.Style.EndSegment != null)
+                if (bc.Model.Style.Connector != null)
                 {
                     if (bd.All(bc.IsNotEndPoint)) return false;
                 }
@@ -563,12 +563,12 @@ namespace Routing
             List<Polyline> bc = SharedState.Instance.Root.Root.Notes;
             if (bc.Any(bb.IsSameAsStart)) return true;
             if (bc.Any(bb.IsOnBoundary)) return true;
-            bb.Region1 = bb.Model.Style.StartSegment;
+            bb.Region1 = bb.Model.Style.Edge;
             if (bb.Region1 != null)
             {
                 if (bc.Any(bb.IsInFirstRegion)) return true;
             }
-            bb.Region2 = bb.Model.Style.EndSegment;
+            bb.Region2 = bb.Model.Style.Connector;
             if (bb.Region2 != null)
             {
                 if (bc.Any(bb.IsInSecondRegion)) return true;

@@ -97,7 +97,7 @@ namespace Routing
                LineOptions ArchColumn,
                RangeSettings Column_Stair_Aperture_Detail)
         {
-            Table table = SharedState.Instance.Root.Table;
+            Table table = SharedState.Instance.Root.Root;
             // The base is 60% of End when the table is visible and 60% of Start otherwise. For
             // example, End 10 gives 6.
             double val = (table.IsVisible ? ColumnDetail.End : ColumnDetail.Start) * 0.6;
@@ -132,7 +132,7 @@ namespace Routing
             var door_L_width = mF.MinValue;
             var door_Y_width = mF.MaxValue;
 
-            var GML_Envelope = SharedState.Instance.Root.Table;
+            var GML_Envelope = SharedState.Instance.Root.Root;
             var X_Length = door_L_width;
             var Y_Length = door_Y_width;
             var YXVector = GML_Envelope.Header;
@@ -201,7 +201,7 @@ namespace Routing
                     // Cells whose node matches the exclusion dictionary are dropped, and rows left
                     // empty are removed. The grid itself is always kept, even when it ends up with
                     // no rows.
-                    var o2 = o.Where(j => !j.Node.Matches(SF_Dict)).ToList();
+                    var o2 = o.Where(j => !j.Brush.Matches(SF_Dict)).ToList();
                     if (o2.Any())
                         nl.Add(o2);
                 }
@@ -221,7 +221,7 @@ namespace Routing
                 {
                     // Same rule as the cell overload: curves whose owner matches are dropped and
                     // empty paths are removed, but every group is kept.
-                    var o2 = o.Where(j => !j.Owner.Matches(SF_Dict)).ToList();
+                    var o2 = o.Where(j => !j.Brush.Matches(SF_Dict)).ToList();
                     if (o2.Any())
                         nl.Add(o2);
                 }
@@ -237,7 +237,7 @@ namespace Routing
             {
                 // Unlike the PathSet overload, a list that ends up empty is still returned, so the
                 // output count matches the input.
-                var r = l.Cells.Where(j => !j.Node.IsLinked).ToList();
+                var r = l.Cells.Where(j => !j.Brush.IsLinked).ToList();
                 re_ls.Add(new CellList { Cells = r, Target = l.Target });
             }
             return re_ls;
@@ -248,7 +248,7 @@ namespace Routing
             var re_ls = new List<PathSet>();
             foreach (var l in ls)
             {
-                var r = l.Curves.Where(j => !j.Owner.IsLinked).ToList();
+                var r = l.Curves.Where(j => !j.Brush.IsLinked).ToList();
                 // Sets with no unlinked curves are skipped, so the output may be shorter than the
                 // input.
                 if (!r.Any()) continue;
@@ -354,7 +354,7 @@ namespace Routing
             // A null target returns null. If the style has no segments, FirstOrDefault also yields
             // null.
             if (target == null) return null;
-            var array = node.Style.Segments.Select((LineSegment PY) => PY.Midpoint).ToList();
+            var array = node.Style.Links.Select((LineSegment PY) => PY.Midpoint).ToList();
             // Picks the segment midpoint with the smallest acute angle to the target. On ties,
             // OrderBy keeps the segment order, so the earlier segment wins.
             var result = array.OrderBy((Vector3D q) => GeometryExtensions3.AcuteVectorAngle(q, target)).FirstOrDefault();

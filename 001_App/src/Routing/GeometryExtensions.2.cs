@@ -484,7 +484,7 @@ namespace Routing
         public static bool Intersects(this Geometry.Polyline polyline, Geometry.Polyline other, Network2 network)
         {
             double tolerance = 1E-06;
-            var table = SharedState.Instance.Root.Table;
+            var table = SharedState.Instance.Root.Root;
             var alignment = table.Alignment;
             // When alignment is not Kind0, the polygon overlap test is used first, then the
             // polyline's own edge group in the network.

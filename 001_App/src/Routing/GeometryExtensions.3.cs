@@ -145,18 +145,18 @@ namespace Routing
         //連線是否順向相同掛帳
         public static bool IsBlockedBy(this ElementNode first, ElementNode second, SharedKindJ kind)
         {
-            if (first.Style.Strip != null)
+            if (first.Style.Focus != null)
             {
 
-                if (GeometryExtensions3.Intersects(first.Style.Strip, second.Style.Bounds, 1E-06))
+                if (GeometryExtensions3.Intersects(first.Style.Focus, second.Style.Cursor, 1E-06))
                 {
                     // For the default kind and Kind1, any strip overlap blocks. Other kinds need
                     // the outline to touch the start or end segment.
                     if (kind != default(SharedKindJ) && kind != SharedKindJ.Kind1)
                     {
-                        var pd1 = first.Style.StartSegment;
-                        var pd2 = first.Style.EndSegment;
-                        var pp = second.Style.Outline;
+                        var pd1 = first.Style.Edge;
+                        var pd2 = first.Style.Connector;
+                        var pp = second.Style.Root;
 
                         if ((pd1 != null && pp.Intersects(pd1, 1E-06))
                         || (pd2 != null && pp.Intersects(pd2, 1E-06)))
@@ -341,12 +341,12 @@ namespace Routing
         {
             // Only elements whose bounds overlap within 0.01 can merge. For the default kind and
             // Kind1, overlap alone is enough and nothing is merged.
-            if (GeometryExtensions3.Intersects(first.Style.Bounds, second.Style.Bounds, 0.01))
+            if (GeometryExtensions3.Intersects(first.Style.Cursor, second.Style.Cursor, 0.01))
             {
                 if (kind != default(SharedKindJ) && kind != SharedKindJ.Kind1)
                 {
-                    var ozs = second.Style.Outline;
-                    var cng = first.Style.Outline;
+                    var ozs = second.Style.Root;
+                    var cng = first.Style.Root;
                     var np = OverlapsOutline(cng, ozs, null) || OverlapsOutline(ozs, cng, null);
 
                     if (np)
@@ -406,10 +406,10 @@ namespace Routing
         //區塊模數是否一樣
         public static bool IsMirroredPair(this ElementNode first, ElementNode second)
         {
-            if (first.Style.Strip == null || second.Style.Strip == null)
+            if (first.Style.Focus == null || second.Style.Focus == null)
                 return false;
 
-            if (GeometryExtensions3.Intersects(first.Style.Strip, second.Style.Strip, 1E-06))
+            if (GeometryExtensions3.Intersects(first.Style.Focus, second.Style.Focus, 1E-06))
             {
                 return SharesEdge(second, first) ? true : false;
             }
@@ -439,7 +439,7 @@ namespace Routing
                 return Loops.ToList();
 
             //投影到axis 展開方向
-            var axis = SharedState.Instance.Root.Layout.Alignment;
+            var axis = SharedState.Instance.Root.Root.Alignment;
 
             var outers = Loops.DistinctPathsByAxis(axis, useLar);
 
@@ -466,7 +466,7 @@ namespace Routing
 
         public static bool IsCoveredByWithRules(this Polyline outer, Polyline inner, Network2 network, double tol = 1E-06)
         {
-            var axis = SharedState.Instance.Root.Layout.Alignment;
+            var axis = SharedState.Instance.Root.Root.Alignment;
             // When a layout alignment is set, a planar containment test is used instead of the
             // segment-by-segment test.
             if (axis != default(SharedKindI))
@@ -549,7 +549,7 @@ namespace Routing
             // range at all null is returned.
             RangeSettings range = FindRange(segment.Block, SharedKindP.Kind1);
             if (range == null)
-                range = segment.Block.Ranges.FirstOrDefault();
+                range = segment.Block.Items.FirstOrDefault();
             if (range == null)
                 return aTmp;
             #endregion
@@ -597,10 +597,10 @@ namespace Routing
 
                 #region Sort by Asm module
 
-                var zh = viewport.Source.Sampling;
+                var zh = viewport.Source.Limits;
 
-                var row = zh.Divisions;
-                var col = zh.MaxSegments;
+                var row = zh.StepDivisor;
+                var col = zh.MaxSegmentCount;
 
                 var l_u = range.MinValue;
                 var l_v = range.MaxValue;
@@ -655,7 +655,7 @@ namespace Routing
         public static double ComputeOverlapScore(this ElementNode node, Network2 t, Viewport2 asc, bool bd, List<Network2> asm, double WidthTol = 0.003)
         {
             var isWeb = ReferenceEquals(node.Owner.Primary, t);
-            if (GeometryExtensions3.Intersects(t.Source, node.Style.Bounds, WidthTol))
+            if (GeometryExtensions3.Intersects(t.Source, node.Style.Cursor, WidthTol))
             {
                 var hk = ClassifyRelation(node, t, WidthTol, asc, isWeb);
                 if (hk > 0)

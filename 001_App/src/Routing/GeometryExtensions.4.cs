@@ -134,14 +134,14 @@ namespace Routing
 		{
 			if (ba.Style.Extent != null)
 			{
-				if (GeometryExtensions3.Intersects(ba.Style.Extent, bb.Style.Box, 1e-6)  )
+				if (GeometryExtensions3.Intersects(ba.Style.Extent, bb.Style.Cursor, 1e-6)  )
 				{
 					// Kind0 and Kind1 stop at the extent overlap; any other kind also requires a
 					// segment to cross the outline.
 					if (bc==SharedKindJ.Kind0 || bc==SharedKindJ.Kind1)	return true  ;
-					var first = ba.Style.Segment;
-					var second = ba.Style.AltSegment;
-					var outline = bb.Style.Outline;
+					var first = ba.Style.Edge;
+					var second = ba.Style.Connector;
+					var outline = bb.Style.Root;
 					bool b = first!=null && Intersects(outline, first,  1e-6) ;
 					bool c = second!=null && Intersects(outline, second,  1e-6) ;
 					if (b||c) return true  ;
@@ -153,8 +153,8 @@ namespace Routing
 
 		public static bool SharesEdge(this ElementNode ba , ElementNode bb)
 		{
-            var first = new List<LineSegment> { ba.Style.Segment, ba.Style.AltSegment  };
-			var second = new List<LineSegment> { bb.Style.Segment, bb.Style.AltSegment  };
+            var first = new List<LineSegment> { ba.Style.Edge, ba.Style.Connector  };
+			var second = new List<LineSegment> { bb.Style.Edge, bb.Style.Connector  };
 
             foreach (var o in first)
             {
@@ -312,13 +312,13 @@ namespace Routing
 
         public static bool IsInsideRingDefault(this Polyline ba, List<Vector3D> bb, bool bc = true, double bd = 1e-6)
         {
-            var projection = SharedState.Instance.Root.Settings.Projection;
+            var projection = SharedState.Instance.Root.Root.Alignment;
             return ba.IsInsideRing(bb, projection, bc, bd);
         }
 
         public static List<Polyline> SplitByPolygonsDefault(this Polyline ba, List<Polyline> bb)
         {
-            SharedKindI bc = SharedState.Instance.Root.Settings.Projection;
+            SharedKindI bc = SharedState.Instance.Root.Root.Alignment;
             List<Polyline> rvs;
             if (bc != SharedKindI.Kind0)
             {
@@ -337,7 +337,7 @@ namespace Routing
 
 		public static List<Polyline> ClipPolygonsDefault(this Polyline ba, Polyline bb)
 		{
-            SharedKindI bc = SharedState.Instance.Root.Settings.Projection;
+            SharedKindI bc = SharedState.Instance.Root.Root.Alignment;
 
             List<Polyline> rvs;
             if (bc != SharedKindI.Kind0)
@@ -361,7 +361,7 @@ namespace Routing
 		public static List<Polyline> UnionAllDefault(this List<Polyline> ba )
 		{
 			var merged = new List<Polyline>();
-			SharedKindI bc = SharedState.Instance.Root.Settings.Projection;
+			SharedKindI bc = SharedState.Instance.Root.Root.Alignment;
 			if (bc == SharedKindI.Kind0)  
 			{
 				merged.AddRange(ba.MergePolygons()) ;
@@ -557,7 +557,7 @@ namespace Routing
             // dereferences both arguments without a null check.
             if (ba.Corners.Count != bb.Corners.Count) return false;
 
-            SharedKindI bc = SharedState.Instance.Root.Settings.Projection;
+            SharedKindI bc = SharedState.Instance.Root.Root.Alignment;
             if (bc != SharedKindI.Kind0) return ba.IsSameShape(bb, bc, true, 1e-3);
 
             var vertices = new NearVertexClosure { Vertices = new HashSet<Vector3D>(ba.Corners) };
@@ -606,8 +606,8 @@ namespace Routing
 
             var connections = closure.Source.Connections;
 
-            var segments = new List<LineSegment> { closure.Target.Style.Segment };
-            var alt = closure.Target.Style.AltSegment ;
+            var segments = new List<LineSegment> { closure.Target.Style.Edge };
+            var alt = closure.Target.Style.Connector ;
             if (alt != null) segments.Add(alt);
 
             //先检查是否距离太远
@@ -647,39 +647,39 @@ namespace Routing
 			{
 				// The node's main bounds are tested first; the alternate bounds below get their
 				// own independent test for the same edge.
-				if (GeometryExtensions3.Intersects(ba.Style.Bounds, bb.HighlightedNodes[i], 1e-6) )
+				if (GeometryExtensions3.Intersects(ba.Style.Cursor, bb.HighlightedNodes[i], 1e-6) )
 				{
 					// Kind0 accepts a bounds overlap alone; other kinds require the segments
 					// themselves to meet.
 					if(bc == SharedKindJ.Kind0) return true ;
 					if (IsTerminal(bb ) ) 
 					{
-						if (IntersectsAtTerminal(bb.SelectedEdges[i],ba.Style.Segment, bb, 1e-6) ) 
+						if (IntersectsAtTerminal(bb.SelectedEdges[i],ba.Style.Edge, bb, 1e-6) ) 
 						{
 							return true;
 						}
 					} 
 					else
 					{
-						if (Touches(bb.SelectedEdges[i],ba.Style.Segment, bb, 1e-6) ) 
+						if (Touches(bb.SelectedEdges[i],ba.Style.Edge, bb, 1e-6) ) 
 						{
 							return true;
 						}
 					}
 				}
-				if (ba.Style.AltBounds != null && GeometryExtensions3.Intersects(ba.Style.AltBounds, bb.HighlightedNodes[i], 1e-6) )
+				if (ba.Style.Marker != null && GeometryExtensions3.Intersects(ba.Style.Marker, bb.HighlightedNodes[i], 1e-6) )
 				{
 					if(bc == SharedKindJ.Kind0) return true ;
 					if (IsTerminal(bb ) ) 
 					{
-						if (IntersectsAtTerminal(bb.SelectedEdges[i],ba.Style.AltSegment, bb, 1e-6) ) 
+						if (IntersectsAtTerminal(bb.SelectedEdges[i],ba.Style.Connector, bb, 1e-6) ) 
 						{
 							return true;
 						}
 					} 
 					else
 					{
-						if (Touches(bb.SelectedEdges[i],ba.Style.AltSegment, bb, 1e-6) ) 
+						if (Touches(bb.SelectedEdges[i],ba.Style.Connector, bb, 1e-6) ) 
 						{
 							return true;
 						}
@@ -699,20 +699,20 @@ namespace Routing
         /// <returns></returns>
         public static int ClassifyRelation(this ElementNode ba , Network2 bb , double bc , Viewport2 bd , bool be ) 
         {
-            var kind = bd.Source.Kind;
+            var kind = bd.Source.Mode;
 
            
             if (be == true ) 
             {
 			    for (int i = 0; i < bb.SelectedNodes.Count; i++)
 			    {
-				    if (GeometryExtensions3.Intersects(bb.SelectedNodes[i], ba.Style.Box, 1e-6) )
+				    if (GeometryExtensions3.Intersects(bb.SelectedNodes[i], ba.Style.Cursor, 1e-6) )
 				    {
 					    // Returns 3 on a bounds overlap when the kind is Kind0 or Kind1 or the
 					    // node is standalone; otherwise the geometry must touch.
 					    if ( kind == SharedKindJ.Kind0 ||  kind == SharedKindJ.Kind1 || IsStandalone(ba) == true ) return 3;
 					    var a = bb.RemovedEdges[i] ;
-					    var b = ba.Style.Outline;
+					    var b = ba.Style.Root;
 					    if( Touches(b, a, null)) return 3;
 					    if ( kind == SharedKindJ.Kind3 && Touches(a, b, null)) return 3;
 				    }

@@ -133,89 +133,89 @@ namespace Routing
             if (ba == SharedKindJ.Kind0)
             {
                 var bc = new AppSettings { Mode = SharedKindJ.Kind0 };
-                bc.Retry.Level = 3;
+                bc.Retry.Attempts = 3;
 
-                bc.Network.Limit = 15;
-                bc.Network.Step = 2;
+                bc.Network.BorderWidth = 15;
+                bc.Network.Depth = 2;
 
-                bc.Diagnostics.Depth = 1;
-                bc.Throttle.Depth = 2;
+                bc.Diagnostics.BatchSize = 1;
+                bc.Throttle.Concurrency = 2;
 
-                bc.Retry.Spacing = 4;
-                bc.Retry.Offset = 2;
+                bc.Retry.Ratio = 4;
+                bc.Retry.Scale = 2;
 
-                bc.General.Ratio = 0.95;
-                bc.General.Budget = 1000;
-                bc.Diagnostics.Passes = 1;
-                bc.General.Threshold = 100;
-                bc.General.Samples = 10;
+                bc.General.Decay = 0.95;
+                bc.General.Interval = 1000;
+                bc.Diagnostics.MaxBatches = 1;
+                bc.General.Capacity = 100;
+                bc.General.Retries = 10;
                 return bc;
             }
             else if (ba == SharedKindJ.Kind1)
             {
                 var be = new AppSettings { Mode = SharedKindJ.Kind1 };
-                be.Retry.Level = 4;
+                be.Retry.Attempts = 4;
 
-                be.Network.Limit = 15;
-                be.Network.Step = 2;
+                be.Network.BorderWidth = 15;
+                be.Network.Depth = 2;
 
-                be.Diagnostics.Depth = 2;
-                be.Throttle.Depth = 4;
+                be.Diagnostics.BatchSize = 2;
+                be.Throttle.Concurrency = 4;
 
-                be.Retry.Spacing = 8d;               
-                be.Retry.Offset = 2;
+                be.Retry.Ratio = 8d;               
+                be.Retry.Scale = 2;
 
-                be.General.Ratio = 0.99;
-                be.Diagnostics.Passes = 1;
-                be.General.Budget = 1500;
-                be.General.Threshold = 100;
-                be.General.Samples = 10;
+                be.General.Decay = 0.99;
+                be.Diagnostics.MaxBatches = 1;
+                be.General.Interval = 1500;
+                be.General.Capacity = 100;
+                be.General.Retries = 10;
                 return be;
             }
             else if (ba == SharedKindJ.Kind2)
             {
                 var bg = new AppSettings { Mode = SharedKindJ.Kind2 };
-                bg.Retry.Level = 4;
-                bg.Retry.Spacing = 8;
-                bg.Retry.Offset = 4;
+                bg.Retry.Attempts = 4;
+                bg.Retry.Ratio = 8;
+                bg.Retry.Scale = 4;
 
-                bg.Diagnostics.Depth = 3;
-                bg.Throttle.Depth = 6;
+                bg.Diagnostics.BatchSize = 3;
+                bg.Throttle.Concurrency = 6;
 
-                bg.Network.Limit = 20;
-                bg.Network.Step = 3;
+                bg.Network.BorderWidth = 20;
+                bg.Network.Depth = 3;
 
-                bg.General.Ratio = 0.99;
-                bg.General.Budget = 2000;
-                bg.Diagnostics.Passes = 1;
-                bg.General.Threshold = 1000;
-                bg.General.Samples = 20;
+                bg.General.Decay = 0.99;
+                bg.General.Interval = 2000;
+                bg.Diagnostics.MaxBatches = 1;
+                bg.General.Capacity = 1000;
+                bg.General.Retries = 20;
                 return bg;
             }
             else if (ba == SharedKindJ.Kind3)
             {
                 var bi = new AppSettings { Mode = SharedKindJ.Kind3 };
-                bi.Retry.Level = 7;
-                bi.Retry.Range = 150;
-                bi.Retry.Spacing = 12;
-                bi.Retry.Offset = 8;
+                bi.Retry.Attempts = 7;
+                bi.Retry.DelayMs = 150;
+                bi.Retry.Ratio = 12;
+                bi.Retry.Scale = 8;
 
-                bi.Diagnostics.Depth = 8;
-                bi.Diagnostics.Length = 10;
-                bi.Diagnostics.Range = 300;
-                bi.Diagnostics.MaxPunchCount = 48;
+                bi.Diagnostics.BatchSize = 8;
+                bi.Diagnostics.Parallelism = 10;
+                bi.Diagnostics.Timeout = 300;
+                bi.Diagnostics.BufferSize = 48;
 
-                bi.Throttle.Depth = 8;
-                bi.Throttle.Range = 200;
+                bi.Throttle.Concurrency = 8;
+                bi.Throttle.DelayMs = 200;
 
-                bi.Network.Limit = 30;
-                bi.Network.Step = 5;
+                bi.Network.BorderWidth = 30;
+                bi.Network.Depth = 5;
 
-                bi.General.Ratio = 0.99;
-                bi.General.Budget = 3000;
-                bi.Diagnostics.Passes = 2;
-                bi.General.Threshold = 1000;
-                bi.General.Samples = 30;
+                bi.General.Decay = 0.99;
+                bi.General.Interval = 3000;
+                bi.Diagnostics.MaxBatches = 2;
+                bi.General.Capacity = 1000;
+                bi.General.Retries = 30;
                 return bi;
             }
             // An unknown mode returns null, so callers must check for it.
@@ -236,7 +236,7 @@ namespace Routing
                     // Under Kind1 any extent overlap counts as a conflict; other modes also
                     // require the point to coincide with the label of the same node index.
                     if (bc == SharedKindJ.Kind1) return true;
-                    if (ba.Style.Point.IsCoincident(bd.FaceRef.Labels4[bg], 0.000001)) return true;
+                    if (ba.Style.Extent.IsCoincident(bd.FaceRef.Labels4[bg], 0.000001)) return true;
                 }
             }
 
@@ -247,7 +247,7 @@ namespace Routing
                     var bo = new MatchSampleFilter();
                     bo.Bounds = bd;
                     if (bc == SharedKindJ.Kind1) return true;
-                    bo.Anchor = ba.Style.Point;
+                    bo.Anchor = ba.Style.Extent;
 
                     if (bo.Bounds.FaceRef.IsTerminal())
                     {
@@ -403,7 +403,7 @@ namespace Routing
 
             var bh = ba.Markers.SelectMany(bo => bo.Children).ToList();
 
-            var bi = SharedState.Instance.Config.Source.Retry.Range;
+            var bi = SharedState.Instance.Config.Source.Retry.DelayMs;
 
             foreach (var bm in bf)
             {

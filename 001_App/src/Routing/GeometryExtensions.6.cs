@@ -15,7 +15,7 @@ namespace Routing
         public static bool HasBlockedEdge(this Cell2 leg,
             List<Polyline> obstacles, List<BoundingBox> blockedBoxes)
         {
-            foreach (var point in GeometryExtensions3.SamplePoints(leg.Style.Path))
+            foreach (var point in GeometryExtensions3.SamplePoints(leg.Style.Root))
             {
                 if (blockedBoxes.Any(box => box.Contains(point))
                     || obstacles.Any(obstacle => obstacle.Contains(point)))
@@ -36,7 +36,7 @@ namespace Routing
                 // Legs whose first or last corner is one of the segment's own marker curves are
                 // kept without the obstacle test. Touching their own markers is expected, and
                 // testing them would drop every leg that starts on its tag.
-                if (markerCurves.Any(curve => curve == leg.Style.Path.Corners.First() || curve == leg.Style.Path.Corners.Last()))
+                if (markerCurves.Any(curve => curve == leg.Style.Root.Corners.First() || curve == leg.Style.Root.Corners.Last()))
                 {
                     kept.Add(leg);
                     continue;
@@ -58,7 +58,7 @@ namespace Routing
             // Energy is the distance from the leg's last corner to the label center, divided by
             // the label extent length. For example, a corner 3 units from the center of a label
             // with extent length 6 gets energy 0.5. A zero extent length gives infinity or NaN.
-            legs.ForEach(leg => leg.Energy = (leg.Style.Path.Corners.Last() - reference).Length / divisor);
+            legs.ForEach(leg => leg.Energy = (leg.Style.Root.Corners.Last() - reference).Length / divisor);
         }
 
         public static List<Vector3D> FindIntersectionPoints(
@@ -127,7 +127,7 @@ namespace Routing
         public static List<Transform2> ExpandPrimaryRoutes(this PathSegment segment,
             DefaultOptions options, List<Polyline> obstacles, List<BoundingBox> blockedBoxes)
         {
-            Table table = SharedState.Instance.Root.Table;
+            Table table = SharedState.Instance.Root.Root;
             var candidates = segment.CreateRouteCandidates(table);
             var legs = new List<Cell2>();
 
@@ -165,7 +165,7 @@ namespace Routing
             {
                 var points = segment.FindIntersectionPoints(table);
 
-                var outlines = segment.Brush.Outlines;
+                var outlines = segment.Brush.Edges;
                 if (outlines.Any())
                 {
                     foreach (var outline in outlines)
@@ -223,7 +223,7 @@ namespace Routing
             else
                 candidate.Label = segment.Brush.Bounds;
 
-            var table = SharedState.Instance.Root.Table;
+            var table = SharedState.Instance.Root.Root;
 
             if (!IsFullyCovered(start))
             {
@@ -332,12 +332,12 @@ namespace Routing
         public static List<Transform2> ConvertToResultLegs(this
             List<Cell2> legs, PathSegment segment)
         {
-            var table = SharedState.Instance.Root.Table;
+            var table = SharedState.Instance.Root.Root;
             var results = new List<Transform2>();
 
             foreach (var leg in legs)
             {
-                var points = new List<Vector3D>(leg.Style.Path.Corners);
+                var points = new List<Vector3D>(leg.Style.Root.Corners);
                 // The first corner is removed before counting the penalty, so the leg's starting
                 // point is never charged.
                 points.RemoveAt(0);

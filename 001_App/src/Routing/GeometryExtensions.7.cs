@@ -42,7 +42,7 @@ namespace Routing
             Table table)
         {
             List<Vector3> directions = new List<Vector3>();
-            Vector3 axis = layer.Style.Axis.GetLineDirection();
+            Vector3 axis = layer.Style.Edge.GetLineDirection();
             // When the axis is not aligned with the header, the start runs along the axis
             // projected onto the footer. Otherwise both footer directions are tried.
             if (axis.AcuteVectorAngle(table.Header) > 1e-06)
@@ -64,7 +64,7 @@ namespace Routing
             Vector3 start,
             Vector3 axis)
         {
-            Vector3 guide = layer.Style.Guide?.GetLineDirection();
+            Vector3 guide = layer.Style.Connector?.GetLineDirection();
             List<Vector3> directions = new List<Vector3>();
             // A guide parallel to the start direction leaves no room to offset sideways, so no
             // directions are returned.
@@ -95,12 +95,12 @@ namespace Routing
             LineOptions options,
             SharedKindL kind)
         {
-            Table table = SharedState.Instance.Root.Layout;
+            Table table = SharedState.Instance.Root.Root;
             List<ShapeGroup> obstacles = SharedState.Instance.Nodes;
-            Vector3 axis = layer.Style.Axis.GetLineDirection();
+            Vector3 axis = layer.Style.Edge.GetLineDirection();
             double reach = options.Render.Depth * (curves.Count() + 2);
             RangeSettings range = layer.Owner.Secondary.GetRange(kind.ToCategory());
-            var profiles = curves.Select(item => item.Secondary.GetRange(kind.ToCategory())).ToArray();
+            var profiles = curves.Select(item => item.Block.GetRange(kind.ToCategory())).ToArray();
 
             double gap = options.Render.Gap;
             if (double.IsNaN(gap))
@@ -118,11 +118,11 @@ namespace Routing
                 {
                     Vector3 edge = side.FindEdgeDirection(direction, start, table, options, range);
 
-                    Vector3D cursor = layer.Style.Origin - (side * (range.MinValue / 2));
+                    Vector3D cursor = layer.Style.Start - (side * (range.MinValue / 2));
                     cursor -= start * range.MaxValue / 2;
 
                     Vector3D anchor = layer.Style.Midpoint;
-                    if (anchor == null) anchor = layer.Style.Axis.PointAt(0.5);
+                    if (anchor == null) anchor = layer.Style.Edge.PointAt(0.5);
 
                     ElementNode node = new ElementNode();
                     for (int index = 0; index < curves.Count; index++)
@@ -159,8 +159,8 @@ namespace Routing
                         }
                         // A hit inside the candidate's own outline would route the connector
                         // through the segment, so the arrangement stops here.
-                        if (candidate.Style.Bounds.ContainsVertex(hit, true, 1e-06)
-                            && candidate.Style.Outline.IsInsideRingDefault(new List<Vector3D> { hit }, true, 1e-06))
+                        if (candidate.Style.Cursor.ContainsVertex(hit, true, 1e-06)
+                            && candidate.Style.Root.IsInsideRingDefault(new List<Vector3D> { hit }, true, 1e-06))
                         {
                             break;
                         }

@@ -43,7 +43,7 @@ namespace Routing {
 		}
 
 		public static double ClampToMinimum(this Layer layer, double minimum) {
-			return Math.Max(minimum, layer.Style.Offset);
+			return Math.Max(minimum, layer.Style.Scale);
 		}
 
 		public static Layer TryCreateDirectRoute(
@@ -118,23 +118,23 @@ namespace Routing {
 						PathExtensions.SetRouteEndpoints(route, null, origin, null);
 					} else {
 						if (options.Render.Width != -1d) {
-							route.Style.Intersection = FindClosestIntersection(route, ray, hit);
+							route.Style.Extent = FindClosestIntersection(route, ray, hit);
 							// A leg of zero length cannot be intersected with the outline, so the
 							// candidate is dropped.
-							if (GeometryExtensions3.Distance(route.Style.Intersection, route.Style.Origin) < 1e-06) {
+							if (GeometryExtensions3.Distance(route.Style.Extent, route.Style.Start) < 1e-06) {
 								continue;
 							}
 
-							LineSegment leg = new LineSegment { First = route.Style.Intersection, Second = route.Style.Origin };
-							Vector3D endPoint = GeometryExtensions3.IntersectPolyline(route.Style.Outline, leg, false, 1e-06)
+							LineSegment leg = new LineSegment { First = route.Style.Extent, Second = route.Style.Start };
+							Vector3D endPoint = GeometryExtensions3.IntersectPolyline(route.Style.Root, leg, false, 1e-06)
 								.FirstOrDefault();
 							if (endPoint == null) {
 								continue;
 							}
 
 							route.Style.EndPoint = endPoint;
-							route.Style.Leg = new LineSegment { First = route.Style.Intersection, Second = route.Style.EndPoint };
-							route.Style.LegBounds = GeometryExtensions3.BoundsOfPointPair(route.Style.Leg);
+							route.Style.Connector = new LineSegment { First = route.Style.Extent, Second = route.Style.EndPoint };
+							route.Style.Marker = GeometryExtensions3.BoundsOfPointPair(route.Style.Connector);
 						}
 
 						PathExtensions.SetRouteEndpoints(route, null, origin, null);
@@ -191,8 +191,8 @@ namespace Routing {
 				if (route != null) {
 					Vector3 closest = null;
 					double smallestAngle = double.MaxValue;
-					foreach (LineSegment edge in route.Style.Segments) {
-						Vector3 toOrigin = route.Style.Origin - edge.First;
+					foreach (LineSegment edge in route.Style.Links) {
+						Vector3 toOrigin = route.Style.Start - edge.First;
 						double angle = GeometryExtensions3.VectorAngle(toOrigin, direction);
 						if (angle < smallestAngle) {
 							smallestAngle = angle;
@@ -200,7 +200,7 @@ namespace Routing {
 						}
 					}
 
-					double maxOffset = MaxOffsetDistance(route.Style.Segments, segment, direction, true);
+					double maxOffset = MaxOffsetDistance(route.Style.Links, segment, direction, true);
 					// The route is only shifted when MaxOffsetDistance returns a number. It moves
 					// back along the edge vector that points most nearly toward the direction.
 					if (!double.IsNaN(maxOffset)) PathExtensions.ShiftRoute(route, -1d, closest, null, true);

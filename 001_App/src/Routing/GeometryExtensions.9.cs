@@ -50,7 +50,7 @@ namespace Routing
 
         public static Cell2 BuildSegment(this Cell cell, Vector3D start, Vector3 normal, double penalty, double angle, double margin, Vector3D anchor, FlagOptions options, Vector3 direction)
         {
-            Table table = SharedState.Instance.Root.Table;
+            Table table = SharedState.Instance.Root.Root;
             RangeSettings leftRange = GetRange(cell.Block, SharedKindP.Kind4);
             RangeSettings upperRange = GetRange(cell.Block, SharedKindP.Kind5);
             RangeSettings lowerRange = GetRange(cell.Block, SharedKindP.Kind6);

@@ -32,7 +32,7 @@ namespace Routing
 
             internal double GetDLCcxBCopy(ElementNode node) => node.Transform.Cost;
 
-            internal HashSet<ISharedSettings> GetDLCcxdSet(ElementNode node) => new HashSet<ISharedSettings>(node.Transform.RelatedOwners);
+            internal HashSet<ISharedSettings> GetDLCcxdSet(ElementNode node) => new HashSet<ISharedSettings>(node.Transform.Items);
 
             internal double ComputeDLCcxB(ElementNode node) => node.Transform.Cost;
 

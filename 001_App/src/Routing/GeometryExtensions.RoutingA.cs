@@ -22,7 +22,7 @@ namespace Routing
         public static RangeSettings FindBlock(this Block2 block, SharedKindP kind) => FindByKind(block, kind);
 
         /// <summary>An outline lies inside another (SplitAtVertex keeps the stops inside each piece), in the document's projection.</summary>
-        public static bool IsInside(this Polyline inner, Polyline outer, double tolerance) => outer.IsInsidePolygon(inner, SharedState.Instance.Root.Settings.Projection, tolerance);
+        public static bool IsInside(this Polyline inner, Polyline outer, double tolerance) => outer.IsInsidePolygon(inner, SharedState.Instance.Root.Root.Alignment, tolerance);
 
         /// <summary>The direction of a curve: a polyline's path direction, else its line direction.</summary>
         public static Vector3 GetPathDirection(this Geometry.Curve2 curve) => curve is Polyline path ? GetPathDirection(path) : GetLineDirection(curve);
@@ -75,7 +75,7 @@ namespace Routing
             public ElementNode Target;
             public ShapeGroup Source;
 
-            public bool MatchesTarget(LineSegment connection) => connection != null && Target.Style.Outline != null && Target.Style.Outline.ContainsSegment(connection, 1e-6);
+            public bool MatchesTarget(LineSegment connection) => connection != null && Target.Style.Root != null && Target.Style.Root.ContainsSegment(connection, 1e-6);
 
             public bool AnyMatchesSource(LineSegment segment) => segment != null && Loop(Source.Connections).ContainsSegment(segment, 1e-6);
         }

@@ -55,7 +55,7 @@ namespace Routing
         {
             public Cell2 Context;
 
-            public bool IsAtStartPoint(Geometry.Curve2 curve) => curve == Context.Style.Path.Corners.First();
+            public bool IsAtStartPoint(Geometry.Curve2 curve) => curve == Context.Style.Root.Corners.First();
         }
     }
 }

@@ -56,9 +56,9 @@ namespace Routing
 
             public bool IsNotAnchor(Polyline rule) => !IsInsideRingDefault(rule, Anchor.Corners, true, Tolerance);
 
-            public bool IsNotStartPoint(Polyline rule) => !IsInsideRingDefault(rule, Model.Style.StartSegment.Points, true, Tolerance);
+            public bool IsNotStartPoint(Polyline rule) => !IsInsideRingDefault(rule, Model.Style.Edge.Points, true, Tolerance);
 
-            public bool IsNotEndPoint(Polyline rule) => !IsInsideRingDefault(rule, Model.Style.EndSegment.Points, true, Tolerance);
+            public bool IsNotEndPoint(Polyline rule) => !IsInsideRingDefault(rule, Model.Style.Connector.Points, true, Tolerance);
         }
 
         /// <summary>IsFullyCovered(ElementNode, Table): the sampled start segment (Anchor) lies inside a rule.</summary>

@@ -55,9 +55,9 @@ namespace Routing
             public LineSegment Region1;
             public LineSegment Region2;
 
-            public bool IsSameAsStart(Polyline note) => Model.Style.Outline != null && IsSameShapeDefault(note, Model.Style.Outline);
+            public bool IsSameAsStart(Polyline note) => Model.Style.Root != null && IsSameShapeDefault(note, Model.Style.Root);
 
-            public bool IsOnBoundary(Polyline note) => Model.Style.Outline != null && IsInsideRingDefault(note, Model.Style.Outline.Corners, true, 1e-06);
+            public bool IsOnBoundary(Polyline note) => Model.Style.Root != null && IsInsideRingDefault(note, Model.Style.Root.Corners, true, 1e-06);
 
             public bool IsInFirstRegion(Polyline note) => IsInsideRingDefault(note, Region1.Points, true, 1e-06);
 

@@ -287,7 +287,7 @@ namespace Routing
         public static bool IsPassableTo(this Network2 source, Network2 target)
         {
             // While routing options are frozen, no network can pass to another.
-            if (SharedState.Instance.Root.RoutingOptions.IsFrozen)
+            if (SharedState.Instance.Root.Root.IsLocked)
             {
                 return false;
             }
@@ -392,10 +392,10 @@ namespace Routing
                 return empty;
             }
 
-            context.Options = SharedState.Instance.Root.RoutingOptions;
-            context.BasisX = context.Options.ClusterBasisX;
-            context.BasisY = context.Options.ClusterBasisY;
-            context.Origin = context.Options.ClusterFrame.Origin;
+            context.Options = SharedState.Instance.Root.Root;
+            context.BasisX = context.Options.Header;
+            context.BasisY = context.Options.Footer;
+            context.Origin = context.Options.Left.Origin;
             context.Coordinates = cells.Select(context.ToCoordinates).ToArray();
             context.MeanX = context.Coordinates.Average(DelegateCache.Instance2.FirstItem);
             context.MeanY = context.Coordinates.Average(DelegateCache.Instance2.SecondItem);

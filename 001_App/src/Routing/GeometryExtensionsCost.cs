@@ -13,8 +13,8 @@ namespace Routing {
     public static partial class GeometryExtensions {
 
         public static void AddRelation( this ElementNode node, ElementNode other ) {
-            node.Transform.RelatedNodes.Add( other );
-            node.Transform.RelatedOwners.Add( other.Owner );
+            node.Transform.Components.Add( other );
+            node.Transform.Items.Add( other.Owner );
         }
 
         public static bool Crosses( this Polyline polyline, LineSegment segment, double tolerance = 1E-06 ) {
@@ -190,7 +190,7 @@ namespace Routing {
         /// uses a polygon topology test in that projection.
         /// </summary>
         public static bool Overlaps( this Polyline polyline, Polyline other, Network2 network ) {
-            var kind = SharedState.Instance.Root.Settings.ProjectionKind;
+            var kind = SharedState.Instance.Root.Root.Alignment;
             switch ( kind ) {
                 case SharedKindI.Kind0: break;
                 default:    return polyline.OverlapsPolygonTopology( other, kind, network );
@@ -209,13 +209,13 @@ namespace Routing {
             // children instead of being wiped on each visit.
             if ( reset ) {
                 node.Transform.Cost = 0;
-                node.Transform.RelatedOwners.Clear();
+                node.Transform.Items.Clear();
             }
             
             if ( node.Owner == null ) {
                 node.Children.ForEach( child => child.PropagateCost( nodes, mode ) );
                 node.Transform.Cost += node.Children.Sum( child => child.Transform.Cost );
-                node.Transform.RelatedOwners = node.Children.SelectMany( child => child.Transform.RelatedOwners ).GroupBy( owner => owner.Primary ).Select( group => group.First() ).ToHashSet();
+                node.Transform.Items = node.Children.SelectMany( child => child.Transform.Items ).GroupBy( owner => owner.Primary ).Select( group => group.First() ).ToHashSet();
             }
             else {
                 foreach ( var other in nodes ) {
@@ -271,7 +271,7 @@ namespace Routing {
             return polyline.Crosses( segment, network, tolerance ) || polyline.ContainsSegmentWithRules( segment, network, tolerance );
         }
         public static bool HasSelfIntersection( this Polyline polyline ) {
-            return polyline.IsSelfIntersecting( SharedState.Instance.Root.Settings.ProjectionKind );
+            return polyline.IsSelfIntersecting( SharedState.Instance.Root.Root.Alignment );
         }
 
         /// <summary>
@@ -350,7 +350,7 @@ namespace Routing {
         public static bool IsExcluded( this ElementNode node, Network2 network, bool strict, bool applies ) {
             if ( !applies || !node.Enabled ) return false;
 
-            if ( strict && !SharedState.Instance.Root.Settings.AllowOverlap ) return true;
+            if ( strict && !SharedState.Instance.Root.Root.IsEnabled ) return true;
 
             if ( SharedState.Instance.Owners.TryGetValue( network, out var bag ) ) {
                 if ( bag.Markers.Contains( node.Owner.Primary ) ) return true;
@@ -368,17 +368,17 @@ namespace Routing {
             var block = node.Owner.Secondary;
 
             if ( node.Owner.IsEnabled ) return true;
-            if ( block.FindBlock( SharedKindP.Kind0 )?.State.IsVisible == false ) {
+            if ( block.FindBlock( SharedKindP.Kind0 )?.Context.IsValid == false ) {
                 if ( node.MatchesKindB( SharedKindL.Kind3 ) || node.MatchesKindA( SharedKindO.Kind2 ) ) {
                     if ( node.Style.Extent != null ) return true;
                 }
             }
 
-            if ( block.FindBlock( SharedKindP.Kind1 )?.State.IsVisible == false ) {
+            if ( block.FindBlock( SharedKindP.Kind1 )?.Context.IsValid == false ) {
                 if ( node.MatchesKindA( SharedKindO.Kind1 ) || node.MatchesKindB( SharedKindL.Kind1 ) ) return true;
             }
 
-            if ( block.FindBlock( SharedKindP.Kind2 )?.State.IsVisible == false ) {
+            if ( block.FindBlock( SharedKindP.Kind2 )?.Context.IsValid == false ) {
                 if ( node.MatchesKindA( SharedKindO.Kind3 ) || node.MatchesKindB( SharedKindL.Kind4 ) ) return true;
             }
 

@@ -114,7 +114,7 @@ namespace Routing
         {
             RangeSettings setting = route.Owner is Diagram.Model.Curve2 curve ? GeometryExtensions.GetRangeSettings(curve, kind) : null;
             if (setting == null) return;
-            Table table = SharedState.Instance.Root.Table;
+            Table table = SharedState.Instance.Root.Root;
             double offset = Math.Max(setting.MinValue, GeometryExtensions.ResolveSpacing(options.Render, setting)) * 0.75;
             Vector3 along = GeometryExtensions.GetLineDirection(segment);
             double toAxis = GeometryExtensions3.AcuteVectorAngle(along, axis);

@@ -559,7 +559,7 @@ namespace App.RebarGeometry
                     
                     continue;
                 }
-                if (tag.Style.Position == null)
+                if (tag.Style.Start == null)
                     continue;
                 var p = _1.GetElement(kvp.Key);
 

@@ -354,8 +354,8 @@ namespace App.RebarGeometry
                 Frame = taggedHost,
                 Origin = eleExistingTagLocation,
                 Placement = transform,
-                Scale = GetExtentAlong(bmin, bmax, XYZ.BasisX),
-                Rotation = GetExtentAlong(bmin, bmax, XYZ.BasisY)
+                Scale = DistanceAlong(bmin, bmax, XYZ.BasisX),
+                Rotation = DistanceAlong(bmin, bmax, XYZ.BasisY)
             };
         }
         public static List<PlacementInfo> BuildTagCopies(

@@ -115,7 +115,7 @@ namespace App.RebarGeometry
             var block = node.Owner.Block;
             // The Kind0 entry is the default. Node kinds that have no case below keep it, and it
             // may be null.
-            var reading = GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind0)?.Value;
+            var reading = GeometryExtensions.FindByKind(block, SharedKindP.Kind0)?.Value;
 
             switch (node)
             {
@@ -127,37 +127,37 @@ namespace App.RebarGeometry
                             // Unlike the default lookup above, these lookups use .Value with no
                             // null check. The block must have the mapped entry.
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind1).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind1).Value;
                             break;
                         case SharedKindO.Kind9:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind7).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind7).Value;
                             break;
                         case SharedKindO.Kind6:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind4).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind4).Value;
                             break;
                         case SharedKindO.Kind7:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind5).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind5).Value;
                             break;
                         case SharedKindO.Kind8:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind6).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind6).Value;
                             break;
                         case SharedKindO.Kind0:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind0).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind0).Value;
                             break;
                         case SharedKindO.Kind2:
                         case SharedKindO.Kind4:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind3).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind3).Value;
                             break;
                         case SharedKindO.Kind3:
                         case SharedKindO.Kind5:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind2).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind2).Value;
                             break;
                     }
                     break;
@@ -168,15 +168,15 @@ namespace App.RebarGeometry
                     {
                         case SharedKindL.Kind1:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind1).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind1).Value;
                             break;
                         case SharedKindL.Kind2:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind8).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind8).Value;
                             break;
                         case SharedKindL.Kind4:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind2).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind2).Value;
                             break;
                     }
                     break;
@@ -187,19 +187,19 @@ namespace App.RebarGeometry
                     {
                         case SharedKindK.Kind0:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind1).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind1).Value;
                             break;
                         case SharedKindK.Kind3:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind2).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind2).Value;
                             break;
                         case SharedKindK.Kind1:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind0).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind0).Value;
                             break;
                         case SharedKindK.Kind2:
                             reading =
-                                GeometryExtensions.FindBlockEntry(block, SharedKindP.Kind3).Value;
+                                GeometryExtensions.FindByKind(block, SharedKindP.Kind3).Value;
                             break;
                     }
                     break;
@@ -218,7 +218,7 @@ namespace App.RebarGeometry
                 view is ViewPlan planView
                     ? planView.ComputeBoundingBox()
                     : context.Geometry.GetBoundingBox();
-            context.Outline = ElementConverters.ToBoxData(boundingBox);
+            context.Outline = ElementConverters.ToBoundsData(boundingBox);
             var maximum =
                 GeometryExtensions2.TransformPoint(
                     ElementConverters.XyzToPointData(boundingBox.Max),

@@ -508,7 +508,7 @@ namespace App.RebarGeometry
                 if (!elementSettings.TryGetValue(group.First(), out var groupSettings))
                     continue;
 
-                var maxDistance = GetSourceKey(groupSettings).Clustering.MaxDistance;
+                var maxDistance = GetSourceKey(groupSettings).Clustering.Tolerance;
                 foreach (var typeGroup in group.GroupBy(x => x.GetTypeId()))
                 {
                     result.AddRange(
@@ -525,7 +525,7 @@ namespace App.RebarGeometry
                 if (!elementSettings.TryGetValue(categoryGroup.First(), out var groupSettings))
                     continue;
 
-                var maxDistance = GetSourceKey(groupSettings).Clustering.MaxDistance;
+                var maxDistance = GetSourceKey(groupSettings).Clustering.Tolerance;
                 result.AddRange(
                     categoryGroup.ToList().ClusterByPosition(settings, options, maxDistance, limitByBoundingBox)
                 );

@@ -237,7 +237,7 @@ namespace App.RebarGeometry
             Scope.Tolerance = ChopDistance;
             Scope.Set = Scope.Context.Profile.BasePose;
             var Result = new List<ConstraintGroup>();
-            var Kind = Export.Primary.Outline.Kind;
+            var Kind = Export.Primary.Outline.Mode;
             foreach (var Face in Faces)
             {
                 Polyline Outer;

@@ -338,14 +338,14 @@ namespace App.RebarGeometry
             }
             // The head position comes from the node style, so the tag is created where the diagram
             // placed it rather than at the element.
-            return CreateIndependentTag(element, document, view, tagTypeId, context, ElementConverters.ToXyz(node.Style.HeadPosition));
+            return CreateIndependentTag(element, document, view, tagTypeId, context, ElementConverters.ToXyz(node.Style.Start));
         }
 
         public static Element PlaceForSettings(ElementNode node, SettingsBase settings, Element element, ElementId tagTypeId, IExportSettings context)
         {
             View view = context.Profile.View;
             Document document = view.Document;
-            return CreateIndependentTag(element, document, view, tagTypeId, context, ElementConverters.ToXyz(node.Style.HeadPosition));
+            return CreateIndependentTag(element, document, view, tagTypeId, context, ElementConverters.ToXyz(node.Style.Start));
         }
 
         /// <summary>
@@ -369,10 +369,10 @@ namespace App.RebarGeometry
             {
                 return;
             }
-            tag.SetLeaderEnd(reference, ElementConverters.ToXyz(node.Style.LeaderEnd));
-            if (node.Style.LeaderElbow != (Vector3D)null)
+            tag.SetLeaderEnd(reference, ElementConverters.ToXyz(node.Style.End));
+            if (node.Style.Extent != (Vector3D)null)
             {
-                ViewTagExtensions.SetTagLeaderElbow(tag, reference, ElementConverters.ToXyz(node.Style.LeaderElbow));
+                ViewTagExtensions.SetTagLeaderElbow(tag, reference, ElementConverters.ToXyz(node.Style.Extent));
             }
         }
 
@@ -524,7 +524,7 @@ namespace App.RebarGeometry
                         placed[tag.Id] = node;
                         // A leader is set only when the style gives a leader end. Otherwise the
                         // tag keeps the leader state it was created with.
-                        if (node.Style.LeaderEnd == (Vector3D)null)
+                        if (node.Style.End == (Vector3D)null)
                         {
                             continue;
                         }
@@ -678,7 +678,7 @@ namespace App.RebarGeometry
         public static RoomTag CreateRoomTagAdjusted(ElementNode node, Room room, View view, ElementId tagTypeId, RevitLinkInstance linkInstance, Transform linkTransform, IExportSettings context)
         {
             Document document = view.Document;
-            XYZ headPosition = ElementConverters.ToXyz(node.Style.HeadPosition);
+            XYZ headPosition = ElementConverters.ToXyz(node.Style.Start);
             RoomTag tag = CreateRoomTag(room, document, view, tagTypeId, linkInstance, (IExportSettings)null);
             if (tag == null)
                 return null;
@@ -695,7 +695,7 @@ namespace App.RebarGeometry
             if (path != null && !path.IsClosed)
                 isInside = false;
             else if (context.Profile.UseBoundingBoxes)
-                isInside = GeometryExtensions3.Intersects(node.Style.HeadPosition, node.Owner.Primary.Bounds, 0.000001);
+                isInside = GeometryExtensions3.Intersects(node.Style.Start, node.Owner.Primary.Bounds, 0.000001);
             else
                 isInside = room.IsPointInRoom(headPosition);
             tag.HasLeader = !isInside;
@@ -708,7 +708,7 @@ namespace App.RebarGeometry
         /// </summary>
         public static SpaceTag CreateSpaceTagAdjusted(ElementNode node, Space space, View view, ElementId tagTypeId, IExportSettings context)
         {
-            XYZ headPosition = ElementConverters.ToXyz(node.Style.HeadPosition);
+            XYZ headPosition = ElementConverters.ToXyz(node.Style.Start);
             Document document = view.Document;
             SpaceTag tag = CreateSpaceTag(space, document, view, tagTypeId, context);
             if (tag == null)
@@ -723,7 +723,7 @@ namespace App.RebarGeometry
             {
                 tag.HasLeader = false;
             }
-            else if (node.Style.LeaderEnd == (Vector3D)null)
+            else if (node.Style.End == (Vector3D)null)
             {
                 tag.HasLeader = false;
             }
@@ -731,7 +731,7 @@ namespace App.RebarGeometry
             {
                 bool isInside;
                 if (context.Profile.UseBoundingBoxes)
-                    isInside = GeometryExtensions3.Intersects(node.Style.HeadPosition, node.Owner.Primary.Bounds, 0.000001);
+                    isInside = GeometryExtensions3.Intersects(node.Style.Start, node.Owner.Primary.Bounds, 0.000001);
                 else
                     isInside = space.IsPointInSpace(headPosition);
                 tag.HasLeader = !isInside;

@@ -4,20 +4,11 @@ using Geometry;
 
 namespace Diagram.Model
 {
-    public partial class Network2
-    {
-        // The element's outlines a tag is centred in: its face loops (Edges, as the host export
-        // stores areas; guess).
-        public virtual System.Collections.Generic.List<Polyline> Outlines { get => Edges; set => Edges = value; }
-    }
-
     public partial class Curve2
     {
         // The length of the curve's polyline (HasLongPart compares the longest part with the
         // target's length).
         public virtual double Length => App.Geometry.GeometryExtensions3.PathLength(Curvature);
-        // The block under the name its settings interface gives it (ISharedSettings.Secondary).
-        public virtual Block2 Secondary { get => Block; set => Block = value; }
     }
 
     public partial class Frame2
