@@ -241,7 +241,7 @@ namespace Routing {
 			Table table = SharedState.Instance.Root.Root;
 			Viewport2 config = SharedState.Instance.Config;
 			int maxCount = config.Source.Limits.MaxCount;
-			SharedKindJ kind = config.Source.Kind;
+			SharedKindJ kind = config.Source.Mode;
 			bool inRangeMode = kind == SharedKindJ.Kind2 || kind == SharedKindJ.Kind3;
 			List<Layer> routes = new List<Layer>();
 			Vector3D midPoint = GeometryExtensions2.ProjectPointOntoPlane(
