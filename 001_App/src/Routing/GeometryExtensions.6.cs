@@ -379,7 +379,7 @@ namespace Routing
         {
             var legs = new List<Cell2>();
 
-            Table table = SharedState.Instance.Root.Table;
+            Table table = SharedState.Instance.Root.Root;
             var candidates = segment.CreateRouteCandidates(table);
             var markerCurves = segment.Markers.SelectMany(group => group.Children).ToList();
 
