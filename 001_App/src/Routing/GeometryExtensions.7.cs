@@ -256,7 +256,7 @@ namespace Routing
             LineOptions options)
         {
             bool found = false;
-            Table table = SharedState.Instance.Root.Layout;
+            Table table = SharedState.Instance.Root.Root;
             Vector3 direction = curves.First().Curvature.GetLineDirection().Normalize();
             var sides = new[] { direction.Cross(table.Border), direction.Cross(-table.Border) };
 
