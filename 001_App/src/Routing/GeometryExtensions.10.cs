@@ -401,7 +401,7 @@ namespace Routing
 
                 double length = GeometryExtensions3.Distance(last.Style.Start, previous.Style.Start);   // 向量長度
                 double angle = Math.Atan(spread / length);
-                Vector3D wallPoint = last.Style.Segment.First;
+                Vector3D wallPoint = last.Style.Edge.First;
 
                 double reached = GeometryExtensions3.DistanceAlong(last.Style.Start, wallPoint, header);
                 double available = GeometryExtensions3.DistanceAlong(last.Style.Start, wallPoint, footer);
@@ -414,7 +414,7 @@ namespace Routing
                 if (reached >= maxLength) continue;
                 double extension = maxLength - reached;
 
-                Vector3 offset = GetLineDirection((Curve2)last.Style.Path) * extension;
+                Vector3 offset = GetLineDirection((Curve2)last.Style.Root) * extension;
 
                 // The same offset moves every child of the section, so the nodes shift together
                 // and keep their relative spacing.
