@@ -218,7 +218,7 @@ namespace Routing
         }
         public static List<Cell2> CreateRouteCandidates(this List<Cell> cells, FlagOptions options)
         {
-            Table table = SharedState.Instance.Root.Table;
+            Table table = SharedState.Instance.Root.Root;
             Viewport2 config = SharedState.Instance.Config;
             // Only cells passing IsNotZero are measured and routed.
             List<Cell> usable = cells.Where(DelegateCache.Instance2.IsNotZero).ToList();
@@ -270,7 +270,7 @@ namespace Routing
         public static List<Cell2> Route(this List<Cell> cells, BoundingBox bounds, double maxWidth, double step, double buffer, double maxDistance, FlagOptions options)
         {
             ConnectionMapper mapper = new ConnectionMapper();
-            mapper.Source = SharedState.Instance.Root.Table;
+            mapper.Source = SharedState.Instance.Root.Root;
             int maxSegmentCount = SharedState.Instance.Config.Source.Limits.MaxSegmentCount;  // maxnumberofsegments
             int maxSegmentsReturned = SharedState.Instance.Config.Source.Limits.MaxSegmentsReturned;  // maxsegmentsreturned
             List<Cell2> results = new List<Cell2>();
