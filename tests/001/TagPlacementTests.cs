@@ -23,6 +23,21 @@ namespace Tests.Part001
             Assert.Equal(y, point.Y, 6);
         }
 
+        /// Scaling picks its overload at run time: geometry settings also scale their tolerance
+        /// and their line length (issue 4 job 7, `ScaleGeometryDynamic`).
+        [Fact]
+        public void GeometrySettingsScaleTheirToleranceAndLineLengthToo()
+        {
+            var settings = new App.Settings.GeometrySettings();
+            double tolerance = settings.Tolerance, tension = settings.Payload.Tension, opacity = settings.Payload.Opacity;
+
+            ViewTagExtensions.ScaleGeometryDynamic(settings, 2);
+
+            Assert.Equal(tolerance * 2, settings.Tolerance, 9);
+            Assert.Equal(tension * 2, settings.Payload.Tension, 9);
+            Assert.Equal(opacity, settings.Payload.Opacity, 9);
+        }
+
         /// The leader of a tag is laid out from the side of the tag head nearest its elbow (or its
         /// end when it has none) to the leader end; a tag without a leader has no layout.
         [Fact]

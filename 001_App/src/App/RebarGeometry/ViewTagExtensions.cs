@@ -520,6 +520,13 @@ namespace App.RebarGeometry
 				renderOptions.Epsilon *= factor;
 			}
 		}
+		public static void ScaleGeometry(this GeometrySettings settings, double factor)
+		{
+			((SettingsBase)settings).ScaleGeometry(factor);
+			// Tolerance and payload are scaled after the base values and without a NaN check.
+			settings.Tolerance *= factor;
+			settings.Payload.Tension *= factor;
+		}
 		public static void ScaleGeometryDynamic(this SettingsBase settings, double factor)
 		{
 			// The dynamic cast picks the overload from the runtime type, so a GeometrySettings
