@@ -126,5 +126,56 @@ namespace Tests.Part001
             Assert.Equal(SharedKindK.Kind3, leg.Placement);
             Assert.Equal(2.5, leg.Style.Start.X, 9);
         }
+
+        [Fact]
+        public void CellSectionsAreTheFallbackTagUnlessASheetHoldsTheAnchor()
+        {
+            Table table = PlanTable();
+            table.Rules = new List<Polyline> { Square(-10, -10, 10, 10) };
+            var root = new Document2 { Root = table };
+            SharedState.Instance.Root = root;
+            SharedState.Instance.Config = new Viewport2 { Source = SharedKindJ.Kind0.CreateSettingsFor() };
+            SharedState.Instance.Nodes = new List<Diagram.Model.ShapeGroup>();
+            // The cell's brush has no owner entry, so its anchor is not reachable.
+            SharedState.Instance.Owners = new Dictionary<Network2, BagContainer>();
+            // Its tag reading is negative, so no layer takes the straight routes.
+            var range = new RangeSettings { Context = new Reading { Kind = SharedKindP.Kind2, Value = -1 }, MinValue = 2, MaxValue = 1, Target = -Vector3.UnitX };
+            var cell = new Cell { Anchor = new Vector3D(), Brush = new Network2(), Tags6 = GeometryExtensions3.ToPeriods(Square(-1, -1, 1, 1)), Block = new Block2 { Items = new List<RangeSettings> { range } } };
+            var options = new FlagOptions();
+            options.Render.Depth = 0.5;
+            options.Render.UseRay = true;
+
+            var pair = cell.GenerateSegments(options, SharedKindO.Kind0);
+            Cell2 tag = Assert.Single(pair.First);
+            Assert.Equal(SharedKindO.Kind5, tag.Profile);
+            Assert.Equal(2, tag.Style.Start.X, 9);
+            Assert.Empty(pair.Second);
+
+            // A sheet whose outline holds the anchor: nothing is generated.
+            root.Sheets = new List<Diagram.Model.ShapeGroup> { new Diagram.Model.ShapeGroup { Parent = Square(-0.5, -0.5, 0.5, 0.5) } };
+            pair = cell.GenerateSegments(options, SharedKindO.Kind0);
+            Assert.Empty(pair.First);
+            Assert.Empty(pair.Second);
+        }
+
+        [Fact]
+        public void LateralLimitMovesAColumnsTagsAlongTheirPathByWhatTheSpreadAllows()
+        {
+            SharedState.Instance.Root = new Document2 { Root = PlanTable() };
+            var anchor = new Vector3D { Y = 12 };
+            ElementNode Tag(double y) => new ElementNode { Style = new Frame2 { Start = new Vector3D { Y = y }, End = anchor, Root = new Polyline { Corners = new List<Vector3D> { new Vector3D { Y = y }, new Vector3D { X = 1, Y = y } } }, Edge = new LineSegment { First = anchor, Second = new Vector3D { Y = y } } } };
+            ElementNode previous = Tag(0), last = Tag(2);
+            var options = new FlagOptions();
+            options.Render.Spread = 1;
+
+            new List<Cell2> { new Cell2 { Children = new List<ElementNode> { previous, last } } }.ApplyLateralLimit(options);
+
+            // Spread 1 over the tags' distance 2, 10 up to the anchor: 5 along the path (+X), both tags.
+            Assert.Equal(5, previous.Style.Start.X, 9);
+            Assert.Equal(5, last.Style.Start.X, 9);
+            Assert.Equal(2, last.Style.Start.Y, 9);
+            // The leader is set again from the anchor.
+            Assert.Same(anchor, last.Style.Edge.First);
+        }
     }
 }
