@@ -10,7 +10,7 @@ namespace Drawing
     /// </summary>
     public partial class ElementNode : EntityBase, IDimensioned, IEntity, IRecord
     {
-        public virtual StyleKind Style { get; set; }
+        public virtual IPositionSource Style { get; set; }
         [SettingProfile05]
         public virtual double Opacity { get; set; } = 0;
         public virtual IAnalysisBase Bounds { get; set; }

@@ -10,7 +10,7 @@ namespace Drawing
     /// </summary>
     public partial class Placement : EntityBase, IDimensioned, IEntity, IRecord
     {
-        public virtual AnchorKind Anchor { get; set; }
+        public virtual ILevelSource Anchor { get; set; }
         [SettingProfile05]
         public virtual double X { get; set; } = 0;
         /// <summary>

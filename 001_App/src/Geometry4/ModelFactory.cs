@@ -45,7 +45,7 @@ using Placement = Drawing.Placement;
 using ShapeExtensions = Geometry.Sections.ShapeExtensions;
 using DynamicBinding;
 using BondOps = GraphBuilding.BondOps;
-using IPositionArray = Drawing.AnchorKind;
+using IPositionArray = App.Portfolio.ILevelSource;
 
 namespace Geometry4
 {

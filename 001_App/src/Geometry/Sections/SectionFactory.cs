@@ -161,6 +161,109 @@ namespace Geometry.Sections
       return new EmptyCalibration(list);
     }
 
+    /// <summary>
+    /// Guess (written from the mirror of BoundedRateSet and its torsion constant): a Z section of the
+    /// height and web thickness, the head flange (outstand width and thickness from the web face) to
+    /// the left and the foot flange to the right, square corners; isEnabled mirrors it left-right.
+    /// Mirroring the section swaps the two flanges (a Z mirrored is the swapped Z turned half round).
+    /// </summary>
+    public static BoundedRateSet CreateZSection(double height, double webThickness, double topWidth, double topThickness, double bottomWidth, double bottomThickness, bool isEnabled)
+    {
+      var outline = Outline(isEnabled, false, (0, 0, 0), (webThickness + bottomWidth, 0, 0), (webThickness + bottomWidth, bottomThickness, 0), (webThickness, bottomThickness, 0),
+        (webThickness, height, 0), (-topWidth, height, 0), (-topWidth, height - topThickness, 0), (0, height - topThickness, 0));
+      return new BoundedRateSet(height, webThickness, topWidth, topThickness, bottomWidth, bottomThickness, isEnabled, outline);
+    }
+
+    /// <summary>
+    /// Guess (written from the mirror of ThreeValueSet, a section symmetric about one plane only): a
+    /// curved plate whose centre line is an arc of the radius sweeping the angle, centred on the
+    /// vertical axis and bulging upward, of the thickness; outlined by its outer and inner arcs (each
+    /// in sixteen chords) and the two end cuts.
+    /// </summary>
+    public static ThreeValueSet CreateArcSection(double radius, double angle, double thickness)
+    {
+      var corners = new List<Geometry.Vector3D>();
+      double outer = radius + thickness / 2, inner = System.Math.Max(0, radius - thickness / 2), first = System.Math.PI / 2 - angle / 2;
+      for (var k = 0; k <= 16; k++)
+        corners.Add(new Geometry.Vector3D {X = outer * System.Math.Cos(first + angle * k / 16), Y = outer * System.Math.Sin(first + angle * k / 16)});
+      for (var k = 16; k >= 0; k--)
+        corners.Add(new Geometry.Vector3D {X = inner * System.Math.Cos(first + angle * k / 16), Y = inner * System.Math.Sin(first + angle * k / 16)});
+      corners.Add(new Geometry.Vector3D {X = corners[0].X, Y = corners[0].Y});
+      return new ThreeValueSet(radius, angle, thickness, new List<Geometry.Curve2> {new Geometry.Polyline {Corners = corners}});
+    }
+
+    /// <summary>
+    /// Guess (written from the mirror of WeightedBandSet and its torsion constant and shear area): a
+    /// channel with tapered flanges, a web of the height and web thickness on the left, flanges of the
+    /// width whose mean thickness falls by the slope across the flange (tip thickness = mean - slope x
+    /// width / 2, root thickness = tip + slope x (width - web thickness), as the torsion constant takes
+    /// them), root corners rounded by the root fillet and flange tips by the toe fillet; isEnabled
+    /// mirrors it left-right (a mirror of the section toggles it).
+    /// </summary>
+    public static WeightedBandSet CreateStiffenedSection(double height, double width, double webThickness, double flangeThickness, double slope, double rootFillet, double toeFillet, bool isEnabled)
+    {
+      double tip = flangeThickness - slope * width / 2, root = tip + slope * (width - webThickness);
+      var outline = Outline(isEnabled, false, (0, 0, 0), (width, 0, 0), (width, tip, toeFillet), (webThickness, root, rootFillet), (webThickness, height - root, rootFillet),
+        (width, height - tip, toeFillet), (width, height, 0), (0, height, 0));
+      return new WeightedBandSet(height, width, webThickness, flangeThickness, slope, rootFillet, toeFillet, isEnabled, outline);
+    }
+
+    /// <summary>
+    /// Guess (written from its caller and the torsion constant of RangedCalibration, Bredt's formula
+    /// of a hollow rectangle): a rectangular tube of the height and width with its own wall
+    /// thicknesses for the sides (web) and for top and bottom (flange), outlined by its outer and
+    /// inner rectangles centred on the origin, corners rounded by the outer and inner radii.
+    /// </summary>
+    public static RangedCalibration CreateTubeSection(double height, double width, double webThickness, double flangeThickness, double innerRadius, double outerRadius)
+    {
+      var outline = new List<Geometry.Curve2> {RoundedRectangle(width, height, outerRadius)};
+      if (width - 2 * webThickness > 0 && height - 2 * flangeThickness > 0)
+        outline.Add(RoundedRectangle(width - 2 * webThickness, height - 2 * flangeThickness, innerRadius));
+      return new RangedCalibration(height, width, webThickness, flangeThickness, innerRadius, outerRadius, outline);
+    }
+
+    /// <summary>
+    /// Guess (written from its callers in ModelFactory and the torsion constant and inertia of
+    /// App.Curves.Curve2): an I section of the height whose web is cut by an opening of the given
+    /// height at mid depth (web left: height - opening - 2 x flange thickness), i.e. two tees, with
+    /// flanges of the width and thickness at head and foot (RateC, RateD), the web thickness, root
+    /// corners rounded by the web fillet and flange tips by the flange fillet. Null when the opening
+    /// leaves no web.
+    /// </summary>
+    public static App.Curves.Curve2 CreateLippedChannel(double height, double opening, double flangeWidth, double webThickness, double flangeThickness, double webFillet, double flangeFillet)
+    {
+      double stub = (height - opening) / 2;
+      if (stub - flangeThickness <= 0) return null;
+      double half = flangeWidth / 2, web = webThickness / 2;
+      var outline = Outline(false, false, (0, 0, 0), (flangeWidth, 0, 0), (flangeWidth, flangeThickness, flangeFillet), (half + web, flangeThickness, webFillet), (half + web, stub, 0),
+        (half - web, stub, 0), (half - web, flangeThickness, webFillet), (0, flangeThickness, flangeFillet));
+      var top = Outline(true, true, (0, 0, 0), (flangeWidth, 0, 0), (flangeWidth, flangeThickness, flangeFillet), (half + web, flangeThickness, webFillet), (half + web, stub, 0),
+        (half - web, stub, 0), (half - web, flangeThickness, webFillet), (0, flangeThickness, flangeFillet));
+      // Each tee is centred on its own extent; the foot tee is moved down and the head tee up so
+      // that the opening lies between them.
+      var curves = outline.Select(curve => Shift((Geometry.Polyline)curve, -(height - stub) / 2)).Concat(top.Select(curve => Shift((Geometry.Polyline)curve, (height - stub) / 2))).ToList();
+      return new App.Curves.Curve2(height, opening, flangeWidth, flangeWidth, webThickness, flangeThickness, webFillet, flangeFillet, curves);
+    }
+
+    /// <summary>
+    /// Guess (written from its caller, ModelFactory.CreateGeneralCrossSection): the bar position
+    /// source of a count of bars round the section, along the direction at the angle in the region;
+    /// the record that carries exactly these values is Position2.
+    /// </summary>
+    public static App.Portfolio.Position2 CreateRadialPattern(int count, Geometry.Vector3 direction, double angle, App.Portfolio.Region region) =>
+      new App.Portfolio.Position2(count, direction, angle, region);
+
+    /// <summary>
+    /// Guess (written from its caller, ModelFactory.CreateLayeredCrossSection): the bar position
+    /// source of a count of bars at the pitches in x and y, along the direction at the angle in the
+    /// region; the record that carries exactly these values is Order.
+    /// </summary>
+    public static App.Portfolio.Order CreateGridWithSpacing(int count, double spacingX, double spacingY, Geometry.Vector3 direction, double angle, App.Portfolio.Region region) =>
+      new App.Portfolio.Order(count, spacingX, spacingY, direction, angle, region);
+
+    private static Geometry.Polyline Shift(Geometry.Polyline polyline, double dy) =>
+      new Geometry.Polyline {Corners = polyline.Corners.Select(p => new Geometry.Vector3D {X = p.X, Y = p.Y + dy}).ToList()};
+
     private static List<Geometry.Curve2> IOutline(double height, double topWidth, double bottomWidth, double webThickness, double topThickness, double bottomThickness, double webFillet, double flangeFillet)
     {
       double half = System.Math.Max(topWidth, bottomWidth) / 2, web = webThickness / 2, top = height - topThickness;
