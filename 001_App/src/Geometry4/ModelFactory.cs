@@ -1741,5 +1741,144 @@ namespace Geometry4
                 Scale9 = end
             };
         }
+
+        public static ElementNode CreateGeneralCrossSection(double barDiameter, int count, Vector3 direction = null, double angle = 0, App.Portfolio.Region region = App.Portfolio.Region.Filled,
+            double start = 0, double end = 1, IAnalysisBase material = null)
+        {
+            if (barDiameter < 1e-06 || count <= 0)
+            {
+                Logger.Error(StringTable.CachedString4177());
+                return null;
+            }
+
+            return CreateSectionFromShape(SectionFactory.CreateRadialPattern(count, direction, angle, region), barDiameter, start, end, material);
+        }
+
+        public static ElementNode CreateSectionFromShape(IPositionSource shape, double barDiameter, double start = 0, double end = 1, IAnalysisBase material = null)
+        {
+            if (ShapeExtensions.CheckNullJq(shape, StringTable.Text010(), StringTable.CachedString4178())) return null;
+            else if (barDiameter < 1e-06)
+            {
+                Logger.Error(StringTable.CachedString4179());
+                return null;
+            }
+
+            // Start and end are clamped to 0..1 and swapped if reversed, each correction logged as
+            // a warning rather than rejected.
+            ClampRange(ref start, ref end);
+            return new ElementNode()
+            {
+                Style = shape,
+                Opacity = barDiameter,
+                Bounds = material ?? DynamicBindingHelpers.ResolveFormatProvider(CoreRole.Role4),
+                OffsetX = start,
+                ScaleX = end
+            };
+        }
+
+        public static ElementNode CreateLayeredCrossSection(double barDiameter, int count, double spacingX, double spacingY, Vector3 direction = null, double angle = 0,
+            App.Portfolio.Region region = App.Portfolio.Region.Filled, double start = 0, double end = 1, IAnalysisBase material = null)
+        {
+            if (barDiameter < 1e-06 || count <= 0 || spacingX < 1e-06 || spacingY < 1e-06)
+            {
+                Logger.Error(StringTable.CachedString4185());
+                return null;
+            }
+
+            // Grid pitch is clear spacing plus one bar diameter, so the spacing arguments are
+            // taken as the gap between bar faces.
+            return CreateSectionFromShape(SectionFactory.CreateGridWithSpacing(count, spacingX + barDiameter, spacingY + barDiameter, direction, angle, region), barDiameter, start, end, material);
+        }
+
+        public static GreeksSnapshot CreateCompositeSection(StyledShape shape, ILoadRange range, double offset = 0, string name = "")
+        {
+            StepBandSet band = shape.Outline as StepBandSet;
+            if (band == null)
+            {
+                Logger.Error(StringTable.CachedString4192());
+                return null;
+            }
+
+            band = MergeMetadata(band, shape);
+            double width = GetWidth(range);
+            double top = GetTopOffset(range);
+            // Depth is half the width plus the top offset plus the band floor, less the inner
+            // offset and the caller's offset. Example: width 200, top 10, floor 5, inner 0, offset
+            // 0 gives 100 + 10 + 5 = 115.
+            double depth = width / 2 + top + band.Floor - GetInnerOffset(range) - offset;
+
+            App.Curves.Curve2 composite = SectionFactory.CreateLippedChannel(depth, width + top, band.Ceiling, band.Start, band.End, band.Step, band.Tolerance);
+            if (composite == null) return null;
+
+            StepBandSet box = SectionFactory.CreateBoxTube(depth, band.Ceiling, band.Start, band.End, band.Step, band.Tolerance);
+            return BuildCompositeSection(composite, box, range, band, shape.Transform as ShapeSummary, name);
+        }
+
+        public static GreeksSnapshot CreateCompositeSection(StyledShape shape, double depth, ILoadRange range, string name = "")
+        {
+            StepBandSet band = shape.Outline as StepBandSet;
+            if (band == null)
+            {
+                Logger.Error(StringTable.CachedString4192());
+                return null;
+            }
+
+            band = MergeMetadata(band, shape);
+            double width = GetWidth(range);
+            // This overload takes depth as given; unlike the other overload it does not subtract
+            // an inner offset or the caller's offset.
+            double top = GetTopOffset(range);
+
+            App.Curves.Curve2 composite = SectionFactory.CreateLippedChannel(depth, width + top, band.Ceiling, band.Start, band.End, band.Step, band.Tolerance);
+            if (composite == null) return null;
+
+            StepBandSet box = SectionFactory.CreateBoxTube(depth, band.Ceiling, band.Start, band.End, band.Step, band.Tolerance);
+            return BuildCompositeSection(composite, box, range, band, shape.Transform as ShapeSummary, name);
+        }
+
+        public static StyledShape CreateRectangularSection(double width, double height, double thickness, double wall, double radius = 0, ShapeSummary material = null, string name = null)
+        {
+            return CreateSectionCore(SectionFactory.CreateTubeSection(width, height, thickness, wall, wall, radius), material, name);
+        }
+
+        public static ElementNode CreateCircularCrossSection(double barDiameter, double area, double spacing, double start = 0, double end = 1, IAnalysisBase material = null)
+        {
+            // The area floor is the square of the length tolerance, so area uses the same scale as
+            // the diameter and spacing checks.
+            if (barDiameter < 1e-06 || area < Math.Pow(1e-06, 2) || spacing < 1e-06)
+            {
+                Logger.Error(StringTable.CachedString4176());
+                return null;
+            }
+
+            // Bar count is the required area divided by one bar's area, rounded up so the provided
+            // area never falls short. Example: area 1000 with a 20 diameter bar (about 314.16
+            // each) gives 3.18, so 4 bars.
+            int count = (int)Math.Ceiling(area / (barDiameter * barDiameter * Math.PI / 4));
+            return CreateLayeredCrossSection(barDiameter, count, spacing, spacing, Vector3.UnitX, 0, App.Portfolio.Region.Filled, start, end, material);
+        }
+
+        public static ElementNode CreateCrossSectionFromCount(double barDiameter, int count, bool enabled = false, double start = 0, double end = 1, IAnalysisBase material = null)
+        {
+            if (barDiameter < 1e-06 || count <= 0)
+            {
+                Logger.Error(StringTable.CachedString4177());
+                return null;
+            }
+
+            return CreateSectionFromShape(new Toggle() { Count = count, Enabled = enabled }, barDiameter, start, end, material);
+        }
+
+        public static ElementNode CreateTubularSection(double barDiameter, double area, double spacing, double start = 0, double end = 1, IAnalysisBase material = null)
+        {
+            if (barDiameter < 1e-06 || area < Math.Pow(1e-06, 2) || spacing < 1e-06)
+            {
+                Logger.Error(StringTable.CachedString4176());
+                return null;
+            }
+
+            int count = (int)Math.Ceiling(area / (barDiameter * barDiameter * Math.PI / 4));
+            return CreateLayeredCrossSection(barDiameter, count, spacing, spacing, Vector3.UnitX, 0, App.Portfolio.Region.Ring, start, end, material);
+        }
     }
 }
