@@ -47,63 +47,7 @@ namespace Geometry4
     public static partial class ModelFactory
     {
 
-        public static Profile CreateConnection(Sensor sensor, Track track, double offset, double width, double mass, double depth = 0)
-        {
-            if (DynamicBindingHelpers.Validate(sensor, StringTable.CachedString4134(), StringTable.Text010()) ||
-                DynamicBindingHelpers.Validate(track, StringTable.CachedString4134(), StringTable.Text010())) return null;
 
-            if (!DynamicBindingHelpers.AreCompatible(sensor, track)) return null;
-
-            return new Profile()
-            {
-                Sensor = sensor,
-                Reading = track,
-                Offset = offset,
-                Width = width,
-                Mass = mass,
-                Depth = depth
-            };
-        }
-
-        public static Profile CreateConnection(LineSegment line, double height, Vector3 direction, double thickness, double startOffset, double endOffset, MarkerStyle style, double width, double mass)
-        {
-            // Returns null when both ends are missing; a single missing end still continues.
-            if (GeometryExtensions3.ReportIfNull(line, StringTable.Text010(), StringTable.CachedString4134()) ||
-                (line.First == null && line.Second == null)) return null;
-            else if (!GeometryExtensions3.IsCoincident(line, GeometryFactory.CreatePlaneRay(line.First, Vector3.UnitZ), 1e-06))
-            {
-                Logger.Error(StringTable.CachedString4135());
-                return null;
-            }
-
-            CompositeCurve layerOutline = new CompositeCurve();
-            CompositeCurve sectionOutline = new CompositeCurve();
-            Vector3 normal = GeometryExtensions2.Normalize(direction);
-
-            // Each side is offset by half the thickness plus its own offset, on opposite sides of
-            // the line.
-            LineSegment left = GeometryExtensions2.OffsetSegment(line, normal * (startOffset + thickness / 2));
-            LineSegment right = GeometryExtensions2.SwapSegmentEnds(GeometryExtensions2.OffsetSegment(line, normal * (endOffset + thickness / 2) * -1));
-            sectionOutline.Curves = new List<Curve2>
-            {
-                left,
-                GeometryFactory.CreateSegment(left.Second, right.First),
-                right,
-                GeometryFactory.CreateSegment(right.Second, left.First)
-            };
-
-            // The layer is a vertical rectangle from the line up to the given height.
-            LineSegment top = GeometryExtensions2.SwapSegmentEnds(GeometryExtensions2.OffsetSegment(line, Vector3.UnitZ * height));
-            layerOutline.Curves = new List<Curve2>
-            {
-                line,
-                GeometryFactory.CreateSegment(line.Second, top.First),
-                top,
-                GeometryFactory.CreateSegment(top.Second, line.First)
-            };
-
-            return CreateConnection(CreateLayer(layerOutline, thickness, normal, null), CreateSection(sectionOutline, (IEdgeReference)style, 0), height, width, mass, 0);
-        }
 
 
 
