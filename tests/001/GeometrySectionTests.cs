@@ -70,5 +70,28 @@ namespace Tests.Part001
             Assert.Equal(15.0, ((SingleCalibration)split[1].Lookup[0.5]).Primary, 9);
             Assert.Equal(20.0, ((SingleCalibration)split[1].Lookup[1]).Primary, 9);
         }
+
+        [Fact]
+        public void BarCrossSectionsTakeTheBarsTheirAreaNeedsAndCountThemByTheirPattern()
+        {
+            var steel = new Annotations3.ScoreRecord();
+            // Area 1000 with 20 mm bars (314.16 each) needs 3.18, so 4 bars, laid on a grid whose
+            // pitch is the clear spacing plus one diameter; the span is clamped and kept in order.
+            Drawing.ElementNode layered = Geometry4.ModelFactory.CreateCircularCrossSection(20, 1000, 30, 0.1, 0.9, steel);
+            var grid = (App.Portfolio.Order)layered.Style;
+            Assert.Equal(4, Geometry4.DynamicBindingHelpers.CountItems(layered));
+            Assert.Equal(50, grid.Limit);
+            Assert.Equal(50, grid.Stop);
+            Assert.Equal(App.Portfolio.Region.Filled, grid.Holder);
+            Assert.Equal(20, layered.Opacity);
+            Assert.Same(steel, layered.Bounds);
+            // Six bars round the section; a tube of the same area rings its bars.
+            Drawing.ElementNode radial = Geometry4.ModelFactory.CreateGeneralCrossSection(16, 6, Vector3.UnitY, 0.5, App.Portfolio.Region.Filled, 0, 1, steel);
+            Assert.Equal(6, Geometry4.DynamicBindingHelpers.CountItems(radial));
+            Assert.Equal(App.Portfolio.Region.Ring, ((App.Portfolio.Order)Geometry4.ModelFactory.CreateTubularSection(20, 1000, 30, 0, 1, steel).Style).Holder);
+            // A diameter or count of zero is refused.
+            Assert.Null(Geometry4.ModelFactory.CreateGeneralCrossSection(0, 6, material: steel));
+            Assert.Null(Geometry4.ModelFactory.CreateCrossSectionFromCount(16, 0, material: steel));
+        }
     }
 }

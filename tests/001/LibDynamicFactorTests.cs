@@ -1,3 +1,4 @@
+using System.Linq;
 using Geometry4;
 using Ledger.Scaling;
 using Pricing;
@@ -63,6 +64,41 @@ namespace Tests.Part001
             // An item carrying no components.
             series.Entries.Add(new App.Models3.DataRecord());
             Assert.False(cell.CanAttachHandler(typeof(KeyHolder)));
+        }
+
+        [Fact]
+        public void AGroupLayersBoundaryListsEachItemAsASampleOfItsPivotWeighedByItsBias()
+        {
+            // Every item, with or without a pivot, becomes one sample (an item without a pivot
+            // gives a sample with no node); the list is named after the group.
+            var steel = new Annotations3.SummaryRecord { Description = "steel" };
+            IEdgeReference group = new GroupRecord
+            {
+                Description = "deck",
+                Items = new System.Collections.Generic.List<ScaleRecord>
+                {
+                    new ScaleRecord { Pivot = steel, Bias = 2, Description = "a" },
+                    new ScaleRecord { Bias = 5, Description = "b" },
+                },
+            };
+            var boundary = group.ToBoundary();
+            Assert.Equal("deck", boundary.Description);
+            Assert.Equal(new[] { 2.0, 5.0 }, boundary.Entries.Select(e => e.Weight));
+            Assert.Same(steel, boundary.Entries[0].Details.Links[0]);
+            Assert.Null(boundary.Entries[1].Details);
+        }
+
+        [Fact]
+        public void ALayerWhoseValueFallsShortOfItsThicknessGetsARemainderEntryWithoutNode()
+        {
+            // Value 10 + 4 x 0.5 = 12 (trapezoid with Upper 1, Lower 4), thickness 10 + 4 = 14:
+            // the element samples share the value, a remainder of 2 without details fills up.
+            var segment = new SegmentRecord { Start = new Annotations3.ScoreRecord(), End = new Annotations3.ScoreRecord(), Duration = 10, Lower = 4, Upper = 1 };
+            var boundary = ((IEdgeReference)segment).ToBoundary();
+            var last = boundary.Entries.Last();
+            Assert.Null(last.Details);
+            Assert.Equal(2, last.Weight, 9);
+            Assert.Equal(12, boundary.Entries.Take(boundary.Entries.Count - 1).Sum(e => e.Weight), 9);
         }
     }
 }
