@@ -80,11 +80,6 @@ namespace Tests.Part001
             Assert.Equal(4, caps[0].Max.X - caps[0].Min.X, 9);
         }
 
-        private sealed class ChargeAnchor : App.Portfolio.Charge, Drawing.AnchorKind
-        {
-            public ChargeAnchor(double amount) : base(amount) { }
-        }
-
         private static List<Curve2> Square(double half) => Enumerable.Range(0, 4).Select(i =>
         {
             var c = new[] { new Vector3D { X = -half, Y = -half }, new Vector3D { X = half, Y = -half }, new Vector3D { X = half, Y = half }, new Vector3D { X = -half, Y = half } };
@@ -102,19 +97,19 @@ namespace Tests.Part001
         public void ATieSitsInsideTheDeeperOfCoverAndItsLevelPlusHalfItsWidthAndIsRepeatedAlongTheMember()
         {
             // A 300 x 300 section, cover 40, a tie 10 wide at pitch 150 over the whole member.
-            var tie = new Drawing.Placement { Anchor = new ChargeAnchor(30), X = 10, Y = 150, Rotation = 0, Scale9 = 1 };
+            var tie = new Drawing.Placement { Anchor = new App.Portfolio.Charge(30), X = 10, Y = 150, Rotation = 0, Scale9 = 1 };
             var member = Member(Square(150), new Drawing.GroupNode { Children = new List<Drawing.IDimensioned> { tie }, Weight = 40 });
             var set = (App.Quoting.ParameterSet)member.Schedule;
             // Cover 40 beats the level's 30: the tie line is 40 + 5 in from the outline (210 wide).
             var line = App.Geometry.GeometryExtensions3.DynamicBounds(set.GetLinesAt().Single());
             Assert.Equal(105, line.Max.X, 6);
             // A level 60 deep raises the cover: 65 in (170 wide).
-            tie.Anchor = new ChargeAnchor(60);
+            tie.Anchor = new App.Portfolio.Charge(60);
             Assert.Equal(85, App.Geometry.GeometryExtensions3.DynamicBounds(set.GetLinesAt().Single()).Max.X, 6);
 
             // Along a 2000 member at offset 45: 1900 free; 12 gaps of the nominal 150 (13 ties from 50
             // to 1850), or, spread evenly, 13 gaps of 146.15 (14 ties up to 1950).
-            tie.Anchor = new ChargeAnchor(30);
+            tie.Anchor = new App.Portfolio.Charge(30);
             var outline = App.Geometry.GeometryExtensions.MergeCloseChains(Square(150), 1e-6).Cast<Curve2>().ToList();
             var ties = tie.BuildPiSpacing(45, outline, new List<Curve2>(), 2000, member.GetTransform());
             Assert.Equal(13, ties.Count);

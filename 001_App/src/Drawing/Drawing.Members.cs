@@ -26,7 +26,7 @@ namespace Drawing
         IAnalysisBase global::Drawing.IDimensioned.Analysis { get => Bounds; set => Bounds = value; }
         double global::Drawing.IDimensioned.Depth { get => OffsetX; set => OffsetX = value; }
         double global::Drawing.IDimensioned.Scale { get => ScaleX; set => ScaleX = value; }
-        App.Portfolio.ILevelSource global::Drawing.IDimensioned.Level => Style;
+        App.Portfolio.ILevelSource global::Drawing.IDimensioned.Level => Style as App.Portfolio.ILevelSource;
     }
 
     public partial class Placement
