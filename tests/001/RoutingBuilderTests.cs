@@ -177,5 +177,19 @@ namespace Tests.Part001
             // The leader is set again from the anchor.
             Assert.Same(anchor, last.Style.Edge.First);
         }
+
+        [Fact]
+        public void NoCutIsPlannedWhenNeitherSideOfTheCurvesHasARoute()
+        {
+            SharedState.Instance.Root = new Document2 { Root = PlanTable() };
+            // Readings of the straight kind only: the Kind2 search from either side finds none.
+            Diagram.Model.Curve2 Curve(double y) => new Diagram.Model.Curve2
+            {
+                Curvature = new Polyline { Corners = new List<Vector3D> { new Vector3D { Y = y }, new Vector3D { X = 4, Y = y } } },
+                Block = new Block2 { Items = new List<RangeSettings> { new RangeSettings { Context = new Reading { Kind = SharedKindP.Kind1 } } } },
+            };
+
+            Assert.Null(new List<Diagram.Model.Curve2> { Curve(0), Curve(1) }.PlanCuts(new LineOptions()));
+        }
     }
 }
