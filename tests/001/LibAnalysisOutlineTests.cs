@@ -95,5 +95,40 @@ namespace Tests.Part001
             System.IComparable key = groups[2].GroupKey;
             Assert.Equal(new[] { "a", "c" }, groups.FilterByUpperBound(key).ConvertAll(g => (string)g.GroupName));
         }
+
+        [Fact]
+        public void LevelledOrdersAndShipmentsAreFilteredByTheirLevelsAndRoles()
+        {
+            LevelBand Band(double bottom, double top, UnitRole role = UnitRole.Default, UnitRole secondaryRole = UnitRole.Default) => new LevelBand
+            {
+                Bottom = new LevelMark { Elevation = bottom },
+                Top = new LevelMark { Elevation = top },
+                Middle = new LevelMark { Elevation = (bottom + top) / 2 },
+                Role = role,
+                SecondaryRole = secondaryRole,
+            };
+            var low = new Order { Value = Band(0, 3) };
+            var high = new Order { Value = Band(3, 6) };
+            var orders = new List<Order> { low, high };
+            // A limit matches a level's elevation exactly: 3 is the high order's bottom and the low one's top.
+            Assert.Same(high, Assert.Single(orders.FilterGroupBelowLimit(new App.Configuration.ValuedSetting { Amount = 3 })));
+            Assert.Same(low, Assert.Single(orders.FilterGroupAboveLimit(new App.Configuration.ValuedSetting { Amount = 3 })));
+            Assert.Same(high, Assert.Single(orders.FilterGroupWithinLimit(new App.Configuration.ValuedSetting { Amount = 4.5 })));
+            // A missing list or limit gives null, not an empty list.
+            Assert.Null(orders.FilterGroupBelowLimit(null));
+            Assert.Null(((List<Shipment>)null).FilterAboveLimit(new App.Configuration.ValuedSetting { Amount = 3 }));
+            // Only levelled orders count, and both bounds of the interval are left out.
+            var levelled = new List<Order> { new Order { Height = 3 }, new LevelledOrder { Height = 3 }, new LevelledOrder { Height = 4 } };
+            Assert.Same(levelled[1], Assert.Single(levelled.FilterByInterval(2, 4)));
+            // Primary shipments are split on their role, secondary ones on their second role.
+            var primary = new PrimaryShipment { Value = Band(0, 3, UnitRole.Solid, UnitRole.Dashed) };
+            var secondary = new SecondaryShipment { Value = Band(0, 3, UnitRole.Dashed, UnitRole.Solid) };
+            var split = new List<Shipment> { primary, new PrimaryShipment { Value = Band(0, 3, UnitRole.Dashed, UnitRole.Solid) }, secondary }.SplitByPredicate(UnitRole.Solid);
+            Assert.Same(primary, Assert.Single(split.First));
+            Assert.Same(secondary, Assert.Single(split.Second));
+            var shipments = new List<Shipment> { primary, new Shipment { Value = Band(1, 2) } };
+            Assert.Same(shipments[1], Assert.Single(shipments.FilterBelowLimit(new App.Configuration.ValuedSetting { Amount = 1 })));
+            Assert.Equal(2, shipments.FilterWithinLimit(new App.Configuration.ValuedSetting { Amount = 1.5 }).Count);
+        }
     }
 }
