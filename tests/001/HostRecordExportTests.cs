@@ -22,8 +22,8 @@ namespace Tests.Part001
 
             Assert.Equal(instance.GetFamilyAndTypeName(), node.Description);
             // The origin in model units (feet to metres), the axes those of the placement.
-            Assert.Equal(3 * 0.3048, node.Body.Origin.X, 9);
-            Assert.Equal(5 * 0.3048, node.Body.Origin.Z, 9);
+            Assert.Equal(3 * 0.3048, node.Body.Rotation.X, 9);
+            Assert.Equal(5 * 0.3048, node.Body.Rotation.Z, 9);
             Assert.Equal(1, node.Body.AxisX.Y, 9);
             Assert.Equal(-1, node.Body.AxisY.X, 9);
             Assert.Equal(1, node.Body.AxisZ.Z, 9);

@@ -18,7 +18,7 @@ namespace Layout
     public static class LayoutHelper
     {
         /// <summary>The position of a bound record: a measurement's frame origin; null for records without a position.</summary>
-        public static Vector3D GetCaption(IBindable item) => (item as MeasurementRecord)?.Details?.Origin;
+        public static Vector3D GetCaption(IBindable item) => (item as MeasurementRecord)?.Details?.Rotation;
 
         public static double GetLength(Curve2 segment) => App.Geometry.GeometryExtensions3.LengthDynamic(segment);
 

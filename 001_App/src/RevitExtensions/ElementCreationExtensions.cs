@@ -27,7 +27,7 @@ namespace RevitExtensions
                 {
                     case Geometry.LineSegment segment: array.Append(Line.CreateBound(ToXyz(segment.First), ToXyz(segment.Second))); break;
                     case CircularArc arc:
-                        array.Append(Arc.Create(ToXyz(arc.Frame.Origin), arc.Radius, arc.StartAngle, arc.EndAngle, ToXyz(arc.Frame.XAxis), ToXyz(arc.Frame.YAxis)));
+                        array.Append(Arc.Create(ToXyz(arc.Frame.Rotation), arc.Radius, arc.StartAngle, arc.EndAngle, ToXyz(arc.Frame.AxisX), ToXyz(arc.Frame.AxisY)));
                         break;
                     default: throw new NotSupportedException(piece.GetType().Name);
                 }

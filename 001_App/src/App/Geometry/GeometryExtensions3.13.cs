@@ -117,8 +117,8 @@ namespace App.Geometry
             }
             // A negative sweep reverses the frame's Z axis, so the normal always follows the arc's
             // direction of travel.
-            if (ArcSweep(arc) > 0d) return arc.Frame.ZAxis;
-            return GeometryExtensions2.NegateVector(arc.Frame.ZAxis);
+            if (ArcSweep(arc) > 0d) return arc.Frame.AxisZ;
+            return GeometryExtensions2.NegateVector(arc.Frame.AxisZ);
         }
 
         public static Vector3 GetOutlineCentroid(this ConstraintGroup group)
@@ -217,9 +217,9 @@ namespace App.Geometry
             // The result is -1 when the point lies farther than tolerance from the arc. Otherwise
             // it is a fraction from 0 to 1 along the sweep.
             if (DistanceSquared(ClosestPoint(arc, point, 1e-06), point) > tolerance * tolerance) return -1d;
-            Vector3D origin = arc.Frame.Origin;
-            Vector3 zAxis = arc.Frame.ZAxis;
-            Vector3 xAxis = arc.Frame.XAxis;
+            Vector3D origin = arc.Frame.Rotation;
+            Vector3 zAxis = arc.Frame.AxisZ;
+            Vector3 xAxis = arc.Frame.AxisX;
             Vector3 offset = point - origin;
             double angle = SignedVectorAngle(xAxis, offset, zAxis) - arc.StartAngle;
             // An angle within 1e-6 of 0 or 2π snaps to 0, so the start point maps to 0 rather than
@@ -436,7 +436,7 @@ namespace App.Geometry
         public static List<Vector3D> IntersectArcWithLine(this CircularArc arc, Pose plane, double tolerance = 1e-06)
         {
             // The circle stores its radius in Angle.
-            Circle circle = new Circle { Origin = arc.Frame.Origin, Axis = arc.Frame.ZAxis, Angle = arc.Radius };
+            Circle circle = new Circle { Origin = arc.Frame.Rotation, Axis = arc.Frame.AxisZ, Angle = arc.Radius };
             List<Vector3D> hits = IntersectCircleWithLine(circle, plane, tolerance);
             Vector3D start = PresentValue(arc);
             Vector3D middle = PointAt(arc, 0.5);

@@ -94,8 +94,8 @@ namespace App.Geometry
             // The parameter scales the sweep from StartAngle. For example, 0.5 on a 90 degree
             // sweep starting at 30 degrees gives 75 degrees.
             double angle = (ArcSweep(arc) * parameter) + arc.StartAngle;
-            Vector3 axis = arc.Frame.XAxis;
-            return arc.Frame.Origin + (GeometryExtensions2.RotateAroundAxis(axis, angle, GeometryExtensions.GetPlane(arc, 1e-06).Normal) * arc.Radius);
+            Vector3 axis = arc.Frame.AxisX;
+            return arc.Frame.Rotation + (GeometryExtensions2.RotateAroundAxis(axis, angle, GeometryExtensions.GetPlane(arc, 1e-06).Normal) * arc.Radius);
         }
         public static Vector3D PointAtParameter(this Circle circle, double parameter)
         {
@@ -499,7 +499,7 @@ namespace App.Geometry
 
         public static Vector3 Tangent2(this CircularArc arc)
         {
-            return GeometryExtensions2.RotateAroundAxis(arc.Frame.YAxis, arc.StartAngle, arc.Frame.ZAxis);
+            return GeometryExtensions2.RotateAroundAxis(arc.Frame.AxisY, arc.StartAngle, arc.Frame.AxisZ);
         }
 
         public static Vector3 Tangent2(this Circle circle)

@@ -29,8 +29,8 @@ namespace App.Geometry
 
         public static Vector3D PresentValue(this CircularArc arc)
         {
-                Vector3 start = arc.Frame.XDirection * arc.Radius;
-                return arc.Frame.Origin + GeometryExtensions2.RotateAroundAxis(start, arc.StartAngle, arc.Frame.Normal);
+                Vector3 start = arc.Frame.AxisX * arc.Radius;
+                return arc.Frame.Rotation + GeometryExtensions2.RotateAroundAxis(start, arc.StartAngle, arc.Frame.AxisZ);
         }
 
         public static Vector3D AnnuityValue(this Circle circle)
@@ -339,7 +339,7 @@ namespace App.Geometry
 
             // The returned direction is the frame's Y direction turned by the angle interpolated
             // between the start and end angles. At fraction 0.5 it is turned to their midpoint.
-            return GeometryExtensions2.RotateAroundAxis(arc.Frame.YDirection, arc.StartAngle + (arc.EndAngle - arc.StartAngle) * fraction, arc.Frame.Normal);
+            return GeometryExtensions2.RotateAroundAxis(arc.Frame.AxisY, arc.StartAngle + (arc.EndAngle - arc.StartAngle) * fraction, arc.Frame.AxisZ);
         }
 
         public static Vector3 ValueAtFraction(this Circle circle, double fraction, double tolerance = 1e-6)

@@ -53,14 +53,14 @@ public static partial class GeometryExtensions3
     {
         var circle = new Circle
         {
-            Origin = arc.Frame.Origin,
-            Axis = arc.Frame.Normal,
+            Origin = arc.Frame.Rotation,
+            Axis = arc.Frame.AxisZ,
             Angle = arc.Radius,
         };
         var otherCircle = new Circle
         {
-            Origin = other.Frame.Origin,
-            Axis = other.Frame.Normal,
+            Origin = other.Frame.Rotation,
+            Axis = other.Frame.AxisZ,
             Angle = other.Radius,
         };
         var hits = Intersect(circle, otherCircle, tolerance);
@@ -82,8 +82,8 @@ public static partial class GeometryExtensions3
     {
         var circle = new Circle
         {
-            Origin = arc.Frame.Origin,
-            Axis = arc.Frame.Normal,
+            Origin = arc.Frame.Rotation,
+            Axis = arc.Frame.AxisZ,
             Angle = arc.Radius,
         };
         var hits = Intersect(circle, other, tolerance);

@@ -349,7 +349,7 @@ namespace App.Geometry
 
         public static bool ContainsAngleArc(this CircularArc av, Vector3 aw, double ax = 1e-06)
         {
-            var sb = av.Frame.Normal;
+            var sb = av.Frame.AxisZ;
             // The result is true when the direction's side of the arc normal matches whether the
             // sweep is at most pi.
             return !((sb.Dot(aw) < 0.0) ==

@@ -26,13 +26,6 @@ namespace Mechanics
         public virtual Vector3 AxisZ => axisZ;
 
         // The same origin and axes under the names the extension classes read them by.
-        public virtual Vector3D Origin => Rotation;
-        public virtual Vector3 XAxis => axisX;
-        public virtual Vector3 YAxis => axisY;
-        public virtual Vector3 ZAxis => axisZ;
-        public virtual Vector3 XDirection => axisX;
-        public virtual Vector3 YDirection => axisY;
-        public virtual Vector3 Normal => axisZ;
 
         private readonly Vector3 axisX = Vector3.UnitX;
         private readonly Vector3 axisY = Vector3.UnitY;
