@@ -8,7 +8,6 @@ namespace Configuration2
     public partial class RenderOptions
     {
         // The readings of the options (Segments) under the name AllSegmentsValid reads them by.
-        public virtual List<Reading> Readings { get => Segments; set => Segments = value; }
         // The leader angle of a column tag (BuildSegment): 0 no bend, 90 end where the column meets
         // the anchor line, otherwise the margin back along the normal.
         public virtual double AllowableAngleDeviation { get; set; } = 0;

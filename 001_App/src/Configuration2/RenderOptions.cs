@@ -14,7 +14,6 @@ namespace Configuration2 {
 				public virtual List<Reading> Segments { get; set; } = new List<Reading>();
 				public virtual double Width { get; set; } = double.NaN;
 				// The leader end rule reads the same angle (0 or 90) as Rotation that the tag grouping keys non-cell nodes by (Width).
-				public virtual double Rotation { get => Width; set => Width = value; }
 				public virtual double Floor { get; set; } = -1;
 				public virtual bool IsVisible { get; set; } = false;
 				public virtual bool IsLocked { get; set; } = false;

@@ -219,7 +219,7 @@ public static partial class GeometryExtensions
 
 	public static List<(Vector3, LineSegment)> CreateCandidatePairs(this Cell cell, FlagOptions options)
 	{
-		double angle = options.Render.Angle;
+		double angle = options.Render.Floor;
 		Pose plane = SharedState.Instance.Root.Root.Left;
 		List<(Vector3, LineSegment)> pairs = new List<(Vector3, LineSegment)>();
 		// An angle of -1 or 0 produces no candidate rays. Otherwise each ray starts at the anchor
@@ -359,7 +359,7 @@ public static partial class GeometryExtensions
 
 	public static bool AllSegmentsValid(this OptionsBase options)
 	{
-		return options.Render.Readings.All(DelegateCache.Instance2.IsPxFourth);
+		return options.Render.Segments.All(DelegateCache.Instance2.IsPxFourth);
 	}
 
 	public static Vector3D FindClosestIntersection(this ElementNode node, LineSegment region, Vector3D reference)
@@ -407,7 +407,7 @@ public static partial class GeometryExtensions
 				continue;
 			}
 
-			double bt = bd.Render.Angle;
+			double bt = bd.Render.Floor;
 			foreach (Vector3 ca in GetAxisVectors(bt, br))
 			{
 				double cb = 0d;
@@ -530,7 +530,7 @@ public static partial class GeometryExtensions
 				// A NaN offset means no shift distance was found, so the route keeps its position
 				// and is still considered.
 				if (!double.IsNaN(by))
-					PathExtensions.ShiftRoute(bx, project.Render.Angle, bq * by,
+					PathExtensions.ShiftRoute(bx, project.Render.Floor, bq * by,
 						bw, true);
 				bz = GeometryExtensions2.ProjectPointOntoPlane(ba.Anchor, repo.Left);
 				PathExtensions.SetRouteEndpoints(bx, null, bz,

@@ -102,7 +102,7 @@ namespace Routing
             RangeSettings range = layer.Owner.Secondary.GetRange(kind.ToCategory());
             var profiles = curves.Select(item => item.Block.GetRange(kind.ToCategory())).ToArray();
 
-            double gap = options.Render.Gap;
+            double gap = options.Render.Width;
             if (double.IsNaN(gap))
             {
                 // With no configured gap, a quarter of the widest profile is used. Example: a
@@ -220,7 +220,7 @@ namespace Routing
                 edge = start.Slerp(-projected);
             }
 
-            double step = options.Render.Angle;
+            double step = options.Render.Floor;
             if (step != 0)
             {
                 for (int index = 0; index < 180 / step; index++)
@@ -237,7 +237,7 @@ namespace Routing
                 pivot = -pivot;
             }
 
-            double gap = options.Render.Gap;
+            double gap = options.Render.Width;
             if (double.IsNaN(gap)) gap = range.MaxValue / 4;
             // The edge may not come closer to the start than atan(gap/width). Example: gap 2 with
             // width 8 gives about 0.245 rad.

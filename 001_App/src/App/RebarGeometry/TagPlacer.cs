@@ -623,7 +623,7 @@ namespace App.RebarGeometry
                 ScaledSettings scaled = settings as ScaledSettings;
                 if (scaled != null)
                 {
-                    double rotation = scaled.Payload.Source.Rotation;
+                    double rotation = scaled.Payload.Source.Width;
                     BuiltInCategory category = (BuiltInCategory)(int)scaled.Detail.Category;
                     bool isStraightCurve = false;
                     if (rotation == 90)
