@@ -49,12 +49,12 @@ namespace Tests.Part001
 
             var marked = shipments.AssignEdgeKind(kind, new List<string> { "T1" });
 
-            Assert.Same(kind, marked[0].Contact);
-            Assert.Null(marked[1].Contact);
-            Assert.Null(marked[2].Contact);
+            Assert.Same(kind, marked[0].Sender);
+            Assert.Null(marked[1].Sender);
+            Assert.Null(marked[2].Sender);
             // The inputs stay untouched; without a tag list every copy gets the kind.
-            Assert.Null(shipments[0].Contact);
-            Assert.All(shipments.AssignEdgeKind(kind), s => Assert.Same(kind, s.Contact));
+            Assert.Null(shipments[0].Sender);
+            Assert.All(shipments.AssignEdgeKind(kind), s => Assert.Same(kind, s.Sender));
         }
     }
 }

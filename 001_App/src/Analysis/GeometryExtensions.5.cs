@@ -199,7 +199,7 @@ namespace Analysis
 
         public static List<IComparable> DistinctKeys(this List<App.Model.Sortable.SortableGroup> aa)
         {
-            return aa.Select(a => a.LeftKey).Distinct().ToList();
+            return aa.Select(a => a.GroupKey).Distinct().ToList();
         }
 
         public static List<App.Models4.Shipment> FilterUniqueMarkedJunctions(this List<App.Models4.Shipment> aa)
@@ -240,7 +240,7 @@ namespace Analysis
 
         public static List<IComparable> DistinctSortKeys(this List<App.Model.Sortable.SortableGroup> aa)
         {
-            return aa.Select(a => a.RightKey).Distinct().ToList();
+            return aa.Select(a => a.GroupName).Distinct().ToList();
         }
 
         public static Geometry.Vector3D FindCrossingEdge(this Geometry.Polyline aa, List<App.Models4.Order> ab)

@@ -14,17 +14,17 @@ namespace Analysis
         {
             List<Models.EntryList> ac;
             // Orders without a Source or without Loads are skipped before filtering.
-            ac = aa.Where(a => a.Source != null).Where(a => a.Loads != null).Select(a => a.Loads).ToList();
+            ac = aa.Where(a => a.Contact != null).Where(a => a.Loads != null).Select(a => a.Loads).ToList();
             return Valuation.SectionExtensions.FilterActiveLoads(ac, ab);
         }
 
         public static List<Models.EntryList> CollectSegments(this List<App.Models4.Shipment> aa, bool ab = false)
         {
             List<Models.EntryList> ac;
-            ac = aa.Where(a => a.Source != null).Where(a => a.Loads != null).Select(a => a.Loads).ToList();
+            ac = aa.Where(a => a.Sender != null).Where(a => a.Loads != null).Select(a => a.Loads).ToList();
             // Shipments with a Source and also a Target add their Loads twice. The two passes are
             // appended, not merged.
-            ac.AddRange(aa.Where(a => a.Target != null).Where(a => a.Loads != null).Select(a => a.Loads));
+            ac.AddRange(aa.Where(a => a.Receiver != null).Where(a => a.Loads != null).Select(a => a.Loads));
             return Valuation.SectionExtensions.FilterActiveLoads(ac, ab);
         }
 

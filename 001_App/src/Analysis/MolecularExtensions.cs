@@ -1232,7 +1232,7 @@ namespace Analysis
             if (entryLists.Count == 0)
             { Logger.Error(StringTable.NoEntryLists()); return copy; }
 
-            if (copy.Contact != null)
+            if (copy.Sender != null)
                 Logger.Warning(string.Format(StringTable.ReplacingShipmentContactFormat(), copy.UniqueId));
             else
                 Logger.Info(string.Format(StringTable.AssigningShipmentContactFormat(), copy.UniqueId));
@@ -1251,12 +1251,12 @@ namespace Analysis
                 case UnitRole.Border:
                 case UnitRole.Divide:
                     {
-                        copy.Contact = entryLists.Where(entry => entry.Description == StringTable.ChainKindName()).FirstOrDefault();
+                        copy.Sender = entryLists.Where(entry => entry.Description == StringTable.ChainKindName()).FirstOrDefault();
                         break;
                     }
                 default:
                     {
-                        copy.Contact = entryLists.Where(entry => entry.Description == StringTable.ChainKindName()).FirstOrDefault();
+                        copy.Sender = entryLists.Where(entry => entry.Description == StringTable.ChainKindName()).FirstOrDefault();
                         break;
                     }
             }
@@ -1277,12 +1277,12 @@ namespace Analysis
                 // Unlike the order version, an empty tag list here matches nothing, because only
                 // null applies kind to all.
                 if (tags == null)
-                    shipment.Contact = kind;
+                    shipment.Sender = kind;
                 else
                 {
                     TextFields fields = Cloner.CloneAs<TextFields>(shipment, typeof(TextFields));
                     if (fields != null && tags.Contains(fields.Tag))
-                        shipment.Contact = kind;
+                        shipment.Sender = kind;
                 }
 
                 result.Add(shipment);

@@ -39,13 +39,3 @@ namespace Drawing
     }
 }
 
-namespace Drawing
-{
-    // GroupNode's members under the names the DynamicBinding callers use: Members = its one list
-    // (Children), Clearance = its one double (Weight).
-    public partial class GroupNode
-    {
-        public List<IDimensioned> Members => Children;
-        public double Clearance => Weight;
-    }
-}

@@ -169,15 +169,15 @@ namespace Geometry4
         secondaryOffset = 0;
         return false;
       }
-      primaryOffset = parameters.Source.Clearance;
-      secondaryOffset = parameters.Source.Clearance;
+      primaryOffset = parameters.Source.Weight;
+      secondaryOffset = parameters.Source.Weight;
       elementNodes = parameters.GetPgItems();
       placements = parameters.GetPiItems();
       // If any placement is enabled, the cover is raised to the deepest Charge among the placement
       // levels. Levels that are not Charge are ignored.
       if (placements.Any(placement => placement.Anchor != null))
       {
-        double clearance = Math.Max(parameters.Source.Clearance, placements.Select(placement => placement.Anchor).OfType<App.Portfolio.Charge>().Max(charge => charge.Amount));
+        double clearance = Math.Max(parameters.Source.Weight, placements.Select(placement => placement.Anchor).OfType<App.Portfolio.Charge>().Max(charge => charge.Amount));
         primaryOffset = clearance;
         secondaryOffset = clearance;
       }

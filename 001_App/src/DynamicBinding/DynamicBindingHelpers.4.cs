@@ -88,27 +88,27 @@ namespace Geometry4
 
     private static List<Drawing.ElementNode> GetPgItems(this App.Quoting.ParameterSet parameters)
     {
-      if (parameters == null || parameters.Source == null || Diagnostics.Cloner.IsNullOrEmpty<Drawing.IDimensioned>(parameters.Source.Members, Resources.StringTable.Text010(), Resources.StringTable.GetPgItemsName()))
+      if (parameters == null || parameters.Source == null || Diagnostics.Cloner.IsNullOrEmpty<Drawing.IDimensioned>(parameters.Source.Children, Resources.StringTable.Text010(), Resources.StringTable.GetPgItemsName()))
         return new List<Drawing.ElementNode>();
-      return parameters.Source.Members.Where((Drawing.IDimensioned member) => member is Drawing.ElementNode).Cast<Drawing.ElementNode>().ToList();
+      return parameters.Source.Children.Where((Drawing.IDimensioned member) => member is Drawing.ElementNode).Cast<Drawing.ElementNode>().ToList();
     }
 
     private static List<Drawing.Placement> GetPiItems(this App.Quoting.ParameterSet parameters)
     {
-      if (parameters == null || parameters.Source == null || Diagnostics.Cloner.IsNullOrEmpty<Drawing.IDimensioned>(parameters.Source.Members, Resources.StringTable.Text010(), Resources.StringTable.GetPiItemsName()))
+      if (parameters == null || parameters.Source == null || Diagnostics.Cloner.IsNullOrEmpty<Drawing.IDimensioned>(parameters.Source.Children, Resources.StringTable.Text010(), Resources.StringTable.GetPiItemsName()))
         return new List<Drawing.Placement>();
-      return parameters.Source.Members.Where((Drawing.IDimensioned member) => member is Drawing.Placement).Cast<Drawing.Placement>().ToList();
+      return parameters.Source.Children.Where((Drawing.IDimensioned member) => member is Drawing.Placement).Cast<Drawing.Placement>().ToList();
     }
 
     public static List<double> GetDistinctCoordinates(this App.Quoting.ParameterSet parameters, double tolerance = 0.000001)
     {
-      if (parameters == null || parameters.Source == null || Diagnostics.Cloner.IsNullOrEmpty<Drawing.IDimensioned>(parameters.Source.Members, Resources.StringTable.Text010(), Resources.StringTable.DistinctCoordinatesName()))
+      if (parameters == null || parameters.Source == null || Diagnostics.Cloner.IsNullOrEmpty<Drawing.IDimensioned>(parameters.Source.Children, Resources.StringTable.Text010(), Resources.StringTable.DistinctCoordinatesName()))
         return new List<double>();
       // Values are snapped to integer multiples of the tolerance, so depths and scales closer than
       // half a tolerance collapse into one entry. For example, 0.3000004 with tolerance 1e-6
       // becomes key 300000, which maps back to 0.3.
       HashSet<int> keys = new HashSet<int>();
-      foreach (var member in parameters.Source.Members)
+      foreach (var member in parameters.Source.Children)
       {
         keys.Add((int)Math.Round(member.Depth / tolerance));
         keys.Add((int)Math.Round(member.Scale / tolerance));

@@ -119,8 +119,8 @@ namespace DynamicBinding
 
             foreach (DataRecord record in records)
             {
-                double X1 = GeometryExtensions3.ProjectOntoPolygon(contour, record.PrimaryKey.Location, 1e-06);
-                double X2 = GeometryExtensions3.ProjectOntoPolygon(contour, record.SecondaryKey.Location, 1e-06);
+                double X1 = GeometryExtensions3.ProjectOntoPolygon(contour, record.PrimaryKey.Source, 1e-06);
+                double X2 = GeometryExtensions3.ProjectOntoPolygon(contour, record.SecondaryKey.Source, 1e-06);
 
                 List<double> variations_part = new List<double>(variations);
 

@@ -302,9 +302,9 @@ namespace Geometry4
             }
 
             // Samples hold indices into ae.Entries, and an index out of range throws here.
-            var w1 = ae.Entries[ad.Samples[0]].Position;
-            var w2 = ae.Entries[ad.Samples[1]].Position;
-            var w3 = ae.Entries[ad.Samples[2]].Position;
+            var w1 = ae.Entries[ad.Samples[0]].Source;
+            var w2 = ae.Entries[ad.Samples[1]].Source;
+            var w3 = ae.Entries[ad.Samples[2]].Source;
 
             Vector3 a;
 
@@ -312,7 +312,7 @@ namespace Geometry4
                 a = GeometryExtensions3.Cross(w2 - w1, w3 - w2);
             else
             {
-                var w4 = ae.Entries[ad.Samples[3]].Position;
+                var w4 = ae.Entries[ad.Samples[3]].Source;
                 // For a quad, the two cross products each pair edges at opposite corners (w1 and
                 // w3), so their sum gives a normal that averages the two triangles instead of
                 // trusting one corner of a possibly non-planar face.

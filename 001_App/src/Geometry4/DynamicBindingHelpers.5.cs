@@ -518,7 +518,7 @@ namespace Geometry4
         /// </summary>
         public static Vector3 ComputeSpanDifference(this DataRecord record, bool normalize = false)
         {
-            Vector3 difference = Validate(record, StringTable.Text010(), StringTable.Text4463()) ? null : record.SecondaryKey.Location - record.PrimaryKey.Location;
+            Vector3 difference = Validate(record, StringTable.Text010(), StringTable.Text4463()) ? null : record.SecondaryKey.Source - record.PrimaryKey.Source;
             if (!normalize) return difference;
             return difference is null ? null : GeometryExtensions2.Normalize(difference);
         }

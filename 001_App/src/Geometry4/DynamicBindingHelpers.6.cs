@@ -352,8 +352,8 @@ namespace Geometry4
                     int next = (index + 1) % line.Samples.Count;
                     segments.Add(new LineSegment
                     {
-                        First = collection.Entries[line.Samples[index]].Location,
-                        Second = collection.Entries[line.Samples[next]].Location,
+                        First = collection.Entries[line.Samples[index]].Source,
+                        Second = collection.Entries[line.Samples[next]].Source,
                     });
                 }
                 loops.Add(segments);

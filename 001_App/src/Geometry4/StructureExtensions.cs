@@ -46,11 +46,11 @@ namespace Geometry4
         var l = new List<Vector3D>();
 
         foreach( var k in j.Samples )
-          l.Add( a.Entries[ k ].Position );
+          l.Add( a.Entries[ k ].Source );
 
         // Repeats the first sample's position so each chain ends where it starts, giving a closed
         // loop for the region.
-        l.Add( a.Entries[ j.Samples.First() ].Position );
+        l.Add( a.Entries[ j.Samples.First() ].Source );
 
         b.Add( GeometryFactory.CreatePointChain( l ) );
       }

@@ -350,7 +350,7 @@ namespace Mapping
 
         private static IEntity GetLinkedObject(this Order j) => j.Contact;
 
-        private static IEntity GetLinkedObject(this Shipment j) => j.Recipient;
+        private static IEntity GetLinkedObject(this Shipment j) => j.Receiver;
 
         private static IEntity GetLinkedObject(this Node j) => j.Operations;
 

@@ -14,10 +14,8 @@ namespace App.Models3
         Vector3D ICursored.Cursor { get => Source; set => Source = value; }
 
         /// <summary>The point, as the Geometry4/DynamicBinding callers name it.</summary>
-        public Vector3D Location => Source;
 
         /// <summary>The point, as DynamicBindingHelpers.ToAngle names it.</summary>
-        public Vector3D Position => Source;
     }
 
     public partial class SampleBatch

@@ -18,15 +18,11 @@ namespace App.Models4
         List<Record> IEntryNode<Record>.Entries { get => Items; set => Items = value; }
 
         /// <summary>The receiver, as MetadataExtensions.GetLinkedObject names it.</summary>
-        public global::Models.ConvertedValue Recipient => Receiver;
 
         /// <summary>
         /// Sender and receiver under the names Analysis reads (CollectSegments: Source/Target,
         /// ResolveEdgeGroups/AssignEdgeKind: Contact, as Order.Contact is the order's first value).
         /// </summary>
-        public global::Models.ConvertedValue Contact { get => Sender; set => Sender = value; }
-        public global::Models.ConvertedValue Source { get => Sender; set => Sender = value; }
-        public global::Models.ConvertedValue Target { get => Receiver; set => Receiver = value; }
     }
 
     public partial class Order
@@ -35,7 +31,6 @@ namespace App.Models4
         List<Record> IBandedNode<Record, Shipment>.Bands { get => Lines; set => Lines = value; }
 
         /// <summary>The order's value (Contact) as Analysis CollectSegments reads it.</summary>
-        public global::Models.ConvertedValue Source { get => Contact; set => Contact = value; }
     }
 
     public partial class Document2

@@ -7,6 +7,6 @@ namespace App.Models4
         /// <summary>The order's load list: its Source (Contact) as the EntryList it is, the one
         /// ConvertedValue an order holds and the only ConvertedValue kind there is (guess); null
         /// otherwise.</summary>
-        public global::Models.EntryList Loads => Source as global::Models.EntryList;
+        public global::Models.EntryList Loads => Contact as global::Models.EntryList;
     }
 }

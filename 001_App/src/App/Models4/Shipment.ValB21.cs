@@ -7,6 +7,6 @@ namespace App.Models4
         /// <summary>The shipment's load list: its Source (Contact, the sender) as the EntryList it is,
         /// as an order's (guess; part 003's twin ToPathItems reads the same one value in both passes);
         /// null otherwise.</summary>
-        public global::Models.EntryList Loads => Source as global::Models.EntryList;
+        public global::Models.EntryList Loads => Sender as global::Models.EntryList;
     }
 }

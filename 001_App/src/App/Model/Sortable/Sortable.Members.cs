@@ -20,8 +20,6 @@ namespace App.Model.Sortable
         System.Collections.Generic.IReadOnlyList<SortableKey> IMeasureCollection<SortableKey>.Members => Children;
 
         /// <summary>The first and second key under the names Analysis DistinctKeys/DistinctSortKeys read.</summary>
-        public System.IComparable LeftKey => GroupKey;
-        public System.IComparable RightKey => GroupName;
     }
 }
 
