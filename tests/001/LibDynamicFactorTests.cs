@@ -100,5 +100,29 @@ namespace Tests.Part001
             Assert.Equal(2, last.Weight, 9);
             Assert.Equal(12, boundary.Entries.Take(boundary.Entries.Count - 1).Sum(e => e.Weight), 9);
         }
+
+        [Fact]
+        public void ARegionBecomesASurfaceOrAWallShellAsItsFillStyleSaysWithItsDetailsAsBoundary()
+        {
+            var corners = new System.Collections.Generic.List<Geometry.Vector3D>
+            {
+                new Geometry.Vector3D { X = 0, Y = 0 }, new Geometry.Vector3D { X = 4, Y = 0 }, new Geometry.Vector3D { X = 4, Y = 3 },
+                new Geometry.Vector3D { X = 0, Y = 3 }, new Geometry.Vector3D { X = 0, Y = 0 },
+            };
+            var region = ModelFactory.CreateRegion(new Geometry.Polyline { Corners = corners }, null, new MarkerStyle { Size = 2, Description = "slab" }, null, "floor");
+            // A slab is a surface model (OrderRecord); the marker's one sample, weighed by its size, is its boundary.
+            var surface = (Model.OrderRecord)ModelFactory.CreateModelForRegion(region, App.Models3.FillStyle.Slab);
+            Assert.Equal("floor", surface.Description);
+            // (EntryList is named in two referenced parts: typed here through the call that makes one.)
+            var boundary = Like(region.Info.ToBoundary(), surface.Target);
+            Assert.Equal(2, boundary.Entries.Single().Weight);
+            Assert.NotNull(surface.Origin15);
+            // A wall is a shell model (PaymentRecord) of the same boundary.
+            var shell = (Model.PaymentRecord)ModelFactory.CreateModelForRegion(region, App.Models3.FillStyle.Wall);
+            Assert.Equal("floor", shell.Description);
+            Assert.Equal(2, Like(boundary, shell.Receipt).Entries.Single().Weight);
+        }
+
+        private static T Like<T>(T pattern, object value) => (T)value;
     }
 }

@@ -51,32 +51,6 @@ namespace Geometry4
 
 
 
-        public static OrderRecord CreateSurfaceModel(Catalog2 region)
-        {
-            if (DynamicBindingHelpers.Validate(region, StringTable.Text010(), StringTable.CachedString4169())) return null;
-
-            IEdgeReference details = region.Info;
-            EntryList boundary = null;
-            if (details == null) Logger.Warning(StringTable.CachedString4170());
-            else boundary = DynamicBindingHelpers.ToBoundary(region.Info);
-
-            CompositeCurve outline = GeometryFactory.CreateLoop(region.Entries.Select(x => x.Anchor));
-            List<CompositeCurve> openings = region.Children
-                .Select(x => GeometryFactory.CreateLoop(x.Items.Select(y => y.Anchor)))
-                .ToList();
-
-            OrderRecord surface = ShapeFactory.CreateSurface(boundary, (Curve2)outline, openings);
-            string name = region.Description ?? StringTable.Text010();
-            surface.Description = name;
-
-            // The region is still built; grouping or scale attributes only raise a warning.
-            if (Cloner.FindAttribute<ElementGroup>(region, null) != null || Cloner.FindAttribute<ScalarFactors>(region.Info, null) != null)
-            {
-                Logger.Warning(StringTable.CachedString4171());
-            }
-
-            return surface;
-        }
 
         public static IPivotBinding CreateMemberModel(DataRecord member, FillRole role = FillRole.Auto)
         {
@@ -125,31 +99,6 @@ namespace Geometry4
             return element;
         }
 
-        public static PaymentRecord CreateShellModel(Catalog2 region)
-        {
-            if (DynamicBindingHelpers.Validate(region, StringTable.Text010(), StringTable.CachedString1487())) return null;
-
-            IEdgeReference details = region.Info;
-            EntryList boundary = null;
-            if (details == null) Logger.Warning(StringTable.CachedString4170());
-            else boundary = DynamicBindingHelpers.ToBoundary(region.Info);
-
-            CompositeCurve outline = GeometryFactory.CreateLoop(region.Entries.Select(x => x.Anchor));
-            List<CompositeCurve> openings = region.Children
-                .Select(x => GeometryFactory.CreateLoop(x.Items.Select(y => y.Anchor)))
-                .ToList();
-
-            PaymentRecord shell = ShapeFactory.CreateShell((ConvertedValue)boundary, (Curve2)outline, openings);
-            string name = region.Description ?? StringTable.Text010();
-            shell.Description = name;
-
-            if (Cloner.FindAttribute<ElementGroup>(region, null) != null || Cloner.FindAttribute<ScalarFactors>(region.Info, null) != null)
-            {
-                Logger.Warning(StringTable.CachedString4171());
-            }
-
-            return shell;
-        }
 
 
 
@@ -158,45 +107,6 @@ namespace Geometry4
 
 
 
-        public static IBindingSet CreateModelForRegion(Catalog2 region, FillStyle style = FillStyle.Auto)
-        {
-            if (DynamicBindingHelpers.Validate(region, StringTable.Text010(), StringTable.GetCachedText765())) return null;
-
-            // An explicit style wins; Auto reads a style from the region details when one is
-            // stored there and otherwise falls back to the orientation test below.
-            if (style == FillStyle.Auto)
-            {
-                IEdgeReference details = region.Info;
-                object value = details == null ? null : Cloner.GetPropertyValue(details, StringTable.CachedString4174());
-                if (value is FillStyle)
-                {
-                    style = (FillStyle)value;
-                }
-            }
-
-            switch (style)
-            {
-                case FillStyle.Wall:
-                    return CreateShellModel(region);
-                case FillStyle.Slab:
-                case FillStyle.Plate:
-                case FillStyle.Membrane:
-                    return CreateSurfaceModel(region);
-            }
-
-            // A region whose direction is within 1e-6 of vertical, by dot product with Z, becomes
-            // a surface model, and one within 1e-6 of horizontal becomes a shell. Anything
-            // between, for example a 45 degree tilt with a dot product of about 0.707, is
-            // rejected.
-            double alignment = GeometryExtensions3.Dot(ShapeExtensions.GetDirection(region), Vector3.UnitZ);
-            if (1 - Math.Abs(alignment) <= 1e-06) return CreateSurfaceModel(region);
-            else if (Math.Abs(alignment) <= 1e-06) return CreateShellModel(region);
-            else
-            {
-                Logger.Error(StringTable.CachedString4175());
-                return null;
-            }
-        }
 
 
 
