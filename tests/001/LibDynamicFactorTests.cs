@@ -123,6 +123,14 @@ namespace Tests.Part001
             Assert.Equal(2, Like(boundary, shell.Receipt).Entries.Single().Weight);
         }
 
+        [Fact]
+        public void AGroupLayerIsAsThickAsItsItemsBiasesTogether()
+        {
+            // Reached through the layers' dispatch; a missing item adds nothing.
+            IEdgeReference group = new GroupRecord { Items = new System.Collections.Generic.List<ScaleRecord> { new ScaleRecord { Bias = 2 }, null, new ScaleRecord { Bias = 3 } } };
+            Assert.Equal(5, group.GetThicknessDynamic());
+        }
+
         private static T Like<T>(T pattern, object value) => (T)value;
     }
 }

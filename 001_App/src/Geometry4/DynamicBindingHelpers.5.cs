@@ -522,5 +522,29 @@ namespace Geometry4
             if (!normalize) return difference;
             return difference is null ? null : GeometryExtensions2.Normalize(difference);
         }
+
+        /// <summary>
+        /// count is the number of whole YThickness steps from YBottom to offset, rounded down.
+        /// Offsets below YBottom give a negative count.
+        /// </summary>
+        private static double IntegrateSegment(GreeksSnapshot snapshot, double offset)
+        {
+            double area = ShapeExtensions.ComputeSectionArea(snapshot.Strike);
+            double count = Math.Floor((offset - snapshot.Market.MaxLoad) / snapshot.Market.MinLoad);
+            return area * offset - count * ShapeExtensions.SectionAreaDynamic(snapshot.Market) * snapshot.Strike.Start;
+        }
+
+        /// <summary>
+        /// Total thickness of a group is the sum of its items, each resolved by its own runtime
+        /// type. A group can contain groups, and those recurse through GetThicknessDynamic.
+        /// </summary>
+        public static double GetThickness(this GroupRecord group)
+        {
+            if (Validate(group, StringTable.Text010(), StringTable.Text4470())) return 0;
+            // Null items only trigger a warning. They are still passed to GetThicknessDynamic,
+            // which runs the same Validate check before dispatching.
+            if (group.Items.Any(item => item == null)) Logger.Warning(StringTable.Text4472());
+            return group.Items.Sum(item => item.GetThicknessDynamic());
+        }
     }
 }
