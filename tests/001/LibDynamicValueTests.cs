@@ -131,5 +131,25 @@ namespace Tests.Part001
             Assert.Equal(300, box.Max.Y - box.Min.Y, 6);
             Assert.Equal(2, ((ShapeGroup)member.ToComponent(false)).Members.Count);
         }
+
+        [Fact]
+        public void AGlobalMemberLoadIsDrawnOnlyByItsPartAcrossTheMemberWhenProjected()
+        {
+            // A member along X; the first load along it, the second across it.
+            var member = Member(Square(150), null);
+            var cell = new App.Profiles2.RangeCell
+            {
+                Origin12 = new Vector3 { X = 5 },
+                Extent = new Vector3 { Z = -5 },
+                Mode = App.Profiles2.Direction.Global,
+                IsActive = true,
+                Entries = new App.Contracts3.EntityList<DataRecord> { Entries = new List<DataRecord> { member } },
+            };
+            Assert.Empty(cell.BuildCurves(1, true, false));
+            Assert.NotEmpty(cell.BuildCurves(1, false, true));
+            // Not projected: the load along the member is drawn as given.
+            cell.IsActive = false;
+            Assert.NotEmpty(cell.BuildCurves(1, true, false));
+        }
     }
 }
