@@ -86,7 +86,7 @@ namespace Analysis
                 // Fixed up axis; the outline is rotated so its plane normal lines up with this
                 // vector, which lets the grid be laid out in X and Y alone.
                 Vector3 iS_PTMarkerVector_ZAxisUp__normalized = GeometryFactory.CreateVector(0, 0, 1);
-                Pose bsRTLplane_tierFinalPt_ZAxisUp = App.Geometry.GeometryExtensions.GetPlane(rvTierFinalPt, 1e-06);
+                Pose bsRTLplane_tierFinalPt_ZAxisUp = App.Geometry.GeometryExtensions.FitPlaneDynamic(rvTierFinalPt, 1e-06);
                 Vector3 iSRTLplane_tierFinalPt_ZAxisUp_normal = bsRTLplane_tierFinalPt_ZAxisUp.Normal;
                 List<Vector3D> lstlnBoundaryCorners_Tier = GeometryExtensions3.ToPointsDispatch(rvTierFinalPt, 1e-06, 1e-06);
 

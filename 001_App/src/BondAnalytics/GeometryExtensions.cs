@@ -685,7 +685,7 @@ namespace BondAnalytics
                     {
                         PriceQuote copy = Cloner.DeepClone<PriceQuote>(operation);
                         Vector3 direction = GeometryExtensions3.OffsetCurve(sourceLine, operation.Amount);
-                        Vector3 transformed = App.Geometry.GeometryExtensions2.TransformVector(direction, matrix);
+                        Vector3 transformed = App.Geometry.GeometryExtensions2.TransformBy(direction, matrix);
                         copy.Amount = ProfileExtensions.AngleBetween(transformed, targetLine);
                         operations.Add(copy);
                     }

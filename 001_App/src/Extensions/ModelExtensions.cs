@@ -294,7 +294,7 @@ namespace Extensions
 
             // Curves closer than 1E-6 are merged and then split into chains using the same
             // tolerance.
-            var l = App.Geometry.GeometryExtensions.SplitIntoChains(App.Geometry.GeometryExtensions.MergeCloseChains(b.Links.ToList<Curve2>(), 1E-6).Cast<Curve2>().ToList(), 1E-06);
+            var l = App.Geometry.GeometryExtensions.GroupWithHoles(App.Geometry.GeometryExtensions.MergeCloseChains(b.Links.ToList<Curve2>(), 1E-6).Cast<Curve2>().ToList(), 1E-06);
 
             List<Curve2> lL = new List<Curve2>();
 

@@ -1055,7 +1055,7 @@ namespace GeoClustering
             {
                 // Only outlines not parallel to the region's plane can cut it; their edges act as
                 // cutting lines.
-                if (plane.Normal.CompareDirection(outline.GetPlane(tolerance).Normal, tolerance) != 0) lines.AddRange(outline.ToPeriods());
+                if (plane.Normal.CompareDirection(outline.FitPlaneDynamic(tolerance).Normal, tolerance) != 0) lines.AddRange(outline.ToPeriods());
             }
             return SplitBy(region, lines, tolerance);
         }

@@ -184,7 +184,7 @@ namespace Geometry4
             end = GeometryExtensions3.PresentValue(arc);
             curves.Add(arc);
             // The barbs point against the arc tangent, so they fan back from the arc's end point.
-            Vector3 axis = -GeometryExtensions3.Tangent(arc);
+            Vector3 axis = -GeometryExtensions3.TangentDynamic(arc);
             Vector3 side = Vector3.UnitX;
             double dot = GeometryExtensions3.Dot(side, axis);
             // The Y fallback only applies when axis points along +X; the fallback is not taken

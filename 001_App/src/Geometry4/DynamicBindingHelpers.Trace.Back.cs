@@ -93,7 +93,7 @@ namespace Geometry4
 			Pose pose = null;
 			if (!flag)
 			{
-				pose = GeometryExtensions.ToPose(ae, 1E-06);
+				pose = GeometryExtensions.FitPlaneDynamic(ae, 1E-06);
 			}
 			IAnalysisMetrics metrics;
 			// The cached value is read back with an "as" cast, so an entry that is not an

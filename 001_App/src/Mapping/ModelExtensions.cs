@@ -388,7 +388,7 @@ namespace Mapping
             var newJson = Cloner.Clone(f);
             // Finish and Hold are transformed separately and each stays null when it was null.
             newJson.Finish = newJson.Finish == null ? null : GeometryExtensions2.TransformItem(newJson.Finish, pInternalToMetric);
-            newJson.Hold = newJson.Hold == null ? null : GeometryExtensions2.TransformAxes(newJson.Hold, pInternalToMetric);
+            newJson.Hold = newJson.Hold == null ? null : GeometryExtensions2.TransformBy(newJson.Hold, pInternalToMetric);
 
             return newJson;
         }

@@ -218,7 +218,7 @@ namespace RevitExtensions
             List<Curve2> loops = new();
             foreach (var loop in region.GetBoundaries())
             {
-                loops.Add((Curve2)ToCurveLoopData(loop));
+                loops.Add((Curve2)ToCompositeCurve(loop));
             }
             // Boundary loops are decomposed into shapes; none gives a record with a null style
             // plus a warning, one is stored directly, several are wrapped in a node list.

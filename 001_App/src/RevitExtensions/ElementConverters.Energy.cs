@@ -26,7 +26,7 @@ namespace RevitExtensions
             Solid volume = calculator.CalculateSpatialElementGeometry(spatialElement)?.GetGeometry();
             PlanarFace bottom = volume?.Faces.OfType<PlanarFace>().FirstOrDefault(face => face.FaceNormal.IsAlmostEqualTo(-XYZ.BasisZ));
             record = new App.Models4.Document2 { Description = spatialElement.Name };
-            if (bottom != null) record.Attributes = ToCurveLoopData(bottom.GetOuterCurveLoop());
+            if (bottom != null) record.Attributes = ToCompositeCurve(bottom.GetOuterCurveLoop());
             if (spatialElement.Location is LocationPoint location) record.Metadata = ToPointData(location);
             PointTransforms.CopyIdentity(record, spatialElement);
             PointTransforms.MapParameters(record, spatialElement, config.Templates);

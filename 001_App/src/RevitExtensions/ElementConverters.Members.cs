@@ -43,7 +43,6 @@ namespace RevitExtensions
 
         /// <summary>A host curve loop as a chain of own curves.</summary>
         public static CompositeCurve ToCompositeCurve(this CurveLoop loop) => loop == null ? null : new CompositeCurve { Curves = loop.Select(ToCurveData).ToList() };
-        public static Curve2 ToCurveLoopData(this CurveLoop loop) => ToCompositeCurve(loop);
 
         /// <summary>A closed polygon through the points (an energy-analysis polyloop).</summary>
         public static Curve2 ToPolyloopCurve(this IList<XYZ> points)
@@ -54,7 +53,6 @@ namespace RevitExtensions
             polyline.Corners.Add(points[0].XyzToPointData());
             return polyline;
         }
-        public static Curve2 ToCurveFromPolyloop(this IList<XYZ> points) => ToPolyloopCurve(points);
 
         /// <summary>A plane as a frame: origin (model units) and its axes.</summary>
         public static Frame2 ToFrameData(this Plane plane) => plane == null ? null : new Frame2(plane.Origin.XyzToPointData(), ToVector(plane.XVec), ToVector(plane.YVec), ToVector(plane.Normal));

@@ -415,7 +415,7 @@ namespace RevitExtensions
                 bool flag = surface != null;
                 if (flag)
                 {
-                    curve = ToCurveFromPolyloop(surface.GetPolyloop());
+                    curve = ToPolyloopCurve(surface.GetPolyloop());
                 }
                 // The host element is found through the surface's CAD object and link ids. When it
                 // cannot be resolved, order is still null at this point, so null is returned and

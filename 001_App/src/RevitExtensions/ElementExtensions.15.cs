@@ -233,7 +233,7 @@ namespace RevitExtensions
                                                     Abs((planarFace.Origin - plane.Origin).DotProduct(plane.Normal)) <= 0.000780368637062501)
                                                 {
                                                     foreach (CurveLoop loop in planarFace.GetEdgesAsCurveLoops())
-                                                        openings.Add((new ConstraintGroup(ElementConverters.ToCurveLoopData(loop), new List<Curve2>()), ElementConverters.XyzToPointData(GetFaceCentroid(planarFace))));
+                                                        openings.Add((new ConstraintGroup(ElementConverters.ToCompositeCurve(loop), new List<Curve2>()), ElementConverters.XyzToPointData(GetFaceCentroid(planarFace))));
                                                 }
                                             }
                                     }

@@ -74,7 +74,7 @@ namespace RevitExtensions
         static Curve2 ToCurveSegment(Curve curve) => ElementConverters.ToCurveData(curve);
 
         /// <summary>An opening loop as a region without holes (as ComputeCutRegions wraps them).</summary>
-        static ConstraintGroup WrapCurveLoop(CurveLoop loop) => new ConstraintGroup(ElementConverters.ToCurveLoopData(loop), new List<Curve2>());
+        static ConstraintGroup WrapCurveLoop(CurveLoop loop) => new ConstraintGroup(ElementConverters.ToCompositeCurve(loop), new List<Curve2>());
 
         static ConstraintGroup WrapLoopNode(CompositeCurve chain) => new ConstraintGroup(chain, new List<Curve2>());
 

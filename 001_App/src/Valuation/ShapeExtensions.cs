@@ -165,7 +165,7 @@ namespace Valuation
                     // it): its orientation vector is turned with the pivot and measured again
                     // against the new line.
                     Vector3 crossval = GeometryExtensions3.OffsetCurve(line, ytco.Amount);
-                    Vector3 crossvalTrns = crossval.TransformVector(transform);
+                    Vector3 crossvalTrns = crossval.TransformBy(transform);
 
                     // The cast is assumed to hold because the original pivot was a LineSegment
                     // before TransformItem.

@@ -266,7 +266,7 @@ namespace App.Geometry
                 return 0.0;
             }
 
-            Pose plane = GeometryExtensions.GetPlane(polygon, tolerance);
+            Pose plane = GeometryExtensions.FitPlaneDynamic(polygon, tolerance);
             if (plane == null) return 0;
             Vector3D previous = GetValue(polygon);
             double area = 0;

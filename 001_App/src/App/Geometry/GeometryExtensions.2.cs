@@ -27,7 +27,7 @@ namespace App.Geometry
             }
 
             // 接しているか
-            if (!first.PolylinesTouch(second, tolerance)) return new List<Polyline>();
+            if (!first.Touches(second, tolerance)) return new List<Polyline>();
 
             // ポイントの半径の2乗
             double rr = tolerance * tolerance;
@@ -238,7 +238,7 @@ namespace App.Geometry
                     // 自身でなく かつ 重複してたら
                     if (t != i && IsCoincident(separatedCurves[t], separatedCurves[i], tolerance))
                     {
-                        var xQ = GeometryExtensions3.Matches(separatedCurves[t].CurveValueAtFraction(0.5, 1e-06), separatedCurves[i].CurveValueAtFraction(0.5, 1e-06), 1e-06);
+                        var xQ = GeometryExtensions3.Matches(separatedCurves[t].ValueAtFractionDynamic(0.5, 1e-06), separatedCurves[i].ValueAtFractionDynamic(0.5, 1e-06), 1e-06);
 
                         if (isOverlap && xQ || !isOverlap && !xQ)
                         {
@@ -539,7 +539,7 @@ namespace App.Geometry
                         {
                             bool keep = true;
 
-                            var midpoints = new List<Vector3D>() { piece.PolylinePointAt(0.5) };
+                            var midpoints = new List<Vector3D>() { piece.PointAtParameter(0.5) };
 
                             // 自分では無いものとかぶっていたらダメ
                             for (int i = 0; i < group.Count; i++)

@@ -170,9 +170,9 @@ namespace App.Geometry
                         {
                             if (i != j)
                             {
-                                if (!HasOverlap(pieces[i], pieces[j], tolerance))
+                                if (!IsCoincident(pieces[i], pieces[j], tolerance))
                                     continue;
-                                if (GeometryExtensions3.IsSameDirection(GeometryExtensions3.DirectionAt(pieces[i], 0.5, 1e-06), GeometryExtensions3.DirectionAt(pieces[j], 0.5, 1e-06), 1e-06))
+                                if (GeometryExtensions3.IsSameDirection(GeometryExtensions3.ValueAtFractionDynamic(pieces[i], 0.5, 1e-06), GeometryExtensions3.ValueAtFractionDynamic(pieces[j], 0.5, 1e-06), 1e-06))
                                 {
                                     pieces.RemoveAt(Math.Min(j, i));
                                     if (i > j)

@@ -22,8 +22,8 @@ namespace App.Geometry
                 // The two poses serve only as lines for finding start points. The refinement below
                 // converges to the minimum near its starting pair, so a good seed decides which
                 // local minimum is found.
-                Pose af = ToPose(aa, 0.000001);
-                Pose ah = ToPose(ab, 0.000001);
+                Pose af = FitPlaneDynamic(aa, 0.000001);
+                Pose ah = FitPlaneDynamic(ab, 0.000001);
                 List<Vector3D> ai = new List<Vector3D>();
                 Vector3D aj = null;
                 // Seed from where the arc crosses the circle's pose line. With two crossings, the
@@ -214,8 +214,8 @@ namespace App.Geometry
             else
             {
                 PairHolder<Vector3D, Vector3D> ae = new PairHolder<Vector3D, Vector3D>();
-                Pose af = ToPose(aa, 0.000001);
-                Pose ah = ToPose(ab, 0.000001);
+                Pose af = FitPlaneDynamic(aa, 0.000001);
+                Pose ah = FitPlaneDynamic(ab, 0.000001);
                 List<Vector3D> ai = new List<Vector3D>();
                 Vector3D aj = null;
                 // Seed from where the first circle crosses the second circle's pose line, keeping
@@ -377,11 +377,11 @@ namespace App.Geometry
         {
             // The seed call passes the segment first while later calls pass the piece first, so
             // the member order of each result follows the argument order of FindClosestPoints.
-            PairHolder<Vector3D, Vector3D> ad = FindClosestPoints(ab, aa.Curves[0], 0.000001);
+            PairHolder<Vector3D, Vector3D> ad = ClosestPointsOrdered(ab, aa.Curves[0], 0.000001);
             PairHolder<Vector3D, Vector3D> ae = new PairHolder<Vector3D, Vector3D>();
             for (int af = 1; af < aa.Curves.Count; af++)
             {
-                ae = FindClosestPoints(aa.Curves[af], ab, 0.000001);
+                ae = ClosestPointsOrdered(aa.Curves[af], ab, 0.000001);
                 if (GeometryExtensions3.Distance(ae.First, ae.Second) < GeometryExtensions3.Distance(ad.First, ad.Second)) ad = ae;
             }
             return ad;
@@ -392,11 +392,11 @@ namespace App.Geometry
         /// </summary>
         public static PairHolder<Vector3D, Vector3D> ClosestPointPair(this CompositeCurve aa, CircularArc ab, double ac = 0.000001)
         {
-            PairHolder<Vector3D, Vector3D> ad = FindClosestPoints(ab, aa.Curves[0], 0.000001);
+            PairHolder<Vector3D, Vector3D> ad = ClosestPointsOrdered(ab, aa.Curves[0], 0.000001);
             PairHolder<Vector3D, Vector3D> ae = new PairHolder<Vector3D, Vector3D>();
             for (int af = 1; af < aa.Curves.Count; af++)
             {
-                ae = FindClosestPoints(aa.Curves[af], ab, 0.000001);
+                ae = ClosestPointsOrdered(aa.Curves[af], ab, 0.000001);
                 if (GeometryExtensions3.Distance(ae.First, ae.Second) < GeometryExtensions3.Distance(ad.First, ad.Second)) ad = ae;
             }
             return ad;
@@ -407,11 +407,11 @@ namespace App.Geometry
         /// </summary>
         public static PairHolder<Vector3D, Vector3D> ClosestPointPair(this CompositeCurve aa, Circle ab, double ac = 0.000001)
         {
-            PairHolder<Vector3D, Vector3D> ad = FindClosestPoints(ab, aa.Curves[0], 0.000001);
+            PairHolder<Vector3D, Vector3D> ad = ClosestPointsOrdered(ab, aa.Curves[0], 0.000001);
             PairHolder<Vector3D, Vector3D> ae = new PairHolder<Vector3D, Vector3D>();
             for (int af = 1; af < aa.Curves.Count; af++)
             {
-                ae = FindClosestPoints(aa.Curves[af], ab, 0.000001);
+                ae = ClosestPointsOrdered(aa.Curves[af], ab, 0.000001);
                 if (GeometryExtensions3.Distance(ae.First, ae.Second) < GeometryExtensions3.Distance(ad.First, ad.Second)) ad = ae;
             }
             return ad;
@@ -423,11 +423,11 @@ namespace App.Geometry
         /// </summary>
         public static PairHolder<Vector3D, Vector3D> ClosestPointPair(this CompositeCurve aa, Polyline ab, double ac = 0.000001)
         {
-            PairHolder<Vector3D, Vector3D> ai = FindClosestPoints(ab, aa.Curves[0], 0.000001);
+            PairHolder<Vector3D, Vector3D> ai = ClosestPointsOrdered(ab, aa.Curves[0], 0.000001);
             PairHolder<Vector3D, Vector3D> aj = new PairHolder<Vector3D, Vector3D>();
             for (int ak = 1; ak < aa.Curves.Count; ak++)
             {
-                aj = FindClosestPoints(aa.Curves[ak], ab, 0.000001);
+                aj = ClosestPointsOrdered(aa.Curves[ak], ab, 0.000001);
                 if (GeometryExtensions3.Distance(aj.First, aj.Second) < GeometryExtensions3.Distance(ai.First, ai.Second)) ai = aj;
             }
             return ai;
@@ -439,11 +439,11 @@ namespace App.Geometry
         /// </summary>
         public static PairHolder<Vector3D, Vector3D> ClosestPointPair(this CompositeCurve aa, CompositeCurve ab, double ac = 0.000001)
         {
-            PairHolder<Vector3D, Vector3D> ad = FindClosestPoints(ab, aa.Curves[0], 0.000001);
+            PairHolder<Vector3D, Vector3D> ad = ClosestPointsOrdered(ab, aa.Curves[0], 0.000001);
             PairHolder<Vector3D, Vector3D> ae = new PairHolder<Vector3D, Vector3D>();
             for (int af = 1; af < aa.Curves.Count; af++)
             {
-                ae = FindClosestPoints(aa.Curves[af], ab, 0.000001);
+                ae = ClosestPointsOrdered(aa.Curves[af], ab, 0.000001);
                 if (GeometryExtensions3.Distance(ae.First, ae.Second) < GeometryExtensions3.Distance(ad.First, ad.Second)) ad = ae;
             }
             return ad;

@@ -52,7 +52,7 @@ namespace App.Geometry
             bool tilted = 1d - Math.Abs(GeometryExtensions3.Dot(state.Transform.Day, Vector3.UnitZ)) > tolerance;
             if (tilted)
             {
-                Vector3 axis = GeometryExtensions3.UnitEdgeVector(FindBaseEdge(points, tolerance), 1e-6);
+                Vector3 axis = GeometryExtensions3.UnitEdgeVector(FitLine(points, tolerance), 1e-6);
                 state.LeftBound = GeometryFactory.PlaneFromPoints(GeometryExtensions3.PointCentroid((IEnumerable<Vector3D>)points), GeometryExtensions3.Cross(axis, state.Transform.Day), axis);
                 points = points.Select(state.ClampToRange).ToList();
             }

@@ -550,7 +550,7 @@ public static partial class GeometryExtensions
 
             // One plane is fitted through all endpoints of the contour. A null plane means the
             // points are not coplanar or are degenerate, and the contour is skipped.
-            var plane = x7fe28f43bd307199(contour.SelectMany(x => new List<Vector3D>() { x.First, x.Second }).ToList(), 0.000001);
+            var plane = FitPlane(contour.SelectMany(x => new List<Vector3D>() { x.First, x.Second }).ToList(), 0.000001);
 
             if (plane == null)
             {
@@ -674,7 +674,7 @@ public static partial class GeometryExtensions
         var v = GeometryExtensions3.UnitEdgeVector(contour[0], 1e-6);
         // A second edge that is not parallel to the first is needed to define the plane. If every
         // edge is parallel, null is returned.
-        var next = contour.FirstOrDefault(x => !GeometryExtensions3.UnitEdgeVector(x, 1e-6).xe371059a959cc85d(v, 1e-6));
+        var next = contour.FirstOrDefault(x => !GeometryExtensions3.UnitEdgeVector(x, 1e-6).IsParallel(v, 1e-6));
 
         var u = next == null ? null : GeometryExtensions3.UnitEdgeVector(next, 1e-6);
         if (u == null) return null;

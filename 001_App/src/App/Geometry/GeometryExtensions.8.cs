@@ -201,7 +201,7 @@ namespace App.Geometry
                 Logger.Error(StringTable.GetCachedText730());
                 return null;
             }
-            Polyline resolved = GeometryExtensions2.ApplyResolver(polyline, resolver);
+            Polyline resolved = GeometryExtensions2.TransformBy(polyline, resolver);
             // The outline is reversed when its normal points down (Z < 0), so the outer boundary
             // always runs counter-clockwise before the loops are traced.
             if (GeometryExtensions3.PolygonNormal((Contour)resolved, 1e-6).Z < 0) polyline = GeometryExtensions2.Reverse(polyline);

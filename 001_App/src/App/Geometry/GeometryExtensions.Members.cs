@@ -15,67 +15,21 @@ namespace App.Geometry
     public static partial class GeometryExtensions
     {
         #region Plane fits under the callers' names
-        public static Pose GetPlane(this Curve2 curve, double tolerance = 1e-6) => FitPlaneDynamic(curve, tolerance);
 
         public static Pose GetPose(this Curve2 curve, double tolerance = 1e-6) => FitPlaneDynamic(curve, tolerance);
 
         public static Pose GetPose(this ConstraintGroup group, double tolerance = 1e-6) => FitPlane(group, tolerance);
 
-        public static Pose ToPose(this Curve2 curve, double tolerance = 1e-6) => FitPlaneDynamic(curve, tolerance);
-
-        public static Pose GetCurvePose(this Curve2 curve) => FitPlaneDynamic(curve);
-
-        public static Pose GetPolylinePose(this Polyline polyline) => FitPlane(polyline);
-
-        /// <summary>The plane points are flattened onto: the plane fitted through them.</summary>
-        public static Pose GetFlatteningPose(this List<Vector3D> points, double tolerance = 1e-6) => FitPlane(points, tolerance);
-
         /// <summary>The plane of a closed polyline: the plane fitted through its corners.</summary>
         public static Pose GetAnyPlaneOfPolyLoop(this Polyline polyline, double tolerance = 1e-6) => FitPlane(polyline.Corners, tolerance);
-
-        public static Pose x7fe28f43bd307199(this List<Vector3D> points, double tolerance = 1e-6) => FitPlane(points, tolerance);
-
-        public static Pose x7fe28f43bd307199(this ConstraintGroup group, double tolerance = 1e-6) => FitPlane(group, tolerance);
-
-        /// <summary>A base edge of a point set: the line fitted through the points.</summary>
-        static LineSegment FindBaseEdge(List<Vector3D> points, double tolerance) => FitLine(points, tolerance);
-
-        /// <summary>The closest points of two curves, the first on the first curve.</summary>
-        static PairHolder<Vector3D, Vector3D> FindClosestPoints(Curve2 curve, Curve2 other, double tolerance) => ClosestPointsOrdered(curve, other, tolerance);
 
         /// <summary>The representative point of a cluster: the greatest in X, then Y, then Z order.</summary>
         static Vector3D PointListMax(this List<Vector3D> points) => points.Max();
         #endregion
 
         #region Pairwise tests under the callers' names
-        static bool IsOverlapping(Curve2 first, Curve2 second, double tolerance) => IsCoincident(first, second, tolerance);
-
-        static bool HasOverlap(Curve2 first, Curve2 second, double tolerance) => IsCoincident(first, second, tolerance);
-
-        static List<LineSegment> CommonSegments(List<LineSegment> first, List<LineSegment> second, double tolerance) => Overlap(first, second, tolerance);
-
-        static LineSegment CommonSegments(List<LineSegment> segments, double tolerance) => Overlap(segments, tolerance);
-
-        /// <summary>Two outlines can share a region only when their boxes meet.</summary>
-        public static bool PolylinesTouch(this Polyline first, Polyline second, double tolerance = 1e-6) => Touches(first, second, tolerance);
 
         public static bool Touches(this Curve2 first, Curve2 second, double tolerance = 1e-6) => GeometryExtensions3.Intersects(GeometryExtensions3.DynamicBounds(first), GeometryExtensions3.DynamicBounds(second), tolerance);
-
-        public static BoundingBox ToSegmentA(this Curve2 curve) => GeometryExtensions3.DynamicBounds(curve);
-
-        public static BoundingBox ToSegmentB(this Curve2 curve) => GeometryExtensions3.DynamicBounds(curve);
-
-        public static BoundingBox ToSegmentC(this Curve2 curve) => GeometryExtensions3.DynamicBounds(curve);
-
-        public static BoundingBox ToSegmentD(this Curve2 curve) => GeometryExtensions3.DynamicBounds(curve);
-
-        public static List<List<Curve2>> GroupByContainment(this List<Curve2> curves, double tolerance = 1e-6) => GroupWithHoles(curves, tolerance);
-
-        /// <summary>
-        /// ModelExtensions.ComputeDiameterFactor's name for the outline-with-holes grouping (part 003's
-        /// twin calls GroupByProximity3 there): each group is an outline followed by its holes.
-        /// </summary>
-        public static List<List<Curve2>> SplitIntoChains(this List<Curve2> curves, double tolerance = 1e-6) => GroupWithHoles(curves, tolerance);
 
         /// <summary>The pieces of a segment between the given points that lie on it.</summary>
         static List<LineSegment> SampleAround(LineSegment segment, List<Vector3D> points) => GeometryExtensions2.SplitAtIntersections(segment, points, 1e-6);

@@ -102,7 +102,7 @@ namespace App.Geometry
 
             List<Polyline> polylines = new List<Polyline>() {outline};
 
-            Pose pose = outline.GetPolylinePose();
+            Pose pose = outline.FitPlane();
 
             // An outline with no plane gives an empty result, not the outline.
             if (pose == null)
@@ -110,7 +110,7 @@ namespace App.Geometry
 
             foreach (Polyline other in cutters)
             {
-                Pose otherPose = other.GetPolylinePose();
+                Pose otherPose = other.FitPlane();
 
                 // Cutters without a plane, or not coplanar with the outline, are ignored.
                 if (otherPose != null && pose.IsCoplanar (otherPose))
@@ -183,7 +183,7 @@ namespace App.Geometry
 
                     // The midpoint of a piece stands for the whole piece when deciding whether to
                     // keep it.
-                    List<Vector3D> probe = new List<Vector3D>() {part.PolylinePointAt (0.5)};
+                    List<Vector3D> probe = new List<Vector3D>() {part.PointAtParameter (0.5)};
 
                     // A piece is kept only if its midpoint is inside the outline, with points on
                     // the outline's boundary counted.
@@ -220,16 +220,16 @@ namespace App.Geometry
             {
                 for (int second = 0; second < pieces.Count; second++)
                 {
-                    if (first != second && IsOverlapping (pieces[first], pieces[second], filter.Scale))
+                    if (first != second && IsCoincident (pieces[first], pieces[second], filter.Scale))
                     {
                         // Later pieces that also overlap the second piece are removed before the
                         // pair itself is decided.
                         for (int next = first > second ? first + 1 : second + 1; next < pieces.Count (); next++)
-                            if (IsOverlapping (pieces[next], pieces[second], filter.Scale))
+                            if (IsCoincident (pieces[next], pieces[second], filter.Scale))
                                 pieces.RemoveAt (next);
 
-                        if (!pieces[first].PolylinePointAt (0.5).LiesOn (outline, filter.Scale) &&
-                            !pieces[second].PolylinePointAt (0.5).LiesOn (outline, filter.Scale))
+                        if (!pieces[first].PointAtParameter (0.5).LiesOn (outline, filter.Scale) &&
+                            !pieces[second].PointAtParameter (0.5).LiesOn (outline, filter.Scale))
                         {
                             if (pieces[first].ValueAtFraction (0.5, 1E-06).IsAlmostEqual (pieces[second].ValueAtFraction (0.5), 1E-06))
                             {
@@ -332,14 +332,14 @@ namespace App.Geometry
 
             List<Curve2> curves = new List<Curve2>() {curve};
 
-            Pose pose = curve.GetCurvePose();
+            Pose pose = curve.FitPlaneDynamic();
 
             if (pose == null)
                 return new List<CompositeCurve>();
 
             foreach (Curve2 other in others)
             {
-                Pose otherPose = other.GetCurvePose();
+                Pose otherPose = other.FitPlaneDynamic();
 
                 if (otherPose != null && pose.IsCoplanar (otherPose))
                     curves.Add (other);
@@ -411,7 +411,7 @@ namespace App.Geometry
                 {
                     bool keep = false;
 
-                    List<Vector3D> probe = new List<Vector3D>() {part.CurvePointAt (0.5)};
+                    List<Vector3D> probe = new List<Vector3D>() {part.PointAtParameterDynamic (0.5)};
 
                     if (boxes[0].ContainsAllVertices (probe) && curve.InvokeIsWithinRegion (probe, true, scaler.Scale))
                         keep = true;
@@ -439,17 +439,17 @@ namespace App.Geometry
             {
                 for (int second = 0; second < pieces.Count; second++)
                 {
-                    if (first != second && IsOverlapping (pieces[first], pieces[second], scaler.Scale))
+                    if (first != second && IsCoincident (pieces[first], pieces[second], scaler.Scale))
                     {
                         for (int next = first > second ? first + 1 : second + 1; next < pieces.Count (); next++)
-                            if (IsOverlapping (pieces[next], pieces[second], scaler.Scale))
+                            if (IsCoincident (pieces[next], pieces[second], scaler.Scale))
                                 pieces.RemoveAt (next);
 
-                        if (!pieces[first].CurvePointAt (0.5).LiesOnDynamic (curve, scaler.Scale) &&
-                            !pieces[second].CurvePointAt (0.5).LiesOnDynamic (curve, scaler.Scale))
+                        if (!pieces[first].PointAtParameterDynamic (0.5).LiesOnDynamic (curve, scaler.Scale) &&
+                            !pieces[second].PointAtParameterDynamic (0.5).LiesOnDynamic (curve, scaler.Scale))
                         {
-                            if (pieces[first].CurveValueAt (0.5, 1E-06).IsAlmostEqual (
-                                pieces[second].CurveValueAt (0.5), 1E-06))
+                            if (pieces[first].ValueAtFractionDynamic (0.5, 1E-06).IsAlmostEqual (
+                                pieces[second].ValueAtFractionDynamic (0.5), 1E-06))
                             {
                                 pieces.RemoveAt (Math.Min (second, first));
                                 if (first > second)
@@ -469,8 +469,8 @@ namespace App.Geometry
                         }
                         else
                         {
-                            if (pieces[first].CurveValueAt (0.5, 1E-06).IsAlmostEqual (
-                                pieces[second].CurveValueAt (0.5), 1E-06))
+                            if (pieces[first].ValueAtFractionDynamic (0.5, 1E-06).IsAlmostEqual (
+                                pieces[second].ValueAtFractionDynamic (0.5), 1E-06))
                             {
                                 pieces.RemoveAt (Math.Max (second, first));
                                 pieces.RemoveAt (Math.Min (second, first));
@@ -722,7 +722,7 @@ namespace App.Geometry
 
                 // Unlike Difference, groups with no collinear partner contribute nothing.
                 if (matches.Count != 0)
-                    result.AddRange (CommonSegments (group, matches, tolerance));
+                    result.AddRange (Overlap (group, matches, tolerance));
 
                 #endregion
             }
@@ -740,7 +740,7 @@ namespace App.Geometry
         {
             // A common segment is sought only when the list passes IsSmooth. Otherwise null is
             // returned.
-            return GeometryExtensions3.IsSmooth (segments, tolerance) ? CommonSegments (segments, tolerance) : null;
+            return GeometryExtensions3.IsSmooth (segments, tolerance) ? Overlap (segments, tolerance) : null;
         }
         #endregion
     }

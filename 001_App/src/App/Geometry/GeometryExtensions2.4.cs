@@ -246,7 +246,7 @@ namespace App.Geometry
                         else
                             curve2.Curves.Add(new LineSegment() { First = (second as LineSegment).First, Second = (second as LineSegment).Second, IsClosed = true });
                         List <Vector3D> gcps;
-                        gcps = address2.IntersectCompositeCurves(curve1, curve2, tolerance);
+                        gcps = address2.Intersect(curve1, curve2, tolerance);
                         if (gcps.Count == 0)
                         {
                             Logger.LogError(StringTable.GetCachedText831());
@@ -297,7 +297,7 @@ namespace App.Geometry
                             LineSegment l2 = GeometryFactory.CreateOffsetSegment(address2.StartPoint(second), address2.TangentDynamic(second) / tolerance);
                             l2.IsClosed = false;
                             CompositeCurve c2 = new CompositeCurve() { Curves = { second, l2 } };
-                            List <Vector3D> gcps = address2.IntersectCompositeCurves(c1, c2, tolerance);
+                            List <Vector3D> gcps = address2.Intersect(c1, c2, tolerance);
                             if (gcps.Count > 0)
                                 interPoint = address2.ClosestPoint(gcps, address2.StartPoint(first));
                             else
@@ -513,7 +513,7 @@ namespace App.Geometry
         {
             // A look-at matrix built from the plane and its own normal is applied to the ellipse.
             Matrix4x4 cylindricalCoordinate = GeometryFactory.LookAtMatrix(plane, plane.Normal);
-            return TransformEllipse(ellipse, cylindricalCoordinate);
+            return TransformBy(ellipse, cylindricalCoordinate);
         }
     }
 }

@@ -114,7 +114,7 @@ namespace App.Geometry
             // Circles of that radius centred on both rounded endpoints meet at the points that
             // could be the arc's centre. The candidates are ordered by the scope's key so the pick
             // below is repeatable.
-            var candidates = startCircle.xa5590a0b62b12df4(endCircle, 1e-6).OrderBy<Vector3D, double>(scope.x29b2af85cc604eda).ToList();
+            var candidates = startCircle.Intersect(endCircle, 1e-6).OrderBy<Vector3D, double>(scope.x29b2af85cc604eda).ToList();
 
             Vector3D center = null;
             // When the circles do not meet, the centre falls back to the chord midpoint and the
@@ -205,7 +205,7 @@ namespace App.Geometry
         }
         public static ConstraintGroup Round(this ConstraintGroup group, int digits = 6)
         {
-            var normal = GeometryExtensions.x7fe28f43bd307199(group, 1e-6).Day;
+            var normal = GeometryExtensions.FitPlane(group, 1e-6).Day;
             // The normal counts as axis-aligned when any component is within 1e-6 of ±1.
             if ((Math.Abs(Math.Abs(normal.X) - 1) < 1e-6) || (Math.Abs(Math.Abs(normal.Y) - 1) < 1e-6) || (Math.Abs(Math.Abs(normal.Z) - 1) < 1e-6))
             {

@@ -16,7 +16,6 @@ namespace App.Geometry
     public static partial class GeometryExtensions2
     {
         #region Transform by a matrix, per type
-        public static AxisSet TransformAxes(this AxisSet axes, Matrix4x4 transform) => TransformBy(axes, transform);
         public static Vector3D xd2d68041b53daa75(this Vector3D shape, Matrix4x4 transform) => TransformBy(shape, transform);
         private static Vector3 xd2d68041b53daa75(this Vector3 shape, Matrix4x4 transform) => TransformBy(shape, transform);
         private static Pose xd2d68041b53daa75(this Pose shape, Matrix4x4 transform) => TransformBy(shape, transform);
@@ -52,9 +51,6 @@ namespace App.Geometry
         public static Vector3D Translate(this Vector3D point, Vector3 offset) => x8fe147696fbf47f3(point, offset);
         public static Vector3D Offset(this Vector3D point, Vector3 offset) => x8fe147696fbf47f3(point, offset);
         public static LineSegment Translate(this LineSegment segment, Vector3 offset) => x8fe147696fbf47f3(segment, offset);
-        public static Vector3 TransformVector(this Vector3 vector, Matrix4x4 transform) => TransformBy(vector, transform);
-        public static Polyline ApplyResolver(this Polyline polyline, Matrix4x4 transform) => TransformBy(polyline, transform);
-        private static Curve2 TransformEllipse(Ellipse2 ellipse, Matrix4x4 transform) => TransformBy(ellipse, transform);
         #endregion
 
         #region Trims under the callers' names
@@ -204,9 +200,6 @@ namespace App.Geometry
             internal CircularArc Source;
             internal double x29b2af85cc604eda(Vector3D candidate) => GeometryExtensions3.DistanceSquared(candidate, Source.Frame.Rotation);
         }
-
-        /// <summary>The points where two circles meet.</summary>
-        private static List<Vector3D> xa5590a0b62b12df4(this Circle circle, Circle other, double tolerance) => GeometryExtensions3.Intersect(circle, other, tolerance);
         #endregion
     }
 }

@@ -95,7 +95,7 @@ namespace App.Geometry
             // sweep starting at 30 degrees gives 75 degrees.
             double angle = (ArcSweep(arc) * parameter) + arc.StartAngle;
             Vector3 axis = arc.Frame.AxisX;
-            return arc.Frame.Rotation + (GeometryExtensions2.RotateAroundAxis(axis, angle, GeometryExtensions.GetPlane(arc, 1e-06).Normal) * arc.Radius);
+            return arc.Frame.Rotation + (GeometryExtensions2.RotateAroundAxis(axis, angle, GeometryExtensions.FitPlaneDynamic(arc, 1e-06).Normal) * arc.Radius);
         }
         public static Vector3D PointAtParameter(this Circle circle, double parameter)
         {
@@ -368,7 +368,7 @@ namespace App.Geometry
             // The 2D eigenvectors live in the local frame spanned by su and sv. This transform
             // carries them back into model space before they are normalized.
             Matrix4x4 transform = GeometryFactory.FrameToMatrix(GeometryFactory.PlaneFromPoints(new Vector3D(), su, sv));
-            return new QuadHolder<double, double, Vector3, Vector3>() { First = k1, Second = k2, Third = GeometryExtensions2.Normalize(GeometryExtensions2.TransformVector(direction1, transform)), Fourth = GeometryExtensions2.Normalize(GeometryExtensions2.TransformVector(direction2, transform)) };
+            return new QuadHolder<double, double, Vector3, Vector3>() { First = k1, Second = k2, Third = GeometryExtensions2.Normalize(GeometryExtensions2.TransformBy(direction1, transform)), Fourth = GeometryExtensions2.Normalize(GeometryExtensions2.TransformBy(direction2, transform)) };
         }
         public static double Dot(this Vector3 first, Vector3 second)
         {

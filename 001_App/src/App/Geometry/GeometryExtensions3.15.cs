@@ -417,7 +417,7 @@ namespace App.Geometry
             }
             // This is reached only when remaining exceeds the summed edge lengths, for example
             // through the tolerance margin or rounding.
-            return composite.Tangent();
+            return composite.TangentDynamic();
         }
 
         public static Vector3 ValueAtFraction(this Polyline polyline, double fraction, double tolerance = 1e-6)
@@ -440,7 +440,7 @@ namespace App.Geometry
             }
             // This is reached when no segment covers the target, for example with fewer than two
             // corners or a fraction just above 1.
-            return polyline.Tangent();
+            return polyline.TangentDynamic();
         }
 
         public static PairHolder<Vector3, Vector3> ValueRangeAtFraction(this SampleSet samples, double u, double v, double tolerance = 1e-6)

@@ -452,7 +452,7 @@ namespace App.Geometry
             /// Reads Holder.Tolerance at call time, so a change to the shared EdgeContext affects
             /// every matcher that uses it.
             /// </summary>
-            internal bool IsOutsideTolerance(LineSegment segment) => !AreEdgesEqual(segment, Point, Holder.Tolerance);
+            internal bool IsOutsideTolerance(LineSegment segment) => !IsAlmostEqual(segment, Point, Holder.Tolerance);
         }
         private sealed class CollinearContext
         {
@@ -470,7 +470,7 @@ namespace App.Geometry
         {
             public double Tolerance;
 
-            internal bool AreEqualLn(Vector3D first, Vector3D second) => NearlyEquals(first, second, Tolerance);
+            internal bool AreEqualLn(Vector3D first, Vector3D second) => IsAlmostEqual(first, second, Tolerance);
 
             internal bool AreEqualDoubleA(double first, double second) => Math.Abs(first - second) < Tolerance;
 
@@ -480,19 +480,19 @@ namespace App.Geometry
         {
             public double Tolerance;
 
-            internal bool AreEqualLH(Curve2 first, Curve2 second) => ShapeEquals(first, second, Tolerance);
+            internal bool AreEqualLH(Curve2 first, Curve2 second) => IsSameShape(first, second, Tolerance);
         }
         private sealed class ChainContext
         {
             public double Tolerance;
 
-            internal bool AreEqualLnWithTolerance(Vector3D first, Vector3D second) => NearlyEquals(first, second, Tolerance);
+            internal bool AreEqualLnWithTolerance(Vector3D first, Vector3D second) => IsAlmostEqual(first, second, Tolerance);
         }
         private sealed class EqualityComparerD
         {
             public double Tolerance;
 
-            internal bool AreEqualLHWithTolerance(Curve2 first, Curve2 second) => ShapeEquals(first, second, Tolerance);
+            internal bool AreEqualLHWithTolerance(Curve2 first, Curve2 second) => IsSameShape(first, second, Tolerance);
         }
         private sealed class CompositeContext
         {
@@ -506,26 +506,26 @@ namespace App.Geometry
             /// <summary>
             /// Reads the tolerance from the shared CompositeContext on every call.
             /// </summary>
-            internal bool IsEqualToReference(Curve2 curve) => ShapeEquals(curve, Reference, Holder.Value);
+            internal bool IsEqualToReference(Curve2 curve) => IsSameShape(curve, Reference, Holder.Value);
         }
         private sealed class EqualityComparerE
         {
             public double Tolerance;
 
-            internal bool AreEqualIR(Element2 first, Element2 second) => ShapeEquals(first, second, Tolerance);
+            internal bool AreEqualIR(Element2 first, Element2 second) => IsSameShape(first, second, Tolerance);
         }
         private sealed class EqualityComparerF
         {
             public double Tolerance;
 
-            internal bool AreEqualLnF(Vector3D first, Vector3D second) => NearlyEquals(first, second, Tolerance);
-            internal bool AreEqualIm(IndexRange first, IndexRange second) => NearlyEquals(first, second, Tolerance);
+            internal bool AreEqualLnF(Vector3D first, Vector3D second) => IsAlmostEqual(first, second, Tolerance);
+            internal bool AreEqualIm(IndexRange first, IndexRange second) => IsAlmostEqual(first, second, Tolerance);
         }
         private sealed class EqualityComparerG
         {
             public double Tolerance;
 
-            internal bool AreEqualGW(Component first, Component second) => ShapeEquals(first, second, Tolerance);
+            internal bool AreEqualGW(Component first, Component second) => IsSameShape(first, second, Tolerance);
         }
         private sealed class SquaredToleranceBox
         {

@@ -193,8 +193,8 @@ public static partial class GeometryExtensions3
         var result = new List<Vector3D>();
         var curves = ExpandInstrument((Curve2)composite).ToList();
         var otherCurves = ExpandInstrument((Curve2)other).ToList();
-        var boxes = curves.Select(item => item.ToSegmentA()).ToList();
-        var otherBoxes = otherCurves.Select(item => item.ToSegmentB()).ToList();
+        var boxes = curves.Select(item => item.DynamicBounds()).ToList();
+        var otherBoxes = otherCurves.Select(item => item.DynamicBounds()).ToList();
         for (var i = 0; i < curves.Count; i++)
         {
             for (var j = 0; j < otherCurves.Count; j++)
@@ -219,8 +219,8 @@ public static partial class GeometryExtensions3
         var result = new List<Vector3D>();
         var curves = ExpandInstrument(path).ToList();
         var otherCurves = ExpandInstrument(other).ToList();
-        var boxes = curves.Select(item => item.ToSegmentC()).ToList();
-        var otherBoxes = otherCurves.Select(item => item.ToSegmentD()).ToList();
+        var boxes = curves.Select(item => item.DynamicBounds()).ToList();
+        var otherBoxes = otherCurves.Select(item => item.DynamicBounds()).ToList();
         for (var i = 0; i < curves.Count; i++)
         {
             for (var j = 0; j < otherCurves.Count; j++)

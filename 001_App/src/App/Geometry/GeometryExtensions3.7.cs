@@ -329,7 +329,7 @@ namespace App.Geometry
 
         public static bool ContainsPoint(this Polyline av, Vector3D aw, double ax = 1e-06)
         {
-            var mc = GeometryExtensions.GetPlane(av, ax);
+            var mc = GeometryExtensions.FitPlaneDynamic(av, ax);
             // The direction is from the point to its projection on the outline's plane; it is then
             // used as the normal for the winding test.
             var h2 = GeometryExtensions2.ProjectPointOntoPlane(aw, mc);
@@ -340,7 +340,7 @@ namespace App.Geometry
 
         public static bool ContainsPointClosed(this CompositeCurve av, Vector3D aw, double ax = 1e-06)
         {
-            var mc = GeometryExtensions.GetPlane(av, ax);
+            var mc = GeometryExtensions.FitPlaneDynamic(av, ax);
             var h2 = GeometryExtensions2.ProjectPointOntoPlane(aw, mc);
             var vector = h2 - aw;
             var vector_sa = GeometryExtensions2.Normalize(vector);
@@ -574,7 +574,7 @@ namespace App.Geometry
             {
                 Origin = av.CenterOfArc(1e-06),
                 Angle = av.Radius,
-                Axis = GeometryExtensions.GetPlane(av, 1e-06).Direction
+                Axis = GeometryExtensions.FitPlaneDynamic(av, 1e-06).Direction
             };
             return o.ContainsCircleVertices(aw, ax, ay);
         }

@@ -139,22 +139,10 @@ namespace App.Geometry
         #region Points and tangents along a curve
         public static Vector3 ValueAtFractionDynamic(this Curve2 curve, double fraction, double tolerance = 1e-6) => ValueAtFraction((dynamic)curve, fraction, tolerance);
 
-        public static Vector3 CurveValueAtFraction(this Curve2 curve, double fraction, double tolerance = 1e-6) => ValueAtFractionDynamic(curve, fraction, tolerance);
-
-        public static Vector3 CurveValueAt(this Curve2 curve, double fraction, double tolerance = 1e-6) => ValueAtFractionDynamic(curve, fraction, tolerance);
-
         public static Vector3 TangentAt(this Curve2 curve, double fraction, double tolerance = 1e-6) => ValueAtFractionDynamic(curve, fraction, tolerance);
-
-        public static Vector3 DirectionAt(this Curve2 curve, double fraction, double tolerance = 1e-6) => ValueAtFractionDynamic(curve, fraction, tolerance);
 
         /// <summary>The tangent at the end of the curve (ToAmount gives the one at the start).</summary>
         public static Vector3 TangentDynamic(this Curve2 curve) => ValueAtFractionDynamic(curve, 1d);
-
-        public static Vector3 Tangent(this Curve2 curve) => TangentDynamic(curve);
-
-        public static Vector3D CurvePointAt(this Curve2 curve, double fraction) => PointAtParameterDynamic(curve, fraction);
-
-        public static Vector3D PolylinePointAt(this Polyline polyline, double fraction) => PointAtParameter(polyline, fraction);
 
         /// <summary>The control point (i, j) of a surface, stored row-major.</summary>
         public static Vector3D GridPoint(this SampleSet surface, int i, int j) => surface.Points[i * GetGridCounts(surface)[1] + j];
@@ -163,16 +151,8 @@ namespace App.Geometry
         #region Comparisons
         public static bool Matches(this Vector3 first, Vector3 second, double tolerance = 1e-6) => IsAlmostEqual(first, second, tolerance);
 
-        public static bool NearlyEquals(this Vector3D first, Vector3D second, double tolerance = 1e-6) => IsAlmostEqual(first, second, tolerance);
-
-        public static bool ShapeEquals(this Component first, Component second, double tolerance = 1e-6) => IsSameShape(first, second, tolerance);
-
-        public static bool AreEdgesEqual(this LineSegment first, LineSegment second, double tolerance = 1e-6) => IsAlmostEqual(first, second, tolerance);
-
         /// <summary>Parallel in either direction.</summary>
         public static bool IsParallel(this Vector3 first, Vector3 second, double tolerance = 1e-6) => CompareDirection(first, second, tolerance) != 0;
-
-        public static bool xe371059a959cc85d(this Vector3 first, Vector3 second, double tolerance = 1e-6) => IsParallel(first, second, tolerance);
 
         public static bool IsSameDirection(this Vector3 first, Vector3 second, double tolerance = 1e-6) => CompareDirection(first, second, tolerance) == 1;
 
@@ -263,8 +243,6 @@ namespace App.Geometry
         public static List<Vector3D> IntersectionPoints(this Curve2 curve, Curve2 other, double tolerance = 1e-6) => IntersectPaths(curve, other, tolerance);
 
         public static List<Vector3D> CurveIntersections(this Curve2 curve, Curve2 other, double tolerance = 1e-6) => IntersectPaths(curve, other, tolerance);
-
-        public static List<Vector3D> IntersectCompositeCurves(this CompositeCurve curve, CompositeCurve other, double tolerance = 1e-6) => Intersect(curve, other, tolerance);
         #endregion
 
         #region Vertices
@@ -294,8 +272,6 @@ namespace App.Geometry
         public static Vector3 TangentAt(this Curve2 curve, Vector3D point, double tolerance = 1e-6) => FindEdgeCrossing(curve, point, tolerance);
 
         public static Vector3D PointAt(this SampleSet surface, double u, double v, bool normalize = true) => PointAtParameter(surface, u, v, normalize);
-
-        public static bool NearlyEquals(this IndexRange first, IndexRange second, double tolerance = 1e-6) => IsAlmostEqual(first, second, tolerance);
 
         public static int[] ToIndexArray(this IndexRange range) => GetNodeIndices(range).ToArray();
 

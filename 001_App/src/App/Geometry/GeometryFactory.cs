@@ -764,7 +764,7 @@ namespace App.Geometry {
                 Logger.Error(StringTable.GetCachedText794());
                 return new List<ConstraintGroup> {};
             }
-            f = GeometryExtensions.GroupByContainment(e,d);
+            f = GeometryExtensions.GroupWithHoles(e,d);
             g = new List<ConstraintGroup> {};
             for(int j = 0; j<f.Count; j++) {
                 ConstraintGroup k;

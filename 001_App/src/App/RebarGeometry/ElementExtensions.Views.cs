@@ -88,7 +88,7 @@ namespace App.Geometry
     {
         /// <summary>Two boxes are equal when their min and max corners are, within the tolerance.</summary>
         public static bool AreEqual(this BoundingBox box, BoundingBox other, double tolerance) =>
-            box.Min.NearlyEquals(other.Min, tolerance) && box.Max.NearlyEquals(other.Max, tolerance);
+            box.Min.IsAlmostEqual(other.Min, tolerance) && box.Max.IsAlmostEqual(other.Max, tolerance);
     }
 }
 

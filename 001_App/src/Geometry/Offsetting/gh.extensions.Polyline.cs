@@ -76,7 +76,7 @@ namespace Geometry.Offsetting
                     return list;
 
                 // create a transformation that will flatten the polygon regardless of its plane
-                var t9 = App.Geometry.GeometryExtensions.GetFlatteningPose(list, 1e-06);
+                var t9 = App.Geometry.GeometryExtensions.FitPlane(list, 1e-06);
 
                 // flatten the polygon
                 var ptsFlat = list.Select(b => App.Geometry.GeometryExtensions2.ProjectPointOntoPlane(b, t9)).ToList();
@@ -157,7 +157,7 @@ namespace Geometry.Offsetting
             if (preserveSharpness)
             {
                 // create a transformation that will flatten the polygon regardless of its plane
-                var t9 = App.Geometry.GeometryExtensions.GetFlatteningPose(output, 1e-06);
+                var t9 = App.Geometry.GeometryExtensions.FitPlane(output, 1e-06);
 
                 // flatten the polygon
                 var ptsFlat = output.Select(b => App.Geometry.GeometryExtensions2.ProjectPointOntoPlane(b, t9)).ToList();
