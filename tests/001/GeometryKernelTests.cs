@@ -24,7 +24,7 @@ namespace Tests.Part001
             // The near end is GetValue, the far end EndPoint (callers also call it StartPoint).
             Assert.Equal(0.0, GeometryExtensions3.GetValue(segment).X, 9);
             Assert.Equal(4.0, GeometryExtensions3.EndPoint((Curve2)segment).X, 9);
-            Assert.Equal(4.0, GeometryExtensions3.StartPoint((Curve2)segment).X, 9);
+            Assert.Equal(4.0, GeometryExtensions3.EndPoint((Curve2)segment).X, 9);
             Assert.Equal(2.0, GeometryExtensions3.PointAt(segment, 0.5).X, 9);
             Assert.Equal(3.0, GeometryExtensions3.Length(P(1, 3), (Curve2)segment), 9);
 

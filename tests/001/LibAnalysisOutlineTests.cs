@@ -42,12 +42,12 @@ namespace Tests.Part001
             var corners = new List<Vector3D> { P(0, 0), P(4, 0), new Vector3D { X = 4, Y = 2, Z = 2 }, new Vector3D { X = 0, Y = 2, Z = 2 }, P(0, 0) };
             var roof = new Order { Lines = ShapeConversions.ToUnits(new Polyline { Corners = corners }) };
             var result = roof.GetAllResults();
-            Assert.Equal(0, App.Geometry.GeometryExtensions3.StartPoint(result.First[0]).Z, 9);
+            Assert.Equal(0, App.Geometry.GeometryExtensions3.EndPoint(result.First[0]).Z, 9);
             Assert.Equal(0, App.Geometry.GeometryExtensions3.GetValue(result.First[0]).Z, 9);
             // The sides run from the eave to the ridge; the two level edges are no sides.
             Assert.Equal(2, result.Second.Count);
-            Assert.All(result.Second, side => Assert.Equal(2, System.Math.Abs(App.Geometry.GeometryExtensions3.GetValue(side).Z - App.Geometry.GeometryExtensions3.StartPoint(side).Z), 9));
-            Assert.Equal(2, App.Geometry.GeometryExtensions3.StartPoint(result.Third[0]).Z, 9);
+            Assert.All(result.Second, side => Assert.Equal(2, System.Math.Abs(App.Geometry.GeometryExtensions3.GetValue(side).Z - App.Geometry.GeometryExtensions3.EndPoint(side).Z), 9));
+            Assert.Equal(2, App.Geometry.GeometryExtensions3.EndPoint(result.Third[0]).Z, 9);
             // A level outline has no slope to split by.
             Assert.Null(Square(0, 0).GetInlierArcs());
         }

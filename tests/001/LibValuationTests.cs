@@ -138,7 +138,7 @@ namespace Tests.Part001
             var corners = new[] { (0, 0, 1), (4, 0, 1), (4, 2, 3), (0, 2, 3), (0, 0, 1) }.Select(c => new Geometry.Vector3D { X = c.Item1, Y = c.Item2, Z = c.Item3 }).ToList();
             var contract = new Model.ContractRecord { Start = new Geometry.ConstraintGroup(new Geometry.Polyline { Corners = corners }, new List<Geometry.Curve2>()) };
             Geometry.Curve2 lowest = SectionExtensions.FindNearestCurve((Model.IParentBinding)contract);
-            Assert.Equal(1, App.Geometry.GeometryExtensions3.StartPoint(lowest).Z, 9);
+            Assert.Equal(1, App.Geometry.GeometryExtensions3.EndPoint(lowest).Z, 9);
             Assert.Equal(1, App.Geometry.GeometryExtensions3.GetValue(lowest).Z, 9);
         }
     }

@@ -316,7 +316,7 @@ namespace Analysis
             foreach (Geometry.Curve2 ao in App.Geometry.GeometryExtensions2.SplitAtIntersections(af, App.Geometry.GeometryExtensions3.GetVertices(af, 0.000001, 0.000001), 0.000001))
             {
                 Geometry.Vector3D ap = App.Geometry.GeometryExtensions3.GetValue(ao);
-                Geometry.Vector3D aq = App.Geometry.GeometryExtensions3.StartPoint(ao);
+                Geometry.Vector3D aq = App.Geometry.GeometryExtensions3.EndPoint(ao);
                 // This keeps the piece whose lower end is highest. A later piece that ties the
                 // current floor replaces the earlier one, so the last of equal pieces wins.
                 if (aq.Z >= ah && ap.Z >= ah)

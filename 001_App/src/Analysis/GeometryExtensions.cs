@@ -490,7 +490,7 @@ namespace Analysis
             foreach (Curve2 ao in GeometryExtensions2.SplitAtIntersections(af, GeometryExtensions3.GetVertices(af, 1E-06, 1E-06), 1E-06))
             {
                 Vector3D ap = GeometryExtensions3.GetValue(ao);
-                Vector3D aq = GeometryExtensions3.StartPoint(ao);
+                Vector3D aq = GeometryExtensions3.EndPoint(ao);
                 // An edge is taken when both of its ends are at or below the best high-end so far.
                 // The bar is then lowered to this edge's higher end, so the last edge that ties
                 // wins.

@@ -316,7 +316,7 @@ namespace Analysis
                     // The direction between the nearest edge's start point and the edge's value is
                     // normalised, then scaled to half the Longitude, so the two corners lie
                     // Longitude apart along that edge, centred on the point.
-                    Vector3 iSBoundaryAlignVector = GeometryExtensions3.StartPoint(lH_SpatialPlane_FacelineS_Contain_Projected) - GeometryExtensions3.GetValue(lH_SpatialPlane_FacelineS_Contain_Projected);
+                    Vector3 iSBoundaryAlignVector = GeometryExtensions3.EndPoint(lH_SpatialPlane_FacelineS_Contain_Projected) - GeometryExtensions3.GetValue(lH_SpatialPlane_FacelineS_Contain_Projected);
                     iSBoundaryAlignVector = GeometryExtensions2.Normalize(iSBoundaryAlignVector);
                     iSBoundaryAlignVector = iSBoundaryAlignVector * (d.Longitude / 2);
 

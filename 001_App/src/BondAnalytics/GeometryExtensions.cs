@@ -204,7 +204,7 @@ namespace BondAnalytics
         private static List<Curve2> TrimToPoints(this Curve2 curve, Vector3D endPoint, Vector3D startPoint, bool extend, double epsilon)
         {
             double endTrim = GeometryExtensions3.Distance(endPoint, GeometryExtensions3.GetValue(curve));
-            double startTrim = GeometryExtensions3.Distance(startPoint, GeometryExtensions3.StartPoint(curve));
+            double startTrim = GeometryExtensions3.Distance(startPoint, GeometryExtensions3.EndPoint(curve));
             if (GeometryExtensions3.LiesOnDynamic(endPoint, curve, epsilon)) endTrim = -endTrim;
             if (GeometryExtensions3.LiesOnDynamic(startPoint, curve, epsilon)) startTrim = -startTrim;
 
@@ -264,19 +264,19 @@ namespace BondAnalytics
             else if (fromFirstEnd)
             {
                 pieces.AddRange(first.TrimToPoints(GeometryExtensions3.GetValue(first), joint, extend, epsilon));
-                pieces.AddRange(second.TrimToPoints(joint, GeometryExtensions3.StartPoint(second), extend, epsilon));
+                pieces.AddRange(second.TrimToPoints(joint, GeometryExtensions3.EndPoint(second), extend, epsilon));
             }
             else if (fromSecondEnd)
             {
-                pieces.AddRange(first.TrimToPoints(joint, GeometryExtensions3.StartPoint(first), extend, epsilon));
+                pieces.AddRange(first.TrimToPoints(joint, GeometryExtensions3.EndPoint(first), extend, epsilon));
                 pieces.AddRange(second.TrimToPoints(GeometryExtensions3.GetValue(second), joint, extend, epsilon));
                 pieces[0] = App.Geometry.GeometryExtensions2.ReverseAsSegment(pieces[0]);
                 pieces[1] = App.Geometry.GeometryExtensions2.ReverseAsSegment(pieces[1]);
             }
             else
             {
-                pieces.AddRange(first.TrimToPoints(joint, GeometryExtensions3.StartPoint(first), extend, epsilon));
-                pieces.AddRange(second.TrimToPoints(joint, GeometryExtensions3.StartPoint(second), extend, epsilon));
+                pieces.AddRange(first.TrimToPoints(joint, GeometryExtensions3.EndPoint(first), extend, epsilon));
+                pieces.AddRange(second.TrimToPoints(joint, GeometryExtensions3.EndPoint(second), extend, epsilon));
                 pieces[0] = App.Geometry.GeometryExtensions2.ReverseAsSegment(pieces[0]);
             }
         }
@@ -346,7 +346,7 @@ namespace BondAnalytics
                     double best = double.MaxValue;
                     foreach (Vector3D crossing in crossings)
                     {
-                        Vector3D reference = fromFirstEnd ? GeometryExtensions3.GetValue(first) : GeometryExtensions3.StartPoint(first);
+                        Vector3D reference = fromFirstEnd ? GeometryExtensions3.GetValue(first) : GeometryExtensions3.EndPoint(first);
                         double distance = GeometryExtensions3.DistanceSquared(crossing, reference);
                         if (distance < best)
                         {
@@ -365,9 +365,9 @@ namespace BondAnalytics
                 Vector3D corner = GeometryExtensions3.IntersectionPoint(firstSegment, secondSegment, true, epsilon, 1e-06);
 
                 double firstEndGap = GeometryExtensions3.DistanceToEdge(GeometryExtensions3.GetValue(first), secondSegment, true);
-                double firstStartGap = GeometryExtensions3.DistanceToEdge(GeometryExtensions3.StartPoint(first), secondSegment, true);
+                double firstStartGap = GeometryExtensions3.DistanceToEdge(GeometryExtensions3.EndPoint(first), secondSegment, true);
                 double secondEndGap = GeometryExtensions3.DistanceToEdge(GeometryExtensions3.GetValue(second), firstSegment, true);
-                double secondStartGap = GeometryExtensions3.DistanceToEdge(GeometryExtensions3.StartPoint(second), firstSegment, true);
+                double secondStartGap = GeometryExtensions3.DistanceToEdge(GeometryExtensions3.EndPoint(second), firstSegment, true);
 
                 // A segment "turns away" when its joining end is farther from the other line than
                 // its opposite end, and the corner is not on the segment. Joining at that corner
@@ -399,7 +399,7 @@ namespace BondAnalytics
                     return null;
                 }
 
-                Vector3D reference = fromFirstEnd ? GeometryExtensions3.StartPoint(first) : GeometryExtensions3.GetValue(first);
+                Vector3D reference = fromFirstEnd ? GeometryExtensions3.EndPoint(first) : GeometryExtensions3.GetValue(first);
                 Vector3D joint = GeometryExtensions3.ClosestPoint(outlineCrossings, reference);
                 AppendJoined(pieces, first, second, joint, fromFirstEnd, fromSecondEnd, extend, epsilon);
             }
@@ -408,10 +408,10 @@ namespace BondAnalytics
                 // The tail is a straight continuation along the tangent, scaled by 1/epsilon so
                 // that it is long enough to reach the other curve. With epsilon 1e-6 the tangent
                 // is stretched a million times.
-                LineSegment firstTail = GeometryFactory.CreateOffsetSegment(GeometryExtensions3.StartPoint(first), GeometryExtensions3.TangentDynamic(first) / epsilon);
+                LineSegment firstTail = GeometryFactory.CreateOffsetSegment(GeometryExtensions3.EndPoint(first), GeometryExtensions3.TangentDynamic(first) / epsilon);
                 firstTail.IsClosed = false;
                 CompositeCurve firstExtended = new CompositeCurve { Curves = { first, firstTail } };
-                LineSegment secondTail = GeometryFactory.CreateOffsetSegment(GeometryExtensions3.StartPoint(second), GeometryExtensions3.TangentDynamic(second) / epsilon);
+                LineSegment secondTail = GeometryFactory.CreateOffsetSegment(GeometryExtensions3.EndPoint(second), GeometryExtensions3.TangentDynamic(second) / epsilon);
                 secondTail.IsClosed = false;
                 CompositeCurve secondExtended = new CompositeCurve { Curves = { second, secondTail } };
 
@@ -421,7 +421,7 @@ namespace BondAnalytics
                     Logger.ShowWarningMessage(StringTable.GetCachedText832());
                     return null;
                 }
-                Vector3D joint = GeometryExtensions3.ClosestPoint(extendedCrossings, GeometryExtensions3.StartPoint(first));
+                Vector3D joint = GeometryExtensions3.ClosestPoint(extendedCrossings, GeometryExtensions3.EndPoint(first));
 
                 // The extended case trims and reverses here itself, so AppendJoined is not used.
                 CompositeCurve firstPart = new CompositeCurve { Curves = first.TrimToPoints(GeometryExtensions3.GetValue(first), joint, extend, epsilon).ToList() };
@@ -432,7 +432,7 @@ namespace BondAnalytics
             }
             else if (fromFirstEnd)
             {
-                LineSegment firstTail = GeometryFactory.CreateOffsetSegment(GeometryExtensions3.StartPoint(first), GeometryExtensions3.TangentDynamic(first) / epsilon);
+                LineSegment firstTail = GeometryFactory.CreateOffsetSegment(GeometryExtensions3.EndPoint(first), GeometryExtensions3.TangentDynamic(first) / epsilon);
                 firstTail.IsClosed = false;
                 CompositeCurve firstExtended = new CompositeCurve { Curves = { first, firstTail } };
                 LineSegment secondHead = GeometryFactory.CreateOffsetSegment(GeometryExtensions3.GetValue(second), App.Geometry.GeometryExtensions2.NegateVector(GeometryExtensions3.ToAmount(second)) / epsilon);
@@ -445,17 +445,17 @@ namespace BondAnalytics
                     Logger.ShowWarningMessage(StringTable.GetCachedText832());
                     return null;
                 }
-                Vector3D joint = GeometryExtensions3.ClosestPoint(extendedCrossings, GeometryExtensions3.StartPoint(first));
+                Vector3D joint = GeometryExtensions3.ClosestPoint(extendedCrossings, GeometryExtensions3.EndPoint(first));
 
                 pieces.AddRange(first.TrimToPoints(GeometryExtensions3.GetValue(first), joint, extend, epsilon));
-                pieces.AddRange(second.TrimToPoints(joint, GeometryExtensions3.StartPoint(second), extend, epsilon));
+                pieces.AddRange(second.TrimToPoints(joint, GeometryExtensions3.EndPoint(second), extend, epsilon));
             }
             else if (fromSecondEnd)
             {
                 LineSegment firstHead = GeometryFactory.CreateOffsetSegment(GeometryExtensions3.GetValue(first), App.Geometry.GeometryExtensions2.NegateVector(GeometryExtensions3.ToAmount(first)) / epsilon);
                 firstHead.IsClosed = false;
                 CompositeCurve firstExtended = new CompositeCurve { Curves = { firstHead, first } };
-                LineSegment secondTail = GeometryFactory.CreateOffsetSegment(GeometryExtensions3.StartPoint(second), GeometryExtensions3.TangentDynamic(second) / epsilon);
+                LineSegment secondTail = GeometryFactory.CreateOffsetSegment(GeometryExtensions3.EndPoint(second), GeometryExtensions3.TangentDynamic(second) / epsilon);
                 secondTail.IsClosed = false;
                 CompositeCurve secondExtended = new CompositeCurve { Curves = { second, secondTail } };
 
@@ -467,7 +467,7 @@ namespace BondAnalytics
                 }
                 Vector3D joint = GeometryExtensions3.ClosestPoint(extendedCrossings, GeometryExtensions3.GetValue(first));
 
-                CompositeCurve firstPart = new CompositeCurve { Curves = first.TrimToPoints(joint, GeometryExtensions3.StartPoint(first), extend, epsilon).ToList() };
+                CompositeCurve firstPart = new CompositeCurve { Curves = first.TrimToPoints(joint, GeometryExtensions3.EndPoint(first), extend, epsilon).ToList() };
                 CompositeCurve secondPart = new CompositeCurve { Curves = second.TrimToPoints(GeometryExtensions3.GetValue(second), joint, extend, epsilon).ToList() };
                 firstPart = App.Geometry.GeometryExtensions2.Reverse(firstPart);
                 secondPart = App.Geometry.GeometryExtensions2.Reverse(secondPart);
@@ -491,8 +491,8 @@ namespace BondAnalytics
                 }
                 Vector3D joint = GeometryExtensions3.ClosestPoint(extendedCrossings, GeometryExtensions3.GetValue(first));
 
-                CompositeCurve firstPart = new CompositeCurve { Curves = first.TrimToPoints(joint, GeometryExtensions3.StartPoint(first), extend, epsilon).ToList() };
-                CompositeCurve secondPart = new CompositeCurve { Curves = second.TrimToPoints(joint, GeometryExtensions3.StartPoint(second), extend, epsilon).ToList() };
+                CompositeCurve firstPart = new CompositeCurve { Curves = first.TrimToPoints(joint, GeometryExtensions3.EndPoint(first), extend, epsilon).ToList() };
+                CompositeCurve secondPart = new CompositeCurve { Curves = second.TrimToPoints(joint, GeometryExtensions3.EndPoint(second), extend, epsilon).ToList() };
                 firstPart = App.Geometry.GeometryExtensions2.Reverse(firstPart);
                 pieces.AddRange(firstPart.Curves);
                 pieces.AddRange(secondPart.Curves);
@@ -578,7 +578,7 @@ namespace BondAnalytics
                         return curve;
                     }
 
-                    Vector3D startPoint = GeometryExtensions3.StartPoint(subLine);
+                    Vector3D startPoint = GeometryExtensions3.EndPoint(subLine);
                     Vector3D endPoint = GeometryExtensions3.GetValue(subLine);
                     // On a tie in X, the start point is the one that moves. The rebuilt segment
                     // always begins at the unmoved end.

@@ -543,7 +543,7 @@ namespace DynamicBinding
         private static Curve2 CloseOnAxis(this Curve2 curve, out double rise, double precision = 1e-06)
         {
             Vector3D point = GeometryExtensions3.GetValue(curve);
-            Vector3D startPoint = GeometryExtensions3.StartPoint(curve);
+            Vector3D startPoint = GeometryExtensions3.EndPoint(curve);
 
             if (GeometryExtensions3.DistanceSquared(point, startPoint) > precision * precision)
             {
@@ -724,7 +724,7 @@ namespace DynamicBinding
 
                     // A new piece begins after any part whose start lies on the axis within
                     // precision.
-                    if (Math.Abs(GeometryExtensions3.StartPoint(parts[l]).X - x) < precision)
+                    if (Math.Abs(GeometryExtensions3.EndPoint(parts[l]).X - x) < precision)
                     {
                         result.Add(GeometryExtensions.MergeCloseChains(chain, 1e-06)[0]);
                         chain = new List<Curve2>();

@@ -16,7 +16,7 @@ namespace Extensions
                              // The remapped result is a clone, so the input pair is not modified.
                              var copy = Cloner.Clone<ILinkedPair>( pair );
                              copy.Primary = GeometryExtensions2.Remap( copy.Primary, GeometryExtensions3.GetValue( axis ) );
-                             copy.Secondary = GeometryExtensions2.Remap( copy.Secondary, GeometryExtensions3.StartPoint( axis ) );
+                             copy.Secondary = GeometryExtensions2.Remap( copy.Secondary, GeometryExtensions3.EndPoint( axis ) );
                              return copy; }
                              
                            /// <summary>

@@ -589,7 +589,7 @@ namespace GeoClustering {
             var curve = ShapeExtensions.AsSegment(contact);
             if(GeometryExtensions3.LengthDynamic(curve) > tol) {
                 var parts = regions.Select(region => ShapeExtensions.ToContourOfRegion(region)).SelectMany(contour => GeometryExtensions3.ExpandInstrument((Curve2)contour)).ToList();
-                var ends = new[] { GeometryExtensions3.GetValue(curve), GeometryExtensions3.StartPoint(curve) };
+                var ends = new[] { GeometryExtensions3.GetValue(curve), GeometryExtensions3.EndPoint(curve) };
                 // The cut offset is normally distance. When the curve is shorter than 2 ×
                 // (distance + tol) it is half the length minus tol, so the two cut points never
                 // cross. Length 1 with distance 0.8 gives 0.499999.

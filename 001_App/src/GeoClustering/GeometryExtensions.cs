@@ -190,7 +190,7 @@ namespace GeoClustering
         
         public static Vector3D GetPosition(this Contact g)
         {
-            return GeometryExtensions3.StartPoint(ShapeExtensions.AsSegment(g));
+            return GeometryExtensions3.EndPoint(ShapeExtensions.AsSegment(g));
         }
         
         /// <summary>

@@ -1398,7 +1398,7 @@ namespace GeoClustering
                 for (int i = 0; i < ends.Count; i++) 
                 {
                     Vector3D end = ends[i];
-                    if (pieces[current].AsSegment().StartPoint().DistanceSquared(end) <= toleranceSquared) 
+                    if (pieces[current].AsSegment().EndPoint().DistanceSquared(end) <= toleranceSquared) 
                     {
                         // count includes both ends. For example, with current = 4 and i = 1,
                         // pieces 1 to 4 (count 4) form the loop and current becomes 0 before the

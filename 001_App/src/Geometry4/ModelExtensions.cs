@@ -361,7 +361,7 @@ namespace Geometry4
             // point and Tail takes its start point.
             App.Models3.Plan constructed = Diagnostics.Cloner.ShallowClone(i);
             constructed.Head.Source = App.Geometry.GeometryExtensions3.GetValue(curve);
-            constructed.Tail.Source = App.Geometry.GeometryExtensions3.StartPoint(curve);
+            constructed.Tail.Source = App.Geometry.GeometryExtensions3.EndPoint(curve);
             return constructed;
         }
         #endregion

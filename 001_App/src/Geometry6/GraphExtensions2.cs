@@ -355,7 +355,7 @@ namespace Geometry6
             foreach (Curve2 j in a)
             {
                 IComponent m = FindOrAddComponent(cCloned, GeometryExtensions3.GetValue(j), d, b);
-                IComponent n = FindOrAddComponent(cCloned, GeometryExtensions3.StartPoint(j), d, b);
+                IComponent n = FindOrAddComponent(cCloned, GeometryExtensions3.EndPoint(j), d, b);
                 Entity2 k = new Entity2
                 {
                     Id41 = ((IEntity)m).Id,

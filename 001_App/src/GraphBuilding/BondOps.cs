@@ -472,7 +472,7 @@ namespace GraphBuilding
             // Both ends go through WithPosition, so each end is a fresh shallow clone rather than
             // the range's original node.
             copy.Start = (TNode)WithPosition((ICursored)copy.Start, GeometryExtensions3.GetValue(curve));
-            copy.End = (TNode)WithPosition((ICursored)copy.End, GeometryExtensions3.StartPoint(curve));
+            copy.End = (TNode)WithPosition((ICursored)copy.End, GeometryExtensions3.EndPoint(curve));
             return copy;
         }
 

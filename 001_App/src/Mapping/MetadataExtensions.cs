@@ -1097,7 +1097,7 @@ namespace Mapping
                 var itemCurve = SectionExtensions.ComputeItemResult(j);
                 var offsetCurve = SectionExtensions.GetOffsetCurve(j);
                 Vector3D first = (GeometryExtensions3.GetValue(itemCurve) + GeometryExtensions3.GetValue(offsetCurve)) * 0.5;
-                Vector3D second = (GeometryExtensions3.StartPoint(itemCurve) + GeometryExtensions3.StartPoint(offsetCurve)) * 0.5;
+                Vector3D second = (GeometryExtensions3.EndPoint(itemCurve) + GeometryExtensions3.EndPoint(offsetCurve)) * 0.5;
                 return new LineSegment { First = first, Second = second };
             }
             if (mode == StringTable.CachedString1990()) return j.Pivot;

@@ -58,14 +58,14 @@ namespace RevitExtensions
                         // wherever two neighbouring curves are further apart than tolerance.Ratio.
                         for (int index = curves.Count - 1; index > 0; index--)
                         {
-                            var previousPoint = GeometryExtensions3.StartPoint(curves[index - 1]); var nextPoint = GeometryExtensions3.GetValue(curves[index]);
+                            var previousPoint = GeometryExtensions3.EndPoint(curves[index - 1]); var nextPoint = GeometryExtensions3.GetValue(curves[index]);
                             if (GeometryExtensions3.Distance(previousPoint, nextPoint) > tolerance.Ratio) curves.Insert(index, new LineSegment() { First = previousPoint, Second = nextPoint });
                         }
                         if (curves.Count != 0)
                         {
                             // The loop is closed with one more segment when the last and first
                             // curves are further apart than tolerance.Ratio.
-                            var lastPoint = GeometryExtensions3.StartPoint(curves.Last()); var firstPoint = GeometryExtensions3.GetValue(curves[0]);
+                            var lastPoint = GeometryExtensions3.EndPoint(curves.Last()); var firstPoint = GeometryExtensions3.GetValue(curves[0]);
                             if (GeometryExtensions3.Distance(lastPoint, firstPoint) > tolerance.Ratio) curves.Add(new LineSegment() { First = lastPoint, Second = firstPoint });
                             boundary.Curves = curves;
                         }

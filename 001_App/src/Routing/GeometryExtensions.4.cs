@@ -44,7 +44,7 @@ namespace Routing
 			// Both curve ends are added as split points so the first and last pieces reach the
 			// curve's endpoints.
 			points.Add(bb.GetValue());
-			points.Add(bb.StartPoint());
+			points.Add(bb.EndPoint());
 
 
 			// 排序

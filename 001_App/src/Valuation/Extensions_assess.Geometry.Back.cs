@@ -17,7 +17,7 @@ namespace Valuation
             foreach (var b in App.Geometry.GeometryExtensions2.SplitAtIntersections(a, App.Geometry.GeometryExtensions3.GetVertices(a, l, 0.000001), 0.000001))
             {
                 var c = App.Geometry.GeometryExtensions3.GetValue(b);
-                var d = App.Geometry.GeometryExtensions3.StartPoint(b);
+                var d = App.Geometry.GeometryExtensions3.EndPoint(b);
                 // A piece is kept only when both of its end heights are no higher than the best so
                 // far; the best height is then the higher of the two ends, so the lowest piece
                 // overall wins.

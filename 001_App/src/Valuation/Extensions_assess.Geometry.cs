@@ -310,7 +310,7 @@ namespace Valuation
                 return null;
             }
             var normal_dir = App.Geometry.GeometryExtensions2.Normalize(
-                App.Geometry.GeometryExtensions3.StartPoint(kc) -
+                App.Geometry.GeometryExtensions3.EndPoint(kc) -
                 App.Geometry.GeometryExtensions3.GetValue(kc)
                 );
             var vertical_offset_first_pt =

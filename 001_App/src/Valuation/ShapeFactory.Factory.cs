@@ -996,8 +996,8 @@ namespace Valuation
             // v is b lifted by c along Z and reversed, so the loop b, l1, v, l2 can run end to
             // start without a break. c must be positive, as checked above.
             var v = App.Geometry.GeometryExtensions2.ReverseAsSegment(App.Geometry.GeometryExtensions2.TranslatePrimitive(b, GeometryFactory.CreateVector(0.0, 0.0, c)));
-            var l1 = App.Geometry.GeometryFactory.CreateSegment(App.Geometry.GeometryExtensions3.StartPoint(b), App.Geometry.GeometryExtensions3.GetValue(v));
-            var l2 = App.Geometry.GeometryFactory.CreateSegment(App.Geometry.GeometryExtensions3.StartPoint(v), App.Geometry.GeometryExtensions3.GetValue(b));
+            var l1 = App.Geometry.GeometryFactory.CreateSegment(App.Geometry.GeometryExtensions3.EndPoint(b), App.Geometry.GeometryExtensions3.GetValue(v));
+            var l2 = App.Geometry.GeometryFactory.CreateSegment(App.Geometry.GeometryExtensions3.EndPoint(v), App.Geometry.GeometryExtensions3.GetValue(b));
             // The order of the four curves forms the loop's boundary. Swapping them would give
             // edges that do not connect head to tail.
             var surface = App.Geometry.GeometryFactory.CreateLoop(new Curve2[] { b, l1, v, l2 });

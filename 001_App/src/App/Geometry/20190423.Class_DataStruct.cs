@@ -56,17 +56,17 @@ namespace App.Geometry {
 						chains.RemoveAt( i-- );
 						break;
 					}
-					if ( chains[ j ].GetValue().DistanceSquared( chains[ i ].StartPoint() ) <= squaredTolerance ) {
+					if ( chains[ j ].GetValue().DistanceSquared( chains[ i ].EndPoint() ) <= squaredTolerance ) {
 						chains[ j ].Curves.InsertRange( 0, chains[ i ].Curves );
 						chains.RemoveAt( i-- );
 						break;
 					}
-					if ( chains[ j ].StartPoint().DistanceSquared( chains[ i ].GetValue() ) <= squaredTolerance ) {
+					if ( chains[ j ].EndPoint().DistanceSquared( chains[ i ].GetValue() ) <= squaredTolerance ) {
 						chains[ j ].Curves.AddRange( chains[ i ].Curves );
 						chains.RemoveAt( i-- );
 						break;
 					}
-					if ( chains[ j ].StartPoint().DistanceSquared( chains[ i ].StartPoint() ) <= squaredTolerance ) {
+					if ( chains[ j ].EndPoint().DistanceSquared( chains[ i ].EndPoint() ) <= squaredTolerance ) {
 						chains[ i ].Curves = new List<Curve2>( from x in chains[ i ].Curves select x );
 						chains[ i ].Curves.Reverse();
 						chains[ j ].Curves.AddRange( chains[ i ].Curves );

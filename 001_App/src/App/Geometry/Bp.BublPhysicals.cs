@@ -282,7 +282,7 @@ namespace App.Geometry
                     return double.NaN;
                 }
 
-                Vector3D current = StartPoint(curve);
+                Vector3D current = EndPoint(curve);
 
                 Vector3 cross = Cross(previous - plane.Location, current - plane.Location);
 

@@ -58,7 +58,7 @@ namespace App.Geometry
                 }
 
                 var prevSubSegEnd = GeometryExtensions3.GetValue(subSegs.First());
-                var thisSubSegBegin = GeometryExtensions3.StartPoint(subSegs.Last());
+                var thisSubSegBegin = GeometryExtensions3.EndPoint(subSegs.Last());
 
                 // Circumcstances under which the seg chain will be broken
                 var prevSegBlocked = blockSegs.Any(x => GeometryExtensions3.DistanceSquared(x, prevSubSegEnd) < blockSegSqLenTol);

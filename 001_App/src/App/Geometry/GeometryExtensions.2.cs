@@ -333,8 +333,8 @@ namespace App.Geometry
             var firstEnd = first.GetValue();
             var secondEnd = second.GetValue();
 
-            var firstStart = first.StartPoint();
-            var secondStart = second.StartPoint();
+            var firstStart = first.EndPoint();
+            var secondStart = second.EndPoint();
 
             if (firstEnd.DistanceSquared(secondEnd) <= rr && firstStart.DistanceSquared(secondStart) <= rr ||
                 firstEnd.DistanceSquared(secondStart) <= rr && firstStart.DistanceSquared(secondEnd) <= rr)

@@ -306,19 +306,19 @@ namespace App.Geometry
                         chains.RemoveAt(i1--);
                         break;
                     }
-                    if (GeometryExtensions3.DistanceSquared(GeometryExtensions3.GetValue(chains[i2]), GeometryExtensions3.StartPoint(chains[i1])) <= d1)
+                    if (GeometryExtensions3.DistanceSquared(GeometryExtensions3.GetValue(chains[i2]), GeometryExtensions3.EndPoint(chains[i1])) <= d1)
                     {
                         chains[i2].Curves.InsertRange(0, chains[i1].Curves);
                         chains.RemoveAt(i1--);
                         break;
                     }
-                    if (GeometryExtensions3.DistanceSquared(GeometryExtensions3.StartPoint(chains[i2]), GeometryExtensions3.GetValue(chains[i1])) <= d1)
+                    if (GeometryExtensions3.DistanceSquared(GeometryExtensions3.EndPoint(chains[i2]), GeometryExtensions3.GetValue(chains[i1])) <= d1)
                     {
                         chains[i2].Curves.AddRange(chains[i1].Curves);
                         chains.RemoveAt(i1--);
                         break;
                     }
-                    if (GeometryExtensions3.DistanceSquared(GeometryExtensions3.StartPoint(chains[i2]), GeometryExtensions3.StartPoint(chains[i1])) <= d1)
+                    if (GeometryExtensions3.DistanceSquared(GeometryExtensions3.EndPoint(chains[i2]), GeometryExtensions3.EndPoint(chains[i1])) <= d1)
                     {
                         chains[i1].Curves = chains[i1].Curves.Select(curve => curve is LineSegment segment ? new LineSegment(segment.Second, segment.First) : curve).ToList();
                         chains[i1].Curves.Reverse();

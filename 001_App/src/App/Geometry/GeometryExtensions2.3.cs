@@ -257,7 +257,7 @@ namespace App.Geometry
             for (var i = 0; i < offsetCurves.Count; i++)
             {
                 var start = GeometryExtensions3.GetValue(offsetCurves[i]);
-                var end = GeometryExtensions3.StartPoint(offsetCurves[i]);
+                var end = GeometryExtensions3.EndPoint(offsetCurves[i]);
                 var middle = GeometryExtensions3.PointAt(offsetCurves[i], 0.5);
                 var closestStart = GeometryExtensions3.ClosestPoint(curve, start);
                 var closestEnd = GeometryExtensions3.ClosestPoint(curve, end);
@@ -357,7 +357,7 @@ namespace App.Geometry
             {
                 if (GeometryExtensions3.Length(GeometryExtensions3.PointAt(offsetCurves[k], 0.5), curve) + tolerance < Math.Abs(distance) &&
                     (GeometryExtensions3.Length(GeometryExtensions3.GetValue(offsetCurves[k]), curve) + tolerance < Math.Abs(distance) ||
-                     GeometryExtensions3.Length(GeometryExtensions3.StartPoint(offsetCurves[k]), curve) + tolerance < Math.Abs(distance)))
+                     GeometryExtensions3.Length(GeometryExtensions3.EndPoint(offsetCurves[k]), curve) + tolerance < Math.Abs(distance)))
                 {
                     var bridged = BlendCurves(offsetCurves[(k - 1 + offsetCurves.Count) % offsetCurves.Count], offsetCurves[(k + 1) % offsetCurves.Count], extend, true, false, tolerance, 1e-06);
                     if (bridged != null)

@@ -24,7 +24,7 @@ namespace App.Geometry
             // The start point is measured against GetValue and the end point against StartPoint,
             // so each distance is taken to a different end of the curve.
             double startDistance = address2.Distance(start, address2.GetValue(curve));
-            double endDistance = address2.Distance(end, address2.StartPoint(curve));
+            double endDistance = address2.Distance(end, address2.EndPoint(curve));
             // The sign of each distance carries meaning into TrimByDistances: a negated value
             // marks a point that lies on the curve within the tolerance, and a positive value
             // marks a point off it. The measure itself stays a straight distance to the matching
@@ -127,7 +127,7 @@ namespace App.Geometry
                     {
                         foreach (Vector3D point in intersectPoints)
                         {
-                            double currentDistance = address2.DistanceSquared(point, address2.StartPoint(first));
+                            double currentDistance = address2.DistanceSquared(point, address2.EndPoint(first));
                             if (currentDistance < distance)
                             {
                                 commonPoint = point;
@@ -152,19 +152,19 @@ namespace App.Geometry
                 else if (newLine1FromAtoB && !newLine2FromAtoB)
                 {
                     results.AddRange(SplitCurveBetweenPoints(first, address2.GetValue(first), commonPoint, extend, tolerance));
-                    results.AddRange(SplitCurveBetweenPoints(second, commonPoint, address2.StartPoint(second), extend, tolerance));
+                    results.AddRange(SplitCurveBetweenPoints(second, commonPoint, address2.EndPoint(second), extend, tolerance));
                 }
                 else if (!newLine1FromAtoB && newLine2FromAtoB)
                 {
-                    results.AddRange(SplitCurveBetweenPoints(first, commonPoint, address2.StartPoint(first), extend, tolerance));
+                    results.AddRange(SplitCurveBetweenPoints(first, commonPoint, address2.EndPoint(first), extend, tolerance));
                     results.AddRange(SplitCurveBetweenPoints(second, address2.GetValue(second), commonPoint, extend, tolerance));
                     results[0] = ReverseAsSegment(results[0]);
                     results[1] = ReverseAsSegment(results[1]);
                 }
                 else
                 {
-                    results.AddRange(SplitCurveBetweenPoints(first, commonPoint, address2.StartPoint(first), extend, tolerance));
-                    results.AddRange(SplitCurveBetweenPoints(second, commonPoint, address2.StartPoint(second), extend, tolerance));
+                    results.AddRange(SplitCurveBetweenPoints(first, commonPoint, address2.EndPoint(first), extend, tolerance));
+                    results.AddRange(SplitCurveBetweenPoints(second, commonPoint, address2.EndPoint(second), extend, tolerance));
                     results[0] = ReverseAsSegment(results[0]);
                 }
             }
@@ -180,8 +180,8 @@ namespace App.Geometry
                         // Each guard returns null when the corner lies on a side that the required
                         // direction cannot reach, unless the corner already lies on that line. The
                         // comparison flips between < and > to match each direction flag.
-                        if ((address2.DistanceToEdge(address2.GetValue(first), second as LineSegment, true) < address2.DistanceToEdge(address2.StartPoint(first), second as LineSegment, true) && !address2.LiesOnDynamic(intersection, first, 0.000001))
-                            || (address2.DistanceToEdge(address2.GetValue(second), first as LineSegment, true) < address2.DistanceToEdge(address2.StartPoint(second), first as LineSegment, true) && !address2.LiesOnDynamic(intersection, second, 0.000001)))
+                        if ((address2.DistanceToEdge(address2.GetValue(first), second as LineSegment, true) < address2.DistanceToEdge(address2.EndPoint(first), second as LineSegment, true) && !address2.LiesOnDynamic(intersection, first, 0.000001))
+                            || (address2.DistanceToEdge(address2.GetValue(second), first as LineSegment, true) < address2.DistanceToEdge(address2.EndPoint(second), first as LineSegment, true) && !address2.LiesOnDynamic(intersection, second, 0.000001)))
                         {
                             Logger.LogWarning(StringTable.GetCachedText830());
                             return null;
@@ -192,38 +192,38 @@ namespace App.Geometry
                     }
                     else if (newLine1FromAtoB && !newLine2FromAtoB)
                     {
-                        if ((address2.DistanceToEdge(address2.GetValue(first), second as LineSegment, true) < address2.DistanceToEdge(address2.StartPoint(first), second as LineSegment, true) && !address2.LiesOnDynamic(intersection, first, 0.000001))
-                            || (address2.DistanceToEdge(address2.GetValue(second), first as LineSegment, true) > address2.DistanceToEdge(address2.StartPoint(second), first as LineSegment, true) && !address2.LiesOnDynamic(intersection, second, 0.000001)))
+                        if ((address2.DistanceToEdge(address2.GetValue(first), second as LineSegment, true) < address2.DistanceToEdge(address2.EndPoint(first), second as LineSegment, true) && !address2.LiesOnDynamic(intersection, first, 0.000001))
+                            || (address2.DistanceToEdge(address2.GetValue(second), first as LineSegment, true) > address2.DistanceToEdge(address2.EndPoint(second), first as LineSegment, true) && !address2.LiesOnDynamic(intersection, second, 0.000001)))
                         {
                             Logger.LogWarning(StringTable.GetCachedText830());
                             return null;
                         }
                         results.AddRange(SplitCurveBetweenPoints(first, address2.GetValue(first), intersection, extend, tolerance));
-                        results.AddRange(SplitCurveBetweenPoints(second, intersection, address2.StartPoint(second), extend, tolerance));
+                        results.AddRange(SplitCurveBetweenPoints(second, intersection, address2.EndPoint(second), extend, tolerance));
                     }
                     else if (!newLine1FromAtoB && newLine2FromAtoB)
                     {
-                        if ((address2.DistanceToEdge(address2.GetValue(first), second as LineSegment, true) > address2.DistanceToEdge(address2.StartPoint(first), second as LineSegment, true) && !address2.LiesOnDynamic(intersection, first, 0.000001))
-                            || (address2.DistanceToEdge(address2.GetValue(second), first as LineSegment, true) < address2.DistanceToEdge(address2.StartPoint(second), first as LineSegment, true) && !address2.LiesOnDynamic(intersection, second, 0.000001)))
+                        if ((address2.DistanceToEdge(address2.GetValue(first), second as LineSegment, true) > address2.DistanceToEdge(address2.EndPoint(first), second as LineSegment, true) && !address2.LiesOnDynamic(intersection, first, 0.000001))
+                            || (address2.DistanceToEdge(address2.GetValue(second), first as LineSegment, true) < address2.DistanceToEdge(address2.EndPoint(second), first as LineSegment, true) && !address2.LiesOnDynamic(intersection, second, 0.000001)))
                         {
                             Logger.LogWarning(StringTable.GetCachedText830());
                             return null;
                         }
-                        results.AddRange(SplitCurveBetweenPoints(first, intersection, address2.StartPoint(first), extend, tolerance));
+                        results.AddRange(SplitCurveBetweenPoints(first, intersection, address2.EndPoint(first), extend, tolerance));
                         results.AddRange(SplitCurveBetweenPoints(second, address2.GetValue(second), intersection, extend, tolerance));
                         results[0] = ReverseAsSegment(results[0]);
                         results[1] = ReverseAsSegment(results[1]);
                     }
                     else
                     {
-                        if ((address2.DistanceToEdge(address2.GetValue(first), second as LineSegment, true) > address2.DistanceToEdge(address2.StartPoint(first), second as LineSegment, true) && !address2.LiesOnDynamic(intersection, first, 0.000001))
-                            || (address2.DistanceToEdge(address2.GetValue(second), first as LineSegment, true) > address2.DistanceToEdge(address2.StartPoint(second), first as LineSegment, true) && !address2.LiesOnDynamic(intersection, second, 0.000001)))
+                        if ((address2.DistanceToEdge(address2.GetValue(first), second as LineSegment, true) > address2.DistanceToEdge(address2.EndPoint(first), second as LineSegment, true) && !address2.LiesOnDynamic(intersection, first, 0.000001))
+                            || (address2.DistanceToEdge(address2.GetValue(second), first as LineSegment, true) > address2.DistanceToEdge(address2.EndPoint(second), first as LineSegment, true) && !address2.LiesOnDynamic(intersection, second, 0.000001)))
                         {
                             Logger.LogWarning(StringTable.GetCachedText830());
                             return null;
                         }
-                        results.AddRange(SplitCurveBetweenPoints(first, intersection, address2.StartPoint(first), extend, tolerance));
-                        results.AddRange(SplitCurveBetweenPoints(second, intersection, address2.StartPoint(second), extend, tolerance));
+                        results.AddRange(SplitCurveBetweenPoints(first, intersection, address2.EndPoint(first), extend, tolerance));
+                        results.AddRange(SplitCurveBetweenPoints(second, intersection, address2.EndPoint(second), extend, tolerance));
                         results[0] = ReverseAsSegment(results[0]);
                     }
                 }
@@ -256,21 +256,21 @@ namespace App.Geometry
                         {
                             // Among several crossings, the one nearest to the relevant end of the
                             // first curve is chosen as the corner.
-                            interPoint = address2.ClosestPoint(gcps, address2.StartPoint(first));
+                            interPoint = address2.ClosestPoint(gcps, address2.EndPoint(first));
                             results.AddRange(SplitCurveBetweenPoints(first, address2.GetValue(first), interPoint, extend, tolerance));
                             results.AddRange(SplitCurveBetweenPoints(second, address2.GetValue(second), interPoint, extend, tolerance));
                             results[1] = ReverseAsSegment(results[1]);
                         }
                         else if (newLine1FromAtoB && !newLine2FromAtoB)
                         {
-                            interPoint = address2.ClosestPoint(gcps, address2.StartPoint(first));
+                            interPoint = address2.ClosestPoint(gcps, address2.EndPoint(first));
                             results.AddRange(SplitCurveBetweenPoints(first, address2.GetValue(first), interPoint, extend, tolerance));
-                            results.AddRange(SplitCurveBetweenPoints(second, interPoint, address2.StartPoint(second), extend, tolerance));
+                            results.AddRange(SplitCurveBetweenPoints(second, interPoint, address2.EndPoint(second), extend, tolerance));
                         }
                         else if (!newLine1FromAtoB && newLine2FromAtoB)
                         {
                             interPoint = address2.ClosestPoint(gcps, address2.GetValue(first));
-                            results.AddRange(SplitCurveBetweenPoints(first, interPoint, address2.StartPoint(first), extend, tolerance));
+                            results.AddRange(SplitCurveBetweenPoints(first, interPoint, address2.EndPoint(first), extend, tolerance));
                             results.AddRange(SplitCurveBetweenPoints(second, address2.GetValue(second), interPoint, extend, tolerance));
                             results[0] = ReverseAsSegment(results[0]);
                             results[1] = ReverseAsSegment(results[1]);
@@ -278,8 +278,8 @@ namespace App.Geometry
                         else
                         {
                             interPoint = address2.ClosestPoint(gcps, address2.GetValue(first));
-                            results.AddRange(SplitCurveBetweenPoints(first, interPoint, address2.StartPoint(first), extend, tolerance));
-                            results.AddRange(SplitCurveBetweenPoints(second, interPoint, address2.StartPoint(second), extend, tolerance));
+                            results.AddRange(SplitCurveBetweenPoints(first, interPoint, address2.EndPoint(first), extend, tolerance));
+                            results.AddRange(SplitCurveBetweenPoints(second, interPoint, address2.EndPoint(second), extend, tolerance));
                             results[0] = ReverseAsSegment(results[0]);
                         }
                     }
@@ -291,15 +291,15 @@ namespace App.Geometry
                             // can reach beyond the curve. Dividing by the tolerance sets its
                             // length: a unit tangent with tolerance 0.000001 gives a ray 1,000,000
                             // units long.
-                            LineSegment l1 = GeometryFactory.CreateOffsetSegment(address2.StartPoint(first), address2.TangentDynamic(first) / tolerance);
+                            LineSegment l1 = GeometryFactory.CreateOffsetSegment(address2.EndPoint(first), address2.TangentDynamic(first) / tolerance);
                             l1.IsClosed = false;
                             CompositeCurve c1 = new CompositeCurve() { Curves = { first, l1 } };
-                            LineSegment l2 = GeometryFactory.CreateOffsetSegment(address2.StartPoint(second), address2.TangentDynamic(second) / tolerance);
+                            LineSegment l2 = GeometryFactory.CreateOffsetSegment(address2.EndPoint(second), address2.TangentDynamic(second) / tolerance);
                             l2.IsClosed = false;
                             CompositeCurve c2 = new CompositeCurve() { Curves = { second, l2 } };
                             List <Vector3D> gcps = address2.Intersect(c1, c2, tolerance);
                             if (gcps.Count > 0)
-                                interPoint = address2.ClosestPoint(gcps, address2.StartPoint(first));
+                                interPoint = address2.ClosestPoint(gcps, address2.EndPoint(first));
                             else
                             {
                                 Logger.LogWarning(StringTable.GetCachedText832());
@@ -315,7 +315,7 @@ namespace App.Geometry
                         }
                         else if (newLine1FromAtoB && !newLine2FromAtoB)
                         {
-                            LineSegment l1 = GeometryFactory.CreateOffsetSegment(address2.StartPoint(first), address2.TangentDynamic(first) / tolerance);
+                            LineSegment l1 = GeometryFactory.CreateOffsetSegment(address2.EndPoint(first), address2.TangentDynamic(first) / tolerance);
                             l1.IsClosed = false;
                             CompositeCurve c1 = new CompositeCurve() { Curves = { first, l1 } };
                             // The ray leaves the other end and points the opposite way, so it is
@@ -325,21 +325,21 @@ namespace App.Geometry
                             CompositeCurve c2 = new CompositeCurve() { Curves = { l2, second } };
                             List <Vector3D> gcps = address2.IntersectPaths(c1, c2, tolerance);
                             if (gcps.Count > 0)
-                                interPoint = address2.ClosestPoint(gcps, address2.StartPoint(first));
+                                interPoint = address2.ClosestPoint(gcps, address2.EndPoint(first));
                             else
                             {
                                 Logger.LogWarning(StringTable.GetCachedText832());
                                 return null;
                             }
                             results.AddRange(SplitCurveBetweenPoints(first, address2.GetValue(first), interPoint, extend, tolerance));
-                            results.AddRange(SplitCurveBetweenPoints(second, interPoint, address2.StartPoint(second), extend, tolerance));
+                            results.AddRange(SplitCurveBetweenPoints(second, interPoint, address2.EndPoint(second), extend, tolerance));
                         }
                         else if (!newLine1FromAtoB && newLine2FromAtoB)
                         {
                             LineSegment l1 = GeometryFactory.CreateOffsetSegment(address2.GetValue(first), NegateVector(address2.ToAmount(first)) / tolerance);
                             l1.IsClosed = false;
                             CompositeCurve c1 = new CompositeCurve() { Curves = { l1, first } };
-                            LineSegment l2 = GeometryFactory.CreateOffsetSegment(address2.StartPoint(second), address2.TangentDynamic(second) / tolerance);
+                            LineSegment l2 = GeometryFactory.CreateOffsetSegment(address2.EndPoint(second), address2.TangentDynamic(second) / tolerance);
                             l2.IsClosed = false;
                             CompositeCurve c2 = new CompositeCurve() { Curves = { second, l2 } };
                             List <Vector3D> gcps = address2.IntersectPaths(c1, c2, tolerance);
@@ -350,7 +350,7 @@ namespace App.Geometry
                                 Logger.LogWarning(StringTable.GetCachedText832());
                                 return null;
                             }
-                            var c3 = new CompositeCurve() { Curves = SplitCurveBetweenPoints(first, interPoint, address2.StartPoint(first), extend, tolerance).ToList() };
+                            var c3 = new CompositeCurve() { Curves = SplitCurveBetweenPoints(first, interPoint, address2.EndPoint(first), extend, tolerance).ToList() };
                             var c4 = new CompositeCurve() { Curves = SplitCurveBetweenPoints(second, address2.GetValue(second), interPoint, extend, tolerance).ToList() };
                             c3 = Reverse(c3);
                             c4 = Reverse(c4);
@@ -373,8 +373,8 @@ namespace App.Geometry
                                 Logger.LogWarning(StringTable.GetCachedText832());
                                 return null;
                             }
-                            var c3 = new CompositeCurve() { Curves = SplitCurveBetweenPoints(first, interPoint, address2.StartPoint(first), extend, tolerance).ToList() };
-                            var c4 = new CompositeCurve() { Curves = SplitCurveBetweenPoints(second, interPoint, address2.StartPoint(second), extend, tolerance).ToList() };
+                            var c3 = new CompositeCurve() { Curves = SplitCurveBetweenPoints(first, interPoint, address2.EndPoint(first), extend, tolerance).ToList() };
+                            var c4 = new CompositeCurve() { Curves = SplitCurveBetweenPoints(second, interPoint, address2.EndPoint(second), extend, tolerance).ToList() };
                             c3 = Reverse(c3);
                             results.AddRange(c3.Curves);
                             results.AddRange(c4.Curves);

@@ -163,7 +163,7 @@ namespace App.Geometry
                 for (int i = 0; i < @internal.Count; i++)
                 {
                     Vector3D head2 = GeometryExtensions3.GetValue(@internal[i]);
-                    Vector3D tail2 = GeometryExtensions3.StartPoint(@internal[i]);
+                    Vector3D tail2 = GeometryExtensions3.EndPoint(@internal[i]);
                     if (GeometryExtensions3.DistanceSquared(tail1, head2) < num)
                     {
                         qlc.Curves.Add(@internal[i]);

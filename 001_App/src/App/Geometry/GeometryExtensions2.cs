@@ -151,7 +151,7 @@ namespace App.Geometry
             for (int i = 0; i < 面形状.Curves.Count; i++)
             {
                 始点終点一致の線.Add(面形状.Curves[i]);
-                var 面形状i = GeometryExtensions3.StartPoint(面形状.Curves[i]);
+                var 面形状i = GeometryExtensions3.EndPoint(面形状.Curves[i]);
                 var 面形状i1 = GeometryExtensions3.GetValue(面形状.Curves[(i + 1) % 面形状.Curves.Count]);
 
                 if (GeometryExtensions3.DistanceSquared(面形状i, 面形状i1) > value)

@@ -84,7 +84,7 @@ namespace App.Geometry
         {
             // This is a quick accept when either sampled point of the curve already lies inside
             // the box. The plane cuts below are only reached if this fails.
-            if (ContainsVertex(box, GetValue(curve), true, 1e-6) || ContainsVertex(box, StartPoint(curve), true, 1e-6)) return true;
+            if (ContainsVertex(box, GetValue(curve), true, 1e-6) || ContainsVertex(box, EndPoint(curve), true, 1e-6)) return true;
             // These are the six face planes of the box, three through Min and three through Max,
             // one per axis.
             var pl = new List<Pose>() { new Pose() { Location = box.Min, Normal = Vector3.UnitX }, new Pose() { Location = box.Min, Normal = Vector3.UnitY }, new Pose() { Location = box.Min, Normal = Vector3.UnitZ }, //Check planes in Min

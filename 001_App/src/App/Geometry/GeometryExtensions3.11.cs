@@ -303,10 +303,10 @@ namespace App.Geometry
 									// These are the same joint exclusions as for polylines,
 									// applied to curve ends. Here the start point of the earlier
 									// curve is paired with the value of the next one.
-									bool flag4 = j == i + 1 && current.DistanceSquared(list[i].StartPoint()) <= num && current.DistanceSquared(list[j].GetValue()) <= num;
+									bool flag4 = j == i + 1 && current.DistanceSquared(list[i].EndPoint()) <= num && current.DistanceSquared(list[j].GetValue()) <= num;
 									if (!flag4)
 									{
-										bool flag5 = flag2 && i == 0 && j == list.Count - 1 && current.DistanceSquared(list[i].GetValue()) <= num && current.DistanceSquared(list[j].StartPoint()) <= num;
+										bool flag5 = flag2 && i == 0 && j == list.Count - 1 && current.DistanceSquared(list[i].GetValue()) <= num && current.DistanceSquared(list[j].EndPoint()) <= num;
 										if (flag5)
 										{
 											continue;

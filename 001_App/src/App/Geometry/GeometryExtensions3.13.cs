@@ -604,7 +604,7 @@ namespace App.Geometry
             // entries and exits pair up.
             if (sides[sides.Count - 1] == 0 && previous != sides[sides.Count - 1] && hits.Count % 2 == 1)
             {
-                hits.Add(StartPoint(polyline));
+                hits.Add(EndPoint(polyline));
             }
             return hits;
         }

@@ -435,7 +435,7 @@ namespace App.Geometry
             {
                 points.Add(curve.PointAtLength(i * step));
             }
-            points.Add(curve.StartPoint());
+            points.Add(curve.EndPoint());
             return points;
         }
 

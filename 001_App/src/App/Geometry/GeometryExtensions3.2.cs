@@ -59,7 +59,7 @@ namespace App.Geometry
                 }
                 else if (cr is CircularArc)
                 {
-                    boundaryPts.Add(StartPoint(cr));
+                    boundaryPts.Add(EndPoint(cr));
                 }
                 else
                 {
@@ -114,7 +114,7 @@ namespace App.Geometry
                     double segmentArea = Math.Pow(((CircularArc)cv).Radius, 2) / 2.0 * (sweep - Math.Sin(sweep));
                     Vector3D vector1 = GetValue(cv);
                     Vector3D vector2 = PointAt((CircularArc)cv, 0.5);
-                    Vector3D vector3 = StartPoint(cv);
+                    Vector3D vector3 = EndPoint(cv);
                     Vector3D arcCentroid = ArcCentroid((CircularArc)cv);
 
                     if (Dot(Cross(vector2 - vector1, vector3 - vector1), normal) > 0.0)

@@ -714,7 +714,7 @@ namespace App.Geometry
             }
 
             if (!isClosed)
-                uniqueVertexList.Add(StartPoint(polygon)); //force add the end point for open curves
+                uniqueVertexList.Add(EndPoint(polygon)); //force add the end point for open curves
 
             return uniqueVertexList;
         }

@@ -175,7 +175,7 @@ namespace App.Geometry
             }
             if (h.IsClosedLoop())
             {
-                var i = h.StartPoint();
+                var i = h.EndPoint();
                 d_ret.Add(new LineSegment() { First = i, Second = i + d });
             }
 
@@ -192,7 +192,7 @@ namespace App.Geometry
             return v.Active ?
                 new List<Curve2>(){
                 new Circle(){ Origin = h.GetValue(), Axis = h.ToAmount(), Angle = v.Priority },
-                new Circle(){ Origin = h.StartPoint(), Axis = h.TangentDynamic(), Angle = v.Priority }
+                new Circle(){ Origin = h.EndPoint(), Axis = h.TangentDynamic(), Angle = v.Priority }
                 }
                 :
                 (new List<Curve2>());
@@ -307,7 +307,7 @@ namespace App.Geometry
             foreach (Curve2 segLoc in av.ExpandInstrument())
             {
                 if (segLoc is LineSegment)
-                    points.Add(segLoc.StartPoint());
+                    points.Add(segLoc.EndPoint());
                 else if (segLoc is CircularArc)
                 {
                     points.Add((segLoc as CircularArc).PointAt(0.25));
@@ -414,10 +414,10 @@ namespace App.Geometry
             var lb = av.Curves;
             var me = aw * aw;
             // Points are compared with squared distance against aw squared to avoid square roots.
-            if (lb[0].GetValue().DistanceSquared(lb.Last().StartPoint()) > me) return false;
+            if (lb[0].GetValue().DistanceSquared(lb.Last().EndPoint()) > me) return false;
             for (int i = 1; i < lb.Count; i++)
             {
-                if (lb[i - 1].StartPoint().DistanceSquared(lb[i].GetValue()) > me) return false;
+                if (lb[i - 1].EndPoint().DistanceSquared(lb[i].GetValue()) > me) return false;
             }
             return true;
         }

@@ -318,7 +318,7 @@ namespace App.Geometry
                             if (angle >= -1e-06) intersections.Add(hit);
                             else fully.Add(hit);
                         }
-                        else if (DistanceSquared(StartPoint(curve), hit) <= thresholdSq)
+                        else if (DistanceSquared(EndPoint(curve), hit) <= thresholdSq)
                         {
                             if (angle <= 1e-06) intersections.Add(hit);
                             else fully.Add(hit);

@@ -71,11 +71,6 @@ namespace App.Geometry
                 default: return curve == null ? null : LogUnsupportedValue(curve);
             }
         }
-
-        /// <summary>
-        /// The callers name the far end of a curve StartPoint (the near end is GetValue).
-        /// </summary>
-        public static Vector3D StartPoint(this Curve2 curve) => EndPoint(curve);
         #endregion
 
         #region Distance from a point to a curve

@@ -876,7 +876,7 @@ namespace App.Geometry {
                 g.Add(j);
                 // Each new piece is placed at the current point, and its start point becomes the
                 // anchor for the next piece.
-                h = GeometryExtensions3.StartPoint(j);
+                h = GeometryExtensions3.EndPoint(j);
             }
             return new CompositeCurve {Curves = g};
         }

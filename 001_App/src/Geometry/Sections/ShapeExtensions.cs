@@ -292,7 +292,7 @@ namespace Geometry.Sections
         Logger.Warn(StringTable.DirectionNoClosedWarning());
       // Each edge contributes its value minus its start point, so edge length weights the
       // grouping.
-      var directions = curves.Select(curve => GeometryExtensions3.GetValue(curve) - GeometryExtensions3.StartPoint(curve)).ToList();
+      var directions = curves.Select(curve => GeometryExtensions3.GetValue(curve) - GeometryExtensions3.EndPoint(curve)).ToList();
 
       var groups = GroupByDirection(directions, tolerance);
       // Groups are ranked by the total length of their vectors, so the dominant direction is the
@@ -1079,7 +1079,7 @@ namespace Geometry.Sections
           points.Add(GeometryExtensions3.GetValue(curve));
           // The end and start are added explicitly and then de-duplicated, so a closed curve keeps
           // its joint only once.
-          points.Add(GeometryExtensions3.StartPoint(curve));
+          points.Add(GeometryExtensions3.EndPoint(curve));
           // 重複削除
           points = GeometryExtensions.CollapseClusters(points, Tolerance);
 
@@ -1439,7 +1439,7 @@ namespace Geometry.Sections
       segments = GeometryExtensions.MergeChains(segments, Tolerance).Select(chain => new LineSegment
       {
         First = GeometryExtensions3.GetValue(chain),
-        Second = GeometryExtensions3.StartPoint(chain),
+        Second = GeometryExtensions3.EndPoint(chain),
         IsClosed = false
       }).ToList();
 
