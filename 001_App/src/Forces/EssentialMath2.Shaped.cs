@@ -1,8 +1,8 @@
 // IShaped's members stand in ValuedPosition and TimedPosition under other names, in the same order
 // and with the same attributes: Anchor = Curve, Offset = Rate, Shape = Discount, Scale = Volatility.
 // RevitExtensions.ElementConverters reads a bar through IShaped (its curve, nominal size and radius).
-// IExtent's two bounds have no counterpart in the coefficient sets: reading them throws, as in the
-// App.Metrics records (see App/Metrics/App.Metrics.Extent.cs).
+// IExtent's two bounds have no counterpart in the coefficient sets: as in the App.Metrics records
+// (see App/Metrics/App.Metrics.Extent.cs) they are plain stored values (guess), 0 when unset.
 using App.Graph2;
 using Geometry;
 
@@ -29,37 +29,37 @@ namespace App.Metrics
 {
     public partial class Coefficients3
     {
-        double Forces.IExtent.Upper => throw new System.NotSupportedException();
-        double Forces.IExtent.Lower => throw new System.NotSupportedException();
+        public double Upper { get; set; }
+        public double Lower { get; set; }
     }
 
     public partial class Coefficients4
     {
-        double Forces.IExtent.Upper => throw new System.NotSupportedException();
-        double Forces.IExtent.Lower => throw new System.NotSupportedException();
+        public double Upper { get; set; }
+        public double Lower { get; set; }
     }
 
     public partial class Coefficients5
     {
-        double Forces.IExtent.Upper => throw new System.NotSupportedException();
-        double Forces.IExtent.Lower => throw new System.NotSupportedException();
+        public double Upper { get; set; }
+        public double Lower { get; set; }
     }
 
     public partial class CoefficientsSet5
     {
-        double Forces.IExtent.Upper => throw new System.NotSupportedException();
-        double Forces.IExtent.Lower => throw new System.NotSupportedException();
+        public double Upper { get; set; }
+        public double Lower { get; set; }
     }
 
     public partial class Coefficients6
     {
-        double Forces.IExtent.Upper => throw new System.NotSupportedException();
-        double Forces.IExtent.Lower => throw new System.NotSupportedException();
+        public double Upper { get; set; }
+        public double Lower { get; set; }
     }
 
     public partial class CoefficientsSet6
     {
-        double Forces.IExtent.Upper => throw new System.NotSupportedException();
-        double Forces.IExtent.Lower => throw new System.NotSupportedException();
+        public double Upper { get; set; }
+        public double Lower { get; set; }
     }
 }

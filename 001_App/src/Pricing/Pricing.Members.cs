@@ -1,8 +1,7 @@
 // The contract members stand in these records under other names. Each is joined to the
 // record's own property of the member's type: the one of the same name (or name with a number),
 // else the first unused one in declaration order whose setting attribute matches (a member with
-// no attribute prefers a property with none). Where a record holds no property of the type,
-// the member throws NotSupportedException (nothing shows where it stands).
+// no attribute prefers a property with none). Every member here has such a property.
 using System;
 using System.Collections.Generic;
 using Annotations3;

@@ -1,8 +1,10 @@
 // The contract members stand in these records under other names. Each is joined to the
 // record's own property of the member's type: the one of the same name (or name with a number),
 // else the first unused one in declaration order whose setting attribute matches (a member with
-// no attribute prefers a property with none). Where a record holds no property of the type,
-// the member throws NotSupportedException (nothing shows where it stands).
+// no attribute prefers a property with none). ILineShape.LineStyleRef = the record's one AxisSet
+// (Category, from its base; the frame BuildMeshFromSamples lays the offsets in), LineTag = the
+// record's tag (TagLabel = TertiaryKey; guess by name, nothing reads it). IRadialShape.Radius has no
+// property in the records (their six values are the bounds): a plain stored value, 0 unset (guess).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -34,8 +36,8 @@ namespace App.Ranges
         double global::App.Ranges.ILineShape.LineEndY { get => FourthOffset; }
         double global::App.Ranges.ILineShape.LineMidX { get => FifthOffset; }
         double global::App.Ranges.ILineShape.LineMidY { get => SixthOffset; }
-        System.IComparable global::App.Ranges.ILineShape.LineTag { get => throw new System.NotSupportedException(); }
-        global::Geometry.AxisSet global::App.Ranges.ILineShape.LineStyleRef { get => throw new System.NotSupportedException(); }
+        System.IComparable global::App.Ranges.ILineShape.LineTag { get => TertiaryKey; }
+        global::Geometry.AxisSet global::App.Ranges.ILineShape.LineStyleRef { get => Category; }
     }
 
     public partial class PairedRecord
@@ -60,7 +62,7 @@ namespace App.Ranges
 
     public partial class GapRecord
     {
-        double global::App.Ranges.IRadialShape.Radius { get => throw new System.NotSupportedException(); }
+        public double Radius { get; set; }
         double global::App.Ranges.IBoundsShape.MinX { get => Gap1; }
         double global::App.Ranges.IBoundsShape.MinY { get => Gap2; }
         double global::App.Ranges.IBoundsShape.MaxX { get => Gap3; }
@@ -148,7 +150,7 @@ namespace App.Ranges
 
     public partial class RangeRecordB
     {
-        double global::App.Ranges.IRadialShape.Radius { get => throw new System.NotSupportedException(); }
+        public double Radius { get; set; }
         double global::App.Ranges.IBoundsShape.MinX { get => Bound1; }
         double global::App.Ranges.IBoundsShape.MinY { get => Bound2; }
         double global::App.Ranges.IBoundsShape.MaxX { get => Bound3; }
@@ -173,7 +175,7 @@ namespace App.Ranges
         double global::App.Ranges.ILineShape.LineEndY { get => FourthMeasure; }
         double global::App.Ranges.ILineShape.LineMidX { get => FifthMeasure; }
         double global::App.Ranges.ILineShape.LineMidY { get => SixthMeasure; }
-        System.IComparable global::App.Ranges.ILineShape.LineTag { get => throw new System.NotSupportedException(); }
-        global::Geometry.AxisSet global::App.Ranges.ILineShape.LineStyleRef { get => throw new System.NotSupportedException(); }
+        System.IComparable global::App.Ranges.ILineShape.LineTag { get => TertiaryKey; }
+        global::Geometry.AxisSet global::App.Ranges.ILineShape.LineStyleRef { get => Category; }
     }
 }

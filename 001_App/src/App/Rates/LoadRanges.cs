@@ -4,23 +4,24 @@ namespace App.Rates
 {
   // The three range records carry only RateA..RateE, and no file shows which of them is the pitch
   // (ILoadRange.MinLoad) and which the end clearance (ILoadRange.MaxLoad) that SplitAtBoundary and
-  // the composite sections read; nothing in the first commit creates these records. The bounds are
-  // therefore not answered: reading them throws, while the outline and area of a range work.
+  // the composite sections read; nothing in the first commit creates these records. Each record
+  // therefore carries the two bounds as plain stored values (guess), set by whoever builds the
+  // range; unset they are 0 (the callers divide by MinLoad with no check).
   public partial class RateSet
   {
-    double ILoadRange.MaxLoad => throw new NotSupportedException(nameof(ILoadRange.MaxLoad));
-    double ILoadRange.MinLoad => throw new NotSupportedException(nameof(ILoadRange.MinLoad));
+    public double MaxLoad { get; set; }
+    public double MinLoad { get; set; }
   }
 
   public partial class RateBlock
   {
-    double ILoadRange.MaxLoad => throw new NotSupportedException(nameof(ILoadRange.MaxLoad));
-    double ILoadRange.MinLoad => throw new NotSupportedException(nameof(ILoadRange.MinLoad));
+    public double MaxLoad { get; set; }
+    public double MinLoad { get; set; }
   }
 
   public partial class RatePoints
   {
-    double ILoadRange.MaxLoad => throw new NotSupportedException(nameof(ILoadRange.MaxLoad));
-    double ILoadRange.MinLoad => throw new NotSupportedException(nameof(ILoadRange.MinLoad));
+    public double MaxLoad { get; set; }
+    public double MinLoad { get; set; }
   }
 }
