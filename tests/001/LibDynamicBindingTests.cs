@@ -57,6 +57,15 @@ namespace Tests.Part001
             Assert.True(double.IsNaN(((IEdgeReference)fill).ToDouble()));
         }
 
+        [Fact]
+        public void AMaterialsShearModulusIsItsElasticModulusOverTwiceOnePlusItsPoissonRatio()
+        {
+            // E / (2 (1 + nu)) over the makers' defaults, each record holding them under its own names.
+            Assert.Equal(3.3e10 / 2.4, ModelFactory.CreateConcreteMaterial("concrete").ComputeEffectiveLength(), 0);
+            Assert.Equal(2.1e11 / 2.6, ModelFactory.CreateSteelMaterial("steel").ComputeEffectiveLength(), 0);
+            Assert.Equal(7e10 / 2.68, ModelFactory.CreateAluminumMaterial("aluminium").ComputeEffectiveLength(), 0);
+        }
+
         private class OtherRange : App.Contracts3.EntityBase, IRange
         {
         }

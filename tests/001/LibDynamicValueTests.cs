@@ -121,6 +121,17 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void ASnapshotsNetBalanceIsItsStrikeAreaLessItsMarketBarsPerPitchTimesItsStart()
+        {
+            // A 300 x 300 strike (area 90000) at Start 2 and a market bar 20 across (area 100 pi)
+            // at a pitch (MinLoad) of 150: 90000 - 100 pi / 150 x 2.
+            var strike = new App.Curves.StepBandSet(0, 0, 2, 0, 0, 0, App.Geometry.GeometryExtensions.MergeCloseChains(Square(150), 1e-6).Cast<Curve2>());
+            var market = new App.Rates.RateSet(20, 0, 0) { MinLoad = 150, MaxLoad = 50 };
+            var snapshot = new App.Quoting.GreeksSnapshot(strike, strike, market, strike, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+            Assert.Equal(90000 - 100 * System.Math.PI / 150 * 2, snapshot.ComputeNetBalance(), 6);
+        }
+
+        [Fact]
         public void AMemberAsOneComponentIsTheOutlineOfItsSectionNotAHole()
         {
             var links = Square(50);

@@ -24,6 +24,20 @@ namespace Tests.Part001
             Assert.Null(ShapeFactory.CreateCoefficients4(0, 5, 1, 2));
         }
 
+        [Fact]
+        public void APositionsBarIsCheckedForItsDiameterBeforeItsShape()
+        {
+            // The extent's Upper is the bar diameter: unset (0) it is refused before the shape.
+            var position = new LinkedPosition { Schedule = new Mechanics.Frame2(), Exposure = new Coefficients3(0.3, 0.2, 0.1) };
+            Assert.False(position.x1cc2cd894d2cbe6a());
+            // Set, the head space (Lower) is held to the kind's factor and the shape's own check
+            // decides: a positive first size passes, a zero one does not.
+            position.Exposure = new Coefficients3(0.3, 0.2, 0.1) { Upper = 0.01, Lower = 0.05 };
+            Assert.True(position.x1cc2cd894d2cbe6a());
+            position.Exposure = new Coefficients3(0, 0.2, 0.1) { Upper = 0.01, Lower = 0.05 };
+            Assert.False(position.x1cc2cd894d2cbe6a());
+        }
+
         // Adds an entry of the list's own type (parts 002 and 007 hold other Models types).
         private static void Entry<T>(List<T> entries, string name, double factor, double weight) where T : new()
         {
