@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using App.Geometry;
 using Configuration2;
 using Diagram.Model;
@@ -190,6 +191,33 @@ namespace Tests.Part001
             };
 
             Assert.Null(new List<Diagram.Model.Curve2> { Curve(0), Curve(1) }.PlanCuts(new LineOptions()));
+        }
+
+        [Fact]
+        public void NinetyDegreeColumnsStartPastTheCellsBoxAlongFooter()
+        {
+            Table table = PlanTable();
+            table.Rules = new List<Polyline> { Square(-20, -20, 20, 20) };
+            SharedState.Instance.Root = new Document2 { Root = table };
+            SharedState.Instance.Config = new Viewport2 { Source = SharedKindJ.Kind0.CreateSettingsFor() };
+            SharedState.Instance.Config.Source.Limits.MaxSegmentCount = 2;
+            SharedState.Instance.Config.Source.Limits.MaxSegmentsReturned = 10;
+            SharedState.Instance.Nodes = new List<Diagram.Model.ShapeGroup>();
+            var range = new RangeSettings { Context = new Reading { Kind = SharedKindP.Kind4 }, MinValue = 2, MaxValue = 1 };
+            var cell = new Cell { Anchor = new Vector3D(), Label = GeometryExtensions3.BoundsOfShapeGroupWrapper(Square(-1, -1, 1, 1)), Block = new Block2 { Items = new List<RangeSettings> { range } } };
+            var options = new FlagOptions();
+            options.Render.AllowableAngleDeviation = 90;
+
+            List<Cell2> columns = new List<Cell> { cell }.CreateRouteCandidates(options);
+
+            // The default ratio (one reading of 0) leaves no extra clearance: the columns start
+            // anywhere past the cell's box along Footer, with a leader to the anchor.
+            Assert.NotEmpty(columns);
+            Assert.All(columns.SelectMany(column => column.Children), tag =>
+            {
+                Assert.True(System.Math.Abs(tag.Style.Start.Y) > 1);
+                Assert.Equal(0, tag.Style.End.Y, 9);
+            });
         }
     }
 }

@@ -9,8 +9,9 @@ namespace Configuration2
     {
         // NaN: unset, the caller then takes a quarter of the tallest tag.
         public virtual double TagBuffer { get; set; } = double.NaN;
-        // The minimum column height ratio is the first entry's value (90-degree columns only).
-        public virtual List<Reading> ColumnHeightRatios { get; set; } = new List<Reading>();
+        // The minimum column height ratio is the first entry's value (90-degree columns only);
+        // one reading of 0 by default, so the clearance is ColumnBoundaryClearance alone.
+        public virtual List<Reading> ColumnHeightRatios { get; set; } = new List<Reading> { new Reading() };
         public virtual double ColumnBoundaryClearance { get; set; } = 0;
     }
 }
