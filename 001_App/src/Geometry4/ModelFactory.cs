@@ -1751,7 +1751,7 @@ namespace Geometry4
                 return null;
             }
 
-            return CreateSectionFromShape(SectionFactory.CreateRadialPattern(count, direction, angle, region), barDiameter, start, end, material);
+            return CreateSectionFromShape(new App.Portfolio.Position2(count, direction, angle, region), barDiameter, start, end, material);
         }
 
         public static ElementNode CreateSectionFromShape(IPositionSource shape, double barDiameter, double start = 0, double end = 1, IAnalysisBase material = null)
@@ -1787,7 +1787,7 @@ namespace Geometry4
 
             // Grid pitch is clear spacing plus one bar diameter, so the spacing arguments are
             // taken as the gap between bar faces.
-            return CreateSectionFromShape(SectionFactory.CreateGridWithSpacing(count, spacingX + barDiameter, spacingY + barDiameter, direction, angle, region), barDiameter, start, end, material);
+            return CreateSectionFromShape(new App.Portfolio.Order(count, spacingX + barDiameter, spacingY + barDiameter, direction, angle, region), barDiameter, start, end, material);
         }
 
         public static GreeksSnapshot CreateCompositeSection(StyledShape shape, ILoadRange range, double offset = 0, string name = "")
@@ -1980,7 +1980,7 @@ namespace Geometry4
                 .Select(x => GeometryFactory.CreateLoop(x.Items.Select(y => y.Anchor)))
                 .ToList();
 
-            PaymentRecord shell = ShapeFactory.CreateShell((ConvertedValue)boundary, (Curve2)outline, openings);
+            PaymentRecord shell = ShapeFactory.CreatePaymentRecord((ConvertedValue)boundary, (Curve2)outline, openings);
             string name = region.Description ?? StringTable.Text010();
             shell.Description = name;
 

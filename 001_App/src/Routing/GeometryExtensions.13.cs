@@ -455,7 +455,7 @@ public static void MergeWirePairs(this List<Network2[]> pairs, double tolerance)
                // An edge counts as covered only when every label and every selected edge of the
                // target classifies its elevation as 1 within 1e-6; any other value leaves it
                // uncovered.
-               if (target.Labels4.All(label => label.Classify(ToLength(anchor.Elevation), 1e-6) == 1) && target.SelectedEdges.All(edge => edge.Classify(anchor.Elevation, 1e-6) == 1))
+               if (target.Labels4.All(label => label.Classify(Math.Abs(anchor.Elevation), 1e-6) == 1) && target.SelectedEdges.All(edge => edge.Classify(anchor.Elevation, 1e-6) == 1))
                {
                   targetState.Entries.Add(anchor);
                   covered = true;

@@ -12,9 +12,6 @@ namespace Routing
     /// </summary>
     public static partial class GeometryExtensions
     {
-        /// <summary>An elevation as a length: its size, never negative.</summary>
-        public static double ToLength(double elevation) => Math.Abs(elevation);
-
         /// <summary>
         /// Where a segment stands against a height: 1 when it lies wholly above it (by more than the
         /// tolerance), -1 when wholly below, 0 when it reaches it.

@@ -245,22 +245,6 @@ namespace Geometry.Sections
       return new App.Curves.Curve2(height, opening, flangeWidth, flangeWidth, webThickness, flangeThickness, webFillet, flangeFillet, curves);
     }
 
-    /// <summary>
-    /// Guess (written from its caller, ModelFactory.CreateGeneralCrossSection): the bar position
-    /// source of a count of bars round the section, along the direction at the angle in the region;
-    /// the record that carries exactly these values is Position2.
-    /// </summary>
-    public static App.Portfolio.Position2 CreateRadialPattern(int count, Geometry.Vector3 direction, double angle, App.Portfolio.Region region) =>
-      new App.Portfolio.Position2(count, direction, angle, region);
-
-    /// <summary>
-    /// Guess (written from its caller, ModelFactory.CreateLayeredCrossSection): the bar position
-    /// source of a count of bars at the pitches in x and y, along the direction at the angle in the
-    /// region; the record that carries exactly these values is Order.
-    /// </summary>
-    public static App.Portfolio.Order CreateGridWithSpacing(int count, double spacingX, double spacingY, Geometry.Vector3 direction, double angle, App.Portfolio.Region region) =>
-      new App.Portfolio.Order(count, spacingX, spacingY, direction, angle, region);
-
     private static Geometry.Polyline Shift(Geometry.Polyline polyline, double dy) =>
       new Geometry.Polyline {Corners = polyline.Corners.Select(p => new Geometry.Vector3D {X = p.X, Y = p.Y + dy}).ToList()};
 
