@@ -18,6 +18,8 @@ namespace Tests.Part001
         {
             var square = Square(0, 0, 2);
             Assert.Equal(4.0, square.Area(), 9);
+            // As a polygon, the area goes through its pieces, picked by run-time type.
+            Assert.Equal(4.0, GeometryExtensions3.Area((Polygon)square, 1e-6), 9);
             Assert.Equal(8.0, GeometryExtensions3.LengthDynamic(square), 9);
 
             var segment = new LineSegment(P(0, 0), P(4, 0));

@@ -30,6 +30,12 @@ namespace App.Geometry
             internal bool IsPlainElement(Curve2 curve) => curve != null && LengthDynamic(curve) > 0d;
         }
 
+        /// <summary>
+        /// The pieces of a polyline, for `ToVertexList(Polygon)`, which picks `GetCurves` by the
+        /// polygon's run-time type (a polyline is the other `Polygon` beside `CompositeCurve`).
+        /// </summary>
+        public static List<Curve2> GetCurves(this Polyline polyline) => polyline?.ToPeriods().Cast<Curve2>().ToList();
+
         #region End points
         public static Vector3D EndPoint(this CircularArc arc) => PointAtParameter(arc, 1d);
 
