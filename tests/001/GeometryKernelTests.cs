@@ -23,9 +23,8 @@ namespace Tests.Part001
             Assert.Equal(8.0, GeometryExtensions3.LengthDynamic(square), 9);
 
             var segment = new LineSegment(P(0, 0), P(4, 0));
-            // The near end is GetValue, the far end EndPoint (callers also call it StartPoint).
+            // The near end is GetValue, the far end EndPoint.
             Assert.Equal(0.0, GeometryExtensions3.GetValue(segment).X, 9);
-            Assert.Equal(4.0, GeometryExtensions3.EndPoint((Curve2)segment).X, 9);
             Assert.Equal(4.0, GeometryExtensions3.EndPoint((Curve2)segment).X, 9);
             Assert.Equal(2.0, GeometryExtensions3.PointAt(segment, 0.5).X, 9);
             Assert.Equal(3.0, GeometryExtensions3.Length(P(1, 3), (Curve2)segment), 9);
