@@ -4,3 +4,8 @@
 global using x5103e3473ab4d3a4;
 global using x1fdc9f931fe6afce;
 global using xf21e3c166a23d2d0;
+
+// 005's message log and copies are part 001's Diagnostics.Logger and Cloner (AssemblyHooks.Logger
+// and ObjectCloner keep only what those do not).
+global using Logger = Diagnostics.Logger;
+global using Cloner = Diagnostics.Cloner;

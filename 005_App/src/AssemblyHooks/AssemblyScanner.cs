@@ -66,7 +66,7 @@ namespace AssemblyHooks
             ResolverState = null;
             AssemblyLock = new object();
             TypeLock = new object();
-            Logger.Log(string.Format(StringTable.Text336(), DateTime.UtcNow));
+            Diagnostics.Logger.Log(string.Format(StringTable.Text336(), DateTime.UtcNow));
             PathPattern = new Regex(StringTable.Text337());
             NamePattern = new Regex(StringTable.Text338());
             VersionPattern = new Regex(StringTable.Text339());
@@ -77,7 +77,7 @@ namespace AssemblyHooks
             // Covers assemblies already in the domain before the AssemblyLoad handler existed,
             // since that event does not fire for them.
             ScanAssemblies();
-            Logger.Log(string.Format(StringTable.Text340(), DateTime.UtcNow));
+            Diagnostics.Logger.Log(string.Format(StringTable.Text340(), DateTime.UtcNow));
         }
 
         private static void OnAssemblyLoad(object sender, AssemblyLoadEventArgs args)
@@ -137,7 +137,7 @@ namespace AssemblyHooks
 
             stopwatch.Stop();
             // Elapsed milliseconds divided by 1000 gives seconds, e.g. 2500 ms is logged as 2.5.
-            Logger.Log(string.Format(StringTable.Text343(), stopwatch.Elapsed.TotalMilliseconds / 1000d));
+            Diagnostics.Logger.Log(string.Format(StringTable.Text343(), stopwatch.Elapsed.TotalMilliseconds / 1000d));
         }
     }
 }

@@ -1,6 +1,7 @@
-// Missing own type written from its callers: copies, the add-in's folders and version, and how a
-// stored item of a type is read (single value, list or list of lists). Copies and the version
-// forward to 001's Diagnostics.Cloner, which does the same.
+// Missing own type written from its callers: the add-in's folders, loaded assemblies, and how a
+// stored item of a type is read (single value, list or list of lists). Copies, rounding, the version
+// and the helper folder are 001's Diagnostics.Cloner (005's callers name it Cloner through
+// GlobalUsings.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,30 +13,8 @@ namespace AssemblyHooks
 {
     public static class ObjectCloner
     {
-        public static T DeepClone<T>(T source) => Cloner.DeepClone(source);
-        public static T Clone<T>(T source) => Cloner.Clone(source);
-        public static T x7214900d59106f62<T>(T source) => Cloner.x7214900d59106f62(source);
-        /// <summary>A copy of the object alone (the route planner then copies a placement's state sets itself).</summary>
-        public static T x57287637d2b95144<T>(T source) => Cloner.ShallowClone(source);
-        public static T CloneAs<T>(object source, Type type = null) => Cloner.CloneAs<T>(source, type);
-
-        public static string GetVersion() => Cloner.GetVersion();
-
-        /// <summary>A value rounded to a number of decimals.</summary>
-        public static double RoundValue(double value, int decimals) => Cloner.RoundTo(value, decimals);
-
-        /// <summary>A value rounded to a multiple of the step.</summary>
-        public static double RoundToPrecision(double value, double step) => Cloner.RoundTo(value, step);
-
-        public static List<System.Reflection.Assembly> GetLoadedAssemblies() => Cloner.GetLoadedAssemblies();
-
         /// <summary>Whether an assembly of this simple name is loaded in the domain.</summary>
         public static bool IsLoaded(string assemblyName) => AppDomain.CurrentDomain.GetAssemblies().Any(a => string.Equals(a.GetName().Name, assemblyName, StringComparison.OrdinalIgnoreCase));
-        public static bool xa691cb45213663b7(string assemblyName) => IsLoaded(assemblyName);
-
-        /// <summary>The folder the add-in's helper assemblies are loaded from.</summary>
-        public static string GetBaseDirectory() => Cloner.GetBaseDirectory();
-        public static string xae9765de957e82a9() => GetBaseDirectory();
 
         /// <summary>The user's application-data folder (where the plug-in catalogue cache is kept).</summary>
         public static string x013325a346742f5d() => Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);

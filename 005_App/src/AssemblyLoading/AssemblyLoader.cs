@@ -23,7 +23,7 @@ namespace AssemblyLoading
             _Metadata.ExceptWith(_LoadedDlls);
 
             var _Ret = new List<Assembly>();
-            var _FolderPath = ObjectCloner.xae9765de957e82a9();
+            var _FolderPath = Cloner.GetBaseDirectory();
 
             foreach (var _Item in _Metadata)
             {
@@ -34,7 +34,7 @@ namespace AssemblyLoading
                 {
                     try
                     {
-                        _Ret.Add((Assembly)Logger.xf174d432ce4fc994(_Path));
+                        _Ret.Add((Assembly)Assembly.LoadFrom(_Path));
                     }
                     catch
                     {

@@ -16,11 +16,11 @@ namespace Categories
 		{
 			if (location == null)
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6130());
+				Logger.Write(App.Strings.StringTable.CachedString6130());
 			}
 			else if (!Path.HasExtension(location.FilePath) || (Path.GetExtension(location.FilePath) != App.Strings.StringTable.WorkbookExtension() && Path.GetExtension(location.FilePath) != App.Strings.StringTable.CachedString6131()))
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6132());
+				Logger.Write(App.Strings.StringTable.CachedString6132());
 			}
 			else filePath = location;
 		}
@@ -28,7 +28,7 @@ namespace Categories
 		{
 			if (o == null)
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6133());
+				Logger.Write(App.Strings.StringTable.CachedString6133());
 			}
 			else
 			{
@@ -41,7 +41,7 @@ namespace Categories
 			if (p == null) p = new Models.TableReference();
 			if (filePath != null && !File.Exists(Paths.PathResolver.GetFullPath(filePath)))
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6105());
+				Logger.Write(App.Strings.StringTable.CachedString6105());
 				return new List<Core.IProperties>();
 			}
 			return ReadEntries(p, (Containers.TableModelBase)null);
@@ -50,7 +50,7 @@ namespace Categories
 		{
 			if (o == null || !o.Any())
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6106());
+				Logger.Write(App.Strings.StringTable.CachedString6106());
 				return new List<object>();
 			}
 			o = o.Where(A => A != null).ToList();
@@ -58,7 +58,7 @@ namespace Categories
 			// anything is opened.
 			if (readStream != null && writeStream == null)
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6107());
+				Logger.Write(App.Strings.StringTable.CachedString6107());
 				return new List<object>();
 			}
 			// Value6 is treated as Value5, which replaces an existing sheet of the same name.
@@ -66,7 +66,7 @@ namespace Categories
 			var s = r as Models.TableDefinition;
 			if (s == null && !(o.FirstOrDefault() is Models.RowSet))
 			{
-				AssemblyHooks.Logger.AppendOutput(App.Strings.StringTable.CachedString6108());
+				Logger.Write(App.Strings.StringTable.CachedString6108());
 				s = new Models.TableDefinition();
 			}
 			// All non-null records must share one runtime type, because that type fixes the
@@ -75,7 +75,7 @@ namespace Categories
 			if (!(t.Count == 1))
 			{
 				var u = App.Strings.StringTable.CachedString6109() + t.Select(A => A.ToString()).Aggregate((A, B) => A + App.Strings.StringTable.Text240() + B);
-				AssemblyHooks.Logger.Output(u);
+				Logger.Write(u);
 				return new List<object>();
 			}
 			XLWorkbook v = null;
@@ -83,7 +83,7 @@ namespace Categories
 			else if (readStream != null) v = OpenWorkbook(readStream);
 			else
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6110());
+				Logger.Write(App.Strings.StringTable.CachedString6110());
 				return new List<object>();
 			}
 			if (v == null) return new List<object>();
@@ -114,14 +114,14 @@ namespace Categories
 				}
 				else
 				{
-					AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6111());
+					Logger.Write(App.Strings.StringTable.CachedString6111());
 					return new List<object>();
 				}
 				return w;
 			}
 			catch (Exception ex)
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6112() + ex.Message);
+				Logger.Write(App.Strings.StringTable.CachedString6112() + ex.Message);
 				return new List<object>();
 			}
 		}
@@ -129,14 +129,14 @@ namespace Categories
 		{
 			if (q == null)
 			{
-				AssemblyHooks.Logger.AppendOutput(App.Strings.StringTable.CachedString6108());
+				Logger.Write(App.Strings.StringTable.CachedString6108());
 				q = new Models.TableDefinition();
 			}
 			var t = p.Select(A => A.GetType()).Distinct().ToList();
 			if (!(t.Count == 1))
 			{
 				var v = App.Strings.StringTable.CachedString6113() + t.Select(A => A.ToString()).Aggregate((A, B) => A + App.Strings.StringTable.Text240() + B);
-				AssemblyHooks.Logger.Output(v);
+				Logger.Write(v);
 				return false;
 			}
 			var u = true;
@@ -167,7 +167,7 @@ namespace Categories
 					else u &= WriteRecordsToSheet(o, w, x, q);
 					break;
 				default:
-					AssemblyHooks.Logger.Output(string.Format(App.Strings.StringTable.CachedString6114(), App.Strings.StringTable.CachedString6115(), r));
+					Logger.Write(string.Format(App.Strings.StringTable.CachedString6114(), App.Strings.StringTable.CachedString6115(), r));
 					return false;
 			}
 			return u;
@@ -181,7 +181,7 @@ namespace Categories
 				// into. Every other mode starts a new workbook.
 				if (p == Containers.LookupMode.Value3)
 				{
-					AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6116() + o);
+					Logger.Write(App.Strings.StringTable.CachedString6116() + o);
 					return null;
 				}
 				q = new XLWorkbook();
@@ -191,7 +191,7 @@ namespace Categories
 				try { q = new XLWorkbook(o); }
 				catch (Exception ex)
 				{
-					AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6117() + ex.Message);
+					Logger.Write(App.Strings.StringTable.CachedString6117() + ex.Message);
 					return null;
 				}
 			}
@@ -202,7 +202,7 @@ namespace Categories
 			try { return new XLWorkbook(o); }
 			catch (Exception ex)
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6117() + ex.Message);
+				Logger.Write(App.Strings.StringTable.CachedString6117() + ex.Message);
 				return null;
 			}
 		}
@@ -278,7 +278,7 @@ namespace Categories
 		{
 			if (q == null || q.Count == 0)
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6118());
+				Logger.Write(App.Strings.StringTable.CachedString6118());
 				return false;
 			}
 			// The name is sanitized against the workbook, so the sheet added may not carry the
@@ -296,7 +296,7 @@ namespace Categories
 			}
 			catch (Exception o2)
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6120() + p + App.Strings.StringTable.CachedString6121() + o2.Message);
+				Logger.Write(App.Strings.StringTable.CachedString6120() + p + App.Strings.StringTable.CachedString6121() + o2.Message);
 				return false;
 			}
 		}
@@ -309,7 +309,7 @@ namespace Categories
 			}
 			catch (Exception q)
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6122() + p + App.Strings.StringTable.CachedString6121() + q.Message);
+				Logger.Write(App.Strings.StringTable.CachedString6122() + p + App.Strings.StringTable.CachedString6121() + q.Message);
 				return false;
 			}
 		}
@@ -333,7 +333,7 @@ namespace Categories
 			}
 			if (q == null)
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6123());
+				Logger.Write(App.Strings.StringTable.CachedString6123());
 				return new List<Core.IProperties>();
 			}
 			return ReadFromTable(q, o, p);
@@ -366,7 +366,7 @@ namespace Categories
 				// with that child.
 				return r.Children.Select(A => new Models.SheetReadResult { Records = ReadFromTable(o, A, q), Criterion = A }).Cast<Core.IProperties>().ToList();
 			}
-			AssemblyHooks.Logger.Output(string.Format(App.Strings.StringTable.CachedString6124(), p?.GetType()));
+			Logger.Write(string.Format(App.Strings.StringTable.CachedString6124(), p?.GetType()));
 			return new List<Core.IProperties>();
 		}
 		private List<Core.IProperties> ReadFromTable(XLWorkbook o, Models.SheetListRequest p)
@@ -399,13 +399,13 @@ namespace Categories
 			var t = WorksheetsToRead(o, p).FirstOrDefault();
 			if (t == null)
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6125());
+				Logger.Write(App.Strings.StringTable.CachedString6125());
 				return new List<Core.IProperties>();
 			}
 			var u = RangeToRead(t, q);
 			if (u == null)
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6126());
+				Logger.Write(App.Strings.StringTable.CachedString6126());
 				return new List<Core.IProperties>();
 			}
 			var RowsD = new List<List<object>>();
@@ -430,7 +430,7 @@ namespace Categories
 				try { return new List<IXLWorksheet> { o.Worksheet(p) }; }
 				catch
 				{
-					AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6127());
+					Logger.Write(App.Strings.StringTable.CachedString6127());
 					return new List<IXLWorksheet>();
 				}
 			}
@@ -457,7 +457,7 @@ namespace Categories
 			if (p == null || p == typeof(Core.DefaultType)) return GetObject(o);
 			else if (!typeof(Core.IProperties).IsAssignableFrom(p))
 			{
-				AssemblyHooks.Logger.Output(string.Format(App.Strings.StringTable.CachedString6128(), p));
+				Logger.Write(string.Format(App.Strings.StringTable.CachedString6128(), p));
 				return new List<Core.IProperties>();
 			}
 			// The first row is taken as the header row and supplies property names. Every later
@@ -529,7 +529,7 @@ namespace Categories
 		{
 			if (q == null || q.Count == 0)
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6118());
+				Logger.Write(App.Strings.StringTable.CachedString6118());
 				return false;
 			}
 			try
@@ -542,7 +542,7 @@ namespace Categories
 			}
 			catch (Exception x)
 			{
-				AssemblyHooks.Logger.Output(App.Strings.StringTable.CachedString6120() + p + App.Strings.StringTable.CachedString6121() + x.Message);
+				Logger.Write(App.Strings.StringTable.CachedString6120() + p + App.Strings.StringTable.CachedString6121() + x.Message);
 				return false;
 			}
 		}

@@ -279,7 +279,7 @@ namespace CurveIntersections
 
         public static void ReportStage(string message)
         {
-            Logger.x636610a557f725c0(new RY { Djv = message });
+            AssemblyHooks.Logger.x636610a557f725c0(new RY { Djv = message });
         }
 
         /// <summary>
@@ -302,14 +302,14 @@ namespace CurveIntersections
         public static void ForwardMatchingLog(object sender, LogEventArgs e) {
             if (e.Djv.Contains(StringTable.GetString879()))
             {
-                Logger.x49e47c507682c670(e);
+                AssemblyHooks.Logger.x49e47c507682c670(e);
             }
         }
 
         public static void ForwardFilteredLog(object sender, LogEventArgs e) {
             if (e.Djv.Contains(StringTable.aaO()) || e.Djv.Contains(StringTable.aao()) || e.Djv.Contains(StringTable.aaP()) || e.Djv.Contains(StringTable.aap()))
             {
-                Logger.x49e47c507682c670(e);
+                AssemblyHooks.Logger.x49e47c507682c670(e);
             }
         }
 
@@ -536,7 +536,7 @@ namespace CurveIntersections
         /// </summary>
         public static Fragment CloneItem(this Fragment item) {
             if (item == null) return null;
-            var copy = ObjectCloner.x57287637d2b95144(item);
+            var copy = Cloner.ShallowClone(item);
             copy.DPz = new ho{ Dbm = item.DPz.Dbm, DbM = item.DPz.DbM, Dbl = item.DPz.Dbl, DbL = item.DPz.DbL, DbN = item.DPz.DbN, Dbp = new HashSet<Fragment>(item.DPz.Dbp), DbP = new HashSet<IMaterialProperties>(item.DPz.DbP), Dbo = new HashSet<CurveInfo>(item.DPz.Dbo), DbO = new HashSet<CurveInfo>(item.DPz.DbO), Dbn = new HashSet<CurveInfo>(item.DPz.Dbn) };
             return copy;
         }
@@ -578,7 +578,7 @@ namespace CurveIntersections
                     var offset = -GeometryExtensions.x9c8a9579abe55bdc(item.DpA.Dbh, 0.000001) * GeometryExtensions.xadc95605a1b30c73(item.DpA.Dbh) / 2.0;
                     if (GeometryExtensions.xadc95605a1b30c73(offset) < 0.000001) break;
                     // The state is saved so it can be restored exactly if the step is undone.
-                    var saved = ObjectCloner.x57287637d2b95144(item.DPz);
+                    var saved = Cloner.ShallowClone(item.DPz);
                     double before = DZ.x99ea1671ce2167b1(item, Tolerance.pU);
                     LoopHelper.x699604e6456f425d(item, span, offset, null, true);
                     DZ.x71d51a69ad3ecd6b(item, all, mode, true);

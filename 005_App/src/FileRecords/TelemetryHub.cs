@@ -257,7 +257,7 @@ public static class TelemetryHub
       {
         var path = Path.GetDirectoryName(assemblies.First().Location);
 
-        Logger.LoadAssemblies(path, StringTable.SupportedAssemblyPattern(), false, false);
+        Logger.FindAssemblies(path, StringTable.SupportedAssemblyPattern(), false, false);
       }
     }
   }
@@ -288,7 +288,7 @@ public static class TelemetryHub
         if (!cachedAssemblyDict.ContainsKey(itemKeyLower) ||
             cachedAssemblyDict[itemKeyLower] < File.GetLastWriteTimeUtc(assemFile))
         {
-          var assembly = Logger.LoadAssembly(assemFile);
+          var assembly = System.Reflection.Assembly.LoadFrom(assemFile);
           if (assembly != null)
           {
             Logger.Info(StringTable.LoadingAssemblyPrefix() + assemFileNameWoExt + StringTable.LoadingAssemblySuffix());
@@ -474,7 +474,7 @@ public static class TelemetryHub
   static string GetVersion()
   {
     if (_version == null)
-      _version = ObjectCloner.GetVersion();
+      _version = Cloner.GetVersion();
 
     return _version;
   }
@@ -598,7 +598,7 @@ public static class TelemetryHub
       return false;
     }
     
-    Logger.Report(new ErrorItem
+    AssemblyHooks.Logger.Report(new ErrorItem
     {
       Message = StringTable.MessagePrefix() + message, 
       Value = message

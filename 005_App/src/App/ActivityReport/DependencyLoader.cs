@@ -36,12 +36,12 @@ namespace App.ActivityReport {
                 bool loaded = false;
                 foreach (var assemblyName in assemblyNames.Where(s => !string.IsNullOrEmpty(s))) {
                     if (!ObjectCloner.IsLoaded(assemblyName)) {
-                        string path = Path.Combine(ObjectCloner.GetBaseDirectory(), assemblyName + StringTable.Text342());
+                        string path = Path.Combine(Cloner.GetBaseDirectory(), assemblyName + StringTable.Text342());
                         if (!File.Exists(path)) {
                             Logger.LogError($"{StringTable.DependencyFileMissingText()}{key}{StringTable.CachedString479()}{path}");
                         } else {
                             try {
-                                var assembly = Logger.LoadAssembly(path);
+                                var assembly = Assembly.LoadFrom(path);
                                 if (assembly == null) Logger.LogError($"{StringTable.DependencyLoadFailedText()}{assemblyName}");
                                 else loaded = true;
                             } catch (Exception ex) {
@@ -93,14 +93,14 @@ namespace App.ActivityReport {
                 // once.
                 foreach (var assemblyName in assemblyNames) {
                     if (!ObjectCloner.IsLoaded(assemblyName)) {
-                        string path = Path.Combine(ObjectCloner.GetBaseDirectory(), assemblyName + StringTable.Text342());
+                        string path = Path.Combine(Cloner.GetBaseDirectory(), assemblyName + StringTable.Text342());
                         if (!File.Exists(path)) {
                             // Unlike IsSupported, a missing file or failed load here is logged and
                             // skipped, and the remaining assemblies are still tried.
                             Logger.LogWarning($"{StringTable.TypeDependencyFileMissingText()}{key}{StringTable.CachedString479()}{path}");
                         } else {
                             try {
-                                var assembly = Logger.LoadAssembly(path);
+                                var assembly = Assembly.LoadFrom(path);
                                 if (assembly == null) Logger.LogMessage($"{StringTable.DependencyLoadFailedText()}{assemblyName}");
                                 else loaded = true;
                             } catch (Exception ex) {

@@ -65,7 +65,7 @@ public static class Registry {
             StringTable.Text344(), StringTable.Text350());
 
         if (!Directory.Exists( folder )) {
-            AssemblyHooks.Logger.xdb7fa1a37a59bfc0(folder + StringTable.CachedString467());
+            Logger.xdb7fa1a37a59bfc0(folder + StringTable.CachedString467());
             return false;
         }
 
@@ -89,7 +89,7 @@ public static class Registry {
         }
 
         watch.Stop();
-        AssemblyHooks.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString471(),
+        Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString471(),
             watch.Elapsed.TotalMilliseconds / 1000.0));
         return success;
     }
@@ -106,10 +106,10 @@ public static class Registry {
         var methodName = loader.DDB.Substring(dotIndex+1);
 
         // Грузим сборку.
-        if (!string.IsNullOrEmpty( loader.DDb ) && !AssemblyHooks.ObjectCloner.xa691cb45213663b7(loader.DDb))
-            AssemblyHooks.Logger.xf174d432ce4fc994(
+        if (!string.IsNullOrEmpty( loader.DDb ) && !AssemblyHooks.ObjectCloner.IsLoaded(loader.DDb))
+            System.Reflection.Assembly.LoadFrom(
                 Path.Combine
-                    (AssemblyHooks.ObjectCloner.xae9765de957e82a9(), loader.DDb
+                    (Cloner.GetBaseDirectory(), loader.DDb
                    + StringTable.Text342()));
 
         // Получаем тип класса-загрузчика.
@@ -118,7 +118,7 @@ public static class Registry {
         // Only types whose FullName equals typeName exactly are kept. A partial or case-different
         // match counts as not found.
         if (types.Count == 0) {
-            AssemblyHooks.Logger.xdb7fa1a37a59bfc0(StringTable.CachedString472() + typeName + StringTable.CachedString473());
+            Logger.xdb7fa1a37a59bfc0(StringTable.CachedString472() + typeName + StringTable.CachedString473());
             return false;
         }
 
@@ -128,7 +128,7 @@ public static class Registry {
         var method = x18b87fabaa3b95f4.MethodLocator.xedc2149447f564a9(type, methodName, new List<Type>());
 
         if (method == null) {
-            AssemblyHooks.Logger.xdb7fa1a37a59bfc0( StringTable.CachedString474() + loader.DDB );
+            Logger.xdb7fa1a37a59bfc0( StringTable.CachedString474() + loader.DDB );
             return false;
         }
 
@@ -137,7 +137,7 @@ public static class Registry {
             method.Invoke(null, null);
             return true;
         } catch (Exception ex) {
-            AssemblyHooks.Logger.xdb7fa1a37a59bfc0
+            Logger.xdb7fa1a37a59bfc0
                 (StringTable.Text247() + loader.DDB + StringTable.CachedString475 () + ex.Message);
             return false;
         }
@@ -162,13 +162,13 @@ public static class Registry {
                            .Where(record => record != null)
                            .ToList();
         } catch (Exception ex) {
-            AssemblyHooks.Logger.x12fda70f04f7dce3
+            Logger.LogError
                 (ex, StringTable.CachedString476() + Path.GetFileName(FilePath) + StringTable.Text222());
             return false;
         }
 
         watch.Stop();
-        AssemblyHooks.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString477(),
+        Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString477(),
             watch.Elapsed.TotalMilliseconds / 1000.0));
         return true;
     }
@@ -227,7 +227,7 @@ public static class Registry {
                         tree[className][context].Add(record.DCi);
                 }
             } catch (Exception ex) {
-                AssemblyHooks.Logger.xdb7fa1a37a59bfc0(StringTable.CachedString478() + record.DCK + StringTable.CachedString479() + ex.Message);
+                Logger.xdb7fa1a37a59bfc0(StringTable.CachedString478() + record.DCK + StringTable.CachedString479() + ex.Message);
             }
         }
 
@@ -278,7 +278,7 @@ public static class Registry {
             if (commaIndex > 0) name = name.Substring(0, commaIndex).Trim();
             return name;
         } catch (Exception ex) {
-            AssemblyHooks.Logger.x7fc88e13b0d7f6ee(StringTable.CachedString483() + ex.Message);
+            Logger.x7fc88e13b0d7f6ee(StringTable.CachedString483() + ex.Message);
         }
 
         return null;
@@ -326,7 +326,7 @@ public static class Registry {
         var changed = FileRecords.TelemetryHub.FindChangedAssemblies(dates);
 
         watch.Stop();
-        AssemblyHooks.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString484(),
+        Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString484(),
             watch.Elapsed.TotalMilliseconds / 1000.0));
 
         ApplyUpdates(changed);
@@ -363,11 +363,11 @@ public static class Registry {
         try {
             File.WriteAllLines(FilePath, lines);
         } catch (Exception ex) {
-            AssemblyHooks.Logger.x12fda70f04f7dce3(ex, StringTable.CachedString485() + FilePath + StringTable.Text168());
+            Logger.LogError(ex, StringTable.CachedString485() + FilePath + StringTable.Text168());
         }
 
         watch.Stop();
-        AssemblyHooks.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString486(),
+        Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString486(),
             watch.Elapsed.TotalMilliseconds / 1000.0));
         return true;
     }
@@ -397,7 +397,7 @@ public static class Registry {
                                      Dqc = path,}));
 
         watch.Stop();
-        AssemblyHooks.Logger.x7fc88e13b0d7f6ee(string.Format
+        Logger.x7fc88e13b0d7f6ee(string.Format
             (StringTable.CachedString487(), watch.Elapsed.TotalMilliseconds/1000.0));
         return true;
     }

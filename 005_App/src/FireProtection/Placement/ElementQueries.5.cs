@@ -330,7 +330,7 @@ namespace FireProtection.Placement {
                     double aj = ah > ai ? ah / ai : ai / ah;
                     w.Tag6 = UnitHelper.FormatValue(ah, z.Format, x.Document);
                     w.Tag7 = UnitHelper.FormatValue(ai, z.Format, x.Document);
-                    if (w is SecondarySlots) (w as SecondarySlots).BetaSlot10 = ObjectCloner.RoundValue(aj, 2);
+                    if (w is SecondarySlots) (w as SecondarySlots).BetaSlot10 = Cloner.RoundTo(aj, 2);
                 } else if (ElementExtensions2.GetProfileType(ab) == ConnectorProfileType.Round) {
                     double am = ab.Diameter;
                     double an = ElementBuilders.ConvertFromInternal(am, z.Unit);

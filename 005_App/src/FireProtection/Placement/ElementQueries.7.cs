@@ -343,10 +343,10 @@ namespace FireProtection.Placement
             {
                 // Margins are sorted by Scale ascending and deep-cloned so lookups cannot alter
                 // the stored settings.
-                var margins = group.Margins.OrderBy(m => m.Scale).Select(m => ObjectCloner.DeepClone(m)).ToList();
+                var margins = group.Margins.OrderBy(m => m.Scale).Select(m => Cloner.DeepClone(m)).ToList();
                 // The filter is cloned because a rule is added below. Adding it to the stored
                 // filter would accumulate one rule per run.
-                var options = ObjectCloner.DeepClone<FilterCriteria>(group.Filter) as ModelOptions;
+                var options = Cloner.DeepClone<FilterCriteria>(group.Filter) as ModelOptions;
                 // Adds a rule built from the ids of the elements under check to the cloned filter.
                 options.Rules.Add(new IdSetExclusion { Ids = elementIds });
                 var found = ElementFilters.CollectElements(doc, options, true, true, false);
@@ -600,8 +600,8 @@ namespace FireProtection.Placement
 
             foreach (var group in settings.Groups)
             {
-                var margins = group.Margins.OrderBy(m => m.Scale).Select(m => ObjectCloner.DeepClone(m)).ToList();
-                var options = ObjectCloner.DeepClone<FilterCriteria>(group.Filter) as ModelOptions;
+                var margins = group.Margins.OrderBy(m => m.Scale).Select(m => Cloner.DeepClone(m)).ToList();
+                var options = Cloner.DeepClone<FilterCriteria>(group.Filter) as ModelOptions;
                 options.Rules.Add(new IdSetExclusion { Ids = elementIds });
                 var found = ElementFilters.CollectElements(elements[0].Document, options, true, true, false);
 

@@ -141,12 +141,12 @@ public static partial class ElementQueries
     {
         if (selectedLevel == null || refLevel == null)
         {
-            Logger.ShowTaskMessage(StringTable.NoLevelFoundMessage());
+            Logger.ShowMessage(StringTable.NoLevelFoundMessage());
             return;
         }
         if (selectedLevel.Equals(refLevel))
         {
-            Logger.ShowTaskMessage(StringTable.LevelAlreadyReferenceMessage());
+            Logger.ShowMessage(StringTable.LevelAlreadyReferenceMessage());
             return;
         }
         NoElementId = selectedLevel.Id;
@@ -167,7 +167,7 @@ public static partial class ElementQueries
     {
         if (refLevel == null)
         {
-            Logger.ShowTaskMessage(StringTable.NoReferenceLevelMessage());
+            Logger.ShowMessage(StringTable.NoReferenceLevelMessage());
             return;
         }
         if (!allSel.Any()) return;
@@ -222,12 +222,12 @@ public static partial class ElementQueries
     {
         if (levels.Count == 0)
         {
-            Logger.ShowTaskMessage(StringTable.NoLevelsInModelMessage());
+            Logger.ShowMessage(StringTable.NoLevelsInModelMessage());
             return;
         }
         if (sel.Count == 0)
         {
-            Logger.ShowTaskMessage(StringTable.NoElementsSelectedMessage());
+            Logger.ShowMessage(StringTable.NoElementsSelectedMessage());
             return;
         }
 

@@ -224,7 +224,7 @@ namespace FireProtection.Placement
                 // The difference is converted to display units and rounded to the display
                 // tolerance before comparing. Drift smaller than what the user can see is never
                 // reported.
-                dv = ObjectCloner.RoundToPrecision(UnitUtils.ConvertFromInternalUnits(dv, ut), pr);
+                dv = Cloner.RoundTo(UnitUtils.ConvertFromInternalUnits(dv, ut), pr);
 
                 if (dv > pr)
                 {
@@ -246,7 +246,7 @@ namespace FireProtection.Placement
             // The assembly is picked by a name fragment that includes the Revit version, so only
             // the plug-in build for the running version matches.
             String fv = $"{ns}{StringTable.Text3()}{CommandCatalog.GetConstant(KnownValues.ConstantGroup.RevitVersion)}";
-            Assembly a = ObjectCloner.GetLoadedAssemblies().FirstOrDefault(q => q.FullName.Contains(fv));
+            Assembly a = Cloner.GetLoadedAssemblies().FirstOrDefault(q => q.FullName.Contains(fv));
             Type ty = a.GetTypes().FirstOrDefault(q => q.Name == w);
 
             // The found type needs a constructor that takes a single CommandArgs, and it must
