@@ -323,7 +323,7 @@ namespace ElementFiltering
             }
 
             // Each type is mapped through GetMappedType before the class filters are built.
-            types = types.Select(ElementExtensions2.GetMappedType)
+            types = types.Select(RevitExtensions.ElementExtensions.GetMappedBaseType)
                 .ToList();
 
             var filters = types

@@ -19,10 +19,7 @@ namespace RevitExtensions
             return value;
         }
 
-        /// <summary>A value of the spec in internal units in metric units (FromInternalUnits; the space tools' name).</summary>
-        public static double FootToMetro(this double value, ForgeTypeId spec) => FromInternalUnits(value, spec);
-
-        /// <summary>The inverse of FootToMetro: a metric value (metres, square and cubic metres) in internal units.</summary>
+        /// <summary>The inverse of FromInternalUnits: a metric value (metres, square and cubic metres) in internal units.</summary>
         public static double MetroToFoot(this double value, ForgeTypeId spec)
         {
             if (spec == SpecTypeId.Length) return UnitUtils.ConvertToInternalUnits(value, UnitTypeId.Meters);
@@ -33,9 +30,6 @@ namespace RevitExtensions
 
         /// <summary>A host box as a box of 005's geometry in millimetres.</summary>
         public static BoundingVolume ToMillimeters(this BoundingBoxXYZ box) => new BoundingVolume { Min = ToMillimeterPoint(box.Min), Max = ToMillimeterPoint(box.Max) };
-
-        /// <summary>A space's box, in the units of the rooms' boxes it is compared with (ToMillimeters).</summary>
-        public static BoundingVolume ToExtent(this BoundingBoxXYZ box) => ToMillimeters(box);
 
         private static Point2 ToMillimeterPoint(XYZ point) => new Point2
         {

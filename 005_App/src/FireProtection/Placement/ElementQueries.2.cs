@@ -379,7 +379,7 @@ namespace FireProtection.Placement
                     BoundingBoxXYZ rm_boundingBox = re.get_BoundingBox(null);
                     if (rm_boundingBox is not null)
                     {
-                        revitRoom.Extent = ElementBuilders.ToExtent(rm_boundingBox);
+                        revitRoom.Extent = ElementBuilders.ToMillimeters(rm_boundingBox);
                     }
                 }
 

@@ -76,7 +76,7 @@ namespace FireProtection.Placement
                     RoomEntry entry = new RoomEntry();
                     entry.room = (Room)element;
 
-                    double areaMt2Actual = ElementBuilders.FootToMetro(entry.room.Area, SpecTypeId.Area);
+                    double areaMt2Actual = ElementBuilders.FromInternalUnits(entry.room.Area, SpecTypeId.Area);
 
                     // The area is converted to square metres and compared with settings.Scale. For
                     // example, with Scale 2, a 1.5 m² room is dropped, while a 0 m² room passes

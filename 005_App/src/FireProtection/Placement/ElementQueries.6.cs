@@ -270,10 +270,10 @@ namespace FireProtection.Placement
                 BoundingBoxXYZ el2bb = GetCachedBoundingBox(el);
                 // The bounding-box test is a cheap pre-check with a tolerance of 0.000001, done
                 // before the geometric crossing test.
-                if (!ElementExtensions2.BoundingBoxesIntersect(elbb, el2bb, accMm)) continue;
+                if (!RevitExtensions.ElementExtensions.BoxesOverlap(elbb, el2bb, accMm)) continue;
                 // A fitting or accessory that crosses a host cannot take a damper. It is reported
                 // and the whole element is abandoned, including crossings with other hosts.
-                if (!(elementToCheck is MEPCurve) && ElementExtensions2.IsCrossing(elementToCheck, el))
+                if (!(elementToCheck is MEPCurve) && RevitExtensions.ElementExtensions.IntersectsElement(elementToCheck, el))
                 {
                     AddPlacementResult(elementToCheck, el, null, StringTable.Mcp_IncorrectCrossing());
                     return;
@@ -287,13 +287,13 @@ namespace FireProtection.Placement
                 }
                 // An element without connectors is reported once, with no host, and processing
                 // stops.
-                if (ElementExtensions2.LacksConnectors(elementToCheck, out string cat))
+                if (RevitExtensions.ElementExtensions.IsOwnedByCurrentUser(elementToCheck, out string cat))
                 {
                     AddPlacementResult(elementToCheck, null, null, string.Concat(StringTable.Mcp_DoesNotPossessConnectors(), cat, StringTable.Mcp_DoesNotPossessConnectorsSuffix()));
                     return;
                 }
 
-                if (ElementExtensions2.IsCrossing(elementToCheck, el)) crossingElements.Add(el);
+                if (RevitExtensions.ElementExtensions.IntersectsElement(elementToCheck, el)) crossingElements.Add(el);
             }
 
             // Results are only recorded for elements that actually cross a host. Non-crossing

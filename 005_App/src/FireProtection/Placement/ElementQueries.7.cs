@@ -32,9 +32,9 @@ namespace FireProtection.Placement
 
                 // Boxes of linked elements are stored already transformed into host coordinates,
                 // so cached and fresh values are comparable.
-                var transform = e.Document.IsLinked ? ElementExtensions2.GetDocumentTransform(e.Document) : Transform.Identity;
+                var transform = e.Document.IsLinked ? RevitExtensions.ElementExtensions.GetLinkTransform(e.Document) : Transform.Identity;
 
-                box = ElementExtensions2.GetTransformedBoundingBox(box, transform);
+                box = RevitExtensions.ElementExtensions.TransformBoundingBox(box, transform);
 
                 _bBoxCache.Add(e.Id, box);
             }
@@ -160,7 +160,7 @@ namespace FireProtection.Placement
                 {
                     // An exception and a null result are handled the same way: the transaction is
                     // rolled back with the failure message.
-                    placed = InstancePlacement.PlaceFamilyInstance(doc, fs, point, null, mep, null);
+                    placed = RevitHelpers2.PlaceFamilyInstance(doc, fs, point, null, mep, null);
                 }
                 catch
                 {
@@ -180,7 +180,7 @@ namespace FireProtection.Placement
                 // read.
                 doc.Regenerate();
                 // Insulation carried onto the fitting is removed.
-                var insulation = ElementExtensions2.GetCurveInsulation(placed);
+                var insulation = RevitExtensions.ElementExtensions.GetInsulationLining(placed);
                 if (insulation != null)
                     doc.Delete(insulation.Id);
 
@@ -196,7 +196,7 @@ namespace FireProtection.Placement
                 // The named parameter gets the length of the segment inside the element.
                 // Regeneration happens only if the set succeeded.
                 if (line != null && parameterName != null)
-                    if (PointTransforms.SetValue(placed.LookupParameter(parameterName), ElementBuilders.ToInternalUnits(line.Length, SpecTypeId.Length), null))
+                    if (PointTransforms.SetValue(placed.LookupParameter(parameterName), ElementConverters.ConvertToInternal(line.Length, SpecTypeId.Length), null))
                         doc.Regenerate();
 
                 before = ElementExtensions2.GetConnectedElements(placed).Where(e => e is Pipe || e is Duct).ToList();
@@ -258,7 +258,7 @@ namespace FireProtection.Placement
         private static List<XYZ> GetElementIntersectionPoints(this MEPCurve mep, Element e, out List<Curve> lines)
         {
             // Geometry from a linked document is moved into host coordinates before intersecting.
-            var transform = e.Document.IsLinked ? ElementExtensions2.GetDocumentTransform(e.Document) : Transform.Identity;
+            var transform = e.Document.IsLinked ? RevitExtensions.ElementExtensions.GetLinkTransform(e.Document) : Transform.Identity;
 
             var mepCurve = (mep.Location as LocationCurve).Curve;
             var mepStart = mepCurve.GetEndParameter(0);
@@ -269,7 +269,7 @@ namespace FireProtection.Placement
             // or just short of still yield an intersection.
             mepCurve.MakeBound(mepStart - 3, mepEnd + 3);
 
-            var solids = ElementExtensions2.GetSolids(e, new Autodesk.Revit.DB.Options(), null);
+            var solids = RevitExtensions.ElementExtensions.GetSolids(e, new Autodesk.Revit.DB.Options(), null);
             var solidMidpoints = new List<XYZ>();
             lines = new List<Curve>();
 
@@ -285,7 +285,7 @@ namespace FireProtection.Placement
                 else
                     targetSolid = SolidUtils.CreateTransformed(solid, transform);
 
-                var intersections = ElementExtensions2.GetIntersections(mepCurve, targetSolid);
+                var intersections = RevitExtensions.ElementExtensions.IntersectCurveWithSolid(mepCurve, targetSolid);
 
                 lines.AddRange(intersections);
                 foreach (var line in intersections)
@@ -356,7 +356,7 @@ namespace FireProtection.Placement
                 {
                     // Elements carrying a warning are reported with that warning and never have
                     // insulation applied.
-                    if (ElementExtensions2.TryGetWarning(element, out var warning))
+                    if (RevitExtensions.ElementExtensions.IsOwnedByCurrentUser(element, out var warning))
                     {
                         var flagged = new ViewRecord();
                         flagged.ViewId = element.Id;
@@ -431,7 +431,7 @@ namespace FireProtection.Placement
             var thickness = LookupInsulationThickness(element, margins);
 
             // No type configured and no insulation present: nothing to change.
-            if (insulationType == null && ElementExtensions2.GetCurveInsulation(element) == null)
+            if (insulationType == null && RevitExtensions.ElementExtensions.GetInsulationLining(element) == null)
             {
                 highlight.Footer = StringTable.GetString2176();
             }
@@ -461,7 +461,7 @@ namespace FireProtection.Placement
                 {
                     // The thickness is converted from display units to internal units before it is
                     // applied.
-                    RevitExtensions.ElementExtensions.SetInsulation(element, insulationType, ElementBuilders.ToInternalUnits(thickness, SpecTypeId.PipeInsulationThickness));
+                    RevitExtensions.ElementExtensions.SetInsulation(element, insulationType, ElementConverters.ConvertToInternal(thickness, SpecTypeId.PipeInsulationThickness));
                     highlight.Footer = StringTable.GetString2181();
                 }
             }
@@ -522,7 +522,7 @@ namespace FireProtection.Placement
             }
             else
             {
-                var insulation = ElementExtensions2.GetCurveInsulation(element);
+                var insulation = RevitExtensions.ElementExtensions.GetInsulationLining(element);
 
                 if (insulation == null && insulationType == null)
                 {

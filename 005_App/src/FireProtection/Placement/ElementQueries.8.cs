@@ -95,8 +95,8 @@ public static partial class ElementQueries
     {
         return new Margin
         {
-            Horizontal = ElementBuilders.ConvertUnits(margin.Horizontal, SpecTypeId.Length),
-            Vertical = ElementBuilders.ConvertUnits(margin.Vertical, SpecTypeId.Length)
+            Horizontal = ElementConverters.ToInternalUnits(margin.Horizontal, SpecTypeId.Length),
+            Vertical = ElementConverters.ToInternalUnits(margin.Vertical, SpecTypeId.Length)
         };
     }
 
@@ -315,7 +315,7 @@ public static partial class ElementQueries
         }
         else
         {
-            var box = ElementExtensions2.GetCombinedBoundingBox(ele, null) ?? ele.get_BoundingBox(null);
+            var box = RevitExtensions.ElementExtensions.GetCombinedBoundingBox(ele, null) ?? ele.get_BoundingBox(null);
             if (box != null) returnPoint = (box.Max + box.Min) / 2;
         }
         return returnPoint;

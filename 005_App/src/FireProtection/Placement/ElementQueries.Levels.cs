@@ -196,7 +196,7 @@ namespace FireProtection.Placement
         {
             Dictionary<ElementId, Double> a = new Dictionary<ElementId, Double>();
             foreach (Element e in r) a.Add(e.Id,
-                ElementExtensions2.GeometricalSolids(e, new Autodesk.Revit.DB.Options(), null).Sum(q => q.Volume));
+                RevitExtensions.ElementExtensions.GetSolids(e, new Autodesk.Revit.DB.Options(), null).Sum(q => q.Volume));
             return a;
         }
 
@@ -217,7 +217,7 @@ namespace FireProtection.Placement
                 Double bV = m[sr.SheetId];
 
                 Element e = d.GetElement(sr.SheetId);
-                Double rV = ElementExtensions2.GeometricalSolids(e, new Autodesk.Revit.DB.Options(), null).Sum(q => q.Volume);
+                Double rV = RevitExtensions.ElementExtensions.GetSolids(e, new Autodesk.Revit.DB.Options(), null).Sum(q => q.Volume);
 
                 Double dv = Math.Abs(rV - bV);
 
