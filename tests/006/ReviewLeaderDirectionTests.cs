@@ -49,7 +49,7 @@ public class Part006ReviewLeaderDirectionTests
         var entries = new List<TagViewEntry> { new TagViewEntry { TagElementId = tag.Id, TagStyle = item } };
 
         // As the handler's reverse button calls it.
-        var direction = ((ExportTransformContext)filter.Criteria.Resolve()).GetReverseDirection();
+        var direction = ((ExportTransformContext)filter.Criteria.GetContext()).GetReverseDirection();
         var result = entries.BuildTagAssignments(filter, direction);
 
         var copy = Assert.Single(result);

@@ -58,11 +58,11 @@ public class Part006TagDocumentTests
         Step("RemoveUnmatchedTags", filterSet, centers);
         var references = (List<ScheduleModel.ReferenceBase>)Step("CollectTagReferences", doc, filterSet.Appearance, settings, centers);
 
-        Assert.Equal(new[] { chairTag.Id }, filterSet.Appearance.GetIndependentTags().Select(t => t.Id));
+        Assert.Equal(new[] { chairTag.Id }, filterSet.Appearance.GetTags().Select(t => t.Id));
         Assert.Equal(new[] { chair.Id }, filterSet.Appearance.GetElementIds());
         var record = Assert.IsType<ElementModel.TagRecord>(Assert.Single(references));
-        Assert.Equal(chairTag.Id, record.GetTagId());
+        Assert.Equal(chairTag.Id, record.GetElementId());
         Assert.Equal(chair.Id, record.GetCenters().Single().GetElement().Id);
-        Assert.Equal(new[] { 2d, 0d }, record.GetOutline().Select(p => ElementHelpers.VectorConverter.ToXyz(p).Y));
+        Assert.Equal(new[] { 2d, 0d }, record.GetPathList().Select(p => ElementHelpers.VectorConverter.ToXyz(p).Y));
     }
 }

@@ -71,7 +71,7 @@ public class Part006TaggingTests
         Assert.True(tags[1].TagHeadPosition.X >= tags[0].TagHeadPosition.X + tags[0].HeadWidth - 1e-9);
         Assert.True(tags[1].HasLeader);
         Assert.False(tags[0].HasLeader);
-        Assert.Equal(tags[1].Id, placed[1].GetLinks().Single().Target.GetTagId());
+        Assert.Equal(tags[1].Id, placed[1].GetLinks().Single().Target.GetElementId());
     }
 }
 

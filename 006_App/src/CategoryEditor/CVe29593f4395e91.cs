@@ -100,7 +100,7 @@ namespace CategoryEditor
             set
             {
                 selectedSet = value;
-                x4e94b5069010fa1d(StringTable.LazyString145());
+                OnPropertyChanged(StringTable.LazyString145());
             }
         }
 
@@ -116,7 +116,7 @@ namespace CategoryEditor
             set
             {
                 closeLastTaggedView = value;
-                x4e94b5069010fa1d(StringTable.LazyString174());
+                OnPropertyChanged(StringTable.LazyString174());
             }
         }
 
@@ -132,7 +132,7 @@ namespace CategoryEditor
             set
             {
                 groupHosts = value;
-                x4e94b5069010fa1d(StringTable.LazyString175());
+                OnPropertyChanged(StringTable.LazyString175());
             }
         }
 
@@ -147,7 +147,7 @@ namespace CategoryEditor
             set
             {
                 groupType = value;
-                x4e94b5069010fa1d(StringTable.LazyString176());
+                OnPropertyChanged(StringTable.LazyString176());
             }
         }
 
@@ -203,7 +203,7 @@ namespace CategoryEditor
                     Type = view.ViewType,
                     SheetName = TagExtensions3.GetViewNumber(view),
                     SheetNumber = TagExtensions3.GetViewName(view),
-                    IsChecked = options.HostIds.Contains(CurveProvider.x8e37953d23daca5f(view.Id)),
+                    IsChecked = options.HostIds.Contains(CurveProvider.GetIdValue(view.Id)),
                 });
             }
 
@@ -276,7 +276,7 @@ namespace CategoryEditor
 
             options.HostIds = Views
                                     .Where(view => view.IsChecked)
-                                    .Select(view => CurveProvider.x8e37953d23daca5f(view.SheetElementId))
+                                    .Select(view => CurveProvider.GetIdValue(view.SheetElementId))
                                     .ToList();
         }
 
@@ -318,7 +318,7 @@ namespace CategoryEditor
             set
             {
                 categories = value;
-                x4e94b5069010fa1d(StringTable.LazyString177());
+                OnPropertyChanged(StringTable.LazyString177());
             }
         }
 
@@ -335,7 +335,7 @@ namespace CategoryEditor
             set
             {
                 checkedCategoriesView = value;
-                x4e94b5069010fa1d(StringTable.LazyString178());
+                OnPropertyChanged(StringTable.LazyString178());
             }
         }
 
@@ -346,7 +346,7 @@ namespace CategoryEditor
         {
             get { return processLinkedContext; }
             set { processLinkedContext = value;
-                x4e94b5069010fa1d(StringTable.LazyString179());
+                OnPropertyChanged(StringTable.LazyString179());
             }
         }
 
@@ -357,7 +357,7 @@ namespace CategoryEditor
         {
             get { return processImportInstances; }
             set { processImportInstances = value;
-                x4e94b5069010fa1d(StringTable.LazyString180());
+                OnPropertyChanged(StringTable.LazyString180());
             }
         }
 
@@ -370,7 +370,7 @@ namespace CategoryEditor
             set
             {
                 disciplines = value;
-                x4e94b5069010fa1d(StringTable.LazyString181());
+                OnPropertyChanged(StringTable.LazyString181());
             }
         }
 
@@ -404,9 +404,9 @@ namespace CategoryEditor
 
             // The saved checks are applied again here because a cached list skips the restore step
             // in LoadCategories.
-            if (config?.Layout?.x472d22b709e2aadc() != null)
+            if (config?.Layout?.GetCategories() != null)
             {
-                var checkedCategories = config.Layout.x472d22b709e2aadc().Select(category => (Autodesk.Revit.DB.BuiltInCategory)(long)category.x22ace4471162ce05()).ToArray();
+                var checkedCategories = config.Layout.GetCategories().Select(category => (Autodesk.Revit.DB.BuiltInCategory)(long)category.GetCategoryId()).ToArray();
 
                 Categories.ForEach(entry => entry.IsChecked = checkedCategories.Contains((Autodesk.Revit.DB.BuiltInCategory)entry.dsi));
             }
@@ -453,9 +453,9 @@ namespace CategoryEditor
             // call collects again.
             categoryCache = result;
 
-            if (config?.Layout?.x472d22b709e2aadc() != null)
+            if (config?.Layout?.GetCategories() != null)
             {
-                var checkedCategories = config.Layout.x472d22b709e2aadc().Select(category => (Autodesk.Revit.DB.BuiltInCategory)(long)category.x22ace4471162ce05()).ToArray();
+                var checkedCategories = config.Layout.GetCategories().Select(category => (Autodesk.Revit.DB.BuiltInCategory)(long)category.GetCategoryId()).ToArray();
 
                 // Restoring the saved checks on the fresh list runs with category handling
                 // suppressed, so the discipline states are derived once afterwards in
@@ -489,7 +489,7 @@ namespace CategoryEditor
 
                 // Only negative ids pass, i.e. built-in categories; ids above zero belong to
                 // user-defined elements and are dropped.
-                if (CurveProvider.x8e37953d23daca5f(category.Id) > 0)
+                if (CurveProvider.GetIdValue(category.Id) > 0)
                 {
                     continue;
                 }
@@ -501,7 +501,7 @@ namespace CategoryEditor
                     continue;
                 }
 
-                BuiltInCategory builtInCategory = (BuiltInCategory)CurveProvider.x8e37953d23daca5f(category.Id);
+                BuiltInCategory builtInCategory = (BuiltInCategory)CurveProvider.GetIdValue(category.Id);
                 if (CategoryMap.ko.Contains(builtInCategory))
                 {
                     continue;
@@ -510,7 +510,7 @@ namespace CategoryEditor
                 result.Add(new CategoryEntry
                 {
                     Name = category.Name,
-                    dsi = CurveProvider.x8e37953d23daca5f(category.Id),
+                    dsi = CurveProvider.GetIdValue(category.Id),
                 });
             }
 
@@ -583,7 +583,7 @@ namespace CategoryEditor
             {
                 UpdateDisciplineStates(checkedCategories);
             }
-            else if (config.Layout.xb7fd863dbd8adb6e().Count == 0)
+            else if (config.Layout.GetFilters().Count == 0)
             {
                 foreach (var item in Disciplines)
                 {

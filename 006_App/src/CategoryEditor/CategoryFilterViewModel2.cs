@@ -24,7 +24,7 @@ namespace CategoryEditor
       set
       {
         uncategorySettingsView = value;
-        NotifyPropertyChanged(StringTable.LazyString188());
+        OnPropertyChanged(StringTable.LazyString188());
       }
     }
 

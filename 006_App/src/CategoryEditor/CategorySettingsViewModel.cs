@@ -36,7 +36,7 @@ namespace CategoryEditor
         if (value == configsModelList)
           return;
         configsModelList = value;
-        NotifyPropertyChanged(StringTable.LazyString183());
+        OnPropertyChanged(StringTable.LazyString183());
       }
     }
 
@@ -47,7 +47,7 @@ namespace CategoryEditor
       set
       {
         categorySettingsView = value;
-        NotifyPropertyChanged(StringTable.LazyString184());
+        OnPropertyChanged(StringTable.LazyString184());
       }
     }
 
@@ -58,7 +58,7 @@ namespace CategoryEditor
       set
       {
         selectedConfig = value;
-        NotifyPropertyChanged(StringTable.LazyString185());
+        OnPropertyChanged(StringTable.LazyString185());
       }
     }
 

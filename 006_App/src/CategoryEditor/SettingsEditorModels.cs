@@ -170,8 +170,6 @@ namespace CategoryEditor
                 card.UpdateTagKind(SelectedCategory.BuiltInCategoryValue);
         }
 
-        public void OnHostFilterChanged(object sender, EventArgs e) => OnFilterChanged(sender, e);
-
         private void SelectCategory(TagParameter filter)
         {
             string name = filter?.SelectedValue?.TextValue;
@@ -224,7 +222,6 @@ namespace CategoryEditor
                 selector.SelectedTagType = null;
         }
 
-        public void OnHostFilterChanged(object sender, EventArgs e) => OnFilterChanged(sender, e);
     }
 
     /// <summary>The leader side of a setting card (written from its callers).</summary>

@@ -9,9 +9,6 @@ namespace CategoryEditor
     /// </summary>
     public class NotifyBase : LicenseUi.NotifyBase
     {
-        protected void NotifyPropertyChanged(string propertyName) => OnPropertyChanged(propertyName);
-
-        protected void x4e94b5069010fa1d(string propertyName) => OnPropertyChanged(propertyName);
 
         protected bool SetProperty<T>(ref T field, T value, string propertyName)
         {

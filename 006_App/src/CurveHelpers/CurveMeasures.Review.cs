@@ -12,15 +12,11 @@ namespace CurveHelpers
         /// <summary>The mean of the points.</summary>
         public static Candidate GetCentroid(IEnumerable<Candidate> points) => Average(points.ToList());
 
-        /// <summary>The straight pieces of a path (<see cref="GetLines"/>).</summary>
-        public static List<GeometryCurve> SplitCurves(GeometrySketch path) => GetLines(path);
-
         /// <summary>The end points of a line.</summary>
         public static List<Candidate> GetPoints(GeometryCurve line) => new List<Candidate> { line.GetStart(), line.GetEnd() };
 
         public static double GetLength(GeometryCurve line) => line.GetLength();
 
-        public static double DistanceTo(Candidate a, Candidate b) => Distance(a, b);
     }
 
     public static partial class CurveTransforms

@@ -197,8 +197,6 @@ namespace CurveHelpers
                 new Candidate(boxes.Max(b => b.GetMax().GetX()), boxes.Max(b => b.GetMax().GetY()), boxes.Max(b => b.GetMax().GetZ())));
         }
 
-        public static BoundsInfo MergeBounds(List<BoundsInfo> boxes) => CombineBounds(boxes);
-
         /// <summary>Whether the point lies in the plan of the box (its corners in either order), within the tolerance.</summary>
         public static bool LineEqual(Candidate point, BoundsInfo box, double tolerance)
         {

@@ -16,8 +16,6 @@ namespace CurveHelpers
             return length == 0 ? vector : vector * (1 / length);
         }
 
-        public static DirectionInfo Cross(DirectionInfo a, DirectionInfo b) => CurveMeasures.CrossProduct(a, b);
-
         /// <summary>The point in the frame.</summary>
         public static Candidate Transform(Candidate point, LeaderBuilder builder)
         {
@@ -25,9 +23,6 @@ namespace CurveHelpers
             DirectionInfo offset = point - builder.GetOrigin();
             return new Candidate(offset.X * axis.X + offset.Y * axis.Y, offset.Y * axis.X - offset.X * axis.Y, offset.Z);
         }
-
-        /// <summary>The point in a user coordinate system (the tag export's name for the frame change).</summary>
-        public static Candidate Multiply(Candidate point, LeaderBuilder ucs) => Transform(point, ucs);
 
         /// <summary>The curve in the frame.</summary>
         public static GridOffset Apply(GridOffset curve, LeaderBuilder builder)
@@ -53,7 +48,5 @@ namespace CurveHelpers
         /// <summary>The point dropped onto the model's plan (height zero).</summary>
         public static Candidate Project(Candidate point) => Project(point, LeaderBuilder.Identity);
 
-        /// <summary>The plan point of an engine point (height zero), as the dimension anchors are compared with grid lines.</summary>
-        public static Candidate ToPoint(Candidate point) => Project(point);
     }
 }

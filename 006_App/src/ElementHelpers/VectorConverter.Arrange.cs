@@ -5,8 +5,6 @@ namespace ElementHelpers
 {
     public static partial class VectorConverter
     {
-        /// <summary>An engine point as a host point (<see cref="ToXyz(Candidate)"/>).</summary>
-        public static XYZ ToRevit(Candidate point) => ToXyz(point);
 
         /// <summary>An engine line as a host line between its end points.</summary>
         public static Line ToRevit(GeometryCurve line) => Line.CreateBound(ToXyz(line.GetStart()), ToXyz(line.GetEnd()));

@@ -16,9 +16,6 @@ namespace ElementHelpers
         public static Candidate ToCandidate(this XYZ point) => new Candidate(
             FromInternalUnits(point.X, SpecTypeId.Length), FromInternalUnits(point.Y, SpecTypeId.Length), FromInternalUnits(point.Z, SpecTypeId.Length));
 
-        /// <summary>A host point as an engine point, under the names the tag export uses.</summary>
-        public static Candidate AsLine(XYZ point) => ToCandidate(point);
-
         public static BoundsInfo AsBounds(BoundingBoxXYZ box) => new BoundsInfo(box);
 
         /// <summary>A host direction as an engine direction.</summary>
@@ -26,13 +23,8 @@ namespace ElementHelpers
 
         public static DirectionInfo ToDirection(this XYZ vector) => new DirectionInfo(vector.X, vector.Y, vector.Z);
 
-        public static DirectionInfo FromXyz(XYZ vector) => ToDirection(vector);
-
         /// <summary>An engine direction (or offset) as a host vector.</summary>
         public static XYZ ToXyz(this DirectionInfo vector) => new XYZ(vector.X, vector.Y, vector.Z);
-
-        /// <summary>A host value in the engine's units (the name the dimension code calls it by).</summary>
-        public static double Convert(double value, ForgeTypeId specTypeId) => FromInternalUnits(value, specTypeId);
 
         /// <summary>An engine point as a host point (lengths back in the host's internal unit).</summary>
         public static XYZ ToXyz(this Candidate point) => new XYZ(

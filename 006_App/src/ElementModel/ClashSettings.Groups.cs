@@ -11,13 +11,9 @@ namespace ElementModel
 
     public partial class ClashSettings
     {
-        /// <summary>The view's existing tags the run works around (the selection leaves out the tags being rearranged).</summary>
-        public void SetSelection(TagCollections value) => x550675efe743bc1d(value);
 
         public ElementKey GetKey(Element element) => KeyHelpers.ActiveViewAccessor.GetKey(element, this);
 
-        /// <summary>The key of an element as the host of tags: its own key (a run here has no nested hosts).</summary>
-        public ElementKey GetHostKey(Element element) => GetKey(element);
     }
 
     public partial class TagCollections

@@ -55,18 +55,4 @@ namespace ElementModel
             return GetRules().GetFilters().Where(f => f.IsEnabled()).GroupBy(f => f.GetCategoryId()).ToDictionary(group => group.Key, group => group.ToList());
         }
     }
-
-    public partial class TagCollections
-    {
-        /// <summary>The ids of the elements whose tags the run keeps (<see cref="SetElementIds"/>).</summary>
-        public void SetKeptIds(List<ElementId> value) => SetElementIds(value);
-    }
-
-    public partial class TagRecord
-    {
-        /// <summary>The tag's outline: its leader's points (<see cref="GetPathList"/>).</summary>
-        public List<Candidate> GetOutline() => GetPathList();
-
-        public void SetOutline(List<Candidate> value) => SetPathList(value);
-    }
 }

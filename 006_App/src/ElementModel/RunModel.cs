@@ -99,13 +99,6 @@ namespace ElementModel
 
         public void x550675efe743bc1d(TagCollections value) => tagCollections = value;
 
-        public ExclusionRule GetTransformContext() => GetContext();
-
-        public TagCollections x5314243767b13bda() => GetTagCollections();
-
-        public ExclusionRule xba24355c34539593() => GetContext();
-
-        public Document xfc11da8bd0db7da3() => GetDocument();
     }
 
     /// <summary>The view's existing tags a run collects: independent tags and the records of their hosts.</summary>
@@ -123,13 +116,6 @@ namespace ElementModel
         public void SetRecords(List<TagRecord> value) => records = value;
     }
 
-    public partial class ElementKey
-    {
-        public long GetElementId() => GetElementIdValue();
-
-        public long GetLinkId() => GetLinkIdValue();
-    }
-
     /// <summary>A record is also a reference a run finds for an existing tag; its host keys are the keys of the tag's elements.</summary>
     public partial class TagRecord : ReferenceBase
     {
@@ -140,8 +126,6 @@ namespace ElementModel
         public void SetHostKeys(List<ElementKey> value) => hostKeys = value;
 
         public List<ElementKey> GetKeys() => hostKeys;
-
-        public XYZ GetHead() => GetHeadPosition();
 
         // A view's state before a tagging run (its crop box and crop) and what the run changed of it.
         private BoundingBoxXYZ viewCropBox;

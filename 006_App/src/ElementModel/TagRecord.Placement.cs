@@ -18,8 +18,6 @@ namespace ElementModel
         private double height;
         private List<CenterBase> centers = new List<CenterBase>();
 
-        public ElementId GetTagId() => GetElementId();
-
         public XYZ GetHeadPosition() => headPosition;
         public void SetHeadPosition(XYZ value) => headPosition = value;
 
@@ -41,7 +39,5 @@ namespace ElementModel
         public List<CenterBase> GetCenters() => centers;
         public void SetCenters(List<CenterBase> value) => centers = value;
 
-        /// <summary>The elements the tag points at, under the name the review reads them by.</summary>
-        public List<CenterBase> GetTargets() => GetCenters();
     }
 }

@@ -18,9 +18,6 @@ namespace ElementModel
         /// <summary>The tag's id under the name the review keys records by.</summary>
         public ElementId TagElementId => GetElementId();
 
-        /// <summary>The elements the tag points at.</summary>
-        public List<CenterBase> GetItems() => GetCenters();
-
         /// <summary>The point of the tag's first element (null without one).</summary>
         public Candidate GetOrigin()
         {
@@ -59,17 +56,8 @@ namespace ElementModel
         private List<RoomTag> roomTags = new List<RoomTag>();
         private List<SpaceTag> spaceTags = new List<SpaceTag>();
 
-        /// <summary>The independent tags (<see cref="GetTags"/>).</summary>
-        public List<IndependentTag> GetIndependentTags() => GetTags();
-
         public List<RoomTag> GetRoomTags() => roomTags;
 
         public List<SpaceTag> GetSpaceTags() => spaceTags;
-    }
-
-    public partial class ClashSettings
-    {
-        /// <summary>The settings' view context (<see cref="GetContext"/>).</summary>
-        public ExclusionRule Resolve() => GetContext();
     }
 }

@@ -57,7 +57,6 @@ namespace Fentetor
         }
 
         // The same run under the names the empty-text tag search calls.
-        public void ChangeMainWindow(string title, int total) => Start(title, total);
 
         /// <summary>Logs the step and counts it; Stopped when the user asked to stop.</summary>
         public global::App.Codes.DisplayMode ProgressWindow_ShowAResult(string line)
@@ -65,8 +64,6 @@ namespace Fentetor
             Log(line);
             return Advance() ? global::App.Codes.DisplayMode.Stopped : global::App.Codes.DisplayMode.Running;
         }
-
-        public void FinalizeMainWindow() => Finish();
 
         /// <summary>Redraws the progress window after a step the review ran; its window is WPF and not here, so nothing is drawn.</summary>
         public void Refresh() { }

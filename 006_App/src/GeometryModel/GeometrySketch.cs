@@ -9,7 +9,6 @@ namespace GeometryModel
         private List<Candidate> points = new List<Candidate>();
 
         public void SetPoints(List<Candidate> points) => this.points = points;
-        public void Update(List<Candidate> points) => SetPoints(points);
         public List<Candidate> GetPoints() => points;
         public Candidate GetFirstPoint() => points.FirstOrDefault();
         public Candidate GetLastPoint() => points.LastOrDefault();

@@ -9,7 +9,7 @@ namespace ItemOperations
     public static partial class Geometry
     {
         /// <summary>Whether a planned tag can be placed: it has a head, and its element lies in the rule's view (see <see cref="Matches"/>).</summary>
-        public static bool IsValidPlacement(TagElement item, ExclusionRule context) => item.GetSession().GetHeadPoint() != null && Matches(item, context);
+        public static bool IsValidPlacement(TagElement item, ExclusionRule context) => item.GetSession().GetHeadPoint() != null && IsInView(item, context);
     }
 
     public static partial class TagDictionaryHelper

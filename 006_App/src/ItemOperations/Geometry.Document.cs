@@ -14,7 +14,5 @@ namespace ItemOperations
         /// <summary>True for a side at an end of a linear element (start, end, and both ends).</summary>
         public static bool IsEdgeSide(CategoryKey side) => side == CategoryKey.Start || side == CategoryKey.End || side == CategoryKey.Both || side == CategoryKey.BothStart || side == CategoryKey.BothEnd;
 
-        /// <summary>An outline with each point once (<see cref="CurveMeasures.RemoveDuplicates"/>).</summary>
-        public static List<Candidate> Simplify(List<Candidate> outline) => CurveMeasures.RemoveDuplicates(outline);
     }
 }

@@ -54,9 +54,6 @@ namespace ItemOperations
         /// <summary>The records of the view's existing tags the session was read with.</summary>
         public void SetReferences(List<ReferenceBase> value) => references = value;
 
-        /// <summary>The session's request (<see cref="SetRequestSource"/>).</summary>
-        public void SetRequest(RequestSource value) => SetRequestSource(value);
-
         /// <summary>The box indexes of the run's rule, exclusion and condition entries.</summary>
         public void SetRuleLayout(TreeNode<ClashItem> value) => ruleLayout = value;
 

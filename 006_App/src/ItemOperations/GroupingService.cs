@@ -241,8 +241,6 @@ namespace ItemOperations
             return local.X >= view.CropBox.Min.X - 1e-9 && local.X <= view.CropBox.Max.X + 1e-9 && local.Y >= view.CropBox.Min.Y - 1e-9 && local.Y <= view.CropBox.Max.Y + 1e-9;
         }
 
-        public static bool Matches(TagElement item, ExclusionRule context) => IsInView(item, context);
-
         public static double Coordinate(TagElement item, PointAxis axis)
         {
             XYZ point = item.GetCenter()?.GetPoint() ?? XYZ.Zero;
@@ -275,9 +273,6 @@ namespace ItemOperations
 
         /// <summary>Snapshots of leader items (multi-host items): none in a plain run.</summary>
         public static Task<Dictionary<ClashItem, TagSnapshot>> CaptureLeaderSnapshotsAsync(ItemContext context) => Task.FromResult(new Dictionary<ClashItem, TagSnapshot>());
-
-        /// <summary>A layout's value (the weighted clash count).</summary>
-        public static double GetFitness(List<TagElement> items) => RevitTagging.TagExtensions2.TotalValue(items);
 
         /// <summary>The items the run keeps in place (as one group each).</summary>
         public static List<List<TagElement>> x347f17a8ed1ca1a4(ItemContext context, bool multipleCategories) => context.GetFixedItems().Select(group => new List<TagElement>(group)).ToList();

@@ -20,9 +20,6 @@ namespace KeyHelpers
             return links;
         }
 
-        /// <summary>The keys of the elements a multi-leader tag tags (<see cref="GetHostKeys"/>).</summary>
-        public static List<ElementKey> GetTaggedKeys(IndependentTag tag) => GetHostKeys(tag);
-
         /// <summary>The key of an element of the model, or of a linked document by the builder's link of its path.</summary>
         public static ElementKey GetElementKey(Element element, KeyBuilder builder)
         {

@@ -30,7 +30,7 @@ namespace KeyHelpers
         public static List<TagRecord> CollectIndependentReferences(Document document, TagCollections collections, Dictionary<ElementId, TagRecord> records, ClashSettings settings, Dictionary<ElementKey, CenterBase> centers)
         {
             List<TagRecord> references = new List<TagRecord>();
-            foreach (IndependentTag tag in collections.GetIndependentTags())
+            foreach (IndependentTag tag in collections.GetTags())
             {
                 if (!records.TryGetValue(tag.Id, out TagRecord record)) continue;
                 List<ElementKey> hostKeys = GetHostKeys(tag);

@@ -22,12 +22,6 @@ namespace KeyHelpers
 
         public static RequestModel.RequestSource RequestFor(FilterElement filter) => filter.GetRequest();
 
-        public static ElementKey ToKey(Element element, ClashSettings settings) => GetKey(element, settings);
-
-        public static ElementKey ToKey(CenterBase center) => GetElementKey(center);
-
-        public static ElementKey GetKey(CenterBase center) => GetElementKey(center);
-
         /// <summary>The key of an element of the view's document, or of a linked document (by its link instance).</summary>
         public static ElementKey GetKey(Element element, ClashSettings settings)
         {
@@ -38,8 +32,6 @@ namespace KeyHelpers
                 .FirstOrDefault(instance => instance.GetLinkDocument() == element.Document);
             return new ElementKey(element.Id.Value, link?.Id.Value ?? -1L);
         }
-
-        public static ElementKey x271106e3b6b232ca(TagElement element) => GetKey(element);
 
         /// <summary>The keys of the elements a tag tags.</summary>
         public static List<ElementKey> GetHostKeys(IndependentTag tag) => tag.GetTaggedLocalElements().Select(element => new ElementKey(element.Id.Value)).ToList();
@@ -115,16 +107,12 @@ namespace KeyHelpers
         /// <summary>The collections a run tags: typical, single and leader groups.</summary>
         public static List<ElementCollection> GetAllGroups(TagPlacement placement) => placement.GetTargets();
 
-        public static List<ElementCollection> x47562f18dd28e882(TagPlacement placement) => GetAllGroups(placement);
-
         /// <summary>The keys of the collections' elements that have a tag in the view already.</summary>
         public static List<ElementKey> GetGroupKeys(List<ElementCollection> collections, ClashSettings settings)
         {
             HashSet<ElementKey> tagged = new HashSet<ElementKey>(settings.GetTagCollections().GetTags().SelectMany(GetHostKeys));
             return collections.SelectMany(collection => collection.GetElements()).Select(element => GetKey(element, settings)).Where(tagged.Contains).ToList();
         }
-
-        public static List<ElementKey> x35bf5450e8b1e4d4(List<ElementCollection> collections, ClashSettings settings) => GetGroupKeys(collections, settings);
 
         /// <summary>The scale of each element's view (one per element of the collections).</summary>
         public static List<ScaleSource> GetScaleSources(List<ElementCollection> collections)
@@ -141,20 +129,14 @@ namespace KeyHelpers
             return scales;
         }
 
-        public static List<ScaleSource> xa4c0bd359b5ae7d7(List<ElementCollection> collections) => GetScaleSources(collections);
-
         /// <summary>The run's tag offset: the smallest scale of the elements' views (0 without elements).</summary>
         public static double GetGroupOffset(List<ElementCollection> collections, ClashSettings settings, List<ScaleSource> scales)
             => scales.Any() ? scales.Min(scale => scale.GetScale()) : 0d;
-
-        public static double x890b948989e19df8(List<ElementCollection> collections, ClashSettings settings, List<ScaleSource> scales) => GetGroupOffset(collections, settings, scales);
 
         /// <summary>The 3-D section box of a view (null for other views or when it is off).</summary>
         public static BoundingBoxXYZ x4160daf01a99f2be(View view) => view is View3D view3D && view3D.IsSectionBoxActive ? view3D.GetSectionBox() : null;
 
         public static TagOffsets GetOffsets(TagPlacement placement, ClashSettings settings) => new TagOffsets(settings.GetContext().GetOffset());
-
-        public static TagOffsets x8a0f16caccb133c7(TagPlacement placement, ClashSettings settings) => GetOffsets(placement, settings);
 
         /// <summary>The keys the run tags (all target elements when no keys are given) and those already tagged.</summary>
         public static TagBounds GetBounds(TagPlacement placement, List<ElementKey> keys, ClashSettings settings, List<ElementKey> taggedKeys, TagBuckets buckets, SettingsModels.LayoutRules rules)
@@ -202,8 +184,6 @@ namespace KeyHelpers
             return collections;
         }
 
-        public static TagCollections x13c7718ad63f8c18(SettingsModels.LayoutRules rules, ClashSettings settings) => CollectTags(rules, settings);
-
         /// <summary>The records of the view's existing tags whose elements are among the centres.</summary>
         public static List<TagRecord> CollectReferences(ClashSettings settings, Dictionary<ElementKey, CenterBase> centers)
         {
@@ -219,8 +199,6 @@ namespace KeyHelpers
             }
             return references;
         }
-
-        public static List<TagRecord> xc78cdf4544ffb717(ClashSettings settings, Dictionary<ElementKey, CenterBase> centers) => CollectReferences(settings, centers);
 
         /// <summary>The categories of the placement's setting rows.</summary>
         public static HashSet<long> GetPlacementCategories(TagPlacement placement) => new HashSet<long>(placement.GetFilters().Select(filter => filter.GetCategoryId()));

@@ -7,7 +7,6 @@ namespace KeyHelpers
     /// <summary>The settings side of the accessor (written from the settings code's callers).</summary>
     public static partial class ActiveViewAccessor
     {
-        public static RequestSource GetSettings(FilterElement filter) => RequestFor(filter);
 
         /// <summary>A setting row's tag request, whose items carry the stored leader handles.</summary>
         public static TagRequest CreateRequest(FilterElement filter) => filter.GetRequest().GetTagRequest();

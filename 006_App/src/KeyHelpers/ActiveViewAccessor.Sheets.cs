@@ -12,7 +12,5 @@ namespace KeyHelpers
         /// <summary>The views placed on the sheet.</summary>
         public static List<View> GetPlacedViews(ViewSheet sheet) => sheet.GetAllPlacedViews().Select(id => sheet.Document.GetElement(id)).OfType<View>().ToList();
 
-        /// <summary>The dialog handler's name for <see cref="GetElementKey"/>.</summary>
-        public static ElementKey ToElementKey(CenterBase center) => GetElementKey(center);
     }
 }

@@ -35,9 +35,6 @@ namespace KeyHelpers
             return settings.GetRules().GetFilters().FirstOrDefault(f => f.IsEnabled() && f.GetCategoryId() == element.Category.Id.Value);
         }
 
-        /// <summary>The review's name for <see cref="GroupByRow"/>.</summary>
-        public static Dictionary<double, List<Element>> GroupTagsBySize(Dictionary<ElementId, TagElement> tags, Document document, Dictionary<TagElement, FilterElement> filters) => GroupByRow(tags, document, filters);
-
         /// <summary>The review's name for <see cref="GetTagRecords"/> with widths only.</summary>
         public static Dictionary<ElementId, TagRecord> CreateTagRecords(List<ElementId> tagIds, ClashSettings settings, Dictionary<ElementId, double> widths) => GetTagRecords(tagIds, settings, widths, null, null);
 

@@ -54,7 +54,7 @@ namespace KeyHelpers
             record.SetLeaderEnd(end);
             if (reference != null && tag.HasLeaderElbow(reference)) record.SetElbow(tag.GetLeaderElbow(reference));
             List<XYZ> points = new List<XYZ> { record.GetHeadPosition(), record.GetElbow(), record.GetLeaderEnd() };
-            record.SetOutline(points.Where(point => point != null).Select(VectorConverter.ToCandidate).ToList());
+            record.SetPathList(points.Where(point => point != null).Select(VectorConverter.ToCandidate).ToList());
         }
     }
 }

@@ -20,11 +20,6 @@ namespace KeyHelpers
                 filter.SetActive(filter.IsEnabled() && !view.GetCategoryHidden(new ElementId(filter.GetCategoryId())));
         }
 
-        public static bool SetTemplateProtection(Document document, View view, bool restore) => x23fd7955e1e6eec7(document, view, restore);
-
-        public static TagRestore CaptureState(View view) => x22a54d21bd5a810c(view);
-
-        public static void RestoreState(View view, TagRestore restore) => xf56bc25a4160905e(view, restore);
     }
 
     public static partial class ActiveViewAccessor
@@ -32,6 +27,5 @@ namespace KeyHelpers
         /// <summary>The run's categories are those of the rules' setting rows (the settings read them from their rules).</summary>
         public static void CollectCategories(SettingsModels.LayoutRules rules, ElementModel.ClashSettings settings) => settings.SetRules(rules);
 
-        public static ElementModel.ElementKey ToKey(TagElement element) => GetKey(element);
     }
 }

@@ -36,9 +36,6 @@ namespace KeyHelpers
             return clashIds;
         }
 
-        /// <summary>The review's name for <see cref="FindClashes"/>.</summary>
-        public static List<ElementId> FindClashingTags(List<TagElement> elements, List<Element> tags, Dictionary<ElementId, TagRecord> records, ClashSettings settings) => FindClashes(elements, tags, records, settings);
-
         /// <summary>
         /// Moves the tags of each row, in order along the view's right direction, to the heads their
         /// records plan; a moved tag gets a leader to its element.
@@ -132,7 +129,7 @@ namespace KeyHelpers
         {
             List<ClashItem> clashes = element.GetClashes().GetTagClashes();
             clashes.Clear();
-            clashes.AddRange(records.Where(other => other != record && Overlaps(record, other, view)).Select(other => new ClashItem(other.GetTagId())));
+            clashes.AddRange(records.Where(other => other != record && Overlaps(record, other, view)).Select(other => new ClashItem(other.GetElementId())));
         }
 
         private static ElementKey KeyOfTagged(Element tag)

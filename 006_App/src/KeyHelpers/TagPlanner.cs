@@ -49,9 +49,6 @@ namespace KeyHelpers
             return placed;
         }
 
-        /// <summary>The review's name for <see cref="ResolveClashes"/>: plans the clashing tags' new heads.</summary>
-        public static void CaptureTagState(Dictionary<ElementId, TagRecord> records, List<ElementId> clashIds, ClashSettings settings, Dictionary<ElementId, double> widths) => ResolveClashes(records, clashIds, settings, widths);
-
         /// <summary>The setting row of the element a tag was placed for (null when it has none).</summary>
         public static FilterElement FindFilter(IndependentTag tag, Dictionary<ElementId, TagElement> tags, Dictionary<TagElement, FilterElement> filters)
         {

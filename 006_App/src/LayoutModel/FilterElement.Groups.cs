@@ -64,7 +64,5 @@ namespace SettingsModels
         /// <summary>The row's dimension request (null when another kind of request was set).</summary>
         public new RequestModel.DimensionRequest GetRequest() => base.GetRequest() as RequestModel.DimensionRequest;
 
-        /// <summary>The distance within which duplicate tags are avoided: the row's duplicate tolerance.</summary>
-        public void SetDuplicateDistance(double value) => SetDuplicateTolerance(value);
     }
 }

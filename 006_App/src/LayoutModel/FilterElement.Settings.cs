@@ -20,8 +20,6 @@ namespace LayoutModel
 
         public void SetRequest(RequestSource value) => request = value;
 
-        /// <summary>The row's scope, under the names the settings code reads it by.</summary>
-        public FilterElement GetSettings() => GetScope();
     }
 
     /// <summary>The bases of the row and leader setting rows, as the settings code tells them apart.</summary>

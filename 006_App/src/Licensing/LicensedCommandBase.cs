@@ -53,8 +53,6 @@ namespace Licensing
         /// <summary>The host's version and its user, which new settings record (as <c>Fentetor.App.Host</c>).</summary>
         public string GetRevitVersion() => Application?.VersionNumber ?? RevitVersion;
 
-        public string GetVersionNumber() => GetRevitVersion();
-
         public string GetProfileName() => Application?.Username;
         public LicenseStatus GetLicenseResult() => Status;
         public void ShowLicenseWindow() => ShowNotification(new StatusNotification(this), true);

@@ -60,9 +60,6 @@ namespace RequestModel
 
         public void SetStraightLeaderFallback(bool value) => straightLeaderFallback = value;
 
-        /// <summary>The leader angle is the request's angle (-1 when the card uses no leader).</summary>
-        public void SetLeaderAngle(double value) => SetAngle(value);
-
         public void SetTagOffset(double value) => tagOffset = value;
 
         public void SetMaxGroupingDistance(double value) => maxGroupingDistance = value;
@@ -109,8 +106,6 @@ namespace RequestModel
     {
         public void SetTagRequest(TagRequest value) => tagRequest = value;
 
-        /// <summary>The row's tag request, under the names the settings code reads it by.</summary>
-        public TagRequest GetRequest() => GetTagRequest();
     }
 
     /// <summary>The request of a row, dimension or leader setting row.</summary>

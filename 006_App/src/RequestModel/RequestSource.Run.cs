@@ -18,8 +18,6 @@ namespace RequestModel
     {
         private readonly ItemOperations.SolverSettings solverSettings = new ItemOperations.SolverSettings();
 
-        public ItemMode xb753b9377d674a68() => GetMode();
-
         public ItemOperations.SolverSettings GetSolverSettings() => solverSettings;
 
         private BoundingBoxXYZ boundingBox;
@@ -39,9 +37,9 @@ namespace RequestModel
 
         public List<TagGroupItem> GetItems() => items;
 
-        public bool HasBelowPosition() => items.Exists(item => item.GetSide() == CategoryKey.Below);
+        public bool HasBelowPosition() => items.Exists(item => item.GetCategoryKey() == CategoryKey.Below);
 
-        public bool HasEndPosition() => items.Exists(item => item.GetSide() == CategoryKey.End);
+        public bool HasEndPosition() => items.Exists(item => item.GetCategoryKey() == CategoryKey.End);
 
         public void SetTolerance(double value) => tolerance = value;
 

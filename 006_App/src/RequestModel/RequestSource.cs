@@ -16,8 +16,6 @@ namespace RequestModel
 
         public void SetContext(RequestContext value) => context = value;
 
-        /// <summary>The settings' name for <see cref="SetContext"/> (the domain's request context).</summary>
-        public void SetDomainMode(RequestContext value) => SetContext(value);
     }
 
     /// <summary>The context requests are made in (written from its callers): its item mode.</summary>

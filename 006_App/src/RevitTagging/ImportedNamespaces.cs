@@ -14,3 +14,8 @@ namespace Visuals { }
 // from them); declared empty so that the file builds unchanged.
 namespace Parameters { }
 namespace TypeIds { }
+
+// A namespace TagExportContext.cs imports: its one class, ViewHelper, only handed GetActiveView on to
+// KeyHelpers.ActiveViewAccessor, which the file now names by an alias; declared empty so that the
+// file builds unchanged.
+namespace ViewUtilities { }

@@ -34,7 +34,7 @@ namespace RevitTagging
             // Total step count for the progress gate; stages 1 to 8 are reported against this
             // value.
             int num = 9;
-            if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString493(), 1, num))
+            if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString493(), 1, num))
             {
                 return new ElementGroup();
             }
@@ -64,12 +64,12 @@ namespace RevitTagging
                 .Select(group => group.Cast<TagElement>().ToList())
                 .ToList();
             list.AddRange(mapped);
-            if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString493(), 2, num))
+            if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString493(), 2, num))
             {
                 return new ElementGroup();
             }
             TagDictionaryHelper.xc7ffa92ab45231fb(list);
-            if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString493(), 3, num))
+            if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString493(), 3, num))
             {
                 return new ElementGroup();
             }
@@ -80,7 +80,7 @@ namespace RevitTagging
             {
                 return new ElementGroup();
             }
-            if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString493(), 4, num))
+            if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString493(), 4, num))
             {
                 return new ElementGroup();
             }
@@ -102,7 +102,7 @@ namespace RevitTagging
             // Only the single-sample path collects its row into the placement.
             if (sampleCount == 1)
             {
-                if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString493(), 5, num))
+                if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString493(), 5, num))
                 {
                     return new ElementGroup();
                 }
@@ -119,12 +119,12 @@ namespace RevitTagging
                     .Cast<ModelItem>()
                     .Select(item => item.GetDiagnosticCategorySignature())
                     .Distinct().Count() > 1;
-            if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString493(), 6, num))
+            if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString493(), 6, num))
             {
                 return new ElementGroup();
             }
             List<List<TagElement>> InitData = Geometry.x347f17a8ed1ca1a4(context, hasMultipleCategories);
-            if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString493(), 7, num))
+            if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString493(), 7, num))
             {
                 return new ElementGroup();
             }
@@ -133,7 +133,7 @@ namespace RevitTagging
             {
                 return new ElementGroup();
             }
-            if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString493(), 8, num))
+            if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString493(), 8, num))
             {
                 return new ElementGroup();
             }
@@ -148,13 +148,13 @@ namespace RevitTagging
             if (list2.Any())
             {
                 TagSetContext tagSet = new TagSetContext();
-                tagSet.Mode = source.x00e1e2054feea56f().xb753b9377d674a68();
+                tagSet.Mode = source.x00e1e2054feea56f().GetMode();
                 for (int i = 0; i < list2.Count; i++)
                 {
                     ItemBatchAdder adder = new ItemBatchAdder();
                     adder.Holder = tagSet;
                     // Progress here counts rows, i out of list2.Count, under a separate label.
-                    if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString494(), i, list2.Count))
+                    if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString494(), i, list2.Count))
                     {
                         return new ElementGroup();
                     }

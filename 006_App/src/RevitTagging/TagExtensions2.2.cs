@@ -54,14 +54,14 @@ namespace RevitTagging
          // A null id list here would mean the whole document, so the pick result is always turned
          // into a list first.
          TagViewElements(mapper.Document, ids);
-         Fentetor.App.GateChecks.x7d9eb7acb13e2462();
+         Fentetor.App.GateChecks.Finish();
       }
 
       public static void TagWholeDocument(Document document)
       {
          // Null ids select the whole document instead of a selection.
          TagViewElements(document, null);
-         Fentetor.App.GateChecks.x7d9eb7acb13e2462();
+         Fentetor.App.GateChecks.Finish();
       }
    }
 }

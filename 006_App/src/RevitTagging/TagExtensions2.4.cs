@@ -31,7 +31,7 @@ namespace RevitTagging
             NegatedFilter filter = new NegatedFilter();
             // A null is returned, after a message, when the criteria context element or the
             // document is missing or no longer valid.
-            if (filterSet?.Criteria?.GetContext()?.GetElement() == null || !filterSet.Criteria.GetContext().GetElement().IsValidObject)
+            if (filterSet?.Criteria?.GetContext()?.GetView() == null || !filterSet.Criteria.GetContext().GetView().IsValidObject)
             {
                 TaskDialog.Show(StringTable.LazyString311(), StringTable.LazyString312());
                 return null;
@@ -50,7 +50,7 @@ namespace RevitTagging
                 Dictionary<ElementKey, TagElement> tagsByKey = new Dictionary<ElementKey, TagElement>();
                 foreach (TagViewEntry entry in entries)
                 {
-                    ElementKey key = ActiveViewAccessor.GetKey(entry.TagStyle.GetSource());
+                    ElementKey key = ActiveViewAccessor.GetElementKey(entry.TagStyle.GetSource());
                     // Entries that share a key overwrite earlier ones, so only the last entry with
                     // a given key is used to build the result.
                     tagsByKey[key] = entry.TagStyle;
@@ -67,7 +67,7 @@ namespace RevitTagging
                         List<TagElement> group = new List<TagElement>();
                         foreach (ConnectedElement connectedElement in connectedElements)
                         {
-                            ElementKey key = ActiveViewAccessor.GetKey(connectedElement);
+                            ElementKey key = ActiveViewAccessor.GetElementKey(connectedElement);
                             if (tagsByKey.TryGetValue(key, out TagElement tag))
                             {
                                 group.Add(tag);
@@ -90,7 +90,7 @@ namespace RevitTagging
                         List<TagElement> group = new List<TagElement>();
                         foreach (GroupedElement groupedElement in groupedElements)
                         {
-                            ElementKey key = ActiveViewAccessor.GetKey(groupedElement);
+                            ElementKey key = ActiveViewAccessor.GetElementKey(groupedElement);
                             if (tagsByKey.TryGetValue(key, out TagElement tag))
                             {
                                 group.Add(tag);
@@ -108,7 +108,7 @@ namespace RevitTagging
                 List<TagElement> ungrouped = new List<TagElement>();
                 foreach (TagViewEntry entry in entries)
                 {
-                    ElementKey key = ActiveViewAccessor.GetKey(entry.TagStyle.GetSource());
+                    ElementKey key = ActiveViewAccessor.GetElementKey(entry.TagStyle.GetSource());
                     if (!groupedKeys.Contains(key)) ungrouped.Add(entry.TagStyle);
                 }
 
@@ -142,7 +142,7 @@ namespace RevitTagging
                         builder.SetDirection(leaderDirection);
                         foreach (TagElement tag in group)
                         {
-                            if (!tagIdsByKey.TryGetValue(ActiveViewAccessor.GetKey(tag.GetSource()), out ElementId tagId)) continue;
+                            if (!tagIdsByKey.TryGetValue(ActiveViewAccessor.GetElementKey(tag.GetSource()), out ElementId tagId)) continue;
                             TagElement copy = CopyTagWithLeaders(tag, builder, tagId, filterSet);
                             // If any placement is invalid, the whole assignment returns null, even
                             // when other copies were already built.
@@ -155,14 +155,14 @@ namespace RevitTagging
                 // Single tags get their own leader origin
                 foreach (TagElement tag in ungrouped)
                 {
-                    if (!tagIdsByKey.TryGetValue(ActiveViewAccessor.GetKey(tag.GetSource()), out ElementId tagId)) continue;
+                    if (!tagIdsByKey.TryGetValue(ActiveViewAccessor.GetElementKey(tag.GetSource()), out ElementId tagId)) continue;
                     Candidate origin = tag.GetGeometry().GetAnchor();
                     // Only tags that IsMultiLeaderTag accepts are moved to the centroid of their
                     // hosts; other multi-host tags keep their own anchor.
-                    if (tag is ItemRecord record && record.GetHosts().Count > 1)
+                    if (tag is ItemRecord record && record.GetCenters().Count > 1)
                     {
                         if (TagExtensions3.IsMultiLeaderTag(tagId, filterSet.Criteria.GetDocument()))
-                            origin = CurveMeasures.GetCentroid(record.GetHosts().Select(DelegateCache.DelegateTargets.GetCenter));
+                            origin = CurveMeasures.GetCentroid(record.GetCenters().Select(DelegateCache.DelegateTargets.GetCenter));
                     }
                     else if (tag is PlanarElement planar && planar.GetGeometry().GetDirection() is null)
                     {
@@ -173,7 +173,7 @@ namespace RevitTagging
                             // For connected elements with no direction, the origin is the
                             // connector piece that scores highest on the scope's measure against
                             // the tag center.
-                            origin = CurveMeasures.SplitCurves(connected.GetConnectorGeometry())
+                            origin = CurveMeasures.GetLines(connected.GetPath())
                                 .Select(scope.Transform)
                                 .OrderByDescending(scope.Measure)
                                 .FirstOrDefault();
@@ -197,7 +197,7 @@ namespace RevitTagging
                 {
                     foreach (TagElement copy in copies)
                     {
-                        if (ActiveViewAccessor.GetKey(copy.GetSource()) == ActiveViewAccessor.GetKey(entry.TagStyle.GetSource()))
+                        if (ActiveViewAccessor.GetElementKey(copy.GetSource()) == ActiveViewAccessor.GetElementKey(entry.TagStyle.GetSource()))
                         {
                             results.Add(copy);
                             break;

@@ -112,7 +112,7 @@ namespace RevitTagging
                         // Attached leaders are made free so later placement can move the leader
                         // end. The rollback below restores the original condition.
                         if (independentTag.LeaderEndCondition == LeaderEndCondition.Attached) independentTag.LeaderEndCondition = LeaderEndCondition.Free;
-                        tags.GetIndependentTags().Add(independentTag);
+                        tags.GetTags().Add(independentTag);
                     }
                     else if (element is RoomTag roomTag) tags.GetRoomTags().Add(roomTag);
                     else if (element is SpaceTag spaceTag) tags.GetSpaceTags().Add(spaceTag);
@@ -126,7 +126,7 @@ namespace RevitTagging
 
                     // Entries whose centers give the same key overwrite each other, so the last
                     // one wins.
-                    cache.Cache[ActiveViewAccessor.GetKey(style.GetCenter())] =
+                    cache.Cache[ActiveViewAccessor.GetElementKey(style.GetCenter())] =
                         style.GetCenter();
                     centersByTag.AddToList(entry.TagElementId, style.GetCenter());
 

@@ -20,7 +20,7 @@ namespace RevitTagging
         {
             // Messages are dropped silently unless this flag is set on the primary model.
             if (ModelRegistry.Instance.Primary.xa3b94c787031c72e.x3ea970e38402dda6)
-                Fentetor.App.GateChecks.x21e49eb2b299c9f7(w);
+                Fentetor.App.GateChecks.Log(w);
         }
     }
 }

@@ -36,7 +36,7 @@ namespace RevitTagging
          {
             // A true result from the gate check stops the pass and returns the lengths gathered so
             // far.
-            if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString268(), index, elements.Count)) {
+            if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString268(), index, elements.Count)) {
                return lengths;
             }
             Element element = elements[index];
@@ -44,11 +44,11 @@ namespace RevitTagging
             // Elements whose tagged element cannot be resolved get no entry.
             if (tagged == null)
                continue;
-            Fentetor.App.GateChecks.x21e49eb2b299c9f7(string.Format(StringTable.LazyString269(), tagged.Id));
+            Fentetor.App.GateChecks.Log(string.Format(StringTable.LazyString269(), tagged.Id));
             if (element is IndependentTag)
             {
-               DirectionInfo direction = ActiveViewAccessor.xe3d11242200fe8f2(tagged, settings);
-               double length = ActiveViewAccessor.x1231d8de29abae8c(tagged, settings, ((ExportTransformContext)settings.xba24355c34539593()).x7b1a5fe7d6b35a3b(), direction);
+               DirectionInfo direction = ActiveViewAccessor.GetDirection(tagged, settings);
+               double length = ActiveViewAccessor.MeasureOffset(tagged, settings, ((ExportTransformContext)settings.GetContext()).GetViewDirection(), direction);
                // A zero length is not stored, so callers must treat a missing id as zero.
                if (length != 0)
                   lengths[element.Id] = length;
@@ -63,14 +63,14 @@ namespace RevitTagging
          // group; Wait blocks until it finishes.
          List<List<TagElement>> groups = new List<List<TagElement>> { tags };
          ItemOperations.TagDictionaryHelper.x8be360c36dff5b5f(groups, null).Wait();
-         ItemMode mode = Sessions.ModelRegistry.Instance.Primary.xa3b94c787031c72e.Layout.xf6c3c312a9e2df6d().x00e1e2054feea56f().xb753b9377d674a68();
+         ItemMode mode = Sessions.ModelRegistry.Instance.Primary.xa3b94c787031c72e.Layout.GetRequest().x00e1e2054feea56f().GetMode();
          int count = tags.Count;
          for (int index = 0; index < count; index++)
          {
             // A true result stops arranging; tags before this index stay arranged.
-            if (Fentetor.App.GateChecks.xe508235901303c17(StringTable.LazyString270(), index, count)) return;
+            if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString270(), index, count)) return;
             TagElement tag = tags[index];
-            Fentetor.App.GateChecks.x21e49eb2b299c9f7(string.Format(StringTable.LazyString271(), TagExtensions3.x05fc52271fbf7f57(tag)));
+            Fentetor.App.GateChecks.Log(string.Format(StringTable.LazyString271(), TagExtensions3.x05fc52271fbf7f57(tag)));
             ItemOperations.Geometry.x71d51a69ad3ecd6b(tag, tags, mode, true);
          }
       }
@@ -188,7 +188,7 @@ namespace RevitTagging
 		internal bool IsLongerThan(GeometryCurve w)
 		{
 			// Strictly longer than Threshold; a curve exactly at the threshold length is skipped.
-			return CurveHelpers.CurveMeasures.Length(w) > Threshold;
+			return CurveHelpers.CurveMeasures.GetLength(w) > Threshold;
 		}
 
 		internal void AddLine(GeometryCurve w)
@@ -200,12 +200,12 @@ namespace RevitTagging
 		{
 			// Only segments of the sketch longer than Threshold are converted to Revit lines and
 			// appended; shorter ones are discarded.
-			Enumerable.Where(CurveHelpers.CurveMeasures.GetSegments(w), PredicateAlt ?? (PredicateAlt = IsLongerThanAlt)).ToList().ForEach(ActionAlt ?? (ActionAlt = AddLineAlt));
+			Enumerable.Where(CurveHelpers.CurveMeasures.GetLines(w), PredicateAlt ?? (PredicateAlt = IsLongerThanAlt)).ToList().ForEach(ActionAlt ?? (ActionAlt = AddLineAlt));
 		}
 
 		internal bool IsLongerThanAlt(GeometryCurve w)
 		{
-			return CurveHelpers.CurveMeasures.Length(w) > Threshold;
+			return CurveHelpers.CurveMeasures.GetLength(w) > Threshold;
 		}
 
 		internal void AddLineAlt(GeometryCurve w)
@@ -223,7 +223,7 @@ namespace RevitTagging
 		internal IEnumerable<Line> GetLines(Candidate w)
 		{
 			// End is passed before Start to CreateCrossLines.
-			return CreateCrossLines(VectorConverter.ToRevit(w), End, Start);
+			return CreateCrossLines(VectorConverter.ToXyz(w), End, Start);
 		}
 	}
 

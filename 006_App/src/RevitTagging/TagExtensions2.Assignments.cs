@@ -33,12 +33,12 @@ public static partial class TagExtensions2
 
 		internal bool IsNotExcluded(TagElement w)
 		{
-			return !ItemOperations.Geometry.Matches(w, Exclusion);
+			return !ItemOperations.Geometry.IsInView(w, Exclusion);
 		}
 
 		internal bool IsNotExcludedAlt(TagElement w)
 		{
-			return !ItemOperations.Geometry.Matches(w, Exclusion);
+			return !ItemOperations.Geometry.IsInView(w, Exclusion);
 		}
 	}
 
@@ -69,12 +69,12 @@ public static partial class TagExtensions2
 		{
 			// Keys are unique, so a second element with the same key overwrites the earlier one
 			// instead of throwing; the last one stored wins.
-			Cache[ActiveViewAccessor.GetKey(w)] = w;
+			Cache[ActiveViewAccessor.GetElementKey(w)] = w;
 		}
 
 		internal void StoreAlt(CenterBase w)
 		{
-			Cache[ActiveViewAccessor.GetKey(w)] = w;
+			Cache[ActiveViewAccessor.GetElementKey(w)] = w;
 		}
 	}
 }

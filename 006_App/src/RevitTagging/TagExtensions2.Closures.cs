@@ -317,7 +317,7 @@ public static partial class TagExtensions2
 		{
 			// Duplicate keys are ignored by the set, so each key is recorded once however many
 			// elements share it.
-			Keys.Add(ActiveViewAccessor.GetKey(w));
+			Keys.Add(ActiveViewAccessor.GetElementKey(w));
 		}
 
 		internal ElementKey MapElement(Element w)

@@ -106,7 +106,7 @@ namespace RevitTagging
             }
             List<KeyValuePair<ElementId, List<Element>>> ownerViewElementsPairs = ownerViewElementsPair.ToList();
             int viewsLength = ownerViewElementsPairs.Count;
-            Fentetor.App.progressReporter.ChangeMainWindow(StringTable.LazyString306(), viewsLength);
+            Fentetor.App.progressReporter.Start(StringTable.LazyString306(), viewsLength);
             for (int i = 0; i < ownerViewElementsPairs.Count; i++)
             {
                 // Stopping from the progress window ends the scan early, and the tags found so far
@@ -196,7 +196,7 @@ namespace RevitTagging
                     result.AddRange(extraElements);
                 }
             }
-            Fentetor.App.progressReporter.FinalizeMainWindow();
+            Fentetor.App.progressReporter.Finish();
             return result;
         }
 

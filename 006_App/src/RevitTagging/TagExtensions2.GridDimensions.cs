@@ -29,10 +29,10 @@ namespace RevitTagging
             bool showTicks = options.ShowTicks;
             bool snapToGrid = options.SnapToGrid;
             bool lockGrid = options.LockGrid;
-            selector.SecondaryPlane = VectorConverter.FromXyz(selector.View.UpDirection);
-            selector.Plane = VectorConverter.FromXyz(selector.View.RightDirection);
+            selector.SecondaryPlane = VectorConverter.ToDirection(selector.View.UpDirection);
+            selector.Plane = VectorConverter.ToDirection(selector.View.RightDirection);
 
-            BoundsInfo bounds = CurveMeasures.MergeBounds(gridsAndLocations
+            BoundsInfo bounds = CurveMeasures.CombineBounds(gridsAndLocations
                 .Select(selector.GetBounds)
                 .Where(DelegateCache.DelegateTargets.HasBounds)
                 .Select(DelegateCache.DelegateTargets.ToBoundsInfo)
@@ -88,13 +88,13 @@ namespace RevitTagging
             {
                 // The offset is perpendicular to the leader; Draft and Final sides go along the
                 // normal and the other sides go the opposite way, each scaled by its own option.
-                DirectionInfo normal = CurveTransforms.Normalize(CurveTransforms.Cross(plane, leaderDirection));
+                DirectionInfo normal = CurveTransforms.Normalize(CurveMeasures.CrossProduct(plane, leaderDirection));
                 if (side == StatusCode.Draft) return normal * options.RightOffset;
                 else return -normal * options.TopOffset;
             }
             else
             {
-                DirectionInfo normal = CurveTransforms.Normalize(CurveTransforms.Cross(secondaryPlane, leaderDirection));
+                DirectionInfo normal = CurveTransforms.Normalize(CurveMeasures.CrossProduct(secondaryPlane, leaderDirection));
                 if (side == StatusCode.Final) return normal * options.LeftOffset;
                 else return -normal * options.BottomOffset;
             }

@@ -26,11 +26,11 @@ namespace RevitTagging
             var dictionary = new Dictionary<ElementKey, ElementId>();
             var elementData = ActiveViewAccessor.CollectElementData(Fentetor.App.ActiveCommand.Document);
             var value = new KeyBuilder();
-            value.SetElementData(elementData);
+            value.SetLinks(elementData);
             foreach (var item in w)
                 if (item is IndependentTag independentTag && independentTag.MultiLeader)
                 {
-                    foreach (var item2 in ActiveViewAccessor.GetTaggedKeys(independentTag))
+                    foreach (var item2 in ActiveViewAccessor.GetHostKeys(independentTag))
                         dictionary[item2] = item.Id;
                 }
                 else

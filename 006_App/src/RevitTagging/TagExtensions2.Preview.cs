@@ -23,6 +23,7 @@ using Sessions;
 using SettingsModels;
 using VectorConverter = ElementHelpers.VectorConverter;
 using ViewHelper = App.RebarGeometry.ElementExtensions;
+using LineProjector = RevitElementFactory.ElementCreationExtensions;
 
 namespace RevitTagging
 {
@@ -123,7 +124,7 @@ namespace RevitTagging
             Plane viewPlane = Plane.CreateByNormalAndOrigin(view.ViewDirection, view.Origin);
             foreach (Line line in lines)
             {
-                Line projected = LineProjector.ProjectOntoPlane(line, viewPlane);
+                Line projected = LineProjector.FixHeight(line, viewPlane);
                 // Lines that project to nothing, such as lines parallel to the view direction, are
                 // skipped.
                 if (projected != null)
@@ -189,7 +190,7 @@ namespace RevitTagging
             if (view == null) view = ViewHelper.GetActiveView(doc);
             // Segments of length 0.000780368637062501 or less are dropped, so degenerate or
             // near-zero pieces of the polyline never become detail lines.
-            var lines = CurveMeasures.BetweenPoints(pLine).Where(line => CurveMeasures.GetLength(line) > 0.000780368637062501).Select(line => VectorConverter.GetLine(line)).ToList();
+            var lines = CurveMeasures.GetLines(pLine).Where(line => CurveMeasures.GetLength(line) > 0.000780368637062501).Select(line => VectorConverter.ToRevit(line)).ToList();
            
             return doc.PreviewCurveList(lines, view, needTransaction);
         }

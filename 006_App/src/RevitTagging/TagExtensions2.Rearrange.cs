@@ -77,16 +77,16 @@ namespace RevitTagging
                 var dictionary5 = list2.ToDictionary(e => e.GetClashes().GetKey(), e => e);
                 BuildLeaderMap(dictionary5, a.Document, list, list2);
                 dictionary3 = list.ToDictionary(e => e.TagElementId, e => e.TagStyle);
-                dictionary2 = list.Select(e => e.LeaderSettings).ToDictionary(e => e.GetTagId(), e => e);
+                dictionary2 = list.Select(e => e.LeaderSettings).ToDictionary(e => e.GetElementId(), e => e);
                 var flag = false;
                 // The view override is switched off only when autoRefresh is false. flag records
                 // whether it was changed, so it can be turned back on at the end.
                 if (!autoRefresh) flag = ClashHelpers.SetViewOverride(a.Document, view, false);
-                var list3 = ClashHelpers.FindClashingTags(list2, source, dictionary2, drH);
+                var list3 = ClashHelpers.FindClashes(list2, source, dictionary2, drH);
                 // Tag state is captured before the transaction moves any tags, so RestoreTagState
                 // can rebuild records from the same clashing set afterwards.
-                TagPlanner.CaptureTagState(dictionary2, list3, drH, dictionary4);
-                var dictionary6 = ActiveViewAccessor.GroupTagsBySize(dictionary3, a.Document, dictionary);
+                TagPlanner.ResolveClashes(dictionary2, list3, drH, dictionary4);
+                var dictionary6 = ActiveViewAccessor.GroupByRow(dictionary3, a.Document, dictionary);
                 using (var transaction = new Transaction(a.Document, StringTable.LazyString258()))
                 {
                     transaction.Start();
@@ -102,7 +102,7 @@ namespace RevitTagging
                         // When z is set, single-leader tags whose record has more than one target
                         // keep their current end condition.
                         if (z && !tag.MultiLeader && dictionary3.TryGetValue(tag.Id, out var mwVal3) &&
-                            mwVal3 is ItemRecord rO && rO.GetTargets().Count > 1) continue;
+                            mwVal3 is ItemRecord rO && rO.GetCenters().Count > 1) continue;
                         var leaderEndCondition =
                             TagExtensions3.GetLeaderEndCondition(tag, defaultEndCondition, drH, dictionary3, dictionary);
                         // The condition is assigned only when it differs and Revit reports it as
@@ -160,7 +160,7 @@ namespace RevitTagging
                 var element = x.GetElement(elementId);
                 if (!(element is IndependentTag tag)) continue;
                 if (!tag.MultiLeader) continue;
-                foreach (var item2 in rO.GetTargets())
+                foreach (var item2 in rO.GetCenters())
                 {
                     var key = ActiveViewAccessor.GetElementKey(item2);
                     w[key] = item;
@@ -208,7 +208,7 @@ namespace RevitTagging
                 foreach (var item in w)
                 {
                     var v = new ParameterMatcher();
-                    if (item.LeaderSettings.GetTargets().Count > 1) v.Category = CategoryKey.Multiple;
+                    if (item.LeaderSettings.GetCenters().Count > 1) v.Category = CategoryKey.Multiple;
                     else v.Category = GetPlacementType(item.TagStyle);
                     var mu = item.TagStyle.GetSource().GetFamily().GetTagTypes()
                         .FirstOrDefault(v.MatchesCategory);
@@ -218,7 +218,7 @@ namespace RevitTagging
                     var typeIdHolder = ((ParameterGroup)mu.GetDefinition()).GetItems()[0] as TypeIdHolder;
                     var value = typeIdHolder.GetTypeIdValue();
                     var element = document.GetElement(item.TagElementId);
-                    var value2 = CurveProvider.ToLong(element.GetTypeId());
+                    var value2 = CurveProvider.GetIdValue(element.GetTypeId());
                     if (value2 == value) continue;
                     element.ChangeTypeId(VectorConverter.ToElementId(value));
                     list.Add(element.Id);

@@ -17,7 +17,7 @@ namespace RevitTagging
     {
         public static void RunRefreshCycle()
         {
-            Fentetor.App.GateChecks.x0df6f1cad36c49da(StringTable.LazyString354(), 5);
+            Fentetor.App.GateChecks.Start(StringTable.LazyString354(), 5);
             // Five steps of ten 500 ms sleeps block the calling thread for about 25 seconds in
             // all, between the opening and closing gate calls.
             for (int i = 0; i < 5; i++)
@@ -27,7 +27,7 @@ namespace RevitTagging
                     Thread.Sleep(500);
                 }
             }
-            Fentetor.App.GateChecks.x7d9eb7acb13e2462();
+            Fentetor.App.GateChecks.Finish();
         }
         private static int defaultTagOffset = 13;
     }

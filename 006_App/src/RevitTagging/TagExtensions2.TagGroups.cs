@@ -66,13 +66,13 @@ namespace RevitTagging
             HashSet<ElementKey> relevantKeys = new HashSet<ElementKey>();
             foreach (TagViewEntry item in entries)
             {
-                relevantKeys.Add(ActiveViewAccessor.ToKey(item.TagStyle.GetCenter()));
+                relevantKeys.Add(ActiveViewAccessor.GetElementKey(item.TagStyle.GetCenter()));
                 ItemRecord record = item.TagStyle as ItemRecord;
                 if (record != null)
                 {
                     // Multi-category tags also bring in the elements they reference.
                     if (record.GetKind() == TagKind.MultiCategory || TagExtensions3.IsMultiLeaderTag(item.TagElementId, doc))
-                        record.GetCenters().ForEach(x => relevantKeys.Add(ActiveViewAccessor.ToKey(x)));
+                        record.GetCenters().ForEach(x => relevantKeys.Add(ActiveViewAccessor.GetElementKey(x)));
                 }
             }
             List<Element> relevantElements = relevantKeys
@@ -82,14 +82,14 @@ namespace RevitTagging
             bool resetViewTemplate = false;
             // Begin is called before the try, so if it throws, End in the finally block is not
             // reached.
-            Fentetor.App.GateChecks.Begin(StringTable.LazyString338(), spacing);
+            Fentetor.App.GateChecks.Start(StringTable.LazyString338(), spacing);
             var criteria = filterSet.Criteria;
             ActiveViewAccessor.CollectCategories(rules, criteria);
             try
             {
-                criteria.SetSelection(TagExtensions5.BuildTagSelection(filterSet.Appearance, targetTagsList, filterSet));
+                criteria.x550675efe743bc1d(TagExtensions5.BuildTagSelection(filterSet.Appearance, targetTagsList, filterSet));
                 List<ElementKey> contextKeys = relevantElements != null ? relevantElements.Select(e => criteria.GetKey(e)).ToList() : null;
-                List<ElementKey> hostKeys = relevantElements.Select(e => criteria.GetHostKey(e)).ToList();
+                List<ElementKey> hostKeys = relevantElements.Select(e => criteria.GetKey(e)).ToList();
                 TagPlacement placement = TagExtensions3.CreateTagLayout(criteria, contextKeys, config, rules, targetTagsList);
                 // A null layout returns without touching view template protection, because
                 // protection is switched off only after this point.
@@ -99,10 +99,10 @@ namespace RevitTagging
                 // Template protection is switched off only for the duration of BuildViewTags; the
                 // returned flag records whether it was on, so it is switched back on only when
                 // this call changed it.
-                resetViewTemplate = ClashHelpers.SetTemplateProtection(doc, view, false);
+                resetViewTemplate = ClashHelpers.x23fd7955e1e6eec7(doc, view, false);
                 // The view state is captured after protection is switched off and restored once
                 // building finishes, so changes BuildViewTags makes to the view are undone.
-                TagRestore restoreState = ClashHelpers.CaptureState(view);
+                TagRestore restoreState = ClashHelpers.x22a54d21bd5a810c(view);
                 List<ElementCollection> tagMovements;
                 ElementGroup output = BuildViewTags(view, rules, criteria, contextKeys, placement, progressValue, out tagMovements, filterSet, false);
                 // Protection is restored right after building so the leader styling and id mapping
@@ -110,10 +110,10 @@ namespace RevitTagging
                 // block does not restore it a second time.
                 if (resetViewTemplate)
                 {
-                    ClashHelpers.SetTemplateProtection(doc, view, true);
+                    ClashHelpers.x23fd7955e1e6eec7(doc, view, true);
                     resetViewTemplate = false;
                 }
-                ClashHelpers.RestoreState(view, restoreState);
+                ClashHelpers.xf56bc25a4160905e(view, restoreState);
                 TagExtensions5.ApplyLeaderGroupStyle(output, config.GroupStyle, tagMovements, criteria, hostKeys);
                 ApplyElementIds(output, entries);
                 return output.Rows;
@@ -134,11 +134,11 @@ namespace RevitTagging
                 // Restore the protected view template
                 if (resetViewTemplate)
                 {
-                    ClashHelpers.SetTemplateProtection(doc, view, true);
+                    ClashHelpers.x23fd7955e1e6eec7(doc, view, true);
                     resetViewTemplate = false;
                 }
                 // End is always paired with the Begin above, whatever path the method takes.
-                Fentetor.App.GateChecks.End();
+                Fentetor.App.GateChecks.Finish();
             }
         }
 
@@ -162,7 +162,7 @@ namespace RevitTagging
             {
                 foreach (TagElement result in processResult)
                 {
-                    ElementKey movedResult = ActiveViewAccessor.ToKey(result);
+                    ElementKey movedResult = ActiveViewAccessor.GetKey(result);
                     if (tagMovementDict.TryGetValue(movedResult, out ElementId tagElemId))
                     {
                         TagExtensions5.SetAttachedElementId(result, tagElemId);

@@ -24,8 +24,6 @@ namespace RevitTagging
     /// </summary>
     public static partial class TagExtensions2
     {
-        /// <summary>The run's name for <see cref="PlaceTagsAsync"/> (same shape; written from its caller).</summary>
-        private static System.Threading.Tasks.Task<ElementGroup> ExecuteAsync(ItemContext context, RequestSource source, int sampleCount) => PlaceTagsAsync(context, source, sampleCount);
 
         public static List<ClashItem> FixtureElements = new List<ClashItem>();
 
@@ -63,10 +61,10 @@ namespace RevitTagging
             // Starts from zero so each element's value is built only from the weighted terms
             // below.
             accumulator.Total = 0;
-            accumulator.Total += weights.x675f7d3468fbfa50() * w.x5027dd5178c60342().xf9b41f67d7ae2136();
-            accumulator.Total += weights.xe20312345c1e75ee() * w.x5027dd5178c60342().x882df39e27630390();
-            accumulator.Total += weights.x9c9d323d8520946a() * w.x5027dd5178c60342().xb1f2d96eee87f9a5();
-            accumulator.Total += weights.xaf0e34b51422efea() * w.x5027dd5178c60342().x85ec2f494dfc1ff6();
+            accumulator.Total += weights.x675f7d3468fbfa50() * w.GetClashes().xf9b41f67d7ae2136();
+            accumulator.Total += weights.xe20312345c1e75ee() * w.GetClashes().x882df39e27630390();
+            accumulator.Total += weights.x9c9d323d8520946a() * w.GetClashes().xb1f2d96eee87f9a5();
+            accumulator.Total += weights.xaf0e34b51422efea() * w.GetClashes().x85ec2f494dfc1ff6();
 
             // Only the first matching type adds its extra term; an element of none of these types
             // gets only the four shared terms.
@@ -92,18 +90,18 @@ namespace RevitTagging
 
             // Progress runs as steps out of 5. Each check returns early on cancel, leaving the
             // session values already set in place.
-            if (Fentetor.App.GateChecks.IsCancelled(StringTable.LazyString319(), 1, 5)) return;
+            if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString319(), 1, 5)) return;
             // Calculate point spot
             if (!skipLayout)
             {
-                Fentetor.App.GateChecks.BeginProgress(StringTable.LazyString319());
+                Fentetor.App.GateChecks.Log(StringTable.LazyString319());
                 GroupingService.AssignGroups(context);
             }
 
             // Calculate leader segments elbow
             if (!skipLayout)
             {
-                if (Fentetor.App.GateChecks.IsCancelled(StringTable.LazyString319(), 2, 5)) return;
+                if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString319(), 2, 5)) return;
                 SyncTagDictionaries(context);
             }
 
@@ -114,7 +112,7 @@ namespace RevitTagging
             // Calculate other projections
             if (!skipLayout)
             {
-                if (Fentetor.App.GateChecks.IsCancelled(StringTable.LazyString319(), 3, 5)) return;
+                if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString319(), 3, 5)) return;
                 GroupingService.ProjectGroups(context);
             }
 
@@ -122,7 +120,7 @@ namespace RevitTagging
             GroupingService.ApplyPlacements(context);
 
             // Calculate tag head
-            if (Fentetor.App.GateChecks.IsCancelled(StringTable.LazyString319(), 4, 5)) return;
+            if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString319(), 4, 5)) return;
             // Heads are computed from the session snapshots, so SyncTagDictionaries must already
             // have run in this or an earlier request.
             context.SetHeads(Geometry.ComputeHeads(context.GetItems(), TagSessionManager.Current().GetSnapshots()));
@@ -160,7 +158,7 @@ namespace RevitTagging
             args.Context = TagSessionManager.GetInstance().GetMachineSettings().GetUserSettings();
             args.Items = GroupingService.BuildInitialLayout(pLayoutsList);
             args.Items.ForEach(args.AddItem);
-            double initialFitness = Geometry.GetFitness(args.Items);
+            double initialFitness = TotalValue(args.Items);
             var baseSolution = new List<TagElement>(args.Items);
             var rand = new Random();
             var maxIterations = args.Context.GetSolverSettings().GetSolverIterationsNumber();
@@ -173,7 +171,7 @@ namespace RevitTagging
                 appender.Holder = args;
                 // Runs once per pass; a true result ends sampling early, and the solutions
                 // collected so far are still ranked and returned.
-                if (Fentetor.App.GateChecks.CallActionWithProgressDialog(StringTable.LazyString353(), iter, maxIterations)) break;
+                if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString353(), iter, maxIterations)) break;
                 // One random index is taken from baseSolution and also used to look up
                 // pLayoutsList. This assumes the initial layout holds exactly one tag per input
                 // layout, in the same order.
@@ -234,7 +232,7 @@ namespace RevitTagging
 
 		internal bool Matches(TagElement w)
 		{
-			return ItemOperations.Geometry.Matches(w, Context.GetTransformContext());
+			return ItemOperations.Geometry.IsInView(w, Context.GetTransformContext());
 		}
 
 		internal bool AllMatch(List<TagElement> w)
@@ -244,7 +242,7 @@ namespace RevitTagging
 
 		internal bool MatchesAlt(TagElement w)
 		{
-			return ItemOperations.Geometry.Matches(w, Context.GetTransformContext());
+			return ItemOperations.Geometry.IsInView(w, Context.GetTransformContext());
 		}
 	}
 

@@ -39,14 +39,14 @@ namespace RevitTagging
             // The progress total is the per-view step times the number of views matching the
             // delegate's filter.
             int viewCount = views.Count(DelegateCache.DelegateTargets.xce05547457f64137);
-            Fentetor.App.GateChecks.x0df6f1cad36c49da(StringTable.LazyString275(), progressPerView * viewCount);
+            Fentetor.App.GateChecks.Start(StringTable.LazyString275(), progressPerView * viewCount);
          }
          // When no layout entry matches, a message is logged and the run ends without opening a
          // transaction group.
-         if (!config.Layout.xb7fd863dbd8adb6e().Where(DelegateCache.DelegateTargets.x9f096a60769ab497).Any())
+         if (!config.Layout.GetFilters().Where(DelegateCache.DelegateTargets.x9f096a60769ab497).Any())
          {
-            Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString276());
-            Fentetor.App.GateChecks.xa6c7a84baa6750fc();
+            Fentetor.App.GateChecks.Log(StringTable.LazyString276());
+            Fentetor.App.GateChecks.Finish();
          }
          else
          {
@@ -67,7 +67,7 @@ namespace RevitTagging
                   // and the run ends before any layout work.
                   if (view is ViewSheet) {
                      TaggedElementIds.Clear();
-                     Fentetor.App.GateChecks.xa6c7a84baa6750fc();
+                     Fentetor.App.GateChecks.Finish();
                      return;
                   }
                   bool viewToggled = false;
@@ -75,8 +75,8 @@ namespace RevitTagging
                   TagRestore restore = null;
                   LayoutRules rules = TagExtensions3.BuildTagStyleMap(config, mode, view);
                   viewState = TagViewOps.xd687ce4a58d5e73f(document, view, elements);
-                  Fentetor.App.GateChecks.xde44b4a7ac5349a4();
-                  Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString277() + view.Name + StringTable.LazyString278());
+                  Fentetor.App.GateChecks.AddSeparator();
+                  Fentetor.App.GateChecks.Log(StringTable.LazyString277() + view.Name + StringTable.LazyString278());
                   try
                   {
                      ElementKeyMapper keyMapper = new ElementKeyMapper();
@@ -90,13 +90,13 @@ namespace RevitTagging
                      // A null element list yields null keys, which is how a whole-document run is
                      // passed down the layout steps.
                      List<ElementKey> keys = elements != null ? elements.Where(DelegateCache.DelegateTargets.xf808d1335212a4b1).Select(keyMapper.MapKey).ToList() : null;
-                     Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString268());
+                     Fentetor.App.GateChecks.Log(StringTable.LazyString268());
                      TagViewOps.x144f8d122f775db8(rules, keys, keyMapper.KeyContext);
                      if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
                      // Read before the layout work so the crop state the user had is passed on,
                      // not one changed during the pass.
                      bool cropActive = view.CropBoxActive;
-                     keyMapper.KeyContext.x550675efe743bc1d(ActiveViewAccessor.x13c7718ad63f8c18(rules, keyMapper.KeyContext));
+                     keyMapper.KeyContext.x550675efe743bc1d(ActiveViewAccessor.CollectTags(rules, keyMapper.KeyContext));
                      if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
                      TagPlacement placement = TagExtensions3.CreateTagLayout(keyMapper.KeyContext, keys, config, rules, null);
                      if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
@@ -116,17 +116,17 @@ namespace RevitTagging
                      {
                         bool multileader = config.GroupStyle == Fentetor.Data.LeaderGroupStyle.Multileader;
                         TagExtensions5.ApplyLeaderGroupStyle(group, config.GroupStyle, collections, keyMapper.KeyContext, null);
-                        Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString279());
+                        Fentetor.App.GateChecks.Log(StringTable.LazyString279());
                         // Oversized groups are removed only when snapping to tags is on; the
                         // multileader flag is passed so the removal can follow that style.
                         if (config.SnapToTags) TagExtensions5.RemoveOversizedGroups(group, config.MinGroupSize, multileader);
                         batch.xd9ad0f553903db8a((long)group.GroupId);
                         batch.x130cc56e1dd1cc87(group.Label);
-                        ((TagGroup)batch).xfb9a1f5dfe689149(group.Rows.First());
+                        ((TagGroup)batch).SetElements(group.Rows.First());
                         List<TagElement> placed = TagHelpers.PlaceTags(batch, keyMapper.KeyContext, placement, rules);
                         if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
                         if (multileader) TagExtensions5.AddLeaderReferencesToTags(placed);
-                        ((TagGroup)batch).xfb9a1f5dfe689149(placed);
+                        ((TagGroup)batch).SetElements(placed);
                         MapTagElements(batch, group);
                         groups.Add(group);
                      }
@@ -140,14 +140,14 @@ namespace RevitTagging
                            TagViewOps.xd5eb6dd35ff53a6d(document, ActiveSheet, view.Id, true);
                            TaggedElementIds.Clear();
                            ActiveSheet = null;
-                           Fentetor.App.GateChecks.xa6c7a84baa6750fc();
+                           Fentetor.App.GateChecks.Finish();
                         }
                         else
                         {
-                           Fentetor.App.GateChecks.x7d9eb7acb13e2462();
+                           Fentetor.App.GateChecks.Finish();
                            TaggedElementIds.Clear();
                            // The review window opens only when at least one tag was placed.
-                           if (((TagGroup)batch).x00b80c631f297964().Any()) ShowTagResults(batch, group, keyMapper.KeyContext, collections, rules);
+                           if (((TagGroup)batch).GetElements().Any()) ShowTagResults(batch, group, keyMapper.KeyContext, collections, rules);
                         }
                      }
                   }
@@ -180,7 +180,7 @@ namespace RevitTagging
                      }
                      ClashHelpers.xf56bc25a4160905e(view, restore);
                      TagViewOps.x7a5d87a626d7f36c(document, view);
-                     Fentetor.App.GateChecks.x96cd4c0f20c15e04();
+                     Fentetor.App.GateChecks.Advance();
                   }
                }
                // Assimilate merges every transaction of the run into one undo step, and runs only
@@ -193,7 +193,7 @@ namespace RevitTagging
 
       private static ElementGroup BuildViewTags(this View view, LayoutRules rules, ClashSettings settings, List<ElementKey> keys, TagPlacement placement, int mode, out List<ElementCollection> collections, FilterSet filter = null, bool cropActive = false)
       {
-         collections = ActiveViewAccessor.x47562f18dd28e882(placement);
+         collections = ActiveViewAccessor.GetAllGroups(placement);
          // No collections means nothing to tag; an empty group is returned so the caller skips
          // placement.
          if (!collections.Any())
@@ -204,19 +204,19 @@ namespace RevitTagging
          ItemContext context = CreateTagLayout(rules, settings, keys, placement, collections, cropActive, filter);
          if (context == null) return new ElementGroup();
          Dictionary<ElementKey, CenterBase> centers = TagViewOps.x4d860a37723defde(context);
-         Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString280());
-         context.xe97ba789d1c931de(ActiveViewAccessor.xc78cdf4544ffb717(settings, centers).Cast<ReferenceBase>().ToList());
+         Fentetor.App.GateChecks.Log(StringTable.LazyString280());
+         context.xe97ba789d1c931de(ActiveViewAccessor.CollectReferences(settings, centers).Cast<ReferenceBase>().ToList());
          TagViewOps.xf511cd2d2142f9b8(context, centers, settings);
          TagViewOps.xee5defcedf55973c(context);
          ElementGroup group = ApplySheetResult(context, rules, mode);
          group.Source = context;
-         group.Style = settings.x5314243767b13bda();
+         group.Style = settings.GetTagCollections();
          return group;
       }
 
       private static ItemContext CreateTagLayout(this LayoutRules rules, ClashSettings settings, List<ElementKey> keys, TagPlacement placement, List<ElementCollection> collections, bool cropActive, FilterSet filter = null)
       {
-         Document document = settings.xfc11da8bd0db7da3();
+         Document document = settings.GetDocument();
          if (filter != null)
          {
             TagExtensions5.AssignLeaderOffsets(collections, filter);
@@ -239,7 +239,7 @@ namespace RevitTagging
             TagExtensions5.ArrangeTagLeaders(collections, placement, settings, rules);
             if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return null;
          }
-         List<ElementKey> collectionKeys = ActiveViewAccessor.x35bf5450e8b1e4d4(collections, settings);
+         List<ElementKey> collectionKeys = ActiveViewAccessor.GetGroupKeys(collections, settings);
          // When the collection keys equal the summed count, the run is treated as having nothing
          // to tag and stops.
          if (collectionKeys.Count == collections.Sum(DelegateCache.DelegateTargets.xf591c348c79f233c))
@@ -247,19 +247,19 @@ namespace RevitTagging
             LogNoTagsFound();
             return null;
          }
-         List<ScaleSource> scales = ActiveViewAccessor.xa4c0bd359b5ae7d7(collections);
+         List<ScaleSource> scales = ActiveViewAccessor.GetScaleSources(collections);
          // The smallest scale over all collections divided by ten, e.g. a minimum of 50 gives 5.
          // Min throws on an empty list.
          double minScale = scales.Select(DelegateCache.DelegateTargets.x82ec901b11689658).Min() / 10d;
-         Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString281());
-         settings.xba24355c34539593().x2371fec54e303992(ActiveViewAccessor.x890b948989e19df8(collections, settings, scales));
-         ClashHelpers.x68ab5664ba5ae0ae(settings.xba24355c34539593(), cropActive);
-         View view = settings.xba24355c34539593().x46c19f9a45d03fe5();
-         if (keys != null && ActiveViewAccessor.x4160daf01a99f2be(view) == null && settings.xba24355c34539593().x54610d9605883f2f()?.Any() == true)
+         Fentetor.App.GateChecks.Log(StringTable.LazyString281());
+         settings.GetContext().SetOffset(ActiveViewAccessor.GetGroupOffset(collections, settings, scales));
+         ClashHelpers.x68ab5664ba5ae0ae(settings.GetContext(), cropActive);
+         View view = settings.GetContext().GetView();
+         if (keys != null && ActiveViewAccessor.x4160daf01a99f2be(view) == null && settings.GetContext().x54610d9605883f2f()?.Any() == true)
          {
-            BoundsInfo bounds = CurveHelpers.CurveMeasures.x806c5477434bcb02(settings.xba24355c34539593().x54610d9605883f2f());
-            XYZ min = ElementHelpers.VectorConverter.x1b669893080fe7f4(bounds.x7278e4b2ae66963b());
-            XYZ max = ElementHelpers.VectorConverter.x1b669893080fe7f4(bounds.xfcdd721ecc4cc36c());
+            BoundsInfo bounds = CurveHelpers.CurveMeasures.x806c5477434bcb02(settings.GetContext().x54610d9605883f2f());
+            XYZ min = ElementHelpers.VectorConverter.ToXyz(bounds.GetMin());
+            XYZ max = ElementHelpers.VectorConverter.ToXyz(bounds.GetMax());
             // A flat box gets a minimum height of 0.01 so min and max Z differ, e.g. Z 3.0 and 3.0
             // become 3.0 and 3.01.
             if (max.Z - min.Z < 0.01) max = new XYZ(max.X, max.Y, min.Z + 0.01);
@@ -280,8 +280,8 @@ namespace RevitTagging
             buckets = TagExtensions3.BuildTagLayout(placement, document, rules, minScale, settings);
          }
          if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return null;
-         Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString282());
-         TagOffsets offsets = ActiveViewAccessor.x8a0f16caccb133c7(placement, settings);
+         Fentetor.App.GateChecks.Log(StringTable.LazyString282());
+         TagOffsets offsets = ActiveViewAccessor.GetOffsets(placement, settings);
          TagBounds tagBounds = ActiveViewAccessor.xb0c024d343d3ed99(placement, keys, settings, collectionKeys, buckets, rules);
          List<ElementSource> sources = ActiveViewAccessor.x10c0557169c62d62(placement, settings, minScale, collectionKeys, buckets, rules);
          ItemContext context = TagPlanner.xfc1ef2cff3802601(document, settings, offsets, tagBounds, sources, buckets);
@@ -310,7 +310,7 @@ namespace RevitTagging
          ClearPendingLists();
          // The async result is waited on synchronously; the call blocks the calling thread until
          // it completes.
-         ElementGroup group = ExecuteAsync(itemFilter.Context, rules.xf6c3c312a9e2df6d(), mode).GetAwaiter().GetResult();
+         ElementGroup group = PlaceTagsAsync(itemFilter.Context, rules.GetRequest(), mode).GetAwaiter().GetResult();
          // Mode 1 filters the items inside every row; any other mode keeps only rows in which
          // every item matches.
          if (mode == 1)
@@ -338,7 +338,7 @@ namespace RevitTagging
 
       private static void LogNoTagsFound()
       {
-         Fentetor.App.GateChecks.x21e49eb2b299c9f7(StringTable.LazyString283());
+         Fentetor.App.GateChecks.Log(StringTable.LazyString283());
       }
 
       private static void MapTagElements(TagBatch batch, ElementGroup group)
@@ -346,16 +346,16 @@ namespace RevitTagging
          Dictionary<ElementKey, ElementId> attached = new Dictionary<ElementKey, ElementId>();
          // Ids attached to leaders are collected by key first; a later tag with the same key
          // overwrites an earlier one.
-         foreach (TagElement tag in ((TagGroup)batch).x00b80c631f297964())
+         foreach (TagElement tag in ((TagGroup)batch).GetElements())
          {
             ElementId attachedId = TagExtensions3.GetLeaderData(tag)?.drM;
-            if (attachedId != null) attached[ActiveViewAccessor.x271106e3b6b232ca(tag)] = attachedId;
+            if (attachedId != null) attached[ActiveViewAccessor.GetKey(tag)] = attachedId;
          }
          foreach (List<TagElement> row in group.Rows)
          {
             foreach (TagElement tag in row)
             {
-               ElementKey key = ActiveViewAccessor.x271106e3b6b232ca(tag);
+               ElementKey key = ActiveViewAccessor.GetKey(tag);
                // Tags whose key has no attached id are left unchanged.
                if (attached.TryGetValue(key, out ElementId attachedId))
                {
@@ -376,10 +376,10 @@ namespace RevitTagging
             Exclusions = group.Source.x5614ad48b227477e(),
             Rules = group.Source.x11a52d0bdbd7b39b(),
             Bindings = group.Source.xaad2be8b4d74f4ea().Select(DelegateCache.DelegateTargets.x6d16da645374aa98).ToList(),
-            Appearance = ActiveViewAccessor.x13c7718ad63f8c18(rules, settings)
+            Appearance = ActiveViewAccessor.CollectTags(rules, settings)
          };
          TagExtensions5.MapLeaderEntries(filter, settings, collections);
-         List<TagViewEntry> entries = TagExtensions4.ToTagRecords(((TagGroup)batch).x00b80c631f297964());
+         List<TagViewEntry> entries = TagExtensions4.ToTagRecords(((TagGroup)batch).GetElements());
          // The window is kept on the app so the subscribed events can reach it.
          Fentetor.App.cFg = new PageSelectionWindow(entries, filter, false, false);
          SubscribeEvents();

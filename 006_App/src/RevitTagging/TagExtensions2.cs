@@ -67,7 +67,7 @@ namespace RevitTagging
                 return;
             }
 
-            Fentetor.App.GateChecks.Show(StringTable.LazyString265(), defaultTagOffset);
+            Fentetor.App.GateChecks.Start(StringTable.LazyString265(), defaultTagOffset);
             // The user can cancel from the progress dialog, so cancellation is checked between
             // each long step. On cancel the method returns without closing the dialog.
             if (Fentetor.App.GateChecks.IsCancelled()) return;
@@ -91,7 +91,7 @@ namespace RevitTagging
             if (Fentetor.App.GateChecks.IsCancelled()) return;
             var list3 = TagExtensions4.BuildTagRecords(clink, list2, cty, dictionary);
             if (Fentetor.App.GateChecks.IsCancelled()) return;
-            Fentetor.App.GateChecks.Close();
+            Fentetor.App.GateChecks.Finish();
             if (list3.Any())
             {
                 Fentetor.App.PageWindow = new PageSelectionWindow(list3, cty, false, false);

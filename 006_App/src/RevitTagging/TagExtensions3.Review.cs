@@ -16,7 +16,7 @@ namespace RevitTagging
     {
         public static List<TagRecord> CollectTagResults(this TagCollections collections, ClashSettings settings, Dictionary<ElementKey, CenterBase> centers, Dictionary<ElementId, List<CenterBase>> centersByTag)
         {
-            List<ElementId> tagIds = collections.GetIndependentTags().Select(tag => tag.Id)
+            List<ElementId> tagIds = collections.GetTags().Select(tag => tag.Id)
                 .Concat(collections.GetRoomTags().Select(tag => tag.Id))
                 .Concat(collections.GetSpaceTags().Select(tag => tag.Id))
                 .ToList();

@@ -66,7 +66,7 @@ namespace RevitTagging
         {
             foreach (ElementCollection group in groups)
             {
-                string label = group.GetFilter().GetLabel();
+                string label = group.GetFilter().GetName();
                 if (!entriesByLabel.TryGetValue(label, out List<TagEntry> entries))
                     continue;
 
@@ -101,7 +101,7 @@ namespace RevitTagging
 
         public static TagBuckets BuildTagLayout(this TagPlacement placement, Document doc, LayoutRules rules, double minScale, ClashSettings settings)
         {
-            GateChecks.BeginStep(StringTable.LazyString384());
+            GateChecks.Log(StringTable.LazyString384());
             List<BuiltInCategory> categories = settings.GetCategories();
 
             List<ElementCollection> typicalGroups = ActiveViewAccessor.CollectTypicalGroups(settings, new TagCollections(), null, categories, rules);
@@ -173,35 +173,35 @@ namespace RevitTagging
 
         private static TagPlacement BuildPlacement(this ClashSettings settings, List<ElementKey> keys, LayoutRules rules, List<Element> existingElements = null)
         {
-            GateChecks.BeginStep(StringTable.LazyString385());
+            GateChecks.Log(StringTable.LazyString385());
             int stepCount = 7;
-            if (GateChecks.ReportProgress(StringTable.LazyString385(), 1, stepCount))
+            if (GateChecks.ShouldAbort(StringTable.LazyString385(), 1, stepCount))
                 return null;
 
             TagCollections collections = settings.GetTagCollections();
             List<BuiltInCategory> categories = settings.GetCategories();
             List<ElementCollection> verticalGroups = ActiveViewAccessor.CollectVerticalGroups(settings, collections, keys, rules);
-            if (GateChecks.ReportProgress(StringTable.LazyString385(), 2, stepCount))
+            if (GateChecks.ShouldAbort(StringTable.LazyString385(), 2, stepCount))
                 return null;
 
             List<ElementCollection> typicalGroups = ActiveViewAccessor.CollectTypicalGroups(settings, collections, keys, categories, rules);
-            if (GateChecks.ReportProgress(StringTable.LazyString385(), 3, stepCount))
+            if (GateChecks.ShouldAbort(StringTable.LazyString385(), 3, stepCount))
                 return null;
 
             GridPair<List<ElementCollection>, List<ElementCollection>> splitGroups = ActiveViewAccessor.SplitGroups(settings, collections, keys, rules);
-            if (GateChecks.ReportProgress(StringTable.LazyString385(), 4, stepCount))
+            if (GateChecks.ShouldAbort(StringTable.LazyString385(), 4, stepCount))
                 return null;
 
             List<ElementCollection> hostGroups = splitGroups.GetFirst();
             AddMirroredItems(hostGroups);
-            GateChecks.BeginStep(StringTable.LazyString386());
+            GateChecks.Log(StringTable.LazyString386());
             List<ElementCollection> candidateGroups = splitGroups.GetSecond();
             candidateGroups = ActiveViewAccessor.FilterGroups(candidateGroups, settings);
-            if (GateChecks.ReportProgress(StringTable.LazyString385(), 5, stepCount))
+            if (GateChecks.ShouldAbort(StringTable.LazyString385(), 5, stepCount))
                 return null;
 
             TagGrouping grouping = GroupElements(typicalGroups, candidateGroups, collections, settings, rules);
-            if (GateChecks.ReportProgress(StringTable.LazyString385(), 6, stepCount))
+            if (GateChecks.ShouldAbort(StringTable.LazyString385(), 6, stepCount))
                 return null;
 
             if (existingElements != null)
@@ -267,29 +267,29 @@ namespace RevitTagging
             {
                 TagRequest request = ActiveViewAccessor.GetRequest(group.GetFilter()).GetTagRequest();
                 List<TagGroupItem> items = request.GetItems();
-                TagGroupItem startItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.Start);
-                TagGroupItem endItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.End);
+                TagGroupItem startItem = items.FirstOrDefault(item => item.GetCategoryKey() == CategoryKey.Start);
+                TagGroupItem endItem = items.FirstOrDefault(item => item.GetCategoryKey() == CategoryKey.End);
 
                 if (startItem != null && endItem == null)
                 {
                     TagGroupItem copy = ListExtensions.DeepClone(startItem);
-                    copy.SetSide(CategoryKey.End);
+                    copy.SetCategoryKey(CategoryKey.End);
                     items.Add(copy);
                 }
                 else if (endItem != null && startItem == null)
                 {
                     TagGroupItem copy = ListExtensions.DeepClone(endItem);
-                    copy.SetSide(CategoryKey.Start);
+                    copy.SetCategoryKey(CategoryKey.Start);
                     items.Add(copy);
                 }
 
-                TagGroupItem bothItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.Both);
+                TagGroupItem bothItem = items.FirstOrDefault(item => item.GetCategoryKey() == CategoryKey.Both);
                 if (bothItem != null)
                 {
                     TagGroupItem startCopy = ListExtensions.DeepClone(bothItem);
                     TagGroupItem endCopy = ListExtensions.DeepClone(bothItem);
-                    startCopy.SetSide(CategoryKey.BothStart);
-                    endCopy.SetSide(CategoryKey.BothEnd);
+                    startCopy.SetCategoryKey(CategoryKey.BothStart);
+                    endCopy.SetCategoryKey(CategoryKey.BothEnd);
                     items.Remove(bothItem);
                     items.Add(startCopy);
                     items.Add(endCopy);
@@ -339,7 +339,7 @@ namespace RevitTagging
         public static KeyBuilder CreateTagContext(this LayoutRules rules, Document doc, View view)
         {
             TagSettings settings = new TagSettings();
-            GateChecks.BeginStep(StringTable.LazyString387());
+            GateChecks.Log(StringTable.LazyString387());
             ActiveViewAccessor.Initialize(settings, rules, doc, view);
             return settings;
         }
@@ -371,10 +371,10 @@ namespace RevitTagging
 
             foreach (FilterElement filter in rules.GetFilters())
             {
-                if (!setsByLabel.TryGetValue(filter.GetLabel(), out TagSetBase tagSet))
+                if (!setsByLabel.TryGetValue(filter.GetName(), out TagSetBase tagSet))
                     continue;
 
-                if (entriesByLabel.TryGetValue(filter.GetLabel(), out List<TagEntry> entries))
+                if (entriesByLabel.TryGetValue(filter.GetName(), out List<TagEntry> entries))
                 {
                     List<string> filterNames = entries
                         .Where(entry => entry.Placement.Role == ParameterRole.RevitFilter)
@@ -395,37 +395,37 @@ namespace RevitTagging
                     request.SetAngleSnap(-1d);
 
                 List<TagGroupItem> items = request.GetItems();
-                TagGroupItem startItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.Start);
+                TagGroupItem startItem = items.FirstOrDefault(item => item.GetCategoryKey() == CategoryKey.Start);
                 if (startItem == null)
                     continue;
 
                 if (tagSet.IsSelected)
                 {
-                    TagGroupItem aboveItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.Above);
+                    TagGroupItem aboveItem = items.FirstOrDefault(item => item.GetCategoryKey() == CategoryKey.Above);
                     if (aboveItem == null)
                     {
                         aboveItem = ListExtensions.Clone(startItem);
-                        aboveItem.SetSide(CategoryKey.Above);
+                        aboveItem.SetCategoryKey(CategoryKey.Above);
                         items.Add(aboveItem);
                     }
                 }
                 if (request.HasBelowPosition())
                 {
-                    TagGroupItem belowItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.Below);
+                    TagGroupItem belowItem = items.FirstOrDefault(item => item.GetCategoryKey() == CategoryKey.Below);
                     if (belowItem == null)
                     {
                         belowItem = ListExtensions.Clone(startItem);
-                        belowItem.SetSide(CategoryKey.Below);
+                        belowItem.SetCategoryKey(CategoryKey.Below);
                         items.Add(belowItem);
                     }
                 }
                 if (request.HasEndPosition())
                 {
-                    TagGroupItem endItem = items.FirstOrDefault(item => item.GetSide() == CategoryKey.End);
+                    TagGroupItem endItem = items.FirstOrDefault(item => item.GetCategoryKey() == CategoryKey.End);
                     if (endItem == null)
                     {
                         endItem = ListExtensions.Clone(startItem);
-                        endItem.SetSide(CategoryKey.End);
+                        endItem.SetCategoryKey(CategoryKey.End);
                         items.Add(endItem);
                     }
                 }
@@ -433,7 +433,7 @@ namespace RevitTagging
                 {
                     for (int i = 0; i < items.Count; i++)
                     {
-                        if (items[i].GetSide() == CategoryKey.Start)
+                        if (items[i].GetCategoryKey() == CategoryKey.Start)
                             items.RemoveAt(i);
                     }
                 }

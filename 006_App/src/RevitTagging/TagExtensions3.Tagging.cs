@@ -34,7 +34,7 @@ namespace RevitTagging
             {
                 if (tag.MultiLeader)
                     return LeaderEndCondition.Attached;
-                if (itemRecord.GetConnected().Count > 1 || Geometry.IsEdgeSide(itemRecord.GetSide()))
+                if (itemRecord.GetCenters().Count > 1 || Geometry.IsEdgeSide(itemRecord.GetSide()))
                 {
                     double angle = ActiveViewAccessor.GetRequest(filter).GetTagRequest().GetAngle();
                     if (angle != 90d)

@@ -68,7 +68,7 @@ namespace RevitTagging
             if (GateChecks.IsCancelled())
                 return null;
 
-            settings.GetContext().SetOffset(((ExportTransformContext)settings.GetContext()).GetDefaultOffset());
+            settings.GetContext().SetOffset(((ExportTransformContext)settings.GetContext()).GetScaleFactor());
             TagCollections collections = ActiveViewAccessor.CollectTags(rules, settings);
             FilterSet filterSet = new FilterSet() { Criteria = settings, Appearance = collections };
             filterSet.ParameterFilters = new FilteredElementCollector(doc).OfClass(typeof(ParameterFilterElement)).Cast<ParameterFilterElement>().ToList();
@@ -86,7 +86,7 @@ namespace RevitTagging
             List<ScaleSource> scaleSources = ActiveViewAccessor.GetScaleSources(groups);
             if (!scaleSources.Any())
             {
-                GateChecks.EndProgress();
+                GateChecks.Finish();
                 MessageDialog.Show(StringTable.LazyString382(), StringTable.LazyString383(), MessageBoxImage.Exclamation);
                 return null;
             }
@@ -98,7 +98,7 @@ namespace RevitTagging
                 return null;
 
             ResetSession(filterSet);
-            TagDictionaryHelper.Register(buckets.GetTagDictionary());
+            TagDictionaryHelper.Register(buckets.GetRoles());
             buckets.SetRules(GroupingService.Group<RuleItem>(buckets.GetRules()));
             buckets.SetExclusions(GroupingService.Group<ExclusionItem>(buckets.GetExclusions()));
             buckets.SetConditions(GroupingService.Group<ConditionItem>(buckets.GetConditions()));
@@ -109,7 +109,7 @@ namespace RevitTagging
             AddMissingConnections(bounds, keys, settings, groups, offsets);
 
             ItemContext context = TagPlanner.Plan(doc, settings, offsets, bounds, sources, buckets);
-            Dictionary<ElementKey, CenterBase> centers = TagViewOps.GetCenters(context);
+            Dictionary<ElementKey, CenterBase> centers = TagViewOps.x4d860a37723defde(context);
             RemoveUnmatchedTags(filterSet, centers);
 
             List<ReferenceBase> references = CollectTagReferences(doc, filterSet.Appearance, settings, centers);
@@ -121,8 +121,8 @@ namespace RevitTagging
             if (GateChecks.IsAborted())
                 return null;
 
-            TagViewOps.ApplyCenters(context, centers, settings);
-            TagViewOps.Complete(context);
+            TagViewOps.xf511cd2d2142f9b8(context, centers, settings);
+            TagViewOps.xee5defcedf55973c(context);
             TagExtensions2.SyncTagDictionaries(context);
             filterSet.Scope = context;
             return filterSet;
@@ -139,7 +139,7 @@ namespace RevitTagging
             TagSessionManager.Current().SetContext(context);
             TagSessionManager.Current().SetReferences(references);
             TagSessionManager.Current().GetViewState().SetTransform((ExportTransformContext)filterSet.Criteria.GetContext());
-            TagSessionManager.Current().SetRequest(rules.GetRequest());
+            TagSessionManager.Current().SetRequestSource(rules.GetRequest());
 
             filterSet.Rules = buckets.GetRules();
             filterSet.Exclusions = buckets.GetExclusions();
@@ -223,8 +223,8 @@ namespace RevitTagging
                 {
                     SegmentHandle handle = new SegmentHandle();
                     handle.SetTag(tag);
-                    handle.SetSide(item.GetSide());
-                    handle.SetFreeEnd(ActiveViewAccessor.IsFreeEnd(tag, item.GetSide()));
+                    handle.SetSide(item.GetCategoryKey());
+                    handle.SetFreeEnd(ActiveViewAccessor.IsFreeEnd(tag, item.GetCategoryKey()));
                     segment.GetHandles().Add(handle);
                 }
 
@@ -244,7 +244,7 @@ namespace RevitTagging
 
         private static List<ReferenceBase> CollectTagReferences(this Document doc, TagCollections collections, ClashSettings settings, Dictionary<ElementKey, CenterBase> centers)
         {
-            List<ElementId> tagIds = collections.GetIndependentTags().Select(tag => tag.Id)
+            List<ElementId> tagIds = collections.GetTags().Select(tag => tag.Id)
                 .Concat(collections.GetRoomTags().Select(tag => tag.Id))
                 .Concat(collections.GetSpaceTags().Select(tag => tag.Id))
                 .ToList();
@@ -259,11 +259,11 @@ namespace RevitTagging
                 references.AddRange(ActiveViewAccessor.CollectTextReferences(doc, collections, settings.GetContext()));
             }
 
-            int count = collections.GetIndependentTags().Count;
+            int count = collections.GetTags().Count;
             for (int i = 0; i < count; i++)
             {
-                IndependentTag tag = collections.GetIndependentTags()[i];
-                if (GateChecks.ReportProgress(string.Format(StringTable.LazyString355(), tag.Id), i, count))
+                IndependentTag tag = collections.GetTags()[i];
+                if (GateChecks.ShouldAbort(string.Format(StringTable.LazyString355(), tag.Id), i, count))
                     break;
 
                 if (!records.TryGetValue(tag.Id, out TagRecord record))
@@ -279,7 +279,7 @@ namespace RevitTagging
                 else
                 {
                     ClashHelpers.UpdateLeader(record, tag, settings, doc);
-                    record.SetOutline(Geometry.Simplify(record.GetOutline()));
+                    record.SetPathList(CurveMeasures.RemoveDuplicates(record.GetPathList()));
                     references.Add(record);
                 }
             }
@@ -289,11 +289,11 @@ namespace RevitTagging
         private static void AddMissingConnections(TagBounds bounds, List<ElementKey> keys, TagSettings settings, List<ElementCollection> groups, TagOffsets offsets)
         {
             List<ConnectedElement> connected = bounds.GetConnectionGroups().SelectMany(group => group.GetConnected()).ToList();
-            bounds.GetConnectionSets().ForEach(set => set.GetRows().ForEach(row => connected.AddRange(row)));
+            bounds.GetConnectionSets().ForEach(set => set.GetGroups().ForEach(row => connected.AddRange(row)));
 
-            ElementKey[] connectedKeys = connected.Select(item => ActiveViewAccessor.GetKey(item)).ToArray();
+            ElementKey[] connectedKeys = connected.Select(item => ActiveViewAccessor.GetElementKey(item)).ToArray();
             List<ElementKey> groupedKeys = offsets.GetElementGroups()
-                .SelectMany(group => group.GetRows().SelectMany(row => row.Select(item => ActiveViewAccessor.GetKey(item))))
+                .SelectMany(group => group.GetGroups().SelectMany(row => row.Select(item => ActiveViewAccessor.GetElementKey(item))))
                 .ToList();
             ElementKey[] missingKeys = keys.Except(groupedKeys).Except(connectedKeys).ToArray();
             if (!missingKeys.Any())
@@ -347,7 +347,7 @@ namespace RevitTagging
         {
             List<ElementId> keptIds = new List<ElementId>();
 
-            List<IndependentTag> independentTags = filterSet.Appearance.GetIndependentTags();
+            List<IndependentTag> independentTags = filterSet.Appearance.GetTags();
             for (int i = independentTags.Count - 1; i >= 0; i--)
             {
                 ElementKey key = ActiveViewAccessor.GetHostKeys(independentTags[i]).First();
@@ -377,7 +377,7 @@ namespace RevitTagging
                     spaceTags.RemoveAt(i);
             }
 
-            filterSet.Appearance.SetKeptIds(keptIds);
+            filterSet.Appearance.SetElementIds(keptIds);
         }
 
         public static List<string> GetEnumOptions(this EnumParameter enumParameter)
@@ -389,7 +389,7 @@ namespace RevitTagging
 
             foreach (object value in Enum.GetValues(enumType))
             {
-                options.Add(TreeHelper.FormatName(value.ToString()));
+                options.Add(TreeHelper.ToSpace(value.ToString()));
             }
             return options;
         }

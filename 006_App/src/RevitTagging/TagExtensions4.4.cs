@@ -48,7 +48,7 @@ namespace RevitTagging
                 .Select(z => z.ToDimensionRecord())
                 .ToList();
 
-            var rules = config.Layout.GetRules();
+            var rules = config.Layout.GetFilters();
             config.Rows.ForEach(r => rules.Add(r.RowOptions));
             config.Dimensions.ForEach(d => rules.Add(d.Dimension));
             config.Leaders.ForEach(l => rules.Add(l.LeaderStyle));
@@ -105,7 +105,7 @@ namespace RevitTagging
             }
             foreach (TagGroupItem item in request.GetGroupSet().GetItems())
             {
-                if (config.Offsets.TryGetValue(item.GetId(), out long handle))
+                if (config.Offsets.TryGetValue(item.GetName(), out long handle))
                 {
                     TagExtensions5.AttachLeaderHandle(item, handle);
                 }

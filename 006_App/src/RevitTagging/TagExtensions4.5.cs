@@ -80,7 +80,7 @@ namespace RevitTagging
             options.SetIsPreview(false);
             options.SetNoLeaderFallback(config.TagLeadersViewModel.UseNoLeaderFallBackTag);
             options.SetStraightLeaderFallback(config.TagLeadersViewModel.UseStraightLeaderFallBackTag);
-            options.SetLeaderAngle(config.TagLeadersViewModel.UseTagLeader ? config.TagLeadersViewModel.LeaderAngle : -1d);
+            options.SetAngle(config.TagLeadersViewModel.UseTagLeader ? config.TagLeadersViewModel.LeaderAngle : -1d);
             options.SetTagOffset(ProjectUnitsToMillimeters(config.TagHostsViewModel.TagOffset));
             options.SetMaxGroupingDistance(ProjectUnitsToMillimeters(config.TagTypesViewModel.MaxGroupingDistance));
             TagExtensions5.LoadTagTypeSelections(options, config);

@@ -30,8 +30,8 @@ namespace RevitTagging
                 file.Layout = new HostOptions();
             file.Catalog = ToGroupSettings(file.Lookup);
 
-            var rules = new List<FilterElement>(file.Catalog.Layout.GetRules());
-            file.Catalog.Layout.GetRules().Clear();
+            var rules = new List<FilterElement>(file.Catalog.Layout.GetFilters());
+            file.Catalog.Layout.GetFilters().Clear();
 
             var settings = new JsonSerializerSettings
             {
@@ -50,7 +50,7 @@ namespace RevitTagging
             string match = TagExtensions3.ExtractMatch(json);
             if (match != null)
             {
-                string currentVersion = RevitContext.GetVersionNumber();
+                string currentVersion = RevitContext.GetRevitVersion();
                 string savedVersion = match.Replace(StringTable.LazyString357(), StringTable.LazyString68());
                 if (savedVersion != currentVersion)
                     json = json.Replace(match, StringTable.LazyString357() + currentVersion);
@@ -99,7 +99,7 @@ namespace RevitTagging
             string version = versionToken?.ToString();
             if (!string.IsNullOrEmpty(version) && int.TryParse(version, out int savedVersion))
             {
-                if (int.TryParse(RevitContext.GetVersionNumber(), out int currentVersion))
+                if (int.TryParse(RevitContext.GetRevitVersion(), out int currentVersion))
                 {
                     if (savedVersion <= 2024 && currentVersion > 2024)
                     {

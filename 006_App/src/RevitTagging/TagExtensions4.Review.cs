@@ -32,10 +32,10 @@ namespace RevitTagging
             Dictionary<ElementKey, List<CenterBase>> lookup
         )
         {
-            var first = record.GetItems().FirstOrDefault();
+            var first = record.GetCenters().FirstOrDefault();
             if (first == null) return null;
 
-            var key = ActiveViewAccessor.GetKey(first);
+            var key = ActiveViewAccessor.GetElementKey(first);
 
             if (!lookup.TryGetValue(key, out var items))
                 return null;
@@ -70,8 +70,8 @@ namespace RevitTagging
             if (element is IndependentTag independentTag && independentTag.MultiLeader)
             {
                 var multiLeader = new ItemRecord();
-                multiLeader.SetItems(record.GetItems());
-                multiLeader.SetPrimaryItem(record.GetItems().FirstOrDefault());
+                multiLeader.SetItems(record.GetCenters());
+                multiLeader.SetPrimaryItem(record.GetCenters().FirstOrDefault());
                 tag = multiLeader;
             }
             TagExtensions5.SetAttachedElementId(tag, elementId);
@@ -80,32 +80,32 @@ namespace RevitTagging
             TagDictionaryHelper.UpdateTag(tag);
 
             ItemWrapper match = null;
-            if (filterSet.Overrides.TryGetValue(ActiveViewAccessor.GetKey(tag.GetPrimaryItem()), out var source))
+            if (filterSet.Overrides.TryGetValue(ActiveViewAccessor.GetElementKey(tag.GetPrimaryItem()), out var source))
             {
                 long typeId = CurveProvider.GetIdValue(element.GetTypeId());
                 match = source.GetWrappers()
-                    .FirstOrDefault(o => ActiveViewAccessor.GetTypeId(o.GetTagType()) == typeId);
+                    .FirstOrDefault(o => ActiveViewAccessor.GetTypeId(o.GetSource()) == typeId);
             }
 
             if (tag is ItemRecord itemRecord)
             {
                 if (match != null)
                 {
-                    itemRecord.SetPlacement(TagExtensions3.ToTagOrientation(match.GetTagType().GetTargetCode()));
+                    itemRecord.SetKind(TagExtensions3.ToTagOrientation(match.GetSource().GetCategoryKey()));
                 }
                 else if (tag.GetSession().GetLeaderEnd() != null)
                 {
                     if (tag.GetSession().GetElbow() == null)
-                        itemRecord.SetPlacement(TagKind.AnyModelDirection);
+                        itemRecord.SetKind(TagKind.AnyModelDirection);
                     else
-                        itemRecord.SetPlacement(TagKind.Horizontal);
+                        itemRecord.SetKind(TagKind.Horizontal);
                 }
             }
             else if (tag is PlanarElement planar)
             {
                 if (match != null)
                 {
-                    planar.SetPlacement(TagExtensions3.ToLeaderAttachment(match.GetTagType().GetTargetCode()));
+                    planar.SetSide(TagExtensions3.ToLeaderAttachment(match.GetSource().GetCategoryKey()));
                 }
                 else if (tag.GetSession().GetLeaderEnd() != null)
                 {
@@ -116,7 +116,7 @@ namespace RevitTagging
             {
                 if (match != null)
                 {
-                    solid.SetPlacement(TagExtensions3.FlipLeaderSide(match.GetTagType().GetTargetCode()));
+                    solid.SetPlacement(TagExtensions3.FlipLeaderSide(match.GetSource().GetCategoryKey()));
                 }
                 else if (tag.GetSession().GetLeaderEnd() != null)
                 {
@@ -153,10 +153,10 @@ namespace RevitTagging
                 session.SetFirstCurve(first);
                 session.SetFirstLength(CurveMeasures.GetLength(first));
                 session.SetFirstFarPoint(CurveMeasures.GetPoints(first)
-                    .OrderByDescending(s => CurveMeasures.DistanceTo(s, session.GetHeadPoint()))
+                    .OrderByDescending(s => CurveMeasures.Distance(s, session.GetHeadPoint()))
                     .FirstOrDefault());
                 session.SetFirstNearPoint(CurveMeasures.GetPoints(first)
-                    .OrderBy(s => CurveMeasures.DistanceTo(s, session.GetHeadPoint()))
+                    .OrderBy(s => CurveMeasures.Distance(s, session.GetHeadPoint()))
                     .FirstOrDefault());
             }
 
@@ -166,7 +166,7 @@ namespace RevitTagging
                 session.SetLastLength(CurveMeasures.GetLength(last));
                 var corner = session.GetElbow() ?? session.GetHeadPoint();
                 session.SetLastFarPoint(CurveMeasures.GetPoints(last)
-                    .OrderByDescending(s => CurveMeasures.DistanceTo(s, corner))
+                    .OrderByDescending(s => CurveMeasures.Distance(s, corner))
                     .FirstOrDefault());
             }
 
@@ -183,7 +183,7 @@ namespace RevitTagging
             {
                 foreach (var item in one.GetItems())
                 {
-                    dict[ActiveViewAccessor.GetKey(item)] = new List<CenterBase> { item };
+                    dict[ActiveViewAccessor.GetElementKey(item)] = new List<CenterBase> { item };
                 }
             }
             var connectedSources = context.GetConnectedSources();
@@ -191,7 +191,7 @@ namespace RevitTagging
             {
                 foreach (var item in one.GetItems())
                 {
-                    dict[ActiveViewAccessor.GetKey(item)] = new List<CenterBase> { item };
+                    dict[ActiveViewAccessor.GetElementKey(item)] = new List<CenterBase> { item };
                 }
             }
             var modelSources = context.GetModelSources();
@@ -199,17 +199,17 @@ namespace RevitTagging
             {
                 foreach (var item in one.GetItems())
                 {
-                    dict[ActiveViewAccessor.GetKey(item)] = new List<CenterBase> { item };
+                    dict[ActiveViewAccessor.GetElementKey(item)] = new List<CenterBase> { item };
                 }
             }
-            var groupedSets = context.GetGroupedSets();
+            var groupedSets = context.GetElementGroups();
             foreach (var one in groupedSets)
             {
                 foreach (var group in one.GetGroups())
                 {
                     foreach (var item in group)
                     {
-                        dict[ActiveViewAccessor.GetKey(item)] = new List<CenterBase>(group);
+                        dict[ActiveViewAccessor.GetElementKey(item)] = new List<CenterBase>(group);
                     }
                 }
             }
@@ -220,7 +220,7 @@ namespace RevitTagging
                 {
                     foreach (var item in group)
                     {
-                        dict[ActiveViewAccessor.GetKey(item)] = new List<CenterBase>(group);
+                        dict[ActiveViewAccessor.GetElementKey(item)] = new List<CenterBase>(group);
                     }
                 }
             }
@@ -231,7 +231,7 @@ namespace RevitTagging
                 {
                     foreach (var item in group)
                     {
-                        dict[ActiveViewAccessor.GetKey(item)] = new List<CenterBase>(group);
+                        dict[ActiveViewAccessor.GetElementKey(item)] = new List<CenterBase>(group);
                     }
                 }
             }

@@ -29,9 +29,9 @@ namespace RevitTagging
             double offset
         )
         {
-            int clashCount = tag.GetClashSet().GetHostClashes()
-                .Concat<ClashItem>(tag.GetClashSet().GetLinkClashes())
-                .Concat<ClashItem>(tag.GetClashSet().GetTagClashes())
+            int clashCount = tag.GetClashes().GetElementClashes()
+                .Concat<ClashItem>(tag.GetClashes().GetLinkClashes())
+                .Concat<ClashItem>(tag.GetClashes().GetTagClashes())
                 .Count();
 
             var doc = RevitContext.ActiveDocument;

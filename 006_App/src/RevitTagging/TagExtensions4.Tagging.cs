@@ -36,18 +36,18 @@ namespace RevitTagging
         private static TagViewEntry ToTagRecord(this TagElement tag)
         {
             List<ElementKey> hosts = new List<ElementKey>();
-            if (tag is ItemRecord itemRecord && itemRecord.GetItems().Any())
+            if (tag is ItemRecord itemRecord && itemRecord.GetCenters().Any())
             {
-                hosts = itemRecord.GetItems().Select(item => ActiveViewAccessor.GetKey(item)).ToList();
+                hosts = itemRecord.GetCenters().Select(item => ActiveViewAccessor.GetElementKey(item)).ToList();
             }
             else
             {
                 hosts.Add(ActiveViewAccessor.GetKey(tag));
             }
 
-            int clashCount = tag.GetClashSet().GetHostClashes()
-                .Concat<ClashItem>(tag.GetClashSet().GetLinkClashes())
-                .Concat<ClashItem>(tag.GetClashSet().GetTagClashes())
+            int clashCount = tag.GetClashes().GetElementClashes()
+                .Concat<ClashItem>(tag.GetClashes().GetLinkClashes())
+                .Concat<ClashItem>(tag.GetClashes().GetTagClashes())
                 .Count();
 
             var doc = RevitContext.ActiveDocument;

@@ -36,21 +36,21 @@ namespace RevitTagging
                 var record = records[z];
                 var tag = tags[z];
                 var elementId = record.GetElementId();
-                GateChecks.SetStatus(string.Format(StringTable.LazyString355(), elementId));
+                GateChecks.Log(string.Format(StringTable.LazyString355(), elementId));
 
-                if (GateChecks.UpdateProgress(StringTable.LazyString356(), z, count))
+                if (GateChecks.ShouldAbort(StringTable.LazyString356(), z, count))
                     break;
 
                 var hosts = new List<ElementKey>();
                 if (tag is ItemRecord itemRecord)
                 {
-                    hosts = itemRecord.GetItems()
-                        .Select(x => ActiveViewAccessor.GetKey(x))
+                    hosts = itemRecord.GetCenters()
+                        .Select(x => ActiveViewAccessor.GetElementKey(x))
                         .ToList();
                 }
                 else
                 {
-                    hosts.Add(ActiveViewAccessor.GetKey(tag.GetPrimaryItem()));
+                    hosts.Add(ActiveViewAccessor.GetElementKey(tag.GetPrimaryItem()));
                 }
 
                 if (!offsets.TryGetValue(elementId, out double offset))

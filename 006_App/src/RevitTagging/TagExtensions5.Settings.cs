@@ -95,7 +95,7 @@ namespace RevitTagging
         {
             List<RequestModel.RequestOptions> d = new List<RequestModel.RequestOptions>();
 
-            foreach (TagLayout.FilterElement f in c.Catalog.Layout.GetElements())
+            foreach (TagLayout.FilterElement f in c.Catalog.Layout.GetFilters())
             {
                 d.Add(KeyHelpers.ActiveViewAccessor.RequestFor(f).GetSearchOptions());
             }
@@ -123,7 +123,7 @@ namespace RevitTagging
             TagData.TypeIdHolder d = c.FindChild<TagData.TypeIdHolder>(null);
 
             if (d != null)
-                return d.GetTypeId();
+                return d.GetTypeIdValue();
 
             return -1;
         }
@@ -162,7 +162,7 @@ namespace RevitTagging
                 {
                     ScheduleModel.TagGroupItem i = new ScheduleModel.TagGroupItem();
                     i.SetName(g.Name);
-                    i.SetCategory(h);
+                    i.SetCategoryKey(h);
                     i.SetShowEndpoint(g.ShowEndpoint);
 
                     i.AttachLeaderHandle(g.SortOrder);

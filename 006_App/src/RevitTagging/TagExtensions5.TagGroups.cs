@@ -66,7 +66,7 @@ namespace RevitTagging
                 double q;
                 if (p != null && double.TryParse(p, out q))
                 {
-                    m.SetDuplicateDistance(TagExtensions4.ProjectUnitsToMillimeters(q));
+                    m.SetDuplicateTolerance(TagExtensions4.ProjectUnitsToMillimeters(q));
                 }
 
                 // When no AngleInView entry exists, s is null and TryParse leaves t at the enum's
@@ -154,7 +154,7 @@ namespace RevitTagging
 
             // Records are dropped when any of their keys matches a key of a chosen element's
             // tagged host.
-            ElementModel.ElementKey[] j = d.Select(x => KeyHelpers.ActiveViewAccessor.ToKey(TagExtensions4.GetTaggedElement(x), e.Criteria)).ToArray();
+            ElementModel.ElementKey[] j = d.Select(x => KeyHelpers.ActiveViewAccessor.GetKey(TagExtensions4.GetTaggedElement(x), e.Criteria)).ToArray();
 
             List<Autodesk.Revit.DB.ElementId> k = c.GetElementIds().
                 Where(x => !g.Contains(x)).ToList();
@@ -197,8 +197,8 @@ namespace RevitTagging
 
             Autodesk.Revit.DB.View e = KeyHelpers.ActiveViewAccessor.GetActiveView(d);
 
-            if (c.Criteria.GetTransformContext() != null && e != null && e.IsValidObject)
-                c.Criteria.GetTransformContext().SetView(e);
+            if (c.Criteria.GetContext() != null && e != null && e.IsValidObject)
+                c.Criteria.GetContext().SetView(e);
 
             c.Appearance.SetRoomTags(c.Appearance.GetRoomTags().Where(x => x.IsValidObject).ToList());
             c.Appearance.SetSpaceTags(c.Appearance.GetSpaceTags().Where(x => x.IsValidObject).ToList());

@@ -32,23 +32,23 @@ namespace RevitTagging
 
                     // Only item records with two or more hosts are candidates, and detached ones
                     // are excluded.
-                    if (h == null || h.GetHosts().Count < 2 || h.GetKind() == ScheduleModel.TagKind.Detached)
+                    if (h == null || h.GetCenters().Count < 2 || h.GetKind() == ScheduleModel.TagKind.Detached)
                         continue;
 
                     Autodesk.Revit.DB.IndependentTag i = d.GetElement(TagExtensions3.GetLinkedElementId(g)) as Autodesk.Revit.DB.IndependentTag;
 
                     // The transform m is shared across all iterations and passed by ref, so any
                     // value it gets carries into later tags.
-                    long j = ElementHelpers.CurveProvider.IdValue(KeyHelpers.ActiveViewAccessor.GetTaggedHost(i, ref m).Id);
+                    long j = ElementHelpers.CurveProvider.GetIdValue(KeyHelpers.ActiveViewAccessor.GetTaggedHost(i, ref m).Id);
 
                     List<Autodesk.Revit.DB.Reference> k = new List<Autodesk.Revit.DB.Reference>();
 
-                    foreach (ScheduleModel.CenterBase o in h.GetHosts())
+                    foreach (ScheduleModel.CenterBase o in h.GetCenters())
                     {
-                        ElementModel.ElementKey z = KeyHelpers.ActiveViewAccessor.ToKey(o);
+                        ElementModel.ElementKey z = KeyHelpers.ActiveViewAccessor.GetElementKey(o);
                         // This excludes the host the tag already references, so that reference is
                         // never added a second time.
-                        if (z.GetElementId() == j)
+                        if (z.GetElementIdValue() == j)
                             continue;
 
                         Autodesk.Revit.DB.Document p = d;
@@ -57,9 +57,9 @@ namespace RevitTagging
                         // A link id of -1 means the host lives in the active document. Any other
                         // value means it lives in a linked model, and the reference must go
                         // through that link instance.
-                        if (z.GetLinkId() != -1L)
+                        if (z.GetLinkIdValue() != -1L)
                         {
-                            r = d.GetElement(ElementHelpers.VectorConverter.ToElementId(z.GetLinkId())) as Autodesk.Revit.DB.RevitLinkInstance;
+                            r = d.GetElement(ElementHelpers.VectorConverter.ToElementId(z.GetLinkIdValue())) as Autodesk.Revit.DB.RevitLinkInstance;
                             p = r.GetLinkDocument();
                         }
 
@@ -68,7 +68,7 @@ namespace RevitTagging
                         if (p == null)
                             continue;
 
-                        Autodesk.Revit.DB.Element f = p.GetElement(ElementHelpers.VectorConverter.ToElementId(z.GetElementId()));
+                        Autodesk.Revit.DB.Element f = p.GetElement(ElementHelpers.VectorConverter.ToElementId(z.GetElementIdValue()));
 
                         Autodesk.Revit.DB.Reference q = new Autodesk.Revit.DB.Reference(f);
 
@@ -108,7 +108,7 @@ namespace RevitTagging
             {
                 for (int h = 0; h < g.GetElements().Count; h++)
                 {
-                    ElementModel.ElementKey i = KeyHelpers.ActiveViewAccessor.ToKey(g.GetElements()[h], d);
+                    ElementModel.ElementKey i = KeyHelpers.ActiveViewAccessor.GetKey(g.GetElements()[h], d);
                     c.Overrides[i] = g.GetScaleSources()[h];
                 }
             }
@@ -131,9 +131,9 @@ namespace RevitTagging
                     if (e && i.GetMembers().Any())
                         continue;
 
-                    int j = i.GetClashes().ElementClashes().Count +
-                    i.GetClashes().TagClashes().Count +
-                    i.GetClashes().TextClashes().Count;
+                    int j = i.GetClashes().GetElementClashes().Count +
+                    i.GetClashes().GetTagClashes().Count +
+                    i.GetClashes().GetAnnotationClashes().Count;
 
 
                     if (j > d)
@@ -158,7 +158,7 @@ namespace RevitTagging
             {
                 foreach (Autodesk.Revit.DB.Element l in j.GetElements())
                 {
-                    h[KeyHelpers.ActiveViewAccessor.ToKey(l, f)] = j.GetFilter();
+                    h[KeyHelpers.ActiveViewAccessor.GetKey(l, f)] = j.GetFilter();
                 }
             }
 
@@ -181,7 +181,7 @@ namespace RevitTagging
 
             foreach (ScheduleModel.TagElement k in c)
             {
-                if (!ItemOperations.Geometry.IsInView(k, f.GetTransformContext()))
+                if (!ItemOperations.Geometry.IsInView(k, f.GetContext()))
                     continue;
 
                 if (k.GetPrimary() != null)
@@ -209,7 +209,7 @@ namespace RevitTagging
                 if (g != null)
                 {
                     List<ElementModel.ElementKey> q = g;
-                    i.AddRange(k.GetMembers().Where(x => q.Contains(TagExtensions3.GetElementKey(x))));
+                    i.AddRange(k.GetMembers().Where(x => q.Contains(KeyHelpers.ActiveViewAccessor.GetKey(x))));
                     continue;
                 }
 
@@ -218,7 +218,7 @@ namespace RevitTagging
 
                 // The first host's key selects the filter. The group is assumed to have at least
                 // one host and at least one member.
-                ElementModel.ElementKey t = KeyHelpers.ActiveViewAccessor.ToKey(n.GetHosts().First());
+                ElementModel.ElementKey t = KeyHelpers.ActiveViewAccessor.GetElementKey(n.GetCenters().First());
 
                 if (e.TryGetValue(t, out LayoutModel.FilterElement u))
                     s = KeyHelpers.ActiveViewAccessor.RequestFor(u).GetSearchOptions().GetAngle();
@@ -229,7 +229,7 @@ namespace RevitTagging
                 // chosen. Otherwise the member with the lowest Z coordinate is chosen.
                 if (s == 90)
                     v = k.GetMembers().OrderBy(x => CurveHelpers.CurveMeasures.Elevation(x.GetPlacement(
-                        ).GetHead())).First();
+                        ).GetHeadPosition())).First();
                 else
                     v = k.GetMembers().OrderBy(x => ItemOperations.Geometry.Coordinate(x,
                     ScheduleModel.PointAxis.Z)).First();
@@ -249,7 +249,7 @@ namespace RevitTagging
 
             if (e == null)
             {
-                c.GetAttachments().Add(new App.Codes.ElementLink { TargetId = d });
+                c.GetLinks().Add(new App.Codes.ElementLink { TargetId = d });
             }
             else
             {
@@ -267,10 +267,10 @@ namespace RevitTagging
         {
             Autodesk.Revit.DB.Document g = e.GetDocument();
             List<ElementModel.ElementCollection> h = d.GetTargets();
-            List<ElementModel.ElementKey> i = h.SelectMany(  x => x.GetElements().Select(y => KeyHelpers.ActiveViewAccessor.ToKey(y, e))).ToList();
+            List<ElementModel.ElementKey> i = h.SelectMany(  x => x.GetElements().Select(y => KeyHelpers.ActiveViewAccessor.GetKey(y, e))).ToList();
 
             List<ElementModel.ElementKey> j = d.GetObstacles().SelectMany(x => x.GetElements()).
-                Select(x => KeyHelpers.ActiveViewAccessor.ToKey(x, e)).ToList();
+                Select(x => KeyHelpers.ActiveViewAccessor.GetKey(x, e)).ToList();
 
             using (Autodesk.Revit.DB.Transaction k = new Autodesk.Revit.DB.Transaction(g, StringTable.LazyString373()))
             {
@@ -325,11 +325,11 @@ namespace RevitTagging
 
             // A cancel reported during progress stops the loop early, and the segments found so
             // far are returned.
-            Fentetor.App.GateChecks.BeginProgress(StringTable.LazyString374());
+            Fentetor.App.GateChecks.Log(StringTable.LazyString374());
 
             for (int j = 0; j < c.Count; j++)
             {
-                if (Fentetor.App.GateChecks.ReportProgress(StringTable.LazyString374(), j, c.Count))
+                if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString374(), j, c.Count))
                 {
                     break;
                 }
@@ -357,7 +357,7 @@ namespace RevitTagging
             {
                 foreach (Autodesk.Revit.DB.Element h in f.GetElements())
                 {
-                    ElementModel.ElementKey i = KeyHelpers.ActiveViewAccessor.ToKey(h, d.Criteria);
+                    ElementModel.ElementKey i = KeyHelpers.ActiveViewAccessor.GetKey(h, d.Criteria);
 
                     if (d.Overrides.TryGetValue(i, out ScheduleModel.ScaleSource j))
                     {

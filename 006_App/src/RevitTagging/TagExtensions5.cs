@@ -29,13 +29,13 @@ namespace RevitTagging
                 {
                     ScheduleModel.ItemRecord i = h as ScheduleModel.ItemRecord;
 
-                    if (i == null || i.GetHosts().Count < 2)
+                    if (i == null || i.GetCenters().Count < 2)
                         continue;
 
                     Autodesk.Revit.DB.IndependentTag j = d.GetElement(TagExtensions3.GetLinkedElementId(h)) as Autodesk.Revit.DB.IndependentTag;
 
-                    Autodesk.Revit.DB.ElementId k = ElementHelpers.VectorConverter.ToElementId(KeyHelpers.ActiveViewAccessor.ToKey(
-                        h.GetPrimary()).GetElementId());
+                    Autodesk.Revit.DB.ElementId k = ElementHelpers.VectorConverter.ToElementId(KeyHelpers.ActiveViewAccessor.GetElementKey(
+                        h.GetPrimary()).GetElementIdValue());
 
                     List<Autodesk.Revit.DB.Reference> l = new List<Autodesk.Revit.DB.Reference>();
 

@@ -114,7 +114,7 @@ namespace RevitTagging
 					// so the placement and direction still use all of them.
 					for (int i = 0; i < uvList.Count; i++)
 					{
-						if (!TagExtensions3.IsOnCurve(VectorConverter.ToXyz(CurveTransforms.ToPoint(uvList[i])), mainCurve))
+						if (!TagExtensions3.IsOnCurve(VectorConverter.ToXyz(CurveTransforms.Project(uvList[i])), mainCurve))
 						{
 							dimensionRefs.Add(referenceList[i]);
 						}
@@ -162,7 +162,7 @@ namespace RevitTagging
 			if (staticRef != null || uvList.Count < 2) direction2 = CurveMeasures.CrossProduct(Geometry.GetVector(curve), VectorConverter.ToDirection(view.ViewDirection));
 			else direction2 = uvList.First() - uvList.Last();
 
-			double lengthTolerance = VectorConverter.Convert(doc.Application.ShortCurveTolerance, SpecTypeId.Length);
+			double lengthTolerance = VectorConverter.FromInternalUnits(doc.Application.ShortCurveTolerance, SpecTypeId.Length);
 			// A direction shorter than the application's short-curve tolerance cannot give a bound
 			// line, so no dimension is made. Two anchors at the same point hit this case.
 			if (CurveMeasures.GetLength(direction2) < lengthTolerance) return null;
@@ -183,7 +183,7 @@ namespace RevitTagging
 		{
 			// The spacing is first turned into feet and then into internal length units, so the
 			// offset follows the project's units.
-			double spacing = VectorConverter.Convert(TagExtensions4.ProjectUnitsToFeet(options.Spacing), SpecTypeId.Length);
+			double spacing = VectorConverter.FromInternalUnits(TagExtensions4.ProjectUnitsToFeet(options.Spacing), SpecTypeId.Length);
 			// The line is placed at the mean of the anchors, pushed one spacing away from them:
 			// Closed goes left, Draft right, Final up, Void down. For example, anchors at (0,0)
 			// and (2,0) with a spacing of 1 give (1,-1) for Void.

@@ -95,7 +95,7 @@ namespace RevitTagging
 				RcRow = rcObj.RowOptions;
 				result = rcObj;
 			}
-			Map = ActiveViewAccessor.GetSettings(RcRow).GetRequest();
+			Map = ActiveViewAccessor.RequestFor(RcRow).GetTagRequest();
 			// 45 degrees is the default; generic settings replace it with the angle for the target
 			// kind.
 			Map.SetAngle(45d);
@@ -115,7 +115,7 @@ namespace RevitTagging
 			{
 				TagGroupItem typeItem = new TagGroupItem();
 				typeItem.SetName(TagExtensions3.GetTypeName(fs));
-				typeItem.SetTargetCode(TagExtensions4.ToTargetCode(TagTargetType.TagIndividualHosts, tagTargetType));
+				typeItem.SetCategoryKey(TagExtensions4.ToTargetCode(TagTargetType.TagIndividualHosts, tagTargetType));
 				typeItem.SetTagTypeId(ActiveViewAccessor.GetTagTypeId(fs));
 				TagExtensions5.AttachLeaderHandle(typeItem, CurveProvider.GetIdValue(fs.Id));
 				Map.GetItems().Add(typeItem);
@@ -144,8 +144,8 @@ namespace RevitTagging
 				if (cat is null) continue;
 				CategoryItem categoryItem = new CategoryItem();
 				categoryItem.SetName(cat.Name);
-				categoryItem.SetIsChecked(true);
-				categoryItem.SetIsEnabled(true);
+				categoryItem.SetIncluded(true);
+				categoryItem.SetVisible(true);
 				categoryItem.SetCategoryId((int)bic);
 				catAndBICList.Add(categoryItem);
 			}

@@ -42,8 +42,6 @@ namespace ScheduleModel
 
         public void SetConditions(List<ConditionItem> value) => x04b555f3e7190ed1(value.Cast<ConditionEntry>().ToList());
 
-        /// <summary>The obstacle elements by id with their roles.</summary>
-        public Dictionary<ElementId, ElementRole> GetTagDictionary() => GetRoles();
     }
 
     /// <summary>Elements along paths that one dimension request tags together.</summary>
@@ -80,12 +78,6 @@ namespace ScheduleModel
         public List<App.Codes.ElementGroup> GetElementGroups() => elementGroups;
     }
 
-    public partial class ConnectionSet
-    {
-        /// <summary>The runs of connected elements (<see cref="GetGroups"/>).</summary>
-        public List<List<ConnectedElement>> GetRows() => GetGroups();
-    }
-
     /// <summary>Something with a name (a tag type item's is its tag type's name).</summary>
     public interface INamedItem
     {
@@ -94,20 +86,5 @@ namespace ScheduleModel
 
     public partial class TagGroupItem : INamedItem
     {
-    }
-
-    public partial class ExportTransformContext
-    {
-        /// <summary>The run's tag offset before its groups are known: the view's scale (as the groups' offset is their smallest scale).</summary>
-        public double GetDefaultOffset() => GetScaleFactor();
-    }
-}
-
-namespace App.Codes
-{
-    public partial class ElementGroup
-    {
-        /// <summary>The group's rows as their grouped elements (<see cref="GetGroups"/>).</summary>
-        public List<List<ScheduleModel.GroupedElement>> GetRows() => GetGroups();
     }
 }

@@ -37,14 +37,8 @@ namespace ScheduleModel
         /// <summary>The first attachment of the type.</summary>
         public T FindChild<T>(string name) where T : class => GetLinks().OfType<T>().FirstOrDefault();
 
-        public List<App.Codes.ElementLink> GetAttachments() => GetLinks();
-
-        public ClashSet GetClashSet() => GetClashes();
-
         /// <summary>The item's references to other tags: the tags its tag clashes with.</summary>
         public TagReferences GetReferenceList() => new TagReferences(GetClashes().GetTagClashes());
-
-        public ClashSet x5027dd5178c60342() => GetClashes();
 
         /// <summary>The group the item belongs to (null for an item of its own).</summary>
         public TagElement x756748b434e26c83() => parent;
@@ -78,10 +72,6 @@ namespace ScheduleModel
     {
         private TagKind kind = TagKind.Attached;
 
-        public List<CenterBase> GetHosts() => GetCenters();
-
-        public List<CenterBase> GetItems() => GetCenters();
-
         public TagKind GetKind() => kind;
 
         public void SetKind(TagKind value) => kind = value;
@@ -98,13 +88,6 @@ namespace ScheduleModel
 
     public partial class ClashSet
     {
-        public List<ClashItem> ElementClashes() => GetElementClashes();
-
-        public List<ClashItem> TagClashes() => GetTagClashes();
-
-        public List<ClashItem> TextClashes() => GetAnnotationClashes();
-
-        public List<ClashItem> GetHostClashes() => GetElementClashes();
 
         // The four clash counts the run's fitness weighs.
         public double xf9b41f67d7ae2136() => GetTagClashes().Count;
@@ -133,13 +116,6 @@ namespace ScheduleModel
         public double GetScale() => scale;
     }
 
-    public partial class TagGroupItem
-    {
-        public CategoryKey GetSide() => GetCategoryKey();
-
-        public void SetSide(CategoryKey value) => SetCategoryKey(value);
-    }
-
     public partial class ExclusionRule
     {
         private double offset;
@@ -150,10 +126,6 @@ namespace ScheduleModel
         public double GetOffset() => offset;
 
         public void SetOffset(double value) => offset = value;
-
-        public void x2371fec54e303992(double value) => SetOffset(value);
-
-        public View x46c19f9a45d03fe5() => GetView();
 
         public bool IsCropActive() => cropActive;
 

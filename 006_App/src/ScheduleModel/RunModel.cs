@@ -26,14 +26,6 @@ namespace ScheduleModel
         public string GetLabel() => label;
     }
 
-    public partial class TagGroup
-    {
-        /// <summary>The callers' other names for the group's elements.</summary>
-        public List<TagElement> x00b80c631f297964() => GetElements();
-
-        public void xfb9a1f5dfe689149(List<TagElement> value) => SetElements(value);
-    }
-
     /// <summary>The elements of the view a run works around (its obstacles), by role, with the run's rule lists.</summary>
     public partial class TagBuckets
     {

@@ -78,8 +78,6 @@ namespace ScheduleModel
             GetCenters().AddRange(items);
         }
 
-        /// <summary>Where the one tag sits (its kind).</summary>
-        public void SetPlacement(TagKind value) => SetKind(value);
     }
 
     public partial class PlanarElement
@@ -91,9 +89,6 @@ namespace ScheduleModel
             GetCenters().Clear();
             GetCenters().AddRange(items);
         }
-
-        /// <summary>The side of the element the tag is attached at.</summary>
-        public void SetPlacement(AttachmentPoint value) => SetSide(value);
 
         /// <summary>How the leader is attached (free: the tag's leader end is kept).</summary>
         public void SetPlacement(LeaderAttachment value) => leaderAttachment = value;
@@ -135,12 +130,6 @@ namespace ScheduleModel
         public List<List<ConnectedElement>> GetGroups() => groups;
     }
 
-    public partial class ConnectedElement
-    {
-        /// <summary>The element's path (its connector geometry).</summary>
-        public GeometrySketch GetConnectorGeometry() => GetPath();
-    }
-
     public partial class ItemContext
     {
         private readonly List<ConnectionSet> connectionSets = new List<ConnectionSet>();
@@ -152,8 +141,6 @@ namespace ScheduleModel
 
         /// <summary>The groups of grouped elements (none unless added).</summary>
         public List<App.Codes.ElementGroup> GetElementGroups() => elementGroups;
-
-        public List<App.Codes.ElementGroup> GetGroupedSets() => GetElementGroups();
 
         /// <summary>Groups inside groups (none unless added).</summary>
         public List<App.Codes.ElementGroup> GetNestedSets() => nestedSets;
@@ -174,12 +161,6 @@ namespace ScheduleModel
         public List<CenterBase> GetItems() => Items.Select(item => item.GetCenter()).Where(item => item != null).ToList();
     }
 
-    public partial class ExclusionRule
-    {
-        /// <summary>The element the rule works in (its view).</summary>
-        public Element GetElement() => GetView();
-    }
-
     public partial class ExportTransformContext
     {
         /// <summary>The leader direction of the review's forward arrangement: the view's right direction (X without a view).</summary>
@@ -187,18 +168,6 @@ namespace ScheduleModel
 
         /// <summary>The opposite of <see cref="GetForwardDirection"/>.</summary>
         public DirectionInfo GetReverseDirection() => -GetForwardDirection();
-    }
-
-    public partial class ItemWrapper
-    {
-        /// <summary>The tag type item the wrapper stands for.</summary>
-        public TagGroupItem GetTagType() => GetSource();
-    }
-
-    public partial class TagGroupItem
-    {
-        /// <summary>Where the tag type sits at its element.</summary>
-        public CategoryKey GetTargetCode() => GetCategoryKey();
     }
 }
 

@@ -192,14 +192,6 @@ namespace ScheduleModel
         public Autodesk.Revit.DB.ElementId GetElementId() => elementId;
     }
 
-    public partial class ItemRecord
-    {
-        /// <summary>The elements the one tag points at (the callers read the same list under three names).</summary>
-        public List<CenterBase> GetConnected() => GetCenters();
-
-        public List<CenterBase> GetTargets() => GetCenters();
-    }
-
     /// <summary>An element tagged as a member of a group.</summary>
     public class GroupedElement : CenterBase
     {

@@ -15,13 +15,6 @@ namespace ScheduleModel
 
         public string GetName() => name;
 
-        /// <summary>Items are keyed by their name (the stored leader handles are).</summary>
-        public string GetId() => GetName();
-
-        public void SetCategory(CategoryKey value) => SetCategoryKey(value);
-
-        public void SetTargetCode(CategoryKey value) => SetCategoryKey(value);
-
         public void SetShowEndpoint(bool value) => showEndpoint = value;
 
         public void SetTagTypeId(long value) => tagTypeId = value;
@@ -58,6 +51,5 @@ namespace TagData
         {
         }
 
-        public long GetTypeId() => GetTypeIdValue();
     }
 }

@@ -22,7 +22,7 @@ public class ElementSession {
         } else if (stopped) {
             return App.Codes.DisplayMode.Stopped;
         } else {
-            var result = session.Validate(message);
+            var result = session.ProgressWindow_ShowAResult(message);
             // The stop is latched here, so a cancel is remembered after the dialog replies once.
             stopped = result == App.Codes.DisplayMode.Stopped;
             return result;
@@ -54,7 +54,7 @@ public class ElementSession {
     /// </summary>
     public void Release(){
         if (session != null) {
-            session.Close();
+            session.Finish();
             session = null;
         }
     }

@@ -18,9 +18,6 @@ namespace SettingsModels
         /// <summary>Each setting row's category: tagged when the row is enabled, an obstacle always.</summary>
         public List<CategoryRule> GetCategoryRules() => GetFilters().Select(filter => new CategoryRule(filter.GetCategoryId(), filter.IsEnabled(), true)).ToList();
 
-        public List<LayoutModel.FilterElement> xb7fd863dbd8adb6e() => GetFilters();
-
-        public RequestModel.RequestSource xf6c3c312a9e2df6d() => GetRequest();
     }
 }
 
@@ -30,9 +27,6 @@ namespace LayoutModel
     public partial class FilterElement
     {
         private List<string> filterNames = new List<string>();
-
-        /// <summary>The row's label (its name), by which the settings' tag sets are matched.</summary>
-        public string GetLabel() => GetName();
 
         /// <summary>The row as the holder of its category's filter names.</summary>
         public FilterElement GetCategoryInfo() => this;

@@ -13,11 +13,6 @@ namespace SettingsModels
         private bool processImports;
         private readonly ElementIdSelection selection = new ElementIdSelection();
 
-        /// <summary>The setting rows of the rules (the same list the review reads as its filters).</summary>
-        public List<LayoutModel.FilterElement> GetRules() => GetFilters();
-
-        public List<LayoutModel.FilterElement> GetElements() => GetFilters();
-
         public void AddRules(IEnumerable<LayoutModel.FilterElement> rules) => GetFilters().AddRange(rules);
 
         public ElementIdSelection GetSelection() => selection;
@@ -25,8 +20,6 @@ namespace SettingsModels
         public void SetCategories(List<CategorySelection> value) => categories = value;
 
         public List<CategorySelection> GetCategories() => categories;
-
-        public List<CategorySelection> x472d22b709e2aadc() => GetCategories();
 
         public void SetProcessLinked(bool value) => processLinked = value;
 
@@ -55,12 +48,8 @@ namespace SettingsModels
 
         public int GetCategoryId() => categoryId;
 
-        public int x22ace4471162ce05() => GetCategoryId();
-
         // The names GetTaggableCategories (TagHelpers) sets them under, as a CategoryItem.
-        public void SetIsChecked(bool value) => SetIncluded(value);
 
-        public void SetIsEnabled(bool value) => SetVisible(value);
     }
 
     public static class ElementIdSelectionExtensions

@@ -19,9 +19,6 @@ namespace SettingsModels
 
         public RequestModel.RequestSource GetRequest() => request;
 
-        /// <summary>The settings' name for <see cref="GetRequest"/>.</summary>
-        public RequestModel.RequestSource GetCurrent() => GetRequest();
-
         public LeaderMode GetLeaderMode() => leaderMode;
 
         public void SetLeaderMode(LeaderMode value) => leaderMode = value;

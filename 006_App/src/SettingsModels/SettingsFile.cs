@@ -79,7 +79,7 @@ namespace SettingsModels
 
             Catalog = new AlignConfig();
             Layout = new HostOptions();
-            Catalog.Layout.GetCurrent().SetDomainMode(RevitTagging.TagExtensions3.DetermineDomainMode());
+            Catalog.Layout.GetRequest().SetContext(RevitTagging.TagExtensions3.DetermineDomainMode());
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace SettingsModels
         {
             string b = RevitTagging.TagExtensions4.SerializeTagGroup(this);
             byte[] c = Encoding.UTF8.GetBytes(b);
-            byte[] d = Crypto.FileCipher.Encrypt(c, cipherKey, cipherSalt);
+            byte[] d = App.Extensions.LicenseManager.EncryptAes(c, cipherKey, cipherSalt);
 
             File.WriteAllBytes(a, d);
         }
@@ -102,7 +102,7 @@ namespace SettingsModels
         public static SettingsFile LoadFromFile(string a)
         {
             byte[] b = File.ReadAllBytes(a);
-            byte[] c = Crypto.FileCipher.Decrypt(b, cipherKey, cipherSalt);
+            byte[] c = App.Extensions.LicenseManager.DecryptAes(b, cipherKey, cipherSalt);
 
             string d = Encoding.UTF8.GetString(c);
             return RevitTagging.TagExtensions4.DeserializeTagGroup(d);

@@ -177,7 +177,7 @@ namespace TagCommands
                                 else if (operation == ChannelKind.Compact)
                                     TagExtensions5.RotateItems(configModules, -1);
                                 var firstArrangement = configModules.First();
-                                var hqSet = firstArrangement.Select(tag => ActiveViewAccessor.ToElementKey(tag.GetCenter())).ToArray();
+                                var hqSet = firstArrangement.Select(tag => ActiveViewAccessor.GetElementKey(tag.GetCenter())).ToArray();
                                 // Only entries with a host among the first arrangement's centers
                                 // get updated.
                                 list = list.Where(entry => entry.Hosts.Intersect(hqSet).Any()).ToList();
@@ -196,7 +196,7 @@ namespace TagCommands
                     {
                         // Forward and reverse directions give opposite orders for the same tag
                         // assignment.
-                        var vector = ((ExportTransformContext)cat.Criteria.Resolve()).GetForwardDirection();
+                        var vector = ((ExportTransformContext)cat.Criteria.GetContext()).GetForwardDirection();
                         var allSelected = swdCtx.Entries.Where(entry => entry.IsSelected).ToList();
                         var tagConfigurationList = TagExtensions2.BuildTagAssignments(allSelected, cat, vector);
                         // A null assignment list means no layout could be built; nothing is
@@ -213,7 +213,7 @@ namespace TagCommands
                     }
                     if (sXUi.Result == ChannelKind.Locked)
                     {
-                        var vector = ((ExportTransformContext)cat.Criteria.Resolve()).GetReverseDirection();
+                        var vector = ((ExportTransformContext)cat.Criteria.GetContext()).GetReverseDirection();
                         var allSelected = swdCtx.Entries.Where(entry => entry.IsSelected).ToList();
                         var tagConfigurationList = TagExtensions2.BuildTagAssignments(allSelected, cat, vector);
                         if (tagConfigurationList == null)
@@ -299,15 +299,15 @@ namespace TagCommands
                         // arrangement are allowed, since only Hosts minus centers must be empty.
                         if (multiCategory && config is ItemRecord ro && ro.GetCenters().Count > 1)
                         {
-                            var hqSet = ro.GetCenters().Select(center => ActiveViewAccessor.ToElementKey(center)).ToArray();
+                            var hqSet = ro.GetCenters().Select(center => ActiveViewAccessor.GetElementKey(center)).ToArray();
                             match = item.Hosts.Except(hqSet).Count() == 0;
                         }
                         else
                         {
                             CenterBase entryCenter = item.TagStyle?.GetCenter();
-                            ElementKey config2 = entryCenter == null ? null : ActiveViewAccessor.ToElementKey(entryCenter);
+                            ElementKey config2 = entryCenter == null ? null : ActiveViewAccessor.GetElementKey(entryCenter);
                             CenterBase configCenter = config.GetCenter();
-                            ElementKey config3 = configCenter == null ? null : ActiveViewAccessor.ToElementKey(configCenter);
+                            ElementKey config3 = configCenter == null ? null : ActiveViewAccessor.GetElementKey(configCenter);
                             // Both keys must exist, so an entry or arrangement item without a
                             // center never matches, even when both are null.
                             match = config2 != null && config3 != null && config2 == config3;

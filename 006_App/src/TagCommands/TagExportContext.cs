@@ -10,6 +10,7 @@ using ElementModel;
 using GeometryModel;
 using ScheduleModel;
 using ViewUtilities;
+using ViewHelper = KeyHelpers.ActiveViewAccessor;
 
 namespace TagCommands
 {
@@ -114,7 +115,7 @@ namespace TagCommands
             // Unbound curves have no endpoints, so they are tessellated into points instead.
             if (!curve.IsBound)
             {
-                ptList = curve.Tessellate().Select(p => CurveTransforms.Multiply(VectorConverter.AsLine(p), ((ExportTransformContext)this.inputOption).GetUcs())).ToList();
+                ptList = curve.Tessellate().Select(p => CurveTransforms.Transform(VectorConverter.ToCandidate(p), ((ExportTransformContext)this.inputOption).GetUcs())).ToList();
             }
             else
             {
@@ -130,14 +131,14 @@ namespace TagCommands
                 }
                 if (pt12Free.Any())
                 {
-                    ptList = pt12.Select(p => CurveTransforms.Multiply(VectorConverter.AsLine(p), ((ExportTransformContext)this.inputOption).GetUcs())).ToList();
+                    ptList = pt12.Select(p => CurveTransforms.Transform(VectorConverter.ToCandidate(p), ((ExportTransformContext)this.inputOption).GetUcs())).ToList();
                 }
             }
 
             if (ptList.Any())
             {
                 GeometrySketch path = new GeometrySketch();
-                path.Update(ptList);
+                path.SetPoints(ptList);
 
                 TagRecord tagText = null;
                 if (dicEleTagText.TryGetValue(id, out tagText))
@@ -200,8 +201,8 @@ namespace TagCommands
 
             // Both bound directions go into the same UCS as the text and curve points, so
             // LineEqual compares like with like.
-            this.currentTaglineToOrigin.UpdateXYZDirection(CurveTransforms.Multiply(this.currentTaglineToOrigin.GetXYZDirection(), ((ExportTransformContext)this.inputOption).GetUcs()));
-            this.currentTaglineToOrigin.UpdateYXZDirection(CurveTransforms.Multiply(this.currentTaglineToOrigin.GetYXZDirection(), ((ExportTransformContext)this.inputOption).GetUcs()));
+            this.currentTaglineToOrigin.UpdateXYZDirection(CurveTransforms.Transform(this.currentTaglineToOrigin.GetXYZDirection(), ((ExportTransformContext)this.inputOption).GetUcs()));
+            this.currentTaglineToOrigin.UpdateYXZDirection(CurveTransforms.Transform(this.currentTaglineToOrigin.GetYXZDirection(), ((ExportTransformContext)this.inputOption).GetUcs()));
 
             // Only IndependentTag has a head position; otherwise OnText falls back to the text
             // position itself.
@@ -294,7 +295,7 @@ namespace TagCommands
             if (tagText == null) return;
             if (this.currentTaglineToOrigin != null)
             {
-                Candidate nowLine = CurveTransforms.Multiply(VectorConverter.AsLine(tagText), ((ExportTransformContext)this.inputOption).GetUcs());
+                Candidate nowLine = CurveTransforms.Transform(VectorConverter.ToCandidate(tagText), ((ExportTransformContext)this.inputOption).GetUcs());
                 // First tries the raw text position against the tag bounds within 1e-6. If that
                 // fails, it retries with head + position × scale factor. For example, head
                 // (10,5,0), text (1,2,0) and scale 100 give (110,205,0). Text matching neither is
@@ -302,7 +303,7 @@ namespace TagCommands
                 if (!CurveMeasures.LineEqual(nowLine, this.currentTaglineToOrigin, 1e-06))
                 {
                     XYZ dir = this._headPosition ?? tagText;
-                    nowLine = CurveTransforms.Multiply(VectorConverter.AsLine(dir + tagText * this.inputOption.GetScaleFactor()), ((ExportTransformContext)this.inputOption).GetUcs());
+                    nowLine = CurveTransforms.Transform(VectorConverter.ToCandidate(dir + tagText * this.inputOption.GetScaleFactor()), ((ExportTransformContext)this.inputOption).GetUcs());
                     if (!CurveMeasures.LineEqual(nowLine, this.currentTaglineToOrigin, 1e-06)) return;
                 }
             }

@@ -26,8 +26,6 @@ namespace WindowServices
         }
 
         // The option and review windows call the two steps by shorter names.
-        public void Save(Window window, Guid windowId) => SavePlacement(window, windowId);
 
-        public void Restore(Window window, Guid windowId) => RestorePlacement(window, windowId);
     }
 }

@@ -207,7 +207,7 @@ namespace App.ElementExport
             {
                 estiloConfig = estiloDeseado;
                 TagKind = TagExtensions3.GetTagTargetKind(estiloDeseado);
-                Enabled = estiloDeseado.GetSettings().IsEnabled();
+                Enabled = estiloDeseado.GetScope().IsEnabled();
             }
             else
             {
@@ -287,10 +287,10 @@ namespace App.ElementExport
             // Both handlers attach to the first host filter only; First throws if the copy has no
             // host filters.
             tr.TagHostsViewModel.HostFilters.First().OptionChanged +=
-                tr.TagHostsViewModel.OnHostFilterChanged;
+                tr.TagHostsViewModel.OnFilterChanged;
 
             tr.TagHostsViewModel.HostFilters.First().OptionChanged +=
-                     tr.TagTypesViewModel.OnHostFilterChanged;
+                     tr.TagTypesViewModel.OnFilterChanged;
             IsLoading = false;
         }
 

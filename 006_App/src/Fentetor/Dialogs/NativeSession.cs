@@ -19,13 +19,9 @@ namespace Fentetor.Dialogs
             return session;
         }
 
-        /// <summary>Logs the step and counts it (<see cref="ProgressService.ProgressWindow_ShowAResult"/>).</summary>
-        public DisplayMode Validate(string message) => ProgressWindow_ShowAResult(message);
-
         /// <summary>Logs step <paramref name="current"/> of <paramref name="total"/>; Stopped when the user asked to stop.</summary>
         public DisplayMode Validate(double current, double total, string message) =>
             ShouldAbort(message, (int)current, (int)total) ? DisplayMode.Stopped : DisplayMode.Running;
 
-        public void Close() => FinalizeMainWindow();
     }
 }

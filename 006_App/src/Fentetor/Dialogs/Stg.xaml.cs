@@ -154,7 +154,7 @@ namespace Fentetor.Dialogs
 
         private void OnWindowClosing(object sender, CancelEventArgs e)
         {
-            Fentetor.App.Context.WindowPlacement.Save(this, windowId);
+            Fentetor.App.Context.WindowPlacement.SavePlacement(this, windowId);
             Result = ChannelKind.Custom;
             Fentetor.App.DialogEvent.Raise(this);
         }
@@ -166,7 +166,7 @@ namespace Fentetor.Dialogs
 
         private void OnSourceInitialized(object sender, EventArgs e)
         {
-            Fentetor.App.Context.WindowPlacement.Restore(this, windowId);
+            Fentetor.App.Context.WindowPlacement.RestorePlacement(this, windowId);
         }
 
         [DebuggerNonUserCode]

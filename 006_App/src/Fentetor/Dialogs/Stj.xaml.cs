@@ -48,12 +48,12 @@ namespace Fentetor.Dialogs
 
         private void OnWindowClosing(object sender, CancelEventArgs e)
         {
-            Fentetor.App.Context.WindowPlacement.Save(this, windowId);
+            Fentetor.App.Context.WindowPlacement.SavePlacement(this, windowId);
         }
 
         private void OnSourceInitialized(object sender, EventArgs e)
         {
-            Fentetor.App.Context.WindowPlacement.Restore(this, windowId);
+            Fentetor.App.Context.WindowPlacement.RestorePlacement(this, windowId);
         }
 
         private void OnNumericPreviewTextInput(object sender, TextCompositionEventArgs e)
