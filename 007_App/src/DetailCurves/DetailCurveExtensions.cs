@@ -149,7 +149,7 @@ namespace DetailCurves
             // directions.
             var h = viewToDraw.RightDirection * 0.5;
             var v = viewToDraw.UpDirection * 0.5;
-            var c = ElementCreationExtensions.ToRevit(faceBoundingBox);
+            var c = ElementCreationExtensions.ToXyz(faceBoundingBox);
             var lines = CreateCrossLines(c, h, v);
 
             return d.CreateFromLines(lines, viewToDraw, transaction);
@@ -162,7 +162,7 @@ namespace DetailCurves
 
             var h = viewToDraw.RightDirection * 0.5;
             var v = viewToDraw.UpDirection * 0.5;
-            var lines = points.SelectMany(r => CreateCrossLines(ElementCreationExtensions.ToRevit(r), h, v)).ToList();
+            var lines = points.SelectMany(r => CreateCrossLines(ElementCreationExtensions.ToXyz(r), h, v)).ToList();
 
             return d.CreateFromLines(lines, viewToDraw, transaction);
         }

@@ -240,8 +240,8 @@ namespace Exporter
 
             var bounds = new BoundingBoxXYZ
             {
-                Min = ElementCreationExtensions.ToRevit(model.HeadCenter.HintSpotRefMin),
-                Max = ElementCreationExtensions.ToRevit(model.HeadCenter.HintSpotRefMax)
+                Min = ElementCreationExtensions.ToXyz(model.HeadCenter.HintSpotRefMin),
+                Max = ElementCreationExtensions.ToXyz(model.HeadCenter.HintSpotRefMax)
             };
 
             var inverseTransform = vTransform.Inverse;

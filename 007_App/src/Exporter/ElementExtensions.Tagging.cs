@@ -94,8 +94,6 @@ namespace Exporter
         public static ElementKey GetElementKey(this Element element, DocumentContext context)
             => new ElementKey(element.Id, element.Document.GetLinkInstanceId(context)) { Document = element.Document };
 
-        public static ElementKey x271106e3b6b232ca(Element element, DocumentContext context) => element.GetElementKey(context);
-
         /// <summary>The key of the element a graph item stands for.</summary>
         public static ElementKey x271106e3b6b232ca(GraphItem item) => item?.Owner?.Keys.FirstOrDefault();
 

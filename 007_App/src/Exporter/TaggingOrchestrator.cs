@@ -71,7 +71,7 @@ namespace Exporter
                 // The progress text is also static, because ExecuteTagPlacement reads it to label
                 // its progress step.
                 progress = string.Format(StringTable.GetString656(), i + 1, views.Count);
-                if (TraceHost.cNG.cNL.xa87e6872751523b6())
+                if (TraceHost.Instance.Writer.xa87e6872751523b6())
                 {
                     break; // cancelled
                 }
@@ -108,14 +108,14 @@ namespace Exporter
                     ZoomToView(doc, view);
 
                     var vis = ElementExtensions.xc13b68459326ddcb(sbols, doc, view);
-                    var indts = elements?.Select(e => ElementExtensions.x271106e3b6b232ca(e, vis)).ToList();
+                    var indts = elements?.Select(e => ElementExtensions.GetElementKey(e, vis)).ToList();
                     // Old tags are deleted before the layout is built, so the layout does not
                     // avoid tags that are about to be replaced.
                     PlaceMissingTags(sbols, indts, vis);
                     vis.cMw = ElementExtensions.BuildTagBundle(sbols, vis);
                     var sf = ElementExtensions.x04dcf8175b4d0056(vis, indts, sbols);
 
-                    if (TraceHost.cNG.cNL.xa87e6872751523b6()) // check for cancellation again
+                    if (TraceHost.Instance.Writer.xa87e6872751523b6()) // check for cancellation again
                     {
                         // Continuing inside the try still runs the finally block, so the view
                         // state and zoom are restored before the loop checks for cancellation
@@ -151,7 +151,7 @@ namespace Exporter
                 {
                     // This runs on every path, including errors and cancellation, so a progress
                     // step started for the view is always closed.
-                    TraceHost.cNG.cNL.xa3801e7c31602ccf();
+                    TraceHost.Instance.Writer.EndProgress();
 
                     if (zoomed)
                     {
@@ -165,7 +165,7 @@ namespace Exporter
             }
 
             sw.Stop();
-            TraceHost.cNG.cNL.x271e752e7dda3047();
+            TraceHost.Instance.Writer.EndAll();
 
             if (settings.x6dd05930a5b2d088)
             {
@@ -252,7 +252,7 @@ namespace Exporter
 
             // Cancellation is checked between the long steps, so a cancel stops the view without a
             // partial layer.
-            if (TraceHost.cNG.cNL.xa87e6872751523b6()) // check for cancellation
+            if (TraceHost.Instance.Writer.xa87e6872751523b6()) // check for cancellation
             {
                 return null;
             }
@@ -279,7 +279,7 @@ namespace Exporter
 
             var vs = ElementExtensions.CollectSnapshot(sf, doc, sbols, overallMinSize, vis);
 
-            if (TraceHost.cNG.cNL.xa87e6872751523b6())
+            if (TraceHost.Instance.Writer.xa87e6872751523b6())
             {
                 // check for cancellation after long running op
                 return null;
@@ -301,7 +301,7 @@ namespace Exporter
                 vs,
                 sbols);
 
-            if (TraceHost.cNG.cNL.xa87e6872751523b6())
+            if (TraceHost.Instance.Writer.xa87e6872751523b6())
             {
                 return null;
             }
@@ -322,13 +322,13 @@ namespace Exporter
             // The handler is added only for the placement call and removed afterwards, so the
             // results only get events from this placement.
             Logger.xcc3fff87d850b93a(new EventHandler<OptionsBase>(OnTaggingProgress));
-            TraceHost.cNG.cNL.xe1ddd7a9308e78fb(string.Format(StringTable.CachedString2148(), progress, view.Id), 10, StringTable.CachedString2149());
+            TraceHost.Instance.Writer.BeginProgress(string.Format(StringTable.CachedString2148(), progress, view.Id), 10, StringTable.CachedString2149());
 
             // The asynchronous placement is waited on synchronously, because Revit API calls must
             // stay on the calling thread.
             var taggedElements = Pipeline.Dn.x3b635cc4cd74e28c(mw, sbols.x45d7bad46d5d5d7d).GetAwaiter().GetResult();
 
-            TraceHost.cNG.cNL.xa3801e7c31602ccf();
+            TraceHost.Instance.Writer.EndProgress();
 
             Logger.xffe30cd423bc38d7(new EventHandler<OptionsBase>(OnTaggingProgress));
             return taggedElements;
@@ -492,7 +492,7 @@ namespace Exporter
         {
             if (e is Pipeline.qH)
             {
-                TraceHost.cNG.cNL.xc7b1c3c93ff8225e(e.DcE);
+                TraceHost.Instance.Writer.UpdateProgress(e.DcE);
             }
             else if (e is Pipeline.qg pe)
             {
@@ -536,7 +536,7 @@ namespace Exporter
             headers.Add(StringTable.CachedString1987());
 
             var fvt = new App.Core.cT(fvm, headers, null, false, System.Windows.Controls.VirtualizationMode.Recycling, null, false);
-            xcd4cb1670ff8d592.cb.xf99e6e4ec41c44d9(fvt);
+            global::Geometry5.DialogRegistry.SetRevitOwner(fvt);
             fvt.Show();
         }
 
@@ -631,7 +631,7 @@ namespace Exporter
                         cSQ = note,
                         cSS = qz.DyI,
                         cSr = new ElementId(qz.Dyh),
-                        cSs = DocumentGeometryExtensions.x06fec9d242068f21(taggedElt),
+                        cSs = DocumentGeometryExtensions.ToUniqueString(taggedElt),
                         cSt = ins,
                         cSU = dps,
                         cSu = ips,
@@ -1192,7 +1192,7 @@ namespace Exporter
             var settings =
                 ElementExtensions.xeb852925676a7e6f();
 
-            return (bool)xcd4cb1670ff8d592.cA.xd57fc00be15e64ee(StringTable.CachedString2171(), StringTable.CachedString2172(), new object[] { doc, settings });
+            return (bool)global::Geometry5.RevitUiExtensions.ShowDialogAndInvoke(StringTable.CachedString2171(), StringTable.CachedString2172(), new object[] { doc, settings });
         }
 
         /// <summary>
@@ -1282,7 +1282,7 @@ namespace Exporter
         {
             var ss = ElementExtensions.x31a445caa30ae2ce();
 
-            return (bool)xcd4cb1670ff8d592.cA.xd57fc00be15e64ee(StringTable.CachedString2171(), StringTable.CachedString2173(), new object[] { doc, ss });
+            return (bool)global::Geometry5.RevitUiExtensions.ShowDialogAndInvoke(StringTable.CachedString2171(), StringTable.CachedString2173(), new object[] { doc, ss });
         }
 
         /// <summary>
@@ -1464,7 +1464,7 @@ namespace Exporter
         /// <param name="doc">The document.</param>
         public static void WriteTagParameter(Configuration2.x9336cf30928095f9 irt, TagBounds dee, Document doc)
         {
-            Logger.x12fda70f04f7dce3(Pipeline.DataLoader.x2ba07249a818cc7f() + StringTable.CachedString2175() + irt.GetType().Name + StringTable.TextEntry164());
+            Logger.x12fda70f04f7dce3(StringTable.LoaderEntry() + StringTable.CachedString2175() + irt.GetType().Name + StringTable.TextEntry164());
         }
     }
 }

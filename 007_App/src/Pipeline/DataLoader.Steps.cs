@@ -55,7 +55,6 @@ namespace Pipeline
         public static Anchor xb811a54da4a31668(GraphItem item) => item?.Parent;
 
         /// <summary>The name the pipeline's messages start with.</summary>
-        public static string x2ba07249a818cc7f() => StringTable.LoaderEntry();
 
         public static Caption GetCenter(Anchor box) => box == null ? null : (box.Min + box.Max) / 2.0;
 

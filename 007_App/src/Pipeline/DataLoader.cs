@@ -16,7 +16,7 @@ namespace Pipeline
         /// </summary>
         public static async Task<Dictionary<GraphItem, ResultValue>> Run(Layer param)
         {
-            Initializer.Enter(StringTable.LoaderEntry());
+            Logger.Log(StringTable.LoaderEntry());
             // Replaced on every call, so results from an earlier run never leak into this one; it
             // is concurrent because the parallel steps write to it at once.
             Taxonomies = new ConcurrentDictionary<GraphItem, ResultValue>();
@@ -70,7 +70,7 @@ namespace Pipeline
         /// </summary>
         public static async Task<Dictionary<GraphItem, ResultValue>> Export(Layer param)
         {
-            Initializer.Enter(StringTable.LoaderEntry());
+            Logger.Log(StringTable.LoaderEntry());
 
             var MinSD = 0.0008;
 

@@ -1,11 +1,5 @@
 namespace Pipeline
 {
-    /// <summary>Marks the start of a pipeline step in the log.</summary>
-    public static class Initializer
-    {
-        public static void Enter(string step) => Logger.Log(step);
-    }
-
     /// <summary>The services of the running add-in: the settings the pipeline reads.</summary>
     public static class RuntimeHost
     {

@@ -29,6 +29,5 @@ namespace RevitElementFactory
         }
 
         /// <summary>The element's name as the summary shows it.</summary>
-        public static string x06fec9d242068f21(Autodesk.Revit.DB.Element element) => ToUniqueString(element);
     }
 }

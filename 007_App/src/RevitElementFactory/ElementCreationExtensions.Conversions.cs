@@ -9,8 +9,6 @@ namespace RevitElementFactory
     {
         public static XYZ ToXyz(Caption point) => point == null ? null : new XYZ(point.X, point.Y, point.Z);
 
-        public static XYZ ToRevit(Caption point) => ToXyz(point);
-
         public static Caption ToCaption(XYZ point) => point == null ? null : new Caption { X = point.X, Y = point.Y, Z = point.Z };
 
         public static DirectionVector ToDirectionVector(XYZ vector) => vector == null ? null : new DirectionVector { X = vector.X, Y = vector.Y, Z = vector.Z };

@@ -51,7 +51,7 @@ public static partial class ElementCreationExtensions
 
             result = new ResolvedInstance
             {
-                daP = isolinkOCSOrigin, xdcd1d5223f73b3a9 = DocumentGeometryExtensions.x06fec9d242068f21(familyInstance)
+                daP = isolinkOCSOrigin, xdcd1d5223f73b3a9 = DocumentGeometryExtensions.ToUniqueString(familyInstance)
             };
 
             result.dap =  familyInstance.Document.GetElement(familyInstance.GetTypeId()) is FamilySymbol familySymbol ? x8bd7063ba137e692(familySymbol, options, elementDic) : null;
@@ -78,7 +78,7 @@ public static partial class ElementCreationExtensions
             ResolvedInstance result = new ResolvedInstance
             {
                 daP = isolinkOCSOrigin,
-                xdcd1d5223f73b3a9 = DocumentGeometryExtensions.x06fec9d242068f21(familyInstance)
+                xdcd1d5223f73b3a9 = DocumentGeometryExtensions.ToUniqueString(familyInstance)
             };
 
             result.dap = familyInstance.Document.GetElement(familyInstance.GetTypeId()) is FamilySymbol familySymbol ? x8bd7063ba137e692(familySymbol, options, elementDic) : null;

@@ -8,13 +8,11 @@ namespace xcd4cb1670ff8d592
     public class TraceHost
     {
         public static TraceHost Instance { get; } = new TraceHost();
-        public static TraceHost cNG => Instance;
 
         /// <summary>The document the runs work on.</summary>
         public static UIDocument Current { get; set; }
 
         public TraceHost Writer => this;
-        public TraceHost cNL => this;
 
         /// <summary>The open steps, innermost last.</summary>
         public Stack<ProgressStep> Steps { get; } = new Stack<ProgressStep>();
@@ -42,10 +40,6 @@ namespace xcd4cb1670ff8d592
         }
 
         public bool xa87e6872751523b6() => IsCancelled;
-        public void xe1ddd7a9308e78fb(string text, int count, string title) => BeginProgress(text, count, title);
-        public void xc7b1c3c93ff8225e(object value) => UpdateProgress(value);
-        public void xa3801e7c31602ccf() => EndProgress();
-        public void x271e752e7dda3047() => EndAll();
     }
 
     /// <summary>One open progress step.</summary>

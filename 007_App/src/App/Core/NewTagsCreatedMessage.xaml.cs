@@ -35,7 +35,7 @@ namespace App.Core
             if (viewModel.SetDialogResultAction == null)
                 viewModel.SetDialogResultAction = SetDialogResult;
 
-            App.Helpers.WindowHelper.Initialize(this);
+            global::Geometry5.DialogRegistry.SetRevitOwner(this);
         }
 
         void CloseWindow()

@@ -107,17 +107,9 @@ namespace Geometry.Extensions
 
         public static Caption GetEndPoint(CurveSegment curve) => ToSegments(curve).LastOrDefault()?.End;
 
-        public static Caption GetFirstPoint(CurveSegment curve) => GetStartPoint(curve);
-
-        public static Caption GetLastPoint(CurveSegment curve) => GetEndPoint(curve);
-
         public static List<Caption> GetVertices(Polyline polyline) => polyline.Vertices.ToList();
 
-        public static bool IsClosed(Polygon polygon, double tolerance) => IsClosedCurve(polygon, tolerance);
-
-        public static bool IsClosed(Polyline polyline, double tolerance) => IsClosedCurve(polyline, tolerance);
-
-        private static bool IsClosedCurve(CurveSegment curve, double tolerance)
+        public static bool IsClosed(CurveSegment curve, double tolerance)
         {
             Caption start = GetStartPoint(curve), end = GetEndPoint(curve);
             return start != null && end != null && PointsMatch(start, end, tolerance);
@@ -206,10 +198,6 @@ namespace Geometry.Extensions
         public static Caption ClosestPoint(Circle circle, Caption point, double tolerance) => ClosestOnPieces(circle, point);
 
         public static Caption ClosestPoint(Curve2 curve, Caption point, double tolerance) => ClosestOnPieces(curve, point);
-
-        public static Caption ClosestPoint(Node node, Caption point) => ClosestOnPieces(node, point);
-
-        public static Caption ClosestPoint(CurveChain2 chain, Caption point) => ClosestOnPieces(chain, point);
 
         private static Caption ClosestOnPieces(CurveSegment curve, Caption point)
             => ToSegments(curve).Select(s => ClosestPoint(s, point, true)).OrderBy(p => SquaredDistance(p, point)).FirstOrDefault();

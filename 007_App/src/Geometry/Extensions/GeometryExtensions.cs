@@ -407,17 +407,17 @@ namespace Geometry.Extensions
                         if (i > 0 | closed)
                         {
                             if (!PointsMatch(GetEndPoint(segments[previous]), GetStartPoint(segments[i]), tolerance))
-                                points.Add(GetFirstPoint(segments[i]));
+                                points.Add(GetStartPoint(segments[i]));
                         }
                         else
                         {
-                            points.Add(GetFirstPoint(segments[i]));
+                            points.Add(GetStartPoint(segments[i]));
                         }
                     }
                     if (!closed)
                     {
                         // An open polygon also needs its final end point.
-                        points.Add(GetLastPoint(polygon));
+                        points.Add(GetEndPoint(polygon));
                     }
                     return points;
                 }
@@ -543,11 +543,11 @@ namespace Geometry.Extensions
         }
         public static double Distance(this Caption point, Node node)
         {
-            return Distance(point, ClosestPoint(node, point));
+            return Distance(point, ClosestOnPieces(node, point));
         }
         public static double Distance(this Caption point, CurveChain2 chain)
         {
-            return Distance(point, ClosestPoint(chain, point));
+            return Distance(point, ClosestOnPieces(chain, point));
         }
 
         public static double DistanceAlongNormal(this Caption point, Caption other, DirectionVector direction)
