@@ -15,7 +15,7 @@ namespace Tests.Part001
         {
             // The section library is a file-index source; its folder and name are hidden strings,
             // here their placeholders (each accessor's name), where the index looks for them.
-            string folder = Path.Combine(Diagnostics.Cloner.GetRootDirectory(), "Text010", "Text010");
+            string folder = Path.Combine(Diagnostics.Cloner.GetBaseDirectory(), "Text010", "Text010");
             string file = Path.Combine(folder, "SectionLibraryKey.shimmers");
             var library = new App.Quoting.ParameterBuffer { Name = "HEA 200", Weight01 = 0.00538 };
             Directory.CreateDirectory(folder);

@@ -72,8 +72,8 @@ namespace Tests.Part003
         public void WarningsOfATimedCheckAreShownInOneWindow()
         {
             App.Autocomplete.TraceReport.BeginTiming("Part003Check");
-            Diagnostics.Logger.Record(new Annotations.ExportSettings { Caption = "Wall 12", Footer = "Level 2", Title = "no room", Code = "W1" });
-            Diagnostics.Logger.Record(new Annotations.ExportSettings { Caption = "Wall 12", Footer = "Level 2", Title = "no room", Code = "W1" });
+            Diagnostics.Logger.LogRecord(new Annotations.ExportSettings { Caption = "Wall 12", Footer = "Level 2", Title = "no room", Code = "W1" });
+            Diagnostics.Logger.LogRecord(new Annotations.ExportSettings { Caption = "Wall 12", Footer = "Level 2", Title = "no room", Code = "W1" });
             App.Autocomplete.TraceReport.EndTiming("Part003Check", "check", "model.rvt");
 
             var form = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Single(f => f.Controls.Count == 1 && f.Controls[0] is System.Windows.Forms.FlowLayoutPanel);

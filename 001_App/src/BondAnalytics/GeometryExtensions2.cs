@@ -546,9 +546,9 @@ namespace BondAnalytics
 
             private static string GetLabel(this IPersistable d)
             {
-                string r = Cloner.GetMemberValue(d, StringTable.LabelKeyPrimary())?.ToString();
-                string u = Cloner.GetMemberValue(d, StringTable.LabelKeySecondary())?.ToString();
-                string b = Cloner.GetMemberValue(d, StringTable.LabelKeyTertiary())?.ToString();
+                string r = Cloner.GetPropertyValue(d, StringTable.LabelKeyPrimary())?.ToString();
+                string u = Cloner.GetPropertyValue(d, StringTable.LabelKeySecondary())?.ToString();
+                string b = Cloner.GetPropertyValue(d, StringTable.LabelKeyTertiary())?.ToString();
 
                 // The member names are tried in a fixed order, and the first non-null value wins.
                 if (r != null) return r;
@@ -642,8 +642,8 @@ namespace BondAnalytics
 
                 // Each node needs exactly one offset attribute; none or several are logged and
                 // treated as incompatible.
-                List<Attribute2> g = Cloner.GetAttributes(d.Operations, typeof(OffsetHolder));
-                List<Attribute2> g1 = Cloner.GetAttributes(E.Operations, typeof(OffsetHolder));
+                List<Attribute2> g = Cloner.FindAttributes(d.Operations, typeof(OffsetHolder));
+                List<Attribute2> g1 = Cloner.FindAttributes(E.Operations, typeof(OffsetHolder));
 
                 if (g.Count == 0)
                 {
@@ -851,7 +851,7 @@ namespace BondAnalytics
 
                 // The sample list is read by member name, so this works for any extent type that
                 // exposes such a member; a null list skips the details check.
-                List<Sample> uUs = (List<Sample>)Cloner.GetMemberValue(d.Extent, StringTable.SamplesPropertyName());
+                List<Sample> uUs = (List<Sample>)Cloner.GetPropertyValue(d.Extent, StringTable.SamplesPropertyName());
 
                 if (uUs != null && uUs.Any(i => i.Details == null))
                 {
@@ -932,7 +932,7 @@ namespace BondAnalytics
                     Logger.Warning(StringTable.EdgeMessagePrefix() + d.UniqueId + StringTable.AxisWithoutValueSuffix());
                 }
 
-                List<Sample> uUs = (List<Sample>)Cloner.GetMemberValue(d.Axis, StringTable.SamplesPropertyName());
+                List<Sample> uUs = (List<Sample>)Cloner.GetPropertyValue(d.Axis, StringTable.SamplesPropertyName());
                 if (uUs != null && uUs.Any(i => i.Details == null))
                 {
                     Logger.Error(StringTable.EdgeMessagePrefix() + d.UniqueId + StringTable.EdgeSampleDetailsMissingSuffix());

@@ -21,7 +21,7 @@ public static class DocumentTypeResolver
 	{
 		if (string.IsNullOrEmpty(directory))
 		{
-			directory = Cloner.GetDefaultDirectory();
+			directory = Cloner.GetBaseDirectory();
 		}
 		List<Assembly> assemblies = Logger.LoadAssemblies(directory, StringTable.Text010(), true, false);
 		foreach (Assembly item in assemblies)
@@ -84,7 +84,7 @@ public static class DocumentTypeResolver
 		{
 			methodName = StringTable.CachedString1026();
 		}
-		return Cloner.GetLoadedMethods()
+		return Cloner.xe08983316423a98b()
 			.Where(method => method.Name == methodName && method.DeclaringType.FullName.EndsWith(typeSuffix))
 			.Select(method => ResourceLoader.GetSignatureName(method))
 			.ToList();

@@ -62,7 +62,7 @@ namespace ChartSvgExport
             }
             // The input series is cloned so the range and colour map are filled in on a copy and
             // the caller's series is left untouched.
-            Series output = Cloner.Clone<Series>(e);
+            Series output = Cloner.DeepClone<Series>(e);
             // The order matters: the range must be filled before normalising, and the colour map
             // must exist before gradient stops can be built from it.
             output.FillMissingRange(values, makeContinuous);
@@ -85,7 +85,7 @@ namespace ChartSvgExport
                 Logger.Error(StringTable.InvalidPaletteMessage());
                 return null;
             }
-            IPalette output = Cloner.Clone<IPalette>(e);
+            IPalette output = Cloner.DeepClone<IPalette>(e);
             // A stop at 0.5 is added first so every branch below has a colour for the midpoint,
             // which the halving and remapping move to an end or to the ratio.
             if (!output.PriceColors.ContainsKey(0.5M)) output.PriceColors.Add(0.5M, ChartExtensions.SampleColorAt(output, 0.5));
@@ -308,8 +308,8 @@ namespace ChartSvgExport
                 // unmatched id or an entry with no TextLabel throws when the segment is built.
                 IEntity first = primaryEntries.Find(x => x.Id.Equals(Cloner.GetValue(entry, style.Subheading)));
                 IEntity second = primaryEntries.Find(x => x.Id.Equals(Cloner.GetValue(entry, style.Footer)));
-                TextLabel firstLabel = Cloner.FindDescendant<TextLabel>(first, null);
-                TextLabel secondLabel = Cloner.FindDescendant<TextLabel>(second, null);
+                TextLabel firstLabel = Cloner.FindAttribute<TextLabel>(first, null);
+                TextLabel secondLabel = Cloner.FindAttribute<TextLabel>(second, null);
                 MultiLine line = new MultiLine();
                 LineSegment segment = GeometryFactory.CreateSegment(firstLabel.Offset, secondLabel.Padding);
                 line.Fonts.Add(segment);
@@ -347,7 +347,7 @@ namespace ChartSvgExport
                 Logger.Error(StringTable.NullPointStyleMessage());
                 return e;
             }
-            PointStyle output = Cloner.Clone<PointStyle>(e);
+            PointStyle output = Cloner.DeepClone<PointStyle>(e);
             output.Point = position;
             return output;
         }
@@ -377,7 +377,7 @@ namespace ChartSvgExport
                 Logger.Error(StringTable.InvalidTransformMessage());
                 return null;
             }
-            PointStyle output = Cloner.Duplicate<PointStyle>(e);
+            PointStyle output = Cloner.DeepClone<PointStyle>(e);
             output.Point = GeometryExtensions2.Transform(output.Point, transform);
             return output;
         }
@@ -389,7 +389,7 @@ namespace ChartSvgExport
                 Logger.Error(StringTable.InvalidTransformMessage());
                 return null;
             }
-            SeriesCollection output = Cloner.Duplicate<SeriesCollection>(e);
+            SeriesCollection output = Cloner.DeepClone<SeriesCollection>(e);
             output.Points = output.Points.Select(x => ApplyTolerance(x, transform, tolerance)).ToList();
             return output;
         }

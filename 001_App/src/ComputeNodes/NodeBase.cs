@@ -759,7 +759,7 @@ namespace ComputeNodes
 			}
 			List<ChoicesAttribute> choices = method.GetCustomAttributes<ChoicesAttribute>().ToList();
 			Dictionary<string, string> documentation = ReflectionHelpers.GetParameterDocumentationMap(method);
-			Dictionary<string, SideKind> sides = Cloner.GetParameterSides(method);
+			Dictionary<string, SideKind> sides = Cloner.GetArgumentDefinitions(method);
 			Inputs = method.GetParameters().Select(parameter =>
 			{
 				ColumnSpec spec = DescriptorFactory.FromParameter(parameter, documentation.ContainsKey(parameter.Name) ? documentation[parameter.Name] : StringTable.Text010());

@@ -205,7 +205,7 @@ namespace Diagnostics
 
         private static void initialiseTypeDictionary()
         {
-            List<Type> types = Cloner.GetLoadedTypes();
+            List<Type> types = Cloner.GetAllTypes();
 
             foreach (Type type in types)
             {
@@ -601,7 +601,7 @@ namespace Diagnostics
                 Logger.Print("Prefix is null, filtering through available types will not happen");
                 return new List<Type>();
             }
-            List<Type> types = Cloner.GetTypesCache(); // Use cached list
+            List<Type> types = Cloner.GetAllTypes(); // Use cached list
             List<Type> output;
             // A comma means an assembly-qualified name, matched as a substring of
             // AssemblyQualifiedName; otherwise a suffix of FullName, so "List`1" matches every

@@ -20,7 +20,7 @@ namespace Diagnostics
         /// </summary>
         public static List<MethodInfo> GetMethodsByName(Type type, string name)
         {
-            return GetAllMethods().Where(m => m.Name == name)
+            return xe08983316423a98b().Where(m => m.Name == name)
                 .Where(m => { var p = m.GetParameters(); return p.Length > 0 && p[0].ParameterType.IsAssignableFrom(type); })
                 .ToList();
         }
@@ -81,12 +81,6 @@ namespace Diagnostics
                 return string.Concat(sha.ComputeHash(Encoding.UTF8.GetBytes(text.ToString())).Select(b => b.ToString("x2")));
         }
 
-        /// <summary>The same hash as ComputeHash, taken of an entity.</summary>
-        public static string GetSignature(IEntity entity, QueryConfig query, bool checkMembersBy) => ComputeHash(entity, query, checkMembersBy);
-
-        /// <summary>The same hash as ComputeHash: the merge key of a sample's or set's node.</summary>
-        public static string ComputeKey(IRecord record, QueryConfig query, bool checkMembersBy) => ComputeHash(record, query, checkMembersBy);
-
         static string ValueText(object value)
         {
             if (value == null) return "null";
@@ -103,12 +97,6 @@ namespace Diagnostics
 
         /// <summary>The folder of the add-in's assembly, where its resource files lie.</summary>
         public static string GetBaseDirectory() => System.IO.Path.GetDirectoryName(typeof(Cloner).Assembly.Location);
-
-        /// <summary>The folder searched for assemblies with attributed transform handlers.</summary>
-        public static string GetDefaultDirectory() => GetBaseDirectory();
-
-        /// <summary>The public static methods of the add-in's assemblies.</summary>
-        public static List<MethodInfo> GetLoadedMethods() => GetAllMethods();
 
         /// <summary>
         /// The marker stored with each written document: the writing assembly's name and version.
@@ -159,9 +147,6 @@ namespace Diagnostics
         }
     
 
-        /// <summary>TryFindAttribute under the name the repositories call.</summary>
-        public static bool x9200e42f41b933d6(TypeKeyedCollection origin, Type type, out Attribute2 found) => TryFindAttribute(origin, type, out found);
-
         /// <summary>
         /// The parts of a composite repository item, nested composites expanded in place.
         /// </summary>
@@ -206,23 +191,14 @@ namespace Diagnostics
             return new TypeEntry(current.ElementType ?? type, rank);
         }
 
-        /// <summary>GetTypeEntry under the name the list factories call.</summary>
-        public static TypeEntry GetTypedField(Type type) => GetTypeEntry(type);
-
         /// <summary>The add-in's assembly name, the report title when the install gives none.</summary>
         public static string GetFallbackTitle() => typeof(Cloner).Assembly.GetName().Name;
 
         /// <summary>The name of the given culture, or of the current user interface culture.</summary>
         public static string GetLanguage(System.Globalization.CultureInfo culture) => (culture ?? System.Globalization.CultureInfo.CurrentUICulture).Name;
 
-        /// <summary>The add-in's public static methods (GetAllMethods).</summary>
-        public static List<MethodInfo> GetAllMethodInfos() => GetAllMethods();
-
         /// <summary>The add-in's public static methods, as method bases.</summary>
-        public static List<MethodBase> GetMethodBases() => GetAllMethods().Cast<MethodBase>().ToList();
-
-        /// <summary>The types of the add-in's assemblies (GetAllTypes).</summary>
-        public static List<Type> GetLibraryTypes() => GetAllTypes();
+        public static List<MethodBase> GetMethodBases() => xe08983316423a98b().Cast<MethodBase>().ToList();
 
         /// <summary>The public types of the add-in's assemblies.</summary>
         public static List<Type> GetExportedTypes() => GetLibraryAssemblies().SelectMany(a => a.GetExportedTypes()).ToList();
@@ -233,12 +209,6 @@ namespace Diagnostics
         /// </summary>
         public static List<Type> GetExtraTypes() => typeof(Autodesk.Revit.DB.Element).Assembly.GetExportedTypes().ToList();
     
-
-        /// <summary>The folder the add-in's data files (tag lists, synopsis) are read from.</summary>
-        public static string GetDataDirectory() => GetBaseDirectory();
-
-        /// <summary>The root folder the file index lists.</summary>
-        public static string GetRootDirectory() => GetBaseDirectory();
 
         /// <summary>
         /// The method that asked for the current lookup: the first caller on the stack outside the
@@ -257,7 +227,5 @@ namespace Diagnostics
         }
     
 
-        /// <summary>FindAttribute under the name the chart export calls (the label an entry carries).</summary>
-        public static T FindDescendant<T>(IEntity entity, Type type) where T : Attribute2 => FindAttribute<T>(entity, type);
     }
 }

@@ -66,8 +66,5 @@ namespace Diagnostics
             return index == 0 ? result : null;
         }
 
-        public static List<Type> GetTypes() => GetAllTypes();
-
-        public static List<MethodInfo> GetMethods() => GetAllMethods();
     }
 }

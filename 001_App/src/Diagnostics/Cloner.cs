@@ -24,8 +24,6 @@ namespace Diagnostics
 
         public static List<TimestampedRecord> GetRecords() => Logger.Records;
 
-        public static List<TimestampedRecord> x5d435f0fe59befef() => Logger.Records;
-
         // The add-in's assemblies, types and methods.
 
         /// <summary>
@@ -49,12 +47,6 @@ namespace Diagnostics
         }
 
         public static List<Type> GetAllTypes() => GetLibraryAssemblies().SelectMany(LoadableTypes).ToList();
-
-        public static List<Type> GetLoadedTypes() => GetAllTypes();
-
-        public static List<Type> xee3bd33b1fed34d0() => GetAllTypes();
-
-        public static List<Type> x21851ad6e0acb539() => GetAllTypes();
 
         /// <summary>
         /// The public static methods declared by the add-in's types; accessors, operators and
@@ -80,8 +72,6 @@ namespace Diagnostics
                 .ToList();
         }
 
-        public static List<MethodInfo> GetAllMethods() => xe08983316423a98b();
-
         public static bool IsExtensionMethod(MethodBase method) => method != null && method.IsStatic && method.IsDefined(typeof(ExtensionAttribute), false);
 
         public static string GetNamespace(Type type) => type?.Namespace;
@@ -103,8 +93,6 @@ namespace Diagnostics
                 if (action.Route != null && !sides.ContainsKey(action.Route)) sides[action.Route] = action.Access;
             return sides;
         }
-
-        public static Dictionary<string, Model.Sides.SideKind> GetParameterSides(MethodBase method) => GetArgumentDefinitions(method);
 
         /// <summary>
         /// The base classes and interfaces of <paramref name="type"/> marked [Component]: an entity
@@ -175,8 +163,6 @@ namespace Diagnostics
             return type.Name + "(" + string.Join(", ", properties.Select(p => p.Name + "=" + p.GetValue(record))) + ")";
         }
 
-        public static List<Type> GetTypesCache() => GetAllTypes();
-
         /// <summary>
         /// A type name as JSON writes it (quoted, with escaped characters) back as the plain full
         /// name Type.GetType takes.
@@ -208,22 +194,15 @@ namespace Diagnostics
             return IsIntegerType(type) || IsFloatingType(type);
         }
 
-        public static bool IsNumeric(Type type, bool includeNullable = false) => IsNumericType(type, includeNullable);
-
         /// <summary>
         /// The multiple of <paramref name="step"/> nearest to <paramref name="value"/>; the value
         /// itself when the step is zero.
         /// </summary>
         public static double RoundTo(double value, double step) => step == 0 ? value : Math.Round(value / step) * step;
 
-        public static double RoundToNearest(double value, double step) => RoundTo(value, step);
-
-        public static double ConvertToClosestMultipleDecimal(double value, double step) => RoundTo(value, step);
-
         /// <summary>
         /// Rounds to the accuracy <paramref name="accuracy"/> (e.g. 0.01).
         /// </summary>
-        public static double Round(double value, double accuracy) => RoundTo(value, accuracy);
 
         // Text.
 
@@ -261,13 +240,7 @@ namespace Diagnostics
             return false;
         }
 
-        public static bool ReportIfNullOrEmpty(object value, string method, string argument) => IsNullOrEmpty(value, method, argument);
-
-        public static bool CheckNullOrEmpty<T>(IEnumerable<T> value, string method, string argument) => IsNullOrEmpty(value, method, argument);
-
         public static bool IsNullOrEmpty<T>(IEnumerable<T> value, string method, string argument) => IsNullOrEmpty((object)value, method, argument);
-
-        public static bool ReportIfNullOrEmpty<T>(IEnumerable<T> value, string method, string argument) => IsNullOrEmpty(value, method, argument);
 
         /// <summary>True for members declared outside the add-in's own assemblies (framework and host code).</summary>
         public static bool IsSystemMember(MemberInfo member)
@@ -349,8 +322,6 @@ namespace Diagnostics
             return (Geometry.Component)method.Invoke(null, arguments);
         }
 
-        public static bool IsMissingList<T>(IEnumerable<T> value, string method, string argument) => IsNullOrEmpty(value, method, argument);
-
         /// <summary>
         /// True, with an error, when the list is null, empty or holds a null item.
         /// </summary>
@@ -361,8 +332,6 @@ namespace Diagnostics
         }
 
         public static bool ReportIfNull(object value, string method, string argument) => value == null && Reject(method, argument);
-
-        public static bool SomeNull(object value, string method, string argument) => ReportIfNull(value, method, argument);
 
         // Members by name.
 
@@ -376,10 +345,6 @@ namespace Diagnostics
             if (target is IDictionary dictionary) return dictionary.Contains(name) ? dictionary[name] : null;
             return Logger.TryGetProperty(target, name, out object value) ? value : null;
         }
-
-        public static object GetMemberValue(object target, string name) => GetPropertyValue(target, name);
-
-        public static object GetFieldValue(object target, string name) => GetPropertyValue(target, name);
 
         /// <summary>
         /// Follows a dotted path of member names.
@@ -400,12 +365,8 @@ namespace Diagnostics
         public static List<Attribute2> FindAttributes(IEntity entity, Type type) =>
             entity?.Origin?.Where(item => item != null && type.IsInstanceOfType(item)).ToList() ?? new List<Attribute2>();
 
-        public static List<Attribute2> GetAttributes(IEntity entity, Type type) => FindAttributes(entity, type);
-
         public static T FindAttribute<T>(IEntity entity, Type type) where T : Attribute2 =>
             FindAttributes(entity, type ?? typeof(T)).OfType<T>().FirstOrDefault();
-
-        public static T Find<T>(IEntity entity, Type type) where T : Attribute2 => FindAttribute<T>(entity, type);
 
         public static bool TryFindAttribute(TypeKeyedCollection origin, Type type, out Attribute2 found)
         {
@@ -421,18 +382,6 @@ namespace Diagnostics
         /// delegates and the host's objects are kept as they are.
         /// </summary>
         public static T DeepClone<T>(T source) => (T)CopyObject(source, new Dictionary<object, object>(ReferenceComparer.Instance));
-
-        public static T Clone<T>(T source) => DeepClone(source);
-
-        public static T DeepCopy<T>(T source) => DeepClone(source);
-
-        public static T Copy<T>(T source) => DeepClone(source);
-
-        public static T Duplicate<T>(T source) => DeepClone(source);
-
-        public static T CloneGeometry<T>(T source) => DeepClone(source);
-
-        public static T x7214900d59106f62<T>(T source) => DeepClone(source);
 
         private static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", InstanceMembers);
 

@@ -18,13 +18,7 @@ namespace Diagnostics
             RecordAdded?.Invoke(null, record);
         }
 
-        /// <summary>LogRecord under the name the session log calls.</summary>
-        public static void AddRecord(TimestampedRecord record) => LogRecord(record);
-
         /// <summary>A message logged in the given mode (the file index's collected messages).</summary>
         public static void Record(string message, AccessMode mode) => Add(message, mode);
-
-        /// <summary>LogRecord under the name the file index calls.</summary>
-        public static void Record(TimestampedRecord record) => LogRecord(record);
     }
 }

@@ -130,10 +130,6 @@ namespace Diagnostics
         /// </summary>
         public static void BeginCapture(bool errors, bool warnings, bool notes) => suppressed.Push(new[] { errors, warnings, notes });
         public static void EndCapture() { if (suppressed.Count > 0) suppressed.Pop(); }
-        public static void BeginScope(bool errors, bool warnings, bool notes) => BeginCapture(errors, warnings, notes);
-        public static void EndScope() => EndCapture();
-        public static void SuspendDossierExporting(bool errors, bool warnings, bool notes) => BeginCapture(errors, warnings, notes);
-        public static void ResumeDossierExporting() => EndCapture();
 
         /// <summary>
         /// A run of a compute node: its records start from an empty log.
@@ -273,7 +269,6 @@ namespace Diagnostics
 
         public static bool TryInvoke(object target, string name, out object result) => TryInvoke(target, name, null, out result);
 
-        public static bool TryInvokeMethod(object target, string name, object[] args, out object result) => TryInvoke(target, name, args, out result);
 
         /// <summary>
         /// Calls the method <paramref name="name"/>; null, with an error, when it cannot be called.
@@ -315,9 +310,7 @@ namespace Diagnostics
             return true;
         }
 
-        public static bool TryGetPropertyValue(object target, string name, out object value) => TryGetProperty(target, name, out value);
 
-        public static bool xa9bdc7a2c2adbdbf(object target, string name, out object value) => TryGetProperty(target, name, out value);
 
         /// <summary>
         /// Closes a generic method definition over the types of its arguments, inferring each type

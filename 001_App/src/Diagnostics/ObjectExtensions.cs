@@ -22,7 +22,7 @@ namespace Diagnostics
                 return null;
 
             // Components go on the copy; the entity passed in is never changed.
-            IEntity copy = Cloner.DeepCopy(entity);
+            IEntity copy = Cloner.DeepClone(entity);
 
             List<Type> existingTypes = entity.Origin.Select(item => item.GetType()).ToList(); // types of all Attribute2 objects in this
             foreach (var baseType in Cloner.GetExclusiveBaseTypes(component.GetType()))
@@ -201,7 +201,7 @@ namespace Diagnostics
                 return entity;
             if (entity == null)
                 return null;
-            IEntity copy = Cloner.DeepCopy(entity);
+            IEntity copy = Cloner.DeepClone(entity);
             // A copy is made before the checks, but on both error paths the original comes back
             // and the copy is thrown away.
             if (!typeof(Attribute2).IsAssignableFrom(componentType))
@@ -239,7 +239,7 @@ namespace Diagnostics
         {
             if (entity == null)
                 return default(T);
-            T copy = Cloner.DeepCopy(entity);
+            T copy = Cloner.DeepClone(entity);
             // The caption replaces any existing LabelledItem on the copy, so the source entity
             // keeps its own caption.
             copy.Origin.AddOrReplace(new LabelledItem { Caption = text });

@@ -26,7 +26,7 @@ namespace Diffing{
 			//-----CREATE IT
 			List<MethodBase> methodsAcceptingClassTracker=new List<MethodBase>();
 			//1)Get all public methods with the expected suffix declared outside this module
-			var extensionMethods=Diagnostics.Cloner.GetAllMethods().Where(c=>c.IsPublic).Where(c=>c.Name.EndsWith(StringTable.MethodNameSuffix())).Where(c=>c.DeclaringType.Module.Name!=typeof(ComparisonExtensions).Module.Name).ToList();
+			var extensionMethods=Diagnostics.Cloner.xe08983316423a98b().Where(c=>c.IsPublic).Where(c=>c.Name.EndsWith(StringTable.MethodNameSuffix())).Where(c=>c.DeclaringType.Module.Name!=typeof(ComparisonExtensions).Module.Name).ToList();
 			//2)Filter those methods that have a TraceSettings parameter
 			foreach(var method in extensionMethods){
 				var parameters=method.GetParameters();
@@ -201,7 +201,7 @@ namespace Diffing{
 			// When the parent object answers the export-options call, that answer decides alone:
 			// an active result adds one aliased entry, and the difference is skipped either way,
 			// bypassing the tag filters and tolerance checks below.
-			if(Diagnostics.Logger.TryInvokeMethod(difference.ParentObject1,StringTable.ExportOptionsMethodName(),invokeArguments,out exportResult)){
+			if(Diagnostics.Logger.TryInvoke(difference.ParentObject1,StringTable.ExportOptionsMethodName(),invokeArguments,out exportResult)){
 				var exportOptions=exportResult as ExportOptions;
 				if(exportOptions!=null&&exportOptions.IsActive){
 					var exportEntry=CreateEntry(original,modified,exportOptions.Alias,difference.Object1,difference.Object2,fullPath);

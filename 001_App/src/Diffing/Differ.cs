@@ -28,12 +28,12 @@ namespace Diffing
                 return (null);
             }
             Logger.Info("Note (!) Start integration of genericobject lists.");
-            TraceSettings i = f == null ? new TraceSettings() : Cloner.Clone(f);
+            TraceSettings i = f == null ? new TraceSettings() : Cloner.DeepClone(f);
             // Enabled is forced on so every pair builds a change entry, whatever setting the
             // caller passed.
             i.Enabled = true;
-            var j = Cloner.Clone(d).ToList();
-            var k = Cloner.Clone(e).ToList();
+            var j = Cloner.DeepClone(d).ToList();
+            var k = Cloner.DeepClone(e).ToList();
             var l = new List<object>();
             var m = new List<object>();
             var n = false;
@@ -86,7 +86,7 @@ namespace Diffing
         {
             TraceSnapshot g = null;
             if (TryHandleEmpty(d, e, out g, f)) { return g; }
-            TraceSettings h = f == null ? new TraceSettings() : Cloner.Clone(f);
+            TraceSettings h = f == null ? new TraceSettings() : Cloner.DeepClone(f);
             var i = d.OfType<IEntity>();
             var j = e.OfType<IEntity>();
             var k = d.Where(t => !(t is IEntity));
@@ -109,7 +109,7 @@ namespace Diffing
         {
             TraceSnapshot h = null;
             if (TryHandleEmpty(d, e, out h, f)) { return h; }
-            TraceSettings i = f == null ? new TraceSettings() : Cloner.Clone(f);
+            TraceSettings i = f == null ? new TraceSettings() : Cloner.DeepClone(f);
             var j = e.ToList();
             var k = d.ToList();
             // Originals are indexed by report Text. A duplicate Text makes ToDictionary throw.
@@ -196,7 +196,7 @@ namespace Diffing
             TraceSnapshot i = null;
             var j = TryHandleEmpty(d, f, out i, h);
             if (j) { return i; }
-            TraceSettings k = h == null ? new TraceSettings() : Cloner.Clone(h);
+            TraceSettings k = h == null ? new TraceSettings() : Cloner.DeepClone(h);
             i = CompareKeyed(d, e, f, g, k);
             return i;
         }
@@ -270,8 +270,8 @@ namespace Diffing
                 }
                 if (x is IEntity cO1 && v is IEntity cO2)
                 {
-                    var bb = Cloner.GetSignature(cO2, h.Sampler, false);
-                    var bc = Cloner.GetSignature(cO1, h.Sampler, false);
+                    var bb = Cloner.ComputeHash(cO2, h.Sampler, false);
+                    var bc = Cloner.ComputeHash(cO1, h.Sampler, false);
                     if (bb != bc)
                     {
                         o.Add(v);
@@ -324,7 +324,7 @@ namespace Diffing
             TraceSnapshot i = null;
             var k = TryHandleEmpty(d, e, out i, h);
             if (k) { return i; }
-            TraceSettings l = h == null ? new TraceSettings() : Cloner.Clone(h);
+            TraceSettings l = h == null ? new TraceSettings() : Cloner.DeepClone(h);
             // If either the type or the name key is missing, both fall back to IPayload and the
             // default name key.
             if (f == null || string.IsNullOrWhiteSpace(g))
@@ -372,7 +372,7 @@ namespace Diffing
                 return (null);
             }
             Attribute2 g = null;
-            var h = Cloner.GetAttributes(d, e);
+            var h = Cloner.FindAttributes(d, e);
             // More than one matching attribute makes the key ambiguous, so null is returned.
             if (h != null && h.Count() > 1)
             {
@@ -423,7 +423,7 @@ namespace Diffing
             {
                 // The inputs are cloned only when g is set. That same flag is also passed to the
                 // equality comparer.
-                d = Cloner.Clone(d).ToList(); e = Cloner.Clone(e).ToList();
+                d = Cloner.DeepClone(d).ToList(); e = Cloner.DeepClone(e).ToList();
             }
             var l = new ConfigurableEqualityComparer<object>(i.Sampler, g, h);
             var m = Builders.MatchBy<object>(d, e, l);
@@ -441,7 +441,7 @@ namespace Diffing
             var h = TryHandleEmpty(d, e, out g, f);
             if (h) { return g; }
 
-            TraceSettings i = f == null ? new TraceSettings() : Cloner.Clone(f);
+            TraceSettings i = f == null ? new TraceSettings() : Cloner.DeepClone(f);
             if (!d.Any() && !e.Any()) { return (g); }
 
             // A single TraceEvent on each side is compared through its Details instead of as one
@@ -574,7 +574,7 @@ namespace Diffing
             var h = new Dictionary<Type, List<IEntity>>();
             foreach (var i in g)
             {
-                var j = Cloner.GetAttributes(i, typeof(IPayload));
+                var j = Cloner.FindAttributes(i, typeof(IPayload));
                 if (j.Any())
                 {
                     foreach (var k in j)

@@ -25,11 +25,11 @@ namespace DynamicBinding
         /// </summary>
         public static List<ScalarFactors> ResolveMemberResults(List<LabeledRecord> members, List<DataRecord> records, List<IAnalysisBase> loads, Type keyType = null)
         {
-            if (Cloner.ReportIfNullOrEmpty(members, StringTable.Text010(), StringTable.MemberResultsName())
+            if (Cloner.IsNullOrEmpty(members, StringTable.Text010(), StringTable.MemberResultsName())
                 || members.Any(item => DynamicBindingHelpers.Validate(item, StringTable.MemberResultsName(), StringTable.Text010()))
-                || Cloner.ReportIfNullOrEmpty(loads, StringTable.Text010(), StringTable.MemberResultsName())
+                || Cloner.IsNullOrEmpty(loads, StringTable.Text010(), StringTable.MemberResultsName())
                 || loads.Any(item => DynamicBindingHelpers.Validate(item, StringTable.Text010(), StringTable.MemberResultsName()))
-                || Cloner.ReportIfNullOrEmpty(records, StringTable.Text010(), StringTable.MemberResultsName())
+                || Cloner.IsNullOrEmpty(records, StringTable.Text010(), StringTable.MemberResultsName())
                 || records.Any(item => DynamicBindingHelpers.Validate(item, StringTable.Text010(), StringTable.MemberResultsName())))
             {
                 return null;

@@ -111,7 +111,7 @@ namespace DynamicBinding
 
         private static INodeInfo TranslateSection(INodeInfo section, Vector3 shift)
         {
-            INodeInfo result = Cloner.Clone<INodeInfo>(section);
+            INodeInfo result = Cloner.DeepClone<INodeInfo>(section);
             foreach (Curve2 curve in result.Links)
             {
                 TranslateCurve(curve, shift);
@@ -565,7 +565,7 @@ namespace DynamicBinding
             else
             {
                 rise = 0;
-                return Cloner.Clone<Curve2>(curve);
+                return Cloner.DeepClone<Curve2>(curve);
             }
         }
 
@@ -816,7 +816,7 @@ namespace DynamicBinding
 
                 if (reversed) result = result.Select(curve => GeometryExtensions2.ReverseAsSegment(curve)).Reverse().ToList();
             }
-            else result.Add(Cloner.Clone<CircularArc>(arc));
+            else result.Add(Cloner.DeepClone<CircularArc>(arc));
 
             return result;
         }
@@ -840,7 +840,7 @@ namespace DynamicBinding
                 // circle's direction.
                 if (circle.Axis.Z < 0) result = result.Select(curve => GeometryExtensions2.ReverseAsSegment(curve)).ToList();
             }
-            else result.Add(Cloner.Clone<Circle>(circle));
+            else result.Add(Cloner.DeepClone<Circle>(circle));
 
             return result;
         }
@@ -853,7 +853,7 @@ namespace DynamicBinding
             // precision. A touching endpoint leaves it whole.
             if (!(segment.First.X < x - precision && segment.Second.X > x + precision || segment.First.X > x + precision && segment.Second.X < x - precision))
             {
-                result.Add(Cloner.Clone<LineSegment>(segment));
+                result.Add(Cloner.DeepClone<LineSegment>(segment));
                 return result;
             }
 
@@ -861,7 +861,7 @@ namespace DynamicBinding
 
             if (intersection == null)
             {
-                result.Add(Cloner.Clone<LineSegment>(segment));
+                result.Add(Cloner.DeepClone<LineSegment>(segment));
                 return result;
             }
 
@@ -954,7 +954,7 @@ namespace DynamicBinding
         {
             if (GeometryExtensions3.ReportIfNull(polyline, StringTable.Text010(), StringTable.SectionModulusName())) return 0;
 
-            Polyline copy = Cloner.Clone<Polyline>(polyline);
+            Polyline copy = Cloner.DeepClone<Polyline>(polyline);
 
             List<Vector3D> corners = new List<Vector3D>(copy.Corners);
 
@@ -983,8 +983,8 @@ namespace DynamicBinding
                 return 0;
             }
 
-            Vector3D p0 = Cloner.Clone<Vector3D>(start);
-            Vector3D p1 = Cloner.Clone<Vector3D>(end);
+            Vector3D p0 = Cloner.DeepClone<Vector3D>(start);
+            Vector3D p1 = Cloner.DeepClone<Vector3D>(end);
 
             double dx = p0.X - p1.X;
             // Vertical segments (no X extent) contribute nothing to the integral over X.

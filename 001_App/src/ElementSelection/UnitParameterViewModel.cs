@@ -256,7 +256,7 @@ namespace ElementSelection {
             _instances = instances;
             _typeElements = typeElements;
             _sourceEntries = sourceEntries;
-            Entries = new ObservableCollection<FilterKey>( SourceEntries?.Select( z => Cloner.Clone( z ) ) );
+            Entries = new ObservableCollection<FilterKey>( SourceEntries?.Select( z => Cloner.DeepClone( z ) ) );
             SourceEntries.CollectionChanged += OnSourceEntriesChanged;
 
             _usesInstances = usesInstances;
@@ -379,7 +379,7 @@ namespace ElementSelection {
             if ( SourceEntries == null || SourceEntries.Count == 0 )
                 return;
 
-            Entries = new ObservableCollection<FilterKey>( SourceEntries?.Select( z => Cloner.Clone( z ) ) );
+            Entries = new ObservableCollection<FilterKey>( SourceEntries?.Select( z => Cloner.DeepClone( z ) ) );
 
             // The selection is remapped by equality onto the new clone; if no match is found, the
             // first entry is used.

@@ -14,7 +14,7 @@ namespace Extensions
 { public static class GeometryExtensions { public static ILinkedPair Remap( this ILinkedPair pair, Curve2 axis)
                            { if ( !GeometryExtensions3.IsClosedDynamic( axis, 1e-6 ) ) { Logger.Log( StringTable.InvalidAxisMessage() ); return null; }
                              // The remapped result is a clone, so the input pair is not modified.
-                             var copy = Cloner.Clone<ILinkedPair>( pair );
+                             var copy = Cloner.DeepClone<ILinkedPair>( pair );
                              copy.Primary = GeometryExtensions2.Remap( copy.Primary, GeometryExtensions3.GetValue( axis ) );
                              copy.Secondary = GeometryExtensions2.Remap( copy.Secondary, GeometryExtensions3.EndPoint( axis ) );
                              return copy; }
@@ -26,7 +26,7 @@ namespace Extensions
                            public static RuleSet Remap( this RuleSet rules, Vector3D primary, List<Vector3D> secondary)
                            { if ( !( rules != null && primary != null ) || secondary == null ) return null;
                              if ( secondary.Count < 2 ) { Logger.Log( StringTable.TooFewPointsMessage() ); return null; }
-                             var copy = Cloner.Clone<RuleSet>( rules );
+                             var copy = Cloner.DeepClone<RuleSet>( rules );
                              // The new primary vector and list are assigned to the clone by
                              // reference, not copied.
                              copy.Primary = primary;
@@ -35,7 +35,7 @@ namespace Extensions
                              
                            public static SimplePipe Transform( this SimplePipe pipe, Matrix4x4 matrix, double tolerance = 1e-6 )
                            { if ( !GeometryExtensions3.IsRotationMatrix( matrix , tolerance) ) { Logger.Log( StringTable.InvalidTransformMessage() ); return null; }
-                             var copy = Cloner.Clone<SimplePipe>( pipe );
+                             var copy = Cloner.DeepClone<SimplePipe>( pipe );
                              copy.StartNode = GeometryExtensions2.Transform( copy.StartNode, matrix);
                              copy.EndNode = GeometryExtensions2.Transform( copy.EndNode, matrix);
                              // The offset is built from the original untransformed nodes, then
@@ -49,7 +49,7 @@ namespace Extensions
                              
                            public static ComplexPipe Transform( this ComplexPipe pipe, Matrix4x4 matrix, double tolerance = 1e-6 )
                            { if ( !GeometryExtensions3.IsRotationMatrix( matrix , tolerance) ) { Logger.Log( StringTable.InvalidTransformMessage() ); return null; }
-                             var copy = Cloner.Clone<ComplexPipe>( pipe );
+                             var copy = Cloner.DeepClone<ComplexPipe>( pipe );
                              copy.InletNode = GeometryExtensions2.Transform( copy.InletNode, matrix);
                              copy.OutletNode = GeometryExtensions2.Transform( copy.OutletNode, matrix);
                              // The line uses the original nodes so the offset matches the

@@ -759,7 +759,7 @@ namespace GeoClustering
         {
             // The segment is cloned so the caller's instance keeps its IsClosed value. |= can only
             // turn the flag on.
-            LineSegment k = Cloner.x7214900d59106f62<LineSegment>(h);
+            LineSegment k = Cloner.DeepClone<LineSegment>(h);
             k.IsClosed |= i;
             return GeometryExtensions3.IntersectFace(ShapeExtensions.AsSegment(g), k, false, j);
         }
@@ -774,7 +774,7 @@ namespace GeoClustering
             else
             {
                 System.Collections.Generic.List<Vector3D> k = new System.Collections.Generic.List<Vector3D>();
-                LineSegment l = Cloner.x7214900d59106f62<LineSegment>(h);
+                LineSegment l = Cloner.DeepClone<LineSegment>(h);
                 l.IsClosed |= i;
                 Pose m = ProfileExtensions.Summarize(g, false, 1e-06);
                 Vector3 n = GeometryExtensions3.UnitEdgeVector(l, 1e-06);

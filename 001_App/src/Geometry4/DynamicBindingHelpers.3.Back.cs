@@ -112,7 +112,7 @@ namespace Geometry4
             }
             // Scalar factors are optional. When none are found, the baseline is weighted without
             // them.
-            ScalarFactors ws = Cloner.Find<ScalarFactors>(ad, null);
+            ScalarFactors ws = Cloner.FindAttribute<ScalarFactors>(ad, null);
             if (ws == null)
                 return ad.Schedule.Baseline.ToWeighted();
             return ad.Schedule.Baseline.ToWeighted(ws);

@@ -299,9 +299,9 @@ namespace Geometry4
                 return null;
             // A nested element group is not included in the weighting. A warning is logged and the
             // result is built from the outline alone.
-            if (Cloner.Find<ElementGroup>(ad, null) != null)
+            if (Cloner.FindAttribute<ElementGroup>(ad, null) != null)
                 Logger.Warning(StringTable.GroupIgnoredText());
-            ScalarFactors ws = Cloner.Find<ScalarFactors>(ad, null);
+            ScalarFactors ws = Cloner.FindAttribute<ScalarFactors>(ad, null);
             return ad.Outline.ToWeighted(ws);
         }
 

@@ -116,7 +116,7 @@ namespace Geometry4
         public static AxisStyle CreateDofRestraintFromValues(string name, List<bool> fixities, List<double> stiffnesses)
         {
             // Both lists must be present and hold exactly six entries, one per degree of freedom.
-            if (Cloner.ReportIfNullOrEmpty(fixities, StringTable.Text010(), StringTable.CachedString4120()) || Cloner.ReportIfNullOrEmpty(stiffnesses, StringTable.Text010(), StringTable.CachedString4120())) return null;
+            if (Cloner.IsNullOrEmpty(fixities, StringTable.Text010(), StringTable.CachedString4120()) || Cloner.IsNullOrEmpty(stiffnesses, StringTable.Text010(), StringTable.CachedString4120())) return null;
             if (fixities.Count != 6 || stiffnesses.Count != 6)
             {
                 Logger.Error(StringTable.CachedString4121());
@@ -233,7 +233,7 @@ namespace Geometry4
         /// <returns>The end condition</returns>
         public static ChartFlags CreateBeamEndFlags(string name, List<bool> flags)
         {
-            if (Cloner.ReportIfNullOrEmpty(flags, StringTable.Text010(), StringTable.CachedString4122())) return null;
+            if (Cloner.IsNullOrEmpty(flags, StringTable.Text010(), StringTable.CachedString4122())) return null;
 
             // A beam end needs exactly twelve flags, six per end.
             if (flags.Count != 12)
@@ -521,7 +521,7 @@ namespace Geometry4
 
         public static Group2 CreatePolygon(IEnumerable<Curve2> curves)
         {
-            if (Cloner.ReportIfNullOrEmpty(curves, StringTable.Text010(), StringTable.CachedString4128()) ||
+            if (Cloner.IsNullOrEmpty(curves, StringTable.Text010(), StringTable.CachedString4128()) ||
                 curves.Any(x => GeometryExtensions3.ReportIfNull(x, StringTable.Text010(), StringTable.CachedString4128()))) return null;
 
             // The curves must join into exactly one chain within 1e-6, and that chain must be
@@ -563,7 +563,7 @@ namespace Geometry4
 
         public static Catalog2 CreateRegion(List<RecordLink> outline, List<Group2> openings = null, IEdgeReference details = null, Vector3 offset = null, string name = "")
         {
-            if (Cloner.ReportIfNullOrEmpty(outline, StringTable.Text010(), StringTable.CachedString4131()) ||
+            if (Cloner.IsNullOrEmpty(outline, StringTable.Text010(), StringTable.CachedString4131()) ||
                 outline.Any(x => DynamicBindingHelpers.Validate(x, StringTable.Text010(), StringTable.CachedString4131()))) return null;
 
             Catalog2 region = new Catalog2()
@@ -629,7 +629,7 @@ namespace Geometry4
         public static Region CreateLoop(Track track, List<Plan> segments)
         {
             // An empty or null list logs twice: once from the check and once with this error.
-            if (Cloner.ReportIfNullOrEmpty(segments, StringTable.Text010(), StringTable.CachedString3902()))
+            if (Cloner.IsNullOrEmpty(segments, StringTable.Text010(), StringTable.CachedString3902()))
             {
                 Logger.Error(StringTable.CachedString4133());
                 return null;
@@ -678,8 +678,8 @@ namespace Geometry4
 
         public static PointSetOne CreateInterpolatedCurve(Label2 label, List<double> positions, List<double> values, IEnumerable<IFilled> targets, string name = "")
         {
-            if (Cloner.ReportIfNullOrEmpty(positions, StringTable.Text010(), StringTable.CachedString4137()) ||
-                Cloner.ReportIfNullOrEmpty(values, StringTable.Text010(), StringTable.CachedString4137())) return null;
+            if (Cloner.IsNullOrEmpty(positions, StringTable.Text010(), StringTable.CachedString4137()) ||
+                Cloner.IsNullOrEmpty(values, StringTable.Text010(), StringTable.CachedString4137())) return null;
             else if (positions.Count != values.Count)
             {
                 Logger.Error(StringTable.CachedString4138());
@@ -756,8 +756,8 @@ namespace Geometry4
         public static PointSetFour CreateMaterialCurve(Label2 label, List<double> positions, List<double> values, GroupKey key, IEnumerable<DataRecord> members, string name = "")
         {
             if (DynamicBindingHelpers.Validate((ICounted)label, StringTable.CachedString4139(), StringTable.Text010()) ||
-                Cloner.ReportIfNullOrEmpty(positions, StringTable.Text010(), StringTable.CachedString4139()) ||
-                Cloner.ReportIfNullOrEmpty(values, StringTable.Text010(), StringTable.CachedString4139())) return null;
+                Cloner.IsNullOrEmpty(positions, StringTable.Text010(), StringTable.CachedString4139()) ||
+                Cloner.IsNullOrEmpty(values, StringTable.Text010(), StringTable.CachedString4139())) return null;
             else if (positions.Count != values.Count)
             {
                 Logger.Error(StringTable.CachedString4138());
@@ -1612,7 +1612,7 @@ namespace Geometry4
 
         public static List<Catalog2> CreateRegion(List<Curve2> curves, IEdgeReference details = null, Vector3 offset = null, string name = "", double tolerance = 1e-06)
         {
-            if (Cloner.ReportIfNullOrEmpty(curves, StringTable.Text010(), StringTable.CachedString4131()) ||
+            if (Cloner.IsNullOrEmpty(curves, StringTable.Text010(), StringTable.CachedString4131()) ||
                 curves.Any(x => GeometryExtensions3.ReportIfNull(x, StringTable.Text010(), StringTable.CachedString4131()))) return null;
 
             List<Catalog2> regions = new List<Catalog2>();
@@ -1649,7 +1649,7 @@ namespace Geometry4
         public static IDirected CreateElementFromType(LoadType type, Label2 label, List<double> values, string name, Direction direction, bool flag, string unit = "kN")
         {
             // Returns null without logging when the name is null or empty.
-            if (Cloner.ReportIfNullOrEmpty(values, StringTable.Text010(), StringTable.CachedString4148()) || string.IsNullOrEmpty(name)) return null;
+            if (Cloner.IsNullOrEmpty(values, StringTable.Text010(), StringTable.CachedString4148()) || string.IsNullOrEmpty(name)) return null;
 
             // The unit is upper-cased before matching, so the comparison strings must be in upper
             // case.

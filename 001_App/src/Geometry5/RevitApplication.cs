@@ -578,7 +578,7 @@ namespace Geometry5
         {
             Document doc = this.UiApplication?.ActiveUIDocument?.Document;
 
-            List<App.Attachments.TimestampedRecord> localCustomNotes = Diagnostics.Cloner.x5d435f0fe59befef();
+            List<App.Attachments.TimestampedRecord> localCustomNotes = Diagnostics.Cloner.GetRecords();
 
             string projectCode = this.GetProjectCode();
 
@@ -773,7 +773,7 @@ namespace Geometry5
             // Every type the Cloner call returns that is assignable to IReadiness is instantiated
             // through its parameterless constructor. A type that reports not ready and one that
             // fails to construct or check are logged with the same message, and startup continues.
-            IEnumerable<Type> obj = from p in Diagnostics.Cloner.x21851ad6e0acb539()
+            IEnumerable<Type> obj = from p in Diagnostics.Cloner.GetAllTypes()
                                     where typeof(Model.Checks.IReadiness).IsAssignableFrom(p)
                                     select p;
 
@@ -848,7 +848,7 @@ namespace Geometry5
         {
             this.UiApplication.Idling -= this.OnIdlingShowMessages;
 
-            this.ShowMessages(Diagnostics.Cloner.x5d435f0fe59befef());
+            this.ShowMessages(Diagnostics.Cloner.GetRecords());
         }
 
         private void OnIdlingCaptureUiApplication(object sender, IdlingEventArgs args)
@@ -899,7 +899,7 @@ namespace Geometry5
         [Annotations5.Definition(Annotations5.MaskFlags.OK)]
         private void ShowMessagesDialog()
         {
-            TaskDialog.Show(Resources.StringTable.vK(), global::RevitHelpers.RevitExtensions2.BuildSummary(Diagnostics.Cloner.x5d435f0fe59befef()));
+            TaskDialog.Show(Resources.StringTable.vK(), global::RevitHelpers.RevitExtensions2.BuildSummary(Diagnostics.Cloner.GetRecords()));
         }
 
         [Annotations5.LabelAttribute2("Info.png")]

@@ -438,7 +438,7 @@ namespace Geometry5
         {
             if (noted == null) return null;
 
-            if (Logger.xa9bdc7a2c2adbdbf(noted, StringTable.GetCachedText677(), out object value)) if (value is string) return value as string;
+            if (Logger.TryGetProperty(noted, StringTable.GetCachedText677(), out object value)) if (value is string) return value as string;
 
             return StringTable.Text010();
         }
@@ -1297,7 +1297,7 @@ namespace Geometry5
         {
             // Cached after the first call; the interface itself is excluded so only implementing
             // types remain.
-            if (pluginTypes == null) pluginTypes = Cloner.xee3bd33b1fed34d0().Where(type => type != typeof(IValidatable) && typeof(IValidatable).IsAssignableFrom(type)).ToList();
+            if (pluginTypes == null) pluginTypes = Cloner.GetAllTypes().Where(type => type != typeof(IValidatable) && typeof(IValidatable).IsAssignableFrom(type)).ToList();
 
             return pluginTypes;
         }

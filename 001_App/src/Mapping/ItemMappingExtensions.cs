@@ -57,7 +57,7 @@ namespace Mapping
         if (items != null)
         {
           Logger.Info(StringTable.HostEntityMessage());
-          ObjectExtensions.AddComponent(settings, Cloner.Clone<ItemList>(items), false);
+          ObjectExtensions.AddComponent(settings, Cloner.DeepClone<ItemList>(items), false);
         }
       }
       else
@@ -196,7 +196,7 @@ namespace Mapping
       if (options == null)
         options = new ProcessingOptions();
       else
-        options = Cloner.Clone<ProcessingOptions>(options);
+        options = Cloner.DeepClone<ProcessingOptions>(options);
 
       return ItemMappingExtensions.Compare(
         source,

@@ -38,7 +38,7 @@ namespace Mapping
                 return json;
             }
 
-            TemplateSettings modJson = Cloner.Clone(json);
+            TemplateSettings modJson = Cloner.DeepClone(json);
             // The rules list is copied so removing and adding below leaves the input settings
             // unchanged.
             modJson.Rules = new List<TypeEntries>(json.Rules);
@@ -123,7 +123,7 @@ namespace Mapping
                 return json;
             }
 
-            var newSLvl = Cloner.Clone(json);
+            var newSLvl = Cloner.DeepClone(json);
             // Newly loaded workbooks come first, followed by the existing entries.
             newSLvl.Entries = excelWbs;
             if (json.Entries != null)
@@ -151,7 +151,7 @@ namespace Mapping
             if (f == null)
                 return null;
 
-            var fNew = Cloner.Clone(f);
+            var fNew = Cloner.DeepClone(f);
             // The dynamic cast makes the overload be chosen by the runtime type of Style.
             fNew.Style = GeometryExtensions2.x8fe147696fbf47f3((dynamic)fNew.Style, cad_schema);
             return fNew;
@@ -173,7 +173,7 @@ namespace Mapping
             // is returned.
             if (f.Origin.Any(item => item is RecordEntry))
             {
-                var fNew = Cloner.Clone(f);
+                var fNew = Cloner.DeepClone(f);
                 fNew.Origin = new TypeKeyedCollection(f.Origin.Where(item => !(item is RecordEntry)).ToList());
                 return fNew;
             }
@@ -192,7 +192,7 @@ namespace Mapping
                 return json;
             }
 
-            var newJson = Cloner.Clone(json);
+            var newJson = Cloner.DeepClone(json);
             // Every entry whose Code equals any of the given names is dropped, including
             // duplicates.
             newJson.Entries = json.Entries.Where(e => lGrpKind_query.All(f_query => e.Code != f_query)).ToList();
@@ -219,7 +219,7 @@ namespace Mapping
                 return json;
             }
 
-            TemplateSettings modJson = Cloner.Clone(json);
+            TemplateSettings modJson = Cloner.DeepClone(json);
 
             modJson.Rules = new List<TypeEntries>(json.Rules);
             modJson.Rules.Remove(foundItemGrp);
@@ -242,7 +242,7 @@ namespace Mapping
                 return json;
             }
 
-            TemplateSettings modJson = Cloner.Clone(json);
+            TemplateSettings modJson = Cloner.DeepClone(json);
 
             // Every rule whose target type is in the list is dropped; an empty list keeps all
             // rules.
@@ -318,7 +318,7 @@ namespace Mapping
 
             var newCADWrInfo = new ItemList { Items = lOfObj };
 
-            var newJson = Cloner.Clone(f);
+            var newJson = Cloner.DeepClone(f);
             // The replaced collection is rebuilt without ItemList entries so the entity ends with
             // exactly one.
             newJson.Origin = new TypeKeyedCollection(f.Origin.Where(e => !(e is ItemList)).ToList());
@@ -354,7 +354,7 @@ namespace Mapping
             }
 
             var newCADWrInfo = new ItemList { Items = lOfObj };
-            var newJson = Cloner.Clone(f);
+            var newJson = Cloner.DeepClone(f);
             newJson.Origin = new TypeKeyedCollection(f.Origin.Where(item => !(item is ItemList)).ToList());
             newJson.Origin.Add(newCADWrInfo);
             return newJson;
@@ -365,7 +365,7 @@ namespace Mapping
             if (f == null)
                 return null;
 
-            var newJson = Cloner.Clone(f);
+            var newJson = Cloner.DeepClone(f);
             if (newJson.Tags == null)
                 newJson.Tags = new HashSet<string>();
 
@@ -385,7 +385,7 @@ namespace Mapping
                 return null;
             }
 
-            var newJson = Cloner.Clone(f);
+            var newJson = Cloner.DeepClone(f);
             // Finish and Hold are transformed separately and each stays null when it was null.
             newJson.Finish = newJson.Finish == null ? null : GeometryExtensions2.TransformItem(newJson.Finish, pInternalToMetric);
             newJson.Hold = newJson.Hold == null ? null : GeometryExtensions2.TransformBy(newJson.Hold, pInternalToMetric);
@@ -413,7 +413,7 @@ namespace Mapping
                 return json;
             }
 
-            TypeEntries modJson = Cloner.Clone(json);
+            TypeEntries modJson = Cloner.DeepClone(json);
             if (modJson.Entries == null)
             {
                 modJson.Entries = new List<IRecord>();
@@ -446,7 +446,7 @@ namespace Mapping
                         // With the reference flag, the existing record keeps all its values and
                         // only gains the incoming tags; without it, the incoming record replaces
                         // it whole.
-                        IRecord modProp = Cloner.Clone(foundProp);
+                        IRecord modProp = Cloner.DeepClone(foundProp);
                         // A fresh set is built before the union so the clone does not share, and
                         // then mutate, the tag set of the existing record.
                         modProp.Tags3 = new HashSet<string>(foundProp.Tags3);
@@ -475,7 +475,7 @@ namespace Mapping
                 return json;
             }
 
-            TemplateSettings modJson = Cloner.Clone(json);
+            TemplateSettings modJson = Cloner.DeepClone(json);
             if (modJson.Rules == null)
             {
                 modJson.Rules = new List<TypeEntries>();

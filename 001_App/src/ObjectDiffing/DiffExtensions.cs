@@ -250,41 +250,41 @@ namespace ObjectDiffing
 
         public static IEnumerable<MethodBase> GetEntityMethods()
         {
-            return Cloner.GetAllMethodInfos()
+            return Cloner.xe08983316423a98b()
                 .Where(mi => ReflectionHelpers.IsIncludable(mi));
         }
 
         public static IEnumerable<MethodBase> GetCommandMethods()
         {
-            return Cloner.GetAllMethodInfos().Where(
+            return Cloner.xe08983316423a98b().Where(
                 mi => !ReflectionHelpers.IsExcluded(mi) && !ReflectionHelpers.HasExportMarker(mi) && mi.DeclaringType.Name == StringTable.Text171()
             );
         }
 
         public static IEnumerable<MethodBase> GetQueryMethods()
         {
-            return Cloner.GetAllMethodInfos().Where(
+            return Cloner.xe08983316423a98b().Where(
                 mi => !ReflectionHelpers.IsExcluded(mi) && !ReflectionHelpers.HasExportMarker(mi) && mi.DeclaringType.Name == StringTable.GetCachedText470()
             );
         }
 
         public static IEnumerable<MethodBase> GetEventMethods()
         {
-            return Cloner.GetAllMethodInfos().Where(
+            return Cloner.xe08983316423a98b().Where(
                 mi => !ReflectionHelpers.IsExcluded(mi) && !ReflectionHelpers.HasExportMarker(mi) && mi.DeclaringType.Name == StringTable.GetCachedText471()
             );
         }
 
         public static IEnumerable<MethodBase> GetHandlerMethods()
         {
-            return Cloner.GetAllMethodInfos().Where(
+            return Cloner.xe08983316423a98b().Where(
                 mi => !ReflectionHelpers.IsExcluded(mi) && !ReflectionHelpers.HasExportMarker(mi) && mi.DeclaringType.Name == StringTable.GetCachedText472()
             );
         }
 
         public static IEnumerable<MethodBase> GetFactoryMethods()
         {
-            return Cloner.GetAllMethodInfos().Where(
+            return Cloner.xe08983316423a98b().Where(
                 mi => !ReflectionHelpers.IsExcluded(mi) && !ReflectionHelpers.HasExportMarker(mi) && mi.DeclaringType.Name == StringTable.GetCachedText473()
             );
         }
@@ -300,7 +300,7 @@ namespace ObjectDiffing
 
         public static IEnumerable<MethodBase> GetSortedReturningMethods()
         {
-            return Cloner.GetAllMethodInfos().Where(
+            return Cloner.xe08983316423a98b().Where(
                 mi => mi.DeclaringType.Name == StringTable.Text171() && typeof(ConfigBase).IsAssignableFrom(mi.ReturnType) && !ReflectionHelpers.HasExportMarker(mi)
             ).OrderBy(mi => mi.Name);
         }
@@ -309,13 +309,13 @@ namespace ObjectDiffing
         {
             // Only concrete, non-enum ConfigBase types are kept, and only those whose public
             // constructors all take no parameters.
-            return Cloner.GetLibraryTypes().Where(t => t != null && !ReflectionHelpers.IsExcluded(t) && !ReflectionHelpers.HasExportMarker(t) && !t.IsEnum && !t.IsAbstract)
+            return Cloner.GetAllTypes().Where(t => t != null && !ReflectionHelpers.IsExcluded(t) && !ReflectionHelpers.HasExportMarker(t) && !t.IsEnum && !t.IsAbstract)
                 .Where(t => typeof(ConfigBase).IsAssignableFrom(t) && t.GetConstructors().Count(ci => ci.GetParameters().Length > 0) == 0);
         }
 
         public static IEnumerable<Type> GetPrimitiveAndCandidateTypes()
         {
-            var i = Cloner.GetLibraryTypes().Concat(Cloner.GetExtraTypes());
+            var i = Cloner.GetAllTypes().Concat(Cloner.GetExtraTypes());
             var tt = new List<Type>();
 
             tt.Add(typeof(Type));
@@ -339,7 +339,7 @@ namespace ObjectDiffing
 
         public static IEnumerable<Type> GetInstantiableTypes()
         {
-            return Cloner.GetLibraryTypes()
+            return Cloner.GetAllTypes()
                 .Where(t => t != null && !ReflectionHelpers.IsExcluded(t) && !ReflectionHelpers.HasExportMarker(t) && ReflectionHelpers.IsDocumentable(t) && !t.IsEnum && !t.IsAbstract)
                 .Where(t => t.GetConstructors().Count(ci => ci.GetParameters().Length > 0) == 0);
         }

@@ -42,7 +42,7 @@ text+=Resources.StringTable.Text241();return text;}
         /// type.
         /// </summary>
         public static Func<App.Queries.IListFactory,int, object>CreateIndexedGetter(Type factoryType, Type valueType) {
-            var field = Diagnostics.Cloner.GetTypedField(valueType);
+            var field = Diagnostics.Cloner.GetTypeEntry(valueType);
             var methodName = field.Position == 0 ? Resources.StringTable.CachedString2691() : field.Position == 1 ? Resources.StringTable.CachedString2690() : Resources.StringTable.CachedString2689();
             var elementType=field.Kind;
             if(elementType.IsByRef && elementType.HasElementType)elementType=elementType.GetElementType();
@@ -147,7 +147,7 @@ return logStream;}
         /// result is returned as is.
         /// </summary>
         public static Func<App.Queries.IListFactory,object,int, bool> CreateValueSetter(Type factoryType, Type valueType, bool weightedAsDouble = true) {
-            var field = Diagnostics.Cloner.GetTypedField(valueType);
+            var field = Diagnostics.Cloner.GetTypeEntry(valueType);
             var methodName = field.Position == 0 ? Resources.StringTable.CachedString2704() : field.Position == 1 ? Resources.StringTable.CachedString2703() : Resources.StringTable.CachedString2702();
             var elementType=field.Kind;
             if(weightedAsDouble && typeof(Measurements3.IWeighted).IsAssignableFrom(elementType)) {elementType = typeof(double);}
@@ -179,7 +179,7 @@ var name=segments[2];var filePath=System.IO.Path.Combine(Resources.StringTable.C
         /// Registration is refused when the suffix equals the reference empty text.
         /// </summary>
         public static bool RegisterAttachment(string suffix) {if(suffix==Resources.StringTable.Text010()) {Diagnostics.Logger.LogWarning(Resources.StringTable.CachedString2713());return false;}
-Diagnostics.Logger.AddRecord(new App.Queries.FormatOptions2{Code=Resources.StringTable.CachedString2714()+suffix,Suffix=suffix});return true;}
+Diagnostics.Logger.LogRecord(new App.Queries.FormatOptions2{Code=Resources.StringTable.CachedString2714()+suffix,Suffix=suffix});return true;}
         /// <summary>
         /// The in-memory value is always overwritten. The log file is rewritten in the background
         /// only when the value differs from the stored one, so repeating the same value costs no

@@ -17,7 +17,7 @@ namespace PointClustering
   {
     public static TripleHolder<List<List<Vector3D>>, List<Vector3D>, int> ClusterPoints(List<Vector3D> a, int b, double c = 1E-06, int d = 1000)
     {
-      if (Cloner.ReportIfNullOrEmpty(a, StringTable.Text010(), StringTable.ArgNameText()) || Enumerable.Any(a, point => GeometryExtensions3.ReportIfNull(point, StringTable.Text010(), StringTable.ArgNameText())))
+      if (Cloner.IsNullOrEmpty(a, StringTable.Text010(), StringTable.ArgNameText()) || Enumerable.Any(a, point => GeometryExtensions3.ReportIfNull(point, StringTable.Text010(), StringTable.ArgNameText())))
       {
         // A Third of -1 marks rejected input, and First and Second are left unset rather than
         // empty.
@@ -56,7 +56,7 @@ namespace PointClustering
 
     public static PairHolder<List<List<Vector3D>>, List<Vector3D>> ClusterPointsByRadius(List<Vector3D> a, double b, double c = 1E-06)
     {
-      if (Cloner.ReportIfNullOrEmpty(a, StringTable.Text010(), StringTable.ArgNameText()) || Enumerable.Any(a, point => GeometryExtensions3.ReportIfNull(point, StringTable.Text010(), StringTable.ArgNameText())))
+      if (Cloner.IsNullOrEmpty(a, StringTable.Text010(), StringTable.ArgNameText()) || Enumerable.Any(a, point => GeometryExtensions3.ReportIfNull(point, StringTable.Text010(), StringTable.ArgNameText())))
       {
         // On rejected input both members are left unset, unlike the normal path, which always sets
         // both lists.
@@ -83,7 +83,7 @@ namespace PointClustering
 
     public static List<List<Vector3D>> GroupNearbyPoints(List<Vector3D> a, double b, int c = 1)
     {
-      if (Cloner.ReportIfNullOrEmpty(a, StringTable.Text010(), StringTable.ArgNameTextAlt()) || Enumerable.Any(a, point => GeometryExtensions3.ReportIfNull(point, StringTable.Text010(), StringTable.ArgNameTextAlt())))
+      if (Cloner.IsNullOrEmpty(a, StringTable.Text010(), StringTable.ArgNameTextAlt()) || Enumerable.Any(a, point => GeometryExtensions3.ReportIfNull(point, StringTable.Text010(), StringTable.ArgNameTextAlt())))
       {
         return new List<List<Vector3D>>();
       }

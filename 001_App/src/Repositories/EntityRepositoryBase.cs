@@ -476,7 +476,7 @@ namespace Repositories
             {
                 foreach (var group in groups)
                 {
-                    if (Cloner.x9200e42f41b933d6(group.Key.Origin, IdentityAttribute, out var attribute))
+                    if (Cloner.TryFindAttribute(group.Key.Origin, IdentityAttribute, out var attribute))
                     {
                         foreach (var duplicate in group.Skip(1))
                         {
@@ -571,7 +571,7 @@ namespace Repositories
             {
                 foreach (var group in groups)
                 {
-                    if (Cloner.x9200e42f41b933d6(group.Key.Origin, IdentityAttribute, out var attribute))
+                    if (Cloner.TryFindAttribute(group.Key.Origin, IdentityAttribute, out var attribute))
                     {
                         foreach (var duplicate in group.Skip(1))
                         {
@@ -758,7 +758,7 @@ namespace Repositories
 
             // Copies are made here so that tagging and merging downstream change only the copies,
             // never the caller's objects.
-            if (Features.EnableLogging) entities = entities.Select(x => Cloner.x7214900d59106f62<IEntity>(x)).ToList(); // here changes reference in disposable copies, not the original
+            if (Features.EnableLogging) entities = entities.Select(x => Cloner.DeepClone<IEntity>(x)).ToList(); // here changes reference in disposable copies, not the original
             // Each transform in Options of this kind is applied in order, each receiving the
             // previous one's output.
             foreach (var transform in Options.OfType<x0c47c181bd8e39f0.Gl>())

@@ -345,8 +345,8 @@ public static partial class ElementConverters
          {
             var e0     = curve.GetEndParameter(0);
             var e1     = curve.GetEndParameter(1);
-            var crvTwo = Diagnostics.Cloner.x7214900d59106f62(curve);
-            var crvOne = Diagnostics.Cloner.x7214900d59106f62(curve);
+            var crvTwo = Diagnostics.Cloner.DeepClone(curve);
+            var crvOne = Diagnostics.Cloner.DeepClone(curve);
             crvOne.MakeBound(e0, (e0 + e1) * 0.5);
             crvTwo.MakeBound((e0 + e1) * 0.5, e1);
             return new List<Curve>() { crvOne, crvTwo };

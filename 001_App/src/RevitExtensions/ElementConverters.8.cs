@@ -327,7 +327,7 @@ namespace RevitExtensions
       else {
         // Library sections are cloned so that setting Baseline and Name here does not alter the
         // shared library item.
-        section = Cloner.Clone(section);
+        section = Cloner.DeepClone(section);
         // An unknown material keeps the library section's own baseline. Only a matched material
         // replaces it.
         if(!isKnownMaterial)

@@ -400,7 +400,7 @@ namespace RevitExtensions
                     // change the shared node or the other copies.
                     foreach (var flag in flags)
                     {
-                        var newNode = Cloner.Clone<IGraphNode>(node);
+                        var newNode = Cloner.DeepClone<IGraphNode>(node);
                         newNode.Parent = flag;
                         results.Add(newNode);
                     }

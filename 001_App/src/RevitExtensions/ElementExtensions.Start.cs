@@ -458,7 +458,7 @@ namespace RevitExtensions
         {
             // Dossier exporting is paused while the cache is built by reflection and resumed
             // afterwards. An exception inside the loop would skip the resume.
-            Logger.SuspendDossierExporting(false, true, true);
+            Logger.BeginCapture(false, true, true);
             UnitIdsByNameCache = new Dictionary<string, ForgeTypeId>();
             // Every static UnitTypeId property that yields a ForgeTypeId is keyed by its property
             // name. That name is the label that ToForgeTypeId2 accepts and GetUnitTypeName
@@ -469,7 +469,7 @@ namespace RevitExtensions
                 if (ft != null)
                     UnitIdsByNameCache.Add(pi.Name, ft);
             }
-            Logger.ResumeDossierExporting();
+            Logger.EndCapture();
         }
 
         /// <summary>
@@ -553,14 +553,14 @@ namespace RevitExtensions
 
 		private static void LoadSpecTypeIds()
 		{
-			Logger.BeginScope(true,true,true);
+			Logger.BeginCapture(true,true,true);
 			UnitIdsByName = new Dictionary<string, ForgeTypeId>();
 			foreach(PropertyInfo property in typeof(SpecTypeId).GetProperties())
 			{
 				ForgeTypeId spec = property.GetValue(null) as ForgeTypeId;
 				if(spec != null) UnitIdsByName.Add(property.Name,spec);
 			}
-			Logger.EndScope();
+			Logger.EndCapture();
 		}
 
         private static Dictionary<string, ForgeTypeId> UnitIdsByNameCache = null;

@@ -113,7 +113,7 @@ namespace RevitHelpers
         /// </summary>
         public static double RoundToAccuracy(
             this double value, ForgeTypeId specTypeId, Document document) => specTypeId is not null &&
-            UnitUtils.IsMeasurableSpec(specTypeId) ? Cloner.Round(
+            UnitUtils.IsMeasurableSpec(specTypeId) ? Cloner.RoundTo(
             value, document.GetUnits().GetFormatOptions(specTypeId).Accuracy) : value;
 
         public static string SplitIntoTwoLines(this string text)

@@ -76,7 +76,7 @@ namespace RevitHelpers
                 return StringTable.Text010();
             }
             // Returns null when the prefix property is absent or has no value.
-            Logger.TryGetPropertyValue(prefixed, StringTable.PrefixPropertyName(), out var value);
+            Logger.TryGetProperty(prefixed, StringTable.PrefixPropertyName(), out var value);
             return value?.ToString();
         }
 
@@ -796,7 +796,7 @@ namespace RevitHelpers
         public static List<FilterItem> GetNestedItems(this IIdentified identified)
         {
             // A missing or differently typed property yields an empty list, never null.
-            Logger.TryGetPropertyValue(identified, StringTable.NestedItemsPropertyName(), out var items);
+            Logger.TryGetProperty(identified, StringTable.NestedItemsPropertyName(), out var items);
             return items as List<FilterItem> ?? new List<FilterItem>();
         }
 

@@ -91,8 +91,8 @@ namespace TrackGeometry
 
 			return new Link()
 			{
-				Origin22 = Cloner.Copy(origin),
-				Facing = Cloner.Copy(direction),
+				Origin22 = Cloner.DeepClone(origin),
+				Facing = Cloner.DeepClone(direction),
 			};
 		}
 
@@ -396,7 +396,7 @@ namespace TrackGeometry
 
 			for (int b = 0; b < bay.Segments.Count; b++)
 			{
-				points = bay.Segments[b].Points.ToList().Select(point => Cloner.Copy(point)).ToList();
+				points = bay.Segments[b].Points.ToList().Select(point => Cloner.DeepClone(point)).ToList();
 
 				if (b == 1)
 				{
@@ -405,7 +405,7 @@ namespace TrackGeometry
 
 					vertices.AddRange(points);
 
-					points = bay.Segments[b].Points.ToList().Select(point => Cloner.Copy(point)).ToList();
+					points = bay.Segments[b].Points.ToList().Select(point => Cloner.DeepClone(point)).ToList();
 
 					for (int i = 0; i < points.Count; i++)
 						points[i] = points[i] + opposite;

@@ -23,7 +23,7 @@ namespace Valuation
         public static double ComputeEffectiveArea(this Account account, List<LedgerEntry> entries, double tolerance = 1e-09)
         {
             if (ReportMissing(account, StringTable.Text010(), StringTable.LedgerEntriesText())) return 0d;
-            if (Cloner.ReportIfNullOrEmpty(entries, StringTable.Text010(), StringTable.LedgerEntriesText())) return 0d;
+            if (Cloner.IsNullOrEmpty(entries, StringTable.Text010(), StringTable.LedgerEntriesText())) return 0d;
             // Even one entry for which IsItemNotEmpty holds makes the whole sum 0.
             if (entries.Any(DelegateCache.Instance.IsItemNotEmpty)) return 0d;
             if (!IsFreeOfCollisions(account, entries, tolerance))

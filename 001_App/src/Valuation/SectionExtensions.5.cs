@@ -494,7 +494,7 @@ namespace Valuation
 
             // A null or empty Children list counts as missing. That helper does its own logging,
             // so ReportError is not called here.
-            if (Cloner.ReportIfNullOrEmpty(k.Children, StringTable.Text010(), StringTable.Text3893()))
+            if (Cloner.IsNullOrEmpty(k.Children, StringTable.Text010(), StringTable.Text3893()))
                 return true;
             // The ?. operators let null children count as incomplete without throwing.
             if (!k.Children.Any(mt => mt?.Debit == null || mt?.Credit == null)) return false;

@@ -334,7 +334,7 @@ namespace Valuation
 				Logger.AddError(StringTable.MissingLoadListText());
 				return 0;
 			}
-			else if (Cloner.IsMissingList<Sample>(k.Entries, StringTable.Text010(), StringTable.MissingLoadEntriesText())) return 0;
+			else if (Cloner.IsNullOrEmpty<Sample>(k.Entries, StringTable.Text010(), StringTable.MissingLoadEntriesText())) return 0;
 			// Entries that lack a value only raise a warning. They are then left out of the sum
 			// rather than counted as zero.
 			if (k.Entries.Any(x => DelegateCache.Instance.LacksDun(x)))

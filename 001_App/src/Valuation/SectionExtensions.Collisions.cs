@@ -30,7 +30,7 @@ namespace Valuation
         {
             if (k.ReportMissing(StringTable.Text010(), StringTable.Text3909()))
                 return false;
-            if (Cloner.ReportIfNullOrEmpty(l, StringTable.Text010(), StringTable.Text3909()))
+            if (Cloner.IsNullOrEmpty(l, StringTable.Text010(), StringTable.Text3909()))
                 return false;
 
             // Entries with a null Credit fail here without any log message.

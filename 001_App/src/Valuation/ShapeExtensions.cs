@@ -36,7 +36,7 @@ namespace Valuation
             // The binding is deep-cloned first so the caller's binding and its pivot are never
             // changed.
             var result = Cloner.DeepClone(binding);
-            result.Pivot = Cloner.CloneGeometry<Curve2>(pivot);
+            result.Pivot = Cloner.DeepClone<Curve2>(pivot);
             return (IPivotBinding)result;
         }
 

@@ -23,7 +23,7 @@ namespace Diagnostics2
         public static bool xa9bdc7a2c2adbdbf(object target, string name, object[] args, out object result) => Diagnostics.Logger.TryInvoke(target, name, args, out result);
 
         /// <summary>Reads the property or field <paramref name="name"/> of <paramref name="target"/>.</summary>
-        public static bool xa9bdc7a2c2adbdbf(object target, string name, out object value) => Diagnostics.Logger.xa9bdc7a2c2adbdbf(target, name, out value);
+        public static bool xa9bdc7a2c2adbdbf(object target, string name, out object value) => Diagnostics.Logger.TryGetProperty(target, name, out value);
 
         /// <summary>Takes the given messages off the command's log (the caller keeps them with its result).</summary>
         public static void xc3697e5a81447718(System.Collections.Generic.List<Records.RecordEntry> entries) =>

@@ -95,7 +95,7 @@ namespace App.Actions
         public override object Run(List<object> arguments)
         {
             bool hasTarget = arguments != null && arguments.Count >= 1 && arguments[0] != null;
-            if (hasTarget) { arguments[0] = Cloner.Clone<object>(arguments[0]); }
+            if (hasTarget) { arguments[0] = Cloner.DeepClone<object>(arguments[0]); }
             object result = base.Run(arguments);
             // A void method has no return value, so the changed copy of the target is returned
             // instead. With a null or missing target the base result is passed on unchanged.

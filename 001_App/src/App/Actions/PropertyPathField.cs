@@ -114,7 +114,7 @@ namespace App.Actions
         {
             // The target is cloned, so setting a property never changes the upstream object in
             // place.
-            if (arguments != null && arguments.Count >= 1 && arguments[0] != null) { arguments[0] = Cloner.Clone<object>(arguments[0]); }
+            if (arguments != null && arguments.Count >= 1 && arguments[0] != null) { arguments[0] = Cloner.DeepClone<object>(arguments[0]); }
             return base.Run(arguments);
         }
 

@@ -254,7 +254,7 @@ namespace App.Actions
                 object value = null;
                 try
                 {
-                    value = Cloner.GetMemberValue( source, column.Description );
+                    value = Cloner.GetPropertyValue( source, column.Description );
                 }
                 catch
                 {
@@ -599,8 +599,8 @@ namespace App.Actions
             GetModuleInfo()
         {
             var info = DiffExtensions.ReadInstallInfo();
-            var types = Cloner.GetTypes();
-            var methods = Cloner.GetMethods();
+            var types = Cloner.GetAllTypes();
+            var methods = Cloner.xe08983316423a98b();
             var exportedTypes = Cloner.GetExportedTypes().ToList();
             var text = StringTable.ModuleInfoText();
             return ArgumentInvoker.Create(

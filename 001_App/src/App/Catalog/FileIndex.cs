@@ -73,7 +73,7 @@ namespace App.Catalog
 
         static void LoadListedNames()
         {
-            string path = Path.Combine(Cloner.GetDataDirectory(), @"IgnoreTags.txt");
+            string path = Path.Combine(Cloner.GetBaseDirectory(), @"IgnoreTags.txt");
             if(File.Exists(path))
                 listedNames = new HashSet<string>(File.ReadAllLines(path));
             else
@@ -465,7 +465,7 @@ namespace App.Catalog
         /// <summary>
         /// A null field value throws in ToString rather than being skipped.
         /// </summary>
-        public static List<IEntity> FilterByField(this List<IEntity> items, string field, string value) => items.Where(item => Cloner.GetFieldValue(item, field).ToString() == value).ToList();
+        public static List<IEntity> FilterByField(this List<IEntity> items, string field, string value) => items.Where(item => Cloner.GetPropertyValue(item, field).ToString() == value).ToList();
 
         public static List<string> GetExcludedPaths()
         {
@@ -505,7 +505,7 @@ namespace App.Catalog
                 string alias;
                 if(aliasMap.TryGetValue(name, out alias) || !string.IsNullOrWhiteSpace(resolved) && aliasMap.TryGetValue(resolved, out alias))
                 {
-                    Logger.Record(new ExportSettings()
+                    Logger.LogRecord(new ExportSettings()
                     {
                         Title = name,
                         Subtitle = @"tie(" + alias,
@@ -527,7 +527,7 @@ namespace App.Catalog
                 string contextName = Cloner.GetContextName();
                 string caption = string.IsNullOrWhiteSpace(context) ? @"<TIE>" : context;
                 string code = name + @" <-- " + caption + @" ..." + resolved + StringTable.ContextSeparator() + contextName + StringTable.Text239();
-                Logger.Record(new ExportSettings()
+                Logger.LogRecord(new ExportSettings()
                 {
                     Title = name,
                     Subtitle = resolved,
@@ -540,13 +540,13 @@ namespace App.Catalog
         }
 
         static HashSet<string> listedNames = null;
-        static readonly string rootDirectory = Cloner.GetRootDirectory();
+        static readonly string rootDirectory = Cloner.GetBaseDirectory();
         static Dictionary<string, ProfileEntry> entryCache = new Dictionary<string, ProfileEntry>();
         static Dictionary<string, List<Tuple<AccessMode, string>>> messages = new Dictionary<string, List<Tuple<AccessMode, string>>>();
         static Dictionary<string, string[]> fileContents = new Dictionary<string, string[]>();
         static Dictionary<string, HashSet<string>> nameIndex = new Dictionary<string, HashSet<string>>();
         static KeyedNode<string> nameTree = new KeyedNode<string>();
         static object syncRoot = new object();
-        public static readonly string configPath = Path.Combine(Cloner.GetDataDirectory(), @"Synopsis.shim");
+        public static readonly string configPath = Path.Combine(Cloner.GetBaseDirectory(), @"Synopsis.shim");
     }
 }

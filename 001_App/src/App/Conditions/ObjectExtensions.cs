@@ -46,7 +46,7 @@ namespace App.Conditions
         {
             // Non-numeric values, null values and missing settings fall back to plain text instead
             // of failing.
-            if (e == null || !Cloner.IsNumeric(e.GetType(), true) || formatSettings == null)
+            if (e == null || !Cloner.IsNumericType(e.GetType(), true) || formatSettings == null)
             {
                 return e?.ToString() ?? Resources2.StringTable.Text236();
             }
@@ -64,7 +64,7 @@ namespace App.Conditions
 
             if (!double.IsNaN(formatSettings.Maximum))
             {
-                value = Cloner.Round(value, formatSettings.Maximum);
+                value = Cloner.RoundTo(value, formatSettings.Maximum);
             }
 
             string num = value.ToString();

@@ -240,7 +240,7 @@ namespace App.Features
             if (denominator == 0)
                 return StringTable.GetCachedText615();
 
-            return Cloner.ConvertToClosestMultipleDecimal(d / denominator, valueOfOnePartInFeet).ToString();
+            return Cloner.RoundTo(d / denominator, valueOfOnePartInFeet).ToString();
         }
         /// <summary>
         /// Builds a text from the units named in the pattern, largest Ratio first, subtracting each
@@ -276,7 +276,7 @@ namespace App.Features
                     if (value.Value < 0)
                         indexStr = indexStr.Substring(1);
 
-                    dict.Add(Cloner.Copy(up), indexStr);
+                    dict.Add(Cloner.DeepClone(up), indexStr);
                 }
             }
             // A leftover larger than one part means the pattern's units could not express the
@@ -430,14 +430,14 @@ namespace App.Features
 
             if (u.Kind == TaskState.Idle)
             {
-                int indexInt = (int)Cloner.ConvertToClosestMultipleDecimal(ft / u.Ratio, valueOfOnePartInFeet / u.Ratio);
+                int indexInt = (int)Cloner.RoundTo(ft / u.Ratio, valueOfOnePartInFeet / u.Ratio);
                 indexStr = indexInt.ToString();
                 return indexInt * u.Ratio;
             }
             else if (u.Kind == TaskState.Running)
             {
                 double indexDbl = (ft / u.Ratio);
-                indexStr = Cloner.ConvertToClosestMultipleDecimal(indexDbl, valueOfOnePartInFeet).ToString();
+                indexStr = Cloner.RoundTo(indexDbl, valueOfOnePartInFeet).ToString();
                 return indexDbl * u.Ratio;
             }
             else if (u.Kind == TaskState.Done)
@@ -452,7 +452,7 @@ namespace App.Features
                 if (step == 0)
                     step = 1;
 
-                int numeratorNom = (int)Cloner.ConvertToClosestMultipleDecimal(ft * twoPowX / u.Ratio, step);
+                int numeratorNom = (int)Cloner.RoundTo(ft * twoPowX / u.Ratio, step);
 
                 // A zero numerator would never become odd, so this guard stops the halving loop
                 // from running forever. Zero stays as 0/256.
@@ -518,7 +518,7 @@ namespace App.Features
             {
                 var regexWithSpecialChars = StringTable.GetCachedText598() + Regex.Escape(buu_ZeroSeparator) + StringTable.GetCachedText600();
 
-                System.Collections.Generic.List<ConfigEntry> uses = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(buus.Entries, u => buu_ZeroSeparator.Contains(u.Description)), u => Cloner.Copy(u)));
+                System.Collections.Generic.List<ConfigEntry> uses = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(buus.Entries, u => buu_ZeroSeparator.Contains(u.Description)), u => Cloner.DeepClone(u)));
 
                 SetSameDecimalGroup_To_X(uses);
 

@@ -13,7 +13,7 @@ namespace App.FileExtensions
     {
         public static FileNode WithItems(this FileNode node, List<object> items)
         {
-            var result = Cloner.Clone(node);
+            var result = Cloner.DeepClone(node);
 
             result.Children = items;
             return result;
@@ -22,7 +22,7 @@ namespace App.FileExtensions
         public static PathNode WithParent(this PathNode node, FolderNode parent)
         {
             // Works on a copy, so the node passed in is not changed.
-            node = Cloner.Copy(node);
+            node = Cloner.DeepClone(node);
             node.Kind = parent;
             return node;
         }
@@ -131,14 +131,14 @@ namespace App.FileExtensions
 
         public static FileNode WithEmptyItems(this FileNode node)
         {
-            var result = Cloner.Clone(node);
+            var result = Cloner.DeepClone(node);
             result.Children = new List<object>();
             return result;
         }
 
         public static PathNode WithName(this PathNode node, string name)
         {
-            node = Cloner.Copy(node);
+            node = Cloner.DeepClone(node);
             // dynamic dispatch chooses the FileNode or FolderNode overload at run time; any other
             // node type gets the logging fallback and null.
             return ApplyName((dynamic)node, name);

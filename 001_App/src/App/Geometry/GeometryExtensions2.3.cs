@@ -100,7 +100,7 @@ namespace App.Geometry
             if (GeometryExtensions3.Dot(normal, GeometryExtensions3.GetArcCenter(arc, 1e-06)) > 0) radius += distance;
             else radius -= distance;
 
-            var result = Cloner.Clone(arc);
+            var result = Cloner.DeepClone(arc);
 
             if (radius > 0)
             {
@@ -126,7 +126,7 @@ namespace App.Geometry
             if (GeometryExtensions3.Dot(normal, circle.Axis) > 0) angle += distance;
             else angle -= distance;
 
-            var result = Cloner.Clone(circle);
+            var result = Cloner.DeepClone(circle);
 
             if (angle > 0)
             {

@@ -418,7 +418,7 @@ namespace App.Geometry
 		public static bool IsCoplanar(this List<Vector3D> points, Pose plane, double tolerance = 1e-06)
 		{
 			bool result;
-            if (Cloner.ReportIfNullOrEmpty<Vector3D>(points, StringTable.Text010(), StringTable.CachedString959()) || plane.ReportIfNull(StringTable.Text010(), StringTable.CachedString959()))
+            if (Cloner.IsNullOrEmpty<Vector3D>(points, StringTable.Text010(), StringTable.CachedString959()) || plane.ReportIfNull(StringTable.Text010(), StringTable.CachedString959()))
             {
                 result = false;
             }

@@ -158,7 +158,7 @@ namespace App.Geometry {
             return new AxisSet(c,d,f);
         }
         public static Polycurve BuildSingleLoop(List<Curve2> c, double d = 1e-06) {
-            if(Cloner.CheckNullOrEmpty<Curve2>(c,StringTable.Text010(),StringTable.GetCachedText749()))return null;
+            if(Cloner.IsNullOrEmpty<Curve2>(c,StringTable.Text010(),StringTable.GetCachedText749()))return null;
             // A lone circle or ellipse is already a closed loop, so chaining and the checks after
             // it are skipped.
             if(c.Count==1 && (c[0] is Circle || c[0] is Ellipse2))return new Polycurve(c);
@@ -881,7 +881,7 @@ namespace App.Geometry {
             return new CompositeCurve {Curves = g};
         }
         public static PointSequence BuildPolyline(List<Vector3D> c, double d = 1e-06) {
-            if(Cloner.CheckNullOrEmpty<Vector3D>(c,StringTable.Text010(),StringTable.GetCachedText800()))return null;
+            if(Cloner.IsNullOrEmpty<Vector3D>(c,StringTable.Text010(),StringTable.GetCachedText800()))return null;
             List<Vector3D> e;
             int f;
             e = c.ToList();

@@ -24,7 +24,7 @@ namespace App.RebarGeometry
             // -1 marks both a null entry and an entry with no record.
             if (entry == null) return -1;
 
-            var ids = Cloner.Find<RecordEntry>(entry, null);
+            var ids = Cloner.FindAttribute<RecordEntry>(entry, null);
 
             return ids == null ? -1 : ids.Size;
         }
@@ -280,7 +280,7 @@ namespace App.RebarGeometry
         public static long GetPairedId(this Network2 network)
         {
             if (network == null) return -1;
-            var pairId = Cloner.Find<ElementHandle>(network, null);
+            var pairId = Cloner.FindAttribute<ElementHandle>(network, null);
             return pairId == null ? -1 : pairId.LinkId;
         }
 
@@ -289,7 +289,7 @@ namespace App.RebarGeometry
             if (network == null) return null;
             else
             {
-                var pairId = Cloner.Find<ElementHandle>(network, null);
+                var pairId = Cloner.FindAttribute<ElementHandle>(network, null);
                 // Without a handle, both parts of the key are -1.
                 if (pairId == null) return new ElementKey2() { ElementIdValue = -1, LinkId = -1 };
                 else return new ElementKey2() { ElementIdValue = pairId.ElementIdValue, LinkId = pairId.LinkId };
@@ -302,7 +302,7 @@ namespace App.RebarGeometry
             {
                 long revitId = -1;
                 long linkId = -1;
-                var pairId = Cloner.Find<ElementHandle>(settings as Element2, null);
+                var pairId = Cloner.FindAttribute<ElementHandle>(settings as Element2, null);
                 if (pairId != null)
                 {
                     revitId = pairId.ElementIdValue;

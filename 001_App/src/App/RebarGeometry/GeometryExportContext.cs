@@ -172,7 +172,7 @@ namespace App.RebarGeometry
                     }
                     // A clone is stored so that later changes to the shared point list cannot
                     // shift the terminal.
-                    record.Terminal = terminal != null ? Cloner.Clone(terminal) : null;
+                    record.Terminal = terminal != null ? Cloner.DeepClone(terminal) : null;
                 }
                 record.IsReadOnly = ElementExtensions.IsLargeGeometry(element, record);
                 record.IsDirty = ElementExtensions.IsVisibleInDiscipline(element, context);

@@ -300,7 +300,7 @@ namespace App.RebarGeometry
 						// Kind leaves the original untouched.
 						if (kind == SharedKindP.Kind0)
 						{
-							RangeSettings copy = Cloner.x7214900d59106f62(range);
+							RangeSettings copy = Cloner.DeepClone(range);
 							copy.Context.Kind = SharedKindP.Kind3;
 							block.Items.Add(copy);
 						}

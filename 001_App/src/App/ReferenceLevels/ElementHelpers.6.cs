@@ -529,7 +529,7 @@ namespace App.ReferenceLevels
 
                 double difference = Math.Abs(currentVolume - originalVolume);
                 difference = UnitUtils.ConvertFromInternalUnits(difference, spec);
-                difference = Cloner.RoundToNearest(difference, tolerance);
+                difference = Cloner.RoundTo(difference, tolerance);
                 if (difference > tolerance)
                 {
                     item.ViewKind = Facet.Caution;

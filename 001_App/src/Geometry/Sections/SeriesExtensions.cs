@@ -170,7 +170,7 @@ namespace Geometry.Sections {
         ) {
             // The copy keeps the input unchanged; the curve is deep-cloned so the new entry never
             // shares geometry with the caller's curve.
-            SettingEntry e = Cloner.Clone(c);
+            SettingEntry e = Cloner.DeepClone(c);
             e.Target = Cloner.DeepClone(d);
             return e;
         }
@@ -189,7 +189,7 @@ namespace Geometry.Sections {
             
             // On failure a clone of the input is returned, so callers always get an item, possibly
             // with its old sub-regions.
-            return isMatrix ?? Cloner.Clone(c);
+            return isMatrix ?? Cloner.DeepClone(c);
         }
 
         public static IPersistable WithLeafNodes(
@@ -221,7 +221,7 @@ namespace Geometry.Sections {
             
             // A Transform method found on the item itself takes precedence; the local
             // rotation-only path runs only when that call fails.
-            if (!Logger.TryInvokeMethod(c, Resources.StringTable.TransformMethodName(), new object[] { d, e }, out isMatrix)) {
+            if (!Logger.TryInvoke(c, Resources.StringTable.TransformMethodName(), new object[] { d, e }, out isMatrix)) {
                 isMatrix = c.ApplyTransform(d, e);
             }
 
@@ -237,7 +237,7 @@ namespace Geometry.Sections {
         ) {
             object isMatrix;
             
-            if (!Logger.TryInvokeMethod(c, Resources.StringTable.TransformMethodName(), new object[] { d, e }, out isMatrix)) {
+            if (!Logger.TryInvoke(c, Resources.StringTable.TransformMethodName(), new object[] { d, e }, out isMatrix)) {
                 isMatrix = c.ApplyTransform(d, e);
             }
 
@@ -251,7 +251,7 @@ namespace Geometry.Sections {
         ) {
             object isMatrix;
             
-            if (!Logger.TryInvokeMethod(c, Resources.StringTable.TransformMethodName(), new object[] { d, e }, out isMatrix)) {
+            if (!Logger.TryInvoke(c, Resources.StringTable.TransformMethodName(), new object[] { d, e }, out isMatrix)) {
                 isMatrix = c.ApplyTransform(d, e);
             }
 

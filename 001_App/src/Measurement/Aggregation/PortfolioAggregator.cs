@@ -49,7 +49,7 @@ namespace Measurement.Aggregation {
                     for(var i = 0; i < groupList.Count; i++) {
                         for(var j = 0; j < groupList[i].Nodes.Count; j++) {
                             var sample = groupList[i].Nodes[j];
-                            var key = Diagnostics.Cloner.ComputeKey(sample.Anchor, config, false);
+                            var key = Diagnostics.Cloner.ComputeHash(sample.Anchor, config, false);
                             if(keyedSamples.TryGetValue(key, out var existing)) {
                                 existing.UpperBound += sample.UpperBound;
                                 existing.LowerBound += sample.LowerBound;
@@ -105,7 +105,7 @@ namespace Measurement.Aggregation {
                         for(var j = 0; j < setList[i].Elements.Count; j++) {
                             var part = setList[i].Elements[j];
                             var value = setList[i].Weights[j] * factor;
-                            var key = Diagnostics.Cloner.ComputeKey(part, config, false);
+                            var key = Diagnostics.Cloner.ComputeHash(part, config, false);
                             System.Tuple<App.Graph2.Node, double> tuple;
                             if(dic.TryGetValue(key, out tuple)) tuple = new System.Tuple<App.Graph2.Node, double>(tuple.Item1, tuple.Item2 + value);
                             else tuple = new System.Tuple<App.Graph2.Node, double>(part, value);
@@ -164,7 +164,7 @@ namespace Measurement.Aggregation {
                         for(var j = 0; j < ledgerList[i].Points.Count; j++) {
                             var part = ledgerList[i].Points[j];
                             var value = ledgerList[i].Values[j];
-                            var key = Diagnostics.Cloner.ComputeKey(part, config, false);
+                            var key = Diagnostics.Cloner.ComputeHash(part, config, false);
                             System.Tuple<App.Graph2.Node, double> tuple;
                             if(dic.TryGetValue(key, out tuple)) tuple = new System.Tuple<App.Graph2.Node, double>(tuple.Item1, tuple.Item2 + value);
                             else tuple = new System.Tuple<App.Graph2.Node, double>(part, value);

@@ -35,7 +35,7 @@ namespace Measurement.Aggregation
         }
         public static NodeSet ToWeighted(IEnumerable<Node> m, IEnumerable<Double> p)
         {
-            if (Cloner.SomeNull(m, StringTable.Text010(), StringTable.WeightedTarget()) || Cloner.SomeNull(p, StringTable.Text010(), StringTable.WeightedTarget()))
+            if (Cloner.ReportIfNull(m, StringTable.Text010(), StringTable.WeightedTarget()) || Cloner.ReportIfNull(p, StringTable.Text010(), StringTable.WeightedTarget()))
                 return null;
             else if (m.Count() != p.Count())
             {
@@ -117,7 +117,7 @@ namespace Measurement.Aggregation
         /// </summary>
         public static Series ToWeightings(IEnumerable<Node> m, IEnumerable<Double> p)
         {
-            if (Cloner.SomeNull(m, StringTable.Text010(), StringTable.WeightingsTarget()) || Cloner.SomeNull(p, StringTable.Text010(), StringTable.WeightingsTarget()))
+            if (Cloner.ReportIfNull(m, StringTable.Text010(), StringTable.WeightingsTarget()) || Cloner.ReportIfNull(p, StringTable.Text010(), StringTable.WeightingsTarget()))
                 return null;
             else if (m.Count() != p.Count())
             {

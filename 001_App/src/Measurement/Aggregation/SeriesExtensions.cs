@@ -31,7 +31,7 @@ namespace Measurement.Aggregation
         /// </summary>
         public static IEnumerable<Node> MergeSeries(this IEnumerable<Node> m, IEnumerable<Node> n, bool Overwrite = true, bool ProductsAreNamespaced = true)
         {
-            if (Cloner.SomeNull(m, StringTable.Text010(), StringTable.MergeTarget()))
+            if (Cloner.ReportIfNull(m, StringTable.Text010(), StringTable.MergeTarget()))
                 return null;
             else if ((n == null) || (!n.Any()))
             {
@@ -121,7 +121,7 @@ namespace Measurement.Aggregation
             }
             // The links list is copied so that removing and adding below does not change the list
             // of the input node m.
-            Node d = Cloner.Clone(m);
+            Node d = Cloner.DeepClone(m);
             d.Links = new List<Element2>(m.Links);
             // A NaN weight on the base is always filled from n, even when Overwrite is false;
             // otherwise n's weight replaces it only when overwriting and n's weight is not NaN.
@@ -218,7 +218,7 @@ namespace Measurement.Aggregation
                             {
                                 // Matched nodes are deep-copied before the element is added, so
                                 // the input nodes keep their links.
-                                var d = Cloner.DeepCopy(x);
+                                var d = Cloner.DeepClone(x);
                                 d.Links.Add(Elements[i]);
                                 return d;
                             }
@@ -234,7 +234,7 @@ namespace Measurement.Aggregation
                 Logger.ExceptionLog(StringTable.NodeNullForScore());
                 return null;
             }
-            var c = Cloner.Clone(m);
+            var c = Cloner.DeepClone(m);
             // Only links implementing IStrength feed the score; a NaN aggregate leaves the cloned
             // node's weight unchanged.
             var massAttribute = SeriesExtensions2.Aggregate(m.Links.OfType<IStrength>(), t, true);
