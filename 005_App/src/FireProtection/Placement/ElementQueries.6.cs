@@ -237,7 +237,7 @@ namespace FireProtection.Placement
             // The rule's criteria are cloned before the extra rule is added, so the shared rule
             // object is not changed from one run to the next. The cast assumes the clone is a
             // ModelOptions, and a null result would throw on the next line.
-            ModelOptions meSC = Cloner.Clone<FilterCriteria>(bSC) as ModelOptions;
+            ModelOptions meSC = Cloner.DeepClone<FilterCriteria>(bSC) as ModelOptions;
             // The added rule is built from the ids of the elements passed in, so the result
             // depends on this input set as well as on the rule's own filter.
             meSC.Rules.Add(new IdSetExclusion() { Ids = elIds });
