@@ -264,7 +264,7 @@ namespace Categories
 				o[v] = p;
 				return;
 			}
-			var pIPHY = Helpers.DescriptionHelper.PublicInstancePropertiesHashSet(p);
+			var pIPHY = Reflection.Documentation.ReflectionHelpers.GetPropertyValues(p);
 			foreach (var t in pIPHY)
 			{
 				// Nested keys join the parent path and the property name. With q set the value is
@@ -471,7 +471,7 @@ namespace Categories
 				// is null throws here.
 				for (int i = 0; i < Math.Min(q.Count(), (A.Items?.Count).Value); i++)
 				{
-					AssemblyHooks.PropertyAccessor.Set(B, q[i], A.Items[i]);
+					Diagnostics.ObjectExtensions.SetPropertyValue(B, q[i], A.Items[i]);
 				}
 				return B;
 			}).OfType<Core.IProperties>().ToList();
@@ -489,7 +489,7 @@ namespace Categories
 				// other column goes into Extra keyed by its header text.
 				for (int i = 0; i < Math.Min(q.Count(), (A.Items?.Count).Value); i++)
 				{
-					if (p.Contains(q[i])) AssemblyHooks.PropertyAccessor.Set(r, q[i], A.Items[i]);
+					if (p.Contains(q[i])) Diagnostics.ObjectExtensions.SetPropertyValue(r, q[i], A.Items[i]);
 					else s[q[i]] = A.Items[i];
 				}
 				r.Extra = s;

@@ -30,21 +30,3 @@ namespace Models
         public virtual DataModel.ElementCriterion Criterion { get; set; }
     }
 }
-
-namespace Helpers
-{
-    public static class DescriptionHelper
-    {
-        /// <summary>The readable public instance properties of an object by name (part 001's reflection helper).</summary>
-        public static Dictionary<string, object> PublicInstancePropertiesHashSet(object value) => Reflection.Documentation.ReflectionHelpers.GetPropertyValues(value);
-    }
-}
-
-namespace AssemblyHooks
-{
-    public static class PropertyAccessor
-    {
-        /// <summary>Sets a property (a dotted path walks through the owners) through part 001's object extensions.</summary>
-        public static object Set(object target, string propertyName, object value) => Diagnostics.ObjectExtensions.SetPropertyValue(target, propertyName, value);
-    }
-}

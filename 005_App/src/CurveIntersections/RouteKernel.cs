@@ -119,9 +119,6 @@ namespace CurveIntersections
             return tagTypes?.Items.Where(pair => pair.Kind == points.Kind).Select(pair => pair.Value).DefaultIfEmpty(0.0).Max() ?? 0.0;
         }
 
-        /// <summary>Whether two outlines touch (within the tolerance).</summary>
-        public static bool xb30bb5173c256686(Barrier first, Barrier second, double tolerance) => GeometryExtensions.OutlinesOverlap(first, second, tolerance);
-
         /// <summary>The box of the ranges (X, Y, Z); a missing range is 0.</summary>
         public static BoundingVolume x743f68aa3b3bafe3(RangeSeries series)
         {

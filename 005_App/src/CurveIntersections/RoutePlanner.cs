@@ -624,7 +624,7 @@ namespace CurveIntersections
         /// point is closer than that half width.
         /// </summary>
         public static double ComputeMinCost(this Fragment item, Sample sample, GridSettings settings) {
-            if (DZ.xb30bb5173c256686(item.DpA.DbG, sample.dgL, 0.000001)) return 0.0;
+            if (CurveGeometry.GeometryExtensions.OutlinesOverlap(item.DpA.DbG, sample.dgL, 0.000001)) return 0.0;
             var halfWidth = 0.5 * (settings.DpS ? sample.dgK : sample.dgj);
             var points = GeometryExtensions.x5b720fe5dc0b2ff1(item.DpA.DbG).Select(segment => segment.dEM).ToArray();
             return points.Min(point => GeometryExtensions.xb7bdf7a2d6e73e58(point, sample.dgL) - halfWidth);

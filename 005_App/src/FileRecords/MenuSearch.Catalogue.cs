@@ -46,9 +46,6 @@ namespace FileRecords
             return records;
         }
 
-        /// <summary>The source files the menu lists.</summary>
-        public static List<string> x89f2caa7a403415c() => DiffExtensions.GetKeyNames();
-
         private static FileRecord CreateRecord(Type type, ItemRole role, string key, object member) => new FileRecord
         {
             Key = key,

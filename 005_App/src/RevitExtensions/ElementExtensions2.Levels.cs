@@ -87,7 +87,7 @@ namespace RevitExtensions
             if (search.Element == null)
                 return null;
 
-            return global::System.Linq.Enumerable.FirstOrDefault(global::System.Linq.Enumerable.OrderByDescending(global::System.Linq.Enumerable.Where(global::System.Linq.Enumerable.Select(HostLevelParameters, search.GetParameter), DelegateCache.HostLevelParameterFilter ?? (DelegateCache.HostLevelParameterFilter = DelegateCache.DelegateSource.IsHostLevelParameterPresent)), DelegateCache.HostLevelParameterOrder ?? (DelegateCache.HostLevelParameterOrder = DelegateCache.DelegateSource.HostLevelParameterHasValue)), DelegateCache.HostLevelParameterPredicate ?? (DelegateCache.HostLevelParameterPredicate = DelegateCache.DelegateSource.IsHostLevelParameterValid));
+            return global::System.Linq.Enumerable.FirstOrDefault(global::System.Linq.Enumerable.OrderByDescending(global::System.Linq.Enumerable.Where(global::System.Linq.Enumerable.Select(HostLevelParameters, search.GetParameter), DelegateCache.HostLevelParameterFilter ?? (DelegateCache.HostLevelParameterFilter = DelegateCache.DelegateSource.IsLevelParameterPresent)), DelegateCache.HostLevelParameterOrder ?? (DelegateCache.HostLevelParameterOrder = DelegateCache.DelegateSource.LevelParameterHasValue)), DelegateCache.HostLevelParameterPredicate ?? (DelegateCache.HostLevelParameterPredicate = DelegateCache.DelegateSource.IsLevelParameterValid));
         }
         public static global::Autodesk.Revit.DB.Parameter FindFamilyLevelParameter(this global::Autodesk.Revit.DB.Element element)
         {
@@ -97,7 +97,7 @@ namespace RevitExtensions
             if (search.Element == null)
                 return null;
 
-            return global::System.Linq.Enumerable.FirstOrDefault(global::System.Linq.Enumerable.OrderByDescending(global::System.Linq.Enumerable.Where(global::System.Linq.Enumerable.Select(FamilyLevelParameters, search.GetParameter), DelegateCache.FamilyLevelParameterFilter ?? (DelegateCache.FamilyLevelParameterFilter = DelegateCache.DelegateSource.IsFamilyLevelParameterPresent)), DelegateCache.FamilyLevelParameterOrder ?? (DelegateCache.FamilyLevelParameterOrder = DelegateCache.DelegateSource.FamilyLevelParameterHasValue)), DelegateCache.FamilyLevelParameterPredicate ?? (DelegateCache.FamilyLevelParameterPredicate = DelegateCache.DelegateSource.IsFamilyLevelParameterValid));
+            return global::System.Linq.Enumerable.FirstOrDefault(global::System.Linq.Enumerable.OrderByDescending(global::System.Linq.Enumerable.Where(global::System.Linq.Enumerable.Select(FamilyLevelParameters, search.GetParameter), DelegateCache.FamilyLevelParameterFilter ?? (DelegateCache.FamilyLevelParameterFilter = DelegateCache.DelegateSource.IsLevelParameterPresent)), DelegateCache.FamilyLevelParameterOrder ?? (DelegateCache.FamilyLevelParameterOrder = DelegateCache.DelegateSource.LevelParameterHasValue)), DelegateCache.FamilyLevelParameterPredicate ?? (DelegateCache.FamilyLevelParameterPredicate = DelegateCache.DelegateSource.IsLevelParameterValid));
         }
         /// <summary>Zwraca typ ForgeTypeId jednostki dla przekazanego typu SoecTypeId</summary>
         public static ForgeTypeId GetUnitTypeForSpec(

@@ -34,14 +34,6 @@ namespace RevitExtensions
             internal bool LevelParameterHasValue(Parameter parameter) => parameter.HasValue;
             /// <summary>A parameter that holds a level id.</summary>
             internal bool IsLevelParameterValid(Parameter parameter) => parameter.StorageType == StorageType.ElementId;
-
-            internal bool IsHostLevelParameterPresent(Parameter parameter) => IsLevelParameterPresent(parameter);
-            internal bool HostLevelParameterHasValue(Parameter parameter) => LevelParameterHasValue(parameter);
-            internal bool IsHostLevelParameterValid(Parameter parameter) => IsLevelParameterValid(parameter);
-
-            internal bool IsFamilyLevelParameterPresent(Parameter parameter) => IsLevelParameterPresent(parameter);
-            internal bool FamilyLevelParameterHasValue(Parameter parameter) => LevelParameterHasValue(parameter);
-            internal bool IsFamilyLevelParameterValid(Parameter parameter) => IsLevelParameterValid(parameter);
         }
 
         /// <summary>The element whose built-in parameters a level query reads.</summary>

@@ -18,8 +18,6 @@ namespace RevitToolsCore
 
             public static ProgressReporter Progress => new ProgressReporter(RevitApplication.Current.TransactionGuard);
 
-            public static ProgressReporter ProgressBar => Progress;
-
             public static SettingsStore cTk => new SettingsStore(RevitApplication.Current.PrimaryService);
         }
     }
@@ -33,16 +31,10 @@ namespace RevitToolsCore
 
         public void Start(string title, int count, string caption) => tracker.Start(title, count, caption);
 
-        public void Setup(string title, int count, string caption) => tracker.Start(title, count, caption);
-
         /// <summary>Advances one step; ReportOutcome once the user has cancelled.</summary>
         public ButtonResult Step(string message) => (ButtonResult)(int)tracker.Update(message);
 
-        public ButtonResult UpdateProgressAndCheckCancel(string message) => Step(message);
-
         public void Close() => tracker.Reset();
-
-        public void Finish() => tracker.Reset();
     }
 
     /// <summary>The application's settings store: the stored settings of a type.</summary>

@@ -8,9 +8,6 @@ namespace xcab743cb8dda0bb6
 {
     public static partial class VisualTreeHelper2
     {
-        /// <summary>The label of a key: its words parted by spaces (as part 001 names parameters).</summary>
-        public static string Resolve(string key) => WpfHelpers.ToTitleWords(key);
-
         /// <summary>The label of a key, or null for a missing key.</summary>
         public static string FindString(string key) => string.IsNullOrEmpty(key) ? null : WpfHelpers.ToTitleWords(key);
 

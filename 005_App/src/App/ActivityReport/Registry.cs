@@ -113,7 +113,7 @@ public static class Registry {
                    + StringTable.Text342()));
 
         // Получаем тип класса-загрузчика.
-        var types = AssemblyHooks.AssemblyLoader.xd9bb29ae7247b7c6(typeName, false).Where(t => t.FullName == typeName).ToList();
+        var types = Diagnostics.ArgumentInvoker.convertPrefixToType(typeName, false).Where(t => t.FullName == typeName).ToList();
 
         // Only types whose FullName equals typeName exactly are kept. A partial or case-different
         // match counts as not found.
@@ -390,7 +390,7 @@ public static class Registry {
                                      Dqe = record.DCk}));
         // Path separators become dots. For example, "a/b/c" on a platform whose separator is '/'
         // gives "a.b.c". The original path is kept in Dqc.
-        Entries.AddRange(FileRecords.MenuSearch.x89f2caa7a403415c().Select(path => new MenuEntry
+        Entries.AddRange(ObjectDiffing.DiffExtensions.GetKeyNames().Select(path => new MenuEntry
                                     {DqC = typeof(ComponentItem),
                                      DqD = xe0ffc7d04fc3c262.IconCatalog.cqH,
                                      Dqd = path.Replace( Path.DirectorySeparatorChar, '.' ),

@@ -85,7 +85,7 @@ namespace FireProtection.Placement
                         {
                             Polyline shape = App.Geometry.GeometryExtensions2.CloseLoop(new Polyline
                             {
-                                Corners = roomBoundaries.Select(DelegateCache.Instance.ToPoint).ToList()
+                                Corners = roomBoundaries.Select(ElementConverters.XyzToPointData).ToList()
                             }, 1e-06);
                             // The outline is simplified and measured with the same 1e-06
                             // tolerance; without a stored boundary the area stays -1 and the text

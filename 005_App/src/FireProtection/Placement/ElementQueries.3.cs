@@ -270,24 +270,24 @@ namespace FireProtection.Placement
             switch (value)
             {
                 case Density.Value1:
-                    return ColorPalette.ToColor(settings.FillColor);
+                    return App.Features.ColorAndParameterExtensions.ToMediaColor(settings.FillColor);
                 case Density.Value2:
-                    return ColorPalette.ToColor(settings.HatchColor);
+                    return App.Features.ColorAndParameterExtensions.ToMediaColor(settings.HatchColor);
                 case Density.Value6:
-                    return ColorPalette.ToColor(settings.PatternColor);
+                    return App.Features.ColorAndParameterExtensions.ToMediaColor(settings.PatternColor);
                 case Density.Value3:
                 case Density.Value10:
-                    return ColorPalette.ToColor(settings.TextColor);
+                    return App.Features.ColorAndParameterExtensions.ToMediaColor(settings.TextColor);
                 case Density.Value4:
-                    return ColorPalette.ToColor(settings.LineColor);
+                    return App.Features.ColorAndParameterExtensions.ToMediaColor(settings.LineColor);
                 case Density.Value7:
                 case Density.Value9:
-                    return ColorPalette.ToColor(settings.BackgroundColor);
+                    return App.Features.ColorAndParameterExtensions.ToMediaColor(settings.BackgroundColor);
                 case Density.Value11:
-                    return ColorPalette.ToColor(settings.WarningColor);
+                    return App.Features.ColorAndParameterExtensions.ToMediaColor(settings.WarningColor);
             }
 
-            return ColorPalette.ToColor(settings.HighlightColor);
+            return App.Features.ColorAndParameterExtensions.ToMediaColor(settings.HighlightColor);
         }
 
         /// <summary>

@@ -182,8 +182,8 @@ public static partial class ElementQueries
         // document.
         var doc = allSel[0].Document;
 
-        ProgressReporter progress = KnownValues.ConstantGroup.ProgressBar;
-        progress.Setup(StringTable.ReferenceLevelTitle(), allSel.Count, StringTable.ProgressDetailText());
+        ProgressReporter progress = KnownValues.ConstantGroup.Progress;
+        progress.Start(StringTable.ReferenceLevelTitle(), allSel.Count, StringTable.ProgressDetailText());
         // The snapshot is taken before the transaction so ValidateVolumes can compare against the
         // state before any change.
         Dictionary<ElementId, double> orgOffset = GetVolumesById(allSel);
@@ -194,16 +194,16 @@ public static partial class ElementQueries
             {
                 // Cancelling rolls back every change made so far and returns without validating or
                 // showing results.
-                if (progress.UpdateProgressAndCheckCancel(null) == ButtonResult.ReportOutcome)
+                if (progress.Step(null) == ButtonResult.ReportOutcome)
                 {
-                    progress.Finish();
+                    progress.Close();
                     tx.RollBack();
                     return;
                 }
                 var msg = ele.UpdateReferenceLevel(refLevel);
                 records.Add(msg);
             }
-            progress.Finish();
+            progress.Close();
             tx.Commit();
         }
         ValidateVolumes(doc, records, orgOffset);
@@ -242,8 +242,8 @@ public static partial class ElementQueries
         using (var tx = new Transaction(doc, StringTable.UpdateReferenceLevelTransaction()))
         {
             tx.Start();
-            ProgressReporter progress = KnownValues.ConstantGroup.ProgressBar;
-            progress.Setup(StringTable.UpdateReferenceLevelTitle(), sel.Count, StringTable.ProgressDetailText());
+            ProgressReporter progress = KnownValues.ConstantGroup.Progress;
+            progress.Start(StringTable.UpdateReferenceLevelTitle(), sel.Count, StringTable.ProgressDetailText());
             foreach (var kv in groups)
             {
                 var level = doc.GetElement(kv.Key) as Level;
@@ -252,9 +252,9 @@ public static partial class ElementQueries
                 sel = kv.Value;
                 foreach (var ele in sel)
                 {
-                    if (KnownValues.ConstantGroup.ProgressBar.UpdateProgressAndCheckCancel(null) == ButtonResult.ReportOutcome)
+                    if (KnownValues.ConstantGroup.Progress.Step(null) == ButtonResult.ReportOutcome)
                     {
-                        progress.Finish();
+                        progress.Close();
                         tx.RollBack();
                         return;
                     }
@@ -262,7 +262,7 @@ public static partial class ElementQueries
                     records.Add(msg);
                 }
             }
-            progress.Finish();
+            progress.Close();
             tx.Commit();
         }
         ValidateVolumes(doc, records, orgOffset);

@@ -54,7 +54,7 @@ namespace FireProtection.Placement
           DescriptionAttribute2("SpacePlacement_Settings.png")]
         public static void PlaceSpaces(Document d)
         {
-            DialogService.ShowWindow("DeepObserve", StringTable.SettingsWindow(), new object[] { d, ElementExtensions.GetMrList() });
+            Geometry5.RevitUiExtensions.ShowDialogWindow("DeepObserve", StringTable.SettingsWindow(), new object[] { d, ElementExtensions.GetMrList() });
         }
 
         [Marker, DescriptionAttribute2("SpacePlacement_CheckAll.png"),
@@ -163,7 +163,7 @@ namespace FireProtection.Placement
                 Entries = r,
             };
 
-            DialogService.ShowTable("DeepObserve", "ValidationErrorsEdit",
+            Geometry5.RevitUiExtensions.CreateWindow("DeepObserve", "ValidationErrorsEdit",
                                     new Object[] { wt, ccTs, ccHs, false, System.Windows.Controls.VirtualizationMode.Standard, ElementExtensions.LoadStyle() });
         }
 

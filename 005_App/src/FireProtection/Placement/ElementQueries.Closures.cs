@@ -39,7 +39,6 @@ namespace FireProtection.Placement
             internal bool HasRoomOrKindG(RoomRecord record) => record.RoomElement != null || record.BottomLimit == Density.Value1;
             internal Room GetRoomRef(RoomRecord record) => record.RoomElement;
             internal bool IsRoomPresent(Room room) => room != null;
-            internal Vector3D ToPoint(XYZ point) => ElementConverters.XyzToPointData(point);
             internal string GetLabelName(OverrideOptions band) => band.Background.Name;
             internal bool IsSelectedNotFc(OverrideOptions band) => band.ShowFill && !(band.Pattern == CursorShape.Value2);
             internal string GetDisplayName(OverrideOptions band) => band.Background.Name;

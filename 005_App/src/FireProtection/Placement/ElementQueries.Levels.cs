@@ -252,7 +252,7 @@ namespace FireProtection.Placement
             // The found type needs a constructor that takes a single CommandArgs, and it must
             // derive from PageEditorViewModel, or h ends up null.
             PageEditorViewModel h = Activator.CreateInstance(ty, new object[] { x }) as PageEditorViewModel;
-            DialogService.ShowWindow(StringTable.SpaceCheckModule(), StringTable.SpaceCheckWindow(), new object[] { h });
+            Geometry5.RevitUiExtensions.ShowDialogWindow(StringTable.SpaceCheckModule(), StringTable.SpaceCheckWindow(), new object[] { h });
         }
     }
 }

@@ -122,7 +122,7 @@ namespace FireProtection.Placement
             if (settings.Bands.Any(DelegateCache.Instance.HasStatusFc))
             {
                 var check = new NameEqualityCheck();
-                check.expectedName = VisualTreeHelper2.Resolve(StringTable.IdParameterKey());
+                check.expectedName = App.Features.WpfHelpers.ToTitleWords(StringTable.IdParameterKey());
                 var option = settings.Bands.FirstOrDefault(check.HasExpectedName);
                 if (option == null)
                 {
@@ -158,7 +158,7 @@ namespace FireProtection.Placement
         private static bool ValidateStorageType(this RoomDisplaySettings settings)
         {
             var matcher = new NamedHostMatcher();
-            matcher.hostName = VisualTreeHelper2.Resolve(StringTable.StatusParameterKey());
+            matcher.hostName = App.Features.WpfHelpers.ToTitleWords(StringTable.StatusParameterKey());
             var option = settings.Bands.FirstOrDefault(matcher.HasHostName);
             // A missing status parameter is accepted; only one that exists with a non-text storage
             // type aborts.
@@ -207,7 +207,7 @@ namespace FireProtection.Placement
                         new List<string> { StringTable.IdColumn() },
                         new List<string> { StringTable.Text119() },
                         false, VirtualizationMode.Recycling, null, false);
-                    WindowHelper.SetOwner(window);
+                    Geometry5.DialogRegistry.SetOwner(window);
                     window.Show();
                     return true;
                 }
@@ -342,7 +342,7 @@ namespace FireProtection.Placement
             var idColumns = new List<string> { StringTable.IdColumn() };
             var hiddenColumns = new List<string> { StringTable.HiddenColumn() };
             var group = new ItemGroup<RoomContainer> { GroupName = StringTable.ResultsGroup(), Entries = rows };
-            DialogService.ShowWindow(StringTable.ResultsWindowAssembly(), StringTable.ResultsWindowType(),
+            Geometry5.RevitUiExtensions.ShowDialogWindow(StringTable.ResultsWindowAssembly(), StringTable.ResultsWindowType(),
                 new object[] { group, hiddenColumns, idColumns, false, VirtualizationMode.Standard, ElementExtensions.LoadStyle(), true });
         }
 
