@@ -13,7 +13,6 @@ namespace x0656fa0a0eba7c1b
     /// <summary>The components attached to a host, in the order they were attached.</summary>
     public class ComponentList : List<IDescribed>
     {
-        public void x451c1b64ecd96eff(IDescribed component) => Add(component);
     }
 
     /// <summary>The components' log: each entry goes to the trace listeners as an error.</summary>

@@ -43,7 +43,7 @@ namespace Design.Checks
             // meets the adjoining segments end to end.
             CompositePath z = new CompositePath
             {
-                Curves = new List<Detail>
+                Items = new List<Detail>
                 {
                     new Segment { First = new Point2D(), Second = p0 },
 
@@ -91,7 +91,7 @@ namespace Design.Checks
 
             CompositePath crossing = new CompositePath
             {
-                Curves = new List<Detail>
+                Items = new List<Detail>
                 {
                     new Segment { First = new Point2D(), Second = p0 },
                     ArcBuilder.CreateArc(p1, p0, p2, 1e-06),
@@ -154,7 +154,7 @@ namespace Design.Checks
 
             CompositePath curve = new CompositePath
             {
-                Curves = new List<Detail>
+                Items = new List<Detail>
                 {
                     new Segment { First = new Point2D(), Second = p0 },
                     ArcBuilder.CreateArc(p1, p0, p2, 1e-06),
@@ -203,7 +203,7 @@ namespace Design.Checks
 
             CompositePath turnout = new CompositePath
             {
-                Curves = new List<Detail>
+                Items = new List<Detail>
                 {
                     new Segment { First = p0, Second = p1 },
                     CurveBuilder.Split(firstBend, new List<Point2D> { p1, p3 }, 1e-06)[1],
@@ -252,7 +252,7 @@ namespace Design.Checks
 
             CompositePath turnout = new CompositePath
             {
-                Curves = new List<Detail>
+                Items = new List<Detail>
                 {
                     start,
                     ArcBuilder.CreateArc(p2, p1, p3, 1e-06),
@@ -299,7 +299,7 @@ namespace Design.Checks
 
             CompositePath scissors = new CompositePath
             {
-                Curves = new List<Detail>
+                Items = new List<Detail>
                 {
                     new Segment { First = p0, Second = p1 },
                     firstArc,
@@ -351,7 +351,7 @@ namespace Design.Checks
 
             CompositePath doubleCurve = new CompositePath
             {
-                Curves = new List<Detail>
+                Items = new List<Detail>
                 {
                     start,
                     ArcBuilder.CreateArc(p2, p1, p3, 1e-06),

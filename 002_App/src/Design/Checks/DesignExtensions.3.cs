@@ -49,13 +49,13 @@ namespace Design.Checks
             Point2D af = CurveBuilder.Rotate(DynamicBindingCache.TangentPoint(ad, t, 1e-06), ab, Vector3.UnitZ, Math.PI / 2);
 
             Segment ah = new Segment() { First = o, Second = p };//bottom segment
-            Circle ai = ArcBuilder.ThroughPoints(q, p, r, 1e-06);//bottom left outside arc
+            Circle ai = ArcBuilder.CreateArc(q, p, r, 1e-06);//bottom left outside arc
             Segment aj = new Segment() { First = r, Second = s };//left segment
-            Circle ak = ArcBuilder.ThroughPoints(t, s, ae, 1e-06);//top left outside arc
+            Circle ak = ArcBuilder.CreateArc(t, s, ae, 1e-06);//top left outside arc
             Segment al = new Segment() { First = ae, Second = af };//tangent segment
-            Circle am = ArcBuilder.ThroughPoints(ab, af, aa, 1e-06);//top right outside arc
+            Circle am = ArcBuilder.CreateArc(ab, af, aa, 1e-06);//top right outside arc
             Segment an = new Segment() { First = aa, Second = y };//right segment
-            Circle ao = ArcBuilder.ThroughPoints(x, y, w, 1e-06);//bottom right outside arc
+            Circle ao = ArcBuilder.CreateArc(x, y, w, 1e-06);//bottom right outside arc
             Segment ap = new Segment() { First = w, Second = p + new Vector3() { Z = -k.Value7 } };//right segment bottom
             Segment aq = new Segment() { First = v, Second = u };//bottom notch segment
 
@@ -87,13 +87,13 @@ namespace Design.Checks
             Segment ac = new Segment() { First = m, Second = n };
             // Each corner arc passes through the corner point with its two neighbours at offset l.
             // The middle argument is the point the arc bends around.
-            Circle ad = ArcBuilder.ThroughPoints(o, n, p, 1e-06);
+            Circle ad = ArcBuilder.CreateArc(o, n, p, 1e-06);
             Segment ae = new Segment() { First = p, Second = q };
-            Circle af = ArcBuilder.ThroughPoints(r, q, s, 1e-06);
+            Circle af = ArcBuilder.CreateArc(r, q, s, 1e-06);
             Segment ah = new Segment() { First = s, Second = t };
-            Circle ai = ArcBuilder.ThroughPoints(u, t, v, 1e-06);
+            Circle ai = ArcBuilder.CreateArc(u, t, v, 1e-06);
             Segment aj = new Segment() { First = v, Second = w };
-            Circle ak = ArcBuilder.ThroughPoints(x, w, y, 1e-06);
+            Circle ak = ArcBuilder.CreateArc(x, w, y, 1e-06);
             Segment al = new Segment() { First = y, Second = aa };
             // The last segment and the three translated pieces sit at depth −Value5, forming the
             // second layer of the profile.
@@ -125,17 +125,17 @@ namespace Design.Checks
             Point2D ad = ac + new Vector3() { X = l };
             Point2D ae = ad + new Vector3() { Y = -l };
             Segment af = new Segment() { First = new Point2D(), Second = m };//bottom segment
-            Circle ah = ArcBuilder.ThroughPoints(n, m, o, 1e-06);//bottom left outside arc
+            Circle ah = ArcBuilder.CreateArc(n, m, o, 1e-06);//bottom left outside arc
             Segment ai = new Segment() { First = o, Second = p };//left segment
-            Circle aj = ArcBuilder.ThroughPoints(q, p, r, 1e-06);//top left outside arc
+            Circle aj = ArcBuilder.CreateArc(q, p, r, 1e-06);//top left outside arc
             Segment ak = new Segment() { First = r, Second = s };//top segment
-            Circle al = ArcBuilder.ThroughPoints(t, s, u, 1e-06);//top right outside arc
+            Circle al = ArcBuilder.CreateArc(t, s, u, 1e-06);//top right outside arc
             Segment am = new Segment() { First = u, Second = v };//right segment
-            Circle an = ArcBuilder.ThroughPoints(w, v, x, 1e-06);//bottom right outside arc
+            Circle an = ArcBuilder.CreateArc(w, v, x, 1e-06);//bottom right outside arc
             Segment ao = new Segment() { First = x, Second = y };//right segment bottom
-            Circle ap = ArcBuilder.ThroughPoints(aa, y, ab, 1e-06);//bottom middle outside arc
+            Circle ap = ArcBuilder.CreateArc(aa, y, ab, 1e-06);//bottom middle outside arc
             Segment aq = new Segment() { First = ab, Second = ac };//bottom middle segment
-            Circle ar = ArcBuilder.ThroughPoints(ad, ac, ae, 1e-06);//bottom middle outside arc
+            Circle ar = ArcBuilder.CreateArc(ad, ac, ae, 1e-06);//bottom middle outside arc
             Segment @as = new Segment() { First = ae, Second = ae + new Vector3() { X = k.Value6 - k.Value7 - k.Value8 } };//left segment bottom
             return new CompositePath()
             {
@@ -155,7 +155,7 @@ namespace Design.Checks
             Point2D n = new Point2D() { Y = k.Value3 - k.Value4 };
             // The result is a single arc through both chord ends, with its apex at height Value3 −
             // Value4.
-            return ArcBuilder.ThroughPoints(n, l, m, 1e-06);
+            return ArcBuilder.CreateArc(n, l, m, 1e-06);
         }
         private static Detail BuildCircularArcProfile(this FourValueBlock k)
         {
@@ -168,7 +168,7 @@ namespace Design.Checks
             // The mirrored point gives the symmetric end, so the intersection yields two pieces.
             // The first is kept as is and the second is sampled.
             Point2D p = CurveBuilder.ApplyTransform(o, Transform.Mirror);
-            List<Detail> q = CurveBuilder.Intersect(new Ray() { Origin = n, Direction = Vector3.UnitZ, Scale = m }, new List<Point2D> { o, p }, 1e-06);//intersection
+            List<Detail> q = CurveBuilder.Split(new Ray() { Origin = n, Direction = Vector3.UnitZ, Scale = m }, new List<Point2D> { o, p }, 1e-06);//intersection
             Detail r = q[0];
             Detail s = q[1];
             // Sampled with 100 divisions and dropping −Value3 per radian. The last item is the
@@ -176,7 +176,7 @@ namespace Design.Checks
             PairGroup t = s.SampleCurve(100, -k.Value3);//discretization with 100 divisions
             return new CompositePath()
             {
-                Items = new List<Detail> { r, t, CurveBuilder.Move(r, new Vector3() { Z = -k.Value3 }) }
+                Items = new List<Detail> { r, t, CurveBuilder.Translate(r, new Vector3() { Z = -k.Value3 }) }
             };
         }
         private static Detail BuildSpacedLoopProfile(this FiveValueBlock k)
@@ -200,11 +200,11 @@ namespace Design.Checks
             {
                 Point2D v = CurveBuilder.Rotate(p, l, Vector3.UnitZ, o);
                 Point2D w = CurveBuilder.Rotate(p, l, Vector3.UnitZ, -o);
-                List<Detail> x = CurveBuilder.Intersect(new Ray() { Origin = l, Direction = Vector3.UnitZ, Scale = m }, new List<Point2D> { v, p, w }, 1e-06);
+                List<Detail> x = CurveBuilder.Split(new Ray() { Origin = l, Direction = Vector3.UnitZ, Scale = m }, new List<Point2D> { v, p, w }, 1e-06);
                 r = CurveBuilder.Normalize(x[0]).SampleCurve(25, -k.Value2 * n / 2);
                 // The end piece is shifted down by the whole drop before it, Value2·(Value3 −
                 // n/2), so it continues from the last full turn.
-                s = CurveBuilder.Move(CurveBuilder.Normalize(x[2]), new Vector3() { Z = -k.Value2 * (k.Value3 - n / 2) }).SampleCurve(25, -k.Value2 * n / 2);
+                s = CurveBuilder.Translate(CurveBuilder.Normalize(x[2]), new Vector3() { Z = -k.Value2 * (k.Value3 - n / 2) }).SampleCurve(25, -k.Value2 * n / 2);
                 q.Add(r);
             }
             // The full turns start below the first partial piece, or at the origin when n is 0.
@@ -212,7 +212,7 @@ namespace Design.Checks
             // Runs once per whole turn. The int counter is compared with the double Value3 − n.
             for (int y = 0; y < k.Value3 - n; y++)
             {
-                Detail aa = CurveBuilder.Normalize(CurveBuilder.Intersect(new Ray() { Origin = t, Direction = Vector3.UnitZ, Scale = m }, new List<Point2D> { t + new Vector3() { Y = m } }, 1e-06)[0]);
+                Detail aa = CurveBuilder.Normalize(CurveBuilder.Split(new Ray() { Origin = t, Direction = Vector3.UnitZ, Scale = m }, new List<Point2D> { t + new Vector3() { Y = m } }, 1e-06)[0]);
                 PairGroup ab = aa.SampleCurve(100, -k.Value2);
                 q.Add(ab);
                 // Each full turn descends by Value2, so the next one starts where this one ends.
@@ -242,13 +242,13 @@ namespace Design.Checks
             Point2D w = v + new Vector3() { Z = l };
             Point2D x = w + new Vector3() { Y = -l };
             Segment y = new Segment() { First = new Point2D(), Second = m };
-            Circle aa = ArcBuilder.ThroughPoints(n, m, o, 1e-06);
+            Circle aa = ArcBuilder.CreateArc(n, m, o, 1e-06);
             Segment ab = new Segment() { First = o, Second = p };
-            Circle ac = ArcBuilder.ThroughPoints(q, p, r, 1e-06);
+            Circle ac = ArcBuilder.CreateArc(q, p, r, 1e-06);
             Segment ad = new Segment() { First = r, Second = s };
-            Circle ae = ArcBuilder.ThroughPoints(t, s, u, 1e-06);
+            Circle ae = ArcBuilder.CreateArc(t, s, u, 1e-06);
             Segment af = new Segment() { First = u, Second = v };
-            Circle ah = ArcBuilder.ThroughPoints(w, v, x, 1e-06);
+            Circle ah = ArcBuilder.CreateArc(w, v, x, 1e-06);
             // The closing run rises by Value4 − Value5 − Value6 from the last arc end.
             Segment ai = new Segment() { First = x, Second = x + new Vector3() { Z = k.Value4 - k.Value5 - k.Value6 } };
             return new CompositePath()

@@ -64,13 +64,13 @@ namespace Design.Checks
                 First = new Point2D(),
                 Second = firstStart
             };
-            var firstArc = ArcBuilder.Create(firstCenter, firstStart, firstEnd, 1e-06);
+            var firstArc = ArcBuilder.CreateArc(firstCenter, firstStart, firstEnd, 1e-06);
             var slant = new Segment
             {
                 First = firstEnd,
                 Second = secondStart
             };
-            var secondArc = ArcBuilder.Create(secondCenter, secondStart, secondEnd, 1e-06);
+            var secondArc = ArcBuilder.CreateArc(secondCenter, secondStart, secondEnd, 1e-06);
             var leadOut = new Segment
             {
                 First = secondEnd,
@@ -78,7 +78,7 @@ namespace Design.Checks
             };
             return new CompositePath
             {
-                Parts = new System.Collections.Generic.List<Detail>
+                Items = new System.Collections.Generic.List<Detail>
                 {
                     leadIn,
                     firstArc,
@@ -136,13 +136,13 @@ namespace Design.Checks
                 First = tip,
                 Second = tangentPoint
             };
-            var lowerArc = ArcBuilder.Create(lowerCenter, tangentPoint, lowerEnd, 1e-06);
+            var lowerArc = ArcBuilder.CreateArc(lowerCenter, tangentPoint, lowerEnd, 1e-06);
             var top = new Segment
             {
                 First = lowerEnd,
                 Second = cornerStart
             };
-            var cornerArc = ArcBuilder.Create(cornerCenter, cornerStart, cornerEnd, 1e-06);
+            var cornerArc = ArcBuilder.CreateArc(cornerCenter, cornerStart, cornerEnd, 1e-06);
             var drop = new Segment
             {
                 First = cornerEnd,
@@ -150,7 +150,7 @@ namespace Design.Checks
             };
             return new CompositePath
             {
-                Parts = new System.Collections.Generic.List<Detail>
+                Items = new System.Collections.Generic.List<Detail>
                 {
                     tail,
                     lowerArc,
@@ -201,13 +201,13 @@ namespace Design.Checks
                 First = tip,
                 Second = tangentPoint
             };
-            var lowerArc = ArcBuilder.Create(lowerCenter, tangentPoint, lowerEnd, 1e-06);
+            var lowerArc = ArcBuilder.CreateArc(lowerCenter, tangentPoint, lowerEnd, 1e-06);
             var top = new Segment
             {
                 First = lowerEnd,
                 Second = cornerStart
             };
-            var cornerArc = ArcBuilder.Create(cornerCenter, cornerStart, cornerEnd, 1e-06);
+            var cornerArc = ArcBuilder.CreateArc(cornerCenter, cornerStart, cornerEnd, 1e-06);
             var drop = new Segment
             {
                 First = cornerEnd,
@@ -215,7 +215,7 @@ namespace Design.Checks
             };
             return new CompositePath
             {
-                Parts = new System.Collections.Generic.List<Detail>
+                Items = new System.Collections.Generic.List<Detail>
                 {
                     tail,
                     lowerArc,
@@ -280,13 +280,13 @@ namespace Design.Checks
                 First = new Point2D(),
                 Second = firstStart
             };
-            var firstArc = ArcBuilder.Create(firstCenter, firstStart, firstEnd, 1e-06);
+            var firstArc = ArcBuilder.CreateArc(firstCenter, firstStart, firstEnd, 1e-06);
             var slant = new Segment
             {
                 First = firstEnd,
                 Second = secondStart
             };
-            var secondArc = ArcBuilder.Create(secondCenter, secondStart, secondEnd, 1e-06);
+            var secondArc = ArcBuilder.CreateArc(secondCenter, secondStart, secondEnd, 1e-06);
             var leadOut = new Segment
             {
                 First = secondEnd,
@@ -294,7 +294,7 @@ namespace Design.Checks
             };
             return new CompositePath
             {
-                Parts = new System.Collections.Generic.List<Detail> { leadIn, firstArc, slant, secondArc, leadOut }
+                Items = new System.Collections.Generic.List<Detail> { leadIn, firstArc, slant, secondArc, leadOut }
             };
         }
 
@@ -349,19 +349,19 @@ namespace Design.Checks
                 First = new Point2D(),
                 Second = firstStart
             };
-            var firstArc = ArcBuilder.Create(firstCenter, firstStart, firstEnd, 1e-06);
+            var firstArc = ArcBuilder.CreateArc(firstCenter, firstStart, firstEnd, 1e-06);
             var firstLeg = new Segment
             {
                 First = firstEnd,
                 Second = secondStart
             };
-            var secondArc = ArcBuilder.Create(secondCenter, secondStart, secondEnd, 1e-06);
+            var secondArc = ArcBuilder.CreateArc(secondCenter, secondStart, secondEnd, 1e-06);
             var secondLeg = new Segment
             {
                 First = secondEnd,
                 Second = thirdStart
             };
-            var thirdArc = ArcBuilder.Create(thirdCenter, thirdStart, thirdEnd, 1e-06);
+            var thirdArc = ArcBuilder.CreateArc(thirdCenter, thirdStart, thirdEnd, 1e-06);
             var leadOut = new Segment
             {
                 First = thirdEnd,
@@ -370,7 +370,7 @@ namespace Design.Checks
                     Y = k.EndHeight - radius - k.Thickness / 2.0
                 }
             };
-            return new CompositePath { Parts = new System.Collections.Generic.List<Detail> { leadIn, firstArc, firstLeg, secondArc, secondLeg, thirdArc, leadOut } };
+            return new CompositePath { Items = new System.Collections.Generic.List<Detail> { leadIn, firstArc, firstLeg, secondArc, secondLeg, thirdArc, leadOut } };
         }
 
         /// <summary>
@@ -420,19 +420,19 @@ namespace Design.Checks
                 First = new Point2D(),
                 Second = firstStart
             };
-            var firstArc = ArcBuilder.Create(firstCenter, firstStart, firstEnd, 1e-06);
+            var firstArc = ArcBuilder.CreateArc(firstCenter, firstStart, firstEnd, 1e-06);
             var firstLeg = new Segment
             {
                 First = firstEnd,
                 Second = secondStart
             };
-            var secondArc = ArcBuilder.Create(secondCenter, secondStart, secondEnd, 1e-06);
+            var secondArc = ArcBuilder.CreateArc(secondCenter, secondStart, secondEnd, 1e-06);
             var secondLeg = new Segment
             {
                 First = secondEnd,
                 Second = thirdStart
             };
-            var thirdArc = ArcBuilder.Create(thirdCenter, thirdStart, thirdEnd, 1e-06);
+            var thirdArc = ArcBuilder.CreateArc(thirdCenter, thirdStart, thirdEnd, 1e-06);
             var leadOut = new Segment
             {
                 First = thirdEnd,
@@ -441,7 +441,7 @@ namespace Design.Checks
                     Y = -k.EndHeight + radius + k.Thickness / 2.0
                 }
             };
-            return new CompositePath { Parts = new System.Collections.Generic.List<Detail> { leadIn, firstArc, firstLeg, secondArc, secondLeg, thirdArc, leadOut } };
+            return new CompositePath { Items = new System.Collections.Generic.List<Detail> { leadIn, firstArc, firstLeg, secondArc, secondLeg, thirdArc, leadOut } };
         }
 
         private static Detail BuildRecessPath(this FiveValues k)
@@ -533,7 +533,7 @@ namespace Design.Checks
             };
             // The front arc is reused, moved back by Fourth, so the front and back bends match in
             // shape.
-            return new CompositePath { Parts = new System.Collections.Generic.List<Detail> { entry, arc, crossing, backArc, returnLeg, CurveBuilder.Translate(arc, new Vector3 { Z = -k.Fourth }), exit } };
+            return new CompositePath { Items = new System.Collections.Generic.List<Detail> { entry, arc, crossing, backArc, returnLeg, CurveBuilder.Translate(arc, new Vector3 { Z = -k.Fourth }), exit } };
         }
 
         private static Detail BuildArcTransitionPath(this EightValues k)
@@ -602,14 +602,14 @@ namespace Design.Checks
                 First = new Point2D(),
                 Second = firstStart
             };
-            var firstArc = ArcBuilder.Create(firstCenter, firstStart, firstEnd, 1e-06);
-            var secondArc = ArcBuilder.Create(secondCenter, slopeEnd, secondEnd, 1e-06);
+            var firstArc = ArcBuilder.CreateArc(firstCenter, firstStart, firstEnd, 1e-06);
+            var secondArc = ArcBuilder.CreateArc(secondCenter, slopeEnd, secondEnd, 1e-06);
             var run = new Segment
             {
                 First = secondEnd,
                 Second = thirdStart
             };
-            var thirdArc = ArcBuilder.Create(thirdCenter, thirdStart, thirdEnd, 1e-06);
+            var thirdArc = ArcBuilder.CreateArc(thirdCenter, thirdStart, thirdEnd, 1e-06);
             var leadOut = new Segment
             {
                 First = thirdEnd,
@@ -618,7 +618,7 @@ namespace Design.Checks
                     Y = -k.Fifth + radius + k.Seventh / 2.0
                 }
             };
-            return new CompositePath { Parts = new System.Collections.Generic.List<Detail> { leadIn, firstArc, slope, secondArc, run, thirdArc, leadOut } };
+            return new CompositePath { Items = new System.Collections.Generic.List<Detail> { leadIn, firstArc, slope, secondArc, run, thirdArc, leadOut } };
         }
 
         /// <summary>
@@ -684,14 +684,14 @@ namespace Design.Checks
                 First = new Point2D(),
                 Second = firstStart
             };
-            var firstArc = ArcBuilder.Create(firstCenter, firstStart, firstEnd, 1e-06);
-            var secondArc = ArcBuilder.Create(secondCenter, slopeEnd, secondEnd, 1e-06);
+            var firstArc = ArcBuilder.CreateArc(firstCenter, firstStart, firstEnd, 1e-06);
+            var secondArc = ArcBuilder.CreateArc(secondCenter, slopeEnd, secondEnd, 1e-06);
             var run = new Segment
             {
                 First = secondEnd,
                 Second = thirdStart
             };
-            var thirdArc = ArcBuilder.Create(thirdCenter, thirdStart, thirdEnd, 1e-06);
+            var thirdArc = ArcBuilder.CreateArc(thirdCenter, thirdStart, thirdEnd, 1e-06);
             var leadOut = new Segment
             {
                 First = thirdEnd,
@@ -700,7 +700,7 @@ namespace Design.Checks
                     Y = k.Fifth - radius - k.Seventh / 2.0
                 }
             };
-            return new CompositePath { Parts = new System.Collections.Generic.List<Detail> { leadIn, firstArc, slope, secondArc, run, thirdArc, leadOut } };
+            return new CompositePath { Items = new System.Collections.Generic.List<Detail> { leadIn, firstArc, slope, secondArc, run, thirdArc, leadOut } };
         }
 
         private static Detail BuildHookPath(this EightLevels k)
@@ -755,19 +755,19 @@ namespace Design.Checks
                 First = new Point2D(),
                 Second = firstStart
             };
-            var firstArc = ArcBuilder.Create(firstCenter, firstStart, firstEnd, 1e-06);
+            var firstArc = ArcBuilder.CreateArc(firstCenter, firstStart, firstEnd, 1e-06);
             var firstLeg = new Segment
             {
                 First = firstEnd,
                 Second = secondStart
             };
-            var secondArc = ArcBuilder.Create(secondCenter, secondStart, secondEnd, 1e-06);
+            var secondArc = ArcBuilder.CreateArc(secondCenter, secondStart, secondEnd, 1e-06);
             var secondLeg = new Segment
             {
                 First = secondEnd,
                 Second = thirdStart
             };
-            var thirdArc = ArcBuilder.Create(thirdCenter, thirdStart, thirdEnd, 1e-06);
+            var thirdArc = ArcBuilder.CreateArc(thirdCenter, thirdStart, thirdEnd, 1e-06);
             // The hook is built flat with length First - setback and then turned by the angle
             // about the arc end, so it leaves that end at the hook angle.
             var hook = CurveBuilder.Rotate(new Segment
@@ -778,7 +778,7 @@ namespace Design.Checks
                     X = k.First - setback
                 }
             }, thirdEnd, Vector3.UnitZ, angle);
-            return new CompositePath { Parts = new System.Collections.Generic.List<Detail> { leadIn, firstArc, firstLeg, secondArc, secondLeg, thirdArc, hook } };
+            return new CompositePath { Items = new System.Collections.Generic.List<Detail> { leadIn, firstArc, firstLeg, secondArc, secondLeg, thirdArc, hook } };
         }
     }
 }

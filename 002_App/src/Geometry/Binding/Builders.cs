@@ -42,10 +42,6 @@ namespace Geometry.Binding
                 EndAngle = angle
             };
         }
-
-        public static Circle Create(Point2D center, Point2D start, Point2D end, double tolerance) => CreateArc(center, start, end, tolerance);
-
-        public static Circle ThroughPoints(Point2D center, Point2D start, Point2D end, double tolerance) => CreateArc(center, start, end, tolerance);
     }
 
     /// <summary>Moves, turns, reflects and cuts the points and shapes of the profiles.</summary>
@@ -109,8 +105,6 @@ namespace Geometry.Binding
             }
         }
 
-        public static Detail Move(Detail detail, Vector3 offset) => Translate(detail, offset);
-
         /// <summary>The point reflected in the plane.</summary>
         public static Point2D ApplyTransform(Point2D point, Transform plane)
         {
@@ -153,8 +147,6 @@ namespace Geometry.Binding
             }
             return pieces;
         }
-
-        public static List<Detail> Intersect(Ray circle, List<Point2D> points, double tolerance) => Split(circle, points, tolerance);
 
         /// <summary>
         /// An arc re-based so that it starts at angle 0 of its frame; other shapes are returned as

@@ -10,14 +10,11 @@ namespace Geometry.Shapes
     public abstract class Detail : IGeometry, IIdentified { }
 
     /// <summary>
-    /// A path made of shapes in walking order. The builders fill it as Items, Parts or Curves:
-    /// the three names are one list.
+    /// A path made of shapes in walking order.
     /// </summary>
     public class CompositePath : Detail, IBounded, IDescribable
     {
         public virtual List<Detail> Items { get; set; } = new List<Detail>();
-        public virtual List<Detail> Parts { get => Items; set => Items = value; }
-        public virtual List<Detail> Curves { get => Items; set => Items = value; }
     }
 
     /// <summary>

@@ -23,7 +23,7 @@ namespace Components.Extensions
                 // When data is itself an instance of exactly componentType, it is attached
                 // directly; a subclass instance fails this exact-type check and falls through to
                 // creation.
-                host.cST.x451c1b64ecd96eff(data as IDescribed);
+                host.cST.Add(data as IDescribed);
             }
             else
             {
@@ -31,7 +31,7 @@ namespace Components.Extensions
                 // cannot fail after the IsAssignableFrom check.
                 IComponent component = (IComponent)Activator.CreateInstance(componentType);
                 component.cyX = data;
-                host.cST.x451c1b64ecd96eff(component);
+                host.cST.Add(component);
             }
         }
 
@@ -40,7 +40,7 @@ namespace Components.Extensions
             if (host == null)
             {
                 Logger.x12fda70f04f7dce3(StringResources.bd());
-            } else host.cST.x451c1b64ecd96eff(component);
+            } else host.cST.Add(component);
         }
     }
 }
