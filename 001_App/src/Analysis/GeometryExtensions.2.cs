@@ -110,8 +110,8 @@ namespace Analysis {
 				Logger.LogWarning(string.Format(StringTable.RelativeChangeNoReturns(), aa.UniqueId));
 				return 0;
 			}
-			double ac = GeometryExtensions3.Area((Contour)BuildOutline(aa), 1e-6);
-			double ad = GeometryExtensions3.Area((Contour)BuildOutline(aa.Returns), 1e-6);
+			double ac = GeometryExtensions3.Area((Contour)ToPolyline(aa), 1e-6);
+			double ad = GeometryExtensions3.Area((Contour)ToPolyline(aa.Returns), 1e-6);
 			// Share of the outline area not covered by the returns. For an outline of 200 and
 			// returns of 150 the result is (200 - 150) / 200 = 0.25.
 			double ae = ac - ad;

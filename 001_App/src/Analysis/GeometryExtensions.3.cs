@@ -201,7 +201,7 @@ namespace Analysis {
                 foreach (App.Models4.Order order in orders) polylines.Add(ToPolyline(order));
                 // Only the single result for the one point is taken. A null orders list returns
                 // false here, while IntersectsPlanes below returns a one-item list holding false.
-                return System.Linq.Enumerable.First<bool>((System.Collections.Generic.IEnumerable<bool>)App.Geometry.GeometryExtensions3.IntersectsPlanes(polylines, new System.Collections.Generic.List<Geometry.Vector3D>(){point}, inclusive, tolerance));
+                return System.Linq.Enumerable.First<bool>((System.Collections.Generic.IEnumerable<bool>)App.Geometry.GeometryExtensions3.IsWithinRegion(polylines, new System.Collections.Generic.List<Geometry.Vector3D>(){point}, inclusive, tolerance));
             }
         }
 
@@ -214,7 +214,7 @@ namespace Analysis {
             } else {
                 System.Collections.Generic.List<Geometry.Polyline> polylines = new System.Collections.Generic.List<Geometry.Polyline>();
                 foreach (App.Models4.Order order in orders) polylines.Add(ToPolyline(order));
-                return App.Geometry.GeometryExtensions3.IntersectsPlanes(polylines, points, inclusive, tolerance);
+                return App.Geometry.GeometryExtensions3.IsWithinRegion(polylines, points, inclusive, tolerance);
             }
         }
 

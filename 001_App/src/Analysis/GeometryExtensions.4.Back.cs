@@ -53,7 +53,7 @@ namespace Analysis
             // Only pieces that touch the largest first value exactly once and the largest second
             // value exactly once are kept, so a piece running along one of those extremes (two or
             // more hits) is dropped.
-            foreach (Curve2 temp in GeometryExtensions2.SplitAtIntersections(ccol, GeometryExtensions3.GetProfiles((Contour)ccol, 0.000001, 0.000001), 0.000001))
+            foreach (Curve2 temp in GeometryExtensions2.SplitAtIntersections(ccol, GeometryExtensions3.ToVertexList((Contour)ccol, 0.000001, 0.000001), 0.000001))
             {
                 if (GeometryExtensions3.AsPointList(temp).Count(sides.EqualsFirstValue) == 1
                     && GeometryExtensions3.AsPointList(temp).Count(sides.EqualsSecondValue) == 1)

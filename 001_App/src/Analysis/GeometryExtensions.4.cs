@@ -315,13 +315,13 @@ namespace Analysis
             }
 
             double rst = 0;
-            List<Vector3D> lns = GeometryExtensions3.GetProfiles((Contour)aa, tolerance, boundary);
+            List<Vector3D> lns = GeometryExtensions3.ToVertexList((Contour)aa, tolerance, boundary);
             if (lns.Count < 3 || !GeometryExtensions3.IsClosed2(aa, tolerance) || !GeometryExtensions3.IsValid(aa, tolerance)) return -1;
 
             // Smoothing happens only after the closed and valid checks, so those checks see the
             // unsmoothed outline.
             aa = GeometryExtensions2.Smooth(aa, boundary, 0.000001);
-            Pose standardLine = App.Geometry.GeometryExtensions.GetOutsideLine(aa, tolerance);
+            Pose standardLine = App.Geometry.GeometryExtensions.FitPlane(aa, tolerance);
             // The reference line's direction is flipped unless the outline runs counter-clockwise
             // relative to it, so the same shape gives the same angle whatever order its points
             // were drawn in.

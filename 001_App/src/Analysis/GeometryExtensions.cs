@@ -88,7 +88,7 @@ namespace Analysis
             }
             // The "angle" here is the lowest Z of the outline's bounds, not an angular value. It
             // returns -1 for a null container.
-            BoundingBox cd = GeometryExtensions3.DynamicBounds(GetGeoCurve(aa));
+            BoundingBox cd = GeometryExtensions3.DynamicBounds(ToPolyline(aa));
             double ce = cd.Min.Z;
             return ce;
         }
@@ -99,7 +99,7 @@ namespace Analysis
                 Logger.Debug(StringTable.ContainerIsNullForSweepAngle());
                 return -1;
             }
-            BoundingBox cf = GeometryExtensions3.DynamicBounds(GetGeoCurve(aa));
+            BoundingBox cf = GeometryExtensions3.DynamicBounds(ToPolyline(aa));
             // The vertical extent of the bounds; for example, Z from 2 to 5 gives 3.
             double cg = cf.Max.Z - cf.Min.Z;
             return cg;
@@ -116,7 +116,7 @@ namespace Analysis
                 Logger.Debug(StringTable.DirectionIsNull());
                 return -1;
             }
-            return BearingFrom(GetGeoCurve(aa), ab);
+            return BearingFrom(ToPolyline(aa), ab);
         }
         public static double BearingFrom(this Polyline aa, Vector3 ab)
         {
@@ -161,7 +161,7 @@ namespace Analysis
                 Logger.Debug(StringTable.OrderIsNullForCircle());
                 return null;
             }
-            return GeometryExtensions3.BoundsOfShapeGroupWrapper(GetGeoCurve(aa));
+            return GeometryExtensions3.BoundsOfShapeGroupWrapper(ToPolyline(aa));
         }
         public static string ToCompassPoint(double aa, int ab = 8)
         {
@@ -237,7 +237,7 @@ namespace Analysis
             {
                 // Straight features are merged into regions; all others are appended unchanged
                 // after them, so region outputs come first.
-                if (ad.Priority == UnitCode.Straight) ab.Add(GetGeoCurve(ad)); else ac.Add(GetGeoCurve(ad));
+                if (ad.Priority == UnitCode.Straight) ab.Add(ToPolyline(ad)); else ac.Add(ToPolyline(ad));
             }
             List<Polyline> af = App.Geometry.GeometryExtensions.BuildRegions(ab, 1E-06);
             af.AddRange(ac);
@@ -483,7 +483,7 @@ namespace Analysis
                 Logger.Display(StringTable.AngleNotSupported());
                 return null;
             }
-            Polyline af = GetGeoCurve(aa);
+            Polyline af = ToPolyline(aa);
             if (af == null) return null;
             double ah = double.MaxValue;
             Curve2 ai = null;
@@ -515,7 +515,7 @@ namespace Analysis
                 Logger.Debug(StringTable.OrdersAreNullForCrossing());
                 return null;
             }
-            return FindCrossingPoint(GetGeoCurve(aa), ab);
+            return FindCrossingPoint(ToPolyline(aa), ab);
         }
 
         public static Vector3D FindOppositePoint(this Order aa, List<Order> ab)
@@ -530,7 +530,7 @@ namespace Analysis
                 Logger.Debug(StringTable.OrdersAreNullForOpposite());
                 return null;
             }
-            return FindOppositePoint(GetGeoCurve(aa), ab);
+            return FindOppositePoint(ToPolyline(aa), ab);
         }
 
         public static List<Measurement2> ToSegmentList(this List<IEntity> aa)

@@ -34,7 +34,7 @@ namespace Analysis
 
             foreach (Order af in aa)
             {
-                Contour ag = (Contour)GetOutline(af);
+                Contour ag = (Contour)ToPolyline(af);
                 Vector3 ah = ag.PolygonNormal(1e-06);
                 Vector3D ai = ag.PolyhedronCentroid(1e-06);
                 // The probe points sit 0.01 either side of the centroid along the polygon normal.

@@ -36,8 +36,8 @@ namespace Analysis
             if (aa == null || ab == null)
                 return false;
 
-            List<Vector3D> ac = GetOutline(aa).AsPointList();
-            List<Vector3D> ad = GetOutline(ab).AsPointList();
+            List<Vector3D> ac = ToPolyline(aa).AsPointList();
+            List<Vector3D> ad = ToPolyline(ab).AsPointList();
 
             // Differing vertex counts fail early. After that, each vertex only has to be found
             // somewhere in the other list, so order and direction are ignored.
@@ -308,15 +308,15 @@ namespace Analysis
                     // The area is split in two. The part covered by Returns is weighted by the
                     // Receiver value and the rest by the Sender value. For example, an outline
                     // area of 10 with a Returns area of 4 gives 4×Receiver and 6×Sender.
-                    double ak = ((Contour)GetOutline(aa.Returns)).Area(1e-06);//局部厚度
+                    double ak = ((Contour)ToPolyline(aa.Returns)).Area(1e-06);//局部厚度
                     ad = ak * aa.Receiver.ConvertKQToDouble();//起始面厚度
-                    ae = (((Contour)GetOutline(aa)).Area(1e-06) - ak) * aa.Sender.ConvertKQToDouble();//终止面厚度
+                    ae = (((Contour)ToPolyline(aa)).Area(1e-06) - ak) * aa.Sender.ConvertKQToDouble();//终止面厚度
                 }
                 else
                 {
                     // Without Returns, the whole outline area is weighted by the Receiver value
                     // and the Sender weight stays 0.
-                    ad = ((Contour)GetOutline(aa)).Area(1e-06) * aa.Receiver.ConvertKQToDouble();//起始面厚度
+                    ad = ((Contour)ToPolyline(aa)).Area(1e-06) * aa.Receiver.ConvertKQToDouble();//起始面厚度
                 }
 
             }
@@ -369,7 +369,7 @@ namespace Analysis
                 return -1;
             }
 
-            return GetOutline(aa).GetMaxY(ab);
+            return ToPolyline(aa).GetMaxY(ab);
         }
 
         public static double GetMaxY(this Shipment aa, int ab = 3)
@@ -380,7 +380,7 @@ namespace Analysis
                 return -1;
             }
 
-            return GetOutline(aa).GetMaxY(ab);
+            return ToPolyline(aa).GetMaxY(ab);
         }
 
         public static double GetMinY(this Polyline aa, int ab = 3)
@@ -401,7 +401,7 @@ namespace Analysis
                 return -1;
             }
 
-            return GetOutline(aa).GetMinY(ab);
+            return ToPolyline(aa).GetMinY(ab);
         }
 
         public static double GetMinY(this Shipment aa, int ab = 3)
@@ -412,7 +412,7 @@ namespace Analysis
                 return -1;
             }
 
-            return GetOutline(aa).GetMinY(ab);
+            return ToPolyline(aa).GetMinY(ab);
         }
         #endregion
 
@@ -489,7 +489,7 @@ namespace Analysis
                 return null;
             }
 
-            return ((Curve2)GetOutline(aa)).ExpandInstrument().Cast<Contact>().ToList();
+            return ((Curve2)ToPolyline(aa)).ExpandInstrument().Cast<Contact>().ToList();
         }
 
         public static List<Contact> GetChildLinks(this Order aa)
@@ -500,7 +500,7 @@ namespace Analysis
                 return null;
             }
 
-            return ((Curve2)GetOutline(aa)).ExpandInstrument().Cast<Contact>().ToList();
+            return ((Curve2)ToPolyline(aa)).ExpandInstrument().Cast<Contact>().ToList();
         }
         #endregion
 
@@ -521,7 +521,7 @@ namespace Analysis
 
             Pose ad = GeometryFactory.CreatePlaneRay(GeometryFactory.CreatePoint(0, 0, 0), GeometryFactory.CreateVector(0, 0, 1));
             Vector3 ae = GeometryFactory.CreateVector(Math.Cos(ab), Math.Sin(ab), 0);
-            Vector3 af = ((Contour)GetOutline(aa)).PolygonNormal(1e-06);
+            Vector3 af = ((Contour)ToPolyline(aa)).PolygonNormal(1e-06);
 
             // A horizontal face has a vertical normal with no direction in plan, so no bearing can
             // be measured.
@@ -641,7 +641,7 @@ namespace Analysis
                 return false;
             }
 
-            return GetOutline(aa).IsOutsideGroups(ab, ac);
+            return ToPolyline(aa).IsOutsideGroups(ab, ac);
         }
 
         public static ValuedSetting FindMatchingLevel(this List<Order> aa, List<ValuedSetting> ab)
@@ -705,7 +705,7 @@ namespace Analysis
             }
 
             // Outlines compare within 1e-06. Null inputs are logged and treated as unequal.
-            return GetOutline(aa).IsSameShape(GetOutline(ab), 1e-06);
+            return ToPolyline(aa).IsSameShape(ToPolyline(ab), 1e-06);
         }
 
         public static bool HasPositiveExtent(this Node aa)

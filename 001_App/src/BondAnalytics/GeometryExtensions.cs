@@ -217,22 +217,22 @@ namespace BondAnalytics
             {
                 if (arc != null)
                 {
-                    pieces.Add(App.Geometry.GeometryExtensions2.TrimEnds(arc, ArcLengthOfChord(endTrim, arc.Radius), ArcLengthOfChord(startTrim, arc.Radius), false, epsilon));
+                    pieces.Add(App.Geometry.GeometryExtensions2.Extend(arc, ArcLengthOfChord(endTrim, arc.Radius), ArcLengthOfChord(startTrim, arc.Radius), false, epsilon));
                 }
                 else
                 {
-                    pieces.Add(App.Geometry.GeometryExtensions2.TrimEnds(curve as LineSegment, endTrim, startTrim, false, epsilon));
+                    pieces.Add(App.Geometry.GeometryExtensions2.Extend(curve as LineSegment, endTrim, startTrim, false, epsilon));
                 }
             }
             else if (arc != null)
             {
                 double endLength = endTrim >= 0d ? endTrim : ArcLengthOfChord(endTrim, arc.Radius);
                 double startLength = startTrim >= 0d ? startTrim : ArcLengthOfChord(startTrim, arc.Radius);
-                pieces.Add(App.Geometry.GeometryExtensions2.TrimEnds(arc, endLength, startLength, true, epsilon));
+                pieces.Add(App.Geometry.GeometryExtensions2.Extend(arc, endLength, startLength, true, epsilon));
             }
             else
             {
-                pieces.Add(App.Geometry.GeometryExtensions2.TrimEnds(curve as LineSegment, endTrim, startTrim, true, epsilon));
+                pieces.Add(App.Geometry.GeometryExtensions2.Extend(curve as LineSegment, endTrim, startTrim, true, epsilon));
             }
 
             // Composite results are expanded in place, so the caller always receives plain
@@ -584,12 +584,12 @@ namespace BondAnalytics
                     // always begins at the unmoved end.
                     if (startPoint.X >= endPoint.X)
                     {
-                        Vector3D movedStart = App.Geometry.GeometryExtensions2.TranslatePoint(startPoint, shift);
+                        Vector3D movedStart = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(startPoint, shift);
                         resLine = GeometryFactory.CreateSegment(endPoint, movedStart);
                     }
                     else
                     {
-                        Vector3D movedEnd = App.Geometry.GeometryExtensions2.TranslatePoint(endPoint, shift);
+                        Vector3D movedEnd = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(endPoint, shift);
                         resLine = GeometryFactory.CreateSegment(movedEnd, startPoint);
                     }
                 }

@@ -34,7 +34,7 @@ namespace Geometry4
 			// The offset points away from the outline centroid and is scaled by the details'
 			// scale. The copy is moved by it, and the sides are extruded by the same vector, so
 			// they join the original outline to the copy.
-			Vector3 offset = -GeometryExtensions3.GetOutlineCentroid(outline) * GetScale(ad.Details);
+			Vector3 offset = -GeometryExtensions3.GetOutlineCentroid(outline) * GetThicknessDynamic(ad.Details);
 			ConstraintGroup shifted = GeometryExtensions2.TranslateVertex(outline, offset) as ConstraintGroup;
 			var sides = GeometryExtensions3.ExpandInstrument(ad.Origin20).Select(x => GeometryFactory.CreateOrientedItem(x, offset, true));
 			group.Members.Add(outline);
@@ -66,7 +66,7 @@ namespace Geometry4
 
 			var group = new ShapeGroup();
 			Vector3 normal = GeometryExtensions2.Normalize(GeometryExtensions3.GetOutlineCentroid(outline));
-			double width = GetScale(ad.Info);
+			double width = GetThicknessDynamic(ad.Info);
 			// Sides start at -width/2 along the normal and extend by width, so they end at
 			// +width/2. With width 4, they run from -2 to +2 and meet the caps placed at -2 and +2
 			// below.

@@ -238,7 +238,7 @@ namespace Geometry4
           App.Graph2.Node node;
           // Items without a level get a default node rather than being skipped.
           if (item.Level != null)
-            node = Valuation.ShapeFactory.ToNode((App.Graph2.Element2)item.Level);
+            node = Valuation.ShapeFactory.CreateNode((App.Graph2.Element2)item.Level);
           else
             node = new App.Graph2.Node();
           if (item is Drawing.ElementNode)

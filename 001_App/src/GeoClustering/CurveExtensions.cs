@@ -41,7 +41,7 @@ namespace GeoClustering {
         public static IPersistable FlattenCompositeCurves(this IPersistable region) {
             // Expands the top-level segments first, then recurses into the sub-regions of the
             // flattened result.
-            var flat = SeriesExtensions.WithSegments(region, FlattenCompositeCurves((IEnumerable<Contact>)ShapeExtensions.GetLeafNodes(region)).ToList());
+            var flat = SeriesExtensions.WithLeafNodes(region, FlattenCompositeCurves((IEnumerable<Contact>)ShapeExtensions.GetLeafNodes(region)).ToList());
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(flat))
                 children.Add(FlattenCompositeCurves(child));
@@ -89,7 +89,7 @@ namespace GeoClustering {
                 foreach(LineSegment segment in GeometryExtensions3.ToPeriods(GeometryExtensions2.DiscretizeDynamic(ShapeExtensions.AsSegment(leaf), angle, count)))
                     segments.Add(SeriesExtensions.WithGeometry(leaf, (Curve2)segment));
             }
-            var result = SeriesExtensions.WithSegments(region, segments);
+            var result = SeriesExtensions.WithLeafNodes(region, segments);
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(result))
                 children.Add(ApproximateWithArcs(child, angle, count));
@@ -127,7 +127,7 @@ namespace GeoClustering {
                 if(dir.X == 0d && dir.Y == 0d && dir.Z == 0d) {
                     lines.Add(line);
                 }else {
-                    lines.Add(GeometryExtensions2.ExtendSegment(line, distance, distance, false, 1e-06));
+                    lines.Add(GeometryExtensions2.Extend(line, distance, distance, false, 1e-06));
                 }
                 hits[i] = new List<Vector3D>();
             }
@@ -301,7 +301,7 @@ namespace GeoClustering {
                     // tol, with this region's corners.
                     var checkPoints = new List<Vector3D>{line.First, line.Second};
                     checkPoints.AddRange(corners);
-                    if(GeometryExtensions3.AreCoplanar(checkPoints, tol))
+                    if(GeometryExtensions3.IsPlanar(checkPoints, tol))
                         lines.Add(line);
                 }
             }
@@ -364,7 +364,7 @@ namespace GeoClustering {
                 return region;
             }
             var snapped = SnapSegmentsToGroups(leaves, groups, cosLimit, distance2, tol);
-            var result = SeriesExtensions.WithSegments(region, snapped);
+            var result = SeriesExtensions.WithLeafNodes(region, snapped);
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(region))
                 children.Add(SnapRegionToGroups(child, groups, cosLimit, distance2, tol));
@@ -383,7 +383,7 @@ namespace GeoClustering {
             var reversed = new List<Contact>();
             for(int i = leaves.Count - 1; i >= 0; i--)
                 reversed.Add(Reverse(leaves[i]));
-            var result = SeriesExtensions.WithSegments(region, reversed);
+            var result = SeriesExtensions.WithLeafNodes(region, reversed);
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(region))
                 children.Add(Reverse(child));
@@ -397,7 +397,7 @@ namespace GeoClustering {
         /// </summary>
         public static IPersistable MergeConsecutiveSegments(this IPersistable region, bool ignoreShape = false, bool topOnly = false, double tol = 1e-06) {
             var leaves = ShapeExtensions.GetLeafNodes(FlattenCompositeCurves(region));
-            var merged = SeriesExtensions.WithSegments(region, MergeAlignedSegments(leaves, ignoreShape, tol).ToList());
+            var merged = SeriesExtensions.WithLeafNodes(region, MergeAlignedSegments(leaves, ignoreShape, tol).ToList());
             if(topOnly) return merged;
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(merged))
@@ -471,7 +471,7 @@ namespace GeoClustering {
         public static IPersistable ApplyFrameTransform(this IPersistable region, Pose frame, Vector3 direction = null) {
             if(frame == null) return null;
             var segments = ShapeExtensions.GetLeafNodes(region).Select(leaf => ApplyFrameTransform(leaf, frame, direction)).ToList();
-            var result = SeriesExtensions.WithSegments(region, segments);
+            var result = SeriesExtensions.WithLeafNodes(region, segments);
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(result))
                 children.Add(ApplyFrameTransform(child, frame, direction));
@@ -486,7 +486,7 @@ namespace GeoClustering {
             var checkedRegion = ValidateOrFlatten(region);
             var segments = DropShortSegments(ShapeExtensions.GetLeafNodes(checkedRegion), minLength).ToList();
             if(!segments.Any()) return null;
-            checkedRegion = SeriesExtensions.WithSegments(checkedRegion, segments);
+            checkedRegion = SeriesExtensions.WithLeafNodes(checkedRegion, segments);
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(checkedRegion))
                 children.Add(RemoveShortSegments(child, minLength));
@@ -545,7 +545,7 @@ namespace GeoClustering {
             return moved;
         }
         public static IComponent TransformAboutPoint(this IComponent component, Vector3D origin, Vector3 scale) {
-            return SeriesExtensions.WithGeometry(component, GeometryExtensions2.ScalePoint(ShapeExtensions.AsPoint(component), origin, scale));
+            return SeriesExtensions.WithGeometry(component, GeometryExtensions2.Scale(ShapeExtensions.AsPoint(component), origin, scale));
         }
         public static Contact TransformAboutPoint(this Contact contact, Vector3D origin, Vector3 scale) {
             return SeriesExtensions.WithGeometry(contact, GeometryExtensions2.DynamicInvokeConvert(ShapeExtensions.AsSegment(contact), origin, scale));
@@ -554,7 +554,7 @@ namespace GeoClustering {
             var segments = new List<Contact>();
             foreach(var leaf in ShapeExtensions.GetLeafNodes(region))
                 segments.Add(TransformAboutPoint(leaf, origin, scale));
-            var result = SeriesExtensions.WithSegments(region, segments);
+            var result = SeriesExtensions.WithLeafNodes(region, segments);
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(result))
                 children.Add(TransformAboutPoint(child, origin, scale));
@@ -841,7 +841,7 @@ namespace GeoClustering {
                 Contact contour = ShapeExtensions.ToContourOfRegion(items[w]);
                 var curves = GeometryExtensions3.ExpandInstrument(ShapeExtensions.AsSegment(contour));
                 var merged = MergeAlignedSegments(curves, false, 1e-06);
-                items[w] = SeriesExtensions.WithSegments(items[w], merged.ToList());
+                items[w] = SeriesExtensions.WithLeafNodes(items[w], merged.ToList());
                 if(ShapeExtensions.HasZeroLengthOfRegion(items[w], 1e-06)) PolygonClustering.ReportUnusable();
             }
             return items;
@@ -897,7 +897,7 @@ namespace GeoClustering {
                     pieces.Add((Contact)GeometryFactory.CreateSegment(GeometryExtensions3.PointAtParameterDynamic(curves[t], w * fraction), GeometryExtensions3.PointAtParameterDynamic(curves[t], (w + 1) * fraction)));
                 }
             }
-            var result = SeriesExtensions.WithSegments(region, pieces);
+            var result = SeriesExtensions.WithLeafNodes(region, pieces);
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(region))
                 children.Add(Subdivide(child, step, simplify, tol));
@@ -950,7 +950,7 @@ namespace GeoClustering {
                 PolygonClustering.ReportMissing();
                 return region;
             }
-            var result = SeriesExtensions.WithSegments(region, SnapVertices(leaves, boundaries, distance, tol));
+            var result = SeriesExtensions.WithLeafNodes(region, SnapVertices(leaves, boundaries, distance, tol));
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(region))
                 children.Add(SnapToNearestBoundary(child, boundaries, innerDistance, innerDistance, keepInvalid, tol));
@@ -1047,7 +1047,7 @@ namespace GeoClustering {
                 }
                 snapped.Add(SnapToAnchors(leaf, anchors, distance));
             }
-            var result = failed ? region : SeriesExtensions.WithSegments(region, snapped);
+            var result = failed ? region : SeriesExtensions.WithLeafNodes(region, snapped);
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(result))
                 children.Add(SnapToAnchors(child, anchors, innerDistance, innerDistance, keepInvalid));
@@ -1072,7 +1072,7 @@ namespace GeoClustering {
             var cosLimit = Math.Cos(angle);
             var distance2 = distance * distance;
             var connected = ConnectSegments(leaves, segments, cosLimit, distance2, normal, tol);
-            var result = SeriesExtensions.WithSegments(region, connected);
+            var result = SeriesExtensions.WithLeafNodes(region, connected);
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(region))
                 children.Add(ConnectToReferences(child, targets, innerDistance, innerAngle, innerDistance, innerAngle, keepInvalid, tol));
@@ -1225,7 +1225,7 @@ namespace GeoClustering {
                 }
                 snapped.Add(moved);
             }
-            var result = SeriesExtensions.WithSegments(region, snapped);
+            var result = SeriesExtensions.WithLeafNodes(region, snapped);
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(result))
                 children.Add(SnapHeightsToLevels(child, levels, innerTolerance, innerTolerance, keepInvalid));
@@ -1288,7 +1288,7 @@ namespace GeoClustering {
             }
             // When any leaf fails, the original leaves are kept for this level, and sub-regions
             // are still snapped.
-            var result = SeriesExtensions.WithSegments(region, failed ? leaves : snapped);
+            var result = SeriesExtensions.WithLeafNodes(region, failed ? leaves : snapped);
             var children = new List<IPersistable>();
             foreach(var child in ShapeExtensions.GetSubRegions(result))
                 children.Add(SnapEndpointsToPoints(child, points, innerDistance, innerDistance, keepInvalid));
@@ -1346,7 +1346,7 @@ namespace GeoClustering {
             var pieces = new List<Contact>();
             foreach(var leaf in ShapeExtensions.GetLeafNodes(region))
                 pieces.AddRange((IEnumerable<Contact>)PolygonClustering.SplitByPoints(leaf, points, tol));
-            return SeriesExtensions.WithSegments(region, pieces);
+            return SeriesExtensions.WithLeafNodes(region, pieces);
         }
     }
 }

@@ -431,7 +431,7 @@ namespace GeoClustering
             // only.
             k = ShapeExtensions.CollectPointsOfRegion(g, i);
             k.AddRange(ShapeExtensions.CollectPointsOfRegion(h, i));
-            return GeometryExtensions3.xc9b339f3307a407b(k, j);
+            return GeometryExtensions3.IsPlanar(k, j);
         }
         
         public static bool TouchesLine(

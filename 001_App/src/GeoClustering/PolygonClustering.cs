@@ -187,7 +187,7 @@ namespace GeoClustering
             List<Contact> result = new List<Contact>();
             foreach (LineSegment piece in remaining)
             {
-                result.Add(edge.WithCurve(piece));
+                result.Add(edge.WithGeometry(piece));
             }
             return result;
         }
@@ -229,7 +229,7 @@ namespace GeoClustering
                 foreach (Polyline piece in outline.Difference(cutterOutlines, 1e-06))
                 {
                     List<Contact> pieceEdges = piece.ToPeriods().MatchOriginalEdges(edges, 1e-06);
-                    result.Add(region.WithEdges(pieceEdges));
+                    result.Add(region.WithLeafNodes(pieceEdges));
                 }
             }
             return result;
@@ -264,7 +264,7 @@ namespace GeoClustering
                     if (piece.First.DistanceSquaredToEdge(candidate.Item2, false) <= toleranceSquared && piece.Second.DistanceSquaredToEdge(candidate.Item2, false) <= toleranceSquared)
                     {
                         matched = true;
-                        result.Add(candidate.Item1.WithCurve(piece));
+                        result.Add(candidate.Item1.WithGeometry(piece));
                     }
                 }
                 if (matched) continue;
@@ -610,7 +610,7 @@ namespace GeoClustering
                 }
                 // Each edge in a merged group is replaced by its own end points projected onto the
                 // centre line, and keeps its original index in the tuple.
-                IEnumerable<Tuple<Contact, int>> snapped = group.Select(t => new Tuple<Contact, int>(t.Item1.WithCurve(new LineSegment { First = t.Item1.GetCenter().ProjectPointOntoLine(centre), Second = t.Item1.GetPosition().ProjectPointOntoLine(centre) }), t.Item2));
+                IEnumerable<Tuple<Contact, int>> snapped = group.Select(t => new Tuple<Contact, int>(t.Item1.WithGeometry(new LineSegment { First = t.Item1.GetCenter().ProjectPointOntoLine(centre), Second = t.Item1.GetPosition().ProjectPointOntoLine(centre) }), t.Item2));
                 placed.AddRange(snapped);
                 // The extra segments returned are the gaps between the snapped pieces along the
                 // centre line, filling breaks so the centre line becomes continuous.
@@ -653,7 +653,7 @@ namespace GeoClustering
                 {
                     List<Contact> touching = edges.Where(e => e.CollectPointOfSegment().Any(p => p.DistanceSquared(gap.First) < toleranceSquared || p.DistanceSquared(gap.Second) < toleranceSquared)).ToList();
                     Contact source = FirstSharedGeometry(touching);
-                    result.Add(source.WithCurve(gap));
+                    result.Add(source.WithGeometry(gap));
                 }
                 return result;
             }
@@ -783,7 +783,7 @@ namespace GeoClustering
                     if (matched) edges.Add(match);
                     else edges.Add(piece);
                 }
-                IPersistable shape = region.WithEdges(edges);
+                IPersistable shape = region.WithLeafNodes(edges);
                 List<IPersistable> holes = new List<IPersistable>();
                 foreach (Polyline holeOutline in group.Skip(1).ToList().BuildRegions(tolerance))
                 {
@@ -802,9 +802,9 @@ namespace GeoClustering
                         else holeEdges.Add(piece);
                     }
 
-                    holes.Add(template.WithEdges(holeEdges));
+                    holes.Add(template.WithLeafNodes(holeEdges));
                 }
-                shape = shape.WithHoles(holes);
+                shape = shape.WithSubRegions(holes);
                 result.Add(shape);
             }
             return result;
@@ -827,7 +827,7 @@ namespace GeoClustering
                 if (GeometryExtensions.Project((Contact)line, segment.First).DistanceSquared(segment.First) <= toleranceSquared && GeometryExtensions.Project((Contact)line, segment.Second).DistanceSquared(segment.Second) <= toleranceSquared)
                 {
                     matched = true;
-                    return edge.WithCurve(segment);
+                    return edge.WithGeometry(segment);
                 }
             }
             return null;
@@ -897,7 +897,7 @@ namespace GeoClustering
                 else if (minHoleArea > 0)
                 {
                     List<IPersistable> holes = region.GetSubRegions().DropSmallShapes(minHoleArea, minHoleArea);
-                    result.Add(region.WithHoles(holes));
+                    result.Add(region.WithSubRegions(holes));
                 }
                 else result.Add(region);
             }
@@ -937,7 +937,7 @@ namespace GeoClustering
             List<Contact> result = new List<Contact>();
             foreach (Curve2 piece in pieces)
             {
-                result.Add(edge.WithCurve(piece));
+                result.Add(edge.WithGeometry(piece));
             }
             // After the split, child points that lie within tolerance of an original child are
             // replaced by that original, so existing point objects are kept.
@@ -1285,16 +1285,16 @@ namespace GeoClustering
             // through AsRegion.
             foreach (List<List<Contact>> group in loops.GroupPeaks(hasRegion, 1e-06))
             {
-                IPersistable shape = region.WithEdges(new List<Contact>(group[0]));
+                IPersistable shape = region.WithLeafNodes(new List<Contact>(group[0]));
 
                 List<IPersistable> innerHoles = new List<IPersistable>();
                 foreach (List<Contact> hole in group.Skip(1))
                 {
                     IPersistable template = region.AsRegion();
-                    if (template != null) innerHoles.Add(template.WithEdges(hole));
+                    if (template != null) innerHoles.Add(template.WithLeafNodes(hole));
                 }
 
-                shape = shape.WithHoles(innerHoles);  // add holes
+                shape = shape.WithSubRegions(innerHoles);  // add holes
                 result.Add(shape.AlignOrientation(normal, tolerance));
             }
 
@@ -1340,7 +1340,7 @@ namespace GeoClustering
                 {
                     List<IPersistable> holes = region.GetSubRegions();
                     holes.Add(hole);
-                    regions[i] = region.WithHoles(holes);
+                    regions[i] = region.WithSubRegions(holes);
                     return;
                 }
             }
@@ -1359,9 +1359,9 @@ namespace GeoClustering
             List<IPersistable> result = new List<IPersistable>();
             foreach (List<Contact> loop in SplitIntoLoops(region.GetLeafNodes(), tolerance))
             {
-                IPersistable shape = region.WithEdges(loop);
+                IPersistable shape = region.WithLeafNodes(loop);
                 // The holes are cleared here because they are inserted again below.
-                result.Add(shape.WithHoles(new List<IPersistable>()));
+                result.Add(shape.WithSubRegions(new List<IPersistable>()));
             }
             // Holes are split the same way, and each resulting loop goes into whichever outer loop
             // contains it.

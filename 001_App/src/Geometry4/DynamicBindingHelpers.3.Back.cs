@@ -47,7 +47,7 @@ namespace Geometry4
                     radii.Add(subtract);
                     Node center;
                     if (r.Bounds != null)
-                        center = ShapeFactory.ToNode(r.Bounds);
+                        center = ShapeFactory.CreateNode(r.Bounds);
                     else
                         center = new Node();
                     centers.Add(center);
@@ -57,12 +57,12 @@ namespace Geometry4
             // With no children the curve is returned directly and Factor01 is not used.
             if (centers.Count == 0)
             {
-                return (NodeSet)ShapeFactory.ToNode(ad.Curve);
+                return (NodeSet)ShapeFactory.CreateNode(ad.Curve);
             }
 
             // Index 0 holds the curve and its remaining weight, ahead of the children.
             radii.Insert(0, radius);
-            centers.Insert(0, ShapeFactory.ToNode(ad.Curve));
+            centers.Insert(0, ShapeFactory.CreateNode(ad.Curve));
 
             return PortfolioAggregator.WeightedAverage(centers.Select(s => s.ToNodeSet()), radii);
         }

@@ -77,7 +77,7 @@ namespace Geometry4
             if (ae != null)
                 Logger.Warning(StringTable.ProfileScalingIgnored());
 
-            return (NodeSet)ShapeFactory.ToNode(ad.Origin4);
+            return (NodeSet)ShapeFactory.CreateNode(ad.Origin4);
         }
 
 
@@ -106,17 +106,17 @@ namespace Geometry4
 
                 return SeriesConversions.ToWeighted(
                     new List<Node>() {
-                        (Node)ShapeFactory.ToNode(ad.Start),
-                        (Node)ShapeFactory.ToNode(ad.End),
-                        (Node)ShapeFactory.ToNode(ae.Source) },
+                        (Node)ShapeFactory.CreateNode(ad.Start),
+                        (Node)ShapeFactory.CreateNode(ad.End),
+                        (Node)ShapeFactory.CreateNode(ae.Source) },
                     new List<double>() { h, tempA, concA });
             }
             else
             {
                 return SeriesConversions.ToWeighted(
                     new List<Node>() {
-                        (Node)ShapeFactory.ToNode(ad.Start),
-                        (Node)ShapeFactory.ToNode(ad.End) },
+                        (Node)ShapeFactory.CreateNode(ad.Start),
+                        (Node)ShapeFactory.CreateNode(ad.End) },
                     new List<double>() { h, tempA });
             }
         }
@@ -229,7 +229,7 @@ namespace Geometry4
             if (ad.Validate(StringTable.Text010(), StringTable.ToWeightedName()))
                 return null;
 
-            return (NodeSet)ShapeFactory.ToNode(ad.Baseline);
+            return (NodeSet)ShapeFactory.CreateNode(ad.Baseline);
         }
 
 
@@ -240,7 +240,7 @@ namespace Geometry4
                 return null;
 
             return ae == null ?
-                (NodeSet)ShapeFactory.ToNode(ad.Reference) :
+                (NodeSet)ShapeFactory.CreateNode(ad.Reference) :
                 ad.Reference.ToWeighted(ae);
         }
 
@@ -250,7 +250,7 @@ namespace Geometry4
             // A missing source, zero strength or zero factor means no blend is possible, and the
             // zero check also keeps the division below from dividing by zero.
             if (ae?.Source == null || ae.Source.Strength == 0 || ae.Factor == 0)
-                return (NodeSet)ShapeFactory.ToNode(ad);
+                return (NodeSet)ShapeFactory.CreateNode(ad);
 
 
             if (ae.Source.Strength < 0)
@@ -273,8 +273,8 @@ namespace Geometry4
 
             return new NodeSet(
                 new List<Node>() {
-                    (Node)ShapeFactory.ToNode(ad),
-                    (Node)ShapeFactory.ToNode(ae.Source)
+                    (Node)ShapeFactory.CreateNode(ad),
+                    (Node)ShapeFactory.CreateNode(ae.Source)
                 },
                 new List<double>() { trueStl, tempA });
         }

@@ -26,9 +26,6 @@ namespace Geometry4
         /// <summary>A label compared as text (record labels are IComparable).</summary>
         private static string ToUpper(this IComparable label) => label?.ToString().ToUpper();
 
-        /// <summary>The depth a catalog or track is given: its layer's thickness (guess).</summary>
-        private static double GetScale(IEdgeReference layer) => GetThicknessDynamic(layer);
-
         /// <summary>
         /// A baseline record weighed without factors (r21dyn): ToWeighted(DataRecord) calls it so;
         /// the factor overload gives the record's one-node set when no factors are given.
@@ -62,9 +59,6 @@ namespace Geometry4
         /// <summary>A curve offset in its plane by the distance (= OffsetPoint).</summary>
         private static Curve2 Offset(this Curve2 curve, double distance) =>
             App.Geometry.GeometryExtensions2.OffsetPoint(curve, distance);
-
-        /// <summary>The section factor a composite section is given (= GetTorsionConstantDynamic, as ModelFactory.Sections names it).</summary>
-        public static double GetSectionFactor(App.Curves.INodeInfo section) => GetTorsionConstantDynamic(section);
 
         /// <summary>A profile counts when it passes the usual check.</summary>
         private static bool IsFinite(Profile profile) => !Validate(profile, StringTable.Text010(), StringTable.IntegrateName());

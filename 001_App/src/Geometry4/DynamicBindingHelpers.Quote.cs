@@ -38,7 +38,7 @@ namespace Geometry4
             // Without factors, the parameters are used unblended. With factors, they go through
             // the source-blending overload.
             var a2 = ae == null
-                ? (NodeSet)ShapeFactory.ToNode(ad.Parameters)
+                ? (NodeSet)ShapeFactory.CreateNode(ad.Parameters)
                 : ad.Parameters.ToWeighted(ae);
 
             return PortfolioAggregator.WeightedAverage(new List<NodeSet>() { a1, a2 }, new List<double>() { a, h });

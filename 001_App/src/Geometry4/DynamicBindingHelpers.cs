@@ -183,13 +183,13 @@ namespace Geometry4
 			{
 				return null;
 			}
-			Sample sample = ShapeFactory.CreateSample(ad.Description, ShapeFactory.ToNode((Element2)ad.Position), ad.Size);
+			Sample sample = ShapeFactory.CreateSample(ad.Description, ShapeFactory.CreateNode((Element2)ad.Position), ad.Size);
 			return ShapeFactory.CreateEntryList(ad.Description, new List<Sample> { sample });
 		}
 
 		private static Node ToNode(IAnalysisBase ad)
 		{
-			return (ad == null) ? null : ShapeFactory.ToNode((Element2)ad);
+			return (ad == null) ? null : ShapeFactory.CreateNode((Element2)ad);
 		}
 
 		public static Frame2 GetSourceBounds(this Catalog2 ad)

@@ -129,7 +129,7 @@ namespace Geometry4
             Dictionary<string, double> properties = SectionCalculator.ComputeDirectionalMetrics(composite.Levels.ToList<Curve2>(), 1e-09, false);
             Dictionary<string, double> boxProperties = SectionCalculator.ComputeDirectionalMetrics(box.Points.ToList<Curve2>(), 1e-09, false);
 
-            properties[StringTable.CachedString4190()] = DynamicBindingHelpers.GetSectionFactor(composite);
+            properties[StringTable.CachedString4190()] = DynamicBindingHelpers.GetTorsionConstantDynamic(composite);
             properties[StringTable.CachedString4191()] = DynamicBindingHelpers.GetSectionValue(composite);
             // Overwrites the computed entry with a value built from the composite's own rates, so
             // the calculator's value for this key is discarded.

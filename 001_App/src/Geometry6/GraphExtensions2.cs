@@ -432,7 +432,7 @@ namespace Geometry6
                     {
                         Vector3D n = GeometryFactory.CreatePoint(k * aa, m * aa, i * aa);
                         IComponent aZA = Cloner.DeepClone<A>(e);
-                        aZA = SeriesExtensions.PlaceAt(aZA, n);
+                        aZA = SeriesExtensions.WithGeometry(aZA, n);
                         ((IEntity)aZA).Id = Guid.NewGuid();
                         g.Entities.Add(((IEntity)aZA).Id, (IEntity)aZA);
                         l.Add((IEntity)aZA);
@@ -486,7 +486,7 @@ namespace Geometry6
         private static IComponent CloneAt(this IComponent a, Vector3D b)
         {
             a = Cloner.DeepClone<IComponent>(a);
-            a = SeriesExtensions.PlaceAt(a, b);
+            a = SeriesExtensions.WithGeometry(a, b);
             ((IEntity)a).Id = Guid.NewGuid();
             return a;
         }

@@ -350,7 +350,7 @@ namespace RevitExtensions
             // 0.2617993877991494 is pi/12 (15 degrees), passed with a limit of 100 to
             // DiscretizeDynamic. The result is flattened, so one curve can yield several straight
             // frame members, each sharing the same section and rotation.
-            var segments = GeometryExtensions3.FlattenComponents(
+            var segments = GeometryExtensions3.ToPeriods(
               GeometryExtensions2.DiscretizeDynamic(curve, 0.2617993877991494, 100));
             foreach(var segment in segments) {
               records.Add(ModelFactory.CreateFrameMember(segment, section, rotation, null, FillKind.Default, StringTable.Text010()));

@@ -284,7 +284,7 @@ namespace RevitExtensions
                 First = new Vector3D { X = bb.Max.X, Y = bb.Min.Y, Z = level },
                 Second = new Vector3D { X = bb.Max.X, Y = bb.Max.Y, Z = level }
             };
-            var bounds = GeometryExtensions3.FlattenComponents(GeometryExtensions2.DiscretizeDynamic(area.Parent, config.Scale, 100)).ToList();
+            var bounds = GeometryExtensions3.ToPeriods(GeometryExtensions2.DiscretizeDynamic(area.Parent, config.Scale, 100)).ToList();
             var grids = new List<LineSegment>();
 
             if (material.SurfaceForegroundPatternId is ElementId patternId)

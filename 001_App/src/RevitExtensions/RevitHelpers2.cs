@@ -357,7 +357,7 @@ namespace RevitExtensions
             Plane plane;
             // A planar fit within 1e-6 picks the sketch plane. If there is none, as with a
             // straight line, a plane containing the line is built.
-            Pose fittedPlane = GeometryExtensions.FitPlane(curveData, 0.000001);
+            Pose fittedPlane = GeometryExtensions.FitPlaneDynamic(curveData, 0.000001);
             if (fittedPlane == null)
             {
                 XYZ start = curve.GetEndPoint(0);

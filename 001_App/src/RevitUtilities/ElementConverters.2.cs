@@ -132,7 +132,7 @@ namespace RevitExtensions
             /// IsWithinDistance the tolerance ratio is used as a plain distance with an inclusive
             /// bound.
             /// </summary>
-            internal bool IsNearReference(App.Network.Node w) => w.Measure != null && App.Geometry.GeometryExtensions3.LengthDynamic(Point, w.Measure) <= Tolerance.Settings.Ratio;
+            internal bool IsNearReference(App.Network.Node w) => w.Measure != null && App.Geometry.GeometryExtensions3.Length(Point, w.Measure) <= Tolerance.Settings.Ratio;
         }
 
         private sealed class WallDocumentLookup

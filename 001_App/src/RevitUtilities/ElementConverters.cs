@@ -114,7 +114,7 @@ namespace RevitExtensions {
             try {
                 // The plane is fitted to the outer loop alone, and the holes are projected onto
                 // that same plane.
-                var pose = GeometryExtensions.BestFitPlane (group.Parent, 1e-6);
+                var pose = GeometryExtensions.FitPlaneDynamic (group.Parent, 1e-6);
                 var plane = ToPlane (pose);
 
                 BRepBuilderSurfaceGeometry surface = BRepBuilderSurfaceGeometry.Create (plane, null);

@@ -46,7 +46,7 @@ namespace Routing
         public static List<Cell2> GenerateFallbackSections(this Cell cell, FlagOptions options, int maxCount)
         {
             Block2 block = cell.Block;
-            RangeSettings range = FindRange(block, SharedKindP.Kind2);
+            RangeSettings range = FindByKind(block, SharedKindP.Kind2);
 
             if (range == null) return new List<Cell2>();
 
@@ -150,7 +150,7 @@ namespace Routing
         /// </summary>
         public static bool IsSectionAccepted(this Cell2 section, List<ShapeGroup> nodes)
         {
-            return section != null && IsFullyCovered(section) && !HasMatchingFace((ElementNode)section) && !IsObstructed(section, nodes, false);
+            return section != null && IsFullyCovered(section) && !HasMatchingFace((ElementNode)section) && !Crosses(section, nodes, false);
         }
 
         public static List<Cell2> GenerateOppositeSections(this Cell cell, FlagOptions options, SharedKindO kind, int maxCount)
@@ -193,7 +193,7 @@ namespace Routing
             // Exactly 90 degrees is rejected up front; the comparison is exact, so a value close
             // to 90 still goes on to the self-intersection test.
             if (angle == 90d) return false;
-            return IsSelfIntersecting(nodes);
+            return HasConflicts(nodes);
         }
 
         public static PairHolder<List<Cell2>, List<Cell2>> GenerateSegments(this Cell cell, FlagOptions options, SharedKindO kind)
@@ -217,7 +217,7 @@ namespace Routing
             // If any sheet meets the anchor, nothing is generated.
             if (root.Sheets.Any(group => group.MeetAAngles(candidates))) return result;
 
-            Reading reading = GetReading(options.Render, SharedKindP.Kind1);
+            Reading reading = Lookup(options.Render, SharedKindP.Kind1);
             if (reading != null)
             {
                 Vector3 extent = reading.IsValid ? cell.Extent : null;
@@ -229,10 +229,10 @@ namespace Routing
                     bool blocked = false;
                     // The brush obstruction check runs only when not all segments are valid and
                     // the config is active; otherwise the section counts as unblocked.
-                    if (!AllSegmentsValid(options)) blocked = config.IsActive ? IsObstructed(section, cell.Brush, 1e-06) : false;
+                    if (!AllSegmentsValid(options)) blocked = config.IsActive ? Crosses(section, cell.Brush, 1e-06) : false;
                     if (!blocked)
                     {
-                        if (!HasMatchingFace((ElementNode)section) && !IsObstructed(section, nodes, false)) sections.Add(section);
+                        if (!HasMatchingFace((ElementNode)section) && !Crosses(section, nodes, false)) sections.Add(section);
                     }
                 }
             }

@@ -378,7 +378,7 @@ public static partial class GeometryExtensions
 	public static List<Cell2> BuildRoutes(this Cell ba, int bb, List<LineSegment> bc, FlagOptions bd,
 		SharedKindO be)
 	{
-		RangeSettings bf = FindRangeSettings(ba.Block, ToCategory(be));
+		RangeSettings bf = FindByKind(ba.Block, ToCategory(be));
 		if (bf == null) return new List<Cell2>();
 		Table bg = SharedState.Instance.Root.Root;
 		List<ShapeGroup> bh = SharedState.Instance.Nodes;
@@ -455,7 +455,7 @@ public static partial class GeometryExtensions
 				if (HasMatchingFace((ElementNode) cc)) continue;
 				// A route is kept only if it is fully covered and does not duplicate an existing
 				// node.
-				if (IsFullyCovered(cc) && !IsDuplicate(cc, bh, false))
+				if (IsFullyCovered(cc) && !Crosses(cc, bh, false))
 					bi.Add(cc);
 			}
 		}
@@ -467,11 +467,11 @@ public static partial class GeometryExtensions
 		SharedKindO profile)
 	{
         List<Cell2> bf = new List<Cell2>();
-		RangeSettings grid = FindRangeSettings(ba.Block, ToCategory(profile));
+		RangeSettings grid = FindByKind(ba.Block, ToCategory(profile));
 
         // If the profile has no range settings, the Kind2 settings are used instead. With neither,
         // the result is an empty list.
-        if (grid == null) grid = FindRangeSettings(ba.Block, ToCategory(SharedKindO.Kind2));
+        if (grid == null) grid = FindByKind(ba.Block, ToCategory(SharedKindO.Kind2));
 		if (grid == null) return bf;
 
         Table repo = SharedState.Instance.Root.Root;
@@ -535,7 +535,7 @@ public static partial class GeometryExtensions
 				bz = GeometryExtensions2.ProjectPointOntoPlane(ba.Anchor, repo.Left);
 				PathExtensions.SetRouteEndpoints(bx, null, bz,
 					SelectClosestCandidate(bx, bz));
-				if (!HasMatchingFace((ElementNode) bx) && IsFullyCovered(bx) && !IsDuplicate(bx, grids, false))
+				if (!HasMatchingFace((ElementNode) bx) && IsFullyCovered(bx) && !Crosses(bx, grids, false))
 					bf.Add(bx);
 			}
 		}

@@ -225,7 +225,7 @@ public static List<Polyline> FindCrossingLoops(this Network2 network, Network2 o
 
 public static List<Vector3D> TraceNodes(this Cell cell, Vector3D origin, SharedKindO kind, Vector3 direction = null)
 {
-   var range = GetRangeSettings(cell, kind);
+   var range = Lookup(cell, kind);
 
    if (range == null)
       return null;
@@ -245,7 +245,7 @@ public static List<Vector3D> TraceNodes(this Cell cell, Vector3D origin, SharedK
 }
 public static List<Vector3D> TraceNodes(this PathSegment segment, Vector3D origin, SharedKindK kind = SharedKindK.Kind0, Vector3 direction = null)
 {
-   var range = GetRangeSettings(segment, kind);
+   var range = Lookup(segment, kind);
 
    var min = range.MinValue;
    var max = range.MaxValue;
@@ -274,19 +274,19 @@ public static List<Vector3D> TraceNodes(this Diagram.Model.Curve2 curve, Vector3
       // alternative applies only with a zero offset and kinds other than Kind1 and Kind2.
       bool useWeight =
          (kind == SharedKindL.Kind1)
-         && GetBlockRangeSettings(curve.Block, SharedKindP.Kind1)?.Context.IsEnabled == true
+         && FindByKind(curve.Block, SharedKindP.Kind1)?.Context.IsEnabled == true
       || !(kind is SharedKindL.Kind1 or SharedKindL.Kind2)
          && offset == 0d
-         && GetBlockRangeSettings(curve.Block, SharedKindP.Kind0)?.Context.IsEnabled == true
+         && FindByKind(curve.Block, SharedKindP.Kind0)?.Context.IsEnabled == true
       || kind == SharedKindL.Kind4
-         && GetBlockRangeSettings(curve.Block, SharedKindP.Kind2)?.Context.IsEnabled == true;
+         && FindByKind(curve.Block, SharedKindP.Kind2)?.Context.IsEnabled == true;
 
       if (useWeight)
          axis = curve.Weight;
    }
 
    // Unlike the Cell overload, a null range is not checked here before it is read.
-   var range = GetRangeSettings(curve, kind);
+   var range = Lookup(curve, kind);
 
    var min = range.MinValue;
    var max = range.MaxValue;

@@ -653,7 +653,7 @@ namespace Routing
             // units. For example, bounds of 10 and a tension/unitLength of 1.5 give 2. A fifth of
             // the second bound is added only when either range setting is enabled.
             var candidates = new List<double> { firstBound / 5, (curve.Tension / unitLength) };
-            if (FindRangeSettings(block, SharedKindP.Kind0)?.Context.IsEnabled == true || FindRangeSettings(block, SharedKindP.Kind1)?.Context.IsEnabled == true)
+            if (FindByKind(block, SharedKindP.Kind0)?.Context.IsEnabled == true || FindByKind(block, SharedKindP.Kind1)?.Context.IsEnabled == true)
             {
                 candidates.Add(secondBound / 5);
             }

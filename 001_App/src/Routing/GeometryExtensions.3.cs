@@ -327,7 +327,7 @@ namespace Routing
                 // rejected, so points alone never count as contained.
                 var con = !FindCrossings(loop, segment, tol, ref layers, true, true);
                 if (con && layers.Count > 0)
-                    return LiesInsideLayers(segment, layers, tol);
+                    return HasOddCrossings(segment, layers, tol);
             }
             return false;
         }
@@ -347,7 +347,7 @@ namespace Routing
                 {
                     var ozs = second.Style.Root;
                     var cng = first.Style.Root;
-                    var np = OverlapsOutline(cng, ozs, null) || OverlapsOutline(ozs, cng, null);
+                    var np = Overlaps(cng, ozs, null) || Overlaps(ozs, cng, null);
 
                     if (np)
                     {
@@ -547,7 +547,7 @@ namespace Routing
 
             // The Kind1 range is preferred. Otherwise the block's first range is used, and with no
             // range at all null is returned.
-            RangeSettings range = FindRange(segment.Block, SharedKindP.Kind1);
+            RangeSettings range = FindByKind(segment.Block, SharedKindP.Kind1);
             if (range == null)
                 range = segment.Block.Items.FirstOrDefault();
             if (range == null)
@@ -574,12 +574,12 @@ namespace Routing
                     if (HasNoValidTrace(rv)) return null;
 
                     var sel = table.Cells
-                        .SelectMany(m => rv.IntersectWith(m, 1e-06))//交集
+                        .SelectMany(m => rv.Intersection(m, 1e-06))//交集
                         .ToList();
 
                     // The pieces are added largest area first, so the boxes near the front of the
                     // list belong to the biggest overlaps.
-                    sel.OrderByDescending(n => n.GetArea()).ToList().ForEach(m => listRep.Add(m.GetBounds()));
+                    sel.OrderByDescending(n => n.Area()).ToList().ForEach(m => listRep.Add(m.BoundsOfShapeGroupWrapper()));
                 }
             }
 

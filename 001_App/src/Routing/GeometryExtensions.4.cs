@@ -661,7 +661,7 @@ namespace Routing
 					} 
 					else
 					{
-						if (Touches(bb.SelectedEdges[i],ba.Style.Edge, bb, 1e-6) ) 
+						if (Overlaps(bb.SelectedEdges[i],ba.Style.Edge, bb, 1e-6) ) 
 						{
 							return true;
 						}
@@ -679,7 +679,7 @@ namespace Routing
 					} 
 					else
 					{
-						if (Touches(bb.SelectedEdges[i],ba.Style.Connector, bb, 1e-6) ) 
+						if (Overlaps(bb.SelectedEdges[i],ba.Style.Connector, bb, 1e-6) ) 
 						{
 							return true;
 						}
@@ -710,11 +710,11 @@ namespace Routing
 				    {
 					    // Returns 3 on a bounds overlap when the kind is Kind0 or Kind1 or the
 					    // node is standalone; otherwise the geometry must touch.
-					    if ( kind == SharedKindJ.Kind0 ||  kind == SharedKindJ.Kind1 || IsStandalone(ba) == true ) return 3;
+					    if ( kind == SharedKindJ.Kind0 ||  kind == SharedKindJ.Kind1 || IsFlagged(ba) == true ) return 3;
 					    var a = bb.RemovedEdges[i] ;
 					    var b = ba.Style.Root;
-					    if( Touches(b, a, null)) return 3;
-					    if ( kind == SharedKindJ.Kind3 && Touches(a, b, null)) return 3;
+					    if( Overlaps(b, a, null)) return 3;
+					    if ( kind == SharedKindJ.Kind3 && Overlaps(a, b, null)) return 3;
 				    }
 			    }
 

@@ -236,7 +236,7 @@ namespace Routing
                     // Under Kind1 any extent overlap counts as a conflict; other modes also
                     // require the point to coincide with the label of the same node index.
                     if (bc == SharedKindJ.Kind1) return true;
-                    if (ba.Style.Extent.IsCoincident(bd.FaceRef.Labels4[bg], 0.000001)) return true;
+                    if (ba.Style.Extent.IsPointOnSegment(bd.FaceRef.Labels4[bg], 0.000001)) return true;
                 }
             }
 
@@ -291,7 +291,7 @@ namespace Routing
         public static List<Transform2> GenerateStraightCandidates(this PathSegment ba, DefaultOptions bb, bool bc)
         {
             var bd = ba.Block;
-            var be = bd.GetRangeSettings(SharedKindP.Kind1);
+            var be = bd.FindByKind(SharedKindP.Kind1);
             if (be == null) return new List<Transform2>();
 
             var bf = SharedState.Instance.Root;
@@ -436,7 +436,7 @@ namespace Routing
         {
             var bc = new FlagBatch();
             bc.Flag = bb;
-            RoutingExtensions.ReportProgress(StringTable.RoutingProgressText());
+            Logger.Info(StringTable.RoutingProgressText());
 
             // The cache is replaced on every call and filled by the parallel chunk workers, so the
             // returned list covers only this run's segments; a concurrent dictionary is needed

@@ -99,8 +99,8 @@ namespace Routing
             List<ShapeGroup> obstacles = SharedState.Instance.Nodes;
             Vector3 axis = layer.Style.Edge.GetLineDirection();
             double reach = options.Render.Depth * (curves.Count() + 2);
-            RangeSettings range = layer.Owner.Secondary.GetRange(kind.ToCategory());
-            var profiles = curves.Select(item => item.Block.GetRange(kind.ToCategory())).ToArray();
+            RangeSettings range = layer.Owner.Secondary.FindByKind(kind.ToCategory());
+            var profiles = curves.Select(item => item.Block.FindByKind(kind.ToCategory())).ToArray();
 
             double gap = options.Render.Width;
             if (double.IsNaN(gap))

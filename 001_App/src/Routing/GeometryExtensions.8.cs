@@ -48,7 +48,7 @@ namespace Routing {
 
 		public static Layer TryCreateDirectRoute(
 			this Curve2 curve, double fraction, Vector3D point, double distance, LineOptions options) {
-			RangeSettings setting = FindSetting(curve.Block, SharedKindP.Kind1);
+			RangeSettings setting = FindByKind(curve.Block, SharedKindP.Kind1);
 			if (setting == null) return null;
 			if (curve.Axis != SharedKindA.Kind1 && !setting.Context.IsValid) return null;
 			if (SharedState.Instance.Root.Root.IsVisible) {
@@ -69,7 +69,7 @@ namespace Routing {
 
 			List<ShapeGroup> nodes = SharedState.Instance.Nodes;
 			Layer route = BuildCandidate(curve, 0d, point, distance, options, SharedKindL.Kind1);
-			if (route == null || !IsFullyCovered(route) || HasMatchingFace(route) || Overlaps(route, nodes, false))
+			if (route == null || !IsFullyCovered(route) || HasMatchingFace(route) || Crosses(route, nodes, false))
 				return null;
 			route.Rule = SharedKindL.Kind1;
 			return route;
@@ -142,11 +142,11 @@ namespace Routing {
 
 					// Unlike the other checks, overlapping the curve's own brush is required here,
 					// and a candidate that does not overlap it is dropped.
-					if (!Overlaps(route, curve.Brush, 1e-06)) {
+					if (!Crosses(route, curve.Brush, 1e-06)) {
 						continue;
 					}
 
-					if (IsFullyCovered(route) && !HasMatchingFace(route) && !Overlaps(route, nodes, false))
+					if (IsFullyCovered(route) && !HasMatchingFace(route) && !Crosses(route, nodes, false))
 						routes.Add(route);
 				}
 			}
@@ -161,7 +161,7 @@ namespace Routing {
 			int maxSteps = config.Source.Limits.MaxSteps;
 			if (step >= maxSteps) return null;
 
-			RangeSettings setting = FindSetting(curve.Block, SharedKindP.Kind2);
+			RangeSettings setting = FindByKind(curve.Block, SharedKindP.Kind2);
 			if (setting == null) return null;
 
 			bool isKind1 = curve.Axis == SharedKindA.Kind1;
@@ -208,11 +208,11 @@ namespace Routing {
 			}
 
 			List<ShapeGroup> nodes = SharedState.Instance.Nodes;
-			if (route == null || !IsFullyCovered(route) || HasMatchingFace(route) || Overlaps(route, nodes, false))
+			if (route == null || !IsFullyCovered(route) || HasMatchingFace(route) || Crosses(route, nodes, false))
 				return null;
 			// A negative tolerance of -0.001 is used for the brush overlap test here, while the
 			// other brush checks use 1e-06.
-			if (Overlaps(route, curve.Brush, -0.001)) return null;
+			if (Crosses(route, curve.Brush, -0.001)) return null;
 			return route;
 		}
 
@@ -290,12 +290,12 @@ namespace Routing {
 				else
 					startSegment = GeometryExtensions3.ToPeriods(state.Range.Curvature).First(proximity.IsCloseTo);
 				double distance = GeometryExtensions3.Distance(proximity.Reference, midPoint);
-				if (direction == null && GetReading(options.Render, SharedKindP.Kind1) != null) {
+				if (direction == null && Lookup(options.Render, SharedKindP.Kind1) != null) {
 					Layer directRoute = TryCreateDirectRoute(state.Range, fraction, proximity.Reference, distance, options);
 					if (directRoute != null) {
 						bool blocked = false;
 						if (table.IsVisible && !AllSegmentsValid(options))
-							blocked = config.IsActive ? Overlaps(directRoute, state.Range.Brush, 1e-06) : false;
+							blocked = config.IsActive ? Crosses(directRoute, state.Range.Brush, 1e-06) : false;
 						if (!blocked) routes.Add(directRoute);
 					}
 				}

@@ -51,9 +51,9 @@ namespace Routing
         public static Cell2 BuildSegment(this Cell cell, Vector3D start, Vector3 normal, double penalty, double angle, double margin, Vector3D anchor, FlagOptions options, Vector3 direction)
         {
             Table table = SharedState.Instance.Root.Root;
-            RangeSettings leftRange = GetRange(cell.Block, SharedKindP.Kind4);
-            RangeSettings upperRange = GetRange(cell.Block, SharedKindP.Kind5);
-            RangeSettings lowerRange = GetRange(cell.Block, SharedKindP.Kind6);
+            RangeSettings leftRange = FindByKind(cell.Block, SharedKindP.Kind4);
+            RangeSettings upperRange = FindByKind(cell.Block, SharedKindP.Kind5);
+            RangeSettings lowerRange = FindByKind(cell.Block, SharedKindP.Kind6);
             double width = double.NaN;
             double height = double.NaN;
             SharedKindO alignment = SharedKindO.Kind6;
@@ -236,7 +236,7 @@ namespace Routing
                 // the height.
                 foreach (SharedKindP kind in new[] { SharedKindP.Kind4, SharedKindP.Kind5, SharedKindP.Kind6 })
                 {
-                    RangeSettings range = GetRange(cell.Block, kind);
+                    RangeSettings range = FindByKind(cell.Block, kind);
                     if (range != null)
                     {
                         widths.Add(range.MinValue);
@@ -415,7 +415,7 @@ namespace Routing
                             segment.Contents = orderedCells.Cast<ISharedSettings>().ToList();
                             nodes.Add(segment);
                             SharedKindP kind = ToCategory(segment.Profile);
-                            double depth = GetRange(segment.Owner.Secondary, kind).MaxValue;  // next depth
+                            double depth = FindByKind(segment.Owner.Secondary, kind).MaxValue;  // next depth
                             // Moves the next tag's centre along Footer by this tag's depth plus
                             // the buffer, so the tags stack in one column without overlap.
                             check.Point = check.Point + (check.Mapper.Source.Footer * (depth + buffer));   // Position for center of next tag

@@ -14,33 +14,11 @@ namespace Routing
     /// </summary>
     public static partial class GeometryExtensions
     {
-        // A block's range setting by kind is FindByKind (.14), under the names the calls use.
-        public static RangeSettings GetRangeSettings(this Block2 block, SharedKindP kind) => FindByKind(block, kind);
-
-        public static RangeSettings FindRangeSettings(this Block2 block, SharedKindP kind) => FindByKind(block, kind);
-
-        public static RangeSettings FindBlock(this Block2 block, SharedKindP kind) => FindByKind(block, kind);
-
         /// <summary>An outline lies inside another (SplitAtVertex keeps the stops inside each piece), in the document's projection.</summary>
         public static bool IsInside(this Polyline inner, Polyline outer, double tolerance) => outer.IsInsidePolygon(inner, SharedState.Instance.Root.Root.Alignment, tolerance);
 
         /// <summary>The direction of a curve: a polyline's path direction, else its line direction.</summary>
         public static Vector3 GetPathDirection(this Geometry.Curve2 curve) => curve is Polyline path ? GetPathDirection(path) : GetLineDirection(curve);
-
-        /// <summary>The pieces two outlines share (App.Geometry's Intersection).</summary>
-        public static List<Polyline> IntersectWith(this Polyline outline, Polyline other, double tolerance) => App.Geometry.GeometryExtensions.Intersection(outline, other, tolerance);
-
-        /// <summary>The area of an outline (GeometryExtensions3.Area).</summary>
-        public static double GetArea(this Polyline outline) => GeometryExtensions3.Area(outline);
-
-        /// <summary>The bounds of an outline's corners.</summary>
-        public static BoundingBox GetBounds(this Polyline outline) => GeometryExtensions3.BoundsOfShapeGroupWrapper(outline);
-
-        /// <summary>A curve crosses a box (GeometryExtensions3.Intersects of a curve and a box).</summary>
-        public static bool Crosses(this Geometry.Curve2 curve, BoundingBox box, double tolerance = 1E-06) => GeometryExtensions3.Intersects(curve, box, tolerance);
-
-        /// <summary>Two segments overlap where they meet (Intersects of two segments).</summary>
-        public static bool Overlaps(this LineSegment segment, LineSegment other, double tolerance = 1E-06) => Intersects(segment, other, tolerance);
 
         /// <summary>
         /// HasMatchingVertex on a network of end points (IsTerminal): the segment meets an end
@@ -52,11 +30,6 @@ namespace Routing
             if (network != null && network.EdgeGroups.TryGetValue(edge, out List<Polyline> group)) edges.AddRange(group);
             return edges.Any(item => item.Corners.Count > 0 && (item.Corners.First().IsPointOnSegment(segment, tolerance) || item.Corners.Last().IsPointOnSegment(segment, tolerance)));
         }
-
-        /// <summary>HasMatchingVertex/ClassifyRelation on other networks: the outline and the segment (or outline) overlap.</summary>
-        public static bool Touches(this Polyline edge, LineSegment segment, Network2 network, double tolerance = 1E-06) => Overlaps(edge, segment, network, tolerance);
-
-        public static bool Touches(this Polyline edge, Polyline other, Network2 network) => Overlaps(edge, other, network);
 
         /// <summary>The closed loop of a group's connections (each one's start point, the first again at the end).</summary>
         private static Polyline Loop(List<LineSegment> connections)
@@ -91,12 +64,6 @@ namespace Routing
             public bool AnyMatchesSecond(LineSegment connection) => connection != null && Loop(Second.Connections).ContainsSegment(connection, 1e-6);
         }
 
-        /// <summary>
-        /// ClassifyRelation returns 3 for a node on its own network when the node is flagged
-        /// (IsFlagged, the one test of a node alone that the cost code holds and nothing else calls; guess).
-        /// </summary>
-        public static bool IsStandalone(this ElementNode node) => IsFlagged(node);
-
         /// <summary>HasConflict: a box holds a point (GeometryExtensions3.Intersects of the point and the box).</summary>
         public static bool Intersects(this BoundingBox box, Vector3D point, double tolerance) => GeometryExtensions3.Intersects(point, box, tolerance);
 
@@ -104,9 +71,6 @@ namespace Routing
         public static bool Contains(this BoundingBox box, Vector3D point) => GeometryExtensions3.ContainsVertex(box, point, true, 1e-06);
 
         public static bool Contains(this Polyline outline, Vector3D point) => GeometryExtensions3.IsWithinRegion(outline, new List<Vector3D> { point }, false, 1e-06);
-
-        /// <summary>HasConflict: a point lies on a label segment.</summary>
-        public static bool IsCoincident(this Vector3D point, LineSegment segment, double tolerance) => IsPointOnSegment(point, segment, tolerance);
 
         /// <summary>HasConflict: a point lies on an edge, or on an edge the network groups with it.</summary>
         public static bool IsCoincident(this Polyline edge, Vector3D point, Network2 network)

@@ -38,7 +38,7 @@ namespace Routing
             internal ISharedSettings GetDLBThird(ElementNode node) => node.Owner;
 
             /// <summary>Route(bounds, …): a column tag that, after layout, lies on a placed node (guess).</summary>
-            internal bool IsNotEmptyMh(ElementNode node) => Overlaps(node, SharedState.Instance.Nodes, false);
+            internal bool IsNotEmptyMh(ElementNode node) => Crosses(node, SharedState.Instance.Nodes, false);
 
             /// <summary>Route(bounds, …): a column candidate is grouped by the number of tags it places.</summary>
             internal int CountDLDqy(Cell2 candidate) => candidate.Children.Count;

@@ -19,24 +19,6 @@ namespace Routing
             internal bool IsPxFourth(Reading reading) => reading.IsValid;
         }
 
-        /// <summary>
-        /// The obstruction tests of the route builders are the collision tests of
-        /// GeometryExtensionsCost (Crosses, same arguments): a node against a network's labels and
-        /// edges, or against the groups' outlines and connections.
-        /// </summary>
-        public static bool IsObstructed(this ElementNode node, Network2 network, double tolerance) => Crosses(node, network, tolerance);
-
-        public static bool IsObstructed(this ElementNode node, List<ShapeGroup> groups, bool checkTargets) => Crosses(node, groups, checkTargets);
-
-        public static bool IsDuplicate(this ElementNode node, List<ShapeGroup> groups, bool checkTargets) => Crosses(node, groups, checkTargets);
-
-        public static bool Overlaps(this ElementNode node, Network2 network, double tolerance) => Crosses(node, network, tolerance);
-
-        public static bool Overlaps(this ElementNode node, List<ShapeGroup> groups, bool checkTargets) => Crosses(node, groups, checkTargets);
-
-        /// <summary>IsValidAngle: the nodes of a column cross one another (HasConflicts).</summary>
-        public static bool IsSelfIntersecting(this List<ElementNode> nodes) => HasConflicts(nodes);
-
         /// <summary>BuildRoutesAlongSegment: a block setting of the placement's kind (ToCategory, as Lookup maps it).</summary>
         private sealed class KindEquality
         {

@@ -368,17 +368,17 @@ namespace Routing {
             var block = node.Owner.Secondary;
 
             if ( node.Owner.IsEnabled ) return true;
-            if ( block.FindBlock( SharedKindP.Kind0 )?.Context.IsValid == false ) {
+            if ( block.FindByKind( SharedKindP.Kind0 )?.Context.IsValid == false ) {
                 if ( node.MatchesKindB( SharedKindL.Kind3 ) || node.MatchesKindA( SharedKindO.Kind2 ) ) {
                     if ( node.Style.Extent != null ) return true;
                 }
             }
 
-            if ( block.FindBlock( SharedKindP.Kind1 )?.Context.IsValid == false ) {
+            if ( block.FindByKind( SharedKindP.Kind1 )?.Context.IsValid == false ) {
                 if ( node.MatchesKindA( SharedKindO.Kind1 ) || node.MatchesKindB( SharedKindL.Kind1 ) ) return true;
             }
 
-            if ( block.FindBlock( SharedKindP.Kind2 )?.Context.IsValid == false ) {
+            if ( block.FindByKind( SharedKindP.Kind2 )?.Context.IsValid == false ) {
                 if ( node.MatchesKindA( SharedKindO.Kind3 ) || node.MatchesKindB( SharedKindL.Kind4 ) ) return true;
             }
 
@@ -391,7 +391,7 @@ namespace Routing {
         /// </summary>
         public static bool Crosses( this ElementNode node, ElementNode other ) {
             if ( node.Owner == other.Owner ) return false;
-            if ( other.Style.Cursor.Intersects( node.Style.Cursor, 1E-02 ) && other.Style.Links.Any( link => link.Crosses( node.Style.Cursor ) ) ) return true;
+            if ( other.Style.Cursor.Intersects( node.Style.Cursor, 1E-02 ) && other.Style.Links.Any( link => link.Intersects( node.Style.Cursor ) ) ) return true;
 
             if ( other.Style.Focus != null && node.Style.Focus != null ) {
                 if ( other.Style.Focus.Intersects( node.Style.Focus, 1E-06 ) && node.SharesEdge( other ) ) return true;
@@ -422,18 +422,18 @@ namespace Routing {
 
         public static bool Crosses( this ElementNode node, Network2 network, double tolerance = 1E-06 ) {
             if ( network == null ) return false;
-            if ( network.Labels4.Any( label => label.Crosses( node.Style.Cursor, tolerance ) ) ) return true;
-            if ( network.SelectedEdges.Any( edge => edge.Crosses( node.Style.Cursor, tolerance ) ) ) return true;
+            if ( network.Labels4.Any( label => label.Intersects( node.Style.Cursor, tolerance ) ) ) return true;
+            if ( network.SelectedEdges.Any( edge => edge.Intersects( node.Style.Cursor, tolerance ) ) ) return true;
             
             var edgeSegment = node.Style.Edge;
             if ( edgeSegment != null ) {
-                if ( network.Labels4.Any( label => label.Overlaps( edgeSegment, tolerance ) ) ) return true;
+                if ( network.Labels4.Any( label => label.Intersects( edgeSegment, tolerance ) ) ) return true;
                 if ( network.SelectedEdges.Any( edge => edge.Overlaps( edgeSegment, tolerance ) ) ) return true;
             }
 
             var connector = node.Style.Connector;
             if ( connector != null ) {
-                if ( network.Labels4.Any( label => label.Overlaps( connector, tolerance ) ) ) return true;
+                if ( network.Labels4.Any( label => label.Intersects( connector, tolerance ) ) ) return true;
                 if ( network.SelectedEdges.Any( edge => edge.Overlaps( connector, tolerance ) ) ) return true;
             }
 
@@ -443,7 +443,7 @@ namespace Routing {
         public static bool Crosses( this ElementNode node, List<ShapeGroup> groups, bool checkTargets = false ) {
             foreach ( var group in groups ) {
                 if ( node.Style.Cursor.Intersects( group.Pivot, 1e-06 ) ) {
-                    if ( group.Children.Any( child => child.Crosses( node.Style.Cursor, 1e-06 ) ) ) return true;
+                    if ( group.Children.Any( child => child.Intersects( node.Style.Cursor, 1e-06 ) ) ) return true;
                 }
 
                 if ( group.Target != null && node.Style.Cursor.Intersects( group.Target, 1e-06 ) ) {
@@ -475,7 +475,7 @@ namespace Routing {
         public static bool Crosses( this ShapeGroup group, List<ShapeGroup> groups, bool checkTargets = true ) {
             foreach ( var other in groups ) {
                 if ( group.Pivot.Intersects( other.Pivot, 1e-06 ) ) {
-                    if ( other.Children.Any( child => child.Crosses( group.Pivot, 1e-06 ) ) ) return true;
+                    if ( other.Children.Any( child => child.Intersects( group.Pivot, 1e-06 ) ) ) return true;
                 }
 
                 if ( other.Target != null && group.Pivot.Intersects( other.Target, 1e-06 ) ) {

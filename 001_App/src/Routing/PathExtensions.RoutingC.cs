@@ -112,7 +112,7 @@ namespace Routing
         public static void ApplyOffsetDelta(Layer route, LineSegment segment, Vector3 axis, Vector3 direction, Vector3D hit, LineSegment ray,
             double angle, OptionsBase options, Vector3D origin, SharedKindL kind)
         {
-            RangeSettings setting = route.Owner is Diagram.Model.Curve2 curve ? GeometryExtensions.GetRangeSettings(curve, kind) : null;
+            RangeSettings setting = route.Owner is Diagram.Model.Curve2 curve ? GeometryExtensions.Lookup(curve, kind) : null;
             if (setting == null) return;
             Table table = SharedState.Instance.Root.Root;
             double offset = Math.Max(setting.MinValue, GeometryExtensions.ResolveSpacing(options.Render, setting)) * 0.75;

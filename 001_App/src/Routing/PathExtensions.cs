@@ -103,8 +103,5 @@ namespace Routing
         {
             foreach (T item in items) collection.Add(item);
         }
-
-        /// <summary>The list cut at the given indices, as ObjectExtensions.SplitList cuts it (the item at each index is dropped).</summary>
-        public static List<List<T>> SplitAtIndices<T>(List<T> items, List<int> indices) => Diagnostics.ObjectExtensions.SplitList(items, indices);
     }
 }

@@ -6,9 +6,8 @@ namespace Routing
     /// <summary>
     /// Written from its callers (held by no file): the log listeners the routing code attaches
     /// around a geometry step whose failures are expected (a path without a normal is filtered out,
-    /// polygons that match are merged), and the progress line of a routing run. Records raised
-    /// while a listener is attached are kept as notes, so they are not reported as errors or
-    /// warnings after the command.
+    /// polygons that match are merged). Records raised while a listener is attached are
+    /// kept as notes, so they are not reported as errors or warnings after the command.
     /// </summary>
     public static class RoutingExtensions
     {
@@ -21,8 +20,5 @@ namespace Routing
         {
             if (record != null) record.State = AccessMode.Read;
         }
-
-        /// <summary>The progress text of a routing run, as a note in the log.</summary>
-        public static void ReportProgress(string text) => Logger.Info(text);
     }
 }

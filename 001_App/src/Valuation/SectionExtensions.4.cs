@@ -151,7 +151,7 @@ namespace Valuation
         {
             // Both First and Second must reach the minimum head space, and Fourth must fit inside
             // each less that same minimum.
-            if (k.First < GetMinimumhead_space(k) || k.Second < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Second < GetFactorForKind(k))
             {
                 Logger.LogError(
                     "Unsupported DistanceAlongAxis_X: DistanceAlongAxis_X and DistanceAlongAxis_Y with respect to column leftmost corner must be greater than 50 mm!"
@@ -159,7 +159,7 @@ namespace Valuation
                 return false;
             }
             // Example: with a minimum of 0.05 and First 0.3, Fourth may be at most 0.25.
-            if (k.Fourth > k.First - GetMinimumhead_space(k) || k.Fourth > k.Second - GetMinimumhead_space(k))
+            if (k.Fourth > k.First - GetFactorForKind(k) || k.Fourth > k.Second - GetFactorForKind(k))
             {
                 Logger.LogError(
                     "Unsupported Width. Width must not exceed DistanceAlongAxis_X / DistanceAlongAxis_Y less 50 mm."
@@ -206,13 +206,13 @@ namespace Valuation
         }
         private static bool x1cc2cd894d2cbe6a(this Coefficients6 k)
         {
-            if (k.First < GetMinimumhead_space(k) || k.Third < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
                 Logger.LogError(
 "Unsupported DistanceAlongAxis_X: DistanceAlongAxis_X and DistanceAlongAxis_Y with respect to column leftmost corner must be greater than 50 mm!");
                 return false;
             }
-            if (k.Sixth > k.First - GetMinimumhead_space(k) || k.Sixth > k.Third - GetMinimumhead_space(k))
+            if (k.Sixth > k.First - GetFactorForKind(k) || k.Sixth > k.Third - GetFactorForKind(k))
             {
                 Logger.LogError(
 "Unsupported Width_X. Width_X must not exceed DistanceAlongAxis_X / DistanceAlongAxis_Y less 50 mm.");
@@ -222,13 +222,13 @@ namespace Valuation
         }
         private static bool x1cc2cd894d2cbe6a(this CoefficientsSet6 k)
         {
-            if (k.First < GetMinimumhead_space(k) || k.Third < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
                 Logger.LogError(
 "Unsupported DistanceAlongAxis_X: DistanceAlongAxis_X and DistanceAlongAxis_Y with respect to column leftmost corner must be greater than 50 mm!");
                 return false;
             }
-            if (k.Sixth > k.First - GetMinimumhead_space(k) || k.Sixth > k.Third - GetMinimumhead_space(k))
+            if (k.Sixth > k.First - GetFactorForKind(k) || k.Sixth > k.Third - GetFactorForKind(k))
             {
                 Logger.LogError(
 "Unsupported Width_X. Width_X must not exceed DistanceAlongAxis_X / DistanceAlongAxis_Y less 50 mm.");
@@ -238,13 +238,13 @@ namespace Valuation
         }
         private static bool x1cc2cd894d2cbe6a(this QuintetValues k)
         {
-            if (k.First < GetMinimumhead_space(k) || k.Third < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.QuintetValuesBelowMinimum());
                 return false;
             }
             // Fifth must fit within First, Second and Third, each less the minimum head space.
-            if (k.Fifth > k.First - GetMinimumhead_space(k) || k.Fifth > k.Second - GetMinimumhead_space(k) || k.Fifth > k.Third - GetMinimumhead_space(k))
+            if (k.Fifth > k.First - GetFactorForKind(k) || k.Fifth > k.Second - GetFactorForKind(k) || k.Fifth > k.Third - GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.QuintetValuesExceedLimit());
                 return false;
@@ -263,7 +263,7 @@ namespace Valuation
                 Logger.LogError(StringTable.SextetValuesAboveMaximum());
                 return false;
             }
-            if (k.First < GetMinimumhead_space(k) || k.Fourth < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Fourth < GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SextetValuesBelowMinimum());
                 return false;
@@ -274,7 +274,7 @@ namespace Valuation
             {
                 Logger.LogError(StringTable.SextetValuesDraftingCheck());
             }
-            else if (k.Sixth > k.First - GetMinimumhead_space(k) || k.Sixth > k.Second - GetMinimumhead_space(k))
+            else if (k.Sixth > k.First - GetFactorForKind(k) || k.Sixth > k.Second - GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SextetValuesExceedLimit());
                 return false;
@@ -283,12 +283,12 @@ namespace Valuation
         }
         private static bool x1cc2cd894d2cbe6a(this FlaggedSextetValues k)
         {
-            if (k.First < GetMinimumhead_space(k) || k.Third < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.FlaggedSextetValuesBelowMinimum());
                 return false;
             }
-            if (k.Fifth > k.First - GetMinimumhead_space(k) || k.Fifth > k.Second - GetMinimumhead_space(k) || k.Fifth > k.Third - GetMinimumhead_space(k))
+            if (k.Fifth > k.First - GetFactorForKind(k) || k.Fifth > k.Second - GetFactorForKind(k) || k.Fifth > k.Third - GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.FlaggedSextetValuesExceedLimit());
                 return false;
@@ -297,7 +297,7 @@ namespace Valuation
         }
         private static bool x1cc2cd894d2cbe6a(this SeptetValues k)
         {
-            if (k.First < GetMinimumhead_space(k) || k.Third < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
                 Logger.LogError(
 "Unsupported U-Shape Height or Width: Height and Width must be greater than 50 mm!");
@@ -312,7 +312,7 @@ namespace Valuation
 "Unsupported Geometry: The equation X ^ 2 - U_Shape_Height ^ 2 - Width_XY_Y ^ 2 = 0 should be strictly satisfied!");
                 return false;
             }
-            if (k.Seventh > k.First - GetMinimumhead_space(k) || k.Seventh > k.Second - GetMinimumhead_space(k) || k.Seventh > k.Third - GetMinimumhead_space(k))
+            if (k.Seventh > k.First - GetFactorForKind(k) || k.Seventh > k.Second - GetFactorForKind(k) || k.Seventh > k.Third - GetFactorForKind(k))
             {
                 Logger.LogError(
 "Unsupported FilletRadius. FilletRadius must not exceed Cranked Width DistanceAlongAxis_X / U Shape Height / Cranked Width DistanceAlongAxis_Y less 50 mm.");
@@ -322,7 +322,7 @@ namespace Valuation
         }
         private static bool x1cc2cd894d2cbe6a(this SeptetRange k)
         {
-            if (k.First < GetMinimumhead_space(k) || k.Second < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Second < GetFactorForKind(k))
             {
                 Logger.LogError(
 "Unsupported Bent_Height Header_Length: Bent_Height and Header_Length_Y must be greater than 50 mm!");
@@ -336,7 +336,7 @@ namespace Valuation
                 Logger.LogWarning(
 "Drafting Check: The cranked segment should not cross each other!");
             }
-            else if (k.Seventh > k.First - GetMinimumhead_space(k) || k.Seventh > k.Second - GetMinimumhead_space(k) || k.Seventh > k.Fifth - GetMinimumhead_space(k))
+            else if (k.Seventh > k.First - GetFactorForKind(k) || k.Seventh > k.Second - GetFactorForKind(k) || k.Seventh > k.Fifth - GetFactorForKind(k))
             {
                 Logger.LogError(
 "Unsupported FilletRadius. FilletRadius must not exceed Width / Bent Height / Cranked Header_Length Header_Length less 50 mm.");
@@ -346,12 +346,12 @@ namespace Valuation
         }
         private static bool x1cc2cd894d2cbe6a(this SeptetSample k)
         {
-            if (k.First < GetMinimumhead_space(k) || k.Third < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SeptetSampleBelowMinimum());
                 return false;
             }
-            if (k.Seventh > k.First - GetMinimumhead_space(k) || k.Seventh > k.Second - GetMinimumhead_space(k) || k.Seventh > k.Third - GetMinimumhead_space(k))
+            if (k.Seventh > k.First - GetFactorForKind(k) || k.Seventh > k.Second - GetFactorForKind(k) || k.Seventh > k.Third - GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SeptetSampleExceedLimit());
                 return false;
@@ -366,12 +366,12 @@ namespace Valuation
                 Logger.LogError(StringTable.SeptetWindowGeometryMismatch());
                 return false;
             }
-            if (k.First < GetMinimumhead_space(k) || k.Third < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SeptetWindowBelowMinimum());
                 return false;
             }
-            if (k.Seventh > k.First - GetMinimumhead_space(k) || k.Seventh > k.Second - GetMinimumhead_space(k) || k.Seventh > k.Third - GetMinimumhead_space(k))
+            if (k.Seventh > k.First - GetFactorForKind(k) || k.Seventh > k.Second - GetFactorForKind(k) || k.Seventh > k.Third - GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SeptetWindowExceedLimit());
                 return false;
@@ -385,12 +385,12 @@ namespace Valuation
                 Logger.LogError(StringTable.SeptetOffsetsGeometryMismatch());
                 return false;
             }
-            if (k.First < GetMinimumhead_space(k) || k.Third < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SeptetOffsetsBelowMinimum());
                 return false;
             }
-            if (k.Seventh > k.First - GetMinimumhead_space(k) || k.Seventh > k.Second - GetMinimumhead_space(k) || k.Seventh > k.Third - GetMinimumhead_space(k))
+            if (k.Seventh > k.First - GetFactorForKind(k) || k.Seventh > k.Second - GetFactorForKind(k) || k.Seventh > k.Third - GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SeptetOffsetsExceedLimit());
                 return false;
@@ -407,12 +407,12 @@ namespace Valuation
 "Unsupported Geometry: The equation (ReinforcementLength_A + ReinforcementLength_B - ReinforcementLength_C)^2 - Header_Length_Y^2 - (Header_Length_X - ReinforcementLength_C)^2 = 0 should be strictly satisfied!");
                 return false;
             }
-            if (k.First < GetMinimumhead_space(k) || k.Third < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SeptetBoundsBelowMinimum());
                 return false;
             }
-            if (k.Seventh > k.First - GetMinimumhead_space(k) || k.Seventh > k.Second - GetMinimumhead_space(k) || k.Seventh > k.Third - GetMinimumhead_space(k))
+            if (k.Seventh > k.First - GetFactorForKind(k) || k.Seventh > k.Second - GetFactorForKind(k) || k.Seventh > k.Third - GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SeptetBoundsExceedLimit());
                 return false;
@@ -421,13 +421,13 @@ namespace Valuation
         }
         private static bool x1cc2cd894d2cbe6a(this SextetBounds k)
         {
-            if (k.First < GetMinimumhead_space(k) || k.Fourth < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Fourth < GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SextetBoundsBelowMinimum());
                 return false;
             }
             // Sixth is bounded by all four of First to Fourth less the minimum head space.
-            if (k.Sixth > k.First - GetMinimumhead_space(k) || k.Sixth > k.Second - GetMinimumhead_space(k) || k.Sixth > k.Third - GetMinimumhead_space(k) || k.Sixth > k.Fourth - GetMinimumhead_space(k))
+            if (k.Sixth > k.First - GetFactorForKind(k) || k.Sixth > k.Second - GetFactorForKind(k) || k.Sixth > k.Third - GetFactorForKind(k) || k.Sixth > k.Fourth - GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SextetBoundsExceedLimit());
                 return false;
@@ -436,12 +436,12 @@ namespace Valuation
         }
         private static bool x1cc2cd894d2cbe6a(this SextetRange k)
         {
-            if (k.First < GetMinimumhead_space(k) || k.Fourth < GetMinimumhead_space(k))
+            if (k.First < GetFactorForKind(k) || k.Fourth < GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SextetRangeBelowMinimum());
                 return false;
             }
-            if (k.Sixth > k.First - GetMinimumhead_space(k) || k.Sixth > k.Second - GetMinimumhead_space(k) || k.Sixth > k.Third - GetMinimumhead_space(k) || k.Sixth > k.Fourth - GetMinimumhead_space(k))
+            if (k.Sixth > k.First - GetFactorForKind(k) || k.Sixth > k.Second - GetFactorForKind(k) || k.Sixth > k.Third - GetFactorForKind(k) || k.Sixth > k.Fourth - GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SextetRangeExceedLimit());
                 return false;
@@ -475,7 +475,7 @@ namespace Valuation
         }
         private static bool x1cc2cd894d2cbe6a(this OctetRecord k)
         {
-            if (k.Value1 < GetMinimumhead_space(k) || k.Value5 < GetMinimumhead_space(k))
+            if (k.Value1 < GetFactorForKind(k) || k.Value5 < GetFactorForKind(k))
             {
                 Logger.LogError(
                     "Unsupported Height or Width: Height and Width must be greater than 50 mm!");
@@ -487,7 +487,7 @@ namespace Valuation
 "Unsupported Geometry: The equation Edge_Length_X ^ 2 - Edge_Length_Y ^ 2 - Width ^ 2 = 0 should be strictly satisfied!");
                 return false;
             }
-            else if (k.Value8 > k.Value1 - GetMinimumhead_space(k) || k.Value8 > k.Value2 - GetMinimumhead_space(k) || k.Value8 > k.Value3 - GetMinimumhead_space(k) || k.Value8 > k.Value5 - GetMinimumhead_space(k))
+            else if (k.Value8 > k.Value1 - GetFactorForKind(k) || k.Value8 > k.Value2 - GetFactorForKind(k) || k.Value8 > k.Value3 - GetFactorForKind(k) || k.Value8 > k.Value5 - GetFactorForKind(k))
             {
                 Logger.LogError(
 "Unsupported FilletRadius. FilletRadius must not exceed Cranked Width DistanceAlongAxis_X / Width_X / Width / Width_Y less 50 mm.");
@@ -497,7 +497,7 @@ namespace Valuation
         }
         private static bool x1cc2cd894d2cbe6a(this OctetSeries k)
         {
-            if (k.Value1 < GetMinimumhead_space(k) || k.Value5 < GetMinimumhead_space(k))
+            if (k.Value1 < GetFactorForKind(k) || k.Value5 < GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.OctetSeriesBelowMinimum());
                 return false;
@@ -507,7 +507,7 @@ namespace Valuation
                 Logger.LogError(StringTable.OctetSeriesGeometryMismatch());
                 return false;
             }
-            else if (k.Value8 > k.Value1 - GetMinimumhead_space(k) || k.Value8 > k.Value2 - GetMinimumhead_space(k) || k.Value8 > k.Value3 - GetMinimumhead_space(k) || k.Value8 > k.Value5 - GetMinimumhead_space(k))
+            else if (k.Value8 > k.Value1 - GetFactorForKind(k) || k.Value8 > k.Value2 - GetFactorForKind(k) || k.Value8 > k.Value3 - GetFactorForKind(k) || k.Value8 > k.Value5 - GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.OctetSeriesExceedLimit());
                 return false;
@@ -516,7 +516,7 @@ namespace Valuation
         }
         private static bool x1cc2cd894d2cbe6a(this OctetBlock k)
         {
-            if (k.Value1 < GetMinimumhead_space(k) || k.Value4 < GetMinimumhead_space(k))
+            if (k.Value1 < GetFactorForKind(k) || k.Value4 < GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.OctetBlockBelowMinimum());
                 return false;
@@ -528,7 +528,7 @@ namespace Valuation
                 Logger.LogError(StringTable.OctetBlockGeometryMismatch());
                 return false;
             }
-            else if (k.Value8 > k.Value1 - GetMinimumhead_space(k) || k.Value8 > k.Value2 - GetMinimumhead_space(k) || k.Value8 > k.Value3 - GetMinimumhead_space(k) || k.Value8 > k.Value4 - GetMinimumhead_space(k))
+            else if (k.Value8 > k.Value1 - GetFactorForKind(k) || k.Value8 > k.Value2 - GetFactorForKind(k) || k.Value8 > k.Value3 - GetFactorForKind(k) || k.Value8 > k.Value4 - GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.OctetBlockExceedLimit());
                 return false;
@@ -537,13 +537,13 @@ namespace Valuation
         }
         private static bool x1cc2cd894d2cbe6a(this SeptetRecord k)
         {
-            if (k.Value1 < GetMinimumhead_space(k) || k.Value5 < GetMinimumhead_space(k))
+            if (k.Value1 < GetFactorForKind(k) || k.Value5 < GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SeptetRecordBelowMinimum());
                 return false;
             }
             // Value7 must fit within each of Value1 to Value5 less the minimum head space.
-            if (k.Value7 > k.Value1 - GetMinimumhead_space(k) || k.Value7 > k.Value2 - GetMinimumhead_space(k) || k.Value7 > k.Value3 - GetMinimumhead_space(k) || k.Value7 > k.Value4 - GetMinimumhead_space(k) || k.Value7 > k.Value5 - GetMinimumhead_space(k))
+            if (k.Value7 > k.Value1 - GetFactorForKind(k) || k.Value7 > k.Value2 - GetFactorForKind(k) || k.Value7 > k.Value3 - GetFactorForKind(k) || k.Value7 > k.Value4 - GetFactorForKind(k) || k.Value7 > k.Value5 - GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SeptetRecordExceedLimit());
                 return false;

@@ -23,7 +23,7 @@ namespace Valuation
         /// </summary>
         private static bool Validate(this SeptetSeries k)
         {
-            if (k.Value1 < k.ComputeClearance() || k.Value5 < k.ComputeClearance())
+            if (k.Value1 < k.GetOffset() || k.Value5 < k.GetOffset())
             {
                 Logger.Error(StringTable.Text3854());
                 return false;
@@ -31,9 +31,9 @@ namespace Valuation
 
             // The braces after "return true" are a plain block, not an else. They run whenever any
             // comparison fails, so every dimension must pass for the method to return true.
-            if (k.Value7 <= k.Value1 - k.ComputeClearance() && k.Value7 <= k.Value2 - k.ComputeClearance() &&
-                k.Value7 <= k.Value3 - k.ComputeClearance() && k.Value7 <= k.Value4 - k.ComputeClearance() &&
-                k.Value7 <= k.Value5 - k.ComputeClearance()) return true;
+            if (k.Value7 <= k.Value1 - k.GetOffset() && k.Value7 <= k.Value2 - k.GetOffset() &&
+                k.Value7 <= k.Value3 - k.GetOffset() && k.Value7 <= k.Value4 - k.GetOffset() &&
+                k.Value7 <= k.Value5 - k.GetOffset()) return true;
             {
                 Logger.Error(StringTable.Text3855());
                 return false;
@@ -45,14 +45,14 @@ namespace Valuation
         /// </summary>
         private static bool Validate(this OctetPanel k)
         {
-            if (k.Value1 < k.ComputeClearance() || k.Value5 < k.ComputeClearance())
+            if (k.Value1 < k.GetOffset() || k.Value5 < k.GetOffset())
             {
                 Logger.Error(StringTable.Text3856());
                 return false;
             }
 
-            if (k.Value8 <= k.Value1 - k.ComputeClearance() && k.Value8 <= k.Value2 - k.ComputeClearance() &&
-                k.Value8 <= k.Value3 - k.ComputeClearance() && k.Value8 <= k.Value5 - k.ComputeClearance()) return true;
+            if (k.Value8 <= k.Value1 - k.GetOffset() && k.Value8 <= k.Value2 - k.GetOffset() &&
+                k.Value8 <= k.Value3 - k.GetOffset() && k.Value8 <= k.Value5 - k.GetOffset()) return true;
             {
                 Logger.Error(StringTable.Text3857());
                 return false;
@@ -78,7 +78,7 @@ namespace Valuation
                 return false;
             }
 
-            if (k.Value3 < k.ComputeClearance())
+            if (k.Value3 < k.GetOffset())
             {
                 Logger.Error(StringTable.Text3860());
                 return false;
@@ -91,8 +91,8 @@ namespace Valuation
                 return false;
             }
 
-            if (k.Value6 <= k.Value1 - k.ComputeClearance() && k.Value6 <= k.Value2 - k.ComputeClearance() &&
-                k.Value6 <= k.Value3 - k.ComputeClearance() && k.Value6 <= k.Value4 - k.ComputeClearance()) return true;
+            if (k.Value6 <= k.Value1 - k.GetOffset() && k.Value6 <= k.Value2 - k.GetOffset() &&
+                k.Value6 <= k.Value3 - k.GetOffset() && k.Value6 <= k.Value4 - k.GetOffset()) return true;
             {
                 Logger.Error(StringTable.Text3862());
                 return false;
@@ -123,8 +123,8 @@ namespace Valuation
                 return false;
             }
 
-            if (k.Value6 <= k.Value1 - k.ComputeClearance() && k.Value6 <= k.Value2 - k.ComputeClearance() &&
-                k.Value6 <= k.Value3 - k.ComputeClearance() && k.Value6 <= k.Value4 - k.ComputeClearance()) return true;
+            if (k.Value6 <= k.Value1 - k.GetOffset() && k.Value6 <= k.Value2 - k.GetOffset() &&
+                k.Value6 <= k.Value3 - k.GetOffset() && k.Value6 <= k.Value4 - k.GetOffset()) return true;
             {
                 Logger.Error(StringTable.Text3866());
                 return false;
@@ -149,14 +149,14 @@ namespace Valuation
                 return false;
             }
 
-            if (k.Value3 < k.ComputeClearance())
+            if (k.Value3 < k.GetOffset())
             {
                 Logger.Error(StringTable.Text3869());
                 return false;
             }
 
-            if (k.Value6 <= k.Value1 - k.ComputeClearance() && k.Value6 <= k.Value2 - k.ComputeClearance() &&
-                k.Value6 <= k.Value3 - k.ComputeClearance() && k.Value6 <= k.Value4 - k.ComputeClearance()) return true;
+            if (k.Value6 <= k.Value1 - k.GetOffset() && k.Value6 <= k.Value2 - k.GetOffset() &&
+                k.Value6 <= k.Value3 - k.GetOffset() && k.Value6 <= k.Value4 - k.GetOffset()) return true;
             {
                 Logger.Error(StringTable.Text3870());
                 return false;
@@ -187,8 +187,8 @@ namespace Valuation
                 return false;
             }
 
-            if (k.Value6 <= k.Value1 - k.ComputeClearance() && k.Value6 <= k.Value2 - k.ComputeClearance() &&
-                k.Value6 <= k.Value3 - k.ComputeClearance() && k.Value6 <= k.Value4 - k.ComputeClearance()) return true;
+            if (k.Value6 <= k.Value1 - k.GetOffset() && k.Value6 <= k.Value2 - k.GetOffset() &&
+                k.Value6 <= k.Value3 - k.GetOffset() && k.Value6 <= k.Value4 - k.GetOffset()) return true;
             {
                 Logger.Error(StringTable.Text3874());
                 return false;
@@ -213,15 +213,15 @@ namespace Valuation
                 return false;
             }
 
-            if (k.Value5 < k.ComputeClearance() || k.Value6 < k.ComputeClearance())
+            if (k.Value5 < k.GetOffset() || k.Value6 < k.GetOffset())
             {
                 Logger.Error(StringTable.Text3877());
                 return false;
             }
 
-            if (k.Value8 <= k.Value1 - k.ComputeClearance() && k.Value8 <= k.Value2 - k.ComputeClearance() &&
-                k.Value8 <= k.Value3 - k.ComputeClearance() && k.Value8 <= k.Value4 - k.ComputeClearance() &&
-                k.Value8 <= k.Value5 - k.ComputeClearance() && k.Value8 <= k.Value6 - k.ComputeClearance()) return true;
+            if (k.Value8 <= k.Value1 - k.GetOffset() && k.Value8 <= k.Value2 - k.GetOffset() &&
+                k.Value8 <= k.Value3 - k.GetOffset() && k.Value8 <= k.Value4 - k.GetOffset() &&
+                k.Value8 <= k.Value5 - k.GetOffset() && k.Value8 <= k.Value6 - k.GetOffset()) return true;
             {
                 Logger.Error(StringTable.Text3878());
                 return false;
@@ -246,14 +246,14 @@ namespace Valuation
                 return false;
             }
 
-            if (k.Value3 < k.ComputeClearance())
+            if (k.Value3 < k.GetOffset())
             {
                 Logger.Error(StringTable.Text3881());
                 return false;
             }
 
-            if (k.Value6 <= k.Value1 - k.ComputeClearance() && k.Value6 <= k.Value2 - k.ComputeClearance() &&
-                k.Value6 <= k.Value3 - k.ComputeClearance() && k.Value6 <= k.Value4 - k.ComputeClearance()) return true;
+            if (k.Value6 <= k.Value1 - k.GetOffset() && k.Value6 <= k.Value2 - k.GetOffset() &&
+                k.Value6 <= k.Value3 - k.GetOffset() && k.Value6 <= k.Value4 - k.GetOffset()) return true;
             {
                 Logger.Error(StringTable.Text3882());
                 return false;
@@ -266,15 +266,15 @@ namespace Valuation
         /// </summary>
         private static bool Validate(this OctetTwo k)
         {
-            if (k.Value1 < k.ComputeClearance() || k.Value6 < k.ComputeClearance())
+            if (k.Value1 < k.GetOffset() || k.Value6 < k.GetOffset())
             {
                 Logger.Error(StringTable.Text3883());
                 return false;
             }
 
-            if (k.Value8 <= k.Value1 - k.ComputeClearance() && k.Value8 <= k.Value2 - k.ComputeClearance() &&
-                k.Value8 <= k.Value3 - k.ComputeClearance() && k.Value8 <= k.Value4 - k.ComputeClearance() &&
-                k.Value8 <= k.Value5 - k.ComputeClearance() && k.Value8 <= k.Value6 - k.ComputeClearance()) return true;
+            if (k.Value8 <= k.Value1 - k.GetOffset() && k.Value8 <= k.Value2 - k.GetOffset() &&
+                k.Value8 <= k.Value3 - k.GetOffset() && k.Value8 <= k.Value4 - k.GetOffset() &&
+                k.Value8 <= k.Value5 - k.GetOffset() && k.Value8 <= k.Value6 - k.GetOffset()) return true;
             {
                 Logger.Error(StringTable.Text3884());
                 return false;
@@ -327,14 +327,14 @@ namespace Valuation
 
         private static bool Validate(this SextetFour k)
         {
-            if (k.Value3 < k.ComputeClearance() || k.Value4 < k.ComputeClearance())
+            if (k.Value3 < k.GetOffset() || k.Value4 < k.GetOffset())
             {
                 Logger.Error(StringTable.Text3888());
                 return false;
             }
 
-            if (k.Value6 <= k.Value1 - k.ComputeClearance() && k.Value6 <= k.Value2 - k.ComputeClearance() &&
-                k.Value6 <= k.Value3 - k.ComputeClearance() && k.Value6 <= k.Value4 - k.ComputeClearance()) return true;
+            if (k.Value6 <= k.Value1 - k.GetOffset() && k.Value6 <= k.Value2 - k.GetOffset() &&
+                k.Value6 <= k.Value3 - k.GetOffset() && k.Value6 <= k.Value4 - k.GetOffset()) return true;
             {
                 Logger.Error(StringTable.Text3889());
                 return false;

@@ -10,19 +10,11 @@ namespace App.Geometry
     public static partial class GeometryExtensions2
     {
         public static Vector3D TransformPoint(this Vector3D point, Matrix4x4 transform) => TransformItem((Component)point, transform) as Vector3D;
-
-        public static Vector3D TranslatePoint(this Vector3D point, Vector3 offset) => Translate(point, offset);
     }
 
     public static partial class GeometryExtensions3
     {
-        public static Vector3D GetCenter(this Curve2 curve, double tolerance = 1e-06) => CentroidDynamic(curve, tolerance);
-
-        public static bool IsValidPointSet(this List<Vector3D> points, double tolerance = 1e-06) => HasValidPoints(points, tolerance);
-
         public static bool ContainsAllVertices(this CompositeCurve composite, List<Vector3D> points, bool inside = true, double tolerance = 1e-06) => IsWithinRegion(composite, points, inside, tolerance);
-
-        public static double LengthDynamic(this Vector3D point, Curve2 curve) => Length(point, curve);
 
         public static double Length(this Curve2 curve, Curve2 other, double tolerance = 1e-06)
         {
@@ -55,20 +47,10 @@ namespace App.Geometry
     /// </summary>
     public static partial class GeometryExtensions2
     {
-        public static LineSegment ExtendSegment(this LineSegment segment, double atStart = 0d, double atEnd = 0d, bool byOffset = false, double tolerance = 1e-06) => Extend(segment, atStart, atEnd, byOffset, tolerance);
-
-        public static Vector3D ScalePoint(this Vector3D point, Vector3D origin, Vector3 factors) => Scale(point, origin, factors);
     }
 
     public static partial class GeometryExtensions3
     {
-        public static bool AreCoplanar(this List<Vector3D> points, double tolerance = 1e-06) => IsPlanar(points, tolerance);
-
-        /// <summary>
-        /// Whether the points of two regions, taken together, lie in one plane.
-        /// </summary>
-        public static bool xc9b339f3307a407b(this List<Vector3D> points, double tolerance = 1e-06) => IsPlanar(points, tolerance);
-
         public static bool ContainsArcVertices(this CompositeCurve composite, List<Vector3D> points, bool inside = true, double tolerance = 1e-06) => IsWithinRegion(composite, points, inside, tolerance);
 
         public static bool ContainsCurve(this CompositeCurve composite, Curve2 curve, bool inside = true, double tolerance = 1e-06) => IsWithinRegion(composite, curve, inside, tolerance);

@@ -417,7 +417,7 @@ namespace App.Geometry
 
             if (removedCount > 0) Logger.ShowWarning(StringTable.GetCachedText823() + removedCount + StringTable.GetCachedText824());
 
-            if (GeometryExtensions3.IsSelfIntersecting(result, tolerance) || GeometryExtensions3.CurveIntersections(result, curve, tolerance).Count != 0)
+            if (GeometryExtensions3.IsSelfIntersecting(result, tolerance) || GeometryExtensions3.IntersectPaths(result, curve, tolerance).Count != 0)
                 Logger.ShowWarning(StringTable.GetCachedText825());
 
             // A closed input whose result no longer closes is reported, but the result is still

@@ -378,7 +378,7 @@ namespace App.Geometry
         {
             // A sample is valid when its Bias is no longer than ε, or when its Constraint is
             // closed with a fixed 1e-6 tolerance.
-            return SegmentLength(e.Bias) <= ε || IsClosedDynamic(e.Constraint, 1e-6);
+            return Magnitude(e.Bias) <= ε || IsClosedDynamic(e.Constraint, 1e-6);
         }
         public static bool IsValid(this ConstraintList e, double ε = 1e-6)
         {

@@ -134,7 +134,6 @@ namespace App.Geometry
         /// <summary>Signed distance of a point from the plane, positive on the side the normal points to.</summary>
         public static double SignedDistanceTo(this Pose plane, Vector3D point) => Dot(GeometryExtensions2.Normalize(plane.Normal), point - plane.Location);
 
-        public static double SegmentLength(this Vector3 vector) => Magnitude(vector);
         #endregion
 
         #region Points and tangents along a curve
@@ -243,7 +242,6 @@ namespace App.Geometry
         #region Intersections
         public static List<Vector3D> IntersectionPoints(this Curve2 curve, Curve2 other, double tolerance = 1e-6) => IntersectPaths(curve, other, tolerance);
 
-        public static List<Vector3D> CurveIntersections(this Curve2 curve, Curve2 other, double tolerance = 1e-6) => IntersectPaths(curve, other, tolerance);
         #endregion
 
         #region Vertices

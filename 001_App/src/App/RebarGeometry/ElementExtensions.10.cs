@@ -314,7 +314,7 @@ namespace App.RebarGeometry
       }
       global::Geometry.Vector3D bi = App.Geometry.GeometryExtensions2.ProjectPointOntoPlane( RevitExtensions.ElementConverters.XyzToPointData( bh ), bf ); 
       Autodesk.Revit.DB.BoundingBoxXYZ boundingBox = ay.get_BoundingBox( null );
-      global::Geometry.BoundingBox bj = boundingBox == null?null:Routing.PathExtensions.TransformSegment( RevitExtensions.ElementConverters.ToBoundingBox( boundingBox ), bf );
+      global::Geometry.BoundingBox bj = boundingBox == null?null:Routing.PathExtensions.TransformSegment( RevitExtensions.ElementConverters.ToBoundsData( boundingBox ), bf );
       if(bj != null )
       {
         // When the projected centroid already lies inside the projected bounding box, no shift is
@@ -353,7 +353,7 @@ namespace App.RebarGeometry
         if( bd is Autodesk.Revit.DB.Solid )
         {
           Autodesk.Revit.DB.Solid be = bd as Autodesk.Revit.DB.Solid;
-          if( be.Volume > 0 && IsExcludedSolid( be , az ) == false)
+          if( be.Volume > 0 && IsDashed( be , az ) == false)
           ba.Add( be );
         }
         else if( bd is Autodesk.Revit.DB.GeometryInstance )
@@ -363,7 +363,7 @@ namespace App.RebarGeometry
             if( bg is Autodesk.Revit.DB.Solid )
             {
               Autodesk.Revit.DB.Solid bh = bg as Autodesk.Revit.DB.Solid;
-              if( bh.Volume > 0 && IsExcludedSolid( bh , az ) == false )
+              if( bh.Volume > 0 && IsDashed( bh , az ) == false )
               ba.Add( bh );
             }
           }

@@ -376,7 +376,7 @@ namespace App.RebarGeometry
 
                     var hostCalc = new PathSegment { Kind = GetSpatialKind(host), Block = calc, };
                     ViewTagExtensions.AssignSource(hostCalc, host, GetLinkInstanceId(host, settings));
-                    var faces = GetTaggableFaces(host, settings);
+                    var faces = GetBottomFaces(host, settings);
 
                     if (!faces.Any())
                     {
@@ -453,7 +453,7 @@ namespace App.RebarGeometry
         }
 		public static bool IsLabelShown(this Layer tag)
 		{
-			var ceiling = GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind1)?.Context?.IsEnabled ?? false;
+			var ceiling = GeometryExtensions.FindByKind(tag.Owner.Secondary, SharedKindP.Kind1)?.Context?.IsEnabled ?? false;
 			// This requires both the kind match and the enabled range; the non-short-circuit &
 			// evaluates both sides either way.
 			var elem = GeometryExtensions.MatchesKindB(tag, SharedKindL.Kind1) & ceiling;
@@ -462,7 +462,7 @@ namespace App.RebarGeometry
 
 			if (GeometryExtensions.MatchesKindB(tag, SharedKindL.Kind4))
 			{
-				if (GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind2)?.Context.IsEnabled ?? false)
+				if (GeometryExtensions.FindByKind(tag.Owner.Secondary, SharedKindP.Kind2)?.Context.IsEnabled ?? false)
 				{
 					return true;
 				}
@@ -470,11 +470,11 @@ namespace App.RebarGeometry
 
 			if (GeometryExtensions.MatchesKindB(tag, SharedKindL.Kind3))
 			{
-				if (GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind0)?.Context.IsEnabled ?? false)
+				if (GeometryExtensions.FindByKind(tag.Owner.Secondary, SharedKindP.Kind0)?.Context.IsEnabled ?? false)
 				{
 					return true;
 				}
-				if (GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind3)?.Context.IsEnabled ?? false)
+				if (GeometryExtensions.FindByKind(tag.Owner.Secondary, SharedKindP.Kind3)?.Context.IsEnabled ?? false)
                 {
 					return true;
                 }
@@ -483,7 +483,7 @@ namespace App.RebarGeometry
 		}
 		public static bool IsLabelShown(this Cell2 tag)
 		{
-			var ceiling = GeometryExtensions.FindRange(tag.Owner.Secondary, SharedKindP.Kind1)?.Context?.IsEnabled ?? false;
+			var ceiling = GeometryExtensions.FindByKind(tag.Owner.Secondary, SharedKindP.Kind1)?.Context?.IsEnabled ?? false;
 			return GeometryExtensions.MatchesKindA(tag, SharedKindO.Kind1) & ceiling;
 		}
         public static Autodesk.Revit.DB.XYZ GetSideDirection(this Autodesk.Revit.DB.FamilyInstance elem)

@@ -463,7 +463,7 @@ namespace App.RebarGeometry
                     if (!elementsWithTagGroups.TryGetValue(element, out var tagGroup)) continue;
 
                     var cell = element.CreateTagInfo(settings, tagGroup);
-                    ViewTagExtensions.AssignElementKey(cell, element.ToIdPair(settings));
+                    ViewTagExtensions.AssignKey(cell, element.ToIdPair(settings));
                     cells.Add(cell);
                 }
 

@@ -764,7 +764,7 @@ namespace App.RebarGeometry
             {
                 // The check delegate is created on first use and cached in IsHandleEnabled. Any
                 // returns false for an empty entry list.
-                return System.Linq.Enumerable.Any(ElementExtensions.GetSourceKey(ay).Render.Entries, IsHandleEnabled ?? (IsHandleEnabled = new Func<Diagram.Model.Reading, bool>(ElementExtensions.DelegateCache.Instance.MatchesSpec)));
+                return System.Linq.Enumerable.Any(ElementExtensions.GetSourceKey(ay).Render.Segments, IsHandleEnabled ?? (IsHandleEnabled = new Func<Diagram.Model.Reading, bool>(ElementExtensions.DelegateCache.Instance.MatchesSpec)));
             }
             internal Autodesk.Revit.DB.BuiltInCategory CategoryOfKey2(App.Settings.SettingsBase ay)
             {

@@ -33,7 +33,7 @@ namespace App.RebarGeometry
                 .ToList();
             // Each segment runs between consecutive specified ids; ids missing from pathIds give
             // index -1 and are sorted to the front as split points.
-            List<List<ElementId>> segments = PathExtensions.SplitAtIndices(pathIds, splitIndices);
+            List<List<ElementId>> segments = Diagnostics.ObjectExtensions.SplitList(pathIds, splitIndices);
 
             var resultIds = new List<ElementId>();
             foreach (List<ElementId> segment in segments)

@@ -135,7 +135,7 @@ namespace App.RebarGeometry
             {
                 if (DataModel.TransformsByName.TryGetValue(Element.Document.PathName, out var LinkTransform))
                 {
-                    PathLine = GeometryExtensions2.ApplyTransform(PathLine, ElementConverters.ToMatrixData(LinkTransform));
+                    PathLine = GeometryExtensions2.TransformBy(PathLine, ElementConverters.ToMatrixData(LinkTransform));
                 }
             }
             PathLine = GeometryExtensions2.RebasePointList(PathLine, DataModel.Profile.BasePose);
@@ -163,8 +163,8 @@ namespace App.RebarGeometry
             // A record without a path keeps its default start, end, weight and axis.
             if (Record.Curvature == null) return;
             var Dimensions = GetCachedDimensions(Element, DataModel, true);
-            Record.Start = Dimensions.Start;
-            Record.End = Dimensions.End;
+            Record.Start = Dimensions.Width;
+            Record.End = Dimensions.Height;
             Record.Weight = GeometryExtensions2.Normalize(GeometryExtensions2.ProjectVectorOntoPlane(Routing.GeometryExtensions.GetPathDirection(Record.Curvature), DataModel.Profile.BasePose));
             if (DataModel.DesignByElement.TryGetValue(ToIdPair(Element, DataModel), out var Design))
             {

@@ -216,7 +216,7 @@ namespace App.RebarGeometry
             }
             else if (kind == SharedKindG.Kind1) record = new Connection();
             else if (kind == SharedKindG.Kind2) record = new ExtendedNetwork();
-            ViewTagExtensions.InitializeRecord(record, this.currentElement, this.currentLink);
+            ViewTagExtensions.AddHandle(record, this.currentElement, this.currentLink);
             return record;
         }
 

@@ -177,8 +177,6 @@ namespace App.RebarGeometry
 			});
 		}
 
-		/// <summary>AddHandle under the name the 2-D export calls it by: the record keeps its element's id and link id.</summary>
-		public static void InitializeRecord(this Network2 target, Element element, long documentId) => AddHandle(target, element, documentId);
 		private static IFailuresPreprocessor FailuresPreprocessor = new FailureWarningRemover();
 		public static void ApplyTagLayout(this List<ElementGroup> groups, ChangeSets changeSets, IExportSettings settings, ExportOptions options)
 		{

@@ -220,7 +220,7 @@ namespace Geometry.Offsetting
             // convert the offset polyline
             var polyOut = App.Geometry.GeometryExtensions3.ToPeriods(ptsOffset);
 
-            return Geometry.Sections.SeriesExtensions.RebuildFromPoints(curve, polyOut.Cast<Records4.Contact>().ToList());
+            return Geometry.Sections.SeriesExtensions.WithLeafNodes(curve, polyOut.Cast<Records4.Contact>().ToList());
         }
 
     }

@@ -95,7 +95,7 @@ namespace Geometry.Sections {
 
                     // The direction is rounded to 0 digits so that a near-axis vector such as (0,
                     // 0.9999995, 0) becomes the exact axis (0, 1, 0) before it serves as the pose.
-                    Pose pose = new Pose { Location = GeometryExtensions2.Round(GeometryExtensions3.GetCenter(c.ToContourOfRegion()), d), Direction = GeometryExtensions2.Round(a, 0) };
+                    Pose pose = new Pose { Location = GeometryExtensions2.Round(GeometryExtensions3.CentroidDynamic(c.ToContourOfRegion()), d), Direction = GeometryExtensions2.Round(a, 0) };
 
                     c = c.WithLeafNodes(c.GetLeafNodes().Select(b => b.WithGeometry(GeometryExtensions2.RoundPoint(GeometryExtensions2.RebaseLoop(b.AsSegment(), pose), d))).ToList());
 
@@ -355,7 +355,7 @@ namespace Geometry.Sections {
             this IComponent c,
             Vector3 d           // offset
         ) {
-            return c.WithGeometry(GeometryExtensions2.TranslatePoint(c.AsPoint(), d));
+            return c.WithGeometry(GeometryExtensions2.x8fe147696fbf47f3(c.AsPoint(), d));
         }
     }
 }

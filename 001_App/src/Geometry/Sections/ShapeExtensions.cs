@@ -537,7 +537,7 @@ namespace Geometry.Sections
     {
       var projected = GeometryExtensions2.ProjectPointOntoPlane(AsPoint(point), Pose.Forward);
       var target = GeometryExtensions2.RebaseLoop(setting.Target, Pose.Forward);
-      return GeometryExtensions3.LengthDynamic(projected, target) <= tolerance;
+      return GeometryExtensions3.Length(projected, target) <= tolerance;
     }
 
     public static bool ContainsPointOfSegment(this Contact segment, SettingEntry setting, double tolerance = Tolerance)
@@ -642,7 +642,7 @@ namespace Geometry.Sections
     {
       var projected = GeometryExtensions2.ProjectPointOntoPlane(AsPoint(point), Pose.Forward);
       var target = GeometryExtensions2.RebaseLoop(setting.Target, Pose.Forward);
-      return GeometryExtensions3.LengthDynamic(projected, target) <= distance;
+      return GeometryExtensions3.Length(projected, target) <= distance;
     }
 
     public static bool IsWithinDistanceOfSegment(this Contact segment, SettingEntry setting, double distance)
@@ -778,7 +778,7 @@ namespace Geometry.Sections
 
     public static bool IsClosedLoopOfRegion(this IPersistable region, bool outerOnly = false,
       double tolerance = Tolerance) =>
-      GeometryExtensions3.IsValidPointSet(CollectPointsOfRegion(region, outerOnly), tolerance);
+      GeometryExtensions3.HasValidPoints(CollectPointsOfRegion(region, outerOnly), tolerance);
 
     public static bool IsClosedLoopDynamic(this IDescribable shape, bool outerOnly = false, double tolerance = Tolerance)
     {

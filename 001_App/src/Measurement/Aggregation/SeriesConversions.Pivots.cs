@@ -10,6 +10,6 @@ namespace Measurement.Aggregation
     public static partial class SeriesConversions
     {
         public static NodeSet ToWeighted(IEnumerable<Annotations3.IAnalysisBase> m, IEnumerable<double> p) =>
-            ToWeighted(m.Select(x => Valuation.ShapeFactory.ToNode(x)).ToList(), p);
+            ToWeighted(m.Select(x => Valuation.ShapeFactory.CreateNode(x)).ToList(), p);
     }
 }
