@@ -23,9 +23,6 @@ namespace AssemblyHooks
             return withAssembly ? name + ", " + type.Assembly.GetName().Name : name;
         }
 
-        public static string x020c8474dbf635c3(Type type, bool fullName, bool withAssembly, string open, string separator, string close) =>
-            GetTypeDisplayName(type, fullName, withAssembly, open, separator, close);
-
         /// <summary>
         /// The text a workbook cell shows for a value (invariant culture; null stays null); with
         /// <paramref name="useDescription"/> an enum value shows its description attribute when it has one.

@@ -9,9 +9,6 @@ namespace RevitToolsCore
 {
     public static class CommandCatalog
     {
-        /// <summary>The unit description of a report column of the spec, in the document's display units.</summary>
-        public static UnitSpec CreateSpec(ForgeTypeId spec, Document document) => new UnitSpec(spec, document);
-
         /// <summary>A constant's text as it stands in names (invariant culture).</summary>
         public static string GetConstant(object value) => Convert.ToString(value, CultureInfo.InvariantCulture);
     }

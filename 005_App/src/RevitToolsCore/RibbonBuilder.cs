@@ -314,14 +314,14 @@ public partial class RibbonBuilder {
             pb = sb.AddPushButton(new Autodesk.Revit.UI.PushButtonData(cmdName,
                 ElementFiltering.UnitHelper.xf792b7a1acaa2631(method, true),
                 Assembly.GetExecutingAssembly().Location,
-                EnumHelper.x020c8474dbf635c3(typeof(RibbonCommand), true, false, StringTable.Text244(), StringTable.Text240(),
+                EnumHelper.GetTypeDisplayName(typeof(RibbonCommand), true, false, StringTable.Text244(), StringTable.Text240(),
                     StringTable.Text245())));
         }
         else {
             pb = panel.AddItem(new Autodesk.Revit.UI.PushButtonData(cmdName,
                 ElementFiltering.UnitHelper.xf792b7a1acaa2631(method, true),
                 Assembly.GetExecutingAssembly().Location,
-                EnumHelper.x020c8474dbf635c3(typeof(RibbonCommand), true, false, StringTable.Text244(), StringTable.Text240(),
+                EnumHelper.GetTypeDisplayName(typeof(RibbonCommand), true, false, StringTable.Text244(), StringTable.Text240(),
                     StringTable.Text245()))) as Autodesk.Revit.UI.PushButton;
         }
 

@@ -71,10 +71,10 @@ public static class Registry {
 
         // Both calls run before the scan below, so that scan sees whatever they prepare in the
         // shared folder.
-        xfa9aac72ca160fef.FileOperations.xcd290863b084feca(folder, StringTable.CachedString468(), false, false);
-        xfa9aac72ca160fef.FileOperations.xcd290863b084feca(folder, StringTable.CachedString469(), false, false);
+        App.Configuration2.ConfigLoader.LoadConfigDirectory(folder, StringTable.CachedString468(), false, false);
+        App.Configuration2.ConfigLoader.LoadConfigDirectory(folder, StringTable.CachedString469(), false, false);
 
-        var loaders = xfa9aac72ca160fef.DirectoryScanner.xe9cfe553e5dfc05f()
+        var loaders = App.Configuration2.ConfigExtensions.GetAllConfigs()
                                    .OfType<IDescribed>().ToList();
         var success = true;
 

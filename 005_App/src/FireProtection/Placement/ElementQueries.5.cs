@@ -281,7 +281,7 @@ namespace FireProtection.Placement {
 
             if (x == ExportFormat.Value3) z = SpecTypeId.AirFlow;
 
-            return CommandCatalog.CreateSpec(z, w);
+            return new UnitSpec(z, w);
         }
 
         private static UnitSpec CreatePressureSpec(this Document w, ExportFormat x) {
@@ -290,15 +290,15 @@ namespace FireProtection.Placement {
 
             if (x == ExportFormat.Value3) z = SpecTypeId.HvacPressure;
 
-            return CommandCatalog.CreateSpec(z, w);
+            return new UnitSpec(z, w);
         }
 
         private static UnitSpec CreateLengthSpec(this Document w) {
-            return CommandCatalog.CreateSpec(SpecTypeId.Length, w);
+            return new UnitSpec(SpecTypeId.Length, w);
         }
 
         private static UnitSpec CreateAngleSpec(this Document w) {
-            return CommandCatalog.CreateSpec(SpecTypeId.Angle, w);
+            return new UnitSpec(SpecTypeId.Angle, w);
         }
 
         private static void SetOffsetValue(this ITagSet w, Element x, ExportFormat z,
