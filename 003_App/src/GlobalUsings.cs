@@ -4,4 +4,8 @@
 // Numerics3.QueryConfig). Numerics3 stands for App.Core here.
 global using App.Core;
 
+// 003's message log is part 001's Diagnostics.Logger (Diagnostics2.Logger keeps only what that
+// does not).
+global using Logger = Diagnostics.Logger;
+
 namespace Numerics3 { }

@@ -11,7 +11,7 @@ namespace Aggregation
         {
             if (series == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.SeriesNullMessage());
+                Diagnostics.Logger.LogError(StringTable.SeriesNullMessage());
                 return null;
             }
 
@@ -32,7 +32,7 @@ namespace Aggregation
             // enumerated several times.
             if (dots.Count() != weights.Count())
             {
-                Diagnostics2.Logger.LogError(StringTable.CountMismatchMessage());
+                Diagnostics.Logger.LogError(StringTable.CountMismatchMessage());
                 return null;
             }
 
@@ -60,7 +60,7 @@ namespace Aggregation
         {
             if (candidate == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.CandidateNullMessage());
+                Diagnostics.Logger.LogError(StringTable.CandidateNullMessage());
                 return null;
             }
 
@@ -79,12 +79,12 @@ namespace Aggregation
         {
             if (series == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.InputNullMessage());
+                Diagnostics.Logger.LogError(StringTable.InputNullMessage());
                 return null;
             }
             if (series.Values == null || series.Points == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.SeriesDataNullMessage());
+                Diagnostics.Logger.LogError(StringTable.SeriesDataNullMessage());
 
                 return null;
             }
@@ -100,12 +100,12 @@ namespace Aggregation
         {
             if (portfolio == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.InputNullMessage());
+                Diagnostics.Logger.LogError(StringTable.InputNullMessage());
                 return null;
             }
             if (portfolio.Holdings == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.HoldingsNullMessage());
+                Diagnostics.Logger.LogError(StringTable.HoldingsNullMessage());
                 return null;
             }
             //% Weight の合計が１になるように正規化する
@@ -120,7 +120,7 @@ namespace Aggregation
             if (Diagnostics2.Cloner.IsNullOrEmpty(dots, StringTable.GetString1(), StringTable.DataSeriesLabel()) || Diagnostics2.Cloner.IsNullOrEmpty(weights, StringTable.GetString1(), StringTable.DataSeriesLabel())) return null;
             if (dots.Count() != weights.Count())
             {
-                Diagnostics2.Logger.LogError(StringTable.SeriesCountMismatchMessage());
+                Diagnostics.Logger.LogError(StringTable.SeriesCountMismatchMessage());
                 return null;
             }
             return new DataSeries(dots, weights);
@@ -130,12 +130,12 @@ namespace Aggregation
         {
             if (set == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.HoldingSetNullMessage());
+                Diagnostics.Logger.LogError(StringTable.HoldingSetNullMessage());
                 return null;
             }
             if (set.Weights == null || set.Items == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.HoldingSetDataNullMessage());
+                Diagnostics.Logger.LogError(StringTable.HoldingSetDataNullMessage());
                 return null;
             }
 
@@ -148,7 +148,7 @@ namespace Aggregation
         {
             if (portfolio == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.PortfolioNullMessage());
+                Diagnostics.Logger.LogError(StringTable.PortfolioNullMessage());
                 return null;
             }
             // Holdings is not null-checked here, unlike the HoldingSet overload, and UpperBand

@@ -27,7 +27,7 @@ namespace Aggregation
             //? === 補完元がない場合はそのまま返す ======== 
             if (sources == null || sources.Any() == false)
             {
-                Diagnostics2.Logger.LogWarning(StringTable.NoSourceHoldingsMessage());
+                Diagnostics.Logger.LogWarning(StringTable.NoSourceHoldingsMessage());
                 return dots;
             }
 
@@ -65,7 +65,7 @@ namespace Aggregation
             if (set == null) return null;
             if (sources == null || sources.Any() == false)
             {
-                Diagnostics2.Logger.LogWarning(StringTable.NoSourceForSetMessage());
+                Diagnostics.Logger.LogWarning(StringTable.NoSourceForSetMessage());
                 return set;
             }
 
@@ -89,7 +89,7 @@ namespace Aggregation
             if (sources == null || sources.Any() == false)
             {
 
-                Diagnostics2.Logger.LogWarning(StringTable.NoSourceForSeriesMessage());
+                Diagnostics.Logger.LogWarning(StringTable.NoSourceForSeriesMessage());
                 return series;
             }
 
@@ -110,7 +110,7 @@ namespace Aggregation
             if (portfolio == null) return null;
             if (sources == null || sources.Any() == false)
             {
-                Diagnostics2.Logger.LogWarning(StringTable.NoSourceForPortfolioMessage());
+                Diagnostics.Logger.LogWarning(StringTable.NoSourceForPortfolioMessage());
                 return portfolio;
             }
 
@@ -159,12 +159,12 @@ namespace Aggregation
         {
             if (dot == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.HoldingNullMessage());
+                Diagnostics.Logger.LogError(StringTable.HoldingNullMessage());
                 return null;
             }
             if (source == null)
             {
-                Diagnostics2.Logger.LogWarning(StringTable.SourceHoldingNullMessage());
+                Diagnostics.Logger.LogWarning(StringTable.SourceHoldingNullMessage());
                 return dot;
             }
 
@@ -240,7 +240,7 @@ namespace Aggregation
             //# 名前の数は_LEの数以下であること
             if (names.Count > candidates.Count)
             {
-                Diagnostics2.Logger.LogError(StringTable.TooManyNamesMessage());
+                Diagnostics.Logger.LogError(StringTable.TooManyNamesMessage());
                 return null;
             }
 
@@ -265,7 +265,7 @@ namespace Aggregation
             // several candidates.
             if (ax.Count != ax.Distinct().Count())
             {
-                Diagnostics2.Logger.LogError(StringTable.DuplicateNamesMessage());
+                Diagnostics.Logger.LogError(StringTable.DuplicateNamesMessage());
                 return null;
             }
 
@@ -304,7 +304,7 @@ namespace Aggregation
         {
             if (dot == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.AggregateHoldingNullMessage());
+                Diagnostics.Logger.LogError(StringTable.AggregateHoldingNullMessage());
                 return null;
             }
 

@@ -204,7 +204,7 @@ namespace BsonTypeResolution
                 }
                 catch (Exception)
                 {
-                    Diagnostics2.Logger.LogError("Item file is not a proper JSON");
+                    Diagnostics.Logger.LogError("Item file is not a proper JSON");
                 }
             }
         }
@@ -238,7 +238,7 @@ namespace BsonTypeResolution
         {
             string[] d = a.Split('.');
             if (d.Length == 2) return int.TryParse(d[0], out b) & int.TryParse(d[1], out c);
-            Diagnostics2.Logger.LogError("ver must be m.n format");
+            Diagnostics.Logger.LogError("ver must be m.n format");
             b = 0;
             c = 0;
             return false;

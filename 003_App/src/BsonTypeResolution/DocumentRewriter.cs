@@ -21,7 +21,7 @@ namespace BsonTypeResolution
                     return bResult.ToJson();
                 return bSet;
             }
-            Diagnostics2.Logger.LogError(StringTable.ParseFailedMessage());
+            Diagnostics.Logger.LogError(StringTable.ParseFailedMessage());
             return bSet;
         }
 
@@ -59,13 +59,13 @@ namespace BsonTypeResolution
                     }
                     catch (ValidationException k)
                     {
-                        Diagnostics2.Logger.LogError(k.Message);
+                        Diagnostics.Logger.LogError(k.Message);
                         errorMessage = k.Message;
                         bTemp = null;
                     }
                     catch (Exception e)
                     {
-                        Diagnostics2.Logger.LogError(e, StringTable.RewriteErrorContext());
+                        Diagnostics.Logger.LogError(e, StringTable.RewriteErrorContext());
                     }
 
                     // Only a new, non-null result counts as a change, so a bundle returning the

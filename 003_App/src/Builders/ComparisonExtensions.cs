@@ -36,7 +36,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				return other != null;
 				return null;
 			}
-			return Diagnostics2.Logger.xe851ed44c9ae4ff0(value, StringTable.arm(), new object[] { other, trigger, options }) as bool?;
+			return Diagnostics.Logger.InvokeMethod(value, StringTable.arm(), new object[] { other, trigger, options }) as bool?;
 		}
         public static bool? EvaluateComparison(this object value, object other, Trigger trigger, object tolerance)
 		{
@@ -70,7 +70,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
                 // undecided.
                 if (!fH.x9c2d23830a4ed898(trigger))
                     return null;
-                Type ToType(object o) => o is string s ? Diagnostics2.AssemblyLoader.xbaaddf70fb5d432b(s, false, false) : o as Type;
+                Type ToType(object o) => o is string s ? Diagnostics.ArgumentInvoker.getTypeFromNameString(s, false, false) : o as Type;
                 // A string is resolved to a Type first, so "typeName" and typeof(X) can match.
                 // Comparing the equality result with the trigger turns the same test into "not
                 // equal" when needed.
@@ -140,7 +140,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				return result;
 			}
 			// 나머지 예외
-			Diagnostics2.Logger.LogWarning(StringTable.arN());
+			Diagnostics.Logger.LogWarning(StringTable.arN());
 			return null;
 		}
 		private static bool ObjectsEqual(object value, object other, object options)
@@ -175,7 +175,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				case Trigger.aDL:
 					return first - second <= tolerance;
 				default:
-					Diagnostics2.Logger.LogWarning(string.Format(StringTable.arn(), trigger));
+					Diagnostics.Logger.LogWarning(string.Format(StringTable.arn(), trigger));
 					return null;
 			}
 		}
@@ -195,7 +195,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				case Trigger.aDn:
 					return first.EndsWith(second);
 				default:
-					Diagnostics2.Logger.LogWarning(string.Format(StringTable.arO(), trigger));
+					Diagnostics.Logger.LogWarning(string.Format(StringTable.arO(), trigger));
 					return null;
 			}
 		}
@@ -223,17 +223,17 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (source == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arR());
+				Diagnostics.Logger.LogError(StringTable.arR());
 				return null;
 			}
 			if (option == null)
 			{
-				Diagnostics2.Logger.x7fc88e13b0d7f6ee(StringTable.arr());
+				Diagnostics.Logger.x7fc88e13b0d7f6ee(StringTable.arr());
 				return source.ToList();
 			}
-			if (!Diagnostics2.Logger.xa9bdc7a2c2adbdbf(source, StringTable.arS(), new object[] { option }, out var result))
+			if (!Diagnostics.Logger.TryInvoke(source, StringTable.arS(), new object[] { option }, out var result))
 			{
-				Diagnostics2.Logger.LogError(StringTable.ars() + option.GetType().Name + StringTable.QH());
+				Diagnostics.Logger.LogError(StringTable.ars() + option.GetType().Name + StringTable.QH());
 				return null;
 			}
 			return result as List<object>;
@@ -252,17 +252,17 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
             if (value == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.arT());
+                Diagnostics.Logger.LogError(StringTable.arT());
                 return null;
             }
 			if (element == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.art());
+				Diagnostics.Logger.LogError(StringTable.art());
 				return null;
 			}
-			if (!Diagnostics2.Logger.xa9bdc7a2c2adbdbf(value, StringTable.arU(), new object[] { element }, out var result))
+			if (!Diagnostics.Logger.TryInvoke(value, StringTable.arU(), new object[] { element }, out var result))
 			{
-				Diagnostics2.Logger.LogError(StringTable.aru() + element.GetType().Name + StringTable.QH());
+				Diagnostics.Logger.LogError(StringTable.aru() + element.GetType().Name + StringTable.QH());
 				return NotFound();
 			}
 			return result as Pair<bool, object>;
@@ -271,12 +271,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (value == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arT());
+				Diagnostics.Logger.LogError(StringTable.arT());
 				return null;
 			}
 			if (binding?.ParentNode == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.art());
+				Diagnostics.Logger.LogError(StringTable.art());
 				return null;
 			}
 			return InvokeMethodResult(value, binding.ParentNode);
@@ -285,12 +285,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (value == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arT());
+				Diagnostics.Logger.LogError(StringTable.arT());
 				return null;
 			}
 			if (string.IsNullOrWhiteSpace(label?.Text))
 			{
-				Diagnostics2.Logger.LogError(StringTable.StringAt1135());
+				Diagnostics.Logger.LogError(StringTable.StringAt1135());
 				return null;
 			}
 			return ResolvePath(value, label.Text);
@@ -407,7 +407,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		}
 		private static Pair<bool, object> InvalidPath(string path)
 		{
-			Diagnostics2.Logger.x7fc88e13b0d7f6ee(path + StringTable.arV());
+			Diagnostics.Logger.x7fc88e13b0d7f6ee(path + StringTable.arV());
 			return NotFound();
 		}
 		private static Pair<bool, object> ResolveMember(this IResettable value, string name)
@@ -415,7 +415,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			// Stored values take precedence over component lookup by type name.
 			if (value.cxC.TryGetValue(name, out var stored))
 				return Found(stored);
-			var targetType = Diagnostics2.AssemblyLoader.xbaaddf70fb5d432b(name, true, false);
+			var targetType = Diagnostics.ArgumentInvoker.getTypeFromNameString(name, true, false);
 			if (targetType != null)
 			{
 				// The name is treated as a type name, and a component is returned only when
@@ -426,7 +426,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 					return Found(matches[0]);
 				if (matches.Count > 1)
 				{
-					Diagnostics2.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.arv(), matches.Count, name, value.cxA));
+					Diagnostics.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.arv(), matches.Count, name, value.cxA));
 					return NotFound();
 				}
 			}
@@ -436,9 +436,9 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		}
 		private static Pair<bool, object> ResolveMember(this object value, string name)
 		{
-			if (!Diagnostics2.Logger.xa9bdc7a2c2adbdbf(value, name, out object result))
+			if (!Diagnostics.Logger.TryGetProperty(value, name, out object result))
 			{
-				Diagnostics2.Logger.x7fc88e13b0d7f6ee(StringTable.arW() + name + StringTable.arw() + value.GetType().Name + StringTable.GetString96());
+				Diagnostics.Logger.x7fc88e13b0d7f6ee(StringTable.arW() + name + StringTable.arw() + value.GetType().Name + StringTable.GetString96());
 				return NotFound();
 			}
 			return Found(result);
@@ -453,21 +453,21 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				return Evaluate(value, emptyNode);
 			if (value == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arX());
+				Diagnostics.Logger.LogError(StringTable.arX());
 				return null;
 			}
 			if (operand == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arx());
+				Diagnostics.Logger.LogError(StringTable.arx());
 				return null;
 			}
-			if (!Diagnostics2.Logger.xa9bdc7a2c2adbdbf(value, StringTable.arY(), new object[] { operand }, out var result))
+			if (!Diagnostics.Logger.TryInvoke(value, StringTable.arY(), new object[] { operand }, out var result))
 			{
 				// The generic error is suppressed when the last recorded entry already starts with
 				// the specific message, so the same failure is not reported twice.
 				var lastEntry = Diagnostics2.Cloner.x5d435f0fe59befef().LastOrDefault();
 				if (lastEntry == null || lastEntry.Summary?.StartsWith(StringTable.ary()) != true)
-					Diagnostics2.Logger.LogError(StringTable.arZ() + operand.GetType().Name + StringTable.QH());
+					Diagnostics.Logger.LogError(StringTable.arZ() + operand.GetType().Name + StringTable.QH());
 				return null;
 			}
 			return result as Lm;
@@ -476,12 +476,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (value == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arX());
+				Diagnostics.Logger.LogError(StringTable.arX());
 				return null;
 			}
 			if (link == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arx());
+				Diagnostics.Logger.LogError(StringTable.arx());
 				return null;
 			}
 
@@ -494,12 +494,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (value == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arX());
+				Diagnostics.Logger.LogError(StringTable.arX());
 				return null;
 			}
 			if (group == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arx());
+				Diagnostics.Logger.LogError(StringTable.arx());
 				return null;
 			}
 			// An empty group has no outcome, which is null rather than true or false.
@@ -522,7 +522,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				outcome = results.Any(x => x != null && x.Enabled.GetValueOrDefault());
 			else
 			{
-				Diagnostics2.Logger.LogError(StringTable.arZ() + group.GetType().Name + StringTable.QH());
+				Diagnostics.Logger.LogError(StringTable.arZ() + group.GetType().Name + StringTable.QH());
 				return null;
 			}
 			return new FlagGroup(outcome, results);
@@ -531,12 +531,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (value == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arX());
+				Diagnostics.Logger.LogError(StringTable.arX());
 				return null;
 			}
 			if (node == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arx());
+				Diagnostics.Logger.LogError(StringTable.arx());
 				return null;
 			}
 			Pair<bool, object> resolved = value.ResolvePath((BindingBase)node);
@@ -556,12 +556,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (value == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arX());
+				Diagnostics.Logger.LogError(StringTable.arX());
 				return null;
 			}
 			if (list == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arx());
+				Diagnostics.Logger.LogError(StringTable.arx());
 				return null;
 			}
 			// The first IModelType component wins. The Il component is only a fallback when that
@@ -575,12 +575,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (value == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arX());
+				Diagnostics.Logger.LogError(StringTable.arX());
 				return null;
 			}
 			if (node == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arx());
+				Diagnostics.Logger.LogError(StringTable.arx());
 				return null;
 			}
 			Pair<bool, object> resolved = value.ResolvePath((BindingBase)node);
@@ -598,7 +598,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (node == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arx());
+				Diagnostics.Logger.LogError(StringTable.arx());
 				return null;
 			}
 			return new FlagOnly(fH.xd9720c0030b1d394(value, node));
@@ -607,16 +607,16 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (value == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arX());
+				Diagnostics.Logger.LogError(StringTable.arX());
 				return null;
 			}
 			if (node == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arx());
+				Diagnostics.Logger.LogError(StringTable.arx());
 				return null;
 			}
 			var expectedType = node.Value is string
-				   ? Diagnostics2.AssemblyLoader.xbaaddf70fb5d432b(node.Value.ToString(), false, false)
+				   ? Diagnostics.ArgumentInvoker.getTypeFromNameString(node.Value.ToString(), false, false)
 				   : node.Value as Type;
 			if (expectedType == null)
 				return new TypedFlag(null, null);
@@ -628,30 +628,30 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (value == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arX());
+				Diagnostics.Logger.LogError(StringTable.arX());
 				return null;
 			}
 			if (node == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arx());
+				Diagnostics.Logger.LogError(StringTable.arx());
 				return null;
 			}
 			Pair<bool, object> resolved = value.ResolvePath((BindingBase)node);
 			if (!(resolved?.First ?? false))
 				return new FlagValue(null, null);
 			var current = resolved.Second;
-			return new FlagValue(fH.xb443c428c7a27ebe(current), current);
+			return new FlagValue(App.Conditions.ObjectExtensions.IsPresent(current), current);
 		}
 		public static FlagValue Evaluate(this object value, PropertyBinding binding)
 		{
 			if (value == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arX());
+				Diagnostics.Logger.LogError(StringTable.arX());
 				return null;
 			}
 			if (binding == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.arx());
+				Diagnostics.Logger.LogError(StringTable.arx());
 				return null;
 			}
 			Pair<bool, object> resolved = value.ResolvePath((BindingBase)binding);
@@ -664,19 +664,19 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (string.IsNullOrWhiteSpace(schema?.Root?.Name))
 			{
-				Diagnostics2.Logger.LogError(StringTable.arz());
+				Diagnostics.Logger.LogError(StringTable.arz());
 				return new FlagDetails(null, new Dictionary<string, object>());
 			}
 			// A schema is rejected whole when any property has no name or any field is null. The
 			// result is then undecided with no details.
 			if (schema.Properties.Any(x => string.IsNullOrWhiteSpace(x.Value?.Name)))
 			{
-				Diagnostics2.Logger.LogError(StringTable.aSA());
+				Diagnostics.Logger.LogError(StringTable.aSA());
 				return new FlagDetails(null, new Dictionary<string, object>());
 			}
 			if (schema.Fields.Any(x => x.Value is null))
 			{
-				Diagnostics2.Logger.LogError(StringTable.aSa());
+				Diagnostics.Logger.LogError(StringTable.aSa());
 				return new FlagDetails(null, new Dictionary<string, object>());
 			}
 			// Fields and properties share one key space. A key present in both makes Add throw.
@@ -801,14 +801,14 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 					{
 						if (double.IsNaN(tolerance) || tolerance < 0)
 						{
-							Diagnostics2.Logger.LogError(StringTable.aSI() + field.Name + StringTable.aSi());
+							Diagnostics.Logger.LogError(StringTable.aSI() + field.Name + StringTable.aSi());
 							return null;
 						}
 						expression = expression.ApplyTolerance(tolerance);
 					}
 					else
 					{
-						Diagnostics2.Logger.LogError(StringTable.aSI() + field.Name + StringTable.aSJ());
+						Diagnostics.Logger.LogError(StringTable.aSI() + field.Name + StringTable.aSJ());
 						return null;
 					}
 				}
@@ -820,7 +820,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			}
 			catch (Exception)
 			{
-				Diagnostics2.Logger.LogError(StringTable.aSI() + field.Name + StringTable.aSj());
+				Diagnostics.Logger.LogError(StringTable.aSI() + field.Name + StringTable.aSj());
 				return null;
 			}
 		}
@@ -933,17 +933,17 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (item == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.aSQ());
+				Diagnostics.Logger.LogError(StringTable.aSQ());
 				return null;
 			}
 			if (value == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.aSq());
+				Diagnostics.Logger.LogError(StringTable.aSq());
 				return null;
 			}
-			if (!Diagnostics2.Logger.xa9bdc7a2c2adbdbf(value, StringTable.aSR(), new object[] { item }, out var result))
+			if (!Diagnostics.Logger.TryInvoke(value, StringTable.aSR(), new object[] { item }, out var result))
 			{
-				Diagnostics2.Logger.LogError(StringTable.aSr() + item.GetType().Name + StringTable.QH());
+				Diagnostics.Logger.LogError(StringTable.aSr() + item.GetType().Name + StringTable.QH());
 				return null;
 			}
 			return result as RangeCondition;
@@ -952,7 +952,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
         {
             if (record == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.aSQ());
+                Diagnostics.Logger.LogError(StringTable.aSQ());
                 return null;
             }
 			IComparable recordKey = null;
@@ -964,13 +964,13 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
             var start = DateTime.UtcNow;
             try
 			{
-				recordKey = fH.x2f508fb49172f050(record);
-				valueKey = value != null ? fH.x2f508fb49172f050(value) : null;
+				recordKey = App.Conditions.ObjectExtensions.ToComparable(record);
+				valueKey = value != null ? App.Conditions.ObjectExtensions.ToComparable(value) : null;
 				result = value.ResolveOperand(record.Schema);
 			}
 			catch (Exception ex)
 			{
-				Diagnostics2.Logger.LogError(StringTable.aSS() + ex.Message);
+				Diagnostics.Logger.LogError(StringTable.aSS() + ex.Message);
 			}
 			finally
 			{
@@ -983,12 +983,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (source == null)
 			{
-				Diagnostics2.Logger.LogError(StringTable.aSs());
+				Diagnostics.Logger.LogError(StringTable.aSs());
 				return null;
 			}
-			if (!Diagnostics2.Logger.xa9bdc7a2c2adbdbf(source, StringTable.aST(), new object[] { spec }, out var result))
+			if (!Diagnostics.Logger.TryInvoke(source, StringTable.aST(), new object[] { spec }, out var result))
 			{
-				Diagnostics2.Logger.LogError(StringTable.aSt() + spec.GetType().Name + StringTable.QH());
+				Diagnostics.Logger.LogError(StringTable.aSt() + spec.GetType().Name + StringTable.QH());
 				return null;
 			}
 			return (ClauseSpec)result;

@@ -23,12 +23,6 @@ namespace Builders
 
         /// <summary>A leaf that holds nothing asks only whether there is a value.</summary>
         public static bool? xd9720c0030b1d394(object value, EmptyNode node) => value != null;
-
-        /// <summary>Whether a resolved value is present (part 001's <c>IsPresent</c>).</summary>
-        public static bool? xb443c428c7a27ebe(object value) => App.Conditions.ObjectExtensions.IsPresent(value);
-
-        /// <summary>The sort key of an item (part 001's <c>ToComparable</c>).</summary>
-        public static IComparable x2f508fb49172f050(object value) => App.Conditions.ObjectExtensions.ToComparable(value);
     }
 
     /// <summary>

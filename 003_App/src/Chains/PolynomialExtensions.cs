@@ -24,9 +24,9 @@ namespace Chains
 
         /// <summary>Converts to points in which directions match to specified axes.</summary>
         public static Shapes.IGeometryItem SolveBetween(this Shapes.IGeometryItem c, Defaults.Frame source, Defaults.Frame target) {
-            if (c == null) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullItemMessage()); return null; }
-            if (source == null) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullSourceFrameMessage()); return null; }
-            if (target == null) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullTargetFrameMessage()); return null; }
+            if (c == null) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullItemMessage()); return null; }
+            if (source == null) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullSourceFrameMessage()); return null; }
+            if (target == null) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullTargetFrameMessage()); return null; }
             // The item is checked for null before any frame, and each null logs an error and
             // returns null, so callers must handle a null result.
             Geometry.Model.Transform2 transform = Geometry.CurveFactory.CreateTransform(source, target);
@@ -63,7 +63,7 @@ namespace Chains
             // longer passes the planarity check, the unrounded shape is returned and a warning is
             // logged.
             if (isPlanar && !NodeAccess.CheckPlanar(result, false, 0.000001)) {
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.RoundingCheckFailedMessage());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.RoundingCheckFailedMessage());
                 return c;
             }
             return result;
@@ -77,7 +77,7 @@ namespace Chains
         }
         private static Shapes.IGeometryItem Differentiate(this Shapes.IGeometryItem c, int digits = 6) {
             // Prohibited because of the class difference
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.UnsupportedTypePrefix() + c.GetType().Name + Contouring.Text.StringTable.UnsupportedTypeSuffix());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.UnsupportedTypePrefix() + c.GetType().Name + Contouring.Text.StringTable.UnsupportedTypeSuffix());
             return c;
         }
 
@@ -98,7 +98,7 @@ namespace Chains
         public static Shapes.Shape RebuildChildren(this Shapes.Shape c, System.Collections.Generic.List<Shapes.Shape> children) { 
             var result = Diagnostics2.Logger.InvokeMethod(c, Contouring.Text.StringTable.RebuildChildrenMethodName(), new object[] { children }) as Shapes.Shape;
             // Check if the result is null and if the original list was non-empty
-            if (result == null && children.Count != 0) Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullResultPrefix() + c.GetType()?.ToString() + Contouring.Text.StringTable.GetString96());
+            if (result == null && children.Count != 0) Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullResultPrefix() + c.GetType()?.ToString() + Contouring.Text.StringTable.GetString96());
             // If the rebuild returns null, a deep clone of the input is returned, so the caller
             // never gets null here; an error is logged only when children were supplied.
             return result ?? Diagnostics2.Cloner.DeepClone<Shapes.Shape>(c);
@@ -138,7 +138,7 @@ namespace Chains
         private static Shapes.Shape TransformCore(this Shapes.Shape c, Geometry.Model.Transform2 transform, double tolerance) {
             // An invalid transform logs an error and yields null; at shape level no terms or
             // children are touched in that case.
-            if (!Geometry.GeometryExtensions3.IsValid(transform, tolerance)) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransformMessage()); return null; }
+            if (!Geometry.GeometryExtensions3.IsValid(transform, tolerance)) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransformMessage()); return null; }
             System.Collections.Generic.List<Shapes.Coordinate> terms = new System.Collections.Generic.List<Shapes.Coordinate>();
             // Terms are transformed before WithTerms, and children are read from the rebuilt
             // result, not the input, so children come from the shape carrying the new terms.
@@ -153,11 +153,11 @@ namespace Chains
         }
 
         private static Shapes.Coordinate TransformCore(this Shapes.Coordinate c, Geometry.Model.Transform2 transform, double tolerance) {
-            if (!Geometry.GeometryExtensions3.IsValid(transform, tolerance)) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransformMessage()); return null; }
+            if (!Geometry.GeometryExtensions3.IsValid(transform, tolerance)) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransformMessage()); return null; }
             return c.Rebuild(Geometry.CurveExtensions2.ApplyTransform(NodeAccess.GetGeometry(c), transform));
         }
         private static Shapes.Curve2 TransformCore(this Shapes.Curve2 c, Geometry.Model.Transform2 transform, double tolerance) {
-            if (!Geometry.GeometryExtensions3.IsValid(transform, tolerance)) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransformMessage()); return null; }
+            if (!Geometry.GeometryExtensions3.IsValid(transform, tolerance)) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransformMessage()); return null; }
             return c.Rebuild(Geometry.CurveExtensions2.TransformPoint(NodeAccess.GetGeometry(c), transform));
         }
 

@@ -70,7 +70,7 @@ namespace Charting
             if (mesh == null)
             {
                 // A null mesh is logged and returns null, not an empty series.
-                Diagnostics2.Logger.LogError(StringTable.NullMeshMessage());
+                Diagnostics.Logger.LogError(StringTable.NullMeshMessage());
                 return null;
             }
             return new PointSeries
@@ -103,7 +103,7 @@ namespace Charting
                 return result;
             }
             // Zero and negatives other than -1 are logged and return null.
-            Diagnostics2.Logger.LogError(StringTable.InvalidStopCountMessage());
+            Diagnostics.Logger.LogError(StringTable.InvalidStopCountMessage());
             return null;
         }
 
@@ -111,7 +111,7 @@ namespace Charting
         {
             if (axis == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.NullAxisMessage());
+                Diagnostics.Logger.LogError(StringTable.NullAxisMessage());
                 return StringTable.GetString1();
             }
             // The numbers use the current culture's ToString, so the decimal separator follows the
@@ -151,7 +151,7 @@ namespace Charting
         {
             if (panel == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.NullPanelMessage());
+                Diagnostics.Logger.LogError(StringTable.NullPanelMessage());
                 return StringTable.GetString1();
             }
             // A null Axis falls through to ToSvgPath, which logs it and inserts an empty string.
@@ -172,7 +172,7 @@ namespace Charting
         {
             if (area == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.NullPlotAreaMessage());
+                Diagnostics.Logger.LogError(StringTable.NullPlotAreaMessage());
                 return StringTable.GetString1();
             }
             // Width and height come from the combined bounds, and the group moves by the negative
@@ -220,7 +220,7 @@ namespace Charting
         {
             if (point == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.NullPointMessage());
+                Diagnostics.Logger.LogError(StringTable.NullPointMessage());
                 return StringTable.GetString1();
             }
             // Points are drawn as circles with a fixed radius of 0.5 drawing units.
@@ -232,7 +232,7 @@ namespace Charting
         {
             if (segment == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.NullSegmentMessage());
+                Diagnostics.Logger.LogError(StringTable.NullSegmentMessage());
                 return StringTable.GetString1();
             }
             Point2 start = segment.Start;
@@ -244,7 +244,7 @@ namespace Charting
         {
             if (ray == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.NullRayMessage());
+                Diagnostics.Logger.LogError(StringTable.NullRayMessage());
                 return StringTable.GetString1();
             }
             Point2 center = ray.Center;
@@ -255,7 +255,7 @@ namespace Charting
         {
             if (circle == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.NullCircleMessage());
+                Diagnostics.Logger.LogError(StringTable.NullCircleMessage());
                 return StringTable.GetString1();
             }
             // The large-arc flag is 1 only when the span is more than pi. The sweep flag is 1 when
@@ -271,7 +271,7 @@ namespace Charting
         {
             if (arc == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.NullArcMessage());
+                Diagnostics.Logger.LogError(StringTable.NullArcMessage());
                 return StringTable.GetString1();
             }
             Point2 origin = arc.Origin;
@@ -285,7 +285,7 @@ namespace Charting
         {
             if (polyline == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.NullPolylineMessage());
+                Diagnostics.Logger.LogError(StringTable.NullPolylineMessage());
                 return StringTable.GetString1();
             }
             List<Point2> points = polyline.Points;
@@ -303,7 +303,7 @@ namespace Charting
         {
             if (curve == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.NullNurbsMessage());
+                Diagnostics.Logger.LogError(StringTable.NullNurbsMessage());
                 return StringTable.GetString1();
             }
             List<Point2> points = curve.ControlPoints;
@@ -336,10 +336,10 @@ namespace Charting
         {
             if (shape == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.NullShapeMessage());
+                Diagnostics.Logger.LogError(StringTable.NullShapeMessage());
                 return StringTable.GetString1();
             }
-            Diagnostics2.Logger.LogError(StringTable.UnsupportedShapeStart() + shape.GetType().Name + StringTable.UnsupportedShapeEnd());
+            Diagnostics.Logger.LogError(StringTable.UnsupportedShapeStart() + shape.GetType().Name + StringTable.UnsupportedShapeEnd());
             return StringTable.GetString1();
         }
     }

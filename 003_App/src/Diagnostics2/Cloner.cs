@@ -27,11 +27,4 @@ namespace Diagnostics2
             Summary = record.Code,
         };
     }
-
-    /// <summary>Finds types by name for part 003 (part 001's <see cref="Diagnostics.ArgumentInvoker"/>).</summary>
-    public static class AssemblyLoader
-    {
-        public static Type xbaaddf70fb5d432b(string typeName, bool suppress, bool allowAmbiguous) =>
-            Diagnostics.ArgumentInvoker.getTypeFromNameString(typeName, suppress, allowAmbiguous);
-    }
 }

@@ -7,7 +7,7 @@ namespace Extensions2 {
 
         public static void RoundStoredValue(this Contouring.Sampling.IPinHolder e, double f = 1e-06, double g = 1e-06) {
             if (e == null) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.PinHolderNullMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.PinHolderNullMessage());
                 return;
             }
 
@@ -53,7 +53,7 @@ namespace Extensions2 {
         }
 
         private static Nodes.NodeCollection ApplyOperationCore(this Nodes.NodeCollection e, Links.IDatum f) {
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.UnsupportedOperationMessage());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.UnsupportedOperationMessage());
             return new Nodes.NodeCollection();
         }
 
@@ -116,16 +116,16 @@ namespace Extensions2 {
         }
 
         private static void ApplyInPlaceCore(this Nodes.NodeCollection e, Links.IDatum f)
-            => Diagnostics2.Logger.LogError(Contouring.Text.StringTable.UnsupportedInPlaceOperationMessage());
+            => Diagnostics.Logger.LogError(Contouring.Text.StringTable.UnsupportedInPlaceOperationMessage());
 
         public static Nodes.NodeCollection RemoveNode(this Nodes.NodeCollection e, App.Core.IResettable f) {
             if (e == null) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NetworkNullMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.NetworkNullMessage());
                 return null;
             }
 
             if (f == null) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NodeNullMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.NodeNullMessage());
                 return null;
             }
 
@@ -135,7 +135,7 @@ namespace Extensions2 {
 
         public static Nodes.NodeCollection RemoveNodeById(this Nodes.NodeCollection e, Guid f) {
             if (e == null) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NetworkNullMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.NetworkNullMessage());
                 return null;
             }
 
@@ -145,14 +145,14 @@ namespace Extensions2 {
                 List<Nodes.Connection> g = e.Items.FindAll(x => x.StartId.Equals(f) || x.EndId.Equals(f)).ToList();
                 e.Items = e.Items.Except(g).ToList();
                 e.NodeMap.Remove(f);
-            } else Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.NodeNotFoundMessage());
+            } else Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.NodeNotFoundMessage());
 
             return e;
         }
 
         public static Nodes.NodeCollection ClearNodeEntries(this Nodes.NodeCollection e) {
             if (e == null) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.ClearNetworkNullMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.ClearNetworkNullMessage());
                 return null;
             }
 
@@ -173,7 +173,7 @@ namespace Extensions2 {
 
         public static Nodes.WeightedNode FlipSection(this Nodes.WeightedNode e) {
             if (e == null) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.SectionNullMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.SectionNullMessage());
                 return null;
             }
 
@@ -186,7 +186,7 @@ namespace Extensions2 {
 
         public static Nodes.NodeCollection FlipNetworkBranches(this Nodes.NodeCollection e) {
             if (e == null) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.FlipNetworkNullMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.FlipNetworkNullMessage());
                 return null;
             }
 
@@ -246,17 +246,17 @@ namespace Extensions2 {
             if (f.ContainsKey(e.StartId))
                 e.StartId = f[e.StartId].Uid;
             else
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.MissingStartNodeMessage() + e.GetType().ToString() + Contouring.Text.StringTable.MissingNodeSuffix());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.MissingStartNodeMessage() + e.GetType().ToString() + Contouring.Text.StringTable.MissingNodeSuffix());
             if (f.ContainsKey(e.EndId))
                 e.EndId = f[e.EndId].Uid;
             else
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.MissingEndNodeMessage() + e.GetType().ToString() + Contouring.Text.StringTable.MissingNodeSuffix());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.MissingEndNodeMessage() + e.GetType().ToString() + Contouring.Text.StringTable.MissingNodeSuffix());
             return e;
         }
 
         public static Nodes.NodeCollection MakeNodeNamesUnique(this Nodes.NodeCollection e) {
             if (e == null) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.RenameNetworkNullMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.RenameNetworkNullMessage());
                 return null;
             }
 
@@ -280,7 +280,7 @@ namespace Extensions2 {
             // Exactly two curves are required, the first for Start and the second for End; any
             // other count logs an error and returns null.
             if (f.Count != 2) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.PairCountMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.PairCountMessage());
                 return null;
             }
 
@@ -305,7 +305,7 @@ namespace Extensions2 {
 
         public static Contouring.Sampling.IIndexed AssignScalarData(this Contouring.Sampling.IIndexed e, Geometry.Model.Point2 f) {
             if (e == null) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.IndexedNullMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.IndexedNullMessage());
                 return null;
             }
 
@@ -318,7 +318,7 @@ namespace Extensions2 {
             // The check runs with a tolerance of 1e-06; an open curve logs an error and returns
             // null.
             if (!Geometry.GeometryExtensions3.DynamicIsClosed(f, 1e-06)) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.OpenCurveMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.OpenCurveMessage());
                 return null;
             }
 
@@ -332,7 +332,7 @@ namespace Extensions2 {
 
         public static Contouring.Sampling.ICollectionOwner AssignComplexSource(this Contouring.Sampling.ICollectionOwner e, Geometry.Model.Curve3 f) {
             if (e == null) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.CollectionOwnerNullMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.CollectionOwnerNullMessage());
                 return null;
             }
 
@@ -343,7 +343,7 @@ namespace Extensions2 {
 
         public static Contouring.Sampling.IPortHolder AssignParamData(this Contouring.Sampling.IPortHolder e, Geometry.Model.Surface f) {
             if (e == null) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.PortHolderNullMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.PortHolderNullMessage());
                 return null;
             }
 
@@ -373,7 +373,7 @@ namespace Extensions2 {
         }
         public static Contouring.Sampling.IPinHolder AssignScalarSource(this Contouring.Sampling.IPinHolder e, IEnumerable<Geometry.Primitives.Coordinate> f) {
             if (e == null) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.ScalarSourceNullMessage());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.ScalarSourceNullMessage());
                 return null;
             }
 
@@ -389,11 +389,11 @@ namespace Extensions2 {
             // raw curves are kept together as one Path2 and a warning is logged.
             if (h.Count() == 1) {
                 if (!Geometry.GeometryExtensions3.IsClosedCurve(h.First(), 1e-06))
-                    Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.OpenBoundaryMessage());
+                    Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.OpenBoundaryMessage());
 
                 g.Boundary = h.First();
             } else {
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.UnjoinedCurvesMessage());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.UnjoinedCurvesMessage());
                 g.Boundary = new Geometry.Model.Path2() { Curves = f.Cast<Geometry.Model.Curve3>().ToList() };
             }
 

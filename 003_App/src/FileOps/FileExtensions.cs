@@ -26,7 +26,7 @@ namespace FileOps
                 encoder = c.DetectEncoding();
                 if (encoder == null)
                 {
-                    Diagnostics2.Logger.LogWarning($"FileInfo '{c.Name}' has unspecified or unknown encoding. Using UTF-8 as default.");
+                    Diagnostics.Logger.LogWarning($"FileInfo '{c.Name}' has unspecified or unknown encoding. Using UTF-8 as default.");
                     // With no byte-order mark, Auto decoding falls back to UTF-8.
                     encoder = Encoding.UTF8;
                 }
@@ -53,7 +53,7 @@ namespace FileOps
             }
             catch
             {
-                Diagnostics2.Logger.LogError($"Error in retrieving contents of FileInfo '{c.ToPathText()}'.");
+                Diagnostics.Logger.LogError($"Error in retrieving contents of FileInfo '{c.ToPathText()}'.");
             }
             return data;
         }
@@ -122,7 +122,7 @@ namespace FileOps
             // A cycle is only logged here, and ToString() is still returned after the log.
             // ToString() on these entries does not walk Parent.
             if (!c.HasAcyclicParent())
-                Diagnostics2.Logger.LogError("ToPathText() error: HelperFileInfo depends on itself.");
+                Diagnostics.Logger.LogError("ToPathText() error: HelperFileInfo depends on itself.");
             return c.ToString();
         }
         private static string ResolvePath(this FileModels.IEntryWrapper c)
@@ -170,7 +170,7 @@ namespace FileOps
             catch
             {
                 if (dirInfo == null || !dirInfo.Exists)
-                    Diagnostics2.Logger.LogError("File path '" + c + "' is not properly defined or it does not exist");
+                    Diagnostics.Logger.LogError("File path '" + c + "' is not properly defined or it does not exist");
             }
             if (fileInfo != null && fileInfo.Exists)
                 return fileInfo.FullName;
@@ -181,7 +181,7 @@ namespace FileOps
         }
         private static string ResolvePath(object c)
         {
-            Diagnostics2.Logger.LogError("ToPathText() error: Object of type '" + c.GetType().Name + "' is not supported.");
+            Diagnostics.Logger.LogError("ToPathText() error: Object of type '" + c.GetType().Name + "' is not supported.");
             return null;
         }
 

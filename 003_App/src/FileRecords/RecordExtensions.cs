@@ -15,21 +15,21 @@ namespace FileRecords
             // Fewer than five tokens is logged and yields null; tokens past the fifth are ignored.
             if (aTokens.Length < 5)
             {
-                Diagnostics2.Logger.LogError("Log row cannot be parsed into less than 5 fields: " + strLine);
+                Diagnostics.Logger.LogError("Log row cannot be parsed into less than 5 fields: " + strLine);
                 return null;
             }
             // Enum.TryParse also accepts numeric text, so a digit string that is no defined
             // EntryKind member still passes here.
             if (!Enum.TryParse(aTokens[1], out App.Models2.EntryKind aMessageType))
             {
-                Diagnostics2.Logger.LogError($"MessageType {aTokens[1]} is invalid | {strLine}");
+                Diagnostics.Logger.LogError($"MessageType {aTokens[1]} is invalid | {strLine}");
                 return null;
             }
             // Column 4 holds a UTC Windows file time (100-ns ticks since 1601), the value
             // FormatRecord writes; FromFileTimeUtc throws on a negative value.
             if (!long.TryParse(aTokens[4], out long aMessageTime))
             {
-                Diagnostics2.Logger.LogError($"MessageTime {aTokens[4]} is invalid | {strLine}");
+                Diagnostics.Logger.LogError($"MessageTime {aTokens[4]} is invalid | {strLine}");
                 return null;
             }
             return new App.Models2.DocumentRecord

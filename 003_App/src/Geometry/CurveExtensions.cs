@@ -39,7 +39,7 @@ namespace Geometry
         /// </summary>
         private static Geometry.Model.NurbsCurve ToNurbs(this Geometry.Model.Curve3 c)
         {
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text691() + c.GetType().Name + Contouring.Text.StringTable.GetString96());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text691() + c.GetType().Name + Contouring.Text.StringTable.GetString96());
             return null;
         }
         public static Geometry.Model.NurbsCurve ToNurbs(this Geometry.Model.Circle c)
@@ -178,7 +178,7 @@ namespace Geometry
 
         private static Geometry.Model.Polyline ToPolyline(this Geometry.Model.Curve3 c)
         {
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text692() + c.GetType().Name + Contouring.Text.StringTable.GetString96());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text692() + c.GetType().Name + Contouring.Text.StringTable.GetString96());
             return null;
         }
         public static Geometry.Model.Polyline ToPolyline(this Geometry.Model.Path2 c)

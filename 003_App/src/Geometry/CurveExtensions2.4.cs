@@ -42,7 +42,7 @@ namespace Geometry
                 v.Direction.ParallelSign(Geometry.Model.Vector.YAxis, 1e-06) == 0 &&
                 v.Direction.ParallelSign(Geometry.Model.Vector.ZAxis, 1e-06) == 0)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text781());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text781());
                 b = bn.BoxCorners();
             }
             // The result is rebuilt from the projected points, so Min and Max are recomputed
@@ -68,7 +68,7 @@ namespace Geometry
         /// </summary>
         private static Geometry.Model.Shape LogUnsupportedNode(this Geometry.Model.Shape bn, Geometry.Model.Line2 _)
         {
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text782() + bn.GetType().Name);
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text782() + bn.GetType().Name);
             return null;
         }
         public static Geometry.Model.Point2 Intersect(

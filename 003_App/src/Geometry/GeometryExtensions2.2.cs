@@ -14,7 +14,7 @@ namespace Geometry
             // returns null rather than an empty list, so callers must check for null.
             if (items.Any(x => x as Geometry.Model.Polyline == null && x as Geometry.Model.Path2 == null))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text652());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text652());
                 return null;
             }
             List<Path2> result = new List<Path2>();
@@ -36,7 +36,7 @@ namespace Geometry
             // input is logged and returned unmerged, with each item wrapped as its own path.
             if (items.Any(x => x as Geometry.Model.Polyline == null))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text649());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text649());
                 foreach (var x in items)
                 {
                     if (x as Geometry.Model.Path2 != null)
@@ -467,7 +467,7 @@ namespace Geometry
             if (ratio < 0)
                 ratio = 0;
             else if (ratio > 0.01)
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.Text653());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.Text653());
             // If no size is given, it defaults to half the larger bounding-box extent. For
             // example, a 10 by 4 box gives size 5, and with the default ratio 0.001 a deviation of
             // 0.005.

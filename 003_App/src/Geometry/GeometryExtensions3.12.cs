@@ -227,7 +227,7 @@ namespace Geometry
         }
         private static List<Point2> IntersectLine(this Curve3 curve, Line2 line, double diff = 1E-06)
         {
-            Diagnostics2.Logger.LogError(StringTable.StringAt931() + curve.GetType().Name + StringTable.GetString96());
+            Diagnostics.Logger.LogError(StringTable.StringAt931() + curve.GetType().Name + StringTable.GetString96());
             return (List<Point2>)null;
         }
         #region 파라미터 대입
@@ -260,7 +260,7 @@ namespace Geometry
         }
         private static Point2 PointAtDistance(this Curve3 curve, double dist)
         {
-            Diagnostics2.Logger.LogError(StringTable.StringAt933() + curve.GetType().Name + StringTable.GetString96());
+            Diagnostics.Logger.LogError(StringTable.StringAt933() + curve.GetType().Name + StringTable.GetString96());
             return null;
 
         }
@@ -417,7 +417,7 @@ namespace Geometry
 
         private static Point2 PointAtParameter(this Curve3 curve, double t)
         {
-            Diagnostics2.Logger.LogError(StringTable.StringAt935() + curve.GetType().Name + StringTable.GetString96());
+            Diagnostics.Logger.LogError(StringTable.StringAt935() + curve.GetType().Name + StringTable.GetString96());
             return null;
         }
         #endregion

@@ -55,7 +55,7 @@ namespace Geometry
             // A null list logs an error and returns a single false, not one result per point set.
             if (polylines == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.StringAt886());
+                Diagnostics.Logger.LogError(StringTable.StringAt886());
                 return new List<bool>() { false };
             }
             List<Point2> points = new List<Point2>();
@@ -73,7 +73,7 @@ namespace Geometry
             // single false is returned.
             if (points == null || points.Count == 0)
             {
-                Diagnostics2.Logger.LogError(StringTable.StringAt887());
+                Diagnostics.Logger.LogError(StringTable.StringAt887());
                 return new List<bool>() { false };
             }
 
@@ -102,7 +102,7 @@ namespace Geometry
         {
             if (point == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.StringAt888());
+                Diagnostics.Logger.LogError(StringTable.StringAt888());
                 return false;
             }
 

@@ -138,7 +138,7 @@ namespace UnitConversion
         {
             if (double.IsNaN(a) || double.IsInfinity(a))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aaJ());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aaJ());
                 return double.NaN;
             }
             // UnitConverter.Convert takes a QuantityValue. The double converts implicitly, and the
@@ -152,7 +152,7 @@ namespace UnitConversion
                 // gives ConvertLengthTo.
                 return UnitsNet.UnitConverter.Convert(a2, unit.Value, baseUnit);
             }
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aaj());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.aaj());
             return double.NaN;
         }
 
@@ -165,7 +165,7 @@ namespace UnitConversion
         {
             if (double.IsNaN(a) || double.IsInfinity(a))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aaJ());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aaJ());
                 return double.NaN;
             }
             QuantityValue a2 = (double)a;
@@ -175,7 +175,7 @@ namespace UnitConversion
             {
                 return UnitsNet.UnitConverter.Convert(a2, baseUnit, unit.Value);
             }
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aaj());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.aaj());
             return double.NaN;
         }
 
@@ -301,7 +301,7 @@ namespace UnitConversion
         {
             if (double.IsNaN(a) || double.IsInfinity(a))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aaJ());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aaJ());
                 return double.NaN;
             }
             QuantityValue a2 = (double)a;
@@ -311,7 +311,7 @@ namespace UnitConversion
             {
                 return UnitsNet.UnitConverter.Convert(a2, unit.Value, baseUnit);
             }
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aaj());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.aaj());
             return double.NaN;
         }
 
@@ -323,7 +323,7 @@ namespace UnitConversion
         {
             if (double.IsNaN(a) || double.IsInfinity(a))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aaJ());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aaJ());
                 return double.NaN;
             }
             QuantityValue a2 = (double)a;
@@ -333,7 +333,7 @@ namespace UnitConversion
             {
                 return UnitsNet.UnitConverter.Convert(a2, baseUnit, unit.Value);
             }
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aaj());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.aaj());
             return double.NaN;
         }
 
@@ -403,7 +403,7 @@ namespace UnitConversion
         {
             if (double.IsNaN(a) || double.IsInfinity(a))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aaJ());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aaJ());
                 return double.NaN;
             }
             QuantityValue a2 = (double)a;
@@ -413,7 +413,7 @@ namespace UnitConversion
             {
                 return UnitsNet.UnitConverter.Convert(a2, unit.Value, baseUnit);
             }
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aaj());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.aaj());
             return double.NaN;
         }
 
@@ -424,7 +424,7 @@ namespace UnitConversion
         {
             if (double.IsNaN(a) || double.IsInfinity(a))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aaJ());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aaJ());
                 return double.NaN;
             }
             QuantityValue a2 = (double)a;
@@ -434,7 +434,7 @@ namespace UnitConversion
             {
                 return UnitsNet.UnitConverter.Convert(a2, baseUnit, unit.Value);
             }
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aaj());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.aaj());
             return double.NaN;
         }
     }

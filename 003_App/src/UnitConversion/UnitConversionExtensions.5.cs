@@ -167,14 +167,14 @@ namespace UnitConversion
         {
             // Checking here keeps non-finite values from reaching the QuantityValue conversion,
             // and it lets the log name the bad number rather than the unit.
-            if (double.IsNaN(value) || double.IsInfinity(value)) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.GetString2774()); return double.NaN; }
+            if (double.IsNaN(value) || double.IsInfinity(value)) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.GetString2774()); return double.NaN; }
             UnitsNet.QuantityValue quantity = (UnitsNet.QuantityValue)value;
             UnitsNet.Units.SpeedUnit baseUnit = (UnitsNet.Units.SpeedUnit)18;
             System.Nullable<UnitsNet.Units.SpeedUnit> parsedUnit = ParseSpeedUnit(unit);
             // The argument order is parsed unit then base unit. The ToParsedUnit twin swaps this
             // order, so do not copy one body into the other unchanged.
             if (parsedUnit.HasValue) return UnitsNet.UnitConverter.Convert(quantity, (System.Enum)parsedUnit, (System.Enum)baseUnit);
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.GetString2775());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.GetString2775());
             return double.NaN;
         }
 
@@ -184,14 +184,14 @@ namespace UnitConversion
         /// </summary>
         public static double ConvertSpeedToParsedUnit(this double value, object unit)
         {
-            if (double.IsNaN(value) || double.IsInfinity(value)) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.GetString2774()); return double.NaN; }
+            if (double.IsNaN(value) || double.IsInfinity(value)) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.GetString2774()); return double.NaN; }
             UnitsNet.QuantityValue quantity = (UnitsNet.QuantityValue)value;
             UnitsNet.Units.SpeedUnit baseUnit = (UnitsNet.Units.SpeedUnit)18;
             System.Nullable<UnitsNet.Units.SpeedUnit> parsedUnit = ParseSpeedUnit(unit);
             // Converts from the base unit to the parsed unit, the reverse of the FromParsedUnit
             // order.
             if (parsedUnit.HasValue) return UnitsNet.UnitConverter.Convert(quantity, (System.Enum)baseUnit, (System.Enum)parsedUnit);
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.GetString2775());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.GetString2775());
             return double.NaN;
         }
 
@@ -304,14 +304,14 @@ namespace UnitConversion
         /// </summary>
         public static double ConvertTemperatureDeltaFromParsedUnit(this double value, object unit)
         {
-            if (double.IsNaN(value) || double.IsInfinity(value)) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.GetString2774()); return double.NaN; }
+            if (double.IsNaN(value) || double.IsInfinity(value)) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.GetString2774()); return double.NaN; }
             UnitsNet.QuantityValue quantity = (UnitsNet.QuantityValue)value;
             UnitsNet.Units.TemperatureDeltaUnit baseUnit = (UnitsNet.Units.TemperatureDeltaUnit)8;
             System.Nullable<UnitsNet.Units.TemperatureDeltaUnit> parsedUnit = ParseTemperatureDeltaUnit(unit);
             // The order is parsed unit to base unit, the reverse of
             // ConvertTemperatureDeltaToParsedUnit.
             if (parsedUnit.HasValue) return UnitsNet.UnitConverter.Convert(quantity, (System.Enum)parsedUnit, (System.Enum)baseUnit);
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.GetString2775());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.GetString2775());
             return double.NaN;
         }
 
@@ -320,12 +320,12 @@ namespace UnitConversion
         /// </summary>
         public static double ConvertTemperatureDeltaToParsedUnit(this double value, object unit)
         {
-            if (double.IsNaN(value) || double.IsInfinity(value)) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.GetString2774()); return double.NaN; }
+            if (double.IsNaN(value) || double.IsInfinity(value)) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.GetString2774()); return double.NaN; }
             UnitsNet.QuantityValue quantity = (UnitsNet.QuantityValue)value;
             UnitsNet.Units.TemperatureDeltaUnit baseUnit = (UnitsNet.Units.TemperatureDeltaUnit)8;
             System.Nullable<UnitsNet.Units.TemperatureDeltaUnit> parsedUnit = ParseTemperatureDeltaUnit(unit);
             if (parsedUnit.HasValue) return UnitsNet.UnitConverter.Convert(quantity, (System.Enum)baseUnit, (System.Enum)parsedUnit);
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.GetString2775());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.GetString2775());
             return double.NaN;
         }
 
@@ -425,14 +425,14 @@ namespace UnitConversion
         /// </summary>
         public static double ConvertTemperatureFromParsedUnit(this double value, object unit)
         {
-            if (double.IsNaN(value) || double.IsInfinity(value)) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.GetString2774()); return double.NaN; }
+            if (double.IsNaN(value) || double.IsInfinity(value)) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.GetString2774()); return double.NaN; }
             UnitsNet.QuantityValue quantity = (UnitsNet.QuantityValue)value;
             UnitsNet.Units.TemperatureUnit baseUnit = (UnitsNet.Units.TemperatureUnit)1;
             System.Nullable<UnitsNet.Units.TemperatureUnit> parsedUnit = ParseTemperatureUnit(unit);
             // The order is parsed unit to base unit, the reverse of
             // ConvertTemperatureToParsedUnit.
             if (parsedUnit.HasValue) return UnitsNet.UnitConverter.Convert(quantity, (System.Enum)parsedUnit, (System.Enum)baseUnit);
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.GetString2775());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.GetString2775());
             return double.NaN;
         }
 
@@ -441,12 +441,12 @@ namespace UnitConversion
         /// </summary>
         public static double ConvertTemperatureToParsedUnit(this double value, object unit)
         {
-            if (double.IsNaN(value) || double.IsInfinity(value)) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.GetString2774()); return double.NaN; }
+            if (double.IsNaN(value) || double.IsInfinity(value)) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.GetString2774()); return double.NaN; }
             UnitsNet.QuantityValue quantity = (UnitsNet.QuantityValue)value;
             UnitsNet.Units.TemperatureUnit baseUnit = (UnitsNet.Units.TemperatureUnit)1;
             System.Nullable<UnitsNet.Units.TemperatureUnit> parsedUnit = ParseTemperatureUnit(unit);
             if (parsedUnit.HasValue) return UnitsNet.UnitConverter.Convert(quantity, (System.Enum)baseUnit, (System.Enum)parsedUnit);
-            Diagnostics2.Logger.LogError(Contouring.Text.StringTable.GetString2775());
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.GetString2775());
             return double.NaN;
         }
 

@@ -275,7 +275,7 @@ namespace UnitConversion {
             // Non-finite input is rejected before any parsing, so the caller gets NaN and a logged
             // error instead of a converted infinity or NaN.
             if (double.IsNaN(value) || double.IsInfinity(value)) {
-                Diagnostics2.Logger.LogError(StringTable.NonFiniteValueMessage());
+                Diagnostics.Logger.LogError(StringTable.NonFiniteValueMessage());
                 return double.NaN;
             }
             // QuantityValue is UnitsNet's numeric wrapper, and the double converts to it
@@ -297,7 +297,7 @@ namespace UnitConversion {
             } else {
                 // An unknown unit is logged and turned into NaN rather than thrown, so one bad tag
                 // does not stop the caller.
-                Diagnostics2.Logger.LogError(StringTable.UnknownUnitMessage());
+                Diagnostics.Logger.LogError(StringTable.UnknownUnitMessage());
                 return double.NaN;
             }
         }
@@ -312,7 +312,7 @@ namespace UnitConversion {
             // Same guard as in ConvertTorqueFromNamedUnit: infinity and NaN are logged and give
             // NaN before the unit is parsed.
             if (double.IsNaN(value) || double.IsInfinity(value)) {
-                Diagnostics2.Logger.LogError(StringTable.NonFiniteValueMessage());
+                Diagnostics.Logger.LogError(StringTable.NonFiniteValueMessage());
                 return double.NaN;
             }
             // The implicit QuantityValue conversion selects the Enum-based Convert overload.
@@ -328,7 +328,7 @@ namespace UnitConversion {
                 // takes as the Enum target.
                 return UnitsNet.UnitConverter.Convert(quantity, baseUnit, toUnit);
             } else {
-                Diagnostics2.Logger.LogError(StringTable.UnknownUnitMessage());
+                Diagnostics.Logger.LogError(StringTable.UnknownUnitMessage());
                 return double.NaN;
             }
         }
@@ -576,7 +576,7 @@ namespace UnitConversion {
             // Non-finite input is rejected before any parsing, so the caller gets NaN and a logged
             // error instead of a converted infinity or NaN.
             if (double.IsNaN(value) || double.IsInfinity(value)) {
-                Diagnostics2.Logger.LogError(StringTable.NonFiniteValueMessage());
+                Diagnostics.Logger.LogError(StringTable.NonFiniteValueMessage());
                 return double.NaN;
             }
             // The implicit conversion to QuantityValue selects the overload that takes boxed Enum
@@ -594,7 +594,7 @@ namespace UnitConversion {
                 return UnitsNet.UnitConverter.Convert(quantity, fromUnit, baseUnit);
             } else {
                 // An unknown unit is logged and gives NaN, as in the torque methods.
-                Diagnostics2.Logger.LogError(StringTable.UnknownUnitMessage());
+                Diagnostics.Logger.LogError(StringTable.UnknownUnitMessage());
                 return double.NaN;
             }
         }
@@ -609,7 +609,7 @@ namespace UnitConversion {
             // Same guard as in ConvertVolumeFromNamedUnit: non-finite values are logged and give
             // NaN.
             if (double.IsNaN(value) || double.IsInfinity(value)) {
-                Diagnostics2.Logger.LogError(StringTable.NonFiniteValueMessage());
+                Diagnostics.Logger.LogError(StringTable.NonFiniteValueMessage());
                 return double.NaN;
             }
             // The implicit QuantityValue conversion selects the Enum-based Convert overload.
@@ -623,7 +623,7 @@ namespace UnitConversion {
                 // Boxing the checked nullable passes a plain VolumeUnit as the target.
                 return UnitsNet.UnitConverter.Convert(quantity, baseUnit, toUnit);
             } else {
-                Diagnostics2.Logger.LogError(StringTable.UnknownUnitMessage());
+                Diagnostics.Logger.LogError(StringTable.UnknownUnitMessage());
                 return double.NaN;
             }
         }

@@ -18,7 +18,7 @@ namespace UnitConversion
             // even when the unit is also unknown.
             if ((double.IsNaN(value) || double.IsInfinity(value)))
             {
-                Diagnostics2.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
+                Diagnostics.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
                 return Double.NaN;
             }
             // The implicit conversion to QuantityValue is what UnitConverter.Convert takes as its
@@ -28,7 +28,7 @@ namespace UnitConversion
             AccelerationUnit? unitToConvert = ParseAccelerationUnit(unit);
             if (unitToConvert is not null)
                 return UnitConverter.Convert(quantityValue, unitToConvert, baseUnit);
-            Diagnostics2.Logger.LogError(StringTable.IncompatibleUnits());
+            Diagnostics.Logger.LogError(StringTable.IncompatibleUnits());
             return Double.NaN;
         }
 
@@ -40,7 +40,7 @@ namespace UnitConversion
         {
             if ((double.IsNaN(value) || double.IsInfinity(value)))
             {
-                Diagnostics2.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
+                Diagnostics.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
                 return Double.NaN;
             }
             QuantityValue quantityValue = value;
@@ -48,7 +48,7 @@ namespace UnitConversion
             AccelerationUnit? unitToConvert = ParseAccelerationUnit(unit);
             if (unitToConvert is not null)
                 return UnitConverter.Convert(quantityValue, baseUnit, unitToConvert);
-            Diagnostics2.Logger.LogError(StringTable.IncompatibleUnits());
+            Diagnostics.Logger.LogError(StringTable.IncompatibleUnits());
             return Double.NaN;
         }
         /// <summary>
@@ -130,7 +130,7 @@ namespace UnitConversion
         {
             if ((double.IsNaN(value) || double.IsInfinity(value)))
             {
-                Diagnostics2.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
+                Diagnostics.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
                 return Double.NaN;
             }
             QuantityValue quantityValue = value;
@@ -138,7 +138,7 @@ namespace UnitConversion
             AngleUnit? unitToConvert = ParseAngleUnit(unit);
             if (unitToConvert is not null)
                 return UnitConverter.Convert(quantityValue, unitToConvert, baseUnit);
-            Diagnostics2.Logger.LogError(StringTable.IncompatibleUnits());
+            Diagnostics.Logger.LogError(StringTable.IncompatibleUnits());
             return Double.NaN;
         }
 
@@ -149,7 +149,7 @@ namespace UnitConversion
         {
             if ((double.IsNaN(value) || double.IsInfinity(value)))
             {
-                Diagnostics2.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
+                Diagnostics.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
                 return Double.NaN;
             }
             QuantityValue quantityValue = value;
@@ -157,7 +157,7 @@ namespace UnitConversion
             AngleUnit? unitToConvert = ParseAngleUnit(unit);
             if (unitToConvert is not null)
                 return UnitConverter.Convert(quantityValue, baseUnit, unitToConvert);
-            Diagnostics2.Logger.LogError(StringTable.IncompatibleUnits());
+            Diagnostics.Logger.LogError(StringTable.IncompatibleUnits());
             return Double.NaN;
         }
 
@@ -256,7 +256,7 @@ namespace UnitConversion
         {
             if ((double.IsNaN(value) || double.IsInfinity(value)))
             {
-                Diagnostics2.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
+                Diagnostics.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
                 return Double.NaN;
             }
             QuantityValue quantityValue = value;
@@ -264,7 +264,7 @@ namespace UnitConversion
             AreaMomentOfInertiaUnit? unitToConvert = ParseAreaMomentOfInertiaUnit(unit);
             if (unitToConvert is not null)
                 return UnitConverter.Convert(quantityValue, unitToConvert, baseUnit);
-            Diagnostics2.Logger.LogError(StringTable.IncompatibleUnits());
+            Diagnostics.Logger.LogError(StringTable.IncompatibleUnits());
             return Double.NaN;
         }
 
@@ -275,7 +275,7 @@ namespace UnitConversion
         {
             if ((double.IsNaN(value) || double.IsInfinity(value)))
             {
-                Diagnostics2.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
+                Diagnostics.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
                 return Double.NaN;
             }
             QuantityValue quantityValue = value;
@@ -283,7 +283,7 @@ namespace UnitConversion
             AreaMomentOfInertiaUnit? unitToConvert = ParseAreaMomentOfInertiaUnit(unit);
             if (unitToConvert is not null)
                 return UnitConverter.Convert(quantityValue, baseUnit, unitToConvert);
-            Diagnostics2.Logger.LogError(StringTable.IncompatibleUnits());
+            Diagnostics.Logger.LogError(StringTable.IncompatibleUnits());
             return Double.NaN;
         }
         /// <summary>
@@ -350,7 +350,7 @@ namespace UnitConversion
         {
             if ((double.IsNaN(value) || double.IsInfinity(value)))
             {
-                Diagnostics2.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
+                Diagnostics.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
                 return Double.NaN;
             }
             QuantityValue quantityValue = value;
@@ -358,7 +358,7 @@ namespace UnitConversion
             AreaUnit? unitToConvert = ParseAreaUnit(unit);
             if (unitToConvert is not null)
                 return UnitConverter.Convert(quantityValue, unitToConvert, baseUnit);
-            Diagnostics2.Logger.LogError(StringTable.IncompatibleUnits());
+            Diagnostics.Logger.LogError(StringTable.IncompatibleUnits());
             return Double.NaN;
         }
 
@@ -370,7 +370,7 @@ namespace UnitConversion
         {
             if ((double.IsNaN(value) || double.IsInfinity(value)))
             {
-                Diagnostics2.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
+                Diagnostics.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
                 return Double.NaN;
             }
             QuantityValue quantityValue = value;
@@ -378,7 +378,7 @@ namespace UnitConversion
             AreaUnit? unitToConvert = ParseAreaUnit(unit);
             if (unitToConvert is not null)
                 return UnitConverter.Convert(quantityValue, baseUnit, unitToConvert);
-            Diagnostics2.Logger.LogError(StringTable.IncompatibleUnits());
+            Diagnostics.Logger.LogError(StringTable.IncompatibleUnits());
             return Double.NaN;
         }
         /// <summary>
@@ -475,7 +475,7 @@ namespace UnitConversion
         {
             if ((double.IsNaN(value) || double.IsInfinity(value)))
             {
-                Diagnostics2.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
+                Diagnostics.Logger.LogError(StringTable.DoubleNaNInfNotAccepted());
                 return Double.NaN;
             }
             QuantityValue quantityValue = value;
@@ -483,7 +483,7 @@ namespace UnitConversion
             CoefficientOfThermalExpansionUnit? unitToConvert = ParseThermalExpansionUnit(unit);
             if (unitToConvert is not null)
                 return UnitConverter.Convert(quantityValue, unitToConvert, baseUnit);
-            Diagnostics2.Logger.LogError(StringTable.IncompatibleUnits());
+            Diagnostics.Logger.LogError(StringTable.IncompatibleUnits());
             return Double.NaN;
         }
     }

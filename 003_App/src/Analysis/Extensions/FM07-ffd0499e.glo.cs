@@ -97,18 +97,18 @@ namespace Analysis.Extensions
                 else if (al)
                 {
                     ak = true;
-                    Diagnostics2.Logger.LogInfo(StringTable.AnchorOnlyNotice());
+                    Diagnostics.Logger.LogInfo(StringTable.AnchorOnlyNotice());
                 }
                 else if (am)
                 {
                     ak = true;
-                    Diagnostics2.Logger.LogInfo(StringTable.OriginOnlyNotice());
+                    Diagnostics.Logger.LogInfo(StringTable.OriginOnlyNotice());
                 }
                 else
                 {
                     aj = true;
                     ak = true;
-                    Diagnostics2.Logger.LogInfo(StringTable.NeitherNotice());
+                    Diagnostics.Logger.LogInfo(StringTable.NeitherNotice());
                 }
             }
 
@@ -173,7 +173,7 @@ namespace Analysis.Extensions
             // It is logged, and the parts are merged as they are.
             if (Diagnostics2.Cloner.GetData<Finance.Core.Payment>(af.Panel, null) != null|| Diagnostics2.Cloner.GetData<Finance.Core.Payment>(af.Connector, null) != null)
                 if (Diagnostics2.Cloner.GetData<Finance.Core.Payment>(af, null) != null) { 
-                    Diagnostics2.Logger.LogWarning(StringTable.ConflictingDataWarning());
+                    Diagnostics.Logger.LogWarning(StringTable.ConflictingDataWarning());
 
                     return Aggregation.Aggregator.CombineWeighted(ag, null);
                 }    
@@ -243,14 +243,14 @@ namespace Analysis.Extensions
 
 
             if (ag.Discount.Length < 0) 
-                            Diagnostics2.Logger.LogWarning(StringTable.NegativeLengthWarning());
-            if (ag.Amount < 0) Diagnostics2.Logger.LogWarning(StringTable.NegativeAmountWarning());
+                            Diagnostics.Logger.LogWarning(StringTable.NegativeLengthWarning());
+            if (ag.Amount < 0) Diagnostics.Logger.LogWarning(StringTable.NegativeAmountWarning());
 
             // Ratio is Amount over Discount.Length, e.g. Amount 2 and Length 8 give 0.25, so the
             // shape gets 0.75 and the discount 0.25. A ratio above 1 is only logged, so the shape
             // weight can go negative.
             double ah = ag.Amount / ag.Discount.Length;
-            if (ah > 1) Diagnostics2.Logger.LogWarning(StringTable.RatioAboveOneWarning());
+            if (ah > 1) Diagnostics.Logger.LogWarning(StringTable.RatioAboveOneWarning());
             double ai = 1 - ah;
             // Weights follow list order: the shape takes 1 - ratio, the Discount element takes the
             // ratio.
@@ -397,12 +397,12 @@ namespace Analysis.Extensions
             // result list can hold nulls.
             if (af.Indices.Count<3)
             {
-                Diagnostics2.Logger.LogError(StringTable.TooFewIndicesError());
+                Diagnostics.Logger.LogError(StringTable.TooFewIndicesError());
                 return null;
             }
             else if (af.Indices.Count > 4)
             {
-                Diagnostics2.Logger.LogError(StringTable.TooManyIndicesError());
+                Diagnostics.Logger.LogError(StringTable.TooManyIndicesError());
                 return null;
             }
 
@@ -446,7 +446,7 @@ namespace Analysis.Extensions
 
         private static Geometry.Model.Vector MeasureFallback(this Models.ContractPosition af)
         {
-            Diagnostics2.Logger.LogWarning(StringTable.UnsupportedTypeWarning() + af.GetType().Name);
+            Diagnostics.Logger.LogWarning(StringTable.UnsupportedTypeWarning() + af.GetType().Name);
             return null;
         }
 
@@ -469,7 +469,7 @@ namespace Analysis.Extensions
             {
                 // A node that is neither end of the link is logged as not connected and gives
                 // null.
-                Diagnostics2.Logger.LogError(StringTable.NotConnectedError());
+                Diagnostics.Logger.LogError(StringTable.NotConnectedError());
                 return null;
             }
         }

@@ -141,7 +141,7 @@ namespace Analysis.Extensions
             }
             else
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.UnsupportedCollectionWarning());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.UnsupportedCollectionWarning());
                 return i;
             }
         }
@@ -289,7 +289,7 @@ namespace Analysis.Extensions
 
         private static App.Schedules.Placement MirrorPlacementCore(App.Schedules.Placement i)
         {
-            Diagnostics2.Logger.LogWarning(string.Format(Contouring.Text.StringTable.UnsupportedPlacementFormat(), i.Id, i.GetType()) + Contouring.Text.StringTable.UnsupportedPlacementSuffix());
+            Diagnostics.Logger.LogWarning(string.Format(Contouring.Text.StringTable.UnsupportedPlacementFormat(), i.Id, i.GetType()) + Contouring.Text.StringTable.UnsupportedPlacementSuffix());
             return i;
         }
 
@@ -448,7 +448,7 @@ namespace Analysis.Extensions
 
         private static App.Contracts.Config2 MirrorConfigCore(App.Contracts.Config2 i)
         {
-            Diagnostics2.Logger.LogWarning(string.Format(Contouring.Text.StringTable.UnsupportedConfigFormat(), i.Id, i.GetType()) + Contouring.Text.StringTable.UnsupportedConfigSuffix());
+            Diagnostics.Logger.LogWarning(string.Format(Contouring.Text.StringTable.UnsupportedConfigFormat(), i.Id, i.GetType()) + Contouring.Text.StringTable.UnsupportedConfigSuffix());
             return i;
         }
 
@@ -537,7 +537,7 @@ namespace Analysis.Extensions
                 m = m + Contouring.Text.StringTable.ControlPointsNoteBody();
             }
             SetScale(i, k, l);
-            Diagnostics2.Logger.LogInfo(m);
+            Diagnostics.Logger.LogInfo(m);
         }
 
         public static void SetControlPoints(this App.Parameters.ParameterSetA i, App.Parameters.ViewSide j, double k = 0.4, double l = 0.4)
@@ -569,12 +569,12 @@ namespace Analysis.Extensions
             // property is written.
             if (k == App.Parameters.PlaneKind.None)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.MissingStyleError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.MissingStyleError());
                 return;
             }
             if (l == App.Parameters.EdgeKind.None)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.MissingEdgeError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.MissingEdgeError());
                 return;
             }
             double o = 0;
@@ -625,7 +625,7 @@ namespace Analysis.Extensions
             }
             if (k == App.Parameters.PlaneKind.None)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.MissingArcStyleError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.MissingArcStyleError());
                 return;
             }
             if (k == App.Parameters.PlaneKind.Horizontal)
@@ -675,7 +675,7 @@ namespace Analysis.Extensions
 
         private static void SetControlPoints(this App.Parameters.IndexedItem i, App.Parameters.ViewSide j)
         {
-            Diagnostics2.Logger.LogError(string.Format(Contouring.Text.StringTable.UnsupportedShapeFormat(), Contouring.Text.StringTable.SetControlPointsLabel(), i.GetType()));
+            Diagnostics.Logger.LogError(string.Format(Contouring.Text.StringTable.UnsupportedShapeFormat(), Contouring.Text.StringTable.SetControlPointsLabel(), i.GetType()));
         }
 
         private static void SetScale(this App.Parameters.IndexedItem i, double j, double k)
@@ -695,7 +695,7 @@ namespace Analysis.Extensions
             // no null check before Count.
             if (j.Count != 2)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.EndpointCountError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.EndpointCountError());
                 return null;
             }
             // A shallow clone shares Category with the input, so the header transforms reset below
@@ -744,18 +744,18 @@ namespace Analysis.Extensions
         {
             if (Diagnostics2.Cloner.ReportIfNullOrEmpty(j, Contouring.Text.StringTable.GetString1(), Contouring.Text.StringTable.EndpointListLabel()))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullEndpointListError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullEndpointListError());
                 return i;
             }
             if (j.Count != 2)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.EndpointPairCountError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.EndpointPairCountError());
                 return i;
             }
             // Null entries are rejected here so that a point or node is always assigned below.
             if (j.Any(x => x == null))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullEndpointError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullEndpointError());
                 return i;
             }
             // The clone is shallow, so the input keeps the nodes it had; new nodes are assigned
@@ -795,7 +795,7 @@ namespace Analysis.Extensions
             // An open curve only logs a warning, and its first and last points are still used.
             if (!Geometry.GeometryExtensions3.DynamicIsClosed(j, 1e-6))
             {
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.OpenCurveWarning());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.OpenCurveWarning());
             }
             // The clone is shallow, so writing to Start.Point and End.Point changes the node
             // objects shared with the input segment.
@@ -856,7 +856,7 @@ namespace Analysis.Extensions
             Models.Asset k = Diagnostics2.Cloner.DeepClone<Models.Asset>(i);
             if (i.Placement == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.MissingPlacementError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.MissingPlacementError());
                 return k;
             }
             // The placement is cloned separately so that setting Context never touches the
@@ -912,7 +912,7 @@ namespace Analysis.Extensions
         {
             if (i == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullHoldingError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullHoldingError());
                 return null;
             }
             App.Portfolio.Holding k = Diagnostics2.Cloner.DeepClone<App.Portfolio.Holding>(i);
@@ -990,7 +990,7 @@ namespace Analysis.Extensions
             }
             else
             {
-                Diagnostics2.Logger.LogWarning(string.Format(Contouring.Text.StringTable.UnsupportedTargetFormat(), i.GetType()));
+                Diagnostics.Logger.LogWarning(string.Format(Contouring.Text.StringTable.UnsupportedTargetFormat(), i.GetType()));
             }
         }
 
@@ -1000,12 +1000,12 @@ namespace Analysis.Extensions
         {
             if (i == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullNodeError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullNodeError());
                 return null;
             }
             if (!Geometry.GeometryExtensions3.IsValidTransform(j, k))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
                 return null;
             }
             Models.Node l = Diagnostics2.Cloner.DeepClone<Models.Node>(i);
@@ -1018,19 +1018,19 @@ namespace Analysis.Extensions
         {
             if (i == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullAssetError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullAssetError());
                 return null;
             }
             // Missing endpoints return the input unchanged with a warning, while an invalid
             // transform returns null.
             if (i.Root?.Point == null || i.Parent?.Point == null)
             {
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.MissingAssetEndpointsWarning());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.MissingAssetEndpointsWarning());
                 return i;
             }
             if (!Geometry.GeometryExtensions3.IsValidTransform(j, k))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
                 return null;
             }
             Models.Asset l = Diagnostics2.Cloner.DeepClone<Models.Asset>(i);
@@ -1048,12 +1048,12 @@ namespace Analysis.Extensions
         {
             if (i == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullHolderError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullHolderError());
                 return null;
             }
             if (!Geometry.GeometryExtensions3.IsValidTransform(j, k))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
                 return null;
             }
             Models.Holder l = Diagnostics2.Cloner.DeepClone<Models.Holder>(i);
@@ -1066,12 +1066,12 @@ namespace Analysis.Extensions
         {
             if (i == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullLinkError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullLinkError());
                 return null;
             }
             if (!Geometry.GeometryExtensions3.IsValidTransform(j, k))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
                 return null;
             }
             Models.Link l = Diagnostics2.Cloner.DeepClone<Models.Link>(i);
@@ -1083,12 +1083,12 @@ namespace Analysis.Extensions
         {
             if (i == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullBranchError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullBranchError());
                 return null;
             }
             if (!Geometry.GeometryExtensions3.IsValidTransform(j, k))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
                 return null;
             }
             Models.Branch l = Diagnostics2.Cloner.DeepClone<Models.Branch>(i);
@@ -1100,12 +1100,12 @@ namespace Analysis.Extensions
         {
             if (i == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullSectionError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullSectionError());
                 return null;
             }
             if (!Geometry.GeometryExtensions3.IsValidTransform(j, k))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
                 return null;
             }
             Models.Section l = Diagnostics2.Cloner.DeepClone<Models.Section>(i);
@@ -1121,7 +1121,7 @@ namespace Analysis.Extensions
             }
             else
             {
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.MissingSectionBoundsWarning());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.MissingSectionBoundsWarning());
             }
             return l;
         }
@@ -1130,12 +1130,12 @@ namespace Analysis.Extensions
         {
             if (i == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullGroupError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullGroupError());
                 return null;
             }
             if (!Geometry.GeometryExtensions3.IsValidTransform(j, k))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
                 return null;
             }
             Models.Group l = Diagnostics2.Cloner.DeepClone<Models.Group>(i);
@@ -1166,7 +1166,7 @@ namespace Analysis.Extensions
             }
             if (!Geometry.GeometryExtensions3.IsValidTransform(j, k))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
                 return null;
             }
             Models.Connector2 l = Diagnostics2.Cloner.DeepClone<Models.Connector2>(i);
@@ -1179,7 +1179,7 @@ namespace Analysis.Extensions
             }
             else
             {
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.MissingConnectorBoundsWarning());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.MissingConnectorBoundsWarning());
             }
             return l;
         }
@@ -1196,7 +1196,7 @@ namespace Analysis.Extensions
             }
             if (!Geometry.GeometryExtensions3.IsValidTransform(j, k))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
                 return null;
             }
             Models.Segment l = Diagnostics2.Cloner.DeepClone<Models.Segment>(i);
@@ -1219,7 +1219,7 @@ namespace Analysis.Extensions
             }
             if (!Geometry.GeometryExtensions3.IsValidTransform(j, k))
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransformError());
                 return null;
             }
             Models.Frame l = Diagnostics2.Cloner.DeepClone<Models.Frame>(i);

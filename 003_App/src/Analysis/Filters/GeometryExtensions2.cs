@@ -10,7 +10,7 @@ namespace Analysis.Filters
         {
             if (list == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aej());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aej());
                 return 0;
             }
 
@@ -24,7 +24,7 @@ namespace Analysis.Filters
         {
             if (point == null || point.Point == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aeK());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aeK());
                 return 0;
             }
 
@@ -35,7 +35,7 @@ namespace Analysis.Filters
         {
             if (holding == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aek());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aek());
                 return 0;
             }
             // Takes the first entry whose weight equals the stored string constant, and only when
@@ -48,7 +48,7 @@ namespace Analysis.Filters
             double share = Math.Max(parameters.Lambda, parameters.Mu);
             if (share > 1 || share < 0)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aeL());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aeL());
                 return 0;
             }
 
@@ -68,7 +68,7 @@ namespace Analysis.Filters
         {
             if (entity == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.ael());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.ael());
                 return -1;
             }
             else
@@ -79,7 +79,7 @@ namespace Analysis.Filters
         {
             if (entity == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aeM());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aeM());
                 return -1;
             }
             else
@@ -106,12 +106,12 @@ namespace Analysis.Filters
         {
             if (entity == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aem());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aem());
                 return -1;
             }
             if (direction == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aeN());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aeN());
                 return -1;
             }
             return MeasureAngleFrom(entity.x15e68967bb48d1e6(), direction);
@@ -125,12 +125,12 @@ namespace Analysis.Filters
         {
             if (polyline == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aen());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aen());
                 return -1;
             }
             if (direction == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aeN());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aeN());
                 return -1;
             }
             List<Geometry.Model.Point2> vertices = Geometry.GeometryExtensions3.GetVertices((Geometry.Model.Curve2)polyline, 1E-06, 1E-06);
@@ -178,7 +178,7 @@ namespace Analysis.Filters
             // the measured axis, so no candidate edge is picked and a warning is logged.
             if (angle >= 0 - angleTolerance && angle <= 0 + angleTolerance || angle >= 180 - angleTolerance && angle <= 180 + angleTolerance)
             {
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.aeO());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.aeO());
                 return null;
             }
             Geometry.Model.Polyline outline = entity.x15e68967bb48d1e6();
@@ -206,12 +206,12 @@ namespace Analysis.Filters
         {
             if (node == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aeo());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aeo());
                 return null;
             }
             if (nodes == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aeP());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aeP());
                 return null;
             }
             return node.x15e68967bb48d1e6().FindAttachmentPoint(nodes);
@@ -221,12 +221,12 @@ namespace Analysis.Filters
         {
             if (polyline == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aep());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aep());
                 return null;
             }
             if (nodes == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aeQ());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aeQ());
                 return null;
             }
 
@@ -280,12 +280,12 @@ namespace Analysis.Filters
         {
             if (node == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aeq());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aeq());
                 return null;
             }
             if (nodes == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aeR());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aeR());
                 return null;
             }
             return node.x15e68967bb48d1e6().FindAlternateAttachmentPoint(nodes);
@@ -295,12 +295,12 @@ namespace Analysis.Filters
         {
             if (polyline == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aer());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aer());
                 return null;
             }
             if (nodes == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aeS());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aeS());
                 return null;
             }
 
@@ -347,7 +347,7 @@ namespace Analysis.Filters
         {
             if (node == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aes());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aes());
                 return null;
             }
             else
@@ -373,7 +373,7 @@ namespace Analysis.Filters
         public static string ToDirectionLabel(double angle, int divisions = 8)
         {
             if (angle > (2 * Math.PI) || angle < -(2 * Math.PI))
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.aeT());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.aeT());
 
             Dictionary<int, List<string>> labels = new Dictionary<int, List<string>>()
             {
@@ -437,7 +437,7 @@ namespace Analysis.Filters
 
             if (!labels.Keys.ToList().Contains(divisions))
             {
-                Diagnostics2.Logger.LogError(string.Format(Contouring.Text.StringTable.aFJ(),
+                Diagnostics.Logger.LogError(string.Format(Contouring.Text.StringTable.aFJ(),
                     string.Join(Contouring.Text.StringTable.GetString168(), labels.Keys)));
                 return null;
             }
@@ -468,7 +468,7 @@ namespace Analysis.Filters
                 index++;
             }
 
-            Diagnostics2.Logger.LogError(string.Format(Contouring.Text.StringTable.aFj(), angle, angle * Math.PI / 180));
+            Diagnostics.Logger.LogError(string.Format(Contouring.Text.StringTable.aFj(), angle, angle * Math.PI / 180));
             return null;
         }
 
@@ -561,7 +561,7 @@ namespace Analysis.Filters
         {
             if (preferences == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aFk());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aFk());
                 // Null input falls back to the current local time after logging, not to a sentinel
                 // value.
                 return System.DateTime.Now;
@@ -573,7 +573,7 @@ namespace Analysis.Filters
         {
             if (timestamp == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aFL());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aFL());
                 return System.DateTime.Now;
             }
             // The DateTime constructor throws if any component is out of range, for example month
@@ -619,7 +619,7 @@ namespace Analysis.Filters
         {
             if (node == null)
             {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aFl());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aFl());
                 return false;
             }
             // The kinds YR, Yv and Yp always count as simple. Any other kind depends on
@@ -636,10 +636,10 @@ namespace Analysis.Filters
             // Out-of-range levels only log; filtering still runs by note count, so a negative
             // level matches nothing.
             if (level < 0)
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.aFM());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.aFM());
 
             if (level > 3)
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.aFm());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.aFm());
             return nodes.Where(node => node.Notes.Length == level).ToList();
         }
     }

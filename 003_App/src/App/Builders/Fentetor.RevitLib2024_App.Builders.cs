@@ -100,7 +100,7 @@ namespace App.Builders
 		{
 			if (bundle == null)
 			{
-				Diagnostics2.Logger.LogError(Contouring.Text.StringTable.NullBundleMessage());
+				Diagnostics.Logger.LogError(Contouring.Text.StringTable.NullBundleMessage());
 				return null;
 			}
 			return new System.Collections.Generic.Dictionary<String, Geometry.Model.Segment>(){{Contouring.Text.StringTable.NotesKey(), bundle.Notes.Notes}, {Contouring.Text.StringTable.KeysKey(), bundle.Keys.Keys}, {Contouring.Text.StringTable.FrameKey(), bundle.Frame.Frame}, {Contouring.Text.StringTable.ColumnsKey(), bundle.Columns.Columns}, {Contouring.Text.StringTable.TagsKey(), bundle.Tags.Tags}, {Contouring.Text.StringTable.GroupsKey(), bundle.Groups.Groups}, {Contouring.Text.StringTable.AxisKey(), bundle.Axis.Axis}, {Contouring.Text.StringTable.PositionKey(), bundle.Position.Links}, {Contouring.Text.StringTable.CursorKey(), bundle.Cursor.Target}, {Contouring.Text.StringTable.OriginKey(), bundle.Origin.Rows}, {Contouring.Text.StringTable.PivotKey(), bundle.Pivot.Entries}, {Contouring.Text.StringTable.RangesKey(), bundle.Ranges.Ranges}, {Contouring.Text.StringTable.OwnersKey(), bundle.Owners.Owners}, {Contouring.Text.StringTable.PivotSegmentKey(), bundle.PivotSegment.Pivot}, {Contouring.Text.StringTable.CellsKey(), bundle.Cells.Cells}, {Contouring.Text.StringTable.RolesKey(), bundle.Roles.Roles}, {Contouring.Text.StringTable.LabelsKey(), bundle.Labels.Labels}, {Contouring.Text.StringTable.VertexKey(), bundle.Vertex.Vertex}, {Contouring.Text.StringTable.AliasesKey(), bundle.Aliases.Aliases}, {Contouring.Text.StringTable.CursorSegmentKey(), bundle.CursorSegment.Cursor}};

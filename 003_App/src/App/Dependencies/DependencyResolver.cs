@@ -46,17 +46,17 @@ namespace App.Dependencies
                 if (!Diagnostics2.Cloner.IsAssemblyLoaded(nameToCheck))
                 {
                     string npath = Path.Combine(Diagnostics2.Cloner.GetBaseFolder(), nameToCheck + StringTable.GetString272());
-                    if (!File.Exists(npath)) Diagnostics2.Logger.LogError(StringTable.MissingFileMessage() + title + StringTable.GetString410() + npath);
+                    if (!File.Exists(npath)) Diagnostics.Logger.LogError(StringTable.MissingFileMessage() + title + StringTable.GetString410() + npath);
                     else
                     {
                         try
                         {
-                            if (Diagnostics2.Logger.LoadAssembly(npath) == null) Diagnostics2.Logger.LogError(StringTable.NotLoadedMessage() + nameToCheck);
+                            if (Diagnostics2.Logger.LoadAssembly(npath) == null) Diagnostics.Logger.LogError(StringTable.NotLoadedMessage() + nameToCheck);
                             else isLoaded = true;
                         }
                         catch (Exception ex)
                         {
-                            Diagnostics2.Logger.LogError(ex, StringTable.LoadErrorMessage() + title + StringTable.GetString410() + npath + StringTable.GetString96());
+                            Diagnostics.Logger.LogError(ex, StringTable.LoadErrorMessage() + title + StringTable.GetString410() + npath + StringTable.GetString96());
                             // An exception stops the whole load and returns false, even if earlier
                             // files loaded.
                             return false;
@@ -114,19 +114,19 @@ namespace App.Dependencies
                     var fullFilePath = Path.Combine(Diagnostics2.Cloner.GetBaseFolder(), fileName + StringTable.GetString272());
                     // A missing dependency is only logged as info, unlike the error logged in
                     // TryLoadAssembly.
-                    if (!File.Exists(fullFilePath)) Diagnostics2.Logger.LogInfo(StringTable.MissingDependencyMessage() + name + StringTable.GetString410() + fullFilePath);
+                    if (!File.Exists(fullFilePath)) Diagnostics.Logger.LogInfo(StringTable.MissingDependencyMessage() + name + StringTable.GetString410() + fullFilePath);
                     else
                     {
                         try
                         {
-                            if (Diagnostics2.Logger.LoadAssembly(fullFilePath) == null) Diagnostics2.Logger.LogWarning(StringTable.NotLoadedMessage() + fileName);
+                            if (Diagnostics2.Logger.LoadAssembly(fullFilePath) == null) Diagnostics.Logger.LogWarning(StringTable.NotLoadedMessage() + fileName);
                             else isLoaded = true;
                         }
                         catch (Exception ex)
                         {
                             // Failures here are logged and the loop continues with the remaining
                             // files.
-                            Diagnostics2.Logger.LogError(ex, StringTable.ReadErrorMessage() + name + StringTable.GetString410() + fullFilePath);
+                            Diagnostics.Logger.LogError(ex, StringTable.ReadErrorMessage() + name + StringTable.GetString410() + fullFilePath);
                         }
                     }
                 }

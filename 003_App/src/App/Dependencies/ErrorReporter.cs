@@ -186,7 +186,7 @@ namespace App.Dependencies
             }
             catch (Exception ex)
             {
-                Diagnostics2.Logger.LogError(ex, StringTable.GetString397());
+                Diagnostics.Logger.LogError(ex, StringTable.GetString397());
             }
         }
     }

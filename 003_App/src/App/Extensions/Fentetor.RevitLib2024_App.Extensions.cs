@@ -17,7 +17,7 @@ namespace App.Extensions
 			// that distance pass.
 			if (!Geometry.GeometryExtensions3.IsPlanar(boundary, 0.00000100) || !Geometry.GeometryExtensions3.IsClosed2(boundary, 0.00000100))
 			{
-				Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidBoundaryMessage());
+				Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidBoundaryMessage());
 				return;
 			}
 			Geometry.Model.Transform2 transform = Geometry.CurveFactory.CreateTransform(App.Builders.ResultExtensions.ToResult(model));

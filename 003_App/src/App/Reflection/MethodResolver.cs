@@ -19,21 +19,21 @@ namespace App.Reflection
 		{
 			if (type == null)
 			{
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.StringAt980());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.StringAt980());
 
 				return null;
 			}
 
 			if (methodName == null)
 			{
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.StringAt981());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.StringAt981());
 
 				return null;
 			}
 
 			if (parameterTypeNames == null)
 			{
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.StringAt982());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.StringAt982());
 
 				parameterTypeNames = new List<string>();
 			}
@@ -161,7 +161,7 @@ namespace App.Reflection
 		{
 			if (type == null)
 			{
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.StringAt980());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.StringAt980());
 
 				return null;
 			}
@@ -169,14 +169,14 @@ namespace App.Reflection
 
 			if (methodName == null)
 			{
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.StringAt981());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.StringAt981());
 
 				return null;
 			}
 
 			if (parameterTypes == null)
 			{
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.StringAt984());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.StringAt984());
                  
 				parameterTypes = new List<Type>();
 			}
@@ -205,7 +205,7 @@ namespace App.Reflection
 		{
 			if (type == null)
 			{
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.StringAt985());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.StringAt985());
 
 				return null;
 			}
@@ -213,14 +213,14 @@ namespace App.Reflection
 
 			if (methodName == null)
 			{
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.StringAt986());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.StringAt986());
 
 				return null;
 			}
 
 			if (parameterTypes == null)
 			{
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.StringAt984());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.StringAt984());
 
 				parameterTypes = new List<Type>();
 			}

@@ -43,7 +43,7 @@ namespace App.Reflection
 		{
 			if (type == null)
 			{
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.StringAt987());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.StringAt987());
 
 				return null;
 			}
@@ -71,7 +71,7 @@ namespace App.Reflection
 		{
 			if (method == null)
 			{
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.StringAt988());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.StringAt988());
 
 				return null;
 			}
@@ -113,7 +113,7 @@ namespace App.Reflection
 						}
 						catch
 						{
-							if (logWarnings) Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.StringAt989() + property.Name + Contouring.Text.StringTable.StringAt990() + property.DeclaringType.FullName + Contouring.Text.StringTable.StringAt991() + property.PropertyType.FullName + Contouring.Text.StringTable.GetString94());
+							if (logWarnings) Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.StringAt989() + property.Name + Contouring.Text.StringTable.StringAt990() + property.DeclaringType.FullName + Contouring.Text.StringTable.StringAt991() + property.PropertyType.FullName + Contouring.Text.StringTable.GetString94());
 						}
 					}
 				}

@@ -14,7 +14,7 @@ namespace App.ServiceLocator
         {
             if (type == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.GetString76());
+                Diagnostics.Logger.LogError(StringTable.GetString76());
                 return null;
             }
             // A disabled request returns null before the type check, so an unsuitable type is only
@@ -22,7 +22,7 @@ namespace App.ServiceLocator
             if (!enabled) return default;
             if (!typeof(Registry2).IsAssignableFrom(type))
             {
-                Diagnostics2.Logger.LogError(StringTable.GetString77());
+                Diagnostics.Logger.LogError(StringTable.GetString77());
                 return null;
             }
             // Only the constructor with the most parameters is used; ties go to the first one
@@ -57,7 +57,7 @@ namespace App.ServiceLocator
                             }
                             else
                             {
-                                Diagnostics2.Logger.LogWarning(StringTable.GetString82() + param.ParameterType.Name + StringTable.GetString83());
+                                Diagnostics.Logger.LogWarning(StringTable.GetString82() + param.ParameterType.Name + StringTable.GetString83());
                                 parameters.Add(null);
                                 continue;
                             }
@@ -85,19 +85,19 @@ namespace App.ServiceLocator
         {
             if (type == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.GetString76());
+                Diagnostics.Logger.LogError(StringTable.GetString76());
                 return null;
             }
 
             if (arguments == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.GetString84());
+                Diagnostics.Logger.LogError(StringTable.GetString84());
                 return null;
             }
 
             if (!typeof(Registry2).IsAssignableFrom(type))
             {
-                Diagnostics2.Logger.LogError(StringTable.GetString77());
+                Diagnostics.Logger.LogError(StringTable.GetString77());
                 return null;
             }
 
@@ -107,7 +107,7 @@ namespace App.ServiceLocator
             var p = constructor.GetParameters();
             if (p.Length != arguments.Count)
             {
-                Diagnostics2.Logger.LogError(string.Format(StringTable.GetString85(), p.Length, arguments.Count));
+                Diagnostics.Logger.LogError(string.Format(StringTable.GetString85(), p.Length, arguments.Count));
                 return null;
             }
             for (int i = 0; i < p.Length; i++)
@@ -119,12 +119,12 @@ namespace App.ServiceLocator
                     if (p[i].ParameterType.IsValueType)
                     {
                         arguments[i] = Activator.CreateInstance(p[i].ParameterType);
-                        Diagnostics2.Logger.LogWarning(string.Format(StringTable.GetString86(), arguments[i], p[i].Name));
+                        Diagnostics.Logger.LogWarning(string.Format(StringTable.GetString86(), arguments[i], p[i].Name));
                     }
                 }
                 else if (!p[i].ParameterType.IsAssignableFrom(arguments[i].GetType()))
                 {
-                    Diagnostics2.Logger.LogError(StringTable.GetString87() + p[i].Name + StringTable.GetString88() + p[i].ParameterType.Name + StringTable.GetString89() + arguments[i].GetType().Name + StringTable.GetString90());
+                    Diagnostics.Logger.LogError(StringTable.GetString87() + p[i].Name + StringTable.GetString88() + p[i].ParameterType.Name + StringTable.GetString89() + arguments[i].GetType().Name + StringTable.GetString90());
                     return null;
                 }
             }
@@ -138,13 +138,13 @@ namespace App.ServiceLocator
         {
             if (component == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.GetString91());
+                Diagnostics.Logger.LogError(StringTable.GetString91());
                 return;
             }
 
             if (!typeof(IModelType).IsAssignableFrom(type))
             {
-                Diagnostics2.Logger.LogError(StringTable.GetString92() + type.Name + StringTable.GetString93() + typeof(IModelType).Name + StringTable.GetString94());
+                Diagnostics.Logger.LogError(StringTable.GetString92() + type.Name + StringTable.GetString93() + typeof(IModelType).Name + StringTable.GetString94());
                 return;
             }
             // A value whose exact runtime type equals the requested type is added as is;
@@ -166,7 +166,7 @@ namespace App.ServiceLocator
         {
             if (component == null)
             {
-                Diagnostics2.Logger.LogError(StringTable.GetString91());
+                Diagnostics.Logger.LogError(StringTable.GetString91());
                 return;
             }
             component.Children.Add(modelType);

@@ -26,7 +26,7 @@ namespace App.Tagging {
 		public virtual bool TryResolveContext(Configuration.ConnectionOptions o, out Configuration.ConnectionOptions p) { p = o == null ? new Configuration.ConnectionOptions() : o; return true; }
 		public virtual bool EnableTagUpdates(Configuration.ILabeled o, Configuration.ConnectionOptions p = null) { AllowTagUpdates = true; return true; }
 		public virtual bool DisableTagUpdates(Configuration.ILabeled o, Configuration.ConnectionOptions p = null) { AllowTagUpdates = false; return true; }
-		public virtual App.Core.Pair<List<object>, bool> LogNotSupported(Configuration.ILabeled o, Configuration.ConnectionOptions p = null) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.auo() + GetType().Name + Contouring.Text.StringTable.GetString96()); return new App.Core.Pair<System.Collections.Generic.List<object>, System.Boolean>() { First = null, Second = false }; }
+		public virtual App.Core.Pair<List<object>, bool> LogNotSupported(Configuration.ILabeled o, Configuration.ConnectionOptions p = null) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.auo() + GetType().Name + Contouring.Text.StringTable.GetString96()); return new App.Core.Pair<System.Collections.Generic.List<object>, System.Boolean>() { First = null, Second = false }; }
 
 		public virtual bool HasMatchingCount(Configuration.Registry2 o, x54890d86a5d5e708.ComponentBase p, Configuration.S q = Configuration.S.aS, Configuration.ConnectionOptions r = null, Configuration.Scope s = Configuration.Scope.av, Configuration.ConnectionOptions t = null)
 		{
@@ -70,7 +70,7 @@ namespace App.Tagging {
 			var u = ExpandTaggables(o, r);
 			// No taggable records left after expansion is logged as an error and yields an empty
 			// list.
-			if (u.Count() == 0) { Diagnostics2.Logger.LogError(Contouring.Text.StringTable.auP()); return new System.Collections.Generic.List<object>(); }
+			if (u.Count() == 0) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.auP()); return new System.Collections.Generic.List<object>(); }
 			System.Collections.Generic.List<System.Tuple<System.Type, Configuration.Scope, System.Collections.Generic.IEnumerable<object>>> v;
 			// In read-only mode the helper decides the grouping and order across types. Otherwise
 			// items are grouped by exact runtime type and every group gets the same resolved
@@ -93,7 +93,7 @@ namespace App.Tagging {
 					case Configuration.Scope.au: t &= xb276b7b394188c7a((dynamic)z, y.Item2, p, r); break;
 					case Configuration.Scope.aT: t &= xa38d25d323449ed7((dynamic)z, p, r); break;
 					case Configuration.Scope.aU: t &= x36f265d97c30c31e((dynamic)z, p, r); break;
-					default: Diagnostics2.Logger.LogError(string.Format(Contouring.Text.StringTable.aup(), y.Item2, GetType().Name)); break;
+					default: Diagnostics.Logger.LogError(string.Format(Contouring.Text.StringTable.aup(), y.Item2, GetType().Name)); break;
 				}
 			}
 			ResetCaches();
@@ -110,7 +110,7 @@ namespace App.Tagging {
 		public virtual bool EnableDeletes(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { AllowDeletes = true; return true; }
 		public virtual bool DisableDeletes(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { AllowDeletes = false; return true; }
 
-		protected virtual System.Collections.Generic.IEnumerable<Annotations5.IComparableSample> xce2252ea90b1c745(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { string q = Contouring.Text.StringTable.auQ(); string r = o.GetType().Name; Diagnostics2.Logger.LogError(string.Format(q, r, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return new System.Collections.Generic.List<Annotations5.IComparableSample>(); }
+		protected virtual System.Collections.Generic.IEnumerable<Annotations5.IComparableSample> xce2252ea90b1c745(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { string q = Contouring.Text.StringTable.auQ(); string r = o.GetType().Name; Diagnostics.Logger.LogError(string.Format(q, r, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return new System.Collections.Generic.List<Annotations5.IComparableSample>(); }
 
 		/// <summary>
 		/// Only the first resolved value is requested with p true. Records are tagged only when
@@ -233,7 +233,7 @@ namespace App.Tagging {
 		/// wrapped in ObjectSettings. When it is off, they are dropped with a warning. Each GW in
 		/// the registry may then transform the sequence in order.
 		/// </summary>
-		protected virtual System.Collections.Generic.IEnumerable<App.Core.IResettable> ExpandTaggables(System.Collections.Generic.IEnumerable<object> o, Configuration.ConnectionOptions p) { var q = Settings.EnableCache; if (p != null) q = p.IsSecure; var r = new System.Collections.Generic.List<object>(); foreach (var u in o) if (u is App.Core.GZ v) r.AddRange((System.Collections.Generic.IEnumerable<object>)Diagnostics2.Cloner.x900689db8e06a068(v)); else r.Add(u); if (r.OfType<App.Core.IResettable>().Count() != r.Count() && !q) Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.auq()); System.Collections.Generic.IEnumerable<App.Core.IResettable> s = new System.Collections.Generic.List<App.Core.IResettable>(); if (q) s = WrapAsItems(r); else s = r.OfType<App.Core.IResettable>(); if (Settings.EnableLogging) s = s.Select(e => Diagnostics2.Cloner.x7214900d59106f62<App.Core.IResettable>(e)).ToList(); foreach (var aa in Registry.OfType<x0c47c181bd8e39f0.GW>()) s = aa.xd8418929971201dc(s); return s;
+		protected virtual System.Collections.Generic.IEnumerable<App.Core.IResettable> ExpandTaggables(System.Collections.Generic.IEnumerable<object> o, Configuration.ConnectionOptions p) { var q = Settings.EnableCache; if (p != null) q = p.IsSecure; var r = new System.Collections.Generic.List<object>(); foreach (var u in o) if (u is App.Core.GZ v) r.AddRange((System.Collections.Generic.IEnumerable<object>)Diagnostics2.Cloner.x900689db8e06a068(v)); else r.Add(u); if (r.OfType<App.Core.IResettable>().Count() != r.Count() && !q) Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.auq()); System.Collections.Generic.IEnumerable<App.Core.IResettable> s = new System.Collections.Generic.List<App.Core.IResettable>(); if (q) s = WrapAsItems(r); else s = r.OfType<App.Core.IResettable>(); if (Settings.EnableLogging) s = s.Select(e => Diagnostics2.Cloner.x7214900d59106f62<App.Core.IResettable>(e)).ToList(); foreach (var aa in Registry.OfType<x0c47c181bd8e39f0.GW>()) s = aa.xd8418929971201dc(s); return s;
 		}
 
 		protected virtual int CountTagMatches(System.Type o, System.Collections.Generic.IEnumerable<object> p, object q) { return 0; }
@@ -274,7 +274,7 @@ namespace App.Tagging {
 		/// On a cache miss, everything the loader returns for that key is cached. Only the record
 		/// whose key equals o is returned, and default is returned if it is not an A.
 		/// </summary>
-		protected A FindItemByKey<A, a>(a o, Configuration.ConnectionOptions p = null) where A : App.Core.IResettable { if (!Settings.IsActive) { Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.auR()); return default(A); } if ((object)o == null) return default(A); var q = typeof(A); if (!itemCache.TryGetValue(q, out System.Collections.Generic.Dictionary<object, App.Core.IResettable> r)) r = new System.Collections.Generic.Dictionary<object, App.Core.IResettable>(); App.Core.IResettable s = null; if (!r.TryGetValue((object)o, out s)) { var t = this.LoadItemsOfType(q, new System.Collections.Generic.List<a>() { o }, p); foreach (var v in t) { var x = this.GetKeyOf(v); if (x.Equals((object)o)) s = v; r[x] = v; } itemCache[q] = r; } if (s is A) return (A)s; return default(A); }
+		protected A FindItemByKey<A, a>(a o, Configuration.ConnectionOptions p = null) where A : App.Core.IResettable { if (!Settings.IsActive) { Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.auR()); return default(A); } if ((object)o == null) return default(A); var q = typeof(A); if (!itemCache.TryGetValue(q, out System.Collections.Generic.Dictionary<object, App.Core.IResettable> r)) r = new System.Collections.Generic.Dictionary<object, App.Core.IResettable>(); App.Core.IResettable s = null; if (!r.TryGetValue((object)o, out s)) { var t = this.LoadItemsOfType(q, new System.Collections.Generic.List<a>() { o }, p); foreach (var v in t) { var x = this.GetKeyOf(v); if (x.Equals((object)o)) s = v; r[x] = v; } itemCache[q] = r; } if (s is A) return (A)s; return default(A); }
 
 		protected System.Collections.Generic.List<A> FindItemsByTag<A>(System.Collections.IList o = null, string p = "", Configuration.ConnectionOptions q = null) where A : App.Core.IResettable { var s = this.BuildKeyedMap<object, A>(o, q).Values.ToList(); s = s ?? new System.Collections.Generic.List<A>(); if (string.IsNullOrWhiteSpace(p)) return s; return s.Where(e => e.cxb.Contains(p)).ToList(); }
 
@@ -315,13 +315,13 @@ namespace App.Tagging {
 		/// Without IsActive, records have no stable key, so they are validated but not cached, and
 		/// success is still reported.
 		/// </summary>
-		protected virtual bool RegisterAllItems<A>(System.Collections.Generic.IEnumerable<A> o, Configuration.ConnectionOptions p = null) where A : App.Core.IResettable { if (!this.ValidateTypedItems<A>(o, p)) return false; if (!Settings.IsActive) { Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.aur()); return true; } var q = typeof(A); if (!itemCache.TryGetValue(q, out System.Collections.Generic.Dictionary<object, App.Core.IResettable> r)) r = new System.Collections.Generic.Dictionary<object, App.Core.IResettable>(); foreach (A s in o) { var t = (App.Core.IResettable)(object)s; r[GetKeyOf(t)] = t; } itemCache[q] = r; return true; }
+		protected virtual bool RegisterAllItems<A>(System.Collections.Generic.IEnumerable<A> o, Configuration.ConnectionOptions p = null) where A : App.Core.IResettable { if (!this.ValidateTypedItems<A>(o, p)) return false; if (!Settings.IsActive) { Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.aur()); return true; } var q = typeof(A); if (!itemCache.TryGetValue(q, out System.Collections.Generic.Dictionary<object, App.Core.IResettable> r)) r = new System.Collections.Generic.Dictionary<object, App.Core.IResettable>(); foreach (A s in o) { var t = (App.Core.IResettable)(object)s; r[GetKeyOf(t)] = t; } itemCache[q] = r; return true; }
 
 		/// <summary>
 		/// Keys and tag sets are paired by index. If their counts differ, the cache is left
 		/// unchanged, but the count from CountPairTagSets is still returned.
 		/// </summary>
-		protected virtual int SetPairTagSets<A>(System.Collections.Generic.IEnumerable<object> o, System.Collections.Generic.IEnumerable<System.Collections.Generic.HashSet<string>> p, Configuration.ConnectionOptions q = null) { var r = typeof(A); var s = this.CountPairTagSets(r, o, p, q); if (s == 0) return 0; if (!Settings.IsActive) { Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.aur()); return s; } if (!itemCache.TryGetValue(r, out System.Collections.Generic.Dictionary<object, App.Core.IResettable> t)) t = new System.Collections.Generic.Dictionary<object, App.Core.IResettable>(); var u = o.ToList(); var v = p.ToList(); if (u.Count != v.Count) return s; for (var x = 0; x < u.Count; x++) { var y = u[x]; if (t.TryGetValue(y, out App.Core.IResettable z)) z.cxb = v[x]; } itemCache[r] = t; return s; }
+		protected virtual int SetPairTagSets<A>(System.Collections.Generic.IEnumerable<object> o, System.Collections.Generic.IEnumerable<System.Collections.Generic.HashSet<string>> p, Configuration.ConnectionOptions q = null) { var r = typeof(A); var s = this.CountPairTagSets(r, o, p, q); if (s == 0) return 0; if (!Settings.IsActive) { Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.aur()); return s; } if (!itemCache.TryGetValue(r, out System.Collections.Generic.Dictionary<object, App.Core.IResettable> t)) t = new System.Collections.Generic.Dictionary<object, App.Core.IResettable>(); var u = o.ToList(); var v = p.ToList(); if (u.Count != v.Count) return s; for (var x = 0; x < u.Count; x++) { var y = u[x]; if (t.TryGetValue(y, out App.Core.IResettable z)) z.cxb = v[x]; } itemCache[r] = t; return s; }
 
 		/// <summary>
 		/// A null or empty list drops the whole cache and the loaded flag for the type. This only
@@ -334,9 +334,9 @@ namespace App.Tagging {
 		/// </summary>
 		protected void ResetCaches() { itemCache = new System.Collections.Generic.Dictionary<System.Type, Dictionary<object, App.Core.IResettable>>(); loadedTypes = new System.Collections.Generic.HashSet<System.Type>(); }
 		protected virtual bool ValidateItems<A>(System.Collections.Generic.IEnumerable<A> o, Configuration.ConnectionOptions p = null) where A : App.Core.IResettable => false;
-		protected virtual int ReportInvalidTypes(System.Type o, System.Collections.Generic.IEnumerable<object> p, Configuration.ConnectionOptions q = null) { string a = Contouring.Text.StringTable.auS(); var b = o.Name; Diagnostics2.Logger.LogError(string.Format(a, b, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return 0; }
+		protected virtual int ReportInvalidTypes(System.Type o, System.Collections.Generic.IEnumerable<object> p, Configuration.ConnectionOptions q = null) { string a = Contouring.Text.StringTable.auS(); var b = o.Name; Diagnostics.Logger.LogError(string.Format(a, b, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return 0; }
 
-		protected virtual int xe2d0a54968ead24e(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { string a = Contouring.Text.StringTable.aus(); var b = o.GetType().Name; Diagnostics2.Logger.LogError(string.Format(a, b, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return 0; }
+		protected virtual int xe2d0a54968ead24e(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { string a = Contouring.Text.StringTable.aus(); var b = o.GetType().Name; Diagnostics.Logger.LogError(string.Format(a, b, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return 0; }
 		protected virtual int xe2d0a54968ead24e(x54890d86a5d5e708.CallNode o, Configuration.ConnectionOptions p = null) => xe2d0a54968ead24e(o.DfG, o.Dff, null);
 		/// <summary>
 		/// Records that carry only this tag are removed, because they would have no tags left.
@@ -344,8 +344,8 @@ namespace App.Tagging {
 		/// </summary>
 		protected virtual int xe2d0a54968ead24e(System.Type o, string p = "", Configuration.ConnectionOptions q = null) { if (p == Contouring.Text.StringTable.GetString1()) return ReportInvalidTypes(o, null, null); System.Collections.Generic.IEnumerable<App.Core.IResettable> t = x9b9a8d05a7ec353b(o, p, q); System.Collections.Generic.IEnumerable<object> r = t.Where(e => e.cxb.Count == 1).Select(ResolveSingleKey).OrderBy(e => e); ReportInvalidTypes(o, r, null); System.Collections.Generic.IEnumerable<App.Core.IResettable> s = t.Where(e => e.cxb.Count > 1); CountPairTagSets(o, s.Select(ResolveMultiKey), s.Select(e => e.cxb), q); return r.Count(); }
 
-		protected virtual System.Collections.Generic.IEnumerable<App.Core.IResettable> LoadItemsOfType(System.Type o, System.Collections.IList p, Configuration.ConnectionOptions q = null) { string r = Contouring.Text.StringTable.auT(); var s = o.Name; Diagnostics2.Logger.LogError(string.Format(r, s, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return new System.Collections.Generic.List<App.Core.IResettable>(); }
-		protected virtual System.Collections.Generic.IEnumerable<App.Core.IResettable> x9b9a8d05a7ec353b(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { string q = Contouring.Text.StringTable.aut(); var r = o.GetType().Name; Diagnostics2.Logger.LogError(string.Format(q, r, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return new System.Collections.Generic.List<App.Core.IResettable>(); }
+		protected virtual System.Collections.Generic.IEnumerable<App.Core.IResettable> LoadItemsOfType(System.Type o, System.Collections.IList p, Configuration.ConnectionOptions q = null) { string r = Contouring.Text.StringTable.auT(); var s = o.Name; Diagnostics.Logger.LogError(string.Format(r, s, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return new System.Collections.Generic.List<App.Core.IResettable>(); }
+		protected virtual System.Collections.Generic.IEnumerable<App.Core.IResettable> x9b9a8d05a7ec353b(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { string q = Contouring.Text.StringTable.aut(); var r = o.GetType().Name; Diagnostics.Logger.LogError(string.Format(q, r, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return new System.Collections.Generic.List<App.Core.IResettable>(); }
 		/// <summary>
 		/// An IList stored under the StringTable.Text449 key restricts loading to those keys. The
 		/// StringTable.GetString1 value for Dff skips tag filtering.
@@ -356,7 +356,7 @@ namespace App.Tagging {
 		/// <summary>
 		/// Keys are reported before validation whenever IsActive is on.
 		/// </summary>
-		protected virtual bool ValidateTypedItems<A>(System.Collections.Generic.IEnumerable<A> o, Configuration.ConnectionOptions p = null) where A : App.Core.IResettable { Diagnostics2.Logger.x7fc88e13b0d7f6ee(Contouring.Text.StringTable.auU() + typeof(A).Name + Contouring.Text.StringTable.auu()); var q = typeof(A); if (Settings.IsActive && typeof(App.Core.IResettable).IsAssignableFrom(q)) ReportInvalidTypes(typeof(A), o.Select(this.ResolveItemKey<A>), p); return this.ValidateItems<A>(o, p); }
+		protected virtual bool ValidateTypedItems<A>(System.Collections.Generic.IEnumerable<A> o, Configuration.ConnectionOptions p = null) where A : App.Core.IResettable { Diagnostics.Logger.x7fc88e13b0d7f6ee(Contouring.Text.StringTable.auU() + typeof(A).Name + Contouring.Text.StringTable.auu()); var q = typeof(A); if (Settings.IsActive && typeof(App.Core.IResettable).IsAssignableFrom(q)) ReportInvalidTypes(typeof(A), o.Select(this.ResolveItemKey<A>), p); return this.ValidateItems<A>(o, p); }
 
 		protected virtual int CountPairTagSets(System.Type o, System.Collections.Generic.IEnumerable<object> p, System.Collections.Generic.IEnumerable<System.Collections.Generic.HashSet<string>> q, Configuration.ConnectionOptions r = null) { return 0; }
 		public void SetTagOnItem(App.Core.IResettable o, object p) => App.ServiceLocator.ComponentExtensions.AttachComponent(o, TagType, p);

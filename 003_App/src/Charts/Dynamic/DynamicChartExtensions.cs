@@ -15,12 +15,12 @@ namespace Charts.Dynamic
         }
         public static object Interpolate(this ContinuousAxis axis, object value)
         {
-            if (axis == null) { Diagnostics2.Logger.LogError("Affectation règle interpolation null: "); return null; }
+            if (axis == null) { Diagnostics.Logger.LogError("Affectation règle interpolation null: "); return null; }
             return Rescale(axis.Domain, axis.Range, Convert.ToDouble(value));
         }
         public static object Interpolate(this CategoricalAxis axis, object value)
         {
-            if (axis == null) { Diagnostics2.Logger.LogError("Affectation règle discrete null: "); return null; }
+            if (axis == null) { Diagnostics.Logger.LogError("Affectation règle discrete null: "); return null; }
             // A null value throws here from ToString. A value with no matching category gives
             // null, not an error.
             int index = axis.Categories.IndexOf(value.ToString());

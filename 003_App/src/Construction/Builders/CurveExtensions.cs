@@ -22,13 +22,13 @@ namespace Construction.Builders {
             // from.
             System.Collections.Generic.List<App.Core.AttributeInfo> attributes = Diagnostics2.Cloner.GetAttributes(collection, typeof(Parameters.Origin));
             if ((attributes.Count <= 0)) {
-                Diagnostics2.Logger.LogError(string.Format(Contouring.Text.StringTable.MissingOriginFormat(), ((object)(collection.Id))));
+                Diagnostics.Logger.LogError(string.Format(Contouring.Text.StringTable.MissingOriginFormat(), ((object)(collection.Id))));
                 return null;
             }
             Parameters.Origin map = ((Parameters.Origin)(attributes[0]));
             double height = SpatialExtensions.MeasureExtent(collection);
             if ((height > length)) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.ExtentExceedsLength());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.ExtentExceedsLength());
                 return collection;
             }
             double dif = (length - height);
@@ -63,7 +63,7 @@ namespace Construction.Builders {
                 }
                 else if ((pts.Count >= 1)) {
                     if (!Geometry.GeometryExtensions3.DynamicIsClosed(lw)) {
-                        Diagnostics2.Logger.LogError(Contouring.Text.StringTable.OpenCurveIntersection());
+                        Diagnostics.Logger.LogError(Contouring.Text.StringTable.OpenCurveIntersection());
                         return polyline;
                     }
                     else {
@@ -99,7 +99,7 @@ namespace Construction.Builders {
             }
             System.Collections.Generic.List<Geometry.Model.Curve3> pls = Geometry.GeometryExtensions3.GetCurves(path);
             if ((pls.Count != distances.Count)) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.OffsetCountMismatch());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.OffsetCountMismatch());
                 return null;
             }
             if (pls.Any(p => ((p) as Geometry.Model.Ray) != null)) {
@@ -107,17 +107,17 @@ namespace Construction.Builders {
                 return null;
             }
             if (!Geometry.GeometryExtensions3.IsPlanar(path, tolerance)) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text672());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text672());
                 return null;
             }
             if (Geometry.GeometryExtensions3.SelfIntersects(path, tolerance)) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text766());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text766());
                 return null;
             }
             bool cls = Geometry.GeometryExtensions3.IsClosed2(path, tolerance);
             if ((normal == null)) {
                 if (!cls) {
-                    Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text767());
+                    Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text767());
                     return null;
                 }
                 normal = Geometry.GeometryExtensions3.ContourNormal(path);
@@ -195,10 +195,10 @@ namespace Construction.Builders {
             }
             Diagnostics2.Logger.Flush();
             if (lines) {
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.Text769());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.Text769());
             }
             if ((ls.Count == 0)) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text768());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text768());
                 return null;
             }
             // Joined curves that meet end to end collapse to a single path. More than one chain
@@ -212,20 +212,20 @@ namespace Construction.Builders {
             else {
                 r = new Geometry.Model.Path2();
                 r.Curves = ls;
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.Text770());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.Text770());
             }
             // Self-crossing, or touching the source path, usually means an offset larger than some
             // feature of the outline. The result is still returned, and the caller only gets a
             // warning.
             if ((Geometry.GeometryExtensions3.SelfIntersects(r, tolerance) 
                         || (Geometry.GeometryExtensions3.IntersectSplines(r, path, tolerance).Count != 0))) {
-                Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.Text773());
+                Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.Text773());
             }
             // A closed input must give a closed result. This is logged as an error, but r is still
             // returned.
             if ((cls 
                         && !Geometry.GeometryExtensions3.IsClosed2(r, tolerance))) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text774());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text774());
             }
             return r;
         }
@@ -325,7 +325,7 @@ namespace Construction.Builders {
                             && !(((first) as Geometry.Model.Circle) != null)) 
                         || (!(((second) as Geometry.Model.Segment) != null) 
                         && !(((second) as Geometry.Model.Circle) != null)))) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text776());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text776());
                 return null;
             }
             // Curves that already touch end to end need no extension or trim and are returned
@@ -343,7 +343,7 @@ namespace Construction.Builders {
             bool pr2 = secondForward;
             System.Collections.Generic.List<Geometry.Model.Point2> tmpPts = Geometry.GeometryExtensions3.IntersectSegments(first, second, tolerance);
             if ((tmpPts.Count > 2)) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text777());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text777());
             }
             else if (((tmpPts.Count == 2) 
                         || (tmpPts.Count == 1))) {
@@ -429,7 +429,7 @@ namespace Construction.Builders {
                                 || (((ds2 > de2) && !Geometry.GeometryExtensions3.IsOnCurve(ptx, second, 1e-06))));
                 }
                 if (wrongSide) {
-                    Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.Text778());
+                    Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.Text778());
                     return null;
                 }
                 if ((pr && pr2)) {
@@ -494,7 +494,7 @@ namespace Construction.Builders {
                     }
                     System.Collections.Generic.List<Geometry.Model.Point2> mcs = Geometry.GeometryExtensions3.IntersectSplines(pl1, pl2, tolerance);
                     if ((mcs.Count == 0)) {
-                        Diagnostics2.Logger.LogError(Contouring.Text.StringTable.Text779());
+                        Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text779());
                         return null;
                     }
                     if ((pr && pr2)) {
@@ -550,7 +550,7 @@ namespace Construction.Builders {
                         ptc = Geometry.GeometryExtensions3.ClosestPoint(mc, Geometry.GeometryExtensions3.GetLastPoint(first));
                     }
                     else {
-                        Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.Text780());
+                        Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.Text780());
                         return null;
                     }
                     Geometry.Model.Path2 pl3 = new Geometry.Model.Path2()
@@ -588,7 +588,7 @@ namespace Construction.Builders {
                         ptc = Geometry.GeometryExtensions3.ClosestPoint(mc, Geometry.GeometryExtensions3.GetLastPoint(first));
                     }
                     else {
-                        Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.Text780());
+                        Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.Text780());
                         return null;
                     }
                     li2.AddRange(ExtendCurve(first, Geometry.GeometryExtensions3.GetFirstPoint(first), ptc, extendTangent, tolerance));
@@ -617,7 +617,7 @@ namespace Construction.Builders {
                         ptc = Geometry.GeometryExtensions3.ClosestPoint(mc, Geometry.GeometryExtensions3.GetFirstPoint(first));
                     }
                     else {
-                        Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.Text780());
+                        Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.Text780());
                         return null;
                     }
                     Geometry.Model.Path2 pl3 = new Geometry.Model.Path2()
@@ -657,7 +657,7 @@ namespace Construction.Builders {
                         ptc = Geometry.GeometryExtensions3.ClosestPoint(mc, Geometry.GeometryExtensions3.GetFirstPoint(first));
                     }
                     else {
-                        Diagnostics2.Logger.LogWarning(Contouring.Text.StringTable.Text780());
+                        Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.Text780());
                         return null;
                     }
                     Geometry.Model.Path2 pl3 = new Geometry.Model.Path2()
@@ -701,7 +701,7 @@ namespace Construction.Builders {
                         || ((segment == null) 
                         || (double.IsNaN(spacing) 
                         || (spacing < 0))))) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidSpacingArguments());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidSpacingArguments());
                 return;
             }
             double z1 = GeometryExtensions.FlowCalculations.ToWeight(network.Extent);
@@ -734,7 +734,7 @@ namespace Construction.Builders {
         /// </summary>
         public static Networks.Waypoint ApplyOffset(this Networks.Waypoint waypoint, Geometry.Model.Transform2 transform, double tolerance = 1e-06) {
             if (!Geometry.GeometryExtensions3.IsValidTransform(transform, tolerance)) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransform());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransform());
                 return null;
             }
             Networks.Waypoint c2 = Diagnostics2.Cloner.DeepClone<Networks.Waypoint>(waypoint);
@@ -756,7 +756,7 @@ namespace Construction.Builders {
                     c2.Path.Items = lpp;
                 }
                 else if (!Geometry.GeometryExtensions3.IsDegenerate(waypoint.Position, tolerance)) {
-                    Diagnostics2.Logger.LogWarning(string.Format(Contouring.Text.StringTable.UnsupportedPositionFormat(), ((object)(waypoint.Id))));
+                    Diagnostics.Logger.LogWarning(string.Format(Contouring.Text.StringTable.UnsupportedPositionFormat(), ((object)(waypoint.Id))));
                 }
             }
             return c2;
@@ -768,7 +768,7 @@ namespace Construction.Builders {
         /// </summary>
         public static Networks.Segment ApplyOffset(this Networks.Segment segment, Geometry.Model.Transform2 transform, double tolerance = 1e-06) {
             if (!Geometry.GeometryExtensions3.IsValidTransform(transform, tolerance)) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransform());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransform());
                 return null;
             }
             Networks.Segment c2 = Diagnostics2.Cloner.DeepClone<Networks.Segment>(segment);
@@ -782,7 +782,7 @@ namespace Construction.Builders {
         /// </summary>
         public static Networks.Network ApplyOffset(this Networks.Network network, Geometry.Model.Transform2 transform, double tolerance = 1e-06) {
             if (!Geometry.GeometryExtensions3.IsValidTransform(transform, tolerance)) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransform());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransform());
                 return null;
             }
             Networks.Network c2 = Diagnostics2.Cloner.DeepClone<Networks.Network>(network);
@@ -797,7 +797,7 @@ namespace Construction.Builders {
         /// </summary>
         public static Networks.PlanGroup ApplyOffset(this Networks.PlanGroup group, Geometry.Model.Transform2 transform, double tolerance = 1e-06) {
             if (!Geometry.GeometryExtensions3.IsValidTransform(transform, tolerance)) {
-                Diagnostics2.Logger.LogError(Contouring.Text.StringTable.InvalidTransform());
+                Diagnostics.Logger.LogError(Contouring.Text.StringTable.InvalidTransform());
                 return null;
             }
             Networks.PlanGroup c2 = Diagnostics2.Cloner.DeepClone<Networks.PlanGroup>(group);
