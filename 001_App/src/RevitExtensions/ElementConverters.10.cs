@@ -442,7 +442,7 @@ namespace RevitExtensions
                 // thickness ambiguous. In both cases the result is still built and cached with a
                 // thickness of zero.
                 if (multipleStructuralLayers)
-                    FamilyLoaderExtensions.LogHostAttributesId(hostType);
+                    FamilyLoaderExtensions.ReportHostAttributes(hostType);
                 else if (thickness == 0.0)
                     Logger.Log(string.Format(StringTable.NoStructuralLayerMessage(), ElementExtensions.GetIntegerId(hostType.Id)));
             }

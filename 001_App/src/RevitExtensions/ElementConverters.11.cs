@@ -46,7 +46,7 @@ namespace RevitExtensions
         /// </summary>
         public static Autodesk.Revit.DB.Element ResolveElement(this Cells.DataRecord source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<Guid, List<long>> elementIds = null)
         {
-            FamilyLoaderExtensions.LogItemTypeMismatch(source, typeof(Model.IPivotBinding));
+            FamilyLoaderExtensions.ReportTypeMismatch(source, typeof(Model.IPivotBinding));
             return null;
         }
 
@@ -56,7 +56,7 @@ namespace RevitExtensions
         /// </summary>
         public static Autodesk.Revit.DB.Element ResolveElement(this App.Models4.Order source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<Guid, List<long>> elementIds = null)
         {
-            FamilyLoaderExtensions.LogItemTypeMismatch(source, typeof(Model.IBindingSet));
+            FamilyLoaderExtensions.ReportTypeMismatch(source, typeof(Model.IBindingSet));
             return null;
         }
 
@@ -293,7 +293,7 @@ namespace RevitExtensions
         /// </summary>
         public static Autodesk.Revit.DB.Element ResolveElement(this Cells.Catalog2 source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<Guid, List<long>> elementIds = null)
         {
-            FamilyLoaderExtensions.LogItemTypeMismatch(source, typeof(Model.IBindingSet));
+            FamilyLoaderExtensions.ReportTypeMismatch(source, typeof(Model.IBindingSet));
             return null;
         }
 

@@ -229,7 +229,7 @@ public static partial class ElementConverters
    {
       if (polyline.Corners.Count == 2)
          return Line.CreateBound(polyline.Corners[0].ToXyz(), polyline.Corners[1].ToXyz());
-      FamilyLoaderExtensions.LogEmptyMessage();
+      FamilyLoaderExtensions.ReportNoneSelected();
       return null;
    }
    
@@ -240,7 +240,7 @@ public static partial class ElementConverters
    {
       var loop = composite.ExpandInstrument().ToList();
       if (loop.Count == 1) return loop[0].EdgeToCurve();
-      FamilyLoaderExtensions.LogEmptyMessage();
+      FamilyLoaderExtensions.ReportNoneSelected();
       return null;
    }
    

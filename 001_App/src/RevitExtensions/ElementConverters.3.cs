@@ -91,7 +91,7 @@ namespace RevitExtensions
             var matcherMember = ElementExtensions.FindFamilySymbol(w, x, y);
             if (matcherMember == null)
             {
-                FamilyLoaderExtensions.LogItemTypeName(w);
+                FamilyLoaderExtensions.ReportTypeFullName(w);
                 return null;
             }
 
@@ -103,7 +103,7 @@ namespace RevitExtensions
                 placementType != FamilyPlacementType.CurveBasedDetail &&
                 placementType != FamilyPlacementType.CurveDrivenStructural)
             {
-                FamilyLoaderExtensions.LogTypeMismatch(w, matcherMember);
+                FamilyLoaderExtensions.ReportTypeIdMismatch(w, matcherMember);
                 return null;
             }
 
@@ -116,7 +116,7 @@ namespace RevitExtensions
 
             // Logging runs before the null check so a failed placement is reported, not skipped
             // silently.
-            FamilyLoaderExtensions.LogMissingElement(elementAe, w);
+            FamilyLoaderExtensions.ReportMissingElement(elementAe, w);
             if (elementAe == null)
                 return null;
 
@@ -190,7 +190,7 @@ namespace RevitExtensions
             var matcherMember = ElementExtensions.FindFamilySymbol(w, x, y);
             if (matcherMember == null)
             {
-                FamilyLoaderExtensions.LogItemTypeName(w);
+                FamilyLoaderExtensions.ReportTypeFullName(w);
                 return null;
             }
 
@@ -210,7 +210,7 @@ namespace RevitExtensions
             elementAe = x.Create.NewFamilyInstance(pointXyz, matcherMember, level, StructuralType.Footing);
             x.Regenerate();
 
-            FamilyLoaderExtensions.LogMissingElement(elementAe, w);
+            FamilyLoaderExtensions.ReportMissingElement(elementAe, w);
             if (elementAe == null)
                 return null;
 
@@ -427,7 +427,7 @@ namespace RevitExtensions
 
             // Logged both when no map could be built and when the map is empty.
             if (matMap == null || matMap.Count == 0)
-                FamilyLoaderExtensions.LogElementTypeError(w);
+                FamilyLoaderExtensions.ReportElementType(w);
 
             return new PaymentRecord { Issuer = element, Entries = elementRab};
         }

@@ -84,7 +84,7 @@ namespace RevitExtensions
 
             if (symbol == null)
             {
-                FamilyLoaderExtensions.LogItemTypeName((ElementFilterItem)revitBeam);
+                FamilyLoaderExtensions.ReportTypeFullName((ElementFilterItem)revitBeam);
                 return null;
             }
 
@@ -98,7 +98,7 @@ namespace RevitExtensions
                 && familyType != FamilyPlacementType.CurveDrivenStructural
                 && familyType != FamilyPlacementType.TwoLevelsBased)
             {
-                FamilyLoaderExtensions.LogTypeMismatch((ElementFilterItem)revitBeam, symbol);
+                FamilyLoaderExtensions.ReportTypeIdMismatch((ElementFilterItem)revitBeam, symbol);
                 return null;
             }
 
@@ -141,7 +141,7 @@ namespace RevitExtensions
             // The document is regenerated so the new instance's parameters and geometry are
             // current before logging and the later parameter writes.
             dbDoc.Regenerate();
-            FamilyLoaderExtensions.LogMissingElement(beam, (ElementFilterItem)revitBeam);
+            FamilyLoaderExtensions.ReportMissingElement(beam, (ElementFilterItem)revitBeam);
             if (beam == null) return null;
 
             if (revitBeam.Extent is PriceQuote rebarMaterial &&
@@ -216,7 +216,7 @@ namespace RevitExtensions
             FloorType floorType = ElementExtensions.FindFloorType(revitFloor, dbDoc, setting);
             if (floorType == null)
             {
-                FamilyLoaderExtensions.LogItemTypeName(revitFloor);
+                FamilyLoaderExtensions.ReportTypeFullName(revitFloor);
                 return null;
             }
 
@@ -266,7 +266,7 @@ namespace RevitExtensions
                 PointTransforms.SetParameter(floor, unchecked((BuiltInParameter) (-1002050)), floorType.Id);
             }
 
-            FamilyLoaderExtensions.LogMissingElement(floor, revitFloor);
+            FamilyLoaderExtensions.ReportMissingElement(floor, revitFloor);
             if (floor == null) return null;
             // The document is regenerated before cutting openings so the floor has geometry to
             // cut.
@@ -514,7 +514,7 @@ namespace RevitExtensions
             RoofType roofType = ElementExtensions.FindRoofType(revitRoof, dbDoc, setting);
             if (roofType == null)
             {
-                FamilyLoaderExtensions.LogItemTypeName(revitRoof);
+                FamilyLoaderExtensions.ReportTypeFullName(revitRoof);
                 return null;
             }
 
@@ -562,7 +562,7 @@ namespace RevitExtensions
                 }
             }
 
-            FamilyLoaderExtensions.LogMissingElement(roof, revitRoof);
+            FamilyLoaderExtensions.ReportMissingElement(roof, revitRoof);
             if (roof == null) return null;
             dbDoc.Regenerate();
             if (boundary.Children != null)

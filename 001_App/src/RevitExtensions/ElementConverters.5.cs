@@ -37,7 +37,7 @@ namespace RevitExtensions
             options = ModelExtensions.EnsureRoot(options);
 
             WallType wallType = ElementExtensions.FindWallType(source, document, options);
-            if (wallType is null) { FamilyLoaderExtensions.LogItemTypeName(source); return null; }
+            if (wallType is null) { FamilyLoaderExtensions.ReportTypeFullName(source); return null; }
 
             BoundingBox bounds = GeometryExtensions3.DynamicBounds(source.Issuer);
             if (bounds is null) return null;
@@ -56,7 +56,7 @@ namespace RevitExtensions
             wall = Wall.Create(document, EdgeCurves(profile.Parent), wallType.Id, baseLevel.Id, false);
             // Logging runs before the null check so a failed creation is reported against its
             // source record.
-            FamilyLoaderExtensions.LogMissingElement(wall, source);
+            FamilyLoaderExtensions.ReportMissingElement(wall, source);
             if (wall is null) return null;
 
             // Entries on the source are only honoured when the profile has children; otherwise

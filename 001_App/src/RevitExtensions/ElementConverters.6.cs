@@ -162,7 +162,7 @@ namespace RevitExtensions
             // Check the curve against the tolerance
             if (!GeometryExtensions3.IsValidDynamic(curve, options.Ratio))
             {
-                FamilyLoaderExtensions.LogItemMessageB(binding);
+                FamilyLoaderExtensions.ReportNamedGuard(binding);
                 return null;
             }
 
@@ -173,7 +173,7 @@ namespace RevitExtensions
                 // rejected, so that no model curve is made from them.
                 if (GeometryExtensions3.IsClosedLoop(curve, options.Ratio))
                 {
-                    FamilyLoaderExtensions.LogItemMessageC(binding);
+                    FamilyLoaderExtensions.ReportNamedNotice(binding);
                     return null;
                 }
             }
@@ -324,7 +324,7 @@ namespace RevitExtensions
         {
             if (type == null)
             {
-                FamilyLoaderExtensions.LogItemTypeName(binding);
+                FamilyLoaderExtensions.ReportTypeFullName(binding);
                 return null;
             }
 
@@ -350,7 +350,7 @@ namespace RevitExtensions
             if (wallType == null || binding == null) return null;
             if (!(binding.Style is Curve2 curve))
             {
-                FamilyLoaderExtensions.LogTypeMismatch(binding, wallType);
+                FamilyLoaderExtensions.ReportTypeIdMismatch(binding, wallType);
                 return null;
             }
 

@@ -38,7 +38,7 @@ public static partial class ElementConverters
         // type mismatch and nothing is created.
         if (source.Style is not Curve2)
         {
-            FamilyLoaderExtensions.LogTypeMismatch(source, curveType);
+            FamilyLoaderExtensions.ReportTypeIdMismatch(source, curveType);
             return default;
         }
 
@@ -150,7 +150,7 @@ public static partial class ElementConverters
     {
         if (elementType is null)
         {
-            FamilyLoaderExtensions.LogItemTypeName(source);
+            FamilyLoaderExtensions.ReportTypeFullName(source);
             return default;
         }
 
@@ -186,7 +186,7 @@ public static partial class ElementConverters
         {
             if (nodeList.Nodes.Any(segment => segment is not ConstraintGroup))
             {
-                FamilyLoaderExtensions.LogNamedItem(source);
+                FamilyLoaderExtensions.ReportUnexpectedType(source);
                 return default;
             }
 
@@ -194,7 +194,7 @@ public static partial class ElementConverters
         }
         else
         {
-            FamilyLoaderExtensions.LogNamedItem(source);
+            FamilyLoaderExtensions.ReportUnexpectedType(source);
             return default;
         }
 
@@ -353,7 +353,7 @@ public static partial class ElementConverters
         family = ElementExtensions.FindFamily(source, document, bics, settings.DeviceState);
         // Logs the outcome before the null check, so a missing family is reported once here and
         // callers don't need to log it again.
-        FamilyLoaderExtensions.LogMissingElement(family, source);
+        FamilyLoaderExtensions.ReportMissingElement(family, source);
         if (family is null)
         {
             return default;

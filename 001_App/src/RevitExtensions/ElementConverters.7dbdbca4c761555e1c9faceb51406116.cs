@@ -58,7 +58,7 @@ public static FamilyInstance CreateFamilyInstance(this x175a18244065e7d5.Compone
   }
   FamilySymbol symbol = ElementExtensions.FindDefaultType(node, document, options) as FamilySymbol;
   if (symbol == null) {
-    FamilyLoaderExtensions.LogItemTypeName(node);
+    FamilyLoaderExtensions.ReportTypeFullName(node);
     return null;
   }
   Element host = ElementExtensions.ResolveElement(node, document, options, true);
@@ -287,7 +287,7 @@ public static x949649992c505442.Workspace ConvertCeiling(this Ceiling ceiling, O
     };
   }
   else {
-    FamilyLoaderExtensions.LogElementTypeError(ceiling);
+    FamilyLoaderExtensions.ReportElementType(ceiling);
   }
   workspace = new x949649992c505442.Workspace {
     Source = source,
@@ -383,7 +383,7 @@ public static System.Collections.Generic.List<App.Contracts3.IEntity> ConvertEne
         }
       }
       catch {
-        FamilyLoaderExtensions.LogElementMessageB(space);
+        FamilyLoaderExtensions.ReportElementGuard(space);
       }
     }
     foreach (System.Collections.Generic.KeyValuePair<string, EnergyAnalysisSurface> entry in surfaces) {
@@ -395,7 +395,7 @@ public static System.Collections.Generic.List<App.Contracts3.IEntity> ConvertEne
         }
       }
       catch {
-        FamilyLoaderExtensions.LogElementMessageB(entry.Value);
+        FamilyLoaderExtensions.ReportElementGuard(entry.Value);
       }
     }
     System.Collections.Generic.IList<EnergyAnalysisSurface> shadingSurfaces = model.GetAnalyticalShadingSurfaces();
@@ -408,7 +408,7 @@ public static System.Collections.Generic.List<App.Contracts3.IEntity> ConvertEne
         }
       }
       catch {
-        FamilyLoaderExtensions.LogElementMessageB(shadingSurface);
+        FamilyLoaderExtensions.ReportElementGuard(shadingSurface);
       }
     }
     // Rolling back discards the temporary energy model and every setting change made above; all

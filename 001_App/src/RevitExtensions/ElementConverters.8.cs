@@ -243,7 +243,7 @@ namespace RevitExtensions
       asset = ElementExtensions.FindMaterialByName(materialType, suffix);
       if(asset != null)
         return asset;
-      FamilyLoaderExtensions.LogMaterialError(material);
+      FamilyLoaderExtensions.ReportMaterialFailure(material);
       // Concrete and precast share one asset class. Unlisted material types are logged and get a
       // generic record.
       switch(materialType) {
@@ -294,7 +294,7 @@ namespace RevitExtensions
       // Analytical stick curves take precedence. Instance geometry is used only when the stick
       // yields no curves.
       if(curves != null)
-        FamilyLoaderExtensions.LogElementIdMessage(familyInstance);
+        FamilyLoaderExtensions.ReportElementFailure(familyInstance);
       else
         curves = new List<Curve2> { ElementExtensions.GetFamilyInstanceGeometry(familyInstance, config) };
       var materialId = familyInstance.StructuralMaterialId;
@@ -319,9 +319,9 @@ namespace RevitExtensions
       if(section is null) {
         var profile = GetSectionProfile(familyInstance.Symbol, config, cache) ?? new EmptyCalibration(new List<Curve2>());
         if(profile.Links.Count == 0)
-          FamilyLoaderExtensions.LogFamilySymbolIdA(familyInstance.Symbol);
+          FamilyLoaderExtensions.ReportSymbolIdOnly(familyInstance.Symbol);
         if(!isKnownMaterial)
-          FamilyLoaderExtensions.LogElementMessageC(familyInstance);
+          FamilyLoaderExtensions.ReportElementNotice(familyInstance);
         section = ModelFactory.CreateSectionByKind(profile, asset, sectionName);
       }
       else {
@@ -409,7 +409,7 @@ namespace RevitExtensions
       else
         curves = ElementExtensions.GetAnalyticalCurves(hostObject, config);
       if(curves != null && curves.Count != 0) {
-        FamilyLoaderExtensions.LogElementIdMessage(hostObject);
+        FamilyLoaderExtensions.ReportElementFailure(hostObject);
         regions = ModelFactory.CreateRegion(curves, layerInfo, null, hostObject.Name, 0.000780368637062501);
       }
       else {

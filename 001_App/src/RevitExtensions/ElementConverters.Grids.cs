@@ -83,7 +83,7 @@ public static partial class ElementConverters
          grid = doc.GetElement(gridId);
       }
 
-      FamilyLoaderExtensions.LogMissingElement(grid, entry);
+      FamilyLoaderExtensions.ReportMissingElement(grid, entry);
       if (grid == null) return null;
       
       // A failed rename is logged, and the grid is still kept and registered.

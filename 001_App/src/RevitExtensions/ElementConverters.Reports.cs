@@ -31,7 +31,7 @@ namespace RevitExtensions
             FamilySymbol symbol = ElementExtensions.FindSymbol(source, document, options);
             if (symbol == null)
             {
-                FamilyLoaderExtensions.LogItemTypeName(source);
+                FamilyLoaderExtensions.ReportTypeFullName(source);
                 return null;
             }
             Element host = ElementExtensions.ResolveElement(source, document, options, true);

@@ -25,7 +25,7 @@ namespace RevitExtensions
                 room = document.Create.NewRoom(level, new UV(centre.X, centre.Y));
                 room.Name = model.Description;
             }
-            FamilyLoaderExtensions.LogMissingElement(room, model);
+            FamilyLoaderExtensions.ReportMissingElement(room, model);
             if (room == null) return null;
             PointTransforms.xf72fed69f8890da8(room, model, settings);
             PointTransforms.x451c1b64ecd96eff(cache, model, room);

@@ -87,7 +87,7 @@ namespace RevitExtensions
                     }
                     else
                     {
-                        FamilyLoaderExtensions.LogFamilyInstanceMessageE(familyInstance);
+                        FamilyLoaderExtensions.ReportInstanceTotal(familyInstance);
                         return rotVec;
                     }
                 }
@@ -130,7 +130,7 @@ namespace RevitExtensions
                     }
                     else
                     {
-                        FamilyLoaderExtensions.LogFamilyInstanceMessageE(familyInstance);
+                        FamilyLoaderExtensions.ReportInstanceTotal(familyInstance);
                         return rotVec;
                     }
                 }
@@ -228,7 +228,7 @@ namespace RevitExtensions
             if (fiAFSSkinModel != null) return fiAFSSkinModel;
             var claModel = BuildInstanceMaterial(familyInstance, geoOptions, htosGeoDict);
             var symModel = ElementConverters.GetSectionProfile(familyInstance.Symbol, geoOptions, htosGeoDict);
-            if (symModel == null) FamilyLoaderExtensions.LogFamilySymbolName(familyInstance.Symbol);
+            if (symModel == null) FamilyLoaderExtensions.ReportInvalidTarget(familyInstance.Symbol);
             //If Mirrored, Mirror the source coordinates
             if (symModel != null && familyInstance.Mirrored)
             {

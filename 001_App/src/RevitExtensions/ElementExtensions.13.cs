@@ -265,14 +265,14 @@ namespace RevitExtensions
                     return ElementConverters.ToCurveData(intersection.GetCurveSegment(0));
                 }
 
-                FamilyLoaderExtensions.LogFamilyInstanceMessageB(familyInstance);
+                FamilyLoaderExtensions.ReportInstanceGuard(familyInstance);
                 return null;
             }
 
             var segment = curve as LineSegment;
             if (segment == null)
             {
-                FamilyLoaderExtensions.LogFamilyInstanceMessageD(familyInstance);
+                FamilyLoaderExtensions.ReportInstanceCount(familyInstance);
                 return curve;
             }
 

@@ -503,7 +503,7 @@ namespace RevitExtensions
             }
 
             if (centerLine == null)
-                FamilyLoaderExtensions.LogFamilyInstanceMessageB(column);
+                FamilyLoaderExtensions.ReportInstanceGuard(column);
 
             return centerLine;
         }

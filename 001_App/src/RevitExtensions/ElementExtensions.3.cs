@@ -408,7 +408,7 @@ namespace RevitExtensions
                     // for a downward face; the tolerance is config.Scale.
                     if (1 + planarFace.FaceNormal.DotProduct(XYZ.BasisZ) > config.Scale) continue;
                     var reference = geoFace.Reference;
-                    if (document.IsLinked) reference = FamilyLoaderExtensions.ParseStableReference(reference.CreateLinkReference(linkInst), geoDoc);
+                    if (document.IsLinked) reference = FamilyLoaderExtensions.NormalizeStableReference(reference.CreateLinkReference(linkInst), geoDoc);
                     var refStr = reference.ConvertToStableRepresentation(geoDoc);
                     var refArr1 = new ReferenceArray();
                     refArr1.Append(Reference.ParseFromStableRepresentation(geoDoc, refStr + ":SURFACE"));

@@ -126,7 +126,7 @@ namespace RevitExtensions
             List<Element> bd = ba.Except(bc).ToList();
             if (bb) foreach (Element bn in bc)
                 {
-                    bn.LogElementIdOnly();
+                    bn.ReportElementIdOnly();
                 }
             return bd;
         }

@@ -732,7 +732,7 @@ namespace RevitExtensions
                 {
                     for (int i = 0; i < ptc.Count; i++)
                     {
-                        ptc[i] = PointTransforms.ProjectPointOntoPlane(ptc[i], pl);
+                        ptc[i] = PointTransforms.ProjectOntoPlane(ptc[i], pl);
                     }
                 }
                 // Each point list is rebuilt as straight segments. The index (i + 1) % Count joins

@@ -291,7 +291,7 @@ namespace RevitExtensions
 			Geometry.LineSegment line = curve as Geometry.LineSegment;
 			if (line == null)
 			{
-				FamilyLoaderExtensions.LogFamilyInstanceMessageD(instance);
+				FamilyLoaderExtensions.ReportInstanceCount(instance);
 				return curve;
 			}
 
@@ -598,7 +598,7 @@ namespace RevitExtensions
 			curves = App.Geometry.GeometryExtensions.MergeCloseChains(curves, 0.000780368637062501).ConvertAll(DelegateCache.CurveRecordConverter ??= DelegateCache.SharedInstance.ToCurveRecord);
 			if (curves.Any(DelegateCache.CurveRecordFilter ??= DelegateCache.SharedInstance.IsNotNearZero))
 			{
-				FamilyLoaderExtensions.LogHostObjectMessageB(hostObject);
+				FamilyLoaderExtensions.ReportHostGuard(hostObject);
 				return null;
 			}
 

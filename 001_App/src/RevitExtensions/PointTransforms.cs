@@ -292,8 +292,6 @@ namespace RevitExtensions
         }
 
         public static XYZ ProjectOntoPlane(XYZ point, Plane plane) => point.Subtract(plane.Normal.Multiply(plane.Normal.DotProduct(point.Subtract(plane.Origin))));
-        public static XYZ ProjectToPlane(XYZ point, Plane plane) => ProjectOntoPlane(point, plane);
-        public static XYZ ProjectPointOntoPlane(XYZ point, Plane plane) => ProjectOntoPlane(point, plane);
 
         #endregion
     }

@@ -45,7 +45,7 @@ namespace RevitExtensions
                     return PlaceOnWorkPlane(document, symbol, point, transform, host, config);
                 case FamilyPlacementType.ViewBased:
                 case FamilyPlacementType.CurveBasedDetail:
-                    FamilyLoaderExtensions.LogFamilyPlacementA(symbol);
+                    FamilyLoaderExtensions.ReportPlacementType(symbol);
                     return null;
             }
             Logger.Error(string.Format(StringTable.UnsupportedPlacementFormat(), symbol.Family.FamilyPlacementType, ElementExtensions.GetIntegerId(symbol.Id)));
@@ -69,7 +69,7 @@ namespace RevitExtensions
                     return PlaceCurveDrivenStructural(document, symbol, curve, host, config);
                 case FamilyPlacementType.ViewBased:
                 case FamilyPlacementType.CurveBasedDetail:
-                    FamilyLoaderExtensions.LogFamilyPlacementA(symbol);
+                    FamilyLoaderExtensions.ReportPlacementType(symbol);
                     return null;
             }
             Logger.Error(string.Format(StringTable.UnsupportedCurvePlacementFormat(), symbol.Family.FamilyPlacementType, ElementExtensions.GetIntegerId(symbol.Id)));
@@ -83,7 +83,7 @@ namespace RevitExtensions
             if (!symbol.IsActive) symbol.Activate();
             if (symbol.Family.FamilyPlacementType == FamilyPlacementType.ViewBased)
                 return PlaceViewBased(document, symbol, point, transform, view, config);
-            FamilyLoaderExtensions.LogFamilyPlacementB(symbol);
+            FamilyLoaderExtensions.ReportPlacementTypeAlt(symbol);
             return null;
         }
 
@@ -94,7 +94,7 @@ namespace RevitExtensions
             if (!symbol.IsActive) symbol.Activate();
             if (symbol.Family.FamilyPlacementType == FamilyPlacementType.CurveBasedDetail)
                 return PlaceDetailCurve(document, symbol, curve, view, config);
-            FamilyLoaderExtensions.LogFamilyPlacementB(symbol);
+            FamilyLoaderExtensions.ReportPlacementTypeAlt(symbol);
             return null;
         }
 
@@ -108,8 +108,8 @@ namespace RevitExtensions
             point = new XYZ(point.X, point.Y, elevation);
             FamilyInstance instance = document.Create.NewFamilyInstance(point, symbol, level, StructuralType.NonStructural);
             if (instance == null) return null;
-            if (transform?.BasisX != null && Math.Abs(transform.BasisX.Z) > config.Scale) FamilyLoaderExtensions.LogPlacementTypeId(instance);
-            if (host != null) FamilyLoaderExtensions.LogPlacementTypeIdB(instance);
+            if (transform?.BasisX != null && Math.Abs(transform.BasisX.Z) > config.Scale) FamilyLoaderExtensions.ReportPlacementOfInstance(instance);
+            if (host != null) FamilyLoaderExtensions.ReportPlacementOfInstanceAlt(instance);
             // The instance is rotated about vertical from global X to the transform's horizontal
             // X. With a null transform the extension returns BasisX and the angle is 0.
             double angle = XYZ.BasisX.AngleOnPlaneTo(transform.GetHorizontalDirection(config), XYZ.BasisZ);
@@ -194,7 +194,7 @@ namespace RevitExtensions
             if (targetZ != null)
             {
                 Transform fittingTransform = fitting.GetTotalTransform();
-                if (Math.Abs(transform.BasisZ.DotProduct(fittingTransform.BasisX)) > config.Scale) FamilyLoaderExtensions.LogFamilyInstanceIdB(fitting);
+                if (Math.Abs(transform.BasisZ.DotProduct(fittingTransform.BasisX)) > config.Scale) FamilyLoaderExtensions.ReportInstanceIdNotice(fitting);
                 // The fitting is spun about its own X axis, the run axis, until its Z points along
                 // the requested Z.
                 double angle = fittingTransform.BasisZ.AngleOnPlaneTo(transform.BasisZ, fittingTransform.BasisX);
@@ -264,11 +264,11 @@ namespace RevitExtensions
             StructuralType structuralType = ElementExtensions.GetStructuralType(category);
             FamilyInstance instance = document.Create.NewFamilyInstance(point, symbol, level, structuralType);
             if (instance == null) return null;
-            FamilyLoaderExtensions.LogFamilyInstanceIdE(instance);
+            FamilyLoaderExtensions.ReportInstanceRefAlt(instance);
             XYZ basisX = transform?.BasisX;
             if (basisX != null)
             {
-                if (Math.Abs(basisX.Z) > config.Scale) FamilyLoaderExtensions.LogPlacementTypeId(instance);
+                if (Math.Abs(basisX.Z) > config.Scale) FamilyLoaderExtensions.ReportPlacementOfInstance(instance);
                 XYZ direction = transform.GetHorizontalDirection(config);
                 double angle = XYZ.BasisX.AngleOnPlaneTo(direction, XYZ.BasisZ);
                 if (Math.Abs(angle) > config.Scale)
@@ -278,7 +278,7 @@ namespace RevitExtensions
                     document.Regenerate();
                 }
             }
-            if (host != null) FamilyLoaderExtensions.LogPlacementTypeIdB(instance);
+            if (host != null) FamilyLoaderExtensions.ReportPlacementOfInstanceAlt(instance);
             return instance;
         }
 
@@ -358,7 +358,7 @@ namespace RevitExtensions
             if (placed == null) return null;
             // This logs when the instance was placed on a generated reference plane instead of a
             // level.
-            if (document.GetElement(planeReference.ElementId) is ReferencePlane) FamilyLoaderExtensions.LogFamilyInstanceIdG(placed);
+            if (document.GetElement(planeReference.ElementId) is ReferencePlane) FamilyLoaderExtensions.ReportInstanceKind(placed);
             return placed;
         }
 
@@ -367,14 +367,14 @@ namespace RevitExtensions
             Line line = curve as Line;
             if (line == null)
             {
-                FamilyLoaderExtensions.LogFamilyPlacementC(symbol);
+                FamilyLoaderExtensions.ReportPlacementTypeOther(symbol);
                 return null;
             }
             // The line must run upward or stay level. A top end below the start is rejected so the
             // base level is found from the start point.
             if (line.GetEndPoint(0).Z > line.GetEndPoint(1).Z)
             {
-                FamilyLoaderExtensions.LogFamilySymbolId(symbol);
+                FamilyLoaderExtensions.ReportSymbolId(symbol);
                 return null;
             }
             Level level = ElementExtensions.FindLevelAtOrBelow(document, line.GetEndPoint(0), config, true);
@@ -383,7 +383,7 @@ namespace RevitExtensions
             StructuralType structuralType = ElementExtensions.GetStructuralType(category);
             FamilyInstance instance = document.Create.NewFamilyInstance(line, symbol, level, structuralType);
             if (instance == null) return null;
-            if (host != null) FamilyLoaderExtensions.LogPlacementTypeIdB(instance);
+            if (host != null) FamilyLoaderExtensions.ReportPlacementOfInstanceAlt(instance);
             return instance;
         }
 
@@ -392,7 +392,7 @@ namespace RevitExtensions
             Line line = curve as Line;
             if (line == null)
             {
-                FamilyLoaderExtensions.LogFamilyPlacementC(symbol);
+                FamilyLoaderExtensions.ReportPlacementTypeOther(symbol);
                 return null;
             }
 
@@ -415,9 +415,9 @@ namespace RevitExtensions
             FamilyInstance instance = document.Create.NewFamilyInstance(reference, placementLine, symbol);
             if (instance == null) return null;
             if (host == null)
-                FamilyLoaderExtensions.LogFamilyInstanceIdD(instance);
+                FamilyLoaderExtensions.ReportInstanceRef(instance);
             else
-                FamilyLoaderExtensions.LogFamilyInstanceIdF(instance);
+                FamilyLoaderExtensions.ReportInstanceSymbol(instance);
             return instance;
         }
 
@@ -426,7 +426,7 @@ namespace RevitExtensions
             Line line = curve as Line;
             if (line == null)
             {
-                FamilyLoaderExtensions.LogFamilyPlacementC(symbol);
+                FamilyLoaderExtensions.ReportPlacementTypeOther(symbol);
                 return null;
             }
             Level level = ElementExtensions.FindLevelAtOrBelow(document, line, config, true);
@@ -436,7 +436,7 @@ namespace RevitExtensions
             {
                 instance = document.Create.NewFamilyInstance(line, symbol, level, StructuralType.NonStructural);
                 if (instance == null) return null;
-                FamilyLoaderExtensions.LogFamilyInstanceIdD(instance);
+                FamilyLoaderExtensions.ReportInstanceRef(instance);
             }
             else
             {
@@ -461,7 +461,7 @@ namespace RevitExtensions
             StructuralType structuralType = ElementExtensions.GetStructuralType(category);
             FamilyInstance instance = document.Create.NewFamilyInstance(curve, symbol, level, structuralType);
             if (instance == null) return null;
-            if (host != null) FamilyLoaderExtensions.LogPlacementTypeIdB(instance);
+            if (host != null) FamilyLoaderExtensions.ReportPlacementOfInstanceAlt(instance);
             return instance;
         }
 
@@ -471,7 +471,7 @@ namespace RevitExtensions
             if (instance == null) return null;
             if (transform?.BasisZ != null)
             {
-                if (1 - Math.Abs(view.ViewDirection.DotProduct(transform.BasisZ)) > config.Scale) FamilyLoaderExtensions.LogFamilyInstanceIdC(instance);
+                if (1 - Math.Abs(view.ViewDirection.DotProduct(transform.BasisZ)) > config.Scale) FamilyLoaderExtensions.ReportInstanceIdAlert(instance);
                 double angle;
                 Line axis;
                 if (1 - Math.Abs(view.ViewDirection.DotProduct(transform.BasisX)) > config.Scale)
@@ -495,7 +495,7 @@ namespace RevitExtensions
             Line line = curve as Line;
             if (line == null)
             {
-                FamilyLoaderExtensions.LogFamilyPlacementC(symbol);
+                FamilyLoaderExtensions.ReportPlacementTypeOther(symbol);
                 return null;
             }
             return view.Document.Create.NewFamilyInstance(line, symbol, view);

@@ -418,14 +418,14 @@ namespace App.RebarGeometry
 
                 if (coo.SourceElement is IndependentTag independentTag)
                 {
-                    coo.Direction = PointTransforms.ProjectToPlane(
+                    coo.Direction = PointTransforms.ProjectOntoPlane(
                         independentTag.GetLeaderAnchorPoint(coo.Origin, eleView), viewPlane);
                 }
                 else if (coo.SourceElement is SpatialElementTag spatialElementTag)
                 {
                     // A spatial element tag's leader end is used directly, without the
                     // linked-element lookup that IndependentTag needs.
-                    coo.Direction = PointTransforms.ProjectToPlane(spatialElementTag.LeaderEnd, viewPlane);
+                    coo.Direction = PointTransforms.ProjectOntoPlane(spatialElementTag.LeaderEnd, viewPlane);
                 }
             }
 
@@ -523,7 +523,7 @@ namespace App.RebarGeometry
             XYZ locationPoint = null;
             var familyInstance = element as FamilyInstance;
             if (familyInstance != null)
-                locationPoint = PointTransforms.ProjectToPlane(
+                locationPoint = PointTransforms.ProjectOntoPlane(
                     ComputeBoundaryPoint(familyInstance, boundingBox, settings), viewPlane);
 
             // Location points of elements in linked documents are moved into host coordinates.

@@ -155,7 +155,7 @@ namespace App.RebarGeometry
                 point = transform.OfPoint(point);
             if (regions != null)
             {
-                List<Vector3D> projectedPoint = new List<Vector3D>() { ElementConverters.XyzToPointData(PointTransforms.ProjectToPlane(point, viewPlane)) };
+                List<Vector3D> projectedPoint = new List<Vector3D>() { ElementConverters.XyzToPointData(PointTransforms.ProjectOntoPlane(point, viewPlane)) };
                 if (regions.All(region => !GeometryExtensions3.ContainsAllVertices(region, projectedPoint, true, 0.000001)))
                 {
                     // The break leaves only the inner loop. A later loop with an inside vertex
@@ -167,7 +167,7 @@ namespace App.RebarGeometry
                             XYZ vertex = segment.GetCurve().GetEndPoint(0);
                             if (linkInstance != null)
                                 vertex = transform.OfPoint(vertex);
-                            Vector3D projectedVertex = ElementConverters.XyzToPointData(PointTransforms.ProjectToPlane(vertex, viewPlane));
+                            Vector3D projectedVertex = ElementConverters.XyzToPointData(PointTransforms.ProjectOntoPlane(vertex, viewPlane));
                             if (regions.Any(region => GeometryExtensions3.ContainsAllVertices(region, new List<Vector3D>() { projectedVertex }, true, 0.000001)))
                             {
                                 point = vertex;
@@ -213,7 +213,7 @@ namespace App.RebarGeometry
             UV tagLocation;
             if (regions != null)
             {
-                List<Vector3D> projectedPoint = new List<Vector3D>() { ElementConverters.XyzToPointData(PointTransforms.ProjectToPlane(point, viewPlane)) };
+                List<Vector3D> projectedPoint = new List<Vector3D>() { ElementConverters.XyzToPointData(PointTransforms.ProjectOntoPlane(point, viewPlane)) };
                 if (regions.All(region => !GeometryExtensions3.ContainsAllVertices(region, projectedPoint, true, 0.000001)))
                 {
                     foreach (IList<BoundarySegment> loop in space.GetBoundarySegments(BoundaryOptions))
@@ -221,7 +221,7 @@ namespace App.RebarGeometry
                         foreach (BoundarySegment segment in loop)
                         {
                             XYZ vertex = segment.GetCurve().GetEndPoint(0);
-                            Vector3D projectedVertex = ElementConverters.XyzToPointData(PointTransforms.ProjectToPlane(vertex, viewPlane));
+                            Vector3D projectedVertex = ElementConverters.XyzToPointData(PointTransforms.ProjectOntoPlane(vertex, viewPlane));
                             if (regions.Any(region => GeometryExtensions3.ContainsAllVertices(region, new List<Vector3D>() { projectedVertex }, true, 0.000001)))
                             {
                                 point = vertex;
