@@ -20,7 +20,7 @@ namespace Tests.Part001
             var level = Assert.IsType<Level>(upper.ToElementOrReport(doc, null, created));
 
             Assert.Equal("Upper", level.Name);
-            Assert.Equal(ElementConverters.ToInternalUnits(3.0, SpecTypeId.Length), level.Elevation, 9);
+            Assert.Equal(ElementConverters.ConvertFromInternal(3.0, SpecTypeId.Length), level.Elevation, 9);
             Assert.Same(level, upper.ToElementOrReport(doc, null, created));
             Assert.Same(ground, new App.Configuration.ValuedSetting { Description = "Ground", Amount = 7 }.ToElementOrReport(doc, null, created));
             Assert.Equal(2, new FilteredElementCollector(doc).OfClass(typeof(Level)).Count());
@@ -38,7 +38,7 @@ namespace Tests.Part001
 
             Assert.Equal("Office", room.Name);
             Assert.Equal(ground.Id, room.LevelId);
-            Assert.True(((LocationPoint)room.Location).Point.IsAlmostEqualTo(new XYZ(4, 2, 0).Multiply(ElementConverters.ToInternalUnits(1.0, SpecTypeId.Length)), 1e-9));
+            Assert.True(((LocationPoint)room.Location).Point.IsAlmostEqualTo(new XYZ(4, 2, 0).Multiply(ElementConverters.ConvertFromInternal(1.0, SpecTypeId.Length)), 1e-9));
         }
     }
 }

@@ -209,7 +209,7 @@ namespace App.RebarGeometry
                 {
                     var points = new List<Vector3D>();
                     foreach (Curve curve in sLoop)
-                        points.AddRange(curve.Tessellate().Select(p => p.ToVector3D()));
+                        points.AddRange(curve.Tessellate().Select(p => p.XyzToPointData()));
                     var checkLength = GeometryExtensions.GetExtentLength(GeometryExtensions3.BoundsOfShapeGroupWrapper(new Polyline { Corners = points }));
                     if (checkLength > length)
                     {

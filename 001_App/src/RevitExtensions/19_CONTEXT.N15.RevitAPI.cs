@@ -134,7 +134,7 @@ namespace RevitExtensions
                 return double.NaN;
             }
 
-            Curve2 modelCurve = ElementConverters.ToModelCurve(locationCurve);
+            Curve2 modelCurve = ElementConverters.ToCurveData(locationCurve);
             List<Connector> connectors = GetConnectors(mepCurve, ConnectorType.End);
 
             // Exactly two end connectors are needed to fix a direction; any other count gives NaN.
@@ -200,7 +200,7 @@ namespace RevitExtensions
                 angle = (Math.PI / 2) +
                     (location as LocationPoint).Rotation;
             } else if (location is LocationCurve) {
-                Curve2 modelCurve = ElementConverters.ToModelCurve(
+                Curve2 modelCurve = ElementConverters.ToCurveData(
                     (location as LocationCurve).Curve);
 
                 Transform transform = instance.GetTotalTransform();
@@ -430,7 +430,7 @@ namespace RevitExtensions
                 transaction.Start(StringTable.TemporaryHostEditName());
 
                 List<ElementId> insertIds = hosts.
-                    SelectMany<HostObject, ElementId>(GetHostInsertIds).
+                    SelectMany<HostObject, ElementId>(GetInsertIds).
                     Distinct().
                     Where(id => id != instance.Id).
                     ToList();

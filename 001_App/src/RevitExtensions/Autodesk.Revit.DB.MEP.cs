@@ -430,7 +430,7 @@ namespace RevitExtensions
             var sizes = new List<MEPSize>();
             foreach (var point in points)
             {
-                sizes.Add(new MEPSize(ToInternalUnits(point.X, lengthSpec), ToInternalUnits(point.Y, lengthSpec), ToInternalUnits(point.Z, lengthSpec), true, true));
+                sizes.Add(new MEPSize(ConvertFromInternal(point.X, lengthSpec), ConvertFromInternal(point.Y, lengthSpec), ConvertFromInternal(point.Z, lengthSpec), true, true));
             }
             var materialName = pathData.Kind;
             var scheduleName = pathData.Id;
@@ -457,7 +457,7 @@ namespace RevitExtensions
             pipeSegment.Name = offsetOptions.Description;
             pipeSegment.Description = pathData.Label;
             // The roughness is taken from the offset value, converted as a length.
-            pipeSegment.Roughness = ToInternalUnits(offsetOptions.Offset, lengthSpec);
+            pipeSegment.Roughness = ConvertFromInternal(offsetOptions.Offset, lengthSpec);
 
             PointTransforms.ApplyModelData(pipeSegment, offsetOptions, config);
 

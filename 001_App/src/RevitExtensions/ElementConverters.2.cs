@@ -164,14 +164,14 @@ public static partial class ElementConverters
 
    public static Arc ToCurve(this Geometry.CircularArc arc)
    {
-      var rX = arc.Radius.x5171d4575feceec8(SpecTypeId.Length);
+      var rX = arc.Radius.ConvertFromInternal(SpecTypeId.Length);
       return Arc.Create(arc.Frame.ToPlane(), rX, arc.StartAngle, arc.EndAngle);
    }
 
    public static Curve ToCurve(this Geometry.Circle circle)
    {
       // The radius is read from Angle and converted as a length.
-      var       rX = circle.Angle.x5171d4575feceec8(SpecTypeId.Length);
+      var       rX = circle.Angle.ConvertFromInternal(SpecTypeId.Length);
       Plane     p  = Plane.CreateByNormalAndOrigin(circle.Axis.ToXyz().Normalize(), circle.Origin.ToXyz());
       var       a  = Arc.Create(p, rX, 0, 2 * PI);
       return a;
@@ -179,8 +179,8 @@ public static partial class ElementConverters
 
    public static Ellipse ToCurve(this Geometry.Ellipse2 ellipse)
       => Ellipse.CreateCurve(ellipse.Center.ToXyz(),
-                             ellipse.MajorRadius.x5171d4575feceec8(SpecTypeId.Length),
-                             ellipse.MinorRadius.x5171d4575feceec8(SpecTypeId.Length),
+                             ellipse.MajorRadius.ConvertFromInternal(SpecTypeId.Length),
+                             ellipse.MinorRadius.ConvertFromInternal(SpecTypeId.Length),
                              ellipse.MajorAxis.ToXyz().Normalize(),
                              ellipse.MinorAxis.ToXyz().Normalize(),
                              0,
@@ -271,7 +271,7 @@ public static partial class ElementConverters
       //If we have an arc that is seated well, we would like to split it in two ourselves. 
       if (2 * PI - arc.EndAngle + arc.StartAngle < 2 * PI / 3600)
       {
-         var rX  = arc.Radius.x5171d4575feceec8(SpecTypeId.Length);
+         var rX  = arc.Radius.ConvertFromInternal(SpecTypeId.Length);
          var c   = arc.Frame.Rotation.ToXyz();
          var x   = arc.Frame.AxisX.ToXyz().Normalize();
          var y   = arc.Frame.AxisY.ToXyz().Normalize();
@@ -289,7 +289,7 @@ public static partial class ElementConverters
    /// </summary>
    public static List<Curve> ToCurves(this Geometry.Circle circle)
    {
-      var rX         = circle.Angle.x5171d4575feceec8(SpecTypeId.Length);
+      var rX         = circle.Angle.ConvertFromInternal(SpecTypeId.Length);
       var c = circle.Origin.ToXyz();
       var norm    = circle.Axis.ToXyz().Normalize();
       var plane      = Plane.CreateByNormalAndOrigin(norm, c);
@@ -304,18 +304,18 @@ public static partial class ElementConverters
    public static List<Curve> ToCurves(this Geometry.Ellipse2 ellipse) => new()
                                                                                {
                                                                                   Ellipse.CreateCurve(ellipse.Center.ToXyz(),
-                                                                                                      ellipse.MajorRadius.x5171d4575feceec8(
+                                                                                                      ellipse.MajorRadius.ConvertFromInternal(
                                                                                                                               SpecTypeId.Length),
-                                                                                                      ellipse.MinorRadius.x5171d4575feceec8(
+                                                                                                      ellipse.MinorRadius.ConvertFromInternal(
                                                                                                                               SpecTypeId.Length),
                                                                                                       ellipse.MajorAxis.ToXyz().Normalize(),
                                                                                                       ellipse.MinorAxis.ToXyz().Normalize(),
                                                                                                       0,
                                                                                                       PI),
                                                                                   Ellipse.CreateCurve(ellipse.Center.ToXyz(),
-                                                                                                      ellipse.MajorRadius.x5171d4575feceec8(
+                                                                                                      ellipse.MajorRadius.ConvertFromInternal(
                                                                                                                               SpecTypeId.Length),
-                                                                                                      ellipse.MinorRadius.x5171d4575feceec8(
+                                                                                                      ellipse.MinorRadius.ConvertFromInternal(
                                                                                                                               SpecTypeId.Length),
                                                                                                       ellipse.MajorAxis.ToXyz().Normalize(),
                                                                                                       ellipse.MinorAxis.ToXyz().Normalize(),

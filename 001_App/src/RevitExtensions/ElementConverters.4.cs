@@ -223,7 +223,7 @@ namespace RevitExtensions
             // The floor elevation is the lowest Z of the source bounds. The level search then
             // finds the level at or below that height.
             double floorElevation = GeometryExtensions3.DynamicBounds(revitFloor.Origin15).Min.Z;
-            Level level = ElementExtensions.FindLevelAtOrBelow(dbDoc, ConvertUnits(floorElevation, SpecTypeId.Length), setting, true);
+            Level level = ElementExtensions.FindLevelAtOrBelow(dbDoc, ConvertFromInternal(floorElevation, SpecTypeId.Length), setting, true);
 
             Pose horizon = new Pose() {Location = new Vector3D() {Z = floorElevation}, Normal = Vector3.UnitZ};
             // The outer loop is projected onto the horizontal plane at that lowest elevation.
@@ -237,7 +237,7 @@ namespace RevitExtensions
                 floor = Floor.Create(
                     dbDoc, new List<CurveLoop>() {ToCurveLoop(xCurve)}, floorType.Id, level.Id);
                 PointTransforms.SetParameter(floor, unchecked((BuiltInParameter) (-1001951)),
-                    ConvertUnits(floorPlane.Location.Z, SpecTypeId.Length) - level.ProjectElevation, false);
+                    ConvertFromInternal(floorPlane.Location.Z, SpecTypeId.Length) - level.ProjectElevation, false);
                 dbDoc.Regenerate();
             }
 
@@ -262,7 +262,7 @@ namespace RevitExtensions
                     dbDoc, new List<CurveLoop>() {ToCurveLoop(xCurve)}, floorType.Id, level.Id,
                     true, slopeLine, -zSlope);
                 PointTransforms.SetParameter(floor, unchecked((BuiltInParameter) (-1001951)),
-                    ConvertUnits(alignment.First.Z, SpecTypeId.Length) - level.ProjectElevation, false);
+                    ConvertFromInternal(alignment.First.Z, SpecTypeId.Length) - level.ProjectElevation, false);
                 PointTransforms.SetParameter(floor, unchecked((BuiltInParameter) (-1002050)), floorType.Id);
             }
 

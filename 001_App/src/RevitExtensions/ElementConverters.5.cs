@@ -43,8 +43,8 @@ namespace RevitExtensions
             if (bounds is null) return null;
             // Bounds are in the record's units; both elevations are converted to Revit internal
             // units before any level lookup or offset math.
-            double bottom = ConvertToInternalUnits(bounds.Min.Z, SpecTypeId.Length);
-            double top = ConvertToInternalUnits(bounds.Max.Z, SpecTypeId.Length);
+            double bottom = ConvertFromInternal(bounds.Min.Z, SpecTypeId.Length);
+            double top = ConvertFromInternal(bounds.Max.Z, SpecTypeId.Length);
 
             // The base level is the nearest level at or below the profile's lowest point, so the
             // base offset computed later is normally zero or positive.
@@ -288,9 +288,9 @@ namespace RevitExtensions
                 // A view-specific curve whose owner view cannot be resolved yields null and is
                 // neither cached nor given identity.
                 if (curveElement.Document.GetElement(curveElement.OwnerViewId) is not View view) return null;
-                result = ObjectFactory.CreateMessage(style, view.Name, ToGeometryData(curveElement.GeometryCurve));
+                result = ObjectFactory.CreateMessage(style, view.Name, ToCurveData(curveElement.GeometryCurve));
             }
-            else result = ObjectFactory.CreateEnvelope(style, ToGeometryData(curveElement.GeometryCurve), -1, StringTable.Text010());
+            else result = ObjectFactory.CreateEnvelope(style, ToCurveData(curveElement.GeometryCurve), -1, StringTable.Text010());
             result.Name = curveElement.Name;
 
             PointTransforms.CopyIdentity(result, curveElement);

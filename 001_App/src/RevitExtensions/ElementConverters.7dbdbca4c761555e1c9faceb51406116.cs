@@ -246,7 +246,7 @@ public static App.Models4.Shipment ConvertOpening(this EnergyAnalysisOpening ope
     PointTransforms.CopyParameters(textFields, elementType, options.Templates);
     shipment.AddComponent(textFields, false);
     shipment.Shape = ElementExtensions.GetOpeningShape(opening, options);
-    App.Models4.UnitRole? role = ElementExtensions.GetUnitRole(source.Category);
+    App.Models4.UnitRole? role = ElementExtensions.ToUnitRole(source.Category);
     // Categories without a known role fall back to Undefined.
     if (role.HasValue) shipment.Status = role.Value; else shipment.Status = App.Models4.UnitRole.Undefined;
     PointTransforms.CopyIdentity(shipment, source);

@@ -110,7 +110,7 @@ namespace RevitExtensions
         switch(shape) {
           case (SectType)13:
           case (SectType)35:
-            profile = ToBoxProfile(symbol);
+            profile = ToHollowRectangleProfile(symbol);
             break;
           case (SectType)16:
             profile = GetWeldedISectionProfile(symbol);

@@ -18,7 +18,7 @@ namespace RevitExtensions
             var level = ElementExtensions.GetSingleElementByGuid<Level>(cache, document, setting.UniqueId);
             if (level != null) return level;
             var matcher = new LevelMatcher { NameSource = setting, Tolerance = Mapping.ModelExtensions.EnsureRoot(settings) };
-            matcher.Elevation = ToInternalUnits(setting.Amount, SpecTypeId.Length);
+            matcher.Elevation = ConvertFromInternal(setting.Amount, SpecTypeId.Length);
             var levels = new FilteredElementCollector(document).OfClass(typeof(Level)).Cast<Level>().ToList();
             level = levels.FirstOrDefault(matcher.HasLevelName) ?? levels.FirstOrDefault(matcher.HasElevation);
             if (level == null)

@@ -36,9 +36,7 @@ namespace RevitExtensions
             }
         }
 
-        public static Curve2 ToGeometryData(this Curve curve) => ToCurveData(curve);
         public static Curve2 ToGeometryData(this Location location) => location is LocationCurve lc ? ToCurveData(lc.Curve) : null;
-        public static Curve2 ToModelCurve(this Curve curve) => ToCurveData(curve);
         public static Curve2 ToModelCurve(this LocationCurve location) => ToCurveData(location?.Curve);
 
         /// <summary>A host curve loop as a chain of own curves.</summary>

@@ -134,10 +134,6 @@ public static Autodesk.Revit.DB.ElementId ToElementId(this long value) {
         /// <summary>The inverse of ConvertToInternal: a value in model units back to the host's internal units.</summary>
         public static double ConvertFromInternal(this double value, ForgeTypeId unit)
             => (double.IsNaN(value) || value == double.MaxValue || value == double.MinValue || double.IsInfinity(value)) ? value : value / ElementExtensions.GetDisplayUnitScale(unit);
-        public static double ConvertToInternalUnits(this double value, ForgeTypeId unit) => ConvertFromInternal(value, unit);
-        public static double ToInternalUnits(this double value, ForgeTypeId unit) => ConvertFromInternal(value, unit);
-        public static double ConvertUnits(this double value, ForgeTypeId unit) => ConvertFromInternal(value, unit);
-        public static double x5171d4575feceec8(this double value, ForgeTypeId unit) => ConvertFromInternal(value, unit);
 
         /// <summary>A model point (model units) as a host point (internal units).</summary>
         public static XYZ ToXyz(this Vector3D point) => point == null ? null : new XYZ(point.X * cachedScale, point.Y * cachedScale, point.Z * cachedScale);

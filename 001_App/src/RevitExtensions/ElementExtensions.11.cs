@@ -306,7 +306,7 @@ namespace RevitExtensions
                 case CodeB.Code3:
                 case CodeB.Code4:
                 case CodeB.Code5:
-                    if (collector is Ceiling || GetHostedCurtainGrids(collector).Count != 0)
+                    if (collector is Ceiling || GetCurtainGrids(collector).Count != 0)
                         return null;
 
                     var bb = collector.get_BoundingBox(null);

@@ -384,7 +384,7 @@ public static partial class ElementExtensions
 		}
 		// Component bounds are converted to internal length units before comparing with level
 		// elevations.
-		return document.FindLevelAtOrAbove(ElementConverters.ToInternalUnits(bounds.Max.Z, SpecTypeId.Length), tolerances, useFallback);
+		return document.FindLevelAtOrAbove(ElementConverters.ConvertFromInternal(bounds.Max.Z, SpecTypeId.Length), tolerances, useFallback);
 	}
 
 	public static Level FindLevelAtOrBelow(this Document document, double elevation, ConfigRoot tolerances = null, bool useFallback = true)
@@ -419,7 +419,7 @@ public static partial class ElementExtensions
 		}
 		// The bottom of the bounds is used, so the level found is the one the component rests on
 		// or above.
-		return document.FindLevelAtOrBelow(ElementConverters.ToInternalUnits(bounds.Min.Z, SpecTypeId.Length), tolerances, useFallback);
+		return document.FindLevelAtOrBelow(ElementConverters.ConvertFromInternal(bounds.Min.Z, SpecTypeId.Length), tolerances, useFallback);
 	}
 
 	public static Level FindLevelAtOrBelow(this Document document, XYZ point, ConfigRoot tolerances = null, bool useFallback = true)

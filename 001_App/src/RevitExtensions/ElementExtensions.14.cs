@@ -433,7 +433,7 @@ namespace RevitExtensions
             // A slanted column takes its centre line straight from the location curve; a vertical
             // one is rebuilt from base and top level parameters below.
             if (column.IsSlantedColumn)
-                centerLine = ElementConverters.ToSurfaceData((column.Location as LocationCurve).Curve) as LineSegment;
+                centerLine = ElementConverters.ToCurveData((column.Location as LocationCurve).Curve) as LineSegment;
             else
             {
                 Parameter baseLevelParam = column.get_Parameter(BuiltInParameter.FAMILY_BASE_LEVEL_PARAM);
@@ -499,7 +499,7 @@ namespace RevitExtensions
                 // Only a single intersection segment is accepted. Zero segments, several segments
                 // or a null result leave the line null, and that is logged below.
                 if (intersection?.SegmentCount == 1)
-                    centerLine = ElementConverters.ToSurfaceData(intersection.GetCurveSegment(0)) as LineSegment;
+                    centerLine = ElementConverters.ToCurveData(intersection.GetCurveSegment(0)) as LineSegment;
             }
 
             if (centerLine == null)

@@ -297,9 +297,9 @@ namespace RevitExtensions
             bbModelSection.Transform = TransformToRevit;
             // The margins are given in display units and converted to internal length before they
             // are applied.
-            Depth = ElementConverters.ToInternalUnits(Depth, SpecTypeId.Length);
-            Width = ElementConverters.ToInternalUnits(Width, SpecTypeId.Length);
-            Height = ElementConverters.ToInternalUnits(Height, SpecTypeId.Length);
+            Depth = ElementConverters.ConvertFromInternal(Depth, SpecTypeId.Length);
+            Width = ElementConverters.ConvertFromInternal(Width, SpecTypeId.Length);
+            Height = ElementConverters.ConvertFromInternal(Height, SpecTypeId.Length);
             // Width pads both X and Y on each side. Height extends below the box and Depth extends
             // above it. For example, with Width 1, Height 2 and Depth 3, Min Z drops by 2 and Max
             // Z rises by 3.

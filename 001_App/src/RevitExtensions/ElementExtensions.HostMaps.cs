@@ -114,9 +114,6 @@ namespace RevitExtensions
             return bindings;
         }
 
-        /// <summary>An opening's role by its category (ConvertOpening's name): ToUnitRole (19_CONTEXT).</summary>
-        public static App.Models4.UnitRole? GetUnitRole(this Category category) => ToUnitRole(category);
-
         /// <summary>
         /// An energy opening's shape as ConvertOpening keeps it: its polyloop as one closed curve
         /// in model units.
@@ -124,7 +121,5 @@ namespace RevitExtensions
         public static Curve2 GetOpeningShape(this Autodesk.Revit.DB.Analysis.EnergyAnalysisOpening opening, ConfigRoot config = null)
             => opening == null ? null : ElementConverters.ToPolyloopCurve(opening.GetPolyloop());
 
-        /// <summary>The host's curtain grids, as GetInsertIds asks for them: GetCurtainGrids.</summary>
-        public static List<CurtainGrid> GetHostedCurtainGrids(this HostObject host) => GetCurtainGrids(host);
     }
 }

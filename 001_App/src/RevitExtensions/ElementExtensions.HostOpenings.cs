@@ -17,9 +17,6 @@ namespace RevitExtensions
         /// <summary>Every insert of the host (GetInsertIds with Code1), as a method group over hosts.</summary>
         static IEnumerable<ElementId> GetInsertIds(HostObject host) => GetInsertIds(host, CodeB.Code1);
 
-        /// <summary>The host's inserts whose opening is cut away: every insert (GetInsertIds with Code1).</summary>
-        static IEnumerable<ElementId> GetHostInsertIds(HostObject host) => GetInsertIds(host, CodeB.Code1);
-
         static bool IsNotUnsetId(ElementId id) => id != null && id != ElementId.InvalidElementId;
 
         /// <summary>A host no longer in its document (or none) is dropped before its solids are read.</summary>

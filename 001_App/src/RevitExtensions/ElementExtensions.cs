@@ -578,7 +578,7 @@ namespace RevitExtensions
 
 			foreach (Curve revitCurve in model.GetCurves(AnalyticalCurveType.ActiveCurves))
 			{
-				Geometry.Curve2 curve = ElementConverters.ToCurve(revitCurve);
+				Geometry.Curve2 curve = ElementConverters.ToCurveData(revitCurve);
 				// Parametric curves are replaced by their tessellated polyline, so the result
 				// holds only straight-segment curves.
 				if (curve is Geometry.ParametricCurve)

@@ -64,9 +64,9 @@ namespace App.RebarGeometry
         /// </summary>
         private static Dictionary<Vector3, Dictionary<ElementKey2, Transform>> transformCache = new Dictionary<Vector3, Dictionary<ElementKey2, Transform>>(new SegmentComparer(DoubleUnitExtensions.ConvertAngle5To14(1d)));
 
-        private static double levelOffset = ElementConverters.ConvertToInternalUnits(2d, SpecTypeId.Length);
+        private static double levelOffset = ElementConverters.ConvertFromInternal(2d, SpecTypeId.Length);
 
-        private static double pointOffset = ElementConverters.ConvertToInternalUnits(0.05, SpecTypeId.Length);
+        private static double pointOffset = ElementConverters.ConvertFromInternal(0.05, SpecTypeId.Length);
 
         private static Dictionary<ElementId, double> elementValues = new Dictionary<ElementId, double>();
 

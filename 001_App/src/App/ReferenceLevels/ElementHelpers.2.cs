@@ -227,7 +227,7 @@ namespace App.ReferenceLevels
             // The host document comes from the first link instance; an empty list throws here.
             var ogDoc = linkList.FirstOrDefault().Document;
            
-            var linkMatchDistTolerance = ElementConverters.ConvertToInternalUnits(settings.Tolerance, SpecTypeId.Length);
+            var linkMatchDistTolerance = ElementConverters.ConvertFromInternal(settings.Tolerance, SpecTypeId.Length);
             var spaceBoundaryParamUserList = settings.Rules.Where(x =>
             x.Kind == SpaceMatchValueType.SpaceBoundary
             || x.Kind == SpaceMatchValueType.RoomBoundary);

@@ -435,8 +435,8 @@ namespace App.ReferenceLevels
         static ValueRange ConvertRangeToInternalUnits(this ValueRange ruleCell)
         {
             ValueRange r = new ValueRange();
-            r.MinValue = ruleCell.MinValue.ToInternalUnits(SpecTypeId.Length);
-            r.MaxValue = ruleCell.MaxValue.ToInternalUnits(SpecTypeId.Length);
+            r.MinValue = ruleCell.MinValue.ConvertFromInternal(SpecTypeId.Length);
+            r.MaxValue = ruleCell.MaxValue.ConvertFromInternal(SpecTypeId.Length);
             return r;
         }
 

@@ -95,8 +95,8 @@ public static partial class ElementQueries
     {
         return new Margin
         {
-            Horizontal = ElementConverters.ToInternalUnits(margin.Horizontal, SpecTypeId.Length),
-            Vertical = ElementConverters.ToInternalUnits(margin.Vertical, SpecTypeId.Length)
+            Horizontal = ElementConverters.ConvertFromInternal(margin.Horizontal, SpecTypeId.Length),
+            Vertical = ElementConverters.ConvertFromInternal(margin.Vertical, SpecTypeId.Length)
         };
     }
 
