@@ -76,9 +76,6 @@ namespace Slicing
 
         public void AddSubject(PathList paths) => subjects.AddRange(paths.ToPaths64());
 
-        /// <summary>Routing's IsSelfIntersecting adds its one ring list so, for a union: as subjects.</summary>
-        public void AddPaths(PathList paths) => AddSubject(paths);
-
         public void AddClip(Cycle path) => clips.Add(path.ToPath64());
 
         public void AddClip(PathList paths) => clips.AddRange(paths.ToPaths64());
@@ -128,8 +125,6 @@ namespace Slicing
     {
         /// <summary>Whether the point lies inside the ring, outside it, or on its edge.</summary>
         public static SwitchFlags PointInPolygon(IntPoint point, Cycle ring) => (SwitchFlags)(int)Clipper.PointInPolygon(point.ToPoint64(), ring.ToPath64());
-
-        public static SwitchFlags Locate(IntPoint point, Cycle ring) => PointInPolygon(point, ring);
 
         /// <summary>
         /// The ring without duplicate points and without vertices closer than distance to the line

@@ -72,7 +72,7 @@ namespace ElementSelection {
                 secondaryButton.Visibility = Visibility.Visible;
                 primaryButton.Visibility = Visibility.Visible;
             }
-            DialogRegistry.Register(this);
+            DialogRegistry.SetRevitOwner(this);
         }
         public Button AddButton(Action action, string text, string toolTip = "") {
             Button button = new Button() {

@@ -21,7 +21,7 @@ namespace ElementSelection
             // In WPF, setting DialogResult also closes the window, and it only works when the
             // dialog was opened with ShowDialog.
             if (viewModel.Confirmed == null) viewModel.Confirmed = (result) => DialogResult = result;
-            Geometry5.DialogRegistry.Register(this);
+            Geometry5.DialogRegistry.SetRevitOwner(this);
         }
         public System.Collections.Generic.List<Element> GetSelectedElements()
         {

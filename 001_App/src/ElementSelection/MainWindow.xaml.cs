@@ -15,7 +15,7 @@ namespace ElementSelection
             // always has its DataContext set.
             viewModel = new KindSelectionViewModel();
             this.DataContext = viewModel;
-            DialogRegistry.Register(this);
+            DialogRegistry.SetRevitOwner(this);
         }
     }
 }

@@ -26,12 +26,6 @@ namespace Geometry5
             if (owner != IntPtr.Zero) new WindowInteropHelper(window).Owner = owner;
         }
 
-        public static void SetOwner(Window window) => SetRevitOwner(window);
-
-        public static void Register(Window window) => SetRevitOwner(window);
-
-        public static void xf99e6e4ec41c44d9(Window window) => SetRevitOwner(window);
-
         /// <summary>
         /// Takes <paramref name="item"/> off the ribbon: out of its panel, split button or row.
         /// False when it is null or on no panel.

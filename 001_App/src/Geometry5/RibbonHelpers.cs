@@ -964,7 +964,7 @@ namespace Geometry5
 
                 ViewModelWindow window = ControlFactory.BuildDialog(collection, null);
 
-                DialogRegistry.xf99e6e4ec41c44d9(window);
+                DialogRegistry.SetRevitOwner(window);
 
                 Dictionary<string, object> results = DialogHelpers.ShowAndCollect(window);
 

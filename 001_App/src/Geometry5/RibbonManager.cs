@@ -304,7 +304,7 @@ namespace Geometry5
             {
                 EntryGroup<NamedEntry> group = new EntryGroup<NamedEntry>() { Entries = errors, Prefix = StringTable.ReportPrefix() };
                 SelectionWindow window = new SelectionWindow(group, null, null, false, VirtualizationMode.Recycling, null, false);
-                DialogRegistry.SetOwner(window);
+                DialogRegistry.SetRevitOwner(window);
                 window.ShowDialog();
             }
         }

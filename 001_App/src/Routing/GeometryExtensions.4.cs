@@ -118,7 +118,7 @@ namespace Routing
 				List<IntPoint> pp = inLoop.ToProjectedList(bc, scale);
 				foreach (var item in pp)
 				{
-					var t = PointLocator.Locate(item, cx);
+					var t = PointLocator.PointInPolygon(item, cx);
 					// Points on the boundary are accepted; only a point strictly outside fails the
 					// test.
 					if (t == SwitchFlags.Outside) return false;
@@ -196,7 +196,7 @@ namespace Routing
 					var tt2 = o.ProjectToPlane(bc, 1e6) ;
 					IntPoint f = tt2.ToScaledPoint(scale) ;
 
-					var t = PointLocator.Locate(f, cx);
+					var t = PointLocator.PointInPolygon(f, cx);
 					if (t == SwitchFlags.Outside) return false ;
 					// With bd false a point lying exactly on the ring boundary counts as outside;
 					// with bd true boundary points are accepted.

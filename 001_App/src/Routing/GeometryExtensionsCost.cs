@@ -293,7 +293,7 @@ namespace Routing {
 
             var solution = new PathList();
             var booleanOperator = new BooleanOperator();
-            booleanOperator.AddPaths( subjects );
+            booleanOperator.AddSubject( subjects );
             booleanOperator.Execute( SwitchMode.Union, SwitchPhase.NonZero, solution );
             if ( solution.Count != 1 ) return true;
             if ( solution[ 0 ].IsCyclicEqual( projected ) == false ) return true;

@@ -207,7 +207,7 @@ namespace FireProtection.Placement
                         new List<string> { StringTable.IdColumn() },
                         new List<string> { StringTable.Text119() },
                         false, VirtualizationMode.Recycling, null, false);
-                    Geometry5.DialogRegistry.SetOwner(window);
+                    Geometry5.DialogRegistry.SetRevitOwner(window);
                     window.Show();
                     return true;
                 }
