@@ -132,8 +132,6 @@ namespace ItemOperations
         /// <summary>A copy of the object (its fields copied).</summary>
         public static T Clone<T>(T value) where T : class => value == null ? null : (T)memberwiseClone.Invoke(value, null);
 
-        public static T DeepClone<T>(T value) where T : class => Clone(value);
-
         /// <summary>The item's attachment of the type.</summary>
         public static T ConvertTo<T>(TagElement item, string name) where T : class => item?.FindChild<T>(name);
 

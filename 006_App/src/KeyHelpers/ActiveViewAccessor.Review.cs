@@ -17,10 +17,6 @@ namespace KeyHelpers
         /// <summary>The tag type id of a tag type item.</summary>
         public static long GetTypeId(TagGroupItem item) => item.GetTagTypeId();
 
-        /// <summary>The records of the tags (<see cref="GetTagRecords"/>).</summary>
-        public static Dictionary<ElementId, TagRecord> CollectRecords(List<ElementId> tagIds, ClashSettings settings, Dictionary<ElementId, double> widths, Dictionary<ElementId, double> heights, Dictionary<ElementId, List<CenterBase>> centersByTag)
-            => GetTagRecords(tagIds, settings, widths, heights, centersByTag);
-
         /// <summary>The records of the room and space tags.</summary>
         public static List<TagRecord> CollectSpatialReferences(Document document, TagCollections collections, Dictionary<ElementId, TagRecord> records, ClashSettings settings, Dictionary<ElementKey, CenterBase> centers)
             => collections.GetRoomTags().Select(tag => tag.Id).Concat(collections.GetSpaceTags().Select(tag => tag.Id))

@@ -142,9 +142,6 @@ namespace KeyHelpers
         public static TagBounds GetBounds(TagPlacement placement, List<ElementKey> keys, ClashSettings settings, List<ElementKey> taggedKeys, TagBuckets buckets, SettingsModels.LayoutRules rules)
             => new TagBounds(keys ?? placement.GetTargets().SelectMany(group => group.GetElements()).Select(element => GetKey(element, settings)).ToList(), taggedKeys);
 
-        public static TagBounds xb0c024d343d3ed99(TagPlacement placement, List<ElementKey> keys, ClashSettings settings, List<ElementKey> taggedKeys, TagBuckets buckets, SettingsModels.LayoutRules rules)
-            => GetBounds(placement, keys, settings, taggedKeys, buckets, rules);
-
         /// <summary>One source per target collection: a run item for each element not tagged yet, at the element's point.</summary>
         public static List<ElementSource> GetSources(TagPlacement placement, ClashSettings settings, double minScale, List<ElementKey> taggedKeys, TagBuckets buckets, SettingsModels.LayoutRules rules)
         {
@@ -162,9 +159,6 @@ namespace KeyHelpers
             }
             return sources;
         }
-
-        public static List<ElementSource> x10c0557169c62d62(TagPlacement placement, ClashSettings settings, double minScale, List<ElementKey> taggedKeys, TagBuckets buckets, SettingsModels.LayoutRules rules)
-            => GetSources(placement, settings, minScale, taggedKeys, buckets, rules);
 
         /// <summary>Where an element's tag goes: its location point, the middle of its location curve, else the middle of its box in the view.</summary>
         internal static XYZ GetPoint(Element element, View view)
@@ -232,9 +226,5 @@ namespace KeyHelpers
 
         /// <summary>Each obstacle once.</summary>
         public static void CompactBuckets(TagBuckets buckets, LayoutRequest request) => buckets.SetElements(buckets.GetElements().Distinct().ToList());
-
-        /// <summary>The review's name for <see cref="GetTagRecords"/>.</summary>
-        public static Dictionary<ElementId, TagRecord> BuildTagRecords(List<ElementId> tagIds, ClashSettings settings, Dictionary<ElementId, double> widths, Dictionary<ElementId, double> heights, Dictionary<ElementId, List<CenterBase>> centersByTag)
-            => GetTagRecords(tagIds, settings, widths, heights, centersByTag);
     }
 }

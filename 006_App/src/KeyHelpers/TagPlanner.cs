@@ -101,8 +101,5 @@ namespace KeyHelpers
         /// </summary>
         public static ScheduleModel.ItemContext Plan(Autodesk.Revit.DB.Document document, ElementModel.ClashSettings settings, ScheduleModel.TagOffsets offsets, ScheduleModel.TagBounds bounds, List<ScheduleModel.ElementSource> sources, ScheduleModel.TagBuckets buckets)
             => new ScheduleModel.ItemContext(settings, sources);
-
-        public static ScheduleModel.ItemContext xfc1ef2cff3802601(Autodesk.Revit.DB.Document document, ElementModel.ClashSettings settings, ScheduleModel.TagOffsets offsets, ScheduleModel.TagBounds bounds, List<ScheduleModel.ElementSource> sources, ScheduleModel.TagBuckets buckets)
-            => Plan(document, settings, offsets, bounds, sources, buckets);
     }
 }

@@ -282,9 +282,9 @@ namespace RevitTagging
          if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return null;
          Fentetor.App.GateChecks.Log(StringTable.LazyString282());
          TagOffsets offsets = ActiveViewAccessor.GetOffsets(placement, settings);
-         TagBounds tagBounds = ActiveViewAccessor.xb0c024d343d3ed99(placement, keys, settings, collectionKeys, buckets, rules);
-         List<ElementSource> sources = ActiveViewAccessor.x10c0557169c62d62(placement, settings, minScale, collectionKeys, buckets, rules);
-         ItemContext context = TagPlanner.xfc1ef2cff3802601(document, settings, offsets, tagBounds, sources, buckets);
+         TagBounds tagBounds = ActiveViewAccessor.GetBounds(placement, keys, settings, collectionKeys, buckets, rules);
+         List<ElementSource> sources = ActiveViewAccessor.GetSources(placement, settings, minScale, collectionKeys, buckets, rules);
+         ItemContext context = TagPlanner.Plan(document, settings, offsets, tagBounds, sources, buckets);
          return context;
       }
 

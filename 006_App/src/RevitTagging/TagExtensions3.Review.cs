@@ -20,7 +20,7 @@ namespace RevitTagging
                 .Concat(collections.GetRoomTags().Select(tag => tag.Id))
                 .Concat(collections.GetSpaceTags().Select(tag => tag.Id))
                 .ToList();
-            Dictionary<ElementId, TagRecord> records = ActiveViewAccessor.CollectRecords(tagIds, settings, null, null, centersByTag);
+            Dictionary<ElementId, TagRecord> records = ActiveViewAccessor.GetTagRecords(tagIds, settings, null, null, centersByTag);
             Document doc = settings.GetDocument();
 
             List<TagRecord> results = new List<TagRecord>();

@@ -212,7 +212,7 @@ namespace RevitTagging
                 {
                     foreach (LayoutMode mode in new[] { LayoutMode.Compact, LayoutMode.Spread })
                     {
-                        LayoutRules alternativeRules = ListExtensions.DeepClone(rules);
+                        LayoutRules alternativeRules = ListExtensions.Clone(rules);
                         alternativeRules.SetMode(mode);
                         TagGrouping alternativeGrouping = GroupElements(typicalGroups, candidateGroups, collections, settings, alternativeRules);
                         if (CountPlannedTags(alternativeGrouping, alternativeRules) == existingCount)
@@ -272,13 +272,13 @@ namespace RevitTagging
 
                 if (startItem != null && endItem == null)
                 {
-                    TagGroupItem copy = ListExtensions.DeepClone(startItem);
+                    TagGroupItem copy = ListExtensions.Clone(startItem);
                     copy.SetCategoryKey(CategoryKey.End);
                     items.Add(copy);
                 }
                 else if (endItem != null && startItem == null)
                 {
-                    TagGroupItem copy = ListExtensions.DeepClone(endItem);
+                    TagGroupItem copy = ListExtensions.Clone(endItem);
                     copy.SetCategoryKey(CategoryKey.Start);
                     items.Add(copy);
                 }
@@ -286,8 +286,8 @@ namespace RevitTagging
                 TagGroupItem bothItem = items.FirstOrDefault(item => item.GetCategoryKey() == CategoryKey.Both);
                 if (bothItem != null)
                 {
-                    TagGroupItem startCopy = ListExtensions.DeepClone(bothItem);
-                    TagGroupItem endCopy = ListExtensions.DeepClone(bothItem);
+                    TagGroupItem startCopy = ListExtensions.Clone(bothItem);
+                    TagGroupItem endCopy = ListExtensions.Clone(bothItem);
                     startCopy.SetCategoryKey(CategoryKey.BothStart);
                     endCopy.SetCategoryKey(CategoryKey.BothEnd);
                     items.Remove(bothItem);

@@ -181,7 +181,7 @@ namespace RevitTagging
                 }
             }
 
-            Dictionary<ElementId, TagRecord> records = ActiveViewAccessor.CollectRecords(elementIds, settings, endOffsets, startOffsets, null);
+            Dictionary<ElementId, TagRecord> records = ActiveViewAccessor.GetTagRecords(elementIds, settings, endOffsets, startOffsets, null);
             ClashHelpers.ApplyLeaders(groups, segments, doc, settings, records);
         }
 
@@ -248,7 +248,7 @@ namespace RevitTagging
                 .Concat(collections.GetRoomTags().Select(tag => tag.Id))
                 .Concat(collections.GetSpaceTags().Select(tag => tag.Id))
                 .ToList();
-            Dictionary<ElementId, TagRecord> records = ActiveViewAccessor.CollectRecords(tagIds, settings, null, null, null);
+            Dictionary<ElementId, TagRecord> records = ActiveViewAccessor.GetTagRecords(tagIds, settings, null, null, null);
 
             List<ReferenceBase> references = new List<ReferenceBase>();
             references.AddRange(ActiveViewAccessor.CollectSpatialReferences(doc, collections, records, settings, centers));

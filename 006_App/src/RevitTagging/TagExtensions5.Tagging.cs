@@ -309,7 +309,7 @@ namespace RevitTagging
                     }
                 }
 
-                Dictionary<Autodesk.Revit.DB.ElementId, ElementModel.TagRecord> q = KeyHelpers.ActiveViewAccessor.BuildTagRecords(
+                Dictionary<Autodesk.Revit.DB.ElementId, ElementModel.TagRecord> q = KeyHelpers.ActiveViewAccessor.GetTagRecords(
                     m.ToList(), e, o, n, null);
 
                 KeyHelpers.ClashHelpers.ApplySegments(c, l, g, e, q);

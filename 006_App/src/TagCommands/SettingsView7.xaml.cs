@@ -17,6 +17,7 @@ using Sessions;
 using SettingsModels;
 using VisualHelpers;
 using WindowServices;
+using LinkLauncher = global::App.Extensions.LicenseManager;
 
 namespace TagCommands
 {
@@ -214,7 +215,7 @@ namespace TagCommands
         /// Open the help link.
         /// </summary>
         private void MouseClickMoreSettings ( object sender, MouseButtonEventArgs e )
-        => LinkLauncher.Open( StringTable.LazyString105() );
+        => LinkLauncher.OpenUrl( StringTable.LazyString105() );
 
         /// <summary>
         /// Respond to user selection in grid, keep selection state in sync.

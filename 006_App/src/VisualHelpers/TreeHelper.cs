@@ -14,9 +14,6 @@ namespace VisualHelpers
             return null;
         }
 
-        /// <summary>The review window's name for <see cref="FindParent{T}"/>.</summary>
-        public static T FindAncestor<T>(DependencyObject element) where T : DependencyObject => FindParent<T>(element);
-
         /// <summary>A name in capitals written apart: "TagLinkedElements" gives "Tag Linked Elements".</summary>
         public static string ToSpace(string name) => System.Text.RegularExpressions.Regex.Replace(name, "(?<=[a-z0-9])(?=[A-Z])", " ");
     }

@@ -86,7 +86,7 @@ namespace Fentetor.Dialogs
           object sender,
           MouseButtonEventArgs e)
         {
-            DataGridRow row = TreeHelper.FindAncestor<DataGridRow>((DependencyObject)e.OriginalSource);
+            DataGridRow row = TreeHelper.FindParent<DataGridRow>((DependencyObject)e.OriginalSource);
             if (row == null)
                 return;
             ViewModel.ActiveEntry = row.DataContext as TagViewEntry;
