@@ -133,7 +133,7 @@ namespace Tests.Part001
             family.AddParameter("Flag", StorageType.Integer, 1, (BuiltInParameter)(-1012807));
             var tagType = doc.AddElement(new FamilySymbol(doc) { Family = family });
             var reading = new Diagram.Model.Reading { Kind = Diagram.Model.SharedKindP.Kind0 };
-            reading.Collection.x451c1b64ecd96eff(new Model.Groups.RecordEntry("", tagType.Id.IntegerValue));
+            reading.Collection.AddOrReplace(new Model.Groups.RecordEntry("", tagType.Id.IntegerValue));
             var settings = new App.Settings.ElementOptions();
             settings.Payload.Render.Segments.Add(reading);
             var group = new ElementGroup { Elements = new System.Collections.Generic.List<Element> { wall }, Settings = settings };
@@ -213,11 +213,11 @@ namespace Tests.Part001
             Geometry.Vector3D Point(double x, double y) => new Geometry.Vector3D { X = x, Y = y };
             XYZ Feet(double x, double y) => RevitExtensions.ElementConverters.ToXyz(Point(x, y));
             var reading = new Diagram.Model.Reading { Kind = Diagram.Model.SharedKindP.Kind0 };
-            reading.Collection.x451c1b64ecd96eff(new Model.Groups.RecordEntry("", tagType.Id.IntegerValue));
+            reading.Collection.AddOrReplace(new Model.Groups.RecordEntry("", tagType.Id.IntegerValue));
             var block = new Diagram.Model.Block2();
             block.Items.Add(new Diagram.Model.RangeSettings { Context = reading });
             var owner = new Diagram.Model.Element2 { Block = block };
-            owner.Collection.x451c1b64ecd96eff(new ElementHandle { ElementIdValue = wall.Id.IntegerValue, LinkId = -1 });
+            owner.Collection.AddOrReplace(new ElementHandle { ElementIdValue = wall.Id.IntegerValue, LinkId = -1 });
             var node = new Diagram.Model.ElementNode { Owner = owner, Style = new Diagram.Model.Frame2 { Start = Point(4, 5), End = Point(5, 0) } };
             var group = new Diagram.Model.Group2();
             group.Nodes.Add(node);

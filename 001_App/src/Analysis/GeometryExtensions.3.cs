@@ -82,7 +82,7 @@ namespace Analysis {
                 // The plane is built from the first three extracted vertices. This needs at least
                 // three vertices, and they must not lie on one line for the plane to have a
                 // meaningful normal.
-                System.Collections.Generic.List<Geometry.Vector3D> vertices = App.Geometry.GeometryExtensions3.ExtractVertices((Geometry.Contour)polyline, 1e-06, 1e-06);
+                System.Collections.Generic.List<Geometry.Vector3D> vertices = App.Geometry.GeometryExtensions3.ToVertexList((Geometry.Contour)polyline, 1e-06, 1e-06);
                 Geometry.Pose plane = App.Geometry.GeometryFactory.CreatePlaneFromPoints(vertices[0], vertices[1], vertices[2]);
                 Geometry.Vector3 up = App.Geometry.GeometryFactory.CreateVector(0d, 0d, 1d);
                 // The angle between the plane normal and the Z axis is converted from radians to

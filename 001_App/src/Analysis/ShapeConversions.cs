@@ -34,7 +34,7 @@ namespace Analysis
                 List<Record> listSolidObjects = new List<Record>();
 
                 // Split the polyline at the split points of its contour
-                List<Polyline> listSolidSubObjects = GeometryExtensions2.SplitAtIntersections(a, GeometryExtensions3.FindSplitPoints(a as Contour, 1e-06, 1e-06), 1e-06);
+                List<Polyline> listSolidSubObjects = GeometryExtensions2.SplitAtIntersections(a, GeometryExtensions3.ToVertexList(a as Contour, 1e-06, 1e-06), 1e-06);
 
                 // Iterate over each part and create a record for it
                 foreach (Polyline solidSubObject in listSolidSubObjects)

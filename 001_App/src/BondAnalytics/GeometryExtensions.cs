@@ -173,7 +173,7 @@ namespace BondAnalytics
 
             // The result is still returned after these warnings. Only the messages report
             // self-crossing, crossing the source chain, or a closed chain that ended up open.
-            if (GeometryExtensions3.IsSelfIntersecting(returnCurve, epsilon) || GeometryExtensions3.IntersectCurves(returnCurve, chain, epsilon).Count != 0)
+            if (GeometryExtensions3.IsSelfIntersecting(returnCurve, epsilon) || GeometryExtensions3.IntersectPaths(returnCurve, chain, epsilon).Count != 0)
             {
                 Logger.ShowWarningMessage(StringTable.GetCachedText825());
             }
@@ -392,7 +392,7 @@ namespace BondAnalytics
                 firstOutline.Curves.Add(ToFullOutline(first));
                 secondOutline.Curves.Add(ToFullOutline(second));
 
-                List<Vector3D> outlineCrossings = GeometryExtensions3.IntersectCurves(firstOutline, secondOutline, epsilon);
+                List<Vector3D> outlineCrossings = GeometryExtensions3.IntersectPaths(firstOutline, secondOutline, epsilon);
                 if (outlineCrossings.Count == 0)
                 {
                     Logger.ShowErrorMessage(StringTable.GetCachedText831());
@@ -415,7 +415,7 @@ namespace BondAnalytics
                 secondTail.IsClosed = false;
                 CompositeCurve secondExtended = new CompositeCurve { Curves = { second, secondTail } };
 
-                List<Vector3D> extendedCrossings = GeometryExtensions3.IntersectCurves(firstExtended, secondExtended, epsilon);
+                List<Vector3D> extendedCrossings = GeometryExtensions3.IntersectPaths(firstExtended, secondExtended, epsilon);
                 if (extendedCrossings.Count == 0)
                 {
                     Logger.ShowWarningMessage(StringTable.GetCachedText832());

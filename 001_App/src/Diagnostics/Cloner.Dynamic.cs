@@ -17,11 +17,6 @@ namespace Diagnostics
         }
 
         /// <summary>
-        /// The value component of the given type read off a record (the callers' name for ConvertTo).
-        /// </summary>
-        public static T GetParameter<T>(object source, Type type) where T : class => ConvertTo<T>(source, type);
-
-        /// <summary>
         /// The key type the records are matched by: the given one when it is a value holder, else
         /// the type of the first value holder the entity carries (null when it carries none).
         /// </summary>

@@ -51,7 +51,7 @@ namespace Geometry4
             if (selected) Logger.Print(StringTable.MultipleModeNotice());
             foreach (var ele in elements) 
             {
-                var info = Cloner.GetParameter<IValueHolder>(ele, typeinfo);
+                var info = Cloner.ConvertTo<IValueHolder>(ele, typeinfo);
                 if (info is null)
                 {
                     Logger.Print(StringTable.MissingValueHolderMessage());
@@ -103,7 +103,7 @@ namespace Geometry4
             var unGroupedLabel = labels.GroupBy(o => o.ElementId.ToString()).ToDictionary(o => o.Key);
             foreach (var ele in elements)
             {
-                var info = Cloner.GetParameter<IValueHolder>(ele, typeinfo);
+                var info = Cloner.ConvertTo<IValueHolder>(ele, typeinfo);
                 if (info is null)
                 {
                     Logger.Print(StringTable.MissingValueHolderMessage2());
@@ -162,10 +162,10 @@ namespace Geometry4
                 // The shape is matched by comparing its ElementId text with the route's key value;
                 // a route whose key value is null compares against null and will only match a
                 // shape whose ElementId text is null, which ToString does not normally yield.
-                var shape = shapes.FirstOrDefault(o => o.ElementId.ToString() == Cloner.GetParameter<IValueHolder>(route, typeinfo)?.Value?.ToString());
+                var shape = shapes.FirstOrDefault(o => o.ElementId.ToString() == Cloner.ConvertTo<IValueHolder>(route, typeinfo)?.Value?.ToString());
                 if (shape == null)
                 {
-                    Logger.PrintLine(StringTable.NoMatchingShapeMessage() + Cloner.GetParameter<IValueHolder>(route, typeinfo)?.Value?.ToString());
+                    Logger.PrintLine(StringTable.NoMatchingShapeMessage() + Cloner.ConvertTo<IValueHolder>(route, typeinfo)?.Value?.ToString());
                     // One unmatched route discards every position gathered so far and returns an
                     // empty set, so the result is either complete or empty, never partial.
                     return new PointIndexSet();

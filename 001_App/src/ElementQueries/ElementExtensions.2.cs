@@ -643,7 +643,7 @@ namespace App.RebarGeometry
                     }
                     View view = scope.Holder.Context.Profile.ActiveView;
                     tagBounds.Point =
-                    ElementConverters.ToBoundingBoxData(element.get_BoundingBox(view));
+                    ElementConverters.ToBoundsData(element.get_BoundingBox(view));
                     if (tagBounds.Point == null)
                     {
                         continue;

@@ -112,7 +112,7 @@ namespace Geometry4
 			// flattened into straight segments. Every segment becomes one fix-fix frame member.
 			foreach (Curve2 current in GeometryExtensions3.ExpandInstrument(ae))
 			{
-				foreach (LineSegment current2 in GeometryExtensions3.FlattenInstruments(GeometryExtensions2.DiscretizeDynamic(current, ah, ai)))
+				foreach (LineSegment current2 in GeometryExtensions3.ToPeriods(GeometryExtensions2.DiscretizeDynamic(current, ah, ai)))
 				{
 					if (flag)
 					{

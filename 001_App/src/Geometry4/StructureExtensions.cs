@@ -105,7 +105,7 @@ namespace Geometry4
         return null;
       }
 
-      var d = GeometryExtensions3.ExtractVertices( c, 1e-06, 1e-06 );
+      var d = GeometryExtensions3.ToVertexList( c, 1e-06, 1e-06 );
 
       // Corners closer than b are merged before sorting along the contour, so near-duplicate
       // points do not raise the corner count.

@@ -32,8 +32,6 @@ namespace Geometry5
       // The default, null for reference types, when the stored object is not a T.
       return default(T);
     }
-    // GetPane under the name the tag placement files call it by.
-    public T Resolve<T>() where T : Configuration.IValidatable => GetPane<T>();
     public void CreatePane<T>() where T : Configuration.IValidatable
     {
       // A new default instance whose property values are copied over the stored one, resetting

@@ -121,7 +121,7 @@ namespace LicenseUi
             json.subscr_id = keyWithoutSpaces;
             json.product = viewModel.ProductType;
             json.rv_version = viewModel.Version;
-            LicenseContext.LicState.Set(viewModel, "Initializing");
+            LicenseContext.LicState.Show(viewModel, "Initializing");
             ApiResponse result = LicenseHelper.RequestWithRetries(encodedURLstr, json);
             if (result.Body == ResponseCode.Error)
             {
@@ -131,21 +131,21 @@ namespace LicenseUi
             var requestErrorCode = result.Body;
             if (requestErrorCode.Contains(StringTable.Text099()))
             {
-                LicenseContext.LicState.Clear();
+                LicenseContext.LicState.Close();
                 MessageBox.Show(StringTable.WrongLicenseKey());
                 return;
             }
 
             if (requestErrorCode.Contains(StringTable.Text097()))
             {
-                LicenseContext.LicState.Clear();
+                LicenseContext.LicState.Close();
                 MessageBox.Show(StringTable.WrongLicenseKeyOrRelogin());
                 return;
             }
 
             if (requestErrorCode.Contains(StringTable.Text098()))
             {
-                LicenseContext.LicState.Clear();
+                LicenseContext.LicState.Close();
                 MessageBox.Show(StringTable.ErrorOccurred());
                 return;
             }
@@ -172,7 +172,7 @@ namespace LicenseUi
             {
                 if (licenses_count_in_use >= max_allowed_installs && isLocal)
                 {
-                    LicenseContext.LicState.Clear();
+                    LicenseContext.LicState.Close();
                     MessageBox.Show(StringTable.AlreadyActivated());
                     return;
                 }
@@ -182,7 +182,7 @@ namespace LicenseUi
                 {
                     if (!LicenseHelper.IsMatchingProductName(viewModel, licenseHardwareId))
                     {
-                        LicenseContext.LicState.Clear();
+                        LicenseContext.LicState.Close();
                         MessageBox.Show(StringTable.LicenseActivationError());
                         return;
                     }
@@ -206,7 +206,7 @@ namespace LicenseUi
             {
                 if (licenses_count_in_use >= max_allowed_installs)
                 {
-                    LicenseContext.LicState.Clear();
+                    LicenseContext.LicState.Close();
                     MessageBox.Show(StringTable.AllLicensesInUse());
                     return;
                 }
@@ -217,7 +217,7 @@ namespace LicenseUi
                 else if (original_machine_name != localMachineName &&
                          original_machine_name.ToLower() != StringTable.Text108())
                 {
-                    LicenseContext.LicState.Clear();
+                    LicenseContext.LicState.Close();
                     MessageBox.Show(StringTable.LicenseActivatedForOtherMachine());
                     return;
                 }
@@ -234,7 +234,7 @@ namespace LicenseUi
                 LicenseManager.SetRegistryFlag(viewModel, true);
             }
 
-            LicenseContext.LicState.Clear();
+            LicenseContext.LicState.Close();
             MessageBox.Show(StringTable.LicenseActivated());
         }
 
@@ -288,9 +288,9 @@ namespace LicenseUi
             json.subscr_id = keyWithoutSpaces;
             json.new_hardware_id = LicenseHelper.ToBase64Url(viewModel.HardwareIdForTransfer);
             json.product = viewModel.ProductType;
-            LicenseContext.LicState.Set(viewModel, "Initializing");
+            LicenseContext.LicState.Show(viewModel, "Initializing");
             ApiResponse result = LicenseHelper.RequestWithRetries(encodedURLstr, json);
-            LicenseContext.LicState.Clear();
+            LicenseContext.LicState.Close();
             if (result.StatusCode == HttpStatusCode.NotFound)
             {
                 MessageBox.Show(StringTable.Text078());

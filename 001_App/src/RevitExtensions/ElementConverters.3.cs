@@ -464,7 +464,7 @@ namespace RevitExtensions
 
             var wallType = w.Document.GetElement(w.GetTypeId()) as HostObjAttributes;
             var parameterText = ElementExtensions.GetSanitizedParameterText(w, x);
-            var host = GetLayerMap(wallType, parameterText, x, y);
+            var host = ExportLayers(wallType, parameterText, x, y);
             elementRab.Receipt = host;
             elementRab.Description = ElementExtensions.GetFamilyAndTypeName(w);
             PointTransforms.WithCommonParameters(elementRab, w);

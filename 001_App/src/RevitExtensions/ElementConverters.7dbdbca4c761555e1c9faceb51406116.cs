@@ -265,7 +265,7 @@ public static x949649992c505442.Workspace ConvertCeiling(this Ceiling ceiling, O
   options = Mapping.ModelExtensions.EnsureRoot(options);
   x949649992c505442.Workspace workspace = ElementExtensions.GetSingleElementByKey<x949649992c505442.Workspace>(cache, ceiling.Id);
   if (workspace != null) return workspace;
-  Models.EntryList owner = ConvertHostAttributes(ceiling.Document.GetElement(ceiling.GetTypeId()) as HostObjAttributes, null, options, cache);
+  Models.EntryList owner = ExportLayers(ceiling.Document.GetElement(ceiling.GetTypeId()) as HostObjAttributes, null, options, cache);
   Geometry.Element2 source = null;
   System.Collections.Generic.Dictionary<Geometry.ConstraintGroup, System.Collections.Generic.List<Geometry.ConstraintGroup>> groups;
   ElementGraphModels.ElementLookupMap lookupMap = ElementExtensions.GetSingleElementByKey<ElementGraphModels.ElementLookupMap>(cache, ElementExtensions.ToFormattedId(ceiling.Id));

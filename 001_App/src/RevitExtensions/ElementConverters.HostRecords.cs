@@ -46,10 +46,6 @@ namespace RevitExtensions
             return list;
         }
 
-        /// <summary>The type's layers under the name ConvertCeiling calls: ExportLayers.</summary>
-        public static Models.EntryList ConvertHostAttributes(this HostObjAttributes hostType, string prefix = null, Options.ConfigRoot config = null, Dictionary<string, List<IEntity>> cache = null)
-            => ExportLayers(hostType, prefix, config, cache);
-
         /// <summary>
         /// A family type's layer map as the hosted-instance records (.3) keep it: an entry list named
         /// by the type, one entry per material the type uses (its material node), with the type's

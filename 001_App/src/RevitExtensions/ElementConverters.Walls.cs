@@ -12,10 +12,6 @@ namespace RevitExtensions
 {
     public static partial class ElementConverters
     {
-        /// <summary>A wall, floor, roof or ceiling type's layer map under the name ResolveWall calls: ExportLayers.</summary>
-        public static Models.EntryList GetLayerMap(this HostObjAttributes hostType, string prefix = null, ConfigRoot config = null, Dictionary<string, List<IEntity>> cache = null)
-            => ExportLayers(hostType, prefix, config, cache);
-
         /// <summary>A hole of a wall's outline as an entry of the wall record, as ShapeFactory keeps obstacles: a NoteRecord of the shape.</summary>
         public static IParentBinding TraverseSpaceSeparatorToMesh(this ConstraintGroup hole) => hole == null ? null : new NoteRecord { Ticket = hole };
 

@@ -13,10 +13,6 @@ namespace RevitExtensions {
             Min = box.Min.XyzToPointData (), Max = box.Max.XyzToPointData ()
         };
 
-        public static BoundingBox ToBoundingBoxData (this BoundingBoxXYZ box) => ToBoundsData (box);
-
-        public static Line ToLine (this Geometry.LineSegment segment) => ToCurve (segment);
-
         public static Geometry.LineSegment ToLineSegment (this Line line) => (Geometry.LineSegment) ToCurveData (line);
     }
 }

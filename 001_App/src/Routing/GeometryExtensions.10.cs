@@ -176,7 +176,7 @@ namespace Routing
                 List<Vector3D> points = cell.Tags6.Select(segment => segment.First).ToList();
                 Polyline ring = GeometryExtensions2.CloseLoop(new Polyline { Corners = points }, 1e-06);
 
-                List<LineSegment> segments = GeometryExtensions3.FlattenInstruments(PathExtensions.OffsetRing(ring, layers[i], -table.Border, 1e-06));
+                List<LineSegment> segments = GeometryExtensions3.ToPeriods(PathExtensions.OffsetRing(ring, layers[i], -table.Border, 1e-06));
 
                 List<Cell2> found = BuildRoutesWithFallback(cell, i, segments, options, kind);
                 sections.AddRange(found);
@@ -262,7 +262,7 @@ namespace Routing
 
                 // layers[i] is read for every layer up to LayerCount, so BuildLayerGrid must
                 // return at least that many entries.
-                List<LineSegment> segments = GeometryExtensions3.FlattenInstruments(PathExtensions.OffsetRing(ring, layers[i], -table.Border, 1e-06));
+                List<LineSegment> segments = GeometryExtensions3.ToPeriods(PathExtensions.OffsetRing(ring, layers[i], -table.Border, 1e-06));
 
                 if (cell.Padding != null) segments = segments.Where(segment => !cell.Padding.Intersection(segment, 1e-6, 1e-6)).ToList();
 

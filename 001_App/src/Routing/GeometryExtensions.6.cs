@@ -264,7 +264,7 @@ namespace Routing
 
             var outlinePoints = GetCornerPoints(candidate.Label.Min, candidate.Label.Max, table);
 
-            candidate.Tags6 = GeometryExtensions3.FlattenInstruments(GeometryExtensions2.CloseLoop(new Polyline
+            candidate.Tags6 = GeometryExtensions3.ToPeriods(GeometryExtensions2.CloseLoop(new Polyline
             {
                 Corners = outlinePoints
             }, 1e-06));

@@ -82,8 +82,5 @@ namespace x75fdad59d86ce68a
             Context = null;
             Text = null;
         }
-
-        public void Set(LicenseContext context, string text) => Show(context, text);
-        public void Clear() => Close();
     }
 }

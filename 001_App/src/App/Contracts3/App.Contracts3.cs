@@ -166,8 +166,6 @@ namespace App.Contracts3
         /// is kept. The method always returns true.
         /// </summary>
         public bool AddOrReplace(Attribute2 item){var index=Items.Select(q=>q.GetType()).ToList().IndexOf(item.GetType()); if(index==-1)Add(item); else SetItem(index, item); return true; }
-        /// <summary>AddOrReplace under the name its callers use.</summary>
-        public bool x451c1b64ecd96eff(Attribute2 item) => AddOrReplace(item);
         protected override Type GetKeyForItem(Attribute2 item){ return item.GetType(); }}
     public class LabelledItem:IDescribed2, Attribute2, IRecord
     {

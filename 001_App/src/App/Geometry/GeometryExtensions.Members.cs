@@ -308,7 +308,6 @@ namespace App.Geometry
         {
             internal double Tolerance;
             internal bool IsOutsideLimit(Polyline polyline) => polyline == null || !GeometryExtensions3.IsClosed2(polyline, Tolerance);
-            internal bool IsOutsideBound(Polyline polyline) => IsOutsideLimit(polyline);
             internal int CompareByMetric(Polyline first, Polyline second) => DelegateCache.DelegateInstance.ComparePolylineLength(first, second);
         }
 

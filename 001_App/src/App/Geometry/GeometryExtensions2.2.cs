@@ -495,7 +495,7 @@ namespace App.Geometry
 			SweepMirrorScope scope = new SweepMirrorScope();
 			scope.Pose = plane;
 			List<CurvePair> segments = samples.Segments.Select(scope.ReflectSegment).ToList();
-			List<CurvePair> edges = samples.Edges.Select(scope.ReflectEdge).ToList();
+			List<CurvePair> edges = samples.Edges.Select(scope.ReflectSegment).ToList();
 			return new SampleSet(samples.Points.Select(scope.ReflectPoint), samples.Xs, samples.Ys, samples.Zs, samples.Width, samples.Height, segments, edges);
 		}
 

@@ -73,7 +73,7 @@ namespace App.Geometry
             // evaluated here, while the point sequence is passed to the constructor without
             // ToList.
             List<CurvePair> segments = shape.Segments.Select(x => context.MapSegment(x)).ToList();
-            List<CurvePair> edges = shape.Edges.Select(x => context.MapEdge(x)).ToList();
+            List<CurvePair> edges = shape.Edges.Select(x => context.MapSegment(x)).ToList();
             // Xs, Ys, Zs, Width and Height are passed through unchanged; only points, segments and
             // edges are moved.
             return new SampleSet(shape.Points.Select(x => context.MapPoint(x)), shape.Xs, shape.Ys, shape.Zs, shape.Width, shape.Height, segments, edges);
@@ -298,7 +298,7 @@ namespace App.Geometry
             // The context also carries the direction as its offset, so the face samples move along
             // it as the other clip methods do.
             List<CurvePair> segments = shape.Segments.Select(x => context.MapSegment(x)).ToList();
-            List<CurvePair> edges = shape.Edges.Select(x => context.MapEdge(x)).ToList();
+            List<CurvePair> edges = shape.Edges.Select(x => context.MapSegment(x)).ToList();
             return new SampleSet(shape.Points.Select(x => context.MapPoint(x)), shape.Xs, shape.Ys, shape.Zs, shape.Width, shape.Height, segments, edges);
         }
 

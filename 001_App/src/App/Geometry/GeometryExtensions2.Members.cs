@@ -118,7 +118,6 @@ namespace App.Geometry
             internal Vector3D ReflectPoint(Vector3D point) => Reflect(point, Pose);
             internal Curve2 ReflectCurve(Curve2 curve) => TransformPoint(curve, Pose);
             internal CurvePair ReflectSegment(CurvePair pair) => new CurvePair { First = pair.First == null ? null : TransformPoint(pair.First, Pose), Second = pair.Second };
-            internal CurvePair ReflectEdge(CurvePair pair) => ReflectSegment(pair);
         }
 
         private sealed class MirrorChainScope : MirrorScope { }
@@ -132,7 +131,6 @@ namespace App.Geometry
             internal Pose Reference;
             internal Vector3D MapPoint(Vector3D point) => ProjectPointOntoPlane(point, Reference);
             internal CurvePair MapSegment(CurvePair pair) => new CurvePair { First = pair.First == null ? null : RebaseLoop(pair.First, Reference), Second = pair.Second };
-            internal CurvePair MapEdge(CurvePair pair) => MapSegment(pair);
         }
 
         /// <summary>Projection along a direction onto a plane for the parts of a surface.</summary>
@@ -142,7 +140,6 @@ namespace App.Geometry
             internal Vector3 Offset;
             internal Vector3D MapPoint(Vector3D point) => ClipPoint(point, Reference, Offset);
             internal CurvePair MapSegment(CurvePair pair) => new CurvePair { First = pair.First == null ? null : DispatchConvert(pair.First, Reference, Offset), Second = pair.Second };
-            internal CurvePair MapEdge(CurvePair pair) => MapSegment(pair);
         }
 
         /// <summary>Maps knot values from [Minimum, Maximum] onto [0, 1].</summary>

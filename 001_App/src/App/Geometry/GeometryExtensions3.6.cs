@@ -49,7 +49,7 @@ namespace App.Geometry {
             // The value taken from Target is appended only when the sample is active, so the
             // output length depends on Active.
             if(sample.Active)
-                ci_1 = ci_1.Concat(FlattenSeries(GetValue(sample.Target), (offset + sample.Priority), config, path.JoinPath(StringTable.CachedString918()))).ToArray();
+                ci_1 = ci_1.Concat(TracePointElement(GetValue(sample.Target), (offset + sample.Priority), config, path.JoinPath(StringTable.CachedString918()))).ToArray();
             return ci_1;
         }
         private static double[] TraceApertureGroup(this NodeList nodes, double offset, QueryConfig config, string path = null) {
@@ -174,7 +174,7 @@ namespace App.Geometry {
             double[] start = frame.AxisX.TraceSourceElement(offset, config, path.JoinPath(StringTable.CachedString921()));
             double[] end = frame.AxisY.TraceSourceElement(offset, config, path.JoinPath(StringTable.CachedString922()));
             double[] point = frame.AxisZ.TraceSourceElement(offset, config, path.JoinPath(StringTable.CachedString923()));
-            double[] size = frame.Rotation.TraceSourceElement(offset, config, path.JoinPath(StringTable.CachedString927()));
+            double[] size = frame.Rotation.TracePointElement(offset, config, path.JoinPath(StringTable.CachedString927()));
             return start.Concat(end).Concat(point).Concat(size).ToArray();
         }
         private static double[] TraceDetector(this Matrix4x4 matrix, double offset, QueryConfig config, string path = null) {

@@ -303,10 +303,6 @@ namespace App.Geometry
         /// <summary>The values of any geometry for the fingerprint, by its runtime type.</summary>
         private static double[] TraceComponent(Component component, QueryConfig config, string path) => TraceUnsupported((dynamic)component, 0d, config, path);
 
-        private static double[] FlattenSeries(this Vector3D point, double offset, QueryConfig config, string path = null) => TracePointElement(point, offset, config, path);
-
-        private static double[] TraceSourceElement(this Vector3D point, double offset, QueryConfig config, string path = null) => TracePointElement(point, offset, config, path);
-
         // The dispatch targets of ExtractValues and TraceComponent: each runtime type goes to its trace.
         private static double[] TraceUnsupported(this Vector3D item, double offset, QueryConfig config, string path = null) => TracePointElement(item, offset, config, path);
         private static double[] TraceUnsupported(this Vector3 item, double offset, QueryConfig config, string path = null) => TraceSourceElement(item, offset, config, path);

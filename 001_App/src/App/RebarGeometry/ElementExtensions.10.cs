@@ -250,11 +250,11 @@ namespace App.RebarGeometry
     }
     public static App.Settings.SettingsProvider ResolveViewService()
     {
-      return Geometry5.RevitApplication.Current.PrimaryService.Resolve<App.Settings.SettingsProvider>(  );
+      return Geometry5.RevitApplication.Current.PrimaryService.GetPane<App.Settings.SettingsProvider>(  );
     }
     public static App.Settings.CompositeSettings ResolveService()
     {
-      return Geometry5.RevitApplication.Current.PrimaryService.Resolve<App.Settings.CompositeSettings>(  );
+      return Geometry5.RevitApplication.Current.PrimaryService.GetPane<App.Settings.CompositeSettings>(  );
     }
     public static System.Boolean IsValidSpatialElement( 
     this Autodesk.Revit.DB.SpatialElement ay , ElementTagExport.IExportSettings az , Autodesk.Revit.DB.Transform ba , 
@@ -445,7 +445,7 @@ namespace App.RebarGeometry
         // Only the first loop, the largest by area after GetBoundaryLoops sorts them, is treated
         // as the outer outline; near-duplicate corners are dropped before closing it.
         global::Geometry.Polyline bl = App.Geometry.GeometryExtensions2.CloseLoop( new global::Geometry.Polyline (  )
-        { Corners = App.Geometry.GeometryExtensions3.RemoveNearDuplicates( ( global::Geometry.Contour )bj . First (  ), 0.000001, 0.000001 ) }, 1E-06 );
+        { Corners = App.Geometry.GeometryExtensions3.ToVertexList( ( global::Geometry.Contour )bj . First (  ), 0.000001, 0.000001 ) }, 1E-06 );
         // The remaining loops are holes and are later assigned to whichever outline encloses them.
         System.Collections.Generic.List<global::Geometry.Polyline> bm = bj.Skip( 1 ) . ToList (  ); 
         System.Collections.Generic.List<global::Geometry.Polyline> bn = new System.Collections.Generic.List<global::Geometry.Polyline>(  );

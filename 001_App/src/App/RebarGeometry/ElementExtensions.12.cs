@@ -546,7 +546,7 @@ namespace App.RebarGeometry
 
             var cell = new Cell
             {
-                Label = ElementConverters.ToBoundingBoxData(boundingBox),
+                Label = ElementConverters.ToBoundsData(boundingBox),
                 Block = tagGroup,
                 Visible = validForSceneView,
                 Anchor = locationPoint != null ? ElementConverters.XyzToPointData(locationPoint) : null

@@ -373,7 +373,7 @@ namespace App.RebarGeometry
                         // A host element's box is read in the profile's active view, so it
                         // reflects that view's visibility and crop rather than the full model
                         // extent.
-                        BoundingBox bounds = ElementConverters.ToBoundingBoxData(element.get_BoundingBox(settings.Profile.ActiveView));
+                        BoundingBox bounds = ElementConverters.ToBoundsData(element.get_BoundingBox(settings.Profile.ActiveView));
                         if (bounds != null)
                         {
                             points.AddRange(GeometryExtensions.GetBoxCorners(bounds.Min, bounds.Max));

@@ -183,7 +183,7 @@ namespace App.RebarGeometry
                     continue;
                 }
 
-                var solidCurveIntersection = solid.IntersectWithCurve(ElementConverters.ToLine(line), intersectionOptions);
+                var solidCurveIntersection = solid.IntersectWithCurve(ElementConverters.ToCurve(line), intersectionOptions);
 
                 // A segment that misses the solid yields no parts. A segment that passes through
                 // it several times yields one part per pass.

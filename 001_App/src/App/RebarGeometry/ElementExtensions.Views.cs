@@ -71,6 +71,6 @@ namespace App.RebarGeometry
             AssignKey(target, new ElementTagExport.ElementKey2(documentId, RevitExtensions.ElementExtensions.GetIntegerId(element.Id)));
 
         public static void AssignKey(this Diagram.Model.Element2 target, ElementTagExport.ElementKey2 key) =>
-            target.Collection.x451c1b64ecd96eff(new ElementTagExport.ElementHandle { ElementIdValue = key.ElementIdValue, LinkId = key.LinkId });
+            target.Collection.AddOrReplace(new ElementTagExport.ElementHandle { ElementIdValue = key.ElementIdValue, LinkId = key.LinkId });
     }
 }

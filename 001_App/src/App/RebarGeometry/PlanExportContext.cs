@@ -352,7 +352,7 @@ public class PlanExportContext : IExportContext2D
 		{
 			return RenderNodeAction.Skip;
 		}
-		currentBounds = global::Routing.PathExtensions.TransformSegment(ElementConverters.ToBoundingBoxData(currentElement.get_BoundingBox(view)), exportContext.Left);
+		currentBounds = global::Routing.PathExtensions.TransformSegment(ElementConverters.ToBoundsData(currentElement.get_BoundingBox(view)), exportContext.Left);
 		double angle = GeometryExtensions3.PlaneRelativeAngle(Vector3.UnitX, exportContext.Header, Pose.Forward);
 		// Folds the view angle so it is never above pi/2, which treats upside-down text like its
 		// upright direction. For example, 2.5 rad becomes about -0.64 rad.

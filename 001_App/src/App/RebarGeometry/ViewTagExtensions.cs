@@ -170,7 +170,7 @@ namespace App.RebarGeometry
 
 		public static void AddHandle(this Network2 target, Element element, long documentId)
 		{
-			target.Collection.x451c1b64ecd96eff(new ElementHandle
+			target.Collection.AddOrReplace(new ElementHandle
 			{
 				Dby = RevitExtensions.ElementExtensions.GetIntegerId(element.Id),
 				DbZ = documentId
@@ -284,7 +284,7 @@ namespace App.RebarGeometry
 							IsValid = selection.IsLocked,
 							Value = ElementExtensions.GetTypeWidth(block, document, settings.Profile.ActiveView, typeId)
 						};
-						reading.Collection.x451c1b64ecd96eff(new RecordEntry(StringTable.Text010(), typeId, StringTable.Text010(), StringTable.Text010(), StringTable.Text010(), -1L, StringTable.Text010(), -1L, -1L, StringTable.Text010()));
+						reading.Collection.AddOrReplace(new RecordEntry(StringTable.Text010(), typeId, StringTable.Text010(), StringTable.Text010(), StringTable.Text010(), -1L, StringTable.Text010(), -1L, -1L, StringTable.Text010()));
 						RangeSettings range = new RangeSettings
 						{
 							Context = reading,
@@ -412,7 +412,7 @@ namespace App.RebarGeometry
 						continue;
 					}
 					entry.IsValid = ElementExtensions.IsSymbolEnabled(matchedSymbol);
-					entry.Collection.x451c1b64ecd96eff(new RecordEntry(StringTable.Text010(), RevitExtensions.ElementExtensions.GetIntegerId(matchedSymbol.Id), StringTable.Text010(), StringTable.Text010(), StringTable.Text010(), -1L, StringTable.Text010(), -1L, -1L, StringTable.Text010()));
+					entry.Collection.AddOrReplace(new RecordEntry(StringTable.Text010(), RevitExtensions.ElementExtensions.GetIntegerId(matchedSymbol.Id), StringTable.Text010(), StringTable.Text010(), StringTable.Text010(), -1L, StringTable.Text010(), -1L, -1L, StringTable.Text010()));
 					entry.Value = ElementExtensions.GetTypeWidth(matchedSymbol, view);
 				}
 			}
@@ -478,7 +478,7 @@ namespace App.RebarGeometry
 		}
 		public static void AddHandle(this Element2 target, ElementKey2 key)
 		{
-			target.Collection.x451c1b64ecd96eff(new ElementHandle
+			target.Collection.AddOrReplace(new ElementHandle
 			{
 				Dby = key.cVf,
 				DbZ = key.cVG
@@ -486,7 +486,7 @@ namespace App.RebarGeometry
 		}
 		public static void AddHandle(this Element2 target, Element element, long documentId)
 		{
-			target.Collection.x451c1b64ecd96eff(new ElementHandle
+			target.Collection.AddOrReplace(new ElementHandle
 			{
 				Dby = RevitExtensions.ElementExtensions.GetIntegerId(element.Id),
 				DbZ = documentId
