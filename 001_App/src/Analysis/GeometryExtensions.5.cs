@@ -267,7 +267,7 @@ namespace Analysis
             // after close corners are merged.
             if (ad == null) ad = App.Geometry.GeometryExtensions3.PointCentroid(App.Geometry.GeometryExtensions.CollapseClusters(aa.Corners, 0.000001));
             Geometry.LineSegment ae;
-            ae = new Geometry.LineSegment() { First = ad, Second = App.Geometry.GeometryExtensions2.Translate(ad, ac) };
+            ae = new Geometry.LineSegment() { First = ad, Second = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(ad, ac) };
             List<Geometry.Vector3D> af;
             af = App.Geometry.GeometryExtensions3.GetVertices(aa, 0.000001, 0.000001);
             bool ah = false;
@@ -278,9 +278,9 @@ namespace Analysis
             if (af.Min(a => a.X) == af.Max(a => a.X))
             {
                 ai = App.Geometry.GeometryFactory.RotationAboutAxis(App.Geometry.GeometryExtensions3.PolyhedronCentroid(aa, 0.000001), new Geometry.Vector3() { X = 1, Y = 0, Z = 0 }, 1.5708);
-                aa = App.Geometry.GeometryExtensions2.Transform(aa, ai);
+                aa = App.Geometry.GeometryExtensions2.TransformBy(aa, ai);
                 af = aa.Corners;
-                ae.Second = App.Geometry.GeometryExtensions2.Translate(ae.First, App.Geometry.GeometryExtensions3.PolygonNormal(aa, 0.000001));
+                ae.Second = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(ae.First, App.Geometry.GeometryExtensions3.PolygonNormal(aa, 0.000001));
                 ah = true;
             }
             Geometry.Vector3D aj = null;
@@ -293,7 +293,7 @@ namespace Analysis
             // Only a vertex found after rotation is mapped back, using the inverse of the same
             // matrix, so the result is in the caller's coordinates.
             if (ah)
-                if (aj != null) aj = App.Geometry.GeometryExtensions2.Transform(aj, App.Geometry.GeometryExtensions2.Inverse(ai));
+                if (aj != null) aj = App.Geometry.GeometryExtensions2.TransformBy(aj, App.Geometry.GeometryExtensions2.Inverse(ai));
             return aj;
         }
 

@@ -143,8 +143,8 @@ namespace Analysis
             Polyline a = GeometryExtensions.ToProfileCurveLoops(first);
             Polyline b = GeometryExtensions.ToProfileCurveLoops(second);
             if (a == null || b == null) return false;
-            foreach (Vector3D corner in a.Corners) if (G3.Distance(corner, b) <= Tolerance) return true;
-            foreach (Vector3D corner in b.Corners) if (G3.Distance(corner, a) <= Tolerance) return true;
+            foreach (Vector3D corner in a.Corners) if (G3.Length(corner, b) <= Tolerance) return true;
+            foreach (Vector3D corner in b.Corners) if (G3.Length(corner, a) <= Tolerance) return true;
             return false;
         }
 

@@ -390,7 +390,7 @@ namespace Analysis
             // Falls back to the mean of the clustered corners when no polyhedron centroid can be
             // formed.
             if (ad == null) ad = GeometryExtensions3.PointCentroid(App.Geometry.GeometryExtensions.CollapseClusters(aa.Corners, 1E-06));
-            LineSegment ae = new LineSegment() { First = ad, Second = GeometryExtensions2.Translate(ad, ac) };
+            LineSegment ae = new LineSegment() { First = ad, Second = GeometryExtensions2.x8fe147696fbf47f3(ad, ac) };
             List<Vector3D> af = GeometryExtensions3.GetVertices(aa, 1E-06, 1E-06);
             bool ah = false;
             Matrix4x4 ai = null;
@@ -401,9 +401,9 @@ namespace Analysis
             if (af.Min(at => Math.Round(at.Z, 6)) == af.Max(au => Math.Round(au.Z, 6)))
             {
                 ai = GeometryFactory.RotationAboutAxis(GeometryExtensions3.PolyhedronCentroid(aa, 1E-06), new Vector3 { X = 1, Y = 0, Z = 0 }, 1.5708);
-                aa = GeometryExtensions2.Transform(aa, ai);
+                aa = GeometryExtensions2.TransformBy(aa, ai);
                 af = aa.Corners;
-                ae.Second = GeometryExtensions2.Translate(ae.First, GeometryExtensions3.PolygonNormal(aa, 1E-06));
+                ae.Second = GeometryExtensions2.x8fe147696fbf47f3(ae.First, GeometryExtensions3.PolygonNormal(aa, 1E-06));
                 ah = true;
             }
             Vector3D aj = null;
@@ -422,7 +422,7 @@ namespace Analysis
             }
             // Maps the chosen vertex back through the inverse rotation so the caller gets it in
             // the original frame.
-            if (ah && aj != null) aj = GeometryExtensions2.Transform(aj, GeometryExtensions2.Inverse(ai));
+            if (ah && aj != null) aj = GeometryExtensions2.TransformBy(aj, GeometryExtensions2.Inverse(ai));
             return aj;
         }
 
@@ -443,16 +443,16 @@ namespace Analysis
             if (ac == null) return null;
             Vector3D ad = GeometryExtensions3.PolyhedronCentroid(aa, 1E-06);
             if (ad == null) ad = GeometryExtensions3.PointCentroid(App.Geometry.GeometryExtensions.CollapseClusters(aa.Corners, 1E-06));
-            LineSegment ae = new LineSegment() { First = ad, Second = GeometryExtensions2.Translate(ad, ac) };
+            LineSegment ae = new LineSegment() { First = ad, Second = GeometryExtensions2.x8fe147696fbf47f3(ad, ac) };
             List<Vector3D> af = GeometryExtensions3.GetVertices(aa, 1E-06, 1E-06);
             bool ah = false;
             Matrix4x4 ai = null;
             if (af.Min(a => Math.Round(a.Z, 6)) == af.Max(b => Math.Round(b.Z, 6)))
             {
                 ai = GeometryFactory.RotationAboutAxis(GeometryExtensions3.PolyhedronCentroid(aa, 1E-06), new Vector3 { X = 1, Y = 0, Z = 0 }, 1.5708);
-                aa = GeometryExtensions2.Transform(aa, ai);
+                aa = GeometryExtensions2.TransformBy(aa, ai);
                 af = aa.Corners;
-                ae.Second = GeometryExtensions2.Translate(ae.First, GeometryExtensions3.PolygonNormal(aa, 1E-06));
+                ae.Second = GeometryExtensions2.x8fe147696fbf47f3(ae.First, GeometryExtensions3.PolygonNormal(aa, 1E-06));
                 ah = true;
             }
             Vector3D aj = null;
@@ -468,7 +468,7 @@ namespace Analysis
                     }
                 }
             }
-            if (ah && aj != null) aj = GeometryExtensions2.Transform(aj, GeometryExtensions2.Inverse(ai));
+            if (ah && aj != null) aj = GeometryExtensions2.TransformBy(aj, GeometryExtensions2.Inverse(ai));
             return aj;
         }
 

@@ -105,11 +105,11 @@ namespace Analysis
                 double dAngleRadVecWise_tierFinalPt_BAV_PTMarkerVector_BAVZAxisAngle = GeometryExtensions3.VectorAngle(iSRTLplane_tierFinalPt_ZAxisUp_normal, iS_PTMarkerVector_ZAxisUp__normalized);
                 Matrix4x4 iQPTMarkerLine_tierFinalPt_Min_BAV_PTMarkerVector_ZAxisUp = GeometryFactory.RotationAboutAxis(lstlnBoundaryCorners_Tier.Min(), iSBoundaryVecWise_TierFinalPt_BoundaryAlignVector, dAngleRadVecWise_tierFinalPt_BAV_PTMarkerVector_BAVZAxisAngle);
 
-                Polyline rvTierFinalPt_WithLine = GeometryExtensions2.Translate(GeometryExtensions2.Transform(rvTierFinalPt, iQPTMarkerLine_tierFinalPt_Min_BAV_PTMarkerVector_ZAxisUp), iSBoundaryCeilingToFloorVector_MinUp);
+                Polyline rvTierFinalPt_WithLine = GeometryExtensions2.Translate(GeometryExtensions2.TransformBy(rvTierFinalPt, iQPTMarkerLine_tierFinalPt_Min_BAV_PTMarkerVector_ZAxisUp), iSBoundaryCeilingToFloorVector_MinUp);
                 List<Polyline> lstvTierFinalPt_WithLineVoids = new List<Polyline>();
                 // Voids get the same rotation and shift as the outline so containment tests
                 // compare shapes in one frame.
-                foreach (Polyline v in listvTierVoidsTempFace) lstvTierFinalPt_WithLineVoids.Add(GeometryExtensions2.Translate(GeometryExtensions2.Transform(v, iQPTMarkerLine_tierFinalPt_Min_BAV_PTMarkerVector_ZAxisUp), iSBoundaryCeilingToFloorVector_MinUp));
+                foreach (Polyline v in listvTierVoidsTempFace) lstvTierFinalPt_WithLineVoids.Add(GeometryExtensions2.Translate(GeometryExtensions2.TransformBy(v, iQPTMarkerLine_tierFinalPt_Min_BAV_PTMarkerVector_ZAxisUp), iSBoundaryCeilingToFloorVector_MinUp));
             
                 List<Vector3D> pointsTierFace = GeometryExtensions3.ToPointsDispatch(rvTierFinalPt_WithLine, 1e-06, 1e-06);
                 List<double> listX_Face = pointsTierFace.Select(p => p.X).ToList();
@@ -134,10 +134,10 @@ namespace Analysis
                 {
                     // A point inside any void is skipped, even if it also lies inside the outer
                     // outline.
-                    var pFaceContainPt = lstvTierFinalPt_WithLineVoids.Where(v => GeometryExtensions3.ContainsAllVertices(v, new List<Vector3D>() { point }, true, 1e-06)).FirstOrDefault();
+                    var pFaceContainPt = lstvTierFinalPt_WithLineVoids.Where(v => GeometryExtensions3.IsWithinRegion(v, new List<Vector3D>() { point }, true, 1e-06)).FirstOrDefault();
                     if (pFaceContainPt == null)
                     {
-                        if (GeometryExtensions3.ContainsAllVertices(rvTierFinalPt_WithLine, new List<Vector3D>() { point }, true, 1e-06)) validPts.Add(point);
+                        if (GeometryExtensions3.IsWithinRegion(rvTierFinalPt_WithLine, new List<Vector3D>() { point }, true, 1e-06)) validPts.Add(point);
                     }
                 }
                 List<Vector3D> listlnResults = new List<Vector3D>();
@@ -147,7 +147,7 @@ namespace Analysis
                     // Each kept point undoes the drop to Z = 0, then the rotation, returning it to
                     // the outline's own plane, and is then pushed i along the normal of the
                     // original outline.
-                    listlnResults.Add(GeometryExtensions2.Translate(GeometryExtensions2.Transform(GeometryExtensions2.Translate(lnPoint_boundary, GeometryExtensions2.NegateVector(iSBoundaryCeilingToFloorVector_MinUp)), GeometryExtensions2.Inverse(iQPTMarkerLine_tierFinalPt_Min_BAV_PTMarkerVector_ZAxisUp)), iSBoundaryAlignVector * i));
+                    listlnResults.Add(GeometryExtensions2.x8fe147696fbf47f3(GeometryExtensions2.TransformBy(GeometryExtensions2.x8fe147696fbf47f3(lnPoint_boundary, GeometryExtensions2.NegateVector(iSBoundaryCeilingToFloorVector_MinUp)), GeometryExtensions2.Inverse(iQPTMarkerLine_tierFinalPt_Min_BAV_PTMarkerVector_ZAxisUp)), iSBoundaryAlignVector * i));
                 }
                 List<ResultItem> listPTMarkerSlots = new List<ResultItem>();
                 // Ranks start at 1 and follow the x-then-y order in which the points were
@@ -320,8 +320,8 @@ namespace Analysis
                     iSBoundaryAlignVector = GeometryExtensions2.Normalize(iSBoundaryAlignVector);
                     iSBoundaryAlignVector = iSBoundaryAlignVector * (d.Longitude / 2);
 
-                    Vector3D lnCorner_One = GeometryExtensions2.Translate(Cloner.DeepClone(lnFacelineCenterStartPt), iSBoundaryAlignVector);
-                    Vector3D lnCorner_Two = GeometryExtensions2.Translate(Cloner.DeepClone(lnFacelineCenterStartPt), -iSBoundaryAlignVector);
+                    Vector3D lnCorner_One = GeometryExtensions2.x8fe147696fbf47f3(Cloner.DeepClone(lnFacelineCenterStartPt), iSBoundaryAlignVector);
+                    Vector3D lnCorner_Two = GeometryExtensions2.x8fe147696fbf47f3(Cloner.DeepClone(lnFacelineCenterStartPt), -iSBoundaryAlignVector);
 
                     Vector3D _lnFaceLine_Line_Max = Cloner.DeepClone(lnCorner_One);
                     // Upper corners are the lower ones raised by the full Latitude, giving a panel

@@ -1161,7 +1161,7 @@ namespace Analysis
             copy.Attributes =
                 (GeometryExtensions2.TransformItem(copy.Attributes, matrix));
             copy.Metadata =
-                (GeometryExtensions2.Transform(copy.Metadata, matrix));
+                (GeometryExtensions2.TransformBy(copy.Metadata, matrix));
 
             return copy;
         }

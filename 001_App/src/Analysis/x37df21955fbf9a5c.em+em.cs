@@ -586,7 +586,7 @@ namespace Analysis
             if (!((Contour)aa).IsCounterClockwise(ah.Normal, ac))//使用新平面检测目前判断基础点是否在平面上，如果不是，则取反平面数据
                 ah.Normal = -ah.Normal;
 
-            if (!aa.ContainsAllVertices(ad, false, ac))//查看点是否在面上
+            if (!aa.IsWithinRegion(ad, false, ac))//查看点是否在面上
             {
                 Vector3D ap = aa.ClosestPoint(ae);//求点到面的垂点
                 Vector3 aq = new Vector3();//记录方向
@@ -601,13 +601,13 @@ namespace Analysis
                 }
 
                 // A 0.001 step places the point just off the boundary in the chosen direction.
-                ae = GeometryExtensions2.Offset(ap, GeometryExtensions2.Normalize(aq) * 0.001);//初始化点往垂直面的法线方向偏移一点点
+                ae = GeometryExtensions2.x8fe147696fbf47f3(ap, GeometryExtensions2.Normalize(aq) * 0.001);//初始化点往垂直面的法线方向偏移一点点
 
             }
 
             // The point is lifted 0.01 along the normal before testing. A hit in any group means
             // the region is inside or on that group's area.
-            if (IntersectsAnyPlane(ab, GeometryExtensions2.Offset(ae, ah.Normal * 0.01), false, 1e-06)) return false;//区域内部或本身网格不可用则点不在区域内或区域上
+            if (IntersectsAnyPlane(ab, GeometryExtensions2.x8fe147696fbf47f3(ae, ah.Normal * 0.01), false, 1e-06)) return false;//区域内部或本身网格不可用则点不在区域内或区域上
 
             return true;
         }

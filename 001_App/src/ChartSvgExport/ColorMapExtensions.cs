@@ -378,7 +378,7 @@ namespace ChartSvgExport
                 return null;
             }
             PointStyle output = Cloner.DeepClone<PointStyle>(e);
-            output.Point = GeometryExtensions2.Transform(output.Point, transform);
+            output.Point = GeometryExtensions2.TransformBy(output.Point, transform);
             return output;
         }
 

@@ -68,11 +68,11 @@ namespace Geometry4
                     foreach (CompositeCurve loop in outerLoops)
                     {
                         List<Vector3D> candidate = new List<Vector3D> { testPoint };
-                        if (GeometryExtensions3.ContainsAllVertices(loop, candidate, true, 0.001))
+                        if (GeometryExtensions3.IsWithinRegion(loop, candidate, true, 0.001))
                         {
                             // A point inside any hole is rejected. The same hole test repeats for
                             // every outer loop, so no other outer loop can accept it.
-                            if (!holeLoops.Any(hole => GeometryExtensions3.ContainsAllVertices(hole, candidate, true, 0.001)))
+                            if (!holeLoops.Any(hole => GeometryExtensions3.IsWithinRegion(hole, candidate, true, 0.001)))
                             {
                                 containsPoint = true;
                                 break;

@@ -425,7 +425,7 @@ namespace App.RebarGeometry
                         // share one group for the space.
                         for (var routeIndex = 0; routeIndex < bundle.Routes.Count; routeIndex++)
                         {
-                            if (App.Geometry.GeometryExtensions3.ContainsAllVertices(bundle.Routes[routeIndex].Outline, samplePoints, true, 1E-06))
+                            if (App.Geometry.GeometryExtensions3.IsWithinRegion(bundle.Routes[routeIndex].Outline, samplePoints, true, 1E-06))
                             {
                                 hostKey.RegionIndex = routeIndex;
                                 break;

@@ -12,6 +12,6 @@ namespace ElementTagExport
 		// placer makes of a tag point (guess).
 		public		virtual	Dictionary<long, List<long>>	ElementIdsByLink { get { return	ElementLinks;	} set { ElementLinks		=	value ; } }
 		public		virtual	long				ActiveViewId { get { return	SourceId;	} set { SourceId		=	value ; } }
-		public		bool	IsInRegion(Vector3D point) => Cells.Any(region => App.Geometry.GeometryExtensions3.ContainsAllVertices(region, new List<Vector3D> { point }, true, 0.000001));
+		public		bool	IsInRegion(Vector3D point) => Cells.Any(region => App.Geometry.GeometryExtensions3.IsWithinRegion(region, new List<Vector3D> { point }, true, 0.000001));
 	}
 }

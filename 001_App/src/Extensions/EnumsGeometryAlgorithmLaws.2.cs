@@ -36,27 +36,27 @@ namespace Extensions
                            public static SimplePipe Transform( this SimplePipe pipe, Matrix4x4 matrix, double tolerance = 1e-6 )
                            { if ( !GeometryExtensions3.IsRotationMatrix( matrix , tolerance) ) { Logger.Log( StringTable.InvalidTransformMessage() ); return null; }
                              var copy = Cloner.DeepClone<SimplePipe>( pipe );
-                             copy.StartNode = GeometryExtensions2.Transform( copy.StartNode, matrix);
-                             copy.EndNode = GeometryExtensions2.Transform( copy.EndNode, matrix);
+                             copy.StartNode = GeometryExtensions2.TransformBy( copy.StartNode, matrix);
+                             copy.EndNode = GeometryExtensions2.TransformBy( copy.EndNode, matrix);
                              // The offset is built from the original untransformed nodes, then
                              // rotated and measured against the transformed ones to carry the
                              // elevation through the rotation.
                              LineSegment line = new LineSegment { First = pipe.StartNode, Second = pipe.EndNode };
                              Vector3 offset = GeometryExtensions3.OffsetCurve( line, pipe.Elevation );
-                             Vector3 transformed = GeometryExtensions2.Transform( offset, matrix );
+                             Vector3 transformed = GeometryExtensions2.TransformBy( offset, matrix );
                              copy.Elevation = ProfileExtensions.AngleBetween( transformed, new LineSegment { First = copy.StartNode, Second = copy.EndNode } );
                              return copy; }
                              
                            public static ComplexPipe Transform( this ComplexPipe pipe, Matrix4x4 matrix, double tolerance = 1e-6 )
                            { if ( !GeometryExtensions3.IsRotationMatrix( matrix , tolerance) ) { Logger.Log( StringTable.InvalidTransformMessage() ); return null; }
                              var copy = Cloner.DeepClone<ComplexPipe>( pipe );
-                             copy.InletNode = GeometryExtensions2.Transform( copy.InletNode, matrix);
-                             copy.OutletNode = GeometryExtensions2.Transform( copy.OutletNode, matrix);
+                             copy.InletNode = GeometryExtensions2.TransformBy( copy.InletNode, matrix);
+                             copy.OutletNode = GeometryExtensions2.TransformBy( copy.OutletNode, matrix);
                              // The line uses the original nodes so the offset matches the
                              // untransformed geometry before it is rotated.
                              LineSegment line = new LineSegment { First = pipe.InletNode, Second = pipe.OutletNode };
                              Vector3 offset = GeometryExtensions3.OffsetCurve( line, pipe.Length );
-                             Vector3 transformed = GeometryExtensions2.Transform( offset, matrix );
+                             Vector3 transformed = GeometryExtensions2.TransformBy( offset, matrix );
                              copy.Length = ProfileExtensions.AngleBetween( transformed, new LineSegment { First = copy.InletNode, Second = copy.OutletNode } );
                              return copy; }
 }

@@ -115,7 +115,7 @@ namespace GeoClustering
             {
                 // Hole membership is checked before the outer contour because a point inside a
                 // hole is also inside the contour.
-                if (GeometryExtensions3.ContainsArcVertices(o, j, true, 1e-06))
+                if (GeometryExtensions3.IsWithinRegion(o, j, true, 1e-06))
                 {
                     return GeometryExtensions.Project(((Contact)(o)), j[0]);
                 }
@@ -123,7 +123,7 @@ namespace GeoClustering
             CompositeCurve k = ShapeExtensions.ToContourOfRegion(g);
             // A point inside the contour and outside every hole is returned as projected, so for
             // such points the distance from h is its distance to the plane.
-            return (GeometryExtensions3.ContainsArcVertices(k, j, true, 1e-06) ? j[0] : GeometryExtensions.Project(((Contact)(k)), j[0]));
+            return (GeometryExtensions3.IsWithinRegion(k, j, true, 1e-06) ? j[0] : GeometryExtensions.Project(((Contact)(k)), j[0]));
         }
         
         /// <summary>
@@ -632,13 +632,13 @@ namespace GeoClustering
                     return false;
                 }
             }
-            if ((false == GeometryExtensions3.ContainsArcVertices(ShapeExtensions.ToContourOfRegion(h), g, i, j)))
+            if ((false == GeometryExtensions3.IsWithinRegion(ShapeExtensions.ToContourOfRegion(h), g, i, j)))
             {
                 return false;
             }
             foreach (CompositeCurve t in ShapeExtensions.GetSubPaths(h))
             {
-                if (GeometryExtensions3.ContainsArcVertices(t, g, (i == false), j))
+                if (GeometryExtensions3.IsWithinRegion(t, g, (i == false), j))
                 {
                     return false;
                 }

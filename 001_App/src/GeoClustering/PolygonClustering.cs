@@ -1186,7 +1186,7 @@ namespace GeoClustering
                 {
                     // Only cutter pieces whose sample centroid lies inside the outline are kept.
                     // Parts of a cutter that run outside the region add no edges.
-                    if (outline.ContainsAllVertices(new List<Vector3D> { GeometryExtensions3.PointCentroid(piece.SamplePoints()) }, false, tolerance)) pieces.Add(piece);
+                    if (outline.IsWithinRegion(new List<Vector3D> { GeometryExtensions3.PointCentroid(piece.SamplePoints()) }, false, tolerance)) pieces.Add(piece);
                 }
             }
 
@@ -1336,7 +1336,7 @@ namespace GeoClustering
                 IPersistable region = regions[i];
                 // The hole goes to the first region whose outline contains it. If none does, it is
                 // silently dropped.
-                if (region.ToContourOfRegion().ContainsCurve(outline, true, tolerance))
+                if (region.ToContourOfRegion().IsWithinRegion(outline, true, tolerance))
                 {
                     List<IPersistable> holes = region.GetSubRegions();
                     holes.Add(hole);

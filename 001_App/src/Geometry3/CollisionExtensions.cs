@@ -195,7 +195,7 @@ namespace Geometry3
                 Diagnostics.Logger.LogError(StringTable.MissingLinkMessage());
                 return new List<Contact>();
             }
-            return GeometryExtensions3.ExpandComponent(b.Target3).Cast<Contact>().ToList();
+            return GeometryExtensions3.ExpandInstrument(b.Target3).Cast<Contact>().ToList();
         }
 
         public static List<Contact> GetSegments(this Workspace b)

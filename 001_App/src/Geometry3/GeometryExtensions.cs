@@ -166,7 +166,7 @@ namespace Geometry3
             }
             ComponentNode levelCreate = Cloner.ShallowClone<ComponentNode>(levelHost);
             // Null input throws here, because no null check comes before it.
-            levelCreate.Body = GeometryExtensions2.Move(levelCreate.Body, transformMove);
+            levelCreate.Body = GeometryExtensions2.TransformBy(levelCreate.Body, transformMove);
 
             return levelCreate;
         }
@@ -182,7 +182,7 @@ namespace Geometry3
             // target.
             ProjectItemLink creator = Cloner.ShallowClone<ProjectItemLink>(known);
             creator.Target3 = GeometryExtensions2.TransformItem(creator.Target3, transformMove);
-            creator.Link = GeometryExtensions2.Move(creator.Link, transformMove);
+            creator.Link = GeometryExtensions2.TransformBy(creator.Link, transformMove);
             return creator;
         }
         #endregion

@@ -86,7 +86,7 @@ namespace Geometry4
             // the matrix.
             var ori = new Geometry.LineSegment() { First = i.PrimaryKey.Source, Second = i.SecondaryKey.Source };
             var entityAxis = App.Geometry.GeometryExtensions3.OffsetCurve(ori, i.Weight);
-            var transformedAixs = App.Geometry.GeometryExtensions2.Transform(entityAxis, translation);
+            var transformedAixs = App.Geometry.GeometryExtensions2.TransformBy(entityAxis, translation);
             var transformedAixs_end = new Geometry.LineSegment() { First = constructed.PrimaryKey.Source, Second = constructed.SecondaryKey.Source };
             constructed.Weight = ProfileExtensions.AngleBetween(transformedAixs, transformedAixs_end);
             return constructed;
@@ -107,7 +107,7 @@ namespace Geometry4
             constructed.Tail = constructed.Tail.Transform(translation, rounder);
             // This applies the same angle carry-over as the DataRecord overload. Ratio plays the
             // role of the weight and is measured against the transformed head-to-tail line.
-            var transformCarts = App.Geometry.GeometryExtensions2.Transform(App.Geometry.GeometryExtensions3.OffsetCurve(new Geometry.LineSegment() { First = i.Head.Source, Second = i.Tail.Source }, i.Ratio), translation);
+            var transformCarts = App.Geometry.GeometryExtensions2.TransformBy(App.Geometry.GeometryExtensions3.OffsetCurve(new Geometry.LineSegment() { First = i.Head.Source, Second = i.Tail.Source }, i.Ratio), translation);
             constructed.Ratio = ProfileExtensions.AngleBetween(transformCarts, new Geometry.LineSegment() { First = constructed.Head.Source, Second = constructed.Tail.Source });
             return constructed;
         }

@@ -736,8 +736,8 @@ namespace Geometry4
                 return null;
             }
             App.Models3.Route constructed = Diagnostics.Cloner.DeepClone(i);
-            constructed.Source = App.Geometry.GeometryExtensions2.Transform(constructed.Source, translation);
-            constructed.Target = constructed.Target == null ? null : App.Geometry.GeometryExtensions2.Transform(constructed.Target, translation);
+            constructed.Source = App.Geometry.GeometryExtensions2.TransformBy(constructed.Source, translation);
+            constructed.Target = constructed.Target == null ? null : App.Geometry.GeometryExtensions2.TransformBy(constructed.Target, translation);
             return constructed;
         }
 
@@ -762,7 +762,7 @@ namespace Geometry4
             constructed.Lines = new List<App.Models3.SampleBatch>(i.Lines);
             for (var v = 0; v < axis2plcsForDist.Count; v++)
             {
-                var direction = App.Geometry.GeometryExtensions2.Transform(axis2plcsForDist[v], translation).AxisX;
+                var direction = App.Geometry.GeometryExtensions2.TransformBy(axis2plcsForDist[v], translation).AxisX;
                 constructed.Lines[v] = constructed.Lines[v].OffsetItem(constructed, direction);
             }
             return constructed;
@@ -802,7 +802,7 @@ namespace Geometry4
             constructed.Entries = constructed.Entries.Select(j => j.Transform(translation, rounder)).ToList();
             constructed.Children = constructed.Children.Select(j => j.Transform(translation, rounder)).ToList();
             var axis2plcsForDist = DynamicBindingHelpers.ToAxisSet(i);
-            var axis = axis2plcsForDist == null ? null : App.Geometry.GeometryExtensions2.Transform(axis2plcsForDist, translation);
+            var axis = axis2plcsForDist == null ? null : App.Geometry.GeometryExtensions2.TransformBy(axis2plcsForDist, translation);
             if (axis != null) constructed.Scale = SectionCalculator.ComputeAlignmentFactor(axis.AxisZ, axis.AxisX);
             else Logger.LogWarning(StringTable.CatalogAxisMessage());
             return constructed;
@@ -823,7 +823,7 @@ namespace Geometry4
             App.Models3.Track constructed = Diagnostics.Cloner.DeepClone(i);
             constructed.Origin20 = App.Geometry.GeometryExtensions2.TransformItem(constructed.Origin20, translation);
             var axis2plcsForDist = DynamicBindingHelpers.ToAxisSet(i);
-            var axis = axis2plcsForDist == null ? null : App.Geometry.GeometryExtensions2.Transform(axis2plcsForDist, translation);
+            var axis = axis2plcsForDist == null ? null : App.Geometry.GeometryExtensions2.TransformBy(axis2plcsForDist, translation);
             if (axis != null) constructed.Length = SectionCalculator.ComputeAlignmentFactor(axis.AxisZ, axis.AxisX);
             else Logger.LogWarning(StringTable.TrackAxisMessage());
             return constructed;

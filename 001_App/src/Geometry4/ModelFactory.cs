@@ -1916,8 +1916,8 @@ namespace Geometry4
 
             // Each side is offset by half the thickness plus its own offset, on opposite sides of
             // the line.
-            LineSegment left = GeometryExtensions2.Translate(line, normal * (startOffset + thickness / 2));
-            LineSegment right = GeometryExtensions2.SwapSegmentEnds(GeometryExtensions2.Translate(line, normal * (endOffset + thickness / 2) * -1));
+            LineSegment left = GeometryExtensions2.x8fe147696fbf47f3(line, normal * (startOffset + thickness / 2));
+            LineSegment right = GeometryExtensions2.SwapSegmentEnds(GeometryExtensions2.x8fe147696fbf47f3(line, normal * (endOffset + thickness / 2) * -1));
             sectionOutline.Curves = new List<Curve2>
             {
                 left,
@@ -1927,7 +1927,7 @@ namespace Geometry4
             };
 
             // The layer is a vertical rectangle from the line up to the given height.
-            LineSegment top = GeometryExtensions2.SwapSegmentEnds(GeometryExtensions2.Translate(line, Vector3.UnitZ * height));
+            LineSegment top = GeometryExtensions2.SwapSegmentEnds(GeometryExtensions2.x8fe147696fbf47f3(line, Vector3.UnitZ * height));
             layerOutline.Curves = new List<Curve2>
             {
                 line,

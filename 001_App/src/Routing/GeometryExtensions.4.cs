@@ -182,7 +182,7 @@ namespace Routing
 			{
 				// Kind0 is handled by the general containment test instead of the planar integer
 				// projection used below.
-				if (bc == SharedKindI.Kind0 )  return GeometryExtensions3.ContainsAllVertices(ba, bb, true, 1e-6);
+				if (bc == SharedKindI.Kind0 )  return GeometryExtensions3.IsWithinRegion(ba, bb, true, 1e-6);
 
                 double scale = 1 / be;
 				// The ring is scaled by the fixed 1e6 while test points use 1/be, so both sit on

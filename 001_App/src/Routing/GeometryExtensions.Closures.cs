@@ -99,7 +99,7 @@ namespace Routing
 
             public bool IsNearRegion(LineSegment segment) => GeometryExtensions3.DistanceToEdge(Reference, segment) <= Tolerance;
 
-            public bool HasItemNear(Vector3D point) => Items.Any(item => GeometryExtensions3.Distance(point, item) <= Tolerance);
+            public bool HasItemNear(Vector3D point) => Items.Any(item => GeometryExtensions3.Length(point, item) <= Tolerance);
         }
 
         /// <summary>IsReachable(Network2, Element2): each edge point of the network is reachable for the element.</summary>

@@ -75,8 +75,8 @@ namespace Routing
         /// <summary>HasConflict: a point lies on an edge, or on an edge the network groups with it.</summary>
         public static bool IsCoincident(this Polyline edge, Vector3D point, Network2 network)
         {
-            if (GeometryExtensions3.Distance(point, edge) <= 1e-06) return true;
-            return network != null && network.EdgeGroups.TryGetValue(edge, out List<Polyline> group) && group.Any(item => GeometryExtensions3.Distance(point, item) <= 1e-06);
+            if (GeometryExtensions3.Length(point, edge) <= 1e-06) return true;
+            return network != null && network.EdgeGroups.TryGetValue(edge, out List<Polyline> group) && group.Any(item => GeometryExtensions3.Length(point, item) <= 1e-06);
         }
 
         public static bool IsCoincident(this Vector3D point, Polyline edge, Network2 network) => IsCoincident(edge, point, network);

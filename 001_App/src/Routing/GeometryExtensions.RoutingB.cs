@@ -104,7 +104,7 @@ namespace Routing
 
             public bool HasNearbyPoint(Vector3D point) => Context.Entries.Any(entry => entry.Corners.Any(corner => GeometryExtensions3.Distance(corner, point) <= 1e-06));
 
-            public bool HasNearbyEdge(Vector3D point) => Context.Entries.Any(entry => GeometryExtensions3.Distance(point, entry) <= 1e-06);
+            public bool HasNearbyEdge(Vector3D point) => Context.Entries.Any(entry => GeometryExtensions3.Length(point, entry) <= 1e-06);
         }
     }
 

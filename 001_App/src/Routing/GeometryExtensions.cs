@@ -374,7 +374,7 @@ namespace Routing
             Vector3 axis = GeometryExtensions3.Cross(start, end);
             // Turning by half the angle gives the unit direction midway between the two vectors.
             Matrix4x4 rotation = GeometryFactory.RotationAboutAxis(Vector3D.Zero, axis, halfAngle);
-            return GeometryExtensions2.Normalize(GeometryExtensions2.Transform(start, rotation));
+            return GeometryExtensions2.Normalize(GeometryExtensions2.TransformBy(start, rotation));
         }
 
         public static List<List<Cell>> PartitionIntoClusters(this List<Cell> cells, int clusterCount)

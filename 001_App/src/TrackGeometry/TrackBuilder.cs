@@ -465,11 +465,11 @@ namespace TrackGeometry
 			// Transform's return value is ignored for the wire frame points. These are updated
 			// only if Transform mutates its argument, while the mesh and decoration use the
 			// returned values.
-			bay.Skin.Items.ForEach(wire => GeometryExtensions2.Transform(wire.Primary.Frame.Left, matrix));
-			bay.Skin.Items.ForEach(wire => GeometryExtensions2.Transform(wire.Primary.Frame.Right, matrix));
+			bay.Skin.Items.ForEach(wire => GeometryExtensions2.TransformBy(wire.Primary.Frame.Left, matrix));
+			bay.Skin.Items.ForEach(wire => GeometryExtensions2.TransformBy(wire.Primary.Frame.Right, matrix));
 
-			bay.Transformation = GeometryExtensions2.Transform(bay.Transformation, matrix);
-			bay.Decoration = GeometryExtensions2.Transform(bay.Decoration, matrix);
+			bay.Transformation = GeometryExtensions2.TransformBy(bay.Transformation, matrix);
+			bay.Decoration = GeometryExtensions2.TransformBy(bay.Decoration, matrix);
 		}
 
 		public static ModelOptions CreateDefaultLayout(double x = 1)
@@ -2071,14 +2071,14 @@ namespace TrackGeometry
 				return;
 			}
 
-			section.Points = section.Points.Select(point => GeometryExtensions2.Transform(point, matrix)).ToList();
-			section.Controls = section.Controls.Select(point => GeometryExtensions2.Transform(point, matrix)).ToList();
+			section.Points = section.Points.Select(point => GeometryExtensions2.TransformBy(point, matrix)).ToList();
+			section.Controls = section.Controls.Select(point => GeometryExtensions2.TransformBy(point, matrix)).ToList();
 
 			// The offset polyline shares the point list, so it follows the points without being
 			// copied.
 			section.Offset.Corners = section.Points;
 
-			section.Location = GeometryExtensions2.Transform(section.Location, matrix);
+			section.Location = GeometryExtensions2.TransformBy(section.Location, matrix);
 			section.Link = CreateSectionLink(section.Points);
 		}
 

@@ -507,7 +507,7 @@ namespace App.Geometry
             Matrix4x4 toLocal = GeometryFactory.ChangeFrameMatrix(frame, new Frame2());
             // After moving into the plane frame, every point has Z close to 0. This lets Green's
             // theorem be applied with X and Y only.
-            curve = GeometryExtensions2.Transform(curve, toLocal);
+            curve = GeometryExtensions2.TransformBy(curve, toLocal);
 
             Vector3D firstPoint = curve.Points[0];
             int index = 1;
@@ -549,7 +549,7 @@ namespace App.Geometry
 
             // The centroid is found in the local frame and mapped back to world coordinates. A
             // zero area makes these divisions infinite or NaN.
-            Vector3D centroid = GeometryExtensions2.Transform(new Vector3D { X = momentX / area, Y = momentY / area }, GeometryExtensions2.Inverse(toLocal));
+            Vector3D centroid = GeometryExtensions2.TransformBy(new Vector3D { X = momentX / area, Y = momentY / area }, GeometryExtensions2.Inverse(toLocal));
 
             // Clockwise and counter-clockwise loops give opposite signs, so the area is reported
             // as an absolute value.

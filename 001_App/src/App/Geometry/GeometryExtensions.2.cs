@@ -48,14 +48,14 @@ namespace App.Geometry
                 // A piece is judged by its midpoint only. Its ends sit on crossing points, so they
                 // would count as inside either way.
                 var ts = new List<Vector3D>() { xi.PointAt(0.5) };
-                bool xk = second.ContainsAllVertices(ts, true, tolerance);
+                bool xk = second.IsWithinRegion(ts, true, tolerance);
                 if (xk) separatedCurves.Add(xi);
             }
 
             foreach (var xy in xys)
             {
                 var ts = new List<Vector3D>() { xy.PointAt(0.5) };
-                bool xk = first.ContainsAllVertices(ts, true, tolerance);
+                bool xk = first.IsWithinRegion(ts, true, tolerance);
                 if (xk) separatedCurves.Add(xy);
             }
 
@@ -77,7 +77,7 @@ namespace App.Geometry
                     {
                         // Coincident pieces can share both ends and still not match at their
                         // parameter midpoint. This flag records whether they do.
-                        var xQ = GeometryExtensions3.Matches(separatedCurves[t].ValueAtFraction(0.5, 1e-06), separatedCurves[i].ValueAtFraction(0.5, 1e-06), 1e-06);
+                        var xQ = GeometryExtensions3.IsAlmostEqual(separatedCurves[t].ValueAtFraction(0.5, 1e-06), separatedCurves[i].ValueAtFraction(0.5, 1e-06), 1e-06);
 
                         // When the pair agrees with the facing (same facing and matching
                         // midpoints, or opposite facing and differing ones), one copy is kept.
@@ -238,7 +238,7 @@ namespace App.Geometry
                     // 自身でなく かつ 重複してたら
                     if (t != i && IsCoincident(separatedCurves[t], separatedCurves[i], tolerance))
                     {
-                        var xQ = GeometryExtensions3.Matches(separatedCurves[t].ValueAtFractionDynamic(0.5, 1e-06), separatedCurves[i].ValueAtFractionDynamic(0.5, 1e-06), 1e-06);
+                        var xQ = GeometryExtensions3.IsAlmostEqual(separatedCurves[t].ValueAtFractionDynamic(0.5, 1e-06), separatedCurves[i].ValueAtFractionDynamic(0.5, 1e-06), 1e-06);
 
                         if (isOverlap && xQ || !isOverlap && !xQ)
                         {
@@ -470,7 +470,7 @@ namespace App.Geometry
                 for (int i = 0; i < curves.Count; i++)
                 {
                     // 自身でなく かつ 重複してたら
-                    if (t != i && curves[t].ContainsCurve(curves[i], true, tolerance))
+                    if (t != i && curves[t].IsWithinRegion(curves[i], true, tolerance))
                     {
                         curves.RemoveAt(i);
                         // After a removal, t is set to -1 so the loop restarts at 0 and all pairs
@@ -546,7 +546,7 @@ namespace App.Geometry
                             {
                                 // A piece whose midpoint lies inside any other outline in the
                                 // group is interior and is discarded.
-                                if (t != i && boxes[i].ContainsAllVertices(midpoints, true, 1e-06) && group[i].ContainsAllVertices(midpoints, false, tolerance))
+                                if (t != i && boxes[i].ContainsAllVertices(midpoints, true, 1e-06) && group[i].IsWithinRegion(midpoints, false, tolerance))
                                 {
                                     keep = false;
                                     break;
@@ -571,7 +571,7 @@ namespace App.Geometry
                         {
                             // Here a coincident pair with matching midpoints keeps one copy, and
                             // any other pair loses both. There is no facing check in this method.
-                            if (GeometryExtensions3.Matches(lines[t].ValueAtFraction(0.5, 1e-06), lines[i].ValueAtFraction(0.5, 1e-06), 1e-06))
+                            if (GeometryExtensions3.IsAlmostEqual(lines[t].ValueAtFraction(0.5, 1e-06), lines[i].ValueAtFraction(0.5, 1e-06), 1e-06))
                             {
                                 lines.RemoveAt(Math.Min(i, t));
 

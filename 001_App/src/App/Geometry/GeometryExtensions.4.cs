@@ -133,7 +133,7 @@ namespace App.Geometry
         /// </summary>
         public static PairHolder<Vector3D, Vector3D> ClosestPoints(this LineSegment first, LineSegment second, double tolerance = 0.000001)
         {
-            List<Vector3D> intersections = GeometryExtensions3.IntersectionPoints(first, second, 0.000001);
+            List<Vector3D> intersections = GeometryExtensions3.IntersectPaths(first, second, 0.000001);
             if (intersections.Count > 0)
             {
                 return new PairHolder<Vector3D, Vector3D>() { First = intersections[0], Second = intersections[0] };
@@ -171,7 +171,7 @@ namespace App.Geometry
         /// </summary>
         public static PairHolder<Vector3D, Vector3D> ClosestPoints(this LineSegment segment, CircularArc arc, double tolerance = 0.000001)
         {
-            List<Vector3D> intersections = GeometryExtensions3.IntersectionPoints(segment, arc, 0.000001);
+            List<Vector3D> intersections = GeometryExtensions3.IntersectPaths(segment, arc, 0.000001);
             if (intersections.Count > 0)
             {
                 return new PairHolder<Vector3D, Vector3D>() { First = intersections[0], Second = intersections[0] };
@@ -206,7 +206,7 @@ namespace App.Geometry
             // The segment is moved into the arc's plane, and its crossings with the arc are tried
             // as further seeds.
             LineSegment projected = GeometryExtensions2.RebaseSegment(segment, FitPlane(arc, 0.000001));
-            List<Vector3D> projectedHits = GeometryExtensions3.IntersectionPoints(projected, arc, 0.000001);
+            List<Vector3D> projectedHits = GeometryExtensions3.IntersectPaths(projected, arc, 0.000001);
             if (projectedHits.Count > 0)
             {
                 if (projectedHits.Count > 1)
@@ -252,7 +252,7 @@ namespace App.Geometry
         /// </summary>
         public static PairHolder<Vector3D, Vector3D> ClosestPoints(this LineSegment segment, Circle circle, double tolerance = 0.000001)
         {
-            List<Vector3D> intersections = GeometryExtensions3.IntersectionPoints(segment, circle, 0.000001);
+            List<Vector3D> intersections = GeometryExtensions3.IntersectPaths(segment, circle, 0.000001);
             if (intersections.Count > 0)
             {
                 return new PairHolder<Vector3D, Vector3D>() { First = intersections[0], Second = intersections[0] };
@@ -290,7 +290,7 @@ namespace App.Geometry
             else
                 candidate = GeometryExtensions3.ClosestPoint(segment, circle.Origin, false);
             LineSegment projected = GeometryExtensions2.RebaseSegment(segment, FitPlane(circle, 0.000001));
-            List<Vector3D> projectedHits = GeometryExtensions3.IntersectionPoints(projected, circle, 0.000001);
+            List<Vector3D> projectedHits = GeometryExtensions3.IntersectPaths(projected, circle, 0.000001);
             if (projectedHits.Count > 0)
             {
                 if (projectedHits.Count > 1)
@@ -345,7 +345,7 @@ namespace App.Geometry
         /// </summary>
         public static PairHolder<Vector3D, Vector3D> ClosestPoints(this CircularArc first, CircularArc second, double tolerance = 0.000001)
         {
-            List<Vector3D> intersections = GeometryExtensions3.IntersectionPoints(first, second, 0.000001);
+            List<Vector3D> intersections = GeometryExtensions3.IntersectPaths(first, second, 0.000001);
             if (intersections.Count > 0)
             {
                 return new PairHolder<Vector3D, Vector3D>() { First = intersections[0], Second = intersections[0] };

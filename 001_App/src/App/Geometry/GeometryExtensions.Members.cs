@@ -16,10 +16,6 @@ namespace App.Geometry
     {
         #region Plane fits under the callers' names
 
-        public static Pose GetPose(this Curve2 curve, double tolerance = 1e-6) => FitPlaneDynamic(curve, tolerance);
-
-        public static Pose GetPose(this ConstraintGroup group, double tolerance = 1e-6) => FitPlane(group, tolerance);
-
         /// <summary>The plane of a closed polyline: the plane fitted through its corners.</summary>
         public static Pose GetAnyPlaneOfPolyLoop(this Polyline polyline, double tolerance = 1e-6) => FitPlane(polyline.Corners, tolerance);
 

@@ -14,8 +14,6 @@ namespace App.Geometry
 
     public static partial class GeometryExtensions3
     {
-        public static bool ContainsAllVertices(this CompositeCurve composite, List<Vector3D> points, bool inside = true, double tolerance = 1e-06) => IsWithinRegion(composite, points, inside, tolerance);
-
         public static double Length(this Curve2 curve, Curve2 other, double tolerance = 1e-06)
         {
             var pair = GeometryExtensions.ClosestPointsOrdered(curve, other, tolerance);
@@ -51,10 +49,6 @@ namespace App.Geometry
 
     public static partial class GeometryExtensions3
     {
-        public static bool ContainsArcVertices(this CompositeCurve composite, List<Vector3D> points, bool inside = true, double tolerance = 1e-06) => IsWithinRegion(composite, points, inside, tolerance);
-
-        public static bool ContainsCurve(this CompositeCurve composite, Curve2 curve, bool inside = true, double tolerance = 1e-06) => IsWithinRegion(composite, curve, inside, tolerance);
-
         /// <summary>
         /// The diagonal of the box, from its minimum to its maximum corner.
         /// </summary>

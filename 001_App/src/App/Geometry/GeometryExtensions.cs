@@ -187,7 +187,7 @@ namespace App.Geometry
 
                     // A piece is kept only if its midpoint is inside the outline, with points on
                     // the outline's boundary counted.
-                    if (boxes[0].ContainsAllVertices (probe) && outline.ContainsVertices (probe, true, filter.Scale))
+                    if (boxes[0].ContainsAllVertices (probe) && outline.IsWithinRegion (probe, true, filter.Scale))
                         keep = true;
 
                     // The loop starts at 1 to skip the outline. A piece whose midpoint is inside
@@ -195,7 +195,7 @@ namespace App.Geometry
                     for (int k = 1; k < polylines.Count; k++)
                     {
                         if (boxes[k].ContainsAllVertices (probe, true, filter.Scale) &&
-                            polylines[k].ContainsVertices (probe, false, filter.Scale))
+                            polylines[k].IsWithinRegion (probe, false, filter.Scale))
                         {
                             keep = false;
                             break;

@@ -26,18 +26,18 @@ namespace App.Geometry
 			// trim handles it.
 			if (startExtension < 0d && endExtension < 0d)
 			{
-				return Trim(arc, startExtension, endExtension, false, tolerance);
+				return ExtendCurve(arc, startExtension, endExtension, false, tolerance);
 			}
 			// With mixed signs the trim is done first and the result is then extended. The
 			// remaining extension is non-negative, so the next call cannot trim again.
 			if (startExtension < 0d)
 			{
-				Curve2 trimmed = Trim(arc, startExtension, 0d, false, tolerance);
+				Curve2 trimmed = ExtendCurve(arc, startExtension, 0d, false, tolerance);
 				return ExtendCurve(trimmed, 0d, endExtension, true, tolerance);
 			}
 			if (endExtension < 0d)
 			{
-				Curve2 trimmed = Trim(arc, 0d, endExtension, false, tolerance);
+				Curve2 trimmed = ExtendCurve(arc, 0d, endExtension, false, tolerance);
 				return ExtendCurve(trimmed, startExtension, 0d, true, tolerance);
 			}
 
@@ -79,18 +79,18 @@ namespace App.Geometry
 			}
 			if (startExtension < 0d && endExtension < 0d)
 			{
-				return Trim(curve, startExtension, endExtension, false, tolerance);
+				return Extend(curve, startExtension, endExtension, false, tolerance);
 			}
 			if (startExtension < 0d)
 			{
-				curve = Trim(curve, startExtension, 0d, false, tolerance);
+				curve = Extend(curve, startExtension, 0d, false, tolerance);
 				// This recursive call gets only non-negative values, so it goes straight to the
 				// extension branch and stops there.
 				return Offset(curve, 0d, endExtension, tolerance);
 			}
 			if (endExtension < 0d)
 			{
-				curve = Trim(curve, 0d, endExtension, false, tolerance);
+				curve = Extend(curve, 0d, endExtension, false, tolerance);
 				return Offset(curve, startExtension, 0d, tolerance);
 			}
 

@@ -85,7 +85,7 @@ namespace App.Geometry
         {
             // The sideways direction is normal × (First − Second), scaled to the distance. The
             // optional flags and tolerances are not used.
-            return Translate(segment, Normalize(GeometryExtensions3.Cross(normal, segment.First - segment.Second)) * distance);
+            return x8fe147696fbf47f3(segment, Normalize(GeometryExtensions3.Cross(normal, segment.First - segment.Second)) * distance);
         }
 
         public static CircularArc xb1a1e8e3cf7c522e(this CircularArc arc, double distance, Vector3 normal, bool extend = false, double tolerance = 1e-06, double angleTolerance = 1e-06)
@@ -263,9 +263,9 @@ namespace App.Geometry
                 var closestEnd = GeometryExtensions3.ClosestPoint(curve, end);
                 var closestMiddle = GeometryExtensions3.ClosestPoint(curve, middle);
 
-                var tangentStart = GeometryExtensions3.TangentAt(curve, closestStart, tolerance);
-                var tangentEnd = GeometryExtensions3.TangentAt(curve, closestEnd, tolerance);
-                var tangentMiddle = GeometryExtensions3.TangentAt(curve, closestMiddle, tolerance);
+                var tangentStart = GeometryExtensions3.FindEdgeCrossing(curve, closestStart, tolerance);
+                var tangentEnd = GeometryExtensions3.FindEdgeCrossing(curve, closestEnd, tolerance);
+                var tangentMiddle = GeometryExtensions3.FindEdgeCrossing(curve, closestMiddle, tolerance);
 
                 var shiftStart = start - closestStart;
                 var shiftEnd = end - closestEnd;

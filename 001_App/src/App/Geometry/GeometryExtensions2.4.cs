@@ -42,9 +42,9 @@ namespace App.Geometry
                 // a chord of 1. The distance must not exceed the diameter 2r, or Math.Asin returns
                 // NaN.
                 if (curve is CircularArc)
-                    result.Add(TrimByDistances(curve as CircularArc, 2 * Math.Asin(startDistance / (2 * (curve as CircularArc).Radius)) * (curve as CircularArc).Radius, 2 * Math.Asin(endDistance / (2 * (curve as CircularArc).Radius)) * (curve as CircularArc).Radius, false, tolerance));
+                    result.Add(Extend(curve as CircularArc, 2 * Math.Asin(startDistance / (2 * (curve as CircularArc).Radius)) * (curve as CircularArc).Radius, 2 * Math.Asin(endDistance / (2 * (curve as CircularArc).Radius)) * (curve as CircularArc).Radius, false, tolerance));
                 else
-                    result.Add(TrimByDistances(curve as LineSegment, startDistance, endDistance, false, tolerance));
+                    result.Add(Extend(curve as LineSegment, startDistance, endDistance, false, tolerance));
             }
             else
             {
@@ -55,17 +55,17 @@ namespace App.Geometry
                     // is on the arc) goes through the chord-to-arc conversion. Either order of
                     // signs is handled, so each end is judged on its own.
                     if (startDistance >= 0 && endDistance >= 0)
-                        result.Add(TrimByDistances(curve as CircularArc, startDistance, endDistance, true, tolerance));
+                        result.Add(Extend(curve as CircularArc, startDistance, endDistance, true, tolerance));
                     else if (startDistance >= 0 && endDistance < 0)
-                        result.Add(TrimByDistances(curve as CircularArc, startDistance, 2 * Math.Asin(endDistance / (2 * (curve as CircularArc).Radius)) * (curve as CircularArc).Radius, true, tolerance));
+                        result.Add(Extend(curve as CircularArc, startDistance, 2 * Math.Asin(endDistance / (2 * (curve as CircularArc).Radius)) * (curve as CircularArc).Radius, true, tolerance));
                     else if (startDistance < 0 && endDistance >= 0)
-                        result.Add(TrimByDistances(curve as CircularArc, 2 * Math.Asin(startDistance / (2 * (curve as CircularArc).Radius)) * (curve as CircularArc).Radius, endDistance, true, tolerance));
+                        result.Add(Extend(curve as CircularArc, 2 * Math.Asin(startDistance / (2 * (curve as CircularArc).Radius)) * (curve as CircularArc).Radius, endDistance, true, tolerance));
                     else
-                        result.Add(TrimByDistances(curve as CircularArc, 2 * Math.Asin(startDistance / (2 * (curve as CircularArc).Radius)) * (curve as CircularArc).Radius, 2 * Math.Asin(endDistance / (2 * (curve as CircularArc).Radius)) * (curve as CircularArc).Radius, true, tolerance));
+                        result.Add(Extend(curve as CircularArc, 2 * Math.Asin(startDistance / (2 * (curve as CircularArc).Radius)) * (curve as CircularArc).Radius, 2 * Math.Asin(endDistance / (2 * (curve as CircularArc).Radius)) * (curve as CircularArc).Radius, true, tolerance));
                     
                 }
                 else
-                    result.Add(TrimByDistances(curve as LineSegment, startDistance, endDistance, true, tolerance));
+                    result.Add(Extend(curve as LineSegment, startDistance, endDistance, true, tolerance));
             }
             // This flattens composite results one level deep, in place. After InsertRange the loop
             // moves on past the first inserted curve. A composite nested inside another composite

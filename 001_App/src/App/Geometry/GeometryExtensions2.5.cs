@@ -226,7 +226,7 @@ namespace App.Geometry
             }
 
             Matrix4x4 matrix = GeometryFactory.LookAtMatrix(plane, direction);
-            return Transform(shape, matrix);
+            return TransformItem(shape, matrix);
         }
 
         public static Curve2 ClipCurve(this Ellipse2 shape, Pose plane, Vector3 direction)
@@ -234,7 +234,7 @@ namespace App.Geometry
             // An ellipse is always mapped through the look-at transform for this plane and
             // direction, with no special case for its orientation.
             Matrix4x4 matrix = GeometryFactory.LookAtMatrix(plane, direction);
-            return Transform(shape, matrix);
+            return TransformItem(shape, matrix);
         }
 
         public static LineSegment ClipSegment(this LineSegment shape, Pose plane, Vector3 direction)

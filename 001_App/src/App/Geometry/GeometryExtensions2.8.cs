@@ -361,7 +361,7 @@ namespace App.Geometry
             List<Vector3D> @internal = new List<Vector3D>();
             double num = v * v;
             //只考虑与圆弧平面的交点
-            Pose arcPlane = GeometryExtensions.GetPose(arc, 1e-06);
+            Pose arcPlane = GeometryExtensions.FitPlaneDynamic(arc, 1e-06);
             foreach (Vector3D item in points)
             {
                 Vector3D item1 = ProjectPointOntoPlane(item, arcPlane);

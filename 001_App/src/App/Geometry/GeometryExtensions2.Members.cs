@@ -10,7 +10,7 @@ namespace App.Geometry
 {
     /// <summary>
     /// Members of GeometryExtensions2 that its methods use and no file held: the per-type transform
-    /// overloads behind xd2d68041b53daa75, the transform and trim names the callers use, the lambda
+    /// overloads behind xd2d68041b53daa75, the lambda
     /// cache and the closure classes of the reflect, rebase, clip and normalize methods.
     /// </summary>
     public static partial class GeometryExtensions2
@@ -40,24 +40,6 @@ namespace App.Geometry
 
         public static CurvePair TransformBy(this CurvePair pair, Matrix4x4 transform) => new CurvePair { First = pair.First == null ? null : TransformItem(pair.First, transform), Second = pair.Second };
 
-        public static Vector3D Transform(this Vector3D point, Matrix4x4 transform) => TransformBy(point, transform);
-        public static LineSegment Transform(this LineSegment segment, Matrix4x4 transform) => TransformBy(segment, transform);
-        public static ParametricCurve Transform(this ParametricCurve curve, Matrix4x4 transform) => TransformBy(curve, transform);
-        public static Polyline Transform(this Polyline polyline, Matrix4x4 transform) => TransformBy(polyline, transform);
-        public static Curve2 Transform(this Curve2 curve, Matrix4x4 transform) => TransformItem(curve, transform);
-        public static Frame2 Move(this Frame2 frame, Matrix4x4 transform) => TransformBy(frame, transform);
-        public static Vector3D Move(this Vector3D point, Matrix4x4 transform) => TransformBy(point, transform);
-        public static Frame2 Transform(this Frame2 frame, Vector3 offset) => x8fe147696fbf47f3(frame, offset);
-        public static Vector3D Translate(this Vector3D point, Vector3 offset) => x8fe147696fbf47f3(point, offset);
-        public static Vector3D Offset(this Vector3D point, Vector3 offset) => x8fe147696fbf47f3(point, offset);
-        public static LineSegment Translate(this LineSegment segment, Vector3 offset) => x8fe147696fbf47f3(segment, offset);
-        #endregion
-
-        #region Trims under the callers' names
-        private static CompositeCurve Trim(this CompositeCurve curve, double startExtension, double endExtension, bool offset, double tolerance) => Extend(curve, startExtension, endExtension, offset, tolerance);
-        private static Curve2 Trim(this Curve2 curve, double startExtension, double endExtension, bool offset, double tolerance) => ExtendCurve(curve, startExtension, endExtension, offset, tolerance);
-        private static Curve2 TrimByDistances(this CircularArc arc, double startExtension, double endExtension, bool offset, double tolerance) => Extend(arc, startExtension, endExtension, offset, tolerance);
-        private static LineSegment TrimByDistances(this LineSegment segment, double startExtension, double endExtension, bool offset, double tolerance) => Extend(segment, startExtension, endExtension, offset, tolerance);
         #endregion
 
         #region Reversal of any curve

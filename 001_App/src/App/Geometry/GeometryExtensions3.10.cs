@@ -286,7 +286,7 @@ namespace App.Geometry
             {
                 // Each point is tested on its own, so the loop stops at the first point found
                 // inside. An empty list returns false.
-                if (ContainsArcVertices(polyline, new List<Vector3D>() { point }, inclusive, 1e-6)) return true;
+                if (IsWithinRegion(polyline, new List<Vector3D>() { point }, inclusive, 1e-6)) return true;
             }
             return false;
         }
@@ -466,7 +466,7 @@ namespace App.Geometry
             if (FlattenInstruments(composite).Any(DelegateCache.Instance.IsNotNearOne)) return false;
 
             // The cast throws InvalidCastException when the composite is not a Polygon.
-            var corners = GetCornerPoints((Polygon)composite, 1e-6, 1e-6);
+            var corners = GetVertices((Polygon)composite, 1e-6, 1e-6);
             // Exactly four corner points are required, and any other count fails.
             if (corners.Count != 4) return false;
             return HasValidPoints(corners, 1e-6);

@@ -216,7 +216,7 @@ namespace App.Geometry
                 // and the intersection becomes a quadratic.
                 Frame2 frame = GeometryFactory.PlaneFromPoints(E.Center, E.MajorAxis, E.MinorAxis);
                 Matrix4x4 matrix = GeometryFactory.InverseFrameMatrix(frame);
-                LineSegment local = GeometryExtensions2.Transform(line, matrix);
+                LineSegment local = GeometryExtensions2.TransformBy(line, matrix);
                 Vector3D p0 = local.First;
                 Vector3D p1 = local.Second;
                 double a = E.MajorRadius;
@@ -317,8 +317,8 @@ namespace App.Geometry
                 }
                 // Maps the local points back to world coordinates.
                 matrix = GeometryFactory.FrameToMatrix(frame);
-                candidates.Add(GeometryExtensions2.Transform(pt1, matrix));
-                if (!isSingle) candidates.Add(GeometryExtensions2.Transform(pt2, matrix));
+                candidates.Add(GeometryExtensions2.TransformBy(pt1, matrix));
+                if (!isSingle) candidates.Add(GeometryExtensions2.TransformBy(pt2, matrix));
             }
             if (line.IsClosed) return candidates;
             List<Vector3D> retVal = new List<Vector3D>();

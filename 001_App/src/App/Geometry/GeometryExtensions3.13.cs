@@ -362,7 +362,7 @@ namespace App.Geometry
             PairHolder<Vector3, Vector3> range = ValueRangeAtFraction(samples, u, v, tolerance);
             // The result is a plane through the surface point at (u, v), with the cross product of
             // the two returned vectors as its normal.
-            return GeometryFactory.CreatePlaneRay(PointAt(samples, u, v, true), Cross(range.First, range.Second));
+            return GeometryFactory.CreatePlaneRay(PointAtParameter(samples, u, v, true), Cross(range.First, range.Second));
         }
 
         public static LineSegment IntersectLines(this Pose first, Pose second, double tolerance = 1e-06)

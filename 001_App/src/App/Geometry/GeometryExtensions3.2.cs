@@ -338,7 +338,7 @@ namespace App.Geometry
 
             Vector3D center = CenterOfArc(arc, 1e-06);
             Vector3D midpoint = PointAt(arc, 0.5);
-            Pose rotatedAxes = GeometryExtensions.GetPose(arc, 1e-06);
+            Pose rotatedAxes = GeometryExtensions.FitPlaneDynamic(arc, 1e-06);
             Vector3D inArc = center + GeometryExtensions2.Normalize(GeometryExtensions2.ProjectPointOntoPlane(point, rotatedAxes) - center) * arc.Radius;
 
             // The projected point lies on the arc's sweep if it is no farther from the midpoint
@@ -367,7 +367,7 @@ namespace App.Geometry
             // Transform pt into the ellipse aligned coordinate system
             Frame2 transform = GeometryFactory.PlaneFromPoints(ellipse.Center, ellipse.MajorAxis, ellipse.MinorAxis);
             Matrix4x4 rotationMatrix = GeometryFactory.InverseFrameMatrix(transform);
-            Vector3D ptTransformed = GeometryExtensions2.Transform(point, rotationMatrix);
+            Vector3D ptTransformed = GeometryExtensions2.TransformBy(point, rotationMatrix);
 
             // Solve nearest point in transformed coordinate system
             Vector3D ptNearestTransformed = ProjectOntoEllipse(ellipse.MajorRadius, ellipse.MinorRadius, ptTransformed, tolerance);
@@ -376,7 +376,7 @@ namespace App.Geometry
             // world coordinates.
             rotationMatrix = GeometryFactory.FrameToMatrix(transform);
 
-            return GeometryExtensions2.Transform(ptNearestTransformed, rotationMatrix);
+            return GeometryExtensions2.TransformBy(ptNearestTransformed, rotationMatrix);
         }
 
         public static Vector3D ClosestPoint(this LineSegment segment, Vector3D point, bool unbounded = false)
@@ -432,7 +432,7 @@ namespace App.Geometry
 
         public static Vector3D ClosestPoint(this ConstraintGroup group, Vector3D point)
         {
-            Pose rotatedAxes = GeometryExtensions.GetPose(group, 1e-06);
+            Pose rotatedAxes = GeometryExtensions.FitPlane(group, 1e-06);
             Collections::List<Vector3D> pt = new Collections::List<Vector3D>() { GeometryExtensions2.ProjectPointOntoPlane(point, rotatedAxes) };
             foreach (Curve2 region in group.Children)
             {
@@ -693,7 +693,7 @@ namespace App.Geometry
         #region
         public static Collections::List<Vector3D> SamplePoints(this Circle circle)
         {
-            return Ling.ToList(new Vector3D[] { AnnuityValue(circle), PointAt(circle, 0.25), PointAt(circle, 0.5), PointAt(circle, 0.75), EndPoint(circle) });
+            return Ling.ToList(new Vector3D[] { AnnuityValue(circle), PointAt(circle, 0.25), PointAt(circle, 0.5), PointAt(circle, 0.75), AnnuityValue(circle) });
         }
         #endregion
 

@@ -320,7 +320,7 @@ namespace App.Geometry
                     points.Add((segLoc as Circle).PointAt(0.25));
                     points.Add((segLoc as Circle).PointAt(0.5));
                     points.Add((segLoc as Circle).PointAt(0.75));
-                    points.Add((segLoc as Circle).EndPoint());
+                    points.Add((segLoc as Circle).AnnuityValue());
                 }
                 else throw new NotImplementedException(StringTable.CachedString883() + segLoc.GetType().Name + StringTable.CachedString936());
             }
@@ -576,7 +576,7 @@ namespace App.Geometry
                 Angle = av.Radius,
                 Axis = GeometryExtensions.FitPlaneDynamic(av, 1e-06).Direction
             };
-            return o.ContainsCircleVertices(aw, ax, ay);
+            return o.IsWithinRegion(aw, ax, ay);
         }
         #endregion 包含判断
 

@@ -53,9 +53,9 @@ namespace App.Geometry
             {
                 foreach (Vector3D point in points)
                 {
-                    Vector3D local = GeometryExtensions2.Transform(point, toLocal);
+                    Vector3D local = GeometryExtensions2.TransformBy(point, toLocal);
                     if (Math.Abs(local.Z) > tolerance) return false;
-                    Vector3D projected = ProjectOntoEllipse(ellipse.MajorRadius, ellipse.MinorRadius, GeometryExtensions2.Transform(point, toLocal), tolerance);
+                    Vector3D projected = ProjectOntoEllipse(ellipse.MajorRadius, ellipse.MinorRadius, GeometryExtensions2.TransformBy(point, toLocal), tolerance);
                     if (DistanceSquared(projected, local) > toleranceSq) return false;
                 }
             }
@@ -70,7 +70,7 @@ namespace App.Geometry
             double innerMajor = majorRadius * ratio2, innerMinor = minorRadius * ratio2;
             foreach (Vector3D point in points)
             {
-                Vector3D local = GeometryExtensions2.Transform(point, toLocal);
+                Vector3D local = GeometryExtensions2.TransformBy(point, toLocal);
                 if (Math.Abs(local.Z) > tolerance) return false;
                 double x = local.X, y = local.Y;
                 double kx = x / majorRadius, ky = y / minorRadius;
@@ -180,7 +180,7 @@ namespace App.Geometry
                     {
                         alignment.Reference = GeometryFactory.RandomNormal(plane, true, -1);
                     }
-                    Vector3D end = GeometryExtensions2.Translate(projected, alignment.Reference);
+                    Vector3D end = GeometryExtensions2.x8fe147696fbf47f3(projected, alignment.Reference);
                     LineSegment ray = new LineSegment() { First = projected, Second = end };
                     ray.IsClosed = true;
                     List<Vector3D> intersections = new List<Vector3D>();
@@ -300,7 +300,7 @@ namespace App.Geometry
                 {
                     alignment.Reference = GeometryFactory.RandomNormal(plane, true, -1);
                 }
-                Vector3D end = GeometryExtensions2.Translate(projected, alignment.Reference);
+                Vector3D end = GeometryExtensions2.x8fe147696fbf47f3(projected, alignment.Reference);
                 LineSegment ray = new LineSegment() { First = projected, Second = end };
                 ray.IsClosed = true;
                 List<Vector3D> intersections = new List<Vector3D>();

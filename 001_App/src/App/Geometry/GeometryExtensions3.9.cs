@@ -65,7 +65,7 @@ namespace App.Geometry
                 // A hit only counts when it lies inside the bounding box and on the polyline
                 // itself. A crossing with the unbounded pose outside the polyline's extent is
                 // ignored.
-                if (root.ContainsVertex(it, true, dis) && rev.ContainsVertices(new List<Vector3D> { it }, false, dis)) jds.Add(it);
+                if (root.ContainsVertex(it, true, dis) && rev.IsWithinRegion(new List<Vector3D> { it }, false, dis)) jds.Add(it);
             }
             
             // Each crossing is counted once: clustering merges hits that land on a shared vertex

@@ -39,11 +39,6 @@ namespace App.Geometry
         #region End points
         public static Vector3D EndPoint(this CircularArc arc) => PointAtParameter(arc, 1d);
 
-        /// <summary>A full circle ends where it starts.</summary>
-        public static Vector3D EndPoint(this Circle circle) => AnnuityValue(circle);
-
-        public static Vector3D EndPoint(this Ellipse2 ellipse) => PerpetuityValue(ellipse);
-
         public static Vector3D EndPoint(this LineSegment segment) => segment.Second;
 
         public static Vector3D EndPoint(this ParametricCurve curve) => PointAtParameter(curve, 1d, true);
@@ -67,8 +62,8 @@ namespace App.Geometry
             switch (curve)
             {
                 case CircularArc arc: return EndPoint(arc);
-                case Circle circle: return EndPoint(circle);
-                case Ellipse2 ellipse: return EndPoint(ellipse);
+                case Circle circle: return AnnuityValue(circle);
+                case Ellipse2 ellipse: return PerpetuityValue(ellipse);
                 case LineSegment segment: return EndPoint(segment);
                 case ParametricCurve parametric: return EndPoint(parametric);
                 case CompositeCurve composite: return EndPoint(composite);
@@ -106,9 +101,6 @@ namespace App.Geometry
                 if (AngleTo(kept[i] - kept[i - 1], kept[i + 1] - kept[i]) <= angleDegrees * Math.PI / 180d) kept.RemoveAt(i);
             return kept;
         }
-
-        /// <summary>The distance from a point to the nearest point of a polyline (= Length).</summary>
-        public static double Distance(this Vector3D point, Polyline polyline) => Length(point, polyline);
 
         /// <summary>The signed length of the step from one point to another along a direction (= Routing DotWithDirection).</summary>
         public static double DistanceAlong(this Vector3D from, Vector3D to, Vector3 direction) => global::Routing.GeometryExtensions.DotWithDirection(from, to, direction);
@@ -149,8 +141,6 @@ namespace App.Geometry
         #endregion
 
         #region Comparisons
-        public static bool Matches(this Vector3 first, Vector3 second, double tolerance = 1e-6) => IsAlmostEqual(first, second, tolerance);
-
         /// <summary>Parallel in either direction.</summary>
         public static bool IsParallel(this Vector3 first, Vector3 second, double tolerance = 1e-6) => CompareDirection(first, second, tolerance) != 0;
 
@@ -213,18 +203,6 @@ namespace App.Geometry
         #endregion
 
         #region Containment under the callers' names
-        public static bool ContainsAllVertices(this Polyline polyline, List<Vector3D> points, bool inside = true, double tolerance = 1e-6) => IsWithinRegion(polyline, points, inside, tolerance);
-
-        public static bool ContainsVertices(this Polyline polyline, List<Vector3D> points, bool inside = true, double tolerance = 1e-6) => IsWithinRegion(polyline, points, inside, tolerance);
-
-        public static bool ContainsArcVertices(this Polyline polyline, List<Vector3D> points, bool inside = true, double tolerance = 1e-6) => IsWithinRegion(polyline, points, inside, tolerance);
-
-        public static bool ContainsCircleVertices(this Circle circle, List<Vector3D> points, bool inside = true, double tolerance = 1e-6) => IsWithinRegion(circle, points, inside, tolerance);
-
-        public static bool ContainsCurve(this Polyline polyline, Curve2 curve, bool inside = true, double tolerance = 1e-6) => IsWithinRegion(polyline, curve, inside, tolerance);
-
-        public static bool ContainsRegion(this CompositeCurve composite, Curve2 curve, bool inside = true, double tolerance = 1e-6) => IsWithinRegion(composite, curve, inside, tolerance);
-
         /// <summary>The twelve edges of a box.</summary>
         public static List<LineSegment> ToEdges(this BoundingBox box)
         {
@@ -239,11 +217,6 @@ namespace App.Geometry
         }
         #endregion
 
-        #region Intersections
-        public static List<Vector3D> IntersectionPoints(this Curve2 curve, Curve2 other, double tolerance = 1e-6) => IntersectPaths(curve, other, tolerance);
-
-        #endregion
-
         #region Vertices
         /// <summary>The corners of a closed chain: the start of each part; an open chain has none.</summary>
         public static List<Vector3D> GetLines(this CompositeCurve composite, double tolerance = 1e-6)
@@ -256,8 +229,6 @@ namespace App.Geometry
 
         public static List<Vector3D> GetVertices(this Curve2 curve, double closeTolerance = 1e-6, double pointTolerance = 1e-6) => curve is Contour contour ? ToVertexList(contour, closeTolerance) : AsPointList(curve);
 
-        public static List<Vector3D> GetCornerPoints(this Curve2 curve, double closeTolerance = 1e-6, double pointTolerance = 1e-6) => GetVertices(curve, closeTolerance, pointTolerance);
-
         public static List<Vector3D> SamplePoints(this Curve2 curve, double tolerance, double pointTolerance = 1e-6) => AsPointList(curve);
         #endregion
 
@@ -268,13 +239,7 @@ namespace App.Geometry
         /// <summary>A chain encloses the area of its curve loop (arcs included).</summary>
         public static double Area(this CompositeCurve composite, double tolerance = 1e-06) => Area((Polygon)composite, tolerance);
 
-        public static Vector3 TangentAt(this Curve2 curve, Vector3D point, double tolerance = 1e-6) => FindEdgeCrossing(curve, point, tolerance);
-
-        public static Vector3D PointAt(this SampleSet surface, double u, double v, bool normalize = true) => PointAtParameter(surface, u, v, normalize);
-
         public static int[] ToIndexArray(this IndexRange range) => GetNodeIndices(range).ToArray();
-
-        public static IEnumerable<Curve2> ExpandComponent(this Curve2 curve) => ExpandInstrument(curve);
 
         /// <summary>The links of a shape with holes: its outline (the holes are its segments, GetGroupSegments).</summary>
         private static List<Curve2> x2251780e6e40f6ce(this ConstraintGroup group) => new List<Curve2> { group.Parent };

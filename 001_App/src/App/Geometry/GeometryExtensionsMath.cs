@@ -67,7 +67,7 @@ namespace App.Geometry
                 // nearest enclosing shape.
                 for (int index = flagged.Count - 1; index >= 0; index--)
                 {
-                    if (GeometryExtensions3.ContainsAllVertices(flagged[index].Item1, polyline.Corners, true, filter.Tolerance))
+                    if (GeometryExtensions3.IsWithinRegion(flagged[index].Item1, polyline.Corners, true, filter.Tolerance))
                     {
                         // Each nesting level flips the flag: outline, hole, island outline, and so
                         // on. A shape inside a hole becomes an outline again.
@@ -155,7 +155,7 @@ namespace App.Geometry
             {
                 for (int index = 0; index < groups.Count; index++)
                 {
-                    if (GeometryExtensions3.ContainsAllVertices(groups[index][0], hole.Corners, true, tolerance))
+                    if (GeometryExtensions3.IsWithinRegion(groups[index][0], hole.Corners, true, tolerance))
                     {
                         groups[index].Add(hole);
                         break;
@@ -193,7 +193,7 @@ namespace App.Geometry
             {
                 for (int index = 0; index < groups.Count; index++)
                 {
-                    if (GeometryExtensions3.ContainsRegion(groups[index][0], (Curve2)hole, true, tolerance))
+                    if (GeometryExtensions3.IsWithinRegion(groups[index][0], (Curve2)hole, true, tolerance))
                     {
                         groups[index].Add(hole);
                         break;

@@ -588,7 +588,7 @@ namespace App.RebarGeometry
 
             internal bool MatchesLineWithTolerance(Polyline ay)
             {
-                return GeometryExtensions3.ContainsAllVertices(ay, new List<Vector3D>() { Line }, true, 1e-06);
+                return GeometryExtensions3.IsWithinRegion(ay, new List<Vector3D>() { Line }, true, 1e-06);
             }
         }
 

@@ -724,7 +724,7 @@ public class PlanExportContext : IExportContext2D
 					Vector3D point = list[index];
 					// Every rule is cast to Curve2 here, so this depends on all rules being Curve2
 					// once any one of them is.
-					if (rules.Any((Diagram.Model.ISharedSettings rule) => GeometryExtensions3.Distance(point, (rule as Diagram.Model.Curve2).Curvature) < 1E-06))
+					if (rules.Any((Diagram.Model.ISharedSettings rule) => GeometryExtensions3.Length(point, (rule as Diagram.Model.Curve2).Curvature) < 1E-06))
 					{
 						list.RemoveAt(index);
 					}

@@ -156,7 +156,7 @@ namespace App.RebarGeometry
             if (regions != null)
             {
                 List<Vector3D> projectedPoint = new List<Vector3D>() { ElementConverters.XyzToPointData(PointTransforms.ProjectOntoPlane(point, viewPlane)) };
-                if (regions.All(region => !GeometryExtensions3.ContainsAllVertices(region, projectedPoint, true, 0.000001)))
+                if (regions.All(region => !GeometryExtensions3.IsWithinRegion(region, projectedPoint, true, 0.000001)))
                 {
                     // The break leaves only the inner loop. A later loop with an inside vertex
                     // overwrites the point chosen from an earlier loop.
@@ -168,7 +168,7 @@ namespace App.RebarGeometry
                             if (linkInstance != null)
                                 vertex = transform.OfPoint(vertex);
                             Vector3D projectedVertex = ElementConverters.XyzToPointData(PointTransforms.ProjectOntoPlane(vertex, viewPlane));
-                            if (regions.Any(region => GeometryExtensions3.ContainsAllVertices(region, new List<Vector3D>() { projectedVertex }, true, 0.000001)))
+                            if (regions.Any(region => GeometryExtensions3.IsWithinRegion(region, new List<Vector3D>() { projectedVertex }, true, 0.000001)))
                             {
                                 point = vertex;
                                 break;
@@ -214,7 +214,7 @@ namespace App.RebarGeometry
             if (regions != null)
             {
                 List<Vector3D> projectedPoint = new List<Vector3D>() { ElementConverters.XyzToPointData(PointTransforms.ProjectOntoPlane(point, viewPlane)) };
-                if (regions.All(region => !GeometryExtensions3.ContainsAllVertices(region, projectedPoint, true, 0.000001)))
+                if (regions.All(region => !GeometryExtensions3.IsWithinRegion(region, projectedPoint, true, 0.000001)))
                 {
                     foreach (IList<BoundarySegment> loop in space.GetBoundarySegments(BoundaryOptions))
                     {
@@ -222,7 +222,7 @@ namespace App.RebarGeometry
                         {
                             XYZ vertex = segment.GetCurve().GetEndPoint(0);
                             Vector3D projectedVertex = ElementConverters.XyzToPointData(PointTransforms.ProjectOntoPlane(vertex, viewPlane));
-                            if (regions.Any(region => GeometryExtensions3.ContainsAllVertices(region, new List<Vector3D>() { projectedVertex }, true, 0.000001)))
+                            if (regions.Any(region => GeometryExtensions3.IsWithinRegion(region, new List<Vector3D>() { projectedVertex }, true, 0.000001)))
                             {
                                 point = vertex;
                                 break;

@@ -414,7 +414,7 @@ namespace App.ReferenceLevels
         // extracted.
         packed = GeometryExtensions2.CloseLoop(packed, 1e-6);
 
-        return GeometryExtensions3.GetCornerPoints(packed, 1e-6, 1e-6).Select(K => ElementConverters.ToXyz(K)).ToList();
+        return GeometryExtensions3.GetVertices(packed, 1e-6, 1e-6).Select(K => ElementConverters.ToXyz(K)).ToList();
       }
 
     public static string GetSpatialLabel(this SpatialElement spatialElement)

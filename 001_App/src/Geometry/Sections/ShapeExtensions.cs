@@ -55,7 +55,7 @@ namespace Geometry.Sections
         for (var outer = 0; outer < regions.Count; outer++)
         for (var inner = 0; inner < regions.Count; inner++)
         if (outer != inner)
-        if (GeometryExtensions3.ContainsAllVertices(regions[outer], new List<Vector3D> {GeometryExtensions3.GetValue(regions[inner])}, true, Tolerance))
+        if (GeometryExtensions3.IsWithinRegion(regions[outer], new List<Vector3D> {GeometryExtensions3.GetValue(regions[inner])}, true, Tolerance))
           depths[inner]++;
 
       // Even depth adds the region and odd depth subtracts it, so a hole inside an outline counts
@@ -1609,7 +1609,7 @@ namespace Geometry.Sections
         for (var outer = 0; outer < regions.Count; outer++)
         for (var inner = 0; inner < regions.Count; inner++)
         if (outer != inner)
-        if (GeometryExtensions3.ContainsAllVertices(regions[outer], new List<Vector3D> {GeometryExtensions3.GetValue(regions[inner])}, true, Tolerance))
+        if (GeometryExtensions3.IsWithinRegion(regions[outer], new List<Vector3D> {GeometryExtensions3.GetValue(regions[inner])}, true, Tolerance))
           depths[inner]++;
 
       // Here regions at depth zero are dropped before the signs are set. Of the rest, odd depths
