@@ -16,13 +16,6 @@ namespace Annotations2
         public virtual int CategoryId { get; set; }
         /// <summary>The tag type placed for the category; -1 when none is set.</summary>
         public virtual int TagTypeId { get; set; } = -1;
-
-        public bool x46cb37fcc98ccd47 { get => IsEnabled; set => IsEnabled = value; }
-        public bool x1a3884462e0a91c1 { get => RemoveExisting; set => RemoveExisting = value; }
-        public bool xb3aae810664f14e1 { get => UseTagTypes; set => UseTagTypes = value; }
-        public bool x677a3761ae2d11ff { get => TagMarked; set => TagMarked = value; }
-        public int xede923f8431974c1 { get => CategoryId; set => CategoryId = value; }
-        public int x31e71640228bd994 { get => CategoryId; set => CategoryId = value; }
     }
 
     /// <summary>Tagging settings of a category whose elements are tagged by group, with its tag bindings.</summary>
@@ -45,8 +38,6 @@ namespace Annotations2
     {
         public virtual FilterSettings Value { get; set; } = new FilterSettings();
         public virtual CategoryValue CategoryValue => new CategoryValue(Value?.CategoryId);
-        public FilterSettings x44db9625b8387c1b { get => Value; set => Value = value; }
-        public FilterSettings x16197ba214b1935e { get => Value; set => Value = value; }
     }
 
     /// <summary>A category of the snapshot: primary (tagged) or secondary (obstacle).</summary>
@@ -66,11 +57,6 @@ namespace Annotations2
         public virtual bool ShowSummary { get; set; } = true;
         /// <summary>The smallest distance, in feet, kept between a tag and what it avoids.</summary>
         public virtual double Clearance { get; set; } = 0.5;
-
-        public List<ExportFilter> x2d9f635d5f1b68b7 { get => Filters; set => Filters = value; }
-        public bool xb64a961c86647dde { get => UseTypeFilter; set => UseTypeFilter = value; }
-        public bool x6dd05930a5b2d088 { get => ShowSummary; set => ShowSummary = value; }
-        public double x45d7bad46d5d5d7d { get => Clearance; set => Clearance = value; }
     }
 
     /// <summary>What a run knows of the document and the view it tags.</summary>
@@ -87,10 +73,6 @@ namespace Annotations2
         public virtual Dictionary<string, RevitLinkInstance> LinkInstances { get; set; } = new Dictionary<string, RevitLinkInstance>();
         public virtual Dictionary<string, Transform> LinkTransforms { get; set; } = new Dictionary<string, Transform>();
         public virtual Dictionary<ElementKey, double> LengthCache { get; set; } = new Dictionary<ElementKey, double>();
-
-        public Document cMv { get => Document; set => Document = value; }
-        public ViewSolidData cMW { get => ViewData; set => ViewData = value; }
-        public TagCollections cMw { get => Tags; set => Tags = value; }
     }
 
     /// <summary>A document context that also keeps the grouped ids and connection states of a run.</summary>
@@ -119,8 +101,6 @@ namespace Annotations2
         /// <summary>The document the element is in, when known.</summary>
         public virtual Document Document { get; set; }
         public ElementId Id => new ElementId(HostId);
-        public int cSP { get => HostId; set => HostId = value; }
-        public int cSp { get => LinkId; set => LinkId = value; }
 
         public override bool Equals(object obj) => obj is ElementKey other && other.HostId == HostId && other.LinkId == LinkId;
         public override int GetHashCode() => HostId * 397 ^ LinkId;
@@ -134,8 +114,6 @@ namespace Annotations2
         public virtual TagHead HeadCenter { get; set; }
         /// <summary>The value written into the tagged elements' parameter.</summary>
         public virtual string Value { get; set; }
-        public HashSet<ElementKey> DyH { get => TaggedKeys; set => TaggedKeys = value; }
-        public string Dyg { get => Value; set => Value = value; }
     }
 
     /// <summary>The box of a tag head in view coordinates.</summary>

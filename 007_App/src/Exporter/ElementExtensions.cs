@@ -27,9 +27,9 @@ namespace Exporter
             var selectedCategories = ba.Categories;
             var voidBundles = CollectTagBundles(ba, new TagCollections(), null, selectedCategories, ay);
             var outsetFilters = CollectOutsetBundles(ba, new TagCollections(), null, ay).Primary;
-            var FilterVoid = voidBundles.SelectMany(a => a.FilterElement).ToList();
-            var fi1 = outsetFilters.SelectMany(a => a.FilterElement).ToList();
-            var generic_model = aw.ModelBundles.SelectMany(a => a.FilterElement).ToList();
+            var FilterVoid = voidBundles.SelectMany(a => a.Elements).ToList();
+            var fi1 = outsetFilters.SelectMany(a => a.Elements).ToList();
+            var generic_model = aw.ModelBundles.SelectMany(a => a.Elements).ToList();
             var All_FilterList_Element = FilterVoid.Concat(fi1).Concat(generic_model).ToList();
             // Elements are grouped by document path, so host elements and each linked model get
             // separate id lists. Documents that share a path would be merged into one list.

@@ -40,7 +40,7 @@ namespace Exporter
         {
             // Only enabled filters count. With none enabled the command stops before any view is
             // opened or changed.
-            ExportFilter[] enabledFilters = settings.x2d9f635d5f1b68b7.Where(e => e.x44db9625b8387c1b.x46cb37fcc98ccd47).ToArray();
+            ExportFilter[] enabledFilters = settings.Filters.Where(e => e.Value.IsEnabled).ToArray();
             if (!enabledFilters.Any())
             {
                 Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2144());
@@ -112,7 +112,7 @@ namespace Exporter
                     // Old tags are deleted before the layout is built, so the layout does not
                     // avoid tags that are about to be replaced.
                     PlaceMissingTags(sbols, indts, vis);
-                    vis.cMw = ElementExtensions.BuildTagBundle(sbols, vis);
+                    vis.Tags = ElementExtensions.BuildTagBundle(sbols, vis);
                     var sf = ElementExtensions.x04dcf8175b4d0056(vis, indts, sbols);
 
                     if (TraceHost.Instance.Writer.xa87e6872751523b6()) // check for cancellation again
@@ -167,7 +167,7 @@ namespace Exporter
             sw.Stop();
             TraceHost.Instance.Writer.EndAll();
 
-            if (settings.x6dd05930a5b2d088)
+            if (settings.ShowSummary)
             {
                 // The summary is only shown when the settings ask for it, and only if some element
                 // failed.
@@ -229,7 +229,7 @@ namespace Exporter
             var deQue = ElementExtensions.x9dd294b5352991c1(sf, vis);
             // Values are written back after placement, in a separate transaction from the tag
             // deletion.
-            ApplyTagParameters(vis.cMv, deQue);
+            ApplyTagParameters(vis.Document, deQue);
 
             return qz;
         }
@@ -247,7 +247,7 @@ namespace Exporter
         public static Layer BuildTagModel(this View view, ExportRequest sbols, DocumentContext vis, List<ElementKey> elements, ExportScope sf, List<ElementBundle> mepElements)
         {
             // prepare
-            var doc = vis.cMv;
+            var doc = vis.Document;
             by.x5ab13702d9eec26c(mepElements, sf, vis, sbols);
 
             // Cancellation is checked between the long steps, so a cancel stops the view without a
@@ -274,8 +274,8 @@ namespace Exporter
             // smallest value of 25 gives 2.5. With no sizes, Min throws.
             var overallMinSize = allSizes.Select(d => Pipeline.DataLoader.xf433ab1d2b484457(d)).Min() / 10.0;
 
-            vis.cMW.Dyl = ElementExtensions.x890b948989e19df8(mepElements, vis, allSizes);
-            by.x68ab5664ba5ae0ae(vis.cMW);
+            vis.ViewData.Depth = ElementExtensions.x890b948989e19df8(mepElements, vis, allSizes);
+            by.x68ab5664ba5ae0ae(vis.ViewData);
 
             var vs = ElementExtensions.CollectSnapshot(sf, doc, sbols, overallMinSize, vis);
 
@@ -326,7 +326,7 @@ namespace Exporter
 
             // The asynchronous placement is waited on synchronously, because Revit API calls must
             // stay on the calling thread.
-            var taggedElements = Pipeline.Dn.x3b635cc4cd74e28c(mw, sbols.x45d7bad46d5d5d7d).GetAwaiter().GetResult();
+            var taggedElements = Pipeline.Dn.x3b635cc4cd74e28c(mw, sbols.Clearance).GetAwaiter().GetResult();
 
             TraceHost.Instance.Writer.EndProgress();
 
@@ -361,7 +361,7 @@ namespace Exporter
         {
             var str = StringTable.CachedString2154() + view.Name + StringTable.CachedString2155();
 
-            if (d.x2d9f635d5f1b68b7.Any(e => e.x44db9625b8387c1b.xb3aae810664f14e1))
+            if (d.Filters.Any(e => e.Value.UseTagTypes))
             {
                 str += StringTable.CachedString2156();
             }
@@ -386,7 +386,7 @@ namespace Exporter
             // document, and reading Name would then throw.
             var hiddenCatNames =
                 enabledFilters
-                    .Select(e => new ElementId(e.x44db9625b8387c1b.xede923f8431974c1))
+                    .Select(e => new ElementId(e.Value.CategoryId))
                     .Where(d => view.GetCategoryHidden(d))
                     .Select(d => Category.GetCategory(view.Document, d).Name)
                     .ToList();
@@ -522,8 +522,8 @@ namespace Exporter
 
             var fvm = new x85cc7741dadc55b4.De<x94f6d6b219ff468e.gY>
             {
-                cnX = string.Format(StringTable.CachedString2162(), ts.Minutes, ts.Seconds),
-                cnw = problemRows,
+                Heading = string.Format(StringTable.CachedString2162(), ts.Minutes, ts.Seconds),
+                Rows = problemRows,
             };
 
             var headers = new List<string>();
@@ -566,23 +566,23 @@ namespace Exporter
                     // The first positive counter picks the reason, in this order. A node with
                     // every counter at zero gets the default note. That note is skipped only if it
                     // is empty.
-                    if (node.Transform.cuk > 0)
+                    if (node.Transform.Width > 0)
                     {
                         note = StringTable.CachedString2164();
                     }
-                    else if (node.Transform.cuL > 0)
+                    else if (node.Transform.Height > 0)
                     {
                         note = StringTable.CachedString2165();
                     }
-                    else if (node.Transform.cuJ > 0)
+                    else if (node.Transform.Depth > 0)
                     {
                         note = StringTable.CachedString2166();
                     }
-                    else if (node.Transform.cuj > 0)
+                    else if (node.Transform.Weight > 0)
                     {
                         note = StringTable.CachedString2167();
                     }
-                    else if (node.Transform.cuK > 0)
+                    else if (node.Transform.Speed > 0)
                     {
                         note = StringTable.CachedString2168();
                     }
@@ -597,8 +597,8 @@ namespace Exporter
                     // Records are reduced to one per graph item, so an item shared by several
                     // records is listed once.
                     var dcs = node
-                        .Transform.cuN
-                        .GroupBy(_ => _.cOL)
+                        .Transform.Inventory
+                        .GroupBy(_ => _.Parent)
                         .Select(_ => _.First())
                         .ToList();
 
@@ -610,32 +610,32 @@ namespace Exporter
 
                     var ins = string.Join(
                         StringTable.TextEntry236(),
-                        node.Transform.cul.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
+                        node.Transform.Tags.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
 
                     var dps = string.Join(
                         StringTable.TextEntry236(),
-                        node.Transform.cuM.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
+                        node.Transform.Flags.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
 
                     var ips = string.Join(
                         StringTable.TextEntry236(),
-                        node.Transform.cum.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
+                        node.Transform.Keys.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
 
                     var dss = string.Join(
                         StringTable.TextEntry236(),
-                        dcs.Select(_ => ElementExtensions.x12156e921bdb6085(_.cOL)));
+                        dcs.Select(_ => ElementExtensions.x12156e921bdb6085(_.Parent)));
 
                     rc.Add(new x94f6d6b219ff468e.gY
                     {
-                        cSq = taggedElt.Id,
-                        cSR = taggedEltId,
-                        cSQ = note,
-                        cSS = qz.DyI,
-                        cSr = new ElementId(qz.Dyh),
-                        cSs = DocumentGeometryExtensions.ToUniqueString(taggedElt),
-                        cSt = ins,
-                        cSU = dps,
-                        cSu = ips,
-                        cST = dss,
+                        TagId = taggedElt.Id,
+                        ElementId = taggedEltId,
+                        Reason = note,
+                        ViewName = qz.DyI,
+                        ViewId = new ElementId(qz.Dyh),
+                        ElementName = DocumentGeometryExtensions.ToUniqueString(taggedElt),
+                        Hosts = ins,
+                        Ducts = dps,
+                        Pipes = ips,
+                        Records = dss,
                     });
                 }
             }
@@ -685,7 +685,7 @@ namespace Exporter
                     var nd = ElementExtensions.GetTagSources(it).FirstOrDefault();
                     if (nd != null)
                     {
-                        var ei = new ElementId(nd.cSP);
+                        var ei = new ElementId(nd.HostId);
                         elById[ei] = ele;
                     }
                 }
@@ -746,8 +746,8 @@ namespace Exporter
                     Logger.xdb7fa1a37a59bfc0(
                         string.Format(
                             StringTable.CachedString2169(),
-                            id.cSP,
-                            id.cSp));
+                            id.HostId,
+                            id.LinkId));
 
                     continue;
                 }
@@ -757,7 +757,7 @@ namespace Exporter
 
             var merged = new List<GraphItem>();
 
-            var dicFamDoc = ElementExtensions.x3f175ad96c357d5a(vis.cMv, vis)
+            var dicFamDoc = ElementExtensions.x3f175ad96c357d5a(vis.Document, vis)
                 .ToDictionary(fsf => ElementExtensions.GetLinkInstanceId(fsf, vis), fsf => fsf);
 
             foreach (var dcSF in dcsSF)
@@ -767,8 +767,8 @@ namespace Exporter
 
                 // A link ID with no matching entry leaves doc null, so the GetElement call on the
                 // next line throws for that record.
-                dicFamDoc.TryGetValue(idSF.cSp, out var doc);
-                var el = doc.GetElement(new ElementId(idSF.cSP));
+                dicFamDoc.TryGetValue(idSF.LinkId, out var doc);
+                var el = doc.GetElement(new ElementId(idSF.HostId));
 
                 GraphItem dsm = null;
 
@@ -805,7 +805,7 @@ namespace Exporter
                     }
                     else
                     {
-                        dsm = MergeTagGroup(mergeDsms, el, idSF.cSp);
+                        dsm = MergeTagGroup(mergeDsms, el, idSF.LinkId);
                         // The source items are gathered here and taken out of the layer later by
                         // RemoveMergedTags. Only the merged item is added back, so each item is
                         // drawn once.
@@ -844,7 +844,7 @@ namespace Exporter
                     continue;
                 }
 
-                record.cOL = dsm;
+                record.Parent = dsm;
 
                 dsm.IsEnabled = true;
 
@@ -856,9 +856,9 @@ namespace Exporter
                     var rn = Pipeline.DataLoader.xb811a54da4a31668(dsm);
                     ocm.Anchor = GeometryExtensions.xb38ae2c5b84529e8(rn);
 
-                    if (!(record.cOL is ExtendedGraphItem))
+                    if (!(record.Parent is ExtendedGraphItem))
                     {
-                        ocm.Parent.Layout.DEB = double.MaxValue;
+                        ocm.Parent.Layout.Z = double.MaxValue;
                     }
                 }
 
@@ -1019,12 +1019,12 @@ namespace Exporter
         {
             var mps = new List<Entity>();
 
-            mps.AddRange(mw.Frames.Where(mep => mep.Lookup.x16197ba214b1935e.x677a3761ae2d11ff).SelectMany(mep => mep.Items));
-            mps.AddRange(mw.Rows.Where(dm => dm.Source.x16197ba214b1935e.x677a3761ae2d11ff).SelectMany(dm => dm.Samples));
-            mps.AddRange(mw.Batches.Where(dm => dm.Source.x16197ba214b1935e.x677a3761ae2d11ff).SelectMany(dm => dm.Segments));
-            mps.AddRange(mw.Tracks.Where(sp => sp.Index.x16197ba214b1935e.x677a3761ae2d11ff).SelectMany(sp => sp.Cells.SelectMany(c => c)));
-            mps.AddRange(mw.Clips.Where(sp => sp.Index.x16197ba214b1935e.x677a3761ae2d11ff).SelectMany(sp => sp.Cells.SelectMany(c => c)));
-            mps.AddRange(mw.Banks.Where(sp => sp.Source.x16197ba214b1935e.x677a3761ae2d11ff).SelectMany(sp => sp.Rows.SelectMany(r => r)));
+            mps.AddRange(mw.Frames.Where(mep => mep.Lookup.Value.TagMarked).SelectMany(mep => mep.Items));
+            mps.AddRange(mw.Rows.Where(dm => dm.Source.Value.TagMarked).SelectMany(dm => dm.Samples));
+            mps.AddRange(mw.Batches.Where(dm => dm.Source.Value.TagMarked).SelectMany(dm => dm.Segments));
+            mps.AddRange(mw.Tracks.Where(sp => sp.Index.Value.TagMarked).SelectMany(sp => sp.Cells.SelectMany(c => c)));
+            mps.AddRange(mw.Clips.Where(sp => sp.Index.Value.TagMarked).SelectMany(sp => sp.Cells.SelectMany(c => c)));
+            mps.AddRange(mw.Banks.Where(sp => sp.Source.Value.TagMarked).SelectMany(sp => sp.Rows.SelectMany(r => r)));
 
             foreach (var mp in mps)
             {
@@ -1046,19 +1046,19 @@ namespace Exporter
             var wsCatIds = new List<int>();
             var filters = new List<ElementFilter>();
 
-            foreach (var cfg in sbols.x2d9f635d5f1b68b7)
+            foreach (var cfg in sbols.Filters)
             {
-                var so = cfg.x44db9625b8387c1b;
+                var so = cfg.Value;
 
                 // Only filters that are enabled and also have the second flag set have their old
                 // tags removed.
-                if (!so.x46cb37fcc98ccd47 || !so.x1a3884462e0a91c1)
+                if (!so.IsEnabled || !so.RemoveExisting)
                 {
                     continue;
                 }
 
-                wsCatIds.Add(so.x31e71640228bd994);
-                var bic = (BuiltInCategory)so.x31e71640228bd994;
+                wsCatIds.Add(so.CategoryId);
+                var bic = (BuiltInCategory)so.CategoryId;
                 filters.Add(new ElementCategoryFilter(bic));
             }
 
@@ -1067,7 +1067,7 @@ namespace Exporter
                 return;
             }
 
-            var doc = vis.cMv;
+            var doc = vis.Document;
 
             var lookForRn =
                 wsCatIds.Contains(Category.GetCategory(doc, BuiltInCategory.OST_Rooms).Id.IntegerValue);
@@ -1078,7 +1078,7 @@ namespace Exporter
             // Only elements of the chosen categories that are visible in the view count as tagged
             // by this run.
             var gids =
-                new FilteredElementCollector(doc, vis.cMW.DyJ.Id)
+                new FilteredElementCollector(doc, vis.ViewData.OwnerView.Id)
                     .WhereElementIsNotElementType()
                     .WherePasses(new LogicalOrFilter(filters))
                     .ToElementIds();
@@ -1090,12 +1090,12 @@ namespace Exporter
             };
 
             var fec =
-                new FilteredElementCollector(doc, vis.cMW.DyJ.Id)
+                new FilteredElementCollector(doc, vis.ViewData.OwnerView.Id)
                     .WhereElementIsNotElementType()
                     .WherePasses(new LogicalOrFilter(stFilVis));
 
             var wsids = default(ElementId[]);
-            if (sbols.xb64a961c86647dde)
+            if (sbols.UseTypeFilter)
             {
                 wsids = ElementExtensions.CollectParameterIds(sbols);
             }
@@ -1123,7 +1123,7 @@ namespace Exporter
                     continue;
                 }
 
-                if (sbols.xb64a961c86647dde)
+                if (sbols.UseTypeFilter)
                 {
                     if (!wsids.Contains(elt.GetTypeId()))
                     {
@@ -1411,15 +1411,15 @@ namespace Exporter
         {
             // Each tagged element gets the same value. Elements that no longer resolve in this
             // document, and filters without a parameter name, are skipped without a message.
-            foreach (var id in qz.DyH)
+            foreach (var id in qz.TaggedKeys)
             {
-                var elt = doc.GetElement(new ElementId(id.cSP));
+                var elt = doc.GetElement(new ElementId(id.HostId));
                 if (elt == null)
                 {
                     continue;
                 }
 
-                var paramName = ly.x4e6b21340a8c48ad;
+                var paramName = ly.ParameterName;
 
                 if (string.IsNullOrEmpty(paramName))
                 {
@@ -1430,7 +1430,7 @@ namespace Exporter
 
                 // Set is only called when the element has a parameter of that name. An element
                 // missing the parameter is left unchanged and is not reported.
-                prm?.Set(qz.Dyg);
+                prm?.Set(qz.Value);
             }
         }
 

@@ -77,7 +77,7 @@ namespace Pipeline
         }
 
         /// <summary>The first free head box around the center, or null; the reasons of a failure are counted
-        /// on the node's stats: no free position (cuk), and the records whose heads were in the way (cuN).</summary>
+        /// on the node's stats: no free position (Width), and the records whose heads were in the way (Inventory).</summary>
         private static Anchor FindHead(Caption center, double clearance, List<GraphItem> items, List<Anchor> existing, List<(Anchor Box, Entity Record)> heads, Entity record, Stats stats)
         {
             double halfWidth = clearance, halfHeight = clearance / 2.0;
@@ -96,11 +96,11 @@ namespace Pipeline
                         && !existing.Any(e => Overlaps2D(e, box))
                         && !items.Any(item => Overlaps2D(item.Parent, box));
                     if (free) return box;
-                    foreach (var blocking in blockingHeads) stats.cuN.Add(blocking.Record);
-                    foreach (var item in items.Where(item => item != record.Parent && Overlaps2D(item.Parent, box))) stats.cul.Add(item);
+                    foreach (var blocking in blockingHeads) stats.Inventory.Add(blocking.Record);
+                    foreach (var item in items.Where(item => item != record.Parent && Overlaps2D(item.Parent, box))) stats.Tags.Add(item);
                 }
             }
-            stats.cuk = 1;
+            stats.Width = 1;
             return null;
         }
 

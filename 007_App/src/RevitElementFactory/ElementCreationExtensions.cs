@@ -406,19 +406,19 @@ public static partial class ElementCreationExtensions
             
             // The thickness from the boundary both picks the level and lifts the outline by that
             // amount along DirectionVector.bPV.
-            var thickness = GeometryExtensions.xd1e80a401000cd6f(isolateOCS.dag).cxX.DEB;
+            var thickness = GeometryExtensions.xd1e80a401000cd6f(isolateOCS.dag).Max.Z;
 
             Level level = DocumentGeometryExtensions.x2ff5fc710260de2c(doc, x5171d4575feceec8(thickness, SpecTypeId.Length), options, true);
 
-            var offsetOcs = new BoundingBox { cYd = new Caption {DEB = thickness}, cYE = DirectionVector.bPV };
-            var outlineLine = CurveOps.xbe52f3689c1fd3b5(isolateOCSBound.Ddy, offsetOcs);
+            var offsetOcs = new BoundingBox { Origin = new Caption {Z = thickness}, Normal = DirectionVector.bPV };
+            var outlineLine = CurveOps.xbe52f3689c1fd3b5(isolateOCSBound.Outer, offsetOcs);
 
             var outNormalDir = SolidOps.x7fe28f43bd307199(isolateOCSBound, 1e-06);//可能有不平的情况，计算时尽量使用该方向
 
             // 1 − |cos| of the angle between the up vector and the boundary normal is compared
             // with options.Dem. A 1° tilt gives about 1.5e-4, so with a larger Dem the slab is
             // built flat. Foundation categories use NewFoundationSlab, all others NewFloor.
-            if (1 - Math.Abs(GeometryExtensions.xf4c4576932c45fe4(DirectionVector.bPV, outNormalDir.cYE)) <= options.Dem)
+            if (1 - Math.Abs(GeometryExtensions.xf4c4576932c45fe4(DirectionVector.bPV, outNormalDir.Normal)) <= options.Dem)
                 if (floorType.Category.Id.IntegerValue != (int)BuiltInCategory.OST_StructuralFoundation)
                     isolation =
                         doc.Create.NewFloor(xc3ac114fe07da46a(outlineLine), floorType, level, true); 
@@ -429,9 +429,9 @@ public static partial class ElementCreationExtensions
             {
                 // The normal is flipped to point upward, so the tilt angle stays between 0 and
                 // 90°.
-                var outNormalDirAdjust = outNormalDir.cYE;
-                if (outNormalDirAdjust.cYf < 0) //不要改变用于匹配$RVT11Precision使用的轮廓归一化方向
-                    outNormalDirAdjust = -outNormalDir.cYE;
+                var outNormalDirAdjust = outNormalDir.Normal;
+                if (outNormalDirAdjust.Z < 0) //不要改变用于匹配$RVT11Precision使用的轮廓归一化方向
+                    outNormalDirAdjust = -outNormalDir.Normal;
                 var tiltAngle = GeometryExtensions.x1968034b13f84d0c(outNormalDirAdjust, DirectionVector.bPV);
                 // The slope is the tangent of the tilt. For example, 10° gives about 0.176, which
                 // is passed negated to NewSlab.
@@ -460,9 +460,9 @@ public static partial class ElementCreationExtensions
             doc.Regenerate();
 
             // Inner loops of the boundary are offset along the boundary normal before cutting.
-            // Separate voids use their Ddy outline as given.
-            if (isolateOCSBound.DdZ != null)
-                foreach (var lbBound in isolateOCSBound.DdZ)
+            // Separate voids use their Outer outline as given.
+            if (isolateOCSBound.Openings != null)
+                foreach (var lbBound in isolateOCSBound.Openings)
                     doc.Create.NewOpening(isolation,
                         OpeningBuilder.xe365c14283e77c6e(xdcb18a87d204c525(CurveOps.xbe52f3689c1fd3b5(lbBound, outNormalDir))), true);
 
@@ -475,7 +475,7 @@ public static partial class ElementCreationExtensions
                 }
 
                 doc.Create.NewOpening(isolation,
-                    OpeningBuilder.xe365c14283e77c6e(xdcb18a87d204c525(voidOCSBound.Ddy)), true);
+                    OpeningBuilder.xe365c14283e77c6e(xdcb18a87d204c525(voidOCSBound.Outer)), true);
 
                 // Voids of other types are still cut as plain openings, but each one is logged
                 // with its type name.

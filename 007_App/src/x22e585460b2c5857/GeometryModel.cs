@@ -10,7 +10,6 @@ namespace x22e585460b2c5857
         public virtual double X { get; set; }
         public virtual double Y { get; set; }
         public virtual double Z { get; set; }
-        public double DEB { get => Z; set => Z = value; }
 
         public static DirectionVector operator -(Caption a, Caption b) => new DirectionVector { X = a.X - b.X, Y = a.Y - b.Y, Z = a.Z - b.Z };
         public static Caption operator +(Caption a, Caption b) => new Caption { X = a.X + b.X, Y = a.Y + b.Y, Z = a.Z + b.Z };
@@ -27,7 +26,6 @@ namespace x22e585460b2c5857
         public virtual double X { get; set; }
         public virtual double Y { get; set; }
         public virtual double Z { get; set; }
-        public double cYf { get => Z; set => Z = value; }
 
         /// <summary>The unit vector along Z.</summary>
         public static DirectionVector bPV => new DirectionVector { Z = 1.0 };
@@ -47,7 +45,6 @@ namespace x22e585460b2c5857
     {
         public virtual Caption Min { get; set; }
         public virtual Caption Max { get; set; }
-        public Caption cxX { get => Max; set => Max = value; }
 
         /// <summary>The box around both boxes; a missing box adds nothing.</summary>
         public static Anchor operator +(Anchor a, Anchor b)
@@ -67,8 +64,6 @@ namespace x22e585460b2c5857
     {
         public virtual Caption Origin { get; set; } = new Caption();
         public virtual DirectionVector Normal { get; set; } = DirectionVector.bPV;
-        public Caption cYd { get => Origin; set => Origin = value; }
-        public DirectionVector cYE { get => Normal; set => Normal = value; }
 
         /// <summary>The XY plane through the origin.</summary>
         public static BoundingBox bPR => new BoundingBox();
@@ -97,8 +92,6 @@ namespace x22e585460b2c5857
     {
         public virtual Node Outer { get; set; }
         public virtual List<Node> Openings { get; set; } = new List<Node>();
-        public Node Ddy { get => Outer; set => Outer = value; }
-        public List<Node> DdZ { get => Openings; set => Openings = value; }
     }
 
     /// <summary>A local frame: an origin and its three axes.</summary>

@@ -5,7 +5,6 @@ namespace x49477a8d420d3da1
     {
         /// <summary>The parameter of the tagged elements that receives the tag value.</summary>
         public virtual string ParameterName { get; set; }
-        public string x4e6b21340a8c48ad { get => ParameterName; set => ParameterName = value; }
     }
 
     /// <summary>Structure tagging settings of a category.</summary>

@@ -9,8 +9,5 @@ namespace x85cc7741dadc55b4
         public virtual string Heading { get; set; }
         public virtual List<T> Rows { get; set; } = new List<T>();
         public IEnumerable<T> Items => Rows;
-
-        public string cnX { get => Heading; set => Heading = value; }
-        public List<T> cnw { get => Rows; set => Rows = value; }
     }
 }

@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using Autodesk.Revit.DB;
 using Catalog;
 
@@ -18,16 +17,5 @@ namespace x94f6d6b219ff468e
         public string Ducts { get; set; }
         public string Pipes { get; set; }
         public string Records { get; set; }
-
-        [Browsable(false)] public ElementId cSq { get => TagId; set => TagId = value; }
-        [Browsable(false)] public ElementId cSR { get => ElementId; set => ElementId = value; }
-        [Browsable(false)] public string cSQ { get => Reason; set => Reason = value; }
-        [Browsable(false)] public string cSS { get => ViewName; set => ViewName = value; }
-        [Browsable(false)] public ElementId cSr { get => ViewId; set => ViewId = value; }
-        [Browsable(false)] public string cSs { get => ElementName; set => ElementName = value; }
-        [Browsable(false)] public string cSt { get => Hosts; set => Hosts = value; }
-        [Browsable(false)] public string cSU { get => Ducts; set => Ducts = value; }
-        [Browsable(false)] public string cSu { get => Pipes; set => Pipes = value; }
-        [Browsable(false)] public string cST { get => Records; set => Records = value; }
     }
 }
