@@ -39,6 +39,6 @@ public class Part006EmptyTagTests
             .Invoke(null, new object[] { doc, new List<ElementId> { view.Id } });
 
         Assert.Equal(new[] { empty.Id, room.Id }, found);
-        Assert.Equal(1, Fentetor.App.progressReporter.Done);
+        Assert.Equal(1, Fentetor.App.GateChecks.Done);
     }
 }

@@ -154,7 +154,7 @@ namespace CategoryEditor
         #endregion
         public ViewSetEditorViewModel(HostOptions options)
         {
-            Document document = Fentetor.App.cFe.afb;
+            Document document = Fentetor.App.cFe.Document;
 
 
             CloseLastTaggedView = true;
@@ -267,7 +267,7 @@ namespace CategoryEditor
         /// </summary>
         private void SaveViewSet()
         {
-            HostOptions options = ModelRegistry.Instance.Primary.xf880375a34d1f919;
+            HostOptions options = ModelRegistry.Instance.Primary.Layout;
 
             options.ShowHost = GroupHosts;
             // CloseLastTaggedView is stored in the AutoSize option.
@@ -288,7 +288,7 @@ namespace CategoryEditor
         {
             if (SelectedSet == null) return;
             // Returns quietly when the stored id no longer points to a ViewSheetSet.
-            ViewSheetSet? viewSheetSet = Fentetor.App.cFe.afb.GetElement(SelectedSet.ElementId) as ViewSheetSet;
+            ViewSheetSet? viewSheetSet = Fentetor.App.cFe.Document.GetElement(SelectedSet.ElementId) as ViewSheetSet;
             if (viewSheetSet == null) return;
             List<ElementId> viewIds = viewSheetSet.OrderedViewList.Select(view => view.Id).ToList();
 
@@ -305,9 +305,6 @@ namespace CategoryEditor
     {
         #region Props
         private List<CategoryEntry> categories = new();
-
-        /// <summary>The categories, under the name the settings editor reads them by.</summary>
-        public List<CategoryEntry> Entries => Categories;
 
         public List<CategoryEntry> Categories
         {
@@ -477,9 +474,9 @@ namespace CategoryEditor
             List<CategoryEntry> result = new();
 
             // With no open document or settings the list is empty rather than throwing.
-            if (Fentetor.App.cFe?.afb?.Settings?.Categories == null) return result;
+            if (Fentetor.App.cFe?.Document?.Settings?.Categories == null) return result;
 
-            foreach (Category category in Fentetor.App.cFe.afb.Settings.Categories)
+            foreach (Category category in Fentetor.App.cFe.Document.Settings.Categories)
             {
                 // Only top-level categories are listed; subcategories are skipped.
                 if (category.Parent != null)

@@ -21,16 +21,9 @@ namespace CategoryEditor
 
         public ObservableCollection<FamilyViewInfo> Items { get; }
 
-        /// <summary>The rows under the name the document-change handler uses.</summary>
-        public ObservableCollection<FamilyViewInfo> DataCollection => Items;
-
         public FamilyViewInfo SelectedItem { get; set; }
 
         public bool HasSelection { get; set; }
-
-        public bool ShouldIgnoreDynamicUpdate => HasSelection;
-
-        public bool IsSelecting { get => HasSelection; set => HasSelection = value; }
 
         /// <summary>Selects the rows of the elements selected in the host, and only those.</summary>
         public void RefreshSelectionList(List<ElementId> selectedIds)

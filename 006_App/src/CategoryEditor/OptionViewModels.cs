@@ -30,7 +30,7 @@ namespace CategoryEditor
 
         public DimensionTypeViewModel()
         {
-            var document = Fentetor.App.Context?.Document;
+            var document = Fentetor.App.cFe?.Document;
             DimensionTypes = document == null ? new List<TagFilterSettings>() : document.GetDimensionTypeItems();
         }
 

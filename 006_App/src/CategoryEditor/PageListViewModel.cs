@@ -28,9 +28,6 @@ namespace CategoryEditor
 
         public ObservableCollection<TagViewEntry> ComponentResults { get; } = new ObservableCollection<TagViewEntry>();
 
-        /// <summary>The rows under the name the review window reads them by.</summary>
-        public ObservableCollection<TagViewEntry> Entries => ComponentResults;
-
         /// <summary>The row the user opened (double click).</summary>
         public TagViewEntry ActiveEntry { get; set; }
 
@@ -39,15 +36,6 @@ namespace CategoryEditor
         public FilterSet TargetTags { get; set; }
 
         public bool ShouldIgnoreSelection { get; set; }
-
-        /// <summary>The run's tag filter under the name the dialog handler reads it by.</summary>
-        public FilterSet Filter => TargetTags;
-
-        /// <summary>The opened row under the name the dialog handler shows it by.</summary>
-        public TagViewEntry SelectedEntry => ActiveEntry;
-
-        /// <summary>Set by the dialog handler while it selects the rows' tags in the host, so the selection handler does not echo the change back.</summary>
-        public bool IsSelecting { get => ShouldIgnoreSelection; set => ShouldIgnoreSelection = value; }
 
         /// <summary>The review's tag arrangements, built once per set of selected tags (key: their sorted ids) and cycled through on each call.</summary>
         public Dictionary<string, List<List<TagElement>>> CachedArrangements { get; } = new Dictionary<string, List<List<TagElement>>>();

@@ -46,16 +46,7 @@ namespace CategoryEditor
         /// <summary>The setting cards.</summary>
         public CategorySettingsViewModel CategorySettings { get; set; }
 
-        /// <summary>The same panel, under the name the cards reach it by.</summary>
-        public CategorySettingsViewModel ConfigPanel => CategorySettings;
-
         // Members the settings editor window (TagCommands.MainWindow) reads, written from it.
-
-        /// <summary>The setting cards with their tag target types, the data of the editor's first tab.</summary>
-        public CategorySettingsViewModel TargetTypes => CategorySettings;
-
-        /// <summary>The category filter, the data of the editor's options group.</summary>
-        public CategoryFilterViewModel CategoryFilter => ProcessingOptions;
 
         /// <summary>Set by the editor window: closes it as confirmed.</summary>
         public Action CloseAction { get; set; }
@@ -157,8 +148,6 @@ namespace CategoryEditor
 
         /// <summary>The host category chosen in the first filter.</summary>
         public CategoryInfo SelectedCategory { get; set; }
-
-        public CategoryInfo TagHost => SelectedCategory;
 
         public double TagOffset { get; set; }
 

@@ -104,7 +104,7 @@ namespace CategoryEditor
         /// </summary>
         public ViewSetViewModel()
         {
-            var doc = Fentetor.App.Instance.Document;
+            var doc = Fentetor.App.Instance.ActiveDocument;
             
             Sets = doc.GetViewSheetSets();
             // FirstOrDefault leaves SelectedSet null when the model has no view sets.
@@ -222,7 +222,7 @@ namespace CategoryEditor
         /// </summary>
         internal void SelectSetViews()
         {
-            var set = Fentetor.App.Instance.Document.GetElement(SelectedSet.ElementId) as ViewSheetSet;
+            var set = Fentetor.App.Instance.ActiveDocument.GetElement(SelectedSet.ElementId) as ViewSheetSet;
             // Set membership is matched by ElementId against SheetElementId. Set views that were
             // filtered out or are templates have no matching item and are ignored.
             var ids = set.OrderedViewList.Select(a => a.Id).ToList();

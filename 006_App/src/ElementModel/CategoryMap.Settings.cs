@@ -27,8 +27,5 @@ namespace ElementModel
         public static List<BuiltInCategory> ko { get; set; } = new List<BuiltInCategory>();
 
         public static Dictionary<BuiltInCategory, BuiltInCategory> TagCategories { get; set; } = new Dictionary<BuiltInCategory, BuiltInCategory>();
-
-        /// <summary>The same host-to-tag category map, under the name the settings conversion reads it by.</summary>
-        public static Dictionary<BuiltInCategory, BuiltInCategory> TagCategoryByHost => TagCategories;
     }
 }

@@ -40,7 +40,7 @@ namespace ElementModel
         /// <summary>The element of the key in the active document, or in the document of its link instance (null when gone).</summary>
         public Element GetElement()
         {
-            Document document = Fentetor.App.Session.ActiveDocument;
+            Document document = Fentetor.App.cFe.Document;
             if (document == null) return null;
             if (GetLinkIdValue() != -1L)
                 document = (document.GetElement(new ElementId(GetLinkIdValue())) as RevitLinkInstance)?.GetLinkDocument();

@@ -7,7 +7,5 @@ namespace Fentetor
         /// by the licence check (<see cref="cFe"/>), as the unit conversions and view set lists read it.
         /// </summary>
         public Autodesk.Revit.DB.Document ActiveDocument => cFe?.Document;
-
-        public Autodesk.Revit.DB.Document Document => ActiveDocument;
     }
 }

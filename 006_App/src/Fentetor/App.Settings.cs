@@ -5,11 +5,5 @@ namespace Fentetor
     {
         /// <summary>The window registry key of the notice that lists hosts tagged one by one.</summary>
         public const string HostTagNoticeKey = nameof(HostTagNoticeKey);
-
-        /// <summary>
-        /// The open settings editor of the session (StartTagSession opens one at a time): the editor's
-        /// slot, which the editor clears as it closes (MainWindowInstance).
-        /// </summary>
-        public static System.Windows.Window SessionWindow { get => MainWindowInstance; set => MainWindowInstance = value; }
     }
 }

@@ -16,39 +16,14 @@ namespace Fentetor
         /// <summary>The host's main window, owner of the part's message boxes and dialogs.</summary>
         public IntPtr MainWindowHandle => Process.GetCurrentProcess().MainWindowHandle;
 
-        public IntPtr OwnerHandle => MainWindowHandle;
-
         /// <summary>The licence context the part's commands check before they run, for the host version it started in.</summary>
         public static Licensing.LicensedCommandBase cFe { get; private set; }
-
-        /// <summary>The licence context of the running command, read by the error report.</summary>
-        public static Licensing.LicensedCommandBase ActiveApp => cFe;
-
-        /// <summary>The host objects of the running command (bound by the licence check), as the part's tools name them.</summary>
-        public static Licensing.LicensedCommandBase Context => cFe;
-
-        /// <summary>The same host objects under the names the dimension and settings code uses.</summary>
-        public static Licensing.LicensedCommandBase Session => cFe;
-
-        public static Licensing.LicensedCommandBase RevitSession => cFe;
-
-        public static Licensing.LicensedCommandBase revitContext => cFe;
-
-        /// <summary>The same host objects under the name the review's rearranging reads them by.</summary>
-        public static Licensing.LicensedCommandBase ActiveCommand => cFe;
-
-        public static Licensing.LicensedCommandBase Host => cFe;
 
         /// <summary>The tool's options per document (grid dimension options, ...), kept for the session.</summary>
         public static DocumentSettings Settings { get; } = new DocumentSettings();
 
-        /// <summary>The same store, as the dialog handler saves a window's options into it.</summary>
-        public static DocumentSettings SettingsStore => Settings;
-
         /// <summary>How columns are dimensioned to grids: set from the options window, read as the defaults.</summary>
         public static SettingsModels.DimensionOptions DimensionSettings { get; set; } = new SettingsModels.DimensionOptions();
-
-        public static SettingsModels.DimensionOptions DimensionDefaults => DimensionSettings;
 
         /// <summary>The dimension type chosen in the options window (kept in the options' Prefix).</summary>
         public static string GridDimensionTypeName => DimensionSettings.Prefix;
@@ -56,13 +31,8 @@ namespace Fentetor
         /// <summary>Which grid bubbles the grid bubble tool shows: set from its window, read under the second name.</summary>
         public static SettingsModels.DisplayFlags AnnotationSettings { get; set; } = new SettingsModels.DisplayFlags();
 
-        public static SettingsModels.DisplayFlags GridBubbleFlags => AnnotationSettings;
-
         /// <summary>The progress and error service of the part's long runs.</summary>
         public static ProgressService GateChecks { get; } = new ProgressService();
-
-        /// <summary>The same service under the name the empty-text tag search reports to.</summary>
-        public static ProgressService progressReporter => GateChecks;
 
         /// <summary>
         /// The external event the modeless review windows raise to have the host run their requests
@@ -96,15 +66,8 @@ namespace Fentetor
         /// <summary>The open empty-text tag list: set as the search opens it, read by the host event handlers, cleared as it closes.</summary>
         public static System.Windows.Window progressWindowSingle { get => (System.Windows.Window)itemWindow; set => itemWindow = value; }
 
-        public static System.Windows.Window ItemWindow => progressWindowSingle;
-
-        public static System.Windows.Window ItemListWindowInstance { get => progressWindowSingle; set => progressWindowSingle = value; }
-
         /// <summary>The open tag review list, read by the host event handlers.</summary>
         public static System.Windows.Window PageWindow { get => (System.Windows.Window)pageWindow; set => pageWindow = value; }
-
-        /// <summary>The same slot, as the review list clears it when it closes.</summary>
-        public static System.Windows.Window PageSelectionDialog { get => PageWindow; set => PageWindow = value; }
 
         /// <summary>The ribbon panel of the align-tags buttons.</summary>
         public const string AlignPanelName = "Align Tags";

@@ -20,7 +20,7 @@ namespace Fentetor
             return (T)value;
         }
 
-        /// <summary>Keeps the options a window set for the document (<c>Fentetor.App.SettingsStore</c>).</summary>
+        /// <summary>Keeps the options a window set for the document (<c>Fentetor.App.Settings</c>).</summary>
         public void Save<T>(Document document, T value) => values[(string.IsNullOrEmpty(document.PathName) ? document.Title : document.PathName, typeof(T))] = value;
     }
 }

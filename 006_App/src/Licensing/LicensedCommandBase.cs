@@ -19,16 +19,8 @@ namespace Licensing
         public Application Application { get; set; }
         public Document Document { get; set; }
         public UIDocument UiDocument { get; set; }
-        public Document afb => Document;
-        public UIDocument afc => UiDocument;
-        public UIDocument UIDocument => UiDocument;
-        public Document ActiveDocument => Document;
-        public UIDocument ActiveUIDocument => UiDocument;
-        public UIDocument UIDoc => UiDocument;
-        public UIApplication UIApp => UiApplication;
         /// <summary>The host's main window, owner of the part's dialogs.</summary>
         public IntPtr afe => j.MainWindowHandle;
-        public IntPtr OwnerHandle => afe;
         public string[] xd8353be02a7ce0bd() => RegistryKeys.ToArray();
         // The part's windows pass true for the windows that stay open beside the host (the review
         // lists, which raise external events and follow the host's selection), false for dialogs
@@ -46,11 +38,11 @@ namespace Licensing
         public string GetTargetVersion() => RevitVersion;
         public LicenseStatus GetLicenseStatus() => Status;
         public int GetCheckIntervalMinutes() => CheckIntervalMinutes;
-        // The names the error report reads them under (Fentetor.App.ActiveApp).
+        // The names the error report reads them under (Fentetor.App.cFe).
         public string SecretId() => SubscriptionId;
         public string RevitYear() => RevitVersion;
 
-        /// <summary>The host's version and its user, which new settings record (as <c>Fentetor.App.Host</c>).</summary>
+        /// <summary>The host's version and its user, which new settings record (as <c>Fentetor.App.cFe</c>).</summary>
         public string GetRevitVersion() => Application?.VersionNumber ?? RevitVersion;
 
         public string GetProfileName() => Application?.Username;

@@ -27,7 +27,7 @@ namespace RevitTagging
       {
          ReferenceToIdMapper mapper = new ReferenceToIdMapper();
          mapper.Document = document;
-         Selection selection = Fentetor.App.cFe.afc.Selection;
+         Selection selection = Fentetor.App.cFe.UiDocument.Selection;
          List<ElementId> ids = selection.GetElementIds().ToList();
          // With nothing preselected the user is asked to pick elements; cancelling the pick ends
          // the command without a message.

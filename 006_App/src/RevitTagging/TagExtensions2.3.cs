@@ -38,7 +38,7 @@ namespace RevitTagging
 				return;
 			}
 			GridOptions options = Fentetor.App.Settings.GetOrCreate(document, () => new GridOptions());
-			Autodesk.Revit.DB.DimensionType dimensionType = document.GetDimensionTypes().FirstOrDefault(type => type.Name == options.DimensionTypeName);
+			Autodesk.Revit.DB.DimensionType dimensionType = document.GetDimensionTypes().FirstOrDefault(type => type.Name == options.GridLabel);
 			if (dimensionType == null)
 			{
 				Autodesk.Revit.UI.TaskDialog.Show(StringTable.LazyString289(), StringTable.LazyString290());
@@ -151,7 +151,7 @@ namespace RevitTagging
 				Autodesk.Revit.DB.XYZ offset = normal.ToXyz();
 				// This skips a group whose normal is near zero length. That happens when the axis
 				// has no XY component, and Line.CreateBound would reject such a short line.
-				if (offset.GetLength() < Fentetor.App.Session.Application.ShortCurveTolerance)
+				if (offset.GetLength() < Fentetor.App.cFe.Application.ShortCurveTolerance)
 				{
 					continue;
 				}

@@ -97,7 +97,7 @@ namespace RevitTagging
 
             var tagLookup = TagExtensions4.BuildTagLookup(filterSet);
 
-            using (Transaction transaction = new Transaction(Fentetor.App.Context.Document, StringTable.LazyString314()))
+            using (Transaction transaction = new Transaction(Fentetor.App.cFe.Document, StringTable.LazyString314()))
             {
                 KeyedCache cache = new KeyedCache();
                 transaction.Start();

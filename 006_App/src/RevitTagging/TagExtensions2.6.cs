@@ -147,10 +147,10 @@ namespace RevitTagging
             string title = ViewTypeCatalog.Title;
 
             // An already open window with this title is activated instead of opening a duplicate.
-            if (!WindowRegistry.TryActivate(Fentetor.App.UiContext, title))
+            if (!WindowRegistry.TryActivate(Fentetor.App.cFe, title))
             {
-                var window = new StyleWindow(Fentetor.App.UiContext, title);
-                Fentetor.App.UiContext.ShowWindow(window, false);
+                var window = new StyleWindow(Fentetor.App.cFe, title);
+                Fentetor.App.cFe.ShowWindow(window, false);
             }
         }
 

@@ -19,7 +19,7 @@ namespace RevitTagging
         public static void LogIfEnabled(this string w)
         {
             // Messages are dropped silently unless this flag is set on the primary model.
-            if (ModelRegistry.Instance.Primary.xa3b94c787031c72e.x3ea970e38402dda6)
+            if (ModelRegistry.Instance.Primary.Catalog.x3ea970e38402dda6)
                 Fentetor.App.GateChecks.Log(w);
         }
     }

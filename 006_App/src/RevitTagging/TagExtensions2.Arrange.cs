@@ -63,7 +63,7 @@ namespace RevitTagging
          // group; Wait blocks until it finishes.
          List<List<TagElement>> groups = new List<List<TagElement>> { tags };
          ItemOperations.TagDictionaryHelper.x8be360c36dff5b5f(groups, null).Wait();
-         ItemMode mode = Sessions.ModelRegistry.Instance.Primary.xa3b94c787031c72e.Layout.GetRequest().x00e1e2054feea56f().GetMode();
+         ItemMode mode = Sessions.ModelRegistry.Instance.Primary.Catalog.Layout.GetRequest().x00e1e2054feea56f().GetMode();
          int count = tags.Count;
          for (int index = 0; index < count; index++)
          {

@@ -98,7 +98,7 @@ namespace RevitTagging
 		{
 			List<Autodesk.Revit.DB.FamilyInstance> instances = new List<Autodesk.Revit.DB.FamilyInstance>();
 			int structuralColumnsCategory = (int)BuiltInCategory.OST_StructuralColumns;
-			foreach (Autodesk.Revit.DB.ElementId id in Fentetor.App.Session.ActiveUIDocument.Selection.GetElementIds())
+			foreach (Autodesk.Revit.DB.ElementId id in Fentetor.App.cFe.UiDocument.Selection.GetElementIds())
 			{
 				Autodesk.Revit.DB.Element element = document.GetElement(id);
 				if (element is Autodesk.Revit.DB.FamilyInstance instance)

@@ -62,7 +62,7 @@ namespace RevitTagging
             }
             Fentetor.App.progressWindowSingle = new ItemListWindow(MyElementInfoCaches);
             SubscribeEvents();
-            Fentetor.App.revitContext.ShowWindow(Fentetor.App.progressWindowSingle, true);
+            Fentetor.App.cFe.ShowWindow(Fentetor.App.progressWindowSingle, true);
         }
 
         /// <summary>
@@ -106,12 +106,12 @@ namespace RevitTagging
             }
             List<KeyValuePair<ElementId, List<Element>>> ownerViewElementsPairs = ownerViewElementsPair.ToList();
             int viewsLength = ownerViewElementsPairs.Count;
-            Fentetor.App.progressReporter.Start(StringTable.LazyString306(), viewsLength);
+            Fentetor.App.GateChecks.Start(StringTable.LazyString306(), viewsLength);
             for (int i = 0; i < ownerViewElementsPairs.Count; i++)
             {
                 // Stopping from the progress window ends the scan early, and the tags found so far
                 // are still returned.
-                if (Fentetor.App.progressReporter.ProgressWindow_ShowAResult(string.Format(StringTable.LazyString307(), i + 1, viewsLength)) == App.Codes.DisplayMode.Stopped)
+                if (Fentetor.App.GateChecks.ProgressWindow_ShowAResult(string.Format(StringTable.LazyString307(), i + 1, viewsLength)) == App.Codes.DisplayMode.Stopped)
                 {
                     break;
                 }
@@ -122,21 +122,21 @@ namespace RevitTagging
                 // The handler is attached only around the ShowElements calls so that only dialogs
                 // raised while opening this view are answered automatically; it is detached before
                 // the loop goes on.
-                Fentetor.App.revitContext.UiApplication.DialogBoxShowing += OnDialogBoxShowing;
+                Fentetor.App.cFe.UiApplication.DialogBoxShowing += OnDialogBoxShowing;
                 List<ElementId> firstElementIds = new List<ElementId>() { ownerViewElementsPair_temp.Value.First().Id };
                 // ShowElements opens the owner view so the tag text can be read there; only the
                 // first tag is shown because one element is enough to bring the view up.
-                Fentetor.App.revitContext.UiDocument.ShowElements(firstElementIds);
+                Fentetor.App.cFe.UiDocument.ShowElements(firstElementIds);
                 // If the handler never saw the second kind of prompt, the view is shown a second
                 // time so the sequence of prompts can finish.
                 if (!dialogAnswered)
                 {
-                    Fentetor.App.revitContext.UiDocument.ShowElements(firstElementIds);
+                    Fentetor.App.cFe.UiDocument.ShowElements(firstElementIds);
                 }
                 // The flag is shared across iterations, so it has to be reset before the next view
                 // or that view's first prompt would get the wrong answer.
                 dialogAnswered = false;
-                Fentetor.App.revitContext.UiApplication.DialogBoxShowing -= OnDialogBoxShowing;
+                Fentetor.App.cFe.UiApplication.DialogBoxShowing -= OnDialogBoxShowing;
 
                 // Remember to deal with leftover from the previous loop
                 if (i > 0)
@@ -196,7 +196,7 @@ namespace RevitTagging
                     result.AddRange(extraElements);
                 }
             }
-            Fentetor.App.progressReporter.Finish();
+            Fentetor.App.GateChecks.Finish();
             return result;
         }
 

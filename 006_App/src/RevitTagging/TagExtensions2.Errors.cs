@@ -30,9 +30,9 @@ namespace RevitTagging
 
             dynamic payload = new JObject();
             payload.stack_trace = e.StackTrace;
-            payload.subscr_id = Fentetor.App.ActiveApp.SecretId();
-            payload.product = Fentetor.App.ActiveApp.RevitYear();
-            payload.lic_status = Fentetor.App.ActiveApp.GetLicenseResult().ToString();
+            payload.subscr_id = Fentetor.App.cFe.SecretId();
+            payload.product = Fentetor.App.cFe.RevitYear();
+            payload.lic_status = Fentetor.App.cFe.GetLicenseResult().ToString();
             string settingsJson = null;
             ReadSettingsForReport(ref settingsJson);
             payload.settings = settingsJson;

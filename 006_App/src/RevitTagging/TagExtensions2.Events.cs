@@ -21,10 +21,10 @@ namespace RevitTagging
         /// </summary>
         public static void SubscribeEvents()
         {
-            Autodesk.Revit.ApplicationServices.Application application = Fentetor.App.Session?.Application;
+            Autodesk.Revit.ApplicationServices.Application application = Fentetor.App.cFe?.Application;
             if (application != null)
-                Fentetor.App.Session.Application.DocumentChanged += OnDocumentChanged;
-            Fentetor.App.Session.UiApplication.SelectionChanged += OnSelectionChanged;
+                Fentetor.App.cFe.Application.DocumentChanged += OnDocumentChanged;
+            Fentetor.App.cFe.UiApplication.SelectionChanged += OnSelectionChanged;
         }
 
         /// <summary>
@@ -32,10 +32,10 @@ namespace RevitTagging
         /// </summary>
         public static void UnsubscribeEvents()
         {
-            Autodesk.Revit.ApplicationServices.Application application = Fentetor.App.Session?.Application;
+            Autodesk.Revit.ApplicationServices.Application application = Fentetor.App.cFe?.Application;
             if (application != null)
                 application.DocumentChanged -= OnDocumentChanged;
-            Fentetor.App.Session.UiApplication.SelectionChanged -= OnSelectionChanged;
+            Fentetor.App.cFe.UiApplication.SelectionChanged -= OnSelectionChanged;
         }
 
         /// <summary>
@@ -54,11 +54,11 @@ namespace RevitTagging
                 List<ElementId> objects = e.GetSelectedElements().ToList();
                 pageListViewModel.RefreshSelectionList(objects);
             }
-            if (Fentetor.App.ItemWindow != null)
+            if (Fentetor.App.progressWindowSingle != null)
             {
-                ItemListViewModel itemListViewModel = Fentetor.App.ItemWindow.DataContext as ItemListViewModel;
+                ItemListViewModel itemListViewModel = Fentetor.App.progressWindowSingle.DataContext as ItemListViewModel;
                 // Returning here ends the handler; nothing runs after the item window update.
-                if (itemListViewModel.ShouldIgnoreDynamicUpdate) // If the view model handles it
+                if (itemListViewModel.HasSelection) // If the view model handles it
                     return;
                 List<ElementId> objects = e.GetSelectedElements().ToList<ElementId>();
                 itemListViewModel.RefreshSelectionList(objects);
@@ -118,14 +118,14 @@ namespace RevitTagging
                     }
                 }
             }
-            if (Fentetor.App.ItemWindow != null)
+            if (Fentetor.App.progressWindowSingle != null)
             {
-                ItemListViewModel itemListViewModel = Fentetor.App.ItemWindow.DataContext as ItemListViewModel;
+                ItemListViewModel itemListViewModel = Fentetor.App.progressWindowSingle.DataContext as ItemListViewModel;
                 // Remove deleted items
-                foreach (FamilyViewInfo item in itemListViewModel.DataCollection.Reverse())
+                foreach (FamilyViewInfo item in itemListViewModel.Items.Reverse())
                 {
                     if (deleteObjects.Contains(item.ElementKey))
-                        itemListViewModel.DataCollection.Remove(item);
+                        itemListViewModel.Items.Remove(item);
                 }
             }
         }

@@ -21,7 +21,7 @@ namespace RevitTagging
         public static void ShowGridBubbles(Document document)
         {
             List<Grid> grids = new List<Grid>();
-            foreach (ElementId id in Fentetor.App.Context.UIDocument.Selection.GetElementIds())
+            foreach (ElementId id in Fentetor.App.cFe.UiDocument.Selection.GetElementIds())
             {
                 Element element = document.GetElement(id);
 
@@ -60,11 +60,11 @@ namespace RevitTagging
 
             var gridGroups = PartitionGrids(grids);
 
-            bool showHeaders = Fentetor.App.GridBubbleFlags.ShowHeaders;
-            bool showFooters = Fentetor.App.GridBubbleFlags.ShowFooters;
+            bool showHeaders = Fentetor.App.AnnotationSettings.ShowHeaders;
+            bool showFooters = Fentetor.App.AnnotationSettings.ShowFooters;
 
-            bool allowResize = Fentetor.App.GridBubbleFlags.AllowResize;
-            bool allowMove = Fentetor.App.GridBubbleFlags.AllowMove;
+            bool allowResize = Fentetor.App.AnnotationSettings.AllowResize;
+            bool allowMove = Fentetor.App.AnnotationSettings.AllowMove;
 
             using (Transaction transaction = new Transaction(document, StringTable.LazyString322()))
             {

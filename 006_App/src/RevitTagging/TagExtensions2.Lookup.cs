@@ -24,7 +24,7 @@ namespace RevitTagging
             this List<Element> w)
         {
             var dictionary = new Dictionary<ElementKey, ElementId>();
-            var elementData = ActiveViewAccessor.CollectElementData(Fentetor.App.ActiveCommand.Document);
+            var elementData = ActiveViewAccessor.CollectElementData(Fentetor.App.cFe.Document);
             var value = new KeyBuilder();
             value.SetLinks(elementData);
             foreach (var item in w)
@@ -46,7 +46,7 @@ namespace RevitTagging
         private static List<Element> CollectTaggableElements(Document w,
             List<ElementId> x)
         {
-            var list = ModelRegistry.Instance.Primary.Settings.Rules.GetFilters()
+            var list = ModelRegistry.Instance.Primary.Catalog.Layout.GetFilters()
                 .Where(f => f.IsEnabled())
                 .Select(f => new ElementCategoryFilter((BuiltInCategory)f.CategoryId.Value))
                 .Cast<ElementFilter>().ToList();

@@ -42,7 +42,7 @@ namespace RevitTagging
             // A count mismatch would pair entries with the wrong styles, so the method leaves
             // without changing anything.
             if (w.Count != x.Count) return;
-            a.Document = Fentetor.App.ActiveCommand.Document;
+            a.Document = Fentetor.App.cFe.Document;
             var view = ActiveViewAccessor.GetActiveView(a.Document);
             var drH = y.Criteria;
             var dictionary = new Dictionary<TagElement, FilterElement>();
@@ -64,7 +64,7 @@ namespace RevitTagging
             Dictionary<ElementId, TagElement> dictionary3 = null;
             // ToDictionary throws on a duplicate key, so each entry must have a distinct
             // TagElementId. The same holds for the other maps keyed by tag id or clash key below.
-            var dictionary4 = list.ToDictionary(e => e.TagElementId, e => e.ElementWidthFeet);
+            var dictionary4 = list.ToDictionary(e => e.TagElementId, e => e.Offset);
             using (var t = new TransactionGroup(a.Document, StringTable.LazyString257()))
             {
                 t.Start();
@@ -90,7 +90,7 @@ namespace RevitTagging
                 using (var transaction = new Transaction(a.Document, StringTable.LazyString258()))
                 {
                     transaction.Start();
-                    var layoutRules = ModelRegistry.Instance.Primary.Settings.Rules;
+                    var layoutRules = ModelRegistry.Instance.Primary.Catalog.Layout;
                     // The end condition is Attached only in AllLeadersAttached mode. Every other
                     // mode defaults to Free.
                     var defaultEndCondition = layoutRules.GetLeaderMode() != LeaderMode.AllLeadersAttached
@@ -177,7 +177,7 @@ namespace RevitTagging
             // Fresh records are built for the clashing ids. The head, leader end and elbow are
             // copied into the existing records, so references held elsewhere stay valid.
             var oldNodes = ActiveViewAccessor.CreateTagRecords(x, y, z);
-            var document = Fentetor.App.ActiveCommand.Document;
+            var document = Fentetor.App.cFe.Document;
             foreach (var item in w)
                 if (oldNodes.TryGetValue(item.Key, out var value))
                 {
@@ -200,7 +200,7 @@ namespace RevitTagging
             FilterSet x,
             Dictionary<ElementId, double> y)
         {
-            var document = Fentetor.App.ActiveCommand.Document;
+            var document = Fentetor.App.cFe.Document;
             var list = new List<ElementId>();
             using (var transaction = new Transaction(document, StringTable.LazyString259()))
             {

@@ -17,7 +17,7 @@ namespace RevitTagging
         {
             ICollection<ElementId> elementIds = elements.Select(element => element.SourceElementId).ToList();
 
-            Fentetor.App.ActiveApp.UIDoc.Selection.SetElementIds(elementIds);
+            Fentetor.App.cFe.UiDocument.Selection.SetElementIds(elementIds);
         }
 
         #region ElementId
@@ -26,7 +26,7 @@ namespace RevitTagging
             // The list always holds one id, so the emptiness check never returns early here.
             ICollection<ElementId> elementIds = new List<ElementId> { element.SourceElementId };
             if (!elementIds.Any()) return;
-            var doc = Fentetor.App.ActiveApp.UIApp.ActiveUIDocument.Document;
+            var doc = Fentetor.App.cFe.UiApplication.ActiveUIDocument.Document;
             // choose elementIds in the active document
             var activeDocElementIds = elementIds.Where(id => doc.GetElement(id) != null).ToList();
 
@@ -35,8 +35,8 @@ namespace RevitTagging
             // otherwise show the elements and change selection
             else
             {
-                Fentetor.App.ActiveApp.UIDoc.ShowElements(activeDocElementIds);
-                Fentetor.App.ActiveApp.UIDoc.Selection.SetElementIds(activeDocElementIds);
+                Fentetor.App.cFe.UiDocument.ShowElements(activeDocElementIds);
+                Fentetor.App.cFe.UiDocument.Selection.SetElementIds(activeDocElementIds);
             }
         }
 
@@ -44,7 +44,7 @@ namespace RevitTagging
         {
             ICollection<ElementId> elementIds = elements.Select(element => element.SourceElementId).ToList();
             if (!elementIds.Any()) return;
-            var doc = Fentetor.App.ActiveApp.UIApp.ActiveUIDocument.Document;
+            var doc = Fentetor.App.cFe.UiApplication.ActiveUIDocument.Document;
             // choose elementIds in the active document
             var activeDocElementIds = elementIds.Where(id => doc.GetElement(id) != null).ToList();
 
@@ -53,8 +53,8 @@ namespace RevitTagging
             // otherwise show the elements and change selection
             else
             {
-                Fentetor.App.ActiveApp.UIDoc.ShowElements(activeDocElementIds);
-                Fentetor.App.ActiveApp.UIDoc.Selection.SetElementIds(activeDocElementIds);
+                Fentetor.App.cFe.UiDocument.ShowElements(activeDocElementIds);
+                Fentetor.App.cFe.UiDocument.Selection.SetElementIds(activeDocElementIds);
             }
         }
         #endregion  ElementId

@@ -32,18 +32,18 @@ namespace RevitTagging
             if (ModelRegistry.Instance.Entries == null)
             {
                 ModelRegistry.Instance.Entries = BuildCategoryList();
-                CategoryMap.Categories = ActiveViewAccessor.GetCategoryMap(Fentetor.App.UiContext.Document);
+                CategoryMap.Categories = ActiveViewAccessor.GetCategoryMap(Fentetor.App.cFe.Document);
             }
 
             // Only one session window exists at a time; a second request brings the existing one
             // forward.
-            if (Fentetor.App.SessionWindow != null)
+            if (Fentetor.App.MainWindowInstance != null)
             {
-                BringToFront(Fentetor.App.SessionWindow);
+                BringToFront(Fentetor.App.MainWindowInstance);
             }
             else
             {
-                var document = Fentetor.App.UiContext.Document;
+                var document = Fentetor.App.cFe.Document;
                 var title = TagExtensions3.GetDocumentTitle(document);
                 Dictionary<string, SettingsFile> lookup = ModelRegistry.Instance.Lookup;
                 List<TagSetBase> tagSets = null;
@@ -94,8 +94,8 @@ namespace RevitTagging
                 ModelRegistry.Instance.Primary = settings;
 
                 settings.Lookup = TagExtensions4.ToTagGroupModel(settings.Catalog, false);
-                Fentetor.App.SessionWindow = new MainWindow();
-                Fentetor.App.UiContext.ShowWindow(Fentetor.App.SessionWindow, false);
+                Fentetor.App.MainWindowInstance = new MainWindow();
+                Fentetor.App.cFe.ShowWindow(Fentetor.App.MainWindowInstance, false);
             }
         }
 
@@ -103,7 +103,7 @@ namespace RevitTagging
         {
             tagSets = null;
             var dialog = new StartDialog();
-            Fentetor.App.UiContext.ShowWindow(dialog, false);
+            Fentetor.App.cFe.ShowWindow(dialog, false);
             // A closed or cancelled dialog has a null result, which counts as false and aborts the
             // session.
             if (!dialog.DialogResult.GetValueOrDefault())
@@ -164,7 +164,7 @@ namespace RevitTagging
             foreach (var pair in CategoryMap.Categories)
             {
                 var builtInCategory = pair.Key;
-                var category = Category.GetCategory(Fentetor.App.UiContext.Document, builtInCategory);
+                var category = Category.GetCategory(Fentetor.App.cFe.Document, builtInCategory);
                 var info = new CategoryInfo
                 {
                     Category = category,

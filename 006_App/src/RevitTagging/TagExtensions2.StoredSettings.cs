@@ -23,7 +23,7 @@ namespace RevitTagging
 
         public static void OpenStoredSettings()
         {
-            var document = Fentetor.App.UiContext.Document;
+            var document = Fentetor.App.cFe.Document;
             var title = TagExtensions3.GetDocumentTitle(document);
             Dictionary<string, SettingsFile> lookup = ModelRegistry.Instance
                .Lookup;
@@ -36,7 +36,7 @@ namespace RevitTagging
             if (settings == null || !settings.UseDefaults)
                 return;
             settings.Session = TagExtensions4.ToGroupingModel(settings.Layout);
-            Fentetor.App.UiContext.ShowWindow(new ColumnWindow(), false);
+            Fentetor.App.cFe.ShowWindow(new ColumnWindow(), false);
         }
 
     }

@@ -31,7 +31,7 @@ namespace RevitTagging
         /// </summary>
         public static List<List<TagElement>> BuildTagGroups(List<TagViewEntry> entries, FilterSet filterSet, int progressValue)
         {
-            Document doc = Fentetor.App.Session.ActiveDocument;
+            Document doc = Fentetor.App.cFe.Document;
             View view = ActiveViewAccessor.GetActiveView(doc);
             ClearPendingLists();
             // The pending lists are cleared before this check, so they are empty even when no
@@ -43,9 +43,9 @@ namespace RevitTagging
                 return null;
             }
 
-            AlignConfig config = ModelRegistry.Instance.Primary.AlignSettings;
+            AlignConfig config = ModelRegistry.Instance.Primary.Catalog;
             LayoutRules rules = TagExtensions3.BuildTagStyleMap(config, 3, view);
-            ClashHelpers.ApplyFilters(rules.GetFilters(), Fentetor.App.Session.ActiveDocument, view);
+            ClashHelpers.ApplyFilters(rules.GetFilters(), Fentetor.App.cFe.Document, view);
 
             // Building stops with an informational message when none of the layout filters is
             // active after they are applied to the view.

@@ -57,7 +57,7 @@ namespace RevitTagging
                List<ElementGroup> groups = new List<ElementGroup>();
                foreach (View view in views)
                {
-                  bool viewOption = Sessions.ModelRegistry.Instance.Primary.xf880375a34d1f919.xb3c3fffba3eb3bd3;
+                  bool viewOption = Sessions.ModelRegistry.Instance.Primary.Layout.xb3c3fffba3eb3bd3;
                   TagViewOps.xd5eb6dd35ff53a6d(document, view, previousViewId, viewOption);
                   previousViewId = view.Id;
                   // Only the first view in the list is processed; the loop ends on any later view,
@@ -348,7 +348,7 @@ namespace RevitTagging
          // overwrites an earlier one.
          foreach (TagElement tag in ((TagGroup)batch).GetElements())
          {
-            ElementId attachedId = TagExtensions3.GetLeaderData(tag)?.drM;
+            ElementId attachedId = TagExtensions3.GetLeaderData(tag)?.TargetId;
             if (attachedId != null) attached[ActiveViewAccessor.GetKey(tag)] = attachedId;
          }
          foreach (List<TagElement> row in group.Rows)
@@ -381,9 +381,9 @@ namespace RevitTagging
          TagExtensions5.MapLeaderEntries(filter, settings, collections);
          List<TagViewEntry> entries = TagExtensions4.ToTagRecords(((TagGroup)batch).GetElements());
          // The window is kept on the app so the subscribed events can reach it.
-         Fentetor.App.cFg = new PageSelectionWindow(entries, filter, false, false);
+         Fentetor.App.PageWindow = new PageSelectionWindow(entries, filter, false, false);
          SubscribeEvents();
-         Fentetor.App.cFe.x934aeb1f3e065173(Fentetor.App.cFg, true);
+         Fentetor.App.cFe.x934aeb1f3e065173(Fentetor.App.PageWindow, true);
       }
 
       private static void ResetViewState(this Document document, View view)

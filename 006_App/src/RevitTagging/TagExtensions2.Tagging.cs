@@ -123,14 +123,14 @@ namespace RevitTagging
             var view = ActiveViewAccessor.GetActiveView(document);
             // The current selection is used first; interactive picking is offered only when
             // nothing is selected.
-            var elements = Fentetor.App.UiContext.UiDocument.Selection.GetElementIds()
+            var elements = Fentetor.App.cFe.UiDocument.Selection.GetElementIds()
                        .Select(id => document.GetElement(id))
                        .ToList();
 
             if (!elements.Any())
             {
                 IList<Reference> references = null;
-                var selection = Fentetor.App.UiContext.UiDocument.Selection;
+                var selection = Fentetor.App.cFe.UiDocument.Selection;
                 try
                 {
                     // Cancelling the pick throws, which is swallowed so the empty-result message
@@ -159,10 +159,10 @@ namespace RevitTagging
                                       bool fromSheet = false)
         {
             // Any previous result window is closed before a new tagging run starts.
-            if (Fentetor.App.ResultWindow != null)
+            if (Fentetor.App.PageWindow != null)
             {
-                Fentetor.App.ResultWindow.Close();
-                Fentetor.App.ResultWindow = null;
+                Fentetor.App.PageWindow.Close();
+                Fentetor.App.PageWindow = null;
             }
 
             UiStatus.SetEnabled(false);

@@ -96,7 +96,7 @@ namespace RevitTagging
             {
                 Fentetor.App.PageWindow = new PageSelectionWindow(list3, cty, false, false);
                 SubscribeEvents();
-                Fentetor.App.ActiveCommand.ShowWindow(Fentetor.App.PageWindow, true);
+                Fentetor.App.cFe.ShowWindow(Fentetor.App.PageWindow, true);
             }
             else
             {

@@ -86,7 +86,7 @@ namespace RevitTagging
 
         public static List<ExportOption> GetParameterItems(this BuiltInCategory builtInCategory)
         {
-            Document doc = RevitSession.ActiveDocument;
+            Document doc = cFe.Document;
             Element firstEle = new FilteredElementCollector(doc).OfCategory(builtInCategory).WhereElementIsNotElementType().FirstOrDefault();
 
             if (firstEle == null)

@@ -184,7 +184,7 @@ namespace RevitTagging
 
         public static ForgeTypeId GetLengthUnitId()
         {
-            FormatOptions formatOptions = RevitSession.ActiveDocument.GetUnits().GetFormatOptions(SpecTypeId.Length);
+            FormatOptions formatOptions = cFe.Document.GetUnits().GetFormatOptions(SpecTypeId.Length);
             ForgeTypeId unitTypeId = formatOptions.GetUnitTypeId();
             if (unitTypeId.TypeId == UnitTypeId.FeetFractionalInches.TypeId)
             {
@@ -197,7 +197,7 @@ namespace RevitTagging
         {
             List<Grid> targetGridList = new List<Grid>();
             childrenAndParentDictionary = new Dictionary<ElementId, ElementId>();
-            foreach (var elementId in RevitSession.ActiveUIDocument.Selection.GetElementIds())
+            foreach (var elementId in cFe.UiDocument.Selection.GetElementIds())
             {
                 var element = doc.GetElement(elementId);
                 if (element is Grid grid)

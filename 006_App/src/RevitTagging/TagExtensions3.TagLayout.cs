@@ -47,7 +47,7 @@ namespace RevitTagging
             config.Dimensions.ForEach(dimension => entriesByLabel[dimension.Label] = dimension.Entries);
             config.Leaders.ForEach(leader => entriesByLabel[leader.Label] = leader.Entries);
 
-            selectionFilters = new FilteredElementCollector(RevitSession.ActiveDocument)
+            selectionFilters = new FilteredElementCollector(cFe.Document)
                 .OfClass(typeof(SelectionFilterElement))
                 .GroupBy(e => e.Name)
                 .Select(g => g.First())
@@ -82,7 +82,7 @@ namespace RevitTagging
 
         private static bool Matches(this TagEntry entry, Element element)
         {
-            if (entry.Placement.Parameter == EnumParameter.TagLinkedElements)
+            if (entry.Placement.MyEnum == EnumParameter.TagLinkedElements)
             {
                 if (entry.TagText == TagLinkedElements.No.ToString())
                 {
@@ -355,7 +355,7 @@ namespace RevitTagging
                 config.Layout.SetMode((LayoutMode)mode);
 
             LayoutRules rules = ActiveViewAccessor.CreateRules(config.Layout, 0.001);
-            Document doc = RevitSession.ActiveDocument;
+            Document doc = cFe.Document;
             ClashHelpers.PrepareFilters(rules.GetFilters(), doc, view);
 
             Dictionary<string, TagSetBase> setsByLabel = config.Rows.Cast<TagSetBase>()

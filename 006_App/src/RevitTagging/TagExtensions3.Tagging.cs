@@ -80,7 +80,7 @@ namespace RevitTagging
         public static Element ResolveElement(this ElementKey elementKey)
         {
             Element element = null;
-            Document doc = RevitSession.ActiveDocument;
+            Document doc = cFe.Document;
             ElementId elementId = VectorConverter.ToElementId(elementKey.GetElementIdValue());
             if (elementKey.GetLinkIdValue() == -1)
             {

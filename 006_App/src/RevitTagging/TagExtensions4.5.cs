@@ -86,11 +86,11 @@ namespace RevitTagging
             TagExtensions5.LoadTagTypeSelections(options, config);
 
             TagParameter categoryFilter = config.TagHostsViewModel.HostFilters
-                .First(filter => filter.SelectedProperty.FactoryParameter == FactoryParameter.Category);
+                .First(filter => filter.SelectedProperty.MyParameter == FactoryParameter.Category);
             long hostCategoryId = CurveProvider.GetIdValue(ModelRegistry.Instance.Entries
                 .First(entry => entry.Name == categoryFilter.SelectedValue.TextValue).ElementKey);
             TagParameter levelFilter = config.TagHostsViewModel.HostFilters
-                .FirstOrDefault(filter => filter.SelectedProperty.EnumParameter == EnumParameter.ExcludeElementsNotOnViewLevel);
+                .FirstOrDefault(filter => filter.SelectedProperty.MyEnum == EnumParameter.ExcludeElementsNotOnViewLevel);
             bool excludeNotOnLevel = levelFilter != null
                 && levelFilter.SelectedValue?.TextValue == ExcludeElementsNotOnViewLevel.Yes.ToString();
 
@@ -104,7 +104,7 @@ namespace RevitTagging
             if (config.TagHostsViewModel.SelectedCategory != null)
             {
                 BuiltInCategory hostCategory = config.TagHostsViewModel.SelectedCategory.BuiltInCategoryValue;
-                if (CategoryMap.TagCategoryByHost.TryGetValue(hostCategory, out BuiltInCategory tagCategory))
+                if (CategoryMap.TagCategories.TryGetValue(hostCategory, out BuiltInCategory tagCategory))
                     ruleOptions.SetTagCategoryId((long)tagCategory);
             }
 
@@ -158,7 +158,7 @@ namespace RevitTagging
                 selection.SetName(entry.Name);
                 selection.SetIncluded(true);
                 selection.SetVisible(true);
-                selection.SetCategoryId((int)entry.CategoryValue);
+                selection.SetCategoryId((int)entry.dsi);
                 result.Add(selection);
             }
             return result;
@@ -184,17 +184,17 @@ namespace RevitTagging
         {
             TagParameter parameter = null;
             PlacementKind placement = entry.Placement;
-            if (placement.FactoryParameter != default(FactoryParameter))
+            if (placement.MyParameter != default(FactoryParameter))
             {
-                parameter = new TagParameter(placement.FactoryParameter);
+                parameter = new TagParameter(placement.MyParameter);
             }
-            else if (placement.ParameterRole != default(ParameterRole))
+            else if (placement.Role != default(ParameterRole))
             {
-                parameter = new TagParameter(placement.ParameterRole);
+                parameter = new TagParameter(placement.Role);
             }
-            else if (placement.EnumParameter != default(EnumParameter))
+            else if (placement.MyEnum != default(EnumParameter))
             {
-                parameter = new TagParameter(placement.EnumParameter);
+                parameter = new TagParameter(placement.MyEnum);
             }
             else if (placement.TextParameter != default(TextParameter))
             {
@@ -205,7 +205,7 @@ namespace RevitTagging
                 parameter.SelectedProperty = parameter.Properties.FirstOrDefault(p => p.Name == entry.Placement.Name);
             parameter.Position = entry.Position;
 
-            ParameterRole role = parameter.SelectedProperty.ParameterRole;
+            ParameterRole role = parameter.SelectedProperty.Role;
             if (role == ParameterRole.RevitFilter || role == ParameterRole.SelectionSet)
             {
                 parameter.SelectedValue = parameter.Values.FirstOrDefault(v => v.Spacing == entry.TagId);

@@ -50,7 +50,7 @@ namespace RevitTagging
             string match = TagExtensions3.ExtractMatch(json);
             if (match != null)
             {
-                string currentVersion = RevitContext.GetRevitVersion();
+                string currentVersion = cFe.GetRevitVersion();
                 string savedVersion = match.Replace(StringTable.LazyString357(), StringTable.LazyString68());
                 if (savedVersion != currentVersion)
                     json = json.Replace(match, StringTable.LazyString357() + currentVersion);
@@ -99,7 +99,7 @@ namespace RevitTagging
             string version = versionToken?.ToString();
             if (!string.IsNullOrEmpty(version) && int.TryParse(version, out int savedVersion))
             {
-                if (int.TryParse(RevitContext.GetRevitVersion(), out int currentVersion))
+                if (int.TryParse(cFe.GetRevitVersion(), out int currentVersion))
                 {
                     if (savedVersion <= 2024 && currentVersion > 2024)
                     {

@@ -63,7 +63,7 @@ namespace RevitTagging
 
             tag.SetPrimaryItem(first);
 
-            var doc = RevitContext.ActiveDocument;
+            var doc = cFe.Document;
             var elementId = record.GetElementId();
             var element = doc.GetElement(elementId);
 

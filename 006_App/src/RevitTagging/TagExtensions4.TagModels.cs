@@ -34,8 +34,8 @@ namespace RevitTagging
                 .Concat<ClashItem>(tag.GetClashes().GetTagClashes())
                 .Count();
 
-            var doc = RevitContext.ActiveDocument;
-            var tagElement = doc.GetElement(TagExtensions3.GetLeaderData(tag).TagId);
+            var doc = cFe.Document;
+            var tagElement = doc.GetElement(TagExtensions3.GetLeaderData(tag).TargetId);
             var splitted = TagExtensions3.GetTypeName(tagElement).Split(':');
             var entry = new TagViewEntry
             {

@@ -58,7 +58,7 @@ namespace RevitTagging
             long hostId = pair.Item1;
             long linkId = pair.Item2;
 
-            Document doc = RevitContext.ActiveDocument;
+            Document doc = cFe.Document;
             if (linkId != -1L)
             {
                 var lEle = doc.GetElement(VectorConverter.ToElementId(linkId)) as RevitLinkInstance;
@@ -70,7 +70,7 @@ namespace RevitTagging
         public static List<Element> GetTaggedElements(this IndependentTag tag)
         {
             var eles = new List<Element>();
-            var doc = RevitContext.ActiveDocument;
+            var doc = cFe.Document;
             var ids = GetTaggedIdPairs(tag);
             foreach (var (hostId, linkedId) in ids)
             {

@@ -26,7 +26,7 @@ namespace RevitTagging
             foreach (var one in tags)
             {
                 var entry = ToTagRecord(one);
-                var oldRecord = TagExtensions3.GetLeaderData(one).Record;
+                var oldRecord = TagExtensions3.GetLeaderData(one).Target;
                 entry.LeaderSettings = oldRecord;
                 result.Add(entry);
             }
@@ -50,8 +50,8 @@ namespace RevitTagging
                 .Concat<ClashItem>(tag.GetClashes().GetTagClashes())
                 .Count();
 
-            var doc = RevitContext.ActiveDocument;
-            var tagEle = doc.GetElement(TagExtensions3.GetLeaderData(tag)?.TagId);
+            var doc = cFe.Document;
+            var tagEle = doc.GetElement(TagExtensions3.GetLeaderData(tag)?.TargetId);
             var splitted = TagExtensions3.GetTypeName(tagEle).Split(':');
 
             var entry = new TagViewEntry

@@ -33,7 +33,7 @@ namespace RevitTagging
                 h.SetMergeRows(false);
                 h.GetOptions().SetExcludeNested(true);
 
-                SettingsModels.TagEntry j = g.Entries.FirstOrDefault(x => x.Placement.EnumKey == Fentetor.Data.EnumParameter.TagNestedComponents);
+                SettingsModels.TagEntry j = g.Entries.FirstOrDefault(x => x.Placement.MyEnum == Fentetor.Data.EnumParameter.TagNestedComponents);
 
                 if (j != null)
                     h.GetOptions().SetExcludeNested(j.TagText == Fentetor.Data.TagNestedComponents.No.ToString());
@@ -52,7 +52,7 @@ namespace RevitTagging
                 // A missing or unparseable MinLength entry leaves the minimum length as
                 // ApplySearchDefaults left it. The same holds for the duplicate distance below.
                 string o = k.Entries.
-                    FirstOrDefault(x => x.Placement.TextKey == Fentetor.Data.TextParameter.MinLength)?.TagText;
+                    FirstOrDefault(x => x.Placement.TextParameter == Fentetor.Data.TextParameter.MinLength)?.TagText;
 
                 double z;
                 if (o != null && double.TryParse(o, out z))
@@ -60,7 +60,7 @@ namespace RevitTagging
                     n.SetMinLength(TagExtensions4.ProjectUnitsToMillimeters(z));
                 }
 
-                string p = k.Entries.FirstOrDefault(x => x.Placement.TextKey
+                string p = k.Entries.FirstOrDefault(x => x.Placement.TextParameter
                     == Fentetor.Data.TextParameter.AvoidDuplicatedTagsWithin)?.TagText;
 
                 double q;
@@ -72,7 +72,7 @@ namespace RevitTagging
                 // When no AngleInView entry exists, s is null and TryParse leaves t at the enum's
                 // default value. The orientation is then only set if that default is one of the
                 // angles tested below.
-                string s = k.Entries.FirstOrDefault(x => x.Placement.EnumKey==Fentetor.Data.EnumParameter.AngleInView)?.
+                string s = k.Entries.FirstOrDefault(x => x.Placement.MyEnum==Fentetor.Data.EnumParameter.AngleInView)?.
                     TagText.Replace(StringTable.LazyString366(), StringTable.LazyString68());
 
                 Fentetor.Data.AngleInView t;

@@ -20,7 +20,7 @@ namespace RevitTagging
         /// </summary>
         public static void AddLeaderReferencesToTags(this List<ScheduleModel.TagElement> c)
         {
-            Autodesk.Revit.DB.Document d = Fentetor.App.CommandContext.ActiveDocument;
+            Autodesk.Revit.DB.Document d = Fentetor.App.cFe.Document;
             Autodesk.Revit.DB.Transform m = null;
             using (Autodesk.Revit.DB.Transaction e = new Autodesk.Revit.DB.Transaction(d, StringTable.LazyString365()))
             {

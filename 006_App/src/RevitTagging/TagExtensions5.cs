@@ -18,7 +18,7 @@ namespace RevitTagging
         /// </summary>
         public static List<Autodesk.Revit.DB.ElementId> RemoveTagReferences(this List<ScheduleModel.TagElement> c)
         {
-            Autodesk.Revit.DB.Document d = Fentetor.App.CommandContext.ActiveDocument;
+            Autodesk.Revit.DB.Document d = Fentetor.App.cFe.Document;
             List<Autodesk.Revit.DB.ElementId> e = new List<Autodesk.Revit.DB.ElementId>();
 
             using (Autodesk.Revit.DB.Transaction f = new Autodesk.Revit.DB.Transaction(d, StringTable.LazyString370()))

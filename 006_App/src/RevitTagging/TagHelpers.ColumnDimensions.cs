@@ -27,31 +27,31 @@ namespace RevitTagging
 			DirectionInfo up = VectorConverter.ToDirection(view.UpDirection);
 			DirectionInfo right = VectorConverter.ToDirection(view.RightDirection);
 
-			DimensionOptions innerRc = Fentetor.App.DimensionDefaults;
+			DimensionOptions innerRc = Fentetor.App.DimensionSettings;
 			LeaderBuilder code = LeaderBuilder.Default;
 
 			foreach (PointReferenceTag info in dimInfos)
 			{
 				List<Reference> refList = new List<Reference> { info.FaceReference };
 				List<Candidate> uvs = new List<Candidate> { info.Anchor };
-				GridOffset curve0 = info.Nearest.FirstCurve;
-				GridOffset curve1 = info.Nearest.SecondCurve;
+				GridOffset curve0 = info.Nearest.HorizontalOffset;
+				GridOffset curve1 = info.Nearest.VerticalOffset;
 				double xValue0 = CurveMeasures.Dot(Geometry.GetVector(curve0), right);
 				double xValue1 = CurveMeasures.Dot(Geometry.GetVector(curve1), right);
 
 				GridOffset rightCurve = curve0;
-				Grid rightRef = info.Nearest.FirstGrid;
+				Grid rightRef = info.Nearest.HorizontalGrid;
 				GridOffset leftCurve = curve1;
-				Grid leftRef = info.Nearest.SecondGrid;
+				Grid leftRef = info.Nearest.VerticalGrid;
 				// The two grids are ordered by how far their direction lies along the view's right
 				// vector; the one with the larger dot product is treated as the right grid, the
 				// other as the left.
 				if (xValue0 < xValue1)
 				{
 					rightCurve = curve1;
-					rightRef = info.Nearest.SecondGrid;
+					rightRef = info.Nearest.VerticalGrid;
 					leftCurve = curve0;
-					leftRef = info.Nearest.FirstGrid;
+					leftRef = info.Nearest.HorizontalGrid;
 				}
 
 				foreach (StatusCode xDir in GetXDirVisibles(innerRc))
@@ -86,7 +86,7 @@ namespace RevitTagging
 		{
 			DirectionInfo up = VectorConverter.ToDirection(view.UpDirection);
 			DirectionInfo right = VectorConverter.ToDirection(view.RightDirection);
-			DimensionOptions innerRc = Fentetor.App.DimensionDefaults;
+			DimensionOptions innerRc = Fentetor.App.DimensionSettings;
 
 			foreach (VerticalEdgeTag dimInfo in dimInfos)
 			{
@@ -212,8 +212,8 @@ namespace RevitTagging
 			Reference staticRef = null;
 			bool edgesToGrid = options.Style == ColumnDimensionStyle.EdgesToGrid;
 			GridOffset curve = null;
-			GridOffset curve0 = dimInfo.Nearest.FirstCurve;
-			GridOffset curve1 = dimInfo.Nearest.SecondCurve;
+			GridOffset curve0 = dimInfo.Nearest.HorizontalOffset;
+			GridOffset curve1 = dimInfo.Nearest.VerticalOffset;
 			DirectionInfo vector0 = Geometry.GetVector(curve0);
 			DirectionInfo vector1 = Geometry.GetVector(curve1);
 			if (direction == StatusCode.Closed || direction == StatusCode.Draft)
@@ -223,29 +223,29 @@ namespace RevitTagging
 				// same grid is used whatever the requested side.
 				if (CurveMeasures.Dot(vector0, right) < CurveMeasures.Dot(vector1, right))
 				{
-					curve = dimInfo.Nearest.FirstCurve;
+					curve = dimInfo.Nearest.HorizontalOffset;
 					// A grid reference is only added in EdgesToGrid style and only when the
 					// nearest curve is a GeometryCurve; otherwise the dimension runs between the
 					// edges alone.
-					if (edgesToGrid && curve is GeometryCurve) staticRef = new Reference(dimInfo.Nearest.FirstGrid);
+					if (edgesToGrid && curve is GeometryCurve) staticRef = new Reference(dimInfo.Nearest.HorizontalGrid);
 				}
 				else
 				{
-					curve = dimInfo.Nearest.SecondCurve;
-					if (edgesToGrid && curve is GeometryCurve) staticRef = new Reference(dimInfo.Nearest.SecondGrid);
+					curve = dimInfo.Nearest.VerticalOffset;
+					if (edgesToGrid && curve is GeometryCurve) staticRef = new Reference(dimInfo.Nearest.VerticalGrid);
 				}
 			}
 			else if (direction == StatusCode.Final || direction == StatusCode.Void)
 			{
 				if (CurveMeasures.Dot(vector0, up) < CurveMeasures.Dot(vector1, up))
 				{
-					curve = dimInfo.Nearest.FirstCurve;
-					if (edgesToGrid && curve is GeometryCurve) staticRef = new Reference(dimInfo.Nearest.FirstGrid);
+					curve = dimInfo.Nearest.HorizontalOffset;
+					if (edgesToGrid && curve is GeometryCurve) staticRef = new Reference(dimInfo.Nearest.HorizontalGrid);
 				}
 				else
 				{
-					curve = dimInfo.Nearest.SecondCurve;
-					if (edgesToGrid && curve is GeometryCurve) staticRef = new Reference(dimInfo.Nearest.SecondGrid);
+					curve = dimInfo.Nearest.VerticalOffset;
+					if (edgesToGrid && curve is GeometryCurve) staticRef = new Reference(dimInfo.Nearest.VerticalGrid);
 				}
 			}
 			return (staticRef, curve);

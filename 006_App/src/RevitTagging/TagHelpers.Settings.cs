@@ -39,7 +39,7 @@ namespace RevitTagging
 
 		public static TagSetBase CreateTagSetting(BuiltInCategory category, FamilySymbol fs = null, bool generic = false)
 		{
-			Category cat = Category.GetCategory(Fentetor.App.RevitSession.ActiveDocument, category);
+			Category cat = Category.GetCategory(Fentetor.App.cFe.Document, category);
 
 			TagEntry categoryRc = new TagEntry
 			{

@@ -27,7 +27,7 @@ namespace ScheduleModel
         /// <summary>The box of the clashed element in the active document (x, y, z intervals; null without one).</summary>
         public IntervalVector GetBounds()
         {
-            Element element = GetElementId() == null ? null : Fentetor.App.Session.ActiveDocument?.GetElement(GetElementId());
+            Element element = GetElementId() == null ? null : Fentetor.App.cFe.Document?.GetElement(GetElementId());
             BoundingBoxXYZ box = element?.get_BoundingBox(null);
             if (box == null) return null;
             return new IntervalVector { Intervals = new[] { new Interval(box.Min.X, box.Max.X), new Interval(box.Min.Y, box.Max.Y), new Interval(box.Min.Z, box.Max.Z) } };

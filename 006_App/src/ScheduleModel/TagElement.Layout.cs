@@ -16,7 +16,7 @@ namespace ScheduleModel
         {
             App.Codes.ElementLink link = GetLinks().FirstOrDefault();
             if (link == null || link.Target != null || link.TargetId == null) return link?.Target;
-            Autodesk.Revit.DB.Element tag = Fentetor.App.Context?.Document?.GetElement(link.TargetId);
+            Autodesk.Revit.DB.Element tag = Fentetor.App.cFe?.Document?.GetElement(link.TargetId);
             if (tag == null) return null;
             ElementModel.TagRecord record = new ElementModel.TagRecord();
             record.SetElementIds(tag.Id);

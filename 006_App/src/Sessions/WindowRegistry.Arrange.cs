@@ -15,7 +15,7 @@ namespace Sessions
         {
             if (context == null) return false;
             Window window = PresentationSource.CurrentSources.OfType<HwndSource>().Select(source => source.RootVisual).OfType<Window>()
-                .FirstOrDefault(open => open.Title == title && new WindowInteropHelper(open).Owner == context.OwnerHandle);
+                .FirstOrDefault(open => open.Title == title && new WindowInteropHelper(open).Owner == context.afe);
             if (window == null) return false;
             if (window.WindowState == WindowState.Minimized) window.WindowState = WindowState.Normal;
             return window.Activate();

@@ -153,14 +153,6 @@ namespace SettingsModels
             set => layout = value;
         }
 
-        /// <summary>The layout rules under the name the review reads them by.</summary>
-        [Newtonsoft.Json.JsonIgnore]
-        public LayoutRules Rules => Layout;
-
-        /// <summary>The review's name for <see cref="MaxPerRow"/>: how many arrangements it builds to cycle through (its options count).</summary>
-        [Newtonsoft.Json.JsonIgnore]
-        public int GroupLimit => MaxPerRow;
-
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private System.Collections.Generic.List<RowSettings> rows = new System.Collections.Generic.List<RowSettings>();
         public System.Collections.Generic.List<RowSettings> Rows

@@ -77,8 +77,6 @@ namespace SettingsModels
             set => gridLabel = value;
         }
 
-        /// <summary>The dimension type the grid dimensions use: set as GridLabel from the window, read under this name.</summary>
-        public string DimensionTypeName => GridLabel;
         /// <summary>
         /// Defaults to LongestGrid when nothing else is chosen.
         /// </summary>

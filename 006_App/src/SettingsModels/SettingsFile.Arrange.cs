@@ -1,11 +1,5 @@
 namespace SettingsModels
 {
-    public partial class SettingsFile
-    {
-        /// <summary>The settings the review's arranging and its log read (<see cref="Catalog"/>, as <c>Settings</c>).</summary>
-        public AlignConfig xa3b94c787031c72e => Catalog;
-    }
-
     public partial class AlignConfig
     {
         /// <summary>

@@ -5,10 +5,6 @@ namespace SettingsModels
     /// <summary>Members of the settings file that its callers use under other names (written from them).</summary>
     public partial class SettingsFile
     {
-        /// <summary>The settings editor's model, as the setting cards reach it.</summary>
-        [JsonIgnore]
-        public CategoryEditor.MainViewModel Editor => Lookup;
-
         /// <summary>Set when the editor's category selection changed; cleared as the cards load.</summary>
         [JsonIgnore]
         public bool IsCategorySelectionChanged { get; set; }

@@ -40,9 +40,6 @@ namespace SettingsModels
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private HostOptions layout = null;
         public AlignConfig Catalog { get => catalog; set => catalog = value; }
-        /// <summary>The catalog under the name the review reads it by.</summary>
-        [JsonIgnore]
-        public AlignConfig Settings => Catalog;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private AlignConfig catalog = null;
         /// <summary>
@@ -74,8 +71,8 @@ namespace SettingsModels
         {
             // Profile and Revit version come from the running host, not from any file. A loaded
             // file may carry other values.
-            ProfileName = Fentetor.App.Host.GetProfileName();
-            RevitVersion = Fentetor.App.Host.GetRevitVersion();
+            ProfileName = Fentetor.App.cFe.GetProfileName();
+            RevitVersion = Fentetor.App.cFe.GetRevitVersion();
 
             Catalog = new AlignConfig();
             Layout = new HostOptions();

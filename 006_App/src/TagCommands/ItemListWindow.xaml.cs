@@ -50,7 +50,7 @@ namespace TagCommands
             itemsViewModel   = new ItemListViewModel( items );
             this.DataContext = itemsViewModel;
 
-            var path = Fentetor.App.Context.ActiveDocument?.PathName;
+            var path = Fentetor.App.cFe.Document?.PathName;
             if ( !string.IsNullOrEmpty( path ) ) FilePath = path;
         }
 
@@ -130,18 +130,18 @@ namespace TagCommands
 
         private void WindowClosing
                 ( object sender, CancelEventArgs e ) {
-            Fentetor.App.Context.WindowPlacement
+            Fentetor.App.cFe.WindowPlacement
                      .SavePlacement( this, _placementId );
             this.PendingAction = ChannelKind.Custom;
             Fentetor.App.ModelessEvent.Raise( this );
         }
 
         private void WindowClosed ( object sender, EventArgs e ) {
-            Fentetor.App.ItemListWindowInstance = null;
+            Fentetor.App.progressWindowSingle = null;
         }
 
         private void WindowSourceInitialized ( object sender, EventArgs e ) {
-            Fentetor.App.Context.WindowPlacement
+            Fentetor.App.cFe.WindowPlacement
                      .RestorePlacement( this, _placementId );
         }
 

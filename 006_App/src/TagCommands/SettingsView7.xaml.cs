@@ -80,8 +80,8 @@ namespace TagCommands
             ViewModel = ModelRegistry.Instance.Primary.Lookup;
             this.DataContext = ViewModel;
 
-            this.pagesTab.DataContext     = ViewModel.TargetTypes;
-            this.optionsGroup.DataContext = ViewModel.CategoryFilter;
+            this.pagesTab.DataContext     = ViewModel.CategorySettings;
+            this.optionsGroup.DataContext = ViewModel.ProcessingOptions;
 
             // Hook callback to close dialog.
             ViewModel.CloseAction       = FinishDialog;
@@ -96,7 +96,7 @@ namespace TagCommands
         private void ShowHostWarning ( List<string> names )
         {
             string key = Fentetor.App.HostTagNoticeKey;
-            if ( WindowRegistry.IsSuppressed( Fentetor.App.Context, key ) ) return;
+            if ( WindowRegistry.IsSuppressed( Fentetor.App.cFe, key ) ) return;
 
             string targetType = Fentetor.Data.TagTargetType.TagIndividualHosts.ToString();
             string message = StringTable.LazyString94() + targetType + StringTable.LazyString95();
@@ -105,7 +105,7 @@ namespace TagCommands
             message += StringTable.LazyString98();
 
             var notice = new Notices.NoticeDialog(
-                Fentetor.App.Context, StringTable.LazyString99(), key, message, true );
+                Fentetor.App.cFe, StringTable.LazyString99(), key, message, true );
             notice.Owner = this;
             notice.ShowDialog();
         }
@@ -140,7 +140,7 @@ namespace TagCommands
                     ModelRegistry.Instance.Primary = settings;
                     BindViewModel();
                     ModelRegistry.Instance.Lookup[
-                        TagExtensions3.GetDocumentName( Fentetor.App.Context.ActiveDocument )]
+                        TagExtensions3.GetDocumentName( Fentetor.App.cFe.Document )]
                         = ModelRegistry.Instance.Primary;
                 }
             }
@@ -149,7 +149,7 @@ namespace TagCommands
         /// <summary> Open the category selection dialog. </summary>
         private void ClickAddTags ( object sender, RoutedEventArgs e )
         {
-            List<CategoryEntry> categories = ViewModel.CategoryFilter.Entries;
+            List<CategoryEntry> categories = ViewModel.ProcessingOptions.Categories;
 
             foreach ( CategoryEntry item in categories ) {
                 item.IsSelected = false;
@@ -193,7 +193,7 @@ namespace TagCommands
         private void ClosedHandler ( object sender, System.EventArgs e )
         {
             Fentetor.App.MainWindowInstance = null;
-            NativeWindows.FocusHelper.ActivateOwner( Fentetor.App.Context.OwnerHandle );
+            NativeWindows.FocusHelper.ActivateOwner( Fentetor.App.cFe.afe );
         }
 
         /// <summary>
@@ -230,19 +230,19 @@ namespace TagCommands
                                  .ToList();
 
             TagExtensions5.SyncSelectionState(
-                ViewModel.CategoryFilter.Entries, addedItems, removedItems );
+                ViewModel.ProcessingOptions.Categories, addedItems, removedItems );
 
             e.Handled = true;
         }
 
         private void ClosingHandler ( object sender, CancelEventArgs e )
         {
-            Fentetor.App.Context.WindowPlacement.SavePlacement( this, _placementId );
+            Fentetor.App.cFe.WindowPlacement.SavePlacement( this, _placementId );
         }
 
         private void SourceInitializedHandler ( object sender, System.EventArgs e )
         {
-            Fentetor.App.Context.WindowPlacement.RestorePlacement( this, _placementId );
+            Fentetor.App.cFe.WindowPlacement.RestorePlacement( this, _placementId );
         }
 
         #region Auto-generated code

@@ -40,7 +40,7 @@ namespace TagCommands
                     if (ta.Choice == ChannelKind.Pending)
                         TagExtensions2.ShowTagReview(document, new List<ElementId> { ActiveViewAccessor.GetActiveView(document).Id });
                     else if (ta.Choice == ChannelKind.Retired)
-                        Fentetor.App.Context.ShowWindow(new SelectionWindow(), false);
+                        Fentetor.App.cFe.ShowWindow(new SelectionWindow(), false);
                     return;
                 }
 
@@ -53,7 +53,7 @@ namespace TagCommands
                     if (tdUi.Choice == ChannelKind.Pending)
                         TagExtensions2.ShowTagReview(document, elementIds1);
                     else if (tdUi.Choice == ChannelKind.Retired)
-                        Fentetor.App.Context.ShowWindow(new SelectionWindow(elementIds1), false);
+                        Fentetor.App.cFe.ShowWindow(new SelectionWindow(elementIds1), false);
                     return;
                 }
 
@@ -63,7 +63,7 @@ namespace TagCommands
                     // The leader settings are saved only for a valid document; the views are
                     // dimensioned either way.
                     if (document != null && document.IsValidObject)
-                        Fentetor.App.SettingsStore.Save<GridOptions>(document, TagExtensions4.ToLeaderSettings(tH));
+                        Fentetor.App.Settings.Save<GridOptions>(document, TagExtensions4.ToLeaderSettings(tH));
                     TagExtensions2.DimensionViews(document, taggerUi.ViewIds);
                     return;
                 }
@@ -113,7 +113,7 @@ namespace TagCommands
                         TagExtensions2.SelectElements(list);
                         // Resets the flag that the view model presumably set when the selection
                         // began.
-                        tdCtx.IsSelecting = false;
+                        tdCtx.HasSelection = false;
                     }
                     else if (operation == ChannelKind.Custom)
                         TagExtensions2.UnsubscribeEvents();
@@ -134,10 +134,10 @@ namespace TagCommands
                 {
                     var operation = sXUi.Result;
                     var swdCtx = ui.DataContext as PageListViewModel;
-                    var cat = swdCtx.Filter;
+                    var cat = swdCtx.TargetTags;
                     if (operation == ChannelKind.Standard || operation == ChannelKind.Compact)
                     {
-                        var list = swdCtx.Entries.Where(entry => entry.IsSelected).ToList();
+                        var list = swdCtx.ComponentResults.Where(entry => entry.IsSelected).ToList();
                         // A selected entry whose tag is no longer in the document stops the whole
                         // action before any transaction is opened.
                         if (list.Any(entry => document.GetElement(entry.TagElementId) == null))
@@ -158,7 +158,7 @@ namespace TagCommands
                             TagExtensions5.ApplyViewTagFilters(cat);
                             if (configModules == null || !configModules.Any())
                             {
-                                int minusOneOrDiv = scenario.Catalog.GroupLimit;
+                                int minusOneOrDiv = scenario.Catalog.MaxPerRow;
                                 // A null result is not cached, so the next call tries to build the
                                 // groups again.
                                 configModules = TagExtensions2.BuildTagGroups(list, cat, minusOneOrDiv);
@@ -182,7 +182,7 @@ namespace TagCommands
                                 // get updated.
                                 list = list.Where(entry => entry.Hosts.Intersect(hqSet).Any()).ToList();
                                 TagExtensions2.ApplyTagUpdates(list, firstArrangement, cat, false);
-                                TagExtensions2.AssignClashCounts(swdCtx.Entries.ToList());
+                                TagExtensions2.AssignClashCounts(swdCtx.ComponentResults.ToList());
                             }
                             Fentetor.App.GateChecks.Refresh();
                             // The group is assimilated only if it is still open, because a nested
@@ -197,7 +197,7 @@ namespace TagCommands
                         // Forward and reverse directions give opposite orders for the same tag
                         // assignment.
                         var vector = ((ExportTransformContext)cat.Criteria.GetContext()).GetForwardDirection();
-                        var allSelected = swdCtx.Entries.Where(entry => entry.IsSelected).ToList();
+                        var allSelected = swdCtx.ComponentResults.Where(entry => entry.IsSelected).ToList();
                         var tagConfigurationList = TagExtensions2.BuildTagAssignments(allSelected, cat, vector);
                         // A null assignment list means no layout could be built; nothing is
                         // changed and a warning is shown.
@@ -206,7 +206,7 @@ namespace TagCommands
                         else
                         {
                             TagExtensions2.ApplyTagUpdates(allSelected, tagConfigurationList, cat, true);
-                            TagExtensions2.AssignClashCounts(swdCtx.Entries.ToList());
+                            TagExtensions2.AssignClashCounts(swdCtx.ComponentResults.ToList());
                             TaggerHelper(swdCtx);
                         }
                         return;
@@ -214,24 +214,24 @@ namespace TagCommands
                     if (sXUi.Result == ChannelKind.Locked)
                     {
                         var vector = ((ExportTransformContext)cat.Criteria.GetContext()).GetReverseDirection();
-                        var allSelected = swdCtx.Entries.Where(entry => entry.IsSelected).ToList();
+                        var allSelected = swdCtx.ComponentResults.Where(entry => entry.IsSelected).ToList();
                         var tagConfigurationList = TagExtensions2.BuildTagAssignments(allSelected, cat, vector);
                         if (tagConfigurationList == null)
                             MessageDialog.Show(StringTable.LazyString92(), StringTable.LazyString93(), System.Windows.MessageBoxImage.Exclamation);
                         else
                         {
                             TagExtensions2.ApplyTagUpdates(allSelected, tagConfigurationList, cat, true);
-                            TagExtensions2.AssignClashCounts(swdCtx.Entries.ToList());
+                            TagExtensions2.AssignClashCounts(swdCtx.ComponentResults.ToList());
                             TaggerHelper(swdCtx);
                         }
                         return;
                     }
 
                     if (sXUi.Result == ChannelKind.Extended)
-                        TagExtensions2.ShowElement(swdCtx.SelectedEntry);
+                        TagExtensions2.ShowElement(swdCtx.ActiveEntry);
                     else if (sXUi.Result == ChannelKind.Legacy)
                     {
-                        var list = swdCtx.Entries.Where(entry => entry.IsSelected).Cast<ISourceElement>().ToList();
+                        var list = swdCtx.ComponentResults.Where(entry => entry.IsSelected).Cast<ISourceElement>().ToList();
                         TagExtensions2.ShowElements(list);
                     }
                     else if (sXUi.Result == ChannelKind.Reserved)
@@ -269,10 +269,10 @@ namespace TagCommands
             // IsSelecting is set around SelectElements and cleared afterwards, so the view model
             // can tell a selection made by code from one made by the user. If SelectElements
             // throws, the flag stays true.
-            viewModel.IsSelecting = true;
-            var list = viewModel.Entries.Where(entry => entry.IsSelected).Cast<ISourceElement>().ToList();
+            viewModel.ShouldIgnoreSelection = true;
+            var list = viewModel.ComponentResults.Where(entry => entry.IsSelected).Cast<ISourceElement>().ToList();
             TagExtensions2.SelectElements(list);
-            viewModel.IsSelecting = false;
+            viewModel.ShouldIgnoreSelection = false;
         }
 
         #region Helper Functions
@@ -289,7 +289,7 @@ namespace TagCommands
                 var validRow = new List<TagElement>();
                 foreach (TagViewEntry item in entries)
                 {
-                    bool multiCategory = TagExtensions3.IsMultiLeaderTag(item.TagElementId, Fentetor.App.Context.Document);
+                    bool multiCategory = TagExtensions3.IsMultiLeaderTag(item.TagElementId, Fentetor.App.cFe.Document);
                     bool matched = false;
                     foreach (TagElement config in row)
                     {

@@ -9,9 +9,6 @@ namespace App.ElementExport
         public string Name { get; set; }
 
         public long dsi { get; set; }
-
-        /// <summary>The built-in category value (the id), as the settings conversion reads it.</summary>
-        public long CategoryValue => dsi;
     }
 
     /// <summary>

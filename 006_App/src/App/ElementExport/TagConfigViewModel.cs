@@ -229,7 +229,7 @@ namespace App.ElementExport
             // exists.
             this.DisplayName =
                 tagSet?.Label ??
-                this.TagHostsViewModel.TagHost?.Name;
+                this.TagHostsViewModel.SelectedCategory?.Name;
 
             this.DeleteConfigCommand = new RelayCommand(DeleteConfig, _ => true);
             this.DuplicateConfigCommand = new RelayCommand(DuplicateConfig, _ => true);
@@ -263,7 +263,7 @@ namespace App.ElementExport
             }
 
             ObservableCollection<TagConfigViewModel> coll =
-                Sessions.ModelRegistry.Instance.Primary.Editor.ConfigPanel.Configurations;
+                Sessions.ModelRegistry.Instance.Primary.Lookup.CategorySettings.Configs;
 
             // Names are compared in lower case, so "Wall" and "wall" count as the same.
             string[] colls = coll.Select(config => config.DisplayName.ToLower()).ToArray();
@@ -312,7 +312,7 @@ namespace App.ElementExport
             }
 
             ObservableCollection<TagConfigViewModel> coll =
-                this.ParentManager.ConfigPanel.Configurations;
+                this.ParentManager.CategorySettings.Configs;
             // The index is read before removal so a neighbour can be picked afterwards.
             int ind = coll.IndexOf(las);
             coll.Remove(las);
@@ -321,7 +321,7 @@ namespace App.ElementExport
                 // Selects the card before the removed one; e.g. removing index 3 selects 2, while
                 // removing index 0 selects the new first card.
                 int ti = ind == 0 ? ind : ind - 1;
-                this.ParentManager.ConfigPanel.SelectedConfig = coll[ti];
+                this.ParentManager.CategorySettings.SelectedConfig = coll[ti];
             }
         }
 

@@ -47,9 +47,6 @@ namespace App.ElementExport
             set => offset = value;
         }
 
-        /// <summary>The tag's measured length (set as <see cref="Offset"/>), read as its width by the review's rearranging.</summary>
-        public double ElementWidthFeet => Offset;
-
         public ElementModel.TagRecord LeaderSettings
         {
             get => leaderSettings;

@@ -47,10 +47,4 @@ public class GridIntersection {
         get => verticalOffset;
         set => verticalOffset = value;
     }
-
-    // The dimension code reads the pair as first (horizontal) and second (vertical).
-    public Grid FirstGrid => HorizontalGrid;
-    public Grid SecondGrid => VerticalGrid;
-    public GridOffset FirstCurve => HorizontalOffset;
-    public GridOffset SecondCurve => VerticalOffset;
 }

@@ -55,7 +55,7 @@ namespace Fentetor.Dialogs
             InitializeComponent();
             ViewModel = new PageListViewModel(entries, filterSet, firstOption);
             DataContext = ViewModel;
-            string pathName = Fentetor.App.Context.Document?.PathName;
+            string pathName = Fentetor.App.cFe.Document?.PathName;
             if (!string.IsNullOrEmpty(pathName))
                 DocumentPath = pathName;
         }
@@ -105,7 +105,7 @@ namespace Fentetor.Dialogs
                 if (PagesGrid.SelectedItems.Count == 1)
                     PagesGrid.ScrollIntoView(PagesGrid.SelectedItem);
             }
-            TagExtensions5.SyncSelectionState(ViewModel.Entries, e.AddedItems?.Cast<PageEntry>().ToList(), e.RemovedItems?.Cast<PageEntry>().ToList());
+            TagExtensions5.SyncSelectionState(ViewModel.ComponentResults, e.AddedItems?.Cast<PageEntry>().ToList(), e.RemovedItems?.Cast<PageEntry>().ToList());
             e.Handled = true;
         }
 
@@ -141,7 +141,7 @@ namespace Fentetor.Dialogs
 
         private bool WarnIfNothingSelected()
         {
-            if (ViewModel.Entries.Any(entry => entry.IsSelected))
+            if (ViewModel.ComponentResults.Any(entry => entry.IsSelected))
                 return false;
             MessageBox.Show(
             this,
@@ -154,19 +154,19 @@ namespace Fentetor.Dialogs
 
         private void OnWindowClosing(object sender, CancelEventArgs e)
         {
-            Fentetor.App.Context.WindowPlacement.SavePlacement(this, windowId);
+            Fentetor.App.cFe.WindowPlacement.SavePlacement(this, windowId);
             Result = ChannelKind.Custom;
             Fentetor.App.DialogEvent.Raise(this);
         }
 
         private void OnWindowClosed(object sender, EventArgs e)
         {
-            Fentetor.App.PageSelectionDialog = null;
+            Fentetor.App.PageWindow = null;
         }
 
         private void OnSourceInitialized(object sender, EventArgs e)
         {
-            Fentetor.App.Context.WindowPlacement.RestorePlacement(this, windowId);
+            Fentetor.App.cFe.WindowPlacement.RestorePlacement(this, windowId);
         }
 
         [DebuggerNonUserCode]

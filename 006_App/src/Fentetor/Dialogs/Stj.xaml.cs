@@ -35,7 +35,7 @@ namespace Fentetor.Dialogs
         public OptionsWindow()
         {
             InitializeComponent();
-            viewModel = TagExtensions4.ToDimensionModel(Fentetor.App.DimensionDefaults);
+            viewModel = TagExtensions4.ToDimensionModel(Fentetor.App.DimensionSettings);
             DataContext = viewModel;
         }
 
@@ -48,12 +48,12 @@ namespace Fentetor.Dialogs
 
         private void OnWindowClosing(object sender, CancelEventArgs e)
         {
-            Fentetor.App.Context.WindowPlacement.SavePlacement(this, windowId);
+            Fentetor.App.cFe.WindowPlacement.SavePlacement(this, windowId);
         }
 
         private void OnSourceInitialized(object sender, EventArgs e)
         {
-            Fentetor.App.Context.WindowPlacement.RestorePlacement(this, windowId);
+            Fentetor.App.cFe.WindowPlacement.RestorePlacement(this, windowId);
         }
 
         private void OnNumericPreviewTextInput(object sender, TextCompositionEventArgs e)

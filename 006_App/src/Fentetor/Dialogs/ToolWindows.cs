@@ -69,7 +69,7 @@ namespace Fentetor.Dialogs
         public SelectionWindow(List<ElementId> viewIds)
         {
             ViewIds = viewIds;
-            var model = RevitTagging.TagExtensions4.ToLeaderModel(Fentetor.App.Settings.GetOrCreate(Fentetor.App.Context.Document, () => new SettingsModels.GridOptions()));
+            var model = RevitTagging.TagExtensions4.ToLeaderModel(Fentetor.App.Settings.GetOrCreate(Fentetor.App.cFe.Document, () => new SettingsModels.GridOptions()));
             var panel = ToolWindowParts.Open(this, nameof(SelectionWindow), model);
             foreach (var path in new[] { nameof(model.AnnotateTop), nameof(model.AnnotateLeft), nameof(model.AnnotateRight), nameof(model.AnnotateBottom) })
                 ToolWindowParts.AddSwitch(panel, path);

@@ -168,7 +168,7 @@ namespace TagAlignment.Interaction
                 return;
             }
             HintWindow dialog = new HintWindow(Fentetor.App.Instance, StringTable.LazyString446(), key, BuildHintText(prompt, nextSteps), false);
-            new WindowInteropHelper(dialog).Owner = Fentetor.App.Instance.OwnerHandle;
+            new WindowInteropHelper(dialog).Owner = Fentetor.App.Instance.MainWindowHandle;
             dialog.ShowDialog();
         }
 
