@@ -98,8 +98,8 @@ namespace CellAddressing
 
             return new Models.TableReference
             {
-                DeL = name,
-                Del = range
+                SheetName = name,
+                Range = range
             };
         }
         /// <summary>
@@ -140,9 +140,9 @@ namespace CellAddressing
 
             return new Models.TypedReference
             {
-                DeM = name,
-                Dem = range,
-                DeN = type
+                SheetName = name,
+                Range = range,
+                TargetType = type
             };
         }
     }

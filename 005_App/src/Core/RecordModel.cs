@@ -29,15 +29,6 @@ namespace Core
         public TFirst DDD { get; set; }
 
         public TSecond DDd { get; set; }
-
-        // Other callers name the two values A and B, or Text and Value.
-        public TFirst A { get => DDD; set => DDD = value; }
-
-        public TSecond B { get => DDd; set => DDd = value; }
-
-        public TFirst Text { get => DDD; set => DDD = value; }
-
-        public TSecond Value { get => DDd; set => DDd = value; }
     }
 
     public abstract class RecordBase : IProperties, IDescribable

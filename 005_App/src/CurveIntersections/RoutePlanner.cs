@@ -40,8 +40,8 @@ namespace CurveIntersections
         }
 
         public static (int, int) ToCellCoordinate(BoundingVolume bounds, double cellSize) {
-            var centerX = 0.5 * (bounds.DFJ.DLr + bounds.DFj.DLr);
-            var centerY = 0.5 * (bounds.DFJ.DLS + bounds.DFj.DLS);
+            var centerX = 0.5 * (bounds.Min.X + bounds.Max.X);
+            var centerY = 0.5 * (bounds.Min.Y + bounds.Max.Y);
             // Floor, not truncation, so -0.5 cells maps to -1 rather than 0. Otherwise cells would
             // double up around zero.
             int cx = (int)Math.Floor(centerX / cellSize);
@@ -646,7 +646,7 @@ namespace CurveIntersections
             var settings = Runtime2.cUP.cUL.DpB; foreach (var fragment in fragments)
             {
                 var bounds = fragment != null ? fragment.DpA?.Dbf : null; if (bounds == null) continue;
-                double first = GeometryExtensions.xbfda23a619b5c22d(bounds.DFJ, bounds.DFj, settings.DpT); double second = GeometryExtensions.xbfda23a619b5c22d(bounds.DFJ, bounds.DFj, settings.Dpt); double d = Math.Max(first, second); if (d > 0.0) distances.Add(d);
+                double first = GeometryExtensions.xbfda23a619b5c22d(bounds.Min, bounds.Max, settings.DpT); double second = GeometryExtensions.xbfda23a619b5c22d(bounds.Min, bounds.Max, settings.Dpt); double d = Math.Max(first, second); if (d > 0.0) distances.Add(d);
             } if (distances.Count == 0) return 1.0; distances.Sort();
             // Gives the nearest-rank index. For 10 sizes: ceil(0.8 * 10) - 1 = 7, which is the 8th
             // smallest value. For 1 size the index is clamped to 0.

@@ -48,7 +48,5 @@ namespace Documents
         public object Dqc { get; set; }
 
         public string Dqe { get; set; }
-
-        public string FullName => Dqd;
     }
 }

@@ -401,18 +401,18 @@ namespace ElementFiltering
         {
             // Linked documents give null, since views there are not used for the visibility
             // filter.
-            if (rule?.ViewIds == null || document == null || document.IsLinked)
+            if (rule?.Ids == null || document == null || document.IsLinked)
             {
                 return null;
             }
 
-            if (rule.ViewIds.Count == 0)
+            if (rule.Ids.Count == 0)
             {
                 return FilterDefaults.MatchNothing();
             }
 
             return new LogicalOrFilter(
-                rule.ViewIds.Select(vid => new VisibleInViewFilter(document, ElementBuilders.ToElementId(vid))).ToList<Autodesk.Revit.DB.ElementFilter>()
+                rule.Ids.Select(vid => new VisibleInViewFilter(document, ElementBuilders.ToElementId(vid))).ToList<Autodesk.Revit.DB.ElementFilter>()
             );
         }
 

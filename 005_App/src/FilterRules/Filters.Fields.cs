@@ -31,13 +31,7 @@ namespace FilterRules
 
     public partial class TypeSetFilter { private HashSet<Type> types; }
 
-    public partial class LongSetRule
-    {
-        private HashSet<long> ids;
-
-        /// <summary>The converters read the view ids under this name.</summary>
-        public HashSet<long> ViewIds => Ids;
-    }
+    public partial class LongSetRule { private HashSet<long> ids; }
 
     public partial class IntSetFilter { private HashSet<int> numbers; }
 

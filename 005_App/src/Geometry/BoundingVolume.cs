@@ -7,10 +7,5 @@ namespace Geometry
         public virtual Point2 Min { get; set; } = new Point2();
 
         public virtual Point2 Max { get; set; } = new Point2();
-
-        /// <summary>The lowest and highest corners under the names the route planner reads.</summary>
-        public Point2 DFJ { get => Min; set => Min = value; }
-
-        public Point2 DFj { get => Max; set => Max = value; }
     }
 }

@@ -10,13 +10,6 @@ namespace Geometry
 
         public virtual double Z { get; set; }
 
-        /// <summary>X, Y and Z under the names the transfer record and the route planner read.</summary>
-        public double DLr { get => X; set => X = value; }
-
-        public double DLS { get => Y; set => Y = value; }
-
-        public double DLs { get => Z; set => Z = value; }
-
         public static Point2 Origin => new Point2();
 
         public static Vector3 operator -(Point2 a, Point2 b) => new Vector3 { X = a.X - b.X, Y = a.Y - b.Y, Z = a.Z - b.Z };

@@ -179,11 +179,11 @@ public static class Registry {
     private static bool BuildIndex() {
         // Only records with role Value13 go into the index. Each key gets its DCi values once, in
         // first-seen order.
-        var groups = Records.Where(record => record.DCj == ItemRole.Value13)
-                  .GroupBy(record => record.DCK)
+        var groups = Records.Where(record => record.Role == ItemRole.Value13)
+                  .GroupBy(record => record.Key)
                   .ToDictionary
                        (group => group.Key, group => group.Select
-                                             (record => record.DCi)
+                                             (record => record.Value)
                                          .Distinct()
                                          .ToList());
 
@@ -204,15 +204,15 @@ public static class Registry {
 
         // Only these four roles can appear in the context tree. All other roles are ignored here.
         foreach (var record in records.Where(r =>
-            r.DCj == ItemRole.Value10
-         || r.DCj == ItemRole.Value6
-         || r.DCj == ItemRole.Value7
-         || r.DCj == ItemRole.Value9)) {
+            r.Role == ItemRole.Value10
+         || r.Role == ItemRole.Value6
+         || r.Role == ItemRole.Value7
+         || r.Role == ItemRole.Value9)) {
             // A failure on one record is logged and skips only that record.
             try {
-                var context = ExtractContextName(record.DCk);
+                var context = ExtractContextName(record.Detail);
                 if (!string.IsNullOrEmpty(context)) {
-                    var className = GetShortClassName(record.DCK);
+                    var className = GetShortClassName(record.Key);
 
                     // Добавляем ЛС в словарь
                     if (!tree.ContainsKey(className))
@@ -223,11 +223,11 @@ public static class Registry {
                     if (!tree[className].ContainsKey(context))
                         tree[className][context] = new List<string>();
 
-                    if (!tree[className][context].Contains(record.DCi))
-                        tree[className][context].Add(record.DCi);
+                    if (!tree[className][context].Contains(record.Value))
+                        tree[className][context].Add(record.Value);
                 }
             } catch (Exception ex) {
-                Logger.xdb7fa1a37a59bfc0(StringTable.CachedString478() + record.DCK + StringTable.CachedString479() + ex.Message);
+                Logger.xdb7fa1a37a59bfc0(StringTable.CachedString478() + record.Key + StringTable.CachedString479() + ex.Message);
             }
         }
 
@@ -318,10 +318,10 @@ public static class Registry {
         watch.Start();
 
         // Собираем даты установки для каждого ЛС
-        var dates = Records.GroupBy(record => record.DCi)
+        var dates = Records.GroupBy(record => record.Value)
            .ToDictionary
                 (group => group.Key, group => group.First()
-                                  .DCJ);
+                                  .TimestampUtc);
 
         var changed = FileRecords.TelemetryHub.FindChangedAssemblies(dates);
 
@@ -340,7 +340,7 @@ public static class Registry {
     private static bool ApplyUpdates(List<string> names) {
         // Формируем список ЛС для добавления
         var updated = FileRecords.MenuSearch.xb94d4eb7fac7cd42()
-            .Where(record => names.Contains(record.DCi, StringComparer.OrdinalIgnoreCase))
+            .Where(record => names.Contains(record.Value, StringComparer.OrdinalIgnoreCase))
             .ToList();
 
         // With nothing to add, the cache file is not rewritten.
@@ -350,7 +350,7 @@ public static class Registry {
         watch.Start();
         // Records is replaced in memory before the write. If the write fails, memory and file
         // differ until the next rewrite.
-        Records = Records.Where(record => !names.Contains(record.DCi))
+        Records = Records.Where(record => !names.Contains(record.Value))
                        .Concat(updated)
                        .ToList();
 
@@ -384,10 +384,10 @@ public static class Registry {
 
         Entries.AddRange(records.Select
                           (record => new MenuEntry
-                                    {DqC = GetItemType(record.DCj),
-                                     DqD = GetItemImage(record.DCj),
-                                     Dqd = record.DCK,
-                                     Dqe = record.DCk}));
+                                    {DqC = GetItemType(record.Role),
+                                     DqD = GetItemImage(record.Role),
+                                     Dqd = record.Key,
+                                     Dqe = record.Detail}));
         // Path separators become dots. For example, "a/b/c" on a platform whose separator is '/'
         // gives "a.b.c". The original path is kept in Dqc.
         Entries.AddRange(ObjectDiffing.DiffExtensions.GetKeyNames().Select(path => new MenuEntry

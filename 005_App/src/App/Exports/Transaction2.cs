@@ -14,7 +14,7 @@ namespace App.Exports;
         /// Each transfer gets its own Point2 with all three components explicitly zeroed, so an
         /// untouched transfer has zero offset.
         /// </summary>
-        private Point2 offset = new Point2() { DLr = 0.0, DLS = 0.0, DLs = 0.0 };
+        private Point2 offset = new Point2() { X = 0.0, Y = 0.0, Z = 0.0 };
         private string code;
         private string reference;
 

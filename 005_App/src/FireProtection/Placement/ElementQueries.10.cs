@@ -47,7 +47,7 @@ public static partial class ElementQueries
                 continue;
             }
 
-            var xPmKyParamValue = ReadParameterValue(xPmKyParam, null, null).Text;
+            var xPmKyParamValue = ReadParameterValue(xPmKyParam, null, null).DDD;
 
             if (xVar != null && xPmKyParam.Definition.Name == xVar)
             {

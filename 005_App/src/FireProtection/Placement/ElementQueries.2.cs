@@ -99,8 +99,8 @@ namespace FireProtection.Placement
                         Pair<string, double> roomValues = ReadParameterValue(spaceParameter, null, null);
                         if (roomValues != null)
                         {
-                            roomValue = roomValues.Text;
-                            roomNumber = roomValues.Value;
+                            roomValue = roomValues.DDD;
+                            roomNumber = roomValues.DDd;
                         }
                     }
                 }
@@ -151,8 +151,8 @@ namespace FireProtection.Placement
                             : null;
                         if (elementValues != null)
                         {
-                            elementValue = elementValues.Text;
-                            elementNumber = elementValues.Value;
+                            elementValue = elementValues.DDD;
+                            elementNumber = elementValues.DDd;
                         }
                     }
                 }
@@ -428,7 +428,7 @@ namespace FireProtection.Placement
             // looked up by parameter name.
             if (parameterPropname == StringTable.Text119()) parameterVal = spatialEl.get_Parameter(BuiltInParameter.ROOM_NAME).AsString();
             else if (parameterPropname == StringTable.NumberParameterKey()) parameterVal = spatialEl.get_Parameter(BuiltInParameter.ROOM_NUMBER).AsString();
-            else parameterVal = ReadParameterValue(spatialEl.LookupParameter(parameterPropname), null, spatialEl.Document).Text;
+            else parameterVal = ReadParameterValue(spatialEl.LookupParameter(parameterPropname), null, spatialEl.Document).DDD;
             return parameterVal;
         }
 
@@ -446,7 +446,7 @@ namespace FireProtection.Placement
             double numberValue = double.NaN;
             if (parameter == null)
             {
-                return new Pair<string, double> { Text = textValue, Value = numberValue };
+                return new Pair<string, double> { DDD = textValue, DDd = numberValue };
             }
 
             if (unitParameter == null) unitParameter = parameter;
@@ -484,7 +484,7 @@ namespace FireProtection.Placement
             if (textValue == null && !double.IsNaN(numberValue)) textValue = Math.Round(numberValue, 2).ToString();
             // Text values that parse as numbers also get a number; failed parsing sets it to 0.
             if (textValue != null && double.IsNaN(numberValue)) double.TryParse(textValue, out numberValue);
-            return new Pair<string, double> { Text = textValue, Value = numberValue };
+            return new Pair<string, double> { DDD = textValue, DDd = numberValue };
         }
 
         private static List<RoomContainer> BuildRoomWarnings(Dictionary<RevitLinkInstance, List<RoomInfo>> linkedRoomInfo, RoomDisplaySettings settings)

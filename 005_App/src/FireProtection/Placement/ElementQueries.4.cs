@@ -127,7 +127,7 @@ public static partial class ElementQueries
             .Select(grouping => grouping.FirstOrDefault())
             .ToList();
 
-        return new() { A = resultsFurtherGeneric, B = firstPreferred };
+        return new() { DDD = resultsFurtherGeneric, DDd = firstPreferred };
     }
 
     private static View3D CreateIsolatedView(this Document doc, ElementId phaseId)
@@ -227,11 +227,11 @@ public static partial class ElementQueries
         List<RevitLinkInstance> linkInstances)
     {
         var ceiling = CollectLinkedCeilingHits(report, refIntersector, linkInstances);
-        var aCeiling = ceiling.A.FirstOrDefault();
-        var other = ceiling.B;
+        var aCeiling = ceiling.DDD.FirstOrDefault();
+        var other = ceiling.DDd;
 
         Metrics surfaceData = new();
-        surfaceData.Index = ceiling.A.Count;
+        surfaceData.Index = ceiling.DDD.Count;
 
         if (other is not null)
             surfaceData.Scale = ElementBuilders.FromInternalUnits(other.Distance, SpecTypeId.Length);
