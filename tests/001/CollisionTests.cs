@@ -14,7 +14,7 @@ namespace Tests.Part001
 
         private static ComponentNode Node(Vector3D origin, Vector3D end) => new ComponentNode
         {
-            Info = new SingleCalibration(0.5, new Geometry.Curve2[] { new LineSegment(P(0, 0, 0), end) }),
+            NodeInfo = new SingleCalibration(0.5, new Geometry.Curve2[] { new LineSegment(P(0, 0, 0), end) }),
             Priority = 2,
             Body = new Frame2 { Rotation = origin },
         };

@@ -28,7 +28,7 @@ namespace Tests.Part001
             Assert.Equal(-1, node.Body.AxisY.X, 9);
             Assert.Equal(1, node.Body.AxisZ.Z, 9);
             // No size parameter: the node keeps no section, and the converted type rides along.
-            Assert.Null(node.Section);
+            Assert.Null(node.NodeInfo);
             Assert.Single(node.Collection);
             Assert.Same(node, instance.ConvertFamilyInstance(null, cache));
         }

@@ -55,23 +55,23 @@ namespace Tests.Part001
 
             Assert.Same(doc, info.Document);
             // The view state of a plan: looking down Z, one crop polygon (closed rectangle) from the crop box.
-            Assert.Same(view, info.ViewState.ActiveView);
-            Assert.Equal(SharedKindI.Kind1, info.ViewState.Alignment);
-            Assert.Equal(1, info.ViewState.Border.Z, 9);
-            Geometry.Polyline crop = Assert.Single(info.ViewState.Cells);
+            Assert.Same(view, info.Profile.ActiveView);
+            Assert.Equal(SharedKindI.Kind1, info.Profile.Alignment);
+            Assert.Equal(1, info.Profile.Border.Z, 9);
+            Geometry.Polyline crop = Assert.Single(info.Profile.Cells);
             Assert.Equal(5, crop.Corners.Count);
             Assert.Equal(10, crop.Corners.Max(p => p.X), 6);
             Assert.Equal(8, crop.Corners.Max(p => p.Y), 6);
-            Assert.True(info.ViewState.ElementMap.ContainsKey(-1L));
+            Assert.True(info.Profile.ElementMap.ContainsKey(-1L));
             // The section hosted on the level is grouped by it; the level gives a pose at its elevation.
             Assert.Same(section, Assert.Single(info.SectionsByLevel[level.Id.Value]));
-            Assert.Equal(3, Assert.Single(info.LevelPoses).Location.Z, 6);
+            Assert.Equal(3, Assert.Single(info.Sheets).Location.Z, 6);
             // The floor gives its top and bottom faces.
-            Assert.Equal(2, info.FloorFaces.Count);
+            Assert.Equal(2, info.Views.Count);
             // The filters' categories are tagged, but for the MEP curve ones (alternate categories); a plan
             // excludes the horizontal host categories.
-            Assert.Equal(new List<BuiltInCategory> { BuiltInCategory.OST_MechanicalEquipment }, info.ExtractionCategories);
-            Assert.Contains(BuiltInCategory.OST_Floors, info.ElementCategories);
+            Assert.Equal(new List<BuiltInCategory> { BuiltInCategory.OST_MechanicalEquipment }, info.IncludedCategories);
+            Assert.Contains(BuiltInCategory.OST_Floors, info.ExcludedCategories);
         }
         private static Connector End(MEPCurve curve, XYZ at, MEPSystem system)
         {
@@ -108,7 +108,7 @@ namespace Tests.Part001
             var settings = new BundleContext { Profile = new ViewExportContext { ActiveView = view } };
             settings.ProcessMepCurvesByDocument(new List<Element> { fan, first, second, terminal });
 
-            List<List<ElementId>> groups = settings.CurveGroupsByPath["host.rvt"];
+            List<List<ElementId>> groups = settings.ParameterPaths["host.rvt"];
 
             // Each duct also reaches back to the element before it, so it has two neighbours and ends
             // the run it is in; the next run starts after it.

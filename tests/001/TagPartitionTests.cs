@@ -77,7 +77,7 @@ namespace Tests.Part001
                     Left = new Geometry.Pose { Location = new Geometry.Vector3D(), Normal = new Geometry.Vector3 { Z = 1 } },
                     ElementLinks = new Dictionary<long, List<long>> { [-1] = elements.Select(e => e.Id.Value).ToList() }
                 },
-                CurveGroupsByPath = new Dictionary<string, List<List<ElementId>>> { ["host.rvt"] = new List<List<ElementId>> { new List<ElementId> { tagged.Id, excluded.Id, inError.Id } } }
+                ParameterPaths = new Dictionary<string, List<List<ElementId>>> { ["host.rvt"] = new List<List<ElementId>> { new List<ElementId> { tagged.Id, excluded.Id, inError.Id } } }
             };
             var blocks = elements.ToDictionary(e => e.ToIdPair(settings), e => new Block2 { Items = e == untagged ? new List<RangeSettings>() : new List<RangeSettings> { new RangeSettings() } });
             var keys = new List<ElementKey2> { excluded.ToIdPair(settings) };
@@ -107,10 +107,10 @@ namespace Tests.Part001
                 Profile = new ViewExportContext { Left = new Geometry.Pose { Location = new Geometry.Vector3D(), Normal = new Geometry.Vector3 { Z = 1 } } }
             };
 
-            var panels = new List<ElementGroup> { new ElementGroup { Elements = new List<Element> { upper, lower, apart }, Source = section } }.GroupElementsInPanels(settings);
+            var panels = new List<ElementGroup> { new ElementGroup { Elements = new List<Element> { upper, lower, apart }, Settings = section } }.GroupElementsInPanels(settings);
 
             Assert.Equal(new[] { lower, apart }, panels.Select(panel => Assert.Single(panel.Elements)));
-            Assert.All(panels, panel => Assert.Same(section, panel.Source));
+            Assert.All(panels, panel => Assert.Same(section, panel.Settings));
         }
 
         /// The view's elements already tagged are left out of the collection unless the options
@@ -143,7 +143,7 @@ namespace Tests.Part001
             };
             settings.Profile.ElementLinks[-1] = new List<long>();
             settings.Profile.Rows = new List<Geometry.BoundingBox> { new Geometry.BoundingBox { Min = new Geometry.Vector3D { X = -100, Y = -100, Z = -100 }, Max = new Geometry.Vector3D { X = 100, Y = 100, Z = 100 } } };
-            settings.RulesByCategory[(long)BuiltInCategory.OST_PipeCurves] = new List<App.Settings.SettingsBase> { rule };
+            settings.RowsById[(long)BuiltInCategory.OST_PipeCurves] = new List<App.Settings.SettingsBase> { rule };
             ElementKey2 Key(Element element) => new ElementKey2(-1, element.Id.Value);
             settings.ExistingTags[Key(tagged)] = new List<ElementId>();
             settings.ExistingTags[Key(retagged)] = new List<ElementId>();

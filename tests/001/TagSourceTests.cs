@@ -33,7 +33,7 @@ namespace Tests.Part001
             var box = new Geometry.BoundingBox { Min = new Geometry.Vector3D { X = -100, Y = -100, Z = -100 }, Max = new Geometry.Vector3D { X = 100, Y = 100, Z = 100 } };
             var settings = new ElementCategoryInfo { Document = doc, Profile = new ViewExportContext { ActiveView = view, Faces = new List<Geometry.BoundingBox> { box } } };
             settings.Profile.ElementLinks[-1] = new List<long>();
-            settings.RulesByCategory[(long)BuiltInCategory.OST_Floors] = new List<SettingsBase> { plain, geometry };
+            settings.RowsById[(long)BuiltInCategory.OST_Floors] = new List<SettingsBase> { plain, geometry };
 
             var groups = settings.GatherTagSources(new TagLists(), null, new App.Settings.ExportOptions { Sections = { plain, geometry } });
 

@@ -57,7 +57,7 @@ namespace Tests.Part001
             var floor = doc.AddElement(new Floor(doc) { Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Floors) });
             floor.Geometry = new GeometryElement(new GeometryObject[] { GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { CurveLoop.Create(outline) }, XYZ.BasisZ, 0.3 * Metre) });
             var settings = PlanSettings(doc, view);
-            var cache = new ExportCache { Settings = settings, LinearTolerance = 0.001, EnabledCategoryIds = new List<long> { (long)BuiltInCategory.OST_Floors } };
+            var cache = new ExportCache { Settings = settings, LinearTolerance = 0.001, FaceCategoryIds = new List<long> { (long)BuiltInCategory.OST_Floors } };
 
             ModelGroups groups = new List<Element> { floor }.ExportGroupedElements(cache, new List<ElementKey2>(), settings,
                 new Dictionary<ElementId, SharedKindG> { [floor.Id] = SharedKindG.Kind0 });

@@ -172,10 +172,6 @@ namespace Diagnostics
             public TypeEntry(Type resolvedType, int rank) { ResolvedType = resolvedType; Rank = rank; }
             public Type ResolvedType { get; }
             public int Rank { get; }
-            /// <summary>The rank, as the list factories' accessors are chosen by it.</summary>
-            public int Position => Rank;
-            /// <summary>The element type, as the list factories' accessors are made for it.</summary>
-            public Type Kind => ResolvedType;
         }
 
         public static TypeEntry GetTypeEntry(Type type)

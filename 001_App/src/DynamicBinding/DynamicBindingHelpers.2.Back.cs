@@ -117,12 +117,12 @@ namespace Geometry4
 			// then the handler type. Each failure logs once and returns false before the next
 			// check runs.
 			if (((IDirected)fils).Validate(StringTable.Text010(), StringTable.HandlerCheckMethodName())) return false;
-			else if (!(fils.Series != null && fils.Series.Items != null) ||
-					fils.Series.Items.Any(x => HasNoItems(x))) { Logger.Log(StringTable.MissingItemsMessage()); return false; }
+			else if (!(fils.Series != null && fils.Series.Entries != null) ||
+					fils.Series.Entries.Any(x => HasNoItems(x))) { Logger.Log(StringTable.MissingItemsMessage()); return false; }
 			else if (handlerType == null) { Logger.Log(StringTable.MissingHandlerTypeMessage()); return false; }
 			else if (!typeof(IValueHolder).IsAssignableFrom(handlerType))
 			{ Logger.Log(StringTable.Text162() + handlerType.Name + StringTable.Text163() + typeof(IValueHolder).Name + StringTable.Text164()); return false; }
-			return fils.Series.Items.All(x => SupportsHandler(x, handlerType));
+			return fils.Series.Entries.All(x => SupportsHandler(x, handlerType));
 		}
     		public static Component ToComponent(this Plan ad)
 		{

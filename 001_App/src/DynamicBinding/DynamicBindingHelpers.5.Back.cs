@@ -22,7 +22,7 @@ namespace Geometry4
             // pushes the load along its own normal, so faces with different orientations get
             // different arrow directions.
             var magnitude = source.Total * 1000.0 * scale;
-            foreach (IFilled surface in source.Values.Elements)
+            foreach (IFilled surface in source.Values.Entries)
             {
                 var lineLoops = useLoops ? GetLineLoops(surface) : new List<List<Curve2>>();
                 var faces = GetFaceList(surface);
@@ -55,7 +55,7 @@ namespace Geometry4
                 return new List<Curve2>();
             var curves = new List<Curve2>();
             var bounds = source.Bounds * scale;
-            foreach (IFilled surface in source.Entries.Elements)
+            foreach (IFilled surface in source.Entries.Entries)
             {
                 Vector3 load;
                 var lineLoops = useLoops ? GetLineLoops(surface) : new List<List<Curve2>>();
@@ -104,7 +104,7 @@ namespace Geometry4
                 return null;
             var curves = new List<Curve2>();
             var factor = source.Scale * scale;
-            foreach (DataRecord record in source.Values.Elements)
+            foreach (DataRecord record in source.Values.Entries)
             {
                 if (showFirst)
                     curves.AddRange(BuildSymmetricPoints(new List<Curve2>() { GetEndpointPair(record) }, ToAngle(record) * factor, true, null, 0, true));
@@ -120,7 +120,7 @@ namespace Geometry4
             // Ratio is multiplied by 1000 and the scale factor, then by each record's ToAngle
             // vector.
             var factor = source.Ratio * 1000.0 * scale;
-            foreach (DataRecord record in source.Samples.Elements)
+            foreach (DataRecord record in source.Samples.Entries)
             {
                 curves.AddRange(BuildSymmetricPoints(new List<Curve2>() { GetEndpointPair(record) }, ToAngle(record) * factor, true, null, 0, true));
             }
@@ -137,7 +137,7 @@ namespace Geometry4
             // Components with a squared magnitude at or below 1e-12 are skipped, so zero loads
             // draw no arrows.
             double tolerance = 1e-12;
-            foreach (DataRecord record in source.Entries.Elements)
+            foreach (DataRecord record in source.Entries.Entries)
             {
                 AxisSet axes;
                 var loads = ComputeResolvedPair(record, lower, upper, source.Mode, source.IsActive, out axes);
@@ -157,7 +157,7 @@ namespace Geometry4
             // Origin13 is multiplied by 9.80665, standard gravity, to turn a mass into a weight,
             // then by scale.
             var weight = source.Origin13 * scale * 9.80665;
-            foreach (EntityBase child in source.Children.Elements)
+            foreach (EntityBase child in source.Children.Entries)
             {
                 if (child is DataRecord)
                 {

@@ -42,7 +42,7 @@ namespace Geometry4
             // quaternary channels.
             var inputLoad = source.Inputs * scale * 1000.0;
             var outputLoad = source.Outputs * scale * 1000.0;
-            foreach (Route route in source.Items.Elements)
+            foreach (Route route in source.Items.Entries)
             {
                 if (showFirst)
                     curves.AddRange(GenerateSamplePoints(route.Source, inputLoad, true, showDetails, null, 1));
@@ -59,7 +59,7 @@ namespace Geometry4
             var curves = new List<Curve2>();
             var inputLoad = source.Inputs * scale * 1000.0;
             var outputLoad = source.Outputs * scale * 1000.0;
-            foreach (Route route in source.Items.Elements)
+            foreach (Route route in source.Items.Entries)
             {
                 if (showFirst)
                     curves.AddRange(GenerateSamplePoints(route.Source, inputLoad, true, showDetails, null, 1));
@@ -77,7 +77,7 @@ namespace Geometry4
             // Unlike the other channel builders, no factor of 1000 is applied here.
             var inputLoad = source.Inputs * scale;
             var outputLoad = source.Outputs * scale;
-            foreach (Route route in source.Items.Elements)
+            foreach (Route route in source.Items.Entries)
             {
                 if (showFirst)
                     curves.AddRange(GenerateSamplePoints(route.Source, inputLoad, true, showDetails, null, 1));
@@ -94,7 +94,7 @@ namespace Geometry4
             var curves = new List<Curve2>();
             var inputLoad = source.Inputs * scale * 1000.0;
             var outputLoad = source.Outputs * scale * 1000.0;
-            foreach (Route route in source.Items.Elements)
+            foreach (Route route in source.Items.Entries)
             {
                 if (showFirst)
                     curves.AddRange(GenerateSamplePoints(route.Source, inputLoad, true, showDetails, null, 1));
@@ -111,7 +111,7 @@ namespace Geometry4
             var curves = new List<Curve2>();
             var lower = source.MinBound * scale;
             var upper = source.MaxBound * scale;
-            foreach (DataRecord record in source.Items.Elements)
+            foreach (DataRecord record in source.Items.Entries)
             {
                 AxisSet axes;
                 var loads = ComputeResolvedPair(record, lower, upper, source.Mode, source.IsEnabled, out axes);
@@ -139,7 +139,7 @@ namespace Geometry4
             var endSecond = source.Pivot * scale;
             const int steps = 5;
             const double tolerance = 1E-12;
-            foreach (DataRecord record in source.Points.Elements)
+            foreach (DataRecord record in source.Points.Entries)
             {
                 var length = ShapeExtensions.GetLength(record);
                 var startDistance = source.IsSelected ? length * source.Offset : source.Offset;

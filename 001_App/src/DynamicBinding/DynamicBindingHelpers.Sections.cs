@@ -57,7 +57,7 @@ namespace Geometry4
             var iSPP = JJr.Quaternary;
             var iSP7 = JJr.Tertiary;
 
-            var iSP8 = Math.Abs(ShapeExtensions.GetBoundingBoxOfShapes(APSO).Dar.Dgx);
+            var iSP8 = Math.Abs(ShapeExtensions.GetBoundingBoxOfShapes(APSO).Min.X);
             var iSP10 = (iSP6 - iSPP) * (iSP6 - iSPP);
 
             // Nothing guards iSP4 here, so a zero sum of Ban makes the inner ratio infinite or
@@ -91,7 +91,7 @@ namespace Geometry4
             double SID = (JJr.Start - JJr.Tolerance);
             double SID2 = Math.Pow(SID, 2);
             // The half step is subtracted from the bounding box's absolute Dgx extent.
-            double SID3 = Math.Abs(ShapeExtensions.GetBoundingBoxOfShapes(NSP).Dar.Dgx) - JJr.Step * 0.5;
+            double SID3 = Math.Abs(ShapeExtensions.GetBoundingBoxOfShapes(NSP).Min.X) - JJr.Step * 0.5;
 
 
             // SIW3 sums area times the negated Bar, so its sign is opposite to a plain

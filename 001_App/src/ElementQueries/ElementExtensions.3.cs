@@ -298,7 +298,7 @@ namespace App.RebarGeometry
             // their kind equals the kind chosen by table visibility.
             var findLinked = _collection.Table.IsVisible ? ExportKind.Kind2 : ExportKind.Kind1;
             // The element's category must be non-null here, because Id is read without a check.
-            if (_collection.RulesByCategory.TryGetValue(_element.Category.Id.GetIntegerId(), out var rules))
+            if (_collection.RowsById.TryGetValue(_element.Category.Id.GetIntegerId(), out var rules))
             {
                 foreach (var rule in rules)
                 {
@@ -311,10 +311,10 @@ namespace App.RebarGeometry
                         var ind = _element.ToIdPair((IExportSettings)_collection);
                         // The element classification is cached per id pair, so it is computed once
                         // per element across rules and calls.
-                        if (!_collection.ClassificationByElement.TryGetValue(ind, out status2))
+                        if (!_collection.ScheduleByElement.TryGetValue(ind, out status2))
                         {
                             status2 = _element.ClassifyElement(_collection, rule);
-                            _collection.ClassificationByElement[ind] = status2;
+                            _collection.ScheduleByElement[ind] = status2;
                         }
                     }
                     if (_element.IsRuleMatch(rule, status, status2, _collection)) matchs.Add(rule);

@@ -318,7 +318,7 @@ namespace ElementSelection
                 Configuration.HandlerBinding binding = Geometry5.RibbonHelpers.ToItemInfo(current, true);
                 KeyValueText item = new KeyValueText();
                 item.Method = binding.Target;
-                item.Description = binding.Description;
+                item.Caption = binding.Description;
                 item.SecondaryText = binding.Key;
                 item.PrimaryText = binding.Label;
                 item.Parameters = Geometry5.RibbonHelpers.GetParameterInfos(binding.Target);
@@ -329,7 +329,7 @@ namespace ElementSelection
                     '\r',
                     '\n'
                 });
-                item.IsIncluded = Geometry5.RibbonHelpers.IsNotExcluded(binding.Target);
+                item.IsAvailable = Geometry5.RibbonHelpers.IsNotExcluded(binding.Target);
                 // Only the last parameter is switched on; an item with no parameters is left
                 // unchanged.
                 if (item.Parameters.Count > 0)
@@ -338,18 +338,18 @@ namespace ElementSelection
                 }
                 string txt = binding.Target.GetCustomAttribute<Annotations5.HelpUrlAttribute>()?.Url;
                 string methodGroup = RevitHelpers.RevitExtensions2.GetMethodGroup(binding.Target);
-                item.HelpImage = Geometry5.RibbonHelpers.LoadImageFromPath(txt);
+                item.PreviewImage = Geometry5.RibbonHelpers.LoadImageFromPath(txt);
                 item.Image = Geometry5.RibbonHelpers.LoadMethodImage(binding.Target, methodGroup);
                 // The cast assumes LoadMethodImage returns a BitmapImage; any other ImageSource
                 // type would throw here.
-                item.Brush = Geometry5.RibbonHelpers.ToSolidBrush((System.Windows.Media.Imaging.BitmapImage)item.Image);
-                if (item.IsIncluded)
+                item.AccentBrush = Geometry5.RibbonHelpers.ToSolidBrush((System.Windows.Media.Imaging.BitmapImage)item.Image);
+                if (item.IsAvailable)
                 {
-                    item.StatusText = Resources.StringTable.CachedString4950();
+                    item.Status = Resources.StringTable.CachedString4950();
                 }
                 else
                 {
-                    item.StatusText = Resources.StringTable.CachedString4986();
+                    item.Status = Resources.StringTable.CachedString4986();
                 }
                 list.Add(item);
             }
@@ -380,7 +380,7 @@ namespace ElementSelection
                     App.Queries.ImageItem searchItem = new App.Queries.ImageItem();
                     // Description, primary and secondary text are joined into one label, so a
                     // match on any of the three keeps the item.
-                    searchItem.Label = item.Description + Resources.StringTable.Text001() + item.PrimaryText + Resources.StringTable.Text001() + item.SecondaryText;
+                    searchItem.Label = item.Caption + Resources.StringTable.Text001() + item.PrimaryText + Resources.StringTable.Text001() + item.SecondaryText;
                     list.Add(searchItem);
                     // IsMatch is stored on the item as a side effect so later bulk selection can
                     // skip hidden items without re-running the search.

@@ -56,25 +56,11 @@ namespace ElementTagExport
         public Dictionary<ElementKey2, CachedDimensions> Overrides { get; set; } = new Dictionary<ElementKey2, CachedDimensions>();
 
         public Dictionary<ElementKey2, List<ElementId>> ExistingTags { get; set; } = new Dictionary<ElementKey2, List<ElementId>>();
-
-        // The names FillExtraction gives the members above.
-
-        public ViewExportContext ViewState { get => Profile; set => Profile = value; }
-
-        public Dictionary<string, RevitLinkInstance> LinkInstances { get => LinksByName; set => LinksByName = value; }
-
-        public Dictionary<string, Transform> LinkTransforms { get => TransformsByName; set => TransformsByName = value; }
-
-        public Dictionary<string, ParameterFilterElement> ParameterFilters { get => FiltersByName; set => FiltersByName = value; }
-
-        public List<Pose> LevelPoses { get => Sheets; set => Sheets = value; }
     }
 
     /// <summary>The settings of an export of the host model (BuildProjectExtraction).</summary>
     public partial class BundleContext : ElementCategoryInfo
     {
-        /// <summary>The MEP system curve groups per document path (StoreDocumentCurves keeps them in ParameterPaths).</summary>
-        public Dictionary<string, List<List<ElementId>>> CurveGroupsByPath { get => ParameterPaths; set => ParameterPaths = value; }
     }
 
     /// <summary>The settings of an export of a link (BuildLinkExtraction builds its SelectionState).</summary>

@@ -15,19 +15,5 @@ namespace ElementTagExport
 
         /// <summary>One block per element, index for index with Elements (Extensions.Elements).</summary>
         public List<Diagram.Model.Block2> Blocks { get; set; } = new List<Diagram.Model.Block2>();
-
-        // The names other callers give the members above.
-
-        public List<Element> cPD { get => Elements; set => Elements = value; }
-
-        public App.Settings.SettingsBase cPE { get => Settings; set => Settings = value; }
-
-        public App.Settings.SettingsBase Source { get => Settings; set => Settings = value; }
-
-        public List<Diagram.Model.Block2> cPd { get => Blocks; set => Blocks = value; }
-
-        public List<Diagram.Model.Block2> TagGroups { get => Blocks; set => Blocks = value; }
-
-        public App.Settings.SettingsBase InstallationReference { get => Settings; set => Settings = value; }
     }
 }

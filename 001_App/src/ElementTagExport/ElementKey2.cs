@@ -10,23 +10,6 @@ namespace ElementTagExport
 
         public long LinkId { get; set; } = -1;
 
-        // The same two values under the other names callers use.
-
-        public long Id { get => ElementIdValue; set => ElementIdValue = value; }
-
-        public long IdValue { get => ElementIdValue; set => ElementIdValue = value; }
-
-        public long cVf { get => ElementIdValue; set => ElementIdValue = value; }
-
-        public long LinkInstanceId { get => LinkId; set => LinkId = value; }
-
-        public long cVG { get => LinkId; set => LinkId = value; }
-
-        // GroupElementsByValue logs a tag without settings by FirstId and SecondId.
-        public long FirstId { get => ElementIdValue; set => ElementIdValue = value; }
-
-        public long SecondId { get => LinkId; set => LinkId = value; }
-
         public override bool Equals(object obj)
         {
             return obj is ElementKey2 other && other.ElementIdValue == ElementIdValue && other.LinkId == LinkId;

@@ -50,10 +50,10 @@ namespace Geometry3
             };
 
             Frame2 frame = new Frame2();
-            List<Curve2> firstCurves = b.Info.Links.Select(curve => GeometryExtensions2.TransformToInterval<Curve2>(curve, frame, b.Body)).ToList();
+            List<Curve2> firstCurves = b.NodeInfo.Links.Select(curve => GeometryExtensions2.TransformToInterval<Curve2>(curve, frame, b.Body)).ToList();
             // Only the second node's curves are rebased onto the first node's plane, so both curve
             // sets are compared in one plane.
-            List<Curve2> secondCurves = c.Info.Links.Select(curve => GeometryExtensions2.RebaseLoop(GeometryExtensions2.TransformToInterval<Curve2>(curve, frame, c.Body), plane)).ToList();
+            List<Curve2> secondCurves = c.NodeInfo.Links.Select(curve => GeometryExtensions2.RebaseLoop(GeometryExtensions2.TransformToInterval<Curve2>(curve, frame, c.Body), plane)).ToList();
 
             foreach (Curve2 first in firstCurves)
             {
@@ -170,14 +170,14 @@ namespace Geometry3
 
         private static double GetExtent(this ComponentNode b)
         {
-            if (b.Info is SingleCalibration)
+            if (b.NodeInfo is SingleCalibration)
             {
-                SingleCalibration calibration = (SingleCalibration)b.Info;
+                SingleCalibration calibration = (SingleCalibration)b.NodeInfo;
                 return calibration.Primary;
             }
-            else if (b.Info is ThreeValueIndexedSet)
+            else if (b.NodeInfo is ThreeValueIndexedSet)
             {
-                ThreeValueIndexedSet set = (ThreeValueIndexedSet)b.Info;
+                ThreeValueIndexedSet set = (ThreeValueIndexedSet)b.NodeInfo;
                 // The ThreeValueIndexedSet extent is the hypotenuse of Start and End. Example:
                 // Start 3 and End 4 give 5.
                 return Math.Sqrt(Math.Pow(set.Start, 2) + Math.Pow(set.End, 2));

@@ -30,21 +30,21 @@ namespace Geometry4
         /// <summary>
         /// The closures of ComputeTotal (decompiler display classes, held by no file; part 003's twin
         /// SumWeightedCashflows' WeightClosure/LegClosure is held by none either): the record's
-        /// integral set before the weighing, each node weighed as its own weight (Factor) times its
+        /// integral set before the weighing, each node weighed as its own weight (Weight) times its
         /// share times the integral, as ComputeWeightedSum weighs a node set (guess).
         /// </summary>
         private sealed class ValueContext
         {
             public double Integral;
 
-            public double Weigh(Node node, double weight) => Integral * node.Factor * weight;
+            public double Weigh(Node node, double weight) => Integral * node.Weight * weight;
         }
 
         private sealed class PvContext
         {
             public double Integral;
 
-            public double Weigh(Node node, double weight) => Integral * node.Factor * weight;
+            public double Weigh(Node node, double weight) => Integral * node.Weight * weight;
         }
     }
 }

@@ -67,14 +67,14 @@ namespace LicenseUi
         {
             this.viewModel = viewModel;
             LicenseTypeText = viewModel.LicenseType.ToString();
-            IsInvalidLicense = viewModel.LicenseStatus != LicenseStatus.ValidLicense &&
-                               viewModel.LicenseStatus != LicenseStatus.ValidTrial;
+            IsInvalidLicense = viewModel.Status != LicenseStatus.ValidLicense &&
+                               viewModel.Status != LicenseStatus.ValidTrial;
             if (IsInvalidLicense)
                 StatusColor = new SolidColorBrush(Color.FromRgb(237, 28, 36));
             else
                 StatusColor = new SolidColorBrush(Color.FromRgb(27, 137, 60));
 
-            switch (viewModel.LicenseStatus)
+            switch (viewModel.Status)
             {
                 case LicenseStatus.NetworkLicenseLost:
                     LicenseStatusText = WpfHelpers.ToTitleWords(LicenseStatus.AllNetworkLicensesAreInUse.ToString());
@@ -83,7 +83,7 @@ namespace LicenseUi
                     LicenseStatusText = WpfHelpers.ToTitleWords(LicenseStatus.SingleLicenseIsInUse.ToString());
                     break;
                 default:
-                    LicenseStatusText = WpfHelpers.ToTitleWords(viewModel.LicenseStatus.ToString());
+                    LicenseStatusText = WpfHelpers.ToTitleWords(viewModel.Status.ToString());
                     break;
             }
 
@@ -119,33 +119,33 @@ namespace LicenseUi
             var encodedURLstr = Uri.EscapeUriString("https://license-server.example/ipn/lic_check_json.php");
             dynamic json = new JObject();
             json.subscr_id = keyWithoutSpaces;
-            json.product = viewModel.ProductType;
-            json.rv_version = viewModel.Version;
-            LicenseContext.LicState.Show(viewModel, "Initializing");
+            json.product = viewModel.ProductName;
+            json.rv_version = viewModel.RevitVersion;
+            LicenseContext.Progress.Show(viewModel, "Initializing");
             ApiResponse result = LicenseHelper.RequestWithRetries(encodedURLstr, json);
             if (result.Body == ResponseCode.Error)
             {
-                LicenseManager.SendOfflineReport(viewModel.UserName, StringTable.ApplyKeyReportSubject(), StringTable.Text081());
+                LicenseManager.SendOfflineReport(viewModel.SubscriptionId, StringTable.ApplyKeyReportSubject(), StringTable.Text081());
             }
 
             var requestErrorCode = result.Body;
             if (requestErrorCode.Contains(StringTable.Text099()))
             {
-                LicenseContext.LicState.Close();
+                LicenseContext.Progress.Close();
                 MessageBox.Show(StringTable.WrongLicenseKey());
                 return;
             }
 
             if (requestErrorCode.Contains(StringTable.Text097()))
             {
-                LicenseContext.LicState.Close();
+                LicenseContext.Progress.Close();
                 MessageBox.Show(StringTable.WrongLicenseKeyOrRelogin());
                 return;
             }
 
             if (requestErrorCode.Contains(StringTable.Text098()))
             {
-                LicenseContext.LicState.Close();
+                LicenseContext.Progress.Close();
                 MessageBox.Show(StringTable.ErrorOccurred());
                 return;
             }
@@ -158,21 +158,21 @@ namespace LicenseUi
             var license_type = dic[StringTable.Text104()];
             var original_machine_name = dic[StringTable.Text107()];
             var isLocal = !dic[StringTable.Text102()].ToLower().Contains(StringTable.Text103());
-            var currentResultMachine = isLocal ? viewModel.ProductType : viewModel.HardwareInfo;
-            viewModel.LicenseInfo = new List<string>
+            var currentResultMachine = isLocal ? viewModel.ProductName : viewModel.ProductFamily;
+            viewModel.RegistryKeys = new List<string>
             {
-                LicenseContext.WorkingDirectory + StringTable.Text006() + currentResultMachine
+                LicenseContext.RegistryRoot + StringTable.Text006() + currentResultMachine
             };
 
-            var needToReplace = isLocal ? viewModel.HardwareInfo : viewModel.ProductType;
-            RegistryHelper.DeleteRegistryKey(LicenseContext.WorkingDirectory + StringTable.Text006() + needToReplace);
+            var needToReplace = isLocal ? viewModel.ProductFamily : viewModel.ProductName;
+            RegistryHelper.DeleteRegistryKey(LicenseContext.RegistryRoot + StringTable.Text006() + needToReplace);
             var isLicenseActivated = false;
 
             if (license_type == StringTable.Text106())
             {
                 if (licenses_count_in_use >= max_allowed_installs && isLocal)
                 {
-                    LicenseContext.LicState.Close();
+                    LicenseContext.Progress.Close();
                     MessageBox.Show(StringTable.AlreadyActivated());
                     return;
                 }
@@ -182,7 +182,7 @@ namespace LicenseUi
                 {
                     if (!LicenseHelper.IsMatchingProductName(viewModel, licenseHardwareId))
                     {
-                        LicenseContext.LicState.Close();
+                        LicenseContext.Progress.Close();
                         MessageBox.Show(StringTable.LicenseActivationError());
                         return;
                     }
@@ -206,7 +206,7 @@ namespace LicenseUi
             {
                 if (licenses_count_in_use >= max_allowed_installs)
                 {
-                    LicenseContext.LicState.Close();
+                    LicenseContext.Progress.Close();
                     MessageBox.Show(StringTable.AllLicensesInUse());
                     return;
                 }
@@ -217,7 +217,7 @@ namespace LicenseUi
                 else if (original_machine_name != localMachineName &&
                          original_machine_name.ToLower() != StringTable.Text108())
                 {
-                    LicenseContext.LicState.Close();
+                    LicenseContext.Progress.Close();
                     MessageBox.Show(StringTable.LicenseActivatedForOtherMachine());
                     return;
                 }
@@ -229,12 +229,12 @@ namespace LicenseUi
             if (isLicenseActivated)
             {
                 RefreshRequested();
-                viewModel.LicenseStatus = LicenseStatus.ValidLicense;
+                viewModel.Status = LicenseStatus.ValidLicense;
                 LicenseManager.SaveLicenseKey(viewModel, keyWithoutSpaces);
                 LicenseManager.SetRegistryFlag(viewModel, true);
             }
 
-            LicenseContext.LicState.Close();
+            LicenseContext.Progress.Close();
             MessageBox.Show(StringTable.LicenseActivated());
         }
 
@@ -246,7 +246,7 @@ namespace LicenseUi
                 return;
             }
 
-            if (viewModel.LicenseStatus != LicenseStatus.ValidLicense)
+            if (viewModel.Status != LicenseStatus.ValidLicense)
             {
                 TaskDialog.Show(StringTable.ErrorTitle(), StringTable.ReturnNotValidError());
                 return;
@@ -287,10 +287,10 @@ namespace LicenseUi
             dynamic json = new JObject();
             json.subscr_id = keyWithoutSpaces;
             json.new_hardware_id = LicenseHelper.ToBase64Url(viewModel.HardwareIdForTransfer);
-            json.product = viewModel.ProductType;
-            LicenseContext.LicState.Show(viewModel, "Initializing");
+            json.product = viewModel.ProductName;
+            LicenseContext.Progress.Show(viewModel, "Initializing");
             ApiResponse result = LicenseHelper.RequestWithRetries(encodedURLstr, json);
-            LicenseContext.LicState.Close();
+            LicenseContext.Progress.Close();
             if (result.StatusCode == HttpStatusCode.NotFound)
             {
                 MessageBox.Show(StringTable.Text078());
@@ -304,7 +304,7 @@ namespace LicenseUi
             if (result.Body == ResponseCode.Error)
             {
                 MessageBox.Show(StringTable.Text079());
-                LicenseManager.SendOfflineReport(viewModel.UserName, StringTable.TransferReportSubject(), StringTable.Text081());
+                LicenseManager.SendOfflineReport(viewModel.SubscriptionId, StringTable.TransferReportSubject(), StringTable.Text081());
                 return;
             }
 

@@ -43,8 +43,8 @@ text+=Resources.StringTable.Text241();return text;}
         /// </summary>
         public static Func<App.Queries.IListFactory,int, object>CreateIndexedGetter(Type factoryType, Type valueType) {
             var field = Diagnostics.Cloner.GetTypeEntry(valueType);
-            var methodName = field.Position == 0 ? Resources.StringTable.CachedString2691() : field.Position == 1 ? Resources.StringTable.CachedString2690() : Resources.StringTable.CachedString2689();
-            var elementType=field.Kind;
+            var methodName = field.Rank == 0 ? Resources.StringTable.CachedString2691() : field.Rank == 1 ? Resources.StringTable.CachedString2690() : Resources.StringTable.CachedString2689();
+            var elementType=field.ResolvedType;
             if(elementType.IsByRef && elementType.HasElementType)elementType=elementType.GetElementType();
             var method = factoryType.GetMethod(methodName).MakeGenericMethod(elementType);
             var factory = System.Linq.Expressions.Expression.Parameter(typeof(App.Queries.IListFactory), Resources.StringTable.CachedString2692());
@@ -55,8 +55,8 @@ text+=Resources.StringTable.Text241();return text;}
             var getter = System.Linq.Expressions.Expression.Lambda<Func<App.Queries.IListFactory, int, object>>(System.Linq.Expressions.Expression.Convert(call,typeof(object)), parameters).Compile();
             // For array values, the boxed result is passed as IEnumerable of field.Kind to a
             // generic Enumerable method, and that method's result is returned instead.
-            if (valueType.IsArray) {var toArray=typeof(Enumerable).GetMethod(Resources.StringTable.CachedString2694()).MakeGenericMethod(field.Kind);var values=System.Linq.Expressions.Expression.Parameter(typeof(object),Resources.StringTable.CachedString2695());var convertCall = System.Linq.Expressions.Expression.Call(null, toArray,new System.Linq.Expressions.Expression[]{System.Linq.Expressions.Expression.Convert(values,typeof(IEnumerable<>).MakeGenericType(field.Kind))});var converter = System.Linq.Expressions.Expression.Lambda<Func<object, object>>(convertCall, new[] { values }).Compile();return (list, position) => converter(getter(list, position));}
- else if(field.Position==1&&!valueType.IsValueType&&valueType.Name!=Resources.StringTable.Text278()&&valueType.Name!=Resources.StringTable.Text283()) {foreach(var constructor in valueType.GetConstructors()) {var constructorParameters=constructor.GetParameters();if(constructorParameters.Count()==1) {var parameterTypeName=constructorParameters[0].ParameterType.Name;if(parameterTypeName==Resources.StringTable.Text278()||parameterTypeName==Resources.StringTable.Text283()) {var input=Expression.Parameter(typeof(object),Resources.StringTable.CachedString2695());var creation=System.Linq.Expressions.Expression.New(constructor,Expression.Convert(input,constructorParameters[0].ParameterType));var wrapper=Expression.Lambda<Func<object,object>>(creation,input).Compile();return(list,position)=>wrapper(getter(list,position));}
+            if (valueType.IsArray) {var toArray=typeof(Enumerable).GetMethod(Resources.StringTable.CachedString2694()).MakeGenericMethod(field.ResolvedType);var values=System.Linq.Expressions.Expression.Parameter(typeof(object),Resources.StringTable.CachedString2695());var convertCall = System.Linq.Expressions.Expression.Call(null, toArray,new System.Linq.Expressions.Expression[]{System.Linq.Expressions.Expression.Convert(values,typeof(IEnumerable<>).MakeGenericType(field.ResolvedType))});var converter = System.Linq.Expressions.Expression.Lambda<Func<object, object>>(convertCall, new[] { values }).Compile();return (list, position) => converter(getter(list, position));}
+ else if(field.Rank==1&&!valueType.IsValueType&&valueType.Name!=Resources.StringTable.Text278()&&valueType.Name!=Resources.StringTable.Text283()) {foreach(var constructor in valueType.GetConstructors()) {var constructorParameters=constructor.GetParameters();if(constructorParameters.Count()==1) {var parameterTypeName=constructorParameters[0].ParameterType.Name;if(parameterTypeName==Resources.StringTable.Text278()||parameterTypeName==Resources.StringTable.Text283()) {var input=Expression.Parameter(typeof(object),Resources.StringTable.CachedString2695());var creation=System.Linq.Expressions.Expression.New(constructor,Expression.Convert(input,constructorParameters[0].ParameterType));var wrapper=Expression.Lambda<Func<object,object>>(creation,input).Compile();return(list,position)=>wrapper(getter(list,position));}
 }
 }
 return getter;}
@@ -148,8 +148,8 @@ return logStream;}
         /// </summary>
         public static Func<App.Queries.IListFactory,object,int, bool> CreateValueSetter(Type factoryType, Type valueType, bool weightedAsDouble = true) {
             var field = Diagnostics.Cloner.GetTypeEntry(valueType);
-            var methodName = field.Position == 0 ? Resources.StringTable.CachedString2704() : field.Position == 1 ? Resources.StringTable.CachedString2703() : Resources.StringTable.CachedString2702();
-            var elementType=field.Kind;
+            var methodName = field.Rank == 0 ? Resources.StringTable.CachedString2704() : field.Rank == 1 ? Resources.StringTable.CachedString2703() : Resources.StringTable.CachedString2702();
+            var elementType=field.ResolvedType;
             if(weightedAsDouble && typeof(Measurements3.IWeighted).IsAssignableFrom(elementType)) {elementType = typeof(double);}
 var method = factoryType.GetMethod(methodName).MakeGenericMethod(elementType.IsByRef?elementType.GetElementType():elementType);
             var factory = System.Linq.Expressions.Expression.Parameter(typeof(App.Queries.IListFactory), Resources.StringTable.CachedString2692());

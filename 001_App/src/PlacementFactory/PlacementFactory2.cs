@@ -17,7 +17,7 @@ namespace PlacementFactory
             ComponentNode res = new ComponentNode
             {
                 Body = frame,
-                Shape = section,
+                NodeInfo = section,
                 Priority = priority
             };
             return res;
@@ -31,7 +31,7 @@ namespace PlacementFactory
             ComponentNode res = new ComponentNode
             {
                 Body = frame,
-                Shape = section,
+                NodeInfo = section,
                 Priority = priority
             };
             return res;

@@ -180,7 +180,7 @@ public static x175a18244065e7d5.ComponentNode ConvertFamilyInstance(this FamilyI
   }
   // A node without a section is still returned and cached, only with a warning.
   if (section == null) Diagnostics.Logger.Warn(string.Format(Resources.StringTable.MissingSectionFormat(), instance.Id) + Resources.StringTable.MissingSectionSuffix());
-  node.Section = section;
+  node.NodeInfo = section;
   Parameter priorityParameter = instance.FindParameterByLookup(options.Templates, typeof(x175a18244065e7d5.ComponentNode), Resources.StringTable.PriorityParameterName(), true);
   if (priorityParameter != null) {
     double priority = ConvertToInternal(priorityParameter.AsDouble(), priorityParameter.Definition.GetDataType());

@@ -165,7 +165,7 @@ namespace Routing {
 			if (setting == null) return null;
 
 			bool isKind1 = curve.Axis == SharedKindA.Kind1;
-			if (!isKind1 && !setting.Context.IsValid && curve.Curvature.Points.Count == 2) {
+			if (!isKind1 && !setting.Context.IsValid && curve.Curvature.Corners.Count == 2) {
 				Logger.Warn(StringTable.WarningPrefix() + options.Render.Description + StringTable.WarningSuffix());
 				return null;
 			}
@@ -285,7 +285,7 @@ namespace Routing {
 				// With only two points there is one period, so First() is enough. Otherwise the
 				// period near the projected point is picked. First(predicate) throws if no period
 				// matches.
-				if (state.Range.Curvature.Points.Count == 2)
+				if (state.Range.Curvature.Corners.Count == 2)
 					startSegment = GeometryExtensions3.ToPeriods(state.Range.Curvature).First();
 				else
 					startSegment = GeometryExtensions3.ToPeriods(state.Range.Curvature).First(proximity.IsCloseTo);
@@ -313,7 +313,7 @@ namespace Routing {
 					}
 
 					PairHolder<List<LineSegment>, List<Vector3>> layer = null;
-					if (state.Range.Curvature.Points.Count == 2) {
+					if (state.Range.Curvature.Corners.Count == 2) {
 						// A curve with two points is a single straight segment. Its offset
 						// segments for each step are built once, kept in layerSegments and
 						// layerDirections, and reused for later fractions.

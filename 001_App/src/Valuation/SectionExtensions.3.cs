@@ -258,7 +258,7 @@ namespace Valuation
                 // 1.2 this gives LowerBound 2, Mean 4 and UpperBound 2.4.
                 q.LowerBound = l * n.Weight;
                 q.Mean = l;
-                q.UpperBound = n.Details.Factor * l * n.Weight;
+                q.UpperBound = n.Details.Weight * l * n.Weight;
                 q.SampleCount = 1;
                 m.Nodes.Add(q);
             }

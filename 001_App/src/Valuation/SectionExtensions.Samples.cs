@@ -20,7 +20,7 @@ namespace Valuation
 
         private static double GetDuO(this Sample sample) => sample.Weight;
 
-        private static double ScaleByCurve(this Node node, double weight) => node.Factor * weight;
+        private static double ScaleByCurve(this Node node, double weight) => node.Weight * weight;
 
         /// <summary>
         /// The pivot curve of a binding (GetShape of an entry group collects its entries' sections

@@ -70,7 +70,7 @@ namespace WpfDialog
             {
                 return;
             }
-            bool? flag = source.All(item => item.IsChecked);
+            bool? flag = source.All(item => item.IsSelected);
             SetAllItemsChecked(groupItem, flag.Value);
             if (flag.Value)
             {
@@ -123,7 +123,7 @@ namespace WpfDialog
             {
                 return;
             }
-            bool? flag = list.All((ParameterSettings item) => item.IsChecked);
+            bool? flag = list.All((ParameterSettings item) => item.IsSelected);
             SetAllItemsChecked(groupItem, flag.Value);
             if (flag.Value)
             {

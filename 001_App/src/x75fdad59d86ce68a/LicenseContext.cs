@@ -1,7 +1,6 @@
 // The licence state the licence code reads and writes (App/Extensions/T.api.cs, LicenseHelper.cs,
 // LicenseUi): the product and host version it is asked for, the registry keys that hold the
-// licence key and the seat flag, and the status of the last check. Its callers name one member
-// under several names; each other name reads and writes the same value. Nothing in the first
+// licence key and the seat flag, and the status of the last check. Nothing in the first
 // commit creates one: the licence window and the commands that check a licence are handed it.
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -17,33 +16,23 @@ namespace x75fdad59d86ce68a
     {
         /// <summary>Root of the keys under HKEY_CURRENT_USER that hold the licence key and seat flag.</summary>
         public static string RegistryRoot { get; set; }
-        public static string WorkingDirectory { get => RegistryRoot; set => RegistryRoot = value; }
 
         /// <summary>The note shown while a licence request runs.</summary>
         public static LicenseProgress Progress { get; } = new LicenseProgress();
-        public static LicenseProgress LicState => Progress;
 
         public string ProductName { get; set; }
-        public string ProductType { get => ProductName; set => ProductName = value; }
         public string ProductFamily { get; set; }
-        public string HardwareInfo { get => ProductFamily; set => ProductFamily = value; }
-        public string c => ProductFamily;
         /// <summary>The host version the licence is checked for.</summary>
         public string RevitVersion { get; set; }
-        public string Version { get => RevitVersion; set => RevitVersion = value; }
 
         /// <summary>The licence key in use; ResponseCode.Empty until one is known.</summary>
         public string SubscriptionId { get; set; } = ResponseCode.Empty;
-        public string UserName { get => SubscriptionId; set => SubscriptionId = value; }
 
         /// <summary>Registry key paths (HKEY_CURRENT_USER, then HKEY_LOCAL_MACHINE when read).</summary>
         public List<string> RegistryKeys { get; set; } = new List<string>();
-        public List<string> LicenseInfo { get => RegistryKeys; set => RegistryKeys = value; }
-        public List<string> D => RegistryKeys;
 
         /// <summary>Not licensed until a check says otherwise.</summary>
         public LicenseStatus Status { get; set; } = LicenseStatus.Uninitialized;
-        public LicenseStatus LicenseStatus { get => Status; set => Status = value; }
         public PhaseKind LicenseType { get; set; }
 
         /// <summary>This machine's hardware ids, as sent when the licence is moved to it.</summary>

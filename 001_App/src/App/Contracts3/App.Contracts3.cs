@@ -50,9 +50,6 @@ namespace App.Contracts3
     {
         public List<T> Entries { get=> entries; set {entries=value;} }
         private List<T> entries=new List<T>();
-        // The list, as the DynamicBinding callers name it.
-        public List<T> Elements => Entries;
-        public List<T> Items => Entries;
     }
     /// <summary>
     /// Every entity gets a fresh Guid at construction and its own empty Labels, Attributes2 and

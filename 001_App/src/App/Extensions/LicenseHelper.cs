@@ -316,7 +316,7 @@ namespace App.Extensions
         {
             // Every key path is checked. The flag is on if any readable numeric value is non-zero.
             List<bool> flags = new List<bool>();
-            foreach (string keyPath in context.D)
+            foreach (string keyPath in context.RegistryKeys)
             {
                 try
                 {
@@ -404,7 +404,7 @@ namespace App.Extensions
             // is not newer.
             if (!IsInternetAvailable()) return null;
             string url = System.Uri.EscapeUriString("https://updates.example/ipn/check_updates.php");
-            dynamic body = new JObject(); body.product_family = context.c;
+            dynamic body = new JObject(); body.product_family = context.ProductFamily;
 
             // After failed retries the body is defaultResponse, which must fail the version
             // pattern to yield null.
@@ -421,7 +421,7 @@ namespace App.Extensions
         {
             // Only the first key path is read here, unlike IsEnabledInRegistry. An empty D throws
             // outside the try.
-            string keyPath = context.D.First();
+            string keyPath = context.RegistryKeys.First();
             try
             {
                 using (var key = Registry.CurrentUser.OpenSubKey(keyPath))
@@ -517,7 +517,7 @@ namespace App.Extensions
         }
         static public string GetInstallLocation(this x75fdad59d86ce68a.LicenseContext context)
         {
-            foreach (string keyPath in context.D)
+            foreach (string keyPath in context.RegistryKeys)
             {
                 try
                 {

@@ -555,7 +555,7 @@ namespace App.RebarGeometry
                 // skipped silently.
                 if (!_2.TryGetValue(tag, out var calc))
                 {
-                    Logger.Warn(string.Format(StringTable.MissingTagDataFormat(), ToIdPair(tag).FirstId, ToIdPair(tag).SecondId));
+                    Logger.Warn(string.Format(StringTable.MissingTagDataFormat(), ToIdPair(tag).ElementIdValue, ToIdPair(tag).LinkId));
                     
                     continue;
                 }

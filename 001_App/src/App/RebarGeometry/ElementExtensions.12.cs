@@ -185,16 +185,16 @@ namespace App.RebarGeometry
             if (elementSearchData == null) return null;
 
             var doc = tag.Document;
-            var thisTaggedElement = ElementConverters.ToElementId(elementSearchData.Id);
+            var thisTaggedElement = ElementConverters.ToElementId(elementSearchData.ElementIdValue);
 
             // A link instance id of -1 marks a host-document element, as set by GetTaggedHostRefs
             // for space, area and local room tags.
-            if (elementSearchData.LinkInstanceId == -1)
+            if (elementSearchData.LinkId == -1)
             {
                 return doc.GetElement(thisTaggedElement);
             }
 
-            var thisLink = doc.GetElement(ElementConverters.ToElementId(elementSearchData.LinkInstanceId)) as RevitLinkInstance;
+            var thisLink = doc.GetElement(ElementConverters.ToElementId(elementSearchData.LinkId)) as RevitLinkInstance;
             var linkDoc = thisLink?.GetLinkDocument();
             if (linkDoc == null) return null;
 
@@ -221,7 +221,7 @@ namespace App.RebarGeometry
                 var space = spaceTag.Space;
                 return new List<ElementKey2>
                 {
-                    new ElementKey2 { Id = RevitElementExtensions.GetIntegerId(space.Id), LinkInstanceId = -1 }
+                    new ElementKey2 { ElementIdValue = RevitElementExtensions.GetIntegerId(space.Id), LinkId = -1 }
                 };
             }
 
@@ -230,7 +230,7 @@ namespace App.RebarGeometry
                 var area = areaTag.Area;
                 return new List<ElementKey2>
                 {
-                    new ElementKey2 { Id = RevitElementExtensions.GetIntegerId(area.Id), LinkInstanceId = -1 }
+                    new ElementKey2 { ElementIdValue = RevitElementExtensions.GetIntegerId(area.Id), LinkId = -1 }
                 };
             }
 
@@ -244,16 +244,16 @@ namespace App.RebarGeometry
                 {
                     key = new ElementKey2
                     {
-                        Id = RevitElementExtensions.GetIntegerId(roomTag.TaggedLocalRoomId),
-                        LinkInstanceId = -1
+                        ElementIdValue = RevitElementExtensions.GetIntegerId(roomTag.TaggedLocalRoomId),
+                        LinkId = -1
                     };
                 }
                 else
                 {
                     key = new ElementKey2
                     {
-                        Id = RevitElementExtensions.GetIntegerId(roomTag.TaggedRoomId.LinkedElementId),
-                        LinkInstanceId = RevitElementExtensions.GetIntegerId(roomTag.TaggedRoomId.LinkInstanceId)
+                        ElementIdValue = RevitElementExtensions.GetIntegerId(roomTag.TaggedRoomId.LinkedElementId),
+                        LinkId = RevitElementExtensions.GetIntegerId(roomTag.TaggedRoomId.LinkInstanceId)
                     };
                 }
 
@@ -274,18 +274,18 @@ namespace App.RebarGeometry
         {
             var schema = new ElementKey2
             {
-                LinkInstanceId = RevitElementExtensions.GetIntegerId(linkElementId.LinkInstanceId)
+                LinkId = RevitElementExtensions.GetIntegerId(linkElementId.LinkInstanceId)
             };
 
             // References to host elements carry no valid linked id, so the host element id is
             // used. LinkInstanceId still holds whatever the reference reports.
             if (linkElementId.LinkedElementId == null || linkElementId.LinkedElementId == ElementId.InvalidElementId)
             {
-                schema.Id = RevitElementExtensions.GetIntegerId(linkElementId.HostElementId);
+                schema.ElementIdValue = RevitElementExtensions.GetIntegerId(linkElementId.HostElementId);
             }
             else
             {
-                schema.Id = RevitElementExtensions.GetIntegerId(linkElementId.LinkedElementId);
+                schema.ElementIdValue = RevitElementExtensions.GetIntegerId(linkElementId.LinkedElementId);
             }
 
             return schema;
@@ -301,8 +301,8 @@ namespace App.RebarGeometry
             {
                 return new ElementKey2
                 {
-                    Id = RevitElementExtensions.GetIntegerId(elementRef.LinkedElementId),
-                    LinkInstanceId = RevitElementExtensions.GetIntegerId(elementRef.LinkInstanceId)
+                    ElementIdValue = RevitElementExtensions.GetIntegerId(elementRef.LinkedElementId),
+                    LinkId = RevitElementExtensions.GetIntegerId(elementRef.LinkInstanceId)
                 };
             }
 
@@ -444,7 +444,7 @@ namespace App.RebarGeometry
                 // least as many entries as Elements, or it throws.
                 for (var index = 0; index < group.Elements.Count; index++)
                 {
-                    var tagGroup = group.TagGroups[index];
+                    var tagGroup = group.Blocks[index];
                     if (!tagGroup.Items.Any()) continue;
 
                     var element = group.Elements[index];
@@ -470,7 +470,7 @@ namespace App.RebarGeometry
                 // Groups whose installation reference doesn't resolve to a FlagOptions key are
                 // dropped, even when they produced cells. Groups sharing a key each become one row
                 // of the same grid.
-                var key = GetSourceKey(group.InstallationReference) as FlagOptions;
+                var key = GetSourceKey(group.Settings) as FlagOptions;
                 if (key == null) continue;
 
                 if (cellsMap.TryGetValue(key, out var rows))
@@ -491,7 +491,7 @@ namespace App.RebarGeometry
 
             foreach (var group in groups)
             {
-                var importantCombo = new ElementGroup { InstallationReference = group.InstallationReference };
+                var importantCombo = new ElementGroup { Settings = group.Settings };
                 for (var i = 0; i < group.Elements.Count; i++)
                 {
                     var element = group.Elements[i];
@@ -502,11 +502,11 @@ namespace App.RebarGeometry
                     // element even when it matches a network.
                     if (!element.IsSpatialOrCurtainWall() && !networkKeys.Contains(key)) continue;
 
-                    var eleTagGroup = group.TagGroups[i];
+                    var eleTagGroup = group.Blocks[i];
                     if (!eleTagGroup.Items.Any()) continue;
 
                     importantCombo.Elements.Add(element);
-                    importantCombo.TagGroups.Add(eleTagGroup);
+                    importantCombo.Blocks.Add(eleTagGroup);
                 }
 
                 // Groups left with no elements are dropped, so callers never see empty groups.

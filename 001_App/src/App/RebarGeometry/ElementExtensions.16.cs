@@ -721,7 +721,7 @@ namespace App.RebarGeometry
             internal Autodesk.Revit.DB.ElementId IdBoxToElementId(ElementTagExport.ElementKey2 ay)
             {
                 // IdValue is stored as a number, so it is rebuilt into an ElementId for API calls.
-                return RevitExtensions.ElementConverters.ToElementId(ay.IdValue);
+                return RevitExtensions.ElementConverters.ToElementId(ay.ElementIdValue);
             }
             internal bool IsBrdAligned(global::Geometry.Curve2 ay)
             {
@@ -741,16 +741,16 @@ namespace App.RebarGeometry
                 // with ToElementId.
                 return new ElementTagExport.ElementKey2
                 {
-                    IdValue = RevitExtensions.ElementExtensions.GetIntegerId(ay)
+                    ElementIdValue = RevitExtensions.ElementExtensions.GetIntegerId(ay)
                 };
             }
             internal Autodesk.Revit.DB.ElementId BoxedIdOf(ElementTagExport.ElementKey2 ay)
             {
-                return RevitExtensions.ElementConverters.ToElementId(ay.IdValue);
+                return RevitExtensions.ElementConverters.ToElementId(ay.ElementIdValue);
             }
             internal Autodesk.Revit.DB.ElementId BoxedElementId(ElementTagExport.ElementKey2 ay)
             {
-                return RevitExtensions.ElementConverters.ToElementId(ay.IdValue);
+                return RevitExtensions.ElementConverters.ToElementId(ay.ElementIdValue);
             }
             internal bool IsParameterBound(Diagram.Model.Reading ay)
             {
@@ -782,7 +782,7 @@ namespace App.RebarGeometry
             }
             internal Autodesk.Revit.DB.ElementId BoxedIdTarget(ElementTagExport.ElementKey2 ay)
             {
-                return RevitExtensions.ElementConverters.ToElementId(ay.IdValue);
+                return RevitExtensions.ElementConverters.ToElementId(ay.ElementIdValue);
             }
             internal long KeyCategoryValue(App.Settings.SettingsBase ay)
             {

@@ -771,7 +771,7 @@ namespace App.RebarGeometry
             /// </summary>
             internal bool MatchesDocumentKey(ElementKey2 ay)
             {
-                return ay.LinkInstanceId == GetLinkInstanceId(Document, Holder.Settings);
+                return ay.LinkId == GetLinkInstanceId(Document, Holder.Settings);
             }
 
             internal Element GetDocumentElement(ElementId ay)

@@ -593,7 +593,7 @@ namespace App.RebarGeometry
                     result.Add(new ElementGroup()
                     {
                         Elements = new List<Element>() { sortedGroup[0] },
-                        Source = group.Source,
+                        Settings = group.Settings,
                     });
                 }
             }

@@ -717,7 +717,7 @@ public static partial class ElementExtensions
 							LevelId = bt.Id,
 							ReferencedElements = ci
 								.Select(DelegateCache.Instance.ToIdBox)
-								.Select(key => new ElementKey { HostId = key.IdValue, LinkId = key.LinkId })
+								.Select(key => new ElementKey { HostId = key.ElementIdValue, LinkId = key.LinkId })
 								.ToHashSet()
 						});
 					}

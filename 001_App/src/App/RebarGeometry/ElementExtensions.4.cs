@@ -57,7 +57,7 @@ namespace App.RebarGeometry
                 {
                     // Segments are rebased onto the layout frame first, so direction and distance
                     // tests all work in one coordinate system.
-                    segments[element.Id] = GeometryExtensions2.RebaseSegment(ElementConverters.ToLineSegment((element.Location as LocationCurve).Curve as Line), context.Layout.Left);
+                    segments[element.Id] = GeometryExtensions2.RebaseSegment(ElementConverters.ToLineSegment((element.Location as LocationCurve).Curve as Line), context.Profile.Left);
                 }
             var result = new List<List<Element>>();
             var maxDistance = geometry.Payload.Render.Smoothing;
@@ -82,7 +82,7 @@ namespace App.RebarGeometry
                         var secondSegment = segments[second.Id];
                         // The normal lies across the run within the layout plane, so the distance
                         // along it is the side-to-side gap between the two parallel runs.
-                        var normal = GeometryExtensions3.Cross(GeometryExtensions3.UnitEdgeVector(firstSegment, 0.000001), context.Layout.Border);
+                        var normal = GeometryExtensions3.Cross(GeometryExtensions3.UnitEdgeVector(firstSegment, 0.000001), context.Profile.Border);
                         var distance = GeometryExtensions3.DistanceAlong(firstSegment.First, secondSegment.First, normal);
                         // Runs further apart than the smoothing value are never merged.
                         if (distance > maxDistance)
@@ -249,7 +249,7 @@ namespace App.RebarGeometry
                 if (document.IsLinked && !options.IsVisible) continue;
                 // Keys that already have a tag are left out unless they are marked for retagging,
                 // and when keys is null ids stays null.
-                var ids = keys?.Where(x => !settings.ExistingTags.ContainsKey(x) || options.RetagKeys.Contains(x)).Select(x => new ElementId(x.Id)).ToList();
+                var ids = keys?.Where(x => !settings.ExistingTags.ContainsKey(x) || options.RetagKeys.Contains(x)).Select(x => new ElementId(x.ElementIdValue)).ToList();
                 FilteredElementCollector collector = document.GetFilteredCollector(ids, settings);
                 if (collector == null) continue;
                 if (categoryFilter != null) collector.WherePasses(categoryFilter);

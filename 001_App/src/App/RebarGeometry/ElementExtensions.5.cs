@@ -309,13 +309,13 @@ namespace App.RebarGeometry
             {
                 var keyScope = new
                 {
-                    Keys = elements.Select(element => new ElementKey2 { Id = element.Id.Value }).ToHashSet()
+                    Keys = elements.Select(element => new ElementKey2 { ElementIdValue = element.Id.Value }).ToHashSet()
                 };
                 // A partitioned group counts as matched only when some recorded group has exactly
                 // the same set of element ids, compared by ElementKey2 equality. A subset or
                 // superset does not count, so for example {1,2} does not match a recorded group of
                 // {1,2,3}.
-                var match = tagLists.Entries.Where(record => record.Groups.Any(group => keyScope.Keys.SetEquals(group.Elements.Select(groupElement => new ElementKey2 { Id = groupElement.Id.Value }).ToHashSet()))).FirstOrDefault();
+                var match = tagLists.Entries.Where(record => record.Groups.Any(group => keyScope.Keys.SetEquals(group.Elements.Select(groupElement => new ElementKey2 { ElementIdValue = groupElement.Id.Value }).ToHashSet()))).FirstOrDefault();
 
                 if (match == null)
                     unmatched.Add(elements);
@@ -389,7 +389,7 @@ namespace App.RebarGeometry
 
                 // Only keys without a link instance are passed on, so ids from linked elements
                 // never narrow the query. When keys is null, elementIds is null as well.
-                var elementIds = keys?.Where(key => key.LinkInstanceId == -1).Select(key => new Autodesk.Revit.DB.ElementId(key.Id)).ToList();
+                var elementIds = keys?.Where(key => key.LinkId == -1).Select(key => new Autodesk.Revit.DB.ElementId(key.ElementIdValue)).ToList();
                 groups.AddRange(documentScope.Document.CollectFromDocument(elementIds, filter, tagLists, documentScope.Holder.Context, options));
             }
 

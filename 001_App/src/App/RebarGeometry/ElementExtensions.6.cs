@@ -396,7 +396,7 @@ namespace App.RebarGeometry
 
         public static long GetElementIdValue(this ISharedSettings self)
         {
-            return ToIdPair(self).IdValue;
+            return ToIdPair(self).ElementIdValue;
         }
 
         /// <summary>

@@ -347,7 +347,7 @@ namespace App.RebarGeometry
             Dictionary<ElementId, double> dictionary = new Dictionary<ElementId, double>();
             foreach (ElementGroup group in groups)
             {
-                GeometrySettings geometrySettings = group.cPE as GeometrySettings;
+                GeometrySettings geometrySettings = group.Settings as GeometrySettings;
                 if (geometrySettings is null)
                 {
                     continue;

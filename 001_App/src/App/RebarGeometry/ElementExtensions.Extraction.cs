@@ -59,22 +59,22 @@ namespace App.RebarGeometry
             // The visible-element map is built first because the link instances depend on it, and
             // the element map stored on ViewState is then rebuilt from that same map.
             Dictionary<Document, HashSet<ElementId>> visibleIds = ExportElementMap(document, (IExportSettings)info, view);
-            info.LinkInstances = document.GetLinkInstances(visibleIds);
-            info.LinkTransforms = info.LinkInstances.ToDictionary(link => link.Key, link => link.Value.GetTotalTransform());
+            info.LinksByName = document.GetLinkInstances(visibleIds);
+            info.TransformsByName = info.LinksByName.ToDictionary(link => link.Key, link => link.Value.GetTotalTransform());
             info.Document = document;
             // ViewState must exist before ElementMap is assigned, and before AddLevelRecords,
             // which reads its ViewDirection.
-            info.ViewState = CreateViewState(document, view, options);
-            info.ViewState.ElementMap = ExportElementMap(document, (IExportSettings)info, visibleIds);
+            info.Profile = CreateViewState(document, view, options);
+            info.Profile.ElementMap = ExportElementMap(document, (IExportSettings)info, visibleIds);
             // Extraction categories are resolved before element categories, following the same
             // order as the settings were filled.
-            info.ExtractionCategories = options.GetExtractionCategories(info);
-            info.ElementCategories = info.GetElementCategories(options);
+            info.IncludedCategories = options.GetExtractionCategories(info);
+            info.ExcludedCategories = info.GetElementCategories(options);
             // Parameter filters are keyed by name, and only the first filter with a given name is
             // kept, so duplicate names cannot make ToDictionary throw.
-            info.ParameterFilters = new FilteredElementCollector(document).OfClass(typeof(ParameterFilterElement)).GroupBy(x => x.Name).Select(x => x.First()).ToDictionary(x => x.Name, x => x as ParameterFilterElement);
+            info.FiltersByName = new FilteredElementCollector(document).OfClass(typeof(ParameterFilterElement)).GroupBy(x => x.Name).Select(x => x.First()).ToDictionary(x => x.Name, x => x as ParameterFilterElement);
             PairHolder<List<ElementKey2>, List<ElementKey2>> comparison = CompareElementsAfterDelete(document, info);
-            info.PrimaryKeys = comparison.First;
+            info.Families = comparison.First;
             info.SecondaryKeys = comparison.Second;
             // Level records and floor faces come last because they rely on Document, ViewState and
             // LinkTransforms, all of which are set above.
@@ -92,7 +92,7 @@ namespace App.RebarGeometry
                 double elevation = ElementConverters.ConvertToInternal(level.ProjectElevation, SpecTypeId.Length);
                 // Each pose carries only the converted elevation as Z, with X and Y left at their
                 // defaults, and the view direction as its direction.
-                info.LevelPoses.Add(new Pose { Location = new Vector3D { Z = elevation }, Direction = info.ViewState.ViewDirection });
+                info.Sheets.Add(new Pose { Location = new Vector3D { Z = elevation }, Direction = info.Profile.ViewDirection });
             }
         }
         public static void AddFloorFaces(this ElementCategoryInfo info, App.Settings.ExportOptions options)
@@ -106,7 +106,7 @@ namespace App.RebarGeometry
             {
                 Transform trans = null;
                 // Find if the document is linked, if so, get its transform.
-                if (mdoc.IsLinked) info.LinkTransforms.TryGetValue(mdoc.PathName, out trans);
+                if (mdoc.IsLinked) info.TransformsByName.TryGetValue(mdoc.PathName, out trans);
                 Matrix4x4 transform = trans != null ? ElementConverters.ToMatrixData(trans) : null;
                 var floors = new FilteredElementCollector(mdoc).OfClass(typeof(Floor)).OfCategory(BuiltInCategory.OST_Floors).WhereElementIsNotElementType();
                 foreach (var item in floors)
@@ -126,7 +126,7 @@ namespace App.RebarGeometry
                         // added.
                         if (convertedFace is null || convertedFace.Parent is null || convertedFace.Children.Contains(null)) continue;
                         if (transform != null) convertedFace = GeometryExtensions2.TransformBy(convertedFace, transform);
-                        info.FloorFaces.Add(convertedFace);
+                        info.Views.Add(convertedFace);
                     }
                 }
             }

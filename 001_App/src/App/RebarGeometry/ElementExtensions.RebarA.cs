@@ -24,7 +24,7 @@ namespace App.RebarGeometry
         /// </summary>
         public static Vector3 GetDirection(this BundleContext context, Element element)
         {
-            var segment = GeometryExtensions2.RebaseSegment(ElementConverters.ToLineSegment((element.Location as LocationCurve).Curve as Line), context.Layout.Left);
+            var segment = GeometryExtensions2.RebaseSegment(ElementConverters.ToLineSegment((element.Location as LocationCurve).Curve as Line), context.Profile.Left);
             return GeometryExtensions3.UnitEdgeVector(segment, 1e-6);
         }
 

@@ -102,11 +102,11 @@ namespace App.RebarGeometry
             var cache = new ExportCache
             {
                 Settings = mapper.Context
-                , ErrorIdsByPath = errorIdsByPath
-                , HiddenCategoryIds = hiddenIds
-                , EnabledCategoryIds = enabledIds
+                , ElementIdsByDocument = errorIdsByPath
+                , CurveCategoryIds = hiddenIds
+                , FaceCategoryIds = enabledIds
                 , Categories = categories
-                , Scale = scale
+                , LinearTolerance = scale
             };
 
             var keys = allElements.Select(mapper.MapElementWithContext).ToList();
@@ -317,7 +317,7 @@ namespace App.RebarGeometry
                 ids.AddRange(others.Select(element => element.Id));
 
                 List<List<ElementId>> curveGroups;
-                matcher.Holder.Settings.CurveGroupsByPath.TryGetValue(matcher.Document.PathName, out curveGroups);
+                matcher.Holder.Settings.ParameterPaths.TryGetValue(matcher.Document.PathName, out curveGroups);
                 // A document with no curve groups is skipped entirely. Its non-curve elements,
                 // already gathered into ids, are dropped from this pass and can only come back
                 // through the candidate loop below.
@@ -326,7 +326,7 @@ namespace App.RebarGeometry
                 var mepCurveIds = mepCurves.Select(curve => curve.Id).ToList();
                 var sameDocumentIds = sameDocumentElements.Where(matcher.IsInSameDocument).Select(element => element.Id).ToList();
                 var keyIds = keys != null
-                    ? keys.Where(matcher.MatchesDocumentKey).Select(key => key.Id).ToList()
+                    ? keys.Where(matcher.MatchesDocumentKey).Select(key => key.ElementIdValue).ToList()
                     : null;
                 foreach (List<ElementId> curveGroup in curveGroups)
                 {
@@ -340,7 +340,7 @@ namespace App.RebarGeometry
                 long id = candidate.Id.GetIntegerId();
                 // Candidates are checked against the values of the view's element link map by
                 // integer id. Elements not referenced there are skipped entirely.
-                if (!GeometryExtensions.ContainsInAnyValue(holder.Settings.ViewContext.ElementLinks, id)) continue;
+                if (!GeometryExtensions.ContainsInAnyValue(holder.Settings.Profile.ElementLinks, id)) continue;
 
                 var category = (BuiltInCategory)candidate.Category.Id.GetIntegerId();
                 if (CategoryPresets.OpeningCategories.Contains(category))
@@ -348,7 +348,7 @@ namespace App.RebarGeometry
                     var locationCurve = candidate.Location as LocationCurve;
                     // Opening-category elements with a location curve are dropped when
                     // IsCurveExcluded reports true for the view context with a value of 15.
-                    if (locationCurve != null && IsParallelTo(locationCurve.Curve, (Diagram.Model.Table)holder.Settings.ViewContext, 15d))
+                    if (locationCurve != null && IsParallelTo(locationCurve.Curve, (Diagram.Model.Table)holder.Settings.Profile, 15d))
                     {
                         continue;
                     }
@@ -361,7 +361,7 @@ namespace App.RebarGeometry
                     // Curves with no system, or whose system has no bounding box in the active
                     // view, are kept here. Curves whose system is visible are not added by this
                     // pass.
-                    if (system == null || system.get_BoundingBox(holder.Settings.ViewContext.ActiveView) == null) result.Add(candidate);
+                    if (system == null || system.get_BoundingBox(holder.Settings.Profile.ActiveView) == null) result.Add(candidate);
                 }
                 else result.Add(candidate);
             }

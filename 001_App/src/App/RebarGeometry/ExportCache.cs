@@ -8,8 +8,7 @@ namespace App.RebarGeometry
     /// What the 2-D view export reads before it walks a view (GeometryExportContext's constructor):
     /// the export settings, the ids of the elements to export per document path, the tolerance
     /// below which linked segments are merged, and the categories exported as faces and as curves
-    /// (their hidden lines kept). Written from its callers; BuildCache sets the same values under
-    /// the names of the second group.
+    /// (their hidden lines kept). Written from its callers.
     /// </summary>
     public class ExportCache
     {
@@ -25,15 +24,5 @@ namespace App.RebarGeometry
 
         /// <summary>The categories the export was asked for.</summary>
         public List<BuiltInCategory> Categories { get; set; } = new List<BuiltInCategory>();
-
-        // The names its writer (BuildCache) gives the members above.
-
-        public Dictionary<string, List<ElementId>> ErrorIdsByPath { get => ElementIdsByDocument; set => ElementIdsByDocument = value; }
-
-        public List<long> EnabledCategoryIds { get => FaceCategoryIds; set => FaceCategoryIds = value; }
-
-        public List<long> HiddenCategoryIds { get => CurveCategoryIds; set => CurveCategoryIds = value; }
-
-        public double Scale { get => LinearTolerance; set => LinearTolerance = value; }
     }
 }

@@ -468,7 +468,7 @@ namespace App.RebarGeometry
                 ElementKey2 key = ElementExtensions.ToIdPair(node);
                 // Nodes whose owner has no element id (-1) get no key. If two nodes map to the
                 // same key, the later one replaces the earlier.
-                if (key.IdValue != -1)
+                if (key.ElementIdValue != -1)
                 {
                     nodesByKey[key] = node;
                 }

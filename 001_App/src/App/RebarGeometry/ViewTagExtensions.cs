@@ -182,8 +182,8 @@ namespace App.RebarGeometry
 		{
 			Document document = settings.Document;
 			List<ElementGroup> errorGroups = changeSets.Errors;
-			List<ElementKey2> errorKeys = errorGroups.SelectMany((ElementGroup group) => group.cPD.Select((Element element) => ElementExtensions.ToIdPair(element, settings))).ToList();
-			List<ElementKey2> warningKeys = changeSets.Warnings.SelectMany((ElementGroup group) => group.cPD).Select((Element element) => ElementExtensions.ToIdPair(element, settings)).ToList();
+			List<ElementKey2> errorKeys = errorGroups.SelectMany((ElementGroup group) => group.Elements.Select((Element element) => ElementExtensions.ToIdPair(element, settings))).ToList();
+			List<ElementKey2> warningKeys = changeSets.Warnings.SelectMany((ElementGroup group) => group.Elements).Select((Element element) => ElementExtensions.ToIdPair(element, settings)).ToList();
 			using (Transaction transaction = new Transaction(document, StringTable.VN()))
 			{
 				transaction.Start();
@@ -235,8 +235,8 @@ namespace App.RebarGeometry
 				{
 					break;
 				}
-				SettingsBase groupSettings = group.cPE;
-				List<DimensionGroup> candidates = settings.Document.BuildCandidatesForElements(group.cPD, warningKeys, errorKeys, settings, groupSettings, options);
+				SettingsBase groupSettings = group.Settings;
+				List<DimensionGroup> candidates = settings.Document.BuildCandidatesForElements(group.Elements, warningKeys, errorKeys, settings, groupSettings, options);
 				// A null candidate list is not added, which also shortens the result relative to
 				// groups.
 				if (candidates != null)
@@ -256,9 +256,9 @@ namespace App.RebarGeometry
 				// per group in the same order. ComputeLayoutCandidates can break early on cancel
 				// or skip null lists, which would shift or shorten this list.
 				List<DimensionGroup> groupCandidates = candidates[i];
-				SettingsBase groupSettings = group.cPE;
+				SettingsBase groupSettings = group.Settings;
 				bool skipUnnamed = groupSettings.Detail.xb3aae810664f14e1;
-				for (int j = 0; j < group.cPD.Count; j++)
+				for (int j = 0; j < group.Elements.Count; j++)
 				{
 					// Relies on BuildCandidatesForElements adding one entry per element, including
 					// a null placeholder for skipped error elements; a null candidate here throws
@@ -303,7 +303,7 @@ namespace App.RebarGeometry
 							block.Items.Add(copy);
 						}
 					}
-					group.cPd.Add(block);
+					group.Blocks.Add(block);
 				}
 			}
 		}
@@ -480,8 +480,8 @@ namespace App.RebarGeometry
 		{
 			target.Collection.AddOrReplace(new ElementHandle
 			{
-				Dby = key.cVf,
-				DbZ = key.cVG
+				Dby = key.ElementIdValue,
+				DbZ = key.LinkId
 			});
 		}
 		public static void AddHandle(this Element2 target, Element element, long documentId)
@@ -616,7 +616,7 @@ namespace App.RebarGeometry
 				// in the plane, so the tag is not moved.
 				offset = node.ComputeLeaderOffset(record, plane);
 				elbow = (node.Style.Extent is null) ? null : ElementConverters.ToXyz(node.Style.Extent);
-				long targetId = ElementExtensions.ToIdPair(node.Owner).cVf;
+				long targetId = ElementExtensions.ToIdPair(node.Owner).ElementIdValue;
 				// Picks the tagged reference whose host or linked element id equals the owner's
 				// id, so tags on linked elements are matched too.
 				reference = ElementExtensions.GetTaggedReferenceList(tag).FirstOrDefault((Reference taggedReference) => RevitExtensions.ElementExtensions.GetIntegerId(taggedReference.ElementId) == targetId || RevitExtensions.ElementExtensions.GetIntegerId(taggedReference.LinkedElementId) == targetId);
@@ -1191,7 +1191,7 @@ namespace App.RebarGeometry
 			long linkId = ((linkInstance == null) ? (-1L) : RevitExtensions.ElementExtensions.GetIntegerId(linkInstance.Id));
 			// Entries are built once per link: if any key already carries this link's id, nothing
 			// is rebuilt. The host document uses -1 as its id.
-			if (!settings.MaterialByElement.Keys.Any((ElementKey2 key) => key.cVG == linkId))
+			if (!settings.MaterialByElement.Keys.Any((ElementKey2 key) => key.LinkId == linkId))
 			{
 				Dictionary<ElementKey2, Bundle> placements = ElementExtensions.BuildRoomPlacements(document, linkInstance, settings, options);
 				foreach (KeyValuePair<ElementKey2, Bundle> item in placements)

@@ -211,7 +211,7 @@ namespace App.ViewModels {
         public static List<object> CollectLeafItems(this MainViewModel viewModel) {
             List<object> result = new List<object>();
 
-            foreach (TreeNode elementWithStatus in viewModel._RevitElementWrappers) {
+            foreach (TreeNode elementWithStatus in viewModel.dimItems) {
                 // Only items that are both checked and expanded count; a null check state counts
                 // as unchecked.
                 if (elementWithStatus.IsChecked.GetValueOrDefault() && elementWithStatus.IsExpanded) {

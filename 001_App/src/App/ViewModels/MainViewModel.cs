@@ -30,8 +30,6 @@ namespace App.ViewModels
         /// <summary>Every node of the tree, parents before their children.</summary>
         public List<TreeNode> dimItems => Items.SelectMany(Flatten).ToList();
 
-        public IEnumerable<TreeNode> _RevitElementWrappers => dimItems;
-
         private static IEnumerable<TreeNode> Flatten(TreeNode node) => new[] { node }.Concat(node.Children.SelectMany(Flatten));
 
         /// <summary>

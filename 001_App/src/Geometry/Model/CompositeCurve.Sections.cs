@@ -19,18 +19,3 @@ namespace Geometry
         public double Ban { get => ban ?? GeometryExtensions3.Centroid(this).Y; set => ban = value; }
     }
 }
-
-namespace Geometry
-{
-    // Read by the same callers as |box.Dar.Dgx| (guess: the box's lower corner, and its X: for a
-    // section centred on its centroid, the distance to the far side of the web).
-    public partial class BoundingBox
-    {
-        public Vector3D Dar => Min;
-    }
-
-    public partial class Vector3D
-    {
-        public double Dgx => X;
-    }
-}
