@@ -1,5 +1,5 @@
-// Bases and element records of the tag data (TagModels). The code names them only; their members
-// are not in the source and nothing reads them.
+// Bases and element records of the tag data (TagModels), which names them only; they have no
+// members and nothing reads them.
 namespace x6540e9ebaa7c91de
 {
     public class mk { }

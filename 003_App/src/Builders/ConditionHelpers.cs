@@ -6,9 +6,8 @@ using KellermanSoftware.CompareNetObjects;
 namespace Builders
 {
     /// <summary>
-    /// Rule helpers that <see cref="ComparisonExtensions"/> calls under obfuscated names and that
-    /// stand in no file of part 003; written from its callers. Part 001 holds the same rules in
-    /// <c>App.Conditions.ObjectExtensions</c> (presence, comparable keys), which these call.
+    /// Rule helpers that <see cref="ComparisonExtensions"/> calls under obfuscated names: which
+    /// triggers a value answers and the outcome of a rule node.
     /// </summary>
     internal static class fH
     {

@@ -6,9 +6,9 @@ using Records;
 namespace Diagnostics2
 {
     /// <summary>
-    /// Part 003's reflection and log helpers, called as <c>Diagnostics2.Cloner</c>; written from
-    /// its callers. The log is part 001's (<see cref="Diagnostics.Logger"/>); its records are read
-    /// here as part 003's <see cref="RecordEntry"/>.
+    /// Part 003's reads of the message log, called as <c>Diagnostics2.Cloner</c>. The log is
+    /// <see cref="Diagnostics.Logger"/> (part 001); its records are read here as part 003's
+    /// <see cref="RecordEntry"/>.
     /// </summary>
     public static class Cloner
     {

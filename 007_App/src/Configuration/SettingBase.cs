@@ -1,6 +1,6 @@
 namespace Configuration
 {
-    /// <summary>Base of the option records (as part 004's own copy: 004 is referenced by no part).</summary>
+    /// <summary>Base of the option records.</summary>
     public class SettingBase : ModelBase { }
 
     /// <summary>What a TargetOption points at.</summary>

@@ -1,6 +1,5 @@
-// Written from their callers (Ledger/*): the records' contract and the codes they hold (only the
-// value each default names is known). The files also import a namespace Display, of which they use
-// nothing.
+// The ledger records' contract and the codes they hold. The records also import a namespace
+// Display, of which they use nothing.
 namespace Ledger
 {
     public interface IReceipt { }

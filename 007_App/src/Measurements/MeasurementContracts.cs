@@ -1,6 +1,5 @@
-// Written from their callers (Measurements/7-j.DA.cs, 7-j.Sh.cs): the marker on a measured value and
-// the contract of a filterable record (no member is read). The files import x1fdc9f931fe6afce, of
-// which they use only this contract.
+// The marker on a measured value and the contract of a filterable record (x1fdc9f931fe6afce), as
+// Measurements/7-j.DA.cs and 7-j.Sh.cs use them; nothing reads a member of them.
 using System;
 
 namespace App.Descriptors

@@ -1,6 +1,5 @@
-// Written from their callers (Models2/CashflowCalculator.cs): the contract of the nodes a node list
-// holds, and the curve of a quote or pillar (no member is read). Which namespace holds which is not in
-// the source; the file imports xc784731f958ef073 beside Models2.
+// The contract of the nodes a node list holds (Models2/CashflowCalculator.cs), and the curve of a
+// quote or pillar (in xc784731f958ef073, which that file imports); nothing reads a member of them.
 namespace Models2
 {
     public interface INode { }

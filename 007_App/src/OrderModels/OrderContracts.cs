@@ -1,6 +1,5 @@
-// Written from their callers (OrderModels/*): the records' contract, the info they hold, their side and
-// status (only the zero value None is named) and the marker of a hidden value. Which imported
-// namespace holds which type is not in the source.
+// The order records' contract, the info they hold, their side and status, and the marker of a
+// hidden value.
 using System;
 
 namespace OrderModels

@@ -1,5 +1,5 @@
-// Written from their callers (PriceDetail, PriceSnapshot): the records' contracts and the markers on
-// their values. No caller reads a member of them.
+// The contracts of PriceDetail and PriceSnapshot and the markers on their values. Nothing reads a
+// member of them.
 using System;
 
 namespace PriceMetrics

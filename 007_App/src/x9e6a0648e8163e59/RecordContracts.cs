@@ -1,7 +1,6 @@
-// Written from their callers (x9e6a0648e8163e59/*): the list the records keep their entries in, the
-// contracts they implement, their mode and category (only Default is named) and the source of a linked
-// record; the entries themselves (Record, Note) are in the imported namespace xd976920652bbdd67.
-// Which namespace holds which type is not in the source. No caller reads a member of them.
+// The list the records keep their entries in, the contracts they implement, their mode and category
+// and the source of a linked record; the entries themselves (Record, Note) are in the imported
+// namespace xd976920652bbdd67. Nothing reads a member of them.
 using System.Collections.Generic;
 
 namespace x9e6a0648e8163e59

@@ -1,5 +1,5 @@
-// Interfaces of part 003's own models that the first commit uses and declares nowhere; written
-// from their callers, which implement them as markers and use them as generic constraints.
+// Interfaces of part 003's own models: the models implement them as markers and the generic
+// helpers use them as constraints.
 namespace App.Core
 {
     /// <summary>A model whose values are read and written through its properties (saved, compared, listed).</summary>

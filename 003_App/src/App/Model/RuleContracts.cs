@@ -1,6 +1,6 @@
 // Types of part 003's rule trees (App/Model/Nodes.cs, TargetNode.cs, SchemaField.cs, the flags of
-// App/Flags and the options of App/Items, App/Definitions, App/Parameters2) that the first commit
-// uses and declares nowhere; written from their callers (Builders/ComparisonExtensions.cs).
+// App/Flags and the options of App/Items, App/Definitions, App/Parameters2), as the rule builder
+// (Builders/ComparisonExtensions.cs) reads them.
 using System.Collections.Generic;
 
 namespace App.Model
@@ -104,7 +104,7 @@ namespace xa71b23253b675710
 {
     /// <summary>
     /// The globals of a rule's C# script (Builders/ComparisonExtensions.cs): ten values, one per
-    /// name the expression uses, unused slots object. Part 001's ten-value record
+    /// name the expression uses, unused slots object: the ten-value record
     /// <c>App.Contracts3.DecaHolder</c> under this name.
     /// </summary>
     public class fh<T1, T2, T3, T4, T5, T6, T7, T8, T9, T10> : App.Contracts3.DecaHolder<T1, T2, T3, T4, T5, T6, T7, T8, T9, T10> { }

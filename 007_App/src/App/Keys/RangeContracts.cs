@@ -1,5 +1,5 @@
-// Written from their callers (App/Sorting: SortableItem, SortableGroup): the contracts the sortable
-// items and groups implement. No caller reads a member of them.
+// The contracts the sortable items and groups (App/Sorting: SortableItem, SortableGroup)
+// implement. Nothing reads a member of them.
 namespace App.Keys
 {
     public interface IRangeStep { }

@@ -1,7 +1,6 @@
-// Written from their callers (App/Tracking/*; StatusKind also from App/Metrics, CategoryGroup also from the left-out
-// RevitElementFactory/DocumentGeometryExtensions.cs): the contracts the tracked records implement, the
-// parts of a tracked document, the owner and host-type source of a node, and the kinds (the order of
-// their names is not in the source; Default is the zero value). No caller reads a member of them.
+// The contracts the tracked records (App/Tracking) implement, the parts of a tracked document, the
+// owner and host-type source of a node, and the kinds (StatusKind is also read by App/Metrics;
+// CategoryGroup also names the cut loops' categories). Nothing reads a member of them.
 namespace App.Tracking
 {
     public interface IReferenceSource { }

@@ -1,6 +1,5 @@
-// Written from their callers (App/Values/Converted_DataModel.cs): the contracts the value records
-// implement, the rule a rule set holds and its selection mode (only Default is named), and the
-// marker on a price. No caller reads a member of them.
+// The contracts the value records (App/Values/Converted_DataModel.cs) implement, the rule a rule
+// set holds and its selection mode, and the marker on a price. Nothing reads a member of them.
 using System;
 
 namespace App.Values

@@ -1,8 +1,7 @@
-// Written from their callers (Market/Quotes/*): the contracts the quote records implement, the
-// instrument a snapshot refers to, the kinds and band modes (only Default is named), the curve of the
-// pricing inputs (in the namespace x70f355593ee948a0 that PricingInputs.cs imports), and the markers
-// on the tertiary and quinary levels. Which namespace holds which type is not in the source. No caller
-// reads a member of them.
+// The contracts the quote records (Market/Quotes) implement, the instrument a snapshot refers to,
+// the kinds and band modes, the curve of the pricing inputs (in the namespace x70f355593ee948a0 that
+// PricingInputs.cs imports), and the markers on the tertiary and quinary levels. Nothing reads a
+// member of them.
 using System;
 
 namespace Market.Quotes

@@ -4,7 +4,7 @@ using Autodesk.Revit.DB;
 namespace Model
 {
     /// <summary>The roof test of a batch and the steps the placement pipeline applies to rows and banks.</summary>
-    public static class ModelAliases
+    public static class LayerExtensions
     {
         extension(Batch batch)
         {
