@@ -7,7 +7,7 @@ using App.ElementExport;
 namespace CategoryEditor
 {
     /// <summary>
-    /// The view model of the empty-text tag list (ItemListWindow), written from its callers: the rows,
+    /// The view model of the empty-text tag list (ItemListWindow): the rows,
     /// the row asked for, and whether the list itself drives the host's selection (set by the window
     /// when its rows are selected, read by the selection handler so that it does not echo the change
     /// back, cleared by the window's handler once the host selection is made).

@@ -5,8 +5,8 @@ using RevitTagging;
 
 namespace CategoryEditor
 {
-    // The view models of the option windows that stand in no file (written from their callers,
-    // TagExtensions4.ToAnnotation*/ToLeader*/ToDimension* and TagCommands.TagDialogHandler): the
+    // The view models of the option windows (read by TagExtensions4.ToAnnotation*/ToLeader*/
+    // ToDimension* and TagCommands.TagDialogHandler): the
     // values those conversions read and write, each with a change notice for the window's bindings.
 
     /// <summary>Which grid bubbles the grid bubble tool shows (the legend window).</summary>

@@ -9,7 +9,7 @@ namespace CategoryEditor
 {
     /// <summary>
     /// The view model of the tag review list (PageSelectionWindow), with only the members the host
-    /// event handlers and the dialog handler call (written from them): the reviewed tags, the tag filter of the run, and
+    /// event handlers and the dialog handler call: the reviewed tags, the tag filter of the run, and
     /// whether the list itself drives the host's selection.
     /// </summary>
     public class PageListViewModel

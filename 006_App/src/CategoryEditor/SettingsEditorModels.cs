@@ -11,7 +11,7 @@ using SettingsModels;
 namespace CategoryEditor
 {
     /// <summary>
-    /// The settings editor's model (written from its callers: the settings conversions of
+    /// The settings editor's model (read by the settings conversions of
     /// <c>TagExtensions4</c>, the setting cards and the settings file): the tool's switches, the
     /// category filter and element scope, and the panel of setting cards.
     /// </summary>
@@ -46,7 +46,7 @@ namespace CategoryEditor
         /// <summary>The setting cards.</summary>
         public CategorySettingsViewModel CategorySettings { get; set; }
 
-        // Members the settings editor window (TagCommands.MainWindow) reads, written from it.
+        // Members the settings editor window (TagCommands.MainWindow) reads.
 
         /// <summary>Set by the editor window: closes it as confirmed.</summary>
         public Action CloseAction { get; set; }
@@ -56,7 +56,7 @@ namespace CategoryEditor
     }
 
     /// <summary>
-    /// One filter of a setting card (written from its callers): the property it filters on (the host
+    /// One filter of a setting card: the property it filters on (the host
     /// category, an instance or type parameter, a document filter or selection set, a yes/no option or
     /// a text value), the values it offers and the chosen one.
     /// </summary>
@@ -127,7 +127,7 @@ namespace CategoryEditor
     }
 
     /// <summary>
-    /// The host side of a setting card (written from its callers): its filters, the first of which
+    /// The host side of a setting card: its filters, the first of which
     /// chooses the host category, and the tag offset from the host.
     /// </summary>
     public class TagHostsModel
@@ -166,7 +166,7 @@ namespace CategoryEditor
         }
     }
 
-    /// <summary>A tag type choice of a setting card (written from its callers): which tag type tags which hosts.</summary>
+    /// <summary>A tag type choice of a setting card: which tag type tags which hosts.</summary>
     public class TagTypeSelector
     {
         public TagFilterSettings SelectedTagType { get; set; }
@@ -188,7 +188,7 @@ namespace CategoryEditor
     }
 
     /// <summary>
-    /// The tag type side of a setting card (written from its callers): its tag type choices, whether
+    /// The tag type side of a setting card: its tag type choices, whether
     /// hosts are grouped and how far apart grouped hosts may be.
     /// </summary>
     public class TagTypesModel
@@ -213,7 +213,7 @@ namespace CategoryEditor
 
     }
 
-    /// <summary>The leader side of a setting card (written from its callers).</summary>
+    /// <summary>The leader side of a setting card.</summary>
     public class TagLeadersModel
     {
         public TagLeadersModel(TagConfigViewModel card, TagSetBase tagSet, LayoutModel.FilterElement style)

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace CategoryEditor
 {
     /// <summary>
-    /// The base of the settings editor's view models (written from its callers, which import it
-    /// through namespaces no file declares): part 001's <see cref="LicenseUi.NotifyBase"/> with the
+    /// The base of the settings editor's view models (its callers import it
+    /// through the empty namespaces below): part 001's <see cref="LicenseUi.NotifyBase"/> with the
     /// names the editor calls it by.
     /// </summary>
     public class NotifyBase : LicenseUi.NotifyBase

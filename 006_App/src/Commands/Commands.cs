@@ -3,7 +3,7 @@ using System;
 namespace Commands
 {
     /// <summary>
-    /// The settings editor's command (written from its callers): part 001's
+    /// The settings editor's command: part 001's
     /// <see cref="App.ViewModels.RelayCommand"/>, under the name and namespace this part imports.
     /// </summary>
     public class RelayCommand : App.ViewModels.RelayCommand

@@ -3,7 +3,7 @@ using GeometryModel;
 
 namespace CurveHelpers
 {
-    /// <summary>Path pieces and directions of the tagging run (written from their callers).</summary>
+    /// <summary>Path pieces and directions of the tagging run.</summary>
     public static partial class CurveMeasures
     {
         /// <summary>The straight pieces between the path's points, in order.</summary>

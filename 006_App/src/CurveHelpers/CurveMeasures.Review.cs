@@ -4,8 +4,8 @@ using GeometryModel;
 
 namespace CurveHelpers
 {
-    // Written from the callers of the review's leader directions (issue 8, job 2: TagExtensions2.4,
-    // TagExtensions4.ToTagSession, TagExtensions2 closure ConnectorScope).
+    // Measures of the review's leader directions (TagExtensions2.4, TagExtensions4.ToTagSession,
+    // TagExtensions2 closure ConnectorScope).
 
     public static partial class CurveMeasures
     {

@@ -5,7 +5,7 @@ using GeometryModel;
 
 namespace CurveHelpers
 {
-    /// <summary>Measures a tagging run over views reads (issue 8, job 2; written from their callers).</summary>
+    /// <summary>Measures a tagging run over views reads.</summary>
     public static partial class CurveMeasures
     {
         /// <summary>A point's height.</summary>

@@ -6,8 +6,8 @@ using GeometryModel;
 namespace CurveHelpers
 {
     /// <summary>
-    /// Measures of the tagging engine's points, vectors and curves (engine units): written from the
-    /// callers, with only the members they call. Intersections and closest points work in the plan
+    /// Measures of the tagging engine's points, vectors and curves (engine units), with only the
+    /// members its callers use. Intersections and closest points work in the plan
     /// (X, Y); a result takes the height of the first curve.
     /// </summary>
     public static partial class CurveMeasures

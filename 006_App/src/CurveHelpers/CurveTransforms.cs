@@ -4,8 +4,8 @@ using GeometryModel;
 namespace CurveHelpers
 {
     /// <summary>
-    /// Changes of frame of the tagging engine's points, vectors and curves: written from the callers,
-    /// with only the members they call. A point is given in a <see cref="LeaderBuilder"/> frame as its
+    /// Changes of frame of the tagging engine's points, vectors and curves, with only the members
+    /// its callers use. A point is given in a <see cref="LeaderBuilder"/> frame as its
     /// offsets along the frame's two plan axes and its height above the frame's origin.
     /// </summary>
     public static partial class CurveTransforms

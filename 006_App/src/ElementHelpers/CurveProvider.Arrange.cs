@@ -8,7 +8,7 @@ namespace ElementHelpers
         /// <summary>
         /// The curves of an element's geometry under the options (solid edges too when asked): part
         /// 001's <c>RevitExtensions.ElementExtensions.GetGeometryCurves</c>, which takes the same
-        /// arguments (rule 1). Null for no element.
+        /// arguments. Null for no element.
         /// </summary>
         public static List<Curve> GetCurves(Element element, Autodesk.Revit.DB.Options options, global::Options.ConfigRoot config, bool includeSolids)
             => RevitExtensions.ElementExtensions.GetGeometryCurves(element, options, config, includeSolids);

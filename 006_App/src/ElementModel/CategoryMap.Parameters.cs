@@ -4,9 +4,9 @@ using Autodesk.Revit.DB;
 namespace ElementModel
 {
     /// <summary>
-    /// Two more category lists, written from their caller (<c>TagHelpers.GetDefaultTagParameters</c>:
-    /// family tag categories get the angle options, lighting fixtures no nested-component option).
-    /// No file holds their contents, so they start empty like the other lists of this map.
+    /// Two more category lists, read by <c>TagHelpers.GetDefaultTagParameters</c> (family tag
+    /// categories get the angle options, lighting fixtures no nested-component option). They start
+    /// empty like the other lists of this map.
     /// </summary>
     public static partial class CategoryMap
     {

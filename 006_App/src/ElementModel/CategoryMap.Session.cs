@@ -5,7 +5,7 @@ using Autodesk.Revit.DB;
 namespace ElementModel
 {
     /// <summary>
-    /// The categories the tool works on (written from their callers: StartTagSession fills the map
+    /// The categories the tool works on (StartTagSession fills the map
     /// once per registry from the document, ActiveViewAccessor.GetCategoryMap; new settings check
     /// the map's categories, TagHelpers.GetTaggableCategories).
     /// </summary>

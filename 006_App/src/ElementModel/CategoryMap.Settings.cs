@@ -4,10 +4,10 @@ using Autodesk.Revit.DB;
 namespace ElementModel
 {
     /// <summary>
-    /// The category lists the settings editor reads (written from its callers): which categories a
+    /// The category lists the settings editor reads: which categories a
     /// setting card places as dimension-like (medium, large), leader (wide) or row tags, which carry
     /// labels, which are left out of the category list (<c>ko</c>), and the tag category of each host
-    /// category. No file holds their contents, so they start empty (as
+    /// category. They start empty (as
     /// <see cref="AttachedLeaderCategories"/>); every category is then a row category.
     /// </summary>
     public static partial class CategoryMap

@@ -4,8 +4,8 @@ using Autodesk.Revit.DB;
 namespace ElementModel
 {
     /// <summary>
-    /// The category lists of the tagging tool (written from its callers, the tagging engine's members
-    /// only). No file holds the lists' contents, so they start empty.
+    /// The category lists of the tagging tool (the tagging engine's members
+    /// only). The lists start empty.
     /// </summary>
     public static partial class CategoryMap
     {

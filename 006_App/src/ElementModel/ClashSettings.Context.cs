@@ -2,7 +2,7 @@ using ScheduleModel;
 
 namespace ElementModel
 {
-    /// <summary>The settings' view context (written from its callers): the view of the run, its scale and frame.</summary>
+    /// <summary>The settings' view context: the view of the run, its scale and frame.</summary>
     public partial class ClashSettings
     {
         private ExclusionRule context = new ExportTransformContext();

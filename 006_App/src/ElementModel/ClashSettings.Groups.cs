@@ -7,7 +7,7 @@ using Autodesk.Revit.DB.Mechanical;
 namespace ElementModel
 {
     // The run members that building the review's tag groups reads (TagExtensions2.BuildTagGroups,
-    // TagExtensions5.BuildTagSelection; issue 8 job 2; written from their callers).
+    // TagExtensions5.BuildTagSelection).
 
     public partial class ClashSettings
     {

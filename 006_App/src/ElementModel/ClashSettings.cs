@@ -5,7 +5,7 @@ namespace ElementModel
 {
     /// <summary>
     /// The settings of a tagging run (the tag filter's criteria), with only the members the built
-    /// code calls (written from them): the model's loaded links by path and their transforms, which
+    /// code calls: the model's loaded links by path and their transforms, which
     /// the review list refreshes when links change.
     /// </summary>
     public partial class ClashSettings

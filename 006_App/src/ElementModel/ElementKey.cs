@@ -3,7 +3,7 @@ using Autodesk.Revit.DB;
 namespace ElementModel
 {
     /// <summary>
-    /// The key of an element of a tagging run (written from its callers): its id value and the id
+    /// The key of an element of a tagging run: its id value and the id
     /// value of the link instance it comes through (-1 for an element of the model itself). Two keys
     /// of the same element are equal.
     /// </summary>

@@ -6,9 +6,8 @@ using ScheduleModel;
 
 namespace ElementModel
 {
-    // The element side of the document-wide review run (issue 8, job 2), written from its caller
-    // TagExtensions3 (CreateSegments, AssignTagLeaders, AddMissingConnections, RemoveUnmatchedTags,
-    // CollectTagReferences) in the plainest working form.
+    // The element side of the document-wide review run, as TagExtensions3 reads it (CreateSegments,
+    // AssignTagLeaders, AddMissingConnections, RemoveUnmatchedTags, CollectTagReferences).
 
     public partial class LeaderSegment
     {

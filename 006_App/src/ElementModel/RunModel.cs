@@ -5,9 +5,8 @@ using ScheduleModel;
 
 namespace ElementModel
 {
-    // The element side of a tagging run over views (issue 8, job 2), written from its callers
-    // (TagExtensions2.TagViews, TagExtensions3.TagLayout, TagExtensions5.Tagging) in the plainest
-    // working form.
+    // The element side of a tagging run over views, as TagExtensions2.TagViews,
+    // TagExtensions3.TagLayout and TagExtensions5.Tagging read it.
 
     /// <summary>The elements of one setting row in a run, with one scale source per element (paired by index).</summary>
     public class ElementCollection

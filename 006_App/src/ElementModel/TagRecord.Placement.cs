@@ -5,7 +5,7 @@ using ScheduleModel;
 namespace ElementModel
 {
     /// <summary>
-    /// What a tagging run keeps of a placed tag (written from its callers): the tag (the record's
+    /// What a tagging run keeps of a placed tag: the tag (the record's
     /// element id), its head, leader end and elbow, the size of its head box in the view, and the
     /// elements it points at.
     /// </summary>

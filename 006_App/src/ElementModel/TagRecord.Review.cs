@@ -9,9 +9,8 @@ using ScheduleModel;
 
 namespace ElementModel
 {
-    // The review's records of existing tags (issue 8, job 2): members written from their callers,
-    // TagExtensions4.CreateTagModel/ToTagSession, TagExtensions2.5 PreviewTagUpdates and
-    // TagExtensions3.CollectTagResults.
+    // The review's records of existing tags: the members TagExtensions4.CreateTagModel/ToTagSession,
+    // TagExtensions2.5 PreviewTagUpdates and TagExtensions3.CollectTagResults read.
 
     public partial class TagRecord
     {

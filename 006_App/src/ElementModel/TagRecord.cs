@@ -5,7 +5,7 @@ using GeometryModel;
 namespace ElementModel
 {
     /// <summary>
-    /// What the 2-D export of a tag gathers (written from its callers): the tag's element id, its text
+    /// What the 2-D export of a tag gathers: the tag's element id, its text
     /// and the points of its line geometry.
     /// </summary>
     public partial class TagRecord

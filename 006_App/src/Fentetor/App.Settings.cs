@@ -1,6 +1,6 @@
 namespace Fentetor
 {
-    /// <summary>The application's members the settings editor and its session read (issue 8, job 2; written from its callers).</summary>
+    /// <summary>The application's members the settings editor and its session read.</summary>
     public partial class App
     {
         /// <summary>The window registry key of the notice that lists hosts tagged one by one.</summary>

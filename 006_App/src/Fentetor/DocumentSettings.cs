@@ -6,8 +6,8 @@ namespace Fentetor
 {
     /// <summary>
     /// The tool's options per document and kind (<c>Fentetor.App.Settings</c>): the first read makes
-    /// the defaults, later reads give the same object, which the tool's windows change. Written from
-    /// its callers; kept for the session.
+    /// the defaults, later reads give the same object, which the tool's windows change. Kept for the
+    /// session.
     /// </summary>
     public class DocumentSettings
     {

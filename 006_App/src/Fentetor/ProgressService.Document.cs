@@ -1,6 +1,6 @@
 namespace Fentetor
 {
-    /// <summary>The progress service under the names the document-wide review run calls it by (TagExtensions3.TagDocumentElements; written from its callers).</summary>
+    /// <summary>The progress service under the names the document-wide review run calls it by (TagExtensions3.TagDocumentElements).</summary>
     public partial class ProgressService
     {
 

@@ -1,6 +1,6 @@
 namespace Fentetor
 {
-    /// <summary>The progress service under the names the tagging run over views calls it by (issue 8, job 2; written from its callers).</summary>
+    /// <summary>The progress service under the names the tagging run over views calls it by.</summary>
     public partial class ProgressService
     {
 

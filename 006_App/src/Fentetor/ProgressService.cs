@@ -4,7 +4,7 @@ namespace Fentetor
 {
     /// <summary>
     /// The part's progress and error service (<c>Fentetor.App.GateChecks</c>): the error report's
-    /// once-per-session check and the progress log of multi-view runs. Its window (WPF, not here)
+    /// once-per-session check and the progress log of multi-view runs. Its window (WPF)
     /// shows the log and sets <see cref="CancelRequested"/>; only the members that built code calls
     /// are here.
     /// </summary>
@@ -65,7 +65,7 @@ namespace Fentetor
             return Advance() ? global::App.Codes.DisplayMode.Stopped : global::App.Codes.DisplayMode.Running;
         }
 
-        /// <summary>Redraws the progress window after a step the review ran; its window is WPF and not here, so nothing is drawn.</summary>
+        /// <summary>Redraws the progress window after a step the review ran; without its WPF window nothing is drawn.</summary>
         public void Refresh() { }
     }
 }

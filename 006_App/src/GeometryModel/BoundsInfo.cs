@@ -5,7 +5,7 @@ using ElementHelpers;
 
 namespace GeometryModel
 {
-    /// <summary>An axis-aligned box of the tagging engine (engine units): its lowest and highest corners. Written from its callers.</summary>
+    /// <summary>An axis-aligned box of the tagging engine (engine units): its lowest and highest corners.</summary>
     public partial class BoundsInfo
     {
         private Candidate min;

@@ -5,8 +5,8 @@ using CurveHelpers;
 
 namespace GeometryModel
 {
-    // The review's leader directions (issue 8, job 2): members written from their callers in
-    // TagExtensions2.5 (CopyTagWithLeaders) and TagSession.
+    // The review's leader directions: members TagExtensions2.5 (CopyTagWithLeaders) and
+    // TagSession use.
 
     public partial class Candidate
     {

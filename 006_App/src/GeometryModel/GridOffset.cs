@@ -3,7 +3,6 @@ namespace GeometryModel
     /// <summary>
     /// A curve of the tagging engine (engine units, see <c>VectorConverter</c>): a line
     /// (<see cref="GeometryCurve"/>) or an arc (<see cref="GeometryArc"/>), such as a grid's curve.
-    /// Written from its callers.
     /// </summary>
     public abstract class GridOffset
     {

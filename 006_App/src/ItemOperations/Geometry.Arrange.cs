@@ -10,7 +10,7 @@ namespace ItemOperations
     public static partial class Geometry
     {
         /// <summary>
-        /// The tag model's clashes with the other tag models of its group (written from its caller,
+        /// The tag model's clashes with the other tag models of its group (read by
         /// TagExtensions2.ArrangeTagGroup; the review reads them as its clash counts): each other tag
         /// whose head box overlaps the tag's own in the plan is a tag clash. With reset the clashes are
         /// found afresh, else added. The request mode does not change the test.

@@ -3,8 +3,7 @@ using ScheduleModel;
 
 namespace ItemOperations
 {
-    // Written from the callers of the review's leader directions (issue 8, job 2:
-    // TagExtensions2.4/2.5, TagExtensions4.CreateTagModel).
+    // Tests of the review's leader directions (TagExtensions2.4/2.5, TagExtensions4.CreateTagModel).
 
     public static partial class Geometry
     {

@@ -5,7 +5,7 @@ using ScheduleModel;
 
 namespace ItemOperations
 {
-    /// <summary>Tests of the document-wide review run (TagExtensions3.TagDocumentElements and its steps; written from their callers).</summary>
+    /// <summary>Tests of the document-wide review run (TagExtensions3.TagDocumentElements and its steps).</summary>
     public static partial class Geometry
     {
         /// <summary>The scale of the source.</summary>

@@ -5,7 +5,7 @@ using ScheduleModel;
 
 namespace ItemOperations
 {
-    /// <summary>Side and direction tests of the tagging run (written from their callers).</summary>
+    /// <summary>Side and direction tests of the tagging run.</summary>
     public static partial class Geometry
     {
         /// <summary>True for a side at an edge of the element (any set side).</summary>

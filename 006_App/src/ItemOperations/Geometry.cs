@@ -4,7 +4,7 @@ using CurveHelpers;
 
 namespace ItemOperations
 {
-    /// <summary>Geometry queries of the tagging engine's curves: written from the callers, with only the members they call.</summary>
+    /// <summary>Geometry queries of the tagging engine's curves, with only the members its callers use.</summary>
     public static partial class Geometry
     {
         /// <summary>The vector from the curve's start to its end.</summary>

@@ -7,8 +7,8 @@ using ScheduleModel;
 
 namespace ItemOperations
 {
-    // The session steps of the document-wide review run (issue 8, job 2), written from their caller
-    // TagExtensions3.TagDocumentElements (StoreSession, ResetSession) in the plainest working form.
+    // The session steps of the document-wide review run that TagExtensions3.TagDocumentElements
+    // calls (StoreSession, ResetSession).
 
     public static partial class GroupingService
     {

@@ -17,9 +17,8 @@ namespace Utilities
 
 namespace ItemOperations
 {
-    // The grouping and layout steps of a tagging run over views (issue 8, job 2), written from their
-    // callers (TagExtensions2.11 PlaceTagsAsync, TagExtensions2.TagRun) in the plainest working form:
-    // every run item is a group of its own with one candidate (the item at its element's point), a
+    // The grouping and layout steps of a tagging run over views (TagExtensions2.11 PlaceTagsAsync,
+    // TagExtensions2.TagRun): every run item is a group of its own with one candidate (the item at its element's point), a
     // layout takes each group's first candidate, and a layout's value is the weighted count of its
     // items' clashes (TagExtensions2.TotalValue).
 

@@ -4,7 +4,7 @@ using GeometryModel;
 
 namespace KeyHelpers
 {
-    // Written from their callers (issue 8, job 2): the measured widths of the review's rows
+    // The measured widths of the review's rows
     // (TagExtensions2.ComputeTagLengths, read back as TagViewEntry.Offset) and the order
     // of grids along a line (TagExtensions2 closure GridLineContext).
     public static partial class ActiveViewAccessor

@@ -12,8 +12,8 @@ using FilterElement = LayoutModel.FilterElement;
 namespace KeyHelpers
 {
     /// <summary>
-    /// The queries of the document-wide review run (issue 8, job 2), written from their caller
-    /// TagExtensions3.TagDocumentElements and its steps, in the plainest working form.
+    /// The queries of the document-wide review run (TagExtensions3.TagDocumentElements and its
+    /// steps).
     /// </summary>
     public static partial class ActiveViewAccessor
     {
@@ -73,7 +73,7 @@ namespace KeyHelpers
         public static List<ElementKey> GetHostKeys(SpaceTag tag) => new List<ElementKey> { new ElementKey(tag.Space?.Id.Value ?? -1L) };
     }
 
-    /// <summary>How a setting row stands to an element (written from its callers).</summary>
+    /// <summary>How a setting row stands to an element.</summary>
     public class MatchResult
     {
         private readonly bool enabled;

@@ -5,7 +5,7 @@ using ElementModel;
 
 namespace KeyHelpers
 {
-    /// <summary>The element keys of the review of a view's tags (issue 8; written from their callers).</summary>
+    /// <summary>The element keys of the review of a view's tags.</summary>
     public static partial class ActiveViewAccessor
     {
         /// <summary>The document's loaded links by their document's path (the first instance of a path wins).</summary>

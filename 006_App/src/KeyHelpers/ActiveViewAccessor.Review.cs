@@ -7,8 +7,8 @@ using ScheduleModel;
 namespace KeyHelpers
 {
     /// <summary>
-    /// The review's records of existing tags (issue 8, job 2): members written from their callers,
-    /// TagExtensions3.CollectTagResults, TagExtensions4.CreateTagModel and TagExtensions2.5.
+    /// The review's records of existing tags, as TagExtensions3.CollectTagResults,
+    /// TagExtensions4.CreateTagModel and TagExtensions2.5 read them.
     /// </summary>
     public static partial class ActiveViewAccessor
     {

@@ -9,11 +9,10 @@ using FilterElement = LayoutModel.FilterElement;
 namespace KeyHelpers
 {
     /// <summary>
-    /// The view queries of a tagging run over views (issue 8, job 2), written from their callers
-    /// (TagExtensions2.TagViews, TagExtensions3.TagLayout, TagExtensions5.Tagging) in the plainest
-    /// working form: the run tags the elements of its setting rows' categories that the view shows,
+    /// The view queries of a tagging run over views (TagExtensions2.TagViews,
+    /// TagExtensions3.TagLayout, TagExtensions5.Tagging): the run tags the elements of its setting rows' categories that the view shows,
     /// each on its own, leaves out elements that have a tag in the view, and counts the view's other
-    /// elements as obstacles. Scrambled names are the callers' second names and forward to the first.
+    /// elements as obstacles. The scrambled names forward to the plain ones.
     /// </summary>
     public static partial class ActiveViewAccessor
     {

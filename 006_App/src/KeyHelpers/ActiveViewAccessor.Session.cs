@@ -4,7 +4,7 @@ using Autodesk.Revit.DB;
 
 namespace KeyHelpers
 {
-    /// <summary>The category query of the settings session (written from its caller, TagExtensions2.StartTagSession).</summary>
+    /// <summary>The category query of the settings session (TagExtensions2.StartTagSession).</summary>
     public static partial class ActiveViewAccessor
     {
         /// <summary>The document's model categories that are no tag categories, by built-in category.</summary>

@@ -4,7 +4,7 @@ using RequestModel;
 
 namespace KeyHelpers
 {
-    /// <summary>The settings side of the accessor (written from the settings code's callers).</summary>
+    /// <summary>The settings side of the accessor.</summary>
     public static partial class ActiveViewAccessor
     {
 

@@ -6,7 +6,7 @@ using ScheduleModel;
 
 namespace KeyHelpers
 {
-    /// <summary>The sheet and key queries of the tool's dialogs (written from their callers: TagDialogHandler, TagSheetViews).</summary>
+    /// <summary>The sheet and key queries of the tool's dialogs (TagDialogHandler, TagSheetViews).</summary>
     public static partial class ActiveViewAccessor
     {
         /// <summary>The views placed on the sheet.</summary>

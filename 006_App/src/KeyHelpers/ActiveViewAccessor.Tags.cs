@@ -8,7 +8,7 @@ using FilterElement = LayoutModel.FilterElement;
 
 namespace KeyHelpers
 {
-    /// <summary>The tag queries of a tagging run (written from their callers, plainest working form).</summary>
+    /// <summary>The tag queries of a tagging run.</summary>
     public static partial class ActiveViewAccessor
     {
         /// <summary>The key of the element a run item stands for (value -1 when it has none).</summary>

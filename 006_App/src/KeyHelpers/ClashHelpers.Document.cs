@@ -9,9 +9,8 @@ using ScheduleModel;
 namespace KeyHelpers
 {
     /// <summary>
-    /// The leader steps of the document-wide review run (issue 8, job 2), written from their caller
-    /// TagExtensions3 (AssignTagLeaders, CollectTagReferences) in the plainest working form. The run
-    /// only reads the tags: nothing here changes the document.
+    /// The leader steps of the document-wide review run (TagExtensions3 AssignTagLeaders,
+    /// CollectTagReferences). The run only reads the tags: nothing here changes the document.
     /// </summary>
     public static partial class ClashHelpers
     {

@@ -5,9 +5,8 @@ using FilterElement = LayoutModel.FilterElement;
 
 namespace KeyHelpers
 {
-    // The view steps that building the review's tag groups calls (TagExtensions2.BuildTagGroups;
-    // issue 8 job 2; written from its callers). The template protection and view state are the run's
-    // view steps, which TagViews calls under their scrambled names.
+    // The view steps that building the review's tag groups calls (TagExtensions2.BuildTagGroups).
+    // The template protection and view state are the run's view steps, which TagViews calls under their scrambled names.
     public static partial class ClashHelpers
     {
         /// <summary>

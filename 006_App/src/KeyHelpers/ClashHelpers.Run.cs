@@ -8,10 +8,9 @@ using FilterElement = LayoutModel.FilterElement;
 namespace KeyHelpers
 {
     /// <summary>
-    /// The view steps of a tagging run over views (issue 8, job 2), written from their callers
-    /// (TagExtensions2.TagViews, TagExtensions3.TagLayout, TagExtensions5.Tagging). The view state,
-    /// its restore and the crop switch are part 007's tagging steps (<c>by</c>, same names); the
-    /// others are the plainest working form.
+    /// The view steps of a tagging run over views (TagExtensions2.TagViews, TagExtensions3.TagLayout,
+    /// TagExtensions5.Tagging). The view state, its restore and the crop switch are part 007's
+    /// tagging steps (<c>by</c>, same names).
     /// </summary>
     public static partial class ClashHelpers
     {

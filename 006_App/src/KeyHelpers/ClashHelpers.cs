@@ -9,8 +9,7 @@ using ScheduleModel;
 namespace KeyHelpers
 {
     /// <summary>
-    /// Finds clashing tags and moves tags to their planned places (written from its callers,
-    /// plainest working form): two tags clash when their head boxes overlap in the view.
+    /// Finds clashing tags and moves tags to their planned places: two tags clash when their head boxes overlap in the view.
     /// </summary>
     public static partial class ClashHelpers
     {

@@ -5,7 +5,7 @@ using LayoutModel;
 
 namespace KeyHelpers
 {
-    /// <summary>The groups of a run's placement (issue 8, job 2; written from their callers): each group's setting row joins the placement's rows.</summary>
+    /// <summary>The groups of a run's placement: each group's setting row joins the placement's rows.</summary>
     public partial class TagPlacement
     {
         private List<ElementCollection> typicalGroups = new List<ElementCollection>();

@@ -4,7 +4,7 @@ using LayoutModel;
 namespace KeyHelpers
 {
     /// <summary>
-    /// The tag settings of a run (written from its callers): the setting rows that apply, each for
+    /// The tag settings of a run: the setting rows that apply, each for
     /// one category of elements.
     /// </summary>
     public partial class TagPlacement

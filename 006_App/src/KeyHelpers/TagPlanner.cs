@@ -10,8 +10,7 @@ using FilterElement = LayoutModel.FilterElement;
 namespace KeyHelpers
 {
     /// <summary>
-    /// Creates the tags of a run and plans where clashing tags go (written from its callers, plainest
-    /// working form): a tag of the setting row's tag category at each element's point; a tag whose
+    /// Creates the tags of a run and plans where clashing tags go: a tag of the setting row's tag category at each element's point; a tag whose
     /// head box overlaps another tag's box is planned further along its row, to the first place where
     /// it overlaps none.
     /// </summary>
@@ -96,7 +95,7 @@ namespace KeyHelpers
     public static partial class TagPlanner
     {
         /// <summary>
-        /// The context of a run over a view (issue 8, job 2; written from its callers): its settings and
+        /// The context of a run over a view: its settings and
         /// item sources; the run's offset, bounds and obstacles are on the settings and placement.
         /// </summary>
         public static ScheduleModel.ItemContext Plan(Autodesk.Revit.DB.Document document, ElementModel.ClashSettings settings, ScheduleModel.TagOffsets offsets, ScheduleModel.TagBounds bounds, List<ScheduleModel.ElementSource> sources, ScheduleModel.TagBuckets buckets)

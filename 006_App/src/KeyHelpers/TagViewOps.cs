@@ -8,8 +8,7 @@ using ScheduleModel;
 namespace KeyHelpers
 {
     /// <summary>
-    /// The view and context steps of a tagging run over views (issue 8, job 2), written from their
-    /// callers (TagExtensions2.TagViews) in the plainest working form.
+    /// The view and context steps of a tagging run over views (TagExtensions2.TagViews).
     /// </summary>
     public static partial class TagViewOps
     {

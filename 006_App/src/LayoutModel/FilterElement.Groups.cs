@@ -3,8 +3,7 @@ using RequestModel;
 namespace LayoutModel
 {
     // The setting row members that applying the saved settings and building the review's tag groups
-    // read (TagExtensions5.ApplyTagSettings, TagExtensions2.BuildTagGroups; issue 8 job 2; written
-    // from their callers).
+    // read (TagExtensions5.ApplyTagSettings, TagExtensions2.BuildTagGroups).
     public partial class FilterElement
     {
         private bool active;

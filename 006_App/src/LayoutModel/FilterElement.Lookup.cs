@@ -2,7 +2,7 @@ namespace LayoutModel
 {
     /// <summary>
     /// The row's tag category as an id, as the review of a view's tags reads it to collect the view's
-    /// tags of the rows (issue 8; written from its caller).
+    /// tags of the rows.
     /// </summary>
     public partial class FilterElement
     {

@@ -2,7 +2,7 @@ using RequestModel;
 
 namespace LayoutModel
 {
-    /// <summary>The settings side of a setting row (written from the settings editor's callers).</summary>
+    /// <summary>The settings side of a setting row.</summary>
     public partial class FilterElement
     {
         private LayoutSource source;

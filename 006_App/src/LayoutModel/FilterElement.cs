@@ -1,7 +1,7 @@
 namespace LayoutModel
 {
     /// <summary>
-    /// One tag setting row (written from its callers; the settings editor's rows derive from it): the
+    /// One tag setting row (the settings editor's rows derive from it): the
     /// category it tags, the tag category whose tag type it places, its name and whether it is on.
     /// The scope calls of the callers reach the row itself.
     /// </summary>

@@ -2,7 +2,7 @@ using System;
 
 namespace NativeWindows
 {
-    /// <summary>Gives the focus back to the host window when a tool window closes (written from its caller).</summary>
+    /// <summary>Gives the focus back to the host window when a tool window closes.</summary>
     public static class FocusHelper
     {
         public static void ActivateOwner(IntPtr ownerHandle)

@@ -5,8 +5,8 @@ using Licensing;
 namespace Notices
 {
     /// <summary>
-    /// A notice with an OK button (written from its caller, the settings editor's host warning; it
-    /// has no XAML): the message, and where asked a "do not show again" box that suppresses the
+    /// A notice with an OK button (the settings editor's host warning; built in code
+    /// without XAML): the message, and where asked a "do not show again" box that suppresses the
     /// notice's key in the window registry for the rest of the session.
     /// </summary>
     public class NoticeDialog : Window

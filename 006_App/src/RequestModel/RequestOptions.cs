@@ -4,7 +4,7 @@ using ScheduleModel;
 namespace RequestModel
 {
     /// <summary>
-    /// The search options of a setting row's request (written from its callers): the tag type items
+    /// The search options of a setting row's request: the tag type items
     /// the row places. The row's <see cref="TagRequest"/> is its search options (the settings code
     /// passes one where the other is asked for).
     /// </summary>
@@ -43,8 +43,8 @@ namespace RequestModel
     }
 
     /// <summary>
-    /// The options a setting card's tag placement is built with (written from its callers,
-    /// <c>TagExtensions4.ToTagSettings</c>): the card's tag request, with its leader and spacing choices.
+    /// The options a setting card's tag placement is built with
+    /// (<c>TagExtensions4.ToTagSettings</c>): the card's tag request, with its leader and spacing choices.
     /// </summary>
     public class PlacementOptions : TagRequest
     {
@@ -66,7 +66,7 @@ namespace RequestModel
     }
 
     /// <summary>
-    /// Where a setting row applies (written from its callers): the host category, its tag category
+    /// Where a setting row applies: the host category, its tag category
     /// and the card's switches. A row takes them over as its scope (<c>FilterElement.SetSource</c>).
     /// </summary>
     public class LayoutSource

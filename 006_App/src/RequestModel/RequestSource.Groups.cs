@@ -1,8 +1,7 @@
 namespace RequestModel
 {
-    // The request members that applying the saved settings reads (TagExtensions5.ApplyTagSettings,
-    // issue 8 job 2; written from its callers). A row's request is read both as a tag request and as
-    // the holder of one (GetTagRequest): the source is a tag request whose search options are the tag
+    // The request members that applying the saved settings reads (TagExtensions5.ApplyTagSettings).
+    // A row's request is read both as a tag request and as the holder of one (GetTagRequest): the source is a tag request whose search options are the tag
     // request it holds.
 
     public partial class RequestSource : TagRequest

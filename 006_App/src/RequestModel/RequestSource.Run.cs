@@ -4,7 +4,7 @@ using ScheduleModel;
 
 namespace RequestModel
 {
-    // The request members a tagging run over views reads (issue 8, job 2; written from their callers).
+    // The request members a tagging run over views reads.
 
     public partial class RequestSource
     {

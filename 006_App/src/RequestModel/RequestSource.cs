@@ -1,7 +1,7 @@
 namespace RequestModel
 {
     /// <summary>
-    /// The request of a setting row or of the layout rules (written from its callers): the tag
+    /// The request of a setting row or of the layout rules: the tag
     /// request it carries.
     /// </summary>
     public partial class RequestSource
@@ -18,7 +18,7 @@ namespace RequestModel
 
     }
 
-    /// <summary>The context requests are made in (written from its callers): its item mode.</summary>
+    /// <summary>The context requests are made in: its item mode.</summary>
     public partial class RequestContext
     {
         private readonly ScheduleModel.ItemMode mode;
@@ -31,7 +31,7 @@ namespace RequestModel
         public ScheduleModel.ItemMode GetMode() => mode;
     }
 
-    /// <summary>What a setting row asks of its tags (written from its callers): the leader angle.</summary>
+    /// <summary>What a setting row asks of its tags: the leader angle.</summary>
     public partial class TagRequest
     {
         private double angle = 45d;

@@ -1,6 +1,6 @@
 namespace RequestModel
 {
-    /// <summary>The view scale a setting row's request was made for (written from its caller, TagExtensions3.FillMissingScales: unset is NaN, loaded settings without one get 100).</summary>
+    /// <summary>The view scale a setting row's request was made for (TagExtensions3.FillMissingScales: unset is NaN, loaded settings without one get 100).</summary>
     public partial class TagRequest
     {
         private double scale = double.NaN;

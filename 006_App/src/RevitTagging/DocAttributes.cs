@@ -1,5 +1,5 @@
 // The documentation attributes that TagExtensions2.7.cs (ParamDoc, ReturnDoc) and .8.cs (In, Out)
-// put on the Preview* helpers; no file declares them. Each keeps a name and its description.
+// put on the Preview* helpers. Each keeps a name and its description.
 using System;
 
 namespace Documentation

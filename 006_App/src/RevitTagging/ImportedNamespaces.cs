@@ -1,8 +1,8 @@
-// A namespace TagExtensions5.cs imports and no file declares (its one member, RemoveTagReferences,
+// A namespace TagExtensions5.cs imports (its one member, RemoveTagReferences,
 // names nothing from it); declared empty so that the file builds unchanged.
 namespace CoreExtensions { }
 
-// Namespaces TagExtensions3.cs imports and no file declares (nothing it names comes from them);
+// Namespaces TagExtensions3.cs imports (nothing it names comes from them);
 // declared empty so that the file builds unchanged.
 namespace CollectionUtilities { }
 namespace CoreModel { }
@@ -10,12 +10,11 @@ namespace Layouts { }
 namespace TreeUtilities { }
 namespace Visuals { }
 
-// Namespaces TagExtensions2.cs imports and no file of the part declares (nothing it names comes
-// from them); declared empty so that the file builds unchanged.
+// Namespaces TagExtensions2.cs imports (nothing it names comes from them); declared empty so that the file builds unchanged.
 namespace Parameters { }
 namespace TypeIds { }
 
-// A namespace TagExportContext.cs imports: its one class, ViewHelper, only handed GetActiveView on to
-// KeyHelpers.ActiveViewAccessor, which the file now names by an alias; declared empty so that the
+// A namespace TagExportContext.cs imports (GetActiveView comes from KeyHelpers.ActiveViewAccessor,
+// which the file names by an alias); declared empty so that the
 // file builds unchanged.
 namespace ViewUtilities { }

@@ -18,9 +18,8 @@ using ScheduleModel;
 using Sessions;
 using SettingsModels;
 
-// The review's arranging and measuring of existing tags (issue 8, job 2): ComputeTagLengths and
-// ArrangeTagGroup moved unchanged from TagExtensions2.2.cs, the closure classes from
-// TagExtensions2.10.cs (all but DetailCurveBuilder, which needs the preview helpers of 2.7/2.8).
+// The review's arranging and measuring of existing tags: ComputeTagLengths, ArrangeTagGroup and
+// their closure classes.
 namespace RevitTagging
 {
    using CurveHelpers;
@@ -272,8 +271,8 @@ namespace RevitTagging
 		private ConfiguredTaskAwaitable.ConfiguredTaskAwaiter Awaiter;
 	}
 
-	// Written from the pieces above: DocumentHolder's piece reads a Source its class did not have,
-	// and the state machine AsyncExecutor had no steps in any file.
+	// DocumentHolder's Source, read by the piece above, and the steps of the state machine
+	// AsyncExecutor.
 	private sealed partial class DocumentHolder
 	{
 		public Document Source;

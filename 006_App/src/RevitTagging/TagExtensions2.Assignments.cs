@@ -1,5 +1,5 @@
-// Closure holders of BuildTagAssignments (2.4) and PreviewTagUpdates (2.5), moved unchanged out of
-// TagExtensions2.10.cs (issue 8, job 2: the review's leader directions).
+// Closure holders of BuildTagAssignments (2.4) and PreviewTagUpdates (2.5): the review's leader
+// directions.
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;

@@ -6,8 +6,8 @@ using ScheduleModel;
 namespace RevitTagging
 {
     /// <summary>
-    /// The review rows' tag clash counts (issue 8, job 2; the dialog handler calls it): moved unchanged
-    /// out of TagExtensions2.9.cs (AssignClashCounts) and TagExtensions2.10.cs (TagAssignment).
+    /// The review rows' tag clash counts (AssignClashCounts, which the dialog handler calls, and
+    /// TagAssignment).
     /// </summary>
     public static partial class TagExtensions2
     {

@@ -18,8 +18,7 @@ using ElementHelpers;
 namespace RevitTagging
 {
 	/// <summary>
-	/// Dimensions selected structural columns to the grids in the active plan view (issue 8, job 2). Moved
-	/// unchanged out of TagExtensions2.3.cs, whose other members need the tagging engine.
+	/// Dimensions selected structural columns to the grids in the active plan view.
 	/// </summary>
 	public static partial class TagExtensions2
 	{

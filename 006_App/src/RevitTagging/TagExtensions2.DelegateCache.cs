@@ -5,7 +5,7 @@ namespace RevitTagging
 {
     public static partial class TagExtensions2
     {
-        /// <summary>The lambdas the grid dimension specs and the empty-text search pass to LINQ (the holder class is in no file): written from the calls.</summary>
+        /// <summary>The lambdas the grid dimension specs and the empty-text search pass to LINQ.</summary>
         private static class DelegateCache
         {
             internal static class DelegateTargets

@@ -16,10 +16,9 @@ using TextUtilities;
 namespace RevitTagging
 {
     /// <summary>
-    /// Finds the tags with empty text in views and deletes those the review window checked (issue 8,
-    /// job 2): moved unchanged out of TagExtensions2.4.cs (the search and its answers to the host's dialogs),
-    /// TagExtensions2.5.cs (the delete step), TagExtensions2.cs (closing a view window) and
-    /// TagExtensions2.9.cs (the dialog flag), whose other members need the tagging engine.
+    /// Finds the tags with empty text in views and deletes those the review window checked: the
+    /// search and its answers to the host's dialogs, the delete step, closing a view window and the
+    /// dialog flag.
     /// </summary>
     public static partial class TagExtensions2
     {

@@ -1,8 +1,7 @@
-// TagExtensions2.ReportError, moved here from TagExtensions2.8.cs so that the commands' error path
-// builds without the auto-tagging engine. The settings it adds to the report are read by
-// ReadSettingsForReport, which stays in TagExtensions2.8.cs with that engine: while the file is out
-// of the build the call compiles away and the report carries no settings (only the auto-tagging
-// tool creates them). The report is posted with part 001's RequestWithRetries.
+// TagExtensions2.ReportError, the commands' error path. The settings it adds to the report are read
+// by the partial method ReadSettingsForReport (TagExtensions2.Snapshot.cs): the report carries the
+// primary settings when the auto-tagging tool has made them, else none. The report is posted with
+// part 001's RequestWithRetries.
 using System;
 using System.Reflection;
 using System.Windows;

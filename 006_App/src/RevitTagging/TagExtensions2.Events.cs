@@ -10,9 +10,8 @@ using CategoryEditor;
 namespace RevitTagging
 {
     /// <summary>
-    /// The host events the review windows follow (issue 8, job 2): selection and document changes
-    /// keep the open review lists in step with the model. Moved unchanged out of TagExtensions2.7.cs,
-    /// whose other members need the tagging engine.
+    /// The host events the review windows follow: selection and document changes keep the open
+    /// review lists in step with the model.
     /// </summary>
     public static partial class TagExtensions2
     {

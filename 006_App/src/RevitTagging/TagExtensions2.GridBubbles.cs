@@ -9,9 +9,8 @@ using ElementHelpers;
 using GeometryModel;
 using KeyHelpers;
 
-// Moved unchanged out of TagExtensions2.5.cs (ShowGridBubbles, SetGridBubbleVisibility) and
-// TagExtensions2.6.cs (PartitionGrids): the grid bubble job builds without the tagging engine
-// those files also hold.
+// The grid bubbles of the selected grids: ShowGridBubbles, SetGridBubbleVisibility and
+// PartitionGrids.
 namespace RevitTagging
 {
     using Options = Autodesk.Revit.DB.Options;

@@ -14,10 +14,8 @@ namespace RevitTagging
     using Geometry = ItemOperations.Geometry;
 
     /// <summary>
-    /// Grid dimensions in views (issue 8, job 2): where the dimension lines of a group of parallel
-    /// grids go. Moved unchanged out of TagExtensions2.4.cs (the leader specs and offsets) and
-    /// TagExtensions2.10.cs (the selector the specs sort the grid corners with); the rest of those
-    /// files needs the tagging engine.
+    /// Grid dimensions in views: where the dimension lines of a group of parallel grids go (the
+    /// leader specs and offsets, and the selector the specs sort the grid corners with).
     /// </summary>
     public static partial class TagExtensions2
     {

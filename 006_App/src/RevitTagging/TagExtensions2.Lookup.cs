@@ -11,8 +11,7 @@ using Sessions;
 namespace RevitTagging
 {
     /// <summary>
-    /// The element and tag lookups of the review of a view's tags (issue 8): moved unchanged out of
-    /// TagExtensions2.cs.
+    /// The element and tag lookups of the review of a view's tags.
     /// </summary>
     public static partial class TagExtensions2
     {

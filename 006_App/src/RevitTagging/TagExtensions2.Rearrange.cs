@@ -19,8 +19,7 @@ using VectorConverter = ElementHelpers.VectorConverter;
 namespace RevitTagging
 {
     /// <summary>
-    /// The review's rearranging of the selected tags (issue 8, job 2): moved unchanged out of
-    /// TagExtensions2.cs, whose other members open the review.
+    /// The review's rearranging of the selected tags.
     /// </summary>
     public static partial class TagExtensions2
     {

@@ -8,8 +8,8 @@ using App.Strings;
 namespace RevitTagging
 {
     /// <summary>
-    /// The review windows' select and show steps (issue 8, job 2): the rows the user picks are
-    /// selected or shown in the host. Moved unchanged out of TagExtensions2.8.cs.
+    /// The review windows' select and show steps: the rows the user picks are selected or shown in
+    /// the host.
     /// </summary>
     public static partial class TagExtensions2
     {

@@ -20,9 +20,7 @@ using KeyHelpers;
 namespace RevitTagging
 {
     /// <summary>
-    /// The settings session (issue 8, job 2): StartTagSession with its start dialog step, moved
-    /// unchanged out of TagExtensions2.6.cs, and BringToFront out of TagExtensions2.cs (the rest of
-    /// those files needs the tagging engine).
+    /// The settings session: StartTagSession with its start dialog step, and BringToFront.
     /// </summary>
     public static partial class TagExtensions2
     {

@@ -1,5 +1,5 @@
-// TagExtensions2.BuildTagGroups (from 2.7) with ApplyElementIds and the static spacing (from 2.9),
-// moved here unchanged: the review's tag groups that TagDialogHandler builds (issue 8, job 2).
+// TagExtensions2.BuildTagGroups with ApplyElementIds and the static spacing: the review's tag
+// groups that TagDialogHandler builds.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -19,8 +19,7 @@ namespace RevitTagging
     using Geometry = ItemOperations.Geometry;
 
     /// <summary>
-    /// The state and steps of a tagging run over views (issue 8, job 2): moved unchanged out of
-    /// TagExtensions2.5.cs, .8.cs, .9.cs and .10.cs, whose other members serve the review.
+    /// The state and steps of a tagging run over views.
     /// </summary>
     public static partial class TagExtensions2
     {

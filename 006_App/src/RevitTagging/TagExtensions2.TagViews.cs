@@ -20,8 +20,7 @@ using x49477a8d420d3da1;
 namespace RevitTagging
 {
    /// <summary>
-   /// The tagging run over views (issue 8, job 2): moved unchanged out of TagExtensions2.2.cs, whose
-   /// other members serve the review of existing tags.
+   /// The tagging run over views.
    /// </summary>
    public static partial class TagExtensions2
    {

@@ -19,9 +19,7 @@ using KeyHelpers;
 namespace RevitTagging
 {
     /// <summary>
-    /// Tags the active view, a selection, the current view, or a sheet's views and the queued views
-    /// (issue 8, job 2): moved unchanged out of TagExtensions2.6.cs, whose other members need the
-    /// settings windows.
+    /// Tags the active view, a selection, the current view, or a sheet's views and the queued views.
     /// </summary>
     public static partial class TagExtensions2
     {

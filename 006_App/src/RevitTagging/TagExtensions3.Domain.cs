@@ -11,7 +11,7 @@ namespace RevitTagging
 
     /// <summary>
     /// Whether the machine is in the domain the hidden markers name (new settings start in that
-    /// request context): moved unchanged out of TagExtensions3.cs.
+    /// request context).
     /// </summary>
     public static partial class TagExtensions3
     {

@@ -15,8 +15,7 @@ namespace RevitTagging
     using Options = Autodesk.Revit.DB.Options;
 
     /// <summary>
-    /// Grid, column and unit queries of the column dimension job, moved unchanged out of
-    /// TagExtensions3.cs (its other members need the tagging engine).
+    /// Grid, column and unit queries of the column dimensions.
     /// </summary>
     public static partial class TagExtensions3
     {

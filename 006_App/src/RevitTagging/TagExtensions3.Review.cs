@@ -9,8 +9,7 @@ using ScheduleModel;
 namespace RevitTagging
 {
     /// <summary>
-    /// The records of existing tags the review's leader directions start from (issue 8, job 2),
-    /// moved unchanged out of TagExtensions3.cs.
+    /// The records of existing tags the review's leader directions start from.
     /// </summary>
     public static partial class TagExtensions3
     {

@@ -20,10 +20,9 @@ using static RevitTagging.TagStorageFields;
 namespace RevitTagging
 {
     /// <summary>
-    /// The settings session of the tagging tool (issue 8, job 2): members the settings editor
+    /// The settings session of the tagging tool: members the settings editor
     /// (TagCommands.MainWindow), the dialog handler (GetCachedConfig) and StartTagSession reach,
-    /// with the model storage lookups and their fields, moved unchanged out of TagExtensions3.cs
-    /// (its other members need the tagging engine).
+    /// with the model storage lookups and their fields.
     /// </summary>
     public static partial class TagExtensions3
     {
@@ -322,9 +321,8 @@ namespace RevitTagging
     }
 
     /// <summary>
-    /// The model storage's names and schema id (TagExtensions3's static fields, moved here, the
-    /// private ones made internal): the schema id is a hidden string of a set form, and as a field of
-    /// TagExtensions3 its failing initialiser would stop every member of that class here. The members
+    /// The model storage's names and schema id: the schema id is a hidden string of a set form, and
+    /// in a class of its own its failing initialiser stops only the members that read it. The members
     /// above read them through <c>using static</c>.
     /// </summary>
     public static class TagStorageFields

@@ -11,8 +11,7 @@ namespace RevitTagging
 {
     /// <summary>
     /// The settings windows' list queries (view sets, views and sheets, dimension types, the sorted
-    /// and filtered list views), moved unchanged out of TagExtensions3.cs (its other members need the
-    /// tagging engine).
+    /// and filtered list views).
     /// </summary>
     public static partial class TagExtensions3
     {

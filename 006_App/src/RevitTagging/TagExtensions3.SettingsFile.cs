@@ -1,5 +1,4 @@
-// Members of TagExtensions3.cs that the settings editor and the settings file use, moved here
-// unchanged (the rest of that file needs the tagging engine), and two written from their caller.
+// Members of TagExtensions3 that the settings editor and the settings file use.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -28,8 +28,7 @@ namespace RevitTagging
     using Geometry = ItemOperations.Geometry;
 
     /// <summary>
-    /// The layout steps of a tagging run over views (issue 8, job 2): moved unchanged out of
-    /// TagExtensions3.cs, whose other members serve the settings and the review.
+    /// The layout steps of a tagging run over views.
     /// </summary>
     public static partial class TagExtensions3
     {

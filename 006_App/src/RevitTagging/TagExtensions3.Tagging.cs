@@ -18,8 +18,7 @@ namespace RevitTagging
     using Geometry = ItemOperations.Geometry;
 
     /// <summary>
-    /// The leader end a placed tag gets and the element of a key (issue 8, job 2): moved unchanged out of TagExtensions3.cs
-    /// (its other members need more of the tagging engine).
+    /// The leader end a placed tag gets and the element of a key.
     /// </summary>
     public static partial class TagExtensions3
     {

@@ -13,9 +13,8 @@ using TagCommands;
 namespace RevitTagging
 {
     /// <summary>
-    /// Tag queries of the empty-text tag search (issue 8, job 2): the 2-D export of tags whose text
-    /// cannot be read, type names, owner views and tags of unloaded links, moved unchanged out of
-    /// TagExtensions3.cs (its other members need the tagging engine).
+    /// Tag queries of the empty-text tag search: the 2-D export of tags whose text cannot be read,
+    /// type names, owner views and tags of unloaded links.
     /// </summary>
     public static partial class TagExtensions3
     {

@@ -6,8 +6,7 @@ namespace RevitTagging
 {
     /// <summary>
     /// The conversions between the option windows' view models and the tool's options (grid bubbles,
-    /// grid dimensions, column dimensions), moved unchanged out of TagExtensions4.3.cs and 4.4.cs,
-    /// whose other members need the settings editor and the tagging engine.
+    /// grid dimensions, column dimensions).
     /// </summary>
     public static partial class TagExtensions4
     {

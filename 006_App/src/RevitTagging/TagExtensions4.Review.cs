@@ -21,8 +21,7 @@ using SharedModels;
 namespace RevitTagging
 {
     /// <summary>
-    /// The review's tag models of existing tags (issue 8, job 2: the leader directions of
-    /// BuildTagAssignments), moved unchanged out of TagExtensions4.cs.
+    /// The review's tag models of existing tags (the leader directions of BuildTagAssignments).
     /// </summary>
     public static partial class TagExtensions4
     {

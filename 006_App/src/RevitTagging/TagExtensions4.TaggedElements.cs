@@ -1,5 +1,5 @@
-// TagExtensions4.GetTaggedIds/GetTaggedElement/GetTaggedElements/GetTaggedIdPairs (from
-// TagExtensions4.cs), moved here unchanged: the tagged hosts the review's tag groups read.
+// TagExtensions4.GetTaggedIds/GetTaggedElement/GetTaggedElements/GetTaggedIdPairs: the tagged
+// hosts the review's tag groups read.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -15,8 +15,7 @@ using static Fentetor.App;
 namespace RevitTagging
 {
     /// <summary>
-    /// The review rows of a tagging run and the group code of a tag group style (issue 8, job 2):
-    /// moved unchanged out of TagExtensions4.cs.
+    /// The review rows of a tagging run and the group code of a tag group style.
     /// </summary>
     public static partial class TagExtensions4
     {

@@ -3,7 +3,7 @@ using Autodesk.Revit.DB;
 namespace RevitTagging
 {
     /// <summary>
-    /// Unit conversion of the column dimension spacing, and of the dimension options (millimetres), moved unchanged out of TagExtensions4.6.cs.
+    /// Unit conversion of the column dimension spacing, and of the dimension options (millimetres).
     /// </summary>
     public static partial class TagExtensions4
     {

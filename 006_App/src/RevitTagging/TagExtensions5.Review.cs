@@ -4,8 +4,7 @@ namespace RevitTagging
     using System.Linq;
 
     /// <summary>
-    /// The review lists' selection sync and the link maps of their tag filter (issue 8, job 2), moved
-    /// unchanged out of TagExtensions5.cs, whose other members need the tagging engine.
+    /// The review lists' selection sync and the link maps of their tag filter.
     /// </summary>
     public static partial class TagExtensions5
     {

@@ -1,5 +1,5 @@
-// Members of TagExtensions5.cs that the settings file and the setting cards use (leader handles of
-// the tag type items, the JSON separators), moved here unchanged.
+// Members of TagExtensions5 that the settings file and the setting cards use (leader handles of
+// the tag type items, the JSON separators).
 namespace RevitTagging
 {
     using System;

@@ -1,6 +1,6 @@
 // TagExtensions5.ApplyTagSettings (with ApplySearchDefaults), BuildTagSelection and
-// ApplyViewTagFilters, moved here unchanged: the settings and view filters TagDialogHandler applies
-// (issue 8, job 2). ApplyLayoutOptions is in TagExtensions5.Settings.cs (its TagLayout is LayoutModel).
+// ApplyViewTagFilters: the settings and view filters TagDialogHandler applies. ApplyLayoutOptions
+// is in TagExtensions5.Settings.cs (its TagLayout is LayoutModel).
 namespace RevitTagging
 {
     using System;

@@ -8,8 +8,7 @@ namespace RevitTagging
     using App.Strings;
 
     /// <summary>
-    /// The leader and group steps of a tagging run over views (issue 8, job 2): moved unchanged
-    /// out of TagExtensions5.cs, whose other members serve the settings.
+    /// The leader and group steps of a tagging run over views.
     /// </summary>
     public static partial class TagExtensions5
     {

@@ -17,8 +17,7 @@ namespace RevitTagging
     using Geometry = ItemOperations.Geometry;
 
 	/// <summary>
-	/// Column dimensions to grids: moved unchanged out of TagHelpers.cs (its other members need the
-	/// tagging engine).
+	/// Column dimensions to grids.
 	/// </summary>
 	public static partial class TagHelpers
 	{

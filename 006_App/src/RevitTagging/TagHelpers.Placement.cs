@@ -26,8 +26,7 @@ using FilterElement = LayoutModel.FilterElement;
 namespace RevitTagging
 {
 	/// <summary>
-	/// Places the tags of a group in the view and rearranges them (issue 8, job 2): moved unchanged out
-	/// of TagHelpers.cs, whose other members build the settings editor's tag sets.
+	/// Places the tags of a group in the view and rearranges them.
 	/// </summary>
 	public static partial class TagHelpers
 	{

@@ -1,5 +1,5 @@
-// The default setting card of TagHelpers.cs (CreateDefaultTagSetting, CreateTagSetting), moved here
-// unchanged, and the category's default entries written from their caller.
+// The default setting card of TagHelpers (CreateDefaultTagSetting, CreateTagSetting) and the
+// category's default entries.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,7 @@ using Autodesk.Revit.DB;
 
 namespace ScheduleModel
 {
-    /// <summary>The view a tagging run works in (written from its callers).</summary>
+    /// <summary>The view a tagging run works in.</summary>
     public partial class ExclusionRule
     {
         private View view;
@@ -22,7 +22,7 @@ namespace ScheduleModel
     using ElementHelpers;
     using GeometryModel;
 
-    /// <summary>The directions of the run's view (written from their callers).</summary>
+    /// <summary>The directions of the run's view.</summary>
     public partial class ExportTransformContext
     {
         public DirectionInfo GetViewDirection() => GetView() == null ? null : VectorConverter.ToDirection(GetView().ViewDirection);

@@ -3,7 +3,7 @@ using GeometryModel;
 namespace ScheduleModel
 {
     /// <summary>
-    /// The export rule of the tag search (written from its callers): the scale of the view whose tags
+    /// The export rule of the tag search: the scale of the view whose tags
     /// are exported, by which a tag's text offsets (paper space) are scaled to the model.
     /// </summary>
     public partial class ExclusionRule

@@ -5,8 +5,8 @@ using Autodesk.Revit.DB;
 
 namespace ScheduleModel
 {
-    // The run model of the document-wide review run (issue 8, job 2), written from its caller
-    // TagExtensions3.TagDocumentElements and its steps in the plainest working form: a plain run has
+    // The run model of the document-wide review run (TagExtensions3.TagDocumentElements and its
+    // steps): a plain run has
     // no connection groups, connection sets or element groups (none unless added).
 
     /// <summary>The kinds of clash entries a run groups (each entry list holds one kind).</summary>

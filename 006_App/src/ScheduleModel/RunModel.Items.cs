@@ -5,8 +5,7 @@ using ElementModel;
 
 namespace ScheduleModel
 {
-    // The run items of a tagging run over views (issue 8, job 2), written from their callers in the
-    // plainest working form.
+    // The run items of a tagging run over views.
 
     public partial class TagElement : Utilities.ModelItem
     {

@@ -5,11 +5,10 @@ using ElementModel;
 
 namespace ScheduleModel
 {
-    // The run model of a tagging run over views (issue 8, job 2), written from its callers
-    // (TagExtensions2.TagViews/.TagRun/.11, TagExtensions3.TagLayout, TagExtensions5.Tagging) in the
-    // plainest working form: each element to tag is one run item, tagged at its point; the run's
-    // obstacles are the other elements of the view. Enum names are the callers'; their order is not
-    // in the source.
+    // The run model of a tagging run over views (TagExtensions2.TagViews/.TagRun/.11,
+    // TagExtensions3.TagLayout, TagExtensions5.Tagging): each element to tag is one run item, tagged at its point; the run's
+    // obstacles are the other elements of the view. Enum names are the callers'; their order is
+    // arbitrary.
 
     /// <summary>The elements of a run's row, with the group's id and label (the run tags one batch per view).</summary>
     public class TagBatch : TagGroup

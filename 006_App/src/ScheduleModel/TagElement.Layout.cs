@@ -7,7 +7,7 @@ namespace ScheduleModel
     public partial class TagElement
     {
         /// <summary>
-        /// The placement of the element's tag (written from its caller, the review's arrangement
+        /// The placement of the element's tag (read by the review's arrangement
         /// cycling in TagDialogHandler): the record of the first tag linked to it, null without one.
         /// A link that holds only the tag's id (as the review's models and arrangements attach it)
         /// gives the tag's head as it stands in the document.

@@ -7,9 +7,9 @@ using GeometryModel;
 
 namespace ScheduleModel
 {
-    // The review's tag models of existing tags (issue 8, job 2): members and types written from
-    // their callers, TagExtensions4.CreateTagModel/BuildTagLookup and the review's leader directions
-    // (TagExtensions2.4/2.5, TagExtensions3.FlipLeaderSide). A run element (CenterBase) is a model
+    // The review's tag models of existing tags: members and types that
+    // TagExtensions4.CreateTagModel/BuildTagLookup and the review's leader directions
+    // (TagExtensions2.4/2.5, TagExtensions3.FlipLeaderSide) use. A run element (CenterBase) is a model
     // item: CreateTagModel makes a solid tag model for one that is neither grouped nor connected.
 
     public partial class TagElement

@@ -5,7 +5,7 @@ using App.Codes;
 namespace ScheduleModel
 {
     /// <summary>
-    /// One element of a tagging run (written from its callers): the element to tag, as its
+    /// One element of a tagging run: the element to tag, as its
     /// <see cref="CenterBase"/>, and the links to the tags placed for it.
     /// </summary>
     public partial class TagElement
@@ -147,7 +147,7 @@ namespace ScheduleModel
     }
 
     /// <summary>
-    /// The clashes of one tag (written from its callers): with other tags, elements, linked elements
+    /// The clashes of one tag: with other tags, elements, linked elements
     /// and annotations, under the key of the tagged element.
     /// </summary>
     public partial class ClashSet

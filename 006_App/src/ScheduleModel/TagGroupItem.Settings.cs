@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace ScheduleModel
 {
-    /// <summary>The settings side of a tag type item (written from the settings code's callers).</summary>
+    /// <summary>The settings side of a tag type item.</summary>
     public partial class TagGroupItem
     {
         private string name;

@@ -5,8 +5,8 @@ using GeometryModel;
 namespace ScheduleModel
 {
     /// <summary>
-    /// The geometry of one existing tag as the review works on it (issue 8, job 2; written from its
-    /// callers, TagExtensions4.ToTagSession and the review's leader directions in TagExtensions2.5):
+    /// The geometry of one existing tag as the review works on it (TagExtensions4.ToTagSession and
+    /// the review's leader directions in TagExtensions2.5):
     /// the tag's head, the leader's elbow and end, the element's anchor point and plan outline
     /// (contour), and the leader pieces with their lengths. The leader runs from the head (first
     /// piece, to the elbow) to the end at the element (last piece). Engine units.

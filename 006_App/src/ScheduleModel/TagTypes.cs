@@ -29,7 +29,7 @@ namespace ScheduleModel
     }
 
     /// <summary>
-    /// A tag type offered for an element (written from its callers): the type item it stands for
+    /// A tag type offered for an element: the type item it stands for
     /// and the parameter group that holds the type's id.
     /// </summary>
     public partial class ItemWrapper
@@ -48,7 +48,7 @@ namespace ScheduleModel
         public object GetDefinition() => definition;
     }
 
-    /// <summary>A tag type item of a setting row (written from its callers): where the tag sits.</summary>
+    /// <summary>A tag type item of a setting row: where the tag sits.</summary>
     public partial class TagGroupItem
     {
         private CategoryKey categoryKey;
@@ -58,7 +58,7 @@ namespace ScheduleModel
         public void SetCategoryKey(CategoryKey value) => categoryKey = value;
     }
 
-    /// <summary>A group of a tag type's parameters (written from its callers).</summary>
+    /// <summary>A group of a tag type's parameters.</summary>
     public class ParameterGroup
     {
         private readonly List<object> items = new List<object>();

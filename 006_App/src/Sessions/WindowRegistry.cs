@@ -6,7 +6,7 @@ namespace Sessions
 {
     /// <summary>
     /// The notices the user chose not to see again, per licence context, for the rest of the session
-    /// (the tagging tool's registry, written from its callers; the align-tags hints keep theirs in
+    /// (the tagging tool's registry; the align-tags hints keep theirs in
     /// xfff062e3fbdb361b.WindowRegistry).
     /// </summary>
     public static partial class WindowRegistry

@@ -58,7 +58,7 @@ namespace SettingsModels
     public class TagSetBase
     {
         // The default tag type of a category that the start dialog reads from the active view
-        // (StartTagSession; written from the caller, not saved with the settings).
+        // (StartTagSession; not saved with the settings).
         [Newtonsoft.Json.JsonIgnore]
         public Autodesk.Revit.DB.BuiltInCategory Category { get; set; }
         [Newtonsoft.Json.JsonIgnore]

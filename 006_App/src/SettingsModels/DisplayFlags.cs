@@ -1,4 +1,4 @@
-// Moved unchanged out of C__project.cs (which needs the tagging engine): the grid bubble job reads it.
+// Which grid bubbles the grid bubble tool shows.
 namespace SettingsModels
 {
     /// <summary>

@@ -4,7 +4,7 @@ using ScheduleModel;
 
 namespace SettingsModels
 {
-    /// <summary>The rules' members a tagging run over views reads (issue 8, job 2; written from its callers).</summary>
+    /// <summary>The rules' members a tagging run over views reads.</summary>
     public partial class LayoutRules
     {
         private LayoutMode mode = LayoutMode.Default;
@@ -23,7 +23,7 @@ namespace SettingsModels
 
 namespace LayoutModel
 {
-    /// <summary>The setting row's members a tagging run over views reads (issue 8, job 2; written from its callers).</summary>
+    /// <summary>The setting row's members a tagging run over views reads.</summary>
     public partial class FilterElement
     {
         private List<string> filterNames = new List<string>();

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace SettingsModels
 {
     /// <summary>
-    /// The settings side of the layout rules (written from the settings editor's callers): the
+    /// The settings side of the layout rules: the
     /// checked categories, the linked/imported switches, the element scope and the setting rows.
     /// </summary>
     public partial class LayoutRules
@@ -30,7 +30,7 @@ namespace SettingsModels
         public bool xd346b2cb15057754() => processImports;
     }
 
-    /// <summary>A checked category of the rules (written from its callers).</summary>
+    /// <summary>A checked category of the rules.</summary>
     public class CategorySelection
     {
         private string name;

@@ -3,7 +3,7 @@ using ScheduleModel;
 namespace SettingsModels
 {
     /// <summary>
-    /// The layout rules of a tagging run (written from its callers, engine members only): how the
+    /// The layout rules of a tagging run (engine members only): how the
     /// leaders of placed tags end.
     /// </summary>
     public partial class LayoutRules

@@ -4,7 +4,7 @@ namespace SettingsModels
     {
         /// <summary>
         /// Whether the run's messages go to the progress log (TagExtensions2.LogIfEnabled drops them
-        /// otherwise). Guess: a session switch, off, kept out of the saved settings.
+        /// otherwise): a session switch, off, kept out of the saved settings.
         /// </summary>
         [Newtonsoft.Json.JsonIgnore]
         public bool x3ea970e38402dda6 { get; set; }

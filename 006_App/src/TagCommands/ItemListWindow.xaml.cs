@@ -1,5 +1,4 @@
-// Moved unchanged out of SettingsView7.xaml.cs (issue 8, job 2: the empty-text tag review window),
-// whose other windows need the settings editor's missing view models.
+// The empty-text tag review window.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -2,7 +2,7 @@ using System.Linq;
 
 namespace TextUtilities
 {
-    /// <summary>Text clean-up of the tag search (written from its caller).</summary>
+    /// <summary>Text clean-up of the tag search.</summary>
     public static class TextNormalizer
     {
         /// <summary>The text without its punctuation and white space.</summary>

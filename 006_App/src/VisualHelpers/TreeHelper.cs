@@ -3,7 +3,7 @@ using System.Windows.Media;
 
 namespace VisualHelpers
 {
-    /// <summary>Visual tree lookups of the part's windows (written from their callers).</summary>
+    /// <summary>Visual tree lookups of the part's windows.</summary>
     public static partial class TreeHelper
     {
         /// <summary>The nearest element of the type above the given one in the visual tree, or null.</summary>

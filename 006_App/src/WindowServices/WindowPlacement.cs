@@ -6,7 +6,7 @@ namespace WindowServices
 {
     /// <summary>
     /// Where each of the part's windows was last closed (by window id, for the session): a window
-    /// opens again at the place and size it was closed at. Written from its callers.
+    /// opens again at the place and size it was closed at.
     /// </summary>
     public class WindowPlacement
     {

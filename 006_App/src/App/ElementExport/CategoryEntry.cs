@@ -1,7 +1,7 @@
 namespace App.ElementExport
 {
     /// <summary>
-    /// A category row of the settings editor's category lists (written from its callers): its name
+    /// A category row of the settings editor's category lists: its name
     /// and its built-in category id (<c>dsi</c>), checked and selected like the other rows.
     /// </summary>
     public class CategoryEntry : PageEntry
@@ -12,7 +12,7 @@ namespace App.ElementExport
     }
 
     /// <summary>
-    /// A discipline row of the category filter (written from its callers): checked, unchecked or,
+    /// A discipline row of the category filter: checked, unchecked or,
     /// when only some of its categories are checked, neither (null).
     /// </summary>
     public class DisciplineItem : System.ComponentModel.INotifyPropertyChanged

@@ -6,7 +6,7 @@ using App.Model;
 namespace App.ElementExport
 {
     /// <summary>
-    /// The base of the review lists' rows (the class is in no file): written from its callers. A row
+    /// The base of the review lists' rows. A row
     /// tells its list when a property changes, can be selected and checked, and carries the members
     /// of a source element (the element it shows, its label, description and tooltip).
     /// </summary>

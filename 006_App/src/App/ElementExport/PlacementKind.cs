@@ -1,8 +1,8 @@
 namespace App.ElementExport
 {
     /// <summary>
-    /// The property a tag set entry filters on (SettingsModels.TagEntry.Placement; written from its
-    /// callers): its name and which kind of property it is (the host category, a parameter role, a
+    /// The property a tag set entry filters on (SettingsModels.TagEntry.Placement): its
+    /// name and which kind of property it is (the host category, a parameter role, a
     /// yes/no option or a text value), with the role of its text (a selection set or filter name).
     /// </summary>
     public class PlacementKind

@@ -1,7 +1,7 @@
 namespace App.Slots
 {
     /// <summary>
-    /// Two results handed back together. The grid bubble job reads the parts as its plain grids
+    /// Two results handed back together. The grid bubble tool reads the parts as its plain grids
     /// and its multi-segment grids: the same values under other names.
     /// </summary>
     public class GridPair<TFirst, TSecond>

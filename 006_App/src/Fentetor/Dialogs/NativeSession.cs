@@ -5,7 +5,7 @@ namespace Fentetor.Dialogs
 {
     /// <summary>
     /// The progress dialog that Sessions.ElementSession opens over the host window: the part's
-    /// progress service (<see cref="ProgressService"/>, rule 1) under the names ElementSession calls.
+    /// progress service (<see cref="ProgressService"/>) under the names ElementSession calls.
     /// Its window is WPF and not here.
     /// </summary>
     public class NativeSession : ProgressService

@@ -5,8 +5,8 @@ using Fentetor.Data.Enums;
 namespace Fentetor.Dialogs
 {
     /// <summary>
-    /// How a document without saved settings starts (written from its caller,
-    /// TagExtensions2.ShowStartDialog; it stands in no file and has no XAML): with the tag types the
+    /// How a document without saved settings starts (TagExtensions2.ShowStartDialog; built in code,
+    /// without XAML): with the tag types the
     /// active view uses, or from scratch. Each button sets the option and confirms; closing cancels.
     /// </summary>
     public class StartDialog : Window

@@ -8,9 +8,8 @@ using CategoryEditor;
 
 namespace Fentetor.Dialogs
 {
-    // The tool's small windows that stand in no file and have no XAML (written from their caller,
-    // TagCommands.TagDialogHandler, which reads their choice and data context): each is built in
-    // code as its plainest working view, a row of check boxes for the view model's switches and
+    // The tool's small windows, built in code without XAML (TagCommands.TagDialogHandler reads
+    // their choice and data context): each is a row of check boxes for the view model's switches and
     // buttons that set the choice and hand the window to the dialog event.
 
     internal static class ToolWindowParts

@@ -7,9 +7,9 @@ using Fentetor.Data;
 
 namespace Fentetor.Dialogs
 {
-    // More of the tool's windows that stand in no file and have no XAML (written from their callers:
-    // TagExtensions2.OpenStoredSettings/OpenTagWindow open them, TagCommands.TagDialogHandler reads
-    // their data context and choice). Plainest working views, built in code like ToolWindows.cs:
+    // More of the tool's windows, built in code without XAML like ToolWindows.cs
+    // (TagExtensions2.OpenStoredSettings/OpenTagWindow open them, TagCommands.TagDialogHandler reads
+    // their data context and choice):
     // a check box per view of the view model's list, a choice of group style, and buttons that hand
     // the window to the dialog event.
 

@@ -4,8 +4,8 @@ using System.Windows.Controls;
 namespace x342333e3c1a65f94
 {
     /// <summary>
-    /// A modal hint: the text, a box to hide this hint from now on, and OK. Its XAML is in no file,
-    /// so the window is built here in its plainest form.
+    /// A modal hint: the text, a box to hide this hint from now on, and OK, built in code
+    /// without XAML.
     /// </summary>
     public class HintWindow : Window
     {

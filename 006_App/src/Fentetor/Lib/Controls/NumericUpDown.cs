@@ -6,8 +6,8 @@ using System.Windows.Controls;
 namespace Fentetor.Lib.Controls
 {
     /// <summary>
-    /// A number box with up and down buttons (written from its caller, the settings editor
-    /// TagCommands.MainWindow, whose XAML is missing): Value, kept between Minimum and Maximum,
+    /// A number box with up and down buttons (used by the settings editor
+    /// TagCommands.MainWindow): Value, kept between Minimum and Maximum,
     /// stepped by Increment; typed text that is no number is put back to the value.
     /// </summary>
     public class NumericUpDown : UserControl

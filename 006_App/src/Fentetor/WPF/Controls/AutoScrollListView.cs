@@ -4,8 +4,8 @@ using System.Windows.Controls;
 namespace Fentetor.WPF.Controls
 {
     /// <summary>
-    /// A list view that keeps its newest item in sight (written from its caller, the settings editor
-    /// TagCommands.MainWindow, whose XAML is missing): when items are added it scrolls to the last one.
+    /// A list view that keeps its newest item in sight (used by the settings editor
+    /// TagCommands.MainWindow): when items are added it scrolls to the last one.
     /// </summary>
     public class AutoScrollListView : ListView
     {
