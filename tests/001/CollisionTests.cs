@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>Issue 4 job 1, collision checking of placed nodes (Geometry3/CollisionExtensions.cs).</summary>
+    /// <summary>Collision checking of placed nodes (Geometry3/CollisionExtensions.cs).</summary>
     public class Part001CollisionTests
     {
         private static Vector3D P(double x, double y, double z) => new Vector3D { X = x, Y = y, Z = z };

@@ -9,8 +9,8 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    // Graph building of closed curves into network records (issue 5 job 3); also part 003's
-    // construction job (its Construction/Builders is a repeat of these classes).
+    // Graph building of closed curves into network records; also part 003's
+    // construction code (its Construction/Builders is a repeat of these classes).
     public class Part001LibNetworkTests
     {
         private static Vector3D P(double x, double y, double z = 0) => new Vector3D { X = x, Y = y, Z = z };

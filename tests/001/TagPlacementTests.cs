@@ -24,7 +24,7 @@ namespace Tests.Part001
         }
 
         /// Scaling picks its overload at run time: geometry settings also scale their tolerance
-        /// and their line length (issue 4 job 7, `ScaleGeometryDynamic`).
+        /// and their line length (`ScaleGeometryDynamic`).
         [Fact]
         public void GeometrySettingsScaleTheirToleranceAndLineLengthToo()
         {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>Issue 4 job 8, sweep and track solids (TrackGeometry/TrackBuilder.cs).</summary>
+    /// <summary>Sweep and track solids (TrackGeometry/TrackBuilder.cs).</summary>
     public class Part001TrackGeometryTests
     {
         private static (Frame2 loop, Section path, Group2 group) BuildTrack(TagLevel mode)

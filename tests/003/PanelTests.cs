@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Part003
 {
-    /// <summary>Issue 6 job 6, panels: 003's Panels/Generation/PanelFactory runs through its part 001
+    /// <summary>Panels: 003's Panels/Generation/PanelFactory runs through its part 001
     /// twin TrackGeometry.TrackBuilder (003 CreateScene(anchors, outline) = CreateLoopFromStations,
     /// CreateSheet(anchors, group, profiles) = BuildSectionFromStations).</summary>
     public class Part003PanelTests

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.Part003
 {
-    /// <summary>Issue 6 job 7: object comparison and rule scripting (Builders/ComparisonExtensions.cs).</summary>
+    /// <summary>Object comparison and rule scripting (Builders/ComparisonExtensions.cs).</summary>
     public class Part003RuleTests
     {
         /// <summary>A schema rule's expression is compiled and run as a C# script; its outcome is the rule's flag.</summary>

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.Part003
 {
-    /// <summary>Issue 6 jobs 4, 5 and 7 through the twins that parts 001 and 005 build (README Part 003).</summary>
+    /// <summary>Part 003's config files, Excel bridge, API catalogue and recent-error window, through the twins that parts 001 and 005 build.</summary>
     public class Part003TwinLibraryTests
     {
         public class Clearance : App.Contracts3.Command
@@ -16,7 +16,7 @@ namespace Tests.Part003
             public double Gap { get; set; }
         }
 
-        /// <summary>Job 7, config files (003 Deployment/ConfigFiles.cs, built as 001 App/Configuration2): a configuration is written only when asked, read back by its type, and registered.</summary>
+        /// <summary>Config files (003 Deployment/ConfigFiles.cs, built as 001 App/Configuration2): a configuration is written only when asked, read back by its type, and registered.</summary>
         [Fact]
         public void ConfigurationIsSavedAndLoadedBackByItsType()
         {
@@ -33,7 +33,7 @@ namespace Tests.Part003
             File.Delete(path);
         }
 
-        /// <summary>Job 7, Excel bridge (003 ExcelCellBridge, built as 005 Categories/ExcelConverter): the sheets of a workbook stream are listed, filtered by name without regard to case.</summary>
+        /// <summary>Excel bridge (003 ExcelCellBridge, built as 005 Categories/ExcelConverter): the sheets of a workbook stream are listed, filtered by name without regard to case.</summary>
         [Fact]
         public void WorkbookSheetsAreListedByName()
         {
@@ -52,7 +52,7 @@ namespace Tests.Part003
             Assert.Equal(new[] { "Ducts", "Duct fittings" }, sheets.Cast<Models.WorksheetData>().Select(s => s.SheetName));
         }
 
-        /// <summary>Job 5, API catalogue (003 FileRecords/ApiScanner.DiffMembers, built as 001 ObjectDiffing.DiffExtensions.DiffLists): the steps from the new member list back to the old one: an added member, a changed type, a move, a removed member.</summary>
+        /// <summary>API catalogue (003 FileRecords/ApiScanner.DiffMembers, built as 001 ObjectDiffing.DiffExtensions.DiffLists): the steps from the new member list back to the old one: an added member, a changed type, a move, a removed member.</summary>
         [Fact]
         public void MemberListDifferencesBecomeSteps()
         {
@@ -67,7 +67,7 @@ namespace Tests.Part003
             Assert.Equal(2, ((App.Queries.ColumnRef)steps[3]).Index);
         }
 
-        /// <summary>Job 4, recent-error window (003 App/Dependencies/ErrorReporter, built as 001 App/Autocomplete/TraceReport): when a timed check ends, the warnings recorded since it began are shown in one window, which a cancel closes.</summary>
+        /// <summary>Recent-error window (003 App/Dependencies/ErrorReporter, built as 001 App/Autocomplete/TraceReport): when a timed check ends, the warnings recorded since it began are shown in one window, which a cancel closes.</summary>
         [Fact]
         public void WarningsOfATimedCheckAreShownInOneWindow()
         {

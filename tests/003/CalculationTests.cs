@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Part003
 {
-    /// <summary>Issue 6 job 6, hydraulics and heat: 003's Hydraulics/* runs through its part 001 twins (README Part 003).</summary>
+    /// <summary>Hydraulics and heat: 003's Hydraulics/* runs through its part 001 twins.</summary>
     public class Part003HydraulicsTests
     {
         /// <summary>A pipe's section dimensions are scaled by the length between its inlet and outlet nodes.</summary>
@@ -46,7 +46,7 @@ namespace Tests.Part003
         }
     }
 
-    /// <summary>Issue 6 job 6, offsetting: 003's Geometry/Offsetting (OffsetOps, OffsetExtensions) runs through 001's Geometry.Offsetting twin.</summary>
+    /// <summary>Offsetting: 003's Geometry/Offsetting (OffsetOps, OffsetExtensions) runs through 001's Geometry.Offsetting twin.</summary>
     public class Part003OffsettingTests
     {
         private static Vector3D P(double x, double y) => new Vector3D { X = x, Y = y, Z = 0 };
@@ -65,7 +65,7 @@ namespace Tests.Part003
         }
     }
 
-    /// <summary>Issue 6 job 6, contours: 003's ContourGenerator.BuildContour runs through 001's Analysis.GridPlanner.PlanLayout.</summary>
+    /// <summary>Contours: 003's ContourGenerator.BuildContour runs through 001's Analysis.GridPlanner.PlanLayout.</summary>
     public class Part003ContourTests
     {
         private static Vector3D P(double x, double y) => new Vector3D { X = x, Y = y, Z = 0 };
@@ -90,7 +90,7 @@ namespace Tests.Part003
 
 namespace Tests.Part003
 {
-    /// <summary>Issue 6 job 6, graphs and path planning: 003's Factories/GraphExtensions and PathPlanning run through their part 001 twins.</summary>
+    /// <summary>Graphs and path planning: 003's Factories/GraphExtensions and PathPlanning run through their part 001 twins.</summary>
     public class Part003GraphAndPathTests
     {
         /// <summary>The search queue (003 Factories/GraphExtensions Push/Pop, 001 DataBuilders HeapPush/HeapPop) gives its entries smallest first.</summary>

@@ -8,8 +8,8 @@ using Xunit;
 
 namespace Tests.Part003
 {
-    /// <summary>Issue 6's jobs 2-5, run through the twins part 001 builds (README Part 003).</summary>
-    public class Part003TwinJobsTests
+    /// <summary>Part 003's host requests, view export, search pop-up, plug-in menus, path masks and plug-in registry, run through the twins parts 001 and 005 build.</summary>
+    public class Part003TwinServiceTests
     {
         private class Request : Model.Segments.ExternalEventRequest<string>
         {
@@ -17,10 +17,10 @@ namespace Tests.Part003
             public override void Execute(UIApplication app, string args) => Runs.Add(args);
         }
 
-        // Job 2's FailureLogger.OnFailuresProcessing cannot run here: the method shows a WPF
+        // FailureLogger.OnFailuresProcessing cannot run here: the method shows a WPF
         // message box, and Mono cannot compile a method that names PresentationFramework.
 
-        /// <summary>Job 2: requests raised before the host's idle run once on the API thread, with the last arguments.</summary>
+        /// <summary>Requests raised before the host's idle run once on the API thread, with the last arguments.</summary>
         [Fact]
         public void ExternalEventRequestRunsOnIdleWithTheLastArguments()
         {
@@ -33,7 +33,7 @@ namespace Tests.Part003
             Assert.Equal(new[] { "second" }, request.Runs);
         }
 
-        /// <summary>Job 3: the view-filtered 2-D export walks only the chosen view (the base context walks the active one) and maps its elements to the document.</summary>
+        /// <summary>The view-filtered 2-D export walks only the chosen view (the base context walks the active one) and maps its elements to the document.</summary>
         [Fact]
         public void SingleViewExportRecordsTheElementsOfTheChosenView()
         {
@@ -53,7 +53,7 @@ namespace Tests.Part003
 
         static ImageItem Item(string label, double scale = 1) => new ImageItem { Label = label, Payload = label, Scale = scale };
 
-        /// <summary>Job 4: the search pop-up ranks by keyword score (an exact scope first), drops items without every word and caps the list.</summary>
+        /// <summary>The search pop-up ranks by keyword score (an exact scope first), drops items without every word and caps the list.</summary>
         [Fact]
         public void SearchPopupRanksCandidatesByKeywords()
         {
@@ -63,7 +63,7 @@ namespace Tests.Part003
             Assert.Empty(items.SearchRanked(" "));
         }
 
-        /// <summary>Job 4: for methods every word must be in the label; the class name and the method name as scope add to the score.</summary>
+        /// <summary>For methods every word must be in the label; the class name and the method name as scope add to the score.</summary>
         [Fact]
         public void SearchPopupScoresMethodsByClassAndName()
         {
@@ -74,7 +74,7 @@ namespace Tests.Part003
             Assert.Equal(new[] { "Directory.Exists", "File.Exists" }, items.SearchRanked("exists").Select(i => i.Label));
         }
 
-        /// <summary>Job 5: the plug-in menus' tree is built from the item paths, and overloads are grouped under their name.</summary>
+        /// <summary>The plug-in menus' tree is built from the item paths, and overloads are grouped under their name.</summary>
         [Fact]
         public void PluginMenuTreeGroupsOverloadsUnderTheirName()
         {
@@ -86,7 +86,7 @@ namespace Tests.Part003
             Assert.Equal("r1", geo.ChildrenByKey["Rotate"].Payload);
         }
 
-        /// <summary>Job 7: a path mask (003 FileOps/PathMask, built as 001's PathExtensions) becomes a pattern only when the name holds more than an extension dot.</summary>
+        /// <summary>A path mask (003 FileOps/PathMask, built as 001's PathExtensions) becomes a pattern only when the name holds more than an extension dot.</summary>
         [Fact]
         public void PathMaskParsesPatternsButNotPlainFileNames()
         {
@@ -97,7 +97,7 @@ namespace Tests.Part003
             Assert.DoesNotMatch(mask, "repX.txt");
         }
 
-        /// <summary>Job 5: the plug-in registry (005's twin of PluginManager) reads its cache into menu entries keyed by kind; bad lines are skipped.</summary>
+        /// <summary>The plug-in registry (005's twin of PluginManager) reads its cache into menu entries keyed by kind; bad lines are skipped.</summary>
         [Fact]
         public void PluginRegistryBuildsMenuEntriesFromItsCache()
         {
