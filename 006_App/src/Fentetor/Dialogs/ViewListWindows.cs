@@ -7,11 +7,10 @@ using Fentetor.Data;
 
 namespace Fentetor.Dialogs
 {
-    // More of the tool's windows, built in code without XAML like ToolWindows.cs
+    // The tool's view-list windows, built in code without XAML like ToolWindows.cs
     // (TagExtensions2.OpenStoredSettings/OpenTagWindow open them, TagCommands.TagDialogHandler reads
-    // their data context and choice):
-    // a check box per view of the view model's list, a choice of group style, and buttons that hand
-    // the window to the dialog event.
+    // their data context and choice): a check box per view of the view model's list, a choice of
+    // group style, and buttons that hand the window to the dialog event.
 
     internal static class ViewListParts
     {
