@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Model;
 using x22e585460b2c5857;
 using Xunit;
@@ -36,5 +38,34 @@ public class Part007PipelineTests
         var results = Pipeline.DataLoader.Export(new Layer { Lights = { other } }).GetAwaiter().GetResult();
 
         Assert.Equal(new GraphItem[] { floor }, results.Keys.ToArray());
+    }
+
+    /// <summary>A layer whose crossings the point-items step gets only once the points step has
+    /// written its result for the given point, so the point-items step finishes last.</summary>
+    private class LateCrossingsLayer : Layer
+    {
+        public GraphItem WrittenFirst;
+
+        public override List<DefaultGraphItem> Sprites
+        {
+            get
+            {
+                SpinWait.SpinUntil(() => WrittenFirst != null && Pipeline.DataLoader.Taxonomies.ContainsKey(WrittenFirst), 10000);
+                return base.Sprites;
+            }
+        }
+    }
+
+    [Fact]
+    public void ExportKeepsAPointResolvedWhenTheStepThatFindsNoOverlapFinishesLast()
+    {
+        var point = new RangedItem { Parent = Box(4, 4, 5, 5) };
+        var samePlace = new RangedItem { Parent = Box(4, 4, 5, 5) };
+        var layer = new LateCrossingsLayer { WrittenFirst = point, Cameras = { point, samePlace } };
+
+        var results = Pipeline.DataLoader.Export(layer).GetAwaiter().GetResult();
+
+        Assert.True(results.ContainsKey(point));
+        Assert.Equal(1.0, results[point].Value);
     }
 }

@@ -26,7 +26,9 @@ namespace Pipeline
             foreach (var item in items)
             {
                 int count = pointList.Count(p => !ReferenceEquals(p, item) && Geometry.Extensions.GeometryExtensions.Overlaps(item.Parent, p.Parent, tolerance));
-                Taxonomies[item] = new ResultValue { IsResolved = count > 0, Value = count };
+                // An item another step has already counted stays resolved and keeps the larger count.
+                Taxonomies.AddOrUpdate(item, new ResultValue { IsResolved = count > 0, Value = count },
+                    (key, found) => new ResultValue { IsResolved = found.IsResolved || count > 0, Value = System.Math.Max(found.Value, count) });
             }
         }
 
