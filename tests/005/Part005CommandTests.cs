@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using FireProtection.Placement;
@@ -57,6 +59,50 @@ namespace Tests.Part005
             Assert.DoesNotContain("CachedString6106", logged);
             Assert.DoesNotContain(logged, m => m.StartsWith("CachedString6109"));
             Assert.False(File.Exists(path));
+        }
+
+        /// <summary>
+        /// Section report on duct 1 - elbow - duct 2 - tee - duct 3 (section 1 holds duct 1 to the tee,
+        /// section 2 the tee and duct 3): each duct's row, the end ducts' included, carries its
+        /// section's number and flow and the duct's length. The rows are built by the command's own
+        /// steps, in its order; the workbook writer refuses the file here (hidden extension).
+        /// </summary>
+        [Fact]
+        public void EveryDuctRowCarriesItsSectionFlowAndLength()
+        {
+            var doc = new Document("sections");
+            var type = doc.AddElement(new DuctType(doc) { Name = "Rect", Shape = ConnectorProfileType.Rectangular });
+            type.AddParameter("Size Lookup", StorageType.String, "Duct");
+            XYZ a = XYZ.Zero, b = new XYZ(10, 0, 0), c = new XYZ(10, 10, 0), d = new XYZ(10, 20, 0);
+            var ducts = new[] { AddDuct(doc, type, a, b), AddDuct(doc, type, b, c), AddDuct(doc, type, c, d) };
+            var elbow = doc.AddElement(new FamilyInstance(doc));
+            var tee = doc.AddElement(new FamilyInstance(doc));
+            foreach (var (fitting, at, count) in new[] { (elbow, b, 2), (tee, c, 3) })
+                for (int k = 0; k < count; k++)
+                    fitting.MEPModel.ConnectorManager.Connectors.Insert(new Connector(fitting.MEPModel.ConnectorManager, at, Domain.DomainHvac));
+            At(ducts[0], b).ConnectTo(elbow.MEPModel.ConnectorManager.Connectors.First());
+            elbow.MEPModel.ConnectorManager.Connectors.Last().ConnectTo(At(ducts[1], b));
+            At(ducts[1], c).ConnectTo(tee.MEPModel.ConnectorManager.Connectors.First());
+            tee.MEPModel.ConnectorManager.Connectors.Skip(1).First().ConnectTo(At(ducts[2], c));
+            var system = doc.AddElement(new MechanicalSystem(doc));
+            system.Sections.Add(new MEPSection(1, new[] { ducts[0].Id, elbow.Id, ducts[1].Id, tee.Id }) { Flow = 1.5 });
+            system.Sections.Add(new MEPSection(2, new[] { tee.Id, ducts[2].Id }) { Flow = 0.75 });
+            foreach (var duct in ducts) duct.MEPSystem = system;
+
+            const BindingFlags steps = BindingFlags.NonPublic | BindingFlags.Static;
+            var path = RevitExtensions.ElementExtensions2.GetPathElementIds(ducts[0], ducts[2]).Select(doc.GetElement).ToList();
+            object domain = typeof(ElementQueries).GetMethod("DetermineSystemDomain", steps).Invoke(null, new object[] { path });
+            object records = typeof(ElementQueries).GetMethod("BuildElementRecords", steps).Invoke(null, new object[] { path });
+            var rows = ((IEnumerable<App.Tags.ITagSet>)typeof(ElementQueries).GetMethod("BuildExportRows", steps)
+                .Invoke(null, new object[] { doc, records, domain, Visibility2.Metric })).Skip(1).ToList();
+
+            Assert.Equal(5, path.Count);
+            var expected = new[] { new object[] { 1, "42.48", "10.00" }, new object[] { 1, "42.48", "10.00" }, new object[] { 2, "21.24", "10.00" } };
+            for (int k = 0; k < ducts.Length; k++)
+            {
+                var row = Assert.Single(rows, r => Equals(r.Tag1, ducts[k].Id.Value));
+                Assert.Equal(expected[k], new[] { row.Tag2, row.Tag4, row.Tag9 });
+            }
         }
 
         /// <summary>

@@ -109,8 +109,9 @@ namespace RevitExtensions
         public static List<Connector> GetConnectors(this Element element) => ElementExtensions.GetConnectors(element) ?? new List<Connector>();
 
         /// <summary>
-        /// The elements joined to the element's connectors, each once; along a curve they come in
-        /// the order of their connectors from its start to its end.
+        /// The elements joined to the element's connectors, each once; a connector joined to
+        /// nothing gives the element itself. Along a curve they come in the order of their
+        /// connectors from its start to its end.
         /// </summary>
         public static List<Element> GetConnectedElements(this Element element)
         {
@@ -124,9 +125,13 @@ namespace RevitExtensions
             }
             var connected = new List<Element>();
             foreach (Connector connector in connectors)
+            {
+                if (!connector.IsConnected && !connected.Any(e => e.Id == element.Id))
+                    connected.Add(element);
                 foreach (Connector other in connector.AllRefs)
                     if (other.Owner != null && other.Owner.Id != element.Id && !connected.Any(e => e.Id == other.Owner.Id))
                         connected.Add(other.Owner);
+            }
             return connected;
         }
 

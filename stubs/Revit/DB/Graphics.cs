@@ -125,9 +125,12 @@ namespace Autodesk.Revit.DB.Mechanical
         public MEPSection(int number, IEnumerable<ElementId> ids) { Number = number; this.ids = ids.ToList(); }
         public int Number { get; }
         public IList<ElementId> GetElementIds() => ids.ToList();
-        public double GetSegmentLength(ElementId id) => SegmentLengths.TryGetValue(id?.Value ?? -1, out double length) ? length : 0.0;
-        /// <summary>The length of each curve in the section, by element id.</summary>
+        public double GetSegmentLength(ElementId id) => SegmentLengths.TryGetValue(id?.Value ?? -1, out double length) ? length
+            : ids.Contains(id) ? ((Owner?.Document.GetElement(id))?.Location as LocationCurve)?.Curve.Length ?? 0.0 : 0.0;
+        /// <summary>The length of each curve in the section, by element id; a listed curve not given here lies wholly in it.</summary>
         public Dictionary<long, double> SegmentLengths { get; } = new Dictionary<long, double>();
+        /// <summary>The system the section was read from.</summary>
+        internal MEPSystem Owner { get; set; }
         /// <summary>The flow through the section.</summary>
         public double Flow { get; set; }
     }

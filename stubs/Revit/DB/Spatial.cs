@@ -142,7 +142,7 @@ namespace Autodesk.Revit.DB
         /// <summary>The system's sections, in order.</summary>
         public List<Mechanical.MEPSection> Sections { get; } = new List<Mechanical.MEPSection>();
         public int SectionsCount => Sections.Count;
-        public Mechanical.MEPSection GetSectionByIndex(int index) => Sections[index];
+        public Mechanical.MEPSection GetSectionByIndex(int index) { Sections[index].Owner = this; return Sections[index]; }
     }
 
     /// <summary>A duct or pipe: a curve between two connectors, with its size and reference level.</summary>
