@@ -16,7 +16,7 @@ namespace Tests.Part005
             public override void Execute(UIApplication app, string args) => Runs.Add(args);
         }
 
-        /// <summary>Job 3: a request raised twice before the host's idle runs once, with the latest arguments, which are then cleared.</summary>
+        /// <summary>A request raised twice before the host's idle runs once, with the latest arguments, which are then cleared.</summary>
         [Fact]
         public void ExternalRequestRunsOnIdleWithTheLatestArguments()
         {
@@ -30,7 +30,7 @@ namespace Tests.Part005
         }
 
         /// <summary>
-        /// Job 3, link selection filter: only the listed link is accepted, and in it only the
+        /// Link selection filter: only the listed link is accepted, and in it only the
         /// elements the criteria's category rule keeps (the rule runs as a host category filter).
         /// </summary>
         [Fact]
@@ -53,7 +53,7 @@ namespace Tests.Part005
         }
 
         /// <summary>
-        /// Job 3, view-scoped export context: of the views walked, only the scoped one is entered
+        /// View-scoped export context: of the views walked, only the scoped one is entered
         /// (not the active one, which the base context enters), so its view-owned elements are
         /// recorded and another view's are not.
         /// </summary>
@@ -78,7 +78,7 @@ namespace Tests.Part005
         }
 
         /// <summary>
-        /// Job 3, failure preprocessor: with a keyword in the list (standing for its hidden
+        /// Failure preprocessor: with a keyword in the list (standing for its hidden
         /// string-table entry), a matching warning of a transaction is deleted and the commit goes
         /// on, another warning stays; a matching error is resolved; the placeholder keyword, not
         /// lowercase, matches no lowercased description.

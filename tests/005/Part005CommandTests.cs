@@ -26,7 +26,7 @@ namespace Tests.Part005
             (element is MEPCurve curve ? curve.ConnectorManager : ((FamilyInstance)element).MEPModel.ConnectorManager).Connectors.First(c => c.Origin.IsAlmostEqualTo(point));
 
         /// <summary>
-        /// Job 1, section report: the connected path from the first duct to the last (through an
+        /// Section report: the connected path from the first duct to the last (through an
         /// elbow) becomes one row per element and reaches the Excel writer, which refuses the file
         /// here because the workbook extension it compares with is a hidden string. Its messages show
         /// the rows were there and of one type (no "no records" or "mixed types" message).
@@ -106,7 +106,7 @@ namespace Tests.Part005
         }
 
         /// <summary>
-        /// Job 1, fire dampers and collars: where the duct passes through the rated wall a fitting of
+        /// Fire dampers and collars: where the duct passes through the rated wall a fitting of
         /// the damper type is placed on the duct axis inside the wall (the duct is broken there and
         /// joined again through it), recorded with the wall as its host.
         /// </summary>
@@ -136,7 +136,7 @@ namespace Tests.Part005
         }
 
         /// <summary>
-        /// Job 1, insulation check: which insulation an element takes is decided by kind, pipes
+        /// Insulation check: which insulation an element takes is decided by kind, pipes
         /// (and pipe fittings) before ducts (and duct fittings); anything else takes none. (The
         /// thickness lookup reads the size through a class with a WPF field, which does not load
         /// under Mono.)
@@ -159,7 +159,7 @@ namespace Tests.Part005
         }
 
         /// <summary>
-        /// Job 1, reference levels: the level an element stands on is its own level, else the first
+        /// Reference levels: the level an element stands on is its own level, else the first
         /// single-level parameter that holds a level (one with a value before one without), else its
         /// base level; the reference-level tools read and reassign elements by it.
         /// </summary>
@@ -185,7 +185,7 @@ namespace Tests.Part005
         }
 
         /// <summary>
-        /// Job 1, command attributes: the start's dispatcher reads 005's pick filters
+        /// Command attributes: the start's dispatcher reads 005's pick filters
         /// ([Category] = Annotations5.ElementGroupAttribute) on the parameter they name, so every
         /// element parameter of the MEP commands gets its category set.
         /// </summary>

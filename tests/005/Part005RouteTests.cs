@@ -11,7 +11,7 @@ namespace Tests.Part005
     public class Part005RouteTests
     {
         /// <summary>
-        /// Job 5: the assignment solver finds the cheapest one-to-one choice of columns; this
+        /// The assignment solver finds the cheapest one-to-one choice of columns; this
         /// matrix needs both matrix adjustments and an augmenting path after the greedy stars.
         /// </summary>
         [Fact]
@@ -44,7 +44,7 @@ namespace Tests.Part005
         }
 
         /// <summary>
-        /// Job 5, the search: annealing leaves the short leader whose tag covers the other
+        /// The search: annealing leaves the short leader whose tag covers the other
         /// element's tag for the free one (no collision left), the improvement sweep keeps it (the
         /// colliding option is over its load bar), and the refinement halves its leader once: the
         /// next half would bring the tag within its clearance of the element's outline.

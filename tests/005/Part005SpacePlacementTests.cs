@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.Part005
 {
     /// <summary>
-    /// Job 1, spaces from linked rooms (ElementQueries.3.cs). The commands' records hold WPF colours
+    /// Spaces from linked rooms (ElementQueries.3.cs). The commands' records hold WPF colours
     /// and their settings reader a WPF style, which do not load under Mono, so the steps are followed
     /// through the code; the phase mapping of a linked room is called as the room collection calls it.
     /// </summary>

@@ -9,7 +9,7 @@ namespace Tests.Part005
     public class Part005SpaceToolTests
     {
         /// <summary>
-        /// Job 1, reference level (ElementQueries.4.cs, as the dispatcher calls it): without a level
+        /// Reference level (ElementQueries.4.cs, as the dispatcher calls it): without a level
         /// nothing is written and no result comes back. (Each element's checks reach a class with a
         /// WPF field, which does not load under Mono; they are followed through the code.)
         /// </summary>

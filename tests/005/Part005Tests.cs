@@ -11,7 +11,7 @@ namespace Tests.Part005
     public class Part005TelemetryTests
     {
         /// <summary>
-        /// Job 4: the first tracked event opens this process's usage log, which first purges the
+        /// The first tracked event opens this process's usage log, which first purges the
         /// marked logs older than 28 days (ticks before the extension), then gets the record as a
         /// JSON line.
         /// </summary>
@@ -50,7 +50,7 @@ namespace Tests.Part005
     public class Part005CellAddressingTests
     {
         /// <summary>
-        /// Job 6: 0-based column indexes become Excel column letters; a negative index has none. The
+        /// 0-based column indexes become Excel column letters; a negative index has none. The
         /// letters are put before the string table's empty text, whose placeholder is its name here.
         /// </summary>
         [Fact]

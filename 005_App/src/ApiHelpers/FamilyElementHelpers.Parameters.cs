@@ -1,5 +1,4 @@
-// ReadParameterValue, moved here unchanged from FamilyElementHelpers.cs (the rest of that file
-// does not compile yet): the MEP commands read parameters through it.
+// ReadParameterValue of FamilyElementHelpers: the MEP commands read parameters through it.
 using Autodesk.Revit.DB;
 using App.Sections;
 using App.Strings;

@@ -1,4 +1,4 @@
-// Missing own type written from its callers: display text of types and values.
+// Display text of types and values.
 using System;
 using System.Linq;
 

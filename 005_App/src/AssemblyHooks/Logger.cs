@@ -1,7 +1,6 @@
-// Missing own type written from its callers: what 005's message log does beyond 001's
-// Diagnostics.Logger (005's callers name that class Logger through GlobalUsings.cs, so 005's messages
-// join the add-in's one log): messages with an exception, 005's event records, listeners of
-// LogEventArgs, loaded assemblies.
+// What 005's message log does beyond 001's Diagnostics.Logger (005's callers name that class Logger
+// through GlobalUsings.cs, so 005's messages join the add-in's one log): messages with an
+// exception, 005's event records, listeners of LogEventArgs, loaded assemblies.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,7 +1,6 @@
-// Missing own type written from its callers: the add-in's folders, loaded assemblies, and how a
-// stored item of a type is read (single value, list or list of lists). Copies, rounding, the version
-// and the helper folder are 001's Diagnostics.Cloner (005's callers name it Cloner through
-// GlobalUsings.cs).
+// The add-in's folders, loaded assemblies, and how a stored item of a type is read (single value,
+// list or list of lists). Copies, rounding, the version and the helper folder are 001's
+// Diagnostics.Cloner (005's callers name it Cloner through GlobalUsings.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;

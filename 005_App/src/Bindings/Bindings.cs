@@ -1,6 +1,6 @@
-// Missing own types written from their callers (App/Options/MetaData.cs): the base of the scopes a
-// command attribute limits a command to (categories, category types, disciplines), and a ribbon
-// binding of a command (panel, section, value, side).
+// The base of the scopes a command attribute (App/Options/MetaData.cs) limits a command to
+// (categories, category types, disciplines), and a ribbon binding of a command (panel, section,
+// value, side).
 using App.Levels;
 
 namespace Bindings

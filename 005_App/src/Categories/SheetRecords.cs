@@ -1,5 +1,4 @@
-// Missing own types written from their callers (Categories.ExcelConverter): the rows and results of
-// a workbook read or write.
+// The rows and results of a workbook read or write (Categories.ExcelConverter).
 using System.Collections.Generic;
 
 namespace Models

@@ -1,6 +1,5 @@
-// Missing own types written from their callers: a reference to a table on a sheet (sheet name and
-// cell range), and the same with the type its rows are read into. The factories set and the Excel
-// reader reads SheetName, Range and TargetType.
+// A reference to a table on a sheet (sheet name and cell range), and the same with the type its
+// rows are read into. The factories set and the Excel reader reads SheetName, Range and TargetType.
 namespace Models
 {
     public class TableReference : SheetReference { }

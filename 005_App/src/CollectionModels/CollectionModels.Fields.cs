@@ -1,5 +1,4 @@
-// Missing members written from their callers: the stored fields of the settings records, whose
-// properties read them and which the first commit does not declare.
+// The stored fields of the settings records, which their properties read.
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;

@@ -1,5 +1,5 @@
-// Missing own type written from its callers: the pipe and duct insulation settings (NetworkList,
-// SegmentList) that the insulation commands read their rule groups from.
+// The pipe and duct insulation settings (NetworkList, SegmentList) that the insulation commands
+// read their rule groups from.
 namespace CollectionModels
 {
     /// <summary>The pipe or duct insulation settings: their rule groups, each a filter with thickness margins.</summary>

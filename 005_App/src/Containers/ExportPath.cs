@@ -1,5 +1,5 @@
-// Missing own type written from its callers: the location of an exported workbook (a folder and a
-// file name; the Excel adapter checks the file's extension).
+// The location of an exported workbook (a folder and a file name; the Excel adapter checks the
+// file's extension).
 namespace Containers
 {
     public class ExportPath

@@ -1,7 +1,6 @@
-// Missing own types written from their callers: the root of 005's record model. IDescribable,
-// IDescribed2, IHasKey and IQuantity are marker interfaces (no caller reads a member through them);
-// RecordBase is the base of the records and holds the IProperties members and the text properties
-// that the records override.
+// The root of 005's record model. IDescribable, IDescribed2, IHasKey and IQuantity are marker
+// interfaces (no caller reads a member through them); RecordBase is the base of the records and
+// holds the IProperties members and the text properties that the records override.
 using System;
 using System.Collections.Generic;
 

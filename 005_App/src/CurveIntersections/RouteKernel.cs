@@ -1,9 +1,9 @@
-// Missing own types written from their callers (RoutePlanner.cs, the route and tag-placement
-// search): the shared run state (Runtime2), the cost and state kernel (DZ) and the placement
-// kernel (LoopHelper), only the members the search calls, under the callers' names. What they
-// compute follows part 001's twin of this engine where it has one (Routing: PropagateCost = the
-// relaxation, ComputeCost/ToMetrics = the costs and bars, ToSnapshot = the snapshot): a
-// placement's collision measure counts the other elements' placements whose boxes it overlaps.
+// The shared run state (Runtime2), the cost and state kernel (DZ) and the placement kernel
+// (LoopHelper) of the route and tag-placement search (RoutePlanner.cs), with the members the search
+// calls. What they compute follows part 001's twin of this engine where it has one (Routing:
+// PropagateCost = the relaxation, ComputeCost/ToMetrics = the costs and bars, ToSnapshot = the
+// snapshot): a placement's collision measure counts the other elements' placements whose boxes it
+// overlaps.
 using System;
 using System.Collections.Generic;
 using System.Linq;

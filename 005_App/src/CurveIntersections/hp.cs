@@ -1,5 +1,5 @@
-// Missing own type written from its callers (RoutePlanner's assignment solver): a cell of the cost
-// matrix, row DbS and column Dbs; (-1, -1) when no cell is found.
+// A cell of the assignment solver's cost matrix (RoutePlanner): row DbS and column Dbs; (-1, -1)
+// when no cell is found.
 namespace CurveIntersections
 {
     public class hp

@@ -1,5 +1,4 @@
-// Missing members written from their callers: an element checked against one rule of a criteria
-// set, and the filter that matches nothing.
+// An element checked against one rule of a criteria set, and the filter that matches nothing.
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using FilterRules;

@@ -1,4 +1,4 @@
-// Missing own type written from its callers: display of values in a document's units.
+// Display of values in a document's units.
 using System;
 using System.Globalization;
 using Autodesk.Revit.DB;

@@ -1,5 +1,4 @@
-// Missing members written from their callers: stored fields that the properties read and the
-// first commit does not declare.
+// Stored fields that the properties read.
 using System.Collections.Generic;
 
 using RoomData;

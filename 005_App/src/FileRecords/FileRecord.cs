@@ -1,6 +1,5 @@
-// Missing own type written from its callers: one line of the plug-in registry's cache (tab-separated
-// key, role, value, detail and file time; RecordTextExtensions reads and writes it, the registry
-// reads it).
+// One line of the plug-in registry's cache (tab-separated key, role, value, detail and file time;
+// RecordTextExtensions reads and writes it, the registry reads it).
 using System;
 
 

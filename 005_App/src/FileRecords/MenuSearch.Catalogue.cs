@@ -1,7 +1,6 @@
-// Missing members written from their caller (App/ActivityReport/Registry.cs CheckUpdates and
-// BuildEntries): the catalogue of the library's members as cache records, and the source files the
-// menu lists. The member groups are part 001's (ObjectDiffing.DiffExtensions, the same groups its
-// completion sources list); which role each group is stored under is not in the source (see README).
+// The catalogue of the library's members as cache records, and the source files the menu lists
+// (App/ActivityReport/Registry.cs CheckUpdates and BuildEntries). The member groups are part 001's
+// (ObjectDiffing.DiffExtensions, the same groups its completion sources list).
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,6 @@
-// Missing own type written from its callers: where the usage log of this process is written. The log
-// file's name carries the marker that the purge looks for and the creation time in ticks just
-// before the extension, which the purge reads to drop logs older than 28 days.
+// Where the usage log of this process is written. The log file's name carries the marker that the
+// purge looks for and the creation time in ticks just before the extension, which the purge reads
+// to drop logs older than 28 days.
 using System;
 using System.IO;
 using App.Strings;

@@ -1,6 +1,6 @@
-// Missing own types and members written from their callers: the bases of the element rules and the
-// stored sets of the rule classes in Filters.cs (their other halves), which the filter converters
-// (ElementFiltering/FilterConverters.cs) turn into host element filters.
+// The bases of the element rules and the stored sets of the rule classes in Filters.cs (their other
+// halves), which the filter converters (ElementFiltering/FilterConverters.cs) turn into host
+// element filters.
 using System;
 using System.Collections.Generic;
 

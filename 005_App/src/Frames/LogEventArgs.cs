@@ -1,6 +1,5 @@
-// Missing own types written from their callers: a logged message as 005's log listeners and the
-// usage log get it (text in Djv, kind, message), an error record carrying the value it names, and a
-// progress stage.
+// A logged message as 005's log listeners and the usage log get it (text in Djv, kind, message), an
+// error record carrying the value it names, and a progress stage.
 using System;
 
 namespace Frames

@@ -1,7 +1,6 @@
-// Missing own types written from their callers: a chain of points (a barrier line of the route
-// and grain analyses), and a plane or line given by a point and a normal or direction, with the
-// three planes through the origin: Reference (normal Z, the base plane), XAxis (normal X) and
-// YAxis (normal Y).
+// A chain of points (a barrier line of the route and grain analyses), and a plane or line given by
+// a point and a normal or direction, with the three planes through the origin: Reference (normal Z,
+// the base plane), XAxis (normal X) and YAxis (normal Y).
 using System.Collections.Generic;
 
 namespace Geometry

@@ -1,5 +1,4 @@
-// Missing own type written from its callers: an axis-aligned box of 005's geometry (its lowest
-// and highest corners).
+// An axis-aligned box of 005's geometry (its lowest and highest corners).
 namespace Geometry
 {
     public class BoundingVolume

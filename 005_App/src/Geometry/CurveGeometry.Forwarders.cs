@@ -1,7 +1,7 @@
-// Missing member of 005's CurveGeometry.GeometryExtensions (its files stay out as a repeat of part
-// 001's kernel), written from its caller (the space comparison: does a space's box overlap a linked
-// room's box, within a tolerance): it is part 001's GeometryExtensions3.Intersects on boxes, with
-// 005's box and point (BoundingVolume, Point2) as 001's (BoundingBox, Vector3D).
+// The box overlap of 005's CurveGeometry.GeometryExtensions (its files stay out as a repeat of part
+// 001's kernel) for the space comparison (does a space's box overlap a linked room's box, within a
+// tolerance): part 001's GeometryExtensions3.Intersects on boxes, with 005's box and point
+// (BoundingVolume, Point2) as 001's (BoundingBox, Vector3D).
 using Geometry;
 
 namespace CurveGeometry

@@ -1,7 +1,7 @@
-// Missing members of 005's CurveGeometry.GeometryExtensions (its files stay out as a repeat of part
-// 001's kernel), written from their caller, the route planner's search (RoutePlanner.cs: step
-// back along a placement's leader, keep it off its element's outline and its bounds, measure
-// boxes along the grid axes). Outlines are closed chains of points in the plane (X, Y).
+// Members of 005's CurveGeometry.GeometryExtensions (its files stay out as a repeat of part 001's
+// kernel) that the route planner's search calls (RoutePlanner.cs: step back along a placement's
+// leader, keep it off its element's outline and its bounds, measure boxes along the grid axes).
+// Outlines are closed chains of points in the plane (X, Y).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
-// Missing own type written from its callers: a point of 005's geometry (X, Y, Z; the origin). The
-// difference of two points is the vector between them; a point moved by a vector is a point.
+// A point of 005's geometry (X, Y, Z; the origin). The difference of two points is the vector
+// between them; a point moved by a vector is a point.
 namespace Geometry
 {
     public class Point2

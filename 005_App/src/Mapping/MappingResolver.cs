@@ -1,5 +1,5 @@
-// Missing own type written from its callers: the display name of a family type (family and type
-// name in the string table's format; the format is hidden, so the placeholder stands here).
+// The display name of a family type (family and type name in the string table's format; the format
+// is hidden, so the placeholder stands here).
 namespace Mapping
 {
     public static partial class MappingResolver

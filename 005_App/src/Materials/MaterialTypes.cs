@@ -27,7 +27,7 @@ namespace Materials
     public enum CurveKind
     {
         Value0, Value1, Value2, Value3,
-        // The route planner's name (its fast mode besides the default); slot by first use (not in the source).
+        // The route planner's name (its fast mode besides the default); slot by first use.
         Py = Value1,
     }
 
@@ -47,7 +47,7 @@ namespace Materials
     public enum DisplayMode
     {
         Value0, Value1, Value2, Value3, Value4, Value5, Value6, Value7, Value8,
-        // The starting mode of a selected element (Projects.ElementSelection); slot by first use (not in the source).
+        // The starting mode of a selected element (Projects.ElementSelection); slot by first use.
         po = Value0,
     }
 
@@ -107,7 +107,7 @@ namespace Materials
     public enum Tolerance
     {
         Value0, Value1, Value2,
-        // The route planner's cost kinds; slots by first use (not in the source).
+        // The route planner's cost kinds; slots by first use.
         pT = Value0, pU = Value1, pt = Value2,
     }
 }

@@ -1,10 +1,9 @@
-// Missing own types written from their callers (CurveIntersections/RoutePlanner.cs, the route and
-// tag-placement search): a placement candidate (Fragment) with its shape and its state, the
-// elements it belongs to (Sample, CurveInfo, CurveSettings), the search network and its settings.
-// Only the members the search calls; their obfuscated names are the callers'. Part 001 holds the
-// same model under readable names (Diagram.Model ElementNode Owner/Transform/Style/Children,
-// Metrics3's five measures and sets, Metrics4), but 005 keeps its own owner interface
-// (IMaterialProperties), so the two cannot be one class.
+// The model of the route and tag-placement search (CurveIntersections/RoutePlanner.cs): a placement
+// candidate (Fragment) with its shape and its state, the elements it belongs to (Sample, CurveInfo,
+// CurveSettings), the search network and its settings, with the members the search calls. Part 001
+// holds the same model under readable names (Diagram.Model ElementNode
+// Owner/Transform/Style/Children, Metrics3's five measures and sets, Metrics4), but 005 keeps its
+// own owner interface (IMaterialProperties), so the two cannot be one class.
 using System.Collections.Generic;
 using Geometry;
 

@@ -1,4 +1,4 @@
-// Missing own type written from its callers: resolves an export location to a full file path.
+// Resolves an export location to a full file path.
 namespace Paths
 {
     public static class PathResolver

@@ -1,6 +1,6 @@
-// Missing own types written from their callers (App/ActivityReport/Registry.cs GetItemType): the
-// kinds of catalogue entries read from the cache. The registry only keys menu entries by them
-// (MenuEntry.DqC); the menu nodes they stand for are not in this part.
+// The kinds of catalogue entries read from the cache (App/ActivityReport/Registry.cs GetItemType).
+// The registry only keys menu entries by them (MenuEntry.DqC); the menu nodes they stand for are
+// not in this part.
 namespace Plugin
 {
     public class FieldItem { }

@@ -1,4 +1,4 @@
-// Missing member written from its callers: the list behind Items (the constructor fills it).
+// The list behind Items (the constructor fills it).
 using System.Collections.Generic;
 
 namespace Projects

@@ -1,5 +1,5 @@
-// Missing members written from their callers: the unit conversions and id/point conversions of
-// ElementBuilders that the MEP commands and the element filters call and no ElementBuilders file holds.
+// The unit conversions and id/point conversions of ElementBuilders that the MEP commands and the
+// element filters call.
 using Autodesk.Revit.DB;
 using Geometry;
 

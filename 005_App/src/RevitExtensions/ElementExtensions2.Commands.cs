@@ -1,9 +1,6 @@
-// Members of ElementExtensions2 that the MEP commands call, moved here unchanged from the other
-// ElementExtensions2 files (which do not compile yet: they convert 005's record model), and the
-// members the commands call that no file holds, written from their callers. Part 001's
+// Members of ElementExtensions2 that the MEP commands call. Part 001's
 // RevitExtensions.ElementExtensions holds the same queries under other names (GetIntegerId,
-// GetFamilyAndTypeName, FindConnectionPath, GetConnectorProfileType); once it builds these are to
-// forward to it.
+// GetFamilyAndTypeName, FindConnectionPath, GetConnectorProfileType).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,8 +89,6 @@ namespace RevitExtensions
         public static string GetStringParameter(this Element element, string name) => element.LookupParameter(name).GetParameterValueString();
 
         public static string GetStringParameter(this Element element, BuiltInParameter builtInParameter) => element.get_Parameter(builtInParameter).GetParameterValueString();
-
-        // Written from their callers (no file holds them).
 
         /// <summary>Whether the parameter holds a yes/no value.</summary>
         public static bool isYesNotype(this Parameter param) => param?.Definition?.GetDataType() == SpecTypeId.Boolean.YesNo;

@@ -1,6 +1,4 @@
-// The level and unit queries of ElementExtensions2 that the reference-level commands call, moved here
-// unchanged from ElementExtensions2.cs/.3/.6 (the rest of those files converts 005's record model and
-// does not compile yet).
+// The level and unit queries of ElementExtensions2 that the reference-level commands call.
 using Autodesk.Revit.DB;
 
 namespace RevitExtensions

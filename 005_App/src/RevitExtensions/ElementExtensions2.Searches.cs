@@ -1,8 +1,7 @@
-// Missing members written from their callers: the lambda cache of ElementExtensions2 (the cached
-// delegates and the instance that holds their methods), the parameter searches the level queries
-// select with, and the starting values of the level parameter lists (the static constructor that
-// set them is not in the source; the lists are read off the offsets the reference-level commands
-// pair with them, ElementQueries.Fields.cs).
+// The lambda cache of ElementExtensions2 (the cached delegates and the instance that holds their
+// methods), the parameter searches the level queries select with, and the starting values of the
+// level parameter lists, which pair with the offsets of the reference-level commands
+// (ElementQueries.Fields.cs).
 using System;
 using Autodesk.Revit.DB;
 

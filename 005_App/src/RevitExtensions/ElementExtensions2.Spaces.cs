@@ -1,6 +1,5 @@
-// GetAreaStatus, moved here unchanged from ElementExtensions2.6.cs (the rest of that file converts
-// 005's record model and does not compile yet), with Get8Points, written from its caller (the
-// space comparison boxes a linked room by its eight corners).
+// GetAreaStatus of ElementExtensions2, with Get8Points (the space comparison boxes a linked room by
+// its eight corners).
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;

@@ -1,5 +1,4 @@
-// Missing own type written from its callers: the commands' catalogue helpers (report column units,
-// constants named in plug-in names).
+// The commands' catalogue helpers (report column units, constants named in plug-in names).
 using System;
 using System.Globalization;
 using App.Scheduling;

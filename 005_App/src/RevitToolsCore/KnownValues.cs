@@ -1,6 +1,6 @@
-// Missing own type written from its callers: the running application as the commands name it.
-// ConstantGroup is the start's application object (part 001's RevitApplication.Current): its UI
-// application, its progress tracker and its settings store (PaneRegistry).
+// The running application as the commands name it. ConstantGroup is the start's application object
+// (part 001's RevitApplication.Current): its UI application, its progress tracker and its settings
+// store (PaneRegistry).
 using Autodesk.Revit.UI;
 using Families;
 using Geometry5;

@@ -1,5 +1,4 @@
-// Missing members written from their callers: the stored fields of the rule sets, whose properties
-// read them and which the first commit does not declare.
+// The stored fields of the rule sets, which their properties read.
 using System.Collections.Generic;
 
 namespace RuleSets

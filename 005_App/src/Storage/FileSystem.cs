@@ -1,6 +1,5 @@
-// Missing own type written from its callers: the base of 005's table adapters. Categories.ExcelConverter
-// overrides reading and writing; a source is a DataModel.ElementCriterion (table, sheet or typed
-// reference, or a group of them).
+// The base of 005's table adapters. Categories.ExcelConverter overrides reading and writing; a
+// source is a DataModel.ElementCriterion (table, sheet or typed reference, or a group of them).
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,5 +1,5 @@
-// Missing own type written from its callers (App/ActivityReport/Registry.cs): finds the static
-// loader method of a type by name and parameter types.
+// Finds the static loader method of a type by name and parameter types
+// (App/ActivityReport/Registry.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;

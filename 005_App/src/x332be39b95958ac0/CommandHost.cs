@@ -1,5 +1,5 @@
-// Missing own type written from its callers: JSON text of an object (usage log lines, snapshots)
-// and back; the text names the object's type, so it reads back as the type it was written from.
+// JSON text of an object (usage log lines, snapshots) and back; the text names the object's type,
+// so it reads back as the type it was written from.
 using Newtonsoft.Json;
 
 namespace x332be39b95958ac0

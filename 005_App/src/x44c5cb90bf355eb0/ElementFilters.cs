@@ -1,9 +1,8 @@
-// Missing own type written from its callers: the element query engine of the rule sets. Criteria
-// held as ModelOptions are run like part 001's RevitDocumentExtensions.CollectElementsInScope: the
-// documents of their scope (Context), closed user worksets and secondary design options left out,
-// every rule turned into a host filter by ElementFiltering.FilterConverters, then the Provider rule
-// and, unless asked for, no nested family instances. Other criteria keep the document's elements
-// they match.
+// The element query engine of the rule sets. Criteria held as ModelOptions are run like part 001's
+// RevitDocumentExtensions.CollectElementsInScope: the documents of their scope (Context), closed
+// user worksets and secondary design options left out, every rule turned into a host filter by
+// ElementFiltering.FilterConverters, then the Provider rule and, unless asked for, no nested family
+// instances. Other criteria keep the document's elements they match.
 using System.Collections.Generic;
 using System.Linq;
 using App.Lookups;

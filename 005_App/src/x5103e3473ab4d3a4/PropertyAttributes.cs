@@ -1,6 +1,5 @@
-// Missing own types written from their callers: the tags that 005's records put on their properties
-// for tables and property views ([Exposed], [Hidden], [ReadOnly], [Key], ...). The callers only
-// attach them; none carries data.
+// The tags that 005's records put on their properties for tables and property views ([Exposed],
+// [Hidden], [ReadOnly], [Key], ...). The callers only attach them; none carries data.
 using System;
 
 namespace x5103e3473ab4d3a4

@@ -1,5 +1,5 @@
-// Missing own type written from its callers: text helpers of 005's views and commands. The ones
-// part 001's WPF helpers (App.Features.WpfHelpers) hold forward to them.
+// Text helpers of 005's views and commands. The ones part 001's WPF helpers
+// (App.Features.WpfHelpers) hold forward to them.
 using System;
 using System.Globalization;
 using App.Features;

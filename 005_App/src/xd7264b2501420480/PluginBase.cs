@@ -1,6 +1,6 @@
-// Missing own type written from its callers (Plugin/gQ.Functions.cs): the base of a plug-in
-// descriptor: icon, id, name, vendor, description, priority and the menu entries it lists; the
-// first use refreshes the plug-in registry (its twins: 003 Ui.Binding.ComponentBase, 001 NodeBase).
+// The base of a plug-in descriptor (Plugin/gQ.Functions.cs): icon, id, name, vendor, description,
+// priority and the menu entries it lists; the first use refreshes the plug-in registry (its twins:
+// 003 Ui.Binding.ComponentBase, 001 NodeBase).
 using System;
 using System.Collections.Generic;
 using System.Drawing;

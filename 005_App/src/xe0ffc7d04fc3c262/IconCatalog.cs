@@ -1,5 +1,5 @@
-// Missing own type written from its callers: the icons of the plug-in menu and registry. The
-// images are not in the source: each icon is a blank 16x16 placeholder, made on first use.
+// The icons of the plug-in menu and registry. The images are not in the source: each icon is a
+// blank 16x16 placeholder, made on first use.
 using System.Drawing;
 
 namespace xe0ffc7d04fc3c262

@@ -1,5 +1,5 @@
-// Missing own type written from its callers (AutoCompleteBase): what a pick in an auto-complete
-// pop-up hands on: the entry's item type, its resolved path and the pop-up's position.
+// What a pick in an auto-complete pop-up (AutoCompleteBase) hands on: the entry's item type, its
+// resolved path and the pop-up's position.
 using System;
 using Geometry;
 

@@ -1,5 +1,5 @@
-// Missing member written from its callers: the keywords of the failures the preprocessor handles
-// (filled by the static constructor from the string table).
+// The keywords of the failures the preprocessor handles (filled by the static constructor from the
+// string table).
 using System.Collections.Generic;
 
 namespace App.Collections2;

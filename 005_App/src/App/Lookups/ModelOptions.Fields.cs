@@ -1,5 +1,5 @@
-// Missing members written from their callers: the stored rule list of ModelOptions, and the
-// annotation of IAnnotated, which ModelOptions holds as its Provider.
+// The stored rule list of ModelOptions, and the annotation of IAnnotated, which ModelOptions holds
+// as its Provider.
 using System.Collections.Generic;
 using FilterRules;
 

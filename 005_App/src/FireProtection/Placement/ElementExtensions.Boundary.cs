@@ -1,6 +1,6 @@
-// GetBoundaryPoints, moved here unchanged from ElementExtensions.cs: it fits the space outline with
-// 005's geometry kernel (CurveGeometry), which stays out as a repeat of part 001's; it waits for the
-// space tools, which are to call 001's kernel.
+// GetBoundaryPoints of ElementExtensions: the space outline fitted with 005's geometry kernel
+// (CurveGeometry). The space tools call the built copy, part 001's
+// App.ReferenceLevels.DocumentHelpers.GetBoundaryPoints.
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;

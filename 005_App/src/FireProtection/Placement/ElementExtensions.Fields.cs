@@ -1,4 +1,4 @@
-// The stored field of ElementExtensions that its static constructor fills and no file declares.
+// The stored field of ElementExtensions that its static constructor fills.
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 

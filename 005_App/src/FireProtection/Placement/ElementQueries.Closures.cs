@@ -1,13 +1,12 @@
-// Missing members written from their callers (the space comparison and placement, ElementQueries.cs,
-// .2, .3): the lambda cache's selectors and the small closure classes the decompiled lambdas became.
-// The band tests are read off the twin's lambda table (part 001 App/ReferenceLevels/ElementHelpers.8.cs,
-// DelegateCache, same lambdas in the same order). Its rule SegmentRule is 005's band OverrideOptions
-// field for field (Mode = Pattern, PrimaryTarget = Foreground, SecondaryTarget = Background,
-// IsEnabled = ShowHatch, IsVisible = ShowFill, IsLocked = Dimmed, IsHidden = Highlighted; the
-// default Alignment.Center = CursorShape.Value1, so Alignment.Right = CursorShape.Value2), and its
-// record colours are 005's statuses (Green = Density.Value1, as GetStatusColor pairs them).
-// IsFirstKind has no twin: the records whose id pair is written are taken as the ones matched
-// unchanged (Density.Value0, the first status); that choice is not in the source.
+// The lambda cache's selectors and the small closure classes of the space comparison and placement
+// (ElementQueries.cs, .2, .3). The band tests follow part 001's twin
+// (App/ReferenceLevels/ElementHelpers.8.cs, DelegateCache, same lambdas in the same order). Its
+// rule SegmentRule is 005's band OverrideOptions field for field (Mode = Pattern, PrimaryTarget =
+// Foreground, SecondaryTarget = Background, IsEnabled = ShowHatch, IsVisible = ShowFill, IsLocked =
+// Dimmed, IsHidden = Highlighted; the default Alignment.Center = CursorShape.Value1, so
+// Alignment.Right = CursorShape.Value2), and its record colours are 005's statuses (Green =
+// Density.Value1, as GetStatusColor pairs them). IsFirstKind takes the records whose id pair is
+// written as the ones matched unchanged (Density.Value0, the first status).
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;

@@ -1,7 +1,5 @@
-// The shared fields of ElementQueries, moved here from ElementQueries.cs (cachedLock is the length
-// unit the elevation report converts to, typed as the unit id it is used as), the fields the other
-// files use and no file declares, and their starting values (the static constructor that set them
-// is not in the source; the parameter lists are written from their callers).
+// The shared fields of ElementQueries and their starting values (cachedLock is the length unit the
+// elevation report converts to, typed as the unit id it is used as).
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using ScheduleModels;

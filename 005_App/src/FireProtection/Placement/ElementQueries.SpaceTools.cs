@@ -1,6 +1,6 @@
-// Missing members of the space tools written from their callers (ElementQueries.4.cs, .11.cs) and
-// part 001's twin (App/ReferenceLevels/ElementHelpers.3.cs, .8.cs): decompiler-named lambdas and the
-// colour conversion of the space colour overrides.
+// Members of the space tools (ElementQueries.4.cs, .11.cs), as part 001's twin holds them
+// (App/ReferenceLevels/ElementHelpers.3.cs, .8.cs): the methods of their lambdas and the colour
+// conversion of the space colour overrides.
 using RoomData;
 
 namespace FireProtection.Placement

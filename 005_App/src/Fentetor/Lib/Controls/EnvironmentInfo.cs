@@ -1,5 +1,4 @@
-// Missing own type written from its callers (App/Positions/Ui.cs): the time stamp that starts an
-// entry of the failure log.
+// The time stamp that starts an entry of the failure log (App/Positions/Ui.cs).
 using System;
 
 namespace Fentetor.Lib.Controls

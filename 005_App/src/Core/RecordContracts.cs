@@ -1,6 +1,6 @@
-// Missing own types written from their callers: interfaces that 005's records and rules list in
-// their base lists and that no caller reads a member through. Where callers name one interface
-// under two namespaces, the second derives from the first.
+// Interfaces that 005's records and rules list in their base lists and that no caller reads a
+// member through. Where callers name one interface under two namespaces, the second derives from
+// the first.
 namespace x1fdc9f931fe6afce
 {
     public interface IComparableRecord { }

@@ -1,7 +1,7 @@
-// Missing own types written from their callers: the records of the view tag-placement engine
-// (Projects/Info089Lib.cs, FailureHandling2/ElementQueryHelpers.cs, Projects/ProjectContext.cs)
-// name these types as list items, bases and keys; no built line reads a member of them, so they
-// hold none (the engine that reads them, App/Collections2, is out of the build).
+// The records of the view tag-placement engine (Projects/Info089Lib.cs,
+// FailureHandling2/ElementQueryHelpers.cs, Projects/ProjectContext.cs) name these types as list
+// items, bases and keys; no built line reads a member of them, so they hold none (the engine that
+// reads them, App/Collections2, is out of the build).
 namespace Materials
 {
     /// <summary>A legend entry of a view (ElementLists.Entries).</summary>

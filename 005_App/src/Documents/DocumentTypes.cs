@@ -1,5 +1,5 @@
-// Missing own types written from their callers: the usage log's change notice, a column of a
-// generated row type, and an entry of the plug-in menu (type, icon, display name, path, key).
+// The usage log's change notice, a column of a generated row type, and an entry of the plug-in menu
+// (type, icon, display name, path, key).
 using System;
 using System.Drawing;
 using Core;

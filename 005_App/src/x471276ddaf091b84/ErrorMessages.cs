@@ -1,5 +1,5 @@
-// Missing own type written from its callers (Guards, Nodes): the message table of the argument
-// guards. Its data is not in the source: each message returns its own name as a placeholder.
+// The message table of the argument guards (Guards, Nodes). Its data is not in the source: each
+// message returns its own name as a placeholder.
 namespace x471276ddaf091b84
 {
     internal static class ErrorMessages

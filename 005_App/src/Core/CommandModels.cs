@@ -1,6 +1,6 @@
-// Missing own types written from their callers: the contracts that the command settings (pipe
-// and duct insulation networks, room display, script descriptors) list in their base lists, and the
-// unit description of a report column.
+// The contracts that the command settings (pipe and duct insulation networks, room display, script
+// descriptors) list in their base lists, the unit description of a report column, and the
+// namespaces the commands' files import that hold no built type.
 using Autodesk.Revit.DB;
 
 namespace App.Owners

@@ -1,6 +1,5 @@
-// Missing own types written from their callers: the markers of the analytics records, and the
-// builder of a name tree (one level per name segment, the item at its last segment) with its
-// trimmer (drops branches that hold no item).
+// The markers of the analytics records, and the builder of a name tree (one level per name segment,
+// the item at its last segment) with its trimmer (drops branches that hold no item).
 using System.Collections.Generic;
 using System.Linq;
 
