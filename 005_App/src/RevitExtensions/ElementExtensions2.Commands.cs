@@ -1,9 +1,6 @@
-// Members of ElementExtensions2 that the MEP commands call, moved here unchanged from the other
-// ElementExtensions2 files (which do not compile yet: they convert 005's record model), and the
-// members the commands call that no file holds, written from their callers. Part 001's
+// Members of ElementExtensions2 that the MEP commands call. Part 001's
 // RevitExtensions.ElementExtensions holds the same queries under other names (GetIntegerId,
-// GetFamilyAndTypeName, FindConnectionPath, GetConnectorProfileType); once it builds these are to
-// forward to it.
+// GetFamilyAndTypeName, FindConnectionPath, GetConnectorProfileType).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -93,8 +90,6 @@ namespace RevitExtensions
 
         public static string GetStringParameter(this Element element, BuiltInParameter builtInParameter) => element.get_Parameter(builtInParameter).GetParameterValueString();
 
-        // Written from their callers (no file holds them).
-
         /// <summary>Whether the parameter holds a yes/no value.</summary>
         public static bool isYesNotype(this Parameter param) => param?.Definition?.GetDataType() == SpecTypeId.Boolean.YesNo;
 
@@ -109,8 +104,9 @@ namespace RevitExtensions
         public static List<Connector> GetConnectors(this Element element) => ElementExtensions.GetConnectors(element) ?? new List<Connector>();
 
         /// <summary>
-        /// The elements joined to the element's connectors, each once; along a curve they come in
-        /// the order of their connectors from its start to its end.
+        /// The elements joined to the element's connectors, each once; a connector joined to
+        /// nothing gives the element itself. Along a curve they come in the order of their
+        /// connectors from its start to its end.
         /// </summary>
         public static List<Element> GetConnectedElements(this Element element)
         {
@@ -124,9 +120,13 @@ namespace RevitExtensions
             }
             var connected = new List<Element>();
             foreach (Connector connector in connectors)
+            {
+                if (!connector.IsConnected && !connected.Any(e => e.Id == element.Id))
+                    connected.Add(element);
                 foreach (Connector other in connector.AllRefs)
                     if (other.Owner != null && other.Owner.Id != element.Id && !connected.Any(e => e.Id == other.Owner.Id))
                         connected.Add(other.Owner);
+            }
             return connected;
         }
 
