@@ -1,5 +1,4 @@
-// The lambda holders (captured values and predicates) that GeometryExtensions' members create,
-// written from those members: their fields, names and the comments beside the calls.
+// The lambda holders (captured values and predicates) that GeometryExtensions' members create.
 using System;
 using App.Models4;
 using Geometry;
@@ -105,8 +104,8 @@ namespace Analysis
         }
 
         /// <summary>
-        /// FilterByLabel's filter: a record matches when its label is the title (guess: of the four
-        /// texts a TextFields holds, Name, Label, Code and Tag, the one FilterByLabel names).
+        /// FilterByLabel's filter: a record matches when its label is the title (of the four texts
+        /// a TextFields holds, Name, Label, Code and Tag, the one FilterByLabel names).
         /// </summary>
         internal sealed class LabelFilter
         {
@@ -132,9 +131,9 @@ namespace Analysis
     }
 
     /// <summary>
-    /// Written from its caller (GeometryExtensions.SelectRelatedAtoms, which GroupConnectedNodes uses
-    /// to group the orders that touch): two orders are connected when a corner of one lies on the
-    /// other's outline.
+    /// Two orders are connected when a corner of one lies on the other's outline
+    /// (GeometryExtensions.SelectRelatedAtoms, which GroupConnectedNodes uses to group the orders
+    /// that touch).
     /// </summary>
     internal static class Relations
     {

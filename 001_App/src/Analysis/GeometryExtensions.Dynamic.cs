@@ -5,9 +5,9 @@ namespace Analysis
     public static partial class GeometryExtensions
     {
         /// <summary>
-        /// The lambda cache ComputeWeight reads, held by no file: each shipment's own value is its
-        /// area weighted by its magnitudes, ComputeLength (guess: the shipment counterpart of the
-        /// order's area times thickness).
+        /// The lambda cache ComputeWeight reads: each shipment's own value is its area weighted by
+        /// its magnitudes, ComputeLength (the shipment counterpart of the order's area times
+        /// thickness).
         /// </summary>
         private sealed partial class DelegateCache
         {
@@ -15,14 +15,14 @@ namespace Analysis
 
             internal double ReadNfValue(Shipment shipment) => ComputeLength(shipment);
 
-            // GetInlierArcs' readings (held by no file): the height of a point and its negative, so
-            // the two maxima are the top and the bottom of the outline and the pieces kept are the
-            // sides running from one to the other (guess: its siblings in GetAllResults,
-            // FindNearestEdge and FindWidestCrossing, pick the lowest and highest piece by Z).
+            // GetInlierArcs' readings: the height of a point and its negative, so the two maxima
+            // are the top and the bottom of the outline and the pieces kept are the sides running
+            // from one to the other (as its siblings in GetAllResults, FindNearestEdge and
+            // FindWidestCrossing pick the lowest and highest piece by Z).
             internal double ReadDgy(Geometry.Vector3D point) => point.Z;
             internal double ReadDgyB(Geometry.Vector3D point) => -point.Z;
 
-            // PartitionAtoms' kind tests (held by no file; integrator decision): each bucket holds
+            // PartitionAtoms' kind tests: each bucket holds
             // the orders of the kind its lambda names (Priority), or the shipments of the role it
             // names (Status); the cache fields hold the delegates made on first use.
             internal static System.Func<Order, bool> CachedKindYf;

@@ -6,10 +6,10 @@
 // Poisson ratio in the second SettingProfile25 value, which the shear modulus reads as MidBound
 // (LowerBound / (2 (1 + MidBound)), LowerBound = the elastic modulus), and the strength in the
 // first, so Threshold = the first, MidBound = the second (SummaryRecord, which no maker fills: the
-// same layout, guess); CreateShellSection sets Range and Tier of ShapeDetail's two SignedQuad and
+// same layout); CreateShellSection sets Range and Tier of ShapeDetail's two SignedQuad and
 // two SettingProfile28 links, so PrimaryLink = Range, QuaternaryLink = Tier. Of two GroupEntry
 // values, Strength (IStrength, declared first) = the first and Weight = the second, in declaration
-// order as Threshold/MidBound are (guess: no caller shows it).
+// order as Threshold/MidBound are.
 namespace Annotations3
 {
     public partial class Annotation

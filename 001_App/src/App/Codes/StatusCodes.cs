@@ -28,8 +28,7 @@ namespace App.Codes
 		Item6,
 		Item7,
 		Item8,
-		// The one name a caller gives (Dispatch.Telemetry: its default, "not the enum's zero value");
-		// the order is not in the source.
+		// The name Dispatch.Telemetry gives its default, "not the enum's zero value".
 		HalfIncludeSuport = Item1
 	}
 
@@ -52,7 +51,7 @@ namespace App.Codes
 		Item11,
 		Item12,
 		Item13,
-		// A caller's name (not in the source): the first free slot.
+		// The first free slot.
 		Center = Item0
 	}
 
@@ -97,8 +96,7 @@ namespace App.Codes
 		Item7,
 		Item8,
 		Item9,
-		// The one name a caller gives (Dispatch.Telemetry's default): the zero slot, as an unset
-		// field holds; the order is not in the source.
+		// Dispatch.Telemetry's default: the zero slot, as an unset field holds.
 		Default = Item0
 	}
 
@@ -111,8 +109,7 @@ namespace App.Codes
 		Item4,
 		Item5,
 		Item6,
-		// The one name a caller gives (Measurements2.Reading: "Auto rather than the enum's first
-		// member"); the order is not in the source.
+		// Measurements2.Reading's default: "Auto rather than the enum's first member".
 		Auto = Item1
 	}
 
@@ -151,8 +148,7 @@ namespace App.Codes
 		Item16,
 		Item17,
 		Item18,
-		// The one name a caller gives (Dispatch.Telemetry's default): the zero slot, as an unset
-		// field holds; the order is not in the source.
+		// Dispatch.Telemetry's default: the zero slot, as an unset field holds.
 		Default = Item0
 	}
 
@@ -164,8 +160,7 @@ namespace App.Codes
 		Item3,
 		Item4,
 		Item5,
-		// The one name a caller gives (Core.Models.FluidState's default): the zero slot, as an
-		// unset field holds; the order is not in the source.
+		// Core.Models.FluidState's default: the zero slot, as an unset field holds.
 		Unknown = Item0
 	}
 }

@@ -15,9 +15,9 @@ namespace App.Conditions
 {
     /// <summary>
     /// The engine of the condition graph (App.Graph): comparisons under a ChoiceSlot, member paths
-    /// on any object, and the type, list, range, value and option-group conditions. Written from
-    /// its callers (ObjectExtensions, the parameter lists of the start, RevitHelpers, Mapping); its
-    /// rules are those of the same engine in part 003 (Builders/ComparisonExtensions.cs).
+    /// on any object, and the type, list, range, value and option-group conditions, for
+    /// ObjectExtensions, the parameter lists of the start, RevitHelpers and Mapping; its rules are
+    /// those of the same engine in part 003 (Builders/ComparisonExtensions.cs).
     /// </summary>
     public static class ConditionEvaluator
     {

@@ -1,17 +1,16 @@
 namespace App.Contracts2
 {
     /// <summary>
-    /// Written from its implementers (App.Ordering.OrderedRecord and App.Measurements.MeasurementRecord
-    /// name it in their base lists; nothing reads a member of it through this name): a marker of the
-    /// ordered measurement records.
+    /// A marker of the ordered measurement records (App.Ordering.OrderedRecord and
+    /// App.Measurements.MeasurementRecord); nothing reads a member of it through this name.
     /// </summary>
     public interface IMeasureRecord : IOrderable, App.Contracts3.IRecord, System.IComparable<IOrderable>, App.Contracts3.IDescribed
     {
     }
 
     /// <summary>
-    /// Written from its one caller (App.Ordering.OrderedGroup names it as its base class; nothing
-    /// reads a member of it): the base of the ordered record groups.
+    /// The base of the ordered record groups (App.Ordering.OrderedGroup); nothing reads a member
+    /// of it.
     /// </summary>
     public abstract class MeasureCollectionBase<TMember> where TMember : IOrderable
     {

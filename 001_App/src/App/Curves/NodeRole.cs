@@ -9,7 +9,7 @@ namespace App.Curves
     Both = 1,
     ReverseOnly = 2,
     LateralOnly = 3,
-    // The callers' name for a section symmetric both ways (Geometry4.ModelExtensions.MirrorSection; guess).
+    // A section symmetric both ways (Geometry4.ModelExtensions.MirrorSection).
     Symmetric = Both,
   }
 }

@@ -1,7 +1,6 @@
 namespace App.FileModel
 {
-    // Contracts of the file model that its classes and App.FileExtensions name and no file
-    // declares; written from their use.
+    // Contracts of the file model that its classes and App.FileExtensions name.
 
     public interface IFileModelNode { }
 

@@ -9,8 +9,8 @@ using Mechanics;
 namespace App.Geometry
 {
     /// <summary>
-    /// Members of GeometryExtensions that its methods use and no file held: the lambda cache, the
-    /// closure classes of the polygon booleans and the plane fits under the names they are called by.
+    /// Members of GeometryExtensions that its methods use: the lambda cache, the closure classes
+    /// of the polygon booleans and the plane fits under the names they are called by.
     /// </summary>
     public static partial class GeometryExtensions
     {

@@ -9,7 +9,7 @@ using Mechanics;
 namespace App.Geometry
 {
     /// <summary>
-    /// Members of GeometryExtensions2 that its methods use and no file held: the per-type transform
+    /// Members of GeometryExtensions2 that its methods use: the per-type transform
     /// overloads behind xd2d68041b53daa75, the lambda
     /// cache and the closure classes of the reflect, rebase, clip and normalize methods.
     /// </summary>

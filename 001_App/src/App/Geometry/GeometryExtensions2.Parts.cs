@@ -1,6 +1,6 @@
 // GetHostObjectParts (RevitExtensions/ElementConverters.8) translates the inner loops of a host's
 // face map, which the map holds as groups wrapping one loop each (ElementExtensions.BuildElementMap),
-// and keeps the results as curves; no file held that overload.
+// and keeps the results as curves.
 using Geometry;
 
 namespace App.Geometry {

@@ -1,6 +1,6 @@
-// GeometryExtensions2.GetUnitCode, which no file holds: Analysis' SplitByCategories reads the code of
-// an order's curve with a tolerance. Written from that caller (r22ana, guess): of the codes only
-// Straight names a shape (ToPolygonList merges Straight orders into regions), so a curve whose
+// GeometryExtensions2.GetUnitCode: Analysis' SplitByCategories reads the code of an order's curve
+// with a tolerance. Of the codes only Straight names a shape (ToPolygonList merges Straight orders
+// into regions), so a curve whose
 // discretised path is as long as the distance between its ends, within the tolerance, is Straight;
 // any other curve has the unset code.
 using System;

@@ -1,5 +1,5 @@
-// Member of GeometryExtensions3 that RevitExtensions/ElementConverters.7.cs calls and no file held:
-// the boundaries of a surface, each to become one host curve loop of a filled region.
+// Member of GeometryExtensions3 that RevitExtensions/ElementConverters.7.cs calls: the boundaries
+// of a surface, each to become one host curve loop of a filled region.
 using System.Collections.Generic;
 using System.Linq;
 using Geometry;

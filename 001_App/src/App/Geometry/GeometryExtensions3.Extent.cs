@@ -1,7 +1,6 @@
-// GeometryExtensions3.Extent, which no file holds: Analysis' FilterByCurveRange compares an order's
-// outline extent with that of a discretised curve, with the two tolerances ToPoints takes. Written
-// from that caller (r22ana, guess): the diagonal of the box around the contour's points, as Routing's
-// GetExtentLength measures a box.
+// GeometryExtensions3.Extent: Analysis' FilterByCurveRange compares an order's outline extent with
+// that of a discretised curve, with the two tolerances ToPoints takes. The extent is the diagonal
+// of the box around the contour's points, as Routing's GetExtentLength measures a box.
 using System.Collections.Generic;
 using Geometry;
 

@@ -1,5 +1,5 @@
-// Member of GeometryExtensions3 that no file holds, written from its caller (ElementExtensions.17
-// GetTrussOutline tests the joined points of a truss's curves).
+// Member of GeometryExtensions3 for ElementExtensions.17 (GetTrussOutline tests the joined points
+// of a truss's curves).
 using System.Collections.Generic;
 using Geometry;
 

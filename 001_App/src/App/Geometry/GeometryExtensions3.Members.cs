@@ -9,7 +9,7 @@ using Mechanics;
 namespace App.Geometry
 {
     /// <summary>
-    /// Members of GeometryExtensions3 that its callers use and no file held: end points, point to
+    /// Members of GeometryExtensions3 that its callers use: end points, point to
     /// curve distances, tangents, the containment and equality overloads under the names the
     /// callers call them by.
     /// </summary>

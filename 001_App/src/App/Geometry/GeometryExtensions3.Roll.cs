@@ -4,8 +4,8 @@ using Geometry;
 namespace App.Geometry
 {
     /// <summary>
-    /// Written from its callers (the record transforms of Geometry4.ModelExtensions, the pipe
-    /// transforms, DynamicBindingHelpers.ToAngle): the orientation of a member about its line.
+    /// The orientation of a member about its line (for the record transforms of
+    /// Geometry4.ModelExtensions, the pipe transforms, DynamicBindingHelpers.ToAngle).
     /// </summary>
     public static partial class GeometryExtensions3
     {

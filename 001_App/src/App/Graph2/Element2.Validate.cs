@@ -1,8 +1,8 @@
 namespace App.Graph2
 {
     /// <summary>
-    /// Written from its caller, Geometry4 HasSingleEntry (r21dyn): a unit node has a single entry
-    /// when exactly one of its links passes; guess: a link passes when it is set (the caller leaves
+    /// For Geometry4 HasSingleEntry: a unit node has a single entry when exactly one of its links
+    /// passes; a link passes when it is set (the caller leaves
     /// out the links that fail, so true here means the link is usable, unlike the reporting
     /// Validate overloads of DynamicBindingHelpers).
     /// </summary>

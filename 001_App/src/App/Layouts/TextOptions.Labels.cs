@@ -1,5 +1,4 @@
-// ILayoutItem.Labels stands in TextOptions as its one list of strings (as in LayoutItems.Labels.cs);
-// out of the build with TextOptions.cs (Direction.Forward: see README).
+// ILayoutItem.Labels stands in TextOptions as its one list of strings (as in LayoutItems.Labels.cs).
 using System.Collections.Generic;
 
 namespace App.Layouts

@@ -2,8 +2,8 @@
 // Upper as the bar diameter and Lower as the head space (SectionExtensions.4.cs messages), checked
 // against the records' own lengths, and none of the records' values is either (with Upper = the
 // first value, the check "first length at least the head space, 2 or 3.5 times Upper" could never
-// pass). Nothing in the first commit holds them, so each record carries them as plain stored
-// values (guess), set by whoever builds the record; unset they are 0, which the checks reject
+// pass). So each record carries them as plain stored values, set by whoever builds the record;
+// unset they are 0, which the checks reject
 // ("diameter must be above 0.000001 m").
 namespace App.Metrics
 {

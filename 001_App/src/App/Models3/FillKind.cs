@@ -9,10 +9,9 @@ namespace App.Models3
     Value1 = 1,
     Value2 = 2,
     Value3 = 3,
-    // Callers' names (not in the source): an unset kind is None.
+    // An unset kind is None.
     None = Value0,
-    // More callers' names (integrator decisions 01:16/04:28): Default the zero slot, the others
-    // the free slots in order of first use.
+    // Default is the zero slot too; the others take the free slots.
     Default = Value0,
     Solid = Value1,
     Beam = Value2,

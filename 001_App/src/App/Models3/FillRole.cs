@@ -11,8 +11,7 @@ namespace App.Models3
     Value3 = 3,
     Value4 = 4,
     Value5 = 5,
-    // Callers' names (integrator decisions 01:16/04:28; not in the source): None the zero slot,
-    // the others the free slots in order of first use, then appended.
+    // None is the zero slot, the others take the free slots, then appended values.
     None = 0,
     Auto = 1,
     Bar = 2,

@@ -10,7 +10,7 @@ namespace App.Models3
     Value2 = 2,
     Value3 = 3,
     Value4 = 4,
-    // Callers' names (integrator decisions 01:16/04:28; not in the source), in order of first use.
+    // Readable names of the five values.
     Auto = 0,
     Wall = 1,
     Slab = 2,

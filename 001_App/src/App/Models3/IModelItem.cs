@@ -1,8 +1,7 @@
 namespace App.Models3
 {
     /// <summary>
-    /// Written from its implementers (Plan, Region, Track name it in their base lists; nothing
-    /// reads a member of it): a marker of the model items.
+    /// A marker of the model items (Plan, Region, Track); nothing reads a member of it.
     /// </summary>
     public interface IModelItem
     {

@@ -17,7 +17,7 @@ namespace App.Models3
     }
 
     // The one curve a sensor or a track holds, under the names the group builder reads them by
-    // (Geometry4.DynamicBindingHelpers.ToGroup(Profile); guess by type: each holds no other curve).
+    // (Geometry4.DynamicBindingHelpers.ToGroup(Profile); each holds no other curve).
     public partial class Sensor
     {
         public virtual global::Geometry.Curve2 dFf => Anchor;

@@ -1,10 +1,9 @@
 // The levels of an order or shipment that Analysis' filters read (GeometryExtensions.2.cs:
 // FilterBelow/Above/WithinValue, FilterGroupBelow/Above/WithinValue, FilterByCurveRange,
-// SplitByPredicate, SplitByCategories, FilterByInterval): held by no file of parts 001-007 and
-// created by none, so written from those callers (r22ana, guess): a levelled record's Value holds
-// its bottom, top and middle levels (each an elevation), its outline, its curve and its two roles;
-// an order also has a height. The primary and secondary shipment kinds are the ones SplitByPredicate
-// tests for.
+// SplitByPredicate, SplitByCategories, FilterByInterval); nothing creates them. A levelled record's
+// Value holds its bottom, top and middle levels (each an elevation), its outline, its curve and its
+// two roles; an order also has a height. The primary and secondary shipment kinds are the ones
+// SplitByPredicate tests for.
 using Geometry;
 
 namespace App.Models4

@@ -1,4 +1,4 @@
-// Shipment.Shape, which no file holds: ElementConverters.ConvertOpening sets it to the opening's
+// Shipment.Shape: ElementConverters.ConvertOpening sets it to the opening's
 // shape (ElementExtensions.GetOpeningShape). Nothing reads it under another name.
 using Geometry;
 

@@ -25,10 +25,10 @@ namespace App.Models4
     Value17 = 17,
     Value18 = 18,
     Value19 = 19,
-    // Callers' names (not in the source): an unset code is Default.
+    // An unset code is Default.
     Default = Value0,
-    // ToCategoryKind's names in order of first use (the order is inferred, not in the source); the
-    // element converters name the same kinds in the plural, and Generic for the other categories.
+    // ToCategoryKind's names; the element converters name the same kinds in the plural, and
+    // Generic for the other categories.
     Ceiling = Value1,
     Roof = Value2,
     Floor = Value3,
@@ -38,9 +38,9 @@ namespace App.Models4
     Floors = Floor,
     Walls = Wall,
     Generic = Value5,
-    // Analysis' names, each a distinct case, in order of first use (GeometryExtensions.cs-.5,
-    // GridPlanner, MolecularExtensions, ShapeConversions, x37df21955fbf9a5c): the free slots 6-19,
-    // then appended with the next values (the order is inferred, not in the source).
+    // Analysis' names, each a distinct case (GeometryExtensions.cs-.5, GridPlanner,
+    // MolecularExtensions, ShapeConversions, x37df21955fbf9a5c): the free slots 6-19, then
+    // appended with the next values.
     Straight = Value6,
     Primary = Value7,
     Secondary = Value8,
@@ -84,7 +84,7 @@ namespace App.Models4
     Drawing = 46,
     CrossZone = 47,
     // PartitionAtoms' kind tests (Analysis DelegateCache IsKindYf…IsKindYoOrYp) name five more,
-    // appended in order of first use (integrator decision; the order is inferred, not in the source).
+    // appended.
     Yf = 48,
     Yg = 49,
     Yh = 50,

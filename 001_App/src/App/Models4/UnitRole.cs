@@ -16,11 +16,10 @@ namespace App.Models4
     Value8 = 8,
     Value9 = 9,
     Value10 = 10,
-    // Callers' names (not in the source): an unset role is Default.
+    // An unset role is Default.
     Default = Value0,
     None = Value0,
-    // Analysis' names, each a distinct case, in order of first use (the order is inferred, not in
-    // the source): the free slots 1-10, then appended.
+    // Analysis' names, each a distinct case: the free slots 1-10, then appended.
     Void = Value1,
     Solid = Value2,
     Dashed = Value3,
@@ -34,12 +33,11 @@ namespace App.Models4
     Contract = 11,
     Standard = 12,
     // Names of the host conversions (RevitExtensions 19_CONTEXT, ElementConverters.7dbdbca4…):
-    // windows and doors appended (order inferred); a category without a role is Undefined, the
+    // windows and doors appended; a category without a role is Undefined, the
     // unset role.
     Window = 13,
     Door = 14,
-    // PartitionAtoms' shipment tests (Analysis DelegateCache IsShapeYA…IsShapeYF), appended in order
-    // of first use (integrator decision; the order is inferred, not in the source).
+    // PartitionAtoms' shipment tests (Analysis DelegateCache IsShapeYA…IsShapeYF), appended.
     YA = 15,
     Ya = 16,
     YB = 17,

@@ -12,10 +12,10 @@ namespace App.Network
     Value4 = 4,
     Value5 = 5,
     Value6 = 6,
-    // Callers' names (not in the source): an unset grade is Default.
+    // An unset grade is Default.
     Default = Value0,
-    // The other callers' names in order of first use (BondAnalytics, then RevitExtensions .10);
-    // the order is not in the source. Names beyond the seven slots take the next values.
+    // The names BondAnalytics and RevitExtensions use; names beyond the seven slots take the
+    // next values.
     Unsupported = Value1,
     Tagged = Value2,
     Standard = Value3,

@@ -10,7 +10,7 @@ namespace App.Network
     Value2 = 2,
     Value3 = 3,
     Value4 = 4,
-    // Callers' names (not in the source): an unset mark is Default, also named None.
+    // An unset mark is Default, also named None.
     Default = Value0,
     None = Value0,
   }

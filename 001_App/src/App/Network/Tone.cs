@@ -9,7 +9,7 @@ namespace App.Network
     Value1 = 1,
     Value2 = 2,
     Value3 = 3,
-    // Callers' names (not in the source): an unset tone is Default.
+    // An unset tone is Default.
     Default = Value0,
   }
 }

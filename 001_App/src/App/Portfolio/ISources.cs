@@ -3,7 +3,7 @@ using App.Contracts3;
 namespace App.Portfolio
 {
   /// <summary>
-  /// Written from its callers: the records that give levels (LevelSet, Charge), whose offsets
+  /// The records that give levels (LevelSet, Charge), whose offsets
   /// ShapeExtensions.OffsetEdgesDynamic picks by runtime type.
   /// </summary>
   public interface ILevelSource : IEntity, IRecord
@@ -11,7 +11,7 @@ namespace App.Portfolio
   }
 
   /// <summary>
-  /// Written from its callers: the records that give positions (Ledger2, Position2, Order, Toggle),
+  /// The records that give positions (Ledger2, Position2, Order, Toggle),
   /// which ShapeExtensions.DiscretizeDynamic picks by runtime type.
   /// </summary>
   public interface IPositionSource : IEntity, IRecord

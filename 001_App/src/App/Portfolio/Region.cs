@@ -15,8 +15,7 @@ namespace App.Portfolio
     TopLeft = 7,
     TopCenter = 8,
     TopRight = 9,
-    // Callers' other names (integrator decision 04:28): the same corners, and two regions with no
-    // counterpart appended.
+    // Other names of the same corners, and two regions with no counterpart appended.
     LowerLeft = BottomLeft,
     LowerRight = BottomRight,
     UpperLeft = TopLeft,

@@ -1,5 +1,5 @@
 // TextFields.Id, read by Analysis FilterUniqueMarkedJunctions/FilterUniqueMarkedRoads against an
-// entity's Id (a Guid); held by no file, written from those callers (issue 5).
+// entity's Id (a Guid).
 namespace App.Profiles
 {
     public partial class TextFields

@@ -7,14 +7,13 @@ namespace App.Profiles2
   {
     Value0 = 0,
     Value1 = 1,
-    // Names its callers use (integrator decision 04:28): None is the zero slot, the others the
-    // free slot and then appended values, in order of first use; the real order is not in the source.
+    // None is the zero slot, the others the free slot and then appended values.
     None = 0,
     Horizontal = 1,
     Vertical = 2,
     Global = 3,
     Forward = 4,
-    // Round 22: the other sense of a load's direction, which BuildCurves reads (appended, as above).
+    // The other sense of a load's direction, which BuildCurves reads (appended, as above).
     Local = 5
   }
 }

@@ -1,22 +1,21 @@
 namespace App.Ranges
 {
     /// <summary>
-    /// Written from its implementer (Node names it first in its base list; nothing reads a
-    /// member of it): a marker of the records that hold a list of members.
+    /// A marker of the records that hold a list of members (Node); nothing reads a member of it.
     /// </summary>
     public interface Rd<T>
     {
     }
 
     /// <summary>
-    /// Written from its implementers (ExtentNode, CompositeNode, PairedNode): a marker.
+    /// A marker of ExtentNode, CompositeNode and PairedNode.
     /// </summary>
     public interface IRanged
     {
     }
 
     /// <summary>
-    /// Written from its implementer (BaseNode): a marker.
+    /// A marker of BaseNode.
     /// </summary>
     public interface RE
     {

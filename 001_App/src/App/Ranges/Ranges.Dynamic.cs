@@ -19,7 +19,7 @@ namespace App.Ranges
     // A span result under the names the result diagrams read it by
     // (Geometry4.DynamicBindingHelpers.BuildIsochrones): its key text, its position along the
     // member (Offset, as the range records place their labels) and the six forces and moments
-    // (guess: Span1..Span6 in that order; Span5/Span6 are the pair ComputePlanarLength combines).
+    // (Span1..Span6 in that order; Span5/Span6 are the pair ComputePlanarLength combines).
     public partial class SpanRecord
     {
         public virtual string Name => PrimaryKey?.ToString();

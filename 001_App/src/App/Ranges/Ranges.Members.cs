@@ -3,8 +3,8 @@
 // else the first unused one in declaration order whose setting attribute matches (a member with
 // no attribute prefers a property with none). ILineShape.LineStyleRef = the record's one AxisSet
 // (Category, from its base; the frame BuildMeshFromSamples lays the offsets in), LineTag = the
-// record's tag (TagLabel = TertiaryKey; guess by name, nothing reads it). IRadialShape.Radius has no
-// property in the records (their six values are the bounds): a plain stored value, 0 unset (guess).
+// record's tag (TagLabel = TertiaryKey, by name; nothing reads it). IRadialShape.Radius has no
+// property in the records (their six values are the bounds): a plain stored value, 0 unset.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

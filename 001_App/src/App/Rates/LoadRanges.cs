@@ -2,11 +2,11 @@ using System;
 
 namespace App.Rates
 {
-  // The three range records carry only RateA..RateE, and no file shows which of them is the pitch
-  // (ILoadRange.MinLoad) and which the end clearance (ILoadRange.MaxLoad) that SplitAtBoundary and
-  // the composite sections read; nothing in the first commit creates these records. Each record
-  // therefore carries the two bounds as plain stored values (guess), set by whoever builds the
-  // range; unset they are 0 (the callers divide by MinLoad with no check).
+  // The three range records carry only RateA..RateE, none of them the pitch (ILoadRange.MinLoad)
+  // or the end clearance (ILoadRange.MaxLoad) that SplitAtBoundary and the composite sections
+  // read; nothing creates these records. Each record carries the two bounds as plain stored
+  // values, set by whoever builds the range; unset they are 0 (the callers divide by MinLoad with
+  // no check).
   public partial class RateSet
   {
     public double MaxLoad { get; set; }

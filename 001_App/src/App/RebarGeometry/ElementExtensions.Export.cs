@@ -11,8 +11,7 @@ using Vector3 = Geometry.Vector3;
 namespace App.RebarGeometry
 {
     /// <summary>
-    /// Members of ElementExtensions that the 2-D view export (GeometryExportContext) calls and no
-    /// file held. Written from the callers.
+    /// Members of ElementExtensions that the 2-D view export (GeometryExportContext) calls.
     /// </summary>
     public static partial class ElementExtensions
     {

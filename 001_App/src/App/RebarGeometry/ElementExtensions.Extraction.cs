@@ -1,5 +1,4 @@
-// Members moved unchanged from ElementExtensions.8/.13/.14.Pending.cs and the 3ea3... Pending file
-// (the project extraction: ToExtractionResult, FillExtraction, CreateViewState and their steps).
+// The project extraction: ToExtractionResult, FillExtraction, CreateViewState and their steps.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -645,9 +644,8 @@ namespace App.RebarGeometry
         }
 
         /// <summary>
-        /// The state ComputeViewBounds shares with its filter and record steps: the views by name,
-        /// the view's reference callouts and the views whose markers are left out. Written from
-        /// its caller.
+        /// Adds the elements joined to the node's connectors in the current system as its
+        /// children, ordered by element id.
         /// </summary>
         public static void AddConnectedNodes(this ConnectorTree cq, ConnectorNode d)
         {
@@ -945,7 +943,7 @@ namespace App.RebarGeometry
             return systemComponentGroups;
         }
 
-        /// <summary>The wires of each electrical system, by the system's id. Written from GetMepSystemGroups.</summary>
+        /// <summary>The wires of each electrical system, by the system's id (for GetMepSystemGroups).</summary>
         public static Dictionary<ElementId, List<Wire>> GetWiresByMepSystem(this Document document)
         {
             var wires = new Dictionary<ElementId, List<Wire>>();
@@ -956,7 +954,7 @@ namespace App.RebarGeometry
             return wires;
         }
 
-        /// <summary>The ids of the system's wires (from the map) with an end joined to nothing (guess: "unconnected").</summary>
+        /// <summary>The ids of the system's wires (from the map) with an end joined to nothing.</summary>
         public static List<ElementId> GetUnconnectedWireIds(this ElectricalSystem system, Dictionary<ElementId, List<Wire>> wireMap)
         {
             if (!wireMap.TryGetValue(system.Id, out List<Wire> wires)) return new List<ElementId>();

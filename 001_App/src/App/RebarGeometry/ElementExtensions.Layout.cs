@@ -6,7 +6,7 @@ namespace App.RebarGeometry
     {
         /// <summary>
         /// The value an entity holds under a key in its string-keyed values (Attributes2), as
-        /// text; null when it holds none. Written from its caller (HasEntries).
+        /// text; null when it holds none (for HasEntries).
         /// </summary>
         public static string GetValue(this EntityBase entity, string key)
         {

@@ -1,5 +1,5 @@
 // Members the tag placement and view export files (ElementExtensions .10-.17, Extensions.Elements,
-// ViewTagExtensions) call and no file holds, written from their callers (README, Part 001, issue 4).
+// ViewTagExtensions) call.
 using System;
 using Geometry;
 

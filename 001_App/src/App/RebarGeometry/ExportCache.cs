@@ -8,7 +8,7 @@ namespace App.RebarGeometry
     /// What the 2-D view export reads before it walks a view (GeometryExportContext's constructor):
     /// the export settings, the ids of the elements to export per document path, the tolerance
     /// below which linked segments are merged, and the categories exported as faces and as curves
-    /// (their hidden lines kept). Written from its callers.
+    /// (their hidden lines kept).
     /// </summary>
     public class ExportCache
     {

@@ -1,5 +1,4 @@
-// Members moved unchanged from ViewTagExtensions.Pending.cs: the MEP curve groups per document
-// that the tag layout reads (BundleContext.ParameterPaths).
+// The MEP curve groups per document that the tag layout reads (BundleContext.ParameterPaths).
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;

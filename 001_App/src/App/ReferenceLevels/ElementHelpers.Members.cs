@@ -1,9 +1,7 @@
-// Missing members written from their callers (the space commands) and from their twin in part
-// 005 (FireProtection/Placement/ElementQueries*.cs, which writes the same steps as lambdas): the
-// lambda cache's selectors, the small closure classes the decompiled lambdas became, and the
-// starting values of the shared fields (the static constructor that set them is not in the
-// source; the values are those of the twin's ElementQueries.Fields.cs, the level lists split as
-// their callers read them).
+// Members of the space commands, as their twin in part 005 (FireProtection/Placement/
+// ElementQueries*.cs) writes the same steps as lambdas: the lambda cache's selectors, the small
+// closure classes of the lambdas, and the starting values of the shared fields (those of the
+// twin's ElementQueries.Fields.cs, the level lists split as their callers read them).
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;

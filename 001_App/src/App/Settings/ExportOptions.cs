@@ -134,8 +134,7 @@ namespace App.Settings
 
         /// <summary>
         /// Keys of elements that already carry a tag in the view but are to be tagged again
-        /// (CollectLinkedElements keeps them beside the untagged ones). Written from its caller;
-        /// starts empty.
+        /// (CollectLinkedElements keeps them beside the untagged ones). Starts empty.
         /// </summary>
         public virtual List<ElementKey2> RetagKeys
         {

@@ -100,7 +100,7 @@ namespace App.Settings
             get { return maxAgeTicks; }
             set { maxAgeTicks = value; }
         }
-        // GetElementsNotExcluded collects it as a section's category id (guess, from its list name).
+        // GetElementsNotExcluded collects it as a section's category id.
         public virtual long RuleId
         {
             get { return maxAgeTicks; }

@@ -6,7 +6,7 @@ namespace App.Settings
     {
         /// <summary>
         /// What the section stands for in the extraction: its host (with the host's level) and its
-        /// category. Written from FillExtraction's callers; the category is the section's
+        /// category. The category is the section's
         /// (Detail.Category), the host has no level until one is given.
         /// </summary>
         public virtual SectionTarget Target

@@ -35,9 +35,8 @@ namespace App.Styling
     acO = Value11,
     aco = Value12,
     acP = Value13,
-    // Readable names other callers use (integrator decisions 01:16/04:28; not in the source): None
-    // the zero slot; the others, with no free slot left, appended in order of first use (a switch
-    // names None, Default, Inherit and Auto apart, so they are four values).
+    // Readable names other callers use: None the zero slot; the others, with no free slot left,
+    // appended (a switch names None, Default, Inherit and Auto apart, so they are four values).
     None = Value0,
     Fixed = 14,
     Free = 15,

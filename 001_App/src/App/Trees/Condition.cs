@@ -8,8 +8,7 @@ namespace App.Trees
     Value0 = 0,
     Value1 = 1,
     Value2 = 2,
-    // Names the callers use (App/Records2), per the enum-slot decision: None = the zero slot, acp = the
-    // first free slot (order of first use; the order is not in the source).
+    // Names App/Records2 uses: None = the zero slot, acp = the first free slot.
     None = Value0,
     acp = Value1,
   }

@@ -1,4 +1,4 @@
-// The records' contracts written from these records (held by no file): IWeighted is
+// The records' contracts: IWeighted is
 // Measurements3.IWeighted (Weight); ITolerance, IPrecision, ITimed, IShiftable, IBoundable and
 // IScorable are markers (no caller reads a member through them); global::IScalable (RatedItem) is
 // App.Model.Basic.IScalable. IScalable.Magnitude is each record's one value.

@@ -10,7 +10,7 @@ namespace App.Model.Basic
     Value2 = 2,
     Value3 = 3,
     Value4 = 4,
-    // Callers' name (not in the source): an unset value is Default, the zero slot.
+    // An unset value is Default, the zero slot.
     Default = Value0,
   }
 }

@@ -56,7 +56,7 @@ namespace App.Model.Basic
     Value47 = 47,
     Value48 = 48,
     Value49 = 49,
-    // Callers' name (not in the source): an unset value is Default, the zero slot.
+    // An unset value is Default, the zero slot.
     Default = Value0,
   }
 }

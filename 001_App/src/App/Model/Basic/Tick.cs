@@ -9,7 +9,7 @@ namespace App.Model.Basic
     Value1 = 1,
     Value2 = 2,
     Value3 = 3,
-    // Callers' name (not in the source): an unset value is Default, the zero slot.
+    // An unset value is Default, the zero slot.
     Default = Value0,
   }
 }

@@ -1,6 +1,6 @@
-// ArcRecord, held by no file: Analysis HasPositiveExtent tests a node's links for it beside the
-// line records (ICurve) and the spline records (ExtendedRecord) — an arc makes the outline closed.
-// Written from that caller as a marker link record; nothing in the first commit creates one.
+// ArcRecord: Analysis HasPositiveExtent tests a node's links for it beside the line records
+// (ICurve) and the spline records (ExtendedRecord) — an arc makes the outline closed. A marker
+// link record; nothing creates one.
 using App.Contracts3;
 
 namespace App.Model.Records

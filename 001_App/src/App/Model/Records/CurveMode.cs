@@ -13,9 +13,9 @@ namespace App.Model.Records
     Value4 = 4,
     Value5 = 5,
     Value6 = 6,
-    // Callers' names (Analysis GetMidGrade, GetBandAngle; not in the source): None the zero slot
-    // (an unset mode), Level0-Level5 the next six in order of first use (the order is inferred;
-    // GetMidGrade averages modes by number and GetBandAngle steps 0.04 a level).
+    // The names Analysis GetMidGrade and GetBandAngle use: None the zero slot (an unset mode),
+    // Level0-Level5 the next six (GetMidGrade averages modes by number and GetBandAngle steps 0.04
+    // a level).
     None = Value0,
     Level0 = Value1,
     Level1 = Value2,

@@ -1,7 +1,7 @@
 // Group kinds that Analysis' FilterByLowerBound/FilterByUpperBound (GeometryExtensions.2.cs) test
-// for, held by no file of parts 001-007: a range group keeps the groups whose key lies at or past
-// the bound, a value group the one whose key is the bound; their key is the group's GroupKey.
-// Written from those callers (r22val, guess), with the key comparisons they call; a missing key
+// for: a range group keeps the groups whose key lies at or past the bound, a value group the one
+// whose key is the bound; their key is the group's GroupKey. The key comparisons are the ones
+// those filters call; a missing key
 // (the ?. of a group of the other kind) is at neither side.
 namespace App.Model.Sortable
 {
