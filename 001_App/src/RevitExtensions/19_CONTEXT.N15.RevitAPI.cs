@@ -9,13 +9,13 @@ namespace RevitExtensions
     using App.Geometry;
     using App.Models4;
     using App.Profiles;
-    using Mapping; // AngleUtils: no file declares it; ModelExtensions.EnsureRoot is in Mapping
+    using Mapping; // ModelExtensions.EnsureRoot
     using Diagnostics;
     using Geometry;
     using LineSegment = Geometry.LineSegment; // the host stand-in has a LineSegment too
     using Options;
     using Resources;
-    using Model; // Sources: no file declares it; ShipmentRecord, LedgerEntry, IPivotBinding are in Model
+    using Model; // ShipmentRecord, LedgerEntry, IPivotBinding
 
     /// <summary>
     /// <para>Revit API (not UI)-related static utility methods.</para>

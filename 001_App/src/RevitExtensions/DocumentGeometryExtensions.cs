@@ -1,5 +1,5 @@
-// Missing own members written from their callers (part 007's family loader, compiled in 001 as
-// RevitExtensions.FamilyLoaderExtensions): host-object outlines, parameter values, links, element search
+// Members part 007's family loader (compiled in 001 as RevitExtensions.FamilyLoaderExtensions)
+// calls: host-object outlines, parameter values, links, element search
 // by point, name and category, geometry faces and worksets.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
-// ToRevitColor, moved unchanged out of ElementConverters.6.cs for the MEP commands, so that it builds
-// before the rest of that file.
+// ToRevitColor, which the MEP commands call.
 using Autodesk.Revit.DB;
 
 namespace RevitExtensions

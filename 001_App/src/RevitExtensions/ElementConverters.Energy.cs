@@ -1,7 +1,7 @@
-// Members of ElementConverters that no file holds, written from their callers in the energy and
-// room exports (ElementConverters.cs GetSpatialBoundariesWithOptions, .7dbdbca4… ConvertEnergyModel):
-// a room's or space's boundary record through the spatial geometry calculator, and an analytical
-// space as the record of the room or space it is made from. Only the members those callers use.
+// Members of ElementConverters that the energy and room exports call (ElementConverters.cs
+// GetSpatialBoundariesWithOptions, .7dbdbca4… ConvertEnergyModel): a room's or space's boundary
+// record through the spatial geometry calculator, and an analytical space as the record of the
+// room or space it is made from.
 using System.Collections.Generic;
 using System.Linq;
 using App.Contracts3;

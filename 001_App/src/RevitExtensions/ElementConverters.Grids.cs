@@ -1,4 +1,4 @@
-// GetOrCreateGrid, moved unchanged out of ElementConverters.2.cs (a grid record into a host grid).
+// GetOrCreateGrid: a grid record into a host grid.
 using System;
 using System.Collections.Generic;
 using System.Linq;

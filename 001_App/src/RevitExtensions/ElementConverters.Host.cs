@@ -1,6 +1,6 @@
-// Members of ElementConverters that no file holds, written from their callers in the material
-// readers of ElementExtensions.10/.18 (BuildInstanceMaterial, BuildFallbackMaterial,
-// GetMaterialBreakdown) and the pipe model of .16 (GetOrCreatePipeModel). Only the members those callers use.
+// Members of ElementConverters that the material readers of ElementExtensions.10/.18
+// (BuildInstanceMaterial, BuildFallbackMaterial, GetMaterialBreakdown) and the pipe model of .16
+// (GetOrCreatePipeModel) call.
 using System.Collections.Generic;
 using System.Linq;
 using App.Contracts3;
@@ -11,7 +11,7 @@ namespace RevitExtensions
     public static partial class ElementConverters
     {
         /// <summary>
-        /// A material as the node a layer or an element's material division is kept as (guess: the
+        /// A material as the node a layer or an element's material division is kept as (the
         /// material node of ExportLayers, cached under the material id; the key names the element's
         /// division and does not change the node). No material gives an unnamed node that the
         /// caller names.

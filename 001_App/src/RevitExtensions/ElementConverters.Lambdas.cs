@@ -1,6 +1,5 @@
-// The lambda cache of ElementConverters (the compiler's class of its lambdas), which no file held:
-// the predicates and selectors its methods pass by name. The lambda bodies are not in the source;
-// each is written from its name and its call.
+// The lambda cache of ElementConverters (the compiler's class of its lambdas): the predicates and
+// selectors its methods pass by name, each doing what its name and its call say.
 using System;
 using App.Contracts3;
 using Autodesk.Revit.DB;

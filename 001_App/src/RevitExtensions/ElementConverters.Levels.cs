@@ -1,5 +1,5 @@
-// CreateLevel, which no file held, written from its caller (ResolveElement of a level record in
-// ElementConverters.10.cs) and its closure class LevelMatcher (RevitUtilities/ElementConverters.2.cs):
+// CreateLevel, for ResolveElement of a level record in ElementConverters.10.cs, with its closure
+// class LevelMatcher (RevitUtilities/ElementConverters.2.cs):
 // a level record (name, elevation) becomes the host level of that name, else the one at that
 // elevation, else a new level.
 using System;

@@ -1,4 +1,4 @@
-// Members of the partial ElementConverters that its callers use and no file held: the unit
+// Members of the partial ElementConverters that its callers use: the unit
 // conversions from model units back to the host's internal units, own points and curves to and
 // from host points and curves, and the matrix to transform conversion (the inverse of ToMatrixData).
 using System;

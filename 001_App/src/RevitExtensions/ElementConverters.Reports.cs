@@ -1,5 +1,5 @@
-// A member of ElementConverters that no file holds, written from its caller (r20rext):
-// ResolveElement(ReportOptions) in .11, whose comment says it shares the family-instance path of
+// A member of ElementConverters for ResolveElement(ReportOptions) in .11, whose comment says it
+// shares the family-instance path of
 // ComponentNode (CreateFamilyInstance in ElementConverters.7dbdbca4….cs). A ReportOptions is a
 // point-placed instance (its categories are lighting fixtures): its type is FindSymbol's (the
 // Layout's name), its point the Header and its axes the Window.

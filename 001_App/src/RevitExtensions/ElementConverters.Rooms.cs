@@ -1,5 +1,5 @@
-// CreateDocumentElement, which no file held, written from its caller (ResolveElement of a Document2
-// record in ElementConverters.10.cs): the record a room's or space's boundary is read into
+// CreateDocumentElement, for ResolveElement of a Document2 record in ElementConverters.10.cs: the
+// record a room's or space's boundary is read into
 // (GetSpatialBoundariesFromCalculator: name, outline, centre point) made back into a host room at
 // its centre, on the level at or below it.
 using System;

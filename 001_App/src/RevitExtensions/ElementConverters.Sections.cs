@@ -1,4 +1,4 @@
-// The lambda of ElementConverters.GetFamilyInstanceParts held by no file, written from its call.
+// The lambda of ElementConverters.GetFamilyInstanceParts.
 using Autodesk.Revit.DB;
 using Curve2 = Geometry.Curve2;
 

@@ -1,6 +1,5 @@
 // The members of ElementConverters that the start and ElementExtensions.Start.cs call
-// (ConvertToInternal, ToElementId, ToSolid), moved unchanged out of ElementConverters.11.cs,
-// ElementConverters.7dbdbca4...cs and ElementConverters.6.cs so that they build before the rest.
+// (ConvertToInternal, ToElementId, ToSolid).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
-// Members of ElementConverters that no file holds, written from their callers in the wall records
-// of ElementConverters.3 (BuildBoundedWall, ResolveWall): a host type's layer map, a wall's holes
-// and the two kinds of inserts it holds. Only the members those callers use.
+// Members of ElementConverters that the wall records of ElementConverters.3 call
+// (BuildBoundedWall, ResolveWall): a host type's layer map, a wall's holes and the two kinds of
+// inserts it holds.
 using System.Collections.Generic;
 using App.Contracts3;
 using Autodesk.Revit.DB;

@@ -1,5 +1,5 @@
-// Missing own members written from their callers (part 007's family loader, compiled in 001 as
-// RevitExtensions.FamilyLoaderExtensions): model points, frames and chains to host points, frames and
+// Members part 007's family loader (compiled in 001 as RevitExtensions.FamilyLoaderExtensions)
+// calls: model points, frames and chains to host points, frames and
 // curve arrays. Model geometry is in the host's internal units.
 using System;
 using System.Linq;

@@ -1,7 +1,7 @@
 // The category table of the model types (CategoriesByType, from ElementExtensions.18.cs), the
 // categories of a type (GetCategories(Type), from ElementExtensions.2.cs) and the structural type of
-// a category (GetStructuralType, from ae4159c640a47abb63503db34502526f.g.cs), moved unchanged so that
-// family placement and element creation build before the rest of those files (hrev2 OK).
+// a category (GetStructuralType, from ae4159c640a47abb63503db34502526f.g.cs), which family
+// placement and element creation read.
 using System;
 using System.Collections.Generic;
 using System.Linq;

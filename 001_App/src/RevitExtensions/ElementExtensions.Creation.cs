@@ -1,6 +1,5 @@
 // The members of ElementExtensions that element creation (RevitHelpers2: family placement, views,
-// sheets, shared parameters) and the host conversions (RevitUtilities) call, moved unchanged out of the numbered ElementExtensions files so
-// that they build before the rest of the class.
+// sheets, shared parameters) and the host conversions (RevitUtilities) call.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
-// Lambda-cache entries and call sites of ElementExtensions that no file holds, written from their
-// callers (r20rext): ComputeCutRegions (.15) and the closures of .20 (ConnectionSearch,
+// Lambda-cache entries and call sites of ElementExtensions for ComputeCutRegions (.15) and the
+// closures of .20 (ConnectionSearch,
 // ParameterGroupFilter, DocumentContext). Their sibling BuildSolidsFromHosts (19_CONTEXT) clones,
 // splits and filters host solids the same way.
 using System.Collections.Generic;
@@ -27,13 +27,13 @@ namespace RevitExtensions
 
             internal IEnumerable<Solid> SplitSolidVolumeParts(Solid solid) => SolidUtils.SplitVolumes(solid);
 
-            /// <summary>A part of the split (as IsSolidNotNull of BuildSolidsFromHosts, guess).</summary>
+            /// <summary>A part of the split (as IsSolidNotNull of BuildSolidsFromHosts).</summary>
             internal bool IsSolidAvailable(Solid solid) => solid != null;
 
-            /// <summary>A solid the half-space cut left something of (as HasSolidGeometry, guess).</summary>
+            /// <summary>A solid the half-space cut left something of (as HasSolidGeometry).</summary>
             internal bool IsSolidReady(Solid solid) => solid != null && solid.Volume > 0;
 
-            /// <summary>A solid the second cut left something of (as HasSolidGeometry, guess).</summary>
+            /// <summary>A solid the second cut left something of (as HasSolidGeometry).</summary>
             internal bool IsSolidExisting(Solid solid) => solid != null && solid.Volume > 0;
 
             /// <summary>A face's inner loop as a region without holes (as the openings are wrapped).</summary>

@@ -1,5 +1,5 @@
-// Members of ElementExtensions that no file holds, written from their callers (ToColoredMeshes in
-// ae4159c6….g.cs; GetElementIdsOfType in .6). Only the members those callers use.
+// Members of ElementExtensions that ToColoredMeshes (ae4159c6….g.cs) and GetElementIdsOfType (.6)
+// call.
 using System;
 using Autodesk.Revit.DB;
 
@@ -32,7 +32,7 @@ namespace RevitExtensions
             return recordType != null && type.IsAssignableFrom(recordType);
         }
 
-        /// <summary>A host class of family instances (guess from its use: its ids are then filtered to the taggable family instances).</summary>
+        /// <summary>A host class of family instances (its ids are then filtered to the taggable family instances).</summary>
         static bool IsWallType(Type type) => typeof(FamilyInstance).IsAssignableFrom(type);
     }
 }

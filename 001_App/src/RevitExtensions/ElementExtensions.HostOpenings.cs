@@ -1,8 +1,8 @@
-// Members of ElementExtensions that no file holds, written from their callers in the opening
-// profiles of a hosted instance (19_CONTEXT ReplaceOnHosts/GetHostProfiles/ToProfileList/
+// Members of ElementExtensions that the opening profiles of a hosted instance call (19_CONTEXT
+// ReplaceOnHosts/GetHostProfiles/ToProfileList/
 // BuildSolidsFromHosts, which FindHostedPart calls): the predicates and converters those
 // members pass as method groups, joined to the closures of ElementExtensions.20 and to the
-// converters of ElementConverters where one holds the body. Only the members the callers use.
+// converters of ElementConverters where one holds the body.
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;

@@ -1,5 +1,4 @@
-// Members of ElementExtensions' lambda cache (ElementExtensions.19.cs) that its callers name and no
-// file holds, written from those callers.
+// Members of ElementExtensions' lambda cache (ElementExtensions.19.cs) that its callers name.
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 

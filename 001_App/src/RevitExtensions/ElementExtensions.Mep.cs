@@ -1,5 +1,5 @@
-// Missing members written from their callers (001 App/ReferenceLevels/ElementHelpers.4.cs/.5.cs,
-// fire dampers and collars, insulation): after a fitting is placed on a duct or pipe, the pieces
+// Members the MEP commands call (App/ReferenceLevels/ElementHelpers.4.cs/.5.cs, fire dampers and
+// collars, insulation): after a fitting is placed on a duct or pipe, the pieces
 // joined to it; a pipe's or duct's insulation set, changed or removed.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,5 @@
 // The members of ElementExtensions that the MEP and space commands (001 App/ReferenceLevels, part
-// 005's FireProtection) call, with what they and ElementExtensions.12.cs need, moved unchanged out
-// of the numbered ElementExtensions files (and ae4159c6...g.cs) so that they build before the rest
-// of the class.
+// 005's FireProtection) call, with what they and ElementExtensions.12.cs need.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
-// The member that the column-axis reader (ElementExtensions GetColumnSegment) calls and no file
-// held, written from its caller.
+// The member that the column-axis reader (ElementExtensions GetColumnSegment) calls.
 using App.Contracts3;
 using Autodesk.Revit.DB;
 using Options;

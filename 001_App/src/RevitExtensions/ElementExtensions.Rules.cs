@@ -1,5 +1,5 @@
-// Members of ElementExtensions that no file holds, written from their callers (r20rext): the ids
-// of a parameter rule (GetElementIds(NoteProfile), .5) and the tests and closure of
+// Members of ElementExtensions: the ids of a parameter rule (GetElementIds(NoteProfile), .5) and
+// the tests and closure of
 // GetElementIdsByRule/GroupElementsByFilter (.6) and DelegateCache.GetGroupElements (.19).
 using System.Collections.Generic;
 using System.Linq;

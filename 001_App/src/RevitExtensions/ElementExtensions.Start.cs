@@ -1,7 +1,5 @@
 // The members of ElementExtensions that the start (Geometry5, ElementSelection, RevitHelpers,
-// RevitLinkSelection) calls, with the members and fields they need, moved unchanged out of the
-// numbered ElementExtensions files (and ae4159c6...g.cs) so that they build before the rest of
-// the class.
+// RevitLinkSelection) calls, with the members and fields they need.
 using System;
 using System.Collections.Generic;
 using System.Linq;

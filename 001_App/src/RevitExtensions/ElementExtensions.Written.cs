@@ -1,4 +1,4 @@
-// Members of ElementExtensions that no file holds, written from their callers: for
+// Members of ElementExtensions: for
 // FindConnectionPath (ElementExtensions.MepQueries.cs, from .9) an element's connectors, the
 // elements joined to them, whether an element can take part in a connected run, and the distance
 // that orders the search; for GetOuterCurveLoop (.10) a host point in the XY plane; for
@@ -28,7 +28,7 @@ namespace RevitExtensions
 
         /// <summary>
         /// Whether the element is one the filters cannot place: a null entry or an element with no
-        /// category (FilterRecognized, .9; guess).
+        /// category (FilterRecognized, .9).
         /// </summary>
         public static bool IsUnrecognized(this Element element) => element?.Category == null;
 

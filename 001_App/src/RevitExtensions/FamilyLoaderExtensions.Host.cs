@@ -9,7 +9,7 @@ namespace RevitExtensions
 {
     public static partial class FamilyLoaderExtensions
     {
-        /// <summary>The families the templates' mappings name for the type (guess: a mapping's aliases are family names) checked as loaded.</summary>
+        /// <summary>The families the templates' mappings name for the type (a mapping's aliases are family names) checked as loaded.</summary>
         public static void ReportMissingFamilies(this Type type, Document document, Options.TemplateSettings templates)
         {
             var requirements = new FamilyRequirements();

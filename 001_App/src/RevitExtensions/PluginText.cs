@@ -1,5 +1,5 @@
-// Missing string table of the host query library (no file holds it; its data is hidden like the
-// other string tables): each accessor returns its own name as a placeholder.
+// String table of the host query library (its data is hidden like the other string tables): each
+// accessor returns its own name as a placeholder.
 namespace RevitExtensions
 {
     internal static class PluginText

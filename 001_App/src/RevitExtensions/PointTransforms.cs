@@ -1,7 +1,7 @@
 // The entity/element bookkeeping of the host conversions: entities cached under the element id
 // they came from, element identity and parameter values written into an entity (and back into
-// the host element), and small view and geometry helpers. Written from its callers in
-// RevitExtensions/RevitUtilities; one behaviour stands under each group of names the callers use.
+// the host element), and small view and geometry helpers for RevitExtensions/RevitUtilities; one
+// behaviour stands under each group of names the callers use.
 using System;
 using System.Collections.Generic;
 using System.Linq;

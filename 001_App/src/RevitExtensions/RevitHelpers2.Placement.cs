@@ -1,7 +1,5 @@
-// Family placement (PlaceFamilyInstance by point, curve and view, and the placement routines per
-// family placement type), moved unchanged out of RevitHelpers2.cs: the level-based routines read
-// ElementExtensions.GetStructuralType, whose category table names records not in the build yet; the
-// rest of RevitHelpers2 builds without it.
+// Family placement: PlaceFamilyInstance by point, curve and view, and the placement routines per
+// family placement type.
 #region Namespaces
 using System;
 using System.Collections.Generic;
