@@ -3,8 +3,7 @@ using App.Contracts3;
 
 namespace Diagnostics
 {
-    // Holder and record factories the compute actions (App.Actions) call; written from their
-    // callers.
+    // Holder and record factories the compute actions (App.Actions) call.
     public static partial class ArgumentInvoker
     {
         public static PairHolder<T1, T2> CreatePair<T1, T2>(T1 first, T2 second) =>

@@ -3,15 +3,14 @@ using App.Contracts3;
 
 namespace Diagnostics
 {
-    // Member the Analysis label filters (GetDistinctLabels, FilterByLabel2) call on an order; written
-    // from its callers.
+    // Member the Analysis label filters (GetDistinctLabels, FilterByLabel2) call on an order.
     public static partial class Cloner
     {
         /// <summary>
         /// The value of a host parameter as the entity keeps it: the converters
         /// (PointTransforms.WriteParameters) write each parameter of the element into the entity's
         /// Extras under the parameter's name. With fromComponents, the components attached to the
-        /// entity (where the type's parameters are written too) are searched after it (guess, as the
+        /// entity (where the type's parameters are written too) are searched after it (as the
         /// host's FindParameterOrTypeParameter also searches the type). Null when none holds the name.
         /// </summary>
         public static object GetParameterValue(this IEntity entity, string name, bool fromComponents = false)

@@ -4,7 +4,7 @@ using App.Contracts3;
 
 namespace Diagnostics
 {
-    // Members the dynamic dispatch (Geometry4.DynamicBindingHelpers) calls; written from their callers.
+    // Members the dynamic dispatch (Geometry4.DynamicBindingHelpers) calls.
     public static partial class Cloner
     {
         /// <summary>

@@ -7,8 +7,7 @@ using App.Contracts3;
 
 namespace Diagnostics
 {
-    // Members the compute nodes and actions (ComputeNodes, App.Actions) call; written from their
-    // callers.
+    // Members the compute nodes and actions (ComputeNodes, App.Actions) call.
     public static partial class Cloner
     {
         /// <summary>How deep a type nests lists, and the element type at the bottom.</summary>

@@ -7,7 +7,7 @@ namespace ElementTagExport
     /// <summary>
     /// What one export of a view gathers about its document (FillExtraction fills it and hands it
     /// on as the export settings): the view state, the links, the filters and the per-element
-    /// maps. Written from its callers; the maps start empty.
+    /// maps. The maps start empty.
     /// </summary>
     public partial class ElementCategoryInfo : IExportSettings
     {

@@ -5,7 +5,7 @@ namespace ElementTagExport
 {
     /// <summary>
     /// Elements of one export step that share their settings (ChangeSets' Inputs/Outputs/…,
-    /// GroupByKey, ToGroupEntry). Written from its callers.
+    /// GroupByKey, ToGroupEntry).
     /// </summary>
     public class ElementGroup
     {

@@ -4,8 +4,8 @@ namespace ElementTagExport
 {
     /// <summary>
     /// The element a record stands for, kept among the record's attributes: its id value and the
-    /// id of the link instance that holds it (-1 for the host document). Written from its callers
-    /// (AddHandle, ToIdPair, GetPairedId, GetElementIdValue).
+    /// id of the link instance that holds it (-1 for the host document), as AddHandle, ToIdPair,
+    /// GetPairedId and GetElementIdValue read it.
     /// </summary>
     public class ElementHandle : Attribute2
     {

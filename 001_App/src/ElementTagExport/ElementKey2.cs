@@ -2,7 +2,7 @@ namespace ElementTagExport
 {
     /// <summary>
     /// Dictionary key of one element: its id value and the id of the link instance that holds it
-    /// (-1 for the host document). Written from its callers (ToIdPair, IExportSettings maps).
+    /// (-1 for the host document), for ToIdPair and the IExportSettings maps.
     /// </summary>
     public partial class ElementKey2
     {
@@ -23,8 +23,7 @@ namespace ElementTagExport
 
     /// <summary>
     /// Key of a hosting space: the space id, the link instance id (-1 for the host document) and
-    /// the region (route) of the space's outline (-1: none). Written from its caller (ElementQueries
-    /// GroupByHost).
+    /// the region (route) of the space's outline (-1: none), for ElementQueries GroupByHost.
     /// </summary>
     public class ElementKey
     {

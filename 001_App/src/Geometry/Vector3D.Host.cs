@@ -1,5 +1,5 @@
-// Member of Vector3D that no file holds, written from its caller (ElementExtensions.17
-// GetTrussOutline casts the host's tessellated points to own points).
+// Member of Vector3D for ElementExtensions.17 (GetTrussOutline casts the host's tessellated points
+// to own points).
 namespace Geometry
 {
     public partial class Vector3D

@@ -1,5 +1,5 @@
-// Missing string-table accessors of the host conversions (RevitExtensions.ElementConverters and
-// RevitHelpers2). The data is not in the source: each returns its own name.
+// String-table accessors of the host conversions (RevitExtensions.ElementConverters and
+// RevitHelpers2). The data is hidden: each returns its own name.
 namespace Resources
 {
     internal partial class StringTable

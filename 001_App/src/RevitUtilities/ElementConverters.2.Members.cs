@@ -1,5 +1,5 @@
-// Members the closures of ElementConverters.2.cs read and no file holds, written from their
-// callers (r20rext): the record a sheet is matched against, and a curve moved as a curve.
+// Members the closures of ElementConverters.2.cs read: the record a sheet is matched against, and
+// a curve moved as a curve.
 using Geometry;
 
 namespace RevitExtensions

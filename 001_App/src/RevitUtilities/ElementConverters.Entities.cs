@@ -1,5 +1,5 @@
-// ToGridEntity and ToLevelEntity, moved unchanged out of ElementConverters.cs: they build
-// settings records of App.Configuration through Geometry.Sections.SectionFactory.
+// ToGridEntity and ToLevelEntity: they build settings records of App.Configuration through
+// Geometry.Sections.SectionFactory.
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;

@@ -3,7 +3,7 @@ using Geometry;
 
 namespace RevitExtensions {
     /// <summary>
-    /// Members of ElementConverters that the 2-D export contexts call and no file held: a host
+    /// Members of ElementConverters that the 2-D export contexts call: a host
     /// box as an own box, its corners converted like every other point (XyzToPointData), and a
     /// segment to a host line and back (= ToCurve / ToCurveData).
     /// </summary>

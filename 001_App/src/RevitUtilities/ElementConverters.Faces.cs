@@ -1,6 +1,5 @@
-// The face conversions (ToPlanarFaceData, ToSurfaceData and their list forms), moved unchanged out of
-// ElementConverters.cs: they read a face's outer loop through ElementExtensions.GetOuterCurveLoop,
-// which is not in the build yet; the point, mesh and matrix conversions of that file build without it.
+// The face conversions (ToPlanarFaceData, ToSurfaceData and their list forms): they read a face's
+// outer loop through ElementExtensions.GetOuterCurveLoop.
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;

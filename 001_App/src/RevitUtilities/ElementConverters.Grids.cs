@@ -1,5 +1,5 @@
-// ToGridEntity of a plain grid, which no file held, written from its caller (ToGridEntity of a
-// multi-segment grid with one segment, ElementConverters.Entities.cs): the grid's curve as the
+// ToGridEntity of a plain grid, for ToGridEntity of a multi-segment grid with one segment
+// (ElementConverters.Entities.cs): the grid's curve as the
 // entry's target, converted like the segments of a multi-segment grid.
 using System.Collections.Generic;
 using Autodesk.Revit.DB;

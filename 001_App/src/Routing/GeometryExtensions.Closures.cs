@@ -7,8 +7,7 @@ using Geometry;
 namespace Routing
 {
     /// <summary>
-    /// Closure classes of GeometryExtensions members, held by no file and written from their calls
-    /// (only where the call and its comments show what the body does): the lambda-cache selectors of
+    /// Closure classes of GeometryExtensions members: the lambda-cache selectors of
     /// ToClosedPolyline and GroupByCluster, the corner matches of IsSameShapeDefault and
     /// HasSameVertexSet, the nearest rule hits of FindNearestPoints, the child costs of
     /// ComputePrimaryCost/ComputeSecondaryCost/ComputeTertiaryCost, the proximity tests of

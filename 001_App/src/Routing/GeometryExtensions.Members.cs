@@ -8,7 +8,7 @@ using Slicing;
 namespace Routing
 {
     /// <summary>
-    /// Members of GeometryExtensions that its callers use and no file held: the grid point of a
+    /// Members of GeometryExtensions that its callers use: the grid point of a
     /// flattened point, the size check of the outer-loop filter (DistinctPathsByAxis), and the
     /// lambda cache and closure CollectEdges runs through.
     /// </summary>

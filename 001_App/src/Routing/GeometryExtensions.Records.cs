@@ -4,8 +4,8 @@ using Diagram.Model;
 namespace Routing
 {
     /// <summary>
-    /// Written from its callers (held by no file; FilterEmptyGroups of GeometryExtensions.14): a
-    /// cell's or curve's network matches the exclusion dictionary when the dictionary holds it as a
+    /// For FilterEmptyGroups of GeometryExtensions.14: a cell's or curve's network matches the
+    /// exclusion dictionary when the dictionary holds it as a
     /// key; no dictionary excludes nothing.
     /// </summary>
     public static partial class GeometryExtensions

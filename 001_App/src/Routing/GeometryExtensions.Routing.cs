@@ -5,8 +5,8 @@ using Geometry;
 namespace Routing
 {
     /// <summary>
-    /// Closure and lambda-cache members held by no file, written from their calls where the call
-    /// fixes the body: the coordinate and square selectors and the centring of ComputePrincipalAxis
+    /// Closure and lambda-cache members: the coordinate and square selectors and the centring of
+    /// ComputePrincipalAxis
     /// (a covariance matrix of the corners), and the per-node values of ToSnapshot and
     /// ComputeCost(List&lt;ElementNode&gt;): a node's collision cost and the owners it collides with,
     /// the two figures PropagateCost resets and accumulates (the set is Metrics3's only set of

@@ -10,7 +10,7 @@ namespace Routing
         /// <summary>
         /// The closed ring with each edge moved outward by its own distance (edge i by
         /// distances[i], the list repeating), its corners where the moved edges meet. The ring is
-        /// first laid onto the plane when one is given. Written from ApplyAnnotationCrop.
+        /// first laid onto the plane when one is given (for ApplyAnnotationCrop).
         /// </summary>
         public static Polyline OffsetRing(Polyline ring, List<double> distances, Pose plane, double tolerance)
         {

@@ -8,7 +8,6 @@ namespace Routing
     /// <summary>
     /// Path helpers the routing and view-export code calls: point lists cleaned of repeated and
     /// in-line corners, boxes laid onto a view plane, a band around a view curve, list helpers.
-    /// Written from the callers; only the members they call.
     /// </summary>
     public static partial class PathExtensions
     {

@@ -4,7 +4,7 @@ using Diagnostics;
 namespace Routing
 {
     /// <summary>
-    /// Written from its callers (held by no file): the log listeners the routing code attaches
+    /// The log listeners the routing code attaches
     /// around a geometry step whose failures are expected (a path without a normal is filtered out,
     /// polygons that match are merged). Records raised while a listener is attached are
     /// kept as notes, so they are not reported as errors or warnings after the command.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Valuation
 {
     /// <summary>
-    /// Closure classes of SectionExtensions members, held by no file and written from their calls:
+    /// Closure classes of SectionExtensions members:
     /// the evenly spaced curve parameters of Discretize (parameter i of Denominator is i /
     /// Denominator, so 0 and 1 are both ends) and the name match of FilterByName.
     /// </summary>

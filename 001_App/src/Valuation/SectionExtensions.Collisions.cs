@@ -1,5 +1,4 @@
-// Members of SectionExtensions moved unchanged from SectionExtensions.4/.5.cs (built since round 22,
-// README Part 001).
+// The collision check of an account's ledger entries (SectionExtensions.IsFreeOfCollisions).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
-// Members of SectionExtensions on the extent records (IExtent) and the linked position, moved
-// unchanged from SectionExtensions.3/.6/.7.cs so the valuation of the records builds while the rest
-// of those files waits (README Part 001).
+// Members of SectionExtensions on the extent records (IExtent) and the linked position: offsets,
+// rates, discount factors and the scale factors by model kind.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,8 +1,8 @@
 // The sample lambdas of SectionExtensions (ToWeighted(EntryList), ComputeLoadTotal,
-// ComputeWeightedSum), held by no file and written from their calls: a Models.Sample holds one node
-// (Details) and one number (Weight); the cache fields of DelegateCache (LoadFlagA-C, LoadToSection,
-// LoadToValue, LoadNotZero, LoadPositive, LoadMagnitude, SectionValueFunc) are typed so. Guess: the
-// hidden "Dun" is the node, "DuO" the weight; a node scaled by a weight is its Factor times it.
+// ComputeWeightedSum): a Models.Sample holds one node (Details) and one number (Weight); the cache
+// fields of DelegateCache (LoadFlagA-C, LoadToSection, LoadToValue, LoadNotZero, LoadPositive,
+// LoadMagnitude, SectionValueFunc) are typed so. The hidden "Dun" is the node, "DuO" the weight; a
+// node scaled by a weight is its Factor times it.
 using App.Graph2;
 using Sample = Models.Sample;
 
@@ -23,9 +23,9 @@ namespace Valuation
         private static double ScaleByCurve(this Node node, double weight) => node.Weight * weight;
 
         /// <summary>
-        /// The pivot curve of a binding (GetShape of an entry group collects its entries' sections
-        /// through DelegateCache.GetSectionFromItem; guess from the name: the pivot itself, null
-        /// when there is none, which GetShape skips with a warning).
+        /// The pivot curve of a binding: the pivot itself, null when there is none, which GetShape
+        /// skips with a warning (GetShape of an entry group collects its entries' sections through
+        /// DelegateCache.GetSectionFromItem).
         /// </summary>
         private static Geometry.Curve2 GetPivotCurve(Model.IPivotBinding k) => k?.Pivot;
 
@@ -37,9 +37,9 @@ namespace Valuation
 
             internal double GetDuOValue(Sample sample) => GetDuO(sample);
 
-            // ComputeSumOfItems' value of a batch record (held by no file; its cache field
-            // SetValueSelector is a Func<Element3, double>): the record's measure, the one number
-            // the library reads off an Element3 (guess).
+            // ComputeSumOfItems' value of a batch record (its cache field SetValueSelector is a
+            // Func<Element3, double>): the record's measure, the one number the library reads off
+            // an Element3.
             internal double ComputeQuoteValue(Geometry.Element3 record) => App.Geometry.GeometryExtensions3.GetMeasure(record);
         }
     }

@@ -1,4 +1,4 @@
-// Missing own type written from its callers (part 007's family loader, compiled in 001).
+// Outline helpers part 007's family loader (compiled in 001) calls.
 using App.Geometry;
 using Geometry;
 using xdd93ef9b37ce4bb4;

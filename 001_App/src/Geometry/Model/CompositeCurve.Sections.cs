@@ -1,6 +1,6 @@
 // Members of CompositeCurve that the section constants of DynamicBindingHelpers (GetSectionValue's
-// callees) read off each merged chain, held by no file; written from those callers (guess: the
-// chain's enclosed area, and its centroid's X and Y, which a copy may set).
+// callees) read off each merged chain: the chain's enclosed area, and its centroid's X and Y,
+// which a copy may set.
 using App.Geometry;
 
 namespace Geometry

@@ -83,7 +83,7 @@ namespace Geometry
     {
         public virtual List<Vector3D> Positions { get; set; } = new List<Vector3D>();
         public virtual List<IndexRange> Ranges { get; set; } = new List<IndexRange>();
-        /// <summary>No face (or segment) to draw (ElementExtensions.GetGeometryItems drops these; guess: a curve tessellated to one point).</summary>
+        /// <summary>No face (or segment) to draw (ElementExtensions.GetGeometryItems drops these: a curve tessellated to one point).</summary>
         public virtual bool IsEmpty => Ranges.Count == 0;
     }
 

@@ -4,7 +4,7 @@ using App.Curves;
 namespace Geometry.Sections
 {
   /// <summary>
-  /// Written from its caller (SectionCalculator.ResolveGroups) and part 003's twin of this blend
+  /// For SectionCalculator.ResolveGroups, as part 003's twin of this blend
   /// (Chains/ChainClustering.Blend, InterpolateDynamic): a section between two sections of one
   /// type, each value eased by a power curve, built again by the factory of that type; the flags
   /// come from the first section.

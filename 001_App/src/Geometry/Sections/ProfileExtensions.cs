@@ -6,12 +6,12 @@ using Records4;
 namespace Geometry.Sections
 {
   /// <summary>
-  /// Written from its callers: profile values rescaled to a range, and the plane of a region.
+  /// Profile values rescaled to a range, and the plane of a region.
   /// </summary>
   public static partial class ProfileExtensions
   {
     /// <summary>
-    /// Written from its callers: the angle (radians) of a vector about a line, counted from the
+    /// The angle (radians) of a vector about a line, counted from the
     /// line's upward normal as GeometryExtensions3.OffsetCurve counts it (its inverse).
     /// </summary>
     public static double AngleBetween(Geometry.Vector3 vector, Geometry.LineSegment line)

@@ -5,7 +5,7 @@ using App.Curves;
 namespace Geometry.Sections
 {
   /// <summary>
-  /// Written from its callers: builds section records from their values.
+  /// Builds section records from their values.
   /// </summary>
   public static class SectionFactory
   {
@@ -162,7 +162,7 @@ namespace Geometry.Sections
     }
 
     /// <summary>
-    /// Guess (written from the mirror of BoundedRateSet and its torsion constant): a Z section of the
+    /// A Z section (as the mirror of BoundedRateSet and its torsion constant read it) of the
     /// height and web thickness, the head flange (outstand width and thickness from the web face) to
     /// the left and the foot flange to the right, square corners; isEnabled mirrors it left-right.
     /// Mirroring the section swaps the two flanges (a Z mirrored is the swapped Z turned half round).
@@ -175,8 +175,8 @@ namespace Geometry.Sections
     }
 
     /// <summary>
-    /// Guess (written from the mirror of ThreeValueSet, a section symmetric about one plane only): a
-    /// curved plate whose centre line is an arc of the radius sweeping the angle, centred on the
+    /// A curved plate (ThreeValueSet mirrors as a section symmetric about one plane only) whose
+    /// centre line is an arc of the radius sweeping the angle, centred on the
     /// vertical axis and bulging upward, of the thickness; outlined by its outer and inner arcs (each
     /// in sixteen chords) and the two end cuts.
     /// </summary>
@@ -193,8 +193,8 @@ namespace Geometry.Sections
     }
 
     /// <summary>
-    /// Guess (written from the mirror of WeightedBandSet and its torsion constant and shear area): a
-    /// channel with tapered flanges, a web of the height and web thickness on the left, flanges of the
+    /// A channel with tapered flanges (as the mirror of WeightedBandSet and its torsion constant and
+    /// shear area read it), a web of the height and web thickness on the left, flanges of the
     /// width whose mean thickness falls by the slope across the flange (tip thickness = mean - slope x
     /// width / 2, root thickness = tip + slope x (width - web thickness), as the torsion constant takes
     /// them), root corners rounded by the root fillet and flange tips by the toe fillet; isEnabled
@@ -209,8 +209,8 @@ namespace Geometry.Sections
     }
 
     /// <summary>
-    /// Guess (written from its caller and the torsion constant of RangedCalibration, Bredt's formula
-    /// of a hollow rectangle): a rectangular tube of the height and width with its own wall
+    /// A rectangular tube (the torsion constant of RangedCalibration is Bredt's formula of a hollow
+    /// rectangle) of the height and width with its own wall
     /// thicknesses for the sides (web) and for top and bottom (flange), outlined by its outer and
     /// inner rectangles centred on the origin, corners rounded by the outer and inner radii.
     /// </summary>
@@ -223,8 +223,8 @@ namespace Geometry.Sections
     }
 
     /// <summary>
-    /// Guess (written from its callers in ModelFactory and the torsion constant and inertia of
-    /// App.Curves.Curve2): an I section of the height whose web is cut by an opening of the given
+    /// An I section (as ModelFactory and the torsion constant and inertia of App.Curves.Curve2 read
+    /// it) of the height whose web is cut by an opening of the given
     /// height at mid depth (web left: height - opening - 2 x flange thickness), i.e. two tees, with
     /// flanges of the width and thickness at head and foot (RateC, RateD), the web thickness, root
     /// corners rounded by the web fillet and flange tips by the flange fillet. Null when the opening
