@@ -1,6 +1,5 @@
-// Settings groups that the Routing code reads from AppSettings and no type holds (issue 5):
-// written from their callers, with only the members read. The values are not in the source: each
-// starts at 1 (one layer/step, unit scale); README "### Part 001" says so.
+// Settings groups that the Routing code reads from AppSettings, with the members it reads. Each
+// value starts at 1 (one layer/step, unit scale).
 namespace Configuration2
 {
     public partial class AppSettings

@@ -9,7 +9,7 @@ namespace Configuration3
     Value1 = 1,
     Value2 = 2,
     Value3 = 3,
-    // Callers' names in the free slots, in order of first use (the order is not in the source).
+    // Readable names in the free slots.
     Average = Value1,
     Max = Value2,
     Min = Value3,

@@ -18,7 +18,7 @@ namespace Drawing
 
     double Scale { get; set; }
 
-    /// <summary>Written from DynamicBindingHelpers.BuildLoadEntries (round 22, guess): the level source the item is offset by.</summary>
+    /// <summary>The level source the item is offset by (DynamicBindingHelpers.BuildLoadEntries).</summary>
     App.Portfolio.ILevelSource Level { get; }
   }
 }

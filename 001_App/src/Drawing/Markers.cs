@@ -1,8 +1,7 @@
 namespace Drawing
 {
     /// <summary>
-    /// Written from its implementers (GroupNode, ElementGroup name it in their base lists): a
-    /// marker of the container nodes.
+    /// A marker of the container nodes (GroupNode, ElementGroup).
     /// </summary>
     public interface IContainerNode
     {

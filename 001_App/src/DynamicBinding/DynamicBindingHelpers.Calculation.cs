@@ -3,8 +3,7 @@ using System.Collections.Generic;
 
 namespace Geometry4
 {
-  // Moved unchanged from DynamicBindingHelpers.4.cs (left out of the build): the shear factor that
-  // SectionCalculator.ComputeSectionProperties reads.
+  // The shear factor that SectionCalculator.ComputeSectionProperties reads.
   public static partial class DynamicBindingHelpers
   {
     public static double ComputeSlope(this List<Geometry.CurveSettings> settings, double numerator, double position)

@@ -18,8 +18,8 @@ using Geometry4;
 
 namespace DynamicBinding
 {
-    // Moved unchanged from SectionCalculator.cs: the members that need the analysis and schedule
-    // records (App.Quoting, App.Ranges, Annotations3), which are left out of the build.
+    // The members of SectionCalculator that read the analysis and schedule records (App.Quoting,
+    // App.Ranges, Annotations3).
     public static partial class SectionCalculator
     {
 

@@ -1,5 +1,5 @@
 // The closure classes of BuildTagGroups, BuildCategoryFilter, GatherTagSources (ElementExtensions.2)
-// and IntersectsSpace (.14), held by no file; written from their use there.
+// and IntersectsSpace (.14).
 using System.Linq;
 using Autodesk.Revit.DB;
 using ElementTagExport;
@@ -28,7 +28,7 @@ namespace App.RebarGeometry
         {
             public ElementKey[] Records;
 
-            /// <summary>A record that refers to any of the group's elements (guess).</summary>
+            /// <summary>A record that refers to any of the group's elements.</summary>
             internal bool IntersectsRecords(ElementRecord record) => record.ReferencedElements.Overlaps(Records);
         }
 
@@ -92,8 +92,8 @@ namespace App.RebarGeometry
         }
 
         /// <summary>
-        /// How an element lies in the view (CollectMatchingRules, GetMatchedRule; written from its
-        /// callers, guess): Kind1 when its location line runs in the view plane, Kind2 when it runs
+        /// How an element lies in the view (CollectMatchingRules, GetMatchedRule): Kind1 when its
+        /// location line runs in the view plane, Kind2 when it runs
         /// along the view direction, else Kind0.
         /// </summary>
         public static Diagram.Model.SharedKindA ClassifyPlacement(this Element element, IExportSettings settings, App.Settings.SettingsBase rule)

@@ -2,8 +2,8 @@ using System.Windows.Controls;
 
 namespace ElementSelection
 {
-    // Controls the windows' markup places but no file defines; their plainest working view is an
-    // empty panel the window's own code fills through its DataContext.
+    // Controls the windows' markup places: each an empty panel the window's own code fills through
+    // its DataContext.
 
     /// <summary>The element list of ElementSelectionDialog.</summary>
     public class ElementListView : UserControl

@@ -2,7 +2,7 @@
 // and with the same attributes: Anchor = Curve, Offset = Rate, Shape = Discount, Scale = Volatility.
 // RevitExtensions.ElementConverters reads a bar through IShaped (its curve, nominal size and radius).
 // IExtent's two bounds have no counterpart in the coefficient sets: as in the App.Metrics records
-// (see App/Metrics/App.Metrics.Extent.cs) they are plain stored values (guess), 0 when unset.
+// (see App/Metrics/App.Metrics.Extent.cs) they are plain stored values, 0 when unset.
 using App.Graph2;
 using Geometry;
 

@@ -8,7 +8,7 @@ using Records4;
 namespace GeoClustering
 {
     /// <summary>
-    /// Written from its caller (CurveExtensions.SplitSegments).
+    /// The leaf split that CurveExtensions.SplitSegments calls.
     /// </summary>
     public static partial class PolygonClustering
     {

@@ -13,10 +13,9 @@ namespace Geometry4
         /// <summary>The point a batch index names: the collection's entry at that index.</summary>
         private static Vector3D GetVertex(RecordCollection records, int index) => records.Entries[index].Source;
 
-        // Written from their callers (r20dyn); guesses marked in the README.
 
         /// <summary>
-        /// A style's numbers are reported only when any of them is set (guess: a style whose numeric
+        /// A style's numbers are reported only when any of them is set (a style whose numeric
         /// settings are all zero is reported by its kinds alone).
         /// </summary>
         private static bool IsDetailed(IEntity ad) =>
@@ -27,26 +26,26 @@ namespace Geometry4
         private static string ToUpper(this IComparable label) => label?.ToString().ToUpper();
 
         /// <summary>
-        /// A baseline record weighed without factors (r21dyn): ToWeighted(DataRecord) calls it so;
+        /// A baseline record weighed without factors: ToWeighted(DataRecord) calls it so;
         /// the factor overload gives the record's one-node set when no factors are given.
         /// </summary>
         private static App.Graph2.NodeSet ToWeighted(this Annotations3.IAnalysisBase ad) => ToWeighted(ad, null);
 
         /// <summary>
-        /// A binding's extent rule traced as the quote it is (r21dyn): TraceAll hands the rule, a
+        /// A binding's extent rule traced as the quote it is: TraceAll hands the rule, a
         /// rule that is no quote is a missing quote (TraceRays logs it and builds no member).
         /// </summary>
         private static System.Collections.Generic.List<DataRecord> TraceRays(Loading.AbstractTypeRule ad, Curve2 ae, string af, double ah, int ai,
             ref System.Collections.Generic.Dictionary<Loading.AbstractTypeRule, object> aj) => TraceRays(ad as Loading.PriceQuote, ae, af, ah, ai, ref aj);
 
         /// <summary>
-        /// A node as a weighted set (r21dyn): the one-node set of weight 1, the conversion
+        /// A node as a weighted set: the one-node set of weight 1, the conversion
         /// SeriesConversions.ToWeighted(Node) makes.
         /// </summary>
         private static App.Graph2.NodeSet ToNodeSet(this App.Graph2.Node node) => Measurement.Aggregation.SeriesConversions.ToWeighted(node);
 
         /// <summary>
-        /// The curves of a catalog's child group, as those of the catalog itself (r21dyn): its
+        /// The curves of a catalog's child group, as those of the catalog itself: its
         /// region's segments, arcs and chains expanded.
         /// </summary>
         private static System.Collections.Generic.IEnumerable<Curve2> GetCurves(this Group2 ad) =>

@@ -1,5 +1,5 @@
-// Written from its one caller, ModelFactory.CreateElementFromType (held by no file): the kinds of
-// load record that method builds, one case each, in the order the switch names them.
+// The kinds of load record ModelFactory.CreateElementFromType builds, one case each, in the order
+// the switch names them.
 namespace Geometry4
 {
     public enum LoadType

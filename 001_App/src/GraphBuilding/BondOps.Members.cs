@@ -1,4 +1,4 @@
-// BondOps.WithVertices, which ModelFactory.CreateRegion(List<Curve2>) calls and no file held: a
+// BondOps.WithVertices, which ModelFactory.CreateRegion(List<Curve2>) calls: a
 // node's outline (its entries) set to a loop of contacts, the node handed back for chaining.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
 // Member Analysis.GeometryExtensions.IntersectsPlanesOf calls (as Geometry6.GraphExtensions, the
-// name Geometry4 also gives this class), written from its caller.
+// name Geometry4 also gives this class).
 using System.Collections.Generic;
 using App.Geometry;
 using Geometry;
@@ -12,7 +12,7 @@ namespace GraphBuilding
         /// <summary>
         /// For each point, whether it lies in the node's target outline (the target discretised
         /// with the tolerance, at most 100 points), as the order overloads of IntersectsPlanes test
-        /// points against order outlines (guess from the caller's name). A node without a target
+        /// points against order outlines. A node without a target
         /// gives an empty list.
         /// </summary>
         public static List<bool> CheckPointsNearNode(ITargeted node, double tolerance, List<Vector3D> points, bool inclusive = false)

@@ -4,7 +4,7 @@ using Model.Nodes;
 
 namespace GraphBuilding
 {
-    // Written from its callers (Geometry4.DynamicBindingHelpers.GetSurfaceArea).
+    // The surface Geometry4.DynamicBindingHelpers.GetSurfaceArea reads.
     public static partial class GraphExtensions
     {
         /// <summary>

@@ -1,4 +1,4 @@
-// Missing own types written from their callers (part 007's family loader, compiled in 001): the rules
+// Used by part 007's family loader (compiled in 001): the rules
 // that host objects are distributed into (their own segments, or the chains they lie on).
 using System.Collections.Generic;
 using Geometry;

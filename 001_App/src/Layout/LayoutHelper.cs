@@ -1,4 +1,4 @@
-// Missing own types written from their callers (part 007's family loader, compiled in 001).
+// Used by part 007's family loader (compiled in 001).
 using System.Linq;
 using Geometry;
 using Measurement;

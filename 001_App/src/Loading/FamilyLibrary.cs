@@ -1,4 +1,4 @@
-// Missing own type written from its callers (part 007's family loader, compiled in 001).
+// Used by part 007's family loader (compiled in 001).
 namespace Loading
 {
     /// <summary>

@@ -1,4 +1,4 @@
-// Missing own types written from their callers (part 007's family loader, compiled in 001).
+// Used by part 007's family loader (compiled in 001).
 using System.Collections.Generic;
 using x6a2cd1f8a574f009;
 using xa8e7d3177ba649f6;

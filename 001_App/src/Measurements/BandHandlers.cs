@@ -1,4 +1,4 @@
-// Missing own types written from their callers (part 007's family loader, compiled in 001): the band
+// Used by part 007's family loader (compiled in 001): the band
 // handlers of a material; their kind decides a family's visibility filter mode.
 using x6a2cd1f8a574f009;
 

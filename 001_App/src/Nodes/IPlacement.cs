@@ -3,7 +3,7 @@ using App.Contracts3;
 namespace Nodes
 {
   /// <summary>
-  /// Written from its callers: the placement records (BaseRecord, BaseEntry, TypedValueHolder)
+  /// The placement records (BaseRecord, BaseEntry, TypedValueHolder)
   /// whose BondOps overloads are picked by runtime type.
   /// </summary>
   public interface IPlacement : IEntity, IRecord

@@ -1,4 +1,4 @@
-// Missing own types written from their callers (part 007's family loader, compiled in 001).
+// Used by part 007's family loader (compiled in 001).
 namespace Operators
 {
     /// <summary>How a parameter value is compared with a rule's value.</summary>

@@ -3,7 +3,7 @@ using App.Contracts3;
 namespace Pricing
 {
     /// <summary>
-    /// Written from its callers: the range records (RangeRecord, MeasurementRecord) that
+    /// The range records (RangeRecord, MeasurementRecord) that
     /// ChannelRecord.Range holds and that Geometry4's range valuation picks by runtime type.
     /// </summary>
     public interface IRange : IEntity, IRecord

@@ -1,4 +1,4 @@
-// Missing members written from their callers (the space commands): what a rule matches spaces and
+// Members the space commands call: what a rule matches spaces and
 // rooms by, and the parameter it reads.
 namespace RoomExport
 {

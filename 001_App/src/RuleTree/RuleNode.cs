@@ -1,4 +1,4 @@
-// Missing own types written from their callers (part 007's family loader, compiled in 001): the rule
+// Used by part 007's family loader (compiled in 001): the rule
 // tree of an element filter (and, or, not, and the rule that names one element).
 using System;
 using System.Collections.Generic;

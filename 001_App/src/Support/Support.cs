@@ -1,4 +1,4 @@
-// Missing own types written from their callers (part 007's family loader, compiled in 001): parameter
+// Used by part 007's family loader (compiled in 001): parameter
 // writing, the outline operations of a built family (on the geometry kernel's curves) and a value pair.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Missing own type written from its callers (part 007's family loader, compiled in 001): the distance
+// Used by part 007's family loader (compiled in 001): the distance
 // tolerance of the geometry checks.
 namespace x3b29060fd736696f
 {

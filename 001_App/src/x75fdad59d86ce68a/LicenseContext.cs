@@ -1,7 +1,7 @@
 // The licence state the licence code reads and writes (App/Extensions/T.api.cs, LicenseHelper.cs,
 // LicenseUi): the product and host version it is asked for, the registry keys that hold the
-// licence key and the seat flag, and the status of the last check. Nothing in the first
-// commit creates one: the licence window and the commands that check a licence are handed it.
+// licence key and the seat flag, and the status of the last check. The licence code creates
+// none: the licence window and the commands that check a licence are handed it.
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows;

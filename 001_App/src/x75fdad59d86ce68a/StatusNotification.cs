@@ -1,6 +1,6 @@
 // The licence window: the status and type of the licence, a box for a licence key and the apply,
-// return and move buttons of LicenseUi.LicenseViewModel. The first commit has no markup for it;
-// it is built in code. After a key is applied, returned or moved it shows the new state.
+// return and move buttons of LicenseUi.LicenseViewModel, built in code (it has no markup). After a
+// key is applied, returned or moved it shows the new state.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;

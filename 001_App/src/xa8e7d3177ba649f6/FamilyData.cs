@@ -1,4 +1,4 @@
-// Missing own types written from their callers (part 007's family loader, compiled in 001): the family
+// Used by part 007's family loader (compiled in 001): the family
 // data of a placed product. Each kind carries the sizes that its family template's type parameters take
 // (lengths in metres, written to the host in its internal units); the outline is in internal units.
 using System.Collections.Generic;

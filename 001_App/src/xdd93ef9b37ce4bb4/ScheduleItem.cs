@@ -1,5 +1,5 @@
-// Missing own type written from its callers (part 007's family loader and MeasurementRecord, compiled
-// in 001): a record's coordinate frame; a new one is the world frame. It is the geometry kernel's frame.
+// Used by part 007's family loader and MeasurementRecord (compiled in 001): a record's coordinate
+// frame; a new one is the world frame. It is the geometry kernel's frame.
 using Geometry;
 
 namespace xdd93ef9b37ce4bb4

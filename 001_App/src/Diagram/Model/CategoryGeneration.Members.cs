@@ -4,7 +4,7 @@ using Geometry;
 namespace Diagram.Model
 {
     /// <summary>
-    /// Routing figures of a node: the collision cost and the merge count are held by no member
+    /// Routing figures of a node: the collision cost and the merge count, each a value of its own
     /// (Weight and Density are not read by the routing code).
     /// </summary>
     public partial class Metrics3

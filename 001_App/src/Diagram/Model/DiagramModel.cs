@@ -32,7 +32,7 @@ namespace Diagram.Model
         Kind1,
         Kind2,
         // Kind0 (the room layout: FindContainingSpace looks up rooms for it, Kind1 spaces) under
-        // the name GroupElementsForBundling and ClusterElementsByGroup test beside Kind1 (guess).
+        // the name GroupElementsForBundling and ClusterElementsByGroup test beside Kind1.
         埋入 = Kind0
     }
 

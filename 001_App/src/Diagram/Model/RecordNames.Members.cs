@@ -1,4 +1,4 @@
-// A member of the routing records under the name the Routing code reads it by (issue 5).
+// A member of the routing records under the name the Routing code reads it by.
 using System.Collections.Generic;
 using Geometry;
 

@@ -5,7 +5,7 @@ using App.Graph2;
 namespace Measurement.Aggregation
 {
     // DynamicBindingHelpers.ToWeighted(GroupRecord) weighs a group's items by their pivots, records
-    // (IAnalysisBase) rather than nodes (r21dyn): each pivot as its node, as the library turns an
+    // (IAnalysisBase) rather than nodes: each pivot as its node, as the library turns an
     // analysis record into a node elsewhere (ShapeFactory.ToNode), then the nodes weighed as given.
     public static partial class SeriesConversions
     {

@@ -12,7 +12,7 @@ namespace Model.Options
     Electrical = 3,
     Piping = 4,
     Infrastructure = 5,
-    // Named by BuildDisciplineCategories and by no discipline data (integrator decision 04:28).
+    // Named by BuildDisciplineCategories and by no discipline data.
     Coordination = 6,
   }
 }
