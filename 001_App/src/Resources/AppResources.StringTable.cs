@@ -1,4 +1,4 @@
-// The string table's data is not in the source. Every accessor returns a placeholder: a missing
+// The string table's data is hidden. Every accessor returns a placeholder: a missing
 // accessor returns its own name; nothing is decoded.
 namespace AppResources
 {

@@ -1,5 +1,4 @@
-// ILayoutItem.Labels stands in ShapeOptions as its one list of strings (as in LayoutItems.Labels.cs);
-// out of the build with ShapeOptions.cs, which names the App.Ranges enums.
+// ILayoutItem.Labels stands in ShapeOptions as its one list of strings (as in LayoutItems.Labels.cs).
 using System.Collections.Generic;
 
 namespace App.Layouts

@@ -1,5 +1,5 @@
 // Part 003's string table as far as the files 001 compiles from 003 read it (App/Models/ViewModelBase.cs).
-// The string table's data is not in the source: each accessor returns its own name; nothing is decoded.
+// The string table's data is hidden: each accessor returns its own name; nothing is decoded.
 namespace Contouring.Text
 {
     internal partial class StringTable
