@@ -199,6 +199,18 @@ public class Part001StartTests
     }
 
     [Fact]
+    public void The_start_loads_the_settings_of_every_settings_type()
+    {
+        RevitApplication app = Start();
+        Set(app, "StoragePath", Path.Combine(Path.GetTempPath(), "Part001StartTests", Guid.NewGuid().ToString()));
+
+        // The start's settings step: the registry creates one settings object of each settings type.
+        var registry = (PaneRegistry)Activator.CreateInstance(typeof(PaneRegistry), true);
+
+        Assert.IsType<Models3.ViewStyle>(registry.GetPane<Models3.ViewStyle>());
+    }
+
+    [Fact]
     public void A_saved_ribbon_layout_is_read_back_and_buttons_get_their_shortcuts()
     {
         RevitApplication app = Start();

@@ -1295,9 +1295,9 @@ namespace Geometry5
 
         public static List<Type> GetPluginTypes(this Autodesk.Revit.UI.UIControlledApplication application)
         {
-            // Cached after the first call; the interface itself is excluded so only implementing
-            // types remain.
-            if (pluginTypes == null) pluginTypes = Cloner.GetAllTypes().Where(type => type != typeof(IValidatable) && typeof(IValidatable).IsAssignableFrom(type)).ToList();
+            // Cached after the first call; interfaces and abstract classes are left out so only
+            // implementing types that can be created remain.
+            if (pluginTypes == null) pluginTypes = Cloner.GetAllTypes().Where(type => !type.IsAbstract && type.GetInterfaces().Contains(typeof(IValidatable))).ToList();
 
             return pluginTypes;
         }
