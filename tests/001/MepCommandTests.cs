@@ -97,6 +97,29 @@ namespace Tests.Part001
             Assert.Equal("CachedString2086", result.Entries.Single().ReferenceCode);
         }
         /// <summary>
+        /// Pipe insulation by size (rules in metres): a 50 mm pipe gets 25 mm and a 150 mm pipe
+        /// 40 mm, and the check run right after finds both as the rules ask.
+        /// </summary>
+        [Fact]
+        public void AppliedPipeInsulationHasTheRulesThicknessAndPassesTheCheck()
+        {
+            var doc = new Document("insulation sizes");
+            var small = AddPipe(doc, XYZ.Zero, new XYZ(10, 0, 0), 0.05 / 0.3048);
+            var large = AddPipe(doc, new XYZ(0, 5, 0), new XYZ(10, 5, 0), 0.15 / 0.3048);
+            var ranges = new List<ValueRange> { new ValueRange { MinValue = 0.1, MaxValue = 0.025 }, new ValueRange { MinValue = 0.2, MaxValue = 0.04 } };
+            var layer = new LayerDefinition { Description = "Hot water", Filter = new ElementSelection2(), Ranges = ranges };
+            doc.AddElement(new ElementType(doc) { Name = "DescriptionPrefix" + "Hot water" + "DescriptionSuffix", Category = Category.GetCategory(doc, BuiltInCategory.OST_PipeInsulations) });
+            Start(new TertiaryGroup { TertiaryItems = new List<Model.Rows.IPrefixed> { layer } });
+
+            MepCommands.ApplyPipeInsulation(doc, new List<Element> { small, large });
+
+            var thickness = doc.Elements.OfType<PipeInsulation>().ToDictionary(i => i.HostElementId, i => i.Thickness * 0.3048);
+            Assert.Equal(0.025, thickness[small.Id], 9);
+            Assert.Equal(0.04, thickness[large.Id], 9);
+            var check = MepCommands.CheckPipeInsulation(doc, new List<Element> { small, large });
+            Assert.Equal(new[] { "CachedString2085", "CachedString2085" }, check.Entries.Select(entry => entry.ReferenceCode));
+        }
+        /// <summary>
         /// Fire collars: a pipe running through a wall gets a collar at the middle of the wall's
         /// thickness; the pipe is split there and the result row names pipe, wall and collar.
         /// </summary>

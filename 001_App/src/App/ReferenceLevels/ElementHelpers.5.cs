@@ -161,7 +161,7 @@ namespace App.ReferenceLevels
                     r.ReferenceCode = attribute.ReferenceCode;
                 else
                 {
-                    element.SetInsulation(targetInsulationType, targetThinkess.ConvertToInternal(SpecTypeId.PipeInsulationThickness));
+                    element.SetInsulation(targetInsulationType, targetThinkess);
                     r.ReferenceCode = StringTable.CachedString2086();
                 }
             }

@@ -341,9 +341,9 @@ namespace FireProtection.Placement
 
             foreach (var group in settings.Groups)
             {
-                // Margins are sorted by Scale ascending and deep-cloned so lookups cannot alter
-                // the stored settings.
-                var margins = group.Margins.OrderBy(m => m.Scale).Select(m => Cloner.DeepClone(m)).ToList();
+                // Margins are sorted by Scale ascending and converted to internal units as new
+                // copies, so lookups compare with the element size and cannot alter the settings.
+                var margins = group.Margins.OrderBy(m => m.Scale).Select(m => m.ConvertUnits()).ToList();
                 // The filter is cloned because a rule is added below. Adding it to the stored
                 // filter would accumulate one rule per run.
                 var options = Cloner.DeepClone<FilterCriteria>(group.Filter) as ModelOptions;
@@ -459,9 +459,7 @@ namespace FireProtection.Placement
                 }
                 else
                 {
-                    // The thickness is converted from display units to internal units before it is
-                    // applied.
-                    RevitExtensions.ElementExtensions.SetInsulation(element, insulationType, ElementConverters.ConvertToInternal(thickness, SpecTypeId.PipeInsulationThickness));
+                    RevitExtensions.ElementExtensions.SetInsulation(element, insulationType, thickness);
                     highlight.Footer = StringTable.GetString2181();
                 }
             }
@@ -600,7 +598,7 @@ namespace FireProtection.Placement
 
             foreach (var group in settings.Groups)
             {
-                var margins = group.Margins.OrderBy(m => m.Scale).Select(m => Cloner.DeepClone(m)).ToList();
+                var margins = group.Margins.OrderBy(m => m.Scale).Select(m => m.ConvertUnits()).ToList();
                 var options = Cloner.DeepClone<FilterCriteria>(group.Filter) as ModelOptions;
                 options.Rules.Add(new IdSetExclusion { Ids = elementIds });
                 var found = ElementFilters.CollectElements(elements[0].Document, options, true, true, false);
