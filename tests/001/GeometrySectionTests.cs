@@ -51,6 +51,20 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void AClosedPolylineHasTheSectionPropertiesOfItsSegments()
+        {
+            // A 3 x 6 rectangle given as four segments and as one closed polyline: area 18,
+            // centroid (1.5, 3) and the same second moments either way.
+            var segments = DynamicBinding.SectionCalculator.ComputeSectionProperties(new List<Curve2> { new LineSegment(P(0, 0), P(3, 0)), new LineSegment(P(3, 0), P(3, 6)), new LineSegment(P(3, 6), P(0, 6)), new LineSegment(P(0, 6), P(0, 0)) });
+            var polyline = DynamicBinding.SectionCalculator.ComputeSectionProperties(new List<Curve2> { new Polyline { Corners = new List<Vector3D> { P(0, 0), P(3, 0), P(3, 6), P(0, 6), P(0, 0) } } });
+            Assert.Equal(18.0, (double)polyline["AreaKey"], 2);
+            Assert.Equal(1.5, (double)polyline["CentroidXKey"], 2);
+            Assert.Equal(3.0, (double)polyline["CentroidYKey"], 2);
+            foreach (string key in new[] { "AreaKey", "SecondMomentXKey", "SecondMomentYKey" })
+                Assert.Equal((double)segments[key], (double)polyline[key], 6);
+        }
+
+        [Fact]
         public void ATaperedScheduleSplitsAlongItsMembersWithBlendedSectionsAtTheirEnds()
         {
             // Two members in a chain from x = 0 to 2 under a round bar growing from 10 to 20

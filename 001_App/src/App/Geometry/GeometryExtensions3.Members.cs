@@ -123,8 +123,8 @@ namespace App.Geometry
 
         public static double DistanceTo(this CompositeCurve composite, Vector3D point) => Length(point, composite);
 
-        /// <summary>Signed distance of a point from the plane, positive on the side the normal points to.</summary>
-        public static double SignedDistanceTo(this Pose plane, Vector3D point) => Dot(GeometryExtensions2.Normalize(plane.Normal), point - plane.Location);
+        /// <summary>Height of a point along the plane's unit normal from the origin (ClassifySides takes off the plane's own height).</summary>
+        public static double SignedDistanceTo(this Pose plane, Vector3D point) => Dot(GeometryExtensions2.Normalize(plane.Normal), GeometryFactory.VectorFromPoint(point));
 
         #endregion
 
