@@ -217,6 +217,9 @@ namespace Analysis {
                 return App.Geometry.GeometryExtensions3.IsWithinRegion(polylines, points, inclusive, tolerance);
             }
         }
+        public static System.Collections.Generic.List<bool> IntersectsPlanesOf(this App.Models4.Document2 document, double tolerance, System.Collections.Generic.List<Geometry.Vector3D> points, bool inclusive = false) {
+            return GraphBuilding.GraphExtensions.CheckPointsNearNode((Model.Nodes.ITargeted)document, tolerance, points, inclusive);
+        }
 
         public static bool IntersectsPlane(this App.Models4.Order order, Geometry.Vector3D point, bool inclusive = false, double tolerance = 1e-06) {
             // Null order or null point gives false without logging. Other cases are passed on as a

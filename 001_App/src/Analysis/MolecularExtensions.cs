@@ -172,6 +172,46 @@ namespace Analysis
         }
 
         /// <summary>
+        /// Each group is deep-copied and then shallow-copied. In each group, orders whose first
+        /// label is the group's most common label, and that are not on the outside of the group,
+        /// get their outline reversed.
+        /// </summary>
+        public static List<List<Order>> NormalizeGroups(this List<List<Order>> groups)
+        {
+            List<List<Order>> copies =
+                new List<List<Order>>(groups.Select(group => group.Select(order => Cloner.DeepClone(order)).ToList()).ToList());
+            List<List<Order>> result = new List<List<Order>>();
+
+            foreach (List<Order> group in copies)
+            {
+                result.Add(new List<Order>());
+
+                foreach (Order order in group)
+                    result.Last().Add(Cloner.ShallowClone(order));
+
+            }
+
+            foreach (List<Order> group in result)
+            {
+                string commonLabel = GeometryExtensions.MostCommonLabel(group);
+
+                foreach (Order order in group)
+                {
+                    if (order.Notes.Count > 0)
+                    {
+                        if (order.Notes[0] == commonLabel)
+                        {
+                            if (!GeometryExtensions.IsOutsideGroups(order, group, 1E-06))
+                                order.Lines = ShapeConversions.ToUnits(GeometryExtensions2.Reverse(GeometryExtensions.ToPolyline(order)));
+                        }
+                    }
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
         /// When the opening areas add up exactly to the outline area, the openings are rebuilt as
         /// loops offset by -0.01. The comparison uses exact double equality, so any rounding
         /// difference leaves the order unchanged.

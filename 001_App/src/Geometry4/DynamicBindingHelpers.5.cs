@@ -12,7 +12,7 @@ using Geometry;
 using Geometry.Sections;
 using Pricing;
 using Resources;
-using Curve2 = Geometry.Curve2;
+using Curve2 = App.Curves.Curve2;
 using FillStyle = Pricing.FillStyle;
 using Node = App.Graph2.Node;
 
@@ -24,6 +24,28 @@ namespace Geometry4
         private static double IntegrateSegmentPair(PricedPosition position, double offset)
         {
             return ComputeScaledValue(position.PricingModel, offset) + ComputeScaledValue(position.Contract, offset);
+        }
+
+        /// <summary>
+        /// Returns null in two cases: when the node is null, which is logged as an error, and when
+        /// HasSingleEntry fails, which is logged as a warning. Otherwise it returns the first link
+        /// implementing IAnalysisBase, or null if there is none.
+        /// </summary>
+        public static IAnalysisBase FindFirstMatch(this Node node)
+        {
+            if (node == null)
+            {
+                Logger.Error(StringTable.Text4460());
+                return null;
+            }
+
+            if (!HasSingleEntry(node))
+            {
+                Logger.Warning(StringTable.Text4461() + node.Description + StringTable.Text4462());
+                return null;
+            }
+
+            return node.Links.Where(link => link is IAnalysisBase).Cast<IAnalysisBase>().FirstOrDefault();
         }
 
         /// <summary>
@@ -248,6 +270,19 @@ namespace Geometry4
             double longSide = Math.Max(section.Start, section.End) / 2;
             double shortSide = Math.Min(section.Start, section.End) / 2;
             return longSide * Math.Pow(shortSide, 3) * (5 - 3.36 * shortSide / longSide * (1 - Math.Pow(shortSide, 4) / (12 * Math.Pow(longSide, 4))));
+        }
+
+        public static double GetTorsionConstant(this Curve2 section)
+        {
+            if (ShapeExtensions.CheckNullSection(section, StringTable.Text010(), StringTable.Text4464())) return 0;
+            double rateD = section.RateD;
+            double rateA = section.RateA;
+            double rateF = section.RateF;
+            double rateE = section.RateE;
+            double rateG = section.RateG;
+            double shear = ComputeShearCoefficientA(rateE, rateF, rateG);
+            double centroid = ComputeCentroidTerm(rateE, rateF, rateG);
+            return (2 * rateD * Math.Pow(rateF, 3) + (rateA - section.RateB - 2 * rateF) * Math.Pow(rateE, 3)) / 3 + 2 * shear * Math.Pow(centroid, 4) - 0.42 * Math.Pow(rateF, 4);
         }
 
         /// <summary>

@@ -366,6 +366,27 @@ namespace Geometry4
         {
             return ToCashFlowList(collection);
         }
+        private static List<List<Vector3D>> ConvertToEdgeLoops(IFilled shape)
+        {
+            List<List<Vector3D>> loops = null;
+            // Dynamic dispatch picks the Catalog2 or RecordCollection overload at run time. Other
+            // types have no overload here and fail binding.
+            loops = ToEdgeLoops((dynamic)shape);
+            return loops;
+        }
+
+        private static List<List<Vector3D>> ToEdgeLoops(Catalog2 catalog)
+        {
+            return new List<List<Vector3D>>()
+            {
+                GetSampleGrid(catalog),
+            };
+        }
+
+        private static List<List<Vector3D>> ToEdgeLoops(RecordCollection collection)
+        {
+            return GetPolygonRings(collection);
+        }
         private static List<AxisSet> GetFaceList(IFilled shape)
         {
             List<AxisSet> faces = null;

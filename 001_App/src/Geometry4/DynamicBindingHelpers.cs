@@ -24,10 +24,147 @@ using System.Linq;
 using ShapeExtensions = Geometry.Sections.ShapeExtensions;
 using Sample = Models.Sample;
 using Element2 = App.Graph2.Element2;
+using GraphExtensions = GraphBuilding.GraphExtensions;
 namespace Geometry4
 {
 	public static partial class DynamicBindingHelpers
 	{
+
+		/// <summary>
+		/// Returns one list per input binding, in input order; a binding that fails still
+		/// contributes an empty list, so index i of the result always matches index i of the input.
+		/// The default angle tolerance is pi/20 (9 degrees).
+		/// </summary>
+		public static List<List<DataRecord>> TraceAll(this List<IPivotBinding> ad, double ae = 0.15707963267948966, int af = 10)
+		{
+			List<List<DataRecord>> list = new List<List<DataRecord>>();
+			// The section cache is shared across all bindings, so bindings that reference the same
+			// quote build their section only once.
+			Dictionary<AbstractTypeRule, object> dictionary = new Dictionary<AbstractTypeRule, object>();
+			foreach (IPivotBinding current in ad)
+			{
+				// A failure in one binding is logged and does not stop the remaining bindings from
+				// being traced.
+				try
+				{
+					list.Add(TraceRays(current.Extent, current.Pivot, current.Name, ae, af, ref dictionary));
+				}
+				catch (Exception ex)
+				{
+					list.Add(new List<DataRecord>());
+					string value = StringTable.UnknownElementName();
+					if (current != null && current.Name != null)
+					{
+						value = StringTable.ElementNamePrefix() + current.Name;
+					}
+					string text = StringTable.Text010();
+					// The inner exception's message is preferred when present, because an outer
+					// wrapper message is usually less specific.
+					if (ex.InnerException != null && !string.IsNullOrEmpty(ex.InnerException.Message))
+					{
+						text = ex.InnerException.Message;
+					}
+					else
+					{
+						text = ex.Message;
+					}
+					Logger.Error(StringTable.TraceFailedPrefix() + value + StringTable.TraceFailedReasonSeparator() + text);
+				}
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// Returns an empty list, without throwing, for parametric curves or a missing quote.
+		/// </summary>
+		private static List<DataRecord> TraceRays(PriceQuote ad, Curve2 ae, string af, double ah, int ai, ref Dictionary<AbstractTypeRule, object> aj)
+		{
+			if (ae is ParametricCurve)
+			{
+				Logger.Error(StringTable.UnsupportedCurveMessage());
+				return new List<DataRecord>();
+			}
+			if (ad == null)
+			{
+				Logger.Error(StringTable.MissingQuoteMessage());
+				return new List<DataRecord>();
+			}
+			// Closed curves have no single plane pose, so the quote's Amount is passed straight
+			// through as the member rotation. Open curves instead rotate the pose normal by Amount
+			// about each segment's direction.
+			bool flag = GeometryExtensions3.IsClosedDynamic(ae, 1E-06);
+			Pose pose = null;
+			if (!flag)
+			{
+				pose = GeometryExtensions.FitPlaneDynamic(ae, 1E-06);
+			}
+			IAnalysisMetrics metrics;
+			// The cached value is read back with an "as" cast, so an entry that is not an
+			// IAnalysisMetrics yields null metrics rather than an exception.
+			if (aj.ContainsKey(ad))
+			{
+				metrics = aj[ad] as IAnalysisMetrics;
+			}
+			else
+			{
+				metrics = BuildSourceModel(ad);
+				aj[ad] = metrics;
+			}
+			List<DataRecord> list = new List<DataRecord>();
+			// Each sub-curve is discretised using the angle tolerance and segment limit, then
+			// flattened into straight segments. Every segment becomes one fix-fix frame member.
+			foreach (Curve2 current in GeometryExtensions3.ExpandInstrument(ae))
+			{
+				foreach (LineSegment current2 in GeometryExtensions3.ToPeriods(GeometryExtensions2.DiscretizeDynamic(current, ah, ai)))
+				{
+					if (flag)
+					{
+						list.Add(ModelFactory.CreateFrameMember(current2, metrics, ad.Amount, ModelFactory.CreateFixFixSupport(StringTable.FixFixSupportName()), FillKind.Solid, af));
+					}
+					else
+					{
+						Vector3 direction = GeometryExtensions2.RotateAroundAxis(pose.Normal, ad.Amount, GeometryExtensions3.UnitEdgeVector(current2, 1E-06));
+						list.Add(ModelFactory.CreateFrameMember(current2, metrics, direction, ModelFactory.CreateFixFixSupport(StringTable.FixFixSupportName()), FillKind.Solid, af));
+					}
+				}
+			}
+			return list;
+		}
+
+		private static IAnalysisMetrics BuildSourceModel(PriceQuote ad)
+		{
+			Node unit = ad.Unit;
+			IAnalysisBase model;
+			// A missing unit or an ambiguous unit still produces a placeholder section, so tracing
+			// continues with a warning instead of failing.
+			if (unit == null)
+			{
+				Logger.Error(StringTable.MissingUnitMessage());
+				model = new SummaryRecord();
+			}
+			else if (!HasSingleEntry(unit))
+			{
+				string text = unit.Description ?? StringTable.Text010();
+				Logger.Warning(StringTable.InvalidUnitPrefix() + text + StringTable.InvalidUnitSuffix());
+				model = new SummaryRecord
+				{
+					Description = text
+				};
+			}
+			else
+			{
+				model = FindFirstMatch(unit);
+			}
+			return ModelFactory.CreateSectionByKind(ad.Source, model, ad.Description);
+		}
+		/// <summary>
+		/// Validate returns true when the input is unusable, and in that case every measure here
+		/// returns 0.
+		/// </summary>
+		public static double GetSurfaceArea(this RecordCollection ad)
+		{
+			return Validate(ad, true, true, null, StringTable.Text010(), StringTable.AreaMethodName()) ? 0.0 : GeometryExtensions3.Area(GraphExtensions.ToSurface<Route, SampleBatch>(ad), 1E-06);
+		}
 
 		public static double GetVolume(this Link ad)
 		{
@@ -39,6 +176,31 @@ namespace Geometry4
 			// Count times the area of a circle with diameter Opacity. For example, 3 items at 0.2
 			// give 3 * 0.04 / 4 * pi ≈ 0.0942.
 			return Validate((IDimensioned)ad, StringTable.Text010(), StringTable.AreaMethodName()) ? 0.0 : (CountItems(ad) * ad.Opacity * ad.Opacity / 4.0 * 3.1415926535897931);
+		}
+
+		/// <summary>
+		/// Dispatches on the runtime type, so the more specific types must be tested before the
+		/// fallback region area.
+		/// </summary>
+		public static double ToDouble(this IFilled ad)
+		{
+			if (IsMissingAndReport(ad, StringTable.Text010(), nameof(ToDouble)))
+			{
+				return 0.0;
+			}
+			if (ad is ElementNode element)
+			{
+				return GetCylinderVolume(element);
+			}
+			if (ad is RecordCollection collection)
+			{
+				return GetSurfaceArea(collection);
+			}
+			if (ad is Link link)
+			{
+				return GetVolume(link);
+			}
+			return GetDefaultMeasure((IPersistable)ad);
 		}
 
 		private static double GetDefaultMeasure(this IPersistable ad)
@@ -213,6 +375,19 @@ namespace Geometry4
 				origin = GeometryExtensions3.PointCentroid(ShapeExtensions.CollectPointsOfRegion((IPersistable)ad, false));
 			}
 			return (axes != null) ? new Frame2(origin, axes.AxisX, axes.AxisY, axes.AxisZ) : null;
+		}
+
+		public static List<Frame2> GetAllBounds(this RecordCollection ad)
+		{
+			return Validate(ad, true, true, null, StringTable.Text010(), StringTable.FrameMethodName()) ? null : ad.Lines.Select(batch => GetBoundsFor(batch, ad)).ToList();
+		}
+
+		public static Frame2 GetBoundsFor(this SampleBatch ad, RecordCollection ae)
+		{
+			AxisSet axes = (ad != null) ? ToAxisSet(ad, ae) : null;
+			// The origin is the centroid of the batch's vertices, each looked up through the
+			// owning collection.
+			return (axes != null) ? new Frame2(GeometryExtensions3.PointCentroid(ad.Samples.Select(index => GetVertex(ae, index))), axes.AxisX, axes.AxisY, axes.AxisZ) : null;
 		}
 
 		public static EntryList BuildPolyhedron(this GroupRecord ad)
