@@ -327,6 +327,20 @@ namespace Valuation
 			}
 		}
 
+		public static List<EntryList> FilterActiveLoads(this List<EntryList> loads, bool excl = false)
+		{
+			// The cached tag is always included. The second tag is added only when excl is false,
+			// so excl narrows the match set.
+			var o = new DefaultQuery { IncludedTags = new List<string> { StringTable.GetCachedText432() }, Weight = 1e-06 };
+			if (!excl)
+				o.IncludedTags.Add(StringTable.Text117());
+
+			// Lists without a value are dropped before the hierarchy lookup.
+			List<EntryList> active = loads.Where(x => DelegateCache.Instance.HasValue(x)).ToList();
+			List<EntryList> output = Diffing.EntityCollections.SelectFirstPerKey<EntryList>(active, o, true).ToList();
+			return output;
+		}
+
 		public static double ComputeLoadTotal(this EntryList k)
 		{
 			if (k == null)

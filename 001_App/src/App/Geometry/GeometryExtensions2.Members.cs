@@ -180,5 +180,18 @@ namespace App.Geometry
             internal double x29b2af85cc604eda(Vector3D candidate) => GeometryExtensions3.DistanceSquared(candidate, Source.Frame.Rotation);
         }
         #endregion
+
+        /// <summary>The vector less its part along the normal: its projection onto the plane the normal is normal to.</summary>
+        public static Vector3 ProjectVectorOntoPlane(this Vector3 vector, Vector3 normal)
+        {
+            Vector3 unit = Normalize(normal);
+            return vector - GeometryExtensions3.Dot(vector, unit) * unit;
+        }
+
+        /// <summary>
+        /// An end re-anchored on a point of an axis: the point itself (Extensions.GeometryExtensions.Remap;
+        /// part 003's ScaleShape does this with CurveExtensions2.PickPoint, which returns its second point).
+        /// </summary>
+        public static Vector3D Remap(this Vector3D point, Vector3D target) => target;
     }
 }

@@ -298,5 +298,21 @@ namespace App.Geometry
         /// <summary>The parameter domain of a spline curve.</summary>
         public static double[] EdgeValues(this ParametricCurve curve) => EndValues(curve.Parameters, GetSpanCount(curve));
         #endregion
+
+        /// <summary>The acute angle between two points taken as vectors from the origin.</summary>
+        public static double AcuteVectorAngle(this Vector3D first, Vector3D second) => AcuteVectorAngle(first - Vector3D.Zero, second - Vector3D.Zero);
+
+        /// <summary>
+        /// OffsetCurve of a pivot held as a plain curve (Valuation ToSchedule reads IPivotBinding.Pivot):
+        /// a member's pivot is its line, so the line overload answers (another curve kind throws).
+        /// </summary>
+        public static Vector3 OffsetCurve(this Curve2 curve, double angle) => OffsetCurve((LineSegment)curve, angle);
+
+        // DispatchCentroid picks CentroidOf by runtime type. Polyline and CompositeCurve are both a
+        // Polygon and a Contour, so each has its own overload: a chain of curves (arcs sampled) goes
+        // to the Polygon one, a point list to the Contour one; both give the plane normal.
+        private static Vector3 CentroidOf(CompositeCurve curve, double tolerance) => ComputeCentroid(curve, tolerance);
+
+        private static Vector3 CentroidOf(Polyline polyline, double tolerance) => PolygonNormal(polyline, tolerance);
     }
 }
