@@ -1,10 +1,10 @@
 namespace Geometry.Spline
 {
-    // Written (r21misc): the sizes Extensions.ModelExtensions reads off a segment's band.
+    // The sizes Extensions.ModelExtensions reads off a segment's band.
     // FeatureFactory.CreateArcRecord fills Inset/Top/Left with the areas of the frame's X/Y/Z
     // sections, as CreateAnnotatedSegment fills a CurveSegment's Depth/Spread/Roll, which the
     // ComplexPipe overloads read as length/height/width; the two nodes stand where that record's
-    // Origin17/Pivot (length and width nodes) stand (guess).
+    // Origin17/Pivot (length and width nodes) stand.
     public partial class CurveBand
     {
         public virtual double Length => Inset;

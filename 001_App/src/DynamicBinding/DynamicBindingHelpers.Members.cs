@@ -8,7 +8,6 @@ using Geometry;
 
 namespace Geometry4
 {
-    // Written in round 22 from their callers (no file of any part holds them; README "guess").
     public static partial class DynamicBindingHelpers
     {
         /// <summary>

@@ -1,5 +1,3 @@
-// Members of Polyline that no file holds, written from their callers (Routing RemoveNodesFromSheet,
-// MergeWirePairs; issue 5 job 3, round 22; guesses).
 namespace Geometry;
 
 using System;

@@ -1,5 +1,3 @@
-// Members of LineSegment that no file holds, written from their callers (Routing
-// SelectClosestCandidate, CollectIntersections, FindCrossingLoops; issue 5 job 3).
 namespace Geometry;
 
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 namespace Configuration2 {
-		// Written from its callers (ElementQueries GroupRebarSets, RebarGeometry ClusterElementsByGroup): the clustering distance of a
-		// settings group's elements, handed to ClusterByPosition as its largest distance.
+		// The clustering distance of a settings group's elements: ElementQueries GroupRebarSets and
+		// RebarGeometry ClusterElementsByGroup hand it to ClusterByPosition as its largest distance.
 		public abstract partial class OptionsBase {
 				public virtual ClusterOptions Clustering { get; set; } = new ClusterOptions();
 		}

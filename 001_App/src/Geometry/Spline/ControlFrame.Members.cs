@@ -1,7 +1,7 @@
 namespace Geometry.Spline
 {
-    // Written (r21misc): the sections whose areas are the length (X), height (Y) and width (Z)
-    // of the records built on this frame (see CurveBand.r21misc.cs).
+    // The sections whose areas are the length (X), height (Y) and width (Z) of the records built
+    // on this frame (CurveBand and CurveEdge read them so).
     public partial class ControlFrame
     {
         public virtual App.Curves.INodeInfo LengthTag => Xaxis;

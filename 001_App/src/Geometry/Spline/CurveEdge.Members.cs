@@ -1,7 +1,7 @@
 namespace Geometry.Spline
 {
-    // Written (r21misc): as CurveBand's; FeatureFactory.CreateCurve fills Radius/Outer/Trail with
-    // the areas of the frame's X/Y/Z sections.
+    // As CurveBand's; FeatureFactory.CreateCurve fills Radius/Outer/Trail with the areas of the
+    // frame's X/Y/Z sections.
     public partial class CurveEdge
     {
         public virtual double Length => Radius;
