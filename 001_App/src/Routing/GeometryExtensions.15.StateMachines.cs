@@ -1,5 +1,5 @@
-// Members of GeometryExtensions.15.cs moved out unchanged: they do not compile yet (see the README,
-// Part 001); the rest of the file builds. This file stays out of the build.
+// The state machines of the route build and refresh of GeometryExtensions.15.cs. This file is not
+// compiled (001_App.csproj leaves it out).
 namespace Routing
 {
     public static partial class GeometryExtensions

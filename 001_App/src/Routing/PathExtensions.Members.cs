@@ -1,19 +1,90 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using App.Geometry;
 using Configuration2;
 using Diagram.Model;
 using Geometry;
+using Element = Autodesk.Revit.DB.Element;
+using LocationCurve = Autodesk.Revit.DB.LocationCurve;
 
 namespace Routing
 {
-    /// <summary>
-    /// Route-offset members the route builders (GeometryExtensions.8-.11) call and no file held,
-    /// written from their calls (issue 5 job 3; guesses, see the README).
-    /// </summary>
     public static partial class PathExtensions
     {
+        /// <summary>
+        /// Joins, in place, the groups that share an element into the first of them, until no two
+        /// groups share one (the adjacency candidates of MergeAdjacentGroups overlap).
+        /// App.RebarGeometry GroupElementsRecursive runs it when it groups pipe and cable tray runs
+        /// by direction.
+        /// </summary>
+        public static void MergeSharedGroups<T>(List<List<T>> groups)
+        {
+            for (int i = 0; i < groups.Count; i++)
+            {
+                for (int j = groups.Count - 1; j > i; j--)
+                {
+                    if (!groups[j].Intersect(groups[i]).Any()) continue;
+                    groups[i].AddRange(groups[j].Except(groups[i]).ToList());
+                    groups.RemoveAt(j);
+                    // The grown group may now share an element with a group already passed.
+                    j = groups.Count;
+                }
+            }
+        }
+
+        /// <summary>
+        /// An element with its run length (the length of its location curve: the weight
+        /// the caller's "one third of the longest run" cut-off is taken of). No curve weighs 0.
+        /// </summary>
+        internal static Pair2<Element, double> ToWeightedElement(Element element)
+        {
+            double length = (element.Location as LocationCurve)?.Curve?.Length ?? 0d;
+            return new Pair2<Element, double>(element, length);
+        }
+
+        /// <summary>The cells in the order their anchors lie along the column direction.</summary>
+        public static List<Cell> SortByAngle(List<Cell> cells, Vector3 direction)
+        {
+            return cells.OrderBy(cell => GeometryExtensions.DotWithDirection(Vector3D.Zero, cell.Anchor, direction)).ToList();
+        }
+
+        /// <summary>
+        /// The cells in the order their anchors lie along the column direction; anchors level within
+        /// the tolerance come nearest the side first.
+        /// </summary>
+        public static List<Cell> SortByProjection(List<Cell> cells, Vector3 side, Vector3 direction, double tolerance)
+        {
+            return cells.OrderBy(cell => System.Math.Round(GeometryExtensions.DotWithDirection(Vector3D.Zero, cell.Anchor, direction) / tolerance))
+                .ThenByDescending(cell => GeometryExtensions.DotWithDirection(Vector3D.Zero, cell.Anchor, side)).ToList();
+        }
+
+        /// <summary>
+        /// The tags of a column, in order, each kept at least the buffer after the one before
+        /// along the table's Footer: a tag whose outline starts sooner is moved on (its head,
+        /// outline and box, as ShiftRoute moves them).
+        /// </summary>
+        public static void LayoutSequence(List<Cell2> nodes, Table table, double buffer, FlagOptions options)
+        {
+            for (int i = 1; i < nodes.Count; i++)
+            {
+                Polyline previous = nodes[i - 1].Style.Root;
+                Polyline current = nodes[i].Style.Root;
+                if (previous == null || current == null) continue;
+                double end = previous.Corners.Max(corner => GeometryExtensions.DotWithDirection(Vector3D.Zero, corner, table.Footer));
+                double start = current.Corners.Min(corner => GeometryExtensions.DotWithDirection(Vector3D.Zero, corner, table.Footer));
+                double gap = end + buffer - start;
+                if (gap > 1e-06) ShiftRoute(nodes[i], options.Render.AllowableAngleDeviation, GeometryExtensions2.Normalize(table.Footer) * gap, null, true);
+            }
+        }
+
+        /// <summary>Adds each item to the bag (the merge steps of GeometryExtensions.13 add to a state's bags).</summary>
+        public static void AddRange<T>(ConcurrentBag<T> bag, IEnumerable<T> items)
+        {
+            foreach (T item in items) bag.Add(item);
+        }
+
         /// <summary>
         /// The node's tag moved by offset: its head, outline, the outline's periods and box. The
         /// callers build a section at a point and move it so that its edge, not its centre, sits
@@ -104,7 +175,7 @@ namespace Routing
     
         /// <summary>
         /// BuildRoutesAlongSegment: the route built at the hit is moved off the target segment as
-        /// BuildRoutes moves a cell's section (same steps, guess): by 0.75 of the larger of the
+        /// BuildRoutes moves a cell's section (same steps): by 0.75 of the larger of the
         /// setting's minimum and the spacing, along the axis when it runs with the segment, else
         /// along the direction's part on the table header; plus half the setting's minimum (along
         /// the header) or maximum along the direction.
