@@ -12,9 +12,8 @@ using ShapeGroup = Diagram.Model.ShapeGroup;
 namespace Routing
 {
     /// <summary>
-    /// Members of GeometryExtensions that its callers use: the grid point of a
-    /// flattened point, the size check of the outer-loop filter (DistinctPathsByAxis), and the
-    /// lambda cache and closure CollectEdges runs through.
+    /// Members of GeometryExtensions that its callers use: grid points, loop and outline tests,
+    /// the routing steps' readings of cells, tags and render options, and the lambda cache.
     /// </summary>
     public static partial class GeometryExtensions
     {
