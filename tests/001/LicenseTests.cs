@@ -8,8 +8,8 @@ using x75fdad59d86ce68a;
 using Xunit;
 
 /// <summary>
-/// The licence jobs of part 001 against the licence-server stand-in, which refuses every request:
-/// the setting points the licence, update and connectivity addresses at it. Each job comes out
+/// The licence checks of part 001 against the licence-server stand-in, which refuses every request:
+/// the setting points the licence, update and connectivity addresses at it. Each check comes out
 /// refused.
 /// </summary>
 [Collection("Licence server")]

@@ -5,7 +5,7 @@ using RevitTagging;
 using Xunit;
 
 /// <summary>
-/// The auto-tagging tool's dimension jobs (columns to grids, grids in views) on a stand-in plan view. The column dimension job on a stand-in plan view: each selected structural
+/// The auto-tagging tool's dimension commands (columns to grids, grids in views) on a stand-in plan view. The column dimension command on a stand-in plan view: each selected structural
 /// column is dimensioned to the grids of its nearest grid intersection, with the dimension type the
 /// tool's options name. It runs behind the licence check, on the host objects the check binds.
 /// </summary>

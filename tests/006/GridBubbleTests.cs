@@ -4,7 +4,7 @@ using RevitTagging;
 using Xunit;
 
 /// <summary>
-/// The auto-tagging tool's grid bubble job on a stand-in plan view: the grids selected in the
+/// The auto-tagging tool's grid bubble command on a stand-in plan view: the grids selected in the
 /// active view get the bubbles the tool's settings choose, one end each way. It runs behind the
 /// licence check, on the host objects the check binds to the licence context.
 /// </summary>
