@@ -32,6 +32,17 @@ namespace Tests.Part001
             Assert.False(orders.Take(2).ToList().HasRedundantContacts());
         }
 
+        [Fact]
+        public void AContainerOfAKindWithoutItsOwnOverloadGivesNoOutlineLengthOrPoints()
+        {
+            // A tally is a container, but no outline, length or point overload exists for it.
+            Elements2.Container tally = new Tally();
+
+            Assert.Null(GeometryExtensions.ToProfileCurveLoops(tally));
+            Assert.Equal(-1, GeometryExtensions.GetLength(tally));
+            Assert.Null(GeometryExtensions.ExpandToPoints(tally));
+        }
+
         private sealed class Kind : App.Contracts3.EntityBase, Models.ConvertedValue { }
 
         private static Shipment Tagged(string tag)

@@ -158,6 +158,8 @@ namespace Analysis
             // The dynamic call picks the most specific ToProfileCurveLoops overload for the
             // runtime type at run time; any type without its own overload lands in the private
             // object overload, which logs the type and returns null.
+            object target = aa;
+            if (!(target is Record || target is Order || target is Shipment || target is Document2)) return ToProfileCurveLoops(target);
             return ToProfileCurveLoops((dynamic)aa);
         }
 

@@ -49,8 +49,13 @@ namespace Analysis
                 Logger.WriteLine(Resources.StringTable.ExpandContainerNullText());
                 return null;
             }
-            // The dynamic call resolves at run time to the overload for the runtime type, such as
-            // Order or Shipment.
+            // The dynamic call resolves at run time to the overload for the runtime type, Order or
+            // Shipment; any other type is logged and gives null.
+            if (!(aa is App.Models4.Order || aa is App.Models4.Shipment))
+            {
+                Logger.WriteLine(Resources.StringTable.UnsupportedTypeText() + aa.GetType());
+                return null;
+            }
             return ExpandToPoints((dynamic)aa);
         }
         public static List<App.Models4.Record> SelectUncoveredLanes(this App.Models4.Order aa, List<App.Models4.Order> ab)
@@ -195,8 +200,13 @@ namespace Analysis
                 // A value of -1 marks null input, so callers can tell it apart from a zero length.
                 return -1;
             }
-            // The dynamic call resolves at run time to the overload for the runtime type. A type
-            // with no matching overload would send it back to this method.
+            // The dynamic call resolves at run time to the overload for the runtime type, Order or
+            // Shipment; any other type is logged and gives -1.
+            if (!(aa is App.Models4.Order || aa is App.Models4.Shipment))
+            {
+                Logger.WriteLine(Resources.StringTable.UnsupportedTypeText() + aa.GetType());
+                return -1;
+            }
             return GetLength((dynamic)aa);
         }
         public static double GetLength(this App.Models4.Order aa)

@@ -433,6 +433,9 @@ namespace Analysis.Filters
                 // it.
                 return -1;
             }
+            // Only Order, Batch and Curve3 have their own overload; any other type would bind
+            // back to this method, so it gives -1.
+            if (!(aa is Order || aa is Batch || aa is Curve3)) return -1;
             return GetLength((dynamic)aa);
         }
 
