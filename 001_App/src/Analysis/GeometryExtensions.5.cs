@@ -317,10 +317,11 @@ namespace Analysis
             af = App.Geometry.GeometryExtensions3.GetVertices(aa, 0.000001, 0.000001);
             bool ah = false;
             Geometry.Matrix4x4 ai = null;
-            // When every vertex has the same X, the outline lies in a constant-X plane. The
-            // polyline is rotated about the X axis through its centroid, and the normal ray is
-            // rebuilt, so the left-of-segment test below gets a usable orientation.
-            if (af.Min(a => a.X) == af.Max(a => a.X))
+            // When every vertex has the same Z, the outline is horizontal: its normal ray is
+            // vertical and the heights below cannot tell the vertices apart. The polyline is
+            // rotated about the X axis through its centroid, and the normal ray is rebuilt, so the
+            // left-of-segment test below gets a usable orientation.
+            if (af.Min(a => a.Z) == af.Max(a => a.Z))
             {
                 ai = App.Geometry.GeometryFactory.RotationAboutAxis(App.Geometry.GeometryExtensions3.PolyhedronCentroid(aa, 0.000001), new Geometry.Vector3() { X = 1, Y = 0, Z = 0 }, 1.5708);
                 aa = App.Geometry.GeometryExtensions2.TransformBy(aa, ai);
