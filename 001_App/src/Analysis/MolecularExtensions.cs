@@ -1153,8 +1153,8 @@ namespace Analysis
 
                         if (pieces.Count > 1)
                         {
-                            // The pieces are added here and again after the removal below, so each
-                            // piece ends up in pending twice.
+                            // The pieces are added here, taken off the end of pending below and
+                            // appended again, so each piece ends up in pending once.
                             pending.AddRange(pieces);
 
                             wasSplit = true;
@@ -1170,11 +1170,9 @@ namespace Analysis
                 else
                 {
                     // Pieces made by SplitNodeBetween are copies made through CloneNode and keep
-                    // the UniqueId, so this matches the first order in pending that carries the
-                    // current id.
-                    pending.RemoveAt(
-                        pending.IndexOf(
-                            pending.Where(order => order.UniqueId == current.UniqueId).FirstOrDefault()));
+                    // the UniqueId, so they are matched by position: the pieces appended in the
+                    // loop are still the last entries in pending.
+                    pending.RemoveRange(pending.Count - pieces.Count, pieces.Count);
 
                     pending.AddRange(pieces);
                 }
