@@ -37,7 +37,7 @@ namespace App.Actions
             Namespace = StringTable.ActionsNamespace();
             Name = StringTable.EnumItemName();
             Signature = StringTable.EnumItemSignature();
-            // Any public type is offered here, though UpdateIdentity only works for enum types,
+            // Any public type is offered here, though UpdateIdentity only fills the list for enum types,
             // since Enum.GetValues throws for others.
             this.BindSequence<Type>(DiffExtensions.GetPublicTypes());
 
@@ -62,7 +62,7 @@ namespace App.Actions
         /// </summary>
         protected override void UpdateIdentity()
         {
-            if (EnumType != null)
+            if (EnumType != null && EnumType.IsEnum)
             {
                 // Items and the names from GetItemNames come from the same GetValues call, so they
                 // stay in the same order.
@@ -75,7 +75,7 @@ namespace App.Actions
 
         public override List<string> GetItemNames()
         {
-            if (EnumType != null)
+            if (EnumType != null && EnumType.IsEnum)
                 return Enum.GetValues(EnumType).OfType<Enum>().Select(i => MemberExtensions.ToEnumDisplayName(i, false)).ToList();
             else
                 return new List<string>();
