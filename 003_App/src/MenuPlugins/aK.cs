@@ -104,9 +104,9 @@ namespace MenuPlugins
             // ForwardValue reach the same menu.
             if (FilePath != null && !i.Items.ContainsKey(StringTable.LinkItemName()))
             {
-                // Only the Url of the first candidate is used. A null candidate list or a null
-                // first entry gives a null Url, and then no link is added.
-                var j = PathIndex.GetCandidates(FilePath)?.First()?.Url;
+                // Only the Url of the first candidate is used. A null or empty candidate list or a
+                // null first entry gives a null Url, and then no link is added.
+                var j = PathIndex.GetCandidates(FilePath)?.FirstOrDefault()?.Url;
                 if (!string.IsNullOrWhiteSpace(j))
                 {
                     var k = new ToolStripLabel(StringTable.LinkLabelText());
@@ -130,7 +130,7 @@ namespace MenuPlugins
             if (FilePath != null)
                 if (!i.Items.SourceCollection.OfType<System.Windows.Controls.MenuItem>().Any(j => j.Name == StringTable.LinkItemName()))
                 {
-                    var j = PathIndex.GetCandidates(FilePath)?.First()?.Url;
+                    var j = PathIndex.GetCandidates(FilePath)?.FirstOrDefault()?.Url;
                     if (!string.IsNullOrWhiteSpace(j))
                     {
                         var k = new System.Windows.Controls.MenuItem();

@@ -127,8 +127,8 @@ namespace App.Actions
             if (FilePath != null && !menu.Items.ContainsKey(StringTable.OpenFileMenuKey()))
             {
                 var protoInformation = FileIndex.GetEntryList(FilePath);
-                // Only the first entry's title is used; First throws on an empty, non-null list.
-                string path = protoInformation?.First()?.Title;
+                // Only the first entry's title is used; an empty list gives no link.
+                string path = protoInformation?.FirstOrDefault()?.Title;
 
 
 
@@ -155,7 +155,7 @@ namespace App.Actions
             if (FilePath != null && !menu.Items.SourceCollection.OfType<System.Windows.Controls.MenuItem>().Any(i => i.Name == StringTable.OpenFileMenuKey()))
             {
                 var protoInformation = FileIndex.GetEntryList(FilePath);
-                string path = protoInformation?.First()?.Title;
+                string path = protoInformation?.FirstOrDefault()?.Title;
 
 
 
