@@ -398,11 +398,12 @@ namespace App.Autocomplete
     public class PopupCompletionSource : CompletionSourceBase
     {
         private static int popupWidth = 200;
-        private static Form popupForm = null;
+        private Form popupForm = null;
         private Point cursorAnchor = new();
-        private static TextBox queryBox = null;
-        private static Panel resultsPanel = null;
+        private TextBox queryBox = null;
+        private Panel resultsPanel = null;
         private int selectedIndex;
+        private bool itemReported;
 
         public override bool TryShow(object owner)
         {
@@ -410,7 +411,7 @@ namespace App.Autocomplete
             // is shown.
             if ((owner is ContainerControl parent) == false) return false;
 
-            // The form, text box and results panel are static, so every instance shares one popup.
+            // The form, text box and results panel belong to this instance, so each instance has its own popup.
             // It is built once and rebuilt only after it has been disposed.
             if (popupForm == null || popupForm.IsDisposed == true)
             {
@@ -431,7 +432,7 @@ namespace App.Autocomplete
 
                 popupForm.SuspendLayout();
 
-                // Clearing the static field here makes the next TryShow build a fresh form.
+                // Clearing the field here makes the next TryShow build a fresh form.
                 // Listeners are told through RaiseDismissed.
                 popupForm.Disposed += (sender, e) =>
                 {
@@ -459,7 +460,7 @@ namespace App.Autocomplete
                 queryBox.LostFocus += (sender, e) =>
                 {
                     popupForm.Hide();
-                    RaiseItemSelected(null);
+                    if (!itemReported) RaiseItemSelected(null);
                 };
 
                 popupForm.Controls.Add(queryBox);
@@ -503,6 +504,7 @@ namespace App.Autocomplete
                                         X = cursorAnchor.X,
                                         Y = cursorAnchor.Y
                                     });
+                                    itemReported = true;
                                     popupForm.Hide();
                                 }
                                 return;
@@ -535,6 +537,7 @@ namespace App.Autocomplete
 
             // The cursor position is captured when the popup opens. Every selection reports this
             // point, not where the cursor is at the moment of the click.
+            itemReported = false;
             cursorAnchor = Cursor.Position;
 
             int ghead = queryBox.Height;
@@ -601,6 +604,7 @@ namespace App.Autocomplete
                         X = cursorAnchor.X,
                         Y = cursorAnchor.Y
                     });
+                    itemReported = true;
                     popupForm.Hide();
                 };
 

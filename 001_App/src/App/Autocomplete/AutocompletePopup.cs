@@ -16,8 +16,8 @@ using Resources;
 namespace App.Autocomplete
 {
     /// <summary>
-    /// Search popup with one shared set of static controls (popup, text box, result grid) that
-    /// every instance reuses; only the selection state is per instance.
+    /// Search popup whose controls (popup, text box, result grid) belong to the instance; only the
+    /// thumbnail cache is shared.
     /// </summary>
     public class AutocompletePopup : CompletionSourceBase
     {
@@ -29,9 +29,9 @@ namespace App.Autocomplete
         /// the two stay aligned.
         /// </summary>
         static private int Width = 200;
-        static private Popup Popup = null;
-        static private TextBox TextBox = null;
-        static private Grid Children = null;
+        private Popup Popup = null;
+        private TextBox TextBox = null;
+        private Grid Children = null;
         /// <summary>
         /// Keyed by bitmap instance, so a thumbnail converted once is reused on later searches;
         /// entries are never removed.
@@ -46,8 +46,7 @@ namespace App.Autocomplete
         {
             // Only a Panel can host the popup; any other target reports that nothing was shown.
             if (!(obj is Panel canvas)) return false;
-            // The controls are built once and kept in statics; later calls only reset text and
-            // results.
+            // The controls are built once per instance; later calls only reset text and results.
             if (Popup == null)
             {
                 Popup = new Popup
@@ -87,7 +86,7 @@ namespace App.Autocomplete
                 grid.Children.Add(Children);
 
                 // Hosting the popup inside the panel ties its lifetime to that panel; when it
-                // unloads, Unload clears the static popup.
+                // unloads, Unload clears the popup.
                 canvas.Children.Add(Popup);
                 TextBox.PreviewKeyDown += HandleKeyDown;
             }

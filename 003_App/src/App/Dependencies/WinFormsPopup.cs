@@ -14,12 +14,14 @@ namespace App.Dependencies
 		private static int popupWidth = 200;
 
 		// The form that floats above Revit as the controls are locked
-		private static Form popupForm = null;
-		private static TextBox searchBox = null;
-		private static Panel resultsPanel = null;
+		private Form popupForm = null;
+		private TextBox searchBox = null;
+		private Panel resultsPanel = null;
 
 		// Track the currently selected index
 		private int selectedIndex = 0;
+		// Set once a choice is reported, so hiding the form does not report a cancel after it
+		private bool choiceReported = false;
 		/// <summary>
 		/// Returns false without showing anything unless the owner is a ContainerControl.
 		/// </summary>
@@ -28,7 +30,7 @@ namespace App.Dependencies
 			ContainerControl containerControl = owner as ContainerControl;
 			if (containerControl == null) return false;
 
-			// Create the Form if it hasn't already been created and stored within the static
+			// Create the Form if this instance hasn't already created it
 			if (popupForm == null || popupForm.IsDisposed)
 			{
 				popupForm = new Form()
@@ -46,7 +48,7 @@ namespace App.Dependencies
 					BackColor = System.Drawing.Color.White
 				};
 				popupForm.SuspendLayout();
-				// Clearing the static here makes the next TryShow rebuild the form instead of
+				// Clearing the field here makes the next TryShow rebuild the form instead of
 				// reusing a disposed one.
 				popupForm.Disposed += delegate (object sender, EventArgs e)
 				{
@@ -72,7 +74,7 @@ namespace App.Dependencies
 				searchBox.LostFocus += delegate (object sender, EventArgs e)
 				{
 					popupForm.Hide();
-					RaiseSelected(null);
+					if (!choiceReported) RaiseSelected(null);
 				};
 				popupForm.Controls.Add(searchBox);
 				resultsPanel = new Panel()
@@ -112,6 +114,7 @@ namespace App.Dependencies
 									X = mouseLocation.X,
 									Y = mouseLocation.Y
 								});
+								choiceReported = true;
 								popupForm.Hide();
 							}
 							return;
@@ -135,6 +138,7 @@ namespace App.Dependencies
 			resultsPanel.Size = new System.Drawing.Size(popupWidth, 1);
 
 			// Prepare the form
+			choiceReported = false;
 			mouseLocation = Cursor.Position;
 			int form_H = searchBox.Height;
 			// Centres the form on the cursor: a 200-wide form at cursor X 500 starts at 450.
@@ -189,6 +193,7 @@ namespace App.Dependencies
 					// The location sent is where the cursor was when the pop-up opened, not where
 					// the click happened.
 					RaiseSelected(item, new Point2() { X = mouseLocation.X, Y = mouseLocation.Y });
+					choiceReported = true;
 					popupForm.Hide();
 				};
 

@@ -45,11 +45,11 @@ namespace App.Dependencies
 		private static int popupWidth = 200;
 
 		// Floating pop-up placed at the mouse cursor.
-		private static Popup popup = null;
+		private Popup popup = null;
 		// The text entry box.
-		private static TextBox searchBox = null;
+		private TextBox searchBox = null;
 		// The panel with the search results of what the search term is.
-		private static Grid resultsGrid = null;
+		private Grid resultsGrid = null;
 
 		// Track the currently selected index
 		private int selectedIndex = 0;
@@ -64,7 +64,7 @@ namespace App.Dependencies
 			Panel panel = owner as Panel;
 			if (panel == null) return false;
 
-			// Create the pop-up if it hasn't already been created and stored within the static
+			// Create the pop-up if this instance hasn't already created it
 			if (popup == null)
 			{
 				popup = new Popup()

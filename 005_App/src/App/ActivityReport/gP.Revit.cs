@@ -12,16 +12,17 @@ namespace App.ActivityReport
     public partial class WinFormsAutoComplete : AutoCompleteBase
     {
         /// <summary>
-        /// The form, box and panel are static, so every instance shares one popup; selectedIndex
-        /// and cursorPosition stay per instance.
+        /// The form, box and panel belong to the instance, so each instance has its own popup.
         /// </summary>
         static int popupWidth;
-        static TextBox searchBox;
-        static Panel itemsPanel;
+        Form aKn;
+        TextBox searchBox;
+        Panel itemsPanel;
+        bool itemReported;
         int selectedIndex;
         Point cursorPosition;
         public WinFormsAutoComplete() { cursorPosition = new Point(); }
-        static WinFormsAutoComplete() { popupWidth = 200; aKn = null; searchBox = null; itemsPanel = null; }
+        static WinFormsAutoComplete() { popupWidth = 200; }
         public override bool ShowFor(object owner)
         {
             ContainerControl container = owner as ContainerControl;
@@ -44,7 +45,7 @@ namespace App.ActivityReport
                 form.BackColor = Color.White;
                 aKn = form;
                 aKn.SuspendLayout();
-                // Disposal clears the shared reference, so the next ShowFor builds a fresh form.
+                // Disposal clears the reference, so the next ShowFor builds a fresh form.
                 aKn.Disposed += delegate { aKn.Close(); aKn = null; RaiseDismissed(); };
                 TextBox textBox = new TextBox();
                 textBox.BorderStyle = BorderStyle.FixedSingle;
@@ -64,7 +65,7 @@ namespace App.ActivityReport
                 };
                 // Losing focus counts as a cancel: the popup hides and a null selection is
                 // reported.
-                searchBox.LostFocus += delegate { aKn.Hide(); RaiseItemSelected(null); };
+                searchBox.LostFocus += delegate { aKn.Hide(); if (!itemReported) RaiseItemSelected(null); };
                 aKn.Controls.Add(searchBox);
                 Panel panel = new Panel();
                 panel.Location = new Point(0, 25);
@@ -87,7 +88,7 @@ namespace App.ActivityReport
                         case Keys.Down: { selectedIndex = ( selectedIndex + 1) % itemsPanel.Controls.Count; break; }
                         // Enter searches again instead of reading the rows, so the index must
                         // still line up with the filtered list.
-                        case Keys.Enter: { List<MenuEntry> matches = MenuSearch.xf0dceea9506cbd44(Items, searchBox.Text, MaxItems, PrefixMatch); if ( selectedIndex < matches.Count) { RaiseItemSelected(matches[selectedIndex], new Point2() { DLr = cursorPosition.X, DLS = cursorPosition.Y }); aKn.Hide(); } return; }
+                        case Keys.Enter: { List<MenuEntry> matches = MenuSearch.xf0dceea9506cbd44(Items, searchBox.Text, MaxItems, PrefixMatch); if ( selectedIndex < matches.Count) { RaiseItemSelected(matches[selectedIndex], new Point2() { DLr = cursorPosition.X, DLS = cursorPosition.Y }); itemReported = true; aKn.Hide(); } return; }
                         case Keys.Escape: { aKn.Hide(); return; }
                         default: { e.SuppressKeyPress = false; return; }
                     }
@@ -101,7 +102,7 @@ namespace App.ActivityReport
             searchBox.Text = StringTable.Text9(); searchBox.Width = popupWidth;
             itemsPanel.Controls.Clear(); itemsPanel.Size = new Size(popupWidth, 1);
             // Centres the popup on the mouse: with width 200 and the cursor at x 500, left is 400.
-            cursorPosition = Cursor.Position; int height = searchBox.Height, left = cursorPosition.X - aKn.Width / 2, top = cursorPosition.Y - searchBox.Height / 2;
+            itemReported = false; cursorPosition = Cursor.Position; int height = searchBox.Height, left = cursorPosition.X - aKn.Width / 2, top = cursorPosition.Y - searchBox.Height / 2;
             aKn.SetBounds(left, top, aKn.Width, height);
             aKn.ResumeLayout(false); aKn.PerformLayout();
             // Hidden first so Show with the container as owner keeps the popup above the host
@@ -128,7 +129,7 @@ namespace App.ActivityReport
                 label.Width = (int)Math.Ceiling(label.CreateGraphics().MeasureString(label.Text, label.Font).Width);
                 // Reports the cursor position taken when the popup opened, not where the click
                 // lands.
-                label.MouseUp += delegate { RaiseItemSelected( entry, new Point2() { DLr = cursorPosition.X, DLS = cursorPosition.Y }); aKn.Hide(); };
+                label.MouseUp += delegate { RaiseItemSelected( entry, new Point2() { DLr = cursorPosition.X, DLS = cursorPosition.Y }); itemReported = true; aKn.Hide(); };
                 PictureBox picture = new PictureBox() { Image = entry.DqD };
                 picture.Height = label.Height; picture.Width = label.Height;
                 label.Location = new Point(picture.Width + 5, 0);

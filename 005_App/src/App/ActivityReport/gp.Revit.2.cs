@@ -19,12 +19,12 @@ namespace App.ActivityReport
     public partial class WpfAutoComplete : AutoCompleteBase
     {
         /// <summary>
-        /// Shared static state, as in the WinForms variant: one popup at a time across instances.
+        /// The popup, grid and box belong to the instance, as in the WinForms variant.
         /// </summary>
         static int popupWidth;
-        static Popup popup;
-        static Grid itemsGrid;
-        static TextBox searchBox;
+        Popup popup;
+        Grid itemsGrid;
+        TextBox searchBox;
         int selectedIndex;
         int itemCount;
 
@@ -147,9 +147,6 @@ namespace App.ActivityReport
         static WpfAutoComplete()
         {
             popupWidth = 200;
-            popup = null;
-            searchBox = null;
-            itemsGrid = null;
             aKr = new Dictionary<System.Drawing.Bitmap, ImageSource>();
         }
 
