@@ -135,9 +135,9 @@ namespace App.Autocomplete
                     // The search is rerun rather than read from the displayed rows, so the index
                     // refers to the same ranking that ShowCandidates drew.
                     var results = DiffExtensions.SearchRanked(Candidates, TextBox.Text, MaxResults, AllowFuzzyMatch);
-                    // An index of -1 passes this check, so this path relies on SelectingIndex
-                    // being non-negative here.
-                    if (SelectingIndex < results.Count)
+                    // The index is checked against both ends, since Up on an empty list leaves
+                    // SelectingIndex at -1.
+                    if (SelectingIndex >= 0 && SelectingIndex < results.Count)
                         RaiseItemSelected(results[SelectingIndex], new Vector3D
                         {
                             X = Popup.PlacementRectangle.X,
