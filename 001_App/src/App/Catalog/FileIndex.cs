@@ -146,6 +146,12 @@ namespace App.Catalog
                             return new ProfileEntry();
                         }
 
+                        if(item == null)
+                        {
+                            AddMessage(path, AccessMode.Write, @"Failed to deserialize vector source '" + path);
+                            return new ProfileEntry();
+                        }
+
                         entry = item as ProfileEntry;
                         if(entry == null)
                         {

@@ -195,6 +195,12 @@ namespace App.FileLookup
                             return new Dataset();
                         }
 
+                        if (parsed == null)
+                        {
+                            AddMessage(name, MessageKind.DebugFailure, StringTable.ParseFailurePrefix() + name);
+                            return new Dataset();
+                        }
+
                         entry = parsed as Dataset;
                         if (entry == null)
                         {
