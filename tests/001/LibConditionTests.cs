@@ -41,5 +41,17 @@ namespace Tests.Part001
             Assert.True(ConditionEvaluator.CompareLoosely(null, null, ChoiceSlot.Equal, 0));
             Assert.True(ConditionEvaluator.CompareLoosely(null, 1, ChoiceSlot.NotEqual, 0));
         }
+
+        [Fact]
+        public void WholeNumbersAreFormattedAsNumbersLikeTheEqualDouble()
+        {
+            // 2500 with Minimum 1000 is scaled to 2.5, whatever numeric type holds it.
+            var limits = new Metadata.NumericLimits { Minimum = 1000 };
+            var expected = 2500.0.ToNumericText(limits);
+
+            Assert.Equal(expected, 2500.ToNumericText(limits));
+            Assert.Equal(expected, 2500L.ToNumericText(limits));
+            Assert.Equal(expected, 2500m.ToNumericText(limits));
+        }
     }
 }

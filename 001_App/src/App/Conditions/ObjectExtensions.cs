@@ -50,7 +50,7 @@ namespace App.Conditions
             {
                 return e?.ToString() ?? Resources2.StringTable.Text236();
             }
-            double value = (double)e;
+            double value = Convert.ToDouble(e);
             // NaN gets its own text so it never reaches the division or rounding.
             if (double.IsNaN(value))
             {
@@ -268,6 +268,7 @@ namespace App.Conditions
         {
             List<object> output = new List<object>();
             Dictionary<IComparable, object> keeper = new Dictionary<IComparable, object>();
+            int scanned = 0;
             // Duplicate keys are allowed; a key already seen is answered from the cache, so the
             // same item can appear more than once in the output.
             foreach (IComparable comparable in key)
@@ -278,15 +279,18 @@ namespace App.Conditions
                 }
                 else
                 {
-                    // keeper.Count doubles as the scan cursor. This only holds while every item
-                    // yields a distinct comparable value. Two items with equal values overwrite
-                    // one dictionary slot, so the count stops tracking the position.
-                    while (keeper.Count != e.Count)
+                    // A separate cursor tracks the scan position, because two items with equal
+                    // values overwrite one dictionary slot, so the count cannot track the position.
+                    while (scanned != e.Count)
                     {
                         // Items are read in list order, so a key that matches an item far down the
                         // list forces every earlier item to be converted and cached first.
-                        object item = e[keeper.Count];
+                        object item = e[scanned++];
                         IComparable sortValue = ToComparable(item);
+                        if (sortValue == null)
+                        {
+                            continue;
+                        }
                         keeper[sortValue] = item;
                         if (sortValue == comparable)
                         {
