@@ -213,7 +213,7 @@ namespace App.Creation
             if( t != null ) source = t;  // for a generic type, check its first type argument instead
             
             if( source.IsSubclassOf( typeof( EntityBase ) ) ) rtn = true ;
-            if( source.IsSubclassOf(  typeof( IRecord )) && source != typeof( EntityBase )) rtn = true;
+            if( typeof( IRecord ).IsAssignableFrom( source ) && source != typeof( EntityBase )) rtn = true;
             if( typeof( Attribute2 ).IsAssignableFrom( source ) ) rtn = false;
             return rtn;
         }
@@ -409,8 +409,9 @@ namespace App.Creation
         }
 
 
-        private static void AccumulateTypeCounts( this IBindingResolver @this, IEnumerable<System.Type> types, Dictionary<System.Type, int> counts )
+        private static void AccumulateTypeCounts( this IBindingResolver @this, IEnumerable<System.Type> types, Dictionary<System.Type, int> counts, HashSet<System.Type> chain = null )
         {
+            chain = chain ?? new HashSet<System.Type>();
             foreach( var t in types )
             {
                 // The first sighting records 0 and each later sighting adds 1, so the count is the
@@ -418,8 +419,11 @@ namespace App.Creation
                 if( !counts.ContainsKey( t ) ) counts[ t ] = 0;
                 else counts[ t ]++;
                 // Recurses into the linked types of each type, so indirect links also raise the
-                // counts.
-                AccumulateTypeCounts( @this, GetLinkedTypes( @this, t ), counts );
+                // counts; a type already on the current chain is not entered again, so cyclic
+                // mappings end.
+                if( !chain.Add( t ) ) continue;
+                AccumulateTypeCounts( @this, GetLinkedTypes( @this, t ), counts, chain );
+                chain.Remove( t );
             }
         }
 
@@ -504,14 +508,18 @@ namespace App.Creation
             foreach( var kvp in results )
             {
                 var key = new Tuple<System.Type, MatchMode>( kvp.Key, type );
+                var known = resDict.ContainsKey( key ) ? resDict[ key ] : new List<IEntity>();
+                var fresh = kvp.Value.Cast<IEntity>().Where( r => !known.Contains( r ) ).ToList();
                 if( resDict.ContainsKey( key ) )
                     resDict[ key ].AddRange( kvp.Value.Cast<IEntity>() );
                 else
                     resDict[ key ] = kvp.Value.Cast<IEntity>().ToList();
 
-                // Resolved members are resolved again through their own linked types, so the
+                // Newly resolved members are resolved again through their own linked types, so the
                 // dictionary collects the whole chain of linked members.
-                ComInterop.AccumulateResults( ( dynamic )kvp.Value, resDict, type, graph );
+                if( fresh.Count == 0 ) continue;
+                var typedFresh = typeof( Enumerable ).GetMethod( "Cast" ).MakeGenericMethod( kvp.Key ).Invoke( null, new object[] { fresh } );
+                ComInterop.AccumulateResults( ( dynamic )typedFresh, resDict, type, graph );
             }
         }
 

@@ -272,7 +272,7 @@ namespace App.ServiceLocator
 			{
 				result = true;
 			}
-			if (type.IsSubclassOf(typeof(IValued)) && type != typeof(EntityBase))
+			if (typeof(IValued).IsAssignableFrom(type) && type != typeof(EntityBase))
 			{
 				result = true;
 			}
@@ -425,10 +425,11 @@ namespace App.ServiceLocator
 			return list2;
 		}
 
-		private static void CountDependencyDepth(this Registry2 registry, IEnumerable<Type> types, Dictionary<Type, int> depthByType)
+		private static void CountDependencyDepth(this Registry2 registry, IEnumerable<Type> types, Dictionary<Type, int> depthByType, HashSet<Type> chain = null)
 		{
-			// This recursion has no visited set, so a dependency cycle in cql never ends. Each
-			// further visit of a type adds one to its depth.
+			// Each further visit of a type adds one to its depth. A type already on the current
+			// chain is not entered again, so a dependency cycle in cql ends.
+			chain = chain ?? new HashSet<Type>();
 			foreach (Type item in types)
 			{
 				if (!depthByType.ContainsKey(item))
@@ -439,7 +440,12 @@ namespace App.ServiceLocator
 				{
 					depthByType[item]++;
 				}
-				registry.CountDependencyDepth(registry.GetDependencyList(item), depthByType);
+				if (!chain.Add(item))
+				{
+					continue;
+				}
+				registry.CountDependencyDepth(registry.GetDependencyList(item), depthByType, chain);
+				chain.Remove(item);
 			}
 		}
 
@@ -476,6 +482,8 @@ namespace App.ServiceLocator
 			foreach (KeyValuePair<Type, IEnumerable> item in source.ResolveByTypes(types, registry))
 			{
 				Tuple<Type, Scope> key = new Tuple<Type, Scope>(item.Key, scope);
+				List<IResettable> known = groups.ContainsKey(key) ? groups[key] : new List<IResettable>();
+				List<IResettable> fresh = item.Value.Cast<IResettable>().Where((IResettable r) => !known.Contains(r)).ToList();
 				if (groups.ContainsKey(key))
 				{
 					groups[key].AddRange(item.Value.Cast<IResettable>());
@@ -485,8 +493,13 @@ namespace App.ServiceLocator
 					groups[key] = item.Value.Cast<IResettable>().ToList();
 				}
 				// Recurses through dynamic dispatch so that each resolved type looks up its own
-				// dependencies. It stops only where ResolveByTypes returns nothing.
-				CollectRelated((dynamic)item.Value, groups, scope, registry);
+				// dependencies, for the newly found objects only, so a dependency cycle ends.
+				if (fresh.Count == 0)
+				{
+					continue;
+				}
+				object typedFresh = typeof(Enumerable).GetMethod("Cast").MakeGenericMethod(item.Key).Invoke(null, new object[1] { fresh });
+				CollectRelated((dynamic)typedFresh, groups, scope, registry);
 			}
 		}
 
