@@ -51,9 +51,9 @@ namespace App.Features
                     var cellsPresenter = row.FindVisualChild<System.Windows.Controls.Primitives.DataGridCellsPresenter>();
                     if (cellsPresenter == null) continue;
 
-                    // The cell is found by DisplayIndex, so reordered columns still map to their
-                    // visible cell.
-                    var cell = (System.Windows.Controls.DataGridCell)cellsPresenter.ItemContainerGenerator.ContainerFromIndex(column.DisplayIndex);
+                    // The cell is found by the column's position in Columns, so reordered columns
+                    // still map to their own cell.
+                    var cell = (System.Windows.Controls.DataGridCell)cellsPresenter.ItemContainerGenerator.ContainerFromIndex(dataGrid.Columns.IndexOf(column));
                     if (cell == null) continue;
 
                     var textBlock = cell.FindVisualChild<System.Windows.Controls.TextBlock>();
@@ -230,15 +230,15 @@ namespace App.Features
             if (System.Double.IsNaN(d))
                 return StringTable.GetCachedText614();
 
+            if (denominator == 0)
+                return StringTable.GetCachedText615();
+
             if (buu != null)
             {
                 var result = ToBUSString(d / denominator, buu, valueOfOnePartInFeet);
                 if (!String.IsNullOrWhiteSpace(result))
                     return result;
             }
-
-            if (denominator == 0)
-                return StringTable.GetCachedText615();
 
             return Cloner.RoundTo(d / denominator, valueOfOnePartInFeet).ToString();
         }
@@ -335,6 +335,8 @@ namespace App.Features
                 int separatorIndex = result.LastIndexOf('?');
 
                 int unimportanceSeparatorToBeRemovedIndex = result.Substring(0, separatorIndex).LastIndexOf('?');
+                if (unimportanceSeparatorToBeRemovedIndex == -1)
+                    unimportanceSeparatorToBeRemovedIndex = separatorIndex;
 
                 result = result.Substring(0, unimportanceSeparatorToBeRemovedIndex) +
                                  result.Substring(separatorIndex + 1, result.Length - separatorIndex - 1);
@@ -344,7 +346,9 @@ namespace App.Features
             {
                 int separatorIndex = result.IndexOf('?');
 
-                int unimportanceSeparatorToBeRemovedIndex = result.Substring(separatorIndex).IndexOf('?');
+                int unimportanceSeparatorToBeRemovedIndex = result.IndexOf('?', separatorIndex + 1);
+                if (unimportanceSeparatorToBeRemovedIndex == -1)
+                    unimportanceSeparatorToBeRemovedIndex = separatorIndex;
 
                 result = result.Substring(0, separatorIndex) +
                                  result.Substring(unimportanceSeparatorToBeRemovedIndex + 1, result.Length - unimportanceSeparatorToBeRemovedIndex - 1);

@@ -45,9 +45,9 @@ namespace App.Features
                     if (row == null) continue;
                     var presenter = FindVisualChild<DataGridCellsPresenter>(row);
                     if (presenter == null) continue;
-                    // Cells are looked up by display position, so reordered columns are still
-                    // matched to their own cells.
-                    var cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(column.DisplayIndex);
+                    // Cells are looked up by the column's position in Columns, so reordered
+                    // columns are still matched to their own cells.
+                    var cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(grid.Columns.IndexOf(column));
                     if (cell == null) continue;
                     var textBlock = FindVisualChild<TextBlock>(cell);
                     // For multi-line text, only the longest line is counted.
@@ -194,12 +194,12 @@ namespace App.Features
         {
             // NaN has its own text so that ParseQuantity can read it back as NaN.
             if (double.IsNaN(value)) return StringTable.Text561();
+            if (factor == 0d) return StringTable.Text562();
             if (settings != null)
             {
                 var composite = FormatComposite(value / factor, settings, precision);
                 if (!string.IsNullOrWhiteSpace(composite)) return composite;
             }
-            if (factor == 0d) return StringTable.Text562();
             return Cloner.RoundToStep(value / factor, precision).ToString();
         }
 
@@ -265,12 +265,14 @@ namespace App.Features
             {
                 int end = text.LastIndexOf('?');
                 int start = text.Substring(0, end).LastIndexOf('?');
+                if (start == -1) start = end;
                 text = text.Substring(0, start) + text.Substring(end + 1, text.Length - end - 1);
             }
             while (HasNoDigitBeforeFirst(text, '?'))
             {
                 int start = text.IndexOf('?');
-                int end = text.Substring(start).IndexOf('?');
+                int end = text.IndexOf('?', start + 1);
+                if (end == -1) end = start;
                 text = text.Substring(0, start) + text.Substring(end + 1, text.Length - end - 1);
             }
             return text.Replace(StringTable.GetString177(), StringTable.GetString1()).Trim();
