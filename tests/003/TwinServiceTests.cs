@@ -97,6 +97,15 @@ namespace Tests.Part003
             Assert.DoesNotMatch(mask, "repX.txt");
         }
 
+        /// <summary>A path whose wildcard sits in a folder, not in the file name, resolves to the folder above that segment.</summary>
+        [Fact]
+        public void PathWithAWildcardFolderResolvesToTheFolderAboveIt()
+        {
+            string root = System.IO.Path.GetTempPath();
+            Assert.Equal(new System.IO.DirectoryInfo(root).FullName,
+                App.FileExtensions.PathExtensions.ConvertToString(System.IO.Path.Combine(root, "logs*", "run.txt")));
+        }
+
         /// <summary>The plug-in registry (005's twin of PluginManager) reads its cache into menu entries keyed by kind; bad lines are skipped.</summary>
         [Fact]
         public void PluginRegistryBuildsMenuEntriesFromItsCache()

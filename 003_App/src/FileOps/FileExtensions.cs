@@ -16,8 +16,11 @@ namespace FileOps
         // Method to read contents of the file as text
         public static string ReadText(this FileModels.FileEntry c, FileModels.EncodingChoice d = FileModels.EncodingChoice.Auto)
         {
-            // ReadBytes may return null. DetectEncoding reads the file a second time.
+            // ReadBytes returns null when the file cannot be read, and so does this method.
+            // DetectEncoding reads the file a second time.
             byte[] data = c.ReadBytes();
+            if (data == null)
+                return null;
             Encoding encoder = null;
 
             // If the encoding is to be detected automatically
@@ -151,7 +154,11 @@ namespace FileOps
 
             // Checks for wildcard patterns.
             if (WildcardPattern.ContainsWildcardCharacters(c))
+            {
+                if (Path.GetFileName(c).Length == 0)
+                    c = c.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
                 return ResolvePath(c.Remove(c.Count() - Path.GetFileName(c).Count()));
+            }
 
             // Checks if string 'c' points to an existing directory.
             dirInfo = new DirectoryInfo(c);

@@ -15,11 +15,16 @@ namespace App.FileExtensions
     {
         /// <summary>
         /// Level0 means the encoding is detected from the byte-order mark; other levels force a
-        /// fixed encoding. The file is read twice, once here and once inside DetectEncoding.
+        /// fixed encoding. The file is read twice, once here and once inside DetectEncoding. A file
+        /// that cannot be read gives null.
         /// </summary>
         public static string ReadText(this FileNode file, Priority priority = Priority.Level0)
         {
             byte[] bytes = ReadBytes(file);
+            if (bytes == null)
+            {
+                return null;
+            }
             Encoding encoding = null;
             if (priority == Priority.Level0)
             {
@@ -36,7 +41,6 @@ namespace App.FileExtensions
             {
                 encoding = ToEncoding(priority);
             }
-            // Throws ArgumentNullException if ReadBytes failed and returned null.
             return encoding.GetString(bytes);
         }
 
@@ -186,6 +190,10 @@ namespace App.FileExtensions
             {
                 // Strips the wildcard file name and keeps the trailing separator. For example,
                 // "C:\a\*.txt" becomes "C:\a\".
+                if (Path.GetFileName(path).Length == 0)
+                {
+                    path = path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+                }
                 string folder = path.Remove(path.Length - Path.GetFileName(path).Length);
                 return ResolvePath(folder);
             }
