@@ -54,7 +54,7 @@ namespace App.FileModel
 		}
 		public static implicit operator FileNode(PathEntry a)
 		{
-			return Path.Combine(a.Directory, a.Description);
+			return Path.Combine(a.Directory ?? string.Empty, a.Description ?? string.Empty);
 		}
 		#endregion
 

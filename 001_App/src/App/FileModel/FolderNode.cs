@@ -55,7 +55,7 @@ namespace App.FileModel
 		}
 		public static implicit operator FolderNode(PathItem a)
 		{
-			return Path.Combine(a.Directory, a.Description);
+			return Path.Combine(a.Directory ?? string.Empty, a.Description ?? string.Empty);
 		}
 		#endregion
 
