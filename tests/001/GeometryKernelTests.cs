@@ -45,6 +45,17 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void AHorizontalPlaneIsBoundedAtItsHeightAndUnboundedAcrossIt()
+        {
+            BoundingBox box = GeometryExtensions3.DynamicBounds(new Pose { Location = P(1, 2, 5), Normal = Vector3.UnitZ });
+
+            Assert.Equal(5.0, box.Min.Z, 9);
+            Assert.Equal(5.0, box.Max.Z, 9);
+            Assert.Equal(-double.MaxValue, box.Min.X);
+            Assert.Equal(double.MaxValue, box.Max.Y);
+        }
+
+        [Fact]
         public void OverlappingOutlinesIntersectToTheirCommonRegion()
         {
             // Two 2x2 squares offset by (1, 1) share a 1x1 square.

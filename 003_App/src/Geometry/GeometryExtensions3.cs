@@ -845,24 +845,24 @@ namespace Geometry
                 return null;
             }
 
-            // Any axis the direction moves along gets an unbounded extent, while axes it does not
-            // move along get zero. The box is centred on the global origin.
-            double extentX = (line.Direction.X == 0.0) ? 0.0 : double.MaxValue;
-            double extentY = (line.Direction.Y == 0.0) ? 0.0 : double.MaxValue;
-            double extentZ = (line.Direction.Z == 0.0) ? 0.0 : double.MaxValue;
+            // An axis the direction points along exactly gets zero extent at the origin's
+            // coordinate, while every other axis gets an unbounded extent.
+            double extentX = (line.Direction.Y == 0.0 && line.Direction.Z == 0.0) ? 0.0 : double.MaxValue;
+            double extentY = (line.Direction.X == 0.0 && line.Direction.Z == 0.0) ? 0.0 : double.MaxValue;
+            double extentZ = (line.Direction.X == 0.0 && line.Direction.Y == 0.0) ? 0.0 : double.MaxValue;
             return new BoundingBox
             {
                 Min = new Point2
                 {
-                    X = 0.0 - extentX,
-                    Y = 0.0 - extentY,
-                    Z = 0.0 - extentZ
+                    X = extentX == 0.0 ? line.Origin.X : 0.0 - extentX,
+                    Y = extentY == 0.0 ? line.Origin.Y : 0.0 - extentY,
+                    Z = extentZ == 0.0 ? line.Origin.Z : 0.0 - extentZ
                 },
                 Max = new Point2
                 {
-                    X = extentX,
-                    Y = extentY,
-                    Z = extentZ
+                    X = extentX == 0.0 ? line.Origin.X : extentX,
+                    Y = extentY == 0.0 ? line.Origin.Y : extentY,
+                    Z = extentZ == 0.0 ? line.Origin.Z : extentZ
                 }
             };
         }

@@ -868,14 +868,18 @@ namespace App.Geometry
         {
             if (plane == null || plane.Normal == null) return null;
 
-            // Along axes where the normal component is zero, the plane has extent 0. Along the
-            // other axes it is unbounded, with ±double.MaxValue as the limit. A Z-normal plane,
-            // for example, gets Z bounds of ±MaxValue.
-            double x = plane.Normal.X == 0 ? 0d : double.MaxValue;
-            double y = plane.Normal.Y == 0 ? 0d : double.MaxValue;
-            double z = plane.Normal.Z == 0 ? 0d : double.MaxValue;
+            // Along an axis that the normal points along exactly, the plane has extent 0 at its
+            // location. Along the other axes it is unbounded, with ±double.MaxValue as the limit. A
+            // Z-normal plane, for example, gets X and Y bounds of ±MaxValue.
+            double x = plane.Normal.Y == 0 && plane.Normal.Z == 0 ? 0d : double.MaxValue;
+            double y = plane.Normal.X == 0 && plane.Normal.Z == 0 ? 0d : double.MaxValue;
+            double z = plane.Normal.X == 0 && plane.Normal.Y == 0 ? 0d : double.MaxValue;
 
-            return new BoundingBox { Min = new Vector3D { X = -x, Y = -y, Z = -z }, Max = new Vector3D { X = x, Y = y, Z = z } };
+            return new BoundingBox
+            {
+                Min = new Vector3D { X = x == 0 ? plane.Location.X : -x, Y = y == 0 ? plane.Location.Y : -y, Z = z == 0 ? plane.Location.Z : -z },
+                Max = new Vector3D { X = x == 0 ? plane.Location.X : x, Y = y == 0 ? plane.Location.Y : y, Z = z == 0 ? plane.Location.Z : z }
+            };
         }
 
         #endregion
