@@ -152,8 +152,8 @@ namespace Geometry
                                 {
                                     pieces.RemoveAt(Math.Max(j, i));
                                     pieces.RemoveAt(Math.Min(j, i));
-                                    if (i > 0 ) i--;
-                                    else j = 0;
+                                    i = Math.Min(j, i) - 1;
+                                    break;
                                 }
                             }
                         }
@@ -480,9 +480,10 @@ namespace Geometry
                 size = Math.Max(max.Y - min.Y, width) / 2;
             }
             var deviation = size * ratio;
-            // The chord deviation is subtracted from the remaining tolerance, so nested paths
-            // fitted recursively use what is left.
-            tolerance -= deviation;
+            // When the chord deviation is smaller than the tolerance, it is subtracted from it, so
+            // nested paths fitted recursively use what is left.
+            if (deviation < tolerance)
+                tolerance -= deviation;
             var polylines = new List<Polyline>();
             foreach (var curve in path.Curves)
             {

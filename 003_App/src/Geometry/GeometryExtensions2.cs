@@ -140,15 +140,15 @@ namespace Geometry
                             {
                                 pieces.RemoveAt(Math.Max(j, i));
                                 pieces.RemoveAt(Math.Min(j, i));
-                                if (i > 0) i--;
-                                else j = 0;
+                                i = Math.Min(j, i) - 1;
+                                break;
                             }
                         else if (pieces[i].PointAtParameter(0.5, 1E-06).IsNearlyEqualMeasure(pieces[j].PointAtParameter(0.5, 1E-06), 1E-06))
                         {
                             pieces.RemoveAt(Math.Max(j, i));
                             pieces.RemoveAt(Math.Min(j, i));
-                            if (i > 0) i--;
-                            else j = 0;
+                            i = Math.Min(j, i) - 1;
+                            break;
                         }
                         else
                         {
@@ -260,15 +260,15 @@ namespace Geometry
                             {
                                 pieces.RemoveAt(Math.Max(j, i));
                                 pieces.RemoveAt(Math.Min(j, i));
-                                if (i > 0) i--;
-                                else j = 0;
+                                i = Math.Min(j, i) - 1;
+                                break;
                             }
                         else if (pieces[i].PointAtParameterDynamic(0.5, 1E-06).IsNearlyEqualMeasure(pieces[j].PointAtParameterDynamic(0.5, 1E-06), 1E-06))
                         {
                             pieces.RemoveAt(Math.Max(j, i));
                             pieces.RemoveAt(Math.Min(j, i));
-                            if (i > 0) i--;
-                            else j = 0;
+                            i = Math.Min(j, i) - 1;
+                            break;
                         }
                         else
                         {

@@ -184,10 +184,8 @@ namespace App.Geometry
                                 {
                                     pieces.RemoveAt(Math.Max(j, i));
                                     pieces.RemoveAt(Math.Min(j, i));
-                                    if (i > 0)
-                                        i--;
-                                    else
-                                        j = 0;
+                                    i = Math.Min(j, i) - 1;
+                                    break;
                                 }
                             }
                         }
@@ -543,9 +541,11 @@ namespace App.Geometry
                 size = Math.Max(height, width) / 2;
             }
             deviation = size * differenceRatio;
-            // The edge length is reduced by the deviation, so 0.04 becomes 0.035 in the example
-            // above. Nested composites are passed the already reduced length and reduce it again.
-            maxEdgeLength -= deviation;
+            // When the deviation is smaller than the edge length, the edge length is reduced by it,
+            // so 0.04 becomes 0.035 in the example above. Nested composites are passed the already
+            // reduced length and reduce it again.
+            if (deviation < maxEdgeLength)
+                maxEdgeLength -= deviation;
 
             var polylines = new List<Polyline>();
             foreach (var curve in shape.Curves)
