@@ -42,6 +42,8 @@ namespace Geometry {
                 if (edge.Start != start) direction = CurveExtensions2.Reverse(direction);
                 if (currentDirection == null || (currentDirection.Y < direction.Y)) { current = edge; currentDirection = direction; }
             }
+            // A start vertex with a single edge cannot be reached again by the walk.
+            if (map[start].Count < 2) { Logger.LogError(StringTable.Text679()); return null; } //dead end
             List<Segment> loop = new List<Segment>() { current };
             Point2 vertex = start == current.Start ? current.End : current.Start;
             // At each vertex a left-hand or straight edge is preferred, taking the sharpest left
@@ -67,6 +69,8 @@ namespace Geometry {
                     for (int i = 0; i < directions.Count; i++)
                         if (!ReferenceEquals(map[vertex][i], current) && (!(GeometryExtensions3.Dot(left, directions[i]) >= 0)))
                             if (nextDirection == null || (GeometryExtensions3.Dot(directions[i], currentDirection) > GeometryExtensions3.Dot(nextDirection, currentDirection))) { nextDirection = directions[i]; next = map[vertex][i]; }
+                // A dead end means the edges do not form a closed loop.
+                if (next == null) { Logger.LogError(StringTable.Text679()); return null; } //dead end
                 current = next;
                 currentDirection = nextDirection;
                 vertex = vertex == current.Start ? current.End : current.Start;

@@ -497,6 +497,7 @@ namespace Geometry
                 {
                     sorted_lines_row = sorted_lines_row.Select(line => projection.ProjectSegment(line)).ToList();
                     Pair<Polyline, List<Segment>> split = SplitLoop(sorted_lines_row, remove_doubles_threshold);
+                    if (split == null) continue;
                     triangles.AddRange(DecomposeIntoCycles(split.First, split.Second, remove_doubles_threshold));
                 }
             }

@@ -561,7 +561,7 @@ public static partial class GeometryExtensions
             contour = contour.Select(x => x.xbddc6c68610f6194(plane)).ToList();
 
             var contourData = SplitByShortestCycle(contour, tolerance);
-
+            if (contourData == null) continue;
 
             res.AddRange(DecomposeCycleClasses(contourData.First, contourData.Second, tolerance));
         }

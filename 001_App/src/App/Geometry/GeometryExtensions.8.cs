@@ -89,6 +89,12 @@ namespace App.Geometry
                 }
             }
             // Start loop ordering.
+            // A start node with a single edge cannot be reached again by the walk.
+            if (network[leftmost].Count < 2)
+            {
+                Logger.Warning(StringTable.GetCachedText731());
+                return null;
+            }
             loop = new List<LineSegment> { currentEdge };
             // The walk continues from the far end of the first edge.
             currentNode = leftmost == currentEdge.First ?
@@ -151,6 +157,12 @@ namespace App.Geometry
                 }
                 #endregion
 
+                // A dead end means the edges do not form a closed loop.
+                if (_edge == null)
+                {
+                    Logger.Warning(StringTable.GetCachedText731());
+                    return null;
+                }
                 currentEdge = _edge;
                 currentDirection = bestDirection;
                 // The walk always steps to the end of the chosen edge that is not the current
