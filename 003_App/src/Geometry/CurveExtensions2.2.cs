@@ -179,8 +179,8 @@ namespace Geometry
             // their own path, and the rays are appended after them.
             if (curves.Any(c => c is Ray))
             {
-                IEnumerable<Ray> rays = curves.Where(c => c is Ray).Cast<Ray>().Select(r => r.OffsetLaterally(b, dir, flipDir, discretize, tol));
-                Path2 rest = new Path2() { Curves = l.Curves.Where(c => !(c is Ray)).ToList() };
+                IEnumerable<Ray> rays = curves.Where(c => c is Ray).Cast<Ray>().Select(r => r.OffsetLaterally(b, dir, flipDir, discretize, tol)).Where(r => r != null);
+                Path2 rest = new Path2() { Curves = curves.Where(c => !(c is Ray)).ToList() };
                 if (rest.Curves.Count != 0) rest = rest.OffsetLaterally(b, dir, flipDir, discretize, tol);
                 if (rest == null) return null;
                 rest.Curves.AddRange(rays);
@@ -327,12 +327,13 @@ namespace Geometry
                     // that wrap.
                     var lWRes = FilletCurves(lWs[i], lWs[nextI], flipDir, true, false, discretize, 1E-06D);
                     // If the pair cannot be joined, the next piece is dropped and i is retried
-                    // with whatever now follows it, wrapping to 0 when the removed piece was the
-                    // last one.
+                    // with whatever now follows it. When the removed piece was the last one, a
+                    // closed outline wraps to 0 and an open one stops joining.
                     if (lWRes == null)
                     {
                         lWs.RemoveAt(nextI);
                         if (nextI == 0) i--;
+                        if (nextI == lWs.Count && !isClosed) { checkLastLine = true; break; }
                         if (nextI == lWs.Count) nextI = 0;
                         lWRes = FilletCurves(lWs[i], lWs[nextI], flipDir, true, false, discretize, 1E-06D);
                     }
@@ -392,11 +393,10 @@ namespace Geometry
                                 else if (i == lWs.Count - 1)
                                 {
                                     // At the last index the pieces to replace are i - 1, i and 0;
-                                    // after removing index 0 the result is inserted before the new
-                                    // final element.
+                                    // after removing index 0 the result is appended at the end.
                                     lWs.RemoveRange(i - 1, 2);
                                     lWs.RemoveAt(0);
-                                    lWs.InsertRange(lWs.Count - 1, lIN.Curves);
+                                    lWs.InsertRange(lWs.Count, lIN.Curves);
                                     i = lWs.Count - 1;
                                 }
                                 else

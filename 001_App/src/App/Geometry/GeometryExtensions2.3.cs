@@ -180,16 +180,17 @@ namespace App.Geometry
 
             // Circles are closed on their own and cannot be joined at corners. They are offset one
             // by one and appended after the rest, which is offset recursively. The circle offsets
-            // are evaluated lazily during AddRange, and a failed circle adds a null entry.
+            // are evaluated lazily during AddRange, and a failed circle is left out.
             if (curves.Any(e => e is Circle))
             {
-                var offsetCircles = curves.Where(e => e is Circle).Cast<Circle>().Select(e => e.xb1a1e8e3cf7c522e(distance, normal, extend, tolerance, angleTolerance));
+                var offsetCircles = curves.Where(e => e is Circle).Cast<Circle>().Select(e => e.xb1a1e8e3cf7c522e(distance, normal, extend, tolerance, angleTolerance)).Where(e => e != null);
                 var remainder = new CompositeCurve
                 {
-                    Curves = curve.Curves.Where(e => !(e is Circle)).ToList()
+                    Curves = curves.Where(e => !(e is Circle)).ToList()
                 };
 
                 if (remainder.Curves.Count != 0) remainder = xb1a1e8e3cf7c522e(remainder, distance, normal, extend, tolerance, angleTolerance);
+                if (remainder == null) return null;
 
                 remainder.Curves.AddRange(offsetCircles);
                 return remainder;
@@ -319,11 +320,12 @@ namespace App.Geometry
 
                 // If the pair cannot be joined, the following piece is dropped and the current one
                 // is joined to the piece after it. When that index passes the end of the list, it
-                // wraps to the start.
+                // wraps to the start for a closed curve and stops the joining for an open one.
                 if (joined == null)
                 {
                     offsetCurves.RemoveAt(next);
                     if (next == 0) j--;
+                    if (next == offsetCurves.Count && !isClosed) { miterFailed = true; break; }
                     if (next == offsetCurves.Count) next = 0;
                     joined = BlendCurves(offsetCurves[j], offsetCurves[next], extend, true, false, tolerance, 1e-06);
                 }
@@ -373,7 +375,7 @@ namespace App.Geometry
                         {
                             offsetCurves.RemoveRange(k - 1, 2);
                             offsetCurves.RemoveAt(0);
-                            offsetCurves.InsertRange(offsetCurves.Count - 1, bridged.Curves);
+                            offsetCurves.InsertRange(offsetCurves.Count, bridged.Curves);
                             k = offsetCurves.Count - 1;
                         }
                         else
