@@ -634,9 +634,9 @@ namespace Geometry
         public static Vector ProjectVectorOntoLine(this Vector vector,
             Line2 line)
         {
-            // Direction is used as given, so the component removed equals the true normal part
-            // only when Direction has unit length.
-            return vector - GeometryExtensions3.Dot(vector, line.Direction) * line.Direction;
+            // Direction is normalized first, so the component removed is the true normal part
+            // whatever its length.
+            return vector - GeometryExtensions3.Dot(vector, Normalize(line.Direction)) * Normalize(line.Direction);
         }
 
         //vector

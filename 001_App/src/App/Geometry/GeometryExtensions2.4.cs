@@ -425,7 +425,7 @@ namespace App.Geometry
         /// <summary>
         /// Project The Vector To The Plane
         /// </summary>
-        public static Vector3 ProjectVectorOntoPlane(this Vector3 vector, Pose plane) => vector - address2.Dot(vector, plane.Normal) * plane.Normal;
+        public static Vector3 ProjectVectorOntoPlane(this Vector3 vector, Pose plane) => vector - address2.Dot(vector, Normalize(plane.Normal)) * Normalize(plane.Normal);
         /// <summary>
         /// Project The Vector To The Vector
         /// </summary>
