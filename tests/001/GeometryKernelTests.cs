@@ -56,6 +56,19 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void CopiedTransformMovesPointsLikeTheOriginal()
+        {
+            var move = GeometryFactory.TranslationMatrix(new Vector3 { X = 10, Y = 0, Z = 5 });
+            var copy = GeometryExtensions2.CopyTransform(move);
+
+            Assert.Equal(move.Elements.Cast<double>(), copy.Elements.Cast<double>());
+            Vector3D moved = GeometryExtensions2.TransformBy(P(1, 2, 3), copy);
+            Assert.Equal(11.0, moved.X, 9);
+            Assert.Equal(2.0, moved.Y, 9);
+            Assert.Equal(8.0, moved.Z, 9);
+        }
+
+        [Fact]
         public void OverlappingOutlinesIntersectToTheirCommonRegion()
         {
             // Two 2x2 squares offset by (1, 1) share a 1x1 square.

@@ -205,7 +205,7 @@ namespace App.Geometry {
 
         public static Matrix4x4 CopyTransform(this Matrix4x4 transform) {
             return new Matrix4x4() {
-                Elements = Transpose(transform.Elements)
+                Elements = (double[,])transform.Elements.Clone()
             };
         }
 
