@@ -363,9 +363,7 @@ namespace App.Geometry
         }
         public static bool IsValid(this ConstraintGroup e, double ε = 1e-6)
         {
-            // With the default ε this returns true at once. The point check only runs when a
-            // non-default tolerance is passed.
-            if (ε == 1e-6) return true;
+            // The points of the parent and of every child are checked against ε.
 
             var points = AsPointList(e.Parent);
             foreach (var child in e.Children)
