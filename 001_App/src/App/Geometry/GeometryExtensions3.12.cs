@@ -354,7 +354,8 @@ namespace App.Geometry
             // yields null from the unsupported-type report.
             foreach (Curve2 iB in FlattenInstruments(P))
             {
-                outVal.AddRange(IntersectFace(iB, line, false, epsilon));
+                List<Vector3D> hits = IntersectFace(iB, line, false, epsilon);
+                if (hits != null) outVal.AddRange(hits);
             }
             // Merges points reported twice where sub-curves meet.
             return GeometryExtensions.CollapseClusters(outVal, epsilon);
