@@ -374,7 +374,7 @@ namespace Geometry
             angle = (Math.Abs(angle) < 1e-06 || Math.Abs(angle - 2 * Math.PI) < 1e-06) ? 0d : angle;
             // Example: an offset of π past the start on a span of π/2 gives 2, which is clamped to
             // 1 below.
-            double fraction = (angle + 2 * Math.PI) % (2 * Math.PI) / ArcSpan(circle);
+            double fraction = (Math.Sign(ArcSpan(circle)) * angle + 2 * Math.PI) % (2 * Math.PI) / Math.Abs(ArcSpan(circle));
             if (fraction > 1d)
                 return 1d;
             if (fraction < 0d)

@@ -132,7 +132,7 @@ namespace Geometry
             if (Math.Abs(num3 - num5) < diff)
             {
                 if (Math.Abs(num4) > 1E-16)
-                    tList.Add(2.0 * (Math.PI - Math.Atan(num3 / num4)));
+                    tList.AddRange(new[] { 2.0 * (Math.PI - Math.Atan(num3 / num4)), Math.PI });
                 else
                     tList.Add(Math.PI);
             }
@@ -211,7 +211,7 @@ namespace Geometry
                         if (xyz != (Point2)null)
                             pts.Add(xyz);
                     }
-                    else
+                    else if (pts.Count == 0 || SquaredDistance(pts[pts.Count - 1], boundary.Points[index - 1]) > diff * diff)
                         pts.Add(boundary.Points[index - 1]);
                     num1 = categoryList[index];
                 }

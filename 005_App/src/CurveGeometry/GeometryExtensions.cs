@@ -58,8 +58,10 @@ namespace CurveGeometry
                     else
                     {
                         // The previous point lies on the line itself, so that point is taken as
-                        // the crossing and no intersection is computed.
-                        tangentPoints.Add(curve.Points[i - 1]);
+                        // the crossing, unless it was already the last crossing found, and no
+                        // intersection is computed.
+                        Vector3 gap = tangentPoints.Count == 0 ? null : tangentPoints[tangentPoints.Count - 1] - curve.Points[i - 1];
+                        if (gap == null || gap * gap > minFactor * minFactor) tangentPoints.Add(curve.Points[i - 1]);
                     }
 
                     lastPos = relativityList[i];

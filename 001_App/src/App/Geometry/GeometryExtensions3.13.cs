@@ -227,7 +227,7 @@ namespace App.Geometry
             angle = Math.Abs(angle) < 1e-06 || Math.Abs(angle - 2 * Math.PI) < 1e-06 ? 0d : angle;
             // The angle is wrapped into [0, 2π) and divided by the sweep, then clamped. For
             // example, a π/2 sweep with the point π/4 past the start gives 0.5.
-            double fraction = (angle + 2 * Math.PI) % (2 * Math.PI) / ArcSweep(arc);
+            double fraction = (Math.Sign(ArcSweep(arc)) * angle + 2 * Math.PI) % (2 * Math.PI) / Math.Abs(ArcSweep(arc));
             return fraction > 1d ? 1d : fraction < 0d ? 0d : fraction;
         }
 
@@ -509,7 +509,7 @@ namespace App.Geometry
             // at t = π.
             if (Math.Abs(majorDot - offset) < tolerance)
             {
-                if (Math.Abs(minorDot) > 1e-16) angles.Add(2d * (Math.PI - Math.Atan(majorDot / minorDot)));
+                if (Math.Abs(minorDot) > 1e-16) angles.AddRange(new[] { 2d * (Math.PI - Math.Atan(majorDot / minorDot)), Math.PI });
                 else angles.Add(Math.PI);
             }
             else
@@ -586,14 +586,14 @@ namespace App.Geometry
                 if (sides[i] != previous)
                 {
                     // When the previous side is 0, the previous corner itself lies on the plane
-                    // and is taken as the hit.
+                    // and is taken as the hit, unless it was already the last hit found.
                     if (previous != 0)
                     {
                         LineSegment edge = new LineSegment { First = polyline.Corners[i - 1], Second = polyline.Corners[i] };
                         Vector3D hit = IntersectSegmentWithLine(edge, plane, false, tolerance);
                         if (hit != null) hits.Add(hit);
                     }
-                    else
+                    else if (hits.Count == 0 || DistanceSquared(hits[hits.Count - 1], polyline.Corners[i - 1]) > tolerance * tolerance)
                     {
                         hits.Add(polyline.Corners[i - 1]);
                     }
