@@ -134,7 +134,7 @@ public static partial class GeometryExtensions3
             }
             else if (Math.Abs(distance - radiusDifference) <= tolerance)
             {
-                result.Add(center - direction * radius);
+                result.Add(radius >= otherRadius ? center + direction * radius : center - direction * radius);
             }
             else if (distance - radiusSum < tolerance && distance - radiusDifference >= tolerance)
             {
