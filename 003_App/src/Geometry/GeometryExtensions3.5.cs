@@ -125,9 +125,9 @@ namespace Geometry
                 ders.Add(new List<Vector>());
                 for (int l = 0; l <= ptsPerKnot - k; l++)
                 {
-                    // Mixed orders above a direction's degree are zero for the polynomial pieces.
+                    // For a non-rational surface, mixed orders above a direction's degree are zero.
                     // They are stored as zero vectors so that ders[k] keeps one entry per l.
-                    if (k > inNurb.DegreeU || l > inNurb.DegreeV)
+                    if ((k > inNurb.DegreeU || l > inNurb.DegreeV) && inNurb.Weights.All(w => w == 1.0))
                     {
                         ders[k].Add(new Vector());
                         continue;

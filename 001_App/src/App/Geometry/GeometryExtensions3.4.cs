@@ -328,9 +328,9 @@ namespace App.Geometry
                 var j = 0;
                 while (j <= order - i)
                 {
-                    // Mixed derivatives higher than the degree in a direction are set to zero
-                    // vectors, keeping the triangle shape.
-                    if (i > surface.Width || j > surface.Height)
+                    // For a non-rational surface, mixed derivatives higher than the degree in a
+                    // direction are set to zero vectors, keeping the triangle shape.
+                    if ((i > surface.Width || j > surface.Height) && surface.Xs.All(w => w == 1.0))
                     {
                         point3DListAdjusted[i].Add(new Vector3());
                         j++;
