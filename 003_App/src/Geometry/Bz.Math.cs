@@ -47,7 +47,7 @@ namespace Geometry
 
             var first = ProjectPoint(box.Min, offset, options, AppendKey(key, StringTable.StringAt874()));
             var second = ProjectPoint(box.Max, offset, options, AppendKey(key, StringTable.StringAt875()));
-            return first.Concat(second).ToArray();
+            return (first ?? new double[] { }).Concat(second ?? new double[] { }).ToArray();
         }
 
         private static double[] ProjectPairFine(this Line2 line, double offset, QueryOptions options, string key = null)
@@ -63,7 +63,7 @@ namespace Geometry
 
             var first = ProjectPoint(line.Origin, offset, options, AppendKey(key, StringTable.StringAt876()));
             var second = ProjectPointOffset(line.Direction, offset, options, AppendKey(key, StringTable.StringAt877()));
-            return first.Concat(second).ToArray();
+            return (first ?? new double[] { }).Concat(second ?? new double[] { }).ToArray();
         }
 
         private static double[] ProjectPointOffset(this Vector vector, double offset, QueryOptions options, string key = null)
@@ -95,7 +95,7 @@ namespace Geometry
             var second = ProjectPointOffset(bounds.BasisY, offset, options, AppendKey(key, StringTable.StringAt871()));
             var third = ProjectPointOffset(bounds.BasisZ, offset, options, AppendKey(key, StringTable.StringAt872()));
 
-            return first.Concat(second).Concat(third).ToArray();
+            return (first ?? new double[] { }).Concat(second ?? new double[] { }).Concat(third ?? new double[] { }).ToArray();
         }
 
         private static double[] ProjectQuad(this Defaults.Frame frame, double offset, QueryOptions options, string key = null)
@@ -113,7 +113,7 @@ namespace Geometry
             var third = ProjectPointOffset(frame.BasisZ, offset, options, AppendKey(key, StringTable.StringAt872()));
             var fourth = ProjectPoint(frame.Origin, offset, options, AppendKey(key, StringTable.StringAt876()));
 
-            return first.Concat(second).Concat(third).Concat(fourth).ToArray();
+            return (first ?? new double[] { }).Concat(second ?? new double[] { }).Concat(third ?? new double[] { }).Concat(fourth ?? new double[] { }).ToArray();
         }
 
         private static double[] ProjectSeries(this Transform2 transform, double offset, QueryOptions options, string key = null)

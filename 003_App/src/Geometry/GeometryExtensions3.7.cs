@@ -200,13 +200,13 @@ namespace Geometry
         {
             if (comparisonConfig?.Types?.Any(type => typeof(NurbsCurve).IsAssignableFrom(type)) == true) return null;
             offset += 3000;
-            IEnumerable<double> values = ProjectPoint(GetStartPoint(circle), offset, comparisonConfig,
-                    AppendKey(fullName, fullName + StringTable.StringAt856()))
+            IEnumerable<double> values = (ProjectPoint(GetStartPoint(circle), offset, comparisonConfig,
+                    AppendKey(fullName, fullName + StringTable.StringAt856())) ?? new double[] { })
                 .Concat(ProjectPoint(PointAt(circle, 0.5), offset, comparisonConfig,
-                    AppendKey(fullName, StringTable.StringAt857())));
+                    AppendKey(fullName, StringTable.StringAt857())) ?? new double[] { });
             if (!skipEndPoint)
                 values = values.Concat(ProjectPoint(ComputeEndpoint(circle), offset, comparisonConfig,
-                    AppendKey(fullName, StringTable.StringAt858())));
+                    AppendKey(fullName, StringTable.StringAt858())) ?? new double[] { });
             return values.ToArray();
         }
 
@@ -215,12 +215,12 @@ namespace Geometry
         {
             if (comparisonConfig?.Types?.Any(type => typeof(Arc).IsAssignableFrom(type)) == true) return null;
             offset += 4000;
-            return ProjectPoint(GetStartPoint(ray), offset, comparisonConfig,
-                    AppendKey(fullName, StringTable.StringAt859()))
+            return (ProjectPoint(GetStartPoint(ray), offset, comparisonConfig,
+                    AppendKey(fullName, StringTable.StringAt859())) ?? new double[] { })
                 .Concat(ProjectPoint(PointAt(ray, 0.33), offset, comparisonConfig,
-                    AppendKey(fullName, StringTable.StringAt860())))
+                    AppendKey(fullName, StringTable.StringAt860())) ?? new double[] { })
                 .Concat(ProjectPoint(PointAt(ray, 0.66), offset, comparisonConfig,
-                    AppendKey(fullName, StringTable.StringAt861()))).ToArray();
+                    AppendKey(fullName, StringTable.StringAt861())) ?? new double[] { }).ToArray();
         }
     }
 }

@@ -21,9 +21,9 @@ namespace Geometry
             offset += 5000;
             // An arc is sampled at its start and at 0.33 and 0.66 along it, and each sample gets
             // its own key suffix.
-            return GetStartPoint(arc).ProjectPoint(offset, options, AppendKey(key, StringTable.StringAt859()))
-                .Concat(PointAt(arc, 0.33).ProjectPoint(offset, options, AppendKey(key, StringTable.StringAt860())))
-                .Concat(PointAt(arc, 0.66).ProjectPoint(offset, options, AppendKey(key, StringTable.StringAt861()))).ToArray();
+            return (GetStartPoint(arc).ProjectPoint(offset, options, AppendKey(key, StringTable.StringAt859())) ?? new double[] { })
+                .Concat(PointAt(arc, 0.33).ProjectPoint(offset, options, AppendKey(key, StringTable.StringAt860())) ?? new double[] { })
+                .Concat(PointAt(arc, 0.66).ProjectPoint(offset, options, AppendKey(key, StringTable.StringAt861())) ?? new double[] { }).ToArray();
         }
 
         private static double[] CollectFlaggedSeries(this Segment segment, double offset, QueryOptions options, bool startOnly = false, string key = null)
@@ -33,9 +33,9 @@ namespace Geometry
             offset += 2000;
             // With startOnly set, only the start point is emitted. This lets consecutive segments
             // avoid repeating a shared endpoint.
-            if (startOnly) return GetStartPoint(segment).ProjectPoint(offset, options, AppendKey(key, StringTable.StringAt859()));
-            return GetStartPoint(segment).ProjectPoint(offset, options, AppendKey(key, StringTable.StringAt859()))
-              .Concat(ComputeEndpoint(segment).ProjectPoint(offset, options, AppendKey(key, StringTable.StringAt858()))).ToArray();
+            if (startOnly) return GetStartPoint(segment).ProjectPoint(offset, options, AppendKey(key, StringTable.StringAt859())) ?? new double[] { };
+            return (GetStartPoint(segment).ProjectPoint(offset, options, AppendKey(key, StringTable.StringAt859())) ?? new double[] { })
+              .Concat(ComputeEndpoint(segment).ProjectPoint(offset, options, AppendKey(key, StringTable.StringAt858())) ?? new double[] { }).ToArray();
         }
 
         private static double[] CollectGroupedSeries(this NurbsCurve curve, double offset, QueryOptions options, string key = null)
@@ -67,7 +67,7 @@ namespace Geometry
 
                 double[] pointValues = curve.ControlPoints[i].ProjectPoint(
                     knotSum + curve.Weights.ElementAtOrDefault(i) + offset, options, AppendKey(key, string.Format(StringTable.StringAt863(), StringTable.StringAt862(), i)));
-                values.AddRange(pointValues);
+                values.AddRange(pointValues ?? new double[] { });
             }
             return values.ToArray();
         }
@@ -130,7 +130,7 @@ namespace Geometry
                     var sumV = knotsV.GetRange(j, surface.DegreeV).Sum();
                     var pointValues = surface.ControlPoints[k]
                         .ProjectPoint(sumU + sumV + surface.Weights[k] + offset, options, AppendKey(key, string.Format(StringTable.StringAt863(), StringTable.StringAt862(), k)));
-                    values.AddRange(pointValues);
+                    values.AddRange(pointValues ?? new double[] { });
                 }
             }
             // Edges are projected with the surface's already raised offset, so their values land
@@ -242,7 +242,7 @@ namespace Geometry
         {
             if (options?.Types?.Any(type => type == IgnoredType) == true) return null;
 
-            return points.SelectMany((point, index) => point.ProjectPoint(offset, options, key)).ToArray();
+            return points.SelectMany((point, index) => point.ProjectPoint(offset, options, key) ?? new double[] { }).ToArray();
         }
 
         private static double[] CollectNodeSeries(this Face3 face, double offset, QueryOptions options, string key = null)

@@ -43,9 +43,9 @@ namespace App.Geometry
             if (comparisonConfig?.EntityTypes?.Any((Type type) => type == typeof(CircularArc)) == true)
                 return null;
             offset += 3000;
-            var values = TracePointElement(PresentValue(arc), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString907())).Concat(TracePointElement(PointAt(arc, 0.5), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString908())));
+            var values = (TracePointElement(PresentValue(arc), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString907())) ?? new double[0]).Concat(TracePointElement(PointAt(arc, 0.5), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString908())) ?? new double[0]);
             if (!skipEndPoint)
-                values = values.Concat(TracePointElement(EndPoint(arc), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString909())));
+                values = values.Concat(TracePointElement(EndPoint(arc), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString909())) ?? new double[0]);
             return values.ToArray();
         }
 
@@ -54,7 +54,7 @@ namespace App.Geometry
             if (comparisonConfig?.EntityTypes?.Any((Type type) => type == typeof(Circle)) == true)
                 return null;
             offset += 4000;
-            var values = TracePointElement(AnnuityValue(circle), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString910())).Concat(TracePointElement(PointAt(circle, 0.33), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString911())).Concat(TracePointElement(PointAt(circle, 0.66), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString912()))));
+            var values = (TracePointElement(AnnuityValue(circle), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString910())) ?? new double[0]).Concat((TracePointElement(PointAt(circle, 0.33), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString911())) ?? new double[0]).Concat(TracePointElement(PointAt(circle, 0.66), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString912())) ?? new double[0]));
             return values.ToArray();
         }
 
@@ -63,7 +63,7 @@ namespace App.Geometry
             if (comparisonConfig?.EntityTypes?.Any((Type type) => type == typeof(Ellipse2)) == true)
                 return null;
             offset += 5000;
-            var values = TracePointElement(PerpetuityValue(ellipse), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString910())).Concat(TracePointElement(PointAt(ellipse, 0.33), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString911())).Concat(TracePointElement(PointAt(ellipse, 0.66), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString912()))));
+            var values = (TracePointElement(PerpetuityValue(ellipse), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString910())) ?? new double[0]).Concat((TracePointElement(PointAt(ellipse, 0.33), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString911())) ?? new double[0]).Concat(TracePointElement(PointAt(ellipse, 0.66), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString912())) ?? new double[0]));
             return values.ToArray();
         }
 
@@ -73,9 +73,9 @@ namespace App.Geometry
                 return null;
             offset += 2000;
             if (skipEndPoint)
-                return TracePointElement(StartValue(line), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString910()));
+                return TracePointElement(StartValue(line), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString910())) ?? new double[0];
             else
-                return TracePointElement(StartValue(line), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString910())).Concat(TracePointElement(EndPoint(line), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString909()))).ToArray();
+                return (TracePointElement(StartValue(line), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString910())) ?? new double[0]).Concat(TracePointElement(EndPoint(line), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString909())) ?? new double[0]).ToArray();
         }
 
         private static double[] FlattenIndexed(this ParametricCurve curve, double offset, QueryConfig comparisonConfig, string fullName = null)
@@ -94,7 +94,7 @@ namespace App.Geometry
                 if (i < curve.Parameters.Count - 1 && span < curve.Parameters.Count - 1)
                     parameterSum = curve.Parameters.GetRange(global::System.Math.Min(i, curve.Parameters.Count), global::System.Math.Min(curve.Parameters.Count - 1 - i, span)).Sum();
                 var pointValues = TracePointElement(curve.Points[i], parameterSum + curve.Weights.ElementAtOrDefault(i) + offset, comparisonConfig, JoinPath(fullName, string.Format(StringTable.CachedString914(), StringTable.CachedString913(), i)));
-                values.AddRange(pointValues);
+                values.AddRange(pointValues ?? new double[0]);
             }
             return values.ToArray();
         }

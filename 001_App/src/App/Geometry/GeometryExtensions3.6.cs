@@ -34,13 +34,13 @@ namespace App.Geometry {
                     // A point's offset combines its column sum, row sum, its own Xs entry and the
                     // group base.
                     double[] t = group.Points[index].TracePointElement(v + h + group.Xs[index] + offset, config, path.JoinPath(string.Format(StringTable.CachedString914(), StringTable.CachedString913(), index)));
-                    res.AddRange(t);
+                    res.AddRange(t ?? new double[0]);
                 }
             }
-            // A null returned by TracePrismAssembly for an excluded CurvePair would make
-            // SelectMany throw here.
-            return res.Concat(group.Segments.SelectMany((x, i) => x.TracePrismAssembly(offset, config, path.JoinPath($"{StringTable.CachedString935()}{i}"))))
-                .Concat(group.Edges.SelectMany((x, i) => x.TracePrismAssembly(offset, config, path.JoinPath($"{StringTable.CachedString884()}{i}")))).ToArray();
+            // A null returned by TracePrismAssembly for an excluded CurvePair is treated as an
+            // empty sequence here.
+            return res.Concat(group.Segments.SelectMany((x, i) => x.TracePrismAssembly(offset, config, path.JoinPath($"{StringTable.CachedString935()}{i}")) ?? new double[0]))
+                .Concat(group.Edges.SelectMany((x, i) => x.TracePrismAssembly(offset, config, path.JoinPath($"{StringTable.CachedString884()}{i}")) ?? new double[0])).ToArray();
         }
         private static double[] TraceLensGroup(this ToggleSample sample, double offset, QueryConfig config, string path = null) {
             if(config?.EntityTypes?.Any(ati => ati == typeof(ToggleSample)) == true) { return null; }
@@ -49,7 +49,7 @@ namespace App.Geometry {
             // The value taken from Target is appended only when the sample is active, so the
             // output length depends on Active.
             if(sample.Active)
-                ci_1 = ci_1.Concat(TracePointElement(GetValue(sample.Target), (offset + sample.Priority), config, path.JoinPath(StringTable.CachedString918()))).ToArray();
+                ci_1 = ci_1.Concat(TracePointElement(GetValue(sample.Target), (offset + sample.Priority), config, path.JoinPath(StringTable.CachedString918())) ?? new double[0]).ToArray();
             return ci_1;
         }
         private static double[] TraceApertureGroup(this NodeList nodes, double offset, QueryConfig config, string path = null) {
@@ -113,7 +113,7 @@ namespace App.Geometry {
         }
         private static double[] TracePointElements(this IEnumerable<Vector3D> points, double offset, QueryConfig config, string path = null) {
             if(config?.EntityTypes?.Any(ati => ati == typeof(IEnumerable<Vector3D>)) == true) { return null; }
-            return points.SelectMany((v, i) => v.TracePointElement(offset, config, path.JoinPath($"{StringTable.CachedString933()}{i}"))).ToArray();
+            return points.SelectMany((v, i) => v.TracePointElement(offset, config, path.JoinPath($"{StringTable.CachedString933()}{i}")) ?? new double[0]).ToArray();
         }
         private static double[] TracePairAssembly(this ShapeGroup shapes, double offset, QueryConfig config, string path = null) {
             if(config?.EntityTypes?.Any(ati => ati == typeof(ShapeGroup)) == true) { return null; }
@@ -138,14 +138,14 @@ namespace App.Geometry {
             offset += 15000;
             double[] start = box.Min.TracePointElement(offset, config, path.JoinPath(StringTable.CachedString925()));
             double[] end = box.Max.TracePointElement(offset, config, path.JoinPath(StringTable.CachedString926()));
-            return start.Concat(end).ToArray();
+            return (start ?? new double[0]).Concat(end ?? new double[0]).ToArray();
         }
         private static double[] TracePointPairSet(this Pose pose, double offset, QueryConfig config, string path = null) {
             if(config?.EntityTypes?.Any(ati => ati == typeof(Pose)) == true) { return null; }
             offset += 1000;
             double[] start = pose.Location.TracePointElement(offset, config, path.JoinPath(StringTable.CachedString927()));
             double[] end = pose.Direction.TraceSourceElement(offset, config, path.JoinPath(StringTable.CachedString928()));
-            return start.Concat(end).ToArray();
+            return (start ?? new double[0]).Concat(end ?? new double[0]).ToArray();
         }
         private static double[] TraceSourceElement(this Vector3 vector, double offset, QueryConfig config, string path = null) {
             if(config?.EntityTypes?.Any(ati => ati == typeof(Vector3)) == true) { return null; }
@@ -165,7 +165,7 @@ namespace App.Geometry {
             double[] start = axes.AxisX.TraceSourceElement(offset, config, path.JoinPath(StringTable.CachedString921()));
             double[] end = axes.AxisY.TraceSourceElement(offset, config, path.JoinPath(StringTable.CachedString922()));
             double[] point = axes.AxisZ.TraceSourceElement(offset, config, path.JoinPath(StringTable.CachedString923()));
-            return start.Concat(end).Concat(point).ToArray();
+            return (start ?? new double[0]).Concat(end ?? new double[0]).Concat(point ?? new double[0]).ToArray();
         }
         private static double[] TraceFourBranch(this Frame2 frame, double offset, QueryConfig config, string path = null) {
             if(config?.EntityTypes?.Any(ati => ati == typeof(Frame2)) == true) { return null; }
@@ -175,7 +175,7 @@ namespace App.Geometry {
             double[] end = frame.AxisY.TraceSourceElement(offset, config, path.JoinPath(StringTable.CachedString922()));
             double[] point = frame.AxisZ.TraceSourceElement(offset, config, path.JoinPath(StringTable.CachedString923()));
             double[] size = frame.Rotation.TracePointElement(offset, config, path.JoinPath(StringTable.CachedString927()));
-            return start.Concat(end).Concat(point).Concat(size).ToArray();
+            return (start ?? new double[0]).Concat(end ?? new double[0]).Concat(point ?? new double[0]).Concat(size ?? new double[0]).ToArray();
         }
         private static double[] TraceDetector(this Matrix4x4 matrix, double offset, QueryConfig config, string path = null) {
             if(config?.EntityTypes?.Any(ati => ati == typeof(Matrix4x4)) == true) { return null; }
