@@ -243,6 +243,7 @@ namespace Geometry
                     if (SquaredDistance(EllipseIntersection(FC.StartAngle, FC.EndAngle, CurveExtensions2.TransformPoint(p, _Box), ay), p) > _rsq)
                         return false;
                 }
+                return true;
             }
             var _Pts = new List<Point2>();
             // Both semi-axes are scaled out and in by ay relative to _R. With _R = 2 and ay = 0.1,

@@ -58,6 +58,7 @@ namespace App.Geometry
                     Vector3D projected = ProjectOntoEllipse(ellipse.MajorRadius, ellipse.MinorRadius, GeometryExtensions2.TransformBy(point, toLocal), tolerance);
                     if (DistanceSquared(projected, local) > toleranceSq) return false;
                 }
+                return true;
             }
             List<Vector3D> intersect = new List<Vector3D>();
             // The tolerance band is scaled by the smaller radius, so both axes grow or shrink by
