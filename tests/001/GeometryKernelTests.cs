@@ -69,6 +69,16 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void AScaledIdentityHasItsScaleAsEveryEigenvalue()
+        {
+            var scaled = new Matrix4x4 { Elements = new double[,] { { 2, 0, 0 }, { 0, 2, 0 }, { 0, 0, 2 } } };
+
+            double[] eigenvalues = GeometryExtensions.Eigenvalues(scaled);
+            Assert.Equal(3, eigenvalues.Length);
+            Assert.All(eigenvalues, value => Assert.Equal(2.0, value, 9));
+        }
+
+        [Fact]
         public void OverlappingOutlinesIntersectToTheirCommonRegion()
         {
             // Two 2x2 squares offset by (1, 1) share a 1x1 square.

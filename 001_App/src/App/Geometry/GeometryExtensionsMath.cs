@@ -294,7 +294,7 @@ namespace App.Geometry
             // places the three roots at angle/3 plus multiples of 120°.
             double radius = Math.Pow(Math.Pow(q, 2) * 0.25 - discriminant, 0.5);
             double cubeRoot = Math.Pow(radius, 1.0 / 3.0);
-            double angle = Math.Acos(-q / (2.0 * radius));
+            double angle = radius == 0 ? 0 : Math.Acos(-q / (2.0 * radius));
             double negativeRoot = -cubeRoot;
             double cosine = Math.Cos(angle / 3.0);
             double sine = Math.Pow(3.0, 0.5) * Math.Sin(angle / 3.0);
