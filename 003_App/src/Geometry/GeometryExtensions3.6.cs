@@ -582,15 +582,14 @@ public static partial class GeometryExtensions3
                 }
             }
         }
-        // The exact interval [0, 1] returns the cached lists themselves, so callers share them and
-        // must not modify them. Any other interval is mapped from the cached [0, 1] rule by
-        // BuildLinearRule.
+        // The exact interval [0, 1] returns copies of the cached lists, with the weights multiplied
+        // by scale. Any other interval is mapped from the cached [0, 1] rule by BuildLinearRule.
         if (lower == 0.0 && upper == 1.0)
         {
             return new Pair<List<double>, List<double>>
             {
-                First = GeometryExtensions3.basisCache[count - 1],
-                Second = GeometryExtensions3.BasisCache[count - 1]
+                First = new List<double>(GeometryExtensions3.basisCache[count - 1]),
+                Second = GeometryExtensions3.BasisCache[count - 1].Select(w => w * scale).ToList()
             };
         }
         return GeometryExtensions3.BuildLinearRule(lower, upper, GeometryExtensions3.basisCache[count - 1], GeometryExtensions3.BasisCache[count - 1], scale);

@@ -165,14 +165,13 @@ namespace App.Geometry
                 }
             }
             
-            // On the unit interval the cached lists are returned as they are, so a caller that
-            // edits them changes the cache for every later caller; scale is not applied on this
-            // path.
+            // On the unit interval copies of the cached lists are returned, so a caller that
+            // edits them leaves the cache intact; the weights are multiplied by scale.
             if (lower == 0d && upper == 1d)
                 return new PairHolder<List<double>, List<double>>
                 {
-                    First = GeometryExtensions3.CachedNodes[order - 1],
-                    Second = GeometryExtensions3.CachedWeights[order - 1]
+                    First = new List<double>(GeometryExtensions3.CachedNodes[order - 1]),
+                    Second = GeometryExtensions3.CachedWeights[order - 1].Select(w => w * scale).ToList()
                 };
             
             return GeometryExtensions3.ScaleRule(lower, upper,
