@@ -496,7 +496,7 @@ namespace App.RebarGeometry
 			var famtype = elem.Document.GetElement(elem.GetTypeId()) as Autodesk.Revit.DB.FamilySymbol;
 			if (famtype != null)
 			{
-				var hostpar = famtype.Family?.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.FAMILY_WORK_PLANE_BASED);
+				var hostpar = famtype.Family?.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.FAMILY_HOSTING_BEHAVIOR);
 				if (hostpar != null)
 				{
 					var hostie = (Autodesk.Revit.DB.FamilyHostingBehavior)hostpar.AsInteger();
