@@ -33,7 +33,7 @@ namespace App.RebarGeometry
 
             internal bool IsCategoryHidden(ElementTagExport.ExportOptions ay)
             {
-                return ay.IsVisible;
+                return !ay.IsVisible;
             }
 
             internal long CategoryKeyValue(ElementTagExport.ExportOptions ay)
