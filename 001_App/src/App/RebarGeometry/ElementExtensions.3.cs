@@ -47,7 +47,7 @@ public static partial class ElementExtensions
 		this Element ay)
 	{
 		BuiltInCategory az = 
-			(BuiltInCategory)(int)RevitElementExtensions.GetIntegerId(ay.Category.Id);
+			(BuiltInCategory)(int)RevitElementExtensions.GetIntegerId(ay.Category?.Id ?? ElementId.InvalidElementId);
 
 		if (CategoryPresets.PipeCategories.Contains(az))
 		{
@@ -467,7 +467,7 @@ public static partial class ElementExtensions
 
 		if (ay is FamilyInstance bb)
 		{
-			ConnectorSet bf = bb.MEPModel.ConnectorManager?.Connectors;
+			ConnectorSet bf = bb.MEPModel?.ConnectorManager?.Connectors;
 
 			if (bf != null)
 			{

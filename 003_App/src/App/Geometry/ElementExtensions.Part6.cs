@@ -129,7 +129,7 @@ namespace App.Geometry
         /// </summary>
         public static bool IsMaskingRegion(this Element element)
         {
-            var category = (BuiltInCategory)RevitExtensions.GetIdValue(element.Category.Id);
+            var category = (BuiltInCategory)RevitExtensions.GetIdValue(element.Category?.Id ?? ElementId.InvalidElementId);
             if (!x4e905feb18d0542b.CategoryLists.RegionCategories.Contains(category))
                 return false;
 
