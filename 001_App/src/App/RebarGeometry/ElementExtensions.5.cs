@@ -364,11 +364,11 @@ namespace App.RebarGeometry
             categories.Add((Autodesk.Revit.DB.BuiltInCategory)(-2001352));
 
             Autodesk.Revit.DB.ElementFilter filter = null;
-            // The category filters are combined with LogicalAndFilter, so an element must pass
-            // every category filter at once.
+            // The category filters are combined with LogicalOrFilter, so an element passes when
+            // it matches any one of the categories.
             var filters = categories.Select(category => new Autodesk.Revit.DB.ElementCategoryFilter(category)).Cast<Autodesk.Revit.DB.ElementFilter>().ToList();
             if (filters.Any())
-                filter = new Autodesk.Revit.DB.LogicalAndFilter(filters);
+                filter = new Autodesk.Revit.DB.LogicalOrFilter(filters);
 
             var groups = new List<ElementGroup>();
             foreach (var document in GetLinkedDocumentsInView(scope.Context.Document, scope.Context))
