@@ -247,11 +247,10 @@ namespace App.RebarGeometry
             Document doc = curve.Document;
             Dictionary<ElementId, LineSegment> entries = new Dictionary<ElementId, LineSegment>() { { curve.Id, segment } };
 
-            // When the document has no stored chains, the result is an empty list rather than the
-            // segment itself. For an MEP curve that then leads to no hits and Kind0.
+            // When the document has no stored chains, the result is the segment itself.
             if (!settings.ParameterPaths.TryGetValue(doc.PathName, out List<List<ElementId>> chains))
             {
-                return new List<LineSegment>();
+                return new List<LineSegment>() { segment };
             }
             if (!chains.Any())
             {
