@@ -36,7 +36,7 @@ namespace App.RebarGeometry
                 // an empty id list searches the whole document instead of nothing.
                 List<long> ids; if (!settings.Profile.ElementIdsByLink.TryGetValue(linkId, out ids)) continue; var elementIds = ids.Select(id => RevitExtensions.ElementConverters.ToElementId(id)).ToList();
                 var collector = elementIds.Any() ? new FilteredElementCollector(linkedDocument, elementIds) : new FilteredElementCollector(linkedDocument);
-                var existingIds = existing.Select(element => element.Id).ToList();
+                var existingIds = existing.Where(element => element.Document.PathName == linkedDocument.PathName).Select(element => element.Id).ToList();
                 // Allowed ids only limit linked documents, and only when output is not compressed.
                 // A path missing from allowedIdsByPath leaves the list null, so nothing is
                 // limited.
@@ -53,8 +53,8 @@ namespace App.RebarGeometry
             }
             AddDependentElements(result, existing, extra, settings);
             // Dependent members from several sources can repeat. Only the first element per
-            // ElementId is kept, in insertion order.
-            return result.GroupBy(element => element.Id).Select(group => group.First()).ToList();
+            // document and ElementId is kept, in insertion order.
+            return result.GroupBy(element => new { element.Document.PathName, element.Id }).Select(group => group.First()).ToList();
         }
         public static void AddDependentElements(this List<Element> result, List<Element> existing, List<Element> extra, ElementTagExport.IExportSettings settings)
         {
@@ -71,7 +71,6 @@ namespace App.RebarGeometry
         public static List<Element> CollectBoundedElements(this Document document, List<Element> existing, ElementTagExport.IExportSettings settings, Dictionary<string, List<ElementId>> allowedIdsByPath, App.Settings.ExportOptions options)
         {
             var result = new List<Element>();
-            var existingIds = existing.Select(element => element.Id).ToList();
             var sectionCategories = options.Sections.Where(section => section.Detail.IsEnabled).Select(section => (BuiltInCategory)(int)section.Detail.CategoryId).ToArray();
             var filterCategories = options.Filters.Select(entry => entry.Category).ToArray();
             // Only alternate categories that also appear as a category or subcategory section, or
@@ -86,6 +85,7 @@ namespace App.RebarGeometry
                 var collector = GetFilteredCollector(linkedDocument, null, settings); if (collector == null) continue; collector.WhereElementIsNotElementType().WherePasses(filter);
                 // A path missing from allowedIdsByPath becomes an empty list. For a linked,
                 // uncompressed document this rejects every element.
+                var existingIds = existing.Where(element => element.Document.PathName == linkedDocument.PathName).Select(element => element.Id).ToList();
                 if (existingIds.Any()) collector.Excluding(existingIds); if (!allowedIdsByPath.TryGetValue(linkedDocument.PathName, out var allowedIds)) allowedIds = new List<ElementId>();
                 foreach (var element in collector)
                 {
@@ -98,7 +98,7 @@ namespace App.RebarGeometry
                     if (element is Wire) { var box = element.get_BoundingBox(view); if (box == null) continue; var corners = BuildFaceQuad(RevitExtensions.ElementConverters.XyzToPointData(box.Min), RevitExtensions.ElementConverters.XyzToPointData(box.Max), settings.Profile); if (corners.Any(corner => settings.Profile.IsInRegion(corner))) result.Add(element); } else { result.Add(element); }
                 }
             }
-            return result.GroupBy(element => element.Id).Select(group => group.First()).ToList();
+            return result.GroupBy(element => new { element.Document.PathName, element.Id }).Select(group => group.First()).ToList();
         }
         public static List<Element> CollectSchedulableElements(this Document document, List<Element> existing, List<BuiltInCategory> categories, ElementTagExport.IExportSettings settings, Dictionary<string, List<ElementId>> allowedIdsByPath, App.Settings.ExportOptions options)
         {
@@ -151,7 +151,7 @@ namespace App.RebarGeometry
                 if (!linkedDocument.IsLinked) found = found.Where(element => element.get_BoundingBox(settings.Profile.ActiveView) != null).ToList();
                 result.AddRange(found);
             }
-            return result.GroupBy(element => element.Id).Select(group => group.First()).ToList();
+            return result.GroupBy(element => new { element.Document.PathName, element.Id }).Select(group => group.First()).ToList();
         }
     }
 }
