@@ -321,9 +321,10 @@ namespace Exporter
                 else element.Add(a);
             }
 
-            // Duplicates by element id are dropped, keeping the first one. This is needed because
-            // the grouped pass above and the per-element pass below can both add the same element.
-            return element.GroupBy(a => a.Id).Select(a => a.First()).ToList();
+            // Duplicates by document and element id are dropped, keeping the first one. This is
+            // needed because the grouped pass above and the per-element pass below can both add
+            // the same element.
+            return element.GroupBy(a => new { a.Document.PathName, a.Id }).Select(a => a.First()).ToList();
         }
     }
 }

@@ -368,9 +368,9 @@ namespace App.RebarGeometry
 
             // Elements can be added twice, once by the per-document curve-group pass and again by
             // the candidate pass. Dedupe by ElementId and keep the first, so the curve-group
-            // result wins. Ids are only unique within one document, so two linked files that share
-            // an id collapse to one element.
-            return result.GroupBy(element => element.Id).Select(group => group.First()).ToList();
+            // result wins. Ids are only unique within one document, so the document path is part
+            // of the key.
+            return result.GroupBy(element => new { element.Document.PathName, element.Id }).Select(group => group.First()).ToList();
         }
     }
 }
