@@ -16,7 +16,7 @@ namespace App.RebarGeometry
 {
     public static class FilterConverter
     {
-        private static readonly Dictionary<long, string> ParameterTypeCache = new Dictionary<long, string>();
+        private static readonly Dictionary<(Document, long), string> ParameterTypeCache = new Dictionary<(Document, long), string>();
         
         public static IParentNode BuildFilterTree(this List<ParameterFilterElement> parameterFilters, 
             Document document, BuiltInCategory category)
@@ -257,10 +257,10 @@ namespace App.RebarGeometry
         public static string ResolveParameterName(Document document, ElementId parameterId, BuiltInCategory category)
         {
             
-                // Cache key is the parameter id's integer value only; document and category are
-                // not part of the key, so one id maps to a single type name for the whole session.
+                // Cache key is the document and the parameter id's integer value; category is
+                // not part of the key, so one id maps to a single type name per document.
                 // Only non-blank names are stored, so a failed lookup is retried on every call.
-                if (ParameterTypeCache.TryGetValue(parameterId.GetIntegerId(), out var v))
+                if (ParameterTypeCache.TryGetValue((document, parameterId.GetIntegerId()), out var v))
                     return v;
                 
                 // Positive ids belong to parameter elements stored in the document; built-in
@@ -270,7 +270,7 @@ namespace App.RebarGeometry
                     var type = (document.GetElement(parameterId) as ParameterElement)?.GetDefinition()?.GetDataType()?.GetUnitTypeName();
                     if (!string.IsNullOrWhiteSpace(type))
                     {
-                        ParameterTypeCache[parameterId.GetIntegerId()] = type;
+                        ParameterTypeCache[(document, parameterId.GetIntegerId())] = type;
                         return type;
                     }
 
@@ -282,7 +282,7 @@ namespace App.RebarGeometry
                 var paramStrType = param?.GetParameterUnitTypeName();
                 if (!string.IsNullOrWhiteSpace(paramStrType))
                   {
-                      ParameterTypeCache[parameterId.GetIntegerId()] = paramStrType;
+                      ParameterTypeCache[(document, parameterId.GetIntegerId())] = paramStrType;
                       return paramStrType;
                   }
                 return null;
