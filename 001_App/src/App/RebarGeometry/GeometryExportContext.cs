@@ -117,9 +117,9 @@ namespace App.RebarGeometry
             List<Segment3> segments = new List<Segment3>();
             List<Connection> connections = new List<Connection>();
             List<ExtendedNetwork> networks = new List<ExtendedNetwork>();
-            // A point pushed to the extreme along the view direction. Ordering the points by their
-            // dot product against it puts the point nearest the viewer first.
-            var referencePoint = context.Left.Origin + context.Border * double.MaxValue;
+            // The view origin. Ordering the points by their offset from it along the view direction
+            // puts the point nearest the viewer first.
+            var referencePoint = context.Left.Origin;
             foreach (var item in recordsByKey)
             {
                 var record = item.Value;
@@ -255,11 +255,12 @@ namespace App.RebarGeometry
 
             Curve2 worldCurve = curves;
             // Only linked curves longer than the short tolerance are moved into host space, and
-            // only when OnFaceBegin stored a matrix for this key. The key used is currentKey, so
-            // this depends on the last element exported rather than on this record.
+            // only when OnFaceBegin stored a matrix for this key. The key used is the one under
+            // which this record is stored.
             if (GeometryExtensions3.PathLength(curves) > shortTol && ElementExtensions.GetPairedId(connection) > 0)
             {
-                if (keyTransforms.TryGetValue(currentKey, out var linkMatrix))
+                var recordKey = recordsByKey.FirstOrDefault(e => e.Value == connection).Key;
+                if (recordKey != null && keyTransforms.TryGetValue(recordKey, out var linkMatrix))
                 {
                     worldCurve = GeometryExtensions2.TransformItem(worldCurve, linkMatrix);
                 }
@@ -850,7 +851,8 @@ namespace App.RebarGeometry
                 if (this.currentElement is FamilyInstance && this.elementBounds != null &&
                     points.All(e => !GeometryExtensions3.Intersects(e, this.elementBounds, 1e-06))) continue;
 
-                bool insideOutline = GeometryExtensions3.Intersects(bounds, viewContext.Outline, 1e-06);
+                bool insideOutline = GeometryExtensions3.Intersects(bounds.Min, viewContext.Outline, 1e-06) &&
+                    GeometryExtensions3.Intersects(bounds.Max, viewContext.Outline, 1e-06);
                 // Loops inside the outline, or all loops when the profile is not visible, are kept
                 // whole. Loops that only partly overlap are cut by ProcessCoplanarEdges unless
                 // they face the view.
@@ -895,6 +897,7 @@ namespace App.RebarGeometry
             }
             var frame = ElementConverters.ToMatrixData(currentTr);
             var points = faceEdge.Tessellate().Select(e => ElementConverters.XyzToPointData(e)).ToList();
+            var sourcePoints = points;
             if (elementBounds != null && points.All(e => !GeometryExtensions3.Intersects(e, this.elementBounds, 1e-06)))
                 points = points.Select(e => GeometryExtensions2.TransformPoint(e, frame)).ToList();
             var edgeBounds = GeometryExtensions3.BoundsOfBoxes(points.Select(e => GeometryExtensions2.ProjectPointOntoPlane(e, viewContext.Left)).ToList());
@@ -905,11 +908,11 @@ namespace App.RebarGeometry
             // bounds.
             if (elementBounds != null && !GeometryExtensions3.Intersects(GeometryExtensions3.PointCentroid(points), this.elementBounds, 1e-06))
             {
-                points = points.Select(e => GeometryExtensions2.TransformPoint(e, frame)).ToList();
+                points = sourcePoints.Select(e => GeometryExtensions2.TransformPoint(e, frame)).ToList();
                 if (!GeometryExtensions3.Intersects(GeometryExtensions3.PointCentroid(points), this.elementBounds, 1e-06))
                 {
                     frame = ElementConverters.ToMatrixData(GetCurrentTransform(true));
-                    points = points.Select(e => GeometryExtensions2.TransformPoint(e, frame)).ToList();
+                    points = sourcePoints.Select(e => GeometryExtensions2.TransformPoint(e, frame)).ToList();
                     if (!GeometryExtensions3.Intersects(GeometryExtensions3.PointCentroid(points), this.elementBounds, 1e-06))
                     {
                         return RenderNodeAction.Skip;
