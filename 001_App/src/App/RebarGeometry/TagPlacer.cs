@@ -143,6 +143,7 @@ namespace App.RebarGeometry
             List<Polyline> regions = context != null ? context.Profile.PlacementRegions : null;
             Plane viewPlane = context != null ? ElementConverters.ToPlane(context.Profile.ViewPlane) : null;
             XYZ tagPoint = context != null ? context.Profile.TagPoint : null;
+            bool fromLocation = tagPoint == null;
             if (tagPoint == null)
             {
                 tagPoint = location.Point;
@@ -150,8 +151,9 @@ namespace App.RebarGeometry
             XYZ point = tagPoint;
             Transform transform = linkInstance != null ? linkInstance.GetTotalTransform() : Transform.Identity;
             // The point is moved into host coordinates with the link's total transform. For a link
-            // room this applies to both the profile point and the room location.
-            if (point != null && linkInstance != null)
+            // room this applies only to the room location, as the profile point is already in host
+            // coordinates.
+            if (point != null && linkInstance != null && fromLocation)
                 point = transform.OfPoint(point);
             if (regions != null)
             {
@@ -576,6 +578,7 @@ namespace App.RebarGeometry
             }
             Element tag;
             Element element = sourceDocument.GetElement(ElementConverters.ToElementId(elementIdValue));
+            if (element == null) return null;
             Room room = element as Room;
             if (room != null) tag = CreateRoomTagAdjusted(node, room, view, tagTypeId, linkInstance, linkTransform, context);
             else
