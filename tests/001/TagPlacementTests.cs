@@ -158,6 +158,27 @@ namespace Tests.Part001
             Assert.Empty(new FilteredElementCollector(doc).OfClass(typeof(IndependentTag)).ToElements());
         }
 
+        /// An element with an error, in a group whose tag kinds have no entries, is not measured: it
+        /// still gets its block, an empty one, so the blocks stay in step with the group's elements.
+        [Fact]
+        public void TagLayoutGivesAnErroredElementOfAGroupWithoutEntriesAnEmptyBlock()
+        {
+            var app = (Geometry5.RevitApplication)System.Activator.CreateInstance(typeof(Geometry5.RevitApplication), true);
+            typeof(Geometry5.RevitApplication).GetField("selfHandle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, app);
+            typeof(Geometry5.RevitApplication).GetProperty(nameof(Geometry5.RevitApplication.UiApplication)).SetValue(app, new Autodesk.Revit.UI.UIApplication(new Autodesk.Revit.ApplicationServices.Application()));
+            typeof(Geometry5.RevitApplication).GetProperty(nameof(Geometry5.RevitApplication.TransactionGuard)).SetValue(app, System.Activator.CreateInstance(typeof(Geometry5.ProgressTracker), true));
+            var (doc, view, wall) = Model();
+            doc.ActiveView = view;
+            var group = new ElementGroup { Elements = new System.Collections.Generic.List<Element> { wall }, Settings = new App.Settings.ElementOptions() };
+            var changes = new ChangeSets();
+            changes.Errors.Add(new ElementGroup { Elements = new System.Collections.Generic.List<Element> { wall } });
+            var context = new BundleContext { Document = doc, Profile = new ViewExportContext { ActiveView = view, Scale = 1 } };
+
+            new System.Collections.Generic.List<ElementGroup> { group }.ApplyTagLayout(changes, context, new App.Settings.CompositeSettings());
+
+            Assert.Empty(Assert.Single(group.Blocks).Items);
+        }
+
         /// Moving tags onto the layout: each tag's head goes where its node's head is (the move is
         /// the head less the exported head, both in the view plane) and its leader is freed to the
         /// node's leader end; a tag already at its node's head stays and a node without a leader

@@ -261,8 +261,7 @@ namespace App.RebarGeometry
 				for (int j = 0; j < group.Elements.Count; j++)
 				{
 					// Relies on BuildCandidatesForElements adding one entry per element, including
-					// a null placeholder for skipped error elements; a null candidate here throws
-					// on Selections.
+					// an empty placeholder for skipped error elements, which gets an empty block.
 					DimensionGroup candidate = groupCandidates[j];
 					Block2 block = new Block2();
 					foreach (ElementSelection2 selection in candidate.Selections)
@@ -321,11 +320,11 @@ namespace App.RebarGeometry
 				{
 					ElementKey2 key = ElementExtensions.ToIdPair(element, settings);
 					// An element with an error key is skipped only when the render options have no
-					// entries, but a null is still added so list positions stay aligned with the
-					// element list.
+					// entries, but an empty candidate is still added so list positions stay aligned
+					// with the element list.
 					if (hasNoEntries && errorKeys.Contains(key))
 					{
-						list.Add(null);
+						list.Add(new DimensionGroup());
 						continue;
 					}
 					Vector3 handOrientation = ElementExtensions.GetHandOrientation(element, settings);
@@ -748,7 +747,10 @@ namespace App.RebarGeometry
 			{
 				// Spatial tags move their end to the node end and, when they have an elbow, put it
 				// at the middle of the node edge.
-				SetLeaderEndPoint(spatialElementTag, ElementConverters.ToXyz(node.Style.End));
+				if (node.Style.End != null)
+				{
+					SetLeaderEndPoint(spatialElementTag, ElementConverters.ToXyz(node.Style.End));
+				}
 				if (spatialElementTag.HasElbow)
 				{
 					XYZ midpoint = ElementConverters.ToXyz((edge.First + edge.Second) / 2.0);
@@ -1062,7 +1064,7 @@ namespace App.RebarGeometry
 				}
 				foreach (Category category in document.Settings.Categories)
 				{
-					if (category.get_AllowsVisibilityControl(view))
+					if (category.get_AllowsVisibilityControl(view) && view.IsCategoryOverridable(category.Id))
 					{
 						OverrideGraphicSettings categoryOverrides = view.GetCategoryOverrides(category.Id);
 						categoryOverrides.SetSurfaceTransparency(0);
