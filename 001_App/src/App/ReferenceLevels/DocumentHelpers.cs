@@ -32,8 +32,8 @@ namespace App.ReferenceLevels
     private static Schema _mySchema = null;
 
     /// <summary>
-    /// Shared across documents; reused only while IsValidObject is true, otherwise the lookup runs
-    /// again.
+    /// Shared across documents; reused only while IsValidObject is true and it belongs to the
+    /// requested document, otherwise the lookup runs again.
     /// </summary>
     private static Element _solidFillElement = null;
 
@@ -59,11 +59,13 @@ namespace App.ReferenceLevels
     public static Element GetSolidFillPattern(this Document doc)
     {
       //1. Try to find it on cache
-      if (_solidFillElement != null && _solidFillElement.IsValidObject)
+      if (_solidFillElement != null && _solidFillElement.IsValidObject
+        && _solidFillElement.Document.Equals(doc))
       {
         return _solidFillElement;
       }
       //2. Try to find it on document
+      _solidFillElement = null;
 
       FilteredElementCollector filteredPatterns = new FilteredElementCollector(doc);
       filteredPatterns.OfClass(typeof(FillPatternElement));

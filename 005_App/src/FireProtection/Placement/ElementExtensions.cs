@@ -326,10 +326,10 @@ public static partial class ElementExtensions
 
     public static Element GetSolidFillPattern(this Document a)
     {
-        // A cached pattern from a closed document fails IsValidObject and is searched again; a
-        // valid one from another document is still returned as is.
-        if (ElementExtensions.solidFillPattern != null && ElementExtensions.solidFillPattern.IsValidObject)
+        // A cached pattern from a closed document, or from another document, is searched again.
+        if (ElementExtensions.solidFillPattern != null && ElementExtensions.solidFillPattern.IsValidObject && ElementExtensions.solidFillPattern.Document.Equals(a))
             return ElementExtensions.solidFillPattern;
+        ElementExtensions.solidFillPattern = null;
         foreach (FillPatternElement element in new FilteredElementCollector(a).OfClass(typeof (FillPatternElement)))
         {
             if (element.GetFillPattern().IsSolidFill)
