@@ -88,8 +88,8 @@ namespace App.ReferenceLevels
                 {
                     var spaceProfilePoints = DocumentHelpers.GetBoundaryPoints(space, spaceBoundaryOptions).ToList();
                     // Enabled when at least one Finish boundary point equals a stored point;
-                    // Contains uses XYZ equality, so an exact match is needed.
-                    obj_sp.IsEnabled = spaceProfilePoints.Where(filterGeom.Contains).Any();
+                    // points are compared by value with IsAlmostEqualTo.
+                    obj_sp.IsEnabled = spaceProfilePoints.Any(p => filterGeom.Any(f => f.IsAlmostEqualTo(p)));
                 }
 
                 res.Add(obj_sp);
