@@ -80,9 +80,9 @@ namespace App.ReferenceLevels
                 if (intersectHost.TryGetValue(reference1.ElementId, out Document revitDoc))
                 {
                     Element element = revitDoc.GetElement(reference1.LinkedElementId);
-                    // The added 1.0 undoes the 1.0 foot lift of the start point below, so
-                    // distances are measured from the space's base; for a Green record no lift is
-                    // applied yet 1.0 is still added.
+                    // The added 1.0 undoes the 1.0 foot lift of the start point, so distances are
+                    // measured from the space's base; a Green record's origin is a room sample
+                    // point, which carries the same lift.
                     ElementDistance property = new ElementDistance() { Element = element, Distance = reference.Proximity + 1.0 };
                     // Ceilings are told apart by category; floors and roofs both go to the
                     // horizontal list.
@@ -104,9 +104,9 @@ namespace App.ReferenceLevels
             // no floor found every ceiling hit is kept.
             if (minValue != null)
                 ceilingIntersects = ceilingIntersects.Where(d => d.Distance <= minValue.Distance).ToList();
-            // The first hit per ceiling is kept, but the list is in ray-hit order, not distance
-            // order, so the first entry is not guaranteed to be the lowest ceiling.
-            ceilingIntersects = ceilingIntersects.GroupBy(d => d.Element.Id).Select(g => g.First()).ToList();
+            // The nearest hit per ceiling is kept, in distance order, so the first entry is the
+            // lowest ceiling.
+            ceilingIntersects = ceilingIntersects.OrderBy(d => d.Distance).GroupBy(d => d.Element.Id).Select(g => g.First()).ToList();
             return new PairHolder<List<ElementDistance>, ElementDistance>() { First = ceilingIntersects, Second = minValue };
         }
         /// <summary>

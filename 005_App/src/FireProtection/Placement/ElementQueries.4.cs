@@ -121,8 +121,9 @@ public static partial class ElementQueries
             resultsFurtherGeneric = resultsFurtherGeneric.Where(item => item.Distance > firstPreferred.Distance).ToList();
         }
 
-        // finally filter ceilings by category
+        // finally filter ceilings by category, keeping the nearest
         resultsFurtherGeneric = resultsFurtherGeneric
+            .OrderBy(item => item.Distance)
             .GroupBy(item => item.Subject.Category.Id)
             .Select(grouping => grouping.FirstOrDefault())
             .ToList();
