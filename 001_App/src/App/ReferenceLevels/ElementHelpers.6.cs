@@ -412,7 +412,7 @@ namespace App.ReferenceLevels
                 }
                 else
                 {
-                    Parameter levelParameter = element.GetPrimaryLevelParameter();
+                    Parameter levelParameter = element.GetPrimaryLevelParameter() ?? element.GetSecondaryLevelParameter();
                     Parameter topOffsetParameter = element.GetGroupLevelParameter();
 
                     // Groups likewise always use offset compensation and are committed without
