@@ -38,7 +38,10 @@ namespace App.ReferenceLevels
                 return;
             };
             List<RoomRecord> spaceData = ComputeSpacePlacement(doc, folderParams, selectedSpaces, selectedLinks, pointsPerLink);
-            if (spaceData == null) return;
+            if (spaceData == null) {
+                if (!originalComputeVolumesSetting) doc.SetComputeVolumes(false);
+                return;
+            }
             if (!originalComputeVolumesSetting) doc.SetComputeVolumes(false);
             CommitSpaceResults(doc, folderParams, spaceData, selectedSpaces);
             if (!originalComputeVolumesSetting) doc.SetComputeVolumes(false);
