@@ -195,8 +195,8 @@ namespace App.ReferenceLevels
 			List<RoomContainer> rows = new List<RoomContainer>();
 			// Only the first tag rule is used; its matching entry's room value becomes the row
 			// tag.
-			string tagParameterName = settings.Rules.FirstOrDefault(rule => rule.Mode == Alignment.Right)?.SecondaryTarget.DbN;
-			string[] parameterNames = settings.Rules.Where(rule => rule.Mode != Alignment.Right).Select(rule => rule.SecondaryTarget.DbN).ToArray();
+			string tagParameterName = settings.Rules.FirstOrDefault(rule => rule.Mode == Alignment.Right)?.SecondaryTarget?.DbN;
+			string[] parameterNames = settings.Rules.Where(rule => rule.Mode != Alignment.Right && rule.SecondaryTarget != null).Select(rule => rule.SecondaryTarget.DbN).ToArray();
 			foreach (var eachRoom in roomsToPlace)
 			{
 				SpaceHvacMapper mapper = new SpaceHvacMapper { Space = eachRoom };
@@ -481,12 +481,11 @@ namespace App.ReferenceLevels
 				// Grey marks a value pair that could be compared numerically; white stays only
 				// when either side had no numeric value.
 				if (differenceBetweenValues != -1) outColour = System.Windows.Media.Color.FromRgb(220, 220, 220);
-				if (numericResult != -1 && DocumentHelpers.IsAreaParameter(spaceParameter))
+				if (numericResult != -1 && numericResult != 0 && differenceBetweenValues != -1 && DocumentHelpers.IsAreaParameter(spaceParameter))
 				{
-					// The ratio is rounded to one decimal before the test, so a difference of 4 on
-					// a space of 100 gives 0.04, rounds to 0.0 and is tinted grey as an exact
-					// match rather than checked against the limit.
-					double areaRatio = Math.Round(Math.Abs(differenceBetweenValues / numericResult), 1);
+					// The ratio is tested unrounded against the limit, so a difference of 4 on a
+					// space of 100 gives 0.04 and is checked against the limit as it is.
+					double areaRatio = Math.Abs(differenceBetweenValues / numericResult);
 					if (areaRatio > maxOffset) outColour = System.Windows.Media.Color.FromRgb(255, 200, 150);
 					else if (areaRatio == 0) outColour = System.Windows.Media.Color.FromRgb(220, 220, 220);
 				}

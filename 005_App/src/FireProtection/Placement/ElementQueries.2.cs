@@ -211,13 +211,11 @@ namespace FireProtection.Placement
 
                 // Relative checks run only for area parameters; other doubles keep the plain grey
                 // or white.
-                if (roomNumber != -1d && ElementExtensions.IsAreaParameter(spaceParameter))
+                if (roomNumber != -1d && roomNumber != 0d && difference != -1d && ElementExtensions.IsAreaParameter(spaceParameter))
                 {
-                    // The rate is rounded to one decimal, so with a tolerance of 0.15 a 12%
-                    // difference rounds to 0.1 and passes while 16% rounds to 0.2 and turns
-                    // orange. A -1 difference gives a negative rate that never exceeds a
-                    // non-negative tolerance.
-                    double diffRate = Math.Round(Math.Abs(difference / roomNumber), 1);
+                    // The rate is compared unrounded, so with a tolerance of 0.15 a 12% difference
+                    // passes while 16% turns orange.
+                    double diffRate = Math.Abs(difference / roomNumber);
                     if (diffRate > tolerance)
                     {
                         colorRGB = MediaColor.FromRgb(255, 200, 150);
