@@ -189,8 +189,8 @@ namespace Builders
                 var hit = GeometryExtensions.Intersect(segment, plane, false, 0.000001);
                 if (hit != null) points.Add(hit);
             }
-            // The first point is repeated to close the ring; an empty point list throws here.
-            points.Add(points[0]);
+            // The first point, if any, is repeated to close the ring.
+            if (points.Count > 0) points.Add(points[0]);
             var polygon = ArcFactory.CreatePolygon(points);
 
             return polygon;

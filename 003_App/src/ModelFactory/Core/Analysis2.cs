@@ -194,10 +194,9 @@ namespace ModelFactory.Core
                 Point2 crossing = GeometryExtensions3.IntersectSegment(segment, axis, false, 1e-06);
                 if (crossing != (Point2)null) points.Add(crossing);
             }
-            // The first point is repeated to close the shape. An empty list here throws
-            // ArgumentOutOfRangeException, which happens when no vertex is ahead and nothing
-            // crosses the axis.
-            points.Add(points[0]);
+            // The first point, if any, is repeated to close the shape; when no vertex is ahead and
+            // nothing crosses the axis the shape stays empty.
+            if (points.Count > 0) points.Add(points[0]);
             return CurveFactory.CreatePolyline(points);
         }
 

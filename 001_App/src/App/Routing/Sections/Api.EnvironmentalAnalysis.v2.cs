@@ -241,8 +241,8 @@ namespace App.Routing.Sections
 
         /// <summary>
         /// Keeps the boundary vertices on the negative side of the pose normal, plus the points
-        /// where each boundary segment crosses the pose. The first point is then appended to close
-        /// the chain, so at least one point must exist.
+        /// where each boundary segment crosses the pose. The first point, if any, is then appended
+        /// to close the chain.
         /// </summary>
         private static Polyline ClipByPose(Pose pose,
             Polyline boundary)
@@ -263,7 +263,8 @@ namespace App.Routing.Sections
                     points.Add(crossing);
             }
 
-            points.Add(points[0]);
+            if (points.Count > 0)
+                points.Add(points[0]);
             var result = GeometryFactory.CreatePointChain(points);
             return result;
         }
