@@ -40,6 +40,17 @@ namespace Tests.Part001
             Assert.Equal(0.25, back.Value);
         }
 
+        [Fact]
+        public void ListsOfStringsAndNumbersRoundTripThroughJson()
+        {
+            // Strings in a list are written as JSON strings and read back as the same text.
+            var text = new List<object> { "duct", "pipe" }.ToJsonString();
+            Assert.Equal(new object[] { "duct", "pipe" }, Assert.IsAssignableFrom<IEnumerable<object>>(BsonExtensions.ParseJson(text)));
+
+            // Numbers in an array keep their values.
+            Assert.Equal(new object[] { "duct", 25 }, Assert.IsAssignableFrom<IEnumerable<object>>(BsonExtensions.ParseJson("[\"duct\", 25]")));
+        }
+
         public class Key : IValueHolder
         {
             public object Value { get; set; }

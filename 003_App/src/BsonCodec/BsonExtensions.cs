@@ -130,7 +130,7 @@ namespace BsonCodec
         public static string ToJsonText(this object _value)
         {
             if (_value == null) return StringTable.GetString1();
-            if (_value is string) return "\"" + (_value as string).ToJson() + "\"";
+            if (_value is string) return (_value as string).ToJson();
 
             if ((_value is IEnumerable) && !(_value is IValued) && !(_value is IDictionary))
             {
@@ -188,9 +188,9 @@ namespace BsonCodec
                 Logger.LogError("Array deserialization error => not starting with [ and ending with ]");
                 return null;
             }
-            // Documents convert directly; every other element is parsed again from its text form,
-            // so scalars end up as null through ParseTaggedText.
-            return BsonSerializer.Deserialize<BsonArray>(_str).Select((BsonValue _var) => _var.IsBsonDocument ? _var.AsBsonDocument.ToPlainObject() : ParseTaggedText(_var.ToString())).ToList();
+            // Documents convert directly, nested arrays are parsed again from their text form, and
+            // scalars map to their .NET values.
+            return BsonSerializer.Deserialize<BsonArray>(_str).Select((BsonValue _var) => _var.IsBsonDocument ? _var.AsBsonDocument.ToPlainObject() : _var.IsBsonArray ? ParseTaggedText(_var.ToString()) : BsonTypeMapper.MapToDotNetValue(_var)).ToList();
         }
 
         /// <summary>

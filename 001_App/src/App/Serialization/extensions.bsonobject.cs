@@ -175,9 +175,9 @@ namespace App.Serialization
 
             if (o == null) return Resources.StringTable.Text010();
 
-            // Strings are wrapped in quotes here so that ParseJsonArray can see them as
+            // Strings are written as quoted JSON strings so that ParseJsonArray can see them as
             // non-document elements.
-            if (o is string) return "\"" + (o as string).ToJson() + "\"";
+            if (o is string) return (o as string).ToJson();
 
             // Records and dictionaries count as IEnumerable but must be written as documents, so
             // they are left out of the array path.
@@ -247,7 +247,7 @@ namespace App.Serialization
             //elements are bson objects and wrappende omes.
             //wrapped ones are strings so need no special deserilize.
 
-            var r = serialized_array.Select(e => e.IsBsonDocument ? (e.AsBsonDocument.ToObject()) : ParseJson(((object)e).ToString())).ToList();
+            var r = serialized_array.Select(e => e.IsBsonDocument ? (e.AsBsonDocument.ToObject()) : e.IsBsonArray ? ParseJson(((object)e).ToString()) : BsonTypeMapper.MapToDotNetValue(e)).ToList();
             return r;
         }
 
