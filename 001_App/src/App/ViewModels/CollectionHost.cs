@@ -13,7 +13,7 @@ namespace App.ViewModels {
         /// Replacing Items rebuilds the rows.
         /// </summary>
         public static readonly DependencyProperty ItemsProperty = DependencyProperty.Register(StringTable.GetCachedText657(), typeof(ObservableCollection<T0>),
-            typeof(RowListControlBase), new FrameworkPropertyMetadata(new ObservableCollection<T0>(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((CollectionHost<T0>)d).ResetRows()));
+            typeof(CollectionHost<T0>), new FrameworkPropertyMetadata(new ObservableCollection<T0>(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((CollectionHost<T0>)d).ResetRows()));
 
         public ObservableCollection<T0> Items {
             get { return GetValue(ItemsProperty) as ObservableCollection<T0>; }

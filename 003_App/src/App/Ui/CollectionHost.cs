@@ -16,7 +16,7 @@ namespace App.Ui
         /// starts with the same collection object.
         /// </summary>
         public static readonly DependencyProperty ItemsProperty = DependencyProperty.Register(StringTable.Text604(), typeof(ObservableCollection<T>),
-    typeof(DynamicRowsControl),
+    typeof(CollectionHost<T>),
     new FrameworkPropertyMetadata(new ObservableCollection<T>(),
         FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
         OnItemsChanged));
