@@ -9,8 +9,7 @@ namespace App.ViewModels {
     /// </summary>
     public abstract class CollectionHost<T0> : RowListControlBase where T0 : new() {
         /// <summary>
-        /// The default collection instance is shared by every control that never sets Items.
-        /// Replacing Items rebuilds the rows.
+        /// Each control starts with its own empty collection. Replacing Items rebuilds the rows.
         /// </summary>
         public static readonly DependencyProperty ItemsProperty = DependencyProperty.Register(StringTable.GetCachedText657(), typeof(ObservableCollection<T0>),
             typeof(CollectionHost<T0>), new FrameworkPropertyMetadata(new ObservableCollection<T0>(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((CollectionHost<T0>)d).ResetRows()));
@@ -18,6 +17,10 @@ namespace App.ViewModels {
         public ObservableCollection<T0> Items {
             get { return GetValue(ItemsProperty) as ObservableCollection<T0>; }
             set { SetValue(ItemsProperty, value); }
+        }
+
+        protected CollectionHost() {
+            SetCurrentValue(ItemsProperty, new ObservableCollection<T0>());
         }
 
         protected override object GetRowSource() {

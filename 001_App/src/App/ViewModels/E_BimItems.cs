@@ -41,6 +41,10 @@ namespace App.ViewModels
             );
         public ObservableCollection<string> Items { get => (GetValue(ItemsProperty) as ObservableCollection<string>); set => SetValue(ItemsProperty, value); }
 
+        protected ValidatingRowsControl() {
+            SetCurrentValue(ItemsProperty, new ObservableCollection<string>());
+        }
+
         protected override object GetRowSource() {
             return Text010();
         }

@@ -12,8 +12,7 @@ namespace App.Ui
     public abstract class CollectionHost<T> : DynamicRowsControl where T : new()
     {
         /// <summary>
-        /// The default collection lives in shared metadata, so every instance without its own Items
-        /// starts with the same collection object.
+        /// Each instance starts with its own empty collection.
         /// </summary>
         public static readonly DependencyProperty ItemsProperty = DependencyProperty.Register(StringTable.Text604(), typeof(ObservableCollection<T>),
     typeof(CollectionHost<T>),
@@ -34,6 +33,11 @@ namespace App.Ui
             {
                 SetValue(ItemsProperty, value);
             }
+        }
+
+        protected CollectionHost()
+        {
+            SetCurrentValue(ItemsProperty, new ObservableCollection<T>());
         }
 
         /// <summary>

@@ -12,8 +12,8 @@ namespace App.Ui
     public abstract class ValidatableRowBase : DynamicRowsControl, IRowContainer
     {
         /// <summary>
-        /// The property is registered with a single shared collection instance as its default
-        /// value, and it binds two-way by default.
+        /// Each instance starts with its own empty collection, and the property binds two-way by
+        /// default.
         /// </summary>
         public static readonly DependencyProperty RowValuesProperty = DependencyProperty.Register(
             StringTable.Text604(),
@@ -29,6 +29,7 @@ namespace App.Ui
 
         protected ValidatableRowBase()
         {
+            SetCurrentValue(RowValuesProperty, new ObservableCollection<string>());
         }
 
         /// <summary>
