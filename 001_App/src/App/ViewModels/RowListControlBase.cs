@@ -106,6 +106,8 @@ namespace App.ViewModels
             };
             Grid.SetRow(AddButton, this.RowGrid.RowDefinitions.Count - 1);
             this.RowGrid.Height -= heights;
+            var window = WpfHelpers.FindLogicalAncestor<Window>(this.RowGrid);
+            if (window != null) window.MinHeight -= heights;
             this.UpdateLayout();
         }
 
@@ -125,7 +127,9 @@ namespace App.ViewModels
             while (this.RowGrid.Children.Count > 1) {
                 this.RowGrid.Children.RemoveAt(1);
             }
+            var window = WpfHelpers.FindLogicalAncestor<Window>(this.RowGrid);
             while (this.RowGrid.RowDefinitions.Count > 1) {
+                if (window != null) window.MinHeight -= this.RowGrid.RowDefinitions[0].Height.Value;
                 this.RowGrid.RowDefinitions.RemoveAt(0);
             }
             Grid.SetRow(AddButton, 0);

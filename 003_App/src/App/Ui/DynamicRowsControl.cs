@@ -121,7 +121,7 @@ namespace App.Ui
 
             //"Stretch" window AND enforce MinHeight
             Window window = WpfExtensions.FindAncestor<Window>(RowGrid);
-            // MinHeight only grows here; removing rows and RebuildRows never lower it.
+            // MinHeight grows here; RemoveRow and RebuildRows lower it by the rows they remove.
             if (window != null) window.MinHeight += rowHeight;
         }
 
@@ -168,6 +168,8 @@ namespace App.Ui
 
             //Reset height of grid
             RowGrid.Height -= rowHeight;
+            Window window = WpfExtensions.FindAncestor<Window>(RowGrid);
+            if (window != null) window.MinHeight -= rowHeight;
 
             this.UpdateLayout();
         }
@@ -181,7 +183,12 @@ namespace App.Ui
             while (RowGrid.Children.Count > 1) { RowGrid.Children.RemoveAt(1); }
 
             //Clear rows, the last one is the row for button add
-            while (RowGrid.RowDefinitions.Count > 1) { RowGrid.RowDefinitions.RemoveAt(0); }
+            Window window = WpfExtensions.FindAncestor<Window>(RowGrid);
+            while (RowGrid.RowDefinitions.Count > 1)
+            {
+                if (window != null) window.MinHeight -= RowGrid.RowDefinitions[0].Height.Value;
+                RowGrid.RowDefinitions.RemoveAt(0);
+            }
 
             //Position button back to 0
             Grid.SetRow(AddButton, 0);
