@@ -55,7 +55,8 @@ namespace App.ViewModels
         private void OnTextSizeChanged(object? sender, EventArgs? e)
         {
             // The space allowed is the width recorded at load, less the borders and a 2 pixel
-            // margin. Before load that width is 0, so any text counts as too wide.
+            // margin. Before load no width is known, so nothing is trimmed yet.
+            if (!IsLoaded) return;
             if (textBlock.ActualWidth > loadedWidth - BorderThickness.Left - BorderThickness.Right - 2)
             {
                 var paths = textBlock.Text.Split(new[] { '\\' });
@@ -82,6 +83,11 @@ namespace App.ViewModels
         /// <summary>
         /// The width is captured only once, so later resizes of the button do not change the limit.
         /// </summary>
-        private void OnLoaded(object? sender, RoutedEventArgs? e) => loadedWidth = ActualWidth;
+        private void OnLoaded(object? sender, RoutedEventArgs? e)
+        {
+            loadedWidth = ActualWidth;
+            UpdateText(SelectedPath);
+            OnTextSizeChanged(null, null);
+        }
     }
 }

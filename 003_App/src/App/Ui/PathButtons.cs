@@ -99,7 +99,10 @@ namespace App.Ui
         {
             // Shortening runs only when the text is wider than the inner width less borders and a
             // 2-pixel margin. Each replacement can itself trigger a size change, so the path is
-            // shortened step by step until it fits or has no separator left.
+            // shortened step by step until it fits or has no separator left. Before load no width
+            // is known, so nothing is shortened yet.
+            if (!IsLoaded)
+                return;
             if (textBlock.ActualWidth > availableWidth - BorderThickness.Left - BorderThickness.Right - 2d)
             {
                 string[] parts = textBlock.Text.Split('\\');
@@ -122,6 +125,11 @@ namespace App.Ui
             }
         }
 
-        private void OnLoaded(object sender, RoutedEventArgs e) => availableWidth = ActualWidth;
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            availableWidth = ActualWidth;
+            UpdateText(SelectedPath);
+            OnTextSizeChanged(null, null);
+        }
     }
 }
