@@ -627,7 +627,7 @@ namespace BondAnalytics
                 if (i == 0)
                 {
                     prevIndex = npoly.Count - 1;
-                    nextIndex = i + 1;
+                    nextIndex = (i + 1) % npoly.Count;
                 }
                 else if (i == npoly.Count - 1)
                 {
@@ -816,7 +816,7 @@ namespace BondAnalytics
                 if (i == 0)
                 {
                     prevIndex = npoly.Count - 1;
-                    nextIndex = i + 1;
+                    nextIndex = (i + 1) % npoly.Count;
                 }
                 else if (i == npoly.Count - 1)
                 {
@@ -1006,9 +1006,11 @@ namespace BondAnalytics
             foreach (var i in b)
             {
                 double area_value = ShapeExtensions.ComputeRegionArea(i);
-                // ComputeBondYield can return null. Reading Score then throws instead of skipping
-                // the edge.
-                n = n + (i.ComputeBondYield()).Score * area_value;
+                // ComputeBondYield can return null, and such an edge is skipped.
+                var bondYield = i.ComputeBondYield();
+                if (bondYield == null)
+                    continue;
+                n = n + bondYield.Score * area_value;
                 z = z + area_value;
 
 
@@ -1075,7 +1077,10 @@ namespace BondAnalytics
             foreach (var i in b)
             {
                 double area_value = ShapeExtensions.ComputeRegionArea(i);
-                n = n + i.ComputeSpreadYield().Score * area_value;
+                var spreadYield = i.ComputeSpreadYield();
+                if (spreadYield == null)
+                    continue;
+                n = n + spreadYield.Score * area_value;
                 z = z + area_value;
             }
             if (z == 0)
@@ -1138,7 +1143,10 @@ namespace BondAnalytics
                 foreach (var i in openings)
                 {
                     double area_value = ShapeExtensions.ComputeRegionArea(i);
-                    n = n + (i.ComputeBondYield()).Score * area_value;
+                    var bondYield = i.ComputeBondYield();
+                    if (bondYield == null)
+                        return null;
+                    n = n + bondYield.Score * area_value;
                     z = z + area_value;
 
                 }
@@ -1289,7 +1297,10 @@ namespace BondAnalytics
                 foreach (var i in openings)
                 {
                     double area_value = ShapeExtensions.ComputeRegionArea(i);
-                    n = n + (i.ComputeSpreadYield()).Score * area_value;
+                    var spreadYield = i.ComputeSpreadYield();
+                    if (spreadYield == null)
+                        return null;
+                    n = n + spreadYield.Score * area_value;
                     z = z + area_value;
 
                 }
