@@ -590,7 +590,7 @@ namespace BondAnalytics
                     else
                     {
                         Vector3D movedEnd = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(endPoint, shift);
-                        resLine = GeometryFactory.CreateSegment(movedEnd, startPoint);
+                        resLine = GeometryFactory.CreateSegment(startPoint, movedEnd);
                     }
                 }
                 resLines.Add(resLine);
