@@ -184,7 +184,7 @@ namespace BondAnalytics
 
                 // A start Y of zero would put a split at the chain start, so such an edge is
                 // rejected. The values are negated because the split parameters run opposite to Y.
-                if (ls.Min() == 0)
+                if (ls.Any(v => v == 0))
                 {
                     Logger.Warning(StringTable.EdgeMessagePrefix() + d.UniqueId + StringTable.ZeroStartSuffix());
 
@@ -807,8 +807,13 @@ namespace BondAnalytics
 
                 foreach (Edge r in d.Edges)
                 {
-                    ls.Add(r.BuildNodeTree());
-                    rs.Add(r.MeasureNode());
+                    NodeSet o = r.BuildNodeTree();
+
+                    if (o != null)
+                    {
+                        ls.Add(o);
+                        rs.Add(r.MeasureNode());
+                    }
                 }
 
                 foreach (Node R in d.Nodes)
@@ -967,7 +972,7 @@ namespace BondAnalytics
                     }
                 }
 
-                foreach (Node R in d.Sources)
+                foreach (Node R in d.Sources ?? Enumerable.Empty<Node>())
                 {
                     if (R.Operations != null)
                     {
@@ -1148,9 +1153,9 @@ namespace BondAnalytics
 
                 double dh = d.ComputeRegionArea() * de;
 
-                // Links and Members are summed without a null check, unlike Extent above, so a
-                // null collection throws here.
-                return dh + d.Links.Sum(i => i.MeasureNode()) + d.Members.Sum(r => r.MeasureRoute());
+                // Links and Members are summed only when present, like Extent above; a null
+                // collection adds nothing.
+                return dh + (d.Links?.Sum(i => i.MeasureNode()) ?? 0) + (d.Members?.Sum(r => r.MeasureRoute()) ?? 0);
             }
 
             public static double MeasureNode(this Edge d)

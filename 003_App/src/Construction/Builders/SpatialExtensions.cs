@@ -118,9 +118,9 @@ namespace Construction.Builders
                 double j = i.Path.GetOriginY();
                 f.Add(j * -1);
             }
-            // A zero minimum offset from any node stops the build, since the inner path would lie
-            // on the outer one and give no region.
-            if (f.Min() == 0)
+            // A zero offset from any node stops the build, since the inner path would lie on the
+            // outer one and give no region.
+            if (f.Any(v => v == 0))
             {
                 Logger.LogWarning(StringTable.SegmentPrefix() + d.Id.ToString() + StringTable.ZeroOffset());
                 return null;
@@ -531,12 +531,16 @@ namespace Construction.Builders
             List<double> f = new List<double>();
             foreach (var r in d.Segments)
             {
-                e.Add(r.BuildWeightedSet());
-                f.Add(r.ComputeArea());
+                HoldingSet i = r.BuildWeightedSet();
+                if (i != null)
+                {
+                    e.Add(i);
+                    f.Add(r.ComputeArea());
+                }
             }
 
-            // A null set from a waypoint is skipped together with its weight, so waypoints keep
-            // both lists aligned.
+            // A null set from a segment or waypoint is skipped together with its weight, so both
+            // lists stay aligned.
             foreach (var r in d.Waypoints)
             {
                 HoldingSet i = r.BuildWeightedSet();
@@ -546,9 +550,6 @@ namespace Construction.Builders
                     f.Add(r.ComputeArea());
                 }
             }
-            // Weights are added for every segment, even one whose set is null, but null sets are
-            // filtered out here, so the two lists can differ in length when they reach
-            // CombineWeighted.
             var eSel = e.Where(x => x != null)
                         .ToList();
 
@@ -696,7 +697,7 @@ namespace Construction.Builders
 
             // Each node enters with its own ComputeArea as weight, and nodes with zero area are
             // dropped, so the sets and the weights stay matched one to one.
-            foreach (var r in d.Nodes)
+            foreach (var r in d.Nodes ?? Enumerable.Empty<Waypoint>())
             {
                 if (r.Path != null)
                 {
@@ -1027,11 +1028,11 @@ namespace Construction.Builders
             if (d.Extent != null)
                 y = d.Extent.ToWeight();
 
-            // Links and Junctions are summed without a null check, unlike the checks made in the
-            // other methods.
+            // Links and Junctions are summed only when present, like Extent above; a null
+            // collection adds nothing.
             return NodeAccess.Area(d) * y +
-                d.Links.Sum(r => r.ComputeArea()) +
-                d.Junctions.Sum(r => r.ComputeArea());
+                (d.Links?.Sum(r => r.ComputeArea()) ?? 0) +
+                (d.Junctions?.Sum(r => r.ComputeArea()) ?? 0);
         }
 
         public static double ComputeArea(this Segment d)
