@@ -83,9 +83,9 @@ namespace BsonTools
         /// </summary>
         private static BsonDocument FentetorOp_Formula(BsonDocument doc, RecordStore p_cache)
         {
-            BsonValue bvValue = doc[StringTable.Text2803()];
-            BsonValue bvUnit = doc[StringTable.Text2804()];
-            BsonArray bvaTags = doc[StringTable.Text2805()] as BsonArray;
+            BsonValue bvValue = doc.GetValue(StringTable.Text2803(), null);
+            BsonValue bvUnit = doc.GetValue(StringTable.Text2804(), null);
+            BsonArray bvaTags = doc.GetValue(StringTable.Text2805(), null) as BsonArray;
             if (bvValue != null && bvUnit != null && bvaTags != null)
             {
                 string key = GetFentetorOpCacheKey(doc);
@@ -529,7 +529,7 @@ namespace BsonTools
             BsonDocument bsonDoc;
             if (BsonDocument.TryParse(a, out bsonDoc))
             {
-                BsonValue bsonValue = bsonDoc[StringTable.Text117()];
+                BsonValue bsonValue = bsonDoc.GetValue(StringTable.Text117(), null);
                 if (bsonValue == null)
                     return StringTable.Text010();
 
