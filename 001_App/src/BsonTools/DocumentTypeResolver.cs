@@ -61,7 +61,7 @@ public static class DocumentTypeResolver
 					{
 						StoreRegistry.NestedEntries[versionKey] = new Dictionary<string, MapTransform>();
 					}
-					Dictionary<string, MapTransform> dictionary = StoreRegistry.NestedLookups[versionKey];
+					Dictionary<string, MapTransform> dictionary = StoreRegistry.NestedEntries[versionKey];
 					foreach (MethodInfo versionMethod in type.GetMethods(BindingFlags.Static | BindingFlags.Public))
 					{
 						foreach (TagAttribute versionTagAttribute in versionMethod.GetCustomAttributes<TagAttribute>())
@@ -119,9 +119,9 @@ public static class DocumentTypeResolver
 	/// </summary>
 	private static string BuildGenericTypeName(BsonDocument document)
 	{
-		BsonValue definition = document[StringTable.GenericDefinitionKey()];
-		BsonValue suffix = document[StringTable.GenericSuffixKey()];
-		BsonArray arguments = document[StringTable.GenericArgumentsKey()] as BsonArray;
+		BsonValue definition = document.GetValue(StringTable.GenericDefinitionKey(), null);
+		BsonValue suffix = document.GetValue(StringTable.GenericSuffixKey(), null);
+		BsonArray arguments = document.GetValue(StringTable.GenericArgumentsKey(), null) as BsonArray;
 		if (!((definition == null) || (suffix == null) || (arguments == null)))
 		{
 			string suffixText = suffix.ToString();
