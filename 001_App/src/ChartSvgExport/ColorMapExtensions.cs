@@ -145,9 +145,10 @@ namespace ChartSvgExport
             EntityList<IEntity> records = (EntityList<IEntity>)profile.Records.Find(x => x.Name == StringTable.PrimaryRecordName());
             List<IEntity> entries = records.Entries;
             IEnumerable<IGrouping<object, IEntity>> groups = entries.GroupBy(x => Cloner.GetValue(x, style.Format));
-            // The cast to string assumes every group key is a string, so keys of any other type
-            // throw here.
-            List<string> keys = groups.Select(x => x.Key).Cast<string>().ToList();
+            // Without any groups there is nothing to lay out; BuildScales has already logged it.
+            if (!groups.Any()) return;
+            // The group keys are turned into text; only their count is used below.
+            List<string> keys = groups.Select(x => x.Key?.ToString()).ToList();
             int maxCount = groups.Max(x => x.Count());
             double width = 0;
             double height = 0;

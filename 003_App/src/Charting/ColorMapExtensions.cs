@@ -174,7 +174,9 @@ namespace Charting
             var groups = ((EntityList<IResettable>)dataset.Entities.Find(entity => entity.Tag == StringTable.PrimaryTag()))
                 .Items.GroupBy(item => Cloner.GetPropertyValue(item, column.Key));
 
-            var groupKeys = groups.Select(group => group.Key).Cast<string>().ToList();
+            // Without any groups there is nothing to lay out; PrepareScales has already logged it.
+            if (!groups.Any()) return;
+            var groupKeys = groups.Select(group => group.Key?.ToString()).ToList();
             var maxGroupSize = groups.Max(group => group.Count());
 
             double cellWidth = 0, cellHeight = 0; // Line 가로세로 값
