@@ -24,6 +24,11 @@ namespace Tests.Part001
             BoundingBox bounds = new List<GroupItem2> { group }.ToLayer().ToBounds();
             Assert.Equal(5.0, bounds.Max.X - bounds.Min.X, 9);
             Assert.Equal(7.0, bounds.Max.Y - bounds.Min.Y, 9);
+            // The layer's view box is its minimum corner, width and height; each item closes its
+            // animate tag.
+            string layer = new List<GroupItem2> { group }.ToLayer().ToSvg();
+            Assert.Contains("viewBox=\"0 0 5 7\">", layer);
+            Assert.Contains("\"></animate></path>", layer);
 
             // Stops 0.2 (alpha 0) and 0.6 (alpha 200): 0.5 lies three quarters of the way up;
             // fractions outside the stops take the nearest stop.

@@ -56,7 +56,7 @@ namespace ChartSvgExport
                     int.TryParse(argbParts[1].Replace("A=", Text010()), out alpha);
                     int.TryParse(argbParts[2], out red);
                     int.TryParse(argbParts[3], out green);
-                    int.TryParse(argbParts[4].Replace(Text010(), Text010()), out blue);
+                    int.TryParse(Regex.Replace(argbParts[4], "[^0-9]", Text010()), out blue);
                     color = Color.FromArgb(alpha, red, green, blue);
                 }
                 // Any text containing '#' goes to ColorTranslator.FromHtml, which throws on text
@@ -125,10 +125,9 @@ namespace ChartSvgExport
             if (count == -1) return new SecondaryColorMap { Colors = new SortedDictionary<decimal, Color>(palette.PriceColors) };
             if (count > 0)
             {
-                // Keys and sample positions use different steps. With count = 4 the keys are 0,
-                // 0.2, 0.4, 0.6, 0.8, while sampling runs at 0, 0.25, 0.5, 0.75, 1.0, so the last
-                // key stays below 1.
-                var step = 1.0m / (count + 1);
+                // Keys and sample positions use the same step. With count = 4 both run at 0,
+                // 0.25, 0.5, 0.75, 1.0, so the last key reaches 1.
+                var step = 1.0m / count;
                 var position = 1d / count;
                 var map = new SecondaryColorMap();
                 for (int i = 0; i <= count; i++)
@@ -165,11 +164,14 @@ namespace ChartSvgExport
                          @" fill=""" +
                          settings.End +
                          @"""" +
-                         @" stroke=""";
+                         @" stroke=""@StrokeColor""" +
+                         @" stroke-opacity=""StrokeOpacity""" +
+                         @" stroke-dasharray=""StrokeDash""" +
+                         @" />";
             var format = settings.Format.ToString();
             // Both Format and Separator are tested with the same pattern. A match wraps the value
             // in a leading quote plus Text239(); otherwise the raw value is inserted.
-            var pattern = new Regex(@"(?i)(?=.*[A-Z])[A-Z0-9-_/]{3,}(?<!.*\2.*\2)");
+            var pattern = new Regex(@"(?i)(?=.*[A-Z])([A-Z0-9-_/]){3,}(?<!.*\1.*\1)");
             var formatMatch = pattern.Match(format);
             if (formatMatch.Success)
             {
@@ -244,13 +246,13 @@ namespace ChartSvgExport
                 svg += Text065();
             }
 
-            svg += @"</animate></path>";
+            svg += @"""></animate></path>";
             return svg;
         }
 
         /// <summary>
-        /// Width and height come from the bounding box of the group. The viewBox is built as "0",
-        /// the height, then the negated minimum X and Y joined by Text289().
+        /// Width and height come from the bounding box of the group. The viewBox is built from the
+        /// minimum X and Y followed by the width and height.
         /// </summary>
         public static string ToSvg(this GroupCollection group)
         {
@@ -268,9 +270,9 @@ namespace ChartSvgExport
             var viewHeight = bounds.Max.Y - bounds.Min.Y;
             var offsetX = (-bounds.Min.X).ToString();
             var offsetY = (-bounds.Min.Y).ToString();
-            svg += "0 "
-                 + viewHeight + @" " +
-                 @"" + offsetX + Text289() + offsetY +
+            svg += bounds.Min.X + @" " + bounds.Min.Y + @" "
+                 + width + @" " +
+                 @"" + height +
                  @""">";
             for (var j = 0; j < group.Items.Count; j++)
             {

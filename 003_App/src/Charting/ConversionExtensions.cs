@@ -39,7 +39,7 @@ namespace Charting
                     int.TryParse(parts[1].Replace(StringTable.ArgbPrefix(), StringTable.GetString1()), out alpha);
                     int.TryParse(parts[2], out red);
                     int.TryParse(parts[3], out green);
-                    int.TryParse(parts[4].Replace(StringTable.GetString1(), StringTable.GetString1()), out blue);
+                    int.TryParse(Regex.Replace(parts[4], "[^0-9]", StringTable.GetString1()), out blue);
                     // Color.FromArgb throws ArgumentException when any channel is outside 0 to
                     // 255.
                     color = Color.FromArgb(alpha, red, green, blue);
@@ -89,10 +89,9 @@ namespace Charting
             if (count == -1) return new GradientStops { Gradient = new SortedDictionary<decimal, Color>(unit.Stops) };
             if (count > 0)
             {
-                // Positions use 1/(count+1) while colours are sampled at 1/count. For count 4,
-                // positions are 0, 0.2, 0.4, 0.6, 0.8 and the colour fractions are 0, 0.25, 0.5,
-                // 0.75, 1, giving count+1 stops.
-                decimal step = 1.0m / (count + 1);
+                // Positions and colour fractions both use 1/count. For count 4, both are 0, 0.25,
+                // 0.5, 0.75, 1, giving count+1 stops.
+                decimal step = 1.0m / count;
                 double fraction = 1d / count;
                 GradientStops result = new GradientStops();
                 for (int i = 0; i <= count; i++)
