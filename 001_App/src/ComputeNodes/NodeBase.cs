@@ -481,7 +481,6 @@ namespace ComputeNodes
 				try
 				{
 					object result = invoker(arguments.ToArray());
-					EndInvocation();
 					return result;
 				}
 				catch (InvalidCastException)
@@ -495,13 +494,15 @@ namespace ComputeNodes
 						MethodInfo concrete = Logger.MakeConcreteMethod(method, arguments.Select(argument => argument?.GetType()).ToList());
 						invoker = MemberExtensions.CompileMethodInvoker(concrete);
 						object retried = invoker(arguments.ToArray());
-						EndInvocation();
 						return retried;
 					}
+					throw;
+				}
+				finally
+				{
 					// EndInvocation runs on every exit from the invoker path, including a rethrow,
 					// so the run state the logger keeps is always closed.
 					EndInvocation();
-					throw;
 				}
 			}
 			// With no invoker, an empty input list is reported only as information. Having inputs
@@ -529,9 +530,9 @@ namespace ComputeNodes
 					object value = null;
 					if (Inputs[index].Required)
 					{
-						// The write records are counted before the read, so that only failures
+						// The records are counted before the read, so that only failures
 						// logged by this getter are counted or discarded afterwards.
-						int recordCount = Cloner.GetRecords().Count(record => record.State == AccessMode.Write);
+						int recordCount = Cloner.GetRecords().Count();
 						try
 						{
 							value = inputGetters[index](instance, position);
@@ -620,10 +621,11 @@ namespace ComputeNodes
 						if (outputType != null && outputType.IsGenericType)
 						{
 							// For a generic output type, the setter is rebuilt from the runtime
-							// type of the value and kept for later runs. This write uses slot 0
-							// instead of the running position.
+							// type of the value and kept for later runs. This write uses the
+							// running position.
 							outputSetters[index] = SessionLog.CreateValueSetter(instance.GetType(), value.GetType(), AllowCoercion);
-							outputSetters[index](instance, value, 0);
+							outputSetters[index](instance, value, position);
+							position++;
 						}
 						else
 						{

@@ -529,7 +529,6 @@ namespace Ui.Binding {
                     // The argument order follows Parameters, including hidden ones filled with
                     // their defaults.
                     object result = invoker.Invoke(arguments.ToArray());
-                    EndInvocation();
                     return result;
                 } catch (InvalidCastException) {
                     MethodInfo methodInfo = method as MethodInfo;
@@ -539,13 +538,13 @@ namespace Ui.Binding {
                         MethodInfo concreteMethod = Logger.MakeConcreteMethod(methodInfo, arguments.Select(a => a?.GetType()).ToList());
                         invoker = EnumFormatter.CreateInvoker(concreteMethod);
                         object result = invoker.Invoke(arguments.ToArray());
-                        EndInvocation();
                         return result;
                     }
-                    // The progress UI is reset before the rethrow so that the block on input is
-                    // released.
-                    EndInvocation();
                     throw;
+                } finally {
+                    // The progress UI is reset on every exit, a rethrow included, so that the
+                    // block on input is released.
+                    EndInvocation();
                 }
             } else {
                 // No invoker and no parameters is only a warning. With parameters present it is an
@@ -570,9 +569,9 @@ namespace Ui.Binding {
                 for (int index = 0; index < inputInvokers.Count; index++) {
                     object value = null;
                     if (Parameters[index].IsVisible) {
-                        // The error count is taken before reading, so that only errors raised
+                        // The entry count is taken before reading, so that only errors raised
                         // during this read are checked afterward.
-                        int errorCount = Cloner.GetLogEntries().Where(e => e.Data == MessageKind.Error).Count();
+                        int errorCount = Cloner.GetLogEntries().Count();
                         try {
                             value = inputInvokers[index].Invoke(instance, visibleIndex);
                             // Null, empty text, or a collection of only nulls counts as missing.
@@ -633,9 +632,10 @@ namespace Ui.Binding {
                         Type outputType = GetGenericArgumentType(method, index);
                         if (outputType != null && outputType.IsGenericType) {
                             // A generic output type gets a setter built from the runtime value
-                            // type, written at slot 0. A null value throws here.
+                            // type, written at the running slot. A null value throws here.
                             outputInvokers[index] = LookupIndex.CreateSetter(instance.GetType(), value.GetType(), IsEnabled);
-                            outputInvokers[index].Invoke(instance, value, 0);
+                            outputInvokers[index].Invoke(instance, value, visibleIndex);
+                            visibleIndex++;
                         } else throw;
                     }
                 }
