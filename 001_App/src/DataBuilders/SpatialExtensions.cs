@@ -117,10 +117,10 @@ namespace DataBuilders
 		public static IEnumerable<List<T>> Chunk<T>( this IEnumerable<T> source, int size ) {
 			int i = 0;
 			// The counter is captured by the lambda and advanced once for each element as GroupBy
-			// enumerates. Items are dealt round-robin into size groups, not cut into consecutive
-			// runs: 0..5 with size 2 gives [0,2,4] and [1,3,5]. A size of zero makes the modulo
+			// enumerates. Items are cut into consecutive runs of size items: 0..5 with size 2
+			// gives [0,1], [2,3] and [4,5]. A size of zero makes the division
 			// throw.
-			return source.GroupBy( _ => i++ % size ).Select( g => g.AsEnumerable().ToList() );
+			return source.GroupBy( _ => i++ / size ).Select( g => g.AsEnumerable().ToList() );
 		}
 
 		/// <summary>
@@ -176,7 +176,9 @@ namespace DataBuilders
 				// entries stay valid until RemoveAt shifts them.
 				candidates.AddRange( candidates[i].Item2.GetChildren<TNode, T>().Select( c => new Tuple<double, TNode>( lowerBound( c ), c ) ).ToList() );
 				candidates.RemoveAt( i );
+				if ( candidates.Count == 0 ) return new List<T>();
 				double best = double.PositiveInfinity;
+				i = 0;
 				// The scan keeps the first entry with the smallest bound. With a strict "<", ties
 				// go to the earlier entry in the list.
 				for ( int k = 0; k < candidates.Count; k++ ) 
