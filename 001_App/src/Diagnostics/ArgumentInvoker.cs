@@ -361,9 +361,13 @@ namespace Diagnostics
                         dictInstance[GetDefaultForType(args[0], random, counter + 1)] = GetDefaultForType(args[1], random, counter + 1);
                     return dictInstance;
                 case "HashSet`1":
-                    return IListGenerator(t, random, counter);
+                    object setInstance = Activator.CreateInstance(MakeGeneric(t));
+                    MethodInfo setAdd = setInstance.GetType().GetMethod("Add");
+                    for (int j = 0; j < random.Next(20); j++)
+                        setAdd.Invoke(setInstance, new object[] { GetDefaultForType(t.GetGenericArguments()[0], random, counter + 1) });
+                    return setInstance;
                 case "DenseMatrix":
-                    return typeof(EntityBase);
+                    return null;
                 case "DateTime":
                     DateTime baseEpoch = new DateTime(1970, 1, 1);
                     // Picks a whole day between 1970-01-01 and yesterday, then adds up to 86399
@@ -391,6 +395,7 @@ namespace Diagnostics
             else if (t.Name == "IEnumerable`1") return ListGenerator(t, random, counter);
 
             // General
+            else if (t.IsInterface && t.IsGenericType && t.GetGenericArguments().Length == 1 && t.IsAssignableFrom(typeof(List<>).MakeGenericType(t.GetGenericArguments()))) return Activator.CreateInstance(typeof(List<>).MakeGenericType(t.GetGenericArguments()));
             else if (typeof(IEnumerable).IsAssignableFrom(t)) return Activator.CreateInstance(t);
             else if (t.IsInterface || t.IsAbstract)
             {
@@ -754,9 +759,9 @@ namespace Diagnostics
                 // indices produce N - 1 arguments.
                 genericArgs.Add(typeString.Substring(nestedIndicies[i] + 1, nestedIndicies[i + 1] - nestedIndicies[i] - 1).Trim());
             }
-            // The stem is rebuilt as "Name:argCount", e.g. "Dictionary:2", and that whole string
+            // The stem is rebuilt as "Name`argCount", e.g. "Dictionary`2", and that whole string
             // is resolved as a type name before the arguments are applied.
-            return getTypeFromNameString(typeString.Substring(0, nestedIndicies[0]) + ':' + (nestedIndicies.Count - 1).ToString(), genericArgs, suppress, allowAmbiguous);
+            return getTypeFromNameString(typeString.Substring(0, nestedIndicies[0]) + '`' + (nestedIndicies.Count - 1).ToString(), genericArgs, suppress, allowAmbiguous);
         }
 
         /// <summary>
