@@ -57,10 +57,10 @@ namespace Diagnostics
 			// found instead of probing the shared folder.
 			if (_assemblyName.EndsWith(Resources.StringTable.Text338())) return null;
 
-			// Inside a resolve handler the calling assembly is the one whose dependency failed to
+			// The requesting assembly is the one whose dependency failed to
 			// bind; an assembly without a file location, such as one loaded from bytes, gets no
 			// fallback.
-			Assembly _callingAssembly = Assembly.GetCallingAssembly();
+			Assembly _callingAssembly = args.RequestingAssembly;
 			string _callingLocation = _callingAssembly?.Location;
 
 			if (string.IsNullOrEmpty(_callingLocation)) return null;

@@ -100,10 +100,10 @@ namespace AssemblyHooks
                 return null;
             }
 
-            // The directory check below compares against the calling assembly's folder, so only
-            // requests coming from an assembly in the same folder as ObjectCloner are resolved
-            // here.
-            Assembly caller = Assembly.GetCallingAssembly();
+            // The directory check below compares against the requesting assembly's folder, so
+            // only requests coming from an assembly in the same folder as ObjectCloner are
+            // resolved here.
+            Assembly caller = args.RequestingAssembly;
             string location = caller?.Location;
             if (string.IsNullOrEmpty(location))
             {
