@@ -335,6 +335,7 @@ namespace Diagnostics
             else
             {
                 var memInfo = e.GetType().GetField(e.ToString());
+                if (memInfo == null) return e.ToString();
                 // Only the first Tag attribute is used. Without one, the plain enum member name is
                 // returned.
                 var d = memInfo.GetCustomAttributes(typeof(TagAttribute), false)
