@@ -84,9 +84,8 @@ namespace Diagnostics
             HashSet<string> memberPaths = Cloner.GetMemberPaths(type, config.PageSize, true);
 
             // The cache key joins the raw tag list, not the filtered one, so two configs with the
-            // same tags share matches. If ExcludedTags is null, string.Join throws here once
-            // included or triggers are non-empty.
-            string excludedKey = type.FullName + StringTable.Text312() + string.Join(StringTable.Text289(), config.ExcludedTags);
+            // same tags share matches. A null ExcludedTags is joined as an empty list.
+            string excludedKey = type.FullName + StringTable.Text312() + string.Join(StringTable.Text289(), config.ExcludedTags ?? new List<string>());
             bool applyExcluded = excluded.Any() && (!useCache || !excludedCache.TryGetValue(excludedKey, out excludedMatches));
 
             string includedKey = type.FullName + StringTable.Text312() + string.Join(StringTable.Text289(), config.IncludedTags);
@@ -132,7 +131,7 @@ namespace Diagnostics
 
             // Matched full paths are added to the config's own lists, so a later call with a new
             // config object that holds these lists matches the expanded tags too.
-            config.ExcludedTags.AddRange(excludedMatches);
+            config.ExcludedTags?.AddRange(excludedMatches);
             config.IncludedTags.AddRange(includedMatches);
             config.Triggers.UnionWith(triggerMatches);
             appliedRules[key] = config;
@@ -310,13 +309,13 @@ namespace Diagnostics
 
                 var propertyType = property.PropertyType; // type of the property to set
 
-                // A null value becomes a default only for strings, value types and enumerables;
-                // other reference types keep null.
+                // A null value becomes a default only for strings, value types and enumerables
+                // with a parameterless constructor; other reference types keep null.
                 if (value == null) // if no value specified, try default value for the type of the property to set
                 {
                     if (propertyType == typeof(string))
                         value = StringTable.Text010();
-                    else if (propertyType.IsValueType || typeof(IEnumerable).IsAssignableFrom(propertyType))
+                    else if (propertyType.IsValueType || (typeof(IEnumerable).IsAssignableFrom(propertyType) && propertyType.GetConstructor(Type.EmptyTypes) != null))
                         value = Activator.CreateInstance(propertyType);
                 }
 
