@@ -162,7 +162,8 @@ namespace Diffing{
 		// The caller's options are deep-cloned before the ignore list is extended, so repeated
 		// calls never add the same member to the caller's settings.
 		QueryConfig settings=options!=null?Diagnostics.Cloner.DeepClone<QueryConfig>(options):new DefaultQuery();
-		if(settings.IncludedTags==null||!settings.IncludedTags.Contains(StringTable.Text255())){
+		if(settings.IncludedTags==null)settings.IncludedTags=new List<string>();
+		if(!settings.IncludedTags.Contains(StringTable.Text255())){
 			settings.IncludedTags.Add(StringTable.Text255());
 		}
 		var compareLogic=new CompareLogic();
@@ -212,14 +213,16 @@ namespace Diffing{
 			}
 			// Only the first bracket pair is used, so for a nested path only the outermost indexed
 			// member name becomes collectionName.
-			if(fullPath.Contains(StringTable.GetCachedText432())&&fullPath.Contains(StringTable.Text029())){//object with index
-				var openIndex=fullPath.IndexOf('[')+1;
-				var closeIndex=fullPath.IndexOf(']');var indexLength=closeIndex-openIndex;
+			if(propertyName.Contains(StringTable.GetCachedText432())&&propertyName.Contains(StringTable.Text029())){//object with index
+				var prefixLength=typeName.Length+StringTable.Text166().Length;
+				var openIndex=fullPath.IndexOf('[',prefixLength)+1;
+				var closeIndex=fullPath.IndexOf(']',openIndex);var indexLength=closeIndex-openIndex;
 				var collectionName=fullPath.Substring(openIndex,indexLength);
 				// openIndex-2 is the character just before the opening bracket, which is removed
 				// so the path and its indexed form collapse into one key.
 				fullPath=fullPath.Remove(openIndex-2,1);
-				fullPath=fullPath.Replace(StringTable.OpenBracket(),StringTable.Text010());
+				var typeLength=Math.Min(prefixLength,openIndex-2);
+				fullPath=fullPath.Substring(0,typeLength)+fullPath.Substring(typeLength).Replace(StringTable.OpenBracket(),StringTable.Text010());
 				// Only one entry per collection path is kept; later differences in other elements
 				// of the same collection are skipped.
 				if(results.Any(c=>c.Category==fullPath))continue;

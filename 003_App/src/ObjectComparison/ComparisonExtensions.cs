@@ -96,6 +96,7 @@ namespace ObjectComparison
             QueryOptions activeOptions = options != null ? Cloner.DeepClone<QueryOptions>(options) : new QueryConfig();
             // The member named by GetString185 is always ignored; the Contains check keeps it from
             // being added twice when the caller already listed it.
+            if (activeOptions.Includes == null) activeOptions.Includes = new List<string>();
             if (!activeOptions.Includes.Contains(StringTable.GetString185()))
                 activeOptions.Includes.Add(StringTable.GetString185());
 
@@ -166,17 +167,21 @@ namespace ObjectComparison
 
                 // Only the first bracket pair is read, so for nested indexes objectText is the
                 // outermost key.
-                if (fullPath.Contains(StringTable.GetString369()) && fullPath.Contains(StringTable.GetString21()))
+                if (propertyName.Contains(StringTable.GetString369()) && propertyName.Contains(StringTable.GetString21()))
                 {
-                    int start = fullPath.IndexOf('[') + 1;
-                    int end = fullPath.IndexOf(']');
+                    // The brackets are searched after the type name, which has its own for a
+                    // generic type.
+                    int prefixLength = typeName.Length + StringTable.GetString96().Length;
+                    int start = fullPath.IndexOf('[', prefixLength) + 1;
+                    int end = fullPath.IndexOf(']', start);
 
                     string objectText = fullPath.Substring(start, end - start);
                     // Removes the single character two places before the opening bracket, then
                     // rewrites the index marker, turning the raw path into the form stored in
                     // Source.
                     fullPath = fullPath.Remove(start - 2, 1);
-                    fullPath = fullPath.Replace(StringTable.IndexMarker(), StringTable.GetString1());
+                    int typeLength = Math.Min(prefixLength, start - 2);
+                    fullPath = fullPath.Substring(0, typeLength) + fullPath.Substring(typeLength).Replace(StringTable.IndexMarker(), StringTable.GetString1());
 
                     // Several raw differences inside the same indexed entry collapse to one path
                     // after the rewrite; only the first is recorded.
