@@ -98,9 +98,9 @@ namespace Diffing
             var o = new List<object>();
             var p = new List<object>();
             p.AddRange(m.Events);
-            p.AddRange(n.Added);
+            p.AddRange(n.Removed);
             o.AddRange(m.Attributes);
-            o.AddRange(n.Removed);
+            o.AddRange(n.Added);
             var r = new TraceSnapshot(p, o, m.Links, h, m.Nodes, m.Tags);
             return r;
         }
@@ -449,8 +449,8 @@ namespace Diffing
             if (d.Count() == 1 && e.Count() == 1) { var tf = d.First() as TraceEvent; var te = e.First() as TraceEvent; if (tf != null && te != null) { Logger.Info("Single TraceEvent objects in original and replacement arrays. Redirecting to single TraceEvent integration utility function."); return CompareRoots(tf, te, i); } }
             var j = d.OfType<IEntity>(); var k = e.OfType<IEntity>();
             // When every entity on both sides yields a report, matching goes by report text.
-            // Non-entity items on this path are not compared.
-            if (j.AllHaveLabels() && k.AllHaveLabels()) { Logger.Info("Both arrays contain all containing object types. Redirecting to simplified GenericObject integration utility function."); return CompareEntities(j, k, i); }
+            // Non-entity items on this path are matched by equality.
+            if (j.AllHaveLabels() && k.AllHaveLabels()) { Logger.Info("Both arrays contain all containing object types. Redirecting to simplified GenericObject integration utility function."); return CompareContents(d, e, i); }
 
             var l = new List<object>();
             var m = new List<object>();
@@ -481,6 +481,7 @@ namespace Diffing
                 }
                 g = ComparisonExtensions.MergeComparisonSets(g, ad);
             }
+            else { l.AddRange(n); m.AddRange(o); }
             if (l.Any() || m.Any())
             {
                 if (g != null) { Logger.Info(StringTable.MergingRemainingNote()); } else { Logger.Info(StringTable.ComparingRemainingNote()); }
@@ -592,7 +593,7 @@ namespace Diffing
                 f = h.Keys.FirstOrDefault();
                 // The remainder keeps non-entity items and entities without a payload attribute,
                 // so the caller can still compare them another way.
-                e = d.Except(h.Values.FirstOrDefault() ?? new List<IEntity>()).ToList();
+                e = d.Where(t => !(h.Values.FirstOrDefault() ?? new List<IEntity>()).Contains(t as IEntity)).ToList();
                 return h.Values.FirstOrDefault() ?? new List<IEntity>();
             }
             foreach (var l in h)
@@ -618,8 +619,9 @@ namespace Diffing
                 e = d.ToList();
                 return new List<IEntity>();
             }
-            e = d.Except(h[f]).ToList();
-            return h[f];
+            var matched = h[f];
+            e = d.Where(t => !matched.Contains(t as IEntity)).ToList();
+            return matched;
         }
 
         private static bool AllHaveLabels(this IEnumerable<IEntity> d)
