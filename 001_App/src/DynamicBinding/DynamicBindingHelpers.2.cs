@@ -309,7 +309,7 @@ namespace Geometry4
 				else if (checkEntries && fil.Entries.Count - 1 < indices.Max())
 				{
 					Logger.Log(StringTable.Text383() + methodName + StringTable.ExtraIndicesMessage());
-					return false;
+					return true;
 				}
 				bool isNull = false;
 				// Entries are checked before lines. Both loops stop at the first failure, so only
