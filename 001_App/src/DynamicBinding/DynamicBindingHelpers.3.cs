@@ -189,7 +189,7 @@ namespace Geometry4
             double stepX = (bounds.Max.X - minimumX) / resolution, stepY = (bounds.Max.Y - minimumY) / resolution;
 
             List<Vector3D> points = new List<Vector3D>();
-            Matrix4x4 backTransform = GeometryExtensions2.CopyTransform(rotation);
+            Matrix4x4 backTransform = GeometryExtensions2.CopyTransform(GeometryFactory.RotationAboutAxis(Vector3D.Zero, axis, -angle));
 
             for (int x = 0; x < resolution; x++)
             {
@@ -200,7 +200,7 @@ namespace Geometry4
                     // Z stays at the minimum of the flattened bounds for every grid point.
                     bool containsPoint = false;
                     // Grid points are laid out in the flattened frame. Each one is mapped by the
-                    // copied rotation before being tested against the outer and hole loops, which
+                    // reverse rotation before being tested against the outer and hole loops, which
                     // keep the catalog's own orientation.
                     testPoint = GeometryExtensions2.TransformPoint(testPoint, backTransform);
 
