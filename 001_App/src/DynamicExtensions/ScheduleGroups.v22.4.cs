@@ -87,8 +87,8 @@ namespace DynamicExtensions
         }
 
         /// <summary>
-        /// The value is divided by the source span without subtracting source.Low, so a value is
-        /// read as an offset from zero. Example: span 4, target 10 to 20, value 2 gives 2 / 4 * 10
+        /// source.Low is subtracted before the value is divided by the source span. Example:
+        /// source 0 to 4, target 10 to 20, value 2 gives 2 / 4 * 10
         /// + 10 = 15. A zero source span gives Infinity or NaN rather than an exception, because
         /// the arithmetic is double.
         /// </summary>
@@ -96,7 +96,7 @@ namespace DynamicExtensions
         {
             var sourceSpan = source.High - source.Low;
             var targetSpan = target.High - target.Low;
-            var scaled = (((value / sourceSpan) * targetSpan) + target.Low);
+            var scaled = ((((value - source.Low) / sourceSpan) * targetSpan) + target.Low);
             return scaled;
         }
     }
