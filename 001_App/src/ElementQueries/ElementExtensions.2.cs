@@ -594,7 +594,7 @@ namespace App.RebarGeometry
                 }
                 FilteredElementCollector collector = null;
                 // With host keys, collection is limited to the ids belonging to this document. If
-                // none belong here, the whole document is collected.
+                // none belong here, the document is skipped.
                 if (filterByHosts)
                 {
                     List<ElementId> hostIds =
@@ -604,7 +604,7 @@ namespace App.RebarGeometry
                     if (hostIds.Any())
                         collector = new FilteredElementCollector(scope.Document, hostIds);
                     else
-                        collector = new FilteredElementCollector(scope.Document);
+                        continue;
                 }
                 else
                 {
