@@ -43,6 +43,7 @@ namespace Tests.Part001
 
             Assert.Equal(new[] { elements[0], elements[1] }, Assert.Single(parts.First));
             Assert.Equal(new[] { elements[2] }, parts.Second.Distinct());
+            Assert.Single(parts.Second);
         }
     }
 }

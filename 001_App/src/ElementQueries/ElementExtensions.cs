@@ -403,7 +403,11 @@ namespace App.RebarGeometry
                         // An element with no space here is put in the unassigned list but stays in
                         // the remaining list. If a later document finds its space, the clean-up
                         // below removes it from the unassigned list.
-                        groups[UnassignedKey].Add(element);
+                        if (!groups[UnassignedKey].Contains(element))
+                        {
+                            groups[UnassignedKey].Add(element);
+                        }
+
                         continue;
                     }
 
@@ -449,7 +453,7 @@ namespace App.RebarGeometry
 
             if (remaining.Any())
             {
-                groups[UnassignedKey].AddRange(remaining);
+                groups[UnassignedKey].AddRange(remaining.Where(element => !groups[UnassignedKey].Contains(element)).ToList());
             }
 
             if (groups.TryGetValue(UnassignedKey, out var unassigned))
