@@ -345,12 +345,12 @@ public class CommandBrowser : ViewModelBase {
 				               , IsAvailable = p
 				               , Documentation = h
 				               , Entries = f
-				               , HelpUrl = m
+				               , HelpUrl = k
 				               , Caption = RevitExtensions2.GetMethodCaption(e, 0)
 				               , AccentBrush = o
 				               , Status = q
 				               , Formula = RevitExtensions2.GetMethodDescription(e)
-				               , HasHelpUrl = !string.IsNullOrEmpty(m)
+				               , HasHelpUrl = !string.IsNullOrEmpty(k)
 				               , PreviewImage = Geometry5.RibbonHelpers.LoadImageFromPath(k)
 				};
 				c.Add(r);
@@ -590,9 +590,8 @@ public class CommandBrowser : ViewModelBase {
 	private void UpdateSelectionSummary() {SelectionSummaryVisibility = SelectedItems.Count>0?Visibility.Visible:Visibility.Collapsed;}
 	private void OnRibbonChanged(object c) {
 		List<MethodInfo> d = c as List<MethodInfo>;
-		foreach (ParameterSettings e in VisibleItems) {
-			// Only visible items are brought in line with the ribbon contents; hidden ones keep
-			// their earlier flag.
+		foreach (ParameterSettings e in _allItems) {
+			// All items, visible or hidden, are brought in line with the ribbon contents.
 			e.IsInRibbon = d.Contains(e.Method);
 		}
 		UpdateGroupStates();
