@@ -65,6 +65,7 @@ namespace ElementSelection
         {
             sourceDocument = document;
             this.elements = elements;
+            this.isLiveUpdate = isLiveUpdate;
             if ((query == null))
             {
                 // With no saved query, an empty group is built over the same document and
