@@ -494,9 +494,9 @@ namespace ElementSelection
                 // The "no group" entry goes in at position 0 after the requested names are
                 // appended, so groupIndex is looked up only after this insert.
                 GroupOptions.Insert(0, no);
-                // The first requested name must match an option, or First throws. If a name
-                // appears twice, the first occurrence is used.
-                var aex = GroupOptions.First(l => l.Name == vlr[0]);
+                // If the first requested name matches no option, the "no group" entry is used. If
+                // a name appears twice, the first occurrence is used.
+                var aex = GroupOptions.FirstOrDefault(l => l.Name == vlr[0]) ?? no;
                 groupIndex = GroupOptions.IndexOf(aex);
                 // Setting SecondaryOptions here already triggers a regroup through PropertyIndex.
                 // The field writes that follow do not, which is why the constructor regroups at
@@ -506,8 +506,8 @@ namespace ElementSelection
                 if(vlr.Count > 1)
                 {
                     // The second requested name is searched in the list that excludes the primary,
-                    // so it must differ from the first name.
-                    var aex1 = SecondaryOptions.First(l => l.Name == vlr[1]);
+                    // so a name equal to the first, or absent, falls back to the first entry.
+                    var aex1 = SecondaryOptions.FirstOrDefault(l => l.Name == vlr[1]) ?? SecondaryOptions[0];
                     propertyIndex = SecondaryOptions.IndexOf(aex1);
                 }
                 else
