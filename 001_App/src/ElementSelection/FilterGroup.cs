@@ -336,9 +336,9 @@ namespace ElementSelection
 
                     TaskDialogResult result = dialog.Show();
 
-                    // Yes reads one element per category plus that element's type. It does not
-                    // read every element.
-                    if (result == TaskDialogResult.Yes)
+                    // Any answer other than Yes reads one element per category plus that element's
+                    // type. It does not read every element.
+                    if (result != TaskDialogResult.Yes)
                     {
                         HashSet<FilterKey> uniqueParams = new HashSet<FilterKey>();
                         List<Element> tempElements = Elements
