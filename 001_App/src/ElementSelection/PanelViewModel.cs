@@ -114,32 +114,32 @@ namespace ElementSelection
         }
 
         /// <summary>
-        /// Collects the ids of checked rows by parsing the id cell's tooltip, the element id
-        /// written as text by BuildLabels, then keeps the records whose StartIndex matches. If a
-        /// row has no id cell, long.Parse receives null and throws.
+        /// Collects the id cells of checked rows, the exact instances written by BuildLabels,
+        /// then keeps the records whose own children hold one of those cells.
         /// </summary>
         public void ApplyFilter()
         {
-            var allowedIds = new List<long>();
+            var allowedCells = new HashSet<TaggedValue>();
             foreach (dynamic objDynamic in Rows)
             {
                 System.Collections.Generic.IDictionary<string, object> objDict = objDynamic;
 
                 if (bool.Parse(objDict[StringTable.GetCachedText692()].ToString()))
                 {
-                    allowedIds.Add(long.Parse((objDict[StringTable.IdColumnKey()] as TaggedValue)?.Tooltip));
+                    allowedCells.Add(objDict[StringTable.IdColumnKey()] as TaggedValue);
                 }
             }
-            var enableds = Items.Where(user => allowedIds.Contains(user.StartIndex)).ToList();
+            var enableds = Items.Where(user => user.Children.OfType<TaggedValue>().Any(allowedCells.Contains)).ToList();
             FilteredElements = enableds.Select(user => ParameterChoices.GetReferencedElement(user)).ToList();
         }
 
         private void OnCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
             // Uncheck runs before Rebuild, so it clears the old Rows and RowCount drops to zero;
-            // the new rows then take their check state from each record's IsSelected.
+            // the new rows then take their check state from each record's IsSelected and are counted again.
             UncheckAll();
             Rebuild();
+            UpdateCount();
         }
 
         #region Command
