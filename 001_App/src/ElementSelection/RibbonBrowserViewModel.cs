@@ -286,9 +286,9 @@ namespace ElementSelection
             // both hold the same items in the same order.
             System.Collections.Generic.List<KeyValueText> list = this.LoadItems();
             this.AllItems = new System.Collections.ObjectModel.ObservableCollection<KeyValueText>(list);
-            // Distinct collapses items that share one target method, so ItemMethods can be shorter
-            // than AllItems when two ribbon entries point at the same method.
-            this.ItemMethods = list.Select((KeyValueText item) => item.Method).Distinct<System.Reflection.MethodInfo>().ToList<System.Reflection.MethodInfo>();
+            // One method per item, duplicates included, so ItemMethods keeps the same positions
+            // as AllItems when two ribbon entries point at the same method.
+            this.ItemMethods = list.Select((KeyValueText item) => item.Method).ToList<System.Reflection.MethodInfo>();
             // The default view is shared with any control bound to AllItems, so grouping, sorting
             // and filtering set here apply to all of them.
             this.ItemsView = System.Windows.Data.CollectionViewSource.GetDefaultView(this.AllItems);
@@ -508,14 +508,17 @@ namespace ElementSelection
             // different collections; SelectedItems is cleared only afterwards.
             foreach (KeyValueText current in this.SelectedItems)
             {
-                this.AllItems.Remove(current);
-                // Remove drops the first matching method only, so with duplicate methods one entry
-                // can remain.
-                this.ItemMethods.Remove(current.Method);
+                // The method is removed at the item's own position so both lists stay aligned.
+                int index = this.AllItems.IndexOf(current);
+                if (index >= 0)
+                {
+                    this.AllItems.RemoveAt(index);
+                    this.ItemMethods.RemoveAt(index);
+                }
             }
             this.SelectedItems.Clear();
             this.UpdateVisibility();
-            Persistence.Save(Resources.StringTable.CachedString4945(), this.ItemMethods);
+            Persistence.Save(Resources.StringTable.CachedString4945(), this.ItemMethods.Distinct<System.Reflection.MethodInfo>().ToList<System.Reflection.MethodInfo>());
         }
 
         private void ClearSelection()
@@ -612,8 +615,7 @@ namespace ElementSelection
             Geometry5.RevitApplication.Current.CommandExecuted -= new System.EventHandler<Geometry5.ExecutionEventArgs>(this.OnItemsRefreshed);
             List<KeyValueText> list = this.LoadItems();
             // Walking backwards keeps indexes valid while removing; RemoveAt on ItemMethods
-            // assumes both lists share positions, which only holds if no duplicate methods were
-            // collapsed.
+            // relies on both lists sharing positions.
             for (int i = this.AllItems.Count - 1; i >= 0; i--)
             {
                 int index = i;
@@ -634,9 +636,8 @@ namespace ElementSelection
                     this.ItemMethods.Add(current.Method);
                 }
             }
-            // Deduplication after the merge keeps the saved list to one entry per method.
-            this.ItemMethods = this.ItemMethods.Distinct<System.Reflection.MethodInfo>().ToList<System.Reflection.MethodInfo>();
-            Persistence.Save(Resources.StringTable.CachedString4945(), this.ItemMethods);
+            // Deduplicating the saved copy keeps the saved list to one entry per method.
+            Persistence.Save(Resources.StringTable.CachedString4945(), this.ItemMethods.Distinct<System.Reflection.MethodInfo>().ToList<System.Reflection.MethodInfo>());
         }
 
         /// <summary>
