@@ -111,6 +111,7 @@ namespace GeoClustering {
             var hits = new List<Vector3D>[contacts.Count];
             var lines = new List<LineSegment>();
             var directions = new List<Vector3>();
+            var owners = new List<int>();
             for(int i = 0; i < contacts.Count; i++) {
                 var contact = contacts[i];
                 var line = ShapeExtensions.AsSegment(contact) as LineSegment;
@@ -122,6 +123,7 @@ namespace GeoClustering {
                 }
                 var dir = GeometryExtensions3.UnitEdgeVector(line, 1e-06);
                 directions.Add(dir);
+                owners.Add(i);
                 // A zero direction means a degenerate segment. It is kept unextended because no
                 // extension direction exists, and it is skipped as a partner below.
                 if(dir.X == 0d && dir.Y == 0d && dir.Z == 0d) {
@@ -147,8 +149,8 @@ namespace GeoClustering {
                     if(dot <= cosLimit && 1d - dot > 1e-06) {
                         var point = GeometryExtensions3.IntersectionPoint(lines[i], lines[j], false, tol, 1e-06);
                         if(point != null) {
-                            hits[i].Add(point);
-                            hits[j].Add(point);
+                            hits[owners[i]].Add(point);
+                            hits[owners[j]].Add(point);
                         }
                     }
                 }
@@ -156,7 +158,7 @@ namespace GeoClustering {
             for(int i = 0; i < contacts.Count; i++) {
                 // A contact with no crossings keeps its endpoints, because snapping to an empty
                 // point list changes nothing.
-                result.Add(SnapEndpointsToPoints(contacts[i], hits[i], distance));
+                result.Add(hits[i] == null ? contacts[i] : SnapEndpointsToPoints(contacts[i], hits[i], distance));
             }
             return result;
         }
@@ -205,7 +207,7 @@ namespace GeoClustering {
                 // Cut lines lying on the same infinite line are grouped. Each group then acts as
                 // one snapping target.
                 var groups = App.Geometry.GeometryExtensions.GroupCollinearSegments(cuts[i], tol);
-                regions[i] = SnapRegionToGroups(regions[i], groups, distance, distance2, tol);
+                regions[i] = SnapRegionToGroups(regions[i], groups, cosLimit, distance2, tol);
             }
             return regions;
         }
@@ -425,6 +427,7 @@ namespace GeoClustering {
                     i--;
                 }
             }
+            if(list.Count < 2) return list;
             var last = list.Count - 1;
             // The list is treated as a closed loop, so the last and first segments are checked as
             // a pair too. The merged result takes the first slot.
