@@ -537,6 +537,10 @@ namespace GeoClustering
                     return true;
                 }
             }
+            if (k.Corners.Any(((Vector3D x) => GeometryExtensions.IsWithinDistance(x, g, true, i))))
+            {
+                return true;
+            }
             return false;
         }
         
