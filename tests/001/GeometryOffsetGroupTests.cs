@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using App.Geometry;
 using Geometry;
 using Geometry.Offsetting;
@@ -19,10 +20,14 @@ namespace Tests.Part001
             var result = PersistenceExtensions.GroupPathsByCount(new List<Polyline> { square, open }, 2, 0.5);
 
             // The open path is dropped; the square gives its ring offset half a unit inwards
-            // (2 x 2 to 1 x 1) as a group, then the group of the paths as given.
-            Assert.Equal(2, result.First.Count);
+            // (2 x 2 to 1 x 1) as its own group, with one outline and one center, the center
+            // moved onto the origin.
+            Assert.Equal(1, result.First.Count);
             Assert.Equal(1, result.First[0][0].Area(), 6);
-            Assert.Same(square, result.First[1][0]);
+            Assert.Single(result.Second);
+            var center = Assert.Single(result.Third).Corners.Skip(1).ToList();
+            Assert.Equal(0, center.Average(p => p.X), 6);
+            Assert.Equal(0, center.Average(p => p.Y), 6);
         }
     }
 }

@@ -405,11 +405,8 @@ namespace Geometry.Offsetting
                         var offsetPath = RingOffsetter.Offset(path, offset, useAbsolute, useReverse);
                         clusters.Add(new List<Polyline> { offsetPath });
                         outlines.Add(new List<Polyline> { offsetPath });
-                        centers.Add(GeometryExtensions2.Translate(offsetPath, GeometryExtensions3.PointCentroid(offsetPath.Corners) - Vector3D.Zero));
+                        centers.Add(GeometryExtensions2.Translate(offsetPath, Vector3D.Zero - GeometryExtensions3.PointCentroid(offsetPath.Corners.Skip(1))));
                     }
-                    clusters.Add(members);
-                    outlines.Add(members);
-                    centers.AddRange(members.Select(_ => GeometryExtensions2.Translate(_, GeometryExtensions3.PointCentroid(_.Corners.Skip(1)) - Vector3D.Zero)));
 
                 }
                 else
