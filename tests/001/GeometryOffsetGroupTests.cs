@@ -29,5 +29,19 @@ namespace Tests.Part001
             Assert.Equal(0, center.Average(p => p.X), 6);
             Assert.Equal(0, center.Average(p => p.Y), 6);
         }
+
+        [Fact]
+        public void AConcaveOutlineGivenWithoutItsClosingPointIsOffsetInwards()
+        {
+            // A 10 x 10 C with arms 0.5 thick: every corner moves 0.1 into the shape, so the first
+            // one goes from (0, 0) to (0.1, 0.1).
+            var outline = new List<Vector3D> { P(0, 0), P(10, 0), P(10, 0.5), P(0.5, 0.5), P(0.5, 9.5), P(10, 9.5), P(10, 10), P(0, 10) };
+
+            var result = RingOffsetter.Offset(outline, 0.1, true, false);
+
+            Assert.Equal(0.1, result[0].X, 6);
+            Assert.Equal(0.1, result[0].Y, 6);
+            Assert.All(result, p => Assert.InRange(p.X, 0.1 - 1e-6, 9.9 + 1e-6));
+        }
     }
 }

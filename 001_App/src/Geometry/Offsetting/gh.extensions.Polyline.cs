@@ -95,9 +95,9 @@ namespace Geometry.Offsetting
             var t7 = new Geometry.Vector3();
             // Summing the cross products about the centroid gives the area-weighted normal, so its
             // direction follows the winding. The closing edge from the last point to the first is
-            // not summed, so the result depends on the input not repeating the first point.
-            for (var i = 0; i < list.Count - 1; i++)
-                t7 += App.Geometry.GeometryExtensions3.Cross(list[i] - pt0, list[i + 1] - pt0);
+            // summed as well.
+            for (var i = 0; i < list.Count; i++)
+                t7 += App.Geometry.GeometryExtensions3.Cross(list[i] - pt0, list[(i + 1) % list.Count] - pt0);
 
             t7 = App.Geometry.GeometryExtensions2.Normalize(t7);
 
