@@ -20,9 +20,8 @@ namespace Geometry.Sections {
             IndexedLookupSet q = null;
             List<double> roots = new List<double>(c.Lookup.Keys);
             
-            // A new section is built only when neither 0 nor 1 is already a key; a key set holding
-            // just one of them is returned as is.
-            if (!roots.Contains(0) && !roots.Contains(1)) {
+            // A new section is built unless both 0 and 1 are already keys.
+            if (!roots.Contains(0) || !roots.Contains(1)) {
                 // The keys are passed as both arguments, so they are rescaled against their own
                 // range and the order of the values below still matches.
                 List<double> poles = ProfileExtensions.NormalizeAll(roots, roots);
@@ -207,8 +206,11 @@ namespace Geometry.Sections {
             Matrix4x4 d,
             double e = 1E-06    // rotation margin of error
         ) {
-            // Dispatch is by runtime type, and a type without an overload reaches no fallback of
-            // its own here.
+            // Dispatch is by runtime type; a type without an overload is logged and gives null.
+            if (!(c is IPersistable || c is Contact || c is IComponent)) {
+                Logger.LogError(Resources.StringTable.UnsupportedTypePrefix() + c?.GetType().Name + Resources.StringTable.UnsupportedTypeSuffix());
+                return null;
+            }
             return Transform((dynamic)c, d, e);
         }
         
