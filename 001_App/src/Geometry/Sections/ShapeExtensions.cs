@@ -1357,7 +1357,7 @@ namespace Geometry.Sections
     /// </summary>
     private static Vector3D WeightedCentroid(List<Curve2> outer, List<Curve2> openings)
     {
-      if (outer.Count == 1 && openings == null || openings.Count == 0)
+      if (outer.Count == 1 && (openings == null || openings.Count == 0))
       {
         return GeometryExtensions3.CentroidDynamic(outer[0], Tolerance);
       }
@@ -1549,7 +1549,7 @@ namespace Geometry.Sections
       if (distinct.Count() > 1) return NodeRole.None;
       if (distinct.First() == NodeRole.None) return NodeRole.None;
       if (distinct.First() == NodeRole.ReverseOnly) return NodeRole.ReverseOnly;
-      if (distinct.First() == NodeRole.LateralOnly) return NodeRole.ReverseOnly;
+      if (distinct.First() == NodeRole.LateralOnly) return NodeRole.LateralOnly;
       return NodeRole.Both;
     }
 
