@@ -137,9 +137,9 @@ namespace Geometry3
             // workspace's source and item list stay as they were.
             Workspace levelCreate = Cloner.ShallowClone<Workspace>(level);
             levelCreate.Source = GeometryExtensions2.ConvertDynamic(levelCreate.Source, transformMove);
-            // Each item is checked again against the same matrix; the default tolerance applies
+            // Each item is checked again against the same matrix; the same tolerance applies
             // there.
-            levelCreate.Items = levelCreate.Items.Select(x => x.Move(transformMove)).ToList();
+            levelCreate.Items = levelCreate.Items.Select(x => x.Move(transformMove, distKeepTol)).ToList();
             return levelCreate;
         }
 
