@@ -218,7 +218,8 @@ namespace Geometry4 {
 
         /// <summary> 箱型リストに変換する。 </summary>
         private static List<Component> BuildBoxFaces(List<Curve2> ad, Matrix4x4 ae, Vector3 af) {
-            // ad.First() throws when there are no links, so the box faces need at least one curve.
+            // With no links there are no bounds, so no box faces are produced.
+            if (ad.Count == 0) return new List<Component>();
             BoundingBox ah = GeometryExtensions3.DynamicBounds(ad.First());
             for (int ak = 1; ak < ad.Count; ak++) {
                 ah += GeometryExtensions3.DynamicBounds(ad[ak]);
