@@ -267,8 +267,8 @@ namespace Geometry4
         /// <summary>
         /// Builds a right-handed frame whose Z axis is the given direction, rotated about that axis
         /// by the angle. The reference axis is normally world X. When the direction matches X
-        /// (CompareDirection returns 0), X would project to zero length on the plane, so world Y is
-        /// projected instead and X is derived from it.
+        /// (CompareDirection returns 1 or -1), X would project to zero length on the plane, so
+        /// world Y is projected instead and X is derived from it.
         /// </summary>
         private static AxisSet ToAxisSet(this Vector3 ad, double angle)
         {
@@ -366,7 +366,7 @@ namespace Geometry4
         {
             if (Validate((IEdgeReference)ad, StringTable.Text010(), StringTable.WeightingCheckName()) || ad.Items.All(s => s == null))
                 return null;
-            if (ad.Items.All(s => s.Pivot == null))
+            if (ad.Items.All(s => s?.Pivot == null))
             {
                 Logger.Error(StringTable.NoRatesText());
                 return null;
@@ -375,7 +375,7 @@ namespace Geometry4
             // ignored and only a warning is logged.
             if (ws != null)
                 Logger.Warning(StringTable.ScaleIgnoredText());
-            if (ad.Items.Any(s => s.Pivot == null))
+            if (ad.Items.Any(s => s?.Pivot == null))
                 Logger.Warning(StringTable.SomeRatesMissingText());
             IEnumerable<ScaleRecord> g = ad.Items.Where(d => d?.Pivot != null);
             return SeriesConversions.ToWeighted(g.Select(s => s.Pivot), g.Select(s => s.Bias));
