@@ -46,6 +46,22 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void FactorsWhoseSourceHasNoStrengthGiveTheSourceNoShareOfTheSegment()
+        {
+            // The source's strength is 0, so the start does not blend with it: the start and end
+            // keep their trapezoid shares (8.5 and 3 of 11.5) and the source gets none.
+            var start = new Annotations3.ScoreRecord();
+            var end = new Annotations3.ScoreRecord();
+            var source = new Annotations3.ScoreRecord();
+            var segment = new SegmentRecord { Start = start, End = end, Duration = 10, Gain = 2, Loss = 1.5, Upper = 1 };
+            App.Graph2.NodeSet set = segment.ToWeighted(new Ledger.Scaling.ScalarFactors { Source = source, Factor = 1 });
+            Assert.Same(source, set.Elements[2].Links[0]);
+            Assert.Equal(8.5 / 11.5, set.Weights[0], 9);
+            Assert.Equal(3 / 11.5, set.Weights[1], 9);
+            Assert.Equal(0, set.Weights[2], 9);
+        }
+
+        [Fact]
         public void ASegmentCostsItsEndRateOverGainTimesLossAndItsStartRateOverTheRestOfItsArea()
         {
             // Area 11.5 as above: the end rate (4) prices Gain x Loss = 3, the start rate (2) the

@@ -99,9 +99,9 @@ namespace Geometry4
                 var steel = ad.Start.ToWeighted(ae);
 
                 // The share of h carried by the source is taken from the second weight of the
-                // start element's own blend, so that blend must hold at least two entries, which
-                // happens only when the start element actually blends with the source.
-                var concA = h * steel.Weights[1];
+                // start element's own blend. When the start element does not blend with the
+                // source, that blend holds a single entry and the source share is zero.
+                var concA = h * steel.Weights.ElementAtOrDefault(1);
                 h -= concA;
 
                 return SeriesConversions.ToWeighted(

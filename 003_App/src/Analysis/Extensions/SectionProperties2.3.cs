@@ -432,8 +432,9 @@ namespace Analysis.Extensions
             {
                 HoldingSet startSet = ResolveByNode(instrument.StartDate, payment);
                 // Index 1 of the resolved start weights sets the share of remaining moved to the
-                // discount; the set needs at least two weights or this throws.
-                double discounted = remaining * startSet.Weights[1];
+                // discount. When the start does not blend with the discount, its set holds a
+                // single weight and the discount share is zero.
+                double discounted = remaining * startSet.Weights.ElementAtOrDefault(1);
                 remaining -= discounted;
                 // The three weights still add up to the flow area: remaining minus discounted,
                 // accrued, and discounted.
