@@ -62,6 +62,15 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void TheTorsionConstantOfARectangleFollowsTheSeriesAndMeetsTheSquaresNearEqualSides()
+        {
+            // Half-sides a = 2, b = 1: a b^3 (16/3 - 3.36 b/a (1 - b^4 / (12 a^4))) = 7.3242.
+            Assert.Equal(7.3242, Geometry.Sections.SectionFactory.CreateRoundedRectangle(4, 2, 0).GetTorsionConstant(), 4);
+            // Sides just apart give about the square's 2.25 a^4 (half-side 1).
+            Assert.Equal(2.25, Geometry.Sections.SectionFactory.CreateRoundedRectangle(2, 2.00001, 0).GetTorsionConstant(), 2);
+        }
+
+        [Fact]
         public void ASegmentCostsItsEndRateOverGainTimesLossAndItsStartRateOverTheRestOfItsArea()
         {
             // Area 11.5 as above: the end rate (4) prices Gain x Loss = 3, the start rate (2) the

@@ -214,7 +214,7 @@ namespace Geometry4
             {
                 double longSide = Math.Max(section.Minimum, section.Maximum) / 2;
                 double shortSide = Math.Min(section.Minimum, section.Maximum) / 2;
-                return longSide * Math.Pow(shortSide, 3) * (5 - 3.36 * shortSide / longSide * (1 - Math.Pow(shortSide, 4) / (12 * Math.Pow(longSide, 4))));
+                return longSide * Math.Pow(shortSide, 3) * (16.0 / 3 - 3.36 * shortSide / longSide * (1 - Math.Pow(shortSide, 4) / (12 * Math.Pow(longSide, 4))));
             }
 
             // Both parts match within 1e-6, so the section is symmetric. Width takes Floor on both
@@ -269,7 +269,7 @@ namespace Geometry4
             // longSide therefore stays at or below 1.
             double longSide = Math.Max(section.Start, section.End) / 2;
             double shortSide = Math.Min(section.Start, section.End) / 2;
-            return longSide * Math.Pow(shortSide, 3) * (5 - 3.36 * shortSide / longSide * (1 - Math.Pow(shortSide, 4) / (12 * Math.Pow(longSide, 4))));
+            return longSide * Math.Pow(shortSide, 3) * (16.0 / 3 - 3.36 * shortSide / longSide * (1 - Math.Pow(shortSide, 4) / (12 * Math.Pow(longSide, 4))));
         }
 
         public static double GetTorsionConstant(this Curve2 section)

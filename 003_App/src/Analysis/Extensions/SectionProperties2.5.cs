@@ -166,7 +166,7 @@ namespace Analysis.Extensions
                 // half-sides l1 ≥ l2. Max/Min put the longer side in l1 regardless of input order.
                 var l1 = Math.Max(af.Value1, af.Value2) / 2;
                 var l2 = Math.Min(af.Value1, af.Value2) / 2;
-                return l1 * Math.Pow(l2, 3) * (5 - 3.36 * l2 / l1 * (1 - Math.Pow(l2, 4) / (12 * Math.Pow(l1, 4))));
+                return l1 * Math.Pow(l2, 3) * (16.0 / 3 - 3.36 * l2 / l1 * (1 - Math.Pow(l2, 4) / (12 * Math.Pow(l1, 4))));
             }
 
             // Both angles are equal within 1e-6, so the symmetric formula uses twice the angle
@@ -233,8 +233,8 @@ namespace Analysis.Extensions
             var l2 = Math.Min(af.Value1, af.Value2) / 2;
 
             // Here l1 is never smaller than l2, so l2/l1 ≤ 1 and the correction in brackets stays
-            // between 5 − 3.36 and 5.
-            return l1 * Math.Pow(l2, 3) * (5 - 3.36 * l2 / l1 * (1 - Math.Pow(l2, 4) / (12 * Math.Pow(l1, 4))));
+            // between 16/3 − 3.36 and 16/3.
+            return l1 * Math.Pow(l2, 3) * (16.0 / 3 - 3.36 * l2 / l1 * (1 - Math.Pow(l2, 4) / (12 * Math.Pow(l1, 4))));
         }
 
         public static double CalculatePolarMoment(this AsianOption af)
