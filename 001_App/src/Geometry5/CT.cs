@@ -514,7 +514,7 @@ namespace Geometry5
 
 		private IExternalApplication StartApplication(Type type)
 		{
-			if (type == null) return null;
+			if (type == null || type.IsAbstract) return null;
 			string typeName = type.ToString();
 			foreach (IExternalApplication loaded in application.ControlledApplication.LoadedApplications)
 			{
