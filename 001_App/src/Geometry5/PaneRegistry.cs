@@ -40,7 +40,7 @@ namespace Geometry5
       CopyProperties(pane);
     }
     /// <summary>
-    /// Copies every public property by reflection; a read-only property makes SetValue throw.
+    /// Copies every public property by reflection; read-only properties are skipped.
     /// </summary>
     public void CopyProperties<T>(T source) where T : Configuration.IValidatable
     {
@@ -51,6 +51,8 @@ namespace Geometry5
         for(int i = 0; i <  array2.Length;  i ++)
         {
           System.Reflection.PropertyInfo  propertyInfo = array2[i];
+          if (!propertyInfo.CanWrite)
+            continue;
           object  value = propertyInfo.GetValue(source);
             propertyInfo.SetValue(target, value);
         }
