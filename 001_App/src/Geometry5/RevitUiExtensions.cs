@@ -191,14 +191,17 @@ namespace Geometry5
             {
                 // PickPoint failed for a reason other than cancel; a temporary sketch plane on the
                 // active view's plane is created inside a transaction and the pick is retried.
+                using (TransactionGroup g = new TransactionGroup(doc, StringTable.TemporarySketchPlaneName()))
                 using (Transaction t = new Transaction(doc, StringTable.TemporarySketchPlaneName()))
                 {
+                    g.Start();
                     t.Start();
                     try
                     {
                         Plane plane = Plane.CreateByNormalAndOrigin(doc.ActiveView.ViewDirection, doc.ActiveView.Origin);
                         SketchPlane sketchPlane = SketchPlane.Create(doc, plane);
                         doc.ActiveView.SketchPlane = sketchPlane;
+                        t.Commit();
                         XYZ output = revitUiDoc.Selection.PickPoint(p);
                         return output;
                     }
@@ -211,10 +214,11 @@ namespace Geometry5
                     }
                     finally 
                     {
-                        // The transaction is always rolled back, so the sketch plane and the
+                        // The transaction group is always rolled back, so the sketch plane and the
                         // active view's SketchPlane assignment never persist, even when a point
                         // was picked.
-                        t.RollBack();
+                        if (t.GetStatus() == TransactionStatus.Started) t.RollBack();
+                        g.RollBack();
                     }
                 }
             }
