@@ -173,7 +173,7 @@ namespace Geometry5
                 item = CreateButton(method, tabName, panelName, panel, out exists);
             }
             // 如果添加成功加入数据层级结构中
-            if (exists == false)
+            if (exists == false && item != null)
             {
                 ribbonItems.Add(item);
                 bindingCollection.Bindings.Add(RibbonHelpers.ToItemInfo(item, false));
@@ -425,7 +425,15 @@ namespace Geometry5
             // each time the user picks one.
             if (sender is RibbonCombo combo && args.PropertyName == StringTable.CurrentPropertyName())
             {
-                RefreshCombo(combo);
+                combo.PropertyChanged -= OnComboPropertyChanged;
+                try
+                {
+                    RefreshCombo(combo);
+                }
+                finally
+                {
+                    combo.PropertyChanged += OnComboPropertyChanged;
+                }
             }
         }
         
