@@ -282,9 +282,9 @@ namespace GraphBuilding
             var links = new List<ILinkedItem>();
             foreach (var link in registry.Relations)
             {
-                // The link is passed with static type ILinkedItem, so this call is bound when the
-                // code is compiled rather than chosen at run time.
-                links.Add(Reverse(link));
+                // Reversed chooses the Reverse overload from the link's run-time type, so Entity2
+                // links are reversed.
+                links.Add(Reversed(link));
             }
             registry.Relations = links;
             return registry;
