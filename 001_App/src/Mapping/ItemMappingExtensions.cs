@@ -374,9 +374,9 @@ namespace Mapping
         settings.Verbose = baseSettings.Verbose;
         settings.Enabled = baseSettings.Enabled;
         settings.Sampled = baseSettings.Sampled;
-        // The sampler from the base settings replaces the options set above, so the entity types
-        // added here only take effect when the caller supplied no base settings.
-        settings.Sampler = baseSettings.Sampler;
+        // The options set above are kept as the sampler, so the entity types added here always
+        // take effect.
+        settings.Sampler = options;
       }
 
       return settings;
