@@ -168,6 +168,7 @@ namespace Measurement.Aggregation
                         if (existingnamespaces.Contains(t))
                         {
                             d.Links.RemoveAll(x => x.GetType().Namespace == t);
+                            existingnamespaces.Remove(t);
                         }
                         d.Links.Add(item);
                     }
