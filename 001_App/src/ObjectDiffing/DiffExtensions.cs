@@ -828,7 +828,7 @@ namespace ObjectDiffing
                         case ArgumentSet category:
                             var allowedTypes = category.Outputs.Where(pr => pr != null).ToList();
                             var maxValue1 = 0.0;
-                            if (allowedTypes.Count > 0) maxValue1 = allowedTypes.Max(pr => TypeDistance(targetType, Cloner.GetTypeEntry(pr).ResolvedType));
+                            if (allowedTypes.Count > 0) maxValue1 = allowedTypes.Max(pr => TypeDistance(Cloner.GetTypeEntry(pr).ResolvedType, targetType));
                             // A shared label multiplies the score. Two common labels turn a
                             // distance of 0.5 into 0.5 * 3 = 1.5.
                             if (category.Labels.Count > 0 && filter.Labels.Count > 0)
@@ -917,7 +917,7 @@ namespace ObjectDiffing
                 if (level.Contains(type)) return 0.5 / i;
 
                 interfaces = interfaces.Except(level);
-                if (interfaces.Count() == 0)
+                if (interfaces.Count() == 0 && baseType == null)
                 {
                     break;
                 }
