@@ -222,7 +222,14 @@ namespace Reflection.Documentation
                             // Generic arguments are closed with their first constraint or object,
                             // so parameter types compare as concrete types.
                             var arguments = method.GetGenericArguments().Select(x => x.ToConcreteType()).ToArray();
-                            method = method.MakeGenericMethod(arguments);
+                            try
+                            {
+                                method = method.MakeGenericMethod(arguments);
+                            }
+                            catch
+                            {
+                                continue;
+                            }
                             parameters = method.GetParameters();
                         }
                         bool matches = true;
