@@ -24,7 +24,7 @@ namespace Reflection.Documentation
             foreach(PropertyInfo targetProperty in targetProperties)
             {
                 PropertyInfo sourceProperty = sourceProperties.FirstOrDefault(x => x.Name == targetProperty.Name);
-                if(sourceProperty == null)
+                if(sourceProperty == null || !targetProperty.CanWrite)
                     continue;
                 object value = sourceProperty.GetValue(source);
                 targetProperty.SetValue(target, value);

@@ -26,10 +26,11 @@ namespace App.Reflection
 			{
                 
 				var targetProperty = targetProperties[i];
-				// Matching is by name only, with no check on type or writability.
+				// Matching is by name only, with no check on type; read-only target properties are
+				// skipped.
 				var sourceProperty = sourceProperties.FirstOrDefault(property => property.Name == targetProperty.Name);
 				
-				if (sourceProperty == null) continue;
+				if (sourceProperty == null || !targetProperty.CanWrite) continue;
 				
 				var value = sourceProperty.GetValue(source);
 				targetProperty.SetValue(target, value);
