@@ -61,5 +61,22 @@ namespace Tests.Part001
             // A method with no body calls nothing.
             Assert.Empty(typeof(Shape).GetMethod(nameof(Shape.Area)).GetCalledMethods());
         }
+
+        public class Label { public string Name { get; set; } = "door"; public string Mark { get; set; } = "D1"; public int Count { get; set; } = 3; }
+
+        [Fact]
+        public void FlatteningByAValueTypeGivesTheValuesOfThatType()
+        {
+            var flat = ReflectionHelpers.FlattenToDictionary(new Label(), typeof(string));
+
+            Assert.Equal(new object[] { "D1", "door" }, flat.Values.OrderBy(v => v));
+        }
+
+        [Fact]
+        public void UnrelatedTypesAtDifferentDepthsShareObjectAsTheirBase()
+        {
+            Assert.Equal(typeof(object), new List<System.Type> { typeof(System.ArgumentException), typeof(string) }.FindCommonBaseType());
+            Assert.Equal(typeof(System.SystemException), new List<System.Type> { typeof(System.ArgumentException), typeof(System.InvalidOperationException) }.FindCommonBaseType());
+        }
     }
 }

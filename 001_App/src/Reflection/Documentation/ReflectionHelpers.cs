@@ -69,7 +69,7 @@ namespace Reflection.Documentation {
                             // pass carries on, because the candidate already covers it.
                             if (candidate.Equals(types[c])) continue;
                             else if (candidate.Equals(types[c].BaseType)) { types[c] = types[c].BaseType; continue; }
-                            else if (candidate.BaseType.Equals(types[c])) {
+                            else if (candidate.BaseType != null && candidate.BaseType.Equals(types[c])) {
                                 // Here the candidate sits one level below entry c. All earlier
                                 // entries, which matched the candidate, are lifted one level so
                                 // they line up with entry c.
@@ -81,9 +81,10 @@ namespace Reflection.Documentation {
                             }
                             else {
                                 // There is no direct relation, so entries 0 to c all move up one
-                                // level and the comparison starts over.
+                                // level and the comparison starts over. Interfaces and object
+                                // itself move to object.
                                 for (int g = 0; g <= c; ++g) {
-                                    types[g] = types[g].BaseType;
+                                    types[g] = types[g].BaseType ?? typeof(object);
                                 }
                                 settled = false;
                                 break;
@@ -311,6 +312,7 @@ namespace Reflection.Documentation {
             // This looks up the enum's field by ToString. A value that is not a single named
             // member, such as a combined flags value, has no such field.
             FieldInfo field = value.GetType().GetField(value.ToString());
+            if (field == null) return StringTable.Text010();
             DescriptionAttribute[] attributes = field.GetCustomAttributes(typeof(DescriptionAttribute), false) as DescriptionAttribute[];
             if (attributes != null && attributes.Count() > 0) return attributes.First().Description;
             return StringTable.Text010();
@@ -823,8 +825,8 @@ namespace Reflection.Documentation {
 
         /// <summary>
         /// When valueType is given, the one-type-parameter overload is found by name and closed
-        /// over it. The result is cast back to Dictionary&lt;string, object&gt;, which gives null
-        /// for any valueType other than object.
+        /// over it. The result is copied into a Dictionary&lt;string, object&gt; with the same
+        /// keys and values.
         /// </summary>
         public static Dictionary<string, object> FlattenToDictionary(this object value, Type valueType = null, Type outerMostParent = null, int level = -1) {
             if (value == null) return new Dictionary<string, object>();
@@ -837,9 +839,15 @@ namespace Reflection.Documentation {
 
                 var innerGenericMethod = outerGenericMethod.MakeGenericMethod(valueType);
                 var result = innerGenericMethod.Invoke(null, new object[] { value, outerMostParent, level }) as IDictionary;
-                return result as Dictionary<string, object>;
+                return ToObjectDictionary(result);
             } else return FlattenToDictionary<object>(value, outerMostParent, level);
 
+        }
+
+        private static Dictionary<string, object> ToObjectDictionary(IDictionary dictionary) {
+            var copy = new Dictionary<string, object>();
+            foreach (DictionaryEntry entry in dictionary) copy[(string)entry.Key] = entry.Value;
+            return copy;
         }
 
         public static Dictionary<string, T> FlattenToDictionary<T>(this object value, Type outerMostParent = null, int level = -1) {
@@ -876,18 +884,16 @@ namespace Reflection.Documentation {
                     // outerMostParent is set, the declaring class must also fit it.
                     if (typeof(T).IsAssignableFrom(p.PropertyType) && (outerMostParent == null || outerMostParent.IsAssignableFrom(p.DeclaringType)))
                         values.AddValue((T)p.GetValue(value), path, childPath);
-                    // Depth grows once per property visited, not once per nesting level. Later
-                    // siblings therefore sit at a greater depth, and a non-negative level cuts off
-                    // the walk after a number of properties rather than levels. A negative level
-                    // means no limit.
-                    depth++;
+                    // Depth grows once per nesting level. A non-negative level limits how many
+                    // levels below the root are walked, and a negative level means no limit.
+                    int childDepth = depth + 1;
                     if (IsPrimitiveLike(p.PropertyType, true, true)) continue;
-                    if (level < 0 || level < depth) {
+                    if (level < 0 || childDepth <= level) {
                         // Exceptions from getters, and from deeper recursion, are swallowed so one
                         // failing property does not stop the walk. Object cycles are not detected.
                         try {
                             object child = p.GetValue(value);
-                            CollectValues<T>(childPath, depth, child, outerMostParent, level, values, p);
+                            CollectValues<T>(childPath, childDepth, child, outerMostParent, level, values, p);
                         } catch {
                         }
                     }
@@ -927,7 +933,7 @@ namespace Reflection.Documentation {
 
                 var innerGenericMethod = outerGenericMethod.MakeGenericMethod(valueType);
                 var result = innerGenericMethod.Invoke(null, new object[] { value, outerMostParent, level }) as IDictionary;
-                return result as Dictionary<string, Dictionary<string, object>>;
+                return result.Keys.Cast<string>().ToDictionary(k => k, k => ToObjectDictionary((IDictionary)result[k]));
             } else {
                 var result = FlattenCore<object>(value, outerMostParent, level, true);
                 return result as Dictionary<string, Dictionary<string, object>>;
@@ -1038,15 +1044,18 @@ namespace Reflection.Documentation {
             Dictionary<Type, List<object>> val = new Dictionary<Type, List<object>>();
             foreach (var p in type.GetProperties()) {
                 // Only readable, non-indexed, reference-typed properties are grouped. Properties
-                // sharing a declared type make Add throw on the duplicate key. Every value must be
-                // an instance of the given type.
+                // sharing a declared type have their values merged under one key. Every value must
+                // be an instance of the given type.
                 if (!p.CanRead || p.PropertyType.IsValueType || p.GetMethod.GetParameters().Count() > 0) continue;
                 var propertyValues = new List<object>();
                 foreach (var k in values) {
                     object propertyValue = p.GetValue(k, null);
                     if (propertyValue != null) propertyValues.Add(propertyValue);
                 }
-                if (propertyValues.Count > 0) val.Add(p.PropertyType, propertyValues);
+                if (propertyValues.Count > 0) {
+                    if (val.ContainsKey(p.PropertyType)) val[p.PropertyType].AddRange(propertyValues);
+                    else val.Add(p.PropertyType, propertyValues);
+                }
             }
             return val;
         }
@@ -1068,11 +1077,18 @@ namespace Reflection.Documentation {
             foreach (var p in type.GetProperties()) {
                 if (!p.CanRead || p.GetMethod.GetParameters().Count() > 0) continue;
                 val.Add(p.PropertyType);
-                // The child walk reads the properties of the Type object describing the property,
-                // not of a value. The results are then cast to Type.
-                if (includeChildren) foreach (Type t in GetReferenceValues(p.PropertyType, true)) val.Add(t);
+                // The child walk adds the property types found below each property's type,
+                // visiting each type once.
+                if (includeChildren) CollectPropertyTypes(p.PropertyType, val);
             }
             return val.ToList();
+        }
+
+        private static void CollectPropertyTypes(Type type, HashSet<Type> seen) {
+            foreach (var p in type.GetProperties()) {
+                if (!p.CanRead || p.GetMethod.GetParameters().Count() > 0) continue;
+                if (seen.Add(p.PropertyType)) CollectPropertyTypes(p.PropertyType, seen);
+            }
         }
 
         /// <summary>
@@ -1169,15 +1185,21 @@ namespace Reflection.Documentation {
                 Logger.LogWarning(StringTable.CachedString1081());
                 return new List<MethodBase>();
             }
+            return CollectCalledMethods(method, includeCallingMethods, new HashSet<MethodBase>());
+        }
+
+        private static List<MethodBase> CollectCalledMethods(MethodBase method, bool includeCallingMethods, HashSet<MethodBase> visited) {
+            // A method already expanded in this walk is not expanded again, so recursive system
+            // methods end.
+            if (!visited.Add(method)) return new List<MethodBase>();
             try {
                 // Methods without IL, such as abstract or extern ones, have no callees.
                 if (method.GetMethodBody() == null) return new List<MethodBase>();
                 // Operands that are methods are collected once each. Non-system callees are kept,
-                // while system callees are replaced by what they call, recursively. Mutually
-                // recursive system methods would not terminate.
+                // while system callees are replaced by what they call, recursively.
                 var x = method.GetInstructions().Select(k => k.Operand).OfType<MethodBase>()
                     .Distinct().Where(k => k.DeclaringType.Namespace != null)
-                    .SelectMany(k => !Cloner.IsSystemMember(k) ? new List<MethodBase>() { k } : k.GetCalledMethods(includeCallingMethods));
+                    .SelectMany(k => !Cloner.IsSystemMember(k) ? new List<MethodBase>() { k } : CollectCalledMethods(k, includeCallingMethods, visited));
                 if (includeCallingMethods) {
                     return x.Where(k => k.DeclaringType.Namespace.StartsWith(StringTable.Text188())).ToList();
                 }
