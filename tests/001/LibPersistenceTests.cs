@@ -81,6 +81,8 @@ namespace Tests.Part001
 
             Assert.Equal(1, count);
             Assert.Equal(new object[] { 1 }, repository.Deleted);
+            // The entity that also carries another tag keeps only that one.
+            Assert.Equal(new[] { "ducts" }, repository.Items[1].Tags);
         }
     }
 }

@@ -593,10 +593,9 @@ namespace Repositories
             // The list is copied first, because removing the tag in place would change which
             // entities the lazy untagged query returns.
             List<TEntity> shared = new List<TEntity>(existing.Where(x => x.Tags.Contains(tag) && x.Tags.Count > 1));
-            // Lazy: the query is evaluated after the shared entities have lost the tag, so they
-            // show up here as well and appear twice in the result. Keep this in mind before
-            // reordering these lines.
-            var untagged = existing.Where(x => !x.Tags.Contains(tag));
+            // Evaluated before the shared entities lose the tag, so they do not show up here as
+            // well. Keep this in mind before reordering these lines.
+            var untagged = existing.Where(x => !x.Tags.Contains(tag)).ToList();
             shared.ForEach(x => x.Tags.Remove(tag));
 
             if (merge)
@@ -752,7 +751,7 @@ namespace Repositories
 
             IEnumerable<IEntity> entities = new List<IEntity>();
             if (wrap)
-                entities = WrapAsEntities(flattened);
+                entities = WrapAsEntities(flattened).ToList();
             else
                 entities = flattened.OfType<IEntity>();
 
@@ -1120,13 +1119,13 @@ namespace Repositories
             {
                 IEnumerable<IEntity> selected = SelectEntities(type, tag, state);
                 // Entities carrying only this tag are deleted; those carrying more tags are only
-                // retagged. This assumes Tags already excludes the released tag, as
-                // ReleaseEntities itself does not remove it. The count returned counts the deleted
-                // entities only.
+                // retagged, after the released tag is removed from them. The count returned counts
+                // the deleted entities only.
                 IEnumerable<object> single = selected.Where(x => x.Tags.Count == 1)
-                    .Select(x => ComInterop.ResolveObject(x, IdentityAttribute)).OrderBy(x => x);
+                    .Select(x => ComInterop.ResolveObject(x, IdentityAttribute)).OrderBy(x => x).ToList();
                 DeleteEntities(type, single, null);
-                IEnumerable<IEntity> shared = selected.Where(x => x.Tags.Count > 1);
+                IEnumerable<IEntity> shared = selected.Where(x => x.Tags.Count > 1).ToList();
+                foreach (var entity in shared) entity.Tags.Remove(tag);
                 ApplyTagsToStore(type, shared.Select(x => ComInterop.ResolveObject(x, IdentityAttribute)), shared.Select(x => x.Tags), state);
                 return single.Count();
             }
