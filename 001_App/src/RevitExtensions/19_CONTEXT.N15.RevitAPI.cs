@@ -161,8 +161,8 @@ namespace RevitExtensions
             // When the location line has coincident ends, the connector X axis is measured from
             // world Y instead.
             if (GeometryExtensions3.HasCoincidentEnds(modelCurve as LineSegment)) {
-                angle = coordinateSystem.BasisX.AngleOnPlaneTo(
-                    XYZ.BasisY, coordinateSystem.BasisZ);
+                angle = XYZ.BasisY.AngleOnPlaneTo(
+                    coordinateSystem.BasisX, coordinateSystem.BasisZ);
             } else {
                 angle = XYZ.BasisZ.AngleOnPlaneTo(
                     coordinateSystem.BasisY, coordinateSystem.BasisZ);
