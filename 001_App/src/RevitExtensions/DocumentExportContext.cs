@@ -191,7 +191,7 @@ namespace RevitExtensions
         }
 
         /// <summary>
-        /// When overwriting, the project copy of a shared family is the source; otherwise the
+        /// When overwriting, the loaded family's copy of a shared family is the source; otherwise the
         /// family's own copy is kept and loading is declined.
         /// </summary>
         public bool OnSharedFamilyFound(Autodesk.Revit.DB.Family sharedFamily, bool familyInUse, out Autodesk.Revit.DB.FamilySource source, out bool overwriteParameters)
@@ -199,7 +199,7 @@ namespace RevitExtensions
             overwriteParameters = this.overwriteParameterValues;
             if (overwriteExisting)
             {
-                source = Autodesk.Revit.DB.FamilySource.Project;
+                source = Autodesk.Revit.DB.FamilySource.Family;
                 return true;
             }
             else
