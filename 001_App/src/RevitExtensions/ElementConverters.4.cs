@@ -463,16 +463,20 @@ namespace RevitExtensions
             foreach (List<Curve> item in native)
                 iList.Add(item);
             rebar = Rebar.CreateFreeForm(dbDoc, type, hostRebar, iList, out status);
+            if (rebar == null || status != RebarFreeFormValidationResult.Success) return null;
             // This is an exact type check, so types derived from TimedPosition get no hooks.
             if (revitRebar.GetType() == typeof(TimedPosition))
             {
-                // Both ends use the first hook type that passes the cached predicate, each with
-                // left orientation. If no hook type matches, hookType is null.
                 var hookType = new FilteredElementCollector(dbDoc).OfClass(typeof(RebarHookType)).Where(DelegateCache.Instance.IsElementAlt2).FirstOrDefault() as RebarHookType;
-                rebar.SetHookTypeId(0, hookType.Id);
-                rebar.SetHookTypeId(1, hookType.Id);
-                rebar.SetHookOrientation(0, RebarHookOrientation.Left);
-                rebar.SetHookOrientation(1, RebarHookOrientation.Left);
+                if (hookType != null)
+                {
+                    // Both ends use the first hook type that passes the cached predicate, each with
+                    // left orientation. If no hook type matches, the bar is left without hooks.
+                    rebar.SetHookTypeId(0, hookType.Id);
+                    rebar.SetHookTypeId(1, hookType.Id);
+                    rebar.SetHookOrientation(0, RebarHookOrientation.Left);
+                    rebar.SetHookOrientation(1, RebarHookOrientation.Left);
+                }
             }
             PointTransforms.ApplyEntityParameters(rebar, (IEntity) revitRebar, setting);
             PointTransforms.CacheElement(guidLevelCache, (IEntity) revitRebar, rebar);
