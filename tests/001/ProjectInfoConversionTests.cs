@@ -21,8 +21,8 @@ namespace Tests.Part001
 
             Assert.Equal(ElementConverters.ConvertToInternal(12, SpecTypeId.Length), measurement.Weight, 9);
             // Latitude goes to Left and longitude to Top; the other edges stay empty.
-            Assert.Equal(ElementConverters.ConvertToInternal(0.9, SpecTypeId.Length), measurement.Position.Left, 9);
-            Assert.Equal(ElementConverters.ConvertToInternal(0.1, SpecTypeId.Length), measurement.Position.Top, 9);
+            Assert.Equal(ElementConverters.ConvertToInternal(0.9, SpecTypeId.Angle), measurement.Position.Left, 9);
+            Assert.Equal(ElementConverters.ConvertToInternal(0.1, SpecTypeId.Angle), measurement.Position.Top, 9);
             Assert.Equal(0, measurement.Position.Right);
             Assert.Same(measurement, info.ConvertProjectInfo(null, cache));
         }

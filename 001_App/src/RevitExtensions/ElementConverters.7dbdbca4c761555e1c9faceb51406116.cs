@@ -96,8 +96,8 @@ public static App.Models4.Measurement2 ConvertProjectInfo(this ProjectInfo proje
   string placeName = string.Empty, weatherStationName = string.Empty;
   if (document.SiteLocation != null) {
     elevation = ConvertToInternal(document.SiteLocation.Elevation, SpecTypeId.Length);
-    longitude = ConvertToInternal(document.SiteLocation.Longitude, SpecTypeId.Length);
-    latitude = ConvertToInternal(document.SiteLocation.Latitude, SpecTypeId.Length);
+    longitude = ConvertToInternal(document.SiteLocation.Longitude, SpecTypeId.Angle);
+    latitude = ConvertToInternal(document.SiteLocation.Latitude, SpecTypeId.Angle);
     timeZone = document.SiteLocation.TimeZone;
     placeName = document.SiteLocation.PlaceName;
     weatherStationName = document.SiteLocation.WeatherStationName;
