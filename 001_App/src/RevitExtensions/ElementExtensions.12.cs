@@ -261,9 +261,9 @@ public static partial class ElementExtensions
 		}
 		// Near-parallel normals give a dot product close to 1. With ignoreOrientation, opposite
 		// normals (dot near -1) also qualify.
-		if (1.0 - dot <= tolerances.Scale)
+		if (1.0 - dot > tolerances.Scale)
 		{
-			return true;
+			return false;
 		}
 		((Surface)plane).Project(other.Origin, out _, out var dist);
 		return dist <= tolerances.Ratio;
