@@ -139,6 +139,7 @@ namespace RevitExtensions
         {
             if (!ValidateElementAndFilter(element, filter)) return false;
 
+            if (element.Category == null) return false;
             string categoryName = element.Category.Name;
             string name = filter.UserName;
             // When IsActive is false the comparison ignores case. When it is true the category
@@ -525,11 +526,11 @@ namespace RevitExtensions
             if (p != null) return p;
 
             INodeInfo size = revitPipe.GetConnectorSize(root);
-            // The begin offset is read from the END level offset and the end offset from the START
+            // The begin offset is read from the START level offset and the end offset from the END
             // one. Both fall back to 0 when the parameter yields NaN.
-            double beginOffset = revitPipe.GetDoubleBuiltInParameter(BuiltInParameter.RBS_END_LEVEL_OFFSET_PARAM, true);
+            double beginOffset = revitPipe.GetDoubleBuiltInParameter(BuiltInParameter.RBS_START_LEVEL_OFFSET_PARAM, true);
             if (double.IsNaN(beginOffset)) beginOffset = 0;
-            double endOffset = revitPipe.GetDoubleBuiltInParameter(BuiltInParameter.RBS_START_LEVEL_OFFSET_PARAM, true);
+            double endOffset = revitPipe.GetDoubleBuiltInParameter(BuiltInParameter.RBS_END_LEVEL_OFFSET_PARAM, true);
             if (double.IsNaN(endOffset)) endOffset = 0;
 
             // The size is cast directly to TwoValueSet. If GetConnectorSize returns another
