@@ -47,6 +47,8 @@ namespace Tests.Part001
             Assert.Same(near, doc.FindNearestElement(door, cat: BuiltInCategory.OST_Walls));
             Assert.Null(doc.FindNearestElement(door, 2, BuiltInCategory.OST_Walls));
             Assert.Null(doc.FindNearestElement(door, 0));
+            // Without a category the door itself is no candidate.
+            Assert.Same(near, doc.FindNearestElement(door));
         }
 
         /// A floor's reference faces are its top faces; its centroid is that of its solids.

@@ -184,6 +184,7 @@ namespace RevitExtensions
                 if (cat != default(BuiltInCategory)) sets.OfCategory(cat);
                 foreach (var set in sets)
                 {
+                    if (set.Id == argument.Id && activeDoc.Equals(argument.Document)) continue;
                     var geo1 = GetReferencePoint(set);
                     if (geo1 == null) continue;
                     geo1 = TransformGeometry(geo1, linkDocTransform);
