@@ -316,11 +316,12 @@ namespace RevitExtensions
             }
 
             // Filter to just the allowed types.
-            ret.UnionWith(fec.WherePasses(new LogicalOrFilter(filters)).ToElementIds());
+            if (filters.Count > 0) ret.UnionWith(fec.WherePasses(new LogicalOrFilter(filters)).ToElementIds());
 
             foreach (var classFilterType in classFilterTypes)
             {
-                ret.UnionWith(fec.OfClass(classFilterType.Item2).Where(x => MatchesExactType(classFilterType, x)).Select(x => x.Id));
+                var classFec = ids == null ? new FilteredElementCollector(doc) : new FilteredElementCollector(doc, ids.ToList());
+                ret.UnionWith(classFec.OfClass(classFilterType.Item2).Where(x => MatchesExactType(classFilterType, x)).Select(x => x.Id));
             }
 
             // Every candidate from both passes is checked against the requested type, so neither
