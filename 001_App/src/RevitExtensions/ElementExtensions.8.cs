@@ -52,11 +52,11 @@ namespace RevitExtensions
 			// if class name exists / is given as parameter
 			if (!string.IsNullOrEmpty(class_name))
 			{
-				// ElementType.Category can be null, in which case this lambda throws when the
-				// query is enumerated. Exact and contains matching for the category follow the
-				// same exact_match flag as the type name.
-				if (exact_match) element_types = element_types.Where(ft => ft.Category.Name == class_name);
-				else element_types = element_types.Where(ft => ft.Category.Name.Contains(class_name));
+				// ElementType.Category can be null, in which case the type is filtered out. Exact
+				// and contains matching for the category follow the same exact_match flag as the
+				// type name.
+				if (exact_match) element_types = element_types.Where(ft => ft.Category != null && ft.Category.Name == class_name);
+				else element_types = element_types.Where(ft => ft.Category != null && ft.Category.Name.Contains(class_name));
 
 				// More than one type left after both filters is only a warning; all matches are
 				// still returned.
@@ -128,10 +128,10 @@ namespace RevitExtensions
 			List<ElementId> han;
 
 			// exact match
-			if (exact_match) han = linked_doc_instances.Where(li => li.GetLinkDocument().Title == doc_name).Select(li => li.Id).ToList();
+			if (exact_match) han = linked_doc_instances.Where(li => li.GetLinkDocument() != null && li.GetLinkDocument().Title == doc_name).Select(li => li.Id).ToList();
 
 			// contains
-			else han = linked_doc_instances.Where(li => li.GetLinkDocument().Title.ToLower().Contains(doc_name)).Select(li => li.Id).ToList();
+			else han = linked_doc_instances.Where(li => li.GetLinkDocument() != null && li.GetLinkDocument().Title.ToLower().Contains(doc_name)).Select(li => li.Id).ToList();
 
 			// append the file extension if the name lacks it
 			bool extension_added = false;
@@ -148,8 +148,8 @@ namespace RevitExtensions
 			// otherwise it is matched against the link type's name.
 			if (doc_name.Contains(StringTable.Text006()))
 			{
-				if (exact_match) lii = linked_doc_instances.Where(li => li.GetLinkDocument().PathName == doc_name).ToList();
-				else lii = linked_doc_instances.Where(li => li.GetLinkDocument().PathName.ToLower().Contains(doc_name)).ToList();
+				if (exact_match) lii = linked_doc_instances.Where(li => li.GetLinkDocument() != null && li.GetLinkDocument().PathName == doc_name).ToList();
+				else lii = linked_doc_instances.Where(li => li.GetLinkDocument() != null && li.GetLinkDocument().PathName.ToLower().Contains(doc_name)).ToList();
 			}
 			else
 			{
