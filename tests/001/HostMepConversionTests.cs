@@ -97,6 +97,16 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void A_generic_model_instances_record_type_is_resolved_with_the_default_config()
+        {
+            var document = new Document();
+            var symbol = document.AddElement(new FamilySymbol(document) { Name = "Box", FamilyName = "Box", Category = Category.GetCategory(document, BuiltInCategory.OST_GenericModel) });
+            var instance = document.AddElement(new FamilyInstance(document) { Symbol = symbol, TypeId = symbol.Id, Category = symbol.Category });
+
+            Assert.Null(instance.ResolveElementType(Shared.Codes.CodeB.Code3));
+        }
+
+        [Fact]
         public void A_walls_record_type_follows_the_code_and_a_curtain_grid_makes_it_a_network()
         {
             var document = new Document();

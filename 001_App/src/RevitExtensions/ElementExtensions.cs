@@ -352,6 +352,7 @@ namespace RevitExtensions
 		/// </summary>
 		public static Type ResolveElementType(this FamilyInstance instance, Shared.Codes.CodeB code, Options.ConfigRoot config = null)
 		{
+			config = Mapping.ModelExtensions.EnsureRoot(config);
 			string familyName = instance?.Symbol?.FamilyName;
 			// Category is dereferenced without a null check, even though instance was null-checked
 			// on the line above.
@@ -406,8 +407,7 @@ namespace RevitExtensions
 						return typeof(Layout.Rules.RuleSet);
 
 					// This rule also needs the family name to be listed in config.Templates.
-					// config is used without EnsureRoot, so a null config throws when this line is
-					// reached.
+					// config has been passed through EnsureRoot at the start of the method.
 					if (GetCategories(typeof(x175a18244065e7d5.ComponentNode)).Contains(category) && Mapping.MetadataExtensions.GetPropertyNames(config.Templates, typeof(x175a18244065e7d5.ComponentNode)).Contains(familyName))
 						return typeof(x175a18244065e7d5.ComponentNode);
 
@@ -566,7 +566,7 @@ namespace RevitExtensions
 
 		/// <summary>
 		/// Returns the active analytical curves merged into chains. Returns null when the host has
-		/// no analytical model, or when any merged curve fails the IsNotNearZero filter.
+		/// no analytical model, or when any merged curve passes the IsNotNearZero filter (is left open).
 		/// </summary>
 		public static List<Geometry.Curve2> GetAnalyticalCurves(this HostObject hostObject, Options.ConfigRoot config = null)
 		{
