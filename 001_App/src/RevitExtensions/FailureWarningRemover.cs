@@ -15,10 +15,11 @@ namespace RevitExtensions
         {
             IList<FailureMessageAccessor> faMessages = accessor.GetFailureMessages();
             
-            // Every message is passed to DeleteWarning, errors included; the loop does not check
-            // severity first, and the list is read once before deleting begins.
+            // Only messages of warning severity are passed to DeleteWarning; errors are left
+            // for Revit to handle, and the list is read once before deleting begins.
             foreach (var faMessage in faMessages) {
-                accessor.DeleteWarning(faMessage);
+                if (faMessage.GetSeverity() == FailureSeverity.Warning)
+                    accessor.DeleteWarning(faMessage);
             }
             
             // Continue lets the commit go on after the deletions.
