@@ -134,6 +134,7 @@ namespace RevitExtensions
 			Document document = symbol.Document;
 			Document familyDocument = document.EditFamily(symbol.Family);
 			ConnectorProfileType? shape = new FilteredElementCollector(familyDocument).OfClass(typeof(ConnectorElement)).Cast<ConnectorElement>().FirstOrDefault(c => c.IsPrimary)?.Shape;
+			familyDocument.Close(false);
 			if(!shape.HasValue)
 			{
 				Logger.Warning(string.Format(CultureInfo.InvariantCulture,"No connector is found in family symbol '{0}'.",symbol.Id));
@@ -202,6 +203,7 @@ namespace RevitExtensions
 		public static IEnumerable<ElementId> GetTaggedElementIds(this Element element)
 		{
 			if(element == null) return null;
+			if(!(element is RoomTag) && !(element is AreaTag)) return Enumerable.Empty<ElementId>();
 			return GetTaggedElementIds((dynamic)element);
 		}
 		private static IEnumerable<ElementId> GetTaggedElementIds(RoomTag tag)

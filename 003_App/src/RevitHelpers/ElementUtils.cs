@@ -68,7 +68,7 @@ public static ConnectorProfileType GetProfileShape(this MEPCurve curve,ServiceOp
 return(curve.Document.GetElement(curve.GetTypeId())as MEPCurveType).Shape;}
 public static ConnectorProfileType GetProfileShape(this FamilySymbol symbol,ServiceOptions serviceOptions=null){if(symbol == null){x0656fa0a0eba7c1b.Logger.LogError(Contouring.Text.StringTable.QZ());return ConnectorProfileType.Invalid;}
 // EditFamily opens the family document in order to read its first piping connector's shape.
-Document document=symbol.Document;Document familyDocument=document.EditFamily(symbol.Family);ConnectorProfileType? shape=new FilteredElementCollector(familyDocument).OfClass(typeof(ConnectorElement)).Cast<ConnectorElement>().FirstOrDefault(v=>v.Domain == Domain.DomainPiping)?.Shape;if(!shape.HasValue){x0656fa0a0eba7c1b.Logger.LogWarning(string.Format(Contouring.Text.StringTable.Qz(),symbol.Id));return ConnectorProfileType.Invalid;}return shape.Value;}
+Document document=symbol.Document;Document familyDocument=document.EditFamily(symbol.Family);ConnectorProfileType? shape=new FilteredElementCollector(familyDocument).OfClass(typeof(ConnectorElement)).Cast<ConnectorElement>().FirstOrDefault(v=>v.Domain == Domain.DomainPiping)?.Shape;familyDocument.Close(false);if(!shape.HasValue){x0656fa0a0eba7c1b.Logger.LogWarning(string.Format(Contouring.Text.StringTable.Qz(),symbol.Id));return ConnectorProfileType.Invalid;}return shape.Value;}
 /// <summary>
 /// Each factor is cached by TypeId string as the display value of one internal unit. Non-measurable
 /// or null specs use a factor of 1.
