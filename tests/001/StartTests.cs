@@ -199,6 +199,16 @@ public class Part001StartTests
     }
 
     [Fact]
+    public void A_commands_arguments_take_the_collection_type_of_its_parameters()
+    {
+        // What the argument step does with each value: a list, or a lazy sequence, becomes an
+        // array of a value type, and a set is filled through its own Add.
+        Assert.Equal(new[] { 1.5, 2.5 }, (double[])new List<double> { 1.5, 2.5 }.ConvertToCollectionType(typeof(double[])));
+        Assert.Equal(new[] { 2, 4 }, (int[])new[] { 1, 2 }.Select(i => i * 2).ConvertToCollectionType(typeof(int[])));
+        Assert.Equal(new HashSet<string> { "a", "b" }, (HashSet<string>)new List<string> { "a", "b" }.ConvertToCollectionType(typeof(HashSet<string>)));
+    }
+
+    [Fact]
     public void The_start_loads_the_settings_of_every_settings_type()
     {
         RevitApplication app = Start();

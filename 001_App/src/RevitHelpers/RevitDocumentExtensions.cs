@@ -40,14 +40,14 @@ namespace RevitHelpers
                 while (ie.MoveNext()) //dönderdüğümiz ienumarablein uzunluunu buluyoruz
                 { z++; }
 
-                object[] a = Activator.CreateInstance(e, new object[] { z } ) as object[]; //yeni bir array oluşturuyoruz
+                Array a = Activator.CreateInstance(e, new object[] { z } ) as Array; //yeni bir array oluşturuyoruz
 
-                // The counting loop used up the enumerator, so it is rewound before the copy.
-                ie.Reset();
+                // The counting loop used up the enumerator, so a fresh one is taken before the copy.
+                ie = en.GetEnumerator();
                 for (int i = 0; i < z; i++) //bu new arrayin içine birer birerr atıyoruz
                 {
                     ie.MoveNext();
-                    a[i] = ie.Current;
+                    a.SetValue(ie.Current, i);
 
                 }
 
@@ -55,23 +55,25 @@ namespace RevitHelpers
             }
             else
             {
-                // A type that is not an array must be generic, and its first type argument is
-                // taken as the element type.
-                Type args = e.GetGenericArguments()[0]; //istenen türün içinde ne olduğunu bul, yani list<string> içinde string i bul
+                // For a generic type its first type argument is taken as the element type;
+                // otherwise object is used.
+                Type args = e.IsGenericType ? e.GetGenericArguments()[0] : typeof(object); //istenen türün içinde ne olduğunu bul, yani list<string> içinde string i bul
                 // An interface cannot be instantiated, so it is replaced by List<T> of the same
                 // element type.
                 if (e.IsInterface) e = typeof(List<>).MakeGenericType(new Type[] { args }); //interface imiş döndürmek istenilen
                                                                                             //list<string> gibi bir şey
 
 
-                IList il = Activator.CreateInstance(e) as IList; //list oluşturuyorous<string> lazım bize tip olarak
+                object o = Activator.CreateInstance(e);
+                IList il = o as IList; //list oluşturuyorous<string> lazım bize tip olarak
+                var add = il == null ? e.GetMethod("Add", new Type[] { args }) : null;
 
                 foreach (object f in d as IEnumerable)
                 {
-                    il.Add(f); //döndürülen objenin içindeki elemanları teker teker atıyor
+                    if (il != null) il.Add(f); else add.Invoke(o, new object[] { f }); //döndürülen objenin içindeki elemanları teker teker atıyor
                 }
 
-                return il;
+                return o;
             }
         }
         #endregion;
@@ -147,7 +149,7 @@ namespace RevitHelpers
                     var f3 = f2 != null ? FilterExtensions.ToElementFilterOrDefault(f2, d) : null;
                     if(f3 != null) j = j.WherePasses(f3);
                 }
-            var r = j.ToList();
+            var r = j.WherePasses(new LogicalOrFilter(new ElementIsElementTypeFilter(false), new ElementIsElementTypeFilter(true))).ToList();
             // Only the first TypeSet rule is used for type narrowing.
             var i2 = (e?.FirstOrDefault(rule => rule is TypeSet) as TypeSet)?.Types;
             // Type narrowing runs only when the TypeSet lists at least one type that is not
