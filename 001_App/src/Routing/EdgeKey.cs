@@ -17,27 +17,31 @@ namespace Routing
 
         public EdgeKey(Vector3D start, Vector3D end, double tolerance)
         {
-            // Orders the endpoints by X, then Y, then Z, so a segment and its reverse give the
-            // same key.
-            var swap = (start.X > end.X) ||
-                    (start.X == end.X && start.Y > end.Y) ||
-                    (start.X == end.X && start.Y == end.Y && start.Z > end.Z);
-
-            var first = swap ? end : start;
-            var second = swap ? start : end;
-
             // Coordinates are snapped to a grid of the tolerance; with a tolerance of 0.001,
             // 1.2344 becomes 1234 and 1.2346 becomes 1235, so points closer than the tolerance can
             // still fall in different cells. A zero tolerance gives an infinite scale.
             var scale = 1.0 / tolerance;
 
-            startX = (long)Math.Round(first.X * scale);
-            startY = (long)Math.Round(first.Y * scale);
-            startZ = (long)Math.Round(first.Z * scale);
+            var sx = (long)Math.Round(start.X * scale);
+            var sy = (long)Math.Round(start.Y * scale);
+            var sz = (long)Math.Round(start.Z * scale);
+            var ex = (long)Math.Round(end.X * scale);
+            var ey = (long)Math.Round(end.Y * scale);
+            var ez = (long)Math.Round(end.Z * scale);
 
-            endX = (long)Math.Round(second.X * scale);
-            endY = (long)Math.Round(second.Y * scale);
-            endZ = (long)Math.Round(second.Z * scale);
+            // Orders the snapped endpoints by X, then Y, then Z, so a segment and its reverse give
+            // the same key.
+            var swap = (sx > ex) ||
+                    (sx == ex && sy > ey) ||
+                    (sx == ex && sy == ey && sz > ez);
+
+            startX = swap ? ex : sx;
+            startY = swap ? ey : sy;
+            startZ = swap ? ez : sz;
+
+            endX = swap ? sx : ex;
+            endY = swap ? sy : ey;
+            endZ = swap ? sz : ez;
         }
 
         public override int GetHashCode()
