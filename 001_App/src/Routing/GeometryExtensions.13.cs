@@ -58,9 +58,15 @@ public static List<Polyline> FindSharedLoops(this Network2 first, Network2 secon
       // returned as is and the pairwise clipping is skipped. This returned list is the member's
       // own SelectedEdges, not a copy.
       if (negative == false && ContainsAllPoints(second, CollectEdges(first)))
+      {
+         Diagnostics.Logger.RemoveListener(RoutingExtensions.LogWhenFiltered);
          return second.SelectedEdges;
+      }
       if (negative == true && ContainsAllPoints(first, CollectEdges(second)))
+      {
+         Diagnostics.Logger.RemoveListener(RoutingExtensions.LogWhenFiltered);
          return first.SelectedEdges;
+      }
    }
    for (var i = 0; i < firstEdges.Count; i++)
       for (int j = 0; j < secondEdges.Count; j++)
@@ -500,7 +506,7 @@ public static void MergeWirePairs(this List<Network2[]> pairs, double tolerance)
          var loops = FindSharedLoops(entry, target, false);
          PathExtensions.AddRange(entryState.Entries, loops);
       }
-      else
+      else if (!(negative == true && entry.SelectedEdges.Any()))
       {
          // The loops and the marker are only added here when at least one loop was found.
          var loops = FindSharedLoops(entry, target, negative);
