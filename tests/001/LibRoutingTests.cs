@@ -196,10 +196,10 @@ namespace Tests.Part001
 
             var grid = cell.BuildLayerGrid(options, SharedKindP.Kind5);
 
-            // Offsets: max(6 * 0.5, 1, 0.5) = 3 and max(10 * 0.25, 1, 0.5) = 2.5, twice; the door
-            // side's envelope max(0.5, 2 * 1.4) = 2.8 lifts 2.5.
+            // Offsets: max(6 * 0.25, 1, 0.5) = 1.5 and max(10 * 0.5, 1, 0.5) = 5, twice; the door
+            // side's envelope max(0.5, 2 * 1.4) = 2.8 lifts 1.5.
             Assert.Equal(2, grid.Count);
-            Assert.All(grid, row => Assert.Equal(new[] { 3, 2.8, 3, 2.8 }, row, new ToleranceComparer()));
+            Assert.All(grid, row => Assert.Equal(new[] { 2.8, 5, 2.8, 5 }, row, new ToleranceComparer()));
             // A block without any priority kind gives no grid.
             Assert.Null(new Diagram.Model.Cell { Block = new Block2 { Items = new List<RangeSettings> { Range(SharedKindP.Kind1, 1, 6, 10) } } }.BuildLayerGrid(options, SharedKindP.Kind5));
         }

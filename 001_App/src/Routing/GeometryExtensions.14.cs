@@ -289,7 +289,7 @@ namespace Routing
             // MaxValue 8, the entries are max(1, depth, spacing) and max(4, depth, spacing).
             var Lratio = 0.25;
             var Yratio = 0.5;
-            if (Column_Stair_Aperture_Detail.MinValue < Column_Stair_Aperture_Detail.MaxValue)
+            if (Column_Stair_Aperture_Detail.MinValue > Column_Stair_Aperture_Detail.MaxValue)
             {
                 Yratio = 0.25;
                 Lratio = 0.5;
