@@ -184,9 +184,9 @@ namespace Routing
             var corners = new List<Vector3D>(path.Corners);
             if (path.IsClosed2(1e-06))
                 corners.RemoveAt(0);
-            // Each corner is flattened onto the plane chosen by the axis and then turned into an
-            // integer point for the cycle.
-            return new Cycle(corners.Select(m => m.ProjectToPlane(axis, scale)).Select(n => n.ToIntPoint()));
+            // Each corner is flattened onto the plane chosen by the axis, then multiplied by scale
+            // and rounded to an integer point for the cycle.
+            return new Cycle(corners.Select(m => m.ProjectToPlane(axis, scale)).Select(n => n.ToScaledPoint(scale)));
         }
 
         //通過展開絞線
@@ -197,7 +197,7 @@ namespace Routing
             // list and the cycle hold the same points.
             if (path.IsClosed2(1e-06))
                 corners.RemoveAt(0);
-            var datLst = corners.Select(m => m.ProjectToPlane(axis, scale)).Select(n => n.ToIntPoint()).ToList();//輪廓資訊集合
+            var datLst = corners.Select(m => m.ProjectToPlane(axis, scale)).Select(n => n.ToScaledPoint(scale)).ToList();//輪廓資訊集合
             return datLst;
         }
 
