@@ -185,10 +185,9 @@ namespace Routing
 				if (bc == SharedKindI.Kind0 )  return GeometryExtensions3.IsWithinRegion(ba, bb, true, 1e-6);
 
                 double scale = 1 / be;
-				// The ring is scaled by the fixed 1e6 while test points use 1/be, so both sit on
-				// the same integer grid only when be is 1e-6; other tolerances compare points and
-				// ring at different scales.
-				Cycle cx = ba.ToProjectedFaces(bc, 1e6);
+				// The ring and the test points are both scaled by 1/be, so they sit on the same
+				// integer grid for any tolerance.
+				Cycle cx = ba.ToProjectedFaces(bc, scale);
 				foreach (var o in bb)
 				{
 					// Each point is projected onto the same plane as the ring before scaling, so
