@@ -314,9 +314,11 @@ namespace Routing
             if (bq == null)
             {
                 // With no sampled coordinates, the result falls back to a single candidate at the
-                // segment anchor, or to none if no anchor exists.
+                // segment anchor, or to none if no anchor exists or no outline is traced there.
                 if (ba?.Anchor == null) return bo;
-                return new List<Transform2> { ba.CreateOutcome(ba.Anchor,0,0) };
+                var bp = ba.CreateOutcome(ba.Anchor,0,0);
+                if (bp == null) return bo;
+                return new List<Transform2> { bp };
             }
 
             bool br = false;
@@ -401,7 +403,7 @@ namespace Routing
             var bf = ba.CreateRouteCandidates(be);
             var bg = new List<Cell2>();
 
-            var bh = ba.Markers.SelectMany(bo => bo.Children).ToList();
+            var bh = ba.Markers?.Where(bo => bo.Children != null).SelectMany(bo => bo.Children).ToList();
 
             var bi = SharedState.Instance.Config.Source.Retry.DelayMs;
 
@@ -417,7 +419,7 @@ namespace Routing
                     bs.Context = br;
                     // Sections that start at a child polyline's start point are kept even if an
                     // edge is blocked.
-                    if (bh.Any(bs.IsAtStartPoint))
+                    if (bh != null && bh.Any(bs.IsAtStartPoint))
                     {
                         bq.Add(br);
                     }

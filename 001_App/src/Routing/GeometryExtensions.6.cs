@@ -131,7 +131,7 @@ namespace Routing
             var candidates = segment.CreateRouteCandidates(table);
             var legs = new List<Cell2>();
 
-            var markerCurves = segment.Markers.SelectMany(group => group.Children).ToList();
+            var markerCurves = segment.Markers.Where(group => group.Children != null).SelectMany(group => group.Children).ToList();
 
             int sectionCount = SharedState.Instance.Config.Source.Layout.SectionCount;
 
@@ -381,7 +381,7 @@ namespace Routing
 
             Table table = SharedState.Instance.Root.Root;
             var candidates = segment.CreateRouteCandidates(table);
-            var markerCurves = segment.Markers.SelectMany(group => group.Children).ToList();
+            var markerCurves = segment.Markers.Where(group => group.Children != null).SelectMany(group => group.Children).ToList();
 
             foreach (var candidate in candidates)
             {
