@@ -34,12 +34,12 @@ namespace Routing
 
         public UnorderedPair(T left, T right)
         {
-            var h1 = RuntimeHelpers.GetHashCode(left);
-            var h2 = RuntimeHelpers.GetHashCode(right);
+            var h1 = EqualityComparer<T>.Default.GetHashCode(left);
+            var h2 = EqualityComparer<T>.Default.GetHashCode(right);
 
-            // Orders by identity hash, then by value hash, so (a, b) and (b, a) store their
+            // Orders by value hash, then by identity hash, so (a, b) and (b, a) store their
             // members in the same order.
-            if (h1 < h2 || (h1 == h2 && !ReferenceEquals(left, right) && left.GetHashCode() < right.GetHashCode()))
+            if (h1 < h2 || (h1 == h2 && RuntimeHelpers.GetHashCode(left) < RuntimeHelpers.GetHashCode(right)))
             {
                 first = left;
                 second = right;
