@@ -828,8 +828,9 @@ namespace SeriesAnalysis
                 }
             }
             // The divisor is the member count. Example: two members with samples 2 and 4 give a
-            // centroid sample of 3.
+            // centroid sample of 3. A group with no members keeps its centroid.
             int l = group.Groups.Count;
+            if (l == 0) return;
             for (int j = 0; j < points.Count; j++)
             {
                 for (int k = 0; k < points[j].Samples.Count; k++)
@@ -1098,7 +1099,7 @@ namespace SeriesAnalysis
         public static PairHolder<List<List<T>>, List<MeasurementSet>> BuildClusterResults<T>(List<T> hosts, List<TrackData> points, List<TrackGroup> groups = null) where T : IRecord
         {
             var matchList = BuildClusters(hosts, points, groups);
-            return new PairHolder<List<List<T>>, List<MeasurementSet>> { First = matchList.First, Second = matchList.Second.Select(a => a.FirstOrDefault()).ToList() };
+            return new PairHolder<List<List<T>>, List<MeasurementSet>> { First = matchList.First, Second = matchList.Second?.Select(a => a.FirstOrDefault()).ToList() };
         }
     }
 }

@@ -884,7 +884,7 @@ namespace Clustering
                 return new Pair<List<List<TRecord>>, List<ClusterGroup>>
                 {
                     First = groups.First,
-                    Second = groups.Second.Select(x => x.FirstOrDefault()).ToList()
+                    Second = groups.Second?.Select(x => x.FirstOrDefault()).ToList()
                 };
             }
         }
@@ -1004,8 +1004,8 @@ namespace Clustering
 						sums[feature].Values[component] += member.MatchedFeatures[feature].Values[component];
 
 			int memberCount = centroid.Members.Count;
-			// With zero members the division is 0 / 0 and the components become NaN. Only the
-			// adaptive path refills empty centroids first.
+			// A centroid with no members keeps its position.
+			if (memberCount == 0) return;
 			for (int feature = 0; feature < sums.Count; feature++)
 				for (int component = 0; component < sums[feature].Values.Count; component++)
 					sums[feature].Values[component] /= memberCount;
