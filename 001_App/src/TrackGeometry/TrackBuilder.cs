@@ -324,6 +324,7 @@ namespace TrackGeometry
 
 			mirrored.Head = pivot;
 			mirrored.Pivot = head;
+			mirrored.Decoration = GeometryFactory.CreateSegment(mirrored.Head.Origin22, mirrored.Pivot.Origin22);
 			return mirrored;
 		}
 
