@@ -22,6 +22,15 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void MassFractionAndMolalityUnitsAreFoundByTheirOptionNames()
+        {
+            // Pattern6 is grams per kilogram and Fill3 moles per kilogram.
+            Assert.Equal(1000.0, 1.0.ConvertMassFractionToNamedUnit("Pattern6"), 6);
+            Assert.Equal(1.0, 1000.0.ConvertMassFractionFromNamedUnit("Pattern6"), 6);
+            Assert.Equal(1000.0, 1.0.ConvertMolalityToNamedUnit("Fill3"), 6);
+        }
+
+        [Fact]
         public void SeriesWeightsAreScaledToSumToOne()
         {
             var nodes = new List<Node> { new Node(), new Node(), new Node() };

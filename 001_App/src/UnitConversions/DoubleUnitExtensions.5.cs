@@ -131,7 +131,7 @@ namespace UnitConversions
             {
                 // Enum.TryParse also accepts numeric text, so a string of digits parses as an enum
                 // value even when no named member has that value.
-                if (Enum.TryParse(UnitMultiSymbol.ToString(), out ParameterId theenum))
+                if (Enum.TryParse(UnitMultiSymbol.ToString(), out PatternType theenum))
                     UnitMultiSymbol = theenum;
                 else
                     UnitMultiSymbol = UnitMultiSymbol.ToString().ToLower();
@@ -437,7 +437,7 @@ namespace UnitConversions
             if (UnitMultiSymbol.ToString() == null) return null;
             if (UnitMultiSymbol.GetType() == typeof(string))
             {
-                if (Enum.TryParse(UnitMultiSymbol.ToString(), out LineStyle theenum))
+                if (Enum.TryParse(UnitMultiSymbol.ToString(), out FillMode theenum))
                     UnitMultiSymbol = theenum;
                 else
                     UnitMultiSymbol = UnitMultiSymbol.ToString().ToLower();
