@@ -310,6 +310,11 @@ namespace Valuation
             {
                 var i = (k.Extent as Loading.PriceQuote);
                 var j = i.Source;
+                if (j is null)
+                {
+                    Diagnostics.Logger.Log(Resources.StringTable.NullQuoteSourceMessage());
+                    return null;
+                }
                 var m_depth = Geometry.Sections.ShapeExtensions.GetBoundingBoxOfShapes(j.Links);
                 // The pivot curve is moved along the direction by the lowest Y of the section
                 // bounds, so it ends on the section's bottom face.
