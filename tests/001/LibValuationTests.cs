@@ -147,6 +147,23 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void AnOrdersSolidStacksItsLayersEachClosedAtItsOwnTop()
+        {
+            var entries = ShapeFactory.CreateEntryList();
+            Entry(entries.Entries, "A", 1, 0.25);
+            Entry(entries.Entries, "B", 1, 0.5);
+            var outline = new Geometry.ConstraintGroup(Square(0, 0, 10), new List<Geometry.Curve2> { Square(2, 2, 2) });
+            var order = new Model.OrderRecord { Origin15 = outline, Target = entries };
+            // Each layer is the outline at its bottom, its two extruded edges and the outline at
+            // its top: the second layer runs from 0.25 to 0.75.
+            var members = ((Geometry.ShapeGroup)SectionExtensions.BuildSolid(order, true)).Members;
+            Assert.Equal(8, members.Count);
+            Assert.All(((Geometry.ConstraintGroup)members[3]).Points, point => Assert.Equal(0.25, point.Z, 9));
+            Assert.All(((Geometry.ConstraintGroup)members[4]).Points, point => Assert.Equal(0.25, point.Z, 9));
+            Assert.All(((Geometry.ConstraintGroup)members[7]).Points, point => Assert.Equal(0.75, point.Z, 9));
+        }
+
+        [Fact]
         public void TheNearestCurveOfABindingIsTheLowestPieceOfItsOutline()
         {
             var corners = new[] { (0, 0, 1), (4, 0, 1), (4, 2, 3), (0, 2, 3), (0, 0, 1) }.Select(c => new Geometry.Vector3D { X = c.Item1, Y = c.Item2, Z = c.Item3 }).ToList();

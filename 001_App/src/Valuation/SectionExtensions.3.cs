@@ -91,13 +91,13 @@ namespace Valuation
                     u.Add(GeometryFactory.CreateOrientedItem(GeometryExtensions2.TranslatePrimitive(v, s), t, true));
                 }
                 // A single extruded edge is used on its own. Several edges are bracketed by
-                // translated copies of Origin15 before and after them.
+                // copies of Origin15 at the layer's bottom and top.
                 if(u.Count() == 1){
                     o.Add((Component)u[0]);
                 }else{
                     o.Add((Component)GeometryExtensions2.TranslateVertex(k.Origin15, s));
                     o.AddRange(u);
-                    o.Add((Component)GeometryExtensions2.TranslateVertex(k.Origin15, t));
+                    o.Add((Component)GeometryExtensions2.TranslateVertex(k.Origin15, new Vector3() {Z = p + q.Weight}));
                 }
                 p += q.Weight;
             }
@@ -372,6 +372,9 @@ namespace Valuation
                 // More than two corners only raises a warning; the chord is still used.
                 if(m == (Polyline)null || m != (Polyline)null && m.Corners.Count() > 2){
                     Logger.Warning(StringTable.PivotCurveTypeText() + k.Pivot.GetType().Name + StringTable.Text166());
+                }
+                if(m == (Polyline)null){
+                    return null;
                 }
             }
             // This vector keeps its length and becomes the extrusion bias for every profile curve.
