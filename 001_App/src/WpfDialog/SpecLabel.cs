@@ -26,8 +26,8 @@ namespace WpfDialog
         }
 
         /// <summary>
-        /// Throws when SpecId is null, even though Equals accepts a null SpecId.
+        /// A null SpecId contributes zero, matching Equals, which accepts a null SpecId.
         /// </summary>
-        public override int GetHashCode() => SpecId.TypeId.GetHashCode() & DisplayName.GetHashCode();
+        public override int GetHashCode() => (SpecId?.TypeId?.GetHashCode() ?? 0) & DisplayName.GetHashCode();
     }
 }
