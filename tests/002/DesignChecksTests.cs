@@ -70,6 +70,19 @@ public class Part002DesignChecksTests
     }
 
     [Fact]
+    public void BuildProfile_joins_the_sloped_and_stacked_runs_of_the_curve_profiles()
+    {
+        // The sloped run leaves the first arc along its tangent, square to the arc's radius.
+        var curve = Assert.IsType<CompositePath>(new EightSteps(0.5, 0.6, 0.6, 0.4, 0.5, 0.3, 0.012, 0.05).BuildProfile());
+        var arc = (Circle)curve.Items[1];
+        var run = (Segment)curve.Items[2];
+        Assert.Equal(0.0, (run.Second - run.First) * (run.First - arc.Frame.Position), 9);
+        // The double curve's lower pass ends on the lower level, one Value5 down.
+        var doubleCurve = Assert.IsType<CompositePath>(new SixValueBlock(1, 1, 0.3, 0.4, 0.012, 0.05).BuildProfile());
+        Assert.Equal(-0.012, ((Segment)doubleCurve.Items.Last()).Second.Z, 9);
+    }
+
+    [Fact]
     public void Summaries_follow_the_runtime_type_of_the_input()
     {
         var assembly = new Geometry.Binding.Assembly { Details = { Switch(), new SixValueBlock(1, 1, 1, 1, 1, 1) } };

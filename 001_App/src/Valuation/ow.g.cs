@@ -79,11 +79,7 @@ namespace Valuation
 			double halfAngle = slope / 2 + Math.PI / 4;
 			double bend = Math.PI / 2 - slope;
 			double radius = section.Value8 + section.Value7 / 2;
-			double tangent = radius / Math.Tan(halfAngle);
-			double hypotenuse = Math.Sqrt(radius * radius + tangent * tangent);
-			double gap = hypotenuse - radius;
-			double shift = tangent / hypotenuse * gap;
-			double setback = tangent - shift;
+			double setback = radius / Math.Tan(halfAngle);
 
 			Vector3D p1 = new Vector3D { X = section.Value1 - setback };
 			Vector3D c1 = p1 + new Vector3 { Y = -radius };

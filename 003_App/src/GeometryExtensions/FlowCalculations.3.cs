@@ -132,19 +132,11 @@ namespace GeometryExtensions
             double sweep = Math.PI / 2.0 - slope;
             double radius = profile.Coefficient8 + profile.Coefficient7 / 2.0;
             // Distance from the sharp corner to each point where the arc meets a straight: radius
-            // divided by tan of half the corner angle.
-            double tangent = radius / Math.Tan(bisector);
-            double distance = Math.Sqrt(radius * radius + tangent * tangent);
-            // How far the arc's midpoint lies from the sharp corner.
-            double excess = distance - radius;
-            double projection = tangent / distance * excess;
-            // Horizontal distance from where the arc meets the straight to the arc's midpoint.
-            // With Coefficient6 = 0 the corners are square: tangent equals radius, and shift is
-            // radius / √2, about 7.07 for a radius of 10.
-            double shift = tangent - projection;
+            // divided by tan of half the corner angle. With Coefficient6 = 0 the corners are
+            // square and shift equals the radius.
+            double shift = radius / Math.Tan(bisector);
 
-            // point1 is set back by shift so that the midpoint of the first rounded corner falls
-            // at X = Coefficient1.
+            // point1 is set back by shift from the first sharp corner, at X = Coefficient1.
             Point2 point1 = new Point2 { X = profile.Coefficient1 - shift };
             Point2 point2 = point1 + new Vector { Y = -radius };
             // point1 is turned about point2 by the turn angle. point2 lies radius below point1, so
@@ -153,13 +145,13 @@ namespace GeometryExtensions
             Point2 point4 = new Point2 { X = profile.Coefficient1 + profile.Coefficient6 + shift, Y = -depth };
             Point2 point5 = new Point2 { X = point4.X, Y = point4.Y + radius };
             Point2 point6 = CurveExtensions2.Rotate(point4, point5, Vector.UnitZ, -sweep);
-            // The bottom straight is Coefficient3 - 2·shift long, so the midpoints of the two
+            // The bottom straight is Coefficient3 - 2·shift long, so the sharp corners of the two
             // bottom arcs are Coefficient3 apart, the first at X = Coefficient1 + Coefficient6.
             Point2 point7 = new Point2 { X = point4.X + profile.Coefficient3 - 2.0 * shift, Y = point4.Y };
             Point2 point8 = new Point2 { X = point7.X, Y = point7.Y + radius };
             Point2 point9 = CurveExtensions2.Rotate(point7, point8, Vector.UnitZ, sweep);
-            // The midpoint of this corner falls at X = Coefficient1 + Coefficient3 +
-            // 2·Coefficient6, mirroring the left side.
+            // This sharp corner falls at X = Coefficient1 + Coefficient3 + 2·Coefficient6,
+            // mirroring the left side.
             Point2 point10 = new Point2 { X = profile.Coefficient1 + profile.Coefficient3 + profile.Coefficient6 * 2.0 + shift };
             Point2 point11 = new Point2 { X = point10.X, Y = point10.Y - radius };
             Point2 point12 = CurveExtensions2.Rotate(point10, point11, Vector.UnitZ, sweep);
@@ -172,7 +164,7 @@ namespace GeometryExtensions
             Circle curve6 = CurveFactory.CreateArc(point8, point7, point9, 1E-06);
             Segment curve7 = new Segment { Start = point9, End = point12 };
             Circle curve8 = CurveFactory.CreateArc(point11, point12, point10, 1E-06);
-            // Measured from the midpoint of the last arc, this straight is Coefficient5 long.
+            // Measured from the last sharp corner, this straight is Coefficient5 long.
             Segment curve9 = new Segment { Start = point10, End = point10 + new Vector { X = profile.Coefficient5 - shift } };
 
             return new Path2 { Curves = new List<Curve3> { curve1, curve2, curve3, curve4, curve5, curve6, curve7, curve8, curve9 } };

@@ -124,14 +124,10 @@ namespace Design.Checks
             double halfAngle = slope / 2d + Math.PI / 4;
             double sweep = Math.PI / 2 - slope;
             double f = p.Eighth + p.Seventh / 2d;
-            // Worked example: with Sixth = height, slope = π/4, halfAngle = 3π/8 and sweep = π/4.
-            // With f = 10, tangent ≈ 4.142, hypotenuse ≈ 10.824, gap ≈ 0.824, reduction ≈ 0.315
-            // and shift ≈ 3.827.
-            double tangent = f / Math.Tan(halfAngle);
-            double hypotenuse = Math.Sqrt(f * f + tangent * tangent);
-            double gap = hypotenuse - f;
-            double reduction = tangent / hypotenuse * gap;
-            double shift = tangent - reduction;
+            // shift is the tangent length f·tan(sweep/2) from each corner to its arc. Worked
+            // example: with Sixth = height, slope = π/4, halfAngle = 3π/8 and sweep = π/4. With
+            // f = 10, shift ≈ 4.142.
+            double shift = f / Math.Tan(halfAngle);
 
             Point2D p0 = new Point2D() { X = p.First - shift };
             Point2D p1 = p0 + new Vector3 { Y = -f };
@@ -345,9 +341,9 @@ namespace Design.Checks
             // p14 is p3 moved down by Value5 and then turned 45° about p2. Its arc is centred on
             // p2 at the lower level, so both copies of the bend share one axis.
             Point2D p14 = CurveBuilder.Rotate(CurveBuilder.Translate(p3, new Vector3 { Z = -p.Value5 }), p2, Vector3.UnitZ, Math.PI / 4);
-            // p15 is built along X and the segment is rotated 45° afterwards. Its Z step is
-            // applied again on top of the Z of p14.
-            Point2D p15 = p14 + new Vector3 { X = -p.Value4 + p.Value6 + p.Value5, Z = -p.Value5 };
+            // p15 is built along X and the segment is rotated 45° afterwards. It keeps the Z of
+            // p14.
+            Point2D p15 = p14 + new Vector3 { X = -p.Value4 + p.Value6 + p.Value5 };
 
             CompositePath doubleCurve = new CompositePath
             {

@@ -23,14 +23,9 @@ namespace Design.Checks
             var sweep = 1.5707963267948966 - slope;
             // Radius along the centreline of the plate: inner bend radius plus half the thickness.
             var radius = k.BendRadius + k.Thickness / 2.0;
-            var tangent = radius / System.Math.Tan(halfAngle);
-            var diagonal = System.Math.Sqrt(radius * radius + tangent * tangent);
-            // Excess, projection and setback together give how far the tangent point sits back
-            // from the corner along the flat. For example, radius 5 and tangent 5: diagonal ≈
-            // 7.071, excess ≈ 2.071, projection ≈ 1.464, setback ≈ 3.536.
-            var excess = diagonal - radius;
-            var projection = tangent / diagonal * excess;
-            var setback = tangent - projection;
+            // The tangent length, radius / tan(halfAngle), is how far the tangent point sits back
+            // from the corner along the flat. For example, radius 5 with slope 0 gives 5.
+            var setback = radius / System.Math.Tan(halfAngle);
             Point2D firstStart = new Point2D
             {
                 X = k.StartLength - setback
