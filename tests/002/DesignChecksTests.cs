@@ -83,6 +83,21 @@ public class Part002DesignChecksTests
     }
 
     [Fact]
+    public void BuildProfile_gives_helical_profiles_whose_turns_join()
+    {
+        // Two whole turns of pitch 0.1: each turn drops 0.1 and starts where the last one ended.
+        var loop = Assert.IsType<CompositePath>(new FiveValueBlock(1, 0.1, 2, 0.012, 0).BuildProfile());
+        var turns = loop.Items.Cast<PairGroup>().ToList();
+        Assert.Equal(2, turns.Count);
+        Assert.Equal(-0.1, turns[0].Points.Last().Z - turns[0].Points.First().Z, 9);
+        Assert.Equal(0.0, DynamicBindingCache.Distance(turns[0].Points.Last(), turns[1].Points.First()), 9);
+        // The sampled piece of the circular arc drops Value3 and meets the lowered first piece.
+        var arc = Assert.IsType<CompositePath>(new FourValueBlock(1, 1, 0.1, 0).BuildProfile());
+        var sampled = (PairGroup)arc.Items[1];
+        Assert.Equal(0.0, DynamicBindingCache.Distance(sampled.Points.Last(), Ends(arc.Items[2]).Start), 9);
+    }
+
+    [Fact]
     public void Summaries_follow_the_runtime_type_of_the_input()
     {
         var assembly = new Geometry.Binding.Assembly { Details = { Switch(), new SixValueBlock(1, 1, 1, 1, 1, 1) } };

@@ -171,8 +171,8 @@ namespace Design.Checks
             List<Detail> q = CurveBuilder.Split(new Ray() { Origin = n, Direction = Vector3.UnitZ, Scale = m }, new List<Point2D> { o, p }, 1e-06);//intersection
             Detail r = q[0];
             Detail s = q[1];
-            // Sampled with 100 divisions and dropping −Value3 per radian. The last item is the
-            // first piece moved down by Value3.
+            // Sampled with 100 divisions and dropping Value3 from its start to its end. The last
+            // item is the first piece moved down by Value3.
             PairGroup t = s.SampleCurve(100, -k.Value3);//discretization with 100 divisions
             return new CompositePath()
             {
@@ -279,8 +279,8 @@ namespace Design.Checks
         }
         /// <summary>
         /// Samples l + 1 points at angles evenly spread from 0 to 2π inclusive, so the first and
-        /// last angle coincide. Each point is raised in Z by angle × m. For example, l = 4 gives
-        /// angles 0, π/2, π, 3π/2, 2π, and a total Z shift of 2π·m over the run. l = 0 divides by
+        /// last angle coincide. Each point is raised in Z by angle / 2π × m. For example, l = 4 gives
+        /// angles 0, π/2, π, 3π/2, 2π, and a total Z shift of m over the run. l = 0 divides by
         /// zero.
         /// </summary>
         private static PairGroup SampleCurve(this Detail k, int l, double m)
@@ -289,7 +289,7 @@ namespace Design.Checks
             List<Point2D> o = new List<Point2D>();
             foreach (double q in n)
             {
-                o.Add(DynamicBindingCache.PointAt(k, q) + new Vector3() { Z = q * m });
+                o.Add(DynamicBindingCache.PointAt(k, q) + new Vector3() { Z = q / (Math.PI * 2) * m });
             }
             return new PairGroup() { Points = o };
         }
