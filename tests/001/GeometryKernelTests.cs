@@ -45,6 +45,40 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void AHorizontalPlaneIsBoundedAtItsHeightAndUnboundedAcrossIt()
+        {
+            BoundingBox box = GeometryExtensions3.DynamicBounds(new Pose { Location = P(1, 2, 5), Normal = Vector3.UnitZ });
+
+            Assert.Equal(5.0, box.Min.Z, 9);
+            Assert.Equal(5.0, box.Max.Z, 9);
+            Assert.Equal(-double.MaxValue, box.Min.X);
+            Assert.Equal(double.MaxValue, box.Max.Y);
+        }
+
+        [Fact]
+        public void CopiedTransformMovesPointsLikeTheOriginal()
+        {
+            var move = GeometryFactory.TranslationMatrix(new Vector3 { X = 10, Y = 0, Z = 5 });
+            var copy = GeometryExtensions2.CopyTransform(move);
+
+            Assert.Equal(move.Elements.Cast<double>(), copy.Elements.Cast<double>());
+            Vector3D moved = GeometryExtensions2.TransformBy(P(1, 2, 3), copy);
+            Assert.Equal(11.0, moved.X, 9);
+            Assert.Equal(2.0, moved.Y, 9);
+            Assert.Equal(8.0, moved.Z, 9);
+        }
+
+        [Fact]
+        public void AScaledIdentityHasItsScaleAsEveryEigenvalue()
+        {
+            var scaled = new Matrix4x4 { Elements = new double[,] { { 2, 0, 0 }, { 0, 2, 0 }, { 0, 0, 2 } } };
+
+            double[] eigenvalues = GeometryExtensions.Eigenvalues(scaled);
+            Assert.Equal(3, eigenvalues.Length);
+            Assert.All(eigenvalues, value => Assert.Equal(2.0, value, 9));
+        }
+
+        [Fact]
         public void OverlappingOutlinesIntersectToTheirCommonRegion()
         {
             // Two 2x2 squares offset by (1, 1) share a 1x1 square.

@@ -49,8 +49,13 @@ namespace Analysis
                 Logger.WriteLine(Resources.StringTable.ExpandContainerNullText());
                 return null;
             }
-            // The dynamic call resolves at run time to the overload for the runtime type, such as
-            // Order or Shipment.
+            // The dynamic call resolves at run time to the overload for the runtime type, Order or
+            // Shipment; any other type is logged and gives null.
+            if (!(aa is App.Models4.Order || aa is App.Models4.Shipment))
+            {
+                Logger.WriteLine(Resources.StringTable.UnsupportedTypeText() + aa.GetType());
+                return null;
+            }
             return ExpandToPoints((dynamic)aa);
         }
         public static List<App.Models4.Record> SelectUncoveredLanes(this App.Models4.Order aa, List<App.Models4.Order> ab)
@@ -195,8 +200,13 @@ namespace Analysis
                 // A value of -1 marks null input, so callers can tell it apart from a zero length.
                 return -1;
             }
-            // The dynamic call resolves at run time to the overload for the runtime type. A type
-            // with no matching overload would send it back to this method.
+            // The dynamic call resolves at run time to the overload for the runtime type, Order or
+            // Shipment; any other type is logged and gives -1.
+            if (!(aa is App.Models4.Order || aa is App.Models4.Shipment))
+            {
+                Logger.WriteLine(Resources.StringTable.UnsupportedTypeText() + aa.GetType());
+                return -1;
+            }
             return GetLength((dynamic)aa);
         }
         public static double GetLength(this App.Models4.Order aa)
@@ -307,10 +317,11 @@ namespace Analysis
             af = App.Geometry.GeometryExtensions3.GetVertices(aa, 0.000001, 0.000001);
             bool ah = false;
             Geometry.Matrix4x4 ai = null;
-            // When every vertex has the same X, the outline lies in a constant-X plane. The
-            // polyline is rotated about the X axis through its centroid, and the normal ray is
-            // rebuilt, so the left-of-segment test below gets a usable orientation.
-            if (af.Min(a => a.X) == af.Max(a => a.X))
+            // When every vertex has the same Z, the outline is horizontal: its normal ray is
+            // vertical and the heights below cannot tell the vertices apart. The polyline is
+            // rotated about the X axis through its centroid, and the normal ray is rebuilt, so the
+            // left-of-segment test below gets a usable orientation.
+            if (af.Min(a => a.Z) == af.Max(a => a.Z))
             {
                 ai = App.Geometry.GeometryFactory.RotationAboutAxis(App.Geometry.GeometryExtensions3.PolyhedronCentroid(aa, 0.000001), new Geometry.Vector3() { X = 1, Y = 0, Z = 0 }, 1.5708);
                 aa = App.Geometry.GeometryExtensions2.TransformBy(aa, ai);
