@@ -36,9 +36,6 @@ namespace Routing
             public void AddSegments(Polyline edge) => Results.AddRange(GeometryExtensions3.SamplePoints(edge));
         }
 
-        /// <summary>The grid point of a point flattened by ProjectToPlane, at the grid's default scale.</summary>
-        public static IntPoint ToIntPoint(this Vector3D point) => ToScaledPoint(point, 1000000.0);
-
         /// <summary>A grid point scaled back (the inverse of ToScaledPoint): plane coordinates, Z = 0.</summary>
         public static Vector3D ToVector3D(this IntPoint point, double scale) => new Vector3D { X = point.X / scale, Y = point.Y / scale, Z = 0 };
 
