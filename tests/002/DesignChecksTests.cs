@@ -40,6 +40,11 @@ public class Part002DesignChecksTests
         Assert.True(hook.IsLoadValid());
         hook.Fifth = 0.45;
         Assert.False(hook.IsLoadValid());
+        // The shifted corner's rule fails a difference of squares above 0.001 either way.
+        var corner = new ConsistencyInput { First = 0.5, Second = 0.562, Third = 0.7, Fourth = 0.512, Fifth = 0.3, Sixth = 0.012, Seventh = 0.05 };
+        Assert.True(corner.IsLoadValid());
+        corner.Fifth = 0.45;
+        Assert.False(corner.IsLoadValid());
     }
 
     [Fact]

@@ -473,9 +473,9 @@ namespace Design.Checks
 
 		private static bool IsAngleConsistent(this ConsistencyInput k)
 		{
-			// There is no Math.Abs here, so only a positive difference above 0.001 fails. A
-			// negative difference of any size passes this step.
-			if (Math.Pow(k.Second - k.Seventh - k.Sixth, 2.0) - Math.Pow(k.Fifth, 2.0) - Math.Pow(k.Fourth - 2.0 * k.Seventh - k.Sixth, 2.0) > 0.001)
+			// The difference is taken as an absolute value, so a difference above 0.001 in either
+			// direction fails this step.
+			if (Math.Abs(Math.Pow(k.Second - k.Seventh - k.Sixth, 2.0) - Math.Pow(k.Fifth, 2.0) - Math.Pow(k.Fourth - 2.0 * k.Seventh - k.Sixth, 2.0)) > 0.001)
 			{
 				Logger.LogError(Messages.akp());
 				return false;
