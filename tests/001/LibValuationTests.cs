@@ -147,6 +147,15 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void MergingByTypeKeepsEveryIncomingLinkOfATypeTheNodeHad()
+        {
+            var node = new App.Graph2.Node { Links = new List<App.Graph2.Element2> { new Model.Offsets.WeightOptions(), new Model.Offsets.ScaleOptions() } };
+            var source = new App.Graph2.Node { Links = new List<App.Graph2.Element2> { new Model.Offsets.WeightOptions(), new Model.Offsets.WeightOptions() } };
+            var merged = Measurement.Aggregation.SeriesExtensions.MergeWith(node, source, true, false);
+            Assert.Equal(new[] { node.Links[1], source.Links[0], source.Links[1] }, merged.Links);
+        }
+
+        [Fact]
         public void AnOrdersSolidStacksItsLayersEachClosedAtItsOwnTop()
         {
             var entries = ShapeFactory.CreateEntryList();

@@ -115,8 +115,8 @@ namespace Aggregation
             }
 
             // Supplement keeps one output per input in order, so aa[i] pairs with Holdings[i]. If
-            // it returned null, ToList would throw.
-            var aa = Supplement(portfolio.Holdings.Select(cc => cc.Source), sources, overwrite, byNamespace).ToList();
+            // it returns null, an empty list is used instead.
+            var aa = Supplement(portfolio.Holdings.Select(cc => cc.Source), sources, overwrite, byNamespace)?.ToList() ?? new List<Holding>();
             List<OscillatorSettings> bb = new List<OscillatorSettings>();
             for (int i = 0; i < aa.Count; i++)
             {
@@ -191,7 +191,7 @@ namespace Aggregation
                     if (overwrite)
                     {
                         //** _Override優先のときは、一回消してから、入れる
-                        if (cct.Contains(ccg) == true) cc.Entries.RemoveAll(x => x.GetType() == ccg);    // 被ったものは消す
+                        if (cct.RemoveAll(t => t == ccg) > 0) cc.Entries.RemoveAll(x => x.GetType() == ccg);    // 被ったものは消す
                         cc.Entries.Add(ccc);
                     }
                     //** _Override無視のときは、被りさえしなければそのまま入れる
@@ -214,7 +214,7 @@ namespace Aggregation
                     if (overwrite)
                     {
                         //** _Override優先のときは、一回消してから、入れる
-                        if (cct.Contains(ccgg) == true) cc.Entries.RemoveAll(x => x.GetType().Namespace == ccgg);    // 被ったものは消す
+                        if (cct.Remove(ccgg)) cc.Entries.RemoveAll(x => x.GetType().Namespace == ccgg);    // 被ったものは消す
                         cc.Entries.Add(ccc);
                     }
                     //** _Override無視のときは、被りさえしなければそのまま入れる

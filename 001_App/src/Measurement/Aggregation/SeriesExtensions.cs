@@ -129,16 +129,16 @@ namespace Measurement.Aggregation
             else if (Overwrite && !double.IsNaN(n.Weight)) d.Weight = n.Weight;
             if (!ProductsAreNamespaced)
             {
-                // The existing types are read from m, not from d, so several items of one type in
-                // n all survive overwriting: the first removes the old ones and the later ones
-                // only add.
+                // The existing types are read from m, and a type leaves that list once its old
+                // links are removed, so several items of one type in n all survive overwriting:
+                // the first removes the old ones and the later ones only add.
                 var existingtypes = m.Links.Select(x => x.GetType()).ToList();
                 foreach (var item in n.Links)
                 {
                     var t = item.GetType();
                     if (Overwrite)
                     {
-                        if (existingtypes.Contains(t))
+                        if (existingtypes.RemoveAll(x => x == t) > 0)
                         {
                             d.Links.RemoveAll(x => x.GetType() == t);
                         }
