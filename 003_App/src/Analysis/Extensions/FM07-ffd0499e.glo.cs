@@ -165,7 +165,7 @@ namespace Analysis.Extensions
 
         public static App.Portfolio.HoldingSet ResolveJoint(this Models.Container af)
         {
-            if (af.ReportIfNull(StringTable.CallerContext(), StringTable.GetString1())&& af.Panel.ReportIfNull(StringTable.CallerContext(), StringTable.GetString1())&& af.Connector.ReportIfNull(StringTable.CallerContext(), StringTable.GetString1())) return null;
+            if (af.ReportIfNull(StringTable.CallerContext(), StringTable.GetString1())|| af.Panel.ReportIfNull(StringTable.CallerContext(), StringTable.GetString1())|| af.Connector.ReportIfNull(StringTable.CallerContext(), StringTable.GetString1())) return null;
 
             List<Primitives.DataSource> ag = new List<Primitives.DataSource>() { af.Panel, af.Connector };
 
