@@ -19,7 +19,7 @@ namespace Analysis.Extensions
         public int GetHashCode(Records.IRecord a)
         {
             if (a is null) return 0;
-            return SectionProperties2.GetKey(a).GetHashCode();
+            return SectionProperties2.GetKey(a)?.GetHashCode() ?? 0;
         }
     }
 }
