@@ -363,9 +363,9 @@ namespace Analysis.Extensions
                 if (geomNumIdx == null || geomNumIdx.Count == 0)
                 {
                     geomNumIdx = new List<int> ();
-                    // When no indices are given, the default list is 0 up to Nodes.Count - 2. For
-                    // example, with 5 nodes the checked indices are 0, 1, 2 and 3.
-                    geomNumIdx.AddRange (Enumerable.Range (0, tts.Nodes.Count - 1));
+                    // When no indices are given, the default list is 0 up to Nodes.Count - 1. For
+                    // example, with 5 nodes the checked indices are 0, 1, 2, 3 and 4.
+                    geomNumIdx.AddRange (Enumerable.Range (0, tts.Nodes.Count));
                 }
                 else if (containC && tts.Nodes.Count - 1 < geomNumIdx.Max ())
                 {
