@@ -126,7 +126,7 @@ namespace Geometry4
       // levels. Levels that are not Charge are ignored.
       if (placements.Any(placement => placement.Anchor != null))
       {
-        double clearance = Math.Max(parameters.Source.Weight, placements.Select(placement => placement.Anchor).OfType<App.Portfolio.Charge>().Max(charge => charge.Amount));
+        double clearance = Math.Max(parameters.Source.Weight, placements.Select(placement => placement.Anchor).OfType<App.Portfolio.Charge>().Select(charge => charge.Amount).DefaultIfEmpty(parameters.Source.Weight).Max());
         primaryOffset = clearance;
         secondaryOffset = clearance;
       }

@@ -76,7 +76,7 @@ namespace Analysis.Extensions
             {
                 // The offset starts from the larger of the model width and the largest fixed
                 // quantity among the styles, so a style never shrinks it below the width.
-                double pipeExtendDiameter = Math.Max(af.Model.Width, aj.Select(f => f.Style).OfType<FixedAmount>().Max(f => f.Quantity));
+                double pipeExtendDiameter = Math.Max(af.Model.Width, aj.Select(f => f.Style).OfType<FixedAmount>().Select(f => (double)f.Quantity).DefaultIfEmpty(af.Model.Width).Max());
                 ak = pipeExtendDiameter;
                 al = pipeExtendDiameter;
             }
