@@ -314,14 +314,15 @@ namespace Analysis.Extensions
         private static List<Curve3> CollectSamples(IEnumerable<Curve3> aG, Vector bG, bool dG, Bounds eG = null, int gG = 1,
             bool fG = true)
         {
-            // _Count and the returned columns are not used by the result.
+            // Each curve is divided into _Count parts for the markers; the returned columns are
+            // not used by the result.
             var _Count = fG ? 5 : 7;
 
             var _LineGroup = new List<Curve3>();
 
             _LineGroup =
-                SampleAlongPath(aG.SelectMany(q => q), bG, dG, out Vector[] _Columns, eG, gG, fG);
-            // When fG is set the input curves themselves are appended after the markers.
+                SampleAlongPath(aG.SelectMany(q => q.Divide(_Count)), bG, dG, out Vector[] _Columns, eG, gG, fG);
+            // When fG is set the parts of the input curves are appended after the markers.
             if (fG)
                 _LineGroup.AddRange(aG.SelectMany(q => q));
 
