@@ -150,7 +150,7 @@ namespace Analysis.Extensions
         public static double ComputeArea(this Port port)
         {
             if (!ReportIfNull(port, StringTable.GetString1(), StringTable.AreaCaller()))
-                return GeometryExtensions3.Perimeter(port.Scope, 1e-06);
+                return GeometryExtensions3.Area(port.Scope, 1e-06);
             return 0d;
         }
 
