@@ -76,6 +76,16 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void AnOpeningWithOnlyASenderLoadTakesItsWholeOutlineFromIt()
+        {
+            var loads = Valuation.ShapeFactory.CreateEntryList();
+            loads.Entries.Add(Valuation.ShapeFactory.CreateSample("A", new App.Graph2.Node { Description = "A" }, 0.5));
+            var opening = new Shipment { Items = ShapeConversions.ToUnits(new Polyline { Corners = new List<Vector3D> { P(0, 0), P(2, 0), P(2, 2), P(0, 2), P(0, 0) } }), Sender = loads };
+            var result = opening.ToGeometry();
+            Assert.Equal(1.0, Assert.Single(result.Weights), 9);
+        }
+
+        [Fact]
         public void OrdersAndGroupsAreFilteredOnlyByTheKindsThatCarryTheField()
         {
             var orders = new List<Order> { new Order { Name = "A" }, new NamedOrder { Name = "A" }, new LevelledOrder { Name = "A", Elevation = 3 }, new LevelledOrder { Elevation = 3.0000001 } };

@@ -376,6 +376,8 @@ namespace Analysis
                 }
 
             }
+            // Without a Receiver the whole outline area is weighted by the Sender value.
+            else ae = ((Contour)ToPolyline(aa)).Area(1e-06) * aa.Sender.ConvertKQToDouble();
 
             // A boundary is only added when its value exceeds 1e-06. Sender is added before
             // Receiver, and each weight is pushed right after its curve so the two lists keep the

@@ -143,9 +143,9 @@ namespace Analysis.Filters {
             if (holding.Entries.Where(e => e.Role == Candidate.RoleKind.Required).FirstOrDefault() == null) return false;
             if (holding.Entries.Where(e => e.Role == Candidate.RoleKind.Direct).FirstOrDefault() != null) return true;
             if (holding.Entries.Where(e => e.Role == Candidate.RoleKind.Optional).FirstOrDefault() == null) return false;
-            // First() throws when no Profile entry exists, and the cast gives null when that entry
-            // is not ExtendedProfileParameters.
-            return (holding.Entries.Where(e => e.Role == Candidate.RoleKind.Profile).First() as ExtendedProfileParameters).Kappa > 0;
+            // The result is false when no Profile entry exists or when that entry is not
+            // ExtendedProfileParameters.
+            return (holding.Entries.Where(e => e.Role == Candidate.RoleKind.Profile).FirstOrDefault() as ExtendedProfileParameters)?.Kappa > 0;
         }
 
         public static bool HasMatchingEdges(this WeightedPoint point) {
@@ -331,11 +331,11 @@ namespace Analysis.Filters {
                     // the remaining outline area. Both are scaled by their own ToWeight. Header is
                     // read here even when it may be null.
                     footerWeight = extraArea * batch.Footer.ToWeight();
-                    // Without extra shelves, headerWeight stays 0, so a header plan added below
-                    // carries zero weight.
+                    // Without extra shelves the footer covers the whole outline, so a header plan
+                    // added below carries zero weight unless there is no footer.
                     headerWeight = (GeometryExtensions3.Area((Curve2)batch.GetOutline(), 0.000001) - extraArea) * batch.Header.ToWeight();
                 } else footerWeight = GeometryExtensions3.Area((Curve2)batch.GetOutline(), 0.000001) * batch.Footer.ToWeight();
-            }
+            } else headerWeight = GeometryExtensions3.Area((Curve2)batch.GetOutline(), 0.000001) * batch.Header.ToWeight();
             // Layers whose ToWeight is at or below 1e-6 are left out of the blend.
             if (batch.Header != null && batch.Header.ToWeight() > 0.000001) {
                 plans.Add(batch.Header.ToPlanDynamic());
