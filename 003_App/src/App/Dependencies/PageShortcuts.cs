@@ -115,7 +115,7 @@ namespace App.Dependencies
             // Entries added before any Attach are discarded, since there is no popup yet to hold
             // them.
             if (sender != null)
-                sender.Entries.AddRange(entries);
+                allEntries.AddRange(entries);
         }
 
         /// <summary>
