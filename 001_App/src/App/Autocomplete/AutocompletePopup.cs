@@ -95,8 +95,8 @@ namespace App.Autocomplete
             // each time.
             Popup.Unloaded += Unload;
             TextBox.Text = StringTable.Text010();
-            // Clears rows left from the previous search before the popup reopens.
-            Children.Children.Clear();
+            // Rebuilds the rows for the current text before the popup reopens.
+            ShowCandidates(DiffExtensions.SearchRanked(Candidates, TextBox.Text, MaxResults, AllowFuzzyMatch));
 
             Popup.IsOpen = true;
             TextBox.Focus();
@@ -184,6 +184,7 @@ namespace App.Autocomplete
 
             Children.Children.Clear();
             Children.RowDefinitions.Clear();
+            Children.ColumnDefinitions.Clear();
             if (matches.Count == 0)
             {
                 var label = new Label
@@ -198,8 +199,7 @@ namespace App.Autocomplete
             }
             else
             {
-                // Adds an image column and a name column; these are added on every non-empty
-                // search and never cleared, so the column count keeps growing.
+                // Adds an image column and a name column; they are cleared with the rows above.
                 Children.ColumnDefinitions.Add(new ColumnDefinition());
                 Children.ColumnDefinitions.Add(new ColumnDefinition());
             }

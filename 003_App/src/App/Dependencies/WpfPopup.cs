@@ -161,8 +161,8 @@ namespace App.Dependencies
 			});
 			searchBox.Text = StringTable.GetString0();
 
-			// Remove all child controls
-			resultsGrid.Children.Clear();
+			// Rebuild the results for the current text
+			ShowResults(ApiScanner.SearchRanked(Entries, searchBox.Text, MaxItems, ExactMatch));
 
 			// Show the pop-up
 			popup.IsOpen = true;
@@ -179,6 +179,7 @@ namespace App.Dependencies
 			// Reset the form
 			resultsGrid.Children.Clear();
 			resultsGrid.RowDefinitions.Clear();
+			resultsGrid.ColumnDefinitions.Clear();
 
 			// If there are no results, show that.
 			if (results.Count == 0)
@@ -195,8 +196,7 @@ namespace App.Dependencies
 			}
 			else // only create columns if there are results to show
 			{
-				// Each non-empty search adds two more columns, because ColumnDefinitions are never
-				// cleared.
+				// Each non-empty search adds two columns; they are cleared with the form above.
 				resultsGrid.ColumnDefinitions.Add(new ColumnDefinition()); // Thumbnail
 				resultsGrid.ColumnDefinitions.Add(new ColumnDefinition()); // Name
 			}
