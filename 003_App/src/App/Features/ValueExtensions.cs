@@ -45,6 +45,8 @@ namespace App.Features
         {
         }
 
+        private static void AssignValue(this StringListSetting a, object b) => AssignValue<object>(a, b);
+
         /// <summary>
         /// Copies only between objects of exactly the same type; a type mismatch returns silently.
         /// </summary>
