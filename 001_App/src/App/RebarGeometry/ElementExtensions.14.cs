@@ -32,9 +32,9 @@ namespace App.RebarGeometry
 
         public static bool IsCropActive(this View view)
         {
-            // The crop counts as active if either the view flag or the parameter value is 1. If
-            // that parameter is absent, the call throws.
-            return view.CropBoxActive || view.get_Parameter(CropActiveParameter).AsInteger() == 1;
+            // The crop counts as active if either the view flag or the parameter value is 1. A
+            // missing parameter counts as inactive.
+            return view.CropBoxActive || view.get_Parameter(CropActiveParameter)?.AsInteger() == 1;
         }
 
         /// <summary>
@@ -388,6 +388,7 @@ namespace App.RebarGeometry
             double scale = blocks.Select(DelegateCache.Instance.MeasureMatrixScale).Max();
             Vector3 margin = new Vector3 { X = scale, Y = scale, Z = scale } * 5d;
             collector.Other = GeometryExtensions3.BoundsOfBoxes(points);
+            if (collector.Other == null) return new List<BoundingBox>();
             // The corners are padded outward first and then projected onto the profile plane, so
             // the padding is applied before the depth is flattened.
             Vector3D lower = GeometryExtensions2.ProjectPointOntoPlane(collector.Other.Min - margin, pose);

@@ -629,9 +629,9 @@ namespace App.RebarGeometry
                 }
             }
 
-            // If no dependent callout was found and no view matched the name, the manager is still
-            // null here and the call throws; a dependent that is not a View fails the same way one
-            // step earlier.
+            // If no dependent callout was found and no view matched the name, there is no manager
+            // and no outline is returned; a dependent that is not a View throws one step earlier.
+            if (regionShapeManager == null) return null;
             loopList = regionShapeManager.GetCropShape();
             // Only the first crop loop is converted, so a split crop region gives only its first
             // piece; an empty shape returns null.

@@ -63,6 +63,7 @@ namespace App.Geometry
             // of 2 gives a border of 10 each way. Max throws if the scale list is empty.
             var border = new Vector() { X = largestSize, Y = largestSize, Z = largestSize } * 5;
             var expanded = GeometryExtensions3.BoundingBox(points);
+            if (expanded == null) return new List<BoundingBox>();
             // Both padded corners are projected onto the view's projection line before re-boxing,
             // so the result lies in the view plane rather than being a raw padded box.
             var expandedMin = CurveExtensions2.ProjectPointOntoLine(expanded.Min - border, projectionLine);
@@ -102,9 +103,8 @@ namespace App.Geometry
                     // use the recorded target view name to locate its corresponding view
                     string targetName = element.get_Parameter((DB.BuiltInParameter)(-1005112L))?.AsString();
                     // The fallback looks the target view up by its recorded name; a name missing
-                    // from the dictionary leaves no dependent view, and shapeManager then stays
-                    // null when the crop shape is read.
-                    if (viewsByName.TryGetValue(targetName, out var targetView)) dependentIds.Add(targetView.Id);
+                    // from the dictionary leaves no dependent view, and no outline is returned.
+                    if (targetName != null && viewsByName.TryGetValue(targetName, out var targetView)) dependentIds.Add(targetView.Id);
                 }
 
                 // exits at the first reference callout shape manager in the list
@@ -120,6 +120,7 @@ namespace App.Geometry
                 }
             }
             // query for the callout/crop extents
+            if (shapeManager == null) return null;
             var cropShape = shapeManager.GetCropShape();
 
             // since reference callouts cannot have multiple borders (and consequently multiple curve loops),
@@ -257,9 +258,9 @@ namespace App.Geometry
         }
 
         /// <summary>
-        /// Unlike HasAnnotationCrop, this reads the parameter without a null check.
+        /// A missing annotation-crop parameter counts as inactive.
         /// </summary>
-        public static bool HasActiveCropBox(this DB.View view) => view.CropBoxActive || view.get_Parameter((DB.BuiltInParameter)(-1005094L)).AsInteger() == 1;
+        public static bool HasActiveCropBox(this DB.View view) => view.CropBoxActive || view.get_Parameter((DB.BuiltInParameter)(-1005094L))?.AsInteger() == 1;
 
         public static DB.View GetOwnerView(this DB.Element element)
         {
