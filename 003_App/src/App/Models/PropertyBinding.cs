@@ -21,8 +21,8 @@ namespace App.Models
         public bool IsDirty
         {
             get { return selected; }
-            // The event names IsSelected, so bindings on IsDirty are not refreshed by it.
-            set { selected = value; OnPropertyChanged("IsSelected"); }
+            // The event names IsDirty, so bindings on IsDirty are refreshed by it.
+            set { selected = value; OnPropertyChanged("IsDirty"); }
         }
         /// <summary>
         /// TargetType
