@@ -457,6 +457,7 @@ namespace App.Parameters
             set => hue = value;
         }
 
+        [RuleSigma]
         public virtual double Saturation
         {
             get => saturation;
@@ -748,6 +749,7 @@ namespace App.Parameters
             set => wavelength = value;
         }
 
+        [RuleSigma]
         public virtual double Offset
         {
             get => offset;
