@@ -304,9 +304,10 @@ namespace Repositories
                     case MatchMode.Exact:
                     case MatchMode.Suffix:
                     case MatchMode.Fuzzy:
-                        // Exact, Suffix and Fuzzy all reconcile against stored entities; the mode
-                        // only changes how unmatched or matched entities are treated in
-                        // ResolveMergedEntities.
+                    case MatchMode.Regex:
+                        // Exact, Suffix, Fuzzy and Regex all reconcile against stored entities;
+                        // Regex replaces the stored set, and the other modes only change how
+                        // unmatched or matched entities are treated in ResolveMergedEntities.
                         success &= SyncEntities((dynamic)typed, group.Item2, tag, state);
                         break;
                     case MatchMode.Prefix:

@@ -87,8 +87,9 @@ namespace App.Tagging {
 				switch (y.Item2)
 				{
 					case Configuration.Scope.@as:
+					case Configuration.Scope.aV:
 					case Configuration.Scope.at:
-					// These three scopes share the merge path, which receives the scope so it can
+					// These scopes share the merge path, which receives the scope so it can
 					// tell replace (aV), keep (au) and set-pairs (at) apart.
 					case Configuration.Scope.au: t &= xb276b7b394188c7a((dynamic)z, y.Item2, p, r); break;
 					case Configuration.Scope.aT: t &= xa38d25d323449ed7((dynamic)z, p, r); break;
