@@ -23,7 +23,13 @@ namespace App.Ui
             Window window = Window.GetWindow((Control)sender);
             // Setting DialogResult on a window shown with ShowDialog already closes it; the
             // explicit Close also covers a window shown without ShowDialog.
-            window.DialogResult = false;
+            try
+            {
+                window.DialogResult = false;
+            }
+            catch (InvalidOperationException)
+            {
+            }
             window.Close();
         }
 
