@@ -47,16 +47,16 @@ namespace App.Ui
             var win = sender as Window;
             if( win == null ) return;
             // Any other window that gets activated hands focus back to the newest one.
-            if(!win.Equals(myParent) ) myParent.Activate();
+            if(!win.Equals(myParent) ) myParent?.Activate();
         }
 
         private void winIsClosing( object sender , System.ComponentModel.CancelEventArgs e )
         {
             var win = sender as Window;
             if( win == null ) return;
-            // Closing is cancelled for any window but the newest, yet the window is still
-            // unregistered.
-            if(!win.Equals(myParent)) e.Cancel = true;
+            // Closing is cancelled for any window but the newest, which stays
+            // registered.
+            if(!win.Equals(myParent)) { e.Cancel = true; return; }
             UnregisterWindow( win );
         }
 
