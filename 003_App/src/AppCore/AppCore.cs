@@ -58,10 +58,12 @@ namespace AppCore
             LoggedAnything = true;
 
             bool success = false;
+            bool onlyWarnings = true;
             foreach (FailureMessageAccessor failureMessage in failures)
             {
                 AppendLog(Contouring.Text.StringTable.GetString1(), EntryPrefix, true);
                 FailureSeverity failureSeverity = failureMessage.GetSeverity();
+                if (failureSeverity != FailureSeverity.Warning) onlyWarnings = false;
                 if (failureSeverity == FailureSeverity.Warning)
                 {
                     AppendLog(Contouring.Text.StringTable.GetString42() + failureMessage.GetDescriptionText().Replace(Environment.NewLine, Contouring.Text.StringTable.GetString43()), DetailPrefix, true);
@@ -157,11 +159,15 @@ namespace AppCore
             }
 
             // success is shared by the whole batch. One deleted warning or resolved error commits
-            // the transaction. A batch where nothing was deleted or resolved is rolled back after
-            // a message box.
+            // the transaction. A batch of kept warnings only is passed on with Continue. Any other
+            // batch where nothing was deleted or resolved is rolled back after a message box.
             if (success)
             {
                 e.SetProcessingResult(FailureProcessingResult.ProceedWithCommit);
+            }
+            else if (onlyWarnings)
+            {
+                e.SetProcessingResult(FailureProcessingResult.Continue);
             }
             else
             {

@@ -61,8 +61,8 @@ namespace Model.Segments
 
         /// <summary>
         /// Every path sets a processing result. If any message in the batch was deleted or
-        /// resolved, the whole batch commits. Otherwise the user sees a dialog and the transaction
-        /// rolls back.
+        /// resolved, the whole batch commits. A batch of kept warnings only continues. Otherwise
+        /// the user sees a dialog and the transaction rolls back.
         /// </summary>
         public void OnFailuresProcessing(object sender, FailuresProcessingEventArgs args)
         {
@@ -85,6 +85,7 @@ namespace Model.Segments
             }
 
             bool hasBeenResolved = false;
+            bool onlyWarnings = true;
 
             // inspect failures reported with document
             foreach (FailureMessageAccessor fma in fmas)
@@ -94,6 +95,7 @@ namespace Model.Segments
 
                 // log all failures into log file
                 FailureSeverity fseverity = fma.GetSeverity();
+                if (fseverity != FailureSeverity.Warning) onlyWarnings = false;
 
                 // Revit warning, severity 1
                 if (fseverity == FailureSeverity.Warning)
@@ -198,6 +200,10 @@ namespace Model.Segments
             if (hasBeenResolved)
             {
                 args.SetProcessingResult(FailureProcessingResult.ProceedWithCommit);
+            }
+            else if (onlyWarnings)
+            {
+                args.SetProcessingResult(FailureProcessingResult.Continue);
             }
             else
             {

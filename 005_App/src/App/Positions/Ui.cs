@@ -64,12 +64,14 @@ public class FailuresLogger
         }
         HasLoggedFailures = true;
         // One handled failure is enough to commit the whole batch, even if other failures were
-        // left untouched.
+        // left untouched. A batch of kept warnings only continues.
         bool handled = false;
+        bool onlyWarnings = true;
         foreach (FailureMessageAccessor failure in messages)
         {
             WriteLog("", _errorLogBanner);
             FailureSeverity severity = failure.GetSeverity();
+            if (severity != FailureSeverity.Warning) onlyWarnings = false;
             if (severity == FailureSeverity.Warning)
             {
                 WriteLog("ERROR: " + failure.GetDescriptionText().Replace(Environment.NewLine, " | "), _warningsBanner);
@@ -153,6 +155,10 @@ public class FailuresLogger
         if (handled)
         {
             args.SetProcessingResult(FailureProcessingResult.ProceedWithCommit);
+        }
+        else if (onlyWarnings)
+        {
+            args.SetProcessingResult(FailureProcessingResult.Continue);
         }
         else
         {
