@@ -53,10 +53,10 @@ namespace BsonTypeResolution
                     if (gp != null)
                     {
                         String key = gp.Width.ToString() + StringTable.GetString96() + gp.Height.ToString();
-                        // The existence check and creation use GroupEntries, but the map fetched
-                        // below comes from GroupIndex.
-                        if (!ModelRegistry.GroupEntries.ContainsKey(key))
-                            ModelRegistry.GroupEntries[key] = new Dictionary<string, StringMap>();
+                        // The existence check, creation and the map fetched below all use
+                        // GroupIndex.
+                        if (!ModelRegistry.GroupIndex.ContainsKey(key))
+                            ModelRegistry.GroupIndex[key] = new Dictionary<string, StringMap>();
                         Dictionary<String, StringMap> d = ModelRegistry.GroupIndex[key];
                         foreach (MethodInfo m in fc.GetMethods(BindingFlags.Static | BindingFlags.Public))
                         {
