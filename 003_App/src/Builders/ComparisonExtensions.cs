@@ -700,9 +700,9 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				string expression = field.Name;
 				List<ValueTuple<string, object>> arguments = new List<ValueTuple<string, object>>();
 				int argumentIndex = 1;
-				// Keys are replaced in descending order, so a longer key such as "Width2" is
+				// Keys are replaced longest first, so a longer key such as "Width2" is
 				// substituted before its prefix "Width" can split it.
-				foreach (string key in props.Keys.OrderByDescending(x => x))
+				foreach (string key in props.Keys.OrderByDescending(x => x.Length).ThenByDescending(x => x))
 				{
 					if (expression.Contains(key))
 					{
@@ -885,7 +885,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				if (left.Count(c => c == '(') > left.Count(c => c == ')'))
 				{
 					var openIndex = left.IndexOf('(');
-					if (leftCut == -1) leftCut = openIndex; else leftCut += openIndex;
+					if (leftCut == -1) leftCut = openIndex; else leftCut += openIndex + 1;
 					left = left.Substring(openIndex + 1);
 				}
 				if (right.Count(c => c == ')') > right.Count(c => c == '('))
