@@ -473,8 +473,9 @@ namespace ChartSvgExport
         }
 
         /// <summary>
-        /// Rounds t to max_precision through a format string, then trims trailing zeros. It pads
-        /// back with zeros when fewer significant digits than max_precision remain.
+        /// Rounds t to max_precision through a format string, then trims trailing zeros after the
+        /// decimal point. It pads back with zeros when fewer significant digits than
+        /// max_precision remain.
         /// </summary>
         private static string FormatNumber(double t, int max_precision)
         {
@@ -483,7 +484,10 @@ namespace ChartSvgExport
             var text = Convert.ToDouble(string.Format(format_s, t))
                 .ToString(Resources.StringTable.NumberFormat());
 
-            text = text.TrimEnd('0');
+            if (text.Contains(Resources.StringTable.Text166()))
+                text = text.TrimEnd('0');
+            else if (!text.Contains("E"))
+                text += Resources.StringTable.Text166();
 
             var sub = text.Replace(Resources.StringTable.Text166(), Resources.StringTable.Text010())
                 .TrimStart('0');
@@ -492,7 +496,7 @@ namespace ChartSvgExport
             {
                 text += new string('0', max_precision - sub.Length);
             }
-            else if (max_precision < sub.Length && text.EndsWith(Resources.StringTable.Text166()))
+            else if (text.EndsWith(Resources.StringTable.Text166()))
                 text = text.Substring(0, text.Length - 1);
 
             return text;

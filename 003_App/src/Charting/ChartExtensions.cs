@@ -369,14 +369,17 @@ namespace Charting
             // This formats with d1 fixed decimals, then reparses and uses "G" to drop the
             // formatting's trailing zeros.
             var strVal = Convert.ToDouble(string.Format("{0:F" + d1.ToString() + "}", d)).ToString("G");
-            strVal = strVal.TrimEnd('0');
+            if (strVal.Contains("."))
+                strVal = strVal.TrimEnd('0');
+            else if (!strVal.Contains("E"))
+                strVal += ".";
             // strVal2 counts the significant digits by removing the point and the leading zeros.
             string strVal2 = strVal.Replace(".", "").TrimStart('0');
             // Zeros are padded until d1 significant digits show. With d1 = 4, 2.5 gives "25" and
             // becomes "2.500".
             if (d1 > strVal2.Length)
                 strVal += new string('0', d1 - strVal2.Length);
-            else if (d1 < strVal2.Length && strVal.EndsWith("."))
+            else if (strVal.EndsWith("."))
                 strVal = strVal.Substring(0, strVal.Length - 1);
             return strVal;
         }
