@@ -51,15 +51,15 @@ namespace Charts.Dynamic
             return null;
         }
         /// <summary>
-        /// Computes v / (source.Dfk - source.DfK) * (target.Dfk - target.DfK) + target.DfK. v is
-        /// divided by the source width without first subtracting a source offset. A source width of
+        /// Computes (v - source.DfK) / (source.Dfk - source.DfK) * (target.Dfk - target.DfK) + target.DfK. v is
+        /// shifted by the source offset, then divided by the source width. A source width of
         /// zero gives an infinite or NaN result, not an exception.
         /// </summary>
         static double Rescale(Indexing.Interval source, Indexing.Interval target, double v)
         {
             double deltaOldValue = source.Dfk - source.DfK;
             double deltaNewValue = target.Dfk - target.DfK;
-            return (v / deltaOldValue) * deltaNewValue + target.DfK;
+            return ((v - source.DfK) / deltaOldValue) * deltaNewValue + target.DfK;
         }
     }
 }
