@@ -28,6 +28,17 @@ namespace Tests.Part001
                     Assert.Equal(((IEntryList)reference).Entries[i].Samples[k], fit.Second[i].Samples[k], 6);
         }
 
+        class Note : App.Contracts3.IRecord
+        {
+            public string Text { get; set; }
+        }
+
+        [Fact]
+        public void AMemberHoldingPlainTextGivesNoSeries()
+        {
+            Assert.Null(SeriesFactory.ToSeries(new Note { Text = "north wall" }, "Text"));
+        }
+
         [Fact]
         public void GroupStatisticsGiveMinimumMaximumAndDeviationPerSeries()
         {

@@ -41,7 +41,15 @@ namespace SeriesAnalysis
             }
             else if (value is IConvertible)
             {
-                return ToSeries(Convert.ToDouble(value), name);
+                try
+                {
+                    return ToSeries(Convert.ToDouble(value), name);
+                }
+                catch (FormatException)
+                {
+                    Logger.Log(StringTable.UnsupportedValueMessage());
+                    return null;
+                }
             }
             else if (value is System.Collections.IEnumerable && !(value is string))
             {

@@ -28,7 +28,7 @@ namespace Clustering
             var val = Cloner.GetPropertyValue(v, prop);
 
             if (val is double) { return SeriesFromValue((double)val, prop); }
-            else if (val is IConvertible) { return SeriesFromValue(Convert.ToDouble(val), prop); }
+            else if (val is IConvertible) { try { return SeriesFromValue(Convert.ToDouble(val), prop); } catch (FormatException) { Logger.LogError(StringTable.NotNumericText()); return null; } }
             else if (val is System.Collections.IEnumerable && !(val is string))
             {
                 List<double> arr = new List<double>();
