@@ -107,12 +107,17 @@ namespace BondAnalytics
                 CompositeCurve joined = offsetParts[current].JoinSegments(offsetParts[next], extend, true, false, epsilon);
                 // If two neighbours cannot be joined, the next piece is dropped and current is
                 // tried against the piece after it. Removing index 0 shifts everything down by
-                // one, hence current--. Removing the last piece wraps next back to 0.
+                // one, hence current--. Removing the last piece wraps next back to 0 on a closed
+                // chain and ends the joins on an open one.
                 if (joined == null)
                 {
                     offsetParts.RemoveAt(next);
                     if (next == 0) current--;
-                    if (next == offsetParts.Count) next = 0;
+                    if (next == offsetParts.Count)
+                    {
+                        if (!isClosed) break;
+                        next = 0;
+                    }
                     joined = offsetParts[current].JoinSegments(offsetParts[next], extend, true, false, epsilon);
                 }
 

@@ -158,8 +158,11 @@ namespace Construction.Builders {
                         i = (i - 1);
                     }
                     // If the dropped curve was the last one, wrap to the first so a closed outline
-                    // is still joined end to start.
+                    // is still joined end to start; an open path ends its joins there.
                     if ((next == ls.Count)) {
+                        if (!cls) {
+                            break;
+                        }
                         next = 0;
                     }
                     pl = JoinCurves(ls[i], ls[next], extendTangent, true, false, tolerance);
