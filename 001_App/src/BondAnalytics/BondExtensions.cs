@@ -1030,7 +1030,7 @@ namespace BondAnalytics
         }
 
         /// <summary>
-        /// Area-weighted mean of ComputeDurationYield. A null result from any edge throws.
+        /// Area-weighted mean of ComputeDurationYield. An edge whose result is null is skipped.
         /// </summary>
         public static ComparableSeries WeightedDurationOfBonds(this List<Edge> b)
         {
@@ -1041,7 +1041,10 @@ namespace BondAnalytics
             foreach (var i in b)
             {
                 double area_value = ShapeExtensions.ComputeRegionArea(i);
-                n = n + (i.ComputeDurationYield()).Score * area_value;
+                var durationYield = i.ComputeDurationYield();
+                if (durationYield == null)
+                    continue;
+                n = n + durationYield.Score * area_value;
                 z = z + area_value;
             }
             if (z == 0)

@@ -869,9 +869,10 @@ namespace Construction.Builders
             foreach (Segment segment in segments)
             {
                 double area = NodeAccess.Area(segment);
-                // The ring value can return null for a segment. Its Score is read without a check,
-                // so one invalid segment throws instead of being skipped.
-                weightedSum += ComputeRingValue(segment, false).Score * area;
+                // The ring value can return null for a segment. Such a segment is skipped.
+                Measurement ringValue = ComputeRingValue(segment, false);
+                if (ringValue == null) continue;
+                weightedSum += ringValue.Score * area;
                 totalArea += area;
             }
 
@@ -894,8 +895,10 @@ namespace Construction.Builders
             foreach (Segment segment in segments)
             {
                 double area = NodeAccess.Area(segment);
-                // A null node value throws here, since its Score is read without a check.
-                weightedSum += ComputeNodeValue(segment).Score * area;
+                // A segment without a node value is skipped.
+                Measurement nodeValue = ComputeNodeValue(segment);
+                if (nodeValue == null) continue;
+                weightedSum += nodeValue.Score * area;
                 totalArea += area;
             }
 
@@ -926,8 +929,10 @@ namespace Construction.Builders
             foreach (Segment segment in segments)
             {
                 double area = NodeAccess.Area(segment);
-                // A null bridge value throws here, since its Score is read without a check.
-                weightedSum += ComputeBridgeValue(segment).Score * area;
+                // A segment without a bridge value is skipped.
+                Measurement bridgeValue = ComputeBridgeValue(segment);
+                if (bridgeValue == null) continue;
+                weightedSum += bridgeValue.Score * area;
                 totalArea += area;
             }
 
@@ -970,16 +975,17 @@ namespace Construction.Builders
             if (links.Count > 0)
             {
                 // The network's own area weights the base value, and each link adds its ring value
-                // weighted by its own area. A link whose ring value is null throws here.
+                // weighted by its own area. A link whose ring value is null makes the result null.
                 double weightedSum = baseValue * area;
                 double totalArea = area;
                 foreach (Segment link in links)
                 {
                     double linkArea = NodeAccess.Area(link);
-                    // The ring value can return null on missing or conflicting parameters. Its
-                    // Score is read without a check, so such a link throws rather than being
-                    // skipped.
-                    weightedSum += ComputeRingValue(link, false).Score * linkArea;
+                    // The ring value can return null on missing or conflicting parameters. Such a
+                    // link makes the fused value null.
+                    Measurement linkValue = ComputeRingValue(link, false);
+                    if (linkValue == null) return null;
+                    weightedSum += linkValue.Score * linkArea;
                     totalArea += linkArea;
                 }
 
@@ -1110,9 +1116,11 @@ namespace Construction.Builders
                 foreach (Segment link in links)
                 {
                     double linkArea = NodeAccess.Area(link);
-                    // The bridge value can return null on missing parameters. Its Score is read
-                    // without a check, so such a link throws.
-                    weightedSum += ComputeBridgeValue(link).Score * linkArea;
+                    // The bridge value can return null on missing parameters. Such a link makes
+                    // the fused value null.
+                    Measurement linkValue = ComputeBridgeValue(link);
+                    if (linkValue == null) return null;
+                    weightedSum += linkValue.Score * linkArea;
                     totalArea += linkArea;
                 }
 
