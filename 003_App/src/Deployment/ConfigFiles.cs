@@ -293,7 +293,14 @@ namespace Deployment
         {
             // Every call triggers a scan of the default folder, but the cache key makes repeat
             // calls return at once.
-            ConfigFiles.LoadFolder(null, StringTable.GetString399()); 
+            try
+            {
+                ConfigFiles.LoadFolder(null, StringTable.GetString399()); 
+            }
+            catch (DirectoryNotFoundException)
+            {
+                // A missing default folder holds no presets, so a default document is created below.
+            }
 
             ConfigDocument result = null; 
             // If the object hasn't already been initialized. 
