@@ -179,7 +179,7 @@ namespace ExcelCellBridge
 
                     break;
                 case Scope.Replace: //replace the worksheet...
-                    if (workbook.Worksheets.Any(x => x.Name == name)) //we delete if it already exists...
+                    if (rows.Count > 0 && workbook.Worksheets.Any(x => x.Name == name)) //we delete if it already exists...
                         success &= DeleteWorksheet(workbook, name);
                     
                     success &= AddWorksheet(workbook, name, rows, spec);
@@ -336,7 +336,7 @@ namespace ExcelCellBridge
                 return;
 
             //If the object is a primitive (eg.uint) or string
-            if (value.GetType().IsPrimitive || value is string || value is Guid || value is Enum) //Guid is not primitive
+            if (value.GetType().IsPrimitive || value is string || value is Guid || value is Enum || value is decimal || value is DateTime) //Guid is not primitive
             {
                 if (value is Guid)
                     value = value.ToString();
