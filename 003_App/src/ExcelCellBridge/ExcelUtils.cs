@@ -23,7 +23,7 @@ namespace ExcelCellBridge
                 DataType = cell.DataType.ToNativeType(),
                 Formula = cell.FormulaA1,
                 FormulaR1C1 = cell.FormulaR1C1,
-                Hyperlink = cell.HasHyperlink ? cell.GetHyperlink().ExternalAddress.ToString() : StringTable.GetString1(),
+                Hyperlink = cell.HasHyperlink ? cell.GetHyperlink().ExternalAddress?.ToString() ?? cell.GetHyperlink().InternalAddress : StringTable.GetString1(),
                 RichText = cell.HasRichText ? cell.GetRichText().Text : StringTable.GetString1(),
             };
         }
