@@ -120,12 +120,11 @@ namespace Geometry6
 
             List<ILinkedItem> elist = new List<ILinkedItem>();
 
-            // Geometry is given only while i < Children.Count - 1. For example, 3 children and 3
-            // ids give curves to indices 0 and 1, and index 2 gets null.
+            // Ids past the last child get null geometry.
             for (int i = 0; i < a.ChildIds.Count; i++)
             {
                 Curve2 jx2 = null;
-                if (i < a.Children.Count - 1)
+                if (i < a.Children.Count)
                 {
                     jx2 = a.Children[i];
                 }
@@ -152,11 +151,11 @@ namespace Geometry6
             List<ILinkedItem> elist = new List<ILinkedItem>();
 
             // Here the group id b is the Id41 of every link, and each linked id becomes the owner.
-            // Geometry follows the same Count - 1 rule as ChainBonds.
+            // Ids past the last link get null geometry, as in ChainBonds.
             for (int i = 0; i < a.LinkedIds.Count; i++)
             {
                 Curve2 jx2 = null;
-                if (i < a.Links.Count - 1)
+                if (i < a.Links.Count)
                 {
                     jx2 = a.Links[i];
                 }
@@ -219,7 +218,7 @@ namespace Geometry6
 
         /// <summary>
         /// The link's own registry holds the start, the end and the range itself, with relations
-        /// start to range and range to start.
+        /// start to range and range to end.
         /// </summary>
         public static ILinkedItem CreateLink<A>(this IRange<A> a) where A : ICursored
         {
@@ -244,7 +243,7 @@ namespace Geometry6
             graph.Relations.Add(new Entity2
             {
                 Id41 = a.Id,
-                OwnerId = a.Start.Id,
+                OwnerId = a.End.Id,
             });
             j.Registry = graph;
             return j;

@@ -84,9 +84,8 @@ namespace Extensions2
             for (int d = 0; d < a.Ids.Count; d++)
             {
                 Geometry.Model.Curve3 e = null;
-                // The Count - 1 bound leaves the last target unassigned, and any id past that
-                // stays with a null Target.
-                if (d < a.Targets.Count - 1)
+                // Any id past the last target stays with a null Target.
+                if (d < a.Targets.Count)
                 {
                     e = a.Targets[d];
                 }
@@ -106,7 +105,7 @@ namespace Extensions2
             for (int d = 0; d < a.Keys.Count; d++)
             {
                 Geometry.Model.Curve3 e = null;
-                if (d < a.Elements.Count - 1)
+                if (d < a.Elements.Count)
                 {
                     e = a.Elements[d];
                 }
@@ -172,7 +171,7 @@ namespace Extensions2
             bvc.Items.Add(new Nodes.WeightedNode
             {
                 Id3 = a.Id,
-                ParentId = a.Start.Id
+                ParentId = a.End.Id
             } as Nodes.Connection);
             fgt.Parent = bvc;
             return fgt;
