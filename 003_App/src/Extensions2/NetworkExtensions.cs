@@ -192,10 +192,10 @@ namespace Extensions2 {
 
             List<Nodes.Connection> f = new List<Nodes.Connection>();
 
-            // Each link is passed through unchanged, so the result holds the same link instances
-            // in the same order.
+            // Each link goes through CopyBranch, so WeightedNode links are flipped in place and the
+            // result holds the same link instances in the same order.
             foreach (Nodes.Connection g in e.Items)
-                f.Add(g.PassThroughBranch());
+                f.Add(g.CopyBranch());
 
             e.Items = f;
             return e;
