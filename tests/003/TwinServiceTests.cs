@@ -106,6 +106,17 @@ namespace Tests.Part003
                 App.FileExtensions.PathExtensions.ConvertToString(System.IO.Path.Combine(root, "logs*", "run.txt")));
         }
 
+        /// <summary>A text file (003 FileOps/FileExtensions, built as 001's PathExtensions) is read without its byte-order mark, and a missing bare file name resolves to the current folder.</summary>
+        [Fact]
+        public void TextIsReadWithoutItsByteOrderMarkAndABareMissingNameResolvesToTheCurrentFolder()
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Part003Bom.txt");
+            System.IO.File.WriteAllText(path, "pipe", new System.Text.UTF8Encoding(true));
+            Assert.Equal("pipe", App.FileExtensions.PathExtensions.ReadText(new App.FileModel.FileNode { FullPath = path }));
+            System.IO.File.Delete(path);
+            Assert.Equal(System.IO.Directory.GetCurrentDirectory(), App.FileExtensions.PathExtensions.ConvertToString("Part003Missing.txt"));
+        }
+
         /// <summary>The plug-in registry (005's twin of PluginManager) reads its cache into menu entries keyed by kind; bad lines are skipped.</summary>
         [Fact]
         public void PluginRegistryBuildsMenuEntriesFromItsCache()

@@ -36,7 +36,9 @@ namespace FileOps
             }
             else
                 encoder = ToEncoding(d);
-            return encoder.GetString(data);
+            byte[] preamble = encoder.GetPreamble();
+            int skip = preamble.Length > 0 && data.Length >= preamble.Length && data.Take(preamble.Length).SequenceEqual(preamble) ? preamble.Length : 0;
+            return encoder.GetString(data, skip, data.Length - skip);
         }
         // Method to read contents of the file as bytes
         public static byte[] ReadBytes(this FileModels.FileEntry c)
@@ -167,7 +169,7 @@ namespace FileOps
 
             // If DirectoryInfo does not exist
             if (dirInfo != null && !dirInfo.Exists && !string.IsNullOrWhiteSpace(Path.GetFileName(c)))
-                dirInfo = new DirectoryInfo(Path.GetDirectoryName(c));
+                dirInfo = new DirectoryInfo(Path.GetDirectoryName(Path.GetFullPath(c)));
 
             // Checks if string 'c' points to a proper file.
             try

@@ -41,7 +41,10 @@ namespace App.FileExtensions
             {
                 encoding = ToEncoding(priority);
             }
-            return encoding.GetString(bytes);
+            // A byte-order mark of the encoding is not part of the text.
+            byte[] preamble = encoding.GetPreamble();
+            int skip = preamble.Length > 0 && bytes.Length >= preamble.Length && bytes.Take(preamble.Length).SequenceEqual(preamble) ? preamble.Length : 0;
+            return encoding.GetString(bytes, skip, bytes.Length - skip);
         }
 
         /// <summary>
@@ -204,7 +207,7 @@ namespace App.FileExtensions
             }
             if (!string.IsNullOrWhiteSpace(Path.GetFileName(path)))
             {
-                directory = new DirectoryInfo(Path.GetDirectoryName(path));
+                directory = new DirectoryInfo(Path.GetDirectoryName(Path.GetFullPath(path)));
             }
             try
             {
