@@ -48,15 +48,15 @@ namespace FileOps
 				string str2 = StringTable.Text517();
 				// Only the tail of the name, the marker length plus four characters, is searched,
 				// so a counter of up to four digits can be found and replaced; a name shorter than
-				// that tail makes Substring throw.
-				if (str1.Substring(str1.Length - str2.Length - 4).Contains(StringTable.Text518()))
-					str1 = str1.Remove(str1.Length - str2.Length - 4) + string.Format(StringTable.Text519(), (object)num);
+				// that tail is searched whole.
+				if (str1.Substring(Math.Max(0, str1.Length - str2.Length - 4)).Contains(StringTable.Text518()))
+					str1 = str1.Remove(Math.Max(0, str1.Length - str2.Length - 4)) + string.Format(StringTable.Text519(), (object)num);
 				if (str1.EndsWith(str2))
 					str1 = str1.Replace(str2, string.Format(StringTable.Text519(), (object)num));
 				// The result of Replace is discarded here, so this step leaves the name unchanged.
 				if (str1.EndsWith(StringTable.Text520()))
 					str1.Replace(StringTable.Text520(), str2);
-				if (!str1.Substring(str1.Length - str2.Length - 4).Contains(StringTable.Text517()))
+				if (!str1.Substring(Math.Max(0, str1.Length - str2.Length - 4)).Contains(StringTable.Text517()))
 					str1 += StringTable.Text517();
 				// The directory and extension of the previous candidate are kept and only the base
 				// name changes.
