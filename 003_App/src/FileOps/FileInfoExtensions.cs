@@ -99,7 +99,8 @@ namespace FileOps
 				TaggedPathSourceBase tagged = aPath as TaggedPathSourceBase;
 				if (tagged != null && pathNode != null)
 					pathNode.Tag = tagged.Tag;
-				return pathNode;
+				if (pathNode != null)
+					return pathNode;
 			}
 			catch
 			{

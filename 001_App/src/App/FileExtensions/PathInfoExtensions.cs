@@ -105,8 +105,8 @@ namespace App.FileExtensions
         public static PathNode ToEntry(this INamed entry)
         {
             // A file entry becomes a FileNode and a folder entry a FolderNode; if an entry is
-            // both, the folder check runs second and wins. Any exception falls through to a plain
-            // FolderNode conversion, and null is returned only if that fails too.
+            // both, the folder check runs second and wins. Any other entry or exception falls
+            // through to a plain FolderNode conversion, and null is returned only if that fails too.
             PathNode result;
             try
             {
@@ -121,7 +121,8 @@ namespace App.FileExtensions
                 if (list != null && result != null)
                     result.Entries = list.Entries;
 
-                return result;
+                if (result != null)
+                    return result;
             }
             catch { }
 
