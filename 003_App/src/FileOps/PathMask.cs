@@ -78,7 +78,8 @@ namespace FileOps
 			string result = aPath;
 			try
 			{
-				result = Path.GetFullPath(new Uri(aPath).LocalPath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+				Uri uri = new Uri(aPath);
+				result = Path.GetFullPath(aPath.StartsWith(Uri.UriSchemeFile, StringComparison.OrdinalIgnoreCase) ? uri.LocalPath : aPath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
 			}
 			catch
 			{

@@ -36,7 +36,9 @@ namespace App.FileExtensions
 
             try
             {
-                result = Path.GetFullPath(new System.Uri(path).LocalPath)
+                // Only a file URI is read through LocalPath; a plain path keeps any '#' or '?' in it.
+                var uri = new System.Uri(path);
+                result = Path.GetFullPath(path.StartsWith(System.Uri.UriSchemeFile, StringComparison.OrdinalIgnoreCase) ? uri.LocalPath : path)
                         .TrimEnd(new char[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar });
             }
             catch
