@@ -913,9 +913,9 @@ namespace FileRecords
                     return 0.5 / i;
                 interfaces = interfaces.Except(
                     level);
-                // Stops early once every interface has been assigned to a level; the base chain
-                // past that point is not searched further.
-                if (interfaces.Count() == 0)
+                // Stops early once every interface has been assigned to a level and the base
+                // chain has been fully searched.
+                if (interfaces.Count() == 0 && baseType == null)
                 {
                     break;
                 }
