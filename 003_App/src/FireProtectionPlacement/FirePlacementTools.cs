@@ -149,7 +149,7 @@ namespace FireProtectionPlacement
         // For fittings and accessories the flow comes from the connector with the largest flow in
         // the report's domain; ordering ascending and taking the last gives that maximum, e.g.
         // connectors at 0.1 and 0.3 give 0.3.
-        flow = element.GetConnectors().Where<Connector>((Func<Connector, bool>) (c => c.Domain == domain.ToDomain())).OrderBy<Connector, double>((Func<Connector, double>) (c => c.Flow)).LastOrDefault<Connector>().Flow;
+        flow = element.GetConnectors().Where<Connector>((Func<Connector, bool>) (c => c.Domain == domain.ToDomain())).OrderBy<Connector, double>((Func<Connector, double>) (c => c.Flow)).LastOrDefault<Connector>()?.Flow ?? 0.0;
       }
       // A zero flow leaves the cell as it is rather than writing a formatted zero.
       if (flow == 0.0)
