@@ -199,8 +199,8 @@ namespace Geometry
             if (splitDouble.Count > 1) splitDouble = splitDouble.OrderBy(p => p).ToList();
             var mDegree = GeometryExtensions3.GetSpanCount(thisNurbs);
             // When isReverse is true every value is measured back from mDegree, so t = 0.3 with
-            // mDegree = 3 becomes 2.7; the sort above is then reversed by this step.
-            if (isReverse) splitDouble = splitDouble.Select(dParam => mDegree - dParam).ToList();
+            // mDegree = 3 becomes 2.7; the values are sorted again so they stay ascending.
+            if (isReverse) splitDouble = splitDouble.Select(dParam => mDegree - dParam).OrderBy(p => p).ToList();
 
             #region Resort nurbs
 
