@@ -522,9 +522,9 @@ namespace Geometry
         public static FeatureCollection TransformBy(this FeatureCollection collection, Transform2 transformation)
         {
             var value = collection.Value;
-            // Under a uniform scale the value is reset to NaN and a warning is logged. Otherwise
-            // it is kept.
-            if (GeometryExtensions3.IsUniformScale(transformation, 1e-6))
+            // Under a non-uniform transform the value is reset to NaN and a warning is logged.
+            // Otherwise it is kept.
+            if (!GeometryExtensions3.IsUniformScale(transformation, 1e-6))
             {
                 Logger.LogWarning(StringTable.Text801());
                 value = double.NaN;
