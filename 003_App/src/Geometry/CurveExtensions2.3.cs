@@ -734,7 +734,7 @@ namespace Geometry
             // projection used elsewhere in this region.
             var projection =
                 CurveFactory.CreateProjection(line, line.Direction);
-            return LogUnsupportedTransform(arc, projection);
+            return (Curve3)LogUnsupportedTransform(arc, projection);
         }
 
         public static Segment ProjectLineOntoLine(this

@@ -129,14 +129,14 @@ namespace Geometry
                     Length = arc.Length
                 };
             Geometry.Model.Transform2 la = CurveFactory.ProjectionTransform(v, L);
-            return LogUnsupportedTransform(arc, la);
+            return (Geometry.Model.Curve3)LogUnsupportedTransform(arc, la);
         }
         public static Geometry.Model.Curve3 Intersect(
             this Geometry.Model.Arc el,
             Geometry.Model.Line2 v, Geometry.Model.Vector L)
         {
             Geometry.Model.Transform2 la = CurveFactory.ProjectionTransform(v, L);
-            return LogUnsupportedTransform(el, la);
+            return (Geometry.Model.Curve3)LogUnsupportedTransform(el, la);
         }
 
         /// <summary>

@@ -109,7 +109,7 @@ namespace Geometry
 	    	// fallback, which returns null.
 	    	var room = CurveFactory.CreateTranslation(arguments);//取得变换矩阵
 
-	    	return LogUnsupportedTransform(self, room);
+	    	return (Curve3)LogUnsupportedTransform(self, room);
 		}
 		
 		public static Segment Translate(
@@ -122,7 +122,7 @@ namespace Geometry
 		
 			var room = CurveFactory.CreateTranslation(arguments);//取得变换矩阵
 			
-			return LogUnsupportedTransform(self, room);
+			return (NurbsCurve)LogUnsupportedTransform(self, room);
 			
 		}
 
@@ -173,7 +173,7 @@ namespace Geometry
 			//取得变换矩阵
 			var room = CurveFactory.CreateTranslation(arguments);
 			
-			return LogUnsupportedTransform(self, room);
+			return (Surface2)LogUnsupportedTransform(self, room);
 		}
 		
 		public static Extrusion Translate(
