@@ -40,9 +40,9 @@ namespace Geometry
                 return curve;
             }
 
-            // Each row is {X, Y, Z, w}. X, Y and Z are stored as given and divided by the weight
-            // when the points are rebuilt below.
-            List<double[]> rows = curve.ControlPoints.Zip(curve.Weights, (point, weight) => new double[] { point.X, point.Y, point.Z, weight }).ToList();
+            // Each row is {X, Y, Z, w}. X, Y and Z are multiplied by the weight here and divided by
+            // it again when the points are rebuilt below.
+            List<double[]> rows = curve.ControlPoints.Zip(curve.Weights, (point, weight) => new double[] { point.X * weight, point.Y * weight, point.Z * weight, weight }).ToList();
             List<double> knots = curve.Knots;
             if (periodic)
             {
@@ -64,7 +64,7 @@ namespace Geometry
             // This is the index of the first row that belongs after the new seam. The loop starts
             // reading rows from here.
             int offset = GeometryExtensions3.FindSpan(newKnots, degree, parameter) - degree + 1;
-            double period = knots[knots.Count - degree];
+            double period = knots[knots.Count - degree] - knots[degree - 1];
             for (int i = 0; i < newRows.Count - 1; i++)
             {
                 double shift = 0;
