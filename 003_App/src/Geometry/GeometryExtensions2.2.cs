@@ -491,7 +491,8 @@ namespace Geometry
                     polylines.Add(FitShape(curve as Path2, tolerance, ratio, maxSegments, size));
                 // A dynamic call picks the ToSegment overload that matches the curve's runtime
                 // type. A type with no overload fails at run time.
-                polylines.Add(ToSegment((dynamic)curve, deviation, tolerance, maxSegments));
+                else
+                    polylines.Add(ToSegment((dynamic)curve, deviation, tolerance, maxSegments));
             }
             return MergeOverlaps(polylines, 1e-6)[0];
         }
