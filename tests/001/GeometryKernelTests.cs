@@ -89,5 +89,20 @@ namespace Tests.Part001
             // Outlines apart share nothing.
             Assert.Empty(Square(0, 0, 1).Intersection(Square(5, 5, 1)));
         }
+
+        [Fact]
+        public void ClosestPointsOfTwoArcsKeepFirstOnTheFirstArc()
+        {
+            var frameA = new Mechanics.Frame2(P(0, 0), Vector3.UnitX, Vector3.UnitY, Vector3.UnitZ);
+            var frameB = new Mechanics.Frame2(P(5, 0), Vector3.UnitX, Vector3.UnitY, Vector3.UnitZ);
+            var first = new CircularArc { Frame = frameA, Radius = 1, StartAngle = 0, EndAngle = Math.PI / 2 };
+            var second = new CircularArc { Frame = frameB, Radius = 1, StartAngle = Math.PI / 2, EndAngle = Math.PI };
+
+            var pair = GeometryExtensions.ClosestPoints(first, second);
+            Assert.Equal(1.0, pair.First.X, 6);
+            Assert.Equal(0.0, pair.First.Y, 6);
+            Assert.Equal(4.0, pair.Second.X, 6);
+            Assert.Equal(0.0, pair.Second.Y, 6);
+        }
     }
 }

@@ -467,9 +467,8 @@ namespace Geometry
             {
 
                 ss.First = s.First; ss.Second = s.Second;
-                // Here First is projected onto second and Second onto first, so after one pass the
-                // members swap their curves.
-                s.First = GeometryExtensions3.ClosestPoint(second,s.Second,0.000001); s.Second = GeometryExtensions3.ClosestPoint(first,s.First,0.000001);
+                // First is projected onto second to give Second, then Second back onto first.
+                s.Second = GeometryExtensions3.ClosestPoint(second,s.First,0.000001); s.First = GeometryExtensions3.ClosestPoint(first,s.Second,0.000001);
 
             }
 
@@ -498,7 +497,7 @@ namespace Geometry
             {
 
                 ss.First = bs.First; ss.Second = bs.Second;
-                bs.First = GeometryExtensions3.ClosestPoint(second,bs.Second,0.000001); bs.Second = GeometryExtensions3.ClosestPoint(first,bs.First,0.000001);
+                bs.Second = GeometryExtensions3.ClosestPoint(second,bs.First,0.000001); bs.First = GeometryExtensions3.ClosestPoint(first,bs.Second,0.000001);
 
             }
 
@@ -538,7 +537,7 @@ namespace Geometry
             {
 
                 ss.First = sss.First; ss.Second = sss.Second;
-                sss.First = GeometryExtensions3.ClosestPoint(second,sss.Second,0.000001); sss.Second = GeometryExtensions3.ClosestPoint(first,sss.First,0.000001);
+                sss.Second = GeometryExtensions3.ClosestPoint(second,sss.First,0.000001); sss.First = GeometryExtensions3.ClosestPoint(first,sss.Second,0.000001);
 
             }
 
@@ -548,7 +547,7 @@ namespace Geometry
             {
 
                 ss.First = ssss.First; ss.Second = ssss.Second;
-                ssss.First = GeometryExtensions3.ClosestPoint(second,ssss.Second,0.000001); ssss.Second = GeometryExtensions3.ClosestPoint(first,ssss.First,0.000001);
+                ssss.Second = GeometryExtensions3.ClosestPoint(second,ssss.First,0.000001); ssss.First = GeometryExtensions3.ClosestPoint(first,ssss.Second,0.000001);
 
             }
 
@@ -565,7 +564,7 @@ namespace Geometry
             {
 
                 ss.First = sssss.First; ss.Second = sssss.Second;
-                sssss.First = GeometryExtensions3.ClosestPoint(second,sssss.Second,0.000001); sssss.Second = GeometryExtensions3.ClosestPoint(first,sssss.First,0.000001);
+                sssss.Second = GeometryExtensions3.ClosestPoint(second,sssss.First,0.000001); sssss.First = GeometryExtensions3.ClosestPoint(first,sssss.Second,0.000001);
 
             }
 
@@ -575,7 +574,7 @@ namespace Geometry
             {
 
                 ss.First = ssssss.First; ss.Second = ssssss.Second;
-                ssssss.First = GeometryExtensions3.ClosestPoint(second,ssssss.Second,0.000001); ssssss.Second = GeometryExtensions3.ClosestPoint(first,ssssss.First,0.000001);
+                ssssss.Second = GeometryExtensions3.ClosestPoint(second,ssssss.First,0.000001); ssssss.First = GeometryExtensions3.ClosestPoint(first,ssssss.Second,0.000001);
 
             }
 

@@ -454,8 +454,8 @@ namespace App.Geometry
                 {
                     previous.First = best.First;
                     previous.Second = best.Second;
-                    best.First = GeometryExtensions3.ClosestPoint(second, best.Second, 0.000001);
-                    best.Second = GeometryExtensions3.ClosestPoint(first, best.First, 0.000001);
+                    best.Second = GeometryExtensions3.ClosestPoint(second, best.First, 0.000001);
+                    best.First = GeometryExtensions3.ClosestPoint(first, best.Second, 0.000001);
                 } while (GeometryExtensions3.Distance(previous.Second, best.Second) > tolerance * tolerance && GeometryExtensions3.Distance(previous.First, best.First) > tolerance * tolerance);
             }
             // From here, found is reset and the other seeds are built regardless of the plane
@@ -480,8 +480,8 @@ namespace App.Geometry
             {
                 previous.First = fromCenters.First;
                 previous.Second = fromCenters.Second;
-                fromCenters.First = GeometryExtensions3.ClosestPoint(second, fromCenters.Second, 0.000001);
-                fromCenters.Second = GeometryExtensions3.ClosestPoint(first, fromCenters.First, 0.000001);
+                fromCenters.Second = GeometryExtensions3.ClosestPoint(second, fromCenters.First, 0.000001);
+                fromCenters.First = GeometryExtensions3.ClosestPoint(first, fromCenters.Second, 0.000001);
             } while (GeometryExtensions3.Distance(previous.Second, fromCenters.Second) > tolerance * tolerance && GeometryExtensions3.Distance(previous.First, fromCenters.First) > tolerance * tolerance);
             // The arc end, start or end, that lies nearer the other arc seeds the end-based pair.
             if (GeometryExtensions3.Distance(GeometryExtensions3.EndPoint(first), GeometryExtensions3.ClosestPoint(second, GeometryExtensions3.EndPoint(first), 0.000001)) < GeometryExtensions3.Distance(GeometryExtensions3.PresentValue(first), GeometryExtensions3.ClosestPoint(second, GeometryExtensions3.PresentValue(first), 0.000001)))
@@ -508,15 +508,15 @@ namespace App.Geometry
             {
                 previous.First = fromFirstEnds.First;
                 previous.Second = fromFirstEnds.Second;
-                fromFirstEnds.First = GeometryExtensions3.ClosestPoint(second, fromFirstEnds.Second, 0.000001);
-                fromFirstEnds.Second = GeometryExtensions3.ClosestPoint(first, fromFirstEnds.First, 0.000001);
+                fromFirstEnds.Second = GeometryExtensions3.ClosestPoint(second, fromFirstEnds.First, 0.000001);
+                fromFirstEnds.First = GeometryExtensions3.ClosestPoint(first, fromFirstEnds.Second, 0.000001);
             } while (GeometryExtensions3.Distance(previous.Second, fromFirstEnds.Second) > tolerance * tolerance && GeometryExtensions3.Distance(previous.First, fromFirstEnds.First) > tolerance * tolerance);
             do
             {
                 previous.First = fromSecondEnds.First;
                 previous.Second = fromSecondEnds.Second;
-                fromSecondEnds.First = GeometryExtensions3.ClosestPoint(second, fromSecondEnds.Second, 0.000001);
-                fromSecondEnds.Second = GeometryExtensions3.ClosestPoint(first, fromSecondEnds.First, 0.000001);
+                fromSecondEnds.Second = GeometryExtensions3.ClosestPoint(second, fromSecondEnds.First, 0.000001);
+                fromSecondEnds.First = GeometryExtensions3.ClosestPoint(first, fromSecondEnds.Second, 0.000001);
             } while (GeometryExtensions3.Distance(previous.Second, fromSecondEnds.Second) > tolerance * tolerance && GeometryExtensions3.Distance(previous.First, fromSecondEnds.First) > tolerance * tolerance);
             // Midpoints at parameter 0.5 cover cases where the closest points lie inside both
             // arcs, away from the ends.
@@ -528,15 +528,15 @@ namespace App.Geometry
             {
                 previous.First = fromSecondMid.First;
                 previous.Second = fromSecondMid.Second;
-                fromSecondMid.First = GeometryExtensions3.ClosestPoint(second, fromSecondMid.Second, 0.000001);
-                fromSecondMid.Second = GeometryExtensions3.ClosestPoint(first, fromSecondMid.First, 0.000001);
+                fromSecondMid.Second = GeometryExtensions3.ClosestPoint(second, fromSecondMid.First, 0.000001);
+                fromSecondMid.First = GeometryExtensions3.ClosestPoint(first, fromSecondMid.Second, 0.000001);
             } while (GeometryExtensions3.Distance(previous.Second, fromSecondMid.Second) > tolerance * tolerance && GeometryExtensions3.Distance(previous.First, fromSecondMid.First) > tolerance * tolerance);
             do
             {
                 previous.First = fromFirstMid.First;
                 previous.Second = fromFirstMid.Second;
-                fromFirstMid.First = GeometryExtensions3.ClosestPoint(second, fromFirstMid.Second, 0.000001);
-                fromFirstMid.Second = GeometryExtensions3.ClosestPoint(first, fromFirstMid.First, 0.000001);
+                fromFirstMid.Second = GeometryExtensions3.ClosestPoint(second, fromFirstMid.First, 0.000001);
+                fromFirstMid.First = GeometryExtensions3.ClosestPoint(first, fromFirstMid.Second, 0.000001);
             } while (GeometryExtensions3.Distance(previous.Second, fromFirstMid.Second) > tolerance * tolerance && GeometryExtensions3.Distance(previous.First, fromFirstMid.First) > tolerance * tolerance);
             // When neither plane step set best, the centre-line pair is used as the baseline for
             // the comparisons below.
