@@ -26,10 +26,10 @@ namespace Geometry {
 
       Geometry.Model.Line2 axis = ToAxis(points, tolerance);
       if (!GeometryExtensions3.WithinTolerance(points, axis, tolerance)) {
-        points.Select(point => {
+        points = points.Select(point => {
           point.DmU = 0;
           return point;
-        });
+        }).ToList();
         x0656fa0a0eba7c1b.Logger.LogWarning(Contouring.Text.StringTable.Text667());
       }
       xdd93ef9b37ce4bb4.Frame worldFrame = new xdd93ef9b37ce4bb4.Frame(), planeFrame = null;
