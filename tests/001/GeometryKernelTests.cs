@@ -104,5 +104,15 @@ namespace Tests.Part001
             Assert.Equal(4.0, pair.Second.X, 6);
             Assert.Equal(0.0, pair.Second.Y, 6);
         }
+
+        [Fact]
+        public void AnEdgeLyingFlatOnALevelGivesFiniteIsoLinePoints()
+        {
+            var mesh = new PointIndexSet { Positions = new List<Vector3D> { P(0, 0), P(1, 0), P(0, 1) }, Ranges = new List<IndexRange> { new IndexRange { SourceIndex = 0, TargetIndex = 1, SourceOffset = 2 } } };
+
+            List<LineSegment> lines = mesh.ExtractIsoLines(new List<double> { 1, 1, 0 }, new List<double> { 1 })[0];
+            Assert.NotEmpty(lines);
+            Assert.All(lines, line => Assert.False(double.IsNaN(line.First.X) || double.IsNaN(line.Second.X)));
+        }
     }
 }

@@ -222,7 +222,7 @@ namespace Geometry
                 // The fraction uses the distance from the start value over the whole range, which
                 // works for rising and falling values alike; values 2 to 6 with level 3 give t =
                 // 0.25.
-                double t = Math.Abs ( level - startValue ) / span;
+                double t = span > 0 ? Math.Abs ( level - startValue ) / span : 0;
                 points.Add ( start + ( end - start ) * t );
             }
             return points;

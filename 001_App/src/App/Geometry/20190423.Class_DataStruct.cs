@@ -217,8 +217,8 @@ namespace App.Geometry {
 		/// <returns></returns>
 		private static List<Vector3D> InterpolateCrossings( Vector3D p1, double h1, Vector3D p2, double h2, List<double> levels ) {
 			Interval range = Builders.CreateRange( h1, h2 );// 端点の座標を並び替える
-			// When h1 equals h2 the span is zero, and any level within tolerance gives a ratio of
-			// 0/0 or x/0.
+			// When h1 equals h2 the span is zero, and a level within tolerance gives the crossing
+			// at p1.
 			double span = range.High - range.Low;// I1とI2が同一な場合、0になるので注意
 
 			var crossings = new List<Vector3D>();
@@ -231,7 +231,7 @@ namespace App.Geometry {
 					// The ratio is measured from p1 whatever the ordering of the heights. For
 					// example, with h1 = 5, h2 = 1 and level 4, the ratio is 1/4 along p1→p2.
 					double distance = Abs( level - h1 );
-					double ratio = distance / span;
+					double ratio = span > 0 ? distance / span : 0;
 					crossings.Add( p1 + ( p2 - p1 ) * ratio );
 				}
 			}
