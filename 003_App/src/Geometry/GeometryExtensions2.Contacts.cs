@@ -312,6 +312,8 @@ namespace Geometry
                 verts.Insert(i, new VertexRecord { Position = verts[i].Position, IsCollapsed = true });
                 Vector edge = CurveExtensions2.Normalize(equal_edges[i].Normal - equal_edges[next].Normal);
                 equal_edges.Insert(i, new EdgeRecord { Length = 0d, Direction = edge, Normal = CurveExtensions2.Normalize(GeometryExtensions3.Cross(edge, n)), Bulge = 0d, IsDirty = true });
+                if (i < next)
+                    next++;
                 equal_edges[next].IsDirty = true;
                 equal_edges[i].IsDirty = true;
                 equal_edges[(i + 1) % equal_edges.Count].IsDirty = true;
