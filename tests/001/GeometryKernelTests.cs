@@ -114,5 +114,14 @@ namespace Tests.Part001
             Assert.NotEmpty(lines);
             Assert.All(lines, line => Assert.False(double.IsNaN(line.First.X) || double.IsNaN(line.Second.X)));
         }
+
+        [Fact]
+        public void ASegmentEndingAboveAFaceDoesNotHitIt()
+        {
+            var mesh = new PointIndexSet { Positions = new List<Vector3D> { P(0, 0), P(2, 0), P(0, 2) }, Ranges = new List<IndexRange> { new IndexRange { SourceIndex = 0, TargetIndex = 1, SourceOffset = 2 } } };
+
+            Assert.Empty(GeometryExtensions3.CastSegment(new LineSegment(P(0.5, 0.5, 5), P(0.5, 0.5, 1)), mesh));
+            Assert.Single(GeometryExtensions3.CastSegment(new LineSegment(P(0.5, 0.5, 1), P(0.5, 0.5, -1)), mesh));
+        }
     }
 }

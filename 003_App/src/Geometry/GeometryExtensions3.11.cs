@@ -68,10 +68,10 @@ namespace Geometry
                     {
                         Vector q = Cross(t, edge1);
                         double v = direction * q * invDet;
-                        // The last term is the distance along the direction. It must be positive,
-                        // so points behind the segment start are dropped. The hit point is rebuilt
-                        // from the barycentric weights.
-                        if (!(v < 0d) && !(u + v > 1d) && edge2 * q * invDet > double.Epsilon)
+                        // The last term is the distance along the direction. It must be positive
+                        // and at most 1, so points off the segment are dropped. The hit point is
+                        // rebuilt from the barycentric weights.
+                        if (!(v < 0d) && !(u + v > 1d) && edge2 * q * invDet > double.Epsilon && !(edge2 * q * invDet > 1d))
                             hits.Add((1d - u - v) * v0 + u * v1 + v * v2);
                     }
                 }

@@ -453,9 +453,9 @@ namespace App.Geometry
                 Vector3 qvec = Cross(tvec, edge1);
                 double v = dir * qvec * invDet;
                 if (v < 0 || u + v > 1) continue;
-                // Only hits with a positive parameter along dir are kept. The point is rebuilt
-                // from barycentrics, so it lies on the face.
-                if (edge2 * qvec * invDet > double.Epsilon) retVal.Add((1.0 - u - v) * v0 + u * v1 + v * v2);
+                // Only hits with a parameter along dir above zero and at most 1 are kept. The
+                // point is rebuilt from barycentrics, so it lies on the face.
+                if (edge2 * qvec * invDet > double.Epsilon && edge2 * qvec * invDet <= 1.0) retVal.Add((1.0 - u - v) * v0 + u * v1 + v * v2);
             }
             return retVal;
         }
