@@ -123,5 +123,16 @@ namespace Tests.Part001
             Assert.Empty(GeometryExtensions3.CastSegment(new LineSegment(P(0.5, 0.5, 5), P(0.5, 0.5, 1)), mesh));
             Assert.Single(GeometryExtensions3.CastSegment(new LineSegment(P(0.5, 0.5, 1), P(0.5, 0.5, -1)), mesh));
         }
+
+        [Fact]
+        public void ACutAcrossAnOutlineMeasuresTheSameLengthForEitherNormalSense()
+        {
+            var sides = new List<Curve2> { new LineSegment(P(0, 0), P(2, 0)), new LineSegment(P(2, 0), P(2, 2)), new LineSegment(P(2, 2), P(0, 2)), new LineSegment(P(0, 2), P(0, 0)) };
+
+            var forward = GeometryExtensions3.IntersectCurves(sides, 1, 1, new Pose { Location = P(0, 0), Normal = new Vector3 { X = 1 } });
+            var backward = GeometryExtensions3.IntersectCurves(sides, -1, 1, new Pose { Location = P(0, 0), Normal = new Vector3 { X = -1 } });
+            Assert.Equal(2.0, forward.Scale, 6);
+            Assert.Equal(2.0, backward.Scale, 6);
+        }
     }
 }

@@ -75,6 +75,11 @@ namespace Geometry
                 maxDirection.X = s12;
                 maxDirection.Y = maxCurvature - s11;
             }
+            else if (s11 > s22)
+            {
+                minDirection.Y = 1.0;
+                maxDirection.X = 1.0;
+            }
             else
             {
                 minDirection.X = 1.0;
@@ -235,8 +240,8 @@ namespace Geometry
             for (int j = 0; j < hits.Count; j++)
             {
                 // Hits are ordered by the coordinate running along the cutter: Y when the normal
-                // has positive X, otherwise X.
-                if (line.Normal.X > 0.0)
+                // lies mostly along X, otherwise X.
+                if (Math.Abs(line.Normal.X) > Math.Abs(line.Normal.Y))
                 {
                     coordinates.Add(hits[j].Y);
                 }

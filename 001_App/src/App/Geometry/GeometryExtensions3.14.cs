@@ -360,6 +360,11 @@ namespace App.Geometry
                 direction2.X = w12;
                 direction2.Y = k2 - w11;
             }
+            else if (w11 > w22)
+            {
+                direction1.Y = 1;
+                direction2.X = 1;
+            }
             else
             {
                 direction1.X = 1;
@@ -471,9 +476,9 @@ namespace App.Geometry
             List<double> values = new List<double>();
             for (int i = 0; i < hits.Count; i++)
             {
-                // Hits are projected to one in-plane coordinate: Y when the normal points toward
-                // +X, otherwise X.
-                if (plane.Normal.X > 0) values.Add(hits[i].Y);
+                // Hits are projected to one in-plane coordinate: Y when the normal lies mostly
+                // along X, otherwise X.
+                if (Math.Abs(plane.Normal.X) > Math.Abs(plane.Normal.Y)) values.Add(hits[i].Y);
                 else values.Add(hits[i].X);
             }
             values.Sort();
