@@ -221,10 +221,11 @@ namespace Geometry
       else if (parameter > 1.0) 
         parameter = 1.0;
       double angle = parameter*2.0*Math.PI;
+      double sign = curve.StartAngle*curve.EndAngle < 0.0 ? -1.0 : 1.0;
       return CurveExtensions2.Normalize
       (
-        curve.YAxis*(Math.Cos(angle)/curve.StartAngle) -
-        curve.XAxis*(Math.Sin(angle)/curve.EndAngle)
+        curve.YAxis*(sign*Math.Cos(angle)*curve.EndAngle) -
+        curve.XAxis*(sign*Math.Sin(angle)*curve.StartAngle)
       );
     } //PointAtParameter()
 

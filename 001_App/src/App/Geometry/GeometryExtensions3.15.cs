@@ -370,7 +370,8 @@ namespace App.Geometry
             else if (fraction > 1) fraction = 1;
 
             var angle = fraction * 2 * Math.PI;
-            return GeometryExtensions2.Normalize(ellipse.MinorAxis * (Math.Cos(angle) / ellipse.MajorRadius) - ellipse.MajorAxis * (Math.Sin(angle) / ellipse.MinorRadius));
+            var sign = ellipse.MajorRadius * ellipse.MinorRadius < 0 ? -1.0 : 1.0;
+            return GeometryExtensions2.Normalize(ellipse.MinorAxis * (sign * Math.Cos(angle) * ellipse.MinorRadius) - ellipse.MajorAxis * (sign * Math.Sin(angle) * ellipse.MajorRadius));
         }
 
         public static Vector3 ValueAtFraction(this LineSegment segment, double fraction, double tolerance = 1e-6)
