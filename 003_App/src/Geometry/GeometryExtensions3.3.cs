@@ -86,18 +86,17 @@ namespace Geometry
         public static double HausdorffDistance(this IEnumerable<Point2> points, IEnumerable<Point2> others, double tolerance = 1E-06)
         {
             double toleranceSquared = tolerance * tolerance;
-            double smallest = double.PositiveInfinity;
+            double largest = 0d;
             foreach (Point2 other in others)
             {
                 double squared = SquaredDistance(ClosestPoint(points, other), other);
-                // This returns early as soon as any point of others lies within tolerance of
-                // points. Otherwise it returns the smallest nearest-point distance, which is the
-                // minimum and not the maximum of the minima.
-                if (squared <= toleranceSquared) return Math.Sqrt(squared);
-                smallest = squared < smallest ? squared : smallest;
+                // A point of others that lies within tolerance of points adds nothing. Otherwise
+                // the largest nearest-point distance is kept, the maximum of the minima.
+                if (squared <= toleranceSquared) continue;
+                largest = squared > largest ? squared : largest;
             }
-            // If others is empty, this returns positive infinity.
-            return Math.Sqrt(smallest);
+            // If others is empty, this returns zero.
+            return Math.Sqrt(largest);
         }
 
         public static Point2 ClosestPoint(this IEnumerable<Point2> points, Point2 target)
