@@ -87,7 +87,7 @@ public static partial class GeometryExtensions3
 
     public static List<Curve3> CollectSegments(this Surface surface)
     {
-        List<Curve3> list = surface.ResolveElements();
+        List<Curve3> list = surface.ResolveElements().ToList();
         list.AddRange(surface.CollectSegmentsDynamic());
         return list;
     }
