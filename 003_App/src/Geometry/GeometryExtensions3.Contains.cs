@@ -64,8 +64,7 @@ namespace Geometry
             {
                 List<Point2> samples = SamplePoints(polyline);
                 Line2 axis = GeometryExtensions2.ToAxis(samples, tolerance);
-                if (axis != null)
-                    axes.Add(axis);
+                axes.Add(axis);
                 points.AddRange(samples);
             }
 
@@ -127,7 +126,7 @@ namespace Geometry
                 var direction = CurveExtensions2.Normalize(CurveFactory.CreateDirection(attempt, null));
                 // A direction is accepted only when CompareDirection returns 0 for every collected
                 // axis; with no axes the first candidate is taken.
-                found = axes.All(axis => CompareDirection(axis.Direction, direction, tolerance) == 0);
+                found = axes.All(axis => axis == null || CompareDirection(axis.Direction, direction, tolerance) == 0);
                 if (found)
                     ray = new Segment() { Start = point, End = point + (direction * rayLength) };
                 if (!found)
@@ -138,11 +137,13 @@ namespace Geometry
             List<Point2> crossings = new List<Point2>();
             for (int index = 0; index < axes.Count; index++)
             {
+                if (axes[index] == null)
+                    continue;
                 Point2 crossing = IntersectSegment(ray, axes[index], false, tolerance);
                 if (crossing == null)
                     continue;
-                // The index is shared with axes, so this pairing holds only while every polyline
-                // yielded an axis; a polyline with no axis shifts the later pairs.
+                // The index is shared with axes, which keeps a null entry for a polyline with no
+                // axis, so every pair stays aligned.
                 Polyline polyline = polylines[index];
                 if (!Contains(bounds, crossing, true, tolerance))
                     continue;
