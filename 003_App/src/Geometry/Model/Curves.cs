@@ -54,6 +54,12 @@ namespace Geometry.Model
 			// parallel to the normal.
 			xAxis = xAxis - (xAxis.X * normal.X + xAxis.Y * normal.Y + xAxis.Z * normal.Z) * normal;
 			length = Math.Sqrt(xAxis.X * xAxis.X + xAxis.Y * xAxis.Y + xAxis.Z * xAxis.Z);
+			if (length == 0)
+			{
+				xAxis = (normal.Y != 0 && normal.Z != 0) ? Vector.AlternateReference : Vector.DefaultReference;
+				xAxis = xAxis - (xAxis.X * normal.X + xAxis.Y * normal.Y + xAxis.Z * normal.Z) * normal;
+				length = Math.Sqrt(xAxis.X * xAxis.X + xAxis.Y * xAxis.Y + xAxis.Z * xAxis.Z);
+			}
 			xAxis = xAxis / length;
 			// The y axis is normal × xAxis. Both inputs are unit and perpendicular, so the frame
 			// is right-handed and orthonormal without normalising again.
@@ -224,6 +230,12 @@ namespace Geometry.Model
                 xAxis = Vector.AlternateReference;
 			xAxis = xAxis - (xAxis.X * normal.X + xAxis.Y * normal.Y + xAxis.Z * normal.Z) * normal;
 			length = Math.Sqrt(xAxis.X * xAxis.X + xAxis.Y * xAxis.Y + xAxis.Z * xAxis.Z);
+			if (length == 0)
+			{
+				xAxis = (normal.Y != 0 && normal.Z != 0) ? Vector.AlternateReference : Vector.DefaultReference;
+				xAxis = xAxis - (xAxis.X * normal.X + xAxis.Y * normal.Y + xAxis.Z * normal.Z) * normal;
+				length = Math.Sqrt(xAxis.X * xAxis.X + xAxis.Y * xAxis.Y + xAxis.Z * xAxis.Z);
+			}
 			xAxis = xAxis / length;
 			Vector yAxis = new Vector { X = normal.Y * xAxis.Z - normal.Z * xAxis.Y, Y = normal.Z * xAxis.X - normal.X * xAxis.Z, Z = normal.X * xAxis.Y - normal.Y * xAxis.X };
 			// Both angles carry the ray's Length, so Ray(Arc) can recover it.
