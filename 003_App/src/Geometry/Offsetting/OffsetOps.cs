@@ -25,7 +25,7 @@ namespace Geometry.Offsetting
             var normal = new Vector();
             // Summing cross products about the mean gives the loop's winding normal, used to tell
             // convex from reflex corners.
-            for (var i = 0; i < points.Count - 1; i++) normal += GeometryExtensions3.Cross(points[i] - center, points[i + 1] - center);
+            for (var i = 0; i < points.Count; i++) normal += GeometryExtensions3.Cross(points[i] - center, points[(i + 1) % points.Count] - center);
             normal = CurveExtensions2.Normalize(normal);
             // The sign is flipped because each vertex moves along the sum of its edge directions,
             // which points inward at convex corners.
