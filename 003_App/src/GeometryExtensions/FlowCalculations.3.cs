@@ -441,7 +441,7 @@ namespace GeometryExtensions
             // level.
             Point2 point15 = CurveExtensions2.Rotate(CurveExtensions2.Translate(point4, new Vector { Z = -profile.Coefficient5 }), point3, Vector.UnitZ, 0.7853981633974483);
 
-            Point2 point16 = point15 + new Vector { X = -profile.Coefficient4 + profile.Coefficient6 + profile.Coefficient5, Z = -profile.Coefficient5 };
+            Point2 point16 = point15 + new Vector { X = -profile.Coefficient4 + profile.Coefficient6 + profile.Coefficient5 };
 
             Circle curve2 = CurveFactory.CreateArc(point3, point2, point4, 1E-06);
 
