@@ -270,7 +270,7 @@ namespace GeometryExtensions {
 				else {
 					lt_.Add(CurveExtensions2.TranslateDynamic(k.Origin, rm));
 					lt_.AddRange(l7t);
-					lt_.Add(CurveExtensions2.TranslateDynamic(k.Origin, rM));
+					lt_.Add(CurveExtensions2.TranslateDynamic(k.Origin, new Vector { Z = l2 + r2 }));
 				}
 				l2 += ph.Weight;
 			}
