@@ -256,7 +256,7 @@ namespace GeometryExtensions
 
         private static bool ValidateGeometry(this ProfileSevenF k)
         {
-            if (Math.Pow(k.Component2 - k.Component7 - k.Component6, 2) - Math.Pow(k.Component5, 2) - Math.Pow(k.Component4 - 2 * k.Component7 - k.Component6, 2) > 0.001)
+            if (Math.Abs(Math.Pow(k.Component2 - k.Component7 - k.Component6, 2) - Math.Pow(k.Component5, 2) - Math.Pow(k.Component4 - 2 * k.Component7 - k.Component6, 2)) > 0.001)
             { Logger.LogError(StringTable.ProfileSevenFGeometryError()); return false; }
             if (k.Component1 < k.ComputeValue() || k.Component3 < k.ComputeValue()) { Logger.LogError(StringTable.ProfileSevenFMinimumError()); return false; }
             if (k.Component7 > k.Component1 - k.ComputeValue() || k.Component7 > k.Component2 - k.ComputeValue() || k.Component7 > k.Component3 - k.ComputeValue())
