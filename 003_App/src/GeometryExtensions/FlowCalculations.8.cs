@@ -162,7 +162,7 @@ namespace GeometryExtensions
             var l = k.Holder.GetSequence(true);
             if (l == null) return double.NaN;
             var m = k.Items.Select(n => n.ToCashflowSet()).ToList();
-            if (l == null) return double.NaN;
+            if (m.Any(n => n == null)) return double.NaN;
             // The total is the holder's own sum, minus what overlaps the items at a 1e-9
             // tolerance, plus each item's own sum. For example, 100 - 15 + (20 + 30) = 135.
             return l.SumSequence() - OverlapAmount(k.Holder, k.Items.ToList(), 1e-9) + m.Sum(n => n.SumSequence());
