@@ -311,13 +311,12 @@ namespace Valuation
 				Logger.AddError(StringTable.MissingScheduleText());
 				return null;
 			}
-			else if (binding.Extent is PriceQuote)
+			else if (binding.Extent is PriceQuote quote && quote.Source != null
+				&& Geometry.Sections.ShapeExtensions.GetBoundingBoxOfShapes(quote.Source.Links) is BoundingBox box)
 			{
-				PriceQuote quote = binding.Extent as PriceQuote;
-				INodeInfo source = quote.Source;
-				BoundingBox box = Geometry.Sections.ShapeExtensions.GetBoundingBoxOfShapes(source.Links);
 				// The curve is shifted by the schedule vector scaled by the top Y of the bounding
-				// box around the quote source's links. Only PriceQuote extents are supported.
+				// box around the quote source's links. Only PriceQuote extents with a source and a
+				// box are supported; any other is logged and yields null.
 				return GeometryExtensions2.TranslatePrimitive(curve, schedule * box.Max.Y);
 			}
 			else

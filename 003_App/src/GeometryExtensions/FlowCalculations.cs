@@ -95,10 +95,10 @@ namespace GeometryExtensions
                 return null;
             }
             // Only a PlacementInfo placement carries the Style whose Dic gives the bounding box;
-            // any other placement is logged and yields null.
-            if (body.dah is PlacementInfo)
+            // any other placement, a missing Style or a missing box is logged and yields null.
+            if (body.dah is PlacementInfo placement && placement.Style != null
+                && NodeAccess.x806c5477434bcb02(placement.Style.Dic) is BoundingBox box)
             {
-                BoundingBox box = NodeAccess.x806c5477434bcb02((body.dah as PlacementInfo).Style.Dic);
                 // The curve is shifted along direction by the box's DgM.DmU value, for example a
                 // DmU of 0.5 with a unit direction moves it 0.5 along that direction.
                 return CurveExtensions2.TranslateDynamic(curve, direction * box.DgM.DmU);
