@@ -57,7 +57,8 @@ namespace Hydraulics.Extensions
                 // Both values are scaled by 1000 before the formula and the result is divided by
                 // 1000 at the end, so the power terms work on the scaled magnitudes rather than
                 // the raw inputs.
-                var a = 1000 * b.Value1, b2 = 1000 * b.Value2;
+                var a = 1000 * b.Value1;
+                var b2 = 1000 * b.Value2;
                 // Example: Value1 = 0.2 and Value2 = 0.1 give a = 200 and b2 = 100; 1.30 *
                 // (20000)^0.625 / (300)^0.25 / 1000 is about 0.0244. A zero input makes the
                 // product zero and the result 0; a negative product can give NaN under Math.Pow.
