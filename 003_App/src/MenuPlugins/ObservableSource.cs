@@ -23,9 +23,8 @@ namespace MenuPlugins
 
         public override dynamic InvokeTarget(List<dynamic> inputs)
         {
-            // Only the first input is inspected; it must be a TagEntityBase, since the cast result
-            // is dereferenced without a null check.
-            if (inputs.Count > 0)
+            // Only the first input is inspected, and only when it is a TagEntityBase.
+            if (inputs.Count > 0 && inputs[0] is TagEntityBase)
             {
                 TagEntityBase entity = inputs[0] as TagEntityBase;
                 Guid instanceId = entity.InstanceId;
