@@ -30,5 +30,24 @@ namespace Tests.Part001
             Assert.False(original.IsDeepEqual(modified));
             Assert.True(original.IsDeepEqual(new Pipe { Name = "a", Length = 1.00 }));
         }
+
+        [Fact]
+        public void ADeletedRowAgainstALiveOneIsOneStateDifference()
+        {
+            var table = new System.Data.DataTable();
+            table.Columns.Add("Size", typeof(int));
+            var live = table.Rows.Add(1);
+            var deleted = table.Rows.Add(1);
+            table.AcceptChanges();
+            deleted.Delete();
+
+            var config = new KellermanSoftware.CompareNetObjects.ComparisonConfig();
+            var parms = new KellermanSoftware.CompareNetObjects.CompareParms { Config = config, Result = new KellermanSoftware.CompareNetObjects.ComparisonResult(config), Object1 = live, Object2 = deleted };
+            new DataRowComparer(KellermanSoftware.CompareNetObjects.RootComparerFactory.GetRootComparer()).CompareType(parms);
+
+            var difference = Assert.Single(parms.Result.Differences);
+            Assert.Equal("Unchanged", difference.Object1Value);
+            Assert.Equal("Deleted", difference.Object2Value);
+        }
     }
 }

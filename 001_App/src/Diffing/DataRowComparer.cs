@@ -33,6 +33,9 @@ namespace Diffing
 
             // The include list wins when non-empty. The ignore list is consulted only when the
             // include list is empty. Read-only columns are skipped unless CompareReadOnly is set.
+            // A deleted row's cells cannot be read, so with one row deleted only the states are
+            // compared.
+            bool oneDeleted = (row1.RowState == DataRowState.Deleted) ^ (row2.RowState == DataRowState.Deleted);
             for (int i = 0; i < Math.Min(row2.Table.Columns.Count, row1.Table.Columns.Count); i++)
             {
                 //Make sure I am suppose to compare this property
@@ -50,7 +53,7 @@ namespace Diffing
                 }
 
                 // Both cells null counts as equal.
-                if (row1.IsNull(i) && row2.IsNull(i))
+                if (!oneDeleted && row1.IsNull(i) && row2.IsNull(i))
                 {
                     continue;
                 }
@@ -60,7 +63,7 @@ namespace Diffing
 
                 // A null on one side only records one difference and ends the whole row, so later
                 // columns are not checked.
-                if (row1.IsNull(i))
+                if (!oneDeleted && row1.IsNull(i))
                 {
                     KellermanSoftware.CompareNetObjects.Difference difference = new KellermanSoftware.CompareNetObjects.Difference
                     {
@@ -78,7 +81,7 @@ namespace Diffing
                 }
 
 
-                if (row2.IsNull(i))
+                if (!oneDeleted && row2.IsNull(i))
                 {
                     KellermanSoftware.CompareNetObjects.Difference difference = new KellermanSoftware.CompareNetObjects.Difference
                     {

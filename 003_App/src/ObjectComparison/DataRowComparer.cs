@@ -42,6 +42,7 @@ namespace ObjectComparison
             // Runs to the smaller column count, and column names and read-only flags come from the
             // first row's table. For example, 5 columns against 3 compares ordinals 0 to 2 only.
             // The ignore list is consulted only when the include list is empty.
+            bool oneDeleted = (t1.RowState == DataRowState.Deleted) ^ (t2.RowState == DataRowState.Deleted);
             for (int i = 0; i < Math.Min(t2.Table.Columns.Count, t1.Table.Columns.Count); i++)
             {
                 //just compare the members that we want to 
@@ -56,14 +57,14 @@ namespace ObjectComparison
                         if (parms.Config.CompareReadOnly || !t1.Table.Columns[i].ReadOnly)
                         {
                             //simplistic condition to not compare to DBnull.Value values
-                            if (!(t1.IsNull(i) && t2.IsNull(i)))
+                            if (oneDeleted || !(t1.IsNull(i) && t2.IsNull(i)))
                             {
                                 string breadCrumb = AddBreadCrumb(parms.Config, parms.BreadCrumb, string.Empty, string.Empty, t1.Table.Columns[i].ColumnName);
 
                                 // A value that is null on one side only is recorded with the
                                 // DbNull label, and the method returns, so later columns of this
                                 // row are not compared.
-                                if (t1.IsNull(i))
+                                if (!oneDeleted && t1.IsNull(i))
                                 {
                                     //Object 1 is DbNull
                                     Difference difference = new Difference();
@@ -78,7 +79,7 @@ namespace ObjectComparison
                                     AddDifference(parms.Result, difference);
                                     return;
                                 }
-                                else if (t2.IsNull(i))
+                                else if (!oneDeleted && t2.IsNull(i))
                                 {
                                     //Object 2 is DbNull
                                     Difference difference = new Difference();
