@@ -114,7 +114,7 @@ namespace ObjectComparison
                 if (parms.Result.ExceededDifferences)
                     return true;
             }
-            foreach (int index in Enumerable.Range(0, table1.Columns.Count))
+            foreach (int index in Enumerable.Range(0, Math.Min(table1.Columns.Count, table2.Columns.Count)))
             {
                 // Each column is given an index-qualified path under the Columns label.
                 string breadCrumb = AddBreadCrumb(parms.Config, parms.BreadCrumb, StringTable.ColumnsLabel(), string.Empty, index);
