@@ -423,9 +423,8 @@ namespace TrackGeometry
 
 			// This loop runs one row further than there are sections, to cover the duplicated
 			// middle row. pairIndex advances only while b is 1 and only on even points, so the
-			// skipped range is counted in pairs of that row. Nine pair values are skipped, from
-			// gapIndex through gapIndex + 8. Once pairIndex passes the range, it stays past it for
-			// later rows.
+			// skipped range is counted in pairs of that row. Nine pair values of that row are
+			// skipped, from gapIndex through gapIndex + 8; the other rows keep every face.
 			for (int b = 0; b < bay.Segments.Count; b++)
 			{
 				int rowStart = b * pointCount;
@@ -434,7 +433,7 @@ namespace TrackGeometry
 				for (int i = 0; i < bay.Segments[b].Points.Count - 1; i++)
 				{
 					if (b == 1 && i % 2 == 0) pairIndex++;
-					if (pairIndex >= gapIndex && pairIndex <= gapIndex + 8) continue;
+					if (b == 1 && pairIndex >= gapIndex && pairIndex <= gapIndex + 8) continue;
 
 					faces.Add(GeometryFactory.CreateTriangleIndex(rowStart + i, rowStart + i + 1, nextRowStart + i + 1, nextRowStart + i));
 				}
@@ -463,11 +462,8 @@ namespace TrackGeometry
 
 		static void TransformBay(ref Layout2 bay, Matrix4x4 matrix)
 		{
-			// Transform's return value is ignored for the wire frame points. These are updated
-			// only if Transform mutates its argument, while the mesh and decoration use the
-			// returned values.
-			bay.Skin.Items.ForEach(wire => GeometryExtensions2.TransformBy(wire.Primary.Frame.Left, matrix));
-			bay.Skin.Items.ForEach(wire => GeometryExtensions2.TransformBy(wire.Primary.Frame.Right, matrix));
+			bay.Skin.Items.ForEach(wire => wire.Primary.Frame.Left = GeometryExtensions2.TransformBy(wire.Primary.Frame.Left, matrix));
+			bay.Skin.Items.ForEach(wire => wire.Primary.Frame.Right = GeometryExtensions2.TransformBy(wire.Primary.Frame.Right, matrix));
 
 			bay.Transformation = GeometryExtensions2.TransformBy(bay.Transformation, matrix);
 			bay.Decoration = GeometryExtensions2.TransformBy(bay.Decoration, matrix);
@@ -1511,9 +1507,9 @@ namespace TrackGeometry
 		}
 
 		/// <summary>
-		/// Returns one intersection of two circles. When the radii are equal, it returns the
-		/// default Vector3D without computing anything. If the circles do not meet, Sqrt of a
-		/// negative number yields NaN coordinates.
+		/// Returns one intersection of two circles. When the radii are equal about the same
+		/// centre, it returns the default Vector3D without computing anything. If the circles do
+		/// not meet, Sqrt of a negative number yields NaN coordinates.
 		/// </summary>
 		static Vector3D CircleIntersection(double x1, double y1, double r1, double x2, double y2, double r2)
 		{
@@ -1521,7 +1517,7 @@ namespace TrackGeometry
 
 			double distance = Math.Sqrt((x2 - x1) * (x2 - x1) + (y2 - y1) * (y2 - y1));
 
-			if (r1 == r2)
+			if (r1 == r2 && distance == 0)
 				return x;
 
 			double along = (r1 * r1 - r2 * r2 + distance * distance) / (2 * distance);

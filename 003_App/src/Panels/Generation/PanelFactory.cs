@@ -276,7 +276,7 @@ namespace Panels.Generation {
 					// whose counter lies in the range Priority to Priority + 8 are left out to
 					// form the opening.
 					if (v == 1 && z % 2 == 0) q++;
-					if (q < i || q > i + 8) r.Add(CurveFactory.CreateFace(x + z, x + z + 1, y + z + 1, y + z));
+					if (v != 1 || q < i || q > i + 8) r.Add(CurveFactory.CreateFace(x + z, x + z + 1, y + z + 1, y + z));
 				}
 			}
 			e.Margin = CurveFactory.CreateMesh(o, r);
@@ -292,8 +292,8 @@ namespace Panels.Generation {
 		}
 
 		static void TransformStrip(ref Layout2 e, Transform2 f) {
-			e.Curve.Models.ForEach(c => CurveExtensions2.TransformBy(c.Header.Shape.Start, f));
-			e.Curve.Models.ForEach(c => CurveExtensions2.TransformBy(c.Header.Shape.End, f));
+			e.Curve.Models.ForEach(c => c.Header.Shape.Start = CurveExtensions2.TransformBy(c.Header.Shape.Start, f));
+			e.Curve.Models.ForEach(c => c.Header.Shape.End = CurveExtensions2.TransformBy(c.Header.Shape.End, f));
 			e.Margin = CurveExtensions2.TransformBy(e.Margin, f);
 			e.Rotation = CurveExtensions2.TransformBy(e.Rotation, f);
 		}
@@ -511,10 +511,10 @@ namespace Panels.Generation {
 					if (p.Orientation == EdgeKind.SideAToCorner || p.Orientation == EdgeKind.CornerToSideB) AddCornerJoints(ref p, j, f.Anchor, g.Pins[n - 1], g.Pins[n + 1]);
 					else AddStraightJoints(ref p, j, f.Anchor);
 				}
-				// Circular and corner patterns build the mirrored kinds from the strips built
+				// Rounded and corner patterns build the mirrored kinds from the strips built
 				// above, so CornerStart, SideAToCorner and CornerToSideB must exist or Find
 				// returns null.
-				if (h == PatternKind.Circular || h == PatternKind.Corner) AddMirroredStrips(ref e, k, f);
+				if (h == PatternKind.Rounded || h == PatternKind.Corner) AddMirroredStrips(ref e, k, f);
 			}
 		}
 
@@ -540,7 +540,7 @@ namespace Panels.Generation {
 		static Dictionary<int, EdgeKind> GetEdgeKinds(Scene e, PatternKind f) {
 			Dictionary<int, EdgeKind> g = new Dictionary<int, EdgeKind>();
 			TurnKind h, i;
-			if (f == PatternKind.Circular || f == PatternKind.Corner) {
+			if (f == PatternKind.Rounded || f == PatternKind.Corner) {
 				for (int j = 0; j < e.Anchors.Count; j++) {
 					h = e.Connectors[j];
 					if (j == e.Anchors.Count - 1) i = e.Connectors[0];
@@ -563,8 +563,7 @@ namespace Panels.Generation {
 					if (!g.ContainsValue(EdgeKind.SideB) && h == TurnKind.SideB && i == TurnKind.SideB) g.Add(k, EdgeKind.SideB);
 				}
 			}
-			// Circular loops always give SideA at key 0; if the loop above already added key 0
-			// this throws a duplicate-key exception.
+			// Circular loops always give SideA at key 0.
 			if (f == PatternKind.Circular) g.Add(0, EdgeKind.SideA);
 			if (f == PatternKind.Free) {
 				for (int l = 0; l < e.Anchors.Count - 1; l++) g.Add(l, EdgeKind.Free);
@@ -622,7 +621,7 @@ namespace Panels.Generation {
 
 		static EdgeKind GetEdgeKind(TurnKind e, TurnKind f, PatternKind g, int h) {
 			EdgeKind i = EdgeKind.SideA;
-			if (g == PatternKind.Circular || g == PatternKind.Corner) {
+			if (g == PatternKind.Rounded || g == PatternKind.Corner) {
 				if (e == TurnKind.SideA && f == TurnKind.SideA) i = EdgeKind.SideA;
 				if (e == TurnKind.SideB && f == TurnKind.SideB) i = EdgeKind.SideB;
 				if (e == TurnKind.Corner && f == TurnKind.Corner) i = EdgeKind.Corner;
@@ -938,9 +937,9 @@ namespace Panels.Generation {
 		static Point2 IntersectCircles(double e, double f, double g, double h, double i, double j) {
 			Point2 k = new Point2();
 			double l = Math.Sqrt((h - e) * (h - e) + (i - f) * (i - f));
-			// Equal radii leave the point at its default value, and circles that do not meet make
-			// the square root NaN.
-			if (g != j) {
+			// Equal radii about the same centre leave the point at its default value, and circles
+			// that do not meet make the square root NaN.
+			if (g != j || l != 0d) {
 				double m = (g * g - j * j + l * l) / (2d * l);
 				double n, o;
 				double p = Math.Sqrt(g * g - m * m);
