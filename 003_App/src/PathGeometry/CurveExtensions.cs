@@ -145,6 +145,7 @@ namespace PathGeometry
             List<Elements.Coordinate> kept = new List<Elements.Coordinate>();
             List<Model.Segment> segments = new List<Model.Segment>();
             List<Model.Vector> directions = new List<Model.Vector>();
+            List<int> positions = new List<int>();
 
             for (int index = 0; index < coordinates.Count; index++)
             {
@@ -168,6 +169,7 @@ namespace PathGeometry
                     else segments.Add(segment.Extend(distance, distance, false, 1e-6));
 
                     kept.Add(coordinate);
+                    positions.Add(index);
                     // Only segment coordinates get a crossing list. Entries for non-segment
                     // coordinates stay null.
                     crossings[index] = new List<Model.Point2>();
@@ -182,7 +184,7 @@ namespace PathGeometry
                     continue;
 
                 // Indexes into segments and directions count only segment coordinates. Crossings
-                // are stored by the same index.
+                // are stored by the input index of each segment.
                 foreach (int second in tree.Query(segments[first].BoundingBox().ToCurvePairSet(), tolerance))
                 {
                     // Each unordered pair is handled once.
@@ -201,16 +203,17 @@ namespace PathGeometry
                     {
                         // A crossing is recorded on both segments, so both ends can be snapped to
                         // the same point.
-                        crossings[first].Add(point);
-                        crossings[second].Add(point);
+                        crossings[positions[first]].Add(point);
+                        crossings[positions[second]].Add(point);
                     }
                 }
             }
 
             // Coordinates are snapped to their crossings only within distance. The result has one
-            // entry per input coordinate.
+            // entry per input coordinate; a non-segment coordinate has no crossing list and is
+            // kept as it is.
             for (int index = 0; index < coordinates.Count; index++)
-                result.Add(coordinates[index].SnapToPoints(crossings[index], distance));
+                result.Add(crossings[index] == null ? coordinates[index] : coordinates[index].SnapToPoints(crossings[index], distance));
 
             return result;
         }
@@ -269,7 +272,7 @@ namespace PathGeometry
                 // Nearby cut segments are grouped so that several cuts along one line act as a
                 // single snap target.
                 List<List<Model.Segment>> groups = GeometryExtensions2.GroupByProximity(cuts[index], tolerance);
-                planar[index] = planar[index].SnapShapeToGroups(groups, distance, squaredDistance, tolerance);
+                planar[index] = planar[index].SnapShapeToGroups(groups, maxCos, squaredDistance, tolerance);
             }
 
             return planar;
@@ -571,7 +574,7 @@ namespace PathGeometry
             }
             // The wrap-around step merges the last element into the first, which treats the
             // sequence as a closed loop.
-            if (items.Count == 0)
+            if (items.Count < 2)
                 return items;
 
             if (!items[items.Count - 1].SegmentsEqual(items[0], tolerance))
