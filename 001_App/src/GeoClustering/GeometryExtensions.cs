@@ -785,8 +785,7 @@ namespace GeoClustering
                 // A dot product near 0 means the segment runs parallel to the plane, so it is
                 // intersected with the contour. Otherwise it crosses the plane at one point at
                 // most.
-                double o = System.Math.Abs(GeometryExtensions3.Dot(m.Day, n));
-                if (o <= 1e-06)
+                if (m == null || System.Math.Abs(GeometryExtensions3.Dot(m.Day, n)) <= 1e-06)
                 {
                     k.AddRange(GeometryExtensions3.IntersectMesh(ShapeExtensions.ToContourOfRegion(g), l, i, j));
                     foreach (IPersistable t in ShapeExtensions.GetSubRegions(g))
@@ -852,7 +851,8 @@ namespace GeoClustering
             }
             // Slicing happens only when CompareDirection rates the region normal and the pose's
             // Day as 0. Any other result returns an empty list.
-            if (GeometryExtensions3.CompareDirection(ProfileExtensions.Summarize(g, false, 1e-06).Day, h.Day, 1e-06) != 0) return new System.Collections.Generic.List<LineSegment>();
+            Pose m = ProfileExtensions.Summarize(g, false, 1e-06);
+            if (m != null && GeometryExtensions3.CompareDirection(m.Day, h.Day, 1e-06) != 0) return new System.Collections.Generic.List<LineSegment>();
             System.Collections.Generic.List<LineSegment> l = SplitByIntersections((Curve2)ShapeExtensions.ToContourOfRegion(g), h, i);
             // With j false, the parts inside holes are removed, as in CollectSegments.
             if (!j) {

@@ -391,7 +391,7 @@ namespace PathGeometry {
             // the segment means the segment runs across the shape's plane, so the outer loop and
             // each sub-shape are traced; otherwise only the single point where the segment meets
             // the axis is kept, if it lies in the shape.
-            if (Math.Abs(GeometryExtensions3.Dot(m.Direction, n)) <= 1e-06) {
+            if (m == null || Math.Abs(GeometryExtensions3.Dot(m.Direction, n)) <= 1e-06) {
                 k.AddRange(GeometryExtensions3.Trace(NodeAccess.GetOuterLoop(g), l, i, j));
                 foreach (Shape p in NodeAccess.GetSubShapes(g)) k.AddRange(p.Trace(h, i, j));
             } else {
@@ -441,7 +441,8 @@ namespace PathGeometry {
             }
             // Only a line whose direction is not on either side of the axis direction is split;
             // any other line returns an empty list rather than null.
-            if (GeometryExtensions3.SideOf(ChainClustering.ToAxis(g, false, 1e-06).Direction, h.Direction, 1e-06) != 0) return new List<Segment>();
+            var m = ChainClustering.ToAxis(g, false, 1e-06);
+            if (m != null && GeometryExtensions3.SideOf(m.Direction, h.Direction, 1e-06) != 0) return new List<Segment>();
             var k = SplitAlong(NodeAccess.GetOuterLoop(g), h, i);
             if (!j) {
                 var l = new List<Segment>();
