@@ -133,7 +133,7 @@ namespace PathGeometry
             }
                 
             var n = k.Select(eY => eY.GetGeometry() as Segment).ToList();
-            if (k.Any(eY => eY == null))
+            if (n.Any(eY => eY == null))
             {
                 ReportNonSegmentWarning();
                 n = n.Where(eY => eY != null).ToList();
