@@ -51,6 +51,15 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void AnEmptySectionGivesZeroPropertiesReadAsNumbers()
+        {
+            // No curves: every property is a zero double, as the sampled route gives doubles.
+            var empty = DynamicBinding.SectionCalculator.ComputeSectionProperties(new List<Curve2>());
+            Assert.Equal(0.0, (double)empty["AreaKey"]);
+            Assert.Equal(0.0, (double)empty["SecondMomentXKey"]);
+        }
+
+        [Fact]
         public void AClosedPolylineHasTheSectionPropertiesOfItsSegments()
         {
             // A 3 x 6 rectangle given as four segments and as one closed polyline: area 18,

@@ -173,25 +173,25 @@ namespace DynamicBinding
         private static Dictionary<string, object> poorResult()
         {
             Dictionary<string, object> result = new Dictionary<string, object>();
-            result[StringTable.AreaKey()] = 0;
-            result[StringTable.CentroidYKey()] = 0;
-            result[StringTable.CentroidXKey()] = 0;
-            result[StringTable.WidthKey()] = 0;
-            result[StringTable.HeightKey()] = 0;
-            result[StringTable.SecondMomentYKey()] = 0;
-            result[StringTable.SecondMomentXKey()] = 0;
-            result[StringTable.PlasticModulusYKey()] = 0;
-            result[StringTable.PlasticModulusXKey()] = 0;
-            result[StringTable.GyrationRadiusYKey()] = 0;
-            result[StringTable.GyrationRadiusXKey()] = 0;
-            result[StringTable.ExtentMaxXKey()] = 0;
-            result[StringTable.ExtentMinXKey()] = 0;
-            result[StringTable.ExtentMaxYKey()] = 0;
-            result[StringTable.ExtentMinYKey()] = 0;
-            result[StringTable.ElasticModulusXKey()] = 0;
-            result[StringTable.ElasticModulusYKey()] = 0;
-            result[StringTable.ShearFactorXKey()] = 0;
-            result[StringTable.ShearFactorYKey()] = 0;
+            result[StringTable.AreaKey()] = 0d;
+            result[StringTable.CentroidYKey()] = 0d;
+            result[StringTable.CentroidXKey()] = 0d;
+            result[StringTable.WidthKey()] = 0d;
+            result[StringTable.HeightKey()] = 0d;
+            result[StringTable.SecondMomentYKey()] = 0d;
+            result[StringTable.SecondMomentXKey()] = 0d;
+            result[StringTable.PlasticModulusYKey()] = 0d;
+            result[StringTable.PlasticModulusXKey()] = 0d;
+            result[StringTable.GyrationRadiusYKey()] = 0d;
+            result[StringTable.GyrationRadiusXKey()] = 0d;
+            result[StringTable.ExtentMaxXKey()] = 0d;
+            result[StringTable.ExtentMinXKey()] = 0d;
+            result[StringTable.ExtentMaxYKey()] = 0d;
+            result[StringTable.ExtentMinYKey()] = 0d;
+            result[StringTable.ElasticModulusXKey()] = 0d;
+            result[StringTable.ElasticModulusYKey()] = 0d;
+            result[StringTable.ShearFactorXKey()] = 0d;
+            result[StringTable.ShearFactorYKey()] = 0d;
 
             return result;
         }
