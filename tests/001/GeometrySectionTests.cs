@@ -60,6 +60,15 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void ATeeWarpsAboutItsStemBelowHalfTheFlange()
+        {
+            // Tee of depth 5, flange 3 wide and 2 thick, stem 1 thick: b^3 tf^3 / 144 plus
+            // (d - tf / 2)^3 tw^3 / 36 = 27 * 8 / 144 + 4^3 / 36.
+            var tee = new ToleranceBandSet(5, 2, 1, 3, 0, 0, true, new List<Curve2>());
+            Assert.Equal(1.5 + 64.0 / 36, Geometry4.DynamicBindingHelpers.ComputePolarInertia(tee), 9);
+        }
+
+        [Fact]
         public void AClosedPolylineHasTheSectionPropertiesOfItsSegments()
         {
             // A 3 x 6 rectangle given as four segments and as one closed polyline: area 18,

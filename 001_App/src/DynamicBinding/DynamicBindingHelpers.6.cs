@@ -383,7 +383,7 @@ namespace Geometry4
 
             double BS = JJr.Tolerance, VS = JJr.Start, BSDS = JJr.Step;
             double VSDS = JJr.End;
-            double VS2 = VS - BS * 0.5;
+            double VS2 = VS - VSDS * 0.5;
             // For example, BS=2 and VSDS=3 give 8·27/144=1.5.
             double F1AB = Math.Pow(BS, 3) * Math.Pow(VSDS, 3) / 144;
             double F2AB = Math.Pow(VS2, 3) * Math.Pow(BSDS, 3) / 36;

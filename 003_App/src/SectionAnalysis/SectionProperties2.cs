@@ -59,7 +59,7 @@ private	static double ComputeSectionArea( this App.Schedules.Placement af ) { re
 /// A MarketSnapshot contract takes its area from the contract geometry, not from the record's own
 /// Area.
 /// </summary>
-private static double ComputeSectionArea( this App.Schedules.IBondLike af ) { if ( af.Contract is App.Contracts.MarketSnapshot ) return Chains.NodeAccess.Area( ( App.Contracts.Config2 )( af.Contract as App.Contracts.MarketSnapshot ) ); return ReportIfNull( ( App.Schedules.Placement )af, StringTable.GetString1( ), StringTable.AreaMemberText( ) ) ? 0 : af.Area; }
+private static double ComputeSectionArea( this App.Schedules.IBondLike af ) { if ( ReportIfNull( ( App.Schedules.Placement )af, StringTable.GetString1( ), StringTable.AreaMemberText( ) ) ) return 0; if ( af.Contract is App.Contracts.MarketSnapshot ) return Chains.NodeAccess.Area( ( App.Contracts.Config2 )( af.Contract as App.Contracts.MarketSnapshot ) ); return af.Area; }
 
 
 public static double ComputeWarpingConstant( this App.Contracts.SingleValueSeries af ) { return Chains.NodeAccess.ReportIfNull( ( App.Contracts.Config2 )af, StringTable.GetString1( ), StringTable.WarpingMemberText( ) ) ? 0 : 0; }
@@ -171,9 +171,9 @@ public static double ComputeWarpingConstant( this App.Contracts.DigitalOption af
             var WidthOf = af.Dividend;
             var thickOf = af.Rate;
             var heightOf = af.Barrier;
-            // The stem depth excludes half the flange width. For example, Strike = 5 and Dividend
+            // The stem depth excludes half the flange thickness. For example, Strike = 5 and Barrier
             // = 2 give 4.
-            var stemDepth = af.Strike - WidthOf / 2;
+            var stemDepth = af.Strike - heightOf / 2;
             // The flange term is divided by 144 and the stem term by 36. Both terms use cubes of
             // width and thickness.
             return WidthOf * WidthOf * WidthOf * heightOf * heightOf * heightOf / 144 + stemDepth * stemDepth * stemDepth * thickOf * thickOf * thickOf / 36;
