@@ -52,10 +52,10 @@ namespace App.Charting
         public virtual double Delta => _delta;
 
         /// <summary>
-        /// Epsilon is the one value here marked ExtendedName instead of SingleOrder. Code that
-        /// reads these attributes will treat it differently from the other six values.
+        /// Epsilon is marked SingleOrder like the other values here. Code that
+        /// reads these attributes will treat it the same as the other six values.
         /// </summary>
-        [global::App.Items.ExtendedName]
+        [global::App.Items.SingleOrder]
         public virtual double Epsilon => _epsilon;
 
         [global::App.Items.SingleOrder]
