@@ -119,6 +119,7 @@ public class Snapshot : x6a2cd1f8a574f009.ModelBase, IRecord, x6a2cd1f8a574f009.
         _context = context;
         _width = width;
         _height = height;
+        _depth = depth;
         _radius = Radius;
         _count = count;
         _weight = weight;
