@@ -150,7 +150,7 @@ namespace Analytics2
     /// </summary>
     public static RangeSeries operator +(RangeSeries a, RangeSeries b)
     {
-      return a == null || b == null || a.Ranges.Length != b.Ranges.Length ? (RangeSeries) null : new RangeSeries()
+      return a == null || b == null || a.Ranges == null || b.Ranges == null || a.Ranges.Length != b.Ranges.Length ? (RangeSeries) null : new RangeSeries()
       {
         Ranges = ((IEnumerable<Interval>) a.Ranges).Zip<Interval, Interval, Interval>((IEnumerable<Interval>) b.Ranges, (Func<Interval, Interval, Interval>) ((x, y) => x + y)).ToArray<Interval>()
       };
