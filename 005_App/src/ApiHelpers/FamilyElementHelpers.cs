@@ -306,6 +306,8 @@ namespace ApiHelpers
             // dynamic dispatch calls the overload matching the runtime type of h; a type with no
             // more specific overload gets the IProperties one, which returns null.
             dynamic dynH = h; // 按运行时类型选择重载 / Overload chosen by the runtime type
+            if (h is INotifyChanged)
+                return FamilyElementHelpers.FindElementNearPoint(dynH, doc, (IEnumerable<BuiltInCategory>)null, settings);
             return FamilyElementHelpers.FindElementNearPoint(dynH, doc, settings);
         }
         public static Element FindElementNearPoint(
@@ -338,7 +340,7 @@ namespace ApiHelpers
             if (!string.IsNullOrWhiteSpace(linkedFileName))
             {
                 var linkInstance = ElementExtensions2.FindLinkInstanceByName(theDoc, linkedFileName);
-                theDoc = linkInstance?.Document;
+                theDoc = linkInstance?.GetLinkDocument();
                 // A name that matches no link, or a link that is not loaded, has no document and
                 // ends the search.
                 if (theDoc == null)
@@ -398,13 +400,13 @@ namespace ApiHelpers
                                   .ToList();
 
                 var type = types.FirstOrDefault(
-                    t => t?.Name == h.Target.cvu);
+                    t => t?.Name == h.GetSymbolName());
 
                 // A missing type is made by duplicating the first one and filling in its
                 // dimensions; a family with no types returns null.
                 if (type == null && types.Count != 0)
                 {
-                    type = types[0].Duplicate(h.Target.cvu) as FamilySymbol;
+                    type = types[0].Duplicate(h.GetSymbolName()) as FamilySymbol;
                     type.Activate();
                     parenName.ApplyTypeParameters(type, settings);
                 }
@@ -935,7 +937,7 @@ namespace ApiHelpers
             if (hName.Contains(':'))
                 return hName.Split(':')[0].Trim();
 
-            var pre = Regex.Replace(h.FindTemplateFileName(),
+            var pre = Regex.Replace(h.FindTemplateFileName() ?? h.GetTemplatePrefix(),
                                     StringTable.GetString1169(), StringTable.Text9());
             var r2 = new Regex(StringTable.GetString1170());
             return pre + StringTable.Text3() + r2.Replace(hName, StringTable.Text9()).Replace(StringTable.CachedString631(), StringTable.Text0()).Trim();
@@ -1087,13 +1089,13 @@ namespace ApiHelpers
             var plane1 = l1.GetReference();
             var plane2 = l2.GetReference();
             // The first plane sits at a larger X than the second here, so the offset is l1 minus
-            // l2 and the two references are returned swapped below; the extrusion direction is -X,
+            // l2 and the two references are returned in that order below; the extrusion direction is -X,
             // so the depth must be measured along that axis to come out positive.
             var offsetHeight = l1.GetPlane().Origin.X - l2.GetPlane().Origin.X;
             var location = -XYZ.BasisX;
-            // Order is (plane2, plane1) on purpose: the caller aligns its first plane with the
+            // Order is (plane1, plane2) on purpose: the caller aligns its first plane with the
             // face whose normal is opposite to location, and here location is -X.
-            return (plane2, plane1, offsetHeight, location, view);
+            return (plane1, plane2, offsetHeight, location, view);
         }
         static string RemoveInvalidPathChars(string fileName)
         {
@@ -1270,8 +1272,8 @@ namespace ApiHelpers
                     view.SetCategoryHidden(cate.Id, false);
                 }
 
-                // elm is used here without a null check, so every id must resolve to an element.
-                if (elm.IsHidden(view))
+                // Ids that resolve to no element are skipped here.
+                if (elm != null && elm.IsHidden(view))
                 {
                     var id2s = new List<ElementId> { id };
                     try
