@@ -166,8 +166,8 @@ public static partial class ElementQueryHelpers
 		}
 		else if(element is Wall wall)
 		{
-			// Only stacked walls give members here; any other wall returns an empty list.
-			if(wall.WallType.Kind == WallKind.Stacked)
+			// Only curtain walls give members here, their panels and mullions; any other wall returns an empty list.
+			if(wall.WallType.Kind == WallKind.Curtain)
 			{
 				var filters = new LogicalOrFilter
 				(new ElementCategoryFilter(BuiltInCategory.OST_CurtainWallPanels), 
