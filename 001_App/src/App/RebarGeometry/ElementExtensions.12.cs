@@ -37,14 +37,15 @@ namespace App.RebarGeometry
             if (tag.IsOrphaned) return null;
 
             var listOfElementRef = tag.GetTaggedElementIds().ToList();
-            // Only the first reference with a positive link instance id is resolved, through the
-            // linked document. When none has one, the result falls back to the first local tagged
-            // element, and transform stays null.
+            // Only the first reference with a positive link instance id and a loaded link is
+            // resolved, through the linked document. When none has one, the result falls back to
+            // the first local tagged element, and transform stays null.
             foreach (var cur in listOfElementRef)
             {
                 if (RevitElementExtensions.GetIntegerId(cur.LinkInstanceId) <= 0) continue;
                 if (!(tag.Document.GetElement(cur.LinkInstanceId) is RevitLinkInstance curLink)) continue;
                 var curLinkDoc = curLink.GetLinkDocument();
+                if (curLinkDoc == null) continue;
                 transform = curLink.GetTotalTransform();
                 return curLinkDoc.GetElement(cur.LinkedElementId);
             }

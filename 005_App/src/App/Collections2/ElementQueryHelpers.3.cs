@@ -129,6 +129,7 @@ namespace App.Collections2
                     if (linkInstance is not null)
                     {
                         var docLink = linkInstance.GetLinkDocument();
+                        if (docLink == null) continue;
                          transform = linkInstance.GetTotalTransform();
                         return docLink.GetElement(item.LinkedElementId);
                     }
