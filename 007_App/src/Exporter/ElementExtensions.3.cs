@@ -503,8 +503,9 @@ namespace Exporter
             if (cacheResult) return cvValue;
 
             // The type is cast to FamilySymbol; the flag is read from the family's shared
-            // parameter, where 1 means set.
-            cvValue = IsSymbolFlagSet(elem.Document.GetElement(elem.GetTypeId()) as FamilySymbol);
+            // parameter, where 1 means set. A type that is not a FamilySymbol counts as not set.
+            var symbol = elem.Document.GetElement(elem.GetTypeId()) as FamilySymbol;
+            cvValue = symbol != null && IsSymbolFlagSet(symbol);
             flagCache[typeId] = cvValue;
             return cvValue;
         }

@@ -77,10 +77,9 @@ namespace App.Collections2
                 return v;
             }
 
-            // A type that is not a FamilySymbol becomes null here before IsSymbolFlagged is
-            // called.
+            // A type that is not a FamilySymbol becomes null here and counts as not flagged.
             v = (_.Document.GetElement(_.GetTypeId()) as Autodesk.Revit.DB.FamilySymbol)
-                .IsSymbolFlagged();
+                ?.IsSymbolFlagged() ?? false;
             FlagCache[typeId] = v;
             return v;
         }
