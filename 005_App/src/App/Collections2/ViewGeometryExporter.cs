@@ -94,10 +94,9 @@ namespace App.Collections2
 			List<Legend> legends = new List<Legend>();
 			List<Titleblock> titleblocks = new List<Titleblock>();
 			List<ElementNode> viewports = new List<ElementNode>();
-			// Scaling the view direction by double.MaxValue pushes this point as far as possible
-			// along the view direction, so ordering points by distance to it favours those nearest
-			// the viewer's side.
-			Point2 farPoint = context.ViewPlane.Origin + context.ViewDirection * double.MaxValue;
+			// The offset from a point to the view plane origin along the view direction is smallest
+			// for the point nearest the viewer, so ordering by it puts that point first.
+			Point2 farPoint = context.ViewPlane.Origin;
 			foreach (KeyValuePair<ElementRef, CurveInfo> keyValuePair in this.infosByRef)
 			{
 				CurveInfo info = keyValuePair.Value;
@@ -126,7 +125,10 @@ namespace App.Collections2
 						// Outline geometry is applied before the anchor logic below, so a
 						// titleblock whose outline exists already has an anchor and skips the
 						// fallback search.
+						ElementRef previousRef = this.currentRef;
+						this.currentRef = keyValuePair.Key;
 						this.ApplyElementGeometry(element, titleblock, this.projectContext);
+						this.currentRef = previousRef;
 					}
 					BuiltInCategory builtInCategory = (BuiltInCategory) element.Category.Id.ToLongId();
 					info.IsSelectedCategory = this.projectContext.SelectedCategories.Contains(builtInCategory);
@@ -160,8 +162,8 @@ namespace App.Collections2
 								}
 								else
 								{
-									// Other records anchor at the collected point closest to the
-									// far point along the view direction.
+									// Other records anchor at the collected point nearest the
+									// viewer along the view direction.
 									anchor = (points.OrderBy<Point2, double>(point => point.ProjectDistance(farPoint, context.ViewDirection)).FirstOrDefault<Point2>());
 								}
 							}
