@@ -350,7 +350,7 @@ namespace App.Controls
             int? end = Is_se.IndexOf(end_item);
 
             // if : 検索されたときからの長さで、最小のほうを取る(たぶん前方に探した時はこっち)else : うしろにあった場合(なのだが、最後の要素に)
-            int index = (int)(start <= end && start != -1 ? start : end);
+            int index = (int)((start <= end && start != -1) || end == -1 ? start : end);
 
             // for : 検索したたぶん, Indexのどっちが後方かの検索 :: end==-1(最初のindexがなし状態)、start==-1(選択判定開始時のもっとも最初の要素で発生。)
             int length = ((start > end) ? (int)(start - end + 1) : (int)(end - start + 1));
