@@ -282,13 +282,12 @@ namespace App.Documents
             {
                 // Take the bbox from the element's own document and apply the link transform
                 var bboxFromOwnerDoc = SourceDocument.GetElement(SourceElementId)?.get_BoundingBox(null);
-                // With an identity transform the owner box is not used, so a host element without
-                // solids gets a null box.
-                if (bboxFromOwnerDoc != null && transform is not null && transform.IsIdentity == false)
+                // With an identity transform the owner box is used as it is.
+                if (bboxFromOwnerDoc != null)
                 {
                     // Linked boxes are moved into host coordinates to match the transformed
                     // solids.
-                    result = bboxFromOwnerDoc.TransformBoundingBox(transform);
+                    result = transform is not null && transform.IsIdentity == false ? bboxFromOwnerDoc.TransformBoundingBox(transform) : bboxFromOwnerDoc;
                 }
             }
 
