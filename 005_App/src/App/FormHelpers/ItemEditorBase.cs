@@ -13,9 +13,14 @@ namespace App.FormHelpers
     {
         static ItemEditorBase()
         {
-            // Every instance shares this one default collection, so an editor never given its own
-            // collection edits the same list as every other editor.
+            // Each instance replaces this default collection with its own in the constructor, so
+            // editors never share one list.
             ItemEditorBase.ItemsProperty = DependencyProperty.Register(StringTable.CachedString671(), typeof(ObservableCollection<string>), typeof(RowEditorBase), new FrameworkPropertyMetadata(new ObservableCollection<string>(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, new PropertyChangedCallback(ItemEditorBase.ItemCallbacks.Instance.OnItemsChanged)));
+        }
+
+        protected ItemEditorBase()
+        {
+            this.SetCurrentValue(ItemEditorBase.ItemsProperty, (object)new ObservableCollection<string>());
         }
 
         public ObservableCollection<string> ItemValues

@@ -20,9 +20,14 @@ namespace App.FormHelpers
             set { SetValue(ItemsProperty, value); }
         }
 
+        protected ItemsControlBase()
+        {
+            SetCurrentValue(ItemsProperty, new ObservableCollection<T0>());
+        }
+
         /// <summary>
-        /// The default collection object lives in the metadata, so every instance that never sets
-        /// Items shares that one collection.
+        /// Each instance replaces the default collection in the metadata with its own in the
+        /// constructor, so editors never share one list.
         /// </summary>
         public static readonly DependencyProperty ItemsProperty =
         DependencyProperty.Register(StringTable.CachedString671(), typeof(ObservableCollection<T0>), typeof(RowEditorBase), new FrameworkPropertyMetadata(new ObservableCollection<T0>(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ItemsControlBase<T0>)d).ResetRows()));
