@@ -30,7 +30,7 @@ namespace App.FormHelpers
         /// constructor, so editors never share one list.
         /// </summary>
         public static readonly DependencyProperty ItemsProperty =
-        DependencyProperty.Register(StringTable.CachedString671(), typeof(ObservableCollection<T0>), typeof(RowEditorBase), new FrameworkPropertyMetadata(new ObservableCollection<T0>(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ItemsControlBase<T0>)d).ResetRows()));
+        DependencyProperty.Register(StringTable.CachedString671(), typeof(ObservableCollection<T0>), typeof(ItemsControlBase<T0>), new FrameworkPropertyMetadata(new ObservableCollection<T0>(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ItemsControlBase<T0>)d).ResetRows()));
 
         /// <summary>
         /// Each new row gets a fresh T0 from its parameterless constructor, which the new()
