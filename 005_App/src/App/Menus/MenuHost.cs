@@ -258,6 +258,7 @@ namespace App.Menus
         {
             // The tree is placed under a single header item after a separator, unlike the classic
             // menu where the root's children sit at top level.
+            RootMenu = _parentDDL;
             _parentDDL.Items.Add(new System.Windows.Controls.Separator());
             HeaderItem = new System.Windows.Controls.MenuItem { Header = curItem.Name };
             _parentDDL.Items.Add(HeaderItem);
