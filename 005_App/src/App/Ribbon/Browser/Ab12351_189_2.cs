@@ -266,7 +266,7 @@ namespace App.Ribbon.Browser
 			DeselectAllCommand = new DelegateCommand(new Action<object>(RunItem), x => true);
 			List<LookupNames> all = _Selected();
 			Items = new ObservableCollection<LookupNames>(all);
-			// Holds one entry per distinct method. OnRibbonChanged trims it by position alongside
+			// Holds one entry per distinct method. OnRibbonChanged trims it by method alongside
 			// Items.
 			SelectedMethods = all.Select(x => x._Method).Distinct().ToList();
 			ItemsView = CollectionViewSource.GetDefaultView(Items);
@@ -571,14 +571,14 @@ namespace App.Ribbon.Browser
 			KnownValues.ConstantGroup.RemoveDataChanged(new EventHandler<RibbonEventArgs>(OnRibbonChanged));
 			List<LookupNames> _selected = _Selected();
 			// Walks backwards so RemoveAt does not shift the indexes still to be visited.
-			// SelectedMethods is trimmed by the same index, so it must stay position-aligned with
-			// Items.
+			// SelectedMethods is trimmed by the removed row's method, since it holds each method
+			// once.
 			for (int i = Items.Count - 1; i >= 0; i--)
 			{
 				if (_selected.All(x => x._Method != Items[i]._Method))
 				{
+					SelectedMethods.Remove(Items[i]._Method);
 					Items.RemoveAt(i);
-					SelectedMethods.RemoveAt(i);
 				}
 			}
 			// Rebuilds the list a second time rather than reusing _selected. Commands already
