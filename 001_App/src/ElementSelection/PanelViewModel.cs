@@ -188,6 +188,7 @@ namespace ElementSelection
         {
             var document = RevitApplication.Current.UiApplication.ActiveUIDocument.Document;
             var result = new RangeObservableCollection<SpanRecord>();
+            _visibleIdsCache.Clear();
             // Records are grouped by EndIndex, which GetVisibleIds treats as the owning link
             // instance id, or -1 for the host document. This means each link's visible set is
             // looked up only once.
@@ -209,8 +210,8 @@ namespace ElementSelection
 
         /// <summary>
         /// Returns the ids visible in the active view for the host (id -1) or for the link instance
-        /// with that id. Results are cached per id and never cleared, so a later change of active
-        /// view still reuses the old set.
+        /// with that id. Results are cached per id; the cache is cleared at the start of each
+        /// filtering pass, so a change of active view is picked up.
         /// </summary>
         private HashSet<long> GetVisibleIds(Document document, long id)
         {

@@ -139,7 +139,8 @@ public class ElementListViewModel : ViewModelBase {
             int uniqueId = int.Parse((dictData[StringTable.awU()] as ParameterRow)?.Text);
             // Rows are matched against all of Items, so checked rows whose element has no source
             // row are skipped.
-            TableRowItem? source = Items.FirstOrDefault(x => x.Start == uniqueId);
+            TableRowItem? source = Items.FirstOrDefault(x => x.Start == uniqueId
+                && x.Entries2.Any(p => ReferenceEquals(p, dictData[StringTable.awU()])));
             
             if (source is not null) 
                 selected.Add(ElementService.x29097e5ff5c1dcc1(source));
@@ -160,6 +161,7 @@ public class ElementListViewModel : ViewModelBase {
     private RangeObservableCollection<TableRowItem> FilterByActiveView(RangeObservableCollection<TableRowItem> a) {
         Document doc = KnownValues.ConstantGroup.cTK.ActiveUIDocument.Document;
         RangeObservableCollection<TableRowItem> filtred = new();
+        linkIdCache.Clear();
         
         // Rows are grouped by End so that the set of visible ids is built only once for each host
         // or link.
@@ -180,8 +182,8 @@ public class ElementListViewModel : ViewModelBase {
     
     /// <summary> Собирает ID элементов, видимых на активном виде </summary>
     private HashSet<long> GetVisibleElementIds(Document a, long revitLinkId) {
-        // Cached results are returned without querying the model again, and entries are never
-        // removed, so a change of active view keeps the earlier sets for every key already seen.
+        // Cached results are returned without querying the model again; the cache is cleared at
+        // the start of each filtering pass, so a change of active view is picked up.
         if (linkIdCache.ContainsKey(revitLinkId))
             return linkIdCache[revitLinkId];
 
