@@ -18,13 +18,13 @@ namespace App.Sorting
             // Only the last int property found is used, and a type with no int properties counts
             // as 0.
             foreach (var xPropInfo in x.GetType().GetProperties()) {
-                if (xPropInfo.PropertyType == typeof(int))
+                if (xPropInfo.PropertyType == typeof(int) && xPropInfo.GetIndexParameters().Length == 0)
                     xInt = (int)xPropInfo.GetValue(x, null);
             }
 
             int yInt = 0;
             foreach (var yPropInfo in y.GetType().GetProperties()) {
-                if (yPropInfo.PropertyType == typeof(int))
+                if (yPropInfo.PropertyType == typeof(int) && yPropInfo.GetIndexParameters().Length == 0)
                     yInt = (int)yPropInfo.GetValue(y, null);
             }
 

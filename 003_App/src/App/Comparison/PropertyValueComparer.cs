@@ -24,7 +24,7 @@ public class PropertyValueComparer : IComparer<object>
 		// counts as 0.
 		foreach (PropertyInfo propertyInfo in firstProperties)
 		{
-			if (propertyInfo.PropertyType == typeof(int))
+			if (propertyInfo.PropertyType == typeof(int) && propertyInfo.GetIndexParameters().Length == 0)
 			{
 				firstValue = (int)propertyInfo.GetValue(a, null);
 			}
@@ -34,7 +34,7 @@ public class PropertyValueComparer : IComparer<object>
 		PropertyInfo[] secondProperties = secondType.GetProperties();
 		foreach (PropertyInfo propertyInfo2 in secondProperties)
 		{
-			if (propertyInfo2.PropertyType == typeof(int))
+			if (propertyInfo2.PropertyType == typeof(int) && propertyInfo2.GetIndexParameters().Length == 0)
 			{
 				secondValue = (int)propertyInfo2.GetValue(b, null);
 			}

@@ -21,14 +21,14 @@ namespace App.Sorting
                 int number_a = 0;
                 foreach (PropertyInfo property in a.GetType().GetProperties())
                 {
-                    if (property.PropertyType != typeof(Int32)) continue;
+                    if (property.PropertyType != typeof(Int32) || property.GetIndexParameters().Length > 0) continue;
                     number_a = (Int32)property.GetValue(a, null);
                 }
 
                 int number_b = 0;
                 foreach (PropertyInfo property in b.GetType().GetProperties())
                 {
-                    if (property.PropertyType != typeof(Int32)) continue;
+                    if (property.PropertyType != typeof(Int32) || property.GetIndexParameters().Length > 0) continue;
                     number_b = (Int32)property.GetValue(b, null);
                 }
 
