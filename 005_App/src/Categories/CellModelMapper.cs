@@ -19,7 +19,7 @@ namespace Categories
             DataType = ToType(cell.DataType),
             FormulaA1 = cell.FormulaA1,
             FormulaR1C1 = cell.FormulaR1C1,
-            Hyperlink = cell.HasHyperlink ? cell.GetHyperlink().ExternalAddress.ToString() : GetEmptyText(),
+            Hyperlink = cell.HasHyperlink ? cell.GetHyperlink().ExternalAddress?.ToString() ?? GetEmptyText() : GetEmptyText(),
             RichText = cell.HasRichText ? cell.GetRichText().Text : GetEmptyText(),
         };
         /// <summary>
