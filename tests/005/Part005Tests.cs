@@ -64,5 +64,29 @@ namespace Tests.Part005
             Assert.Equal("AAA" + empty, 702.ToColumnLetters());
             Assert.Null((-1).ToColumnLetters());
         }
+
+        /// <summary>
+        /// A row set with no values is refused with the mixed-types message and the workbook is
+        /// still saved; nothing is returned as written.
+        /// </summary>
+        [Fact]
+        public void EmptyRowSetIsRefusedAndTheWorkbookSaved()
+        {
+            var read = new MemoryStream();
+            using (var workbook = new ClosedXML.Excel.XLWorkbook())
+            {
+                workbook.AddWorksheet("Ducts");
+                workbook.SaveAs(read);
+            }
+            read.Position = 0;
+            var write = new MemoryStream();
+            int before = Diagnostics.Cloner.GetRecords().Count;
+
+            var written = new Categories.ExcelConverter(read, write).WriteRecords(new object[] { new Models.RowSet() });
+
+            Assert.Empty(written);
+            Assert.Contains(Diagnostics.Cloner.GetRecords().Skip(before), r => r.Code == "CachedString6113");
+            Assert.True(write.Length > 0);
+        }
     }
 }

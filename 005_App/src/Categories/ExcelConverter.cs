@@ -135,7 +135,7 @@ namespace Categories
 			var t = p.Select(A => A.GetType()).Distinct().ToList();
 			if (!(t.Count == 1))
 			{
-				var v = App.Strings.StringTable.CachedString6113() + t.Select(A => A.ToString()).Aggregate((A, B) => A + App.Strings.StringTable.Text240() + B);
+				var v = App.Strings.StringTable.CachedString6113() + string.Join(App.Strings.StringTable.Text240(), t.Select(A => A.ToString()));
 				Logger.Write(v);
 				return false;
 			}
@@ -152,7 +152,7 @@ namespace Categories
 					if (o.Worksheets.All(A => A.Name != w)) u &= WriteXLS(o, w, x, q);
 					break;
 				case Containers.LookupMode.Value5:
-					if (o.Worksheets.Any(A => A.Name == w)) u &= DeleteXLSSheetIfExists(o, w);
+					if (x.Count > 0 && o.Worksheets.Any(A => A.Name == w)) u &= DeleteXLSSheetIfExists(o, w);
 					u &= WriteXLS(o, w, x, q);
 					break;
 				case Containers.LookupMode.Value3:
@@ -255,9 +255,9 @@ namespace Categories
 		private static void ProccessToDictionary(ref Dictionary<string, object> o, object p, bool q = false, string r = "")
 		{
 			if (p == null) return;
-			// A primitive, string, Guid or enum ends the recursion and is stored under the current
-			// key path. A Guid is stored as its text.
-			if (p.GetType().IsPrimitive || p is string || p is Guid || p is Enum)
+			// A primitive, string, Guid, enum, decimal or date/time ends the recursion and is stored under the
+			// current key path. A Guid is stored as its text.
+			if (p.GetType().IsPrimitive || p is string || p is Guid || p is Enum || p is decimal || p is DateTime || p is DateTimeOffset)
 			{
 				if (p is Guid) p = p.ToString();
 				var v = r.Length > 0 ? r : App.Strings.StringTable.Text28();
@@ -500,7 +500,7 @@ namespace Categories
 		{
 			var q = WorksheetsToRead(o, p).FirstOrDefault();
 			if (q == null) return App.Strings.StringTable.CachedString6129();
-			var r = q.LastColumnUsed().ColumnNumber();
+			var r = q.LastColumnUsed()?.ColumnNumber() ?? 1;
 			return ConvertToLetters(r);
 		}
 		private int LastRow(IXLWorkbook o, string p)
@@ -509,7 +509,7 @@ namespace Categories
 			// 1048576 is the largest row number of a worksheet in the spreadsheet format, so an
 			// unknown sheet reads to the bottom.
 			if (q == null) return 1048576;
-			return q.LastRowUsed().RowNumber();
+			return q.LastRowUsed()?.RowNumber() ?? 1;
 		}
 		private string ConvertToLetters(int o)
 		{
