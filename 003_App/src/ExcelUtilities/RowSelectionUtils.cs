@@ -17,8 +17,8 @@ namespace ExcelUtilities
         {
             if (list.Count == 0) return StringTable.GetString1();
             // Aggregate without a seed throws on an empty sequence, so the Count check above is
-            // required. A null element throws on ToString.
-            return list.Select(s => s.ToString()).Aggregate((a, b) => a + delimiter + b);
+            // required. A null element joins as empty text.
+            return list.Select(s => s?.ToString()).Aggregate((a, b) => a + delimiter + b);
         }
     }
 

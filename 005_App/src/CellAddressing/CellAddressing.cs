@@ -12,7 +12,7 @@ namespace CellAddressing
         /// An empty list gives empty text. Otherwise each value's ToString is joined with the
         /// separator, so [1, "a", 2.5] with "," gives "1,a,2.5".
         /// </summary>
-        public static string JoinValues(System.Collections.Generic.List<object> values, string separator = ",") => values.Count == 0 ? GetEmptyText() : values.Select(value => value.ToString()).Aggregate((left, right) => left + separator + right);
+        public static string JoinValues(System.Collections.Generic.List<object> values, string separator = ",") => values.Count == 0 ? GetEmptyText() : values.Select(value => value?.ToString()).Aggregate((left, right) => left + separator + right);
     }
     public static class AddressFormatter
     {
