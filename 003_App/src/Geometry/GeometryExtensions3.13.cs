@@ -233,7 +233,7 @@ namespace Geometry
             };
             for (int i = 0; i < curves.Count; i++)
             {
-                hits.AddRange(curves[i].IntersectCurveDynamic(cutter, tolerance));
+                hits.AddRange(curves[i].IntersectCurveDynamic(cutter, tolerance) ?? new List<Point2>());
             }
             hits.RemoveAll(DelegateCache.Instance.ShouldRemove);
             List<double> coordinates = new List<double>();

@@ -770,18 +770,18 @@ namespace CurveGeometry
 
             for (int i = 0; i < solids.Count; i++)
             {
-                intPoints.AddRange(solids[i].DiscretizeCurve(workingAxes, tol));
+                intPoints.AddRange(solids[i].DiscretizeCurve(workingAxes, tol) ?? new List<Point2>());
             }
 
-            // The list is cleared of nulls, since unsupported curve types add null entries.
+            // The list is cleared of any null entries.
             intPoints.RemoveAll(b => b == null);
 
             List<double> pointDists = new List<double>();
 
             for (int i = 0; i < intPoints.Count; i++)
             {
-                // A direction with positive X is measured by Y, and any other direction by X.
-                if (intArray.Direction.X > 0) pointDists.Add(intPoints[i].Y);
+                // A direction with nonzero X is measured by Y, and any other direction by X.
+                if (intArray.Direction.X != 0) pointDists.Add(intPoints[i].Y);
                 else pointDists.Add(intPoints[i].X);
             }
 
