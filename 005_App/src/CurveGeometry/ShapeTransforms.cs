@@ -11,7 +11,7 @@ public static T MapByLine<T>(this T shape,CoordinateFrame source,CoordinateFrame
 /// </summary>
 public static Point2 Project(this Point2 point,Line2 plane){var normal=Normalize(plane.Normal);return point-GeometryExtensions.Dot(normal,point-plane.Origin)*normal;}
 public static Point2 Project(this Point2 point,LineSegment segment){return GeometryExtensions.ClosestPoint(segment,point,true);}
-public static Vector3 Project(this Vector3 vector,Line2 plane){return vector-GeometryExtensions.Dot(vector,plane.Normal)*plane.Normal;}
+public static Vector3 Project(this Vector3 vector,Line2 plane){var normal=Normalize(plane.Normal);return vector-GeometryExtensions.Dot(vector,normal)*normal;}
 /// <summary>
 /// This gives the component of the vector along the axis. For example, (3,4,0) on axis (2,0,0)
 /// gives (3,0,0).
