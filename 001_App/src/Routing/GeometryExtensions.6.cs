@@ -478,11 +478,11 @@ namespace Routing
                                 var nextCuts = PlanCuts(rest, target);
                                 if (nextCuts == null)
                                 {
-                                    // Only the first remaining curve is kept as a single here. Any
-                                    // others are left out.
+                                    // With no further cut, the whole remainder is kept as one
+                                    // set.
                                     singles.Add(new PathSet
                                     {
-                                        Curves = new List<Diagram.Model.Curve2> { rest[0] },
+                                        Curves = rest,
                                         Target = target
                                     });
                                     break;

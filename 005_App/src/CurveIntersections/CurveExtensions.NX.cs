@@ -232,9 +232,9 @@ namespace CurveIntersections
             {
                 var curves = curve.Constraints?.Select( c => c.Curve ).Where( c => c != null ).ToList( ) ;
 
-                if ( curves != null )
+                if ( curves != null && grid.Barriers != null )
                 {
-                    // Unlike FindRoute, this loop reads grid.Barriers without a null check.
+                    // Like FindRoute, this loop reads grid.Barriers only when it is set.
                     foreach ( var gridBarrier in grid.Barriers )
                     {
                         if ( gridBarrier == null ) continue ;
@@ -322,7 +322,7 @@ namespace CurveIntersections
 
                                 if ( next == null )
                                 {
-                                    hints.Add( new Hint { Samples = new List< Sample >( ) { remaining[0] } , Settings = settings } ) ;
+                                    hints.Add( new Hint { Samples = remaining , Settings = settings } ) ;
                                     break ;
                                 }
 
