@@ -34,5 +34,29 @@ namespace Tests.Part005
 
             Assert.Equal(new[] { hostPhase }, ids);
         }
+
+        /// <summary>
+        /// The plan lookup of a phase and level (ElementQueries.11.cs) passes over a plan template,
+        /// which has no level, and keeps the plan that has one.
+        /// </summary>
+        [Fact]
+        public void PlanLookupSkipsPlansWithoutALevel()
+        {
+            var doc = new Document("host");
+            var phase = doc.AddElement(new Phase(doc) { Name = "New" });
+            var level = doc.AddElement(new Level(doc) { Name = "L1" });
+            var template = doc.AddElement(new ViewPlan(doc) { Name = "Template", IsTemplate = true });
+            template.AddParameter("Phase", StorageType.ElementId, phase.Id, BuiltInParameter.VIEW_PHASE);
+            var plan = doc.AddElement(new ViewPlan(doc) { Name = "L1", GenLevel = level });
+            plan.AddParameter("Phase", StorageType.ElementId, phase.Id, BuiltInParameter.VIEW_PHASE);
+            doc.ActiveView = plan;
+
+            var args = new object[] { doc, null };
+            var plans = (Dictionary<string, ViewPlan>)typeof(ElementQueries).GetMethod("CreateMissingViewPlans", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, args);
+
+            Assert.Same(plan, Assert.Single(plans.Values));
+            Assert.Empty((List<ElementId>)args[1]);
+        }
     }
 }

@@ -336,7 +336,8 @@ namespace App.ReferenceLevels
                 if ( phaseId == null )
                     continue;
                 
-                foreach ( var levelGroup in phaseGroup.GroupBy( DelegateCache.Instance.GetViewPlanLevelId ) )
+                // Plans without a level (templates) are left out.
+                foreach ( var levelGroup in phaseGroup.Where( view => ( (Autodesk.Revit.DB.ViewPlan)view ).GenLevel != null ).GroupBy( DelegateCache.Instance.GetViewPlanLevelId ) )
                 {
                     // The same StringTable.qY() format is used for the keys here and in the
                     // caller, so lookups only match if both sides build keys alike.

@@ -34,9 +34,9 @@ namespace FireProtection.Placement
                     continue;
                 }
 
-                // Casting is needed because the collector yields Element; a plan whose GenLevel is
-                // null would throw here.
-                var byLevel = phaseGroup.GroupBy(view =>
+                // Casting is needed because the collector yields Element; plans whose GenLevel is
+                // null are left out.
+                var byLevel = phaseGroup.Where(view => ((ViewPlan)view).GenLevel != null).GroupBy(view =>
                     ((ViewPlan)view).GenLevel.Id);
                 foreach (var levelGroup in byLevel)
                 {
