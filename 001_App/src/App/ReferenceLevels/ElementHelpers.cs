@@ -316,6 +316,7 @@ namespace App.ReferenceLevels
 						if (view == null)
 						{
 							transaction.RollBack();
+							ProgBar.Reset();
 							return null;
 						}
 						var intersector = CreateFloorCeilingIntersector(view);

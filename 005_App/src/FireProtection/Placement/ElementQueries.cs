@@ -456,7 +456,8 @@ namespace FireProtection.Placement
                         if (view == null)
                         {
                             transaction.RollBack();
-                            // The progress window is not closed on this return.
+                            // The progress window is closed on this return.
+                            progress.Close();
                             return null;
                         }
 
