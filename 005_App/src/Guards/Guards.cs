@@ -90,7 +90,7 @@ namespace Guards {
 		public virtual ArgumentGuard Require(bool condition, string parameterName) {
 			// Every guard returns this, so checks can be chained. The first failing check throws
 			// and the rest of the chain never runs.
-			if (!condition) throw new ArgumentException(parameterName, ErrorMessages.cVl);
+			if (!condition) throw new ArgumentException(ErrorMessages.cVl, parameterName);
 			return this;
 		}
 
@@ -426,7 +426,7 @@ namespace Guards {
 		public virtual ArgumentGuard RequireValidDirectoryPath(string comparand, string parameterName) {
 			// Only the directory part is tested, so a file name containing invalid file-name
 			// characters can still pass.
-			if (string.IsNullOrEmpty(comparand) || Path.GetDirectoryName(comparand).IndexOfAny(Path.GetInvalidPathChars(), 0) != -1) throw new ArgumentException(parameterName, ErrorMessages.cVt);
+			if (string.IsNullOrEmpty(comparand) || (Path.GetDirectoryName(comparand) ?? string.Empty).IndexOfAny(Path.GetInvalidPathChars(), 0) != -1) throw new ArgumentException(parameterName, ErrorMessages.cVt);
 			return this;
 		}
 		#endregion
