@@ -32,8 +32,8 @@ namespace Offsetting
             //计算平均方向, 后面用于判断顶点凸凹性
             var AveDir = new Vector3();
             // Summing cross products around the centroid gives the winding direction; the
-            // wrap-around edge is left out of the sum.
-            for (int i = 0; i < vertices.Count - 1; i++) { AveDir += (vertices[i] - o).Cross(vertices[i + 1] - o); }
+            // wrap-around edge is included in the sum.
+            for (int i = 0; i < vertices.Count; i++) { AveDir += (vertices[i] - o).Cross(vertices[(i + 1) % vertices.Count] - o); }
             AveDir = AveDir.Normalize();
 
             //如果 offset 为正数则表示向内部收缩, 否则向外部膨胀
