@@ -41,5 +41,16 @@ namespace Tests.Part001
             Assert.Equal(0, box.MinimumPoint.Z, 9);
             Assert.True(box.MaximumPoint.X > 0 && box.MaximumPoint.X == box.MaximumPoint.Y);
         }
+
+        [Fact]
+        public void An_outline_only_server_is_bounded_by_its_outline()
+        {
+            var line = new Geometry.LineSegment { First = Point(10, 20), Second = Point(12, 25) };
+            var server = new DirectContextServer(new UIDocument(new Document()), new List<Curve2> { line }, new ColorWithTransparency(255, 0, 0, 0));
+
+            Outline box = server.GetBoundingBox(null);
+            Assert.True(box.MinimumPoint.X > 0 && box.MaximumPoint.X > box.MinimumPoint.X);
+            Assert.True(box.MaximumPoint.Y > box.MinimumPoint.Y);
+        }
     }
 }

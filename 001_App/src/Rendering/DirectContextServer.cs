@@ -116,8 +116,8 @@ namespace Rendering
         {
             serverId = Guid.NewGuid();
             uiDocument = uiDoc;
-            // Outline-only server: there is no mesh, and GetBoundingBox returns a zero-size
-            // outline at the origin.
+            // Outline-only server: there is no mesh, and GetBoundingBox bounds the outline
+            // vertices.
             meshData = null;
             lineData = GeometryConverter.ToLineDataFromLoops(curves, color);
             hasTransparency = false;
@@ -172,10 +172,14 @@ namespace Rendering
         {
             try
             {
-                // Only mesh positions count toward the bounds; line vertices are ignored.
-                if (meshData == null || meshData.Positions.Count == 0)
+                // Mesh positions and line vertices both count toward the bounds; with neither
+                // this is a zero-size outline at the origin.
+                var points = new List<XYZ>();
+                if (meshData != null) points.AddRange(meshData.Positions);
+                if (lineData?.Vertices != null) points.AddRange(lineData.Vertices);
+                if (points.Count == 0)
                     return new Outline(new XYZ(), new XYZ());
-                XYZ point = meshData.Positions[0];
+                XYZ point = points[0];
                 double x1 = point.X;
                 double y1 = point.Y;
                 double z1 = point.Z;
@@ -184,9 +188,9 @@ namespace Rendering
                 var z2 = z1;
                 // Index 0 seeds the min and max, so the loop stops before it. For example, with Z
                 // values 3, 1, 5 the result is z1 = 1 and z2 = 5.
-                for (int index = meshData.Positions.Count - 1; index > 0; --index)
+                for (int index = points.Count - 1; index > 0; --index)
                 {
-                    point = meshData.Positions[index];
+                    point = points[index];
                     if (point.X < x1)
                         x1 = point.X;
                     if (point.Y < y1)

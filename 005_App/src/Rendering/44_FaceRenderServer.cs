@@ -89,7 +89,7 @@ namespace Rendering
         {
             serverId = Guid.NewGuid();
             uiDocument = a;
-            // Outline-only server: no fill, so the bounding box is empty.
+            // Outline-only server: no fill, so the bounding box bounds the outline points.
             fillGeometry = null;
             outlineData = ce.xcfec0bfe456a62a3(b, c);
             isTransparent = false;
@@ -144,18 +144,21 @@ namespace Rendering
         {
             try
             {
-                // Only fill vertices count; with no fill this is a zero-size box at the origin,
-                // even when outlines exist.
-                if (fillGeometry == null || fillGeometry.Vertices.Count == 0) return new Outline(new XYZ(), new XYZ());
-                var _P0 = fillGeometry.Vertices[0];
+                // Fill vertices and outline points both count; with neither this is a zero-size
+                // box at the origin.
+                var _Pts = new List<XYZ>();
+                if (fillGeometry != null) _Pts.AddRange(fillGeometry.Vertices);
+                if (outlineData?.Points != null) _Pts.AddRange(outlineData.Points);
+                if (_Pts.Count == 0) return new Outline(new XYZ(), new XYZ());
+                var _P0 = _Pts[0];
                 double _MinX = _P0.X, _MinY = _P0.Y, _MinZ = _P0.Z;
                 double _MaxX = _MinX, _MaxY = _MinY, _MaxZ = _MinZ;
                 var _Outline = default(Outline);
 
                 // Walks down to index 1; index 0 already seeded the min and max.
-                for (int i = fillGeometry.Vertices.Count - 1; i > 0; i--)
+                for (int i = _Pts.Count - 1; i > 0; i--)
                 {
-                    _P0 = fillGeometry.Vertices[i];
+                    _P0 = _Pts[i];
                     if (_P0.X < _MinX) _MinX = _P0.X;
                     if (_P0.Y < _MinY) _MinY = _P0.Y;
                     if (_P0.Z < _MinZ) _MinZ = _P0.Z;
