@@ -429,9 +429,9 @@ namespace RevitExtensions
 
             var targetParameters = target.GetOrderedParameters().ToList();
             var sourceParameters = source.GetOrderedParameters().ToList();
-            foreach (var parameter in targetParameters)
+            foreach (var parameter in sourceParameters)
             {
-                var destination = sourceParameters.FirstOrDefault(l => ElementExtensions2.ToLongId(l.Id) == ElementExtensions2.ToLongId(parameter.Id));
+                var destination = targetParameters.FirstOrDefault(l => ElementExtensions2.ToLongId(l.Id) == ElementExtensions2.ToLongId(parameter.Id));
                 // Read-only destinations and ignored built-in ids are skipped. Values are copied
                 // by storage type.
                 if (destination == null || destination.IsReadOnly)
@@ -1108,6 +1108,8 @@ namespace RevitExtensions
             var end = curve.End;
             var locationPoint = target.Location as LocationPoint;
             var current = locationPoint?.Point == null ? null : ElementBuilders.ToPoint2(locationPoint.Point);
+            if (current == null)
+                return false;
             var offset = end - current;
             // Only the horizontal offset is compared. The vertical position is driven by the
             // offset and length parameters below.
