@@ -197,12 +197,12 @@ namespace RevitExtensions
 
             var templateId = ElementId.InvalidElementId;
 
-            // A template is applied only when Phone names an existing plan view; otherwise details
-            // are logged and the view is created without one.
+            // A template is applied only when Phone names an existing plan view template; otherwise
+            // details are logged and the view is created without one.
             if (!string.IsNullOrWhiteSpace(contact.Phone))
             {
                 var plans = new FilteredElementCollector(document).OfClass(typeof(ViewPlan)).Cast<ViewPlan>();
-                var template = plans.FirstOrDefault(item => item.Name == contact.Phone);
+                var template = plans.FirstOrDefault(item => item.IsTemplate && item.Name == contact.Phone);
 
                 if (template == null)
                     FamilyElementHelpers.LogMFDetails(contact);
