@@ -127,5 +127,21 @@ namespace Tests.Part001
             family.FamilyPlacementType = FamilyPlacementType.OneLevelBased;
             Assert.Null(new Model.DocumentRecord { Name = "HEA 200", Header = record.Header }.CreateFamilyInstance(document));
         }
+
+        [Fact]
+        public void A_beam_record_in_a_document_without_levels_creates_nothing()
+        {
+            var document = new Document();
+            var family = Typed(document, new Family(document) { FamilyPlacementType = FamilyPlacementType.CurveDrivenStructural }, BuiltInCategory.OST_StructuralFraming, "Steel beam");
+            Typed(document, new FamilySymbol(document) { Family = family }, BuiltInCategory.OST_StructuralFraming, "HEA 200");
+            var record = new Model.DocumentRecord { Name = "HEA 200", Header = new Polyline { Corners = new List<Vector3D> { P(0, 0, 3), P(5, 0, 3) } } };
+
+            using (var transaction = new Transaction(document, "beam"))
+            {
+                transaction.Start();
+                Assert.Null(record.CreateFamilyInstance(document));
+                transaction.Commit();
+            }
+        }
     }
 }

@@ -88,6 +88,11 @@ namespace RevitExtensions
                 return null;
 
             var wcbArcLine = EdgeToCurve(wcbGeometry) as Line;
+            if (wcbArcLine == null)
+            {
+                Logger.Write(string.Format(StringTable.Generating_Beam_with_Guid_Failed_Due_Curve_Is_Invalid(), w.UniqueId));
+                return null;
+            }
             var matcherMember = ElementExtensions.FindFamilySymbol(w, x, y);
             if (matcherMember == null)
             {
@@ -107,8 +112,7 @@ namespace RevitExtensions
                 return null;
             }
 
-            // The beam is placed from its line with StructuralType.Column. If the edge is not a
-            // straight line, the `as Line` cast yields null and that null is passed here.
+            // The beam is placed from its line with StructuralType.Column.
             elementAe = x.Create.NewFamilyInstance(wcbArcLine, matcherMember, level, StructuralType.Column);
             // Regenerate before reading or writing parameters, so the new instance's parameters
             // and geometry reflect the placement.

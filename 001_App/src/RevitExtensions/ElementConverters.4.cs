@@ -78,6 +78,7 @@ namespace RevitExtensions
 
             //Get primary Level
             Level primaryLevel = ElementExtensions.FindLevelAtOrBelow(dbDoc, (Component) revitBeam.Pivot, setting, true);
+            if (primaryLevel == null) return null;
 
             // Get BeamSymbol
             FamilySymbol symbol = ElementExtensions.FindFamilySymbol(revitBeam, dbDoc, setting);

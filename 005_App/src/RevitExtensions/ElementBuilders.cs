@@ -165,8 +165,12 @@ namespace RevitExtensions {
             var level = ElementExtensions2.FindLevelByParameterDescending(document, (Geometry.LevelSource)segment, calibration, true);
             if (level == null)
                 return null;
-            // A segment that does not convert to a straight Line is passed on as null.
+            // A segment that does not convert to a straight Line is logged and rejected.
             var line = ToRevitCurve((Geometry.Curve2)segment) as Autodesk.Revit.DB.Line;
+            if (line == null) {
+                AssemblyHooks.Logger.Error(string.Format(App.Strings.StringTable.CurveConversionFailed(), source.InstanceGuid));
+                return null;
+            }
             var symbol = ElementExtensions2.FindElementType((App.Links.ILinkSource)source, document, calibration);
             if (symbol == null) {
                 FamilyElementHelpers.LogItemTypeName(source);
@@ -295,9 +299,10 @@ namespace RevitExtensions {
                 AssemblyHooks.Logger.Error(string.Format(App.Strings.StringTable.CurveConversionFailed(), source.Guid));
                 return null;
             }
-            // A null level is not rejected here, unlike the column and footing paths. It reaches
-            // both NewFamilyInstance and the level-id parameter set below.
+            // A null level stops placement, as in the column and footing paths.
             var level = ElementExtensions2.FindLevelByParameterDescending(document, (Geometry.LevelSource)source.Source, calibration, true);
+            if (level == null)
+                return null;
             var symbol = ElementExtensions2.FindElementType(source, document, calibration);
             if (symbol == null) {
                 FamilyElementHelpers.LogItemTypeName(source);

@@ -152,6 +152,7 @@ public static partial class ElementCreationExtensions
             if (level == null) return null;
 
             Line line = x1f2180b04eee38b4(ocsInfo) as Line;
+            if (line == null) return null;
 
             FamilySymbol familySymbol = DocumentGeometryExtensions.xf190dcf039c46a14(isolateOCS, doc, options);
             if (familySymbol == null)
@@ -259,6 +260,7 @@ public static partial class ElementCreationExtensions
             
             //创建新的族实例
             Level level = DocumentGeometryExtensions.x2ff5fc710260de2c(doc, isolateOCS.Drh, options, true);
+            if (level == null) return null;
 
             FamilySymbol familySymbol = DocumentGeometryExtensions.xf190dcf039c46a14(isolateOCS, doc, options);
             if (familySymbol == null)
