@@ -187,7 +187,7 @@ namespace RevitExtensions
                     var keyStr = GetSanitizedParameterText(familyInstance, geoOptions);
                     return ElementConverters.ExportLayers(hostWallType, keyStr, geoOptions, htosGeoDict);
                 }
-                else return BuildFallbackMaterial(familyInstance, null);
+                else return BuildFallbackMaterial(familyInstance, geoOptions);
             }
         }
 

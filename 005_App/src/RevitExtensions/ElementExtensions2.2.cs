@@ -362,9 +362,9 @@ namespace RevitExtensions {
                     return global::RevitExtensions.ElementBuilders.ConvertHostType(hostType, instanceValue, calibration, cache);
                 }
                 
-                // The fallback is given no calibration, so material conversion there runs with a
-                // null calibration regardless of the one passed in.
-                return global::RevitExtensions.ElementExtensions2.CreateMaterialFallbackAsset(instance, default(global::Configuration4.Calibration));
+                // The fallback is given the caller's calibration, so material conversion there
+                // uses the one passed in.
+                return global::RevitExtensions.ElementExtensions2.CreateMaterialFallbackAsset(instance, calibration);
             }
         }
         
