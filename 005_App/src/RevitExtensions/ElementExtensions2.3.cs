@@ -183,9 +183,9 @@ namespace RevitExtensions
 
                 foreach (global::Autodesk.Revit.DB.ElementId spatialId in spatialIds)
                 {
-                    // Spatial ids must also pass the combined filter, so they are limited by the
+                    // Spatial ids must also pass the caller's filters, so they are limited by the
                     // caller's filters just like the other results.
-                    if (combinedFilter.PassesFilter(linkDocument, spatialId))
+                    if (anyFilter.PassesFilter(linkDocument, spatialId))
                         ids.Add(spatialId);
                 }
             }
