@@ -109,7 +109,7 @@ namespace RevitExtensions
                 if (1.0 - Math.Abs(mainDirection.DotProduct(XYZ.BasisX)) <= tolerance)
                     secondDirection = XYZ.BasisY;
                 else
-                    secondDirection = mainDirection.CrossProduct(XYZ.BasisX).CrossProduct(mainDirection);
+                    secondDirection = mainDirection.CrossProduct(XYZ.BasisX).CrossProduct(mainDirection).Normalize();
 
                 Transform singleTransform = Transform.Identity;
                 singleTransform.BasisX = mainDirection;
