@@ -343,6 +343,9 @@ namespace RevitExtensions
             if (!IsValidInput(poElem, rule))
                 return false;
 
+            if (poElem.Category == null)
+                return false;
+
             string actualCat = poElem.Category.Name;
             string valueToMatch = rule.TitleText;
 
@@ -461,7 +464,7 @@ namespace RevitExtensions
                 // Only Solid objects at the top level of each element's geometry are used. Solids
                 // nested inside geometry instances are not included.
                 return focusElements == null ? null :
-                    GetSolidsBoundingBox(focusElements.SelectMany(x => x.get_Geometry(opt).OfType<Solid>()), refTransform);
+                    GetSolidsBoundingBox(focusElements.SelectMany(x => x.get_Geometry(opt)?.OfType<Solid>() ?? Enumerable.Empty<Solid>()), refTransform);
             }
         }
 
