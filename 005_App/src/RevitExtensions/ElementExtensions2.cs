@@ -207,9 +207,9 @@ namespace RevitExtensions {
                     panel.GetOuterContour()
                 };
 
-                // Openings that do not resolve to an element or have no loop add null entries to
-                // the list, and the loop below then iterates over them.
-                loops.AddRange(panel.GetAnalyticalOpeningsIds().Select(id => context.Document.GetElement(id)?.GetCurveLoops()?.FirstOrDefault()));
+                // Openings that do not resolve to an element or have no loop are skipped, so the
+                // loop below iterates only over real loops.
+                loops.AddRange(panel.GetAnalyticalOpeningsIds().Select(id => context.Document.GetElement(id)?.GetCurveLoops()?.FirstOrDefault()).Where(loop => loop != null));
                 foreach (CurveLoop loop in loops) {
                     var path = new CompositePath();
                     foreach (Curve curve in loop) {
@@ -306,9 +306,8 @@ namespace RevitExtensions {
                     if (GetCategories(typeof(ColumnSpec)).Contains(category)) return typeof(ColumnSpec);
                     if (GetCategories(typeof(ItemGroup)).Contains(category)) return typeof(ItemGroup);
                     // A model group also needs its family name listed in the calibration's model
-                    // settings. This line reads calibration without resolving a default, so a null
-                    // calibration throws.
-                    if (GetCategories(typeof(ModelGroup)).Contains(category) && MappingResolver.GetFamilyNames(calibration.ModelSettings, typeof(ModelGroup)).Contains(familyName)) return typeof(ModelGroup);
+                    // settings. A null calibration is resolved to the default before it is read.
+                    if (GetCategories(typeof(ModelGroup)).Contains(category) && MappingResolver.GetFamilyNames(OptionsDefaults.Resolve(calibration).ModelSettings, typeof(ModelGroup)).Contains(familyName)) return typeof(ModelGroup);
                     if (GetCategories(typeof(AnnotationType)).Contains(category)) return typeof(AnnotationType);
                     break;
 
