@@ -130,6 +130,8 @@ public partial class RibbonBuilder {
             ri = CreatePushButton(method, tabName, panelName, rp, out isFound);
         }
 
+        if (ri == null) { return null; }
+
         // Only newly created items are tracked, saved to the entry list and watched for property
         // changes; reused ones already are, and adding them again would create duplicate entries
         // and handlers.
@@ -499,7 +501,7 @@ public partial class RibbonBuilder {
 
         foreach (object i in son) {
             dynamic entry = i;
-            String name = ((object)entry.Name)?.ToString();
+            String name = ((object)entry.Key)?.ToString();
             object value = entry.Value;
             RibbonItem ri = new() {
                 Name = name, Text = name, Tag = value
