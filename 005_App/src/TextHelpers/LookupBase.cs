@@ -22,7 +22,7 @@ namespace TextHelpers
 
         public LookupBase(Dictionary<TKey, TValue> entries) : this() { new ArgumentGuard().RequireNotNull(entries, StringTable.DictionaryParamName()); foreach (var entryKey in entries.Keys) Add(entryKey, entries[entryKey]); }
 
-        public void Add(TKey key, TValue value) { new ArgumentGuard().RequireNotNull(key, StringTable.KeyParamName()).RequireNotNull(value, StringTable.ValueParamName()); Forward.Add(key, value); if (!Reverse.ContainsKey(value)) Reverse.Add(value, key); }
+        public virtual void Add(TKey key, TValue value) { new ArgumentGuard().RequireNotNull(key, StringTable.KeyParamName()).RequireNotNull(value, StringTable.ValueParamName()); Forward.Add(key, value); if (!Reverse.ContainsKey(value)) Reverse.Add(value, key); }
 
         public virtual bool ContainsKey(TKey key) { new ArgumentGuard().RequireNotNull(key, StringTable.Text43()); if (Forward.ContainsKey(key)) return true; return false; }
 

@@ -22,6 +22,9 @@ namespace TextHelpers {
 		public LowerCaseLookup(Dictionary<string, string> implementation)
 			:
 				base(implementation) {}
+
+		/// <inheritdoc />
+		public override void Add(string key, string value) => base.Add(key.ToLowerInvariant(), value);
 		
 		/// <inheritdoc />
 		public override bool ContainsKey(string key) => base.ContainsKey(key.ToLowerInvariant());
