@@ -266,7 +266,7 @@ namespace App.ElementExport
                 Sessions.ModelRegistry.Instance.Primary.Lookup.CategorySettings.Configs;
 
             // Names are compared in lower case, so "Wall" and "wall" count as the same.
-            string[] colls = coll.Select(config => config.DisplayName.ToLower()).ToArray();
+            string[] colls = coll.Select(config => config.DisplayName?.ToLower()).ToArray();
 
             // Counts up from 1 until the formatted name is unused; e.g. with copies 1 and 2
             // present, 3 is used.
