@@ -159,6 +159,32 @@ public class Part006DimensionTests
     }
 
     [Fact]
+    public void A_column_whose_point_sits_in_its_family_geometry_is_dimensioned_to_that_point()
+    {
+        Grid.Create(doc, Line.CreateBound(new XYZ(-10, 0, 0), new XYZ(10, 0, 0)));
+        Grid.Create(doc, Line.CreateBound(new XYZ(0, -10, 0), new XYZ(0, 10, 0)));
+        var column = AddColumn(new XYZ(2, 3, 0), "Steel");
+        // The host returns an ordinary family instance's geometry wrapped as instance geometry.
+        column.Geometry = new GeometryElement(new GeometryObject[] { new GeometryInstance(column.Geometry, Transform.Identity) });
+        var type = doc.AddElement(new DimensionType(doc) { Name = "Grid dimension" });
+        session.UIApplication.ActiveUIDocument.Selection.SetElementIds(new[] { column.Id });
+        var saved = Fentetor.App.DimensionSettings;
+        Fentetor.App.DimensionSettings = new SettingsModels.DimensionOptions { Prefix = type.Name };
+        try
+        {
+            TagExtensions2.DimensionSelectedGrids(doc);
+        }
+        finally
+        {
+            Fentetor.App.DimensionSettings = saved;
+        }
+
+        var dimensions = doc.Elements.OfType<Dimension>().ToList();
+        Assert.Equal(2, dimensions.Count);
+        Assert.All(dimensions, d => Assert.Equal(column.Id, d.References.Cast<Reference>().Last().ElementId));
+    }
+
+    [Fact]
     public void Several_views_run_with_progress_and_an_id_that_is_no_view_is_skipped()
     {
         var first = Grid.Create(doc, Line.CreateBound(new XYZ(0, 0, 0), new XYZ(0, 30, 0)));

@@ -26,6 +26,17 @@ public class PointReferenceTag : TagTarget {
                 // Only the first point found is used; if none exists, FaceReference stays null.
                 break;
             }
+            if (geometryObject is GeometryInstance geometryInstance) {
+                foreach (var nestedObject in geometryInstance.GetSymbolGeometry()) {
+                    if (nestedObject is Autodesk.Revit.DB.Point nestedPoint) {
+                        FaceReference = nestedPoint.Reference;
+                        break;
+                    }
+                }
+                if (FaceReference != null) {
+                    break;
+                }
+            }
         }
     }
 }
