@@ -201,8 +201,8 @@ namespace CategoryEditor
                     SheetElementId = view.Id,
                     Name = view.Name,
                     Type = view.ViewType,
-                    SheetName = TagExtensions3.GetViewNumber(view),
-                    SheetNumber = TagExtensions3.GetViewName(view),
+                    SheetName = TagExtensions3.GetViewName(view),
+                    SheetNumber = TagExtensions3.GetViewNumber(view),
                     IsChecked = options.HostIds.Contains(CurveProvider.GetIdValue(view.Id)),
                 });
             }

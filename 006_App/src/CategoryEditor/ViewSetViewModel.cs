@@ -159,8 +159,8 @@ namespace CategoryEditor
                     SheetElementId = i.Id,
                     Name = i.Name,
                     Type = i.ViewType,
-                    SheetName = (i).GetViewNumber(),
-                    SheetNumber = (i).GetViewName(),
+                    SheetName = (i).GetViewName(),
+                    SheetNumber = (i).GetViewNumber(),
                     IsChecked = checkedIds.Contains(i.Id.GetIdValue())
                 };
                 
