@@ -342,15 +342,15 @@ namespace LeaderTagging
             {
                 case ElbowMode.AlignX:
                     {
-                        // The Z comes from the model-space head and not the local one, so it is
-                        // only right where the view transform keeps Z unchanged.
-                        target = new XYZ(headPositionLocal.X, center.Y, headPosition.Z);
+                        // The Z comes from the local head, so the target keeps the tag's local
+                        // depth whatever the view transform does to Z.
+                        target = new XYZ(headPositionLocal.X, center.Y, headPositionLocal.Z);
                         break;
                     }
 
                 case ElbowMode.AlignY:
                     {
-                        target = new XYZ(center.X, headPositionLocal.Y, headPosition.Z);
+                        target = new XYZ(center.X, headPositionLocal.Y, headPositionLocal.Z);
                         break;
                     }
 
