@@ -46,10 +46,10 @@ namespace RevitTagging
             {
                 if (tag.GetBrokenLines().Any())
                 {
-                    // Tags that have broken lines are previewed separately, each in its own
-                    // transaction, and their curves are not part of the returned array. Only frame
+                    // Tags that have broken lines are previewed separately, following the same
+                    // needTransaction choice, and their curves are not part of the returned array. Only frame
                     // and polyline segments of tags without broken lines are collected into it.
-                    doc.PreviewProvisionalTags(tag.GetBrokenLines(), view, true);
+                    doc.PreviewProvisionalTags(tag.GetBrokenLines(), view, needTransaction);
                 }
                 else
                 {
@@ -79,14 +79,19 @@ namespace RevitTagging
             if (res == null || !res.GetProvisionalTags().Any()) return;
             var view = doc.GetElement(VectorConverter.ToElementId(res.GetViewId())) as Autodesk.Revit.DB.View;
             // The preview geometry is created first so its element ids can be collected and
-            // deleted. When needTransaction is false, the method returns right after creating it,
-            // without deleting anything.
-            var detailCurveArray = doc.PreviewProvisionalTags(res.GetProvisionalTags(), view, true);
-            if (detailCurveArray == null || !needTransaction) return;
+            // deleted. When needTransaction is false, both steps run inside the caller's
+            // transaction.
+            var detailCurveArray = doc.PreviewProvisionalTags(res.GetProvisionalTags(), view, needTransaction);
+            if (detailCurveArray == null) return;
             var elementIds = new List<ElementId>();
             foreach (Element element in detailCurveArray)
             {
                 elementIds.Add(element.Id);
+            }
+            if (!needTransaction)
+            {
+                doc.Delete(elementIds);
+                return;
             }
 
             using (var t = new Transaction(doc, StringTable.LazyString343()))
