@@ -11,6 +11,7 @@ using FilterElement = LayoutModel.FilterElement;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 
 namespace RevitTagging
 {
@@ -63,7 +64,8 @@ namespace RevitTagging
             var settings = new JsonSerializerSettings
             {
                 Formatting = Formatting.Indented,
-                TypeNameHandling = TypeNameHandling.All
+                TypeNameHandling = TypeNameHandling.All,
+                SerializationBinder = new TagGroupBinder()
             };
             var file = JsonConvert.DeserializeObject<SettingsFile>(json, settings);
             TagExtensions5.RestoreTagBindings(file);
@@ -114,6 +116,36 @@ namespace RevitTagging
                 }
             }
             return false;
+        }
+
+        private sealed class TagGroupBinder : DefaultSerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = base.BindToType(assemblyName, typeName);
+                if (!IsAllowed(type))
+                    throw new JsonSerializationException("Type not permitted in settings file: " + typeName);
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                    return IsAllowed(type.GetElementType());
+                if (type.IsGenericType && !type.IsGenericTypeDefinition)
+                    return IsAllowed(type.GetGenericTypeDefinition()) && type.GetGenericArguments().All(IsAllowed);
+                if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
+                    || type == typeof(Guid) || type == typeof(DateTime) || type == typeof(Nullable<>))
+                    return true;
+                if (type.Namespace == "System.Collections.Generic" || type.Namespace == "System.Collections.ObjectModel")
+                    return true;
+                var assembly = type.Assembly;
+                return assembly == typeof(SettingsFile).Assembly
+                    || assembly == typeof(FilterElement).Assembly
+                    || assembly == typeof(HostOptions).Assembly
+                    || assembly == typeof(TagExtensions4).Assembly
+                    || assembly == typeof(ElementId).Assembly;
+            }
         }
     }
 }
