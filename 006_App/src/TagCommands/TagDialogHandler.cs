@@ -337,7 +337,7 @@ namespace TagCommands
             // list goes fully round.
             for (int i = 0; i < arrangements.Count; i++)
             {
-                List<TagElement> row = arrangements[i];
+                List<TagElement> row = arrangements[0];
                 // The positional comparison pairs row[j] with entries[j]. A row of a different
                 // length cannot be compared, so rotation stops there.
                 if (row.Count != entries.Count) break;
