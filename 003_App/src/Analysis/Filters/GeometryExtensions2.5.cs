@@ -288,7 +288,7 @@ namespace Analysis.Filters
                         // Points are matched to existing entries by Name only.
                         Holding b = ab.Where(j => j != null && j.Name == i.Point.Name).FirstOrDefault();
                         if (b == null)
-                            ab.Add(b);
+                            ab.Add(i.Point);
                     }
                 }
             }
