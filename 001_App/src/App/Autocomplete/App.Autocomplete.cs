@@ -532,7 +532,7 @@ namespace App.Autocomplete
             // controls keep their state from the previous use.
             queryBox.Text = StringTable.Text010();
             queryBox.Width = popupWidth;
-            resultsPanel.Controls.Clear();
+            while (resultsPanel.Controls.Count > 0) resultsPanel.Controls[0].Dispose();
             resultsPanel.Size = new(popupWidth, 1);
 
             // The cursor position is captured when the popup opens. Every selection reports this
@@ -576,7 +576,7 @@ namespace App.Autocomplete
             int gh = 0;
             int gw = popupWidth;
 
-            resultsPanel.Controls.Clear();
+            while (resultsPanel.Controls.Count > 0) resultsPanel.Controls[0].Dispose();
 
             for (int i = 0; i < candidates.Count; i++)
             {

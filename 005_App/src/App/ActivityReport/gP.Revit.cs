@@ -100,7 +100,7 @@ namespace App.ActivityReport
                 };
             }
             searchBox.Text = StringTable.Text9(); searchBox.Width = popupWidth;
-            itemsPanel.Controls.Clear(); itemsPanel.Size = new Size(popupWidth, 1);
+            while (itemsPanel.Controls.Count > 0) itemsPanel.Controls[0].Dispose(); itemsPanel.Size = new Size(popupWidth, 1);
             // Centres the popup on the mouse: with width 200 and the cursor at x 500, left is 400.
             itemReported = false; cursorPosition = Cursor.Position; int height = searchBox.Height, left = cursorPosition.X - aKn.Width / 2, top = cursorPosition.Y - searchBox.Height / 2;
             aKn.SetBounds(left, top, aKn.Width, height);
@@ -119,7 +119,7 @@ namespace App.ActivityReport
             // Every new render resets the highlight to the first row.
             selectedIndex = 0;
             int top = 0, width = popupWidth;
-            itemsPanel.Controls.Clear();
+            while (itemsPanel.Controls.Count > 0) itemsPanel.Controls[0].Dispose();
             for (int index = 0; index < items.Count; index++)
             {
                 MenuEntry entry = items[index];
