@@ -100,6 +100,7 @@ public static partial class ElementQueries
 
         // group by category and filter for closest
         var morePreffered = resultsModelSurfaces
+            .OrderBy(item => item.Distance)
             .GroupBy(item => item.Subject.Category.Id)
             .Select(grouping => grouping.ToList())
             .ToList();
@@ -116,9 +117,9 @@ public static partial class ElementQueries
 
         if (firstPreferred is not null)
         {
-            // When a floor or roof was hit, only ceilings farther from the start point than the
+            // When a floor or roof was hit, only ceilings no farther from the start point than the
             // nearest of them are kept; with no floor or roof hit, every ceiling stays.
-            resultsFurtherGeneric = resultsFurtherGeneric.Where(item => item.Distance > firstPreferred.Distance).ToList();
+            resultsFurtherGeneric = resultsFurtherGeneric.Where(item => item.Distance <= firstPreferred.Distance).ToList();
         }
 
         // finally filter ceilings by category, keeping the nearest
