@@ -424,7 +424,7 @@ namespace Geometry
 
         public static List<Curve3> GetGroupSegments(this Group group) => group.Curves;
 
-        public static List<Curve3> CollectAllSegments(this Blend blend) => blend.Surfaces.SelectMany(x => CollectSegmentsDynamic(x)).ToList();
+        public static List<Curve3> CollectAllSegments(this Blend blend) => blend.Surfaces.SelectMany(x => CollectSegmentsDynamic(x) ?? new List<Curve3>()).ToList();
 
         /// <summary>
         /// The switch runs on the runtime type, so a Blend recurses into each of its surfaces.

@@ -210,7 +210,7 @@ namespace App.Geometry
         /// </summary>
         public static List<Curve2> GetAllSegments(this NodeList v)
         {
-            return v.Nodes.SelectMany(x => x.ToSegmentList()).ToList();
+            return v.Nodes.SelectMany(x => x.ToSegmentList() ?? new List<Curve2>()).ToList();
         }
         /// <summary>
         /// reslove a node to list of nodes
@@ -222,8 +222,7 @@ namespace App.Geometry
             if (element is ToggleSample toggleSample) return toggleSample.GetRectSegments();
             if (element is ConstraintGroup constraintGroup) return constraintGroup.GetGroupSegments();
             if (element is NodeList nodeList) return nodeList.GetAllSegments();
-            // Unknown element types are logged and give null, so SelectMany in GetAllSegments
-            // would throw on them.
+            // Unknown element types are logged and give null; GetAllSegments skips them.
             return LogUnsupportedSegment(element);
         }
 
