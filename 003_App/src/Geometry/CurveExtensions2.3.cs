@@ -715,7 +715,7 @@ namespace Geometry
                 xAxis, line.Direction);
             // The length is scaled by the cosine between the normal and the projection direction.
             // For example, length 2 at 60 degrees tilt gives 2 × 0.5 = 1.
-            var scaledLength = circle.Length * GeometryExtensions3.Dot(circle.Normal, line.Direction);
+            var scaledLength = circle.Length * Math.Abs(GeometryExtensions3.Dot(circle.Normal, Normalize(line.Direction)));
             return new Arc
             {
                 Origin = ProjectPointOntoLine(

@@ -496,9 +496,8 @@ namespace App.Geometry
                 var normal1 = address2.Cross(plane.Normal, circle.Axis);
                 var normal2 = address2.Cross(normal1, plane.Normal);
                 // The minor radius is the radius scaled by the cosine between the axis and the
-                // plane normal. For radius 2 and a dot product of 0.5 it is 1. A negative dot
-                // product gives a negative value.
-                double length = circle.Angle * address2.Dot(circle.Axis, plane.Normal);
+                // plane normal. For radius 2 and a dot product of 0.5 (or -0.5) it is 1.
+                double length = circle.Angle * Math.Abs(address2.Dot(circle.Axis, Normalize(plane.Normal)));
                 return new Ellipse2()
                 {
                     Center = circle.Origin.ProjectPointOntoPlane(plane),
