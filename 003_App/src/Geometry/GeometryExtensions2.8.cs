@@ -100,9 +100,8 @@ namespace Geometry {
             // Each inner edge is added in both directions, so every inner edge can border two
             // cycles, one on each side.
             List<Segment> all = GeometryExtensions3.Edges(polyline).Union(edges).Union(edges.Select(p => CurveExtensions2.Reverse(p))).ToList();
-            // The edges are flipped so that each runs toward smaller X, and the outgoing map is
-            // keyed by start points only.
-            List<Segment> oriented = all.Select(p => p.End.X < p.Start.X ? p : CurveExtensions2.Reverse(p)).ToList(); //use the vector to the right
+            // The edges keep their direction, and the outgoing map is keyed by start points only.
+            List<Segment> oriented = all;
             Dictionary<Segment, Vector> slopes = oriented.ToDictionary(p => p, p => p.Slope());
             Dictionary<Point2, List<Segment>> outgoing = new Dictionary<Point2, List<Segment>>();
             foreach (Segment edge in oriented) {
