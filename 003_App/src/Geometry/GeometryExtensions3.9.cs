@@ -240,7 +240,7 @@ namespace Geometry
                 {
                     if (Math.Abs(CurveExtensions2.TransformPoint(p, _Box).Z) > ay)
                         return false;
-                    if (SquaredDistance(EllipseIntersection(FC.StartAngle, FC.EndAngle, CurveExtensions2.TransformPoint(p, _Box), ay), p) > _rsq)
+                    if (SquaredDistance(EllipseIntersection(FC.StartAngle, FC.EndAngle, CurveExtensions2.TransformPoint(p, _Box), ay), CurveExtensions2.TransformPoint(p, _Box)) > _rsq)
                         return false;
                 }
                 return true;
