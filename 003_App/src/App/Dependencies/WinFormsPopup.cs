@@ -169,8 +169,9 @@ namespace App.Dependencies
 			int y = 0;
 			int width = popupWidth;
 
-			// Reset the form
-			resultsPanel.Controls.Clear();
+			// Reset the form; the removed rows are disposed with their handles
+			while (resultsPanel.Controls.Count > 0)
+				resultsPanel.Controls[0].Dispose();
 
 			// Add the new controls
 			for (int i = 0; i < results.Count; i++)
