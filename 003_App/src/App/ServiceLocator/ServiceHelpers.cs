@@ -110,10 +110,11 @@ namespace App.ServiceLocator
 				Logger.LogError(StringTable.GetString100());
 				return null;
 			}
-			// If type is null, IsAssignableFrom returns false, and then type.Name throws.
+			// If type is null, IsAssignableFrom returns false, and the error is logged without a
+			// type name.
 			if (!typeof(IModelType).IsAssignableFrom(type))
 			{
-				Logger.LogError(StringTable.GetString92() + type.Name + StringTable.GetString93() + typeof(IModelType).Name + StringTable.GetString94());
+				Logger.LogError(StringTable.GetString92() + type?.Name + StringTable.GetString93() + typeof(IModelType).Name + StringTable.GetString94());
 				return null;
 			}
 			List<IModelType> models = (from model in Cloner.xf5e0051092fd78b3(source, type).OfType<IModelType>()
