@@ -1222,7 +1222,7 @@ namespace BondAnalytics
 
                 List<Graph3> ls = new List<Graph3>();
 
-                foreach (var s in d.Links)
+                foreach (var s in d.Links ?? new List<Edge>())
                 {
                     Graph3 c = s.ToGraph();
                     if (c == null)

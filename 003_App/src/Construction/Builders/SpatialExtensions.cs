@@ -152,7 +152,7 @@ namespace Construction.Builders
             // The sum of link areas is built here but not used in what this method returns.
             double e = 0;
             List<Portfolio3> f = new List<Portfolio3>();
-            foreach (var r in d.Links)
+            foreach (var r in d.Links ?? Enumerable.Empty<Segment>())
             {
                 Portfolio3 i = r.ToPortfolio();
                 if (i != null)
@@ -815,11 +815,11 @@ namespace Construction.Builders
 
         static string ResolveKey(this Shape d)
         {
-            // Keys are tried in a fixed order: primary, secondary and then tertiary. The ToString
-            // call runs before the null checks.
-            string y = Cloner.GetMemberValue(d, StringTable.PrimaryKeyName()).ToString();
-            string d2 = Cloner.GetMemberValue(d, StringTable.SecondaryKeyName()).ToString();
-            string y2 = Cloner.GetMemberValue(d, StringTable.TertiaryKeyName()).ToString();
+            // Keys are tried in a fixed order: primary, secondary and then tertiary. A missing or
+            // null member gives a null key, so the next key is tried.
+            string y = Cloner.GetMemberValue(d, StringTable.PrimaryKeyName())?.ToString();
+            string d2 = Cloner.GetMemberValue(d, StringTable.SecondaryKeyName())?.ToString();
+            string y2 = Cloner.GetMemberValue(d, StringTable.TertiaryKeyName())?.ToString();
 
             if (y != null)
                 return y;
