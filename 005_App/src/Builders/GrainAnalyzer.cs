@@ -125,11 +125,11 @@ namespace Builders
             var projected = ProjectRegion(plane, clipped, entry.Filters.Report.Summary);
             var visible = IntersectFirst(projected, viewRegion);
             // Coverage is the visible area as a percentage of the full view region, e.g. 3 m² of
-            // 12 m² gives 25.
-            var coverage = GeometryExtensions.Area(visible, 0.000001) / GeometryExtensions.Area(viewRegion, 0.000001) * 100;
+            // 12 m² gives 25; no visible part gives 0.
+            var coverage = visible == null ? 0 : GeometryExtensions.Area(visible, 0.000001) / GeometryExtensions.Area(viewRegion, 0.000001) * 100;
             var shadowed = 0.0;
             var shadows = new List<Barrier>();
-            if (parameters.Enabled)
+            if (parameters.Enabled && visible != null)
             {
                 var neighbours = FindNeighbours(entry, searchWidth);
                 if (neighbours.Count > 0)
@@ -217,8 +217,8 @@ namespace Builders
         static Barrier IntersectFirst(Barrier projected, Barrier region)
         {
             var overlaps = LineFitter.IntersectRegions(region, projected, 0.000001, 0.000001);
-            // Returns null when the projection and the view region do not overlap; the area call
-            // in AnalyzeEntry then receives null.
+            // Returns null when the projection and the view region do not overlap, which
+            // AnalyzeEntry counts as no coverage.
             if (overlaps.Count > 0) return overlaps[0];
             return null;
         }

@@ -131,12 +131,12 @@ namespace ModelFactory.Core
             Polyline projected = ProjectThroughLine(axis, front, item.Header.Item.Summary);
             Polyline overlap = IntersectFirst(projected, template);
             // Coverage is a percentage of the template area. For example, an overlap of 2 on a
-            // template of 8 gives 25.
-            double coverage = GeometryExtensions3.Area((Curve2)overlap, 1e-06) / GeometryExtensions3.Area((Curve2)template, 1e-06) * 100d;
+            // template of 8 gives 25; no overlap gives 0.
+            double coverage = overlap == null ? 0d : GeometryExtensions3.Area((Curve2)overlap, 1e-06) / GeometryExtensions3.Area((Curve2)template, 1e-06) * 100d;
 
             double neighborCoverage = 0d;
             var neighborOverlaps = new List<Polyline>();
-            if (settings.Enabled)
+            if (settings.Enabled && overlap != null)
             {
                 List<ItemModel> neighbors = FindNeighbors(item, boundarySpan);
                 if (neighbors.Count > 0)

@@ -176,13 +176,13 @@ namespace App.Routing.Sections
             // Both percentages are relative to the sample outline's area. Because overlapping
             // neighbour shadows are summed separately, neighbourRatio can count shared area twice
             // and go above 100.
-            var shadedRatio =
+            var shadedRatio = shaded == null ? 0d :
                 GeometryExtensions3.Area((Contour)shaded, 1E-06) /
                 GeometryExtensions3.Area((Contour)outline, 1E-06) * 100;
 
             var neighbourRatio = 0d;
             var neighbourShadows = new System.Collections.Generic.List<Polyline>();
-            if (_settings.Enabled)
+            if (_settings.Enabled && shaded != null)
             {
                 var neighbours =
                     FindNeighbours(node, _searchAngle);
@@ -298,8 +298,8 @@ namespace App.Routing.Sections
             if (intersections.Count > 0)
                 return intersections[0];
 
-            // When the projection misses the outline this returns null, and the area cast in
-            // AnalyzeNode receives that null.
+            // When the projection misses the outline this returns null, which AnalyzeNode counts
+            // as no shade.
             return null;
         }
 
