@@ -554,7 +554,7 @@ namespace ComputeNodes
 						}
 						catch (Exception)
 						{
-							Type inputType = GetInputType(origin, index);
+							Type inputType = GetInputType(origin, ToMethodParameterIndex(index));
 							MethodInfo method = origin as MethodInfo;
 							// The retry happens only for a generic parameter of a generic method.
 							// The new getter is built from the runtime type of the supplied data,
@@ -564,7 +564,7 @@ namespace ComputeNodes
 								// The records logged by the failed attempt are discarded, so the
 								// retry that succeeds leaves no stray errors behind.
 								Logger.Discard(Cloner.GetRecords().Skip(recordCount).ToList());
-								InferOutputType(index);
+								InferOutputType(index, position);
 								value = inputGetters[index](instance, position);
 							}
 							else
@@ -642,27 +642,28 @@ namespace ComputeNodes
 			return true;
 		}
 
-		protected void InferOutputType(int index)
+		protected void InferOutputType(int index, int position)
 		{
 			Type valueType = typeof(object);
 			// Nesting depth chooses the shape. At depth 0 the first item's type is used. At depth
 			// 1 the type is List of the first element's type. Deeper levels use List of List of
-			// the first inner element's type. Empty data falls back to object-based lists.
-			switch (Cloner.GetNesting(GetInputType(origin, index)).Depth)
+			// the first inner element's type. Empty data falls back to object-based lists. The
+			// data is read at the input's source slot.
+			switch (Cloner.GetNesting(GetInputType(origin, ToMethodParameterIndex(index))).Depth)
 			{
 				case 0:
-					object item = instance.Create<object>(index);
+					object item = instance.Create<object>(position);
 					valueType = item.GetType();
 					break;
 				case 1:
-					List<object> list = instance.CreateList<object>(index);
+					List<object> list = instance.CreateList<object>(position);
 					if (list.Count == 0)
 						valueType = typeof(List<object>);
 					else
 						valueType = typeof(List<>).MakeGenericType(list[0].GetType());
 					break;
 				default:
-					List<List<object>> nested = instance.CreateNested<object>(index);
+					List<List<object>> nested = instance.CreateNested<object>(position);
 					if (nested.Count == 0 || nested[0].Count == 0)
 					{
 						valueType = typeof(List<List<object>>);
@@ -683,7 +684,7 @@ namespace ComputeNodes
 			if (member is MethodBase)
 			{
 				ParameterInfo[] parameters = ((MethodBase)member).GetParameters();
-				if (parameters.Length > index) return parameters[index].ParameterType;
+				if (index >= 0 && parameters.Length > index) return parameters[index].ParameterType;
 			}
 			else if (member is Type)
 			{
@@ -691,6 +692,14 @@ namespace ComputeNodes
 				if (properties.Length > index) return properties[index].PropertyType;
 			}
 			return null;
+		}
+
+		private int ToMethodParameterIndex(int index)
+		{
+			// The receiver input added ahead of an instance method's parameters has no matching
+			// method parameter.
+			MethodInfo method = origin as MethodInfo;
+			return method != null && !method.IsStatic ? index - 1 : index;
 		}
 
 		protected Type GetOutputType(object member, int index)

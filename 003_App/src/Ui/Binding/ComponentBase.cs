@@ -582,7 +582,7 @@ namespace Ui.Binding {
                                 if (Cloner.GetLogEntries().Skip(errorCount).Where(e => e.Data == MessageKind.Error).Where(e => e.Summary.StartsWith(StringTable.GetErrorPrefix())).Count() > 0) throw new Exception();
                             }
                         } catch (Exception) {
-                            Type parameterType = GetInputParameterType(method, index);
+                            Type parameterType = GetInputParameterType(method, GetMethodParameterIndex(index));
                             MethodInfo methodInfo = method as MethodInfo;
                             // Only a generic parameter of a generic method is retried. The new
                             // errors are cleared, the type is inferred from host data, and the
@@ -654,19 +654,21 @@ namespace Ui.Binding {
         protected void InferInputType(int index) {
             Type inputType = typeof(object);
             List<object> items;
+            // The host numbers only the visible inputs, so its data is read at the visible slot.
+            int slot = Parameters.Take(index).Count(p => p.IsVisible);
             // Depth picks the shape: 0 is a single item, 1 is a list, and deeper is a list of
             // lists. The first element gives the concrete type, and empty data falls back to
             // object.
-            switch (Cloner.GetTypeInfo(GetInputParameterType(method, index)).Depth) {
+            switch (Cloner.GetTypeInfo(GetInputParameterType(method, GetMethodParameterIndex(index))).Depth) {
             case 0:
-                inputType = instance.GetItem<object>(index).GetType();
+                inputType = instance.GetItem<object>(slot).GetType();
                 break;
             case 1:
-                items = instance.GetList<object>(index);
+                items = instance.GetList<object>(slot);
                 if (items.Count == 0) inputType = typeof(List<object>); else inputType = typeof(List<>).MakeGenericType(new Type[] { items[0].GetType() });
                 break;
             default:
-                List<List<object>> nestedItems = instance.GetNestedList<object>(index);
+                List<List<object>> nestedItems = instance.GetNestedList<object>(slot);
                 if (nestedItems.Count == 0 || nestedItems[0].Count == 0) inputType = typeof(List<List<object>>); else {
                     Type innerType = typeof(List<>).MakeGenericType(new Type[] { nestedItems[0][0].GetType() });
                     inputType = typeof(List<>).MakeGenericType(new Type[] { innerType });
@@ -682,7 +684,7 @@ namespace Ui.Binding {
             if (item is MethodBase) {
                 ParameterInfo[] parameterInfos = ((MethodBase)item).GetParameters();
                 // An index past the end gives null, and the caller rethrows.
-                if (parameterInfos.Count() > index) return parameterInfos[index].ParameterType;
+                if (index >= 0 && parameterInfos.Count() > index) return parameterInfos[index].ParameterType;
                 return null;
             }
             if (item is Type) {
@@ -692,6 +694,11 @@ namespace Ui.Binding {
                 if (properties.Count() > index) return properties[index].PropertyType;
             }
             return null;
+        }
+        private int GetMethodParameterIndex(int index) {
+            MethodInfo methodInfo = method as MethodInfo;
+            // The instance slot added by BuildParameters has no matching method parameter.
+            return methodInfo != null && !methodInfo.IsStatic ? index - 1 : index;
         }
         /// <summary>
         /// Get the return type of the current MethodBase (by index or only return type).
