@@ -89,5 +89,50 @@ namespace Tests.Part001
             // Outlines apart share nothing.
             Assert.Empty(Square(0, 0, 1).Intersection(Square(5, 5, 1)));
         }
+
+        [Fact]
+        public void ClosestPointsOfTwoArcsKeepFirstOnTheFirstArc()
+        {
+            var frameA = new Mechanics.Frame2(P(0, 0), Vector3.UnitX, Vector3.UnitY, Vector3.UnitZ);
+            var frameB = new Mechanics.Frame2(P(5, 0), Vector3.UnitX, Vector3.UnitY, Vector3.UnitZ);
+            var first = new CircularArc { Frame = frameA, Radius = 1, StartAngle = 0, EndAngle = Math.PI / 2 };
+            var second = new CircularArc { Frame = frameB, Radius = 1, StartAngle = Math.PI / 2, EndAngle = Math.PI };
+
+            var pair = GeometryExtensions.ClosestPoints(first, second);
+            Assert.Equal(1.0, pair.First.X, 6);
+            Assert.Equal(0.0, pair.First.Y, 6);
+            Assert.Equal(4.0, pair.Second.X, 6);
+            Assert.Equal(0.0, pair.Second.Y, 6);
+        }
+
+        [Fact]
+        public void AnEdgeLyingFlatOnALevelGivesFiniteIsoLinePoints()
+        {
+            var mesh = new PointIndexSet { Positions = new List<Vector3D> { P(0, 0), P(1, 0), P(0, 1) }, Ranges = new List<IndexRange> { new IndexRange { SourceIndex = 0, TargetIndex = 1, SourceOffset = 2 } } };
+
+            List<LineSegment> lines = mesh.ExtractIsoLines(new List<double> { 1, 1, 0 }, new List<double> { 1 })[0];
+            Assert.NotEmpty(lines);
+            Assert.All(lines, line => Assert.False(double.IsNaN(line.First.X) || double.IsNaN(line.Second.X)));
+        }
+
+        [Fact]
+        public void ASegmentEndingAboveAFaceDoesNotHitIt()
+        {
+            var mesh = new PointIndexSet { Positions = new List<Vector3D> { P(0, 0), P(2, 0), P(0, 2) }, Ranges = new List<IndexRange> { new IndexRange { SourceIndex = 0, TargetIndex = 1, SourceOffset = 2 } } };
+
+            Assert.Empty(GeometryExtensions3.CastSegment(new LineSegment(P(0.5, 0.5, 5), P(0.5, 0.5, 1)), mesh));
+            Assert.Single(GeometryExtensions3.CastSegment(new LineSegment(P(0.5, 0.5, 1), P(0.5, 0.5, -1)), mesh));
+        }
+
+        [Fact]
+        public void ACutAcrossAnOutlineMeasuresTheSameLengthForEitherNormalSense()
+        {
+            var sides = new List<Curve2> { new LineSegment(P(0, 0), P(2, 0)), new LineSegment(P(2, 0), P(2, 2)), new LineSegment(P(2, 2), P(0, 2)), new LineSegment(P(0, 2), P(0, 0)) };
+
+            var forward = GeometryExtensions3.IntersectCurves(sides, 1, 1, new Pose { Location = P(0, 0), Normal = new Vector3 { X = 1 } });
+            var backward = GeometryExtensions3.IntersectCurves(sides, -1, 1, new Pose { Location = P(0, 0), Normal = new Vector3 { X = -1 } });
+            Assert.Equal(2.0, forward.Scale, 6);
+            Assert.Equal(2.0, backward.Scale, 6);
+        }
     }
 }
