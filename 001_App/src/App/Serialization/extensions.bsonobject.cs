@@ -21,6 +21,10 @@ namespace App.Serialization
     /// </summary>
     public static class BsonExtensions
     {
+        // The add-in's serializers (BsonConverter's static constructor) are registered before the
+        // first document is read or written here: a read that comes first fixes the default object
+        // serializer, and documents whose members hold the add-in's types no longer serialize.
+        static BsonExtensions() => System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(BsonConverter).TypeHandle);
 
         static int BlockSizeBits = 128; //block size in bits
         static int KeyDerivationIterations = 100; // passed to password-based key derivation function 2
