@@ -33,7 +33,7 @@ namespace DetailCurves
         /// </summary>
         public static Curve Flatten(this Curve a, Plane b)
         {
-            var height = a.Evaluate(0.5, false).Z;
+            var height = a.Evaluate(0.5, a.IsBound).Z;
             var transform = Transform.CreateTranslation(new XYZ(0, 0, -height));
             return a.CreateTransformed(transform);
         }
