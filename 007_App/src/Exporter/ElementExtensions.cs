@@ -182,10 +182,10 @@ namespace Exporter
             {
                 if (ax.LinkTransforms.TryGetValue(aw.Document.PathName, out Transform t))
                 {
-                    // OfVector applies only the rotation part of the link transform and ignores
-                    // its translation. An element whose document is not in LinkTransforms keeps
+                    // OfPoint applies both the rotation and the translation of the link
+                    // transform. An element whose document is not in LinkTransforms keeps
                     // its coordinates from the link.
-                    xYZ = t.OfVector(xYZ);
+                    xYZ = t.OfPoint(xYZ);
                 }
             }
 
