@@ -401,12 +401,12 @@ namespace Geometry.Extensions
                     for (int i = 0; i < segments.Count; i++)
                     {
                         previous = (i - 1 + segments.Count) % segments.Count;
-                        // A piece adds its start only when it does not continue the previous
+                        // A piece adds its start only when it continues the previous
                         // piece's end. On an open polygon the first piece has no predecessor, so
                         // its start is always added.
                         if (i > 0 | closed)
                         {
-                            if (!PointsMatch(GetEndPoint(segments[previous]), GetStartPoint(segments[i]), tolerance))
+                            if (PointsMatch(GetEndPoint(segments[previous]), GetStartPoint(segments[i]), tolerance))
                                 points.Add(GetStartPoint(segments[i]));
                         }
                         else
