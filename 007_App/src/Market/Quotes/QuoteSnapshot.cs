@@ -421,6 +421,7 @@ namespace Market.Quotes {
         this._inputs = inputs;
         this._bid = bid;
         this._ask = ask;
+        this._mid = (bid + ask) / 2.0;
         this._spread = spread;
         this._level = level;
         this._shortRate = shortRate;
