@@ -90,9 +90,9 @@ namespace RevitElementFactory {
                     if(solids is null || host is null) perfectResults.Add(hostId, false);
                     else {
                         var ids = host.FindInserts(true, true, true, true);
-                        // With a given list, only inserts on that list are deleted in this second
-                        // pass; with null, every insert the host reports is deleted.
-                        if(hostedIds != null) ids = ids.Where(i => hostedIds.Contains(i)).ToList();
+                        // With a given list, only inserts not on that list are deleted in this
+                        // second pass; with null, every insert the host reports is deleted.
+                        if(hostedIds != null) ids = ids.Where(i => !hostedIds.Contains(i)).ToList();
                         // True only when at least one insert is deleted now, which means the
                         // solids read after regeneration differ from forSolids and the difference
                         // gives opening cut-outs.
