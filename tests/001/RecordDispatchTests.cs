@@ -43,5 +43,31 @@ namespace Tests.Part001
             Assert.Single(roof.SlabShapeEditor.Points);
             Assert.Single(document.Elements.OfType<FootPrintRoof>());
         }
+
+        [Fact]
+        public void A_column_record_dispatched_by_type_stands_on_the_level_below_its_foot_along_its_axis()
+        {
+            var document = new Document();
+            var ground = document.AddElement(new Level(document) { Elevation = 0 });
+            var columns = new Category(BuiltInCategory.OST_StructuralColumns, "Structural Columns");
+            var family = document.AddElement(new Family(document) { Name = "Steel column", Category = columns, FamilyPlacementType = FamilyPlacementType.CurveDrivenStructural });
+            var symbol = document.AddElement(new FamilySymbol(document) { Name = "HEB 300", Category = columns, Family = family });
+            // A column 3 m high; the placed family has no end-offset parameters.
+            var record = new Model.ShipmentRecord { Name = "HEB 300", Summary = new Geometry.LineSegment { First = P(2, 1, 0), Second = P(2, 1, 3) } };
+
+            Element element;
+            using (var transaction = new Transaction(document, "column"))
+            {
+                transaction.Start();
+                element = record.ToElementOrReport(document);
+                transaction.Commit();
+            }
+
+            var column = Assert.IsType<FamilyInstance>(element);
+            Assert.Same(symbol, column.Symbol);
+            Assert.Equal(ground.Id, column.LevelId);
+            var axis = (Line)((LocationCurve)column.Location).Curve;
+            Assert.True(axis.GetEndPoint(1).IsAlmostEqualTo(new XYZ(2 * Metre, 1 * Metre, 3 * Metre)));
+        }
     }
 }

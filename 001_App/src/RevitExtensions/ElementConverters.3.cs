@@ -145,10 +145,9 @@ namespace RevitExtensions
                 }
             }
 
-            // These two parameters are written unconditionally; if either is absent on the placed
-            // family, get_Parameter returns null and Set throws.
-            elementAe.get_Parameter(unchecked((BuiltInParameter)(-1001357))).Set(-1000d);
-            elementAe.get_Parameter(unchecked((BuiltInParameter)(-1001358))).Set(1000d);
+            // Each of these two parameters is written only where the placed family has it.
+            elementAe.get_Parameter(unchecked((BuiltInParameter)(-1001357)))?.Set(-1000d);
+            elementAe.get_Parameter(unchecked((BuiltInParameter)(-1001358)))?.Set(1000d);
             // The extra parameter tweak applies only when the edge's two ends coincide.
             if (GeometryExtensions3.HasCoincidentEnds(wcbGeometry))
                 PointTransforms.TweakParameterInHorizontalStructure(elementAe, unchecked((BuiltInParameter)(-1150171)), 0);

@@ -206,8 +206,8 @@ namespace RevitExtensions {
             }
             // These two built-in parameters are set to -1000 and 1000 before the stored parameters
             // are copied. Any matching values in the source therefore override them.
-            instance.get_Parameter((Autodesk.Revit.DB.BuiltInParameter)(-1001357)).Set(-1000d);
-            instance.get_Parameter((Autodesk.Revit.DB.BuiltInParameter)(-1001358)).Set(1000d);
+            instance.get_Parameter((Autodesk.Revit.DB.BuiltInParameter)(-1001357))?.Set(-1000d);
+            instance.get_Parameter((Autodesk.Revit.DB.BuiltInParameter)(-1001358))?.Set(1000d);
             // For a vertical segment this integer parameter is cleared to 0.
             if (CurveGeometry.GeometryExtensions.IsVertical(segment))
                 ElementExtensions.SetIntegerParameter(instance, (Autodesk.Revit.DB.BuiltInParameter)(-1150171), 0);

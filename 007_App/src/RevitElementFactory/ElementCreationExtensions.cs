@@ -203,8 +203,8 @@ public static partial class ElementCreationExtensions
 
                     // Parameter.Set with a double takes Revit internal units, so these end
                     // elevations are -1000 and 1000 in internal length units.
-                    isolation.get_Parameter(BuiltInParameter.STRUCTURAL_BEAM_END0_ELEVATION).Set(-1000);
-                    isolation.get_Parameter(BuiltInParameter.STRUCTURAL_BEAM_END1_ELEVATION).Set(1000);
+                    isolation.get_Parameter(BuiltInParameter.STRUCTURAL_BEAM_END0_ELEVATION)?.Set(-1000d);
+                    isolation.get_Parameter(BuiltInParameter.STRUCTURAL_BEAM_END1_ELEVATION)?.Set(1000d);
 
                     if (GeometryExtensions.IsStructuralUsage(ocsInfo)) //特殊处理主体立面族的起点截面方向
                         ElementWriter.x4872234826c08b8e(isolation, BuiltInParameter.STRUCTURAL_BEAM_END0_ORIENTATION, 0);
