@@ -354,6 +354,7 @@ namespace RevitExtensions
             {
                 family = CreateExtrusionFamily(document, source, isInstance, tolerance);
                 if (family == null) return null;
+                family.Name = familyName;
                 // A built extrusion is expected only for FreeformFamily data. For any other type,
                 // falling back to an extrusion is logged as a warning but still used.
                 if (!(source.Family is FreeformFamily)) Logger.Warning(StringTable.UnknownTemplatePrefix() + source.Family.GetType().Name + StringTable.UnknownTemplateSuffix());
