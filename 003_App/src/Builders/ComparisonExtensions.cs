@@ -68,7 +68,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
             {
                 // Types can only be tested for equality or inequality. Any other trigger is
                 // undecided.
-                if (!fH.x9c2d23830a4ed898(trigger))
+                if (!ConditionHelpers.IsEqualityTrigger(trigger))
                     return null;
                 Type ToType(object o) => o is string s ? Diagnostics.ArgumentInvoker.getTypeFromNameString(s, false, false) : o as Type;
                 // A string is resolved to a Type first, so "typeName" and typeof(X) can match.
@@ -82,7 +82,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
             {
                 // Booleans also accept only the equality triggers. If one side cannot be read as a
                 // bool, it becomes null and never equals a real bool.
-                if (!fH.x9c2d23830a4ed898(trigger))
+                if (!ConditionHelpers.IsEqualityTrigger(trigger))
                     return null;
                 bool? boolA = value.ToNullableBool();
                 bool? boolB = other.ToNullableBool();
@@ -97,7 +97,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
                 if ((value.GetType() == other.GetType()
                     || (value is int || other is int)))
                 {
-                    if (fH.x24983b46a5d420c0(trigger))
+                    if (ConditionHelpers.IsNumericTrigger(trigger))
                         return CompareNumbers((int)value, (int)other, trigger, 1e-6);
                 }
                 // Enum끼리의 타입이 다를 때. 최종적으로 ToString() 비교.
@@ -130,7 +130,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				return CompareStrings((string)value, (string)other, trigger);
 			}
 			// 나머지 객체
-			if (fH.x9c2d23830a4ed898(trigger))
+			if (ConditionHelpers.IsEqualityTrigger(trigger))
 			{
 				bool? result = ObjectsEqual(value, other, tolerance);
 				// ObjectsEqual answers equality, so the result is inverted for the not-equal
@@ -241,12 +241,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		public static List<object> WhereMatching(this IEnumerable<object> source, ParameterOption option)
 		{
 			// A null match result counts as no match, so the element is left out.
-			return source.Where(x => fH.x0b11b75dd5ddb65d(x, option.Definition).GetValueOrDefault()).ToList();
+			return source.Where(x => ConditionHelpers.GetOutcome(x, option.Definition).GetValueOrDefault()).ToList();
 		}
 		public static IEnumerable<IResettable> WhereMatchingEntries(this IEnumerable<IResettable> source, INode requirement)
 		{
 			// Null entries are skipped before matching.
-			return source.Where(obj => obj != null && fH.x0b11b75dd5ddb65d(obj, requirement).GetValueOrDefault());
+			return source.Where(obj => obj != null && ConditionHelpers.GetOutcome(obj, requirement).GetValueOrDefault());
 		}
 		public static Pair<bool, object> InvokeMethodResult(this object value, Element2 element)
 		{
@@ -601,7 +601,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				Diagnostics.Logger.LogError(StringTable.arx());
 				return null;
 			}
-			return new FlagOnly(fH.xd9720c0030b1d394(value, node));
+			return new FlagOnly(ConditionHelpers.HasValue(value, node));
 		}
 		public static TypedFlag Evaluate(this object value, ValueNode node)
 		{

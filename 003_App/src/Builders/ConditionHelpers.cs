@@ -6,22 +6,22 @@ using KellermanSoftware.CompareNetObjects;
 namespace Builders
 {
     /// <summary>
-    /// Rule helpers that <see cref="ComparisonExtensions"/> calls under obfuscated names: which
+    /// Rule helpers that <see cref="ComparisonExtensions"/> calls: which
     /// triggers a value answers and the outcome of a rule node.
     /// </summary>
-    internal static class fH
+    internal static class ConditionHelpers
     {
         /// <summary>Equal and not equal: the only triggers that types, booleans and other objects answer.</summary>
-        public static bool x9c2d23830a4ed898(Trigger trigger) => trigger == Trigger.aDj || trigger == Trigger.aDK;
+        public static bool IsEqualityTrigger(Trigger trigger) => trigger == Trigger.aDj || trigger == Trigger.aDK;
 
         /// <summary>The six numeric triggers (equality and ordering).</summary>
-        public static bool x24983b46a5d420c0(Trigger trigger) => trigger <= Trigger.aDL;
+        public static bool IsNumericTrigger(Trigger trigger) => trigger <= Trigger.aDL;
 
         /// <summary>The outcome of the rule <paramref name="node"/> for <paramref name="value"/>.</summary>
-        public static bool? x0b11b75dd5ddb65d(object value, INode node) => value.ResolveOperand(node)?.Enabled;
+        public static bool? GetOutcome(object value, INode node) => value.ResolveOperand(node)?.Enabled;
 
         /// <summary>A leaf that holds nothing asks only whether there is a value.</summary>
-        public static bool? xd9720c0030b1d394(object value, EmptyNode node) => value != null;
+        public static bool? HasValue(object value, EmptyNode node) => value != null;
     }
 
     /// <summary>
