@@ -465,7 +465,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			{
 				// The generic error is suppressed when the last recorded entry already starts with
 				// the specific message, so the same failure is not reported twice.
-				var lastEntry = Diagnostics2.Cloner.x5d435f0fe59befef().LastOrDefault();
+				var lastEntry = Diagnostics2.Cloner.GetEntries().LastOrDefault();
 				if (lastEntry == null || lastEntry.Summary?.StartsWith(StringTable.ary()) != true)
 					Diagnostics.Logger.LogError(StringTable.arZ() + operand.GetType().Name + StringTable.QH());
 				return null;
@@ -974,8 +974,8 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			}
 			finally
 			{
-				entries = Diagnostics2.Cloner.xcdfa70a97ff7bec2(start);
-				Diagnostics2.Logger.xc3697e5a81447718(entries);
+				entries = Diagnostics2.Cloner.GetEntriesSince(start);
+				Diagnostics2.Logger.DiscardEntries(entries);
             }
 			return new RangeCondition(recordKey, valueKey, result, entries);
         }

@@ -13,10 +13,10 @@ namespace Diagnostics2
     public static class Cloner
     {
         /// <summary>The messages of the current command, oldest first.</summary>
-        public static List<RecordEntry> x5d435f0fe59befef() => Diagnostics.Cloner.GetRecords().Select(ToEntry).ToList();
+        public static List<RecordEntry> GetEntries() => Diagnostics.Cloner.GetRecords().Select(ToEntry).ToList();
 
         /// <summary>The messages logged since <paramref name="startUtc"/> (UTC).</summary>
-        public static List<RecordEntry> xcdfa70a97ff7bec2(DateTime startUtc) =>
+        public static List<RecordEntry> GetEntriesSince(DateTime startUtc) =>
             Diagnostics.Cloner.GetRecords().Where(x => x.CreatedAtUtc >= startUtc).Select(ToEntry).ToList();
 
         private static RecordEntry ToEntry(App.Attachments.TimestampedRecord record) => new RecordEntry

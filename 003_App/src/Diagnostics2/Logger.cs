@@ -10,7 +10,7 @@ namespace Diagnostics2
     public static class Logger
     {
         /// <summary>Takes the given messages off the command's log (the caller keeps them with its result).</summary>
-        public static void xc3697e5a81447718(System.Collections.Generic.List<Records.RecordEntry> entries) =>
+        public static void DiscardEntries(System.Collections.Generic.List<Records.RecordEntry> entries) =>
             Diagnostics.Logger.Discard(System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(Diagnostics.Cloner.GetRecords(),
                 x => System.Linq.Enumerable.Any(entries, e => e.UpdatedUtc == x.CreatedAtUtc && e.Summary == x.Code))));
     }
