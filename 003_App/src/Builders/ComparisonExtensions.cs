@@ -413,7 +413,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		private static Pair<bool, object> ResolveMember(this IResettable value, string name)
 		{
 			// Stored values take precedence over component lookup by type name.
-			if (value.cxC.TryGetValue(name, out var stored))
+			if (value.Properties.TryGetValue(name, out var stored))
 				return Found(stored);
 			var targetType = Diagnostics.ArgumentInvoker.getTypeFromNameString(name, true, false);
 			if (targetType != null)
@@ -421,12 +421,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				// The name is treated as a type name, and a component is returned only when
 				// exactly one is assignable to it. Several matches are reported and give not found
 				// rather than an arbitrary pick.
-				var matches = value.cxB.Where(x => targetType.IsAssignableFrom(x.GetType())).ToList();
+				var matches = value.Components.Where(x => targetType.IsAssignableFrom(x.GetType())).ToList();
 				if (matches.Count == 1)
 					return Found(matches[0]);
 				if (matches.Count > 1)
 				{
-					Diagnostics.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.arv(), matches.Count, name, value.cxA));
+					Diagnostics.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.arv(), matches.Count, name, value.Name));
 					return NotFound();
 				}
 			}
@@ -566,9 +566,9 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			}
 			// The first IModelType component wins. The Il component is only a fallback when that
 			// gives nothing.
-			object found = ((value as IResettable)?.cxB.FirstOrDefault(x => x is IModelType) as IModelType)?.DeD;
+			object found = ((value as IResettable)?.Components.FirstOrDefault(x => x is IModelType) as IModelType)?.DeD;
 			if (found == null)
-				found = ((value as IResettable)?.cxB.FirstOrDefault(x => x is Il) as Il)?.DeF;
+				found = ((value as IResettable)?.Components.FirstOrDefault(x => x is Il) as Il)?.DeF;
 			return new FlagValue(found != null && list.Items.Contains(found), found);
         }
 		public static FlagValue Evaluate(this object value, ActionNode node)

@@ -11,9 +11,9 @@ namespace App.Core
     /// </summary>
     public interface IResettable
     {
-        string cxA { get; }
-        ComponentCollection cxB { get; }
-        System.Collections.Generic.Dictionary<string, object> cxC { get; }
+        string Name { get; }
+        ComponentCollection Components { get; }
+        System.Collections.Generic.Dictionary<string, object> Properties { get; }
     }
 
     /// <summary>A model that carries an amount or a collection of values.</summary>

@@ -74,9 +74,9 @@ namespace App.Core {
 		private HashSet<string> tags = new HashSet<string>();
 		private Dictionary<string , object> properties = new Dictionary<string , object>();
 
-		string IResettable.cxA => Name;
-		ComponentCollection IResettable.cxB => Components;
-		Dictionary<string , object> IResettable.cxC => Properties;
+		string IResettable.Name => Name;
+		ComponentCollection IResettable.Components => Components;
+		Dictionary<string , object> IResettable.Properties => Properties;
 	}
 
 	public class QueryConfig : QueryOptions { }

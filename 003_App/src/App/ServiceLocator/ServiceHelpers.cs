@@ -588,7 +588,7 @@ namespace App.ServiceLocator
 				return false;
 			}
 			AttributeInfo attribute;
-			Cloner.x9200e42f41b933d6(source.cxB, type, out attribute);
+			Cloner.x9200e42f41b933d6(source.Components, type, out attribute);
 			return attribute != null;
 		}
 	}

@@ -151,7 +151,7 @@ namespace App.Tagging {
 			// Only when duplicates were grouped: if the key's attribute resolves for TagType, it
 			// is attached to every other member of its group, so duplicates share the kept
 			// record's tag value.
-			if (t && Settings.IsActive && v != null) { foreach (var z in v) { if (Diagnostics2.Cloner.x9200e42f41b933d6(z.Key.cxB, TagType, out App.Core.AttributeInfo aa)) { foreach (var ab in z.Skip(1)) App.ServiceLocator.ComponentExtensions.AttachComponent(ab, (object)aa as App.Core.IModelType); } } } return true;
+			if (t && Settings.IsActive && v != null) { foreach (var z in v) { if (Diagnostics2.Cloner.x9200e42f41b933d6(z.Key.Components, TagType, out App.Core.AttributeInfo aa)) { foreach (var ab in z.Skip(1)) App.ServiceLocator.ComponentExtensions.AttachComponent(ab, (object)aa as App.Core.IModelType); } } } return true;
 		}
 
 		protected bool xb276b7b394188c7a<A>(System.Collections.Generic.IEnumerable<A> o, Configuration.Scope p = Configuration.Scope.av, string q = "", Configuration.ConnectionOptions r = null) where A : App.Core.IResettable
@@ -179,7 +179,7 @@ namespace App.Tagging {
 			// An empty merge result skips registration and still counts as success.
 			if (y.Any()) { if (Settings.IsDirty) { if (!this.RegisterItems<A>(y, r)) return false; } else { if (!this.ValidateItems<A>(y, r)) return false; } }
 			// The duplicates of each kept record get the attribute resolved from that record.
-			if (Settings.IsActive) { foreach (var z in t) { if (Diagnostics2.Cloner.x9200e42f41b933d6(z.Key.cxB, TagType, out App.Core.AttributeInfo aa)) { foreach (var ab in z.Skip(1)) App.ServiceLocator.ComponentExtensions.AttachComponent(ab, (object)aa as App.Core.IModelType); } } }
+			if (Settings.IsActive) { foreach (var z in t) { if (Diagnostics2.Cloner.x9200e42f41b933d6(z.Key.Components, TagType, out App.Core.AttributeInfo aa)) { foreach (var ab in z.Skip(1)) App.ServiceLocator.ComponentExtensions.AttachComponent(ab, (object)aa as App.Core.IModelType); } } }
 			return true;
 		}
 
