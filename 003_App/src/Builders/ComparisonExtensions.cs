@@ -696,7 +696,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			try
 			{
-				var globalsDefinition = typeof(xa71b23253b675710.fh<,,,,,,,,,>);
+				var globalsDefinition = typeof(RuleScripting.ScriptGlobals<,,,,,,,,,>);
 				string expression = field.Name;
 				List<ValueTuple<string, object>> arguments = new List<ValueTuple<string, object>>();
 				int argumentIndex = 1;

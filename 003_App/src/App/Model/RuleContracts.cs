@@ -100,12 +100,12 @@ namespace Links2 { }
 namespace BsonCodec { }
 namespace x929aa2a1886c318a { }
 
-namespace xa71b23253b675710
+namespace RuleScripting
 {
     /// <summary>
     /// The globals of a rule's C# script (Builders/ComparisonExtensions.cs): ten values, one per
     /// name the expression uses, unused slots object: the ten-value record
     /// <c>App.Contracts3.DecaHolder</c> under this name.
     /// </summary>
-    public class fh<T1, T2, T3, T4, T5, T6, T7, T8, T9, T10> : App.Contracts3.DecaHolder<T1, T2, T3, T4, T5, T6, T7, T8, T9, T10> { }
+    public class ScriptGlobals<T1, T2, T3, T4, T5, T6, T7, T8, T9, T10> : App.Contracts3.DecaHolder<T1, T2, T3, T4, T5, T6, T7, T8, T9, T10> { }
 }
