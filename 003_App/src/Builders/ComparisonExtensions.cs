@@ -14,7 +14,6 @@ using App.Model;
 using App.Parameters2;
 using Contouring.Text;
 using Records;
-using Lm = App.Flags.FlagBase;
 
 
 namespace Builders
@@ -445,7 +444,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		}
 		private static Pair<bool, object> Found(object value) => new Pair<bool, object> { First = true, Second = value };
 		private static Pair<bool, object> NotFound() => new Pair<bool, object> { First = false, Second = null };
-		public static Lm ResolveOperand(this object value, INode operand)
+		public static FlagBase ResolveOperand(this object value, INode operand)
 		{
 			// EmptyNode is handled before the null-value check, so it is evaluated even for a null
 			// value.
@@ -470,7 +469,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 					Diagnostics.Logger.LogError(StringTable.arZ() + operand.GetType().Name + StringTable.QH());
 				return null;
 			}
-			return result as Lm;
+			return result as FlagBase;
 		}
 		public static FlagParent Evaluate(this object value, SingleLink link)
 		{
@@ -504,9 +503,9 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			}
 			// An empty group has no outcome, which is null rather than true or false.
 			if (group.Children.Count == 0)
-				return new FlagGroup(null, new List<Lm>());
+				return new FlagGroup(null, new List<FlagBase>());
 
-			var results = new List<Lm>();
+			var results = new List<FlagBase>();
 			foreach (var child in group.Children)
 			{
 				if (child == null)
@@ -957,7 +956,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
             }
 			IComparable recordKey = null;
 			IComparable valueKey = null;
-            Lm result = null;
+            FlagBase result = null;
 			var entries = new List<RecordEntry>();
             // Timing starts before any work, and the entries are collected in finally, so even a
             // failed check is recorded. Keys that were not yet computed stay null.
