@@ -12,31 +12,31 @@ namespace App.Features
     /// <summary>
     /// Кастомный обработчик события загрузки колонок в listview для настройки ширины
     /// </summary>
-    public static void AutoSizeLastColumn(this ListView libs)
+    public static void AutoSizeLastColumn(this ListView listView)
     {
       // Does nothing unless the view is a GridView with at least one column.
-      if (!(libs?.View is GridView view) || view.Columns.Count == 0)
+      if (!(listView?.View is GridView view) || view.Columns.Count == 0)
         return;
 
       // Sizes the last column once immediately, then again on every resize of the list view.
-      SetLastColumnWidthManual(libs);
-      libs.SizeChanged += SetLastColumnWidthManual;
+      SetLastColumnWidthManual(listView);
+      listView.SizeChanged += SetLastColumnWidthManual;
       // Every column except the last is watched, so resizing any of them refits the last column.
       // Handlers are never removed, so calling this twice adds duplicates.
       foreach (var column in view.Columns.Take(view.Columns.Count - 1))
       {
         ((INotifyPropertyChanged)column).PropertyChanged += (s, e) =>
-          ListView_PropertyChanged(s, e, libs);
+          ListView_PropertyChanged(s, e, listView);
       }
     }
 
     private static void ListView_PropertyChanged(object sender,
       PropertyChangedEventArgs e,
-      ListView libs)
+      ListView listView)
     {
       // Refits only when the changed property matches this StringTable text.
       if (e.PropertyName == StringTable.Text548())
-        SetLastColumnWidthManual(libs);
+        SetLastColumnWidthManual(listView);
     }
 
     private static void SetLastColumnWidthManual(object sender, SizeChangedEventArgs e) =>
