@@ -16,11 +16,11 @@ namespace App.Models
         /// <summary>
         /// Clone()
         /// </summary>
-        public static B2 Clone<B2>(B2 ob, BindingFlags binding = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+        public static TValue Clone<TValue>(TValue ob, BindingFlags binding = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
         {
             // The cast throws if cloning logged an error and returned null for a non-nullable
             // value type, and returns null for reference types.
-            return (B2)CloneOne(ob, binding);
+            return (TValue)CloneOne(ob, binding);
         }
         /// <summary>
         /// CloneOne(object ob)
