@@ -5,19 +5,19 @@ namespace App.Models2
     /// </summary>
     public class FilterItem : App.Core.EntityBase
     {
-        private string _tabName;
-        private bool _ShowDisabled = true;
+        private string name;
+        private bool isExpanded = true;
 
         public virtual string Name3
         {
-            get => _tabName;
-            set => _tabName = value;
+            get => name;
+            set => name = value;
         }
 
         public virtual bool IsExpanded
         {
-            get => _ShowDisabled;
-            set => _ShowDisabled = value;
+            get => isExpanded;
+            set => isExpanded = value;
         }
 
     }

@@ -8,17 +8,17 @@ namespace App.Models2
     /// </summary>
     public class SearchQuery : App.Core.EntityBase
     {
-        private string _object;
-        private string _result;
-        private string result;
-        private string _stackTrace;
+        private string name;
+        private string category;
+        private string owner;
+        private string location;
         private string _version;
-        private List<string> _stackTrace1;
+        private List<string> tags;
 
         public virtual string Name2
         {
-            get => _object;
-            set => _object = value;
+            get => name;
+            set => name = value;
         }
 
 
@@ -28,20 +28,20 @@ namespace App.Models2
         /// </summary>
         public virtual string Category
         {
-            get => _result;
-            set => _result = value;
+            get => category;
+            set => category = value;
         }
 
         public virtual string Owner
         {
-            get => result;
-            set => result = value;
+            get => owner;
+            set => owner = value;
         }
 
         public virtual string Location
         {
-            get => _stackTrace;
-            set => _stackTrace = value;
+            get => location;
+            set => location = value;
         }
 
         public virtual string Version
@@ -56,8 +56,8 @@ namespace App.Models2
         /// </summary>
         public virtual List<string> Tags2
         {
-            get => _stackTrace1;
-            set => _stackTrace1 = value;
+            get => tags;
+            set => tags = value;
         }
     }
 }
