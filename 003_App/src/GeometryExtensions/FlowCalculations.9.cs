@@ -1,6 +1,0 @@
-namespace GeometryExtensions
-{
-    public static partial class FlowCalculations
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace SectionAnalysis
-{
-    public static partial class SectionProperties2
-    {
-    }
-}
