@@ -1,6 +1,6 @@
 // Part 003's files import the namespace of their core model types (IValued, IAmount, EntityBase,
 // QueryConfig...) under two names: App.Core, where they are declared
-// (App/Core/_Ed7912f375c39481e.cs), and Numerics3 (53 files; App/Model/TargetNode.cs names
+// (App/Core/CoreModels.cs), and Numerics3 (53 files; App/Model/TargetNode.cs names
 // Numerics3.QueryConfig). Numerics3 stands for App.Core here.
 global using App.Core;
 
