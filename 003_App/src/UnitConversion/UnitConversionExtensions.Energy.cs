@@ -18,18 +18,18 @@ namespace UnitConversion
 		/// Centisiemens per centimetre equals siemens per metre numerically, because the 0.01
 		/// factors cancel: 5 gives 5.
 		/// </summary>
-		public static double x3b87ce7b42fcda8e(this double a)
+		public static double ConvertCentisiemensPerCentimeterToSiemensPerMeter(this double a)
         {
             return UnitConverter.Convert(a, ElectricConductivityUnit.CentisiemensPerCentimeter, ElectricConductivityUnit.SiemensPerMeter);
         }
         /// <summary>
         /// 1 S/m is 0.3048 S/ft, since one foot is 0.3048 m.
         /// </summary>
-        public static double x95b557112d783065(this double a)
+        public static double ConvertSiemensPerMeterToSiemensPerFoot(this double a)
         {
             return UnitConverter.Convert(a, ElectricConductivityUnit.SiemensPerMeter, ElectricConductivityUnit.SiemensPerFoot);
         }
-        public static double xb5735e91bd53b169(this double a)
+        public static double ConvertSiemensPerFootToSiemensPerMeter(this double a)
         {
             return UnitConverter.Convert(a, ElectricConductivityUnit.SiemensPerFoot, ElectricConductivityUnit.SiemensPerMeter);
         }
@@ -37,11 +37,11 @@ namespace UnitConversion
 		/// <summary>
 		/// 1 S/m is 0.0254 S/in, since one inch is 0.0254 m.
 		/// </summary>
-		public static double x0fefe4b0d6954b20(this double a)
+		public static double ConvertSiemensPerMeterToSiemensPerInch(this double a)
 		{
 			return UnitConverter.Convert(a, ElectricConductivityUnit.SiemensPerMeter, ElectricConductivityUnit.SiemensPerInch);
 		}
-		public static double xbdd0a94e966e509b(this double a)
+		public static double ConvertSiemensPerInchToSiemensPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ElectricConductivityUnit.SiemensPerInch, ElectricConductivityUnit.SiemensPerMeter);
 		}
@@ -54,12 +54,12 @@ namespace UnitConversion
 		/// 1055.06 J gives about 1 BTU. Unlike the object-unit overloads, these fixed-unit methods
 		/// do no NaN check and no logging.
 		/// </summary>
-		public static double xd09345a332433e0e(this double a)
+		public static double ConvertJouleToBritishThermalUnit(this double a)
 		{
 			return UnitConverter.Convert(a, EnergyUnit.Joule, EnergyUnit.BritishThermalUnit);
 		}
 
-		public static double xb1c5ed8ecbd8639f(this double a)
+		public static double ConvertBritishThermalUnitToJoule(this double a)
 		{
 			return UnitConverter.Convert(a, EnergyUnit.BritishThermalUnit, EnergyUnit.Joule);
 		}
@@ -70,7 +70,7 @@ namespace UnitConversion
 		/// kilowatt-hour unit gives 3,600,000. The value is checked before the unit, so NaN or
 		/// infinite input always logs NotConvertReason, even when the unit is also bad.
 		/// </summary>
-		public static double x09b86c2a89ff6502(this double a, object b)
+		public static double EnergyFromNamedUnit(this double a, object b)
 		{
 			if (double.IsNaN(a) || double.IsInfinity(a))
 			{
@@ -95,7 +95,7 @@ namespace UnitConversion
 		/// with a kilowatt-hour unit gives 1. The failure rules are the same: a non-finite value or
 		/// an unknown unit logs and returns NaN, never throwing for those cases.
 		/// </summary>
-		public static double x22c60d00c651d09c(this double a, object b)
+		public static double EnergyToNamedUnit(this double a, object b)
 		{
 
 			if (double.IsNaN(a) || double.IsInfinity(a))
@@ -200,23 +200,23 @@ namespace UnitConversion
 		/// <summary>
 		/// 3,600,000 J gives 1 kWh.
 		/// </summary>
-		public static double x51b6a4b2c0ba0516(this double a)
+		public static double ConvertJouleToKilowattHour(this double a)
         {
             return UnitConverter.Convert(a, EnergyUnit.Joule, EnergyUnit.KilowattHour);
         }
 
-        public static double xdc6423794d28ebe7(this double a)
+        public static double ConvertKilowattHourToJoule(this double a)
         {
             return UnitConverter.Convert(a, EnergyUnit.KilowattHour, EnergyUnit.Joule);
         }
 
 
-        public static double xced4b9168134913b(this double a)
+        public static double ConvertJouleToMegabritishThermalUnit(this double a)
         {
             return UnitConverter.Convert(a, EnergyUnit.Joule, EnergyUnit.MegabritishThermalUnit);
         }
 
-        public static double x45831023a38a818a(this double a)
+        public static double ConvertMegabritishThermalUnitToJoule(this double a)
         {
             return UnitConverter.Convert(a, EnergyUnit.MegabritishThermalUnit, EnergyUnit.Joule);
         }
@@ -230,7 +230,7 @@ namespace UnitConversion
         /// kilonewton-per-metre unit gives 1000. A non-finite value logs NotConvertReason; an
         /// unknown unit logs NotConvertNaN. Both return NaN.
         /// </summary>
-        public static double x28e36fac7311bed0(this double a, object b)
+        public static double ForcePerLengthFromNamedUnit(this double a, object b)
         {
             if (double.IsNaN(a) || double.IsInfinity(a))
             {
@@ -254,7 +254,7 @@ namespace UnitConversion
         /// Converts newtons per metre to the unit b, the inverse of the method above. For example,
         /// 1000 with a kilonewton-per-metre unit gives 1.
         /// </summary>
-        public static double x38c6742ccb39da19(this double a, object b)
+        public static double ForcePerLengthToNamedUnit(this double a, object b)
         {
             if (double.IsNaN(a) || double.IsInfinity(a))
             {
@@ -387,12 +387,12 @@ namespace UnitConversion
 		/// <summary>
 		/// 980.665 N/m gives 1 kgf/cm, since 1 kgf is 9.80665 N and 1 cm is 0.01 m.
 		/// </summary>
-		public static double x61d90ca9e0a0c96f(this double a)
+		public static double ConvertNewtonPerMeterToKilogramForcePerCentimeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.KilogramForcePerCentimeter);
 		}
 
-		public static double x0b5362f704845a02(this double a)
+		public static double ConvertKilogramForcePerCentimeterToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.KilogramForcePerCentimeter, ForcePerLengthUnit.NewtonPerMeter);
 
@@ -401,152 +401,152 @@ namespace UnitConversion
 		/// <summary>
 		/// 9.80665 N/m gives 1 kgf/m.
 		/// </summary>
-		public static double x538384ef6be176e4(this double a)
+		public static double ConvertNewtonPerMeterToKilogramForcePerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.KilogramForcePerMeter);
 		}
 
-		public static double x3939c6a44c5bcdd6(this double a)
+		public static double ConvertKilogramForcePerMeterToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.KilogramForcePerMeter, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double x3acae4226ec27602(this double a)
+		public static double ConvertNewtonPerMeterToKilogramForcePerMillimeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.KilogramForcePerMillimeter);
 		}
 
-		public static double x8bfdf3dadf335746(this double a)
+		public static double ConvertKilogramForcePerMillimeterToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.KilogramForcePerMillimeter, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double x38cf997c9a49165b(this double a)
+		public static double ConvertNewtonPerMeterToKilonewtonPerCentimeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.KilonewtonPerCentimeter);
 		}
 
-		public static double x0106eaf1f81eb3fd(this double a)
+		public static double ConvertKilonewtonPerCentimeterToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.KilonewtonPerCentimeter, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double x0967be85ceb326cb(this double a)
+		public static double ConvertNewtonPerMeterToKilonewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.KilonewtonPerMeter);
 		}
 
-		public static double xf910a349478e77b8(this double a)
+		public static double ConvertKilonewtonPerMeterToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.KilonewtonPerMeter, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double x8e4678aacce4d548(this double a)
+		public static double ConvertNewtonPerMeterToKilonewtonPerMillimeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.KilonewtonPerMillimeter);
 		}
 
-		public static double xc442c2463ca8212d(this double a)
+		public static double ConvertKilonewtonPerMillimeterToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.KilonewtonPerMillimeter, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double xf1b7caddfec63ce4(this double a)
+		public static double ConvertNewtonPerMeterToKilopoundForcePerFoot(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.KilopoundForcePerFoot);
 		}
 
-		public static double xfb5aced9017d564b(this double a)
+		public static double ConvertKilopoundForcePerFootToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.KilopoundForcePerFoot, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double x2f6956309f6dc671(this double a)
+		public static double ConvertNewtonPerMeterToKilopoundForcePerInch(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.KilopoundForcePerInch);
 		}
 
-		public static double x485358d99e439396(this double a)
+		public static double ConvertKilopoundForcePerInchToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.KilopoundForcePerInch, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double xaeed8b02a7753f60(this double a)
+		public static double ConvertNewtonPerMeterToNewtonPerCentimeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.NewtonPerCentimeter);
 		}
 
-		public static double x4d9797a9fc3fd08d(this double a)
+		public static double ConvertNewtonPerCentimeterToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerCentimeter, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double x2a0a8c6995d3834b(this double a)
+		public static double ConvertNewtonPerMeterToNewtonPerMillimeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.NewtonPerMillimeter);
 		}
 
-		public static double x9804124e0c8c77ed(this double a)
+		public static double ConvertNewtonPerMillimeterToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMillimeter, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double xdffd5311a58f8696(this double a)
+		public static double ConvertNewtonPerMeterToPoundForcePerFoot(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.PoundForcePerFoot);
 		}
 
-		public static double x46f9ed5f6d4ca112(this double a)
+		public static double ConvertPoundForcePerFootToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.PoundForcePerFoot, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double x273139278901cd82(this double a)
+		public static double ConvertNewtonPerMeterToPoundForcePerInch(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.PoundForcePerInch);
 		}
 
-		public static double x7ba259ef9b169e58(this double a)
+		public static double ConvertPoundForcePerInchToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.PoundForcePerInch, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double x6a5b650ae3de4e9d(this double a)
+		public static double ConvertNewtonPerMeterToPoundForcePerYard(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.PoundForcePerYard);
 		}
 
-		public static double x5218cc9ef21a0e6c(this double a)
+		public static double ConvertPoundForcePerYardToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.PoundForcePerYard, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double xeeb00f6a029572c7(this double a)
+		public static double ConvertNewtonPerMeterToTonneForcePerCentimeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.TonneForcePerCentimeter);
 		}
 
-		public static double x2309c689aa3d640d(this double a)
+		public static double ConvertTonneForcePerCentimeterToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.TonneForcePerCentimeter, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double x66dc115356b2192d(this double a)
+		public static double ConvertNewtonPerMeterToTonneForcePerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.TonneForcePerMeter);
 		}
 
-		public static double x53580744b7ce2320(this double a)
+		public static double ConvertTonneForcePerMeterToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.TonneForcePerMeter, ForcePerLengthUnit.NewtonPerMeter);
 		}
 
-		public static double xbd7a296f77b3a60b(this double a)
+		public static double ConvertNewtonPerMeterToTonneForcePerMillimeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.NewtonPerMeter, ForcePerLengthUnit.TonneForcePerMillimeter);
 		}
 
-		public static double x8841675df1c45d7b(this double a)
+		public static double ConvertTonneForcePerMillimeterToNewtonPerMeter(this double a)
 		{
 			return UnitConverter.Convert(a, ForcePerLengthUnit.TonneForcePerMillimeter, ForcePerLengthUnit.NewtonPerMeter);
 		}
@@ -558,7 +558,7 @@ namespace UnitConversion
 		/// Converts a value from the unit b to newtons, following the same NaN and logging rules as
 		/// the other object-unit overloads.
 		/// </summary>
-		public static double xa9a4bf2268a80022(this double a, object b)
+		public static double ForceFromNamedUnit(this double a, object b)
 		{
 			if (double.IsNaN(a) || double.IsInfinity(a))
 			{
@@ -581,7 +581,7 @@ namespace UnitConversion
 		/// <summary>
 		/// Converts newtons to the unit b, the inverse of the method above.
 		/// </summary>
-		public static double x82b35435c82610ef(this double a, object b)
+		public static double ForceToNamedUnit(this double a, object b)
 		{
 			if (double.IsNaN(a) || double.IsInfinity(a))
 			{
