@@ -151,7 +151,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			if (value.GetType() != other.GetType())
 				return false;
 			if (options is QueryConfig config)
-				return new ComparerAdapter<object>((QueryOptions)config).Equals(value, other);
+				return new ComparerAdapter<object>(config).Equals(value, other);
 			return value.Equals(other);
 		}
 		private static bool? CompareNumbers(double first, double second, Trigger trigger, double tolerance)
