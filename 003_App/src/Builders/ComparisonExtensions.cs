@@ -14,7 +14,6 @@ using App.Model;
 using App.Parameters2;
 using Contouring.Text;
 using Records;
-using Lm = App.Flags.FlagBase;
 
 
 namespace Builders
@@ -68,7 +67,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
             {
                 // Types can only be tested for equality or inequality. Any other trigger is
                 // undecided.
-                if (!fH.x9c2d23830a4ed898(trigger))
+                if (!ConditionHelpers.IsEqualityTrigger(trigger))
                     return null;
                 Type ToType(object o) => o is string s ? Diagnostics.ArgumentInvoker.getTypeFromNameString(s, false, false) : o as Type;
                 // A string is resolved to a Type first, so "typeName" and typeof(X) can match.
@@ -82,7 +81,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
             {
                 // Booleans also accept only the equality triggers. If one side cannot be read as a
                 // bool, it becomes null and never equals a real bool.
-                if (!fH.x9c2d23830a4ed898(trigger))
+                if (!ConditionHelpers.IsEqualityTrigger(trigger))
                     return null;
                 bool? boolA = value.ToNullableBool();
                 bool? boolB = other.ToNullableBool();
@@ -97,7 +96,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
                 if ((value.GetType() == other.GetType()
                     || (value is int || other is int)))
                 {
-                    if (fH.x24983b46a5d420c0(trigger))
+                    if (ConditionHelpers.IsNumericTrigger(trigger))
                         return CompareNumbers((int)value, (int)other, trigger, 1e-6);
                 }
                 // Enum끼리의 타입이 다를 때. 최종적으로 ToString() 비교.
@@ -130,7 +129,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				return CompareStrings((string)value, (string)other, trigger);
 			}
 			// 나머지 객체
-			if (fH.x9c2d23830a4ed898(trigger))
+			if (ConditionHelpers.IsEqualityTrigger(trigger))
 			{
 				bool? result = ObjectsEqual(value, other, tolerance);
 				// ObjectsEqual answers equality, so the result is inverted for the not-equal
@@ -152,7 +151,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			if (value.GetType() != other.GetType())
 				return false;
 			if (options is QueryConfig config)
-				return new ComparerAdapter<object>((QueryOptions)config).Equals(value, other);
+				return new ComparerAdapter<object>(config).Equals(value, other);
 			return value.Equals(other);
 		}
 		private static bool? CompareNumbers(double first, double second, Trigger trigger, double tolerance)
@@ -241,12 +240,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		public static List<object> WhereMatching(this IEnumerable<object> source, ParameterOption option)
 		{
 			// A null match result counts as no match, so the element is left out.
-			return source.Where(x => fH.x0b11b75dd5ddb65d(x, option.Definition).GetValueOrDefault()).ToList();
+			return source.Where(x => ConditionHelpers.GetOutcome(x, option.Definition).GetValueOrDefault()).ToList();
 		}
 		public static IEnumerable<IResettable> WhereMatchingEntries(this IEnumerable<IResettable> source, INode requirement)
 		{
 			// Null entries are skipped before matching.
-			return source.Where(obj => obj != null && fH.x0b11b75dd5ddb65d(obj, requirement).GetValueOrDefault());
+			return source.Where(obj => obj != null && ConditionHelpers.GetOutcome(obj, requirement).GetValueOrDefault());
 		}
 		public static Pair<bool, object> InvokeMethodResult(this object value, Element2 element)
 		{
@@ -413,7 +412,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		private static Pair<bool, object> ResolveMember(this IResettable value, string name)
 		{
 			// Stored values take precedence over component lookup by type name.
-			if (value.cxC.TryGetValue(name, out var stored))
+			if (value.Properties.TryGetValue(name, out var stored))
 				return Found(stored);
 			var targetType = Diagnostics.ArgumentInvoker.getTypeFromNameString(name, true, false);
 			if (targetType != null)
@@ -421,12 +420,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				// The name is treated as a type name, and a component is returned only when
 				// exactly one is assignable to it. Several matches are reported and give not found
 				// rather than an arbitrary pick.
-				var matches = value.cxB.Where(x => targetType.IsAssignableFrom(x.GetType())).ToList();
+				var matches = value.Components.Where(x => targetType.IsAssignableFrom(x.GetType())).ToList();
 				if (matches.Count == 1)
 					return Found(matches[0]);
 				if (matches.Count > 1)
 				{
-					Diagnostics.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.arv(), matches.Count, name, value.cxA));
+					Diagnostics.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.arv(), matches.Count, name, value.Name));
 					return NotFound();
 				}
 			}
@@ -445,7 +444,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		}
 		private static Pair<bool, object> Found(object value) => new Pair<bool, object> { First = true, Second = value };
 		private static Pair<bool, object> NotFound() => new Pair<bool, object> { First = false, Second = null };
-		public static Lm ResolveOperand(this object value, INode operand)
+		public static FlagBase ResolveOperand(this object value, INode operand)
 		{
 			// EmptyNode is handled before the null-value check, so it is evaluated even for a null
 			// value.
@@ -465,12 +464,12 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			{
 				// The generic error is suppressed when the last recorded entry already starts with
 				// the specific message, so the same failure is not reported twice.
-				var lastEntry = Diagnostics2.Cloner.x5d435f0fe59befef().LastOrDefault();
+				var lastEntry = Diagnostics2.Cloner.GetEntries().LastOrDefault();
 				if (lastEntry == null || lastEntry.Summary?.StartsWith(StringTable.ary()) != true)
 					Diagnostics.Logger.LogError(StringTable.arZ() + operand.GetType().Name + StringTable.QH());
 				return null;
 			}
-			return result as Lm;
+			return result as FlagBase;
 		}
 		public static FlagParent Evaluate(this object value, SingleLink link)
 		{
@@ -504,9 +503,9 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			}
 			// An empty group has no outcome, which is null rather than true or false.
 			if (group.Children.Count == 0)
-				return new FlagGroup(null, new List<Lm>());
+				return new FlagGroup(null, new List<FlagBase>());
 
-			var results = new List<Lm>();
+			var results = new List<FlagBase>();
 			foreach (var child in group.Children)
 			{
 				if (child == null)
@@ -566,9 +565,9 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			}
 			// The first IModelType component wins. The Il component is only a fallback when that
 			// gives nothing.
-			object found = ((value as IResettable)?.cxB.FirstOrDefault(x => x is IModelType) as IModelType)?.DeD;
+			object found = ((value as IResettable)?.Components.FirstOrDefault(x => x is IModelType) as IModelType)?.DeD;
 			if (found == null)
-				found = ((value as IResettable)?.cxB.FirstOrDefault(x => x is Il) as Il)?.DeF;
+				found = ((value as IResettable)?.Components.FirstOrDefault(x => x is Il) as Il)?.DeF;
 			return new FlagValue(found != null && list.Items.Contains(found), found);
         }
 		public static FlagValue Evaluate(this object value, ActionNode node)
@@ -601,7 +600,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				Diagnostics.Logger.LogError(StringTable.arx());
 				return null;
 			}
-			return new FlagOnly(fH.xd9720c0030b1d394(value, node));
+			return new FlagOnly(ConditionHelpers.HasValue(value, node));
 		}
 		public static TypedFlag Evaluate(this object value, ValueNode node)
 		{
@@ -696,7 +695,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			try
 			{
-				var globalsDefinition = typeof(xa71b23253b675710.fh<,,,,,,,,,>);
+				var globalsDefinition = typeof(RuleScripting.ScriptGlobals<,,,,,,,,,>);
 				string expression = field.Name;
 				List<ValueTuple<string, object>> arguments = new List<ValueTuple<string, object>>();
 				int argumentIndex = 1;
@@ -957,7 +956,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
             }
 			IComparable recordKey = null;
 			IComparable valueKey = null;
-            Lm result = null;
+            FlagBase result = null;
 			var entries = new List<RecordEntry>();
             // Timing starts before any work, and the entries are collected in finally, so even a
             // failed check is recorded. Keys that were not yet computed stay null.
@@ -974,8 +973,8 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			}
 			finally
 			{
-				entries = Diagnostics2.Cloner.xcdfa70a97ff7bec2(start);
-				Diagnostics2.Logger.xc3697e5a81447718(entries);
+				entries = Diagnostics2.Cloner.GetEntriesSince(start);
+				Diagnostics2.Logger.DiscardEntries(entries);
             }
 			return new RangeCondition(recordKey, valueKey, result, entries);
         }
