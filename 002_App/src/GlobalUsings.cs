@@ -3,4 +3,4 @@
 global using cca;
 global using x4601eddca92b1660;
 global using x6a2cd1f8a574f009;
-global using xe757c215f0858c52;
+global using ShapeSpecs;

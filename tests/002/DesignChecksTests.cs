@@ -10,7 +10,7 @@ using Geometry.Metadata;
 using Geometry.Shapes;
 using TypeDescriptors;
 using x4601eddca92b1660;
-using xe757c215f0858c52;
+using ShapeSpecs;
 using Xunit;
 
 /// <summary>

@@ -11,26 +11,26 @@ namespace TagModels {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         private global::System.Collections.Generic.List<HE> elements = new global::System.Collections.Generic.List<HE>();
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-        private global::System.Collections.Generic.List<x6540e9ebaa7c91de.mL> entries = new global::System.Collections.Generic.List<x6540e9ebaa7c91de.mL>();
+        private global::System.Collections.Generic.List<TagBases.mL> entries = new global::System.Collections.Generic.List<TagBases.mL>();
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         private global::System.Collections.Generic.List<global::System.Collections.Generic.List<HE>> elementGroups = new global::System.Collections.Generic.List<global::System.Collections.Generic.List<HE>>();
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-        private global::System.Collections.Generic.List<x6540e9ebaa7c91de.mk> records = new global::System.Collections.Generic.List<x6540e9ebaa7c91de.mk>();
+        private global::System.Collections.Generic.List<TagBases.mk> records = new global::System.Collections.Generic.List<TagBases.mk>();
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         private global::System.Collections.Generic.List<global::System.Collections.Generic.List<HE>> secondaryElementGroups = new global::System.Collections.Generic.List<global::System.Collections.Generic.List<HE>>();
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-        private global::System.Collections.Generic.List<x6540e9ebaa7c91de.mk> secondaryRecords = new global::System.Collections.Generic.List<x6540e9ebaa7c91de.mk>();
+        private global::System.Collections.Generic.List<TagBases.mk> secondaryRecords = new global::System.Collections.Generic.List<TagBases.mk>();
 
         /// <summary>
         /// The getter returns the live list, not a copy. Changes made through it are seen by every
         /// holder of this result.
         /// </summary>
         public virtual global::System.Collections.Generic.List<HE> Elements { get { return this.elements; } set { this.elements = value; } }
-        public virtual global::System.Collections.Generic.List<x6540e9ebaa7c91de.mL> Entries { get { return this.entries; } set { this.entries = value; } }
+        public virtual global::System.Collections.Generic.List<TagBases.mL> Entries { get { return this.entries; } set { this.entries = value; } }
         public virtual global::System.Collections.Generic.List<global::System.Collections.Generic.List<HE>> ElementGroups { get { return this.elementGroups; } set { this.elementGroups = value; } }
-        public virtual global::System.Collections.Generic.List<x6540e9ebaa7c91de.mk> Records { get { return this.records; } set { this.records = value; } }
+        public virtual global::System.Collections.Generic.List<TagBases.mk> Records { get { return this.records; } set { this.records = value; } }
         public virtual global::System.Collections.Generic.List<global::System.Collections.Generic.List<HE>> SecondaryElementGroups { get { return this.secondaryElementGroups; } set { this.secondaryElementGroups = value; } }
-        public virtual global::System.Collections.Generic.List<x6540e9ebaa7c91de.mk> SecondaryRecords { get { return this.secondaryRecords; } set { this.secondaryRecords = value; } }
+        public virtual global::System.Collections.Generic.List<TagBases.mk> SecondaryRecords { get { return this.secondaryRecords; } set { this.secondaryRecords = value; } }
     }
     public class BasicTagItem: ME {
 
@@ -38,7 +38,7 @@ namespace TagModels {
     /// <summary>
     /// Describes one tag type by id and name.
     /// </summary>
-    public class TagTypeItem: x6540e9ebaa7c91de.mm {
+    public class TagTypeItem: TagBases.mm {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         private long id = -1L;
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -51,7 +51,7 @@ namespace TagModels {
     /// Holds the geometry and contents of one placed or candidate tag. Width and Height start at
     /// -1, and Center and ElementId start null, until a placement fills them.
     /// </summary>
-    public class TagPlacementItem: x6540e9ebaa7c91de.mG {
+    public class TagPlacementItem: TagBases.mG {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         private global::Autodesk.Revit.DB.ElementId elementId = null;
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -89,7 +89,7 @@ namespace TagModels {
     /// range. The numeric fields start as NaN and the geometry fields start as null until the view
     /// is analysed.
     /// </summary>
-    public class ViewTagContext: x6540e9ebaa7c91de.mn {
+    public class ViewTagContext: TagBases.mn {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         private long id = -1L;
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]

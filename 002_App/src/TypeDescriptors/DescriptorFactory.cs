@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 using x18b87fabaa3b95f4;
-using x27134f5c7f5d4266;
+using MemberDescriptors;
 namespace TypeDescriptors
 {
 	public static class DescriptorFactory

@@ -31,8 +31,8 @@ public class EightValues : DataEntityBase, BaseTrackSpec, IDescribed, IIdentifie
 /// the same ordinal.
 /// </summary>
 /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
-double xe757c215f0858c52.BaseTrackSpec.Thickness => Seventh;
-double xe757c215f0858c52.BaseTrackSpec.Width => Eighth;
+double ShapeSpecs.BaseTrackSpec.Thickness => Seventh;
+double ShapeSpecs.BaseTrackSpec.Width => Eighth;
 public EightValues(double first, double second, double third, double fourth, double fifth, double sixth, double seventh, double eighth)
 { _first = first; _second = second; _third = third; _fourth = fourth; _fifth = fifth; _sixth = sixth; _seventh = seventh; _eighth = eighth; }
 }

@@ -21,8 +21,8 @@ public class FiveValues : DataEntityBase, BaseTrackSpec, IDescribed, IIdentified
 [ValueSet05] public virtual double Fourth { get => _fourth; }
 [ValueSet05] public virtual double Fifth { get => _fifth; }
 /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
-double xe757c215f0858c52.BaseTrackSpec.Thickness => Fourth;
-double xe757c215f0858c52.BaseTrackSpec.Width => Fifth;
+double ShapeSpecs.BaseTrackSpec.Thickness => Fourth;
+double ShapeSpecs.BaseTrackSpec.Width => Fifth;
 public FiveValues(double first, double second, double third, double fourth, double fifth) { _first = first; _second = second; _third = third; _fourth = fourth; _fifth = fifth; }
 }
 }

@@ -28,8 +28,8 @@ public class SevenValues : DataEntityBase, BaseTrackSpec, IDescribed, IIdentifie
 /// Every argument is a double, so swapped positions still compile unnoticed.
 /// </summary>
 /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
-double xe757c215f0858c52.BaseTrackSpec.Thickness => Sixth;
-double xe757c215f0858c52.BaseTrackSpec.Width => Seventh;
+double ShapeSpecs.BaseTrackSpec.Thickness => Sixth;
+double ShapeSpecs.BaseTrackSpec.Width => Seventh;
 public SevenValues(double first, double second, double third, double fourth, double fifth, double sixth, double seventh)
 { _first = first; _second = second; _third = third; _fourth = fourth; _fifth = fifth; _sixth = sixth; _seventh = seventh; }
 }

@@ -26,8 +26,8 @@ public class SixLevels : DataEntityBase, BaseTrackSpec, IDescribed, IIdentified,
 [ValueSet05] public virtual double Fifth { get => _fifth; }
 [ValueSet05] public virtual double Sixth { get => _sixth; }
 /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
-double xe757c215f0858c52.BaseTrackSpec.Thickness => Fifth;
-double xe757c215f0858c52.BaseTrackSpec.Width => Sixth;
+double ShapeSpecs.BaseTrackSpec.Thickness => Fifth;
+double ShapeSpecs.BaseTrackSpec.Width => Sixth;
 public SixLevels(double first, double second, double third, double fourth, double fifth, double sixth)
 { _first = first; _second = second; _third = third; _fourth = fourth; _fifth = fifth; _sixth = sixth; }
 }

@@ -4,7 +4,7 @@ namespace App.ValueBlocks
     /// Immutable holder of six doubles carrying the ValueSet05 descriptor. Every value is fixed at
     /// construction and there are no setters, so changing a value means building a new instance.
     /// </summary>
-    public class SixValueBlock : x6a2cd1f8a574f009.DataEntityBase, xe757c215f0858c52.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class SixValueBlock : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
     {
         /// <summary>
         /// The raw fields are hidden from the debugger so each value appears once, through its
@@ -39,8 +39,8 @@ namespace App.ValueBlocks
         /// made, so any double, including NaN or infinity, is stored as given.
         /// </summary>
         /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
-        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value5;
-        double xe757c215f0858c52.BaseTrackSpec.Width => Value6;
+        double ShapeSpecs.BaseTrackSpec.Thickness => Value5;
+        double ShapeSpecs.BaseTrackSpec.Width => Value6;
         public SixValueBlock(double a, double b, double c, double d, double e, double f)
         {
             value1 = a;
@@ -55,7 +55,7 @@ namespace App.ValueBlocks
     /// Immutable holder of eight doubles with the ValueSet05 descriptor on each property. It has
     /// the same shape as SixValueBlock, extended to Value7 and Value8.
     /// </summary>
-    public class EightValueBlock : x6a2cd1f8a574f009.DataEntityBase, xe757c215f0858c52.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class EightValueBlock : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value1;
@@ -94,8 +94,8 @@ namespace App.ValueBlocks
         /// normalised.
         /// </summary>
         /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
-        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value7;
-        double xe757c215f0858c52.BaseTrackSpec.Width => Value8;
+        double ShapeSpecs.BaseTrackSpec.Thickness => Value7;
+        double ShapeSpecs.BaseTrackSpec.Width => Value8;
         public EightValueBlock(double a, double b, double c, double d, double e, double f, double g, double h)
         {
             value1 = a;
@@ -112,7 +112,7 @@ namespace App.ValueBlocks
     /// Six-value immutable holder with the same members as SixValueBlock. It is a distinct type, so
     /// the two cannot be used in place of each other even though their contents match.
     /// </summary>
-    public class SixValueRecord : x6a2cd1f8a574f009.DataEntityBase, xe757c215f0858c52.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class SixValueRecord : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value1;
@@ -142,8 +142,8 @@ namespace App.ValueBlocks
         /// Arguments map by position: a is Value1 through f is Value6, with no validation.
         /// </summary>
         /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
-        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value5;
-        double xe757c215f0858c52.BaseTrackSpec.Width => Value6;
+        double ShapeSpecs.BaseTrackSpec.Thickness => Value5;
+        double ShapeSpecs.BaseTrackSpec.Width => Value6;
         public SixValueRecord(double a, double b, double c, double d, double e, double f)
         {
             value1 = a;
@@ -158,7 +158,7 @@ namespace App.ValueBlocks
     /// Eight-value immutable holder with the same members as EightValueBlock, kept as a separate
     /// type.
     /// </summary>
-    public class EightValueRecord : x6a2cd1f8a574f009.DataEntityBase, xe757c215f0858c52.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class EightValueRecord : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value1;
@@ -196,8 +196,8 @@ namespace App.ValueBlocks
         /// Arguments map by position: a is Value1 through h is Value8, with no validation.
         /// </summary>
         /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
-        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value7;
-        double xe757c215f0858c52.BaseTrackSpec.Width => Value8;
+        double ShapeSpecs.BaseTrackSpec.Thickness => Value7;
+        double ShapeSpecs.BaseTrackSpec.Width => Value8;
         public EightValueRecord(double a, double b, double c, double d, double e, double f, double g, double h)
         {
             value1 = a;
@@ -214,7 +214,7 @@ namespace App.ValueBlocks
     /// The members are declared in the order 1, 3, 5, 2, 4, 6. Anything that enumerates properties
     /// by reflection sees that order, not numeric order.
     /// </summary>
-    public class SixValuePair : x6a2cd1f8a574f009.DataEntityBase, xe757c215f0858c52.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class SixValuePair : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value1;
@@ -245,8 +245,8 @@ namespace App.ValueBlocks
         /// For example, (1, 2, 3, 4, 5, 6) gives Value2 == 2 even though Value2 is declared fourth.
         /// </summary>
         /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
-        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value5;
-        double xe757c215f0858c52.BaseTrackSpec.Width => Value6;
+        double ShapeSpecs.BaseTrackSpec.Thickness => Value5;
+        double ShapeSpecs.BaseTrackSpec.Width => Value6;
         public SixValuePair(double a, double b, double c, double d, double e, double f)
         {
             value1 = a;
@@ -261,7 +261,7 @@ namespace App.ValueBlocks
     /// Four-value immutable holder whose members are declared in the order 1, 3, 2, 4.
     /// Reflection-based consumers see that order.
     /// </summary>
-    public class FourValueBlock : x6a2cd1f8a574f009.DataEntityBase, xe757c215f0858c52.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class FourValueBlock : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value1;
@@ -284,8 +284,8 @@ namespace App.ValueBlocks
         /// (10, 20, 30, 40) gives Value3 == 30.
         /// </summary>
         /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
-        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value3;
-        double xe757c215f0858c52.BaseTrackSpec.Width => Value4;
+        double ShapeSpecs.BaseTrackSpec.Thickness => Value3;
+        double ShapeSpecs.BaseTrackSpec.Width => Value4;
         public FourValueBlock(double a, double b, double c, double d)
         {
             value1 = a;
@@ -297,7 +297,7 @@ namespace App.ValueBlocks
     /// <summary>
     /// Five-value immutable holder whose members are declared in the order 1, 3, 5, 2, 4.
     /// </summary>
-    public class FiveValueBlock : x6a2cd1f8a574f009.DataEntityBase, xe757c215f0858c52.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class FiveValueBlock : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value1;
@@ -324,8 +324,8 @@ namespace App.ValueBlocks
         /// declaration order.
         /// </summary>
         /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
-        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value4;
-        double xe757c215f0858c52.BaseTrackSpec.Width => Value5;
+        double ShapeSpecs.BaseTrackSpec.Thickness => Value4;
+        double ShapeSpecs.BaseTrackSpec.Width => Value5;
         public FiveValueBlock(double a, double b, double c, double d, double e)
         {
             value1 = a;
@@ -338,7 +338,7 @@ namespace App.ValueBlocks
     /// <summary>
     /// Six-value immutable holder whose members are declared even-first: 2, 4, 6, 1, 3, 5.
     /// </summary>
-    public class SixValueTuple : x6a2cd1f8a574f009.DataEntityBase, xe757c215f0858c52.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class SixValueTuple : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value2;
@@ -369,8 +369,8 @@ namespace App.ValueBlocks
         /// declaration order does not affect the parameter order.
         /// </summary>
         /// <summary>The thickness and the bend radius the design checks read, as the profile builder uses them.</summary>
-        double xe757c215f0858c52.BaseTrackSpec.Thickness => Value5;
-        double xe757c215f0858c52.BaseTrackSpec.Width => Value6;
+        double ShapeSpecs.BaseTrackSpec.Thickness => Value5;
+        double ShapeSpecs.BaseTrackSpec.Width => Value6;
         public SixValueTuple(double a, double b, double c, double d, double e, double f)
         {
             value1 = a;
@@ -385,7 +385,7 @@ namespace App.ValueBlocks
     /// Immutable pairing of a Detail with a weight and an offset. Only the two numeric members
     /// carry the ValueSet05 descriptor; Tag has none.
     /// </summary>
-    public class TaggedValueBlock : x6a2cd1f8a574f009.DataEntityBase, xe757c215f0858c52.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class TaggedValueBlock : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
     {
         /// <summary>
         /// Only the reference is stored. The Detail instance itself is shared with the caller and
@@ -406,8 +406,8 @@ namespace App.ValueBlocks
         /// Parameter order is tag, weight, offset. A null tag is accepted and stored as is.
         /// </summary>
         /// <summary>The profile is stored, so the block has no thickness or bend radius of its own.</summary>
-        double xe757c215f0858c52.BaseTrackSpec.Thickness => 0.0;
-        double xe757c215f0858c52.BaseTrackSpec.Width => 0.0;
+        double ShapeSpecs.BaseTrackSpec.Thickness => 0.0;
+        double ShapeSpecs.BaseTrackSpec.Width => 0.0;
         public TaggedValueBlock(Geometry.Shapes.Detail a, double b, double c)
         {
             tag = a;

@@ -7,7 +7,7 @@ using Geometry.Binding;
 using Geometry.Shapes;
 using x4601eddca92b1660;
 using x6a2cd1f8a574f009;
-using xe757c215f0858c52;
+using ShapeSpecs;
 
 namespace Design.Checks
 {

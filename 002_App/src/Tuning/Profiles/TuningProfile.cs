@@ -1,5 +1,5 @@
 using x6a2cd1f8a574f009;
-using x6540e9ebaa7c91de;
+using TagBases;
 
 namespace Tuning.Profiles
 {

@@ -1,4 +1,4 @@
-namespace xe757c215f0858c52
+namespace ShapeSpecs
 {
     // The specifications the design checks switch on. Their values are named by position, as the
     // checks read them; where a profile builder reads a value by its meaning, the named property

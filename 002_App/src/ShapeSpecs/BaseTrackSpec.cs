@@ -1,4 +1,4 @@
-namespace xe757c215f0858c52
+namespace ShapeSpecs
 {
     /// <summary>
     /// A shape specification as the design checks read it: the bar thickness and the bend radius

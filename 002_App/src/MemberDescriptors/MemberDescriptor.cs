@@ -1,6 +1,6 @@
 using System;
 
-namespace x27134f5c7f5d4266
+namespace MemberDescriptors
 {
     /// <summary>Where a described value comes from.</summary>
     public enum ValueKind

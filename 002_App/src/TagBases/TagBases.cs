@@ -1,6 +1,6 @@
 // Bases and element records of the tag data (TagModels), which names them only; they have no
 // members and nothing reads them.
-namespace x6540e9ebaa7c91de
+namespace TagBases
 {
     public class mk { }
     public class mL { }
