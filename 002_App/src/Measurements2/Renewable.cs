@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using Geometry.Metadata;
-using x2ec7437148bf2cd5;
+using AttributeBases;
 using x6a2cd1f8a574f009;
 
 namespace Measurements2

@@ -2,7 +2,7 @@ using System.Diagnostics;
 
 using x6a2cd1f8a574f009;
 
-using x2ec7437148bf2cd5;
+using AttributeBases;
 
 namespace App.Items
 {

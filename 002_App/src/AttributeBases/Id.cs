@@ -1,6 +1,6 @@
 using System;
 
-namespace x2ec7437148bf2cd5
+namespace AttributeBases
 {
     /// <summary>
     /// Base of the descriptor classes. The descriptors are applied as attributes on the records'
