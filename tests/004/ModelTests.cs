@@ -9,8 +9,8 @@ using part004::Filters;
 using part004::Metadata;
 using part004::x0656fa0a0eba7c1b;
 using part004::x6a2cd1f8a574f009;
-using part004::xb6ab6d530b7b7e21;
-using part004::xbd1787a6f6c75b32;
+using part004::ElementCriteria;
+using part004::FilterRules;
 using Xunit;
 
 /// <summary>Part 004's component attachment, location factory, filter defaults and item kinds.</summary>

@@ -9,7 +9,7 @@ namespace Display
     /// </summary>
     public class DisplayOptions : 
       x6a2cd1f8a574f009.ModelBase,
-      x288f986393a2a6c6.IOptionSet,
+      OptionSets.IOptionSet,
       Portfolio.IPersistable,
       x6a2cd1f8a574f009.IIdentified
     {

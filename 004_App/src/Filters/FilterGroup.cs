@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using App.Resources;
 using x11e40a10c50fdcfe;
-using xb6ab6d530b7b7e21;
-using xbd1787a6f6c75b32;
+using ElementCriteria;
+using FilterRules;
 
 namespace Filters
 {
     public class FilterGroup : 
-      xe6ae233bcc1f0484.IFilterGroup,
-      xe6ae233bcc1f0484.INamed,
+      FilterContracts.IFilterGroup,
+      FilterContracts.INamed,
       x6a2cd1f8a574f009.IIdentified
     {
         public virtual string Label { get; set; }
@@ -20,7 +20,7 @@ namespace Filters
 
         public virtual List<Range> Members { get; set; }
 
-        public virtual xb6ab6d530b7b7e21.IFilterCriteria Rule { get; set; }
+        public virtual ElementCriteria.IFilterCriteria Rule { get; set; }
 
         public virtual Alignment Mode { get; set; }
 

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
-using xbd1787a6f6c75b32;
-using xb6ab6d530b7b7e21;
+using FilterRules;
+using ElementCriteria;
 using App.Resources;
 
 namespace Filters
 {
-	public class PrimaryFilter : xe6ae233bcc1f0484.IFilterRule, xe6ae233bcc1f0484.INamed, x6a2cd1f8a574f009.IIdentified
+	public class PrimaryFilter : FilterContracts.IFilterRule, FilterContracts.INamed, x6a2cd1f8a574f009.IIdentified
 	{
 		public virtual string Title
 		{
@@ -31,13 +31,13 @@ namespace Filters
 			set;
 		}
 
-		public virtual xb6ab6d530b7b7e21.IFilterCriteria Criteria
+		public virtual ElementCriteria.IFilterCriteria Criteria
 		{
 			get;
 			set;
 		}
 
-		public virtual xb6ab6d530b7b7e21.IFilterCriteria FallbackCriteria
+		public virtual ElementCriteria.IFilterCriteria FallbackCriteria
 		{
 			get;
 			set;
@@ -57,7 +57,7 @@ namespace Filters
 			// id.
 			Criteria = new FilterCriteria
 			{
-				Rules = new List<xbd1787a6f6c75b32.IRule>
+				Rules = new List<FilterRules.IRule>
 				{
 					new MatchAllRule(),
 					new ElementIdRule
@@ -74,7 +74,7 @@ namespace Filters
 			FallbackCriteria = new FilterCriteria
 			{
 				Matcher = new CategoryMatcher(),
-				Rules = new List<xbd1787a6f6c75b32.IRule>
+				Rules = new List<FilterRules.IRule>
 				{
 					new MatchAllRule(),
 					new ElementIdRule

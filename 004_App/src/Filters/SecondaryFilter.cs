@@ -1,11 +1,11 @@
 using System.Collections.Generic;
-using xbd1787a6f6c75b32;
-using xb6ab6d530b7b7e21;
+using FilterRules;
+using ElementCriteria;
 using App.Resources;
 
 namespace Filters
 {
-	public class SecondaryFilter : xe6ae233bcc1f0484.IFilterRule, xe6ae233bcc1f0484.INamed, x6a2cd1f8a574f009.IIdentified
+	public class SecondaryFilter : FilterContracts.IFilterRule, FilterContracts.INamed, x6a2cd1f8a574f009.IIdentified
 	{
 		public virtual string Heading
 		{
@@ -31,13 +31,13 @@ namespace Filters
 			set;
 		}
 
-		public virtual xb6ab6d530b7b7e21.IFilterCriteria Filter
+		public virtual ElementCriteria.IFilterCriteria Filter
 		{
 			get;
 			set;
 		}
 
-		public virtual xb6ab6d530b7b7e21.IFilterCriteria FallbackFilter
+		public virtual ElementCriteria.IFilterCriteria FallbackFilter
 		{
 			get;
 			set;
@@ -56,7 +56,7 @@ namespace Filters
 			// This differs from PrimaryFilter only in the single id held by the first id rule.
 			Filter = new FilterCriteria
 			{
-				Rules = new List<xbd1787a6f6c75b32.IRule>
+				Rules = new List<FilterRules.IRule>
 				{
 					new MatchAllRule(),
 					new ElementIdRule
@@ -73,7 +73,7 @@ namespace Filters
 			FallbackFilter = new FilterCriteria
 			{
 				Matcher = new CategoryMatcher(),
-				Rules = new List<xbd1787a6f6c75b32.IRule>
+				Rules = new List<FilterRules.IRule>
 				{
 					new MatchAllRule(),
 					new ElementIdRule

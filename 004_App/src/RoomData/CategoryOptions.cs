@@ -1,4 +1,4 @@
-using x13383f442cc43c3f;
+using ReferenceKinds;
 using Catalog;
 
 namespace RoomData

@@ -1,6 +1,6 @@
 namespace App.Configuration;
 
-using x14ba380afd60e81e;
+using OptionBases;
 
 /// <summary>
 /// Access flags that all default to false, so a fresh instance is neither hidden, locked nor

@@ -1,6 +1,6 @@
 namespace App.Configuration;
 
-using x14ba380afd60e81e;
+using OptionBases;
 
 /// <summary>
 /// Display flags where only Sortable defaults to true.

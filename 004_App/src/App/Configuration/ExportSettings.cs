@@ -1,6 +1,6 @@
 namespace App.Configuration;
 
-using x14ba380afd60e81e;
+using OptionBases;
 using x673dbda88c4dccc5;
 
 /// <summary>

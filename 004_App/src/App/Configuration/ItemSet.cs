@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using x6a2cd1f8a574f009;
-using x8288c7e71d2fa967;
+using ItemRecords;
 
 /// <summary>
 /// Read-only set of item records copied when the set is built.

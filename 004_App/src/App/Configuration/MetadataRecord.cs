@@ -2,7 +2,7 @@ namespace App.Configuration;
 
 using x673dbda88c4dccc5;
 using x6a2cd1f8a574f009;
-using xf182a5332e516631;
+using MetadataBases;
 
 /// <summary>
 /// Mutable metadata record; every field starts null, including Details.

@@ -1,6 +1,6 @@
 namespace App.Labels;
 
-using x291e7885325914ce;
+using LabelContent;
 using x54890d86a5d5e708;
 using x6a2cd1f8a574f009;
 

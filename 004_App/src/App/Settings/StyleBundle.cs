@@ -9,174 +9,174 @@ namespace App.Settings
     public class StyleBundle : x6a2cd1f8a574f009.ModelBase, IItem, x6a2cd1f8a574f009.IIdentified
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.PanelStyle _panel = new x0c6f92b83bd026e3.PanelStyle();
+        private BundleStyles.PanelStyle _panel = new BundleStyles.PanelStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.BorderStyle _border = new x0c6f92b83bd026e3.BorderStyle();
+        private BundleStyles.BorderStyle _border = new BundleStyles.BorderStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.FontStyle _font = new x0c6f92b83bd026e3.FontStyle();
+        private BundleStyles.FontStyle _font = new BundleStyles.FontStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.BackgroundStyle _background = new x0c6f92b83bd026e3.BackgroundStyle();
+        private BundleStyles.BackgroundStyle _background = new BundleStyles.BackgroundStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.ForegroundStyle _foreground = new x0c6f92b83bd026e3.ForegroundStyle();
+        private BundleStyles.ForegroundStyle _foreground = new BundleStyles.ForegroundStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.MarginStyle _margin = new x0c6f92b83bd026e3.MarginStyle();
+        private BundleStyles.MarginStyle _margin = new BundleStyles.MarginStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.HeaderStyle _header = new x0c6f92b83bd026e3.HeaderStyle();
+        private BundleStyles.HeaderStyle _header = new BundleStyles.HeaderStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.FooterStyle _footer = new x0c6f92b83bd026e3.FooterStyle();
+        private BundleStyles.FooterStyle _footer = new BundleStyles.FooterStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.ToolbarStyle _toolbar = new x0c6f92b83bd026e3.ToolbarStyle();
+        private BundleStyles.ToolbarStyle _toolbar = new BundleStyles.ToolbarStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.SidebarStyle _sidebar = new x0c6f92b83bd026e3.SidebarStyle();
+        private BundleStyles.SidebarStyle _sidebar = new BundleStyles.SidebarStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.LegendStyle _legend = new x0c6f92b83bd026e3.LegendStyle();
+        private BundleStyles.LegendStyle _legend = new BundleStyles.LegendStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.CaptionStyle _caption = new x0c6f92b83bd026e3.CaptionStyle();
+        private BundleStyles.CaptionStyle _caption = new BundleStyles.CaptionStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.GutterStyle _gutter = new x0c6f92b83bd026e3.GutterStyle();
+        private BundleStyles.GutterStyle _gutter = new BundleStyles.GutterStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.RibbonStyle _ribbon = new x0c6f92b83bd026e3.RibbonStyle();
+        private BundleStyles.RibbonStyle _ribbon = new BundleStyles.RibbonStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.TooltipStyle _tooltip = new x0c6f92b83bd026e3.TooltipStyle();
+        private BundleStyles.TooltipStyle _tooltip = new BundleStyles.TooltipStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.ShadowStyle _shadow = new x0c6f92b83bd026e3.ShadowStyle();
+        private BundleStyles.ShadowStyle _shadow = new BundleStyles.ShadowStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.HighlightStyle _highlight = new x0c6f92b83bd026e3.HighlightStyle();
+        private BundleStyles.HighlightStyle _highlight = new BundleStyles.HighlightStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.DividerStyle _divider = new x0c6f92b83bd026e3.DividerStyle();
+        private BundleStyles.DividerStyle _divider = new BundleStyles.DividerStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.CursorStyle _cursor = new x0c6f92b83bd026e3.CursorStyle();
+        private BundleStyles.CursorStyle _cursor = new BundleStyles.CursorStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.FrameStyle _frame = new x0c6f92b83bd026e3.FrameStyle();
+        private BundleStyles.FrameStyle _frame = new BundleStyles.FrameStyle();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x0c6f92b83bd026e3.OverlayStyle _overlay = new x0c6f92b83bd026e3.OverlayStyle();
+        private BundleStyles.OverlayStyle _overlay = new BundleStyles.OverlayStyle();
 
         /// <summary>
         /// The setters store the given reference without copying it. Assigning one style object to
         /// two bundles makes later edits to that object show in both, and assigning null removes
         /// the default that the field initialiser supplied.
         /// </summary>
-        public virtual x0c6f92b83bd026e3.PanelStyle Panel
+        public virtual BundleStyles.PanelStyle Panel
         {
             get => _panel;
             set => _panel = value;
         }
 
-        public virtual x0c6f92b83bd026e3.BorderStyle Border
+        public virtual BundleStyles.BorderStyle Border
         {
             get => _border;
             set => _border = value;
         }
 
-        public virtual x0c6f92b83bd026e3.FontStyle Font
+        public virtual BundleStyles.FontStyle Font
         {
             get => _font;
             set => _font = value;
         }
 
-        public virtual x0c6f92b83bd026e3.BackgroundStyle Background
+        public virtual BundleStyles.BackgroundStyle Background
         {
             get => _background;
             set => _background = value;
         }
 
-        public virtual x0c6f92b83bd026e3.ForegroundStyle Foreground
+        public virtual BundleStyles.ForegroundStyle Foreground
         {
             get => _foreground;
             set => _foreground = value;
         }
 
-        public virtual x0c6f92b83bd026e3.MarginStyle Margin
+        public virtual BundleStyles.MarginStyle Margin
         {
             get => _margin;
             set => _margin = value;
         }
 
-        public virtual x0c6f92b83bd026e3.HeaderStyle Header
+        public virtual BundleStyles.HeaderStyle Header
         {
             get => _header;
             set => _header = value;
         }
 
-        public virtual x0c6f92b83bd026e3.FooterStyle Footer
+        public virtual BundleStyles.FooterStyle Footer
         {
             get => _footer;
             set => _footer = value;
         }
 
-        public virtual x0c6f92b83bd026e3.ToolbarStyle Toolbar
+        public virtual BundleStyles.ToolbarStyle Toolbar
         {
             get => _toolbar;
             set => _toolbar = value;
         }
 
-        public virtual x0c6f92b83bd026e3.SidebarStyle Sidebar
+        public virtual BundleStyles.SidebarStyle Sidebar
         {
             get => _sidebar;
             set => _sidebar = value;
         }
 
-        public virtual x0c6f92b83bd026e3.LegendStyle Legend
+        public virtual BundleStyles.LegendStyle Legend
         {
             get => _legend;
             set => _legend = value;
         }
 
-        public virtual x0c6f92b83bd026e3.CaptionStyle Caption
+        public virtual BundleStyles.CaptionStyle Caption
         {
             get => _caption;
             set => _caption = value;
         }
 
-        public virtual x0c6f92b83bd026e3.GutterStyle Gutter
+        public virtual BundleStyles.GutterStyle Gutter
         {
             get => _gutter;
             set => _gutter = value;
         }
 
-        public virtual x0c6f92b83bd026e3.RibbonStyle Ribbon
+        public virtual BundleStyles.RibbonStyle Ribbon
         {
             get => _ribbon;
             set => _ribbon = value;
         }
 
-        public virtual x0c6f92b83bd026e3.TooltipStyle Tooltip
+        public virtual BundleStyles.TooltipStyle Tooltip
         {
             get => _tooltip;
             set => _tooltip = value;
         }
 
-        public virtual x0c6f92b83bd026e3.ShadowStyle Shadow
+        public virtual BundleStyles.ShadowStyle Shadow
         {
             get => _shadow;
             set => _shadow = value;
         }
 
-        public virtual x0c6f92b83bd026e3.HighlightStyle Highlight
+        public virtual BundleStyles.HighlightStyle Highlight
         {
             get => _highlight;
             set => _highlight = value;
         }
 
-        public virtual x0c6f92b83bd026e3.DividerStyle Divider
+        public virtual BundleStyles.DividerStyle Divider
         {
             get => _divider;
             set => _divider = value;
         }
 
-        public virtual x0c6f92b83bd026e3.CursorStyle Cursor
+        public virtual BundleStyles.CursorStyle Cursor
         {
             get => _cursor;
             set => _cursor = value;
         }
 
-        public virtual x0c6f92b83bd026e3.FrameStyle Frame
+        public virtual BundleStyles.FrameStyle Frame
         {
             get => _frame;
             set => _frame = value;
         }
 
-        public virtual x0c6f92b83bd026e3.OverlayStyle Overlay
+        public virtual BundleStyles.OverlayStyle Overlay
         {
             get => _overlay;
             set => _overlay = value;

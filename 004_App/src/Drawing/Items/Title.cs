@@ -1,6 +1,6 @@
-using x63c4e55ac700c68e;
+using TextFormats;
 using x6a2cd1f8a574f009;
-using x8288c7e71d2fa967;
+using ItemRecords;
 using App.Resources;
 
 namespace Drawing.Items

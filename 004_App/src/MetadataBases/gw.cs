@@ -1,4 +1,4 @@
-namespace xf182a5332e516631
+namespace MetadataBases
 {
     /// <summary>Base of the metadata records.</summary>
     public class gw : ModelBase { }

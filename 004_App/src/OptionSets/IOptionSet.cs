@@ -1,4 +1,4 @@
-namespace x288f986393a2a6c6
+namespace OptionSets
 {
     /// <summary>Marker of a set of display options.</summary>
     public interface IOptionSet { }

@@ -1,4 +1,4 @@
-namespace xe6ae233bcc1f0484
+namespace FilterContracts
 {
     /// <summary>Marker of a group of filters.</summary>
     public interface IFilterGroup { }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using xbd1787a6f6c75b32;
+using FilterRules;
 
-namespace xb6ab6d530b7b7e21
+namespace ElementCriteria
 {
     /// <summary>Marker of element filter criteria.</summary>
     public interface IFilterCriteria { }

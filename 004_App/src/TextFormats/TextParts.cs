@@ -1,4 +1,4 @@
-namespace x63c4e55ac700c68e
+namespace TextFormats
 {
     /// <summary>The font of a title.</summary>
     public class FontInfo : ModelBase, IIdentified { }

@@ -1,4 +1,4 @@
-namespace x14ba380afd60e81e
+namespace OptionBases
 {
     /// <summary>Base of the access options.</summary>
     public class GV : ModelBase { }

@@ -1,4 +1,4 @@
-namespace x291e7885325914ce
+namespace LabelContent
 {
     /// <summary>The content a context label shows.</summary>
     public class ContentBlock : ModelBase, IIdentified { }

@@ -1,4 +1,4 @@
-namespace x0c6f92b83bd026e3
+namespace BundleStyles
 {
     // The styles of a style bundle.
     public class BackgroundStyle : ModelBase, IIdentified { }

@@ -1,4 +1,4 @@
-namespace x8288c7e71d2fa967
+namespace ItemRecords
 {
     /// <summary>An item of an item set.</summary>
     public class ItemRecord : ModelBase, IIdentified { }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace xbd1787a6f6c75b32
+namespace FilterRules
 {
     /// <summary>Marker of a rule of element filter criteria.</summary>
     public interface IRule { }

@@ -1,4 +1,4 @@
-namespace x13383f442cc43c3f
+namespace ReferenceKinds
 {
     /// <summary>How a category's elements are referenced in a display.</summary>
     public enum ReferenceKind
