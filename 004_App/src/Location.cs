@@ -6,19 +6,19 @@ public class Terrain : ModelBase, IIdentified { }
 /// <summary>A location on a terrain: its extent (a span series or single terms) and its value.</summary>
 public class Location : ModelBase, IIdentified
 {
-    public virtual Terrain DnI { get; set; }
-    public virtual ModelBase DnH { get; set; }
-    public virtual double Dnh { get; set; }
+    public virtual Terrain Terrain { get; set; }
+    public virtual ModelBase Extent { get; set; }
+    public virtual double Value { get; set; }
 }
 
 /// <summary>Builds the extents of locations.</summary>
 public static class CoordinateMath
 {
     /// <summary>The span from start to end by step, with no samples yet.</summary>
-    public static SpanSeries x50787dd150c21f7a(double start, double end, double step) =>
+    public static SpanSeries CreateSpan(double start, double end, double step) =>
         new SpanSeries(start, end, step, new x22e585460b2c5857.Sample[0]);
 
     /// <summary>The single term, with no samples yet.</summary>
-    public static SingleTerms x17f91d4511dad431(double term) =>
+    public static SingleTerms CreateTerm(double term) =>
         new SingleTerms(term, new x22e585460b2c5857.Sample[0]);
 }

@@ -8,12 +8,12 @@ public static class LocationFactory
     /// </summary>
     public static Location CreateLocation(Terrain terrain, double start, double end, double value)
     {
-        SpanSeries series = CoordinateMath.x50787dd150c21f7a(start, end, 0);
+        SpanSeries series = CoordinateMath.CreateSpan(start, end, 0);
         return new Location()
         {
-            DnI = terrain,
-            DnH = series,
-            Dnh = value
+            Terrain = terrain,
+            Extent = series,
+            Value = value
         };
     }
     /// <summary>
@@ -21,12 +21,12 @@ public static class LocationFactory
     /// </summary>
     public static Location CreateLocation(Terrain terrain, double term, double value)
     {
-        SingleTerms terms = CoordinateMath.x17f91d4511dad431(term);
+        SingleTerms terms = CoordinateMath.CreateTerm(term);
         return new Location()
         {
-            DnI = terrain,
-            DnH = terms,
-            Dnh = value
+            Terrain = terrain,
+            Extent = terms,
+            Value = value
         };
     }
 }

@@ -19,27 +19,27 @@ public class Part004ModelTests
     /// <summary>A component kind a caller attaches; the part creates it from its type.</summary>
     public class NoteComponent : IComponent
     {
-        public object cyX { get; set; }
+        public object Data { get; set; }
     }
 
-    private static SpanSeries Host() => part004::CoordinateMath.x50787dd150c21f7a(0, 1, 0);
+    private static SpanSeries Host() => part004::CoordinateMath.CreateSpan(0, 1, 0);
 
     [Fact]
     public void Attach_creates_the_component_from_its_type_or_attaches_the_given_one()
     {
         ComponentHost host = Host();
         host.Attach(typeof(NoteComponent), "note");
-        var created = Assert.IsType<NoteComponent>(Assert.Single(host.cST));
-        Assert.Equal("note", created.cyX);
+        var created = Assert.IsType<NoteComponent>(Assert.Single(host.AttachedComponents));
+        Assert.Equal("note", created.Data);
         // Data of exactly the component type is attached as it is.
         var given = new NoteComponent();
         host.Attach(typeof(NoteComponent), given);
-        Assert.Same(given, host.cST[1]);
+        Assert.Same(given, host.AttachedComponents[1]);
         // A type that is no component, or a missing host, attaches nothing.
         host.Attach(typeof(string), "x");
         ((ComponentHost)null).Attach(typeof(NoteComponent), "x");
         host.Attach(new NoteComponent());
-        Assert.Equal(3, host.cST.Count);
+        Assert.Equal(3, host.AttachedComponents.Count);
     }
 
     [Fact]
@@ -47,12 +47,12 @@ public class Part004ModelTests
     {
         var terrain = new part004::Terrain();
         var span = part004::LocationFactory.CreateLocation(terrain, 2, 5, 0.5);
-        Assert.Same(terrain, span.DnI);
-        var series = Assert.IsType<SpanSeries>(span.DnH);
+        Assert.Same(terrain, span.Terrain);
+        var series = Assert.IsType<SpanSeries>(span.Extent);
         Assert.Equal(new[] { 2.0, 5.0, 0.0 }, new[] { series.Start, series.End, series.Step });
-        Assert.Equal(0.5, span.Dnh);
+        Assert.Equal(0.5, span.Value);
         var single = part004::LocationFactory.CreateLocation(terrain, 3, 1);
-        Assert.Equal(3, Assert.IsType<SingleTerms>(single.DnH).Alpha);
+        Assert.Equal(3, Assert.IsType<SingleTerms>(single.Extent).Alpha);
     }
 
     [Fact]

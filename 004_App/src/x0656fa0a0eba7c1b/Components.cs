@@ -7,7 +7,7 @@ namespace x0656fa0a0eba7c1b
     /// <summary>A component made for a host from the data it is given.</summary>
     public interface IComponent : IDescribed
     {
-        object cyX { get; set; }
+        object Data { get; set; }
     }
 
     /// <summary>The components attached to a host, in the order they were attached.</summary>
@@ -18,6 +18,6 @@ namespace x0656fa0a0eba7c1b
     /// <summary>The components' log: each entry goes to the trace listeners as an error.</summary>
     public static class Logger
     {
-        public static void x12fda70f04f7dce3(string message) => Trace.TraceError(message);
+        public static void LogError(string message) => Trace.TraceError(message);
     }
 }

@@ -15,7 +15,7 @@ namespace x6a2cd1f8a574f009
     /// <summary>A record that holds attached components.</summary>
     public interface ComponentHost
     {
-        ComponentList cST { get; }
+        ComponentList AttachedComponents { get; }
     }
 
     /// <summary>
@@ -30,7 +30,7 @@ namespace x6a2cd1f8a574f009
         public virtual string Title { get; set; }
         public virtual string Caption { get; set; }
         public virtual double Tolerance { get; set; }
-        public virtual ComponentList cST { get; } = new ComponentList();
+        public virtual ComponentList AttachedComponents { get; } = new ComponentList();
         public virtual Dictionary<string, object> ExtendedProperties { get; set; } = new Dictionary<string, object>();
         public virtual System.Guid Id { get; set; } = System.Guid.NewGuid();
         public virtual HashSet<string> Tags { get; set; } = new HashSet<string>();

@@ -12,26 +12,26 @@ namespace Components.Extensions
             // A null host is logged and nothing is attached.
             if (host == null)
             {
-                Logger.x12fda70f04f7dce3(StringResources.bd());
+                Logger.LogError(StringResources.bd());
             }
             else if (!(typeof(IComponent)).IsAssignableFrom(componentType))
             {
-                Logger.x12fda70f04f7dce3(StringResources.bE() + componentType.Name + StringResources.be() + typeof(IComponent).Name + StringResources.bF());
+                Logger.LogError(StringResources.bE() + componentType.Name + StringResources.be() + typeof(IComponent).Name + StringResources.bF());
             }
             else if (data != null && data.GetType() == componentType)
             {
                 // When data is itself an instance of exactly componentType, it is attached
                 // directly; a subclass instance fails this exact-type check and falls through to
                 // creation.
-                host.cST.Add(data as IDescribed);
+                host.AttachedComponents.Add(data as IDescribed);
             }
             else
             {
                 // Creation needs a public parameterless constructor on componentType; the cast
                 // cannot fail after the IsAssignableFrom check.
                 IComponent component = (IComponent)Activator.CreateInstance(componentType);
-                component.cyX = data;
-                host.cST.Add(component);
+                component.Data = data;
+                host.AttachedComponents.Add(component);
             }
         }
 
@@ -39,8 +39,8 @@ namespace Components.Extensions
         {
             if (host == null)
             {
-                Logger.x12fda70f04f7dce3(StringResources.bd());
-            } else host.cST.Add(component);
+                Logger.LogError(StringResources.bd());
+            } else host.AttachedComponents.Add(component);
         }
     }
 }
