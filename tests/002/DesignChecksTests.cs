@@ -113,7 +113,7 @@ public class Part002DesignChecksTests
         Assert.Equal(0.0, summaries[0].Points[0].X, 9);
         // The dynamic dispatcher picks the group overload at run time.
         DynamicInput group = new Group { Details = { Switch() } };
-        var groupSummaries = group.x2b874c8fd28a6df4();
+        var groupSummaries = group.GetSummaries();
         Assert.Equal(MaintenanceScheduleElementKind.FdixtureDischarge, Assert.Single(groupSummaries).Kind);
         Assert.Empty(((DynamicInput)null).ConvertToSummaries());
     }

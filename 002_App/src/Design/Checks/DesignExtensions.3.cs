@@ -359,10 +359,10 @@ namespace Design.Checks
             }
             return p;
         }
-        public static List<PairGroup> x2b874c8fd28a6df4(this DynamicInput k)
+        public static List<PairGroup> GetSummaries(this DynamicInput k)
         {
             // Casting to dynamic makes the overload choice at run time from the actual type of k.
-            return x2b874c8fd28a6df4((dynamic)k);
+            return GetSummaries((dynamic)k);
         }
     }
 

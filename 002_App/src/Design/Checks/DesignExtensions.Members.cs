@@ -121,10 +121,10 @@ namespace Design.Checks
         }
 
         /// <summary>The summaries of an assembly's parts.</summary>
-        public static List<PairGroup> x2b874c8fd28a6df4(this Assembly k) => k.SelectSummaries();
+        public static List<PairGroup> GetSummaries(this Assembly k) => k.SelectSummaries();
 
         /// <summary>The summaries of a group's parts.</summary>
-        public static List<PairGroup> x2b874c8fd28a6df4(this Group k) => k.SelectGroupSummaries();
+        public static List<PairGroup> GetSummaries(this Group k) => k.SelectGroupSummaries();
 
         /// <summary>
         /// The points along a shape's course, filed under the kind: a segment gives its two ends,
