@@ -6,7 +6,7 @@ using OptionBases;
 /// Access flags that all default to false, so a fresh instance is neither hidden, locked nor
 /// archived.
 /// </summary>
-public class AccessOptions : GV
+public class AccessOptions : OptionsBase
 {
     public virtual bool Hidden
     {

@@ -5,7 +5,7 @@ using OptionBases;
 /// <summary>
 /// Display flags where only Sortable defaults to true.
 /// </summary>
-public class DisplayOptions : GV
+public class DisplayOptions : OptionsBase
 {
     public virtual bool Required
     {

@@ -6,7 +6,7 @@ using x673dbda88c4dccc5;
 /// <summary>
 /// Export options; the header and footer blocks start as new instances, while Source starts null.
 /// </summary>
-public class ExportSettings : GV
+public class ExportSettings : OptionsBase
 {
     public virtual bool Compressed
     {

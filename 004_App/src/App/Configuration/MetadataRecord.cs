@@ -7,7 +7,7 @@ using MetadataBases;
 /// <summary>
 /// Mutable metadata record; every field starts null, including Details.
 /// </summary>
-public class MetadataRecord : gw, IIdentified
+public class MetadataRecord : MetadataRecordBase, IIdentified
 {
     public virtual string Name
     {

@@ -5,7 +5,7 @@ using OptionBases;
 /// <summary>
 /// Option set with a single switch that defaults to on.
 /// </summary>
-public class ToggleOptions : GV
+public class ToggleOptions : OptionsBase
 {
     public virtual bool Enabled
     {

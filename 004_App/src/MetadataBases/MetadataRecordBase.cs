@@ -1,5 +1,5 @@
 namespace MetadataBases
 {
     /// <summary>Base of the metadata records.</summary>
-    public class gw : ModelBase { }
+    public class MetadataRecordBase : ModelBase { }
 }

@@ -1,5 +1,5 @@
 namespace OptionBases
 {
     /// <summary>Base of the access options.</summary>
-    public class GV : ModelBase { }
+    public class OptionsBase : ModelBase { }
 }
