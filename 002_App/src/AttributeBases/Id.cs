@@ -9,5 +9,5 @@ namespace AttributeBases
     public abstract class Id : Attribute { }
 
     /// <summary>Base of the typed measures.</summary>
-    public abstract class gx { }
+    public abstract class MeasureBase { }
 }

@@ -12,7 +12,7 @@ namespace Measurements2
     /// though their exponents match. The new() constraint lets a descriptor be created from the
     /// type alone when its exponents or label are needed.
     /// </summary>
-    public class Measure<TDescriptor> : gx, IIdentified
+    public class Measure<TDescriptor> : MeasureBase, IIdentified
         where TDescriptor : DescriptorBase, new()
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
