@@ -1,10 +1,10 @@
 namespace Models2
 {
     /// <summary>Marker of a layout or shape record.</summary>
-    public interface KC { }
+    public interface IShapeRecord { }
 
     /// <summary>An entry of a profile.</summary>
-    public class EP : DataEntityBase, IIdentified { }
+    public class ProfileEntry : DataEntityBase, IIdentified { }
 
     public enum EO
     {

@@ -13,7 +13,7 @@ namespace Models2
         public virtual double SecondValue { get; set; } = 0;
         public virtual double ThirdValue { get; set; } = 0;
     }
-    public class Dimensions : x6a2cd1f8a574f009.DataEntityBase, KC, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Dimensions : x6a2cd1f8a574f009.DataEntityBase, IShapeRecord, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
     {
         public virtual double Width { get; set; } = 0;
         public virtual double Height { get; set; } = 0;
@@ -43,28 +43,28 @@ namespace Models2
         /// </summary>
         public virtual double Scale { get; set; } = 0;
     }
-    public class Layout : x6a2cd1f8a574f009.DataEntityBase, KC, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Layout : x6a2cd1f8a574f009.DataEntityBase, IShapeRecord, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
     {
         public virtual double Offset { get; set; } = 0;
         public virtual double Spacing { get; set; } = 0;
         public virtual double Padding { get; set; } = 0;
         public virtual Profile Anchor { get; set; } = new Profile();
     }
-    public class Arc : x6a2cd1f8a574f009.DataEntityBase, KC, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Arc : x6a2cd1f8a574f009.DataEntityBase, IShapeRecord, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
     {
         public virtual double Angle { get; set; } = 0;
         public virtual Profile Center { get; set; } = new Profile();
         public virtual double Radius { get; set; } = 0;
         public virtual double Weight { get; set; } = 0;
     }
-    public class Sweep : x6a2cd1f8a574f009.DataEntityBase, KC, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Sweep : x6a2cd1f8a574f009.DataEntityBase, IShapeRecord, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
     {
         public virtual double Start { get; set; } = 0;
         public virtual double End { get; set; } = 0;
         public virtual Profile Pivot { get; set; } = new Profile();
         public virtual double Step { get; set; } = 0;
     }
-    public class Correction : x6a2cd1f8a574f009.DataEntityBase, KC, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Correction : x6a2cd1f8a574f009.DataEntityBase, IShapeRecord, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
     {
         public virtual double Gain { get; set; } = 0;
         public virtual Profile Bias { get; set; } = new Profile();
@@ -88,7 +88,7 @@ namespace Models2
         public virtual bool IsFlagged { get; set; } = false;
         public virtual bool IsHidden { get; set; } = false;
     }
-    public class Scaling : x6a2cd1f8a574f009.DataEntityBase, KC, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Scaling : x6a2cd1f8a574f009.DataEntityBase, IShapeRecord, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
     {
         /// <summary>
         /// Ratio and Factor both start at zero, so an unset Scaling multiplies any value down to
@@ -105,7 +105,7 @@ namespace Models2
         /// Entries and Samples start as empty lists per instance, so code can add to them or count
         /// them right away without a null check. An empty list is a valid state for both.
         /// </summary>
-        public virtual System.Collections.Generic.List<EP> Entries { get; set; } = new System.Collections.Generic.List<EP>();
+        public virtual System.Collections.Generic.List<ProfileEntry> Entries { get; set; } = new System.Collections.Generic.List<ProfileEntry>();
         public virtual System.Collections.Generic.List<double> Samples { get; set; } = new System.Collections.Generic.List<double>();
     }
     public class Batch : x6a2cd1f8a574f009.DataEntityBase, x3d03648e77019a9a.Kb, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified

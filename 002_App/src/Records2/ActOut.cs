@@ -13,7 +13,7 @@ namespace Records2
         /// </summary>
         public virtual System.Collections.Generic.List<double> Readings { get; set; } = new System.Collections.Generic.List<double>();
     }
-    public class ThresholdRule : x6a2cd1f8a574f009.DataEntityBase, Nx, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, Kc
+    public class ThresholdRule : x6a2cd1f8a574f009.DataEntityBase, IThresholdRule, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, IRule
     {
         /// <summary>
         /// The descriptor attribute on each rule value marks the property for reflection. Removing
@@ -30,7 +30,7 @@ namespace Records2
         /// </summary>
         public virtual System.Collections.Generic.List<System.DateTime> Timestamps { get; set; } = new System.Collections.Generic.List<DateTime>();
     }
-    public class LimitRule : x6a2cd1f8a574f009.DataEntityBase, Ny, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, Kc
+    public class LimitRule : x6a2cd1f8a574f009.DataEntityBase, ILimitRule, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, IRule
     {
         /// <summary>
         /// Limit, Ceiling, Floor and Margin all default to zero, so a new rule compares against
@@ -39,17 +39,17 @@ namespace Records2
         [Geometry.Metadata.PhiDescriptor]
         public virtual double Limit { get; set; } = 0;
     }
-    public class CeilingRule : x6a2cd1f8a574f009.DataEntityBase, Ny, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, Kc
+    public class CeilingRule : x6a2cd1f8a574f009.DataEntityBase, ILimitRule, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, IRule
     {
         [Geometry.Metadata.PhiDescriptor]
         public virtual double Ceiling { get; set; } = 0;
     }
-    public class FloorRule : x6a2cd1f8a574f009.DataEntityBase, Ny, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, Kc
+    public class FloorRule : x6a2cd1f8a574f009.DataEntityBase, ILimitRule, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, IRule
     {
         [Geometry.Metadata.PhiDescriptor]
         public virtual double Floor { get; set; } = 0;
     }
-    public class MarginRule : x6a2cd1f8a574f009.DataEntityBase, Ny, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, Kc
+    public class MarginRule : x6a2cd1f8a574f009.DataEntityBase, ILimitRule, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, IRule
     {
         [Geometry.Metadata.PhiDescriptor]
         public virtual double Margin { get; set; } = 0;

@@ -1,13 +1,13 @@
 namespace Records2
 {
     /// <summary>Marker of a rule.</summary>
-    public interface Kc { }
+    public interface IRule { }
 
     /// <summary>Marker of a threshold rule.</summary>
-    public interface Nx { }
+    public interface IThresholdRule { }
 
     /// <summary>Marker of a limit rule.</summary>
-    public interface Ny { }
+    public interface ILimitRule { }
 
     public enum Er
     {
