@@ -4,7 +4,7 @@ namespace MeasurementModels
 {
     public interface KP { }
 
-    public class En : ModelBase, IIdentified { }
+    public class SampleEntry : ModelBase, IIdentified { }
 
     public enum EO
     {

@@ -145,7 +145,7 @@ public class SampleContainer : ModelBase, x3d03648e77019a9a.Ko, ComponentHost, I
 {
     public virtual EO Kind { get; set; } = EO.wi;
 
-    public virtual List<En> Entries { get; set; } = new();
+    public virtual List<SampleEntry> Entries { get; set; } = new();
 
     public virtual List<double> Values { get; set; } = new();
 }

@@ -9,7 +9,7 @@ namespace Records
     /// starts as null, so a lone entry ends its chain, and code that follows Next must stop on
     /// null. Nothing here stops an entry from linking back to itself.
     /// </summary>
-    public class LinkedEntry : ModelBase, LE, ComponentHost, IIdentified, IBindable
+    public class LinkedEntry : ModelBase, IChainEntry, ComponentHost, IIdentified, IBindable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string _label;
@@ -21,14 +21,14 @@ namespace Records
         private ValuationHandler _route;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private LE _next = null;
+        private IChainEntry _next = null;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private Fh _stage = Fh.Primary;
         
         /// <inheritdoc/>    
         public override string Label { get => _label;set => _label = value; }
-        public virtual LE Next { get => _next; set => _next = value; }
+        public virtual IChainEntry Next { get => _next; set => _next = value; }
         /// <summary>
         /// Cost is the only value on this record marked for ordering.
         /// </summary>

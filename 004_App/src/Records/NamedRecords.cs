@@ -10,7 +10,7 @@ namespace Records
     /// Label has no default, so it stays null until something assigns it. The same holds for every
     /// record here that has a Label.
     /// </summary>
-    public class NamedRecord : ModelBase, LE, ComponentHost, IIdentified, IBindable
+    public class NamedRecord : ModelBase, IChainEntry, ComponentHost, IIdentified, IBindable
     {
         /// <summary>
         /// Every backing field carries DebuggerBrowsable Never, so the debugger shows each value
@@ -68,10 +68,10 @@ namespace Records
     }
 
     /// <summary>
-    /// Source links to an Ld record, such as RangeBounds or TripleValues, rather than to another LE
+    /// Source links to an ISourceRecord record, such as RangeBounds or TripleValues, rather than to another IChainEntry
     /// entry. Its default is null.
     /// </summary>
-    public class NamedPart : ModelBase, LE, ComponentHost, IIdentified, IBindable
+    public class NamedPart : ModelBase, IChainEntry, ComponentHost, IIdentified, IBindable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string _label;
@@ -80,7 +80,7 @@ namespace Records
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private ValuationHandler _span;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private Ld _source;
+        private ISourceRecord _source;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private Fh _style = Fh.Primary;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -95,7 +95,7 @@ namespace Records
         public virtual double Gain { get => _gain; set => _gain = value; }
         public virtual ValuationHandler Span { get => _span; set => _span = value; }
         public virtual Fh Style { get => _style; set => _style = value; }
-        public virtual Ld Source { get => _source; set => _source = value; }
+        public virtual ISourceRecord Source { get => _source; set => _source = value; }
         public virtual FH Priority { get => _priority; set => _priority = value; }
     }
 
@@ -103,7 +103,7 @@ namespace Records
     /// Nothing here enforces Minimum &lt;= Maximum. Both start at 0, so a new instance describes an
     /// empty span at zero until both are set.
     /// </summary>
-    public class RangeBounds : ModelBase, Ld, ComponentHost, IIdentified
+    public class RangeBounds : ModelBase, ISourceRecord, ComponentHost, IIdentified
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private double _minimum;
@@ -120,7 +120,7 @@ namespace Records
     /// Three independent ordered values. The setters accept any double, including NaN, and nothing
     /// here checks the order between them.
     /// </summary>
-    public class TripleValues : ModelBase, Ld, ComponentHost, IIdentified
+    public class TripleValues : ModelBase, ISourceRecord, ComponentHost, IIdentified
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private double _first;
@@ -137,7 +137,7 @@ namespace Records
     }
 
     /// <summary>
-    /// Unlike the other records, ScaledItem implements no LE, Ld or host interfaces, so it is used
+    /// Unlike the other records, ScaledItem implements no IChainEntry, ISourceRecord or host interfaces, so it is used
     /// only as an element of TreeNode.Children.
     /// </summary>
     public class ScaledItem : ModelBase
@@ -169,7 +169,7 @@ namespace Records
     /// setter still accepts null or a list shared with another node, since it stores the reference
     /// as given.
     /// </summary>
-    public class TreeNode : ModelBase, LE, ComponentHost, IIdentified, IBindable
+    public class TreeNode : ModelBase, IChainEntry, ComponentHost, IIdentified, IBindable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string _label;
@@ -195,7 +195,7 @@ namespace Records
     /// Count starts at 1, not 0, so a new entry stands for one item. The setter does not reject
     /// zero or negative values.
     /// </summary>
-    public class CountedEntry : ModelBase, LE, ComponentHost, IIdentified, IBindable
+    public class CountedEntry : ModelBase, IChainEntry, ComponentHost, IIdentified, IBindable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string _label;
@@ -221,7 +221,7 @@ namespace Records
     /// Length, Width, Top, Bottom and Depth are the ordered values. Nothing here relates Top to
     /// Bottom or keeps any size non-negative.
     /// </summary>
-    public class MeasuredEntry : ModelBase, LE, ComponentHost, IIdentified, IBindable
+    public class MeasuredEntry : ModelBase, IChainEntry, ComponentHost, IIdentified, IBindable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string _label;
@@ -265,7 +265,7 @@ namespace Records
     /// <summary>
     /// Delta, Left, Right and Padding are marked for ordering. Frame, Priority and Layout are not.
     /// </summary>
-    public class OffsetEntry : ModelBase, LE, ComponentHost, IIdentified, IBindable
+    public class OffsetEntry : ModelBase, IChainEntry, ComponentHost, IIdentified, IBindable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string _label;
@@ -303,7 +303,7 @@ namespace Records
     /// This record holds two separate rules, Primary and Secondary, each null until set, and a
     /// free-text Note that also starts as null.
     /// </summary>
-    public class ExtendedEntry : ModelBase, LE, ComponentHost, IIdentified, IBindable
+    public class ExtendedEntry : ModelBase, IChainEntry, ComponentHost, IIdentified, IBindable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string _label;

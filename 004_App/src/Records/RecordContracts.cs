@@ -1,8 +1,8 @@
 namespace Records
 {
-    public interface LE { }
+    public interface IChainEntry { }
 
-    public interface Ld { }
+    public interface ISourceRecord { }
 
     public enum Fh
     {

@@ -8,7 +8,7 @@ using x6a2cd1f8a574f009;
 /// Settings holder whose collections and flags start populated, so a fresh instance is usable
 /// without any load step.
 /// </summary>
-public class CoreSettings : Gw
+public class CoreSettings : CoreSettingsBase
 {
     public virtual List<string> IncludedPaths
     {
@@ -33,21 +33,21 @@ public class CoreSettings : Gw
     /// <summary>
     /// Hash sets ignore duplicate entries, so adding an item twice leaves one entry.
     /// </summary>
-    public virtual HashSet<gD> BlockedItems
+    public virtual HashSet<BlockedItem> BlockedItems
     {
         get => blockedItems;
         set => blockedItems = value;
     }
 
-    private HashSet<gD> blockedItems = new HashSet<gD>( );
+    private HashSet<BlockedItem> blockedItems = new HashSet<BlockedItem>( );
 
-    public virtual HashSet<gd> HiddenKeys
+    public virtual HashSet<HiddenKey> HiddenKeys
     {
         get => hiddenKeys;
         set => hiddenKeys = value;
     }
 
-    private HashSet<gd> hiddenKeys = new HashSet<gd>( );
+    private HashSet<HiddenKey> hiddenKeys = new HashSet<HiddenKey>( );
 
     /// <summary>
     /// The four flags below all default to true, so an instance that is never configured has every
