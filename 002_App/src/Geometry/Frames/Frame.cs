@@ -21,7 +21,7 @@ namespace Geometry.Frames
         private readonly Vector3 _axisZ = Vector3.UnitZ;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private Point2D _position = Point2D.byU;
+        private Point2D _position = Point2D.Origin;
 
         /// <summary>
         /// The vectors are stored by reference, so later changes to the caller's vectors show

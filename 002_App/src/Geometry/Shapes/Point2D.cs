@@ -10,7 +10,7 @@ namespace Geometry.Shapes
     public class Point2D : IGeometry, IIdentified
     {
         /// <summary>The origin, shared like the unit vectors of Vector3.</summary>
-        public static readonly Point2D byU = new Point2D();
+        public static readonly Point2D Origin = new Point2D();
 
         [ValueSet05]
         public virtual double X { get => _x; set => _x = value; }
