@@ -4,7 +4,7 @@ using System.Linq;
 using System.Reflection;
 using App.ValueBlocks;
 using Design.Checks;
-using Fentetor.Lib2023.____q_Extenssios._Maintenanceee;
+using Fentetor.Lib2023.Extensions.Maintenance;
 using Geometry.Binding;
 using Geometry.Metadata;
 using Geometry.Shapes;

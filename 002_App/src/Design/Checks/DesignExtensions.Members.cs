@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using App.ValueBlocks;
-using Fentetor.Lib2023.____q_Extenssios._Maintenanceee;
+using Fentetor.Lib2023.Extensions.Maintenance;
 using Geometry.Binding;
 using Geometry.Shapes;
 

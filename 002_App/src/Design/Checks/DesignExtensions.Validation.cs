@@ -4,7 +4,7 @@ using System.Linq;
 using App.ValueBlocks;
 using Geometry.Binding;
 using Geometry.Shapes;
-using Fentetor.Lib2023.____q_Extenssios._Maintenanceee;
+using Fentetor.Lib2023.Extensions.Maintenance;
 
 namespace Design.Checks
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Fentetor.Lib2023.____q_Extenssios._Maintenanceee;
+using Fentetor.Lib2023.Extensions.Maintenance;
 
 namespace Geometry.Shapes
 {

@@ -1,4 +1,4 @@
-namespace Fentetor.Lib2023.____q_Extenssios._Maintenanceee
+namespace Fentetor.Lib2023.Extensions.Maintenance
 {
     /// <summary>The kind a summary of an assembly's or a group's parts is filed under.</summary>
     public enum MaintenanceScheduleElementKind
