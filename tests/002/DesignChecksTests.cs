@@ -4,13 +4,13 @@ using System.Linq;
 using System.Reflection;
 using App.ValueBlocks;
 using Design.Checks;
-using Fentetor.Lib2023.____q_Extenssios._Maintenanceee;
+using Fentetor.Lib2023.Extensions.Maintenance;
 using Geometry.Binding;
 using Geometry.Metadata;
 using Geometry.Shapes;
 using TypeDescriptors;
 using x4601eddca92b1660;
-using xe757c215f0858c52;
+using ShapeSpecs;
 using Xunit;
 
 /// <summary>
@@ -113,7 +113,7 @@ public class Part002DesignChecksTests
         Assert.Equal(0.0, summaries[0].Points[0].X, 9);
         // The dynamic dispatcher picks the group overload at run time.
         DynamicInput group = new Group { Details = { Switch() } };
-        var groupSummaries = group.x2b874c8fd28a6df4();
+        var groupSummaries = group.GetSummaries();
         Assert.Equal(MaintenanceScheduleElementKind.FdixtureDischarge, Assert.Single(groupSummaries).Kind);
         Assert.Empty(((DynamicInput)null).ConvertToSummaries());
     }

@@ -1,12 +1,12 @@
 namespace App.Configuration;
 
-using x14ba380afd60e81e;
+using OptionBases;
 
 /// <summary>
 /// Access flags that all default to false, so a fresh instance is neither hidden, locked nor
 /// archived.
 /// </summary>
-public class AccessOptions : GV
+public class AccessOptions : OptionsBase
 {
     public virtual bool Hidden
     {

@@ -1,11 +1,11 @@
 namespace App.Configuration;
 
-using x14ba380afd60e81e;
+using OptionBases;
 
 /// <summary>
 /// Display flags where only Sortable defaults to true.
 /// </summary>
-public class DisplayOptions : GV
+public class DisplayOptions : OptionsBase
 {
     public virtual bool Required
     {

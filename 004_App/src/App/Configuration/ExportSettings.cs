@@ -1,12 +1,12 @@
 namespace App.Configuration;
 
-using x14ba380afd60e81e;
+using OptionBases;
 using x673dbda88c4dccc5;
 
 /// <summary>
 /// Export options; the header and footer blocks start as new instances, while Source starts null.
 /// </summary>
-public class ExportSettings : GV
+public class ExportSettings : OptionsBase
 {
     public virtual bool Compressed
     {

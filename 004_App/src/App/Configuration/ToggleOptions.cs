@@ -1,11 +1,11 @@
 namespace App.Configuration;
 
-using x14ba380afd60e81e;
+using OptionBases;
 
 /// <summary>
 /// Option set with a single switch that defaults to on.
 /// </summary>
-public class ToggleOptions : GV
+public class ToggleOptions : OptionsBase
 {
     public virtual bool Enabled
     {

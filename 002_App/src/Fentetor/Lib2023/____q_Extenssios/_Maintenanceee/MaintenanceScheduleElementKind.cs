@@ -1,9 +1,0 @@
-namespace Fentetor.Lib2023.____q_Extenssios._Maintenanceee
-{
-    /// <summary>The kind a summary of an assembly's or a group's parts is filed under.</summary>
-    public enum MaintenanceScheduleElementKind
-    {
-        Maximumwater,
-        FdixtureDischarge
-    }
-}

@@ -1,0 +1,5 @@
+namespace LabelContent
+{
+    /// <summary>The content a context label shows.</summary>
+    public class ContentBlock : ModelBase, IIdentified { }
+}

@@ -1,0 +1,5 @@
+namespace MetadataBases
+{
+    /// <summary>Base of the metadata records.</summary>
+    public class MetadataRecordBase : ModelBase { }
+}

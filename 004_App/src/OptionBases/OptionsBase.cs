@@ -1,0 +1,5 @@
+namespace OptionBases
+{
+    /// <summary>Base of the access options.</summary>
+    public class OptionsBase : ModelBase { }
+}

@@ -1,0 +1,5 @@
+namespace OptionSets
+{
+    /// <summary>Marker of a set of display options.</summary>
+    public interface IOptionSet { }
+}

@@ -1,0 +1,10 @@
+namespace TextFormats
+{
+    /// <summary>The font of a title.</summary>
+    public class FontInfo : ModelBase, IIdentified { }
+
+    public enum TextAlignment
+    {
+        Zq
+    }
+}
