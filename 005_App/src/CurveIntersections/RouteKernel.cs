@@ -1,4 +1,4 @@
-// The shared run state (Runtime2), the cost and state kernel (DZ) and the placement kernel
+// The shared run state (Runtime2), the cost and state kernel (RouteKernel) and the placement kernel
 // (LoopHelper) of the route and tag-placement search (RoutePlanner.cs), with the members the search
 // calls. What they compute follows part 001's twin of this engine where it has one (Routing:
 // PropagateCost = the relaxation, ComputeCost/ToMetrics = the costs and bars, ToSnapshot = the
@@ -34,14 +34,14 @@ namespace CurveIntersections
         public HashSet<IMaterialProperties>[] Sets { get; set; }
     }
 
-    public static class DZ
+    public static class RouteKernel
     {
         /// <summary>
         /// Relaxation: the placement's collisions against the others. A placement of no element
         /// sums its sub-placements; placements of the same element never collide; a group among
         /// the others is entered.
         /// </summary>
-        public static void x71d51a69ad3ecd6b(Fragment item, List<Fragment> others, CurveKind mode, bool reset)
+        public static void PropagateCost(Fragment item, List<Fragment> others, CurveKind mode, bool reset)
         {
             if (reset)
             {
@@ -51,7 +51,7 @@ namespace CurveIntersections
             }
             if (item.DPy == null)
             {
-                item.Dpa.ForEach(child => x71d51a69ad3ecd6b(child, others, mode, true));
+                item.Dpa.ForEach(child => PropagateCost(child, others, mode, true));
                 item.DPz.Dbm += item.Dpa.Sum(child => child.DPz.Dbm);
                 item.DPz.DbP = new HashSet<IMaterialProperties>(item.Dpa.SelectMany(child => child.DPz.DbP));
                 return;
@@ -61,7 +61,7 @@ namespace CurveIntersections
                 if (ReferenceEquals(other, item)) continue;
                 if (other.DPy == null)
                 {
-                    x71d51a69ad3ecd6b(item, other.Dpa, mode, false);
+                    PropagateCost(item, other.Dpa, mode, false);
                     continue;
                 }
                 if (ReferenceEquals(other.DPy, item.DPy)) continue;
@@ -74,19 +74,19 @@ namespace CurveIntersections
         }
 
         /// <summary>The bars of a placement: its primary cost (computed when -1 is given), the other two costs and its load.</summary>
-        public static hS x0d42a5a2515a54d5(Fragment item, double primary)
+        public static hS ToMetrics(Fragment item, double primary)
         {
             return new hS
             {
-                Dbx = primary == -1.0 ? x99ea1671ce2167b1(item, Tolerance.pT) : primary,
-                DbY = x99ea1671ce2167b1(item, Tolerance.pU),
-                Dbz = x99ea1671ce2167b1(item, Tolerance.pt),
+                Dbx = primary == -1.0 ? ComputeCost(item, Tolerance.pT) : primary,
+                DbY = ComputeCost(item, Tolerance.pU),
+                Dbz = ComputeCost(item, Tolerance.pt),
                 Dby = item.DPz.Dbm,
                 DbZ = item.DPz.DbN,
             };
         }
 
-        public static FragmentSnapshot x626846e35150b001(List<Fragment> items)
+        public static FragmentSnapshot ToSnapshot(List<Fragment> items)
         {
             return new FragmentSnapshot
             {
@@ -99,28 +99,28 @@ namespace CurveIntersections
         /// The cost of one placement: pT and pU add its five measures, pt the first two (collisions
         /// and leader length); a placement of no element adds its sub-placements' costs.
         /// </summary>
-        public static double x99ea1671ce2167b1(Fragment item, Tolerance kind)
+        public static double ComputeCost(Fragment item, Tolerance kind)
         {
             var state = item.DPz;
             double cost = kind == Tolerance.pt ? state.Dbm + state.DbM : state.Dbm + state.DbM + state.Dbl + state.DbL + state.DbN;
-            if (item.DPy == null) cost += item.Dpa.Sum(child => x99ea1671ce2167b1(child, kind));
+            if (item.DPy == null) cost += item.Dpa.Sum(child => ComputeCost(child, kind));
             return cost;
         }
 
         /// <summary>The cost of a solution: the collisions of its placements.</summary>
-        public static double x99ea1671ce2167b1(List<Fragment> items) => items.Sum(item => item.DPz.Dbm);
+        public static double ComputeCost(List<Fragment> items) => items.Sum(item => item.DPz.Dbm);
 
         /// <summary>The secondary measure of a placement: its leader length.</summary>
-        public static double x687c9fa40a78be08(Fragment item) => item.DpA?.Dbh == null ? 0.0 : GeometryExtensions.xadc95605a1b30c73(item.DpA.Dbh);
+        public static double LeaderLength(Fragment item) => item.DpA?.Dbh == null ? 0.0 : GeometryExtensions.VectorLength(item.DpA.Dbh);
 
         /// <summary>The distance the tag type of the point set's display mode keeps from its element (0 when the set lists none).</summary>
-        public static double x9b390b2fc7dd8f67(ValueSet tagTypes, PointSet points)
+        public static double TagClearance(ValueSet tagTypes, PointSet points)
         {
             return tagTypes?.Items.Where(pair => pair.Kind == points.Kind).Select(pair => pair.Value).DefaultIfEmpty(0.0).Max() ?? 0.0;
         }
 
         /// <summary>The box of the ranges (X, Y, Z); a missing range is 0.</summary>
-        public static BoundingVolume x743f68aa3b3bafe3(RangeSeries series)
+        public static BoundingVolume RangeBox(RangeSeries series)
         {
             double Low(int i) => series.Ranges != null && series.Ranges.Length > i ? series.Ranges[i].Low : 0.0;
             double High(int i) => series.Ranges != null && series.Ranges.Length > i ? series.Ranges[i].High : 0.0;
@@ -135,19 +135,19 @@ namespace CurveIntersections
         /// of the placements it now collides with and of those that collided with it or with a
         /// placement no longer in the list (the one it replaced); this changes them in place.
         /// </summary>
-        public static void x061eb3df44c3be14(List<Fragment> all, Fragment item, CurveKind mode)
+        public static void PlaceAmong(List<Fragment> all, Fragment item, CurveKind mode)
         {
             var members = new HashSet<Fragment>(all);
             var touched = all.Where(other => other.DPz.Dbp.Any(related => ReferenceEquals(related, item) || !members.Contains(related))).ToList();
-            DZ.x71d51a69ad3ecd6b(item, all, mode, true);
+            RouteKernel.PropagateCost(item, all, mode, true);
             foreach (var other in touched.Concat(item.DPz.Dbp).Distinct().ToList())
             {
-                if (!ReferenceEquals(other, item)) DZ.x71d51a69ad3ecd6b(other, all, mode, true);
+                if (!ReferenceEquals(other, item)) RouteKernel.PropagateCost(other, all, mode, true);
             }
         }
 
         /// <summary>Puts the collision measures and element sets of a snapshot back.</summary>
-        public static void x674e641c1b0d2707(List<Fragment> items, FragmentSnapshot snapshot)
+        public static void RestoreSnapshot(List<Fragment> items, FragmentSnapshot snapshot)
         {
             for (int i = 0; i < items.Count && i < snapshot.Values.Length; i++)
             {
@@ -161,7 +161,7 @@ namespace CurveIntersections
         /// element to the placement) lengthens by it. Nothing moves without a leader (span -1);
         /// with others given, its collisions are computed again.
         /// </summary>
-        public static void x699604e6456f425d(Fragment item, double span, Vector3 offset, List<Fragment> others, bool moveShape)
+        public static void MovePlacement(Fragment item, double span, Vector3 offset, List<Fragment> others, bool moveShape)
         {
             if (span < 0 || item.DpA?.Dbh == null) return;
             item.DpA.Dbh = item.DpA.Dbh + offset;
@@ -170,16 +170,16 @@ namespace CurveIntersections
                 if (item.DpA.Dbf != null) item.DpA.Dbf = new BoundingVolume { Min = item.DpA.Dbf.Min + offset, Max = item.DpA.Dbf.Max + offset };
                 if (item.DpA.DbG != null) item.DpA.DbG = new Barrier { Points = item.DpA.DbG.Points.Select(point => point + offset).ToList() };
             }
-            if (others != null) DZ.x71d51a69ad3ecd6b(item, others, Runtime2.cUP.cUl.x7252e7ce008587e1.Mode, true);
+            if (others != null) RouteKernel.PropagateCost(item, others, Runtime2.cUP.cUl.x7252e7ce008587e1.Mode, true);
         }
 
         /// <summary>Brings a moved placement's measures up to date: its leader length; with others given, its collisions too.</summary>
-        public static void x549e5556a542f21b(Fragment item, SolverConfig network, SearchContext context, List<Fragment> others, List<Fragment> fixedItems)
+        public static void RefreshMeasures(Fragment item, SolverConfig network, SearchContext context, List<Fragment> others, List<Fragment> fixedItems)
         {
-            item.DPz.DbM = DZ.x687c9fa40a78be08(item);
+            item.DPz.DbM = RouteKernel.LeaderLength(item);
             if (others == null) return;
             var all = fixedItems == null ? others : others.Concat(fixedItems).ToList();
-            DZ.x71d51a69ad3ecd6b(item, all, context.x7252e7ce008587e1.Mode, true);
+            RouteKernel.PropagateCost(item, all, context.x7252e7ce008587e1.Mode, true);
         }
     }
 }

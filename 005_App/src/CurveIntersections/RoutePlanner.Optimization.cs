@@ -35,7 +35,7 @@ namespace CurveIntersections
             var routes = AnnealSolution(options, null);
             ImproveSolution(routes, options, alternatives, null);
             var multipleKinds = network.DpG.SelectMany(link => link.Dph).Cast<Curve2>().Select(curve => curve.dgG).Distinct().Count() > 1;
-            var remaining = DZ.x347f17a8ed1ca1a4(network, multipleKinds);
+            var remaining = RouteKernel.x347f17a8ed1ca1a4(network, multipleKinds);
             // Drops leftover candidates already covered by the chosen routes before they are
             // prepared and solved.
             RemoveCoveredItems(remaining, routes);
@@ -49,7 +49,7 @@ namespace CurveIntersections
                 // After extra routes are added, every route except IntersectionResult2 is relaxed
                 // against the full set.
                 var movable = routes.Where(route => !(route is IntersectionResult2)).ToList();
-                Parallel.ForEach(movable, route => DZ.x71d51a69ad3ecd6b(route, routes, mode, true));
+                Parallel.ForEach(movable, route => RouteKernel.PropagateCost(route, routes, mode, true));
             }
             return new Identifiable { Dpp = routes };
         }
@@ -64,12 +64,12 @@ namespace CurveIntersections
             Runtime2.cUP.cUM = network.Dpb;
             network.PruneEntries();
             // Blocking waits on the async results. Entries are removed before the maps are merged.
-            var blocked = DZ.x57481aad8740fb44(network).GetAwaiter().GetResult();
+            var blocked = RouteKernel.x57481aad8740fb44(network).GetAwaiter().GetResult();
             LoopHelper.x31996ed96dcd2014(blocked.Values.ToList()); network.RemoveExcludedEntries(blocked);
-            var extra = DZ.xf55bb6334d5ed8b8(network).GetAwaiter().GetResult(); Runtime2.cUP.cUN = MergeLabelMaps(blocked, extra);
+            var extra = RouteKernel.xf55bb6334d5ed8b8(network).GetAwaiter().GetResult(); Runtime2.cUP.cUN = MergeLabelMaps(blocked, extra);
             LoopHelper.x31996ed96dcd2014(Runtime2.cUP.cUN.Values.ToList()); network.CompactCollections();
             network.BuildSpatialIndexes(); Runtime2.cUP.cUm = network.CollectAllIds(); network.NormalizeAllNodes();
-            network.Dpf = DZ.xb61e1edc4db19a53(network.Dpf, Runtime2.cUP.cUN);
+            network.Dpf = RouteKernel.xb61e1edc4db19a53(network.Dpf, Runtime2.cUP.cUN);
         }
 
         public static void NormalizeAllNodes(this SolverConfig network) {
@@ -132,7 +132,7 @@ namespace CurveIntersections
                 var center = GeometryExtensions.x45c19322f7b9337e(item.DPk);
                 if (settings.DpX.Any(barrier => xfd07f6fd77b3baa4.GG.x7e53b911ea532465(barrier, new List<Point2> { center }, settings.Dpu, true, 1e-06))) { result.Add(item); continue; }
                 bool inside = false;
-                foreach (var point in DZ.xb811a54da4a31668(item))
+                foreach (var point in RouteKernel.xb811a54da4a31668(item))
                 {
                     if (settings.DpX.Any(barrier => xfd07f6fd77b3baa4.GG.x7e53b911ea532465(barrier, new List<Point2> { point }, settings.Dpu, true, 1e-06)))
                     {
@@ -146,9 +146,9 @@ namespace CurveIntersections
         }
 
         public static void RemoveExcludedEntries(this SolverConfig network, Dictionary<CurveInfo, hn> blocked) {
-            var legends = network.DpC.Where(item => !DZ.xada00545c7cd2995(item, blocked)).ToList();
-            var titleblocks = network.Dpc.Where(item => !DZ.xada00545c7cd2995(item, blocked)).ToList();
-            var elements = network.DpD.Where(item => !DZ.xada00545c7cd2995(item, blocked)).ToList();
+            var legends = network.DpC.Where(item => !RouteKernel.xada00545c7cd2995(item, blocked)).ToList();
+            var titleblocks = network.Dpc.Where(item => !RouteKernel.xada00545c7cd2995(item, blocked)).ToList();
+            var elements = network.DpD.Where(item => !RouteKernel.xada00545c7cd2995(item, blocked)).ToList();
             // Duplicate legends are removed along with the blocked ones and are flagged the same
             // way.
             var duplicates = CollectDuplicates(network.Dpd);
@@ -162,12 +162,12 @@ namespace CurveIntersections
             network.Dpd.ForEach(entry => LoopHelper.x5dd85f04305d4c84(entry));
             network.DpE.ForEach(schedule => LoopHelper.x5dd85f04305d4c84(schedule));
             network.Dpe.ForEach(schedule => LoopHelper.x5dd85f04305d4c84(schedule));
-            network.Dpd = DZ.x5c95d7746d898521(network.Dpd);
-            network.DpF = DZ.x5c95d7746d898521(network.DpF);
-            network.DpG = DZ.x5c95d7746d898521(network.DpG);
-            network.DpE = DZ.xb61e1edc4db19a53(network.DpE, null);
-            network.Dpf = DZ.xb61e1edc4db19a53(network.Dpf, null);
-            network.Dpe = DZ.xb61e1edc4db19a53(network.Dpe, null);
+            network.Dpd = RouteKernel.x5c95d7746d898521(network.Dpd);
+            network.DpF = RouteKernel.x5c95d7746d898521(network.DpF);
+            network.DpG = RouteKernel.x5c95d7746d898521(network.DpG);
+            network.DpE = RouteKernel.xb61e1edc4db19a53(network.DpE, null);
+            network.Dpf = RouteKernel.xb61e1edc4db19a53(network.Dpf, null);
+            network.Dpe = RouteKernel.xb61e1edc4db19a53(network.Dpe, null);
         }
 
         /// <summary>
@@ -203,7 +203,7 @@ namespace CurveIntersections
 
         public static Dw PartitionLinks(this SolverConfig network) {
             ReportStage(StringTable.aaq());
-            var split = DZ.xd8cd2a8b9c3c699f(network);
+            var split = RouteKernel.xd8cd2a8b9c3c699f(network);
             return new Dw { cUK = split.DDD, cUk = split.DDd }; 
         }
 
@@ -213,15 +213,15 @@ namespace CurveIntersections
             // This refers to the network's own list, so the split hints are added to network.DpF
             // itself.
             var allHints = network.DpF; allHints.AddRange(hints);
-            var candidates = DZ.xbd8112ea755fcc3d(allHints); return new DV { cUJ = candidates, cUj = groups };
+            var candidates = RouteKernel.xbd8112ea755fcc3d(allHints); return new DV { cUJ = candidates, cUj = groups };
         }
 
         public static List<List<Fragment>> BuildRouteGroups(this SolverConfig network) {
             ReportStage(StringTable.aar());
-            var split = DZ.x3c771371b7acffe4(network);
+            var split = RouteKernel.x3c771371b7acffe4(network);
             var groups = split.DDD.Select(group => group.Cast<Fragment>().ToList()).ToList();
             var entries = split.DDd;
-            groups.AddRange(DZ.xd8cd2a8b9c3c699f(entries).Select(group => group.Cast<Fragment>().ToList()));
+            groups.AddRange(RouteKernel.xd8cd2a8b9c3c699f(entries).Select(group => group.Cast<Fragment>().ToList()));
             return groups;
         }
 
@@ -230,7 +230,7 @@ namespace CurveIntersections
             var mode = context.x7252e7ce008587e1.Mode;
             // In fast mode with a single curve kind, the cheapest option per group is taken
             // without search.
-            if ((mode == default(CurveKind) || mode == CurveKind.Py) && !multipleKinds) return groups.Where(group => group.Any()).Select(group => group.OrderBy(item => DZ.x99ea1671ce2167b1(item, Tolerance.pT)).First()).ToList();
+            if ((mode == default(CurveKind) || mode == CurveKind.Py) && !multipleKinds) return groups.Where(group => group.Any()).Select(group => group.OrderBy(item => RouteKernel.ComputeCost(item, Tolerance.pT)).First()).ToList();
             var routes = groups.AnnealSolution(existing);
             ImproveSolution(routes, groups, null, existing);
             return routes;
@@ -241,7 +241,7 @@ namespace CurveIntersections
             {
                 // The loop goes backward so that RemoveAt does not shift items that are still to
                 // be checked.
-                for (int n = group.Count - 1; n >= 0; n--) { var item = group[n]; if (existing.Any(other => DZ.xe1259f4f8a2e77fc(other, item.DpA.DbE))) group.RemoveAt(n); }
+                for (int n = group.Count - 1; n >= 0; n--) { var item = group[n]; if (existing.Any(other => RouteKernel.xe1259f4f8a2e77fc(other, item.DpA.DbE))) group.RemoveAt(n); }
             }
         }
     }

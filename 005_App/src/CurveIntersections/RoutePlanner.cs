@@ -391,13 +391,13 @@ namespace CurveIntersections
                                 // Once anything in this neighbourhood has moved, the current item
                                 // is recomputed against the updated local list, so its baseline
                                 // cost reflects those moves.
-                                if (moved) DZ.x71d51a69ad3ecd6b(current, local, mode, true);
-                                var state = DZ.x0d42a5a2515a54d5(current, -1.0);
-                                var snapshot = DZ.x626846e35150b001(local);
+                                if (moved) RouteKernel.PropagateCost(current, local, mode, true);
+                                var state = RouteKernel.ToMetrics(current, -1.0);
+                                var snapshot = RouteKernel.ToSnapshot(local);
                                 foreach (var option in options[itemIndex])
                                 {
                                     if (!IsFeasibleReplacement(option, position, local, fixedItems, state, mode)) continue;
-                                    var cost = DZ.x99ea1671ce2167b1(option, Tolerance.pT);
+                                    var cost = RouteKernel.ComputeCost(option, Tolerance.pT);
                                     // The test is written as a negated less-than, so a NaN cost is
                                     // never taken as an improvement. Only strictly cheaper options
                                     // replace the current item.
@@ -411,8 +411,8 @@ namespace CurveIntersections
                                     local[position] = option; replaced = true; moved = true;
                                     // The accepted cost becomes the new bar, so later options must
                                     // beat it.
-                                    state = DZ.x0d42a5a2515a54d5(option, cost);
-                                    snapshot = DZ.x626846e35150b001(local);
+                                    state = RouteKernel.ToMetrics(option, cost);
+                                    snapshot = RouteKernel.ToSnapshot(local);
                                     if (crossing.HasValue) changedCells.TryAdd(crossing.Value, 0);
                                     if (isFastMode && IsEmptyState(current)) break;
                                 }
@@ -425,17 +425,17 @@ namespace CurveIntersections
                                     foreach (var alternative in candidates)
                                     {
                                         if (!IsFeasibleReplacement(alternative, position, local, fixedItems, state, mode)) continue;
-                                        var cost = DZ.x99ea1671ce2167b1(alternative, Tolerance.pU);
+                                        var cost = RouteKernel.ComputeCost(alternative, Tolerance.pU);
                                         // Alternatives are compared with a different tolerance and
                                         // a different state field from ordinary options.
                                         if (!(cost < state.DbY)) continue;
                                         var crossing = GetCrossingCell(current, alternative, cellSize);
                                         lock (syncRoot) { changed = true; items[itemIndex] = alternative; }
                                         local[position] = alternative; replaced = true; moved = true;
-                                        state = DZ.x0d42a5a2515a54d5(alternative, -1.0);
+                                        state = RouteKernel.ToMetrics(alternative, -1.0);
                                         // The replacement takes over the dgE value of the
                                         // intersection it replaces.
-                                        snapshot = DZ.x626846e35150b001(local); alternative.dgE = intersection.dgE;
+                                        snapshot = RouteKernel.ToSnapshot(local); alternative.dgE = intersection.dgE;
                                         if (crossing.HasValue) changedCells.TryAdd(crossing.Value, 0);
                                         if (isFastMode && IsEmptyState(current)) break;
                                     }
@@ -459,7 +459,7 @@ namespace CurveIntersections
             // Fixed items take part in relaxation as obstacles, but only the movable items are
             // relaxed.
             var all = fixedItems != null ? items.Concat(fixedItems).ToList() : new List<Fragment>(items);
-            Parallel.ForEach(items, item => DZ.x71d51a69ad3ecd6b(item, all, mode, true));
+            Parallel.ForEach(items, item => RouteKernel.PropagateCost(item, all, mode, true));
         }
 
         public static void ImproveSequential(this List<Fragment> items, List<List<Fragment>> options, Dictionary<IMaterialProperties, List<Intersection>> alternatives = null, List<Fragment> fixedItems = null) {
@@ -474,17 +474,17 @@ namespace CurveIntersections
                 var replaced = false;
                 // Once an earlier item has moved, this item is recomputed against the current list
                 // before its cost is read.
-                if (moved) DZ.x71d51a69ad3ecd6b(current, items, mode, true);
-                var state = DZ.x0d42a5a2515a54d5(current, -1.0);
-                var snapshot = DZ.x626846e35150b001(items);
+                if (moved) RouteKernel.PropagateCost(current, items, mode, true);
+                var state = RouteKernel.ToMetrics(current, -1.0);
+                var snapshot = RouteKernel.ToSnapshot(items);
                 foreach (var option in options[index])
                 {
                     if (!IsFeasibleReplacement(option, index, items, fixedItems, state, mode)) continue;
-                    var cost = DZ.x99ea1671ce2167b1(option, Tolerance.pT);
+                    var cost = RouteKernel.ComputeCost(option, Tolerance.pT);
                     if (!(cost < state.Dbx)) continue;
                     items[index] = option; replaced = true; moved = true;
-                    state = DZ.x0d42a5a2515a54d5(option, cost);
-                    snapshot = DZ.x626846e35150b001(items);
+                    state = RouteKernel.ToMetrics(option, cost);
+                    snapshot = RouteKernel.ToSnapshot(items);
                     if (isFastMode && IsEmptyState(current)) break;
                 }
                 if ((!replaced) && (alternatives != null) && (current is Intersection intersection) && (intersection.DPy != null) && alternatives.TryGetValue(intersection.DPy, out var candidates) && candidates != null)
@@ -492,11 +492,11 @@ namespace CurveIntersections
                     foreach (var alternative in candidates)
                     {
                         if (!IsFeasibleReplacement(alternative, index, items, fixedItems, state, mode)) continue;
-                        var cost = DZ.x99ea1671ce2167b1(alternative, Tolerance.pU);
+                        var cost = RouteKernel.ComputeCost(alternative, Tolerance.pU);
                         if (!(cost < state.DbY)) continue;
                         items[index] = alternative; replaced = true; moved = true;
-                        state = DZ.x0d42a5a2515a54d5(alternative, -1.0);
-                        snapshot = DZ.x626846e35150b001(items); alternative.dgE = intersection.dgE;
+                        state = RouteKernel.ToMetrics(alternative, -1.0);
+                        snapshot = RouteKernel.ToSnapshot(items); alternative.dgE = intersection.dgE;
                         if (isFastMode && IsEmptyState(current)) break;
                     }
                 }
@@ -511,7 +511,7 @@ namespace CurveIntersections
         /// and a load of 3.1 fails.
         /// </summary>
         public static bool IsFeasibleReplacement(this Fragment candidate, int index, List<Fragment> items, List<Fragment> fixedItems, hS limits, CurveKind mode) {
-            if (DZ.x99ea1671ce2167b1(candidate, Tolerance.pt) > limits.Dbz) return false;
+            if (RouteKernel.ComputeCost(candidate, Tolerance.pt) > limits.Dbz) return false;
             // Every item is cloned, so the trial placement below does not change the live items or
             // their state.
             var copies = items.Select(item => CloneItem(item)).ToList();
@@ -525,7 +525,7 @@ namespace CurveIntersections
             }
             // Recomputes the clone's state against all the other clones and the cloned fixed
             // items.
-            LoopHelper.x061eb3df44c3be14(all, clone, mode);
+            LoopHelper.PlaceAmong(all, clone, mode);
             var load = clone.DPz.Dbm + clone.DPz.DbN;
             var limit = limits.Dby + limits.DbZ;
             return !(load > limit);
@@ -563,11 +563,11 @@ namespace CurveIntersections
                 if (candidate?.DPy == null) continue;
                 var bounds = item.DPy?.Finish?.DPk;
                 // Items that already fail the bounds test are left unchanged.
-                if ((bounds != null) && GeometryExtensions.x4425de03a11b9f02(bounds, item.DpA.Dbf, 0.000001)) continue;
+                if ((bounds != null) && GeometryExtensions.BoxTouchesOutline(bounds, item.DpA.Dbf, 0.000001)) continue;
                 var sample = candidate.DPy as Sample;
                 if (!labels.TryGetValue(sample, out var searchSettings)) continue;
                 var points = item.DPy.Texture.DpP.First();
-                double minDistance = DZ.x9b390b2fc7dd8f67(searchSettings.x16197ba214b1935e, points);
+                double minDistance = RouteKernel.TagClearance(searchSettings.x16197ba214b1935e, points);
                 // The minimum distance is at least twice the point's own size value.
                 minDistance = Math.Max(minDistance, points.DPD.xde46b35ec67ffcd3 * 2);
                 var span = ComputeSpan(item);
@@ -575,20 +575,20 @@ namespace CurveIntersections
                     // The step is half the vector's length in the reverse direction. A vector of
                     // length 4 gives a step of length 2, then 1, then 0.5, and so on until it
                     // drops below 1e-6.
-                    var offset = -GeometryExtensions.x9c8a9579abe55bdc(item.DpA.Dbh, 0.000001) * GeometryExtensions.xadc95605a1b30c73(item.DpA.Dbh) / 2.0;
-                    if (GeometryExtensions.xadc95605a1b30c73(offset) < 0.000001) break;
+                    var offset = -GeometryExtensions.UnitVector(item.DpA.Dbh, 0.000001) * GeometryExtensions.VectorLength(item.DpA.Dbh) / 2.0;
+                    if (GeometryExtensions.VectorLength(offset) < 0.000001) break;
                     // The state is saved so it can be restored exactly if the step is undone.
                     var saved = Cloner.ShallowClone(item.DPz);
-                    double before = DZ.x99ea1671ce2167b1(item, Tolerance.pU);
-                    LoopHelper.x699604e6456f425d(item, span, offset, null, true);
-                    DZ.x71d51a69ad3ecd6b(item, all, mode, true);
-                    LoopHelper.x549e5556a542f21b(item, Runtime2.cUP.cUL, Runtime2.cUP.cUl, null, null);
-                    double after = DZ.x99ea1671ce2167b1(item, Tolerance.pU);
-                    if (!(!(after > before) && (bounds == null || !GeometryExtensions.x4425de03a11b9f02(bounds, item.DpA.Dbf, 0.000001)) && !(GeometryExtensions.xadc95605a1b30c73(item.DpA.Dbh) < minDistance)) || ComputeMinCost(item, sample, settings) < minDistance)
+                    double before = RouteKernel.ComputeCost(item, Tolerance.pU);
+                    LoopHelper.MovePlacement(item, span, offset, null, true);
+                    RouteKernel.PropagateCost(item, all, mode, true);
+                    LoopHelper.RefreshMeasures(item, Runtime2.cUP.cUL, Runtime2.cUP.cUl, null, null);
+                    double after = RouteKernel.ComputeCost(item, Tolerance.pU);
+                    if (!(!(after > before) && (bounds == null || !GeometryExtensions.BoxTouchesOutline(bounds, item.DpA.Dbf, 0.000001)) && !(GeometryExtensions.VectorLength(item.DpA.Dbh) < minDistance)) || ComputeMinCost(item, sample, settings) < minDistance)
                     {
                         // The move is undone by applying the opposite offset, and the saved state
                         // is restored.
-                        LoopHelper.x699604e6456f425d(item, span, -offset, null, true);
+                        LoopHelper.MovePlacement(item, span, -offset, null, true);
                         item.DPz = saved;
                         break;
                     }
@@ -604,7 +604,7 @@ namespace CurveIntersections
             var first = item.DpA.Dbh; var second = item.DpA.DbJ;
             if (first == null) return -1.0;
             if (second == null) return 0.0;
-            return x5d3d05d77ca6e508.@do.x9c0ce2042e92bddd(GeometryExtensions.xa65323dd34a7a192(GeometryExtensions.x9c8a9579abe55bdc(first, 0.000001), GeometryExtensions.x9c8a9579abe55bdc(second, 0.000001)));
+            return Angles.AngleMath.ClampedAcos(GeometryExtensions.DotProduct(GeometryExtensions.UnitVector(first, 0.000001), GeometryExtensions.UnitVector(second, 0.000001)));
         }
 
         /// <summary>
@@ -626,8 +626,8 @@ namespace CurveIntersections
         public static double ComputeMinCost(this Fragment item, Sample sample, GridSettings settings) {
             if (CurveGeometry.GeometryExtensions.OutlinesOverlap(item.DpA.DbG, sample.dgL, 0.000001)) return 0.0;
             var halfWidth = 0.5 * (settings.DpS ? sample.dgK : sample.dgj);
-            var points = GeometryExtensions.x5b720fe5dc0b2ff1(item.DpA.DbG).Select(segment => segment.dEM).ToArray();
-            return points.Min(point => GeometryExtensions.xb7bdf7a2d6e73e58(point, sample.dgL) - halfWidth);
+            var points = GeometryExtensions.OutlineEdges(item.DpA.DbG).Select(segment => segment.dEM).ToArray();
+            return points.Min(point => GeometryExtensions.DistanceToOutline(point, sample.dgL) - halfWidth);
         }
 
         /// <summary>
@@ -646,7 +646,7 @@ namespace CurveIntersections
             var settings = Runtime2.cUP.cUL.DpB; foreach (var fragment in fragments)
             {
                 var bounds = fragment != null ? fragment.DpA?.Dbf : null; if (bounds == null) continue;
-                double first = GeometryExtensions.xbfda23a619b5c22d(bounds.Min, bounds.Max, settings.DpT); double second = GeometryExtensions.xbfda23a619b5c22d(bounds.Min, bounds.Max, settings.Dpt); double d = Math.Max(first, second); if (d > 0.0) distances.Add(d);
+                double first = GeometryExtensions.SizeAlong(bounds.Min, bounds.Max, settings.DpT); double second = GeometryExtensions.SizeAlong(bounds.Min, bounds.Max, settings.Dpt); double d = Math.Max(first, second); if (d > 0.0) distances.Add(d);
             } if (distances.Count == 0) return 1.0; distances.Sort();
             // Gives the nearest-rank index. For 10 sizes: ceil(0.8 * 10) - 1 = 7, which is the 8th
             // smallest value. For 1 size the index is clamped to 0.
@@ -664,7 +664,7 @@ namespace CurveIntersections
             for (int i = 0; i < items.Count; i++)
             {
                 var item = items[i];
-                var bounds = item.DpA?.Dbe is RangeSeries series ? DZ.x743f68aa3b3bafe3(series) : null;
+                var bounds = item.DpA?.Dbe is RangeSeries series ? RouteKernel.RangeBox(series) : null;
                 if (bounds == null) continue;
                 var cell = ToCellCoordinate(bounds, cellSize);
                 if (index.TryGetValue(cell, out var list)) list.Add(i);
@@ -678,8 +678,8 @@ namespace CurveIntersections
         /// Returns null when either bound is missing.
         /// </summary>
         public static (int, int)? GetCrossingCell(Fragment current, Fragment replacement, double cellSize) {
-            var currentBounds = current?.DpA?.Dbe is RangeSeries d1 ? DZ.x743f68aa3b3bafe3(d1) : null;
-            var replacementBounds = replacement?.DpA?.Dbe is RangeSeries d2 ? DZ.x743f68aa3b3bafe3(d2) : null;
+            var currentBounds = current?.DpA?.Dbe is RangeSeries d1 ? RouteKernel.RangeBox(d1) : null;
+            var replacementBounds = replacement?.DpA?.Dbe is RangeSeries d2 ? RouteKernel.RangeBox(d2) : null;
             if (currentBounds == null || replacementBounds == null) return null;
             var currentCell = ToCellCoordinate(currentBounds, cellSize);
             var replacementCell = ToCellCoordinate(replacementBounds, cellSize);
@@ -695,14 +695,14 @@ namespace CurveIntersections
             ReportStage(StringTable.aan()); if (!options.Any()) return new List<Fragment>();
             // Each group is pre-sorted by cost so that SelectRepresentatives starts from cheap
             // options.
-            options = options.Select(group => group.OrderBy(item => DZ.x99ea1671ce2167b1(item, Tolerance.pT)).ToList()).ToList();
+            options = options.Select(group => group.OrderBy(item => RouteKernel.ComputeCost(item, Tolerance.pT)).ToList()).ToList();
             var config = Runtime2.cUP.cUl.x7252e7ce008587e1;
             var best = SelectRepresentatives(options);
             ApplyRelaxation(best, fixedItems, config.Mode);
-            double bestCost = DZ.x99ea1671ce2167b1(best);
+            double bestCost = RouteKernel.ComputeCost(best);
             double currentCost = bestCost;
             var current = new List<Fragment>(best);
-            var snapshot = DZ.x626846e35150b001(current);
+            var snapshot = RouteKernel.ToSnapshot(current);
             int failures = 0;
             var random = new Random();
             // The failure budget grows with the number of groups.
@@ -718,7 +718,7 @@ namespace CurveIntersections
                 var replacement = PickDifferentItem(options[index], existing, random);
                 if (replacement == null) continue;
                 var candidate = BuildCandidate(current, index, replacement, fixedItems, config.Mode);
-                double candidateCost = DZ.x99ea1671ce2167b1(candidate);
+                double candidateCost = RouteKernel.ComputeCost(candidate);
                 bool improved = candidateCost < bestCost;
                 if (improved)
                 {
@@ -731,7 +731,7 @@ namespace CurveIntersections
                 bool accepted = improved || ShouldAccept(candidateCost, currentCost, temperature, random);
                 // A rejected move is rolled back to the snapshot. The candidate was evaluated in
                 // place on shared fragments.
-                if (accepted) { currentCost = candidateCost; current = candidate; snapshot = DZ.x626846e35150b001(current); } else LoopHelper.x674e641c1b0d2707(current, snapshot);
+                if (accepted) { currentCost = candidateCost; current = candidate; snapshot = RouteKernel.ToSnapshot(current); } else LoopHelper.RestoreSnapshot(current, snapshot);
                 // Stopping on a cold temperature is checked only after a step that brought no
                 // improvement.
                 if (!improved) { failures++; if (failures > maxFailures || temperature < 1.0e-3) break; }
@@ -747,7 +747,7 @@ namespace CurveIntersections
                 if (!group.Any()) continue;
                 // Among the options with the lowest cost, the one with the smallest secondary
                 // measure is chosen.
-                var chosen = group.GroupBy(item => DZ.x99ea1671ce2167b1(item, Tolerance.pT)).OrderBy(g => g.Key).First().OrderBy(item => DZ.x687c9fa40a78be08(item)).First();
+                var chosen = group.GroupBy(item => RouteKernel.ComputeCost(item, Tolerance.pT)).OrderBy(g => g.Key).First().OrderBy(item => RouteKernel.LeaderLength(item)).First();
                 result.Add(chosen);
             }
             return result;
@@ -771,7 +771,7 @@ namespace CurveIntersections
                 all = new List<Fragment>(candidate);
                 all.AddRange(fixedItems);
             }
-            LoopHelper.x061eb3df44c3be14(all, replacement, mode);
+            LoopHelper.PlaceAmong(all, replacement, mode);
             return candidate;
         }
     }

@@ -18,39 +18,39 @@ namespace CurveGeometry
     public static partial class GeometryExtensions
     {
         /// <summary>The length of a vector.</summary>
-        public static double xadc95605a1b30c73(Vector3 vector) => Math.Sqrt(vector * vector);
+        public static double VectorLength(Vector3 vector) => Math.Sqrt(vector * vector);
 
         /// <summary>The vector of length 1 along a vector; a vector shorter than the tolerance gives the zero vector.</summary>
-        public static Vector3 x9c8a9579abe55bdc(Vector3 vector, double tolerance)
+        public static Vector3 UnitVector(Vector3 vector, double tolerance)
         {
-            double length = xadc95605a1b30c73(vector);
+            double length = VectorLength(vector);
             return length < tolerance ? new Vector3() : vector / length;
         }
 
         /// <summary>The dot product of two vectors.</summary>
-        public static double xa65323dd34a7a192(Vector3 first, Vector3 second) => first * second;
+        public static double DotProduct(Vector3 first, Vector3 second) => first * second;
 
         /// <summary>The size of a box (lowest and highest corners) along an axis.</summary>
-        public static double xbfda23a619b5c22d(Point2 min, Point2 max, Vector3 axis) => Math.Abs((max - min) * axis);
+        public static double SizeAlong(Point2 min, Point2 max, Vector3 axis) => Math.Abs((max - min) * axis);
 
         /// <summary>The edges of a closed outline, the last one back to the first point.</summary>
-        public static List<BarrierEdge> x5b720fe5dc0b2ff1(Barrier outline)
+        public static List<BarrierEdge> OutlineEdges(Barrier outline)
         {
             var points = outline?.Points ?? new List<Point2>();
             return points.Select((point, i) => new BarrierEdge { dEM = points[(i + 1) % points.Count] }).ToList();
         }
 
         /// <summary>The distance from a point to a closed outline (its nearest edge).</summary>
-        public static double xb7bdf7a2d6e73e58(Point2 point, Barrier outline)
+        public static double DistanceToOutline(Point2 point, Barrier outline)
         {
             var points = outline?.Points ?? new List<Point2>();
             if (points.Count == 0) return double.PositiveInfinity;
-            if (points.Count == 1) return xadc95605a1b30c73(point - points[0]);
+            if (points.Count == 1) return VectorLength(point - points[0]);
             return Edges(points).Min(edge => DistanceToSegment(point, edge.Item1, edge.Item2));
         }
 
         /// <summary>Whether a box touches a closed outline (within the tolerance).</summary>
-        public static bool x4425de03a11b9f02(Barrier outline, BoundingVolume box, double tolerance)
+        public static bool BoxTouchesOutline(Barrier outline, BoundingVolume box, double tolerance)
         {
             var corners = new Barrier { Points = new List<Point2> { box.Min, new Point2 { X = box.Max.X, Y = box.Min.Y }, box.Max, new Point2 { X = box.Min.X, Y = box.Max.Y } } };
             return OutlinesOverlap(outline, corners, tolerance);
@@ -97,16 +97,16 @@ namespace CurveGeometry
             var along = end - start;
             double lengthSquared = along * along;
             double t = lengthSquared == 0 ? 0 : Math.Max(0, Math.Min(1, ((point - start) * along) / lengthSquared));
-            return xadc95605a1b30c73(point - (start + along * t));
+            return VectorLength(point - (start + along * t));
         }
     }
 }
 
-namespace x5d3d05d77ca6e508
+namespace Angles
 {
-    public static class @do
+    public static class AngleMath
     {
         /// <summary>The angle (radians) whose cosine is given, the cosine held to [-1, 1].</summary>
-        public static double x9c0ce2042e92bddd(double cosine) => Math.Acos(Math.Max(-1.0, Math.Min(1.0, cosine)));
+        public static double ClampedAcos(double cosine) => Math.Acos(Math.Max(-1.0, Math.Min(1.0, cosine)));
     }
 }
