@@ -54,14 +54,14 @@ namespace Tests.Part005
         {
             Barrier Square(double x, double y, double half) => new Barrier { Points = new List<Point2> { new Point2 { X = x - half, Y = y - half }, new Point2 { X = x + half, Y = y - half }, new Point2 { X = x + half, Y = y + half }, new Point2 { X = x - half, Y = y + half } } };
             BoundingVolume Box(double x, double y) => new BoundingVolume { Min = new Point2 { X = x - 1, Y = y - 0.5 }, Max = new Point2 { X = x + 1, Y = y + 0.5 } };
-            var sampleA = new Sample { Finish = new CurveInfo { DPk = Square(0, 0, 1) }, dgL = Square(0, 0, 1), Texture = new CurveSettings { DpP = { new PointSet { DPD = new PointSize { xde46b35ec67ffcd3 = 0.5 } } } } };
+            var sampleA = new Sample { Finish = new CurveInfo { DPk = Square(0, 0, 1) }, dgL = Square(0, 0, 1), Texture = new CurveSettings { DpP = { new PointSet { DPD = new PointSize { TextSize = 0.5 } } } } };
             var sampleB = new Sample();
             var tagB = new Candidate { DPy = sampleB, DpA = new FragmentShape { Dbf = Box(20, 0) }, DPz = new ho { DbM = 1 } };
             var shortA = new Candidate { DPy = sampleA, DpA = new FragmentShape { Dbf = Box(20, 0.5), Dbh = new Vector3 { X = 3 } }, DPz = new ho { DbM = 3 } };
             var freeA = new Candidate { DPy = sampleA, DpA = new FragmentShape { Dbf = Box(0, 8), DbG = new Barrier { Points = Square(0, 8, 1).Points }, Dbh = new Vector3 { Y = 8 } }, DPz = new ho { DbM = 8 } };
-            Runtime2.cUP.cUL = new SolverConfig { DpF = { new Hint { DpK = new SearchSettings(), Dpj = { sampleA } } } };
-            Runtime2.cUP.cUl = new Contracts.SearchContext();
-            Runtime2.cUP.cUl.x7252e7ce008587e1.Stats = new Contracts.SearchStats { x3c23cb42ea7c0135 = 10, x9ca9346b0a305593 = 200, x42b148df17a86b23 = 1.0 };
+            Runtime2.Instance.Network = new SolverConfig { DpF = { new Hint { DpK = new SearchSettings(), Dpj = { sampleA } } } };
+            Runtime2.Instance.Search = new Contracts.SearchContext();
+            Runtime2.Instance.Search.SearchOptions.Stats = new Contracts.SearchStats { FailuresPerGroup = 10, Iterations = 200, StartTemperature = 1.0 };
             var options = new List<List<Fragment>> { new List<Fragment> { freeA, shortA }, new List<Fragment> { tagB } };
 
             var routes = options.AnnealSolution();

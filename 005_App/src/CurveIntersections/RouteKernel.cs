@@ -19,11 +19,11 @@ namespace CurveIntersections
     /// <summary>The network and the search run the planner works on, set when a run starts.</summary>
     public class Runtime2
     {
-        public static Runtime2 cUP { get; } = new Runtime2();
+        public static Runtime2 Instance { get; } = new Runtime2();
 
-        public SolverConfig cUL { get; set; } = new SolverConfig();
+        public SolverConfig Network { get; set; } = new SolverConfig();
 
-        public SearchContext cUl { get; set; } = new SearchContext();
+        public SearchContext Search { get; set; } = new SearchContext();
     }
 
     /// <summary>Collision measures and element sets of a list of placements, to put back after a rejected move.</summary>
@@ -170,7 +170,7 @@ namespace CurveIntersections
                 if (item.DpA.Dbf != null) item.DpA.Dbf = new BoundingVolume { Min = item.DpA.Dbf.Min + offset, Max = item.DpA.Dbf.Max + offset };
                 if (item.DpA.DbG != null) item.DpA.DbG = new Barrier { Points = item.DpA.DbG.Points.Select(point => point + offset).ToList() };
             }
-            if (others != null) RouteKernel.PropagateCost(item, others, Runtime2.cUP.cUl.x7252e7ce008587e1.Mode, true);
+            if (others != null) RouteKernel.PropagateCost(item, others, Runtime2.Instance.Search.SearchOptions.Mode, true);
         }
 
         /// <summary>Brings a moved placement's measures up to date: its leader length; with others given, its collisions too.</summary>
@@ -179,7 +179,7 @@ namespace CurveIntersections
             item.DPz.DbM = RouteKernel.LeaderLength(item);
             if (others == null) return;
             var all = fixedItems == null ? others : others.Concat(fixedItems).ToList();
-            RouteKernel.PropagateCost(item, all, context.x7252e7ce008587e1.Mode, true);
+            RouteKernel.PropagateCost(item, all, context.SearchOptions.Mode, true);
         }
     }
 }

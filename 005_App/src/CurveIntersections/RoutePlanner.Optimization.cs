@@ -45,7 +45,7 @@ namespace CurveIntersections
             routes.AddRange(extraRoutes);
             if (extraRoutes.Any())
             {
-                var mode = context.x7252e7ce008587e1.Mode;
+                var mode = context.SearchOptions.Mode;
                 // After extra routes are added, every route except IntersectionResult2 is relaxed
                 // against the full set.
                 var movable = routes.Where(route => !(route is IntersectionResult2)).ToList();
@@ -59,17 +59,17 @@ namespace CurveIntersections
         /// the later steps read.
         /// </summary>
         public static void RunOptimization(this SolverConfig network, SearchContext context) {
-            Runtime2.cUP.cUL = network;
-            Runtime2.cUP.cUl = context;
-            Runtime2.cUP.cUM = network.Dpb;
+            Runtime2.Instance.Network = network;
+            Runtime2.Instance.Search = context;
+            Runtime2.Instance.cUM = network.Dpb;
             network.PruneEntries();
             // Blocking waits on the async results. Entries are removed before the maps are merged.
             var blocked = RouteKernel.x57481aad8740fb44(network).GetAwaiter().GetResult();
             LoopHelper.x31996ed96dcd2014(blocked.Values.ToList()); network.RemoveExcludedEntries(blocked);
-            var extra = RouteKernel.xf55bb6334d5ed8b8(network).GetAwaiter().GetResult(); Runtime2.cUP.cUN = MergeLabelMaps(blocked, extra);
-            LoopHelper.x31996ed96dcd2014(Runtime2.cUP.cUN.Values.ToList()); network.CompactCollections();
-            network.BuildSpatialIndexes(); Runtime2.cUP.cUm = network.CollectAllIds(); network.NormalizeAllNodes();
-            network.Dpf = RouteKernel.xb61e1edc4db19a53(network.Dpf, Runtime2.cUP.cUN);
+            var extra = RouteKernel.xf55bb6334d5ed8b8(network).GetAwaiter().GetResult(); Runtime2.Instance.cUN = MergeLabelMaps(blocked, extra);
+            LoopHelper.x31996ed96dcd2014(Runtime2.Instance.cUN.Values.ToList()); network.CompactCollections();
+            network.BuildSpatialIndexes(); Runtime2.Instance.cUm = network.CollectAllIds(); network.NormalizeAllNodes();
+            network.Dpf = RouteKernel.xb61e1edc4db19a53(network.Dpf, Runtime2.Instance.cUN);
         }
 
         public static void NormalizeAllNodes(this SolverConfig network) {
@@ -123,7 +123,7 @@ namespace CurveIntersections
         /// are kept when Dpr is set. Rejected items are flagged with DPf.
         /// </summary>
         public static List<TItem> FilterFeasible<TItem>(this List<TItem> items) where TItem : CurveInfo {
-            var settings = Runtime2.cUP.cUL.DpB;
+            var settings = Runtime2.Instance.Network.DpB;
             var result = new List<TItem>();
             foreach (var item in items)
             {
@@ -175,7 +175,7 @@ namespace CurveIntersections
         /// the route nearest along the direction is kept and the rest are returned as duplicates.
         /// </summary>
         public static List<Legend> CollectDuplicates(this List<Entry> entries) {
-            var settings = Runtime2.cUP.cUL.DpB; var origin = settings.Dpu.DFp; var direction = settings.DpU;
+            var settings = Runtime2.Instance.Network.DpB; var origin = settings.Dpu.DFp; var direction = settings.DpU;
             var result = new List<Legend>();
             foreach (var entry in entries)
             {
@@ -196,9 +196,9 @@ namespace CurveIntersections
         public static void BuildSpatialIndexes(this SolverConfig network) {
             // An index is built only for non-empty collections. An empty collection leaves any
             // earlier index in place.
-            if (network.DpC.Any()) Runtime2.cUP.cUn = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.DpC.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
-            if (network.Dpc.Any()) Runtime2.cUP.cUO = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.Dpc.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
-            if (network.DpD.Any()) Runtime2.cUP.cUo = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.DpD.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
+            if (network.DpC.Any()) Runtime2.Instance.cUn = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.DpC.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
+            if (network.Dpc.Any()) Runtime2.Instance.cUO = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.Dpc.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
+            if (network.DpD.Any()) Runtime2.Instance.cUo = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.DpD.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
         }
 
         public static Dw PartitionLinks(this SolverConfig network) {
@@ -227,7 +227,7 @@ namespace CurveIntersections
 
         public static List<Fragment> SelectFinalRoutes(this List<List<Fragment>> groups, List<Fragment> existing, SearchContext context, bool multipleKinds) {
             if (!groups.Any()) return new List<Fragment>();
-            var mode = context.x7252e7ce008587e1.Mode;
+            var mode = context.SearchOptions.Mode;
             // In fast mode with a single curve kind, the cheapest option per group is taken
             // without search.
             if ((mode == default(CurveKind) || mode == CurveKind.Py) && !multipleKinds) return groups.Where(group => group.Any()).Select(group => group.OrderBy(item => RouteKernel.ComputeCost(item, Tolerance.pT)).First()).ToList();

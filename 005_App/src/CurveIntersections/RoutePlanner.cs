@@ -332,7 +332,7 @@ namespace CurveIntersections
                 // Fast mode is the default kind or Py. In fast mode, items whose state is all zero
                 // are skipped, and the option loop stops after the first replacement of such an
                 // item.
-                var mode = Runtime2.cUP.cUl.x7252e7ce008587e1.Mode;
+                var mode = Runtime2.Instance.Search.SearchOptions.Mode;
                 var isFastMode = mode == default(CurveKind) || mode == CurveKind.Py;
                 var gridRadius = 1;
                 // Cell edge length comes from the spread of item bounds; see ComputeThreshold.
@@ -464,7 +464,7 @@ namespace CurveIntersections
 
         public static void ImproveSequential(this List<Fragment> items, List<List<Fragment>> options, Dictionary<IMaterialProperties, List<Intersection>> alternatives = null, List<Fragment> fixedItems = null) {
             if (items.Count == 0) return;
-            var mode = Runtime2.cUP.cUl.x7252e7ce008587e1.Mode; var isFastMode = mode == default(CurveKind) || mode == CurveKind.Py;
+            var mode = Runtime2.Instance.Search.SearchOptions.Mode; var isFastMode = mode == default(CurveKind) || mode == CurveKind.Py;
             // This is one forward sweep with no repeat passes. Each index is considered once.
             var moved = false; var index = 0; while (index < items.Count)
             {
@@ -552,8 +552,8 @@ namespace CurveIntersections
         /// least minDistance away. Otherwise the step is undone and refinement of that item stops.
         /// </summary>
         public static void RefineItems(this List<Fragment> items) {
-            var settings = Runtime2.cUP.cUL.DpB; var mode = Runtime2.cUP.cUl.x7252e7ce008587e1.Mode;
-            var labels = BuildLabelMap(Runtime2.cUP.cUL);
+            var settings = Runtime2.Instance.Network.DpB; var mode = Runtime2.Instance.Search.SearchOptions.Mode;
+            var labels = BuildLabelMap(Runtime2.Instance.Network);
             var all = new List<Fragment>(items);
             foreach (var item in items)
             {
@@ -567,9 +567,9 @@ namespace CurveIntersections
                 var sample = candidate.DPy as Sample;
                 if (!labels.TryGetValue(sample, out var searchSettings)) continue;
                 var points = item.DPy.Texture.DpP.First();
-                double minDistance = RouteKernel.TagClearance(searchSettings.x16197ba214b1935e, points);
+                double minDistance = RouteKernel.TagClearance(searchSettings.TagTypes, points);
                 // The minimum distance is at least twice the point's own size value.
-                minDistance = Math.Max(minDistance, points.DPD.xde46b35ec67ffcd3 * 2);
+                minDistance = Math.Max(minDistance, points.DPD.TextSize * 2);
                 var span = ComputeSpan(item);
                 while (true) {
                     // The step is half the vector's length in the reverse direction. A vector of
@@ -582,7 +582,7 @@ namespace CurveIntersections
                     double before = RouteKernel.ComputeCost(item, Tolerance.pU);
                     LoopHelper.MovePlacement(item, span, offset, null, true);
                     RouteKernel.PropagateCost(item, all, mode, true);
-                    LoopHelper.RefreshMeasures(item, Runtime2.cUP.cUL, Runtime2.cUP.cUl, null, null);
+                    LoopHelper.RefreshMeasures(item, Runtime2.Instance.Network, Runtime2.Instance.Search, null, null);
                     double after = RouteKernel.ComputeCost(item, Tolerance.pU);
                     if (!(!(after > before) && (bounds == null || !GeometryExtensions.BoxTouchesOutline(bounds, item.DpA.Dbf, 0.000001)) && !(GeometryExtensions.VectorLength(item.DpA.Dbh) < minDistance)) || ComputeMinCost(item, sample, settings) < minDistance)
                     {
@@ -643,7 +643,7 @@ namespace CurveIntersections
                 fragments.Add(item);
             }
             var distances = new List<double>();
-            var settings = Runtime2.cUP.cUL.DpB; foreach (var fragment in fragments)
+            var settings = Runtime2.Instance.Network.DpB; foreach (var fragment in fragments)
             {
                 var bounds = fragment != null ? fragment.DpA?.Dbf : null; if (bounds == null) continue;
                 double first = GeometryExtensions.SizeAlong(bounds.Min, bounds.Max, settings.DpT); double second = GeometryExtensions.SizeAlong(bounds.Min, bounds.Max, settings.Dpt); double d = Math.Max(first, second); if (d > 0.0) distances.Add(d);
@@ -696,7 +696,7 @@ namespace CurveIntersections
             // Each group is pre-sorted by cost so that SelectRepresentatives starts from cheap
             // options.
             options = options.Select(group => group.OrderBy(item => RouteKernel.ComputeCost(item, Tolerance.pT)).ToList()).ToList();
-            var config = Runtime2.cUP.cUl.x7252e7ce008587e1;
+            var config = Runtime2.Instance.Search.SearchOptions;
             var best = SelectRepresentatives(options);
             ApplyRelaxation(best, fixedItems, config.Mode);
             double bestCost = RouteKernel.ComputeCost(best);
@@ -706,8 +706,8 @@ namespace CurveIntersections
             int failures = 0;
             var random = new Random();
             // The failure budget grows with the number of groups.
-            var maxFailures = (options.Count() * config.Stats.x3c23cb42ea7c0135);
-            var iterations = config.Stats.x9ca9346b0a305593;
+            var maxFailures = (options.Count() * config.Stats.FailuresPerGroup);
+            var iterations = config.Stats.Iterations;
             var cooling = 0.99;
             for (int step = 0; step < iterations; step++)
             {
@@ -727,7 +727,7 @@ namespace CurveIntersections
                 }
                 // Geometric cooling: after 100 steps the temperature is 0.99^100, about 0.37 of
                 // the start value.
-                double temperature = config.Stats.x42b148df17a86b23 * Math.Pow(cooling, step);
+                double temperature = config.Stats.StartTemperature * Math.Pow(cooling, step);
                 bool accepted = improved || ShouldAccept(candidateCost, currentCost, temperature, random);
                 // A rejected move is rolled back to the snapshot. The candidate was evaluated in
                 // place on shared fragments.

@@ -130,10 +130,10 @@ namespace Materials
         public virtual PointSize DPD { get; set; } = new PointSize();
     }
 
-    /// <summary>The size of a point set's text (xde46b35ec67ffcd3).</summary>
+    /// <summary>The size of a point set's text (TextSize).</summary>
     public class PointSize
     {
-        public virtual double xde46b35ec67ffcd3 { get; set; }
+        public virtual double TextSize { get; set; }
     }
 
     /// <summary>A tag type of a display mode, with the distance its placements keep from their element.</summary>
@@ -147,7 +147,7 @@ namespace Materials
     /// <summary>Search settings of a group of elements: the tag types per display mode.</summary>
     public class SearchSettings
     {
-        public virtual Contracts.ValueSet x16197ba214b1935e { get; set; } = new Contracts.ValueSet();
+        public virtual Contracts.ValueSet TagTypes { get; set; } = new Contracts.ValueSet();
     }
 
     /// <summary>Elements placed with one search setting (DpK).</summary>
@@ -198,10 +198,10 @@ namespace Contracts
         public virtual List<Materials.IdValuePair> Items { get; set; } = new List<Materials.IdValuePair>();
     }
 
-    /// <summary>The search run: its options (x7252e7ce008587e1).</summary>
+    /// <summary>The search run: its options (SearchOptions).</summary>
     public class SearchContext
     {
-        public virtual SearchOptions x7252e7ce008587e1 { get; set; } = new SearchOptions();
+        public virtual SearchOptions SearchOptions { get; set; } = new SearchOptions();
     }
 
     /// <summary>The search mode (Mode; the default and Py are the fast modes) and its annealing figures.</summary>
@@ -213,15 +213,15 @@ namespace Contracts
     }
 
     /// <summary>
-    /// Annealing figures: failures allowed per group (x3c23cb42ea7c0135), iterations
-    /// (x9ca9346b0a305593) and the starting temperature (x42b148df17a86b23).
+    /// Annealing figures: failures allowed per group (FailuresPerGroup), iterations
+    /// (Iterations) and the starting temperature (StartTemperature).
     /// </summary>
     public class SearchStats
     {
-        public virtual int x3c23cb42ea7c0135 { get; set; }
+        public virtual int FailuresPerGroup { get; set; }
 
-        public virtual int x9ca9346b0a305593 { get; set; }
+        public virtual int Iterations { get; set; }
 
-        public virtual double x42b148df17a86b23 { get; set; }
+        public virtual double StartTemperature { get; set; }
     }
 }
