@@ -23,13 +23,13 @@ namespace AssemblyHooks
         public static void Report(LogEventArgs message) => Diag.Report(message?.Djv);
 
         /// <summary>Logs an object (its text) as information.</summary>
-        public static void xb174ed52183cfcb9(object value) => Diag.x7fc88e13b0d7f6ee(Convert.ToString(value));
+        public static void LogValue(object value) => Diag.x7fc88e13b0d7f6ee(Convert.ToString(value));
 
         /// <summary>Logs again a message that a listener has picked out.</summary>
-        public static void x49e47c507682c670(LogEventArgs e) => Diag.Log(e?.Djv);
+        public static void LogListened(LogEventArgs e) => Diag.Log(e?.Djv);
 
         /// <summary>Logs a progress stage.</summary>
-        public static void x636610a557f725c0(RY stage) => Diag.Log(stage?.Djv);
+        public static void LogStage(RY stage) => Diag.Log(stage?.Djv);
 
         /// <summary>Hands every later message to <paramref name="listener"/> until unsubscribed.</summary>
         public static void Subscribe(EventHandler<LogEventArgs> listener)

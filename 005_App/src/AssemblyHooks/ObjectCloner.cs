@@ -16,7 +16,7 @@ namespace AssemblyHooks
         public static bool IsLoaded(string assemblyName) => AppDomain.CurrentDomain.GetAssemblies().Any(a => string.Equals(a.GetName().Name, assemblyName, StringComparison.OrdinalIgnoreCase));
 
         /// <summary>The user's application-data folder (where the plug-in catalogue cache is kept).</summary>
-        public static string x013325a346742f5d() => Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+        public static string GetAppDataFolder() => Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
         /// <summary>The add-in's folder.</summary>
         public static string GetAssemblyDirectory() => Path.GetDirectoryName(typeof(ObjectCloner).Assembly.Location);

@@ -279,7 +279,7 @@ namespace CurveIntersections
 
         public static void ReportStage(string message)
         {
-            AssemblyHooks.Logger.x636610a557f725c0(new RY { Djv = message });
+            AssemblyHooks.Logger.LogStage(new RY { Djv = message });
         }
 
         /// <summary>
@@ -302,14 +302,14 @@ namespace CurveIntersections
         public static void ForwardMatchingLog(object sender, LogEventArgs e) {
             if (e.Djv.Contains(StringTable.GetString879()))
             {
-                AssemblyHooks.Logger.x49e47c507682c670(e);
+                AssemblyHooks.Logger.LogListened(e);
             }
         }
 
         public static void ForwardFilteredLog(object sender, LogEventArgs e) {
             if (e.Djv.Contains(StringTable.aaO()) || e.Djv.Contains(StringTable.aao()) || e.Djv.Contains(StringTable.aaP()) || e.Djv.Contains(StringTable.aap()))
             {
-                AssemblyHooks.Logger.x49e47c507682c670(e);
+                AssemblyHooks.Logger.LogListened(e);
             }
         }
 

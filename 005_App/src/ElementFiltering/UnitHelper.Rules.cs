@@ -8,7 +8,7 @@ namespace ElementFiltering
     public static partial class UnitHelper
     {
         /// <summary>Whether the element passes the rule; null when the rule gives no host filter.</summary>
-        public static bool? xd9720c0030b1d394(Element element, IFilterCondition rule)
+        public static bool? Passes(Element element, IFilterCondition rule)
             => element == null ? null : rule?.ToElementFilter(element.Document)?.PassesFilter(element);
     }
 

@@ -15,7 +15,7 @@ namespace FileRecords
     public static partial class MenuSearch
     {
         /// <summary>One record per constructor, type and method of the library, with its assembly.</summary>
-        public static List<FileRecord> xb94d4eb7fac7cd42()
+        public static List<FileRecord> BuildCatalogue()
         {
             var commands = new HashSet<MethodBase>(DiffExtensions.GetCommandMethods());
             var queries = new HashSet<MethodBase>(DiffExtensions.GetQueryMethods());

@@ -144,23 +144,23 @@ namespace App.Lookups
             {
                 return false;
             }
-            if (this.VisibilityFilter != null && !global::ElementFiltering.UnitHelper.xd9720c0030b1d394(element, this.VisibilityFilter).GetValueOrDefault())
+            if (this.VisibilityFilter != null && !global::ElementFiltering.UnitHelper.Passes(element, this.VisibilityFilter).GetValueOrDefault())
             {
                 return false;
             }
-            if (this.NameFilter != null && !global::ElementFiltering.UnitHelper.xd9720c0030b1d394(element, this.NameFilter).GetValueOrDefault())
+            if (this.NameFilter != null && !global::ElementFiltering.UnitHelper.Passes(element, this.NameFilter).GetValueOrDefault())
             {
                 return false;
             }
-            if (this.CategoryFilter != null && !global::x44c5cb90bf355eb0.ElementFilters.x0b11b75dd5ddb65d(element, this.CategoryFilter).GetValueOrDefault())
+            if (this.CategoryFilter != null && !global::x44c5cb90bf355eb0.ElementFilters.Passes(element, this.CategoryFilter).GetValueOrDefault())
             {
                 return false;
             }
-            if (this.FamilyFilter != null && !global::x44c5cb90bf355eb0.ElementFilters.x0b11b75dd5ddb65d(element, this.FamilyFilter).GetValueOrDefault())
+            if (this.FamilyFilter != null && !global::x44c5cb90bf355eb0.ElementFilters.Passes(element, this.FamilyFilter).GetValueOrDefault())
             {
                 return false;
             }
-            if (this.ParameterFilter != null && !global::x44c5cb90bf355eb0.ElementFilters.x0b11b75dd5ddb65d(element, this.ParameterFilter).GetValueOrDefault())
+            if (this.ParameterFilter != null && !global::x44c5cb90bf355eb0.ElementFilters.Passes(element, this.ParameterFilter).GetValueOrDefault())
             {
                 return false;
             }

@@ -79,7 +79,7 @@ namespace Plugin
             // Takes only the registry entries whose DqC is this plugin type, so the plugin lists
             // just its own commands.
             IEnumerable<MenuEntry> i = App.ActivityReport.Registry.Entries.Where(e => e.DqC == typeof(CachePlugin));
-            x7de100427dcbf9ae( i);
+            SetEntries( i);
         }
     }
 }

@@ -44,6 +44,6 @@ namespace RevitToolsCore
 
         public SettingsStore(PaneRegistry registry) { this.registry = registry; }
 
-        public T x223426ee9f80ff5f<T>() where T : Configuration.IValidatable => registry.GetPane<T>();
+        public T GetSettings<T>() where T : Configuration.IValidatable => registry.GetPane<T>();
     }
 }

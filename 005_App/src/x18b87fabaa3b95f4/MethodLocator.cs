@@ -10,7 +10,7 @@ namespace x18b87fabaa3b95f4
     public static class MethodLocator
     {
         /// <summary>The public or non-public static or instance method <paramref name="name"/> of <paramref name="type"/> taking exactly <paramref name="parameterTypes"/>; null when there is none.</summary>
-        public static MethodInfo xedc2149447f564a9(Type type, string name, List<Type> parameterTypes) =>
+        public static MethodInfo FindMethod(Type type, string name, List<Type> parameterTypes) =>
             type?.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance)
                 .FirstOrDefault(m => m.Name == name && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(parameterTypes ?? new List<Type>()));
     }

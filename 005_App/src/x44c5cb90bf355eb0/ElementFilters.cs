@@ -28,10 +28,10 @@ namespace x44c5cb90bf355eb0
             => GetElements(document, options, skipClosedWorksets, primaryOptionsOnly, withNested);
 
         /// <summary>Whether the element passes the rule; null when the rule gives no host filter.</summary>
-        public static bool? x0b11b75dd5ddb65d(Element element, IFilterCondition rule)
+        public static bool? Passes(Element element, IFilterCondition rule)
             => element == null ? null : rule?.ToElementFilter(element.Document)?.PassesFilter(element);
 
-        public static bool? x0b11b75dd5ddb65d(Element element, Items.FilterRule rule) => x0b11b75dd5ddb65d(element, rule as IFilterCondition);
+        public static bool? Passes(Element element, Items.FilterRule rule) => Passes(element, rule as IFilterCondition);
 
         /// <summary>The documents a scope names: the current one, listed links, or both.</summary>
         public static List<Document> GetScopedDocuments(Document document, QueryContext scope)
@@ -80,7 +80,7 @@ namespace x44c5cb90bf355eb0
                 }
             List<Element> elements = collector.ToList();
             if (options == null) elements = elements.Where(criteria.Matches).ToList();
-            else if (options.Provider != null) elements = elements.Where(e => x0b11b75dd5ddb65d(e, options.Provider) == true).ToList();
+            else if (options.Provider != null) elements = elements.Where(e => Passes(e, options.Provider) == true).ToList();
             if (!withNested) elements = elements.Where(e => (e as FamilyInstance)?.SuperComponent == null).ToList();
             return elements;
         }

@@ -35,6 +35,6 @@ namespace xd7264b2501420480
         /// <summary>The menu entries of this plug-in.</summary>
         public List<MenuEntry> Entries { get; private set; } = new List<MenuEntry>();
 
-        protected void x7de100427dcbf9ae(IEnumerable<MenuEntry> entries) => Entries = entries?.ToList() ?? new List<MenuEntry>();
+        protected void SetEntries(IEnumerable<MenuEntry> entries) => Entries = entries?.ToList() ?? new List<MenuEntry>();
     }
 }

@@ -31,7 +31,7 @@ public static class Registry {
     public static DependencyLoader   Index { get; set; } = new DependencyLoader(null, null);
     public static List<MenuEntry> Entries { get; set; } = new List<MenuEntry>();
            public static string            FilePath  { get; set; } =
-               Path.Combine(AssemblyHooks.ObjectCloner.x013325a346742f5d(), StringTable.CachedString510());
+               Path.Combine(AssemblyHooks.ObjectCloner.GetAppDataFolder(), StringTable.CachedString510());
 
 
     /// <summary>
@@ -125,7 +125,7 @@ public static class Registry {
         // Получаем метод загрузчика.
         var type = types.First();
         // An empty parameter list restricts the lookup to a parameterless method.
-        var method = x18b87fabaa3b95f4.MethodLocator.xedc2149447f564a9(type, methodName, new List<Type>());
+        var method = x18b87fabaa3b95f4.MethodLocator.FindMethod(type, methodName, new List<Type>());
 
         if (method == null) {
             Logger.xdb7fa1a37a59bfc0( StringTable.CachedString474() + loader.DDB );
@@ -190,7 +190,7 @@ public static class Registry {
         var contexts = BuildContextTree(Records);
 
         Index = new DependencyLoader(groups, contexts);
-        AssemblyHooks.Logger.xb174ed52183cfcb9(Index);
+        AssemblyHooks.Logger.LogValue(Index);
         return true;
     }
 
@@ -339,7 +339,7 @@ public static class Registry {
     /// </summary>
     private static bool ApplyUpdates(List<string> names) {
         // Формируем список ЛС для добавления
-        var updated = FileRecords.MenuSearch.xb94d4eb7fac7cd42()
+        var updated = FileRecords.MenuSearch.BuildCatalogue()
             .Where(record => names.Contains(record.Value, StringComparer.OrdinalIgnoreCase))
             .ToList();
 

@@ -163,22 +163,22 @@ public static partial class ElementExtensions
 
     public static RouteList GetRouteList()
     {
-        return KnownValues.ConstantGroup.cTk.x223426ee9f80ff5f<RouteList>();
+        return KnownValues.ConstantGroup.cTk.GetSettings<RouteList>();
     }
 
     public static BranchList GetBranchList()
     {
-        return KnownValues.ConstantGroup.cTk.x223426ee9f80ff5f<BranchList>();
+        return KnownValues.ConstantGroup.cTk.GetSettings<BranchList>();
     }
 
     public static NetworkList GetNetworkList()
     {
-        return KnownValues.ConstantGroup.cTk.x223426ee9f80ff5f<NetworkList>();
+        return KnownValues.ConstantGroup.cTk.GetSettings<NetworkList>();
     }
 
     public static SegmentList GetSegmentList()
     {
-        return KnownValues.ConstantGroup.cTk.x223426ee9f80ff5f<SegmentList>();
+        return KnownValues.ConstantGroup.cTk.GetSettings<SegmentList>();
     }
 
     public static bool IsAreaParameter(this Parameter a)
@@ -355,7 +355,7 @@ public static partial class ElementExtensions
 
     public static RoomDisplaySettings GetMrList()
     {
-        return KnownValues.ConstantGroup.cTk.x223426ee9f80ff5f<RoomDisplaySettings>();
+        return KnownValues.ConstantGroup.cTk.GetSettings<RoomDisplaySettings>();
     }
 
     public static string GetSpatialText(this SpatialElement a)

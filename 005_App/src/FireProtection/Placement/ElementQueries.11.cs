@@ -115,28 +115,28 @@ namespace FireProtection.Placement
 
                         if (settings.ShowLegend)
                         {
-                            color = ElementBuilders.x1b669893080fe7f4(settings.HighlightColor);
+                            color = ElementBuilders.ToHostColor(settings.HighlightColor);
                         }
 
                         break;
                     case Density.Value1:
                         if (settings.ShowGrid)
                         {
-                            color = ElementBuilders.x1b669893080fe7f4(settings.FillColor);
+                            color = ElementBuilders.ToHostColor(settings.FillColor);
                         }
 
                         break;
                     case Density.Value2:
                         if (settings.ShowHeaders)
                         {
-                            color = ElementBuilders.x1b669893080fe7f4(settings.HatchColor);
+                            color = ElementBuilders.ToHostColor(settings.HatchColor);
                         }
 
                         break;
                     case Density.Value6:
                         if (settings.ShowHidden)
                         {
-                            color = ElementBuilders.x1b669893080fe7f4(settings.PatternColor);
+                            color = ElementBuilders.ToHostColor(settings.PatternColor);
                         }
 
                         break;
@@ -144,7 +144,7 @@ namespace FireProtection.Placement
                     case Density.Value10:
                         if (settings.ShowTotals)
                         {
-                            color = ElementBuilders.x1b669893080fe7f4(settings.TextColor);
+                            color = ElementBuilders.ToHostColor(settings.TextColor);
                         }
 
                         break;
@@ -152,14 +152,14 @@ namespace FireProtection.Placement
                     case Density.Value4:
                         if (settings.ShowSubtotals)
                         {
-                            color = ElementBuilders.x1b669893080fe7f4(settings.LineColor);
+                            color = ElementBuilders.ToHostColor(settings.LineColor);
                         }
 
                         break;
                     case Density.Value11:
                         if (settings.ShowSymbols)
                         {
-                            color = ElementBuilders.x1b669893080fe7f4(settings.WarningColor);
+                            color = ElementBuilders.ToHostColor(settings.WarningColor);
                         }
 
                         break;

@@ -20,6 +20,6 @@ namespace RevitExtensions
     public static partial class ElementBuilders
     {
         /// <summary>A settings colour as a host colour.</summary>
-        public static Autodesk.Revit.DB.Color x1b669893080fe7f4(System.Drawing.Color color) => ElementConverters.ToRevitColor(color);
+        public static Autodesk.Revit.DB.Color ToHostColor(System.Drawing.Color color) => ElementConverters.ToRevitColor(color);
     }
 }
