@@ -1,7 +1,7 @@
-// 005's records read the property tags of x5103e3473ab4d3a4 and the record contracts of
+// 005's records read the property tags of PropertyTags and the record contracts of
 // x1fdc9f931fe6afce and xf21e3c166a23d2d0 under those names, under Core and under Annotations; one
 // import makes the one set visible to all of them.
-global using x5103e3473ab4d3a4;
+global using PropertyTags;
 global using x1fdc9f931fe6afce;
 global using xf21e3c166a23d2d0;
 

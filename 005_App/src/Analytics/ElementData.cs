@@ -2,7 +2,7 @@ using App.Models;
 using App.Phases;
 using Comparison;
 using Core;
-using x5103e3473ab4d3a4;
+using PropertyTags;
 
 namespace Analytics
 {

@@ -14,7 +14,7 @@ namespace Analytics
         /// changes the value's tagging without touching the stored number. In this type Value18 and
         /// Value19 carry ExposedAttribute.
         /// </summary>
-        [x5103e3473ab4d3a4.RateStepAttributeA]
+        [PropertyTags.RateStepAttributeA]
         public virtual double Value01
         {
             get
@@ -22,7 +22,7 @@ namespace Analytics
                 return _value01;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value02
         {
             get
@@ -30,7 +30,7 @@ namespace Analytics
                 return _value02;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value03
         {
             get
@@ -38,7 +38,7 @@ namespace Analytics
                 return _value03;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeC]
+        [PropertyTags.RateStepAttributeC]
         public virtual double Value04
         {
             get
@@ -46,7 +46,7 @@ namespace Analytics
                 return _value04;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeD]
+        [PropertyTags.RateStepAttributeD]
         public virtual double Value05
         {
             get
@@ -54,7 +54,7 @@ namespace Analytics
                 return _value05;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeD]
+        [PropertyTags.RateStepAttributeD]
         public virtual double Value06
         {
             get
@@ -62,7 +62,7 @@ namespace Analytics
                 return _value06;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeE]
+        [PropertyTags.RateStepAttributeE]
         public virtual double Value07
         {
             get
@@ -74,7 +74,7 @@ namespace Analytics
         /// Value08 through Value11 form the group tagged with DurationAttribute. They are stored as
         /// plain doubles like the rest, with no unit conversion in this type.
         /// </summary>
-        [x5103e3473ab4d3a4.DurationAttribute]
+        [PropertyTags.DurationAttribute]
         public virtual double Value08
         {
             get
@@ -82,7 +82,7 @@ namespace Analytics
                 return _value08;
             }
         }
-        [x5103e3473ab4d3a4.DurationAttribute]
+        [PropertyTags.DurationAttribute]
         public virtual double Value09
         {
             get
@@ -90,7 +90,7 @@ namespace Analytics
                 return _value09;
             }
         }
-        [x5103e3473ab4d3a4.DurationAttribute]
+        [PropertyTags.DurationAttribute]
         public virtual double Value10
         {
             get
@@ -98,7 +98,7 @@ namespace Analytics
                 return _value10;
             }
         }
-        [x5103e3473ab4d3a4.DurationAttribute]
+        [PropertyTags.DurationAttribute]
         public virtual double Value11
         {
             get
@@ -106,7 +106,7 @@ namespace Analytics
                 return _value11;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value12
         {
             get
@@ -114,7 +114,7 @@ namespace Analytics
                 return _value12;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value13
         {
             get
@@ -122,7 +122,7 @@ namespace Analytics
                 return _value13;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value14
         {
             get
@@ -130,7 +130,7 @@ namespace Analytics
                 return _value14;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value15
         {
             get
@@ -138,7 +138,7 @@ namespace Analytics
                 return _value15;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value16
         {
             get
@@ -146,7 +146,7 @@ namespace Analytics
                 return _value16;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value17
         {
             get
@@ -154,7 +154,7 @@ namespace Analytics
                 return _value17;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value18
         {
             get
@@ -162,7 +162,7 @@ namespace Analytics
                 return _value18;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value19
         {
             get
@@ -327,7 +327,7 @@ namespace Analytics
         /// Every value has a public setter with no range check. A draft can hold any double,
         /// including NaN.
         /// </summary>
-        [x5103e3473ab4d3a4.RateStepAttributeA]
+        [PropertyTags.RateStepAttributeA]
         public virtual double Value01
         {
             get
@@ -339,7 +339,7 @@ namespace Analytics
                 _value01 = value;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value02
         {
             get
@@ -351,7 +351,7 @@ namespace Analytics
                 _value02 = value;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value03
         {
             get
@@ -363,7 +363,7 @@ namespace Analytics
                 _value03 = value;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeC]
+        [PropertyTags.RateStepAttributeC]
         public virtual double Value04
         {
             get
@@ -375,7 +375,7 @@ namespace Analytics
                 _value04 = value;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeD]
+        [PropertyTags.RateStepAttributeD]
         public virtual double Value05
         {
             get
@@ -387,7 +387,7 @@ namespace Analytics
                 _value05 = value;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeD]
+        [PropertyTags.RateStepAttributeD]
         public virtual double Value06
         {
             get
@@ -399,7 +399,7 @@ namespace Analytics
                 _value06 = value;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeE]
+        [PropertyTags.RateStepAttributeE]
         public virtual double Value07
         {
             get
@@ -411,7 +411,7 @@ namespace Analytics
                 _value07 = value;
             }
         }
-        [x5103e3473ab4d3a4.DurationAttribute]
+        [PropertyTags.DurationAttribute]
         public virtual double Value08
         {
             get
@@ -423,7 +423,7 @@ namespace Analytics
                 _value08 = value;
             }
         }
-        [x5103e3473ab4d3a4.DurationAttribute]
+        [PropertyTags.DurationAttribute]
         public virtual double Value09
         {
             get
@@ -435,7 +435,7 @@ namespace Analytics
                 _value09 = value;
             }
         }
-        [x5103e3473ab4d3a4.DurationAttribute]
+        [PropertyTags.DurationAttribute]
         public virtual double Value10
         {
             get
@@ -447,7 +447,7 @@ namespace Analytics
                 _value10 = value;
             }
         }
-        [x5103e3473ab4d3a4.DurationAttribute]
+        [PropertyTags.DurationAttribute]
         public virtual double Value11
         {
             get
@@ -459,7 +459,7 @@ namespace Analytics
                 _value11 = value;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value12
         {
             get
@@ -471,7 +471,7 @@ namespace Analytics
                 _value12 = value;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value13
         {
             get
@@ -483,7 +483,7 @@ namespace Analytics
                 _value13 = value;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value14
         {
             get
@@ -495,7 +495,7 @@ namespace Analytics
                 _value14 = value;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value15
         {
             get
@@ -507,7 +507,7 @@ namespace Analytics
                 _value15 = value;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value16
         {
             get
@@ -519,7 +519,7 @@ namespace Analytics
                 _value16 = value;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value17
         {
             get
@@ -535,7 +535,7 @@ namespace Analytics
         /// In this type Value18 and Value19 carry RateStepAttributeA. The same tagging is used in
         /// RateLegSummary.
         /// </summary>
-        [x5103e3473ab4d3a4.RateStepAttributeA]
+        [PropertyTags.RateStepAttributeA]
         public virtual double Value18
         {
             get
@@ -547,7 +547,7 @@ namespace Analytics
                 _value18 = value;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeA]
+        [PropertyTags.RateStepAttributeA]
         public virtual double Value19
         {
             get
@@ -654,7 +654,7 @@ namespace Analytics
                 _basis = value;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeA]
+        [PropertyTags.RateStepAttributeA]
         public virtual double Value01
         {
             get
@@ -662,7 +662,7 @@ namespace Analytics
                 return _value01;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value02
         {
             get
@@ -670,7 +670,7 @@ namespace Analytics
                 return _value02;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value03
         {
             get
@@ -678,7 +678,7 @@ namespace Analytics
                 return _value03;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeC]
+        [PropertyTags.RateStepAttributeC]
         public virtual double Value04
         {
             get
@@ -686,7 +686,7 @@ namespace Analytics
                 return _value04;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeD]
+        [PropertyTags.RateStepAttributeD]
         public virtual double Value05
         {
             get
@@ -694,7 +694,7 @@ namespace Analytics
                 return _value05;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeD]
+        [PropertyTags.RateStepAttributeD]
         public virtual double Value06
         {
             get
@@ -702,7 +702,7 @@ namespace Analytics
                 return _value06;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeE]
+        [PropertyTags.RateStepAttributeE]
         public virtual double Value07
         {
             get
@@ -710,7 +710,7 @@ namespace Analytics
                 return _value07;
             }
         }
-        [x5103e3473ab4d3a4.DurationAttribute]
+        [PropertyTags.DurationAttribute]
         public virtual double Value08
         {
             get
@@ -718,7 +718,7 @@ namespace Analytics
                 return _value08;
             }
         }
-        [x5103e3473ab4d3a4.DurationAttribute]
+        [PropertyTags.DurationAttribute]
         public virtual double Value09
         {
             get
@@ -726,7 +726,7 @@ namespace Analytics
                 return _value09;
             }
         }
-        [x5103e3473ab4d3a4.DurationAttribute]
+        [PropertyTags.DurationAttribute]
         public virtual double Value10
         {
             get
@@ -734,7 +734,7 @@ namespace Analytics
                 return _value10;
             }
         }
-        [x5103e3473ab4d3a4.DurationAttribute]
+        [PropertyTags.DurationAttribute]
         public virtual double Value11
         {
             get
@@ -742,7 +742,7 @@ namespace Analytics
                 return _value11;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value12
         {
             get
@@ -750,7 +750,7 @@ namespace Analytics
                 return _value12;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value13
         {
             get
@@ -758,7 +758,7 @@ namespace Analytics
                 return _value13;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value14
         {
             get
@@ -766,7 +766,7 @@ namespace Analytics
                 return _value14;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value15
         {
             get
@@ -774,7 +774,7 @@ namespace Analytics
                 return _value15;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value16
         {
             get
@@ -782,7 +782,7 @@ namespace Analytics
                 return _value16;
             }
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         public virtual double Value17
         {
             get
@@ -793,7 +793,7 @@ namespace Analytics
         /// <summary>
         /// Value18 and Value19 are tagged RateStepAttributeA here, the same as in RateLegDraft.
         /// </summary>
-        [x5103e3473ab4d3a4.RateStepAttributeA]
+        [PropertyTags.RateStepAttributeA]
         public virtual double Value18
         {
             get
@@ -801,7 +801,7 @@ namespace Analytics
                 return _value18;
             }
         }
-        [x5103e3473ab4d3a4.RateStepAttributeA]
+        [PropertyTags.RateStepAttributeA]
         public virtual double Value19
         {
             get

@@ -2,7 +2,7 @@ using App.Models;
 using App.Phases;
 using Core;
 using x1fdc9f931fe6afce;
-using x5103e3473ab4d3a4;
+using PropertyTags;
 
 namespace Analytics
 {

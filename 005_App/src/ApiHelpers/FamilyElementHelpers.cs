@@ -28,7 +28,7 @@ using DataRecords;
 using Documents2;
 using Geometry.Frames;
 using x11b0707443ec56a7;
-using x44c5cb90bf355eb0;
+using CriteriaFilters;
 using x6460ca282b3de116;
 using x95dc28dc87b29638;
 using xf21e3c166a23d2d0;

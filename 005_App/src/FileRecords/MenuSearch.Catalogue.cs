@@ -50,7 +50,7 @@ namespace FileRecords
             Key = key,
             Role = role,
             Value = type.Assembly.GetName().Name,
-            Detail = x332be39b95958ac0.CommandHost.Serialize(member),
+            Detail = JsonSerialization.CommandHost.Serialize(member),
             // Assemblies without a file (loaded from memory) get the earliest time.
             TimestampUtc = string.IsNullOrEmpty(type.Assembly.Location) ? DateTime.MinValue : File.GetLastWriteTimeUtc(type.Assembly.Location),
         };

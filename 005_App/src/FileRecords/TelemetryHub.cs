@@ -14,7 +14,7 @@ using Core;
 using Documents;
 using Frames;
 using x2a0e6201bcc55f9d;
-using x332be39b95958ac0;
+using JsonSerialization;
 
 namespace FileRecords
 {

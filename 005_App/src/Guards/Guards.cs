@@ -4,7 +4,7 @@ namespace Guards {
 	using System.IO;
 	using System.Collections;
 	using App.Strings;
-	using x471276ddaf091b84;
+	using GuardMessages;
 
 	#region Types
 	/// <summary>

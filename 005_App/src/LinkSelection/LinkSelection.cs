@@ -152,15 +152,15 @@ namespace App.Lookups
             {
                 return false;
             }
-            if (this.CategoryFilter != null && !global::x44c5cb90bf355eb0.ElementFilters.Passes(element, this.CategoryFilter).GetValueOrDefault())
+            if (this.CategoryFilter != null && !global::CriteriaFilters.ElementFilters.Passes(element, this.CategoryFilter).GetValueOrDefault())
             {
                 return false;
             }
-            if (this.FamilyFilter != null && !global::x44c5cb90bf355eb0.ElementFilters.Passes(element, this.FamilyFilter).GetValueOrDefault())
+            if (this.FamilyFilter != null && !global::CriteriaFilters.ElementFilters.Passes(element, this.FamilyFilter).GetValueOrDefault())
             {
                 return false;
             }
-            if (this.ParameterFilter != null && !global::x44c5cb90bf355eb0.ElementFilters.Passes(element, this.ParameterFilter).GetValueOrDefault())
+            if (this.ParameterFilter != null && !global::CriteriaFilters.ElementFilters.Passes(element, this.ParameterFilter).GetValueOrDefault())
             {
                 return false;
             }

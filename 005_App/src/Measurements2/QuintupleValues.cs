@@ -1,5 +1,5 @@
 using System.Diagnostics;
-using x5103e3473ab4d3a4;
+using PropertyTags;
 using Core;
 using App.Offsets;
 

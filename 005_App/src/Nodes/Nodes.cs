@@ -7,7 +7,7 @@ namespace Nodes {
 	using NodeExtensions;
 	using Composition;
 	using Guards;
-	using x471276ddaf091b84;
+	using GuardMessages;
 
 	#region Types
 	/// <summary>

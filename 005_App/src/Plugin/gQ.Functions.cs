@@ -10,7 +10,7 @@ namespace Plugin
     /// Plugin descriptor whose fields are set once in the constructor; the protected setters just
     /// write the backing fields.
     /// </summary>
-    public class CachePlugin : xd7264b2501420480.ah
+    public class CachePlugin : PluginModel.ah
     {
         Guid id;
         string name;
@@ -69,7 +69,7 @@ namespace Plugin
         {
             // Name, vendor, description and id all come from the string table; the id string must
             // parse as a Guid or the constructor throws.
-            icon = xe0ffc7d04fc3c262.IconCatalog.cqc;
+            icon = MenuIcons.IconCatalog.cqc;
             id = new Guid(StringTable.aVu());
             name = StringTable.aVV();
             vendor = StringTable.aVI();

@@ -2,7 +2,7 @@
 // so it reads back as the type it was written from.
 using Newtonsoft.Json;
 
-namespace x332be39b95958ac0
+namespace JsonSerialization
 {
     public static class CommandHost
     {

@@ -12,7 +12,7 @@ using FilterRules;
 using RevitHelpers;
 using RevitExtensions;
 
-namespace x44c5cb90bf355eb0
+namespace CriteriaFilters
 {
     public static class ElementFilters
     {

@@ -1,6 +1,6 @@
 // The message table of the argument guards (Guards, Nodes). Its data is not in the source: each
 // message returns its own name as a placeholder.
-namespace x471276ddaf091b84
+namespace GuardMessages
 {
     internal static class ErrorMessages
     {

@@ -2,7 +2,7 @@
 // [Hidden], [ReadOnly], [Key], ...). The callers only attach them; none carries data.
 using System;
 
-namespace x5103e3473ab4d3a4
+namespace PropertyTags
 {
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class ExposedAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class HiddenAttribute : Attribute { }

@@ -4,7 +4,7 @@ using System;
 using System.Globalization;
 using App.Features;
 
-namespace xcab743cb8dda0bb6
+namespace ViewTextHelpers
 {
     public static partial class VisualTreeHelper2
     {

@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Linq;
 using Documents;
 
-namespace xd7264b2501420480
+namespace PluginModel
 {
     public abstract class ah
     {

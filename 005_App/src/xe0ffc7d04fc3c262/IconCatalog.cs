@@ -2,7 +2,7 @@
 // blank 16x16 placeholder, made on first use.
 using System.Drawing;
 
-namespace xe0ffc7d04fc3c262
+namespace MenuIcons
 {
     public static class IconCatalog
     {

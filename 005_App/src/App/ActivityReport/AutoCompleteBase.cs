@@ -67,7 +67,7 @@ namespace App.ActivityReport
             {
                 // Resolves Dqc from Dqe only once; the result is stored on the entry and reused
                 // for later picks.
-                if (entry.Dqc == null && !string.IsNullOrEmpty(entry.Dqe)) entry.Dqc = x332be39b95958ac0.CommandHost.xd5a20b8422942c28(entry.Dqe);
+                if (entry.Dqc == null && !string.IsNullOrEmpty(entry.Dqe)) entry.Dqc = JsonSerialization.CommandHost.xd5a20b8422942c28(entry.Dqe);
                 ItemSelected?.Invoke(this, new Nt() { DQU = entry.DqC, DQu = entry.Dqc, DQV = position });
             }
         }

@@ -392,7 +392,7 @@ public static class Registry {
         // gives "a.b.c". The original path is kept in Dqc.
         Entries.AddRange(ObjectDiffing.DiffExtensions.GetKeyNames().Select(path => new MenuEntry
                                     {DqC = typeof(ComponentItem),
-                                     DqD = xe0ffc7d04fc3c262.IconCatalog.cqH,
+                                     DqD = MenuIcons.IconCatalog.cqH,
                                      Dqd = path.Replace( Path.DirectorySeparatorChar, '.' ),
                                      Dqc = path,}));
 
@@ -441,27 +441,27 @@ public static class Registry {
     private static Bitmap GetItemImage(ItemRole role) {
         switch (role) {
             case ItemRole.Value1:
-                return xe0ffc7d04fc3c262.IconCatalog.cqc;
+                return MenuIcons.IconCatalog.cqc;
             case ItemRole.Value2:
             case ItemRole.Value11:
-                return xe0ffc7d04fc3c262.IconCatalog.cqP;
+                return MenuIcons.IconCatalog.cqP;
             case ItemRole.Value3:
             case ItemRole.Value12:
-                return xe0ffc7d04fc3c262.IconCatalog.cqx;
+                return MenuIcons.IconCatalog.cqx;
             case ItemRole.Value4:
-                return xe0ffc7d04fc3c262.IconCatalog.cqh;
+                return MenuIcons.IconCatalog.cqh;
             case ItemRole.Value6:
-                return xe0ffc7d04fc3c262.IconCatalog.cqO;
+                return MenuIcons.IconCatalog.cqO;
             case ItemRole.Value7:
-                return xe0ffc7d04fc3c262.IconCatalog.cqo;
+                return MenuIcons.IconCatalog.cqo;
             case ItemRole.Value8:
-                return xe0ffc7d04fc3c262.IconCatalog.cqs;
+                return MenuIcons.IconCatalog.cqs;
             case ItemRole.Value9:
-                return xe0ffc7d04fc3c262.IconCatalog.cqU;
+                return MenuIcons.IconCatalog.cqU;
             case ItemRole.Value10:
-                return xe0ffc7d04fc3c262.IconCatalog.cqw;
+                return MenuIcons.IconCatalog.cqw;
             case ItemRole.Value13:
-                return xe0ffc7d04fc3c262.IconCatalog.cqZ;
+                return MenuIcons.IconCatalog.cqZ;
             default:
                 return null;
         }
@@ -479,80 +479,80 @@ public static class Registry {
                 Dqc  = typeof(ConstructorItem).GetMethod
                     (StringTable.CachedString488()),
                 DqC = typeof (ConstructorItem),
-                DqD = xe0ffc7d04fc3c262.IconCatalog.cqQ,
+                DqD = MenuIcons.IconCatalog.cqQ,
                 Dqd = StringTable.CachedString489()
             },
             new ()
                 {Dqc  = typeof(MethodItem).GetMethod
                      (StringTable.CachedString490()),
                  DqC = typeof (MethodItem),
-                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqr,
+                 DqD = MenuIcons.IconCatalog.cqr,
                  Dqd = StringTable.CachedString491()},
             new ()
                 {Dqc  = typeof(FieldAccessItem).GetMethod
                      (StringTable.CachedString492()),
                  DqC = typeof (FieldAccessItem),
-                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqu,
+                 DqD = MenuIcons.IconCatalog.cqu,
                  Dqd = StringTable.CachedString493()},
             new ()
                 {Dqc  = typeof(OperatorItem).GetMethod
                      (StringTable.CachedString494()),
                  DqC = typeof (OperatorItem),
-                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqv,
+                 DqD = MenuIcons.IconCatalog.cqv,
                  Dqd  = StringTable.CachedString495()},
             new ()
                 {Dqc  = typeof(IndexerItem).GetMethod
                      (StringTable.CachedString496()),
                  DqC = typeof (IndexerItem),
-                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqW,
+                 DqD = MenuIcons.IconCatalog.cqW,
                  Dqd = StringTable.CachedString497()},
             new ()
-                {Dqc  = typeof(x332be39b95958ac0.CommandHost).GetMethod
+                {Dqc  = typeof(JsonSerialization.CommandHost).GetMethod
                      (StringTable.CachedString498()),
                  DqC = typeof (ExtensionItem),
-                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqT,
+                 DqD = MenuIcons.IconCatalog.cqT,
                  Dqd = StringTable.CachedString499()},
             new ()
-                {Dqc  = typeof(x332be39b95958ac0.CommandHost).GetMethod
+                {Dqc  = typeof(JsonSerialization.CommandHost).GetMethod
                      (StringTable.CachedString500()),
                  DqC = typeof (ConversionItem),
-                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqy,
+                 DqD = MenuIcons.IconCatalog.cqy,
                  Dqd = StringTable.CachedString501()},
             new ()
                 {Dqc  = null,
                  DqC = typeof (NamespaceItem),
-                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqS,
+                 DqD = MenuIcons.IconCatalog.cqS,
                  Dqd = StringTable.CachedString502()},
             new ()
                 {Dqc  = null,
                  DqC = typeof (ParameterItem),
-                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqJ,
+                 DqD = MenuIcons.IconCatalog.cqJ,
                  Dqd = StringTable.CachedString503()},
             new ()
                 {Dqc  = null,
                  DqC = typeof (ReturnItem),
-                 DqD = xe0ffc7d04fc3c262.IconCatalog.cql,
+                 DqD = MenuIcons.IconCatalog.cql,
                  Dqd = StringTable.CachedString504()},
             new ()
                 {Dqc  = null,
                  DqC = typeof (DestructorItem),
-                 DqD = xe0ffc7d04fc3c262.IconCatalog.cRB,
+                 DqD = MenuIcons.IconCatalog.cRB,
                  Dqd = StringTable.CachedString505()},
             new ()
                 {Dqc  = null,
                  DqC = typeof (AttributeItem),
-                 DqD = xe0ffc7d04fc3c262.IconCatalog.cRC,
+                 DqD = MenuIcons.IconCatalog.cRC,
                  Dqd = StringTable.CachedString506()},
             new ()
                 {Dqc  = null,
                  DqC = typeof (EnumItem),
-                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqp,
+                 DqD = MenuIcons.IconCatalog.cqp,
                  Dqd = StringTable.CachedString507()},
             new ()
                 {Dqc  = typeof(LambdaItem).GetMethod
                      (StringTable.CachedString508()),
                  DqC = typeof (LambdaItem),
-                 DqD = xe0ffc7d04fc3c262.IconCatalog.cqq,
+                 DqD = MenuIcons.IconCatalog.cqq,
                  Dqd = StringTable.CachedString509()}
         };
     }

@@ -5,7 +5,7 @@ namespace App.Bounds
         /// <summary>
         /// This property carries the key attribute, unlike the exposed attribute used elsewhere.
         /// </summary>
-        [x5103e3473ab4d3a4.KeyAttribute]
+        [PropertyTags.KeyAttribute]
         double Limit
         {
             get;

@@ -4,21 +4,21 @@ namespace App.Constraints
     {
         private Label2 label;
 
-        [x5103e3473ab4d3a4.Exposed]
+        [PropertyTags.Exposed]
         public virtual double Amount
         {
             get { return amount; }
             set { amount = value; }
         }
 
-        [x5103e3473ab4d3a4.Bindable]
+        [PropertyTags.Bindable]
         public virtual Geometry.Vector3 Start
         {
             get { return start; }
             set { start = value; }
         }
 
-        [x5103e3473ab4d3a4.Bindable]
+        [PropertyTags.Bindable]
         public virtual Geometry.Vector3 End
         {
             get { return end; }

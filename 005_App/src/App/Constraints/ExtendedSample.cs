@@ -14,14 +14,14 @@ namespace App.Constraints
         /// Min and Origin are marked Child, Max and Extent Parent; the two pairs follow the same
         /// attribute pattern.
         /// </summary>
-        [x5103e3473ab4d3a4.Child]
+        [PropertyTags.Child]
         public virtual Geometry.Vector3 Min
         {
             get { return min; }
             set { min = value; }
         }
 
-        [x5103e3473ab4d3a4.Parent]
+        [PropertyTags.Parent]
         public virtual Geometry.Vector3 Max
         {
             get { return max; }
@@ -34,14 +34,14 @@ namespace App.Constraints
             set { step = value; }
         }
 
-        [x5103e3473ab4d3a4.Child]
+        [PropertyTags.Child]
         public virtual Geometry.Vector3 Origin
         {
             get { return origin; }
             set { origin = value; }
         }
 
-        [x5103e3473ab4d3a4.Parent]
+        [PropertyTags.Parent]
         public virtual Geometry.Vector3 Extent
         {
             get { return extent; }

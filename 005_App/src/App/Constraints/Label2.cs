@@ -19,7 +19,7 @@ namespace App.Constraints
             set { format = value; }
         }
 
-        [x5103e3473ab4d3a4.Input]
+        [PropertyTags.Input]
         public virtual int Length
         {
             get { return length; }

@@ -32,7 +32,7 @@ namespace App.Constraints
             set { visible = value; }
         }
 
-        [x5103e3473ab4d3a4.Input]
+        [PropertyTags.Input]
         public virtual Geometry.Vector3 Anchor
         {
             get { return anchor; }

@@ -4,7 +4,7 @@ namespace App.Constraints
     {
         private Label2 caption;
 
-        [x5103e3473ab4d3a4.Order]
+        [PropertyTags.Order]
         public virtual double Scale
         {
             get { return scale; }

@@ -27,7 +27,7 @@ namespace App.Constraints
         /// Count is stored on its own and is not updated when Pairs changes, so the two can drift
         /// apart.
         /// </summary>
-        [x5103e3473ab4d3a4.Input]
+        [PropertyTags.Input]
         public virtual int Count
         {
             get { return count; }

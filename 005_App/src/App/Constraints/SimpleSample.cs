@@ -4,7 +4,7 @@ namespace App.Constraints
     {
         private Label2 tag;
 
-        [x5103e3473ab4d3a4.Bindable]
+        [PropertyTags.Bindable]
         public virtual double Ratio
         {
             get { return ratio; }

@@ -34,28 +34,28 @@ namespace App.Constraints
         /// <summary>
         /// Start and Finish are both marked Child, while Lower and Upper are both marked Parent.
         /// </summary>
-        [x5103e3473ab4d3a4.Child]
+        [PropertyTags.Child]
         public virtual Geometry.Vector3 Start
         {
             get { return start; }
             set { start = value; }
         }
 
-        [x5103e3473ab4d3a4.Child]
+        [PropertyTags.Child]
         public virtual Geometry.Vector3 Finish
         {
             get { return finish; }
             set { finish = value; }
         }
 
-        [x5103e3473ab4d3a4.Parent]
+        [PropertyTags.Parent]
         public virtual Geometry.Vector3 Lower
         {
             get { return lower; }
             set { lower = value; }
         }
 
-        [x5103e3473ab4d3a4.Parent]
+        [PropertyTags.Parent]
         public virtual Geometry.Vector3 Upper
         {
             get { return upper; }

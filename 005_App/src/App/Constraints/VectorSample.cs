@@ -8,14 +8,14 @@ namespace App.Constraints
         /// Lower carries the Child attribute and Upper the Parent attribute; swapping the two
         /// values also swaps the roles those attributes give them.
         /// </summary>
-        [x5103e3473ab4d3a4.Child]
+        [PropertyTags.Child]
         public virtual Geometry.Vector3 Lower
         {
             get { return lower; }
             set { lower = value; }
         }
 
-        [x5103e3473ab4d3a4.Parent]
+        [PropertyTags.Parent]
         public virtual Geometry.Vector3 Upper
         {
             get { return upper; }

@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Shapes;
 
-using xcab743cb8dda0bb6;
+using ViewTextHelpers;
 using x24566c21d4b81933;
 
 using App.FormHelpers;

@@ -3,7 +3,7 @@ namespace App.Entries
     using System.Diagnostics;
     using App.Bounds;
     using Core;
-    using x5103e3473ab4d3a4;
+    using PropertyTags;
     using x4601eddca92b1660;
     
     public class Entry : RecordBase, IIdentified, IProperties, IDescribable

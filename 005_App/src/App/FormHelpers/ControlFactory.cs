@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using x24566c21d4b81933;
-using xcab743cb8dda0bb6;
+using ViewTextHelpers;
 using AssemblyHooks;
 using Families;
 using App.Strings;

@@ -5,7 +5,7 @@ namespace App.Geometry
         /// <summary>
         /// This property carries the exposed attribute, which the other bounds here do not.
         /// </summary>
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         double MinX
         {
             get;

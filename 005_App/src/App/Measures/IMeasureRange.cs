@@ -6,12 +6,12 @@ namespace App.Measures
         /// Both bounds are read-only through this interface, so values are set by the implementing
         /// type.
         /// </summary>
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         double Minimum
         {
             get;
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         double Maximum
         {
             get;

@@ -7,7 +7,7 @@ using Analytics2;
 using Documents;
 using FileRecords;
 using x18b87fabaa3b95f4;
-using x332be39b95958ac0;
+using JsonSerialization;
 
 namespace App.Menus
 {

@@ -2,7 +2,7 @@ using App.Bounds;
 using Comparison;
 using Core;
 using Geometry;
-using x5103e3473ab4d3a4;
+using PropertyTags;
 
 namespace App.Models
 {

@@ -3,7 +3,7 @@ using Core;
 using Geometry;
 using App.Bounds;
 using x1fdc9f931fe6afce;
-using x5103e3473ab4d3a4;
+using PropertyTags;
 
 namespace App.Models
 {

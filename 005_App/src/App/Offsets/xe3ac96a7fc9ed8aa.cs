@@ -10,7 +10,7 @@ namespace App.Offsets
         /// <summary>
         /// Only OffsetX and OffsetY carry the exposed attribute.
         /// </summary>
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         double OffsetX
         {
             get;
@@ -21,7 +21,7 @@ namespace App.Offsets
             get;
             set;
         }
-        [x5103e3473ab4d3a4.ExposedAttribute]
+        [PropertyTags.ExposedAttribute]
         double OffsetY
         {
             get;

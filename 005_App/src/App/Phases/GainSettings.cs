@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Core;
 using Geometry;
-using x5103e3473ab4d3a4;
+using PropertyTags;
 
 namespace App.Phases
 {

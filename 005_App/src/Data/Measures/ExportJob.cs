@@ -45,7 +45,7 @@ namespace Data.Measures
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private double timeout = 0;
 		
-		[x5103e3473ab4d3a4.Monitored]
+		[PropertyTags.Monitored]
 		public virtual double Timeout
 		{
 			get

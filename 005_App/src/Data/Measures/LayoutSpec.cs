@@ -44,7 +44,7 @@ namespace Data.Measures
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private double spacing = 0;
 		
-		[x5103e3473ab4d3a4.Monitored]
+		[PropertyTags.Monitored]
 		public virtual double Spacing
 		{
 			get

@@ -1,6 +1,6 @@
 using System.Diagnostics;
 using Core;
-using x5103e3473ab4d3a4;
+using PropertyTags;
 
 namespace Data.Measures;
 

@@ -46,7 +46,7 @@ namespace Data.Measures
 		/// <summary>
 		/// Stored without validation; the attribute marks it for outside handling only.
 		/// </summary>
-		[x5103e3473ab4d3a4.Monitored]
+		[PropertyTags.Monitored]
 		public virtual double Amplitude
 		{
 			get
@@ -65,7 +65,7 @@ namespace Data.Measures
 		/// <summary>
 		/// Zero is the default and means no shift until set.
 		/// </summary>
-		[x5103e3473ab4d3a4.Display]
+		[PropertyTags.Display]
 		public virtual double Offset
 		{
 			get
@@ -84,7 +84,7 @@ namespace Data.Measures
 		/// <summary>
 		/// Zero frequency is accepted as is.
 		/// </summary>
-		[x5103e3473ab4d3a4.Input]
+		[PropertyTags.Input]
 		public virtual double Frequency
 		{
 			get

@@ -47,7 +47,7 @@ namespace Data.Measures
 		/// Opacity defaults to zero, which leaves a new style fully transparent if read as a
 		/// fraction; no clamp to any range is applied.
 		/// </summary>
-		[x5103e3473ab4d3a4.Monitored]
+		[PropertyTags.Monitored]
 		public virtual double Opacity
 		{
 			get

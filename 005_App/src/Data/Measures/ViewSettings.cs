@@ -46,7 +46,7 @@ namespace Data.Measures
 		/// <summary>
 		/// Zero tolerance is the default and is not raised to any minimum.
 		/// </summary>
-		[x5103e3473ab4d3a4.Monitored]
+		[PropertyTags.Monitored]
 		public virtual double Tolerance
 		{
 			get

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using Core;
 using Data.Items;
 using Options;
-using x5103e3473ab4d3a4;
+using PropertyTags;
 using xf21e3c166a23d2d0;
 
 namespace Data.Records;

@@ -48,7 +48,7 @@ namespace DataModels.Core
 		/// The setter only stores the value and raises no change event itself; any tracking implied
 		/// by the attribute happens outside this class.
 		/// </summary>
-		[x5103e3473ab4d3a4.Monitored]
+		[PropertyTags.Monitored]
 		public virtual double Weight
 		{
 			get
@@ -85,7 +85,7 @@ namespace DataModels.Core
 		/// <summary>
 		/// No range check is made, so zero, negative and NaN are all kept as given.
 		/// </summary>
-		[x5103e3473ab4d3a4.Input]
+		[PropertyTags.Input]
 		public virtual double Ratio
 		{
 			get

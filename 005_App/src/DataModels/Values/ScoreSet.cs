@@ -29,7 +29,7 @@ namespace DataModels.Values
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private double minimum = 0;
 		
-		[x5103e3473ab4d3a4.Display]
+		[PropertyTags.Display]
 		public virtual double Minimum
 		{
 			get
@@ -45,7 +45,7 @@ namespace DataModels.Values
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private double maximum = 0;
 		
-		[x5103e3473ab4d3a4.Display]
+		[PropertyTags.Display]
 		public virtual double Maximum
 		{
 			get
@@ -64,7 +64,7 @@ namespace DataModels.Values
 		/// <summary>
 		/// All start at zero, so a fresh set reads as minimum, maximum and average of 0.
 		/// </summary>
-		[x5103e3473ab4d3a4.Display]
+		[PropertyTags.Display]
 		public virtual double Average
 		{
 			get

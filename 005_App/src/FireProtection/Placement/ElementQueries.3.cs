@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using App.Strings;
-using xcab743cb8dda0bb6;
+using ViewTextHelpers;
 using AssemblyHooks;
 using CollectionModels;
 using CurveGeometry;

@@ -5,7 +5,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using App.Scheduling;
 using App.Strings;
-using xcab743cb8dda0bb6;
+using ViewTextHelpers;
 using App.Tags;
 using AssemblyHooks;
 using Categories;

@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using App.Lookups;
-using x44c5cb90bf355eb0;
+using CriteriaFilters;
 using App.Options;
 using App.Queries;
 using App.Scheduling;

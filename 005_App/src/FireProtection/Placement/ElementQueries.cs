@@ -5,7 +5,7 @@ using App.Queries;
 using ElementSelectionWindow2 = ElementSelection.SelectionWindow;
 using App.Scheduling;
 using App.Strings;
-using xcab743cb8dda0bb6;
+using ViewTextHelpers;
 using AssemblyHooks;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;

@@ -12,7 +12,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using xcab743cb8dda0bb6;
+using ViewTextHelpers;
 
 namespace App.Ribbon.Browser
 {

@@ -10,7 +10,7 @@ using Families;
 using Items;
 using RevitToolsCore;
 using x24566c21d4b81933;
-using x44c5cb90bf355eb0;
+using CriteriaFilters;
 
 namespace App.Ribbon.Browser
 {

@@ -12,7 +12,7 @@ using App.Lookups;
 using LinkSelection;
 using App.Scheduling;
 using App.FormHelpers;
-using xcab743cb8dda0bb6;
+using ViewTextHelpers;
 using xd37a30eb5a5d0b57;
 
 namespace App.Ribbon.Browser
