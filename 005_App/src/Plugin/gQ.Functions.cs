@@ -10,7 +10,7 @@ namespace Plugin
     /// Plugin descriptor whose fields are set once in the constructor; the protected setters just
     /// write the backing fields.
     /// </summary>
-    public class CachePlugin : PluginModel.ah
+    public class CachePlugin : PluginModel.PluginBase
     {
         Guid id;
         string name;

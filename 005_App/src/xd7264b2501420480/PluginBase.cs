@@ -9,14 +9,14 @@ using Documents;
 
 namespace PluginModel
 {
-    public abstract class ah
+    public abstract class PluginBase
     {
         /// <summary>
         /// Runs once, before the first plug-in is created: the registry reads its cache, builds the
         /// menu entries the plug-ins list and runs the configured plug-in methods (as 003's
         /// ComponentBase does with PluginManager.Refresh).
         /// </summary>
-        static ah() => App.ActivityReport.Registry.Refresh();
+        static PluginBase() => App.ActivityReport.Registry.Refresh();
 
         protected Bitmap icon;
 
