@@ -45,15 +45,15 @@ namespace CurveIntersections
         {
             if (reset)
             {
-                item.DPz.Dbm = 0;
-                item.DPz.Dbp = new HashSet<Fragment>();
-                item.DPz.DbP = new HashSet<IMaterialProperties>();
+                item.DPz.Collisions = 0;
+                item.DPz.CollidingPlacements = new HashSet<Fragment>();
+                item.DPz.CollidingElements = new HashSet<IMaterialProperties>();
             }
             if (item.DPy == null)
             {
                 item.Dpa.ForEach(child => PropagateCost(child, others, mode, true));
-                item.DPz.Dbm += item.Dpa.Sum(child => child.DPz.Dbm);
-                item.DPz.DbP = new HashSet<IMaterialProperties>(item.Dpa.SelectMany(child => child.DPz.DbP));
+                item.DPz.Collisions += item.Dpa.Sum(child => child.DPz.Collisions);
+                item.DPz.CollidingElements = new HashSet<IMaterialProperties>(item.Dpa.SelectMany(child => child.DPz.CollidingElements));
                 return;
             }
             foreach (var other in others)
@@ -67,21 +67,21 @@ namespace CurveIntersections
                 if (ReferenceEquals(other.DPy, item.DPy)) continue;
                 if (item.DpA?.Dbf == null || other.DpA?.Dbf == null) continue;
                 if (!GeometryExtensions.Intersects(item.DpA.Dbf, other.DpA.Dbf, 1e-06)) continue;
-                item.DPz.Dbm += 1;
-                item.DPz.Dbp.Add(other);
-                item.DPz.DbP.Add(other.DPy);
+                item.DPz.Collisions += 1;
+                item.DPz.CollidingPlacements.Add(other);
+                item.DPz.CollidingElements.Add(other.DPy);
             }
         }
 
         /// <summary>The bars of a placement: its primary cost (computed when -1 is given), the other two costs and its load.</summary>
-        public static hS ToMetrics(Fragment item, double primary)
+        public static ReplacementBars ToMetrics(Fragment item, double primary)
         {
-            return new hS
+            return new ReplacementBars
             {
                 Dbx = primary == -1.0 ? ComputeCost(item, Tolerance.pT) : primary,
                 DbY = ComputeCost(item, Tolerance.pU),
                 Dbz = ComputeCost(item, Tolerance.pt),
-                Dby = item.DPz.Dbm,
+                Dby = item.DPz.Collisions,
                 DbZ = item.DPz.DbN,
             };
         }
@@ -90,8 +90,8 @@ namespace CurveIntersections
         {
             return new FragmentSnapshot
             {
-                Values = items.Select(item => item.DPz.Dbm).ToArray(),
-                Sets = items.Select(item => new HashSet<IMaterialProperties>(item.DPz.DbP)).ToArray(),
+                Values = items.Select(item => item.DPz.Collisions).ToArray(),
+                Sets = items.Select(item => new HashSet<IMaterialProperties>(item.DPz.CollidingElements)).ToArray(),
             };
         }
 
@@ -102,13 +102,13 @@ namespace CurveIntersections
         public static double ComputeCost(Fragment item, Tolerance kind)
         {
             var state = item.DPz;
-            double cost = kind == Tolerance.pt ? state.Dbm + state.DbM : state.Dbm + state.DbM + state.Dbl + state.DbL + state.DbN;
+            double cost = kind == Tolerance.pt ? state.Collisions + state.LeaderLength : state.Collisions + state.LeaderLength + state.Dbl + state.DbL + state.DbN;
             if (item.DPy == null) cost += item.Dpa.Sum(child => ComputeCost(child, kind));
             return cost;
         }
 
         /// <summary>The cost of a solution: the collisions of its placements.</summary>
-        public static double ComputeCost(List<Fragment> items) => items.Sum(item => item.DPz.Dbm);
+        public static double ComputeCost(List<Fragment> items) => items.Sum(item => item.DPz.Collisions);
 
         /// <summary>The secondary measure of a placement: its leader length.</summary>
         public static double LeaderLength(Fragment item) => item.DpA?.Dbh == null ? 0.0 : GeometryExtensions.VectorLength(item.DpA.Dbh);
@@ -138,9 +138,9 @@ namespace CurveIntersections
         public static void PlaceAmong(List<Fragment> all, Fragment item, CurveKind mode)
         {
             var members = new HashSet<Fragment>(all);
-            var touched = all.Where(other => other.DPz.Dbp.Any(related => ReferenceEquals(related, item) || !members.Contains(related))).ToList();
+            var touched = all.Where(other => other.DPz.CollidingPlacements.Any(related => ReferenceEquals(related, item) || !members.Contains(related))).ToList();
             RouteKernel.PropagateCost(item, all, mode, true);
-            foreach (var other in touched.Concat(item.DPz.Dbp).Distinct().ToList())
+            foreach (var other in touched.Concat(item.DPz.CollidingPlacements).Distinct().ToList())
             {
                 if (!ReferenceEquals(other, item)) RouteKernel.PropagateCost(other, all, mode, true);
             }
@@ -151,8 +151,8 @@ namespace CurveIntersections
         {
             for (int i = 0; i < items.Count && i < snapshot.Values.Length; i++)
             {
-                items[i].DPz.Dbm = snapshot.Values[i];
-                items[i].DPz.DbP = new HashSet<IMaterialProperties>(snapshot.Sets[i]);
+                items[i].DPz.Collisions = snapshot.Values[i];
+                items[i].DPz.CollidingElements = new HashSet<IMaterialProperties>(snapshot.Sets[i]);
             }
         }
 
@@ -176,7 +176,7 @@ namespace CurveIntersections
         /// <summary>Brings a moved placement's measures up to date: its leader length; with others given, its collisions too.</summary>
         public static void RefreshMeasures(Fragment item, SolverConfig network, SearchContext context, List<Fragment> others, List<Fragment> fixedItems)
         {
-            item.DPz.DbM = RouteKernel.LeaderLength(item);
+            item.DPz.LeaderLength = RouteKernel.LeaderLength(item);
             if (others == null) return;
             var all = fixedItems == null ? others : others.Concat(fixedItems).ToList();
             RouteKernel.PropagateCost(item, all, context.SearchOptions.Mode, true);

@@ -79,8 +79,8 @@ namespace CurveIntersections
             // 1.
             ResetCovers(rowCovered, colCovered, m, n);
             // m*n entries is enough room for any alternating path.
-            var path = new hp[m * n];
-            hp startZero = null;
+            var path = new MatrixCell[m * n];
+            MatrixCell startZero = null;
             int step = 1;
             while (step != -1)
             {
@@ -132,18 +132,18 @@ namespace CurveIntersections
             if (colCount == rows) return -1; else return 2;
         }
 
-        public static int FindPrimeZeros(double[,] costs, byte[,] markers, bool[] rowCovered, bool[] colCovered, int cols, int rows, ref hp startZero)
+        public static int FindPrimeZeros(double[,] costs, byte[,] markers, bool[] rowCovered, bool[] colCovered, int cols, int rows, ref MatrixCell startZero)
         {
             while (true)
             {
                 var zero = FindUncoveredZero(costs, rowCovered, colCovered, cols, rows);
                 // With no uncovered zero left, the matrix must be adjusted (step 4) to create one.
-                if (zero.DbS == -1) return 4;
-                markers[zero.DbS, zero.Dbs] = 2;
-                int starColumn = FindStarInRow(markers, cols, zero.DbS);
+                if (zero.Row == -1) return 4;
+                markers[zero.Row, zero.Column] = 2;
+                int starColumn = FindStarInRow(markers, cols, zero.Row);
                 if (starColumn != -1)
                 {
-                    rowCovered[zero.DbS] = true;
+                    rowCovered[zero.Row] = true;
                     colCovered[starColumn] = false;
                 }
                 else
@@ -155,7 +155,7 @@ namespace CurveIntersections
             }
         }
 
-        public static int AugmentPath(byte[,] markers, bool[] rowCovered, bool[] colCovered, int cols, int rows, hp[] path, hp startZero)
+        public static int AugmentPath(byte[,] markers, bool[] rowCovered, bool[] colCovered, int cols, int rows, MatrixCell[] path, MatrixCell startZero)
         {
             int count = 0;
             path[0] = startZero;
@@ -163,11 +163,11 @@ namespace CurveIntersections
             {
                 // The path alternates between the starred zero in the prime's column and the
                 // primed zero in that star's row, until a column has no star.
-                int row = FindStarInColumn(markers, rows, path[count].Dbs);
+                int row = FindStarInColumn(markers, rows, path[count].Column);
                 if (row == -1) break;
-                count++; path[count] = new hp() { DbS = row, Dbs = path[count - 1].Dbs };
-                int col = FindPrimeInRow(markers, cols, path[count].DbS);
-                count++; path[count] = new hp() { DbS = path[count - 1].DbS, Dbs = col };
+                count++; path[count] = new MatrixCell() { Row = row, Column = path[count - 1].Column };
+                int col = FindPrimeInRow(markers, cols, path[count].Row);
+                count++; path[count] = new MatrixCell() { Row = path[count - 1].Row, Column = col };
             }
             // Along the path, stars are unstarred and primes are starred. This gives one more star
             // than before.
@@ -243,26 +243,26 @@ namespace CurveIntersections
             return -1;
         }
 
-        public static hp FindUncoveredZero(double[,] costs, bool[] rowCovered, bool[] colCovered, int cols, int rows)
+        public static MatrixCell FindUncoveredZero(double[,] costs, bool[] rowCovered, bool[] colCovered, int cols, int rows)
         {
             for (int row = 0; row < rows; row++)
             {
                 for (int col = 0; col < cols; col++)
                 {
-                    if (costs[row, col] == 0.0 && !rowCovered[row] && !colCovered[col]) return new hp() { DbS = row, Dbs = col };
+                    if (costs[row, col] == 0.0 && !rowCovered[row] && !colCovered[col]) return new MatrixCell() { Row = row, Column = col };
                 }
             }
-            return new hp() { DbS = -1, Dbs = -1 };
+            return new MatrixCell() { Row = -1, Column = -1 };
         }
 
-        public static void FlipAugmentingPath(byte[,] markers, hp[] path, int length)
+        public static void FlipAugmentingPath(byte[,] markers, MatrixCell[] path, int length)
         {
             for (int z = 0; z < length; z++)
             {
-                switch (markers[path[z].DbS, path[z].Dbs])
+                switch (markers[path[z].Row, path[z].Column])
                 {
-                    case 1: markers[path[z].DbS, path[z].Dbs] = 0; break;
-                    case 2: markers[path[z].DbS, path[z].Dbs] = 1; break;
+                    case 1: markers[path[z].Row, path[z].Column] = 0; break;
+                    case 2: markers[path[z].Row, path[z].Column] = 1; break;
                 }
             }
         }
@@ -510,7 +510,7 @@ namespace CurveIntersections
         /// placement goes over Dby + DbZ. For example, with Dby = 2 and DbZ = 1, a load of 3 passes
         /// and a load of 3.1 fails.
         /// </summary>
-        public static bool IsFeasibleReplacement(this Fragment candidate, int index, List<Fragment> items, List<Fragment> fixedItems, hS limits, CurveKind mode) {
+        public static bool IsFeasibleReplacement(this Fragment candidate, int index, List<Fragment> items, List<Fragment> fixedItems, ReplacementBars limits, CurveKind mode) {
             if (RouteKernel.ComputeCost(candidate, Tolerance.pt) > limits.Dbz) return false;
             // Every item is cloned, so the trial placement below does not change the live items or
             // their state.
@@ -526,7 +526,7 @@ namespace CurveIntersections
             // Recomputes the clone's state against all the other clones and the cloned fixed
             // items.
             LoopHelper.PlaceAmong(all, clone, mode);
-            var load = clone.DPz.Dbm + clone.DPz.DbN;
+            var load = clone.DPz.Collisions + clone.DPz.DbN;
             var limit = limits.Dby + limits.DbZ;
             return !(load > limit);
         }
@@ -537,14 +537,14 @@ namespace CurveIntersections
         public static Fragment CloneItem(this Fragment item) {
             if (item == null) return null;
             var copy = Cloner.ShallowClone(item);
-            copy.DPz = new ho{ Dbm = item.DPz.Dbm, DbM = item.DPz.DbM, Dbl = item.DPz.Dbl, DbL = item.DPz.DbL, DbN = item.DPz.DbN, Dbp = new HashSet<Fragment>(item.DPz.Dbp), DbP = new HashSet<IMaterialProperties>(item.DPz.DbP), Dbo = new HashSet<CurveInfo>(item.DPz.Dbo), DbO = new HashSet<CurveInfo>(item.DPz.DbO), Dbn = new HashSet<CurveInfo>(item.DPz.Dbn) };
+            copy.DPz = new PlacementState{ Collisions = item.DPz.Collisions, LeaderLength = item.DPz.LeaderLength, Dbl = item.DPz.Dbl, DbL = item.DPz.DbL, DbN = item.DPz.DbN, CollidingPlacements = new HashSet<Fragment>(item.DPz.CollidingPlacements), CollidingElements = new HashSet<IMaterialProperties>(item.DPz.CollidingElements), Dbo = new HashSet<CurveInfo>(item.DPz.Dbo), DbO = new HashSet<CurveInfo>(item.DPz.DbO), Dbn = new HashSet<CurveInfo>(item.DPz.Dbn) };
             return copy;
         }
 
         /// <summary>
         /// An item counts as empty only when all five state values are exactly 0.0.
         /// </summary>
-        public static bool IsEmptyState(this Fragment item) { return (item.DPz.DbL == 0.0) && (item.DPz.Dbl == 0.0) && (item.DPz.DbM == 0.0) && (item.DPz.Dbm == 0.0) && (item.DPz.DbN == 0.0); }
+        public static bool IsEmptyState(this Fragment item) { return (item.DPz.DbL == 0.0) && (item.DPz.Dbl == 0.0) && (item.DPz.LeaderLength == 0.0) && (item.DPz.Collisions == 0.0) && (item.DPz.DbN == 0.0); }
 
         /// <summary>
         /// Repeatedly moves each eligible item halfway back along its Dbh vector. Each step is kept

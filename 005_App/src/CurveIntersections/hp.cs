@@ -1,11 +1,11 @@
-// A cell of the assignment solver's cost matrix (RoutePlanner): row DbS and column Dbs; (-1, -1)
+// A cell of the assignment solver's cost matrix (RoutePlanner): row Row and column Column; (-1, -1)
 // when no cell is found.
 namespace CurveIntersections
 {
-    public class hp
+    public class MatrixCell
     {
-        public int DbS;
+        public int Row;
 
-        public int Dbs;
+        public int Column;
     }
 }

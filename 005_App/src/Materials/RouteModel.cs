@@ -20,7 +20,7 @@ namespace Materials
         /// <summary>The element the placement belongs to; null for a group of sub-placements.</summary>
         public virtual IMaterialProperties DPy { get; set; }
 
-        public virtual ho DPz { get; set; } = new ho();
+        public virtual PlacementState DPz { get; set; } = new PlacementState();
     }
 
     /// <summary>An intersection placement; dgE is carried over to the alternative that replaces it.</summary>
@@ -51,15 +51,15 @@ namespace Materials
     }
 
     /// <summary>
-    /// The state of a placement: five measures (Dbm: the collisions found by the relaxation, DbM:
+    /// The state of a placement: five measures (Collisions: the collisions found by the relaxation, LeaderLength:
     /// the leader length, then three measures its maker sets) and the placements, elements and
     /// curves it collides with.
     /// </summary>
-    public class ho
+    public class PlacementState
     {
-        public virtual double Dbm { get; set; }
+        public virtual double Collisions { get; set; }
 
-        public virtual double DbM { get; set; }
+        public virtual double LeaderLength { get; set; }
 
         public virtual double Dbl { get; set; }
 
@@ -67,9 +67,9 @@ namespace Materials
 
         public virtual double DbN { get; set; }
 
-        public virtual HashSet<Fragment> Dbp { get; set; } = new HashSet<Fragment>();
+        public virtual HashSet<Fragment> CollidingPlacements { get; set; } = new HashSet<Fragment>();
 
-        public virtual HashSet<IMaterialProperties> DbP { get; set; } = new HashSet<IMaterialProperties>();
+        public virtual HashSet<IMaterialProperties> CollidingElements { get; set; } = new HashSet<IMaterialProperties>();
 
         public virtual HashSet<CurveInfo> Dbo { get; set; } = new HashSet<CurveInfo>();
 
@@ -82,7 +82,7 @@ namespace Materials
     /// The bars a replacement must meet: the three costs of the current placement (Dbx, DbY, Dbz)
     /// and its load (Dby collisions, DbZ the fifth measure).
     /// </summary>
-    public class hS
+    public class ReplacementBars
     {
         public virtual double Dbx { get; set; }
 
