@@ -29,7 +29,7 @@ namespace AssemblyHooks
         public static void LogListened(LogEventArgs e) => Diag.Log(e?.Djv);
 
         /// <summary>Logs a progress stage.</summary>
-        public static void LogStage(RY stage) => Diag.Log(stage?.Djv);
+        public static void LogStage(ProgressStage stage) => Diag.Log(stage?.Djv);
 
         /// <summary>Hands every later message to <paramref name="listener"/> until unsubscribed.</summary>
         public static void Subscribe(EventHandler<LogEventArgs> listener)

@@ -279,7 +279,7 @@ namespace CurveIntersections
 
         public static void ReportStage(string message)
         {
-            AssemblyHooks.Logger.LogStage(new RY { Djv = message });
+            AssemblyHooks.Logger.LogStage(new ProgressStage { Djv = message });
         }
 
         /// <summary>

@@ -22,5 +22,5 @@ namespace Frames
     }
 
     /// <summary>A stage of a long run.</summary>
-    public class RY : LogEventArgs { }
+    public class ProgressStage : LogEventArgs { }
 }

@@ -13,7 +13,7 @@ namespace App.ActivityReport
     /// </summary>
     public abstract class AutoCompleteBase
     {
-        public event EventHandler<Nt> ItemSelected;
+        public event EventHandler<ItemSelectedArgs> ItemSelected;
         public event EventHandler Dismissed;
 
         public List<MenuEntry> Items { get; set; } = new List<MenuEntry>();
@@ -68,7 +68,7 @@ namespace App.ActivityReport
                 // Resolves Dqc from Dqe only once; the result is stored on the entry and reused
                 // for later picks.
                 if (entry.Dqc == null && !string.IsNullOrEmpty(entry.Dqe)) entry.Dqc = JsonSerialization.CommandHost.xd5a20b8422942c28(entry.Dqe);
-                ItemSelected?.Invoke(this, new Nt() { DQU = entry.DqC, DQu = entry.Dqc, DQV = position });
+                ItemSelected?.Invoke(this, new ItemSelectedArgs() { ItemType = entry.DqC, Path = entry.Dqc, Position = position });
             }
         }
 

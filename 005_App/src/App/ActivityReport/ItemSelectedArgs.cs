@@ -5,12 +5,12 @@ using Geometry;
 
 namespace App.ActivityReport
 {
-    public class Nt : EventArgs
+    public class ItemSelectedArgs : EventArgs
     {
-        public Type DQU { get; set; }
+        public Type ItemType { get; set; }
 
-        public string DQu { get; set; }
+        public string Path { get; set; }
 
-        public Point2 DQV { get; set; }
+        public Point2 Position { get; set; }
     }
 }
