@@ -45,31 +45,31 @@ namespace CurveIntersections
         {
             if (reset)
             {
-                item.DPz.Collisions = 0;
-                item.DPz.CollidingPlacements = new HashSet<Fragment>();
-                item.DPz.CollidingElements = new HashSet<IMaterialProperties>();
+                item.State.Collisions = 0;
+                item.State.CollidingPlacements = new HashSet<Fragment>();
+                item.State.CollidingElements = new HashSet<IMaterialProperties>();
             }
-            if (item.DPy == null)
+            if (item.Owner == null)
             {
-                item.Dpa.ForEach(child => PropagateCost(child, others, mode, true));
-                item.DPz.Collisions += item.Dpa.Sum(child => child.DPz.Collisions);
-                item.DPz.CollidingElements = new HashSet<IMaterialProperties>(item.Dpa.SelectMany(child => child.DPz.CollidingElements));
+                item.Parts.ForEach(child => PropagateCost(child, others, mode, true));
+                item.State.Collisions += item.Parts.Sum(child => child.State.Collisions);
+                item.State.CollidingElements = new HashSet<IMaterialProperties>(item.Parts.SelectMany(child => child.State.CollidingElements));
                 return;
             }
             foreach (var other in others)
             {
                 if (ReferenceEquals(other, item)) continue;
-                if (other.DPy == null)
+                if (other.Owner == null)
                 {
-                    PropagateCost(item, other.Dpa, mode, false);
+                    PropagateCost(item, other.Parts, mode, false);
                     continue;
                 }
-                if (ReferenceEquals(other.DPy, item.DPy)) continue;
-                if (item.DpA?.Dbf == null || other.DpA?.Dbf == null) continue;
-                if (!GeometryExtensions.Intersects(item.DpA.Dbf, other.DpA.Dbf, 1e-06)) continue;
-                item.DPz.Collisions += 1;
-                item.DPz.CollidingPlacements.Add(other);
-                item.DPz.CollidingElements.Add(other.DPy);
+                if (ReferenceEquals(other.Owner, item.Owner)) continue;
+                if (item.Shape?.BoundingBox == null || other.Shape?.BoundingBox == null) continue;
+                if (!GeometryExtensions.Intersects(item.Shape.BoundingBox, other.Shape.BoundingBox, 1e-06)) continue;
+                item.State.Collisions += 1;
+                item.State.CollidingPlacements.Add(other);
+                item.State.CollidingElements.Add(other.Owner);
             }
         }
 
@@ -81,8 +81,8 @@ namespace CurveIntersections
                 Dbx = primary == -1.0 ? ComputeCost(item, Tolerance.pT) : primary,
                 DbY = ComputeCost(item, Tolerance.pU),
                 Dbz = ComputeCost(item, Tolerance.pt),
-                Dby = item.DPz.Collisions,
-                DbZ = item.DPz.DbN,
+                Dby = item.State.Collisions,
+                DbZ = item.State.DbN,
             };
         }
 
@@ -90,8 +90,8 @@ namespace CurveIntersections
         {
             return new FragmentSnapshot
             {
-                Values = items.Select(item => item.DPz.Collisions).ToArray(),
-                Sets = items.Select(item => new HashSet<IMaterialProperties>(item.DPz.CollidingElements)).ToArray(),
+                Values = items.Select(item => item.State.Collisions).ToArray(),
+                Sets = items.Select(item => new HashSet<IMaterialProperties>(item.State.CollidingElements)).ToArray(),
             };
         }
 
@@ -101,17 +101,17 @@ namespace CurveIntersections
         /// </summary>
         public static double ComputeCost(Fragment item, Tolerance kind)
         {
-            var state = item.DPz;
+            var state = item.State;
             double cost = kind == Tolerance.pt ? state.Collisions + state.LeaderLength : state.Collisions + state.LeaderLength + state.Dbl + state.DbL + state.DbN;
-            if (item.DPy == null) cost += item.Dpa.Sum(child => ComputeCost(child, kind));
+            if (item.Owner == null) cost += item.Parts.Sum(child => ComputeCost(child, kind));
             return cost;
         }
 
         /// <summary>The cost of a solution: the collisions of its placements.</summary>
-        public static double ComputeCost(List<Fragment> items) => items.Sum(item => item.DPz.Collisions);
+        public static double ComputeCost(List<Fragment> items) => items.Sum(item => item.State.Collisions);
 
         /// <summary>The secondary measure of a placement: its leader length.</summary>
-        public static double LeaderLength(Fragment item) => item.DpA?.Dbh == null ? 0.0 : GeometryExtensions.VectorLength(item.DpA.Dbh);
+        public static double LeaderLength(Fragment item) => item.Shape?.Leader == null ? 0.0 : GeometryExtensions.VectorLength(item.Shape.Leader);
 
         /// <summary>The distance the tag type of the point set's display mode keeps from its element (0 when the set lists none).</summary>
         public static double TagClearance(ValueSet tagTypes, PointSet points)
@@ -138,9 +138,9 @@ namespace CurveIntersections
         public static void PlaceAmong(List<Fragment> all, Fragment item, CurveKind mode)
         {
             var members = new HashSet<Fragment>(all);
-            var touched = all.Where(other => other.DPz.CollidingPlacements.Any(related => ReferenceEquals(related, item) || !members.Contains(related))).ToList();
+            var touched = all.Where(other => other.State.CollidingPlacements.Any(related => ReferenceEquals(related, item) || !members.Contains(related))).ToList();
             RouteKernel.PropagateCost(item, all, mode, true);
-            foreach (var other in touched.Concat(item.DPz.CollidingPlacements).Distinct().ToList())
+            foreach (var other in touched.Concat(item.State.CollidingPlacements).Distinct().ToList())
             {
                 if (!ReferenceEquals(other, item)) RouteKernel.PropagateCost(other, all, mode, true);
             }
@@ -151,8 +151,8 @@ namespace CurveIntersections
         {
             for (int i = 0; i < items.Count && i < snapshot.Values.Length; i++)
             {
-                items[i].DPz.Collisions = snapshot.Values[i];
-                items[i].DPz.CollidingElements = new HashSet<IMaterialProperties>(snapshot.Sets[i]);
+                items[i].State.Collisions = snapshot.Values[i];
+                items[i].State.CollidingElements = new HashSet<IMaterialProperties>(snapshot.Sets[i]);
             }
         }
 
@@ -163,12 +163,12 @@ namespace CurveIntersections
         /// </summary>
         public static void MovePlacement(Fragment item, double span, Vector3 offset, List<Fragment> others, bool moveShape)
         {
-            if (span < 0 || item.DpA?.Dbh == null) return;
-            item.DpA.Dbh = item.DpA.Dbh + offset;
+            if (span < 0 || item.Shape?.Leader == null) return;
+            item.Shape.Leader = item.Shape.Leader + offset;
             if (moveShape)
             {
-                if (item.DpA.Dbf != null) item.DpA.Dbf = new BoundingVolume { Min = item.DpA.Dbf.Min + offset, Max = item.DpA.Dbf.Max + offset };
-                if (item.DpA.DbG != null) item.DpA.DbG = new Barrier { Points = item.DpA.DbG.Points.Select(point => point + offset).ToList() };
+                if (item.Shape.BoundingBox != null) item.Shape.BoundingBox = new BoundingVolume { Min = item.Shape.BoundingBox.Min + offset, Max = item.Shape.BoundingBox.Max + offset };
+                if (item.Shape.Outline != null) item.Shape.Outline = new Barrier { Points = item.Shape.Outline.Points.Select(point => point + offset).ToList() };
             }
             if (others != null) RouteKernel.PropagateCost(item, others, Runtime2.Instance.Search.SearchOptions.Mode, true);
         }
@@ -176,7 +176,7 @@ namespace CurveIntersections
         /// <summary>Brings a moved placement's measures up to date: its leader length; with others given, its collisions too.</summary>
         public static void RefreshMeasures(Fragment item, SolverConfig network, SearchContext context, List<Fragment> others, List<Fragment> fixedItems)
         {
-            item.DPz.LeaderLength = RouteKernel.LeaderLength(item);
+            item.State.LeaderLength = RouteKernel.LeaderLength(item);
             if (others == null) return;
             var all = fixedItems == null ? others : others.Concat(fixedItems).ToList();
             RouteKernel.PropagateCost(item, all, context.SearchOptions.Mode, true);

@@ -127,9 +127,9 @@ namespace CurveIntersections
             var result = new List<TItem>();
             foreach (var item in items)
             {
-                if ((item.DPK == null) || (item.DPk == null)) continue;
+                if ((item.DPK == null) || (item.Outline == null)) continue;
                 if (settings.Dpr) { result.Add(item); continue; }
-                var center = GeometryExtensions.x45c19322f7b9337e(item.DPk);
+                var center = GeometryExtensions.x45c19322f7b9337e(item.Outline);
                 if (settings.DpX.Any(barrier => xfd07f6fd77b3baa4.GG.x7e53b911ea532465(barrier, new List<Point2> { center }, settings.Dpu, true, 1e-06))) { result.Add(item); continue; }
                 bool inside = false;
                 foreach (var point in RouteKernel.xb811a54da4a31668(item))
@@ -182,8 +182,8 @@ namespace CurveIntersections
                 // Entries with any pair in display mode pS are never de-duplicated.
                 if (entry.DpN.x16197ba214b1935e.x87dccccff0a95cf8.Any(pair => pair.x15b61974b2707a7b == DisplayMode.pS)) continue;
                 var comparer = new DU(0.003);
-                var groups = entry.Dpm.Where(route => route.DpO?.DPk != null)
-                         .GroupBy(route => ShapeTransforms.x9859597853197476(route.DpO.DPk, settings.Dpu), comparer).ToList();
+                var groups = entry.Dpm.Where(route => route.DpO?.Outline != null)
+                         .GroupBy(route => ShapeTransforms.x9859597853197476(route.DpO.Outline, settings.Dpu), comparer).ToList();
                 foreach (var group in groups)
                 {
                     var ordered = group.ToList().OrderBy(route => GeometryExtensions.ProjectDistance(GeometryExtensions.x45c19322f7b9337e(route.dgm), origin, direction)).ToList();
@@ -241,7 +241,7 @@ namespace CurveIntersections
             {
                 // The loop goes backward so that RemoveAt does not shift items that are still to
                 // be checked.
-                for (int n = group.Count - 1; n >= 0; n--) { var item = group[n]; if (existing.Any(other => RouteKernel.xe1259f4f8a2e77fc(other, item.DpA.DbE))) group.RemoveAt(n); }
+                for (int n = group.Count - 1; n >= 0; n--) { var item = group[n]; if (existing.Any(other => RouteKernel.xe1259f4f8a2e77fc(other, item.Shape.DbE))) group.RemoveAt(n); }
             }
         }
     }

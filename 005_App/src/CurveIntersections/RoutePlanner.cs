@@ -417,10 +417,10 @@ namespace CurveIntersections
                                     if (isFastMode && IsEmptyState(current)) break;
                                 }
                                 // Alternatives are tried only when no ordinary option was
-                                // accepted, and only for intersections that have a DPy key.
-                                if ((!replaced) && (alternatives != null) && (current is Intersection intersection) && (intersection.DPy != null))
+                                // accepted, and only for intersections that have a Owner key.
+                                if ((!replaced) && (alternatives != null) && (current is Intersection intersection) && (intersection.Owner != null))
                                 {
-                                    alternatives.TryGetValue(intersection.DPy, out var candidates);
+                                    alternatives.TryGetValue(intersection.Owner, out var candidates);
                                     if (candidates == null) continue;
                                     foreach (var alternative in candidates)
                                     {
@@ -487,7 +487,7 @@ namespace CurveIntersections
                     snapshot = RouteKernel.ToSnapshot(items);
                     if (isFastMode && IsEmptyState(current)) break;
                 }
-                if ((!replaced) && (alternatives != null) && (current is Intersection intersection) && (intersection.DPy != null) && alternatives.TryGetValue(intersection.DPy, out var candidates) && candidates != null)
+                if ((!replaced) && (alternatives != null) && (current is Intersection intersection) && (intersection.Owner != null) && alternatives.TryGetValue(intersection.Owner, out var candidates) && candidates != null)
                 {
                     foreach (var alternative in candidates)
                     {
@@ -526,7 +526,7 @@ namespace CurveIntersections
             // Recomputes the clone's state against all the other clones and the cloned fixed
             // items.
             LoopHelper.PlaceAmong(all, clone, mode);
-            var load = clone.DPz.Collisions + clone.DPz.DbN;
+            var load = clone.State.Collisions + clone.State.DbN;
             var limit = limits.Dby + limits.DbZ;
             return !(load > limit);
         }
@@ -537,17 +537,17 @@ namespace CurveIntersections
         public static Fragment CloneItem(this Fragment item) {
             if (item == null) return null;
             var copy = Cloner.ShallowClone(item);
-            copy.DPz = new PlacementState{ Collisions = item.DPz.Collisions, LeaderLength = item.DPz.LeaderLength, Dbl = item.DPz.Dbl, DbL = item.DPz.DbL, DbN = item.DPz.DbN, CollidingPlacements = new HashSet<Fragment>(item.DPz.CollidingPlacements), CollidingElements = new HashSet<IMaterialProperties>(item.DPz.CollidingElements), Dbo = new HashSet<CurveInfo>(item.DPz.Dbo), DbO = new HashSet<CurveInfo>(item.DPz.DbO), Dbn = new HashSet<CurveInfo>(item.DPz.Dbn) };
+            copy.State = new PlacementState{ Collisions = item.State.Collisions, LeaderLength = item.State.LeaderLength, Dbl = item.State.Dbl, DbL = item.State.DbL, DbN = item.State.DbN, CollidingPlacements = new HashSet<Fragment>(item.State.CollidingPlacements), CollidingElements = new HashSet<IMaterialProperties>(item.State.CollidingElements), Dbo = new HashSet<CurveInfo>(item.State.Dbo), DbO = new HashSet<CurveInfo>(item.State.DbO), Dbn = new HashSet<CurveInfo>(item.State.Dbn) };
             return copy;
         }
 
         /// <summary>
         /// An item counts as empty only when all five state values are exactly 0.0.
         /// </summary>
-        public static bool IsEmptyState(this Fragment item) { return (item.DPz.DbL == 0.0) && (item.DPz.Dbl == 0.0) && (item.DPz.LeaderLength == 0.0) && (item.DPz.Collisions == 0.0) && (item.DPz.DbN == 0.0); }
+        public static bool IsEmptyState(this Fragment item) { return (item.State.DbL == 0.0) && (item.State.Dbl == 0.0) && (item.State.LeaderLength == 0.0) && (item.State.Collisions == 0.0) && (item.State.DbN == 0.0); }
 
         /// <summary>
-        /// Repeatedly moves each eligible item halfway back along its Dbh vector. Each step is kept
+        /// Repeatedly moves each eligible item halfway back along its Leader vector. Each step is kept
         /// only if the cost does not rise, the item does not leave its bounds, and it stays at
         /// least minDistance away. Otherwise the step is undone and refinement of that item stops.
         /// </summary>
@@ -557,16 +557,16 @@ namespace CurveIntersections
             var all = new List<Fragment>(items);
             foreach (var item in items)
             {
-                // Skips items without a Dbh vector and items that have sub-fragments.
-                if ((item?.DpA.Dbh == null) || Enumerable.Any(item.Dpa)) continue;
+                // Skips items without a Leader vector and items that have sub-fragments.
+                if ((item?.Shape.Leader == null) || Enumerable.Any(item.Parts)) continue;
                 var candidate = item as Candidate;
-                if (candidate?.DPy == null) continue;
-                var bounds = item.DPy?.Finish?.DPk;
+                if (candidate?.Owner == null) continue;
+                var bounds = item.Owner?.Finish?.Outline;
                 // Items that already fail the bounds test are left unchanged.
-                if ((bounds != null) && GeometryExtensions.BoxTouchesOutline(bounds, item.DpA.Dbf, 0.000001)) continue;
-                var sample = candidate.DPy as Sample;
+                if ((bounds != null) && GeometryExtensions.BoxTouchesOutline(bounds, item.Shape.BoundingBox, 0.000001)) continue;
+                var sample = candidate.Owner as Sample;
                 if (!labels.TryGetValue(sample, out var searchSettings)) continue;
-                var points = item.DPy.Texture.DpP.First();
+                var points = item.Owner.Texture.DpP.First();
                 double minDistance = RouteKernel.TagClearance(searchSettings.TagTypes, points);
                 // The minimum distance is at least twice the point's own size value.
                 minDistance = Math.Max(minDistance, points.DPD.TextSize * 2);
@@ -575,21 +575,21 @@ namespace CurveIntersections
                     // The step is half the vector's length in the reverse direction. A vector of
                     // length 4 gives a step of length 2, then 1, then 0.5, and so on until it
                     // drops below 1e-6.
-                    var offset = -GeometryExtensions.UnitVector(item.DpA.Dbh, 0.000001) * GeometryExtensions.VectorLength(item.DpA.Dbh) / 2.0;
+                    var offset = -GeometryExtensions.UnitVector(item.Shape.Leader, 0.000001) * GeometryExtensions.VectorLength(item.Shape.Leader) / 2.0;
                     if (GeometryExtensions.VectorLength(offset) < 0.000001) break;
                     // The state is saved so it can be restored exactly if the step is undone.
-                    var saved = Cloner.ShallowClone(item.DPz);
+                    var saved = Cloner.ShallowClone(item.State);
                     double before = RouteKernel.ComputeCost(item, Tolerance.pU);
                     LoopHelper.MovePlacement(item, span, offset, null, true);
                     RouteKernel.PropagateCost(item, all, mode, true);
                     LoopHelper.RefreshMeasures(item, Runtime2.Instance.Network, Runtime2.Instance.Search, null, null);
                     double after = RouteKernel.ComputeCost(item, Tolerance.pU);
-                    if (!(!(after > before) && (bounds == null || !GeometryExtensions.BoxTouchesOutline(bounds, item.DpA.Dbf, 0.000001)) && !(GeometryExtensions.VectorLength(item.DpA.Dbh) < minDistance)) || ComputeMinCost(item, sample, settings) < minDistance)
+                    if (!(!(after > before) && (bounds == null || !GeometryExtensions.BoxTouchesOutline(bounds, item.Shape.BoundingBox, 0.000001)) && !(GeometryExtensions.VectorLength(item.Shape.Leader) < minDistance)) || ComputeMinCost(item, sample, settings) < minDistance)
                     {
                         // The move is undone by applying the opposite offset, and the saved state
                         // is restored.
                         LoopHelper.MovePlacement(item, span, -offset, null, true);
-                        item.DPz = saved;
+                        item.State = saved;
                         break;
                     }
                 }
@@ -601,7 +601,7 @@ namespace CurveIntersections
         /// the result is computed from both normalized vectors.
         /// </summary>
         public static double ComputeSpan(this Fragment item) {
-            var first = item.DpA.Dbh; var second = item.DpA.DbJ;
+            var first = item.Shape.Leader; var second = item.Shape.DbJ;
             if (first == null) return -1.0;
             if (second == null) return 0.0;
             return Angles.AngleMath.ClampedAcos(GeometryExtensions.DotProduct(GeometryExtensions.UnitVector(first, 0.000001), GeometryExtensions.UnitVector(second, 0.000001)));
@@ -619,15 +619,15 @@ namespace CurveIntersections
         }
 
         /// <summary>
-        /// Returns 0 when the test on DbG and dgL holds. Otherwise it returns the smallest distance
-        /// from any segment point to dgL, minus half the sample width. This can be negative when a
+        /// Returns 0 when the test on Outline and Outline holds. Otherwise it returns the smallest distance
+        /// from any segment point to Outline, minus half the sample width. This can be negative when a
         /// point is closer than that half width.
         /// </summary>
         public static double ComputeMinCost(this Fragment item, Sample sample, GridSettings settings) {
-            if (CurveGeometry.GeometryExtensions.OutlinesOverlap(item.DpA.DbG, sample.dgL, 0.000001)) return 0.0;
-            var halfWidth = 0.5 * (settings.DpS ? sample.dgK : sample.dgj);
-            var points = GeometryExtensions.OutlineEdges(item.DpA.DbG).Select(segment => segment.dEM).ToArray();
-            return points.Min(point => GeometryExtensions.DistanceToOutline(point, sample.dgL) - halfWidth);
+            if (CurveGeometry.GeometryExtensions.OutlinesOverlap(item.Shape.Outline, sample.Outline, 0.000001)) return 0.0;
+            var halfWidth = 0.5 * (settings.DpS ? sample.Width : sample.Height);
+            var points = GeometryExtensions.OutlineEdges(item.Shape.Outline).Select(segment => segment.dEM).ToArray();
+            return points.Min(point => GeometryExtensions.DistanceToOutline(point, sample.Outline) - halfWidth);
         }
 
         /// <summary>
@@ -638,14 +638,14 @@ namespace CurveIntersections
             var fragments = new List<Fragment>(); 
             foreach (var item in items)
             {
-                // Items without DPy are represented by their sub-fragments.
-                if (item.DPy == null) { fragments.AddRange(item.Dpa); continue; }
+                // Items without Owner are represented by their sub-fragments.
+                if (item.Owner == null) { fragments.AddRange(item.Parts); continue; }
                 fragments.Add(item);
             }
             var distances = new List<double>();
             var settings = Runtime2.Instance.Network.DpB; foreach (var fragment in fragments)
             {
-                var bounds = fragment != null ? fragment.DpA?.Dbf : null; if (bounds == null) continue;
+                var bounds = fragment != null ? fragment.Shape?.BoundingBox : null; if (bounds == null) continue;
                 double first = GeometryExtensions.SizeAlong(bounds.Min, bounds.Max, settings.DpT); double second = GeometryExtensions.SizeAlong(bounds.Min, bounds.Max, settings.Dpt); double d = Math.Max(first, second); if (d > 0.0) distances.Add(d);
             } if (distances.Count == 0) return 1.0; distances.Sort();
             // Gives the nearest-rank index. For 10 sizes: ceil(0.8 * 10) - 1 = 7, which is the 8th
@@ -664,7 +664,7 @@ namespace CurveIntersections
             for (int i = 0; i < items.Count; i++)
             {
                 var item = items[i];
-                var bounds = item.DpA?.Dbe is RangeSeries series ? RouteKernel.RangeBox(series) : null;
+                var bounds = item.Shape?.Dbe is RangeSeries series ? RouteKernel.RangeBox(series) : null;
                 if (bounds == null) continue;
                 var cell = ToCellCoordinate(bounds, cellSize);
                 if (index.TryGetValue(cell, out var list)) list.Add(i);
@@ -678,8 +678,8 @@ namespace CurveIntersections
         /// Returns null when either bound is missing.
         /// </summary>
         public static (int, int)? GetCrossingCell(Fragment current, Fragment replacement, double cellSize) {
-            var currentBounds = current?.DpA?.Dbe is RangeSeries d1 ? RouteKernel.RangeBox(d1) : null;
-            var replacementBounds = replacement?.DpA?.Dbe is RangeSeries d2 ? RouteKernel.RangeBox(d2) : null;
+            var currentBounds = current?.Shape?.Dbe is RangeSeries d1 ? RouteKernel.RangeBox(d1) : null;
+            var replacementBounds = replacement?.Shape?.Dbe is RangeSeries d2 ? RouteKernel.RangeBox(d2) : null;
             if (currentBounds == null || replacementBounds == null) return null;
             var currentCell = ToCellCoordinate(currentBounds, cellSize);
             var replacementCell = ToCellCoordinate(replacementBounds, cellSize);

@@ -9,18 +9,18 @@ using Geometry;
 
 namespace Materials
 {
-    /// <summary>A placement candidate of one element (DPy): its shape, its sub-placements and its state.</summary>
+    /// <summary>A placement candidate of one element (Owner): its shape, its sub-placements and its state.</summary>
     public class Fragment
     {
-        public virtual FragmentShape DpA { get; set; } = new FragmentShape();
+        public virtual FragmentShape Shape { get; set; } = new FragmentShape();
 
         /// <summary>Sub-placements of a placement that belongs to no element.</summary>
-        public virtual List<Fragment> Dpa { get; set; } = new List<Fragment>();
+        public virtual List<Fragment> Parts { get; set; } = new List<Fragment>();
 
         /// <summary>The element the placement belongs to; null for a group of sub-placements.</summary>
-        public virtual IMaterialProperties DPy { get; set; }
+        public virtual IMaterialProperties Owner { get; set; }
 
-        public virtual PlacementState DPz { get; set; } = new PlacementState();
+        public virtual PlacementState State { get; set; } = new PlacementState();
     }
 
     /// <summary>An intersection placement; dgE is carried over to the alternative that replaces it.</summary>
@@ -34,20 +34,20 @@ namespace Materials
     public class Candidate : Fragment { }
 
     /// <summary>
-    /// The shape of a placement: its leader (Dbh, from the element to the placement) and second
-    /// leader direction (DbJ), its box (Dbf), its bounds as ranges (Dbe) and its outline (DbG).
+    /// The shape of a placement: its leader (Leader, from the element to the placement) and second
+    /// leader direction (DbJ), its box (BoundingBox), its bounds as ranges (Dbe) and its outline (Outline).
     /// </summary>
     public class FragmentShape
     {
-        public virtual Vector3 Dbh { get; set; }
+        public virtual Vector3 Leader { get; set; }
 
         public virtual Vector3 DbJ { get; set; }
 
-        public virtual BoundingVolume Dbf { get; set; }
+        public virtual BoundingVolume BoundingBox { get; set; }
 
         public virtual object Dbe { get; set; }
 
-        public virtual Barrier DbG { get; set; }
+        public virtual Barrier Outline { get; set; }
     }
 
     /// <summary>
@@ -95,7 +95,7 @@ namespace Materials
         public virtual double DbZ { get; set; }
     }
 
-    /// <summary>An element placements are made for: its outline (dgL) and its width and height (dgK, dgj).</summary>
+    /// <summary>An element placements are made for: its outline (Outline) and its width and height (Width, Height).</summary>
     public class Sample : IMaterialProperties
     {
         public virtual bool IsOpaque { get; set; }
@@ -104,17 +104,17 @@ namespace Materials
 
         public virtual CurveSettings Texture { get; set; }
 
-        public virtual Barrier dgL { get; set; }
+        public virtual Barrier Outline { get; set; }
 
-        public virtual double dgK { get; set; }
+        public virtual double Width { get; set; }
 
-        public virtual double dgj { get; set; }
+        public virtual double Height { get; set; }
     }
 
-    /// <summary>The host curve or element of a placement; DPk is its outline.</summary>
+    /// <summary>The host curve or element of a placement; Outline is its outline.</summary>
     public class CurveInfo
     {
-        public virtual Barrier DPk { get; set; }
+        public virtual Barrier Outline { get; set; }
     }
 
     /// <summary>The point sets (text sizes per display mode) of an element's placements.</summary>
