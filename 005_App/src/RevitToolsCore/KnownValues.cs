@@ -18,7 +18,7 @@ namespace RevitToolsCore
 
             public static ProgressReporter Progress => new ProgressReporter(RevitApplication.Current.TransactionGuard);
 
-            public static SettingsStore cTk => new SettingsStore(RevitApplication.Current.PrimaryService);
+            public static SettingsStore SettingsStore => new SettingsStore(RevitApplication.Current.PrimaryService);
         }
     }
 

@@ -163,22 +163,22 @@ public static partial class ElementExtensions
 
     public static RouteList GetRouteList()
     {
-        return KnownValues.ConstantGroup.cTk.GetSettings<RouteList>();
+        return KnownValues.ConstantGroup.SettingsStore.GetSettings<RouteList>();
     }
 
     public static BranchList GetBranchList()
     {
-        return KnownValues.ConstantGroup.cTk.GetSettings<BranchList>();
+        return KnownValues.ConstantGroup.SettingsStore.GetSettings<BranchList>();
     }
 
     public static NetworkList GetNetworkList()
     {
-        return KnownValues.ConstantGroup.cTk.GetSettings<NetworkList>();
+        return KnownValues.ConstantGroup.SettingsStore.GetSettings<NetworkList>();
     }
 
     public static SegmentList GetSegmentList()
     {
-        return KnownValues.ConstantGroup.cTk.GetSettings<SegmentList>();
+        return KnownValues.ConstantGroup.SettingsStore.GetSettings<SegmentList>();
     }
 
     public static bool IsAreaParameter(this Parameter a)
@@ -355,7 +355,7 @@ public static partial class ElementExtensions
 
     public static RoomDisplaySettings GetMrList()
     {
-        return KnownValues.ConstantGroup.cTk.GetSettings<RoomDisplaySettings>();
+        return KnownValues.ConstantGroup.SettingsStore.GetSettings<RoomDisplaySettings>();
     }
 
     public static string GetSpatialText(this SpatialElement a)
