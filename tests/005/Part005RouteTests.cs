@@ -54,12 +54,12 @@ namespace Tests.Part005
         {
             Barrier Square(double x, double y, double half) => new Barrier { Points = new List<Point2> { new Point2 { X = x - half, Y = y - half }, new Point2 { X = x + half, Y = y - half }, new Point2 { X = x + half, Y = y + half }, new Point2 { X = x - half, Y = y + half } } };
             BoundingVolume Box(double x, double y) => new BoundingVolume { Min = new Point2 { X = x - 1, Y = y - 0.5 }, Max = new Point2 { X = x + 1, Y = y + 0.5 } };
-            var sampleA = new Sample { Finish = new CurveInfo { Outline = Square(0, 0, 1) }, Outline = Square(0, 0, 1), Texture = new CurveSettings { DpP = { new PointSet { DPD = new PointSize { TextSize = 0.5 } } } } };
+            var sampleA = new Sample { Finish = new CurveInfo { Outline = Square(0, 0, 1) }, Outline = Square(0, 0, 1), Texture = new CurveSettings { PointSets = { new PointSet { Size = new PointSize { TextSize = 0.5 } } } } };
             var sampleB = new Sample();
             var tagB = new Candidate { Owner = sampleB, Shape = new FragmentShape { BoundingBox = Box(20, 0) }, State = new PlacementState { LeaderLength = 1 } };
             var shortA = new Candidate { Owner = sampleA, Shape = new FragmentShape { BoundingBox = Box(20, 0.5), Leader = new Vector3 { X = 3 } }, State = new PlacementState { LeaderLength = 3 } };
             var freeA = new Candidate { Owner = sampleA, Shape = new FragmentShape { BoundingBox = Box(0, 8), Outline = new Barrier { Points = Square(0, 8, 1).Points }, Leader = new Vector3 { Y = 8 } }, State = new PlacementState { LeaderLength = 8 } };
-            Runtime2.Instance.Network = new SolverConfig { DpF = { new Hint { DpK = new SearchSettings(), Dpj = { sampleA } } } };
+            Runtime2.Instance.Network = new SolverConfig { Hints = { new Hint { Settings = new SearchSettings(), Samples = { sampleA } } } };
             Runtime2.Instance.Search = new Contracts.SearchContext();
             Runtime2.Instance.Search.SearchOptions.Stats = new Contracts.SearchStats { FailuresPerGroup = 10, Iterations = 200, StartTemperature = 1.0 };
             var options = new List<List<Fragment>> { new List<Fragment> { freeA, shortA }, new List<Fragment> { tagB } };

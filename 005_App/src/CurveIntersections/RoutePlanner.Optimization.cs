@@ -69,15 +69,15 @@ namespace CurveIntersections
             var extra = RouteKernel.xf55bb6334d5ed8b8(network).GetAwaiter().GetResult(); Runtime2.Instance.cUN = MergeLabelMaps(blocked, extra);
             LoopHelper.x31996ed96dcd2014(Runtime2.Instance.cUN.Values.ToList()); network.CompactCollections();
             network.BuildSpatialIndexes(); Runtime2.Instance.cUm = network.CollectAllIds(); network.NormalizeAllNodes();
-            network.Dpf = RouteKernel.xb61e1edc4db19a53(network.Dpf, Runtime2.Instance.cUN);
+            network.Levels = RouteKernel.xb61e1edc4db19a53(network.Levels, Runtime2.Instance.cUN);
         }
 
         public static void NormalizeAllNodes(this SolverConfig network) {
             network.Dpd.ForEach(entry => LoopHelper.x22cfd930a786df43(entry));
-            network.DpF.ForEach(hint => LoopHelper.x22cfd930a786df43(hint));
+            network.Hints.ForEach(hint => LoopHelper.x22cfd930a786df43(hint));
             network.DpG.ForEach(link => LoopHelper.x22cfd930a786df43(link));
             network.DpE.ForEach(schedule => LoopHelper.x22cfd930a786df43(schedule));
-            network.Dpf.ForEach(level => LoopHelper.x22cfd930a786df43(level));
+            network.Levels.ForEach(level => LoopHelper.x22cfd930a786df43(level));
             network.Dpe.ForEach(schedule => LoopHelper.x22cfd930a786df43(schedule));
         }
 
@@ -104,11 +104,11 @@ namespace CurveIntersections
         {
             var ids = new List<IMaterialProperties>();
             ids.AddRange(network.Dpd.SelectMany(entry => entry.Dpm));
-            ids.AddRange(network.DpF.SelectMany(hint => hint.Dpj));
+            ids.AddRange(network.Hints.SelectMany(hint => hint.Samples));
             ids.AddRange(network.DpG.SelectMany(link => link.Dph));
             ids.AddRange(network.DpE.SelectMany(schedule => schedule.Dpl.SelectMany(group => group)));
             ids.AddRange(network.Dpe.SelectMany(schedule => schedule.Dpl.SelectMany(group => group)));
-            ids.AddRange(network.Dpf.SelectMany(level => level.Dpi.SelectMany(group => group)));
+            ids.AddRange(network.Levels.SelectMany(level => level.Groups.SelectMany(group => group)));
             return ids.Select(id => id.Finish).ToArray();
         }
 
@@ -123,7 +123,7 @@ namespace CurveIntersections
         /// are kept when Dpr is set. Rejected items are flagged with DPf.
         /// </summary>
         public static List<TItem> FilterFeasible<TItem>(this List<TItem> items) where TItem : CurveInfo {
-            var settings = Runtime2.Instance.Network.DpB;
+            var settings = Runtime2.Instance.Network.Grid;
             var result = new List<TItem>();
             foreach (var item in items)
             {
@@ -163,10 +163,10 @@ namespace CurveIntersections
             network.DpE.ForEach(schedule => LoopHelper.x5dd85f04305d4c84(schedule));
             network.Dpe.ForEach(schedule => LoopHelper.x5dd85f04305d4c84(schedule));
             network.Dpd = RouteKernel.x5c95d7746d898521(network.Dpd);
-            network.DpF = RouteKernel.x5c95d7746d898521(network.DpF);
+            network.Hints = RouteKernel.x5c95d7746d898521(network.Hints);
             network.DpG = RouteKernel.x5c95d7746d898521(network.DpG);
             network.DpE = RouteKernel.xb61e1edc4db19a53(network.DpE, null);
-            network.Dpf = RouteKernel.xb61e1edc4db19a53(network.Dpf, null);
+            network.Levels = RouteKernel.xb61e1edc4db19a53(network.Levels, null);
             network.Dpe = RouteKernel.xb61e1edc4db19a53(network.Dpe, null);
         }
 
@@ -175,7 +175,7 @@ namespace CurveIntersections
         /// the route nearest along the direction is kept and the rest are returned as duplicates.
         /// </summary>
         public static List<Legend> CollectDuplicates(this List<Entry> entries) {
-            var settings = Runtime2.Instance.Network.DpB; var origin = settings.Dpu.DFp; var direction = settings.DpU;
+            var settings = Runtime2.Instance.Network.Grid; var origin = settings.Dpu.DFp; var direction = settings.DpU;
             var result = new List<Legend>();
             foreach (var entry in entries)
             {
@@ -209,10 +209,10 @@ namespace CurveIntersections
 
         public static DV PartitionNodes(this SolverConfig network) {
             ReportStage(StringTable.aaR());
-            var split = CurveExtensions.SplitGroups(network.Dpf); var groups = split.DDD; var hints = split.DDd;
-            // This refers to the network's own list, so the split hints are added to network.DpF
+            var split = CurveExtensions.SplitGroups(network.Levels); var groups = split.DDD; var hints = split.DDd;
+            // This refers to the network's own list, so the split hints are added to network.Hints
             // itself.
-            var allHints = network.DpF; allHints.AddRange(hints);
+            var allHints = network.Hints; allHints.AddRange(hints);
             var candidates = RouteKernel.xbd8112ea755fcc3d(allHints); return new DV { cUJ = candidates, cUj = groups };
         }
 

@@ -552,7 +552,7 @@ namespace CurveIntersections
         /// least minDistance away. Otherwise the step is undone and refinement of that item stops.
         /// </summary>
         public static void RefineItems(this List<Fragment> items) {
-            var settings = Runtime2.Instance.Network.DpB; var mode = Runtime2.Instance.Search.SearchOptions.Mode;
+            var settings = Runtime2.Instance.Network.Grid; var mode = Runtime2.Instance.Search.SearchOptions.Mode;
             var labels = BuildLabelMap(Runtime2.Instance.Network);
             var all = new List<Fragment>(items);
             foreach (var item in items)
@@ -566,10 +566,10 @@ namespace CurveIntersections
                 if ((bounds != null) && GeometryExtensions.BoxTouchesOutline(bounds, item.Shape.BoundingBox, 0.000001)) continue;
                 var sample = candidate.Owner as Sample;
                 if (!labels.TryGetValue(sample, out var searchSettings)) continue;
-                var points = item.Owner.Texture.DpP.First();
+                var points = item.Owner.Texture.PointSets.First();
                 double minDistance = RouteKernel.TagClearance(searchSettings.TagTypes, points);
                 // The minimum distance is at least twice the point's own size value.
-                minDistance = Math.Max(minDistance, points.DPD.TextSize * 2);
+                minDistance = Math.Max(minDistance, points.Size.TextSize * 2);
                 var span = ComputeSpan(item);
                 while (true) {
                     // The step is half the vector's length in the reverse direction. A vector of
@@ -613,8 +613,8 @@ namespace CurveIntersections
         /// </summary>
         public static Dictionary<Sample, SearchSettings> BuildLabelMap(this SolverConfig network) {
             var map = new Dictionary<Sample, SearchSettings>();
-            foreach (var hint in network.DpF) { var label = hint.DpK; hint.Dpj.ForEach(sample => map[sample] = label); }
-            foreach (var level in network.Dpf) { var label = level.DpJ; level.Dpi.ForEach(group => group.ForEach(sample => map[sample] = label)); }
+            foreach (var hint in network.Hints) { var label = hint.Settings; hint.Samples.ForEach(sample => map[sample] = label); }
+            foreach (var level in network.Levels) { var label = level.Settings; level.Groups.ForEach(group => group.ForEach(sample => map[sample] = label)); }
             return map;
         }
 
@@ -625,8 +625,8 @@ namespace CurveIntersections
         /// </summary>
         public static double ComputeMinCost(this Fragment item, Sample sample, GridSettings settings) {
             if (CurveGeometry.GeometryExtensions.OutlinesOverlap(item.Shape.Outline, sample.Outline, 0.000001)) return 0.0;
-            var halfWidth = 0.5 * (settings.DpS ? sample.Width : sample.Height);
-            var points = GeometryExtensions.OutlineEdges(item.Shape.Outline).Select(segment => segment.dEM).ToArray();
+            var halfWidth = 0.5 * (settings.UseWidth ? sample.Width : sample.Height);
+            var points = GeometryExtensions.OutlineEdges(item.Shape.Outline).Select(segment => segment.End).ToArray();
             return points.Min(point => GeometryExtensions.DistanceToOutline(point, sample.Outline) - halfWidth);
         }
 
@@ -643,10 +643,10 @@ namespace CurveIntersections
                 fragments.Add(item);
             }
             var distances = new List<double>();
-            var settings = Runtime2.Instance.Network.DpB; foreach (var fragment in fragments)
+            var settings = Runtime2.Instance.Network.Grid; foreach (var fragment in fragments)
             {
                 var bounds = fragment != null ? fragment.Shape?.BoundingBox : null; if (bounds == null) continue;
-                double first = GeometryExtensions.SizeAlong(bounds.Min, bounds.Max, settings.DpT); double second = GeometryExtensions.SizeAlong(bounds.Min, bounds.Max, settings.Dpt); double d = Math.Max(first, second); if (d > 0.0) distances.Add(d);
+                double first = GeometryExtensions.SizeAlong(bounds.Min, bounds.Max, settings.FirstAxis); double second = GeometryExtensions.SizeAlong(bounds.Min, bounds.Max, settings.SecondAxis); double d = Math.Max(first, second); if (d > 0.0) distances.Add(d);
             } if (distances.Count == 0) return 1.0; distances.Sort();
             // Gives the nearest-rank index. For 10 sizes: ceil(0.8 * 10) - 1 = 7, which is the 8th
             // smallest value. For 1 size the index is clamped to 0.
@@ -664,7 +664,7 @@ namespace CurveIntersections
             for (int i = 0; i < items.Count; i++)
             {
                 var item = items[i];
-                var bounds = item.Shape?.Dbe is RangeSeries series ? RouteKernel.RangeBox(series) : null;
+                var bounds = item.Shape?.Ranges is RangeSeries series ? RouteKernel.RangeBox(series) : null;
                 if (bounds == null) continue;
                 var cell = ToCellCoordinate(bounds, cellSize);
                 if (index.TryGetValue(cell, out var list)) list.Add(i);
@@ -678,8 +678,8 @@ namespace CurveIntersections
         /// Returns null when either bound is missing.
         /// </summary>
         public static (int, int)? GetCrossingCell(Fragment current, Fragment replacement, double cellSize) {
-            var currentBounds = current?.Shape?.Dbe is RangeSeries d1 ? RouteKernel.RangeBox(d1) : null;
-            var replacementBounds = replacement?.Shape?.Dbe is RangeSeries d2 ? RouteKernel.RangeBox(d2) : null;
+            var currentBounds = current?.Shape?.Ranges is RangeSeries d1 ? RouteKernel.RangeBox(d1) : null;
+            var replacementBounds = replacement?.Shape?.Ranges is RangeSeries d2 ? RouteKernel.RangeBox(d2) : null;
             if (currentBounds == null || replacementBounds == null) return null;
             var currentCell = ToCellCoordinate(currentBounds, cellSize);
             var replacementCell = ToCellCoordinate(replacementBounds, cellSize);

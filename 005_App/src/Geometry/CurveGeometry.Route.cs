@@ -9,10 +9,10 @@ using Geometry;
 
 namespace CurveGeometry
 {
-    /// <summary>An edge of an outline, by its end point (dEM).</summary>
+    /// <summary>An edge of an outline, by its end point (End).</summary>
     public class BarrierEdge
     {
-        public Point2 dEM { get; set; }
+        public Point2 End { get; set; }
     }
 
     public static partial class GeometryExtensions
@@ -37,7 +37,7 @@ namespace CurveGeometry
         public static List<BarrierEdge> OutlineEdges(Barrier outline)
         {
             var points = outline?.Points ?? new List<Point2>();
-            return points.Select((point, i) => new BarrierEdge { dEM = points[(i + 1) % points.Count] }).ToList();
+            return points.Select((point, i) => new BarrierEdge { End = points[(i + 1) % points.Count] }).ToList();
         }
 
         /// <summary>The distance from a point to a closed outline (its nearest edge).</summary>

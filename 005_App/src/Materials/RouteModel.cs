@@ -35,7 +35,7 @@ namespace Materials
 
     /// <summary>
     /// The shape of a placement: its leader (Leader, from the element to the placement) and second
-    /// leader direction (DbJ), its box (BoundingBox), its bounds as ranges (Dbe) and its outline (Outline).
+    /// leader direction (DbJ), its box (BoundingBox), its bounds as ranges (Ranges) and its outline (Outline).
     /// </summary>
     public class FragmentShape
     {
@@ -45,7 +45,7 @@ namespace Materials
 
         public virtual BoundingVolume BoundingBox { get; set; }
 
-        public virtual object Dbe { get; set; }
+        public virtual object Ranges { get; set; }
 
         public virtual Barrier Outline { get; set; }
     }
@@ -120,14 +120,14 @@ namespace Materials
     /// <summary>The point sets (text sizes per display mode) of an element's placements.</summary>
     public class CurveSettings
     {
-        public virtual List<PointSet> DpP { get; set; } = new List<PointSet>();
+        public virtual List<PointSet> PointSets { get; set; } = new List<PointSet>();
     }
 
     public class PointSet
     {
         public virtual DisplayMode Kind { get; set; }
 
-        public virtual PointSize DPD { get; set; } = new PointSize();
+        public virtual PointSize Size { get; set; } = new PointSize();
     }
 
     /// <summary>The size of a point set's text (TextSize).</summary>
@@ -150,43 +150,43 @@ namespace Materials
         public virtual Contracts.ValueSet TagTypes { get; set; } = new Contracts.ValueSet();
     }
 
-    /// <summary>Elements placed with one search setting (DpK).</summary>
+    /// <summary>Elements placed with one search setting (Settings).</summary>
     public class Hint
     {
-        public virtual SearchSettings DpK { get; set; }
+        public virtual SearchSettings Settings { get; set; }
 
-        public virtual List<Sample> Dpj { get; set; } = new List<Sample>();
+        public virtual List<Sample> Samples { get; set; } = new List<Sample>();
     }
 
-    /// <summary>Groups of elements placed with one search setting (DpJ).</summary>
+    /// <summary>Groups of elements placed with one search setting (Settings).</summary>
     public class Level2
     {
-        public virtual SearchSettings DpJ { get; set; }
+        public virtual SearchSettings Settings { get; set; }
 
-        public virtual List<List<Sample>> Dpi { get; set; } = new List<List<Sample>>();
+        public virtual List<List<Sample>> Groups { get; set; } = new List<List<Sample>>();
     }
 
     /// <summary>
-    /// The view grid: DpS picks the element width (else its height) for the clearance; DpT and
-    /// Dpt are the two axes sizes are measured along.
+    /// The view grid: UseWidth picks the element width (else its height) for the clearance; FirstAxis and
+    /// SecondAxis are the two axes sizes are measured along.
     /// </summary>
     public class GridSettings
     {
-        public virtual bool DpS { get; set; }
+        public virtual bool UseWidth { get; set; }
 
-        public virtual Vector3 DpT { get; set; } = Vector3.UnitX;
+        public virtual Vector3 FirstAxis { get; set; } = Vector3.UnitX;
 
-        public virtual Vector3 Dpt { get; set; } = Vector3.UnitY;
+        public virtual Vector3 SecondAxis { get; set; } = Vector3.UnitY;
     }
 
-    /// <summary>The search network: the grid (DpB) and the elements by hint (DpF) and level (Dpf).</summary>
+    /// <summary>The search network: the grid (Grid) and the elements by hint (Hints) and level (Levels).</summary>
     public class SolverConfig
     {
-        public virtual GridSettings DpB { get; set; } = new GridSettings();
+        public virtual GridSettings Grid { get; set; } = new GridSettings();
 
-        public virtual List<Hint> DpF { get; set; } = new List<Hint>();
+        public virtual List<Hint> Hints { get; set; } = new List<Hint>();
 
-        public virtual List<Level2> Dpf { get; set; } = new List<Level2>();
+        public virtual List<Level2> Levels { get; set; } = new List<Level2>();
     }
 }
 
