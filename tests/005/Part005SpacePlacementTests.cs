@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.Part005
 {
     /// <summary>
-    /// Spaces from linked rooms (ElementQueries.3.cs). The commands' records hold WPF colours
+    /// Spaces from linked rooms (ElementQueries.RoomMatching.cs). The commands' records hold WPF colours
     /// and their settings reader a WPF style, which do not load under Mono, so the steps are followed
     /// through the code; the phase mapping of a linked room is called as the room collection calls it.
     /// </summary>
@@ -36,7 +36,7 @@ namespace Tests.Part005
         }
 
         /// <summary>
-        /// The plan lookup of a phase and level (ElementQueries.11.cs) passes over a plan template,
+        /// The plan lookup of a phase and level (ElementQueries.ViewPlans.cs) passes over a plan template,
         /// which has no level, and keeps the plan that has one.
         /// </summary>
         [Fact]

@@ -10,7 +10,7 @@ namespace Tests.Part005
     public class Part005SpaceToolTests
     {
         /// <summary>
-        /// Reference level (ElementQueries.4.cs, as the dispatcher calls it): without a level
+        /// Reference level (ElementQueries.Elevations.cs, as the dispatcher calls it): without a level
         /// nothing is written and no result comes back. (Each element's checks reach a class with a
         /// WPF field, which does not load under Mono; they are followed through the code.)
         /// </summary>
@@ -26,7 +26,7 @@ namespace Tests.Part005
         }
 
         /// <summary>
-        /// The upward ray of a space (ElementQueries.4.cs) takes the nearest floor above, and of the
+        /// The upward ray of a space (ElementQueries.Elevations.cs) takes the nearest floor above, and of the
         /// ceilings only those below that floor, whatever order the hits come in.
         /// </summary>
         [Fact]
