@@ -1,4 +1,4 @@
-// The base of a plug-in descriptor (Plugin/gQ.Functions.cs): icon, id, name, vendor, description,
+// The base of a plug-in descriptor (Plugin/CachePlugin.cs): icon, id, name, vendor, description,
 // priority and the menu entries it lists; the first use refreshes the plug-in registry (its twins:
 // 003 Ui.Binding.ComponentBase, 001 NodeBase).
 using System;

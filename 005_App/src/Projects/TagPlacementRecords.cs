@@ -1,4 +1,4 @@
-// The records of the view tag-placement engine (Projects/Info089Lib.cs,
+// The records of the view tag-placement engine (Projects/ExportContexts.cs,
 // FailureHandling2/ElementQueryHelpers.cs, Projects/ProjectContext.cs) name these types as list
 // items, bases and keys; no built line reads a member of them, so they hold none (the engine that
 // reads them, App/Collections2, is out of the build).

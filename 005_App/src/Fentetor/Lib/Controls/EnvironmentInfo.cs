@@ -1,4 +1,4 @@
-// The time stamp that starts an entry of the failure log (App/Positions/Ui.cs).
+// The time stamp that starts an entry of the failure log (App/Positions/FailuresLogger.cs).
 using System;
 
 namespace Fentetor.Lib.Controls
