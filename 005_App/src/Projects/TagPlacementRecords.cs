@@ -1,5 +1,5 @@
 // The records of the view tag-placement engine (Projects/ExportContexts.cs,
-// FailureHandling2/ElementQueryHelpers.cs, Projects/ProjectContext.cs) name these types as list
+// Projects/ElementBundles.cs, Projects/ProjectContext.cs) name these types as list
 // items, bases and keys; no built line reads a member of them, so they hold none (the engine that
 // reads them, App/Collections2, is out of the build).
 namespace Materials
