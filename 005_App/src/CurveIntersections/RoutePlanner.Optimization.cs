@@ -35,7 +35,7 @@ namespace CurveIntersections
             var routes = AnnealSolution(options, null);
             ImproveSolution(routes, options, alternatives, null);
             var multipleKinds = network.DpG.SelectMany(link => link.Dph).Cast<Curve2>().Select(curve => curve.dgG).Distinct().Count() > 1;
-            var remaining = DZ.x347f17a8ed1ca1a4(network, multipleKinds);
+            var remaining = RouteKernel.x347f17a8ed1ca1a4(network, multipleKinds);
             // Drops leftover candidates already covered by the chosen routes before they are
             // prepared and solved.
             RemoveCoveredItems(remaining, routes);
@@ -45,11 +45,11 @@ namespace CurveIntersections
             routes.AddRange(extraRoutes);
             if (extraRoutes.Any())
             {
-                var mode = context.x7252e7ce008587e1.Mode;
+                var mode = context.SearchOptions.Mode;
                 // After extra routes are added, every route except IntersectionResult2 is relaxed
                 // against the full set.
                 var movable = routes.Where(route => !(route is IntersectionResult2)).ToList();
-                Parallel.ForEach(movable, route => DZ.x71d51a69ad3ecd6b(route, routes, mode, true));
+                Parallel.ForEach(movable, route => RouteKernel.PropagateCost(route, routes, mode, true));
             }
             return new Identifiable { Dpp = routes };
         }
@@ -59,25 +59,25 @@ namespace CurveIntersections
         /// the later steps read.
         /// </summary>
         public static void RunOptimization(this SolverConfig network, SearchContext context) {
-            Runtime2.cUP.cUL = network;
-            Runtime2.cUP.cUl = context;
-            Runtime2.cUP.cUM = network.Dpb;
+            Runtime2.Instance.Network = network;
+            Runtime2.Instance.Search = context;
+            Runtime2.Instance.cUM = network.Dpb;
             network.PruneEntries();
             // Blocking waits on the async results. Entries are removed before the maps are merged.
-            var blocked = DZ.x57481aad8740fb44(network).GetAwaiter().GetResult();
+            var blocked = RouteKernel.x57481aad8740fb44(network).GetAwaiter().GetResult();
             LoopHelper.x31996ed96dcd2014(blocked.Values.ToList()); network.RemoveExcludedEntries(blocked);
-            var extra = DZ.xf55bb6334d5ed8b8(network).GetAwaiter().GetResult(); Runtime2.cUP.cUN = MergeLabelMaps(blocked, extra);
-            LoopHelper.x31996ed96dcd2014(Runtime2.cUP.cUN.Values.ToList()); network.CompactCollections();
-            network.BuildSpatialIndexes(); Runtime2.cUP.cUm = network.CollectAllIds(); network.NormalizeAllNodes();
-            network.Dpf = DZ.xb61e1edc4db19a53(network.Dpf, Runtime2.cUP.cUN);
+            var extra = RouteKernel.xf55bb6334d5ed8b8(network).GetAwaiter().GetResult(); Runtime2.Instance.cUN = MergeLabelMaps(blocked, extra);
+            LoopHelper.x31996ed96dcd2014(Runtime2.Instance.cUN.Values.ToList()); network.CompactCollections();
+            network.BuildSpatialIndexes(); Runtime2.Instance.cUm = network.CollectAllIds(); network.NormalizeAllNodes();
+            network.Levels = RouteKernel.xb61e1edc4db19a53(network.Levels, Runtime2.Instance.cUN);
         }
 
         public static void NormalizeAllNodes(this SolverConfig network) {
             network.Dpd.ForEach(entry => LoopHelper.x22cfd930a786df43(entry));
-            network.DpF.ForEach(hint => LoopHelper.x22cfd930a786df43(hint));
+            network.Hints.ForEach(hint => LoopHelper.x22cfd930a786df43(hint));
             network.DpG.ForEach(link => LoopHelper.x22cfd930a786df43(link));
             network.DpE.ForEach(schedule => LoopHelper.x22cfd930a786df43(schedule));
-            network.Dpf.ForEach(level => LoopHelper.x22cfd930a786df43(level));
+            network.Levels.ForEach(level => LoopHelper.x22cfd930a786df43(level));
             network.Dpe.ForEach(schedule => LoopHelper.x22cfd930a786df43(schedule));
         }
 
@@ -104,11 +104,11 @@ namespace CurveIntersections
         {
             var ids = new List<IMaterialProperties>();
             ids.AddRange(network.Dpd.SelectMany(entry => entry.Dpm));
-            ids.AddRange(network.DpF.SelectMany(hint => hint.Dpj));
+            ids.AddRange(network.Hints.SelectMany(hint => hint.Samples));
             ids.AddRange(network.DpG.SelectMany(link => link.Dph));
             ids.AddRange(network.DpE.SelectMany(schedule => schedule.Dpl.SelectMany(group => group)));
             ids.AddRange(network.Dpe.SelectMany(schedule => schedule.Dpl.SelectMany(group => group)));
-            ids.AddRange(network.Dpf.SelectMany(level => level.Dpi.SelectMany(group => group)));
+            ids.AddRange(network.Levels.SelectMany(level => level.Groups.SelectMany(group => group)));
             return ids.Select(id => id.Finish).ToArray();
         }
 
@@ -123,16 +123,16 @@ namespace CurveIntersections
         /// are kept when Dpr is set. Rejected items are flagged with DPf.
         /// </summary>
         public static List<TItem> FilterFeasible<TItem>(this List<TItem> items) where TItem : CurveInfo {
-            var settings = Runtime2.cUP.cUL.DpB;
+            var settings = Runtime2.Instance.Network.Grid;
             var result = new List<TItem>();
             foreach (var item in items)
             {
-                if ((item.DPK == null) || (item.DPk == null)) continue;
+                if ((item.DPK == null) || (item.Outline == null)) continue;
                 if (settings.Dpr) { result.Add(item); continue; }
-                var center = GeometryExtensions.x45c19322f7b9337e(item.DPk);
+                var center = GeometryExtensions.x45c19322f7b9337e(item.Outline);
                 if (settings.DpX.Any(barrier => xfd07f6fd77b3baa4.GG.x7e53b911ea532465(barrier, new List<Point2> { center }, settings.Dpu, true, 1e-06))) { result.Add(item); continue; }
                 bool inside = false;
-                foreach (var point in DZ.xb811a54da4a31668(item))
+                foreach (var point in RouteKernel.xb811a54da4a31668(item))
                 {
                     if (settings.DpX.Any(barrier => xfd07f6fd77b3baa4.GG.x7e53b911ea532465(barrier, new List<Point2> { point }, settings.Dpu, true, 1e-06)))
                     {
@@ -146,9 +146,9 @@ namespace CurveIntersections
         }
 
         public static void RemoveExcludedEntries(this SolverConfig network, Dictionary<CurveInfo, hn> blocked) {
-            var legends = network.DpC.Where(item => !DZ.xada00545c7cd2995(item, blocked)).ToList();
-            var titleblocks = network.Dpc.Where(item => !DZ.xada00545c7cd2995(item, blocked)).ToList();
-            var elements = network.DpD.Where(item => !DZ.xada00545c7cd2995(item, blocked)).ToList();
+            var legends = network.DpC.Where(item => !RouteKernel.xada00545c7cd2995(item, blocked)).ToList();
+            var titleblocks = network.Dpc.Where(item => !RouteKernel.xada00545c7cd2995(item, blocked)).ToList();
+            var elements = network.DpD.Where(item => !RouteKernel.xada00545c7cd2995(item, blocked)).ToList();
             // Duplicate legends are removed along with the blocked ones and are flagged the same
             // way.
             var duplicates = CollectDuplicates(network.Dpd);
@@ -162,12 +162,12 @@ namespace CurveIntersections
             network.Dpd.ForEach(entry => LoopHelper.x5dd85f04305d4c84(entry));
             network.DpE.ForEach(schedule => LoopHelper.x5dd85f04305d4c84(schedule));
             network.Dpe.ForEach(schedule => LoopHelper.x5dd85f04305d4c84(schedule));
-            network.Dpd = DZ.x5c95d7746d898521(network.Dpd);
-            network.DpF = DZ.x5c95d7746d898521(network.DpF);
-            network.DpG = DZ.x5c95d7746d898521(network.DpG);
-            network.DpE = DZ.xb61e1edc4db19a53(network.DpE, null);
-            network.Dpf = DZ.xb61e1edc4db19a53(network.Dpf, null);
-            network.Dpe = DZ.xb61e1edc4db19a53(network.Dpe, null);
+            network.Dpd = RouteKernel.x5c95d7746d898521(network.Dpd);
+            network.Hints = RouteKernel.x5c95d7746d898521(network.Hints);
+            network.DpG = RouteKernel.x5c95d7746d898521(network.DpG);
+            network.DpE = RouteKernel.xb61e1edc4db19a53(network.DpE, null);
+            network.Levels = RouteKernel.xb61e1edc4db19a53(network.Levels, null);
+            network.Dpe = RouteKernel.xb61e1edc4db19a53(network.Dpe, null);
         }
 
         /// <summary>
@@ -175,15 +175,15 @@ namespace CurveIntersections
         /// the route nearest along the direction is kept and the rest are returned as duplicates.
         /// </summary>
         public static List<Legend> CollectDuplicates(this List<Entry> entries) {
-            var settings = Runtime2.cUP.cUL.DpB; var origin = settings.Dpu.DFp; var direction = settings.DpU;
+            var settings = Runtime2.Instance.Network.Grid; var origin = settings.Dpu.DFp; var direction = settings.DpU;
             var result = new List<Legend>();
             foreach (var entry in entries)
             {
                 // Entries with any pair in display mode pS are never de-duplicated.
                 if (entry.DpN.x16197ba214b1935e.x87dccccff0a95cf8.Any(pair => pair.x15b61974b2707a7b == DisplayMode.pS)) continue;
                 var comparer = new DU(0.003);
-                var groups = entry.Dpm.Where(route => route.DpO?.DPk != null)
-                         .GroupBy(route => ShapeTransforms.x9859597853197476(route.DpO.DPk, settings.Dpu), comparer).ToList();
+                var groups = entry.Dpm.Where(route => route.DpO?.Outline != null)
+                         .GroupBy(route => ShapeTransforms.x9859597853197476(route.DpO.Outline, settings.Dpu), comparer).ToList();
                 foreach (var group in groups)
                 {
                     var ordered = group.ToList().OrderBy(route => GeometryExtensions.ProjectDistance(GeometryExtensions.x45c19322f7b9337e(route.dgm), origin, direction)).ToList();
@@ -196,41 +196,41 @@ namespace CurveIntersections
         public static void BuildSpatialIndexes(this SolverConfig network) {
             // An index is built only for non-empty collections. An empty collection leaves any
             // earlier index in place.
-            if (network.DpC.Any()) Runtime2.cUP.cUn = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.DpC.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
-            if (network.Dpc.Any()) Runtime2.cUP.cUO = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.Dpc.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
-            if (network.DpD.Any()) Runtime2.cUP.cUo = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.DpD.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
+            if (network.DpC.Any()) Runtime2.Instance.cUn = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.DpC.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
+            if (network.Dpc.Any()) Runtime2.Instance.cUO = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.Dpc.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
+            if (network.DpD.Any()) Runtime2.Instance.cUo = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.DpD.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
         }
 
         public static Dw PartitionLinks(this SolverConfig network) {
             ReportStage(StringTable.aaq());
-            var split = DZ.xd8cd2a8b9c3c699f(network);
+            var split = RouteKernel.xd8cd2a8b9c3c699f(network);
             return new Dw { cUK = split.DDD, cUk = split.DDd }; 
         }
 
         public static DV PartitionNodes(this SolverConfig network) {
             ReportStage(StringTable.aaR());
-            var split = CurveExtensions.SplitGroups(network.Dpf); var groups = split.DDD; var hints = split.DDd;
-            // This refers to the network's own list, so the split hints are added to network.DpF
+            var split = CurveExtensions.SplitGroups(network.Levels); var groups = split.DDD; var hints = split.DDd;
+            // This refers to the network's own list, so the split hints are added to network.Hints
             // itself.
-            var allHints = network.DpF; allHints.AddRange(hints);
-            var candidates = DZ.xbd8112ea755fcc3d(allHints); return new DV { cUJ = candidates, cUj = groups };
+            var allHints = network.Hints; allHints.AddRange(hints);
+            var candidates = RouteKernel.xbd8112ea755fcc3d(allHints); return new DV { cUJ = candidates, cUj = groups };
         }
 
         public static List<List<Fragment>> BuildRouteGroups(this SolverConfig network) {
             ReportStage(StringTable.aar());
-            var split = DZ.x3c771371b7acffe4(network);
+            var split = RouteKernel.x3c771371b7acffe4(network);
             var groups = split.DDD.Select(group => group.Cast<Fragment>().ToList()).ToList();
             var entries = split.DDd;
-            groups.AddRange(DZ.xd8cd2a8b9c3c699f(entries).Select(group => group.Cast<Fragment>().ToList()));
+            groups.AddRange(RouteKernel.xd8cd2a8b9c3c699f(entries).Select(group => group.Cast<Fragment>().ToList()));
             return groups;
         }
 
         public static List<Fragment> SelectFinalRoutes(this List<List<Fragment>> groups, List<Fragment> existing, SearchContext context, bool multipleKinds) {
             if (!groups.Any()) return new List<Fragment>();
-            var mode = context.x7252e7ce008587e1.Mode;
+            var mode = context.SearchOptions.Mode;
             // In fast mode with a single curve kind, the cheapest option per group is taken
             // without search.
-            if ((mode == default(CurveKind) || mode == CurveKind.Py) && !multipleKinds) return groups.Where(group => group.Any()).Select(group => group.OrderBy(item => DZ.x99ea1671ce2167b1(item, Tolerance.pT)).First()).ToList();
+            if ((mode == default(CurveKind) || mode == CurveKind.Py) && !multipleKinds) return groups.Where(group => group.Any()).Select(group => group.OrderBy(item => RouteKernel.ComputeCost(item, Tolerance.pT)).First()).ToList();
             var routes = groups.AnnealSolution(existing);
             ImproveSolution(routes, groups, null, existing);
             return routes;
@@ -241,7 +241,7 @@ namespace CurveIntersections
             {
                 // The loop goes backward so that RemoveAt does not shift items that are still to
                 // be checked.
-                for (int n = group.Count - 1; n >= 0; n--) { var item = group[n]; if (existing.Any(other => DZ.xe1259f4f8a2e77fc(other, item.DpA.DbE))) group.RemoveAt(n); }
+                for (int n = group.Count - 1; n >= 0; n--) { var item = group[n]; if (existing.Any(other => RouteKernel.xe1259f4f8a2e77fc(other, item.Shape.DbE))) group.RemoveAt(n); }
             }
         }
     }

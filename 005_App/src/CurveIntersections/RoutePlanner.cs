@@ -79,8 +79,8 @@ namespace CurveIntersections
             // 1.
             ResetCovers(rowCovered, colCovered, m, n);
             // m*n entries is enough room for any alternating path.
-            var path = new hp[m * n];
-            hp startZero = null;
+            var path = new MatrixCell[m * n];
+            MatrixCell startZero = null;
             int step = 1;
             while (step != -1)
             {
@@ -132,18 +132,18 @@ namespace CurveIntersections
             if (colCount == rows) return -1; else return 2;
         }
 
-        public static int FindPrimeZeros(double[,] costs, byte[,] markers, bool[] rowCovered, bool[] colCovered, int cols, int rows, ref hp startZero)
+        public static int FindPrimeZeros(double[,] costs, byte[,] markers, bool[] rowCovered, bool[] colCovered, int cols, int rows, ref MatrixCell startZero)
         {
             while (true)
             {
                 var zero = FindUncoveredZero(costs, rowCovered, colCovered, cols, rows);
                 // With no uncovered zero left, the matrix must be adjusted (step 4) to create one.
-                if (zero.DbS == -1) return 4;
-                markers[zero.DbS, zero.Dbs] = 2;
-                int starColumn = FindStarInRow(markers, cols, zero.DbS);
+                if (zero.Row == -1) return 4;
+                markers[zero.Row, zero.Column] = 2;
+                int starColumn = FindStarInRow(markers, cols, zero.Row);
                 if (starColumn != -1)
                 {
-                    rowCovered[zero.DbS] = true;
+                    rowCovered[zero.Row] = true;
                     colCovered[starColumn] = false;
                 }
                 else
@@ -155,7 +155,7 @@ namespace CurveIntersections
             }
         }
 
-        public static int AugmentPath(byte[,] markers, bool[] rowCovered, bool[] colCovered, int cols, int rows, hp[] path, hp startZero)
+        public static int AugmentPath(byte[,] markers, bool[] rowCovered, bool[] colCovered, int cols, int rows, MatrixCell[] path, MatrixCell startZero)
         {
             int count = 0;
             path[0] = startZero;
@@ -163,11 +163,11 @@ namespace CurveIntersections
             {
                 // The path alternates between the starred zero in the prime's column and the
                 // primed zero in that star's row, until a column has no star.
-                int row = FindStarInColumn(markers, rows, path[count].Dbs);
+                int row = FindStarInColumn(markers, rows, path[count].Column);
                 if (row == -1) break;
-                count++; path[count] = new hp() { DbS = row, Dbs = path[count - 1].Dbs };
-                int col = FindPrimeInRow(markers, cols, path[count].DbS);
-                count++; path[count] = new hp() { DbS = path[count - 1].DbS, Dbs = col };
+                count++; path[count] = new MatrixCell() { Row = row, Column = path[count - 1].Column };
+                int col = FindPrimeInRow(markers, cols, path[count].Row);
+                count++; path[count] = new MatrixCell() { Row = path[count - 1].Row, Column = col };
             }
             // Along the path, stars are unstarred and primes are starred. This gives one more star
             // than before.
@@ -243,26 +243,26 @@ namespace CurveIntersections
             return -1;
         }
 
-        public static hp FindUncoveredZero(double[,] costs, bool[] rowCovered, bool[] colCovered, int cols, int rows)
+        public static MatrixCell FindUncoveredZero(double[,] costs, bool[] rowCovered, bool[] colCovered, int cols, int rows)
         {
             for (int row = 0; row < rows; row++)
             {
                 for (int col = 0; col < cols; col++)
                 {
-                    if (costs[row, col] == 0.0 && !rowCovered[row] && !colCovered[col]) return new hp() { DbS = row, Dbs = col };
+                    if (costs[row, col] == 0.0 && !rowCovered[row] && !colCovered[col]) return new MatrixCell() { Row = row, Column = col };
                 }
             }
-            return new hp() { DbS = -1, Dbs = -1 };
+            return new MatrixCell() { Row = -1, Column = -1 };
         }
 
-        public static void FlipAugmentingPath(byte[,] markers, hp[] path, int length)
+        public static void FlipAugmentingPath(byte[,] markers, MatrixCell[] path, int length)
         {
             for (int z = 0; z < length; z++)
             {
-                switch (markers[path[z].DbS, path[z].Dbs])
+                switch (markers[path[z].Row, path[z].Column])
                 {
-                    case 1: markers[path[z].DbS, path[z].Dbs] = 0; break;
-                    case 2: markers[path[z].DbS, path[z].Dbs] = 1; break;
+                    case 1: markers[path[z].Row, path[z].Column] = 0; break;
+                    case 2: markers[path[z].Row, path[z].Column] = 1; break;
                 }
             }
         }
@@ -279,7 +279,7 @@ namespace CurveIntersections
 
         public static void ReportStage(string message)
         {
-            AssemblyHooks.Logger.x636610a557f725c0(new RY { Djv = message });
+            AssemblyHooks.Logger.LogStage(new ProgressStage { Djv = message });
         }
 
         /// <summary>
@@ -302,14 +302,14 @@ namespace CurveIntersections
         public static void ForwardMatchingLog(object sender, LogEventArgs e) {
             if (e.Djv.Contains(StringTable.GetString879()))
             {
-                AssemblyHooks.Logger.x49e47c507682c670(e);
+                AssemblyHooks.Logger.LogListened(e);
             }
         }
 
         public static void ForwardFilteredLog(object sender, LogEventArgs e) {
             if (e.Djv.Contains(StringTable.aaO()) || e.Djv.Contains(StringTable.aao()) || e.Djv.Contains(StringTable.aaP()) || e.Djv.Contains(StringTable.aap()))
             {
-                AssemblyHooks.Logger.x49e47c507682c670(e);
+                AssemblyHooks.Logger.LogListened(e);
             }
         }
 
@@ -332,7 +332,7 @@ namespace CurveIntersections
                 // Fast mode is the default kind or Py. In fast mode, items whose state is all zero
                 // are skipped, and the option loop stops after the first replacement of such an
                 // item.
-                var mode = Runtime2.cUP.cUl.x7252e7ce008587e1.Mode;
+                var mode = Runtime2.Instance.Search.SearchOptions.Mode;
                 var isFastMode = mode == default(CurveKind) || mode == CurveKind.Py;
                 var gridRadius = 1;
                 // Cell edge length comes from the spread of item bounds; see ComputeThreshold.
@@ -391,13 +391,13 @@ namespace CurveIntersections
                                 // Once anything in this neighbourhood has moved, the current item
                                 // is recomputed against the updated local list, so its baseline
                                 // cost reflects those moves.
-                                if (moved) DZ.x71d51a69ad3ecd6b(current, local, mode, true);
-                                var state = DZ.x0d42a5a2515a54d5(current, -1.0);
-                                var snapshot = DZ.x626846e35150b001(local);
+                                if (moved) RouteKernel.PropagateCost(current, local, mode, true);
+                                var state = RouteKernel.ToMetrics(current, -1.0);
+                                var snapshot = RouteKernel.ToSnapshot(local);
                                 foreach (var option in options[itemIndex])
                                 {
                                     if (!IsFeasibleReplacement(option, position, local, fixedItems, state, mode)) continue;
-                                    var cost = DZ.x99ea1671ce2167b1(option, Tolerance.pT);
+                                    var cost = RouteKernel.ComputeCost(option, Tolerance.pT);
                                     // The test is written as a negated less-than, so a NaN cost is
                                     // never taken as an improvement. Only strictly cheaper options
                                     // replace the current item.
@@ -411,31 +411,31 @@ namespace CurveIntersections
                                     local[position] = option; replaced = true; moved = true;
                                     // The accepted cost becomes the new bar, so later options must
                                     // beat it.
-                                    state = DZ.x0d42a5a2515a54d5(option, cost);
-                                    snapshot = DZ.x626846e35150b001(local);
+                                    state = RouteKernel.ToMetrics(option, cost);
+                                    snapshot = RouteKernel.ToSnapshot(local);
                                     if (crossing.HasValue) changedCells.TryAdd(crossing.Value, 0);
                                     if (isFastMode && IsEmptyState(current)) break;
                                 }
                                 // Alternatives are tried only when no ordinary option was
-                                // accepted, and only for intersections that have a DPy key.
-                                if ((!replaced) && (alternatives != null) && (current is Intersection intersection) && (intersection.DPy != null))
+                                // accepted, and only for intersections that have a Owner key.
+                                if ((!replaced) && (alternatives != null) && (current is Intersection intersection) && (intersection.Owner != null))
                                 {
-                                    alternatives.TryGetValue(intersection.DPy, out var candidates);
+                                    alternatives.TryGetValue(intersection.Owner, out var candidates);
                                     if (candidates == null) continue;
                                     foreach (var alternative in candidates)
                                     {
                                         if (!IsFeasibleReplacement(alternative, position, local, fixedItems, state, mode)) continue;
-                                        var cost = DZ.x99ea1671ce2167b1(alternative, Tolerance.pU);
+                                        var cost = RouteKernel.ComputeCost(alternative, Tolerance.pU);
                                         // Alternatives are compared with a different tolerance and
                                         // a different state field from ordinary options.
                                         if (!(cost < state.DbY)) continue;
                                         var crossing = GetCrossingCell(current, alternative, cellSize);
                                         lock (syncRoot) { changed = true; items[itemIndex] = alternative; }
                                         local[position] = alternative; replaced = true; moved = true;
-                                        state = DZ.x0d42a5a2515a54d5(alternative, -1.0);
+                                        state = RouteKernel.ToMetrics(alternative, -1.0);
                                         // The replacement takes over the dgE value of the
                                         // intersection it replaces.
-                                        snapshot = DZ.x626846e35150b001(local); alternative.dgE = intersection.dgE;
+                                        snapshot = RouteKernel.ToSnapshot(local); alternative.dgE = intersection.dgE;
                                         if (crossing.HasValue) changedCells.TryAdd(crossing.Value, 0);
                                         if (isFastMode && IsEmptyState(current)) break;
                                     }
@@ -459,12 +459,12 @@ namespace CurveIntersections
             // Fixed items take part in relaxation as obstacles, but only the movable items are
             // relaxed.
             var all = fixedItems != null ? items.Concat(fixedItems).ToList() : new List<Fragment>(items);
-            Parallel.ForEach(items, item => DZ.x71d51a69ad3ecd6b(item, all, mode, true));
+            Parallel.ForEach(items, item => RouteKernel.PropagateCost(item, all, mode, true));
         }
 
         public static void ImproveSequential(this List<Fragment> items, List<List<Fragment>> options, Dictionary<IMaterialProperties, List<Intersection>> alternatives = null, List<Fragment> fixedItems = null) {
             if (items.Count == 0) return;
-            var mode = Runtime2.cUP.cUl.x7252e7ce008587e1.Mode; var isFastMode = mode == default(CurveKind) || mode == CurveKind.Py;
+            var mode = Runtime2.Instance.Search.SearchOptions.Mode; var isFastMode = mode == default(CurveKind) || mode == CurveKind.Py;
             // This is one forward sweep with no repeat passes. Each index is considered once.
             var moved = false; var index = 0; while (index < items.Count)
             {
@@ -474,29 +474,29 @@ namespace CurveIntersections
                 var replaced = false;
                 // Once an earlier item has moved, this item is recomputed against the current list
                 // before its cost is read.
-                if (moved) DZ.x71d51a69ad3ecd6b(current, items, mode, true);
-                var state = DZ.x0d42a5a2515a54d5(current, -1.0);
-                var snapshot = DZ.x626846e35150b001(items);
+                if (moved) RouteKernel.PropagateCost(current, items, mode, true);
+                var state = RouteKernel.ToMetrics(current, -1.0);
+                var snapshot = RouteKernel.ToSnapshot(items);
                 foreach (var option in options[index])
                 {
                     if (!IsFeasibleReplacement(option, index, items, fixedItems, state, mode)) continue;
-                    var cost = DZ.x99ea1671ce2167b1(option, Tolerance.pT);
+                    var cost = RouteKernel.ComputeCost(option, Tolerance.pT);
                     if (!(cost < state.Dbx)) continue;
                     items[index] = option; replaced = true; moved = true;
-                    state = DZ.x0d42a5a2515a54d5(option, cost);
-                    snapshot = DZ.x626846e35150b001(items);
+                    state = RouteKernel.ToMetrics(option, cost);
+                    snapshot = RouteKernel.ToSnapshot(items);
                     if (isFastMode && IsEmptyState(current)) break;
                 }
-                if ((!replaced) && (alternatives != null) && (current is Intersection intersection) && (intersection.DPy != null) && alternatives.TryGetValue(intersection.DPy, out var candidates) && candidates != null)
+                if ((!replaced) && (alternatives != null) && (current is Intersection intersection) && (intersection.Owner != null) && alternatives.TryGetValue(intersection.Owner, out var candidates) && candidates != null)
                 {
                     foreach (var alternative in candidates)
                     {
                         if (!IsFeasibleReplacement(alternative, index, items, fixedItems, state, mode)) continue;
-                        var cost = DZ.x99ea1671ce2167b1(alternative, Tolerance.pU);
+                        var cost = RouteKernel.ComputeCost(alternative, Tolerance.pU);
                         if (!(cost < state.DbY)) continue;
                         items[index] = alternative; replaced = true; moved = true;
-                        state = DZ.x0d42a5a2515a54d5(alternative, -1.0);
-                        snapshot = DZ.x626846e35150b001(items); alternative.dgE = intersection.dgE;
+                        state = RouteKernel.ToMetrics(alternative, -1.0);
+                        snapshot = RouteKernel.ToSnapshot(items); alternative.dgE = intersection.dgE;
                         if (isFastMode && IsEmptyState(current)) break;
                     }
                 }
@@ -510,8 +510,8 @@ namespace CurveIntersections
         /// placement goes over Dby + DbZ. For example, with Dby = 2 and DbZ = 1, a load of 3 passes
         /// and a load of 3.1 fails.
         /// </summary>
-        public static bool IsFeasibleReplacement(this Fragment candidate, int index, List<Fragment> items, List<Fragment> fixedItems, hS limits, CurveKind mode) {
-            if (DZ.x99ea1671ce2167b1(candidate, Tolerance.pt) > limits.Dbz) return false;
+        public static bool IsFeasibleReplacement(this Fragment candidate, int index, List<Fragment> items, List<Fragment> fixedItems, ReplacementBars limits, CurveKind mode) {
+            if (RouteKernel.ComputeCost(candidate, Tolerance.pt) > limits.Dbz) return false;
             // Every item is cloned, so the trial placement below does not change the live items or
             // their state.
             var copies = items.Select(item => CloneItem(item)).ToList();
@@ -525,8 +525,8 @@ namespace CurveIntersections
             }
             // Recomputes the clone's state against all the other clones and the cloned fixed
             // items.
-            LoopHelper.x061eb3df44c3be14(all, clone, mode);
-            var load = clone.DPz.Dbm + clone.DPz.DbN;
+            LoopHelper.PlaceAmong(all, clone, mode);
+            var load = clone.State.Collisions + clone.State.DbN;
             var limit = limits.Dby + limits.DbZ;
             return !(load > limit);
         }
@@ -537,59 +537,59 @@ namespace CurveIntersections
         public static Fragment CloneItem(this Fragment item) {
             if (item == null) return null;
             var copy = Cloner.ShallowClone(item);
-            copy.DPz = new ho{ Dbm = item.DPz.Dbm, DbM = item.DPz.DbM, Dbl = item.DPz.Dbl, DbL = item.DPz.DbL, DbN = item.DPz.DbN, Dbp = new HashSet<Fragment>(item.DPz.Dbp), DbP = new HashSet<IMaterialProperties>(item.DPz.DbP), Dbo = new HashSet<CurveInfo>(item.DPz.Dbo), DbO = new HashSet<CurveInfo>(item.DPz.DbO), Dbn = new HashSet<CurveInfo>(item.DPz.Dbn) };
+            copy.State = new PlacementState{ Collisions = item.State.Collisions, LeaderLength = item.State.LeaderLength, Dbl = item.State.Dbl, DbL = item.State.DbL, DbN = item.State.DbN, CollidingPlacements = new HashSet<Fragment>(item.State.CollidingPlacements), CollidingElements = new HashSet<IMaterialProperties>(item.State.CollidingElements), Dbo = new HashSet<CurveInfo>(item.State.Dbo), DbO = new HashSet<CurveInfo>(item.State.DbO), Dbn = new HashSet<CurveInfo>(item.State.Dbn) };
             return copy;
         }
 
         /// <summary>
         /// An item counts as empty only when all five state values are exactly 0.0.
         /// </summary>
-        public static bool IsEmptyState(this Fragment item) { return (item.DPz.DbL == 0.0) && (item.DPz.Dbl == 0.0) && (item.DPz.DbM == 0.0) && (item.DPz.Dbm == 0.0) && (item.DPz.DbN == 0.0); }
+        public static bool IsEmptyState(this Fragment item) { return (item.State.DbL == 0.0) && (item.State.Dbl == 0.0) && (item.State.LeaderLength == 0.0) && (item.State.Collisions == 0.0) && (item.State.DbN == 0.0); }
 
         /// <summary>
-        /// Repeatedly moves each eligible item halfway back along its Dbh vector. Each step is kept
+        /// Repeatedly moves each eligible item halfway back along its Leader vector. Each step is kept
         /// only if the cost does not rise, the item does not leave its bounds, and it stays at
         /// least minDistance away. Otherwise the step is undone and refinement of that item stops.
         /// </summary>
         public static void RefineItems(this List<Fragment> items) {
-            var settings = Runtime2.cUP.cUL.DpB; var mode = Runtime2.cUP.cUl.x7252e7ce008587e1.Mode;
-            var labels = BuildLabelMap(Runtime2.cUP.cUL);
+            var settings = Runtime2.Instance.Network.Grid; var mode = Runtime2.Instance.Search.SearchOptions.Mode;
+            var labels = BuildLabelMap(Runtime2.Instance.Network);
             var all = new List<Fragment>(items);
             foreach (var item in items)
             {
-                // Skips items without a Dbh vector and items that have sub-fragments.
-                if ((item?.DpA.Dbh == null) || Enumerable.Any(item.Dpa)) continue;
+                // Skips items without a Leader vector and items that have sub-fragments.
+                if ((item?.Shape.Leader == null) || Enumerable.Any(item.Parts)) continue;
                 var candidate = item as Candidate;
-                if (candidate?.DPy == null) continue;
-                var bounds = item.DPy?.Finish?.DPk;
+                if (candidate?.Owner == null) continue;
+                var bounds = item.Owner?.Finish?.Outline;
                 // Items that already fail the bounds test are left unchanged.
-                if ((bounds != null) && GeometryExtensions.x4425de03a11b9f02(bounds, item.DpA.Dbf, 0.000001)) continue;
-                var sample = candidate.DPy as Sample;
+                if ((bounds != null) && GeometryExtensions.BoxTouchesOutline(bounds, item.Shape.BoundingBox, 0.000001)) continue;
+                var sample = candidate.Owner as Sample;
                 if (!labels.TryGetValue(sample, out var searchSettings)) continue;
-                var points = item.DPy.Texture.DpP.First();
-                double minDistance = DZ.x9b390b2fc7dd8f67(searchSettings.x16197ba214b1935e, points);
+                var points = item.Owner.Texture.PointSets.First();
+                double minDistance = RouteKernel.TagClearance(searchSettings.TagTypes, points);
                 // The minimum distance is at least twice the point's own size value.
-                minDistance = Math.Max(minDistance, points.DPD.xde46b35ec67ffcd3 * 2);
+                minDistance = Math.Max(minDistance, points.Size.TextSize * 2);
                 var span = ComputeSpan(item);
                 while (true) {
                     // The step is half the vector's length in the reverse direction. A vector of
                     // length 4 gives a step of length 2, then 1, then 0.5, and so on until it
                     // drops below 1e-6.
-                    var offset = -GeometryExtensions.x9c8a9579abe55bdc(item.DpA.Dbh, 0.000001) * GeometryExtensions.xadc95605a1b30c73(item.DpA.Dbh) / 2.0;
-                    if (GeometryExtensions.xadc95605a1b30c73(offset) < 0.000001) break;
+                    var offset = -GeometryExtensions.UnitVector(item.Shape.Leader, 0.000001) * GeometryExtensions.VectorLength(item.Shape.Leader) / 2.0;
+                    if (GeometryExtensions.VectorLength(offset) < 0.000001) break;
                     // The state is saved so it can be restored exactly if the step is undone.
-                    var saved = Cloner.ShallowClone(item.DPz);
-                    double before = DZ.x99ea1671ce2167b1(item, Tolerance.pU);
-                    LoopHelper.x699604e6456f425d(item, span, offset, null, true);
-                    DZ.x71d51a69ad3ecd6b(item, all, mode, true);
-                    LoopHelper.x549e5556a542f21b(item, Runtime2.cUP.cUL, Runtime2.cUP.cUl, null, null);
-                    double after = DZ.x99ea1671ce2167b1(item, Tolerance.pU);
-                    if (!(!(after > before) && (bounds == null || !GeometryExtensions.x4425de03a11b9f02(bounds, item.DpA.Dbf, 0.000001)) && !(GeometryExtensions.xadc95605a1b30c73(item.DpA.Dbh) < minDistance)) || ComputeMinCost(item, sample, settings) < minDistance)
+                    var saved = Cloner.ShallowClone(item.State);
+                    double before = RouteKernel.ComputeCost(item, Tolerance.pU);
+                    LoopHelper.MovePlacement(item, span, offset, null, true);
+                    RouteKernel.PropagateCost(item, all, mode, true);
+                    LoopHelper.RefreshMeasures(item, Runtime2.Instance.Network, Runtime2.Instance.Search, null, null);
+                    double after = RouteKernel.ComputeCost(item, Tolerance.pU);
+                    if (!(!(after > before) && (bounds == null || !GeometryExtensions.BoxTouchesOutline(bounds, item.Shape.BoundingBox, 0.000001)) && !(GeometryExtensions.VectorLength(item.Shape.Leader) < minDistance)) || ComputeMinCost(item, sample, settings) < minDistance)
                     {
                         // The move is undone by applying the opposite offset, and the saved state
                         // is restored.
-                        LoopHelper.x699604e6456f425d(item, span, -offset, null, true);
-                        item.DPz = saved;
+                        LoopHelper.MovePlacement(item, span, -offset, null, true);
+                        item.State = saved;
                         break;
                     }
                 }
@@ -601,10 +601,10 @@ namespace CurveIntersections
         /// the result is computed from both normalized vectors.
         /// </summary>
         public static double ComputeSpan(this Fragment item) {
-            var first = item.DpA.Dbh; var second = item.DpA.DbJ;
+            var first = item.Shape.Leader; var second = item.Shape.DbJ;
             if (first == null) return -1.0;
             if (second == null) return 0.0;
-            return x5d3d05d77ca6e508.@do.x9c0ce2042e92bddd(GeometryExtensions.xa65323dd34a7a192(GeometryExtensions.x9c8a9579abe55bdc(first, 0.000001), GeometryExtensions.x9c8a9579abe55bdc(second, 0.000001)));
+            return Angles.AngleMath.ClampedAcos(GeometryExtensions.DotProduct(GeometryExtensions.UnitVector(first, 0.000001), GeometryExtensions.UnitVector(second, 0.000001)));
         }
 
         /// <summary>
@@ -613,21 +613,21 @@ namespace CurveIntersections
         /// </summary>
         public static Dictionary<Sample, SearchSettings> BuildLabelMap(this SolverConfig network) {
             var map = new Dictionary<Sample, SearchSettings>();
-            foreach (var hint in network.DpF) { var label = hint.DpK; hint.Dpj.ForEach(sample => map[sample] = label); }
-            foreach (var level in network.Dpf) { var label = level.DpJ; level.Dpi.ForEach(group => group.ForEach(sample => map[sample] = label)); }
+            foreach (var hint in network.Hints) { var label = hint.Settings; hint.Samples.ForEach(sample => map[sample] = label); }
+            foreach (var level in network.Levels) { var label = level.Settings; level.Groups.ForEach(group => group.ForEach(sample => map[sample] = label)); }
             return map;
         }
 
         /// <summary>
-        /// Returns 0 when the test on DbG and dgL holds. Otherwise it returns the smallest distance
-        /// from any segment point to dgL, minus half the sample width. This can be negative when a
+        /// Returns 0 when the test on Outline and Outline holds. Otherwise it returns the smallest distance
+        /// from any segment point to Outline, minus half the sample width. This can be negative when a
         /// point is closer than that half width.
         /// </summary>
         public static double ComputeMinCost(this Fragment item, Sample sample, GridSettings settings) {
-            if (CurveGeometry.GeometryExtensions.OutlinesOverlap(item.DpA.DbG, sample.dgL, 0.000001)) return 0.0;
-            var halfWidth = 0.5 * (settings.DpS ? sample.dgK : sample.dgj);
-            var points = GeometryExtensions.x5b720fe5dc0b2ff1(item.DpA.DbG).Select(segment => segment.dEM).ToArray();
-            return points.Min(point => GeometryExtensions.xb7bdf7a2d6e73e58(point, sample.dgL) - halfWidth);
+            if (CurveGeometry.GeometryExtensions.OutlinesOverlap(item.Shape.Outline, sample.Outline, 0.000001)) return 0.0;
+            var halfWidth = 0.5 * (settings.UseWidth ? sample.Width : sample.Height);
+            var points = GeometryExtensions.OutlineEdges(item.Shape.Outline).Select(segment => segment.End).ToArray();
+            return points.Min(point => GeometryExtensions.DistanceToOutline(point, sample.Outline) - halfWidth);
         }
 
         /// <summary>
@@ -638,15 +638,15 @@ namespace CurveIntersections
             var fragments = new List<Fragment>(); 
             foreach (var item in items)
             {
-                // Items without DPy are represented by their sub-fragments.
-                if (item.DPy == null) { fragments.AddRange(item.Dpa); continue; }
+                // Items without Owner are represented by their sub-fragments.
+                if (item.Owner == null) { fragments.AddRange(item.Parts); continue; }
                 fragments.Add(item);
             }
             var distances = new List<double>();
-            var settings = Runtime2.cUP.cUL.DpB; foreach (var fragment in fragments)
+            var settings = Runtime2.Instance.Network.Grid; foreach (var fragment in fragments)
             {
-                var bounds = fragment != null ? fragment.DpA?.Dbf : null; if (bounds == null) continue;
-                double first = GeometryExtensions.xbfda23a619b5c22d(bounds.Min, bounds.Max, settings.DpT); double second = GeometryExtensions.xbfda23a619b5c22d(bounds.Min, bounds.Max, settings.Dpt); double d = Math.Max(first, second); if (d > 0.0) distances.Add(d);
+                var bounds = fragment != null ? fragment.Shape?.BoundingBox : null; if (bounds == null) continue;
+                double first = GeometryExtensions.SizeAlong(bounds.Min, bounds.Max, settings.FirstAxis); double second = GeometryExtensions.SizeAlong(bounds.Min, bounds.Max, settings.SecondAxis); double d = Math.Max(first, second); if (d > 0.0) distances.Add(d);
             } if (distances.Count == 0) return 1.0; distances.Sort();
             // Gives the nearest-rank index. For 10 sizes: ceil(0.8 * 10) - 1 = 7, which is the 8th
             // smallest value. For 1 size the index is clamped to 0.
@@ -664,7 +664,7 @@ namespace CurveIntersections
             for (int i = 0; i < items.Count; i++)
             {
                 var item = items[i];
-                var bounds = item.DpA?.Dbe is RangeSeries series ? DZ.x743f68aa3b3bafe3(series) : null;
+                var bounds = item.Shape?.Ranges is RangeSeries series ? RouteKernel.RangeBox(series) : null;
                 if (bounds == null) continue;
                 var cell = ToCellCoordinate(bounds, cellSize);
                 if (index.TryGetValue(cell, out var list)) list.Add(i);
@@ -678,8 +678,8 @@ namespace CurveIntersections
         /// Returns null when either bound is missing.
         /// </summary>
         public static (int, int)? GetCrossingCell(Fragment current, Fragment replacement, double cellSize) {
-            var currentBounds = current?.DpA?.Dbe is RangeSeries d1 ? DZ.x743f68aa3b3bafe3(d1) : null;
-            var replacementBounds = replacement?.DpA?.Dbe is RangeSeries d2 ? DZ.x743f68aa3b3bafe3(d2) : null;
+            var currentBounds = current?.Shape?.Ranges is RangeSeries d1 ? RouteKernel.RangeBox(d1) : null;
+            var replacementBounds = replacement?.Shape?.Ranges is RangeSeries d2 ? RouteKernel.RangeBox(d2) : null;
             if (currentBounds == null || replacementBounds == null) return null;
             var currentCell = ToCellCoordinate(currentBounds, cellSize);
             var replacementCell = ToCellCoordinate(replacementBounds, cellSize);
@@ -695,19 +695,19 @@ namespace CurveIntersections
             ReportStage(StringTable.aan()); if (!options.Any()) return new List<Fragment>();
             // Each group is pre-sorted by cost so that SelectRepresentatives starts from cheap
             // options.
-            options = options.Select(group => group.OrderBy(item => DZ.x99ea1671ce2167b1(item, Tolerance.pT)).ToList()).ToList();
-            var config = Runtime2.cUP.cUl.x7252e7ce008587e1;
+            options = options.Select(group => group.OrderBy(item => RouteKernel.ComputeCost(item, Tolerance.pT)).ToList()).ToList();
+            var config = Runtime2.Instance.Search.SearchOptions;
             var best = SelectRepresentatives(options);
             ApplyRelaxation(best, fixedItems, config.Mode);
-            double bestCost = DZ.x99ea1671ce2167b1(best);
+            double bestCost = RouteKernel.ComputeCost(best);
             double currentCost = bestCost;
             var current = new List<Fragment>(best);
-            var snapshot = DZ.x626846e35150b001(current);
+            var snapshot = RouteKernel.ToSnapshot(current);
             int failures = 0;
             var random = new Random();
             // The failure budget grows with the number of groups.
-            var maxFailures = (options.Count() * config.Stats.x3c23cb42ea7c0135);
-            var iterations = config.Stats.x9ca9346b0a305593;
+            var maxFailures = (options.Count() * config.Stats.FailuresPerGroup);
+            var iterations = config.Stats.Iterations;
             var cooling = 0.99;
             for (int step = 0; step < iterations; step++)
             {
@@ -718,7 +718,7 @@ namespace CurveIntersections
                 var replacement = PickDifferentItem(options[index], existing, random);
                 if (replacement == null) continue;
                 var candidate = BuildCandidate(current, index, replacement, fixedItems, config.Mode);
-                double candidateCost = DZ.x99ea1671ce2167b1(candidate);
+                double candidateCost = RouteKernel.ComputeCost(candidate);
                 bool improved = candidateCost < bestCost;
                 if (improved)
                 {
@@ -727,11 +727,11 @@ namespace CurveIntersections
                 }
                 // Geometric cooling: after 100 steps the temperature is 0.99^100, about 0.37 of
                 // the start value.
-                double temperature = config.Stats.x42b148df17a86b23 * Math.Pow(cooling, step);
+                double temperature = config.Stats.StartTemperature * Math.Pow(cooling, step);
                 bool accepted = improved || ShouldAccept(candidateCost, currentCost, temperature, random);
                 // A rejected move is rolled back to the snapshot. The candidate was evaluated in
                 // place on shared fragments.
-                if (accepted) { currentCost = candidateCost; current = candidate; snapshot = DZ.x626846e35150b001(current); } else LoopHelper.x674e641c1b0d2707(current, snapshot);
+                if (accepted) { currentCost = candidateCost; current = candidate; snapshot = RouteKernel.ToSnapshot(current); } else LoopHelper.RestoreSnapshot(current, snapshot);
                 // Stopping on a cold temperature is checked only after a step that brought no
                 // improvement.
                 if (!improved) { failures++; if (failures > maxFailures || temperature < 1.0e-3) break; }
@@ -747,7 +747,7 @@ namespace CurveIntersections
                 if (!group.Any()) continue;
                 // Among the options with the lowest cost, the one with the smallest secondary
                 // measure is chosen.
-                var chosen = group.GroupBy(item => DZ.x99ea1671ce2167b1(item, Tolerance.pT)).OrderBy(g => g.Key).First().OrderBy(item => DZ.x687c9fa40a78be08(item)).First();
+                var chosen = group.GroupBy(item => RouteKernel.ComputeCost(item, Tolerance.pT)).OrderBy(g => g.Key).First().OrderBy(item => RouteKernel.LeaderLength(item)).First();
                 result.Add(chosen);
             }
             return result;
@@ -771,7 +771,7 @@ namespace CurveIntersections
                 all = new List<Fragment>(candidate);
                 all.AddRange(fixedItems);
             }
-            LoopHelper.x061eb3df44c3be14(all, replacement, mode);
+            LoopHelper.PlaceAmong(all, replacement, mode);
             return candidate;
         }
     }

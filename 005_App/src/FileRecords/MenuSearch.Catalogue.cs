@@ -15,7 +15,7 @@ namespace FileRecords
     public static partial class MenuSearch
     {
         /// <summary>One record per constructor, type and method of the library, with its assembly.</summary>
-        public static List<FileRecord> xb94d4eb7fac7cd42()
+        public static List<FileRecord> BuildCatalogue()
         {
             var commands = new HashSet<MethodBase>(DiffExtensions.GetCommandMethods());
             var queries = new HashSet<MethodBase>(DiffExtensions.GetQueryMethods());
@@ -50,7 +50,7 @@ namespace FileRecords
             Key = key,
             Role = role,
             Value = type.Assembly.GetName().Name,
-            Detail = x332be39b95958ac0.CommandHost.Serialize(member),
+            Detail = JsonSerialization.CommandHost.Serialize(member),
             // Assemblies without a file (loaded from memory) get the earliest time.
             TimestampUtc = string.IsNullOrEmpty(type.Assembly.Location) ? DateTime.MinValue : File.GetLastWriteTimeUtc(type.Assembly.Location),
         };

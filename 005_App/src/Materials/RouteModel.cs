@@ -9,18 +9,18 @@ using Geometry;
 
 namespace Materials
 {
-    /// <summary>A placement candidate of one element (DPy): its shape, its sub-placements and its state.</summary>
+    /// <summary>A placement candidate of one element (Owner): its shape, its sub-placements and its state.</summary>
     public class Fragment
     {
-        public virtual FragmentShape DpA { get; set; } = new FragmentShape();
+        public virtual FragmentShape Shape { get; set; } = new FragmentShape();
 
         /// <summary>Sub-placements of a placement that belongs to no element.</summary>
-        public virtual List<Fragment> Dpa { get; set; } = new List<Fragment>();
+        public virtual List<Fragment> Parts { get; set; } = new List<Fragment>();
 
         /// <summary>The element the placement belongs to; null for a group of sub-placements.</summary>
-        public virtual IMaterialProperties DPy { get; set; }
+        public virtual IMaterialProperties Owner { get; set; }
 
-        public virtual ho DPz { get; set; } = new ho();
+        public virtual PlacementState State { get; set; } = new PlacementState();
     }
 
     /// <summary>An intersection placement; dgE is carried over to the alternative that replaces it.</summary>
@@ -34,32 +34,32 @@ namespace Materials
     public class Candidate : Fragment { }
 
     /// <summary>
-    /// The shape of a placement: its leader (Dbh, from the element to the placement) and second
-    /// leader direction (DbJ), its box (Dbf), its bounds as ranges (Dbe) and its outline (DbG).
+    /// The shape of a placement: its leader (Leader, from the element to the placement) and second
+    /// leader direction (DbJ), its box (BoundingBox), its bounds as ranges (Ranges) and its outline (Outline).
     /// </summary>
     public class FragmentShape
     {
-        public virtual Vector3 Dbh { get; set; }
+        public virtual Vector3 Leader { get; set; }
 
         public virtual Vector3 DbJ { get; set; }
 
-        public virtual BoundingVolume Dbf { get; set; }
+        public virtual BoundingVolume BoundingBox { get; set; }
 
-        public virtual object Dbe { get; set; }
+        public virtual object Ranges { get; set; }
 
-        public virtual Barrier DbG { get; set; }
+        public virtual Barrier Outline { get; set; }
     }
 
     /// <summary>
-    /// The state of a placement: five measures (Dbm: the collisions found by the relaxation, DbM:
+    /// The state of a placement: five measures (Collisions: the collisions found by the relaxation, LeaderLength:
     /// the leader length, then three measures its maker sets) and the placements, elements and
     /// curves it collides with.
     /// </summary>
-    public class ho
+    public class PlacementState
     {
-        public virtual double Dbm { get; set; }
+        public virtual double Collisions { get; set; }
 
-        public virtual double DbM { get; set; }
+        public virtual double LeaderLength { get; set; }
 
         public virtual double Dbl { get; set; }
 
@@ -67,9 +67,9 @@ namespace Materials
 
         public virtual double DbN { get; set; }
 
-        public virtual HashSet<Fragment> Dbp { get; set; } = new HashSet<Fragment>();
+        public virtual HashSet<Fragment> CollidingPlacements { get; set; } = new HashSet<Fragment>();
 
-        public virtual HashSet<IMaterialProperties> DbP { get; set; } = new HashSet<IMaterialProperties>();
+        public virtual HashSet<IMaterialProperties> CollidingElements { get; set; } = new HashSet<IMaterialProperties>();
 
         public virtual HashSet<CurveInfo> Dbo { get; set; } = new HashSet<CurveInfo>();
 
@@ -82,7 +82,7 @@ namespace Materials
     /// The bars a replacement must meet: the three costs of the current placement (Dbx, DbY, Dbz)
     /// and its load (Dby collisions, DbZ the fifth measure).
     /// </summary>
-    public class hS
+    public class ReplacementBars
     {
         public virtual double Dbx { get; set; }
 
@@ -95,7 +95,7 @@ namespace Materials
         public virtual double DbZ { get; set; }
     }
 
-    /// <summary>An element placements are made for: its outline (dgL) and its width and height (dgK, dgj).</summary>
+    /// <summary>An element placements are made for: its outline (Outline) and its width and height (Width, Height).</summary>
     public class Sample : IMaterialProperties
     {
         public virtual bool IsOpaque { get; set; }
@@ -104,36 +104,36 @@ namespace Materials
 
         public virtual CurveSettings Texture { get; set; }
 
-        public virtual Barrier dgL { get; set; }
+        public virtual Barrier Outline { get; set; }
 
-        public virtual double dgK { get; set; }
+        public virtual double Width { get; set; }
 
-        public virtual double dgj { get; set; }
+        public virtual double Height { get; set; }
     }
 
-    /// <summary>The host curve or element of a placement; DPk is its outline.</summary>
+    /// <summary>The host curve or element of a placement; Outline is its outline.</summary>
     public class CurveInfo
     {
-        public virtual Barrier DPk { get; set; }
+        public virtual Barrier Outline { get; set; }
     }
 
     /// <summary>The point sets (text sizes per display mode) of an element's placements.</summary>
     public class CurveSettings
     {
-        public virtual List<PointSet> DpP { get; set; } = new List<PointSet>();
+        public virtual List<PointSet> PointSets { get; set; } = new List<PointSet>();
     }
 
     public class PointSet
     {
         public virtual DisplayMode Kind { get; set; }
 
-        public virtual PointSize DPD { get; set; } = new PointSize();
+        public virtual PointSize Size { get; set; } = new PointSize();
     }
 
-    /// <summary>The size of a point set's text (xde46b35ec67ffcd3).</summary>
+    /// <summary>The size of a point set's text (TextSize).</summary>
     public class PointSize
     {
-        public virtual double xde46b35ec67ffcd3 { get; set; }
+        public virtual double TextSize { get; set; }
     }
 
     /// <summary>A tag type of a display mode, with the distance its placements keep from their element.</summary>
@@ -147,46 +147,46 @@ namespace Materials
     /// <summary>Search settings of a group of elements: the tag types per display mode.</summary>
     public class SearchSettings
     {
-        public virtual Contracts.ValueSet x16197ba214b1935e { get; set; } = new Contracts.ValueSet();
+        public virtual Contracts.ValueSet TagTypes { get; set; } = new Contracts.ValueSet();
     }
 
-    /// <summary>Elements placed with one search setting (DpK).</summary>
+    /// <summary>Elements placed with one search setting (Settings).</summary>
     public class Hint
     {
-        public virtual SearchSettings DpK { get; set; }
+        public virtual SearchSettings Settings { get; set; }
 
-        public virtual List<Sample> Dpj { get; set; } = new List<Sample>();
+        public virtual List<Sample> Samples { get; set; } = new List<Sample>();
     }
 
-    /// <summary>Groups of elements placed with one search setting (DpJ).</summary>
+    /// <summary>Groups of elements placed with one search setting (Settings).</summary>
     public class Level2
     {
-        public virtual SearchSettings DpJ { get; set; }
+        public virtual SearchSettings Settings { get; set; }
 
-        public virtual List<List<Sample>> Dpi { get; set; } = new List<List<Sample>>();
+        public virtual List<List<Sample>> Groups { get; set; } = new List<List<Sample>>();
     }
 
     /// <summary>
-    /// The view grid: DpS picks the element width (else its height) for the clearance; DpT and
-    /// Dpt are the two axes sizes are measured along.
+    /// The view grid: UseWidth picks the element width (else its height) for the clearance; FirstAxis and
+    /// SecondAxis are the two axes sizes are measured along.
     /// </summary>
     public class GridSettings
     {
-        public virtual bool DpS { get; set; }
+        public virtual bool UseWidth { get; set; }
 
-        public virtual Vector3 DpT { get; set; } = Vector3.UnitX;
+        public virtual Vector3 FirstAxis { get; set; } = Vector3.UnitX;
 
-        public virtual Vector3 Dpt { get; set; } = Vector3.UnitY;
+        public virtual Vector3 SecondAxis { get; set; } = Vector3.UnitY;
     }
 
-    /// <summary>The search network: the grid (DpB) and the elements by hint (DpF) and level (Dpf).</summary>
+    /// <summary>The search network: the grid (Grid) and the elements by hint (Hints) and level (Levels).</summary>
     public class SolverConfig
     {
-        public virtual GridSettings DpB { get; set; } = new GridSettings();
+        public virtual GridSettings Grid { get; set; } = new GridSettings();
 
-        public virtual List<Hint> DpF { get; set; } = new List<Hint>();
+        public virtual List<Hint> Hints { get; set; } = new List<Hint>();
 
-        public virtual List<Level2> Dpf { get; set; } = new List<Level2>();
+        public virtual List<Level2> Levels { get; set; } = new List<Level2>();
     }
 }
 
@@ -198,10 +198,10 @@ namespace Contracts
         public virtual List<Materials.IdValuePair> Items { get; set; } = new List<Materials.IdValuePair>();
     }
 
-    /// <summary>The search run: its options (x7252e7ce008587e1).</summary>
+    /// <summary>The search run: its options (SearchOptions).</summary>
     public class SearchContext
     {
-        public virtual SearchOptions x7252e7ce008587e1 { get; set; } = new SearchOptions();
+        public virtual SearchOptions SearchOptions { get; set; } = new SearchOptions();
     }
 
     /// <summary>The search mode (Mode; the default and Py are the fast modes) and its annealing figures.</summary>
@@ -213,15 +213,15 @@ namespace Contracts
     }
 
     /// <summary>
-    /// Annealing figures: failures allowed per group (x3c23cb42ea7c0135), iterations
-    /// (x9ca9346b0a305593) and the starting temperature (x42b148df17a86b23).
+    /// Annealing figures: failures allowed per group (FailuresPerGroup), iterations
+    /// (Iterations) and the starting temperature (StartTemperature).
     /// </summary>
     public class SearchStats
     {
-        public virtual int x3c23cb42ea7c0135 { get; set; }
+        public virtual int FailuresPerGroup { get; set; }
 
-        public virtual int x9ca9346b0a305593 { get; set; }
+        public virtual int Iterations { get; set; }
 
-        public virtual double x42b148df17a86b23 { get; set; }
+        public virtual double StartTemperature { get; set; }
     }
 }

@@ -18,7 +18,7 @@ namespace RevitToolsCore
 
             public static ProgressReporter Progress => new ProgressReporter(RevitApplication.Current.TransactionGuard);
 
-            public static SettingsStore cTk => new SettingsStore(RevitApplication.Current.PrimaryService);
+            public static SettingsStore SettingsStore => new SettingsStore(RevitApplication.Current.PrimaryService);
         }
     }
 
@@ -44,6 +44,6 @@ namespace RevitToolsCore
 
         public SettingsStore(PaneRegistry registry) { this.registry = registry; }
 
-        public T x223426ee9f80ff5f<T>() where T : Configuration.IValidatable => registry.GetPane<T>();
+        public T GetSettings<T>() where T : Configuration.IValidatable => registry.GetPane<T>();
     }
 }

@@ -1,4 +1,4 @@
-// The base of a plug-in descriptor (Plugin/gQ.Functions.cs): icon, id, name, vendor, description,
+// The base of a plug-in descriptor (Plugin/CachePlugin.cs): icon, id, name, vendor, description,
 // priority and the menu entries it lists; the first use refreshes the plug-in registry (its twins:
 // 003 Ui.Binding.ComponentBase, 001 NodeBase).
 using System;
@@ -7,16 +7,16 @@ using System.Drawing;
 using System.Linq;
 using Documents;
 
-namespace xd7264b2501420480
+namespace PluginModel
 {
-    public abstract class ah
+    public abstract class PluginBase
     {
         /// <summary>
         /// Runs once, before the first plug-in is created: the registry reads its cache, builds the
         /// menu entries the plug-ins list and runs the configured plug-in methods (as 003's
         /// ComponentBase does with PluginManager.Refresh).
         /// </summary>
-        static ah() => App.ActivityReport.Registry.Refresh();
+        static PluginBase() => App.ActivityReport.Registry.Refresh();
 
         protected Bitmap icon;
 
@@ -35,6 +35,6 @@ namespace xd7264b2501420480
         /// <summary>The menu entries of this plug-in.</summary>
         public List<MenuEntry> Entries { get; private set; } = new List<MenuEntry>();
 
-        protected void x7de100427dcbf9ae(IEnumerable<MenuEntry> entries) => Entries = entries?.ToList() ?? new List<MenuEntry>();
+        protected void SetEntries(IEnumerable<MenuEntry> entries) => Entries = entries?.ToList() ?? new List<MenuEntry>();
     }
 }
