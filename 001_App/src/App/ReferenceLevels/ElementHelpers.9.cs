@@ -1,6 +1,0 @@
-namespace App.ReferenceLevels
-{
-    public static partial class ElementHelpers
-    {
-    }
-}
