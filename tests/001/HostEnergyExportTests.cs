@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>Rooms and energy openings into the own records (ElementConverters.cs, .7dbdbca4…) on a stand-in document.</summary>
+    /// <summary>Rooms and energy openings into the own records (ElementConverters.cs, .Spatial) on a stand-in document.</summary>
     public class Part001HostEnergyExportTests
     {
         private const double Foot = 0.3048;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>ElementConverters.ConvertProjectInfo (ElementConverters.7dbdbca4) reads the site into an App.Models4.Measurement2 record.</summary>
+    /// <summary>ElementConverters.ConvertProjectInfo (ElementConverters.Spatial) reads the site into an App.Models4.Measurement2 record.</summary>
     public class Part001ProjectInfoConversionTests
     {
         [Fact]

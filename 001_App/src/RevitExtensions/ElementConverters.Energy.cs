@@ -1,5 +1,5 @@
 // Members of ElementConverters that the energy and room exports call (ElementConverters.cs
-// GetSpatialBoundariesWithOptions, .7dbdbca4… ConvertEnergyModel): a room's or space's boundary
+// GetSpatialBoundariesWithOptions, .Spatial ConvertEnergyModel): a room's or space's boundary
 // record through the spatial geometry calculator, and an analytical space as the record of the
 // room or space it is made from.
 using System.Collections.Generic;

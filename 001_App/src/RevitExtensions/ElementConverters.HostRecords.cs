@@ -1,5 +1,5 @@
 // Members of ElementConverters that the host-to-model conversions call (ElementConverters.cs, .3,
-// .7dbdbca4…): an instance's placement frame, a host type's layers, a family type's layer map.
+// .Spatial): an instance's placement frame, a host type's layers, a family type's layer map.
 using System.Collections.Generic;
 using App.Contracts3;
 using Autodesk.Revit.DB;

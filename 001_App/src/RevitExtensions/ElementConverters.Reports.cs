@@ -1,6 +1,6 @@
 // A member of ElementConverters for ResolveElement(ReportOptions) in .11, whose comment says it
 // shares the family-instance path of
-// ComponentNode (CreateFamilyInstance in ElementConverters.7dbdbca4….cs). A ReportOptions is a
+// ComponentNode (CreateFamilyInstance in ElementConverters.Spatial.cs). A ReportOptions is a
 // point-placed instance (its categories are lighting fixtures): its type is FindSymbol's (the
 // Layout's name), its point the Header and its axes the Window.
 using System;

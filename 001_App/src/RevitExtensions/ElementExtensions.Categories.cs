@@ -1,6 +1,6 @@
 // The category table of the model types (CategoriesByType, from ElementExtensions.18.cs), the
 // categories of a type (GetCategories(Type), from ElementExtensions.2.cs) and the structural type of
-// a category (GetStructuralType, from ae4159c640a47abb63503db34502526f.g.cs), which family
+// a category (GetStructuralType, from ElementExtensions.Conversions.cs), which family
 // placement and element creation read.
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 // Lambda-cache entries and call sites of ElementExtensions for ComputeCutRegions (.15) and the
 // closures of .20 (ConnectionSearch,
-// ParameterGroupFilter, DocumentContext). Their sibling BuildSolidsFromHosts (19_CONTEXT) clones,
+// ParameterGroupFilter, DocumentContext). Their sibling BuildSolidsFromHosts (ElementExtensions.Rotation) clones,
 // splits and filters host solids the same way.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

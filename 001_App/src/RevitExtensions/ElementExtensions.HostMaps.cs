@@ -1,5 +1,5 @@
 // Members of ElementExtensions that the host conversions call (ElementConverters.cs, .3,
-// .7dbdbca4…, ElementExtensions.11/.15): the planar face loops of a host under the name the
+// .Spatial, ElementExtensions.11/.15): the planar face loops of a host under the name the
 // exporters call, the faces they are read from, and a host's curtain grids.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Members of ElementExtensions that the opening profiles of a hosted instance call (19_CONTEXT
+// Members of ElementExtensions that the opening profiles of a hosted instance call (ElementExtensions.Rotation
 // ReplaceOnHosts/GetHostProfiles/ToProfileList/
 // BuildSolidsFromHosts, which FindHostedPart calls): the predicates and converters those
 // members pass as method groups, joined to the closures of ElementExtensions.20 and to the

@@ -22,7 +22,7 @@ namespace RevitExtensions
             return manager?.Connectors.ToList();
         }
 
-        /// <summary>The element's connectors of one kind (end, curve, ...), for GetRotationAngle(MEPCurve) (19_CONTEXT).</summary>
+        /// <summary>The element's connectors of one kind (end, curve, ...), for GetRotationAngle(MEPCurve) (ElementExtensions.Rotation).</summary>
         public static List<Connector> GetConnectors(this Element element, ConnectorType connectorType)
             => element.GetConnectors()?.Where(connector => connector.ConnectorType == connectorType).ToList() ?? new List<Connector>();
 

@@ -38,8 +38,8 @@ namespace App.Models4
     Floors = Floor,
     Walls = Wall,
     Generic = Value5,
-    // Analysis' names, each a distinct case (GeometryExtensions.cs-.5, GridPlanner,
-    // MolecularExtensions, ShapeConversions, x37df21955fbf9a5c): the free slots 6-19, then
+    // Analysis' names, each a distinct case (GeometryExtensions*.cs, GridPlanner,
+    // MolecularExtensions, ShapeConversions): the free slots 6-19, then
     // appended with the next values.
     Straight = Value6,
     Primary = Value7,

@@ -32,7 +32,7 @@ namespace App.Models4
     Divide = Value10,
     Contract = 11,
     Standard = 12,
-    // Names of the host conversions (RevitExtensions 19_CONTEXT, ElementConverters.7dbdbca4…):
+    // Names of the host conversions (RevitExtensions ElementExtensions.Rotation, ElementConverters.Spatial):
     // windows and doors appended; a category without a role is Undefined, the
     // unset role.
     Window = 13,
