@@ -9,7 +9,7 @@ using Polyline = Geometry.Polyline;
 
 namespace Tests.Part001
 {
-    /// <summary>Own model records back into host elements (RevitExtensions.ElementConverters.4/.7): floors, walls and framing.</summary>
+    /// <summary>Own model records back into host elements (RevitExtensions.ElementConverters.Creation/.ViewPlacement): floors, walls and framing.</summary>
     public class Part001ElementCreationTests
     {
         // Model lengths are in metres; the host's are internal feet.

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>A family instance into frame members (ElementConverters.GetFamilyInstanceParts, .8) on a stand-in document.</summary>
+    /// <summary>A family instance into frame members (ElementConverters.GetFamilyInstanceParts, .Parts) on a stand-in document.</summary>
     public class Part001FamilyInstancePartsTests
     {
         [Fact]

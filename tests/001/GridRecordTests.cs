@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>A grid record into a host grid through ElementConverters.ToElementOrReport (.10 ResolveElement, ElementConverters.Grids.cs).</summary>
+    /// <summary>A grid record into a host grid through ElementConverters.ToElementOrReport (.Records ResolveElement, ElementConverters.Grids.cs).</summary>
     public class Part001GridRecordTests
     {
         [Fact]

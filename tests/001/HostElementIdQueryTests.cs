@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>Ids of a record type through a rule node (ElementExtensions.5 ResolveElementIds → GetElementIdsOfType) on a stand-in document.</summary>
+    /// <summary>Ids of a record type through a rule node (ElementExtensions.ElementIds ResolveElementIds → GetElementIdsOfType) on a stand-in document.</summary>
     public class Part001HostElementIdQueryTests
     {
         [Fact]

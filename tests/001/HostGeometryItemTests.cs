@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>An element's geometry as own meshes (ElementExtensions.14 GetGeometryItems) on a stand-in document.</summary>
+    /// <summary>An element's geometry as own meshes (ElementExtensions.Parameters GetGeometryItems) on a stand-in document.</summary>
     public class Part001HostGeometryItemTests
     {
         [Fact]

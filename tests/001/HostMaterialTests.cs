@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>Host elements' materials and MEP sections into the own records (ElementExtensions.2/.4/.10) on a stand-in document.</summary>
+    /// <summary>Host elements' materials and MEP sections into the own records (ElementExtensions.CableTray/.References/.Materials) on a stand-in document.</summary>
     public class Part001HostMaterialTests
     {
         private static Solid Box(Document document, ElementId material)

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>Records into MEP host elements through ElementConverters.ToElementOrReport (.11, Autodesk.Revit.DB.MEP.cs), and room boundary loops back.</summary>
+    /// <summary>Records into MEP host elements through ElementConverters.ToElementOrReport (.Resolve, Autodesk.Revit.DB.MEP.cs), and room boundary loops back.</summary>
     public class Part001HostMepConversionTests
     {
         private const double Metre = 1 / 0.3048;

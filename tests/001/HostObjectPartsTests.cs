@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>A host (wall, floor, roof) into analysis regions (ElementConverters.GetHostObjectParts, .8) on a stand-in document.</summary>
+    /// <summary>A host (wall, floor, roof) into analysis regions (ElementConverters.GetHostObjectParts, .Parts) on a stand-in document.</summary>
     public class Part001HostObjectPartsTests
     {
         [Fact]

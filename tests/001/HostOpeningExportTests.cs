@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>Hosted family instances into the own records through their opening in the host (ElementConverters.cs/.3, FindHostedPart) on a stand-in document.</summary>
+    /// <summary>Hosted family instances into the own records through their opening in the host (ElementConverters.cs/.Placement, FindHostedPart) on a stand-in document.</summary>
     public class Part001HostOpeningExportTests
     {
         private const double Foot = 0.3048;

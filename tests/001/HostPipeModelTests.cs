@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>A pipe into its own record and its segment back into a host segment (ElementExtensions.16 GetOrCreatePipeModel, CreatePipeSegment) on stand-in documents.</summary>
+    /// <summary>A pipe into its own record and its segment back into a host segment (ElementExtensions.Pipes GetOrCreatePipeModel, CreatePipeSegment) on stand-in documents.</summary>
     public class Part001HostPipeModelTests
     {
         [Fact]

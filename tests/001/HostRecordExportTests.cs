@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>Host elements into the own records (ElementConverters.Spatial, ElementConverters.cs, .3) on a stand-in document.</summary>
+    /// <summary>Host elements into the own records (ElementConverters.Spatial, ElementConverters.cs, .Placement) on a stand-in document.</summary>
     public class Part001HostRecordExportTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>A point-placed record handed to ElementConverters.ToElementOrReport becomes a family instance (ResolveElement(ReportOptions), ElementConverters.11).</summary>
+    /// <summary>A point-placed record handed to ElementConverters.ToElementOrReport becomes a family instance (ResolveElement(ReportOptions), ElementConverters.Resolve).</summary>
     public class Part001HostReportInstanceTests
     {
         // Model lengths are in metres; the host's are internal feet.

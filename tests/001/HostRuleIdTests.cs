@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>Ids by a rule node (ElementExtensions.5 ResolveElementIds → GetElementIdsByRule / GetFilteredElementIds) on a stand-in document.</summary>
+    /// <summary>Ids by a rule node (ElementExtensions.ElementIds ResolveElementIds → GetElementIdsByRule / GetFilteredElementIds) on a stand-in document.</summary>
     public class Part001HostRuleIdTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>A truss's outline (ElementExtensions.17 GetTrussOutline) on a stand-in truss.</summary>
+    /// <summary>A truss's outline (ElementExtensions.BoundingBoxes GetTrussOutline) on a stand-in truss.</summary>
     public class Part001HostTrussTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.Part001
 {
-    /// <summary>Level and room records into host levels and rooms through ElementConverters.ToElementOrReport (.10 ResolveElement -> CreateLevel, CreateDocumentElement).</summary>
+    /// <summary>Level and room records into host levels and rooms through ElementConverters.ToElementOrReport (.Records ResolveElement -> CreateLevel, CreateDocumentElement).</summary>
     public class Part001LevelRecordTests
     {
         [Fact]

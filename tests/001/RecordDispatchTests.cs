@@ -8,7 +8,7 @@ using Polyline = Geometry.Polyline;
 
 namespace Tests.Part001
 {
-    /// <summary>Records handed to ElementConverters.ToElementOrReport reach their creation routine through the ResolveElement overloads of ElementConverters.10.</summary>
+    /// <summary>Records handed to ElementConverters.ToElementOrReport reach their creation routine through the ResolveElement overloads of ElementConverters.Records.</summary>
     public class Part001RecordDispatchTests
     {
         // Model lengths are in metres; the host's are internal feet.

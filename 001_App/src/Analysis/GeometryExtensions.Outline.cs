@@ -1,5 +1,5 @@
 // One thing under several names: the files read a record's outline polyline (ToProfileCurveLoops,
-// GeometryExtensions.4.cs: Order, Shipment, Record, List<Record>, Document2, Container) as
+// GeometryExtensions.Measures.cs: Order, Shipment, Record, List<Record>, Document2, Container) as
 // ToPolyline, GetOutline, GetGeoCurve, BuildOutline and (an order's) ToRecord: all call ToPolyline;
 // ToRecord, an extension of an order, forwards to it. The overload is picked for the
 // runtime type, as ToProfileCurveLoops(Container) does.

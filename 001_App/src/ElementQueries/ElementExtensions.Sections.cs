@@ -1,5 +1,5 @@
-// The closure classes of BuildTagGroups, BuildCategoryFilter, GatherTagSources (ElementExtensions.2)
-// and IntersectsSpace (.14).
+// The closure classes of BuildTagGroups, BuildCategoryFilter, GatherTagSources (ElementExtensions.Tags)
+// and IntersectsSpace (.ViewTransforms).
 using System.Linq;
 using Autodesk.Revit.DB;
 using ElementTagExport;

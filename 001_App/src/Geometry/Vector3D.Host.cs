@@ -1,4 +1,4 @@
-// Member of Vector3D for ElementExtensions.17 (GetTrussOutline casts the host's tessellated points
+// Member of Vector3D for ElementExtensions.BoundingBoxes (GetTrussOutline casts the host's tessellated points
 // to own points).
 namespace Geometry
 {

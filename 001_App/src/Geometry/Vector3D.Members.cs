@@ -4,7 +4,7 @@ namespace Geometry
 {
     public partial class Vector3D
     {
-        // The constructor GetSymbolProfile (App.RebarGeometry.ElementExtensions.6) calls with a solid's
+        // The constructor GetSymbolProfile (App.RebarGeometry.ElementExtensions.Placement) calls with a solid's
         // centroid coordinates; the parameterless one keeps the object initializers of every other caller.
         public Vector3D()
         {

@@ -1,4 +1,4 @@
-// A cable tray for ElementConverters.11 (ResolveElement of a SimplePipe record, "pipes of this record
+// A cable tray for ElementConverters.Resolve (ResolveElement of a SimplePipe record, "pipes of this record
 // type are built as cable trays"), in the manner of its siblings CreateDuct and CreatePipe; the tray type
 // comes from GetOrCreateCableTrayType, which no other member calls.
 using System;

@@ -1,4 +1,4 @@
-// Members of ElementConverters that the material readers of ElementExtensions.10/.18
+// Members of ElementConverters that the material readers of ElementExtensions.Materials/.Worksets
 // (BuildInstanceMaterial, BuildFallbackMaterial, GetMaterialBreakdown) and the pipe model of .16
 // (GetOrCreatePipeModel) call.
 using System.Collections.Generic;

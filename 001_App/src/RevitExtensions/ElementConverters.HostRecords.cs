@@ -1,4 +1,4 @@
-// Members of ElementConverters that the host-to-model conversions call (ElementConverters.cs, .3,
+// Members of ElementConverters that the host-to-model conversions call (ElementConverters.cs, .Placement,
 // .Spatial): an instance's placement frame, a host type's layers, a family type's layer map.
 using System.Collections.Generic;
 using App.Contracts3;
@@ -46,7 +46,7 @@ namespace RevitExtensions
         }
 
         /// <summary>
-        /// A family type's layer map as the hosted-instance records (.3) keep it: an entry list named
+        /// A family type's layer map as the hosted-instance records (.Placement) keep it: an entry list named
         /// by the type, one entry per material the type uses (its material node), with the type's
         /// identity and parameters. Cached under the type id.
         /// </summary>

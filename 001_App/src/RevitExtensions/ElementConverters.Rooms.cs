@@ -1,4 +1,4 @@
-// CreateDocumentElement, for ResolveElement of a Document2 record in ElementConverters.10.cs: the
+// CreateDocumentElement, for ResolveElement of a Document2 record in ElementConverters.Records.cs: the
 // record a room's or space's boundary is read into
 // (GetSpatialBoundariesFromCalculator: name, outline, centre point) made back into a host room at
 // its centre, on the level at or below it.

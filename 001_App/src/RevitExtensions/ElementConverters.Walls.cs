@@ -1,4 +1,4 @@
-// Members of ElementConverters that the wall records of ElementConverters.3 call
+// Members of ElementConverters that the wall records of ElementConverters.Placement call
 // (BuildBoundedWall, ResolveWall): a host type's layer map, a wall's holes and the two kinds of
 // inserts it holds.
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// The category table of the model types (CategoriesByType, from ElementExtensions.18.cs), the
-// categories of a type (GetCategories(Type), from ElementExtensions.2.cs) and the structural type of
+// The category table of the model types (CategoriesByType, from ElementExtensions.Worksets.cs), the
+// categories of a type (GetCategories(Type), from ElementExtensions.CableTray.cs) and the structural type of
 // a category (GetStructuralType, from ElementExtensions.Conversions.cs), which family
 // placement and element creation read.
 using System;

@@ -1,4 +1,4 @@
-// Lambda-cache entries and call sites of ElementExtensions for ComputeCutRegions (.15) and the
+// Lambda-cache entries and call sites of ElementExtensions for ComputeCutRegions (.FaceLoops) and the
 // closures of .20 (ConnectionSearch,
 // ParameterGroupFilter, DocumentContext). Their sibling BuildSolidsFromHosts (ElementExtensions.Rotation) clones,
 // splits and filters host solids the same way.

@@ -1,4 +1,4 @@
-// Members of ElementExtensions that ToColoredMeshes (ae4159c6….g.cs) and GetElementIdsOfType (.6)
+// Members of ElementExtensions that ToColoredMeshes (ElementExtensions.Conversions.cs) and GetElementIdsOfType (.IdFilters)
 // call.
 using System;
 using Autodesk.Revit.DB;

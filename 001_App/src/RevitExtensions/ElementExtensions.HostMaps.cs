@@ -1,5 +1,5 @@
-// Members of ElementExtensions that the host conversions call (ElementConverters.cs, .3,
-// .Spatial, ElementExtensions.11/.15): the planar face loops of a host under the name the
+// Members of ElementExtensions that the host conversions call (ElementConverters.cs, .Placement,
+// .Spatial, ElementExtensions.Lookup/.FaceLoops): the planar face loops of a host under the name the
 // exporters call, the faces they are read from, and a host's curtain grids.
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +15,7 @@ namespace RevitExtensions
     {
         /// <summary>
         /// The host's planar faces as outer loop → inner loops, the edges lying on faces generated
-        /// by the given inserts left out: GetPlanarFaceLoops (.15) under the name the exporters
+        /// by the given inserts left out: GetPlanarFaceLoops (.FaceLoops) under the name the exporters
         /// (ElementConverters Export*, ConvertCeiling, walls of .3) call.
         /// </summary>
         public static Dictionary<ConstraintGroup, List<ConstraintGroup>> BuildElementMap(this HostObject host, IEnumerable<ElementId> insertIds = null, ConfigRoot config = null)
@@ -88,7 +88,7 @@ namespace RevitExtensions
         }
 
         /// <summary>
-        /// A curtain grid's panels as records (the curtain walls and roofs of ElementConverters.3):
+        /// A curtain grid's panels as records (the curtain walls and roofs of ElementConverters.Placement):
         /// each panel with the loops of its cell (panel ids and cells pair by index, as
         /// GetHostCurtainPanels reads them; the first loop outer, the rest holes) through
         /// ResolveFamilyInstanceOfType. Panels that are no family instance or whose cell has no

@@ -1,7 +1,7 @@
 // Members of ElementExtensions that the opening profiles of a hosted instance call (ElementExtensions.Rotation
 // ReplaceOnHosts/GetHostProfiles/ToProfileList/
 // BuildSolidsFromHosts, which FindHostedPart calls): the predicates and converters those
-// members pass as method groups, joined to the closures of ElementExtensions.20 and to the
+// members pass as method groups, joined to the closures of ElementExtensions.Closures and to the
 // converters of ElementConverters where one holds the body.
 using System.Collections.Generic;
 using System.Linq;
@@ -31,14 +31,14 @@ namespace RevitExtensions
         /// <summary>A half-space cut that leaves nothing gives null or an empty solid: both are dropped.</summary>
         static bool HasSolidGeometry(Solid solid) => solid != null && solid.Volume > 0;
 
-        /// <summary>The closure's cut (ElementExtensions.20 CutPlaneSolidCutter): the part on the first plane's side.</summary>
+        /// <summary>The closure's cut (ElementExtensions.Closures CutPlaneSolidCutter): the part on the first plane's side.</summary>
         static Solid CutWithFirstPlane(Solid solid, List<Plane> planes) => new CutPlaneSolidCutter { Planes = planes }.CutWithFirstPlane(solid);
 
-        /// <summary>The closure's test (ElementExtensions.20 PlanarFaceMatcher): same normal within Ratio, on the plane within Scale.</summary>
+        /// <summary>The closure's test (ElementExtensions.Closures PlanarFaceMatcher): same normal within Ratio, on the plane within Scale.</summary>
         static bool MatchesFacePlane(PlanarFace face, Plane plane, ConfigRoot config)
             => new PlanarFaceMatcher { Face = face, CutPlaneSolidCutter = new CutPlaneSolidCutter { LevelOffsetHolder = new LevelOffsetHolder { ElevationTolerances = config } } }.MatchesFacePlane(plane);
 
-        /// <summary>The closure's test (ElementExtensions.20 GeneratingInstanceFilter): a face the instance generated in the host.</summary>
+        /// <summary>The closure's test (ElementExtensions.Closures GeneratingInstanceFilter): a face the instance generated in the host.</summary>
         static bool GeneratedByInstance(HostObject host, FamilyInstance instance, Face face)
             => new GeneratingInstanceFilter { Host = host, InstanceIdFilter = new InstanceIdFilter { Instance = instance } }.GeneratedByInstance(face);
 

@@ -1,4 +1,4 @@
-// Members of ElementExtensions' lambda cache (ElementExtensions.19.cs) that its callers name.
+// Members of ElementExtensions' lambda cache (ElementExtensions.Delegates.cs) that its callers name.
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
@@ -25,10 +25,10 @@ namespace RevitExtensions
 
             internal XYZ GetPointKey(KeyValuePair<XYZ, double> entry) => entry.Key;
 
-            /// <summary>GetPlanarFaceLoops (.15) keeps the planar faces of a host.</summary>
+            /// <summary>GetPlanarFaceLoops (.FaceLoops) keeps the planar faces of a host.</summary>
             internal bool IsPlanarFace(Face face) => face is PlanarFace;
 
-            /// <summary>GetPlanarFaceLoops (.15): an inner loop as a region of its own, without holes.</summary>
+            /// <summary>GetPlanarFaceLoops (.FaceLoops): an inner loop as a region of its own, without holes.</summary>
             internal Geometry.ConstraintGroup WrapSegmentNode(Geometry.Curve2 loop) => new Geometry.ConstraintGroup(loop, new List<Geometry.Curve2>());
         }
     }

@@ -1,4 +1,4 @@
-// Members the MEP commands call (App/ReferenceLevels/ElementHelpers.4.cs/.5.cs, fire dampers and
+// Members the MEP commands call (App/ReferenceLevels/ElementHelpers.FireProtection.cs/.Insulation.cs, fire dampers and
 // collars, insulation): after a fitting is placed on a duct or pipe, the pieces
 // joined to it; a pipe's or duct's insulation set, changed or removed.
 using System.Collections.Generic;

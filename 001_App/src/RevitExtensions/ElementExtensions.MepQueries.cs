@@ -1,5 +1,5 @@
 // The members of ElementExtensions that the MEP and space commands (001 App/ReferenceLevels, part
-// 005's FireProtection) call, with what they and ElementExtensions.12.cs need.
+// 005's FireProtection) call, with what they and ElementExtensions.Predicates.cs need.
 using System;
 using System.Collections.Generic;
 using System.Linq;

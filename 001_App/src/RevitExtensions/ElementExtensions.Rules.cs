@@ -1,6 +1,6 @@
-// Members of ElementExtensions: the ids of a parameter rule (GetElementIds(NoteProfile), .5) and
+// Members of ElementExtensions: the ids of a parameter rule (GetElementIds(NoteProfile), .ElementIds) and
 // the tests and closure of
-// GetElementIdsByRule/GroupElementsByFilter (.6) and DelegateCache.GetGroupElements (.19).
+// GetElementIdsByRule/GroupElementsByFilter (.IdFilters) and DelegateCache.GetGroupElements (.Delegates).
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;

@@ -1,9 +1,9 @@
 // Members of ElementExtensions: for
-// FindConnectionPath (ElementExtensions.MepQueries.cs, from .9) an element's connectors, the
+// FindConnectionPath (ElementExtensions.MepQueries.cs, from .Types) an element's connectors, the
 // elements joined to them, whether an element can take part in a connected run, and the distance
-// that orders the search; for GetOuterCurveLoop (.10) a host point in the XY plane; for
-// GetElementIdsByElementType (.6) the test of an element's type; for GetPreviewCurves (.4) a
-// curve element's curve as an own curve; for FilterRecognized (.9) which element is unrecognized.
+// that orders the search; for GetOuterCurveLoop (.Materials) a host point in the XY plane; for
+// GetElementIdsByElementType (.IdFilters) the test of an element's type; for GetPreviewCurves (.References) a
+// curve element's curve as an own curve; for FilterRecognized (.Types) which element is unrecognized.
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -28,7 +28,7 @@ namespace RevitExtensions
 
         /// <summary>
         /// Whether the element is one the filters cannot place: a null entry or an element with no
-        /// category (FilterRecognized, .9).
+        /// category (FilterRecognized, .Types).
         /// </summary>
         public static bool IsUnrecognized(this Element element) => element?.Category == null;
 

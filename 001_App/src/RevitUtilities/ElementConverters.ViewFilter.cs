@@ -1,4 +1,4 @@
-// Members the closures of ElementConverters.2.cs read: the record a sheet is matched against, and
+// Members the closures of ElementConverters.Closures.cs read: the record a sheet is matched against, and
 // a curve moved as a curve.
 using Geometry;
 

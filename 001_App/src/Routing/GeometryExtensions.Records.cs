@@ -4,7 +4,7 @@ using Diagram.Model;
 namespace Routing
 {
     /// <summary>
-    /// For FilterEmptyGroups of GeometryExtensions.14: a cell's or curve's network matches the
+    /// For FilterEmptyGroups of GeometryExtensions.Layers: a cell's or curve's network matches the
     /// exclusion dictionary when the dictionary holds it as a
     /// key; no dictionary excludes nothing.
     /// </summary>

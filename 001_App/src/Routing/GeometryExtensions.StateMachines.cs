@@ -1,4 +1,4 @@
-// The state machines of the route build and refresh of GeometryExtensions.15.cs. This file is not
+// The state machines of the route build and refresh of GeometryExtensions. This file is not
 // compiled (001_App.csproj leaves it out).
 namespace Routing
 {

@@ -79,7 +79,7 @@ namespace Routing
             }
         }
 
-        /// <summary>Adds each item to the bag (the merge steps of GeometryExtensions.13 add to a state's bags).</summary>
+        /// <summary>Adds each item to the bag (the merge steps of GeometryExtensions.Wires add to a state's bags).</summary>
         public static void AddRange<T>(ConcurrentBag<T> bag, IEnumerable<T> items)
         {
             foreach (T item in items) bag.Add(item);

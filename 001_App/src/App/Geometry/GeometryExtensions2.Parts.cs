@@ -1,4 +1,4 @@
-// GetHostObjectParts (RevitExtensions/ElementConverters.8) translates the inner loops of a host's
+// GetHostObjectParts (RevitExtensions/ElementConverters.Parts) translates the inner loops of a host's
 // face map, which the map holds as groups wrapping one loop each (ElementExtensions.BuildElementMap),
 // and keeps the results as curves.
 using Geometry;

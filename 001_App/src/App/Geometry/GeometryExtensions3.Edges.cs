@@ -1,4 +1,4 @@
-// Member of GeometryExtensions3 that RevitExtensions/ElementConverters.7.cs calls: the boundaries
+// Member of GeometryExtensions3 that RevitExtensions/ElementConverters.ViewPlacement.cs calls: the boundaries
 // of a surface, each to become one host curve loop of a filled region.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Member of GeometryExtensions3 for ElementExtensions.17 (GetTrussOutline tests the joined points
+// Member of GeometryExtensions3 for ElementExtensions.BoundingBoxes (GetTrussOutline tests the joined points
 // of a truss's curves).
 using System.Collections.Generic;
 using Geometry;

@@ -1,5 +1,5 @@
 // Forces.IExtent's two bounds (Upper, Lower) have no counterpart in these records: Valuation reads
-// Upper as the bar diameter and Lower as the head space (SectionExtensions.4.cs messages), checked
+// Upper as the bar diameter and Lower as the head space (SectionExtensions.Depth.cs messages), checked
 // against the records' own lengths, and none of the records' values is either (with Upper = the
 // first value, the check "first length at least the head space, 2 or 3.5 times Upper" could never
 // pass). So each record carries them as plain stored values, set by whoever builds the record;

@@ -1,4 +1,4 @@
-// The levels of an order or shipment that Analysis' filters read (GeometryExtensions.2.cs:
+// The levels of an order or shipment that Analysis' filters read (GeometryExtensions.Filters.cs:
 // FilterBelow/Above/WithinValue, FilterGroupBelow/Above/WithinValue, FilterByCurveRange,
 // SplitByPredicate, SplitByCategories, FilterByInterval); nothing creates them. A levelled record's
 // Value holds its bottom, top and middle levels (each an elevation), its outline, its curve and its

@@ -44,7 +44,7 @@ namespace Diagram.Model
 {
     public partial class RangeSettings
     {
-        // The larger of the two bounds, as the selector GetMaxDimension (ElementExtensions.17) reads it.
+        // The larger of the two bounds, as the selector GetMaxDimension (ElementExtensions.Closures) reads it.
         public virtual double MaxDimension => System.Math.Max(MinValue, MaxValue);
     }
 }

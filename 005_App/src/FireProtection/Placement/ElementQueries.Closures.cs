@@ -1,6 +1,6 @@
 // The lambda cache's selectors and the small closure classes of the space comparison and placement
 // (ElementQueries.cs, .2, .3). The band tests follow part 001's twin
-// (App/ReferenceLevels/ElementHelpers.8.cs, DelegateCache, same lambdas in the same order). Its
+// (App/ReferenceLevels/ElementHelpers.Lambdas.cs, DelegateCache, same lambdas in the same order). Its
 // rule SegmentRule is 005's band OverrideOptions field for field (Mode = Pattern, PrimaryTarget =
 // Foreground, SecondaryTarget = Background, IsEnabled = ShowHatch, IsVisible = ShowFill, IsLocked =
 // Dimmed, IsHidden = Highlighted; the default Alignment.Center = CursorShape.Value1, so

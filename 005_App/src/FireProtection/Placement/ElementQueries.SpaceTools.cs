@@ -1,5 +1,5 @@
 // Members of the space tools (ElementQueries.4.cs, .11.cs), as part 001's twin holds them
-// (App/ReferenceLevels/ElementHelpers.3.cs, .8.cs): the methods of their lambdas and the colour
+// (App/ReferenceLevels/ElementHelpers.ReferenceLevels.cs, .Lambdas.cs): the methods of their lambdas and the colour
 // conversion of the space colour overrides.
 using RoomData;
 

@@ -1,4 +1,4 @@
-// Group kinds that Analysis' FilterByLowerBound/FilterByUpperBound (GeometryExtensions.2.cs) test
+// Group kinds that Analysis' FilterByLowerBound/FilterByUpperBound (GeometryExtensions.Filters.cs) test
 // for: a range group keeps the groups whose key lies at or past the bound, a value group the one
 // whose key is the bound; their key is the group's GroupKey. The key comparisons are the ones
 // those filters call; a missing key
