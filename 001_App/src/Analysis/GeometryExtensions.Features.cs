@@ -659,13 +659,13 @@ namespace Analysis
                 }
 
                 // A 0.001 step places the point just off the boundary in the chosen direction.
-                ae = GeometryExtensions2.x8fe147696fbf47f3(ap, GeometryExtensions2.Normalize(aq) * 0.001);//初始化点往垂直面的法线方向偏移一点点
+                ae = GeometryExtensions2.TranslateBy(ap, GeometryExtensions2.Normalize(aq) * 0.001);//初始化点往垂直面的法线方向偏移一点点
 
             }
 
             // The point is lifted 0.01 along the normal before testing. A hit in any group means
             // the region is inside or on that group's area.
-            if (IntersectsAnyPlane(ab, GeometryExtensions2.x8fe147696fbf47f3(ae, ah.Normal * 0.01), false, 1e-06)) return false;//区域内部或本身网格不可用则点不在区域内或区域上
+            if (IntersectsAnyPlane(ab, GeometryExtensions2.TranslateBy(ae, ah.Normal * 0.01), false, 1e-06)) return false;//区域内部或本身网格不可用则点不在区域内或区域上
 
             return true;
         }

@@ -312,7 +312,7 @@ namespace Analysis
             // after close corners are merged.
             if (ad == null) ad = App.Geometry.GeometryExtensions3.PointCentroid(App.Geometry.GeometryExtensions.CollapseClusters(aa.Corners, 0.000001));
             Geometry.LineSegment ae;
-            ae = new Geometry.LineSegment() { First = ad, Second = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(ad, ac) };
+            ae = new Geometry.LineSegment() { First = ad, Second = App.Geometry.GeometryExtensions2.TranslateBy(ad, ac) };
             List<Geometry.Vector3D> af;
             af = App.Geometry.GeometryExtensions3.GetVertices(aa, 0.000001, 0.000001);
             bool ah = false;
@@ -326,7 +326,7 @@ namespace Analysis
                 ai = App.Geometry.GeometryFactory.RotationAboutAxis(App.Geometry.GeometryExtensions3.PolyhedronCentroid(aa, 0.000001), new Geometry.Vector3() { X = 1, Y = 0, Z = 0 }, 1.5708);
                 aa = App.Geometry.GeometryExtensions2.TransformBy(aa, ai);
                 af = aa.Corners;
-                ae.Second = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(ae.First, App.Geometry.GeometryExtensions3.PolygonNormal(aa, 0.000001));
+                ae.Second = App.Geometry.GeometryExtensions2.TranslateBy(ae.First, App.Geometry.GeometryExtensions3.PolygonNormal(aa, 0.000001));
                 ah = true;
             }
             Geometry.Vector3D aj = null;

@@ -425,7 +425,7 @@ namespace Analysis
             // Falls back to the mean of the clustered corners when no polyhedron centroid can be
             // formed.
             if (ad == null) ad = GeometryExtensions3.PointCentroid(App.Geometry.GeometryExtensions.CollapseClusters(aa.Corners, 1E-06));
-            LineSegment ae = new LineSegment() { First = ad, Second = GeometryExtensions2.x8fe147696fbf47f3(ad, ac) };
+            LineSegment ae = new LineSegment() { First = ad, Second = GeometryExtensions2.TranslateBy(ad, ac) };
             List<Vector3D> af = GeometryExtensions3.GetVertices(aa, 1E-06, 1E-06);
             bool ah = false;
             Matrix4x4 ai = null;
@@ -438,7 +438,7 @@ namespace Analysis
                 ai = GeometryFactory.RotationAboutAxis(GeometryExtensions3.PolyhedronCentroid(aa, 1E-06), new Vector3 { X = 1, Y = 0, Z = 0 }, 1.5708);
                 aa = GeometryExtensions2.TransformBy(aa, ai);
                 af = aa.Corners;
-                ae.Second = GeometryExtensions2.x8fe147696fbf47f3(ae.First, GeometryExtensions3.PolygonNormal(aa, 1E-06));
+                ae.Second = GeometryExtensions2.TranslateBy(ae.First, GeometryExtensions3.PolygonNormal(aa, 1E-06));
                 ah = true;
             }
             Vector3D aj = null;
@@ -478,7 +478,7 @@ namespace Analysis
             if (ac == null) return null;
             Vector3D ad = GeometryExtensions3.PolyhedronCentroid(aa, 1E-06);
             if (ad == null) ad = GeometryExtensions3.PointCentroid(App.Geometry.GeometryExtensions.CollapseClusters(aa.Corners, 1E-06));
-            LineSegment ae = new LineSegment() { First = ad, Second = GeometryExtensions2.x8fe147696fbf47f3(ad, ac) };
+            LineSegment ae = new LineSegment() { First = ad, Second = GeometryExtensions2.TranslateBy(ad, ac) };
             List<Vector3D> af = GeometryExtensions3.GetVertices(aa, 1E-06, 1E-06);
             bool ah = false;
             Matrix4x4 ai = null;
@@ -487,7 +487,7 @@ namespace Analysis
                 ai = GeometryFactory.RotationAboutAxis(GeometryExtensions3.PolyhedronCentroid(aa, 1E-06), new Vector3 { X = 1, Y = 0, Z = 0 }, 1.5708);
                 aa = GeometryExtensions2.TransformBy(aa, ai);
                 af = aa.Corners;
-                ae.Second = GeometryExtensions2.x8fe147696fbf47f3(ae.First, GeometryExtensions3.PolygonNormal(aa, 1E-06));
+                ae.Second = GeometryExtensions2.TranslateBy(ae.First, GeometryExtensions3.PolygonNormal(aa, 1E-06));
                 ah = true;
             }
             Vector3D aj = null;

@@ -78,9 +78,9 @@ namespace Analysis
                 Vector3 iSBoundaryAlignVector = GeometryExtensions2.Normalize(GeometryExtensions3.PolygonNormal(c as Contour, 1e-06));
                 // The outer outline is offset by -h and each void by +h, so points within roughly
                 // h of an edge or an opening are dropped.
-                Polyline rvTierFinalPt = GeometryExtensions2.xb1a1e8e3cf7c522e(c, -h, null, false, 1e-06, 1e-06);
+                Polyline rvTierFinalPt = GeometryExtensions2.OffsetSideways(c, -h, null, false, 1e-06, 1e-06);
                 List<Polyline> listvTierVoidsTempFace = new List<Polyline>();
-                foreach (Polyline v in d) listvTierVoidsTempFace.Add(GeometryExtensions2.xb1a1e8e3cf7c522e(v, h, null, false, 1e-06, 1e-06));
+                foreach (Polyline v in d) listvTierVoidsTempFace.Add(GeometryExtensions2.OffsetSideways(v, h, null, false, 1e-06, 1e-06));
 
                 #region Indicating inner bricks of the tier
                 // Fixed up axis; the outline is rotated so its plane normal lines up with this
@@ -147,7 +147,7 @@ namespace Analysis
                     // Each kept point undoes the drop to Z = 0, then the rotation, returning it to
                     // the outline's own plane, and is then pushed i along the normal of the
                     // original outline.
-                    listlnResults.Add(GeometryExtensions2.x8fe147696fbf47f3(GeometryExtensions2.TransformBy(GeometryExtensions2.x8fe147696fbf47f3(lnPoint_boundary, GeometryExtensions2.NegateVector(iSBoundaryCeilingToFloorVector_MinUp)), GeometryExtensions2.Inverse(iQPTMarkerLine_tierFinalPt_Min_BAV_PTMarkerVector_ZAxisUp)), iSBoundaryAlignVector * i));
+                    listlnResults.Add(GeometryExtensions2.TranslateBy(GeometryExtensions2.TransformBy(GeometryExtensions2.TranslateBy(lnPoint_boundary, GeometryExtensions2.NegateVector(iSBoundaryCeilingToFloorVector_MinUp)), GeometryExtensions2.Inverse(iQPTMarkerLine_tierFinalPt_Min_BAV_PTMarkerVector_ZAxisUp)), iSBoundaryAlignVector * i));
                 }
                 List<ResultItem> listPTMarkerSlots = new List<ResultItem>();
                 // Ranks start at 1 and follow the x-then-y order in which the points were
@@ -320,8 +320,8 @@ namespace Analysis
                     iSBoundaryAlignVector = GeometryExtensions2.Normalize(iSBoundaryAlignVector);
                     iSBoundaryAlignVector = iSBoundaryAlignVector * (d.Longitude / 2);
 
-                    Vector3D lnCorner_One = GeometryExtensions2.x8fe147696fbf47f3(Cloner.DeepClone(lnFacelineCenterStartPt), iSBoundaryAlignVector);
-                    Vector3D lnCorner_Two = GeometryExtensions2.x8fe147696fbf47f3(Cloner.DeepClone(lnFacelineCenterStartPt), -iSBoundaryAlignVector);
+                    Vector3D lnCorner_One = GeometryExtensions2.TranslateBy(Cloner.DeepClone(lnFacelineCenterStartPt), iSBoundaryAlignVector);
+                    Vector3D lnCorner_Two = GeometryExtensions2.TranslateBy(Cloner.DeepClone(lnFacelineCenterStartPt), -iSBoundaryAlignVector);
 
                     Vector3D _lnFaceLine_Line_Max = Cloner.DeepClone(lnCorner_One);
                     // Upper corners are the lower ones raised by the full Latitude, giving a panel

@@ -264,7 +264,7 @@ namespace Analysis
                 Polyline polyline =
                     GeometryFactory.CreatePointChain(points);
                 Polyline shifted =
-                    GeometryExtensions2.xb1a1e8e3cf7c522e(polyline, offset, null, false, 1E-06, 1E-06);
+                    GeometryExtensions2.OffsetSideways(polyline, offset, null, false, 1E-06, 1E-06);
 
                 List<Record> records =
                     ShapeConversions.ToUnits(shifted).ToList();

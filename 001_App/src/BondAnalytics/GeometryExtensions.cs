@@ -46,7 +46,7 @@ namespace BondAnalytics
             // offset. This method then returns null, whatever that routine produces.
             if (parts.Any(part => part is Circle))
             {
-                App.Geometry.GeometryExtensions2.xb1a1e8e3cf7c522e(chain, offsets[0], null, false, 1e-06, 1e-06);
+                App.Geometry.GeometryExtensions2.OffsetSideways(chain, offsets[0], null, false, 1e-06, 1e-06);
                 return null;
             }
 
@@ -589,12 +589,12 @@ namespace BondAnalytics
                     // always begins at the unmoved end.
                     if (startPoint.X >= endPoint.X)
                     {
-                        Vector3D movedStart = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(startPoint, shift);
+                        Vector3D movedStart = App.Geometry.GeometryExtensions2.TranslateBy(startPoint, shift);
                         resLine = GeometryFactory.CreateSegment(endPoint, movedStart);
                     }
                     else
                     {
-                        Vector3D movedEnd = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(endPoint, shift);
+                        Vector3D movedEnd = App.Geometry.GeometryExtensions2.TranslateBy(endPoint, shift);
                         resLine = GeometryFactory.CreateSegment(startPoint, movedEnd);
                     }
                 }

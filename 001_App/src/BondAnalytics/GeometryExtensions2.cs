@@ -328,7 +328,7 @@ namespace BondAnalytics
                         // their tips.
                         if (t.First.Distance(d.First) < p)//交接点与起点重合
                         {
-                            Vector3D R = t.First.x8fe147696fbf47f3(d.UnitEdgeVector(1e-06).Normalize().Scale(Vector3D.Zero, scale));
+                            Vector3D R = t.First.TranslateBy(d.UnitEdgeVector(1e-06).Normalize().Scale(Vector3D.Zero, scale));
                             
                             if (R.Distance(e.First) < t.First.Distance(e.First)
                                 || R.Distance(e.Second) < t.First.Distance(e.Second)
@@ -337,7 +337,7 @@ namespace BondAnalytics
                         }
                         else if (t.First.Distance(d.Second) < p)//交接点与终点重合
                         {
-                            Vector3D R = t.First.x8fe147696fbf47f3(d.UnitEdgeVector(1e-06).NegateVector().Normalize().Scale(Vector3D.Zero, scale));
+                            Vector3D R = t.First.TranslateBy(d.UnitEdgeVector(1e-06).NegateVector().Normalize().Scale(Vector3D.Zero, scale));
 
                             if (R.Distance(e.First) < t.First.Distance(e.First)
                                 || R.Distance(e.Second) < t.First.Distance(e.Second)

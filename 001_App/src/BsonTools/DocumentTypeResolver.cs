@@ -84,7 +84,7 @@ public static class DocumentTypeResolver
 		{
 			methodName = StringTable.CachedString1026();
 		}
-		return Cloner.xe08983316423a98b()
+		return Cloner.GetAllPublicStaticMethods()
 			.Where(method => method.Name == methodName && method.DeclaringType.FullName.EndsWith(typeSuffix))
 			.Select(method => ResourceLoader.GetSignatureName(method))
 			.ToList();

@@ -379,7 +379,7 @@ namespace ChartSvgExport
                         h = Math.Round(h, max_precision);
                     texts.Add(new ChartModel.LabelStyle
                     {
-                        Font = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(settings, point),
+                        Font = App.Geometry.GeometryExtensions2.TranslateBy(settings, point),
                         Scale = text_height,
                         BackColor = Color.Black,
                         Text = FormatNumber(h, text_precision)
@@ -390,7 +390,7 @@ namespace ChartSvgExport
             if (!string.IsNullOrWhiteSpace(d.Description))
                 legend_name = new ChartModel.LabelStyle
                 {
-                    Font = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(settings, settings.AxisY * height * 1.1),
+                    Font = App.Geometry.GeometryExtensions2.TranslateBy(settings, settings.AxisY * height * 1.1),
                     Scale = text_height,
                     BackColor = Color.Black,
                     Text = d.Description

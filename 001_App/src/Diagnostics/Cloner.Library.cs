@@ -20,7 +20,7 @@ namespace Diagnostics
         /// </summary>
         public static List<MethodInfo> GetMethodsByName(Type type, string name)
         {
-            return xe08983316423a98b().Where(m => m.Name == name)
+            return GetAllPublicStaticMethods().Where(m => m.Name == name)
                 .Where(m => { var p = m.GetParameters(); return p.Length > 0 && p[0].ParameterType.IsAssignableFrom(type); })
                 .ToList();
         }
@@ -194,7 +194,7 @@ namespace Diagnostics
         public static string GetLanguage(System.Globalization.CultureInfo culture) => (culture ?? System.Globalization.CultureInfo.CurrentUICulture).Name;
 
         /// <summary>The add-in's public static methods, as method bases.</summary>
-        public static List<MethodBase> GetMethodBases() => xe08983316423a98b().Cast<MethodBase>().ToList();
+        public static List<MethodBase> GetMethodBases() => GetAllPublicStaticMethods().Cast<MethodBase>().ToList();
 
         /// <summary>The public types of the add-in's assemblies.</summary>
         public static List<Type> GetExportedTypes() => GetLibraryAssemblies().SelectMany(a => a.GetExportedTypes()).ToList();

@@ -52,11 +52,11 @@ namespace Diagnostics
         /// The public static methods declared by the add-in's types; accessors, operators and
         /// compiler-made methods are left out.
         /// </summary>
-        public static List<MethodInfo> xe08983316423a98b() => GetPublicStaticMethods(GetAllTypes());
+        public static List<MethodInfo> GetAllPublicStaticMethods() => GetPublicStaticMethods(GetAllTypes());
 
         /// <summary>
         /// The public static methods declared by <paramref name="types"/>, by the rule of
-        /// <see cref="xe08983316423a98b"/>.
+        /// <see cref="GetAllPublicStaticMethods"/>.
         /// </summary>
         public static List<MethodInfo> GetPublicStaticMethods(IEnumerable<Type> types)
         {

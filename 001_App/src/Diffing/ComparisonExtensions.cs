@@ -26,7 +26,7 @@ namespace Diffing{
 			//-----CREATE IT
 			List<MethodBase> methodsAcceptingClassTracker=new List<MethodBase>();
 			//1)Get all public methods with the expected suffix declared outside this module
-			var extensionMethods=Diagnostics.Cloner.xe08983316423a98b().Where(c=>c.IsPublic).Where(c=>c.Name.EndsWith(StringTable.MethodNameSuffix())).Where(c=>c.DeclaringType.Module.Name!=typeof(ComparisonExtensions).Module.Name).ToList();
+			var extensionMethods=Diagnostics.Cloner.GetAllPublicStaticMethods().Where(c=>c.IsPublic).Where(c=>c.Name.EndsWith(StringTable.MethodNameSuffix())).Where(c=>c.DeclaringType.Module.Name!=typeof(ComparisonExtensions).Module.Name).ToList();
 			//2)Filter those methods that have a TraceSettings parameter
 			foreach(var method in extensionMethods){
 				var parameters=method.GetParameters();

@@ -32,14 +32,14 @@ namespace Geometry4
 		{
 			// Validate returns true when the metrics are missing, so a missing argument yields
 			// null and the dynamic call is never made.
-			return ad.Validate(StringTable.Text010()) ? null : (Component)xfa9da5754ccfd409((dynamic)ad);
+			return ad.Validate(StringTable.Text010()) ? null : (Component)ConvertToGeometryByType((dynamic)ad);
 		}
 
 		/// <summary>
 		/// The argument is cast to dynamic, so the overload is chosen at run time from the
 		/// argument's actual type.
 		/// </summary>
-		private static Component xfa9da5754ccfd409(this object ad)
+		private static Component ConvertToGeometryByType(this object ad)
 		{
 			return null;
 		}

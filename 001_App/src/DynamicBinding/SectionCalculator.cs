@@ -133,24 +133,24 @@ namespace DynamicBinding
             if (curve is LineSegment)
             {
                 LineSegment segment = curve as LineSegment;
-                segment.First = GeometryExtensions2.x8fe147696fbf47f3(segment.First, shift);
-                segment.Second = GeometryExtensions2.x8fe147696fbf47f3(segment.Second, shift);
+                segment.First = GeometryExtensions2.TranslateBy(segment.First, shift);
+                segment.Second = GeometryExtensions2.TranslateBy(segment.Second, shift);
             }
             else if (curve is CircularArc)
             {
                 CircularArc arc = curve as CircularArc;
                 // For arcs, Frame.Rotation holds the centre point, and this is what gets moved.
-                arc.Frame.Rotation = GeometryExtensions2.x8fe147696fbf47f3(arc.Frame.Rotation, shift);
+                arc.Frame.Rotation = GeometryExtensions2.TranslateBy(arc.Frame.Rotation, shift);
             }
             else if (curve is Circle)
             {
                 Circle circle = curve as Circle;
-                circle.Origin = GeometryExtensions2.x8fe147696fbf47f3(circle.Origin, shift);
+                circle.Origin = GeometryExtensions2.TranslateBy(circle.Origin, shift);
             }
             else if (curve is Ellipse2)
             {
                 Ellipse2 ellipse = curve as Ellipse2;
-                ellipse.Center = GeometryExtensions2.x8fe147696fbf47f3(ellipse.Center, shift);
+                ellipse.Center = GeometryExtensions2.TranslateBy(ellipse.Center, shift);
             }
             else if (curve is CompositeCurve)
             {
@@ -165,7 +165,7 @@ namespace DynamicBinding
                 List<Vector3D> points = GeometryExtensions3.AsPointList(curve);
                 for (int i = 0; i < points.Count; i++)
                 {
-                    points[i] = GeometryExtensions2.x8fe147696fbf47f3(points[i], shift);
+                    points[i] = GeometryExtensions2.TranslateBy(points[i], shift);
                 }
             }
         }

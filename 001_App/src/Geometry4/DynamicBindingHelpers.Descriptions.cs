@@ -237,7 +237,7 @@ namespace Geometry4 {
             // The corners are transformed before the offset af is added, so af is applied
             // untransformed to the moved corners.
             for (int am = 0; am < ai.Count; am++) {
-                ai[am] = GeometryExtensions2.xd2d68041b53daa75(ai[am], ae);
+                ai[am] = GeometryExtensions2.TransformByType(ai[am], ae);
             }
 
             // Copies the four transformed corners, offset by af, to indices 4 to 7. Index n + 4 is

@@ -668,7 +668,7 @@ namespace Geometry4
             // The first point is appended again to close the outline.
             ordered.Add(ordered[0]);
 
-            CompositeCurve outline = (CompositeCurve)GeometryExtensions2.xb1a1e8e3cf7c522e(GeometryFactory.CreatePointChain(ordered), radius, (Vector3)null, false, 1e-06, 1e-06);
+            CompositeCurve outline = (CompositeCurve)GeometryExtensions2.OffsetSideways(GeometryFactory.CreatePointChain(ordered), radius, (Vector3)null, false, 1e-06, 1e-06);
             return CreateLoop(CreateSection(outline, (IEdgeReference)style, length), segments);
         }
 
@@ -2138,8 +2138,8 @@ namespace Geometry4
 
             // Each side is offset by half the thickness plus its own offset, on opposite sides of
             // the line.
-            LineSegment left = GeometryExtensions2.x8fe147696fbf47f3(line, normal * (startOffset + thickness / 2));
-            LineSegment right = GeometryExtensions2.SwapSegmentEnds(GeometryExtensions2.x8fe147696fbf47f3(line, normal * (endOffset + thickness / 2) * -1));
+            LineSegment left = GeometryExtensions2.TranslateBy(line, normal * (startOffset + thickness / 2));
+            LineSegment right = GeometryExtensions2.SwapSegmentEnds(GeometryExtensions2.TranslateBy(line, normal * (endOffset + thickness / 2) * -1));
             sectionOutline.Curves = new List<Curve2>
             {
                 left,
@@ -2149,7 +2149,7 @@ namespace Geometry4
             };
 
             // The layer is a vertical rectangle from the line up to the given height.
-            LineSegment top = GeometryExtensions2.SwapSegmentEnds(GeometryExtensions2.x8fe147696fbf47f3(line, Vector3.UnitZ * height));
+            LineSegment top = GeometryExtensions2.SwapSegmentEnds(GeometryExtensions2.TranslateBy(line, Vector3.UnitZ * height));
             layerOutline.Curves = new List<Curve2>
             {
                 line,

@@ -183,7 +183,7 @@ namespace Geometry5
         private static void EnsureCommandMethods()
         {
             if (commandMethods == null)
-                commandMethods = Cloner.xe08983316423a98b().Where
+                commandMethods = Cloner.GetAllPublicStaticMethods().Where
                     (method => method.DeclaringType.Namespace?.StartsWith(StringTable.aVF()) == true).ToList();
         }
 

@@ -153,7 +153,7 @@ namespace Mapping
 
             var fNew = Cloner.DeepClone(f);
             // The dynamic cast makes the overload be chosen by the runtime type of Style.
-            fNew.Style = GeometryExtensions2.x8fe147696fbf47f3((dynamic)fNew.Style, cad_schema);
+            fNew.Style = GeometryExtensions2.TranslateBy((dynamic)fNew.Style, cad_schema);
             return fNew;
         }
 

@@ -250,41 +250,41 @@ namespace ObjectDiffing
 
         public static IEnumerable<MethodBase> GetEntityMethods()
         {
-            return Cloner.xe08983316423a98b()
+            return Cloner.GetAllPublicStaticMethods()
                 .Where(mi => ReflectionHelpers.IsIncludable(mi));
         }
 
         public static IEnumerable<MethodBase> GetCommandMethods()
         {
-            return Cloner.xe08983316423a98b().Where(
+            return Cloner.GetAllPublicStaticMethods().Where(
                 mi => !ReflectionHelpers.IsExcluded(mi) && !ReflectionHelpers.HasExportMarker(mi) && mi.DeclaringType.Name == StringTable.Text171()
             );
         }
 
         public static IEnumerable<MethodBase> GetQueryMethods()
         {
-            return Cloner.xe08983316423a98b().Where(
+            return Cloner.GetAllPublicStaticMethods().Where(
                 mi => !ReflectionHelpers.IsExcluded(mi) && !ReflectionHelpers.HasExportMarker(mi) && mi.DeclaringType.Name == StringTable.GetCachedText470()
             );
         }
 
         public static IEnumerable<MethodBase> GetEventMethods()
         {
-            return Cloner.xe08983316423a98b().Where(
+            return Cloner.GetAllPublicStaticMethods().Where(
                 mi => !ReflectionHelpers.IsExcluded(mi) && !ReflectionHelpers.HasExportMarker(mi) && mi.DeclaringType.Name == StringTable.GetCachedText471()
             );
         }
 
         public static IEnumerable<MethodBase> GetHandlerMethods()
         {
-            return Cloner.xe08983316423a98b().Where(
+            return Cloner.GetAllPublicStaticMethods().Where(
                 mi => !ReflectionHelpers.IsExcluded(mi) && !ReflectionHelpers.HasExportMarker(mi) && mi.DeclaringType.Name == StringTable.GetCachedText472()
             );
         }
 
         public static IEnumerable<MethodBase> GetFactoryMethods()
         {
-            return Cloner.xe08983316423a98b().Where(
+            return Cloner.GetAllPublicStaticMethods().Where(
                 mi => !ReflectionHelpers.IsExcluded(mi) && !ReflectionHelpers.HasExportMarker(mi) && mi.DeclaringType.Name == StringTable.GetCachedText473()
             );
         }
@@ -300,7 +300,7 @@ namespace ObjectDiffing
 
         public static IEnumerable<MethodBase> GetSortedReturningMethods()
         {
-            return Cloner.xe08983316423a98b().Where(
+            return Cloner.GetAllPublicStaticMethods().Where(
                 mi => mi.DeclaringType.Name == StringTable.Text171() && typeof(ConfigBase).IsAssignableFrom(mi.ReturnType) && !ReflectionHelpers.HasExportMarker(mi)
             ).OrderBy(mi => mi.Name);
         }

@@ -344,8 +344,8 @@ namespace RevitExtensions
                                 dir0 *= diagonal;
                                 var dir1 = grid.First - grid.Second;
                                 dir1 *= diagonal;
-                                grid.First = GeometryExtensions2.x8fe147696fbf47f3(grid.First, dir1);
-                                grid.Second = GeometryExtensions2.x8fe147696fbf47f3(grid.Second, dir0);
+                                grid.First = GeometryExtensions2.TranslateBy(grid.First, dir1);
+                                grid.Second = GeometryExtensions2.TranslateBy(grid.Second, dir0);
                             }
                             var divs = new List<Vector3D>();
                             foreach (var b in bounds)

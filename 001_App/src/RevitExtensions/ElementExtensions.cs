@@ -324,8 +324,8 @@ namespace RevitExtensions
 				Geometry.Vector3 endZ = new Geometry.Vector3 { X = transform.BasisZ.X * endOffset.Z, Y = transform.BasisZ.Y * endOffset.Z, Z = transform.BasisZ.Z * endOffset.Z };
 				line = new Geometry.LineSegment
 				{
-					First = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(line.First, startY + startZ),
-					Second = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(line.Second, endY + endZ)
+					First = App.Geometry.GeometryExtensions2.TranslateBy(line.First, startY + startZ),
+					Second = App.Geometry.GeometryExtensions2.TranslateBy(line.Second, endY + endZ)
 				};
 			}
 

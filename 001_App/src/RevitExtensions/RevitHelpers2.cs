@@ -129,7 +129,7 @@ namespace RevitExtensions
             points.Add(third);
             points.Add(fourth);
             points.Add(first);
-            Polyline outline = GeometryExtensions2.xb1a1e8e3cf7c522e(GeometryFactory.CreatePointChain(points), offset, (Vector3)null, false, 1e-06, 1e-06);
+            Polyline outline = GeometryExtensions2.OffsetSideways(GeometryFactory.CreatePointChain(points), offset, (Vector3)null, false, 1e-06, 1e-06);
             return ElementConverters.ToCurveLoop(outline);
         }
 

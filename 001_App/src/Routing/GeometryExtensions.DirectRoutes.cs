@@ -333,7 +333,7 @@ namespace Routing {
 							// The offset is never less than halfWidth. With clearance 2, stepSize
 							// 1.5, step 2 and halfWidth 3, this gives Math.Max(3, 2 + 3) = 5.
 							double offset = Math.Max(halfWidth, clearance + step * stepSize);
-							segment = GeometryExtensions2.xb1a1e8e3cf7c522e(startSegment, offset, normal, false, 1e-06, 1e-06);
+							segment = GeometryExtensions2.OffsetSideways(startSegment, offset, normal, false, 1e-06, 1e-06);
 							segment.IsClosed = true;
 						}
 

@@ -44,7 +44,7 @@ namespace Routing
                 // only the sign of the border direction flips.
                 double bj = bd + bb * bc;
                 // Only the first period of the curvature is offset.
-                LineSegment bl = GeometryExtensions2.xb1a1e8e3cf7c522e(GeometryExtensions3.ToPeriods(ba.Curvature).First(), bj, bi * bf.Border, false, 1e-06, 1e-06);
+                LineSegment bl = GeometryExtensions2.OffsetSideways(GeometryExtensions3.ToPeriods(ba.Curvature).First(), bj, bi * bf.Border, false, 1e-06, 1e-06);
                 bl.IsClosed = true;
                 be.Add(bl);
             }

@@ -267,13 +267,13 @@ namespace Valuation
             var c1 = new Geometry.Vector3D() { X = k.First - b2 };
             var c2 = c1 + new Geometry.Vector3() { Y = b };
             var c3 = new Geometry.Vector3D() { X = (k.First + k.Fifth) - k.Sixth / 2d, Y = (k.Fourth + k.Third) - k.Sixth / 2d };
-            var c4 = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(c3, new Geometry.Vector3() { Y = -k.Third + b2 });
-            var c5 = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(c4, new Geometry.Vector3() { X = -b });
+            var c4 = App.Geometry.GeometryExtensions2.TranslateBy(c3, new Geometry.Vector3() { Y = -k.Third + b2 });
+            var c5 = App.Geometry.GeometryExtensions2.TranslateBy(c4, new Geometry.Vector3() { X = -b });
             var d1 = c5 - c2;
             var d2 = App.Geometry.GeometryExtensions3.Cross(d1, Geometry.Vector3.UnitZ);
             // A point beyond c5 along the c2-to-c5 direction, pushed off by one radius, gives a
             // far target from which the tangent points on both bend circles are found.
-            var d3 = App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(App.Geometry.GeometryExtensions2.x8fe147696fbf47f3(c5, d1 * k.Second), d2 * b);
+            var d3 = App.Geometry.GeometryExtensions2.TranslateBy(App.Geometry.GeometryExtensions2.TranslateBy(c5, d1 * k.Second), d2 * b);
             var d4 = FindTangentPoints(c2, d3, b)[1];
             // The straight web runs from the tangent point on the first bend circle to the tangent
             // point on the second, so both arcs meet it smoothly.

@@ -332,7 +332,7 @@ namespace Valuation
                 {
                     line0, arc0, line1, arc1, line2, arc2, line3, arc3, line4,
                     GeometryExtensions2.Translate(arc0, new Vector3 { Z = -sextet.Value5 }),
-                    GeometryExtensions2.x8fe147696fbf47f3(line1, new Vector3 { Z = -sextet.Value5 }),
+                    GeometryExtensions2.TranslateBy(line1, new Vector3 { Z = -sextet.Value5 }),
                     GeometryExtensions2.Translate(arc1, new Vector3 { Z = -sextet.Value5 }),
                     line5
                 }
@@ -402,7 +402,7 @@ namespace Valuation
                 curves.Add(helix);
                 // The cursor is moved down by one full pitch so that each new turn begins at the
                 // end of the previous one.
-                cursor = GeometryExtensions2.x8fe147696fbf47f3(cursor, new Vector3 { Z = -quintet.Value2 });
+                cursor = GeometryExtensions2.TranslateBy(cursor, new Vector3 { Z = -quintet.Value2 });
             }
 
             if (fraction != 0d)

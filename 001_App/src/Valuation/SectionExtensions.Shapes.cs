@@ -253,7 +253,7 @@ namespace Valuation
 			Vector3D c4 = p8 + new Vector3 { Y = offset };
 			Vector3D p9 = c4 + new Vector3 { X = offset };
 			Vector3D p10 = p9 + new Vector3 { Y = section.Value1 - 2 * section.Value6 - 2 * section.Value5 };
-			Vector3D p11 = GeometryExtensions2.RotateAroundAxis(GeometryExtensions2.x8fe147696fbf47f3(p3, new Vector3 { Z = -section.Value5 }), c1, Vector3.UnitZ, Math.PI / 4);
+			Vector3D p11 = GeometryExtensions2.RotateAroundAxis(GeometryExtensions2.TranslateBy(p3, new Vector3 { Z = -section.Value5 }), c1, Vector3.UnitZ, Math.PI / 4);
 			Vector3D lipEnd = p11 + new Vector3 { X = -section.Value4 + section.Value6 + section.Value5 };
 
 			CircularArc arc1 = GeometryFactory.CircleFromThreePoints(c1, p2, p3, 1e-06);

@@ -610,19 +610,19 @@ namespace Valuation
             {
                 Y = k.Third - num - k.Sixth / 2.0
             };
-            Vector3D ln2 = GeometryExtensions2.x8fe147696fbf47f3(ln, new Vector3
+            Vector3D ln2 = GeometryExtensions2.TranslateBy(ln, new Vector3
             {
                 X = 0.0 - num
             });
-            Vector3D ln3 = GeometryExtensions2.x8fe147696fbf47f3(ln2, new Vector3
+            Vector3D ln3 = GeometryExtensions2.TranslateBy(ln2, new Vector3
             {
                 Y = num
             });
-            Vector3D ln4 = GeometryExtensions2.x8fe147696fbf47f3(ln3, new Vector3
+            Vector3D ln4 = GeometryExtensions2.TranslateBy(ln3, new Vector3
             {
                 X = 0.0 - k.Second + num + k.Sixth / 2.0 + num2
             });
-            Vector3D ln5 = GeometryExtensions2.x8fe147696fbf47f3(ln4, new Vector3
+            Vector3D ln5 = GeometryExtensions2.TranslateBy(ln4, new Vector3
             {
                 Y = 0.0 - num
             });
@@ -670,19 +670,19 @@ namespace Valuation
             {
                 Y = 0.0 - k.Third + num + k.Sixth / 2.0
             };
-            Vector3D ln2 = GeometryExtensions2.x8fe147696fbf47f3(ln, new Vector3
+            Vector3D ln2 = GeometryExtensions2.TranslateBy(ln, new Vector3
             {
                 X = 0.0 - num
             });
-            Vector3D ln3 = GeometryExtensions2.x8fe147696fbf47f3(ln2, new Vector3
+            Vector3D ln3 = GeometryExtensions2.TranslateBy(ln2, new Vector3
             {
                 Y = 0.0 - num
             });
-            Vector3D ln4 = GeometryExtensions2.x8fe147696fbf47f3(ln3, new Vector3
+            Vector3D ln4 = GeometryExtensions2.TranslateBy(ln3, new Vector3
             {
                 X = 0.0 - k.Second + num + k.Sixth / 2.0 + num2
             });
-            Vector3D ln5 = GeometryExtensions2.x8fe147696fbf47f3(ln4, new Vector3
+            Vector3D ln5 = GeometryExtensions2.TranslateBy(ln4, new Vector3
             {
                 Y = 0.0 - num
             });
@@ -750,7 +750,7 @@ namespace Valuation
                 X = k.First - k.Fifth - num3,
                 Y = k.Fourth - k.Sixth
             };
-            Vector3D tp2 = GeometryExtensions2.x8fe147696fbf47f3(ln3, new Vector3
+            Vector3D tp2 = GeometryExtensions2.TranslateBy(ln3, new Vector3
             {
                 Y = 0.0 - num
             });

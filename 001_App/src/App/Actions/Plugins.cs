@@ -600,7 +600,7 @@ namespace App.Actions
         {
             var info = DiffExtensions.ReadInstallInfo();
             var types = Cloner.GetAllTypes();
-            var methods = Cloner.xe08983316423a98b();
+            var methods = Cloner.GetAllPublicStaticMethods();
             var exportedTypes = Cloner.GetExportedTypes().ToList();
             var text = StringTable.ModuleInfoText();
             return ArgumentInvoker.Create(

@@ -110,7 +110,7 @@ namespace App.Creation
             // repeated on every call.
             if( ResourceMethodList != null && ResourceMethodList.Count > 0 ) return ResourceMethodList;     //this list is already populated. Prevents multiple calls to the list being populated.
 
-            List<MethodInfo> methods = Cloner.xe08983316423a98b().OfType<MethodInfo>().ToList();
+            List<MethodInfo> methods = Cloner.GetAllPublicStaticMethods().OfType<MethodInfo>().ToList();
             // Only the declaring type's name suffix is checked, not its namespace or base type.
             ResourceMethodList = methods.Where( m => m.DeclaringType.Name.EndsWith( StringTable.MethodOwnerSuffix() ) ).ToList();      // only produce methods whose declaring type carries the expected suffix.
             return ResourceMethodList;

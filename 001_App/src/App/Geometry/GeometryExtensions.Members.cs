@@ -31,7 +31,7 @@ namespace App.Geometry
         static List<LineSegment> SampleAround(LineSegment segment, List<Vector3D> points) => GeometryExtensions2.SplitAtIntersections(segment, points, 1e-6);
 
         /// <summary>0 when the segments touch or cross within the squared tolerance, 1 otherwise.</summary>
-        static int x1e30b4d7f4f48344(this LineSegment segment, LineSegment other, double squaredTolerance)
+        static int CompareTouching(this LineSegment segment, LineSegment other, double squaredTolerance)
         {
             double tolerance = Math.Sqrt(squaredTolerance);
             if (GeometryExtensions3.IntersectSegment(segment, other, true, tolerance).Count > 0) return 0;
@@ -41,7 +41,7 @@ namespace App.Geometry
         }
 
         /// <summary>The segment projected onto a plane.</summary>
-        static LineSegment xbddc6c68610f6194(this LineSegment segment, Pose plane) => new LineSegment(GeometryExtensions2.ProjectPointOntoPlane(segment.First, plane), GeometryExtensions2.ProjectPointOntoPlane(segment.Second, plane));
+        static LineSegment ProjectSegmentOntoPlane(this LineSegment segment, Pose plane) => new LineSegment(GeometryExtensions2.ProjectPointOntoPlane(segment.First, plane), GeometryExtensions2.ProjectPointOntoPlane(segment.Second, plane));
 
         /// <summary>The transform into the plane of a closed outline (XY of the first edge's frame).</summary>
         static Matrix4x4 BuildTransform(Polyline polyline, double tolerance) => FindFirstCrossing(GeometryExtensions3.ToPeriods(polyline));

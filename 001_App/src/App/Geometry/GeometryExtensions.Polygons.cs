@@ -558,7 +558,7 @@ public static partial class GeometryExtensions
                 continue;
             }
 
-            contour = contour.Select(x => x.xbddc6c68610f6194(plane)).ToList();
+            contour = contour.Select(x => x.ProjectSegmentOntoPlane(plane)).ToList();
 
             var contourData = SplitByShortestCycle(contour, tolerance);
             if (contourData == null) continue;
@@ -606,7 +606,7 @@ public static partial class GeometryExtensions
     {
         var mm = tolerance * tolerance;
         //формирует контура
-        Func<LineSegment, LineSegment, bool> f = (x, y) => x.x1e30b4d7f4f48344(y, mm) == 0;
+        Func<LineSegment, LineSegment, bool> f = (x, y) => x.CompareTouching(y, mm) == 0;
         return GraphAlgorithms.GroupConnected(contour, f, 1);
     }
 

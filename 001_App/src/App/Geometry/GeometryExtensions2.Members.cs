@@ -10,33 +10,33 @@ namespace App.Geometry
 {
     /// <summary>
     /// Members of GeometryExtensions2 that its methods use: the per-type transform
-    /// overloads behind xd2d68041b53daa75, the lambda
+    /// overloads behind TransformByType, the lambda
     /// cache and the closure classes of the reflect, rebase, clip and normalize methods.
     /// </summary>
     public static partial class GeometryExtensions2
     {
         #region Transform by a matrix, per type
-        public static Vector3D xd2d68041b53daa75(this Vector3D shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static Vector3 xd2d68041b53daa75(this Vector3 shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static Pose xd2d68041b53daa75(this Pose shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static AxisSet xd2d68041b53daa75(this AxisSet shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static Frame2 xd2d68041b53daa75(this Frame2 shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static Curve2 xd2d68041b53daa75(this CircularArc shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static Curve2 xd2d68041b53daa75(this Circle shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static Curve2 xd2d68041b53daa75(this Ellipse2 shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static LineSegment xd2d68041b53daa75(this LineSegment shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static ParametricCurve xd2d68041b53daa75(this ParametricCurve shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static CompositeCurve xd2d68041b53daa75(this CompositeCurve shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static Polyline xd2d68041b53daa75(this Polyline shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static ConstraintSample xd2d68041b53daa75(this ConstraintSample shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static ConstraintList xd2d68041b53daa75(this ConstraintList shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static SampleSet xd2d68041b53daa75(this SampleSet shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static ToggleSample xd2d68041b53daa75(this ToggleSample shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static ConstraintGroup xd2d68041b53daa75(this ConstraintGroup shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static NodeList xd2d68041b53daa75(this NodeList shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static PointIndexSet xd2d68041b53daa75(this PointIndexSet shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static SampledCurve xd2d68041b53daa75(this SampledCurve shape, Matrix4x4 transform) => TransformBy(shape, transform);
-        private static ShapeGroup xd2d68041b53daa75(this ShapeGroup shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        public static Vector3D TransformByType(this Vector3D shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Vector3 TransformByType(this Vector3 shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Pose TransformByType(this Pose shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static AxisSet TransformByType(this AxisSet shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Frame2 TransformByType(this Frame2 shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Curve2 TransformByType(this CircularArc shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Curve2 TransformByType(this Circle shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Curve2 TransformByType(this Ellipse2 shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static LineSegment TransformByType(this LineSegment shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static ParametricCurve TransformByType(this ParametricCurve shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static CompositeCurve TransformByType(this CompositeCurve shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static Polyline TransformByType(this Polyline shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static ConstraintSample TransformByType(this ConstraintSample shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static ConstraintList TransformByType(this ConstraintList shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static SampleSet TransformByType(this SampleSet shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static ToggleSample TransformByType(this ToggleSample shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static ConstraintGroup TransformByType(this ConstraintGroup shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static NodeList TransformByType(this NodeList shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static PointIndexSet TransformByType(this PointIndexSet shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static SampledCurve TransformByType(this SampledCurve shape, Matrix4x4 transform) => TransformBy(shape, transform);
+        private static ShapeGroup TransformByType(this ShapeGroup shape, Matrix4x4 transform) => TransformBy(shape, transform);
 
         public static CurvePair TransformBy(this CurvePair pair, Matrix4x4 transform) => new CurvePair { First = pair.First == null ? null : TransformItem(pair.First, transform), Second = pair.Second };
 
@@ -177,7 +177,7 @@ namespace App.Geometry
         private sealed class ArcRoundingScope
         {
             internal CircularArc Source;
-            internal double x29b2af85cc604eda(Vector3D candidate) => GeometryExtensions3.DistanceSquared(candidate, Source.Frame.Rotation);
+            internal double DistanceSquaredFromCentre(Vector3D candidate) => GeometryExtensions3.DistanceSquared(candidate, Source.Frame.Rotation);
         }
         #endregion
 

@@ -9,24 +9,24 @@ namespace App.Geometry
 {
     public static partial class GeometryExtensions2
     {
-        public static ConstraintGroup x90fade6fb78eaa0e(this ConstraintGroup group, Pose pose)
+        public static ConstraintGroup TransformPointByType(this ConstraintGroup group, Pose pose)
         {
             return new ConstraintGroup(group.Parent.TransformPoint(pose), group.Children.Select(child => child.TransformPoint(pose)).ToList());
         }
 
-        public static NodeList x90fade6fb78eaa0e(this NodeList nodeList, Pose pose)
+        public static NodeList TransformPointByType(this NodeList nodeList, Pose pose)
         {
             return new NodeList { Nodes = nodeList.Nodes.Select(node => node.TransformPoint(pose)).ToList() };
         }
 
-        public static PointIndexSet x90fade6fb78eaa0e(this PointIndexSet pointSet, Pose pose)
+        public static PointIndexSet TransformPointByType(this PointIndexSet pointSet, Pose pose)
         {
             // Positions go through Reflect rather than TransformPoint, and the index ranges are
             // copied as they are.
             return new PointIndexSet { Positions = pointSet.Positions.Select(position => position.Reflect(pose)).ToList(), Ranges = pointSet.Ranges.ToList() };
         }
 
-        public static ShapeGroup x90fade6fb78eaa0e(this ShapeGroup shapeGroup, Pose pose)
+        public static ShapeGroup TransformPointByType(this ShapeGroup shapeGroup, Pose pose)
         {
             return new ShapeGroup { Members = shapeGroup.Members.Select(member => member.TransformPoint(pose)).ToList() };
         }
@@ -38,23 +38,23 @@ namespace App.Geometry
         /// </summary>
         public static Component TransformPoint(this Component component, Pose pose)
         {
-            return x90fade6fb78eaa0e((dynamic)component, pose);
+            return TransformPointByType((dynamic)component, pose);
         }
 
         public static Curve2 TransformPoint(this Curve2 curve, Pose pose)
         {
-            return x90fade6fb78eaa0e((dynamic)curve, pose);
+            return TransformPointByType((dynamic)curve, pose);
         }
 
         public static Element2 TransformPoint(this Element2 element, Pose pose)
         {
-            return x90fade6fb78eaa0e((dynamic)element, pose);
+            return TransformPointByType((dynamic)element, pose);
         }
 
         /// <summary>
         /// Fallback for types with no specific overload. It logs the type name and returns null.
         /// </summary>
-        private static Component x90fade6fb78eaa0e(this Component component, Pose pose)
+        private static Component TransformPointByType(this Component component, Pose pose)
         {
             Logger.ShowError(StringTable.GetCachedText814() + component.GetType().Name);
             return null;
@@ -81,14 +81,14 @@ namespace App.Geometry
             return new Quaternion { X = x / length, Y = y / length, Z = z / length, W = w / length };
         }
 
-        public static LineSegment xb1a1e8e3cf7c522e(this LineSegment segment, double distance, Vector3 normal, bool extend = false, double tolerance = 1e-06, double angleTolerance = 1e-06)
+        public static LineSegment OffsetSideways(this LineSegment segment, double distance, Vector3 normal, bool extend = false, double tolerance = 1e-06, double angleTolerance = 1e-06)
         {
             // The sideways direction is normal × (First − Second), scaled to the distance. The
             // optional flags and tolerances are not used.
-            return x8fe147696fbf47f3(segment, Normalize(GeometryExtensions3.Cross(normal, segment.First - segment.Second)) * distance);
+            return TranslateBy(segment, Normalize(GeometryExtensions3.Cross(normal, segment.First - segment.Second)) * distance);
         }
 
-        public static CircularArc xb1a1e8e3cf7c522e(this CircularArc arc, double distance, Vector3 normal, bool extend = false, double tolerance = 1e-06, double angleTolerance = 1e-06)
+        public static CircularArc OffsetSideways(this CircularArc arc, double distance, Vector3 normal, bool extend = false, double tolerance = 1e-06, double angleTolerance = 1e-06)
         {
             if (distance == 0) return arc;
 
@@ -114,7 +114,7 @@ namespace App.Geometry
             }
         }
 
-        public static Circle xb1a1e8e3cf7c522e(this Circle circle, double distance, Vector3 normal = null, bool extend = false, double tolerance = 1e-06, double angleTolerance = 1e-06)
+        public static Circle OffsetSideways(this Circle circle, double distance, Vector3 normal = null, bool extend = false, double tolerance = 1e-06, double angleTolerance = 1e-06)
         {
             if (distance == 0) return circle;
 
@@ -140,7 +140,7 @@ namespace App.Geometry
             }
         }
 
-        public static Polyline xb1a1e8e3cf7c522e(this Polyline polyline, double distance, Vector3 normal = null, bool extend = false, double tolerance = 1e-06, double angleTolerance = 1e-06)
+        public static Polyline OffsetSideways(this Polyline polyline, double distance, Vector3 normal = null, bool extend = false, double tolerance = 1e-06, double angleTolerance = 1e-06)
         {
             // A null or shorter-than-tolerance path returns null. A zero distance returns the same
             // instance, not a copy.
@@ -162,7 +162,7 @@ namespace App.Geometry
             else return results[0];
         }
 
-        public static CompositeCurve xb1a1e8e3cf7c522e(this CompositeCurve curve, double distance, Vector3 normal = null, bool extend = false, double tolerance = 1e-06, double angleTolerance = 1e-06)
+        public static CompositeCurve OffsetSideways(this CompositeCurve curve, double distance, Vector3 normal = null, bool extend = false, double tolerance = 1e-06, double angleTolerance = 1e-06)
         {
             if (curve == null || GeometryExtensions3.TotalLength(curve) < tolerance) return null;
 
@@ -170,7 +170,7 @@ namespace App.Geometry
             // split back into segments.
             if (curve.Curves.All(e => e is LineSegment))
             {
-                var offsetPolyline = xb1a1e8e3cf7c522e((Polyline)curve, distance, normal, extend, tolerance, angleTolerance);
+                var offsetPolyline = OffsetSideways((Polyline)curve, distance, normal, extend, tolerance, angleTolerance);
                 if (offsetPolyline == null) return null;
 
                 return new CompositeCurve { Curves = GeometryExtensions3.ToPeriods(offsetPolyline).Cast<Curve2>().ToList() };
@@ -183,13 +183,13 @@ namespace App.Geometry
             // are evaluated lazily during AddRange, and a failed circle is left out.
             if (curves.Any(e => e is Circle))
             {
-                var offsetCircles = curves.Where(e => e is Circle).Cast<Circle>().Select(e => e.xb1a1e8e3cf7c522e(distance, normal, extend, tolerance, angleTolerance)).Where(e => e != null);
+                var offsetCircles = curves.Where(e => e is Circle).Cast<Circle>().Select(e => e.OffsetSideways(distance, normal, extend, tolerance, angleTolerance)).Where(e => e != null);
                 var remainder = new CompositeCurve
                 {
                     Curves = curves.Where(e => !(e is Circle)).ToList()
                 };
 
-                if (remainder.Curves.Count != 0) remainder = xb1a1e8e3cf7c522e(remainder, distance, normal, extend, tolerance, angleTolerance);
+                if (remainder.Curves.Count != 0) remainder = OffsetSideways(remainder, distance, normal, extend, tolerance, angleTolerance);
                 if (remainder == null) return null;
 
                 remainder.Curves.AddRange(offsetCircles);
@@ -230,8 +230,8 @@ namespace App.Geometry
             // 1; a pass of 1 exceeds 0.5, so it splits again. A null first pass yields null.
             if (distance > 0.05 * GeometryExtensions3.TotalLength(curve))
             {
-                var half = xb1a1e8e3cf7c522e(curve, distance / 2, normal, extend, tolerance, angleTolerance);
-                var full = half != null ? xb1a1e8e3cf7c522e(half, distance / 2, normal, extend, tolerance, angleTolerance) : null;
+                var half = OffsetSideways(curve, distance / 2, normal, extend, tolerance, angleTolerance);
+                var full = half != null ? OffsetSideways(half, distance / 2, normal, extend, tolerance, angleTolerance) : null;
                 return full;
             }
 
@@ -299,7 +299,7 @@ namespace App.Geometry
             if (offsetCurves.All(e => e is LineSegment))
             {
                 var sampled = new Polyline { Corners = GeometryExtensions3.SamplePoints((Polygon)curve, 1e-06, 1e-06) };
-                result.Curves.AddRange(GeometryExtensions3.ToPeriods(xb1a1e8e3cf7c522e(sampled, distance, normal, extend, tolerance, angleTolerance)));
+                result.Curves.AddRange(GeometryExtensions3.ToPeriods(OffsetSideways(sampled, distance, normal, extend, tolerance, angleTolerance)));
                 return result;
             }
 
@@ -432,7 +432,7 @@ namespace App.Geometry
 
         public static Curve2 OffsetPoint(this Curve2 curve, double distance, Vector3 normal = null, bool extend = false, double tolerance = 1e-06, double angleTolerance = 1e-06)
         {
-            return xb1a1e8e3cf7c522e((dynamic)curve, distance, normal, extend, tolerance, angleTolerance);
+            return OffsetSideways((dynamic)curve, distance, normal, extend, tolerance, angleTolerance);
         }
     }
 }

@@ -94,7 +94,7 @@ namespace App.Geometry
             // unchanged.
             if (chord == 0.0) return new CircularArc
             {
-                Frame = arc.Frame.x8fe147696fbf47f3(start - arc.PresentValue()),
+                Frame = arc.Frame.TranslateBy(start - arc.PresentValue()),
                 Radius = arc.Radius,
                 StartAngle = arc.StartAngle,
                 EndAngle = arc.StartAngle
@@ -114,7 +114,7 @@ namespace App.Geometry
             // Circles of that radius centred on both rounded endpoints meet at the points that
             // could be the arc's centre. The candidates are ordered by the scope's key so the pick
             // below is repeatable.
-            var candidates = startCircle.Intersect(endCircle, 1e-6).OrderBy<Vector3D, double>(scope.x29b2af85cc604eda).ToList();
+            var candidates = startCircle.Intersect(endCircle, 1e-6).OrderBy<Vector3D, double>(scope.DistanceSquaredFromCentre).ToList();
 
             Vector3D center = null;
             // When the circles do not meet, the centre falls back to the chord midpoint and the
@@ -250,7 +250,7 @@ namespace App.Geometry
         public static Vector3D Scale(this Vector3D shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         /// <summary>
         /// The vector is multiplied per axis and origin is ignored, because a scale centre does not
@@ -268,77 +268,77 @@ namespace App.Geometry
         public static Pose Scale(this Pose shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static Curve2 Scale(this CircularArc shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static Curve2 Scale(this Circle shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static Curve2 Scale(this Ellipse2 shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static LineSegment Scale(this LineSegment shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static ParametricCurve Scale(this ParametricCurve shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static CompositeCurve Scale(this CompositeCurve shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static Polyline Scale(this Polyline shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static ConstraintSample Scale(this ConstraintSample shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static ConstraintList Scale(this ConstraintList shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static SampleSet Scale(this SampleSet shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static ToggleSample Scale(this ToggleSample shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static ConstraintGroup Scale(this ConstraintGroup shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static NodeList Scale(this NodeList shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static PointIndexSet Scale(this PointIndexSet shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static Frame2 Scale(this Frame2 shape, Vector3D origin, Vector3 factors)
         {
@@ -348,7 +348,7 @@ namespace App.Geometry
         public static ShapeGroup Scale(this ShapeGroup shape, Vector3D origin, Vector3 factors)
         {
             var matrix = GeometryFactory.ScalingMatrixAt(origin, factors);
-            return shape.xd2d68041b53daa75(matrix);
+            return shape.TransformByType(matrix);
         }
         public static Component TransformShape(this Component shape, Vector3D origin, Vector3 factors)
         {

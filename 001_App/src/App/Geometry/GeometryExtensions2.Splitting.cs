@@ -17,53 +17,53 @@ namespace App.Geometry
             // Dispatch happens on the runtime type of curve. When no overload of this name fits
             // that type better, the Component overload below is bound, and it logs and returns
             // null.
-            return xf102986b39effb31((dynamic)curve, point, vector);
+            return ConvertByType((dynamic)curve, point, vector);
         }
 
         public static Element2 DynamicInvokeConvert(this Element2 element, Vector3D point, Vector3 vector)
         {
-            return xf102986b39effb31((dynamic)element, point, vector);
+            return ConvertByType((dynamic)element, point, vector);
         }
 
         /// <summary>
         /// Fallback for dynamic dispatch. It writes the unhandled runtime type name to the log and
         /// returns null, so callers must handle a null result.
         /// </summary>
-        private static Component xf102986b39effb31(this Component component, Vector3D point, Vector3 vector)
+        private static Component ConvertByType(this Component component, Vector3D point, Vector3 vector)
         {
             Logger.Log(StringTable.GetCachedText843() + component.GetType().Name);
             return null;
         }
 
-        public static Vector3D x10c133de340a1fab(this Vector3D src, Vector3D target)
+        public static Vector3D ApplyOffsetByType(this Vector3D src, Vector3D target)
         {
             return target;
         }
-        public static Curve2 x10c133de340a1fab(this LineSegment src, Curve2 target)
+        public static Curve2 ApplyOffsetByType(this LineSegment src, Curve2 target)
         {
             return target;
         }
-        public static Curve2 x10c133de340a1fab(this CircularArc src, Curve2 target)
+        public static Curve2 ApplyOffsetByType(this CircularArc src, Curve2 target)
         {
             return target;
         }
-        public static Curve2 x10c133de340a1fab(this Circle src, Curve2 target)
+        public static Curve2 ApplyOffsetByType(this Circle src, Curve2 target)
         {
             return target;
         }
-        public static Curve2 x10c133de340a1fab(this Ellipse2 src, Curve2 target)
+        public static Curve2 ApplyOffsetByType(this Ellipse2 src, Curve2 target)
         {
             return target;
         }
-        public static Curve2 x10c133de340a1fab(this ParametricCurve src, Curve2 target)
+        public static Curve2 ApplyOffsetByType(this ParametricCurve src, Curve2 target)
         {
             return target;
         }
-        public static Curve2 x10c133de340a1fab(this Polyline src, Curve2 target)
+        public static Curve2 ApplyOffsetByType(this Polyline src, Curve2 target)
         {
             return target;
         }
-        public static Curve2 x10c133de340a1fab(this CompositeCurve src, Curve2 target)
+        public static Curve2 ApplyOffsetByType(this CompositeCurve src, Curve2 target)
         {
             return target;
         }
@@ -75,7 +75,7 @@ namespace App.Geometry
         /// </summary>
         public static Curve2 ApplyOffset(this Curve2 src, Curve2 target)
         {
-            return x10c133de340a1fab((dynamic)src, target);
+            return ApplyOffsetByType((dynamic)src, target);
         }
 
         public static ConstraintGroup WithVertices(this ConstraintGroup group, List<IPersistable> items)

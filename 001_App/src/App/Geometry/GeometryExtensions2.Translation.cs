@@ -13,18 +13,18 @@ namespace App.Geometry {
         /// transform overload wins over the Component fallback; an unmatched type gets null back.
         /// </summary>
         public static Element2 ConvertDynamic(this Element2 element, Matrix4x4 transform) {
-            return xd2d68041b53daa75((dynamic)element, transform);
+            return TransformByType((dynamic)element, transform);
         }
 
         public static Element2 ConvertDynamicElement(this Element3 element, Matrix4x4 transform) {
-            return xd2d68041b53daa75((dynamic)element, transform);
+            return TransformByType((dynamic)element, transform);
         }
 
         /// <summary>
         /// Fallback for types with no transform overload: it logs the type name and returns null,
         /// so callers must be ready for a null result.
         /// </summary>
-        private static Component xd2d68041b53daa75(this Component component, Matrix4x4 transform) {
+        private static Component TransformByType(this Component component, Matrix4x4 transform) {
             Logger.x12fda70f04f7dce3(StringTable.CachedString853() + component.GetType().Name);
             return null;
         }
@@ -58,9 +58,9 @@ namespace App.Geometry {
             return false;
         }
 
-        public static Vector3D x8fe147696fbf47f3(this Vector3D point, Vector3 offset) => point + offset;
+        public static Vector3D TranslateBy(this Vector3D point, Vector3 offset) => point + offset;
 
-        public static Vector3 x8fe147696fbf47f3(this Vector3 vector, Vector3 offset) {
+        public static Vector3 TranslateBy(this Vector3 vector, Vector3 offset) {
             return new Vector3() {
                 X = vector.X,
                 Y = vector.Y,
@@ -68,27 +68,27 @@ namespace App.Geometry {
             };
         }
 
-        public static Pose x8fe147696fbf47f3(this Pose pose, Vector3 offset) {
+        public static Pose TranslateBy(this Pose pose, Vector3 offset) {
             return new Pose() {
                 Location = pose.Location + offset,
                 Day = pose.Day
             };
         }
 
-        public static Frame2 x8fe147696fbf47f3(this Frame2 frame, Vector3 offset) {
+        public static Frame2 TranslateBy(this Frame2 frame, Vector3 offset) {
             return new Frame2(frame.Rotation + offset, frame.AxisX, frame.AxisY, frame.AxisZ);
         }
 
-        public static CircularArc x8fe147696fbf47f3(this CircularArc arc, Vector3 offset) {
+        public static CircularArc TranslateBy(this CircularArc arc, Vector3 offset) {
             return new CircularArc() {
-                Frame = x8fe147696fbf47f3(arc.Frame, offset),
+                Frame = TranslateBy(arc.Frame, offset),
                 Radius = arc.Radius,
                 StartAngle = arc.StartAngle,
                 EndAngle = arc.EndAngle
             };
         }
 
-        public static Circle x8fe147696fbf47f3(this Circle circle, Vector3 offset) {
+        public static Circle TranslateBy(this Circle circle, Vector3 offset) {
             return new Circle() {
                 Origin = circle.Origin + offset,
                 Axis = circle.Axis,
@@ -101,36 +101,36 @@ namespace App.Geometry {
         /// sending them through the transform dispatch, so their result can be null like any
         /// transform.
         /// </summary>
-        public static Curve2 x8fe147696fbf47f3(this Ellipse2 ellipse, Vector3 offset) {
+        public static Curve2 TranslateBy(this Ellipse2 ellipse, Vector3 offset) {
             Matrix4x4 translation = GeometryFactory.TranslationMatrix(offset);
-            return xd2d68041b53daa75(ellipse, translation);
+            return TransformByType(ellipse, translation);
         }
 
-        public static LineSegment x8fe147696fbf47f3(this LineSegment segment, Vector3 offset) {
+        public static LineSegment TranslateBy(this LineSegment segment, Vector3 offset) {
             return new LineSegment() {
                 First = segment.First + offset,
                 Second = segment.Second + offset
             };
         }
 
-        public static ParametricCurve x8fe147696fbf47f3(this ParametricCurve curve, Vector3 offset) {
+        public static ParametricCurve TranslateBy(this ParametricCurve curve, Vector3 offset) {
             Matrix4x4 translation = GeometryFactory.TranslationMatrix(offset);
-            return xd2d68041b53daa75(curve, translation);
+            return TransformByType(curve, translation);
         }
 
-        public static CompositeCurve x8fe147696fbf47f3(this CompositeCurve composite, Vector3 offset) {
+        public static CompositeCurve TranslateBy(this CompositeCurve composite, Vector3 offset) {
             return new CompositeCurve() {
                 Curves = composite.Curves.Select(_ => TranslatePrimitive(_, offset)).ToList()
             };
         }
 
-        public static Polyline x8fe147696fbf47f3(this Polyline polyline, Vector3 offset) {
+        public static Polyline TranslateBy(this Polyline polyline, Vector3 offset) {
             return new Polyline() {
                 Corners = polyline.Corners.Select(_ => _ + offset).ToList()
             };
         }
 
-        public static ConstraintSample x8fe147696fbf47f3(this ConstraintSample sample, Vector3 offset) {
+        public static ConstraintSample TranslateBy(this ConstraintSample sample, Vector3 offset) {
             return new ConstraintSample() {
                 Constraint = TranslatePrimitive(sample.Constraint, offset),
                 Bias = sample.Bias,
@@ -138,18 +138,18 @@ namespace App.Geometry {
             };
         }
 
-        public static ConstraintList x8fe147696fbf47f3(this ConstraintList list, Vector3 offset) {
+        public static ConstraintList TranslateBy(this ConstraintList list, Vector3 offset) {
             return new ConstraintList() {
                 Constraints = list.Constraints.Select(_ => TranslatePrimitive(_, offset)).ToList()
             };
         }
 
-        public static SampleSet x8fe147696fbf47f3(this SampleSet samples, Vector3 offset) {
+        public static SampleSet TranslateBy(this SampleSet samples, Vector3 offset) {
             Matrix4x4 translation = GeometryFactory.TranslationMatrix(offset);
-            return xd2d68041b53daa75(samples, translation);
+            return TransformByType(samples, translation);
         }
 
-        public static ToggleSample x8fe147696fbf47f3(this ToggleSample sample, Vector3 offset) {
+        public static ToggleSample TranslateBy(this ToggleSample sample, Vector3 offset) {
             return new ToggleSample() {
                 Target = TranslatePrimitive(sample.Target, offset),
                 Priority = sample.Priority,
@@ -157,26 +157,26 @@ namespace App.Geometry {
             };
         }
 
-        public static ConstraintGroup x8fe147696fbf47f3(this ConstraintGroup group, Vector3 offset) {
+        public static ConstraintGroup TranslateBy(this ConstraintGroup group, Vector3 offset) {
             return new ConstraintGroup(
                 TranslatePrimitive(group.Parent, offset),
                 group.Children.Select(_ => TranslatePrimitive(_, offset)).ToList());
         }
 
-        public static NodeList x8fe147696fbf47f3(this NodeList list, Vector3 offset) {
+        public static NodeList TranslateBy(this NodeList list, Vector3 offset) {
             return new NodeList() {
                 Nodes = list.Nodes.Select(_ => TranslateVertex(_, offset)).ToList()
             };
         }
 
-        public static PointIndexSet x8fe147696fbf47f3(this PointIndexSet mesh, Vector3 offset) {
+        public static PointIndexSet TranslateBy(this PointIndexSet mesh, Vector3 offset) {
             return new PointIndexSet() {
                 Positions = mesh.Positions.Select(_ => _ + offset).ToList(),
                 Ranges = mesh.Ranges.ToList()
             };
         }
 
-        public static ShapeGroup x8fe147696fbf47f3(this ShapeGroup group, Vector3 offset) {
+        public static ShapeGroup TranslateBy(this ShapeGroup group, Vector3 offset) {
             return new ShapeGroup() {
                 Members = group.Members.Select(_ => Translate(_, offset)).ToList()
             };
@@ -187,18 +187,18 @@ namespace App.Geometry {
         /// run-time type. An unmatched type reaches the logging fallback and yields null.
         /// </summary>
         public static Component Translate(this Component component, Vector3 offset) {
-            return x8fe147696fbf47f3((dynamic)component, offset);
+            return TranslateBy((dynamic)component, offset);
         }
 
         public static Curve2 TranslatePrimitive(this Curve2 curve, Vector3 offset) {
-            return x8fe147696fbf47f3((dynamic)curve, offset);
+            return TranslateBy((dynamic)curve, offset);
         }
 
         public static Element2 TranslateVertex(this Element2 element, Vector3 offset) {
-            return x8fe147696fbf47f3((dynamic)element, offset);
+            return TranslateBy((dynamic)element, offset);
         }
 
-        private static Component x8fe147696fbf47f3(this Component component, Vector3 offset) {
+        private static Component TranslateBy(this Component component, Vector3 offset) {
             Logger.x12fda70f04f7dce3(StringTable.CachedString854() + component.GetType().Name);
             return null;
         }

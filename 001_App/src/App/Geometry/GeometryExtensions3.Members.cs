@@ -242,7 +242,7 @@ namespace App.Geometry
         public static int[] ToIndexArray(this IndexRange range) => GetNodeIndices(range).ToArray();
 
         /// <summary>The links of a shape with holes: its outline (the holes are its segments, GetGroupSegments).</summary>
-        private static List<Curve2> x2251780e6e40f6ce(this ConstraintGroup group) => new List<Curve2> { group.Parent };
+        private static List<Curve2> AsLinkListByType(this ConstraintGroup group) => new List<Curve2> { group.Parent };
 
         /// <summary>The edges of one face of a mesh, the last corner joined back to the first.</summary>
         public static IEnumerable<LineSegment> ToEdges(this IndexRange range, PointIndexSet mesh)

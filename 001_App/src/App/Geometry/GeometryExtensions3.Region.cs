@@ -181,7 +181,7 @@ namespace App.Geometry
                     {
                         alignment.Reference = GeometryFactory.RandomNormal(plane, true, -1);
                     }
-                    Vector3D end = GeometryExtensions2.x8fe147696fbf47f3(projected, alignment.Reference);
+                    Vector3D end = GeometryExtensions2.TranslateBy(projected, alignment.Reference);
                     LineSegment ray = new LineSegment() { First = projected, Second = end };
                     ray.IsClosed = true;
                     List<Vector3D> intersections = new List<Vector3D>();
@@ -301,7 +301,7 @@ namespace App.Geometry
                 {
                     alignment.Reference = GeometryFactory.RandomNormal(plane, true, -1);
                 }
-                Vector3D end = GeometryExtensions2.x8fe147696fbf47f3(projected, alignment.Reference);
+                Vector3D end = GeometryExtensions2.TranslateBy(projected, alignment.Reference);
                 LineSegment ray = new LineSegment() { First = projected, Second = end };
                 ray.IsClosed = true;
                 List<Vector3D> intersections = new List<Vector3D>();

@@ -16,10 +16,10 @@ namespace App.Geometry
         {
             // Runtime dispatch by the element's actual type; this private overload handles any
             // type without a more specific overload, logging it and returning null.
-            return x2251780e6e40f6ce((dynamic)element);
+            return AsLinkListByType((dynamic)element);
         }
 
-        private static List<Curve2> x2251780e6e40f6ce(this Element2 element)
+        private static List<Curve2> AsLinkListByType(this Element2 element)
         {
             Logger.LogError(StringTable.CachedString904() + element.GetType().Name + StringTable.Text166());
             return null;
@@ -255,26 +255,26 @@ namespace App.Geometry
             };
         }
 
-        public static Vector3D xfa9da5754ccfd409(this Vector3D point) => point;
+        public static Vector3D ResolveLinkByType(this Vector3D point) => point;
         
-        public static Curve2 xfa9da5754ccfd409(this LineSegment segment) => segment;
+        public static Curve2 ResolveLinkByType(this LineSegment segment) => segment;
         
-        public static Curve2 xfa9da5754ccfd409(this CircularArc arc) => arc;
+        public static Curve2 ResolveLinkByType(this CircularArc arc) => arc;
         
-        public static Curve2 xfa9da5754ccfd409(this Circle circle) => circle;
+        public static Curve2 ResolveLinkByType(this Circle circle) => circle;
         
-        public static Curve2 xfa9da5754ccfd409(this Ellipse2 ellipse) => ellipse;
+        public static Curve2 ResolveLinkByType(this Ellipse2 ellipse) => ellipse;
 
-        public static Curve2 xfa9da5754ccfd409(this ParametricCurve curve) => curve;
+        public static Curve2 ResolveLinkByType(this ParametricCurve curve) => curve;
         
-        public static Curve2 xfa9da5754ccfd409(this Polyline polyline) => polyline;
+        public static Curve2 ResolveLinkByType(this Polyline polyline) => polyline;
         
-        public static Curve2 xfa9da5754ccfd409(this CompositeCurve curve) => curve;
+        public static Curve2 ResolveLinkByType(this CompositeCurve curve) => curve;
 
         public static Curve2 ResolveLink(this Curve2 curve)
         {
             // Dynamic dispatch picks the overload matching the curve's runtime type.
-            return xfa9da5754ccfd409((dynamic)curve);
+            return ResolveLinkByType((dynamic)curve);
         }
 
         public static string ComputeFingerprint(this IEntity entity, QueryConfig config = null)

@@ -357,7 +357,7 @@ namespace Geometry.Sections {
             this IComponent c,
             Vector3 d           // offset
         ) {
-            return c.WithGeometry(GeometryExtensions2.x8fe147696fbf47f3(c.AsPoint(), d));
+            return c.WithGeometry(GeometryExtensions2.TranslateBy(c.AsPoint(), d));
         }
     }
 }
