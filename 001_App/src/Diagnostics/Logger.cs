@@ -66,7 +66,7 @@ namespace Diagnostics
         public static void LogAndBreak(string message) => Add(message, AccessMode.Write);
         public static void LogErrorToFileWithStackTrace(string message) => Add(message + Environment.NewLine + Environment.StackTrace, AccessMode.Write);
         public static void LogErrorAngGetBackToCurrentApplication(string message) => Add(message, AccessMode.Write);
-        public static void x12fda70f04f7dce3(string message) => Add(message, AccessMode.Write);
+        public static void RecordError(string message) => Add(message, AccessMode.Write);
 
         // Warnings.
         public static void Warn(string message) => Add(message, AccessMode.Append);
@@ -106,13 +106,13 @@ namespace Diagnostics
         public static void ToLog(string message) => Add(message, AccessMode.Read);
         public static void AppendLog(string message) => Add(message, AccessMode.Read);
         public static void LogToFileWithStackTrace(string message) => Add(message + Environment.NewLine + Environment.StackTrace, AccessMode.Read);
-        public static void x885b4c439a1df9cb(string message) => Add(message, AccessMode.Read);
-        public static void x7fc88e13b0d7f6ee(string message) => Add(message, AccessMode.Read);
+        public static void RecordMessage(string message) => Add(message, AccessMode.Read);
+        public static void RecordNote(string message) => Add(message, AccessMode.Read);
 
         /// <summary>
         /// Starts a new command: the records of the previous one are dropped.
         /// </summary>
-        public static void x3c22b9a394137cd8()
+        public static void StartCommand()
         {
             lock (records) records.Clear();
         }
@@ -137,7 +137,7 @@ namespace Diagnostics
         public static void BeginRun()
         {
             running = true;
-            x3c22b9a394137cd8();
+            StartCommand();
         }
         public static void EndRun() => running = false;
         public static void SetRunning(bool value) => running = value;
@@ -170,7 +170,7 @@ namespace Diagnostics
         {
             logFile = Path.Combine(folder, fileName);
             if (!append && File.Exists(logFile)) File.Delete(logFile);
-            if (!keepRecords) x3c22b9a394137cd8();
+            if (!keepRecords) StartCommand();
         }
 
         /// <summary>

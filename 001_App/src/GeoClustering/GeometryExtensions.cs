@@ -29,7 +29,7 @@ namespace GeoClustering
             List<Element2> i = g.Knots.OrderBy(((Element2 j) => GeometryExtensions3.LoopArea(j, 0.000001))).ToList();
             if ((i.Count < 2))
             {
-                Logger.x12fda70f04f7dce3(StringTable.CachedString1018());
+                Logger.RecordError(StringTable.CachedString1018());
                 return null;
             }
             else if ((i != null))
@@ -39,7 +39,7 @@ namespace GeoClustering
                 if (((l == null) 
                             || (m == null)))
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.CachedString1019());
+                    Logger.RecordError(StringTable.CachedString1019());
                     return null;
                 }
                 // The knots are cast to ConstraintGroup through object, so a knot of any other
@@ -49,7 +49,7 @@ namespace GeoClustering
                 if (((n == null) 
                             || (o == null)))
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.CachedString1020());
+                    Logger.RecordError(StringTable.CachedString1020());
                     return null;
                 }
                 return new LineSegment {
@@ -58,7 +58,7 @@ namespace GeoClustering
             }
             else
             {
-                Logger.x12fda70f04f7dce3(StringTable.CachedString1021());
+                Logger.RecordError(StringTable.CachedString1021());
                 return null;
             }
         }

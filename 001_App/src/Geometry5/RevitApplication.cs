@@ -224,9 +224,9 @@ namespace Geometry5
 
             RevitUiExtensions.GetAddinAssemblies(this.ControlledApplication);
 
-            Diagnostics.Logger.x885b4c439a1df9cb(Resources.StringTable.Vy());
+            Diagnostics.Logger.RecordMessage(Resources.StringTable.Vy());
 
-            Diagnostics.Logger.x885b4c439a1df9cb(Resources.StringTable.VZ());
+            Diagnostics.Logger.RecordMessage(Resources.StringTable.VZ());
 
             RibbonHelpers.GetCommandMethods();
 
@@ -496,7 +496,7 @@ namespace Geometry5
             {
                 try
                 {
-                    Diagnostics.Logger.x3c22b9a394137cd8();
+                    Diagnostics.Logger.StartCommand();
 
                     this.HideMessageTab();
 
@@ -521,7 +521,7 @@ namespace Geometry5
                 }
                 catch (Exception ex)
                 {
-                    Diagnostics.Logger.x12fda70f04f7dce3(Resources.StringTable.vd() + global::RevitHelpers.RevitExtensions2.GetMethodFullName(methodInfo) + Resources.StringTable.vE() + ex.Message);
+                    Diagnostics.Logger.RecordError(Resources.StringTable.vd() + global::RevitHelpers.RevitExtensions2.GetMethodFullName(methodInfo) + Resources.StringTable.vE() + ex.Message);
 
                     result = Result.Failed;
                 }

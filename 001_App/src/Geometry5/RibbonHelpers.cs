@@ -974,7 +974,7 @@ namespace Geometry5
                 // parameter name and would throw on a missing key.
                 if (inputs.Count != results.Count)
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.wS());
+                    Logger.RecordError(StringTable.wS());
 
                     return null;
                 }
@@ -1138,7 +1138,7 @@ namespace Geometry5
         {
             if (document == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.wT());
+                Logger.RecordError(StringTable.wT());
                 return null;
             }
 
@@ -1170,7 +1170,7 @@ namespace Geometry5
         {
             if (document == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.wT());
+                Logger.RecordError(StringTable.wT());
                 return null;
             }
 
@@ -1207,7 +1207,7 @@ namespace Geometry5
         {
             if (document == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.wT());
+                Logger.RecordError(StringTable.wT());
                 return null;
             }
 
@@ -1218,7 +1218,7 @@ namespace Geometry5
         {
             if (document == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.wT());
+                Logger.RecordError(StringTable.wT());
                 return null;
             }
 
@@ -1229,7 +1229,7 @@ namespace Geometry5
         {
             if (document == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.wT());
+                Logger.RecordError(StringTable.wT());
                 return null;
             }
 
@@ -1261,7 +1261,7 @@ namespace Geometry5
         {
             if (document == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.wT());
+                Logger.RecordError(StringTable.wT());
                 return null;
             }
 

@@ -125,7 +125,7 @@ namespace Repositories
         /// </summary>
         public virtual PairHolder<List<object>, bool> Evaluate(DataNode node, ToggleState state = null)
         {
-            Logger.x12fda70f04f7dce3(StringTable.atl() + this.GetType().Name + StringTable.Text166());
+            Logger.RecordError(StringTable.atl() + this.GetType().Name + StringTable.Text166());
             return new PairHolder<List<object>, bool>
             {
                 First = null,
@@ -271,7 +271,7 @@ namespace Repositories
             // rather than a failure.
             if (entities.Count() == 0)
             {
-                Logger.x12fda70f04f7dce3(StringTable.atM());
+                Logger.RecordError(StringTable.atM());
                 return new List<object>();
             }
             List<Tuple<Type, MatchMode, IEnumerable<object>>> groups;
@@ -323,7 +323,7 @@ namespace Repositories
                     // or any unknown mode is logged and skipped. It does not count as a failure.
                     case MatchMode.Wildcard:
                     default:
-                        Logger.x12fda70f04f7dce3(String.Format(StringTable.atm(), group.Item2, this.GetType().Name));
+                        Logger.RecordError(String.Format(StringTable.atm(), group.Item2, this.GetType().Name));
                         break;
                 }
             }
@@ -394,7 +394,7 @@ namespace Repositories
             string format = StringTable.atN();
             string typeName = config.GetType().Name;
             object name = ((dynamic)this).x510760f4c6f7fb3b().Name;
-            Logger.x12fda70f04f7dce3(String.Format(format, typeName, name));
+            Logger.RecordError(String.Format(format, typeName, name));
             return new List<IOrderable>();
         }
 
@@ -747,7 +747,7 @@ namespace Repositories
             // by OfType.
             if (!(flattened.OfType<IEntity>().Count() == flattened.Count()) && !wrap)
             {
-                Logger.x12fda70f04f7dce3(StringTable.atn());
+                Logger.RecordError(StringTable.atn());
             }
 
             IEnumerable<IEntity> entities = new List<IEntity>();
@@ -813,7 +813,7 @@ namespace Repositories
             // default.
             if (!Features.AllowOverwrite)
             {
-                Logger.x12fda70f04f7dce3(StringTable.atO());
+                Logger.RecordError(StringTable.atO());
                 return default(TEntity);
             }
             else
@@ -1090,7 +1090,7 @@ namespace Repositories
             string format = StringTable.atP();
             string typeName = type.Name;
             object name = ((dynamic)this).x510760f4c6f7fb3b().Name;
-            Logger.x12fda70f04f7dce3(String.Format(format, typeName, name));
+            Logger.RecordError(String.Format(format, typeName, name));
             return 0;
         }
 
@@ -1099,7 +1099,7 @@ namespace Repositories
             string format = StringTable.atp();
             string typeName = config.GetType().Name;
             object name = ((dynamic)this).x510760f4c6f7fb3b().Name;
-            Logger.x12fda70f04f7dce3(String.Format(format, typeName, name));
+            Logger.RecordError(String.Format(format, typeName, name));
             return 0;
         }
 
@@ -1137,7 +1137,7 @@ namespace Repositories
             string format = StringTable.atQ();
             string typeName = type.Name;
             object name = ((dynamic)this).x510760f4c6f7fb3b().Name;
-            Logger.x12fda70f04f7dce3(String.Format(format, typeName, name));
+            Logger.RecordError(String.Format(format, typeName, name));
             return new List<IEntity>();
         }
 
@@ -1146,7 +1146,7 @@ namespace Repositories
             string format = StringTable.atq();
             string typeName = config.GetType().Name;
             object name = ((dynamic)this).x510760f4c6f7fb3b().Name;
-            Logger.x12fda70f04f7dce3(String.Format(format, typeName, name));
+            Logger.RecordError(String.Format(format, typeName, name));
             return new List<IEntity>();
         }
 
@@ -1177,7 +1177,7 @@ namespace Repositories
         /// </summary>
         protected virtual bool ValidateAndStore<TEntity>(IEnumerable<TEntity> entities, ToggleState state = null) where TEntity : IEntity
         {
-            Logger.x7fc88e13b0d7f6ee(StringTable.atR() + typeof(TEntity).Name + StringTable.atr());
+            Logger.RecordNote(StringTable.atR() + typeof(TEntity).Name + StringTable.atr());
             Type type = typeof(TEntity);
             if (Features.AllowOverwrite)
                 if (typeof(IEntity).IsAssignableFrom(type))

@@ -17,7 +17,7 @@ public static partial class ElementConverters
       // Closed shapes are refused up front and logged, and no face is started for them.
       if (App.Geometry.GeometryExtensions3.IsShapeClosed(surface, 1E-6))
       {
-         Diagnostics.Logger.x12fda70f04f7dce3(Resources.StringTable.MW());
+         Diagnostics.Logger.RecordError(Resources.StringTable.MW());
          return false;
       }
       
@@ -113,7 +113,7 @@ public static partial class ElementConverters
       }
       catch
       {
-         Diagnostics.Logger.x12fda70f04f7dce3(Resources.StringTable.Mw());
+         Diagnostics.Logger.RecordError(Resources.StringTable.Mw());
          return false;
       }
       
@@ -194,7 +194,7 @@ public static partial class ElementConverters
    {
       if (spline.IsOpenChain())
       {
-         Diagnostics.Logger.x12fda70f04f7dce3(Resources.StringTable.MX());
+         Diagnostics.Logger.RecordError(Resources.StringTable.MX());
          return null;
       }
       if (spline.Points.Count == 2) return new Geometry.LineSegment() { First = spline.Points[0], Second = spline.Points[1] }.ToCurve();

@@ -28,7 +28,7 @@ public static partial class ElementConverters
       // Closed targets are logged and give no grid.
       if (entry.Target.IsClosedLoop(1E-6))
       {
-         Diagnostics.Logger.x12fda70f04f7dce3(Resources.StringTable.My() + entry.UniqueId.ToString());
+         Diagnostics.Logger.RecordError(Resources.StringTable.My() + entry.UniqueId.ToString());
          return null;
       }
       
@@ -43,7 +43,7 @@ public static partial class ElementConverters
          else if (crv is            Arc  a)     grid = Grid.Create(doc, a);
          else
          {
-            Diagnostics.Logger.x12fda70f04f7dce3(Resources.StringTable.MZ() + entry.UniqueId.ToString());
+            Diagnostics.Logger.RecordError(Resources.StringTable.MZ() + entry.UniqueId.ToString());
             return null;
          }
       }
@@ -61,7 +61,7 @@ public static partial class ElementConverters
             }
             else
             {
-               Diagnostics.Logger.x12fda70f04f7dce3(Resources.StringTable.MZ() + entry.UniqueId.ToString());
+               Diagnostics.Logger.RecordError(Resources.StringTable.MZ() + entry.UniqueId.ToString());
                return null;
             }
          }
@@ -73,7 +73,7 @@ public static partial class ElementConverters
          }
          catch
          {
-            Diagnostics.Logger.x12fda70f04f7dce3(Resources.StringTable.Mz() + entry.UniqueId.ToString());
+            Diagnostics.Logger.RecordError(Resources.StringTable.Mz() + entry.UniqueId.ToString());
             return null;
          }
 

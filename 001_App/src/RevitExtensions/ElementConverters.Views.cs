@@ -126,7 +126,7 @@ namespace RevitExtensions
             var ids = entities.Select(DelegateCache.Instance.GetElementIdOfGo2).Where(DelegateCache.Instance.IsElementIdValid2).ToList();
             if (ids.Count == 0)
             {
-                Logger.x12fda70f04f7dce3(string.Format(StringTable.Ng(), groupList.UniqueId));
+                Logger.RecordError(string.Format(StringTable.Ng(), groupList.UniqueId));
                 return null;
             }
 

@@ -228,7 +228,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			}
 			if (option == null)
 			{
-				Diagnostics.Logger.x7fc88e13b0d7f6ee(StringTable.arr());
+				Diagnostics.Logger.RecordNote(StringTable.arr());
 				return source.ToList();
 			}
 			if (!Diagnostics.Logger.TryInvoke(source, StringTable.arS(), new object[] { option }, out var result))
@@ -407,7 +407,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		}
 		private static Pair<bool, object> InvalidPath(string path)
 		{
-			Diagnostics.Logger.x7fc88e13b0d7f6ee(path + StringTable.arV());
+			Diagnostics.Logger.RecordNote(path + StringTable.arV());
 			return NotFound();
 		}
 		private static Pair<bool, object> ResolveMember(this IResettable value, string name)
@@ -426,7 +426,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 					return Found(matches[0]);
 				if (matches.Count > 1)
 				{
-					Diagnostics.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.arv(), matches.Count, name, value.cxA));
+					Diagnostics.Logger.RecordNote(string.Format(StringTable.arv(), matches.Count, name, value.cxA));
 					return NotFound();
 				}
 			}
@@ -438,7 +438,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (!Diagnostics.Logger.TryGetProperty(value, name, out object result))
 			{
-				Diagnostics.Logger.x7fc88e13b0d7f6ee(StringTable.arW() + name + StringTable.arw() + value.GetType().Name + StringTable.GetString96());
+				Diagnostics.Logger.RecordNote(StringTable.arW() + name + StringTable.arw() + value.GetType().Name + StringTable.GetString96());
 				return NotFound();
 			}
 			return Found(result);

@@ -89,7 +89,7 @@ namespace MenuPlugins
             {
                 // A distribution failure, typically after members changed, is reported as a
                 // warning prompting a refresh.
-                Logger.x3c22b9a394137cd8();
+                Logger.StartCommand();
                 Logger.LogWarning(StringTable.aVT());
                 return false;
             }

@@ -15,13 +15,13 @@ namespace ApiHelpers
         {
             if (element == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1206());
+                Logger.RecordError(StringTable.GetString1206());
                 return null;
             }
 
             if (string.IsNullOrWhiteSpace(location?.OptionText))
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1207());
+                Logger.RecordError(StringTable.GetString1207());
                 return null;
             }
 
@@ -34,7 +34,7 @@ namespace ApiHelpers
                 if (type != null) element = type;
                 else
                 {
-                    Logger.x7fc88e13b0d7f6ee(
+                    Logger.RecordNote(
                         $"{StringTable.GetString1208()}{element.Id}{StringTable.GetString1209()}");
                     // A failed lookup returns a pair with false rather than null; null is kept for
                     // bad arguments.
@@ -57,14 +57,14 @@ namespace ApiHelpers
                              ?.LookupParameter(location.OptionText);
                 if (get != null)
                 {
-                    Logger.x7fc88e13b0d7f6ee(
+                    Logger.RecordNote(
                         $"{StringTable.GetString1210()}{location.OptionText}{StringTable.GetString1211()}{ElementExtensions2.ToLongId(element.Id)}{StringTable.GetString1212()}");
                 }
             }
 
             if (get == null)
             {
-                Logger.x7fc88e13b0d7f6ee(
+                Logger.RecordNote(
                     $"{StringTable.GetString1208()}{element.Id}{StringTable.GetString1213()}{location.OptionText}{StringTable.Text168()}");
 
                 return new Pair<bool, object>()

@@ -128,12 +128,12 @@ namespace ApiHelpers
         {
             if (t == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1111());
+                Logger.RecordError(StringTable.GetString1111());
                 return;
             }
             if (doc == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1112());
+                Logger.RecordError(StringTable.GetString1112());
                 return;
             }
 
@@ -249,48 +249,48 @@ namespace ApiHelpers
             if (h != null)
                 msg += string.Format(StringTable.GetString1115(), h.GetType(), h.cvU);
 
-            Logger.x12fda70f04f7dce3(msg);
+            Logger.RecordError(msg);
         }
         internal static void LogTypeMismatch(this IProperties h, Type t)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 string.Format(StringTable.GetString1116(),
                     h.GetType().Name, t.Name, h.cvU));
         }
         internal static void LogElementTypeName(this Element h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 string.Format(StringTable.GetString1117(),
                     h.GetType().Name, ElementExtensions2.ToLongId(h.Id)));
         }
         internal static void LogElementTypeId(this IProperties h, ElementType tp)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 $"{StringTable.GetString1118()}{h.cvU}{StringTable.GetString1119()}{ElementExtensions2.ToLongId(tp.Id)}");
         }
         internal static void LogPlacementTypeStandard(this FamilySymbol h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 $"{StringTable.GetString1120()}{h.Family.FamilyPlacementType}{StringTable.GetString1121()}{ElementExtensions2.ToLongId(h.Id)}");
         }
         internal static void LogPlacementTypeAlternate(this FamilySymbol h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 $"{StringTable.GetString1120()}{h.Family.FamilyPlacementType}{StringTable.GetString1122()}{ElementExtensions2.ToLongId(h.Id)}");
         }
         internal static void LogPlacementTypeOther(this FamilySymbol h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 $"{StringTable.GetString1120()}{h.Family.FamilyPlacementType}{StringTable.GetString1123()}{ElementExtensions2.ToLongId(h.Id)}");
         }
         internal static void LogGuidOnly(this PlaceRecord h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 $"{StringTable.GetString1124()}{h.x262cd5e0bd596373}");
         }
         internal static void LogSymbolId(this FamilySymbol h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 $"{StringTable.GetString1125()}{ElementExtensions2.ToLongId(h.Id)}");
         }
 
@@ -299,7 +299,7 @@ namespace ApiHelpers
         {
             if (h == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1126());
+                Logger.RecordError(StringTable.GetString1126());
                 return null;
             }
 
@@ -315,11 +315,11 @@ namespace ApiHelpers
         {
             if (h == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1126());
+                Logger.RecordError(StringTable.GetString1126());
                 return null;
             }else if (doc == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1127());
+                Logger.RecordError(StringTable.GetString1127());
                 return null;
             }
 
@@ -329,7 +329,7 @@ namespace ApiHelpers
             var origin = point == null ? null : ElementBuilders.x1b669893080fe7f4(point);
             if (origin == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1128());
+                Logger.RecordError(StringTable.GetString1128());
                 return null;
             }
 
@@ -345,7 +345,7 @@ namespace ApiHelpers
                 // ends the search.
                 if (theDoc == null)
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.GetString1129());
+                    Logger.RecordError(StringTable.GetString1129());
                     return null;
                 }
 
@@ -373,13 +373,13 @@ namespace ApiHelpers
             var parenName = ps?.DZC;
             if (parenName == null)
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1130()}{h.cvU}");
+                Logger.RecordError($"{StringTable.GetString1130()}{h.cvU}");
                 return null;
             }
             var symbolName = h.GetFamilyName();
             if (string.IsNullOrWhiteSpace(symbolName))
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1131()}{ps.x262cd5e0bd596373}");
+                Logger.RecordError($"{StringTable.GetString1131()}{ps.x262cd5e0bd596373}");
                 return null;
             }
 
@@ -476,7 +476,7 @@ namespace ApiHelpers
             }
             catch (Exception)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1136() + tempPath + StringTable.GetString1137());
+                Logger.RecordError(StringTable.GetString1136() + tempPath + StringTable.GetString1137());
                 return null;
             }
 
@@ -490,7 +490,7 @@ namespace ApiHelpers
             }
             catch (Exception)
             {
-                Logger.x7fc88e13b0d7f6ee(
+                Logger.RecordNote(
                     StringTable.GetString1138() +
                     newFilePath +
                     StringTable.GetString1139());
@@ -527,7 +527,7 @@ namespace ApiHelpers
 
                     result = SaveAndLoadFamily(doc, openDoc, fileName, h, settings);
                 }
-                catch (Exception e) { Logger.x12fda70f04f7dce3(StringTable.GetString1141() + e.Message); }
+                catch (Exception e) { Logger.RecordError(StringTable.GetString1141() + e.Message); }
             }
             finally { openDoc.Close(false); }
 
@@ -552,7 +552,7 @@ namespace ApiHelpers
                                        .ToList();
             if (data == null || data.Count == 0)
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1142()}{spec.x262cd5e0bd596373}");
+                Logger.RecordError($"{StringTable.GetString1142()}{spec.x262cd5e0bd596373}");
                 return null;
             }
 
@@ -560,7 +560,7 @@ namespace ApiHelpers
             // template file is opened, so no document is left open on bad input.
             if (data.Any(x => DR.xadc95605a1b30c73(x) < 0.001))
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1143()}{spec.x262cd5e0bd596373}");
+                Logger.RecordError($"{StringTable.GetString1143()}{spec.x262cd5e0bd596373}");
                 return null;
             }
 
@@ -572,7 +572,7 @@ namespace ApiHelpers
             // loop aborts the build because NewExtrusion needs closed profiles.
             if (sortedData.Any(x => !GeometryExtensions.xd10b87df7d035f86(x, settings.Tolerance)))
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1144()}{spec.x262cd5e0bd596373}");
+                Logger.RecordError($"{StringTable.GetString1144()}{spec.x262cd5e0bd596373}");
                 return null;
             }
 
@@ -650,7 +650,7 @@ namespace ApiHelpers
 
                     result = SaveAndLoadFamily(doc, openDoc, fileName, h, settings);
                 }
-                catch (Exception e) { Logger.x12fda70f04f7dce3(StringTable.GetString1141() + e.Message); }
+                catch (Exception e) { Logger.RecordError(StringTable.GetString1141() + e.Message); }
             }
             finally { openDoc.Close(false); }
 
@@ -669,7 +669,7 @@ namespace ApiHelpers
             var source = (h?.dIL as MaterialSpec)?.DZC;
             if (source == null)
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1154()}{h.x262cd5e0bd596373}");
+                Logger.RecordError($"{StringTable.GetString1154()}{h.x262cd5e0bd596373}");
                 return;
             }
 
@@ -682,7 +682,7 @@ namespace ApiHelpers
             var source = (h?.Target as MaterialSpec)?.DZC;
             if (source == null)
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1154()}{h.cvU}");
+                Logger.RecordError($"{StringTable.GetString1154()}{h.cvU}");
                 return;
             }
 
@@ -1134,7 +1134,7 @@ namespace ApiHelpers
             var doc = uiDoc?.Document;
             if (!hasUidoc)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1176());
+                Logger.RecordError(StringTable.GetString1176());
                 return false;
             }
             if (doc == null)
@@ -1151,7 +1151,7 @@ namespace ApiHelpers
             // is refused.
             if (doc.IsModifiable)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1179());
+                Logger.RecordError(StringTable.GetString1179());
                 return false;
             }
 
@@ -1426,12 +1426,12 @@ namespace ApiHelpers
             if (h != null)
                 title = string.Format(StringTable.GetString1192(), title, ElementExtensions2.ToLongId(h.Id));
 
-            Logger.x7fc88e13b0d7f6ee(title);
+            Logger.RecordNote(title);
         }
 
         internal static void LogElementIdMessage(Element h)
         {
-            Logger.x7fc88e13b0d7f6ee(
+            Logger.RecordNote(
                 $"{StringTable.GetString1193()}{h.Id}{StringTable.GetString1194()}");
         }
 
@@ -1536,7 +1536,7 @@ namespace ApiHelpers
 
             if (a1 is ValueToggle)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1198());
+                Logger.RecordError(StringTable.GetString1198());
                 return false;
             }
 
@@ -1559,7 +1559,7 @@ namespace ApiHelpers
                 // warning and every match is kept.
                 if (index_s.Count == 0)
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.GetString1199() + b1.ValueText + StringTable.Text168());
+                    Logger.RecordError(StringTable.GetString1199() + b1.ValueText + StringTable.Text168());
                     return false;
                 }
                 else if (index_s.Count > 1)
@@ -1649,17 +1649,17 @@ namespace ApiHelpers
                 if (x == null) return false;
                 else if (x.GetType() == typeof(ValueToggle))
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.GetString1202());
+                    Logger.RecordError(StringTable.GetString1202());
                     return false;
                 }
                 else if (x2a0e6201bcc55f9d.ao.x322fc44715d68497(x, typeof(SingleChild)).Count != 0)
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.GetString1203());
+                    Logger.RecordError(StringTable.GetString1203());
                     return false;
                 }
                 else if (x2a0e6201bcc55f9d.ao.x322fc44715d68497(x, typeof(ValueToggle)).Count != 0)
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.GetString1204());
+                    Logger.RecordError(StringTable.GetString1204());
                     return false;
                 }
 
@@ -1674,7 +1674,7 @@ namespace ApiHelpers
                     (a1 is ChildList ||
                     (a1 is ChildCollection && all.Count == 1)))
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.GetString1205());
+                    Logger.RecordError(StringTable.GetString1205());
                     return false;
                 }
                 return all.All(child => child.IsCriterionValid());
@@ -1903,14 +1903,14 @@ namespace ApiHelpers
             var title = StringTable.GetString1248();
             if (h != null)
                 title = $"{title}{StringTable.GetString1249()}{h.cvu}{StringTable.GetString1250()}{h.GetType().FullName}{StringTable.Text168()}";
-            Logger.x12fda70f04f7dce3(title);
+            Logger.RecordError(title);
         }
         internal static void LogItemLabel(this IProperties h)
         {
             var title = StringTable.GetString1251();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.x12fda70f04f7dce3(title);
+            Logger.RecordError(title);
         }
 
         internal static void LogMFDetails(this Contact h)
@@ -1918,14 +1918,14 @@ namespace ApiHelpers
             var title = StringTable.GetString1252();
             if (h != null)
                 title = string.Format(StringTable.GetString1253(), title, h.x262cd5e0bd596373, h.Phone);
-            Logger.x12fda70f04f7dce3(title);
+            Logger.RecordError(title);
         }
         internal static void LogJOGuid(this IExportSet h)
         {
             var title = StringTable.GetString1254();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.x12fda70f04f7dce3(title);
+            Logger.RecordError(title);
         }
         internal static void LogTypedItem(
             this IDescribable h, Type t = null)
@@ -1943,7 +1943,7 @@ namespace ApiHelpers
                 title = string.Format(StringTable.GetString1258(),
                     title, t.FullName);
 
-            Logger.x12fda70f04f7dce3(title);
+            Logger.RecordError(title);
         }
 
         internal static void LogElementIdOnly(this Element h)
@@ -1953,7 +1953,7 @@ namespace ApiHelpers
         }
         internal static void LogCurveKind(this Curve h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 string.Format(StringTable.GetString1260(),
                     h.GetType().ToString().Split('.').Last()));
         }

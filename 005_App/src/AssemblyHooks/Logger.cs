@@ -23,7 +23,7 @@ namespace AssemblyHooks
         public static void Report(LogEventArgs message) => Diag.Report(message?.Djv);
 
         /// <summary>Logs an object (its text) as information.</summary>
-        public static void xb174ed52183cfcb9(object value) => Diag.x7fc88e13b0d7f6ee(Convert.ToString(value));
+        public static void xb174ed52183cfcb9(object value) => Diag.RecordNote(Convert.ToString(value));
 
         /// <summary>Logs again a message that a listener has picked out.</summary>
         public static void x49e47c507682c670(LogEventArgs e) => Diag.Log(e?.Djv);

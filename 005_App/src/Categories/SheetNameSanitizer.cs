@@ -22,7 +22,7 @@ namespace Categories
                 status = GetStatus(sanitized, workbook);
             }
 
-            if (sanitized != name) Logger.x7fc88e13b0d7f6ee(CachedString555() + name + CachedString556() + sanitized + Text168());
+            if (sanitized != name) Logger.RecordNote(CachedString555() + name + CachedString556() + sanitized + Text168());
 
             return sanitized;
         }

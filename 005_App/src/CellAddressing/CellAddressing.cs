@@ -158,7 +158,7 @@ namespace CellAddressing
         {
             if (index < 0)
             {
-                Logger.x12fda70f04f7dce3(CachedString568());
+                Logger.RecordError(CachedString568());
                 return null;
             }
             var letters = GetEmptyText();
@@ -196,17 +196,17 @@ namespace CellAddressing
         {
             if (address == null)
             {
-                Logger.x12fda70f04f7dce3(CachedString570());
+                Logger.RecordError(CachedString570());
                 return false;
             }
             if (address.Row < 1)
             {
-                Logger.x12fda70f04f7dce3(CachedString571());
+                Logger.RecordError(CachedString571());
                 return false;
             }
             if (!ColumnOnlyPattern.IsMatch(address.Column))
             {
-                Logger.x12fda70f04f7dce3(CachedString572() + address.Column + CachedString573());
+                Logger.RecordError(CachedString572() + address.Column + CachedString573());
                 return false;
             }
             return true;
@@ -215,7 +215,7 @@ namespace CellAddressing
         {
             if (range == null)
             {
-                Logger.x12fda70f04f7dce3(CachedString574());
+                Logger.RecordError(CachedString574());
                 return false;
             }
 
@@ -229,13 +229,13 @@ namespace CellAddressing
         {
             if (text == null)
             {
-                Logger.x12fda70f04f7dce3(CachedString570());
+                Logger.RecordError(CachedString570());
                 return false;
             }
 
             if (!CellPattern.IsMatch(text))
             {
-                Logger.x12fda70f04f7dce3(CachedString575() + text + CachedString576());
+                Logger.RecordError(CachedString575() + text + CachedString576());
                 return false;
             }
 
@@ -244,7 +244,7 @@ namespace CellAddressing
             var row = int.Parse(System.Text.RegularExpressions.Regex.Match(text, CachedString566()).Value);
             if (row < 1)
             {
-                Logger.x12fda70f04f7dce3(CachedString575() + text + CachedString577());
+                Logger.RecordError(CachedString575() + text + CachedString577());
                 return false;
             }
             return true;
@@ -258,14 +258,14 @@ namespace CellAddressing
         {
             if (text == null)
             {
-                Logger.x12fda70f04f7dce3(CachedString574());
+                Logger.RecordError(CachedString574());
                 return false;
             }
 
             var parts = text.Split(':');
             if (parts.Length != 2)
             {
-                Logger.x12fda70f04f7dce3(CachedString578());
+                Logger.RecordError(CachedString578());
                 return false;
             }
             var start = parts[0];
@@ -274,13 +274,13 @@ namespace CellAddressing
             var invalidPartPattern = new System.Text.RegularExpressions.Regex(CachedString579());
             if (invalidPartPattern.IsMatch(start) || invalidPartPattern.IsMatch(end))
             {
-                Logger.x12fda70f04f7dce3(CachedString580());
+                Logger.RecordError(CachedString580());
                 return false;
             }
 
             if (!RangePattern.IsMatch(text)) // AB3:CD
             {
-                Logger.x12fda70f04f7dce3(CachedString581() + text + CachedString582());
+                Logger.RecordError(CachedString581() + text + CachedString582());
                 return false;
             }
 

@@ -172,7 +172,7 @@ namespace Rendering
             }
             catch (Exception ex)
             {
-                Logger.x12fda70f04f7dce3(ex.ToString());
+                Logger.RecordError(ex.ToString());
                 throw;
             }
         }
@@ -218,7 +218,7 @@ namespace Rendering
                     }
                 }
 
-                Logger.x12fda70f04f7dce3(_Msg);
+                Logger.RecordError(_Msg);
             }
         }
 

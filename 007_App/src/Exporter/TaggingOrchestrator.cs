@@ -145,7 +145,7 @@ namespace Exporter
                 }
                 catch (Exception ex)
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.CachedString2146() + view.Name + StringTable.CachedString2147() + ex.Message);
+                    Logger.RecordError(StringTable.CachedString2146() + view.Name + StringTable.CachedString2147() + ex.Message);
                 }
                 finally
                 {
@@ -1464,7 +1464,7 @@ namespace Exporter
         /// <param name="doc">The document.</param>
         public static void WriteTagParameter(Configuration2.x9336cf30928095f9 irt, TagBounds dee, Document doc)
         {
-            Logger.x12fda70f04f7dce3(StringTable.LoaderEntry() + StringTable.CachedString2175() + irt.GetType().Name + StringTable.TextEntry164());
+            Logger.RecordError(StringTable.LoaderEntry() + StringTable.CachedString2175() + irt.GetType().Name + StringTable.TextEntry164());
         }
     }
 }

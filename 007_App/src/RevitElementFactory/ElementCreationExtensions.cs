@@ -224,7 +224,7 @@ public static partial class ElementCreationExtensions
         public static FamilyInstance x7dcf4cc77a117a49(this BondSpec isolateOCSOrgin, Document doc, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             // This type of description is never created. It is only logged and null is returned.
-            Logger.x12fda70f04f7dce3(string.Format(StringTable.LazyString1336(), isolateOCSOrgin.x262cd5e0bd596373));
+            Logger.RecordError(string.Format(StringTable.LazyString1336(), isolateOCSOrgin.x262cd5e0bd596373));
             return null;
         }
         
@@ -240,21 +240,21 @@ public static partial class ElementCreationExtensions
             // A description without a Drh curve cannot be placed and is logged by its cPq.
             if (isolateOCS.Drh == null)
             {
-                Logger.x12fda70f04f7dce3(string.Format(StringTable.LazyString1337(), isolateOCS.cPq));
+                Logger.RecordError(string.Format(StringTable.LazyString1337(), isolateOCS.cPq));
                 return null;
             }
 
             // The curve must pass the check at a 1e-06 tolerance before it is converted.
             if (!GeometryExtensions.x702a421e2d4eb5af(isolateOCS.Drh, 1e-06))
             {
-                Logger.x12fda70f04f7dce3(string.Format(StringTable.LazyString1338(), isolateOCS.cPq));
+                Logger.RecordError(string.Format(StringTable.LazyString1338(), isolateOCS.cPq));
                 return null;
             }
 
             Curve curve = x1f2180b04eee38b4(isolateOCS.Drh); //隔热层族类型放置需要偏移，会有与主体不相交情况
             if (curve == null)
             {
-                Logger.x12fda70f04f7dce3(string.Format(StringTable.LazyString1339(), isolateOCS.cPq));
+                Logger.RecordError(string.Format(StringTable.LazyString1339(), isolateOCS.cPq));
                 return null;
             }
             
@@ -291,7 +291,7 @@ public static partial class ElementCreationExtensions
                         var curveLine = curve as Line;
                         if (curveLine == null)
                         {
-                            Logger.x12fda70f04f7dce3(string.Format(StringTable.LazyString1340(), isolateOCS.cPq));
+                            Logger.RecordError(string.Format(StringTable.LazyString1340(), isolateOCS.cPq));
                             return null;
                         }
 
@@ -393,7 +393,7 @@ public static partial class ElementCreationExtensions
             // A boundary that is not a CurveChain is logged without any id.
             if (isolateOCS.dag is not CurveChain isolateOCSBound)
             {
-                Logger.x12fda70f04f7dce3(StringTable.LazyString1343());
+                Logger.RecordError(StringTable.LazyString1343());
                 return null;
             }
 
@@ -528,7 +528,7 @@ public static partial class ElementCreationExtensions
             }
             catch
             {
-                Logger.x12fda70f04f7dce3(string.Format(StringTable.LazyString1346(),isolationOCS.x262cd5e0bd596373));
+                Logger.RecordError(string.Format(StringTable.LazyString1346(),isolationOCS.x262cd5e0bd596373));
                 return null;
             }
 

@@ -529,7 +529,7 @@ public static partial class GeometryExtensions
     {
         if (n == null)
         {
-            Logger.x12fda70f04f7dce3(StringTable.GetCachedText727());
+            Logger.RecordError(StringTable.GetCachedText727());
             return null;
         }
 
@@ -634,7 +634,7 @@ public static partial class GeometryExtensions
             if (res.ContainsKey(item)) //меняется с удалением значений
                 item.PruneNode(res, contour, tolerance);
 
-        if (contour.Count != count) Logger.x7fc88e13b0d7f6ee(StringTable.GetCachedText729());
+        if (contour.Count != count) Logger.RecordNote(StringTable.GetCachedText729());
     }
 
     /// <summary>

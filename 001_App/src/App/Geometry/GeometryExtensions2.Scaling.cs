@@ -28,7 +28,7 @@ namespace App.Geometry
         /// </summary>
         private static Component RotateAroundAxis(this Component shape, double angle, Vector3 axis)
         {
-            Logger.x12fda70f04f7dce3(StringTable.GetCachedText839() + shape.GetType().Name);
+            Logger.RecordError(StringTable.GetCachedText839() + shape.GetType().Name);
             return null;
         }
         public static Component RoundShape(this Component shape, int digits = 6)
@@ -244,7 +244,7 @@ namespace App.Geometry
         /// </summary>
         private static Component Round(this Component shape, int digits = 6)
         {
-            Logger.x12fda70f04f7dce3(StringTable.GetCachedText842() + shape.GetType().Name + StringTable.Text166());
+            Logger.RecordError(StringTable.GetCachedText842() + shape.GetType().Name + StringTable.Text166());
             return null;
         }
         public static Vector3D Scale(this Vector3D shape, Vector3D origin, Vector3 factors)

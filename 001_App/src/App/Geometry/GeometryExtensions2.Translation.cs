@@ -25,7 +25,7 @@ namespace App.Geometry {
         /// so callers must be ready for a null result.
         /// </summary>
         private static Component TransformByType(this Component component, Matrix4x4 transform) {
-            Logger.x12fda70f04f7dce3(StringTable.CachedString853() + component.GetType().Name);
+            Logger.RecordError(StringTable.CachedString853() + component.GetType().Name);
             return null;
         }
 
@@ -199,7 +199,7 @@ namespace App.Geometry {
         }
 
         private static Component TranslateBy(this Component component, Vector3 offset) {
-            Logger.x12fda70f04f7dce3(StringTable.CachedString854() + component.GetType().Name);
+            Logger.RecordError(StringTable.CachedString854() + component.GetType().Name);
             return null;
         }
 
@@ -273,7 +273,7 @@ namespace App.Geometry {
         /// </summary>
         public static ParametricCurve TrimCurve(this ParametricCurve curve, double start, double end, bool normalized = true, double tolerance = 1e-06) {
             if (curve == null) {
-                Logger.x12fda70f04f7dce3(StringTable.CachedString855());
+                Logger.RecordError(StringTable.CachedString855());
                 return null;
             }
 
@@ -286,7 +286,7 @@ namespace App.Geometry {
             }
 
             if (start < lower - tolerance || end > upper + tolerance) {
-                Logger.x12fda70f04f7dce3(StringTable.CachedString856());
+                Logger.RecordError(StringTable.CachedString856());
                 return null;
             }
 
@@ -295,7 +295,7 @@ namespace App.Geometry {
             if (start - lower <= tolerance) start = lower;
             if (upper - end <= tolerance) end = upper;
             if (start >= end - tolerance) {
-                Logger.x12fda70f04f7dce3(StringTable.CachedString857());
+                Logger.RecordError(StringTable.CachedString857());
                 return null;
             }
 
@@ -319,7 +319,7 @@ namespace App.Geometry {
 
             if (pieces.Count == expectedCount) return pieces[pieceIndex];
 
-            Logger.x12fda70f04f7dce3(StringTable.CachedString858());
+            Logger.RecordError(StringTable.CachedString858());
             return null;
         }
     }

@@ -31,7 +31,7 @@ namespace App.ReferenceLevels
             if (!originalComputeVolumesSetting) doc.SetComputeVolumes(true);
             Dictionary<RevitLinkInstance, List<RoomInfo>> pointsPerLink = CollectRoomsFromLinks(selectedLinks, folderParams, out int numLinesAdded);
             if (numLinesAdded == 0) {
-                Logger.x12fda70f04f7dce3(StringTable.UU());
+                Logger.RecordError(StringTable.UU());
                 // Restore the user's setting before the early exit when the linked models yielded
                 // no rooms.
                 if (!originalComputeVolumesSetting) doc.SetComputeVolumes(false);
@@ -377,7 +377,7 @@ namespace App.ReferenceLevels
             ElementId viewId = doc.GetDefaultElementTypeId(ElementTypeGroup.ViewTypeFloorPlan);
             if (viewId == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.uD());
+                Logger.RecordError(StringTable.uD());
                 return;
             }
 

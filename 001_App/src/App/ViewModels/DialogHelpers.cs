@@ -78,7 +78,7 @@ namespace App.ViewModels
             }
             catch (Exception)
             {
-                Diagnostics.Logger.x12fda70f04f7dce3(Resources.StringTable.GetCachedText626() + path + Resources.StringTable.GetCachedText627());
+                Diagnostics.Logger.RecordError(Resources.StringTable.GetCachedText626() + path + Resources.StringTable.GetCachedText627());
             }
         }
 

@@ -209,7 +209,7 @@ namespace GraphBuilding {
             // logged and yields an empty list.
             if (corners.Count != clusters.Count + 1)
             {
-                Diagnostics.Logger.x12fda70f04f7dce3(Resources.StringTable.aBQ());
+                Diagnostics.Logger.RecordError(Resources.StringTable.aBQ());
                 return new List<Geometry.Polyline>();
             }
             List<Geometry.Polyline> result = new List<Geometry.Polyline>();

@@ -357,7 +357,7 @@ namespace App.Tagging {
 		/// <summary>
 		/// Keys are reported before validation whenever IsActive is on.
 		/// </summary>
-		protected virtual bool ValidateTypedItems<A>(System.Collections.Generic.IEnumerable<A> o, Configuration.ConnectionOptions p = null) where A : App.Core.IResettable { Diagnostics.Logger.x7fc88e13b0d7f6ee(Contouring.Text.StringTable.auU() + typeof(A).Name + Contouring.Text.StringTable.auu()); var q = typeof(A); if (Settings.IsActive && typeof(App.Core.IResettable).IsAssignableFrom(q)) ReportInvalidTypes(typeof(A), o.Select(this.ResolveItemKey<A>), p); return this.ValidateItems<A>(o, p); }
+		protected virtual bool ValidateTypedItems<A>(System.Collections.Generic.IEnumerable<A> o, Configuration.ConnectionOptions p = null) where A : App.Core.IResettable { Diagnostics.Logger.RecordNote(Contouring.Text.StringTable.auU() + typeof(A).Name + Contouring.Text.StringTable.auu()); var q = typeof(A); if (Settings.IsActive && typeof(App.Core.IResettable).IsAssignableFrom(q)) ReportInvalidTypes(typeof(A), o.Select(this.ResolveItemKey<A>), p); return this.ValidateItems<A>(o, p); }
 
 		protected virtual int CountPairTagSets(System.Type o, System.Collections.Generic.IEnumerable<object> p, System.Collections.Generic.IEnumerable<System.Collections.Generic.HashSet<string>> q, Configuration.ConnectionOptions r = null) { return 0; }
 		public void SetTagOnItem(App.Core.IResettable o, object p) => App.ServiceLocator.ComponentExtensions.AttachComponent(o, TagType, p);

@@ -89,7 +89,7 @@ public static class Registry {
         }
 
         watch.Stop();
-        Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString471(),
+        Logger.RecordNote(string.Format(StringTable.CachedString471(),
             watch.Elapsed.TotalMilliseconds / 1000.0));
         return success;
     }
@@ -168,7 +168,7 @@ public static class Registry {
         }
 
         watch.Stop();
-        Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString477(),
+        Logger.RecordNote(string.Format(StringTable.CachedString477(),
             watch.Elapsed.TotalMilliseconds / 1000.0));
         return true;
     }
@@ -278,7 +278,7 @@ public static class Registry {
             if (commaIndex > 0) name = name.Substring(0, commaIndex).Trim();
             return name;
         } catch (Exception ex) {
-            Logger.x7fc88e13b0d7f6ee(StringTable.CachedString483() + ex.Message);
+            Logger.RecordNote(StringTable.CachedString483() + ex.Message);
         }
 
         return null;
@@ -326,7 +326,7 @@ public static class Registry {
         var changed = FileRecords.TelemetryHub.FindChangedAssemblies(dates);
 
         watch.Stop();
-        Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString484(),
+        Logger.RecordNote(string.Format(StringTable.CachedString484(),
             watch.Elapsed.TotalMilliseconds / 1000.0));
 
         ApplyUpdates(changed);
@@ -367,7 +367,7 @@ public static class Registry {
         }
 
         watch.Stop();
-        Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString486(),
+        Logger.RecordNote(string.Format(StringTable.CachedString486(),
             watch.Elapsed.TotalMilliseconds / 1000.0));
         return true;
     }
@@ -397,7 +397,7 @@ public static class Registry {
                                      Dqc = path,}));
 
         watch.Stop();
-        Logger.x7fc88e13b0d7f6ee(string.Format
+        Logger.RecordNote(string.Format
             (StringTable.CachedString487(), watch.Elapsed.TotalMilliseconds/1000.0));
         return true;
     }

@@ -118,7 +118,7 @@ public static partial class ElementExtensions
         catch (Exception ex)
         {
             // Any load failure is logged and reported as null rather than thrown.
-            Logger.x12fda70f04f7dce3(StringTable.CachedString661() + ex.Message);
+            Logger.RecordError(StringTable.CachedString661() + ex.Message);
             return (Style) null;
         }
     }
@@ -272,7 +272,7 @@ public static partial class ElementExtensions
                 }
                 // The first connector decides: an unsupported shape logs and returns NaN without
                 // trying other connectors.
-                Logger.x12fda70f04f7dce3(StringTable.vJ());
+                Logger.RecordError(StringTable.vJ());
                 return d;
             }
         }
@@ -297,14 +297,14 @@ public static partial class ElementExtensions
                         d = connector.Radius * 2.0;
                         break;
                     }
-                    Logger.x12fda70f04f7dce3(StringTable.vj());
+                    Logger.RecordError(StringTable.vj());
                     return d;
                 }
             }
         }
         else
         {
-            Logger.x12fda70f04f7dce3(StringTable.vK());
+            Logger.RecordError(StringTable.vK());
             return d;
         }
         return d;

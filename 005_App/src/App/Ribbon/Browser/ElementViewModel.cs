@@ -269,7 +269,7 @@ namespace App.Ribbon.Browser
                     OnStateChanged();
                 }
                 else
-                    Logger.x12fda70f04f7dce3(StringTable.CachedString6137());
+                    Logger.RecordError(StringTable.CachedString6137());
             }
         }
 
