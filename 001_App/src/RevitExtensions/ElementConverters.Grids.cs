@@ -96,8 +96,8 @@ public static partial class ElementConverters
          Diagnostics.Logger.xdb7fa1a37a59bfc0(string.Format(Resources.StringTable.mA(), entry.Description, grid.Name, entry.UniqueId));
       }
       //finally the params and the element map
-      grid.xf72fed69f8890da8((App.Contracts3.IEntity)entry, options);
-      elementMap.x451c1b64ecd96eff((App.Contracts3.IEntity)entry, grid);
+      grid.ExchangeParameters((App.Contracts3.IEntity)entry, options);
+      elementMap.CacheEntity((App.Contracts3.IEntity)entry, grid);
       return grid;
 
    }

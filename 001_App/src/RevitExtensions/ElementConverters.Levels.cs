@@ -26,8 +26,8 @@ namespace RevitExtensions
                 level = Level.Create(document, matcher.Elevation);
                 level.Name = setting.Description;
             }
-            PointTransforms.xf72fed69f8890da8(level, setting, matcher.Tolerance);
-            PointTransforms.x451c1b64ecd96eff(cache, setting, level);
+            PointTransforms.ExchangeParameters(level, setting, matcher.Tolerance);
+            PointTransforms.CacheEntity(cache, setting, level);
             return level;
         }
     }

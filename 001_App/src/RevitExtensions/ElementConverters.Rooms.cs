@@ -27,8 +27,8 @@ namespace RevitExtensions
             }
             FamilyLoaderExtensions.ReportMissingElement(room, model);
             if (room == null) return null;
-            PointTransforms.xf72fed69f8890da8(room, model, settings);
-            PointTransforms.x451c1b64ecd96eff(cache, model, room);
+            PointTransforms.ExchangeParameters(room, model, settings);
+            PointTransforms.CacheEntity(cache, model, room);
             return room;
         }
     }

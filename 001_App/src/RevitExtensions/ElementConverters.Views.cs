@@ -37,13 +37,13 @@ namespace RevitExtensions
 
             record.Description = element.Name;
 
-            PointTransforms.xb9c7339616a13aa7(record, element);
+            PointTransforms.CopyElementIdentity(record, element);
 
-            PointTransforms.xf72fed69f8890da8(record, element, options.Templates);
+            PointTransforms.ExchangeParameters(record, element, options.Templates);
 
             // The record is stored under the element id after it is filled in, so later calls with
             // the same element reuse it.
-            PointTransforms.x451c1b64ecd96eff(cache, element.Id, record);
+            PointTransforms.CacheEntity(cache, element.Id, record);
             return record;
         }
         public static ExtendedLabel ConvertViewPlan(
@@ -66,13 +66,13 @@ namespace RevitExtensions
 
             label.Description = viewPlan.Name;
 
-            PointTransforms.xb9c7339616a13aa7(label, viewPlan);
+            PointTransforms.CopyElementIdentity(label, viewPlan);
 
-            PointTransforms.xf72fed69f8890da8(label, viewPlan, options.Templates);
+            PointTransforms.ExchangeParameters(label, viewPlan, options.Templates);
 
-            PointTransforms.x980597b2bc7327f9(label, viewPlan, options.Templates);
+            PointTransforms.CopyIdentityAndParameters(label, viewPlan, options.Templates);
 
-            PointTransforms.x451c1b64ecd96eff(cache, viewPlan.Id, label);
+            PointTransforms.CacheEntity(cache, viewPlan.Id, label);
             return label;
         }
         public static PositionInfo ConvertViewport(
@@ -95,13 +95,13 @@ namespace RevitExtensions
 
             info.Description = viewport.Name;
 
-            PointTransforms.xb9c7339616a13aa7(info, viewport);
+            PointTransforms.CopyElementIdentity(info, viewport);
 
-            PointTransforms.xf72fed69f8890da8(info, viewport, options.Templates);
+            PointTransforms.ExchangeParameters(info, viewport, options.Templates);
 
-            PointTransforms.x980597b2bc7327f9(info, viewport, options.Templates);
+            PointTransforms.CopyIdentityAndParameters(info, viewport, options.Templates);
 
-            PointTransforms.x451c1b64ecd96eff(cache, viewport.Id, info);
+            PointTransforms.CacheEntity(cache, viewport.Id, info);
             return info;
         }
 
@@ -138,7 +138,7 @@ namespace RevitExtensions
             // The assembly takes the category of the first resolved element, so the order of ids
             // from FlattenGroups decides the category.
             assembly = AssemblyInstance.Create(document, ids, document.GetElement(ids[0]).Category.Id);
-            PointTransforms.x451c1b64ecd96eff(cache, groupList, assembly);
+            PointTransforms.CacheEntity(cache, groupList, assembly);
             return assembly;
         }
 
@@ -195,7 +195,7 @@ namespace RevitExtensions
                 }
             }
 
-            PointTransforms.x451c1b64ecd96eff(cache, binding, curveElement);
+            PointTransforms.CacheEntity(cache, binding, curveElement);
             return curveElement;
         }
 
@@ -238,7 +238,7 @@ namespace RevitExtensions
                 }
             }
 
-            PointTransforms.x451c1b64ecd96eff(cache, style, curveElement);
+            PointTransforms.CacheEntity(cache, style, curveElement);
             return curveElement;
         }
 
@@ -283,8 +283,8 @@ namespace RevitExtensions
             if (element == null) return null;
             // Parameters are applied before the element is cached, so a cache hit returns an
             // element that has already been configured.
-            PointTransforms.xf72fed69f8890da8(element, binding, options);
-            PointTransforms.x451c1b64ecd96eff(cache, binding, element);
+            PointTransforms.ExchangeParameters(element, binding, options);
+            PointTransforms.CacheEntity(cache, binding, element);
             return element;
         }
 
@@ -312,8 +312,8 @@ namespace RevitExtensions
 
             element = PlaceTypeInView(style, type, view, options);
             if (element == null) return null;
-            PointTransforms.xf72fed69f8890da8(element, style, options);
-            PointTransforms.x451c1b64ecd96eff(cache, style, element);
+            PointTransforms.ExchangeParameters(element, style, options);
+            PointTransforms.CacheEntity(cache, style, element);
             return element;
         }
 

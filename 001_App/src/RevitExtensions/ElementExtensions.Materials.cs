@@ -251,12 +251,12 @@ namespace RevitExtensions
             // Rotation is computed after the mirror step so it applies to the final profile.
             var rotZ = GetRotationAngle(familyInstance, geoOptions);
             fiAFSSkinModel = Valuation.ShapeFactory.CreatePriceQuote(symModel, claModel, rotZ, GetFamilyAndTypeName(familyInstance.Symbol));
-            PointTransforms.xb9c7339616a13aa7(fiAFSSkinModel, familyInstance.Symbol);
-            PointTransforms.xf72fed69f8890da8((App.Contracts3.IEntity)fiAFSSkinModel, (Element)familyInstance.Symbol, geoOptions.Templates);
-            PointTransforms.x980597b2bc7327f9(fiAFSSkinModel, familyInstance.Symbol, geoOptions.Templates);
+            PointTransforms.CopyElementIdentity(fiAFSSkinModel, familyInstance.Symbol);
+            PointTransforms.ExchangeParameters((App.Contracts3.IEntity)fiAFSSkinModel, (Element)familyInstance.Symbol, geoOptions.Templates);
+            PointTransforms.CopyIdentityAndParameters(fiAFSSkinModel, familyInstance.Symbol, geoOptions.Templates);
             // Caching happens last, after all transforms, so a cached record is always fully set
             // up.
-            PointTransforms.x451c1b64ecd96eff(htosGeoDict, familyInstance.Id, (App.Contracts3.IEntity)fiAFSSkinModel);
+            PointTransforms.CacheEntity(htosGeoDict, familyInstance.Id, (App.Contracts3.IEntity)fiAFSSkinModel);
             return fiAFSSkinModel;
         }
 
@@ -290,10 +290,10 @@ namespace RevitExtensions
             }
             var rotZ = GetRotationAngle(familyInstance, geoOptions);
             fiAFSSkinModel = Valuation.ShapeFactory.CreatePriceQuote(symModel, claModel, rotZ, GetFamilyAndTypeName(familyInstance.Symbol));
-            PointTransforms.xb9c7339616a13aa7(fiAFSSkinModel, familyInstance.Symbol);
-            PointTransforms.xf72fed69f8890da8((App.Contracts3.IEntity)fiAFSSkinModel, (Element)familyInstance.Symbol, geoOptions.Templates);
-            PointTransforms.x980597b2bc7327f9(fiAFSSkinModel, familyInstance.Symbol, geoOptions.Templates);
-            PointTransforms.x451c1b64ecd96eff(htosGeoDict, familyInstance.Id, (App.Contracts3.IEntity)fiAFSSkinModel);
+            PointTransforms.CopyElementIdentity(fiAFSSkinModel, familyInstance.Symbol);
+            PointTransforms.ExchangeParameters((App.Contracts3.IEntity)fiAFSSkinModel, (Element)familyInstance.Symbol, geoOptions.Templates);
+            PointTransforms.CopyIdentityAndParameters(fiAFSSkinModel, familyInstance.Symbol, geoOptions.Templates);
+            PointTransforms.CacheEntity(htosGeoDict, familyInstance.Id, (App.Contracts3.IEntity)fiAFSSkinModel);
             return fiAFSSkinModel;
         }
 

@@ -53,9 +53,9 @@ namespace RevitExtensions
         public static void StoreElementGeometry(Dictionary<string, List<IEntity>> cache, object key, IEntity entity) => Put(cache, key, new[] { entity });
         public static void StoreElementGeometry<T>(Dictionary<string, List<IEntity>> cache, object key, IEnumerable<T> entities) where T : IEntity => Put(cache, key, entities?.Cast<IEntity>() ?? Enumerable.Empty<IEntity>());
         public static void StoreElementGeometry(Dictionary<Guid, List<long>> map, IEntity entity, Element element) => Put(map, entity, element);
-        public static void x451c1b64ecd96eff(Dictionary<string, List<IEntity>> cache, object key, IEntity entity) => Put(cache, key, new[] { entity });
-        public static void x451c1b64ecd96eff<T>(Dictionary<string, List<IEntity>> cache, object key, IEnumerable<T> entities) where T : IEntity => Put(cache, key, entities?.Cast<IEntity>() ?? Enumerable.Empty<IEntity>());
-        public static void x451c1b64ecd96eff(this Dictionary<Guid, List<long>> map, IEntity entity, Element element) => Put(map, entity, element);
+        public static void CacheEntity(Dictionary<string, List<IEntity>> cache, object key, IEntity entity) => Put(cache, key, new[] { entity });
+        public static void CacheEntity<T>(Dictionary<string, List<IEntity>> cache, object key, IEnumerable<T> entities) where T : IEntity => Put(cache, key, entities?.Cast<IEntity>() ?? Enumerable.Empty<IEntity>());
+        public static void CacheEntity(this Dictionary<Guid, List<long>> map, IEntity entity, Element element) => Put(map, entity, element);
         public static void RegisterElement(Dictionary<string, List<IEntity>> cache, object key, IEntity entity) => Put(cache, key, new[] { entity });
         public static void RegisterElement<T>(Dictionary<string, List<IEntity>> cache, object key, IEnumerable<T> entities) where T : IEntity => Put(cache, key, entities?.Cast<IEntity>() ?? Enumerable.Empty<IEntity>());
         public static void RegisterElement(Dictionary<Guid, List<long>> map, IEntity entity, Element element) => Put(map, entity, element);
@@ -108,7 +108,7 @@ namespace RevitExtensions
         public static void CopyIdentity(IEntity entity, Element element) => Identity(entity, element);
         public static void CopyElementInfo(IEntity entity, Element element) => Identity(entity, element);
         public static void WriteElementInfo(IEntity entity, Element element) => Identity(entity, element);
-        public static void xb9c7339616a13aa7(IEntity entity, Element element) => Identity(entity, element);
+        public static void CopyElementIdentity(IEntity entity, Element element) => Identity(entity, element);
         public static void ApplyTypeInfo(IEntity entity, Element element) => Identity(entity, element);
         public static void WriteMaterialInfo(IEntity entity, Element element) => Identity(entity, element);
         public static void StoreMullionGeometry(IEntity entity, Element element) => Identity(entity, element);
@@ -122,8 +122,8 @@ namespace RevitExtensions
         public static void CopyParameters(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
         public static void ApplyParameterMappings(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
         public static void ApplyTemplates(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
-        public static void x980597b2bc7327f9(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
-        public static void xf72fed69f8890da8(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
+        public static void CopyIdentityAndParameters(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
+        public static void ExchangeParameters(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
         public static void WriteEntityFields(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
         public static void FillTextFields(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
         public static void SaveTemplateValues(IEntity entity, Element element, TemplateSettings templates = null) { Identity(entity, element); Parameters(entity, element); }
@@ -196,7 +196,7 @@ namespace RevitExtensions
         public static void CopyParameters(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void ApplyParameters(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void WithOtherProperties(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
-        public static void xf72fed69f8890da8(this Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
+        public static void ExchangeParameters(this Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void TransferParameters(Element element, IEntity entity, object settings = null) => WriteBack(element, entity);
         public static void ApplyMaterialLink(Element material, IEntity entity) => WriteBack(material, entity);
         public static void CopyMaterialProperties(IEntity entity, Element material) { Identity(entity, material); Parameters(entity, material); }

@@ -56,13 +56,13 @@ public static partial class ElementCreationExtensions
 
             result.dap =  familyInstance.Document.GetElement(familyInstance.GetTypeId()) is FamilySymbol familySymbol ? x8bd7063ba137e692(familySymbol, options, elementDic) : null;
 
-            ElementWriter.xb9c7339616a13aa7(result, familyInstance);
-            ElementWriter.xf72fed69f8890da8(result, familyInstance, options.Del);
-            ElementWriter.x980597b2bc7327f9(result, familyInstance, options.Del);
+            ElementWriter.CopyElementIdentity(result, familyInstance);
+            ElementWriter.ExchangeParameters(result, familyInstance, options.Del);
+            ElementWriter.CopyIdentityAndParameters(result, familyInstance, options.Del);
 
             // The result is cached only after its type and all writers have filled it, so a cache
             // hit always returns a complete result.
-            ElementWriter.x451c1b64ecd96eff(elementDic, sKey, result);
+            ElementWriter.CacheEntity(elementDic, sKey, result);
             return result;
         }
 
@@ -83,9 +83,9 @@ public static partial class ElementCreationExtensions
 
             result.dap = familyInstance.Document.GetElement(familyInstance.GetTypeId()) is FamilySymbol familySymbol ? x8bd7063ba137e692(familySymbol, options, elementDic) : null;
 
-            ElementWriter.xb9c7339616a13aa7(result, familyInstance);
-            ElementWriter.xf72fed69f8890da8(result, familyInstance, options.Del);
-            ElementWriter.x980597b2bc7327f9(result, familyInstance, options.Del);
+            ElementWriter.CopyElementIdentity(result, familyInstance);
+            ElementWriter.ExchangeParameters(result, familyInstance, options.Del);
+            ElementWriter.CopyIdentityAndParameters(result, familyInstance, options.Del);
 
             return result;
         }
@@ -105,8 +105,8 @@ public static partial class ElementCreationExtensions
             // On a failed lookup nothing is cached, so a later call tries again.
             if (result == null) return null;
 
-            ElementWriter.xf72fed69f8890da8(result, familySymbolOCSOrigin, options);
-            ElementWriter.x451c1b64ecd96eff(elementIdDic, familySymbolOCSOrigin, result);
+            ElementWriter.ExchangeParameters(result, familySymbolOCSOrigin, options);
+            ElementWriter.CacheEntity(elementIdDic, familySymbolOCSOrigin, result);
             return result;
         }
 
@@ -121,8 +121,8 @@ public static partial class ElementCreationExtensions
             result = DocumentGeometryExtensions.xf190dcf039c46a14(hostObjAttrOCSOrigin, doc, builtInCatArray, options);
             if (result == null) return null;
 
-            ElementWriter.xf72fed69f8890da8(result, hostObjAttrOCSOrigin, options);
-            ElementWriter.x451c1b64ecd96eff(elementIdDic, hostObjAttrOCSOrigin, result);
+            ElementWriter.ExchangeParameters(result, hostObjAttrOCSOrigin, options);
+            ElementWriter.CacheEntity(elementIdDic, hostObjAttrOCSOrigin, result);
             return result;
         }
 
@@ -209,11 +209,11 @@ public static partial class ElementCreationExtensions
                     if (GeometryExtensions.IsStructuralUsage(ocsInfo)) //特殊处理主体立面族的起点截面方向
                         ElementWriter.x4872234826c08b8e(isolation, BuiltInParameter.STRUCTURAL_BEAM_END0_ORIENTATION, 0);
 
-                    ElementWriter.xf72fed69f8890da8(isolation, isolateOCS, options);
+                    ElementWriter.ExchangeParameters(isolation, isolateOCS, options);
                     ElementWriter.x9740e1d85ecc5176(isolation, isolateOCS, options);
 
                     // The instance is cached only after its parameters are written.
-                    ElementWriter.x451c1b64ecd96eff(elementIdDic, isolateOCS, isolation);
+                    ElementWriter.CacheEntity(elementIdDic, isolateOCS, isolation);
                     return isolation;
                 default:
                     ElementExtensions.ReportTypeIdMismatch(isolateOCS, familySymbol);
@@ -355,7 +355,7 @@ public static partial class ElementCreationExtensions
                     ElementWriter.x4872234826c08b8e(isolation, BuiltInParameter.START_Z_OFFSET_VALUE, 0d, false);
                     ElementWriter.x4872234826c08b8e(isolation, BuiltInParameter.END_Z_OFFSET_VALUE, 0d, false);
 
-                    ElementWriter.xf72fed69f8890da8(isolation, isolateOCS, options);
+                    ElementWriter.ExchangeParameters(isolation, isolateOCS, options);
                     ElementWriter.x9740e1d85ecc5176(isolation, isolateOCS, options);
 
                     //解除起点和终点与其他杆件的连接状态
@@ -374,7 +374,7 @@ public static partial class ElementCreationExtensions
 
                     // The instance is cached after joins are set, so a cached instance is
                     // complete.
-                    ElementWriter.x451c1b64ecd96eff(elementIdDic, isolateOCS, isolation);
+                    ElementWriter.CacheEntity(elementIdDic, isolateOCS, isolation);
                     return isolation;
                 default:
                     ElementExtensions.ReportTypeIdMismatch(isolateOCS, familySymbol);
@@ -490,7 +490,7 @@ public static partial class ElementCreationExtensions
             // end.
             var heightOffset = DocumentGeometryExtensions.xe4d3438b55dbc729(isolation, BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM, true);
 
-            ElementWriter.xf72fed69f8890da8(isolation, isolateOCS, options);
+            ElementWriter.ExchangeParameters(isolation, isolateOCS, options);
 
             // Revit may host the floor on a different level than requested. The elevation
             // difference is then added to the offset. For example, a requested level 3.0 above the
@@ -508,7 +508,7 @@ public static partial class ElementCreationExtensions
 
             ElementWriter.x4872234826c08b8e(isolation, BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM, heightOffset, true);
 
-            ElementWriter.x451c1b64ecd96eff(elementIdDic, isolateOCS, isolation);
+            ElementWriter.CacheEntity(elementIdDic, isolateOCS, isolation);
             return isolation;
         }
         
@@ -535,9 +535,9 @@ public static partial class ElementCreationExtensions
             // Every property in Drc is written to the new material before the shared writers run.
             foreach (var prop in isolationOCS.Drc) ElementWriter.x075f41296560cd75(isolation, prop);
 
-            ElementWriter.xf72fed69f8890da8(isolation, isolationOCS, options);
+            ElementWriter.ExchangeParameters(isolation, isolationOCS, options);
 
-            ElementWriter.x451c1b64ecd96eff(elementIdDic, isolationOCS, isolation);
+            ElementWriter.CacheEntity(elementIdDic, isolationOCS, isolation);
             return isolation;
         }
 }
