@@ -29,13 +29,13 @@ namespace Tests.Part001
         {
             // The extent's Upper is the bar diameter: unset (0) it is refused before the shape.
             var position = new LinkedPosition { Schedule = new Mechanics.Frame2(), Exposure = new Coefficients3(0.3, 0.2, 0.1) };
-            Assert.False(position.x1cc2cd894d2cbe6a());
+            Assert.False(position.IsBuildableShape());
             // Set, the head space (Lower) is held to the kind's factor and the shape's own check
             // decides: a positive first size passes, a zero one does not.
             position.Exposure = new Coefficients3(0.3, 0.2, 0.1) { Upper = 0.01, Lower = 0.05 };
-            Assert.True(position.x1cc2cd894d2cbe6a());
+            Assert.True(position.IsBuildableShape());
             position.Exposure = new Coefficients3(0, 0.2, 0.1) { Upper = 0.01, Lower = 0.05 };
-            Assert.False(position.x1cc2cd894d2cbe6a());
+            Assert.False(position.IsBuildableShape());
         }
 
         // Adds an entry of the list's own type (parts 002 and 007 hold other Models types).

@@ -60,7 +60,7 @@ namespace Valuation
         public static Geometry.Curve2 GetProfileCurve(this Forces.IExtent k)
         {
             if (ReportMissing(k, Resources.StringTable.Text010(), nameof(GetProfileCurve))) return null;
-            if (!xb2c753675e26e55a(k)) return null;
+            if (!IsBuildable(k)) return null;
             return ToPath((dynamic)k);
         }
         private static Geometry.Curve2 ToPath(this App.Metrics.Coefficients3 k) => new Geometry.LineSegment() { First = new Geometry.Vector3D() { X = -k.First / 2d }, Second = new Geometry.Vector3D() { X = k.First / 2d } };

@@ -93,25 +93,25 @@ namespace Valuation
             // The list is a new copy, so adding to or removing from it does not change k.Children.
             return new List<IPersistable>(k.Children);
         }
-        public static List<Polyline> xa2367d2ffda54993(this ConversionInput k)
+        public static List<Polyline> ToBarPolylines(this ConversionInput k)
         {
             // The dynamic call sends k to the IBindingSet or IParentBinding overload by its
             // runtime type. A type matching neither fails at run time.
-            return xa2367d2ffda54993((dynamic)k);
+            return ToBarPolylines((dynamic)k);
         }
         /// <summary>
         /// A missing position is false, and Exposure is not touched in that case.
         /// </summary>
-        public static bool x1cc2cd894d2cbe6a(this LinkedPosition k)
+        public static bool IsBuildableShape(this LinkedPosition k)
         {
             return !ReportMissing(k, StringTable.Text010(), "x1cc2cd894d2cbe6a")
-                && k.Exposure.xb2c753675e26e55a();
+                && k.Exposure.IsBuildable();
         }
         /// <summary>
         /// Shared checks run first, then the shape-specific overload. Every failure logs and
         /// returns false instead of throwing.
         /// </summary>
-        public static bool xb2c753675e26e55a(this IExtent k)
+        public static bool IsBuildable(this IExtent k)
         {
             if (ReportMissing(k, StringTable.Text010(), "xb2c753675e26e55a"))
                 return false;
@@ -134,9 +134,9 @@ namespace Valuation
             }
             // The dynamic call picks the private overload that matches the runtime type of k. A
             // type with no matching overload fails at run time instead of compile time.
-            return x1cc2cd894d2cbe6a((dynamic)k);
+            return IsBuildableShape((dynamic)k);
         }
-        private static bool x1cc2cd894d2cbe6a(this Coefficients3 k)
+        private static bool IsBuildableShape(this Coefficients3 k)
         {
             if (k.First <= 0.0)
             {
@@ -147,7 +147,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this Coefficients4 k)
+        private static bool IsBuildableShape(this Coefficients4 k)
         {
             // Both First and Second must reach the minimum head space, and Fourth must fit inside
             // each less that same minimum.
@@ -168,7 +168,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this Coefficients5 k)
+        private static bool IsBuildableShape(this Coefficients5 k)
         {
             if (k.First < (k.Third + k.Fourth + Math.Max(5.0 * k.Fourth, 0.09)) || k.Second < (k.Third + k.Fourth + Math.Max(5.0 * k.Fourth, 0.09)))
             {
@@ -179,7 +179,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this CoefficientsSet5 k)
+        private static bool IsBuildableShape(this CoefficientsSet5 k)
         {
             // The lower bound is the rounded depth from the same record viewed as IExtent. If that
             // depth fails, it is 0.0, so this check passes.
@@ -204,7 +204,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this Coefficients6 k)
+        private static bool IsBuildableShape(this Coefficients6 k)
         {
             if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
@@ -220,7 +220,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this CoefficientsSet6 k)
+        private static bool IsBuildableShape(this CoefficientsSet6 k)
         {
             if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
@@ -236,7 +236,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this QuintetValues k)
+        private static bool IsBuildableShape(this QuintetValues k)
         {
             if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
@@ -251,7 +251,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this SextetValues k)
+        private static bool IsBuildableShape(this SextetValues k)
         {
             if (k.Third < ComputeRoundedDepth(k))
             {
@@ -281,7 +281,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this FlaggedSextetValues k)
+        private static bool IsBuildableShape(this FlaggedSextetValues k)
         {
             if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
@@ -295,7 +295,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this SeptetValues k)
+        private static bool IsBuildableShape(this SeptetValues k)
         {
             if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
@@ -320,7 +320,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this SeptetRange k)
+        private static bool IsBuildableShape(this SeptetRange k)
         {
             if (k.First < GetFactorForKind(k) || k.Second < GetFactorForKind(k))
             {
@@ -344,7 +344,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this SeptetSample k)
+        private static bool IsBuildableShape(this SeptetSample k)
         {
             if (k.First < GetFactorForKind(k) || k.Third < GetFactorForKind(k))
             {
@@ -358,7 +358,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this SeptetWindow k)
+        private static bool IsBuildableShape(this SeptetWindow k)
         {
             // The relation is First^2 = (Fourth - Sixth)^2 + Fifth^2, within 0.001 on squares.
             if (Math.Abs(Math.Pow(k.First, 2.0) - Math.Pow(k.Fourth - k.Sixth, 2.0) - Math.Pow(k.Fifth, 2.0)) > 0.001)
@@ -378,7 +378,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this SeptetOffsets k)
+        private static bool IsBuildableShape(this SeptetOffsets k)
         {
             if (Math.Abs(Math.Pow(k.First, 2.0) - Math.Pow(k.Fourth, 2.0) - Math.Pow(k.Fifth, 2.0)) > 0.001)
             {
@@ -397,7 +397,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this SeptetBounds k)
+        private static bool IsBuildableShape(this SeptetBounds k)
         {
             // The tolerance applies to squared lengths, not lengths. Example: with Seventh and
             // Sixth at 0, Second 0.5, Fifth 0.3 and Fourth 0.4 pass.
@@ -419,7 +419,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this SextetBounds k)
+        private static bool IsBuildableShape(this SextetBounds k)
         {
             if (k.First < GetFactorForKind(k) || k.Fourth < GetFactorForKind(k))
             {
@@ -434,7 +434,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this SextetRange k)
+        private static bool IsBuildableShape(this SextetRange k)
         {
             if (k.First < GetFactorForKind(k) || k.Fourth < GetFactorForKind(k))
             {
@@ -448,7 +448,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this QuintetRecord k)
+        private static bool IsBuildableShape(this QuintetRecord k)
         {
             if (k.Value2 < ComputeRoundedDepth(k))
             {
@@ -473,7 +473,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this OctetRecord k)
+        private static bool IsBuildableShape(this OctetRecord k)
         {
             if (k.Value1 < GetFactorForKind(k) || k.Value5 < GetFactorForKind(k))
             {
@@ -495,7 +495,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this OctetSeries k)
+        private static bool IsBuildableShape(this OctetSeries k)
         {
             if (k.Value1 < GetFactorForKind(k) || k.Value5 < GetFactorForKind(k))
             {
@@ -514,7 +514,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this OctetBlock k)
+        private static bool IsBuildableShape(this OctetBlock k)
         {
             if (k.Value1 < GetFactorForKind(k) || k.Value4 < GetFactorForKind(k))
             {
@@ -535,7 +535,7 @@ namespace Valuation
             }
             return true;
         }
-        private static bool x1cc2cd894d2cbe6a(this SeptetRecord k)
+        private static bool IsBuildableShape(this SeptetRecord k)
         {
             if (k.Value1 < GetFactorForKind(k) || k.Value5 < GetFactorForKind(k))
             {
@@ -551,7 +551,7 @@ namespace Valuation
             return true;
         }
 
-        public static List<Polyline> xa2367d2ffda54993(this IBindingSet k)
+        public static List<Polyline> ToBarPolylines(this IBindingSet k)
         {
             if (k == null)
             {
@@ -564,7 +564,7 @@ namespace Valuation
             return GeometryExtensions3.ToSegmentList(k.Root).Select<Curve2, Polyline>(SolveFirstRoot).ToList();
         }
 
-        public static List<Polyline> xa2367d2ffda54993(this IParentBinding k)
+        public static List<Polyline> ToBarPolylines(this IParentBinding k)
         {
             if (k == null)
             {

@@ -1,4 +1,4 @@
-// The curve-to-polyline steps of SectionExtensions (xa2367d2ffda54993 and ToPolylines of a binding
+// The curve-to-polyline steps of SectionExtensions (ToBarPolylines and ToPolylines of a binding
 // set and of a parent binding): each is the same
 // step as GetPolylines' SolvePointA/SolvePointB, whose calls have the same shape (the segments of
 // Root or Parent, one polyline each): the curve discretised with tolerance 1e-06 and limit 100.

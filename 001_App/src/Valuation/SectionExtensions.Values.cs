@@ -519,7 +519,7 @@ namespace Valuation
         {
             if (k.ReportMissing(StringTable.Text010(), StringTable.Text3908())) return false;
             if (GeometryExtensions3.ReportIfNull(k.Schedule, StringTable.Text010(), StringTable.Text3908())) return false;
-            return k.Exposure.xb2c753675e26e55a();
+            return k.Exposure.IsBuildable();
         }
 
 

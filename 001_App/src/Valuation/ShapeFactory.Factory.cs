@@ -276,7 +276,7 @@ namespace Valuation
             }
 
             var vms = new Coefficients3(a, b, c);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -294,9 +294,9 @@ namespace Valuation
             }
 
             var vms = new Coefficients4(a, b, c, d);
-            // When the built object fails xb2c753675e26e55a, null comes back without a log entry
+            // When the built object fails IsBuildable, null comes back without a log entry
             // from this method.
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
             
         /// <summary>
@@ -312,7 +312,7 @@ namespace Valuation
             }
 
             var vms = new Coefficients5(a, b, c, d, e);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
             
         /// <summary>
@@ -328,7 +328,7 @@ namespace Valuation
             }
 
             var vms = new CoefficientsSet5(a, b, c, d, e);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -352,7 +352,7 @@ namespace Valuation
             }
 
             var vms = new Coefficients6(cC, a, b, c, d, e);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -371,7 +371,7 @@ namespace Valuation
             // 4, c = 4 gives 5.
             var cE = System.Math.Pow(System.Math.Pow(a - d, 2) + System.Math.Pow(c, 2), 0.5);
             var vms = new CoefficientsSet6(cE, a, b, c, d, e);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -387,7 +387,7 @@ namespace Valuation
             }
 
             var vms = new QuintetValues(a, b, c, d, e);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -404,7 +404,7 @@ namespace Valuation
             }
 
             var vms = new SextetValues(a, b, c, d, e, f);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
          
         /// <summary>
@@ -431,7 +431,7 @@ namespace Valuation
             // The constructor order differs from the parameter order here: the flag f comes before
             // d and e.
             var vms = new FlaggedSextetValues(a, b, c, f, d, e);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }    
             
         /// <summary>
@@ -450,7 +450,7 @@ namespace Valuation
             // cE is the diagonal over c and d. Example: c = 3, d = 4 gives 5.
             var cE = System.Math.Pow(System.Math.Pow(c, 2) + System.Math.Pow(d, 2), 0.5);
             var vms = new SeptetValues(a, cE, b, c, d, e, f);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
             
         /// <summary>
@@ -468,7 +468,7 @@ namespace Valuation
             }
 
             var vms = new SeptetRange(a, b, c, d, e, f, g);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -507,7 +507,7 @@ namespace Valuation
             var cE = System.Math.Pow(System.Math.Pow(cC, 2) + System.Math.Pow(d, 2), 0.5);
 
             var vms = new SeptetSample(a, cE, b, c, d, e, f);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -527,7 +527,7 @@ namespace Valuation
             var value = System.Math.Pow(System.Math.Pow(c - e, 2) + System.Math.Pow(d, 2), 0.5);
 
             var vms = new SeptetWindow(value, a, b, c, d, e, f);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -547,7 +547,7 @@ namespace Valuation
             var value = System.Math.Pow(System.Math.Pow(c, 2) + System.Math.Pow(d, 2), 0.5);
 
             var vms = new SeptetOffsets(value, a, b, c, d, e, f);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -568,7 +568,7 @@ namespace Valuation
             var iM = System.Math.Sqrt(System.Math.Pow(d, 2) + System.Math.Pow(c - e - 2 * f, 2)) + f + e;
 
             var vms = new SeptetBounds(a, iM, b, c, d, e, f);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -585,7 +585,7 @@ namespace Valuation
             }
 
             var vms = new SextetBounds(a, b, c, d, e, f);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
             
         /// <summary>
@@ -602,7 +602,7 @@ namespace Valuation
             }
 
             var vms = new SextetRange(a, b, c, d, e, f);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -618,7 +618,7 @@ namespace Valuation
             }
 
             var vms = new QuintetRecord(a, b, c, d, e);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -639,7 +639,7 @@ namespace Valuation
             var diagonal = System.Math.Pow(System.Math.Pow(c, 2) + System.Math.Pow(e, 2), 0.5);
 
             var vms = new OctetRecord(a, diagonal, b, c, d, e, f, g);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -660,7 +660,7 @@ namespace Valuation
             var diagonal = System.Math.Pow(System.Math.Pow(c, 2) + System.Math.Pow(e, 2), 0.5);
 
             var vms = new OctetSeries(a, diagonal, b, c, d, e, f, g);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -681,7 +681,7 @@ namespace Valuation
             var diagonal = System.Math.Pow(System.Math.Pow(d, 2) + System.Math.Pow(e, 2), 0.5);
 
             var vms = new OctetBlock(diagonal, a, b, c, d, e, f, g);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -699,7 +699,7 @@ namespace Valuation
             }
 
             var vms = new SeptetRecord(a, b, c, d, e, f, g);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -717,7 +717,7 @@ namespace Valuation
             }
 
             var vms = new SeptetSeries(a, b, c, d, e, f, g);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -754,7 +754,7 @@ namespace Valuation
             var diagonal = System.Math.Pow(System.Math.Pow(run, 2) + System.Math.Pow(e, 2), 0.5);
 
             var vms = new OctetPanel(a, diagonal, b, c, d, e, f, g);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -771,7 +771,7 @@ namespace Valuation
 
             // c fills two constructor slots, so those two always start equal.
             var vms = new SextetRecord(a, b, c, c, d, e);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -787,7 +787,7 @@ namespace Valuation
             }
 
             var vms = new SextetSeries(a, b, c, c, d, e);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -803,7 +803,7 @@ namespace Valuation
             }
 
             var vms = new SextetBlock(a, b, c, c, d, e);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -819,7 +819,7 @@ namespace Valuation
             }
 
             var vms = new Sextet(a, b, c, c, d, e);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -841,7 +841,7 @@ namespace Valuation
 
             // d is passed twice, so the two constructor slots it fills always get the same value.
             var vms = new Octet(a, b, c, span, d, d, e, f);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -857,7 +857,7 @@ namespace Valuation
             }
 
             var vms = new SextetTwo(a, b, c, c, d, e);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -876,7 +876,7 @@ namespace Valuation
             }
 
             var vms = new OctetTwo(a, b, c, d, e, f, g, h);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -900,7 +900,7 @@ namespace Valuation
             var buR1 = b * b0;
 
             var vms = new SextetThree(buR1, bv, a, b, c, d);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -915,7 +915,7 @@ namespace Valuation
             }
 
             var vms = new Quartet(a, b, c, d);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -931,7 +931,7 @@ namespace Valuation
             }
 
             var vms = new Quintet(a, b, c, d, e);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>
@@ -948,7 +948,7 @@ namespace Valuation
             }
 
             var vms = new SextetFour(a, b, c, d, e, f);
-            return SectionExtensions.xb2c753675e26e55a(vms) ? vms : null;
+            return SectionExtensions.IsBuildable(vms) ? vms : null;
         }
 
         /// <summary>

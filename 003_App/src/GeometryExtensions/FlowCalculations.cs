@@ -155,7 +155,7 @@ namespace GeometryExtensions
         {
             if (x945b6d060bfe947d(element, StringTable.GetString1(),
                                 nameof(GetProfile))) return null;
-            if (!xb2c753675e26e55a(element)) return null;
+            if (!IsBuildable(element)) return null;
             // Dispatches at run time to the private CreateProfile overload matching the concrete
             // parameter type; an element type without an overload throws a binder exception.
             return CreateProfile((dynamic)element);
