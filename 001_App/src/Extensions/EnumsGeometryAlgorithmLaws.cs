@@ -1,7 +1,7 @@
 using Diagnostics;
 using Resources;
 using Dispatch;
-using Model.Layout; // the obfuscated x949649992c505442
+using Model.Layout;
 
 using System;
 

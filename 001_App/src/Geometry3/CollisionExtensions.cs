@@ -8,8 +8,8 @@ using Mechanics;
 using Model.Tags;
 using Records4;
 using Resources;
-using Model.Components; // the obfuscated x175a18244065e7d5
-using Model.Layout; // the obfuscated x949649992c505442
+using Model.Components;
+using Model.Layout;
 using Curve2 = Geometry.Curve2;
 using Frame2 = Mechanics.Frame2;
 

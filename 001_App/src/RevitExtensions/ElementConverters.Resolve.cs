@@ -17,7 +17,7 @@ using DataFormats = System.Windows.Forms.DataFormats;
 using File = System.IO.File;
 using Path = System.IO.Path;
 using Cells = App.Models3;
-using x175a18244065e7d5 = Model.Components;
+using ModelComponents = Model.Components;
 namespace RevitExtensions
 {
     public static partial class ElementConverters
@@ -297,7 +297,7 @@ namespace RevitExtensions
             return null;
         }
 
-        public static Autodesk.Revit.DB.Element ResolveElement(this x175a18244065e7d5.ComponentNode source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<System.Guid, List<long>> elementIds = null)
+        public static Autodesk.Revit.DB.Element ResolveElement(this ModelComponents.ComponentNode source, Autodesk.Revit.DB.Document document, Options.ConfigRoot config = null, Dictionary<System.Guid, List<long>> elementIds = null)
             => CreateFamilyInstance(source, document, config, elementIds);
         /// <summary>
         /// Shares the family-instance path with ComponentNode, so both produce placed components.

@@ -6,8 +6,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Diagnostics;
 using Autodesk.Revit.DB.Analysis;
-using x175a18244065e7d5 = Model.Components;
-using x949649992c505442 = Model.Layout;
+using ModelComponents = Model.Components;
+using ModelLayout = Model.Layout;
 
 namespace RevitExtensions
 {
@@ -19,11 +19,11 @@ public static partial class ElementConverters
 /// Converts a room or space into a link that keeps only the first boundary loop; a null element is
 /// not guarded against.
 /// </summary>
-public static x949649992c505442.ProjectItemLink ConvertSpatialElement(this SpatialElement spatialElement, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
+public static ModelLayout.ProjectItemLink ConvertSpatialElement(this SpatialElement spatialElement, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
   options = Mapping.ModelExtensions.EnsureRoot(options);
-  x949649992c505442.ProjectItemLink link = ElementExtensions.GetSingleElementByKey<x949649992c505442.ProjectItemLink>(cache, spatialElement.Id);
+  ModelLayout.ProjectItemLink link = ElementExtensions.GetSingleElementByKey<ModelLayout.ProjectItemLink>(cache, spatialElement.Id);
   if (link != null) return link;
-  link = new x949649992c505442.ProjectItemLink {
+  link = new ModelLayout.ProjectItemLink {
     Target3 = ElementExtensions.GetRoomBoundaryLoops(spatialElement, options).FirstOrDefault(),
     Description = spatialElement.Name
   };
@@ -39,7 +39,7 @@ public static x949649992c505442.ProjectItemLink ConvertSpatialElement(this Spati
 /// <summary>
 /// Ceiling creation is not supported; this always logs an error and returns null.
 /// </summary>
-public static Ceiling CreateCeiling(this x949649992c505442.Workspace workspace, Document document, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<System.Guid, System.Collections.Generic.List<long>> createdIds = null) {
+public static Ceiling CreateCeiling(this ModelLayout.Workspace workspace, Document document, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<System.Guid, System.Collections.Generic.List<long>> createdIds = null) {
   Diagnostics.Logger.Error(Resources.StringTable.CeilingCreationNotSupported());
   return null;
 }
@@ -47,7 +47,7 @@ public static Ceiling CreateCeiling(this x949649992c505442.Workspace workspace, 
 /// Places a family instance for a node, or returns the instance already created for the node's
 /// unique id.
 /// </summary>
-public static FamilyInstance CreateFamilyInstance(this x175a18244065e7d5.ComponentNode node, Document document, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<System.Guid, System.Collections.Generic.List<long>> createdIds = null) {
+public static FamilyInstance CreateFamilyInstance(this ModelComponents.ComponentNode node, Document document, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<System.Guid, System.Collections.Generic.List<long>> createdIds = null) {
   if (node == null || document == null) return null;
   FamilyInstance instance = ElementExtensions.GetSingleElementByGuid<FamilyInstance>(createdIds, document, node.UniqueId);
   if (instance != null) return instance;
@@ -147,29 +147,29 @@ public static App.Models4.Measurement2 ConvertProjectInfo(this ProjectInfo proje
 /// Builds a component node from a family instance, taking its section from a diameter parameter or,
 /// failing that, from two dimension parameters.
 /// </summary>
-public static x175a18244065e7d5.ComponentNode ConvertFamilyInstance(this FamilyInstance instance, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
+public static ModelComponents.ComponentNode ConvertFamilyInstance(this FamilyInstance instance, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
   if (instance == null) {
-    Diagnostics.Logger.Error(Resources.StringTable.NullConversionPrefix() + typeof(FamilyInstance).Name + Resources.StringTable.Text327() + typeof(x175a18244065e7d5.ComponentNode).Name + Resources.StringTable.NullConversionSuffix());
+    Diagnostics.Logger.Error(Resources.StringTable.NullConversionPrefix() + typeof(FamilyInstance).Name + Resources.StringTable.Text327() + typeof(ModelComponents.ComponentNode).Name + Resources.StringTable.NullConversionSuffix());
     return null;
   }
   options = Mapping.ModelExtensions.EnsureRoot(options);
-  x175a18244065e7d5.ComponentNode node = ElementExtensions.GetSingleElementByKey<x175a18244065e7d5.ComponentNode>(cache, instance.Id);
+  ModelComponents.ComponentNode node = ElementExtensions.GetSingleElementByKey<ModelComponents.ComponentNode>(cache, instance.Id);
   if (node != null) return node;
-  node = new x175a18244065e7d5.ComponentNode {
+  node = new ModelComponents.ComponentNode {
     Description = instance.GetFamilyAndTypeName(),
     Body = instance.GetFrame()
   };
   App.Curves.INodeInfo section = null;
   // A diameter takes precedence; the two-dimension rectangle is tried only when no diameter
   // parameter is found.
-  Parameter diameterParameter = instance.FindParameterByLookup(options.Templates, typeof(x175a18244065e7d5.ComponentNode), Resources.StringTable.DiameterParameterName(), true);
+  Parameter diameterParameter = instance.FindParameterByLookup(options.Templates, typeof(ModelComponents.ComponentNode), Resources.StringTable.DiameterParameterName(), true);
   if (diameterParameter != null) {
     double diameter = ConvertToInternal(diameterParameter.AsDouble(), diameterParameter.Definition.GetDataType());
     section = Geometry.Sections.SectionFactory.CreateRoundBar(diameter);
   }
   if (section == null) {
-    Parameter firstParameter = instance.FindParameterByLookup(options.Templates, typeof(x175a18244065e7d5.ComponentNode), Resources.StringTable.FirstDimensionParameterName(), true);
-    Parameter secondParameter = instance.FindParameterByLookup(options.Templates, typeof(x175a18244065e7d5.ComponentNode), Resources.StringTable.SecondDimensionParameterName(), true);
+    Parameter firstParameter = instance.FindParameterByLookup(options.Templates, typeof(ModelComponents.ComponentNode), Resources.StringTable.FirstDimensionParameterName(), true);
+    Parameter secondParameter = instance.FindParameterByLookup(options.Templates, typeof(ModelComponents.ComponentNode), Resources.StringTable.SecondDimensionParameterName(), true);
     if (firstParameter != null && secondParameter != null) {
       double first = ConvertToInternal(firstParameter.AsDouble(), firstParameter.Definition.GetDataType());
       double second = ConvertToInternal(secondParameter.AsDouble(), secondParameter.Definition.GetDataType());
@@ -181,7 +181,7 @@ public static x175a18244065e7d5.ComponentNode ConvertFamilyInstance(this FamilyI
   // A node without a section is still returned and cached, only with a warning.
   if (section == null) Diagnostics.Logger.Warn(string.Format(Resources.StringTable.MissingSectionFormat(), instance.Id) + Resources.StringTable.MissingSectionSuffix());
   node.NodeInfo = section;
-  Parameter priorityParameter = instance.FindParameterByLookup(options.Templates, typeof(x175a18244065e7d5.ComponentNode), Resources.StringTable.PriorityParameterName(), true);
+  Parameter priorityParameter = instance.FindParameterByLookup(options.Templates, typeof(ModelComponents.ComponentNode), Resources.StringTable.PriorityParameterName(), true);
   if (priorityParameter != null) {
     double priority = ConvertToInternal(priorityParameter.AsDouble(), priorityParameter.Definition.GetDataType());
     node.Priority = priority;
@@ -260,10 +260,10 @@ public static App.Models4.Shipment ConvertOpening(this EnergyAnalysisOpening ope
 /// Builds a workspace from a ceiling's boundary loops and hatch lines. Returns the cached workspace
 /// when one exists for this ceiling id; null input gives null.
 /// </summary>
-public static x949649992c505442.Workspace ConvertCeiling(this Ceiling ceiling, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
+public static ModelLayout.Workspace ConvertCeiling(this Ceiling ceiling, Options.ConfigRoot options = null, System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<App.Contracts3.IEntity>> cache = null) {
   if (ceiling == null) return null;
   options = Mapping.ModelExtensions.EnsureRoot(options);
-  x949649992c505442.Workspace workspace = ElementExtensions.GetSingleElementByKey<x949649992c505442.Workspace>(cache, ceiling.Id);
+  ModelLayout.Workspace workspace = ElementExtensions.GetSingleElementByKey<ModelLayout.Workspace>(cache, ceiling.Id);
   if (workspace != null) return workspace;
   Models.EntryList owner = ExportLayers(ceiling.Document.GetElement(ceiling.GetTypeId()) as HostObjAttributes, null, options, cache);
   Geometry.Element2 source = null;
@@ -289,7 +289,7 @@ public static x949649992c505442.Workspace ConvertCeiling(this Ceiling ceiling, O
   else {
     FamilyLoaderExtensions.ReportElementType(ceiling);
   }
-  workspace = new x949649992c505442.Workspace {
+  workspace = new ModelLayout.Workspace {
     Source = source,
     Owner = owner,
     Description = ceiling.GetFamilyAndTypeName()

@@ -8,7 +8,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Model;
-using Model.Components; // ComponentNode (the obfuscated x175a18244065e7d5)
+using Model.Components; // ComponentNode
 
 namespace RevitExtensions
 {

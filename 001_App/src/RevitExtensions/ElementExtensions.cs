@@ -8,8 +8,8 @@ using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.DB.Structure;
-using x175a18244065e7d5 = Model.Components;
-using x949649992c505442 = Model.Layout;
+using ModelComponents = Model.Components;
+using ModelLayout = Model.Layout;
 
 namespace RevitExtensions
 {
@@ -408,8 +408,8 @@ namespace RevitExtensions
 
 					// This rule also needs the family name to be listed in config.Templates.
 					// config has been passed through EnsureRoot at the start of the method.
-					if (GetCategories(typeof(x175a18244065e7d5.ComponentNode)).Contains(category) && Mapping.MetadataExtensions.GetPropertyNames(config.Templates, typeof(x175a18244065e7d5.ComponentNode)).Contains(familyName))
-						return typeof(x175a18244065e7d5.ComponentNode);
+					if (GetCategories(typeof(ModelComponents.ComponentNode)).Contains(category) && Mapping.MetadataExtensions.GetPropertyNames(config.Templates, typeof(ModelComponents.ComponentNode)).Contains(familyName))
+						return typeof(ModelComponents.ComponentNode);
 
 					if (GetCategories(typeof(Reporting.Options.ReportOptions)).Contains(category))
 						return typeof(Reporting.Options.ReportOptions);
@@ -442,7 +442,7 @@ namespace RevitExtensions
 				case Shared.Codes.CodeB.Code4:
 				case Shared.Codes.CodeB.Code5:
 				case Shared.Codes.CodeB.Code3:
-					return typeof(x949649992c505442.Workspace);
+					return typeof(ModelLayout.Workspace);
 			}
 
 			return null;
@@ -544,7 +544,7 @@ namespace RevitExtensions
 				case Shared.Codes.CodeB.Code4:
 				case Shared.Codes.CodeB.Code5:
 				case Shared.Codes.CodeB.Code3:
-					return typeof(x949649992c505442.ProjectItemLink);
+					return typeof(ModelLayout.ProjectItemLink);
 			}
 
 			return null;
