@@ -150,13 +150,13 @@ namespace Diagnostics
         /// <summary>
         /// The parts of a composite repository item, nested composites expanded in place.
         /// </summary>
-        public static IEnumerable<object> x900689db8e06a068(Repositories.Go composite)
+        public static IEnumerable<object> ExpandComposite(Repositories.ICompositeItem composite)
         {
             var parts = new List<object>();
             if (composite == null) return parts;
             foreach (var part in composite)
             {
-                if (part is Repositories.Go nested) parts.AddRange(x900689db8e06a068(nested));
+                if (part is Repositories.ICompositeItem nested) parts.AddRange(ExpandComposite(nested));
                 else parts.Add(part);
             }
             return parts;

@@ -736,11 +736,11 @@ namespace Repositories
 
             // check wrapper conformance
             var flattened = new List<object>();
-            // Composite Go items are expanded into their parts before any conformance check.
+            // Composite items (ICompositeItem) are expanded into their parts before any conformance check.
             foreach (var item in items)
             {
-                if (item is Go composite)
-                    flattened.AddRange(Cloner.x900689db8e06a068(composite));
+                if (item is ICompositeItem composite)
+                    flattened.AddRange(Cloner.ExpandComposite(composite));
                 else flattened.Add(item);
             }
             // When not wrapping, items that are not entities are logged and then silently dropped
@@ -761,9 +761,9 @@ namespace Repositories
             if (Features.EnableLogging) entities = entities.Select(x => Cloner.DeepClone<IEntity>(x)).ToList(); // here changes reference in disposable copies, not the original
             // Each transform in Options of this kind is applied in order, each receiving the
             // previous one's output.
-            foreach (var transform in Options.OfType<x0c47c181bd8e39f0.Gl>())
+            foreach (var transform in Options.OfType<RepositoryTransforms.IEntityTransform>())
             {
-                entities = transform.xd8418929971201dc(entities);
+                entities = transform.Transform(entities);
             }
             return entities;
         }

@@ -6,19 +6,19 @@ namespace Repositories
 {
     /// <summary>
     /// A composite item handed to a repository: its parts are stored in its place
-    /// (EntityRepositoryBase.ToEntities expands it through Cloner.x900689db8e06a068).
+    /// (EntityRepositoryBase.ToEntities expands it through Cloner.ExpandComposite).
     /// </summary>
-    public interface Go : IEnumerable { }
+    public interface ICompositeItem : IEnumerable { }
 }
 
-namespace x0c47c181bd8e39f0
+namespace RepositoryTransforms
 {
     /// <summary>
     /// A transform a repository applies, in the order of its Options, to the entities it is about
     /// to store.
     /// </summary>
-    public interface Gl
+    public interface IEntityTransform
     {
-        IEnumerable<IEntity> xd8418929971201dc(IEnumerable<IEntity> entities);
+        IEnumerable<IEntity> Transform(IEnumerable<IEntity> entities);
     }
 }
