@@ -87,7 +87,7 @@ namespace Diagnostics
         public static void Report(string message) => Add(message, AccessMode.Append);
         public static void ToReport(string message) => Add(message, AccessMode.Append);
         public static void AddRecord(string message) => Add(message, AccessMode.Append);
-        public static void xdb7fa1a37a59bfc0(string message) => Add(message, AccessMode.Append);
+        public static void RecordWarning(string message) => Add(message, AccessMode.Append);
 
         // Notes.
         public static void Log(string message) => Add(message, AccessMode.Read);

@@ -160,7 +160,7 @@ namespace Geometry4 {
 
         /// <summary> 図形の頂点 </summary>
         private static IEnumerable<Curve2> GetCurves(this IFilled ad) {
-            Logger.xdb7fa1a37a59bfc0(StringTable.apv() + ad.GetType().FullName);
+            Logger.RecordWarning(StringTable.apv() + ad.GetType().FullName);
             return new List<Curve2>();
         }
 
@@ -340,7 +340,7 @@ namespace Geometry4 {
             // A count below 1 is logged and raised to 1, so the division below never uses zero or
             // a negative count and at least two points are returned.
             if (ae < 1) {
-                Logger.xdb7fa1a37a59bfc0(StringTable.apV());
+                Logger.RecordWarning(StringTable.apV());
                 ae = 1;
             }
 

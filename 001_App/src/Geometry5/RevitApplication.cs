@@ -784,11 +784,11 @@ namespace Geometry5
                     Model.Checks.IReadiness readiness = Activator.CreateInstance(type) as Model.Checks.IReadiness;
 
                     if (!readiness.IsReady())
-                        Diagnostics.Logger.xdb7fa1a37a59bfc0(string.Concat(type.Namespace, Resources.StringTable.Text166(), type.Name, Resources.StringTable.GetCachedText627()));
+                        Diagnostics.Logger.RecordWarning(string.Concat(type.Namespace, Resources.StringTable.Text166(), type.Name, Resources.StringTable.GetCachedText627()));
                 }
                 catch (Exception)
                 {
-                    Diagnostics.Logger.xdb7fa1a37a59bfc0(string.Concat(type.Namespace, Resources.StringTable.Text166(), type.Name, Resources.StringTable.GetCachedText627()));
+                    Diagnostics.Logger.RecordWarning(string.Concat(type.Namespace, Resources.StringTable.Text166(), type.Name, Resources.StringTable.GetCachedText627()));
                 }
             }
         }

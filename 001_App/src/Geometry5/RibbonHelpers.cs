@@ -284,7 +284,7 @@ namespace Geometry5
         {
             if (parameter == null)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.jY());
+                Logger.RecordWarning(StringTable.jY());
                 return StringTable.Text010();
             }
 
@@ -328,13 +328,13 @@ namespace Geometry5
         {
             if (namedValue == null)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.wL());
+                Logger.RecordWarning(StringTable.wL());
                 return StringTable.Text010();
             }
 
             if (document == null)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.wl());
+                Logger.RecordWarning(StringTable.wl());
                 return StringTable.Text010();
             }
 

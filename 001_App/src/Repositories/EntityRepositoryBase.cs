@@ -983,7 +983,7 @@ namespace Repositories
             if (!this.Features.AllowOverwrite)
             {
                 // log
-                Logger.xdb7fa1a37a59bfc0(StringTable.ato());
+                Logger.RecordWarning(StringTable.ato());
                 return true;
             }
 
@@ -1014,7 +1014,7 @@ namespace Repositories
             if (!Features.AllowOverwrite)
             {
                 // log No cache
-                Logger.xdb7fa1a37a59bfc0(StringTable.ato());
+                Logger.RecordWarning(StringTable.ato());
                 return count;
             }
             else

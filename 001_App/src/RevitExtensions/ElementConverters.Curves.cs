@@ -211,7 +211,7 @@ public static partial class ElementConverters
          {
             // The fallback Hermite spline keeps only control points whose weight is within 1E-6 of
             // 1, so weighted points are dropped.
-            Diagnostics.Logger.xdb7fa1a37a59bfc0(Resources.StringTable.Mx());
+            Diagnostics.Logger.RecordWarning(Resources.StringTable.Mx());
             var ctrlPtsF = new List<XYZ>();
             for (var i = 0; i < ctrlPts.Count; i++)
             {
@@ -356,7 +356,7 @@ public static partial class ElementConverters
       }
       catch
       {
-         Diagnostics.Logger.xdb7fa1a37a59bfc0(Resources.StringTable.MY());
+         Diagnostics.Logger.RecordWarning(Resources.StringTable.MY());
          var ctrl = new List<XYZ>();
          const int div = 100;
          for (var i = 0; i <= div; i++)

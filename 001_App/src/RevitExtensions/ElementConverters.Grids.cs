@@ -93,7 +93,7 @@ public static partial class ElementConverters
       }
       catch
       {
-         Diagnostics.Logger.xdb7fa1a37a59bfc0(string.Format(Resources.StringTable.mA(), entry.Description, grid.Name, entry.UniqueId));
+         Diagnostics.Logger.RecordWarning(string.Format(Resources.StringTable.mA(), entry.Description, grid.Name, entry.UniqueId));
       }
       //finally the params and the element map
       grid.ExchangeParameters((App.Contracts3.IEntity)entry, options);

@@ -133,7 +133,7 @@ namespace RevitExtensions
             // A partial match is only logged, and the assembly is still built from the ids that
             // resolved.
             if (ids.Count != entities.Count)
-                Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.NH(), groupList.UniqueId));
+                Logger.RecordWarning(string.Format(StringTable.NH(), groupList.UniqueId));
 
             // The assembly takes the category of the first resolved element, so the order of ids
             // from FlattenGroups decides the category.

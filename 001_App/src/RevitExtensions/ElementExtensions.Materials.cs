@@ -208,7 +208,7 @@ namespace RevitExtensions
             }
             else
             {
-                Diagnostics.Logger.xdb7fa1a37a59bfc0(string.Format(Resources.StringTable.Qn(), GetIntegerId(familyInstance.Id)));
+                Diagnostics.Logger.RecordWarning(string.Format(Resources.StringTable.Qn(), GetIntegerId(familyInstance.Id)));
                 classNameStr = Resources.StringTable.QO();
                 oSlabModel = new App.Graph2.Node { Description = Resources.StringTable.Qo() };
             }

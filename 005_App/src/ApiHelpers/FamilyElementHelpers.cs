@@ -158,7 +158,7 @@ namespace ApiHelpers
                 var message = StringTable.GetString1113() +
                               string.Join(StringTable.Text240(), lackingFiles) +
                               StringTable.Text168();
-                Logger.xdb7fa1a37a59bfc0(message);
+                Logger.RecordWarning(message);
             }
         }
 
@@ -426,7 +426,7 @@ namespace ApiHelpers
 
                 if (!(parenName is SampleList))
                 {
-                    Logger.xdb7fa1a37a59bfc0(StringTable.GetString1132() +
+                    Logger.RecordWarning(StringTable.GetString1132() +
                                         parenName.GetType().Name +
                                         StringTable.GetString1133());
                 }
@@ -441,7 +441,7 @@ namespace ApiHelpers
                              as FamilySymbol;
             if (symbol == null)
             {
-                Logger.xdb7fa1a37a59bfc0(
+                Logger.RecordWarning(
                     StringTable.GetString1134() +
                     h.cvU);
 
@@ -730,7 +730,7 @@ namespace ApiHelpers
             // A value above tolerance has no parameter to go to and is only reported.
             if (h.Rate6 > settings.Tolerance)
             {
-                Logger.xdb7fa1a37a59bfc0($"{StringTable.GetString1155()}{symbol.Id}");
+                Logger.RecordWarning($"{StringTable.GetString1155()}{symbol.Id}");
             }
         }
         static void SetTypeParameters(
@@ -751,7 +751,7 @@ namespace ApiHelpers
 
             if (h.FirstFlag || h.SecondFlag)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1156());
+                Logger.RecordWarning(StringTable.GetString1156());
             }
         }
         static void SetTypeParameters(
@@ -778,7 +778,7 @@ namespace ApiHelpers
 
             if (h.FirstFlag)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1157());
+                Logger.RecordWarning(StringTable.GetString1157());
             }
         }
         static void SetTypeParameters(
@@ -807,7 +807,7 @@ namespace ApiHelpers
 
             if (h.Rate3 > settings.Tolerance)
             {
-                Logger.xdb7fa1a37a59bfc0($"{StringTable.GetString1158()}{symbol.Id}");
+                Logger.RecordWarning($"{StringTable.GetString1158()}{symbol.Id}");
             }
         }
         static void SetTypeParameters(
@@ -826,7 +826,7 @@ namespace ApiHelpers
 
             if (h.IsEnabled)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1157());
+                Logger.RecordWarning(StringTable.GetString1157());
             }
         }
         static void SetTypeParameters(
@@ -856,7 +856,7 @@ namespace ApiHelpers
 
             if (h.IsEnabled)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1157());
+                Logger.RecordWarning(StringTable.GetString1157());
             }
         }
         static void SetTypeParameters(
@@ -886,7 +886,7 @@ namespace ApiHelpers
 
             if (h.SixthValue > settings.Tolerance)
             {
-                Logger.xdb7fa1a37a59bfc0($"{StringTable.GetString1166()}{symbol.Id}");
+                Logger.RecordWarning($"{StringTable.GetString1166()}{symbol.Id}");
             }
         }
         static void SetTypeParameters(
@@ -927,7 +927,7 @@ namespace ApiHelpers
             if (!string.IsNullOrWhiteSpace(nHName) &&
                 !string.IsNullOrWhiteSpace(oNHName) &&
                 oNHName != nHName)
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1168());
+                Logger.RecordWarning(StringTable.GetString1168());
 
             var hName = !string.IsNullOrWhiteSpace(nHName) ? nHName
                                                            : oNHName;
@@ -1123,7 +1123,7 @@ namespace ApiHelpers
         {
             // Fallback overload for section kinds with no mapping; it only logs the type and
             // symbol id.
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1174()}{e.GetType().Name}{StringTable.GetString1175()}{s.Id}");
         }
 
@@ -1139,12 +1139,12 @@ namespace ApiHelpers
             }
             if (doc == null)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1177());
+                Logger.RecordWarning(StringTable.GetString1177());
                 return false;
             }
             if (doc.IsReadOnly)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1178());
+                Logger.RecordWarning(StringTable.GetString1178());
                 return false;
             }
             // A document that is already in a transaction cannot start the one below, so the call
@@ -1158,7 +1158,7 @@ namespace ApiHelpers
             var targetView = FindTargetView(doc, uiDoc.ActiveView, ids.ToList());
             if (targetView == null)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1180());
+                Logger.RecordWarning(StringTable.GetString1180());
                 return false;
             }
 
@@ -1184,7 +1184,7 @@ namespace ApiHelpers
                 ids.Where(e => doc.GetElement(e) == null)
                    .ToList();
             if (invalids.Count > 0)
-                Logger.xdb7fa1a37a59bfc0(
+                Logger.RecordWarning(
                     StringTable.GetString1182() +
                     string.Join(StringTable.Text240(), invalids.Select(id => ElementExtensions2.ToLongId(id)))
                     );
@@ -1211,7 +1211,7 @@ namespace ApiHelpers
                 // so no view is chosen.
                 if (!viewSpecificIds.All(e => doc.GetElement(e).OwnerViewId == firstViewId))
                 {
-                    Logger.xdb7fa1a37a59bfc0(StringTable.GetString1183());
+                    Logger.RecordWarning(StringTable.GetString1183());
                     return null;
                 }
 
@@ -1231,7 +1231,7 @@ namespace ApiHelpers
                     // view is still used.
                     if (nonConformingIds.Count > 0)
                     {
-                        Logger.xdb7fa1a37a59bfc0(
+                        Logger.RecordWarning(
                             StringTable.GetString1184() +
                             string.Join(StringTable.Text240(), nonConformingIds) +
                             StringTable.GetString1185()
@@ -1564,7 +1564,7 @@ namespace ApiHelpers
                 }
                 else if (index_s.Count > 1)
                 {
-                    Logger.xdb7fa1a37a59bfc0(
+                    Logger.RecordWarning(
                         StringTable.GetString1200() + b1.ValueText +
                         StringTable.GetString1201());
                 }
@@ -1690,18 +1690,18 @@ namespace ApiHelpers
             if (h != null)
                 title += string.Format(StringTable.GetString1215(),
                     h.GetType(), ElementExtensions2.ToLongId(h.Id), h.Name);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogStructuralMaterialType(this StructuralMaterialType h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 StringTable.GetString1216() +
                 h.ToString() +
                 StringTable.GetString1217());
         }
         internal static void LogFamilySymbolName(this FamilySymbol h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 StringTable.GetString1218() +
                 h.Name +
                 StringTable.GetString1219() +
@@ -1710,14 +1710,14 @@ namespace ApiHelpers
         internal static void LogMissingElement(this Element h, IProperties i)
         {
             if (h == null)
-                Logger.xdb7fa1a37a59bfc0(
+                Logger.RecordWarning(
                     string.Format(StringTable.GetString1220(),
                         i.cvU)
                     );
         }
         internal static void LogEmptyMessage()
         {
-            Logger.xdb7fa1a37a59bfc0(StringTable.GetString1221());
+            Logger.RecordWarning(StringTable.GetString1221());
         }
 
         internal static void LogNullItem(this IProperties h)
@@ -1725,7 +1725,7 @@ namespace ApiHelpers
             var title = StringTable.GetString1222();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogNullProperties(
             this RecordBase h, IEnumerable<string> propertyNames = null)
@@ -1762,50 +1762,50 @@ namespace ApiHelpers
                 if (refId != null)
                     msg += string.Format(StringTable.GetString1225(), ElementExtensions2.ToLongId(refId));
 
-                Logger.xdb7fa1a37a59bfc0(msg);
+                Logger.RecordWarning(msg);
             }
         }
         internal static void LogInstanceNameId(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1226(),
                     ElementExtensions2.ToLongId(h.Id), h.Name));
         }
 
         internal static void LogText(this string h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                     string.Format(StringTable.GetString1227(), h));
         }
         internal static void LogPqGuid(this Position2 h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1228(),
                     h.x262cd5e0bd596373));
         }
         internal static void LogPqAlternate(this Position2 h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1229(),
                     h.x262cd5e0bd596373));
         }
 
         internal static void LogHostAttributesId(this HostObjAttributes h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1230(),
                     ElementExtensions2.ToLongId(h.Id)));
         }
         internal static void LogCountedGuid(this RoofType h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1231(),
                     h.dcf.Count, h.x262cd5e0bd596373));
         }
 
         internal static void LogSymbolIdOnly(this FamilySymbol h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1232(),
                     ElementExtensions2.ToLongId(h.Id)));
         }
@@ -1814,21 +1814,21 @@ namespace ApiHelpers
             var title = StringTable.GetString1233();
             if (h != null)
                 title = string.Format(StringTable.GetString1234(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogInstanceSecond(this FamilyInstance h)
         {
             var title = StringTable.GetString1235();
             if (h != null)
                 title = string.Format(StringTable.GetString1236(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogPTGuid(this ILinkSource h)
         {
             var title = StringTable.GetString1237();
             if (h != null)
                 title = string.Format(StringTable.GetString1238(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
 
         internal static void LogHostObjectVariantA(this HostObject h)
@@ -1836,21 +1836,21 @@ namespace ApiHelpers
             var title = StringTable.GetString1239();
             if (h != null)
                 title = string.Format(StringTable.GetString1234(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogHostObjectVariantB(this HostObject h)
         {
             var title = StringTable.GetString1240();
             if (h != null)
                 title = string.Format(StringTable.GetString1234(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogElementVariant(this Element h)
         {
             var title = StringTable.GetString1241();
             if (h != null)
                 title = string.Format(StringTable.GetString1234(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
 
         internal static void LogSOVariantA(this IBeam h)
@@ -1858,14 +1858,14 @@ namespace ApiHelpers
             var title = StringTable.GetString1242();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogSOVariantB(this IBeam h)
         {
             var title = StringTable.GetString1243();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
 
         internal static void LogRsGuid(this IRatingRecord h)
@@ -1873,7 +1873,7 @@ namespace ApiHelpers
             var title = StringTable.GetString1244();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
 
         internal static void LogMaterialVariant(this Material h)
@@ -1881,21 +1881,21 @@ namespace ApiHelpers
             var title = StringTable.GetString1245();
             if (h != null)
                 title = string.Format(StringTable.GetString1246(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogInstanceVariant(this FamilyInstance h)
         {
             var title = StringTable.GetString1245();
             if (h != null)
                 title = string.Format(StringTable.GetString1234(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogElementLabel(this Element h)
         {
             var title = StringTable.GetString1247();
             if (h != null)
                 title = string.Format(StringTable.GetString1234(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
 
         internal static void LogItemTypeName(this IProperties h)
@@ -1948,7 +1948,7 @@ namespace ApiHelpers
 
         internal static void LogElementIdOnly(this Element h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1259(), ElementExtensions2.ToLongId(h.Id)));
         }
         internal static void LogCurveKind(this Curve h)
@@ -1959,7 +1959,7 @@ namespace ApiHelpers
         }
         internal static void LogNoArgs()
         {
-            Logger.xdb7fa1a37a59bfc0(StringTable.GetString1261());
+            Logger.RecordWarning(StringTable.GetString1261());
         }
 
         internal static void LogItemGuidA(this IProperties h)
@@ -1967,14 +1967,14 @@ namespace ApiHelpers
             var title = StringTable.GetString1262();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogItemGuidB(this IProperties h)
         {
             var title = StringTable.GetString1263();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
 
         internal static void LogInstanceHostA(this FamilyInstance h)
@@ -1983,7 +1983,7 @@ namespace ApiHelpers
             if (h != null)
                 title += string.Format(StringTable.GetString1265(),
                     ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogInstanceHostB(this FamilyInstance h)
         {
@@ -1991,61 +1991,61 @@ namespace ApiHelpers
             if (h != null)
                 title += string.Format(StringTable.GetString1265(),
                     ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogPlacementAndHost(this FamilyInstance h)
         {
             // The cast throws when the instance's type is not a FamilySymbol, and h is used before
             // its null check.
             var placementType = ((FamilySymbol)h.Document.GetElement(h.GetTypeId())).Family.FamilyPlacementType;
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1267()}{placementType}{StringTable.GetString1268()}{(h == null ? (long?)null : ElementExtensions2.ToLongId(h.Id))}");
         }
         internal static void LogHostIdA(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1269()}{(h == null ? (long?)null : ElementExtensions2.ToLongId(h.Id))}");
         }
         internal static void LogHostIdB(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1270()}{(h == null ? (long?)null : ElementExtensions2.ToLongId(h.Id))}");
         }
         internal static void LogPlacementAndHostAlt(this FamilyInstance h)
         {
             var placementType = ((FamilySymbol)h.Document.GetElement(h.GetTypeId())).Family.FamilyPlacementType;
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1267()}{placementType}{StringTable.GetString1271()}{(h == null ? (long?)null : ElementExtensions2.ToLongId(h.Id))}");
         }
         internal static void LogInstanceIdA(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1272()}{ElementExtensions2.ToLongId(h.Id)}");
         }
         internal static void LogInstanceIdB(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1273()}{ElementExtensions2.ToLongId(h.Id)}");
         }
         internal static void LogInstanceIdC(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1274()}{ElementExtensions2.ToLongId(h.Id)}");
         }
         internal static void LogInstanceIdD(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1275()}{ElementExtensions2.ToLongId(h.Id)}");
         }
 
         internal static void LogElementDocumentTitle(this Element h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1276()}{h.GetType()}{StringTable.GetString1277()}{StringTable.GetString1278()}{h.GetType()}{StringTable.GetString1279()}{h.Document.Title}{StringTable.GetString1280()}");
         }
         internal static void LogElementIdAlt(Element h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1281()}{h.Id}{StringTable.GetString1282()}");
         }
 

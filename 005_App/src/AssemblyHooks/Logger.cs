@@ -17,7 +17,7 @@ namespace AssemblyHooks
             new Dictionary<EventHandler<LogEventArgs>, EventHandler<TimestampedRecord>>();
 
         /// <summary>Logs a warning with the exception's text after the message.</summary>
-        public static void xdb7fa1a37a59bfc0(Exception exception, string message) => Diag.xdb7fa1a37a59bfc0(message + Environment.NewLine + exception);
+        public static void RecordWarning(Exception exception, string message) => Diag.RecordWarning(message + Environment.NewLine + exception);
 
         /// <summary>Reports a picked-out message (its text).</summary>
         public static void Report(LogEventArgs message) => Diag.Report(message?.Djv);

@@ -38,7 +38,7 @@ namespace AssemblyLoading
                     }
                     catch
                     {
-                        Logger.xdb7fa1a37a59bfc0(String.Concat(StringTable.yX(), _DLL, StringTable.Text168()));
+                        Logger.RecordWarning(String.Concat(StringTable.yX(), _DLL, StringTable.Text168()));
                     }
                 }
             }

@@ -32,7 +32,7 @@ namespace Categories
             {
                 // A cell that needs recalculation is logged first, because its cached value may
                 // not match its formula.
-                if (cell.NeedsRecalculation) Logger.xdb7fa1a37a59bfc0(CachedString552() + (cell?.Address?.ToString() ?? CachedString553()) + CachedString554());
+                if (cell.NeedsRecalculation) Logger.RecordWarning(CachedString552() + (cell?.Address?.ToString() ?? CachedString553()) + CachedString554());
                 value = cell.CachedValue;
             }
             return ToValue(value);

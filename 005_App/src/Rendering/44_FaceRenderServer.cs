@@ -201,7 +201,7 @@ namespace Rendering
                         outlineBatch.VertexFormat, outlineBatch.Effect, PrimitiveType.LineList, 0, outlineBatch.PrimitiveCount);
                 // Warns only when the outline pokes past both ends of the range at once.
                 if (SpansViewRange(a))
-                    Logger.xdb7fa1a37a59bfc0(StringTable.yv());
+                    Logger.RecordWarning(StringTable.yv());
             }
             catch (Exception _Ex)
             {

@@ -494,7 +494,7 @@ public partial class RibbonBuilder {
         // Anything else is logged and leaves the combo empty, because Items was already cleared
         // above.
         if ((rc1.Tag as MethodInfo)?.Invoke(null, []) is not IDictionary son) {
-            Logger.xdb7fa1a37a59bfc0(StringTable.XN());
+            Logger.RecordWarning(StringTable.XN());
 
             return;
         }

@@ -43,7 +43,7 @@ namespace Exporter
             ExportFilter[] enabledFilters = settings.Filters.Where(e => e.Value.IsEnabled).ToArray();
             if (!enabledFilters.Any())
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2144());
+                Logger.RecordWarning(StringTable.CachedString2144());
                 return;
             }
 
@@ -64,7 +64,7 @@ namespace Exporter
 
                 if (view == null || !view.IsValidObject)
                 {
-                    Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2145());
+                    Logger.RecordWarning(StringTable.CachedString2145());
                     continue;
                 }
 
@@ -340,7 +340,7 @@ namespace Exporter
         /// <param name="view">The view.</param>
         public static void ReportUnsupportedView(View view)
         {
-            Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2150() + view.Name + StringTable.CachedString2151());
+            Logger.RecordWarning(StringTable.CachedString2150() + view.Name + StringTable.CachedString2151());
         }
 
         /// <summary>
@@ -349,7 +349,7 @@ namespace Exporter
         /// <param name="view">The view.</param>
         public static void ReportNoTagCategories(View view)
         {
-            Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2152() + view.Name + StringTable.CachedString2153());
+            Logger.RecordWarning(StringTable.CachedString2152() + view.Name + StringTable.CachedString2153());
         }
 
         /// <summary>
@@ -366,7 +366,7 @@ namespace Exporter
                 str += StringTable.CachedString2156();
             }
 
-            Logger.xdb7fa1a37a59bfc0(str);
+            Logger.RecordWarning(str);
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace Exporter
         {
             if (view.AreAnnotationCategoriesHidden)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2157() + view.Name + StringTable.TextEntry218());
+                Logger.RecordWarning(StringTable.CachedString2157() + view.Name + StringTable.TextEntry218());
                 return;
             }
 
@@ -395,7 +395,7 @@ namespace Exporter
             {
                 var str = StringTable.CachedString2158() + view.Name + StringTable.CachedString2159();
                 str += string.Join(StringTable.TextEntry236(), hiddenCatNames);
-                Logger.xdb7fa1a37a59bfc0(str);
+                Logger.RecordWarning(str);
             }
         }
 
@@ -411,7 +411,7 @@ namespace Exporter
         {
             if (viewToOpen == null || !viewToOpen.IsValidObject)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2160());
+                Logger.RecordWarning(StringTable.CachedString2160());
                 return false;
             }
 
@@ -420,7 +420,7 @@ namespace Exporter
             var actViewP = uiDoc.ActiveGraphicalView;
             if (actViewP == null || !actViewP.IsValidObject)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.CachedString2161() + viewToOpen?.Name + StringTable.GetString585());
+                Logger.RecordWarning(StringTable.CachedString2161() + viewToOpen?.Name + StringTable.GetString585());
                 return false;
             }
 
@@ -743,7 +743,7 @@ namespace Exporter
                 // key parts and then dropped.
                 if (dicDsms.ContainsKey(id))
                 {
-                    Logger.xdb7fa1a37a59bfc0(
+                    Logger.RecordWarning(
                         string.Format(
                             StringTable.CachedString2169(),
                             id.HostId,

@@ -41,10 +41,10 @@ public static partial class ElementCreationExtensions
                 // Without a host, a missing instance transform is only logged and the result is
                 // still built with a null frame. With a host, the instance is dropped.
                 if (hostObj == null)
-                    Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1333(), familyInstance.Id.IntegerValue));
+                    Logger.RecordWarning(string.Format(StringTable.LazyString1333(), familyInstance.Id.IntegerValue));
                 else
                 {
-                    Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1334(), familyInstance.Id.IntegerValue));
+                    Logger.RecordWarning(string.Format(StringTable.LazyString1334(), familyInstance.Id.IntegerValue));
                     return null; //并不是所有内建族类型都支持获取实例变换矩阵，主体风管系统中的内建族类型(9000274)就不支持获取实例变换矩阵，但可以获取类型变换矩阵
                 }
             }
@@ -197,7 +197,7 @@ public static partial class ElementCreationExtensions
                                 if (targetPara != null && targetPara.HasValue && !targetPara.IsReadOnly)
                                     isolation.StructuralMaterialId = structuralMat.Id;
                                 else
-                                    Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1335(), isolation.Id));
+                                    Logger.RecordWarning(string.Format(StringTable.LazyString1335(), isolation.Id));
                             }
                         }
 
@@ -298,7 +298,7 @@ public static partial class ElementCreationExtensions
                         isolation =
                             doc.Create.NewFamilyInstance(curve, familySymbol, level, StructuralType.Brace);
                         if (isolateOCS is BraceSpec)
-                            Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1341(), isolateOCS.cPq,
+                            Logger.RecordWarning(string.Format(StringTable.LazyString1341(), isolateOCS.cPq,
                                 isolation.Id));
 
                         // The line counts as horizontal when the absolute dot product with Z is
@@ -309,7 +309,7 @@ public static partial class ElementCreationExtensions
                         {
                             isolation.StructuralUsage = StructuralInstanceUsage.Brace;
 
-                            Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1342(), isolateOCS.cPq,
+                            Logger.RecordWarning(string.Format(StringTable.LazyString1342(), isolateOCS.cPq,
                                 isolation.Id));
                         }
                     }
@@ -342,7 +342,7 @@ public static partial class ElementCreationExtensions
                                 if (targetPara != null && targetPara.HasValue && !targetPara.IsReadOnly)
                                     isolation.StructuralMaterialId = structuralMat.Id;
                                 else
-                                    Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1335(), isolation.Id));
+                                    Logger.RecordWarning(string.Format(StringTable.LazyString1335(), isolation.Id));
                             }
                         }
 
@@ -472,7 +472,7 @@ public static partial class ElementCreationExtensions
             {
                 if (voidOCS.Dri is not CurveChain voidOCSBound)
                 {
-                    Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1344(), isolateOCS.x262cd5e0bd596373, voidOCS.cPq));
+                    Logger.RecordWarning(string.Format(StringTable.LazyString1344(), isolateOCS.x262cd5e0bd596373, voidOCS.cPq));
                     continue;
                 }
 
@@ -482,7 +482,7 @@ public static partial class ElementCreationExtensions
                 // Voids of other types are still cut as plain openings, but each one is logged
                 // with its type name.
                 if (voidOCS is not FloorOpeningSpec)
-                    Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1345(), voidOCS.GetType().Name, isolateOCS.x262cd5e0bd596373,
+                    Logger.RecordWarning(string.Format(StringTable.LazyString1345(), voidOCS.GetType().Name, isolateOCS.x262cd5e0bd596373,
                         voidOCS.cPq));
             }
 

@@ -554,7 +554,7 @@ public static partial class GeometryExtensions
 
             if (plane == null)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetCachedText728());
+                Logger.RecordWarning(StringTable.GetCachedText728());
                 continue;
             }
 

@@ -224,7 +224,7 @@ namespace App.Geometry
                 // If decomposition fails, the failure is logged and the unrounded group is
                 // returned instead of null.
                 if (result != null) return result;
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetCachedText840());
+                Logger.RecordWarning(StringTable.GetCachedText840());
                 return group;
             }
         }

@@ -93,7 +93,7 @@ namespace App.ReferenceLevels
                     // it is removed from the list below.
                     var activeViewName = doc.GetElement( activeViewFilter.ExcludedId ).Name;
                     
-                    Logger.xdb7fa1a37a59bfc0( StringTable.uG() + activeViewName );
+                    Logger.RecordWarning( StringTable.uG() + activeViewName );
                     
                     // Just delete other views
                     markedViewIds = markedViewIds.Where( activeViewFilter.IsNotSame ).ToList();

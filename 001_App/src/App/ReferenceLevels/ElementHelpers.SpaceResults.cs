@@ -174,7 +174,7 @@ namespace App.ReferenceLevels
 
                 if (parameterToSet == null)
                 {
-                    Logger.xdb7fa1a37a59bfc0(StringTable.UY() + paraName + StringTable.Uy());
+                    Logger.RecordWarning(StringTable.UY() + paraName + StringTable.Uy());
                     continue;
                 }
 
@@ -282,7 +282,7 @@ namespace App.ReferenceLevels
 
                 // Failures are only logged. The record built from the parameters is still
                 // returned.
-                Logger.xdb7fa1a37a59bfc0(e.Message);
+                Logger.RecordWarning(e.Message);
             }
 
             return spaceResult;

@@ -65,7 +65,7 @@ public static class Registry {
             StringTable.Text344(), StringTable.Text350());
 
         if (!Directory.Exists( folder )) {
-            Logger.xdb7fa1a37a59bfc0(folder + StringTable.CachedString467());
+            Logger.RecordWarning(folder + StringTable.CachedString467());
             return false;
         }
 
@@ -84,7 +84,7 @@ public static class Registry {
             try {
                 success &= InvokeLoader(loader);
             } catch (Exception ex) {
-                AssemblyHooks.Logger.xdb7fa1a37a59bfc0(ex, StringTable.CachedString470() + loader.GetType().Name + StringTable.Text168());
+                AssemblyHooks.Logger.RecordWarning(ex, StringTable.CachedString470() + loader.GetType().Name + StringTable.Text168());
             }
         }
 
@@ -118,7 +118,7 @@ public static class Registry {
         // Only types whose FullName equals typeName exactly are kept. A partial or case-different
         // match counts as not found.
         if (types.Count == 0) {
-            Logger.xdb7fa1a37a59bfc0(StringTable.CachedString472() + typeName + StringTable.CachedString473());
+            Logger.RecordWarning(StringTable.CachedString472() + typeName + StringTable.CachedString473());
             return false;
         }
 
@@ -128,7 +128,7 @@ public static class Registry {
         var method = x18b87fabaa3b95f4.MethodLocator.xedc2149447f564a9(type, methodName, new List<Type>());
 
         if (method == null) {
-            Logger.xdb7fa1a37a59bfc0( StringTable.CachedString474() + loader.DDB );
+            Logger.RecordWarning( StringTable.CachedString474() + loader.DDB );
             return false;
         }
 
@@ -137,7 +137,7 @@ public static class Registry {
             method.Invoke(null, null);
             return true;
         } catch (Exception ex) {
-            Logger.xdb7fa1a37a59bfc0
+            Logger.RecordWarning
                 (StringTable.Text247() + loader.DDB + StringTable.CachedString475 () + ex.Message);
             return false;
         }
@@ -227,7 +227,7 @@ public static class Registry {
                         tree[className][context].Add(record.Value);
                 }
             } catch (Exception ex) {
-                Logger.xdb7fa1a37a59bfc0(StringTable.CachedString478() + record.Key + StringTable.CachedString479() + ex.Message);
+                Logger.RecordWarning(StringTable.CachedString478() + record.Key + StringTable.CachedString479() + ex.Message);
             }
         }
 

@@ -239,12 +239,12 @@ namespace App.Collections2
             var viewIds = tags.Select(o => o.OwnerViewId).Distinct().ToList();
             // All tags must belong to one owner view; mixed views log a message and yield an empty
             // list, because one view transform is applied to every tag.
-            if(viewIds.Count > 1) { Logger.xdb7fa1a37a59bfc0(StringTable.WZ()); return placements; }
+            if(viewIds.Count > 1) { Logger.RecordWarning(StringTable.WZ()); return placements; }
             var document = tags[0].Document;
             var view = document.GetElement(viewIds[0]) as View;
             // Only plan, section, drafting and 3D views are handled; any other view type logs a
             // message and returns an empty list.
-            if (!(view is ViewPlan || view is ViewSection || view is ViewDrafting || view is View3D)) { Logger.xdb7fa1a37a59bfc0(StringTable.Wz()); return placements; }
+            if (!(view is ViewPlan || view is ViewSection || view is ViewDrafting || view is View3D)) { Logger.RecordWarning(StringTable.Wz()); return placements; }
             var viewPlane = ElementBuilders.x1b669893080fe7f4(gridSettings.Dpu);
             var viewTransform = x83cf1a3b14b664a8(view) ?? Transform.Identity;
             var inverseTransform = viewTransform.Inverse;
