@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace ElementTagExport
 {
-    // The view state's table as the rule matching (ElementQueries CollectMatchingRules,
+    // The view state's table as the rule matching (ElementExtensions.Rules CollectMatchingRules,
     // GetConnectionKind) reads it (Profile; its IsVisible marks section views).
     public partial class ElementCategoryInfo
     {

@@ -23,7 +23,7 @@ namespace ElementTagExport
 
     /// <summary>
     /// Key of a hosting space: the space id, the link instance id (-1 for the host document) and
-    /// the region (route) of the space's outline (-1: none), for ElementQueries GroupByHost.
+    /// the region (route) of the space's outline (-1: none), for ElementExtensions.Rebar GroupByHost.
     /// </summary>
     public class ElementKey
     {

@@ -4,7 +4,7 @@ namespace ElementTagExport
 {
     /// <summary>
     /// The records of one warnings group with the settings of the input group that held its first
-    /// element (ElementQueries BuildTagGroups).
+    /// element (ElementExtensions.Tags BuildTagGroups).
     /// </summary>
     public class TagGroup
     {

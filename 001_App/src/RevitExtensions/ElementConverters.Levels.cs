@@ -1,5 +1,5 @@
 // CreateLevel, for ResolveElement of a level record in ElementConverters.Records.cs, with its closure
-// class LevelMatcher (RevitUtilities/ElementConverters.Closures.cs):
+// class LevelMatcher (ElementConverters.Closures.cs):
 // a level record (name, elevation) becomes the host level of that name, else the one at that
 // elevation, else a new level.
 using System;

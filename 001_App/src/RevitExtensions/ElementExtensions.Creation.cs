@@ -1,5 +1,5 @@
 // The members of ElementExtensions that element creation (RevitHelpers2: family placement, views,
-// sheets, shared parameters) and the host conversions (RevitUtilities) call.
+// sheets, shared parameters) and the host conversions (ElementConverters) call.
 using System;
 using System.Collections.Generic;
 using System.Linq;

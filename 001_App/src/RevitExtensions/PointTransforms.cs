@@ -1,6 +1,6 @@
 // The entity/element bookkeeping of the host conversions: entities cached under the element id
 // they came from, element identity and parameter values written into an entity (and back into
-// the host element), and small view and geometry helpers for RevitExtensions/RevitUtilities; one
+// the host element), and small view and geometry helpers for RevitExtensions; one
 // behaviour stands under each group of names the callers use.
 using System;
 using System.Collections.Generic;
