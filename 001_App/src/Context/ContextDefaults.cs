@@ -1,5 +1,5 @@
 // Used by part 007's family loader (compiled in 001).
-using x3b29060fd736696f;
+using Tolerances;
 
 namespace Context
 {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Geometry;
-using x3b29060fd736696f;
+using Tolerances;
 using ElementFilterItem = x6a2cd1f8a574f009.ElementFilterItem;
 using LoadMode = Model.LoadMode;
 

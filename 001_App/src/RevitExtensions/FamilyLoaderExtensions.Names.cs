@@ -9,7 +9,7 @@ using Models;
 using Reports;
 using Specs;
 using System;
-using x3b29060fd736696f;
+using Tolerances;
 using ElementFilterItem = x6a2cd1f8a574f009.ElementFilterItem;
 
 namespace RevitExtensions

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using x22e585460b2c5857;
-using x3b29060fd736696f;
+using Tolerances;
 using x0656fa0a0eba7c1b;
 using Geometry.Extensions;
 using Filters;

@@ -8,7 +8,7 @@ using x0656fa0a0eba7c1b;
 using x11b0707443ec56a7;
 using x22e585460b2c5857;
 using x3867dcf61998ebde;
-using x3b29060fd736696f;
+using Tolerances;
 using x6a2cd1f8a574f009;
 using x95dc28dc87b29638;
 using xc372204166f462d0;
@@ -24,7 +24,7 @@ namespace RevitElementFactory
 public static partial class ElementCreationExtensions
 {
         //extension method
-        public static ResolvedInstance ResolveFamilyInstance(this FamilyInstance familyInstance, HostObject hostObj = null, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<string, List<ElementFilterItem>> elementDic = null)
+        public static ResolvedInstance ResolveFamilyInstance(this FamilyInstance familyInstance, HostObject hostObj = null, Tolerances.GeometryTolerance options = null, Dictionary<string, List<ElementFilterItem>> elementDic = null)
         {
             if (familyInstance == null) return null;
             options = ContextDefaults.x6248a2de822a3f6c(options);
@@ -70,7 +70,7 @@ public static partial class ElementCreationExtensions
         /// This overload takes the frame from the caller and neither reads nor fills the cache, so
         /// repeated calls build new results.
         /// </summary>
-        public static ResolvedInstance ResolveFamilyInstance(this FamilyInstance familyInstance, FrameDefinition isolinkOCSOrigin = null, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<string, List<ElementFilterItem>> elementDic = null)
+        public static ResolvedInstance ResolveFamilyInstance(this FamilyInstance familyInstance, FrameDefinition isolinkOCSOrigin = null, Tolerances.GeometryTolerance options = null, Dictionary<string, List<ElementFilterItem>> elementDic = null)
         {
             if (familyInstance == null || isolinkOCSOrigin == null) return null;
             options = ContextDefaults.x6248a2de822a3f6c(options);
@@ -90,7 +90,7 @@ public static partial class ElementCreationExtensions
             return result;
         }
 
-        public static FamilySymbol ResolveFamilySymbol(this FamilyTypeSource familySymbolOCSOrigin, Document doc, IEnumerable<BuiltInCategory> builtInCatArray = null, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilySymbol ResolveFamilySymbol(this FamilyTypeSource familySymbolOCSOrigin, Document doc, IEnumerable<BuiltInCategory> builtInCatArray = null, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             // Returns null when either the type description or the document is null.
             if (familySymbolOCSOrigin == null || doc == null) return null;
@@ -110,7 +110,7 @@ public static partial class ElementCreationExtensions
             return result;
         }
 
-        public static HostObjAttributes ResolveHostType(this HostTypeSource hostObjAttrOCSOrigin, Document doc, IEnumerable<BuiltInCategory> builtInCatArray = null, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static HostObjAttributes ResolveHostType(this HostTypeSource hostObjAttrOCSOrigin, Document doc, IEnumerable<BuiltInCategory> builtInCatArray = null, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             if (hostObjAttrOCSOrigin == null || doc == null) return null;
 
@@ -126,7 +126,7 @@ public static partial class ElementCreationExtensions
             return result;
         }
 
-        public static FamilyInstance CreateFamilyInstanceDynamic(this FamilyElementSpec isolateOCSOrigin, Document doc, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance CreateFamilyInstanceDynamic(this FamilyElementSpec isolateOCSOrigin, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
     {
         // The dynamic cast picks the x7dcf4cc77a117a49 overload by the runtime type of the
         // description. A BondSpec reaches the overload that only logs and returns null.
@@ -134,7 +134,7 @@ public static partial class ElementCreationExtensions
         return result;
     }
         
-        public static FamilyInstance x7dcf4cc77a117a49(this InstanceSpec isolateOCS, Document doc, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance x7dcf4cc77a117a49(this InstanceSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             if (isolateOCS == null || doc == null) return null;
 
@@ -221,14 +221,14 @@ public static partial class ElementCreationExtensions
             }
         }
 
-        public static FamilyInstance x7dcf4cc77a117a49(this BondSpec isolateOCSOrgin, Document doc, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance x7dcf4cc77a117a49(this BondSpec isolateOCSOrgin, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             // This type of description is never created. It is only logged and null is returned.
             Logger.RecordError(string.Format(StringTable.LazyString1336(), isolateOCSOrgin.x262cd5e0bd596373));
             return null;
         }
         
-        public static FamilyInstance x7dcf4cc77a117a49(this FamilyElementSpec isolateOCS, Document doc, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance x7dcf4cc77a117a49(this FamilyElementSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             if (isolateOCS == null || doc == null) return null;
 
@@ -382,7 +382,7 @@ public static partial class ElementCreationExtensions
             }
         }
 
-        public static Floor CreateFloor(this FloorSpec isolateOCS, Document doc, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static Floor CreateFloor(this FloorSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             // Both the daH value and the document are required.
             if (isolateOCS is not { daH: { } } || doc == null) return null;
@@ -512,7 +512,7 @@ public static partial class ElementCreationExtensions
             return isolation;
         }
         
-        public static Material CreateMaterial(this Leg isolationOCS, Document doc, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static Material CreateMaterial(this Leg isolationOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             if (isolationOCS == null) return null;
 

@@ -34,7 +34,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using x3b29060fd736696f;
+using Tolerances;
 using xa8e7d3177ba649f6;
 using xdd93ef9b37ce4bb4;
 using ElementFilterItem = x6a2cd1f8a574f009.ElementFilterItem;

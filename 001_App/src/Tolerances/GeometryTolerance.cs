@@ -1,6 +1,6 @@
 // Used by part 007's family loader (compiled in 001): the distance
 // tolerance of the geometry checks.
-namespace x3b29060fd736696f
+namespace Tolerances
 {
     /// <summary>The distance (internal units) below which two points or lengths count as equal.</summary>
     public class GeometryTolerance
