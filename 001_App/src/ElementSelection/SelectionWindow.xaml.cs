@@ -17,7 +17,7 @@ using DataObject = Catalog.DataObject;
 
 namespace ElementSelection {
     /// <summary>
-    /// Interaction logic for ES.xaml
+    /// Interaction logic for SelectionWindow.xaml
     /// </summary>
     public partial class SelectionWindow : Window {
         private Style textStyle;
