@@ -224,9 +224,9 @@ namespace Geometry5
 
             RevitUiExtensions.GetAddinAssemblies(this.ControlledApplication);
 
-            Diagnostics.Logger.x885b4c439a1df9cb(Resources.StringTable.Vy());
+            Diagnostics.Logger.RecordMessage(Resources.StringTable.Vy());
 
-            Diagnostics.Logger.x885b4c439a1df9cb(Resources.StringTable.VZ());
+            Diagnostics.Logger.RecordMessage(Resources.StringTable.VZ());
 
             RibbonHelpers.GetCommandMethods();
 
@@ -496,7 +496,7 @@ namespace Geometry5
             {
                 try
                 {
-                    Diagnostics.Logger.x3c22b9a394137cd8();
+                    Diagnostics.Logger.StartCommand();
 
                     this.HideMessageTab();
 
@@ -521,7 +521,7 @@ namespace Geometry5
                 }
                 catch (Exception ex)
                 {
-                    Diagnostics.Logger.x12fda70f04f7dce3(Resources.StringTable.vd() + global::RevitHelpers.RevitExtensions2.GetMethodFullName(methodInfo) + Resources.StringTable.vE() + ex.Message);
+                    Diagnostics.Logger.RecordError(Resources.StringTable.vd() + global::RevitHelpers.RevitExtensions2.GetMethodFullName(methodInfo) + Resources.StringTable.vE() + ex.Message);
 
                     result = Result.Failed;
                 }
@@ -784,11 +784,11 @@ namespace Geometry5
                     Model.Checks.IReadiness readiness = Activator.CreateInstance(type) as Model.Checks.IReadiness;
 
                     if (!readiness.IsReady())
-                        Diagnostics.Logger.xdb7fa1a37a59bfc0(string.Concat(type.Namespace, Resources.StringTable.Text166(), type.Name, Resources.StringTable.GetCachedText627()));
+                        Diagnostics.Logger.RecordWarning(string.Concat(type.Namespace, Resources.StringTable.Text166(), type.Name, Resources.StringTable.GetCachedText627()));
                 }
                 catch (Exception)
                 {
-                    Diagnostics.Logger.xdb7fa1a37a59bfc0(string.Concat(type.Namespace, Resources.StringTable.Text166(), type.Name, Resources.StringTable.GetCachedText627()));
+                    Diagnostics.Logger.RecordWarning(string.Concat(type.Namespace, Resources.StringTable.Text166(), type.Name, Resources.StringTable.GetCachedText627()));
                 }
             }
         }

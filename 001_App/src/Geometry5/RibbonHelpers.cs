@@ -183,7 +183,7 @@ namespace Geometry5
         private static void EnsureCommandMethods()
         {
             if (commandMethods == null)
-                commandMethods = Cloner.xe08983316423a98b().Where
+                commandMethods = Cloner.GetAllPublicStaticMethods().Where
                     (method => method.DeclaringType.Namespace?.StartsWith(StringTable.aVF()) == true).ToList();
         }
 
@@ -284,7 +284,7 @@ namespace Geometry5
         {
             if (parameter == null)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.jY());
+                Logger.RecordWarning(StringTable.jY());
                 return StringTable.Text010();
             }
 
@@ -328,13 +328,13 @@ namespace Geometry5
         {
             if (namedValue == null)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.wL());
+                Logger.RecordWarning(StringTable.wL());
                 return StringTable.Text010();
             }
 
             if (document == null)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.wl());
+                Logger.RecordWarning(StringTable.wl());
                 return StringTable.Text010();
             }
 
@@ -974,7 +974,7 @@ namespace Geometry5
                 // parameter name and would throw on a missing key.
                 if (inputs.Count != results.Count)
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.wS());
+                    Logger.RecordError(StringTable.wS());
 
                     return null;
                 }
@@ -1138,7 +1138,7 @@ namespace Geometry5
         {
             if (document == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.wT());
+                Logger.RecordError(StringTable.wT());
                 return null;
             }
 
@@ -1170,7 +1170,7 @@ namespace Geometry5
         {
             if (document == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.wT());
+                Logger.RecordError(StringTable.wT());
                 return null;
             }
 
@@ -1207,7 +1207,7 @@ namespace Geometry5
         {
             if (document == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.wT());
+                Logger.RecordError(StringTable.wT());
                 return null;
             }
 
@@ -1218,7 +1218,7 @@ namespace Geometry5
         {
             if (document == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.wT());
+                Logger.RecordError(StringTable.wT());
                 return null;
             }
 
@@ -1229,7 +1229,7 @@ namespace Geometry5
         {
             if (document == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.wT());
+                Logger.RecordError(StringTable.wT());
                 return null;
             }
 
@@ -1261,7 +1261,7 @@ namespace Geometry5
         {
             if (document == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.wT());
+                Logger.RecordError(StringTable.wT());
                 return null;
             }
 

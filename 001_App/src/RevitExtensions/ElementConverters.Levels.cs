@@ -1,5 +1,5 @@
-// CreateLevel, for ResolveElement of a level record in ElementConverters.10.cs, with its closure
-// class LevelMatcher (RevitUtilities/ElementConverters.2.cs):
+// CreateLevel, for ResolveElement of a level record in ElementConverters.Records.cs, with its closure
+// class LevelMatcher (ElementConverters.Closures.cs):
 // a level record (name, elevation) becomes the host level of that name, else the one at that
 // elevation, else a new level.
 using System;
@@ -26,8 +26,8 @@ namespace RevitExtensions
                 level = Level.Create(document, matcher.Elevation);
                 level.Name = setting.Description;
             }
-            PointTransforms.xf72fed69f8890da8(level, setting, matcher.Tolerance);
-            PointTransforms.x451c1b64ecd96eff(cache, setting, level);
+            PointTransforms.ExchangeParameters(level, setting, matcher.Tolerance);
+            PointTransforms.CacheEntity(cache, setting, level);
             return level;
         }
     }

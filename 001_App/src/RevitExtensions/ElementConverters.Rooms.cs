@@ -1,4 +1,4 @@
-// CreateDocumentElement, for ResolveElement of a Document2 record in ElementConverters.10.cs: the
+// CreateDocumentElement, for ResolveElement of a Document2 record in ElementConverters.Records.cs: the
 // record a room's or space's boundary is read into
 // (GetSpatialBoundariesFromCalculator: name, outline, centre point) made back into a host room at
 // its centre, on the level at or below it.
@@ -27,8 +27,8 @@ namespace RevitExtensions
             }
             FamilyLoaderExtensions.ReportMissingElement(room, model);
             if (room == null) return null;
-            PointTransforms.xf72fed69f8890da8(room, model, settings);
-            PointTransforms.x451c1b64ecd96eff(cache, model, room);
+            PointTransforms.ExchangeParameters(room, model, settings);
+            PointTransforms.CacheEntity(cache, model, room);
             return room;
         }
     }

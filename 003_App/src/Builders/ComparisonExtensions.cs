@@ -227,7 +227,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 			}
 			if (option == null)
 			{
-				Diagnostics.Logger.x7fc88e13b0d7f6ee(StringTable.arr());
+				Diagnostics.Logger.RecordNote(StringTable.arr());
 				return source.ToList();
 			}
 			if (!Diagnostics.Logger.TryInvoke(source, StringTable.arS(), new object[] { option }, out var result))
@@ -406,7 +406,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		}
 		private static Pair<bool, object> InvalidPath(string path)
 		{
-			Diagnostics.Logger.x7fc88e13b0d7f6ee(path + StringTable.arV());
+			Diagnostics.Logger.RecordNote(path + StringTable.arV());
 			return NotFound();
 		}
 		private static Pair<bool, object> ResolveMember(this IResettable value, string name)
@@ -425,7 +425,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 					return Found(matches[0]);
 				if (matches.Count > 1)
 				{
-					Diagnostics.Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.arv(), matches.Count, name, value.Name));
+					Diagnostics.Logger.RecordNote(string.Format(StringTable.arv(), matches.Count, name, value.Name));
 					return NotFound();
 				}
 			}
@@ -437,7 +437,7 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 		{
 			if (!Diagnostics.Logger.TryGetProperty(value, name, out object result))
 			{
-				Diagnostics.Logger.x7fc88e13b0d7f6ee(StringTable.arW() + name + StringTable.arw() + value.GetType().Name + StringTable.GetString96());
+				Diagnostics.Logger.RecordNote(StringTable.arW() + name + StringTable.arw() + value.GetType().Name + StringTable.GetString96());
 				return NotFound();
 			}
 			return Found(result);

@@ -128,12 +128,12 @@ namespace ApiHelpers
         {
             if (t == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1111());
+                Logger.RecordError(StringTable.GetString1111());
                 return;
             }
             if (doc == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1112());
+                Logger.RecordError(StringTable.GetString1112());
                 return;
             }
 
@@ -158,7 +158,7 @@ namespace ApiHelpers
                 var message = StringTable.GetString1113() +
                               string.Join(StringTable.Text240(), lackingFiles) +
                               StringTable.Text168();
-                Logger.xdb7fa1a37a59bfc0(message);
+                Logger.RecordWarning(message);
             }
         }
 
@@ -249,48 +249,48 @@ namespace ApiHelpers
             if (h != null)
                 msg += string.Format(StringTable.GetString1115(), h.GetType(), h.cvU);
 
-            Logger.x12fda70f04f7dce3(msg);
+            Logger.RecordError(msg);
         }
         internal static void LogTypeMismatch(this IProperties h, Type t)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 string.Format(StringTable.GetString1116(),
                     h.GetType().Name, t.Name, h.cvU));
         }
         internal static void LogElementTypeName(this Element h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 string.Format(StringTable.GetString1117(),
                     h.GetType().Name, ElementExtensions2.ToLongId(h.Id)));
         }
         internal static void LogElementTypeId(this IProperties h, ElementType tp)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 $"{StringTable.GetString1118()}{h.cvU}{StringTable.GetString1119()}{ElementExtensions2.ToLongId(tp.Id)}");
         }
         internal static void LogPlacementTypeStandard(this FamilySymbol h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 $"{StringTable.GetString1120()}{h.Family.FamilyPlacementType}{StringTable.GetString1121()}{ElementExtensions2.ToLongId(h.Id)}");
         }
         internal static void LogPlacementTypeAlternate(this FamilySymbol h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 $"{StringTable.GetString1120()}{h.Family.FamilyPlacementType}{StringTable.GetString1122()}{ElementExtensions2.ToLongId(h.Id)}");
         }
         internal static void LogPlacementTypeOther(this FamilySymbol h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 $"{StringTable.GetString1120()}{h.Family.FamilyPlacementType}{StringTable.GetString1123()}{ElementExtensions2.ToLongId(h.Id)}");
         }
         internal static void LogGuidOnly(this PlaceRecord h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 $"{StringTable.GetString1124()}{h.x262cd5e0bd596373}");
         }
         internal static void LogSymbolId(this FamilySymbol h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 $"{StringTable.GetString1125()}{ElementExtensions2.ToLongId(h.Id)}");
         }
 
@@ -299,7 +299,7 @@ namespace ApiHelpers
         {
             if (h == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1126());
+                Logger.RecordError(StringTable.GetString1126());
                 return null;
             }
 
@@ -315,11 +315,11 @@ namespace ApiHelpers
         {
             if (h == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1126());
+                Logger.RecordError(StringTable.GetString1126());
                 return null;
             }else if (doc == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1127());
+                Logger.RecordError(StringTable.GetString1127());
                 return null;
             }
 
@@ -329,7 +329,7 @@ namespace ApiHelpers
             var origin = point == null ? null : ElementBuilders.x1b669893080fe7f4(point);
             if (origin == null)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1128());
+                Logger.RecordError(StringTable.GetString1128());
                 return null;
             }
 
@@ -345,7 +345,7 @@ namespace ApiHelpers
                 // ends the search.
                 if (theDoc == null)
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.GetString1129());
+                    Logger.RecordError(StringTable.GetString1129());
                     return null;
                 }
 
@@ -373,13 +373,13 @@ namespace ApiHelpers
             var parenName = ps?.DZC;
             if (parenName == null)
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1130()}{h.cvU}");
+                Logger.RecordError($"{StringTable.GetString1130()}{h.cvU}");
                 return null;
             }
             var symbolName = h.GetFamilyName();
             if (string.IsNullOrWhiteSpace(symbolName))
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1131()}{ps.x262cd5e0bd596373}");
+                Logger.RecordError($"{StringTable.GetString1131()}{ps.x262cd5e0bd596373}");
                 return null;
             }
 
@@ -426,7 +426,7 @@ namespace ApiHelpers
 
                 if (!(parenName is SampleList))
                 {
-                    Logger.xdb7fa1a37a59bfc0(StringTable.GetString1132() +
+                    Logger.RecordWarning(StringTable.GetString1132() +
                                         parenName.GetType().Name +
                                         StringTable.GetString1133());
                 }
@@ -441,7 +441,7 @@ namespace ApiHelpers
                              as FamilySymbol;
             if (symbol == null)
             {
-                Logger.xdb7fa1a37a59bfc0(
+                Logger.RecordWarning(
                     StringTable.GetString1134() +
                     h.cvU);
 
@@ -476,7 +476,7 @@ namespace ApiHelpers
             }
             catch (Exception)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1136() + tempPath + StringTable.GetString1137());
+                Logger.RecordError(StringTable.GetString1136() + tempPath + StringTable.GetString1137());
                 return null;
             }
 
@@ -490,7 +490,7 @@ namespace ApiHelpers
             }
             catch (Exception)
             {
-                Logger.x7fc88e13b0d7f6ee(
+                Logger.RecordNote(
                     StringTable.GetString1138() +
                     newFilePath +
                     StringTable.GetString1139());
@@ -527,7 +527,7 @@ namespace ApiHelpers
 
                     result = SaveAndLoadFamily(doc, openDoc, fileName, h, settings);
                 }
-                catch (Exception e) { Logger.x12fda70f04f7dce3(StringTable.GetString1141() + e.Message); }
+                catch (Exception e) { Logger.RecordError(StringTable.GetString1141() + e.Message); }
             }
             finally { openDoc.Close(false); }
 
@@ -552,7 +552,7 @@ namespace ApiHelpers
                                        .ToList();
             if (data == null || data.Count == 0)
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1142()}{spec.x262cd5e0bd596373}");
+                Logger.RecordError($"{StringTable.GetString1142()}{spec.x262cd5e0bd596373}");
                 return null;
             }
 
@@ -560,7 +560,7 @@ namespace ApiHelpers
             // template file is opened, so no document is left open on bad input.
             if (data.Any(x => DR.xadc95605a1b30c73(x) < 0.001))
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1143()}{spec.x262cd5e0bd596373}");
+                Logger.RecordError($"{StringTable.GetString1143()}{spec.x262cd5e0bd596373}");
                 return null;
             }
 
@@ -572,7 +572,7 @@ namespace ApiHelpers
             // loop aborts the build because NewExtrusion needs closed profiles.
             if (sortedData.Any(x => !GeometryExtensions.xd10b87df7d035f86(x, settings.Tolerance)))
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1144()}{spec.x262cd5e0bd596373}");
+                Logger.RecordError($"{StringTable.GetString1144()}{spec.x262cd5e0bd596373}");
                 return null;
             }
 
@@ -650,7 +650,7 @@ namespace ApiHelpers
 
                     result = SaveAndLoadFamily(doc, openDoc, fileName, h, settings);
                 }
-                catch (Exception e) { Logger.x12fda70f04f7dce3(StringTable.GetString1141() + e.Message); }
+                catch (Exception e) { Logger.RecordError(StringTable.GetString1141() + e.Message); }
             }
             finally { openDoc.Close(false); }
 
@@ -669,7 +669,7 @@ namespace ApiHelpers
             var source = (h?.dIL as MaterialSpec)?.DZC;
             if (source == null)
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1154()}{h.x262cd5e0bd596373}");
+                Logger.RecordError($"{StringTable.GetString1154()}{h.x262cd5e0bd596373}");
                 return;
             }
 
@@ -682,7 +682,7 @@ namespace ApiHelpers
             var source = (h?.Target as MaterialSpec)?.DZC;
             if (source == null)
             {
-                Logger.x12fda70f04f7dce3($"{StringTable.GetString1154()}{h.cvU}");
+                Logger.RecordError($"{StringTable.GetString1154()}{h.cvU}");
                 return;
             }
 
@@ -730,7 +730,7 @@ namespace ApiHelpers
             // A value above tolerance has no parameter to go to and is only reported.
             if (h.Rate6 > settings.Tolerance)
             {
-                Logger.xdb7fa1a37a59bfc0($"{StringTable.GetString1155()}{symbol.Id}");
+                Logger.RecordWarning($"{StringTable.GetString1155()}{symbol.Id}");
             }
         }
         static void SetTypeParameters(
@@ -751,7 +751,7 @@ namespace ApiHelpers
 
             if (h.FirstFlag || h.SecondFlag)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1156());
+                Logger.RecordWarning(StringTable.GetString1156());
             }
         }
         static void SetTypeParameters(
@@ -778,7 +778,7 @@ namespace ApiHelpers
 
             if (h.FirstFlag)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1157());
+                Logger.RecordWarning(StringTable.GetString1157());
             }
         }
         static void SetTypeParameters(
@@ -807,7 +807,7 @@ namespace ApiHelpers
 
             if (h.Rate3 > settings.Tolerance)
             {
-                Logger.xdb7fa1a37a59bfc0($"{StringTable.GetString1158()}{symbol.Id}");
+                Logger.RecordWarning($"{StringTable.GetString1158()}{symbol.Id}");
             }
         }
         static void SetTypeParameters(
@@ -826,7 +826,7 @@ namespace ApiHelpers
 
             if (h.IsEnabled)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1157());
+                Logger.RecordWarning(StringTable.GetString1157());
             }
         }
         static void SetTypeParameters(
@@ -856,7 +856,7 @@ namespace ApiHelpers
 
             if (h.IsEnabled)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1157());
+                Logger.RecordWarning(StringTable.GetString1157());
             }
         }
         static void SetTypeParameters(
@@ -886,7 +886,7 @@ namespace ApiHelpers
 
             if (h.SixthValue > settings.Tolerance)
             {
-                Logger.xdb7fa1a37a59bfc0($"{StringTable.GetString1166()}{symbol.Id}");
+                Logger.RecordWarning($"{StringTable.GetString1166()}{symbol.Id}");
             }
         }
         static void SetTypeParameters(
@@ -927,7 +927,7 @@ namespace ApiHelpers
             if (!string.IsNullOrWhiteSpace(nHName) &&
                 !string.IsNullOrWhiteSpace(oNHName) &&
                 oNHName != nHName)
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1168());
+                Logger.RecordWarning(StringTable.GetString1168());
 
             var hName = !string.IsNullOrWhiteSpace(nHName) ? nHName
                                                            : oNHName;
@@ -1123,7 +1123,7 @@ namespace ApiHelpers
         {
             // Fallback overload for section kinds with no mapping; it only logs the type and
             // symbol id.
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1174()}{e.GetType().Name}{StringTable.GetString1175()}{s.Id}");
         }
 
@@ -1134,31 +1134,31 @@ namespace ApiHelpers
             var doc = uiDoc?.Document;
             if (!hasUidoc)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1176());
+                Logger.RecordError(StringTable.GetString1176());
                 return false;
             }
             if (doc == null)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1177());
+                Logger.RecordWarning(StringTable.GetString1177());
                 return false;
             }
             if (doc.IsReadOnly)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1178());
+                Logger.RecordWarning(StringTable.GetString1178());
                 return false;
             }
             // A document that is already in a transaction cannot start the one below, so the call
             // is refused.
             if (doc.IsModifiable)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1179());
+                Logger.RecordError(StringTable.GetString1179());
                 return false;
             }
 
             var targetView = FindTargetView(doc, uiDoc.ActiveView, ids.ToList());
             if (targetView == null)
             {
-                Logger.xdb7fa1a37a59bfc0(StringTable.GetString1180());
+                Logger.RecordWarning(StringTable.GetString1180());
                 return false;
             }
 
@@ -1184,7 +1184,7 @@ namespace ApiHelpers
                 ids.Where(e => doc.GetElement(e) == null)
                    .ToList();
             if (invalids.Count > 0)
-                Logger.xdb7fa1a37a59bfc0(
+                Logger.RecordWarning(
                     StringTable.GetString1182() +
                     string.Join(StringTable.Text240(), invalids.Select(id => ElementExtensions2.ToLongId(id)))
                     );
@@ -1211,7 +1211,7 @@ namespace ApiHelpers
                 // so no view is chosen.
                 if (!viewSpecificIds.All(e => doc.GetElement(e).OwnerViewId == firstViewId))
                 {
-                    Logger.xdb7fa1a37a59bfc0(StringTable.GetString1183());
+                    Logger.RecordWarning(StringTable.GetString1183());
                     return null;
                 }
 
@@ -1231,7 +1231,7 @@ namespace ApiHelpers
                     // view is still used.
                     if (nonConformingIds.Count > 0)
                     {
-                        Logger.xdb7fa1a37a59bfc0(
+                        Logger.RecordWarning(
                             StringTable.GetString1184() +
                             string.Join(StringTable.Text240(), nonConformingIds) +
                             StringTable.GetString1185()
@@ -1426,12 +1426,12 @@ namespace ApiHelpers
             if (h != null)
                 title = string.Format(StringTable.GetString1192(), title, ElementExtensions2.ToLongId(h.Id));
 
-            Logger.x7fc88e13b0d7f6ee(title);
+            Logger.RecordNote(title);
         }
 
         internal static void LogElementIdMessage(Element h)
         {
-            Logger.x7fc88e13b0d7f6ee(
+            Logger.RecordNote(
                 $"{StringTable.GetString1193()}{h.Id}{StringTable.GetString1194()}");
         }
 
@@ -1536,7 +1536,7 @@ namespace ApiHelpers
 
             if (a1 is ValueToggle)
             {
-                Logger.x12fda70f04f7dce3(StringTable.GetString1198());
+                Logger.RecordError(StringTable.GetString1198());
                 return false;
             }
 
@@ -1559,12 +1559,12 @@ namespace ApiHelpers
                 // warning and every match is kept.
                 if (index_s.Count == 0)
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.GetString1199() + b1.ValueText + StringTable.Text168());
+                    Logger.RecordError(StringTable.GetString1199() + b1.ValueText + StringTable.Text168());
                     return false;
                 }
                 else if (index_s.Count > 1)
                 {
-                    Logger.xdb7fa1a37a59bfc0(
+                    Logger.RecordWarning(
                         StringTable.GetString1200() + b1.ValueText +
                         StringTable.GetString1201());
                 }
@@ -1649,17 +1649,17 @@ namespace ApiHelpers
                 if (x == null) return false;
                 else if (x.GetType() == typeof(ValueToggle))
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.GetString1202());
+                    Logger.RecordError(StringTable.GetString1202());
                     return false;
                 }
                 else if (x2a0e6201bcc55f9d.ao.x322fc44715d68497(x, typeof(SingleChild)).Count != 0)
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.GetString1203());
+                    Logger.RecordError(StringTable.GetString1203());
                     return false;
                 }
                 else if (x2a0e6201bcc55f9d.ao.x322fc44715d68497(x, typeof(ValueToggle)).Count != 0)
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.GetString1204());
+                    Logger.RecordError(StringTable.GetString1204());
                     return false;
                 }
 
@@ -1674,7 +1674,7 @@ namespace ApiHelpers
                     (a1 is ChildList ||
                     (a1 is ChildCollection && all.Count == 1)))
                 {
-                    Logger.x12fda70f04f7dce3(StringTable.GetString1205());
+                    Logger.RecordError(StringTable.GetString1205());
                     return false;
                 }
                 return all.All(child => child.IsCriterionValid());
@@ -1690,18 +1690,18 @@ namespace ApiHelpers
             if (h != null)
                 title += string.Format(StringTable.GetString1215(),
                     h.GetType(), ElementExtensions2.ToLongId(h.Id), h.Name);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogStructuralMaterialType(this StructuralMaterialType h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 StringTable.GetString1216() +
                 h.ToString() +
                 StringTable.GetString1217());
         }
         internal static void LogFamilySymbolName(this FamilySymbol h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 StringTable.GetString1218() +
                 h.Name +
                 StringTable.GetString1219() +
@@ -1710,14 +1710,14 @@ namespace ApiHelpers
         internal static void LogMissingElement(this Element h, IProperties i)
         {
             if (h == null)
-                Logger.xdb7fa1a37a59bfc0(
+                Logger.RecordWarning(
                     string.Format(StringTable.GetString1220(),
                         i.cvU)
                     );
         }
         internal static void LogEmptyMessage()
         {
-            Logger.xdb7fa1a37a59bfc0(StringTable.GetString1221());
+            Logger.RecordWarning(StringTable.GetString1221());
         }
 
         internal static void LogNullItem(this IProperties h)
@@ -1725,7 +1725,7 @@ namespace ApiHelpers
             var title = StringTable.GetString1222();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogNullProperties(
             this RecordBase h, IEnumerable<string> propertyNames = null)
@@ -1762,50 +1762,50 @@ namespace ApiHelpers
                 if (refId != null)
                     msg += string.Format(StringTable.GetString1225(), ElementExtensions2.ToLongId(refId));
 
-                Logger.xdb7fa1a37a59bfc0(msg);
+                Logger.RecordWarning(msg);
             }
         }
         internal static void LogInstanceNameId(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1226(),
                     ElementExtensions2.ToLongId(h.Id), h.Name));
         }
 
         internal static void LogText(this string h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                     string.Format(StringTable.GetString1227(), h));
         }
         internal static void LogPqGuid(this Position2 h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1228(),
                     h.x262cd5e0bd596373));
         }
         internal static void LogPqAlternate(this Position2 h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1229(),
                     h.x262cd5e0bd596373));
         }
 
         internal static void LogHostAttributesId(this HostObjAttributes h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1230(),
                     ElementExtensions2.ToLongId(h.Id)));
         }
         internal static void LogCountedGuid(this RoofType h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1231(),
                     h.dcf.Count, h.x262cd5e0bd596373));
         }
 
         internal static void LogSymbolIdOnly(this FamilySymbol h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1232(),
                     ElementExtensions2.ToLongId(h.Id)));
         }
@@ -1814,21 +1814,21 @@ namespace ApiHelpers
             var title = StringTable.GetString1233();
             if (h != null)
                 title = string.Format(StringTable.GetString1234(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogInstanceSecond(this FamilyInstance h)
         {
             var title = StringTable.GetString1235();
             if (h != null)
                 title = string.Format(StringTable.GetString1236(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogPTGuid(this ILinkSource h)
         {
             var title = StringTable.GetString1237();
             if (h != null)
                 title = string.Format(StringTable.GetString1238(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
 
         internal static void LogHostObjectVariantA(this HostObject h)
@@ -1836,21 +1836,21 @@ namespace ApiHelpers
             var title = StringTable.GetString1239();
             if (h != null)
                 title = string.Format(StringTable.GetString1234(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogHostObjectVariantB(this HostObject h)
         {
             var title = StringTable.GetString1240();
             if (h != null)
                 title = string.Format(StringTable.GetString1234(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogElementVariant(this Element h)
         {
             var title = StringTable.GetString1241();
             if (h != null)
                 title = string.Format(StringTable.GetString1234(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
 
         internal static void LogSOVariantA(this IBeam h)
@@ -1858,14 +1858,14 @@ namespace ApiHelpers
             var title = StringTable.GetString1242();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogSOVariantB(this IBeam h)
         {
             var title = StringTable.GetString1243();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
 
         internal static void LogRsGuid(this IRatingRecord h)
@@ -1873,7 +1873,7 @@ namespace ApiHelpers
             var title = StringTable.GetString1244();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
 
         internal static void LogMaterialVariant(this Material h)
@@ -1881,21 +1881,21 @@ namespace ApiHelpers
             var title = StringTable.GetString1245();
             if (h != null)
                 title = string.Format(StringTable.GetString1246(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogInstanceVariant(this FamilyInstance h)
         {
             var title = StringTable.GetString1245();
             if (h != null)
                 title = string.Format(StringTable.GetString1234(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogElementLabel(this Element h)
         {
             var title = StringTable.GetString1247();
             if (h != null)
                 title = string.Format(StringTable.GetString1234(), title, ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
 
         internal static void LogItemTypeName(this IProperties h)
@@ -1903,14 +1903,14 @@ namespace ApiHelpers
             var title = StringTable.GetString1248();
             if (h != null)
                 title = $"{title}{StringTable.GetString1249()}{h.cvu}{StringTable.GetString1250()}{h.GetType().FullName}{StringTable.Text168()}";
-            Logger.x12fda70f04f7dce3(title);
+            Logger.RecordError(title);
         }
         internal static void LogItemLabel(this IProperties h)
         {
             var title = StringTable.GetString1251();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.x12fda70f04f7dce3(title);
+            Logger.RecordError(title);
         }
 
         internal static void LogMFDetails(this Contact h)
@@ -1918,14 +1918,14 @@ namespace ApiHelpers
             var title = StringTable.GetString1252();
             if (h != null)
                 title = string.Format(StringTable.GetString1253(), title, h.x262cd5e0bd596373, h.Phone);
-            Logger.x12fda70f04f7dce3(title);
+            Logger.RecordError(title);
         }
         internal static void LogJOGuid(this IExportSet h)
         {
             var title = StringTable.GetString1254();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.x12fda70f04f7dce3(title);
+            Logger.RecordError(title);
         }
         internal static void LogTypedItem(
             this IDescribable h, Type t = null)
@@ -1943,23 +1943,23 @@ namespace ApiHelpers
                 title = string.Format(StringTable.GetString1258(),
                     title, t.FullName);
 
-            Logger.x12fda70f04f7dce3(title);
+            Logger.RecordError(title);
         }
 
         internal static void LogElementIdOnly(this Element h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 string.Format(StringTable.GetString1259(), ElementExtensions2.ToLongId(h.Id)));
         }
         internal static void LogCurveKind(this Curve h)
         {
-            Logger.x12fda70f04f7dce3(
+            Logger.RecordError(
                 string.Format(StringTable.GetString1260(),
                     h.GetType().ToString().Split('.').Last()));
         }
         internal static void LogNoArgs()
         {
-            Logger.xdb7fa1a37a59bfc0(StringTable.GetString1261());
+            Logger.RecordWarning(StringTable.GetString1261());
         }
 
         internal static void LogItemGuidA(this IProperties h)
@@ -1967,14 +1967,14 @@ namespace ApiHelpers
             var title = StringTable.GetString1262();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogItemGuidB(this IProperties h)
         {
             var title = StringTable.GetString1263();
             if (h != null)
                 title = string.Format(StringTable.GetString1223(), title, h.cvU);
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
 
         internal static void LogInstanceHostA(this FamilyInstance h)
@@ -1983,7 +1983,7 @@ namespace ApiHelpers
             if (h != null)
                 title += string.Format(StringTable.GetString1265(),
                     ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogInstanceHostB(this FamilyInstance h)
         {
@@ -1991,61 +1991,61 @@ namespace ApiHelpers
             if (h != null)
                 title += string.Format(StringTable.GetString1265(),
                     ElementExtensions2.ToLongId(h.Id));
-            Logger.xdb7fa1a37a59bfc0(title);
+            Logger.RecordWarning(title);
         }
         internal static void LogPlacementAndHost(this FamilyInstance h)
         {
             // The cast throws when the instance's type is not a FamilySymbol, and h is used before
             // its null check.
             var placementType = ((FamilySymbol)h.Document.GetElement(h.GetTypeId())).Family.FamilyPlacementType;
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1267()}{placementType}{StringTable.GetString1268()}{(h == null ? (long?)null : ElementExtensions2.ToLongId(h.Id))}");
         }
         internal static void LogHostIdA(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1269()}{(h == null ? (long?)null : ElementExtensions2.ToLongId(h.Id))}");
         }
         internal static void LogHostIdB(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1270()}{(h == null ? (long?)null : ElementExtensions2.ToLongId(h.Id))}");
         }
         internal static void LogPlacementAndHostAlt(this FamilyInstance h)
         {
             var placementType = ((FamilySymbol)h.Document.GetElement(h.GetTypeId())).Family.FamilyPlacementType;
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1267()}{placementType}{StringTable.GetString1271()}{(h == null ? (long?)null : ElementExtensions2.ToLongId(h.Id))}");
         }
         internal static void LogInstanceIdA(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1272()}{ElementExtensions2.ToLongId(h.Id)}");
         }
         internal static void LogInstanceIdB(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1273()}{ElementExtensions2.ToLongId(h.Id)}");
         }
         internal static void LogInstanceIdC(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1274()}{ElementExtensions2.ToLongId(h.Id)}");
         }
         internal static void LogInstanceIdD(this FamilyInstance h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1275()}{ElementExtensions2.ToLongId(h.Id)}");
         }
 
         internal static void LogElementDocumentTitle(this Element h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1276()}{h.GetType()}{StringTable.GetString1277()}{StringTable.GetString1278()}{h.GetType()}{StringTable.GetString1279()}{h.Document.Title}{StringTable.GetString1280()}");
         }
         internal static void LogElementIdAlt(Element h)
         {
-            Logger.xdb7fa1a37a59bfc0(
+            Logger.RecordWarning(
                 $"{StringTable.GetString1281()}{h.Id}{StringTable.GetString1282()}");
         }
 

@@ -17,13 +17,13 @@ namespace AssemblyHooks
             new Dictionary<EventHandler<LogEventArgs>, EventHandler<TimestampedRecord>>();
 
         /// <summary>Logs a warning with the exception's text after the message.</summary>
-        public static void xdb7fa1a37a59bfc0(Exception exception, string message) => Diag.xdb7fa1a37a59bfc0(message + Environment.NewLine + exception);
+        public static void RecordWarning(Exception exception, string message) => Diag.RecordWarning(message + Environment.NewLine + exception);
 
         /// <summary>Reports a picked-out message (its text).</summary>
         public static void Report(LogEventArgs message) => Diag.Report(message?.Djv);
 
         /// <summary>Logs an object (its text) as information.</summary>
-        public static void LogValue(object value) => Diag.x7fc88e13b0d7f6ee(Convert.ToString(value));
+        public static void LogValue(object value) => Diag.RecordNote(Convert.ToString(value));
 
         /// <summary>Logs again a message that a listener has picked out.</summary>
         public static void LogListened(LogEventArgs e) => Diag.Log(e?.Djv);

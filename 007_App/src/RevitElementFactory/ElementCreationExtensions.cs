@@ -8,7 +8,7 @@ using x0656fa0a0eba7c1b;
 using x11b0707443ec56a7;
 using x22e585460b2c5857;
 using x3867dcf61998ebde;
-using x3b29060fd736696f;
+using Tolerances;
 using x6a2cd1f8a574f009;
 using x95dc28dc87b29638;
 using xc372204166f462d0;
@@ -24,7 +24,7 @@ namespace RevitElementFactory
 public static partial class ElementCreationExtensions
 {
         //extension method
-        public static ResolvedInstance ResolveFamilyInstance(this FamilyInstance familyInstance, HostObject hostObj = null, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<string, List<ElementFilterItem>> elementDic = null)
+        public static ResolvedInstance ResolveFamilyInstance(this FamilyInstance familyInstance, HostObject hostObj = null, Tolerances.GeometryTolerance options = null, Dictionary<string, List<ElementFilterItem>> elementDic = null)
         {
             if (familyInstance == null) return null;
             options = ContextDefaults.x6248a2de822a3f6c(options);
@@ -41,10 +41,10 @@ public static partial class ElementCreationExtensions
                 // Without a host, a missing instance transform is only logged and the result is
                 // still built with a null frame. With a host, the instance is dropped.
                 if (hostObj == null)
-                    Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1333(), familyInstance.Id.IntegerValue));
+                    Logger.RecordWarning(string.Format(StringTable.LazyString1333(), familyInstance.Id.IntegerValue));
                 else
                 {
-                    Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1334(), familyInstance.Id.IntegerValue));
+                    Logger.RecordWarning(string.Format(StringTable.LazyString1334(), familyInstance.Id.IntegerValue));
                     return null; //并不是所有内建族类型都支持获取实例变换矩阵，主体风管系统中的内建族类型(9000274)就不支持获取实例变换矩阵，但可以获取类型变换矩阵
                 }
             }
@@ -56,13 +56,13 @@ public static partial class ElementCreationExtensions
 
             result.dap =  familyInstance.Document.GetElement(familyInstance.GetTypeId()) is FamilySymbol familySymbol ? x8bd7063ba137e692(familySymbol, options, elementDic) : null;
 
-            ElementWriter.xb9c7339616a13aa7(result, familyInstance);
-            ElementWriter.xf72fed69f8890da8(result, familyInstance, options.Del);
-            ElementWriter.x980597b2bc7327f9(result, familyInstance, options.Del);
+            ElementWriter.CopyElementIdentity(result, familyInstance);
+            ElementWriter.ExchangeParameters(result, familyInstance, options.Del);
+            ElementWriter.CopyIdentityAndParameters(result, familyInstance, options.Del);
 
             // The result is cached only after its type and all writers have filled it, so a cache
             // hit always returns a complete result.
-            ElementWriter.x451c1b64ecd96eff(elementDic, sKey, result);
+            ElementWriter.CacheEntity(elementDic, sKey, result);
             return result;
         }
 
@@ -70,7 +70,7 @@ public static partial class ElementCreationExtensions
         /// This overload takes the frame from the caller and neither reads nor fills the cache, so
         /// repeated calls build new results.
         /// </summary>
-        public static ResolvedInstance ResolveFamilyInstance(this FamilyInstance familyInstance, FrameDefinition isolinkOCSOrigin = null, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<string, List<ElementFilterItem>> elementDic = null)
+        public static ResolvedInstance ResolveFamilyInstance(this FamilyInstance familyInstance, FrameDefinition isolinkOCSOrigin = null, Tolerances.GeometryTolerance options = null, Dictionary<string, List<ElementFilterItem>> elementDic = null)
         {
             if (familyInstance == null || isolinkOCSOrigin == null) return null;
             options = ContextDefaults.x6248a2de822a3f6c(options);
@@ -83,14 +83,14 @@ public static partial class ElementCreationExtensions
 
             result.dap = familyInstance.Document.GetElement(familyInstance.GetTypeId()) is FamilySymbol familySymbol ? x8bd7063ba137e692(familySymbol, options, elementDic) : null;
 
-            ElementWriter.xb9c7339616a13aa7(result, familyInstance);
-            ElementWriter.xf72fed69f8890da8(result, familyInstance, options.Del);
-            ElementWriter.x980597b2bc7327f9(result, familyInstance, options.Del);
+            ElementWriter.CopyElementIdentity(result, familyInstance);
+            ElementWriter.ExchangeParameters(result, familyInstance, options.Del);
+            ElementWriter.CopyIdentityAndParameters(result, familyInstance, options.Del);
 
             return result;
         }
 
-        public static FamilySymbol ResolveFamilySymbol(this FamilyTypeSource familySymbolOCSOrigin, Document doc, IEnumerable<BuiltInCategory> builtInCatArray = null, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilySymbol ResolveFamilySymbol(this FamilyTypeSource familySymbolOCSOrigin, Document doc, IEnumerable<BuiltInCategory> builtInCatArray = null, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             // Returns null when either the type description or the document is null.
             if (familySymbolOCSOrigin == null || doc == null) return null;
@@ -105,12 +105,12 @@ public static partial class ElementCreationExtensions
             // On a failed lookup nothing is cached, so a later call tries again.
             if (result == null) return null;
 
-            ElementWriter.xf72fed69f8890da8(result, familySymbolOCSOrigin, options);
-            ElementWriter.x451c1b64ecd96eff(elementIdDic, familySymbolOCSOrigin, result);
+            ElementWriter.ExchangeParameters(result, familySymbolOCSOrigin, options);
+            ElementWriter.CacheEntity(elementIdDic, familySymbolOCSOrigin, result);
             return result;
         }
 
-        public static HostObjAttributes ResolveHostType(this HostTypeSource hostObjAttrOCSOrigin, Document doc, IEnumerable<BuiltInCategory> builtInCatArray = null, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static HostObjAttributes ResolveHostType(this HostTypeSource hostObjAttrOCSOrigin, Document doc, IEnumerable<BuiltInCategory> builtInCatArray = null, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             if (hostObjAttrOCSOrigin == null || doc == null) return null;
 
@@ -121,12 +121,12 @@ public static partial class ElementCreationExtensions
             result = DocumentGeometryExtensions.xf190dcf039c46a14(hostObjAttrOCSOrigin, doc, builtInCatArray, options);
             if (result == null) return null;
 
-            ElementWriter.xf72fed69f8890da8(result, hostObjAttrOCSOrigin, options);
-            ElementWriter.x451c1b64ecd96eff(elementIdDic, hostObjAttrOCSOrigin, result);
+            ElementWriter.ExchangeParameters(result, hostObjAttrOCSOrigin, options);
+            ElementWriter.CacheEntity(elementIdDic, hostObjAttrOCSOrigin, result);
             return result;
         }
 
-        public static FamilyInstance CreateFamilyInstanceDynamic(this FamilyElementSpec isolateOCSOrigin, Document doc, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance CreateFamilyInstanceDynamic(this FamilyElementSpec isolateOCSOrigin, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
     {
         // The dynamic cast picks the x7dcf4cc77a117a49 overload by the runtime type of the
         // description. A BondSpec reaches the overload that only logs and returns null.
@@ -134,7 +134,7 @@ public static partial class ElementCreationExtensions
         return result;
     }
         
-        public static FamilyInstance x7dcf4cc77a117a49(this InstanceSpec isolateOCS, Document doc, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance x7dcf4cc77a117a49(this InstanceSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             if (isolateOCS == null || doc == null) return null;
 
@@ -197,7 +197,7 @@ public static partial class ElementCreationExtensions
                                 if (targetPara != null && targetPara.HasValue && !targetPara.IsReadOnly)
                                     isolation.StructuralMaterialId = structuralMat.Id;
                                 else
-                                    Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1335(), isolation.Id));
+                                    Logger.RecordWarning(string.Format(StringTable.LazyString1335(), isolation.Id));
                             }
                         }
 
@@ -209,11 +209,11 @@ public static partial class ElementCreationExtensions
                     if (GeometryExtensions.IsStructuralUsage(ocsInfo)) //特殊处理主体立面族的起点截面方向
                         ElementWriter.x4872234826c08b8e(isolation, BuiltInParameter.STRUCTURAL_BEAM_END0_ORIENTATION, 0);
 
-                    ElementWriter.xf72fed69f8890da8(isolation, isolateOCS, options);
+                    ElementWriter.ExchangeParameters(isolation, isolateOCS, options);
                     ElementWriter.x9740e1d85ecc5176(isolation, isolateOCS, options);
 
                     // The instance is cached only after its parameters are written.
-                    ElementWriter.x451c1b64ecd96eff(elementIdDic, isolateOCS, isolation);
+                    ElementWriter.CacheEntity(elementIdDic, isolateOCS, isolation);
                     return isolation;
                 default:
                     ElementExtensions.ReportTypeIdMismatch(isolateOCS, familySymbol);
@@ -221,14 +221,14 @@ public static partial class ElementCreationExtensions
             }
         }
 
-        public static FamilyInstance x7dcf4cc77a117a49(this BondSpec isolateOCSOrgin, Document doc, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance x7dcf4cc77a117a49(this BondSpec isolateOCSOrgin, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             // This type of description is never created. It is only logged and null is returned.
-            Logger.x12fda70f04f7dce3(string.Format(StringTable.LazyString1336(), isolateOCSOrgin.x262cd5e0bd596373));
+            Logger.RecordError(string.Format(StringTable.LazyString1336(), isolateOCSOrgin.x262cd5e0bd596373));
             return null;
         }
         
-        public static FamilyInstance x7dcf4cc77a117a49(this FamilyElementSpec isolateOCS, Document doc, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance x7dcf4cc77a117a49(this FamilyElementSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             if (isolateOCS == null || doc == null) return null;
 
@@ -240,21 +240,21 @@ public static partial class ElementCreationExtensions
             // A description without a Drh curve cannot be placed and is logged by its cPq.
             if (isolateOCS.Drh == null)
             {
-                Logger.x12fda70f04f7dce3(string.Format(StringTable.LazyString1337(), isolateOCS.cPq));
+                Logger.RecordError(string.Format(StringTable.LazyString1337(), isolateOCS.cPq));
                 return null;
             }
 
             // The curve must pass the check at a 1e-06 tolerance before it is converted.
             if (!GeometryExtensions.x702a421e2d4eb5af(isolateOCS.Drh, 1e-06))
             {
-                Logger.x12fda70f04f7dce3(string.Format(StringTable.LazyString1338(), isolateOCS.cPq));
+                Logger.RecordError(string.Format(StringTable.LazyString1338(), isolateOCS.cPq));
                 return null;
             }
 
             Curve curve = x1f2180b04eee38b4(isolateOCS.Drh); //隔热层族类型放置需要偏移，会有与主体不相交情况
             if (curve == null)
             {
-                Logger.x12fda70f04f7dce3(string.Format(StringTable.LazyString1339(), isolateOCS.cPq));
+                Logger.RecordError(string.Format(StringTable.LazyString1339(), isolateOCS.cPq));
                 return null;
             }
             
@@ -291,14 +291,14 @@ public static partial class ElementCreationExtensions
                         var curveLine = curve as Line;
                         if (curveLine == null)
                         {
-                            Logger.x12fda70f04f7dce3(string.Format(StringTable.LazyString1340(), isolateOCS.cPq));
+                            Logger.RecordError(string.Format(StringTable.LazyString1340(), isolateOCS.cPq));
                             return null;
                         }
 
                         isolation =
                             doc.Create.NewFamilyInstance(curve, familySymbol, level, StructuralType.Brace);
                         if (isolateOCS is BraceSpec)
-                            Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1341(), isolateOCS.cPq,
+                            Logger.RecordWarning(string.Format(StringTable.LazyString1341(), isolateOCS.cPq,
                                 isolation.Id));
 
                         // The line counts as horizontal when the absolute dot product with Z is
@@ -309,7 +309,7 @@ public static partial class ElementCreationExtensions
                         {
                             isolation.StructuralUsage = StructuralInstanceUsage.Brace;
 
-                            Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1342(), isolateOCS.cPq,
+                            Logger.RecordWarning(string.Format(StringTable.LazyString1342(), isolateOCS.cPq,
                                 isolation.Id));
                         }
                     }
@@ -342,7 +342,7 @@ public static partial class ElementCreationExtensions
                                 if (targetPara != null && targetPara.HasValue && !targetPara.IsReadOnly)
                                     isolation.StructuralMaterialId = structuralMat.Id;
                                 else
-                                    Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1335(), isolation.Id));
+                                    Logger.RecordWarning(string.Format(StringTable.LazyString1335(), isolation.Id));
                             }
                         }
 
@@ -355,7 +355,7 @@ public static partial class ElementCreationExtensions
                     ElementWriter.x4872234826c08b8e(isolation, BuiltInParameter.START_Z_OFFSET_VALUE, 0d, false);
                     ElementWriter.x4872234826c08b8e(isolation, BuiltInParameter.END_Z_OFFSET_VALUE, 0d, false);
 
-                    ElementWriter.xf72fed69f8890da8(isolation, isolateOCS, options);
+                    ElementWriter.ExchangeParameters(isolation, isolateOCS, options);
                     ElementWriter.x9740e1d85ecc5176(isolation, isolateOCS, options);
 
                     //解除起点和终点与其他杆件的连接状态
@@ -374,7 +374,7 @@ public static partial class ElementCreationExtensions
 
                     // The instance is cached after joins are set, so a cached instance is
                     // complete.
-                    ElementWriter.x451c1b64ecd96eff(elementIdDic, isolateOCS, isolation);
+                    ElementWriter.CacheEntity(elementIdDic, isolateOCS, isolation);
                     return isolation;
                 default:
                     ElementExtensions.ReportTypeIdMismatch(isolateOCS, familySymbol);
@@ -382,7 +382,7 @@ public static partial class ElementCreationExtensions
             }
         }
 
-        public static Floor CreateFloor(this FloorSpec isolateOCS, Document doc, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static Floor CreateFloor(this FloorSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             // Both the daH value and the document are required.
             if (isolateOCS is not { daH: { } } || doc == null) return null;
@@ -393,7 +393,7 @@ public static partial class ElementCreationExtensions
             // A boundary that is not a CurveChain is logged without any id.
             if (isolateOCS.dag is not CurveChain isolateOCSBound)
             {
-                Logger.x12fda70f04f7dce3(StringTable.LazyString1343());
+                Logger.RecordError(StringTable.LazyString1343());
                 return null;
             }
 
@@ -472,7 +472,7 @@ public static partial class ElementCreationExtensions
             {
                 if (voidOCS.Dri is not CurveChain voidOCSBound)
                 {
-                    Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1344(), isolateOCS.x262cd5e0bd596373, voidOCS.cPq));
+                    Logger.RecordWarning(string.Format(StringTable.LazyString1344(), isolateOCS.x262cd5e0bd596373, voidOCS.cPq));
                     continue;
                 }
 
@@ -482,7 +482,7 @@ public static partial class ElementCreationExtensions
                 // Voids of other types are still cut as plain openings, but each one is logged
                 // with its type name.
                 if (voidOCS is not FloorOpeningSpec)
-                    Logger.xdb7fa1a37a59bfc0(string.Format(StringTable.LazyString1345(), voidOCS.GetType().Name, isolateOCS.x262cd5e0bd596373,
+                    Logger.RecordWarning(string.Format(StringTable.LazyString1345(), voidOCS.GetType().Name, isolateOCS.x262cd5e0bd596373,
                         voidOCS.cPq));
             }
 
@@ -490,7 +490,7 @@ public static partial class ElementCreationExtensions
             // end.
             var heightOffset = DocumentGeometryExtensions.xe4d3438b55dbc729(isolation, BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM, true);
 
-            ElementWriter.xf72fed69f8890da8(isolation, isolateOCS, options);
+            ElementWriter.ExchangeParameters(isolation, isolateOCS, options);
 
             // Revit may host the floor on a different level than requested. The elevation
             // difference is then added to the offset. For example, a requested level 3.0 above the
@@ -508,11 +508,11 @@ public static partial class ElementCreationExtensions
 
             ElementWriter.x4872234826c08b8e(isolation, BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM, heightOffset, true);
 
-            ElementWriter.x451c1b64ecd96eff(elementIdDic, isolateOCS, isolation);
+            ElementWriter.CacheEntity(elementIdDic, isolateOCS, isolation);
             return isolation;
         }
         
-        public static Material CreateMaterial(this Leg isolationOCS, Document doc, x3b29060fd736696f.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static Material CreateMaterial(this Leg isolationOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             if (isolationOCS == null) return null;
 
@@ -528,16 +528,16 @@ public static partial class ElementCreationExtensions
             }
             catch
             {
-                Logger.x12fda70f04f7dce3(string.Format(StringTable.LazyString1346(),isolationOCS.x262cd5e0bd596373));
+                Logger.RecordError(string.Format(StringTable.LazyString1346(),isolationOCS.x262cd5e0bd596373));
                 return null;
             }
 
             // Every property in Drc is written to the new material before the shared writers run.
             foreach (var prop in isolationOCS.Drc) ElementWriter.x075f41296560cd75(isolation, prop);
 
-            ElementWriter.xf72fed69f8890da8(isolation, isolationOCS, options);
+            ElementWriter.ExchangeParameters(isolation, isolationOCS, options);
 
-            ElementWriter.x451c1b64ecd96eff(elementIdDic, isolationOCS, isolation);
+            ElementWriter.CacheEntity(elementIdDic, isolationOCS, isolation);
             return isolation;
         }
 }

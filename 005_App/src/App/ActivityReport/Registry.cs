@@ -65,7 +65,7 @@ public static class Registry {
             StringTable.Text344(), StringTable.Text350());
 
         if (!Directory.Exists( folder )) {
-            Logger.xdb7fa1a37a59bfc0(folder + StringTable.CachedString467());
+            Logger.RecordWarning(folder + StringTable.CachedString467());
             return false;
         }
 
@@ -84,12 +84,12 @@ public static class Registry {
             try {
                 success &= InvokeLoader(loader);
             } catch (Exception ex) {
-                AssemblyHooks.Logger.xdb7fa1a37a59bfc0(ex, StringTable.CachedString470() + loader.GetType().Name + StringTable.Text168());
+                AssemblyHooks.Logger.RecordWarning(ex, StringTable.CachedString470() + loader.GetType().Name + StringTable.Text168());
             }
         }
 
         watch.Stop();
-        Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString471(),
+        Logger.RecordNote(string.Format(StringTable.CachedString471(),
             watch.Elapsed.TotalMilliseconds / 1000.0));
         return success;
     }
@@ -118,7 +118,7 @@ public static class Registry {
         // Only types whose FullName equals typeName exactly are kept. A partial or case-different
         // match counts as not found.
         if (types.Count == 0) {
-            Logger.xdb7fa1a37a59bfc0(StringTable.CachedString472() + typeName + StringTable.CachedString473());
+            Logger.RecordWarning(StringTable.CachedString472() + typeName + StringTable.CachedString473());
             return false;
         }
 
@@ -128,7 +128,7 @@ public static class Registry {
         var method = x18b87fabaa3b95f4.MethodLocator.FindMethod(type, methodName, new List<Type>());
 
         if (method == null) {
-            Logger.xdb7fa1a37a59bfc0( StringTable.CachedString474() + loader.DDB );
+            Logger.RecordWarning( StringTable.CachedString474() + loader.DDB );
             return false;
         }
 
@@ -137,7 +137,7 @@ public static class Registry {
             method.Invoke(null, null);
             return true;
         } catch (Exception ex) {
-            Logger.xdb7fa1a37a59bfc0
+            Logger.RecordWarning
                 (StringTable.Text247() + loader.DDB + StringTable.CachedString475 () + ex.Message);
             return false;
         }
@@ -168,7 +168,7 @@ public static class Registry {
         }
 
         watch.Stop();
-        Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString477(),
+        Logger.RecordNote(string.Format(StringTable.CachedString477(),
             watch.Elapsed.TotalMilliseconds / 1000.0));
         return true;
     }
@@ -227,7 +227,7 @@ public static class Registry {
                         tree[className][context].Add(record.Value);
                 }
             } catch (Exception ex) {
-                Logger.xdb7fa1a37a59bfc0(StringTable.CachedString478() + record.Key + StringTable.CachedString479() + ex.Message);
+                Logger.RecordWarning(StringTable.CachedString478() + record.Key + StringTable.CachedString479() + ex.Message);
             }
         }
 
@@ -278,7 +278,7 @@ public static class Registry {
             if (commaIndex > 0) name = name.Substring(0, commaIndex).Trim();
             return name;
         } catch (Exception ex) {
-            Logger.x7fc88e13b0d7f6ee(StringTable.CachedString483() + ex.Message);
+            Logger.RecordNote(StringTable.CachedString483() + ex.Message);
         }
 
         return null;
@@ -326,7 +326,7 @@ public static class Registry {
         var changed = FileRecords.TelemetryHub.FindChangedAssemblies(dates);
 
         watch.Stop();
-        Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString484(),
+        Logger.RecordNote(string.Format(StringTable.CachedString484(),
             watch.Elapsed.TotalMilliseconds / 1000.0));
 
         ApplyUpdates(changed);
@@ -367,7 +367,7 @@ public static class Registry {
         }
 
         watch.Stop();
-        Logger.x7fc88e13b0d7f6ee(string.Format(StringTable.CachedString486(),
+        Logger.RecordNote(string.Format(StringTable.CachedString486(),
             watch.Elapsed.TotalMilliseconds / 1000.0));
         return true;
     }
@@ -397,7 +397,7 @@ public static class Registry {
                                      Dqc = path,}));
 
         watch.Stop();
-        Logger.x7fc88e13b0d7f6ee(string.Format
+        Logger.RecordNote(string.Format
             (StringTable.CachedString487(), watch.Elapsed.TotalMilliseconds/1000.0));
         return true;
     }
