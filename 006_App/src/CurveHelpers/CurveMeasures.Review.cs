@@ -4,7 +4,7 @@ using GeometryModel;
 
 namespace CurveHelpers
 {
-    // Measures of the review's leader directions (TagExtensions2.4, TagExtensions4.ToTagSession,
+    // Measures of the review's leader directions (TagExtensions2.TagAssignments, TagExtensions4.ToTagSession,
     // TagExtensions2 closure ConnectorScope).
 
     public static partial class CurveMeasures

@@ -10,7 +10,7 @@ using ScheduleModel;
 namespace ElementModel
 {
     // The review's records of existing tags: the members TagExtensions4.CreateTagModel/ToTagSession,
-    // TagExtensions2.5 PreviewTagUpdates and TagExtensions3.CollectTagResults read.
+    // TagExtensions2.TagUpdates PreviewTagUpdates and TagExtensions3.CollectTagResults read.
 
     public partial class TagRecord
     {

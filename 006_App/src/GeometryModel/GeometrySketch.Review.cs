@@ -5,7 +5,7 @@ using CurveHelpers;
 
 namespace GeometryModel
 {
-    // The review's leader directions: members TagExtensions2.5 (CopyTagWithLeaders) and
+    // The review's leader directions: members TagExtensions2.TagUpdates (CopyTagWithLeaders) and
     // TagSession use.
 
     public partial class Candidate

@@ -9,7 +9,7 @@ using ScheduleModel;
 
 namespace Utilities
 {
-    /// <summary>The base of a tagging run's items (TagExtensions2.11 reads their categories through it).</summary>
+    /// <summary>The base of a tagging run's items (TagExtensions2.PlaceTags reads their categories through it).</summary>
     public class ModelItem : SharedModels.ModelItem
     {
     }
@@ -17,7 +17,7 @@ namespace Utilities
 
 namespace ItemOperations
 {
-    // The grouping and layout steps of a tagging run over views (TagExtensions2.11 PlaceTagsAsync,
+    // The grouping and layout steps of a tagging run over views (TagExtensions2.PlaceTags PlaceTagsAsync,
     // TagExtensions2.TagRun): every run item is a group of its own with one candidate (the item at its element's point), a
     // layout takes each group's first candidate, and a layout's value is the weighted count of its
     // items' clashes (TagExtensions2.TotalValue).

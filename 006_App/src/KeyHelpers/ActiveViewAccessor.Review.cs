@@ -8,7 +8,7 @@ namespace KeyHelpers
 {
     /// <summary>
     /// The review's records of existing tags, as TagExtensions3.CollectTagResults,
-    /// TagExtensions4.CreateTagModel and TagExtensions2.5 read them.
+    /// TagExtensions4.CreateTagModel and TagExtensions2.TagUpdates read them.
     /// </summary>
     public static partial class ActiveViewAccessor
     {

@@ -1,4 +1,4 @@
-// The documentation attributes that TagExtensions2.7.cs (ParamDoc, ReturnDoc) and .8.cs (In, Out)
+// The documentation attributes that TagExtensions2.ContextPreview.cs (ParamDoc, ReturnDoc) and .ProvisionalPreview.cs (In, Out)
 // put on the Preview* helpers. Each keeps a name and its description.
 using System;
 

@@ -1,4 +1,4 @@
-// Closure holders of BuildTagAssignments (2.4) and PreviewTagUpdates (2.5): the review's leader
+// Closure holders of BuildTagAssignments (TagAssignments) and PreviewTagUpdates (TagUpdates): the review's leader
 // directions.
 using Autodesk.Revit.DB;
 using System;

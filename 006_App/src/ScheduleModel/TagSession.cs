@@ -6,7 +6,7 @@ namespace ScheduleModel
 {
     /// <summary>
     /// The geometry of one existing tag as the review works on it (TagExtensions4.ToTagSession and
-    /// the review's leader directions in TagExtensions2.5):
+    /// the review's leader directions in TagExtensions2.TagUpdates):
     /// the tag's head, the leader's elbow and end, the element's anchor point and plan outline
     /// (contour), and the leader pieces with their lengths. The leader runs from the head (first
     /// piece, to the elbow) to the end at the element (last piece). Engine units.
