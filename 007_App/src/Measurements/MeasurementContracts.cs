@@ -1,5 +1,5 @@
 // The marker on a measured value and the contract of a filterable record (x1fdc9f931fe6afce), as
-// Measurements/7-j.DA.cs and 7-j.Sh.cs use them; nothing reads a member of them.
+// Measurements/FirstMeasurement.cs and SecondMeasurement.cs use them; nothing reads a member of them.
 using System;
 
 namespace App.Descriptors
