@@ -10,32 +10,32 @@ namespace KeyHelpers
     /// <summary>
     /// The view steps of a tagging run over views (TagExtensions2.TagViews, TagExtensions3.TagLayout,
     /// TagExtensions5.Tagging). The view state, its restore and the crop switch are part 007's
-    /// tagging steps (<c>by</c>, same names).
+    /// tagging steps (<c>ViewSteps</c>, same names).
     /// </summary>
     public static partial class ClashHelpers
     {
         /// <summary>Saves the view's state (part 007's step).</summary>
-        public static TagRestore x22a54d21bd5a810c(View view) => new TagRestore { State = xef3e9055941e98ea.by.x22a54d21bd5a810c(view), CropBox = view.CropBox, CropActive = view.CropBoxActive };
+        public static TagRestore SaveViewState(View view) => new TagRestore { State = TaggingSteps.ViewSteps.SaveViewState(view), CropBox = view.CropBox, CropActive = view.CropBoxActive };
 
         /// <summary>Puts the saved state of the view back (part 007's step).</summary>
-        public static void xf56bc25a4160905e(View view, TagRestore restore) => xef3e9055941e98ea.by.xf56bc25a4160905e(view, restore?.State);
+        public static void RestoreViewState(View view, TagRestore restore) => TaggingSteps.ViewSteps.RestoreViewState(view, restore?.State);
 
         /// <summary>Turns the view's crop off (false) or back on (true) in its own transaction; true when it changed the view (part 007's step).</summary>
-        public static bool x23fd7955e1e6eec7(Document document, View view, bool restore) => xef3e9055941e98ea.by.x23fd7955e1e6eec7(document, view, restore);
+        public static bool SwitchCrop(Document document, View view, bool restore) => TaggingSteps.ViewSteps.SwitchCrop(document, view, restore);
 
         /// <summary>Records on the run's context whether the view's crop was on.</summary>
-        public static void x68ab5664ba5ae0ae(ExclusionRule context, bool cropActive) => context.SetCropActive(cropActive);
+        public static void RecordCrop(ExclusionRule context, bool cropActive) => context.SetCropActive(cropActive);
 
         /// <summary>Sets the view's crop box to the box in its own transaction; the box before and whether it changed are handed back.</summary>
-        public static void x962f8d7e3a3cb589(Document document, View view, BoundingBoxXYZ box, ref BoundingBoxXYZ previousBox, ref bool boxChanged)
+        public static void SetCropBox(Document document, View view, BoundingBoxXYZ box, ref BoundingBoxXYZ previousBox, ref bool boxChanged)
         {
             previousBox = view.CropBox;
-            x962f8d7e3a3cb589(document, view, box, true);
+            SetCropBox(document, view, box, true);
             boxChanged = true;
         }
 
         /// <summary>Sets the view's crop box (and whether it is on) in its own transaction.</summary>
-        public static void x962f8d7e3a3cb589(Document document, View view, BoundingBoxXYZ box, bool active)
+        public static void SetCropBox(Document document, View view, BoundingBoxXYZ box, bool active)
         {
             using (Transaction transaction = new Transaction(document, App.Strings.StringTable.LazyString258()))
             {
@@ -47,7 +47,7 @@ namespace KeyHelpers
         }
 
         /// <summary>Puts the view's crop on or off again in its own transaction.</summary>
-        public static void x1f93475b0859594c(Document document, View view, bool cropActive)
+        public static void RestoreCropActive(Document document, View view, bool cropActive)
         {
             if (view.CropBoxActive == cropActive) return;
             using (Transaction transaction = new Transaction(document, App.Strings.StringTable.LazyString258()))

@@ -99,10 +99,10 @@ namespace RevitTagging
                 // Template protection is switched off only for the duration of BuildViewTags; the
                 // returned flag records whether it was on, so it is switched back on only when
                 // this call changed it.
-                resetViewTemplate = ClashHelpers.x23fd7955e1e6eec7(doc, view, false);
+                resetViewTemplate = ClashHelpers.SwitchCrop(doc, view, false);
                 // The view state is captured after protection is switched off and restored once
                 // building finishes, so changes BuildViewTags makes to the view are undone.
-                TagRestore restoreState = ClashHelpers.x22a54d21bd5a810c(view);
+                TagRestore restoreState = ClashHelpers.SaveViewState(view);
                 List<ElementCollection> tagMovements;
                 ElementGroup output = BuildViewTags(view, rules, criteria, contextKeys, placement, progressValue, out tagMovements, filterSet, false);
                 // Protection is restored right after building so the leader styling and id mapping
@@ -110,10 +110,10 @@ namespace RevitTagging
                 // block does not restore it a second time.
                 if (resetViewTemplate)
                 {
-                    ClashHelpers.x23fd7955e1e6eec7(doc, view, true);
+                    ClashHelpers.SwitchCrop(doc, view, true);
                     resetViewTemplate = false;
                 }
-                ClashHelpers.xf56bc25a4160905e(view, restoreState);
+                ClashHelpers.RestoreViewState(view, restoreState);
                 TagExtensions5.ApplyLeaderGroupStyle(output, config.GroupStyle, tagMovements, criteria, hostKeys);
                 ApplyElementIds(output, entries);
                 return output.Rows;
@@ -134,7 +134,7 @@ namespace RevitTagging
                 // Restore the protected view template
                 if (resetViewTemplate)
                 {
-                    ClashHelpers.x23fd7955e1e6eec7(doc, view, true);
+                    ClashHelpers.SwitchCrop(doc, view, true);
                     resetViewTemplate = false;
                 }
                 // End is always paired with the Begin above, whatever path the method takes.

@@ -79,7 +79,7 @@ namespace RevitTagging
                   try
                   {
                      ElementKeyMapper keyMapper = new ElementKeyMapper();
-                     restore = ClashHelpers.x22a54d21bd5a810c(view);
+                     restore = ClashHelpers.SaveViewState(view);
                      ResetViewState(document, view);
                      keyMapper.KeyContext = TagExtensions3.CreateTagContext(rules, document, view);
                      // Each cancellation check returns straight away; the finally block still
@@ -101,13 +101,13 @@ namespace RevitTagging
                      if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
                      // The returned flag records whether the view was actually changed, so only a
                      // change made here is put back later.
-                     viewToggled = ClashHelpers.x23fd7955e1e6eec7(document, view, false);
+                     viewToggled = ClashHelpers.SwitchCrop(document, view, false);
                      ResetViewState(document, view);
                      ElementGroup group = BuildViewTags(view, rules, keyMapper.KeyContext, keys, placement, 1, out List<ElementCollection> collections, null, cropActive);
                      if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
                      if (viewToggled)
                      {
-                        _ = ClashHelpers.x23fd7955e1e6eec7(document, view, true);
+                        _ = ClashHelpers.SwitchCrop(document, view, true);
                         viewToggled = false;
                      }
                      TagBatch batch = new TagBatch();
@@ -163,21 +163,21 @@ namespace RevitTagging
                      // or zoomed.
                      if (viewState?.x1652f27b95c528cf() == true)
                      {
-                        ClashHelpers.x962f8d7e3a3cb589(document, view, viewState.x4bf676ce4fd4d46b(), viewState.x09779e8f9f8d7434());
+                        ClashHelpers.SetCropBox(document, view, viewState.x4bf676ce4fd4d46b(), viewState.x09779e8f9f8d7434());
                      }
                      if (viewState?.x444ad0e817685724() == true)
                      {
-                        ClashHelpers.x1f93475b0859594c(document, view, viewState.xd67dc340408ca326());
+                        ClashHelpers.RestoreCropActive(document, view, viewState.xd67dc340408ca326());
                      }
                      // The toggle is reset to false on the normal path once it is restored, so
                      // this restores it again only when an exception or early return came in
                      // between.
                      if (viewToggled)
                      {
-                        _ = ClashHelpers.x23fd7955e1e6eec7(document, view, true);
+                        _ = ClashHelpers.SwitchCrop(document, view, true);
                         viewToggled = false;
                      }
-                     ClashHelpers.xf56bc25a4160905e(view, restore);
+                     ClashHelpers.RestoreViewState(view, restore);
                      TagViewOps.x7a5d87a626d7f36c(document, view);
                      Fentetor.App.GateChecks.Advance();
                   }
@@ -252,7 +252,7 @@ namespace RevitTagging
          double minScale = scales.Select(DelegateCache.DelegateTargets.x82ec901b11689658).Min() / 10d;
          Fentetor.App.GateChecks.Log(StringTable.LazyString281());
          settings.GetContext().SetOffset(ActiveViewAccessor.GetGroupOffset(collections, settings, scales));
-         ClashHelpers.x68ab5664ba5ae0ae(settings.GetContext(), cropActive);
+         ClashHelpers.RecordCrop(settings.GetContext(), cropActive);
          View view = settings.GetContext().GetView();
          if (keys != null && ActiveViewAccessor.x4160daf01a99f2be(view) == null && settings.GetContext().x54610d9605883f2f()?.Any() == true)
          {
@@ -265,7 +265,7 @@ namespace RevitTagging
             BoundingBoxXYZ box = new BoundingBoxXYZ() { Min = min, Max = max };
             BoundingBoxXYZ previousBox = null;
             bool boxChanged = false;
-            ClashHelpers.x962f8d7e3a3cb589(document, view, box, ref previousBox, ref boxChanged);
+            ClashHelpers.SetCropBox(document, view, box, ref previousBox, ref boxChanged);
          }
          TagBuckets buckets;
          // With a filter the buckets come from its stored rules, exclusions and conditions;

@@ -152,7 +152,7 @@ namespace ScheduleModel
     public class TagRestore
     {
         /// <summary>The view state as part 007's tagging steps save it.</summary>
-        public xef3e9055941e98ea.Cc State { get; set; }
+        public TaggingSteps.SavedViewState State { get; set; }
 
         public BoundingBoxXYZ CropBox { get; set; }
 

@@ -18,7 +18,7 @@ namespace Exporter
     using x25be1a95238f2a26;
     using x49477a8d420d3da1;
     using xcd4cb1670ff8d592;
-    using xef3e9055941e98ea;
+    using TaggingSteps;
 
     /// <summary>
     /// Contains the Tagging Assistant functionality.
@@ -97,13 +97,13 @@ namespace Exporter
 
                 var zoomed = false;
 
-                Cc viewState = null;
+                SavedViewState viewState = null;
 
                 try
                 {
                     var sbols = ElementExtensions.x1d7a3ff6e5b47148(settings, view.Scale);
 
-                    viewState = by.x22a54d21bd5a810c(view);
+                    viewState = ViewSteps.SaveViewState(view);
 
                     ZoomToView(doc, view);
 
@@ -125,7 +125,7 @@ namespace Exporter
 
                     // The second call is made with true in the finally block to undo this one, and
                     // only if this call reported a change.
-                    zoomed = by.x23fd7955e1e6eec7(doc, view, false);
+                    zoomed = ViewSteps.SwitchCrop(doc, view, false);
                     ZoomToView(doc, view);
 
                     var qz = TagSingleView(view, sbols, vis, indts, sf);
@@ -137,9 +137,9 @@ namespace Exporter
                         continue;
                     }
 
-                    by.x0a063740604c7d1e(qz);
+                    ViewSteps.SortReportNodes(qz);
 
-                    var elts = bY.x1331275bc537b4c2(qz, vis, sf, settings);
+                    var elts = LayoutSteps.PlaceTags(qz, vis, sf, settings);
                     eltss.Add(elts);
                     qzs.Add(qz);
                 }
@@ -156,11 +156,11 @@ namespace Exporter
                     if (zoomed)
                     {
                         zoomed = false;
-                        by.x23fd7955e1e6eec7(doc, view, true);
+                        ViewSteps.SwitchCrop(doc, view, true);
                         ZoomToView(doc, view);
                     }
 
-                    by.xf56bc25a4160905e(view, viewState);
+                    ViewSteps.RestoreViewState(view, viewState);
                 }
             }
 
@@ -248,7 +248,7 @@ namespace Exporter
         {
             // prepare
             var doc = vis.Document;
-            by.x5ab13702d9eec26c(mepElements, sf, vis, sbols);
+            ViewSteps.SetEnabledCategories(mepElements, sf, vis, sbols);
 
             // Cancellation is checked between the long steps, so a cancel stops the view without a
             // partial layer.
@@ -275,7 +275,7 @@ namespace Exporter
             var overallMinSize = allSizes.Select(d => Pipeline.DataLoader.xf433ab1d2b484457(d)).Min() / 10.0;
 
             vis.ViewData.Depth = ElementExtensions.x890b948989e19df8(mepElements, vis, allSizes);
-            by.x68ab5664ba5ae0ae(vis.ViewData);
+            ViewSteps.RecordCrop(vis.ViewData);
 
             var vs = ElementExtensions.CollectSnapshot(sf, doc, sbols, overallMinSize, vis);
 
@@ -306,7 +306,7 @@ namespace Exporter
                 return null;
             }
 
-            var o = bY.xfc1ef2cff3802601(doc, vis, pipingSysP, ductSysP, oaP, vs);
+            var o = LayoutSteps.BuildLayer(doc, vis, pipingSysP, ductSysP, oaP, vs);
             return o;
         }
 
@@ -986,7 +986,7 @@ namespace Exporter
                 }
             }
 
-            by.x2e17900870c58271(rc, el, idSF);
+            ViewSteps.SetMergedOwner(rc, el, idSF);
 
             return rc;
         }
@@ -1172,7 +1172,7 @@ namespace Exporter
             {
                 tr.Start();
 
-                by.xf79d0f58fc863580(tr);
+                ViewSteps.SetQuietFailureHandling(tr);
                 doc.Delete(datOwnDel);
                 tr.Commit();
             }
@@ -1372,7 +1372,7 @@ namespace Exporter
             using (var tr = new Transaction(doc, StringTable.CachedString2174()))
             {
                 tr.Start();
-                by.xf79d0f58fc863580(tr);
+                ViewSteps.SetQuietFailureHandling(tr);
 
                 foreach (var d in deQue)
                 {

@@ -8,10 +8,10 @@ using RevitElementFactory;
 using x22e585460b2c5857;
 using x25be1a95238f2a26;
 
-namespace xef3e9055941e98ea
+namespace TaggingSteps
 {
     /// <summary>The state of a view the tagging changes and puts back: its scale and crop.</summary>
-    public class Cc
+    public class SavedViewState
     {
         public ElementId ViewId { get; set; }
         public int Scale { get; set; }
@@ -19,13 +19,13 @@ namespace xef3e9055941e98ea
     }
 
     /// <summary>The view steps of a tagging run: view state, crop, merged items and transactions.</summary>
-    public static class by
+    public static class ViewSteps
     {
         /// <summary>Saves the state of the view.</summary>
-        public static Cc x22a54d21bd5a810c(View view) => new Cc { ViewId = view.Id, Scale = view.Scale, CropBoxActive = view.CropBoxActive };
+        public static SavedViewState SaveViewState(View view) => new SavedViewState { ViewId = view.Id, Scale = view.Scale, CropBoxActive = view.CropBoxActive };
 
         /// <summary>Puts the saved state of the view back.</summary>
-        public static void xf56bc25a4160905e(View view, Cc state)
+        public static void RestoreViewState(View view, SavedViewState state)
         {
             if (state == null || view.Id != state.ViewId) return;
             view.Scale = state.Scale;
@@ -34,7 +34,7 @@ namespace xef3e9055941e98ea
 
         /// <summary>Turns the view's crop off for the run (restore false) or back on (restore true);
         /// true when it changed the view.</summary>
-        public static bool x23fd7955e1e6eec7(Document doc, View view, bool restore)
+        public static bool SwitchCrop(Document doc, View view, bool restore)
         {
             if (view.CropBoxActive == restore) return false;
             using (var tr = new Transaction(doc, App.Resources.StringTable.CachedString2149()))
@@ -47,14 +47,14 @@ namespace xef3e9055941e98ea
         }
 
         /// <summary>Orders the report's nodes by their element.</summary>
-        public static void x0a063740604c7d1e(Qz report) => report.DIT = report.DIT.OrderBy(n => ElementExtensions.x12156e921bdb6085(n.Owner)).ToList();
+        public static void SortReportNodes(Qz report) => report.DIT = report.DIT.OrderBy(n => ElementExtensions.x12156e921bdb6085(n.Owner)).ToList();
 
         /// <summary>Prepares the context for the bundles: their categories are the enabled ones.</summary>
-        public static void x5ab13702d9eec26c(List<ElementBundle> bundles, ExportScope scope, DocumentContext context, ExportRequest settings)
+        public static void SetEnabledCategories(List<ElementBundle> bundles, ExportScope scope, DocumentContext context, ExportRequest settings)
             => context.EnabledCategories = bundles.Where(b => b.Info?.Value != null).Select(b => (BuiltInCategory)b.Info.Value.CategoryId).Distinct().ToList();
 
         /// <summary>Sets the view data's box and size from the view's crop box.</summary>
-        public static void x68ab5664ba5ae0ae(ViewSolidData data)
+        public static void RecordCrop(ViewSolidData data)
         {
             BoundingBoxXYZ crop = data.OwnerView?.CropBox;
             if (crop == null) return;
@@ -64,20 +64,20 @@ namespace xef3e9055941e98ea
         }
 
         /// <summary>A merged graph item stands for the element it was merged for.</summary>
-        public static void x2e17900870c58271(GraphItem item, Element element, int linkId)
+        public static void SetMergedOwner(GraphItem item, Element element, int linkId)
             => item.Owner = new xcba329c2dccf710a.OwnerInfo { Keys = { new ElementKey(element.Id, linkId) { Document = element.Document } } };
 
         /// <summary>The transaction's warnings are cleared when it rolls back and are not shown in a dialog.</summary>
-        public static void xf79d0f58fc863580(Transaction transaction)
+        public static void SetQuietFailureHandling(Transaction transaction)
             => transaction.SetFailureHandlingOptions(transaction.GetFailureHandlingOptions().SetClearAfterRollback(true).SetForcedModalHandling(false));
     }
 
     /// <summary>The layout steps of a tagging run: the layer of a view and the tags of its placement.</summary>
-    public static class bY
+    public static class LayoutSteps
     {
         /// <summary>The layer of the view: the region, curve and point records, the graph items of their
         /// elements (boxes from the snapshot where it has them) and the view plane.</summary>
-        public static Layer xfc1ef2cff3802601(Document doc, DocumentContext context, List<Batch> regions, List<Row> curves, List<Frame> points, Requests.ExportResult snapshot)
+        public static Layer BuildLayer(Document doc, DocumentContext context, List<Batch> regions, List<Row> curves, List<Frame> points, Requests.ExportResult snapshot)
         {
             var layer = new Layer { Batches = regions, Rows = curves, Frames = points };
             View view = context.ViewData.OwnerView;
@@ -105,7 +105,7 @@ namespace xef3e9055941e98ea
 
         /// <summary>Places a tag at the head position of each placed node, with the tag type of the node's
         /// category, and returns the tags of the view.</summary>
-        public static List<Element> x1331275bc537b4c2(Qz report, DocumentContext context, ExportScope scope, ExportRequest settings)
+        public static List<Element> PlaceTags(Qz report, DocumentContext context, ExportScope scope, ExportRequest settings)
         {
             Document doc = context.Document;
             View view = context.ViewData.OwnerView;
@@ -115,7 +115,7 @@ namespace xef3e9055941e98ea
                 using (var tr = new Transaction(doc, App.Resources.StringTable.CachedString2170()))
                 {
                     tr.Start();
-                    by.xf79d0f58fc863580(tr);
+                    ViewSteps.SetQuietFailureHandling(tr);
                     foreach (Model.Node node in placed)
                     {
                         ElementKey key = ElementExtensions.x271106e3b6b232ca(node.Owner);
