@@ -74,9 +74,9 @@ public class Part007TaggingTests
         crowded.Transform.Height = 1;
         crowded.Transform.Speed = 1;
         var placed = new Model.Node { Owner = new Model.Sample { Parent = item } };
-        var report = new x25be1a95238f2a26.Qz { DyI = view.Name, Dyh = view.Id.IntegerValue, DIT = { crowded, placed } };
+        var report = new TaggingReports.ViewTagReport { ViewName = view.Name, ViewId = view.Id.IntegerValue, Nodes = { crowded, placed } };
 
-        var rows = new List<x25be1a95238f2a26.Qz> { report }.BuildSummaryRows(new List<List<Element>> { new List<Element> { tag } });
+        var rows = new List<TaggingReports.ViewTagReport> { report }.BuildSummaryRows(new List<List<Element>> { new List<Element> { tag } });
 
         // The crowded node gets the reason of its first positive counter. The placed one gets the
         // default note, which is listed because the hidden table's default text is not empty here.

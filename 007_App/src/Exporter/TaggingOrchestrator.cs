@@ -15,7 +15,7 @@ namespace Exporter
     using Model;
     using RevitElementFactory;
     using x0656fa0a0eba7c1b;
-    using x25be1a95238f2a26;
+    using TaggingReports;
     using x49477a8d420d3da1;
     using xcd4cb1670ff8d592;
     using TaggingSteps;
@@ -27,7 +27,7 @@ namespace Exporter
     {
         private static string progress;
 
-        private static CC results;
+        private static TaggingResults results;
 
         /// <summary>
         /// Tags the specified views of the document.
@@ -49,13 +49,13 @@ namespace Exporter
 
             // The results are kept in a static field so that OnTaggingProgress, which is an event
             // handler, can add to them. Each run starts a new one.
-            results = new CC();
+            results = new TaggingResults();
 
             var previousViewId = default(ElementId);
 
             var sw = Stopwatch.StartNew();
 
-            var qzs = new List<Qz>();
+            var qzs = new List<ViewTagReport>();
             var eltss = new List<List<Element>>();
 
             for (var i = 0; i < views.Count; i++)
@@ -184,7 +184,7 @@ namespace Exporter
         /// <param name="elements">The elements.</param>
         /// <param name="sf">The export scope.</param>
         /// <returns>The tagging report of the view, or null.</returns>
-        public static Qz TagSingleView(this View view, ExportRequest sbols, DocumentContext vis, List<ElementKey> elements, ExportScope sf)
+        public static ViewTagReport TagSingleView(this View view, ExportRequest sbols, DocumentContext vis, List<ElementKey> elements, ExportScope sf)
         {
             var mepElements = ElementExtensions.x47562f18dd28e882(sf);
 
@@ -219,11 +219,11 @@ namespace Exporter
             // sees nodes that pass this check.
             taggedNodes = taggedNodes.Where(e => Pipeline.DataLoader.x0bab0e264c216789(e)).ToList();
 
-            var qz = new Qz
+            var qz = new ViewTagReport
             {
-                DyI = view.Name,
-                Dyh = view.Id.IntegerValue,
-                DIT = taggedNodes,
+                ViewName = view.Name,
+                ViewId = view.Id.IntegerValue,
+                Nodes = taggedNodes,
             };
 
             var deQue = ElementExtensions.x9dd294b5352991c1(sf, vis);
@@ -321,16 +321,16 @@ namespace Exporter
         {
             // The handler is added only for the placement call and removed afterwards, so the
             // results only get events from this placement.
-            Logger.xcc3fff87d850b93a(new EventHandler<OptionsBase>(OnTaggingProgress));
+            Logger.SubscribePlacement(new EventHandler<PlacementEventArgs>(OnTaggingProgress));
             TraceHost.Instance.Writer.BeginProgress(string.Format(StringTable.CachedString2148(), progress, view.Id), 10, StringTable.CachedString2149());
 
             // The asynchronous placement is waited on synchronously, because Revit API calls must
             // stay on the calling thread.
-            var taggedElements = Pipeline.Dn.x3b635cc4cd74e28c(mw, sbols.Clearance).GetAwaiter().GetResult();
+            var taggedElements = Pipeline.HeadPlacement.PlaceAsync(mw, sbols.Clearance).GetAwaiter().GetResult();
 
             TraceHost.Instance.Writer.EndProgress();
 
-            Logger.xffe30cd423bc38d7(new EventHandler<OptionsBase>(OnTaggingProgress));
+            Logger.UnsubscribePlacement(new EventHandler<PlacementEventArgs>(OnTaggingProgress));
             return taggedElements;
         }
 
@@ -488,20 +488,20 @@ namespace Exporter
         /// </summary>
         /// <param name="sender">The sender.</param>
         /// <param name="e">The event data.</param>
-        public static void OnTaggingProgress(object sender, OptionsBase e)
+        public static void OnTaggingProgress(object sender, PlacementEventArgs e)
         {
-            if (e is Pipeline.qH)
+            if (e is Pipeline.PlacementProgress)
             {
-                TraceHost.Instance.Writer.UpdateProgress(e.DcE);
+                TraceHost.Instance.Writer.UpdateProgress(e.Progress);
             }
-            else if (e is Pipeline.qg pe)
+            else if (e is Pipeline.PlacementResults pe)
             {
-                results.cMm.AddRange(pe.DyU);
-                results.cMN.AddRange(pe.Dyu);
-                results.cMn.AddRange(pe.DyV);
-                results.cMO.AddRange(pe.Dyv);
-                results.cMo.AddRange(pe.DyW);
-                results.cMP.AddRange(pe.Dyw);
+                results.PlacedPoints.AddRange(pe.PlacedPoints);
+                results.FailedPoints.AddRange(pe.FailedPoints);
+                results.PlacedCurves.AddRange(pe.PlacedCurves);
+                results.FailedCurves.AddRange(pe.FailedCurves);
+                results.PlacedRegions.AddRange(pe.PlacedRegions);
+                results.FailedRegions.AddRange(pe.FailedRegions);
             }
         }
 
@@ -511,7 +511,7 @@ namespace Exporter
         /// <param name="qzs">The view reports.</param>
         /// <param name="eltss">The placed tags of each view.</param>
         /// <param name="ts">The elapsed time.</param>
-        public static void ShowTaggingSummary(List<Qz> qzs, List<List<Element>> eltss, TimeSpan ts)
+        public static void ShowTaggingSummary(List<ViewTagReport> qzs, List<List<Element>> eltss, TimeSpan ts)
         {
             var problemRows = BuildSummaryRows(qzs, eltss);
 
@@ -546,7 +546,7 @@ namespace Exporter
         /// <param name="qzs">The view reports.</param>
         /// <param name="eltss">The placed tags of each view.</param>
         /// <returns>The summary rows.</returns>
-        public static List<x94f6d6b219ff468e.gY> BuildSummaryRows(this List<Qz> qzs, List<List<Element>> eltss)
+        public static List<x94f6d6b219ff468e.gY> BuildSummaryRows(this List<ViewTagReport> qzs, List<List<Element>> eltss)
         {
             var rc = new List<x94f6d6b219ff468e.gY>();
 
@@ -559,7 +559,7 @@ namespace Exporter
 
                 var elById = MapElementsByTarget(elts);
 
-                foreach (var node in qz.DIT)
+                foreach (var node in qz.Nodes)
                 {
                     var note = StringTable.TextEntry10();
 
@@ -629,8 +629,8 @@ namespace Exporter
                         TagId = taggedElt.Id,
                         ElementId = taggedEltId,
                         Reason = note,
-                        ViewName = qz.DyI,
-                        ViewId = new ElementId(qz.Dyh),
+                        ViewName = qz.ViewName,
+                        ViewId = new ElementId(qz.ViewId),
                         ElementName = DocumentGeometryExtensions.ToUniqueString(taggedElt),
                         Hosts = ins,
                         Ducts = dps,

@@ -5,27 +5,27 @@ using System.Threading.Tasks;
 using Geometry.Extensions;
 using Model;
 using x22e585460b2c5857;
-using x25be1a95238f2a26;
+using TaggingReports;
 
 namespace Pipeline
 {
     /// <summary>A progress step of the tag placement: how many records are done.</summary>
-    public class qH : OptionsBase { }
+    public class PlacementProgress : PlacementEventArgs { }
 
     /// <summary>The results of a tag placement: placed and not placed nodes of points, curves and regions.</summary>
-    public class qg : OptionsBase
+    public class PlacementResults : PlacementEventArgs
     {
-        public List<Model.Node> DyU { get; } = new List<Model.Node>();
-        public List<Model.Node> Dyu { get; } = new List<Model.Node>();
-        public List<Model.Node> DyV { get; } = new List<Model.Node>();
-        public List<Model.Node> Dyv { get; } = new List<Model.Node>();
-        public List<Model.Node> DyW { get; } = new List<Model.Node>();
-        public List<Model.Node> Dyw { get; } = new List<Model.Node>();
+        public List<Model.Node> PlacedPoints { get; } = new List<Model.Node>();
+        public List<Model.Node> FailedPoints { get; } = new List<Model.Node>();
+        public List<Model.Node> PlacedCurves { get; } = new List<Model.Node>();
+        public List<Model.Node> FailedCurves { get; } = new List<Model.Node>();
+        public List<Model.Node> PlacedRegions { get; } = new List<Model.Node>();
+        public List<Model.Node> FailedRegions { get; } = new List<Model.Node>();
     }
 
     /// <summary>The tag placement: a head position for each enabled tag record of a layer, clear of the
     /// elements, the existing tags and the heads placed before it.</summary>
-    public static class Dn
+    public static class HeadPlacement
     {
         /// <summary>Head positions are tried around the element at these multiples of the clearance.</summary>
         private static readonly int[] Rings = { 1, 2, 3, 4 };
@@ -33,7 +33,7 @@ namespace Pipeline
         private static readonly (double X, double Y)[] Directions =
             { (0, 1), (1, 0), (0, -1), (-1, 0), (1, 1), (-1, 1), (1, -1), (-1, -1) };
 
-        public static Task<Root> x3b635cc4cd74e28c(Layer layer, double clearance) => Task.Run(() => Place(layer, clearance));
+        public static Task<Root> PlaceAsync(Layer layer, double clearance) => Task.Run(() => Place(layer, clearance));
 
         private static Root Place(Layer layer, double clearance)
         {
@@ -49,12 +49,12 @@ namespace Pipeline
             var existing = layer.Meshes.Where(m => m.Primary != null).Select(m => m.Primary).ToList();
             var heads = new List<(Anchor Box, Entity Record)>();
             var root = new Root();
-            var results = new qg();
+            var results = new PlacementResults();
 
             for (int i = 0; i < records.Count; i++)
             {
                 Entity record = records[i];
-                PlacementEvents.Raise(new qH { DcE = i + 1 });
+                PlacementEvents.Raise(new PlacementProgress { Progress = i + 1 });
                 if (!record.IsEnabled || record.Parent?.Parent == null) continue;
 
                 var node = new Model.Node { Owner = record };
@@ -68,7 +68,7 @@ namespace Pipeline
                 }
 
                 root.Nodes.Add(node);
-                var (placed, failed) = record is Sample ? (results.DyV, results.Dyv) : record is Model.Segment ? (results.DyW, results.Dyw) : (results.DyU, results.Dyu);
+                var (placed, failed) = record is Sample ? (results.PlacedCurves, results.FailedCurves) : record is Model.Segment ? (results.PlacedRegions, results.FailedRegions) : (results.PlacedPoints, results.FailedPoints);
                 (node.IsActive ? placed : failed).Add(node);
             }
 
@@ -109,22 +109,22 @@ namespace Pipeline
     }
 }
 
-namespace x25be1a95238f2a26
+namespace TaggingReports
 {
     /// <summary>The events of the tag placement, subscribed through the logger.</summary>
     public static class PlacementEvents
     {
-        private static event EventHandler<OptionsBase> Placement;
+        private static event EventHandler<PlacementEventArgs> Placement;
 
-        public static void Raise(OptionsBase e) => Placement?.Invoke(null, e);
+        public static void Raise(PlacementEventArgs e) => Placement?.Invoke(null, e);
 
         extension(Diagnostics.Logger)
         {
             /// <summary>Subscribes to the placement events.</summary>
-            public static void xcc3fff87d850b93a(EventHandler<OptionsBase> handler) => Placement += handler;
+            public static void SubscribePlacement(EventHandler<PlacementEventArgs> handler) => Placement += handler;
 
             /// <summary>Unsubscribes from the placement events.</summary>
-            public static void xffe30cd423bc38d7(EventHandler<OptionsBase> handler) => Placement -= handler;
+            public static void UnsubscribePlacement(EventHandler<PlacementEventArgs> handler) => Placement -= handler;
         }
     }
 }

@@ -6,7 +6,7 @@ using Exporter;
 using Model;
 using RevitElementFactory;
 using x22e585460b2c5857;
-using x25be1a95238f2a26;
+using TaggingReports;
 
 namespace TaggingSteps
 {
@@ -47,7 +47,7 @@ namespace TaggingSteps
         }
 
         /// <summary>Orders the report's nodes by their element.</summary>
-        public static void SortReportNodes(Qz report) => report.DIT = report.DIT.OrderBy(n => ElementExtensions.x12156e921bdb6085(n.Owner)).ToList();
+        public static void SortReportNodes(ViewTagReport report) => report.Nodes = report.Nodes.OrderBy(n => ElementExtensions.x12156e921bdb6085(n.Owner)).ToList();
 
         /// <summary>Prepares the context for the bundles: their categories are the enabled ones.</summary>
         public static void SetEnabledCategories(List<ElementBundle> bundles, ExportScope scope, DocumentContext context, ExportRequest settings)
@@ -105,11 +105,11 @@ namespace TaggingSteps
 
         /// <summary>Places a tag at the head position of each placed node, with the tag type of the node's
         /// category, and returns the tags of the view.</summary>
-        public static List<Element> PlaceTags(Qz report, DocumentContext context, ExportScope scope, ExportRequest settings)
+        public static List<Element> PlaceTags(ViewTagReport report, DocumentContext context, ExportScope scope, ExportRequest settings)
         {
             Document doc = context.Document;
             View view = context.ViewData.OwnerView;
-            var placed = report.DIT.Where(n => n.IsActive && n.Style?.Title != null).ToList();
+            var placed = report.Nodes.Where(n => n.IsActive && n.Style?.Title != null).ToList();
             if (placed.Any())
             {
                 using (var tr = new Transaction(doc, App.Resources.StringTable.CachedString2170()))
