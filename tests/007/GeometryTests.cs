@@ -43,7 +43,7 @@ public class Part007GeometryTests
     [Fact]
     public void FlatteningALineDropsItOntoTheGroundAndAVerticalLineVanishes()
     {
-        xcd4cb1670ff8d592.TraceHost.Current = new Autodesk.Revit.UI.UIDocument(new Document { Application = new Autodesk.Revit.ApplicationServices.Application { ShortCurveTolerance = 0.01 } });
+        ProgressTracing.TraceHost.Current = new Autodesk.Revit.UI.UIDocument(new Document { Application = new Autodesk.Revit.ApplicationServices.Application { ShortCurveTolerance = 0.01 } });
 
         Line flat = Line.CreateBound(new XYZ(0, 0, 1), new XYZ(3, 4, 5)).Flatten();
 

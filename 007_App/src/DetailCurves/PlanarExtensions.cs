@@ -1,5 +1,5 @@
 using Autodesk.Revit.DB;
-using xcd4cb1670ff8d592;
+using ProgressTracing;
 
 namespace DetailCurves 
 {

@@ -17,7 +17,7 @@ namespace Exporter
     using x0656fa0a0eba7c1b;
     using TaggingReports;
     using x49477a8d420d3da1;
-    using xcd4cb1670ff8d592;
+    using ProgressTracing;
     using TaggingSteps;
 
     /// <summary>
@@ -520,7 +520,7 @@ namespace Exporter
                 return;
             }
 
-            var fvm = new x85cc7741dadc55b4.De<x94f6d6b219ff468e.gY>
+            var fvm = new ResultSections.ResultSection<TaggingSummary.SummaryRow>
             {
                 Heading = string.Format(StringTable.CachedString2162(), ts.Minutes, ts.Seconds),
                 Rows = problemRows,
@@ -535,7 +535,7 @@ namespace Exporter
 
             headers.Add(StringTable.CachedString1987());
 
-            var fvt = new App.Core.cT(fvm, headers, null, false, System.Windows.Controls.VirtualizationMode.Recycling, null, false);
+            var fvt = new App.Core.TaggingSummaryWindow(fvm, headers, null, false, System.Windows.Controls.VirtualizationMode.Recycling, null, false);
             global::Geometry5.DialogRegistry.SetRevitOwner(fvt);
             fvt.Show();
         }
@@ -546,9 +546,9 @@ namespace Exporter
         /// <param name="qzs">The view reports.</param>
         /// <param name="eltss">The placed tags of each view.</param>
         /// <returns>The summary rows.</returns>
-        public static List<x94f6d6b219ff468e.gY> BuildSummaryRows(this List<ViewTagReport> qzs, List<List<Element>> eltss)
+        public static List<TaggingSummary.SummaryRow> BuildSummaryRows(this List<ViewTagReport> qzs, List<List<Element>> eltss)
         {
-            var rc = new List<x94f6d6b219ff468e.gY>();
+            var rc = new List<TaggingSummary.SummaryRow>();
 
             for (var i = 0; i < qzs.Count; i++)
             {
@@ -624,7 +624,7 @@ namespace Exporter
                         StringTable.TextEntry236(),
                         dcs.Select(_ => ElementExtensions.x12156e921bdb6085(_.Parent)));
 
-                    rc.Add(new x94f6d6b219ff468e.gY
+                    rc.Add(new TaggingSummary.SummaryRow
                     {
                         TagId = taggedElt.Id,
                         ElementId = taggedEltId,

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Autodesk.Revit.UI;
 
-namespace xcd4cb1670ff8d592
+namespace ProgressTracing
 {
     /// <summary>The progress of the long runs: nested steps with a title, a count and a position,
     /// and a cancel request that the runs check between their steps.</summary>

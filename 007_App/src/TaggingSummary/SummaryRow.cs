@@ -1,11 +1,11 @@
 using Autodesk.Revit.DB;
 using Catalog;
 
-namespace x94f6d6b219ff468e
+namespace TaggingSummary
 {
     /// <summary>A row of the tagging summary: an element that was not tagged, why, in which view, and
     /// the elements (hosts, ducts, pipes, other records) in the way.</summary>
-    public class gY : DataObject
+    public class SummaryRow : DataObject
     {
         public ElementId TagId { get; set; }
         public ElementId ElementId { get; set; }

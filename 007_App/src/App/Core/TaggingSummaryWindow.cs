@@ -6,9 +6,9 @@ namespace App.Core
 {
     /// <summary>The tagging summary window: the start's result grid window (ElementSelection.SelectionWindow),
     /// which has this constructor.</summary>
-    public class cT : global::ElementSelection.SelectionWindow
+    public class TaggingSummaryWindow : global::ElementSelection.SelectionWindow
     {
-        public cT(global::Catalog.ISection<global::Catalog.DataObject> section, List<string> groupableProperties = null, List<string> elementIdProperties = null, bool hideElementIdButtons = false, VirtualizationMode virtualizationMode = VirtualizationMode.Recycling, Style cellStyle = null, bool showExtraColumn = false)
+        public TaggingSummaryWindow(global::Catalog.ISection<global::Catalog.DataObject> section, List<string> groupableProperties = null, List<string> elementIdProperties = null, bool hideElementIdButtons = false, VirtualizationMode virtualizationMode = VirtualizationMode.Recycling, Style cellStyle = null, bool showExtraColumn = false)
             : base(section, groupableProperties, elementIdProperties, hideElementIdButtons, virtualizationMode, cellStyle, showExtraColumn)
         {
         }

@@ -1,2 +1,2 @@
 // The progress service (TraceHost) is used without importing its namespace.
-global using xcd4cb1670ff8d592;
+global using ProgressTracing;

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using Catalog;
 
-namespace x85cc7741dadc55b4
+namespace ResultSections
 {
     /// <summary>A result section for the grid window: a heading and its rows.</summary>
-    public class De<T> : ISection<T> where T : DataObject
+    public class ResultSection<T> : ISection<T> where T : DataObject
     {
         public virtual string Heading { get; set; }
         public virtual List<T> Rows { get; set; } = new List<T>();
