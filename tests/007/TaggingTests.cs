@@ -68,7 +68,7 @@ public class Part007TaggingTests
     {
         var duct = Duct(0, 0, 10, 0);
         var tag = doc.AddElement(new IndependentTag(doc, view, new XYZ(5, 1, 0), new Reference(duct)));
-        var item = new Model.RangedItem { Owner = new xcba329c2dccf710a.OwnerInfo { Keys = { new ElementKey(duct.Id, -1) } } };
+        var item = new Model.RangedItem { Owner = new ElementOwners.OwnerInfo { Keys = { new ElementKey(duct.Id, -1) } } };
         var record = new Model.Sample { Parent = item };
         var crowded = new Model.Node { Owner = record };
         crowded.Transform.Height = 1;

@@ -187,7 +187,7 @@ namespace Exporter
                 case ElementInfo.op: item = new RangedItem(); break;
                 default: item = new DefaultGraphItem(); break;
             }
-            item.Owner = new xcba329c2dccf710a.OwnerInfo { Keys = { element.GetElementKey(context) } };
+            item.Owner = new ElementOwners.OwnerInfo { Keys = { element.GetElementKey(context) } };
             item.Parent = element.GetBoundingNode(context);
             item.IsEnabled = true;
             return item;

@@ -15,7 +15,7 @@ namespace Model {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         x22e585460b2c5857.DirectionVector origin = null;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        xcba329c2dccf710a.OwnerInfo owner = null;
+        ElementOwners.OwnerInfo owner = null;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         x22e585460b2c5857.Anchor parent = null;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -144,7 +144,7 @@ namespace Model {
             set => origin = value;
         }
 
-        public virtual xcba329c2dccf710a.OwnerInfo Owner {
+        public virtual ElementOwners.OwnerInfo Owner {
             get => owner;
             set => owner = value;
         }

@@ -1,4 +1,4 @@
-using xcba329c2dccf710a;
+using ElementOwners;
 using x22e585460b2c5857;
 using System.Collections.Generic;
 using System.Xml.Serialization;

@@ -7,7 +7,7 @@ using Geometry.Extensions;
 using x0656fa0a0eba7c1b;
 using x11b0707443ec56a7;
 using x22e585460b2c5857;
-using x3867dcf61998ebde;
+using DocumentFormats;
 using x3b29060fd736696f;
 using x6a2cd1f8a574f009;
 using x95dc28dc87b29638;

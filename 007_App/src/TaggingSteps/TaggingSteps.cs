@@ -65,7 +65,7 @@ namespace TaggingSteps
 
         /// <summary>A merged graph item stands for the element it was merged for.</summary>
         public static void SetMergedOwner(GraphItem item, Element element, int linkId)
-            => item.Owner = new xcba329c2dccf710a.OwnerInfo { Keys = { new ElementKey(element.Id, linkId) { Document = element.Document } } };
+            => item.Owner = new ElementOwners.OwnerInfo { Keys = { new ElementKey(element.Id, linkId) { Document = element.Document } } };
 
         /// <summary>The transaction's warnings are cleared when it rolls back and are not shown in a dialog.</summary>
         public static void SetQuietFailureHandling(Transaction transaction)

@@ -1,6 +1,6 @@
 using System.Diagnostics;
 using x6a2cd1f8a574f009;
-using x9aff18613bf54c89;
+using WorkspaceMarkers;
 using xb6ac13f9b7a28cc1;
 using xf21e3c166a23d2d0;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 using x6a2cd1f8a574f009;
-using x9aff18613bf54c89;
+using WorkspaceMarkers;
 using xb6ac13f9b7a28cc1;
 using xf21e3c166a23d2d0;
 
@@ -28,9 +28,9 @@ namespace Workspace
         }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private x3867dcf61998ebde.NamedItem format = null;
+        private DocumentFormats.NamedItem format = null;
 
-        public virtual x3867dcf61998ebde.NamedItem Format
+        public virtual DocumentFormats.NamedItem Format
         {
             get
             {

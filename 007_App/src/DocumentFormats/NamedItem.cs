@@ -1,4 +1,4 @@
-namespace x3867dcf61998ebde
+namespace DocumentFormats
 {
     /// <summary>The format of a project document (ProjectDocument.Format), a named item.</summary>
     public class NamedItem { }

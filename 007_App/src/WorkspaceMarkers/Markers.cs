@@ -1,4 +1,4 @@
-namespace x9aff18613bf54c89
+namespace WorkspaceMarkers
 {
     /// <summary>Marker of a workspace record.</summary>
     public interface IWorkspaceRecord { }

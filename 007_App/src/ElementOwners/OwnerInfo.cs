@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Annotations2;
 
-namespace xcba329c2dccf710a
+namespace ElementOwners
 {
     /// <summary>The elements a graph item stands for; adding two joins their elements.</summary>
     public class OwnerInfo
