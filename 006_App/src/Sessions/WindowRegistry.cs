@@ -7,7 +7,7 @@ namespace Sessions
     /// <summary>
     /// The notices the user chose not to see again, per licence context, for the rest of the session
     /// (the tagging tool's registry; the align-tags hints keep theirs in
-    /// xfff062e3fbdb361b.WindowRegistry).
+    /// Fentetor.Hints.WindowRegistry).
     /// </summary>
     public static partial class WindowRegistry
     {

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace x342333e3c1a65f94
+namespace Fentetor.Hints
 {
     /// <summary>
     /// A modal hint: the text, a box to hide this hint from now on, and OK, built in code
@@ -20,7 +20,7 @@ namespace x342333e3c1a65f94
             var ok = new Button { Content = "OK", IsDefault = true, Width = 80, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 10, 0, 0) };
             ok.Click += (sender, e) =>
             {
-                if (hide.IsChecked == true) xfff062e3fbdb361b.WindowRegistry.Hide(app, key);
+                if (hide.IsChecked == true) Fentetor.Hints.WindowRegistry.Hide(app, key);
                 DialogResult = true;
             };
             var panel = new StackPanel { Margin = new Thickness(10) };

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
-namespace xfff062e3fbdb361b
+namespace Fentetor.Hints
 {
     /// <summary>
     /// The hints the user chose not to see again, per running application, for the rest of the

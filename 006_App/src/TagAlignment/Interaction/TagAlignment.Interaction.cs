@@ -8,8 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Interop;
-using x342333e3c1a65f94;
-using xfff062e3fbdb361b;
+using Fentetor.Hints;
 
 namespace TagAlignment.Interaction
 {
