@@ -432,8 +432,8 @@ namespace CategoryEditor
             });
 
             // config is dereferenced here without a null check, although it defaults to null.
-            ProcessLinkedContext = config.Layout.xffacdb2faa39fe1e();
-            ProcessImportInstances = config.Layout.xd346b2cb15057754();
+            ProcessLinkedContext = config.Layout.GetProcessLinked();
+            ProcessImportInstances = config.Layout.GetProcessImports();
         }
 
         private List<CategoryEntry> LoadCategories(AlignConfig config)

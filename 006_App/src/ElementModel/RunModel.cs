@@ -96,7 +96,7 @@ namespace ElementModel
         /// <summary>The view's existing tags, as the run collected them.</summary>
         public TagCollections GetTagCollections() => tagCollections;
 
-        public void x550675efe743bc1d(TagCollections value) => tagCollections = value;
+        public void SetTagCollections(TagCollections value) => tagCollections = value;
 
     }
 
@@ -139,14 +139,14 @@ namespace ElementModel
         public void SetCropChanged(bool value) => viewCropChanged = value;
 
         /// <summary>Whether the run changed the view's crop box (it is put back then).</summary>
-        public bool x1652f27b95c528cf() => viewBoxChanged;
+        public bool GetBoxChanged() => viewBoxChanged;
 
-        public BoundingBoxXYZ x4bf676ce4fd4d46b() => viewCropBox;
+        public BoundingBoxXYZ GetViewCropBox() => viewCropBox;
 
-        public bool x09779e8f9f8d7434() => viewCropActive;
+        public bool GetCropActive() => viewCropActive;
 
         /// <summary>Whether the run changed the view's crop (it is put back then).</summary>
-        public bool x444ad0e817685724() => viewCropChanged;
+        public bool GetCropChanged() => viewCropChanged;
 
         public bool xd67dc340408ca326() => viewCropActive;
     }

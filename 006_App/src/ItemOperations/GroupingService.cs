@@ -195,7 +195,7 @@ namespace ItemOperations
 
         public RequestContext GetUserSettings() => userSettings;
 
-        public FitnessWeights x56d759ee09c4456e() => weights;
+        public FitnessWeights GetWeights() => weights;
     }
 
     /// <summary>The weights of a layout's value: one per clash kind and per leader, piece and solid (each 1 unless set).</summary>
@@ -209,13 +209,13 @@ namespace ItemOperations
         public double Pieces { get; set; } = 1;
         public double Solids { get; set; } = 1;
 
-        public double x675f7d3468fbfa50() => TagClashes;
-        public double xe20312345c1e75ee() => ElementClashes;
-        public double x9c9d323d8520946a() => LinkClashes;
-        public double xaf0e34b51422efea() => AnnotationClashes;
-        public double xa212759c8adb2911() => Leaders;
-        public double xc5fb8fc572d9e8b7() => Pieces;
-        public double xc078c05003c05845() => Solids;
+        public double GetTagClashWeight() => TagClashes;
+        public double GetElementClashWeight() => ElementClashes;
+        public double GetLinkClashWeight() => LinkClashes;
+        public double GetAnnotationClashWeight() => AnnotationClashes;
+        public double GetLeaderWeight() => Leaders;
+        public double GetPieceWeight() => Pieces;
+        public double GetSolidWeight() => Solids;
     }
 
     /// <summary>The layout search settings: the number of iterations (none unless set).</summary>

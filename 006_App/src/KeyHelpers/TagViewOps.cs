@@ -52,7 +52,7 @@ namespace KeyHelpers
         {
             View view = context.GetTransformContext()?.GetView();
             if (view == null) return;
-            foreach (ElementSource source in context.xa22d9f2926198b67())
+            foreach (ElementSource source in context.GetSources())
             {
                 source.Items = source.Items.OrderBy(item => item.GetCenter().GetPoint().DotProduct(view.RightDirection)).ThenBy(item => item.GetCenter().GetPoint().DotProduct(view.UpDirection)).ToList();
             }

@@ -50,16 +50,16 @@ namespace RevitTagging
             }
             // Group order is wrapper groups, then plan groups, then the plan's second set, then
             // plain groups; later grouping receives them in this order.
-            placement.Groups = groupTask.Result.x29f1931be57c1a74()
+            placement.Groups = groupTask.Result.GetGroups()
                 .Select(group => group.Cast<TagElement>().ToList())
-                .Concat(planTask.Result.xef0364246e164644().Select(group => group.Cast<TagElement>().ToList()))
-                .Concat(planTask.Result.x6f7bc4444a5cba38())
+                .Concat(planTask.Result.GetPlanar().Select(group => group.Cast<TagElement>().ToList()))
+                .Concat(planTask.Result.GetClashing())
                 .Concat(groupsTask.Result)
                 .ToList();
             // This copy also receives the mapped groups, which are kept out of placement.Groups so
             // that layouts are built only from the unmapped set.
             List<List<TagElement>> list = new List<List<TagElement>>(placement.Groups);
-            placement.Map = groupTask.Result.xdca05151352eabb3();
+            placement.Map = groupTask.Result.GetMap();
             List<List<TagElement>> mapped = placement.Map.Values.ToList()
                 .Select(group => group.Cast<TagElement>().ToList())
                 .ToList();
@@ -114,7 +114,7 @@ namespace RevitTagging
             }
             // True when the items span more than one distinct diagnostic category signature; an
             // empty context gives false.
-            bool hasMultipleCategories = context.xa22d9f2926198b67()
+            bool hasMultipleCategories = context.GetSources()
                     .SelectMany(elementSource => elementSource.Items)
                     .Cast<ModelItem>()
                     .Select(item => item.GetDiagnosticCategorySignature())

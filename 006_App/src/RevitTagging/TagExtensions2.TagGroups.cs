@@ -87,7 +87,7 @@ namespace RevitTagging
             ActiveViewAccessor.CollectCategories(rules, criteria);
             try
             {
-                criteria.x550675efe743bc1d(TagExtensions5.BuildTagSelection(filterSet.Appearance, targetTagsList, filterSet));
+                criteria.SetTagCollections(TagExtensions5.BuildTagSelection(filterSet.Appearance, targetTagsList, filterSet));
                 List<ElementKey> contextKeys = relevantElements != null ? relevantElements.Select(e => criteria.GetKey(e)).ToList() : null;
                 List<ElementKey> hostKeys = relevantElements.Select(e => criteria.GetKey(e)).ToList();
                 TagPlacement placement = TagExtensions3.CreateTagLayout(criteria, contextKeys, config, rules, targetTagsList);

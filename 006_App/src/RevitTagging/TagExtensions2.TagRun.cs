@@ -56,28 +56,28 @@ namespace RevitTagging
             var accumulator = new SumAccumulator();
             // The weight set is read fresh on every call, so a list total always uses the
             // session's current weights; TotalValue repeats this lookup once per element.
-            var weights = TagSessionManager.x6beeaffe57c9fd0b().x82b392628deb2b7a().x56d759ee09c4456e();
+            var weights = TagSessionManager.x6beeaffe57c9fd0b().x82b392628deb2b7a().GetWeights();
             // Starts from zero so each element's value is built only from the weighted terms
             // below.
             accumulator.Total = 0;
-            accumulator.Total += weights.x675f7d3468fbfa50() * w.GetClashes().xf9b41f67d7ae2136();
-            accumulator.Total += weights.xe20312345c1e75ee() * w.GetClashes().x882df39e27630390();
-            accumulator.Total += weights.x9c9d323d8520946a() * w.GetClashes().xb1f2d96eee87f9a5();
-            accumulator.Total += weights.xaf0e34b51422efea() * w.GetClashes().x85ec2f494dfc1ff6();
+            accumulator.Total += weights.GetTagClashWeight() * w.GetClashes().CountTagClashes();
+            accumulator.Total += weights.GetElementClashWeight() * w.GetClashes().CountElementClashes();
+            accumulator.Total += weights.GetLinkClashWeight() * w.GetClashes().CountLinkClashes();
+            accumulator.Total += weights.GetAnnotationClashWeight() * w.GetClashes().CountAnnotationClashes();
 
             // Only the first matching type adds its extra term; an element of none of these types
             // gets only the four shared terms.
             if (w is ItemRecord record)
-                accumulator.Total += record.x35ac4d620f9fc6b8() * weights.xa212759c8adb2911();
+                accumulator.Total += record.CountLeaders() * weights.GetLeaderWeight();
             else if (w is PlanarElement planar)
-                accumulator.Total += planar.x33ecf674a1823fec() * weights.xc5fb8fc572d9e8b7();
+                accumulator.Total += planar.CountPieces() * weights.GetPieceWeight();
             else if (w is SolidElement solid)
-                accumulator.Total += solid.xf60e2b4b53e4584d() * weights.xc078c05003c05845();
+                accumulator.Total += solid.CountSolids() * weights.GetSolidWeight();
 
             // Child values are folded in only when this member is null, so an element is not
             // counted twice through both paths.
-            if (w.x756748b434e26c83() is null)
-                w.xa4787e23c2a7a163().ForEach(accumulator.Accumulate);
+            if (w.GetParent() is null)
+                w.GetChildren().ForEach(accumulator.Accumulate);
 
             return accumulator.Total;
         }

@@ -95,7 +95,7 @@ namespace RevitTagging
                      // Read before the layout work so the crop state the user had is passed on,
                      // not one changed during the pass.
                      bool cropActive = view.CropBoxActive;
-                     keyMapper.KeyContext.x550675efe743bc1d(ActiveViewAccessor.CollectTags(rules, keyMapper.KeyContext));
+                     keyMapper.KeyContext.SetTagCollections(ActiveViewAccessor.CollectTags(rules, keyMapper.KeyContext));
                      if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
                      TagPlacement placement = TagExtensions3.CreateTagLayout(keyMapper.KeyContext, keys, config, rules, null);
                      if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
@@ -119,8 +119,8 @@ namespace RevitTagging
                         // Oversized groups are removed only when snapping to tags is on; the
                         // multileader flag is passed so the removal can follow that style.
                         if (config.SnapToTags) TagExtensions5.RemoveOversizedGroups(group, config.MinGroupSize, multileader);
-                        batch.xd9ad0f553903db8a((long)group.GroupId);
-                        batch.x130cc56e1dd1cc87(group.Label);
+                        batch.SetGroupId((long)group.GroupId);
+                        batch.SetLabel(group.Label);
                         ((TagGroup)batch).SetElements(group.Rows.First());
                         List<TagElement> placed = TagHelpers.PlaceTags(batch, keyMapper.KeyContext, placement, rules);
                         if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
@@ -161,11 +161,11 @@ namespace RevitTagging
                      // The finally block undoes each view change the run made, whether the pass
                      // finished, returned early or threw, so the view is not left cropped, toggled
                      // or zoomed.
-                     if (viewState?.x1652f27b95c528cf() == true)
+                     if (viewState?.GetBoxChanged() == true)
                      {
-                        ClashHelpers.SetCropBox(document, view, viewState.x4bf676ce4fd4d46b(), viewState.x09779e8f9f8d7434());
+                        ClashHelpers.SetCropBox(document, view, viewState.GetViewCropBox(), viewState.GetCropActive());
                      }
-                     if (viewState?.x444ad0e817685724() == true)
+                     if (viewState?.GetCropChanged() == true)
                      {
                         ClashHelpers.RestoreCropActive(document, view, viewState.xd67dc340408ca326());
                      }
@@ -204,7 +204,7 @@ namespace RevitTagging
          if (context == null) return new ElementGroup();
          Dictionary<ElementKey, CenterBase> centers = TagViewOps.x4d860a37723defde(context);
          Fentetor.App.GateChecks.Log(StringTable.LazyString280());
-         context.xe97ba789d1c931de(ActiveViewAccessor.CollectReferences(settings, centers).Cast<ReferenceBase>().ToList());
+         context.SetReferences(ActiveViewAccessor.CollectReferences(settings, centers).Cast<ReferenceBase>().ToList());
          TagViewOps.xf511cd2d2142f9b8(context, centers, settings);
          TagViewOps.xee5defcedf55973c(context);
          ElementGroup group = ApplySheetResult(context, rules, mode);
@@ -254,9 +254,9 @@ namespace RevitTagging
          settings.GetContext().SetOffset(ActiveViewAccessor.GetGroupOffset(collections, settings, scales));
          ClashHelpers.RecordCrop(settings.GetContext(), cropActive);
          View view = settings.GetContext().GetView();
-         if (keys != null && ActiveViewAccessor.x4160daf01a99f2be(view) == null && settings.GetContext().x54610d9605883f2f()?.Any() == true)
+         if (keys != null && ActiveViewAccessor.x4160daf01a99f2be(view) == null && settings.GetContext().GetOutline()?.Any() == true)
          {
-            BoundsInfo bounds = CurveHelpers.CurveMeasures.x806c5477434bcb02(settings.GetContext().x54610d9605883f2f());
+            BoundsInfo bounds = CurveHelpers.CurveMeasures.x806c5477434bcb02(settings.GetContext().GetOutline());
             XYZ min = ElementHelpers.VectorConverter.ToXyz(bounds.GetMin());
             XYZ max = ElementHelpers.VectorConverter.ToXyz(bounds.GetMax());
             // A flat box gets a minimum height of 0.01 so min and max Z differ, e.g. Z 3.0 and 3.0
@@ -293,10 +293,10 @@ namespace RevitTagging
          // set is also stored on its own.
          List<ClashItem> items = filter.Rules.Cast<ClashItem>().Concat(filter.Exclusions).Concat(filter.Conditions).ToList();
          TagBuckets buckets = new TagBuckets();
-         buckets.xc2e2f9c84aa2e640(items);
-         buckets.x04b555f3e7190ed1(filter.Conditions);
-         buckets.xc7903960f4da09c2(filter.Exclusions);
-         buckets.x83337ff1a841053b(filter.Rules);
+         buckets.SetItems(items);
+         buckets.SetConditionEntries(filter.Conditions);
+         buckets.SetExclusionEntries(filter.Exclusions);
+         buckets.SetRuleEntries(filter.Rules);
          return buckets;
       }
 
@@ -371,10 +371,10 @@ namespace RevitTagging
          {
             Criteria = settings,
             Scope = group.Source,
-            Conditions = group.Source.x8e62b6172cefdb0d(),
-            Exclusions = group.Source.x5614ad48b227477e(),
-            Rules = group.Source.x11a52d0bdbd7b39b(),
-            Bindings = group.Source.xaad2be8b4d74f4ea().Select(DelegateCache.DelegateTargets.x6d16da645374aa98).ToList(),
+            Conditions = group.Source.GetConditions(),
+            Exclusions = group.Source.GetExclusions(),
+            Rules = group.Source.GetRules(),
+            Bindings = group.Source.GetReferences().Select(DelegateCache.DelegateTargets.x6d16da645374aa98).ToList(),
             Appearance = ActiveViewAccessor.CollectTags(rules, settings)
          };
          TagExtensions5.MapLeaderEntries(filter, settings, collections);

@@ -36,11 +36,11 @@ namespace ScheduleModel
 
     public partial class TagBuckets
     {
-        public void SetRules(List<RuleItem> value) => x83337ff1a841053b(value.Cast<RuleEntry>().ToList());
+        public void SetRules(List<RuleItem> value) => SetRuleEntries(value.Cast<RuleEntry>().ToList());
 
-        public void SetExclusions(List<ExclusionItem> value) => xc7903960f4da09c2(value.Cast<ExclusionEntry>().ToList());
+        public void SetExclusions(List<ExclusionItem> value) => SetExclusionEntries(value.Cast<ExclusionEntry>().ToList());
 
-        public void SetConditions(List<ConditionItem> value) => x04b555f3e7190ed1(value.Cast<ConditionEntry>().ToList());
+        public void SetConditions(List<ConditionItem> value) => SetConditionEntries(value.Cast<ConditionEntry>().ToList());
 
     }
 

@@ -40,10 +40,10 @@ namespace ScheduleModel
         public TagReferences GetReferenceList() => new TagReferences(GetClashes().GetTagClashes());
 
         /// <summary>The group the item belongs to (null for an item of its own).</summary>
-        public TagElement x756748b434e26c83() => parent;
+        public TagElement GetParent() => parent;
 
         /// <summary>The items of a group (folded into its value when it has no group of its own).</summary>
-        public List<TagElement> xa4787e23c2a7a163() => children;
+        public List<TagElement> GetChildren() => children;
 
         public void AddChild(TagElement child)
         {
@@ -76,26 +76,26 @@ namespace ScheduleModel
         public void SetKind(TagKind value) => kind = value;
 
         /// <summary>The number of leaders of the one tag.</summary>
-        public double x35ac4d620f9fc6b8() => GetCenters().Count;
+        public double CountLeaders() => GetCenters().Count;
     }
 
     public partial class PlanarElement
     {
         /// <summary>The number of pieces the one tag stands for.</summary>
-        public double x33ecf674a1823fec() => GetCenters().Count;
+        public double CountPieces() => GetCenters().Count;
     }
 
     public partial class ClashSet
     {
 
         // The four clash counts the run's fitness weighs.
-        public double xf9b41f67d7ae2136() => GetTagClashes().Count;
+        public double CountTagClashes() => GetTagClashes().Count;
 
-        public double x882df39e27630390() => GetElementClashes().Count;
+        public double CountElementClashes() => GetElementClashes().Count;
 
-        public double xb1f2d96eee87f9a5() => GetLinkClashes().Count;
+        public double CountLinkClashes() => GetLinkClashes().Count;
 
-        public double x85ec2f494dfc1ff6() => GetAnnotationClashes().Count;
+        public double CountAnnotationClashes() => GetAnnotationClashes().Count;
     }
 
     /// <summary>The scale of the view an element is tagged in (its model length per paper length).</summary>
@@ -134,7 +134,7 @@ namespace ScheduleModel
         public Dictionary<long, List<long>> GetHostMap() => hostMap;
 
         /// <summary>The outline points of the run's elements, when the run records one (none unless added).</summary>
-        public List<GeometryModel.Candidate> x54610d9605883f2f() => outline;
+        public List<GeometryModel.Candidate> GetOutline() => outline;
     }
 
     /// <summary>The context of a run over a view: its settings, item sources, references to existing tags and the items' planned heads.</summary>
@@ -171,17 +171,17 @@ namespace ScheduleModel
 
         public void SetHeads(Dictionary<TagElement, XYZ> value) => heads = value;
 
-        public List<RuleEntry> x11a52d0bdbd7b39b() => rules;
+        public List<RuleEntry> GetRules() => rules;
 
-        public List<ExclusionEntry> x5614ad48b227477e() => exclusions;
+        public List<ExclusionEntry> GetExclusions() => exclusions;
 
-        public List<ConditionEntry> x8e62b6172cefdb0d() => conditions;
+        public List<ConditionEntry> GetConditions() => conditions;
 
-        public List<ElementSource> xa22d9f2926198b67() => sources;
+        public List<ElementSource> GetSources() => sources;
 
-        public List<ReferenceBase> xaad2be8b4d74f4ea() => references;
+        public List<ReferenceBase> GetReferences() => references;
 
-        public void xe97ba789d1c931de(List<ReferenceBase> value) => references = value;
+        public void SetReferences(List<ReferenceBase> value) => references = value;
 
         /// <summary>Items the run keeps in place (none unless added).</summary>
         public List<List<TagElement>> GetFixedItems() => fixedItems;

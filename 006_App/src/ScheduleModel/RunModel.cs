@@ -16,9 +16,9 @@ namespace ScheduleModel
         private long groupId;
         private string label;
 
-        public void xd9ad0f553903db8a(long value) => groupId = value;
+        public void SetGroupId(long value) => groupId = value;
 
-        public void x130cc56e1dd1cc87(string value) => label = value;
+        public void SetLabel(string value) => label = value;
 
         public long GetGroupId() => groupId;
 
@@ -51,13 +51,13 @@ namespace ScheduleModel
 
         public Dictionary<ElementId, ElementRole> GetRoles() => roles;
 
-        public void xc2e2f9c84aa2e640(List<ClashItem> value) => items = value;
+        public void SetItems(List<ClashItem> value) => items = value;
 
-        public void x04b555f3e7190ed1(List<ConditionEntry> value) => conditions = value;
+        public void SetConditionEntries(List<ConditionEntry> value) => conditions = value;
 
-        public void xc7903960f4da09c2(List<ExclusionEntry> value) => exclusions = value;
+        public void SetExclusionEntries(List<ExclusionEntry> value) => exclusions = value;
 
-        public void x83337ff1a841053b(List<RuleEntry> value) => rules = value;
+        public void SetRuleEntries(List<RuleEntry> value) => rules = value;
 
         public List<ClashItem> GetItems() => items;
 
@@ -176,9 +176,9 @@ namespace ScheduleModel
             this.map = map;
         }
 
-        public List<List<ItemRecord>> x29f1931be57c1a74() => groups;
+        public List<List<ItemRecord>> GetGroups() => groups;
 
-        public Dictionary<CenterBase, List<ItemRecord>> xdca05151352eabb3() => map;
+        public Dictionary<CenterBase, List<ItemRecord>> GetMap() => map;
     }
 
     /// <summary>The planar pieces and the clashing items a run finds in its context.</summary>
@@ -193,9 +193,9 @@ namespace ScheduleModel
             this.clashing = clashing;
         }
 
-        public List<List<PlanarElement>> xef0364246e164644() => planar;
+        public List<List<PlanarElement>> GetPlanar() => planar;
 
-        public List<List<TagElement>> x6f7bc4444a5cba38() => clashing;
+        public List<List<TagElement>> GetClashing() => clashing;
     }
 
     /// <summary>The groups of a run's elements: typical groups, single elements, and leader groups.</summary>
@@ -294,7 +294,7 @@ namespace ScheduleModel
     /// <summary>An element of a run that stands for a solid (counted by its volume).</summary>
     public partial class SolidElement : TagElement
     {
-        public double xf60e2b4b53e4584d() => 0d;
+        public double CountSolids() => 0d;
     }
 
     /// <summary>A run item's head position and box, as the run captures it.</summary>

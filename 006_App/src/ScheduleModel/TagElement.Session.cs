@@ -146,13 +146,13 @@ namespace ScheduleModel
         public List<App.Codes.ElementGroup> GetNestedSets() => nestedSets;
 
         /// <summary>The sources whose elements are members of groups.</summary>
-        public List<ElementSource> GetGroupedSources() => xa22d9f2926198b67().Where(source => source.GetItems().Any() && source.GetItems().All(item => item is GroupedElement)).ToList();
+        public List<ElementSource> GetGroupedSources() => GetSources().Where(source => source.GetItems().Any() && source.GetItems().All(item => item is GroupedElement)).ToList();
 
         /// <summary>The sources whose elements lie along paths.</summary>
-        public List<ElementSource> GetConnectedSources() => xa22d9f2926198b67().Where(source => source.GetItems().Any() && source.GetItems().All(item => item is ConnectedElement)).ToList();
+        public List<ElementSource> GetConnectedSources() => GetSources().Where(source => source.GetItems().Any() && source.GetItems().All(item => item is ConnectedElement)).ToList();
 
         /// <summary>The other sources (single model elements).</summary>
-        public List<ElementSource> GetModelSources() => xa22d9f2926198b67().Except(GetGroupedSources()).Except(GetConnectedSources()).ToList();
+        public List<ElementSource> GetModelSources() => GetSources().Except(GetGroupedSources()).Except(GetConnectedSources()).ToList();
     }
 
     public partial class ElementSource

@@ -23,11 +23,11 @@ namespace SettingsModels
 
         public void SetProcessLinked(bool value) => processLinked = value;
 
-        public bool xffacdb2faa39fe1e() => processLinked;
+        public bool GetProcessLinked() => processLinked;
 
         public void SetProcessImports(bool value) => processImports = value;
 
-        public bool xd346b2cb15057754() => processImports;
+        public bool GetProcessImports() => processImports;
     }
 
     /// <summary>A checked category of the rules.</summary>
