@@ -12,7 +12,7 @@ namespace CurveHelpers
         public static double Elevation(XYZ point) => point?.Z ?? 0d;
 
         /// <summary>The box around the points.</summary>
-        public static BoundsInfo x806c5477434bcb02(List<Candidate> points)
+        public static BoundsInfo GetBounds(List<Candidate> points)
             => new BoundsInfo(new Candidate(points.Min(p => p.GetX()), points.Min(p => p.GetY()), points.Min(p => p.GetZ())), new Candidate(points.Max(p => p.GetX()), points.Max(p => p.GetY()), points.Max(p => p.GetZ())));
     }
 }

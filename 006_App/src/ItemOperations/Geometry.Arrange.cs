@@ -15,7 +15,7 @@ namespace ItemOperations
         /// whose head box overlaps the tag's own in the plan is a tag clash. With reset the clashes are
         /// found afresh, else added. The request mode does not change the test.
         /// </summary>
-        public static void x71d51a69ad3ecd6b(TagElement tag, List<TagElement> others, ItemMode mode, bool reset)
+        public static void FindTagClashes(TagElement tag, List<TagElement> others, ItemMode mode, bool reset)
         {
             List<ClashItem> clashes = tag.GetClashes().GetTagClashes();
             if (reset) clashes.Clear();

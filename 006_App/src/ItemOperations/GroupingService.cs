@@ -43,19 +43,19 @@ namespace ItemOperations
         }
 
         /// <summary>A layout: the first candidate of each group.</summary>
-        public static List<TagElement> x0aac57d5f6bf892b(List<List<TagElement>> groups, object options) => BuildInitialLayout(groups);
+        public static List<TagElement> InitialLayout(List<List<TagElement>> groups, object options) => BuildInitialLayout(groups);
 
         public static List<TagElement> BuildInitialLayout(List<List<TagElement>> groups) => groups.Where(group => group.Any()).Select(group => group.First()).ToList();
 
         /// <summary>Drops from the fixed groups the items the row has already.</summary>
-        public static void xcb7c42e2fca29511(List<List<TagElement>> groups, List<TagElement> row)
+        public static void RemoveRowItems(List<List<TagElement>> groups, List<TagElement> row)
         {
             foreach (List<TagElement> group in groups) group.RemoveAll(row.Contains);
             groups.RemoveAll(group => !group.Any());
         }
 
         /// <summary>The items of the groups that the row does not hold yet.</summary>
-        public static List<TagElement> xb44da368fee16c9b(List<List<TagElement>> groups, List<TagElement> row, RequestSource source, bool multipleCategories)
+        public static List<TagElement> GetMissingItems(List<List<TagElement>> groups, List<TagElement> row, RequestSource source, bool multipleCategories)
             => groups.SelectMany(group => group).Where(item => !row.Contains(item)).Distinct().ToList();
 
         /// <summary>Another candidate of the group at random (null when it has no other).</summary>
@@ -110,14 +110,14 @@ namespace ItemOperations
     public static partial class TagDictionaryHelper
     {
         /// <summary>Drops empty groups and repeated items of a group.</summary>
-        public static void xc7ffa92ab45231fb(List<List<TagElement>> groups)
+        public static void CleanGroups(List<List<TagElement>> groups)
         {
             for (int index = 0; index < groups.Count; index++) groups[index] = groups[index].Where(item => item != null).Distinct().ToList();
             groups.RemoveAll(group => !group.Any());
         }
 
         /// <summary>Gives each item its clash set (read in the background).</summary>
-        public static Task x8be360c36dff5b5f(List<List<TagElement>> groups, object options) => Task.Run(() => groups.SelectMany(group => group).ToList().ForEach(item => item.GetClashes()));
+        public static Task LoadClashesAsync(List<List<TagElement>> groups, object options) => Task.Run(() => groups.SelectMany(group => group).ToList().ForEach(item => item.GetClashes()));
 
         /// <summary>Drops snapshots without a head.</summary>
         public static void Normalize(List<TagSnapshot> snapshots) => snapshots.RemoveAll(snapshot => snapshot?.Head == null);
@@ -138,7 +138,7 @@ namespace ItemOperations
         public static List<TagElement> CloneJson(List<TagElement> items) => items.Select(item => item.MoveToZero()).ToList();
 
         /// <summary>A copy of the groups (new lists of the same items).</summary>
-        public static List<List<TagElement>> x7214900d59106f62(List<List<TagElement>> groups) => groups.Select(group => new List<TagElement>(group)).ToList();
+        public static List<List<TagElement>> CopyGroups(List<List<TagElement>> groups) => groups.Select(group => new List<TagElement>(group)).ToList();
     }
 
     /// <summary>Normalises a candidate before a layout (the candidate as it is).</summary>
@@ -272,6 +272,6 @@ namespace ItemOperations
         public static Task<Dictionary<ClashItem, TagSnapshot>> CaptureLeaderSnapshotsAsync(ItemContext context) => Task.FromResult(new Dictionary<ClashItem, TagSnapshot>());
 
         /// <summary>The items the run keeps in place (as one group each).</summary>
-        public static List<List<TagElement>> x347f17a8ed1ca1a4(ItemContext context, bool multipleCategories) => context.GetFixedItems().Select(group => new List<TagElement>(group)).ToList();
+        public static List<List<TagElement>> GetFixedGroups(ItemContext context, bool multipleCategories) => context.GetFixedItems().Select(group => new List<TagElement>(group)).ToList();
     }
 }

@@ -133,7 +133,7 @@ namespace KeyHelpers
             => scales.Any() ? scales.Min(scale => scale.GetScale()) : 0d;
 
         /// <summary>The 3-D section box of a view (null for other views or when it is off).</summary>
-        public static BoundingBoxXYZ x4160daf01a99f2be(View view) => view is View3D view3D && view3D.IsSectionBoxActive ? view3D.GetSectionBox() : null;
+        public static BoundingBoxXYZ GetSectionBox(View view) => view is View3D view3D && view3D.IsSectionBoxActive ? view3D.GetSectionBox() : null;
 
         public static TagOffsets GetOffsets(TagPlacement placement, ClashSettings settings) => new TagOffsets(settings.GetContext().GetOffset());
 

@@ -13,7 +13,7 @@ namespace KeyHelpers
     public static partial class TagViewOps
     {
         /// <summary>Makes the view the active one; with the flag, the window of the view before is closed.</summary>
-        public static void xd5eb6dd35ff53a6d(Document document, View view, ElementId previousViewId, bool closePrevious)
+        public static void ActivateView(Document document, View view, ElementId previousViewId, bool closePrevious)
         {
             UIDocument uiDocument = new UIDocument(document);
             uiDocument.ActiveView = view;
@@ -22,16 +22,16 @@ namespace KeyHelpers
         }
 
         /// <summary>The view's state before the run (crop box and crop): the run changes neither here, so nothing is to put back.</summary>
-        public static TagRecord xd687ce4a58d5e73f(Document document, View view, List<Element> elements) => TagRecord.ForView(view);
+        public static TagRecord RecordViewState(Document document, View view, List<Element> elements) => TagRecord.ForView(view);
 
         /// <summary>Sets the run's context up for the keys' elements (all the view's elements without keys).</summary>
-        public static void x144f8d122f775db8(SettingsModels.LayoutRules rules, List<ElementKey> keys, ClashSettings settings) => settings.SetRules(rules);
+        public static void PrepareContext(SettingsModels.LayoutRules rules, List<ElementKey> keys, ClashSettings settings) => settings.SetRules(rules);
 
         /// <summary>Brings the view up to date after the run.</summary>
-        public static void x7a5d87a626d7f36c(Document document, View view) => document.Regenerate();
+        public static void RefreshView(Document document, View view) => document.Regenerate();
 
         /// <summary>The centre of each run item, by key.</summary>
-        public static Dictionary<ElementKey, CenterBase> x4d860a37723defde(ItemContext context)
+        public static Dictionary<ElementKey, CenterBase> MapCenters(ItemContext context)
         {
             Dictionary<ElementKey, CenterBase> centers = new Dictionary<ElementKey, CenterBase>();
             foreach (TagElement item in context.GetItems()) centers[ActiveViewAccessor.GetKey(item)] = item.GetCenter();
@@ -39,7 +39,7 @@ namespace KeyHelpers
         }
 
         /// <summary>Each item's host is its centre's element, unless a host was set.</summary>
-        public static void xf511cd2d2142f9b8(ItemContext context, Dictionary<ElementKey, CenterBase> centers, ClashSettings settings)
+        public static void AssignHosts(ItemContext context, Dictionary<ElementKey, CenterBase> centers, ClashSettings settings)
         {
             foreach (TagElement item in context.GetItems())
             {
@@ -48,7 +48,7 @@ namespace KeyHelpers
         }
 
         /// <summary>Orders each source's items along the view's right direction, then up.</summary>
-        public static void xee5defcedf55973c(ItemContext context)
+        public static void SortSourceItems(ItemContext context)
         {
             View view = context.GetTransformContext()?.GetView();
             if (view == null) return;

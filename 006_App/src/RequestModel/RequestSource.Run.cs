@@ -11,7 +11,7 @@ namespace RequestModel
         /// <summary>The row's search options (its tag request).</summary>
         public override TagRequest GetSearchOptions() => GetTagRequest();
 
-        public RequestContext x00e1e2054feea56f() => GetContext() ?? new RequestContext(ItemMode.Typed);
+        public RequestContext GetContextOrDefault() => GetContext() ?? new RequestContext(ItemMode.Typed);
     }
 
     public partial class RequestContext

@@ -61,16 +61,16 @@ namespace RevitTagging
          // The helper takes a list of groups, so the single tag list is wrapped as a one-item
          // group; Wait blocks until it finishes.
          List<List<TagElement>> groups = new List<List<TagElement>> { tags };
-         ItemOperations.TagDictionaryHelper.x8be360c36dff5b5f(groups, null).Wait();
-         ItemMode mode = Sessions.ModelRegistry.Instance.Primary.Catalog.Layout.GetRequest().x00e1e2054feea56f().GetMode();
+         ItemOperations.TagDictionaryHelper.LoadClashesAsync(groups, null).Wait();
+         ItemMode mode = Sessions.ModelRegistry.Instance.Primary.Catalog.Layout.GetRequest().GetContextOrDefault().GetMode();
          int count = tags.Count;
          for (int index = 0; index < count; index++)
          {
             // A true result stops arranging; tags before this index stay arranged.
             if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString270(), index, count)) return;
             TagElement tag = tags[index];
-            Fentetor.App.GateChecks.Log(string.Format(StringTable.LazyString271(), TagExtensions3.x05fc52271fbf7f57(tag)));
-            ItemOperations.Geometry.x71d51a69ad3ecd6b(tag, tags, mode, true);
+            Fentetor.App.GateChecks.Log(string.Format(StringTable.LazyString271(), TagExtensions3.GetPrimaryElementId(tag)));
+            ItemOperations.Geometry.FindTagClashes(tag, tags, mode, true);
          }
       }
 

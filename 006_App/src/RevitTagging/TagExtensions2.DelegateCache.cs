@@ -16,13 +16,13 @@ namespace RevitTagging
                 internal static bool IsIncluded(ElementModel.TagRecord record) => string.IsNullOrEmpty(record.GetTagText());
                 internal static ElementId GetElementId(ElementModel.TagRecord record) => record.GetElementId();
                 // The lambdas of the tagging run over views (TagExtensions2.TagViews).
-                internal static bool xce05547457f64137(View view) => !(view is ViewSheet);
-                internal static bool x9f096a60769ab497(LayoutModel.FilterElement filter) => filter.IsEnabled();
-                internal static bool xf808d1335212a4b1(Element element) => element?.Category != null;
-                internal static int xf591c348c79f233c(ElementModel.ElementCollection collection) => collection.GetElements().Count;
-                internal static double x82ec901b11689658(ScheduleModel.ScaleSource scale) => scale.GetScale();
-                internal static System.Collections.Generic.List<ScheduleModel.TagElement> xa0cb79955cc749b1(System.Collections.Generic.List<ScheduleModel.TagElement> row) => new System.Collections.Generic.List<ScheduleModel.TagElement>(row);
-                internal static ElementModel.TagRecord x6d16da645374aa98(ScheduleModel.ReferenceBase reference) => reference as ElementModel.TagRecord;
+                internal static bool IsNotSheet(View view) => !(view is ViewSheet);
+                internal static bool IsFilterEnabled(LayoutModel.FilterElement filter) => filter.IsEnabled();
+                internal static bool HasCategory(Element element) => element?.Category != null;
+                internal static int CountElements(ElementModel.ElementCollection collection) => collection.GetElements().Count;
+                internal static double GetScale(ScheduleModel.ScaleSource scale) => scale.GetScale();
+                internal static System.Collections.Generic.List<ScheduleModel.TagElement> CopyRow(System.Collections.Generic.List<ScheduleModel.TagElement> row) => new System.Collections.Generic.List<ScheduleModel.TagElement>(row);
+                internal static ElementModel.TagRecord AsTagRecord(ScheduleModel.ReferenceBase reference) => reference as ElementModel.TagRecord;
                 // The review's leader directions (BuildTagAssignments): group origins.
                 internal static Candidate GetLocation(ScheduleModel.TagElement tag) => tag.GetGeometry().GetCenter();
                 internal static double GetLength(ScheduleModel.TagElement tag) => tag.GetGeometry().GetLength();

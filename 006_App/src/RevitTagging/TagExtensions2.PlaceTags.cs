@@ -68,14 +68,14 @@ namespace RevitTagging
             {
                 return new ElementGroup();
             }
-            TagDictionaryHelper.xc7ffa92ab45231fb(list);
+            TagDictionaryHelper.CleanGroups(list);
             if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString493(), 3, num))
             {
                 return new ElementGroup();
             }
             // Blocking Wait inside an async method; the earlier ConfigureAwait(false) keeps this
             // off the caller's context.
-            TagDictionaryHelper.x8be360c36dff5b5f(list, null).Wait();
+            TagDictionaryHelper.LoadClashesAsync(list, null).Wait();
             if (Fentetor.App.GateChecks.xc3e87fe8b448c83c())
             {
                 return new ElementGroup();
@@ -89,7 +89,7 @@ namespace RevitTagging
             // from SampleLayouts.
             if (sampleCount == 1)
             {
-                list2.Add(GroupingService.x0aac57d5f6bf892b(placement.Groups, null));
+                list2.Add(GroupingService.InitialLayout(placement.Groups, null));
             }
             else
             {
@@ -123,12 +123,12 @@ namespace RevitTagging
             {
                 return new ElementGroup();
             }
-            List<List<TagElement>> InitData = Geometry.x347f17a8ed1ca1a4(context, hasMultipleCategories);
+            List<List<TagElement>> InitData = Geometry.GetFixedGroups(context, hasMultipleCategories);
             if (Fentetor.App.GateChecks.ShouldAbort(StringTable.LazyString493(), 7, num))
             {
                 return new ElementGroup();
             }
-            TagDictionaryHelper.xc7ffa92ab45231fb(InitData);
+            TagDictionaryHelper.CleanGroups(InitData);
             if (Fentetor.App.GateChecks.xc3e87fe8b448c83c())
             {
                 return new ElementGroup();
@@ -137,7 +137,7 @@ namespace RevitTagging
             {
                 return new ElementGroup();
             }
-            TagDictionaryHelper.x8be360c36dff5b5f(InitData, null).Wait();
+            TagDictionaryHelper.LoadClashesAsync(InitData, null).Wait();
             if (Fentetor.App.GateChecks.xc3e87fe8b448c83c())
             {
                 return new ElementGroup();
@@ -148,7 +148,7 @@ namespace RevitTagging
             if (list2.Any())
             {
                 TagSetContext tagSet = new TagSetContext();
-                tagSet.Mode = source.x00e1e2054feea56f().GetMode();
+                tagSet.Mode = source.GetContextOrDefault().GetMode();
                 for (int i = 0; i < list2.Count; i++)
                 {
                     ItemBatchAdder adder = new ItemBatchAdder();
@@ -159,10 +159,10 @@ namespace RevitTagging
                         return new ElementGroup();
                     }
                     adder.Items = list2[i];
-                    List<List<TagElement>> list3 = ListExtensions.x7214900d59106f62(InitData);
-                    GroupingService.xcb7c42e2fca29511(list3, adder.Items);
+                    List<List<TagElement>> list3 = ListExtensions.CopyGroups(InitData);
+                    GroupingService.RemoveRowItems(list3, adder.Items);
                     list3.ForEach(adder.AddAll);
-                    List<TagElement> placed = GroupingService.xb44da368fee16c9b(list3, adder.Items, source, hasMultipleCategories);
+                    List<TagElement> placed = GroupingService.GetMissingItems(list3, adder.Items, source, hasMultipleCategories);
                     adder.Items.AddRange(placed);
                 }
             }

@@ -37,12 +37,12 @@ namespace RevitTagging
          {
             // The progress total is the per-view step times the number of views matching the
             // delegate's filter.
-            int viewCount = views.Count(DelegateCache.DelegateTargets.xce05547457f64137);
+            int viewCount = views.Count(DelegateCache.DelegateTargets.IsNotSheet);
             Fentetor.App.GateChecks.Start(StringTable.LazyString275(), progressPerView * viewCount);
          }
          // When no layout entry matches, a message is logged and the run ends without opening a
          // transaction group.
-         if (!config.Layout.GetFilters().Where(DelegateCache.DelegateTargets.x9f096a60769ab497).Any())
+         if (!config.Layout.GetFilters().Where(DelegateCache.DelegateTargets.IsFilterEnabled).Any())
          {
             Fentetor.App.GateChecks.Log(StringTable.LazyString276());
             Fentetor.App.GateChecks.Finish();
@@ -57,7 +57,7 @@ namespace RevitTagging
                foreach (View view in views)
                {
                   bool viewOption = Sessions.ModelRegistry.Instance.Primary.Layout.xb3c3fffba3eb3bd3;
-                  TagViewOps.xd5eb6dd35ff53a6d(document, view, previousViewId, viewOption);
+                  TagViewOps.ActivateView(document, view, previousViewId, viewOption);
                   previousViewId = view.Id;
                   // Only the first view in the list is processed; the loop ends on any later view,
                   // after its activation call has already run with the previous view's id.
@@ -73,7 +73,7 @@ namespace RevitTagging
                   ElementModel.TagRecord viewState = null;
                   TagRestore restore = null;
                   LayoutRules rules = TagExtensions3.BuildTagStyleMap(config, mode, view);
-                  viewState = TagViewOps.xd687ce4a58d5e73f(document, view, elements);
+                  viewState = TagViewOps.RecordViewState(document, view, elements);
                   Fentetor.App.GateChecks.AddSeparator();
                   Fentetor.App.GateChecks.Log(StringTable.LazyString277() + view.Name + StringTable.LazyString278());
                   try
@@ -88,9 +88,9 @@ namespace RevitTagging
                      if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
                      // A null element list yields null keys, which is how a whole-document run is
                      // passed down the layout steps.
-                     List<ElementKey> keys = elements != null ? elements.Where(DelegateCache.DelegateTargets.xf808d1335212a4b1).Select(keyMapper.MapKey).ToList() : null;
+                     List<ElementKey> keys = elements != null ? elements.Where(DelegateCache.DelegateTargets.HasCategory).Select(keyMapper.MapKey).ToList() : null;
                      Fentetor.App.GateChecks.Log(StringTable.LazyString268());
-                     TagViewOps.x144f8d122f775db8(rules, keys, keyMapper.KeyContext);
+                     TagViewOps.PrepareContext(rules, keys, keyMapper.KeyContext);
                      if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
                      // Read before the layout work so the crop state the user had is passed on,
                      // not one changed during the pass.
@@ -136,7 +136,7 @@ namespace RevitTagging
                      {
                         if (ActiveSheet != null)
                         {
-                           TagViewOps.xd5eb6dd35ff53a6d(document, ActiveSheet, view.Id, true);
+                           TagViewOps.ActivateView(document, ActiveSheet, view.Id, true);
                            TaggedElementIds.Clear();
                            ActiveSheet = null;
                            Fentetor.App.GateChecks.Finish();
@@ -178,7 +178,7 @@ namespace RevitTagging
                         viewToggled = false;
                      }
                      ClashHelpers.RestoreViewState(view, restore);
-                     TagViewOps.x7a5d87a626d7f36c(document, view);
+                     TagViewOps.RefreshView(document, view);
                      Fentetor.App.GateChecks.Advance();
                   }
                }
@@ -202,11 +202,11 @@ namespace RevitTagging
          }
          ItemContext context = CreateTagLayout(rules, settings, keys, placement, collections, cropActive, filter);
          if (context == null) return new ElementGroup();
-         Dictionary<ElementKey, CenterBase> centers = TagViewOps.x4d860a37723defde(context);
+         Dictionary<ElementKey, CenterBase> centers = TagViewOps.MapCenters(context);
          Fentetor.App.GateChecks.Log(StringTable.LazyString280());
          context.SetReferences(ActiveViewAccessor.CollectReferences(settings, centers).Cast<ReferenceBase>().ToList());
-         TagViewOps.xf511cd2d2142f9b8(context, centers, settings);
-         TagViewOps.xee5defcedf55973c(context);
+         TagViewOps.AssignHosts(context, centers, settings);
+         TagViewOps.SortSourceItems(context);
          ElementGroup group = ApplySheetResult(context, rules, mode);
          group.Source = context;
          group.Style = settings.GetTagCollections();
@@ -241,7 +241,7 @@ namespace RevitTagging
          List<ElementKey> collectionKeys = ActiveViewAccessor.GetGroupKeys(collections, settings);
          // When the collection keys equal the summed count, the run is treated as having nothing
          // to tag and stops.
-         if (collectionKeys.Count == collections.Sum(DelegateCache.DelegateTargets.xf591c348c79f233c))
+         if (collectionKeys.Count == collections.Sum(DelegateCache.DelegateTargets.CountElements))
          {
             LogNoTagsFound();
             return null;
@@ -249,14 +249,14 @@ namespace RevitTagging
          List<ScaleSource> scales = ActiveViewAccessor.GetScaleSources(collections);
          // The smallest scale over all collections divided by ten, e.g. a minimum of 50 gives 5.
          // Min throws on an empty list.
-         double minScale = scales.Select(DelegateCache.DelegateTargets.x82ec901b11689658).Min() / 10d;
+         double minScale = scales.Select(DelegateCache.DelegateTargets.GetScale).Min() / 10d;
          Fentetor.App.GateChecks.Log(StringTable.LazyString281());
          settings.GetContext().SetOffset(ActiveViewAccessor.GetGroupOffset(collections, settings, scales));
          ClashHelpers.RecordCrop(settings.GetContext(), cropActive);
          View view = settings.GetContext().GetView();
-         if (keys != null && ActiveViewAccessor.x4160daf01a99f2be(view) == null && settings.GetContext().GetOutline()?.Any() == true)
+         if (keys != null && ActiveViewAccessor.GetSectionBox(view) == null && settings.GetContext().GetOutline()?.Any() == true)
          {
-            BoundsInfo bounds = CurveHelpers.CurveMeasures.x806c5477434bcb02(settings.GetContext().GetOutline());
+            BoundsInfo bounds = CurveHelpers.CurveMeasures.GetBounds(settings.GetContext().GetOutline());
             XYZ min = ElementHelpers.VectorConverter.ToXyz(bounds.GetMin());
             XYZ max = ElementHelpers.VectorConverter.ToXyz(bounds.GetMax());
             // A flat box gets a minimum height of 0.01 so min and max Z differ, e.g. Z 3.0 and 3.0
@@ -319,7 +319,7 @@ namespace RevitTagging
          }
          else
          {
-            List<List<TagElement>> matchingRows = group.Rows.Where(itemFilter.AllMatch).Select(DelegateCache.DelegateTargets.xa0cb79955cc749b1).ToList();
+            List<List<TagElement>> matchingRows = group.Rows.Where(itemFilter.AllMatch).Select(DelegateCache.DelegateTargets.CopyRow).ToList();
             group.Rows = matchingRows;
          }
          return group;
@@ -374,7 +374,7 @@ namespace RevitTagging
             Conditions = group.Source.GetConditions(),
             Exclusions = group.Source.GetExclusions(),
             Rules = group.Source.GetRules(),
-            Bindings = group.Source.GetReferences().Select(DelegateCache.DelegateTargets.x6d16da645374aa98).ToList(),
+            Bindings = group.Source.GetReferences().Select(DelegateCache.DelegateTargets.AsTagRecord).ToList(),
             Appearance = ActiveViewAccessor.CollectTags(rules, settings)
          };
          TagExtensions5.MapLeaderEntries(filter, settings, collections);
@@ -388,7 +388,7 @@ namespace RevitTagging
       private static void ResetViewState(this Document document, View view)
       {
          // Sheets are reset through the activation helper, other views are zoomed.
-         if (view is ViewSheet) TagViewOps.x7a5d87a626d7f36c(document, view);
+         if (view is ViewSheet) TagViewOps.RefreshView(document, view);
          else TagExtensions5.ZoomToView(document, view);
       }
    }

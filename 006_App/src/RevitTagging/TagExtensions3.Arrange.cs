@@ -6,6 +6,6 @@ namespace RevitTagging
     public static partial class TagExtensions3
     {
         /// <summary>The id of the element a tag model is built for (shown as the review's arranging goes on; null without one).</summary>
-        public static ElementId x05fc52271fbf7f57(TagElement tag) => tag?.GetPrimaryItem()?.GetElement()?.Id;
+        public static ElementId GetPrimaryElementId(TagElement tag) => tag?.GetPrimaryItem()?.GetElement()?.Id;
     }
 }

@@ -109,7 +109,7 @@ namespace RevitTagging
             AddMissingConnections(bounds, keys, settings, groups, offsets);
 
             ItemContext context = TagPlanner.Plan(doc, settings, offsets, bounds, sources, buckets);
-            Dictionary<ElementKey, CenterBase> centers = TagViewOps.x4d860a37723defde(context);
+            Dictionary<ElementKey, CenterBase> centers = TagViewOps.MapCenters(context);
             RemoveUnmatchedTags(filterSet, centers);
 
             List<ReferenceBase> references = CollectTagReferences(doc, filterSet.Appearance, settings, centers);
@@ -121,8 +121,8 @@ namespace RevitTagging
             if (GateChecks.IsAborted())
                 return null;
 
-            TagViewOps.xf511cd2d2142f9b8(context, centers, settings);
-            TagViewOps.xee5defcedf55973c(context);
+            TagViewOps.AssignHosts(context, centers, settings);
+            TagViewOps.SortSourceItems(context);
             TagExtensions2.SyncTagDictionaries(context);
             filterSet.Scope = context;
             return filterSet;
