@@ -9,6 +9,6 @@ namespace KeyHelpers
     public static partial class ActiveViewAccessor
     {
         /// <summary>The view the user works in: the active graphical view, else the active view.</summary>
-        public static View GetActiveView(this Document document) => Exporter.ElementExtensions.x0a3f2c34017bda10(document);
+        public static View GetActiveView(this Document document) => Exporter.ElementExtensions.GetActiveView(document);
     }
 }

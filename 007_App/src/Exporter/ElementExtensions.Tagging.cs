@@ -53,15 +53,15 @@ namespace Exporter
         }
 
         /// <summary>The MEP tagging settings of the session (the settings window edits them).</summary>
-        public static ExportRequest xeb852925676a7e6f()
-            => mepSettings ??= NewSettings(MepCategories, () => new x49477a8d420d3da1.xcdd244d1f2a7e250());
+        public static ExportRequest GetMepSettings()
+            => mepSettings ??= NewSettings(MepCategories, () => new x49477a8d420d3da1.MepTagSettings());
 
         /// <summary>The structure tagging settings of the session (the settings window edits them).</summary>
-        public static ExportRequest x31a445caa30ae2ce()
-            => structureSettings ??= NewSettings(StructureCategories, () => new x49477a8d420d3da1.x31a445caa30ae2ce());
+        public static ExportRequest GetStructureSettings()
+            => structureSettings ??= NewSettings(StructureCategories, () => new x49477a8d420d3da1.StructureTagSettings());
 
         /// <summary>The settings of one view: the clearance grows with the view scale (it is given at 1:100).</summary>
-        public static ExportRequest x1d7a3ff6e5b47148(ExportRequest settings, int scale) => new ExportRequest
+        public static ExportRequest GetViewSettings(ExportRequest settings, int scale) => new ExportRequest
         {
             Filters = settings.Filters,
             Options = settings.Options,
@@ -71,7 +71,7 @@ namespace Exporter
         };
 
         /// <summary>The context of a view: its document, links, view data and the enabled categories.</summary>
-        public static DocumentContext xc13b68459326ddcb(ExportRequest settings, Document doc, View view)
+        public static DocumentContext CreateViewContext(ExportRequest settings, Document doc, View view)
         {
             var context = new ElementCache { Document = doc };
             foreach (var link in new FilteredElementCollector(doc).OfClass(typeof(RevitLinkInstance)).Cast<RevitLinkInstance>())
@@ -95,22 +95,22 @@ namespace Exporter
             => new ElementKey(element.Id, element.Document.GetLinkInstanceId(context)) { Document = element.Document };
 
         /// <summary>The key of the element a graph item stands for.</summary>
-        public static ElementKey x271106e3b6b232ca(GraphItem item) => item?.Owner?.Keys.FirstOrDefault();
+        public static ElementKey GetOwnerKey(GraphItem item) => item?.Owner?.Keys.FirstOrDefault();
 
         /// <summary>The key of the element a tag record stands for (through its graph item).</summary>
-        public static ElementKey x271106e3b6b232ca(TagRecordCache record) => x271106e3b6b232ca(record.Parent);
+        public static ElementKey GetOwnerKey(TagRecordCache record) => GetOwnerKey(record.Parent);
 
         /// <summary>The element id of a tag record or graph item; -1 when it has none.</summary>
-        public static int x12156e921bdb6085(TagRecordCache record) => x271106e3b6b232ca(record)?.HostId ?? -1;
+        public static int GetOwnerId(TagRecordCache record) => GetOwnerKey(record)?.HostId ?? -1;
 
-        public static int x12156e921bdb6085(GraphItem item) => x271106e3b6b232ca(item)?.HostId ?? -1;
+        public static int GetOwnerId(GraphItem item) => GetOwnerKey(item)?.HostId ?? -1;
 
         /// <summary>The host document and the documents of its loaded links.</summary>
-        public static IEnumerable<Document> x3f175ad96c357d5a(Document doc, DocumentContext context)
+        public static IEnumerable<Document> GetDocuments(Document doc, DocumentContext context)
             => new[] { doc }.Concat(context.LinkInstances.Values.Select(l => l.GetLinkDocument()).Where(d => d != null));
 
         /// <summary>The graph-item class of a category: floor-like, curve-like or point-like.</summary>
-        public static ElementInfo xf88d40b7d908d7ca(BuiltInCategory category)
+        public static ElementInfo GetCategoryInfo(BuiltInCategory category)
         {
             if (CategoryLists.MechanicalCategories.Contains(category)) return ElementInfo.oP;
             if (CategoryLists.PrimaryCategories.Contains(category)) return ElementInfo.op;
@@ -118,7 +118,7 @@ namespace Exporter
         }
 
         public static void Add(this Dictionary<ElementId, ElementInfo> infos, Element element)
-            => infos[element.Id] = element.Category == null ? ElementInfo.Other : xf88d40b7d908d7ca((BuiltInCategory)element.Category.Id.IntegerValue);
+            => infos[element.Id] = element.Category == null ? ElementInfo.Other : GetCategoryInfo((BuiltInCategory)element.Category.Id.IntegerValue);
 
         /// <summary>The box of an element in the view, in the host document's coordinates.</summary>
         public static Anchor GetBoundingNode(this Element element, DocumentContext context)
@@ -129,13 +129,13 @@ namespace Exporter
         }
 
         /// <summary>The active view of the document.</summary>
-        public static View x0a3f2c34017bda10(Document doc) => new UIDocument(doc).ActiveGraphicalView ?? doc.ActiveView;
+        public static View GetActiveView(Document doc) => new UIDocument(doc).ActiveGraphicalView ?? doc.ActiveView;
 
         /// <summary>The chosen views without the missing ones and the templates.</summary>
-        public static List<View> x2ca3ad408e96753b(List<View> views) => (views ?? new List<View>()).Where(v => v != null && !v.IsTemplate).ToList();
+        public static List<View> GetValidViews(List<View> views) => (views ?? new List<View>()).Where(v => v != null && !v.IsTemplate).ToList();
 
         /// <summary>The elements of the view to tag, one bundle per enabled category; with keys given, only those elements.</summary>
-        public static ExportScope x04dcf8175b4d0056(DocumentContext context, List<ElementKey> keys, ExportRequest settings)
+        public static ExportScope CollectScope(DocumentContext context, List<ElementKey> keys, ExportRequest settings)
         {
             var scope = new ExportScope();
             View view = context.ViewData.OwnerView;
@@ -152,21 +152,21 @@ namespace Exporter
         }
 
         /// <summary>The bundles of elements to tag.</summary>
-        public static List<ElementBundle> x47562f18dd28e882(ExportScope scope) => scope.ModelBundles.Where(b => b.Elements.Any()).ToList();
+        public static List<ElementBundle> GetTaggableBundles(ExportScope scope) => scope.ModelBundles.Where(b => b.Elements.Any()).ToList();
 
         /// <summary>The bundles of elements whose values are written into a parameter after tagging.</summary>
-        public static List<ItemBundle> x9dd294b5352991c1(ExportScope scope, DocumentContext context)
+        public static List<ItemBundle> GetParameterBundles(ExportScope scope, DocumentContext context)
             => scope.ModelBundles
-                .Where(b => b.Info is x49477a8d420d3da1.xcdd244d1f2a7e250 f && !string.IsNullOrEmpty(f.ParameterName))
+                .Where(b => b.Info is x49477a8d420d3da1.MepTagSettings f && !string.IsNullOrEmpty(f.ParameterName))
                 .Select(b => new ItemBundle { Details = b.Info, Items = context.Tags.Annotations.Where(t => t.TaggedKeys.Any(k => b.Elements.Any(e => e.Id.IntegerValue == k.HostId))).ToList() })
                 .ToList();
 
         /// <summary>The distinct elements that cannot be tagged: their category has no tag type.</summary>
-        public static List<Element> x35bf5450e8b1e4d4(List<ElementBundle> bundles, DocumentContext context)
+        public static List<Element> GetUntaggableElements(List<ElementBundle> bundles, DocumentContext context)
             => bundles.Where(b => b.Info.Value.TagTypeId < 0).SelectMany(b => b.Elements).GroupBy(e => e.GetElementKey(context)).Select(g => g.First()).ToList();
 
         /// <summary>The sizes (in feet) of the elements to tag: the larger side of their plan box.</summary>
-        public static List<double> xa4c0bd359b5ae7d7(List<ElementBundle> bundles)
+        public static List<double> GetElementSizes(List<ElementBundle> bundles)
             => bundles.SelectMany(b => b.Elements)
                 .Select(e => e.get_BoundingBox(null))
                 .Where(b => b != null)
@@ -175,13 +175,13 @@ namespace Exporter
                 .ToList();
 
         /// <summary>The typical element size of the view: the mean of the sizes.</summary>
-        public static double x890b948989e19df8(List<ElementBundle> bundles, DocumentContext context, List<double> sizes) => sizes.Any() ? sizes.Average() : 0.0;
+        public static double GetTypicalSize(List<ElementBundle> bundles, DocumentContext context, List<double> sizes) => sizes.Any() ? sizes.Average() : 0.0;
 
         /// <summary>The graph item of an element: its key and its box.</summary>
         private static GraphItem NewGraphItem(Element element, DocumentContext context)
         {
             GraphItem item;
-            switch (xf88d40b7d908d7ca((BuiltInCategory)element.Category.Id.IntegerValue))
+            switch (GetCategoryInfo((BuiltInCategory)element.Category.Id.IntegerValue))
             {
                 case ElementInfo.oP: item = new PlainGraphItem(); break;
                 case ElementInfo.op: item = new RangedItem(); break;
@@ -194,41 +194,41 @@ namespace Exporter
         }
 
         private static IEnumerable<(ElementBundle Bundle, Element Element)> Taggable(ExportScope scope, List<ElementKey> keys, DocumentContext context, List<Element> untaggable)
-            => x47562f18dd28e882(scope)
+            => GetTaggableBundles(scope)
                 .SelectMany(b => b.Elements.Select(e => (b, e)))
                 .Where(p => !untaggable.Contains(p.e) && (keys == null || keys.Contains(p.e.GetElementKey(context))));
 
         /// <summary>The region records (rooms, spaces, areas) of the view, one batch per category.</summary>
-        public static List<Batch> x8a0f16caccb133c7(ExportScope scope, DocumentContext context)
-            => x47562f18dd28e882(scope)
+        public static List<Batch> CollectRegions(ExportScope scope, DocumentContext context)
+            => GetTaggableBundles(scope)
                 .Where(b => b.Elements.Any(e => e is SpatialElement))
                 .Select(b => new Batch
                 {
-                    Source = new Configuration2.x3b6d9877433b160f { Value = b.Info.Value },
+                    Source = new Configuration2.RegionTagSettings { Value = b.Info.Value },
                     Segments = b.Elements.OfType<SpatialElement>().Select(e => new Model.Segment { Kind = e.GetRoomSpaceKind(), Parent = NewGraphItem(e, context) }).ToList(),
                 })
                 .ToList();
 
         /// <summary>The curve records (ducts, pipes, trays, conduits) of the view, one row per category.</summary>
-        public static List<Row> xb0c024d343d3ed99(ExportScope scope, List<ElementKey> keys, DocumentContext context, List<Element> untaggable, Requests.ExportResult snapshot, ExportRequest settings)
+        public static List<Row> CollectCurves(ExportScope scope, List<ElementKey> keys, DocumentContext context, List<Element> untaggable, Requests.ExportResult snapshot, ExportRequest settings)
             => Taggable(scope, keys, context, untaggable)
                 .Where(p => p.Element.Location is LocationCurve)
                 .GroupBy(p => p.Bundle)
                 .Select(g => new Row
                 {
-                    Source = new Configuration2.x2e07438f2e5a134b { Value = g.Key.Info.Value },
+                    Source = new Configuration2.CurveTagSettings { Value = g.Key.Info.Value },
                     Samples = g.Select(p => new Sample { Parent = NewGraphItem(p.Element, context), Start = 0.0, End = 1.0 }).ToList(),
                 })
                 .ToList();
 
         /// <summary>The point records (equipment, terminals, fittings) of the view, one frame per category.</summary>
-        public static List<Frame> x10c0557169c62d62(ExportScope scope, DocumentContext context, double minSize, List<Element> untaggable, Requests.ExportResult snapshot, ExportRequest settings)
+        public static List<Frame> CollectPoints(ExportScope scope, DocumentContext context, double minSize, List<Element> untaggable, Requests.ExportResult snapshot, ExportRequest settings)
             => Taggable(scope, null, context, untaggable)
                 .Where(p => !(p.Element.Location is LocationCurve) && !(p.Element is SpatialElement))
                 .GroupBy(p => p.Bundle)
                 .Select(g => new Frame
                 {
-                    Lookup = new Configuration2.x3797fe908a30e1e3 { Value = g.Key.Info.Value },
+                    Lookup = new Configuration2.PointTagSettings { Value = g.Key.Info.Value },
                     Items = g.Select(p => new Marker { Parent = NewGraphItem(p.Element, context) }).ToList(),
                 })
                 .ToList();

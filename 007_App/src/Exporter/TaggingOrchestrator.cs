@@ -101,19 +101,19 @@ namespace Exporter
 
                 try
                 {
-                    var sbols = ElementExtensions.x1d7a3ff6e5b47148(settings, view.Scale);
+                    var sbols = ElementExtensions.GetViewSettings(settings, view.Scale);
 
                     viewState = ViewSteps.SaveViewState(view);
 
                     ZoomToView(doc, view);
 
-                    var vis = ElementExtensions.xc13b68459326ddcb(sbols, doc, view);
+                    var vis = ElementExtensions.CreateViewContext(sbols, doc, view);
                     var indts = elements?.Select(e => ElementExtensions.GetElementKey(e, vis)).ToList();
                     // Old tags are deleted before the layout is built, so the layout does not
                     // avoid tags that are about to be replaced.
                     PlaceMissingTags(sbols, indts, vis);
                     vis.Tags = ElementExtensions.BuildTagBundle(sbols, vis);
-                    var sf = ElementExtensions.x04dcf8175b4d0056(vis, indts, sbols);
+                    var sf = ElementExtensions.CollectScope(vis, indts, sbols);
 
                     if (TraceHost.Instance.Writer.xa87e6872751523b6()) // check for cancellation again
                     {
@@ -186,7 +186,7 @@ namespace Exporter
         /// <returns>The tagging report of the view, or null.</returns>
         public static ViewTagReport TagSingleView(this View view, ExportRequest sbols, DocumentContext vis, List<ElementKey> elements, ExportScope sf)
         {
-            var mepElements = ElementExtensions.x47562f18dd28e882(sf);
+            var mepElements = ElementExtensions.GetTaggableBundles(sf);
 
             if (!mepElements.Any())
             {
@@ -217,7 +217,7 @@ namespace Exporter
             var taggedNodes = ExecuteTagPlacement(mwIn, sbols, view).Nodes;
             // The placed nodes are filtered before they are stored in the report. The summary only
             // sees nodes that pass this check.
-            taggedNodes = taggedNodes.Where(e => Pipeline.DataLoader.x0bab0e264c216789(e)).ToList();
+            taggedNodes = taggedNodes.Where(e => Pipeline.DataLoader.HasOwner(e)).ToList();
 
             var qz = new ViewTagReport
             {
@@ -226,7 +226,7 @@ namespace Exporter
                 Nodes = taggedNodes,
             };
 
-            var deQue = ElementExtensions.x9dd294b5352991c1(sf, vis);
+            var deQue = ElementExtensions.GetParameterBundles(sf, vis);
             // Values are written back after placement, in a separate transaction from the tag
             // deletion.
             ApplyTagParameters(vis.Document, deQue);
@@ -258,7 +258,7 @@ namespace Exporter
             }
 
             // get unique elements
-            var uniqEls = ElementExtensions.x35bf5450e8b1e4d4(mepElements, vis);
+            var uniqEls = ElementExtensions.GetUntaggableElements(mepElements, vis);
 
             // When the unique count equals the total, no element was removed as a duplicate. The
             // view is treated as having no tag types and is skipped with a report. The check only
@@ -269,12 +269,12 @@ namespace Exporter
                 return null;
             }
 
-            var allSizes = ElementExtensions.xa4c0bd359b5ae7d7(mepElements);
+            var allSizes = ElementExtensions.GetElementSizes(mepElements);
             // The smallest size comes from the converted values divided by ten. For example, a
             // smallest value of 25 gives 2.5. With no sizes, Min throws.
-            var overallMinSize = allSizes.Select(d => Pipeline.DataLoader.xf433ab1d2b484457(d)).Min() / 10.0;
+            var overallMinSize = allSizes.Select(d => Pipeline.DataLoader.ToMillimeters(d)).Min() / 10.0;
 
-            vis.ViewData.Depth = ElementExtensions.x890b948989e19df8(mepElements, vis, allSizes);
+            vis.ViewData.Depth = ElementExtensions.GetTypicalSize(mepElements, vis, allSizes);
             ViewSteps.RecordCrop(vis.ViewData);
 
             var vs = ElementExtensions.CollectSnapshot(sf, doc, sbols, overallMinSize, vis);
@@ -285,15 +285,15 @@ namespace Exporter
                 return null;
             }
 
-            var pipingSysP = ElementExtensions.x8a0f16caccb133c7(sf, vis);
-            var ductSysP = ElementExtensions.xb0c024d343d3ed99(
+            var pipingSysP = ElementExtensions.CollectRegions(sf, vis);
+            var ductSysP = ElementExtensions.CollectCurves(
                 sf,
                 elements,
                 vis,
                 uniqEls,
                 vs,
                 sbols);
-            var oaP = ElementExtensions.x10c0557169c62d62(
+            var oaP = ElementExtensions.CollectPoints(
                 sf,
                 vis,
                 overallMinSize,
@@ -592,7 +592,7 @@ namespace Exporter
                         continue;
                     }
 
-                    var taggedEltId = new ElementId(ElementExtensions.x12156e921bdb6085(node.Owner));
+                    var taggedEltId = new ElementId(ElementExtensions.GetOwnerId(node.Owner));
 
                     // Records are reduced to one per graph item, so an item shared by several
                     // records is listed once.
@@ -610,19 +610,19 @@ namespace Exporter
 
                     var ins = string.Join(
                         StringTable.TextEntry236(),
-                        node.Transform.Tags.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
+                        node.Transform.Tags.Select(_ => ElementExtensions.GetOwnerId(_)));
 
                     var dps = string.Join(
                         StringTable.TextEntry236(),
-                        node.Transform.Flags.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
+                        node.Transform.Flags.Select(_ => ElementExtensions.GetOwnerId(_)));
 
                     var ips = string.Join(
                         StringTable.TextEntry236(),
-                        node.Transform.Keys.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
+                        node.Transform.Keys.Select(_ => ElementExtensions.GetOwnerId(_)));
 
                     var dss = string.Join(
                         StringTable.TextEntry236(),
-                        dcs.Select(_ => ElementExtensions.x12156e921bdb6085(_.Parent)));
+                        dcs.Select(_ => ElementExtensions.GetOwnerId(_.Parent)));
 
                     rc.Add(new TaggingSummary.SummaryRow
                     {
@@ -714,7 +714,7 @@ namespace Exporter
 
             foreach (var dcSF in dcsSF)
             {
-                var idSF = ElementExtensions.x271106e3b6b232ca(dcSF);
+                var idSF = ElementExtensions.GetOwnerKey(dcSF);
                 dicDCsSF[idSF] = dcSF;
             }
 
@@ -738,7 +738,7 @@ namespace Exporter
 
             foreach (var dsm in dsms)
             {
-                var id = ElementExtensions.x271106e3b6b232ca(dsm);
+                var id = ElementExtensions.GetOwnerKey(dsm);
                 // The first graph item seen for a key wins. Later duplicates are logged with both
                 // key parts and then dropped.
                 if (dicDsms.ContainsKey(id))
@@ -757,7 +757,7 @@ namespace Exporter
 
             var merged = new List<GraphItem>();
 
-            var dicFamDoc = ElementExtensions.x3f175ad96c357d5a(vis.Document, vis)
+            var dicFamDoc = ElementExtensions.GetDocuments(vis.Document, vis)
                 .ToDictionary(fsf => ElementExtensions.GetLinkInstanceId(fsf, vis), fsf => fsf);
 
             foreach (var dcSF in dcsSF)
@@ -853,8 +853,8 @@ namespace Exporter
                 // lifts that limit.
                 if (record is Marker ocm && ocm.Anchor == null)
                 {
-                    var rn = Pipeline.DataLoader.xb811a54da4a31668(dsm);
-                    ocm.Anchor = GeometryExtensions.xb38ae2c5b84529e8(rn);
+                    var rn = Pipeline.DataLoader.GetBox(dsm);
+                    ocm.Anchor = GeometryExtensions.GetBoxCenter(rn);
 
                     if (!(record.Parent is ExtendedGraphItem))
                     {
@@ -891,7 +891,7 @@ namespace Exporter
             // The merged item's type follows the element's category, so it goes into the matching
             // Lights, Cameras or Sprites collection.
             var bic = (BuiltInCategory)el.Category.Id.IntegerValue;
-            var catType = ElementExtensions.xf88d40b7d908d7ca(bic);
+            var catType = ElementExtensions.GetCategoryInfo(bic);
             GraphItem rc;
 
             switch (catType)
@@ -1190,7 +1190,7 @@ namespace Exporter
         public static bool IsMepTaggingAvailable(Document doc)
         {
             var settings =
-                ElementExtensions.xeb852925676a7e6f();
+                ElementExtensions.GetMepSettings();
 
             return (bool)global::Geometry5.RevitUiExtensions.ShowDialogAndInvoke(StringTable.CachedString2171(), StringTable.CachedString2172(), new object[] { doc, settings });
         }
@@ -1214,7 +1214,7 @@ namespace Exporter
                 return;
             }
 
-            RunMepTagging(doc, elements, new List<View> { ElementExtensions.x0a3f2c34017bda10(doc) });
+            RunMepTagging(doc, elements, new List<View> { ElementExtensions.GetActiveView(doc) });
         }
 
         /// <summary>
@@ -1229,7 +1229,7 @@ namespace Exporter
         [Jy("TagActiveView.png")]
         public static void TagActiveMepView(Document doc)
         {
-            RunMepTagging(doc, default(List<Element>), new List<View> { ElementExtensions.x0a3f2c34017bda10(doc) });
+            RunMepTagging(doc, default(List<Element>), new List<View> { ElementExtensions.GetActiveView(doc) });
         }
 
         /// <summary>
@@ -1245,7 +1245,7 @@ namespace Exporter
         [jd(new x9195353df3a9f211.Dh[] { x9195353df3a9f211.Dh.OB, x9195353df3a9f211.Dh.OC })]
         public static void TagMultipleMepViews(Document doc, List<View> views)
         {
-            RunMepTagging(doc, default(List<Element>), ElementExtensions.x2ca3ad408e96753b(views));
+            RunMepTagging(doc, default(List<Element>), ElementExtensions.GetValidViews(views));
         }
 
         /// <summary>
@@ -1264,7 +1264,7 @@ namespace Exporter
                 return;
             }
 
-            var settings = ElementExtensions.xeb852925676a7e6f();
+            var settings = ElementExtensions.GetMepSettings();
 
             TagViews(doc, views, settings, elements);
         }
@@ -1280,7 +1280,7 @@ namespace Exporter
         [Jy("TaggingSettingsStructure.png")]
         public static bool IsStructureTaggingAvailable(Document doc)
         {
-            var ss = ElementExtensions.x31a445caa30ae2ce();
+            var ss = ElementExtensions.GetStructureSettings();
 
             return (bool)global::Geometry5.RevitUiExtensions.ShowDialogAndInvoke(StringTable.CachedString2171(), StringTable.CachedString2173(), new object[] { doc, ss });
         }
@@ -1303,7 +1303,7 @@ namespace Exporter
                 return;
             }
 
-            RunStructureTagging(doc, elements, new List<View> { ElementExtensions.x0a3f2c34017bda10(doc) });
+            RunStructureTagging(doc, elements, new List<View> { ElementExtensions.GetActiveView(doc) });
         }
 
         /// <summary>
@@ -1318,7 +1318,7 @@ namespace Exporter
         [Jy("TagActiveViewStructure.png")]
         public static void TagActiveStructuralView(Document doc)
         {
-            RunStructureTagging(doc, default(List<Element>), new List<View> { ElementExtensions.x0a3f2c34017bda10(doc) });
+            RunStructureTagging(doc, default(List<Element>), new List<View> { ElementExtensions.GetActiveView(doc) });
         }
 
         /// <summary>
@@ -1334,7 +1334,7 @@ namespace Exporter
         [Jy("TagMultipleViewsStructure.png")]
         public static void TagMultipleStructuralViews(Document doc, List<View> views)
         {
-            RunStructureTagging(doc, default(List<Element>), ElementExtensions.x2ca3ad408e96753b(views));
+            RunStructureTagging(doc, default(List<Element>), ElementExtensions.GetValidViews(views));
         }
 
         /// <summary>
@@ -1351,7 +1351,7 @@ namespace Exporter
                 return;
             }
 
-            var settings = ElementExtensions.x31a445caa30ae2ce();
+            var settings = ElementExtensions.GetStructureSettings();
 
             TagViews(doc, views, settings, elements);
         }
@@ -1407,7 +1407,7 @@ namespace Exporter
         /// <param name="ly">The filter.</param>
         /// <param name="qz">The tag bounds.</param>
         /// <param name="doc">The document.</param>
-        public static void WriteTagParameter(xcdd244d1f2a7e250 ly, TagBounds qz, Document doc)
+        public static void WriteTagParameter(MepTagSettings ly, TagBounds qz, Document doc)
         {
             // Each tagged element gets the same value. Elements that no longer resolve in this
             // document, and filters without a parameter name, are skipped without a message.
@@ -1440,7 +1440,7 @@ namespace Exporter
         /// <param name="deg">The filter.</param>
         /// <param name="qz">The tag bounds.</param>
         /// <param name="doc">The document.</param>
-        public static void WriteTagParameter(x31a445caa30ae2ce deg, TagBounds qz, Document doc)
+        public static void WriteTagParameter(StructureTagSettings deg, TagBounds qz, Document doc)
         {
             // not needed
         }
@@ -1462,7 +1462,7 @@ namespace Exporter
         /// <param name="irt">The filter.</param>
         /// <param name="dee">The tag bounds.</param>
         /// <param name="doc">The document.</param>
-        public static void WriteTagParameter(Configuration2.x9336cf30928095f9 irt, TagBounds dee, Document doc)
+        public static void WriteTagParameter(Configuration2.OtherTagSettings irt, TagBounds dee, Document doc)
         {
             Logger.x12fda70f04f7dce3(StringTable.LoaderEntry() + StringTable.CachedString2175() + irt.GetType().Name + StringTable.TextEntry164());
         }

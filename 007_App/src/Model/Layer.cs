@@ -74,8 +74,8 @@ namespace Model
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private List<List<Segment>> segmentGrid = new List<List<Segment>>();
         public virtual List<List<Segment>> SegmentGrid { get => segmentGrid; set => segmentGrid = value; }
 
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private x3b6d9877433b160f lookup = null;
-        public virtual x3b6d9877433b160f Lookup { get => lookup; set => lookup = value; }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private RegionTagSettings lookup = null;
+        public virtual RegionTagSettings Lookup { get => lookup; set => lookup = value; }
 
     }
 
@@ -84,14 +84,14 @@ namespace Model
     /// Flat counterpart to the grid-shaped Group3, pairing one list of segments with the source
     /// object named in its interface.
     /// </summary>
-    public class Batch : ModelBase, x914c1d17afdcdfc0<Segment, x3b6d9877433b160f>
+    public class Batch : ModelBase, ITagRecordList<Segment, RegionTagSettings>
     {
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private List<Segment> segments = new List<Segment>();
         public virtual List<Segment> Segments { get => segments; set => segments = value; }
 
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private x3b6d9877433b160f source = null;
-        public virtual x3b6d9877433b160f Source { get => source; set => source = value; }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private RegionTagSettings source = null;
+        public virtual RegionTagSettings Source { get => source; set => source = value; }
 
     }
 
@@ -131,7 +131,7 @@ namespace Model
     /// <summary>
     /// Grid form of Row: Rows holds lists of samples, with no rule that they share a length.
     /// </summary>
-    public class Bank : ModelBase, x47e0f72106170e72<Sample, x2e07438f2e5a134b>
+    public class Bank : ModelBase, ITagRecordGrid<Sample, CurveTagSettings>
     {
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private List<List<Sample>> rows = new List<List<Sample>>();
@@ -140,8 +140,8 @@ namespace Model
         /// <summary>
         /// Source starts null and is not set by construction.
         /// </summary>
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private x2e07438f2e5a134b source = null;
-        public virtual x2e07438f2e5a134b Source { get => source; set => source = value; }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private CurveTagSettings source = null;
+        public virtual CurveTagSettings Source { get => source; set => source = value; }
 
     }
 
@@ -150,14 +150,14 @@ namespace Model
     /// Single-list counterpart to Bank, using the same sample and source types through its
     /// interface.
     /// </summary>
-    public class Row : ModelBase, x914c1d17afdcdfc0<Sample, x2e07438f2e5a134b>
+    public class Row : ModelBase, ITagRecordList<Sample, CurveTagSettings>
     {
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private List<Sample> samples = new List<Sample>();
         public virtual List<Sample> Samples { get => samples; set => samples = value; }
 
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private x2e07438f2e5a134b source = null;
-        public virtual x2e07438f2e5a134b Source { get => source; set => source = value; }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private CurveTagSettings source = null;
+        public virtual CurveTagSettings Source { get => source; set => source = value; }
 
     }
 
@@ -207,8 +207,8 @@ namespace Model
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private List<TagRecordCache> owners;
         public virtual List<TagRecordCache> Owners { get => owners; set => owners = value; }
 
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private x9336cf30928095f9 origin;
-        public virtual x9336cf30928095f9 Origin { get => origin; set => origin = value; }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private OtherTagSettings origin;
+        public virtual OtherTagSettings Origin { get => origin; set => origin = value; }
 
     }
 
@@ -216,14 +216,14 @@ namespace Model
     /// <summary>
     /// Grid form of Frame: Cells holds lists of markers, with Index as the shared source object.
     /// </summary>
-    public class Track : ModelBase, x47e0f72106170e72<Marker, x3797fe908a30e1e3>
+    public class Track : ModelBase, ITagRecordGrid<Marker, PointTagSettings>
     {
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private List<List<Marker>> cells = new List<List<Marker>>();
         public virtual List<List<Marker>> Cells { get => cells; set => cells = value; }
 
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private x3797fe908a30e1e3 index = null;
-        public virtual x3797fe908a30e1e3 Index { get => index; set => index = value; }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private PointTagSettings index = null;
+        public virtual PointTagSettings Index { get => index; set => index = value; }
 
     }
 
@@ -231,14 +231,14 @@ namespace Model
     /// <summary>
     /// Single-list counterpart to Track; Lookup starts null.
     /// </summary>
-    public class Frame : ModelBase, x914c1d17afdcdfc0<Marker, x3797fe908a30e1e3>
+    public class Frame : ModelBase, ITagRecordList<Marker, PointTagSettings>
     {
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private List<Marker> items = new List<Marker>();
         public virtual List<Marker> Items { get => items; set => items = value; }
 
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private x3797fe908a30e1e3 lookup = null;
-        public virtual x3797fe908a30e1e3 Lookup { get => lookup; set => lookup = value; }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private PointTagSettings lookup = null;
+        public virtual PointTagSettings Lookup { get => lookup; set => lookup = value; }
 
     }
 

@@ -48,13 +48,13 @@ namespace Pipeline
         public static void ExportPointItems(Layer layer, double tolerance, List<GraphItem> pointItems) => CountOverlaps(tolerance, pointItems, layer.Sprites);
 
         /// <summary>A size in feet as millimetres.</summary>
-        public static double xf433ab1d2b484457(double size) => UnitUtils.ConvertFromInternalUnits(size, UnitTypeId.Millimeters);
+        public static double ToMillimeters(double size) => UnitUtils.ConvertFromInternalUnits(size, UnitTypeId.Millimeters);
 
         /// <summary>Whether a placement node belongs to a tag record.</summary>
-        public static bool x0bab0e264c216789(Model.Node node) => node?.Owner != null;
+        public static bool HasOwner(Model.Node node) => node?.Owner != null;
 
         /// <summary>The box of a graph item.</summary>
-        public static Anchor xb811a54da4a31668(GraphItem item) => item?.Parent;
+        public static Anchor GetBox(GraphItem item) => item?.Parent;
 
         /// <summary>The name the pipeline's messages start with.</summary>
 

@@ -47,7 +47,7 @@ namespace TaggingSteps
         }
 
         /// <summary>Orders the report's nodes by their element.</summary>
-        public static void SortReportNodes(ViewTagReport report) => report.Nodes = report.Nodes.OrderBy(n => ElementExtensions.x12156e921bdb6085(n.Owner)).ToList();
+        public static void SortReportNodes(ViewTagReport report) => report.Nodes = report.Nodes.OrderBy(n => ElementExtensions.GetOwnerId(n.Owner)).ToList();
 
         /// <summary>Prepares the context for the bundles: their categories are the enabled ones.</summary>
         public static void SetEnabledCategories(List<ElementBundle> bundles, ExportScope scope, DocumentContext context, ExportRequest settings)
@@ -89,7 +89,7 @@ namespace TaggingSteps
             {
                 GraphItem item = record.Parent;
                 if (item == null) continue;
-                ElementKey key = ElementExtensions.x271106e3b6b232ca(item);
+                ElementKey key = ElementExtensions.GetOwnerKey(item);
                 if (key != null && snapshot.Boxes.TryGetValue(key, out Anchor box)) item.Parent = box;
                 switch (item)
                 {
@@ -118,7 +118,7 @@ namespace TaggingSteps
                     ViewSteps.SetQuietFailureHandling(tr);
                     foreach (Model.Node node in placed)
                     {
-                        ElementKey key = ElementExtensions.x271106e3b6b232ca(node.Owner);
+                        ElementKey key = ElementExtensions.GetOwnerKey(node.Owner);
                         Element element = key == null || key.LinkId != -1 ? null : doc.GetElement(key.Id);
                         ElementBundle bundle = scope.ModelBundles.FirstOrDefault(b => b.Elements.Contains(element));
                         if (element == null || bundle == null || bundle.Info.Value.TagTypeId < 0) continue;

@@ -128,7 +128,7 @@ namespace Geometry.Extensions
         }
 
         /// <summary>The center of a box.</summary>
-        public static Caption xb38ae2c5b84529e8(Anchor box) => box == null ? null : (box.Min + box.Max) / 2.0;
+        public static Caption GetBoxCenter(Anchor box) => box == null ? null : (box.Min + box.Max) / 2.0;
 
         public static bool Overlaps(Anchor a, Anchor b, double tolerance)
         {
