@@ -7,7 +7,7 @@ using App . Descriptors ;
 using x22e585460b2c5857 ;
 using x6a2cd1f8a574f009 ;
 
-namespace x9e6a0648e8163e59
+namespace RecordModels
 {
     /// <summary>
     /// Unlike the other records, this one does not implement IStore and keeps no entry list. It

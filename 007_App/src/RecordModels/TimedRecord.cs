@@ -3,45 +3,39 @@ using System . Diagnostics ;
 using System . Linq ;
 using System . Text ;
 using System . Threading . Tasks ;
-using App . Descriptors ;
+using x22e585460b2c5857 ;
 using x6a2cd1f8a574f009 ;
-using xd976920652bbdd67 ;
 
-namespace x9e6a0648e8163e59
+namespace RecordModels
 {
     /// <summary>
-    /// Same layout as PrimaryRecord, but with a single presented scale and no direction vectors.
+    /// Container record whose children may be any ModelBase, including other records.
     /// </summary>
-    public class SecondaryRecord :
+    public class TimedRecord :
         ModelBase,
-        IStore<Record>,
+        IStore<ModelBase>,
         ElementFilterItem,
         IEntity,
         IValued
     {
         /// <summary>
-        /// The scale starts at 0.0 and is not checked, so code that divides by it must guard
-        /// against zero.
+        /// Bounds defaults to (0, 0, -1), not the zero vector the other records start with. Code
+        /// that relies on this default needs the Z value of -1.
         /// </summary>
-        [FullDescriptor]
-        public virtual double Scale
+        [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
+        private DirectionVector bounds = new DirectionVector () { X = 0.0 , Y = 0.0 , Z = - 1.0 } ;
+        public virtual DirectionVector Bounds
         {
             get
             {
-                return scale ;
+                return bounds ;
             }
             set
             {
-                scale = value ;
+                bounds = value ;
             }
         }
 
-        [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
-        private double scale = 0.0 ;
-
-        /// <summary>
-        /// Item starts null until it is assigned.
-        /// </summary>
         public virtual NamedItem Item
         {
             get
@@ -58,22 +52,23 @@ namespace x9e6a0648e8163e59
         private NamedItem item = null ;
 
         /// <summary>
-        /// Entries starts as an empty list, and setting it swaps out the whole list.
+        /// Children starts as an empty list. Replacing it detaches any previously held children
+        /// from this record.
         /// </summary>
-        public virtual RecordList<Record> Entries
+        public virtual RecordList<ModelBase> Children
         {
             get
             {
-                return entries ;
+                return children ;
             }
             set
             {
-                entries = value ;
+                children = value ;
             }
         }
 
         [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
-        private RecordList<Record> entries = new RecordList<Record> () ;
+        private RecordList<ModelBase> children = new RecordList<ModelBase> () ;
 
         public virtual RecordMode Mode
         {
@@ -91,22 +86,22 @@ namespace x9e6a0648e8163e59
         private RecordMode mode = RecordMode . Default ;
 
         /// <summary>
-        /// New records start disabled.
+        /// New records start unselected.
         /// </summary>
-        public virtual bool IsEnabled
+        public virtual bool IsSelected
         {
             get
             {
-                return isEnabled ;
+                return isSelected ;
             }
             set
             {
-                isEnabled = value ;
+                isSelected = value ;
             }
         }
 
         [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
-        private bool isEnabled = false ;
+        private bool isSelected = false ;
 
     }
 }

@@ -3,39 +3,44 @@ using System . Diagnostics ;
 using System . Linq ;
 using System . Text ;
 using System . Threading . Tasks ;
-using x22e585460b2c5857 ;
+using App . Descriptors ;
 using x6a2cd1f8a574f009 ;
+using xd976920652bbdd67 ;
 
-namespace x9e6a0648e8163e59
+namespace RecordModels
 {
     /// <summary>
-    /// Container record whose children may be any ModelBase, including other records.
+    /// Record with one presented limit value, plus the shared item, entries, mode and switch.
     /// </summary>
-    public class TimedRecord :
+    public class ScaledRecord :
         ModelBase,
-        IStore<ModelBase>,
+        IStore<Record>,
         ElementFilterItem,
         IEntity,
         IValued
     {
         /// <summary>
-        /// Bounds defaults to (0, 0, -1), not the zero vector the other records start with. Code
-        /// that relies on this default needs the Z value of -1.
+        /// The limit starts at 0.0 and is not range-checked, so negative values are kept.
         /// </summary>
-        [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
-        private DirectionVector bounds = new DirectionVector () { X = 0.0 , Y = 0.0 , Z = - 1.0 } ;
-        public virtual DirectionVector Bounds
+        [WeightDescriptor]
+        public virtual double Limit
         {
             get
             {
-                return bounds ;
+                return limit ;
             }
             set
             {
-                bounds = value ;
+                limit = value ;
             }
         }
 
+        [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
+        private double limit = 0.0 ;
+
+        /// <summary>
+        /// Item starts null.
+        /// </summary>
         public virtual NamedItem Item
         {
             get
@@ -52,23 +57,22 @@ namespace x9e6a0648e8163e59
         private NamedItem item = null ;
 
         /// <summary>
-        /// Children starts as an empty list. Replacing it detaches any previously held children
-        /// from this record.
+        /// Entries starts as an empty list, not null.
         /// </summary>
-        public virtual RecordList<ModelBase> Children
+        public virtual RecordList<Record> Entries
         {
             get
             {
-                return children ;
+                return entries ;
             }
             set
             {
-                children = value ;
+                entries = value ;
             }
         }
 
         [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
-        private RecordList<ModelBase> children = new RecordList<ModelBase> () ;
+        private RecordList<Record> entries = new RecordList<Record> () ;
 
         public virtual RecordMode Mode
         {
@@ -86,22 +90,22 @@ namespace x9e6a0648e8163e59
         private RecordMode mode = RecordMode . Default ;
 
         /// <summary>
-        /// New records start unselected.
+        /// New records start unlocked.
         /// </summary>
-        public virtual bool IsSelected
+        public virtual bool IsLocked
         {
             get
             {
-                return isSelected ;
+                return isLocked ;
             }
             set
             {
-                isSelected = value ;
+                isLocked = value ;
             }
         }
 
         [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
-        private bool isSelected = false ;
+        private bool isLocked = false ;
 
     }
 }

@@ -8,7 +8,7 @@ using x22e585460b2c5857 ;
 using x6a2cd1f8a574f009 ;
 using xd976920652bbdd67 ;
 
-namespace x9e6a0648e8163e59
+namespace RecordModels
 {
     /// <summary>
     /// Plain record whose values carry marker attributes that set how each one is presented. The

@@ -7,12 +7,12 @@ using App . Descriptors ;
 using x6a2cd1f8a574f009 ;
 using xd976920652bbdd67 ;
 
-namespace x9e6a0648e8163e59
+namespace RecordModels
 {
     /// <summary>
-    /// Record with one presented limit value, plus the shared item, entries, mode and switch.
+    /// Same layout as PrimaryRecord, but with a single presented scale and no direction vectors.
     /// </summary>
-    public class ScaledRecord :
+    public class SecondaryRecord :
         ModelBase,
         IStore<Record>,
         ElementFilterItem,
@@ -20,26 +20,27 @@ namespace x9e6a0648e8163e59
         IValued
     {
         /// <summary>
-        /// The limit starts at 0.0 and is not range-checked, so negative values are kept.
+        /// The scale starts at 0.0 and is not checked, so code that divides by it must guard
+        /// against zero.
         /// </summary>
-        [WeightDescriptor]
-        public virtual double Limit
+        [FullDescriptor]
+        public virtual double Scale
         {
             get
             {
-                return limit ;
+                return scale ;
             }
             set
             {
-                limit = value ;
+                scale = value ;
             }
         }
 
         [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
-        private double limit = 0.0 ;
+        private double scale = 0.0 ;
 
         /// <summary>
-        /// Item starts null.
+        /// Item starts null until it is assigned.
         /// </summary>
         public virtual NamedItem Item
         {
@@ -57,7 +58,7 @@ namespace x9e6a0648e8163e59
         private NamedItem item = null ;
 
         /// <summary>
-        /// Entries starts as an empty list, not null.
+        /// Entries starts as an empty list, and setting it swaps out the whole list.
         /// </summary>
         public virtual RecordList<Record> Entries
         {
@@ -90,22 +91,22 @@ namespace x9e6a0648e8163e59
         private RecordMode mode = RecordMode . Default ;
 
         /// <summary>
-        /// New records start unlocked.
+        /// New records start disabled.
         /// </summary>
-        public virtual bool IsLocked
+        public virtual bool IsEnabled
         {
             get
             {
-                return isLocked ;
+                return isEnabled ;
             }
             set
             {
-                isLocked = value ;
+                isEnabled = value ;
             }
         }
 
         [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
-        private bool isLocked = false ;
+        private bool isEnabled = false ;
 
     }
 }

@@ -8,7 +8,7 @@ using x22e585460b2c5857 ;
 using x6a2cd1f8a574f009 ;
 using xd976920652bbdd67 ;
 
-namespace x9e6a0648e8163e59
+namespace RecordModels
 {
     /// <summary>
     /// Record that holds a start and an end vector, each presented with a different marker

@@ -1,3 +1,4 @@
+using System ;
 using System . Collections . Generic ;
 using System . Diagnostics ;
 using System . Linq ;
@@ -5,21 +6,17 @@ using System . Text ;
 using System . Threading . Tasks ;
 using x6a2cd1f8a574f009 ;
 
-namespace x9e6a0648e8163e59
+namespace RecordModels
 {
     /// <summary>
-    /// Named item with a category and level. These records reference it through their Item
-    /// property.
+    /// Named list of values, each paired with a named element.
     /// </summary>
-    public class NamedItem :
+    public class WeightedList :
         ModelBase,
         INamed,
         ElementFilterItem,
         IEntity
     {
-        /// <summary>
-        /// Label starts null, not empty, so callers formatting it must handle null.
-        /// </summary>
         public override string Label
         {
             get
@@ -35,38 +32,43 @@ namespace x9e6a0648e8163e59
         [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
         private string label = null ;
 
-        public virtual ItemCategory Category
+        /// <summary>
+        /// Each point pairs a number with an INamed. The list starts empty, and neither duplicates
+        /// nor order are enforced.
+        /// </summary>
+        public virtual List<Tuple<double , INamed>> Points
         {
             get
             {
-                return category ;
+                return points ;
             }
             set
             {
-                category = value ;
+                points = value ;
             }
         }
 
         [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
-        private ItemCategory category = ItemCategory . Default ;
+        private List<Tuple<double , INamed>> points = new List<Tuple<double , INamed>> () ;
 
         /// <summary>
-        /// Level starts at 0 and is not range-checked, so negative levels are kept.
+        /// Capacity starts at 0 and is never compared with Points.Count here, so the list can grow
+        /// past it.
         /// </summary>
-        public virtual int Level
+        public virtual int Capacity
         {
             get
             {
-                return level ;
+                return capacity ;
             }
             set
             {
-                level = value ;
+                capacity = value ;
             }
         }
 
         [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
-        private int level = 0 ;
+        private int capacity = 0 ;
 
     }
 }

@@ -1,4 +1,3 @@
-using System ;
 using System . Collections . Generic ;
 using System . Diagnostics ;
 using System . Linq ;
@@ -6,17 +5,21 @@ using System . Text ;
 using System . Threading . Tasks ;
 using x6a2cd1f8a574f009 ;
 
-namespace x9e6a0648e8163e59
+namespace RecordModels
 {
     /// <summary>
-    /// Named list of values, each paired with a named element.
+    /// Named item with a category and level. These records reference it through their Item
+    /// property.
     /// </summary>
-    public class WeightedList :
+    public class NamedItem :
         ModelBase,
         INamed,
         ElementFilterItem,
         IEntity
     {
+        /// <summary>
+        /// Label starts null, not empty, so callers formatting it must handle null.
+        /// </summary>
         public override string Label
         {
             get
@@ -32,43 +35,38 @@ namespace x9e6a0648e8163e59
         [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
         private string label = null ;
 
-        /// <summary>
-        /// Each point pairs a number with an INamed. The list starts empty, and neither duplicates
-        /// nor order are enforced.
-        /// </summary>
-        public virtual List<Tuple<double , INamed>> Points
+        public virtual ItemCategory Category
         {
             get
             {
-                return points ;
+                return category ;
             }
             set
             {
-                points = value ;
+                category = value ;
             }
         }
 
         [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
-        private List<Tuple<double , INamed>> points = new List<Tuple<double , INamed>> () ;
+        private ItemCategory category = ItemCategory . Default ;
 
         /// <summary>
-        /// Capacity starts at 0 and is never compared with Points.Count here, so the list can grow
-        /// past it.
+        /// Level starts at 0 and is not range-checked, so negative levels are kept.
         /// </summary>
-        public virtual int Capacity
+        public virtual int Level
         {
             get
             {
-                return capacity ;
+                return level ;
             }
             set
             {
-                capacity = value ;
+                level = value ;
             }
         }
 
         [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
-        private int capacity = 0 ;
+        private int level = 0 ;
 
     }
 }

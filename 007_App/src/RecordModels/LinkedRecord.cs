@@ -6,7 +6,7 @@ using System . Threading . Tasks ;
 using x22e585460b2c5857 ;
 using x6a2cd1f8a574f009 ;
 
-namespace x9e6a0648e8163e59
+namespace RecordModels
 {
     /// <summary>
     /// Minimal record that only pairs a source with a target node. Both start null, so readers must

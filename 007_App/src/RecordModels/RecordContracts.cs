@@ -3,7 +3,7 @@
 // namespace xd976920652bbdd67. Nothing reads a member of them.
 using System.Collections.Generic;
 
-namespace x9e6a0648e8163e59
+namespace RecordModels
 {
     /// <summary>A record's entries.</summary>
     public class RecordList<T> : List<T> { }
