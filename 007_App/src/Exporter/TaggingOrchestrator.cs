@@ -55,8 +55,8 @@ namespace Exporter
 
             var sw = Stopwatch.StartNew();
 
-            var qzs = new List<ViewTagReport>();
-            var eltss = new List<List<Element>>();
+            var reports = new List<ViewTagReport>();
+            var viewTags = new List<List<Element>>();
 
             for (var i = 0; i < views.Count; i++)
             {
@@ -128,20 +128,20 @@ namespace Exporter
                     zoomed = ViewSteps.SwitchCrop(doc, view, false);
                     ZoomToView(doc, view);
 
-                    var qz = TagSingleView(view, sbols, vis, indts, sf);
+                    var report = TagSingleView(view, sbols, vis, indts, sf);
                     // A null report means the view had nothing to tag. It adds nothing to the
-                    // summary lists, so qzs and eltss stay the same length and line up by index,
+                    // summary lists, so reports and viewTags stay the same length and line up by index,
                     // as BuildSummaryRows expects.
-                    if (qz == null)
+                    if (report == null)
                     {
                         continue;
                     }
 
-                    ViewSteps.SortReportNodes(qz);
+                    ViewSteps.SortReportNodes(report);
 
-                    var elts = LayoutSteps.PlaceTags(qz, vis, sf, settings);
-                    eltss.Add(elts);
-                    qzs.Add(qz);
+                    var placedTags = LayoutSteps.PlaceTags(report, vis, sf, settings);
+                    viewTags.Add(placedTags);
+                    reports.Add(report);
                 }
                 catch (Exception ex)
                 {
@@ -171,7 +171,7 @@ namespace Exporter
             {
                 // The summary is only shown when the settings ask for it, and only if some element
                 // failed.
-                ShowTaggingSummary(qzs, eltss, sw.Elapsed);
+                ShowTaggingSummary(reports, viewTags, sw.Elapsed);
             }
         }
 
@@ -219,7 +219,7 @@ namespace Exporter
             // sees nodes that pass this check.
             taggedNodes = taggedNodes.Where(e => Pipeline.DataLoader.HasOwner(e)).ToList();
 
-            var qz = new ViewTagReport
+            var report = new ViewTagReport
             {
                 ViewName = view.Name,
                 ViewId = view.Id.IntegerValue,
@@ -231,7 +231,7 @@ namespace Exporter
             // deletion.
             ApplyTagParameters(vis.Document, deQue);
 
-            return qz;
+            return report;
         }
 
         /// <summary>
@@ -508,12 +508,12 @@ namespace Exporter
         /// <summary>
         /// Shows the elements that couldn't be tagged.
         /// </summary>
-        /// <param name="qzs">The view reports.</param>
-        /// <param name="eltss">The placed tags of each view.</param>
+        /// <param name="reports">The view reports.</param>
+        /// <param name="viewTags">The placed tags of each view.</param>
         /// <param name="ts">The elapsed time.</param>
-        public static void ShowTaggingSummary(List<ViewTagReport> qzs, List<List<Element>> eltss, TimeSpan ts)
+        public static void ShowTaggingSummary(List<ViewTagReport> reports, List<List<Element>> viewTags, TimeSpan ts)
         {
-            var problemRows = BuildSummaryRows(qzs, eltss);
+            var problemRows = BuildSummaryRows(reports, viewTags);
 
             if (!problemRows.Any())
             {
@@ -528,7 +528,7 @@ namespace Exporter
 
             var headers = new List<string>();
 
-            if (qzs.Count > 1)
+            if (reports.Count > 1)
             {
                 headers.Add(StringTable.CachedString2163());
             }
@@ -543,23 +543,23 @@ namespace Exporter
         /// <summary>
         /// Compiles the rows of the tagging summary.
         /// </summary>
-        /// <param name="qzs">The view reports.</param>
-        /// <param name="eltss">The placed tags of each view.</param>
+        /// <param name="reports">The view reports.</param>
+        /// <param name="viewTags">The placed tags of each view.</param>
         /// <returns>The summary rows.</returns>
-        public static List<TaggingSummary.SummaryRow> BuildSummaryRows(this List<ViewTagReport> qzs, List<List<Element>> eltss)
+        public static List<TaggingSummary.SummaryRow> BuildSummaryRows(this List<ViewTagReport> reports, List<List<Element>> viewTags)
         {
             var rc = new List<TaggingSummary.SummaryRow>();
 
-            for (var i = 0; i < qzs.Count; i++)
+            for (var i = 0; i < reports.Count; i++)
             {
-                var qz = qzs[i];
-                // eltss is indexed in step with qzs, so both lists must have the same length and
+                var report = reports[i];
+                // viewTags is indexed in step with reports, so both lists must have the same length and
                 // order.
-                var elts = eltss[i];
+                var placedTags = viewTags[i];
 
-                var elById = MapElementsByTarget(elts);
+                var elById = MapElementsByTarget(placedTags);
 
-                foreach (var node in qz.Nodes)
+                foreach (var node in report.Nodes)
                 {
                     var note = StringTable.TextEntry10();
 
@@ -629,8 +629,8 @@ namespace Exporter
                         TagId = taggedElt.Id,
                         ElementId = taggedEltId,
                         Reason = note,
-                        ViewName = qz.ViewName,
-                        ViewId = new ElementId(qz.ViewId),
+                        ViewName = report.ViewName,
+                        ViewId = new ElementId(report.ViewId),
                         ElementName = DocumentGeometryExtensions.ToUniqueString(taggedElt),
                         Hosts = ins,
                         Ducts = dps,
