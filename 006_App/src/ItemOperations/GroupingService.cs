@@ -9,7 +9,7 @@ using ScheduleModel;
 
 namespace Utilities
 {
-    /// <summary>The base of a tagging run's items (TagExtensions2.11 reads their categories through it).</summary>
+    /// <summary>The base of a tagging run's items (TagExtensions2.PlaceTags reads their categories through it).</summary>
     public class ModelItem : SharedModels.ModelItem
     {
     }
@@ -17,7 +17,7 @@ namespace Utilities
 
 namespace ItemOperations
 {
-    // The grouping and layout steps of a tagging run over views (TagExtensions2.11 PlaceTagsAsync,
+    // The grouping and layout steps of a tagging run over views (TagExtensions2.PlaceTags PlaceTagsAsync,
     // TagExtensions2.TagRun): every run item is a group of its own with one candidate (the item at its element's point), a
     // layout takes each group's first candidate, and a layout's value is the weighted count of its
     // items' clashes (TagExtensions2.TotalValue).
@@ -43,19 +43,19 @@ namespace ItemOperations
         }
 
         /// <summary>A layout: the first candidate of each group.</summary>
-        public static List<TagElement> x0aac57d5f6bf892b(List<List<TagElement>> groups, object options) => BuildInitialLayout(groups);
+        public static List<TagElement> InitialLayout(List<List<TagElement>> groups, object options) => BuildInitialLayout(groups);
 
         public static List<TagElement> BuildInitialLayout(List<List<TagElement>> groups) => groups.Where(group => group.Any()).Select(group => group.First()).ToList();
 
         /// <summary>Drops from the fixed groups the items the row has already.</summary>
-        public static void xcb7c42e2fca29511(List<List<TagElement>> groups, List<TagElement> row)
+        public static void RemoveRowItems(List<List<TagElement>> groups, List<TagElement> row)
         {
             foreach (List<TagElement> group in groups) group.RemoveAll(row.Contains);
             groups.RemoveAll(group => !group.Any());
         }
 
         /// <summary>The items of the groups that the row does not hold yet.</summary>
-        public static List<TagElement> xb44da368fee16c9b(List<List<TagElement>> groups, List<TagElement> row, RequestSource source, bool multipleCategories)
+        public static List<TagElement> GetMissingItems(List<List<TagElement>> groups, List<TagElement> row, RequestSource source, bool multipleCategories)
             => groups.SelectMany(group => group).Where(item => !row.Contains(item)).Distinct().ToList();
 
         /// <summary>Another candidate of the group at random (null when it has no other).</summary>
@@ -110,14 +110,14 @@ namespace ItemOperations
     public static partial class TagDictionaryHelper
     {
         /// <summary>Drops empty groups and repeated items of a group.</summary>
-        public static void xc7ffa92ab45231fb(List<List<TagElement>> groups)
+        public static void CleanGroups(List<List<TagElement>> groups)
         {
             for (int index = 0; index < groups.Count; index++) groups[index] = groups[index].Where(item => item != null).Distinct().ToList();
             groups.RemoveAll(group => !group.Any());
         }
 
         /// <summary>Gives each item its clash set (read in the background).</summary>
-        public static Task x8be360c36dff5b5f(List<List<TagElement>> groups, object options) => Task.Run(() => groups.SelectMany(group => group).ToList().ForEach(item => item.GetClashes()));
+        public static Task LoadClashesAsync(List<List<TagElement>> groups, object options) => Task.Run(() => groups.SelectMany(group => group).ToList().ForEach(item => item.GetClashes()));
 
         /// <summary>Drops snapshots without a head.</summary>
         public static void Normalize(List<TagSnapshot> snapshots) => snapshots.RemoveAll(snapshot => snapshot?.Head == null);
@@ -138,7 +138,7 @@ namespace ItemOperations
         public static List<TagElement> CloneJson(List<TagElement> items) => items.Select(item => item.MoveToZero()).ToList();
 
         /// <summary>A copy of the groups (new lists of the same items).</summary>
-        public static List<List<TagElement>> x7214900d59106f62(List<List<TagElement>> groups) => groups.Select(group => new List<TagElement>(group)).ToList();
+        public static List<List<TagElement>> CopyGroups(List<List<TagElement>> groups) => groups.Select(group => new List<TagElement>(group)).ToList();
     }
 
     /// <summary>Normalises a candidate before a layout (the candidate as it is).</summary>
@@ -195,7 +195,7 @@ namespace ItemOperations
 
         public RequestContext GetUserSettings() => userSettings;
 
-        public FitnessWeights x56d759ee09c4456e() => weights;
+        public FitnessWeights GetWeights() => weights;
     }
 
     /// <summary>The weights of a layout's value: one per clash kind and per leader, piece and solid (each 1 unless set).</summary>
@@ -209,13 +209,13 @@ namespace ItemOperations
         public double Pieces { get; set; } = 1;
         public double Solids { get; set; } = 1;
 
-        public double x675f7d3468fbfa50() => TagClashes;
-        public double xe20312345c1e75ee() => ElementClashes;
-        public double x9c9d323d8520946a() => LinkClashes;
-        public double xaf0e34b51422efea() => AnnotationClashes;
-        public double xa212759c8adb2911() => Leaders;
-        public double xc5fb8fc572d9e8b7() => Pieces;
-        public double xc078c05003c05845() => Solids;
+        public double GetTagClashWeight() => TagClashes;
+        public double GetElementClashWeight() => ElementClashes;
+        public double GetLinkClashWeight() => LinkClashes;
+        public double GetAnnotationClashWeight() => AnnotationClashes;
+        public double GetLeaderWeight() => Leaders;
+        public double GetPieceWeight() => Pieces;
+        public double GetSolidWeight() => Solids;
     }
 
     /// <summary>The layout search settings: the number of iterations (none unless set).</summary>
@@ -272,6 +272,6 @@ namespace ItemOperations
         public static Task<Dictionary<ClashItem, TagSnapshot>> CaptureLeaderSnapshotsAsync(ItemContext context) => Task.FromResult(new Dictionary<ClashItem, TagSnapshot>());
 
         /// <summary>The items the run keeps in place (as one group each).</summary>
-        public static List<List<TagElement>> x347f17a8ed1ca1a4(ItemContext context, bool multipleCategories) => context.GetFixedItems().Select(group => new List<TagElement>(group)).ToList();
+        public static List<List<TagElement>> GetFixedGroups(ItemContext context, bool multipleCategories) => context.GetFixedItems().Select(group => new List<TagElement>(group)).ToList();
     }
 }

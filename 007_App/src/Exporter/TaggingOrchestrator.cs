@@ -15,10 +15,10 @@ namespace Exporter
     using Model;
     using RevitElementFactory;
     using x0656fa0a0eba7c1b;
-    using x25be1a95238f2a26;
+    using TaggingReports;
     using x49477a8d420d3da1;
-    using xcd4cb1670ff8d592;
-    using xef3e9055941e98ea;
+    using ProgressTracing;
+    using TaggingSteps;
 
     /// <summary>
     /// Contains the Tagging Assistant functionality.
@@ -27,7 +27,7 @@ namespace Exporter
     {
         private static string progress;
 
-        private static CC results;
+        private static TaggingResults results;
 
         /// <summary>
         /// Tags the specified views of the document.
@@ -49,14 +49,14 @@ namespace Exporter
 
             // The results are kept in a static field so that OnTaggingProgress, which is an event
             // handler, can add to them. Each run starts a new one.
-            results = new CC();
+            results = new TaggingResults();
 
             var previousViewId = default(ElementId);
 
             var sw = Stopwatch.StartNew();
 
-            var qzs = new List<Qz>();
-            var eltss = new List<List<Element>>();
+            var reports = new List<ViewTagReport>();
+            var viewTags = new List<List<Element>>();
 
             for (var i = 0; i < views.Count; i++)
             {
@@ -97,23 +97,23 @@ namespace Exporter
 
                 var zoomed = false;
 
-                Cc viewState = null;
+                SavedViewState viewState = null;
 
                 try
                 {
-                    var sbols = ElementExtensions.x1d7a3ff6e5b47148(settings, view.Scale);
+                    var sbols = ElementExtensions.GetViewSettings(settings, view.Scale);
 
-                    viewState = by.x22a54d21bd5a810c(view);
+                    viewState = ViewSteps.SaveViewState(view);
 
                     ZoomToView(doc, view);
 
-                    var vis = ElementExtensions.xc13b68459326ddcb(sbols, doc, view);
+                    var vis = ElementExtensions.CreateViewContext(sbols, doc, view);
                     var indts = elements?.Select(e => ElementExtensions.GetElementKey(e, vis)).ToList();
                     // Old tags are deleted before the layout is built, so the layout does not
                     // avoid tags that are about to be replaced.
                     PlaceMissingTags(sbols, indts, vis);
                     vis.Tags = ElementExtensions.BuildTagBundle(sbols, vis);
-                    var sf = ElementExtensions.x04dcf8175b4d0056(vis, indts, sbols);
+                    var sf = ElementExtensions.CollectScope(vis, indts, sbols);
 
                     if (TraceHost.Instance.Writer.xa87e6872751523b6()) // check for cancellation again
                     {
@@ -125,23 +125,23 @@ namespace Exporter
 
                     // The second call is made with true in the finally block to undo this one, and
                     // only if this call reported a change.
-                    zoomed = by.x23fd7955e1e6eec7(doc, view, false);
+                    zoomed = ViewSteps.SwitchCrop(doc, view, false);
                     ZoomToView(doc, view);
 
-                    var qz = TagSingleView(view, sbols, vis, indts, sf);
+                    var report = TagSingleView(view, sbols, vis, indts, sf);
                     // A null report means the view had nothing to tag. It adds nothing to the
-                    // summary lists, so qzs and eltss stay the same length and line up by index,
+                    // summary lists, so reports and viewTags stay the same length and line up by index,
                     // as BuildSummaryRows expects.
-                    if (qz == null)
+                    if (report == null)
                     {
                         continue;
                     }
 
-                    by.x0a063740604c7d1e(qz);
+                    ViewSteps.SortReportNodes(report);
 
-                    var elts = bY.x1331275bc537b4c2(qz, vis, sf, settings);
-                    eltss.Add(elts);
-                    qzs.Add(qz);
+                    var placedTags = LayoutSteps.PlaceTags(report, vis, sf, settings);
+                    viewTags.Add(placedTags);
+                    reports.Add(report);
                 }
                 catch (Exception ex)
                 {
@@ -156,11 +156,11 @@ namespace Exporter
                     if (zoomed)
                     {
                         zoomed = false;
-                        by.x23fd7955e1e6eec7(doc, view, true);
+                        ViewSteps.SwitchCrop(doc, view, true);
                         ZoomToView(doc, view);
                     }
 
-                    by.xf56bc25a4160905e(view, viewState);
+                    ViewSteps.RestoreViewState(view, viewState);
                 }
             }
 
@@ -171,7 +171,7 @@ namespace Exporter
             {
                 // The summary is only shown when the settings ask for it, and only if some element
                 // failed.
-                ShowTaggingSummary(qzs, eltss, sw.Elapsed);
+                ShowTaggingSummary(reports, viewTags, sw.Elapsed);
             }
         }
 
@@ -184,9 +184,9 @@ namespace Exporter
         /// <param name="elements">The elements.</param>
         /// <param name="sf">The export scope.</param>
         /// <returns>The tagging report of the view, or null.</returns>
-        public static Qz TagSingleView(this View view, ExportRequest sbols, DocumentContext vis, List<ElementKey> elements, ExportScope sf)
+        public static ViewTagReport TagSingleView(this View view, ExportRequest sbols, DocumentContext vis, List<ElementKey> elements, ExportScope sf)
         {
-            var mepElements = ElementExtensions.x47562f18dd28e882(sf);
+            var mepElements = ElementExtensions.GetTaggableBundles(sf);
 
             if (!mepElements.Any())
             {
@@ -217,21 +217,21 @@ namespace Exporter
             var taggedNodes = ExecuteTagPlacement(mwIn, sbols, view).Nodes;
             // The placed nodes are filtered before they are stored in the report. The summary only
             // sees nodes that pass this check.
-            taggedNodes = taggedNodes.Where(e => Pipeline.DataLoader.x0bab0e264c216789(e)).ToList();
+            taggedNodes = taggedNodes.Where(e => Pipeline.DataLoader.HasOwner(e)).ToList();
 
-            var qz = new Qz
+            var report = new ViewTagReport
             {
-                DyI = view.Name,
-                Dyh = view.Id.IntegerValue,
-                DIT = taggedNodes,
+                ViewName = view.Name,
+                ViewId = view.Id.IntegerValue,
+                Nodes = taggedNodes,
             };
 
-            var deQue = ElementExtensions.x9dd294b5352991c1(sf, vis);
+            var deQue = ElementExtensions.GetParameterBundles(sf, vis);
             // Values are written back after placement, in a separate transaction from the tag
             // deletion.
             ApplyTagParameters(vis.Document, deQue);
 
-            return qz;
+            return report;
         }
 
         /// <summary>
@@ -248,7 +248,7 @@ namespace Exporter
         {
             // prepare
             var doc = vis.Document;
-            by.x5ab13702d9eec26c(mepElements, sf, vis, sbols);
+            ViewSteps.SetEnabledCategories(mepElements, sf, vis, sbols);
 
             // Cancellation is checked between the long steps, so a cancel stops the view without a
             // partial layer.
@@ -258,7 +258,7 @@ namespace Exporter
             }
 
             // get unique elements
-            var uniqEls = ElementExtensions.x35bf5450e8b1e4d4(mepElements, vis);
+            var uniqEls = ElementExtensions.GetUntaggableElements(mepElements, vis);
 
             // When the unique count equals the total, no element was removed as a duplicate. The
             // view is treated as having no tag types and is skipped with a report. The check only
@@ -269,13 +269,13 @@ namespace Exporter
                 return null;
             }
 
-            var allSizes = ElementExtensions.xa4c0bd359b5ae7d7(mepElements);
+            var allSizes = ElementExtensions.GetElementSizes(mepElements);
             // The smallest size comes from the converted values divided by ten. For example, a
             // smallest value of 25 gives 2.5. With no sizes, Min throws.
-            var overallMinSize = allSizes.Select(d => Pipeline.DataLoader.xf433ab1d2b484457(d)).Min() / 10.0;
+            var overallMinSize = allSizes.Select(d => Pipeline.DataLoader.ToMillimeters(d)).Min() / 10.0;
 
-            vis.ViewData.Depth = ElementExtensions.x890b948989e19df8(mepElements, vis, allSizes);
-            by.x68ab5664ba5ae0ae(vis.ViewData);
+            vis.ViewData.Depth = ElementExtensions.GetTypicalSize(mepElements, vis, allSizes);
+            ViewSteps.RecordCrop(vis.ViewData);
 
             var vs = ElementExtensions.CollectSnapshot(sf, doc, sbols, overallMinSize, vis);
 
@@ -285,15 +285,15 @@ namespace Exporter
                 return null;
             }
 
-            var pipingSysP = ElementExtensions.x8a0f16caccb133c7(sf, vis);
-            var ductSysP = ElementExtensions.xb0c024d343d3ed99(
+            var pipingSysP = ElementExtensions.CollectRegions(sf, vis);
+            var ductSysP = ElementExtensions.CollectCurves(
                 sf,
                 elements,
                 vis,
                 uniqEls,
                 vs,
                 sbols);
-            var oaP = ElementExtensions.x10c0557169c62d62(
+            var oaP = ElementExtensions.CollectPoints(
                 sf,
                 vis,
                 overallMinSize,
@@ -306,7 +306,7 @@ namespace Exporter
                 return null;
             }
 
-            var o = bY.xfc1ef2cff3802601(doc, vis, pipingSysP, ductSysP, oaP, vs);
+            var o = LayoutSteps.BuildLayer(doc, vis, pipingSysP, ductSysP, oaP, vs);
             return o;
         }
 
@@ -321,16 +321,16 @@ namespace Exporter
         {
             // The handler is added only for the placement call and removed afterwards, so the
             // results only get events from this placement.
-            Logger.xcc3fff87d850b93a(new EventHandler<OptionsBase>(OnTaggingProgress));
+            Logger.SubscribePlacement(new EventHandler<PlacementEventArgs>(OnTaggingProgress));
             TraceHost.Instance.Writer.BeginProgress(string.Format(StringTable.CachedString2148(), progress, view.Id), 10, StringTable.CachedString2149());
 
             // The asynchronous placement is waited on synchronously, because Revit API calls must
             // stay on the calling thread.
-            var taggedElements = Pipeline.Dn.x3b635cc4cd74e28c(mw, sbols.Clearance).GetAwaiter().GetResult();
+            var taggedElements = Pipeline.HeadPlacement.PlaceAsync(mw, sbols.Clearance).GetAwaiter().GetResult();
 
             TraceHost.Instance.Writer.EndProgress();
 
-            Logger.xffe30cd423bc38d7(new EventHandler<OptionsBase>(OnTaggingProgress));
+            Logger.UnsubscribePlacement(new EventHandler<PlacementEventArgs>(OnTaggingProgress));
             return taggedElements;
         }
 
@@ -488,39 +488,39 @@ namespace Exporter
         /// </summary>
         /// <param name="sender">The sender.</param>
         /// <param name="e">The event data.</param>
-        public static void OnTaggingProgress(object sender, OptionsBase e)
+        public static void OnTaggingProgress(object sender, PlacementEventArgs e)
         {
-            if (e is Pipeline.qH)
+            if (e is Pipeline.PlacementProgress)
             {
-                TraceHost.Instance.Writer.UpdateProgress(e.DcE);
+                TraceHost.Instance.Writer.UpdateProgress(e.Progress);
             }
-            else if (e is Pipeline.qg pe)
+            else if (e is Pipeline.PlacementResults pe)
             {
-                results.cMm.AddRange(pe.DyU);
-                results.cMN.AddRange(pe.Dyu);
-                results.cMn.AddRange(pe.DyV);
-                results.cMO.AddRange(pe.Dyv);
-                results.cMo.AddRange(pe.DyW);
-                results.cMP.AddRange(pe.Dyw);
+                results.PlacedPoints.AddRange(pe.PlacedPoints);
+                results.FailedPoints.AddRange(pe.FailedPoints);
+                results.PlacedCurves.AddRange(pe.PlacedCurves);
+                results.FailedCurves.AddRange(pe.FailedCurves);
+                results.PlacedRegions.AddRange(pe.PlacedRegions);
+                results.FailedRegions.AddRange(pe.FailedRegions);
             }
         }
 
         /// <summary>
         /// Shows the elements that couldn't be tagged.
         /// </summary>
-        /// <param name="qzs">The view reports.</param>
-        /// <param name="eltss">The placed tags of each view.</param>
+        /// <param name="reports">The view reports.</param>
+        /// <param name="viewTags">The placed tags of each view.</param>
         /// <param name="ts">The elapsed time.</param>
-        public static void ShowTaggingSummary(List<Qz> qzs, List<List<Element>> eltss, TimeSpan ts)
+        public static void ShowTaggingSummary(List<ViewTagReport> reports, List<List<Element>> viewTags, TimeSpan ts)
         {
-            var problemRows = BuildSummaryRows(qzs, eltss);
+            var problemRows = BuildSummaryRows(reports, viewTags);
 
             if (!problemRows.Any())
             {
                 return;
             }
 
-            var fvm = new x85cc7741dadc55b4.De<x94f6d6b219ff468e.gY>
+            var fvm = new ResultSections.ResultSection<TaggingSummary.SummaryRow>
             {
                 Heading = string.Format(StringTable.CachedString2162(), ts.Minutes, ts.Seconds),
                 Rows = problemRows,
@@ -528,14 +528,14 @@ namespace Exporter
 
             var headers = new List<string>();
 
-            if (qzs.Count > 1)
+            if (reports.Count > 1)
             {
                 headers.Add(StringTable.CachedString2163());
             }
 
             headers.Add(StringTable.CachedString1987());
 
-            var fvt = new App.Core.cT(fvm, headers, null, false, System.Windows.Controls.VirtualizationMode.Recycling, null, false);
+            var fvt = new App.Core.TaggingSummaryWindow(fvm, headers, null, false, System.Windows.Controls.VirtualizationMode.Recycling, null, false);
             global::Geometry5.DialogRegistry.SetRevitOwner(fvt);
             fvt.Show();
         }
@@ -543,23 +543,23 @@ namespace Exporter
         /// <summary>
         /// Compiles the rows of the tagging summary.
         /// </summary>
-        /// <param name="qzs">The view reports.</param>
-        /// <param name="eltss">The placed tags of each view.</param>
+        /// <param name="reports">The view reports.</param>
+        /// <param name="viewTags">The placed tags of each view.</param>
         /// <returns>The summary rows.</returns>
-        public static List<x94f6d6b219ff468e.gY> BuildSummaryRows(this List<Qz> qzs, List<List<Element>> eltss)
+        public static List<TaggingSummary.SummaryRow> BuildSummaryRows(this List<ViewTagReport> reports, List<List<Element>> viewTags)
         {
-            var rc = new List<x94f6d6b219ff468e.gY>();
+            var rc = new List<TaggingSummary.SummaryRow>();
 
-            for (var i = 0; i < qzs.Count; i++)
+            for (var i = 0; i < reports.Count; i++)
             {
-                var qz = qzs[i];
-                // eltss is indexed in step with qzs, so both lists must have the same length and
+                var report = reports[i];
+                // viewTags is indexed in step with reports, so both lists must have the same length and
                 // order.
-                var elts = eltss[i];
+                var placedTags = viewTags[i];
 
-                var elById = MapElementsByTarget(elts);
+                var elById = MapElementsByTarget(placedTags);
 
-                foreach (var node in qz.DIT)
+                foreach (var node in report.Nodes)
                 {
                     var note = StringTable.TextEntry10();
 
@@ -592,7 +592,7 @@ namespace Exporter
                         continue;
                     }
 
-                    var taggedEltId = new ElementId(ElementExtensions.x12156e921bdb6085(node.Owner));
+                    var taggedEltId = new ElementId(ElementExtensions.GetOwnerId(node.Owner));
 
                     // Records are reduced to one per graph item, so an item shared by several
                     // records is listed once.
@@ -610,27 +610,27 @@ namespace Exporter
 
                     var ins = string.Join(
                         StringTable.TextEntry236(),
-                        node.Transform.Tags.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
+                        node.Transform.Tags.Select(_ => ElementExtensions.GetOwnerId(_)));
 
                     var dps = string.Join(
                         StringTable.TextEntry236(),
-                        node.Transform.Flags.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
+                        node.Transform.Flags.Select(_ => ElementExtensions.GetOwnerId(_)));
 
                     var ips = string.Join(
                         StringTable.TextEntry236(),
-                        node.Transform.Keys.Select(_ => ElementExtensions.x12156e921bdb6085(_)));
+                        node.Transform.Keys.Select(_ => ElementExtensions.GetOwnerId(_)));
 
                     var dss = string.Join(
                         StringTable.TextEntry236(),
-                        dcs.Select(_ => ElementExtensions.x12156e921bdb6085(_.Parent)));
+                        dcs.Select(_ => ElementExtensions.GetOwnerId(_.Parent)));
 
-                    rc.Add(new x94f6d6b219ff468e.gY
+                    rc.Add(new TaggingSummary.SummaryRow
                     {
                         TagId = taggedElt.Id,
                         ElementId = taggedEltId,
                         Reason = note,
-                        ViewName = qz.DyI,
-                        ViewId = new ElementId(qz.Dyh),
+                        ViewName = report.ViewName,
+                        ViewId = new ElementId(report.ViewId),
                         ElementName = DocumentGeometryExtensions.ToUniqueString(taggedElt),
                         Hosts = ins,
                         Ducts = dps,
@@ -714,7 +714,7 @@ namespace Exporter
 
             foreach (var dcSF in dcsSF)
             {
-                var idSF = ElementExtensions.x271106e3b6b232ca(dcSF);
+                var idSF = ElementExtensions.GetOwnerKey(dcSF);
                 dicDCsSF[idSF] = dcSF;
             }
 
@@ -738,7 +738,7 @@ namespace Exporter
 
             foreach (var dsm in dsms)
             {
-                var id = ElementExtensions.x271106e3b6b232ca(dsm);
+                var id = ElementExtensions.GetOwnerKey(dsm);
                 // The first graph item seen for a key wins. Later duplicates are logged with both
                 // key parts and then dropped.
                 if (dicDsms.ContainsKey(id))
@@ -757,7 +757,7 @@ namespace Exporter
 
             var merged = new List<GraphItem>();
 
-            var dicFamDoc = ElementExtensions.x3f175ad96c357d5a(vis.Document, vis)
+            var dicFamDoc = ElementExtensions.GetDocuments(vis.Document, vis)
                 .ToDictionary(fsf => ElementExtensions.GetLinkInstanceId(fsf, vis), fsf => fsf);
 
             foreach (var dcSF in dcsSF)
@@ -853,8 +853,8 @@ namespace Exporter
                 // lifts that limit.
                 if (record is Marker ocm && ocm.Anchor == null)
                 {
-                    var rn = Pipeline.DataLoader.xb811a54da4a31668(dsm);
-                    ocm.Anchor = GeometryExtensions.xb38ae2c5b84529e8(rn);
+                    var rn = Pipeline.DataLoader.GetBox(dsm);
+                    ocm.Anchor = GeometryExtensions.GetBoxCenter(rn);
 
                     if (!(record.Parent is ExtendedGraphItem))
                     {
@@ -891,7 +891,7 @@ namespace Exporter
             // The merged item's type follows the element's category, so it goes into the matching
             // Lights, Cameras or Sprites collection.
             var bic = (BuiltInCategory)el.Category.Id.IntegerValue;
-            var catType = ElementExtensions.xf88d40b7d908d7ca(bic);
+            var catType = ElementExtensions.GetCategoryInfo(bic);
             GraphItem rc;
 
             switch (catType)
@@ -986,7 +986,7 @@ namespace Exporter
                 }
             }
 
-            by.x2e17900870c58271(rc, el, idSF);
+            ViewSteps.SetMergedOwner(rc, el, idSF);
 
             return rc;
         }
@@ -1172,7 +1172,7 @@ namespace Exporter
             {
                 tr.Start();
 
-                by.xf79d0f58fc863580(tr);
+                ViewSteps.SetQuietFailureHandling(tr);
                 doc.Delete(datOwnDel);
                 tr.Commit();
             }
@@ -1190,7 +1190,7 @@ namespace Exporter
         public static bool IsMepTaggingAvailable(Document doc)
         {
             var settings =
-                ElementExtensions.xeb852925676a7e6f();
+                ElementExtensions.GetMepSettings();
 
             return (bool)global::Geometry5.RevitUiExtensions.ShowDialogAndInvoke(StringTable.CachedString2171(), StringTable.CachedString2172(), new object[] { doc, settings });
         }
@@ -1214,7 +1214,7 @@ namespace Exporter
                 return;
             }
 
-            RunMepTagging(doc, elements, new List<View> { ElementExtensions.x0a3f2c34017bda10(doc) });
+            RunMepTagging(doc, elements, new List<View> { ElementExtensions.GetActiveView(doc) });
         }
 
         /// <summary>
@@ -1229,7 +1229,7 @@ namespace Exporter
         [Jy("TagActiveView.png")]
         public static void TagActiveMepView(Document doc)
         {
-            RunMepTagging(doc, default(List<Element>), new List<View> { ElementExtensions.x0a3f2c34017bda10(doc) });
+            RunMepTagging(doc, default(List<Element>), new List<View> { ElementExtensions.GetActiveView(doc) });
         }
 
         /// <summary>
@@ -1245,7 +1245,7 @@ namespace Exporter
         [jd(new x9195353df3a9f211.Dh[] { x9195353df3a9f211.Dh.OB, x9195353df3a9f211.Dh.OC })]
         public static void TagMultipleMepViews(Document doc, List<View> views)
         {
-            RunMepTagging(doc, default(List<Element>), ElementExtensions.x2ca3ad408e96753b(views));
+            RunMepTagging(doc, default(List<Element>), ElementExtensions.GetValidViews(views));
         }
 
         /// <summary>
@@ -1264,7 +1264,7 @@ namespace Exporter
                 return;
             }
 
-            var settings = ElementExtensions.xeb852925676a7e6f();
+            var settings = ElementExtensions.GetMepSettings();
 
             TagViews(doc, views, settings, elements);
         }
@@ -1280,7 +1280,7 @@ namespace Exporter
         [Jy("TaggingSettingsStructure.png")]
         public static bool IsStructureTaggingAvailable(Document doc)
         {
-            var ss = ElementExtensions.x31a445caa30ae2ce();
+            var ss = ElementExtensions.GetStructureSettings();
 
             return (bool)global::Geometry5.RevitUiExtensions.ShowDialogAndInvoke(StringTable.CachedString2171(), StringTable.CachedString2173(), new object[] { doc, ss });
         }
@@ -1303,7 +1303,7 @@ namespace Exporter
                 return;
             }
 
-            RunStructureTagging(doc, elements, new List<View> { ElementExtensions.x0a3f2c34017bda10(doc) });
+            RunStructureTagging(doc, elements, new List<View> { ElementExtensions.GetActiveView(doc) });
         }
 
         /// <summary>
@@ -1318,7 +1318,7 @@ namespace Exporter
         [Jy("TagActiveViewStructure.png")]
         public static void TagActiveStructuralView(Document doc)
         {
-            RunStructureTagging(doc, default(List<Element>), new List<View> { ElementExtensions.x0a3f2c34017bda10(doc) });
+            RunStructureTagging(doc, default(List<Element>), new List<View> { ElementExtensions.GetActiveView(doc) });
         }
 
         /// <summary>
@@ -1334,7 +1334,7 @@ namespace Exporter
         [Jy("TagMultipleViewsStructure.png")]
         public static void TagMultipleStructuralViews(Document doc, List<View> views)
         {
-            RunStructureTagging(doc, default(List<Element>), ElementExtensions.x2ca3ad408e96753b(views));
+            RunStructureTagging(doc, default(List<Element>), ElementExtensions.GetValidViews(views));
         }
 
         /// <summary>
@@ -1351,7 +1351,7 @@ namespace Exporter
                 return;
             }
 
-            var settings = ElementExtensions.x31a445caa30ae2ce();
+            var settings = ElementExtensions.GetStructureSettings();
 
             TagViews(doc, views, settings, elements);
         }
@@ -1372,7 +1372,7 @@ namespace Exporter
             using (var tr = new Transaction(doc, StringTable.CachedString2174()))
             {
                 tr.Start();
-                by.xf79d0f58fc863580(tr);
+                ViewSteps.SetQuietFailureHandling(tr);
 
                 foreach (var d in deQue)
                 {
@@ -1407,7 +1407,7 @@ namespace Exporter
         /// <param name="ly">The filter.</param>
         /// <param name="qz">The tag bounds.</param>
         /// <param name="doc">The document.</param>
-        public static void WriteTagParameter(xcdd244d1f2a7e250 ly, TagBounds qz, Document doc)
+        public static void WriteTagParameter(MepTagSettings ly, TagBounds qz, Document doc)
         {
             // Each tagged element gets the same value. Elements that no longer resolve in this
             // document, and filters without a parameter name, are skipped without a message.
@@ -1440,7 +1440,7 @@ namespace Exporter
         /// <param name="deg">The filter.</param>
         /// <param name="qz">The tag bounds.</param>
         /// <param name="doc">The document.</param>
-        public static void WriteTagParameter(x31a445caa30ae2ce deg, TagBounds qz, Document doc)
+        public static void WriteTagParameter(StructureTagSettings deg, TagBounds qz, Document doc)
         {
             // not needed
         }
@@ -1462,7 +1462,7 @@ namespace Exporter
         /// <param name="irt">The filter.</param>
         /// <param name="dee">The tag bounds.</param>
         /// <param name="doc">The document.</param>
-        public static void WriteTagParameter(Configuration2.x9336cf30928095f9 irt, TagBounds dee, Document doc)
+        public static void WriteTagParameter(Configuration2.OtherTagSettings irt, TagBounds dee, Document doc)
         {
             Logger.RecordError(StringTable.LoaderEntry() + StringTable.CachedString2175() + irt.GetType().Name + StringTable.TextEntry164());
         }

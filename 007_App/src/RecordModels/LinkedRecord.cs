@@ -1,0 +1,49 @@
+using System . Collections . Generic ;
+using System . Diagnostics ;
+using System . Linq ;
+using System . Text ;
+using System . Threading . Tasks ;
+using x22e585460b2c5857 ;
+using x6a2cd1f8a574f009 ;
+
+namespace RecordModels
+{
+    /// <summary>
+    /// Minimal record that only pairs a source with a target node. Both start null, so readers must
+    /// expect either to be missing.
+    /// </summary>
+    public class LinkedRecord :
+        ModelBase // 基类
+        {
+        public virtual RecordSource Source
+        {
+            get
+            {
+                return source ;
+            }
+            set
+            {
+                source = value ;
+            }
+        }
+
+        [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
+        private RecordSource source = null ;
+
+        public virtual Node Target
+        {
+            get
+            {
+                return target ;
+            }
+            set
+            {
+                target = value ;
+            }
+        }
+
+        [DebuggerBrowsable ( DebuggerBrowsableState . Never )]
+        private Node target = null ;
+
+    }
+}

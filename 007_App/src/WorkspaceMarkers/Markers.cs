@@ -1,0 +1,5 @@
+namespace WorkspaceMarkers
+{
+    /// <summary>Marker of a workspace record.</summary>
+    public interface IWorkspaceRecord { }
+}

@@ -1,5 +1,0 @@
-namespace x3867dcf61998ebde
-{
-    /// <summary>The format of a project document (ProjectDocument.Format), a named item.</summary>
-    public class NamedItem { }
-}
