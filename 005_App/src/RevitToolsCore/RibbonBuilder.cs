@@ -44,8 +44,8 @@ public partial class RibbonBuilder {
         Ms = [];
         addIn = AddIn.cTJ;
         lastRefreshTime = DateTime.UtcNow;
-        methodEntries = RibbonHelper.x3b635c4419477729(typeof(MethodEntryList)) as MethodEntryList;
-        addIn.cTk?.x8f4fc2d73788bc68(methodEntries);
+        methodEntries = RibbonHelper.GetOrCreateCommandInstance(typeof(MethodEntryList)) as MethodEntryList;
+        addIn.cTk?.RegisterProvider(methodEntries);
         // Runs the saved entries through LoadEntries at construction, so the ribbon matches the
         // last saved layout.
         ReloadEntries();
@@ -65,7 +65,7 @@ public partial class RibbonBuilder {
     }
 
     public RibbonItem FindRibbonItem(MethodInfo method) {
-        return GetRibbonItems().FirstOrDefault(i => RibbonLookup.x2ca57892c3be5d62(i) == method);
+        return GetRibbonItems().FirstOrDefault(i => RibbonLookup.GetCommandMethod(i) == method);
     }
 
     public RibbonItem FindRibbonItem(Func<object> method) {
@@ -118,9 +118,9 @@ public partial class RibbonBuilder {
             return null;
         }
 
-        RibbonHelper.x911e6446b3f07996(addIn.cTj, tabName);
+        RibbonHelper.GetOrCreateRibbonTab(addIn.cTj, tabName);
 
-        Autodesk.Revit.UI.RibbonPanel? rp = RibbonHelper.x5e8f45e789112d14(addIn.cTj, tabName, panelName);
+        Autodesk.Revit.UI.RibbonPanel? rp = RibbonHelper.GetOrCreateRibbonPanel(addIn.cTj, tabName, panelName);
         RibbonItem ri;
         Boolean isFound;
         if (method.GetCustomAttribute<TargetTypeAttribute>() != null) {
@@ -137,7 +137,7 @@ public partial class RibbonBuilder {
         // and handlers.
         if (!isFound) {
             MR.Add(item: ri);
-            methodEntries.Methods.Add(item: RibbonLookup.x4000ed198bb40cae(ri, false));
+            methodEntries.Methods.Add(item: RibbonLookup.ToMethodEntry(ri, false));
             ri.PropertyChanged += OnItemPropertyChanged;
         }
 
@@ -154,7 +154,7 @@ public partial class RibbonBuilder {
     }
 
     public Boolean HasRibbonItem(MethodInfo method) {
-        return WindowHelper.xbd4e862842c6226e(GetRibbonItems().FirstOrDefault(i => RibbonLookup.x2ca57892c3be5d62(i) == method));
+        return WindowHelper.RemoveItem(GetRibbonItems().FirstOrDefault(i => RibbonLookup.GetCommandMethod(i) == method));
     }
 
     #endregion
@@ -168,12 +168,12 @@ public partial class RibbonBuilder {
         // Records the time the layout was last shown.
         this.lastRefreshTime = DateTime.UtcNow; // Guarda lo ultimo mostrado
 
-        Logger.x06d8fca4895c23c8(true, true, true);
+        Logger.BeginCapture(true, true, true);
 
         // obtener el la coleccion de la config de entity
-        object? o = xd37a30eb5a5d0b57.DataSerializer.xc432122b9eb7de48(path, true)?.FirstOrDefault();
+        object? o = xd37a30eb5a5d0b57.DataSerializer.ReadObjects(path, true)?.FirstOrDefault();
 
-        Logger.xe146add476a58b5e();
+        Logger.EndCapture();
 
         if (o is MethodEntryList entries) { Refresh(entries, isCleanRibbonNeeded); }
     }
@@ -182,13 +182,13 @@ public partial class RibbonBuilder {
     /// Saves the current button layout to the given configuration file.
     /// </summary>
     public void SaveToFile(String path) {
-        xd37a30eb5a5d0b57.DataSerializer.x36c515a9d842bc4d([methodEntries], path, true, true);
+        xd37a30eb5a5d0b57.DataSerializer.WriteObjects([methodEntries], path, true, true);
     }
 
     private void Refresh(MethodEntryList entries, Boolean isCleanRibbonNeeded) {
         if (isCleanRibbonNeeded) {
             // buscamos todos los botones creados por este en la cinta y los eliminamos.
-            foreach (RibbonItem ri in GetRibbonItems()) { WindowHelper.xbd4e862842c6226e(ri); }
+            foreach (RibbonItem ri in GetRibbonItems()) { WindowHelper.RemoveItem(ri); }
         }
 
         LoadEntries(entries.Methods);
@@ -208,7 +208,7 @@ public partial class RibbonBuilder {
                     });
                 }
                 else {
-                    MethodInfo? m = RibbonLookup.x44a3dbffa4635200()
+                    MethodInfo? m = RibbonLookup.GetCommandMethods()
                         .FirstOrDefault(f => f == mib.TargetMethod);
                     if (m == null) {
                         dm.Add(item: new TitledItem {
@@ -244,7 +244,7 @@ public partial class RibbonBuilder {
             ElementSelectionWindow2 cw = new(new ItemGroup<TitledItem> {
                 Entries = dm, GroupName = StringTable.Xk()
             }, null, null, false, System.Windows.Controls.VirtualizationMode.Recycling, null, false);
-            WindowHelper.xf99e6e4ec41c44d9(cw);
+            WindowHelper.SetRevitOwner(cw);
             cw.ShowDialog();
         }
     }
@@ -266,9 +266,9 @@ public partial class RibbonBuilder {
     private RibbonItem CreatePushButton(MethodInfo method, String tabName, String panelName, Autodesk.Revit.UI.RibbonPanel panel, out Boolean isFound) {
         isFound = false;
 
-        String cmdName = ElementFiltering.UnitHelper.x2c803852f434a4a9(method);
+        String cmdName = ElementFiltering.UnitHelper.GetMethodFullName(method);
 
-        RibbonButton? rb = RibbonLookup.xba322feb3dfc7ae3(tabName, panelName, cmdName) as RibbonButton;
+        RibbonButton? rb = RibbonLookup.FindRibbonItem(tabName, panelName, cmdName) as RibbonButton;
 
         Autodesk.Revit.UI.PushButton pb;
         // A button that already exists in the panel is re-enabled and shown again, along with its
@@ -280,7 +280,7 @@ public partial class RibbonBuilder {
             String? s = method.GetCustomAttribute<ValueAttribute>()?.Value;
 
             if (!String.IsNullOrWhiteSpace(s)) {
-                if (RibbonLookup.xba322feb3dfc7ae3(tabName, panelName, s) is RibbonSplitButton rsb) {
+                if (RibbonLookup.FindRibbonItem(tabName, panelName, s) is RibbonSplitButton rsb) {
                     rsb.IsEnabled = true;
                     rsb.IsVisible = true;
                 }
@@ -309,19 +309,19 @@ public partial class RibbonBuilder {
 
             // The AdWindows view of the split is needed to set its list style; if it cannot be
             // found, no button is added.
-            if (RibbonLookup.xba322feb3dfc7ae3(tabName, panelName, splitName) is not RibbonSplitButton rsb) { return null; }
+            if (RibbonLookup.FindRibbonItem(tabName, panelName, splitName) is not RibbonSplitButton rsb) { return null; }
 
             rsb.ListStyle = RibbonSplitButtonListStyle.Icon;
 
             pb = sb.AddPushButton(new Autodesk.Revit.UI.PushButtonData(cmdName,
-                ElementFiltering.UnitHelper.xf792b7a1acaa2631(method, true),
+                ElementFiltering.UnitHelper.GetMethodCaption(method, true),
                 Assembly.GetExecutingAssembly().Location,
                 EnumHelper.GetTypeDisplayName(typeof(RibbonCommand), true, false, StringTable.Text244(), StringTable.Text240(),
                     StringTable.Text245())));
         }
         else {
             pb = panel.AddItem(new Autodesk.Revit.UI.PushButtonData(cmdName,
-                ElementFiltering.UnitHelper.xf792b7a1acaa2631(method, true),
+                ElementFiltering.UnitHelper.GetMethodCaption(method, true),
                 Assembly.GetExecutingAssembly().Location,
                 EnumHelper.GetTypeDisplayName(typeof(RibbonCommand), true, false, StringTable.Text244(), StringTable.Text240(),
                     StringTable.Text245()))) as Autodesk.Revit.UI.PushButton;
@@ -329,19 +329,19 @@ public partial class RibbonBuilder {
 
         // The Revit API button is looked up again as an AdWindows RibbonButton, because the
         // command handler, parameter and Id used for the shortcut exist only at that level.
-        rb = RibbonLookup.xba322feb3dfc7ae3(tabName, panelName, cmdName) as RibbonButton;
+        rb = RibbonLookup.FindRibbonItem(tabName, panelName, cmdName) as RibbonButton;
 
         if (rb == null) { return null; }
 
-        RibbonButton clt = AddIn.cTJ.x81bb0b672ed1620c(method, true);
+        RibbonButton clt = AddIn.cTJ.EnsureRibbonButton(method, true);
         rb.CommandHandler = new CommandHandler();
         rb.CommandParameter = new CommandData(method,
-            ElementFiltering.UnitHelper.xf792b7a1acaa2631(method, 0),
+            ElementFiltering.UnitHelper.GetMethodCaption(method, 0),
             ((CommandData)clt.CommandParameter).cTq,
             InstanceId);
 
-        String t = ElementFiltering.UnitHelper.x41a82df14f857478(method);
-        String ld = x18b87fabaa3b95f4.DescriptionHelper.x526e0087cc3f254d(method, true);
+        String t = ElementFiltering.UnitHelper.GetMethodHint(method);
+        String ld = x18b87fabaa3b95f4.DescriptionHelper.GetMemberDocumentation(method, true);
         // With no tooltip, the long description moves into the tooltip and the long description
         // falls back to the default, so the same text is not shown twice.
         if (String.IsNullOrWhiteSpace(t)) {
@@ -356,7 +356,7 @@ public partial class RibbonBuilder {
         pb.ToolTip = t;
         pb.LongDescription = ld + StringTable.XM() + cmdName;
 
-        String? s1 = ElementFiltering.UnitHelper.x4fffcc1076afaa3d(method);
+        String? s1 = ElementFiltering.UnitHelper.GetMethodIcon(method);
         if (String.IsNullOrWhiteSpace(s1)) { s1 = StringTable.Xm(); }
 
         String p = Path.Combine(addIn.cTN, s1);
@@ -371,10 +371,10 @@ public partial class RibbonBuilder {
 
         pb.LargeImage = bmi;
         // The large image is reused, scaled to 16 by 16 for the small button image.
-        pb.Image = ElementFiltering.ImageHelper.xa68e361c8ec1ae88(bmi, 16, 16);
+        pb.Image = ElementFiltering.ImageHelper.ResizeImage(bmi, 16, 16);
 
         // creamos la imagen para los tooltips
-        String? t2 = ElementFiltering.UnitHelper.xe71d91c2c88845a3(method);
+        String? t2 = ElementFiltering.UnitHelper.GetToolTipImage(method);
         if (!String.IsNullOrWhiteSpace(t2)) {
             String p2 = Path.Combine(addIn.cTN, t2);
             if (File.Exists(p2)) {
@@ -391,14 +391,14 @@ public partial class RibbonBuilder {
     private RibbonItem CreateComboBox(MethodInfo method, String tabName, String panelName, out Boolean isFound) {
         isFound = false;
 
-        String cmdName = ElementFiltering.UnitHelper.x2c803852f434a4a9(method);
+        String cmdName = ElementFiltering.UnitHelper.GetMethodFullName(method);
 
-        RibbonCombo rc = RibbonLookup.xba322feb3dfc7ae3(tabName, panelName, cmdName) as RibbonCombo;
+        RibbonCombo rc = RibbonLookup.FindRibbonItem(tabName, panelName, cmdName) as RibbonCombo;
 
         // An existing combo is reused and re-shown together with the item returned for it, and
         // isFound tells the caller not to register it a second time.
         if (rc != null) {
-            RibbonItem rv = RibbonLookup.x8615ad87f6a86517(rc);
+            RibbonItem rv = RibbonLookup.FindParentItem(rc);
             rc.IsVisible = true;
             rc.IsEnabled = true;
 
@@ -409,9 +409,9 @@ public partial class RibbonBuilder {
             return rc;
         }
 
-        String panelTitle = ElementFiltering.UnitHelper.xf792b7a1acaa2631(method, 0);
+        String panelTitle = ElementFiltering.UnitHelper.GetMethodCaption(method, 0);
 
-        Autodesk.Windows.RibbonPanel panel = RibbonLookup.x8567d1adff46096a(tabName, panelName);
+        Autodesk.Windows.RibbonPanel panel = RibbonLookup.FindRibbonPanel(tabName, panelName);
 
         if (panel == null) { return null; }
 
@@ -471,7 +471,7 @@ public partial class RibbonBuilder {
 
         rc.PropertyChanged += OnComboPropertyChanged;
 
-        rc.ToolTip = x18b87fabaa3b95f4.DescriptionHelper.x526e0087cc3f254d(method, true);
+        rc.ToolTip = x18b87fabaa3b95f4.DescriptionHelper.GetMemberDocumentation(method, true);
 
         return rc;
     }
@@ -529,7 +529,7 @@ public partial class RibbonBuilder {
 
     private void OnItemPropertyChanged(object sender, PropertyChangedEventArgs e) {
         if (sender is RibbonItem ri && e.PropertyName == StringTable.XO()) {
-            MethodEntry i = RibbonLookup.x4000ed198bb40cae(ri, false);
+            MethodEntry i = RibbonLookup.ToMethodEntry(ri, false);
 
             // Showing an item appends a fresh entry without checking for an existing one, so each
             // hide/show cycle keeps the list in step only because the hide branch removed one

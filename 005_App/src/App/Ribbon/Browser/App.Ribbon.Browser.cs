@@ -372,7 +372,7 @@ namespace PageEditor.ViewModels
             // An empty path means the save dialog was cancelled, and nothing is written.
             if (!string.IsNullOrEmpty(path))
             {
-                global::xd37a30eb5a5d0b57.DataSerializer.x36c515a9d842bc4d(new System.Collections.Generic.List<object>() { copy }, path, true, true);
+                global::xd37a30eb5a5d0b57.DataSerializer.WriteObjects(new System.Collections.Generic.List<object>() { copy }, path, true, true);
             }
         }
 
@@ -387,7 +387,7 @@ namespace PageEditor.ViewModels
             if (!string.IsNullOrEmpty(path))
             {
                 System.Collections.Generic.List<object> loaded;
-                loaded = global::xd37a30eb5a5d0b57.DataSerializer.xc432122b9eb7de48(path, true);
+                loaded = global::xd37a30eb5a5d0b57.DataSerializer.ReadObjects(path, true);
                 object first;
                 if (loaded == null)
                 {

@@ -39,7 +39,7 @@ namespace App.Ribbon.Browser
                 .DialogResultHandler ??= this.SetDialogResult;
 
             RevitToolsCore.WindowHelper
-                .xf99e6e4ec41c44d9(this);
+                .SetRevitOwner(this);
         }
         private void CloseWindow()
         {

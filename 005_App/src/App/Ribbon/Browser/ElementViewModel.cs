@@ -240,7 +240,7 @@ namespace App.Ribbon.Browser
             string location = FileDialogService.xfaf1e3b6610d0399(StringTable.axG());
             // An empty or null path means the file dialog was dismissed, and nothing is written.
             if (!string.IsNullOrEmpty(location))
-                DataSerializer.x36c515a9d842bc4d(new List<object> { item }, location, true, true);
+                DataSerializer.WriteObjects(new List<object> { item }, location, true, true);
         }
 
         private void LoadSettings()
@@ -250,7 +250,7 @@ namespace App.Ribbon.Browser
             {
                 // Only the first stored object is read. A file that is empty, unreadable or holds
                 // another type ends in the log message below.
-                List<object> source = DataSerializer.xc432122b9eb7de48(location, true);
+                List<object> source = DataSerializer.ReadObjects(location, true);
                 object obj;
                 if (source == null)
                     obj = null;

@@ -13,7 +13,7 @@ namespace App.Ribbon.Browser
             this.InitializeComponent();
             this.viewModel = new();
             base.DataContext = this.viewModel;
-            RevitToolsCore.WindowHelper.xf99e6e4ec41c44d9(this);
+            RevitToolsCore.WindowHelper.SetRevitOwner(this);
         }
         /// <summary>
         /// x55d7db1c67cdd20c runs before DialogResult is set. Setting DialogResult throws unless
