@@ -45,7 +45,7 @@ namespace App.ActivityReport
         public void UpdateSuggestions(string text)
         {
             SetText(text);
-            RenderItems(MenuSearch.xf0dceea9506cbd44(Items, text, MaxItems, PrefixMatch));
+            RenderItems(MenuSearch.SearchRanked(Items, text, MaxItems, PrefixMatch));
         }
 
         protected void RaiseItemSelected(MenuEntry entry)

@@ -60,7 +60,7 @@ namespace App.ActivityReport
                 searchBox = textBox;
                 searchBox.TextChanged += delegate
                 {
-                    List<MenuEntry> matches = MenuSearch.xf0dceea9506cbd44(Items, searchBox.Text, MaxItems, PrefixMatch);
+                    List<MenuEntry> matches = MenuSearch.SearchRanked(Items, searchBox.Text, MaxItems, PrefixMatch);
                     RenderItems(matches);
                 };
                 // Losing focus counts as a cancel: the popup hides and a null selection is
@@ -88,7 +88,7 @@ namespace App.ActivityReport
                         case Keys.Down: { selectedIndex = ( selectedIndex + 1) % itemsPanel.Controls.Count; break; }
                         // Enter searches again instead of reading the rows, so the index must
                         // still line up with the filtered list.
-                        case Keys.Enter: { List<MenuEntry> matches = MenuSearch.xf0dceea9506cbd44(Items, searchBox.Text, MaxItems, PrefixMatch); if ( selectedIndex < matches.Count) { RaiseItemSelected(matches[selectedIndex], new Point2() { DLr = cursorPosition.X, DLS = cursorPosition.Y }); itemReported = true; aKn.Hide(); } return; }
+                        case Keys.Enter: { List<MenuEntry> matches = MenuSearch.SearchRanked(Items, searchBox.Text, MaxItems, PrefixMatch); if ( selectedIndex < matches.Count) { RaiseItemSelected(matches[selectedIndex], new Point2() { DLr = cursorPosition.X, DLS = cursorPosition.Y }); itemReported = true; aKn.Hide(); } return; }
                         case Keys.Escape: { aKn.Hide(); return; }
                         default: { e.SuppressKeyPress = false; return; }
                     }

@@ -53,7 +53,7 @@ namespace App.ActivityReport
                 case Key.Down: { if (itemCount > 0) selectedIndex = (selectedIndex + 1) % itemCount; break; }
                 // The popup closes on Enter even if the index is past the matches, so nothing is
                 // reported.
-                case Key.Enter: { List<MenuEntry> matches = MenuSearch.xf0dceea9506cbd44(Items, searchBox.Text, MaxItems, PrefixMatch); if ( selectedIndex < matches.Count) RaiseItemSelected( matches[selectedIndex], new Point2() { DLr = popup.PlacementRectangle.X, DLS = popup.PlacementRectangle.Y}); popup.IsOpen = false; return; }
+                case Key.Enter: { List<MenuEntry> matches = MenuSearch.SearchRanked(Items, searchBox.Text, MaxItems, PrefixMatch); if ( selectedIndex < matches.Count) RaiseItemSelected( matches[selectedIndex], new Point2() { DLr = popup.PlacementRectangle.X, DLS = popup.PlacementRectangle.Y}); popup.IsOpen = false; return; }
                 case Key.Escape: { popup.IsOpen = false; return; }
                 default: { e.Handled = false; return; }
             }
@@ -150,6 +150,6 @@ namespace App.ActivityReport
             aKr = new Dictionary<System.Drawing.Bitmap, ImageSource>();
         }
 
-        void OnTextChanged(object sender, TextChangedEventArgs e) => RenderItems(MenuSearch.xf0dceea9506cbd44(Items, searchBox.Text, MaxItems, PrefixMatch));
+        void OnTextChanged(object sender, TextChangedEventArgs e) => RenderItems(MenuSearch.SearchRanked(Items, searchBox.Text, MaxItems, PrefixMatch));
     }
 }

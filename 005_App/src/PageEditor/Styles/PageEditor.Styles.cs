@@ -24,7 +24,7 @@ namespace PageEditor.Styles
             global::System.Windows.Controls.Expander expander;
             expander = sender as global::System.Windows.Controls.Expander;
             global::System.Windows.Controls.GroupItem groupItem;
-            groupItem = global::ViewTextHelpers.VisualTreeHelper2.xe26ccec68c86c32b<System.Windows.Controls.GroupItem>(expander);
+            groupItem = global::ViewTextHelpers.VisualTreeHelper2.FindLogicalAncestor<System.Windows.Controls.GroupItem>(expander);
             global::App.Ribbon.Browser.GroupExpansion.RefreshNestedItemStates(groupItem, true);
         }
 
@@ -33,7 +33,7 @@ namespace PageEditor.Styles
             global::System.Windows.Controls.Expander expander;
             expander = sender as global::System.Windows.Controls.Expander;
             global::System.Windows.Controls.GroupItem groupItem;
-            groupItem = global::ViewTextHelpers.VisualTreeHelper2.xe26ccec68c86c32b<System.Windows.Controls.GroupItem>(expander);
+            groupItem = global::ViewTextHelpers.VisualTreeHelper2.FindLogicalAncestor<System.Windows.Controls.GroupItem>(expander);
             global::App.Ribbon.Browser.GroupExpansion.RefreshItemStates(groupItem, true);
         }
 
@@ -42,7 +42,7 @@ namespace PageEditor.Styles
             global::System.Windows.Controls.Expander expander;
             expander = sender as global::System.Windows.Controls.Expander;
             global::System.Windows.Controls.GroupItem groupItem;
-            groupItem = global::ViewTextHelpers.VisualTreeHelper2.xe26ccec68c86c32b<System.Windows.Controls.GroupItem>(expander);
+            groupItem = global::ViewTextHelpers.VisualTreeHelper2.FindLogicalAncestor<System.Windows.Controls.GroupItem>(expander);
             global::App.Ribbon.Browser.GroupExpansion.RefreshSelectionStates(groupItem, true);
         }
 
@@ -51,7 +51,7 @@ namespace PageEditor.Styles
             global::System.Windows.Controls.Expander expander;
             expander = sender as global::System.Windows.Controls.Expander;
             global::System.Windows.Controls.GroupItem groupItem;
-            groupItem = global::ViewTextHelpers.VisualTreeHelper2.xe26ccec68c86c32b<System.Windows.Controls.GroupItem>(expander);
+            groupItem = global::ViewTextHelpers.VisualTreeHelper2.FindLogicalAncestor<System.Windows.Controls.GroupItem>(expander);
             global::App.Ribbon.Browser.GroupExpansion.RefreshItemStates(groupItem, true);
         }
 
@@ -60,7 +60,7 @@ namespace PageEditor.Styles
             global::System.Windows.Controls.Expander expander;
             expander = sender as global::System.Windows.Controls.Expander;
             global::System.Windows.Controls.GroupItem groupItem;
-            groupItem = global::ViewTextHelpers.VisualTreeHelper2.xe26ccec68c86c32b<System.Windows.Controls.GroupItem>(expander);
+            groupItem = global::ViewTextHelpers.VisualTreeHelper2.FindLogicalAncestor<System.Windows.Controls.GroupItem>(expander);
             global::App.Ribbon.Browser.GroupExpansion.RefreshSelectionStates(groupItem, true);
         }
 

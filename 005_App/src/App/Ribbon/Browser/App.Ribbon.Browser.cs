@@ -368,7 +368,7 @@ namespace PageEditor.ViewModels
             global::App.Owners.CommandArgs copy;
             copy = global::AssemblyHooks.ObjectCloner.x7214900d59106f62<global::App.Owners.CommandArgs>(this.args);
             string path;
-            path = global::ViewTextHelpers.FileDialogService.xfaf1e3b6610d0399(global::App.Strings.StringTable.axG());
+            path = global::ViewTextHelpers.FileDialogService.GetSaveFilePath(global::App.Strings.StringTable.axG());
             // An empty path means the save dialog was cancelled, and nothing is written.
             if (!string.IsNullOrEmpty(path))
             {
@@ -383,7 +383,7 @@ namespace PageEditor.ViewModels
         private void Import()
         {
             string path;
-            path = global::ViewTextHelpers.FileDialogService.xf7166d8bbf2ac278(global::App.Strings.StringTable.axG());
+            path = global::ViewTextHelpers.FileDialogService.GetOpenFilePath(global::App.Strings.StringTable.axG());
             if (!string.IsNullOrEmpty(path))
             {
                 System.Collections.Generic.List<object> loaded;

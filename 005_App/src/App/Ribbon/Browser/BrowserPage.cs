@@ -91,7 +91,7 @@ namespace App.Ribbon.Browser
             System.Windows.Controls.TreeView tree = sender as System.Windows.Controls.TreeView;
 
             foreach (System.Windows.Controls.GroupItem item in ViewTextHelpers.VisualTreeHelper2
-                    .x47ebff06336e99e3<System.Windows.Controls.GroupItem>(
+                    .EnumerateVisualChildren<System.Windows.Controls.GroupItem>(
                     tree,
                     true
                 ))
@@ -157,7 +157,7 @@ namespace App.Ribbon.Browser
         /// </summary>
         private void OnExpandAllTypesClick(object sender, System.Windows.RoutedEventArgs e)
         {
-            ViewTextHelpers.VisualTreeHelper2.x47ebff06336e99e3<
+            ViewTextHelpers.VisualTreeHelper2.EnumerateVisualChildren<
                 System.Windows.Controls.Expander>(
                     this.TypeTree,
                 true)
@@ -166,7 +166,7 @@ namespace App.Ribbon.Browser
         }
         private void OnCollapseAllTypesClick(object sender, System.Windows.RoutedEventArgs e)
         {
-            ViewTextHelpers.VisualTreeHelper2.x47ebff06336e99e3<
+            ViewTextHelpers.VisualTreeHelper2.EnumerateVisualChildren<
                     System.Windows.Controls.Expander>(
                         this.TypeTree,
                     true)
@@ -175,7 +175,7 @@ namespace App.Ribbon.Browser
         }
         private void OnExpandAllFoldersClick(object sender, System.Windows.RoutedEventArgs e)
         {
-            ViewTextHelpers.VisualTreeHelper2.x47ebff06336e99e3<
+            ViewTextHelpers.VisualTreeHelper2.EnumerateVisualChildren<
                 System.Windows.Controls.Expander>(
                     this.FolderTree,
                 true)
@@ -184,7 +184,7 @@ namespace App.Ribbon.Browser
         }
         private void OnCollapseAllFoldersClick(object sender, System.Windows.RoutedEventArgs e)
         {
-            ViewTextHelpers.VisualTreeHelper2.x47ebff06336e99e3<
+            ViewTextHelpers.VisualTreeHelper2.EnumerateVisualChildren<
                 System.Windows.Controls.Expander>(
                     this.FolderTree,
                 true)

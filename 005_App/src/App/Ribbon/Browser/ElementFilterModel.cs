@@ -37,9 +37,9 @@ namespace App.Ribbon.Browser {
             Collector = new ElementCollector(document, context);
             // Any change in either id selection rebuilds the element list through
             // CategoryListChangedTrigger.
-            Collector.x2b0da99f4ba66643(CategoryListChangedTrigger);
+            Collector.AddChangedHandler(CategoryListChangedTrigger);
             Selector = new ElementSelector(document, context);
-            Selector.x7335b2c1dcab3ead(CategoryListChangedTrigger);
+            Selector.AddChangedHandler(CategoryListChangedTrigger);
         }
         ///<summary> Конструктор </summary>
         ///<param name="document">Документ</param>
@@ -57,13 +57,13 @@ namespace App.Ribbon.Browser {
                 // Both change handlers are detached before the two id sets are loaded, so loading
                 // does not rebuild the list once per set; a single UpdateElements call follows,
                 // and the handlers are attached again afterwards.
-                Collector.xc9c71db6c60ce4f3(CategoryListChangedTrigger);
-                Selector.x17fc9e757c0e510c(CategoryListChangedTrigger);
-                Collector.xcb13f27377141b28(settings.IncludedIds);
-                Selector.xcb13f27377141b28(settings.ExcludedIds);
+                Collector.RemoveChangedHandler(CategoryListChangedTrigger);
+                Selector.RemoveChangedHandler(CategoryListChangedTrigger);
+                Collector.SetIds(settings.IncludedIds);
+                Selector.SetIds(settings.ExcludedIds);
                 UpdateElements();
-                Collector.x2b0da99f4ba66643(CategoryListChangedTrigger);
-                Selector.x7335b2c1dcab3ead(CategoryListChangedTrigger);
+                Collector.AddChangedHandler(CategoryListChangedTrigger);
+                Selector.AddChangedHandler(CategoryListChangedTrigger);
             }
         }
         /// <summary> Обновление списка фильтрации при изменении выбора пользователем </summary>
@@ -76,9 +76,9 @@ namespace App.Ribbon.Browser {
             // The same collection instance is cleared and then refilled, so bindings to Elements
             // stay attached to it and only receive change notifications.
             Elements.Clear();
-            QueryContext query = DF.x81adbce9e8a922dd(Collector.x21bea10bae2fd071());
+            QueryContext query = DF.x81adbce9e8a922dd(Collector.GetIds());
             // Ids from the selector are turned into a set, so duplicate ids collapse to one entry.
-            mm idRule = new IdSetFilter { Ids = Selector.x21bea10bae2fd071().ToHashSet() };
+            mm idRule = new IdSetFilter { Ids = Selector.GetIds().ToHashSet() };
             mN criteriaRule = Context.Criteria.ctL;
             FlagRule flagRule = Context.Criteria.ctl;
             TypeSetFilter typeRule = Context.Criteria.ctM;
@@ -88,7 +88,7 @@ namespace App.Ribbon.Browser {
                 Rules = new List<IFilterCondition> { idRule, criteriaRule, flagRule, typeRule },
                 Provider = provider
             };
-            Elements.AddRange(ElementFilters.xc15301c0e6470e21(Document, options, true, true, false));
+            Elements.AddRange(ElementFilters.CollectElements(Document, options, true, true, false));
         }
     }
 }

@@ -231,13 +231,13 @@ namespace App.Ribbon.Browser
             // Inverted is saved from UseSelection, which the constructor sets to false.
             IdFilterSettings item = new IdFilterSettings()
             {
-                IncludedIds = czE.Collector.x21bea10bae2fd071(),
-                ExcludedIds = czE.Selector.x21bea10bae2fd071(),
+                IncludedIds = czE.Collector.GetIds(),
+                ExcludedIds = czE.Selector.GetIds(),
                 Query = cze.CreateQuery(),
                 Inverted = cze.UseSelection,
             };
 
-            string location = FileDialogService.xfaf1e3b6610d0399(StringTable.axG());
+            string location = FileDialogService.GetSaveFilePath(StringTable.axG());
             // An empty or null path means the file dialog was dismissed, and nothing is written.
             if (!string.IsNullOrEmpty(location))
                 DataSerializer.WriteObjects(new List<object> { item }, location, true, true);
@@ -245,7 +245,7 @@ namespace App.Ribbon.Browser
 
         private void LoadSettings()
         {
-            string location = FileDialogService.xf7166d8bbf2ac278(StringTable.axG());
+            string location = FileDialogService.GetOpenFilePath(StringTable.axG());
             if (!string.IsNullOrEmpty(location))
             {
                 // Only the first stored object is read. A file that is empty, unreadable or holds

@@ -46,7 +46,7 @@ namespace App.Ribbon.Browser
                         .KnownValues
                         .ConstantGroup
                         .TypeRegistry
-                        .x20bd55667be0e7e9(dialog.SelectedPath);
+                        .AddPath(dialog.SelectedPath);
                     this.ShowAllTypes();
                     this.SearchBox.Text = App.Strings.StringTable.GetEmptyText();
                     this.ShowFolders();
@@ -96,7 +96,7 @@ namespace App.Ribbon.Browser
                     .KnownValues
                     .ConstantGroup
                     .TypeRegistry
-                    .x0419997fa188b1e9(selected.Text);
+                    .RemovePath(selected.Text);
                 this.ShowAllTypes();
                 this.SearchBox.Text = App.Strings.StringTable.GetEmptyText();
                 this.ShowFolders();
@@ -140,7 +140,7 @@ namespace App.Ribbon.Browser
                 string searchText = (sender as System.Windows.Controls.TextBox).Text;
                 System.Collections.Generic.List<Documents.MenuEntry> matches = FileRecords
                     .MenuSearch
-                    .xf0dceea9506cbd44(this.GetTypeEntries(), searchText, 100, false);
+                    .SearchRanked(this.GetTypeEntries(), searchText, 100, false);
                 // An empty match list shows one placeholder TextBlock rather than a blank panel.
                 if (matches.Count != 0)
                 {
@@ -175,7 +175,7 @@ namespace App.Ribbon.Browser
                         .KnownValues
                         .ConstantGroup
                         .TypeRegistry
-                        .x0ef3e0697970e80a(typeName);
+                        .FindType(typeName);
                 if (registeredType == null)
                 {
                     _ =
@@ -194,7 +194,7 @@ namespace App.Ribbon.Browser
                     .KnownValues
                     .ConstantGroup
                     .TypeRegistry
-                    .x4bc509d3ca33d8f1(typeName);
+                    .RemoveApplication(typeName);
                 // The combo item is removed only after the registry call succeeds, so a throw
                 // leaves it listed. Only an item whose string equals the text is removed.
                 this.TypeComboBox.Items.Remove(this.TypeComboBox.Text);
@@ -239,7 +239,7 @@ namespace App.Ribbon.Browser
                     .KnownValues
                     .ConstantGroup
                     .TypeRegistry
-                    .xc31f43ce707de9a2()
+                    .EnumerateTypes()
             )
             {
                 // Types whose ToString is blank are left out of the combo.
@@ -307,7 +307,7 @@ namespace App.Ribbon.Browser
                         .KnownValues
                         .ConstantGroup
                         .TypeRegistry
-                        .xc31f43ce707de9a2()
+                        .EnumerateTypes()
                         .Any(type => type.ToString() == typeName)
                 )
                 {
@@ -328,7 +328,7 @@ namespace App.Ribbon.Browser
                         .KnownValues
                         .ConstantGroup
                         .TypeRegistry
-                        .x5c3c536460a0d8b7()
+                        .GetRibbonTypes()
                         .Any(type =>
                             type.ToString() == typeName
                         )
@@ -350,7 +350,7 @@ namespace App.Ribbon.Browser
                     .KnownValues
                     .ConstantGroup
                     .TypeRegistry
-                    .x53aa33dca83a46a9(typeName);
+                    .QueueType(typeName);
                 _ =
                     System
                         .Windows
@@ -409,7 +409,7 @@ namespace App.Ribbon.Browser
                 RevitToolsCore
                     .KnownValues
                     .ConstantGroup
-                    .TypeRegistry.x2df7cfc44d53a30b()
+                    .TypeRegistry.GetLoadedTypes()
                     .Select(type =>
                         new Documents.MenuEntry()
                         {
