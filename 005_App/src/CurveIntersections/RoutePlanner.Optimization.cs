@@ -92,8 +92,8 @@ namespace CurveIntersections
                 var key = pair.Key;
                 if (target.TryGetValue(key, out var existing))
                 {
-                    LoopHelper.x8e7f3c7d6a518f5d(existing.DbB, pair.Value.DbB);
-                    LoopHelper.x8e7f3c7d6a518f5d(existing.Dbb, pair.Value.Dbb);
+                    LoopHelper.MergeInto(existing.DbB, pair.Value.DbB);
+                    LoopHelper.MergeInto(existing.Dbb, pair.Value.Dbb);
                 }
                 else { target[key] = pair.Value; }
             }
@@ -130,11 +130,11 @@ namespace CurveIntersections
                 if ((item.DPK == null) || (item.Outline == null)) continue;
                 if (settings.Dpr) { result.Add(item); continue; }
                 var center = GeometryExtensions.x45c19322f7b9337e(item.Outline);
-                if (settings.DpX.Any(barrier => xfd07f6fd77b3baa4.GG.x7e53b911ea532465(barrier, new List<Point2> { center }, settings.Dpu, true, 1e-06))) { result.Add(item); continue; }
+                if (settings.DpX.Any(barrier => xfd07f6fd77b3baa4.GG.ContainsPoints(barrier, new List<Point2> { center }, settings.Dpu, true, 1e-06))) { result.Add(item); continue; }
                 bool inside = false;
                 foreach (var point in RouteKernel.xb811a54da4a31668(item))
                 {
-                    if (settings.DpX.Any(barrier => xfd07f6fd77b3baa4.GG.x7e53b911ea532465(barrier, new List<Point2> { point }, settings.Dpu, true, 1e-06)))
+                    if (settings.DpX.Any(barrier => xfd07f6fd77b3baa4.GG.ContainsPoints(barrier, new List<Point2> { point }, settings.Dpu, true, 1e-06)))
                     {
                         inside = true;
                         break;
@@ -196,9 +196,9 @@ namespace CurveIntersections
         public static void BuildSpatialIndexes(this SolverConfig network) {
             // An index is built only for non-empty collections. An empty collection leaves any
             // earlier index in place.
-            if (network.DpC.Any()) Runtime2.Instance.cUn = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.DpC.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
-            if (network.Dpc.Any()) Runtime2.Instance.cUO = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.Dpc.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
-            if (network.DpD.Any()) Runtime2.Instance.cUo = x2a0e6201bcc55f9d.aN.x1f2cbe1cf643e6a1(network.DpD.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
+            if (network.DpC.Any()) Runtime2.Instance.cUn = x2a0e6201bcc55f9d.aN.BuildSpatialIndex(network.DpC.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
+            if (network.Dpc.Any()) Runtime2.Instance.cUO = x2a0e6201bcc55f9d.aN.BuildSpatialIndex(network.Dpc.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
+            if (network.DpD.Any()) Runtime2.Instance.cUo = x2a0e6201bcc55f9d.aN.BuildSpatialIndex(network.DpD.Cast<CurveInfo>(), item => item.DPK, 16, 16, 60);
         }
 
         public static Dw PartitionLinks(this SolverConfig network) {
@@ -241,7 +241,7 @@ namespace CurveIntersections
             {
                 // The loop goes backward so that RemoveAt does not shift items that are still to
                 // be checked.
-                for (int n = group.Count - 1; n >= 0; n--) { var item = group[n]; if (existing.Any(other => RouteKernel.xe1259f4f8a2e77fc(other, item.Shape.DbE))) group.RemoveAt(n); }
+                for (int n = group.Count - 1; n >= 0; n--) { var item = group[n]; if (existing.Any(other => RouteKernel.Covers(other, item.Shape.DbE))) group.RemoveAt(n); }
             }
         }
     }
