@@ -147,14 +147,14 @@ namespace App.Collections2
             // Returns null when the tag has no host keys.
             if (uid == null) return null;
             var doc = Tag.Document;
-            var id = ElementBuilders.xd0601c9a1f785820(uid.ElementId);
+            var id = ElementBuilders.ToElementId(uid.ElementId);
             // A document id of -1 means the room or area is in the host document, so the identity
             // transform is kept.
             if(uid.DocumentId == -1)
             {
                 return doc.GetElement(id);
             }
-            var linkInstance = doc.GetElement(ElementBuilders.xd0601c9a1f785820(uid.DocumentId)) as RevitLinkInstance;
+            var linkInstance = doc.GetElement(ElementBuilders.ToElementId(uid.DocumentId)) as RevitLinkInstance;
             var docLink = linkInstance.GetLinkDocument();
             // An unloaded link has no document, so null is returned.
             if (docLink == null) return null;
@@ -184,7 +184,7 @@ namespace App.Collections2
             // A free leader end is stored on the tag itself, so it is returned without looking up
             // the tagged element.
             if (Tag.HasLeader && Tag.LeaderEndCondition == LeaderEndCondition.Free)
-                return x0ac000a5b9150948(Tag);
+                return GetFreeLeaderEnd(Tag);
 
             var tagTarget = Tag.GetTaggedElement(out var transform);
             return tagTarget.ComputeLeaderEndPoint(Tag, projectToLine, viewFilter, transform);
@@ -194,9 +194,9 @@ namespace App.Collections2
         {
             var tagElement = placement.HostElement;
             var tag = tagElement as IndependentTag;
-            if (tag is not null && tag.HasLeader && tag.LeaderEndCondition == LeaderEndCondition.Free) { return x0ac000a5b9150948(tagElement); }
+            if (tag is not null && tag.HasLeader && tag.LeaderEndCondition == LeaderEndCondition.Free) { return GetFreeLeaderEnd(tagElement); }
 
-            var element = x6a84f6af98b84510(placement.Anchor, viewFilter.Document, out var transform);
+            var element = GetReferencedElement(placement.Anchor, viewFilter.Document, out var transform);
 
             return element.ComputeLeaderEndPoint(tagElement, projectToLine, viewFilter, transform);
         }
@@ -246,7 +246,7 @@ namespace App.Collections2
             // message and returns an empty list.
             if (!(view is ViewPlan || view is ViewSection || view is ViewDrafting || view is View3D)) { Logger.RecordWarning(StringTable.Wz()); return placements; }
             var viewPlane = ElementBuilders.x1b669893080fe7f4(gridSettings.Dpu);
-            var viewTransform = x83cf1a3b14b664a8(view) ?? Transform.Identity;
+            var viewTransform = GetViewTransform(view) ?? Transform.Identity;
             var inverseTransform = viewTransform.Inverse;
             // Orphaned independent tags are dropped here, since they have no tagged element to
             // anchor a placement to.
@@ -292,7 +292,7 @@ namespace App.Collections2
             var revDis = displacement.Inverse;
             var newMaxPoint = revDis.OfPoint(newBBXYZ.Max);
             var newMinPoiDis = revDis.OfPoint(newBBXYZ.Min);
-            var TagOriginPoint = x276e59ee5d7357f1(Tag);
+            var TagOriginPoint = GetTagOrigin(Tag);
 
             // The anchor is the first tagged key that also appears in the filtered list; a tag
             // with no such key, or no origin point, returns null.
@@ -310,8 +310,8 @@ namespace App.Collections2
                 Anchor = uid,
                 BasePoint = TagOriginPoint + displacement.OfVector(offset),
                 Placement = displacement,
-                Width = xbfda23a619b5c22d(newMinPoiDis, newMaxPoint, XYZ.BasisX),
-                Height = xbfda23a619b5c22d(newMinPoiDis, newMaxPoint, XYZ.BasisY),
+                Width = MeasureAlong(newMinPoiDis, newMaxPoint, XYZ.BasisX),
+                Height = MeasureAlong(newMinPoiDis, newMaxPoint, XYZ.BasisY),
             };
         }
 

@@ -199,7 +199,7 @@ public class ElementListViewModel : ViewModelBase {
         }
         else {
             //Получение Revit-файла по идентификатору
-            RevitLinkInstance rLI = a.GetElement(ElementBuilders.xd0601c9a1f785820(revitLinkId)) as RevitLinkInstance;
+            RevitLinkInstance rLI = a.GetElement(ElementBuilders.ToElementId(revitLinkId)) as RevitLinkInstance;
             //Элементы связанного файла в пределах активного вида
             IEnumerable<ElementId> collection = ElementExtensions2.GetElementIdsInLinkedVolume(a.ActiveView, rLI, null);
             
