@@ -138,7 +138,7 @@ namespace ApiHelpers
             }
 
             // Without options there is nothing to check against.
-            var fileNames = option != null ? MappingResolver.x2bd4de85f0aaa7b2(option, t) : null;
+            var fileNames = option != null ? MappingResolver.GetFileNames(option, t) : null;
 
             if (fileNames == null || fileNames.Count == 0) return;
             var existFamilyNames = new FilteredElementCollector(doc)
@@ -566,11 +566,11 @@ namespace ApiHelpers
 
             // settings is dereferenced here without a default being applied, so callers must pass
             // a non-null Calibration.
-            var sortedData = LineFitter.xa3545ff1f15bad0e(data, settings.Tolerance);
+            var sortedData = LineFitter.SortIntoLoops(data, settings.Tolerance);
 
             // After sorting, every loop must pass the check within settings.Tolerance; one failing
             // loop aborts the build because NewExtrusion needs closed profiles.
-            if (sortedData.Any(x => !GeometryExtensions.xd10b87df7d035f86(x, settings.Tolerance)))
+            if (sortedData.Any(x => !GeometryExtensions.IsClosed(x, settings.Tolerance)))
             {
                 Logger.RecordError($"{StringTable.GetString1144()}{spec.x262cd5e0bd596373}");
                 return null;
@@ -1293,7 +1293,7 @@ namespace ApiHelpers
         }
         static View3D GetOrCreate3DView(Document doc)
         {
-            var view3d = ElementExtensions2.x347a90dfe2bfb30c(doc);
+            var view3d = ElementExtensions2.Find3DView(doc);
             if (view3d != null) return view3d;
 
             var vftId =
@@ -1369,7 +1369,7 @@ namespace ApiHelpers
                 return null;
 
             var loadPathNames =
-                MappingResolver.x9c7995b5bc817bc8(h.Catalog, category, fullCategory, null);
+                MappingResolver.GetLoadPathNames(h.Catalog, category, fullCategory, null);
 
             // Only the first path the catalogue returns is loaded.
             var loadPathName = loadPathNames?.FirstOrDefault();
@@ -1387,7 +1387,7 @@ namespace ApiHelpers
                 return null;
 
             var loadPathNames =
-                MappingResolver.x9c7995b5bc817bc8(h.Catalog, category, fullCategory, name);
+                MappingResolver.GetLoadPathNames(h.Catalog, category, fullCategory, name);
 
             var loadPathName = loadPathNames?.FirstOrDefault();
 
