@@ -69,8 +69,8 @@ namespace Rendering
         {
             serverId = Guid.NewGuid();
             uiDocument = a;
-            fillGeometry = ce.x4f9f73dc56e89eb7(b, c);
-            outlineData = ce.xcfec0bfe456a62a3(b, d);
+            fillGeometry = ce.ToMeshData(b, c);
+            outlineData = ce.ToLineData(b, d);
             // Any nonzero transparency sends the fill to the transparent pass instead of the
             // opaque one.
             isTransparent = c.GetTransparency() != 0;
@@ -80,8 +80,8 @@ namespace Rendering
         {
             serverId = Guid.NewGuid();
             uiDocument = a;
-            fillGeometry = ce.x4f9f73dc56e89eb7(b, c);
-            outlineData = ce.xcfec0bfe456a62a3(b, d);
+            fillGeometry = ce.ToMeshData(b, c);
+            outlineData = ce.ToLineData(b, d);
             isTransparent = c.GetTransparency() != 0;
         }
 
@@ -91,7 +91,7 @@ namespace Rendering
             uiDocument = a;
             // Outline-only server: no fill, so the bounding box bounds the outline points.
             fillGeometry = null;
-            outlineData = ce.xcfec0bfe456a62a3(b, c);
+            outlineData = ce.ToLineData(b, c);
             isTransparent = false;
         }
 
@@ -271,16 +271,16 @@ namespace Rendering
             // The batch for the unused pass is left empty (primitive count 0) so it never draws.
             if (isTransparent)
             {
-                transparentBatch = ce.x69160f1fb2e03f5e(fillGeometry, a);
+                transparentBatch = ce.BuildDisplay(fillGeometry, a);
                 opaqueBatch = new RenderBatch(a);
             }
             else
             {
                 transparentBatch = new RenderBatch(a);
-                opaqueBatch = ce.x69160f1fb2e03f5e(fillGeometry, a);
+                opaqueBatch = ce.BuildDisplay(fillGeometry, a);
             }
 
-            outlineBatch = ce.x69160f1fb2e03f5e(outlineData, a);
+            outlineBatch = ce.BuildDisplay(outlineData, a);
         }
 
         public Document Document => uiDocument?.Document;

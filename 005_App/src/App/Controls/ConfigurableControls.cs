@@ -302,7 +302,7 @@ namespace App.Controls
 
 
             // Ctrlキー押下なし ⇒ 選択状態を初期化
-            if (!VisualTreeHelper2.x4732cd761e5ea60d())
+            if (!VisualTreeHelper2.IsCtrlDown())
             {
                 // 初期化
                 Is_se.ForEach(se_c => se_c.cxV = false);
@@ -311,7 +311,7 @@ namespace App.Controls
 
 
             // Shiftキー押下時 ⇒ 範囲選択
-            if (VisualTreeHelper2.x8c34c0ab2e759dac() && Is != null)
+            if (VisualTreeHelper2.IsShiftDown() && Is != null)
             {
                 // With Shift, the range from the previous anchor to the clicked item is checked
                 // instead of toggling the clicked item.
@@ -388,7 +388,7 @@ namespace App.Controls
                 return;
 
             var m = DataContext as HM;
-            m.xf685483b74081f5a();
+            m.FindItem();
 
         }
 
@@ -401,7 +401,7 @@ namespace App.Controls
             {
                 ((TextBox)sender).Text = "";
                 var m = DataContext as HM;
-                m.xf685483b74081f5a();
+                m.FindItem();
             }
         }
 

@@ -99,7 +99,7 @@ namespace App.FormHelpers
             this.UpdateLayout();
             dynamic obj = this.GetType().GetProperty(StringTable.CachedString671()).GetValue((object)this);
             foreach (object item in obj)
-                x7536a0706aaf67c4(item);
+                AddRow(item);
         }
         private void BindControlToRow(Control control, int row)
         {
@@ -127,7 +127,7 @@ namespace App.FormHelpers
             
             this.BoundItems.x9fd728c66c9a256b(value);
             
-            this.x7536a0706aaf67c4(value);
+            this.AddRow(value);
         }
 
         private dynamic BoundItems => this.GetType().GetProperty(StringTable.CachedString671()).GetValue((object)this);
