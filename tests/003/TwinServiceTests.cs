@@ -138,9 +138,9 @@ namespace Tests.Part003
                 {
                     // No plug-in folder exists here, so the last step fails; the menu entries are built all the same.
                     Assert.False(App.ActivityReport.Registry.Refresh());
-                    var cached = App.ActivityReport.Registry.Entries.Single(e => e.Dqd == "Tools.Cache.Rebuild()");
-                    Assert.Equal(typeof(Plugin.CachePlugin), cached.DqC);
-                    Assert.Null(App.ActivityReport.Registry.Entries.Single(e => e.Dqd == "Tools.Misc.Free()").DqC);
+                    var cached = App.ActivityReport.Registry.Entries.Single(e => e.DisplayName == "Tools.Cache.Rebuild()");
+                    Assert.Equal(typeof(Plugin.CachePlugin), cached.ItemType);
+                    Assert.Null(App.ActivityReport.Registry.Entries.Single(e => e.DisplayName == "Tools.Misc.Free()").ItemType);
                 }
                 catch (System.IO.FileNotFoundException)
                 {

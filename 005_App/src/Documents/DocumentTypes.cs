@@ -36,17 +36,17 @@ namespace Documents
         public Type MemberType { get; set; }
     }
 
-    /// <summary>An entry of the plug-in menu: item type (DqC), icon (DqD), dotted display name (Dqd), path (Dqc), key (Dqe).</summary>
+    /// <summary>An entry of the plug-in menu: item type, icon, dotted display name, target (path, method or type) and detail (key).</summary>
     public class MenuEntry : IDescribable
     {
-        public Type DqC { get; set; }
+        public Type ItemType { get; set; }
 
-        public Image DqD { get; set; }
+        public Image Icon { get; set; }
 
-        public string Dqd { get; set; }
+        public string DisplayName { get; set; }
 
-        public object Dqc { get; set; }
+        public object Target { get; set; }
 
-        public string Dqe { get; set; }
+        public string Detail { get; set; }
     }
 }

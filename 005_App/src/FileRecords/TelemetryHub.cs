@@ -490,7 +490,7 @@ public static class TelemetryHub
     var excludedSegments = new List<string>(){StringTable.NamespaceSegment1(), StringTable.NamespaceSegment2(), StringTable.Text173(), StringTable.Text192(),
       StringTable.NamespaceSegment5(), StringTable.NamespaceSegment6(), StringTable.NamespaceSegment7(), StringTable.NamespaceSegment8()};
     
-    var displaySplits = qFolders.Select(path => path.Dqd.Split('.').Except(excludedSegments).ToList())
+    var displaySplits = qFolders.Select(path => path.DisplayName.Split('.').Except(excludedSegments).ToList())
       .ToList();
      
     var x = NodeTreeBuilder.Build(qFolders.ToList(), displaySplits, StringTable.TreeRootName());

@@ -76,9 +76,9 @@ namespace Plugin
             description = StringTable.aVv();
             priority = 2;
 
-            // Takes only the registry entries whose DqC is this plugin type, so the plugin lists
+            // Takes only the registry entries whose ItemType is this plugin type, so the plugin lists
             // just its own commands.
-            IEnumerable<MenuEntry> i = App.ActivityReport.Registry.Entries.Where(e => e.DqC == typeof(CachePlugin));
+            IEnumerable<MenuEntry> i = App.ActivityReport.Registry.Entries.Where(e => e.ItemType == typeof(CachePlugin));
             SetEntries( i);
         }
     }

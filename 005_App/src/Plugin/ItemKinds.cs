@@ -1,5 +1,5 @@
 // The kinds of catalogue entries read from the cache (App/ActivityReport/Registry.cs GetItemType).
-// The registry only keys menu entries by them (MenuEntry.DqC); the menu nodes they stand for are
+// The registry only keys menu entries by them (MenuEntry.ItemType); the menu nodes they stand for are
 // not in this part.
 namespace Plugin
 {

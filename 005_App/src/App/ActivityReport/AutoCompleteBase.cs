@@ -65,10 +65,10 @@ namespace App.ActivityReport
             }
             else
             {
-                // Resolves Dqc from Dqe only once; the result is stored on the entry and reused
+                // Resolves Target from Detail only once; the result is stored on the entry and reused
                 // for later picks.
-                if (entry.Dqc == null && !string.IsNullOrEmpty(entry.Dqe)) entry.Dqc = JsonSerialization.CommandHost.xd5a20b8422942c28(entry.Dqe);
-                ItemSelected?.Invoke(this, new ItemSelectedArgs() { ItemType = entry.DqC, Path = entry.Dqc, Position = position });
+                if (entry.Target == null && !string.IsNullOrEmpty(entry.Detail)) entry.Target = JsonSerialization.CommandHost.xd5a20b8422942c28(entry.Detail);
+                ItemSelected?.Invoke(this, new ItemSelectedArgs() { ItemType = entry.ItemType, Path = entry.Target, Position = position });
             }
         }
 

@@ -384,17 +384,17 @@ public static class Registry {
 
         Entries.AddRange(records.Select
                           (record => new MenuEntry
-                                    {DqC = GetItemType(record.Role),
-                                     DqD = GetItemImage(record.Role),
-                                     Dqd = record.Key,
-                                     Dqe = record.Detail}));
+                                    {ItemType = GetItemType(record.Role),
+                                     Icon = GetItemImage(record.Role),
+                                     DisplayName = record.Key,
+                                     Detail = record.Detail}));
         // Path separators become dots. For example, "a/b/c" on a platform whose separator is '/'
-        // gives "a.b.c". The original path is kept in Dqc.
+        // gives "a.b.c". The original path is kept in Target.
         Entries.AddRange(ObjectDiffing.DiffExtensions.GetKeyNames().Select(path => new MenuEntry
-                                    {DqC = typeof(ComponentItem),
-                                     DqD = MenuIcons.IconCatalog.cqH,
-                                     Dqd = path.Replace( Path.DirectorySeparatorChar, '.' ),
-                                     Dqc = path,}));
+                                    {ItemType = typeof(ComponentItem),
+                                     Icon = MenuIcons.IconCatalog.cqH,
+                                     DisplayName = path.Replace( Path.DirectorySeparatorChar, '.' ),
+                                     Target = path,}));
 
         watch.Stop();
         Logger.RecordNote(string.Format
@@ -476,84 +476,84 @@ public static class Registry {
         // no method attached.
         return new List<MenuEntry> {
             new() {
-                Dqc  = typeof(ConstructorItem).GetMethod
+                Target  = typeof(ConstructorItem).GetMethod
                     (StringTable.CachedString488()),
-                DqC = typeof (ConstructorItem),
-                DqD = MenuIcons.IconCatalog.cqQ,
-                Dqd = StringTable.CachedString489()
+                ItemType = typeof (ConstructorItem),
+                Icon = MenuIcons.IconCatalog.cqQ,
+                DisplayName = StringTable.CachedString489()
             },
             new ()
-                {Dqc  = typeof(MethodItem).GetMethod
+                {Target  = typeof(MethodItem).GetMethod
                      (StringTable.CachedString490()),
-                 DqC = typeof (MethodItem),
-                 DqD = MenuIcons.IconCatalog.cqr,
-                 Dqd = StringTable.CachedString491()},
+                 ItemType = typeof (MethodItem),
+                 Icon = MenuIcons.IconCatalog.cqr,
+                 DisplayName = StringTable.CachedString491()},
             new ()
-                {Dqc  = typeof(FieldAccessItem).GetMethod
+                {Target  = typeof(FieldAccessItem).GetMethod
                      (StringTable.CachedString492()),
-                 DqC = typeof (FieldAccessItem),
-                 DqD = MenuIcons.IconCatalog.cqu,
-                 Dqd = StringTable.CachedString493()},
+                 ItemType = typeof (FieldAccessItem),
+                 Icon = MenuIcons.IconCatalog.cqu,
+                 DisplayName = StringTable.CachedString493()},
             new ()
-                {Dqc  = typeof(OperatorItem).GetMethod
+                {Target  = typeof(OperatorItem).GetMethod
                      (StringTable.CachedString494()),
-                 DqC = typeof (OperatorItem),
-                 DqD = MenuIcons.IconCatalog.cqv,
-                 Dqd  = StringTable.CachedString495()},
+                 ItemType = typeof (OperatorItem),
+                 Icon = MenuIcons.IconCatalog.cqv,
+                 DisplayName  = StringTable.CachedString495()},
             new ()
-                {Dqc  = typeof(IndexerItem).GetMethod
+                {Target  = typeof(IndexerItem).GetMethod
                      (StringTable.CachedString496()),
-                 DqC = typeof (IndexerItem),
-                 DqD = MenuIcons.IconCatalog.cqW,
-                 Dqd = StringTable.CachedString497()},
+                 ItemType = typeof (IndexerItem),
+                 Icon = MenuIcons.IconCatalog.cqW,
+                 DisplayName = StringTable.CachedString497()},
             new ()
-                {Dqc  = typeof(JsonSerialization.CommandHost).GetMethod
+                {Target  = typeof(JsonSerialization.CommandHost).GetMethod
                      (StringTable.CachedString498()),
-                 DqC = typeof (ExtensionItem),
-                 DqD = MenuIcons.IconCatalog.cqT,
-                 Dqd = StringTable.CachedString499()},
+                 ItemType = typeof (ExtensionItem),
+                 Icon = MenuIcons.IconCatalog.cqT,
+                 DisplayName = StringTable.CachedString499()},
             new ()
-                {Dqc  = typeof(JsonSerialization.CommandHost).GetMethod
+                {Target  = typeof(JsonSerialization.CommandHost).GetMethod
                      (StringTable.CachedString500()),
-                 DqC = typeof (ConversionItem),
-                 DqD = MenuIcons.IconCatalog.cqy,
-                 Dqd = StringTable.CachedString501()},
+                 ItemType = typeof (ConversionItem),
+                 Icon = MenuIcons.IconCatalog.cqy,
+                 DisplayName = StringTable.CachedString501()},
             new ()
-                {Dqc  = null,
-                 DqC = typeof (NamespaceItem),
-                 DqD = MenuIcons.IconCatalog.cqS,
-                 Dqd = StringTable.CachedString502()},
+                {Target  = null,
+                 ItemType = typeof (NamespaceItem),
+                 Icon = MenuIcons.IconCatalog.cqS,
+                 DisplayName = StringTable.CachedString502()},
             new ()
-                {Dqc  = null,
-                 DqC = typeof (ParameterItem),
-                 DqD = MenuIcons.IconCatalog.cqJ,
-                 Dqd = StringTable.CachedString503()},
+                {Target  = null,
+                 ItemType = typeof (ParameterItem),
+                 Icon = MenuIcons.IconCatalog.cqJ,
+                 DisplayName = StringTable.CachedString503()},
             new ()
-                {Dqc  = null,
-                 DqC = typeof (ReturnItem),
-                 DqD = MenuIcons.IconCatalog.cql,
-                 Dqd = StringTable.CachedString504()},
+                {Target  = null,
+                 ItemType = typeof (ReturnItem),
+                 Icon = MenuIcons.IconCatalog.cql,
+                 DisplayName = StringTable.CachedString504()},
             new ()
-                {Dqc  = null,
-                 DqC = typeof (DestructorItem),
-                 DqD = MenuIcons.IconCatalog.cRB,
-                 Dqd = StringTable.CachedString505()},
+                {Target  = null,
+                 ItemType = typeof (DestructorItem),
+                 Icon = MenuIcons.IconCatalog.cRB,
+                 DisplayName = StringTable.CachedString505()},
             new ()
-                {Dqc  = null,
-                 DqC = typeof (AttributeItem),
-                 DqD = MenuIcons.IconCatalog.cRC,
-                 Dqd = StringTable.CachedString506()},
+                {Target  = null,
+                 ItemType = typeof (AttributeItem),
+                 Icon = MenuIcons.IconCatalog.cRC,
+                 DisplayName = StringTable.CachedString506()},
             new ()
-                {Dqc  = null,
-                 DqC = typeof (EnumItem),
-                 DqD = MenuIcons.IconCatalog.cqp,
-                 Dqd = StringTable.CachedString507()},
+                {Target  = null,
+                 ItemType = typeof (EnumItem),
+                 Icon = MenuIcons.IconCatalog.cqp,
+                 DisplayName = StringTable.CachedString507()},
             new ()
-                {Dqc  = typeof(LambdaItem).GetMethod
+                {Target  = typeof(LambdaItem).GetMethod
                      (StringTable.CachedString508()),
-                 DqC = typeof (LambdaItem),
-                 DqD = MenuIcons.IconCatalog.cqq,
-                 Dqd = StringTable.CachedString509()}
+                 ItemType = typeof (LambdaItem),
+                 Icon = MenuIcons.IconCatalog.cqq,
+                 DisplayName = StringTable.CachedString509()}
         };
     }
 }

@@ -123,14 +123,14 @@ namespace App.ActivityReport
             for (int index = 0; index < items.Count; index++)
             {
                 MenuEntry entry = items[index];
-                Label label = new Label() { Text = entry.Dqd, BackColor = Color.Transparent, Cursor = Cursors.Hand, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+                Label label = new Label() { Text = entry.DisplayName, BackColor = Color.Transparent, Cursor = Cursors.Hand, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
                 // Label width comes from the measured text, rounded up, so long names widen the
                 // whole popup.
                 label.Width = (int)Math.Ceiling(label.CreateGraphics().MeasureString(label.Text, label.Font).Width);
                 // Reports the cursor position taken when the popup opened, not where the click
                 // lands.
                 label.MouseUp += delegate { RaiseItemSelected( entry, new Point2() { DLr = cursorPosition.X, DLS = cursorPosition.Y }); itemReported = true; aKn.Hide(); };
-                PictureBox picture = new PictureBox() { Image = entry.DqD };
+                PictureBox picture = new PictureBox() { Image = entry.Icon };
                 picture.Height = label.Height; picture.Width = label.Height;
                 label.Location = new Point(picture.Width + 5, 0);
                 Panel row = new Panel(); row.Width = label.Width + picture.Width; row.Height = label.Height; row.Location = new Point(0, top);

@@ -102,10 +102,10 @@ namespace App.ActivityReport
                 {
                     MenuEntry entry = items[index];
                     itemsGrid.RowDefinitions.Add(new RowDefinition());
-                    Image icon = new Image() { Source=ToImageSource( entry.DqD)};
+                    Image icon = new Image() { Source=ToImageSource( entry.Icon)};
                     Grid.SetRow(icon, index);
                     itemsGrid.Children.Add(icon);
-                    Label label = new Label() { Content=entry.Dqd, Background=Brushes.White};
+                    Label label = new Label() { Content=entry.DisplayName, Background=Brushes.White};
                     if (index == selectedIndex) label.Background = SystemColors.HighlightBrush;
                     label.MouseUp += delegate { RaiseItemSelected( entry, new Point2() { DLr = popup.PlacementRectangle.X, DLS = popup.PlacementRectangle.Y}); popup.IsOpen = false; };
                     Grid.SetRow(label, index); Grid.SetColumn(label, 1);

@@ -133,7 +133,7 @@ namespace App.Ribbon.Browser
                 (sender as System.Windows.Controls.TextBox).Text =
                     App.Strings.StringTable.GetEmptyText();
                 this.GetTypeEntries()
-                    .ForEach(entry => this.AddTypeEntry(entry.Dqd));
+                    .ForEach(entry => this.AddTypeEntry(entry.DisplayName));
             }
             else
             {
@@ -146,7 +146,7 @@ namespace App.Ribbon.Browser
                 {
                     matches.ForEach(entry =>
                         this
-                            .AddTypeEntry(entry.Dqd)
+                            .AddTypeEntry(entry.DisplayName)
                     );
                 }
                 else
@@ -254,7 +254,7 @@ namespace App.Ribbon.Browser
         {
             this.SearchResultsPanel.Children.Clear();
             this.GetTypeEntries()
-                .ForEach(entry => this.AddTypeEntry(entry.Dqd)
+                .ForEach(entry => this.AddTypeEntry(entry.DisplayName)
                 );
         }
         /// <summary>
@@ -399,7 +399,7 @@ namespace App.Ribbon.Browser
             }
         }
         /// <summary>
-        /// Builds one entry per type, with Dqd as the display string and Dqc as the type itself.
+        /// Builds one entry per type, with DisplayName as the display string and Target as the type itself.
         /// Both the full list and the search results use these entries.
         /// </summary>
         private System.Collections.Generic.List<Documents.MenuEntry>
@@ -413,9 +413,9 @@ namespace App.Ribbon.Browser
                     .Select(type =>
                         new Documents.MenuEntry()
                         {
-                            Dqd = type
+                            DisplayName = type
                                 .ToString(),
-                            Dqc = type
+                            Target = type
                         }
                     )
                     .ToList();
