@@ -91,13 +91,13 @@ namespace Tests.Part005
             var matching = new FailureMessageAccessor(FailureSeverity.Warning, "Elements are slightly OFF axis");
             var error = new FailureMessageAccessor(FailureSeverity.Error, "Off axis join", null, FailureResolutionType.Default, "Unjoin");
             var preprocessor = new FailureHandling2.FailurePreprocessor();
-            var keywords = App.Collections2.ExportNameList.Kw;
+            var keywords = App.Collections2.ExportNameList.Keywords;
             var placeholder = new FailuresAccessor(doc, "Place", new[] { matching });
             Assert.Equal(FailureProcessingResult.Continue, preprocessor.PreprocessFailures(placeholder));
             Assert.Single(placeholder.GetFailureMessages());
             try
             {
-                App.Collections2.ExportNameList.Kw = new List<string> { "off axis" };
+                App.Collections2.ExportNameList.Keywords = new List<string> { "off axis" };
                 var warnings = new FailuresAccessor(doc, "Place", new[] { other, matching });
                 Assert.Equal(FailureProcessingResult.ProceedWithCommit, preprocessor.PreprocessFailures(warnings));
                 Assert.Equal(new[] { other }, warnings.GetFailureMessages());
@@ -107,7 +107,7 @@ namespace Tests.Part005
             }
             finally
             {
-                App.Collections2.ExportNameList.Kw = keywords;
+                App.Collections2.ExportNameList.Keywords = keywords;
             }
         }
     }

@@ -14,11 +14,11 @@ namespace CollectionModels
 		{
 			get
 			{
-				return this.CwW;
+				return this.branches;
 			}
 			set
 			{
-				this.CwW = value;
+				this.branches = value;
 			}
 		}
 
@@ -27,7 +27,7 @@ namespace CollectionModels
 		/// </summary>
 		public BranchList()
 		{
-			this.CwW = new List<IOwnerName>();
+			this.branches = new List<IOwnerName>();
 		}
 	}
 }

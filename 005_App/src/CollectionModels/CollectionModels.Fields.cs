@@ -7,21 +7,21 @@ using RoomData;
 
 namespace CollectionModels
 {
-    public partial class BranchList { private List<IOwnerName> CwW; }
+    public partial class BranchList { private List<IOwnerName> branches; }
 
     public partial class NetworkList
     {
-        private List<IOwnerName> cBb;
+        private List<IOwnerName> networks;
 
         /// <summary>The insulation rule groups of the list.</summary>
         public List<RuleSets.FilterGroup> Groups => Networks.OfType<RuleSets.FilterGroup>().ToList();
     }
 
-    public partial class RouteList { private List<IOwnerName> Cwv; }
+    public partial class RouteList { private List<IOwnerName> routes; }
 
     public partial class SegmentList
     {
-        private List<IOwnerName> cBB;
+        private List<IOwnerName> segments;
 
         /// <summary>The insulation rule groups of the list.</summary>
         public List<RuleSets.FilterGroup> Groups => Segments.OfType<RuleSets.FilterGroup>().ToList();

@@ -14,11 +14,11 @@ namespace CollectionModels
 		{
 			get
 			{
-				return this.cBb;
+				return this.networks;
 			}
 			set
 			{
-				this.cBb = value;
+				this.networks = value;
 			}
 		}
 
@@ -27,7 +27,7 @@ namespace CollectionModels
 		/// </summary>
 		public NetworkList()
 		{
-			this.cBb = new List<IOwnerName>();
+			this.networks = new List<IOwnerName>();
 		}
 	}
 }

@@ -14,11 +14,11 @@ namespace CollectionModels
 		{
 			get
 			{
-				return this.Cwv;
+				return this.routes;
 			}
 			set
 			{
-				this.Cwv = value;
+				this.routes = value;
 			}
 		}
 
@@ -27,7 +27,7 @@ namespace CollectionModels
 		/// </summary>
 		public RouteList()
 		{
-			this.Cwv = new List<IOwnerName>();
+			this.routes = new List<IOwnerName>();
 		}
 	}
 }

@@ -16,11 +16,11 @@ namespace CollectionModels
 		{
 			get
 			{
-				return this.cBB;
+				return this.segments;
 			}
 			set
 			{
-				this.cBB = value;
+				this.segments = value;
 			}
 		}
 
@@ -29,7 +29,7 @@ namespace CollectionModels
 		/// </summary>
 		public SegmentList()
 		{
-			this.cBB = new List<IOwnerName>();
+			this.segments = new List<IOwnerName>();
 		}
 	}
 }

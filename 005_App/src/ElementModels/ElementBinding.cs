@@ -18,7 +18,7 @@ public partial class ElementBinding
   /// </summary>
   public ElementBinding()
   {
-    this.FJ = new List<RoomInfo>();
+    this.links = new List<RoomInfo>();
   }
 
   public RoomInfo PrimaryLink
@@ -38,7 +38,7 @@ public partial class ElementBinding
 
   public List<RoomInfo> Links
   {
-    get => this.FJ;
-    set => this.FJ = value;
+    get => this.links;
+    set => this.links = value;
   }
 }

@@ -5,5 +5,5 @@ using RoomData;
 
 namespace ElementModels
 {
-    public partial class ElementBinding { private List<RoomInfo> FJ; }
+    public partial class ElementBinding { private List<RoomInfo> links; }
 }

@@ -20,9 +20,9 @@ namespace FailureHandling2
                 foreach (Autodesk.Revit.DB.FailureMessageAccessor failure in failureMessages)
                 {
                     // The description is lowercased before matching and Contains is
-                    // case-sensitive, so a keyword in Kw only matches if it is itself lowercase.
+                    // case-sensitive, so a keyword in Keywords only matches if it is itself lowercase.
                     string description = failure.GetDescriptionText().ToLower();
-                    if (App.Collections2.ExportNameList.Kw.Any(keyword => description.Contains(keyword)))
+                    if (App.Collections2.ExportNameList.Keywords.Any(keyword => description.Contains(keyword)))
                     {
                         Autodesk.Revit.DB.FailureSeverity failureSeverity = failure.GetSeverity();
                         if (failureSeverity == Autodesk.Revit.DB.FailureSeverity.Warning)

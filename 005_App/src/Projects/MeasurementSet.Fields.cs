@@ -5,6 +5,6 @@ namespace Projects
 {
     public partial class MeasurementSet
     {
-        private List<ElementSelection> Lv;
+        private List<ElementSelection> items;
     }
 }

@@ -23,13 +23,13 @@ namespace Projects
         }
 
         /// <summary>
-        /// Items reads and writes the Lv field directly, so setting it swaps the list itself rather
+        /// Items reads and writes the items field directly, so setting it swaps the list itself rather
         /// than copying entries.
         /// </summary>
         public virtual List<ElementSelection> Items
         {
-            get => Lv;
-            set => Lv = value;
+            get => items;
+            set => items = value;
         }
 
 
@@ -41,7 +41,7 @@ namespace Projects
         {
             minimum = 0.0d;
             maximum = 0.0d;
-            Lv = new List<ElementSelection>();
+            items = new List<ElementSelection>();
         }
     }
 }

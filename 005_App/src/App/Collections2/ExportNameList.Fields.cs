@@ -6,5 +6,5 @@ namespace App.Collections2;
 
 public partial class ExportNameList
 {
-    public static List<string> Kw;
+    public static List<string> Keywords;
 }

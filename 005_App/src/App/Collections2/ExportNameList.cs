@@ -6,10 +6,10 @@ namespace App.Collections2;
 public partial class ExportNameList
 {
     /// <summary>
-    /// Runs once before first use, so Kw holds exactly one string-table entry.
+    /// Runs once before first use, so Keywords holds exactly one string-table entry.
     /// </summary>
     static ExportNameList()
     {
-        Kw = new List<string> { StringTable.WQ() };
+        Keywords = new List<string> { StringTable.WQ() };
     }
 }

@@ -7,6 +7,6 @@ namespace FireProtection.Placement
     public static partial class ElementExtensions
     {
         /// <summary>The categories IsInTrackedCategories accepts (set in the static constructor).</summary>
-        private static List<BuiltInCategory> FE;
+        private static List<BuiltInCategory> trackedCategories;
     }
 }

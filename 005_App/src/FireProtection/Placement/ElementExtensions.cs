@@ -50,7 +50,7 @@ public static partial class ElementExtensions
     {
         // Category membership list for IsInTrackedCategories; numeric entries are raw category ids
         // cast directly, so they must match the ids Revit reports for the element's category.
-        ElementExtensions.FE = new List<BuiltInCategory>()
+        ElementExtensions.trackedCategories = new List<BuiltInCategory>()
         {
             BuiltInCategory.OST_DuctCurves,
             BuiltInCategory.OST_DuctTerminal,
@@ -198,7 +198,7 @@ public static partial class ElementExtensions
         // Category ids are compared as built-in category values, so user-defined categories never
         // match.
         BuiltInCategory builtInCategory = (BuiltInCategory) ElementExtensions2.ToLongId(a.Category.Id);
-        return ElementExtensions.FE.Contains(builtInCategory);
+        return ElementExtensions.trackedCategories.Contains(builtInCategory);
     }
 
     public static System.Collections.Generic.Dictionary<long, Level> MapLevelsByElevation(
