@@ -368,11 +368,11 @@ namespace PageEditor.ViewModels
             global::App.Owners.CommandArgs copy;
             copy = global::AssemblyHooks.ObjectCloner.x7214900d59106f62<global::App.Owners.CommandArgs>(this.args);
             string path;
-            path = global::ViewTextHelpers.FileDialogService.xfaf1e3b6610d0399(global::App.Strings.StringTable.axG());
+            path = global::ViewTextHelpers.FileDialogService.GetSaveFilePath(global::App.Strings.StringTable.axG());
             // An empty path means the save dialog was cancelled, and nothing is written.
             if (!string.IsNullOrEmpty(path))
             {
-                global::xd37a30eb5a5d0b57.DataSerializer.x36c515a9d842bc4d(new System.Collections.Generic.List<object>() { copy }, path, true, true);
+                global::xd37a30eb5a5d0b57.DataSerializer.WriteObjects(new System.Collections.Generic.List<object>() { copy }, path, true, true);
             }
         }
 
@@ -383,11 +383,11 @@ namespace PageEditor.ViewModels
         private void Import()
         {
             string path;
-            path = global::ViewTextHelpers.FileDialogService.xf7166d8bbf2ac278(global::App.Strings.StringTable.axG());
+            path = global::ViewTextHelpers.FileDialogService.GetOpenFilePath(global::App.Strings.StringTable.axG());
             if (!string.IsNullOrEmpty(path))
             {
                 System.Collections.Generic.List<object> loaded;
-                loaded = global::xd37a30eb5a5d0b57.DataSerializer.xc432122b9eb7de48(path, true);
+                loaded = global::xd37a30eb5a5d0b57.DataSerializer.ReadObjects(path, true);
                 object first;
                 if (loaded == null)
                 {
