@@ -16,9 +16,9 @@ public static class CoordinateMath
 {
     /// <summary>The span from start to end by step, with no samples yet.</summary>
     public static SpanSeries CreateSpan(double start, double end, double step) =>
-        new SpanSeries(start, end, step, new x22e585460b2c5857.Sample[0]);
+        new SpanSeries(start, end, step, new ShapeModels.Sample[0]);
 
     /// <summary>The single term, with no samples yet.</summary>
     public static SingleTerms CreateTerm(double term) =>
-        new SingleTerms(term, new x22e585460b2c5857.Sample[0]);
+        new SingleTerms(term, new ShapeModels.Sample[0]);
 }

@@ -1,6 +1,6 @@
 // The part's files use the base model without importing it, and the logger under the name the
 // rest of the program gives it.
-global using x6a2cd1f8a574f009;
+global using ModelBases;
 global using Logger = Diagnostics.Logger;
 // Handler's base is the reflected-method node of 001 (003's ComponentBase under its 001 name).
 global using ComponentBase = ComputeNodes.NodeBase;

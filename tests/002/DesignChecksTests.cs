@@ -9,7 +9,7 @@ using Geometry.Binding;
 using Geometry.Metadata;
 using Geometry.Shapes;
 using TypeDescriptors;
-using x4601eddca92b1660;
+using DynamicInputs;
 using ShapeSpecs;
 using Xunit;
 

@@ -8,7 +8,7 @@ using part004::Components.Extensions;
 using part004::Filters;
 using part004::Metadata;
 using part004::x0656fa0a0eba7c1b;
-using part004::x6a2cd1f8a574f009;
+using part004::ModelBases;
 using part004::ElementCriteria;
 using part004::FilterRules;
 using Xunit;

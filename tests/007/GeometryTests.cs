@@ -3,8 +3,8 @@ using App.FileModels;
 using Autodesk.Revit.DB;
 using DetailCurves;
 using Geometry.Extensions;
-using x22e585460b2c5857;
-using Segment = x22e585460b2c5857.Segment;
+using ShapeModels;
+using Segment = ShapeModels.Segment;
 using Xunit;
 
 /// <summary>The part's pure geometry (intersections and distances of the geometry model) and its path models.</summary>

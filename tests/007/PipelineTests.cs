@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Model;
-using x22e585460b2c5857;
+using ShapeModels;
 using Xunit;
 
 /// <summary>The placement pipeline's sorting run over a layer: the floor and crossing items are resolved

@@ -2,7 +2,7 @@
 // that host objects are distributed into (their own segments, or the chains they lie on).
 using System.Collections.Generic;
 using Geometry;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace HostRules
 {

@@ -2,7 +2,7 @@
 using System.Linq;
 using Geometry;
 using Measurement;
-using x6a2cd1f8a574f009;
+using ModelBases;
 using xa8e7d3177ba649f6;
 
 namespace Layout

@@ -1,6 +1,6 @@
 // Used by part 007's family loader (compiled in 001).
 using System.Collections.Generic;
-using x6a2cd1f8a574f009;
+using ModelBases;
 using xa8e7d3177ba649f6;
 
 namespace Materials

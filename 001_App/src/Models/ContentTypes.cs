@@ -1,6 +1,6 @@
 // Used by part 007's content and header records (compiled in 001 for its family loader): the record
 // contracts and the placement and display settings the records hold.
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace Models
 {

@@ -1,5 +1,5 @@
 // Used by part 007's family loader (compiled in 001).
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace Reports
 {

@@ -6,7 +6,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Geometry;
 using Tolerances;
-using ElementFilterItem = x6a2cd1f8a574f009.ElementFilterItem;
+using ElementFilterItem = ModelBases.ElementFilterItem;
 using LoadMode = Model.LoadMode;
 
 namespace RevitExtensions

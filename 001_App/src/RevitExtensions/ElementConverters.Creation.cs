@@ -17,7 +17,7 @@ using Model;
 using Options;
 using Resources;
 using DocumentRecord = Model.DocumentRecord;
-using ElementFilterItem = x6a2cd1f8a574f009.ElementFilterItem;
+using ElementFilterItem = ModelBases.ElementFilterItem;
 using LineSegment = Geometry.LineSegment;
 
 namespace RevitExtensions

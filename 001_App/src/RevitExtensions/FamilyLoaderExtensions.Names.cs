@@ -10,7 +10,7 @@ using Reports;
 using Specs;
 using System;
 using Tolerances;
-using ElementFilterItem = x6a2cd1f8a574f009.ElementFilterItem;
+using ElementFilterItem = ModelBases.ElementFilterItem;
 
 namespace RevitExtensions
 {

@@ -3,7 +3,7 @@
 // (lengths in metres, written to the host in its internal units); the outline is in internal units.
 using System.Collections.Generic;
 using Geometry;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace xa8e7d3177ba649f6
 {

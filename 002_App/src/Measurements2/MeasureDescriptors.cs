@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using Geometry.Metadata;
 using AttributeBases;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace Measurements2
 {

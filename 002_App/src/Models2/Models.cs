@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Models2
 {
-    public class ValueTriple : x6a2cd1f8a574f009.DataEntityBase
+    public class ValueTriple : ModelBases.DataEntityBase
     {
         /// <summary>
         /// Every member is virtual, so a derived type can override any property. Plain doubles
@@ -13,7 +13,7 @@ namespace Models2
         public virtual double SecondValue { get; set; } = 0;
         public virtual double ThirdValue { get; set; } = 0;
     }
-    public class Dimensions : x6a2cd1f8a574f009.DataEntityBase, IShapeRecord, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Dimensions : ModelBases.DataEntityBase, IShapeRecord, ModelBases.IDescribed, ModelBases.IIdentified
     {
         public virtual double Width { get; set; } = 0;
         public virtual double Height { get; set; } = 0;
@@ -24,14 +24,14 @@ namespace Models2
         public virtual Profile Origin { get; set; } = new Profile();
         public virtual double Depth { get; set; } = 0;
     }
-    public class Margins : x6a2cd1f8a574f009.DataEntityBase
+    public class Margins : ModelBases.DataEntityBase
     {
         public virtual double Top { get; set; } = 0;
         public virtual double Bottom { get; set; } = 0;
         public virtual double Left { get; set; } = 0;
         public virtual double Right { get; set; } = 0;
     }
-    public class DisplayOptions : x6a2cd1f8a574f009.DataEntityBase
+    public class DisplayOptions : ModelBases.DataEntityBase
     {
         public virtual EO Mode { get; set; } = EO.wA;
         public virtual Eq Kind { get; set; } = Eq.wR;
@@ -43,34 +43,34 @@ namespace Models2
         /// </summary>
         public virtual double Scale { get; set; } = 0;
     }
-    public class Layout : x6a2cd1f8a574f009.DataEntityBase, IShapeRecord, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Layout : ModelBases.DataEntityBase, IShapeRecord, ModelBases.IDescribed, ModelBases.IIdentified
     {
         public virtual double Offset { get; set; } = 0;
         public virtual double Spacing { get; set; } = 0;
         public virtual double Padding { get; set; } = 0;
         public virtual Profile Anchor { get; set; } = new Profile();
     }
-    public class Arc : x6a2cd1f8a574f009.DataEntityBase, IShapeRecord, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Arc : ModelBases.DataEntityBase, IShapeRecord, ModelBases.IDescribed, ModelBases.IIdentified
     {
         public virtual double Angle { get; set; } = 0;
         public virtual Profile Center { get; set; } = new Profile();
         public virtual double Radius { get; set; } = 0;
         public virtual double Weight { get; set; } = 0;
     }
-    public class Sweep : x6a2cd1f8a574f009.DataEntityBase, IShapeRecord, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Sweep : ModelBases.DataEntityBase, IShapeRecord, ModelBases.IDescribed, ModelBases.IIdentified
     {
         public virtual double Start { get; set; } = 0;
         public virtual double End { get; set; } = 0;
         public virtual Profile Pivot { get; set; } = new Profile();
         public virtual double Step { get; set; } = 0;
     }
-    public class Correction : x6a2cd1f8a574f009.DataEntityBase, IShapeRecord, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Correction : ModelBases.DataEntityBase, IShapeRecord, ModelBases.IDescribed, ModelBases.IIdentified
     {
         public virtual double Gain { get; set; } = 0;
         public virtual Profile Bias { get; set; } = new Profile();
         public virtual double Tolerance { get; set; } = 0;
     }
-    public class Bounds : x6a2cd1f8a574f009.DataEntityBase
+    public class Bounds : ModelBases.DataEntityBase
     {
         public virtual double Low { get; set; } = 0;
         public virtual double High { get; set; } = 0;
@@ -88,7 +88,7 @@ namespace Models2
         public virtual bool IsFlagged { get; set; } = false;
         public virtual bool IsHidden { get; set; } = false;
     }
-    public class Scaling : x6a2cd1f8a574f009.DataEntityBase, IShapeRecord, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Scaling : ModelBases.DataEntityBase, IShapeRecord, ModelBases.IDescribed, ModelBases.IIdentified
     {
         /// <summary>
         /// Ratio and Factor both start at zero, so an unset Scaling multiplies any value down to
@@ -98,7 +98,7 @@ namespace Models2
         public virtual double Factor { get; set; } = 0;
         public virtual Profile Basis { get; set; } = new Profile();
     }
-    public class Profile : x6a2cd1f8a574f009.DataEntityBase, x3d03648e77019a9a.Kb, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Profile : ModelBases.DataEntityBase, x3d03648e77019a9a.Kb, ModelBases.IDescribed, ModelBases.IIdentified
     {
         public virtual Ep Category { get; set; } = Ep.wi;
         /// <summary>
@@ -108,7 +108,7 @@ namespace Models2
         public virtual System.Collections.Generic.List<ProfileEntry> Entries { get; set; } = new System.Collections.Generic.List<ProfileEntry>();
         public virtual System.Collections.Generic.List<double> Samples { get; set; } = new System.Collections.Generic.List<double>();
     }
-    public class Batch : x6a2cd1f8a574f009.DataEntityBase, x3d03648e77019a9a.Kb, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Batch : ModelBases.DataEntityBase, x3d03648e77019a9a.Kb, ModelBases.IDescribed, ModelBases.IIdentified
     {
         public virtual bool IsReady { get; set; } = false;
         public virtual double Total { get; set; } = 0;
@@ -118,7 +118,7 @@ namespace Models2
         /// </summary>
         public virtual System.Collections.Generic.List<Profile> Profiles { get; set; } = new System.Collections.Generic.List<Profile>();
     }
-    public class Statistics : x6a2cd1f8a574f009.DataEntityBase
+    public class Statistics : ModelBases.DataEntityBase
     {
         public virtual double Min { get; set; } = 0;
         public virtual double Max { get; set; } = 0;

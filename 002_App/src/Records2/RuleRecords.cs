@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Records2
 {
-    public class Sensor : x6a2cd1f8a574f009.DataEntityBase
+    public class Sensor : ModelBases.DataEntityBase
     {
         public virtual Er Unit { get; set; } = Er.Xs;
         public virtual ER Format { get; set; } = ER.wt;
@@ -13,7 +13,7 @@ namespace Records2
         /// </summary>
         public virtual System.Collections.Generic.List<double> Readings { get; set; } = new System.Collections.Generic.List<double>();
     }
-    public class ThresholdRule : x6a2cd1f8a574f009.DataEntityBase, IThresholdRule, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, IRule
+    public class ThresholdRule : ModelBases.DataEntityBase, IThresholdRule, ModelBases.IDescribed, ModelBases.IIdentified, IRule
     {
         /// <summary>
         /// The descriptor attribute on each rule value marks the property for reflection. Removing
@@ -22,7 +22,7 @@ namespace Records2
         [Geometry.Metadata.ThetaDescriptor]
         public virtual double Threshold { get; set; } = 0;
     }
-    public class TimeLog : x6a2cd1f8a574f009.DataEntityBase
+    public class TimeLog : ModelBases.DataEntityBase
     {
         /// <summary>
         /// Timestamps starts empty and nothing here enforces order or uniqueness, so duplicates or
@@ -30,7 +30,7 @@ namespace Records2
         /// </summary>
         public virtual System.Collections.Generic.List<System.DateTime> Timestamps { get; set; } = new System.Collections.Generic.List<DateTime>();
     }
-    public class LimitRule : x6a2cd1f8a574f009.DataEntityBase, ILimitRule, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, IRule
+    public class LimitRule : ModelBases.DataEntityBase, ILimitRule, ModelBases.IDescribed, ModelBases.IIdentified, IRule
     {
         /// <summary>
         /// Limit, Ceiling, Floor and Margin all default to zero, so a new rule compares against
@@ -39,17 +39,17 @@ namespace Records2
         [Geometry.Metadata.PhiDescriptor]
         public virtual double Limit { get; set; } = 0;
     }
-    public class CeilingRule : x6a2cd1f8a574f009.DataEntityBase, ILimitRule, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, IRule
+    public class CeilingRule : ModelBases.DataEntityBase, ILimitRule, ModelBases.IDescribed, ModelBases.IIdentified, IRule
     {
         [Geometry.Metadata.PhiDescriptor]
         public virtual double Ceiling { get; set; } = 0;
     }
-    public class FloorRule : x6a2cd1f8a574f009.DataEntityBase, ILimitRule, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, IRule
+    public class FloorRule : ModelBases.DataEntityBase, ILimitRule, ModelBases.IDescribed, ModelBases.IIdentified, IRule
     {
         [Geometry.Metadata.PhiDescriptor]
         public virtual double Floor { get; set; } = 0;
     }
-    public class MarginRule : x6a2cd1f8a574f009.DataEntityBase, ILimitRule, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, IRule
+    public class MarginRule : ModelBases.DataEntityBase, ILimitRule, ModelBases.IDescribed, ModelBases.IIdentified, IRule
     {
         [Geometry.Metadata.PhiDescriptor]
         public virtual double Margin { get; set; } = 0;

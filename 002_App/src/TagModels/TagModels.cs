@@ -131,7 +131,7 @@ namespace TagModels {
     /// <summary>
     /// A stored option with its display order and two on/off flags.
     /// </summary>
-    public class TagOptionEntity: x6a2cd1f8a574f009.DataEntityBase {
+    public class TagOptionEntity: ModelBases.DataEntityBase {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         private int order = 0;
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]

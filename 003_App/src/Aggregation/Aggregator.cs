@@ -9,7 +9,7 @@ using Bundles;
 using Portfolio;
 using Elements;
 using App.Core;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 
 namespace Aggregation
 {

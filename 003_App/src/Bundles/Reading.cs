@@ -3,7 +3,7 @@ using Bundles;
 using App.Core;
 using Elements;
 using System;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 using Geometry.Model;
 
 namespace Bundles

@@ -4,7 +4,7 @@ using Charting.Filters;
 using Contouring.Sampling;
 using Geometry.Model;
 using xb6ac13f9b7a28cc1;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 
 namespace Entities
 {
@@ -12,7 +12,7 @@ namespace Entities
     /// Metadata and Caption start null, unlike Records, which starts as an empty list. Readers must
     /// check both for null.
     /// </summary>
-    public class Document2 : EntityBase, xf21e3c166a23d2d0.Shape, IGeometryItem, IValued
+    public class Document2 : EntityBase, RecordContracts.Shape, IGeometryItem, IValued
     {
         public virtual Surface Metadata
         {
@@ -59,7 +59,7 @@ namespace Entities
     /// <summary>
     /// Shape2 starts null, and the setter accepts null, so readers must check it before use.
     /// </summary>
-    public class Record : EntityBase, IPinHolder, IResettable, IValued, xb6ac13f9b7a28cc1.IConvertible, xf21e3c166a23d2d0.Shape, IGeometryItem
+    public class Record : EntityBase, IPinHolder, IResettable, IValued, xb6ac13f9b7a28cc1.IConvertible, RecordContracts.Shape, IGeometryItem
     {
         public virtual Curve3 Shape2
         {

@@ -2,7 +2,7 @@ using App.Core;
 using Contouring.Sampling;
 using Geometry.Model;
 using xb6ac13f9b7a28cc1;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 
 namespace Entities
 {
@@ -87,7 +87,7 @@ namespace Entities
     /// <summary>
     /// Path and Zone both start null; readers must check them before use.
     /// </summary>
-    public class Sample : EntityBase, IPinHolder, IResettable, IValued, xb6ac13f9b7a28cc1.IConvertible, xf21e3c166a23d2d0.Shape, IGeometryItem
+    public class Sample : EntityBase, IPinHolder, IResettable, IValued, xb6ac13f9b7a28cc1.IConvertible, RecordContracts.Shape, IGeometryItem
     {
         public virtual Curve3 Path
         {

@@ -11,7 +11,7 @@ using Entities;
 using Geometry;
 using Geometry.Model;
 using Models2;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 
 namespace Extensions
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using Diagnostics2;
 using Geometry;
 using Contouring.Sampling;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 
 namespace Extensions2
 {
@@ -16,11 +16,11 @@ namespace Extensions2
         /// A null holder gives an empty list instead of throwing; the mask is computed only for a
         /// non-null holder.
         /// </summary>
-        public static List<xf21e3c166a23d2d0.IGeometryItem> SelectMasked(this IPinHolder a, double b, List<xf21e3c166a23d2d0.IGeometryItem> c, bool d = false, bool e = false)
+        public static List<RecordContracts.IGeometryItem> SelectMasked(this IPinHolder a, double b, List<RecordContracts.IGeometryItem> c, bool d = false, bool e = false)
         {
             if (a == null)
             {
-                return new List<xf21e3c166a23d2d0.IGeometryItem>();
+                return new List<RecordContracts.IGeometryItem>();
             }
             List<bool> vs = Queries.ComputeMask(a, b, c, d, e);
             // Zip stops at the shorter sequence, so items past the end of the mask are dropped

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Contouring.Text;
-using x54890d86a5d5e708;
+using SettingBases;
 using App.Core;
 
 namespace FileModels

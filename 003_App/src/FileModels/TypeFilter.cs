@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using x54890d86a5d5e708;
+using SettingBases;
 using App.Core;
 
 namespace FileModels

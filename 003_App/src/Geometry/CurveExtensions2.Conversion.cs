@@ -52,7 +52,7 @@ namespace Geometry
         /// </summary>
         public static Curve3 PickCurveDynamic(this Curve3 that, Curve3 that2) => PickCurve((dynamic)that, that2);
 
-        public static Group AddSegments(this Group that, List<xf21e3c166a23d2d0.Shape> newPts)
+        public static Group AddSegments(this Group that, List<RecordContracts.Shape> newPts)
         {
             if (that == null || newPts == null) return that;
             // Every item in newPts must be a Group, or the cast throws; only each group's Outer
@@ -61,7 +61,7 @@ namespace Geometry
             return new Group(that.Outer, ptList);
         }
 
-        public static Group AppendSimplified(this Group that, IEnumerable<xf21e3c166a23d2d0.Coordinate> nurbsObj)
+        public static Group AppendSimplified(this Group that, IEnumerable<RecordContracts.Coordinate> nurbsObj)
         {
             if (that == null || nurbsObj == null || !nurbsObj.Any()) return that;
             // Only the first merged chain becomes the new outer curve; the existing inners are

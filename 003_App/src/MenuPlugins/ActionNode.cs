@@ -42,7 +42,7 @@ namespace MenuPlugins
             // Nothing touches the model unless run is true, so a freshly placed node with default
             // inputs does no work.
             if (run==false) return false;
-            x54890d86a5d5e708.ComponentBase component;
+            SettingBases.ComponentBase component;
             if (!source.TryConvertToTag(value, out component))
             {
                 Logger.LogError(StringTable.aVf());

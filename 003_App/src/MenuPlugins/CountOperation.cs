@@ -29,7 +29,7 @@ namespace MenuPlugins
             // Zero is returned both when run is off and on any failure, so a zero count does not
             // by itself mean nothing was tagged.
             if (run==false)return 0;
-            x54890d86a5d5e708.ComponentBase component;
+            SettingBases.ComponentBase component;
             if (!source.TryConvertObjectToTag(value, out component))
             {
                 Logger.LogError(StringTable.aVf());

@@ -53,7 +53,7 @@ namespace MenuPlugins
             // Run off yields an empty list, while any setup failure below yields null, so callers
             // can tell "not run" from "failed".
             if (run == false) return new List<dynamic>();
-            x54890d86a5d5e708.ComponentBase component;
+            SettingBases.ComponentBase component;
             if (!source.TryConvertToTag(value, out component)) {
                 Logger.LogError(StringTable.aVf());
                 return null;

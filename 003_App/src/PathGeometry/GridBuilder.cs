@@ -7,7 +7,7 @@ using Geometry;
 using Geometry.Model;
 using App.Instruments;
 using Chains;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 
 namespace PathGeometry
 {

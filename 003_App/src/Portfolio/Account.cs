@@ -1,7 +1,7 @@
 using App.Core;
 using Contouring.Text;
 using Geometry.Model;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 
 namespace Portfolio
 {

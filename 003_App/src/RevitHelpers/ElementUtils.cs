@@ -13,7 +13,7 @@ using App.Config.Options;
 using App.Portfolio;
 using Charts.Models;
 using Charting;
-using x673dbda88c4dccc5;
+using ReportBlocks;
 using x95dc28dc87b29638;
 namespace RevitHelpers{public static partial class RevitExtensions{public static Triple<XYZ,XYZ,double>GetClosestPoints(this Curve first,Curve second){Segment firstSegment=GeometryConverter.x5aba902fc51c1bb4(first)as Segment;Segment secondSegment=GeometryConverter.x5aba902fc51c1bb4(second)as Segment;if(firstSegment != null&&secondSegment != null&&Geometry.GeometryExtensions3.x1195e58c58ae02cb(firstSegment,secondSegment,1e-06)==1){Pair<Point2,Point2> closest=Geometry.GeometryExtensions2.Closest(firstSegment,secondSegment,1e-06);XYZ pointOnFirst=GeometryConverter.x1b669893080fe7f4(closest.First);XYZ pointOnSecond=GeometryConverter.x1b669893080fe7f4(closest.Second);return new Triple<XYZ,XYZ,double> {First=pointOnFirst,Second=pointOnSecond,Third=pointOnFirst.DistanceTo(pointOnSecond)};}
 // This path runs when the curves are not both segments or the segment test does not return 1.

@@ -8,10 +8,10 @@ namespace Display
     /// or proxy can override any of them.
     /// </summary>
     public class DisplayOptions : 
-      x6a2cd1f8a574f009.ModelBase,
+      ModelBases.ModelBase,
       OptionSets.IOptionSet,
       Portfolio.IPersistable,
-      x6a2cd1f8a574f009.IIdentified
+      ModelBases.IIdentified
     {
         public virtual List<RoomData.CategoryOptions> Entries { get; set; }
 

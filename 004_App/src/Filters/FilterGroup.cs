@@ -10,7 +10,7 @@ namespace Filters
     public class FilterGroup : 
       FilterContracts.IFilterGroup,
       FilterContracts.INamed,
-      x6a2cd1f8a574f009.IIdentified
+      ModelBases.IIdentified
     {
         public virtual string Label { get; set; }
 

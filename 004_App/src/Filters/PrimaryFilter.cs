@@ -5,7 +5,7 @@ using App.Resources;
 
 namespace Filters
 {
-	public class PrimaryFilter : FilterContracts.IFilterRule, FilterContracts.INamed, x6a2cd1f8a574f009.IIdentified
+	public class PrimaryFilter : FilterContracts.IFilterRule, FilterContracts.INamed, ModelBases.IIdentified
 	{
 		public virtual string Title
 		{

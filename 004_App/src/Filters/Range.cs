@@ -5,7 +5,7 @@ namespace Filters
 	/// <summary>
 	/// Minimum and Maximum both start at 0.0, and nothing here keeps Minimum at or below Maximum.
 	/// </summary>
-	public class Range : x6a2cd1f8a574f009.IIdentified
+	public class Range : ModelBases.IIdentified
 	{
 		public virtual double Minimum
 		{

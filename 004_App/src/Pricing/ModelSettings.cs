@@ -8,7 +8,7 @@ namespace Pricing;
 /// pass as one argument. Only Name, Mode, Basis and Handler can change after construction;
 /// everything else is readonly and set once.
 /// </summary>
-public class ModelSettings : x6a2cd1f8a574f009.ModelBase, IPricingModel, IDescribable, IRecord, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x1fdc9f931fe6afce.IBindable, x6a2cd1f8a574f009.IIndexed
+public class ModelSettings : ModelBases.ModelBase, IPricingModel, IDescribable, IRecord, ModelBases.ComponentHost, ModelBases.IIdentified, x1fdc9f931fe6afce.IBindable, ModelBases.IIndexed
 {
     /// <summary>
     /// Backing fields are hidden from the debugger's variable view, so inspect values through the

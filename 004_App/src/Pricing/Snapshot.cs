@@ -9,7 +9,7 @@ namespace Pricing;
 /// component and binding interfaces with ModelSettings but does not implement IPricingModel. Only
 /// Name and Handler can change after construction.
 /// </summary>
-public class Snapshot : x6a2cd1f8a574f009.ModelBase, IRecord, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x1fdc9f931fe6afce.IBindable, x6a2cd1f8a574f009.IIndexed
+public class Snapshot : ModelBases.ModelBase, IRecord, ModelBases.ComponentHost, ModelBases.IIdentified, x1fdc9f931fe6afce.IBindable, ModelBases.IIndexed
 {
     /// <summary>
     /// Name starts as null and can be changed freely, unlike the readonly measurements below.

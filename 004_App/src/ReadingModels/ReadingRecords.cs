@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace ReadingModels;
 

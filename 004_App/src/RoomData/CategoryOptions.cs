@@ -3,7 +3,7 @@ using Catalog;
 
 namespace RoomData
 {
-    public class CategoryOptions : x6a2cd1f8a574f009.IIdentified
+    public class CategoryOptions : ModelBases.IIdentified
     {
         /// <summary>
         /// Kind starts at ReferenceKind.Default; both patterns stay null and every switch starts

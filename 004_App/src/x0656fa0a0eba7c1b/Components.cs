@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace x0656fa0a0eba7c1b
 {

@@ -31,7 +31,7 @@ using x11b0707443ec56a7;
 using CriteriaFilters;
 using x6460ca282b3de116;
 using x95dc28dc87b29638;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 
 namespace ApiHelpers
 {

@@ -6,7 +6,7 @@ namespace x1fdc9f931fe6afce
     public interface IComparableRecord { }
 }
 
-namespace xf21e3c166a23d2d0
+namespace RecordContracts
 {
     public interface IConfigurable { }
 
@@ -19,11 +19,11 @@ namespace xf21e3c166a23d2d0
 
 namespace Contracts
 {
-    public interface IConfigurable : xf21e3c166a23d2d0.IConfigurable { }
+    public interface IConfigurable : RecordContracts.IConfigurable { }
 
-    public interface INotifyChanged : xf21e3c166a23d2d0.INotifyChanged { }
+    public interface INotifyChanged : RecordContracts.INotifyChanged { }
 
-    public interface ICacheable : xf21e3c166a23d2d0.ICacheable { }
+    public interface ICacheable : RecordContracts.ICacheable { }
 }
 
 namespace App.Bounds

@@ -1,6 +1,6 @@
 using System;
 using System.Reflection;
-using x18b87fabaa3b95f4;
+using MethodLookup;
 using Documents;
 namespace FileRecords
 {

@@ -1,6 +1,6 @@
 using System;
 using AssemblyHooks;
-using x18b87fabaa3b95f4;
+using MethodLookup;
 using App.Strings;
 using Documents;
 namespace FileRecords

@@ -341,7 +341,7 @@ public partial class RibbonBuilder {
             InstanceId);
 
         String t = ElementFiltering.UnitHelper.GetMethodHint(method);
-        String ld = x18b87fabaa3b95f4.DescriptionHelper.GetMemberDocumentation(method, true);
+        String ld = MethodLookup.DescriptionHelper.GetMemberDocumentation(method, true);
         // With no tooltip, the long description moves into the tooltip and the long description
         // falls back to the default, so the same text is not shown twice.
         if (String.IsNullOrWhiteSpace(t)) {
@@ -471,7 +471,7 @@ public partial class RibbonBuilder {
 
         rc.PropertyChanged += OnComboPropertyChanged;
 
-        rc.ToolTip = x18b87fabaa3b95f4.DescriptionHelper.GetMemberDocumentation(method, true);
+        rc.ToolTip = MethodLookup.DescriptionHelper.GetMemberDocumentation(method, true);
 
         return rc;
     }

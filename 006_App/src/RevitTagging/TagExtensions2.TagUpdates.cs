@@ -19,7 +19,7 @@ using KeyHelpers;
 using RequestModel;
 using ScheduleModel;
 using x0656fa0a0eba7c1b;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace RevitTagging
 {

@@ -4,8 +4,8 @@ namespace Annotations2
     using Autodesk.Revit.DB.Architecture;
     using Autodesk.Revit.UI;
     using Model;
-    using x6a2cd1f8a574f009;
-    using x22e585460b2c5857;
+    using ModelBases;
+    using ShapeModels;
     using Autodesk.Revit.DB.Visual;
     using System.Data.SqlTypes;
     using UnitsNet;
@@ -18,7 +18,7 @@ namespace Annotations2
     /// Display settings layered on ModelBase. The setters here only assign the field, with no range
     /// check on LineWeight.
     /// </summary>
-    public class DisplayOptions : x6a2cd1f8a574f009.ModelBase
+    public class DisplayOptions : ModelBases.ModelBase
     {
         /// <summary>
         /// 0 is the default. Any range the consumer of LineWeight expects is not enforced here.

@@ -4,8 +4,8 @@ namespace Annotations2
     using Autodesk.Revit.DB.Architecture;
     using Autodesk.Revit.UI;
     using Model;
-    using x6a2cd1f8a574f009;
-    using x22e585460b2c5857;
+    using ModelBases;
+    using ShapeModels;
     using Autodesk.Revit.DB.Visual;
     using System.Data.SqlTypes;
     using UnitsNet;

@@ -119,7 +119,7 @@ namespace Annotations2
     /// <summary>The box of a tag head in view coordinates.</summary>
     public class TagHead
     {
-        public virtual x22e585460b2c5857.Caption HintSpotRefMin { get; set; }
-        public virtual x22e585460b2c5857.Caption HintSpotRefMax { get; set; }
+        public virtual ShapeModels.Caption HintSpotRefMin { get; set; }
+        public virtual ShapeModels.Caption HintSpotRefMax { get; set; }
     }
 }

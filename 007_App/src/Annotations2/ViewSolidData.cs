@@ -5,8 +5,8 @@ namespace Annotations2
     using Autodesk.Revit.DB.Architecture;
     using Autodesk.Revit.UI;
     using Model;
-    using x6a2cd1f8a574f009;
-    using x22e585460b2c5857;
+    using ModelBases;
+    using ShapeModels;
     using Autodesk.Revit.DB.Visual;
     using System.Data.SqlTypes;
     using UnitsNet;
@@ -54,10 +54,10 @@ namespace Annotations2
         /// until a list is assigned.
         /// </summary>
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private List<x22e585460b2c5857.Anchor> entries = null;
+        private List<ShapeModels.Anchor> entries = null;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private List<x22e585460b2c5857.Anchor> secondaryEntries = null;
+        private List<ShapeModels.Anchor> secondaryEntries = null;
 
         /// <summary>
         /// NaN means "not measured". Any comparison with NaN is false, so a check like Width &gt; 0
@@ -82,7 +82,7 @@ namespace Annotations2
         /// Single anchor, separate from the Entries lists. Nothing here keeps it in step with them.
         /// </summary>
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.Anchor anchor = null;
+        private ShapeModels.Anchor anchor = null;
 
 
         public virtual int Orientation
@@ -149,7 +149,7 @@ namespace Annotations2
             }
         }
 
-        public virtual List<x22e585460b2c5857.Anchor> Entries
+        public virtual List<ShapeModels.Anchor> Entries
         {
             get
             {
@@ -161,7 +161,7 @@ namespace Annotations2
             }
         }
 
-        public virtual List<x22e585460b2c5857.Anchor> SecondaryEntries
+        public virtual List<ShapeModels.Anchor> SecondaryEntries
         {
             get
             {
@@ -221,7 +221,7 @@ namespace Annotations2
             }
         }
 
-        public virtual x22e585460b2c5857.Anchor Anchor
+        public virtual ShapeModels.Anchor Anchor
         {
             get
             {

@@ -3,7 +3,7 @@ namespace Coefficients {
 	/// Holds five coefficients and one flag, all fixed once built. Only the constructor writes
 	/// them.
 	/// </summary>
-	public class FlaggedValueRecord : x6a2cd1f8a574f009.ModelBase, Models2.IVectorLike, x6a2cd1f8a574f009.ElementFilterItem, x6a2cd1f8a574f009.IEntity, x6a2cd1f8a574f009.IBounded {
+	public class FlaggedValueRecord : ModelBases.ModelBase, Models2.IVectorLike, ModelBases.ElementFilterItem, ModelBases.IEntity, ModelBases.IBounded {
         /// <summary>
         /// Backing fields are hidden in the debugger, so each value appears once, through its
         /// property.

@@ -3,7 +3,7 @@ namespace Coefficients {
 	/// Holds seven coefficients that are fixed once built. Same shape as the other seven-value
 	/// records, but a distinct type, so they do not convert into one another.
 	/// </summary>
-	public class SevenValueRecordA : x6a2cd1f8a574f009.ModelBase, Models2.IVectorLike, x6a2cd1f8a574f009.ElementFilterItem, x6a2cd1f8a574f009.IEntity, x6a2cd1f8a574f009.IBounded {
+	public class SevenValueRecordA : ModelBases.ModelBase, Models2.IVectorLike, ModelBases.ElementFilterItem, ModelBases.IEntity, ModelBases.IBounded {
         /// <summary>
         /// Backing fields are hidden in the debugger, so each value appears once, through its
         /// property.

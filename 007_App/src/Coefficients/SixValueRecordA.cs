@@ -2,7 +2,7 @@ namespace Coefficients {
 	/// <summary>
 	/// Holds six coefficients that are fixed once built. Only the constructor writes the fields.
 	/// </summary>
-	public class SixValueRecordA : x6a2cd1f8a574f009.ModelBase, Models2.IVectorLike, x6a2cd1f8a574f009.ElementFilterItem, x6a2cd1f8a574f009.IEntity, x6a2cd1f8a574f009.IBounded {
+	public class SixValueRecordA : ModelBases.ModelBase, Models2.IVectorLike, ModelBases.ElementFilterItem, ModelBases.IEntity, ModelBases.IBounded {
         /// <summary>
         /// Backing fields are hidden in the debugger, so each value appears once, through its
         /// property.

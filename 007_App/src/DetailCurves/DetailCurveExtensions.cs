@@ -3,8 +3,8 @@ using App.Resources;
 using Autodesk.Revit.DB;
 using Geometry.Extensions;
 using RevitElementFactory;
-using x22e585460b2c5857;
-using Segment = x22e585460b2c5857.Segment;
+using ShapeModels;
+using Segment = ShapeModels.Segment;
 
 namespace DetailCurves
 {

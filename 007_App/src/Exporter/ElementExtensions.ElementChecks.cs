@@ -9,7 +9,7 @@ using Annotations2;
 using Model;
 using RevitElementFactory;
 using RevitElementFilters;
-using x22e585460b2c5857;
+using ShapeModels;
 using x49477a8d420d3da1;
 using x9195353df3a9f211;
 

@@ -9,7 +9,7 @@ using Autodesk.Revit.UI;
 using Contracts;
 using Model;
 using RevitElementFactory;
-using x22e585460b2c5857;
+using ShapeModels;
 
 namespace Exporter
 {

@@ -1,6 +1,6 @@
 using System.Diagnostics;
-using x6a2cd1f8a574f009;
-using xf21e3c166a23d2d0;
+using ModelBases;
+using RecordContracts;
 
 namespace Measurement
 {

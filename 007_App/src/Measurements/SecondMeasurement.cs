@@ -1,8 +1,8 @@
 namespace Measurements {
     using App.Descriptors;
     using x1fdc9f931fe6afce;
-    using x22e585460b2c5857;
-    using x6a2cd1f8a574f009;
+    using ShapeModels;
+    using ModelBases;
     using xc784731f958ef073;
     
     

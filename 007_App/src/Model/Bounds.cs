@@ -1,4 +1,4 @@
-using x22e585460b2c5857;
+using ShapeModels;
 using System.Xml.Serialization;
 
 namespace Model

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
-using x22e585460b2c5857;
+using ShapeModels;
 using System.Diagnostics;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 
 

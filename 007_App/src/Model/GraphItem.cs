@@ -7,59 +7,59 @@ namespace Model {
     /// Base item that the sorting steps key results on; every list starts empty and the flags start
     /// false.
     /// </summary>
-    public class GraphItem : x6a2cd1f8a574f009.ModelBase {
+    public class GraphItem : ModelBases.ModelBase {
         
         /// <summary>
         /// Origin, owner, parent and layout start null, and callers must check them before use.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        x22e585460b2c5857.DirectionVector origin = null;
+        ShapeModels.DirectionVector origin = null;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         ElementOwners.OwnerInfo owner = null;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        x22e585460b2c5857.Anchor parent = null;
+        ShapeModels.Anchor parent = null;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        x22e585460b2c5857.Caption layout = null;
+        ShapeModels.Caption layout = null;
         
         /// <summary>
         /// Each collection starts as an empty list, never null, but its public setter can replace
         /// it with null.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        System.Collections.Generic.List<x22e585460b2c5857.Segment> segments = new System.Collections.Generic.List<x22e585460b2c5857.Segment>();
+        System.Collections.Generic.List<ShapeModels.Segment> segments = new System.Collections.Generic.List<ShapeModels.Segment>();
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        System.Collections.Generic.List<x22e585460b2c5857.Anchor> children = new System.Collections.Generic.List<x22e585460b2c5857.Anchor>();
+        System.Collections.Generic.List<ShapeModels.Anchor> children = new System.Collections.Generic.List<ShapeModels.Anchor>();
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        System.Collections.Generic.List<x22e585460b2c5857.Node> nodes = new System.Collections.Generic.List<x22e585460b2c5857.Node>();
+        System.Collections.Generic.List<ShapeModels.Node> nodes = new System.Collections.Generic.List<ShapeModels.Node>();
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        System.Collections.Generic.List<x22e585460b2c5857.Anchor> childItems = new System.Collections.Generic.List<x22e585460b2c5857.Anchor>();
+        System.Collections.Generic.List<ShapeModels.Anchor> childItems = new System.Collections.Generic.List<ShapeModels.Anchor>();
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        System.Collections.Generic.List<x22e585460b2c5857.Node> nodeLinks = new System.Collections.Generic.List<x22e585460b2c5857.Node>();
+        System.Collections.Generic.List<ShapeModels.Node> nodeLinks = new System.Collections.Generic.List<ShapeModels.Node>();
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        System.Collections.Generic.List<x22e585460b2c5857.Anchor> childLinks = new System.Collections.Generic.List<x22e585460b2c5857.Anchor>();
+        System.Collections.Generic.List<ShapeModels.Anchor> childLinks = new System.Collections.Generic.List<ShapeModels.Anchor>();
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        System.Collections.Generic.List<x22e585460b2c5857.Node> anchors = new System.Collections.Generic.List<x22e585460b2c5857.Node>();
+        System.Collections.Generic.List<ShapeModels.Node> anchors = new System.Collections.Generic.List<ShapeModels.Node>();
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        System.Collections.Generic.List<x22e585460b2c5857.Anchor> anchorChildren = new System.Collections.Generic.List<x22e585460b2c5857.Anchor>();
+        System.Collections.Generic.List<ShapeModels.Anchor> anchorChildren = new System.Collections.Generic.List<ShapeModels.Anchor>();
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        System.Collections.Generic.List<x22e585460b2c5857.Node> labels = new System.Collections.Generic.List<x22e585460b2c5857.Node>();
+        System.Collections.Generic.List<ShapeModels.Node> labels = new System.Collections.Generic.List<ShapeModels.Node>();
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        System.Collections.Generic.List<x22e585460b2c5857.Anchor> labelChildren = new System.Collections.Generic.List<x22e585460b2c5857.Anchor>();
+        System.Collections.Generic.List<ShapeModels.Anchor> labelChildren = new System.Collections.Generic.List<ShapeModels.Anchor>();
         
         /// <summary>
         /// Maps each node to its connected nodes; a node with no entry has no recorded edges.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        System.Collections.Generic.Dictionary<x22e585460b2c5857.Node, System.Collections.Generic.List<x22e585460b2c5857.Node>> nodeEdges = new System.Collections.Generic.Dictionary<x22e585460b2c5857.Node, System.Collections.Generic.List<x22e585460b2c5857.Node>>();
+        System.Collections.Generic.Dictionary<ShapeModels.Node, System.Collections.Generic.List<ShapeModels.Node>> nodeEdges = new System.Collections.Generic.Dictionary<ShapeModels.Node, System.Collections.Generic.List<ShapeModels.Node>>();
         
         /// <summary>
         /// The nine flags are independent booleans, and no rule ties one to another here.
@@ -139,7 +139,7 @@ namespace Model {
             set => isFrozen = value;
         }
 
-        public virtual x22e585460b2c5857.DirectionVector Origin {
+        public virtual ShapeModels.DirectionVector Origin {
             get => origin;
             set => origin = value;
         }
@@ -149,12 +149,12 @@ namespace Model {
             set => owner = value;
         }
 
-        public virtual x22e585460b2c5857.Anchor Parent {
+        public virtual ShapeModels.Anchor Parent {
             get => parent;
             set => parent = value;
         }
 
-        public virtual x22e585460b2c5857.Caption Layout {
+        public virtual ShapeModels.Caption Layout {
             get => layout;
             set => layout = value;
         }
@@ -162,52 +162,52 @@ namespace Model {
         /// <summary>
         /// The getter returns the live list, so changes made through it alter this item directly.
         /// </summary>
-        public virtual System.Collections.Generic.List<x22e585460b2c5857.Segment> Segments {
+        public virtual System.Collections.Generic.List<ShapeModels.Segment> Segments {
             get => segments;
             set => segments = value;
         }
 
-        public virtual System.Collections.Generic.List<x22e585460b2c5857.Anchor> Children {
+        public virtual System.Collections.Generic.List<ShapeModels.Anchor> Children {
             get => children;
             set => children = value;
         }
 
-        public virtual System.Collections.Generic.List<x22e585460b2c5857.Node> Nodes {
+        public virtual System.Collections.Generic.List<ShapeModels.Node> Nodes {
             get => nodes;
             set => nodes = value;
         }
 
-        public virtual System.Collections.Generic.List<x22e585460b2c5857.Anchor> ChildItems {
+        public virtual System.Collections.Generic.List<ShapeModels.Anchor> ChildItems {
             get => childItems;
             set => childItems = value;
         }
 
-        public virtual System.Collections.Generic.List<x22e585460b2c5857.Node> NodeLinks {
+        public virtual System.Collections.Generic.List<ShapeModels.Node> NodeLinks {
             get => nodeLinks;
             set => nodeLinks = value;
         }
 
-        public virtual System.Collections.Generic.List<x22e585460b2c5857.Anchor> ChildLinks {
+        public virtual System.Collections.Generic.List<ShapeModels.Anchor> ChildLinks {
             get => childLinks;
             set => childLinks = value;
         }
 
-        public virtual System.Collections.Generic.List<x22e585460b2c5857.Node> Anchors {
+        public virtual System.Collections.Generic.List<ShapeModels.Node> Anchors {
             get => anchors;
             set => anchors = value;
         }
 
-        public virtual System.Collections.Generic.List<x22e585460b2c5857.Anchor> AnchorChildren {
+        public virtual System.Collections.Generic.List<ShapeModels.Anchor> AnchorChildren {
             get => anchorChildren;
             set => anchorChildren = value;
         }
 
-        public virtual System.Collections.Generic.List<x22e585460b2c5857.Node> Labels {
+        public virtual System.Collections.Generic.List<ShapeModels.Node> Labels {
             get => labels;
             set => labels = value;
         }
 
-        public virtual System.Collections.Generic.List<x22e585460b2c5857.Anchor> LabelChildren {
+        public virtual System.Collections.Generic.List<ShapeModels.Anchor> LabelChildren {
             get => labelChildren;
             set => labelChildren = value;
         }
@@ -215,7 +215,7 @@ namespace Model {
         /// <summary>
         /// Replacing this dictionary drops every recorded edge at once.
         /// </summary>
-        public virtual System.Collections.Generic.Dictionary<x22e585460b2c5857.Node, System.Collections.Generic.List<x22e585460b2c5857.Node>> NodeEdges {
+        public virtual System.Collections.Generic.Dictionary<ShapeModels.Node, System.Collections.Generic.List<ShapeModels.Node>> NodeEdges {
             get => nodeEdges;
             set => nodeEdges = value;
         }

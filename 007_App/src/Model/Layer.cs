@@ -4,8 +4,8 @@ using System.Linq;
 
 using System.Diagnostics;
 using Configuration2;
-using x22e585460b2c5857;
-using x6a2cd1f8a574f009;
+using ShapeModels;
+using ModelBases;
 
 
 
@@ -114,10 +114,10 @@ namespace Model
         /// first two need null checks on a fresh instance.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private Caption anchor = null;
-        public virtual x22e585460b2c5857.Caption Anchor { get => anchor; set => anchor = value; }
+        public virtual ShapeModels.Caption Anchor { get => anchor; set => anchor = value; }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private BoundingBox pivot = null;
-        public virtual x22e585460b2c5857.BoundingBox Pivot { get => pivot; set => pivot = value; }
+        public virtual ShapeModels.BoundingBox Pivot { get => pivot; set => pivot = value; }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private List<CurveChain> inputs = new List<CurveChain>();
         public virtual List<CurveChain> Inputs { get => inputs; set => inputs = value; }
@@ -186,13 +186,13 @@ namespace Model
         public virtual double Step { get => step; set => step = value; }
 
         /// <summary>
-        /// Curve is typed as the Node from x22e585460b2c5857, not Model.Node.
+        /// Curve is typed as the Node from ShapeModels, not Model.Node.
         /// </summary>
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private x22e585460b2c5857.Node curve = null;
-        public virtual x22e585460b2c5857.Node Curve { get => curve; set => curve = value; }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private ShapeModels.Node curve = null;
+        public virtual ShapeModels.Node Curve { get => curve; set => curve = value; }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private DirectionVector offset = null;
-        public virtual x22e585460b2c5857.DirectionVector Offset { get => offset; set => offset = value; }
+        public virtual ShapeModels.DirectionVector Offset { get => offset; set => offset = value; }
 
     }
 
@@ -251,26 +251,26 @@ namespace Model
     {
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private Caption anchor = null;
-        public virtual x22e585460b2c5857.Caption Anchor { get => anchor; set => anchor = value; }
+        public virtual ShapeModels.Caption Anchor { get => anchor; set => anchor = value; }
 
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private x22e585460b2c5857.Anchor shape = null;
-        public virtual x22e585460b2c5857.Anchor Shape { get => shape; set => shape = value; }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private ShapeModels.Anchor shape = null;
+        public virtual ShapeModels.Anchor Shape { get => shape; set => shape = value; }
 
         /// <summary>
-        /// Points holds x22e585460b2c5857.Segment, not Model.Segment, even though both names are in
+        /// Points holds ShapeModels.Segment, not Model.Segment, even though both names are in
         /// scope here.
         /// </summary>
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private List<x22e585460b2c5857.Segment> points = new List<x22e585460b2c5857.Segment>();
-        public virtual List<x22e585460b2c5857.Segment> Points { get => points; set => points = value; }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private List<ShapeModels.Segment> points = new List<ShapeModels.Segment>();
+        public virtual List<ShapeModels.Segment> Points { get => points; set => points = value; }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private DirectionVector start = null;
-        public virtual x22e585460b2c5857.DirectionVector Start { get => start; set => start = value; }
+        public virtual ShapeModels.DirectionVector Start { get => start; set => start = value; }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private DirectionVector end = null;
-        public virtual x22e585460b2c5857.DirectionVector End { get => end; set => end = value; }
+        public virtual ShapeModels.DirectionVector End { get => end; set => end = value; }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private DirectionVector center = null;
-        public virtual x22e585460b2c5857.DirectionVector Center { get => center; set => center = value; }
+        public virtual ShapeModels.DirectionVector Center { get => center; set => center = value; }
 
     }
 }

@@ -35,19 +35,19 @@ namespace Model
     public enum ConnectionState { NotConnected = 0, Connected }
 
     /// <summary>The view plane a layer is drawn on.</summary>
-    public class AnnotationBase : x6a2cd1f8a574f009.ModelBase
+    public class AnnotationBase : ModelBases.ModelBase
     {
-        public virtual x22e585460b2c5857.BoundingBox ViewPlane { get; set; } = new x22e585460b2c5857.BoundingBox();
+        public virtual ShapeModels.BoundingBox ViewPlane { get; set; } = new ShapeModels.BoundingBox();
     }
 
     /// <summary>Where a profile entry takes its value from.</summary>
-    public class SourceContext : x6a2cd1f8a574f009.ModelBase
+    public class SourceContext : ModelBases.ModelBase
     {
         public virtual Contracts.IdRecord Record { get; set; }
     }
 
     /// <summary>The result of one sorting step for a graph item.</summary>
-    public class ResultValue : x6a2cd1f8a574f009.ModelBase
+    public class ResultValue : ModelBases.ModelBase
     {
         public virtual bool IsResolved { get; set; }
         public virtual double Value { get; set; }

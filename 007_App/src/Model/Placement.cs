@@ -1,5 +1,5 @@
 using ElementOwners;
-using x22e585460b2c5857;
+using ShapeModels;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Drawing;
@@ -14,13 +14,13 @@ namespace Model
         /// Start, End, Center, Corner, Title, Label and Tooltip start as null through the
         /// null-forgiving default and must be assigned before use.
         /// </summary>
-        public virtual x22e585460b2c5857.Segment Start { get; set; } = default!;
-        public virtual x22e585460b2c5857.Segment End { get; set; } = default!;
+        public virtual ShapeModels.Segment Start { get; set; } = default!;
+        public virtual ShapeModels.Segment End { get; set; } = default!;
         /// <summary>
         /// Pivot, Region, Panel and Footer have no initializer and also start as null.
         /// </summary>
-        public virtual x22e585460b2c5857.Node Pivot { get; set; }
-        public virtual List<x22e585460b2c5857.Segment> Segments { get; set; } = new List<x22e585460b2c5857.Segment>();
+        public virtual ShapeModels.Node Pivot { get; set; }
+        public virtual List<ShapeModels.Segment> Segments { get; set; } = new List<ShapeModels.Segment>();
         public virtual Caption Label { get; set; } = default!;
         public virtual Segment Region { get; set; }
         public virtual Anchor Center { get; set; } = default!;

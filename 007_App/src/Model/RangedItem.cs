@@ -11,9 +11,9 @@ namespace Model
         /// Both end segments start null and must be set before use.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        x22e585460b2c5857.CurveSegment startPoint = null;
+        ShapeModels.CurveSegment startPoint = null;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        x22e585460b2c5857.CurveSegment endPoint = null;
+        ShapeModels.CurveSegment endPoint = null;
 
         /// <summary>
         /// Starts at zero, not NaN as ScaledItem does for its unset numbers.
@@ -21,13 +21,13 @@ namespace Model
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         double duration = 0;
 
-        public virtual x22e585460b2c5857.CurveSegment StartPoint
+        public virtual ShapeModels.CurveSegment StartPoint
         {
             get => startPoint;
             set => startPoint = value;
         }
 
-        public virtual x22e585460b2c5857.CurveSegment EndPoint
+        public virtual ShapeModels.CurveSegment EndPoint
         {
             get => endPoint;
             set => endPoint = value;

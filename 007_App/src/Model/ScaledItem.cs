@@ -7,7 +7,7 @@ namespace Model {
     /// Holds a context, scale, weight and bounds; the numeric values start as NaN until they are
     /// set.
     /// </summary>
-    public class ScaledItem : x6a2cd1f8a574f009.ModelBase {
+    public class ScaledItem : ModelBases.ModelBase {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         SourceContext context = null;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -15,7 +15,7 @@ namespace Model {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         double weight = double.NaN;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        x22e585460b2c5857.DirectionVector bounds = null;
+        ShapeModels.DirectionVector bounds = null;
 
         public virtual SourceContext Context {
             get => context;
@@ -32,7 +32,7 @@ namespace Model {
             set => weight = value;
         }
 
-        public virtual x22e585460b2c5857.DirectionVector Bounds {
+        public virtual ShapeModels.DirectionVector Bounds {
             get => bounds;
             set => bounds = value;
         }

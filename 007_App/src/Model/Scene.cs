@@ -1,4 +1,4 @@
-using x22e585460b2c5857;
+using ShapeModels;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
@@ -16,16 +16,16 @@ namespace Model
         /// <summary>
         /// Source, Nodes and Edges use the global Node type, not a Node inside Model.
         /// </summary>
-        public virtual x22e585460b2c5857.Node Source { get; set; } = default!;
+        public virtual ShapeModels.Node Source { get; set; } = default!;
         /// <summary>
         /// The collection properties start empty rather than null, so they can be enumerated
         /// without a null check.
         /// </summary>
         public virtual List<Segment> Regions { get; set; } = new List<Segment>();
-        public virtual List<x22e585460b2c5857.Node> Nodes { get; set; } = new List<x22e585460b2c5857.Node>();
-        public virtual List<x22e585460b2c5857.Node> Edges { get; set; } = new List<x22e585460b2c5857.Node>();
+        public virtual List<ShapeModels.Node> Nodes { get; set; } = new List<ShapeModels.Node>();
+        public virtual List<ShapeModels.Node> Edges { get; set; } = new List<ShapeModels.Node>();
         public virtual Anchor Target { get; set; } = default!;
-        public virtual List<x22e585460b2c5857.Segment> Zones { get; set; } = new List<x22e585460b2c5857.Segment>();
+        public virtual List<ShapeModels.Segment> Zones { get; set; } = new List<ShapeModels.Segment>();
         public virtual Caption Caption { get; set; } = default!;
 
     }

@@ -12,10 +12,10 @@ namespace Model
         /// <summary>
         /// Home and Goal start as null, while Waypoints and Routes start empty.
         /// </summary>
-        public virtual x22e585460b2c5857.Node Home { get; set; } = default!;
-        public virtual x22e585460b2c5857.Node Goal { get; set; } = default!;
-        public virtual List<x22e585460b2c5857.Node> Waypoints { get; set; } = new List<x22e585460b2c5857.Node>();
-        public virtual List<x22e585460b2c5857.Node> Routes { get; set; } = new List<x22e585460b2c5857.Node>();
+        public virtual ShapeModels.Node Home { get; set; } = default!;
+        public virtual ShapeModels.Node Goal { get; set; } = default!;
+        public virtual List<ShapeModels.Node> Waypoints { get; set; } = new List<ShapeModels.Node>();
+        public virtual List<ShapeModels.Node> Routes { get; set; } = new List<ShapeModels.Node>();
 
     }
 }

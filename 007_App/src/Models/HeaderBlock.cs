@@ -1,3 +1,3 @@
-using x6a2cd1f8a574f009;
+using ModelBases;
 namespace Models {using System;using System.Collections.Generic;using System.Linq;using System.Text;using System.Threading.Tasks;using System.Collections;using System.Reflection;using Records2;using Values;using Filters;public class HeaderBlock: ModelBase,IHeaderModel,ElementFilterItem,IEntity{public virtual TextValue Label{get{return _label;}set{_label=value;}}private TextValue _label=new TextValue();public virtual string Title{get{return _title;}set{_title=value;}}private string _title=string.Empty;public virtual string Subtitle{get{return _subtitle;}set{_subtitle=value;}}private string _subtitle=string.Empty;public virtual string Footnote{get{return _footnote;}set{_footnote=value;}}private string _footnote=string.Empty;}
 }

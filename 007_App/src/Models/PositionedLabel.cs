@@ -1,4 +1,4 @@
-using x22e585460b2c5857;
+using ShapeModels;
 namespace Models {using Values;
 /// <summary>
 /// Position starts at the origin through its initializer, while Name and Unit start null until

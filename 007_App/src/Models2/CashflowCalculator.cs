@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using App.Descriptors;
 using Models2;
-using x22e585460b2c5857;
-using x6a2cd1f8a574f009;
+using ShapeModels;
+using ModelBases;
 using xc784731f958ef073;
 using xdd93ef9b37ce4bb4;
 namespace Models2

@@ -3,9 +3,9 @@ using System.Diagnostics;
 using x11e40a10c50fdcfe;
 using x4f6a8398d2d33ff5;
 using App.Descriptors;
-using x6a2cd1f8a574f009;
+using ModelBases;
 using TradeModels;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 
 namespace OrderModels
 {

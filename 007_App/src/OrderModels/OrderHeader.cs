@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 using App.Resources;
-using x6a2cd1f8a574f009;
+using ModelBases;
 using TradeModels;
 
 namespace OrderModels

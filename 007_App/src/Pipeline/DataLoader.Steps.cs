@@ -4,7 +4,7 @@ using System.Linq;
 using App.Resources;
 using Autodesk.Revit.DB;
 using Model;
-using x22e585460b2c5857;
+using ShapeModels;
 
 namespace Pipeline
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Geometry.Extensions;
 using Model;
-using x22e585460b2c5857;
+using ShapeModels;
 using TaggingReports;
 
 namespace Pipeline

@@ -3,7 +3,7 @@ using System . Diagnostics ;
 using System . Linq ;
 using System . Text ;
 using System . Threading . Tasks ;
-using x6a2cd1f8a574f009 ;
+using ModelBases ;
 
 namespace RecordModels
 {

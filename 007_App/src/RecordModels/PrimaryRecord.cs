@@ -4,9 +4,9 @@ using System . Linq ;
 using System . Text ;
 using System . Threading . Tasks ;
 using App . Descriptors ;
-using x22e585460b2c5857 ;
-using x6a2cd1f8a574f009 ;
-using xd976920652bbdd67 ;
+using ShapeModels ;
+using ModelBases ;
+using RecordTypes ;
 
 namespace RecordModels
 {

@@ -1,6 +1,6 @@
 // The list the records keep their entries in, the contracts they implement, their mode and category
 // and the source of a linked record; the entries themselves (Record, Note) are in the imported
-// namespace xd976920652bbdd67. Nothing reads a member of them.
+// namespace RecordTypes. Nothing reads a member of them.
 using System.Collections.Generic;
 
 namespace RecordModels
@@ -21,7 +21,7 @@ namespace RecordModels
     public class RecordSource { }
 }
 
-namespace xd976920652bbdd67
+namespace RecordTypes
 {
     public class Record { }
 

@@ -4,8 +4,8 @@ using System . Linq ;
 using System . Text ;
 using System . Threading . Tasks ;
 using App . Descriptors ;
-using x22e585460b2c5857 ;
-using x6a2cd1f8a574f009 ;
+using ShapeModels ;
+using ModelBases ;
 
 namespace RecordModels
 {

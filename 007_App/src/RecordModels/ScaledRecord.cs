@@ -4,8 +4,8 @@ using System . Linq ;
 using System . Text ;
 using System . Threading . Tasks ;
 using App . Descriptors ;
-using x6a2cd1f8a574f009 ;
-using xd976920652bbdd67 ;
+using ModelBases ;
+using RecordTypes ;
 
 namespace RecordModels
 {

@@ -3,8 +3,8 @@ using System . Diagnostics ;
 using System . Linq ;
 using System . Text ;
 using System . Threading . Tasks ;
-using x22e585460b2c5857 ;
-using x6a2cd1f8a574f009 ;
+using ShapeModels ;
+using ModelBases ;
 
 namespace RecordModels
 {

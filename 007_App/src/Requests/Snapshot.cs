@@ -18,8 +18,8 @@ namespace Requests
     /// <summary>The snapshot of a view: the view-plane box of each exported element.</summary>
     public class ExportResult
     {
-        public virtual Dictionary<ElementKey, x22e585460b2c5857.Anchor> Boxes { get; set; } = new Dictionary<ElementKey, x22e585460b2c5857.Anchor>();
+        public virtual Dictionary<ElementKey, ShapeModels.Anchor> Boxes { get; set; } = new Dictionary<ElementKey, ShapeModels.Anchor>();
         /// <summary>The boxes of the elements that tags avoid.</summary>
-        public virtual List<x22e585460b2c5857.Anchor> Obstacles { get; set; } = new List<x22e585460b2c5857.Anchor>();
+        public virtual List<ShapeModels.Anchor> Obstacles { get; set; } = new List<ShapeModels.Anchor>();
     }
 }

@@ -2,7 +2,7 @@ using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using x22e585460b2c5857;
+using ShapeModels;
 using Tolerances;
 using x0656fa0a0eba7c1b;
 using Geometry.Extensions;

@@ -1,6 +1,6 @@
 using Autodesk.Revit.DB;
-using x22e585460b2c5857;
-using Segment = x22e585460b2c5857.Segment;
+using ShapeModels;
+using Segment = ShapeModels.Segment;
 
 namespace RevitElementFactory
 {

@@ -37,9 +37,9 @@ using System.Text.RegularExpressions;
 using Tolerances;
 using xa8e7d3177ba649f6;
 using xdd93ef9b37ce4bb4;
-using ElementFilterItem = x6a2cd1f8a574f009.ElementFilterItem;
-using ModelBase = x6a2cd1f8a574f009.ModelBase;
-using IBindable = x6a2cd1f8a574f009.IBindable;
+using ElementFilterItem = ModelBases.ElementFilterItem;
+using ModelBase = ModelBases.ModelBase;
+using IBindable = ModelBases.IBindable;
 using LoadMode = Model.LoadMode;
 using Logger = Diagnostics.Logger;
 

@@ -5,7 +5,7 @@ using Autodesk.Revit.DB;
 using Exporter;
 using Model;
 using RevitElementFactory;
-using x22e585460b2c5857;
+using ShapeModels;
 using TaggingReports;
 
 namespace TaggingSteps

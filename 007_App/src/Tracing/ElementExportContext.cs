@@ -3,7 +3,7 @@ using System.Linq;
 using Annotations2;
 using Autodesk.Revit.DB;
 using Requests;
-using x22e585460b2c5857;
+using ShapeModels;
 
 namespace Tracing
 {

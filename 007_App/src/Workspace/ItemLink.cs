@@ -1,8 +1,8 @@
 using System.Diagnostics;
-using x6a2cd1f8a574f009;
+using ModelBases;
 using WorkspaceMarkers;
 using xb6ac13f9b7a28cc1;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 
 namespace Workspace;
 
@@ -12,18 +12,18 @@ namespace Workspace;
 public class ItemLink : ModelBase, IListEntry, ElementFilterItem, IEntity, IValidatable, ITrackable, IChangeNotifier
 {
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-  private x22e585460b2c5857.CurveSegment source = null;
+  private ShapeModels.CurveSegment source = null;
 
-  public virtual x22e585460b2c5857.CurveSegment Source
+  public virtual ShapeModels.CurveSegment Source
   {
     get => source;
     set => source = value;
   }
 
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-  private x22e585460b2c5857.Caption target = null;
+  private ShapeModels.Caption target = null;
 
-  public virtual x22e585460b2c5857.Caption Target
+  public virtual ShapeModels.Caption Target
   {
     get => target;
     set => target = value;

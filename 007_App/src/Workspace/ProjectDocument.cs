@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Diagnostics;
-using x6a2cd1f8a574f009;
+using ModelBases;
 using WorkspaceMarkers;
 using xb6ac13f9b7a28cc1;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 
 namespace Workspace
 {
@@ -13,9 +13,9 @@ namespace Workspace
 	public class ProjectDocument : ModelBase, ITrackable, IChangeNotifier, IEntity
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.FrameDefinition owner = null;
+        private ShapeModels.FrameDefinition owner = null;
 
-        public virtual x22e585460b2c5857.FrameDefinition Owner
+        public virtual ShapeModels.FrameDefinition Owner
         {
             get
             {
@@ -69,9 +69,9 @@ namespace Workspace
     public class DocumentItem : ModelBase, IListEntry, ElementFilterItem, IEntity, IValidatable, ITrackable, IChangeNotifier
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.CurveSegment parent = null;
+        private ShapeModels.CurveSegment parent = null;
 
-        public virtual x22e585460b2c5857.CurveSegment Parent
+        public virtual ShapeModels.CurveSegment Parent
         {
             get
             {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Geometry.Extensions;
-using x22e585460b2c5857;
+using ShapeModels;
 
 namespace x0656fa0a0eba7c1b
 {

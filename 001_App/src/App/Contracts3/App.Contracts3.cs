@@ -55,7 +55,7 @@ namespace App.Contracts3
     /// Every entity gets a fresh Guid at construction and its own empty Labels, Attributes2 and
     /// Collection. The property setters can still replace any of these, including with null.
     /// </summary>
-    public class EntityBase:IEntity, IRecord, x6a2cd1f8a574f009.ElementFilterItem
+    public class EntityBase:IEntity, IRecord, ModelBases.ElementFilterItem
     {
         public virtual Guid UniqueId { get=> uniqueId; set {uniqueId=value;} }
         private Guid uniqueId=Guid.NewGuid();
@@ -75,7 +75,7 @@ namespace App.Contracts3
         public virtual Dictionary<string, object> Extras { get=> Attributes2; set {Attributes2=value;} }
         // The family loader (part 007's file) takes a record as an ElementFilterItem and names it by
         // identifier: a record's identifier is its id.
-        string x6a2cd1f8a574f009.ElementFilterItem.Identifier => Id.ToString();
+        string ModelBases.ElementFilterItem.Identifier => Id.ToString();
     }
     public class DefaultQuery:QueryConfig{}
     /// <summary>

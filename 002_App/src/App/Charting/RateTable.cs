@@ -7,14 +7,14 @@ namespace App.Charting
     /// descriptor attribute, so members are read by the attribute, not by name.
     /// </summary>
     public class RateTable :
-    x6a2cd1f8a574f009.DataEntityBase,
+    ModelBases.DataEntityBase,
     IChartSeries,
     IOrderBookSide,
     IMarker,
-    x6a2cd1f8a574f009.EntityBase,
-    x6a2cd1f8a574f009.IIdentified,
+    ModelBases.EntityBase,
+    ModelBases.IIdentified,
     App.Portfolio.IDisplayable,
-    x6a2cd1f8a574f009.IDescribed,
+    ModelBases.IDescribed,
     x1fdc9f931fe6afce.IChangeNotifier,
     App.Portfolio.INotifyChanged
     {

@@ -4,13 +4,13 @@ namespace App.Charting
     /// Caption plus seven numeric settings, each marked with a descriptor attribute.
     /// </summary>
     public class ShortRecord :
-    x6a2cd1f8a574f009.DataEntityBase,
+    ModelBases.DataEntityBase,
     IQuoteSource,
     IMarker,
-    x6a2cd1f8a574f009.EntityBase,
-    x6a2cd1f8a574f009.IIdentified,
+    ModelBases.EntityBase,
+    ModelBases.IIdentified,
     App.Portfolio.IDisplayable,
-    x6a2cd1f8a574f009.IDescribed,
+    ModelBases.IDescribed,
     x1fdc9f931fe6afce.IChangeNotifier,
     App.Portfolio.INotifyChanged
     {

@@ -7,7 +7,7 @@ namespace App.Portfolio
     /// Collection of weighted basket items. Items is settable, so the list reference can be
     /// replaced from outside.
     /// </summary>
-    public class Basket : x6a2cd1f8a574f009.DataEntityBase
+    public class Basket : ModelBases.DataEntityBase
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private List<BasketItem> items = new List<BasketItem>();
@@ -40,14 +40,14 @@ namespace App.Portfolio
                 // Attributes, tags and metadata are copied into new containers, so edits to the
                 // basket do not alter the source. The Position objects themselves are shared with
                 // the source.
-                return new Basket { Items = sum, Attributes = new Dictionary<string, object>(a.Attributes), Id = a.Id, Tags = new HashSet<string>(a.Tags), Metadata = new x6a2cd1f8a574f009.EntityMetadata(a.Metadata) };
+                return new Basket { Items = sum, Attributes = new Dictionary<string, object>(a.Attributes), Id = a.Id, Tags = new HashSet<string>(a.Tags), Metadata = new ModelBases.EntityMetadata(a.Metadata) };
             }
         }
     }
     /// <summary>
     /// Dynamic input holding displayable entries and a weight.
     /// </summary>
-    public class Position : x6a2cd1f8a574f009.DataEntityBase, x4601eddca92b1660.DynamicInput, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified
+    public class Position : ModelBases.DataEntityBase, DynamicInputs.DynamicInput, ModelBases.IDescribed, ModelBases.IIdentified
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private List<IDisplayable> entries = new List<IDisplayable>();
@@ -76,7 +76,7 @@ namespace App.Portfolio
     /// <summary>
     /// Positions paired by index with weights; Weights[i] belongs to Positions[i].
     /// </summary>
-    public class PositionSet : x6a2cd1f8a574f009.DataEntityBase, x4601eddca92b1660.DynamicInput, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class PositionSet : ModelBases.DataEntityBase, DynamicInputs.DynamicInput, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly IReadOnlyList<Position> positions = new List<Position>();

@@ -1,5 +1,5 @@
 using Geometry.Shapes;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace App.Profiles
 {

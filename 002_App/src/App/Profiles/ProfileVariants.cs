@@ -7,7 +7,7 @@ namespace App.Profiles {
   /// constructor and only read afterwards. Kind reports WithFlags, which tells this shape apart
   /// from the flagless kinds.
   /// </summary>
-  public class ProfileWithFlags : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
+  public class ProfileWithFlags : ModelBases.DataEntityBase, Exposure, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -156,7 +156,7 @@ namespace App.Profiles {
   /// ProfileSixValues and ProfileNineValues report, so Kind alone cannot tell these three apart.
   /// Callers need the runtime type for that.
   /// </summary>
-  public class ProfileFiveValues : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
+  public class ProfileFiveValues : ModelBases.DataEntityBase, Exposure, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -259,7 +259,7 @@ namespace App.Profiles {
   /// <summary>
   /// Profile with six dimensions, one flag and an outline. Kind reports SevenValues.
   /// </summary>
-  public class ProfileSevenValues : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
+  public class ProfileSevenValues : ModelBases.DataEntityBase, Exposure, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -381,7 +381,7 @@ namespace App.Profiles {
   /// <summary>
   /// Profile with a single dimension and an outline. Kind reports SingleValue.
   /// </summary>
-  public class ProfileSingleValue : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
+  public class ProfileSingleValue : ModelBases.DataEntityBase, Exposure, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -430,7 +430,7 @@ namespace App.Profiles {
   /// Profile with six dimensions and an outline. Kind reports Standard, shared with
   /// ProfileFiveValues and ProfileNineValues.
   /// </summary>
-  public class ProfileSixValues : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
+  public class ProfileSixValues : ModelBases.DataEntityBase, Exposure, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -543,7 +543,7 @@ namespace App.Profiles {
   /// Profile with seven dimensions, Primary through Septenary, and an outline. Kind reports
   /// EightValues.
   /// </summary>
-  public class ProfileEightValues : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
+  public class ProfileEightValues : ModelBases.DataEntityBase, Exposure, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -671,7 +671,7 @@ namespace App.Profiles {
   /// <summary>
   /// Profile defined by its outline alone, with no dimensions. Kind reports ListOnly.
   /// </summary>
-  public class ProfileListOnly : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
+  public class ProfileListOnly : ModelBases.DataEntityBase, Exposure, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -709,7 +709,7 @@ namespace App.Profiles {
   /// Profile with nine dimensions, Primary through Nonary, and an outline. Kind reports Standard,
   /// as the five- and six-value profiles also do.
   /// </summary>
-  public class ProfileNineValues : x6a2cd1f8a574f009.DataEntityBase, Exposure, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed {
+  public class ProfileNineValues : ModelBases.DataEntityBase, Exposure, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed {
     
     
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]

@@ -1,7 +1,7 @@
 using System.Linq;
 using Geometry.Metadata;
 using Geometry.Shapes;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace App.Profiles
 {

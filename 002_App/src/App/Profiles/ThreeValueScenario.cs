@@ -1,6 +1,6 @@
 using System.Linq;
 using Geometry.Shapes;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace App.Profiles
 {

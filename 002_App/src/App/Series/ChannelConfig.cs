@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Geometry.Metadata;
-using x6a2cd1f8a574f009;
-using xd976920652bbdd67;
+using ModelBases;
+using RecordTypes;
 namespace App.Series
 {
 	/// <summary>
@@ -38,9 +38,9 @@ namespace App.Series
 		public virtual LabelledItem Source { get => _source; set => _source = value; }
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private x6a2cd1f8a574f009.ObservableList<TagRecord> _handlers = new x6a2cd1f8a574f009.ObservableList<TagRecord>();
+		private ModelBases.ObservableList<TagRecord> _handlers = new ModelBases.ObservableList<TagRecord>();
 
-		public virtual x6a2cd1f8a574f009.ObservableList<TagRecord> Handlers { get => _handlers; set => _handlers = value; }
+		public virtual ModelBases.ObservableList<TagRecord> Handlers { get => _handlers; set => _handlers = value; }
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private LineStyle _mode = LineStyle.Default;

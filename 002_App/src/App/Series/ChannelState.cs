@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Geometry.Metadata;
-using x6a2cd1f8a574f009;
-using xd976920652bbdd67;
+using ModelBases;
+using RecordTypes;
 namespace App.Series
 {
 	/// <summary>
@@ -22,9 +22,9 @@ namespace App.Series
 		public virtual LabelledItem Origin { get => _origin; set => _origin = value; }
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private x6a2cd1f8a574f009.ObservableList<TagRecord> _listeners = new x6a2cd1f8a574f009.ObservableList<TagRecord>();
+		private ModelBases.ObservableList<TagRecord> _listeners = new ModelBases.ObservableList<TagRecord>();
 
-		public virtual x6a2cd1f8a574f009.ObservableList<TagRecord> Listeners { get => _listeners; set => _listeners = value; }
+		public virtual ModelBases.ObservableList<TagRecord> Listeners { get => _listeners; set => _listeners = value; }
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private LineStyle _phase = LineStyle.Default;

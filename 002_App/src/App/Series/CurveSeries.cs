@@ -8,10 +8,10 @@ namespace App.Series
     /// visibility flag.
     /// </summary>
     public class CurveSeries : 
-        x6a2cd1f8a574f009.DataEntityBase,
-        IEntityCollection<xd976920652bbdd67.ItemRecord>,
-        x6a2cd1f8a574f009.IDescribed,
-        x6a2cd1f8a574f009.IIdentified,
+        ModelBases.DataEntityBase,
+        IEntityCollection<RecordTypes.ItemRecord>,
+        ModelBases.IDescribed,
+        ModelBases.IIdentified,
         IPersistable
     {
         /// <summary>
@@ -42,9 +42,9 @@ namespace App.Series
         /// Items starts as an empty list, but the setter accepts null and replaces the list itself.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private x6a2cd1f8a574f009.ObservableList<xd976920652bbdd67.ItemRecord> items = 
-            new x6a2cd1f8a574f009.ObservableList<xd976920652bbdd67.ItemRecord>();
-        public virtual x6a2cd1f8a574f009.ObservableList<xd976920652bbdd67.ItemRecord> Items
+        private ModelBases.ObservableList<RecordTypes.ItemRecord> items = 
+            new ModelBases.ObservableList<RecordTypes.ItemRecord>();
+        public virtual ModelBases.ObservableList<RecordTypes.ItemRecord> Items
         {
             get => items;
             set => items = value;

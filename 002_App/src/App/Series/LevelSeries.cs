@@ -7,10 +7,10 @@ namespace App.Series
     /// flag.
     /// </summary>
     public class LevelSeries :
-        x6a2cd1f8a574f009.DataEntityBase,
-        IEntityCollection<xd976920652bbdd67.ItemRecord>,
-        x6a2cd1f8a574f009.IDescribed,
-        x6a2cd1f8a574f009.IIdentified,
+        ModelBases.DataEntityBase,
+        IEntityCollection<RecordTypes.ItemRecord>,
+        ModelBases.IDescribed,
+        ModelBases.IIdentified,
         IPersistable
     {
         /// <summary>
@@ -40,9 +40,9 @@ namespace App.Series
         /// Entries starts empty and non-null, but the setter accepts null.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private x6a2cd1f8a574f009.ObservableList<xd976920652bbdd67.ItemRecord> entries = 
-            new x6a2cd1f8a574f009.ObservableList<xd976920652bbdd67.ItemRecord>();
-        public virtual x6a2cd1f8a574f009.ObservableList<xd976920652bbdd67.ItemRecord> Entries
+        private ModelBases.ObservableList<RecordTypes.ItemRecord> entries = 
+            new ModelBases.ObservableList<RecordTypes.ItemRecord>();
+        public virtual ModelBases.ObservableList<RecordTypes.ItemRecord> Entries
         {
             get => entries;
             set => entries = value;

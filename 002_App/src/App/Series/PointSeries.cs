@@ -6,10 +6,10 @@ namespace App.Series
     /// Series with a tint vector, a theme, ItemRecord entries, a line style and an enabled flag.
     /// </summary>
     public class PointSeries :
-        x6a2cd1f8a574f009.DataEntityBase,
-        IEntityCollection<xd976920652bbdd67.ItemRecord>,
-        x6a2cd1f8a574f009.IDescribed,
-        x6a2cd1f8a574f009.IIdentified,
+        ModelBases.DataEntityBase,
+        IEntityCollection<RecordTypes.ItemRecord>,
+        ModelBases.IDescribed,
+        ModelBases.IIdentified,
         IPersistable
     {
         /// <summary>
@@ -40,9 +40,9 @@ namespace App.Series
         /// the old list no longer see changes.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private x6a2cd1f8a574f009.ObservableList<xd976920652bbdd67.ItemRecord> items = 
-            new x6a2cd1f8a574f009.ObservableList<xd976920652bbdd67.ItemRecord>();
-        public virtual x6a2cd1f8a574f009.ObservableList<xd976920652bbdd67.ItemRecord> Items
+        private ModelBases.ObservableList<RecordTypes.ItemRecord> items = 
+            new ModelBases.ObservableList<RecordTypes.ItemRecord>();
+        public virtual ModelBases.ObservableList<RecordTypes.ItemRecord> Items
         {
             get => items;
             set => items = value;

@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Geometry.Metadata;
-using x6a2cd1f8a574f009;
-using xd976920652bbdd67;
+using ModelBases;
+using RecordTypes;
 namespace App.Series
 {
 	/// <summary>
@@ -28,9 +28,9 @@ namespace App.Series
 		public virtual LabelledItem Owner { get => _owner; set => _owner = value; }
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private x6a2cd1f8a574f009.ObservableList<TagRecord> _observers = new x6a2cd1f8a574f009.ObservableList<TagRecord>();
+		private ModelBases.ObservableList<TagRecord> _observers = new ModelBases.ObservableList<TagRecord>();
 
-		public virtual x6a2cd1f8a574f009.ObservableList<TagRecord> Observers { get => _observers; set => _observers = value; }
+		public virtual ModelBases.ObservableList<TagRecord> Observers { get => _observers; set => _observers = value; }
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private LineStyle _kind = LineStyle.Default;

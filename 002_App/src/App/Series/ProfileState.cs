@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Geometry.Metadata;
-using x6a2cd1f8a574f009;
-using xd976920652bbdd67;
+using ModelBases;
+using RecordTypes;
 namespace App.Series
 {
 	/// <summary>
@@ -21,9 +21,9 @@ namespace App.Series
 		public virtual LabelledItem Anchor { get => _anchor; set => _anchor = value; }
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private x6a2cd1f8a574f009.ObservableList<TagRecord> _subscribers = new x6a2cd1f8a574f009.ObservableList<TagRecord>();
+		private ModelBases.ObservableList<TagRecord> _subscribers = new ModelBases.ObservableList<TagRecord>();
 
-		public virtual x6a2cd1f8a574f009.ObservableList<TagRecord> Subscribers { get => _subscribers; set => _subscribers = value; }
+		public virtual ModelBases.ObservableList<TagRecord> Subscribers { get => _subscribers; set => _subscribers = value; }
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private LineStyle _stage = LineStyle.Default;

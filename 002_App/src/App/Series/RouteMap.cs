@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Geometry.Metadata;
-using x6a2cd1f8a574f009;
-using xd976920652bbdd67;
+using ModelBases;
+using RecordTypes;
 namespace App.Series
 {
 	/// <summary>

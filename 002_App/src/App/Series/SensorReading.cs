@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Geometry.Metadata;
-using x6a2cd1f8a574f009;
-using xd976920652bbdd67;
+using ModelBases;
+using RecordTypes;
 namespace App.Series
 {
 	/// <summary>
@@ -50,9 +50,9 @@ namespace App.Series
 		public virtual LabelledItem Sensor { get => _sensor; set => _sensor = value; }
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private x6a2cd1f8a574f009.ObservableList<TagRecord> _callbacks = new x6a2cd1f8a574f009.ObservableList<TagRecord>();
+		private ModelBases.ObservableList<TagRecord> _callbacks = new ModelBases.ObservableList<TagRecord>();
 
-		public virtual x6a2cd1f8a574f009.ObservableList<TagRecord> Callbacks { get => _callbacks; set => _callbacks = value; }
+		public virtual ModelBases.ObservableList<TagRecord> Callbacks { get => _callbacks; set => _callbacks = value; }
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private LineStyle _quality = LineStyle.Default;

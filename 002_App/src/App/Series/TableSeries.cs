@@ -8,10 +8,10 @@ namespace App.Series
     /// palette.
     /// </summary>
     public class TableSeries : 
-        x6a2cd1f8a574f009.DataEntityBase,
-        IEntityCollection<xd976920652bbdd67.TagRecord>,
-        x6a2cd1f8a574f009.IDescribed,
-        x6a2cd1f8a574f009.IIdentified,
+        ModelBases.DataEntityBase,
+        IEntityCollection<RecordTypes.TagRecord>,
+        ModelBases.IDescribed,
+        ModelBases.IIdentified,
         IPersistable
     {
         /// <summary>
@@ -50,9 +50,9 @@ namespace App.Series
         /// blocked.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private x6a2cd1f8a574f009.ObservableList<xd976920652bbdd67.TagRecord> records = 
-            new x6a2cd1f8a574f009.ObservableList<xd976920652bbdd67.TagRecord>();
-        public virtual x6a2cd1f8a574f009.ObservableList<xd976920652bbdd67.TagRecord> Records
+        private ModelBases.ObservableList<RecordTypes.TagRecord> records = 
+            new ModelBases.ObservableList<RecordTypes.TagRecord>();
+        public virtual ModelBases.ObservableList<RecordTypes.TagRecord> Records
         {
             get => records;
             set => records = value;

@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Geometry.Metadata;
-using x6a2cd1f8a574f009;
-using xd976920652bbdd67;
+using ModelBases;
+using RecordTypes;
 namespace App.Series
 {
 	/// <summary>
@@ -55,8 +55,8 @@ namespace App.Series
 		public virtual Geometry.Shapes.Segment Filter { get => _filter; set => _filter = value; }
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private x6a2cd1f8a574f009.ObservableList<ItemRecord> _history = new x6a2cd1f8a574f009.ObservableList<ItemRecord>();
+		private ModelBases.ObservableList<ItemRecord> _history = new ModelBases.ObservableList<ItemRecord>();
 
-		public virtual x6a2cd1f8a574f009.ObservableList<ItemRecord> History { get => _history; set => _history = value; }
+		public virtual ModelBases.ObservableList<ItemRecord> History { get => _history; set => _history = value; }
 	}
 }

@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Geometry.Metadata;
-using x6a2cd1f8a574f009;
-using xd976920652bbdd67;
+using ModelBases;
+using RecordTypes;
 namespace App.Series
 {
 	public class Trajectory : DataEntityBase, IEntityCollection<DataEntityBase>, IDescribed, IIdentified, IPersistable
@@ -17,9 +17,9 @@ namespace App.Series
 		public virtual LabelledItem Reference { get => _reference; set => _reference = value; }
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private x6a2cd1f8a574f009.ObservableList<DataEntityBase> _waypoints = new x6a2cd1f8a574f009.ObservableList<DataEntityBase>();
+		private ModelBases.ObservableList<DataEntityBase> _waypoints = new ModelBases.ObservableList<DataEntityBase>();
 
-		public virtual x6a2cd1f8a574f009.ObservableList<DataEntityBase> Waypoints { get => _waypoints; set => _waypoints = value; }
+		public virtual ModelBases.ObservableList<DataEntityBase> Waypoints { get => _waypoints; set => _waypoints = value; }
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private LineStyle _direction = LineStyle.Default;

@@ -2,8 +2,8 @@ using System;
 using System.Diagnostics;
 using System.Collections.Generic;
 using Geometry.Metadata;
-using x6a2cd1f8a574f009;
-using xd976920652bbdd67;
+using ModelBases;
+using RecordTypes;
 namespace App.Series
 {
 	/// <summary>

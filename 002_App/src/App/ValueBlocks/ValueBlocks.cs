@@ -4,7 +4,7 @@ namespace App.ValueBlocks
     /// Immutable holder of six doubles carrying the ValueSet05 descriptor. Every value is fixed at
     /// construction and there are no setters, so changing a value means building a new instance.
     /// </summary>
-    public class SixValueBlock : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class SixValueBlock : ModelBases.DataEntityBase, ShapeSpecs.BaseTrackSpec, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed
     {
         /// <summary>
         /// The raw fields are hidden from the debugger so each value appears once, through its
@@ -55,7 +55,7 @@ namespace App.ValueBlocks
     /// Immutable holder of eight doubles with the ValueSet05 descriptor on each property. It has
     /// the same shape as SixValueBlock, extended to Value7 and Value8.
     /// </summary>
-    public class EightValueBlock : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class EightValueBlock : ModelBases.DataEntityBase, ShapeSpecs.BaseTrackSpec, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value1;
@@ -112,7 +112,7 @@ namespace App.ValueBlocks
     /// Six-value immutable holder with the same members as SixValueBlock. It is a distinct type, so
     /// the two cannot be used in place of each other even though their contents match.
     /// </summary>
-    public class SixValueRecord : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class SixValueRecord : ModelBases.DataEntityBase, ShapeSpecs.BaseTrackSpec, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value1;
@@ -158,7 +158,7 @@ namespace App.ValueBlocks
     /// Eight-value immutable holder with the same members as EightValueBlock, kept as a separate
     /// type.
     /// </summary>
-    public class EightValueRecord : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class EightValueRecord : ModelBases.DataEntityBase, ShapeSpecs.BaseTrackSpec, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value1;
@@ -214,7 +214,7 @@ namespace App.ValueBlocks
     /// The members are declared in the order 1, 3, 5, 2, 4, 6. Anything that enumerates properties
     /// by reflection sees that order, not numeric order.
     /// </summary>
-    public class SixValuePair : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class SixValuePair : ModelBases.DataEntityBase, ShapeSpecs.BaseTrackSpec, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value1;
@@ -261,7 +261,7 @@ namespace App.ValueBlocks
     /// Four-value immutable holder whose members are declared in the order 1, 3, 2, 4.
     /// Reflection-based consumers see that order.
     /// </summary>
-    public class FourValueBlock : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class FourValueBlock : ModelBases.DataEntityBase, ShapeSpecs.BaseTrackSpec, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value1;
@@ -297,7 +297,7 @@ namespace App.ValueBlocks
     /// <summary>
     /// Five-value immutable holder whose members are declared in the order 1, 3, 5, 2, 4.
     /// </summary>
-    public class FiveValueBlock : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class FiveValueBlock : ModelBases.DataEntityBase, ShapeSpecs.BaseTrackSpec, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value1;
@@ -338,7 +338,7 @@ namespace App.ValueBlocks
     /// <summary>
     /// Six-value immutable holder whose members are declared even-first: 2, 4, 6, 1, 3, 5.
     /// </summary>
-    public class SixValueTuple : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class SixValueTuple : ModelBases.DataEntityBase, ShapeSpecs.BaseTrackSpec, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double value2;
@@ -385,7 +385,7 @@ namespace App.ValueBlocks
     /// Immutable pairing of a Detail with a weight and an offset. Only the two numeric members
     /// carry the ValueSet05 descriptor; Tag has none.
     /// </summary>
-    public class TaggedValueBlock : x6a2cd1f8a574f009.DataEntityBase, ShapeSpecs.BaseTrackSpec, x6a2cd1f8a574f009.IDescribed, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IAttributed
+    public class TaggedValueBlock : ModelBases.DataEntityBase, ShapeSpecs.BaseTrackSpec, ModelBases.IDescribed, ModelBases.IIdentified, ModelBases.IAttributed
     {
         /// <summary>
         /// Only the reference is stored. The Detail instance itself is shared with the caller and

@@ -5,8 +5,8 @@ using App.ValueBlocks;
 using cca;
 using Geometry.Binding;
 using Geometry.Shapes;
-using x4601eddca92b1660;
-using x6a2cd1f8a574f009;
+using DynamicInputs;
+using ModelBases;
 using ShapeSpecs;
 
 namespace Design.Checks

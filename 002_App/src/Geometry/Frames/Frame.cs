@@ -2,7 +2,7 @@ using System.Diagnostics;
 using Geometry.Shapes;
 
 
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace Geometry.Frames
 {

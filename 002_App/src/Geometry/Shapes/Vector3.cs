@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using Geometry.Metadata;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace Geometry.Shapes
 {

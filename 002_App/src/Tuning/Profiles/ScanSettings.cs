@@ -6,7 +6,7 @@ namespace Tuning.Profiles
     /// Defaults are 3 retries, limit 100, and weights 6 and 4. Nothing checks or normalizes the
     /// weights, so they need not sum to any fixed total.
     /// </summary>
-    public class ScanSettings : x6a2cd1f8a574f009.IIdentified
+    public class ScanSettings : ModelBases.IIdentified
     {
         /// <summary>商品に対する小グループの数</summary>
         public virtual int Retries { get => retries; set => retries = value; }

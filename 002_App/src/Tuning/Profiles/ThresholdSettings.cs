@@ -6,7 +6,7 @@ namespace Tuning.Profiles
     /// Plain settings holder with no validation, so Level and Limit accept zero or negative values.
     /// A fresh instance starts at level 1 and limit 150.
     /// </summary>
-    public class ThresholdSettings : x6a2cd1f8a574f009.IIdentified
+    public class ThresholdSettings : ModelBases.IIdentified
     {
         /// <summary>商品に対する島の数</summary>
         public virtual int Level { get => level; set => level = value; }

@@ -24,7 +24,7 @@ using GeometrySegment = Geometry.Model.Segment;
 using ModelGroup = Models.Group;
 using InstrumentGroup = App.Instruments2.Group;
 using InstrumentSegment = App.Instruments2.Segment;
-using ChainShape = xf21e3c166a23d2d0.Shape;
+using ChainShape = RecordContracts.Shape;
 
 namespace Analysis.Extensions
 {

@@ -92,7 +92,7 @@ namespace Analysis.Filters
         }
 
         public static double GetDihedralAngle(this Contouring.Model.Order node)
-            => Chains.NodeAccess.x024dc204d7ba77a8((xf21e3c166a23d2d0.Shape)node);
+            => Chains.NodeAccess.x024dc204d7ba77a8((RecordContracts.Shape)node);
 
         public static double GetDihedralAngle(this List<Contouring.Model.Order> nodes)
         {

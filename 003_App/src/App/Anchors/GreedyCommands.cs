@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 using App.Labels;
 using App.Core;
 using x11e40a10c50fdcfe;

@@ -5,7 +5,7 @@ using x4e905feb18d0542b;
 using Model;
 using Geometry.Model;
 using Geometry;
-using x673dbda88c4dccc5;
+using ReportBlocks;
 using RevitHelpers;
 using PathPlanning;
 using App.Core;

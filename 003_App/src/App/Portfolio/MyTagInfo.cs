@@ -68,7 +68,7 @@ namespace App.Portfolio
     /// <summary>
     /// Rate starts as NaN, so an unset rate is NaN, not zero.
     /// </summary>
-    public class Holding : App.Core.EntityBase, x4601eddca92b1660.SummaryInput, App.Core.IResettable, App.Core.IValued
+    public class Holding : App.Core.EntityBase, DynamicInputs.SummaryInput, App.Core.IResettable, App.Core.IValued
     {
         [Annotations4.RankIndexLabelRecord]
         public virtual double Rate
@@ -99,7 +99,7 @@ namespace App.Portfolio
     /// Items and Weights are meant to correspond by index, but the constructor does not check that
     /// their lengths match.
     /// </summary>
-    public class HoldingSet : App.Core.EntityBase, x4601eddca92b1660.SummaryInput, App.Core.IResettable, App.Core.IValued, App.Core.IAmount
+    public class HoldingSet : App.Core.EntityBase, DynamicInputs.SummaryInput, App.Core.IResettable, App.Core.IValued, App.Core.IAmount
     {
         public virtual IReadOnlyList<Holding> Items
         {

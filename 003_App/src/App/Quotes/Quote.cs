@@ -1,5 +1,5 @@
 namespace App.Quotes {
-    public class Quote : App.Core.EntityBase, xf21e3c166a23d2d0.Curve2, xf21e3c166a23d2d0.IGeometryItem, App.Core.IValued {
+    public class Quote : App.Core.EntityBase, RecordContracts.Curve2, RecordContracts.IGeometryItem, App.Core.IValued {
         private App.Contracts.Config2 config;
         public virtual App.Contracts.Config2 Config {
             get => config;

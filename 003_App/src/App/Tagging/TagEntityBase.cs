@@ -28,33 +28,33 @@ namespace App.Tagging {
 		public virtual bool DisableTagUpdates(Configuration.ILabeled o, Configuration.ConnectionOptions p = null) { AllowTagUpdates = false; return true; }
 		public virtual App.Core.Pair<List<object>, bool> LogNotSupported(Configuration.ILabeled o, Configuration.ConnectionOptions p = null) { Diagnostics.Logger.LogError(Contouring.Text.StringTable.auo() + GetType().Name + Contouring.Text.StringTable.GetString96()); return new App.Core.Pair<System.Collections.Generic.List<object>, System.Boolean>() { First = null, Second = false }; }
 
-		public virtual bool HasMatchingCount(Configuration.Registry2 o, x54890d86a5d5e708.ComponentBase p, Configuration.S q = Configuration.S.aS, Configuration.ConnectionOptions r = null, Configuration.Scope s = Configuration.Scope.av, Configuration.ConnectionOptions t = null)
+		public virtual bool HasMatchingCount(Configuration.Registry2 o, SettingBases.ComponentBase p, Configuration.S q = Configuration.S.aS, Configuration.ConnectionOptions r = null, Configuration.Scope s = Configuration.Scope.av, Configuration.ConnectionOptions t = null)
 		{
 			string u = Contouring.Text.StringTable.GetString1();
-			if (p is x54890d86a5d5e708.CallNode) u = (p as x54890d86a5d5e708.CallNode).Dff;
+			if (p is SettingBases.CallNode) u = (p as SettingBases.CallNode).Dff;
 			System.Collections.Generic.IEnumerable<object> v = GetTaggedItems(p, q, r);
 			int x = v.Count();
 			// True only when every item found by GetTaggedItems comes back from ApplyTags on o,
 			// which returns an empty list on any failure.
 			return o.ApplyTags(v.Cast<App.Core.IValued>(), u, s, t).Count() == x;
 		}
-		public virtual bool EnableMergeFlag(Configuration.Registry2 o, x54890d86a5d5e708.ComponentBase p, Configuration.S q = Configuration.S.aS, Configuration.ConnectionOptions r = null, Configuration.Scope s = Configuration.Scope.av, Configuration.ConnectionOptions t = null) { AllowMergeEntries = true; return true; }
-		public virtual bool DisableMergeFlag(Configuration.Registry2 o, x54890d86a5d5e708.ComponentBase p, Configuration.S q = Configuration.S.aS, Configuration.ConnectionOptions r = null, Configuration.Scope s = Configuration.Scope.av, Configuration.ConnectionOptions t = null) { AllowMergeEntries = false; return true; }
+		public virtual bool EnableMergeFlag(Configuration.Registry2 o, SettingBases.ComponentBase p, Configuration.S q = Configuration.S.aS, Configuration.ConnectionOptions r = null, Configuration.Scope s = Configuration.Scope.av, Configuration.ConnectionOptions t = null) { AllowMergeEntries = true; return true; }
+		public virtual bool DisableMergeFlag(Configuration.Registry2 o, SettingBases.ComponentBase p, Configuration.S q = Configuration.S.aS, Configuration.ConnectionOptions r = null, Configuration.Scope s = Configuration.Scope.av, Configuration.ConnectionOptions t = null) { AllowMergeEntries = false; return true; }
 		/// <summary>
 		/// Null becomes an empty CallNode and a Type becomes a node built for it. Any other object
 		/// is refused.
 		/// </summary>
-		public virtual bool TryConvertToTag(object o, out x54890d86a5d5e708.ComponentBase p) { p = null; if (o == null) p = new x54890d86a5d5e708.CallNode(); else if (o is x54890d86a5d5e708.ComponentBase) p = o as x54890d86a5d5e708.ComponentBase; else if (o is System.Type) p = Factories.Builders2.CreateNode((System.Type)o, Contouring.Text.StringTable.GetString1()); else return false; return true; }
+		public virtual bool TryConvertToTag(object o, out SettingBases.ComponentBase p) { p = null; if (o == null) p = new SettingBases.CallNode(); else if (o is SettingBases.ComponentBase) p = o as SettingBases.ComponentBase; else if (o is System.Type) p = Factories.Builders2.CreateNode((System.Type)o, Contouring.Text.StringTable.GetString1()); else return false; return true; }
 		public virtual bool TryEnsureContext(Configuration.ConnectionOptions o, out Configuration.ConnectionOptions p) { p = o == null ? new Configuration.ConnectionOptions() : o; return true; }
 
-		public virtual bool EnableAutoTagOnInsert(x54890d86a5d5e708.ComponentBase o, Configuration.S p = Configuration.S.aS, Configuration.ConnectionOptions q = null) { AutoTagOnInsert = true; return true; }
-		public virtual bool DisableAutoTagOnInsert(x54890d86a5d5e708.ComponentBase o, Configuration.S p = Configuration.S.aS, Configuration.ConnectionOptions q = null) { AutoTagOnInsert = false; return true; }
+		public virtual bool EnableAutoTagOnInsert(SettingBases.ComponentBase o, Configuration.S p = Configuration.S.aS, Configuration.ConnectionOptions q = null) { AutoTagOnInsert = true; return true; }
+		public virtual bool DisableAutoTagOnInsert(SettingBases.ComponentBase o, Configuration.S p = Configuration.S.aS, Configuration.ConnectionOptions q = null) { AutoTagOnInsert = false; return true; }
 		/// <summary>
 		/// The dynamic casts choose the overload from the runtime types, so a CallNode reaches its
 		/// own overload rather than the ComponentBase one. The cache is reset first so that a
 		/// lookup never sees records left over from an earlier call.
 		/// </summary>
-		public virtual System.Collections.Generic.IEnumerable<object> GetTaggedItems(x54890d86a5d5e708.ComponentBase o, Configuration.S p = Configuration.S.aS, Configuration.ConnectionOptions q = null) { ResetCaches(); if (o is x54890d86a5d5e708.IIdentifiable) { return ((dynamic)this).xce2252ea90b1c745((dynamic)o, q); } else if (o != null) { return ((dynamic)this).x9b9a8d05a7ec353b((dynamic)o, q); } var r = LoadItemsOfType(null, null, q); ResetCaches(); return r; }
+		public virtual System.Collections.Generic.IEnumerable<object> GetTaggedItems(SettingBases.ComponentBase o, Configuration.S p = Configuration.S.aS, Configuration.ConnectionOptions q = null) { ResetCaches(); if (o is SettingBases.IIdentifiable) { return ((dynamic)this).xce2252ea90b1c745((dynamic)o, q); } else if (o != null) { return ((dynamic)this).x9b9a8d05a7ec353b((dynamic)o, q); } var r = LoadItemsOfType(null, null, q); ResetCaches(); return r; }
 
 		public virtual bool TryCopyContext(Configuration.ConnectionOptions o, out Configuration.ConnectionOptions p) { p = o == null ? new Configuration.ConnectionOptions() : o; return true; }
 		/// <summary>
@@ -105,13 +105,13 @@ namespace App.Tagging {
 		}
 		public virtual bool EnableTracking(System.Collections.Generic.IEnumerable<object> o, string p = "", Configuration.Scope q = Configuration.Scope.av, Configuration.ConnectionOptions r = null) { TrackNewEntries = true; return true; }
 		public virtual bool DisableTracking(System.Collections.Generic.IEnumerable<object> o, string p = "", Configuration.Scope q = Configuration.Scope.av, Configuration.ConnectionOptions r = null) { TrackNewEntries = false; return true; }
-		public virtual bool TryConvertObjectToTag(object o, out x54890d86a5d5e708.ComponentBase p) => TryConvertToTag(o, out p);
+		public virtual bool TryConvertObjectToTag(object o, out SettingBases.ComponentBase p) => TryConvertToTag(o, out p);
 		public virtual bool TryNormalizeContext(Configuration.ConnectionOptions o, out Configuration.ConnectionOptions p) { p = o == null ? new Configuration.ConnectionOptions() : o; return true; }
-		public virtual int CountTagged(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { ResetCaches(); return xe2d0a54968ead24e((dynamic)o, p); }
-		public virtual bool EnableDeletes(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { AllowDeletes = true; return true; }
-		public virtual bool DisableDeletes(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { AllowDeletes = false; return true; }
+		public virtual int CountTagged(SettingBases.ComponentBase o, Configuration.ConnectionOptions p = null) { ResetCaches(); return xe2d0a54968ead24e((dynamic)o, p); }
+		public virtual bool EnableDeletes(SettingBases.ComponentBase o, Configuration.ConnectionOptions p = null) { AllowDeletes = true; return true; }
+		public virtual bool DisableDeletes(SettingBases.ComponentBase o, Configuration.ConnectionOptions p = null) { AllowDeletes = false; return true; }
 
-		protected virtual System.Collections.Generic.IEnumerable<Annotations5.IComparableSample> xce2252ea90b1c745(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { string q = Contouring.Text.StringTable.auQ(); string r = o.GetType().Name; Diagnostics.Logger.LogError(string.Format(q, r, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return new System.Collections.Generic.List<Annotations5.IComparableSample>(); }
+		protected virtual System.Collections.Generic.IEnumerable<Annotations5.IComparableSample> xce2252ea90b1c745(SettingBases.ComponentBase o, Configuration.ConnectionOptions p = null) { string q = Contouring.Text.StringTable.auQ(); string r = o.GetType().Name; Diagnostics.Logger.LogError(string.Format(q, r, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return new System.Collections.Generic.List<Annotations5.IComparableSample>(); }
 
 		/// <summary>
 		/// Only the first resolved value is requested with p true. Records are tagged only when
@@ -337,8 +337,8 @@ namespace App.Tagging {
 		protected virtual bool ValidateItems<A>(System.Collections.Generic.IEnumerable<A> o, Configuration.ConnectionOptions p = null) where A : App.Core.IResettable => false;
 		protected virtual int ReportInvalidTypes(System.Type o, System.Collections.Generic.IEnumerable<object> p, Configuration.ConnectionOptions q = null) { string a = Contouring.Text.StringTable.auS(); var b = o.Name; Diagnostics.Logger.LogError(string.Format(a, b, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return 0; }
 
-		protected virtual int xe2d0a54968ead24e(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { string a = Contouring.Text.StringTable.aus(); var b = o.GetType().Name; Diagnostics.Logger.LogError(string.Format(a, b, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return 0; }
-		protected virtual int xe2d0a54968ead24e(x54890d86a5d5e708.CallNode o, Configuration.ConnectionOptions p = null) => xe2d0a54968ead24e(o.DfG, o.Dff, null);
+		protected virtual int xe2d0a54968ead24e(SettingBases.ComponentBase o, Configuration.ConnectionOptions p = null) { string a = Contouring.Text.StringTable.aus(); var b = o.GetType().Name; Diagnostics.Logger.LogError(string.Format(a, b, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return 0; }
+		protected virtual int xe2d0a54968ead24e(SettingBases.CallNode o, Configuration.ConnectionOptions p = null) => xe2d0a54968ead24e(o.DfG, o.Dff, null);
 		/// <summary>
 		/// Records that carry only this tag are removed, because they would have no tags left.
 		/// Records with more tags get their sets rewritten. The number removed is returned.
@@ -346,12 +346,12 @@ namespace App.Tagging {
 		protected virtual int xe2d0a54968ead24e(System.Type o, string p = "", Configuration.ConnectionOptions q = null) { if (p == Contouring.Text.StringTable.GetString1()) return ReportInvalidTypes(o, null, null); System.Collections.Generic.IEnumerable<App.Core.IResettable> t = x9b9a8d05a7ec353b(o, p, q); System.Collections.Generic.IEnumerable<object> r = t.Where(e => e.cxb.Count == 1).Select(ResolveSingleKey).OrderBy(e => e); ReportInvalidTypes(o, r, null); System.Collections.Generic.IEnumerable<App.Core.IResettable> s = t.Where(e => e.cxb.Count > 1); CountPairTagSets(o, s.Select(ResolveMultiKey), s.Select(e => e.cxb), q); return r.Count(); }
 
 		protected virtual System.Collections.Generic.IEnumerable<App.Core.IResettable> LoadItemsOfType(System.Type o, System.Collections.IList p, Configuration.ConnectionOptions q = null) { string r = Contouring.Text.StringTable.auT(); var s = o.Name; Diagnostics.Logger.LogError(string.Format(r, s, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return new System.Collections.Generic.List<App.Core.IResettable>(); }
-		protected virtual System.Collections.Generic.IEnumerable<App.Core.IResettable> x9b9a8d05a7ec353b(x54890d86a5d5e708.ComponentBase o, Configuration.ConnectionOptions p = null) { string q = Contouring.Text.StringTable.aut(); var r = o.GetType().Name; Diagnostics.Logger.LogError(string.Format(q, r, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return new System.Collections.Generic.List<App.Core.IResettable>(); }
+		protected virtual System.Collections.Generic.IEnumerable<App.Core.IResettable> x9b9a8d05a7ec353b(SettingBases.ComponentBase o, Configuration.ConnectionOptions p = null) { string q = Contouring.Text.StringTable.aut(); var r = o.GetType().Name; Diagnostics.Logger.LogError(string.Format(q, r, (object)((dynamic)this).x510760f4c6f7fb3b().Name)); return new System.Collections.Generic.List<App.Core.IResettable>(); }
 		/// <summary>
 		/// An IList stored under the StringTable.Text449 key restricts loading to those keys. The
 		/// StringTable.GetString1 value for Dff skips tag filtering.
 		/// </summary>
-		protected virtual System.Collections.Generic.IEnumerable<App.Core.IResettable> x9b9a8d05a7ec353b(x54890d86a5d5e708.CallNode o, Configuration.ConnectionOptions p = null) { System.Collections.IList r = null; if (o.Dfg.TryGetValue(Contouring.Text.StringTable.Text449(), out object s) && s is System.Collections.IList) r = s as System.Collections.IList; System.Collections.Generic.IEnumerable<App.Core.IResettable> t = LoadItemsOfType(o.DfG, r, p); t = t ?? new System.Collections.Generic.List<App.Core.IResettable>(); if (o.Dff == Contouring.Text.StringTable.GetString1()) return t; return t.Where(e => e.cxb.Contains(o.Dff)); }
+		protected virtual System.Collections.Generic.IEnumerable<App.Core.IResettable> x9b9a8d05a7ec353b(SettingBases.CallNode o, Configuration.ConnectionOptions p = null) { System.Collections.IList r = null; if (o.Dfg.TryGetValue(Contouring.Text.StringTable.Text449(), out object s) && s is System.Collections.IList) r = s as System.Collections.IList; System.Collections.Generic.IEnumerable<App.Core.IResettable> t = LoadItemsOfType(o.DfG, r, p); t = t ?? new System.Collections.Generic.List<App.Core.IResettable>(); if (o.Dff == Contouring.Text.StringTable.GetString1()) return t; return t.Where(e => e.cxb.Contains(o.Dff)); }
 
 		protected virtual System.Collections.Generic.IEnumerable<App.Core.IResettable> x9b9a8d05a7ec353b(System.Type o, string p = "", Configuration.ConnectionOptions q = null) { System.Collections.Generic.IEnumerable<App.Core.IResettable> s = LoadItemsOfType(o, null, q); s = s ?? new System.Collections.Generic.List<App.Core.IResettable>(); if (p == Contouring.Text.StringTable.GetString1()) return s; return s.Where(e => e.cxb.Contains(p)); }
 		/// <summary>

@@ -98,7 +98,7 @@ namespace Charts.Models
         /// </summary>
         private string _391_muralDansLEspace = Esp.Instru.R181.R18.P_Espaces;
     }
-    public class PointItem : Geometry.Model.Shape, IValued, xf21e3c166a23d2d0.Curve2, xf21e3c166a23d2d0.IGeometryItem, hR
+    public class PointItem : Geometry.Model.Shape, IValued, RecordContracts.Curve2, RecordContracts.IGeometryItem, hR
     {
         public virtual Geometry.Model.Point2 Coordinates
         { get => _elementMeduim; set => _elementMeduim = value; }

@@ -15,9 +15,9 @@ using Routing;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 using Segment = Networks.Segment;
-using Shape = xf21e3c166a23d2d0.Shape;
+using Shape = RecordContracts.Shape;
 
 namespace Construction.Builders
 {

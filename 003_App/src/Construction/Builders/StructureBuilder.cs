@@ -5,7 +5,7 @@ using Geometry;
 using Geometry.Model;
 using Networks;
 using Routing;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -5,7 +5,7 @@ namespace App.Charting {
     /// Same shape as VolatilityCurve but without bounds, carrying an active flag instead, and its
     /// Convention is always Category.Os.
     /// </summary>
-    public class CurveSpreadSet : x6a2cd1f8a574f009.ModelBase, ICurveData, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed {
+    public class CurveSpreadSet : ModelBases.ModelBase, ICurveData, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly Category convention = Category.Os;
         
@@ -50,11 +50,11 @@ namespace App.Charting {
         public virtual bool IsActive => isActive;
         
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private readonly System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> points;
+        private readonly System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> points;
         
-        public virtual System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> Points => points;
+        public virtual System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> Points => points;
         
-        public CurveSpreadSet(double strike, double volatility, double rate, double dividend, double maturity, double tenor, bool isActive, System.Collections.Generic.IEnumerable<x22e585460b2c5857.Sample> points) {
+        public CurveSpreadSet(double strike, double volatility, double rate, double dividend, double maturity, double tenor, bool isActive, System.Collections.Generic.IEnumerable<ShapeModels.Sample> points) {
             this.strike = strike;
             this.volatility = volatility;
             this.rate = rate;
@@ -64,7 +64,7 @@ namespace App.Charting {
             this.isActive = isActive;
             // The sequence is copied, so the set does not follow later edits to the caller's
             // collection; null input throws and empty input gives an empty Points.
-            this.points = new System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample>(points.ToList());
+            this.points = new System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample>(points.ToList());
         }
     }
 }

@@ -4,7 +4,7 @@ namespace App.Charting
     /// Immutable parameter set for one curve shape: six coefficients, two on/off options and a
     /// fixed sample list, all set once by the constructor and never changed afterwards.
     /// </summary>
-    public class LinearTerms : x6a2cd1f8a574f009.ModelBase, ICurveData, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed
+    public class LinearTerms : ModelBases.ModelBase, ICurveData, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed
     {
         /// <summary>
         /// The category is fixed by the class, not passed in, so every instance reports Category.Op
@@ -19,8 +19,8 @@ namespace App.Charting
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _zeta;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly bool _flagOne;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly bool _flagTwo;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> _items;
-        public LinearTerms(double alpha, double beta, double gamma, double delta, double epsilon, double zeta, bool flagOne, bool flagTwo, System.Collections.Generic.IEnumerable<x22e585460b2c5857.Sample> items)
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> _items;
+        public LinearTerms(double alpha, double beta, double gamma, double delta, double epsilon, double zeta, bool flagOne, bool flagTwo, System.Collections.Generic.IEnumerable<ShapeModels.Sample> items)
         {
             _alpha = alpha;
             _beta = beta;
@@ -34,7 +34,7 @@ namespace App.Charting
             // lazy query are not seen, and the query runs exactly once, here. A null items
             // argument throws here, an empty sequence gives an empty list, and duplicates are kept
             // in order.
-            _items = new System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample>((System.Collections.Generic.IList<x22e585460b2c5857.Sample>)System.Linq.Enumerable.ToList<x22e585460b2c5857.Sample>(items));
+            _items = new System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample>((System.Collections.Generic.IList<ShapeModels.Sample>)System.Linq.Enumerable.ToList<ShapeModels.Sample>(items));
         }
 
         [App.Items.SingleOrder]
@@ -65,6 +65,6 @@ namespace App.Charting
         /// The wrapper blocks Add, Remove and index set through this property, but the Sample
         /// objects it holds are the same ones the caller passed in.
         /// </summary>
-        public virtual System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> Items => _items;
+        public virtual System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> Items => _items;
     }
 }

@@ -3,7 +3,7 @@ namespace App.Charting
     /// <summary>
     /// Parameter set with six coefficients and a single on/off option, tagged with Category.OR.
     /// </summary>
-    public class OffsetTerms : x6a2cd1f8a574f009.ModelBase, ICurveData, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed
+    public class OffsetTerms : ModelBases.ModelBase, ICurveData, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed
     {
         /// <summary>
         /// Category.OR is fixed for this class and cannot be changed per instance.
@@ -20,8 +20,8 @@ namespace App.Charting
         /// to whoever consumes Enabled.
         /// </summary>
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly bool _enabled;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> _items;
-        public OffsetTerms(double alpha, double beta, double gamma, double delta, double epsilon, double zeta, bool enabled, System.Collections.Generic.IEnumerable<x22e585460b2c5857.Sample> items)
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> _items;
+        public OffsetTerms(double alpha, double beta, double gamma, double delta, double epsilon, double zeta, bool enabled, System.Collections.Generic.IEnumerable<ShapeModels.Sample> items)
         {
             _alpha = alpha;
             _beta = beta;
@@ -33,7 +33,7 @@ namespace App.Charting
             // The samples are copied into a private list before wrapping, so callers cannot change
             // this object's samples by editing their own collection. A null items throws here; an
             // empty one is allowed.
-            _items = new System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample>((System.Collections.Generic.IList<x22e585460b2c5857.Sample>)System.Linq.Enumerable.ToList<x22e585460b2c5857.Sample>(items));
+            _items = new System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample>((System.Collections.Generic.IList<ShapeModels.Sample>)System.Linq.Enumerable.ToList<ShapeModels.Sample>(items));
         }
 
         [App.Items.SingleOrder]
@@ -62,6 +62,6 @@ namespace App.Charting
         /// Always the same collection instance, so reference comparisons between two reads hold
         /// true.
         /// </summary>
-        public virtual System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> Items => _items;
+        public virtual System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> Items => _items;
     }
 }

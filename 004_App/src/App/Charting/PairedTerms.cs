@@ -4,7 +4,7 @@ namespace App.Charting
     /// Six-coefficient shape with no options. Its category, Category.OP, is the same one
     /// SplineTerms uses, so Kind alone does not tell the two apart.
     /// </summary>
-    public class PairedTerms : x6a2cd1f8a574f009.ModelBase, ICurveData, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed
+    public class PairedTerms : ModelBases.ModelBase, ICurveData, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly Category _kind = Category.OP;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _alpha;
@@ -13,8 +13,8 @@ namespace App.Charting
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _delta;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _epsilon;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _zeta;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> _items;
-        public PairedTerms(double alpha, double beta, double gamma, double delta, double epsilon, double zeta, System.Collections.Generic.IEnumerable<x22e585460b2c5857.Sample> items)
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> _items;
+        public PairedTerms(double alpha, double beta, double gamma, double delta, double epsilon, double zeta, System.Collections.Generic.IEnumerable<ShapeModels.Sample> items)
         {
             _alpha = alpha;
             _beta = beta;
@@ -26,7 +26,7 @@ namespace App.Charting
             _zeta = zeta;
             // Copies the samples once; a null items throws here, and later edits to the source are
             // not seen.
-            _items = new System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample>((System.Collections.Generic.IList<x22e585460b2c5857.Sample>)System.Linq.Enumerable.ToList<x22e585460b2c5857.Sample>(items));
+            _items = new System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample>((System.Collections.Generic.IList<ShapeModels.Sample>)System.Linq.Enumerable.ToList<ShapeModels.Sample>(items));
         }
 
         [App.Items.SingleOrder]
@@ -52,6 +52,6 @@ namespace App.Charting
         /// <summary>
         /// Same instance on every read; items cannot be added, removed or replaced through it.
         /// </summary>
-        public virtual System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> Items => _items;
+        public virtual System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> Items => _items;
     }
 }

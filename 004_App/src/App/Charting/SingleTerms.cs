@@ -3,17 +3,17 @@ namespace App.Charting
     /// <summary>
     /// Smallest coefficient shape: one value plus samples, tagged Category.OS.
     /// </summary>
-    public class SingleTerms : x6a2cd1f8a574f009.ModelBase, ICurveData, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed
+    public class SingleTerms : ModelBases.ModelBase, ICurveData, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly Category _kind = Category.OS;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _alpha;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> _items;
-        public SingleTerms(double alpha, System.Collections.Generic.IEnumerable<x22e585460b2c5857.Sample> items)
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> _items;
+        public SingleTerms(double alpha, System.Collections.Generic.IEnumerable<ShapeModels.Sample> items)
         {
             _alpha = alpha;
             // Copies the sequence once; a null argument throws here and an empty one gives zero
             // samples.
-            _items = new System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample>((System.Collections.Generic.IList<x22e585460b2c5857.Sample>)System.Linq.Enumerable.ToList<x22e585460b2c5857.Sample>(items));
+            _items = new System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample>((System.Collections.Generic.IList<ShapeModels.Sample>)System.Linq.Enumerable.ToList<ShapeModels.Sample>(items));
         }
 
         [App.Items.SingleOrder]
@@ -24,6 +24,6 @@ namespace App.Charting
         /// <summary>
         /// Read-only wrapper over the constructor's copy; it never changes after creation.
         /// </summary>
-        public virtual System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> Items => _items;
+        public virtual System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> Items => _items;
     }
 }

@@ -4,7 +4,7 @@ namespace App.Charting
     /// Parameter set with five coefficients and no options; the sample list is copied at
     /// construction and read-only afterwards.
     /// </summary>
-    public class SplineTerms : x6a2cd1f8a574f009.ModelBase, ICurveData, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed
+    public class SplineTerms : ModelBases.ModelBase, ICurveData, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed
     {
         /// <summary>
         /// Category.OP differs from Category.Op in the previous class only by letter case, so the
@@ -16,8 +16,8 @@ namespace App.Charting
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _gamma;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _delta;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _epsilon;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> _items;
-        public SplineTerms(double alpha, double beta, double gamma, double delta, double epsilon, System.Collections.Generic.IEnumerable<x22e585460b2c5857.Sample> items)
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> _items;
+        public SplineTerms(double alpha, double beta, double gamma, double delta, double epsilon, System.Collections.Generic.IEnumerable<ShapeModels.Sample> items)
         {
             _alpha = alpha;
             _beta = beta;
@@ -26,7 +26,7 @@ namespace App.Charting
             _epsilon = epsilon;
             // Enumerates items once into a new list; null input throws here, empty input yields an
             // empty collection, and the caller's sequence is not referenced afterwards.
-            _items = new System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample>((System.Collections.Generic.IList<x22e585460b2c5857.Sample>)System.Linq.Enumerable.ToList<x22e585460b2c5857.Sample>(items));
+            _items = new System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample>((System.Collections.Generic.IList<ShapeModels.Sample>)System.Linq.Enumerable.ToList<ShapeModels.Sample>(items));
         }
 
         [App.Items.SingleOrder]
@@ -50,6 +50,6 @@ namespace App.Charting
         /// Read-only view of the snapshot taken in the constructor; it never changes for the life
         /// of the object.
         /// </summary>
-        public virtual System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> Items => _items;
+        public virtual System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> Items => _items;
     }
 }

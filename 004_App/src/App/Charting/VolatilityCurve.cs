@@ -5,7 +5,7 @@ namespace App.Charting {
     /// Immutable curve record: every value is fixed at construction and Convention is always
     /// Category.OQ for this type.
     /// </summary>
-    public class VolatilityCurve : x6a2cd1f8a574f009.ModelBase, ICurveData, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed {
+    public class VolatilityCurve : ModelBases.ModelBase, ICurveData, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly Category convention = Category.OQ;
         
@@ -63,15 +63,15 @@ namespace App.Charting {
         public virtual double Upper => upper;
         
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private readonly System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> points;
+        private readonly System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> points;
         
-        public virtual System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> Points => points;
+        public virtual System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> Points => points;
         
         /// <summary>
         /// No check is made that lower is at most upper or that the points fall between them;
         /// values are stored exactly as passed.
         /// </summary>
-        public VolatilityCurve(double strike, double volatility, double rate, double dividend, double maturity, double tenor, double lower, double upper, System.Collections.Generic.IEnumerable<x22e585460b2c5857.Sample> points) {
+        public VolatilityCurve(double strike, double volatility, double rate, double dividend, double maturity, double tenor, double lower, double upper, System.Collections.Generic.IEnumerable<ShapeModels.Sample> points) {
             this.strike = strike;
             this.volatility = volatility;
             this.rate = rate;
@@ -83,7 +83,7 @@ namespace App.Charting {
             // The points are copied into a new list before wrapping, so later changes to the
             // caller's sequence do not reach this curve. A null sequence throws here, and an empty
             // one gives an empty Points.
-            this.points = new System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample>(points.ToList());
+            this.points = new System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample>(points.ToList());
         }
     }
 }

@@ -5,7 +5,7 @@ namespace App.Charting
     /// Category.OP, like SplineTerms and PairedTerms, so code that branches on Kind must not count
     /// on a set number of coefficients for that category.
     /// </summary>
-    public class WideTerms : x6a2cd1f8a574f009.ModelBase, ICurveData, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed
+    public class WideTerms : ModelBases.ModelBase, ICurveData, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed
     {
         /// <summary>
         /// Fixed per class; the constructor cannot pass in a different category.
@@ -20,12 +20,12 @@ namespace App.Charting
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _eta;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _theta;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly double _iota;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> _items;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private readonly System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> _items;
         /// <summary>
         /// The nine doubles share one type and are matched only by position, so swapping two
         /// arguments at a call site compiles and gives wrong coefficients without any error.
         /// </summary>
-        public WideTerms(double alpha, double beta, double gamma, double delta, double epsilon, double zeta, double eta, double theta, double iota, System.Collections.Generic.IEnumerable<x22e585460b2c5857.Sample> items)
+        public WideTerms(double alpha, double beta, double gamma, double delta, double epsilon, double zeta, double eta, double theta, double iota, System.Collections.Generic.IEnumerable<ShapeModels.Sample> items)
         {
             _alpha = alpha;
             _beta = beta;
@@ -38,7 +38,7 @@ namespace App.Charting
             _iota = iota;
             // Copies the samples once into a private list; a null items throws here and an empty
             // sequence is accepted.
-            _items = new System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample>((System.Collections.Generic.IList<x22e585460b2c5857.Sample>)System.Linq.Enumerable.ToList<x22e585460b2c5857.Sample>(items));
+            _items = new System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample>((System.Collections.Generic.IList<ShapeModels.Sample>)System.Linq.Enumerable.ToList<ShapeModels.Sample>(items));
         }
 
         [App.Items.SingleOrder]
@@ -74,6 +74,6 @@ namespace App.Charting
         /// Same read-only instance on every read; the samples cannot be changed through it after
         /// construction.
         /// </summary>
-        public virtual System.Collections.ObjectModel.ReadOnlyCollection<x22e585460b2c5857.Sample> Items => _items;
+        public virtual System.Collections.ObjectModel.ReadOnlyCollection<ShapeModels.Sample> Items => _items;
     }
 }

@@ -3,8 +3,8 @@ namespace App.Configuration;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using x22e585460b2c5857;
-using x6a2cd1f8a574f009;
+using ShapeModels;
+using ModelBases;
 
 /// <summary>
 /// Read-only bundle of three collections, each copied when the bundle is built.

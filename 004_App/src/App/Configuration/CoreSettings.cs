@@ -2,7 +2,7 @@ namespace App.Configuration;
 
 using System.Collections.Generic;
 using App.Resources;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 /// <summary>
 /// Settings holder whose collections and flags start populated, so a fresh instance is usable

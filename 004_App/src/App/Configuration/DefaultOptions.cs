@@ -1,6 +1,6 @@
 namespace App.Configuration;
 
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 /// <summary>
 /// Has no members of its own; everything comes from its base and interfaces.

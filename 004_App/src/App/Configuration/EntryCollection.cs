@@ -2,7 +2,7 @@ namespace App.Configuration;
 
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 /// <summary>
 /// Wraps a mutable list of page entries that starts empty.

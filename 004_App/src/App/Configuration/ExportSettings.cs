@@ -1,7 +1,7 @@
 namespace App.Configuration;
 
 using OptionBases;
-using x673dbda88c4dccc5;
+using ReportBlocks;
 
 /// <summary>
 /// Export options; the header and footer blocks start as new instances, while Source starts null.

@@ -1,7 +1,7 @@
 namespace App.Configuration;
 
-using x673dbda88c4dccc5;
-using x6a2cd1f8a574f009;
+using ReportBlocks;
+using ModelBases;
 using MetadataBases;
 
 /// <summary>

@@ -3,7 +3,7 @@ namespace App.Configuration;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 /// <summary>
 /// Immutable page entry: all values are fixed in the constructor and exposed read-only.

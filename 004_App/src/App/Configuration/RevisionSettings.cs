@@ -1,7 +1,7 @@
 namespace App.Configuration;
 
 using System.ComponentModel.DataAnnotations;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 /// <summary>
 /// Holds a revision number.

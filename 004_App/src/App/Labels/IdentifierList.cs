@@ -2,8 +2,8 @@ namespace App.Labels;
 
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
-using x54890d86a5d5e708;
-using x6a2cd1f8a574f009;
+using SettingBases;
+using ModelBases;
 
 /// <summary>
 /// Holds element ids as long values in a mutable list that starts empty.

@@ -1,4 +1,4 @@
-using x54890d86a5d5e708;
+using SettingBases;
 
 namespace App.Labels
 {

@@ -1,8 +1,8 @@
 namespace App.Labels;
 
 using System.ComponentModel.DataAnnotations;
-using x54890d86a5d5e708;
-using x6a2cd1f8a574f009;
+using SettingBases;
+using ModelBases;
 
 /// <summary>
 /// A default position of -1 sits outside the non-negative range.

@@ -2,8 +2,8 @@ namespace App.Labels;
 
 using System.ComponentModel.DataAnnotations;
 using App.Resources;
-using x54890d86a5d5e708;
-using x6a2cd1f8a574f009;
+using SettingBases;
+using ModelBases;
 
 /// <summary>
 /// Both texts share one resource default, and Required defaults to true, the opposite of

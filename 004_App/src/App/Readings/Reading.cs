@@ -1,6 +1,6 @@
 using App.Items;
 
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 using System.Diagnostics;
 

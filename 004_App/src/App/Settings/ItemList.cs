@@ -9,7 +9,7 @@ namespace App.Settings
     /// accepts null or a list shared with other owners, so callers that replace it take on that
     /// risk.
     /// </summary>
-    public class ItemList : x6a2cd1f8a574f009.ModelBase
+    public class ItemList : ModelBases.ModelBase
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private System.Collections.Generic.List<IItem> _items = new System.Collections.Generic.List<IItem>();

@@ -6,7 +6,7 @@ namespace App.Settings
     /// Plain record of text details. Every setter stores the value as given, so any field may be
     /// null, empty or repeated, and no check is made on input.
     /// </summary>
-    public class RecordInfo : x6a2cd1f8a574f009.ModelBase, IItem, x6a2cd1f8a574f009.IIdentified
+    public class RecordInfo : ModelBases.ModelBase, IItem, ModelBases.IIdentified
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private string _title;

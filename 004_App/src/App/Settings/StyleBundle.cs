@@ -6,7 +6,7 @@ namespace App.Settings
     /// Each style slot starts with its own new instance, so a fresh bundle never returns null from
     /// a getter and two bundles never share a default style object.
     /// </summary>
-    public class StyleBundle : x6a2cd1f8a574f009.ModelBase, IItem, x6a2cd1f8a574f009.IIdentified
+    public class StyleBundle : ModelBases.ModelBase, IItem, ModelBases.IIdentified
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private BundleStyles.PanelStyle _panel = new BundleStyles.PanelStyle();

@@ -7,7 +7,7 @@ namespace App.Simulation
     /// The min and max values are stored as given, and the constructor never checks that MinX ≤
     /// MaxX or that MinY ≤ MaxY. Box is kept as a separate value and is not derived from them.
     /// </summary>
-    public class BoundedBox : ShapeBase2, x6a2cd1f8a574f009.IIndexed, x6a2cd1f8a574f009.IIdentified
+    public class BoundedBox : ShapeBase2, ModelBases.IIndexed, ModelBases.IIdentified
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double _minX;
@@ -18,7 +18,7 @@ namespace App.Simulation
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double _maxY;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private readonly x22e585460b2c5857.Dimension _box;
+        private readonly ShapeModels.Dimension _box;
 
         public virtual double MinX
         {
@@ -40,7 +40,7 @@ namespace App.Simulation
             get => _maxY;
         }
 
-        public virtual x22e585460b2c5857.Dimension Box
+        public virtual ShapeModels.Dimension Box
         {
             get => _box;
         }
@@ -49,7 +49,7 @@ namespace App.Simulation
         /// The base constructor receives id, index and weight. The remaining arguments are copied
         /// into readonly fields.
         /// </summary>
-        public BoundedBox(System.IComparable id, System.IComparable index, double weight, double minX, double minY, double maxX, double maxY, x22e585460b2c5857.Dimension box) : base(id, index, weight)
+        public BoundedBox(System.IComparable id, System.IComparable index, double weight, double minX, double minY, double maxX, double maxY, ShapeModels.Dimension box) : base(id, index, weight)
         {
             _minX = minX;
             _minY = minY;

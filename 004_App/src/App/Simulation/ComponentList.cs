@@ -8,7 +8,7 @@ namespace App.Simulation
     /// The setter stores the list reference as given, so an outside list stays shared with its
     /// owner.
     /// </summary>
-    public class ComponentList : x6a2cd1f8a574f009.ModelBase
+    public class ComponentList : ModelBases.ModelBase
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private System.Collections.Generic.List<Component> _components = new System.Collections.Generic.List<Component>();

@@ -5,7 +5,7 @@ namespace App.Simulation
     /// <summary>
     /// The fill mode starts at FillMode.Default until it is set.
     /// </summary>
-    public class FillOptions : x6a2cd1f8a574f009.ModelBase
+    public class FillOptions : ModelBases.ModelBase
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private FillMode _fill = FillMode.Default;

@@ -5,7 +5,7 @@ namespace App.Simulation
     /// <summary>
     /// All six insets start at 0, so a fresh instance adds no inset on any side.
     /// </summary>
-    public class Insets : x6a2cd1f8a574f009.ModelBase
+    public class Insets : ModelBases.ModelBase
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private double _left = 0d;

@@ -5,7 +5,7 @@ namespace App.Simulation
     /// <summary>
     /// Defaults are mode Default, offset 0 and limit 2.
     /// </summary>
-    public class SectorOptions : x6a2cd1f8a574f009.ModelBase
+    public class SectorOptions : ModelBases.ModelBase
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private AxisMode _mode = AxisMode.Default;

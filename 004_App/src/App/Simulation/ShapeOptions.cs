@@ -6,10 +6,10 @@ namespace App.Simulation
     /// Defaults are scale 1, hidden, width and height 0.115 and depth 0.1. Origin starts as a new
     /// Point.
     /// </summary>
-    public class ShapeOptions : x6a2cd1f8a574f009.ModelBase
+    public class ShapeOptions : ModelBases.ModelBase
     {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.Point _origin = new x22e585460b2c5857.Point();
+        private ShapeModels.Point _origin = new ShapeModels.Point();
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private double _scale = 1d;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -25,9 +25,9 @@ namespace App.Simulation
         /// instance.
         /// </summary>
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.Dimension _clip = null;
+        private ShapeModels.Dimension _clip = null;
 
-        public virtual x22e585460b2c5857.Point Origin
+        public virtual ShapeModels.Point Origin
         {
             get => _origin;
             set => _origin = value;
@@ -66,7 +66,7 @@ namespace App.Simulation
             set => _depth = value;
         }
 
-        public virtual x22e585460b2c5857.Dimension Clip
+        public virtual ShapeModels.Dimension Clip
         {
             get => _clip;
             set => _clip = value;

@@ -1,7 +1,7 @@
 namespace App.Thresholds;
 
 using System.ComponentModel.DataAnnotations;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 /// <summary>
 /// Integer buffer bounds with a step; the defaults differ by one, 14128 and 14129.

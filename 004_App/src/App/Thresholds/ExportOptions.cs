@@ -1,7 +1,7 @@
 namespace App.Thresholds;
 
 using System.ComponentModel.DataAnnotations;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 /// <summary>
 /// Export options whose entry collection starts as a new, empty instance, never null.

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using App.Resources;
 using Mapping;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 /// <summary>
 /// Mapping schema: rule and exception lists start empty, and the pattern and replacement strings

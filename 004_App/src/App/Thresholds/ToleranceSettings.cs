@@ -2,7 +2,7 @@ namespace App.Thresholds;
 
 using System.ComponentModel.DataAnnotations;
 using App.Items;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 /// <summary>
 /// Groups bounds, export options and schema; each starts as a new instance so that nested access

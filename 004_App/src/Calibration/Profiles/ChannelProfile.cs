@@ -3,7 +3,7 @@ namespace Calibration.Profiles
     /// <summary>
     /// Holds one channel calibration whose samples are ChannelSample rather than Sample.
     /// </summary>
-    public class ChannelProfile : x6a2cd1f8a574f009.ModelBase, global::Calibration.Profiles.ISampled<global::ChannelSample>, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, global::Calibration.Profiles.IProfile
+    public class ChannelProfile : ModelBases.ModelBase, global::Calibration.Profiles.ISampled<global::ChannelSample>, ModelBases.ComponentHost, ModelBases.IIdentified, global::Calibration.Profiles.IProfile
     {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::Calibration.Profiles.LabelledSetting label;
         public virtual global::Calibration.Profiles.LabelledSetting Label
@@ -34,8 +34,8 @@ namespace Calibration.Profiles
         /// Origin and Extent carry RangeBoundAttribute, while Margin and Padding carry
         /// TripleRangeAttribute; keep that split when editing.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef origin = new x22e585460b2c5857.InstrumentRef();
-        [global::App.Items.RangeBoundAttribute] public virtual x22e585460b2c5857.InstrumentRef Origin
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef origin = new ShapeModels.InstrumentRef();
+        [global::App.Items.RangeBoundAttribute] public virtual ShapeModels.InstrumentRef Origin
         {
             get => origin;
             set => origin = value;
@@ -44,20 +44,20 @@ namespace Calibration.Profiles
         /// Each reference point is its own new instance, so editing one never changes another by
         /// default.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef extent = new x22e585460b2c5857.InstrumentRef();
-        [global::App.Items.RangeBoundAttribute] public virtual x22e585460b2c5857.InstrumentRef Extent
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef extent = new ShapeModels.InstrumentRef();
+        [global::App.Items.RangeBoundAttribute] public virtual ShapeModels.InstrumentRef Extent
         {
             get => extent;
             set => extent = value;
         }
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef margin = new x22e585460b2c5857.InstrumentRef();
-        [global::App.Items.TripleRangeAttribute] public virtual x22e585460b2c5857.InstrumentRef Margin
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef margin = new ShapeModels.InstrumentRef();
+        [global::App.Items.TripleRangeAttribute] public virtual ShapeModels.InstrumentRef Margin
         {
             get => margin;
             set => margin = value;
         }
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef padding = new x22e585460b2c5857.InstrumentRef();
-        [global::App.Items.TripleRangeAttribute] public virtual x22e585460b2c5857.InstrumentRef Padding
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef padding = new ShapeModels.InstrumentRef();
+        [global::App.Items.TripleRangeAttribute] public virtual ShapeModels.InstrumentRef Padding
         {
             get => padding;
             set => padding = value;

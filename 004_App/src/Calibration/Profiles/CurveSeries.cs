@@ -3,7 +3,7 @@ namespace Calibration.Profiles
     /// <summary>
     /// A titled series of points, each pairing a double with an ITitled item.
     /// </summary>
-    public class CurveSeries : x6a2cd1f8a574f009.ModelBase, global::Calibration.Profiles.ITitled, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified
+    public class CurveSeries : ModelBases.ModelBase, global::Calibration.Profiles.ITitled, ModelBases.ComponentHost, ModelBases.IIdentified
     {
         /// <summary>
         /// Null by default, the same as an explicit null.

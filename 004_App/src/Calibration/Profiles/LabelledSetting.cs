@@ -4,7 +4,7 @@ namespace Calibration.Profiles
     /// A titled setting that profiles point to through Label. Title starts null and Rank starts at
     /// zero.
     /// </summary>
-    public class LabelledSetting : x6a2cd1f8a574f009.ModelBase, global::Calibration.Profiles.ITitled, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified
+    public class LabelledSetting : ModelBases.ModelBase, global::Calibration.Profiles.ITitled, ModelBases.ComponentHost, ModelBases.IIdentified
     {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::System.String title = null;
         /// <summary>

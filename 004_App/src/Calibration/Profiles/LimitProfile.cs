@@ -3,7 +3,7 @@ namespace Calibration.Profiles
     /// <summary>
     /// Holds one limit calibration. It keeps no samples, so it does not implement ISampled.
     /// </summary>
-    public class LimitProfile : x6a2cd1f8a574f009.ModelBase, global::Calibration.Profiles.IProfile, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified
+    public class LimitProfile : ModelBases.ModelBase, global::Calibration.Profiles.IProfile, ModelBases.ComponentHost, ModelBases.IIdentified
     {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::Calibration.Profiles.LabelledSetting label;
         public virtual global::Calibration.Profiles.LabelledSetting Label
@@ -30,8 +30,8 @@ namespace Calibration.Profiles
             get => enabled;
             set => enabled = value;
         }
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef origin = new x22e585460b2c5857.InstrumentRef();
-        [global::App.Items.ExtendedRangeAttribute] public virtual x22e585460b2c5857.InstrumentRef Origin
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef origin = new ShapeModels.InstrumentRef();
+        [global::App.Items.ExtendedRangeAttribute] public virtual ShapeModels.InstrumentRef Origin
         {
             get => origin;
             set => origin = value;
@@ -39,8 +39,8 @@ namespace Calibration.Profiles
         /// <summary>
         /// Null by default; callers must handle a limit with no owner.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.Point owner = null;
-        public virtual x22e585460b2c5857.Point Owner
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.Point owner = null;
+        public virtual ShapeModels.Point Owner
         {
             get => owner;
             set => owner = value;

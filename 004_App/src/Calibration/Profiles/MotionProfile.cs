@@ -4,7 +4,7 @@ namespace Calibration.Profiles
     /// Holds one motion calibration. It is the only profile here with a Visible flag, and the only
     /// one whose flag defaults to true.
     /// </summary>
-    public class MotionProfile : x6a2cd1f8a574f009.ModelBase, global::Calibration.Profiles.ISampled<x22e585460b2c5857.Sample>, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, global::Calibration.Profiles.IProfile
+    public class MotionProfile : ModelBases.ModelBase, global::Calibration.Profiles.ISampled<ShapeModels.Sample>, ModelBases.ComponentHost, ModelBases.IIdentified, global::Calibration.Profiles.IProfile
     {
         /// <summary>
         /// Lower and Spread are plain doubles defaulting to zero with no range attribute, unlike
@@ -20,8 +20,8 @@ namespace Calibration.Profiles
         /// Anchor and Inner carry RangeBoundAttribute while Upper and Outer carry
         /// TripleRangeAttribute; keep the pairing if fields are reordered or added.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef anchor = new x22e585460b2c5857.InstrumentRef();
-        [global::App.Items.RangeBoundAttribute] public virtual x22e585460b2c5857.InstrumentRef Anchor
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef anchor = new ShapeModels.InstrumentRef();
+        [global::App.Items.RangeBoundAttribute] public virtual ShapeModels.InstrumentRef Anchor
         {
             get => anchor;
             set => anchor = value;
@@ -30,8 +30,8 @@ namespace Calibration.Profiles
         /// Created fresh per instance, so two profiles never share the same Upper object by
         /// default.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef upper = new x22e585460b2c5857.InstrumentRef();
-        [global::App.Items.TripleRangeAttribute] public virtual x22e585460b2c5857.InstrumentRef Upper
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef upper = new ShapeModels.InstrumentRef();
+        [global::App.Items.TripleRangeAttribute] public virtual ShapeModels.InstrumentRef Upper
         {
             get => upper;
             set => upper = value;
@@ -45,14 +45,14 @@ namespace Calibration.Profiles
             get => spread;
             set => spread = value;
         }
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef inner = new x22e585460b2c5857.InstrumentRef();
-        [global::App.Items.RangeBoundAttribute] public virtual x22e585460b2c5857.InstrumentRef Inner
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef inner = new ShapeModels.InstrumentRef();
+        [global::App.Items.RangeBoundAttribute] public virtual ShapeModels.InstrumentRef Inner
         {
             get => inner;
             set => inner = value;
         }
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef outer = new x22e585460b2c5857.InstrumentRef();
-        [global::App.Items.TripleRangeAttribute] public virtual x22e585460b2c5857.InstrumentRef Outer
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef outer = new ShapeModels.InstrumentRef();
+        [global::App.Items.TripleRangeAttribute] public virtual ShapeModels.InstrumentRef Outer
         {
             get => outer;
             set => outer = value;
@@ -69,8 +69,8 @@ namespace Calibration.Profiles
         /// <summary>
         /// Starts empty; the setter swaps the whole list.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::ModelList<x22e585460b2c5857.Sample> samples = new global::ModelList<x22e585460b2c5857.Sample>();
-        public virtual global::ModelList<x22e585460b2c5857.Sample> Samples
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::ModelList<ShapeModels.Sample> samples = new global::ModelList<ShapeModels.Sample>();
+        public virtual global::ModelList<ShapeModels.Sample> Samples
         {
             get => samples;
             set => samples = value;

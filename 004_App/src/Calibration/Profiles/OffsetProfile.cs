@@ -4,20 +4,20 @@ namespace Calibration.Profiles
     /// Holds one offset calibration between a Start and an End reference point, both created fresh
     /// per instance.
     /// </summary>
-    public class OffsetProfile : x6a2cd1f8a574f009.ModelBase, global::Calibration.Profiles.ISampled<x22e585460b2c5857.Sample>, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, global::Calibration.Profiles.IProfile
+    public class OffsetProfile : ModelBases.ModelBase, global::Calibration.Profiles.ISampled<ShapeModels.Sample>, ModelBases.ComponentHost, ModelBases.IIdentified, global::Calibration.Profiles.IProfile
     {
         /// <summary>
         /// Start and End carry different attributes, so they are not interchangeable even though
         /// both are InstrumentRef.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef start = new x22e585460b2c5857.InstrumentRef();
-        [global::App.Items.RangeBoundAttribute] public virtual x22e585460b2c5857.InstrumentRef Start
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef start = new ShapeModels.InstrumentRef();
+        [global::App.Items.RangeBoundAttribute] public virtual ShapeModels.InstrumentRef Start
         {
             get => start;
             set => start = value;
         }
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef end = new x22e585460b2c5857.InstrumentRef();
-        [global::App.Items.TripleRangeAttribute] public virtual x22e585460b2c5857.InstrumentRef End
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef end = new ShapeModels.InstrumentRef();
+        [global::App.Items.TripleRangeAttribute] public virtual ShapeModels.InstrumentRef End
         {
             get => end;
             set => end = value;
@@ -34,8 +34,8 @@ namespace Calibration.Profiles
         /// <summary>
         /// Starts empty, never null on construction, though the setter accepts null.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::ModelList<x22e585460b2c5857.Sample> samples = new global::ModelList<x22e585460b2c5857.Sample>();
-        public virtual global::ModelList<x22e585460b2c5857.Sample> Samples
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::ModelList<ShapeModels.Sample> samples = new global::ModelList<ShapeModels.Sample>();
+        public virtual global::ModelList<ShapeModels.Sample> Samples
         {
             get => samples;
             set => samples = value;

@@ -3,7 +3,7 @@ namespace Calibration.Profiles
     /// <summary>
     /// Holds one replay calibration with a Scale that defaults to zero.
     /// </summary>
-    public class ReplayProfile : x6a2cd1f8a574f009.ModelBase, global::Calibration.Profiles.ISampled<x22e585460b2c5857.Sample>, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, global::Calibration.Profiles.IProfile
+    public class ReplayProfile : ModelBases.ModelBase, global::Calibration.Profiles.ISampled<ShapeModels.Sample>, ModelBases.ComponentHost, ModelBases.IIdentified, global::Calibration.Profiles.IProfile
     {
         /// <summary>
         /// Zero by default, so any code dividing by Scale must guard against a fresh profile.
@@ -26,8 +26,8 @@ namespace Calibration.Profiles
         /// <summary>
         /// Starts as an empty list; assigning replaces the reference.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::ModelList<x22e585460b2c5857.Sample> samples = new global::ModelList<x22e585460b2c5857.Sample>();
-        public virtual global::ModelList<x22e585460b2c5857.Sample> Samples
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::ModelList<ShapeModels.Sample> samples = new global::ModelList<ShapeModels.Sample>();
+        public virtual global::ModelList<ShapeModels.Sample> Samples
         {
             get => samples;
             set => samples = value;

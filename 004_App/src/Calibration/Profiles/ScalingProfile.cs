@@ -3,7 +3,7 @@ namespace Calibration.Profiles
     /// <summary>
     /// Holds one scaling calibration with a single numeric Offset, zero by default.
     /// </summary>
-    public class ScalingProfile : x6a2cd1f8a574f009.ModelBase, global::Calibration.Profiles.ISampled<x22e585460b2c5857.Sample>, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, global::Calibration.Profiles.IProfile
+    public class ScalingProfile : ModelBases.ModelBase, global::Calibration.Profiles.ISampled<ShapeModels.Sample>, ModelBases.ComponentHost, ModelBases.IIdentified, global::Calibration.Profiles.IProfile
     {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::System.Double offset = (global::System.Double)0d;
         [global::App.Items.OrderedRangeAttribute] public virtual global::System.Double Offset
@@ -24,8 +24,8 @@ namespace Calibration.Profiles
         /// Empty list by default; the setter replaces the list reference, so holders of the old
         /// list keep the old contents.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::ModelList<x22e585460b2c5857.Sample> samples = new global::ModelList<x22e585460b2c5857.Sample>();
-        public virtual global::ModelList<x22e585460b2c5857.Sample> Samples
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::ModelList<ShapeModels.Sample> samples = new global::ModelList<ShapeModels.Sample>();
+        public virtual global::ModelList<ShapeModels.Sample> Samples
         {
             get => samples;
             set => samples = value;

@@ -4,7 +4,7 @@ namespace Calibration.Profiles
     /// Holds one sizing calibration. Reference points start as fresh instances, so a new profile
     /// never has null Origin or Target, but a setter can still assign null.
     /// </summary>
-    public class SizingProfile : x6a2cd1f8a574f009.ModelBase, global::Calibration.Profiles.ISampled<x22e585460b2c5857.Sample>, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, global::Calibration.Profiles.IProfile
+    public class SizingProfile : ModelBases.ModelBase, global::Calibration.Profiles.ISampled<ShapeModels.Sample>, ModelBases.ComponentHost, ModelBases.IIdentified, global::Calibration.Profiles.IProfile
     {
         /// <summary>
         /// Defaults to zero; nothing here clamps or validates the value.
@@ -15,14 +15,14 @@ namespace Calibration.Profiles
             get => weight;
             set => weight = value;
         }
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef origin = new x22e585460b2c5857.InstrumentRef();
-        [global::App.Items.OrderedRangeAttribute] public virtual x22e585460b2c5857.InstrumentRef Origin
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef origin = new ShapeModels.InstrumentRef();
+        [global::App.Items.OrderedRangeAttribute] public virtual ShapeModels.InstrumentRef Origin
         {
             get => origin;
             set => origin = value;
         }
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef target = new x22e585460b2c5857.InstrumentRef();
-        [global::App.Items.OrderedRangeAttribute] public virtual x22e585460b2c5857.InstrumentRef Target
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef target = new ShapeModels.InstrumentRef();
+        [global::App.Items.OrderedRangeAttribute] public virtual ShapeModels.InstrumentRef Target
         {
             get => target;
             set => target = value;
@@ -41,8 +41,8 @@ namespace Calibration.Profiles
         /// Starts as an empty list rather than null; replacing it through the setter swaps the
         /// whole list, not its contents.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::ModelList<x22e585460b2c5857.Sample> samples = new global::ModelList<x22e585460b2c5857.Sample>();
-        public virtual global::ModelList<x22e585460b2c5857.Sample> Samples
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::ModelList<ShapeModels.Sample> samples = new global::ModelList<ShapeModels.Sample>();
+        public virtual global::ModelList<ShapeModels.Sample> Samples
         {
             get => samples;
             set => samples = value;

@@ -3,16 +3,16 @@ namespace Calibration.Profiles
     /// <summary>
     /// Holds one tracking calibration whose members may be any ModelBase, not only samples.
     /// </summary>
-    public class TrackingProfile : x6a2cd1f8a574f009.ModelBase, global::Calibration.Profiles.ISampled<x6a2cd1f8a574f009.ModelBase>, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, global::Calibration.Profiles.IProfile
+    public class TrackingProfile : ModelBases.ModelBase, global::Calibration.Profiles.ISampled<ModelBases.ModelBase>, ModelBases.ComponentHost, ModelBases.IIdentified, global::Calibration.Profiles.IProfile
     {
         /// <summary>
         /// Center defaults to X and Y zero with Z at minus one, so a new profile is never at the
         /// all-zero point.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] x22e585460b2c5857.InstrumentRef center = new x22e585460b2c5857.InstrumentRef
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] ShapeModels.InstrumentRef center = new ShapeModels.InstrumentRef
     {X = default, Y = default, Z = (global::System.Double)(-1d), }
     ;
-        public virtual x22e585460b2c5857.InstrumentRef Center
+        public virtual ShapeModels.InstrumentRef Center
         {
             get => center;
             set => center = value;
@@ -29,8 +29,8 @@ namespace Calibration.Profiles
         /// <summary>
         /// Starts empty; assigning replaces the list reference.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::ModelList<x6a2cd1f8a574f009.ModelBase> members = new global::ModelList<x6a2cd1f8a574f009.ModelBase>();
-        public virtual global::ModelList<x6a2cd1f8a574f009.ModelBase> Members
+        [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)] global::ModelList<ModelBases.ModelBase> members = new global::ModelList<ModelBases.ModelBase>();
+        public virtual global::ModelList<ModelBases.ModelBase> Members
         {
             get => members;
             set => members = value;

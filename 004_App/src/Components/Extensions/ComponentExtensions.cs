@@ -1,7 +1,7 @@
 using System;
 using App.Resources;
 using x0656fa0a0eba7c1b;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace Components.Extensions
 {

@@ -1,5 +1,5 @@
-using x22e585460b2c5857;
-using x6a2cd1f8a574f009;
+using ShapeModels;
+using ModelBases;
 using App.Resources;
 
 namespace Drawing.Annotations

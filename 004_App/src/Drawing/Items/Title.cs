@@ -1,5 +1,5 @@
 using TextFormats;
-using x6a2cd1f8a574f009;
+using ModelBases;
 using ItemRecords;
 using App.Resources;
 

@@ -5,13 +5,13 @@ namespace Parameters.Models
     /// range check and no change notice raised in this class, so NaN, infinities and negatives all
     /// pass through. Each value reads 0 until it is set.
     /// </summary>
-    public class CurveParams : x6a2cd1f8a574f009.ModelBase
+    public class CurveParams : ModelBases.ModelBase
     , IRateSource
     , IPriceable
-    , x6a2cd1f8a574f009.IDescribed
-    , x6a2cd1f8a574f009.IIdentified
+    , ModelBases.IDescribed
+    , ModelBases.IIdentified
     , Portfolio.IPersistable
-    , x6a2cd1f8a574f009.ComponentHost
+    , ModelBases.ComponentHost
     , x1fdc9f931fe6afce.IBindable
     , Portfolio.ICopyable
     {
@@ -133,13 +133,13 @@ namespace Parameters.Models
     /// Settings record of seven numeric values. It uses the same interface set as CurveParams and
     /// adds a second value under ExtendedSpanAttribute.
     /// </summary>
-    public class SurfaceParams : x6a2cd1f8a574f009.ModelBase
+    public class SurfaceParams : ModelBases.ModelBase
     , IRateSource
     , IPriceable
-    , x6a2cd1f8a574f009.IDescribed
-    , x6a2cd1f8a574f009.IIdentified
+    , ModelBases.IDescribed
+    , ModelBases.IIdentified
     , Portfolio.IPersistable
-    , x6a2cd1f8a574f009.ComponentHost
+    , ModelBases.ComponentHost
     , x1fdc9f931fe6afce.IBindable
     , Portfolio.ICopyable
     {
@@ -285,13 +285,13 @@ namespace Parameters.Models
     /// Settings record of five numeric values. It uses the same interface set and marker layout as
     /// CurveParams, with different names.
     /// </summary>
-    public class VolumeParams : x6a2cd1f8a574f009.ModelBase
+    public class VolumeParams : ModelBases.ModelBase
     , IRateSource
     , IPriceable
-    , x6a2cd1f8a574f009.IDescribed
-    , x6a2cd1f8a574f009.IIdentified
+    , ModelBases.IDescribed
+    , ModelBases.IIdentified
     , Portfolio.IPersistable
-    , x6a2cd1f8a574f009.ComponentHost
+    , ModelBases.ComponentHost
     , x1fdc9f931fe6afce.IBindable
     , Portfolio.ICopyable
     {
@@ -398,13 +398,13 @@ namespace Parameters.Models
     /// Mixes two numeric values with four reference values. It implements ISnapshot in place of
     /// IRateSource, unlike the three records above.
     /// </summary>
-    public class ScheduleRecord : x6a2cd1f8a574f009.ModelBase
+    public class ScheduleRecord : ModelBases.ModelBase
     , ISnapshot
     , IPriceable
-    , x6a2cd1f8a574f009.IDescribed
-    , x6a2cd1f8a574f009.IIdentified
+    , ModelBases.IDescribed
+    , ModelBases.IIdentified
     , Portfolio.IPersistable
-    , x6a2cd1f8a574f009.ComponentHost
+    , ModelBases.ComponentHost
     , x1fdc9f931fe6afce.IBindable
     , Portfolio.ICopyable
     {
@@ -456,14 +456,14 @@ namespace Parameters.Models
         }
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.InstrumentRef schedule;
+        private ShapeModels.InstrumentRef schedule;
 
         /// <summary>
         /// Schedule is the only reference value here with GroupAttribute. The numeric values in
         /// this record carry no GroupAttribute.
         /// </summary>
         [App.Items.GroupAttribute]
-        public virtual x22e585460b2c5857.InstrumentRef Schedule
+        public virtual ShapeModels.InstrumentRef Schedule
         {
             get
             {
@@ -476,10 +476,10 @@ namespace Parameters.Models
         }
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.InstrumentRef calendar;
+        private ShapeModels.InstrumentRef calendar;
 
         [App.Items.ExtendedNameAttribute]
-        public virtual x22e585460b2c5857.InstrumentRef Calendar
+        public virtual ShapeModels.InstrumentRef Calendar
         {
             get
             {
@@ -492,10 +492,10 @@ namespace Parameters.Models
         }
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.InstrumentRef dates;
+        private ShapeModels.InstrumentRef dates;
 
         [App.Items.SentinelAttribute]
-        public virtual x22e585460b2c5857.InstrumentRef Dates
+        public virtual ShapeModels.InstrumentRef Dates
         {
             get
             {
@@ -508,13 +508,13 @@ namespace Parameters.Models
         }
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.InstrumentRef counterparty;
+        private ShapeModels.InstrumentRef counterparty;
 
         /// <summary>
         /// ExtendedStepAttribute appears only in this record and in PortfolioRecord.
         /// </summary>
         [App.Items.ExtendedStepAttribute]
-        public virtual x22e585460b2c5857.InstrumentRef Counterparty
+        public virtual ShapeModels.InstrumentRef Counterparty
         {
             get
             {
@@ -531,14 +531,14 @@ namespace Parameters.Models
     /// The widest record. It adds IScheduleSource on top of ScheduleRecord's interface set and
     /// holds nineteen numeric values and four reference values, spread across six markers.
     /// </summary>
-    public class PortfolioRecord : x6a2cd1f8a574f009.ModelBase
+    public class PortfolioRecord : ModelBases.ModelBase
     , IScheduleSource
     , ISnapshot
     , IPriceable
-    , x6a2cd1f8a574f009.IDescribed
-    , x6a2cd1f8a574f009.IIdentified
+    , ModelBases.IDescribed
+    , ModelBases.IIdentified
     , Portfolio.IPersistable
-    , x6a2cd1f8a574f009.ComponentHost
+    , ModelBases.ComponentHost
     , x1fdc9f931fe6afce.IBindable
     , Portfolio.ICopyable
     {
@@ -614,10 +614,10 @@ namespace Parameters.Models
         /// numeric values in this record, so a single group can hold both kinds.
         /// </summary>
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.InstrumentRef terms;
+        private ShapeModels.InstrumentRef terms;
 
         [App.Items.GroupAttribute]
-        public virtual x22e585460b2c5857.InstrumentRef Terms
+        public virtual ShapeModels.InstrumentRef Terms
         {
             get
             {
@@ -630,10 +630,10 @@ namespace Parameters.Models
         }
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.InstrumentRef legs;
+        private ShapeModels.InstrumentRef legs;
 
         [App.Items.ExtendedStepAttribute]
-        public virtual x22e585460b2c5857.InstrumentRef Legs
+        public virtual ShapeModels.InstrumentRef Legs
         {
             get
             {
@@ -646,10 +646,10 @@ namespace Parameters.Models
         }
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.InstrumentRef tranche;
+        private ShapeModels.InstrumentRef tranche;
 
         [App.Items.ExtendedNameAttribute]
-        public virtual x22e585460b2c5857.InstrumentRef Tranche
+        public virtual ShapeModels.InstrumentRef Tranche
         {
             get
             {
@@ -662,14 +662,14 @@ namespace Parameters.Models
         }
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.InstrumentRef basis;
+        private ShapeModels.InstrumentRef basis;
 
         /// <summary>
         /// Basis is the only value in this record with SentinelAttribute, and it is a reference,
         /// not a number.
         /// </summary>
         [App.Items.SentinelAttribute]
-        public virtual x22e585460b2c5857.InstrumentRef Basis
+        public virtual ShapeModels.InstrumentRef Basis
         {
             get
             {

@@ -3,8 +3,8 @@ using System.Diagnostics;
 using App.Items;
 using Portfolio;
 using x1fdc9f931fe6afce;
-using x22e585460b2c5857;
-using x6a2cd1f8a574f009;
+using ShapeModels;
+using ModelBases;
 #endregion
 
 namespace Parameters.Models

@@ -3,7 +3,7 @@ namespace Quotes.Inputs {
     /// Mutable input record, unlike the immutable curve types; both properties can be reassigned at
     /// any time.
     /// </summary>
-    public class InputLabelSetting : x6a2cd1f8a574f009.ModelBase, xf21e3c166a23d2d0.IInputModel, xf21e3c166a23d2d0.IValidatable, x6a2cd1f8a574f009.IIdentified {
+    public class InputLabelSetting : ModelBases.ModelBase, RecordContracts.IInputModel, RecordContracts.IValidatable, ModelBases.IIdentified {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private string label = App.Resources.StringResources.e();
         
@@ -17,9 +17,9 @@ namespace Quotes.Inputs {
         }
         
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.Sample source = null;
+        private ShapeModels.Sample source = null;
         
-        public virtual x22e585460b2c5857.Sample Source {
+        public virtual ShapeModels.Sample Source {
             get => source;
             set {
                 source = value;

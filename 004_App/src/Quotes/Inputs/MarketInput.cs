@@ -3,7 +3,7 @@ namespace Quotes.Inputs {
     /// Mutable market input whose name starts from a resource string and whose weight starts at
     /// zero.
     /// </summary>
-    public class MarketInput : x6a2cd1f8a574f009.ModelBase {
+    public class MarketInput : ModelBases.ModelBase {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private string name = App.Resources.StringResources.e();
         

@@ -3,7 +3,7 @@ namespace Quotes.Portfolios {
     /// Count, bounds and direction are editable, while asset and margin are fixed after
     /// construction.
     /// </summary>
-    public class Exposure : x6a2cd1f8a574f009.ModelBase, IPositionSet, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed {
+    public class Exposure : ModelBases.ModelBase, IPositionSet, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private int count;
         
@@ -38,9 +38,9 @@ namespace Quotes.Portfolios {
         }
         
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private readonly x22e585460b2c5857.InstrumentRef asset;
+        private readonly ShapeModels.InstrumentRef asset;
         
-        public virtual x22e585460b2c5857.InstrumentRef Asset => asset;
+        public virtual ShapeModels.InstrumentRef Asset => asset;
         
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double margin;
@@ -58,7 +58,7 @@ namespace Quotes.Portfolios {
             }
         }
         
-        public Exposure(int count, double lower, double upper, x22e585460b2c5857.InstrumentRef asset, double margin, TradeSide direction) {
+        public Exposure(int count, double lower, double upper, ShapeModels.InstrumentRef asset, double margin, TradeSide direction) {
             this.Count = count;
             // Bounds are set through the virtual setters, so overrides run during construction;
             // nothing checks that lower is at most upper.

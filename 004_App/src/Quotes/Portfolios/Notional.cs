@@ -2,7 +2,7 @@ namespace Quotes.Portfolios {
     /// <summary>
     /// Immutable single amount with no sign or range check.
     /// </summary>
-    public class Notional : x6a2cd1f8a574f009.ModelBase, ICashFlowSet, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed {
+    public class Notional : ModelBases.ModelBase, ICashFlowSet, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double amount;
         

@@ -2,7 +2,7 @@ namespace Quotes.Portfolios {
     /// <summary>
     /// Instrument and price are fixed after construction, while quantity and side stay editable.
     /// </summary>
-    public class Position : x6a2cd1f8a574f009.ModelBase, IPositionSet, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed {
+    public class Position : ModelBases.ModelBase, IPositionSet, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private int quantity;
         
@@ -15,9 +15,9 @@ namespace Quotes.Portfolios {
         }
         
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private readonly x22e585460b2c5857.InstrumentRef instrument;
+        private readonly ShapeModels.InstrumentRef instrument;
         
-        public virtual x22e585460b2c5857.InstrumentRef Instrument => instrument;
+        public virtual ShapeModels.InstrumentRef Instrument => instrument;
         
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double price;
@@ -35,7 +35,7 @@ namespace Quotes.Portfolios {
             }
         }
         
-        public Position(int quantity, x22e585460b2c5857.InstrumentRef instrument, double price, TradeSide side) {
+        public Position(int quantity, ShapeModels.InstrumentRef instrument, double price, TradeSide side) {
             // Goes through the virtual setters rather than the fields, so an override of Quantity
             // or Side also runs during construction.
             this.Quantity = quantity;

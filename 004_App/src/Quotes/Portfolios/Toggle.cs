@@ -2,7 +2,7 @@ namespace Quotes.Portfolios {
     /// <summary>
     /// Mutable index and flag with no constructor, so both start at their defaults: zero and false.
     /// </summary>
-    public class Toggle : x6a2cd1f8a574f009.ModelBase, IPositionSet, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified {
+    public class Toggle : ModelBases.ModelBase, IPositionSet, ModelBases.ComponentHost, ModelBases.IIdentified {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private int index;
         

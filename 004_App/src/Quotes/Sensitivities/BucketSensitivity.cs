@@ -2,7 +2,7 @@ namespace Quotes.Sensitivities {
     /// <summary>
     /// Immutable set of five sensitivity values, each stored exactly as passed.
     /// </summary>
-    public class BucketSensitivity : x6a2cd1f8a574f009.ModelBase, ICurveSensitivity, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed {
+    public class BucketSensitivity : ModelBases.ModelBase, ICurveSensitivity, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double delta;
         

@@ -3,7 +3,7 @@ namespace Quotes.Sensitivities {
     /// Immutable triple of low, mid and high values, stored as given with no ordering check between
     /// them.
     /// </summary>
-    public class RateSensitivity : x6a2cd1f8a574f009.ModelBase, ICurveSensitivity, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed {
+    public class RateSensitivity : ModelBases.ModelBase, ICurveSensitivity, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double low;
         

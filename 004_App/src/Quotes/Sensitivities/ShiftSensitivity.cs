@@ -3,7 +3,7 @@ namespace Quotes.Sensitivities {
     /// Immutable set of five shift values; nothing here applies the floor or weight, they are only
     /// carried.
     /// </summary>
-    public class ShiftSensitivity : x6a2cd1f8a574f009.ModelBase, ICurveSensitivity, x6a2cd1f8a574f009.ComponentHost, x6a2cd1f8a574f009.IIdentified, x6a2cd1f8a574f009.IIndexed {
+    public class ShiftSensitivity : ModelBases.ModelBase, ICurveSensitivity, ModelBases.ComponentHost, ModelBases.IIdentified, ModelBases.IIndexed {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly double bump;
         

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using x6a2cd1f8a574f009;
+using ModelBases;
 using App.Resources;
 
 namespace Ui.Options

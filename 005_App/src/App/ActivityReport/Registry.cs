@@ -125,7 +125,7 @@ public static class Registry {
         // Получаем метод загрузчика.
         var type = types.First();
         // An empty parameter list restricts the lookup to a parameterless method.
-        var method = x18b87fabaa3b95f4.MethodLocator.FindMethod(type, methodName, new List<Type>());
+        var method = MethodLookup.MethodLocator.FindMethod(type, methodName, new List<Type>());
 
         if (method == null) {
             Logger.RecordWarning( StringTable.CachedString474() + loader.DDB );

@@ -4,7 +4,7 @@ namespace App.Entries
     using App.Bounds;
     using Core;
     using PropertyTags;
-    using x4601eddca92b1660;
+    using DynamicInputs;
     
     public class Entry : RecordBase, IIdentified, IProperties, IDescribable
     {

@@ -3,7 +3,7 @@ namespace App.Entries
     using System.Collections.Generic;
     using System.Diagnostics;
     using Core;
-    using x4601eddca92b1660;
+    using DynamicInputs;
     
     /// <summary>
     /// An EntryList can serve as a session's attribute source because it implements

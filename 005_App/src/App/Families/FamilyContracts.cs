@@ -38,7 +38,7 @@ namespace App.Families
         }
     }
 
-    public interface IFamilyItem : Core.IProperties, Core.IDescribable, xb6ac13f9b7a28cc1.hX, xf21e3c166a23d2d0.iY, xf21e3c166a23d2d0.IConfigurable
+    public interface IFamilyItem : Core.IProperties, Core.IDescribable, xb6ac13f9b7a28cc1.hX, RecordContracts.iY, RecordContracts.IConfigurable
     {
         global::Geometry.Curve2 Entry
         {
@@ -47,7 +47,7 @@ namespace App.Families
         }
     }
 
-    public interface IFamilyEntry : Core.IProperties, Core.IDescribable, xb6ac13f9b7a28cc1.hX, xf21e3c166a23d2d0.INotifyChanged, xf21e3c166a23d2d0.IConfigurable
+    public interface IFamilyEntry : Core.IProperties, Core.IDescribable, xb6ac13f9b7a28cc1.hX, RecordContracts.INotifyChanged, RecordContracts.IConfigurable
     {
         global::Geometry.Point2 Detail
         {
@@ -59,7 +59,7 @@ namespace App.Families
     /// <summary>
     /// Each batch type is tied to the same TItem as Items, so Groups and Items share one item type.
     /// </summary>
-    public interface IFamilyCollection<TItem,TBatch> : Core.IProperties, Core.IDescribable, xb6ac13f9b7a28cc1.hX, xf21e3c166a23d2d0.IPersistable, xf21e3c166a23d2d0.IConfigurable where TItem : IFamilyItem where TBatch : IFamilyBatch<TItem>
+    public interface IFamilyCollection<TItem,TBatch> : Core.IProperties, Core.IDescribable, xb6ac13f9b7a28cc1.hX, RecordContracts.IPersistable, RecordContracts.IConfigurable where TItem : IFamilyItem where TBatch : IFamilyBatch<TItem>
     {
         System.Collections.Generic.List<TItem> Items
         {
@@ -73,7 +73,7 @@ namespace App.Families
         }
     }
 
-    public interface IFamilyPair<TEntry> : Core.IProperties, Core.IDescribable, xb6ac13f9b7a28cc1.hX, xf21e3c166a23d2d0.iY, xf21e3c166a23d2d0.IConfigurable where TEntry : IFamilyEntry
+    public interface IFamilyPair<TEntry> : Core.IProperties, Core.IDescribable, xb6ac13f9b7a28cc1.hX, RecordContracts.iY, RecordContracts.IConfigurable where TEntry : IFamilyEntry
     {
         TEntry First
         {
@@ -88,7 +88,7 @@ namespace App.Families
 
     }
 
-    public interface IFamilyBatch<TItem> : Core.IProperties, Core.IDescribable, xb6ac13f9b7a28cc1.hX, xf21e3c166a23d2d0.IPersistable, xf21e3c166a23d2d0.IConfigurable where TItem : IFamilyItem
+    public interface IFamilyBatch<TItem> : Core.IProperties, Core.IDescribable, xb6ac13f9b7a28cc1.hX, RecordContracts.IPersistable, RecordContracts.IConfigurable where TItem : IFamilyItem
     {
         System.Collections.Generic.List<TItem> Rows
         {
@@ -97,7 +97,7 @@ namespace App.Families
         }
     }
 
-    public interface IFamilyRecord : Core.IProperties, Core.IDescribable, xb6ac13f9b7a28cc1.hX, xf21e3c166a23d2d0.IPersistable, xf21e3c166a23d2d0.IConfigurable
+    public interface IFamilyRecord : Core.IProperties, Core.IDescribable, xb6ac13f9b7a28cc1.hX, RecordContracts.IPersistable, RecordContracts.IConfigurable
     {
         global::Geometry.Curve2 Record
         {

@@ -10,7 +10,7 @@ namespace App.Links
         Value3
     }
 
-    public interface ILinkSource : Core.IProperties, Core.IDescribable, x4601eddca92b1660.IIdentified, xf21e3c166a23d2d0.iY, xf21e3c166a23d2d0.IConfigurable, xf21e3c166a23d2d0.ICacheable
+    public interface ILinkSource : Core.IProperties, Core.IDescribable, DynamicInputs.IIdentified, RecordContracts.iY, RecordContracts.IConfigurable, RecordContracts.ICacheable
     {
         global::Geometry.Curve2 Source
         {
@@ -24,7 +24,7 @@ namespace App.Links
         }
     }
 
-    public interface ILinkCollection : Core.IProperties, Core.IDescribable, x4601eddca92b1660.IIdentified, xf21e3c166a23d2d0.ICacheable
+    public interface ILinkCollection : Core.IProperties, Core.IDescribable, DynamicInputs.IIdentified, RecordContracts.ICacheable
     {
         System.Collections.Generic.List<global::Geometry.JP> Links
         {
@@ -33,7 +33,7 @@ namespace App.Links
         }
     }
 
-    public interface ILinkEndpoint : Core.IProperties, Core.IDescribable, x4601eddca92b1660.IIdentified, xf21e3c166a23d2d0.IPersistable, xf21e3c166a23d2d0.IConfigurable
+    public interface ILinkEndpoint : Core.IProperties, Core.IDescribable, DynamicInputs.IIdentified, RecordContracts.IPersistable, RecordContracts.IConfigurable
     {
         global::Geometry.Group2 Endpoint
         {
@@ -42,7 +42,7 @@ namespace App.Links
         }
     }
 
-    public interface ILinkDetail : Core.IProperties, Core.IDescribable, x4601eddca92b1660.IIdentified, xf21e3c166a23d2d0.IPersistable, xf21e3c166a23d2d0.IConfigurable, xf21e3c166a23d2d0.ICacheable
+    public interface ILinkDetail : Core.IProperties, Core.IDescribable, DynamicInputs.IIdentified, RecordContracts.IPersistable, RecordContracts.IConfigurable, RecordContracts.ICacheable
     {
         global::Geometry.Group2 Primary
         {

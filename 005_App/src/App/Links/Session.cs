@@ -4,8 +4,8 @@ namespace App.Links
     using Geometry;
     using App.Entries;
     using Core;
-    using x4601eddca92b1660;
-    using xf21e3c166a23d2d0;
+    using DynamicInputs;
+    using RecordContracts;
     
     /// <summary>
     /// Holds a grouping profile and an attribute source; both stay null until assigned, since the

@@ -6,7 +6,7 @@ using App.Strings;
 using Analytics2;
 using Documents;
 using FileRecords;
-using x18b87fabaa3b95f4;
+using MethodLookup;
 using JsonSerialization;
 
 namespace App.Menus

@@ -1,6 +1,6 @@
 namespace App.Paths
 {
-    public interface IPathHost : Core.IProperties, Core.IDescribable, xf21e3c166a23d2d0.ICacheable
+    public interface IPathHost : Core.IProperties, Core.IDescribable, RecordContracts.ICacheable
     {
         Records.IViewSource Path
         {

@@ -10,7 +10,7 @@ namespace Data.Measures
 	using Autodesk.Revit.UI.Selection;
 	using Autodesk.Revit.UI;
 	using Autodesk.Revit.DB.Structure;
-	using xf21e3c166a23d2d0;
+	using RecordContracts;
 	
 	// visibility: public
 	public class ReadingRecord : RecordBase, INotifyChanged, IDescribable, IConfigurable

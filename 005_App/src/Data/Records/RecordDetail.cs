@@ -4,7 +4,7 @@ using Core;
 using Data.Items;
 using Options;
 using PropertyTags;
-using xf21e3c166a23d2d0;
+using RecordContracts;
 
 namespace Data.Records;
 

@@ -10,7 +10,7 @@ using Core;
 using CurveGeometry;
 using Geometry;
 using Measurements2;
-using x4601eddca92b1660;
+using DynamicInputs;
 
 namespace Section.Outlines
 {

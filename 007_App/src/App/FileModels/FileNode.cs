@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using System.IO;
 using App.Resources;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace App.FileModels
 {

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using App.Resources;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace App.FileModels
 {
     /// <summary>
     /// Loading options; a plain string converts into an instance holding only the pattern.
     /// </summary>
-    public class LoadOptions : LP, ia, x54890d86a5d5e708.gD, IEntity, iA
+    public class LoadOptions : LP, ia, SettingBases.gD, IEntity, iA
     {
         private string _pattern = StringTable.TextEntry10();
         public virtual string Pattern

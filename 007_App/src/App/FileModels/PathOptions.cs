@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using App.Resources;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace App.FileModels
 {
@@ -9,7 +9,7 @@ namespace App.FileModels
     /// Path matching options; everything except the path keeps its default when built from a
     /// string.
     /// </summary>
-    public class PathOptions : Lp, ia, x54890d86a5d5e708.gD, IEntity, iA
+    public class PathOptions : Lp, ia, SettingBases.gD, IEntity, iA
     {
         private string _path = StringTable.TextEntry10();
         public virtual string Path

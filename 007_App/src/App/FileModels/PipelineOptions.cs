@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using System.IO;
 using App.Resources;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace App.FileModels
 {
     /// <summary>
     /// Pipeline options that can be built from a string, from PathOptions or from LoadOptions.
     /// </summary>
-    public class PipelineOptions : Lp, ia, x54890d86a5d5e708.gD, IEntity, iA, LP
+    public class PipelineOptions : Lp, ia, SettingBases.gD, IEntity, iA, LP
     {
         private string _path = StringTable.TextEntry10();
         public virtual string Path

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace App.FileModels
 {
@@ -8,7 +8,7 @@ namespace App.FileModels
     /// Search request holding a root file node and lists of types and names, all lists starting
     /// empty rather than null.
     /// </summary>
-    public class SearchSpec : Iz, x54890d86a5d5e708.gD, IEntity
+    public class SearchSpec : Iz, SettingBases.gD, IEntity
     {
         /// <summary>
         /// Root is a FileNode, not a DirectoryNode, and has no default value.

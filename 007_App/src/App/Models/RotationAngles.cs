@@ -1,4 +1,4 @@
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace App.Models
 {

@@ -1,4 +1,4 @@
-using x22e585460b2c5857;
+using ShapeModels;
 namespace App.Tracking
 {
     using System.Collections.Generic;
@@ -227,9 +227,9 @@ namespace App.Tracking
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private x22e585460b2c5857.Caption metadata = new x22e585460b2c5857.Caption(); 
+        private ShapeModels.Caption metadata = new ShapeModels.Caption(); 
         
-        public virtual x22e585460b2c5857.Caption Metadata
+        public virtual ShapeModels.Caption Metadata
         {
             get
             {
@@ -247,7 +247,7 @@ namespace App.Tracking
         /// as ElementRef.Target.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private CurveSegment origin = new x22e585460b2c5857.Node(); 
+        private CurveSegment origin = new ShapeModels.Node(); 
         
         public virtual CurveSegment Origin
         {

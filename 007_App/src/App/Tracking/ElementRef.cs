@@ -1,4 +1,4 @@
-using x22e585460b2c5857;
+using ShapeModels;
 namespace App.Tracking
 {
     using System.Collections.Generic;
@@ -15,7 +15,7 @@ namespace App.Tracking
         /// assignable to CurveSegment for this initializer to compile.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private CurveSegment target = new x22e585460b2c5857.Node(); 
+        private CurveSegment target = new ShapeModels.Node(); 
         
         public virtual CurveSegment Target
         {

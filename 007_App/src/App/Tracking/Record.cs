@@ -1,4 +1,4 @@
-using x22e585460b2c5857;
+using ShapeModels;
 namespace App.Tracking
 {
     using System.Diagnostics;
@@ -26,7 +26,7 @@ namespace App.Tracking
         }
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private CurveSegment reference = new x22e585460b2c5857.Node(); 
+        private CurveSegment reference = new ShapeModels.Node(); 
         
         public virtual CurveSegment Reference
         {

@@ -7,5 +7,5 @@ namespace Fentetor.Lib
 namespace Fentetor.Models.PropertyConstraint
 {
     /// <summary>The element filter item under the name the item filters use.</summary>
-    public interface ElementFilterItem : x6a2cd1f8a574f009.ElementFilterItem { }
+    public interface ElementFilterItem : ModelBases.ElementFilterItem { }
 }

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using App.Resources;
 using x0656fa0a0eba7c1b;
-using x22e585460b2c5857;
+using ShapeModels;
 
 namespace Geometry.Extensions
 {
     // 007's geometry model, named inside the namespace so that 001's Geometry types (the
     // enclosing namespace) do not hide it.
-    using x22e585460b2c5857;
+    using ShapeModels;
 
     // The curve operations the geometry extensions rest on: pieces, boxes, end points, closest
     // points, intersections and spline evaluation.

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using App.Resources;
 using x0656fa0a0eba7c1b;
-using x22e585460b2c5857;
-using x6a2cd1f8a574f009;
+using ShapeModels;
+using ModelBases;
 
 namespace Geometry.Extensions
 {
     // 007's geometry model, named inside the namespace so that 001's Geometry types (the
     // enclosing namespace) do not hide it.
-    using x22e585460b2c5857;
+    using ShapeModels;
 
     public static partial class GeometryExtensions
     {

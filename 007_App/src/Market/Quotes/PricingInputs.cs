@@ -2,7 +2,7 @@ using System.Diagnostics;
 using App.Descriptors;
 using Measurements;
 using x1fdc9f931fe6afce;
-using x6a2cd1f8a574f009;
+using ModelBases;
 using x70f355593ee948a0;
 using xa8e7d3177ba649f6;
 

@@ -2,7 +2,7 @@ using System.Diagnostics;
 using App.Descriptors;
 using Measurements;
 using x1fdc9f931fe6afce;
-using x6a2cd1f8a574f009;
+using ModelBases;
 
 namespace Market.Quotes {
   /// <summary>

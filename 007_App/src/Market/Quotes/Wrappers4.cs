@@ -1,5 +1,5 @@
 using xa8e7d3177ba649f6;
-using x22e585460b2c5857;
+using ShapeModels;
 using System.Diagnostics;
 using App.Descriptors;
 using Measurements;

@@ -1,4 +1,4 @@
-namespace x54890d86a5d5e708
+namespace SettingBases
 {
     /// <summary>Base of the label options.</summary>
     public class SettingBase : ModelBase { }

@@ -1,4 +1,4 @@
-namespace x6a2cd1f8a574f009
+namespace ModelBases
 {
     // Marker interfaces of the base model: they carry no members, the classes hold their own state.
     public interface IChangeNotifier { }

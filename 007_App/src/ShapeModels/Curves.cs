@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace x22e585460b2c5857
+namespace ShapeModels
 {
     /// <summary>A closed or open outline made of pieces.</summary>
     public abstract class Polygon : CurveSegment { }

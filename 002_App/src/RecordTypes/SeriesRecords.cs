@@ -1,4 +1,4 @@
-namespace xd976920652bbdd67
+namespace RecordTypes
 {
     /// <summary>A tag record held by a channel or a profile series.</summary>
     public class TagRecord : DataEntityBase, IIdentified { }

@@ -1,4 +1,4 @@
-namespace x54890d86a5d5e708
+namespace SettingBases
 {
     /// <summary>Marker of the options and filters of the file models.</summary>
     public interface gD { }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace x22e585460b2c5857
+namespace ShapeModels
 {
     /// <summary>A point in model space.</summary>
     public class Caption : ModelBase

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using x0656fa0a0eba7c1b;
 
-namespace x6a2cd1f8a574f009
+namespace ModelBases
 {
     /// <summary>Marker of a record with an identity.</summary>
     public interface IIdentified { }

@@ -1,4 +1,4 @@
-namespace x4601eddca92b1660
+namespace DynamicInputs
 {
     /// <summary>
     /// An input whose summaries are chosen by its runtime type (assemblies, groups, positions).

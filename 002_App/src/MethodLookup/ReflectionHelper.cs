@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Reflection;
 
-namespace x18b87fabaa3b95f4
+namespace MethodLookup
 {
     /// <summary>What a property's attributes say about it.</summary>
     public static class ReflectionHelper

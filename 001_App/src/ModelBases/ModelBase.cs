@@ -1,6 +1,6 @@
 using System;
 
-namespace x6a2cd1f8a574f009
+namespace ModelBases
 {
     /// <summary>Base of the part's data classes; the classes hold their own state.</summary>
     public class ModelBase
@@ -38,7 +38,7 @@ namespace x6a2cd1f8a574f009
     public abstract class RecordBase : Attribute { }
 }
 
-namespace x6a2cd1f8a574f009
+namespace ModelBases
 {
     /// <summary>Marker of a record that holds settings.</summary>
     public interface IConfigurable { }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
-namespace x18b87fabaa3b95f4
+namespace MethodLookup
 {
     public static class MethodLocator
     {

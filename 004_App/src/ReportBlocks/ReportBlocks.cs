@@ -1,4 +1,4 @@
-namespace x673dbda88c4dccc5
+namespace ReportBlocks
 {
     /// <summary>The header block of an export.</summary>
     public class HeaderBlock : ModelBase, IIdentified { }

@@ -1,4 +1,4 @@
-namespace x22e585460b2c5857
+namespace ShapeModels
 {
     /// <summary>A sample of a series or a curve; the records hold samples of its kinds.</summary>
     public class Sample : ModelBase, IIdentified { }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace x6a2cd1f8a574f009
+namespace ModelBases
 {
     /// <summary>Marker of a record with an identity.</summary>
     public interface IIdentified { }
@@ -55,7 +55,7 @@ namespace x6a2cd1f8a574f009
     }
 }
 
-namespace x6a2cd1f8a574f009
+namespace ModelBases
 {
     /// <summary>Marker of a record that is stored.</summary>
     public interface IPersistable { }

@@ -1,4 +1,4 @@
-namespace xf21e3c166a23d2d0
+namespace RecordContracts
 {
     /// <summary>Marker of a workspace record.</summary>
     public interface IWorkspaceRecord { }

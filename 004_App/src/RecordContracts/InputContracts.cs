@@ -1,4 +1,4 @@
-namespace xf21e3c166a23d2d0
+namespace RecordContracts
 {
     public interface IInputModel { }
 
