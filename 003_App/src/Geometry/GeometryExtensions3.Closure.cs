@@ -132,135 +132,135 @@ namespace Geometry
                         .ToList(),
               state.tolerance);
         }
-        public static bool Contains(this BoundingBox av, BoundingBox aw, bool ax = true, double ay = 1e-06)
+        public static bool Contains(this BoundingBox box, BoundingBox inner, bool inclusive = true, double tolerance = 1e-06)
         {
-            var bV = av.Max;
-            var bW = av.Min;
-            var bX = aw.Max;
-            var bY = aw.Min;
-            // With ax false the inner box must fit strictly inside the outer box shrunk by ay.
-            // With ax true it may touch the outer box grown by ay.
-            if (!ax)
+            var outerMax = box.Max;
+            var outerMin = box.Min;
+            var innerMax = inner.Max;
+            var innerMin = inner.Min;
+            // With inclusive false the inner box must fit strictly inside the outer box shrunk by tolerance.
+            // With inclusive true it may touch the outer box grown by tolerance.
+            if (!inclusive)
             {
                 return
-            bY.X > bW.X + ay &&
-            bX.X < bV.X - ay &&
-            bY.Y > bW.Y + ay &&
-            bX.Y < bV.Y - ay &&
-            bY.Z > bW.Z + ay &&
-            bX.Z < bV.Z - ay;
+            innerMin.X > outerMin.X + tolerance &&
+            innerMax.X < outerMax.X - tolerance &&
+            innerMin.Y > outerMin.Y + tolerance &&
+            innerMax.Y < outerMax.Y - tolerance &&
+            innerMin.Z > outerMin.Z + tolerance &&
+            innerMax.Z < outerMax.Z - tolerance;
             }
             else
             {
                 return
-                    bY.X >= bW.X - ay &&
-                    bX.X <= bV.X + ay &&
-                    bY.Y >= bW.Y - ay &&
-                    bX.Y <= bV.Y + ay &&
-                    bY.Z >= bW.Z - ay &&
-                    bX.Z <= bV.Z + ay;
+                    innerMin.X >= outerMin.X - tolerance &&
+                    innerMax.X <= outerMax.X + tolerance &&
+                    innerMin.Y >= outerMin.Y - tolerance &&
+                    innerMax.Y <= outerMax.Y + tolerance &&
+                    innerMin.Z >= outerMin.Z - tolerance &&
+                    innerMax.Z <= outerMax.Z + tolerance;
             }
         }
-        public static bool Contains(this BoundingBox av, Point2 aw, bool ax = true, double ay = 1e-06)
+        public static bool Contains(this BoundingBox box, Point2 point, bool inclusive = true, double tolerance = 1e-06)
         {
-            var bV = av.Max;
-            var bW = av.Min;
-            if (!ax)
+            var max = box.Max;
+            var min = box.Min;
+            if (!inclusive)
             {
                 return
-            aw.X > bW.X + ay &&
-            aw.X < bV.X - ay &&
-            aw.Y > bW.Y + ay &&
-            aw.Y < bV.Y - ay &&
-            aw.Z > bW.Z + ay &&
-            aw.Z < bV.Z - ay;
+            point.X > min.X + tolerance &&
+            point.X < max.X - tolerance &&
+            point.Y > min.Y + tolerance &&
+            point.Y < max.Y - tolerance &&
+            point.Z > min.Z + tolerance &&
+            point.Z < max.Z - tolerance;
             }
             else
             {
                 return
-                aw.X >= bW.X - ay &&
-                aw.X <= bV.X + ay &&
-                aw.Y >= bW.Y - ay &&
-                aw.Y <= bV.Y + ay &&
-                aw.Z >= bW.Z - ay &&
-                aw.Z <= bV.Z + ay;
+                point.X >= min.X - tolerance &&
+                point.X <= max.X + tolerance &&
+                point.Y >= min.Y - tolerance &&
+                point.Y <= max.Y + tolerance &&
+                point.Z >= min.Z - tolerance &&
+                point.Z <= max.Z + tolerance;
             }
         }
-        public static bool Contains(this BoundingBox av, List<Point2> aw, bool ax = true, double ay = 1e-06)
+        public static bool Contains(this BoundingBox box, List<Point2> points, bool inclusive = true, double tolerance = 1e-06)
         {
             // An empty point list is never contained.
-            if (aw.Count == 0)
+            if (points.Count == 0)
                 return false;
-            foreach (var p in aw)
-                if (av.Contains(p, ax, ay) == false)
+            foreach (var p in points)
+                if (box.Contains(p, inclusive, tolerance) == false)
                     return false;
             return true;
         }
-        public static bool Contains(this BoundingBox av, Shape aw, bool ax = true, double ay = 1e-06) => av.Contains(ToPoints(aw), ax, ay);
-        public static bool Contains(this Circle F, List<Point2> AA, bool ax = true, double ay = 1e-06)
+        public static bool Contains(this BoundingBox box, Shape shape, bool inclusive = true, double tolerance = 1e-06) => box.Contains(ToPoints(shape), inclusive, tolerance);
+        public static bool Contains(this Circle F, List<Point2> points, bool inclusive = true, double tolerance = 1e-06)
         {
-            if (F.IsClosed2(ay) == false)
+            if (F.IsClosed2(tolerance) == false)
                 return false;
             // The circle is turned into a Ray whose Length is the radius and whose Normal is the
             // circle's axis. Containment is then decided by Ray.Contains.
             var _Cylinder = new Ray()
             { Center = GetCenter(F, 1e-06), Length = F.Radius, Normal = GeometryExtensions2.ToAxis(F, 1e-06).Direction };
-            return _Cylinder.Contains(AA, ax, ay);
+            return _Cylinder.Contains(points, inclusive, tolerance);
         }
-        public static bool Contains(this Ray FB, List<Point2> AA, bool ax = true, double ay = 1e-06)
+        public static bool Contains(this Ray ray, List<Point2> points, bool inclusive = true, double tolerance = 1e-06)
         {
             var _AxisZ = new Line2()
-            { Origin = FB.Center, Direction = FB.Normal };
-            foreach (var p in AA)
+            { Origin = ray.Center, Direction = ray.Normal };
+            foreach (var p in points)
             {
-                // Each point must lie within ay of the axis line through Center. Its distance from
-                // Center is then compared with Length, inclusively or strictly depending on ax.
-                if (Distance(p, _AxisZ) > ay)
+                // Each point must lie within tolerance of the axis line through Center. Its distance from
+                // Center is then compared with Length, inclusively or strictly as inclusive says.
+                if (Distance(p, _AxisZ) > tolerance)
                     return false;
-                if (ax == true && Distance(p, FB.Center) - FB.Length - ay > 0 ||
-                    ax == false && Distance(p, FB.Center) - FB.Length + ay >= 0)
+                if (inclusive == true && Distance(p, ray.Center) - ray.Length - tolerance > 0 ||
+                    inclusive == false && Distance(p, ray.Center) - ray.Length + tolerance >= 0)
                     return false;
             }
             return true;
         }
-        public static bool Contains(this Arc FC, List<Point2> AA, bool ax = true, double ay = 1e-06)
+        public static bool Contains(this Arc arc, List<Point2> points, bool inclusive = true, double tolerance = 1e-06)
         {
             // StartAngle and EndAngle act as the two semi-axes in the x/a, y/b test below. _R is
             // the smaller of them.
-            var _R = Math.Min(FC.StartAngle, FC.EndAngle);
-            // When the smaller semi-axis is under ay the shape is degenerate. Strict containment
+            var _R = Math.Min(arc.StartAngle, arc.EndAngle);
+            // When the smaller semi-axis is under tolerance the shape is degenerate. Strict containment
             // is then impossible.
-            if (_R < ay && ax == false)
+            if (_R < tolerance && inclusive == false)
                 return false;
-            var _Box = CurveFactory.ToTransform(CurveFactory.CreateFrame(FC.Origin, FC.XAxis, FC.YAxis));
-            var _rsq = ay * ay;
-            if (_R < ay)
+            var _Box = CurveFactory.ToTransform(CurveFactory.CreateFrame(arc.Origin, arc.XAxis, arc.YAxis));
+            var _rsq = tolerance * tolerance;
+            if (_R < tolerance)
             {
-                foreach (var p in AA)
+                foreach (var p in points)
                 {
-                    if (Math.Abs(CurveExtensions2.TransformPoint(p, _Box).Z) > ay)
+                    if (Math.Abs(CurveExtensions2.TransformPoint(p, _Box).Z) > tolerance)
                         return false;
-                    if (SquaredDistance(EllipseIntersection(FC.StartAngle, FC.EndAngle, CurveExtensions2.TransformPoint(p, _Box), ay), CurveExtensions2.TransformPoint(p, _Box)) > _rsq)
+                    if (SquaredDistance(EllipseIntersection(arc.StartAngle, arc.EndAngle, CurveExtensions2.TransformPoint(p, _Box), tolerance), CurveExtensions2.TransformPoint(p, _Box)) > _rsq)
                         return false;
                 }
                 return true;
             }
             var _Pts = new List<Point2>();
-            // Both semi-axes are scaled out and in by ay relative to _R. With _R = 2 and ay = 0.1,
+            // Both semi-axes are scaled out and in by tolerance relative to _R. With _R = 2 and tolerance = 0.1,
             // k = 1.05 and _k2 = 0.95.
-            var k = (_R + ay) / _R;
-            var _k2 = (_R - ay) / _R;
-            var a = FC.StartAngle;
-            var b = FC.EndAngle;
+            var k = (_R + tolerance) / _R;
+            var _k2 = (_R - tolerance) / _R;
+            var a = arc.StartAngle;
+            var b = arc.EndAngle;
             var A2_k = a * k;
             var B2_k = b * k;
             var A2_k2 = a * _k2;
             var B2_k2 = b * _k2;
-            foreach (var p in AA)
+            foreach (var p in points)
             {
                 var L = CurveExtensions2.TransformPoint(p, _Box);
-                // Points farther than ay from the ellipse plane fail before any in-plane test.
-                if (Math.Abs(L.Z) > ay)
+                // Points farther than tolerance from the ellipse plane fail before any in-plane test.
+                if (Math.Abs(L.Z) > tolerance)
                     return false;
                 var x = L.X;
                 var y = L.Y;
@@ -271,7 +271,7 @@ namespace Geometry
                 // inside the grown ellipse, and any other point fails.
                 if (d * d + e * e <= 1)
                 {
-                    if (ax == false)
+                    if (inclusive == false)
                     {
                         var f = x / A2_k2;
                         e = y / B2_k2;
@@ -281,7 +281,7 @@ namespace Geometry
                 }
                 else
                 {
-                    if (ax == false)
+                    if (inclusive == false)
                         return false;
                     var g = x / A2_k;
                     e = y / B2_k;
@@ -291,43 +291,43 @@ namespace Geometry
                         return false;
                 }
             }
-            // The scaled ellipses only approximate a band of width ay. Each candidate is therefore
+            // The scaled ellipses only approximate a band of width tolerance. Each candidate is therefore
             // checked against its true distance to the ellipse.
-            if (ax)
+            if (inclusive)
             {
                 foreach (var p in _Pts)
-                    if (SquaredDistance(EllipseIntersection(a, b, p, ay), p) > _rsq)
+                    if (SquaredDistance(EllipseIntersection(a, b, p, tolerance), p) > _rsq)
                         return false;
             }
             else
             {
                 foreach (var p in _Pts)
-                    if (SquaredDistance(EllipseIntersection(a, b, p, ay), p) < _rsq)
+                    if (SquaredDistance(EllipseIntersection(a, b, p, tolerance), p) < _rsq)
                         return false;
             }
             return true;
         }
-        public static bool Contains(this Segment F, List<Point2> AA, bool ax = true, double ay = 1e-06) => false;
-        public static bool Contains(this Polyline F, List<Point2> AA, bool ax = true, double ay = 1e-06)
+        public static bool Contains(this Segment F, List<Point2> points, bool inclusive = true, double tolerance = 1e-06) => false;
+        public static bool Contains(this Polyline F, List<Point2> points, bool inclusive = true, double tolerance = 1e-06)
         {
             int i;
             var state = new SkCurveState();
-            state.tolerance = ay;
+            state.tolerance = tolerance;
             state.bounds = BoundingBox(F);
             // Points outside the bounding box, grown by the tolerance, fail before any plane work.
-            if (AA.Any(state.IsOutside))
+            if (points.Any(state.IsOutside))
                 return false;
-            if (F.IsClosed2(ay))
+            if (F.IsClosed2(tolerance))
             {
-                var _Plane = GeometryExtensions2.ToAxis(F, ay);
-                var _rsq = ay * ay;
+                var _Plane = GeometryExtensions2.ToAxis(F, tolerance);
+                var _rsq = tolerance * tolerance;
                 // With no plane, only points lying on the polyline itself are accepted, and only
                 // when the boundary counts.
                 if (_Plane == null)
                 {
-                    if (ax == true)
+                    if (inclusive == true)
                     {
-                        foreach (var p in AA)
+                        foreach (var p in points)
                         {
                             if (SquaredDistance(ClosestPoint(F, p), p) > _rsq)
                                 return false;
@@ -336,11 +336,11 @@ namespace Geometry
                     }
                     return false;
                 }
-                var aC = Explode(F);
-                var aD = aC.Select(DelegateCache.Instance.ToSegmentDirection).ToList();
-                for (int k = 0; k < AA.Count; k++)
+                var edges = Explode(F);
+                var edgeDirections = edges.Select(DelegateCache.Instance.ToSegmentDirection).ToList();
+                for (int k = 0; k < points.Count; k++)
                 {
-                    var D = AA[k];
+                    var D = points[k];
                     var p = CurveExtensions2.ProjectPointOntoLine(D, _Plane);
                     if (SquaredDistance(p, D) <= _rsq)
                     {
@@ -350,46 +350,46 @@ namespace Geometry
                         // The test ray points toward the plane origin. It is replaced by a
                         // perpendicular while it is too short or parallel to an edge, so that it
                         // never runs along an edge.
-                        while (Magnitude(split.offset) <= 0.5 || aD.Any(split.IsParallelTo))
+                        while (Magnitude(split.offset) <= 0.5 || edgeDirections.Any(split.IsParallelTo))
                             split.offset = CurveFactory.PerpendicularDirection(_Plane, true, -1);
                         X = CurveExtensions2.Translate(p, split.offset);
-                        var _PC = new Segment()
+                        var probe = new Segment()
                         { Start = p, End = X, Flipped = true };
-                        var aE = new List<Point2>();
-                        var aF = new List<Point2>();
-                        Func<double, double, double> bA = DelegateCache.Instance.Weigh;
-                        // At least two edges are needed, since aC[1] is read directly.
-                        var r = aC[1];
+                        var crossings = new List<Point2>();
+                        var touches = new List<Point2>();
+                        Func<double, double, double> weigh = DelegateCache.Instance.Weigh;
+                        // At least two edges are needed, since edges[1] is read directly.
+                        var r = edges[1];
                         // The weights scale the vertex snap radius. A hit at a shared vertex is
-                        // then sorted by turning sign into aE or aF, so the vertex is not counted
+                        // then sorted by turning sign into crossings or touches, so the vertex is not counted
                         // as two crossings.
-                        double _k2 = bA(Dot(SegmentDirection(aC[0], 1e-06), split.offset), Dot(SegmentDirection(r, 1e-06), split.offset));
-                        // The loop runs aC.Count times. r walks the edges, and f is the next edge,
+                        double _k2 = weigh(Dot(SegmentDirection(edges[0], 1e-06), split.offset), Dot(SegmentDirection(r, 1e-06), split.offset));
+                        // The loop runs edges.Count times. r walks the edges, and f is the next edge,
                         // wrapping through the modulo.
-                        for (i = 1; i < aC.Count + 1; i++)
+                        for (i = 1; i < edges.Count + 1; i++)
                         {
-                            var f = aC[(i + 1) % aC.Count];
-                            double _kA = bA(Dot(SegmentDirection(f, 1e-06), split.offset), Dot(SegmentDirection(r, 1e-06), split.offset));
-                            var g = IntersectWith(r, _PC, false, ay, 1e-06);
+                            var f = edges[(i + 1) % edges.Count];
+                            double _kA = weigh(Dot(SegmentDirection(f, 1e-06), split.offset), Dot(SegmentDirection(r, 1e-06), split.offset));
+                            var g = IntersectWith(r, probe, false, tolerance, 1e-06);
                             if (g != null)
                             {
                                 double _sign = SignedArcAngle(split.offset, SegmentDirection(r, 1e-06), _Plane.Direction);
                                 if (SquaredDistance(r.Start, g) <= _rsq * _k2)
                                 {
                                     if (_sign > 0.000001)
-                                        aE.Add(g);
+                                        crossings.Add(g);
                                     else
-                                        aF.Add(g);
+                                        touches.Add(g);
                                 }
                                 else if (SquaredDistance(r.End, g) <= _rsq * _kA)
                                 {
                                     if (_sign < -0.000001)
-                                        aE.Add(g);
+                                        crossings.Add(g);
                                     else
-                                        aF.Add(g);
+                                        touches.Add(g);
                                 }
                                 else
-                                    aE.Add(g);
+                                    crossings.Add(g);
                             }
                             // The next edge's start weight is the reciprocal of this edge's end
                             // weight.
@@ -397,13 +397,13 @@ namespace Geometry
                             r = f;
                         }
                         // A ray with no counted crossings means the point is outside.
-                        if (aE.Count == 0)
+                        if (crossings.Count == 0)
                             return false;
                         // A point sitting on a crossing lies on the boundary. It is accepted only
-                        // when ax includes the boundary.
-                        if (SquaredDistance(ClosestPoint(p, aE.Union(aF)), p) <= _rsq)
+                        // when inclusive is set.
+                        if (SquaredDistance(ClosestPoint(p, crossings.Union(touches)), p) <= _rsq)
                         {
-                            if (ax)
+                            if (inclusive)
                             {
                                 continue;
                             }
@@ -411,11 +411,11 @@ namespace Geometry
                         }
                         // p is sorted in among the crossings. If p lands at an even index, an even
                         // number of crossings precede it, and the point is outside.
-                        aE.Add(p);
-                        aE = GeometryExtensions2.SortByVaryingCoordinate(aE, ay);
-                        for (i = 0; i < aE.Count; i++)
+                        crossings.Add(p);
+                        crossings = GeometryExtensions2.SortByVaryingCoordinate(crossings, tolerance);
+                        for (i = 0; i < crossings.Count; i++)
                             if (i % 2 == 0)
-                                if (aE[i] == p)
+                                if (crossings[i] == p)
                                     return false;
                     }
                     else
@@ -425,45 +425,45 @@ namespace Geometry
             }
             return false;
         }
-        public static bool Contains(this Path2 F, List<Point2> AA, bool ax = true, double ay = 1e-06)
+        public static bool Contains(this Path2 F, List<Point2> points, bool inclusive = true, double tolerance = 1e-06)
         {
             var state = new SjCurveState();
-            state.tolerance = ay;
+            state.tolerance = tolerance;
             state.bounds = BoundingBox(F);
-            if (AA.Any(state.IsOutside))
+            if (points.Any(state.IsOutside))
                 return false;
-            if (F.IsClosed2(ay) == false)
+            if (F.IsClosed2(tolerance) == false)
                 return false;
             if (F.Curves.Count == 1 && F.Curves[0] is Ray)
-                return (F.Curves[0] as Ray).Contains(AA, ax, ay);
-            var _Plane = GeometryExtensions2.ToAxis(F, ay);
-            var _rsq = ay * ay;
+                return (F.Curves[0] as Ray).Contains(points, inclusive, tolerance);
+            var _Plane = GeometryExtensions2.ToAxis(F, tolerance);
+            var _rsq = tolerance * tolerance;
             if (_Plane == null)
             {
-                if (ax == true)
+                if (inclusive == true)
                 {
-                    foreach (var p in AA)
+                    foreach (var p in points)
                         if (SquaredDistance(ClosestPoint(F, p), p) > _rsq)
                             return false;
                     return true;
                 }
                 return false;
             }
-            var AB = Explode(F);
-            var aB = AB
+            var pieces = Explode(F);
+            var directions = pieces
               .Where(DelegateCache.Instance.HasDirection)
               .Select(DelegateCache.Instance.ToCurveDirection)
               .ToList();
-            foreach (var p in AA)
+            foreach (var p in points)
             {
                 var segment = new SegmentState();
                 var _P = CurveExtensions2.ProjectPointOntoLine(p, _Plane);
                 if (SquaredDistance(_P, p) > _rsq)
                     return false;
-                // A projected point within ay of the path is on the boundary.
-                if (Distance(_P, F) < ay)
+                // A projected point within tolerance of the path is on the boundary.
+                if (Distance(_P, F) < tolerance)
                 {
-                    if (ax)
+                    if (inclusive)
                     {
                         continue;
                     }
@@ -471,80 +471,80 @@ namespace Geometry
                 }
                 var _Axis = _Plane.Origin;
                 segment.offset = CurveExtensions2.Normalize(_Axis - _P);
-                while (Magnitude(segment.offset) <= 0.5 || aB.Any(segment.IsParallelTo))
+                while (Magnitude(segment.offset) <= 0.5 || directions.Any(segment.IsParallelTo))
                     segment.offset = CurveFactory.PerpendicularDirection(_Plane, true, -1);
                 _Axis = CurveExtensions2.Translate(_P, segment.offset);
-                var _PC = new Segment()
+                var probe = new Segment()
                 { Start = _P, End = _Axis, Flipped = true };
-                var _AM = new List<Point2>();
-                var _AP = new List<Point2>();
-                foreach (var L in AB)
+                var crossings = new List<Point2>();
+                var touches = new List<Point2>();
+                foreach (var L in pieces)
                 {
-                    var _Ts = Intersections(L, _PC, false, ay);
+                    var _Ts = Intersections(L, probe, false, tolerance);
                     foreach (var t in _Ts)
                     {
-                        double _sign = SignedArcAngle(segment.offset, PointAtProjectionDynamic(L, t, ay), _Plane.Direction);
+                        double _sign = SignedArcAngle(segment.offset, PointAtProjectionDynamic(L, t, tolerance), _Plane.Direction);
                         if (SquaredDistance(GetFirstPoint(L), t) <= _rsq)
                         {
                             if (_sign >= -0.000001)
-                                _AM.Add(t);
+                                crossings.Add(t);
                             else
-                                _AP.Add(t);
+                                touches.Add(t);
                         }
                         else if (SquaredDistance(GetLastPoint(L), t) <= _rsq)
                         {
                             if (_sign <= 0.000001)
-                                _AM.Add(t);
+                                crossings.Add(t);
                             else
-                                _AP.Add(t);
+                                touches.Add(t);
                         }
                         else
                         {
                             // A mid-curve hit with near-zero angle is a tangent touch. It goes
-                            // into _AP, which is used only for the on-boundary check, not for
+                            // into touches, which is used only for the on-boundary check, not for
                             // parity.
                             if (Math.Abs(_sign) <= .000001)
-                                _AP.Add(t);
+                                touches.Add(t);
                             else
-                                _AM.Add(t);
+                                crossings.Add(t);
                         }
                     }
                 }
-                if (_AM.Count == 0)
+                if (crossings.Count == 0)
                     return false;
-                if (SquaredDistance(ClosestPoint(_P, _AM.Union(_AP)), _P) <= _rsq)
+                if (SquaredDistance(ClosestPoint(_P, crossings.Union(touches)), _P) <= _rsq)
                 {
-                    if (ax)
+                    if (inclusive)
                     {
                         continue;
                     }
                     return false;
                 }
-                _AM.Add(_P);
-                _AM = GeometryExtensions2.SortByVaryingCoordinate(_AM, ay);
-                for (int i = 0; i < _AM.Count; i++)
+                crossings.Add(_P);
+                crossings = GeometryExtensions2.SortByVaryingCoordinate(crossings, tolerance);
+                for (int i = 0; i < crossings.Count; i++)
                     if (i % 2 == 0)
-                        if (_AM[i] == _P)
+                        if (crossings[i] == _P)
                             return false;
             }
             return true;
         }
-        public static bool Contains(this Circle F, Curve3 V, bool ax = true, double ay = 1e-06)
+        public static bool Contains(this Circle F, Curve3 V, bool inclusive = true, double tolerance = 1e-06)
         {
-            if (F.IsClosed2(ay) == false)
+            if (F.IsClosed2(tolerance) == false)
                 return false;
             var _Cylinder = new Ray()
             { Center = GetCenter(F, 1e-06), Length = F.Radius, Normal = GeometryExtensions2.ToAxis(F, 1e-06).Direction };
-            return _Cylinder.Contains(V, ax, ay);
+            return _Cylinder.Contains(V, inclusive, tolerance);
         }
-        public static bool Contains(this Ray FB, Curve3 V, bool ax = true, double ay = 1e-06)
+        public static bool Contains(this Ray ray, Curve3 V, bool inclusive = true, double tolerance = 1e-06)
         {
             // Segments and polylines are judged only by sampled points.
             if (V is Segment || V is Polyline)
-                return FB.Contains(SamplePoints(V), ax, ay);
-            var AA = IntersectSegments(FB, V, ay);
+                return ray.Contains(SamplePoints(V), inclusive, tolerance);
+            var points = IntersectSegments(ray, V, tolerance);
             // For strict containment, any crossing with the boundary fails.
-            if (ax == false && AA.Count > 0)
+            if (inclusive == false && points.Count > 0)
                 return false;
             // The parameters 0 and 1 bracket the crossings. A midpoint is then sampled from each
             // piece between them. For example, one crossing at 0.3 gives samples at 0.15 and 0.65.
@@ -553,20 +553,20 @@ namespace Geometry
                 0,
                 1
             };
-            foreach (var p in AA)
-                _ts.Add(PrimitiveArcLengthAt(V, p, ay));
+            foreach (var p in points)
+                _ts.Add(PrimitiveArcLengthAt(V, p, tolerance));
             _ts.Sort();
             for (int i = 0; i < _ts.Count - 1; i++)
-                AA.Add(PointAt(V, (_ts[i] + _ts[i + 1]) * 0.5));
-            return FB.Contains(AA, ax, ay);
+                points.Add(PointAt(V, (_ts[i] + _ts[i + 1]) * 0.5));
+            return ray.Contains(points, inclusive, tolerance);
         }
-        public static bool Contains(this Segment F, Curve3 V, bool ax = true, double ay = 1e-06) => false;
-        public static bool Contains(this Polyline F, Curve3 V, bool ax = true, double ay = 1e-06)
+        public static bool Contains(this Segment F, Curve3 V, bool inclusive = true, double tolerance = 1e-06) => false;
+        public static bool Contains(this Polyline F, Curve3 V, bool inclusive = true, double tolerance = 1e-06)
         {
-            if (F.IsClosed2(ay) == false)
+            if (F.IsClosed2(tolerance) == false)
                 return false;
-            var AA = IntersectSegments(F, V, ay);
-            if (ax == false && AA.Count > 0)
+            var points = IntersectSegments(F, V, tolerance);
+            if (inclusive == false && points.Count > 0)
                 return false;
             var _ts = new List<double>
             {
@@ -575,13 +575,13 @@ namespace Geometry
             };
             // Near-equal crossings are merged, so no zero-length piece yields a meaningless
             // midpoint.
-            AA = GeometryExtensions2.RemoveDuplicates(AA, ay);
-            foreach (var p in AA)
-                _ts.Add(PrimitiveArcLengthAt(V, p, ay));
+            points = GeometryExtensions2.RemoveDuplicates(points, tolerance);
+            foreach (var p in points)
+                _ts.Add(PrimitiveArcLengthAt(V, p, tolerance));
             _ts.Sort();
             for (int i = 0; i < _ts.Count - 1; i++)
-                AA.Add(PointAt(V, (_ts[i] + _ts[i + 1]) * 0.5));
-            return F.Contains(AA, ax, ay);
+                points.Add(PointAt(V, (_ts[i] + _ts[i + 1]) * 0.5));
+            return F.Contains(points, inclusive, tolerance);
         }
     }
 }
