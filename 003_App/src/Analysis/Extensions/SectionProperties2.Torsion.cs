@@ -16,18 +16,18 @@ namespace Analysis.Extensions
 {
     public static partial class SectionProperties2
     {
-        public static double CalculatePolarMoment(this SixValueOffsetSeries af)
+        public static double CalculatePolarMoment(this SixValueOffsetSeries section)
         {
             // A null input is reported and yields 0 instead of throwing. Callers summing constants
             // therefore see no contribution from it.
-            if (NodeAccess.ReportIfNull(af, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
+            if (NodeAccess.ReportIfNull(section, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
                 return 0;
 
-            var b = af.Value2;
-            var h = af.Value1;
-            var tf = af.Value4;
-            var tw = af.Value3;
-            var r = af.Value5;
+            var b = section.Value2;
+            var h = section.Value1;
+            var tf = section.Value4;
+            var tw = section.Value3;
+            var r = section.Value5;
             var alpha = ComputeAlphaTee(tw, tf, r);
             var d = ComputeDiameterTee(tw, tf, r);
 
@@ -37,38 +37,38 @@ namespace Analysis.Extensions
             return (2.0 * b * Math.Pow(tf, 3) + (h - 2 * tf) * Math.Pow(tw, 3)) / 3 + 2 * alpha * Math.Pow(d, 4) - 0.42 * Math.Pow(tf, 4);
         }
 
-        public static double CalculatePolarMoment(this FlaggedSeries af)
+        public static double CalculatePolarMoment(this FlaggedSeries section)
         {
-            if (NodeAccess.ReportIfNull(af, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
+            if (NodeAccess.ReportIfNull(section, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
                 return 0;
 
-            var b = af.Value2;
-            var h = af.Value1;
-            var tf = af.Value4;
-            var tw = af.Value3;
-            var r = af.Value5;
+            var b = section.Value2;
+            var h = section.Value1;
+            var tf = section.Value4;
+            var tw = section.Value3;
+            var r = section.Value5;
             var alpha = ComputeAlphaAngle(tw, tf, r);
             var d = ComputeDiameterAngle(tw, tf, r);
 
             return (2.0 * b * Math.Pow(tf, 3) + (h - 2 * tf) * Math.Pow(tw, 3)) / 3 + 2 * alpha * Math.Pow(d, 4) - 0.42 * Math.Pow(tf, 4);
         }
 
-        public static double CalculatePolarMoment(this VanillaOption af)
+        public static double CalculatePolarMoment(this VanillaOption section)
         {
-            if (NodeAccess.ReportIfNull(af, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
+            if (NodeAccess.ReportIfNull(section, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
                 return 0;
 
-            var b = af.Barrier;
-            var d = af.Strike;
-            var tw = af.Rate;
-            var r = af.Volatility;
-            var slope = af.Maturity;
-            var tf = af.Dividend;
+            var b = section.Barrier;
+            var d = section.Strike;
+            var tw = section.Rate;
+            var r = section.Volatility;
+            var slope = section.Maturity;
+            var tf = section.Dividend;
 
             // This is the thickness at the flange tip, taken as a quarter-width back from the
             // nominal thickness along the slope. For example, Dividend = 10, slope = 0.1 and b =
             // 100 give tMin = 7.5. With tw = 6, tMax = 7.5 + 0.1·94/2 = 12.2.
-            var tMin = af.Dividend - slope * b / 4;
+            var tMin = section.Dividend - slope * b / 4;
             var tMax = tMin + slope * (b - tw) / 2;
             // The thickness used for the junction diameter is measured a quarter-width in from the
             // nominal value, not at tMax.
@@ -86,22 +86,22 @@ namespace Analysis.Extensions
             return j;
         }
 
-        public static double CalculatePolarMoment(this RangeOption af)
+        public static double CalculatePolarMoment(this RangeOption section)
         {
-            if (NodeAccess.ReportIfNull(af, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
+            if (NodeAccess.ReportIfNull(section, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
                 return 0;
 
-            var b = af.Barrier;
-            var d = af.Strike;
-            var tf = af.Dividend;
-            var tw = af.Rate;
-            var r = af.Volatility;
-            var slope = af.Maturity;
+            var b = section.Barrier;
+            var d = section.Strike;
+            var tf = section.Dividend;
+            var tw = section.Rate;
+            var r = section.Volatility;
+            var slope = section.Maturity;
 
             // The angle leg tapers over the full width, unlike the tee, which uses half. For
             // example, Dividend = 10, slope = 0.1, b = 100 and tw = 6 give tMin = 5 and tMax =
             // 14.4.
-            var tMin = af.Dividend - slope * b / 2;
+            var tMin = section.Dividend - slope * b / 2;
             var tMax = tMin + slope * (b - tw);
 
             var taperCoefficient = ComputeTaperCoefficient(slope);
@@ -117,32 +117,32 @@ namespace Analysis.Extensions
             return j;
         }
 
-        public static double CalculatePolarMoment(this LookbackOption af)
+        public static double CalculatePolarMoment(this LookbackOption section)
         {
-            if (NodeAccess.ReportIfNull(af, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
+            if (NodeAccess.ReportIfNull(section, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
                 return 0;
 
-            var b1 = af.Barrier;
-            var b2 = af.Barrier;
-            var h = af.Strike;
-            var t1 = af.Dividend;
-            var t2 = af.Dividend;
-            var tw = af.Rate;
+            var b1 = section.Barrier;
+            var b2 = section.Barrier;
+            var h = section.Strike;
+            var t1 = section.Dividend;
+            var t2 = section.Dividend;
+            var tw = section.Rate;
 
             var result = (b1 * Math.Pow(t1, 3) + b2 * Math.Pow(t2, 3) + (h - t1) * Math.Pow(tw, 3)) / 3;
             return result;
         }
 
-        public static double CalculatePolarMoment(this DigitalOption af)
+        public static double CalculatePolarMoment(this DigitalOption section)
         {
-            if (NodeAccess.ReportIfNull(af, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
+            if (NodeAccess.ReportIfNull(section, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
                 return 0;
 
-            var a = af.Barrier;
-            var b1 = af.Strike;
-            var b2 = af.Dividend;
-            var t1 = af.Rate;
-            var r = af.Volatility;
+            var a = section.Barrier;
+            var b1 = section.Strike;
+            var b2 = section.Dividend;
+            var t1 = section.Rate;
+            var r = section.Volatility;
             var alpha = ComputeAlphaTee(t1, b2, r);
             var d = ComputeDiameterTee(t1, b2, r);
             var jMin = (a * Math.Pow(b2, 3) + (b1 - b2) * Math.Pow(t1, 3)) / 3 + alpha * Math.Pow(d, 4) - 0.21 * Math.Pow(b2, 4) - 0.105 * Math.Pow(t1, 4);
@@ -150,33 +150,33 @@ namespace Analysis.Extensions
             return jMin;
         }
 
-        public static double CalculatePolarMoment(this AltFlaggedSeries af)
+        public static double CalculatePolarMoment(this AltFlaggedSeries section)
         {
-            if (NodeAccess.ReportIfNull(af, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
+            if (NodeAccess.ReportIfNull(section, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
                 return 0;
 
             // An angle counts as present only when both of its values are positive. A zero or
             // negative value in either one disables it.
-            var hasFirstAngle = af.Value3 > 0 && af.Value4 > 0;
-            var hasSecondAngle = af.Value5 > 0 && af.Value6 > 0;
+            var hasFirstAngle = section.Value3 > 0 && section.Value4 > 0;
+            var hasSecondAngle = section.Value5 > 0 && section.Value6 > 0;
 
             if (!hasFirstAngle && !hasSecondAngle)
             {
                 // Neither angle is present, so the section is treated as a solid rectangle with
                 // half-sides l1 ≥ l2. Max/Min put the longer side in l1 regardless of input order.
-                var l1 = Math.Max(af.Value1, af.Value2) / 2;
-                var l2 = Math.Min(af.Value1, af.Value2) / 2;
+                var l1 = Math.Max(section.Value1, section.Value2) / 2;
+                var l2 = Math.Min(section.Value1, section.Value2) / 2;
                 return l1 * Math.Pow(l2, 3) * (16.0 / 3 - 3.36 * l2 / l1 * (1 - Math.Pow(l2, 4) / (12 * Math.Pow(l1, 4))));
             }
 
             // Both angles are equal within 1e-6, so the symmetric formula uses twice the angle
             // width added to Value2.
-            if (Math.Abs(af.Value6 - af.Value4) < 1e-6 && Math.Abs(af.Value5 - af.Value3) < 1e-6)
+            if (Math.Abs(section.Value6 - section.Value4) < 1e-6 && Math.Abs(section.Value5 - section.Value3) < 1e-6)
             {
-                var b = af.Value5 * 2 + af.Value2;
-                var h = af.Value1;
-                var t2 = af.Value6;
-                var t1 = af.Value2;
+                var b = section.Value5 * 2 + section.Value2;
+                var h = section.Value1;
+                var t2 = section.Value6;
+                var t1 = section.Value2;
                 var result = (b * Math.Pow(t2, 3) + (h - t2 / 2) * Math.Pow(t1, 3)) / 3;
                 return result;
             }
@@ -185,10 +185,10 @@ namespace Analysis.Extensions
             // thickness.
             if (hasFirstAngle && !hasSecondAngle || !hasFirstAngle && hasSecondAngle)
             {
-                var b = (hasFirstAngle ? af.Value3 : af.Value5) + af.Value2;
-                var h = af.Value1;
-                var t2 = hasFirstAngle ? af.Value4 : af.Value6;
-                var t1 = af.Value2;
+                var b = (hasFirstAngle ? section.Value3 : section.Value5) + section.Value2;
+                var h = section.Value1;
+                var t2 = hasFirstAngle ? section.Value4 : section.Value6;
+                var t1 = section.Value2;
 
                 var result = ((b - t1 / 2) * Math.Pow(t2, 3) + (h - t2 / 2) * Math.Pow(t1, 3)) / 3;
                 return result;
@@ -200,16 +200,16 @@ namespace Analysis.Extensions
             return 0;
         }
 
-        public static double CalculatePolarMoment(this BoundedFlaggedSeries af)
+        public static double CalculatePolarMoment(this BoundedFlaggedSeries section)
         {
-            if (NodeAccess.ReportIfNull(af, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
+            if (NodeAccess.ReportIfNull(section, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
                 return 0;
 
-            var b = af.Value2;
-            var h = af.Value1;
-            var tw = af.Value4;
-            var tf = af.Value3;
-            var r = af.Value5;
+            var b = section.Value2;
+            var h = section.Value1;
+            var tw = section.Value4;
+            var tf = section.Value3;
+            var r = section.Value5;
 
             var alpha = ComputeAlphaAngle(tf, tw, r);
             var d = ComputeDiameterAngle(tf, tw, r);
@@ -219,62 +219,62 @@ namespace Analysis.Extensions
             return j;
         }
 
-        public static double CalculatePolarMoment(this ThreeValueTaggedSeries af)
+        public static double CalculatePolarMoment(this ThreeValueTaggedSeries section)
         {
-            if (NodeAccess.ReportIfNull(af, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
+            if (NodeAccess.ReportIfNull(section, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
                 return 0;
 
             // Equal sides within 1e-6 take the square formula. For example, a side of 10 gives
             // 2.25·5⁴ = 1406.25.
-            if (Math.Abs(af.Value1 - af.Value2) < 1e-6)
-                return 2.25 * Math.Pow(af.Value1 / 2, 4);
+            if (Math.Abs(section.Value1 - section.Value2) < 1e-6)
+                return 2.25 * Math.Pow(section.Value1 / 2, 4);
 
-            var l1 = Math.Max(af.Value1, af.Value2) / 2;
-            var l2 = Math.Min(af.Value1, af.Value2) / 2;
+            var l1 = Math.Max(section.Value1, section.Value2) / 2;
+            var l2 = Math.Min(section.Value1, section.Value2) / 2;
 
             // Here l1 is never smaller than l2, so l2/l1 ≤ 1 and the correction in brackets stays
             // between 16/3 − 3.36 and 16/3.
             return l1 * Math.Pow(l2, 3) * (16.0 / 3 - 3.36 * l2 / l1 * (1 - Math.Pow(l2, 4) / (12 * Math.Pow(l1, 4))));
         }
 
-        public static double CalculatePolarMoment(this AsianOption af)
+        public static double CalculatePolarMoment(this AsianOption section)
         {
-            if (NodeAccess.ReportIfNull(af, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
+            if (NodeAccess.ReportIfNull(section, StringTable.GetString0(), StringTable.CalculatePolarMomentTag()))
                 return 0;
 
-            var b = af.Dividend;
-            var h = af.Strike;
-            var tf = af.Volatility;
-            var tw = af.Maturity;
-            var r = af.Spot;
+            var b = section.Dividend;
+            var h = section.Strike;
+            var tf = section.Volatility;
+            var tw = section.Maturity;
+            var r = section.Spot;
 
             var alpha = ComputeAlphaTee(tw, tf, r);
             var d = ComputeDiameterTee(tw, tf, r);
 
-            var j = (2 * b * Math.Pow(tf, 3) + (h - af.Barrier - 2 * tf) * Math.Pow(tw, 3)) / 3 + 2 * alpha *
+            var j = (2 * b * Math.Pow(tf, 3) + (h - section.Barrier - 2 * tf) * Math.Pow(tw, 3)) / 3 + 2 * alpha *
                     Math.Pow(d, 4) - 0.42 * Math.Pow(tf, 4);
 
             return j;
         }
 
-        public static double ComputeTorsionalConstantDynamic(this Config2 af)
+        public static double ComputeTorsionalConstantDynamic(this Config2 section)
         {
             // The dynamic call binds at run time to the most specific CalculatePolarMoment
             // overload for the concrete type. Types without their own overload land on the private
             // Config2 fallback, which logs a warning and returns 0.
-            return NodeAccess.ReportIfNull(af, StringTable.GetString0(), nameof(ComputeTorsionalConstantDynamic))
+            return NodeAccess.ReportIfNull(section, StringTable.GetString0(), nameof(ComputeTorsionalConstantDynamic))
                 ? 0
-                : CalculatePolarMoment((dynamic)af);
+                : CalculatePolarMoment((dynamic)section);
         }
 
         /// <summary>
         /// This is reached only through dynamic dispatch when no shape-specific overload matches.
         /// It yields 0, not NaN, so callers cannot tell an unsupported shape from a zero constant.
         /// </summary>
-        private static double CalculatePolarMoment(this Config2 af)
+        private static double CalculatePolarMoment(this Config2 section)
         {
             Logger.LogWarning(
-                StringTable.UnsupportedTypePrefix() + af.GetType().Name + StringTable.UnsupportedTypeSuffix());
+                StringTable.UnsupportedTypePrefix() + section.GetType().Name + StringTable.UnsupportedTypeSuffix());
             return 0;
         }
 
@@ -363,217 +363,217 @@ namespace Analysis.Extensions
             return 0.10504 + 0.1 * slope + 0.0848 * Math.Pow(slope, 2) + 0.06746 * Math.Pow(slope, 3) + 0.05153 * Math.Pow(slope, 4);
         }
 
-        public static double GetForceMagnitude(this Vector3A af)
+        public static double GetForceMagnitude(this Vector3A vector)
         {
             // Null yields NaN rather than 0, which keeps a missing result distinct from a zero
             // magnitude.
-            if (af == null)
+            if (vector == null)
                 return double.NaN;
 
             // This is the Euclidean norm. For example, Fx = 3, Fy = 4 and Fz = 0 give 5.
-            return Math.Sqrt(af.Fx * af.Fx + af.Fy * af.Fy + af.Fz * af.Fz);
+            return Math.Sqrt(vector.Fx * vector.Fx + vector.Fy * vector.Fy + vector.Fz * vector.Fz);
         }
 
-        public static double GetMomentMagnitude(this Vector3A af)
+        public static double GetMomentMagnitude(this Vector3A vector)
         {
-            if (af == null)
+            if (vector == null)
                 return double.NaN;
 
-            return Math.Sqrt(af.Mx * af.Mx + af.My * af.My + af.Mz * af.Mz);
+            return Math.Sqrt(vector.Mx * vector.Mx + vector.My * vector.My + vector.Mz * vector.Mz);
         }
 
-        public static double GetForceMagnitude(this Vector3B af)
+        public static double GetForceMagnitude(this Vector3B vector)
         {
-            if (af == null)
+            if (vector == null)
                 return double.NaN;
 
-            return Math.Sqrt(af.Fx * af.Fx + af.Fy * af.Fy + af.Fz * af.Fz);
+            return Math.Sqrt(vector.Fx * vector.Fx + vector.Fy * vector.Fy + vector.Fz * vector.Fz);
         }
 
-        public static double GetMomentMagnitude(this Vector3B af)
+        public static double GetMomentMagnitude(this Vector3B vector)
         {
-            if (af == null)
+            if (vector == null)
                 return double.NaN;
 
-            return Math.Sqrt(af.Mx * af.Mx + af.My * af.My + af.Mz * af.Mz);
+            return Math.Sqrt(vector.Mx * vector.Mx + vector.My * vector.My + vector.Mz * vector.Mz);
         }
 
-        public static double GetDisplacementMagnitude(this Vector3C af)
+        public static double GetDisplacementMagnitude(this Vector3C vector)
         {
-            if (af == null)
+            if (vector == null)
                 return double.NaN;
 
-            return Math.Sqrt(af.Dx * af.Dx + af.Dy * af.Dy + af.Dz * af.Dz);
+            return Math.Sqrt(vector.Dx * vector.Dx + vector.Dy * vector.Dy + vector.Dz * vector.Dz);
         }
 
-        public static double GetRotationMagnitude(this Vector3C af)
+        public static double GetRotationMagnitude(this Vector3C vector)
         {
-            if (af == null)
+            if (vector == null)
                 return double.NaN;
 
-            return Math.Sqrt(af.Rx * af.Rx + af.Ry * af.Ry + af.Rz * af.Rz);
+            return Math.Sqrt(vector.Rx * vector.Rx + vector.Ry * vector.Ry + vector.Rz * vector.Rz);
         }
 
-        public static double GetRotationMagnitude(this TimedRecord af)
+        public static double GetRotationMagnitude(this TimedRecord record)
         {
-            if (af == null)
+            if (record == null)
                 return double.NaN;
 
             // There are only two components, so this is a planar norm. For example, 6 and 8 give
             // 10.
-            return Math.Sqrt(af.Length * af.Length + af.Margin * af.Margin);
+            return Math.Sqrt(record.Length * record.Length + record.Margin * record.Margin);
         }
 
-        public static double GetExtent(this Customer af)
+        public static double GetExtent(this Customer element)
         {
             // The condition is inverted compared with the overloads below, but both paths give the
             // same result: a non-null input returns the value, and a null one is reported and
             // returns 0.
-            if (!ReportIfNull(af, StringTable.GetString0(), StringTable.GetExtentTag()))
-                return af.LoyaltyScore;
+            if (!ReportIfNull(element, StringTable.GetString0(), StringTable.GetExtentTag()))
+                return element.LoyaltyScore;
 
             return 0;
         }
 
-        public static double GetExtent(this Route af)
+        public static double GetExtent(this Route element)
         {
-            if (!ReportIfNull(af, StringTable.GetString0(), StringTable.GetExtentTag()))
-                return af.Duration;
+            if (!ReportIfNull(element, StringTable.GetString0(), StringTable.GetExtentTag()))
+                return element.Duration;
 
             return 0;
         }
 
-        public static double GetExtent(this InstrumentDetail af)
+        public static double GetExtent(this InstrumentDetail element)
         {
-            if (!ReportIfNull(af, StringTable.GetString0(), StringTable.GetExtentTag()))
-                return Math.Max(af.Factor, af.Multiplier);
+            if (!ReportIfNull(element, StringTable.GetString0(), StringTable.GetExtentTag()))
+                return Math.Max(element.Factor, element.Multiplier);
 
             return 0;
         }
 
-        public static double GetExtent(this Tier af)
+        public static double GetExtent(this Tier element)
         {
             // This type always logs a warning and returns 0 without inspecting the input.
             Logger.LogWarning(StringTable.TierWarning());
             return 0;
         }
 
-        public static double GetExtent(this Group af)
+        public static double GetExtent(this Group element)
         {
-            if (ReportIfNull(af, StringTable.GetString0(), StringTable.GetExtentTag()))
+            if (ReportIfNull(element, StringTable.GetString0(), StringTable.GetExtentTag()))
                 return 0;
 
             // Dirty segments only produce a warning, and they are still included in the sum.
-            if (af.Segments.Any(segment => segment.IsDirty))
+            if (element.Segments.Any(segment => segment.IsDirty))
                 Logger.LogWarning(StringTable.SegmentWarning());
 
             // An empty Segments collection sums to 0.
-            return af.Segments.Sum(segment => segment.LoadFactor);
+            return element.Segments.Sum(segment => segment.LoadFactor);
         }
 
-        public static double GetExtent(this Instrument af)
+        public static double GetExtent(this Instrument element)
         {
-            if (ReportIfNull(af, StringTable.GetString0(), StringTable.GetExtentTag()))
+            if (ReportIfNull(element, StringTable.GetString0(), StringTable.GetExtentTag()))
                 return 0;
 
-            return af.Coupon + af.Price;
+            return element.Coupon + element.Price;
         }
 
-        public static double GetExtent(this Shipment af)
+        public static double GetExtent(this Shipment element)
         {
-            if (ReportIfNull(af, StringTable.GetString0(), StringTable.GetExtentTag()))
+            if (ReportIfNull(element, StringTable.GetString0(), StringTable.GetExtentTag()))
                 return 0;
 
-            return af.Weight;
+            return element.Weight;
         }
 
-        public static double GetExtent(this Estimate af)
+        public static double GetExtent(this Estimate element)
         {
-            if (ReportIfNull(af, StringTable.GetString0(), StringTable.GetExtentTag()))
+            if (ReportIfNull(element, StringTable.GetString0(), StringTable.GetExtentTag()))
                 return 0;
 
-            return af.Mean;
+            return element.Mean;
         }
 
-        public static double GetExtent(this LinedSection af)
+        public static double GetExtent(this LinedSection element)
         {
-            if (ReportIfNull(af, StringTable.GetString0(), StringTable.GetExtentTag()))
+            if (ReportIfNull(element, StringTable.GetString0(), StringTable.GetExtentTag()))
                 return 0;
 
-            return af.LiningThickness;
+            return element.LiningThickness;
         }
 
-        public static double GetExtent(this Delivery af)
+        public static double GetExtent(this Delivery element)
         {
-            if (ReportIfNull(af, StringTable.GetString0(), StringTable.GetExtentTag()))
+            if (ReportIfNull(element, StringTable.GetString0(), StringTable.GetExtentTag()))
                 return 0;
 
-            return af.Distance;
+            return element.Distance;
         }
 
-        public static double GetExtent(this InstrumentSummary af)
+        public static double GetExtent(this InstrumentSummary element)
         {
-            if (ReportIfNull(af, StringTable.GetString0(), StringTable.GetExtentTag()))
+            if (ReportIfNull(element, StringTable.GetString0(), StringTable.GetExtentTag()))
                 return 0;
 
             // This recurses through dynamic dispatch for the nested Leg. A null Leg is reported by
             // GetExtentDynamic and contributes 0.
-            return GetExtentDynamic(af.Leg) + af.Rate;
+            return GetExtentDynamic(element.Leg) + element.Rate;
         }
 
-        public static double GetExtent(this Order af)
+        public static double GetExtent(this Order element)
         {
-            if (ReportIfNull(af, StringTable.GetString0(), StringTable.GetExtentTag()))
+            if (ReportIfNull(element, StringTable.GetString0(), StringTable.GetExtentTag()))
                 return 0;
 
-            return af.Quantity + af.UnitPrice + af.Tax;
+            return element.Quantity + element.UnitPrice + element.Tax;
         }
 
-        public static double GetExtent(this Invoice af)
+        public static double GetExtent(this Invoice element)
         {
-            if (ReportIfNull(af, StringTable.GetString0(), StringTable.GetExtentTag()))
+            if (ReportIfNull(element, StringTable.GetString0(), StringTable.GetExtentTag()))
                 return 0;
 
-            return af.Subtotal + af.Discount;
+            return element.Subtotal + element.Discount;
         }
 
-        public static double GetExtent(this Product af)
+        public static double GetExtent(this Product element)
         {
-            if (ReportIfNull(af, StringTable.GetString0(), StringTable.GetExtentTag()))
+            if (ReportIfNull(element, StringTable.GetString0(), StringTable.GetExtentTag()))
                 return 0;
 
-            return af.Width + af.Depth;
+            return element.Width + element.Depth;
         }
 
-        public static double GetExtentDynamic(this Element2 af)
+        public static double GetExtentDynamic(this Element2 element)
         {
             // The dynamic call chooses the GetExtent overload by run-time type. Unmatched types
             // fall through to the private Element2 overload, which logs an error and returns NaN.
-            return ReportIfNull(af, StringTable.GetString0(), nameof(GetExtentDynamic))
+            return ReportIfNull(element, StringTable.GetString0(), nameof(GetExtentDynamic))
                 ? 0
-                : GetExtent((dynamic)af);
+                : GetExtent((dynamic)element);
         }
 
-        private static double GetExtent(this Element2 af)
+        private static double GetExtent(this Element2 element)
         {
             // Returns NaN so an unsupported element type propagates as not-a-number through any
             // sum that includes it.
-            Logger.LogError(af.GetType().Name + StringTable.ExtentErrorSuffix());
+            Logger.LogError(element.GetType().Name + StringTable.ExtentErrorSuffix());
             return double.NaN;
         }
 
-        public static List<Curve3> GetSampleCurves(this SurfaceMesh af, double scale = 1.0, bool primary = true, bool secondary = true, bool closed = true, bool useCurves = true, bool usePoints = false)
+        public static List<Curve3> GetSampleCurves(this SurfaceMesh mesh, double scale = 1.0, bool primary = true, bool secondary = true, bool closed = true, bool useCurves = true, bool usePoints = false)
         {
             // Null input returns null, not an empty list, so callers must check before
             // enumerating.
-            if (ReportIfNull(af, StringTable.GetString0(), StringTable.SampleCurvesTag()))
+            if (ReportIfNull(mesh, StringTable.GetString0(), StringTable.SampleCurvesTag()))
                 return null;
 
             var result = new List<Curve3>();
             // Thickness is multiplied by 1000 before scaling. For example, 0.2 at scale 1 gives an
             // offset length of 200.
-            var thickness = af.Thickness * 1000 * scale;
-            foreach (ContractPosition position in af.Outline.Nodes)
+            var thickness = mesh.Thickness * 1000 * scale;
+            foreach (ContractPosition position in mesh.Outline.Nodes)
             {
                 var curveLoops = useCurves ? GetCurveLoops(position) : new List<List<Curve3>>();
 
@@ -599,9 +599,9 @@ namespace Analysis.Extensions
             return result;
         }
 
-        public static List<Curve3> GetSampleCurves(this ShellMesh af, double scale = 1.0, bool primary = true, bool secondary = true, bool closed = true, bool useCurves = true, bool usePoints = false)
+        public static List<Curve3> GetSampleCurves(this ShellMesh mesh, double scale = 1.0, bool primary = true, bool secondary = true, bool closed = true, bool useCurves = true, bool usePoints = false)
         {
-            if (ReportIfNull(af, StringTable.GetString0(), StringTable.SampleCurvesTag()))
+            if (ReportIfNull(mesh, StringTable.GetString0(), StringTable.SampleCurvesTag()))
                 return null;
 
             // When primary is off, the result is an empty list, never null, because nothing else
@@ -610,8 +610,8 @@ namespace Analysis.Extensions
                 return new List<Curve3>();
 
             var result = new List<Curve3>();
-            var offset = af.Offset * scale;
-            foreach (ContractPosition position in af.Outline.Nodes)
+            var offset = mesh.Offset * scale;
+            foreach (ContractPosition position in mesh.Outline.Nodes)
             {
                 var curveLoops = useCurves ? GetCurveLoops(position) : new List<List<Curve3>>();
 
@@ -625,9 +625,9 @@ namespace Analysis.Extensions
                     var frame = frames[i];
 
                     Vector step;
-                    if (af.SpacingMode == SpacingMode.Fixed)
+                    if (mesh.SpacingMode == SpacingMode.Fixed)
                     {
-                        if (af.SnapToMultiple)
+                        if (mesh.SnapToMultiple)
                         {
                             // The step is scaled by the absolute projection of the frame normal
                             // onto the offset direction. The sign therefore always follows the
@@ -654,27 +654,27 @@ namespace Analysis.Extensions
             return result;
         }
 
-        public static List<Curve3> GetSampleCurves(this SolidMesh af, double scale = 1.0, bool primary = true, bool secondary = true, bool closed = true)
+        public static List<Curve3> GetSampleCurves(this SolidMesh mesh, double scale = 1.0, bool primary = true, bool secondary = true, bool closed = true)
         {
-            if (ReportIfNull(af, StringTable.GetString0(), StringTable.SampleCurvesTag()))
+            if (ReportIfNull(mesh, StringTable.GetString0(), StringTable.SampleCurvesTag()))
                 return null;
 
             var result = new List<Curve3>();
 
-            var startOffset = af.StartOffset * scale;
-            var endOffset = af.EndOffset * scale;
+            var startOffset = mesh.StartOffset * scale;
+            var endOffset = mesh.EndOffset * scale;
 
-            foreach (Asset asset in af.Outline.Nodes)
+            foreach (Asset asset in mesh.Outline.Nodes)
             {
                 Bounds frame;
                 // Besides the endpoint directions, this call produces the frame used to bound the
                 // samples through the out parameter.
-                var directions = ComputeEndpoints(asset, startOffset, endOffset, af.Alignment, af.Flip, out frame);
+                var directions = ComputeEndpoints(asset, startOffset, endOffset, mesh.Alignment, mesh.Flip, out frame);
                 var origin = asset.Root.Origin;
                 var span = GetSpanLength(asset, true);
                 // The origin moves by the span length times Shift. For example, a span of 4 and a
                 // Shift of 0.5 move it 2 units.
-                origin += span * af.Shift;
+                origin += span * mesh.Shift;
 
                 // Index 0 supplies the primary direction and index 1 the secondary one. The bool
                 // argument distinguishes the two passes.
