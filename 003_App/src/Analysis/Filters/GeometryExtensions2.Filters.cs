@@ -26,10 +26,10 @@ namespace Analysis.Filters
 		/// <summary>
 		/// Selects batches whose tags carry the given label.
 		/// </summary>
-		public static List<Batch> FilterByLabel(this List<Batch> ss, string mepCategory)
+		public static List<Batch> FilterByLabel(this List<Batch> batches, string mepCategory)
 		{
 			var entities = new List<Entity>();
-			foreach (var s in ss) entities.Add((Entity)s);
+			foreach (var s in batches) entities.Add((Entity)s);
 			// Only entities that are Tags survive, so the Category cast below cannot see a
 			// non-Tags entity; the last cast back to Batch gives null for any entity that is not a
 			// Batch.
@@ -41,10 +41,10 @@ namespace Analysis.Filters
 			return selected;
 		}
 
-		public static List<Batch> FilterByLabel(this List<Order> ss, string mepCategory)
+		public static List<Batch> FilterByLabel(this List<Order> orders, string mepCategory)
 		{
 			var tss = new List<Batch>();
-			foreach (var s in ss) tss.AddRange(s.Batches);
+			foreach (var s in orders) tss.AddRange(s.Batches);
 			return tss.FilterByLabel(mepCategory);
 		}
 
@@ -52,11 +52,11 @@ namespace Analysis.Filters
 		/// <summary>
 		/// Selects batches starting at the weight of the given measure.
 		/// </summary>
-		public static List<Batch> FilterByStart(this List<Batch> ss, NamedMeasure startPoint)
+		public static List<Batch> FilterByStart(this List<Batch> batches, NamedMeasure startPoint)
 		{
 			// Null input is logged and returned as null rather than thrown, so callers must check
 			// the result.
-			if (ss == null)
+			if (batches == null)
 			{
 				Logger.LogError(StringTable.StartFilterListNull());
 				return null;
@@ -67,25 +67,25 @@ namespace Analysis.Filters
 				return null;
 			}
 			return
-				ss.FilterByStart(startPoint
+				batches.FilterByStart(startPoint
 					.Weight);
 		}
 
 
-		public static List<Batch> FilterByStart(this List<Batch> ss, double startDistance)
+		public static List<Batch> FilterByStart(this List<Batch> batches, double startDistance)
 		{
 			// Positions match within an absolute 1e-9, which is effectively exact equality for
 			// weights that come from arithmetic.
 			return
-				ss.Where(s => Math.Abs(s.Span.Start - startDistance) < 1e-9).ToList();
+				batches.Where(s => Math.Abs(s.Span.Start - startDistance) < 1e-9).ToList();
 		}
 
 		/// <summary>
 		/// Selects batches ending at the weight of the given measure.
 		/// </summary>
-		public static List<Batch> FilterByEnd(this List<Batch> ss, NamedMeasure endPoint)
+		public static List<Batch> FilterByEnd(this List<Batch> batches, NamedMeasure endPoint)
 		{
-			if (ss == null)
+			if (batches == null)
 			{
 				Logger.LogError(StringTable.EndFilterListNull());
 				return null;
@@ -96,17 +96,17 @@ namespace Analysis.Filters
 				return null;
 			}
 			return
-				ss.FilterByEnd(
+				batches.FilterByEnd(
 					endPoint.Weight);
 		}
 		/// <summary>
 		/// Selects batches ending at the given distance.
 		/// </summary>
-		public static List<Batch> FilterByEnd(this List<Batch> ss, double endDistance)
+		public static List<Batch> FilterByEnd(this List<Batch> batches, double endDistance)
 		{
 
 			return
-				ss.Where(s =>
+				batches.Where(s =>
 					Math.Abs(s.Span.End -
 						endDistance) < 1e-9).ToList();
 		}
@@ -115,9 +115,9 @@ namespace Analysis.Filters
 		/// <summary>
 		/// Selects batches starting or ending at the weight of the given measure.
 		/// </summary>
-		public static List<Batch> FilterByStartOrEnd(this List<Batch> ss, NamedMeasure startPoint)
+		public static List<Batch> FilterByStartOrEnd(this List<Batch> batches, NamedMeasure startPoint)
 		{
-			if (ss == null)
+			if (batches == null)
 			{
 				Logger.LogError(StringTable.StartOrEndFilterListNull());
 				return null;
@@ -128,7 +128,7 @@ namespace Analysis.Filters
 				return null;
 			}
 			return
-				ss.FilterByStartOrEnd(
+				batches.FilterByStartOrEnd(
 					startPoint.Weight);
 		}
 
@@ -136,10 +136,10 @@ namespace Analysis.Filters
 		/// <summary>
 		/// Selects batches starting or ending at the given distance.
 		/// </summary>
-		public static List<Batch> FilterByStartOrEnd(this List<Batch> ss, double startDistance)
+		public static List<Batch> FilterByStartOrEnd(this List<Batch> batches, double startDistance)
 		{
 			return
-				ss.Where(s =>
+				batches.Where(s =>
 					Math.Abs(s.Span.Start - startDistance) < 1e-9
 					||
 					Math.Abs(s.Span.End - startDistance) < 1e-9).ToList();
@@ -150,30 +150,30 @@ namespace Analysis.Filters
 		/// <summary>
 		/// Selects batches with the given element id.
 		/// </summary>
-		public static List<Batch> FilterById(this List<Batch> ss, string elementID)
+		public static List<Batch> FilterById(this List<Batch> batches, string elementID)
 		{
 			return
-				ss.Where(s => s.Element.UniqueId == elementID).ToList();
+				batches.Where(s => s.Element.UniqueId == elementID).ToList();
 		}
 
 
-		public static Pair<List<Batch>, List<Batch>> SplitByCriteria(this List<Batch> ss, ComponentFlag zone)
+		public static Pair<List<Batch>, List<Batch>> SplitByCriteria(this List<Batch> batches, ComponentFlag zone)
 		{
 			return
 				new Pair<List<Batch>, List<Batch>>
 				{
-					First = ss.Where(s => s.Flag == zone).ToList(),
-					Second = ss.Where(s => s.Flag != zone).ToList()
+					First = batches.Where(s => s.Flag == zone).ToList(),
+					Second = batches.Where(s => s.Flag != zone).ToList()
 				};
 		}
 
 		/// <summary>
 		/// Selects orders whose tags carry the given label.
 		/// </summary>
-		public static List<Order> FilterLegacyByLabel(this List<Order> ss, string mepCategory)
+		public static List<Order> FilterLegacyByLabel(this List<Order> orders, string mepCategory)
 		{
 			var entities = new List<Entity>();
-			foreach (var s in ss) entities.Add((Entity)s);
+			foreach (var s in orders) entities.Add((Entity)s);
 			// Same path as the batch version; any tagged entity that is not an Order is added as
 			// null.
 			entities = FilterByType(entities, typeof(Tags));
@@ -199,9 +199,9 @@ namespace Analysis.Filters
 			return mps.Where(mp => GeometryExtensions3.Distance(mp.Outline.Origin, bb) < 1e-06).ToList();
 		}
 
-		public static List<Order> FilterByStart(this List<Order> ss, NamedMeasure startPoint)
+		public static List<Order> FilterByStart(this List<Order> orders, NamedMeasure startPoint)
 		{
-			if (ss == null)
+			if (orders == null)
 			{
 				Logger.LogError(StringTable.OrderStartFilterListNull());
 				return null;
@@ -212,21 +212,21 @@ namespace Analysis.Filters
 				return null;
 			}
 			return
-				ss.FilterByStart(startPoint
+				orders.FilterByStart(startPoint
 					.Weight);
 		}
 
 
-		public static List<Order> FilterByStart(this List<Order> ss, double startDistance)
+		public static List<Order> FilterByStart(this List<Order> orders, double startDistance)
 		{
 			return
-				ss.Where(s => Math.Abs(s.Span.Start - startDistance) < 1e-9).ToList();
+				orders.Where(s => Math.Abs(s.Span.Start - startDistance) < 1e-9).ToList();
 		}
 
 
-		public static List<Order> FilterByEnd(this List<Order> ss, NamedMeasure endPoint)
+		public static List<Order> FilterByEnd(this List<Order> orders, NamedMeasure endPoint)
 		{
-			if (ss == null)
+			if (orders == null)
 			{
 				Logger.LogError(StringTable.OrderEndFilterListNull());
 				return null;
@@ -237,23 +237,23 @@ namespace Analysis.Filters
 				return null;
 			}
 			return
-				ss.FilterByEnd(endPoint
+				orders.FilterByEnd(endPoint
 					.Weight);
 		}
 
 
-		public static List<Order> FilterByEnd(this List<Order> ss, double endDistance)
+		public static List<Order> FilterByEnd(this List<Order> orders, double endDistance)
 		{
 
 			return
-				ss.Where(s =>
+				orders.Where(s =>
 					Math.Abs(s.Span.End -
 						endDistance) < 1e-9).ToList();
 		}
 
-		public static List<Order> FilterByStartOrEnd(this List<Order> ss, NamedMeasure startPoint)
+		public static List<Order> FilterByStartOrEnd(this List<Order> orders, NamedMeasure startPoint)
 		{
-			if (ss == null)
+			if (orders == null)
 			{
 				Logger.LogError(StringTable.OrderStartOrEndFilterListNull());
 				return null;
@@ -264,38 +264,38 @@ namespace Analysis.Filters
 				return null;
 			}
 			return
-				ss.FilterByStartOrEnd(
+				orders.FilterByStartOrEnd(
 					startPoint.Weight);
 		}
 
 
-		public static List<Order> FilterByStartOrEnd(this List<Order> ss, double startDistance)
+		public static List<Order> FilterByStartOrEnd(this List<Order> orders, double startDistance)
 		{
 			return
-				ss.Where(s =>
+				orders.Where(s =>
 					Math.Abs(s.Span.Start - startDistance) < 1e-9
 					||
 					Math.Abs(s.Span.End - startDistance) < 1e-9).ToList();
 		}
 
 
-		public static List<Order> FilterByText(this List<Order> ss, string elementID)
+		public static List<Order> FilterByText(this List<Order> orders, string elementID)
 		{
 			return
-				ss.Where(s => s.Element.UniqueId == elementID).ToList();
+				orders.Where(s => s.Element.UniqueId == elementID).ToList();
 		}
 
-		public static List<Order> FilterByThreshold(this List<Order> ss, double nominalSize)
+		public static List<Order> FilterByThreshold(this List<Order> orders, double nominalSize)
 		{
 			// Exact double equality, unlike the span filters, so a size that differs only by
 			// rounding is not selected.
-			return ss.Where(s => s.NominalSize == nominalSize).ToList();
+			return orders.Where(s => s.NominalSize == nominalSize).ToList();
 		}
 
-		public static List<Order> FilterByRange(this List<Order> ss, double nominalDiameterFrom, double nominalDiameterTo)
+		public static List<Order> FilterByRange(this List<Order> orders, double nominalDiameterFrom, double nominalDiameterTo)
 		{
 			return
-				ss.Where(s =>
+				orders.Where(s =>
 					s.NominalSize >= nominalDiameterFrom
 					&&
 					s.NominalSize <= nominalDiameterTo).ToList();
@@ -304,38 +304,38 @@ namespace Analysis.Filters
 		/// <summary>
 		/// Splits orders by kind; the matching ones are in First, and the not matching ones are in Second.
 		/// </summary>
-		public static Pair<List<Order>, List<Order>> SplitByTags(this List<Order> ss, List<FeatureKind> mepcategories)
+		public static Pair<List<Order>, List<Order>> SplitByTags(this List<Order> orders, List<FeatureKind> mepcategories)
 		{
 			return
 				new Pair<List<Order>, List<Order>>
 				{
-					First = ss.Where(s => mepcategories.Any(me => me == s.Kind)).ToList(),
-					Second = ss.Where(s => mepcategories.All(me => me != s.Kind)).ToList()
+					First = orders.Where(s => mepcategories.Any(me => me == s.Kind)).ToList(),
+					Second = orders.Where(s => mepcategories.All(me => me != s.Kind)).ToList()
 				};
 		}
 
 
-		public static List<RankedGroup> FilterByComparable(this List<RankedGroup> ss, IComparable compoType)
+		public static List<RankedGroup> FilterByComparable(this List<RankedGroup> groups, IComparable compoType)
 		{
 			// Equality is decided by the argument's Equals, so a null argument throws rather than
 			// matching nothing.
 			return
-				ss.Where(s => compoType.Equals(s.Kind)).ToList();
+				groups.Where(s => compoType.Equals(s.Kind)).ToList();
 		}
-		public static List<RankedGroup> FilterByComparableAlt(this List<RankedGroup> ss, IComparable compoTitle)
+		public static List<RankedGroup> FilterByComparableAlt(this List<RankedGroup> groups, IComparable compoTitle)
 		{
 			return
-				ss.Where(s => compoTitle.Equals(s.Header.Title)).ToList();
+				groups.Where(s => compoTitle.Equals(s.Header.Title)).ToList();
 		}
 
 
 
-		public static List<SampleGroup> KeepNonEmptyGroups(this List<SampleGroup> ss, Selector systemRole)
+		public static List<SampleGroup> KeepNonEmptyGroups(this List<SampleGroup> groups, Selector systemRole)
 		{
 
             List<SampleGroup> ass = new List<SampleGroup>();
 
-			foreach (var s in ss)
+			foreach (var s in groups)
 			{
 				// Returns new groups holding only the matching records and drops groups left
 				// empty; the input groups and their record lists are left as they are.
@@ -358,31 +358,31 @@ namespace Analysis.Filters
 		}
 		
 
-		public static List<SampleGroup> ApplyGroupFilter(this List<SampleGroup> ss, Bound assemblyType, Limit assemblyKind, Selector systemRole)
+		public static List<SampleGroup> ApplyGroupFilter(this List<SampleGroup> groups, Bound assemblyType, Limit assemblyKind, Selector systemRole)
 		{
 			// Filters by bound first, then by limit, and finally by role; each step rebuilds the
 			// groups, so a group survives only if some record passes both record-level tests.
-			ss = ss.FilterByBoundAndLimit(assemblyType, assemblyKind);
-			return ss.KeepNonEmptyGroups(systemRole);
+			groups = groups.FilterByBoundAndLimit(assemblyType, assemblyKind);
+			return groups.KeepNonEmptyGroups(systemRole);
 		}
-		public static List<SampleGroup> FilterByBound(this List<SampleGroup> ss, Bound assemblyType)
+		public static List<SampleGroup> FilterByBound(this List<SampleGroup> groups, Bound assemblyType)
 		{
 			return
-				ss.Where(s => s.BoundType == assemblyType).ToList();
+				groups.Where(s => s.BoundType == assemblyType).ToList();
 		}
 
-		public static List<SampleGroup> FilterByBoundAndLimit(this List<SampleGroup> ss, Bound assemblyType, Limit assemblyKind)
+		public static List<SampleGroup> FilterByBoundAndLimit(this List<SampleGroup> groups, Bound assemblyType, Limit assemblyKind)
 		{
-			ss = ss.FilterByBound(assemblyType);
-			return ss.FilterByLimit(assemblyKind);
+			groups = groups.FilterByBound(assemblyType);
+			return groups.FilterByLimit(assemblyKind);
 		}
 		
-		public static List<SampleGroup> FilterByLimit(this List<SampleGroup> ss, Limit assemblyKind)
+		public static List<SampleGroup> FilterByLimit(this List<SampleGroup> groups, Limit assemblyKind)
 		{
 
             List<SampleGroup> ass = new List<SampleGroup>();
 
-			foreach (var s in ss)
+			foreach (var s in groups)
 			{
 
 				// Same rebuild rule as KeepNonEmptyGroups: groups without a record of this kind
@@ -405,16 +405,16 @@ namespace Analysis.Filters
 			return ass;
 		}
 
-		public static List<List<Order>> FindDuplicateRecords(this List<Order> ss)
+		public static List<List<Order>> FindDuplicateRecords(this List<Order> orders)
 		{
 			var tig = new List<List<Order>>();
 
-			foreach (var mep in ss)
+			foreach (var mep in orders)
 			{
 				// Each order is compared against the whole list, itself included, so a group of n
 				// matching orders is added n times, once per member, and the result needs
 				// deduplication if one group per signature is wanted.
-				var tmpss = ss.Where(s => s.Signature.IsSame(mep.Signature)).ToList();
+				var tmpss = orders.Where(s => s.Signature.IsSame(mep.Signature)).ToList();
 				if (tmpss.Count > 1) tig.Add(tmpss);
 			}
 
@@ -427,14 +427,14 @@ namespace Analysis.Filters
 		/// <summary>
 		/// Returns the first candidate of the given type, converted to <typeparamref name="A"/>.
 		/// </summary>
-		public static A GetFirstOfType<A>(this WeightedPoint ssso, Type type)
+		public static A GetFirstOfType<A>(this WeightedPoint point, Type type)
 		{
 
 			// Candidates must match the given type exactly, not a subtype; when none matches, the
 			// null default passes through ChangeType.
 			return
 				(A)Convert
-					.ChangeType(ssso.Point.Candidates.Where(p => p.GetType() == type).FirstOrDefault(), type);
+					.ChangeType(point.Point.Candidates.Where(p => p.GetType() == type).FirstOrDefault(), type);
 		}
 
 		#endregion
@@ -444,23 +444,23 @@ namespace Analysis.Filters
 		/// <summary>
 		/// Among the orders of the lowest level, merges their outlines and returns the one with the largest area.
 		/// </summary>
-		/// <param name="ss">Orders to be searched</param>
+		/// <param name="orders">Orders to be searched</param>
 		/// <param name="tolerance">Tolerance used when merging outlines</param>
-		public static Polyline FindBestSolution(this List<Order> ss, double tolerance = 1e-06)
+		public static Polyline FindBestSolution(this List<Order> orders, double tolerance = 1e-06)
 		{
 
 			// Only orders whose height at 3 is the same at its minimum and maximum set the lowest
 			// level; 1e+10 stays the floor when no order qualifies, and then every order passes
 			// the next filter.
 			double min = 1e+10;
-			foreach (var s in ss)
+			foreach (var s in orders)
 				if (GetMinHeight(s, 3) == GetMaxHeight(s, 3))
 					min = Math.Min(min, GetMinHeight(s, 3));
 
 
 			// The test is one-sided, so any order whose minimum height is at or below the lowest
 			// flat level is kept, not only those equal to it within 1e-06.
-			var filteredMEP = ss.Where(s => GetMinHeight(s, 3) - min < 1e-06).ToList();
+			var filteredMEP = orders.Where(s => GetMinHeight(s, 3) - min < 1e-06).ToList();
 
 			if (filteredMEP.Count == 0) return null;
 
@@ -484,21 +484,21 @@ namespace Analysis.Filters
 		/// <param name="distance">The standard distance</param>
 		public static List<double> ComputeGaps(this List<NamedMeasure> starts, double distance)
 		{
-			var bb = starts.Select(s => s.Weight).ToList();
-			bb.Sort();
+			var weights = starts.Select(s => s.Weight).ToList();
+			weights.Sort();
 
-			var ss = new List<double>();
+			var gaps = new List<double>();
 
 			// The loop bound is Count - 1, so with a single weight no gap is added here and only
 			// the closing gap is returned.
-			for (int ilu = 0; ilu < bb.Count - 1; ilu++)
-				ss.Add(bb[ilu + 1] - bb[ilu]);
+			for (int i = 0; i < weights.Count - 1; i++)
+				gaps.Add(weights[i + 1] - weights[i]);
 
 			// Throws on an empty list because Last has no element; with weights 2, 5, 9 and
 			// distance 12, the result is 3, 4, 3.
-			ss.Add(distance - bb.Last());
+			gaps.Add(distance - weights.Last());
 
-			return ss;
+			return gaps;
 		}
 		#endregion analysis
 
