@@ -22,16 +22,16 @@ namespace Analysis.Extensions
         /// first, so a face with n indices yields n segments and an empty face yields an empty
         /// list.
         /// </summary>
-        private static List<List<Curve3>> BuildFaceEdges(Models.Group dI)
+        private static List<List<Curve3>> BuildFaceEdges(Models.Group group)
         {
             var lineGroups = new List<List<Curve3>>();
-            foreach (var face in dI.Samples)
+            foreach (var face in group.Samples)
             {
                 var lines = new List<Curve3>();
                 for (var i = 0; i < face.Indices.Count; i++)
                 {
                     var x = (i + 1) % face.Indices.Count;
-                    var line = new Geometry.Model.Segment { Start = dI.Nodes[face.Indices[i]].dLD, End = dI.Nodes[face.Indices[x]].dLD };
+                    var line = new Geometry.Model.Segment { Start = group.Nodes[face.Indices[i]].dLD, End = group.Nodes[face.Indices[x]].dLD };
                     lines.Add(line);
                 }
 
@@ -47,7 +47,7 @@ namespace Analysis.Extensions
         #region L2
         #region >> ComputeEndpoints
 
-        private static Vector[] ComputeEndpoints(Models.Asset aM, Vector aG, Vector bG, EndpointMode _FlowDirectionType,
+        private static Vector[] ComputeEndpoints(Models.Asset asset, Vector first, Vector second, EndpointMode _FlowDirectionType,
             bool useSpan, out Bounds fvalue)
         {
             // Only the balanced mode leaves fvalue null; every other mode returns the stress
@@ -57,33 +57,33 @@ namespace Analysis.Extensions
                 fvalue = null;
                 if (useSpan)
                 {
-                    var d9 = CurveExtensions2.x0878d4f1e0c38ec6(GetSpanLength(aM, false));
-                    var bR = CurveExtensions2.x0878d4f1e0c38ec6(aG);
-                    var bS = CurveExtensions2.x0878d4f1e0c38ec6(bG);
+                    var spanDirection = CurveExtensions2.x0878d4f1e0c38ec6(GetSpanLength(asset, false));
+                    var firstDirection = CurveExtensions2.x0878d4f1e0c38ec6(first);
+                    var secondDirection = CurveExtensions2.x0878d4f1e0c38ec6(second);
 
                     // Each length is the component of the unit span direction perpendicular to the
                     // given direction, so a vector parallel to the span is scaled to zero and one
                     // perpendicular keeps its length.
-                    var dN = GeometryExtensions3.xadc95605a1b30c73(d9 - GeometryExtensions3.xf4c4576932c45fe4(d9, bR) * bR);
-                    var bT = GeometryExtensions3.xadc95605a1b30c73(d9 - GeometryExtensions3.xf4c4576932c45fe4(d9, bS) * bS);
+                    var firstLength = GeometryExtensions3.xadc95605a1b30c73(spanDirection - GeometryExtensions3.xf4c4576932c45fe4(spanDirection, firstDirection) * firstDirection);
+                    var secondLength = GeometryExtensions3.xadc95605a1b30c73(spanDirection - GeometryExtensions3.xf4c4576932c45fe4(spanDirection, secondDirection) * secondDirection);
 
                     return new[]
                     {
-                        aG * dN, bG * bT
+                        first * firstLength, second * secondLength
                     };
                 }
 
                 return new[]
                 {
-                    aG, bG
+                    first, second
                 };
             }
 
-            fvalue = (Bounds)GetStressSummary(aM);
+            fvalue = (Bounds)GetStressSummary(asset);
 
             return new[]
             {
-                aG, bG
+                first, second
             };
         }
 
@@ -91,52 +91,52 @@ namespace Analysis.Extensions
 
         #region >> SampleSurfacePoints
 
-        private static List<Curve3> SampleSurfacePoints(Point2 cG, Vector dG, bool eG, bool eI, Bounds fG = null,
-            int gG = 1)
+        private static List<Curve3> SampleSurfacePoints(Point2 origin, Vector vector, bool ring, bool single, Bounds frame = null,
+            int repeats = 1)
         {
-            return SampleSurfacePoints(cG, dG, eG, eI, out var hG, fG, gG);
+            return SampleSurfacePoints(origin, vector, ring, single, out var tips, frame, repeats);
         }
 
-        private static List<Curve3> SampleSurfacePoints(Point2 cG, Vector iG, bool jG, bool kG, out Point2[] lG, Bounds fG = null, int gG = 1)
+        private static List<Curve3> SampleSurfacePoints(Point2 origin, Vector vector, bool ring, bool single, out Point2[] tips, Bounds frame = null, int repeats = 1)
         {
-            // kG selects a single marker along the whole vector (transformed by fG when given);
-            // otherwise three markers, one per component, and lG holds one tip per marker.
-            if (kG)
+            // single selects a single marker along the whole vector (transformed by frame when given);
+            // otherwise three markers, one per component, and tips holds one tip per marker.
+            if (single)
             {
-                Vector dG;
-                if (fG == null)
-                    dG = iG;
+                Vector direction;
+                if (frame == null)
+                    direction = vector;
                 else
-                    dG = fG.DgR * iG.Dgt + fG.Dgr * iG.DgU + fG.DgS * iG.Dgu;
+                    direction = frame.DgR * vector.Dgt + frame.Dgr * vector.DgU + frame.DgS * vector.Dgu;
 
-                lG = new Point2[1];
-                if (jG)
-                    return SampleRingPoints(cG, dG, out lG[0], gG);
+                tips = new Point2[1];
+                if (ring)
+                    return SampleRingPoints(origin, direction, out tips[0], repeats);
 
-                return SampleCapPoints(cG, dG, out lG[0]);
+                return SampleCapPoints(origin, direction, out tips[0]);
             }
 
-            var mG = new List<Curve3>();
-            lG = new Point2[3];
-            Vector[] dGs;
-            if (fG == null)
-                dGs = new[]
+            var curves = new List<Curve3>();
+            tips = new Point2[3];
+            Vector[] directions;
+            if (frame == null)
+                directions = new[]
                 {
-                    new Vector { Dgt = iG.Dgt }, new Vector { DgU = iG.DgU }, new Vector { Dgu = iG.Dgu }
+                    new Vector { Dgt = vector.Dgt }, new Vector { DgU = vector.DgU }, new Vector { Dgu = vector.Dgu }
                 };
             else
-                dGs = new[]
+                directions = new[]
                 {
-                    fG.DgR * iG.Dgt, fG.Dgr * iG.DgU, fG.DgS * iG.Dgu
+                    frame.DgR * vector.Dgt, frame.Dgr * vector.DgU, frame.DgS * vector.Dgu
                 };
 
             for (var i = 0; i < 3; i++)
-                if (jG)
-                    mG.AddRange(SampleRingPoints(cG, dGs[i], out lG[i], gG, 0.02));
+                if (ring)
+                    curves.AddRange(SampleRingPoints(origin, directions[i], out tips[i], repeats, 0.02));
                 else
-                    mG.AddRange(SampleCapPoints(cG, dGs[i], out lG[i]));
+                    curves.AddRange(SampleCapPoints(origin, directions[i], out tips[i]));
 
-            return mG;
+            return curves;
         }
 
         #endregion
@@ -145,25 +145,25 @@ namespace Analysis.Extensions
         #region L1
         #region >> SampleRingPoints
 
-        private static List<Curve3> SampleRingPoints(Point2 cG, Vector iG, int gG = 1, double fG = 0)
+        private static List<Curve3> SampleRingPoints(Point2 origin, Vector vector, int repeats = 1, double offset = 0)
         {
-            return SampleRingPoints(cG, iG, out _, gG, fG);
+            return SampleRingPoints(origin, vector, out _, repeats, offset);
         }
 
-        private static List<Curve3> SampleRingPoints(Point2 cG, Vector iG, out Point2 nG, int gG = 1, double fG = 0)
+        private static List<Curve3> SampleRingPoints(Point2 origin, Vector vector, out Point2 tip, int repeats = 1, double offset = 0)
         {
             var lines = new List<Curve3>();
             // The vector is scaled by -1/1000 so the ring marker points against the given
-            // direction and its length is a thousandth of the input; fG then shifts the start
+            // direction and its length is a thousandth of the input; offset then shifts the start
             // along that scaled vector.
-            iG /= -1000D;
-            cG += iG * fG;
+            vector /= -1000D;
+            origin += vector * offset;
 
-            var cD = cG + iG;
-            lines.Add(CurveFactory.xd7852cd0d2453e8c(cG, cD));
+            var shaftEnd = origin + vector;
+            lines.Add(CurveFactory.xd7852cd0d2453e8c(origin, shaftEnd));
 
-            var _Segment = GeometryExtensions3.xadc95605a1b30c73(iG);
-            var _UnitSlot = iG / _Segment;
+            var _Segment = GeometryExtensions3.xadc95605a1b30c73(vector);
+            var _UnitSlot = vector / _Segment;
 
             //Padding.
             var _PaddingPlaneUnitDirection = Vector.bUp;
@@ -192,64 +192,64 @@ namespace Analysis.Extensions
             // Each spoke is one tenth of the marker length; with a 0.5 m input vector the scaled
             // length is 0.0005 and each spoke step is 0.00005.
             var _Multiplier = _Segment / _PaddingRectangleWidthFactor;
-            // gG repeats the four spokes, advancing the start by one spoke step along the slot
-            // each time, so gG = 0 draws only the shaft and gG = 2 draws two stacked heads.
-            for (var i = 0; i < gG; i++)
+            // The four spokes are drawn repeats times, advancing the start by one spoke step along the slot
+            // each time, so repeats = 0 draws only the shaft and repeats = 2 draws two stacked heads.
+            for (var i = 0; i < repeats; i++)
             {
-                lines.Add(CurveFactory.xd7852cd0d2453e8c(cG,
+                lines.Add(CurveFactory.xd7852cd0d2453e8c(origin,
                     (_PaddingPlaneUnitDirection + _UnitSlot) * _Multiplier));
-                lines.Add(CurveFactory.xd7852cd0d2453e8c(cG,
+                lines.Add(CurveFactory.xd7852cd0d2453e8c(origin,
                     (-_PaddingPlaneUnitDirection + _UnitSlot) * _Multiplier));
-                lines.Add(CurveFactory.xd7852cd0d2453e8c(cG,
+                lines.Add(CurveFactory.xd7852cd0d2453e8c(origin,
                     (_PaddingWidthUnitDirection + _UnitSlot) * _Multiplier));
-                lines.Add(CurveFactory.xd7852cd0d2453e8c(cG,
+                lines.Add(CurveFactory.xd7852cd0d2453e8c(origin,
                     (-_PaddingWidthUnitDirection + _UnitSlot) * _Multiplier));
 
-                cG += _UnitSlot * _Multiplier;
+                origin += _UnitSlot * _Multiplier;
             }
 
-            // nG is the tip of the shaft, not the last advanced spoke origin.
-            nG = cD;
+            // tip is the end of the shaft, not the last advanced spoke origin.
+            tip = shaftEnd;
             return lines;
         }
 
         #endregion
         #region >> SampleCapPoints
 
-        private static List<Curve3> SampleCapPoints(Point2 cG, Vector iG)
+        private static List<Curve3> SampleCapPoints(Point2 origin, Vector vector)
         {
-            return SampleCapPoints(cG, iG, out _);
+            return SampleCapPoints(origin, vector, out _);
         }
 
-        private static List<Curve3> SampleCapPoints(Point2 cG, Vector iG, out Point2 nG)
+        private static List<Curve3> SampleCapPoints(Point2 origin, Vector vector, out Point2 tip)
         {
             var lines = new List<Curve3>();
             // Unlike the ring marker the cap marker keeps the input direction, only scaled by
             // 1/1000.
-            iG /= 1000D;
+            vector /= 1000D;
 
-            var _Segment = GeometryExtensions3.xadc95605a1b30c73(iG);
+            var _Segment = GeometryExtensions3.xadc95605a1b30c73(vector);
 
             //Padding.
             var _PaddingPlaneUnitDirection =
-                GeometryExtensions3.x1195e58c58ae02cb(iG, Vector.bUq, 0.000001) == 0 ? Vector.bUq : Vector.bUQ;
+                GeometryExtensions3.x1195e58c58ae02cb(vector, Vector.bUq, 0.000001) == 0 ? Vector.bUq : Vector.bUQ;
             var _PaddingWidthUnitDirection =
-                GeometryExtensions3.xf029e4b86c0082d9(iG, _PaddingPlaneUnitDirection);
+                GeometryExtensions3.xf029e4b86c0082d9(vector, _PaddingPlaneUnitDirection);
             var _PaddingShapeUnitDirection =
-                GeometryExtensions3.xf029e4b86c0082d9(_PaddingWidthUnitDirection, iG);
+                GeometryExtensions3.xf029e4b86c0082d9(_PaddingWidthUnitDirection, vector);
 
             // The arc spans this fixed angle and the resize ratio divides the marker length by it,
             // so the arc length equals the scaled vector length.
             var _PaddingArea = 4.1887902047863905;
 
-            var _PaddingShape = CurveFactory.x8704b6817a4b0c85(cG, _PaddingShapeUnitDirection,
+            var _PaddingShape = CurveFactory.x8704b6817a4b0c85(origin, _PaddingShapeUnitDirection,
                 _PaddingWidthUnitDirection);
 
             var resizeRatio = _Segment / _PaddingArea;
             var circle_PaddingShape =
                 CurveFactory.x7291b1b6320fe073(_PaddingShape, resizeRatio, 0, _PaddingArea);
 
-            nG = GeometryExtensions3.x66b5b244c8bd97eb(circle_PaddingShape);
+            tip = GeometryExtensions3.x66b5b244c8bd97eb(circle_PaddingShape);
 
             lines.Add(circle_PaddingShape);
 
@@ -280,25 +280,25 @@ namespace Analysis.Extensions
             const double _PaddingRectangleWidthFactor = 10;
 
             var _PaddingPlanDirecionRectangleWidthMultiplier = _Segment / _PaddingRectangleWidthFactor;
-            // The spokes start at the arc end, after nG was taken from the arc, so they form the
+            // The spokes start at the arc end, after tip was taken from the arc, so they form the
             // head at the far end of the arc.
-            cG = GeometryExtensions3.ComputeEndpoint(circle_PaddingShape);
+            origin = GeometryExtensions3.ComputeEndpoint(circle_PaddingShape);
 
             //Left.
-            lines.Add(CurveFactory.xd7852cd0d2453e8c(cG,
+            lines.Add(CurveFactory.xd7852cd0d2453e8c(origin,
                 (_PaddingPlaneUnitDirection + axisDirection) * _PaddingPlanDirecionRectangleWidthMultiplier));
 
             //Right.
-            lines.Add(CurveFactory.xd7852cd0d2453e8c(cG,
+            lines.Add(CurveFactory.xd7852cd0d2453e8c(origin,
                 (-_PaddingPlaneUnitDirection + axisDirection) * _PaddingPlanDirecionRectangleWidthMultiplier));
 
             //Top.
-            lines.Add(CurveFactory.xd7852cd0d2453e8c(cG,
+            lines.Add(CurveFactory.xd7852cd0d2453e8c(origin,
                 (_paddingWidthUnitDirection +
                  axisDirection) * _PaddingPlanDirecionRectangleWidthMultiplier));
 
             //Bottom.
-            lines.Add(CurveFactory.xd7852cd0d2453e8c(cG,
+            lines.Add(CurveFactory.xd7852cd0d2453e8c(origin,
                 (-_paddingWidthUnitDirection +
                  axisDirection) * _PaddingPlanDirecionRectangleWidthMultiplier));
 
@@ -311,20 +311,20 @@ namespace Analysis.Extensions
         #region L0
         #region >> CollectSamples
 
-        private static List<Curve3> CollectSamples(IEnumerable<Curve3> aG, Vector bG, bool dG, Bounds eG = null, int gG = 1,
-            bool fG = true)
+        private static List<Curve3> CollectSamples(IEnumerable<Curve3> curves, Vector vector, bool single, Bounds frame = null, int repeats = 1,
+            bool ring = true)
         {
             // Each curve is divided into _Count parts for the markers; the returned columns are
             // not used by the result.
-            var _Count = fG ? 5 : 7;
+            var _Count = ring ? 5 : 7;
 
             var _LineGroup = new List<Curve3>();
 
             _LineGroup =
-                SampleAlongPath(aG.SelectMany(q => q.Divide(_Count)), bG, dG, out Vector[] _Columns, eG, gG, fG);
-            // When fG is set the parts of the input curves are appended after the markers.
-            if (fG)
-                _LineGroup.AddRange(aG.SelectMany(q => q));
+                SampleAlongPath(curves.SelectMany(q => q.Divide(_Count)), vector, single, out Vector[] _Columns, frame, repeats, ring);
+            // When ring is set the parts of the input curves are appended after the markers.
+            if (ring)
+                _LineGroup.AddRange(curves.SelectMany(q => q));
 
             return _LineGroup;
         }
@@ -333,18 +333,18 @@ namespace Analysis.Extensions
         #region >> SampleAlongPath
 
         private static List<Curve3> SampleAlongPath(IEnumerable<Point2> pointGroup, Vector lineWidth,
-            bool dG, Bounds eG = null, int gG = 1, bool fG = true)
+            bool single, Bounds frame = null, int repeats = 1, bool ring = true)
         {
-            return SampleAlongPath(pointGroup, lineWidth, dG, out _, eG, gG, fG);
+            return SampleAlongPath(pointGroup, lineWidth, single, out _, frame, repeats, ring);
         }
 
-        private static List<Curve3> SampleAlongPath(IEnumerable<Point2> pointGroup, Vector lineWidth, bool dG, out Vector[] _ShuffledColumns, Bounds eG = null,
-            int gG = 1, bool fG = true)
+        private static List<Curve3> SampleAlongPath(IEnumerable<Point2> pointGroup, Vector lineWidth, bool single, out Vector[] _ShuffledColumns, Bounds frame = null,
+            int repeats = 1, bool ring = true)
         {
-            var re = new List<Curve3>();
+            var result = new List<Curve3>();
 
             var _Lines = new List<Curve3>();
-            _Lines = SampleSurfacePoints(Point2.Origin, lineWidth, fG, dG, out Point2[] _Columns, eG, gG);
+            _Lines = SampleSurfacePoints(Point2.Origin, lineWidth, ring, single, out Point2[] _Columns, frame, repeats);
 
             _ShuffledColumns = _Columns.Select(q => (Vector)q).ToArray();
 
@@ -353,10 +353,10 @@ namespace Analysis.Extensions
                 var offset = point - Point2.Origin;
                 // The marker set is built once at the origin and translated to every point, so an
                 // empty point group gives an empty result.
-                re.AddRange(_Lines.Select(q => q + offset));
+                result.AddRange(_Lines.Select(q => q + offset));
             }
 
-            return re;
+            return result;
         }
         #endregion
         #endregion
@@ -378,28 +378,28 @@ namespace Analysis.Extensions
             return GetWettedAreaOf(Object.Lane);
         }
 
-        private static double GetWettedAreaOf(this UnknownSection dK)
+        private static double GetWettedAreaOf(this UnknownSection section)
         {
             // The dynamic call picks the most specific WettedAreaOf overload at run time; section
             // types without their own overload fall to the UnknownSection one, which logs and
             // returns NaN.
-            return WettedAreaOf((dynamic)dK);
+            return WettedAreaOf((dynamic)section);
         }
 
-        private static double WettedAreaOf(this Reading dJ)
+        private static double WettedAreaOf(this Reading section)
         {
-            return dJ.Peak;
+            return section.Peak;
         }
 
-        private static double WettedAreaOf(this App.Instruments2.Sample dJ)
+        private static double WettedAreaOf(this App.Instruments2.Sample section)
         {
-            return dJ.Minimum;
+            return section.Minimum;
         }
 
-        private static double WettedAreaOf(this UnknownSection dK)
+        private static double WettedAreaOf(this UnknownSection section)
         {
             Logger.LogError(
-                string.Format(StringTable.aRr(), StringTable.aRS(), StringTable.aRs(), dK.GetType()));
+                string.Format(StringTable.aRr(), StringTable.aRS(), StringTable.aRs(), section.GetType()));
             return double.NaN;
         }
 
@@ -420,54 +420,54 @@ namespace Analysis.Extensions
             return GetWettedPerimeterOf(Object.Lane);
         }
 
-        private static double GetWettedPerimeterOf(this UnknownSection dK)
+        private static double GetWettedPerimeterOf(this UnknownSection section)
         {
-            return WettedPerimeterRatioOf((dynamic)dK);
+            return WettedPerimeterRatioOf((dynamic)section);
         }
 
-        private static double WettedPerimeterRatioOf(this Reading dJ)
+        private static double WettedPerimeterRatioOf(this Reading section)
         {
             // The peak must not exceed the average, otherwise the ratio below could go negative.
-            if (dJ.Peak > dJ.Average)
+            if (section.Peak > section.Average)
             {
                 Logger.LogError(StringTable.aRU());
                 return double.NaN;
             }
 
-            var _Radius = dJ.Peak / 2D;
+            var _Radius = section.Peak / 2D;
             var _Circle = _Radius * _Radius * Math.PI;
-            var _Square = dJ.Peak * dJ.Average;
+            var _Square = section.Peak * section.Average;
             // Ratio of a rectangle left after removing a circle of diameter Peak: Peak 2, Average
             // 4 gives square 8, circle π and ratio (8 − π) / 8 ≈ 0.607.
             return (_Square - _Circle) / _Square;
         }
 
-        private static double WettedPerimeterRatioOf(this App.Instruments2.Sample dJ)
+        private static double WettedPerimeterRatioOf(this App.Instruments2.Sample section)
         {
-            if (dJ.Maximum > dJ.Median)
+            if (section.Maximum > section.Median)
             {
                 Logger.LogError(StringTable.aRu());
                 return double.NaN;
             }
 
-            if (dJ.Maximum > dJ.Minimum)
+            if (section.Maximum > section.Minimum)
             {
                 Logger.LogError(StringTable.aRV());
                 return double.NaN;
             }
 
-            var _Radius = dJ.Maximum / 2D;
+            var _Radius = section.Maximum / 2D;
             // The circle is extended by a rectangle of width Maximum and length Minimum − Maximum;
             // the checks above keep both the extension and the ratio non-negative.
-            var _Circle = _Radius * _Radius * Math.PI + (dJ.Minimum - dJ.Maximum) * dJ.Maximum;
-            var _Square = dJ.Minimum * dJ.Median;
+            var _Circle = _Radius * _Radius * Math.PI + (section.Minimum - section.Maximum) * section.Maximum;
+            var _Square = section.Minimum * section.Median;
             return (_Square - _Circle) / _Square;
         }
 
-        private static double WettedPerimeterRatioOf(this UnknownSection dK)
+        private static double WettedPerimeterRatioOf(this UnknownSection section)
         {
             Logger.LogError(
-                string.Format(StringTable.aRr(), StringTable.aRv(), StringTable.aRs(), dK.GetType()));
+                string.Format(StringTable.aRr(), StringTable.aRv(), StringTable.aRs(), section.GetType()));
             return double.NaN;
         }
 
@@ -477,128 +477,128 @@ namespace Analysis.Extensions
         /// <summary>
         /// This kind is not supported, so a warning is logged and zero returned rather than NaN.
         /// </summary>
-        public static double ComputeFlowArea(this Tier dJ)
+        public static double ComputeFlowArea(this Tier section)
         {
             Logger.LogWarning(StringTable.aRX());
             return 0D;
         }
 
-        public static double ComputeFlowArea(this App.Instruments2.Group dJ)
+        public static double ComputeFlowArea(this App.Instruments2.Group section)
         {
-            if (ReportIfNull(dJ, StringTable.GetString1(), StringTable.aMn()))
+            if (ReportIfNull(section, StringTable.GetString1(), StringTable.aMn()))
                 return 0D;
 
-            if (dJ.Segments.Any(q => q == null))
+            if (section.Segments.Any(q => q == null))
                 Logger.LogWarning(StringTable.aqP());
 
             // Null segments are reported once and then skipped, so they add nothing to the sum.
-            return dJ.Segments.Where(q => q != null).Sum(q => x731c720d3b678c6c(q));
+            return section.Segments.Where(q => q != null).Sum(q => x731c720d3b678c6c(q));
         }
 
-        public static double ComputeFlowArea(this Instrument dJ)
+        public static double ComputeFlowArea(this Instrument section)
         {
-            if (ReportIfNull(dJ, StringTable.GetString1(), StringTable.aMn()))
+            if (ReportIfNull(section, StringTable.GetString1(), StringTable.aMn()))
                 return 0D;
 
-            var _Convexity = dJ.Convexity;
-            var _Duration = dJ.Duration;
-            var _Price = dJ.Price;
-            var _Yield = dJ.Yield;
-            return dJ.Coupon + _Price * (_Duration + (_Yield - (_Duration + _Convexity)) / 2D) / _Yield +
-                   dJ.Accrued * dJ.Notional / 2D;
+            var _Convexity = section.Convexity;
+            var _Duration = section.Duration;
+            var _Price = section.Price;
+            var _Yield = section.Yield;
+            return section.Coupon + _Price * (_Duration + (_Yield - (_Duration + _Convexity)) / 2D) / _Yield +
+                   section.Accrued * section.Notional / 2D;
         }
 
-        public static double ComputeFlowArea(this InstrumentDetail dJ)
+        public static double ComputeFlowArea(this InstrumentDetail section)
         {
-            if (ReportIfNull(dJ, StringTable.GetString1(), StringTable.aMn()))
+            if (ReportIfNull(section, StringTable.GetString1(), StringTable.aMn()))
                 return 0D;
 
             // The zero checks guard the divisions below, and the ordering checks keep each
             // fraction at most one and each part non-negative.
-            if (dJ.Weight == 0D || dJ.Offset < dJ.Weight || dJ.Adjustment == 0D || dJ.Floor < dJ.Adjustment ||
-                dJ.Factor < dJ.Margin || dJ.Multiplier < dJ.Margin)
+            if (section.Weight == 0D || section.Offset < section.Weight || section.Adjustment == 0D || section.Floor < section.Adjustment ||
+                section.Factor < section.Margin || section.Multiplier < section.Margin)
             {
                 Logger.LogError(StringTable.aRw());
                 return double.NaN;
             }
 
-            var _FactorPart = (dJ.Factor - dJ.Margin) * (dJ.Weight / dJ.Offset);
-            var _MultiplierPart = (dJ.Multiplier - dJ.Margin) * (dJ.Adjustment / dJ.Floor);
+            var _FactorPart = (section.Factor - section.Margin) * (section.Weight / section.Offset);
+            var _MultiplierPart = (section.Multiplier - section.Margin) * (section.Adjustment / section.Floor);
             // The overlap subtracts the region counted by both parts, using the smaller of the two
             // extents.
-            var _Overlap = Math.Min(dJ.Factor - dJ.Margin, dJ.Multiplier - dJ.Margin) *
-                           (dJ.Weight * dJ.Adjustment) / (dJ.Offset * dJ.Floor);
-            return dJ.Margin + _FactorPart + _MultiplierPart - _Overlap;
+            var _Overlap = Math.Min(section.Factor - section.Margin, section.Multiplier - section.Margin) *
+                           (section.Weight * section.Adjustment) / (section.Offset * section.Floor);
+            return section.Margin + _FactorPart + _MultiplierPart - _Overlap;
         }
 
-        public static double ComputeFlowArea(this Customer dJ)
+        public static double ComputeFlowArea(this Customer section)
         {
-            return !ReportIfNull(dJ, StringTable.GetString1(), StringTable.aMn()) ? dJ.LoyaltyScore : 0D;
+            return !ReportIfNull(section, StringTable.GetString1(), StringTable.aMn()) ? section.LoyaltyScore : 0D;
         }
 
-        public static double ComputeFlowArea(this Route dJ)
+        public static double ComputeFlowArea(this Route section)
         {
-            if (ReportIfNull(dJ, StringTable.GetString1(), StringTable.aMn()))
+            if (ReportIfNull(section, StringTable.GetString1(), StringTable.aMn()))
                 return 0d;
 
             // Cost must be non-zero because Risk divides below and Risk ≥ Cost keeps the fraction
             // in (0, 1]; Distance 2, Duration 6, Cost 1, Risk 4 gives 2 + 4 × 0.25 = 3.
-            if (dJ.Cost == 0d || dJ.Risk < dJ.Cost || dJ.Duration < dJ.Distance)
+            if (section.Cost == 0d || section.Risk < section.Cost || section.Duration < section.Distance)
             {
                 Logger.LogError(StringTable.aRW());
                 return double.NaN;
             }
 
-            var _Result = (dJ.Duration - dJ.Distance) * (dJ.Cost / dJ.Risk);
+            var _Result = (section.Duration - section.Distance) * (section.Cost / section.Risk);
 
-            return dJ.Distance + _Result;
+            return section.Distance + _Result;
         }
 
-        public static double ComputeFlowArea(this Shipment dJ)
+        public static double ComputeFlowArea(this Shipment section)
         {
-            if (ReportIfNull(dJ, StringTable.GetString1(), StringTable.aMn()))
+            if (ReportIfNull(section, StringTable.GetString1(), StringTable.aMn()))
                 return 0d;
 
-            return dJ.Volume * dJ.Insurance;
+            return section.Volume * section.Insurance;
         }
 
-        public static double ComputeFlowArea(this Estimate dJ)
+        public static double ComputeFlowArea(this Estimate section)
         {
-            if (ReportIfNull(dJ, StringTable.GetString1(), StringTable.aMn()))
+            if (ReportIfNull(section, StringTable.GetString1(), StringTable.aMn()))
                 return double.NaN;
 
             // The remainder is what is left after the two estimates; it must be non-negative
             // before scaling.
-            var _Remainder = dJ.Mean - (dJ.LowEstimate + dJ.HighEstimate);
+            var _Remainder = section.Mean - (section.LowEstimate + section.HighEstimate);
             if (_Remainder < 0d)
             {
                 Logger.LogError(StringTable.aRx());
                 return double.NaN;
             }
 
-            if (dJ.Variance == 0d || dJ.Deviation < dJ.Variance)
+            if (section.Variance == 0d || section.Deviation < section.Variance)
             {
                 Logger.LogError(StringTable.aRY());
                 return double.NaN;
             }
 
-            var _Result = _Remainder * (dJ.Variance / dJ.Deviation);
-            return dJ.LowEstimate + dJ.HighEstimate + _Result;
+            var _Result = _Remainder * (section.Variance / section.Deviation);
+            return section.LowEstimate + section.HighEstimate + _Result;
         }
 
-        public static double ComputeFlowArea(this LinedSection dJ)
+        public static double ComputeFlowArea(this LinedSection section)
         {
-            if (ReportIfNull(dJ, StringTable.GetString1(), StringTable.aMn()))
+            if (ReportIfNull(section, StringTable.GetString1(), StringTable.aMn()))
                 return double.NaN;
 
-            var _Remainder = dJ.daR - (dJ.dap + dJ.daQ);
+            var _Remainder = section.daR - (section.dap + section.daQ);
             if (_Remainder < 0d)
             {
                 Logger.LogError(StringTable.aRy());
                 return double.NaN;
             }
 
-            if (dJ.dar == 0d || dJ.das < dJ.dar || dJ.daS == 0d || dJ.daT < dJ.daS)
+            if (section.dar == 0d || section.das < section.dar || section.daS == 0d || section.daT < section.daS)
             {
                 Logger.LogError(StringTable.aRZ());
                 return double.NaN;
@@ -606,78 +606,78 @@ namespace Analysis.Extensions
 
             // The factor equals a/b + c/d − (a·c)/(b·d) for a = dar, b = das, c = daS, d = daT,
             // which combines two fractions without double counting their overlap.
-            var _Result = _Remainder * (dJ.dar * dJ.daT + dJ.daS * dJ.das - dJ.dar * dJ.daS) / (dJ.das * dJ.daT);
-            return dJ.dap + dJ.daQ + _Result;
+            var _Result = _Remainder * (section.dar * section.daT + section.daS * section.das - section.dar * section.daS) / (section.das * section.daT);
+            return section.dap + section.daQ + _Result;
         }
 
-        public static double ComputeFlowArea(this Order dJ)
+        public static double ComputeFlowArea(this Order section)
         {
-            if (ReportIfNull(dJ, StringTable.GetString1(), StringTable.aMn()))
+            if (ReportIfNull(section, StringTable.GetString1(), StringTable.aMn()))
                 return double.NaN;
 
             // LineTotal must be positive, and GrandTotal at least as large, so the fraction below
             // lies in (0, 1].
-            if (dJ.LineTotal <= 0d || dJ.GrandTotal < dJ.LineTotal)
+            if (section.LineTotal <= 0d || section.GrandTotal < section.LineTotal)
             {
                 Logger.LogError(StringTable.arA());
                 return double.NaN;
             }
 
-            var _Result = dJ.Tax * (dJ.LineTotal / dJ.GrandTotal);
-            return dJ.Quantity + dJ.UnitPrice + _Result;
+            var _Result = section.Tax * (section.LineTotal / section.GrandTotal);
+            return section.Quantity + section.UnitPrice + _Result;
         }
 
-        public static double ComputeFlowArea(this Invoice dJ)
+        public static double ComputeFlowArea(this Invoice section)
         {
-            if (ReportIfNull(dJ, StringTable.GetString1(), StringTable.aMn()))
+            if (ReportIfNull(section, StringTable.GetString1(), StringTable.aMn()))
                 return double.NaN;
 
-            if (dJ.Tax <= 0d || dJ.Total < dJ.Tax)
+            if (section.Tax <= 0d || section.Total < section.Tax)
             {
                 Logger.LogError(StringTable.ara());
                 return double.NaN;
             }
 
-            var _Result = dJ.Discount * (dJ.Tax / dJ.Total);
-            return dJ.Subtotal + _Result;
+            var _Result = section.Discount * (section.Tax / section.Total);
+            return section.Subtotal + _Result;
         }
 
-        public static double ComputeFlowArea(this Product dJ)
+        public static double ComputeFlowArea(this Product section)
         {
-            if (ReportIfNull(dJ, StringTable.GetString1(), StringTable.aMn()))
+            if (ReportIfNull(section, StringTable.GetString1(), StringTable.aMn()))
                 return double.NaN;
 
             // Weight must be at least twice Height so the scale factor stays at most one.
-            if (dJ.Height <= 0d || dJ.Weight < dJ.Height * 2d)
+            if (section.Height <= 0d || section.Weight < section.Height * 2d)
             {
                 Logger.LogError(StringTable.arB());
                 return double.NaN;
             }
 
-            var _Result = dJ.Depth * (dJ.Height * 2d / dJ.Weight);
+            var _Result = section.Depth * (section.Height * 2d / section.Weight);
 
-            return dJ.Width + _Result;
+            return section.Width + _Result;
         }
 
-        public static double ComputeFlowArea(this Delivery dJ)
+        public static double ComputeFlowArea(this Delivery section)
         {
-            if (ReportIfNull(dJ, StringTable.GetString1(), StringTable.aMn()))
+            if (ReportIfNull(section, StringTable.GetString1(), StringTable.aMn()))
                 return double.NaN;
 
             // Failures in the wetted helpers are already logged there, so a NaN is passed straight
             // through without another message.
-            var _WettedArea = GetWettedArea(dJ);
+            var _WettedArea = GetWettedArea(section);
             if (double.IsNaN(_WettedArea))
                 return double.NaN;
 
-            if (_WettedArea > dJ.Distance)
+            if (_WettedArea > section.Distance)
             {
                 Logger.LogError(StringTable.aRz());
                 return double.NaN;
             }
 
-            var _Dry = dJ.Distance - _WettedArea;
-            var _Ratio = GetWettedPerimeter(dJ);
+            var _Dry = section.Distance - _WettedArea;
+            var _Ratio = GetWettedPerimeter(section);
             if (double.IsNaN(_Ratio))
                 return double.NaN;
 
@@ -686,14 +686,14 @@ namespace Analysis.Extensions
             return _Dry + _WettedArea * _Ratio;
         }
 
-        public static double ComputeFlowArea(this InstrumentSummary dJ)
+        public static double ComputeFlowArea(this InstrumentSummary section)
         {
             // Both the summary and its leg are checked, so either being null gives NaN.
-            if (ReportIfNull(dJ, StringTable.GetString1(), StringTable.aMn()) ||
-                ReportIfNull(dJ.Leg, StringTable.GetString1(), StringTable.aMn()))
+            if (ReportIfNull(section, StringTable.GetString1(), StringTable.aMn()) ||
+                ReportIfNull(section.Leg, StringTable.GetString1(), StringTable.aMn()))
                 return double.NaN;
 
-            return x89fce4b51ab15071(dJ.Leg) + dJ.Rate;
+            return x89fce4b51ab15071(section.Leg) + section.Rate;
         }
         #endregion
         #endregion
