@@ -10,14 +10,14 @@ namespace Geometry
 {
     public static partial class GeometryExtensions2
     {
-        public static Pair<Point2, Point2> NormalizeTransform(this Curve3 z, Curve3 aa, double ab = 1.0E-06)
+        public static Pair<Point2, Point2> NormalizeTransform(this Curve3 first, Curve3 second, double tolerance = 1.0E-06)
         {
             // The dynamic arguments pick the Closest overload from the runtime curve types, and
             // the pair it returns may list the points in either order.
-            Pair<Point2, Point2> pair = Closest((dynamic)z, (dynamic)aa);
-            // Puts the pair in argument order: First must lie on z, and otherwise the two points
-            // are swapped so that First is always the point on z.
-            if (GeometryExtensions3.IsOnCurve(pair.First, z, 1E-06))
+            Pair<Point2, Point2> pair = Closest((dynamic)first, (dynamic)second);
+            // Puts the pair in argument order: First must lie on the first curve, and otherwise the two points
+            // are swapped so that First is always the point on the first curve.
+            if (GeometryExtensions3.IsOnCurve(pair.First, first, 1E-06))
             {
                 return pair;
             }
@@ -28,10 +28,10 @@ namespace Geometry
             };
         }
 
-        private static Pair<Point2, Point2> xaa6194387aa075b7(this Curve3 z, Curve3 aa, double ab = 1.0E-06)
+        private static Pair<Point2, Point2> xaa6194387aa075b7(this Curve3 first, Curve3 second, double tolerance = 1.0E-06)
         {
             // Logs both runtime type names and returns null, so callers must handle a null pair.
-            Logger.LogError(StringTable.Text654() + z.GetType().Name + StringTable.Text655() + aa.GetType().Name + StringTable.GetString96());
+            Logger.LogError(StringTable.Text654() + first.GetType().Name + StringTable.Text655() + second.GetType().Name + StringTable.GetString96());
             return null;
         }
 
@@ -39,14 +39,14 @@ namespace Geometry
         /// Splits closed outlines into outer boundaries and holes, then groups each hole with its
         /// outer. Empty, null or open input logs an error and gives an empty result.
         /// </summary>
-        public static List<List<Polyline>> GroupByProximity3(this List<Polyline> z, double aa = 1.0E-06)
+        public static List<List<Polyline>> GroupByProximity3(this List<Polyline> z, double tolerance = 1.0E-06)
         {
             if (z == null || z.Count == 0)
             {
                 Logger.LogError(StringTable.Text656());
                 return new List<List<Polyline>>();
             }
-            if (z.Any((Polyline x) => !CurveExtensions2.IsClosed(x.Outline, aa)))
+            if (z.Any((Polyline x) => !CurveExtensions2.IsClosed(x.Outline, tolerance)))
             {
                 Logger.LogError(StringTable.Text657());
                 return new List<List<Polyline>>();
@@ -63,7 +63,7 @@ namespace Geometry
                 // so far, is tested first and the innermost parent is found.
                 for (int num = list.Count - 1; num >= 0; num--)
                 {
-                    if (list[num].Item1.Contains(item.Outline, true, aa))
+                    if (list[num].Item1.Contains(item.Outline, true, tolerance))
                     {
                         // Nesting parity flips at each level. If A holds B and B holds C, then A
                         // is true (outer), B is false (hole) and C is true again (an island inside
@@ -81,17 +81,17 @@ namespace Geometry
             }
             List<Polyline> outer = list.Where((Tuple<Polyline, bool> tuple) => tuple.Item2).Select((Tuple<Polyline, bool> tuple) => tuple.Item1).ToList();
             List<Polyline> inner = list.Where((Tuple<Polyline, bool> tuple) => !tuple.Item2).Select((Tuple<Polyline, bool> tuple) => tuple.Item1).ToList();
-            return AssignToRepresentatives(outer, inner, aa);
+            return AssignToRepresentatives(outer, inner, tolerance);
         }
 
-        public static List<List<Curve3>> GroupByProximity3(this List<Curve3> z, double aa = 1.0E-06)
+        public static List<List<Curve3>> GroupByProximity3(this List<Curve3> z, double tolerance = 1.0E-06)
         {
             if (z == null || z.Count == 0)
             {
                 Logger.LogError(StringTable.Text656());
                 return new List<List<Curve3>>();
             }
-            if (z.Any((Curve3 x) => !CurveExtensions2.IsClosed(x, aa)))
+            if (z.Any((Curve3 x) => !CurveExtensions2.IsClosed(x, tolerance)))
             {
                 Logger.LogError(StringTable.Text657());
                 return new List<List<Curve3>>();
@@ -106,7 +106,7 @@ namespace Geometry
                 bool flag = false;
                 for (int num = list.Count - 1; num >= 0; num--)
                 {
-                    if (list[num].Item1.DispatchContainsPair(item, true, aa))
+                    if (list[num].Item1.DispatchContainsPair(item, true, tolerance))
                     {
                         list.Add(new Tuple<Curve3, bool>(item, !list[num].Item2));
                         flag = true;
@@ -120,43 +120,43 @@ namespace Geometry
             }
             List<Curve3> outer = list.Where((Tuple<Curve3, bool> tuple) => tuple.Item2).Select((Tuple<Curve3, bool> tuple) => tuple.Item1).ToList();
             List<Curve3> inner = list.Where((Tuple<Curve3, bool> tuple) => !tuple.Item2).Select((Tuple<Curve3, bool> tuple) => tuple.Item1).ToList();
-            return AssignToRepresentatives(outer, inner, aa);
+            return AssignToRepresentatives(outer, inner, tolerance);
         }
 
         /// <summary>
         /// Each result group starts with one outer boundary at index 0, followed by the holes
         /// assigned to it.
         /// </summary>
-        private static List<List<Polyline>> AssignToRepresentatives(this List<Polyline> z, List<Polyline> aa, double ab = 1.0E-06)
+        private static List<List<Polyline>> AssignToRepresentatives(this List<Polyline> outers, List<Polyline> holes, double tolerance = 1.0E-06)
         {
-            if (z == null || z.Count == 0)
+            if (outers == null || outers.Count == 0)
             {
                 Logger.LogError(StringTable.Text658());
                 return new List<List<Polyline>>();
             }
-            if (aa == null)
+            if (holes == null)
             {
                 Logger.LogError(StringTable.Text659());
                 return new List<List<Polyline>>();
             }
-            if (z.Any((Polyline x) => x == null) || aa.Any((Polyline x) => x == null))
+            if (outers.Any((Polyline x) => x == null) || holes.Any((Polyline x) => x == null))
             {
                 Logger.LogError(StringTable.Text660());
                 return new List<List<Polyline>>();
             }
             List<List<Polyline>> list = new List<List<Polyline>>();
-            foreach (Polyline item in z)
+            foreach (Polyline item in outers)
             {
                 list.Add(new List<Polyline> { item });
             }
             // Reversing puts the smallest outers first, so a hole joins the tightest outer that
             // holds it. A hole that no outer holds is left out of every group.
             list.Reverse();
-            foreach (Polyline inner in aa)
+            foreach (Polyline inner in holes)
             {
                 for (int i = 0; i < list.Count; i++)
                 {
-                    if (list[i][0].Contains(inner.Outline, true, ab))
+                    if (list[i][0].Contains(inner.Outline, true, tolerance))
                     {
                         list[i].Add(inner);
                         break;
@@ -166,36 +166,36 @@ namespace Geometry
             return list;
         }
 
-        private static List<List<Path2>> AssignToRepresentatives(this List<Path2> z, List<Path2> aa, double ab = 1.0E-06)
+        private static List<List<Path2>> AssignToRepresentatives(this List<Path2> outers, List<Path2> holes, double tolerance = 1.0E-06)
         {
-            if (z == null || z.Count == 0)
+            if (outers == null || outers.Count == 0)
             {
                 Logger.LogError(StringTable.Text658());
                 return new List<List<Path2>>();
             }
-            if (aa == null)
+            if (holes == null)
             {
                 Logger.LogError(StringTable.Text659());
                 return new List<List<Path2>>();
             }
-            if (z.Any((Path2 x) => x == null) || aa.Any((Path2 x) => x == null))
+            if (outers.Any((Path2 x) => x == null) || holes.Any((Path2 x) => x == null))
             {
                 Logger.LogError(StringTable.Text660());
                 return new List<List<Path2>>();
             }
             List<List<Path2>> list = new List<List<Path2>>();
-            foreach (Path2 item in z)
+            foreach (Path2 item in outers)
             {
                 list.Add(new List<Path2> { item });
             }
             // Reversed for the same reason as the Polyline overload, so the smallest outer is
             // tried first.
             list.Reverse();
-            foreach (Path2 inner in aa)
+            foreach (Path2 inner in holes)
             {
                 for (int i = 0; i < list.Count; i++)
                 {
-                    if (list[i][0].ContainsGeometry(inner, true, ab))
+                    if (list[i][0].ContainsGeometry(inner, true, tolerance))
                     {
                         list[i].Add(inner);
                         break;
@@ -205,36 +205,36 @@ namespace Geometry
             return list;
         }
 
-        private static List<List<Curve3>> AssignToRepresentatives(this List<Curve3> z, List<Curve3> aa, double ab = 1.0E-06)
+        private static List<List<Curve3>> AssignToRepresentatives(this List<Curve3> outers, List<Curve3> holes, double tolerance = 1.0E-06)
         {
-            if (z == null || z.Count == 0)
+            if (outers == null || outers.Count == 0)
             {
                 Logger.LogError(StringTable.Text658());
                 return new List<List<Curve3>>();
             }
-            if (aa == null)
+            if (holes == null)
             {
                 Logger.LogError(StringTable.Text659());
                 return new List<List<Curve3>>();
             }
-            if (z.Any((Curve3 x) => x == null) || aa.Any((Curve3 x) => x == null))
+            if (outers.Any((Curve3 x) => x == null) || holes.Any((Curve3 x) => x == null))
             {
                 Logger.LogError(StringTable.Text660());
                 return new List<List<Curve3>>();
             }
             List<List<Curve3>> list = new List<List<Curve3>>();
-            foreach (Curve3 item in z)
+            foreach (Curve3 item in outers)
             {
                 list.Add(new List<Curve3> { item });
             }
             // Reversed for the same reason as the Polyline overload, so the smallest outer is
             // tried first.
             list.Reverse();
-            foreach (Curve3 inner in aa)
+            foreach (Curve3 inner in holes)
             {
                 for (int i = 0; i < list.Count; i++)
                 {
-                    if (list[i][0].DispatchContainsPair(inner, true, ab))
+                    if (list[i][0].DispatchContainsPair(inner, true, tolerance))
                     {
                         list[i].Add(inner);
                         break;
@@ -244,12 +244,12 @@ namespace Geometry
             return list;
         }
 
-        public static double[] EigenValues3x3(this Transform2 z, double aa = 1.0E-06)
+        public static double[] EigenValues3x3(this Transform2 z, double tolerance = 1.0E-06)
         {
-            return EigenValues3x3(z.Matrix, aa);
+            return EigenValues3x3(z.Matrix, tolerance);
         }
 
-        private static double[] EigenValues3x3(this double[,] z, double aa = 1.0E-06)
+        private static double[] EigenValues3x3(this double[,] z, double tolerance = 1.0E-06)
         {
             if (z.GetLength(0) != 3 || z.GetLength(1) != 3)
             {
@@ -259,9 +259,9 @@ namespace Geometry
             {
                 for (int j = 0; j < 3; j++)
                 {
-                    // The matrix must be symmetric within aa, or an exception is thrown. Only the
+                    // The matrix must be symmetric within tolerance, or an exception is thrown. Only the
                     // upper triangle is read below.
-                    if (Math.Abs(z[i, j] - z[j, i]) > aa)
+                    if (Math.Abs(z[i, j] - z[j, i]) > tolerance)
                     {
                         throw new Exception(StringTable.Text661());
                     }
@@ -315,14 +315,14 @@ namespace Geometry
             return null;
         }
 
-        public static Vector[] EigenVectors3x3(this Transform2 z, double aa = 1.0E-06)
+        public static Vector[] EigenVectors3x3(this Transform2 z, double tolerance = 1.0E-06)
         {
-            return EigenVectors3x3(z.Matrix, aa);
+            return EigenVectors3x3(z.Matrix, tolerance);
         }
 
-        private static Vector[] EigenVectors3x3(this double[,] z, double aa = 1.0E-06)
+        private static Vector[] EigenVectors3x3(this double[,] z, double tolerance = 1.0E-06)
         {
-            double[] eigenValues = EigenValues3x3(z, aa);
+            double[] eigenValues = EigenValues3x3(z, tolerance);
             if (eigenValues == null)
             {
                 return null;
@@ -333,7 +333,7 @@ namespace Geometry
             double m11 = z[1, 1];
             double m12 = z[1, 2];
             double m22 = z[2, 2];
-            double toleranceSquared = aa * aa;
+            double toleranceSquared = tolerance * tolerance;
             // Returns two candidates per eigenvalue: index 2i lies in the XY plane, and index 2i+1
             // is the same solution with z = 1, normalized.
             Vector[] vectors = new Vector[6];
@@ -346,12 +346,12 @@ namespace Geometry
                     { m01, m11 - eigenValue, m12 },
                     { m02, m12, m22 - eigenValue }
                 };
-                double norm = InfinityNorm(shifted, aa);
+                double norm = InfinityNorm(shifted, tolerance);
                 double[,] reduced = ReducedRowEchelon(shifted, true, norm);
                 // Back-substitution from the reduced rows, with the third component set to 1.
                 double y = (0.0 - reduced[1, 2]) / 1.0;
                 double x = (0.0 - reduced[0, 2] - y * reduced[0, 1]) / 1.0;
-                // When x and y are both within aa of zero, the XY candidate would have no length,
+                // When x and y are both within tolerance of zero, the XY candidate would have no length,
                 // so the Z axis is used.
                 vectors[2 * i] = ((!(x * x + y * y <= toleranceSquared)) ? CurveExtensions2.Normalize(new Vector
                 {
@@ -413,13 +413,13 @@ namespace Geometry
             };
         }
 
-        public static Segment ComputeOrientedBox(this IEnumerable<Point2> z, double aa = 1.0E-06)
+        public static Segment ComputeOrientedBox(this IEnumerable<Point2> z, double tolerance = 1.0E-06)
         {
             List<Point2> list = z.ToList();
             int count = list.Count;
-            // At least two distinct points within aa are needed to define a direction, otherwise
+            // At least two distinct points within tolerance are needed to define a direction, otherwise
             // the result is null.
-            if (DistinctPoints(list, aa).Count < 2)
+            if (DistinctPoints(list, tolerance).Count < 2)
             {
                 return null;
             }
@@ -447,11 +447,11 @@ namespace Geometry
             };
         }
 
-        public static Line2 ToAxis(this List<Point2> z, double aa = 1.0E-06)
+        public static Line2 ToAxis(this List<Point2> z, double tolerance = 1.0E-06)
         {
             int num = z.Count;
             // Fewer than three points, or a convex set, returns null.
-            if (num < 3 || z.IsConvex(aa))
+            if (num < 3 || z.IsConvex(tolerance))
             {
                 return null;
             }
@@ -478,12 +478,12 @@ namespace Geometry
             };
         }
 
-        public static Line2 ToAxis(this Circle z, double aa = 1.0E-06)
+        public static Line2 ToAxis(this Circle z, double tolerance = 1.0E-06)
         {
             return (Line2)z.Frame;
         }
 
-        public static Line2 ToAxis(this Ray z, double aa = 1.0E-06)
+        public static Line2 ToAxis(this Ray z, double tolerance = 1.0E-06)
         {
             return new Line2
             {
@@ -492,7 +492,7 @@ namespace Geometry
             };
         }
 
-        public static Line2 ToAxis(this Arc z, double aa = 1.0E-06)
+        public static Line2 ToAxis(this Arc z, double tolerance = 1.0E-06)
         {
             // The arc axis is the normalized cross product of its in-plane axes, placed at the
             // arc's origin.
@@ -503,36 +503,36 @@ namespace Geometry
             };
         }
 
-        public static Line2 ToAxis(this Segment z, double aa = 1.0E-06)
+        public static Line2 ToAxis(this Segment z, double tolerance = 1.0E-06)
         {
             // Segments give no axis, so this overload always returns null.
             return null;
         }
 
-        public static Line2 ToAxis(this NurbsCurve z, double aa = 1.0E-06)
+        public static Line2 ToAxis(this NurbsCurve z, double tolerance = 1.0E-06)
         {
             return z.ControlPoints.ToAxis();
         }
 
-        public static Line2 ToAxis(this Path2 z, double aa = 1.0E-06)
+        public static Line2 ToAxis(this Path2 z, double tolerance = 1.0E-06)
         {
-            return ToAxis(GeometryExtensions3.GetVertices(z), aa);
+            return ToAxis(GeometryExtensions3.GetVertices(z), tolerance);
         }
 
-        public static Line2 ToAxis(this Polyline z, double aa = 1.0E-06)
+        public static Line2 ToAxis(this Polyline z, double tolerance = 1.0E-06)
         {
-            return ToAxis(z.Outline, aa);
+            return ToAxis(z.Outline, tolerance);
         }
 
-        public static Line2 ToAxis(this Group z, double aa = 1.0E-06)
+        public static Line2 ToAxis(this Group z, double tolerance = 1.0E-06)
         {
-            return ToAxisDynamic(z.Curve, aa);
+            return ToAxisDynamic(z.Curve, tolerance);
         }
 
-        public static Line2 ToAxisDynamic(this Curve3 z, double aa = 1.0E-06)
+        public static Line2 ToAxisDynamic(this Curve3 z, double tolerance = 1.0E-06)
         {
             // The dynamic argument selects the ToAxis overload from the runtime curve type.
-            return ToAxis((dynamic)z, aa);
+            return ToAxis((dynamic)z, tolerance);
         }
     }
 }
