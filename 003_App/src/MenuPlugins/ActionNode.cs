@@ -15,7 +15,7 @@ namespace MenuPlugins
         private Guid id;
         private string category;
 
-        public override Bitmap Icon { get => aKA; protected set => aKA = value; }
+        public override Bitmap Icon { get => icon; protected set => icon = value; }
         public override Guid Id { get => id; protected set => id = value; }
         public override string Category { get => category; protected set => category = value; }
 

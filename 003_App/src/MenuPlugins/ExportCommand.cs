@@ -14,7 +14,7 @@ namespace MenuPlugins
         private string category;
         private string description;
 
-        public override Bitmap Icon { get => aKJ; protected set => aKJ = value; }
+        public override Bitmap Icon { get => icon; protected set => icon = value; }
         public override Guid Id { get => id; protected set => id = value; }
         public override string Name { get => name; protected set => name = value; }
         public override string Category { get => category; protected set => category = value; }
@@ -22,7 +22,7 @@ namespace MenuPlugins
 
         public ExportCommand()
         {
-            aKJ = Resources2.Icons.cRP;
+            icon = Resources2.Icons.cRP;
             id = new Guid(StringTable.aVO());
             name = StringTable.PB();
             category = StringTable.uE();

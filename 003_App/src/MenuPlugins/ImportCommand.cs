@@ -14,7 +14,7 @@ namespace MenuPlugins
         private string category;
         private string description;
 
-        public override Bitmap Icon { get => aKo; protected set => aKo = value; }
+        public override Bitmap Icon { get => icon; protected set => icon = value; }
         public override Guid Id { get => id; protected set => id = value; }
         public override string Name { get => name; protected set => name = value; }
         public override string Category { get => category; protected set => category = value; }
@@ -22,7 +22,7 @@ namespace MenuPlugins
 
         public ImportCommand()
         {
-            aKo = Resources2.Icons.cRT;
+            icon = Resources2.Icons.cRT;
             id = new Guid(StringTable.aVu());
             name = StringTable.GetString120();
             category = StringTable.uE();

@@ -19,7 +19,7 @@ namespace MenuPlugins
         private string description;
         private int order;
 
-        public override Bitmap Icon { get => aKl; protected set => aKl = value; }
+        public override Bitmap Icon { get => icon; protected set => icon = value; }
         public override Guid Id { get => id; protected set => id = value; }
         public override string Name { get => name; protected set => name = value; }
         public override string Category { get => category; protected set => category = value; }
@@ -28,7 +28,7 @@ namespace MenuPlugins
 
         public MenuCommand()
         {
-            aKl = Resources2.Icons.cRs;
+            icon = Resources2.Icons.cRs;
             id = new Guid(StringTable.aVP());
             name = StringTable.aVp();
             category = StringTable.uE();

@@ -17,7 +17,7 @@ namespace MenuPlugins
         private string category;
         private Guid lastInstanceId;
 
-        public override Bitmap Icon { get => aKb; protected set => aKb = value; }
+        public override Bitmap Icon { get => icon; protected set => icon = value; }
         public override Guid Id { get => id; protected set => id = value; }
         public override string Category { get => category; protected set => category = value; }
 

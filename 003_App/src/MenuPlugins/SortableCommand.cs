@@ -14,7 +14,7 @@ namespace MenuPlugins
         private int order;
         private string category;
 
-        public override Bitmap Icon { get => aKR; protected set => aKR = value; }
+        public override Bitmap Icon { get => icon; protected set => icon = value; }
         public override Guid Id { get => id; protected set => id = value; }
         public override int Order { get => order; protected set => order = value; }
         public override string Category { get => category; protected set => category = value; }

@@ -14,7 +14,7 @@ namespace MenuPlugins
         private string category;
         private string description;
 
-        public override Bitmap Icon { get => aKg; protected set => aKg = value; }
+        public override Bitmap Icon { get => icon; protected set => icon = value; }
         public override Guid Id { get => id; protected set => id = value; }
         public override string Name { get => name; protected set => name = value; }
         public override string Category { get => category; protected set => category = value; }
@@ -24,7 +24,7 @@ namespace MenuPlugins
         public ToolbarCommand()
         {
           
-            aKg = Resources2.Icons.cRo;
+            icon = Resources2.Icons.cRo;
             id = new Guid(StringTable.aVN());
             name = StringTable.aAh();
             category = StringTable.uE();
