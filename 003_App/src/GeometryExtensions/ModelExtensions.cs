@@ -42,9 +42,9 @@ namespace GeometryExtensions
 
 			// The body is cloned so the caller's instance is never changed; the curve is
 			// deep-cloned so the copy shares no geometry with the argument.
-			Charting.Panels.BodyBase pG = Cloner.Clone(b);
-			pG.Curve = Cloner.DeepClone(c);
-			return pG;
+			Charting.Panels.BodyBase copy = Cloner.Clone(b);
+			copy.Curve = Cloner.DeepClone(c);
+			return copy;
 		}
 
 		public static Charting.Panels.CompositeBody SetChildren(this Charting.Panels.CompositeBody b, List<Shape> c)
@@ -124,30 +124,30 @@ namespace GeometryExtensions
 				return null;
 			}
 
-			Charting.Panels.BodyBase pG = Cloner.Clone(b);
-			pG.Curve = pG.Curve.ApplyTransform(c);
+			Charting.Panels.BodyBase copy = Cloner.Clone(b);
+			copy.Curve = copy.Curve.ApplyTransform(c);
 			// A body without placement info is still returned with its curve transformed; only a
 			// warning is logged.
-			if (!(pG.Placement is Charting.Layout.PlacementInfo pF))
+			if (!(copy.Placement is Charting.Layout.PlacementInfo placement))
 			{
 				Logger.LogWarning(string.Format(StringTable.MissingPlacementWarning(), b.Name));
 			}
 			else if (b.Curve is Geometry.Model.Segment)
 			{
-				Charting.Layout.PlacementInfo pF2 = Cloner.Clone(pF);
+				Charting.Layout.PlacementInfo movedPlacement = Cloner.Clone(placement);
 				// The offset is mapped through the point it denotes: the point at the old offset
 				// on the original segment is transformed, then measured again against the
 				// transformed segment, so the placement stays on the same physical spot.
-				Vector item = Geometry.CurveExtensions2.Transform(((Geometry.Model.Segment)b.Curve).ComputeOffsetPoint(pF.Offset), c);
-				pF2.Offset = Chains.ChainClustering.ComputeRate(item, (Geometry.Model.Segment)pG.Curve);
-				pG.Placement = pF2;
+				Vector item = Geometry.CurveExtensions2.Transform(((Geometry.Model.Segment)b.Curve).ComputeOffsetPoint(placement.Offset), c);
+				movedPlacement.Offset = Chains.ChainClustering.ComputeRate(item, (Geometry.Model.Segment)copy.Curve);
+				copy.Placement = movedPlacement;
 			}
 			else if (!b.Curve.IsDegenerate(d))
 			{
 				Logger.LogWarning(string.Format(StringTable.UnsupportedCurveWarning(), b.Name));
 			}
 
-			return pG;
+			return copy;
 		}
 
 		public static Charting.Panels.Leaf Transform(this Charting.Panels.Leaf b, Geometry.Model.Transform2 c, double d = 1E-06)

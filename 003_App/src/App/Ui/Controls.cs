@@ -25,23 +25,23 @@ namespace App.Ui {
             // null checks.
             d = ValueExtensions.EnsureInstance(d);
             // Load window
-            var bH = new DialogWindow();
-            bH.Title = c.Name;
-            bH.SizeToContent = SizeToContent.Height;
-            bH.ResizeMode = ResizeMode.CanResizeWithGrip;
-            bH.Width = 500;
-            bH.MinWidth = 400;
-            bH.MaxWidth = d.ScreenWidthLimit;
+            var window = new DialogWindow();
+            window.Title = c.Name;
+            window.SizeToContent = SizeToContent.Height;
+            window.ResizeMode = ResizeMode.CanResizeWithGrip;
+            window.Width = 500;
+            window.MinWidth = 400;
+            window.MaxWidth = d.ScreenWidthLimit;
             // NaN height together with SizeToContent.Height lets the window grow to fit its rows
             // until the screen limit is reached.
-            bH.Height = double.NaN;
-            bH.MaxHeight = d.ScreenHeightLimit;
+            window.Height = double.NaN;
+            window.MaxHeight = d.ScreenHeightLimit;
 
             // Scroll container
             var sv = new ScrollViewer();
             sv.VerticalScrollBarVisibility = ScrollBarVisibility.Auto;
             sv.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
-            bH.Content = sv;
+            window.Content = sv;
 
             var g = new Grid();
             g.Margin = new Thickness(d.ColumnSpacing,
@@ -145,10 +145,10 @@ namespace App.Ui {
             g.Children.Add(cancelButton);
             
             // Fitting is deferred to Loaded, when actual sizes are known.
-            bH.Loaded += 
-                (s, e) => DialogFactory.FitToScreen(bH, d);
+            window.Loaded += 
+                (s, e) => DialogFactory.FitToScreen(window, d);
            
-            return bH;
+            return window;
         }
         
         public static Control CreateItemControl(this ItemModel c, WindowLayoutDefaults d) {

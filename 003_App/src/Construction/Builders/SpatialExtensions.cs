@@ -336,7 +336,7 @@ namespace Construction.Builders
                 Logger.LogError(StringTable.TouchNull());
                 return false;
             }
-            bool bRe = false;
+            bool touches = false;
             var varA0 = d.SegmentDirection(1e-6);
             var varDistry = GeometryExtensions2.Closest(d, e, 1e-6);
             // Checking the opposite side only makes sense when the closest points meet within
@@ -352,21 +352,21 @@ namespace Construction.Builders
                         // two extend to the same side.
                         var diffP = CurveExtensions2.Translate(varDistry.First, CurveExtensions2.TransformBy(CurveExtensions2.ToVector(varA0), Point2.Origin, eps1));
                         if (diffP.Distance(e.Start) < varDistry.First.Distance(e.Start) || diffP.Distance(e.End) < varDistry.First.Distance(e.End))
-                            bRe = true;
+                            touches = true;
                     }
                     else if (varDistry.First.Distance(d.End) < f) // d.E点是交点
                     {
                         var diffP = CurveExtensions2.Translate(varDistry.First, CurveExtensions2.TransformBy(CurveExtensions2.ToVector(CurveExtensions2.Reverse(varA0)), Point2.Origin, eps1));
                         if (diffP.Distance(e.Start) < varDistry.First.Distance(e.Start) || diffP.Distance(e.End) < varDistry.First.Distance(e.End))
-                            bRe = true;
+                            touches = true;
                     }
                     else
                     {
                         // Contact strictly inside d counts as touching with no further test.
-                        bRe = true;
+                        touches = true;
                     }
                 }
-            return bRe;
+            return touches;
         }
 
         /// <summary>

@@ -244,16 +244,16 @@ namespace Construction.Builders
 
             if (GeometryExtensions3.IsClosedCurve(chains[0], 1e-06))
             {
-                Segment dUi = new Segment
+                Segment segment = new Segment
                 {
                     Nodes = parts.Select(x => new Waypoint { Position = x }).ToList(),
                     Extent = label,
                     Name = name
                 };
 
-                foreach (Waypoint a1 in dUi.Nodes)
+                foreach (Waypoint a1 in segment.Nodes)
                 {
-                    string alignment = SpatialExtensions.ClassifyAlignment(a1, dUi, 0.7854);
+                    string alignment = SpatialExtensions.ClassifyAlignment(a1, segment, 0.7854);
                     if (alignment == StringTable.agl())
                     {
                         a1.Path = firstPaths;
@@ -267,7 +267,7 @@ namespace Construction.Builders
                         a1.Path = thirdPaths;
                     }
                 }
-                return dUi;
+                return segment;
             }
 
             Logger.LogError(StringTable.ago());
