@@ -32,23 +32,23 @@ namespace Aggregation
             }
 
             //% 置換用の点を用意
-            var cc = dots.ToList();
-            // JoinRecords is expected to return one entry per element of cc in the same order; a
+            var holdings = dots.ToList();
+            // JoinRecords is expected to return one entry per element of holdings in the same order; a
             // null slot means no matching source, and the element is kept as is.
-            var dd = MeasurementExtensions.JoinRecords(cc, sources.ToList());   // dd は cc と一対一に対応させたリスト
+            var matches = MeasurementExtensions.JoinRecords(holdings, sources.ToList());   // matches は holdings と一対一に対応させたリスト
 
             //% 結果格納リストの準備
-            var es = new List<Holding>();
+            var result = new List<Holding>();
 
             //% 置換実態
-            for (int i = 0; i < cc.Count; i++)
+            for (int i = 0; i < holdings.Count; i++)
             {
                 // Matched elements are merged into copies, so the input holdings are not changed.
-                if (dd[i] != null) es.Add(MergeHolding(cc[i], dd[i], overwrite, byNamespace));
-                else es.Add(cc[i]);
+                if (matches[i] != null) result.Add(MergeHolding(holdings[i], matches[i], overwrite, byNamespace));
+                else result.Add(holdings[i]);
             }
 
-            return es;
+            return result;
 
         }
 
@@ -114,35 +114,35 @@ namespace Aggregation
                 return portfolio;
             }
 
-            // Supplement keeps one output per input in order, so aa[i] pairs with Holdings[i]. If
+            // Supplement keeps one output per input in order, so supplemented[i] pairs with Holdings[i]. If
             // it returns null, an empty list is used instead.
-            var aa = Supplement(portfolio.Holdings.Select(cc => cc.Source), sources, overwrite, byNamespace)?.ToList() ?? new List<Holding>();
-            List<OscillatorSettings> bb = new List<OscillatorSettings>();
-            for (int i = 0; i < aa.Count; i++)
+            var supplemented = Supplement(portfolio.Holdings.Select(holding => holding.Source), sources, overwrite, byNamespace)?.ToList() ?? new List<Holding>();
+            List<OscillatorSettings> settings = new List<OscillatorSettings>();
+            for (int i = 0; i < supplemented.Count; i++)
             {
-                var cc = portfolio.Holdings[i];
+                var holding = portfolio.Holdings[i];
                 // Every band and setting is copied from the original holding; only Source is
                 // replaced by the supplemented holding.
-                var dd = new OscillatorSettings
+                var setting = new OscillatorSettings
                 {
-                    Source = aa[i],
-                    UpperBand = cc.UpperBand,
-                    LowerBand = cc.LowerBand,
-                    MiddleBand = cc.MiddleBand,
-                    Threshold = cc.Threshold,
-                    Multiplier = cc.Multiplier,
-                    SignalLevel = cc.SignalLevel,
-                    Period = cc.Period,
-                    MinValue = cc.MinValue,
-                    MaxValue = cc.MaxValue,
+                    Source = supplemented[i],
+                    UpperBand = holding.UpperBand,
+                    LowerBand = holding.LowerBand,
+                    MiddleBand = holding.MiddleBand,
+                    Threshold = holding.Threshold,
+                    Multiplier = holding.Multiplier,
+                    SignalLevel = holding.SignalLevel,
+                    Period = holding.Period,
+                    MinValue = holding.MinValue,
+                    MaxValue = holding.MaxValue,
 
                 };
-                bb.Add(dd);
+                settings.Add(setting);
             }
 
             return new Portfolio3
             {
-                Holdings = bb
+                Holdings = settings
             };
 
         }
@@ -171,33 +171,33 @@ namespace Aggregation
             // The Entries list is copied as well as the holding so that adding or removing entries
             // below leaves the caller's list unchanged. The entry objects themselves are still
             // shared.
-            var cc = Diagnostics2.Cloner.ShallowCopy<Holding>(dot);
-            cc.Entries = new List<Candidate>(dot.Entries);
+            var merged = Diagnostics2.Cloner.ShallowCopy<Holding>(dot);
+            merged.Entries = new List<Candidate>(dot.Entries);
             //% Weight が入力されていない場合は source から設定
-            if (double.IsNaN(cc.Rate))
-                cc.Rate = source.Rate;
+            if (double.IsNaN(merged.Rate))
+                merged.Rate = source.Rate;
             //override が指定され、かつ source に weight がある場合は上書き
             else if (overwrite && !double.IsNaN(source.Rate))
-                cc.Rate = source.Rate;
+                merged.Rate = source.Rate;
 
             if (byNamespace == false)
             {
                 //% 型を抽出してリストに入れる
-                var cct = dot.Entries.Select(x => x.GetType()).ToList();
+                var existing = dot.Entries.Select(x => x.GetType()).ToList();
                 //　source のものを追加する
-                foreach (var ccc in source.Entries)
+                foreach (var entry in source.Entries)
                 {
-                    var ccg = ccc.GetType();
+                    var entryType = entry.GetType();
                     if (overwrite)
                     {
                         //** _Override優先のときは、一回消してから、入れる
-                        if (cct.RemoveAll(t => t == ccg) > 0) cc.Entries.RemoveAll(x => x.GetType() == ccg);    // 被ったものは消す
-                        cc.Entries.Add(ccc);
+                        if (existing.RemoveAll(t => t == entryType) > 0) merged.Entries.RemoveAll(x => x.GetType() == entryType);    // 被ったものは消す
+                        merged.Entries.Add(entry);
                     }
                     //** _Override無視のときは、被りさえしなければそのまま入れる
                     else
                     {
-                        if (cct.Contains(ccg) == false) cc.Entries.Add(ccc); ;
+                        if (existing.Contains(entryType) == false) merged.Entries.Add(entry); ;
                     }
 
                 }
@@ -206,25 +206,25 @@ namespace Aggregation
             {
                 //% 名前空間で評価
                 //% 名前空間を抽出してリストに入れる
-                var cct = new HashSet<string>(dot.Entries.Select(x => x.GetType().Namespace));
+                var existing = new HashSet<string>(dot.Entries.Select(x => x.GetType().Namespace));
                 //　source のものを追加する
-                foreach (var ccc in source.Entries)
+                foreach (var entry in source.Entries)
                 {
-                    var ccgg = ccc.GetType().Namespace;
+                    var entryNamespace = entry.GetType().Namespace;
                     if (overwrite)
                     {
                         //** _Override優先のときは、一回消してから、入れる
-                        if (cct.Remove(ccgg)) cc.Entries.RemoveAll(x => x.GetType().Namespace == ccgg);    // 被ったものは消す
-                        cc.Entries.Add(ccc);
+                        if (existing.Remove(entryNamespace)) merged.Entries.RemoveAll(x => x.GetType().Namespace == entryNamespace);    // 被ったものは消す
+                        merged.Entries.Add(entry);
                     }
                     //** _Override無視のときは、被りさえしなければそのまま入れる
                     else
                     {
-                        if (cct.Contains(ccgg) == false) cc.Entries.Add(ccc); ;
+                        if (existing.Contains(entryNamespace) == false) merged.Entries.Add(entry); ;
                     }
                 }
             }
-            return cc;
+            return merged;
         }
 
         /// <summary>
@@ -244,51 +244,51 @@ namespace Aggregation
                 return null;
             }
 
-            var ax = new List<string>(names);
+            var keptNames = new List<string>(names);
             // Names are padded with nulls up to the candidate count, so candidates without a name
             // are dropped by the filter below.
-            ax.AddRange(new string[candidates.Count - names.Count]);
-            var bx = new List<Candidate>(candidates);
+            keptNames.AddRange(new string[candidates.Count - names.Count]);
+            var keptCandidates = new List<Candidate>(candidates);
 
             //※ 空の時は採用しない
-            for (int i = ax.Count - 1; i >= 0; i--)
+            for (int i = keptNames.Count - 1; i >= 0; i--)
             {
-                if (string.IsNullOrWhiteSpace(ax[i]))
+                if (string.IsNullOrWhiteSpace(keptNames[i]))
                 {
-                    ax.RemoveAt(i);
-                    bx.RemoveAt(i);
+                    keptNames.RemoveAt(i);
+                    keptCandidates.RemoveAt(i);
                 }
             }
 
 
             // Each name must be unique after blanks are removed; otherwise one holding could match
             // several candidates.
-            if (ax.Count != ax.Distinct().Count())
+            if (keptNames.Count != keptNames.Distinct().Count())
             {
                 Diagnostics.Logger.LogError(StringTable.DuplicateNamesMessage());
                 return null;
             }
 
-            var ss = dots.Select(x =>
+            var result = dots.Select(x =>
             {
                 //** 名前が一致する点に対応する_LEを追加する
-                for (int i = 0; i < ax.Count; i++)
+                for (int i = 0; i < keptNames.Count; i++)
                 {
-                    if (x.Name == ax[i])
+                    if (x.Name == keptNames[i])
                     {
                         // Matching holdings are deep-copied before the candidate is added, so the
                         // caller's holdings keep their entries. Only the first matching name is
                         // applied.
-                        var cc = Diagnostics2.Cloner.DeepCopy<Holding>(x);
-                        cc.Entries.Add(bx[i]);
-                        return cc;
+                        var copy = Diagnostics2.Cloner.DeepCopy<Holding>(x);
+                        copy.Entries.Add(keptCandidates[i]);
+                        return copy;
                     }
                 }
                 return x;
             });
 
             // ToList runs the lazy Select once, so repeated enumeration does not clone again.
-            return ss.ToList();
+            return result.ToList();
         }
 
         /// <summary>
@@ -308,13 +308,13 @@ namespace Aggregation
                 return null;
             }
 
-            var cc = Diagnostics2.Cloner.ShallowCopy<Holding>(dot);
-            var ccc = MeasurementExtensions.AggregateSeries(dot.Entries.OfType<ICopyable>(), options, true);
+            var copy = Diagnostics2.Cloner.ShallowCopy<Holding>(dot);
+            var rate = MeasurementExtensions.AggregateSeries(dot.Entries.OfType<ICopyable>(), options, true);
             // A NaN aggregate leaves the existing Rate on the copy. Only entries that are
             // ICopyable are aggregated.
-            if (!double.IsNaN(ccc)) cc.Rate = ccc;
+            if (!double.IsNaN(rate)) copy.Rate = rate;
 
-            return cc;
+            return copy;
         }
     }
 }
