@@ -6,35 +6,35 @@ namespace Geometry
 {
     public static partial class CurveExtensions2
     {
-        public static Geometry.Model.Path2 ApplyContext(this Geometry.Model.Path2 bn, Geometry.Model.Line2 v) => new Geometry.Model.Path2 { Curves = bn.Curves.Select(o => o.DynamicApplyContext(v)).ToList() };
-        public static Geometry.Model.Polyline ApplyContext(this Geometry.Model.Polyline bn, Geometry.Model.Line2 v) => new Geometry.Model.Polyline { Points = bn.Points.Select(o => o.ProjectPointOntoLine(v)).ToList() };
-        public static Geometry.Model.OffsetCurve ApplyContext(this Geometry.Model.OffsetCurve bn, Geometry.Model.Line2 v) => new Geometry.Model.OffsetCurve
+        public static Geometry.Model.Path2 ApplyContext(this Geometry.Model.Path2 source, Geometry.Model.Line2 v) => new Geometry.Model.Path2 { Curves = source.Curves.Select(o => o.DynamicApplyContext(v)).ToList() };
+        public static Geometry.Model.Polyline ApplyContext(this Geometry.Model.Polyline source, Geometry.Model.Line2 v) => new Geometry.Model.Polyline { Points = source.Points.Select(o => o.ProjectPointOntoLine(v)).ToList() };
+        public static Geometry.Model.OffsetCurve ApplyContext(this Geometry.Model.OffsetCurve source, Geometry.Model.Line2 v) => new Geometry.Model.OffsetCurve
         {
-            Curve = bn.Curve.DynamicApplyContext(v),
-            Normal = bn.Normal.ProjectVectorOntoLine(v),
-            Distance = bn.Distance
+            Curve = source.Curve.DynamicApplyContext(v),
+            Normal = source.Normal.ProjectVectorOntoLine(v),
+            Distance = source.Distance
         };
-        public static Geometry.Model.Composite ApplyContext(this Geometry.Model.Composite bn, Geometry.Model.Line2 v) => new Geometry.Model.Composite { Curves = bn.Curves.Select(o => o.DynamicApplyContext(v)).ToList() };
+        public static Geometry.Model.Composite ApplyContext(this Geometry.Model.Composite source, Geometry.Model.Line2 v) => new Geometry.Model.Composite { Curves = source.Curves.Select(o => o.DynamicApplyContext(v)).ToList() };
         /// <summary>
         /// Degrees, knots and weights carry over unchanged; only control points and edges are
         /// projected.
         /// </summary>
-        public static Geometry.Model.Surface2 ApplyContext(this Geometry.Model.Surface2 bn, Geometry.Model.Line2 v) => new Geometry.Model.Surface2(bn.ControlPoints.Select(o => o.ProjectPointOntoLine(v)), bn.DegreeU, bn.DegreeV, bn.KnotsU, bn.KnotsV, bn.Weights,
-            bn.OuterEdges.Select(o => o.ApplyContext(v)).ToList(), bn.InnerEdges.Select(o => o.ApplyContext(v)).ToList());
-        public static Geometry.Model.Group ApplyContext(this Geometry.Model.Group bn, Geometry.Model.Line2 v) => new Geometry.Model.Group(bn.Outline.DynamicApplyContext(v), bn.Curves.Select(o => o.DynamicApplyContext(v)).ToList());
-        public static Geometry.Model.Blend ApplyContext(this Geometry.Model.Blend bn, Geometry.Model.Line2 v) => new Geometry.Model.Blend { Surfaces = bn.Surfaces.Select(o => o.DynamicApplyContext(v)).ToList() };
+        public static Geometry.Model.Surface2 ApplyContext(this Geometry.Model.Surface2 source, Geometry.Model.Line2 v) => new Geometry.Model.Surface2(source.ControlPoints.Select(o => o.ProjectPointOntoLine(v)), source.DegreeU, source.DegreeV, source.KnotsU, source.KnotsV, source.Weights,
+            source.OuterEdges.Select(o => o.ApplyContext(v)).ToList(), source.InnerEdges.Select(o => o.ApplyContext(v)).ToList());
+        public static Geometry.Model.Group ApplyContext(this Geometry.Model.Group source, Geometry.Model.Line2 v) => new Geometry.Model.Group(source.Outline.DynamicApplyContext(v), source.Curves.Select(o => o.DynamicApplyContext(v)).ToList());
+        public static Geometry.Model.Blend ApplyContext(this Geometry.Model.Blend source, Geometry.Model.Line2 v) => new Geometry.Model.Blend { Surfaces = source.Surfaces.Select(o => o.DynamicApplyContext(v)).ToList() };
         /// <summary>
         /// Faces are copied as they are because they refer to vertices by position and projection
         /// keeps the vertex order.
         /// </summary>
-        public static Geometry.Model.Mesh2 ApplyContext(this Geometry.Model.Mesh2 bn, Geometry.Model.Line2 v) => new Geometry.Model.Mesh2
+        public static Geometry.Model.Mesh2 ApplyContext(this Geometry.Model.Mesh2 source, Geometry.Model.Line2 v) => new Geometry.Model.Mesh2
         {
-            Vertices = bn.Vertices.Select(o => o.ProjectPointOntoLine(v)).ToList(),
-            Faces = bn.Faces.ToList()
+            Vertices = source.Vertices.Select(o => o.ProjectPointOntoLine(v)).ToList(),
+            Faces = source.Faces.ToList()
         };
-        public static Geometry.Model.BoundingBox ApplyContext(this Geometry.Model.BoundingBox bn, Geometry.Model.Line2 v)
+        public static Geometry.Model.BoundingBox ApplyContext(this Geometry.Model.BoundingBox source, Geometry.Model.Line2 v)
         {
-            var b = new List<Geometry.Model.Point2> { bn.Min, bn.Max };
+            var b = new List<Geometry.Model.Point2> { source.Min, source.Max };
             // Projecting only Min and Max holds only when the line runs along a world axis; for
             // any other direction the box is rebuilt from all its corners so the projected box
             // still covers the shape.
@@ -43,13 +43,13 @@ namespace Geometry
                 v.Direction.ParallelSign(Geometry.Model.Vector.ZAxis, 1e-06) == 0)
             {
                 Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text781());
-                b = bn.BoxCorners();
+                b = source.BoxCorners();
             }
             // The result is rebuilt from the projected points, so Min and Max are recomputed
             // rather than kept in their old roles.
             return b.Select(o => o.ProjectPointOntoLine(v)).ToList().BoundingBox();
         }
-        public static Geometry.Model.Face3 ApplyContext(this Geometry.Model.Face3 bn, Geometry.Model.Line2 v) => new Geometry.Model.Face3 { Shapes = bn.Shapes.Select(o => o.DynamicApplyContext(v)).ToList() };
+        public static Geometry.Model.Face3 ApplyContext(this Geometry.Model.Face3 source, Geometry.Model.Line2 v) => new Geometry.Model.Face3 { Shapes = source.Shapes.Select(o => o.DynamicApplyContext(v)).ToList() };
         /// <summary>
         /// Late binding picks the ApplyContext overload by the runtime type of v1; a type with no
         /// match throws at runtime instead of failing to compile.
@@ -66,9 +66,9 @@ namespace Geometry
         /// Returns null, so callers that map lists of shapes get a null entry for each unsupported
         /// one.
         /// </summary>
-        private static Geometry.Model.Shape LogUnsupportedNode(this Geometry.Model.Shape bn, Geometry.Model.Line2 _)
+        private static Geometry.Model.Shape LogUnsupportedNode(this Geometry.Model.Shape source, Geometry.Model.Line2 _)
         {
-            Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text782() + bn.GetType().Name);
+            Diagnostics.Logger.LogError(Contouring.Text.StringTable.Text782() + source.GetType().Name);
             return null;
         }
         public static Geometry.Model.Point2 Intersect(
@@ -221,12 +221,12 @@ namespace Geometry
                 Surfaces = ml.Surfaces.Select(o => o.ApplyTransform(v, L)).ToList()
             };
         public static Geometry.Model.Mesh2 Intersect(
-            this Geometry.Model.Mesh2 bn,
+            this Geometry.Model.Mesh2 source,
             Geometry.Model.Line2 v, Geometry.Model.Vector L)
             => new Geometry.Model.Mesh2
             {
-                Vertices = bn.Vertices.Select(o => o.Intersect(v, L)).ToList(),
-                Faces = bn.Faces.ToList()
+                Vertices = source.Vertices.Select(o => o.Intersect(v, L)).ToList(),
+                Faces = source.Faces.ToList()
             };
 
         public static Geometry.Model.Face3 Intersect(
@@ -237,11 +237,11 @@ namespace Geometry
             };
 
         /// <summary>
-        /// Same late binding as DynamicApplyContext; dispatch runs on hv's runtime type with v and
+        /// Same late binding as DynamicApplyContext; dispatch runs on source's runtime type with v and
         /// L.
         /// </summary>
         public static Geometry.Model.Shape DynamicIntersect(
-            this Geometry.Model.Shape hv, Geometry.Model.Line2 v, Geometry.Model.Vector L) => CurveExtensions2.Intersect(hv as dynamic, v, L);
+            this Geometry.Model.Shape source, Geometry.Model.Line2 v, Geometry.Model.Vector L) => CurveExtensions2.Intersect(source as dynamic, v, L);
     }
 
 }
