@@ -13,8 +13,8 @@ namespace Charting.Filters
     {
         private Holding _center = new Holding();
         public virtual Holding Point { get => _center; set => _center = value; }
-        private double _d;
+        private double weight;
         [IndexLabelTag]
-        public virtual double Weight { get => _d; set => _d = value; }
+        public virtual double Weight { get => weight; set => weight = value; }
     }
 }

@@ -141,22 +141,22 @@ namespace Charts.Models
     }
     public class GridStyle : EntityBase
     {
-        public virtual bool ShowMajorGrid { get => isMaxPlafond; set => isMaxPlafond = value; }
-        private bool isMaxPlafond = true;
-        public virtual double MajorWidth { get => _d; set => _d = value; }
+        public virtual bool ShowMajorGrid { get => showMajorGrid; set => showMajorGrid = value; }
+        private bool showMajorGrid = true;
+        public virtual double MajorWidth { get => majorWidth; set => majorWidth = value; }
         /// <summary>
         /// The major and minor grids are shown by default, while ShowLabels and Enabled default to
         /// false.
         /// </summary>
-        private bool isMaxSurface = true;
-        double _d = 1;
-        public virtual bool ShowMinorGrid { get => isMaxSurface; set => isMaxSurface = value; }
-        public virtual double MinorWidth { get => _k; set => _k = value; }
-        double _k = 1;
-        public virtual bool ShowLabels { get => isHole; set => isHole = value; }
-        bool isHole;
-        public virtual bool Enabled { get => isMinNiveau; set => isMinNiveau = value; }
-        bool isMinNiveau;
+        private bool showMinorGrid = true;
+        double majorWidth = 1;
+        public virtual bool ShowMinorGrid { get => showMinorGrid; set => showMinorGrid = value; }
+        public virtual double MinorWidth { get => minorWidth; set => minorWidth = value; }
+        double minorWidth = 1;
+        public virtual bool ShowLabels { get => showLabels; set => showLabels = value; }
+        bool showLabels;
+        public virtual bool Enabled { get => enabled; set => enabled = value; }
+        bool enabled;
     }
     public class LabelStyle : EntityBase
     {
@@ -217,15 +217,15 @@ namespace Charts.Models
         /// Series has no initializer, so it is null on a new Panel2, unlike the other collections
         /// in this file.
         /// </summary>
-        private System.Collections.Generic.List<Geometry.Model.Shape> _16;
-        public virtual System.Collections.Generic.List<Geometry.Model.Shape> Series { get => _16; set => _16 = value; }
-        public virtual AxisOptions Axis { get => _17; set => _17 = value; }
-        AxisOptions _17 = new AxisOptions();
+        private System.Collections.Generic.List<Geometry.Model.Shape> series;
+        public virtual System.Collections.Generic.List<Geometry.Model.Shape> Series { get => series; set => series = value; }
+        public virtual AxisOptions Axis { get => axis; set => axis = value; }
+        AxisOptions axis = new AxisOptions();
     }
     public class AxisOptions : EntityBase
     {
-        double _18 = 1;
-        public virtual double Minimum { get => _18; set => _18 = value; }
+        double minimum = 1;
+        public virtual double Minimum { get => minimum; set => minimum = value; }
         string _19_Typologie = Esp.Instru.R18.GXMLSpace.TypologieOU;
         public virtual string Title { get => _19_Typologie; set => _19_Typologie = value; }
         string _20_retourMoyen = Esp.Instru.R15.Artefact.Collector.AutoDetectFridgeOU;
