@@ -563,11 +563,11 @@ public static bool? CompareValues(this object value, object other, Trigger trigg
 				Diagnostics.Logger.LogError(StringTable.arx());
 				return null;
 			}
-			// The first IModelType component wins. The Il component is only a fallback when that
+			// The first IModelType component wins. The IKindComponent is only a fallback when that
 			// gives nothing.
-			object found = ((value as IResettable)?.Components.FirstOrDefault(x => x is IModelType) as IModelType)?.DeD;
+			object found = ((value as IResettable)?.Components.FirstOrDefault(x => x is IModelType) as IModelType)?.Value;
 			if (found == null)
-				found = ((value as IResettable)?.Components.FirstOrDefault(x => x is Il) as Il)?.DeF;
+				found = ((value as IResettable)?.Components.FirstOrDefault(x => x is IKindComponent) as IKindComponent)?.Kind;
 			return new FlagValue(found != null && list.Items.Contains(found), found);
         }
 		public static FlagValue Evaluate(this object value, ActionNode node)

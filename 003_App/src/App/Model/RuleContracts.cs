@@ -85,13 +85,13 @@ namespace App.Core
     /// <summary>A component that names the model type of its owner.</summary>
     public interface IModelType : AttributeInfo
     {
-        object DeD { get; }
+        object Value { get; }
     }
 
     /// <summary>A component that names its owner's kind (read where no <see cref="IModelType"/> is attached).</summary>
-    public interface Il : AttributeInfo
+    public interface IKindComponent : AttributeInfo
     {
-        object DeF { get; }
+        object Kind { get; }
     }
 }
 

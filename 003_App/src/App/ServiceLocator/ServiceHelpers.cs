@@ -122,7 +122,7 @@ namespace App.ServiceLocator
 			if (models.Count != 0)
 			{
 				IEnumerable<object> values = from model in models
-				select model.DeD;
+				select model.Value;
 				// A single match is returned as its value, and several matches as a lazy sequence.
 				// Callers must therefore handle both shapes.
 				if (values.Count() == 1)
