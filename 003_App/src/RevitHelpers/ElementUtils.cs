@@ -52,10 +52,10 @@ public static List<PointSeries> GetGeometryNodes(this Element element,Options op
 foreach(Curve curve in x4c2c115ca08db2af(element,options,serviceOptions,false)){PointSeries curveSeries=ConversionExtensions.ToChartModel(GeometryConverter.xdb765980a90ba1fb(curve));Color curveColor=x6b73191a0a4b6742(curve,element.Document);foreach(PointItem point in curveSeries.Points)point.PointColor=curveColor;result.Add(curveSeries);}
 result.AddRange(x91cbec47724aa9fc(element,options,serviceOptions).Where(geometry=>geometry is Mesh).Cast<Mesh>().Select(mesh=>ConversionExtensions.ToChartModel(GeometryConverter.x38bc1953cad2aee6(mesh))));return result;}
 /// <summary>
-/// Results are cached per type in ES, so later changes to the source map are not seen for types
+/// Results are cached per type in convertibleTypes, so later changes to the source map are not seen for types
 /// already asked about.
 /// </summary>
-public static IEnumerable<Type>GetConvertibleTypes(this Type type){if(ES.ContainsKey(type))return ES[type];Type enumerableType=typeof(IEnumerable<>).MakeGenericType(type);var types=new HashSet<Type>(xfcf4eadfe99c18b2().Where(v=>v.Key.Item1 == enumerableType).Select(v=>v.Key.Item2));ES.Add(type,types);return types;}
+public static IEnumerable<Type>GetConvertibleTypes(this Type type){if(convertibleTypes.ContainsKey(type))return convertibleTypes[type];Type enumerableType=typeof(IEnumerable<>).MakeGenericType(type);var types=new HashSet<Type>(xfcf4eadfe99c18b2().Where(v=>v.Key.Item1 == enumerableType).Select(v=>v.Key.Item2));convertibleTypes.Add(type,types);return types;}
 /// <summary>
 /// The first entry whose name fragment appears in name wins, so the order of entries in Es decides
 /// overlaps. If nothing matches, the enum's default value is returned. A null name throws.
@@ -73,12 +73,12 @@ Document document=symbol.Document;Document familyDocument=document.EditFamily(sy
 /// Each factor is cached by TypeId string as the display value of one internal unit. Non-measurable
 /// or null specs use a factor of 1.
 /// </summary>
-public static double GetInternalToDisplayFactor(this ForgeTypeId typeId){if(typeId == null||!UnitUtils.IsMeasurableSpec(typeId))return 1;string key=typeId.TypeId;if(!ET.ContainsKey(key))ET.Add(key,UnitUtils.ConvertFromInternalUnits(1,x4f3fa797b18a12c9(typeId)));return ET[key];}
+public static double GetInternalToDisplayFactor(this ForgeTypeId typeId){if(typeId == null||!UnitUtils.IsMeasurableSpec(typeId))return 1;string key=typeId.TypeId;if(!unitFactors.ContainsKey(key))unitFactors.Add(key,UnitUtils.ConvertFromInternalUnits(1,x4f3fa797b18a12c9(typeId)));return unitFactors[key];}
 /// <summary>
 /// This uses the same cache entry as the internal-to-display factor and returns its reciprocal. For
 /// example, a cached 0.3048 gives about 3.2808.
 /// </summary>
-public static double GetDisplayToInternalFactor(this ForgeTypeId typeId){if(typeId == null||!UnitUtils.IsMeasurableSpec(typeId))return 1;string key=typeId.TypeId;if(!ET.ContainsKey(key))ET.Add(key,UnitUtils.ConvertFromInternalUnits(1,x4f3fa797b18a12c9(typeId)));return 1/ET[key];}
+public static double GetDisplayToInternalFactor(this ForgeTypeId typeId){if(typeId == null||!UnitUtils.IsMeasurableSpec(typeId))return 1;string key=typeId.TypeId;if(!unitFactors.ContainsKey(key))unitFactors.Add(key,UnitUtils.ConvertFromInternalUnits(1,x4f3fa797b18a12c9(typeId)));return 1/unitFactors[key];}
 public static List<Solid>GetSolids(this Element element,Options options,ServiceOptions serviceOptions=null){List<GeometryObject>geometry=x91cbec47724aa9fc(element,options,serviceOptions);if(geometry == null)return null;return geometry.Where(v=>v is Solid).Cast<Solid>().ToList();}
 /// <summary>
 /// Linked-document locations are moved into host coordinates so they can be compared with spaces.
@@ -121,10 +121,10 @@ if(AreaVolumeSettings.GetAreaVolumeSettings(spatialElement.Document).ComputeVolu
 /// The name lookup is case-sensitive and uses SpecTypeId property names. Unknown names are logged
 /// and give null, and blank names give null without logging.
 /// </summary>
-public static ForgeTypeId ToSpecTypeId(this string name){if(EU == null)LoadSpecTypeIds();if(!string.IsNullOrWhiteSpace(name)){if(EU.ContainsKey(name))return EU[name];x0656fa0a0eba7c1b.Logger.LogWarning(Contouring.Text.StringTable.qA()+name+Contouring.Text.StringTable.qa());}return null;}
-private static void LoadSpecTypeIds(){x0656fa0a0eba7c1b.Logger.x06d8fca4895c23c8(true,true,true);EU=new Dictionary<string,ForgeTypeId>();foreach(PropertyInfo property in typeof(SpecTypeId).GetProperties()){ForgeTypeId typeId=property.GetValue(null)as ForgeTypeId;if(typeId != null)EU.Add(property.Name,typeId);}
+public static ForgeTypeId ToSpecTypeId(this string name){if(specTypeIds == null)LoadSpecTypeIds();if(!string.IsNullOrWhiteSpace(name)){if(specTypeIds.ContainsKey(name))return specTypeIds[name];x0656fa0a0eba7c1b.Logger.LogWarning(Contouring.Text.StringTable.qA()+name+Contouring.Text.StringTable.qa());}return null;}
+private static void LoadSpecTypeIds(){x0656fa0a0eba7c1b.Logger.x06d8fca4895c23c8(true,true,true);specTypeIds=new Dictionary<string,ForgeTypeId>();foreach(PropertyInfo property in typeof(SpecTypeId).GetProperties()){ForgeTypeId typeId=property.GetValue(null)as ForgeTypeId;if(typeId != null)specTypeIds.Add(property.Name,typeId);}
 x0656fa0a0eba7c1b.Logger.xe146add476a58b5e();}
-public static string GetSpecName(this ForgeTypeId typeId){if(EU == null)LoadSpecTypeIds();if(EU.ContainsValue(typeId))return EU.FirstOrDefault(v=>v.Value == typeId).Key;return Contouring.Text.StringTable.GetString0();}
+public static string GetSpecName(this ForgeTypeId typeId){if(specTypeIds == null)LoadSpecTypeIds();if(specTypeIds.ContainsValue(typeId))return specTypeIds.FirstOrDefault(v=>v.Value == typeId).Key;return Contouring.Text.StringTable.GetString0();}
 public static string GetSpecName(this Parameter parameter){return parameter.StorageType == StorageType.Double?GetSpecName(parameter.Definition.GetDataType()):Contouring.Text.StringTable.GetString0();}
 /// <summary>
 /// Integer parameters come back as a raw number unless a check on the parameter holds or its
