@@ -44,17 +44,17 @@ namespace BsonTypeResolution
             string errorMessage = null;
             bool isL1 = false;
 
-            List<string> NGL = BundleLoader.BuildVersionList(designatedWinArg); //順番に処理
+            List<string> versions = BundleLoader.BuildVersionList(designatedWinArg); //順番に処理
 
             // The lock serialises bundle loading and application across threads.
             lock (syncRoot)
             {
-                for (int ikind = 0; ikind < NGL.Count; ikind++)
+                for (int ikind = 0; ikind < versions.Count; ikind++)
                 {
                     BsonDocument bTemp = null;
                     try
                     {
-                        DataBundle d = BundleLoader.LoadBundle(NGL[ikind]);
+                        DataBundle d = BundleLoader.LoadBundle(versions[ikind]);
                         if (d != null) bTemp = BsonDocumentExtensions.ApplyBundle(b, d);
                     }
                     catch (ValidationException k)

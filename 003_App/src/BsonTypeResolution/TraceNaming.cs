@@ -103,18 +103,18 @@ namespace BsonTypeResolution
             BsonValue c1 = d[StringTable.DeclaringTypeKey()], c2 = d[StringTable.MemberNameKey()];
             BsonArray c3 = d[StringTable.ParametersKey()] as BsonArray; //JsonArrayみたいなもの
             if (c1 == null || c2 == null || c3 == null) return null;
-            string Sf = c2.ToString();
+            string member = c2.ToString();
             // One particular member name is replaced by empty text, so the type name is printed
             // with no separator.
-            if (Sf == StringTable.StringAt983()) Sf = StringTable.GetString0();
-            else Sf = StringTable.GetString96() + Sf;
-            string C1 = ResolveTypeName(c1.AsString);
-            string C2 = StringTable.GetString0();
+            if (member == StringTable.StringAt983()) member = StringTable.GetString0();
+            else member = StringTable.GetString96() + member;
+            string typeName = ResolveTypeName(c1.AsString);
+            string parameterList = StringTable.GetString0();
             List<string> vSet = c3.Select(ss => ResolveTypeName(ss.AsString)).ToList();
             // Aggregate throws on an empty sequence, hence the count check; no parameters leaves
             // the empty list text.
-            if (vSet.Count > 0) C2 = vSet.Aggregate((s, t) => s + StringTable.GetString168() + t);
-            return C1 + Sf + StringTable.GetString167() + C2 + StringTable.GetString169();
+            if (vSet.Count > 0) parameterList = vSet.Aggregate((s, t) => s + StringTable.GetString168() + t);
+            return typeName + member + StringTable.GetString167() + parameterList + StringTable.GetString169();
         }
 
         /// <summary>

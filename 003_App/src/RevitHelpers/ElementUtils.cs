@@ -82,10 +82,10 @@ public static double GetDisplayToInternalFactor(this ForgeTypeId typeId){if(type
 public static List<Solid>GetSolids(this Element element,Options options,ServiceOptions serviceOptions=null){List<GeometryObject>geometry=x91cbec47724aa9fc(element,options,serviceOptions);if(geometry == null)return null;return geometry.Where(v=>v is Solid).Cast<Solid>().ToList();}
 /// <summary>
 /// Linked-document locations are moved into host coordinates so they can be compared with spaces.
-/// When spaces are supplied, Et is rebuilt with one total transform per linked document among them.
+/// When spaces are supplied, linkTransforms is rebuilt with one total transform per linked document among them.
 /// IsInSpace reads that map, so it must be filled before the loop below.
 /// </summary>
-public static Space FindContainingSpace(this Element element,IEnumerable<Space>spaces,bool useCalculationPoint=false,bool searchNearby=false){if(element == null)return null;Space space=element as Space;if(space != null)return space;FamilyInstance instance=element as FamilyInstance;if(instance != null&&!instance.HasSpatialElementCalculationPoint&&instance.Space != null)return instance.Space;XYZ location=xf4ae4ad71087c00f(element,false);if(location == null)return null;Transform transform=element.Document.IsLinked?x56b640c98a61c649(element.Document).GetTotalTransform():Transform.Identity;if(!transform.IsIdentity)location=transform.OfPoint(location);if(spaces == null)spaces=new FilteredElementCollector(element.Document).OfClass(typeof(SpatialElement)).OfType<Space>().ToList();else Et=spaces.GroupBy(v=>v.Document).Where(v=>v.Key.IsLinked).ToDictionary(v=>v.Key,v=>((Instance)x56b640c98a61c649(v.Key)).GetTotalTransform());foreach(Space candidate in spaces){if(IsInSpace(location,candidate))return candidate;}
+public static Space FindContainingSpace(this Element element,IEnumerable<Space>spaces,bool useCalculationPoint=false,bool searchNearby=false){if(element == null)return null;Space space=element as Space;if(space != null)return space;FamilyInstance instance=element as FamilyInstance;if(instance != null&&!instance.HasSpatialElementCalculationPoint&&instance.Space != null)return instance.Space;XYZ location=xf4ae4ad71087c00f(element,false);if(location == null)return null;Transform transform=element.Document.IsLinked?x56b640c98a61c649(element.Document).GetTotalTransform():Transform.Identity;if(!transform.IsIdentity)location=transform.OfPoint(location);if(spaces == null)spaces=new FilteredElementCollector(element.Document).OfClass(typeof(SpatialElement)).OfType<Space>().ToList();else linkTransforms=spaces.GroupBy(v=>v.Document).Where(v=>v.Key.IsLinked).ToDictionary(v=>v.Key,v=>((Instance)x56b640c98a61c649(v.Key)).GetTotalTransform());foreach(Space candidate in spaces){if(IsInSpace(location,candidate))return candidate;}
 // The calculation point is tried only after the plain location has failed, and only when the
 // caller asks for it.
 if(instance != null&&instance.HasSpatialElementCalculationPoint&&useCalculationPoint){if(instance.Space != null)return instance.Space;XYZ calculationPoint=xf4ae4ad71087c00f(element,useCalculationPoint);if(calculationPoint == null)return null;if(!transform.IsIdentity)calculationPoint=transform.OfPoint(calculationPoint);foreach(Space candidate in spaces){if(IsInSpace(calculationPoint,candidate))return candidate;}}
@@ -98,9 +98,9 @@ Space found=FindSpaceAlong(origin,direction,spaces,3);if(found != null)return fo
 Space above=FindSpaceAlong(location,XYZ.BasisZ,spaces,1);if(above != null)return above;Space below=FindSpaceAlong(location,-XYZ.BasisZ,spaces,10);if(below != null)return below;return null;}
 /// <summary>
 /// Host-coordinate points are mapped back into the space's own document before testing. This
-/// depends on Et holding that document's transform.
+/// depends on linkTransforms holding that document's transform.
 /// </summary>
-private static bool IsInSpace(this XYZ point,Space space){Transform transform=space.Document.IsLinked?Et[space.Document]:Transform.Identity;if(!transform.IsIdentity)point=transform.Inverse.OfPoint(point);return space.IsPointInSpace(point);}
+private static bool IsInSpace(this XYZ point,Space space){Transform transform=space.Document.IsLinked?linkTransforms[space.Document]:Transform.Identity;if(!transform.IsIdentity)point=transform.Inverse.OfPoint(point);return space.IsPointInSpace(point);}
 /// <summary>
 /// The search samples at 1-unit steps starting one step out and never tests start itself. For
 /// example, maxDistance 3 tests offsets 1, 2 and 3, while 2.5 tests offsets 1 and 2 only.

@@ -53,7 +53,7 @@ namespace Construction.Builders
             sharedThirdPaths = sharedThirdPaths ?? thirdPaths;
 
 
-            List<Segment> Gui = new List<Segment>();
+            List<Segment> segments = new List<Segment>();
             for (int k = 0; k < curves.Count(); k++)
             {
                 Curve3 e0 = curves.ElementAt(k);
@@ -71,15 +71,15 @@ namespace Construction.Builders
                     // example, inputs 0 and 2 closed and 1 open give suffixes 0 and 2.
                     Segment duiOut = BuildElement(new List<Curve3> { e0 }, firstPaths, secondPaths, thirdPaths, Lol, name + StringTable.Text495() + k.ToString());
 
-                    Gui.Add(duiOut);
+                    segments.Add(duiOut);
                 }
             }
 
             // Collects edges common to the built segments. A waypoint is treated as shared when at
             // least one such edge belongs to its ring.
-            List<Coordinate> GuiED = SpatialExtensions.SelectUniqueEdges(Gui);
+            List<Coordinate> GuiED = SpatialExtensions.SelectUniqueEdges(segments);
 
-            foreach (Segment fu in Gui)
+            foreach (Segment fu in segments)
             {
                 foreach (Waypoint dm in fu.Nodes)
                 {
@@ -112,7 +112,7 @@ namespace Construction.Builders
             return new PlanGroup
             {
                 Waypoints = dkkout,
-                Segments = Gui,
+                Segments = segments,
                 Name = name
             };
 
@@ -133,7 +133,7 @@ namespace Construction.Builders
                 return null;
             }
 
-            List<Segment> Gui = new List<Segment>();
+            List<Segment> segments = new List<Segment>();
             for (int k = 0; k < curves.Count(); k++)
             {
                 Curve3 e0 = curves.ElementAt(k);
@@ -144,18 +144,18 @@ namespace Construction.Builders
                 else
                 {
                     Segment duiOut = BuildElement(new List<Curve3> { e0 }, label, paths, name + StringTable.Text495() + k.ToString());
-                    Gui.Add(duiOut);
+                    segments.Add(duiOut);
                 }
             }
 
             // Unlike the other overload, the unique edges are used here only for the group
             // waypoints.
-            List<Waypoint> dkkout = SpatialExtensions.SelectUniqueEdges(Gui).OfType<Curve3>().Select(x => new Waypoint { Position = x }).ToList();
+            List<Waypoint> dkkout = SpatialExtensions.SelectUniqueEdges(segments).OfType<Curve3>().Select(x => new Waypoint { Position = x }).ToList();
 
             return new PlanGroup
             {
                 Waypoints = dkkout,
-                Segments = Gui,
+                Segments = segments,
                 Name = name
             };
 
