@@ -25,9 +25,9 @@ namespace Hydraulics.Extensions
             // Area and perimeter come only from the primary section of the triad.
             double area = NodeAccess.Area(triad.Primary);
             double perimeter = NodeAccess.Perimeter(triad.Primary);
-            Segment cr = new Segment(holding, triad, area, perimeter);
-            cr.Name = name;
-            return cr;
+            Segment result = new Segment(holding, triad, area, perimeter);
+            result.Name = name;
+            return result;
         }
 
         /// <summary>
@@ -92,14 +92,14 @@ namespace Hydraulics.Extensions
             // The loop coefficient takes the secondary perimeter, which is NaN when there is no
             // secondary section.
             double loopCoefficient = PipeExtensions.ComputeLoopCoefficient(triad.Primary, secondaryPerimeter);
-            Frame cr = new Frame(triad, primaryArea, secondaryArea, tertiaryArea, primaryPerimeter, secondaryPerimeter, tertiaryPerimeter, loopCoefficient, number)
+            Frame result = new Frame(triad, primaryArea, secondaryArea, tertiaryArea, primaryPerimeter, secondaryPerimeter, tertiaryPerimeter, loopCoefficient, number)
             {
                 Base = baseHolding,
                 Cap = capHolding,
                 Core = coreHolding,
                 Name = name
             };
-            return cr;
+            return result;
         }
 
         /// <summary>
@@ -156,13 +156,13 @@ namespace Hydraulics.Extensions
                 tertiaryPerimeter = NodeAccess.Perimeter(triad.Tertiary);
             }
 
-            Panel2 cr = new Panel2(triad, primaryArea, secondaryArea, tertiaryArea, primaryPerimeter, secondaryPerimeter, tertiaryPerimeter)
+            Panel2 result = new Panel2(triad, primaryArea, secondaryArea, tertiaryArea, primaryPerimeter, secondaryPerimeter, tertiaryPerimeter)
             {
                 Head = head,
                 Tail = tail,
                 Name = name
             };
-            return cr;
+            return result;
         }
 
         /// <summary>
@@ -251,13 +251,13 @@ namespace Hydraulics.Extensions
                 tertiaryPerimeter = NodeAccess.Perimeter(triad.Tertiary);
             }
 
-            Bracket cr = new Bracket(triad, primaryArea, secondaryArea, tertiaryArea, primaryPerimeter, secondaryPerimeter, tertiaryPerimeter)
+            Bracket result = new Bracket(triad, primaryArea, secondaryArea, tertiaryArea, primaryPerimeter, secondaryPerimeter, tertiaryPerimeter)
             {
                 Source = source,
                 Sink = sink,
                 Name = name
             };
-            return cr;
+            return result;
         }
 
         /// <summary>

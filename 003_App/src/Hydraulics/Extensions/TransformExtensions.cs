@@ -29,10 +29,10 @@ namespace Hydraulics.Extensions
                 return null;
             }
             //--
-            IConnection cr = Cloner.Clone(connection);
-            cr.HoleProfile = CurveExtensions2.PickPoint(cr.HoleProfile, GeometryExtensions3.GetFirstPoint(curve));
-            cr.StructProfile = CurveExtensions2.PickPoint(cr.StructProfile, GeometryExtensions3.GetLastPoint(curve));
-            return cr;
+            IConnection copy = Cloner.Clone(connection);
+            copy.HoleProfile = CurveExtensions2.PickPoint(copy.HoleProfile, GeometryExtensions3.GetFirstPoint(curve));
+            copy.StructProfile = CurveExtensions2.PickPoint(copy.StructProfile, GeometryExtensions3.GetLastPoint(curve));
+            return copy;
         }
         #endregion 
 
@@ -48,10 +48,10 @@ namespace Hydraulics.Extensions
             }
             // The list of members is stored as given, not copied, so later edits by the caller
             // show in the clone.
-            var cr = Cloner.Clone(cluster);
-            cr.Center = center;
-            cr.Members = members;
-            return cr;
+            var copy = Cloner.Clone(cluster);
+            copy.Center = center;
+            copy.Members = members;
+            return copy;
         }
         #endregion
 
@@ -71,9 +71,9 @@ namespace Hydraulics.Extensions
             }
 
             // Both nodes are moved by the same transform before roughness is worked out again.
-            PipeSection cr = Cloner.Clone(section);
-            cr.StartNode = CurveExtensions2.Apply(cr.StartNode, transform);
-            cr.EndNode = CurveExtensions2.Apply(cr.EndNode, transform);
+            PipeSection copy = Cloner.Clone(section);
+            copy.StartNode = CurveExtensions2.Apply(copy.StartNode, transform);
+            copy.EndNode = CurveExtensions2.Apply(copy.EndNode, transform);
 
             // The offset point is built from the original, untransformed section and then
             // transformed, so it stays in step with the moved nodes.
@@ -84,13 +84,13 @@ namespace Hydraulics.Extensions
                     End = section.EndNode
                 }, section.Roughness), transform);
             // Roughness is recomputed against the moved segment rather than copied across.
-            cr.Roughness = ChainClustering.ComputeRate(shifted, new Segment
+            copy.Roughness = ChainClustering.ComputeRate(shifted, new Segment
             {
-                Start = cr.StartNode,
-                End = cr.EndNode
+                Start = copy.StartNode,
+                End = copy.EndNode
             });
 
-            return cr;
+            return copy;
         }
 
         /// <summary>
@@ -109,9 +109,9 @@ namespace Hydraulics.Extensions
 
             // Same steps as the pipe-section overload: move both nodes, then recompute roughness
             // from the transformed offset point.
-            ConnectorSection cr = Cloner.Clone(section);
-            cr.StartNode = CurveExtensions2.Apply(cr.StartNode, transform);
-            cr.EndNode = CurveExtensions2.Apply(cr.EndNode, transform);
+            ConnectorSection copy = Cloner.Clone(section);
+            copy.StartNode = CurveExtensions2.Apply(copy.StartNode, transform);
+            copy.EndNode = CurveExtensions2.Apply(copy.EndNode, transform);
 
             var shifted = CurveExtensions2.Apply(GeometryExtensions3.ComputeOffsetPoint(
                new Segment
@@ -119,13 +119,13 @@ namespace Hydraulics.Extensions
                    Start = section.StartNode,
                    End = section.EndNode
                }, section.Roughness), transform);
-            cr.Roughness = ChainClustering.ComputeRate(shifted, new Segment
+            copy.Roughness = ChainClustering.ComputeRate(shifted, new Segment
             {
-                Start = cr.StartNode,
-                End = cr.EndNode
+                Start = copy.StartNode,
+                End = copy.EndNode
             });
 
-            return cr;
+            return copy;
         }
         #endregion
     }
