@@ -546,19 +546,19 @@ namespace Geometry
             // Curves[0] is read directly, so a path must hold at least one curve, or the indexer
             // throws. The first curve seeds the best pair, and each later curve replaces it only
             // when strictly nearer. On a tie the earlier curve wins.
-            Pair<Point2, Point2> W = NormalizeTransform(b, a.Curves[0], 1e-06);
-            Pair<Point2, Point2> Wn = new Pair<Point2, Point2>();
+            Pair<Point2, Point2> best = NormalizeTransform(b, a.Curves[0], 1e-06);
+            Pair<Point2, Point2> candidate = new Pair<Point2, Point2>();
             for (int i = 1; i < a.Curves.Count; i++)
             {
                 // Later curves are passed in the opposite argument order from the seed call at the
-                // top, so the member order of Wn follows from how NormalizeTransform treats its
+                // top, so the member order of candidate follows from how NormalizeTransform treats its
                 // arguments.
-                Wn = NormalizeTransform(a.Curves[i], b, 1e-06);
-                if (GeometryExtensions3.Distance(Wn.First, Wn.Second) < GeometryExtensions3.Distance(W.First, W.Second))
-                    W = Wn;
+                candidate = NormalizeTransform(a.Curves[i], b, 1e-06);
+                if (GeometryExtensions3.Distance(candidate.First, candidate.Second) < GeometryExtensions3.Distance(best.First, best.Second))
+                    best = candidate;
             }
 
-            return W;
+            return best;
         }
         public static Pair<Point2, Point2> Closest(
         this Path2 a,
@@ -568,16 +568,16 @@ namespace Geometry
         {
             // This is the same scan over path curves as for a segment, keeping the strictly nearer
             // pair.
-            Pair<Point2, Point2> W = NormalizeTransform(b, a.Curves[0], 1e-06);
-            Pair<Point2, Point2> Wn = new Pair<Point2, Point2>();
+            Pair<Point2, Point2> best = NormalizeTransform(b, a.Curves[0], 1e-06);
+            Pair<Point2, Point2> candidate = new Pair<Point2, Point2>();
             for (int i = 1; i < a.Curves.Count; i++)
             {
-                Wn = NormalizeTransform(a.Curves[i], b, 1e-06);
-                if (GeometryExtensions3.Distance(Wn.First, Wn.Second) < GeometryExtensions3.Distance(W.First, W.Second))
-                    W = Wn;
+                candidate = NormalizeTransform(a.Curves[i], b, 1e-06);
+                if (GeometryExtensions3.Distance(candidate.First, candidate.Second) < GeometryExtensions3.Distance(best.First, best.Second))
+                    best = candidate;
             }
 
-            return W;
+            return best;
         }
         public static Pair<Point2, Point2> Closest(
         this Path2 a,
@@ -586,16 +586,16 @@ namespace Geometry
         )
         {
             // This is the same scan over path curves, taken against a ray.
-            Pair<Point2, Point2> W = NormalizeTransform(b, a.Curves[0], 1e-06);
-            Pair<Point2, Point2> Wn = new Pair<Point2, Point2>();
+            Pair<Point2, Point2> best = NormalizeTransform(b, a.Curves[0], 1e-06);
+            Pair<Point2, Point2> candidate = new Pair<Point2, Point2>();
             for (int i = 1; i < a.Curves.Count; i++)
             {
-                Wn = NormalizeTransform(a.Curves[i], b, 1e-06);
-                if (GeometryExtensions3.Distance(Wn.First, Wn.Second) < GeometryExtensions3.Distance(W.First, W.Second))
-                    W = Wn;
+                candidate = NormalizeTransform(a.Curves[i], b, 1e-06);
+                if (GeometryExtensions3.Distance(candidate.First, candidate.Second) < GeometryExtensions3.Distance(best.First, best.Second))
+                    best = candidate;
             }
 
-            return W;
+            return best;
         }
         public static Pair<Point2, Point2> Closest(
         this Path2 a,
@@ -604,16 +604,16 @@ namespace Geometry
         )
         {
             // This is the same scan over path curves, taken against a polyline.
-            Pair<Point2, Point2> W = NormalizeTransform(b, a.Curves[0], 1e-06);
-            Pair<Point2, Point2> Wn = new Pair<Point2, Point2>();
+            Pair<Point2, Point2> best = NormalizeTransform(b, a.Curves[0], 1e-06);
+            Pair<Point2, Point2> candidate = new Pair<Point2, Point2>();
             for (int i = 1; i < a.Curves.Count; i++)
             {
-                Wn = NormalizeTransform(a.Curves[i], b, 1e-06);
-                if (GeometryExtensions3.Distance(Wn.First, Wn.Second) < GeometryExtensions3.Distance(W.First, W.Second))
-                    W = Wn;
+                candidate = NormalizeTransform(a.Curves[i], b, 1e-06);
+                if (GeometryExtensions3.Distance(candidate.First, candidate.Second) < GeometryExtensions3.Distance(best.First, best.Second))
+                    best = candidate;
             }
 
-            return W;
+            return best;
         }
         public static Pair<Point2, Point2> Closest(
         this Path2 a,
@@ -623,16 +623,16 @@ namespace Geometry
         {
             // Each curve of a is compared against the whole of b, and the nearest pair found is
             // kept.
-            Pair<Point2, Point2> W = NormalizeTransform(b, a.Curves[0], 1e-06);
-            Pair<Point2, Point2> Wn = new Pair<Point2, Point2>();
+            Pair<Point2, Point2> best = NormalizeTransform(b, a.Curves[0], 1e-06);
+            Pair<Point2, Point2> candidate = new Pair<Point2, Point2>();
             for (int i = 1; i < a.Curves.Count; i++)
             {
-                Wn = NormalizeTransform(a.Curves[i], b, 1e-06);
-                if (GeometryExtensions3.Distance(Wn.First, Wn.Second) < GeometryExtensions3.Distance(W.First, W.Second))
-                    W = Wn;
+                candidate = NormalizeTransform(a.Curves[i], b, 1e-06);
+                if (GeometryExtensions3.Distance(candidate.First, candidate.Second) < GeometryExtensions3.Distance(best.First, best.Second))
+                    best = candidate;
             }
 
-            return W;
+            return best;
         }
         //
         // o----------------------------
@@ -646,27 +646,27 @@ namespace Geometry
         )
         {
             // Build line-segments
-            List<Segment> n_l = new List<Segment>();
+            List<Segment> edges = new List<Segment>();
             // Consecutive points form the edges, so n points give n - 1 segments and no closing
             // edge from the last point back to the first. Fewer than two points leave the list
-            // empty, and n_l[0] below then throws.
+            // empty, and edges[0] below then throws.
             for (int i = 0; i < a.Points.Count - 1; i++)
-                n_l.Add(new Segment()
+                edges.Add(new Segment()
                 {
                     Start = a.Points[i], End = a.Points[i + 1]
                 });
 
             // Keep the segment with the least distance
-            Pair<Point2, Point2> W = xaa6194387aa075b7(b, n_l[0], 1e-06);
-            Pair<Point2, Point2> Wn = new Pair<Point2, Point2>();
-            for (int i = 1; i < n_l.Count; i++)
+            Pair<Point2, Point2> best = xaa6194387aa075b7(b, edges[0], 1e-06);
+            Pair<Point2, Point2> candidate = new Pair<Point2, Point2>();
+            for (int i = 1; i < edges.Count; i++)
             {
-                Wn = xaa6194387aa075b7(b, n_l[i], 1e-06);
-                if (GeometryExtensions3.Distance(Wn.First, Wn.Second) < GeometryExtensions3.Distance(W.First, W.Second))
-                    W = Wn;
+                candidate = xaa6194387aa075b7(b, edges[i], 1e-06);
+                if (GeometryExtensions3.Distance(candidate.First, candidate.Second) < GeometryExtensions3.Distance(best.First, best.Second))
+                    best = candidate;
             }
 
-            return W;
+            return best;
         }
         public static Pair<Point2, Point2> Closest(
         this Polyline a,
@@ -674,25 +674,25 @@ namespace Geometry
         Num e = 1e-06
         )
         {
-            List<Segment> n_l = new List<Segment>();
+            List<Segment> edges = new List<Segment>();
             for (int i = 0; i < a.Points.Count - 1; i++)
-                n_l.Add(new Segment()
+                edges.Add(new Segment()
                 {
                     Start = a.Points[i], End = a.Points[i + 1]
                 });
 
             // The seed call and the loop call pass b and the edge in opposite orders. The member
             // order of each pair therefore follows from that callee.
-            Pair<Point2, Point2> W = xaa6194387aa075b7(b, n_l[0], 1e-06);
-            Pair<Point2, Point2> Wn = new Pair<Point2, Point2>();
-            for (int i = 1; i < n_l.Count; i++)
+            Pair<Point2, Point2> best = xaa6194387aa075b7(b, edges[0], 1e-06);
+            Pair<Point2, Point2> candidate = new Pair<Point2, Point2>();
+            for (int i = 1; i < edges.Count; i++)
             {
-                Wn = xaa6194387aa075b7(n_l[i], b, 1e-06);
-                if (GeometryExtensions3.Distance(Wn.First, Wn.Second) < GeometryExtensions3.Distance(W.First, W.Second))
-                    W = Wn;
+                candidate = xaa6194387aa075b7(edges[i], b, 1e-06);
+                if (GeometryExtensions3.Distance(candidate.First, candidate.Second) < GeometryExtensions3.Distance(best.First, best.Second))
+                    best = candidate;
             }
 
-            return W;
+            return best;
         }
         public static Pair<Point2, Point2> Closest(
         this Polyline a,
@@ -700,25 +700,25 @@ namespace Geometry
         Num e = 1e-06
         )
         {
-            List<Segment> n_l = new List<Segment>();
+            List<Segment> edges = new List<Segment>();
             for (int i = 0; i < a.Points.Count - 1; i++)
-                n_l.Add(new Segment()
+                edges.Add(new Segment()
                 {
                     Start = a.Points[i], End = a.Points[i + 1]
                 });
 
             // The first edge goes through the Ray-and-Segment overload and later edges go through
             // the other helper, with the nearest pair kept.
-            Pair<Point2, Point2> W = Closest(b, n_l[0], 1e-06);
-            Pair<Point2, Point2> Wn = new Pair<Point2, Point2>();
-            for (int i = 1; i < n_l.Count; i++)
+            Pair<Point2, Point2> best = Closest(b, edges[0], 1e-06);
+            Pair<Point2, Point2> candidate = new Pair<Point2, Point2>();
+            for (int i = 1; i < edges.Count; i++)
             {
-                Wn = xaa6194387aa075b7(n_l[i], b, 1e-06);
-                if (GeometryExtensions3.Distance(Wn.First, Wn.Second) < GeometryExtensions3.Distance(W.First, W.Second))
-                    W = Wn;
+                candidate = xaa6194387aa075b7(edges[i], b, 1e-06);
+                if (GeometryExtensions3.Distance(candidate.First, candidate.Second) < GeometryExtensions3.Distance(best.First, best.Second))
+                    best = candidate;
             }
 
-            return W;
+            return best;
         }
         public static Pair<Point2, Point2> Closest(
         this Polyline a,
@@ -741,9 +741,9 @@ namespace Geometry
         Num e = 1e-06
         )
         {
-            List<Segment> n_l = new List<Segment>();
+            List<Segment> edges = new List<Segment>();
             for (int i = 0; i < a.Points.Count - 1; i++)
-                n_l.Add(new Segment()
+                edges.Add(new Segment()
                 {
                     Start = a.Points[i], End = a.Points[i + 1]
                 });
@@ -751,16 +751,16 @@ namespace Geometry
             // Each edge of a is measured against the whole of b through the
             // polyline-against-segment overload, which scans b's own edges. Work therefore grows
             // with the product of the two edge counts.
-            Pair<Point2, Point2> W = Closest(b, n_l[0], 1e-06);
-            Pair<Point2, Point2> Wn = new Pair<Point2, Point2>();
-            for (int i = 1; i < n_l.Count; i++)
+            Pair<Point2, Point2> best = Closest(b, edges[0], 1e-06);
+            Pair<Point2, Point2> candidate = new Pair<Point2, Point2>();
+            for (int i = 1; i < edges.Count; i++)
             {
-                Wn = xaa6194387aa075b7(n_l[i], b, 1e-06);
-                if (GeometryExtensions3.Distance(Wn.First, Wn.Second) < GeometryExtensions3.Distance(W.First, W.Second))
-                    W = Wn;
+                candidate = xaa6194387aa075b7(edges[i], b, 1e-06);
+                if (GeometryExtensions3.Distance(candidate.First, candidate.Second) < GeometryExtensions3.Distance(best.First, best.Second))
+                    best = candidate;
             }
 
-            return W;
+            return best;
         }
     }
 }
