@@ -340,20 +340,20 @@ namespace Analysis.Extensions
         /// out of range, or has a referenced node or sample with missing parts. Returns false when
         /// everything checked is present.
         /// </summary>
-        public static bool ReportIfNull(this MeshGroup tts, bool containA = true, bool containC = true, List<int> geomNumIdx = null, string thisName = "", [CallerMemberName] string methodName = "Method")
+        public static bool ReportIfNull(this MeshGroup group, bool containA = true, bool containC = true, List<int> geomNumIdx = null, string thisName = "", [CallerMemberName] string methodName = "Method")
         {
-            if (tts == null)
+            if (group == null)
             {
                 ReportError (methodName, StringTable.GroupName (), thisName);
                 return true;
             }
 
-            if (tts.Samples == null || tts.Samples.Count == 0)
+            if (group.Samples == null || group.Samples.Count == 0)
             {
                 Logger.LogError (StringTable.GetString318 () + methodName + StringTable.NoSamplesMessage () + thisName);
                 return true;
             }
-            if (tts.Nodes == null || tts.Nodes.Count == 0)
+            if (group.Nodes == null || group.Nodes.Count == 0)
             {
                 Logger.LogError (StringTable.GetString318 () + methodName + StringTable.NoNodesMessage () + thisName);
                 return true;
@@ -365,9 +365,9 @@ namespace Analysis.Extensions
                     geomNumIdx = new List<int> ();
                     // When no indices are given, the default list is 0 up to Nodes.Count - 1. For
                     // example, with 5 nodes the checked indices are 0, 1, 2, 3 and 4.
-                    geomNumIdx.AddRange (Enumerable.Range (0, tts.Nodes.Count));
+                    geomNumIdx.AddRange (Enumerable.Range (0, group.Nodes.Count));
                 }
-                else if (containC && tts.Nodes.Count - 1 < geomNumIdx.Max ())
+                else if (containC && group.Nodes.Count - 1 < geomNumIdx.Max ())
                 {
                     Logger.LogError (StringTable.GetString318 () + methodName + StringTable.IndexOutOfRangeMessage ());
                     return true;
@@ -378,40 +378,40 @@ namespace Analysis.Extensions
             // The loop stops at the first node that reports, so only the first missing part is
             // logged. Nodes are checked only when containC is set, and always before samples.
             for (int i = 0; containC && !b && i < geomNumIdx.Count; i++)
-                b = ReportIfNull (tts.Nodes[geomNumIdx[i]], StringTable.NodePrefix () + thisName, methodName);
+                b = ReportIfNull (group.Nodes[geomNumIdx[i]], StringTable.NodePrefix () + thisName, methodName);
             // Samples are checked only if no node has already reported, so one call logs at most
             // one problem from this loop.
-            for (int i = 0; containA && !b && i < tts.Samples.Count; i++)
-                b = ReportIfNull (tts.Samples[i], StringTable.SamplePrefix () + thisName, methodName);
+            for (int i = 0; containA && !b && i < group.Samples.Count; i++)
+                b = ReportIfNull (group.Samples[i], StringTable.SamplePrefix () + thisName, methodName);
 
             return b;
         }
 
-        public static bool ReportIfNull(this Sample hOp, MeshGroup otherHOp, string thisName = "", [CallerMemberName] string methodName = "Method")
+        public static bool ReportIfNull(this Sample sample, MeshGroup group, string thisName = "", [CallerMemberName] string methodName = "Method")
         {
-            if (hOp.ReportIfNull (thisName, methodName))
+            if (sample.ReportIfNull (thisName, methodName))
                 return true;
 
             // The sample's own Indices choose which nodes of the other group are checked. Sample
             // checks are turned off here so that only the indexed nodes are looked at.
-            return ReportIfNull (otherHOp, false, true, hOp.Indices, thisName, methodName);
+            return ReportIfNull (group, false, true, sample.Indices, thisName, methodName);
         }
 
-        public static bool ReportIfNull(this Sample tts,
+        public static bool ReportIfNull(this Sample sample,
             string thisName = "", [CallerMemberName] string methodName = "Method")
         {
-            if (tts == null)
+            if (sample == null)
             {
                 ReportError (methodName, StringTable.SampleName (), thisName);
                 return true;
             }
-            if (tts.Indices == null)
+            if (sample.Indices == null)
             {
                 ReportError (methodName, StringTable.IndicesName (), thisName);
                 return true;
             }
             // An empty index list counts as invalid, just like a null one.
-            if (tts.Indices.Count == 0)
+            if (sample.Indices.Count == 0)
             {
                 Logger.LogError (StringTable.GetString318 () + methodName + StringTable.NoIndicesMessage () + thisName);
                 return true;
@@ -449,14 +449,14 @@ namespace Analysis.Extensions
             return false;
         }
 
-        public static bool ReportIfNull(this Port hAx, string thisName = "", [CallerMemberName] string methodName = "Method")
+        public static bool ReportIfNull(this Port port, string thisName = "", [CallerMemberName] string methodName = "Method")
         {
-            if (hAx == null)
+            if (port == null)
             {
                 ReportError (methodName, StringTable.PortName (), thisName);
                 return true;
             }
-            if (hAx.Scope == null)
+            if (port.Scope == null)
             {
                 ReportError (methodName, StringTable.ScopeName (), thisName);
                 return true;
@@ -615,10 +615,10 @@ namespace Analysis.Extensions
             return false;
         }
 
-        public static bool ReportIfNull(this TimedRecord bp, [CallerMemberName] string methodName = "Method",
+        public static bool ReportIfNull(this TimedRecord record, [CallerMemberName] string methodName = "Method",
             string warnP = "")
         {
-            if (bp == null)
+            if (record == null)
             {
                 ReportError (methodName, StringTable.TimedRecordName (), warnP);
                 return true;
@@ -626,10 +626,10 @@ namespace Analysis.Extensions
             return false;
         }
 
-        public static bool ReportIfNull(this TransformPair gop, [CallerMemberName] string methodName = "Method",
+        public static bool ReportIfNull(this TransformPair pair, [CallerMemberName] string methodName = "Method",
             string warnP = "")
         {
-            if (gop == null)
+            if (pair == null)
             {
                 ReportError (methodName, StringTable.TransformPairName (), warnP);
                 return true;
@@ -648,10 +648,10 @@ namespace Analysis.Extensions
             return false;
         }
 
-        public static bool ReportIfNull(this ElementCollection pr, [CallerMemberName] string methodName = "Method",
+        public static bool ReportIfNull(this ElementCollection collection, [CallerMemberName] string methodName = "Method",
             string warnP = "")
         {
-            if (pr == null)
+            if (collection == null)
             {
                 ReportError (methodName, StringTable.CollectionName (), warnP);
                 return true;
@@ -698,38 +698,38 @@ namespace Analysis.Extensions
             return false;
         }
 
-        public static bool ReportIfNull(this Connector2 op, [CallerMemberName] string methodName = "Method",
+        public static bool ReportIfNull(this Connector2 connector, [CallerMemberName] string methodName = "Method",
             string warnP = "")
         {
-            if (op == null)
+            if (connector == null)
             {
                 ReportError (methodName, StringTable.ConnectorName (), warnP);
                 return true;
             }
-            if (op.Offset == null)
+            if (connector.Offset == null)
             {
                 ReportError (methodName, StringTable.OffsetName (), warnP);
                 return true;
             }
             // The offset curve is validated by its own check after the null test, which can add
             // its own log entry.
-            if (GeometryExtensions3.ReportIfNull (op.Offset, StringTable.GetString1 (), StringTable.MemberHeader ()))
+            if (GeometryExtensions3.ReportIfNull (connector.Offset, StringTable.GetString1 (), StringTable.MemberHeader ()))
                 return true;
 
             return false;
         }
 
-        public static bool ReportIfNull(this MeshSegment op, [CallerMemberName] string methodName = "Method",
+        public static bool ReportIfNull(this MeshSegment segment, [CallerMemberName] string methodName = "Method",
             string warnP = "")
         {
-            if (op == null)
+            if (segment == null)
             {
                 ReportError (methodName, StringTable.SegmentName (), warnP);
                 return true;
             }
             // Both endpoint nodes must be present and have points. The start is checked first.
-            if (ReportIfNull (op.Start, StringTable.StartName (), methodName)
-                || ReportIfNull (op.End, StringTable.EndName (), methodName))
+            if (ReportIfNull (segment.Start, StringTable.StartName (), methodName)
+                || ReportIfNull (segment.End, StringTable.EndName (), methodName))
             {
                 return true;
             }
@@ -753,16 +753,16 @@ namespace Analysis.Extensions
             return false;
         }
 
-        public static bool ReportIfNull(this Pin op, [CallerMemberName] string methodName = "Method",
+        public static bool ReportIfNull(this Pin pin, [CallerMemberName] string methodName = "Method",
             string warnP = "")
         {
-            if (op == null)
+            if (pin == null)
             {
                 ReportError (methodName, StringTable.PinName (), warnP);
                 return true;
             }
             // A missing origin is logged with the offset label.
-            if (op.Origin == null)
+            if (pin.Origin == null)
             {
                 ReportError (methodName, StringTable.OffsetName (), warnP);
                 return true;
@@ -770,17 +770,17 @@ namespace Analysis.Extensions
             return false;
         }
 
-        public static bool ReportIfNull(this Container op, [CallerMemberName] string methodName = "Method",
+        public static bool ReportIfNull(this Container container, [CallerMemberName] string methodName = "Method",
             string warnP = "")
         {
-            if (op == null)
+            if (container == null)
             {
                 ReportError (methodName, StringTable.ContainerName (), warnP);
                 return true;
             }
-            if (ReportIfNull (op.Panel, StringTable.MemberHeader (), StringTable.GetString1 ()))
+            if (ReportIfNull (container.Panel, StringTable.MemberHeader (), StringTable.GetString1 ()))
                 return true;
-            if (ReportIfNull (op.Connector, StringTable.MemberHeader (), StringTable.GetString1 ()))
+            if (ReportIfNull (container.Connector, StringTable.MemberHeader (), StringTable.GetString1 ()))
                 return true;
 
             return false;
