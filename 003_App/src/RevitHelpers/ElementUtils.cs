@@ -52,10 +52,10 @@ public static List<PointSeries> GetGeometryNodes(this Element element,Options op
 foreach(Curve curve in x4c2c115ca08db2af(element,options,serviceOptions,false)){PointSeries curveSeries=ConversionExtensions.ToChartModel(GeometryConverter.xdb765980a90ba1fb(curve));Color curveColor=x6b73191a0a4b6742(curve,element.Document);foreach(PointItem point in curveSeries.Points)point.PointColor=curveColor;result.Add(curveSeries);}
 result.AddRange(x91cbec47724aa9fc(element,options,serviceOptions).Where(geometry=>geometry is Mesh).Cast<Mesh>().Select(mesh=>ConversionExtensions.ToChartModel(GeometryConverter.x38bc1953cad2aee6(mesh))));return result;}
 /// <summary>
-/// Results are cached per type in ES, so later changes to the source map are not seen for types
+/// Results are cached per type in convertibleTypes, so later changes to the source map are not seen for types
 /// already asked about.
 /// </summary>
-public static IEnumerable<Type>GetConvertibleTypes(this Type type){if(ES.ContainsKey(type))return ES[type];Type enumerableType=typeof(IEnumerable<>).MakeGenericType(type);var types=new HashSet<Type>(xfcf4eadfe99c18b2().Where(v=>v.Key.Item1 == enumerableType).Select(v=>v.Key.Item2));ES.Add(type,types);return types;}
+public static IEnumerable<Type>GetConvertibleTypes(this Type type){if(convertibleTypes.ContainsKey(type))return convertibleTypes[type];Type enumerableType=typeof(IEnumerable<>).MakeGenericType(type);var types=new HashSet<Type>(xfcf4eadfe99c18b2().Where(v=>v.Key.Item1 == enumerableType).Select(v=>v.Key.Item2));convertibleTypes.Add(type,types);return types;}
 /// <summary>
 /// The first entry whose name fragment appears in name wins, so the order of entries in Es decides
 /// overlaps. If nothing matches, the enum's default value is returned. A null name throws.
@@ -73,19 +73,19 @@ Document document=symbol.Document;Document familyDocument=document.EditFamily(sy
 /// Each factor is cached by TypeId string as the display value of one internal unit. Non-measurable
 /// or null specs use a factor of 1.
 /// </summary>
-public static double GetInternalToDisplayFactor(this ForgeTypeId typeId){if(typeId == null||!UnitUtils.IsMeasurableSpec(typeId))return 1;string key=typeId.TypeId;if(!ET.ContainsKey(key))ET.Add(key,UnitUtils.ConvertFromInternalUnits(1,x4f3fa797b18a12c9(typeId)));return ET[key];}
+public static double GetInternalToDisplayFactor(this ForgeTypeId typeId){if(typeId == null||!UnitUtils.IsMeasurableSpec(typeId))return 1;string key=typeId.TypeId;if(!unitFactors.ContainsKey(key))unitFactors.Add(key,UnitUtils.ConvertFromInternalUnits(1,x4f3fa797b18a12c9(typeId)));return unitFactors[key];}
 /// <summary>
 /// This uses the same cache entry as the internal-to-display factor and returns its reciprocal. For
 /// example, a cached 0.3048 gives about 3.2808.
 /// </summary>
-public static double GetDisplayToInternalFactor(this ForgeTypeId typeId){if(typeId == null||!UnitUtils.IsMeasurableSpec(typeId))return 1;string key=typeId.TypeId;if(!ET.ContainsKey(key))ET.Add(key,UnitUtils.ConvertFromInternalUnits(1,x4f3fa797b18a12c9(typeId)));return 1/ET[key];}
+public static double GetDisplayToInternalFactor(this ForgeTypeId typeId){if(typeId == null||!UnitUtils.IsMeasurableSpec(typeId))return 1;string key=typeId.TypeId;if(!unitFactors.ContainsKey(key))unitFactors.Add(key,UnitUtils.ConvertFromInternalUnits(1,x4f3fa797b18a12c9(typeId)));return 1/unitFactors[key];}
 public static List<Solid>GetSolids(this Element element,Options options,ServiceOptions serviceOptions=null){List<GeometryObject>geometry=x91cbec47724aa9fc(element,options,serviceOptions);if(geometry == null)return null;return geometry.Where(v=>v is Solid).Cast<Solid>().ToList();}
 /// <summary>
 /// Linked-document locations are moved into host coordinates so they can be compared with spaces.
-/// When spaces are supplied, Et is rebuilt with one total transform per linked document among them.
+/// When spaces are supplied, linkTransforms is rebuilt with one total transform per linked document among them.
 /// IsInSpace reads that map, so it must be filled before the loop below.
 /// </summary>
-public static Space FindContainingSpace(this Element element,IEnumerable<Space>spaces,bool useCalculationPoint=false,bool searchNearby=false){if(element == null)return null;Space space=element as Space;if(space != null)return space;FamilyInstance instance=element as FamilyInstance;if(instance != null&&!instance.HasSpatialElementCalculationPoint&&instance.Space != null)return instance.Space;XYZ location=xf4ae4ad71087c00f(element,false);if(location == null)return null;Transform transform=element.Document.IsLinked?x56b640c98a61c649(element.Document).GetTotalTransform():Transform.Identity;if(!transform.IsIdentity)location=transform.OfPoint(location);if(spaces == null)spaces=new FilteredElementCollector(element.Document).OfClass(typeof(SpatialElement)).OfType<Space>().ToList();else Et=spaces.GroupBy(v=>v.Document).Where(v=>v.Key.IsLinked).ToDictionary(v=>v.Key,v=>((Instance)x56b640c98a61c649(v.Key)).GetTotalTransform());foreach(Space candidate in spaces){if(IsInSpace(location,candidate))return candidate;}
+public static Space FindContainingSpace(this Element element,IEnumerable<Space>spaces,bool useCalculationPoint=false,bool searchNearby=false){if(element == null)return null;Space space=element as Space;if(space != null)return space;FamilyInstance instance=element as FamilyInstance;if(instance != null&&!instance.HasSpatialElementCalculationPoint&&instance.Space != null)return instance.Space;XYZ location=xf4ae4ad71087c00f(element,false);if(location == null)return null;Transform transform=element.Document.IsLinked?x56b640c98a61c649(element.Document).GetTotalTransform():Transform.Identity;if(!transform.IsIdentity)location=transform.OfPoint(location);if(spaces == null)spaces=new FilteredElementCollector(element.Document).OfClass(typeof(SpatialElement)).OfType<Space>().ToList();else linkTransforms=spaces.GroupBy(v=>v.Document).Where(v=>v.Key.IsLinked).ToDictionary(v=>v.Key,v=>((Instance)x56b640c98a61c649(v.Key)).GetTotalTransform());foreach(Space candidate in spaces){if(IsInSpace(location,candidate))return candidate;}
 // The calculation point is tried only after the plain location has failed, and only when the
 // caller asks for it.
 if(instance != null&&instance.HasSpatialElementCalculationPoint&&useCalculationPoint){if(instance.Space != null)return instance.Space;XYZ calculationPoint=xf4ae4ad71087c00f(element,useCalculationPoint);if(calculationPoint == null)return null;if(!transform.IsIdentity)calculationPoint=transform.OfPoint(calculationPoint);foreach(Space candidate in spaces){if(IsInSpace(calculationPoint,candidate))return candidate;}}
@@ -98,9 +98,9 @@ Space found=FindSpaceAlong(origin,direction,spaces,3);if(found != null)return fo
 Space above=FindSpaceAlong(location,XYZ.BasisZ,spaces,1);if(above != null)return above;Space below=FindSpaceAlong(location,-XYZ.BasisZ,spaces,10);if(below != null)return below;return null;}
 /// <summary>
 /// Host-coordinate points are mapped back into the space's own document before testing. This
-/// depends on Et holding that document's transform.
+/// depends on linkTransforms holding that document's transform.
 /// </summary>
-private static bool IsInSpace(this XYZ point,Space space){Transform transform=space.Document.IsLinked?Et[space.Document]:Transform.Identity;if(!transform.IsIdentity)point=transform.Inverse.OfPoint(point);return space.IsPointInSpace(point);}
+private static bool IsInSpace(this XYZ point,Space space){Transform transform=space.Document.IsLinked?linkTransforms[space.Document]:Transform.Identity;if(!transform.IsIdentity)point=transform.Inverse.OfPoint(point);return space.IsPointInSpace(point);}
 /// <summary>
 /// The search samples at 1-unit steps starting one step out and never tests start itself. For
 /// example, maxDistance 3 tests offsets 1, 2 and 3, while 2.5 tests offsets 1 and 2 only.
@@ -121,10 +121,10 @@ if(AreaVolumeSettings.GetAreaVolumeSettings(spatialElement.Document).ComputeVolu
 /// The name lookup is case-sensitive and uses SpecTypeId property names. Unknown names are logged
 /// and give null, and blank names give null without logging.
 /// </summary>
-public static ForgeTypeId ToSpecTypeId(this string name){if(EU == null)LoadSpecTypeIds();if(!string.IsNullOrWhiteSpace(name)){if(EU.ContainsKey(name))return EU[name];x0656fa0a0eba7c1b.Logger.LogWarning(Contouring.Text.StringTable.qA()+name+Contouring.Text.StringTable.qa());}return null;}
-private static void LoadSpecTypeIds(){x0656fa0a0eba7c1b.Logger.x06d8fca4895c23c8(true,true,true);EU=new Dictionary<string,ForgeTypeId>();foreach(PropertyInfo property in typeof(SpecTypeId).GetProperties()){ForgeTypeId typeId=property.GetValue(null)as ForgeTypeId;if(typeId != null)EU.Add(property.Name,typeId);}
+public static ForgeTypeId ToSpecTypeId(this string name){if(specTypeIds == null)LoadSpecTypeIds();if(!string.IsNullOrWhiteSpace(name)){if(specTypeIds.ContainsKey(name))return specTypeIds[name];x0656fa0a0eba7c1b.Logger.LogWarning(Contouring.Text.StringTable.qA()+name+Contouring.Text.StringTable.qa());}return null;}
+private static void LoadSpecTypeIds(){x0656fa0a0eba7c1b.Logger.x06d8fca4895c23c8(true,true,true);specTypeIds=new Dictionary<string,ForgeTypeId>();foreach(PropertyInfo property in typeof(SpecTypeId).GetProperties()){ForgeTypeId typeId=property.GetValue(null)as ForgeTypeId;if(typeId != null)specTypeIds.Add(property.Name,typeId);}
 x0656fa0a0eba7c1b.Logger.xe146add476a58b5e();}
-public static string GetSpecName(this ForgeTypeId typeId){if(EU == null)LoadSpecTypeIds();if(EU.ContainsValue(typeId))return EU.FirstOrDefault(v=>v.Value == typeId).Key;return Contouring.Text.StringTable.GetString0();}
+public static string GetSpecName(this ForgeTypeId typeId){if(specTypeIds == null)LoadSpecTypeIds();if(specTypeIds.ContainsValue(typeId))return specTypeIds.FirstOrDefault(v=>v.Value == typeId).Key;return Contouring.Text.StringTable.GetString0();}
 public static string GetSpecName(this Parameter parameter){return parameter.StorageType == StorageType.Double?GetSpecName(parameter.Definition.GetDataType()):Contouring.Text.StringTable.GetString0();}
 /// <summary>
 /// Integer parameters come back as a raw number unless a check on the parameter holds or its

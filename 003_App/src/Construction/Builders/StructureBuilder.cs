@@ -53,7 +53,7 @@ namespace Construction.Builders
             sharedThirdPaths = sharedThirdPaths ?? thirdPaths;
 
 
-            List<Segment> Gui = new List<Segment>();
+            List<Segment> segments = new List<Segment>();
             for (int k = 0; k < curves.Count(); k++)
             {
                 Curve3 e0 = curves.ElementAt(k);
@@ -71,15 +71,15 @@ namespace Construction.Builders
                     // example, inputs 0 and 2 closed and 1 open give suffixes 0 and 2.
                     Segment duiOut = BuildElement(new List<Curve3> { e0 }, firstPaths, secondPaths, thirdPaths, Lol, name + StringTable.Text495() + k.ToString());
 
-                    Gui.Add(duiOut);
+                    segments.Add(duiOut);
                 }
             }
 
             // Collects edges common to the built segments. A waypoint is treated as shared when at
             // least one such edge belongs to its ring.
-            List<Coordinate> GuiED = SpatialExtensions.SelectUniqueEdges(Gui);
+            List<Coordinate> GuiED = SpatialExtensions.SelectUniqueEdges(segments);
 
-            foreach (Segment fu in Gui)
+            foreach (Segment fu in segments)
             {
                 foreach (Waypoint dm in fu.Nodes)
                 {
@@ -112,7 +112,7 @@ namespace Construction.Builders
             return new PlanGroup
             {
                 Waypoints = dkkout,
-                Segments = Gui,
+                Segments = segments,
                 Name = name
             };
 
@@ -133,7 +133,7 @@ namespace Construction.Builders
                 return null;
             }
 
-            List<Segment> Gui = new List<Segment>();
+            List<Segment> segments = new List<Segment>();
             for (int k = 0; k < curves.Count(); k++)
             {
                 Curve3 e0 = curves.ElementAt(k);
@@ -144,18 +144,18 @@ namespace Construction.Builders
                 else
                 {
                     Segment duiOut = BuildElement(new List<Curve3> { e0 }, label, paths, name + StringTable.Text495() + k.ToString());
-                    Gui.Add(duiOut);
+                    segments.Add(duiOut);
                 }
             }
 
             // Unlike the other overload, the unique edges are used here only for the group
             // waypoints.
-            List<Waypoint> dkkout = SpatialExtensions.SelectUniqueEdges(Gui).OfType<Curve3>().Select(x => new Waypoint { Position = x }).ToList();
+            List<Waypoint> dkkout = SpatialExtensions.SelectUniqueEdges(segments).OfType<Curve3>().Select(x => new Waypoint { Position = x }).ToList();
 
             return new PlanGroup
             {
                 Waypoints = dkkout,
-                Segments = Gui,
+                Segments = segments,
                 Name = name
             };
 
@@ -244,16 +244,16 @@ namespace Construction.Builders
 
             if (GeometryExtensions3.IsClosedCurve(chains[0], 1e-06))
             {
-                Segment dUi = new Segment
+                Segment segment = new Segment
                 {
                     Nodes = parts.Select(x => new Waypoint { Position = x }).ToList(),
                     Extent = label,
                     Name = name
                 };
 
-                foreach (Waypoint a1 in dUi.Nodes)
+                foreach (Waypoint a1 in segment.Nodes)
                 {
-                    string alignment = SpatialExtensions.ClassifyAlignment(a1, dUi, 0.7854);
+                    string alignment = SpatialExtensions.ClassifyAlignment(a1, segment, 0.7854);
                     if (alignment == StringTable.agl())
                     {
                         a1.Path = firstPaths;
@@ -267,7 +267,7 @@ namespace Construction.Builders
                         a1.Path = thirdPaths;
                     }
                 }
-                return dUi;
+                return segment;
             }
 
             Logger.LogError(StringTable.ago());
