@@ -224,8 +224,8 @@ namespace Dispatch
         /// null, and the list is shared by reference with whoever assigned it.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private List<Stop> list_stops = new List<Stop>();
-        public virtual List<Stop> Stops { get => list_stops; set => list_stops = value; }
+        private List<ISample> list_stops = new List<ISample>();
+        public virtual List<ISample> Stops { get => list_stops; set => list_stops = value; }
 
 
     }

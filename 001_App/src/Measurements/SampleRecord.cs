@@ -14,7 +14,7 @@ namespace Measurements
     /// Sample holding two flags and nine measures. Both flags start false and all measures start at
     /// 0.
     /// </summary>
-    public class SampleRecord : EntityBase, Stop, IEntity, IRecord
+    public class SampleRecord : EntityBase, ISample, IEntity, IRecord
     {
         #region Properties
         /// <summary>
@@ -128,10 +128,10 @@ namespace Measurements
 
     #region Class
     /// <summary>
-    /// Second Stop implementation, so a list of Stop can mix SampleRecord and SampleCounter items.
+    /// Second ISample implementation, so a list of ISample can mix SampleRecord and SampleCounter items.
     /// Callers must check the type before reading members.
     /// </summary>
-    public class SampleCounter : EntityBase, Stop, IEntity, IRecord
+    public class SampleCounter : EntityBase, ISample, IEntity, IRecord
     {
         #region Properties
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

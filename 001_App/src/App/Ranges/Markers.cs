@@ -3,7 +3,7 @@ namespace App.Ranges
     /// <summary>
     /// A marker of the records that hold a list of members (Node); nothing reads a member of it.
     /// </summary>
-    public interface Rd<T>
+    public interface IMemberList<T>
     {
     }
 
@@ -17,7 +17,7 @@ namespace App.Ranges
     /// <summary>
     /// A marker of BaseNode.
     /// </summary>
-    public interface RE
+    public interface IBaseNode
     {
     }
 }

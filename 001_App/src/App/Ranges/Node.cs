@@ -13,7 +13,7 @@ namespace App.Ranges
     /// Container record whose Children are fixed when it is built; Node orders only against other
     /// Nodes by key and against other record kinds by type name.
     /// </summary>
-    public partial class Node : Rd<OrderedRecord>, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureCollection<OrderedRecord>, IDimensionedShape, IMeasureLabeled, IMeasure
+    public partial class Node : IMemberList<OrderedRecord>, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureCollection<OrderedRecord>, IDimensionedShape, IMeasureLabeled, IMeasure
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         readonly IComparable _primaryKey;
@@ -553,7 +553,7 @@ namespace App.Ranges
     /// Common base for the fixed-dimension records. It holds the two keys, the rank, the weight and
     /// the axis mode, and it defines the ordering that all subclasses share.
     /// </summary>
-    public abstract partial class BaseNode : IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, RE
+    public abstract partial class BaseNode : IDimensionedShape, IMeasureTagged, IOrderable, IRecord, IComparable<IOrderable>, IDescribed, IMeasureLabeled, IMeasure, IBaseNode
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         readonly IComparable _primaryKey;

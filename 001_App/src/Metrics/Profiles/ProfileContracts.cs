@@ -7,5 +7,5 @@ namespace Metrics.Profiles
 namespace Measurements
 {
     /// <summary>Marker of a profile's samples (SampleRecord, SampleCounter); lists of it stand in Metrics.Profiles and Dispatch.Telemetry.</summary>
-    public interface Stop { }
+    public interface ISample { }
 }

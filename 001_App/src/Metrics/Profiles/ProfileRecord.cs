@@ -50,8 +50,8 @@ namespace Metrics.Profiles
         /// null.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private List<Stop> samples = new List<Stop>();
-        public virtual List<Stop> Samples
+        private List<ISample> samples = new List<ISample>();
+        public virtual List<ISample> Samples
         {
             // The getter hands out the list itself, so adding to or removing from it changes this
             // record directly.
@@ -112,8 +112,8 @@ namespace Metrics.Profiles
         }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private List<Stop> history = new List<Stop>();
-        public virtual List<Stop> History
+        private List<ISample> history = new List<ISample>();
+        public virtual List<ISample> History
         {
             get { return history; }
             set { history = value; }
@@ -138,8 +138,8 @@ namespace Metrics.Profiles
     {
         #region Properties
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private List<Stop> entries = new List<Stop>();
-        public virtual List<Stop> Entries
+        private List<ISample> entries = new List<ISample>();
+        public virtual List<ISample> Entries
         {
             get { return entries; }
             set { entries = value; }
@@ -185,8 +185,8 @@ namespace Metrics.Profiles
         }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private List<Stop> items = new List<Stop>();
-        public virtual List<Stop> Items
+        private List<ISample> items = new List<ISample>();
+        public virtual List<ISample> Items
         {
             get { return items; }
             set { items = value; }
