@@ -248,15 +248,15 @@ namespace Geometry4
         #endregion
         #region B6. Calc Convert RM_RT
 
-        public static double ComputeNetBalance(this GreeksSnapshot SSd)
+        public static double ComputeNetBalance(this GreeksSnapshot snapshot)
         {
 
-            if (Validate((IAnalysisMetrics)SSd, StringTable.Text010(), StringTable.BalanceMethodName())) return 0;
+            if (Validate((IAnalysisMetrics)snapshot, StringTable.Text010(), StringTable.BalanceMethodName())) return 0;
 
-            double value1_RM = ShapeExtensions.ComputeSectionArea((INodeInfo)SSd.Strike);
+            double value1_RM = ShapeExtensions.ComputeSectionArea((INodeInfo)snapshot.Strike);
             // This divides by Market.Dch with no zero check. Any nonzero market term is logged as
             // information and then subtracted.
-            double value2_Lambda_u = ShapeExtensions.SectionAreaDynamic(SSd.Market) / SSd.Market.MinLoad * SSd.Strike.Start;
+            double value2_Lambda_u = ShapeExtensions.SectionAreaDynamic(snapshot.Market) / snapshot.Market.MinLoad * snapshot.Strike.Start;
             if (!(value2_Lambda_u == 0)) Logger.Info(StringTable.NonZeroMarketText());
 
             return (value1_RM - value2_Lambda_u);
@@ -284,79 +284,79 @@ namespace Geometry4
             }
         }
 
-        private static double GetBalanceAmount(this IAnalysisMetrics KKr)
+        private static double GetBalanceAmount(this IAnalysisMetrics metrics)
         {
-            if (Validate(KKr, StringTable.Text010(), StringTable.BalanceMethodName())) return 0;
-            return KKr.Metric0;
+            if (Validate(metrics, StringTable.Text010(), StringTable.BalanceMethodName())) return 0;
+            return metrics.Metric0;
         }
-        private static double GetEntryBalance(this IAnalysisRecord PFf)
+        private static double GetEntryBalance(this IAnalysisRecord record)
         {
 
             // An IndexedLookupSet result is measured by its section area before validation runs,
-            // so that path skips the null-record check. A null PFf falls through to Validate.
-            if (PFf?.Result is IndexedLookupSet)
-                return ShapeExtensions.ComputeSectionArea((INodeInfo)(PFf.Result as IndexedLookupSet));
+            // so that path skips the null-record check. A null record falls through to Validate.
+            if (record?.Result is IndexedLookupSet)
+                return ShapeExtensions.ComputeSectionArea((INodeInfo)(record.Result as IndexedLookupSet));
 
-            if (Validate((IAnalysisMetrics)PFf, StringTable.Text010(), StringTable.BalanceMethodName())) return 0;
+            if (Validate((IAnalysisMetrics)record, StringTable.Text010(), StringTable.BalanceMethodName())) return 0;
 
-            return PFf.Metric0;
+            return record.Metric0;
         }
         #endregion
 
         #region B7 - Calc Propery
-        public static double ComputeZeroMoment(this SingleCalibration JJr)
+        public static double ComputeZeroMoment(this SingleCalibration section)
         {
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
             // Both branches return 0, so this section kind always contributes zero. The null check
             // only adds the logging.
             return 0;
 
         }
 
-        public static double ComputeZeroMomentY(this TwoValueSet JJr)
+        public static double ComputeZeroMomentY(this TwoValueSet section)
         {
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
             return 0;
         }
 
-        public static double ComputeZeroMomentQ(this PartialCalibration JJr)
+        public static double ComputeZeroMomentQ(this PartialCalibration section)
         {
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
             return 0;
         }
 
-        public static double ComputeZeroMomentS(this RangedCalibration JJr)
+        public static double ComputeZeroMomentS(this RangedCalibration section)
         {
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
             return 0;
         }
 
-        public static double ComputeZeroMomentV(this ThreeValueSet JJr)
+        public static double ComputeZeroMomentV(this ThreeValueSet section)
         {
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
             return 0;
         }
 
-        public static double ComputeZeroMomentv(this ThreeValueIndexedSet JJr)
+        public static double ComputeZeroMomentv(this ThreeValueIndexedSet section)
         {
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
             return 0;
         }
 
-        public static double ComputeZeroMomentQuad(this FullCalibration JJr)
+        public static double ComputeZeroMomentQuad(this FullCalibration section)
         {
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
             return 0;
         }
 
-        public static double ComputeTorsionalConstant(this ExtendedCalibration JJr)
+        public static double ComputeTorsionalConstant(this ExtendedCalibration section)
         {
 
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
 
-            double T1A = JJr.Secondary, T1B = JJr.Tertiary;
+            double T1A = section.Secondary, T1B = section.Tertiary;
 
-            double ka = JJr.Senary, kb = JJr.Quinary, kia = JJr.Primary;
+            double ka = section.Senary, kb = section.Quinary, kia = section.Primary;
 
 
             // Matching Senary/Quinary values and matching thicknesses give the closed form
@@ -376,13 +376,13 @@ namespace Geometry4
             }
         }
 
-        public static double ComputePolarInertia(this ToleranceBandSet JJr)
+        public static double ComputePolarInertia(this ToleranceBandSet section)
         {
 
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
 
-            double BS = JJr.Tolerance, VS = JJr.Start, BSDS = JJr.Step;
-            double VSDS = JJr.End;
+            double BS = section.Tolerance, VS = section.Start, BSDS = section.Step;
+            double VSDS = section.End;
             double VS2 = VS - VSDS * 0.5;
             // For example, BS=2 and VSDS=3 give 8·27/144=1.5.
             double F1AB = Math.Pow(BS, 3) * Math.Pow(VSDS, 3) / 144;
@@ -391,11 +391,11 @@ namespace Geometry4
             return F1AB + F2AB;
         }
 
-        private static double ReportUnsupportedSection(this INodeInfo gvvJo)
+        private static double ReportUnsupportedSection(this INodeInfo section)
         {
             // An unsupported section is only warned about and counts as 0, so sums over mixed
             // sections stay finite.
-            Logger.Warning(StringTable.UnsupportedSectionPrefixText() + gvvJo.GetType().Name + StringTable.UnsupportedSectionSuffixText());
+            Logger.Warning(StringTable.UnsupportedSectionPrefixText() + section.GetType().Name + StringTable.UnsupportedSectionSuffixText());
             return 0;
         }
 

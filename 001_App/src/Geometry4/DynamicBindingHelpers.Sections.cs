@@ -13,49 +13,49 @@ namespace Geometry4
 {
     public static partial class DynamicBindingHelpers
     {
-        public static double ComputeSectionInertia(this StepBandSet JJr)
+        public static double ComputeSectionInertia(this StepBandSet section)
         {
 
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
 
             // Chains whose ends lie within 1e-6 are merged before summing, so split pieces of one
             // outline are counted once.
-            List<CompositeCurve> APSO = GeometryExtensions.MergeCloseChains(JJr.Points.ToList(), 0.000001);
+            List<CompositeCurve> APSO = GeometryExtensions.MergeCloseChains(section.Points.ToList(), 0.000001);
             double InnerIy = APSO.Sum(Af => Af.xdb2070f46320d06c);
-            double B_P = JJr.End;
-            double Bf = JJr.Floor - B_P;
+            double B_P = section.End;
+            double Bf = section.Floor - B_P;
             // The result is the summed area times (Floor−End)²/4, e.g. an area of 2 and a span of
             // 4 give 8. Reversing the span order gives the same value.
             double KnA = InnerIy * Bf * Bf / 4.0;
             return KnA;
         }
-        public static double ComputeSectionInertiaY(this App.Curves.Curve2 JJr)
+        public static double ComputeSectionInertiaY(this App.Curves.Curve2 section)
         {
 
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
 
-            List<CompositeCurve> APSO = GeometryExtensions.MergeCloseChains(JJr.Levels.ToList(), 0.000001);
+            List<CompositeCurve> APSO = GeometryExtensions.MergeCloseChains(section.Levels.ToList(), 0.000001);
             double InnerIy = APSO.Sum(Af => Af.xdb2070f46320d06c);
-            double B_P = JJr.RateF;
-            double Bf = JJr.RateA - B_P;
+            double B_P = section.RateF;
+            double Bf = section.RateA - B_P;
             double KnA = InnerIy * Bf * Bf / 4.0;
             return KnA;
         }
 
-        public static double ComputeWarpingConstant(this FlaggedCalibration JJr)
+        public static double ComputeWarpingConstant(this FlaggedCalibration section)
         {
 
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
 
-            List<CompositeCurve> APSO = GeometryExtensions.MergeCloseChains(JJr.Items.ToList(), 0.000001);
+            List<CompositeCurve> APSO = GeometryExtensions.MergeCloseChains(section.Items.ToList(), 0.000001);
             // The copies keep only Bar and Ban, which is enough for the Ban sum below.
             var APSOX = APSO.Select(rg => new CompositeCurve() { Bar = rg.Bar, Ban = rg.Ban }).ToList();
             var iSP1 = APSO.Sum(Af => Af.xdb2070f46320d06c);
             var iSP4 = APSOX.Sum(tf => tf.Ban);
             var iSP5 = APSO.Sum(Af => Af.xdb2070f46320d06c * Af.Ban);
-            var iSP6 = JJr.Primary;
-            var iSPP = JJr.Quaternary;
-            var iSP7 = JJr.Tertiary;
+            var iSP6 = section.Primary;
+            var iSPP = section.Quaternary;
+            var iSP7 = section.Tertiary;
 
             var iSP8 = Math.Abs(ShapeExtensions.GetBoundingBoxOfShapes(APSO).Min.X);
             var iSP10 = (iSP6 - iSPP) * (iSP6 - iSPP);
@@ -65,33 +65,33 @@ namespace Geometry4
             // divided by 4.
             return iSP10 / 4 * (iSP5 - iSP1 * Math.Pow(iSP8 - iSP7 / 2, 2) * (iSP10 * iSP1 / (4 * iSP4) - 1));
         }
-        public static double ComputeShearCoefficient(this WeightedRangeSet JJr)
+        public static double ComputeShearCoefficient(this WeightedRangeSet section)
         {
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
 
-            var LIS = GeometryExtensions.MergeCloseChains(JJr.Points.ToList(), 0.000001);
+            var LIS = GeometryExtensions.MergeCloseChains(section.Points.ToList(), 0.000001);
             var SIW = LIS.Sum(Af => Af.xdb2070f46320d06c);
 
-            var SIW2 = JJr.Tolerance;
-            var SIW3 = (JJr.Start - SIW2);
+            var SIW2 = section.Tolerance;
+            var SIW3 = (section.Start - SIW2);
 
             return SIW * SIW3 * SIW3 / 4;
         }
 
-        public static double ComputeShearArea(this WeightedBandSet JJr)
+        public static double ComputeShearArea(this WeightedBandSet section)
         {
 
-            if (ShapeExtensions.CheckNullSection((INodeInfo)JJr, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
+            if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
 
-            List<CompositeCurve> NSP = GeometryExtensions.MergeCloseChains(JJr.Points.ToList(), 0.000001);
+            List<CompositeCurve> NSP = GeometryExtensions.MergeCloseChains(section.Points.ToList(), 0.000001);
             var NSPX = NSP.Select(rg => new CompositeCurve() { Bar = -rg.Bar, Ban = rg.Ban }).ToList();
             double SIW = NSP.Sum(Af => Af.xdb2070f46320d06c);
             double SIW3 = NSPX.Sum(Af => Af.xdb2070f46320d06c * Af.Bar);
             double SIS = NSP.Sum(Af => Af.xdb2070f46320d06c * Af.Ban);
-            double SID = (JJr.Start - JJr.Tolerance);
+            double SID = (section.Start - section.Tolerance);
             double SID2 = Math.Pow(SID, 2);
             // The half step is subtracted from the bounding box's absolute Dgx extent.
-            double SID3 = Math.Abs(ShapeExtensions.GetBoundingBoxOfShapes(NSP).Min.X) - JJr.Step * 0.5;
+            double SID3 = Math.Abs(ShapeExtensions.GetBoundingBoxOfShapes(NSP).Min.X) - section.Step * 0.5;
 
 
             // SIW3 sums area times the negated Bar, so its sign is opposite to a plain
@@ -99,11 +99,11 @@ namespace Geometry4
             return 0.25 * SID2 * (SIS - SIW * Math.Pow(SID3, 2) * (SID2 * SIW / (4 * SIW3) - 1));
         }
 
-        public static double GetSectionValue(this INodeInfo gvvJo)
+        public static double GetSectionValue(this INodeInfo section)
         {
-            if (ShapeExtensions.CheckNullSection(gvvJo, StringTable.Text010(), nameof(GetSectionValue))) return 0;
+            if (ShapeExtensions.CheckNullSection(section, StringTable.Text010(), nameof(GetSectionValue))) return 0;
 
-            switch (gvvJo)
+            switch (section)
             {
                 case SingleCalibration single: return ComputeZeroMoment(single);
                 case TwoValueSet twoValues: return ComputeZeroMomentY(twoValues);
@@ -119,7 +119,7 @@ namespace Geometry4
                 case WeightedRangeSet weightedRange: return ComputeShearCoefficient(weightedRange);
                 case WeightedBandSet weightedBand: return ComputeShearArea(weightedBand);
                 case ToleranceBandSet toleranceBand: return ComputePolarInertia(toleranceBand);
-                default: return ReportUnsupportedSection(gvvJo);
+                default: return ReportUnsupportedSection(section);
             }
         }
     }
