@@ -430,11 +430,11 @@ namespace Geometry6
                     for (int m = 0; m < d; m++)
                     {
                         Vector3D n = GeometryFactory.CreatePoint(k * aa, m * aa, i * aa);
-                        IComponent aZA = Cloner.DeepClone<A>(e);
-                        aZA = SeriesExtensions.WithGeometry(aZA, n);
-                        ((IEntity)aZA).Id = Guid.NewGuid();
-                        g.Entities.Add(((IEntity)aZA).Id, (IEntity)aZA);
-                        l.Add((IEntity)aZA);
+                        IComponent node = Cloner.DeepClone<A>(e);
+                        node = SeriesExtensions.WithGeometry(node, n);
+                        ((IEntity)node).Id = Guid.NewGuid();
+                        g.Entities.Add(((IEntity)node).Id, (IEntity)node);
+                        l.Add((IEntity)node);
                     }
                     j.Add(l);
                 }

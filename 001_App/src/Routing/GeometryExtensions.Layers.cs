@@ -294,12 +294,12 @@ namespace Routing
                 Yratio = 0.25;
                 Lratio = 0.5;
             }
-            var EqEn = MembershipArchZYinfo.ResolveSpacing(Column_Stair_Aperture_Detail);
+            var spacing = MembershipArchZYinfo.ResolveSpacing(Column_Stair_Aperture_Detail);
             var ResistorDepth = Column_Stair_Aperture_Detail.Context.Value;
             var aperture_Details = new List<double>()
                   {
-                     new List<double>(){ Column_Stair_Aperture_Detail.MinValue * Lratio, ResistorDepth, EqEn}.Max(),
-                     new List<double>(){ Column_Stair_Aperture_Detail.MaxValue * Yratio, ResistorDepth, EqEn}.Max()
+                     new List<double>(){ Column_Stair_Aperture_Detail.MinValue * Lratio, ResistorDepth, spacing}.Max(),
+                     new List<double>(){ Column_Stair_Aperture_Detail.MaxValue * Yratio, ResistorDepth, spacing}.Max()
                   };
             // Appends the list to itself, so the result always has four entries in the order [min
             // side, max side, min side, max side]. For example, [3, 5] becomes [3, 5, 3, 5].

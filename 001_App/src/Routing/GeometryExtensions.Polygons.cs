@@ -76,13 +76,13 @@ namespace Routing
 				}
 			}
 
-            if (bc != null && bc.EdgeGroups.TryGetValue(ba, out var lf7)  )
+            if (bc != null && bc.EdgeGroups.TryGetValue(ba, out var holes)  )
             {
                 var jds = new List<LineSegment>();
 
                 foreach(var o in  lls)
                 {
-                    foreach ( var rv in lf7)
+                    foreach ( var rv in holes)
                     {
                         // Pieces lying inside any grouped polygon are collected and then removed,
                         // so parts crossing those holes are excluded.
@@ -219,14 +219,14 @@ namespace Routing
 		{
             if (ba != null && bb != null && ba.Corners.Count >= 3 && bb.Corners.Count >= 3)
 			{
-				Cycle KK = ba.ToProjectedFaces(bc, 1e6) ;
-				Cycle KKK = bb.ToProjectedFaces(bc, 1e6) ;
+				Cycle subject = ba.ToProjectedFaces(bc, 1e6) ;
+				Cycle clip = bb.ToProjectedFaces(bc, 1e6) ;
 
 				// 布尔相交
 				BooleanOperator clipper = new BooleanOperator();
 
-				clipper.AddSubject(KK);
-				clipper.AddClip(KKK);
+				clipper.AddSubject(subject);
+				clipper.AddClip(clip);
 
 				PathList results = new PathList();
 				clipper.Execute(SwitchMode.Intersection, SwitchPhase.NonZero , results);
@@ -247,14 +247,14 @@ namespace Routing
         {
             if (ba != null && bb != null && ba.Corners.Count >= 3 && bb.Corners.Count >= 3)
             {
-                Cycle KK = ba.ToProjectedFaces(bc, 1e6);
-                Cycle KKK = bb.ToProjectedFaces(bc, 1e6);
+                Cycle subject = ba.ToProjectedFaces(bc, 1e6);
+                Cycle clip = bb.ToProjectedFaces(bc, 1e6);
 
                 // 布尔相交
                 BooleanOperator clipper = new BooleanOperator();
 
-                clipper.AddSubject(KK);
-                clipper.AddClip(KKK);
+                clipper.AddSubject(subject);
+                clipper.AddClip(clip);
 
                 PathList results = new PathList();
                 clipper.Execute(SwitchMode.Intersection, SwitchPhase.NonZero, results);
@@ -275,9 +275,9 @@ namespace Routing
 
 			// Each entry in EdgeGroups for the outer loop is treated as a hole: if the inner loop
 			// also lies inside any of them, it is not inside the region.
-			if (bd != null && bd.EdgeGroups.TryGetValue(outLoop, out List<Polyline> lf7) )
+			if (bd != null && bd.EdgeGroups.TryGetValue(outLoop, out List<Polyline> holes) )
 			{
-				if (lf7.Any(  o => o.IsInsidePolygon(inLoop, bc , be ) ) ) return false ;
+				if (holes.Any(  o => o.IsInsidePolygon(inLoop, bc , be ) ) ) return false ;
 			}
 
 
@@ -288,10 +288,10 @@ namespace Routing
 		{
 			if (ba.IntersectsPolygon(bb,bc) ) return true ;
 
-			if (bd != null && bd.EdgeGroups.TryGetValue(ba, out List<Polyline> lf7) )
+			if (bd != null && bd.EdgeGroups.TryGetValue(ba, out List<Polyline> holes) )
 			{
 				// Overlap with any grouped polygon of ba also counts as intersecting.
-				if (lf7.Any( o => o.IntersectsPolygon(bb,bc )) ) return true ;
+				if (holes.Any( o => o.IntersectsPolygon(bb,bc )) ) return true ;
 			}
 			return false;
 		}
@@ -302,9 +302,9 @@ namespace Routing
             bool f86 = ba.OverlapsPolygon(bb, bc);
             if (f86) return true;
 
-            if (bd != null && bd.EdgeGroups.TryGetValue(ba, out List<Polyline> lf7))
+            if (bd != null && bd.EdgeGroups.TryGetValue(ba, out List<Polyline> holes))
             {
-                if (lf7.Any(o => o.OverlapsPolygon(bb, bc))) return true;
+                if (holes.Any(o => o.OverlapsPolygon(bb, bc))) return true;
             }
             return false;
         }
@@ -446,14 +446,14 @@ namespace Routing
 
 			// Both outlines are projected with the same 1e6 scale so the clipper works on one
 			// integer grid.
-			Cycle KK = ba.ToProjectedFaces(bc, 1e6) ;
-			Cycle KKK = bb.ToProjectedFaces(bc, 1e6) ;
+			Cycle subject = ba.ToProjectedFaces(bc, 1e6) ;
+			Cycle clip = bb.ToProjectedFaces(bc, 1e6) ;
 
 			// 布尔相交
 			BooleanOperator clipper = new BooleanOperator();
 
-			clipper.AddSubject(KK);
-			clipper.AddClip(KKK);
+			clipper.AddSubject(subject);
+			clipper.AddClip(clip);
 
 			PathList results = new PathList();
 			clipper.Execute(SwitchMode.Intersection, SwitchPhase.NonZero , results);

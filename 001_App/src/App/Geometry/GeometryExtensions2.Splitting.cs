@@ -149,7 +149,7 @@ namespace App.Geometry
                 return @this;
             }
             List<Curve2> @internal = @this.Curves.ToList<Curve2>();
-            CompositeCurve qlc = new CompositeCurve()
+            CompositeCurve chain = new CompositeCurve()
             {
                 Curves  = new List<Curve2>() { @internal[0] }
             };
@@ -157,8 +157,8 @@ namespace App.Geometry
             double num = v * v;
             while (@internal.Count > 0)
             {
-                Vector3D head1 = GeometryExtensions3.FirstAvailableValue(qlc);
-                Vector3D tail1 = GeometryExtensions3.EndPoint(qlc);
+                Vector3D head1 = GeometryExtensions3.FirstAvailableValue(chain);
+                Vector3D tail1 = GeometryExtensions3.EndPoint(chain);
                 bool flag = false;
                 for (int i = 0; i < @internal.Count; i++)
                 {
@@ -166,21 +166,21 @@ namespace App.Geometry
                     Vector3D tail2 = GeometryExtensions3.EndPoint(@internal[i]);
                     if (GeometryExtensions3.DistanceSquared(tail1, head2) < num)
                     {
-                        qlc.Curves.Add(@internal[i]);
+                        chain.Curves.Add(@internal[i]);
                         @internal.RemoveAt(i);
                         flag = true;
                         break;
                     }
                     if (GeometryExtensions3.DistanceSquared(tail1, tail2) < num)
                     {
-                        qlc.Curves.Add(ReverseAsSegment(@internal[i]));
+                        chain.Curves.Add(ReverseAsSegment(@internal[i]));
                         @internal.RemoveAt(i);
                         flag = true;
                         break;
                     }
                     if (GeometryExtensions3.DistanceSquared(head1, tail2) < num)
                     {
-                        qlc.Curves.Insert(0, @internal[i]);
+                        chain.Curves.Insert(0, @internal[i]);
                         @internal.RemoveAt(i);
                         flag = true;
                         break;
@@ -189,7 +189,7 @@ namespace App.Geometry
                     {
                         continue;
                     }
-                    qlc.Curves.Insert(0, ReverseAsSegment(@internal[i]));
+                    chain.Curves.Insert(0, ReverseAsSegment(@internal[i]));
                     @internal.RemoveAt(i);
                     flag = true;
                     break;
@@ -201,7 +201,7 @@ namespace App.Geometry
                     throw new Exception("提供的边线数据存在不连续");
                 }
             }
-            return qlc;
+            return chain;
         }
 
         /// <summary>

@@ -336,9 +336,9 @@ namespace App.Geometry
             List<Vector3D> outVal = new List<Vector3D>();
             // Each polyline edge is tested as bounded. Only the segment's boundedness follows
             // limited.
-            foreach (LineSegment iB in ToPeriods(P))
+            foreach (LineSegment edge in ToPeriods(P))
             {
-                Vector3D iPt = IntersectionPoint(iB, line, false, epsilon, 1e-6);
+                Vector3D iPt = IntersectionPoint(edge, line, false, epsilon, 1e-6);
                 if (iPt != null) outVal.Add(iPt);
             }
             // Adjacent edges that share a vertex both report it, so clusters are merged.
@@ -352,9 +352,9 @@ namespace App.Geometry
             List<Vector3D> outVal = new List<Vector3D>();
             // Each sub-curve dispatches through IntersectFace. A sub-curve of an unsupported type
             // yields null from the unsupported-type report.
-            foreach (Curve2 iB in FlattenInstruments(P))
+            foreach (Curve2 edge in FlattenInstruments(P))
             {
-                List<Vector3D> hits = IntersectFace(iB, line, false, epsilon);
+                List<Vector3D> hits = IntersectFace(edge, line, false, epsilon);
                 if (hits != null) outVal.AddRange(hits);
             }
             // Merges points reported twice where sub-curves meet.
@@ -463,9 +463,9 @@ namespace App.Geometry
         public static List<Vector3D> CastPolyline(this Polyline P, PointIndexSet mesh, double epsilon = 1e-6)
         {
             List<Vector3D> retVal = new List<Vector3D>();
-            foreach (LineSegment iB in ToPeriods(P))
+            foreach (LineSegment edge in ToPeriods(P))
             {
-                retVal.AddRange(CastSegment(iB, mesh, epsilon));
+                retVal.AddRange(CastSegment(edge, mesh, epsilon));
             }
             return retVal;
         }
