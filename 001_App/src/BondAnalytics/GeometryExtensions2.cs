@@ -856,9 +856,9 @@ namespace BondAnalytics
 
                 // The sample list is read by member name, so this works for any extent type that
                 // exposes such a member; a null list skips the details check.
-                List<Sample> uUs = (List<Sample>)Cloner.GetPropertyValue(d.Extent, StringTable.SamplesPropertyName());
+                List<Sample> samples = (List<Sample>)Cloner.GetPropertyValue(d.Extent, StringTable.SamplesPropertyName());
 
-                if (uUs != null && uUs.Any(i => i.Details == null))
+                if (samples != null && samples.Any(i => i.Details == null))
                 {
                     Logger.Error(StringTable.GroupMessagePrefix() + d.UniqueId + StringTable.GroupSampleDetailsMissingSuffix());
 
@@ -937,8 +937,8 @@ namespace BondAnalytics
                     Logger.Warning(StringTable.EdgeMessagePrefix() + d.UniqueId + StringTable.AxisWithoutValueSuffix());
                 }
 
-                List<Sample> uUs = (List<Sample>)Cloner.GetPropertyValue(d.Axis, StringTable.SamplesPropertyName());
-                if (uUs != null && uUs.Any(i => i.Details == null))
+                List<Sample> samples = (List<Sample>)Cloner.GetPropertyValue(d.Axis, StringTable.SamplesPropertyName());
+                if (samples != null && samples.Any(i => i.Details == null))
                 {
                     Logger.Error(StringTable.EdgeMessagePrefix() + d.UniqueId + StringTable.EdgeSampleDetailsMissingSuffix());
                     return null;
@@ -953,7 +953,7 @@ namespace BondAnalytics
                 // The axis only adds its own tree when its value reaches the 1e-06 threshold and a
                 // sample list was found; a zero weight would add nothing to the average, so it is
                 // left out.
-                if (d.Axis != null && d.Axis.ConvertKQToDouble() >= 1e-06 && uUs != null)
+                if (d.Axis != null && d.Axis.ConvertKQToDouble() >= 1e-06 && samples != null)
                 {
                     if (d.Sources != null && d.Sources.Count != 0)
                     {

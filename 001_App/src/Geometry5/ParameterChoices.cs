@@ -391,7 +391,7 @@ namespace Geometry5
 
       // Types are grouped into a category name, then a family name, then a list of types. The
       // dictionaries are sorted when the tree is built, so their insertion order does not matter.
-      Dictionary<string, Dictionary<string, List<A>>> ire = new Dictionary<string, Dictionary<string, List<A>>>();
+      Dictionary<string, Dictionary<string, List<A>>> typesByCategory = new Dictionary<string, Dictionary<string, List<A>>>();
 
       foreach (Element minElem in RibbonHelpers.GetParameterElements(k, doc).OrderBy(m => m.Name))
       {
@@ -401,13 +401,13 @@ namespace Geometry5
         // Only built-in categories are grouped.
         if (minTypeElem.Category == null || ElementExtensions.GetIntegerId(minTypeElem.Category.Id) > 0) continue;
 
-        if (!ire.ContainsKey(minTypeElem.Category.Name)) ire.Add(minTypeElem.Category.Name, new Dictionary<string, List<A>>());
+        if (!typesByCategory.ContainsKey(minTypeElem.Category.Name)) typesByCategory.Add(minTypeElem.Category.Name, new Dictionary<string, List<A>>());
 
-        if (!ire[minTypeElem.Category.Name].ContainsKey(minTypeElem.FamilyName)) ire[minTypeElem.Category.Name].Add(minTypeElem.FamilyName, new List<A>());
+        if (!typesByCategory[minTypeElem.Category.Name].ContainsKey(minTypeElem.FamilyName)) typesByCategory[minTypeElem.Category.Name].Add(minTypeElem.FamilyName, new List<A>());
 
-        ire[minTypeElem.Category.Name][minTypeElem.FamilyName].Add(minTypeElem);
+        typesByCategory[minTypeElem.Category.Name][minTypeElem.FamilyName].Add(minTypeElem);
       }
-      foreach (KeyValuePair<string, Dictionary<string, List<A>>> minC in ire.OrderBy(m => m.Key))
+      foreach (KeyValuePair<string, Dictionary<string, List<A>>> minC in typesByCategory.OrderBy(m => m.Key))
       {
         KeyedNode<A> ei = new KeyedNode<A>() { Key = minC.Key };
 
@@ -487,7 +487,7 @@ namespace Geometry5
       res.Note = ReflectionHelpers.GetParameterDocumentation(k, false);
       res.Key = k.Name;
 
-      Dictionary<string, List<A>> ire = new Dictionary<string, List<A>>();
+      Dictionary<string, List<A>> typesByCategory = new Dictionary<string, List<A>>();
 
       foreach (Element minElem in RibbonHelpers.GetParameterElements(k, doc).OrderBy(m => m.Name))
       {
@@ -496,11 +496,11 @@ namespace Geometry5
         // tree is built.
         string key = RevitExtensions2.GetCategoryName(minTypeElem);
 
-        if (!ire.ContainsKey(key)) ire.Add(key, new List<A>());
+        if (!typesByCategory.ContainsKey(key)) typesByCategory.Add(key, new List<A>());
 
-        ire[key].Add(minTypeElem);
+        typesByCategory[key].Add(minTypeElem);
       }
-      foreach (KeyValuePair<string, List<A>> minC in ire.OrderBy(m => m.Key))
+      foreach (KeyValuePair<string, List<A>> minC in typesByCategory.OrderBy(m => m.Key))
       {
         KeyedNode<A> ei = new KeyedNode<A>() { Key = minC.Key };
 
@@ -536,7 +536,7 @@ namespace Geometry5
       res.Note = ReflectionHelpers.GetParameterDocumentation(k, false);
       res.Key = k.Name;
 
-      Dictionary<string, List<A>> ire = new Dictionary<string, List<A>>();
+      Dictionary<string, List<A>> typesByCategory = new Dictionary<string, List<A>>();
 
       foreach (Element minView in RibbonHelpers.GetParameterElements(k, doc).OrderBy(m => m.Name))
       {
@@ -563,12 +563,12 @@ namespace Geometry5
           if (viewFamilyType.FamilyName != viewFamilyType.Name) key += StringTable.TypeNameOpenText() + viewFamilyType.Name + StringTable.Text239();
         }
 
-        if (!ire.ContainsKey(key)) ire.Add(key, new List<A>());
+        if (!typesByCategory.ContainsKey(key)) typesByCategory.Add(key, new List<A>());
 
-        ire[key].Add(minForView);
+        typesByCategory[key].Add(minForView);
       }
 
-      foreach (KeyValuePair<string, List<A>> minC in ire.OrderBy(m => m.Key))
+      foreach (KeyValuePair<string, List<A>> minC in typesByCategory.OrderBy(m => m.Key))
       {
         KeyedNode<A> ei = new KeyedNode<A>() { Key = minC.Key };
 

@@ -396,9 +396,9 @@ namespace Geometry5
 
             ribbonButton.CommandHandler = new RibbonCommand();
 
-            // Buttons added here carry id3, which GetCommandCategory counts together with the pane
+            // Buttons added here carry idAddedButtons, which GetCommandCategory counts together with the pane
             // controller's pane id.
-            ribbonButton.CommandParameter = new RibbonCommandParameter(methodInfo, a.Target, null, global::RevitHelpers.RevitExtensions2.GetMethodCaption(methodInfo, 0), ribbonButton.Id, this.id3);
+            ribbonButton.CommandParameter = new RibbonCommandParameter(methodInfo, a.Target, null, global::RevitHelpers.RevitExtensions2.GetMethodCaption(methodInfo, 0), ribbonButton.Id, this.idAddedButtons);
 
             ribbonButton.Width = 32;
 
@@ -820,7 +820,7 @@ namespace Geometry5
 
         private bool IsPaneOrAddedButtonCommand(RibbonCommandParameter c)
         {
-            return this.TertiaryService.PaneGuid == c.Id || this.id3 == c.Id;
+            return this.TertiaryService.PaneGuid == c.Id || this.idAddedButtons == c.Id;
         }
 
         /// <summary>
@@ -916,7 +916,7 @@ namespace Geometry5
         /// Both ids are generated anew on each load, so they identify buttons only within one
         /// session.
         /// </summary>
-        private readonly Guid id3 = Guid.NewGuid();
+        private readonly Guid idAddedButtons = Guid.NewGuid();
 
         private readonly Guid idMethodInvoker = Guid.NewGuid();
     }

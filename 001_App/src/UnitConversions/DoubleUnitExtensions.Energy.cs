@@ -254,11 +254,11 @@ namespace UnitConversions
             {
                 QuantityValue quantity = a;
 
-                var MJ = EnergyUnit.Joule;
+                var joule = EnergyUnit.Joule;
                 EnergyUnit? Units = ParseEnergyUnit(Unit);
                 // The parsed unit is the source and joules are the target. This order is reversed
                 // in ConvertEnergyToParsedUnit.
-                if (Units != null) return UnitConverter.Convert(quantity, Units, MJ);
+                if (Units != null) return UnitConverter.Convert(quantity, Units, joule);
 
                 Logger.Error(StringTable.aAw());
                 return double.NaN;
@@ -280,9 +280,9 @@ namespace UnitConversions
             {
                 QuantityValue quantity = a;
 
-                var MJ = EnergyUnit.Joule;
+                var joule = EnergyUnit.Joule;
                 EnergyUnit? Units = ParseEnergyUnit(Unit);
-                if (Units != null) return UnitConverter.Convert(quantity, MJ, Units);
+                if (Units != null) return UnitConverter.Convert(quantity, joule, Units);
 
                 Logger.Error(StringTable.aAw());
                 return double.NaN;

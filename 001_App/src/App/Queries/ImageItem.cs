@@ -16,7 +16,7 @@ public partial class ImageItem : EntityBase
 		{
 			this.sourceType = null;
 			this.payload = StringTable.Text010();
-			this.CdZ = null;
+			this.thumbnail = null;
 			this.label = StringTable.Text010();
 			this.scale = 1.0;
 		}
@@ -53,11 +53,11 @@ public partial class ImageItem : EntityBase
 		{
 			get
 			{
-				return this.CdZ;
+				return this.thumbnail;
 			}
 			set
 			{
-				this.CdZ = value;
+				this.thumbnail = value;
 			}
 		}
 
@@ -92,7 +92,7 @@ public partial class ImageItem : EntityBase
 		private object payload;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private Bitmap CdZ;
+		private Bitmap thumbnail;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private string label;
