@@ -63,21 +63,21 @@ namespace Valuation
                 X = k.First + k.Fifth + k.Third,
                 Y = ln2.Y
             };
-            LineSegment pY = new LineSegment
+            LineSegment segment1 = new LineSegment
             {
                 First = new Vector3D(),
                 Second = ln
             };
             // Each arc is given by three points, in the same order as the path, so it runs from
             // the previous segment's end into the next one.
-            CircularArc pW = GeometryFactory.CircleFromThreePoints(tp, ln, tP, 1E-06);
-            LineSegment pY2 = new LineSegment
+            CircularArc arc = GeometryFactory.CircleFromThreePoints(tp, ln, tP, 1E-06);
+            LineSegment segment2 = new LineSegment
             {
                 First = tP,
                 Second = tP2
             };
-            CircularArc pw = GeometryFactory.CircleFromThreePoints(ln3, tP2, ln2, 1E-06);
-            LineSegment pY3 = new LineSegment
+            CircularArc arc1 = GeometryFactory.CircleFromThreePoints(ln3, tP2, ln2, 1E-06);
+            LineSegment segment3 = new LineSegment
             {
                 First = ln2,
                 Second = ln4
@@ -86,7 +86,7 @@ namespace Valuation
             // ends.
             return new CompositeCurve
             {
-                Curves = new List<Curve2>{pY, pW, pY2, pw, pY3}
+                Curves = new List<Curve2>{segment1, arc, segment2, arc1, segment3}
             };
         }
         /// <summary>
@@ -136,25 +136,25 @@ namespace Valuation
             {
                 X = num
             };
-            LineSegment pY = new LineSegment
+            LineSegment segment1 = new LineSegment
             {
                 First = new Vector3D(),
                 Second = ln
             };
-            CircularArc pW = GeometryFactory.CircleFromThreePoints(ln2, ln, ln3, 1E-06);
-            LineSegment pY2 = new LineSegment
+            CircularArc arc = GeometryFactory.CircleFromThreePoints(ln2, ln, ln3, 1E-06);
+            LineSegment segment2 = new LineSegment
             {
                 First = ln3,
                 Second = ln4
             };
-            CircularArc pw = GeometryFactory.CircleFromThreePoints(ln5, ln4, ln6, 1E-06);
-            LineSegment pY3 = new LineSegment
+            CircularArc arc1 = GeometryFactory.CircleFromThreePoints(ln5, ln4, ln6, 1E-06);
+            LineSegment segment3 = new LineSegment
             {
                 First = ln6,
                 Second = ln7
             };
-            CircularArc pw2 = GeometryFactory.CircleFromThreePoints(ln8, ln7, ln9, 1E-06);
-            LineSegment pY4 = new LineSegment
+            CircularArc arc2 = GeometryFactory.CircleFromThreePoints(ln8, ln7, ln9, 1E-06);
+            LineSegment segment4 = new LineSegment
             {
                 First = ln9,
                 Second = ln9 + new Vector3
@@ -165,7 +165,7 @@ namespace Valuation
                 }
             };
             CompositeCurve rU = new CompositeCurve();
-            rU.Curves = new List<Curve2> { pY, pW, pY2, pw, pY3, pw2, pY4 };
+            rU.Curves = new List<Curve2> { segment1, arc, segment2, arc1, segment3, arc2, segment4 };
             return rU;
         }
         /// <summary>
@@ -211,25 +211,25 @@ namespace Valuation
             {
                 X = num
             };
-            LineSegment pY = new LineSegment
+            LineSegment segment1 = new LineSegment
             {
                 First = new Vector3D(),
                 Second = ln
             };
-            CircularArc pW = GeometryFactory.CircleFromThreePoints(ln2, ln, ln3, 1E-06);
-            LineSegment pY2 = new LineSegment
+            CircularArc arc = GeometryFactory.CircleFromThreePoints(ln2, ln, ln3, 1E-06);
+            LineSegment segment2 = new LineSegment
             {
                 First = ln3,
                 Second = ln4
             };
-            CircularArc pw = GeometryFactory.CircleFromThreePoints(ln5, ln4, ln6, 1E-06);
-            LineSegment pY3 = new LineSegment
+            CircularArc arc1 = GeometryFactory.CircleFromThreePoints(ln5, ln4, ln6, 1E-06);
+            LineSegment segment3 = new LineSegment
             {
                 First = ln6,
                 Second = ln7
             };
-            CircularArc pw2 = GeometryFactory.CircleFromThreePoints(ln8, ln7, ln9, 1E-06);
-            LineSegment pY4 = new LineSegment
+            CircularArc arc2 = GeometryFactory.CircleFromThreePoints(ln8, ln7, ln9, 1E-06);
+            LineSegment segment4 = new LineSegment
             {
                 First = ln9,
                 Second = ln9 + new Vector3
@@ -238,7 +238,7 @@ namespace Valuation
                 }
             };
             CompositeCurve rU = new CompositeCurve();
-            rU.Curves = new List<Curve2> { pY, pW, pY2, pw, pY3, pw2, pY4 };
+            rU.Curves = new List<Curve2> { segment1, arc, segment2, arc1, segment3, arc2, segment4 };
             return rU;
         }
         /// <summary>
@@ -285,7 +285,7 @@ namespace Valuation
                 X = 0.0 - k.Value3 + k.Value2 / 2.0,
                 Z = 0.0 - k.Value4
             };
-            LineSegment pY = new LineSegment
+            LineSegment segment1 = new LineSegment
             {
                 First = ln,
                 Second = ln2
@@ -299,7 +299,7 @@ namespace Valuation
             // The circle is cut at ln2 and ln4. The piece at index 1 is the one kept, and it
             // depends on the order of the split output.
             Curve2 lH = GeometryExtensions2.SplitAtIntersections(rt, new List<Vector3D> { ln2, ln4 }, 1E-06)[1];
-            LineSegment pY2 = new LineSegment
+            LineSegment segment2 = new LineSegment
             {
                 First = ln4,
                 Second = ln5
@@ -311,7 +311,7 @@ namespace Valuation
             };
             // Here the piece at index 0 is taken from the second circle's split.
             Curve2 lH2 = GeometryExtensions2.SplitAtIntersections(rt2, new List<Vector3D> { ln5, ln7 }, 1E-06)[0];
-            LineSegment pY3 = new LineSegment
+            LineSegment segment3 = new LineSegment
             {
                 First = ln7,
                 Second = ln2 + new Vector3
@@ -319,7 +319,7 @@ namespace Valuation
                     Z = 0.0 - k.Value4
                 }
             };
-            LineSegment pY4 = new LineSegment
+            LineSegment segment4 = new LineSegment
             {
                 First = ln4 + new Vector3
                 {
@@ -330,10 +330,10 @@ namespace Valuation
             CompositeCurve rU = new CompositeCurve();
             // The first arc is reused on the −Value4 level by translating it in Z rather than
             // building it again.
-            rU.Curves = new List<Curve2> { pY, lH, pY2, lH2, pY3, GeometryExtensions2.TranslatePrimitive(lH, new Vector3
+            rU.Curves = new List<Curve2> { segment1, lH, segment2, lH2, segment3, GeometryExtensions2.TranslatePrimitive(lH, new Vector3
             {
                 Z = 0.0 - k.Value4
-            }), pY4 };
+            }), segment4 };
             return rU;
         }
         /// <summary>
@@ -359,13 +359,13 @@ namespace Valuation
             };
             // The radius leg is rotated about the arc centre ln2, so ln3 lands on the circle where
             // the tilted leg begins.
-            LineSegment pY = GeometryExtensions2.RotateAroundAxis(new LineSegment
+            LineSegment segment1 = GeometryExtensions2.RotateAroundAxis(new LineSegment
             {
                 First = ln2,
                 Second = ln
             }, ln2, Vector3.UnitZ, num2);
-            Vector3D ln3 = pY.Second;
-            LineSegment pY2 = GeometryExtensions2.RotateAroundAxis(new LineSegment
+            Vector3D ln3 = segment1.Second;
+            LineSegment segment2 = GeometryExtensions2.RotateAroundAxis(new LineSegment
             {
                 First = ln3,
                 Second = ln3 + new Vector3
@@ -373,16 +373,16 @@ namespace Valuation
                     X = k.Value2 - num3 - num4
                 }
             }, ln3, Vector3.UnitZ, num2);
-            Vector3D ln4 = pY2.Second;
-            LineSegment pY3 = GeometryExtensions2.RotateAroundAxis(new LineSegment
+            Vector3D ln4 = segment2.Second;
+            LineSegment segment3 = GeometryExtensions2.RotateAroundAxis(new LineSegment
             {
                 First = ln4,
                 Second = ln4 + new Vector3
                 {
                     X = num
                 }
-            }, pY2.Second, Vector3.UnitZ, 0.0 - Math.PI / 2.0 + num2);
-            Vector3D ln5 = pY3.Second;
+            }, segment2.Second, Vector3.UnitZ, 0.0 - Math.PI / 2.0 + num2);
+            Vector3D ln5 = segment3.Second;
             Vector3D ln6 = ln5 + new Vector3
             {
                 Y = num
@@ -399,20 +399,20 @@ namespace Valuation
             {
                 X = num
             };
-            LineSegment pY4 = new LineSegment
+            LineSegment segment4 = new LineSegment
             {
                 First = new Vector3D(),
                 Second = ln
             };
-            CircularArc pw = GeometryFactory.CircleFromThreePoints(ln2, ln, ln3, 1E-06);
-            CircularArc pw2 = GeometryFactory.CircleFromThreePoints(ln5, ln4, ln6, 1E-06);
-            LineSegment pY5 = new LineSegment
+            CircularArc arc1 = GeometryFactory.CircleFromThreePoints(ln2, ln, ln3, 1E-06);
+            CircularArc arc2 = GeometryFactory.CircleFromThreePoints(ln5, ln4, ln6, 1E-06);
+            LineSegment segment5 = new LineSegment
             {
                 First = ln6,
                 Second = ln7
             };
-            CircularArc pw3 = GeometryFactory.CircleFromThreePoints(ln8, ln7, ln9, 1E-06);
-            LineSegment pY6 = new LineSegment
+            CircularArc arc3 = GeometryFactory.CircleFromThreePoints(ln8, ln7, ln9, 1E-06);
+            LineSegment segment6 = new LineSegment
             {
                 First = ln9,
                 Second = ln9 + new Vector3
@@ -423,7 +423,7 @@ namespace Valuation
             };
             return new CompositeCurve
             {
-                Curves = new List<Curve2> { pY4, pw, pY2, pw2, pY5, pw3, pY6 }
+                Curves = new List<Curve2> { segment4, arc1, segment2, arc2, segment5, arc3, segment6 }
             };
         }
         /// <summary>
@@ -444,13 +444,13 @@ namespace Valuation
             {
                 Y = num
             };
-            LineSegment pY = GeometryExtensions2.RotateAroundAxis(new LineSegment
+            LineSegment segment1 = GeometryExtensions2.RotateAroundAxis(new LineSegment
             {
                 First = ln2,
                 Second = ln
             }, ln2, Vector3.UnitZ, num2);
-            Vector3D ln3 = pY.Second;
-            LineSegment pY2 = GeometryExtensions2.RotateAroundAxis(new LineSegment
+            Vector3D ln3 = segment1.Second;
+            LineSegment segment2 = GeometryExtensions2.RotateAroundAxis(new LineSegment
             {
                 First = ln3,
                 Second = ln3 + new Vector3
@@ -458,16 +458,16 @@ namespace Valuation
                     X = k.Value2 - num3 - num3
                 }
             }, ln3, Vector3.UnitZ, num2);
-            Vector3D ln4 = pY2.Second;
-            LineSegment pY3 = GeometryExtensions2.RotateAroundAxis(new LineSegment
+            Vector3D ln4 = segment2.Second;
+            LineSegment segment3 = GeometryExtensions2.RotateAroundAxis(new LineSegment
             {
                 First = ln4,
                 Second = ln4 + new Vector3
                 {
                     X = num
                 }
-            }, pY2.Second, Vector3.UnitZ, 0.0 - Math.PI / 2.0 + num2);
-            Vector3D ln5 = pY3.Second;
+            }, segment2.Second, Vector3.UnitZ, 0.0 - Math.PI / 2.0 + num2);
+            Vector3D ln5 = segment3.Second;
             Vector3D ln6 = ln5 + new Vector3
             {
                 Y = num
@@ -484,20 +484,20 @@ namespace Valuation
             {
                 X = num
             };
-            LineSegment pY4 = new LineSegment
+            LineSegment segment4 = new LineSegment
             {
                 First = new Vector3D(),
                 Second = ln
             };
-            CircularArc pw = GeometryFactory.CircleFromThreePoints(ln2, ln, ln3, 1E-06);
-            CircularArc pw2 = GeometryFactory.CircleFromThreePoints(ln5, ln4, ln6, 1E-06);
-            LineSegment pY5 = new LineSegment
+            CircularArc arc1 = GeometryFactory.CircleFromThreePoints(ln2, ln, ln3, 1E-06);
+            CircularArc arc2 = GeometryFactory.CircleFromThreePoints(ln5, ln4, ln6, 1E-06);
+            LineSegment segment5 = new LineSegment
             {
                 First = ln6,
                 Second = ln7
             };
-            CircularArc pw3 = GeometryFactory.CircleFromThreePoints(ln8, ln7, ln9, 1E-06);
-            LineSegment pY6 = new LineSegment
+            CircularArc arc3 = GeometryFactory.CircleFromThreePoints(ln8, ln7, ln9, 1E-06);
+            LineSegment segment6 = new LineSegment
             {
                 First = ln9,
                 Second = ln9 + new Vector3
@@ -507,7 +507,7 @@ namespace Valuation
             };
             return new CompositeCurve
             {
-                Curves = new List<Curve2> { pY4, pw, pY2, pw2, pY5, pw3, pY6 }
+                Curves = new List<Curve2> { segment4, arc1, segment2, arc2, segment5, arc3, segment6 }
             };
         }
         /// <summary>
@@ -559,27 +559,27 @@ namespace Valuation
             // pp is the point the tilted leg aims for. Index 1 picks which tangent point on the
             // last corner's circle is used.
             Vector3D ln9 = FindTangentPoints(ln8, pp, num)[1];
-            LineSegment pY = new LineSegment
+            LineSegment segment1 = new LineSegment
             {
                 First = new Vector3D(),
                 Second = ln
             };
-            CircularArc pw = GeometryFactory.CircleFromThreePoints(ln2, ln, ln3, 1E-06);
-            LineSegment pY2 = new LineSegment
+            CircularArc arc1 = GeometryFactory.CircleFromThreePoints(ln2, ln, ln3, 1E-06);
+            LineSegment segment2 = new LineSegment
             {
                 First = ln3,
                 Second = ln4
             };
-            CircularArc pw2 = GeometryFactory.CircleFromThreePoints(ln5, ln4, ln6, 1E-06);
-            LineSegment pY3 = new LineSegment
+            CircularArc arc2 = GeometryFactory.CircleFromThreePoints(ln5, ln4, ln6, 1E-06);
+            LineSegment segment3 = new LineSegment
             {
                 First = ln6,
                 Second = ln7
             };
-            CircularArc pw3 = GeometryFactory.CircleFromThreePoints(ln8, ln7, ln9, 1E-06);
+            CircularArc arc3 = GeometryFactory.CircleFromThreePoints(ln8, ln7, ln9, 1E-06);
             // The final leg is drawn along +X and then turned by num2 about its start, so it
             // leaves the last arc at the tilt angle.
-            LineSegment pY4 = GeometryExtensions2.RotateAroundAxis(new LineSegment
+            LineSegment segment4 = GeometryExtensions2.RotateAroundAxis(new LineSegment
             {
                 First = ln9,
                 Second = ln9 + new Vector3
@@ -589,7 +589,7 @@ namespace Valuation
             }, ln9, Vector3.UnitZ, num2);
             return new CompositeCurve
             {
-                Curves = new List<Curve2> { pY, pw, pY2, pw2, pY3, pw3, pY4 }
+                Curves = new List<Curve2> { segment1, arc1, segment2, arc2, segment3, arc3, segment4 }
             };
         }
             /// <summary>
@@ -636,25 +636,25 @@ namespace Valuation
             // FindTangentPoints returns more than one candidate. Index 1 is the one this outline
             // uses, so changing the point order here changes which side the arc bends to.
             Vector3D ln7 = FindTangentPoints(ln5, ln6, num)[1];
-            LineSegment pY = new LineSegment
+            LineSegment segment1 = new LineSegment
             {
                 First = ln6,
                 Second = ln7
             };
-            CircularArc pW = GeometryFactory.CircleFromThreePoints(ln5, ln7, ln4, 1E-06);
-            LineSegment pY2 = new LineSegment
+            CircularArc arc = GeometryFactory.CircleFromThreePoints(ln5, ln7, ln4, 1E-06);
+            LineSegment segment2 = new LineSegment
             {
                 First = ln4,
                 Second = ln3
             };
-            CircularArc pw = GeometryFactory.CircleFromThreePoints(ln2, ln3, ln, 1E-06);
-            LineSegment pY3 = new LineSegment
+            CircularArc arc1 = GeometryFactory.CircleFromThreePoints(ln2, ln3, ln, 1E-06);
+            LineSegment segment3 = new LineSegment
             {
                 First = ln,
                 Second = new Vector3D()
             };
             CompositeCurve rU = new CompositeCurve();
-            rU.Curves = new List<Curve2> { pY, pW, pY2, pw, pY3 };
+            rU.Curves = new List<Curve2> { segment1, arc, segment2, arc1, segment3 };
             return rU;
         }
         /// <summary>
@@ -692,25 +692,25 @@ namespace Valuation
                 Y = 0.0 - k.Third - k.Fourth + k.Sixth / 2.0 * Math.Sin(a)
             };
             Vector3D ln7 = FindTangentPoints(ln5, ln6, num)[1];
-            LineSegment pY = new LineSegment
+            LineSegment segment1 = new LineSegment
             {
                 First = ln6,
                 Second = ln7
             };
-            CircularArc pW = GeometryFactory.CircleFromThreePoints(ln5, ln7, ln4, 1E-06);
-            LineSegment pY2 = new LineSegment
+            CircularArc arc = GeometryFactory.CircleFromThreePoints(ln5, ln7, ln4, 1E-06);
+            LineSegment segment2 = new LineSegment
             {
                 First = ln4,
                 Second = ln3
             };
-            CircularArc pw = GeometryFactory.CircleFromThreePoints(ln2, ln3, ln, 1E-06);
-            LineSegment pY3 = new LineSegment
+            CircularArc arc1 = GeometryFactory.CircleFromThreePoints(ln2, ln3, ln, 1E-06);
+            LineSegment segment3 = new LineSegment
             {
                 First = ln,
                 Second = new Vector3D()
             };
             CompositeCurve rU = new CompositeCurve();
-            rU.Curves = new List<Curve2> { pY, pW, pY2, pw, pY3 };
+            rU.Curves = new List<Curve2> { segment1, arc, segment2, arc1, segment3 };
             return rU;
         }
         /// <summary>
@@ -765,27 +765,27 @@ namespace Valuation
             // tangent touches each circle.
             Vector3D tP = GeometryExtensions2.RotateAroundAxis(GeometryExtensions.ClosestPointPair(rt, rt2, 1E-06).First, tp, Vector3.UnitZ, 0.0 - Math.PI / 2.0);
             Vector3D tP2 = GeometryExtensions2.RotateAroundAxis(GeometryExtensions.ClosestPointPair(rt2, rt, 1E-06).First, tp2, Vector3.UnitZ, Math.PI / 2.0);
-            LineSegment pY = new LineSegment
+            LineSegment segment1 = new LineSegment
             {
                 First = new Vector3D(),
                 Second = ln
             };
-            CircularArc pW = GeometryFactory.CircleFromThreePoints(tp, ln, tP, 1E-06);
-            LineSegment pY2 = new LineSegment
+            CircularArc arc = GeometryFactory.CircleFromThreePoints(tp, ln, tP, 1E-06);
+            LineSegment segment2 = new LineSegment
             {
                 First = tP,
                 Second = tP2
             };
             // This arc ends at ln3, where the flat top leg to ln2 begins.
-            CircularArc pw = GeometryFactory.CircleFromThreePoints(tp2, tP2, ln3, 1E-06);
-            LineSegment pY3 = new LineSegment
+            CircularArc arc1 = GeometryFactory.CircleFromThreePoints(tp2, tP2, ln3, 1E-06);
+            LineSegment segment3 = new LineSegment
             {
                 First = ln3,
                 Second = ln2
             };
             return new CompositeCurve
             {
-                Curves = new List<Curve2> { pY, pW, pY2, pw, pY3 }
+                Curves = new List<Curve2> { segment1, arc, segment2, arc1, segment3 }
             };
         }
     }
