@@ -240,9 +240,9 @@ namespace Geometry4
             }
         }
 
-        private static double ReportUnsupportedKind(this IEdgeReference ARc)
+        private static double ReportUnsupportedKind(this IEdgeReference reference)
         {
-            Logger.Error(ARc.GetType().Name + StringTable.UnsupportedKindText());
+            Logger.Error(reference.GetType().Name + StringTable.UnsupportedKindText());
             return double.NaN;
         }
         #endregion
