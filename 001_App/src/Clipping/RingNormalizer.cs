@@ -14,11 +14,11 @@ namespace Clipping
         /// </summary>
         public static Polyline TrimClosingPoint(this Polyline rv, Matrix4x4 m, double tol = 1e-6)
         {
-            var ndRv = GeometryExtensions2.TransformBy(rv, m);
-            if (GeometryExtensions3.IsClosed2(ndRv, tol))
-                ndRv.Corners.RemoveAt(ndRv.Corners.Count - 1);
+            var transformed = GeometryExtensions2.TransformBy(rv, m);
+            if (GeometryExtensions3.IsClosed2(transformed, tol))
+                transformed.Corners.RemoveAt(transformed.Corners.Count - 1);
 
-            return ndRv;
+            return transformed;
         }
     }
 }

@@ -296,14 +296,14 @@ namespace Extensions
             // tolerance.
             var l = App.Geometry.GeometryExtensions.GroupWithHoles(App.Geometry.GeometryExtensions.MergeCloseChains(b.Links.ToList<Curve2>(), 1E-6).Cast<Curve2>().ToList(), 1E-06);
 
-            List<Curve2> lL = new List<Curve2>();
+            List<Curve2> holeCurves = new List<Curve2>();
 
             // The first curve of each chain is left out of the summed length.
-            foreach (List<Curve2> ll in l) lL.AddRange(ll.Skip(1));
+            foreach (List<Curve2> ll in l) holeCurves.AddRange(ll.Skip(1));
 
             // Gives 4*quantity divided by the summed length. If no curves remain the divisor is 0,
             // and the result is infinity or NaN.
-            return 4 * quantity / lL.Sum(p => GeometryExtensions3.LengthDynamic(p));
+            return 4 * quantity / holeCurves.Sum(p => GeometryExtensions3.LengthDynamic(p));
         }
 
         public static double ComputeVolume(this ComplexPipe b)

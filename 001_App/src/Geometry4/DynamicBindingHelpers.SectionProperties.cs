@@ -262,11 +262,11 @@ namespace Geometry4
             return (value1_RM - value2_Lambda_u);
         }
 
-        public static double ComputeCombinedBalance(this PricedPosition pEe)
+        public static double ComputeCombinedBalance(this PricedPosition position)
         {
-            if (Validate((IAnalysisMetrics)pEe, StringTable.Text010(), StringTable.BalanceMethodName())) return 0;
+            if (Validate((IAnalysisMetrics)position, StringTable.Text010(), StringTable.BalanceMethodName())) return 0;
 
-            return (GetEntryBalance((IAnalysisRecord)pEe.PricingModel) + GetEntryBalance((IAnalysisRecord)pEe.Contract));
+            return (GetEntryBalance((IAnalysisRecord)position.PricingModel) + GetEntryBalance((IAnalysisRecord)position.Contract));
         }
 
         public static double ConvertBalanceToDouble(this IAnalysisMetrics item)

@@ -126,11 +126,11 @@ namespace Routing
             return Math.Max(result1, result2);
         }
 
-        public static PairHolder<double, double> OrderSideBounds(this RangeSettings mF,
+        public static PairHolder<double, double> OrderSideBounds(this RangeSettings bounds,
                Vector3 Direction)
         {
-            var door_L_width = mF.MinValue;
-            var door_Y_width = mF.MaxValue;
+            var door_L_width = bounds.MinValue;
+            var door_Y_width = bounds.MaxValue;
 
             var GML_Envelope = SharedState.Instance.Root.Root;
             var X_Length = door_L_width;

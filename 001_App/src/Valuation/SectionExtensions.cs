@@ -164,9 +164,9 @@ namespace Valuation
                     Y = k.Fourth - num - k.Fifth / 2.0
                 }
             };
-            CompositeCurve rU = new CompositeCurve();
-            rU.Curves = new List<Curve2> { segment1, arc, segment2, arc1, segment3, arc2, segment4 };
-            return rU;
+            CompositeCurve outline = new CompositeCurve();
+            outline.Curves = new List<Curve2> { segment1, arc, segment2, arc1, segment3, arc2, segment4 };
+            return outline;
         }
         /// <summary>
         /// Same as the SextetBounds outline except at the last corner. ln8 steps down instead of
@@ -237,9 +237,9 @@ namespace Valuation
                     Y = 0.0 - k.Fourth + num + k.Fifth / 2.0
                 }
             };
-            CompositeCurve rU = new CompositeCurve();
-            rU.Curves = new List<Curve2> { segment1, arc, segment2, arc1, segment3, arc2, segment4 };
-            return rU;
+            CompositeCurve outline = new CompositeCurve();
+            outline.Curves = new List<Curve2> { segment1, arc, segment2, arc1, segment3, arc2, segment4 };
+            return outline;
         }
         /// <summary>
         /// Unlike the other outlines, this path also moves in Z. Some pieces are shifted by
@@ -327,14 +327,14 @@ namespace Valuation
                 },
                 Second = ln8
             };
-            CompositeCurve rU = new CompositeCurve();
+            CompositeCurve outline = new CompositeCurve();
             // The first arc is reused on the −Value4 level by translating it in Z rather than
             // building it again.
-            rU.Curves = new List<Curve2> { segment1, lH, segment2, lH2, segment3, GeometryExtensions2.TranslatePrimitive(lH, new Vector3
+            outline.Curves = new List<Curve2> { segment1, lH, segment2, lH2, segment3, GeometryExtensions2.TranslatePrimitive(lH, new Vector3
             {
                 Z = 0.0 - k.Value4
             }), segment4 };
-            return rU;
+            return outline;
         }
         /// <summary>
         /// Outline with a leg tilted by num2. The first two corners are made by rotating segments,
@@ -653,9 +653,9 @@ namespace Valuation
                 First = ln,
                 Second = new Vector3D()
             };
-            CompositeCurve rU = new CompositeCurve();
-            rU.Curves = new List<Curve2> { segment1, arc, segment2, arc1, segment3 };
-            return rU;
+            CompositeCurve outline = new CompositeCurve();
+            outline.Curves = new List<Curve2> { segment1, arc, segment2, arc1, segment3 };
+            return outline;
         }
         /// <summary>
         /// Same outline as the SeptetWindow one, mirrored in Y. Every Y term has the opposite sign,
@@ -709,9 +709,9 @@ namespace Valuation
                 First = ln,
                 Second = new Vector3D()
             };
-            CompositeCurve rU = new CompositeCurve();
-            rU.Curves = new List<Curve2> { segment1, arc, segment2, arc1, segment3 };
-            return rU;
+            CompositeCurve outline = new CompositeCurve();
+            outline.Curves = new List<Curve2> { segment1, arc, segment2, arc1, segment3 };
+            return outline;
         }
         /// <summary>
         /// Two equal-radius corners joined by a common tangent line. The tangent points come from

@@ -77,12 +77,12 @@ namespace App.Geometry
                     {
                         // Coincident pieces can share both ends and still not match at their
                         // parameter midpoint. This flag records whether they do.
-                        var xQ = GeometryExtensions3.IsAlmostEqual(separatedCurves[t].ValueAtFraction(0.5, 1e-06), separatedCurves[i].ValueAtFraction(0.5, 1e-06), 1e-06);
+                        var sameMidpoint = GeometryExtensions3.IsAlmostEqual(separatedCurves[t].ValueAtFraction(0.5, 1e-06), separatedCurves[i].ValueAtFraction(0.5, 1e-06), 1e-06);
 
                         // When the pair agrees with the facing (same facing and matching
                         // midpoints, or opposite facing and differing ones), one copy is kept.
                         // Otherwise both are dropped as a boundary between the regions.
-                        if (isOverlap && xQ || !isOverlap && !xQ)
+                        if (isOverlap && sameMidpoint || !isOverlap && !sameMidpoint)
                         {
                             // Only the lower index is removed. If t was above it, t moves down to
                             // stay on the same curve. Otherwise i resets so the inner scan starts
@@ -238,9 +238,9 @@ namespace App.Geometry
                     // 自身でなく かつ 重複してたら
                     if (t != i && IsCoincident(separatedCurves[t], separatedCurves[i], tolerance))
                     {
-                        var xQ = GeometryExtensions3.IsAlmostEqual(separatedCurves[t].ValueAtFractionDynamic(0.5, 1e-06), separatedCurves[i].ValueAtFractionDynamic(0.5, 1e-06), 1e-06);
+                        var sameMidpoint = GeometryExtensions3.IsAlmostEqual(separatedCurves[t].ValueAtFractionDynamic(0.5, 1e-06), separatedCurves[i].ValueAtFractionDynamic(0.5, 1e-06), 1e-06);
 
-                        if (isOverlap && xQ || !isOverlap && !xQ)
+                        if (isOverlap && sameMidpoint || !isOverlap && !sameMidpoint)
                         {
                             separatedCurves.RemoveAt(Math.Min(i, t));
 

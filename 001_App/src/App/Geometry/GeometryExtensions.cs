@@ -322,9 +322,9 @@ namespace App.Geometry
                 // in a new composite of its expanded parts.
                 if (curve is CompositeCurve)
                 {
-                    List<CompositeCurve> atRes = new List<CompositeCurve>();
-                    atRes.Add (curve as CompositeCurve);
-                    return atRes;
+                    List<CompositeCurve> composites = new List<CompositeCurve>();
+                    composites.Add (curve as CompositeCurve);
+                    return composites;
                 }
 
                 return new() {new CompositeCurve() {Curves = curve.ExpandInstrument().ToList()}};
@@ -349,9 +349,9 @@ namespace App.Geometry
             {
                 if (curve is CompositeCurve)
                 {
-                    List<CompositeCurve> atRes = new List<CompositeCurve>();
-                    atRes.Add (curve as CompositeCurve);
-                    return atRes;
+                    List<CompositeCurve> composites = new List<CompositeCurve>();
+                    composites.Add (curve as CompositeCurve);
+                    return composites;
                 }
 
                 return new() {new CompositeCurve() {Curves = curve.ExpandInstrument().ToList()}};

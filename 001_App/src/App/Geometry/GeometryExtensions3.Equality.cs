@@ -32,7 +32,7 @@ namespace App.Geometry
             // box always reaches past its far side. For example, a box from (0,0,0) to (3,4,0)
             // gives a length of 6.
             var round_length = Magnitude(root.Max - root.Min) + 1;
-            LineSegment cpC = null;
+            LineSegment ray = null;
 
             var isIn = false;
             var c = 1;
@@ -48,7 +48,7 @@ namespace App.Geometry
                 });
                 if (isIn)
                 {
-                    cpC = new LineSegment() { First = api_root, Second = api_root + dir * round_length, };
+                    ray = new LineSegment() { First = api_root, Second = api_root + dir * round_length, };
                     break;
                 }
 
@@ -59,7 +59,7 @@ namespace App.Geometry
             {
                 // The list apis and @this are indexed together: apis[w] is the pose paired with
                 // polyline w. Both lists must have the same length and the same order.
-                var it = cpC.IntersectSegmentWithLine(apis[w], false, dis);
+                var it = ray.IntersectSegmentWithLine(apis[w], false, dis);
                 if (it == null) continue;
                 var rev = @this[w];
                 // A hit only counts when it lies inside the bounding box and on the polyline

@@ -394,9 +394,9 @@ namespace App.Geometry
             // A zero Priority makes the sample valid whatever the Target length is.
             return LengthDynamic(edge.Target) <= ε || edge.Priority == 0.0;
         }
-        public static bool IsValid(this NodeList lG, double ε = 1e-6)
+        public static bool IsValid(this NodeList list, double ε = 1e-6)
         {
-            foreach (var curve in lG.Nodes)
+            foreach (var curve in list.Nodes)
             {
                 if (!IsValidDynamic(curve, ε)) return false;
             }
