@@ -59,14 +59,14 @@ namespace Analysis
                 return 0;
             }
             // Only the first ExtendedRecord link counts; a node without one has area 0.
-            ExtendedRecord aA = aa.Links.Where(bb => bb is ExtendedRecord).FirstOrDefault() as ExtendedRecord;
-            if (aA == null)
+            ExtendedRecord extendedRecord = aa.Links.Where(bb => bb is ExtendedRecord).FirstOrDefault() as ExtendedRecord;
+            if (extendedRecord == null)
             {
                 return 0;
             }
             // The larger of the two ratios decides; the result is its complement, so 0.3 and 0.6
             // give 0.4. Ratios outside [0,1] return 0.
-            double B = Math.Max(aA.Sigma, aA.Tau);
+            double B = Math.Max(extendedRecord.Sigma, extendedRecord.Tau);
             if (B > 1 || B < 0)
             {
                 Logger.Debug(StringTable.RatioOutOfRange());

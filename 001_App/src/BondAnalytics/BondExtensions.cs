@@ -183,8 +183,8 @@ namespace BondAnalytics
 
 
 
-            IEnumerable<Group2> CFWs = b.OfType<Group2>();
-            foreach (Group2 i in CFWs.ToList())
+            IEnumerable<Group2> groups = b.OfType<Group2>();
+            foreach (Group2 i in groups.ToList())
             {
                 List<Edge> foundOpenings = i.Links;
                 c.AddRange(foundOpenings);
@@ -274,8 +274,8 @@ namespace BondAnalytics
             List<List<IPersistable>> excludingHoleHoleElements = new List<List<IPersistable>>();
 
 
-            IEnumerable<Group2> CFWs = b.OfType<Group2>();
-            foreach (Group2 i in CFWs.ToList())
+            IEnumerable<Group2> groups = b.OfType<Group2>();
+            foreach (Group2 i in groups.ToList())
             {
                 List<Edge> foundOpenings = i.Links;
                 elementsIncludingPuncturingElements.AddRange(foundOpenings);

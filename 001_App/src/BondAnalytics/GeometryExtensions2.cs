@@ -1068,9 +1068,9 @@ namespace BondAnalytics
                     double tX = 0;
                     double M = d.GetLength();
 
-                    List<PriceQuote> dK = d.Operations.Operations;
+                    List<PriceQuote> quotes = d.Operations.Operations;
 
-                    foreach (PriceQuote h in dK)
+                    foreach (PriceQuote h in quotes)
                     {
                         double tx = h.GetQuantity();
                         tX += tx;

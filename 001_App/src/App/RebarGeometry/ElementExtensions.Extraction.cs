@@ -682,8 +682,8 @@ namespace App.RebarGeometry
                 // systems, piping systems and circuits.
                 if (!parameterIdsLoaded && elementFilter.PassesFilter(downstreamElement)) continue;
 
-                var newCQ = new ConnectorNode() { NodeId = downstreamElement.Id, ConnectorPort = connector, Parent = d };
-                d.Children.Add(newCQ);
+                var connectorNode = new ConnectorNode() { NodeId = downstreamElement.Id, ConnectorPort = connector, Parent = d };
+                d.Children.Add(connectorNode);
             }
             // Children are ordered by element id so the paths from AddPaths come out in a
             // repeatable order.
@@ -853,9 +853,9 @@ namespace App.RebarGeometry
                 // so each element belongs to only one root.
                 if (elementCache.ContainsKey(element.Id)) continue;
 
-                var newCQ = new ConnectorNode() { NodeId = element.Id };
-                result.Nodes.Add(newCQ);
-                result.VisitNode(newCQ);
+                var connectorNode = new ConnectorNode() { NodeId = element.Id };
+                result.Nodes.Add(connectorNode);
+                result.VisitNode(connectorNode);
             }
 
             if (result.Nodes == null)

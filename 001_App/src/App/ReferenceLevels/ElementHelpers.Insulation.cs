@@ -52,8 +52,8 @@ namespace App.ReferenceLevels
 
                 // The cloned rule limits results to the passed elements, so each rule only sees
                 // elements from the current request.
-                List<Autodesk.Revit.DB.Element> lE = RevitDocumentExtensions.CollectElementsInScope(document, rule, true, true, false);
-                foreach (var element in lE)
+                List<Autodesk.Revit.DB.Element> scopeElements = RevitDocumentExtensions.CollectElementsInScope(document, rule, true, true, false);
+                foreach (var element in scopeElements)
                 {
                     // Elements owned by another user are reported with that owner's name and are
                     // never modified. They are tracked in their own set so they are not reported
@@ -302,8 +302,8 @@ namespace App.ReferenceLevels
                 //add filter
                 rule.Dir.Add(new ElementIdCollection() { ElementIds = allElementsIds });
 
-                List<Autodesk.Revit.DB.Element> lE = RevitDocumentExtensions.CollectElementsInScope(elements[0].Document, rule, true, true, false);
-                foreach (var element in lE)
+                List<Autodesk.Revit.DB.Element> scopeElements = RevitDocumentExtensions.CollectElementsInScope(elements[0].Document, rule, true, true, false);
+                foreach (var element in scopeElements)
                 {
                     validElementIds.Add(element.Id.GetIntegerId());
                     var debug = kvp.EvaluateInsulation(element, insulationThicknessBySizes);
