@@ -305,7 +305,7 @@ namespace Routing
 
             BoundingBox bn = null;
             if (bg.IsVisible) bn = ba.Brush.Source;
-            else bn = ba.Markers.Select(DelegateCache.Instance2.BuildIo).ToList().BoundsOfBoxes();
+            else bn = ba.Markers.Select(DelegateCache.Instance2.BoundsOf).ToList().BoundsOfBoxes();
 
             var bo = new List<Transform2>();
             App.Contracts3.PairHolder<List<double>, List<double>> bq;
@@ -525,12 +525,12 @@ namespace Routing
                     
                     var cc = new List<ElementNode>();
 
-                    if (by.Segments.Any(DelegateCache.Instance2.IsPX))
+                    if (by.Segments.Any(DelegateCache.Instance2.IsStraightReading))
                     {
                         cc.AddRange(cb.GenerateStraightCandidates(bx.Source, bb));
                     }
 
-                    if (by.Segments.Any(DelegateCache.Instance2.IsPx))
+                    if (by.Segments.Any(DelegateCache.Instance2.IsTurnReading))
                     {
                         cc.AddRange(cb.GenerateTurnCandidates(bx.Source, bc, bd));
                     }

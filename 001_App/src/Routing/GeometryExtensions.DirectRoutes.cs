@@ -231,7 +231,7 @@ namespace Routing {
 			CandidateState state = new CandidateState();
 			state.Key = placement;
 			state.Range = curve;
-			Reading[] readings = state.Range.Block.Items.Select(DelegateCache.Instance2.GetDkf).ToArray();
+			Reading[] readings = state.Range.Block.Items.Select(DelegateCache.Instance2.ReadingOf).ToArray();
 			// Return null, not an empty list, when a forced direction is given but every reading
 			// belongs to another key. Callers have to check for null.
 			if (direction != null && readings.All(state.IsOtherKey)) {
@@ -300,8 +300,8 @@ namespace Routing {
 					}
 				}
 
-				// The stepped search below runs only when at least one item passes IsNotPX.
-				if (!state.Range.Block.Items.Any(DelegateCache.Instance2.IsNotPX)) {
+				// The stepped search below runs only when at least one item passes IsNotDirectRange.
+				if (!state.Range.Block.Items.Any(DelegateCache.Instance2.IsNotDirectRange)) {
 					continue;
 				}
 
@@ -375,7 +375,7 @@ namespace Routing {
 							found = BuildRoutesAlongSegment(state.Range, proximity.Reference, segment, sideDirection, step,
 								distance, clearance, options, state.Key);
 						} else if (!stepRouteTried && (options.Render.Width == -1d
-							|| options.Render.Segments.Any(DelegateCache.Instance2.IsPx))) {
+							|| options.Render.Segments.Any(DelegateCache.Instance2.IsTurnReading))) {
 							// A stepped route needs a spacing above zero. If no side has set one
 							// yet, it is taken from the first route found so far, and never
 							// smaller than halfWidth.
@@ -404,8 +404,8 @@ namespace Routing {
 			}
 
 			// Candidates from every step and side are returned together, ordered by the key that
-			// DelegateCache.Instance2.SumDCFDCf computes for each route.
-			return routes.OrderBy(DelegateCache.Instance2.SumDCFDCf).ToList();
+			// DelegateCache.Instance2.OrderWeight computes for each route.
+			return routes.OrderBy(DelegateCache.Instance2.OrderWeight).ToList();
 		}
 
 		/// <summary>

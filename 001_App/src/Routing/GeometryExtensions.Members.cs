@@ -22,7 +22,7 @@ namespace Routing
             internal static readonly DelegateCache Instance2 = new DelegateCache();
 
             /// <summary>The two end points of a label segment.</summary>
-            internal IEnumerable<Vector3D> ExpandBa(LineSegment segment) => new[] { segment.First, segment.Second };
+            internal IEnumerable<Vector3D> EndPoints(LineSegment segment) => new[] { segment.First, segment.Second };
 
             /// <summary>Median keeps the values that are numbers (not NaN, not infinite).</summary>
             internal bool IsFinite(double value) => !double.IsNaN(value) && !double.IsInfinity(value);
@@ -63,40 +63,40 @@ namespace Routing
             internal bool IsNotEmpty(Vector3D point) => !IsFullyCovered(point);
 
             /// <summary>GenerateStraightCandidates: the bounds of a marker group.</summary>
-            internal BoundingBox BuildIo(ConstraintGroup group) => GeometryExtensions3.BoundsOfMesh(group);
+            internal BoundingBox BoundsOf(ConstraintGroup group) => GeometryExtensions3.BoundsOfMesh(group);
 
             /// <summary>FindRoutes: a curve's range setting gives its reading (as GenerateSegments(Cell) reads them).</summary>
-            internal Reading GetDkf(RangeSettings range) => range.Context;
+            internal Reading ReadingOf(RangeSettings range) => range.Context;
 
             /// <summary>FilterAndLinkRoutes: a straight reading (Kind1, the range GenerateStraightCandidates reads).</summary>
-            internal bool IsPX(Reading reading) => reading.Kind == SharedKindP.Kind1;
+            internal bool IsStraightReading(Reading reading) => reading.Kind == SharedKindP.Kind1;
 
             /// <summary>FilterAndLinkRoutes, FindRoutes: a stepped/turn reading (Kind2, the range GenerateFallbackSections and CreateRouteAtStep read).</summary>
-            internal bool IsPx(Reading reading) => reading.Kind == SharedKindP.Kind2;
+            internal bool IsTurnReading(Reading reading) => reading.Kind == SharedKindP.Kind2;
 
             /// <summary>FindRoutes: a range setting other than the direct one (Kind1) lets the stepped search run.</summary>
-            internal bool IsNotPX(RangeSettings range) => range.Direction != SharedKindP.Kind1;
+            internal bool IsNotDirectRange(RangeSettings range) => range.Direction != SharedKindP.Kind1;
 
             /// <summary>FindRoutes: routes are ordered by their weight plus their distance from the curve's middle (Opacity + Thickness, as BuildCandidate sets them).</summary>
-            internal double SumDCFDCf(Layer route) => route.Opacity + route.Thickness;
+            internal double OrderWeight(Layer route) => route.Opacity + route.Thickness;
 
             /// <summary>CreateRouteCandidates: a cell with a box and an anchor can be measured and routed.</summary>
             internal bool IsNotZero(Cell cell) => cell.Label != null && cell.Anchor != null;
 
             /// <summary>Route: a placed tag gives the cell it belongs to (its owner).</summary>
-            internal ISharedSettings GetDLBThird(ElementNode node) => node.Owner;
+            internal ISharedSettings OwnerOf(ElementNode node) => node.Owner;
 
             /// <summary>Route(bounds, …): a column tag that, after layout, lies on a placed node.</summary>
-            internal bool IsNotEmptyMh(ElementNode node) => Crosses(node, SharedState.Instance.Nodes, false);
+            internal bool CrossesPlacedNode(ElementNode node) => Crosses(node, SharedState.Instance.Nodes, false);
 
             /// <summary>Route(bounds, …): a column candidate is grouped by the number of tags it places.</summary>
-            internal int CountDLDqy(Cell2 candidate) => candidate.Children.Count;
+            internal int CountChildren(Cell2 candidate) => candidate.Children.Count;
 
             /// <summary>Route(bounds, …): the group key, the number of tags placed.</summary>
-            internal int GetKeyQy(IGrouping<int, Cell2> group) => group.Key;
+            internal int GroupKey(IGrouping<int, Cell2> group) => group.Key;
 
             /// <summary>AllSegmentsValid: a reading of the render options is valid.</summary>
-            internal bool IsPxFourth(Reading reading) => reading.IsValid;
+            internal bool IsValidReading(Reading reading) => reading.IsValid;
         }
 
         /// <summary>An outline lies inside another (SplitAtVertex keeps the stops inside each piece), in the document's projection.</summary>

@@ -198,7 +198,7 @@ namespace Routing
                 CandidateSet candidateSet = new CandidateSet();
                 // Cells placed by the first candidate are recorded so that they can be excluded
                 // below.
-                candidateSet.Values = candidates.First().Children.Select(DelegateCache.Instance2.GetDLBThird).ToList();  // Affected ris
+                candidateSet.Values = candidates.First().Children.Select(DelegateCache.Instance2.OwnerOf).ToList();  // Affected ris
                 candidates.ForEach(candidateSet.AssignValues);
                 segments.Add(candidates);
 
@@ -430,7 +430,7 @@ namespace Routing
                         }
                         // A column is discarded if any of its nodes fails this check, even after
                         // layout.
-                        if (nodes.Any(DelegateCache.Instance2.IsNotEmptyMh))
+                        if (nodes.Any(DelegateCache.Instance2.CrossesPlacedNode))
                         {
                             continue;
                         }
@@ -468,7 +468,7 @@ namespace Routing
             if (results.Any())
             {
                 // Keeps only the group with the highest key and drops all other candidates.
-                results = results.GroupBy(DelegateCache.Instance2.CountDLDqy).OrderByDescending(DelegateCache.Instance2.GetKeyQy).First().ToList();
+                results = results.GroupBy(DelegateCache.Instance2.CountChildren).OrderByDescending(DelegateCache.Instance2.GroupKey).First().ToList();
             }
             return results;
         }

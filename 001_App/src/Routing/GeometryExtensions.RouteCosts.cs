@@ -359,7 +359,7 @@ public static partial class GeometryExtensions
 
 	public static bool AllSegmentsValid(this OptionsBase options)
 	{
-		return options.Render.Segments.All(DelegateCache.Instance2.IsPxFourth);
+		return options.Render.Segments.All(DelegateCache.Instance2.IsValidReading);
 	}
 
 	public static Vector3D FindClosestIntersection(this ElementNode node, LineSegment region, Vector3D reference)

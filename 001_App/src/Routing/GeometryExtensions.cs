@@ -207,7 +207,7 @@ namespace Routing
         public static List<Vector3D> CollectEdges(this Network2 network)
         {
             EdgeCollector collector = new EdgeCollector();
-            collector.Results = network.Labels4.SelectMany(DelegateCache.Instance2.ExpandBa).ToList();
+            collector.Results = network.Labels4.SelectMany(DelegateCache.Instance2.EndPoints).ToList();
             List<Polyline> edges = new List<Polyline>(network.SelectedEdges);
             // Selected edges take priority; only when none are selected are the current, pending
             // and removed edges all used.
