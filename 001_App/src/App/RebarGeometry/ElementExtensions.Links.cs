@@ -431,9 +431,9 @@ namespace App.RebarGeometry
         public static List<Document>
             GetLinkedDocumentsInView(this Document source, IExportSettings singleLinkDescription)
         {
-            // Entry -1 of dbO holds the link instance ids considered for the view, and the indexer
+            // Entry -1 of LinkElementIds holds the link instance ids considered for the view, and the indexer
             // throws when that key is absent.
-            var linkIds = singleLinkDescription.Profile.dbO[-1L];
+            var linkIds = singleLinkDescription.Profile.LinkElementIds[-1L];
 
             List<Document> documents = singleLinkDescription.LinksByName.Values
                 .Where(s => linkIds.Contains(s.Id))
