@@ -81,55 +81,55 @@ namespace App.Geometry
         }
         private sealed partial class DelegateCache
         {
-            internal bool IsPyType(System.Type type) => typeof(ParametricCurve).IsAssignableFrom(type);
-            internal bool IsIRType(System.Type type) => typeof(Element2).IsAssignableFrom(type);
-            internal bool IsLmType(System.Type type) => typeof(ConstraintGroup).IsAssignableFrom(type);
-            internal bool IsLkType(System.Type type) => typeof(ConstraintSample).IsAssignableFrom(type);
-            internal bool IsLLType(System.Type type) => typeof(ConstraintList).IsAssignableFrom(type);
-            internal bool IsLlType(System.Type type) => typeof(SampleSet).IsAssignableFrom(type);
-            internal bool IsLMType(System.Type type) => typeof(ToggleSample).IsAssignableFrom(type);
-            internal bool IsLNType(System.Type type) => typeof(NodeList).IsAssignableFrom(type);
-            internal bool IsIpType(System.Type type) => typeof(CurvePair).IsAssignableFrom(type);
-            internal bool IsINType(System.Type type) => typeof(PointIndexSet).IsAssignableFrom(type);
-            internal bool IsImType(System.Type type) => typeof(IndexRange).IsAssignableFrom(type);
-            internal bool IsLnType(System.Type type) => typeof(Vector3D).IsAssignableFrom(type);
+            internal bool IsParametricCurveType(System.Type type) => typeof(ParametricCurve).IsAssignableFrom(type);
+            internal bool IsElement2Type(System.Type type) => typeof(Element2).IsAssignableFrom(type);
+            internal bool IsConstraintGroupType(System.Type type) => typeof(ConstraintGroup).IsAssignableFrom(type);
+            internal bool IsConstraintSampleType(System.Type type) => typeof(ConstraintSample).IsAssignableFrom(type);
+            internal bool IsConstraintListType(System.Type type) => typeof(ConstraintList).IsAssignableFrom(type);
+            internal bool IsSampleSetType(System.Type type) => typeof(SampleSet).IsAssignableFrom(type);
+            internal bool IsToggleSampleType(System.Type type) => typeof(ToggleSample).IsAssignableFrom(type);
+            internal bool IsNodeListType(System.Type type) => typeof(NodeList).IsAssignableFrom(type);
+            internal bool IsCurvePairType(System.Type type) => typeof(CurvePair).IsAssignableFrom(type);
+            internal bool IsPointIndexSetType(System.Type type) => typeof(PointIndexSet).IsAssignableFrom(type);
+            internal bool IsIndexRangeType(System.Type type) => typeof(IndexRange).IsAssignableFrom(type);
+            internal bool IsVector3DType(System.Type type) => typeof(Vector3D).IsAssignableFrom(type);
             internal double IntToDoubleA(int value) => value;
-            internal bool IsInType(System.Type type) => typeof(MeshData).IsAssignableFrom(type);
-            internal bool IsImTypeB(System.Type type) => typeof(IndexRange).IsAssignableFrom(type);
-            internal bool IsLnTypeB(System.Type type) => typeof(Vector3D).IsAssignableFrom(type);
+            internal bool IsMeshDataType(System.Type type) => typeof(MeshData).IsAssignableFrom(type);
+            internal bool IsIndexRangeTypeB(System.Type type) => typeof(IndexRange).IsAssignableFrom(type);
+            internal bool IsVector3DTypeB(System.Type type) => typeof(Vector3D).IsAssignableFrom(type);
             internal double IntToDoubleB(int value) => value;
-            internal bool IsLnEnumerableType(System.Type type) => typeof(System.Collections.Generic.IEnumerable<Vector3D>).IsAssignableFrom(type);
-            internal bool IsIoType(System.Type type) => typeof(ShapeGroup).IsAssignableFrom(type);
-            internal bool IsLnTypeC(System.Type type) => typeof(Vector3D).IsAssignableFrom(type);
-            internal bool IsIOType(System.Type type) => typeof(BoundingBox).IsAssignableFrom(type);
-            internal bool IsISType(System.Type type) => typeof(Pose).IsAssignableFrom(type);
-            internal bool IsIsType(System.Type type) => typeof(Vector3).IsAssignableFrom(type);
-            internal bool IsIrType(System.Type type) => typeof(AxisSet).IsAssignableFrom(type);
-            internal bool IsITType(System.Type type) => typeof(Frame2).IsAssignableFrom(type);
-            internal bool IsIQType(System.Type type) => typeof(Matrix4x4).IsAssignableFrom(type);
-            internal System.Collections.Generic.IEnumerable<Curve2> ExpandIRToLH(Element2 element) => ToSegmentList(element);
-            internal ConstraintGroup WrapLHAsLm(Curve2 curve) => new ConstraintGroup(curve, new System.Collections.Generic.List<Curve2>());
+            internal bool IsVector3DEnumerableType(System.Type type) => typeof(System.Collections.Generic.IEnumerable<Vector3D>).IsAssignableFrom(type);
+            internal bool IsShapeGroupType(System.Type type) => typeof(ShapeGroup).IsAssignableFrom(type);
+            internal bool IsVector3DTypeC(System.Type type) => typeof(Vector3D).IsAssignableFrom(type);
+            internal bool IsBoundingBoxType(System.Type type) => typeof(BoundingBox).IsAssignableFrom(type);
+            internal bool IsPoseType(System.Type type) => typeof(Pose).IsAssignableFrom(type);
+            internal bool IsVector3Type(System.Type type) => typeof(Vector3).IsAssignableFrom(type);
+            internal bool IsAxisSetType(System.Type type) => typeof(AxisSet).IsAssignableFrom(type);
+            internal bool IsFrame2Type(System.Type type) => typeof(Frame2).IsAssignableFrom(type);
+            internal bool IsMatrix4x4Type(System.Type type) => typeof(Matrix4x4).IsAssignableFrom(type);
+            internal System.Collections.Generic.IEnumerable<Curve2> ExpandToSegments(Element2 element) => ToSegmentList(element);
+            internal ConstraintGroup WrapAsConstraintGroup(Curve2 curve) => new ConstraintGroup(curve, new System.Collections.Generic.List<Curve2>());
             /// <summary>
             /// Edge direction of the segment, using a 1E-06 tolerance.
             /// </summary>
-            internal Vector3 PyToIsWithTolerance(LineSegment segment) => UnitEdgeVector(segment, 1E-06);
-            internal Vector3D PyStartLn(LineSegment segment) => segment.First;
-            internal Vector3D PyEndLn(LineSegment segment) => segment.Second;
-            internal Vector3 PyToIsWithToleranceB(LineSegment segment) => UnitEdgeVector(segment, 1E-06);
+            internal Vector3 SegmentDirectionOf(LineSegment segment) => UnitEdgeVector(segment, 1E-06);
+            internal Vector3D SegmentStartOf(LineSegment segment) => segment.First;
+            internal Vector3D SegmentEndOf(LineSegment segment) => segment.Second;
+            internal Vector3 SegmentDirectionOfB(LineSegment segment) => UnitEdgeVector(segment, 1E-06);
             /// <summary>
             /// Returns (1 - a²) / (1 - b²). It divides by zero when second is ±1, giving infinity
             /// or NaN.
             /// </summary>
             internal double OneMinusSquaresRatio(double first, double second) => (1.0 - first * first) / (1.0 - second * second);
-            internal bool IsPyPoint(Curve2 curve) => curve is LineSegment;
-            internal Vector3 AsPyToIs(Curve2 curve) => UnitEdgeVector(curve as LineSegment, 1E-06);
-            internal System.Collections.Generic.List<Vector3D> SingleLnList(Vector3D point) => new System.Collections.Generic.List<Vector3D> { point };
-            internal System.Collections.Generic.List<Vector3D> SingleLnListB(Vector3D point) => new System.Collections.Generic.List<Vector3D> { point };
+            internal bool IsLineSegment(Curve2 curve) => curve is LineSegment;
+            internal Vector3 DirectionOfSegmentCurve(Curve2 curve) => UnitEdgeVector(curve as LineSegment, 1E-06);
+            internal System.Collections.Generic.List<Vector3D> SinglePointList(Vector3D point) => new System.Collections.Generic.List<Vector3D> { point };
+            internal System.Collections.Generic.List<Vector3D> SinglePointListB(Vector3D point) => new System.Collections.Generic.List<Vector3D> { point };
             internal bool IdentityBoolA(bool value) => value;
             internal bool IdentityBoolB(bool value) => value;
-            internal System.Collections.Generic.IEnumerable<LineSegment> ExpandRVToPy(Polyline polyline) => ToPeriods(polyline);
-            internal Vector3D PyStartLnB(LineSegment segment) => segment.First;
-            internal Vector3D PyEndLnB(LineSegment segment) => segment.Second;
+            internal System.Collections.Generic.IEnumerable<LineSegment> SegmentsOfPolyline(Polyline polyline) => ToPeriods(polyline);
+            internal Vector3D SegmentStartOfB(LineSegment segment) => segment.First;
+            internal Vector3D SegmentEndOfB(LineSegment segment) => segment.Second;
             internal bool IdentityBoolC(bool value) => value;
             internal bool IdentityBoolD(bool value) => value;
             internal bool IdentityBoolE(bool value) => value;
@@ -140,7 +140,7 @@ namespace App.Geometry
             internal bool IdentityBoolJ(bool value) => value;
             internal bool IdentityBoolK(bool value) => value;
             internal bool IdentityBoolL(bool value) => value;
-            internal bool IsPyPointB(Curve2 curve) => curve is ParametricCurve;
+            internal bool IsParametricCurveB(Curve2 curve) => curve is ParametricCurve;
             /// <summary>
             /// True when the curve is not closed within 1E-06.
             /// </summary>
@@ -152,19 +152,19 @@ namespace App.Geometry
             /// angles.
             /// </summary>
             internal bool IsNotHalfPi(double value) => Math.Abs(1.5707963267948966 - value) > 1E-06;
-            internal BoundingBox PyToIO(LineSegment segment) => BoundsOfPointPair(segment);
-            internal BoundingBox LHToIO(Curve2 curve) => DynamicBounds(curve);
+            internal BoundingBox BoundsOfSegment(LineSegment segment) => BoundsOfPointPair(segment);
+            internal BoundingBox BoundsOfCurve(Curve2 curve) => DynamicBounds(curve);
             internal bool IsNotNearOneC(Curve2 curve) => !IsClosedDynamic(curve, 1E-06);
             internal bool IsNotHalfPiB(double value) => Math.Abs(1.5707963267948966 - value) > 1E-06;
             internal bool IsNotNearOneD(Curve2 curve) => !IsClosedDynamic(curve, 1E-06);
-            internal double IsValueDouble(Vector3 vector) => SquaredMagnitude(vector);
-            internal double LHValueDouble(Curve2 curve) => LengthDynamic(curve);
-            internal BoundingBox PyToIOB(LineSegment segment) => BoundsOfPointPair(segment);
-            internal bool IsPyPointC(Curve2 curve) => curve is ParametricCurve;
+            internal double SquaredLengthOf(Vector3 vector) => SquaredMagnitude(vector);
+            internal double LengthOfCurve(Curve2 curve) => LengthDynamic(curve);
+            internal BoundingBox BoundsOfSegmentB(LineSegment segment) => BoundsOfPointPair(segment);
+            internal bool IsParametricCurveC(Curve2 curve) => curve is ParametricCurve;
             /// <summary>
             /// True only for a null point, so callers can drop gaps from point lists.
             /// </summary>
-            internal bool IsNullLn(Vector3D point) => point == null;
+            internal bool IsNullPoint(Vector3D point) => point == null;
         }
         private sealed class PathProjector
         {
@@ -470,7 +470,7 @@ namespace App.Geometry
         {
             public double Tolerance;
 
-            internal bool AreEqualLn(Vector3D first, Vector3D second) => IsAlmostEqual(first, second, Tolerance);
+            internal bool AreEqualPoints(Vector3D first, Vector3D second) => IsAlmostEqual(first, second, Tolerance);
 
             internal bool AreEqualDoubleA(double first, double second) => Math.Abs(first - second) < Tolerance;
 
@@ -480,19 +480,19 @@ namespace App.Geometry
         {
             public double Tolerance;
 
-            internal bool AreEqualLH(Curve2 first, Curve2 second) => IsSameShape(first, second, Tolerance);
+            internal bool AreEqualCurves(Curve2 first, Curve2 second) => IsSameShape(first, second, Tolerance);
         }
         private sealed class ChainContext
         {
             public double Tolerance;
 
-            internal bool AreEqualLnWithTolerance(Vector3D first, Vector3D second) => IsAlmostEqual(first, second, Tolerance);
+            internal bool AreEqualPointsWithTolerance(Vector3D first, Vector3D second) => IsAlmostEqual(first, second, Tolerance);
         }
         private sealed class EqualityComparerD
         {
             public double Tolerance;
 
-            internal bool AreEqualLHWithTolerance(Curve2 first, Curve2 second) => IsSameShape(first, second, Tolerance);
+            internal bool AreEqualCurvesWithTolerance(Curve2 first, Curve2 second) => IsSameShape(first, second, Tolerance);
         }
         private sealed class CompositeContext
         {
@@ -512,20 +512,20 @@ namespace App.Geometry
         {
             public double Tolerance;
 
-            internal bool AreEqualIR(Element2 first, Element2 second) => IsSameShape(first, second, Tolerance);
+            internal bool AreEqualElements(Element2 first, Element2 second) => IsSameShape(first, second, Tolerance);
         }
         private sealed class EqualityComparerF
         {
             public double Tolerance;
 
-            internal bool AreEqualLnF(Vector3D first, Vector3D second) => IsAlmostEqual(first, second, Tolerance);
-            internal bool AreEqualIm(IndexRange first, IndexRange second) => IsAlmostEqual(first, second, Tolerance);
+            internal bool AreEqualPointsB(Vector3D first, Vector3D second) => IsAlmostEqual(first, second, Tolerance);
+            internal bool AreEqualRanges(IndexRange first, IndexRange second) => IsAlmostEqual(first, second, Tolerance);
         }
         private sealed class EqualityComparerG
         {
             public double Tolerance;
 
-            internal bool AreEqualGW(Component first, Component second) => IsSameShape(first, second, Tolerance);
+            internal bool AreEqualComponents(Component first, Component second) => IsSameShape(first, second, Tolerance);
         }
         private sealed class SquaredToleranceBox
         {

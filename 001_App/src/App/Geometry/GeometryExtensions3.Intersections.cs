@@ -97,7 +97,7 @@ namespace App.Geometry
             List<BoundingBox> boxes = new List<BoundingBox>();
             // Boxes are built only when limited is false, because the box test is skipped when
             // limited is true. With limited true the list stays empty and is never indexed.
-            if (!limited) boxes = Ps.Select<LineSegment, BoundingBox>(DelegateCache.Instance.PyToIOB).ToList();
+            if (!limited) boxes = Ps.Select<LineSegment, BoundingBox>(DelegateCache.Instance.BoundsOfSegmentB).ToList();
             List<Vector3D> retVal = new List<Vector3D>();
             for (int i = 0; i < Ps.Count - 1; i++)
             {

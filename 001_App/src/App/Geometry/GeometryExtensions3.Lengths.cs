@@ -219,7 +219,7 @@ namespace App.Geometry
 			{
 				List<BoundingBox> list2 = (from l
 				in list
-				select DelegateCache.Instance.PyToIO(l)).ToList<BoundingBox>();
+				select DelegateCache.Instance.BoundsOfSegment(l)).ToList<BoundingBox>();
 				bool flag = polyline.IsClosed2(tolerance);
 				int i = 0;
 				while (i < list.Count - 1)
@@ -286,7 +286,7 @@ namespace App.Geometry
 				{
 					List<BoundingBox> list2 = (from l
 					in list
-					select DelegateCache.Instance.LHToIO(l)).ToList<BoundingBox>();
+					select DelegateCache.Instance.BoundsOfCurve(l)).ToList<BoundingBox>();
 					bool flag2 = composite.IsClosed2(holder.Threshold);
 					double num = holder.Threshold * holder.Threshold;
 					int i = 0;
@@ -651,7 +651,7 @@ namespace App.Geometry
 						Z = vector.Z
 					}
 				};
-				result = list.OrderByDescending(new Func<Vector3, double>(DelegateCache.Instance.IsValueDouble)).First<Vector3>();
+				result = list.OrderByDescending(new Func<Vector3, double>(DelegateCache.Instance.SquaredLengthOf)).First<Vector3>();
 			}
 			return result;
 		}
@@ -807,7 +807,7 @@ namespace App.Geometry
 			}
 			else
 			{
-					result = curve.Curves.Sum(new Func<Curve2, double>(DelegateCache.Instance.LHValueDouble));
+					result = curve.Curves.Sum(new Func<Curve2, double>(DelegateCache.Instance.LengthOfCurve));
 			}
 			return result;
 		}

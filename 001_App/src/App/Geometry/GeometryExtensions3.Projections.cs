@@ -26,7 +26,7 @@ namespace App.Geometry
             List<Curve2> curves = new List<Curve2>(ExpandInstrument((Curve2)polygon));
             // Any curve matching this cached predicate rejects the whole polygon before the
             // validity and closure checks run.
-            if (curves.Any(DelegateCache.Instance.IsPyPointC))
+            if (curves.Any(DelegateCache.Instance.IsParametricCurveC))
             {
                 Logger.Log(StringTable.CachedString975());
                 return null;

@@ -165,7 +165,7 @@ namespace App.Geometry
                     return false;
                 }
                 List<LineSegment> segments = ToPeriods(polyline);
-                List<Vector3> directions = segments.Select(DelegateCache.Instance.PyToIsWithToleranceB).ToList();
+                List<Vector3> directions = segments.Select(DelegateCache.Instance.SegmentDirectionOfB).ToList();
                 foreach (Vector3D point in points)
                 {
                     Vector3D projected = GeometryExtensions2.ProjectPointOntoPlane(point, plane);
@@ -282,7 +282,7 @@ namespace App.Geometry
             List<Curve2> curves = FlattenInstruments(composite);
             // Only curves that pass the filter contribute edge directions for the ray-parallel
             // test.
-            List<Vector3> directions = curves.Where(DelegateCache.Instance.IsPyPoint).Select(DelegateCache.Instance.AsPyToIs).ToList();
+            List<Vector3> directions = curves.Where(DelegateCache.Instance.IsLineSegment).Select(DelegateCache.Instance.DirectionOfSegmentCurve).ToList();
             foreach (Vector3D point in points)
             {
                 AlignmentCheckB alignment = new AlignmentCheckB();

@@ -220,7 +220,7 @@ namespace App.Geometry
             return false;
         }
 
-        public static bool HasNested(this Curve2 curve) => ExpandInstrument(curve).Any(DelegateCache.Instance.IsPyPointB);
+        public static bool HasNested(this Curve2 curve) => ExpandInstrument(curve).Any(DelegateCache.Instance.IsParametricCurveB);
 
         public static bool LiesOn(this LineSegment segment, Vector3D point, double ε = 1e-6)
         {
