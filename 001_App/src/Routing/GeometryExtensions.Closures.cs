@@ -20,10 +20,10 @@ namespace Routing
         private sealed partial class DelegateCache
         {
             /// <summary>ToClosedPolyline: each segment gives its start point; the first is appended again after.</summary>
-            internal Vector3D SelectDzo(LineSegment segment) => segment.First;
+            internal Vector3D StartOf(LineSegment segment) => segment.First;
 
             /// <summary>GroupByCluster: a cell is clustered at its point, Anchor.</summary>
-            internal Vector3D SelectDCO(Cell cell) => cell.Anchor;
+            internal Vector3D AnchorOf(Cell cell) => cell.Anchor;
         }
 
         /// <summary>IsSameShapeDefault: a corner of one outline lies at some corner of the other.</summary>

@@ -321,14 +321,14 @@ public static partial class GeometryExtensions
 	{
 		return new ValueBuckets
 		{
-			Values = nodes.Select<ElementNode, double>(DelegateCache.Instance2.GetDLCcxBCopy).ToArray(),
-			Buckets = nodes.Select<ElementNode, HashSet<ISharedSettings>>(DelegateCache.Instance2.GetDLCcxdSet).ToArray()
+			Values = nodes.Select<ElementNode, double>(DelegateCache.Instance2.CostOf).ToArray(),
+			Buckets = nodes.Select<ElementNode, HashSet<ISharedSettings>>(DelegateCache.Instance2.ItemSetOf).ToArray()
 		};
 	}
 
 	public static double ComputeCost(this List<ElementNode> nodes)
 	{
-		return nodes.Select<ElementNode, double>(DelegateCache.Instance2.ComputeDLCcxB).Sum();
+		return nodes.Select<ElementNode, double>(DelegateCache.Instance2.CostOfB).Sum();
 	}
 	public static bool IsPointBlocked(this ElementNode node, Vector3D point)
 	{

@@ -18,11 +18,11 @@ namespace Routing
     {
         private sealed partial class DelegateCache
         {
-            internal double GetDgx(Vector3D corner) => corner.X;
+            internal double CornerX(Vector3D corner) => corner.X;
 
-            internal double GetDgY(Vector3D corner) => corner.Y;
+            internal double CornerY(Vector3D corner) => corner.Y;
 
-            internal double GetDgy(Vector3D corner) => corner.Z;
+            internal double CornerZ(Vector3D corner) => corner.Z;
 
             internal double Squared(double value) => value * value;
 
@@ -30,13 +30,13 @@ namespace Routing
 
             internal double SquareOf(double value) => value * value;
 
-            internal double GetDLCcxBCopy(ElementNode node) => node.Transform.Cost;
+            internal double CostOf(ElementNode node) => node.Transform.Cost;
 
-            internal HashSet<ISharedSettings> GetDLCcxdSet(ElementNode node) => new HashSet<ISharedSettings>(node.Transform.Items);
+            internal HashSet<ISharedSettings> ItemSetOf(ElementNode node) => new HashSet<ISharedSettings>(node.Transform.Items);
 
-            internal double ComputeDLCcxB(ElementNode node) => node.Transform.Cost;
+            internal double CostOfB(ElementNode node) => node.Transform.Cost;
 
-            internal double GetCxI(Segment bridge) => bridge.Length;
+            internal double BridgeLength(Segment bridge) => bridge.Length;
         }
 
         /// <summary>ComputePrincipalAxis: each coordinate less the mean of its axis.</summary>

@@ -235,7 +235,7 @@ namespace Routing
             {
                 return null;
             }
-            List<Vector3D> points = segments.Select(DelegateCache.Instance2.SelectDzo).ToList();
+            List<Vector3D> points = segments.Select(DelegateCache.Instance2.StartOf).ToList();
             // The first point is appended again so the point list ends where it began.
             points.Add(segments.First().First);
             return GeometryExtensions3.BoundsOfBoxes(points);
@@ -247,7 +247,7 @@ namespace Routing
             {
                 return new List<List<Cell>>();
             }
-            List<Vector3D> points = cells.Select(DelegateCache.Instance2.SelectDCO).ToList();
+            List<Vector3D> points = cells.Select(DelegateCache.Instance2.AnchorOf).ToList();
             List<List<Vector3D>> clusters = App.Geometry.GeometryExtensions.ClusterPoints(points, tolerance, 1);
             // Several cells may share one point. Each match takes the first index still unused, so
             // every cell is used at most once even when points repeat.
@@ -296,9 +296,9 @@ namespace Routing
         public static Vector3 ComputePrincipalAxis(this Polyline polyline)
         {
             CovarianceState state = new CovarianceState();
-            IEnumerable<double> xs = polyline.Corners.Select(DelegateCache.Instance2.GetDgx);
-            IEnumerable<double> ys = polyline.Corners.Select(DelegateCache.Instance2.GetDgY);
-            IEnumerable<double> zs = polyline.Corners.Select(DelegateCache.Instance2.GetDgy);
+            IEnumerable<double> xs = polyline.Corners.Select(DelegateCache.Instance2.CornerX);
+            IEnumerable<double> ys = polyline.Corners.Select(DelegateCache.Instance2.CornerY);
+            IEnumerable<double> zs = polyline.Corners.Select(DelegateCache.Instance2.CornerZ);
             state.OffsetX = xs.Average();
             state.OffsetY = ys.Average();
             state.OffsetZ = zs.Average();
@@ -350,7 +350,7 @@ namespace Routing
             {
                 Segment longest = state.Model.Stops
                     .Select(state.FindNearest)
-                    .OrderByDescending(DelegateCache.Instance2.GetCxI)
+                    .OrderByDescending(DelegateCache.Instance2.BridgeLength)
                     .First();
                 // A bridge longer than the deepest corner replaces it; its two ends become the
                 // anchors.
