@@ -116,7 +116,7 @@ namespace Analysis
 
         /// <summary>
         /// GetInlierArcs' holder of the two largest readings of an outline's points (DelegateCache
-        /// ReadDgy, ReadDgyB): a point matches when its reading is exactly that value, as the points
+        /// ReadZ, ReadNegativeZ): a point matches when its reading is exactly that value, as the points
         /// tested are the outline's own.
         /// </summary>
         internal sealed class ArcBuilder
@@ -124,9 +124,9 @@ namespace Analysis
             public double FirstValue;
             public double SecondValue;
 
-            public bool EqualsFirstValue(Vector3D point) => point != (Vector3D)null && DelegateCache.Instance.ReadDgy(point) == FirstValue;
+            public bool EqualsFirstValue(Vector3D point) => point != (Vector3D)null && DelegateCache.Instance.ReadZ(point) == FirstValue;
 
-            public bool EqualsSecondValue(Vector3D point) => point != (Vector3D)null && DelegateCache.Instance.ReadDgyB(point) == SecondValue;
+            public bool EqualsSecondValue(Vector3D point) => point != (Vector3D)null && DelegateCache.Instance.ReadNegativeZ(point) == SecondValue;
         }
     }
 

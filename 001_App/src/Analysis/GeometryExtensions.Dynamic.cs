@@ -13,14 +13,14 @@ namespace Analysis
         {
             internal static readonly DelegateCache Instance = new DelegateCache();
 
-            internal double ReadNfValue(Shipment shipment) => ComputeLength(shipment);
+            internal double ReadLength(Shipment shipment) => ComputeLength(shipment);
 
             // GetInlierArcs' readings: the height of a point and its negative, so the two maxima
             // are the top and the bottom of the outline and the pieces kept are the sides running
             // from one to the other (as its siblings in GetAllResults, FindNearestEdge and
             // FindWidestCrossing pick the lowest and highest piece by Z).
-            internal double ReadDgy(Geometry.Vector3D point) => point.Z;
-            internal double ReadDgyB(Geometry.Vector3D point) => -point.Z;
+            internal double ReadZ(Geometry.Vector3D point) => point.Z;
+            internal double ReadNegativeZ(Geometry.Vector3D point) => -point.Z;
 
             // PartitionAtoms' kind tests: each bucket holds
             // the orders of the kind its lambda names (Priority), or the shipments of the role it

@@ -389,7 +389,7 @@ namespace Analysis
             // Main area times the contact thickness, plus each shipment's own value; a missing
             // Contact makes only the main part zero.
             double rstAreaMain = Measure(aa) * rstThick;
-            return rstAreaMain + aa.Shipments.Sum(DelegateCache.Instance.ReadNfValue);
+            return rstAreaMain + aa.Shipments.Sum(DelegateCache.Instance.ReadLength);
         }
 
         public static Order FindById(this List<Order> aa, Guid id)
@@ -501,8 +501,8 @@ namespace Analysis
             // The two maxima are read from a fresh sampling of the same outline each time; both
             // must come from ccol so the equality tests below compare against points that actually
             // lie on it.
-            sides.FirstValue = GeometryExtensions3.SamplePoints(ccol).Select(DelegateCache.Instance.ReadDgy).Max();
-            sides.SecondValue = GeometryExtensions3.SamplePoints(ccol).Select(DelegateCache.Instance.ReadDgyB).Max();
+            sides.FirstValue = GeometryExtensions3.SamplePoints(ccol).Select(DelegateCache.Instance.ReadZ).Max();
+            sides.SecondValue = GeometryExtensions3.SamplePoints(ccol).Select(DelegateCache.Instance.ReadNegativeZ).Max();
 
             List<Curve2> rstLineToLine = new List<Curve2>();
             // Only pieces that touch the largest first value exactly once and the largest second

@@ -723,16 +723,16 @@ namespace App.RebarGeometry
                 // IdValue is stored as a number, so it is rebuilt into an ElementId for API calls.
                 return RevitExtensions.ElementConverters.ToElementId(ay.ElementIdValue);
             }
-            internal bool IsBrdAligned(global::Geometry.Curve2 ay)
+            internal bool IsParallelToY(global::Geometry.Curve2 ay)
             {
                 // The curve is parallel to the Y axis within a tolerance of 1E-06. Small drift
                 // from unit conversion still counts as aligned, while anything beyond that does
                 // not.
                 return Routing.GeometryExtensions.IsParallel(App.Geometry.GeometryExtensions3.ToAmount(ay), global::Geometry.Vector3.UnitY, 1E-06);
             }
-            internal bool IsBrDAligned(global::Geometry.Curve2 ay)
+            internal bool IsParallelToX(global::Geometry.Curve2 ay)
             {
-                // Same as IsBrdAligned, but tested against the X axis.
+                // Same as IsParallelToY, but tested against the X axis.
                 return Routing.GeometryExtensions.IsParallel(App.Geometry.GeometryExtensions3.ToAmount(ay), global::Geometry.Vector3.UnitX, 1E-06);
             }
             internal ElementTagExport.ElementKey2 ToIdBox(Autodesk.Revit.DB.ElementId ay)
