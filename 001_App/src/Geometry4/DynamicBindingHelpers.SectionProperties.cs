@@ -50,7 +50,7 @@ namespace Geometry4
             double sumA = X.Weight + deltaA1T + deltaA2T - deltaA3T;
             return sumA;
         }
-        public static double ReportUnsupportedPa(this LevelRecord X)
+        public static double ReportUnsupportedLevel(this LevelRecord X)
         {
             Logger.Warning(StringTable.UnsupportedLevelText());
             return 0;
@@ -223,7 +223,7 @@ namespace Geometry4
             switch (item)
             {
                 case Position2 position: return ComputeLinearOffset(position);
-                case LevelRecord level: return ReportUnsupportedPa(level);
+                case LevelRecord level: return ReportUnsupportedLevel(level);
                 case GroupRecord group: return ComputeFilteredSum(group);
                 case SegmentRecord segment: return ComputeTrapezoidArea(segment);
                 case ProfileRecord profile: return ComputeProduct(profile);

@@ -102,7 +102,7 @@ namespace Geometry4
 
         public static App.Portfolio.ILevelSource MirrorSelection(this App.Portfolio.ILevelSource i)
         {
-            if (ShapeExtensions.CheckNullJQ(i, StringTable.Text010(), StringTable.GetCachedText813())) return null;
+            if (ShapeExtensions.CheckNullLevel(i, StringTable.Text010(), StringTable.GetCachedText813())) return null;
             else if (i as App.Portfolio.LevelSet != null)
             {
                 var geom_mC = i as App.Portfolio.LevelSet;
@@ -238,7 +238,7 @@ namespace Geometry4
 
         public static App.Portfolio.IPositionSource MirrorGroup(this App.Portfolio.IPositionSource i)
         {
-            if (ShapeExtensions.CheckNullJq(i, StringTable.Text010(), StringTable.GetCachedText813())) return null;
+            if (ShapeExtensions.CheckNullPosition(i, StringTable.Text010(), StringTable.GetCachedText813())) return null;
             if (i as App.Portfolio.Ledger2 != null)
             {
                 var geom_mc = i as App.Portfolio.Ledger2;

@@ -1944,7 +1944,7 @@ namespace Geometry4
 
         public static Placement CreateRectangularCrossSection(IPositionArray shape, double width, double height, bool visible = true, double start = 0, double end = 1, IAnalysisBase material = null)
         {
-            if (ShapeExtensions.CheckNullJQ(shape, StringTable.Text010(), StringTable.CachedString4186())) return null;
+            if (ShapeExtensions.CheckNullLevel(shape, StringTable.Text010(), StringTable.CachedString4186())) return null;
             else if (width < 1e-06 || height < 1e-06)
             {
                 Logger.Error(StringTable.CachedString4187());
@@ -1978,7 +1978,7 @@ namespace Geometry4
 
         public static ElementNode CreateSectionFromShape(IPositionSource shape, double barDiameter, double start = 0, double end = 1, IAnalysisBase material = null)
         {
-            if (ShapeExtensions.CheckNullJq(shape, StringTable.Text010(), StringTable.CachedString4178())) return null;
+            if (ShapeExtensions.CheckNullPosition(shape, StringTable.Text010(), StringTable.CachedString4178())) return null;
             else if (barDiameter < 1e-06)
             {
                 Logger.Error(StringTable.CachedString4179());

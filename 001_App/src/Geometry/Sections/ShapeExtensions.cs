@@ -745,7 +745,7 @@ namespace Geometry.Sections
       return false;
     }
 
-    public static bool CheckNullJq(this IPositionSource source, string detail = "",
+    public static bool CheckNullPosition(this IPositionSource source, string detail = "",
       [CallerMemberName] string methodName = "")
     {
       if (source == null)
@@ -758,7 +758,7 @@ namespace Geometry.Sections
       return false;
     }
 
-    public static bool CheckNullJQ(this ILevelSource source, string detail = "",
+    public static bool CheckNullLevel(this ILevelSource source, string detail = "",
       [CallerMemberName] string methodName = "")
     {
       if (source == null)
@@ -1559,22 +1559,22 @@ namespace Geometry.Sections
 
     private static NodeRole ClassifyNode(this FlaggedCurve section, double tolerance = Tolerance) => NodeRole.None;
 
-    public static double GetMagnitudeOfMq(this PartialCalibration section) => section.Tertiary;
+    public static double GetMagnitudeOfPartial(this PartialCalibration section) => section.Tertiary;
 
-    public static double GetMagnitudeOfMV(this ThreeValueSet section) => section.Step;
+    public static double GetMagnitudeOfThreeValues(this ThreeValueSet section) => section.Step;
 
-    public static double GetMagnitudeOfMY(this TwoValueSet section) => section.Second;
+    public static double GetMagnitudeOfTwoValues(this TwoValueSet section) => section.Second;
 
     public static double GetMagnitudeDynamic(this INodeInfo section)
     {
       switch (section)
       {
         case PartialCalibration partial:
-          return GetMagnitudeOfMq(partial);
+          return GetMagnitudeOfPartial(partial);
         case ThreeValueSet threeValues:
-          return GetMagnitudeOfMV(threeValues);
+          return GetMagnitudeOfThreeValues(threeValues);
         case TwoValueSet twoValues:
-          return GetMagnitudeOfMY(twoValues);
+          return GetMagnitudeOfTwoValues(twoValues);
         default:
           return GetMagnitudeUnsupported(section);
       }
