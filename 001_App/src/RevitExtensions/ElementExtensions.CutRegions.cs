@@ -40,7 +40,7 @@ namespace RevitExtensions
             internal ConstraintGroup WrapCurveSegment(Curve2 curve) => new ConstraintGroup(curve, new List<Curve2>());
 
             /// <summary>A curved boundary piece that is sampled into a polyline: a parametric curve.</summary>
-            internal bool IsPyNode(Curve2 curve) => curve is ParametricCurve;
+            internal bool IsParametricCurve(Curve2 curve) => curve is ParametricCurve;
         }
 
         /// <summary>The call sites of ParameterGroupFilter, created on first use.</summary>

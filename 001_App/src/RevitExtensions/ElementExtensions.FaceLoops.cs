@@ -244,8 +244,8 @@ namespace RevitExtensions
                                         var boundary = region.Parent;
                                         // Curved boundary pieces are turned into polylines only
                                         // when there are openings to test and a piece matches
-                                        // IsPyNode.
-                                        if (openings.Count != 0 && GeometryExtensions3.ExpandInstrument(boundary).Any(DelegateCache.SharedInstance.IsPyNode))
+                                        // IsParametricCurve.
+                                        if (openings.Count != 0 && GeometryExtensions3.ExpandInstrument(boundary).Any(DelegateCache.SharedInstance.IsParametricCurve))
                                         {
                                             var approximated = new List<Curve2>();
                                             foreach (var curve in GeometryExtensions3.ExpandInstrument(boundary))

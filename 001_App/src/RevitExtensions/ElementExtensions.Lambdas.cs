@@ -13,13 +13,13 @@ namespace RevitExtensions
 
             /// <summary>Catalog materials by structural kind (FindMaterialByName): the asset classes that
             /// ElementConverters.GetMaterialAsset builds for concrete, steel, aluminium and wood.</summary>
-            internal bool IsSvGeometry(App.Contracts3.IEntity entity) => entity is Annotations3.ScoreRecord;
+            internal bool IsScoreRecord(App.Contracts3.IEntity entity) => entity is Annotations3.ScoreRecord;
 
-            internal bool IsSxGeometry(App.Contracts3.IEntity entity) => entity is Annotations3.ShapeSummary;
+            internal bool IsShapeSummary(App.Contracts3.IEntity entity) => entity is Annotations3.ShapeSummary;
 
             internal bool IsSolidVolumeGeometry(App.Contracts3.IEntity entity) => entity is Annotations3.Annotation;
 
-            internal bool IsScGeometry(App.Contracts3.IEntity entity) => entity is Annotations3.ShapeDetail;
+            internal bool IsShapeDetail(App.Contracts3.IEntity entity) => entity is Annotations3.ShapeDetail;
 
             internal double GetPointValue(KeyValuePair<XYZ, double> entry) => entry.Value;
 

@@ -318,16 +318,16 @@ namespace RevitExtensions
             {
                 case StructuralMaterialType.Concrete:
                 case StructuralMaterialType.PrecastConcrete:
-                    filter = DelegateCache.SharedInstance.IsSvGeometry;
+                    filter = DelegateCache.SharedInstance.IsScoreRecord;
                     break;
                 case StructuralMaterialType.Steel:
-                    filter = DelegateCache.SharedInstance.IsSxGeometry;
+                    filter = DelegateCache.SharedInstance.IsShapeSummary;
                     break;
                 case StructuralMaterialType.Aluminum:
                     filter = DelegateCache.SharedInstance.IsSolidVolumeGeometry;
                     break;
                 case StructuralMaterialType.Wood:
-                    filter = DelegateCache.SharedInstance.IsScGeometry;
+                    filter = DelegateCache.SharedInstance.IsShapeDetail;
                     break;
                 default:
                     return null;
