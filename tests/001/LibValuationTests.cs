@@ -82,8 +82,8 @@ namespace Tests.Part001
             Entry(loads.Entries, "C", 1, 7);
             loads.Entries[2].Details = null;
             // The entry without a node is warned about and left out of the sum.
-            Assert.Equal(0.75, SectionExtensions.ConvertKQToDoubleValue(loads), 9);
-            Assert.Equal(0, SectionExtensions.ConvertKQToDoubleValue(null));
+            Assert.Equal(0.75, SectionExtensions.ConvertedValueToDoubleValue(loads), 9);
+            Assert.Equal(0, SectionExtensions.ConvertedValueToDoubleValue(null));
         }
 
         private static Geometry.Polyline Square(double x0, double y0, double size, double z = 0)

@@ -365,32 +365,32 @@ namespace Analysis
                     // Receiver value and the rest by the Sender value. For example, an outline
                     // area of 10 with a Returns area of 4 gives 4×Receiver and 6×Sender.
                     double ak = ((Contour)ToPolyline(aa.Returns)).Area(1e-06);//局部厚度
-                    ad = ak * aa.Receiver.ConvertKQToDouble();//起始面厚度
-                    ae = (((Contour)ToPolyline(aa)).Area(1e-06) - ak) * aa.Sender.ConvertKQToDouble();//终止面厚度
+                    ad = ak * aa.Receiver.ConvertedValueToDouble();//起始面厚度
+                    ae = (((Contour)ToPolyline(aa)).Area(1e-06) - ak) * aa.Sender.ConvertedValueToDouble();//终止面厚度
                 }
                 else
                 {
                     // Without Returns, the whole outline area is weighted by the Receiver value
                     // and the Sender weight stays 0.
-                    ad = ((Contour)ToPolyline(aa)).Area(1e-06) * aa.Receiver.ConvertKQToDouble();//起始面厚度
+                    ad = ((Contour)ToPolyline(aa)).Area(1e-06) * aa.Receiver.ConvertedValueToDouble();//起始面厚度
                 }
 
             }
             // Without a Receiver the whole outline area is weighted by the Sender value.
-            else ae = ((Contour)ToPolyline(aa)).Area(1e-06) * aa.Sender.ConvertKQToDouble();
+            else ae = ((Contour)ToPolyline(aa)).Area(1e-06) * aa.Sender.ConvertedValueToDouble();
 
             // A boundary is only added when its value exceeds 1e-06. Sender is added before
             // Receiver, and each weight is pushed right after its curve so the two lists keep the
             // same indices.
-            if (aa.Sender != null && aa.Sender.ConvertKQToDouble() > 1e-06)
+            if (aa.Sender != null && aa.Sender.ConvertedValueToDouble() > 1e-06)
             {
-                ab.Add(aa.Sender.ToCurveFromKQ());
+                ab.Add(aa.Sender.ToCurveFromConvertedValue());
                 ac.Add(ae);
             }
 
-            if (aa.Receiver != null && aa.Receiver.ConvertKQToDouble() > 1e-06)
+            if (aa.Receiver != null && aa.Receiver.ConvertedValueToDouble() > 1e-06)
             {
-                ab.Add(aa.Receiver.ToCurveFromKQ());
+                ab.Add(aa.Receiver.ToCurveFromConvertedValue());
                 ac.Add(ad);
             }
 
@@ -722,13 +722,13 @@ namespace Analysis
                 return null;
             }
 
-            if (aa.Contact == null || aa.Contact.ConvertKQToDouble() < 1e-06)
+            if (aa.Contact == null || aa.Contact.ConvertedValueToDouble() < 1e-06)
             {
                 Logger.Error("将网格转化为几何体失败：边界线为空或终止线缺失");
                 return null;
             }
 
-            NodeSet ab = aa.Contact.ToCurveFromKQ();//提取边界
+            NodeSet ab = aa.Contact.ToCurveFromConvertedValue();//提取边界
             if (aa.Shipments != null && aa.Shipments.Count != 0)//若存在开洞则循环进行挖空
             {
                 List<NodeSet> ah = new List<NodeSet>() { ab };

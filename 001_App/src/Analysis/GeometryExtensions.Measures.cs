@@ -214,11 +214,11 @@ namespace Analysis
                         // whole outline uses Receiver. With no Receiver the result is 0, even if
                         // Sender is set.
                         double _rstSub = GeometryExtensions3.Area((Contour)aa.Returns.ToProfileCurveLoops(), 0.000001);
-                        rstMain = _rstSub * SectionExtensions.ConvertKQToDouble(aa.Receiver);
+                        rstMain = _rstSub * SectionExtensions.ConvertedValueToDouble(aa.Receiver);
 
-                        if (aa.Sender != null) rstSub = (GeometryExtensions3.Area((Contour)aa.ToProfileCurveLoops(), 0.000001) - _rstSub) * SectionExtensions.ConvertKQToDouble(aa.Sender);
+                        if (aa.Sender != null) rstSub = (GeometryExtensions3.Area((Contour)aa.ToProfileCurveLoops(), 0.000001) - _rstSub) * SectionExtensions.ConvertedValueToDouble(aa.Sender);
                     }
-                    else rstMain = GeometryExtensions3.Area((Contour)aa.ToProfileCurveLoops(), 0.000001) * SectionExtensions.ConvertKQToDouble(aa.Receiver);
+                    else rstMain = GeometryExtensions3.Area((Contour)aa.ToProfileCurveLoops(), 0.000001) * SectionExtensions.ConvertedValueToDouble(aa.Receiver);
                 }
                 return rstMain + rstSub;
             }
@@ -259,7 +259,7 @@ namespace Analysis
         public static double GetMagnitude(this Order aa)
         {
             if (aa == null || aa.Contact == null) return 0;
-            return SectionExtensions.ConvertKQToDouble(aa.Contact);
+            return SectionExtensions.ConvertedValueToDouble(aa.Contact);
         }
 
         public static double GetLargestMagnitude(this Shipment aa)
@@ -267,9 +267,9 @@ namespace Analysis
             // If only one of Receiver and Sender is set, that one is returned; 0 only when both
             // are missing.
             if (aa == null || (aa.Receiver == null && aa.Sender == null)) return 0;
-            if (aa.Receiver != null && aa.Sender != null) return Math.Max(SectionExtensions.ConvertKQToDouble(aa.Receiver), SectionExtensions.ConvertKQToDouble(aa.Sender));
-            if (aa.Receiver != null) return SectionExtensions.ConvertKQToDouble(aa.Receiver);
-            if (aa.Sender != null) return SectionExtensions.ConvertKQToDouble(aa.Sender);
+            if (aa.Receiver != null && aa.Sender != null) return Math.Max(SectionExtensions.ConvertedValueToDouble(aa.Receiver), SectionExtensions.ConvertedValueToDouble(aa.Sender));
+            if (aa.Receiver != null) return SectionExtensions.ConvertedValueToDouble(aa.Receiver);
+            if (aa.Sender != null) return SectionExtensions.ConvertedValueToDouble(aa.Sender);
             return 0;
         }
 
@@ -278,8 +278,8 @@ namespace Analysis
             if (aa == null) return 0;
             // Sender is used only when isOnlyAdditional is set; otherwise, or when Sender is null,
             // the method falls back to Receiver.
-            if (isOnlyAdditional && aa.Sender != null) return SectionExtensions.ConvertKQToDouble(aa.Sender);
-            if (aa.Receiver != null) return SectionExtensions.ConvertKQToDouble(aa.Receiver);
+            if (isOnlyAdditional && aa.Sender != null) return SectionExtensions.ConvertedValueToDouble(aa.Sender);
+            if (aa.Receiver != null) return SectionExtensions.ConvertedValueToDouble(aa.Receiver);
             return 0;
         }
 
@@ -384,7 +384,7 @@ namespace Analysis
             }
 
             double rstThick = 0;
-            if (aa.Contact != null) rstThick = SectionExtensions.ConvertKQToDouble(aa.Contact);
+            if (aa.Contact != null) rstThick = SectionExtensions.ConvertedValueToDouble(aa.Contact);
 
             // Main area times the contact thickness, plus each shipment's own value; a missing
             // Contact makes only the main part zero.

@@ -529,8 +529,8 @@ namespace BondAnalytics
                 return;
             }
 
-            double groupExtent = SectionExtensions.ConvertKQToDouble(group.Extent);
-            double edgeAxis = SectionExtensions.ConvertKQToDouble(edge.Axis);
+            double groupExtent = SectionExtensions.ConvertedValueToDouble(group.Extent);
+            double edgeAxis = SectionExtensions.ConvertedValueToDouble(edge.Axis);
             double groupAmount = 0d;
             AmountHolder groupHolder = Cloner.FindAttribute<AmountHolder>(group, null);
             if (groupHolder != null)

@@ -847,7 +847,7 @@ namespace BondAnalytics
                     return null;
                 }
 
-                if (d.Extent.ConvertKQToDouble() < 1e-06)
+                if (d.Extent.ConvertedValueToDouble() < 1e-06)
                 {
                     Logger.Error(StringTable.GroupMessagePrefix() + d.UniqueId + StringTable.ZeroExtentSuffix());
 
@@ -865,7 +865,7 @@ namespace BondAnalytics
                     return null;
                 }
 
-                NodeSet s = d.Extent.ToCurveFromKQ();
+                NodeSet s = d.Extent.ToCurveFromConvertedValue();
 
                 List<NodeSet> ss = new List<NodeSet>() { s };
                 List<double> ds = new List<double>() { d.MeasureUnit() };
@@ -925,7 +925,7 @@ namespace BondAnalytics
                     return null;
                 }
 
-                if (d.Axis == null || d.Axis.ConvertKQToDouble() < 1e-06)
+                if (d.Axis == null || d.Axis.ConvertedValueToDouble() < 1e-06)
                 {
                     if (!(d.Sources != null && d.Sources.Any(e => e.Operations != null) && d.Sources.Any(e => e.Operations != null && e.Operations.Operations.Count() != 0)))
                     {
@@ -953,17 +953,17 @@ namespace BondAnalytics
                 // The axis only adds its own tree when its value reaches the 1e-06 threshold and a
                 // sample list was found; a zero weight would add nothing to the average, so it is
                 // left out.
-                if (d.Axis != null && d.Axis.ConvertKQToDouble() >= 1e-06 && samples != null)
+                if (d.Axis != null && d.Axis.ConvertedValueToDouble() >= 1e-06 && samples != null)
                 {
                     if (d.Sources != null && d.Sources.Count != 0)
                     {
                         double E = d.ExcessValueAndAccrued().First;
-                        dmax = E * d.Axis.ConvertKQToDouble();
+                        dmax = E * d.Axis.ConvertedValueToDouble();
                     }
                     else
-                        dmax = d.ComputeRegionArea() * d.Axis.ConvertKQToDouble();
+                        dmax = d.ComputeRegionArea() * d.Axis.ConvertedValueToDouble();
 
-                    NodeSet o = d.Axis.ToCurveFromKQ();
+                    NodeSet o = d.Axis.ToCurveFromConvertedValue();
 
                     if (o != null && dmax != 0)
                     {
@@ -1149,7 +1149,7 @@ namespace BondAnalytics
                 double de = 0;
 
                 if (d.Extent != null)
-                    de = d.Extent.ConvertKQToDouble();
+                    de = d.Extent.ConvertedValueToDouble();
 
                 double dh = d.ComputeRegionArea() * de;
 
@@ -1189,10 +1189,10 @@ namespace BondAnalytics
                     {
                         double E = d.ExcessValueAndAccrued().First;
 
-                        dk = E * d.Axis.ConvertKQToDouble();
+                        dk = E * d.Axis.ConvertedValueToDouble();
                     }
                     else
-                        dk = d.ComputeRegionArea() * d.Axis.ConvertKQToDouble();
+                        dk = d.ComputeRegionArea() * d.Axis.ConvertedValueToDouble();
                 }
 
                 return dk + iB;

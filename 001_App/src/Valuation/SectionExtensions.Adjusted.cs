@@ -147,7 +147,7 @@ public static partial class SectionExtensions
             return null;
         }
 
-        return ToCurveFromKP(k.Extent);
+        return ToCurveFromTypeRule(k.Extent);
     }
 
     public static NodeSet ToWeighted(this BatchRecord k)
@@ -187,17 +187,17 @@ public static partial class SectionExtensions
     /// private overloads included. If a type has no matching overload, the runtime binder throws
     /// instead of returning null.
     /// </summary>
-    public static NodeSet ToCurveFromKQ(this ConvertedValue k)
+    public static NodeSet ToCurveFromConvertedValue(this ConvertedValue k)
     {
         return ToWeighted((dynamic)k);
     }
 
-    private static NodeSet ToCurveFromKP(this AbstractTypeRule k)
+    private static NodeSet ToCurveFromTypeRule(this AbstractTypeRule k)
     {
         return ToWeighted((dynamic)k);
     }
 
-    private static NodeSet ToCurveFromOR(this IParentBinding k)
+    private static NodeSet ToCurveFromParentBinding(this IParentBinding k)
     {
         return ToWeighted((dynamic)k);
     }
@@ -292,7 +292,7 @@ public static partial class SectionExtensions
 
     /// <summary>
     /// The overload is chosen by the runtime type through dynamic dispatch, with the same binder
-    /// rules as ToCurveFromKQ.
+    /// rules as ToCurveFromConvertedValue.
     /// </summary>
     public static List<Polyline> ToPolylines(this ConversionInput k)
     {

@@ -37,7 +37,7 @@ namespace Valuation
 
             // A zero Balance is rejected, because no point could then satisfy the distance test
             // below.
-            if (k.Balance.ConvertKQToDouble() == 0)
+            if (k.Balance.ConvertedValueToDouble() == 0)
             {
                 Logger.Error(StringTable.Text3910());
                 return false;
@@ -48,7 +48,7 @@ namespace Valuation
             var plancp = l.Select(bg => DelegateCache.Instance.SelectLastByValue(bg)).ToList();
             var dInPlanNf = GeometryExtensions.FitPlane(k.Owner, 1e-6);
             var plantaspoints = plancp.Select(n => n.ProjectPointOntoPlane(dInPlanNf)).ToList();
-            var offset = k.Balance.ConvertKQToDouble();
+            var offset = k.Balance.ConvertedValueToDouble();
             for (var t = 0; t < plancp.Count; t++)
             {
                 // The tolerance is added to the distance, so each point must stay strictly more

@@ -37,7 +37,7 @@ namespace Valuation
             // The normal is flipped to point up, so the offset below always moves the plane
             // downward and "above" always means higher Z.
             if (plane.Normal.Z < 0d) plane.Normal *= -1d;
-            plane.Location -= plane.Normal * ConvertKQToDouble(account.Balance);
+            plane.Location -= plane.Normal * ConvertedValueToDouble(account.Balance);
 
             double total = 0d;
             for (int i = 0; i < points.Count; i++)

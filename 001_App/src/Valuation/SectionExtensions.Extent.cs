@@ -216,7 +216,7 @@ namespace Valuation
 			return 0;
 		}
 
-		public static double ConvertKQToDouble(this ConvertedValue v)
+		public static double ConvertedValueToDouble(this ConvertedValue v)
 		{
 			object value = v;
 			// A null value takes the EntryList branch and reaches SumLoadValues as null, which

@@ -98,15 +98,15 @@ namespace Valuation
 
 		/// <summary>
 		/// Builds a weighted series from the node set of value, with the total weight equal to
-		/// ConvertKQToDouble(value) * area. A null node set gives null, and an empty one gives an
+		/// ConvertedValueToDouble(value) * area. A null node set gives null, and an empty one gives an
 		/// empty series, not a zero-weight one.
 		/// </summary>
 		private static Series BuildScaledSection(double area, ConvertedValue value)
 		{
-			NodeSet nodes = ToCurveFromKQ(value);
+			NodeSet nodes = ToCurveFromConvertedValue(value);
 			if (nodes == null) return null;
 			else if (nodes.Elements.Count == 0) return new Series(new List<Node>(), new List<double>());
-			else return SeriesConversions.ToWeightings(ToCurveFromKQ(value), ConvertKQToDouble(value) * area);
+			else return SeriesConversions.ToWeightings(ToCurveFromConvertedValue(value), ConvertedValueToDouble(value) * area);
 		}
 
 		/// <summary>
@@ -369,7 +369,7 @@ namespace Valuation
 			else return SeriesConversions.ToWeightings(ToWeighted((IPivotBinding)i), ComputeItemValue(i));
 		}
 
-    		public static double ConvertKQToDoubleValue(this ConvertedValue v)
+    		public static double ConvertedValueToDoubleValue(this ConvertedValue v)
 		{
 			if (v == null)
 			{
@@ -377,7 +377,7 @@ namespace Valuation
 				return 0;
 			}
 			object value = v;
-			// Unlike ConvertKQToDouble, this version logs an error for unsupported types and sums
+			// Unlike ConvertedValueToDouble, this version logs an error for unsupported types and sums
 			// only the entries that have a value.
 			if (value is EntryList entries) return ComputeLoadTotal(entries);
 			return ReportUnsupportedLoad(value);

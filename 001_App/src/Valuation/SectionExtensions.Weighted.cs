@@ -30,7 +30,7 @@ public static partial class SectionExtensions
     /// </summary>
     public static double ComputeWeightedSum(this IParentBinding k)
     {
-        NodeSet nodeSet = ToCurveFromOR(k);
+        NodeSet nodeSet = ToCurveFromParentBinding(k);
         return ComputeNodeValue(k) * nodeSet.Elements.Zip(nodeSet.Weights, (Node node, double weight) => node.ScaleByCurve(weight)).Sum();
     }
 
