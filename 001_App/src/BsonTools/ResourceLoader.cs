@@ -350,7 +350,7 @@ namespace BsonTools
         public static string GetIdentifier(this BsonDocument document)
             => document != null && document.Contains(Resources.StringTable.IdKey()) ? document[Resources.StringTable.IdKey()].ToString() : Resources.StringTable.Text010();
 
-        public static List<Annotations.ExportSettings> GetRcList()
+        public static List<Annotations.ExportSettings> GetExportSettings()
             => Diagnostics.Cloner.GetItems().OfType<Annotations.ExportSettings>().ToList();
         public static string GetSignatureName(this MethodBase method)
         {

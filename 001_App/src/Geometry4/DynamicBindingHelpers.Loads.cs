@@ -120,8 +120,8 @@ namespace Geometry4
       }
       primaryOffset = parameters.Source.Weight;
       secondaryOffset = parameters.Source.Weight;
-      elementNodes = parameters.GetPgItems();
-      placements = parameters.GetPiItems();
+      elementNodes = parameters.GetElementNodes();
+      placements = parameters.GetPlacements();
       // If any placement is enabled, the cover is raised to the deepest Charge among the placement
       // levels. Levels that are not Charge are ignored.
       if (placements.Any(placement => placement.Anchor != null))
@@ -341,14 +341,14 @@ namespace Geometry4
     /// </summary>
     private static double Integrate(App.Quoting.IAnalysisRecord record, double length) { if (record.Result is App.Curves.IndexedLookupSet) { return Geometry.Sections.ShapeExtensions.ComputeSectionArea((App.Curves.INodeInfo)(App.Curves.IndexedLookupSet)record.Result) * length; } else { return record.Metric0 * length; } }
 
-    private static List<Drawing.ElementNode> GetPgItems(this App.Quoting.ParameterSet parameters)
+    private static List<Drawing.ElementNode> GetElementNodes(this App.Quoting.ParameterSet parameters)
     {
       if (parameters == null || parameters.Source == null || Diagnostics.Cloner.IsNullOrEmpty<Drawing.IDimensioned>(parameters.Source.Children, Resources.StringTable.Text010(), Resources.StringTable.GetPgItemsName()))
         return new List<Drawing.ElementNode>();
       return parameters.Source.Children.Where((Drawing.IDimensioned member) => member is Drawing.ElementNode).Cast<Drawing.ElementNode>().ToList();
     }
 
-    private static List<Drawing.Placement> GetPiItems(this App.Quoting.ParameterSet parameters)
+    private static List<Drawing.Placement> GetPlacements(this App.Quoting.ParameterSet parameters)
     {
       if (parameters == null || parameters.Source == null || Diagnostics.Cloner.IsNullOrEmpty<Drawing.IDimensioned>(parameters.Source.Children, Resources.StringTable.Text010(), Resources.StringTable.GetPiItemsName()))
         return new List<Drawing.Placement>();

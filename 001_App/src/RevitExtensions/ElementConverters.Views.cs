@@ -253,7 +253,7 @@ namespace RevitExtensions
             if (element != null) return element;
             if (binding.Caption == null)
             {
-                FamilyLoaderExtensions.LogJpItemMessage(binding);
+                FamilyLoaderExtensions.LogJunctionMessage(binding);
                 return null;
             }
 
@@ -300,7 +300,7 @@ namespace RevitExtensions
             if (element != null) return element;
             if (style.Caption == null)
             {
-                FamilyLoaderExtensions.LogJpItemMessage(style);
+                FamilyLoaderExtensions.LogJunctionMessage(style);
                 return null;
             }
 

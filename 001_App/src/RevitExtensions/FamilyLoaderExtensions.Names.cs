@@ -31,10 +31,10 @@ namespace RevitExtensions
         internal static void LogFamilyItemMessage(this FamilyElementSpec spec) => ReportSourceFailure(spec);
         // 001's analytical-curve check hands its record (an entity: EntityBase is an ElementFilterItem); the log reads only the identifier.
         internal static void LogFamilyItemMessage(this Model.IPivotBinding binding) => ReportSourceFailure(binding == null ? null : new FamilyElementSpec { Identifier = (binding as ElementFilterItem)?.Identifier });
-        internal static void LogJpItemMessage(this Junction junction) => ReportJhFailure(junction);
+        internal static void LogJunctionMessage(this Junction junction) => ReportJhFailure(junction);
         // 001's records (entities are the loader's ElementFilterItem) are handed to the junction and
         // lookup-name logs as the twin records those logs read (identifier; display name).
-        internal static void LogJpItemMessage(this ElementFilterItem item) => ReportJhFailure(item == null ? null : new Junction { Identifier = item.Identifier });
+        internal static void LogJunctionMessage(this ElementFilterItem item) => ReportJhFailure(item == null ? null : new Junction { Identifier = item.Identifier });
         internal static void LogItemNameMessage(this App.Contracts3.IEntity entity) => ReportLookupName(new ContentModel { DisplayName = entity?.Name });
 
     }

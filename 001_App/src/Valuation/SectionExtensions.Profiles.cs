@@ -223,7 +223,7 @@ namespace Valuation
                 }
             };
         }
-        public static List<ContractRecord> ToRcList(this List<IEntity> entities)
+        public static List<ContractRecord> ToContractRecords(this List<IEntity> entities)
         {
             // After filtering by type every element is a ContractRecord, so the as-cast gives no
             // nulls.

@@ -244,7 +244,7 @@ namespace Valuation
 			else return SeriesExtensions2.SumOf(series);
 		}
 
-		public static List<ReceiptRecord> SelectRdItems(this List<IEntity> l)
+		public static List<ReceiptRecord> SelectReceiptRecords(this List<IEntity> l)
 		{
 			// The list is first narrowed by Cloner to the record type, and each item is then cast
 			// with `as`. Any item that is not that type ends up as a null element, not an

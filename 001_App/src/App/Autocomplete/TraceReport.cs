@@ -43,7 +43,7 @@ namespace App.Autocomplete
             long biStarted = startTicks[bsSymLk];
             // Records are kept when created at or after the start ticks, compared in local time
             // through DateTime.Now.
-            List<ExportSettings> records = BsonTools.ResourceLoader.GetRcList().Where(c => c.CreatedAt.Ticks >= biStarted).ToList();
+            List<ExportSettings> records = BsonTools.ResourceLoader.GetExportSettings().Where(c => c.CreatedAt.Ticks >= biStarted).ToList();
 
             Logger.Flush();
 

@@ -188,7 +188,7 @@ namespace App.ReferenceLevels
       return RevitApplication.Current.PrimaryService.GetPane<RecordGroup>();
     }
 
-    public static ViewStyle ResolveLpService()
+    public static ViewStyle ResolveViewStyle()
     {
       return RevitApplication.Current.PrimaryService.GetPane<ViewStyle>();
     }

@@ -463,7 +463,7 @@ namespace App.ReferenceLevels
             /// </summary>
             public static readonly DelegateCache Instance = new DelegateCache();
             
-            internal bool HasFnState( SegmentRule rule ) => rule.Mode == Alignment.Right;
+            internal bool IsModeRight( SegmentRule rule ) => rule.Mode == Alignment.Right;
             internal bool IsFlagged2( SegmentRule rule ) => rule.IsEnabled;
             internal bool IsEnabled( SegmentRule rule ) => rule.IsVisible;
             internal string GetDbName( SegmentRule rule ) => rule.SecondaryTarget.DbN;

@@ -560,7 +560,7 @@ namespace App.ReferenceLevels
         [MarkerAttribute]
         public static void PlaceSpaces(Document doc)
         {
-            RevitUiExtensions.ShowDialogWindow(StringTable.PluginAssemblyName(), StringTable.SpacePlacementViewType(), new object[] { doc, DocumentHelpers.ResolveLpService() });
+            RevitUiExtensions.ShowDialogWindow(StringTable.PluginAssemblyName(), StringTable.SpacePlacementViewType(), new object[] { doc, DocumentHelpers.ResolveViewStyle() });
         }
 
         [NameAttribute("Space Placement")]

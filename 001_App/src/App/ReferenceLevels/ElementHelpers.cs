@@ -105,7 +105,7 @@ namespace App.ReferenceLevels
 		}
 		static ViewStyle LoadSettings(this Document doc)
 		{
-			ViewStyle settings = DocumentHelpers.ResolveLpService();
+			ViewStyle settings = DocumentHelpers.ResolveViewStyle();
 			if (settings.Rules == null)
 			{
 				Autodesk.Revit.UI.TaskDialog.Show(StringTable.Tj(), StringTable.TK());
