@@ -328,8 +328,8 @@ namespace Geometry4 {
         /// <summary> 戻り値用の線リストを取得する </summary>
         public static Component ToGroup(this Profile ad) {
             var ae = new List<Component> {
-                new ConstraintGroup(ad.Sensor.dFf, null),
-                new ConstraintGroup(ad.Reading.dFE, null)
+                new ConstraintGroup(ad.Sensor.HeldCurve, null),
+                new ConstraintGroup(ad.Reading.HeldCurve, null)
             };
 
             return GeometryFactory.CreateCollection(ae);

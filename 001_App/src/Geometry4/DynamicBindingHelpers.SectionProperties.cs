@@ -60,14 +60,14 @@ namespace Geometry4
 
             if (Validate((IEdgeReference)X, StringTable.Text010(), StringTable.ValueMethodName())) return 0;
 
-            // Negative items are only reported here. The sum below keeps strictly positive DVq, so
+            // Negative items are only reported here. The sum below keeps strictly positive ItemShare, so
             // both negative and zero items add nothing.
-            if (X.Items.Any(g => g.DVq < 0))
+            if (X.Items.Any(g => g.ItemShare < 0))
             {
                 Logger.Warning(StringTable.NegativeItemText());
             }
 
-            return X.Items.Where(g => g.DVq > 0).Sum(g => g.DVq * g.DVx);
+            return X.Items.Where(g => g.ItemShare > 0).Sum(g => g.ItemShare * g.ItemValue);
         }
         public static double ComputeTrapezoidArea(this SegmentRecord X)
         {

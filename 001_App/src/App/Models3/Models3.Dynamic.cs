@@ -20,11 +20,11 @@ namespace App.Models3
     // (Geometry4.DynamicBindingHelpers.ToGroup(Profile); each holds no other curve).
     public partial class Sensor
     {
-        public virtual global::Geometry.Curve2 dFf => Anchor;
+        public virtual global::Geometry.Curve2 HeldCurve => Anchor;
     }
 
     public partial class Track
     {
-        public virtual global::Geometry.Curve2 dFE => Origin20;
+        public virtual global::Geometry.Curve2 HeldCurve => Origin20;
     }
 }
