@@ -21,19 +21,19 @@ namespace App.Geometry
         {
             public static CallSite<Func<CallSite, Type, object, object>> TypeObjectSite;
 
-            public static CallSite<Func<CallSite, object, List<Vector3D>>> ListLnSite;
+            public static CallSite<Func<CallSite, object, List<Vector3D>>> PointListSite;
         }
         private static class DynamicSitesB
         {
             public static CallSite<Func<CallSite, Type, object, object, double, object>> TypeObjectDoubleSite;
 
-            public static CallSite<Action<CallSite, List<Vector3D>, object>> ListLnAddSite;
+            public static CallSite<Action<CallSite, List<Vector3D>, object>> PointListAddSite;
         }
         private static class BinderCallSites
         {
             public static CallSite<Func<CallSite, Type, object, double, double, object>> TypeDoubleDoubleSite;
 
-            public static CallSite<Func<CallSite, object, List<Vector3D>>> ListLnSiteB;
+            public static CallSite<Func<CallSite, object, List<Vector3D>>> PointListSiteB;
         }
         private static class DynamicSitesD
         {
@@ -45,7 +45,7 @@ namespace App.Geometry
         {
             public static CallSite<Func<CallSite, Type, object, object>> TypeObjectSiteC;
 
-            public static CallSite<Func<CallSite, object, List<Curve2>>> ListLHSite;
+            public static CallSite<Func<CallSite, object, List<Curve2>>> CurveListSite;
         }
         private static class DynamicSitesF
         {
@@ -71,7 +71,7 @@ namespace App.Geometry
         {
             public static CallSite<Func<CallSite, Type, object, object>> TypeObjectSiteD;
 
-            public static CallSite<Func<CallSite, object, List<Curve2>>> ListLHSiteB;
+            public static CallSite<Func<CallSite, object, List<Curve2>>> CurveListSiteB;
         }
         private static class DynamicSitesI
         {
