@@ -67,7 +67,7 @@ namespace ElementTagExport
         /// The tagged element ids above under the name ExcludeRedundantRunElements reads them by
         /// (ids already tagged split a run).
         /// </summary>
-        public virtual List<Autodesk.Revit.DB.ElementId> cpD
+        public virtual List<Autodesk.Revit.DB.ElementId> AlreadyTaggedIds
         {
             get { return ElementIds; }
             set { ElementIds = value; }

@@ -253,7 +253,7 @@ namespace App.RebarGeometry
 
             var filteredTieredSystemsHostElementIds = new List<ElementId>();
 
-            List<ElementId> alreadySpec = settings.Options.cpD;
+            List<ElementId> alreadySpec = settings.Options.AlreadyTaggedIds;
             foreach (KeyValuePair<string, List<List<ElementId>>> path in settings.ParameterPathsAlt)
             {
                 foreach (List<ElementId> pathIds in path.Value)
