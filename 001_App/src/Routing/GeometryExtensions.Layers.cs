@@ -257,30 +257,30 @@ namespace Routing
             return re_ls;
         }
 
-        public static RangeSettings FindByKind(this Block2 GMD,
+        public static RangeSettings FindByKind(this Block2 block,
                SharedKindP Direction)
-            => GMD.Items.FirstOrDefault((RangeSettings x) => x.Direction == Direction);
+            => block.Items.FirstOrDefault((RangeSettings x) => x.Direction == Direction);
 
         /// <summary>
         /// Returns the first item whose kind is in the set, following the block's item order rather
         /// than the order of the set.
         /// </summary>
-        public static RangeSettings FindByKind(this Block2 GMD,
+        public static RangeSettings FindByKind(this Block2 block,
                IEnumerable<SharedKindP> Direction)
-            => GMD.Items.FirstOrDefault((RangeSettings x) => Direction.Contains(x.Direction));
+            => block.Items.FirstOrDefault((RangeSettings x) => Direction.Contains(x.Direction));
 
     
         public static List<double> GetCandidateOffsets(this Cell ra,
                RenderOptions MembershipArchZYinfo)
         {
-            var GMD = ra.Block;
+            var block = ra.Block;
             RangeSettings Column_Stair_Aperture_Detail = null;
             // Kinds are tried in this order and the first one found wins. If none of them exists
             // in the block, the method returns null, and BuildLayerGrid then returns null as well.
             var priorityDoorDirection = new SharedKindP[] { SharedKindP.Kind0, SharedKindP.Kind2, SharedKindP.Kind3, SharedKindP.Kind7 };
             foreach (var doorDirection in priorityDoorDirection)
             {
-                Column_Stair_Aperture_Detail = GMD.FindByKind(doorDirection);
+                Column_Stair_Aperture_Detail = block.FindByKind(doorDirection);
                 if (Column_Stair_Aperture_Detail != null) break;
             }
             if (Column_Stair_Aperture_Detail == null) return null;
@@ -307,40 +307,40 @@ namespace Routing
             return aperture_Details;
         }
 
-        public static RangeSettings Lookup(this Cell DP,
-               SharedKindO AT)
+        public static RangeSettings Lookup(this Cell item,
+               SharedKindO kind)
         {
-            var GMD = DP.Block;
+            var block = item.Block;
             // Several kinds share a setting here. Unlisted kinds, including Kind0, fall back to
             // Kind0, and the result is null if the block has no match.
-            if (AT == SharedKindO.Kind1) return GMD.FindByKind(SharedKindP.Kind1);
-            else if (AT == SharedKindO.Kind2 || AT == SharedKindO.Kind4) return GMD.FindByKind(SharedKindP.Kind3);
-            else if (AT == SharedKindO.Kind3 || AT == SharedKindO.Kind5) return GMD.FindByKind(SharedKindP.Kind2);
-            else if (AT == SharedKindO.Kind6) return GMD.FindByKind(SharedKindP.Kind4);
-            else if (AT == SharedKindO.Kind7) return GMD.FindByKind(SharedKindP.Kind5);
-            else if (AT == SharedKindO.Kind8) return GMD.FindByKind(SharedKindP.Kind6);
-            else if (AT == SharedKindO.Kind9) return GMD.FindByKind(SharedKindP.Kind7);
-            else return GMD.FindByKind(SharedKindP.Kind0);
+            if (kind == SharedKindO.Kind1) return block.FindByKind(SharedKindP.Kind1);
+            else if (kind == SharedKindO.Kind2 || kind == SharedKindO.Kind4) return block.FindByKind(SharedKindP.Kind3);
+            else if (kind == SharedKindO.Kind3 || kind == SharedKindO.Kind5) return block.FindByKind(SharedKindP.Kind2);
+            else if (kind == SharedKindO.Kind6) return block.FindByKind(SharedKindP.Kind4);
+            else if (kind == SharedKindO.Kind7) return block.FindByKind(SharedKindP.Kind5);
+            else if (kind == SharedKindO.Kind8) return block.FindByKind(SharedKindP.Kind6);
+            else if (kind == SharedKindO.Kind9) return block.FindByKind(SharedKindP.Kind7);
+            else return block.FindByKind(SharedKindP.Kind0);
         }
 
-        public static RangeSettings Lookup(this Curve2 DP,
-               SharedKindL DT)
+        public static RangeSettings Lookup(this Curve2 item,
+               SharedKindL kind)
         {
-            var GMD = DP.Block;
+            var block = item.Block;
             // Kind3 and any unlisted kind both map to Kind0.
-            if (DT == SharedKindL.Kind1) return GMD.FindByKind(SharedKindP.Kind1);
-            else if (DT == SharedKindL.Kind3) return GMD.FindByKind(SharedKindP.Kind0);
-            else if (DT == SharedKindL.Kind4) return GMD.FindByKind(SharedKindP.Kind2);
-            else if (DT == SharedKindL.Kind2) return GMD.FindByKind(SharedKindP.Kind8);
-            else return GMD.FindByKind(SharedKindP.Kind0);
+            if (kind == SharedKindL.Kind1) return block.FindByKind(SharedKindP.Kind1);
+            else if (kind == SharedKindL.Kind3) return block.FindByKind(SharedKindP.Kind0);
+            else if (kind == SharedKindL.Kind4) return block.FindByKind(SharedKindP.Kind2);
+            else if (kind == SharedKindL.Kind2) return block.FindByKind(SharedKindP.Kind8);
+            else return block.FindByKind(SharedKindP.Kind0);
         }
 
-        public static RangeSettings Lookup(this PathSegment DP,
-               SharedKindK DS)
+        public static RangeSettings Lookup(this PathSegment item,
+               SharedKindK kind)
         {
-            var GMD = DP.Block;
+            var block = item.Block;
             // Only Kind0 has a setting; every other kind yields null.
-            if (DS == SharedKindK.Kind0) return GMD.FindByKind(SharedKindP.Kind1);
+            if (kind == SharedKindK.Kind0) return block.FindByKind(SharedKindP.Kind1);
             else return null;
         }
 
@@ -354,7 +354,7 @@ namespace Routing
             // A null target returns null. If the style has no segments, FirstOrDefault also yields
             // null.
             if (target == null) return null;
-            var array = node.Style.Links.Select((LineSegment PY) => PY.Midpoint).ToList();
+            var array = node.Style.Links.Select((LineSegment segment) => segment.Midpoint).ToList();
             // Picks the segment midpoint with the smallest acute angle to the target. On ties,
             // OrderBy keeps the segment order, so the earlier segment wins.
             var result = array.OrderBy((Vector3D q) => GeometryExtensions3.AcuteVectorAngle(q, target)).FirstOrDefault();
