@@ -1041,10 +1041,10 @@ namespace BondAnalytics
 
                     dmaxs.Add(dmax);
 
-                    List<GraphNode> XO = new List<GraphNode>() { l.Unit };
-                    List<double> IC = new List<double>() { 1 };
+                    List<GraphNode> units = new List<GraphNode>() { l.Unit };
+                    List<double> weights = new List<double>() { 1 };
 
-                    NodeSet o = new NodeSet(XO, IC);
+                    NodeSet o = new NodeSet(units, weights);
 
                     ls.Add(o);
                 }
