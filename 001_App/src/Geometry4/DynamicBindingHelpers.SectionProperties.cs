@@ -155,17 +155,17 @@ namespace Geometry4
             return _ATT0 + (DeltaT * _TT0);
 
         }
-        public static double ComputeOffsetSum(this Quote OppPa)
+        public static double ComputeOffsetSum(this Quote quote)
         {
 
-            if (Validate((IEdgeReference)OppPa, StringTable.Text010(), StringTable.ValueMethodName())) return double.NaN;
+            if (Validate((IEdgeReference)quote, StringTable.Text010(), StringTable.ValueMethodName())) return double.NaN;
             // Reference3 is checked separately because it is dispatched again through
             // ConvertToDouble. A failure there would otherwise show up as 0, not NaN.
-            if (Validate(OppPa.Reference3, StringTable.Text010(), StringTable.ValueMethodName())) return double.NaN;
+            if (Validate(quote.Reference3, StringTable.Text010(), StringTable.ValueMethodName())) return double.NaN;
 
             // Reference3 can be any supported record kind, so this result inherits that kind's NaN
             // or zero rules.
-            return ConvertToDouble(OppPa.Reference3) + OppPa.Amount;
+            return ConvertToDouble(quote.Reference3) + quote.Amount;
         }
         public static double ComputeSecondaryValue(this FillStyle X)
         {

@@ -124,11 +124,11 @@ namespace RevitExtensions
             if (elementAe == null)
                 return null;
 
-            if (w.Details is PriceQuote wcbMat)
+            if (w.Details is PriceQuote quote)
             {
-                if (wcbMat.Unit != null)
+                if (quote.Unit != null)
                 {
-                    var matType = x.GetElement(ElementExtensions.GetElementIdFromReference(wcbMat.Unit)) as Material;
+                    var matType = x.GetElement(ElementExtensions.GetElementIdFromReference(quote.Unit)) as Material;
 
                     if (matType != null)
                     {
@@ -217,11 +217,11 @@ namespace RevitExtensions
             if (elementAe == null)
                 return null;
 
-            if (w.Credit is PriceQuote wcbMat)
+            if (w.Credit is PriceQuote quote)
             {
-                if (wcbMat.Unit != null)
+                if (quote.Unit != null)
                 {
-                    var matType = x.GetElement(ElementExtensions.GetElementIdFromReference(wcbMat.Unit)) as Material;
+                    var matType = x.GetElement(ElementExtensions.GetElementIdFromReference(quote.Unit)) as Material;
 
                     if (matType != null)
                     {
