@@ -20,26 +20,26 @@ namespace Geometry4
 
             // Chains whose ends lie within 1e-6 are merged before summing, so split pieces of one
             // outline are counted once.
-            List<CompositeCurve> APSO = GeometryExtensions.MergeCloseChains(section.Points.ToList(), 0.000001);
-            double InnerIy = APSO.Sum(Af => Af.xdb2070f46320d06c);
+            List<CompositeCurve> chains = GeometryExtensions.MergeCloseChains(section.Points.ToList(), 0.000001);
+            double InnerIy = chains.Sum(Af => Af.xdb2070f46320d06c);
             double B_P = section.End;
             double Bf = section.Floor - B_P;
             // The result is the summed area times (Floor−End)²/4, e.g. an area of 2 and a span of
             // 4 give 8. Reversing the span order gives the same value.
-            double KnA = InnerIy * Bf * Bf / 4.0;
-            return KnA;
+            double inertia = InnerIy * Bf * Bf / 4.0;
+            return inertia;
         }
         public static double ComputeSectionInertiaY(this App.Curves.Curve2 section)
         {
 
             if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
 
-            List<CompositeCurve> APSO = GeometryExtensions.MergeCloseChains(section.Levels.ToList(), 0.000001);
-            double InnerIy = APSO.Sum(Af => Af.xdb2070f46320d06c);
+            List<CompositeCurve> chains = GeometryExtensions.MergeCloseChains(section.Levels.ToList(), 0.000001);
+            double InnerIy = chains.Sum(Af => Af.xdb2070f46320d06c);
             double B_P = section.RateF;
             double Bf = section.RateA - B_P;
-            double KnA = InnerIy * Bf * Bf / 4.0;
-            return KnA;
+            double inertia = InnerIy * Bf * Bf / 4.0;
+            return inertia;
         }
 
         public static double ComputeWarpingConstant(this FlaggedCalibration section)
@@ -47,17 +47,17 @@ namespace Geometry4
 
             if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
 
-            List<CompositeCurve> APSO = GeometryExtensions.MergeCloseChains(section.Items.ToList(), 0.000001);
+            List<CompositeCurve> chains = GeometryExtensions.MergeCloseChains(section.Items.ToList(), 0.000001);
             // The copies keep only Bar and Ban, which is enough for the Ban sum below.
-            var APSOX = APSO.Select(rg => new CompositeCurve() { Bar = rg.Bar, Ban = rg.Ban }).ToList();
-            var iSP1 = APSO.Sum(Af => Af.xdb2070f46320d06c);
-            var iSP4 = APSOX.Sum(tf => tf.Ban);
-            var iSP5 = APSO.Sum(Af => Af.xdb2070f46320d06c * Af.Ban);
+            var chainCopies = chains.Select(rg => new CompositeCurve() { Bar = rg.Bar, Ban = rg.Ban }).ToList();
+            var iSP1 = chains.Sum(Af => Af.xdb2070f46320d06c);
+            var iSP4 = chainCopies.Sum(tf => tf.Ban);
+            var iSP5 = chains.Sum(Af => Af.xdb2070f46320d06c * Af.Ban);
             var iSP6 = section.Primary;
             var iSPP = section.Quaternary;
             var iSP7 = section.Tertiary;
 
-            var iSP8 = Math.Abs(ShapeExtensions.GetBoundingBoxOfShapes(APSO).Min.X);
+            var iSP8 = Math.Abs(ShapeExtensions.GetBoundingBoxOfShapes(chains).Min.X);
             var iSP10 = (iSP6 - iSPP) * (iSP6 - iSPP);
 
             // Nothing guards iSP4 here, so a zero sum of Ban makes the inner ratio infinite or
@@ -69,8 +69,8 @@ namespace Geometry4
         {
             if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
 
-            var LIS = GeometryExtensions.MergeCloseChains(section.Points.ToList(), 0.000001);
-            var SIW = LIS.Sum(Af => Af.xdb2070f46320d06c);
+            var chains = GeometryExtensions.MergeCloseChains(section.Points.ToList(), 0.000001);
+            var SIW = chains.Sum(Af => Af.xdb2070f46320d06c);
 
             var SIW2 = section.Tolerance;
             var SIW3 = (section.Start - SIW2);
@@ -83,15 +83,15 @@ namespace Geometry4
 
             if (ShapeExtensions.CheckNullSection((INodeInfo)section, StringTable.Text010(), StringTable.SectionMethodName())) return 0;
 
-            List<CompositeCurve> NSP = GeometryExtensions.MergeCloseChains(section.Points.ToList(), 0.000001);
-            var NSPX = NSP.Select(rg => new CompositeCurve() { Bar = -rg.Bar, Ban = rg.Ban }).ToList();
-            double SIW = NSP.Sum(Af => Af.xdb2070f46320d06c);
-            double SIW3 = NSPX.Sum(Af => Af.xdb2070f46320d06c * Af.Bar);
-            double SIS = NSP.Sum(Af => Af.xdb2070f46320d06c * Af.Ban);
+            List<CompositeCurve> chains = GeometryExtensions.MergeCloseChains(section.Points.ToList(), 0.000001);
+            var negatedChains = chains.Select(rg => new CompositeCurve() { Bar = -rg.Bar, Ban = rg.Ban }).ToList();
+            double SIW = chains.Sum(Af => Af.xdb2070f46320d06c);
+            double SIW3 = negatedChains.Sum(Af => Af.xdb2070f46320d06c * Af.Bar);
+            double SIS = chains.Sum(Af => Af.xdb2070f46320d06c * Af.Ban);
             double SID = (section.Start - section.Tolerance);
             double SID2 = Math.Pow(SID, 2);
             // The half step is subtracted from the bounding box's absolute Dgx extent.
-            double SID3 = Math.Abs(ShapeExtensions.GetBoundingBoxOfShapes(NSP).Min.X) - section.Step * 0.5;
+            double SID3 = Math.Abs(ShapeExtensions.GetBoundingBoxOfShapes(chains).Min.X) - section.Step * 0.5;
 
 
             // SIW3 sums area times the negated Bar, so its sign is opposite to a plain
