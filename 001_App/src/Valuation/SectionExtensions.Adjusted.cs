@@ -30,63 +30,63 @@ public static partial class SectionExtensions
                4.0 * k.Value6;
     }
 
-    private static double AdjustedValueOG(this SeptetSeries k)
+    private static double AdjustedValueOfSeptetSeries(this SeptetSeries k)
     {
         return ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName()) ? 0.0 : (k.Value1 + k.Value2 + k.Value3 + k.Value4 + k.Value5) - 2.0 * k.Value7 -
                4.0 * k.Value6;
     }
 
-    private static double AdjustedValueOg(this OctetPanel k)
+    private static double AdjustedValueOfOctetPanel(this OctetPanel k)
     {
         return ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName()) ? 0.0 : k.Value1 + 2.0 * k.Value2 + k.Value3 + k.Value5;
     }
 
-    private static double AdjustedValueOH(this SextetRecord k)
+    private static double AdjustedValueOfSextetRecord(this SextetRecord k)
     {
         return ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName())
             ? 0.0
             : (2.0 * k.Value1 + k.Value2 + 2.0 * k.Value3 + 2.0 * ComputeRoundedDepth(k) - 3.0 * k.Value6 - 6.0 * k.Value5);
     }
 
-    private static double AdjustedValueOh(this SextetSeries k)
+    private static double AdjustedValueOfSextetSeries(this SextetSeries k)
     {
         return ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName()) ? 0.0 : 2.0 * k.Value1 + k.Value2 + 2.0 * k.Value3 - k.Value6 - 2.0 * k.Value5;
     }
 
-    private static double AdjustedValueOI(this SextetBlock k)
+    private static double AdjustedValueOfSextetBlock(this SextetBlock k)
     {
         return ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName()) ? 0.0 : 2.0 * (k.Value1 + k.Value2 + k.Value3) - 2.5 * k.Value6 - 5.0 * k.Value5;
     }
 
-    private static double AdjustedValueOi(this Sextet k)
+    private static double AdjustedValueOfSextet(this Sextet k)
     {
         return ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName()) ? 0.0 : 2.0 * (k.Value1 + k.Value2 + k.Value3) - 1.5 * k.Value6 - 3.0 * k.Value5;
     }
 
-    private static double AdjustedValueOJ(this Octet k)
+    private static double AdjustedValueOfOctet(this Octet k)
     {
         return ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName()) ? 0.0 : k.Value1 + k.Value2 + k.Value3 + k.Value4 + 2.0 * k.Value5 - 1.5 * k.Value8 -
                3.0 * k.Value7;
     }
 
-    private static double AdjustedValueOj(this SextetTwo k)
+    private static double AdjustedValueOfSextetTwo(this SextetTwo k)
     {
         return ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName()) ? 0.0 : 2.0 * k.Value1 + 3.0 * k.Value2 + 2.0 * k.Value3 - 3.0 * k.Value6 -
                6.0 * k.Value5;
     }
 
-    private static double AdjustedValueOK(this OctetTwo k)
+    private static double AdjustedValueOfOctetTwo(this OctetTwo k)
     {
         return ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName()) ? 0.0 : k.Value1 + k.Value2 + k.Value3 + 2.0 * k.Value4 + k.Value5 + k.Value6 - 3.0 * k.Value8 -
                6.0 * k.Value7;
     }
 
-    private static double AdjustedValueOk(this SextetThree k)
+    private static double AdjustedValueOfSextetThree(this SextetThree k)
     {
         return ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName()) ? 0.0 : k.Value1;
     }
 
-    private static double AdjustedValueOL(this Quartet k)
+    private static double AdjustedValueOfQuartet(this Quartet k)
     {
         return ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName()) ? 0.0 : Math.PI * (k.Value1 - k.Value3) + k.Value2 + 0.025;
     }
@@ -97,7 +97,7 @@ public static partial class SectionExtensions
     /// triangle. For example, Value1=10, Value4=0, Value2=3 gives Value3·√((10π)²+9). Otherwise
     /// only the circumference term Value3·π·(Value1−Value4) is used.
     /// </summary>
-    private static double AdjustedValueOl(this Quintet k)
+    private static double AdjustedValueOfQuintet(this Quintet k)
     {
         // The result of this check is not used here. The check below decides whether the short
         // branch returns 0.
@@ -112,14 +112,14 @@ public static partial class SectionExtensions
             : (k.Value3 * Math.PI * (k.Value1 - k.Value4));
     }
 
-    private static double AdjustedValueOM(this SextetFour k)
+    private static double AdjustedValueOfSextetFour(this SextetFour k)
     {
         return ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName())
             ? 0.0
             : k.Value1 + 2.0 * k.Value2 + k.Value3 + k.Value4 - 2.0 * k.Value6 - 4.0 * k.Value5;
     }
 
-    private static double AdjustedValueOm(this LabeledTriple k)
+    private static double AdjustedValueOfLabeledTriple(this LabeledTriple k)
     {
         return GeometryExtensions3.LengthDynamic(k.Handle);
     }
