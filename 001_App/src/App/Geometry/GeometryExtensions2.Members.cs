@@ -86,9 +86,9 @@ namespace App.Geometry
 
             internal Vector3D FirstOfPair(Tuple<Vector3D, int> item) => item.Item1;
 
-            internal Curve2 GetFirstDav(CurvePair pair) => pair.Second;
+            internal Curve2 SecondCurveOf(CurvePair pair) => pair.Second;
 
-            internal Curve2 GetSecondDav(CurvePair pair) => pair.Second;
+            internal Curve2 SecondCurveOfB(CurvePair pair) => pair.Second;
         }
         #endregion
 

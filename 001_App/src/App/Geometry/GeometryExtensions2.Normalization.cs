@@ -192,8 +192,8 @@ namespace App.Geometry
                 return null;
             }
 
-            normalizer.Sources = samples.Segments.Select(DelegateCache.SharedInstance.GetFirstDav).ToList();
-            normalizer.Targets = samples.Edges.Select(DelegateCache.SharedInstance.GetSecondDav).ToList();
+            normalizer.Sources = samples.Segments.Select(DelegateCache.SharedInstance.SecondCurveOf).ToList();
+            normalizer.Targets = samples.Edges.Select(DelegateCache.SharedInstance.SecondCurveOfB).ToList();
 
             // Ys is read as a knot vector in which Width acts as the span count. Values are
             // shifted by -firstY and scaled by 1/(lastY - firstY), so the domain maps to [0, 1].
