@@ -18,7 +18,7 @@ namespace RevitExtensions
             internal bool IsElementAlt2(Element element) => element != null;
 
             /// <summary>The host element id an entity was converted from (kept in its Extras), or the invalid id.</summary>
-            internal ElementId GetElementIdOfGo2(IEntity entity) =>
+            internal ElementId SourceElementIdOf(IEntity entity) =>
                 entity?.Extras != null && entity.Extras.TryGetValue(PointTransforms.ElementIdKey, out var value) && value != null
                     ? new ElementId(Convert.ToInt64(value)) : ElementId.InvalidElementId;
 

@@ -123,7 +123,7 @@ namespace RevitExtensions
             var entities = ElementExtensions.FlattenGroups(groupList);
             // Entities without a valid element id are dropped here. The count compared below
             // detects whether any were lost.
-            var ids = entities.Select(DelegateCache.Instance.GetElementIdOfGo2).Where(DelegateCache.Instance.IsElementIdValid2).ToList();
+            var ids = entities.Select(DelegateCache.Instance.SourceElementIdOf).Where(DelegateCache.Instance.IsElementIdValid2).ToList();
             if (ids.Count == 0)
             {
                 Logger.RecordError(string.Format(StringTable.Ng(), groupList.UniqueId));
