@@ -111,11 +111,11 @@ namespace Tests.Part001
             // to 1850), or, spread evenly, 13 gaps of 146.15 (14 ties up to 1950).
             tie.Anchor = new App.Portfolio.Charge(30);
             var outline = App.Geometry.GeometryExtensions.MergeCloseChains(Square(150), 1e-6).Cast<Curve2>().ToList();
-            var ties = tie.BuildPiSpacing(45, outline, new List<Curve2>(), 2000, member.GetTransform());
+            var ties = tie.BuildPlacementSpacing(45, outline, new List<Curve2>(), 2000, member.GetTransform());
             Assert.Equal(13, ties.Count);
             Assert.Equal(new[] { 50.0, 200.0, 1850.0 }, new[] { ties[0], ties[1], ties[12] }.Select(t => System.Math.Round(App.Geometry.GeometryExtensions3.DynamicBounds(t).Min.X, 6)).ToArray());
             tie.Visible = true;
-            ties = tie.BuildPiSpacing(45, outline, new List<Curve2>(), 2000, member.GetTransform());
+            ties = tie.BuildPlacementSpacing(45, outline, new List<Curve2>(), 2000, member.GetTransform());
             Assert.Equal(14, ties.Count);
             Assert.Equal(1950, App.Geometry.GeometryExtensions3.DynamicBounds(ties.Last()).Min.X, 6);
         }

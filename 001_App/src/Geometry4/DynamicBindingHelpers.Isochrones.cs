@@ -389,10 +389,10 @@ namespace Geometry4
                 double length = ShapeExtensions.GetLength(record);
 
                 foreach (ElementNode node in nodes)
-                    features.AddRange(BuildPgOffsets(node, nodeOffset, lines, openings, length, transform));
+                    features.AddRange(BuildElementNodeOffsets(node, nodeOffset, lines, openings, length, transform));
 
                 foreach (Placement placement in placements)
-                    features.AddRange(BuildPiSpacing(placement, placementOffset, lines, openings, length, transform));
+                    features.AddRange(BuildPlacementSpacing(placement, placementOffset, lines, openings, length, transform));
             }
 
             return features;

@@ -8,7 +8,7 @@ namespace Geometry4
   {
     #region Rebar Functions
 
-    public static List<Geometry.LineSegment> BuildPgOffsets(this Drawing.ElementNode node, double offset, List<Geometry.Curve2> primaryCurves, List<Geometry.Curve2> secondaryCurves, double scale, Geometry.Matrix4x4 transform)
+    public static List<Geometry.LineSegment> BuildElementNodeOffsets(this Drawing.ElementNode node, double offset, List<Geometry.Curve2> primaryCurves, List<Geometry.Curve2> secondaryCurves, double scale, Geometry.Matrix4x4 transform)
     {
       if (Validate((Drawing.IDimensioned)node, Resources.StringTable.Text010(), Resources.StringTable.BuildOffsetsName()) || primaryCurves.Any((Geometry.Curve2 curve) => !App.Geometry.GeometryExtensions3.IsValidDynamic(curve)) || App.Geometry.GeometryExtensions3.ReportIfNull(transform, Resources.StringTable.Text010(), Resources.StringTable.BuildOffsetsName()))
         return null;
@@ -36,7 +36,7 @@ namespace Geometry4
       return segments;
     }
 
-    public static List<Geometry.Curve2> BuildPiSpacing(this Drawing.Placement placement, double offset, List<Geometry.Curve2> primaryCurves, List<Geometry.Curve2> secondaryCurves, double scale, Geometry.Matrix4x4 transform)
+    public static List<Geometry.Curve2> BuildPlacementSpacing(this Drawing.Placement placement, double offset, List<Geometry.Curve2> primaryCurves, List<Geometry.Curve2> secondaryCurves, double scale, Geometry.Matrix4x4 transform)
     {
       if (Validate((Drawing.IDimensioned)placement, Resources.StringTable.Text010(), Resources.StringTable.BuildOffsetsName()) || primaryCurves.Any((Geometry.Curve2 curve) => !App.Geometry.GeometryExtensions3.IsValidDynamic(curve)) || App.Geometry.GeometryExtensions3.ReportIfNull(transform, Resources.StringTable.Text010(), Resources.StringTable.BuildOffsetsName()))
         return null;
@@ -102,8 +102,8 @@ namespace Geometry4
       // Any item that is not an ElementNode is cast to Placement. Any other type makes the cast
       // throw InvalidCastException.
       if (item is Drawing.ElementNode elementNode)
-        return elementNode.BuildPgOffsets(offset, primaryCurves, secondaryCurves, scale, transform).Cast<Geometry.Curve2>().ToList();
-      return new List<Geometry.Curve2>(((Drawing.Placement)item).BuildPiSpacing(offset, primaryCurves, secondaryCurves, scale, transform));
+        return elementNode.BuildElementNodeOffsets(offset, primaryCurves, secondaryCurves, scale, transform).Cast<Geometry.Curve2>().ToList();
+      return new List<Geometry.Curve2>(((Drawing.Placement)item).BuildPlacementSpacing(offset, primaryCurves, secondaryCurves, scale, transform));
     }
 
     private static bool TryGetSegments(this App.Quoting.ParameterSet parameters, out List<Geometry.Curve2> primaryCurves, out List<Geometry.Curve2> secondaryCurves, out List<Drawing.ElementNode> elementNodes, out List<Drawing.Placement> placements, out double primaryOffset, out double secondaryOffset)
