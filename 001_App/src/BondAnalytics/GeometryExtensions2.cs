@@ -847,7 +847,7 @@ namespace BondAnalytics
                     return null;
                 }
 
-                if (d.Extent.ConvertKQToDouble() < 1e-06)
+                if (d.Extent.ConvertedValueToDouble() < 1e-06)
                 {
                     Logger.Error(StringTable.GroupMessagePrefix() + d.UniqueId + StringTable.ZeroExtentSuffix());
 
@@ -856,16 +856,16 @@ namespace BondAnalytics
 
                 // The sample list is read by member name, so this works for any extent type that
                 // exposes such a member; a null list skips the details check.
-                List<Sample> uUs = (List<Sample>)Cloner.GetPropertyValue(d.Extent, StringTable.SamplesPropertyName());
+                List<Sample> samples = (List<Sample>)Cloner.GetPropertyValue(d.Extent, StringTable.SamplesPropertyName());
 
-                if (uUs != null && uUs.Any(i => i.Details == null))
+                if (samples != null && samples.Any(i => i.Details == null))
                 {
                     Logger.Error(StringTable.GroupMessagePrefix() + d.UniqueId + StringTable.GroupSampleDetailsMissingSuffix());
 
                     return null;
                 }
 
-                NodeSet s = d.Extent.ToCurveFromKQ();
+                NodeSet s = d.Extent.ToCurveFromConvertedValue();
 
                 List<NodeSet> ss = new List<NodeSet>() { s };
                 List<double> ds = new List<double>() { d.MeasureUnit() };
@@ -925,7 +925,7 @@ namespace BondAnalytics
                     return null;
                 }
 
-                if (d.Axis == null || d.Axis.ConvertKQToDouble() < 1e-06)
+                if (d.Axis == null || d.Axis.ConvertedValueToDouble() < 1e-06)
                 {
                     if (!(d.Sources != null && d.Sources.Any(e => e.Operations != null) && d.Sources.Any(e => e.Operations != null && e.Operations.Operations.Count() != 0)))
                     {
@@ -937,8 +937,8 @@ namespace BondAnalytics
                     Logger.Warning(StringTable.EdgeMessagePrefix() + d.UniqueId + StringTable.AxisWithoutValueSuffix());
                 }
 
-                List<Sample> uUs = (List<Sample>)Cloner.GetPropertyValue(d.Axis, StringTable.SamplesPropertyName());
-                if (uUs != null && uUs.Any(i => i.Details == null))
+                List<Sample> samples = (List<Sample>)Cloner.GetPropertyValue(d.Axis, StringTable.SamplesPropertyName());
+                if (samples != null && samples.Any(i => i.Details == null))
                 {
                     Logger.Error(StringTable.EdgeMessagePrefix() + d.UniqueId + StringTable.EdgeSampleDetailsMissingSuffix());
                     return null;
@@ -953,17 +953,17 @@ namespace BondAnalytics
                 // The axis only adds its own tree when its value reaches the 1e-06 threshold and a
                 // sample list was found; a zero weight would add nothing to the average, so it is
                 // left out.
-                if (d.Axis != null && d.Axis.ConvertKQToDouble() >= 1e-06 && uUs != null)
+                if (d.Axis != null && d.Axis.ConvertedValueToDouble() >= 1e-06 && samples != null)
                 {
                     if (d.Sources != null && d.Sources.Count != 0)
                     {
                         double E = d.ExcessValueAndAccrued().First;
-                        dmax = E * d.Axis.ConvertKQToDouble();
+                        dmax = E * d.Axis.ConvertedValueToDouble();
                     }
                     else
-                        dmax = d.ComputeRegionArea() * d.Axis.ConvertKQToDouble();
+                        dmax = d.ComputeRegionArea() * d.Axis.ConvertedValueToDouble();
 
-                    NodeSet o = d.Axis.ToCurveFromKQ();
+                    NodeSet o = d.Axis.ToCurveFromConvertedValue();
 
                     if (o != null && dmax != 0)
                     {
@@ -1041,10 +1041,10 @@ namespace BondAnalytics
 
                     dmaxs.Add(dmax);
 
-                    List<GraphNode> XO = new List<GraphNode>() { l.Unit };
-                    List<double> IC = new List<double>() { 1 };
+                    List<GraphNode> units = new List<GraphNode>() { l.Unit };
+                    List<double> weights = new List<double>() { 1 };
 
-                    NodeSet o = new NodeSet(XO, IC);
+                    NodeSet o = new NodeSet(units, weights);
 
                     ls.Add(o);
                 }
@@ -1068,9 +1068,9 @@ namespace BondAnalytics
                     double tX = 0;
                     double M = d.GetLength();
 
-                    List<PriceQuote> dK = d.Operations.Operations;
+                    List<PriceQuote> quotes = d.Operations.Operations;
 
-                    foreach (PriceQuote h in dK)
+                    foreach (PriceQuote h in quotes)
                     {
                         double tx = h.GetQuantity();
                         tX += tx;
@@ -1149,7 +1149,7 @@ namespace BondAnalytics
                 double de = 0;
 
                 if (d.Extent != null)
-                    de = d.Extent.ConvertKQToDouble();
+                    de = d.Extent.ConvertedValueToDouble();
 
                 double dh = d.ComputeRegionArea() * de;
 
@@ -1189,10 +1189,10 @@ namespace BondAnalytics
                     {
                         double E = d.ExcessValueAndAccrued().First;
 
-                        dk = E * d.Axis.ConvertKQToDouble();
+                        dk = E * d.Axis.ConvertedValueToDouble();
                     }
                     else
-                        dk = d.ComputeRegionArea() * d.Axis.ConvertKQToDouble();
+                        dk = d.ComputeRegionArea() * d.Axis.ConvertedValueToDouble();
                 }
 
                 return dk + iB;

@@ -220,7 +220,7 @@ namespace App.Geometry
             return false;
         }
 
-        public static bool HasNested(this Curve2 curve) => ExpandInstrument(curve).Any(DelegateCache.Instance.IsPyPointB);
+        public static bool HasNested(this Curve2 curve) => ExpandInstrument(curve).Any(DelegateCache.Instance.IsParametricCurveB);
 
         public static bool LiesOn(this LineSegment segment, Vector3D point, double ε = 1e-6)
         {
@@ -394,9 +394,9 @@ namespace App.Geometry
             // A zero Priority makes the sample valid whatever the Target length is.
             return LengthDynamic(edge.Target) <= ε || edge.Priority == 0.0;
         }
-        public static bool IsValid(this NodeList lG, double ε = 1e-6)
+        public static bool IsValid(this NodeList list, double ε = 1e-6)
         {
-            foreach (var curve in lG.Nodes)
+            foreach (var curve in list.Nodes)
             {
                 if (!IsValidDynamic(curve, ε)) return false;
             }
