@@ -4,7 +4,7 @@ namespace Fentetor
     public partial class ProgressService
     {
 
-        public bool xc3e87fe8b448c83c() => CancelRequested;
+        public bool IsCancelRequested() => CancelRequested;
 
         public bool IsCancelled() => CancelRequested;
 

@@ -27,7 +27,7 @@ namespace RevitTagging
             // The synchronous steps run before any background task starts, and the flag tells them
             // whether more than one sample is wanted.
             RunSyncSteps(placement.Context, source, sampleCount > 1);
-            if (Fentetor.App.GateChecks.xc3e87fe8b448c83c())
+            if (Fentetor.App.GateChecks.IsCancelRequested())
             {
                 return new ElementGroup();
             }
@@ -44,7 +44,7 @@ namespace RevitTagging
             Task<CollisionResult> planTask = Task.Run(() => placement.GetPlan());
             Task<List<List<TagElement>>> groupsTask = Task.Run(() => placement.GetGroups());
             await Task.WhenAll(new Task[] { groupTask, planTask, groupsTask }).ConfigureAwait(false);
-            if (Fentetor.App.GateChecks.xc3e87fe8b448c83c())
+            if (Fentetor.App.GateChecks.IsCancelRequested())
             {
                 return new ElementGroup();
             }
@@ -76,7 +76,7 @@ namespace RevitTagging
             // Blocking Wait inside an async method; the earlier ConfigureAwait(false) keeps this
             // off the caller's context.
             TagDictionaryHelper.LoadClashesAsync(list, null).Wait();
-            if (Fentetor.App.GateChecks.xc3e87fe8b448c83c())
+            if (Fentetor.App.GateChecks.IsCancelRequested())
             {
                 return new ElementGroup();
             }
@@ -95,7 +95,7 @@ namespace RevitTagging
             {
                 list2.AddRange(SampleLayouts(placement.Groups, sampleCount, null));
             }
-            if (Fentetor.App.GateChecks.xc3e87fe8b448c83c())
+            if (Fentetor.App.GateChecks.IsCancelRequested())
             {
                 return new ElementGroup();
             }
@@ -107,7 +107,7 @@ namespace RevitTagging
                     return new ElementGroup();
                 }
                 list2.ForEach(placement.Collect);
-                if (Fentetor.App.GateChecks.xc3e87fe8b448c83c())
+                if (Fentetor.App.GateChecks.IsCancelRequested())
                 {
                     return new ElementGroup();
                 }
@@ -129,7 +129,7 @@ namespace RevitTagging
                 return new ElementGroup();
             }
             TagDictionaryHelper.CleanGroups(InitData);
-            if (Fentetor.App.GateChecks.xc3e87fe8b448c83c())
+            if (Fentetor.App.GateChecks.IsCancelRequested())
             {
                 return new ElementGroup();
             }
@@ -138,7 +138,7 @@ namespace RevitTagging
                 return new ElementGroup();
             }
             TagDictionaryHelper.LoadClashesAsync(InitData, null).Wait();
-            if (Fentetor.App.GateChecks.xc3e87fe8b448c83c())
+            if (Fentetor.App.GateChecks.IsCancelRequested())
             {
                 return new ElementGroup();
             }
@@ -169,7 +169,7 @@ namespace RevitTagging
             else
             {
                 list2 = SampleLayouts(InitData, sampleCount, null);
-                if (Fentetor.App.GateChecks.xc3e87fe8b448c83c())
+                if (Fentetor.App.GateChecks.IsCancelRequested())
                 {
                     return new ElementGroup();
                 }

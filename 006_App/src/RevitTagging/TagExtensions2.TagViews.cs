@@ -85,26 +85,26 @@ namespace RevitTagging
                      // Each cancellation check returns straight away; the finally block still
                      // restores the view and the transaction group is left without being
                      // assimilated.
-                     if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
+                     if (Fentetor.App.GateChecks.IsCancelRequested()) return;
                      // A null element list yields null keys, which is how a whole-document run is
                      // passed down the layout steps.
                      List<ElementKey> keys = elements != null ? elements.Where(DelegateCache.DelegateTargets.HasCategory).Select(keyMapper.MapKey).ToList() : null;
                      Fentetor.App.GateChecks.Log(StringTable.LazyString268());
                      TagViewOps.PrepareContext(rules, keys, keyMapper.KeyContext);
-                     if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
+                     if (Fentetor.App.GateChecks.IsCancelRequested()) return;
                      // Read before the layout work so the crop state the user had is passed on,
                      // not one changed during the pass.
                      bool cropActive = view.CropBoxActive;
                      keyMapper.KeyContext.SetTagCollections(ActiveViewAccessor.CollectTags(rules, keyMapper.KeyContext));
-                     if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
+                     if (Fentetor.App.GateChecks.IsCancelRequested()) return;
                      TagPlacement placement = TagExtensions3.CreateTagLayout(keyMapper.KeyContext, keys, config, rules, null);
-                     if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
+                     if (Fentetor.App.GateChecks.IsCancelRequested()) return;
                      // The returned flag records whether the view was actually changed, so only a
                      // change made here is put back later.
                      viewToggled = ClashHelpers.SwitchCrop(document, view, false);
                      ResetViewState(document, view);
                      ElementGroup group = BuildViewTags(view, rules, keyMapper.KeyContext, keys, placement, 1, out List<ElementCollection> collections, null, cropActive);
-                     if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
+                     if (Fentetor.App.GateChecks.IsCancelRequested()) return;
                      if (viewToggled)
                      {
                         _ = ClashHelpers.SwitchCrop(document, view, true);
@@ -123,7 +123,7 @@ namespace RevitTagging
                         batch.SetLabel(group.Label);
                         ((TagGroup)batch).SetElements(group.Rows.First());
                         List<TagElement> placed = TagHelpers.PlaceTags(batch, keyMapper.KeyContext, placement, rules);
-                        if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return;
+                        if (Fentetor.App.GateChecks.IsCancelRequested()) return;
                         if (multileader) TagExtensions5.AddLeaderReferencesToTags(placed);
                         ((TagGroup)batch).SetElements(placed);
                         MapTagElements(batch, group);
@@ -236,7 +236,7 @@ namespace RevitTagging
          else
          {
             TagExtensions5.ArrangeTagLeaders(collections, placement, settings, rules);
-            if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return null;
+            if (Fentetor.App.GateChecks.IsCancelRequested()) return null;
          }
          List<ElementKey> collectionKeys = ActiveViewAccessor.GetGroupKeys(collections, settings);
          // When the collection keys equal the summed count, the run is treated as having nothing
@@ -278,7 +278,7 @@ namespace RevitTagging
          {
             buckets = TagExtensions3.BuildTagLayout(placement, document, rules, minScale, settings);
          }
-         if (Fentetor.App.GateChecks.xc3e87fe8b448c83c()) return null;
+         if (Fentetor.App.GateChecks.IsCancelRequested()) return null;
          Fentetor.App.GateChecks.Log(StringTable.LazyString282());
          TagOffsets offsets = ActiveViewAccessor.GetOffsets(placement, settings);
          TagBounds tagBounds = ActiveViewAccessor.GetBounds(placement, keys, settings, collectionKeys, buckets, rules);

@@ -71,7 +71,7 @@ namespace Exporter
                 // The progress text is also static, because ExecuteTagPlacement reads it to label
                 // its progress step.
                 progress = string.Format(StringTable.GetString656(), i + 1, views.Count);
-                if (TraceHost.Instance.Writer.xa87e6872751523b6())
+                if (TraceHost.Instance.Writer.IsCancelRequested())
                 {
                     break; // cancelled
                 }
@@ -115,7 +115,7 @@ namespace Exporter
                     vis.Tags = ElementExtensions.BuildTagBundle(sbols, vis);
                     var sf = ElementExtensions.CollectScope(vis, indts, sbols);
 
-                    if (TraceHost.Instance.Writer.xa87e6872751523b6()) // check for cancellation again
+                    if (TraceHost.Instance.Writer.IsCancelRequested()) // check for cancellation again
                     {
                         // Continuing inside the try still runs the finally block, so the view
                         // state and zoom are restored before the loop checks for cancellation
@@ -252,7 +252,7 @@ namespace Exporter
 
             // Cancellation is checked between the long steps, so a cancel stops the view without a
             // partial layer.
-            if (TraceHost.Instance.Writer.xa87e6872751523b6()) // check for cancellation
+            if (TraceHost.Instance.Writer.IsCancelRequested()) // check for cancellation
             {
                 return null;
             }
@@ -279,7 +279,7 @@ namespace Exporter
 
             var vs = ElementExtensions.CollectSnapshot(sf, doc, sbols, overallMinSize, vis);
 
-            if (TraceHost.Instance.Writer.xa87e6872751523b6())
+            if (TraceHost.Instance.Writer.IsCancelRequested())
             {
                 // check for cancellation after long running op
                 return null;
@@ -301,7 +301,7 @@ namespace Exporter
                 vs,
                 sbols);
 
-            if (TraceHost.Instance.Writer.xa87e6872751523b6())
+            if (TraceHost.Instance.Writer.IsCancelRequested())
             {
                 return null;
             }

@@ -39,7 +39,7 @@ namespace ProgressTracing
             IsCancelled = false;
         }
 
-        public bool xa87e6872751523b6() => IsCancelled;
+        public bool IsCancelRequested() => IsCancelled;
     }
 
     /// <summary>One open progress step.</summary>
