@@ -128,13 +128,13 @@ public static partial class ElementCreationExtensions
 
         public static FamilyInstance CreateFamilyInstanceDynamic(this FamilyElementSpec isolateOCSOrigin, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
     {
-        // The dynamic cast picks the x7dcf4cc77a117a49 overload by the runtime type of the
+        // The dynamic cast picks the CreateFamilyInstance overload by the runtime type of the
         // description. A BondSpec reaches the overload that only logs and returns null.
-        var result = x7dcf4cc77a117a49((dynamic)isolateOCSOrigin, doc, options, elementIdDic);
+        var result = CreateFamilyInstance((dynamic)isolateOCSOrigin, doc, options, elementIdDic);
         return result;
     }
         
-        public static FamilyInstance x7dcf4cc77a117a49(this InstanceSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance CreateFamilyInstance(this InstanceSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             if (isolateOCS == null || doc == null) return null;
 
@@ -221,14 +221,14 @@ public static partial class ElementCreationExtensions
             }
         }
 
-        public static FamilyInstance x7dcf4cc77a117a49(this BondSpec isolateOCSOrgin, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance CreateFamilyInstance(this BondSpec isolateOCSOrgin, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             // This type of description is never created. It is only logged and null is returned.
             Logger.RecordError(string.Format(StringTable.LazyString1336(), isolateOCSOrgin.x262cd5e0bd596373));
             return null;
         }
         
-        public static FamilyInstance x7dcf4cc77a117a49(this FamilyElementSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance CreateFamilyInstance(this FamilyElementSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             if (isolateOCS == null || doc == null) return null;
 
