@@ -43,7 +43,7 @@ namespace RevitTagging
             if (w.Count != x.Count) return;
             a.Document = Fentetor.App.cFe.Document;
             var view = ActiveViewAccessor.GetActiveView(a.Document);
-            var drH = y.Criteria;
+            var criteria = y.Criteria;
             var dictionary = new Dictionary<TagElement, FilterElement>();
             var list = new List<TagViewEntry>();
             for (var i = 0; i < w.Count; i++)
@@ -53,7 +53,7 @@ namespace RevitTagging
                 mJVal.TagStyle = mwVal;
                 list.Add(mJVal);
                 var elementById = TagExtensions3.ResolveElement(ActiveViewAccessor.GetElementKey(mwVal.GetSource()));
-                var ragNode = ActiveViewAccessor.FindFilter(drH, elementById);
+                var ragNode = ActiveViewAccessor.FindFilter(criteria, elementById);
                 // Only elements that match a filter criterion get an entry. Elements with no match
                 // are left out of this map.
                 if (ragNode != null) dictionary[mwVal] = ragNode;
@@ -81,10 +81,10 @@ namespace RevitTagging
                 // The view override is switched off only when autoRefresh is false. flag records
                 // whether it was changed, so it can be turned back on at the end.
                 if (!autoRefresh) flag = ClashHelpers.SetViewOverride(a.Document, view, false);
-                var list3 = ClashHelpers.FindClashes(list2, source, dictionary2, drH);
+                var list3 = ClashHelpers.FindClashes(list2, source, dictionary2, criteria);
                 // Tag state is captured before the transaction moves any tags, so RestoreTagState
                 // can rebuild records from the same clashing set afterwards.
-                TagPlanner.ResolveClashes(dictionary2, list3, drH, dictionary4);
+                TagPlanner.ResolveClashes(dictionary2, list3, criteria, dictionary4);
                 var dictionary6 = ActiveViewAccessor.GroupByRow(dictionary3, a.Document, dictionary);
                 using (var transaction = new Transaction(a.Document, StringTable.LazyString258()))
                 {
@@ -101,9 +101,9 @@ namespace RevitTagging
                         // When z is set, single-leader tags whose record has more than one target
                         // keep their current end condition.
                         if (z && !tag.MultiLeader && dictionary3.TryGetValue(tag.Id, out var mwVal3) &&
-                            mwVal3 is ItemRecord rO && rO.GetCenters().Count > 1) continue;
+                            mwVal3 is ItemRecord itemRecord && itemRecord.GetCenters().Count > 1) continue;
                         var leaderEndCondition =
-                            TagExtensions3.GetLeaderEndCondition(tag, defaultEndCondition, drH, dictionary3, dictionary);
+                            TagExtensions3.GetLeaderEndCondition(tag, defaultEndCondition, criteria, dictionary3, dictionary);
                         // The condition is assigned only when it differs and Revit reports it as
                         // allowed, since assigning a condition that is not allowed throws.
                         if (tag.LeaderEndCondition != leaderEndCondition)
@@ -111,13 +111,13 @@ namespace RevitTagging
                                 tag.LeaderEndCondition = leaderEndCondition;
                     }
 
-                    list3 = ClashHelpers.ResolveClashes(dictionary6, dictionary2, drH, dictionary5);
+                    list3 = ClashHelpers.ResolveClashes(dictionary6, dictionary2, criteria, dictionary5);
                     transaction.Commit();
                 }
 
                 // This runs after the inner commit, so the restored positions reflect the
                 // committed clash resolution.
-                RestoreTagState(dictionary2, list3, drH, dictionary4);
+                RestoreTagState(dictionary2, list3, criteria, dictionary4);
                 if (flag) ClashHelpers.SetViewOverride(a.Document, view, true);
                 // Assimilate merges the inner transactions into a single undo step. The group is
                 // assimilated only if it is still open.
@@ -154,12 +154,12 @@ namespace RevitTagging
             var dictionary = y.ToDictionary(e => e.TagStyle, e => e.TagElementId);
             foreach (var item in z)
             {
-                if (!(item is ItemRecord rO)) continue;
+                if (!(item is ItemRecord itemRecord)) continue;
                 if (!dictionary.TryGetValue(item, out var elementId)) continue;
                 var element = x.GetElement(elementId);
                 if (!(element is IndependentTag tag)) continue;
                 if (!tag.MultiLeader) continue;
-                foreach (var item2 in rO.GetCenters())
+                foreach (var item2 in itemRecord.GetCenters())
                 {
                     var key = ActiveViewAccessor.GetElementKey(item2);
                     w[key] = item;
@@ -182,10 +182,10 @@ namespace RevitTagging
                 {
                     if (document.GetElement(item.Key) is IndependentTag tag)
                         ClashHelpers.UpdateRecord(value, tag, y, document);
-                    var rD = item.Value;
-                    rD.SetHeadPosition(value.GetHeadPosition());
-                    rD.SetLeaderEnd(value.GetLeaderEnd());
-                    rD.SetElbow(value.GetElbow());
+                    var tagRecord = item.Value;
+                    tagRecord.SetHeadPosition(value.GetHeadPosition());
+                    tagRecord.SetLeaderEnd(value.GetLeaderEnd());
+                    tagRecord.SetElbow(value.GetElbow());
                 }
         }
 
@@ -231,8 +231,8 @@ namespace RevitTagging
             if (!list.Any()) return;
             var dictionary = ActiveViewAccessor.CreateTagRecords(list, x.Criteria, y);
             foreach (var t in w)
-                if (dictionary.TryGetValue(t.TagElementId, out var rD))
-                    t.LeaderSettings = rD;
+                if (dictionary.TryGetValue(t.TagElementId, out var tagRecord))
+                    t.LeaderSettings = tagRecord;
         }
 
         public static CategoryKey GetPlacementType(
@@ -240,10 +240,10 @@ namespace RevitTagging
         {
             switch (w)
             {
-                case ItemRecord rO:
-                    return ItemOperations.Geometry.GetPlacementType(rO.GetHost());
-                case PlanarElement rn:
-                    return ItemOperations.Geometry.GetPlacementType(rn.GetHost());
+                case ItemRecord itemRecord:
+                    return ItemOperations.Geometry.GetPlacementType(itemRecord.GetHost());
+                case PlanarElement planarElement:
+                    return ItemOperations.Geometry.GetPlacementType(planarElement.GetHost());
                 default:
                     return CategoryKey.None;
             }
