@@ -44,52 +44,52 @@ namespace TagCommands
                     return;
                 }
 
-                if (ui is GroupWindow tdUi)
+                if (ui is GroupWindow groupUi)
                 {
-                    var tdList = (tdUi.DataContext as ViewSetViewModel).Views;
+                    var viewList = (groupUi.DataContext as ViewSetViewModel).Views;
                     // Runs before the choice is checked, so the document lookups happen even when
                     // neither choice applies.
-                    var elementIds1 = CollectViewIds(tdList, document);
-                    if (tdUi.Choice == ChannelKind.Pending)
+                    var elementIds1 = CollectViewIds(viewList, document);
+                    if (groupUi.Choice == ChannelKind.Pending)
                         TagExtensions2.ShowTagReview(document, elementIds1);
-                    else if (tdUi.Choice == ChannelKind.Retired)
+                    else if (groupUi.Choice == ChannelKind.Retired)
                         Fentetor.App.cFe.ShowWindow(new SelectionWindow(elementIds1), false);
                     return;
                 }
 
                 if (ui is SelectionWindow taggerUi)
                 {
-                    var tH = taggerUi.DataContext as SelectionViewModel;
+                    var selectionViewModel = taggerUi.DataContext as SelectionViewModel;
                     // The leader settings are saved only for a valid document; the views are
                     // dimensioned either way.
                     if (document != null && document.IsValidObject)
-                        Fentetor.App.Settings.Save<GridOptions>(document, TagExtensions4.ToLeaderSettings(tH));
+                        Fentetor.App.Settings.Save<GridOptions>(document, TagExtensions4.ToLeaderSettings(selectionViewModel));
                     TagExtensions2.DimensionViews(document, taggerUi.ViewIds);
                     return;
                 }
 
-                if (ui is OptionsWindow sxUi)
+                if (ui is OptionsWindow optionsUi)
                 {
-                    var tE = sxUi.DataContext as SettingsViewModel;
-                    Fentetor.App.DimensionSettings = TagExtensions4.ToDimensionSettings(tE);
+                    var settingsViewModel = optionsUi.DataContext as SettingsViewModel;
+                    Fentetor.App.DimensionSettings = TagExtensions4.ToDimensionSettings(settingsViewModel);
                     TagExtensions2.DimensionSelectedGrids(document);
                     return;
                 }
 
-                if (ui is LegendWindow syUi)
+                if (ui is LegendWindow legendUi)
                 {
-                    var tg = syUi.DataContext as LegendViewModel;
-                    Fentetor.App.AnnotationSettings = TagExtensions4.ToAnnotationSettings(tg);
+                    var legendViewModel = legendUi.DataContext as LegendViewModel;
+                    Fentetor.App.AnnotationSettings = TagExtensions4.ToAnnotationSettings(legendViewModel);
                     TagExtensions2.ShowGridBubbles(document);
                     return;
                 }
 
-                if (ui is ItemListWindow swUi)
+                if (ui is ItemListWindow itemListUi)
                 {
-                    ChannelKind operation = swUi.PendingAction;
+                    ChannelKind operation = itemListUi.PendingAction;
                     var tdCtx = ui.DataContext as ItemListViewModel;
                     // Reads PendingAction again; it holds the same value as operation.
-                    if (swUi.PendingAction == ChannelKind.Active)
+                    if (itemListUi.PendingAction == ChannelKind.Active)
                     {
                         var toDelete = tdCtx.Items.Where(item => item.IsChecked).Select(item => item.ElementKey).ToList();
                         var result = TagExtensions2.DeleteElementsAndReport(document, toDelete);
