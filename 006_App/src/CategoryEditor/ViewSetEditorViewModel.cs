@@ -387,7 +387,7 @@ namespace CategoryEditor
             Disciplines = new List<DisciplineItem>();
             foreach (Fentetor.Data.UnderlayDiscipline item in Enum.GetValues(typeof(Fentetor.Data.UnderlayDiscipline)))
             {
-                DisciplineItem disciplineItem = new DisciplineItem{  dsJ = item, Name = item.ToString()};
+                DisciplineItem disciplineItem = new DisciplineItem{  Discipline = item, Name = item.ToString()};
                 disciplineItem.PropertyChanged += OnDisciplinePropertyChanged;
                 Disciplines.Add(disciplineItem);
             }
@@ -405,7 +405,7 @@ namespace CategoryEditor
             {
                 var checkedCategories = config.Layout.GetCategories().Select(category => (Autodesk.Revit.DB.BuiltInCategory)(long)category.GetCategoryId()).ToArray();
 
-                Categories.ForEach(entry => entry.IsChecked = checkedCategories.Contains((Autodesk.Revit.DB.BuiltInCategory)entry.dsi));
+                Categories.ForEach(entry => entry.IsChecked = checkedCategories.Contains((Autodesk.Revit.DB.BuiltInCategory)entry.CategoryId));
             }
 
             // Must run after the checks are restored, since discipline states are derived from the
@@ -458,7 +458,7 @@ namespace CategoryEditor
                 // suppressed, so the discipline states are derived once afterwards in
                 // InitializeDisciplines rather than once per entry.
                 suppressCategoryChanges = true;
-                result.ForEach(entry => entry.IsChecked = checkedCategories.Contains((Autodesk.Revit.DB.BuiltInCategory)entry.dsi));
+                result.ForEach(entry => entry.IsChecked = checkedCategories.Contains((Autodesk.Revit.DB.BuiltInCategory)entry.CategoryId));
                 suppressCategoryChanges = false;
             }
 
@@ -507,7 +507,7 @@ namespace CategoryEditor
                 result.Add(new CategoryEntry
                 {
                     Name = category.Name,
-                    dsi = CurveProvider.GetIdValue(category.Id),
+                    CategoryId = CurveProvider.GetIdValue(category.Id),
                 });
             }
 
@@ -538,7 +538,7 @@ namespace CategoryEditor
             if (suppressCategoryChanges) return;
             if (args.PropertyName != StringTable.LazyString182()) return;
 
-            Autodesk.Revit.DB.BuiltInCategory[] checkedCategories = Categories.Where(entry => entry.IsChecked).Select(entry => (Autodesk.Revit.DB.BuiltInCategory)entry.dsi).ToArray();
+            Autodesk.Revit.DB.BuiltInCategory[] checkedCategories = Categories.Where(entry => entry.IsChecked).Select(entry => (Autodesk.Revit.DB.BuiltInCategory)entry.CategoryId).ToArray();
 
             // When the last category is unchecked the discipline states are left as they were
             // rather than all being cleared.
@@ -557,7 +557,7 @@ namespace CategoryEditor
         {
             // Indexing the dictionary throws if a discipline value has no entry in
             // CategoriesByDiscipline.
-            var disciplineCategories = DisciplineCategories.CategoriesByDiscipline[discipline.dsJ];
+            var disciplineCategories = DisciplineCategories.CategoriesByDiscipline[discipline.Discipline];
             var checkValue = discipline.IsChecked;
             if (!checkValue.HasValue) return;
             var value = checkValue.Value;
@@ -565,7 +565,7 @@ namespace CategoryEditor
             foreach (var item in Categories)
             {
                 item.IsSelected = false;
-                if (disciplineCategories.Contains((Autodesk.Revit.DB.BuiltInCategory)item.dsi))
+                if (disciplineCategories.Contains((Autodesk.Revit.DB.BuiltInCategory)item.CategoryId))
                 {
                     item.IsChecked = value;
                 }
@@ -574,7 +574,7 @@ namespace CategoryEditor
 
         private void InitializeDisciplines(AlignConfig config)
         {
-            Autodesk.Revit.DB.BuiltInCategory[] checkedCategories = Categories.Where(entry => entry.IsChecked).Select(entry => (Autodesk.Revit.DB.BuiltInCategory)entry.dsi).ToArray();
+            Autodesk.Revit.DB.BuiltInCategory[] checkedCategories = Categories.Where(entry => entry.IsChecked).Select(entry => (Autodesk.Revit.DB.BuiltInCategory)entry.CategoryId).ToArray();
 
             if (checkedCategories.Any())
             {
@@ -584,7 +584,7 @@ namespace CategoryEditor
             {
                 foreach (var item in Disciplines)
                 {
-                    item.IsChecked = DisciplineCategories.Disciplines.Contains(item.dsJ);
+                    item.IsChecked = DisciplineCategories.Disciplines.Contains(item.Discipline);
                 }
             }
         }
@@ -602,7 +602,7 @@ namespace CategoryEditor
                 // all are missing, and null (partly marked) otherwise; Except also drops
                 // duplicates, so the count comparison assumes each category is listed once per
                 // discipline.
-                var disciplineCategories = DisciplineCategories.CategoriesByDiscipline[discipline.dsJ];
+                var disciplineCategories = DisciplineCategories.CategoriesByDiscipline[discipline.Discipline];
 
                 var missing = disciplineCategories.Except(checkedCategories).ToArray();
 

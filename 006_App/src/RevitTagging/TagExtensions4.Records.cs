@@ -158,7 +158,7 @@ namespace RevitTagging
                 selection.SetName(entry.Name);
                 selection.SetIncluded(true);
                 selection.SetVisible(true);
-                selection.SetCategoryId((int)entry.dsi);
+                selection.SetCategoryId((int)entry.CategoryId);
                 result.Add(selection);
             }
             return result;

@@ -2,13 +2,13 @@ namespace App.ElementExport
 {
     /// <summary>
     /// A category row of the settings editor's category lists: its name
-    /// and its built-in category id (<c>dsi</c>), checked and selected like the other rows.
+    /// and its built-in category id (<c>CategoryId</c>), checked and selected like the other rows.
     /// </summary>
     public class CategoryEntry : PageEntry
     {
         public string Name { get; set; }
 
-        public long dsi { get; set; }
+        public long CategoryId { get; set; }
     }
 
     /// <summary>
@@ -21,7 +21,7 @@ namespace App.ElementExport
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
-        public Fentetor.Data.UnderlayDiscipline dsJ { get; set; }
+        public Fentetor.Data.UnderlayDiscipline Discipline { get; set; }
 
         public string Name { get; set; }
 
