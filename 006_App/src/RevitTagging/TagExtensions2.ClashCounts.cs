@@ -20,15 +20,15 @@ namespace RevitTagging
             assignment.Items = w.Select(x => x.TagStyle).ToList();
             assignment.Items.ForEach(assignment.AddTyped);
 
-            foreach (TagViewEntry ub in w)
+            foreach (TagViewEntry entry in w)
             {
-                foreach (TagElement re in assignment.Items)
+                foreach (TagElement tagStyle in assignment.Items)
                 {
                     // Entries sharing a style each receive the same leader count; the loop keeps
                     // scanning, so a repeated style sets the count again with the same value.
-                    if (ub.TagStyle != re) continue;
+                    if (entry.TagStyle != tagStyle) continue;
 
-                    ub.TagClashCount = TagExtensions3.GetLeaderCount(re);
+                    entry.TagClashCount = TagExtensions3.GetLeaderCount(tagStyle);
                 }
             }
         }

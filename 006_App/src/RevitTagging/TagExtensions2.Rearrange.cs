@@ -209,12 +209,12 @@ namespace RevitTagging
                     var v = new ParameterMatcher();
                     if (item.LeaderSettings.GetCenters().Count > 1) v.Category = CategoryKey.Multiple;
                     else v.Category = GetPlacementType(item.TagStyle);
-                    var mu = item.TagStyle.GetSource().GetFamily().GetTagTypes()
+                    var tagType = item.TagStyle.GetSource().GetFamily().GetTagTypes()
                         .FirstOrDefault(v.MatchesCategory);
-                    if (mu == null) continue;
+                    if (tagType == null) continue;
                     // The type id is read from the first item of the definition's group, so that
                     // group must not be empty.
-                    var typeIdHolder = ((ParameterGroup)mu.GetDefinition()).GetItems()[0] as TypeIdHolder;
+                    var typeIdHolder = ((ParameterGroup)tagType.GetDefinition()).GetItems()[0] as TypeIdHolder;
                     var value = typeIdHolder.GetTypeIdValue();
                     var element = document.GetElement(item.TagElementId);
                     var value2 = CurveProvider.GetIdValue(element.GetTypeId());

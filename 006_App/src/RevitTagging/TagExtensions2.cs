@@ -72,9 +72,9 @@ namespace RevitTagging
             // each long step. On cancel the method returns without closing the dialog.
             if (Fentetor.App.GateChecks.IsCancelled()) return;
             var obj = BuildTagLookup(list);
-            var cty = TagExtensions3.TagDocumentElements(w, obj);
-            if (cty == null) return;
-            var list2 = cty.Bindings;
+            var filterSet = TagExtensions3.TagDocumentElements(w, obj);
+            if (filterSet == null) return;
+            var list2 = filterSet.Bindings;
             if (x != null)
             {
                 var e = new ElementIdFilter
@@ -84,17 +84,17 @@ namespace RevitTagging
                 list2 = list2.Where(e.Matches).ToList();
             }
 
-            var clink = TagExtensions4.ToTagModels(list2, cty);
+            var clink = TagExtensions4.ToTagModels(list2, filterSet);
             ArrangeTagGroup(clink);
             if (Fentetor.App.GateChecks.IsCancelled()) return;
-            var dictionary = ComputeTagLengths(w, list, cty);
+            var dictionary = ComputeTagLengths(w, list, filterSet);
             if (Fentetor.App.GateChecks.IsCancelled()) return;
-            var list3 = TagExtensions4.BuildTagRecords(clink, list2, cty, dictionary);
+            var list3 = TagExtensions4.BuildTagRecords(clink, list2, filterSet, dictionary);
             if (Fentetor.App.GateChecks.IsCancelled()) return;
             Fentetor.App.GateChecks.Finish();
             if (list3.Any())
             {
-                Fentetor.App.PageWindow = new PageSelectionWindow(list3, cty, false, false);
+                Fentetor.App.PageWindow = new PageSelectionWindow(list3, filterSet, false, false);
                 SubscribeEvents();
                 Fentetor.App.cFe.ShowWindow(Fentetor.App.PageWindow, true);
             }

@@ -35,11 +35,11 @@ namespace TagCommands
 
             try
             {
-                if (ui is ActionWindow ta)
+                if (ui is ActionWindow actionUi)
                 {
-                    if (ta.Choice == ChannelKind.Pending)
+                    if (actionUi.Choice == ChannelKind.Pending)
                         TagExtensions2.ShowTagReview(document, new List<ElementId> { ActiveViewAccessor.GetActiveView(document).Id });
-                    else if (ta.Choice == ChannelKind.Retired)
+                    else if (actionUi.Choice == ChannelKind.Retired)
                         Fentetor.App.cFe.ShowWindow(new SelectionWindow(), false);
                     return;
                 }
@@ -177,10 +177,10 @@ namespace TagCommands
                                 else if (operation == ChannelKind.Compact)
                                     TagExtensions5.RotateItems(configModules, -1);
                                 var firstArrangement = configModules.First();
-                                var hqSet = firstArrangement.Select(tag => ActiveViewAccessor.GetElementKey(tag.GetCenter())).ToArray();
+                                var centerKeys = firstArrangement.Select(tag => ActiveViewAccessor.GetElementKey(tag.GetCenter())).ToArray();
                                 // Only entries with a host among the first arrangement's centers
                                 // get updated.
-                                list = list.Where(entry => entry.Hosts.Intersect(hqSet).Any()).ToList();
+                                list = list.Where(entry => entry.Hosts.Intersect(centerKeys).Any()).ToList();
                                 TagExtensions2.ApplyTagUpdates(list, firstArrangement, cat, false);
                                 TagExtensions2.AssignClashCounts(swdCtx.ComponentResults.ToList());
                             }
@@ -297,10 +297,10 @@ namespace TagCommands
                         // Multi-leader tags with more than one center match when every host of the
                         // entry is among the arrangement's centers. Extra centers in the
                         // arrangement are allowed, since only Hosts minus centers must be empty.
-                        if (multiCategory && config is ItemRecord ro && ro.GetCenters().Count > 1)
+                        if (multiCategory && config is ItemRecord itemRecord && itemRecord.GetCenters().Count > 1)
                         {
-                            var hqSet = ro.GetCenters().Select(center => ActiveViewAccessor.GetElementKey(center)).ToArray();
-                            match = item.Hosts.Except(hqSet).Count() == 0;
+                            var centerKeys = itemRecord.GetCenters().Select(center => ActiveViewAccessor.GetElementKey(center)).ToArray();
+                            match = item.Hosts.Except(centerKeys).Count() == 0;
                         }
                         else
                         {

@@ -238,27 +238,27 @@ namespace App.ElementExport
 
         /// <summary>
         /// Duplicates the card passed as parameter, not this one; a parameter that is not a card
-        /// makes las null and the switch throws.
+        /// makes card null and the switch throws.
         /// </summary>
         public void DuplicateConfig(object parameter)
         {
             IsLoading = true;
-            TagConfigViewModel las = parameter as TagConfigViewModel;
+            TagConfigViewModel card = parameter as TagConfigViewModel;
 
-            TagSetBase xra = null;
-            // A kind outside these cases leaves xra null, and the copy is then built from
+            TagSetBase tagSet = null;
+            // A kind outside these cases leaves tagSet null, and the copy is then built from
             // defaults.
-            switch (las.TagKind)
+            switch (card.TagKind)
             {
                 case ViewMode.Small:
-                    xra = TagExtensions4.ToGroupRecord(las);
+                    tagSet = TagExtensions4.ToGroupRecord(card);
                     break;
                 case ViewMode.Wide:
-                    xra = TagExtensions4.ToLeaderRecord(las);
+                    tagSet = TagExtensions4.ToLeaderRecord(card);
                     break;
                 case ViewMode.Medium:
                 case ViewMode.Large:
-                    xra = TagExtensions4.ToDimensionRecord(las);
+                    tagSet = TagExtensions4.ToDimensionRecord(card);
                     break;
             }
 
@@ -271,26 +271,26 @@ namespace App.ElementExport
             // Counts up from 1 until the formatted name is unused; e.g. with copies 1 and 2
             // present, 3 is used.
             int count = 1;
-            string suff = string.Format(StringTable.LazyString187(), las.DisplayName, count);
+            string suff = string.Format(StringTable.LazyString187(), card.DisplayName, count);
             while (colls.Contains(suff.ToLower()))
             {
                 count++;
-                suff = string.Format(StringTable.LazyString187(), las.DisplayName, count);
+                suff = string.Format(StringTable.LazyString187(), card.DisplayName, count);
             }
 
             // DisplayName is set after the constructor, so it replaces the label taken from the
             // tag set.
-            TagConfigViewModel tr = new TagConfigViewModel(this.ParentManager, xra, false) { DisplayName = suff };
-            coll.Add(tr);
-            tr.IsSelected = true;
+            TagConfigViewModel copy = new TagConfigViewModel(this.ParentManager, tagSet, false) { DisplayName = suff };
+            coll.Add(copy);
+            copy.IsSelected = true;
 
             // Both handlers attach to the first host filter only; First throws if the copy has no
             // host filters.
-            tr.TagHostsViewModel.HostFilters.First().OptionChanged +=
-                tr.TagHostsViewModel.OnFilterChanged;
+            copy.TagHostsViewModel.HostFilters.First().OptionChanged +=
+                copy.TagHostsViewModel.OnFilterChanged;
 
-            tr.TagHostsViewModel.HostFilters.First().OptionChanged +=
-                     tr.TagTypesViewModel.OnFilterChanged;
+            copy.TagHostsViewModel.HostFilters.First().OptionChanged +=
+                     copy.TagTypesViewModel.OnFilterChanged;
             IsLoading = false;
         }
 
@@ -299,10 +299,10 @@ namespace App.ElementExport
         /// </summary>
         public void DeleteConfig(object parameter)
         {
-            TagConfigViewModel las = parameter as TagConfigViewModel;
+            TagConfigViewModel card = parameter as TagConfigViewModel;
             TaskDialogCommonButtons ton = TaskDialogCommonButtons.Yes | TaskDialogCommonButtons.No;
             string txt = StringTable.LazyString552() +
-                         las.DisplayName + StringTable.LazyString553();
+                         card.DisplayName + StringTable.LazyString553();
 
             // No is the default button, so simply confirming the dialog does not delete anything.
             if (TaskDialog.Show(StringTable.LazyString554(), txt, ton, TaskDialogResult.No) ==
@@ -314,8 +314,8 @@ namespace App.ElementExport
             ObservableCollection<TagConfigViewModel> coll =
                 this.ParentManager.CategorySettings.Configs;
             // The index is read before removal so a neighbour can be picked afterwards.
-            int ind = coll.IndexOf(las);
-            coll.Remove(las);
+            int ind = coll.IndexOf(card);
+            coll.Remove(card);
             if (coll.Any())
             {
                 // Selects the card before the removed one; e.g. removing index 3 selects 2, while
