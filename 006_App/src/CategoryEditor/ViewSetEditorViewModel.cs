@@ -492,14 +492,14 @@ namespace CategoryEditor
                 }
 
                 // Only model and annotation categories are offered; the excluded set in
-                // CategoryMap.ko is removed after this.
+                // CategoryMap.ExcludedCategories is removed after this.
                 if (category.CategoryType != CategoryType.Model && category.CategoryType != CategoryType.Annotation)
                 {
                     continue;
                 }
 
                 BuiltInCategory builtInCategory = (BuiltInCategory)CurveProvider.GetIdValue(category.Id);
-                if (CategoryMap.ko.Contains(builtInCategory))
+                if (CategoryMap.ExcludedCategories.Contains(builtInCategory))
                 {
                     continue;
                 }

@@ -6,7 +6,7 @@ namespace ElementModel
     /// <summary>
     /// The category lists the settings editor reads: which categories a
     /// setting card places as dimension-like (medium, large), leader (wide) or row tags, which carry
-    /// labels, which are left out of the category list (<c>ko</c>), and the tag category of each host
+    /// labels, which are left out of the category list (<c>ExcludedCategories</c>), and the tag category of each host
     /// category. They start empty (as
     /// <see cref="AttachedLeaderCategories"/>); every category is then a row category.
     /// </summary>
@@ -24,7 +24,7 @@ namespace ElementModel
 
         public static List<BuiltInCategory> LabelCategories { get; set; } = new List<BuiltInCategory>();
 
-        public static List<BuiltInCategory> ko { get; set; } = new List<BuiltInCategory>();
+        public static List<BuiltInCategory> ExcludedCategories { get; set; } = new List<BuiltInCategory>();
 
         public static Dictionary<BuiltInCategory, BuiltInCategory> TagCategories { get; set; } = new Dictionary<BuiltInCategory, BuiltInCategory>();
     }
