@@ -101,19 +101,19 @@ namespace Exporter
 
                 try
                 {
-                    var sbols = ElementExtensions.GetViewSettings(settings, view.Scale);
+                    var viewSettings = ElementExtensions.GetViewSettings(settings, view.Scale);
 
                     viewState = ViewSteps.SaveViewState(view);
 
                     ZoomToView(doc, view);
 
-                    var vis = ElementExtensions.CreateViewContext(sbols, doc, view);
-                    var indts = elements?.Select(e => ElementExtensions.GetElementKey(e, vis)).ToList();
+                    var viewContext = ElementExtensions.CreateViewContext(viewSettings, doc, view);
+                    var elementKeys = elements?.Select(e => ElementExtensions.GetElementKey(e, viewContext)).ToList();
                     // Old tags are deleted before the layout is built, so the layout does not
                     // avoid tags that are about to be replaced.
-                    PlaceMissingTags(sbols, indts, vis);
-                    vis.Tags = ElementExtensions.BuildTagBundle(sbols, vis);
-                    var sf = ElementExtensions.CollectScope(vis, indts, sbols);
+                    PlaceMissingTags(viewSettings, elementKeys, viewContext);
+                    viewContext.Tags = ElementExtensions.BuildTagBundle(viewSettings, viewContext);
+                    var scope = ElementExtensions.CollectScope(viewContext, elementKeys, viewSettings);
 
                     if (TraceHost.Instance.Writer.IsCancelRequested()) // check for cancellation again
                     {
@@ -128,7 +128,7 @@ namespace Exporter
                     zoomed = ViewSteps.SwitchCrop(doc, view, false);
                     ZoomToView(doc, view);
 
-                    var report = TagSingleView(view, sbols, vis, indts, sf);
+                    var report = TagSingleView(view, viewSettings, viewContext, elementKeys, scope);
                     // A null report means the view had nothing to tag. It adds nothing to the
                     // summary lists, so reports and viewTags stay the same length and line up by index,
                     // as BuildSummaryRows expects.
@@ -139,7 +139,7 @@ namespace Exporter
 
                     ViewSteps.SortReportNodes(report);
 
-                    var placedTags = LayoutSteps.PlaceTags(report, vis, sf, settings);
+                    var placedTags = LayoutSteps.PlaceTags(report, viewContext, scope, settings);
                     viewTags.Add(placedTags);
                     reports.Add(report);
                 }
@@ -179,14 +179,14 @@ namespace Exporter
         /// Tags the specified view.
         /// </summary>
         /// <param name="view">The view.</param>
-        /// <param name="sbols">The settings.</param>
-        /// <param name="vis">The document context.</param>
+        /// <param name="viewSettings">The settings.</param>
+        /// <param name="viewContext">The document context.</param>
         /// <param name="elements">The elements.</param>
-        /// <param name="sf">The export scope.</param>
+        /// <param name="scope">The export scope.</param>
         /// <returns>The tagging report of the view, or null.</returns>
-        public static ViewTagReport TagSingleView(this View view, ExportRequest sbols, DocumentContext vis, List<ElementKey> elements, ExportScope sf)
+        public static ViewTagReport TagSingleView(this View view, ExportRequest viewSettings, DocumentContext viewContext, List<ElementKey> elements, ExportScope scope)
         {
-            var mepElements = ElementExtensions.GetTaggableBundles(sf);
+            var mepElements = ElementExtensions.GetTaggableBundles(scope);
 
             if (!mepElements.Any())
             {
@@ -194,27 +194,27 @@ namespace Exporter
                 return null;
             }
 
-            var mwIn = BuildTagModel(view, sbols, vis, elements, sf, mepElements);
+            var layer = BuildTagModel(view, viewSettings, viewContext, elements, scope, mepElements);
 
-            if (mwIn == null)
+            if (layer == null)
             {
                 return null;
             }
 
             // Later records with the same key overwrite earlier ones, so each element keeps one
             // record.
-            Dictionary<ElementKey, TagRecordCache> dcsSF = CollectTaggableItems(mwIn);
+            Dictionary<ElementKey, TagRecordCache> tagRecords = CollectTaggableItems(layer);
 
             ResolveTagDuplicates(
-                mwIn,
-                dcsSF,
-                vis);
+                layer,
+                tagRecords,
+                viewContext);
 
-            MarkFlaggedTags(mwIn);
+            MarkFlaggedTags(layer);
 
-            mwIn.Meshes = ElementExtensions.CollectTagRecords(vis, dcsSF).Cast<Scene>().ToList();
+            layer.Meshes = ElementExtensions.CollectTagRecords(viewContext, tagRecords).Cast<Scene>().ToList();
 
-            var taggedNodes = ExecuteTagPlacement(mwIn, sbols, view).Nodes;
+            var taggedNodes = ExecuteTagPlacement(layer, viewSettings, view).Nodes;
             // The placed nodes are filtered before they are stored in the report. The summary only
             // sees nodes that pass this check.
             taggedNodes = taggedNodes.Where(e => Pipeline.DataLoader.HasOwner(e)).ToList();
@@ -226,10 +226,10 @@ namespace Exporter
                 Nodes = taggedNodes,
             };
 
-            var deQue = ElementExtensions.GetParameterBundles(sf, vis);
+            var parameterBundles = ElementExtensions.GetParameterBundles(scope, viewContext);
             // Values are written back after placement, in a separate transaction from the tag
             // deletion.
-            ApplyTagParameters(vis.Document, deQue);
+            ApplyTagParameters(viewContext.Document, parameterBundles);
 
             return report;
         }
@@ -238,17 +238,17 @@ namespace Exporter
         /// Builds the tag model of the view.
         /// </summary>
         /// <param name="view">The active view.</param>
-        /// <param name="sbols">The settings.</param>
-        /// <param name="vis">The document context.</param>
+        /// <param name="viewSettings">The settings.</param>
+        /// <param name="viewContext">The document context.</param>
         /// <param name="elements">The elements.</param>
-        /// <param name="sf">The export scope.</param>
+        /// <param name="scope">The export scope.</param>
         /// <param name="mepElements">The element bundles.</param>
         /// <returns>The layer, or null.</returns>
-        public static Layer BuildTagModel(this View view, ExportRequest sbols, DocumentContext vis, List<ElementKey> elements, ExportScope sf, List<ElementBundle> mepElements)
+        public static Layer BuildTagModel(this View view, ExportRequest viewSettings, DocumentContext viewContext, List<ElementKey> elements, ExportScope scope, List<ElementBundle> mepElements)
         {
             // prepare
-            var doc = vis.Document;
-            ViewSteps.SetEnabledCategories(mepElements, sf, vis, sbols);
+            var doc = viewContext.Document;
+            ViewSteps.SetEnabledCategories(mepElements, scope, viewContext, viewSettings);
 
             // Cancellation is checked between the long steps, so a cancel stops the view without a
             // partial layer.
@@ -258,14 +258,14 @@ namespace Exporter
             }
 
             // get unique elements
-            var uniqEls = ElementExtensions.GetUntaggableElements(mepElements, vis);
+            var uniqEls = ElementExtensions.GetUntaggableElements(mepElements, viewContext);
 
             // When the unique count equals the total, no element was removed as a duplicate. The
             // view is treated as having no tag types and is skipped with a report. The check only
             // holds if the unique call drops the elements it cannot tag.
             if (uniqEls.Count == mepElements.Sum(e => e.Elements.Count))
             {
-                ReportMissingTagTypes(sbols, view);
+                ReportMissingTagTypes(viewSettings, view);
                 return null;
             }
 
@@ -274,10 +274,10 @@ namespace Exporter
             // smallest value of 25 gives 2.5. With no sizes, Min throws.
             var overallMinSize = allSizes.Select(d => Pipeline.DataLoader.ToMillimeters(d)).Min() / 10.0;
 
-            vis.ViewData.Depth = ElementExtensions.GetTypicalSize(mepElements, vis, allSizes);
-            ViewSteps.RecordCrop(vis.ViewData);
+            viewContext.ViewData.Depth = ElementExtensions.GetTypicalSize(mepElements, viewContext, allSizes);
+            ViewSteps.RecordCrop(viewContext.ViewData);
 
-            var vs = ElementExtensions.CollectSnapshot(sf, doc, sbols, overallMinSize, vis);
+            var snapshot = ElementExtensions.CollectSnapshot(scope, doc, viewSettings, overallMinSize, viewContext);
 
             if (TraceHost.Instance.Writer.IsCancelRequested())
             {
@@ -285,39 +285,39 @@ namespace Exporter
                 return null;
             }
 
-            var pipingSysP = ElementExtensions.CollectRegions(sf, vis);
-            var ductSysP = ElementExtensions.CollectCurves(
-                sf,
+            var regions = ElementExtensions.CollectRegions(scope, viewContext);
+            var curves = ElementExtensions.CollectCurves(
+                scope,
                 elements,
-                vis,
+                viewContext,
                 uniqEls,
-                vs,
-                sbols);
-            var oaP = ElementExtensions.CollectPoints(
-                sf,
-                vis,
+                snapshot,
+                viewSettings);
+            var points = ElementExtensions.CollectPoints(
+                scope,
+                viewContext,
                 overallMinSize,
                 uniqEls,
-                vs,
-                sbols);
+                snapshot,
+                viewSettings);
 
             if (TraceHost.Instance.Writer.IsCancelRequested())
             {
                 return null;
             }
 
-            var o = LayoutSteps.BuildLayer(doc, vis, pipingSysP, ductSysP, oaP, vs);
+            var o = LayoutSteps.BuildLayer(doc, viewContext, regions, curves, points, snapshot);
             return o;
         }
 
         /// <summary>
         /// Places the tags of the layer in the view.
         /// </summary>
-        /// <param name="mw">The layer.</param>
-        /// <param name="sbols">The settings.</param>
+        /// <param name="layer">The layer.</param>
+        /// <param name="viewSettings">The settings.</param>
         /// <param name="view">The view.</param>
         /// <returns>The placed tags.</returns>
-        public static Root ExecuteTagPlacement(this Layer mw, ExportRequest sbols, View view)
+        public static Root ExecuteTagPlacement(this Layer layer, ExportRequest viewSettings, View view)
         {
             // The handler is added only for the placement call and removed afterwards, so the
             // results only get events from this placement.
@@ -326,7 +326,7 @@ namespace Exporter
 
             // The asynchronous placement is waited on synchronously, because Revit API calls must
             // stay on the calling thread.
-            var taggedElements = Pipeline.HeadPlacement.PlaceAsync(mw, sbols.Clearance).GetAwaiter().GetResult();
+            var taggedElements = Pipeline.HeadPlacement.PlaceAsync(layer, viewSettings.Clearance).GetAwaiter().GetResult();
 
             TraceHost.Instance.Writer.EndProgress();
 
@@ -494,14 +494,14 @@ namespace Exporter
             {
                 TraceHost.Instance.Writer.UpdateProgress(e.Progress);
             }
-            else if (e is Pipeline.PlacementResults pe)
+            else if (e is Pipeline.PlacementResults placementResults)
             {
-                results.PlacedPoints.AddRange(pe.PlacedPoints);
-                results.FailedPoints.AddRange(pe.FailedPoints);
-                results.PlacedCurves.AddRange(pe.PlacedCurves);
-                results.FailedCurves.AddRange(pe.FailedCurves);
-                results.PlacedRegions.AddRange(pe.PlacedRegions);
-                results.FailedRegions.AddRange(pe.FailedRegions);
+                results.PlacedPoints.AddRange(placementResults.PlacedPoints);
+                results.FailedPoints.AddRange(placementResults.FailedPoints);
+                results.PlacedCurves.AddRange(placementResults.PlacedCurves);
+                results.FailedCurves.AddRange(placementResults.FailedCurves);
+                results.PlacedRegions.AddRange(placementResults.PlacedRegions);
+                results.FailedRegions.AddRange(placementResults.FailedRegions);
             }
         }
 
@@ -520,7 +520,7 @@ namespace Exporter
                 return;
             }
 
-            var fvm = new ResultSections.ResultSection<TaggingSummary.SummaryRow>
+            var section = new ResultSections.ResultSection<TaggingSummary.SummaryRow>
             {
                 Heading = string.Format(StringTable.CachedString2162(), ts.Minutes, ts.Seconds),
                 Rows = problemRows,
@@ -535,9 +535,9 @@ namespace Exporter
 
             headers.Add(StringTable.CachedString1987());
 
-            var fvt = new App.Core.TaggingSummaryWindow(fvm, headers, null, false, System.Windows.Controls.VirtualizationMode.Recycling, null, false);
-            global::Geometry5.DialogRegistry.SetRevitOwner(fvt);
-            fvt.Show();
+            var summaryWindow = new App.Core.TaggingSummaryWindow(section, headers, null, false, System.Windows.Controls.VirtualizationMode.Recycling, null, false);
+            global::Geometry5.DialogRegistry.SetRevitOwner(summaryWindow);
+            summaryWindow.Show();
         }
 
         /// <summary>
@@ -548,7 +548,7 @@ namespace Exporter
         /// <returns>The summary rows.</returns>
         public static List<TaggingSummary.SummaryRow> BuildSummaryRows(this List<ViewTagReport> reports, List<List<Element>> viewTags)
         {
-            var rc = new List<TaggingSummary.SummaryRow>();
+            var rows = new List<TaggingSummary.SummaryRow>();
 
             for (var i = 0; i < reports.Count; i++)
             {
@@ -557,7 +557,7 @@ namespace Exporter
                 // order.
                 var placedTags = viewTags[i];
 
-                var elById = MapElementsByTarget(placedTags);
+                var elementsByTarget = MapElementsByTarget(placedTags);
 
                 foreach (var node in report.Nodes)
                 {
@@ -603,7 +603,7 @@ namespace Exporter
                         .ToList();
 
                     // Nodes whose element has no tag in this view are left out of the summary.
-                    if (!elById.TryGetValue(taggedEltId, out var taggedElt))
+                    if (!elementsByTarget.TryGetValue(taggedEltId, out var taggedElt))
                     {
                         continue;
                     }
@@ -624,7 +624,7 @@ namespace Exporter
                         StringTable.TextEntry236(),
                         dcs.Select(_ => ElementExtensions.GetOwnerId(_.Parent)));
 
-                    rc.Add(new TaggingSummary.SummaryRow
+                    rows.Add(new TaggingSummary.SummaryRow
                     {
                         TagId = taggedElt.Id,
                         ElementId = taggedEltId,
@@ -640,7 +640,7 @@ namespace Exporter
                 }
             }
 
-            return rc;
+            return rows;
         }
 
         /// <summary>
@@ -650,98 +650,98 @@ namespace Exporter
         /// <returns>Dictionary&lt;ElementId, Element&gt;.</returns>
         public static Dictionary<ElementId, Element> MapElementsByTarget(this List<Element> taggedElts)
         {
-            var elById = new Dictionary<ElementId, Element>();
+            var elementsByTarget = new Dictionary<ElementId, Element>();
 
-            foreach (var ele in taggedElts)
+            foreach (var tag in taggedElts)
             {
-                if (!ele.IsValidObject)
+                if (!tag.IsValidObject)
                 {
                     continue;
                 }
 
-                if (ele is RoomTag rt)
+                if (tag is RoomTag roomTag)
                 {
-                    var q = rt.TaggedRoomId;
+                    var taggedRoomId = roomTag.TaggedRoomId;
                     // A link instance ID of -1 means the room is in the host document. Otherwise
                     // the key is the room's ID inside the linked file.
-                    if (q.LinkInstanceId.IntegerValue != -1)
+                    if (taggedRoomId.LinkInstanceId.IntegerValue != -1)
                     {
-                        elById[rt.TaggedRoomId.LinkedElementId] = ele;
+                        elementsByTarget[roomTag.TaggedRoomId.LinkedElementId] = tag;
                     }
                     else
                     {
-                        elById[rt.TaggedRoomId.HostElementId] = ele;
+                        elementsByTarget[roomTag.TaggedRoomId.HostElementId] = tag;
                     }
                 }
-                else if (ele is SpaceTag st)
+                else if (tag is SpaceTag spaceTag)
                 {
-                    elById[st.Space.Id] = ele;
+                    elementsByTarget[spaceTag.Space.Id] = tag;
                 }
-                else if (ele is IndependentTag it)
+                else if (tag is IndependentTag independentTag)
                 {
                     // Only the first tag source is used. A tag that lists several elements maps
                     // from that one, and a later tag for the same element replaces the earlier
                     // one.
-                    var nd = ElementExtensions.GetTagSources(it).FirstOrDefault();
-                    if (nd != null)
+                    var tagSource = ElementExtensions.GetTagSources(independentTag).FirstOrDefault();
+                    if (tagSource != null)
                     {
-                        var ei = new ElementId(nd.HostId);
-                        elById[ei] = ele;
+                        var hostId = new ElementId(tagSource.HostId);
+                        elementsByTarget[hostId] = tag;
                     }
                 }
             }
 
-            return elById;
+            return elementsByTarget;
         }
 
         /// <summary>
         /// Compiles a Dictionary of tag records keyed off of <see cref="ElementKey"/> objects.
         /// </summary>
-        /// <param name="mwIn">The layer.</param>
+        /// <param name="layer">The layer.</param>
         /// <returns>Dictionary&lt;ElementKey, TagRecordCache&gt;.</returns>
-        public static Dictionary<ElementKey, TagRecordCache> CollectTaggableItems(this Layer mwIn)
+        public static Dictionary<ElementKey, TagRecordCache> CollectTaggableItems(this Layer layer)
         {
-            var dcsSF = new List<TagRecordCache>();
+            var tagRecords = new List<TagRecordCache>();
 
-            dcsSF.AddRange(mwIn.Batches.SelectMany(_ => _.Segments));
-            dcsSF.AddRange(mwIn.Frames.SelectMany(_ => _.Items));
-            dcsSF.AddRange(mwIn.Rows.SelectMany(_ => _.Samples));
-            dcsSF.AddRange(mwIn.Tracks.SelectMany(_ => _.Cells.SelectMany(c => c)));
-            dcsSF.AddRange(mwIn.Banks.SelectMany(_ => _.Rows.SelectMany(r => r)));
-            dcsSF.AddRange(mwIn.Clips.SelectMany(_ => _.Cells.SelectMany(c => c)));
+            tagRecords.AddRange(layer.Batches.SelectMany(_ => _.Segments));
+            tagRecords.AddRange(layer.Frames.SelectMany(_ => _.Items));
+            tagRecords.AddRange(layer.Rows.SelectMany(_ => _.Samples));
+            tagRecords.AddRange(layer.Tracks.SelectMany(_ => _.Cells.SelectMany(c => c)));
+            tagRecords.AddRange(layer.Banks.SelectMany(_ => _.Rows.SelectMany(r => r)));
+            tagRecords.AddRange(layer.Clips.SelectMany(_ => _.Cells.SelectMany(c => c)));
 
-            var dicDCsSF = new Dictionary<ElementKey, TagRecordCache>();
+            var recordsByKey = new Dictionary<ElementKey, TagRecordCache>();
 
-            foreach (var dcSF in dcsSF)
+            foreach (var tagRecord in tagRecords)
             {
-                var idSF = ElementExtensions.GetOwnerKey(dcSF);
-                dicDCsSF[idSF] = dcSF;
+                var key = ElementExtensions.GetOwnerKey(tagRecord);
+                recordsByKey[key] = tagRecord;
             }
 
-            return dicDCsSF;
+            return recordsByKey;
         }
 
         /// <summary>
         /// Links the tag records to their graph items, merging the items of combined elements.
         /// </summary>
-        /// <param name="mwIn">The layer.</param>
-        /// <param name="dcsSF">The tag records.</param>
-        /// <param name="vis">The document context.</param>
-        public static void ResolveTagDuplicates(this Layer mwIn, Dictionary<ElementKey, TagRecordCache> dcsSF, DocumentContext vis)
+        /// <param name="layer">The layer.</param>
+        /// <param name="tagRecords">The tag records.</param>
+        /// <param name="viewContext">The document context.</param>
+        public static void ResolveTagDuplicates(this Layer layer, Dictionary<ElementKey, TagRecordCache> tagRecords, DocumentContext viewContext)
         {
-            var dsms = mwIn.Lights.Cast<GraphItem>()
-                .Concat(mwIn.Cameras)
-                .Concat(mwIn.Sprites)
+            var graphItems = layer.Lights.Cast<GraphItem>()
+                .Concat(layer.Cameras)
+                .Concat(layer.Sprites)
                 .ToArray();
 
-            var dicDsms = new Dictionary<ElementKey, GraphItem>();
+            var itemsByKey = new Dictionary<ElementKey, GraphItem>();
 
-            foreach (var dsm in dsms)
+            foreach (var graphItem in graphItems)
             {
-                var id = ElementExtensions.GetOwnerKey(dsm);
+                var id = ElementExtensions.GetOwnerKey(graphItem);
                 // The first graph item seen for a key wins. Later duplicates are logged with both
                 // key parts and then dropped.
-                if (dicDsms.ContainsKey(id))
+                if (itemsByKey.ContainsKey(id))
                 {
                     Logger.RecordWarning(
                         string.Format(
@@ -752,48 +752,48 @@ namespace Exporter
                     continue;
                 }
 
-                dicDsms[id] = dsm;
+                itemsByKey[id] = graphItem;
             }
 
             var merged = new List<GraphItem>();
 
-            var dicFamDoc = ElementExtensions.GetDocuments(vis.Document, vis)
-                .ToDictionary(fsf => ElementExtensions.GetLinkInstanceId(fsf, vis), fsf => fsf);
+            var dicFamDoc = ElementExtensions.GetDocuments(viewContext.Document, viewContext)
+                .ToDictionary(fsf => ElementExtensions.GetLinkInstanceId(fsf, viewContext), fsf => fsf);
 
-            foreach (var dcSF in dcsSF)
+            foreach (var entry in tagRecords)
             {
-                var record = dcSF.Value;
-                var idSF = dcSF.Key;
+                var record = entry.Value;
+                var key = entry.Key;
 
                 // A link ID with no matching entry leaves doc null, so the GetElement call on the
                 // next line throws for that record.
-                dicFamDoc.TryGetValue(idSF.LinkId, out var doc);
-                var el = doc.GetElement(new ElementId(idSF.HostId));
+                dicFamDoc.TryGetValue(key.LinkId, out var doc);
+                var el = doc.GetElement(new ElementId(key.HostId));
 
-                GraphItem dsm = null;
+                GraphItem graphItem = null;
 
-                var guids = ElementExtensions.GetMemberRecords(el, vis);
+                var guids = ElementExtensions.GetMemberRecords(el, viewContext);
 
                 // An element with member records has its own graph item and every member's item
                 // merged into one. If no member has an item, the element keeps only its own item,
                 // which may be null.
                 if (guids.Any())
                 {
-                    var mergeDsms = new List<GraphItem>();
+                    var itemsToMerge = new List<GraphItem>();
 
-                    if (dicDsms.TryGetValue(idSF, out var dsm2))
+                    if (itemsByKey.TryGetValue(key, out var ownItem))
                     {
-                        mergeDsms.Add(dsm2);
+                        itemsToMerge.Add(ownItem);
                     }
 
                     var mergedSystem = false;
 
                     foreach (var guid in guids)
                     {
-                        if (dicDsms.TryGetValue(guid, out var dsm3))
+                        if (itemsByKey.TryGetValue(guid, out var memberItem))
                         {
                             mergedSystem = true;
-                            mergeDsms.Add(dsm3);
+                            itemsToMerge.Add(memberItem);
                         }
                     }
 
@@ -801,28 +801,28 @@ namespace Exporter
                     // merging is skipped even when the element's own item exists.
                     if (!mergedSystem)
                     {
-                        dsm = dsm2;
+                        graphItem = ownItem;
                     }
                     else
                     {
-                        dsm = MergeTagGroup(mergeDsms, el, idSF.LinkId);
+                        graphItem = MergeTagGroup(itemsToMerge, el, key.LinkId);
                         // The source items are gathered here and taken out of the layer later by
                         // RemoveMergedTags. Only the merged item is added back, so each item is
                         // drawn once.
-                        merged.AddRange(mergeDsms);
+                        merged.AddRange(itemsToMerge);
 
                         // add to the appropriate collection
-                        if (dsm is PlainGraphItem plain)
+                        if (graphItem is PlainGraphItem plain)
                         {
-                            mwIn.Lights.Add(plain);
+                            layer.Lights.Add(plain);
                         }
-                        else if (dsm is RangedItem ranged)
+                        else if (graphItem is RangedItem ranged)
                         {
-                            mwIn.Cameras.Add(ranged);
+                            layer.Cameras.Add(ranged);
                         }
-                        else if (dsm is DefaultGraphItem standard)
+                        else if (graphItem is DefaultGraphItem standard)
                         {
-                            mwIn.Sprites.Add(standard);
+                            layer.Sprites.Add(standard);
                         }
                     }
                 }
@@ -831,59 +831,59 @@ namespace Exporter
                     // An item that was gathered for merging but is also claimed directly by a
                     // record without members is taken back off the removal list. This only works
                     // if that record comes after the merge in dictionary order.
-                    dicDsms.TryGetValue(idSF, out dsm);
+                    itemsByKey.TryGetValue(key, out graphItem);
 
-                    if (merged.Contains(dsm))
+                    if (merged.Contains(graphItem))
                     {
-                        merged.Remove(dsm);
+                        merged.Remove(graphItem);
                     }
                 }
 
-                if (dsm == null)
+                if (graphItem == null)
                 {
                     continue;
                 }
 
-                record.Parent = dsm;
+                record.Parent = graphItem;
 
-                dsm.IsEnabled = true;
+                graphItem.IsEnabled = true;
 
                 // A marker with no anchor gets one from its graph item. When the item is not an
                 // ExtendedGraphItem, the parent layout limit is set to double.MaxValue, which
                 // lifts that limit.
-                if (record is Marker ocm && ocm.Anchor == null)
+                if (record is Marker marker && marker.Anchor == null)
                 {
-                    var rn = Pipeline.DataLoader.GetBox(dsm);
-                    ocm.Anchor = GeometryExtensions.GetBoxCenter(rn);
+                    var box = Pipeline.DataLoader.GetBox(graphItem);
+                    marker.Anchor = GeometryExtensions.GetBoxCenter(box);
 
                     if (!(record.Parent is ExtendedGraphItem))
                     {
-                        ocm.Parent.Layout.Z = double.MaxValue;
+                        marker.Parent.Layout.Z = double.MaxValue;
                     }
                 }
 
                 // A wire record reuses the first label of its graph item as its curve, or null if
                 // there is none.
-                if (record is Sample dcp && el is Wire)
+                if (record is Sample sample && el is Wire)
                 {
-                    dcp.Curve = dsm.Labels.FirstOrDefault();
+                    sample.Curve = graphItem.Labels.FirstOrDefault();
                 }
             }
 
-            RemoveMergedTags(mwIn, merged);
+            RemoveMergedTags(layer, merged);
         }
 
         /// <summary>
         /// Merges the specified graph items.
         /// </summary>
-        /// <param name="mus">The graph items.</param>
+        /// <param name="graphItems">The graph items.</param>
         /// <param name="el">The element.</param>
-        /// <param name="idSF">The link instance ID.</param>
+        /// <param name="linkId">The link instance ID.</param>
         /// <returns>The merged graph item.</returns>
-        public static GraphItem MergeTagGroup(this List<GraphItem> mus, Element el, int idSF)
+        public static GraphItem MergeTagGroup(this List<GraphItem> graphItems, Element el, int linkId)
         {
             // An empty list gives null, and the caller then skips the record.
-            if (!mus.Any())
+            if (!graphItems.Any())
             {
                 return null;
             }
@@ -892,24 +892,24 @@ namespace Exporter
             // Lights, Cameras or Sprites collection.
             var bic = (BuiltInCategory)el.Category.Id.IntegerValue;
             var catType = ElementExtensions.GetCategoryInfo(bic);
-            GraphItem rc;
+            GraphItem result;
 
             switch (catType)
             {
                 case ElementInfo.oP:
-                    rc = new PlainGraphItem();
+                    result = new PlainGraphItem();
                     break;
 
                 case ElementInfo.op:
-                    rc = new RangedItem();
+                    result = new RangedItem();
                     break;
 
                 case ElementInfo.oQ:
-                    rc = new DefaultGraphItem();
+                    result = new DefaultGraphItem();
                     break;
 
                 default:
-                    rc = new GraphItem();
+                    result = new GraphItem();
                     break;
             }
 
@@ -918,119 +918,119 @@ namespace Exporter
             // is enabled and locked, hidden and so on only if all are. Layouts are averaged in
             // pairs, so with three items A, B, C the result is ((A+B)/2+C)/2, which gives C half
             // the weight.
-            for (var i = 0; i < mus.Count; i++)
+            for (var i = 0; i < graphItems.Count; i++)
             {
-                var dsm = mus[i];
+                var graphItem = graphItems[i];
 
                 if (i == 0)
                 {
-                    rc.Owner = dsm.Owner;
-                    rc.Parent = dsm.Parent;
-                    rc.IsEnabled = dsm.IsEnabled;
-                    rc.IsLocked = dsm.IsLocked;
-                    rc.IsHidden = dsm.IsHidden;
-                    rc.IsSelected = dsm.IsSelected;
-                    rc.IsFrozen = dsm.IsFrozen;
-                    rc.IsDirty = dsm.IsDirty;
-                    rc.IsReadOnly = dsm.IsReadOnly;
-                    rc.IsMarked = dsm.IsMarked;
-                    rc.IsExpanded = dsm.IsExpanded;
-                    rc.Layout = dsm.Layout;
+                    result.Owner = graphItem.Owner;
+                    result.Parent = graphItem.Parent;
+                    result.IsEnabled = graphItem.IsEnabled;
+                    result.IsLocked = graphItem.IsLocked;
+                    result.IsHidden = graphItem.IsHidden;
+                    result.IsSelected = graphItem.IsSelected;
+                    result.IsFrozen = graphItem.IsFrozen;
+                    result.IsDirty = graphItem.IsDirty;
+                    result.IsReadOnly = graphItem.IsReadOnly;
+                    result.IsMarked = graphItem.IsMarked;
+                    result.IsExpanded = graphItem.IsExpanded;
+                    result.Layout = graphItem.Layout;
                 }
                 else
                 {
-                    rc.Owner += dsm.Owner;
-                    rc.Parent += dsm.Parent;
-                    rc.IsEnabled |= dsm.IsEnabled;
-                    rc.IsLocked &= dsm.IsLocked;
-                    rc.IsHidden &= dsm.IsHidden;
-                    rc.IsSelected &= dsm.IsSelected;
-                    rc.IsFrozen &= dsm.IsFrozen;
-                    rc.IsDirty &= dsm.IsDirty;
-                    rc.IsReadOnly &= dsm.IsReadOnly;
-                    rc.IsMarked &= dsm.IsMarked;
-                    rc.IsExpanded &= dsm.IsExpanded;
+                    result.Owner += graphItem.Owner;
+                    result.Parent += graphItem.Parent;
+                    result.IsEnabled |= graphItem.IsEnabled;
+                    result.IsLocked &= graphItem.IsLocked;
+                    result.IsHidden &= graphItem.IsHidden;
+                    result.IsSelected &= graphItem.IsSelected;
+                    result.IsFrozen &= graphItem.IsFrozen;
+                    result.IsDirty &= graphItem.IsDirty;
+                    result.IsReadOnly &= graphItem.IsReadOnly;
+                    result.IsMarked &= graphItem.IsMarked;
+                    result.IsExpanded &= graphItem.IsExpanded;
 
-                    if (rc.Layout == null)
+                    if (result.Layout == null)
                     {
-                        rc.Layout = dsm.Layout;
+                        result.Layout = graphItem.Layout;
                     }
-                    else if (dsm.Layout != null)
+                    else if (graphItem.Layout != null)
                     {
-                        rc.Layout = (rc.Layout + dsm.Layout) / 2.0;
+                        result.Layout = (result.Layout + graphItem.Layout) / 2.0;
                     }
                 }
 
-                rc.ChildItems.AddRange(dsm.ChildItems);
-                rc.Nodes.AddRange(dsm.Nodes);
-                rc.Children.AddRange(dsm.Children);
-                rc.Segments.AddRange(dsm.Segments);
-                rc.LabelChildren.AddRange(dsm.LabelChildren);
-                rc.Labels.AddRange(dsm.Labels);
-                rc.AnchorChildren.AddRange(dsm.AnchorChildren);
-                rc.Anchors.AddRange(dsm.Anchors);
-                rc.ChildLinks.AddRange(dsm.ChildLinks);
-                rc.NodeLinks.AddRange(dsm.NodeLinks);
-                foreach (var mr in dsm.NodeEdges)
+                result.ChildItems.AddRange(graphItem.ChildItems);
+                result.Nodes.AddRange(graphItem.Nodes);
+                result.Children.AddRange(graphItem.Children);
+                result.Segments.AddRange(graphItem.Segments);
+                result.LabelChildren.AddRange(graphItem.LabelChildren);
+                result.Labels.AddRange(graphItem.Labels);
+                result.AnchorChildren.AddRange(graphItem.AnchorChildren);
+                result.Anchors.AddRange(graphItem.Anchors);
+                result.ChildLinks.AddRange(graphItem.ChildLinks);
+                result.NodeLinks.AddRange(graphItem.NodeLinks);
+                foreach (var edgeEntry in graphItem.NodeEdges)
                 {
                     // The merged item takes over the first list under each key. Later lists are
                     // appended to that same list, so the source item's dictionary is changed too.
-                    if (rc.NodeEdges.TryGetValue(mr.Key, out var dicT))
+                    if (result.NodeEdges.TryGetValue(edgeEntry.Key, out var edgeList))
                     {
-                        dicT.AddRange(mr.Value);
+                        edgeList.AddRange(edgeEntry.Value);
                     }
                     else
                     {
-                        rc.NodeEdges[mr.Key] = mr.Value;
+                        result.NodeEdges[edgeEntry.Key] = edgeEntry.Value;
                     }
                 }
             }
 
-            ViewSteps.SetMergedOwner(rc, el, idSF);
+            ViewSteps.SetMergedOwner(result, el, linkId);
 
-            return rc;
+            return result;
         }
 
         /// <summary>
         /// Removes the merged graph items from the layer.
         /// </summary>
-        /// <param name="mw">The layer.</param>
-        /// <param name="dms">The merged graph items.</param>
-        public static void RemoveMergedTags(this Layer mw, List<GraphItem> dms)
+        /// <param name="layer">The layer.</param>
+        /// <param name="mergedItems">The merged graph items.</param>
+        public static void RemoveMergedTags(this Layer layer, List<GraphItem> mergedItems)
         {
-            mw.Lights = mw.Lights
-                .Where(d => !dms.Contains(d))
+            layer.Lights = layer.Lights
+                .Where(d => !mergedItems.Contains(d))
                 .ToList();
 
-            mw.Cameras = mw.Cameras
-                .Where(d => !dms.Contains(d))
+            layer.Cameras = layer.Cameras
+                .Where(d => !mergedItems.Contains(d))
                 .ToList();
 
-            mw.Sprites = mw.Sprites
-                .Where(d => !dms.Contains(d))
+            layer.Sprites = layer.Sprites
+                .Where(d => !mergedItems.Contains(d))
                 .ToList();
         }
 
         /// <summary>
         /// Selects the marked graph items of the flagged groups.
         /// </summary>
-        /// <param name="mw">The layer.</param>
-        public static void MarkFlaggedTags(this Layer mw)
+        /// <param name="layer">The layer.</param>
+        public static void MarkFlaggedTags(this Layer layer)
         {
-            var mps = new List<Entity>();
+            var entities = new List<Entity>();
 
-            mps.AddRange(mw.Frames.Where(mep => mep.Lookup.Value.TagMarked).SelectMany(mep => mep.Items));
-            mps.AddRange(mw.Rows.Where(dm => dm.Source.Value.TagMarked).SelectMany(dm => dm.Samples));
-            mps.AddRange(mw.Batches.Where(dm => dm.Source.Value.TagMarked).SelectMany(dm => dm.Segments));
-            mps.AddRange(mw.Tracks.Where(sp => sp.Index.Value.TagMarked).SelectMany(sp => sp.Cells.SelectMany(c => c)));
-            mps.AddRange(mw.Clips.Where(sp => sp.Index.Value.TagMarked).SelectMany(sp => sp.Cells.SelectMany(c => c)));
-            mps.AddRange(mw.Banks.Where(sp => sp.Source.Value.TagMarked).SelectMany(sp => sp.Rows.SelectMany(r => r)));
+            entities.AddRange(layer.Frames.Where(mep => mep.Lookup.Value.TagMarked).SelectMany(mep => mep.Items));
+            entities.AddRange(layer.Rows.Where(dm => dm.Source.Value.TagMarked).SelectMany(dm => dm.Samples));
+            entities.AddRange(layer.Batches.Where(dm => dm.Source.Value.TagMarked).SelectMany(dm => dm.Segments));
+            entities.AddRange(layer.Tracks.Where(sp => sp.Index.Value.TagMarked).SelectMany(sp => sp.Cells.SelectMany(c => c)));
+            entities.AddRange(layer.Clips.Where(sp => sp.Index.Value.TagMarked).SelectMany(sp => sp.Cells.SelectMany(c => c)));
+            entities.AddRange(layer.Banks.Where(sp => sp.Source.Value.TagMarked).SelectMany(sp => sp.Rows.SelectMany(r => r)));
 
-            foreach (var mp in mps)
+            foreach (var entity in entities)
             {
-                if (mp.Parent.IsMarked)
+                if (entity.Parent.IsMarked)
                 {
-                    mp.Parent.IsSelected = true;
+                    entity.Parent.IsSelected = true;
                 }
             }
         }
@@ -1038,27 +1038,27 @@ namespace Exporter
         /// <summary>
         /// Deletes the existing tags that will be placed again.
         /// </summary>
-        /// <param name="sbols">The settings.</param>
-        /// <param name="gss">The selected elements, or null.</param>
-        /// <param name="vis">The document context.</param>
-        public static void PlaceMissingTags(this ExportRequest sbols, List<ElementKey> gss, DocumentContext vis)
+        /// <param name="viewSettings">The settings.</param>
+        /// <param name="selectedKeys">The selected elements, or null.</param>
+        /// <param name="viewContext">The document context.</param>
+        public static void PlaceMissingTags(this ExportRequest viewSettings, List<ElementKey> selectedKeys, DocumentContext viewContext)
         {
-            var wsCatIds = new List<int>();
+            var categoryIds = new List<int>();
             var filters = new List<ElementFilter>();
 
-            foreach (var cfg in sbols.Filters)
+            foreach (var cfg in viewSettings.Filters)
             {
-                var so = cfg.Value;
+                var filter = cfg.Value;
 
                 // Only filters that are enabled and also have the second flag set have their old
                 // tags removed.
-                if (!so.IsEnabled || !so.RemoveExisting)
+                if (!filter.IsEnabled || !filter.RemoveExisting)
                 {
                     continue;
                 }
 
-                wsCatIds.Add(so.CategoryId);
-                var bic = (BuiltInCategory)so.CategoryId;
+                categoryIds.Add(filter.CategoryId);
+                var bic = (BuiltInCategory)filter.CategoryId;
                 filters.Add(new ElementCategoryFilter(bic));
             }
 
@@ -1067,65 +1067,65 @@ namespace Exporter
                 return;
             }
 
-            var doc = vis.Document;
+            var doc = viewContext.Document;
 
-            var lookForRn =
-                wsCatIds.Contains(Category.GetCategory(doc, BuiltInCategory.OST_Rooms).Id.IntegerValue);
+            var removeRoomTags =
+                categoryIds.Contains(Category.GetCategory(doc, BuiltInCategory.OST_Rooms).Id.IntegerValue);
 
-            var lookForSbol =
-                wsCatIds.Contains(Category.GetCategory(doc, BuiltInCategory.OST_MEPSpaces).Id.IntegerValue);
+            var removeSpaceTags =
+                categoryIds.Contains(Category.GetCategory(doc, BuiltInCategory.OST_MEPSpaces).Id.IntegerValue);
 
             // Only elements of the chosen categories that are visible in the view count as tagged
             // by this run.
-            var gids =
-                new FilteredElementCollector(doc, vis.ViewData.OwnerView.Id)
+            var elementIds =
+                new FilteredElementCollector(doc, viewContext.ViewData.OwnerView.Id)
                     .WhereElementIsNotElementType()
                     .WherePasses(new LogicalOrFilter(filters))
                     .ToElementIds();
 
-            var stFilVis = new List<ElementFilter>
+            var tagFilters = new List<ElementFilter>
             {
                 new ElementClassFilter(typeof(IndependentTag)),
                 new ElementClassFilter(typeof(SpatialElementTag)),
             };
 
-            var fec =
-                new FilteredElementCollector(doc, vis.ViewData.OwnerView.Id)
+            var tagCollector =
+                new FilteredElementCollector(doc, viewContext.ViewData.OwnerView.Id)
                     .WhereElementIsNotElementType()
-                    .WherePasses(new LogicalOrFilter(stFilVis));
+                    .WherePasses(new LogicalOrFilter(tagFilters));
 
-            var wsids = default(ElementId[]);
-            if (sbols.UseTypeFilter)
+            var tagTypeIds = default(ElementId[]);
+            if (viewSettings.UseTypeFilter)
             {
-                wsids = ElementExtensions.CollectParameterIds(sbols);
+                tagTypeIds = ElementExtensions.CollectParameterIds(viewSettings);
             }
 
-            var datOwnDel = new List<ElementId>();
-            foreach (var elt in fec)
+            var idsToDelete = new List<ElementId>();
+            foreach (var tagElement in tagCollector)
             {
                 // Pinned tags are always kept.
-                if (elt.Pinned)
+                if (tagElement.Pinned)
                 {
                     continue; // do not remove pinned elements
                 }
 
-                var gss2 = ElementExtensions.GetTagSourcesOf(elt).ToList();
-                if (!gss2.Any())
+                var sourceKeys = ElementExtensions.GetTagSourcesOf(tagElement).ToList();
+                if (!sourceKeys.Any())
                 {
                     continue;
                 }
 
                 // A null list means the whole view is being tagged, so no selection filter
                 // applies.
-                if (gss != null && !gss.Intersect(gss2).Any())
+                if (selectedKeys != null && !selectedKeys.Intersect(sourceKeys).Any())
                 {
                     // selective tagging is enabled, but the tag refers to none of the selected elements
                     continue;
                 }
 
-                if (sbols.UseTypeFilter)
+                if (viewSettings.UseTypeFilter)
                 {
-                    if (!wsids.Contains(elt.GetTypeId()))
+                    if (!tagTypeIds.Contains(tagElement.GetTypeId()))
                     {
                         // filter element with tag types
                         continue;
@@ -1134,25 +1134,25 @@ namespace Exporter
 
                 void MarkForDeletion()
                 {
-                    datOwnDel.Add(elt.Id);
+                    idsToDelete.Add(tagElement.Id);
                 }
 
                 // Room and space tags are removed by category alone. Other tags are removed only
                 // when every element they tag is among the collected elements, so a tag that also
                 // points at an element outside the run is kept.
-                if (elt is RoomTag && lookForRn)
+                if (tagElement is RoomTag && removeRoomTags)
                 {
                     MarkForDeletion();
                 }
-                else if (elt is SpaceTag && lookForSbol)
+                else if (tagElement is SpaceTag && removeSpaceTags)
                 {
                     MarkForDeletion();
                 }
                 else
                 {
-                    if (!(elt is IndependentTag indTag)
+                    if (!(tagElement is IndependentTag indTag)
                         || !ElementExtensions.GetLocalTaggedIds(indTag)
-                            .All(ei => gids.Contains(ei)))
+                            .All(ei => elementIds.Contains(ei)))
                     {
                         continue;
                     }
@@ -1163,7 +1163,7 @@ namespace Exporter
 
             // No transaction is opened when there is nothing to delete, which keeps an empty entry
             // out of the undo history.
-            if (!datOwnDel.Any())
+            if (!idsToDelete.Any())
             {
                 return;
             }
@@ -1173,7 +1173,7 @@ namespace Exporter
                 tr.Start();
 
                 ViewSteps.SetQuietFailureHandling(tr);
-                doc.Delete(datOwnDel);
+                doc.Delete(idsToDelete);
                 tr.Commit();
             }
         }
@@ -1360,11 +1360,11 @@ namespace Exporter
         /// Writes the tag values into the tagged elements.
         /// </summary>
         /// <param name="doc">The document.</param>
-        /// <param name="deQue">The item bundles.</param>
-        public static void ApplyTagParameters(this Document doc, List<ItemBundle> deQue)
+        /// <param name="parameterBundles">The item bundles.</param>
+        public static void ApplyTagParameters(this Document doc, List<ItemBundle> parameterBundles)
         {
             // With an empty list no transaction is started.
-            if (!deQue.Any())
+            if (!parameterBundles.Any())
             {
                 return;
             }
@@ -1374,7 +1374,7 @@ namespace Exporter
                 tr.Start();
                 ViewSteps.SetQuietFailureHandling(tr);
 
-                foreach (var d in deQue)
+                foreach (var d in parameterBundles)
                 {
                     foreach (var r in d.Items)
                     {
@@ -1389,58 +1389,58 @@ namespace Exporter
         /// <summary>
         /// Writes the tag value according to the runtime type of the filter.
         /// </summary>
-        /// <param name="dee">The tag bounds.</param>
+        /// <param name="bounds">The tag bounds.</param>
         /// <param name="doc">The document.</param>
         /// <param name="filter">The filter.</param>
-        public static void DispatchTagWrite(this TagBounds dee, Document doc, ExportFilter filter)
+        public static void DispatchTagWrite(this TagBounds bounds, Document doc, ExportFilter filter)
         {
             // The cast to dynamic picks the WriteTagParameter overload from the filter's runtime
             // type rather than its declared ExportFilter type. Without it every call would bind to
             // the ExportFilter overload and write nothing. A new filter type needs its own
             // overload here, or it falls to the closest base type that has one.
-            WriteTagParameter((dynamic)filter, dee, doc);
+            WriteTagParameter((dynamic)filter, bounds, doc);
         }
 
         /// <summary>
         /// Writes the tag value into the configured parameter of the tagged elements.
         /// </summary>
-        /// <param name="ly">The filter.</param>
-        /// <param name="qz">The tag bounds.</param>
+        /// <param name="filter">The filter.</param>
+        /// <param name="bounds">The tag bounds.</param>
         /// <param name="doc">The document.</param>
-        public static void WriteTagParameter(MepTagSettings ly, TagBounds qz, Document doc)
+        public static void WriteTagParameter(MepTagSettings filter, TagBounds bounds, Document doc)
         {
             // Each tagged element gets the same value. Elements that no longer resolve in this
             // document, and filters without a parameter name, are skipped without a message.
-            foreach (var id in qz.TaggedKeys)
+            foreach (var id in bounds.TaggedKeys)
             {
-                var elt = doc.GetElement(new ElementId(id.HostId));
-                if (elt == null)
+                var element = doc.GetElement(new ElementId(id.HostId));
+                if (element == null)
                 {
                     continue;
                 }
 
-                var paramName = ly.ParameterName;
+                var paramName = filter.ParameterName;
 
                 if (string.IsNullOrEmpty(paramName))
                 {
                     continue;
                 }
 
-                var prm = elt.LookupParameter(paramName);
+                var prm = element.LookupParameter(paramName);
 
                 // Set is only called when the element has a parameter of that name. An element
                 // missing the parameter is left unchanged and is not reported.
-                prm?.Set(qz.Value);
+                prm?.Set(bounds.Value);
             }
         }
 
         /// <summary>
         /// Writes nothing for structural filters.
         /// </summary>
-        /// <param name="deg">The filter.</param>
-        /// <param name="qz">The tag bounds.</param>
+        /// <param name="filter">The filter.</param>
+        /// <param name="bounds">The tag bounds.</param>
         /// <param name="doc">The document.</param>
-        public static void WriteTagParameter(StructureTagSettings deg, TagBounds qz, Document doc)
+        public static void WriteTagParameter(StructureTagSettings filter, TagBounds bounds, Document doc)
         {
             // not needed
         }
@@ -1449,9 +1449,9 @@ namespace Exporter
         /// Writes nothing for plain filters.
         /// </summary>
         /// <param name="filter">The filter.</param>
-        /// <param name="qz">The tag bounds.</param>
+        /// <param name="bounds">The tag bounds.</param>
         /// <param name="doc">The document.</param>
-        public static void WriteTagParameter(ExportFilter filter, TagBounds qz, Document doc)
+        public static void WriteTagParameter(ExportFilter filter, TagBounds bounds, Document doc)
         {
             // not needed
         }
@@ -1459,12 +1459,12 @@ namespace Exporter
         /// <summary>
         /// Logs an error for an unknown filter type.
         /// </summary>
-        /// <param name="irt">The filter.</param>
-        /// <param name="dee">The tag bounds.</param>
+        /// <param name="filter">The filter.</param>
+        /// <param name="bounds">The tag bounds.</param>
         /// <param name="doc">The document.</param>
-        public static void WriteTagParameter(Configuration2.OtherTagSettings irt, TagBounds dee, Document doc)
+        public static void WriteTagParameter(Configuration2.OtherTagSettings filter, TagBounds bounds, Document doc)
         {
-            Logger.RecordError(StringTable.LoaderEntry() + StringTable.CachedString2175() + irt.GetType().Name + StringTable.TextEntry164());
+            Logger.RecordError(StringTable.LoaderEntry() + StringTable.CachedString2175() + filter.GetType().Name + StringTable.TextEntry164());
         }
     }
 }
