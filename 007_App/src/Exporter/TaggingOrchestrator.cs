@@ -596,7 +596,7 @@ namespace Exporter
 
                     // Records are reduced to one per graph item, so an item shared by several
                     // records is listed once.
-                    var dcs = node
+                    var uniqueRecords = node
                         .Transform.Inventory
                         .GroupBy(_ => _.Parent)
                         .Select(_ => _.First())
@@ -608,21 +608,21 @@ namespace Exporter
                         continue;
                     }
 
-                    var ins = string.Join(
+                    var hostList = string.Join(
                         StringTable.TextEntry236(),
                         node.Transform.Tags.Select(_ => ElementExtensions.GetOwnerId(_)));
 
-                    var dps = string.Join(
+                    var ductList = string.Join(
                         StringTable.TextEntry236(),
                         node.Transform.Flags.Select(_ => ElementExtensions.GetOwnerId(_)));
 
-                    var ips = string.Join(
+                    var pipeList = string.Join(
                         StringTable.TextEntry236(),
                         node.Transform.Keys.Select(_ => ElementExtensions.GetOwnerId(_)));
 
-                    var dss = string.Join(
+                    var recordList = string.Join(
                         StringTable.TextEntry236(),
-                        dcs.Select(_ => ElementExtensions.GetOwnerId(_.Parent)));
+                        uniqueRecords.Select(_ => ElementExtensions.GetOwnerId(_.Parent)));
 
                     rows.Add(new TaggingSummary.SummaryRow
                     {
@@ -632,10 +632,10 @@ namespace Exporter
                         ViewName = report.ViewName,
                         ViewId = new ElementId(report.ViewId),
                         ElementName = DocumentGeometryExtensions.ToUniqueString(taggedElt),
-                        Hosts = ins,
-                        Ducts = dps,
-                        Pipes = ips,
-                        Records = dss,
+                        Hosts = hostList,
+                        Ducts = ductList,
+                        Pipes = pipeList,
+                        Records = recordList,
                     });
                 }
             }
