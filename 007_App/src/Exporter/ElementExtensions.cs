@@ -22,14 +22,14 @@ namespace Exporter
         private static ElementFilter elementFilter;
         private static Dictionary<ElementId, TagRecord> cacheByElement;
 
-        public static ExportResult CollectSnapshot(this ExportScope aw, Document ax, ExportRequest ay, double az, DocumentContext ba)
+        public static ExportResult CollectSnapshot(this ExportScope scope, Document doc, ExportRequest request, double tolerance, DocumentContext context)
         {
-            var selectedCategories = ba.Categories;
-            var voidBundles = CollectTagBundles(ba, new TagCollections(), null, selectedCategories, ay);
-            var outsetFilters = CollectOutsetBundles(ba, new TagCollections(), null, ay).Primary;
+            var selectedCategories = context.Categories;
+            var voidBundles = CollectTagBundles(context, new TagCollections(), null, selectedCategories, request);
+            var outsetFilters = CollectOutsetBundles(context, new TagCollections(), null, request).Primary;
             var FilterVoid = voidBundles.SelectMany(a => a.Elements).ToList();
             var fi1 = outsetFilters.SelectMany(a => a.Elements).ToList();
-            var generic_model = aw.ModelBundles.SelectMany(a => a.Elements).ToList();
+            var generic_model = scope.ModelBundles.SelectMany(a => a.Elements).ToList();
             var All_FilterList_Element = FilterVoid.Concat(fi1).Concat(generic_model).ToList();
             // Elements are grouped by document path, so host elements and each linked model get
             // separate id lists. Documents that share a path would be merged into one list.
@@ -38,20 +38,20 @@ namespace Exporter
             // void and outset bundles. The two maps differ on purpose, and both are keyed by
             // document path.
             var all_filter_dic = generic_model.GroupBy(a => a.Document.PathName).ToDictionary(a => a.Key, a => a.Select(b => b.Id).ToList());
-            var mEPCurves = CollectMepCurves(ax, generic_model, selectedCategories, ba, keyValuePairs, ay).ToList();
-            var All_MEP_Hanger = CollectHangers(ax, generic_model, ba, keyValuePairs, ay);
+            var mEPCurves = CollectMepCurves(doc, generic_model, selectedCategories, context, keyValuePairs, request).ToList();
+            var All_MEP_Hanger = CollectHangers(doc, generic_model, context, keyValuePairs, request);
             // Remaining elements are collected after curves and hangers and are given both lists.
             // This lets it exclude anything already collected.
-            var All_Element_2 = CollectRemaining(ax, selectedCategories, ba, keyValuePairs, ay, mEPCurves, All_MEP_Hanger);
-            var displayOptions = ay.Options.ToArray();
+            var All_Element_2 = CollectRemaining(doc, selectedCategories, context, keyValuePairs, request, mEPCurves, All_MEP_Hanger);
+            var displayOptions = request.Options.ToArray();
             var generic_model_IntList = displayOptions.Where(a => a.IsPrimary).Select(a => a.CategoryId).ToList();
             var secondLevel_IntList1 = displayOptions.Where(a => a.IsSecondary).Select(a => a.CategoryId).ToList();
-            var intArray = ba.ExtraCategories.Select(b => (int)b).ToArray();
+            var intArray = context.ExtraCategories.Select(b => (int)b).ToArray();
             // Extra and excluded category ids go into both the primary and the secondary lists.
             // Either list can end up with repeats.
             generic_model_IntList.AddRange(intArray);
             secondLevel_IntList1.AddRange(intArray);
-            var TextNote_intList = aw.GetExcludedIds();
+            var TextNote_intList = scope.GetExcludedIds();
             generic_model_IntList.AddRange(TextNote_intList);
             secondLevel_IntList1.AddRange(TextNote_intList);
             // The dependent category is added after extra and excluded ids are merged. This way a
@@ -63,21 +63,21 @@ namespace Exporter
             if (selectedCategories.Contains(c)) { generic_model_IntList.Add((int)c); secondLevel_IntList1.Add((int)c); }
             var param = new SnapshotContext
             {
-                Context = ba,
+                Context = context,
                 FilteredIds = all_filter_dic,
                 SecondaryCategoryIds = secondLevel_IntList1,
                 PrimaryCategoryIds = generic_model_IntList,
                 Categories = selectedCategories,
-                Tolerance = az
+                Tolerance = tolerance
             };
-            return BuildSnapshot(param, mEPCurves, All_MEP_Hanger, All_Element_2, All_FilterList_Element.Select(a => GetElementKey(a, ba)).ToList(), ba);
+            return BuildSnapshot(param, mEPCurves, All_MEP_Hanger, All_Element_2, All_FilterList_Element.Select(a => GetElementKey(a, context)).ToList(), context);
         }
 
-        public static HashSet<int> GetExcludedIds(this ExportScope aw)
+        public static HashSet<int> GetExcludedIds(this ExportScope scope)
         {
-            var t1 = aw.TextBundles
-                .Concat(aw.DetailBundles)
-                .Concat(aw.LineBundles).ToArray();
+            var t1 = scope.TextBundles
+                .Concat(scope.DetailBundles)
+                .Concat(scope.LineBundles).ToArray();
 
             HashSet<int> integers = new HashSet<int>();
 
@@ -95,44 +95,44 @@ namespace Exporter
             return integers;
         }
 
-        public static void AddDependentCategory(this List<int> aw)
+        public static void AddDependentCategory(this List<int> ids)
         {
             int textLineCategory = -2000190;
             int textLineCategoryWithLinked = -2002000;
             // The linked-text category is added only alongside its base category, so the two lists
             // are extended together. This is called after all other ids are added, so it sees them
             // all.
-            if (aw.Contains(textLineCategory)) aw.Add(textLineCategoryWithLinked);
+            if (ids.Contains(textLineCategory)) ids.Add(textLineCategoryWithLinked);
         }
 
-        public static ExportResult BuildSnapshot(this SnapshotContext aw, List<Element> ax, List<Element> ay, List<Element> az, List<ElementKey> ba, DocumentContext bb)
+        public static ExportResult BuildSnapshot(this SnapshotContext context, List<Element> mepCurves, List<Element> hangers, List<Element> remaining, List<ElementKey> elementKeys, DocumentContext documentContext)
         {
             var aspClInfo = new Dictionary<ElementId, Model.ElementInfo>();
-            ax.ForEach(a => aspClInfo.Add(a));
-            ay.ForEach(a => aspClInfo.Add(a));
-            az.ForEach(a => aspClInfo.Add(a));
-            var allElement = ax.Concat(ay).Concat(az).ToList();
+            mepCurves.ForEach(a => aspClInfo.Add(a));
+            hangers.ForEach(a => aspClInfo.Add(a));
+            remaining.ForEach(a => aspClInfo.Add(a));
+            var allElement = mepCurves.Concat(hangers).Concat(remaining).ToList();
 
             TraceHost.Instance.Writer.BeginProgress(StringTable.CachedString2191(), 2, StringTable.CachedString1995());
             TraceHost.Instance.Writer.UpdateProgress(null);
-            var result = allElement.ExportByLink(aw, ba, bb, aspClInfo);
+            var result = allElement.ExportByLink(context, elementKeys, documentContext, aspClInfo);
             TraceHost.Instance.Writer.EndProgress();
             return result;
         }
 
-        public static ExportResult ExportByLink(this List<Element> aw, SnapshotContext ax, List<ElementKey> ay, DocumentContext az, Dictionary<ElementId, Model.ElementInfo> ba)
+        public static ExportResult ExportByLink(this List<Element> exportElements, SnapshotContext snapshotContext, List<ElementKey> elementKeys, DocumentContext documentContext, Dictionary<ElementId, Model.ElementInfo> elementInfos)
         {
             // An empty list returns an empty result without starting the exporter.
-            if (aw.Count == 0) return new ExportResult();
+            if (exportElements.Count == 0) return new ExportResult();
 
             var linkCheckDictionary = new Dictionary<int, List<ElementId>>();
 
-            foreach (var v in aw)
+            foreach (var v in exportElements)
             {
                 // -1 groups host-model elements, and any elements whose document path has no
                 // matching link instance. Each other key is the integer id of a RevitLinkInstance.
                 var linkId = -1;
-                if (ax.Context.LinkInstances.TryGetValue(v.Document.PathName, out RevitLinkInstance item))
+                if (snapshotContext.Context.LinkInstances.TryGetValue(v.Document.PathName, out RevitLinkInstance item))
                 {
                     linkId = item.Id.IntegerValue;
                 }
@@ -141,46 +141,46 @@ namespace Exporter
                 linkCheckDictionary[linkId].Add(v.Id);
             }
 
-            var doc = ax.Context.Document;
+            var doc = snapshotContext.Context.Document;
 
             var cLinkCheckDict = linkCheckDictionary.ToDictionary(a => a.Key, b => b.Value);
-            var exportContext = new ElementExportContext(doc, cLinkCheckDict, true, ax, ay, ba);
+            var exportContext = new ElementExportContext(doc, cLinkCheckDict, true, snapshotContext, elementKeys, elementInfos);
 
-            var ce = exportContext.ExportWithCustomExporter(doc, true, ax.Context.SolidData);
+            var ce = exportContext.ExportWithCustomExporter(doc, true, snapshotContext.Context.SolidData);
 
             return ce;
         }
 
-        public static ExportResult ExportWithCustomExporter(this ElementExportContext aw, Document ax, bool ay, ViewSolidData az)
+        public static ExportResult ExportWithCustomExporter(this ElementExportContext exportContext, Document doc, bool includeAnnotations, ViewSolidData solidData)
         {
-            CustomExporter customExporter = new CustomExporter(ax, aw)
+            CustomExporter customExporter = new CustomExporter(doc, exportContext)
             {
                 ShouldStopOnError = true
             };
             customExporter.IncludeGeometricObjects = true;
-            customExporter.Export2DIncludingAnnotationObjects = ay;
+            customExporter.Export2DIncludingAnnotationObjects = includeAnnotations;
             // Only the owner view of the solid data is exported. What gets collected is then
             // decided by the export context's per-link id lists.
-            var elementIds = new List<ElementId> { az.OwnerView.Id };
+            var elementIds = new List<ElementId> { solidData.OwnerView.Id };
 
             customExporter.Export(elementIds);
 
-            var resultClashBox = aw.CollectResult(az);
+            var resultClashBox = exportContext.CollectResult(solidData);
 
             return resultClashBox;
         }
 
-        public static XYZ GetElementLocation(this Element aw, DocumentContext ax)
+        public static XYZ GetElementLocation(this Element element, DocumentContext context)
         {
-            var boundingBoxCenter = GetBoundingNode(aw, ax);
+            var boundingBoxCenter = GetBoundingNode(element, context);
 
             if (boundingBoxCenter == null) return null;
 
             var xYZ = RevitElementFactory.ElementCreationExtensions.ToXyz(Pipeline.DataLoader.GetCenter(boundingBoxCenter));
 
-            if (aw.Document.IsLinked)
+            if (element.Document.IsLinked)
             {
-                if (ax.LinkTransforms.TryGetValue(aw.Document.PathName, out Transform t))
+                if (context.LinkTransforms.TryGetValue(element.Document.PathName, out Transform t))
                 {
                     // OfPoint applies both the rotation and the translation of the link
                     // transform. An element whose document is not in LinkTransforms keeps
@@ -192,16 +192,16 @@ namespace Exporter
             return xYZ;
         }
 
-        public static double GetLengthParameter(this Element aw, DocumentContext ax, bool ay = true)
+        public static double GetLengthParameter(this Element element, DocumentContext context, bool displayUnits = true)
         {
-            ElementKey key = GetElementKey(aw, ax);
+            ElementKey key = GetElementKey(element, context);
 
-            // The cache stores lengths already converted to display units. When ay is false, the
+            // The cache stores lengths already converted to display units. When displayUnits is false, the
             // cached value is converted back to internal units, so both branches return the same
             // kind of value as a cache miss would.
-            if (ax.LengthCache.TryGetValue(key, out double item))
+            if (context.LengthCache.TryGetValue(key, out double item))
             {
-                if (ay) return item;
+                if (displayUnits) return item;
                 else return UnitUtils.ConvertToInternalUnits(item, SpecTypeId.Length);
             }
             else
@@ -212,7 +212,7 @@ namespace Exporter
                 // which length is used.
                 foreach (var parameterName in builtInParameters)
                 {
-                    parameter = aw.get_Parameter(parameterName);
+                    parameter = element.get_Parameter(parameterName);
 
                     if (parameter != null)
                     {
@@ -224,7 +224,7 @@ namespace Exporter
                 {
                     // A missing parameter is cached as 0, so later calls skip the parameter
                     // search. Zero gives the same result in both unit systems.
-                    ax.LengthCache[key] = 0;
+                    context.LengthCache[key] = 0;
 
                     return 0;
                 }
@@ -232,27 +232,27 @@ namespace Exporter
                 var value = parameter.AsDouble();
                 var num = UnitUtils.ConvertFromInternalUnits(value, SpecTypeId.Length);
 
-                ax.LengthCache[key] = num;
+                context.LengthCache[key] = num;
 
-                if (ay) return num;
+                if (displayUnits) return num;
                 else return value;
             }
         }
 
-        public static List<Element> FilterByExporter(this List<Element> aw, DocumentContext ax, List<Element> ay, List<ElementKey> az, ExportFilter ba, Dictionary<ElementKey, Model.Profile> bb)
+        public static List<Element> FilterByExporter(this List<Element> elementList, DocumentContext context, List<Element> clashElements, List<ElementKey> keys, ExportFilter filter, Dictionary<ElementKey, Model.Profile> profiles)
         {
             // Group filtering runs only when the context is an ElementCache. For any other context
             // the list is returned unfiltered.
-            if (ax is ElementCache qY) return aw.FilterGroupedElements(qY, ay, az, ba, bb);
+            if (context is ElementCache cache) return elementList.FilterGroupedElements(cache, clashElements, keys, filter, profiles);
 
-            return aw;
+            return elementList;
         }
 
-        public static List<Element> FilterGroupedElements(this List<Element> aw, ElementCache ax, List<Element> ay, List<ElementKey> az, ExportFilter ba, Dictionary<ElementKey, Model.Profile> bb)
+        public static List<Element> FilterGroupedElements(this List<Element> elementList, ElementCache cache, List<Element> clashElements, List<ElementKey> keys, ExportFilter filter, Dictionary<ElementKey, Model.Profile> profiles)
         {
-            ExportGroupHandler b = ba as ExportGroupHandler;
+            ExportGroupHandler b = filter as ExportGroupHandler;
             List<Element> element = new List<Element>();
-            var l = ApplyGroupHandler(aw, ax, b, bb);
+            var l = ApplyGroupHandler(elementList, cache, b, profiles);
             var r = l.GroupBy(a => a.Document.PathName).ToList();
 
             foreach (var f in r)
@@ -267,17 +267,17 @@ namespace Exporter
                 // A document with no grouped id lists, or a null entry, is skipped before any of
                 // its collected ids are added. So non-MEP elements from that document are added
                 // only through the per-element pass below.
-                if (!(ax.GroupedIds.TryGetValue(currentDoc.PathName, out List<List<ElementId>> elementIdPoints)) || elementIdPoints == null) continue;
+                if (!(cache.GroupedIds.TryGetValue(currentDoc.PathName, out List<List<ElementId>> elementIdPoints)) || elementIdPoints == null) continue;
 
                 var boundary1Circumcircle_MepID = mEPCurves.Select(a => a.Id).ToList();
-                var clash_ElementID = ay.Where(a => a.Document.PathName == currentDoc.PathName).Select(a => a.Id).ToList();
-                // This list stays null when az is null. ResolveGroup must therefore accept a null
+                var clash_ElementID = clashElements.Where(a => a.Document.PathName == currentDoc.PathName).Select(a => a.Id).ToList();
+                // This list stays null when keys is null. ResolveGroup must therefore accept a null
                 // key list.
-                var keyNote_ElementID = az?.Where(a => a.Document.PathName == currentDoc.PathName).Select(a => a.Id).ToList();
+                var keyNote_ElementID = keys?.Where(a => a.Document.PathName == currentDoc.PathName).Select(a => a.Id).ToList();
 
                 foreach (var gs in elementIdPoints)
                 {
-                    elementIdsNo.AddRange(ResolveGroup(gs, currentDoc, boundary1Circumcircle_MepID, keyNote_ElementID, clash_ElementID, ax, b));
+                    elementIdsNo.AddRange(ResolveGroup(gs, currentDoc, boundary1Circumcircle_MepID, keyNote_ElementID, clash_ElementID, cache, b));
                 }
 
                 // Ids from the plain elements and from every group are deduplicated before being
@@ -291,7 +291,7 @@ namespace Exporter
                 var cvc = a.Id.IntegerValue;
                 // Only elements whose integer id is in the view's index map are considered in this
                 // pass.
-                if (!Pipeline.DataLoader.HasKey(ax.ViewData.IndexMap, cvc)) continue;
+                if (!Pipeline.DataLoader.HasKey(cache.ViewData.IndexMap, cvc)) continue;
 
                 var c_1 = (BuiltInCategory)a.Category.Id.IntegerValue;
                 if (CategoryLists.FurnitureCategories.Contains(c_1))
@@ -302,7 +302,7 @@ namespace Exporter
                     {
                         // Furniture whose location curve lies within 15 units of the view boundary
                         // is skipped. The 15 is passed as is and has no unit conversion here.
-                        if (IsNearBoundary(locationCurve.Curve, ax.ViewData, 15d))
+                        if (IsNearBoundary(locationCurve.Curve, cache.ViewData, 15d))
                         {
                             continue;
                         }
@@ -316,7 +316,7 @@ namespace Exporter
                     // An MEP curve is kept on its own only when it has no system, or its system
                     // has no bounding box in the owner view. Otherwise it is left to the grouped
                     // pass above.
-                    if (mEPSystem == null || mEPSystem.get_BoundingBox(ax.ViewData.OwnerView) == null) element.Add(a);
+                    if (mEPSystem == null || mEPSystem.get_BoundingBox(cache.ViewData.OwnerView) == null) element.Add(a);
                 }
                 else element.Add(a);
             }
