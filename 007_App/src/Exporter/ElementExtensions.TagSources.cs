@@ -68,9 +68,9 @@ namespace Exporter
             var taggedIds = new List<LinkElementId> { independentTag.TaggedElementId };
             // The list holds exactly one id, so the loop returns on its first pass and the
             // fallback after it is reached only if the list were empty.
-            foreach (var tId in taggedIds)
+            foreach (var taggedId in taggedIds)
             {
-                return ToTagSource(tId);
+                return ToTagSource(taggedId);
             }
 
             return independentTag.GetTagSources().FirstOrDefault();
@@ -335,25 +335,25 @@ namespace Exporter
             var roomTag = element as Autodesk.Revit.DB.Architecture.RoomTag;
             if (roomTag != null)
             {
-                ElementKey rm = null;
-                var lId = roomTag.TaggedRoomId.LinkInstanceId;
+                ElementKey roomKey = null;
+                var linkInstanceId = roomTag.TaggedRoomId.LinkInstanceId;
                 // A null or -1 link instance id means the room is local; otherwise the key pairs
                 // the room id inside the link with the link instance id.
-                if (lId == null || lId.IntegerValue == -1)
+                if (linkInstanceId == null || linkInstanceId.IntegerValue == -1)
                 {
-                    rm = new ElementKey
+                    roomKey = new ElementKey
                         { LinkId = -1, HostId = roomTag.TaggedLocalRoomId.IntegerValue };
                 }
                 else
                 {
-                    rm = new ElementKey
+                    roomKey = new ElementKey
                     {
                         HostId = roomTag.TaggedRoomId.LinkedElementId.IntegerValue,
                         LinkId = roomTag.TaggedRoomId.LinkInstanceId.IntegerValue
                     };
                 }
 
-                return new List<ElementKey> { rm };
+                return new List<ElementKey> { roomKey };
             }
 
             // اگر نوع پشتیبانی نشده
@@ -388,9 +388,9 @@ namespace Exporter
 
         public static Dictionary<BuiltInCategory, string> GetCategoryNames(this Document doc)
         {
-            var ac = new UIDocument(doc).ActiveGraphicalView;
+            var activeView = new UIDocument(doc).ActiveGraphicalView;
 
-            var catFam = new FilteredElementCollector(doc, ac.Id)
+            var catFam = new FilteredElementCollector(doc, activeView.Id)
                 .WhereElementIsNotElementType()
                 .Where(x => x.Category != null)
                 .GroupBy(x => x.Category.Id).ToArray();
@@ -405,7 +405,7 @@ namespace Exporter
 
             // Multi-category tags in the view are mapped to the category they label through
             // CategoryLists, and only fill categories not already found among the view's elements.
-            var unTaggedCat = new FilteredElementCollector(doc, ac.Id)
+            var unTaggedCat = new FilteredElementCollector(doc, activeView.Id)
                 .WhereElementIsNotElementType()
                 .OfCategory(BuiltInCategory.OST_MultiCategoryTags)
                 .GroupBy(x => x.Category.Id)
