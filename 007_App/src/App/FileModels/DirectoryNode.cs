@@ -115,24 +115,24 @@ namespace App.FileModels
                 newItem = new DirectoryNode();
                 // DirectoryInfo only parses the path here, so the folder does not need to exist;
                 // hidden, system, depth, attributes and timestamps stay at their defaults.
-                DirectoryInfo aa = new DirectoryInfo(a);
+                DirectoryInfo info = new DirectoryInfo(a);
 
-                newItem.Name = aa.Name;
+                newItem.Name = info.Name;
                 // For a root such as a drive root, Parent is null, so the chain ends with a null
                 // Parent.
-                newItem.Parent = (DirectoryNode)aa.Parent?.FullName;
+                newItem.Parent = (DirectoryNode)info.Parent?.FullName;
 
                 return newItem;
             }
         }
 
         /// <summary>
-        /// Joins DWs and Name into one path and goes through the string conversion, so the same
+        /// Joins ParentFolder and Name into one path and goes through the string conversion, so the same
         /// null and parent rules apply.
         /// </summary>
-        public static implicit operator DirectoryNode(pC aa)
+        public static implicit operator DirectoryNode(FolderPathParts parts)
         {
-            return (DirectoryNode)Path.Combine(aa.DWs, aa.Name);
+            return (DirectoryNode)Path.Combine(parts.ParentFolder, parts.Name);
         }
 
         /// <summary>

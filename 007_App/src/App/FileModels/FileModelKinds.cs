@@ -17,17 +17,17 @@ namespace App.FileModels
     /// <summary>The policy of a load: how found files are taken.</summary>
     public class ay { }
 
-    /// <summary>A file given as its folder (DWU) and its name.</summary>
-    public class pc
+    /// <summary>A file given as its folder (Folder) and its name.</summary>
+    public class FilePathParts
     {
-        public virtual string DWU { get; set; }
+        public virtual string Folder { get; set; }
         public virtual string Name { get; set; }
     }
 
-    /// <summary>A folder given as its parent folder (DWs) and its name.</summary>
-    public class pC
+    /// <summary>A folder given as its parent folder (ParentFolder) and its name.</summary>
+    public class FolderPathParts
     {
-        public virtual string DWs { get; set; }
+        public virtual string ParentFolder { get; set; }
         public virtual string Name { get; set; }
     }
 }

@@ -95,24 +95,24 @@ namespace App.FileModels
                 newItem = new FileNode();
                 // FileInfo only parses the path, so the file need not exist and the remaining
                 // properties keep their defaults.
-                FileInfo aa = new FileInfo(a);
+                FileInfo info = new FileInfo(a);
 
-                newItem.Name = aa.Name;
+                newItem.Name = info.Name;
                 // The parent is built through the DirectoryNode string conversion, so the full
                 // folder chain up to the root is created.
-                newItem.Parent = (DirectoryNode)aa.Directory.FullName;
+                newItem.Parent = (DirectoryNode)info.Directory.FullName;
 
                 return newItem;
             }
         }
 
         /// <summary>
-        /// Joins DWU and Name into one path before converting, so the string conversion's rules
+        /// Joins Folder and Name into one path before converting, so the string conversion's rules
         /// apply.
         /// </summary>
-        public static implicit operator FileNode(pc aa)
+        public static implicit operator FileNode(FilePathParts parts)
         {
-            return (FileNode)Path.Combine(aa.DWU, aa.Name);
+            return (FileNode)Path.Combine(parts.Folder, parts.Name);
         }
 
         /// <summary>
