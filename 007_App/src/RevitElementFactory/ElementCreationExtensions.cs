@@ -407,12 +407,12 @@ public static partial class ElementCreationExtensions
             }
             
             // The thickness from the boundary both picks the level and lifts the outline by that
-            // amount along DirectionVector.bPV.
+            // amount along DirectionVector.UnitZ.
             var thickness = GeometryExtensions.xd1e80a401000cd6f(isolateOCS.dag).Max.Z;
 
             Level level = DocumentGeometryExtensions.x2ff5fc710260de2c(doc, x5171d4575feceec8(thickness, SpecTypeId.Length), options, true);
 
-            var offsetOcs = new BoundingBox { Origin = new Caption {Z = thickness}, Normal = DirectionVector.bPV };
+            var offsetOcs = new BoundingBox { Origin = new Caption {Z = thickness}, Normal = DirectionVector.UnitZ };
             var outlineLine = CurveOps.xbe52f3689c1fd3b5(isolateOCSBound.Outer, offsetOcs);
 
             var outNormalDir = SolidOps.x7fe28f43bd307199(isolateOCSBound, 1e-06);//可能有不平的情况，计算时尽量使用该方向
@@ -420,7 +420,7 @@ public static partial class ElementCreationExtensions
             // 1 − |cos| of the angle between the up vector and the boundary normal is compared
             // with options.Dem. A 1° tilt gives about 1.5e-4, so with a larger Dem the slab is
             // built flat. Foundation categories use NewFoundationSlab, all others NewFloor.
-            if (1 - Math.Abs(GeometryExtensions.xf4c4576932c45fe4(DirectionVector.bPV, outNormalDir.Normal)) <= options.Dem)
+            if (1 - Math.Abs(GeometryExtensions.xf4c4576932c45fe4(DirectionVector.UnitZ, outNormalDir.Normal)) <= options.Dem)
                 if (floorType.Category.Id.IntegerValue != (int)BuiltInCategory.OST_StructuralFoundation)
                     isolation =
                         doc.Create.NewFloor(xc3ac114fe07da46a(outlineLine), floorType, level, true); 
@@ -434,13 +434,13 @@ public static partial class ElementCreationExtensions
                 var outNormalDirAdjust = outNormalDir.Normal;
                 if (outNormalDirAdjust.Z < 0) //不要改变用于匹配$RVT11Precision使用的轮廓归一化方向
                     outNormalDirAdjust = -outNormalDir.Normal;
-                var tiltAngle = GeometryExtensions.x1968034b13f84d0c(outNormalDirAdjust, DirectionVector.bPV);
+                var tiltAngle = GeometryExtensions.x1968034b13f84d0c(outNormalDirAdjust, DirectionVector.UnitZ);
                 // The slope is the tangent of the tilt. For example, 10° gives about 0.176, which
                 // is passed negated to NewSlab.
                 var xStickLeng = Math.Tan(tiltAngle);
 
                 //取z坐标最小的线，然后拉伸到上一点
-                var dirPts = x1b669893080fe7f4(CurveOps.x9859597853197476(outNormalDirAdjust, BoundingBox.bPR)).Normalize();
+                var dirPts = x1b669893080fe7f4(CurveOps.x9859597853197476(outNormalDirAdjust, BoundingBox.XyPlane)).Normalize();
 
                 var minPtOcs = GeometryExtensions.xd11308a41ded28f7(outNormalDir, offsetOcs, 1e-06);
                 var minPt = x1b669893080fe7f4(GeometryExtensions.xabc196806057853f(minPtOcs, GeometryExtensions.x9c62909d1aae956f(outlineLine), true));

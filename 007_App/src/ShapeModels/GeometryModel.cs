@@ -28,7 +28,7 @@ namespace ShapeModels
         public virtual double Z { get; set; }
 
         /// <summary>The unit vector along Z.</summary>
-        public static DirectionVector bPV => new DirectionVector { Z = 1.0 };
+        public static DirectionVector UnitZ => new DirectionVector { Z = 1.0 };
 
         public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
 
@@ -63,10 +63,10 @@ namespace ShapeModels
     public class BoundingBox : ModelBase
     {
         public virtual Caption Origin { get; set; } = new Caption();
-        public virtual DirectionVector Normal { get; set; } = DirectionVector.bPV;
+        public virtual DirectionVector Normal { get; set; } = DirectionVector.UnitZ;
 
         /// <summary>The XY plane through the origin.</summary>
-        public static BoundingBox bPR => new BoundingBox();
+        public static BoundingBox XyPlane => new BoundingBox();
     }
 
     /// <summary>Base of the curves.</summary>
@@ -100,6 +100,6 @@ namespace ShapeModels
         public virtual Caption Origin { get; set; } = new Caption();
         public virtual DirectionVector XAxis { get; set; } = new DirectionVector { X = 1.0 };
         public virtual DirectionVector YAxis { get; set; } = new DirectionVector { Y = 1.0 };
-        public virtual DirectionVector ZAxis { get; set; } = DirectionVector.bPV;
+        public virtual DirectionVector ZAxis { get; set; } = DirectionVector.UnitZ;
     }
 }
