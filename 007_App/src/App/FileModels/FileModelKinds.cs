@@ -15,7 +15,7 @@ namespace App.FileModels
     public interface Iz { }
 
     /// <summary>The policy of a load: how found files are taken.</summary>
-    public class ay { }
+    public class LoadPolicy { }
 
     /// <summary>A file given as its folder (Folder) and its name.</summary>
     public class FilePathParts

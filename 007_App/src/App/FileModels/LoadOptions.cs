@@ -34,8 +34,8 @@ namespace App.FileModels
             set => _maxCount = value;
         }
 
-        private ay _policy;
-        public ay Policy
+        private LoadPolicy _policy;
+        public LoadPolicy Policy
         {
             get => _policy;
             set => _policy = value;
