@@ -16,7 +16,7 @@ namespace x11e40a10c50fdcfe
     public class HiddenAttribute : Attribute { }
 }
 
-namespace x4f6a8398d2d33ff5
+namespace OrderStates
 {
     public enum OrderSide { None }
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 using x11e40a10c50fdcfe;
-using x4f6a8398d2d33ff5;
+using OrderStates;
 using App.Descriptors;
 using ModelBases;
 using TradeModels;

@@ -3,7 +3,7 @@ using App.Descriptors;
 using Measurements;
 using x1fdc9f931fe6afce;
 using ModelBases;
-using x70f355593ee948a0;
+using PricingCurves;
 using xa8e7d3177ba649f6;
 
 namespace Market.Quotes {
@@ -20,7 +20,7 @@ namespace Market.Quotes {
     /// snapshot sharing this object sees the new curve.
     /// </summary>
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private oV _curve;
+    private PricingCurve _curve;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private IBandHandler _source;
@@ -105,7 +105,7 @@ namespace Market.Quotes {
     /// Virtual with a public setter. The constructor goes through this setter, so an override runs
     /// during base construction.
     /// </summary>
-    public virtual oV Curve {
+    public virtual PricingCurve Curve {
       get {
         return _curve;
       }
@@ -284,7 +284,7 @@ namespace Market.Quotes {
       double dv01, double gamma, double vega, double theta, double rho,
       double accrual, double notional, double principal, double amortization, double spread,
       double haircut, double margin, double exposure, double recovery, double hazard,
-      oV curve
+      PricingCurve curve
     ) {
       _calendar = calendar;
       _coupon = coupon;

@@ -1,5 +1,5 @@
 // The contracts the quote records (Market/Quotes) implement, the instrument a snapshot refers to,
-// the kinds and band modes, the curve of the pricing inputs (in the namespace x70f355593ee948a0 that
+// the kinds and band modes, the curve of the pricing inputs (in the namespace PricingCurves that
 // PricingInputs.cs imports), and the markers on the tertiary and quinary levels. Nothing reads a
 // member of them.
 using System;
@@ -21,9 +21,9 @@ namespace Market.Quotes
     public enum BandModeSetting { Default }
 }
 
-namespace x70f355593ee948a0
+namespace PricingCurves
 {
-    public class oV { }
+    public class PricingCurve { }
 }
 
 namespace App.Descriptors
