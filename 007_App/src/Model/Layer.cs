@@ -169,8 +169,8 @@ namespace Model
     public class Sample : Entity
     {
 
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private DV mode = DV.on;
-        public virtual DV Mode { get => mode; set => mode = value; }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private CurveMeasureMode mode = CurveMeasureMode.on;
+        public virtual CurveMeasureMode Mode { get => mode; set => mode = value; }
 
         /// <summary>
         /// No ordering between Start and End is enforced, and Step may be zero or negative unless

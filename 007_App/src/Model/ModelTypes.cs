@@ -20,7 +20,7 @@ namespace Model
     public enum ElementInfo { Other = 0, oP, op, oQ }
 
     /// <summary>How a curve record is measured along its curve.</summary>
-    public enum DV { on = 0, Start, Middle, End }
+    public enum CurveMeasureMode { on = 0, Start, Middle, End }
 
     /// <summary>Variants of a trigger node.</summary>
     public enum Condition { None = 0, VariantA, VariantB, VariantC, VariantD, VariantE, VariantF, VariantG, VariantH, VariantI, VariantJ }
