@@ -277,9 +277,9 @@ namespace Exporter
                 id = curve.ReferenceLevel?.Id;
                 if(id.IsValidElementId()) return id;
             }
-            var hl = new List<Autodesk.Revit.DB.BuiltInParameter>() { BuiltInParameter.WALL_BASE_CONSTRAINT, BuiltInParameter.INSTANCE_SCHEDULE_ONLY_LEVEL_PARAM, BuiltInParameter.DOOR_LEVEL, BuiltInParameter.FAMILY_LEVEL_PARAM, Autodesk.Revit.DB.BuiltInParameter.GROUP_LEVEL, BuiltInParameter.GROUP_LEVEL, BuiltInParameter.INSTANCE_SCHEDULE_ONLY_LEVEL_PARAM, BuiltInParameter.ROOM_LEVEL_ID, BuiltInParameter.ROOM_UPPER_LEVEL, BuiltInParameter.INVENTORY_HOST_LEVEL, BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, BuiltInParameter.CEILING_PARAM_IS_STRUCTURAL, BuiltInParameter.ROOF_LEVEL_PARAM, BuiltInParameter.ROOF_LEVEL_OFFSET_PARAM, BuiltInParameter.RBS_START_LEVEL_PARAM };
+            var levelParameters = new List<Autodesk.Revit.DB.BuiltInParameter>() { BuiltInParameter.WALL_BASE_CONSTRAINT, BuiltInParameter.INSTANCE_SCHEDULE_ONLY_LEVEL_PARAM, BuiltInParameter.DOOR_LEVEL, BuiltInParameter.FAMILY_LEVEL_PARAM, Autodesk.Revit.DB.BuiltInParameter.GROUP_LEVEL, BuiltInParameter.GROUP_LEVEL, BuiltInParameter.INSTANCE_SCHEDULE_ONLY_LEVEL_PARAM, BuiltInParameter.ROOM_LEVEL_ID, BuiltInParameter.ROOM_UPPER_LEVEL, BuiltInParameter.INVENTORY_HOST_LEVEL, BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, BuiltInParameter.CEILING_PARAM_IS_STRUCTURAL, BuiltInParameter.ROOF_LEVEL_PARAM, BuiltInParameter.ROOF_LEVEL_OFFSET_PARAM, BuiltInParameter.RBS_START_LEVEL_PARAM };
 
-            foreach (var bip in hl)
+            foreach (var bip in levelParameters)
             {
                 var para = ele.get_Parameter(bip);
                 // Non-id parameters in the list are skipped by the storage type check, so they

@@ -28,9 +28,9 @@ namespace Exporter
             var voidBundles = CollectTagBundles(context, new TagCollections(), null, selectedCategories, request);
             var outsetFilters = CollectOutsetBundles(context, new TagCollections(), null, request).Primary;
             var FilterVoid = voidBundles.SelectMany(a => a.Elements).ToList();
-            var fi1 = outsetFilters.SelectMany(a => a.Elements).ToList();
+            var outsetElements = outsetFilters.SelectMany(a => a.Elements).ToList();
             var generic_model = scope.ModelBundles.SelectMany(a => a.Elements).ToList();
-            var All_FilterList_Element = FilterVoid.Concat(fi1).Concat(generic_model).ToList();
+            var All_FilterList_Element = FilterVoid.Concat(outsetElements).Concat(generic_model).ToList();
             // Elements are grouped by document path, so host elements and each linked model get
             // separate id lists. Documents that share a path would be merged into one list.
             var keyValuePairs = All_FilterList_Element.GroupBy(a => a.Document.PathName).ToDictionary(a => a.Key, a => a.Select(b => b.Id).ToList());
@@ -146,9 +146,9 @@ namespace Exporter
             var cLinkCheckDict = linkCheckDictionary.ToDictionary(a => a.Key, b => b.Value);
             var exportContext = new ElementExportContext(doc, cLinkCheckDict, true, snapshotContext, elementKeys, elementInfos);
 
-            var ce = exportContext.ExportWithCustomExporter(doc, true, snapshotContext.Context.SolidData);
+            var result = exportContext.ExportWithCustomExporter(doc, true, snapshotContext.Context.SolidData);
 
-            return ce;
+            return result;
         }
 
         public static ExportResult ExportWithCustomExporter(this ElementExportContext exportContext, Document doc, bool includeAnnotations, ViewSolidData solidData)
@@ -275,9 +275,9 @@ namespace Exporter
                 // key list.
                 var keyNote_ElementID = keys?.Where(a => a.Document.PathName == currentDoc.PathName).Select(a => a.Id).ToList();
 
-                foreach (var gs in elementIdPoints)
+                foreach (var idGroup in elementIdPoints)
                 {
-                    elementIdsNo.AddRange(ResolveGroup(gs, currentDoc, boundary1Circumcircle_MepID, keyNote_ElementID, clash_ElementID, cache, b));
+                    elementIdsNo.AddRange(ResolveGroup(idGroup, currentDoc, boundary1Circumcircle_MepID, keyNote_ElementID, clash_ElementID, cache, b));
                 }
 
                 // Ids from the plain elements and from every group are deduplicated before being
@@ -288,13 +288,13 @@ namespace Exporter
 
             foreach (var a in l)
             {
-                var cvc = a.Id.IntegerValue;
+                var idValue = a.Id.IntegerValue;
                 // Only elements whose integer id is in the view's index map are considered in this
                 // pass.
-                if (!Pipeline.DataLoader.HasKey(cache.ViewData.IndexMap, cvc)) continue;
+                if (!Pipeline.DataLoader.HasKey(cache.ViewData.IndexMap, idValue)) continue;
 
-                var c_1 = (BuiltInCategory)a.Category.Id.IntegerValue;
-                if (CategoryLists.FurnitureCategories.Contains(c_1))
+                var category = (BuiltInCategory)a.Category.Id.IntegerValue;
+                if (CategoryLists.FurnitureCategories.Contains(category))
                 {
                     var location = a.Location;
 

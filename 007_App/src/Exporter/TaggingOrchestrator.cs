@@ -1280,9 +1280,9 @@ namespace Exporter
         [Jy("TaggingSettingsStructure.png")]
         public static bool IsStructureTaggingAvailable(Document doc)
         {
-            var ss = ElementExtensions.GetStructureSettings();
+            var structureSettings = ElementExtensions.GetStructureSettings();
 
-            return (bool)global::Geometry5.RevitUiExtensions.ShowDialogAndInvoke(StringTable.CachedString2171(), StringTable.CachedString2173(), new object[] { doc, ss });
+            return (bool)global::Geometry5.RevitUiExtensions.ShowDialogAndInvoke(StringTable.CachedString2171(), StringTable.CachedString2173(), new object[] { doc, structureSettings });
         }
 
         /// <summary>
