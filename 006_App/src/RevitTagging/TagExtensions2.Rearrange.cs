@@ -48,15 +48,15 @@ namespace RevitTagging
             var list = new List<TagViewEntry>();
             for (var i = 0; i < w.Count; i++)
             {
-                var mwVal = x[i];
-                var mJVal = w[i];
-                mJVal.TagStyle = mwVal;
-                list.Add(mJVal);
-                var elementById = TagExtensions3.ResolveElement(ActiveViewAccessor.GetElementKey(mwVal.GetSource()));
-                var ragNode = ActiveViewAccessor.FindFilter(criteria, elementById);
+                var tagStyle = x[i];
+                var entry = w[i];
+                entry.TagStyle = tagStyle;
+                list.Add(entry);
+                var elementById = TagExtensions3.ResolveElement(ActiveViewAccessor.GetElementKey(tagStyle.GetSource()));
+                var filterElement = ActiveViewAccessor.FindFilter(criteria, elementById);
                 // Only elements that match a filter criterion get an entry. Elements with no match
                 // are left out of this map.
-                if (ragNode != null) dictionary[mwVal] = ragNode;
+                if (filterElement != null) dictionary[tagStyle] = filterElement;
             }
 
             Dictionary<ElementId, TagRecord> dictionary2 = null;
@@ -100,8 +100,8 @@ namespace RevitTagging
                         if (!(item is IndependentTag tag)) continue;
                         // When z is set, single-leader tags whose record has more than one target
                         // keep their current end condition.
-                        if (z && !tag.MultiLeader && dictionary3.TryGetValue(tag.Id, out var mwVal3) &&
-                            mwVal3 is ItemRecord itemRecord && itemRecord.GetCenters().Count > 1) continue;
+                        if (z && !tag.MultiLeader && dictionary3.TryGetValue(tag.Id, out var tagStyle) &&
+                            tagStyle is ItemRecord itemRecord && itemRecord.GetCenters().Count > 1) continue;
                         var leaderEndCondition =
                             TagExtensions3.GetLeaderEndCondition(tag, defaultEndCondition, criteria, dictionary3, dictionary);
                         // The condition is assigned only when it differs and Revit reports it as
@@ -129,15 +129,15 @@ namespace RevitTagging
                 // These indexers throw if an entry's id was dropped from the maps. The maps are
                 // built from this same list, so every id is present.
                 item2.LeaderSettings = dictionary2[item2.TagElementId];
-                var ragNode2 = dictionary3[item2.TagElementId];
+                var tagStyle = dictionary3[item2.TagElementId];
                 // The element clash count is the sum of element, link and annotation clashes.
                 // Tag-to-tag clashes are counted separately below.
-                var num = ragNode2.GetClashes().GetElementClashes().Concat(ragNode2.GetClashes()
-                        .GetLinkClashes()).Concat(ragNode2.GetClashes().GetAnnotationClashes())
+                var num = tagStyle.GetClashes().GetElementClashes().Concat(tagStyle.GetClashes()
+                        .GetLinkClashes()).Concat(tagStyle.GetClashes().GetAnnotationClashes())
                     .Count();
-                item2.TagStyle = ragNode2;
+                item2.TagStyle = tagStyle;
                 item2.ElementClashCount = num;
-                item2.TagClashCount = ragNode2.GetClashes().GetTagClashes().Count;
+                item2.TagClashCount = tagStyle.GetClashes().GetTagClashes().Count;
             }
         }
 
