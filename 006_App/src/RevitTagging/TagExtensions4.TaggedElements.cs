@@ -61,8 +61,8 @@ namespace RevitTagging
             Document doc = cFe.Document;
             if (linkId != -1L)
             {
-                var lEle = doc.GetElement(VectorConverter.ToElementId(linkId)) as RevitLinkInstance;
-                doc = lEle?.GetLinkDocument();
+                var linkInstance = doc.GetElement(VectorConverter.ToElementId(linkId)) as RevitLinkInstance;
+                doc = linkInstance?.GetLinkDocument();
             }
             return doc?.GetElement(VectorConverter.ToElementId(hostId));
         }

@@ -87,33 +87,33 @@ namespace TagCommands
                 if (ui is ItemListWindow itemListUi)
                 {
                     ChannelKind operation = itemListUi.PendingAction;
-                    var tdCtx = ui.DataContext as ItemListViewModel;
+                    var itemListViewModel = ui.DataContext as ItemListViewModel;
                     // Reads PendingAction again; it holds the same value as operation.
                     if (itemListUi.PendingAction == ChannelKind.Active)
                     {
-                        var toDelete = tdCtx.Items.Where(item => item.IsChecked).Select(item => item.ElementKey).ToList();
+                        var toDelete = itemListViewModel.Items.Where(item => item.IsChecked).Select(item => item.ElementKey).ToList();
                         var result = TagExtensions2.DeleteElementsAndReport(document, toDelete);
                         // Walks backwards so that RemoveAt does not shift the indexes still to be
                         // visited; only entries whose keys come back in the deletion result are
                         // removed, so rows that could not be deleted stay in the list.
-                        for (int index = tdCtx.Items.Count - 1; index >= 0; --index)
-                            if (result.Contains(tdCtx.Items[index].ElementKey))
-                                tdCtx.Items.RemoveAt(index);
+                        for (int index = itemListViewModel.Items.Count - 1; index >= 0; --index)
+                            if (result.Contains(itemListViewModel.Items[index].ElementKey))
+                                itemListViewModel.Items.RemoveAt(index);
                     }
                     else if (operation == ChannelKind.Extended)
-                        TagExtensions2.ShowElement(tdCtx.SelectedItem);
+                        TagExtensions2.ShowElement(itemListViewModel.SelectedItem);
                     else if (operation == ChannelKind.Legacy)
                     {
-                        var list = tdCtx.Items.Where(item => item.IsSelected).Cast<ISourceElement>().ToList();
+                        var list = itemListViewModel.Items.Where(item => item.IsSelected).Cast<ISourceElement>().ToList();
                         TagExtensions2.ShowElements(list);
                     }
                     else if (operation == ChannelKind.Reserved)
                     {
-                        var list = tdCtx.Items.Where(item => item.IsSelected).Cast<ISourceElement>().ToList();
+                        var list = itemListViewModel.Items.Where(item => item.IsSelected).Cast<ISourceElement>().ToList();
                         TagExtensions2.SelectElements(list);
                         // Resets the flag that the view model presumably set when the selection
                         // began.
-                        tdCtx.HasSelection = false;
+                        itemListViewModel.HasSelection = false;
                     }
                     else if (operation == ChannelKind.Custom)
                         TagExtensions2.UnsubscribeEvents();
@@ -130,31 +130,31 @@ namespace TagCommands
                     TagExtensions5.ApplyTagSettings(scenario);
                 }
 
-                if (ui is PageSelectionWindow sXUi)
+                if (ui is PageSelectionWindow pageSelectionUi)
                 {
-                    var operation = sXUi.Result;
-                    var swdCtx = ui.DataContext as PageListViewModel;
-                    var cat = swdCtx.TargetTags;
+                    var operation = pageSelectionUi.Result;
+                    var pageListViewModel = ui.DataContext as PageListViewModel;
+                    var cat = pageListViewModel.TargetTags;
                     if (operation == ChannelKind.Standard || operation == ChannelKind.Compact)
                     {
-                        var list = swdCtx.ComponentResults.Where(entry => entry.IsSelected).ToList();
+                        var list = pageListViewModel.ComponentResults.Where(entry => entry.IsSelected).ToList();
                         // A selected entry whose tag is no longer in the document stops the whole
                         // action before any transaction is opened.
                         if (list.Any(entry => document.GetElement(entry.TagElementId) == null))
                         {
-                            System.Windows.MessageBox.Show(sXUi, StringTable.LazyString89(), StringTable.LazyString90(), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
+                            System.Windows.MessageBox.Show(pageSelectionUi, StringTable.LazyString89(), StringTable.LazyString90(), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
                             return;
                         }
                         // Arrangements are cached under the sorted id string of the selected tags,
                         // so the same selection in any order reuses the same cycle state.
                         var catIndex = TagExtensions3.ToSortedIdString(list.Select(entry => entry.TagElementId));
                         // configModules stays null on a cache miss and is built below.
-                        swdCtx.CachedArrangements.TryGetValue(catIndex, out var configModules);
+                        pageListViewModel.CachedArrangements.TryGetValue(catIndex, out var configModules);
                         // Everything inside the group is assimilated into one undo step. Returning
                         // before Start leaves nothing to undo.
-                        using (var tg1 = new TransactionGroup(document, StringTable.LazyString91()))
+                        using (var transactionGroup = new TransactionGroup(document, StringTable.LazyString91()))
                         {
-                            tg1.Start();
+                            transactionGroup.Start();
                             TagExtensions5.ApplyViewTagFilters(cat);
                             if (configModules == null || !configModules.Any())
                             {
@@ -167,7 +167,7 @@ namespace TagCommands
                                     // The built arrangements are matched against the selected
                                     // entries, and the result is cached even when it is empty.
                                     configModules = MatchArrangements(configModules, list);
-                                    swdCtx.CachedArrangements[catIndex] = configModules;
+                                    pageListViewModel.CachedArrangements[catIndex] = configModules;
                                 }
                             }
                             if (configModules != null && configModules.Any())
@@ -182,22 +182,22 @@ namespace TagCommands
                                 // get updated.
                                 list = list.Where(entry => entry.Hosts.Intersect(centerKeys).Any()).ToList();
                                 TagExtensions2.ApplyTagUpdates(list, firstArrangement, cat, false);
-                                TagExtensions2.AssignClashCounts(swdCtx.ComponentResults.ToList());
+                                TagExtensions2.AssignClashCounts(pageListViewModel.ComponentResults.ToList());
                             }
                             Fentetor.App.GateChecks.Refresh();
                             // The group is assimilated only if it is still open, because a nested
                             // step may already have ended it.
-                            if (tg1.GetStatus() == TransactionStatus.Started) tg1.Assimilate();
+                            if (transactionGroup.GetStatus() == TransactionStatus.Started) transactionGroup.Assimilate();
                         }
                         return;
                     }
 
-                    if (sXUi.Result == ChannelKind.Archived)
+                    if (pageSelectionUi.Result == ChannelKind.Archived)
                     {
                         // Forward and reverse directions give opposite orders for the same tag
                         // assignment.
                         var vector = ((ExportTransformContext)cat.Criteria.GetContext()).GetForwardDirection();
-                        var allSelected = swdCtx.ComponentResults.Where(entry => entry.IsSelected).ToList();
+                        var allSelected = pageListViewModel.ComponentResults.Where(entry => entry.IsSelected).ToList();
                         var tagConfigurationList = TagExtensions2.BuildTagAssignments(allSelected, cat, vector);
                         // A null assignment list means no layout could be built; nothing is
                         // changed and a warning is shown.
@@ -206,37 +206,37 @@ namespace TagCommands
                         else
                         {
                             TagExtensions2.ApplyTagUpdates(allSelected, tagConfigurationList, cat, true);
-                            TagExtensions2.AssignClashCounts(swdCtx.ComponentResults.ToList());
-                            TaggerHelper(swdCtx);
+                            TagExtensions2.AssignClashCounts(pageListViewModel.ComponentResults.ToList());
+                            TaggerHelper(pageListViewModel);
                         }
                         return;
                     }
-                    if (sXUi.Result == ChannelKind.Locked)
+                    if (pageSelectionUi.Result == ChannelKind.Locked)
                     {
                         var vector = ((ExportTransformContext)cat.Criteria.GetContext()).GetReverseDirection();
-                        var allSelected = swdCtx.ComponentResults.Where(entry => entry.IsSelected).ToList();
+                        var allSelected = pageListViewModel.ComponentResults.Where(entry => entry.IsSelected).ToList();
                         var tagConfigurationList = TagExtensions2.BuildTagAssignments(allSelected, cat, vector);
                         if (tagConfigurationList == null)
                             MessageDialog.Show(StringTable.LazyString92(), StringTable.LazyString93(), System.Windows.MessageBoxImage.Exclamation);
                         else
                         {
                             TagExtensions2.ApplyTagUpdates(allSelected, tagConfigurationList, cat, true);
-                            TagExtensions2.AssignClashCounts(swdCtx.ComponentResults.ToList());
-                            TaggerHelper(swdCtx);
+                            TagExtensions2.AssignClashCounts(pageListViewModel.ComponentResults.ToList());
+                            TaggerHelper(pageListViewModel);
                         }
                         return;
                     }
 
-                    if (sXUi.Result == ChannelKind.Extended)
-                        TagExtensions2.ShowElement(swdCtx.ActiveEntry);
-                    else if (sXUi.Result == ChannelKind.Legacy)
+                    if (pageSelectionUi.Result == ChannelKind.Extended)
+                        TagExtensions2.ShowElement(pageListViewModel.ActiveEntry);
+                    else if (pageSelectionUi.Result == ChannelKind.Legacy)
                     {
-                        var list = swdCtx.ComponentResults.Where(entry => entry.IsSelected).Cast<ISourceElement>().ToList();
+                        var list = pageListViewModel.ComponentResults.Where(entry => entry.IsSelected).Cast<ISourceElement>().ToList();
                         TagExtensions2.ShowElements(list);
                     }
-                    else if (sXUi.Result == ChannelKind.Reserved)
-                        TaggerHelper(swdCtx);
-                    else if (sXUi.Result == ChannelKind.Custom)
+                    else if (pageSelectionUi.Result == ChannelKind.Reserved)
+                        TaggerHelper(pageListViewModel);
+                    else if (pageSelectionUi.Result == ChannelKind.Custom)
                         TagExtensions2.UnsubscribeEvents();
 
                     return;
@@ -244,8 +244,8 @@ namespace TagCommands
 
                 if (ui is ColumnWindow tagPreviewUi)
                 {
-                    var tiCtx = tagPreviewUi.DataContext as ViewSetEditorViewModel;
-                    var collection = tiCtx.Views;
+                    var viewSetEditorViewModel = tagPreviewUi.DataContext as ViewSetEditorViewModel;
+                    var collection = viewSetEditorViewModel.Views;
                     var ids = CollectViewIds(collection, document);
                     TagExtensions2.TaggedElementIds = ids.Distinct().ToList();
                     // First() throws on an empty list, so with no checked view or sheet the outer
@@ -255,9 +255,9 @@ namespace TagCommands
                     return;
                 }
 
-                if (ui is StyleWindow tbPropsC)
+                if (ui is StyleWindow styleUi)
                 {
-                    var style = (tbPropsC.DataContext as StyleViewModel).GroupStyle;
+                    var style = (styleUi.DataContext as StyleViewModel).GroupStyle;
                     TagExtensions2.TagSheetViews(document, style);
                 }
             }
