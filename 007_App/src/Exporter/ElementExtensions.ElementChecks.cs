@@ -257,10 +257,10 @@ namespace Exporter
            
            var list2 = CategoryHelper.GetCategories(DisciplineCategoryIds.VerticalHide);
             var wallViews = CategoryHelper.GetCategories(DisciplineCategoryIds.WallsHide);
-            var ceitem=CategoryHelper.GetCategories(DisciplineCategoryIds.CeilIngHide);
+            var ceilingCategories=CategoryHelper.GetCategories(DisciplineCategoryIds.CeilIngHide);
             // Only categories present in all three hide lists are removed from the door, window
             // and floor categories.
-            var hides = list2.Intersect(wallViews).Intersect(ceitem).ToHashSet();
+            var hides = list2.Intersect(wallViews).Intersect(ceilingCategories).ToHashSet();
             list = list.Except(hides).ToList();
             
             return list.ToList().Distinct().ToList();
@@ -304,9 +304,9 @@ namespace Exporter
 
         public static List<ElementId> GetMemberIds(this Element ele)
         {
-            if (ele is AssemblyInstance assin)
+            if (ele is AssemblyInstance assembly)
             {
-                return assin.GetMemberIds().ToList();
+                return assembly.GetMemberIds().ToList();
             }
             else if (ele is Group group)
             {

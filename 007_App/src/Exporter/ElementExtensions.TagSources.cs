@@ -92,10 +92,10 @@ namespace Exporter
             var taggedElement = ResolveTaggedElement(tag, out transform);
             if (taggedElement != null)
             {
-                var lController = (taggedElement.Location as LocationCurve);
-                if (lController != null)
+                var locationCurve = (taggedElement.Location as LocationCurve);
+                if (locationCurve != null)
                 {
-                    var curve = lController.Curve;
+                    var curve = locationCurve.Curve;
 
                     // اعمال ترنسفورم اگر وجود دارد
                     if (transform != null)
