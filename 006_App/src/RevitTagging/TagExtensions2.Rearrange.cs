@@ -26,30 +26,30 @@ namespace RevitTagging
         private static bool autoRefresh = true;
 
         /// <summary>
-        /// Matches each review entry w[i] to the tag style x[i] by index and must be given
+        /// Matches each review entry, entries[i], to the tag style tagStyles[i] by index and must be given
         /// equal-length lists, or nothing happens. It then, inside one transaction group, updates
         /// tag types, sets leader end conditions, resolves clashes and copies the results back into
         /// the entries.
         /// </summary>
         public static void ApplyTagUpdates(
-            this List<TagViewEntry> w,
-            List<TagElement> x,
-            FilterSet y,
-            bool z)
+            this List<TagViewEntry> entries,
+            List<TagElement> tagStyles,
+            FilterSet filterSet,
+            bool keepMultiTargetEnds)
         {
             var a = new ReferenceElementLookup();
             // A count mismatch would pair entries with the wrong styles, so the method leaves
             // without changing anything.
-            if (w.Count != x.Count) return;
+            if (entries.Count != tagStyles.Count) return;
             a.Document = Fentetor.App.cFe.Document;
             var view = ActiveViewAccessor.GetActiveView(a.Document);
-            var criteria = y.Criteria;
+            var criteria = filterSet.Criteria;
             var dictionary = new Dictionary<TagElement, FilterElement>();
             var list = new List<TagViewEntry>();
-            for (var i = 0; i < w.Count; i++)
+            for (var i = 0; i < entries.Count; i++)
             {
-                var tagStyle = x[i];
-                var entry = w[i];
+                var tagStyle = tagStyles[i];
+                var entry = entries[i];
                 entry.TagStyle = tagStyle;
                 list.Add(entry);
                 var elementById = TagExtensions3.ResolveElement(ActiveViewAccessor.GetElementKey(tagStyle.GetSource()));
@@ -70,7 +70,7 @@ namespace RevitTagging
                 // Types are changed first because a new tag type changes the tag's size. The
                 // element lookups and leader settings built after this line must see the new
                 // types.
-                UpdateTagTypes(list, y, dictionary4);
+                UpdateTagTypes(list, filterSet, dictionary4);
                 var source = list.Select(a.GetElementByRef).ToList();
                 var list2 = list.Select(e => e.TagStyle).ToList();
                 var dictionary5 = list2.ToDictionary(e => e.GetClashes().GetKey(), e => e);
@@ -98,9 +98,9 @@ namespace RevitTagging
                     foreach (var item in source)
                     {
                         if (!(item is IndependentTag tag)) continue;
-                        // When z is set, single-leader tags whose record has more than one target
+                        // When keepMultiTargetEnds is set, single-leader tags whose record has more than one target
                         // keep their current end condition.
-                        if (z && !tag.MultiLeader && dictionary3.TryGetValue(tag.Id, out var tagStyle) &&
+                        if (keepMultiTargetEnds && !tag.MultiLeader && dictionary3.TryGetValue(tag.Id, out var tagStyle) &&
                             tagStyle is ItemRecord itemRecord && itemRecord.GetCenters().Count > 1) continue;
                         var leaderEndCondition =
                             TagExtensions3.GetLeaderEndCondition(tag, defaultEndCondition, criteria, dictionary3, dictionary);
@@ -146,42 +146,42 @@ namespace RevitTagging
         /// target finds that one tag. Single-leader tags are skipped.
         /// </summary>
         private static void BuildLeaderMap(
-            this Dictionary<ElementKey, TagElement> w,
-            Document x,
-            List<TagViewEntry> y,
-            List<TagElement> z)
+            this Dictionary<ElementKey, TagElement> leaderMap,
+            Document document,
+            List<TagViewEntry> entries,
+            List<TagElement> tagStyles)
         {
-            var dictionary = y.ToDictionary(e => e.TagStyle, e => e.TagElementId);
-            foreach (var item in z)
+            var dictionary = entries.ToDictionary(e => e.TagStyle, e => e.TagElementId);
+            foreach (var item in tagStyles)
             {
                 if (!(item is ItemRecord itemRecord)) continue;
                 if (!dictionary.TryGetValue(item, out var elementId)) continue;
-                var element = x.GetElement(elementId);
+                var element = document.GetElement(elementId);
                 if (!(element is IndependentTag tag)) continue;
                 if (!tag.MultiLeader) continue;
                 foreach (var item2 in itemRecord.GetCenters())
                 {
                     var key = ActiveViewAccessor.GetElementKey(item2);
-                    w[key] = item;
+                    leaderMap[key] = item;
                 }
             }
         }
 
         private static void RestoreTagState(
-            this Dictionary<ElementId, TagRecord> w,
-            List<ElementId> x,
-            ClashSettings y,
-            Dictionary<ElementId, double> z)
+            this Dictionary<ElementId, TagRecord> records,
+            List<ElementId> clashingIds,
+            ClashSettings criteria,
+            Dictionary<ElementId, double> offsets)
         {
             // Fresh records are built for the clashing ids. The head, leader end and elbow are
             // copied into the existing records, so references held elsewhere stay valid.
-            var oldNodes = ActiveViewAccessor.CreateTagRecords(x, y, z);
+            var oldNodes = ActiveViewAccessor.CreateTagRecords(clashingIds, criteria, offsets);
             var document = Fentetor.App.cFe.Document;
-            foreach (var item in w)
+            foreach (var item in records)
                 if (oldNodes.TryGetValue(item.Key, out var value))
                 {
                     if (document.GetElement(item.Key) is IndependentTag tag)
-                        ClashHelpers.UpdateRecord(value, tag, y, document);
+                        ClashHelpers.UpdateRecord(value, tag, criteria, document);
                     var tagRecord = item.Value;
                     tagRecord.SetHeadPosition(value.GetHeadPosition());
                     tagRecord.SetLeaderEnd(value.GetLeaderEnd());
@@ -195,16 +195,16 @@ namespace RevitTagging
         /// unchanged.
         /// </summary>
         private static void UpdateTagTypes(
-            List<TagViewEntry> w,
-            FilterSet x,
-            Dictionary<ElementId, double> y)
+            List<TagViewEntry> entries,
+            FilterSet filterSet,
+            Dictionary<ElementId, double> offsets)
         {
             var document = Fentetor.App.cFe.Document;
             var list = new List<ElementId>();
             using (var transaction = new Transaction(document, StringTable.LazyString259()))
             {
                 transaction.Start();
-                foreach (var item in w)
+                foreach (var item in entries)
                 {
                     var v = new ParameterMatcher();
                     if (item.LeaderSettings.GetCenters().Count > 1) v.Category = CategoryKey.Multiple;
@@ -229,16 +229,16 @@ namespace RevitTagging
             // Leader records are rebuilt only for tags whose type changed, because only those
             // changed size.
             if (!list.Any()) return;
-            var dictionary = ActiveViewAccessor.CreateTagRecords(list, x.Criteria, y);
-            foreach (var t in w)
+            var dictionary = ActiveViewAccessor.CreateTagRecords(list, filterSet.Criteria, offsets);
+            foreach (var t in entries)
                 if (dictionary.TryGetValue(t.TagElementId, out var tagRecord))
                     t.LeaderSettings = tagRecord;
         }
 
         public static CategoryKey GetPlacementType(
-            this TagElement w)
+            this TagElement tagStyle)
         {
-            switch (w)
+            switch (tagStyle)
             {
                 case ItemRecord itemRecord:
                     return ItemOperations.Geometry.GetPlacementType(itemRecord.GetHost());
@@ -253,9 +253,9 @@ namespace RevitTagging
         {
             public Document Document;
 
-            internal Element GetElementByRef(TagViewEntry w)
+            internal Element GetElementByRef(TagViewEntry entry)
             {
-                return Document.GetElement(w.TagElementId);
+                return Document.GetElement(entry.TagElementId);
             }
         }
 
@@ -263,11 +263,11 @@ namespace RevitTagging
         {
             public CategoryKey Category;
 
-            internal bool MatchesCategory(ItemWrapper w)
+            internal bool MatchesCategory(ItemWrapper item)
             {
                 // Equality against the stored category key decides membership; wrappers from another
                 // category are rejected.
-                return w.GetSource().GetCategoryKey() == Category;
+                return item.GetSource().GetCategoryKey() == Category;
             }
         }
     }
