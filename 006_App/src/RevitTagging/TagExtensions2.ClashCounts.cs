@@ -12,15 +12,15 @@ namespace RevitTagging
     public static partial class TagExtensions2
     {
         // assign Tag Clash Size for each Tag  
-        public static void AssignClashCounts(this List<TagViewEntry> w)
+        public static void AssignClashCounts(this List<TagViewEntry> entries)
         {
             // Items is filled before AddTyped runs over it, so every entry's style is registered
             // before counts are read.
             var assignment = new TagAssignment();
-            assignment.Items = w.Select(x => x.TagStyle).ToList();
+            assignment.Items = entries.Select(x => x.TagStyle).ToList();
             assignment.Items.ForEach(assignment.AddTyped);
 
-            foreach (TagViewEntry entry in w)
+            foreach (TagViewEntry entry in entries)
             {
                 foreach (TagElement tagStyle in assignment.Items)
                 {
@@ -36,10 +36,10 @@ namespace RevitTagging
 	{
 		public List<TagElement> Items;
 
-		internal void AddTyped(TagElement w)
+		internal void AddTyped(TagElement tag)
 		{
 			// Adds with ItemMode.Typed whatever mode the request carries.
-			ItemOperations.Geometry.Append(w, Items, ItemMode.Typed, true);
+			ItemOperations.Geometry.Append(tag, Items, ItemMode.Typed, true);
 		}
 	}
 

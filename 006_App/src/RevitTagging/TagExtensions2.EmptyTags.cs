@@ -227,16 +227,16 @@ namespace RevitTagging
             }
         }
 
-        public static void CloseUiView(this Document w,
-            ElementId x)
+        public static void CloseUiView(this Document document,
+            ElementId viewId)
         {
-            var uiDocument = new UIDocument(w);
+            var uiDocument = new UIDocument(document);
             var openUIViews = uiDocument.GetOpenUIViews();
             // A view is never closed when it is the only open UI view.
             if (openUIViews.Count == 1) return;
             foreach (var item in openUIViews)
             {
-                if (item.ViewId != x) continue;
+                if (item.ViewId != viewId) continue;
                 item.Close();
                 break;
             }

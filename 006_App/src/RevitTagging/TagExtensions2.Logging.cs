@@ -16,11 +16,11 @@ namespace RevitTagging
     public static partial class TagExtensions2
     {
 
-        public static void LogIfEnabled(this string w)
+        public static void LogIfEnabled(this string message)
         {
             // Messages are dropped silently unless this flag is set on the primary model.
             if (ModelRegistry.Instance.Primary.Catalog.x3ea970e38402dda6)
-                Fentetor.App.GateChecks.Log(w);
+                Fentetor.App.GateChecks.Log(message);
         }
     }
 }

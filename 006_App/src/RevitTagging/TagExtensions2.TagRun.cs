@@ -45,13 +45,13 @@ namespace RevitTagging
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private static List<ElementId> pendingIds = new List<ElementId>();
 
-        public static double TotalValue(this List<TagElement> w)
+        public static double TotalValue(this List<TagElement> tags)
         {
             // An empty list totals 0.
-            return w.Sum(x => x.ElementValue());
+            return tags.Sum(x => x.ElementValue());
         }
 
-        private static double ElementValue(this TagElement w)
+        private static double ElementValue(this TagElement tag)
         {
             var accumulator = new SumAccumulator();
             // The weight set is read fresh on every call, so a list total always uses the
@@ -60,24 +60,24 @@ namespace RevitTagging
             // Starts from zero so each element's value is built only from the weighted terms
             // below.
             accumulator.Total = 0;
-            accumulator.Total += weights.GetTagClashWeight() * w.GetClashes().CountTagClashes();
-            accumulator.Total += weights.GetElementClashWeight() * w.GetClashes().CountElementClashes();
-            accumulator.Total += weights.GetLinkClashWeight() * w.GetClashes().CountLinkClashes();
-            accumulator.Total += weights.GetAnnotationClashWeight() * w.GetClashes().CountAnnotationClashes();
+            accumulator.Total += weights.GetTagClashWeight() * tag.GetClashes().CountTagClashes();
+            accumulator.Total += weights.GetElementClashWeight() * tag.GetClashes().CountElementClashes();
+            accumulator.Total += weights.GetLinkClashWeight() * tag.GetClashes().CountLinkClashes();
+            accumulator.Total += weights.GetAnnotationClashWeight() * tag.GetClashes().CountAnnotationClashes();
 
             // Only the first matching type adds its extra term; an element of none of these types
             // gets only the four shared terms.
-            if (w is ItemRecord record)
+            if (tag is ItemRecord record)
                 accumulator.Total += record.CountLeaders() * weights.GetLeaderWeight();
-            else if (w is PlanarElement planar)
+            else if (tag is PlanarElement planar)
                 accumulator.Total += planar.CountPieces() * weights.GetPieceWeight();
-            else if (w is SolidElement solid)
+            else if (tag is SolidElement solid)
                 accumulator.Total += solid.CountSolids() * weights.GetSolidWeight();
 
             // Child values are folded in only when this member is null, so an element is not
             // counted twice through both paths.
-            if (w.GetParent() is null)
-                w.GetChildren().ForEach(accumulator.Accumulate);
+            if (tag.GetParent() is null)
+                tag.GetChildren().ForEach(accumulator.Accumulate);
 
             return accumulator.Total;
         }
@@ -208,9 +208,9 @@ namespace RevitTagging
 	{
 		public ClashSettings KeyContext;
 
-		internal ElementKey MapKey(Element w)
+		internal ElementKey MapKey(Element element)
 		{
-			return ActiveViewAccessor.GetKey(w, KeyContext);
+			return ActiveViewAccessor.GetKey(element, KeyContext);
 		}
 	}
 
@@ -222,26 +222,26 @@ namespace RevitTagging
 
 		public Func<TagElement, bool> CachedAllPredicate;
 
-		internal List<TagElement> FilterItems(List<TagElement> w)
+		internal List<TagElement> FilterItems(List<TagElement> tags)
 		{
 			// The predicate delegate is created on first use and cached, so later calls reuse the
 			// same Func instead of allocating a new one.
-			return Enumerable.Where(w, CachedPredicate ?? (CachedPredicate = Matches)).ToList();
+			return Enumerable.Where(tags, CachedPredicate ?? (CachedPredicate = Matches)).ToList();
 		}
 
-		internal bool Matches(TagElement w)
+		internal bool Matches(TagElement tag)
 		{
-			return ItemOperations.Geometry.IsInView(w, Context.GetTransformContext());
+			return ItemOperations.Geometry.IsInView(tag, Context.GetTransformContext());
 		}
 
-		internal bool AllMatch(List<TagElement> w)
+		internal bool AllMatch(List<TagElement> tags)
 		{
-			return Enumerable.All(w, CachedAllPredicate ?? (CachedAllPredicate = MatchesAlt));
+			return Enumerable.All(tags, CachedAllPredicate ?? (CachedAllPredicate = MatchesAlt));
 		}
 
-		internal bool MatchesAlt(TagElement w)
+		internal bool MatchesAlt(TagElement tag)
 		{
-			return ItemOperations.Geometry.IsInView(w, Context.GetTransformContext());
+			return ItemOperations.Geometry.IsInView(tag, Context.GetTransformContext());
 		}
 	}
 
@@ -268,10 +268,10 @@ namespace RevitTagging
 			return GroupingService.GetGroupLists(Context);
 		}
 
-		internal void Collect(List<TagElement> w)
+		internal void Collect(List<TagElement> tags)
 		{
 			// Groups and Map are filled in place and are passed in by the caller.
-			ItemOperations.GroupingService.CollectGroups(w, Groups, Map, null);
+			ItemOperations.GroupingService.CollectGroups(tags, Groups, Map, null);
 		}
 	}
 
@@ -288,15 +288,15 @@ namespace RevitTagging
 
 		public Action<TagElement> Action;
 
-		internal void AddAll(List<TagElement> w)
+		internal void AddAll(List<TagElement> tags)
 		{
 			// Items are appended one at a time with the mode held in Holder, in list order.
-			w.ForEach(Action ?? (Action = AddOne));
+			tags.ForEach(Action ?? (Action = AddOne));
 		}
 
-		internal void AddOne(TagElement w)
+		internal void AddOne(TagElement tag)
 		{
-			ItemOperations.Geometry.Append(w, Items, Holder.Mode, false);
+			ItemOperations.Geometry.Append(tag, Items, Holder.Mode, false);
 		}
 	}
 
@@ -304,10 +304,10 @@ namespace RevitTagging
 	{
 		public double Total;
 
-		internal void Accumulate(TagElement w)
+		internal void Accumulate(TagElement tag)
 		{
 			// Running sum; it starts at zero, so an empty sequence yields a total of 0.
-			Total += ElementValue(w);
+			Total += ElementValue(tag);
 		}
 	}
 
@@ -317,10 +317,10 @@ namespace RevitTagging
 
 		public RequestContext Context;
 
-		internal void AddItem(TagElement w)
+		internal void AddItem(TagElement tag)
 		{
 			// The trailing true is passed to Append; ItemBatchAdder passes false to the same call.
-			ItemOperations.Geometry.Append(w, Items, Context.GetMode(), true);
+			ItemOperations.Geometry.Append(tag, Items, Context.GetMode(), true);
 		}
 	}
 
@@ -330,9 +330,9 @@ namespace RevitTagging
 
 		public ItemAppenderWithContext Holder;
 
-		internal void AddItem(TagElement w)
+		internal void AddItem(TagElement tag)
 		{
-			ItemOperations.Geometry.Append(w, Items, Holder.Context.GetMode(), true);
+			ItemOperations.Geometry.Append(tag, Items, Holder.Context.GetMode(), true);
 		}
 	}
     }

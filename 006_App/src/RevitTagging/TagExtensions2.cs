@@ -27,13 +27,13 @@ namespace RevitTagging
     public static partial class TagExtensions2
     {
         /// <summary>
-        /// Tags elements of the active view, or only the ids in x when x is given, and opens the
+        /// Tags elements of the active view, or only the ids in elementIds when elementIds is given, and opens the
         /// review window. Any review window already open is closed first so only one exists at a
         /// time.
         /// </summary>
         public static void TagViewElements(
-            this Document w,
-            List<ElementId> x)
+            this Document document,
+            List<ElementId> elementIds)
         {
             if (Fentetor.App.PageWindow != null)
             {
@@ -41,7 +41,7 @@ namespace RevitTagging
                 Fentetor.App.PageWindow = null;
             }
 
-            var activeGraphicalView = new UIDocument(w).ActiveGraphicalView;
+            var activeGraphicalView = new UIDocument(document).ActiveGraphicalView;
             // Sheets pass the printable and supported-type check, so they are turned away
             // separately below.
             if (!activeGraphicalView.CanBePrinted ||
@@ -59,7 +59,7 @@ namespace RevitTagging
                 return;
             }
 
-            var list = CollectTaggableElements(w, x);
+            var list = CollectTaggableElements(document, elementIds);
             if (!list.Any())
             {
                 var message3 = StringTable.LazyString263();
@@ -72,14 +72,14 @@ namespace RevitTagging
             // each long step. On cancel the method returns without closing the dialog.
             if (Fentetor.App.GateChecks.IsCancelled()) return;
             var obj = BuildTagLookup(list);
-            var filterSet = TagExtensions3.TagDocumentElements(w, obj);
+            var filterSet = TagExtensions3.TagDocumentElements(document, obj);
             if (filterSet == null) return;
             var list2 = filterSet.Bindings;
-            if (x != null)
+            if (elementIds != null)
             {
                 var e = new ElementIdFilter
                 {
-                    IdSet = x.Select(id => id.Value).ToHashSet()
+                    IdSet = elementIds.Select(id => id.Value).ToHashSet()
                 };
                 list2 = list2.Where(e.Matches).ToList();
             }
@@ -87,7 +87,7 @@ namespace RevitTagging
             var clink = TagExtensions4.ToTagModels(list2, filterSet);
             ArrangeTagGroup(clink);
             if (Fentetor.App.GateChecks.IsCancelled()) return;
-            var dictionary = ComputeTagLengths(w, list, filterSet);
+            var dictionary = ComputeTagLengths(document, list, filterSet);
             if (Fentetor.App.GateChecks.IsCancelled()) return;
             var list3 = TagExtensions4.BuildTagRecords(clink, list2, filterSet, dictionary);
             if (Fentetor.App.GateChecks.IsCancelled()) return;
