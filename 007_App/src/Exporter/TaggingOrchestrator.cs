@@ -306,8 +306,8 @@ namespace Exporter
                 return null;
             }
 
-            var o = LayoutSteps.BuildLayer(doc, viewContext, regions, curves, points, snapshot);
-            return o;
+            var layer = LayoutSteps.BuildLayer(doc, viewContext, regions, curves, points, snapshot);
+            return layer;
         }
 
         /// <summary>
@@ -355,13 +355,13 @@ namespace Exporter
         /// <summary>
         /// Reports that the elements of the view can't be tagged.
         /// </summary>
-        /// <param name="d">The settings.</param>
+        /// <param name="viewSettings">The settings.</param>
         /// <param name="view">The view.</param>
-        public static void ReportMissingTagTypes(ExportRequest d, View view)
+        public static void ReportMissingTagTypes(ExportRequest viewSettings, View view)
         {
             var str = StringTable.CachedString2154() + view.Name + StringTable.CachedString2155();
 
-            if (d.Filters.Any(e => e.Value.UseTagTypes))
+            if (viewSettings.Filters.Any(e => e.Value.UseTagTypes))
             {
                 str += StringTable.CachedString2156();
             }
@@ -417,8 +417,8 @@ namespace Exporter
 
             var uiDoc = new UIDocument(doc);
 
-            var actViewP = uiDoc.ActiveGraphicalView;
-            if (actViewP == null || !actViewP.IsValidObject)
+            var activeView = uiDoc.ActiveGraphicalView;
+            if (activeView == null || !activeView.IsValidObject)
             {
                 Logger.RecordWarning(StringTable.CachedString2161() + viewToOpen?.Name + StringTable.GetString585());
                 return false;
@@ -426,7 +426,7 @@ namespace Exporter
 
             // A view change is only requested, not done right away. It takes effect after the
             // current API call returns.
-            if (actViewP.Id != viewToOpen.Id)
+            if (activeView.Id != viewToOpen.Id)
             {
                 uiDoc.RequestViewChange(viewToOpen);
             }
@@ -510,8 +510,8 @@ namespace Exporter
         /// </summary>
         /// <param name="reports">The view reports.</param>
         /// <param name="viewTags">The placed tags of each view.</param>
-        /// <param name="ts">The elapsed time.</param>
-        public static void ShowTaggingSummary(List<ViewTagReport> reports, List<List<Element>> viewTags, TimeSpan ts)
+        /// <param name="elapsed">The elapsed time.</param>
+        public static void ShowTaggingSummary(List<ViewTagReport> reports, List<List<Element>> viewTags, TimeSpan elapsed)
         {
             var problemRows = BuildSummaryRows(reports, viewTags);
 
@@ -522,7 +522,7 @@ namespace Exporter
 
             var section = new ResultSections.ResultSection<TaggingSummary.SummaryRow>
             {
-                Heading = string.Format(StringTable.CachedString2162(), ts.Minutes, ts.Seconds),
+                Heading = string.Format(StringTable.CachedString2162(), elapsed.Minutes, elapsed.Seconds),
                 Rows = problemRows,
             };
 
@@ -757,8 +757,8 @@ namespace Exporter
 
             var merged = new List<GraphItem>();
 
-            var dicFamDoc = ElementExtensions.GetDocuments(viewContext.Document, viewContext)
-                .ToDictionary(fsf => ElementExtensions.GetLinkInstanceId(fsf, viewContext), fsf => fsf);
+            var documentsByLinkId = ElementExtensions.GetDocuments(viewContext.Document, viewContext)
+                .ToDictionary(document => ElementExtensions.GetLinkInstanceId(document, viewContext), document => document);
 
             foreach (var entry in tagRecords)
             {
@@ -767,7 +767,7 @@ namespace Exporter
 
                 // A link ID with no matching entry leaves doc null, so the GetElement call on the
                 // next line throws for that record.
-                dicFamDoc.TryGetValue(key.LinkId, out var doc);
+                documentsByLinkId.TryGetValue(key.LinkId, out var doc);
                 var el = doc.GetElement(new ElementId(key.HostId));
 
                 GraphItem graphItem = null;
