@@ -76,9 +76,9 @@ namespace RevitTagging
 
 	private sealed partial class DocumentHolder
 	{
-		internal bool IsPresent(ElementId w)
+		internal bool IsPresent(ElementId id)
 		{
-			return Source.GetElement(w) != null;
+			return Source.GetElement(id) != null;
 		}
 	}
 
@@ -90,33 +90,33 @@ namespace RevitTagging
 
 		public Func<XYZ, double> DistanceKey;
 
-		internal double MidpointDistance((Grid Grid, Curve Curve) x)
+		internal double MidpointDistance((Grid Grid, Curve Curve) pair)
 		{
 			// The curve is sampled at normalized parameter 0.5, its midpoint, and that point is
 			// projected onto the Start–End line to sort grids along it.
-			return ActiveViewAccessor.ProjectDistance(x.Curve.Evaluate(0.5, true), Start, End);
+			return ActiveViewAccessor.ProjectDistance(pair.Curve.Evaluate(0.5, true), Start, End);
 		}
 
-		internal XYZ NearestPoint(List<XYZ> w)
+		internal XYZ NearestPoint(List<XYZ> points)
 		{
 			// Throws if the list is empty, because First is called on the ordered points; callers
 			// must pass at least one point.
-			return Enumerable.OrderBy(w, DistanceKey ?? (DistanceKey = DistanceFromStart)).First();
+			return Enumerable.OrderBy(points, DistanceKey ?? (DistanceKey = DistanceFromStart)).First();
 		}
 
-		internal double DistanceFromStart(XYZ w)
+		internal double DistanceFromStart(XYZ point)
 		{
-			return ActiveViewAccessor.ProjectDistance(w, Start, End);
+			return ActiveViewAccessor.ProjectDistance(point, Start, End);
 		}
 
-		internal double DistanceFromStartAlt(XYZ w)
+		internal double DistanceFromStartAlt(XYZ point)
 		{
-			return ActiveViewAccessor.ProjectDistance(w, Start, End);
+			return ActiveViewAccessor.ProjectDistance(point, Start, End);
 		}
 
-		internal double DistanceFromStartThird(XYZ w)
+		internal double DistanceFromStartThird(XYZ point)
 		{
-			return ActiveViewAccessor.ProjectDistance(w, Start, End);
+			return ActiveViewAccessor.ProjectDistance(point, Start, End);
 		}
 	}
 
@@ -126,11 +126,11 @@ namespace RevitTagging
 
 		public Func<Grid, Curve> Selector;
 
-		internal Curve GetFirstCurve(Grid w)
+		internal Curve GetFirstCurve(Grid grid)
 		{
 			// Returns null both when the helper yields no list and when the list is empty, so
 			// callers get one null case for a grid without geometry.
-			List<Curve> list = CurveProvider.GetCurves(w, Options, null, false);
+			List<Curve> list = CurveProvider.GetCurves(grid, Options, null, false);
 			if (list != null)
 			{
 				return list.FirstOrDefault();
@@ -145,9 +145,9 @@ namespace RevitTagging
 
 		public Func<Grid, Curve> Selector;
 
-		internal Curve GetFirstCurveAlt(Grid w)
+		internal Curve GetFirstCurveAlt(Grid grid)
 		{
-			List<Curve> list = CurveProvider.GetCurves(w, Options, null, false);
+			List<Curve> list = CurveProvider.GetCurves(grid, Options, null, false);
 			if (list != null)
 			{
 				return list.FirstOrDefault();
@@ -162,9 +162,9 @@ namespace RevitTagging
 
 		public Action<GeometryCurve> Action;
 
-		internal void AddLine(GeometryCurve w)
+		internal void AddLine(GeometryCurve curve)
 		{
-			Lines.Add(VectorConverter.ToRevit(w));
+			Lines.Add(VectorConverter.ToRevit(curve));
 		}
 	}
 
@@ -184,32 +184,32 @@ namespace RevitTagging
 
 		public Action<GeometrySketch> SketchAction;
 
-		internal bool IsLongerThan(GeometryCurve w)
+		internal bool IsLongerThan(GeometryCurve curve)
 		{
 			// Strictly longer than Threshold; a curve exactly at the threshold length is skipped.
-			return CurveHelpers.CurveMeasures.GetLength(w) > Threshold;
+			return CurveHelpers.CurveMeasures.GetLength(curve) > Threshold;
 		}
 
-		internal void AddLine(GeometryCurve w)
+		internal void AddLine(GeometryCurve curve)
 		{
-			Lines.Add(VectorConverter.ToRevit(w));
+			Lines.Add(VectorConverter.ToRevit(curve));
 		}
 
-		internal void AddLongLines(GeometrySketch w)
+		internal void AddLongLines(GeometrySketch sketch)
 		{
 			// Only segments of the sketch longer than Threshold are converted to Revit lines and
 			// appended; shorter ones are discarded.
-			Enumerable.Where(CurveHelpers.CurveMeasures.GetLines(w), PredicateAlt ?? (PredicateAlt = IsLongerThanAlt)).ToList().ForEach(ActionAlt ?? (ActionAlt = AddLineAlt));
+			Enumerable.Where(CurveHelpers.CurveMeasures.GetLines(sketch), PredicateAlt ?? (PredicateAlt = IsLongerThanAlt)).ToList().ForEach(ActionAlt ?? (ActionAlt = AddLineAlt));
 		}
 
-		internal bool IsLongerThanAlt(GeometryCurve w)
+		internal bool IsLongerThanAlt(GeometryCurve curve)
 		{
-			return CurveHelpers.CurveMeasures.GetLength(w) > Threshold;
+			return CurveHelpers.CurveMeasures.GetLength(curve) > Threshold;
 		}
 
-		internal void AddLineAlt(GeometryCurve w)
+		internal void AddLineAlt(GeometryCurve curve)
 		{
-			Lines.Add(VectorConverter.ToRevit(w));
+			Lines.Add(VectorConverter.ToRevit(curve));
 		}
 	}
 
@@ -219,10 +219,10 @@ namespace RevitTagging
 
 		public XYZ Start;
 
-		internal IEnumerable<Line> GetLines(Candidate w)
+		internal IEnumerable<Line> GetLines(Candidate candidate)
 		{
 			// End is passed before Start to CreateCrossLines.
-			return CreateCrossLines(VectorConverter.ToXyz(w), End, Start);
+			return CreateCrossLines(VectorConverter.ToXyz(candidate), End, Start);
 		}
 	}
 

@@ -31,14 +31,14 @@ public static partial class TagExtensions2
 
 		public Func<TagElement, bool> PredicateAlt;
 
-		internal bool IsNotExcluded(TagElement w)
+		internal bool IsNotExcluded(TagElement tag)
 		{
-			return !ItemOperations.Geometry.IsInView(w, Exclusion);
+			return !ItemOperations.Geometry.IsInView(tag, Exclusion);
 		}
 
-		internal bool IsNotExcludedAlt(TagElement w)
+		internal bool IsNotExcludedAlt(TagElement tag)
 		{
-			return !ItemOperations.Geometry.IsInView(w, Exclusion);
+			return !ItemOperations.Geometry.IsInView(tag, Exclusion);
 		}
 	}
 
@@ -46,14 +46,14 @@ public static partial class TagExtensions2
 	{
 		public Candidate Curve;
 
-		internal Candidate Transform(GeometryCurve w)
+		internal Candidate Transform(GeometryCurve curve)
 		{
-			return CurveHelpers.CurveTransforms.Apply(Curve, w);
+			return CurveHelpers.CurveTransforms.Apply(Curve, curve);
 		}
 
-		internal double Measure(Candidate w)
+		internal double Measure(Candidate candidate)
 		{
-			return CurveHelpers.CurveMeasures.Distance(w, Curve);
+			return CurveHelpers.CurveMeasures.Distance(candidate, Curve);
 		}
 	}
 
@@ -65,16 +65,16 @@ public static partial class TagExtensions2
 
 		public Action<CenterBase> SetterAlt;
 
-		internal void Store(CenterBase w)
+		internal void Store(CenterBase center)
 		{
 			// Keys are unique, so a second element with the same key overwrites the earlier one
 			// instead of throwing; the last one stored wins.
-			Cache[ActiveViewAccessor.GetElementKey(w)] = w;
+			Cache[ActiveViewAccessor.GetElementKey(center)] = center;
 		}
 
-		internal void StoreAlt(CenterBase w)
+		internal void StoreAlt(CenterBase center)
 		{
-			Cache[ActiveViewAccessor.GetElementKey(w)] = w;
+			Cache[ActiveViewAccessor.GetElementKey(center)] = center;
 		}
 	}
 }

@@ -27,9 +27,9 @@ public static partial class TagExtensions2
 	{
 		public Document Source;
 
-		internal bool IsPresent(ElementId w)
+		internal bool IsPresent(ElementId id)
 		{
-			return Source.GetElement(w) != null;
+			return Source.GetElement(id) != null;
 		}
 	}
 
@@ -37,11 +37,11 @@ public static partial class TagExtensions2
 	{
 		public HashSet<long> IdSet;
 
-		internal bool Matches(TagRecord w)
+		internal bool Matches(TagRecord record)
 		{
 			// Ids are compared as long values, so the set must be filled through the same
 			// GetIdValue conversion.
-			return IdSet.Contains(CurveProvider.GetIdValue(w.GetElementId()));
+			return IdSet.Contains(CurveProvider.GetIdValue(record.GetElementId()));
 		}
 	}
 
@@ -49,11 +49,11 @@ public static partial class TagExtensions2
 	{
 		public Document Document;
 
-		internal ElementId GetReferenceId(Reference w)
+		internal ElementId GetReferenceId(Reference reference)
 		{
 			// Throws a NullReferenceException if the reference no longer resolves to an element in
 			// Document.
-			return Document.GetElement(w).Id;
+			return Document.GetElement(reference).Id;
 		}
 	}
 
@@ -63,27 +63,27 @@ public static partial class TagExtensions2
 
 		public List<GridIntersection> Items;
 
-		internal bool MatchesType(DimensionType w)
+		internal bool MatchesType(DimensionType dimensionType)
 		{
 			// A dimension type matches only when its name equals the prefix exactly; the
 			// comparison is ordinal and case-sensitive, and a null prefix never matches a non-null
 			// name.
-			return TagExtensions3.GetTypeName(w) == Target.Prefix;
+			return TagExtensions3.GetTypeName(dimensionType) == Target.Prefix;
 		}
 
-		internal PointReferenceTag CreateInstance(FamilyInstance w)
+		internal PointReferenceTag CreateInstance(FamilyInstance instance)
 		{
-			return new PointReferenceTag(w, Items);
+			return new PointReferenceTag(instance, Items);
 		}
 
-		internal PointReferenceTag CreateAltInstance(FamilyInstance w)
+		internal PointReferenceTag CreateAltInstance(FamilyInstance instance)
 		{
-			return new PointReferenceTag(w, Items);
+			return new PointReferenceTag(instance, Items);
 		}
 
-		internal VerticalEdgeTag CreateWrapper(FamilyInstance w)
+		internal VerticalEdgeTag CreateWrapper(FamilyInstance instance)
 		{
-			return new VerticalEdgeTag(w, Items);
+			return new VerticalEdgeTag(instance, Items);
 		}
 	}
 
@@ -91,11 +91,11 @@ public static partial class TagExtensions2
 	{
 		public GridOptions Target;
 
-		internal bool MatchesType(DimensionType w)
+		internal bool MatchesType(DimensionType dimensionType)
 		{
 			// The grid label must equal the type name exactly, with the same ordinal,
 			// case-sensitive comparison used for dimension options.
-			return TagExtensions3.GetTypeName(w) == Target.GridLabel;
+			return TagExtensions3.GetTypeName(dimensionType) == Target.GridLabel;
 		}
 	}
 
@@ -113,33 +113,33 @@ public static partial class TagExtensions2
 
 		public Func<(Grid, Curve), ElementId> IdSelector;
 
-		internal bool IsVisible(Grid w)
+		internal bool IsVisible(Grid grid)
 		{
-			return w.CanBeVisibleInView(View);
+			return grid.CanBeVisibleInView(View);
 		}
 
-		internal BoundingBoxXYZ GetBounds((Grid Grid, Curve Curve) x)
+		internal BoundingBoxXYZ GetBounds((Grid Grid, Curve Curve) pair)
 		{
-			return x.Grid.get_BoundingBox(View);
+			return pair.Grid.get_BoundingBox(View);
 		}
 
-		internal bool IsNotMapped((Grid Grid, Curve Curve) x)
+		internal bool IsNotMapped((Grid Grid, Curve Curve) pair)
 		{
 			// Grids whose id already has an entry in IdMap are left out here; IsMapped selects the
 			// opposite set, so the two split the grids with no overlap.
-			return !IdMap.ContainsKey(x.Grid.Id);
+			return !IdMap.ContainsKey(pair.Grid.Id);
 		}
 
-		internal bool IsMapped((Grid Grid, Curve Curve) x)
+		internal bool IsMapped((Grid Grid, Curve Curve) pair)
 		{
-			return IdMap.ContainsKey(x.Grid.Id);
+			return IdMap.ContainsKey(pair.Grid.Id);
 		}
 
-		internal ElementId LookupId((Grid Grid, Curve Curve) x)
+		internal ElementId LookupId((Grid Grid, Curve Curve) pair)
 		{
 			// Indexes the map directly, so it throws KeyNotFoundException for unmapped grids; call
 			// it only after IsMapped has passed.
-			return IdMap[x.Grid.Id];
+			return IdMap[pair.Grid.Id];
 		}
 	}
 
@@ -147,16 +147,16 @@ public static partial class TagExtensions2
 	{
 		public View View;
 
-		internal bool IsVisible(Grid w)
+		internal bool IsVisible(Grid grid)
 		{
-			return w.CanBeVisibleInView(View);
+			return grid.CanBeVisibleInView(View);
 		}
 
-		internal (Grid, Curve) PairWithCurve(Grid w)
+		internal (Grid, Curve) PairWithCurve(Grid grid)
 		{
 			// Only the first view-specific curve is kept; a grid with no curve in this view pairs
 			// with a null Curve, which later steps must tolerate.
-			return (Grid: w, Curve: w.GetCurvesInView(DatumExtentType.ViewSpecific, View).FirstOrDefault());
+			return (Grid: grid, Curve: grid.GetCurvesInView(DatumExtentType.ViewSpecific, View).FirstOrDefault());
 		}
 	}
 
@@ -164,11 +164,11 @@ public static partial class TagExtensions2
 	{
 		public Document Document;
 
-		internal bool IsMissing(ElementId w)
+		internal bool IsMissing(ElementId id)
 		{
 			// True once the element has been removed from the document, for example after a
 			// delete.
-			return Document.GetElement(w) == null;
+			return Document.GetElement(id) == null;
 		}
 	}
 
@@ -178,9 +178,9 @@ public static partial class TagExtensions2
 
 		public Func<ElementId, Grid> Selector;
 
-		internal Grid FindGrid(ElementId w)
+		internal Grid FindGrid(ElementId id)
 		{
-			return Document.GetElement(w) as Grid;
+			return Document.GetElement(id) as Grid;
 		}
 	}
 
@@ -188,9 +188,9 @@ public static partial class TagExtensions2
 	{
 		public MultiSegmentGrid Grid;
 
-		internal Element GetElement2(ElementId w)
+		internal Element GetElement2(ElementId id)
 		{
-			return Grid.Document.GetElement(w);
+			return Grid.Document.GetElement(id);
 		}
 	}
 
@@ -198,9 +198,9 @@ public static partial class TagExtensions2
 	{
 		public MultiSegmentGrid Grid;
 
-		internal Element GetElement3(ElementId w)
+		internal Element GetElement3(ElementId id)
 		{
-			return Grid.Document.GetElement(w);
+			return Grid.Document.GetElement(id);
 		}
 	}
 
@@ -210,17 +210,17 @@ public static partial class TagExtensions2
 
 		public XYZ PointAlt;
 
-		internal bool IsNearPoint(XYZ w)
+		internal bool IsNearPoint(XYZ point)
 		{
 			// Two points closer than 1E-06 (in the document's internal length unit) count as the
 			// same endpoint, so tiny floating-point drift between segment ends does not split a
 			// chain.
-			return w.DistanceTo(Point) < 1E-06;
+			return point.DistanceTo(Point) < 1E-06;
 		}
 
-		internal bool IsNearPointAlt(XYZ w)
+		internal bool IsNearPointAlt(XYZ point)
 		{
-			return w.DistanceTo(PointAlt) < 1E-06;
+			return point.DistanceTo(PointAlt) < 1E-06;
 		}
 	}
 
@@ -232,23 +232,23 @@ public static partial class TagExtensions2
 
 		public Func<ElementId, bool> Predicate;
 
-		internal bool IsNotExcluded(Grid w)
+		internal bool IsNotExcluded(Grid grid)
 		{
 			// Grids whose id value is in Excluded are dropped; ids must be stored as long values
 			// from GetIdValue.
-			return !Excluded.Contains(CurveProvider.GetIdValue(w.Id));
+			return !Excluded.Contains(CurveProvider.GetIdValue(grid.Id));
 		}
 
-		internal bool AnyIncluded(MultiSegmentGrid w)
+		internal bool AnyIncluded(MultiSegmentGrid multiGrid)
 		{
 			// A multi-segment grid passes when at least one of its member grid ids is in Included;
 			// a grid with no members never passes.
-			return Enumerable.Any(w.GetGridIds(), Predicate ?? (Predicate = IsIncluded));
+			return Enumerable.Any(multiGrid.GetGridIds(), Predicate ?? (Predicate = IsIncluded));
 		}
 
-		internal bool IsIncluded(ElementId w)
+		internal bool IsIncluded(ElementId id)
 		{
-			return Included.Contains(CurveProvider.GetIdValue(w));
+			return Included.Contains(CurveProvider.GetIdValue(id));
 		}
 	}
 
@@ -256,9 +256,9 @@ public static partial class TagExtensions2
 	{
 		public Document Document;
 
-		internal View GetView(ElementId w)
+		internal View GetView(ElementId id)
 		{
-			return Document.GetElement(w) as View;
+			return Document.GetElement(id) as View;
 		}
 	}
 
@@ -266,14 +266,14 @@ public static partial class TagExtensions2
 	{
 		public Document Document;
 
-		internal Element GetElement4(ElementId w)
+		internal Element GetElement4(ElementId id)
 		{
-			return Document.GetElement(w);
+			return Document.GetElement(id);
 		}
 
-		internal Element GetElementByReference(Reference w)
+		internal Element GetElementByReference(Reference reference)
 		{
-			return Document.GetElement(w);
+			return Document.GetElement(reference);
 		}
 	}
 
@@ -281,10 +281,10 @@ public static partial class TagExtensions2
 	{
 		public ICollection<ElementId> Ids;
 
-		internal bool ContainsLink(RevitLinkInstance w)
+		internal bool ContainsLink(RevitLinkInstance link)
 		{
 			// Tests whether the link instance's id is among the ids in this change set.
-			return Ids.Contains(w.Id);
+			return Ids.Contains(link.Id);
 		}
 	}
 
@@ -292,9 +292,9 @@ public static partial class TagExtensions2
 	{
 		public Document Document;
 
-		internal bool IsLinkInstance(ElementId w)
+		internal bool IsLinkInstance(ElementId id)
 		{
-			return Document.GetElement(w) is RevitLinkInstance;
+			return Document.GetElement(id) is RevitLinkInstance;
 		}
 	}
 
@@ -308,26 +308,26 @@ public static partial class TagExtensions2
 
 		public Action<CenterBase> Action;
 
-		internal Element GetElement5(TagViewEntry w)
+		internal Element GetElement5(TagViewEntry entry)
 		{
-			return Document.GetElement(w.TagElementId);
+			return Document.GetElement(entry.TagElementId);
 		}
 
-		internal void AddKey(CenterBase w)
+		internal void AddKey(CenterBase center)
 		{
 			// Duplicate keys are ignored by the set, so each key is recorded once however many
 			// elements share it.
-			Keys.Add(ActiveViewAccessor.GetElementKey(w));
+			Keys.Add(ActiveViewAccessor.GetElementKey(center));
 		}
 
-		internal ElementKey MapElement(Element w)
+		internal ElementKey MapElement(Element element)
 		{
-			return ActiveViewAccessor.GetKey(w, Context);
+			return ActiveViewAccessor.GetKey(element, Context);
 		}
 
-		internal ElementKey MapElementAlt(Element w)
+		internal ElementKey MapElementAlt(Element element)
 		{
-			return ActiveViewAccessor.GetKey(w, Context);
+			return ActiveViewAccessor.GetKey(element, Context);
 		}
 	}
 

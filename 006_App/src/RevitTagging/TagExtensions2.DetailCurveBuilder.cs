@@ -29,16 +29,16 @@ public static partial class TagExtensions2
 
 		public List<DetailCurveArray> Curves;
 
-		internal void CreateDetail(GeometrySketch w)
+		internal void CreateDetail(GeometrySketch sketch)
 		{
-			PreviewPolyline(Document, w, View, false);
+			PreviewPolyline(Document, sketch, View, false);
 		}
 
-		internal void CollectDetail(GeometrySketch w)
+		internal void CollectDetail(GeometrySketch sketch)
 		{
 			// Keeps the created detail curves so they can be removed or inspected later;
 			// CreateDetail draws the same preview without keeping it.
-			Curves.Add(PreviewPolyline(Document, w, View, false));
+			Curves.Add(PreviewPolyline(Document, sketch, View, false));
 		}
 	}
 

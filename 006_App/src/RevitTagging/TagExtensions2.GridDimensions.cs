@@ -106,31 +106,31 @@ namespace RevitTagging
 
 		public DirectionInfo SecondaryPlane;
 
-		internal BoundingBoxXYZ GetBounds((Grid Grid, Curve Curve) x)
+		internal BoundingBoxXYZ GetBounds((Grid Grid, Curve Curve) pair)
 		{
-			return x.Grid.get_BoundingBox(View);
+			return pair.Grid.get_BoundingBox(View);
 		}
 
-		internal double ComputeAlongPlane(Candidate w)
+		internal double ComputeAlongPlane(Candidate candidate)
 		{
 			// Measured from the shared Candidate.Origin along the primary direction; the secondary
 			// variants use SecondaryPlane.
-			return CurveHelpers.CurveMeasures.MeasureAlong(Candidate.Origin, w, Plane);
+			return CurveHelpers.CurveMeasures.MeasureAlong(Candidate.Origin, candidate, Plane);
 		}
 
-		internal double ComputeAlongPlaneAlt(Candidate w)
+		internal double ComputeAlongPlaneAlt(Candidate candidate)
 		{
-			return CurveHelpers.CurveMeasures.MeasureAlong(Candidate.Origin, w, Plane);
+			return CurveHelpers.CurveMeasures.MeasureAlong(Candidate.Origin, candidate, Plane);
 		}
 
-		internal double ComputeAlongSecondary(Candidate w)
+		internal double ComputeAlongSecondary(Candidate candidate)
 		{
-			return CurveHelpers.CurveMeasures.MeasureAlong(Candidate.Origin, w, SecondaryPlane);
+			return CurveHelpers.CurveMeasures.MeasureAlong(Candidate.Origin, candidate, SecondaryPlane);
 		}
 
-		internal double ComputeAlongSecondaryAlt(Candidate w)
+		internal double ComputeAlongSecondaryAlt(Candidate candidate)
 		{
-			return CurveHelpers.CurveMeasures.MeasureAlong(Candidate.Origin, w, SecondaryPlane);
+			return CurveHelpers.CurveMeasures.MeasureAlong(Candidate.Origin, candidate, SecondaryPlane);
 		}
 	}
     }
