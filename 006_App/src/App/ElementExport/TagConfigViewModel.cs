@@ -300,12 +300,12 @@ namespace App.ElementExport
         public void DeleteConfig(object parameter)
         {
             TagConfigViewModel card = parameter as TagConfigViewModel;
-            TaskDialogCommonButtons ton = TaskDialogCommonButtons.Yes | TaskDialogCommonButtons.No;
+            TaskDialogCommonButtons buttons = TaskDialogCommonButtons.Yes | TaskDialogCommonButtons.No;
             string txt = StringTable.LazyString552() +
                          card.DisplayName + StringTable.LazyString553();
 
             // No is the default button, so simply confirming the dialog does not delete anything.
-            if (TaskDialog.Show(StringTable.LazyString554(), txt, ton, TaskDialogResult.No) ==
+            if (TaskDialog.Show(StringTable.LazyString554(), txt, buttons, TaskDialogResult.No) ==
                 TaskDialogResult.No)
             {
                 return;
