@@ -20,15 +20,15 @@ namespace RevitElementFactory {
         /// <summary>
         /// Returns, per host id, a map from each outer loop on a face plane to its inner loops,
         /// opening cut-outs included. A host with no usable face planes, no solids or a failed
-        /// computation maps to null. Precondition: bc must not be null, since its Precision and
+        /// computation maps to null. Precondition: tolerance must not be null, since its Precision and
         /// DistanceTolerance are read without a check.
         /// </summary>
         private static Dictionary<ElementId, Dictionary<CurveChain, List<CurveChain>>> ComputeCutLoops(
-            this Document ba,
-            List<(ElementId, IEnumerable<ElementId>)> bb,
-            GeometryTolerance bc = null) {
-            var doc = ba;
-            var idsOfHostsAndInserts = bb;
+            this Document document,
+            List<(ElementId, IEnumerable<ElementId>)> hostsAndInserts,
+            GeometryTolerance tolerance = null) {
+            var doc = document;
+            var idsOfHostsAndInserts = hostsAndInserts;
             Func<Solid, Solid> z = (solid) => SolidUtils.Clone(solid);
             Func<(ElementId, IEnumerable<ElementId>), ElementId> r = ((ElementId, IEnumerable<ElementId>) tuple) => tuple.Item1;
             // Takes the host's solids before any edit, cloned so later regeneration cannot alter
@@ -39,7 +39,7 @@ namespace RevitElementFactory {
             List<(ElementId, IEnumerable<ElementId>)> remaining = new List<(ElementId, IEnumerable<ElementId>)>();
             foreach((ElementId hostId, IEnumerable<ElementId> hostedIds) in idsOfHostsAndInserts) {
                 var hostObject = doc.GetElement(hostId) as HostObject;
-                List<Plane> facePlanes = hostObject is null ? null : GetFacePlanes(hostObject, bc);
+                List<Plane> facePlanes = hostObject is null ? null : GetFacePlanes(hostObject, tolerance);
                 // Hosts without face planes are answered with null right away and are not edited
                 // in the transaction.
                 if(facePlanes is null || facePlanes.Count == 0) resultDict.Add(hostId, null);
@@ -150,8 +150,8 @@ namespace RevitElementFactory {
                                         // A face is kept when its normal matches the plane normal
                                         // within Precision and its origin lies on the plane within
                                         // DistanceTolerance.
-                                        if(Math.Abs(1 - face.FaceNormal.DotProduct(facePlane.Normal)) <= bc.Precision
-                                            && Math.Abs((face.Origin - facePlane.Origin).DotProduct(facePlane.Normal)) <= bc.DistanceTolerance)
+                                        if(Math.Abs(1 - face.FaceNormal.DotProduct(facePlane.Normal)) <= tolerance.Precision
+                                            && Math.Abs((face.Origin - facePlane.Origin).DotProduct(facePlane.Normal)) <= tolerance.DistanceTolerance)
                                             constructiveLoops.AddRange(face.GetEdgesAsCurveLoops());
                                     }
                                     // The counterclockwise loop about the plane normal is taken as
@@ -175,7 +175,7 @@ namespace RevitElementFactory {
                                         foreach(var geomet in geomets) {
                                             foreach(Face f in geomet.Faces) {
                                                 if(!(f is PlanarFace cut)) continue;
-                                                if(Math.Abs(1 - cut.FaceNormal.DotProduct(facePlane.Normal)) <= bc.Precision && Math.Abs((cut.Origin - facePlane.Origin).DotProduct(facePlane.Normal)) <= bc.DistanceTolerance) {
+                                                if(Math.Abs(1 - cut.FaceNormal.DotProduct(facePlane.Normal)) <= tolerance.Precision && Math.Abs((cut.Origin - facePlane.Origin).DotProduct(facePlane.Normal)) <= tolerance.DistanceTolerance) {
                                                     foreach(var c in cut.GetEdgesAsCurveLoops()) inner.Add(new CurveChain(ElementCreationExtensions.ToCurveChain(c), new List<CurveSegment>()));
                                                 }
                                             }
@@ -198,23 +198,23 @@ namespace RevitElementFactory {
 
         /// <summary>
         /// Builds loops straight from the host's valid faces with no document edits; non-planar
-        /// faces are skipped with a warning. Returns null when there are no valid faces. bc must
+        /// faces are skipped with a warning. Returns null when there are no valid faces. tolerance must
         /// not be null.
         /// </summary>
         private static Dictionary<CurveChain, List<CurveChain>> GetPlanarFaceLoops(
-            this HostObject ba,
-            IEnumerable<ElementId> bb = null,
-            GeometryTolerance bc = null) {
-            var validFaces = GetValidFaces(ba, bc);
+            this HostObject host,
+            IEnumerable<ElementId> insertIds = null,
+            GeometryTolerance tolerance = null) {
+            var validFaces = GetValidFaces(host, tolerance);
             if(validFaces is null) return null;
             else {
                 var planarValidFaces = validFaces.Where(o => o is PlanarFace).Cast<PlanarFace>().ToList();
-                if(!(validFaces.Count == planarValidFaces.Count)) Logger.Warn(string.Format(StringTable.LazyString1724(), ba.Id, ba.Document.PathName));
+                if(!(validFaces.Count == planarValidFaces.Count)) Logger.Warn(string.Format(StringTable.LazyString1724(), host.Id, host.Document.PathName));
                 Dictionary<CurveChain, List<CurveChain>> result = new Dictionary<CurveChain, List<CurveChain>>();
                 List<Face> inserts = null;
                 // Faces of the given inserts, found on the host solid by their reference element
                 // id; edges lying on them are left out of the loops.
-                if(bb != null && bb.Any()) inserts = GetSolidFaces(ba, new Options(), bc).Where(o => o.Reference != null && bb.Contains(o.Reference.ElementId)).ToList();
+                if(insertIds != null && insertIds.Any()) inserts = GetSolidFaces(host, new Options(), tolerance).Where(o => o.Reference != null && insertIds.Contains(o.Reference.ElementId)).ToList();
                 foreach(var planarValidFace in planarValidFaces) {
                     CurveSegment _primaryLoop = null;
                     var _secondaryLoops = new List<CurveSegment>();
@@ -226,7 +226,7 @@ namespace RevitElementFactory {
                             var toJoin = new List<CurveSegment>();
                             foreach(Edge edge in loop) {
                                 Curve curve = edge.AsCurveFollowingFace(planarValidFace);
-                                if(!LiesOnAnyFace(curve, inserts, bc)) toJoin.Add(ElementCreationExtensions.ToCurveSegment(curve));
+                                if(!LiesOnAnyFace(curve, inserts, tolerance)) toJoin.Add(ElementCreationExtensions.ToCurveSegment(curve));
                             }
                             // Walking backwards keeps indices valid while closing segments are
                             // inserted between consecutive segments whose ends are more than
@@ -234,14 +234,14 @@ namespace RevitElementFactory {
                             for(int i = toJoin.Count - 1; i > 0; i--) {
                                 Caption q = GeometryExtensions.GetEnd(toJoin[i - 1]);
                                 Caption r = GeometryExtensions.GetStart(toJoin[i]);
-                                if(GeometryExtensions.Distance(q, r) > bc.Precision) toJoin.Insert(i, new Segment { Start = q, End = r });
+                                if(GeometryExtensions.Distance(q, r) > tolerance.Precision) toJoin.Insert(i, new Segment { Start = q, End = r });
                             }
                             if(toJoin.Count != 0) {
                                 var last = GeometryExtensions.GetEnd(toJoin.Last());
                                 var first = GeometryExtensions.GetStart(toJoin[0]);
                                 // Closes the loop when the last end and the first start are more
                                 // than Precision apart.
-                                if(GeometryExtensions.Distance(last, first) > bc.Precision) toJoin.Add(new Segment { Start = last, End = first });
+                                if(GeometryExtensions.Distance(last, first) > tolerance.Precision) toJoin.Add(new Segment { Start = last, End = first });
                                 access.Segments = toJoin;
                             }
                         }
@@ -263,8 +263,8 @@ namespace RevitElementFactory {
         }
 
 
-        public static CategoryGroup? ToCategoryGroup(this BuiltInCategory ba) {
-            switch(ba) {
+        public static CategoryGroup? ToCategoryGroup(this BuiltInCategory category) {
+            switch(category) {
                 case BuiltInCategory.OST_Ceilings:
                 return CategoryGroup.Ceilings;
                 case BuiltInCategory.OST_Floors:
@@ -278,34 +278,34 @@ namespace RevitElementFactory {
             }
         }
 
-        public static CategoryGroup? ToCategoryGroup(this Category ba) {
-            if(ba is null) return null;
+        public static CategoryGroup? ToCategoryGroup(this Category category) {
+            if(category is null) return null;
             // Casting the category id to BuiltInCategory only matches for built-in categories;
             // others map to null.
-            return ((BuiltInCategory)ba.Id.IntegerValue).ToCategoryGroup();
+            return ((BuiltInCategory)category.Id.IntegerValue).ToCategoryGroup();
         }
 
         public static NameCollection FindByParameterName(
-            this IEnumerable<NameCollection> ba,
-            Parameter bb) {
-            if(ba is null || bb is null || string.IsNullOrWhiteSpace(bb.Definition.Name)) return null;
-            return ba.FirstOrDefault(bc => bc.Name == bb.Definition.Name);
+            this IEnumerable<NameCollection> collections,
+            Parameter parameter) {
+            if(collections is null || parameter is null || string.IsNullOrWhiteSpace(parameter.Definition.Name)) return null;
+            return collections.FirstOrDefault(collection => collection.Name == parameter.Definition.Name);
         }
         public static string GetParameterLabel(
-            this Document ba,
-            int bb) {
-            string g;
+            this Document document,
+            int id) {
+            string label;
             // Negative ids are built-in parameters; non-negative ids are looked up as parameter
             // elements, giving null if none is found.
-            if(bb < 0) g = LabelUtils.GetLabelFor((BuiltInParameter)bb);
-            else g = (ba.GetElement(new ElementId(bb)) as ParameterElement)?.Name;
-            return g;
+            if(id < 0) label = LabelUtils.GetLabelFor((BuiltInParameter)id);
+            else label = (document.GetElement(new ElementId(id)) as ParameterElement)?.Name;
+            return label;
         }
         public static List<Parameter> GetTypeParameters(
-            this List<Element> ba,
-            bool bb = true) {
-            var elements = ba;
-            var includeInstanceParameters = bb;
+            this List<Element> elementList,
+            bool includeInstances = true) {
+            var elements = elementList;
+            var includeInstanceParameters = includeInstances;
             if(elements == null) return null;
             else if(elements.Count == 0) return new List<Parameter>();
             else if(elements.GroupBy(e => e.Document).Count() > 1) { Logger.Warn(StringTable.LazyString1725()); return null; }
