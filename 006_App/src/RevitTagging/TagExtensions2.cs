@@ -84,12 +84,12 @@ namespace RevitTagging
                 list2 = list2.Where(e.Matches).ToList();
             }
 
-            var clink = TagExtensions4.ToTagModels(list2, filterSet);
-            ArrangeTagGroup(clink);
+            var tagModels = TagExtensions4.ToTagModels(list2, filterSet);
+            ArrangeTagGroup(tagModels);
             if (Fentetor.App.GateChecks.IsCancelled()) return;
             var dictionary = ComputeTagLengths(document, list, filterSet);
             if (Fentetor.App.GateChecks.IsCancelled()) return;
-            var list3 = TagExtensions4.BuildTagRecords(clink, list2, filterSet, dictionary);
+            var list3 = TagExtensions4.BuildTagRecords(tagModels, list2, filterSet, dictionary);
             if (Fentetor.App.GateChecks.IsCancelled()) return;
             Fentetor.App.GateChecks.Finish();
             if (list3.Any())
