@@ -176,10 +176,10 @@ namespace Exporter
             {
                 return false;
             }
-            var symol = ele.Document.GetElement(fi.GetTypeId()) as FamilySymbol;
-            // Throws if the type is not a FamilySymbol, because symol is used without a null
+            var symbol = ele.Document.GetElement(fi.GetTypeId()) as FamilySymbol;
+            // Throws if the type is not a FamilySymbol, because symbol is used without a null
             // check.
-            return symol.Family.IsInPlace;
+            return symbol.Family.IsInPlace;
         }
         public static bool IsNestedComponent(this Element ele)
         {

@@ -446,12 +446,12 @@ namespace Exporter
             {
                 // The most used type wins; with a tie the group that came first in collector order
                 // is kept.
-                var elemts = elements.GroupBy(x => x.GetTypeId()) //To get type Id
+                var largestGroup = elements.GroupBy(x => x.GetTypeId()) //To get type Id
                     .OrderByDescending(g => g.Count()) // Orderelements by how many there are
                     .First() // Take group with highest count
                     .ToList(); // Take elements of the group
 
-                var first = elemts.First();
+                var first = largestGroup.First();
                 defaultTypeId = first.GetTypeId();
             }
 

@@ -107,15 +107,15 @@ namespace Exporter
 
         public static ExportResult BuildSnapshot(this SnapshotContext context, List<Element> mepCurves, List<Element> hangers, List<Element> remaining, List<ElementKey> elementKeys, DocumentContext documentContext)
         {
-            var aspClInfo = new Dictionary<ElementId, Model.ElementInfo>();
-            mepCurves.ForEach(a => aspClInfo.Add(a));
-            hangers.ForEach(a => aspClInfo.Add(a));
-            remaining.ForEach(a => aspClInfo.Add(a));
+            var elementInfos = new Dictionary<ElementId, Model.ElementInfo>();
+            mepCurves.ForEach(a => elementInfos.Add(a));
+            hangers.ForEach(a => elementInfos.Add(a));
+            remaining.ForEach(a => elementInfos.Add(a));
             var allElement = mepCurves.Concat(hangers).Concat(remaining).ToList();
 
             TraceHost.Instance.Writer.BeginProgress(StringTable.CachedString2191(), 2, StringTable.CachedString1995());
             TraceHost.Instance.Writer.UpdateProgress(null);
-            var result = allElement.ExportByLink(context, elementKeys, documentContext, aspClInfo);
+            var result = allElement.ExportByLink(context, elementKeys, documentContext, elementInfos);
             TraceHost.Instance.Writer.EndProgress();
             return result;
         }
@@ -269,15 +269,15 @@ namespace Exporter
                 // only through the per-element pass below.
                 if (!(cache.GroupedIds.TryGetValue(currentDoc.PathName, out List<List<ElementId>> elementIdPoints)) || elementIdPoints == null) continue;
 
-                var boundary1Circumcircle_MepID = mEPCurves.Select(a => a.Id).ToList();
-                var clash_ElementID = clashElements.Where(a => a.Document.PathName == currentDoc.PathName).Select(a => a.Id).ToList();
+                var mepCurveIds = mEPCurves.Select(a => a.Id).ToList();
+                var clashIds = clashElements.Where(a => a.Document.PathName == currentDoc.PathName).Select(a => a.Id).ToList();
                 // This list stays null when keys is null. ResolveGroup must therefore accept a null
                 // key list.
-                var keyNote_ElementID = keys?.Where(a => a.Document.PathName == currentDoc.PathName).Select(a => a.Id).ToList();
+                var keyIds = keys?.Where(a => a.Document.PathName == currentDoc.PathName).Select(a => a.Id).ToList();
 
                 foreach (var idGroup in elementIdPoints)
                 {
-                    elementIdsNo.AddRange(ResolveGroup(idGroup, currentDoc, boundary1Circumcircle_MepID, keyNote_ElementID, clash_ElementID, cache, b));
+                    elementIdsNo.AddRange(ResolveGroup(idGroup, currentDoc, mepCurveIds, keyIds, clashIds, cache, b));
                 }
 
                 // Ids from the plain elements and from every group are deduplicated before being

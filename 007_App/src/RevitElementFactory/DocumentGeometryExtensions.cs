@@ -164,16 +164,16 @@ namespace RevitElementFactory {
                                         inner.Add(new CurveChain(ElementCreationExtensions.ToCurveChain(cl), new List<CurveSegment>()));
                                     }
                                     if(perfectResults[hostId]) {
-                                        var geomets = new List<Solid>();
+                                        var insertSolids = new List<Solid>();
                                         foreach(var s in solids2) {
                                             // Subtracting the earlier solids from the solid
                                             // without inserts leaves only the volume the inserts
                                             // filled; its faces on the plane give the cut-out
                                             // loops.
-                                            geomets.Add(BooleanOperationsUtils.ExecuteBooleanOperation(solid, s, BooleanOperationsType.Difference));
+                                            insertSolids.Add(BooleanOperationsUtils.ExecuteBooleanOperation(solid, s, BooleanOperationsType.Difference));
                                         }
-                                        foreach(var geomet in geomets) {
-                                            foreach(Face f in geomet.Faces) {
+                                        foreach(var insertSolid in insertSolids) {
+                                            foreach(Face f in insertSolid.Faces) {
                                                 if(!(f is PlanarFace cut)) continue;
                                                 if(Math.Abs(1 - cut.FaceNormal.DotProduct(facePlane.Normal)) <= tolerance.Precision && Math.Abs((cut.Origin - facePlane.Origin).DotProduct(facePlane.Normal)) <= tolerance.DistanceTolerance) {
                                                     foreach(var c in cut.GetEdgesAsCurveLoops()) inner.Add(new CurveChain(ElementCreationExtensions.ToCurveChain(c), new List<CurveSegment>()));
