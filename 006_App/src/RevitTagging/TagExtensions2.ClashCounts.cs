@@ -12,23 +12,23 @@ namespace RevitTagging
     public static partial class TagExtensions2
     {
         // assign Tag Clash Size for each Tag  
-        public static void AssignClashCounts(this List<TagViewEntry> w)
+        public static void AssignClashCounts(this List<TagViewEntry> entries)
         {
             // Items is filled before AddTyped runs over it, so every entry's style is registered
             // before counts are read.
             var assignment = new TagAssignment();
-            assignment.Items = w.Select(x => x.TagStyle).ToList();
+            assignment.Items = entries.Select(x => x.TagStyle).ToList();
             assignment.Items.ForEach(assignment.AddTyped);
 
-            foreach (TagViewEntry ub in w)
+            foreach (TagViewEntry entry in entries)
             {
-                foreach (TagElement re in assignment.Items)
+                foreach (TagElement tagStyle in assignment.Items)
                 {
                     // Entries sharing a style each receive the same leader count; the loop keeps
                     // scanning, so a repeated style sets the count again with the same value.
-                    if (ub.TagStyle != re) continue;
+                    if (entry.TagStyle != tagStyle) continue;
 
-                    ub.TagClashCount = TagExtensions3.GetLeaderCount(re);
+                    entry.TagClashCount = TagExtensions3.GetLeaderCount(tagStyle);
                 }
             }
         }
@@ -36,10 +36,10 @@ namespace RevitTagging
 	{
 		public List<TagElement> Items;
 
-		internal void AddTyped(TagElement w)
+		internal void AddTyped(TagElement tag)
 		{
 			// Adds with ItemMode.Typed whatever mode the request carries.
-			ItemOperations.Geometry.Append(w, Items, ItemMode.Typed, true);
+			ItemOperations.Geometry.Append(tag, Items, ItemMode.Typed, true);
 		}
 	}
 

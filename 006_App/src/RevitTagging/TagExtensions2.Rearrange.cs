@@ -26,37 +26,37 @@ namespace RevitTagging
         private static bool autoRefresh = true;
 
         /// <summary>
-        /// Matches each review entry w[i] to the tag style x[i] by index and must be given
+        /// Matches each review entry, entries[i], to the tag style tagStyles[i] by index and must be given
         /// equal-length lists, or nothing happens. It then, inside one transaction group, updates
         /// tag types, sets leader end conditions, resolves clashes and copies the results back into
         /// the entries.
         /// </summary>
         public static void ApplyTagUpdates(
-            this List<TagViewEntry> w,
-            List<TagElement> x,
-            FilterSet y,
-            bool z)
+            this List<TagViewEntry> entries,
+            List<TagElement> tagStyles,
+            FilterSet filterSet,
+            bool keepMultiTargetEnds)
         {
             var a = new ReferenceElementLookup();
             // A count mismatch would pair entries with the wrong styles, so the method leaves
             // without changing anything.
-            if (w.Count != x.Count) return;
+            if (entries.Count != tagStyles.Count) return;
             a.Document = Fentetor.App.cFe.Document;
             var view = ActiveViewAccessor.GetActiveView(a.Document);
-            var drH = y.Criteria;
+            var criteria = filterSet.Criteria;
             var dictionary = new Dictionary<TagElement, FilterElement>();
             var list = new List<TagViewEntry>();
-            for (var i = 0; i < w.Count; i++)
+            for (var i = 0; i < entries.Count; i++)
             {
-                var mwVal = x[i];
-                var mJVal = w[i];
-                mJVal.TagStyle = mwVal;
-                list.Add(mJVal);
-                var elementById = TagExtensions3.ResolveElement(ActiveViewAccessor.GetElementKey(mwVal.GetSource()));
-                var ragNode = ActiveViewAccessor.FindFilter(drH, elementById);
+                var tagStyle = tagStyles[i];
+                var entry = entries[i];
+                entry.TagStyle = tagStyle;
+                list.Add(entry);
+                var elementById = TagExtensions3.ResolveElement(ActiveViewAccessor.GetElementKey(tagStyle.GetSource()));
+                var filterElement = ActiveViewAccessor.FindFilter(criteria, elementById);
                 // Only elements that match a filter criterion get an entry. Elements with no match
                 // are left out of this map.
-                if (ragNode != null) dictionary[mwVal] = ragNode;
+                if (filterElement != null) dictionary[tagStyle] = filterElement;
             }
 
             Dictionary<ElementId, TagRecord> dictionary2 = null;
@@ -70,7 +70,7 @@ namespace RevitTagging
                 // Types are changed first because a new tag type changes the tag's size. The
                 // element lookups and leader settings built after this line must see the new
                 // types.
-                UpdateTagTypes(list, y, dictionary4);
+                UpdateTagTypes(list, filterSet, dictionary4);
                 var source = list.Select(a.GetElementByRef).ToList();
                 var list2 = list.Select(e => e.TagStyle).ToList();
                 var dictionary5 = list2.ToDictionary(e => e.GetClashes().GetKey(), e => e);
@@ -81,10 +81,10 @@ namespace RevitTagging
                 // The view override is switched off only when autoRefresh is false. flag records
                 // whether it was changed, so it can be turned back on at the end.
                 if (!autoRefresh) flag = ClashHelpers.SetViewOverride(a.Document, view, false);
-                var list3 = ClashHelpers.FindClashes(list2, source, dictionary2, drH);
+                var list3 = ClashHelpers.FindClashes(list2, source, dictionary2, criteria);
                 // Tag state is captured before the transaction moves any tags, so RestoreTagState
                 // can rebuild records from the same clashing set afterwards.
-                TagPlanner.ResolveClashes(dictionary2, list3, drH, dictionary4);
+                TagPlanner.ResolveClashes(dictionary2, list3, criteria, dictionary4);
                 var dictionary6 = ActiveViewAccessor.GroupByRow(dictionary3, a.Document, dictionary);
                 using (var transaction = new Transaction(a.Document, StringTable.LazyString258()))
                 {
@@ -98,12 +98,12 @@ namespace RevitTagging
                     foreach (var item in source)
                     {
                         if (!(item is IndependentTag tag)) continue;
-                        // When z is set, single-leader tags whose record has more than one target
+                        // When keepMultiTargetEnds is set, single-leader tags whose record has more than one target
                         // keep their current end condition.
-                        if (z && !tag.MultiLeader && dictionary3.TryGetValue(tag.Id, out var mwVal3) &&
-                            mwVal3 is ItemRecord rO && rO.GetCenters().Count > 1) continue;
+                        if (keepMultiTargetEnds && !tag.MultiLeader && dictionary3.TryGetValue(tag.Id, out var tagStyle) &&
+                            tagStyle is ItemRecord itemRecord && itemRecord.GetCenters().Count > 1) continue;
                         var leaderEndCondition =
-                            TagExtensions3.GetLeaderEndCondition(tag, defaultEndCondition, drH, dictionary3, dictionary);
+                            TagExtensions3.GetLeaderEndCondition(tag, defaultEndCondition, criteria, dictionary3, dictionary);
                         // The condition is assigned only when it differs and Revit reports it as
                         // allowed, since assigning a condition that is not allowed throws.
                         if (tag.LeaderEndCondition != leaderEndCondition)
@@ -111,13 +111,13 @@ namespace RevitTagging
                                 tag.LeaderEndCondition = leaderEndCondition;
                     }
 
-                    list3 = ClashHelpers.ResolveClashes(dictionary6, dictionary2, drH, dictionary5);
+                    list3 = ClashHelpers.ResolveClashes(dictionary6, dictionary2, criteria, dictionary5);
                     transaction.Commit();
                 }
 
                 // This runs after the inner commit, so the restored positions reflect the
                 // committed clash resolution.
-                RestoreTagState(dictionary2, list3, drH, dictionary4);
+                RestoreTagState(dictionary2, list3, criteria, dictionary4);
                 if (flag) ClashHelpers.SetViewOverride(a.Document, view, true);
                 // Assimilate merges the inner transactions into a single undo step. The group is
                 // assimilated only if it is still open.
@@ -129,15 +129,15 @@ namespace RevitTagging
                 // These indexers throw if an entry's id was dropped from the maps. The maps are
                 // built from this same list, so every id is present.
                 item2.LeaderSettings = dictionary2[item2.TagElementId];
-                var ragNode2 = dictionary3[item2.TagElementId];
+                var tagStyle = dictionary3[item2.TagElementId];
                 // The element clash count is the sum of element, link and annotation clashes.
                 // Tag-to-tag clashes are counted separately below.
-                var num = ragNode2.GetClashes().GetElementClashes().Concat(ragNode2.GetClashes()
-                        .GetLinkClashes()).Concat(ragNode2.GetClashes().GetAnnotationClashes())
+                var num = tagStyle.GetClashes().GetElementClashes().Concat(tagStyle.GetClashes()
+                        .GetLinkClashes()).Concat(tagStyle.GetClashes().GetAnnotationClashes())
                     .Count();
-                item2.TagStyle = ragNode2;
+                item2.TagStyle = tagStyle;
                 item2.ElementClashCount = num;
-                item2.TagClashCount = ragNode2.GetClashes().GetTagClashes().Count;
+                item2.TagClashCount = tagStyle.GetClashes().GetTagClashes().Count;
             }
         }
 
@@ -146,46 +146,46 @@ namespace RevitTagging
         /// target finds that one tag. Single-leader tags are skipped.
         /// </summary>
         private static void BuildLeaderMap(
-            this Dictionary<ElementKey, TagElement> w,
-            Document x,
-            List<TagViewEntry> y,
-            List<TagElement> z)
+            this Dictionary<ElementKey, TagElement> leaderMap,
+            Document document,
+            List<TagViewEntry> entries,
+            List<TagElement> tagStyles)
         {
-            var dictionary = y.ToDictionary(e => e.TagStyle, e => e.TagElementId);
-            foreach (var item in z)
+            var dictionary = entries.ToDictionary(e => e.TagStyle, e => e.TagElementId);
+            foreach (var item in tagStyles)
             {
-                if (!(item is ItemRecord rO)) continue;
+                if (!(item is ItemRecord itemRecord)) continue;
                 if (!dictionary.TryGetValue(item, out var elementId)) continue;
-                var element = x.GetElement(elementId);
+                var element = document.GetElement(elementId);
                 if (!(element is IndependentTag tag)) continue;
                 if (!tag.MultiLeader) continue;
-                foreach (var item2 in rO.GetCenters())
+                foreach (var item2 in itemRecord.GetCenters())
                 {
                     var key = ActiveViewAccessor.GetElementKey(item2);
-                    w[key] = item;
+                    leaderMap[key] = item;
                 }
             }
         }
 
         private static void RestoreTagState(
-            this Dictionary<ElementId, TagRecord> w,
-            List<ElementId> x,
-            ClashSettings y,
-            Dictionary<ElementId, double> z)
+            this Dictionary<ElementId, TagRecord> records,
+            List<ElementId> clashingIds,
+            ClashSettings criteria,
+            Dictionary<ElementId, double> offsets)
         {
             // Fresh records are built for the clashing ids. The head, leader end and elbow are
             // copied into the existing records, so references held elsewhere stay valid.
-            var oldNodes = ActiveViewAccessor.CreateTagRecords(x, y, z);
+            var oldNodes = ActiveViewAccessor.CreateTagRecords(clashingIds, criteria, offsets);
             var document = Fentetor.App.cFe.Document;
-            foreach (var item in w)
+            foreach (var item in records)
                 if (oldNodes.TryGetValue(item.Key, out var value))
                 {
                     if (document.GetElement(item.Key) is IndependentTag tag)
-                        ClashHelpers.UpdateRecord(value, tag, y, document);
-                    var rD = item.Value;
-                    rD.SetHeadPosition(value.GetHeadPosition());
-                    rD.SetLeaderEnd(value.GetLeaderEnd());
-                    rD.SetElbow(value.GetElbow());
+                        ClashHelpers.UpdateRecord(value, tag, criteria, document);
+                    var tagRecord = item.Value;
+                    tagRecord.SetHeadPosition(value.GetHeadPosition());
+                    tagRecord.SetLeaderEnd(value.GetLeaderEnd());
+                    tagRecord.SetElbow(value.GetElbow());
                 }
         }
 
@@ -195,26 +195,26 @@ namespace RevitTagging
         /// unchanged.
         /// </summary>
         private static void UpdateTagTypes(
-            List<TagViewEntry> w,
-            FilterSet x,
-            Dictionary<ElementId, double> y)
+            List<TagViewEntry> entries,
+            FilterSet filterSet,
+            Dictionary<ElementId, double> offsets)
         {
             var document = Fentetor.App.cFe.Document;
             var list = new List<ElementId>();
             using (var transaction = new Transaction(document, StringTable.LazyString259()))
             {
                 transaction.Start();
-                foreach (var item in w)
+                foreach (var item in entries)
                 {
                     var v = new ParameterMatcher();
                     if (item.LeaderSettings.GetCenters().Count > 1) v.Category = CategoryKey.Multiple;
                     else v.Category = GetPlacementType(item.TagStyle);
-                    var mu = item.TagStyle.GetSource().GetFamily().GetTagTypes()
+                    var tagType = item.TagStyle.GetSource().GetFamily().GetTagTypes()
                         .FirstOrDefault(v.MatchesCategory);
-                    if (mu == null) continue;
+                    if (tagType == null) continue;
                     // The type id is read from the first item of the definition's group, so that
                     // group must not be empty.
-                    var typeIdHolder = ((ParameterGroup)mu.GetDefinition()).GetItems()[0] as TypeIdHolder;
+                    var typeIdHolder = ((ParameterGroup)tagType.GetDefinition()).GetItems()[0] as TypeIdHolder;
                     var value = typeIdHolder.GetTypeIdValue();
                     var element = document.GetElement(item.TagElementId);
                     var value2 = CurveProvider.GetIdValue(element.GetTypeId());
@@ -229,21 +229,21 @@ namespace RevitTagging
             // Leader records are rebuilt only for tags whose type changed, because only those
             // changed size.
             if (!list.Any()) return;
-            var dictionary = ActiveViewAccessor.CreateTagRecords(list, x.Criteria, y);
-            foreach (var t in w)
-                if (dictionary.TryGetValue(t.TagElementId, out var rD))
-                    t.LeaderSettings = rD;
+            var dictionary = ActiveViewAccessor.CreateTagRecords(list, filterSet.Criteria, offsets);
+            foreach (var t in entries)
+                if (dictionary.TryGetValue(t.TagElementId, out var tagRecord))
+                    t.LeaderSettings = tagRecord;
         }
 
         public static CategoryKey GetPlacementType(
-            this TagElement w)
+            this TagElement tagStyle)
         {
-            switch (w)
+            switch (tagStyle)
             {
-                case ItemRecord rO:
-                    return ItemOperations.Geometry.GetPlacementType(rO.GetHost());
-                case PlanarElement rn:
-                    return ItemOperations.Geometry.GetPlacementType(rn.GetHost());
+                case ItemRecord itemRecord:
+                    return ItemOperations.Geometry.GetPlacementType(itemRecord.GetHost());
+                case PlanarElement planarElement:
+                    return ItemOperations.Geometry.GetPlacementType(planarElement.GetHost());
                 default:
                     return CategoryKey.None;
             }
@@ -253,9 +253,9 @@ namespace RevitTagging
         {
             public Document Document;
 
-            internal Element GetElementByRef(TagViewEntry w)
+            internal Element GetElementByRef(TagViewEntry entry)
             {
-                return Document.GetElement(w.TagElementId);
+                return Document.GetElement(entry.TagElementId);
             }
         }
 
@@ -263,11 +263,11 @@ namespace RevitTagging
         {
             public CategoryKey Category;
 
-            internal bool MatchesCategory(ItemWrapper w)
+            internal bool MatchesCategory(ItemWrapper item)
             {
                 // Equality against the stored category key decides membership; wrappers from another
                 // category are rejected.
-                return w.GetSource().GetCategoryKey() == Category;
+                return item.GetSource().GetCategoryKey() == Category;
             }
         }
     }

@@ -176,10 +176,10 @@ namespace Exporter
             {
                 return false;
             }
-            var symol = ele.Document.GetElement(fi.GetTypeId()) as FamilySymbol;
-            // Throws if the type is not a FamilySymbol, because symol is used without a null
+            var symbol = ele.Document.GetElement(fi.GetTypeId()) as FamilySymbol;
+            // Throws if the type is not a FamilySymbol, because symbol is used without a null
             // check.
-            return symol.Family.IsInPlace;
+            return symbol.Family.IsInPlace;
         }
         public static bool IsNestedComponent(this Element ele)
         {
@@ -257,10 +257,10 @@ namespace Exporter
            
            var list2 = CategoryHelper.GetCategories(DisciplineCategoryIds.VerticalHide);
             var wallViews = CategoryHelper.GetCategories(DisciplineCategoryIds.WallsHide);
-            var ceitem=CategoryHelper.GetCategories(DisciplineCategoryIds.CeilIngHide);
+            var ceilingCategories=CategoryHelper.GetCategories(DisciplineCategoryIds.CeilIngHide);
             // Only categories present in all three hide lists are removed from the door, window
             // and floor categories.
-            var hides = list2.Intersect(wallViews).Intersect(ceitem).ToHashSet();
+            var hides = list2.Intersect(wallViews).Intersect(ceilingCategories).ToHashSet();
             list = list.Except(hides).ToList();
             
             return list.ToList().Distinct().ToList();
@@ -277,9 +277,9 @@ namespace Exporter
                 id = curve.ReferenceLevel?.Id;
                 if(id.IsValidElementId()) return id;
             }
-            var hl = new List<Autodesk.Revit.DB.BuiltInParameter>() { BuiltInParameter.WALL_BASE_CONSTRAINT, BuiltInParameter.INSTANCE_SCHEDULE_ONLY_LEVEL_PARAM, BuiltInParameter.DOOR_LEVEL, BuiltInParameter.FAMILY_LEVEL_PARAM, Autodesk.Revit.DB.BuiltInParameter.GROUP_LEVEL, BuiltInParameter.GROUP_LEVEL, BuiltInParameter.INSTANCE_SCHEDULE_ONLY_LEVEL_PARAM, BuiltInParameter.ROOM_LEVEL_ID, BuiltInParameter.ROOM_UPPER_LEVEL, BuiltInParameter.INVENTORY_HOST_LEVEL, BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, BuiltInParameter.CEILING_PARAM_IS_STRUCTURAL, BuiltInParameter.ROOF_LEVEL_PARAM, BuiltInParameter.ROOF_LEVEL_OFFSET_PARAM, BuiltInParameter.RBS_START_LEVEL_PARAM };
+            var levelParameters = new List<Autodesk.Revit.DB.BuiltInParameter>() { BuiltInParameter.WALL_BASE_CONSTRAINT, BuiltInParameter.INSTANCE_SCHEDULE_ONLY_LEVEL_PARAM, BuiltInParameter.DOOR_LEVEL, BuiltInParameter.FAMILY_LEVEL_PARAM, Autodesk.Revit.DB.BuiltInParameter.GROUP_LEVEL, BuiltInParameter.GROUP_LEVEL, BuiltInParameter.INSTANCE_SCHEDULE_ONLY_LEVEL_PARAM, BuiltInParameter.ROOM_LEVEL_ID, BuiltInParameter.ROOM_UPPER_LEVEL, BuiltInParameter.INVENTORY_HOST_LEVEL, BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, BuiltInParameter.FLOOR_PARAM_IS_STRUCTURAL, BuiltInParameter.CEILING_PARAM_IS_STRUCTURAL, BuiltInParameter.ROOF_LEVEL_PARAM, BuiltInParameter.ROOF_LEVEL_OFFSET_PARAM, BuiltInParameter.RBS_START_LEVEL_PARAM };
 
-            foreach (var bip in hl)
+            foreach (var bip in levelParameters)
             {
                 var para = ele.get_Parameter(bip);
                 // Non-id parameters in the list are skipped by the storage type check, so they
@@ -304,9 +304,9 @@ namespace Exporter
 
         public static List<ElementId> GetMemberIds(this Element ele)
         {
-            if (ele is AssemblyInstance assin)
+            if (ele is AssemblyInstance assembly)
             {
-                return assin.GetMemberIds().ToList();
+                return assembly.GetMemberIds().ToList();
             }
             else if (ele is Group group)
             {

@@ -128,13 +128,13 @@ public static partial class ElementCreationExtensions
 
         public static FamilyInstance CreateFamilyInstanceDynamic(this FamilyElementSpec isolateOCSOrigin, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
     {
-        // The dynamic cast picks the x7dcf4cc77a117a49 overload by the runtime type of the
+        // The dynamic cast picks the CreateFamilyInstance overload by the runtime type of the
         // description. A BondSpec reaches the overload that only logs and returns null.
-        var result = x7dcf4cc77a117a49((dynamic)isolateOCSOrigin, doc, options, elementIdDic);
+        var result = CreateFamilyInstance((dynamic)isolateOCSOrigin, doc, options, elementIdDic);
         return result;
     }
         
-        public static FamilyInstance x7dcf4cc77a117a49(this InstanceSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance CreateFamilyInstance(this InstanceSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             if (isolateOCS == null || doc == null) return null;
 
@@ -221,14 +221,14 @@ public static partial class ElementCreationExtensions
             }
         }
 
-        public static FamilyInstance x7dcf4cc77a117a49(this BondSpec isolateOCSOrgin, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance CreateFamilyInstance(this BondSpec isolateOCSOrgin, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             // This type of description is never created. It is only logged and null is returned.
             Logger.RecordError(string.Format(StringTable.LazyString1336(), isolateOCSOrgin.x262cd5e0bd596373));
             return null;
         }
         
-        public static FamilyInstance x7dcf4cc77a117a49(this FamilyElementSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
+        public static FamilyInstance CreateFamilyInstance(this FamilyElementSpec isolateOCS, Document doc, Tolerances.GeometryTolerance options = null, Dictionary<Guid, List<int>> elementIdDic = null)
         {
             if (isolateOCS == null || doc == null) return null;
 
@@ -407,12 +407,12 @@ public static partial class ElementCreationExtensions
             }
             
             // The thickness from the boundary both picks the level and lifts the outline by that
-            // amount along DirectionVector.bPV.
+            // amount along DirectionVector.UnitZ.
             var thickness = GeometryExtensions.xd1e80a401000cd6f(isolateOCS.dag).Max.Z;
 
             Level level = DocumentGeometryExtensions.x2ff5fc710260de2c(doc, x5171d4575feceec8(thickness, SpecTypeId.Length), options, true);
 
-            var offsetOcs = new BoundingBox { Origin = new Caption {Z = thickness}, Normal = DirectionVector.bPV };
+            var offsetOcs = new BoundingBox { Origin = new Caption {Z = thickness}, Normal = DirectionVector.UnitZ };
             var outlineLine = CurveOps.xbe52f3689c1fd3b5(isolateOCSBound.Outer, offsetOcs);
 
             var outNormalDir = SolidOps.x7fe28f43bd307199(isolateOCSBound, 1e-06);//可能有不平的情况，计算时尽量使用该方向
@@ -420,7 +420,7 @@ public static partial class ElementCreationExtensions
             // 1 − |cos| of the angle between the up vector and the boundary normal is compared
             // with options.Dem. A 1° tilt gives about 1.5e-4, so with a larger Dem the slab is
             // built flat. Foundation categories use NewFoundationSlab, all others NewFloor.
-            if (1 - Math.Abs(GeometryExtensions.xf4c4576932c45fe4(DirectionVector.bPV, outNormalDir.Normal)) <= options.Dem)
+            if (1 - Math.Abs(GeometryExtensions.xf4c4576932c45fe4(DirectionVector.UnitZ, outNormalDir.Normal)) <= options.Dem)
                 if (floorType.Category.Id.IntegerValue != (int)BuiltInCategory.OST_StructuralFoundation)
                     isolation =
                         doc.Create.NewFloor(xc3ac114fe07da46a(outlineLine), floorType, level, true); 
@@ -434,13 +434,13 @@ public static partial class ElementCreationExtensions
                 var outNormalDirAdjust = outNormalDir.Normal;
                 if (outNormalDirAdjust.Z < 0) //不要改变用于匹配$RVT11Precision使用的轮廓归一化方向
                     outNormalDirAdjust = -outNormalDir.Normal;
-                var tiltAngle = GeometryExtensions.x1968034b13f84d0c(outNormalDirAdjust, DirectionVector.bPV);
+                var tiltAngle = GeometryExtensions.x1968034b13f84d0c(outNormalDirAdjust, DirectionVector.UnitZ);
                 // The slope is the tangent of the tilt. For example, 10° gives about 0.176, which
                 // is passed negated to NewSlab.
                 var xStickLeng = Math.Tan(tiltAngle);
 
                 //取z坐标最小的线，然后拉伸到上一点
-                var dirPts = x1b669893080fe7f4(CurveOps.x9859597853197476(outNormalDirAdjust, BoundingBox.bPR)).Normalize();
+                var dirPts = x1b669893080fe7f4(CurveOps.x9859597853197476(outNormalDirAdjust, BoundingBox.XyPlane)).Normalize();
 
                 var minPtOcs = GeometryExtensions.xd11308a41ded28f7(outNormalDir, offsetOcs, 1e-06);
                 var minPt = x1b669893080fe7f4(GeometryExtensions.xabc196806057853f(minPtOcs, GeometryExtensions.x9c62909d1aae956f(outlineLine), true));
