@@ -150,8 +150,7 @@ namespace RevitTagging
 
             var loFilter = new LogicalOrFilter(filterList);
 
-            var Document_doc_GetDocument1 = doc;
-            var viewElements = new FilteredElementCollector(Document_doc_GetDocument1, view.Id).WherePasses(loFilter).WhereElementIsNotElementType()
+            var viewElements = new FilteredElementCollector(doc, view.Id).WherePasses(loFilter).WhereElementIsNotElementType()
                 .ToList();
 
             // 存储统计结果
