@@ -49,5 +49,16 @@ namespace Tests.Part001
             Assert.Equal("Unchanged", difference.Object1Value);
             Assert.Equal("Deleted", difference.Object2Value);
         }
+
+        [Fact]
+        public void RecordsTheConfiguredComparerCallsEqualHashAlike()
+        {
+            var comparer = new Comparers.ConfigurableEqualityComparer<ExportOptions>(new DefaultQuery { IncludedTags = new System.Collections.Generic.List<string> { "Alias" } }, false, true);
+            var active = new ExportOptions { Alias = "level 1" };
+            var inactive = new ExportOptions { Alias = "level 1", IsActive = false };
+
+            Assert.True(comparer.Equals(active, inactive));
+            Assert.Equal(comparer.GetHashCode(active), comparer.GetHashCode(inactive));
+        }
     }
 }

@@ -54,9 +54,9 @@ namespace Comparers
 
         public int GetHashCode(A a)
         {
-            // Hashing always passes false for case handling, while Equals honours IgnoreCase.
+            // Hashing passes IgnoreCase as Equals does, so records it calls equal hash alike.
             if (a is App.Contracts3.IRecord)
-                return Diagnostics.Cloner.ComputeHash(a as App.Contracts3.IRecord, KeyComparer, false).GetHashCode();
+                return Diagnostics.Cloner.ComputeHash(a as App.Contracts3.IRecord, KeyComparer, IgnoreCase).GetHashCode();
             else
                 return a?.GetHashCode() ?? 0;
         }
