@@ -134,5 +134,14 @@ namespace Tests.Part001
             Assert.Equal(2.0, forward.Scale, 6);
             Assert.Equal(2.0, backward.Scale, 6);
         }
+
+        [Fact]
+        public void AnOpenPathOfOneEdgeGivesNoOffsetWhenNoNormalIsGiven()
+        {
+            // Two corners are collinear, so no normal can be found and no offset is made.
+            var edge = new Polyline { Corners = new List<Vector3D> { P(0, 0), P(2, 0) } };
+
+            Assert.Null(edge.BuildOffsetPaths(new List<double> { 1 }));
+        }
     }
 }

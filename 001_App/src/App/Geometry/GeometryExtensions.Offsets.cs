@@ -287,12 +287,12 @@ namespace App.Geometry {
 					// corners, moving forward until the result is no longer near-zero. It fails
 					// when every corner is collinear.
 					do {
-						normal = first.Cross( points[ index ] - points[ 0 ] );
-						index++;
-						if ( index >= points.Count && normal.Magnitude() < minLength ) {
+						if ( index >= points.Count ) {
 							StringTable.GetCachedText726().LogError();
 							return null;
 						}
+						normal = first.Cross( points[ index ] - points[ 0 ] );
+						index++;
 					} while ( normal.Magnitude() < minLength );
 				} else normal = arc.PolygonNormal( 1E-06 );
 			else normal = normal.Normalize();
