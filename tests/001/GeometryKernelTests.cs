@@ -143,5 +143,15 @@ namespace Tests.Part001
 
             Assert.Null(edge.BuildOffsetPaths(new List<double> { 1 }));
         }
+
+        [Fact]
+        public void ExcludedSegmentsAddNothingToTheValuesOfACompositeCurve()
+        {
+            var arc = new CircularArc { Frame = new Mechanics.Frame2(P(2, 0), Vector3.UnitX, Vector3.UnitY, Vector3.UnitZ), Radius = 1, StartAngle = Math.PI, EndAngle = 2 * Math.PI };
+            var config = new App.Contracts3.DefaultQuery { EntityTypes = new List<Type> { typeof(LineSegment) } };
+
+            double[] values = GeometryExtensions3.ExtractValues(new CompositeCurve { Curves = new List<Curve2> { new LineSegment(P(0, 0), P(1, 0)), arc } }, config);
+            Assert.Equal(GeometryExtensions3.ExtractValues(new CompositeCurve { Curves = new List<Curve2> { arc } }, config), values);
+        }
     }
 }

@@ -189,9 +189,9 @@ namespace Geometry
             var values = new List<double>();
             for (var i = 0; i < subCurves.Count - 1; i++)
                 values.AddRange(Integrate((dynamic)subCurves[i], offset, skipEndPoint: true, comparisonConfig: comparisonConfig,
-                    fullName: AppendKey(fullName, string.Format("[{0}]", i))));
+                    fullName: AppendKey(fullName, string.Format("[{0}]", i))) ?? new double[] { });
             values.AddRange(Integrate((dynamic)subCurves.Last(), offset, skipEndPoint: false, comparisonConfig: comparisonConfig,
-                fullName: AppendKey(fullName, string.Format(StringTable.StringAt855(), subCurves.Count - 1))));
+                fullName: AppendKey(fullName, string.Format(StringTable.StringAt855(), subCurves.Count - 1))) ?? new double[] { });
             return values.ToArray();
         }
 

@@ -24,8 +24,8 @@ namespace App.Geometry
                     return FlattenSegment(curve, offset, false, comparisonConfig, fullName);
             var values = new List<double>();
             for (int i = 0; i < segments.Count - 1; i++)
-                values.AddRange(FlattenSegment(segments[i], offset, true, comparisonConfig, JoinPath(fullName, string.Format("[{0}]", i))));
-            values.AddRange(FlattenSegment(segments.Last(), offset, false, comparisonConfig, JoinPath(fullName, string.Format(StringTable.CachedString906(), segments.Count - 1))));
+                values.AddRange(FlattenSegment(segments[i], offset, true, comparisonConfig, JoinPath(fullName, string.Format("[{0}]", i))) ?? new double[0]);
+            values.AddRange(FlattenSegment(segments.Last(), offset, false, comparisonConfig, JoinPath(fullName, string.Format(StringTable.CachedString906(), segments.Count - 1))) ?? new double[0]);
             return values.ToArray();
         }
 
