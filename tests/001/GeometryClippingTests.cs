@@ -42,5 +42,17 @@ namespace Tests.Part001
             Assert.True(outline.IsRingInsideRing(Square(1, 1, 1)));
             Assert.False(outline.IsRingInsideRing(Square(3, 3, 2)));
         }
+
+        [Fact]
+        public void BestFitLeavesTheCallersCutLinesAsGiven()
+        {
+            // The opening's sides are cut lines of the source; the caller's one line stays one.
+            var workspace = new Model.Layout.Workspace { Source = new ConstraintGroup(Square(0, 0, 4, 0), new List<Curve2> { Square(1, 1, 2, 0) }) };
+            var cuts = new List<LineSegment> { new LineSegment { First = new Vector3D { X = 2, Y = -1 }, Second = new Vector3D { X = 2, Y = 5 } } };
+            var first = Geometry3.GeometryHelpers.ComputeBestFit(workspace, cuts);
+            var second = Geometry3.GeometryHelpers.ComputeBestFit(workspace, cuts);
+            Assert.Single(cuts);
+            Assert.Equal(first.Count, second.Count);
+        }
     }
 }

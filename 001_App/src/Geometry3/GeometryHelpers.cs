@@ -30,16 +30,16 @@ namespace Geometry3
 
             //Segments of the source, each expanded into its parts
             var listOfListsPerHost = GeometryExtensions3.ToSegmentList(mp.Source).SelectMany(b => GeometryExtensions3.ExpandInstrument(b)).Cast<LineSegment>().ToList();
-            //Added source segments to the given segment list
-            listApiHostWall.AddRange(listOfListsPerHost);
+            //Added source segments to a copy of the given segment list
+            listApiHostWall = listApiHostWall.Concat(listOfListsPerHost).ToList();
 
             //Outline merged from the discretized links of the source
             var outline = App.Geometry.GeometryExtensions.MergeChains(
                     GeometryExtensions3.AsLinkList(mp.Source).Select(b => GeometryExtensions2.DiscretizeDynamic(b, difThreshold, 100)).ToList(),
                 1e-6)[0];
 
-            // The caller's segment list has already been extended in place with the source
-            // segments, so it grows on every call with the same list.
+            // The clip uses the given segments followed by the source segments; the caller's list
+            // is left as given.
             var all = App.Geometry.GeometryExtensions.ClipWithBoundaries(outline, listApiHostWall, simplifyDif);
 
             //Convert clipped polylines to project items
