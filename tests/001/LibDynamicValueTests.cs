@@ -162,5 +162,23 @@ namespace Tests.Part001
             cell.IsActive = false;
             Assert.NotEmpty(cell.BuildCurves(1, true, false));
         }
+
+        [Fact]
+        public void NewEndsGivenAsPointsFixTheCopysRulesAndLeaveTheOriginalsAlone()
+        {
+            var member = new DataRecord
+            {
+                PrimaryKey = new Route { Source = new Vector3D { X = 0, Y = 0, Z = 0 } },
+                SecondaryKey = new Route { Source = new Vector3D { X = 2, Y = 0, Z = 0 } },
+                Rules = ModelFactory.CreatePinPinSupport(),
+            };
+            var pinnedStart = member.Rules.Start2;
+            var pinnedEnd = member.Rules.End;
+            var moved = member.SetEndpoints(new List<Records4.IComponent> { new Vector3D { X = 1, Y = 0, Z = 0 }, new Vector3D { X = 3, Y = 0, Z = 0 } });
+            Assert.Equal(3, moved.SecondaryKey.Source.X, 6);
+            Assert.NotSame(pinnedStart, moved.Rules.Start2);
+            Assert.Same(pinnedStart, member.Rules.Start2);
+            Assert.Same(pinnedEnd, member.Rules.End);
+        }
     }
 }

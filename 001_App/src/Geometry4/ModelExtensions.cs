@@ -401,9 +401,9 @@ namespace Geometry4
                 Logger.LogError(StringTable.EndpointCountMessage());
                 return null;
             }
-            // Only a shallow clone is taken, so the Rules object is shared with the input. Setting
-            // restraints on it below also changes the original record's rules.
-            App.Models3.DataRecord constructed = Diagnostics.Cloner.ShallowClone(i);
+            // A deep clone is taken, so setting restraints on its Rules below leaves the original
+            // record's rules as they were.
+            App.Models3.DataRecord constructed = Diagnostics.Cloner.DeepClone(i);
             // When an end is given as a bare point, it is wrapped in a new Route and that end's
             // rule is set to a fix restraint. When it is given as a Route, it is used as is, and
             // any other type becomes null.

@@ -698,9 +698,9 @@ namespace Analysis.Extensions
                 Diagnostics.Logger.LogError(Contouring.Text.StringTable.EndpointCountError());
                 return null;
             }
-            // A shallow clone shares Category with the input, so the header transforms reset below
-            // also change the original.
-            Models.Asset k = Diagnostics2.Cloner.ShallowClone<Models.Asset>(i);
+            // A deep clone has its own Category, so the header transforms reset below leave the
+            // original as it was.
+            Models.Asset k = Diagnostics2.Cloner.DeepClone<Models.Asset>(i);
             // A bare point is wrapped in a new node and resets the matching header transform to
             // the default. An entry that is neither a point nor a node becomes null.
             if (j[0] is Geometry.Model.Point2)
