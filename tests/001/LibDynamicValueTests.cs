@@ -180,5 +180,20 @@ namespace Tests.Part001
             Assert.Same(pinnedStart, member.Rules.Start2);
             Assert.Same(pinnedEnd, member.Rules.End);
         }
+
+        [Fact]
+        public void APlanTakesTheEndsOfACurveAndTheOriginalPlanKeepsItsOwn()
+        {
+            var plan = new Plan
+            {
+                Head = new Route { Source = new Vector3D { X = 0, Y = 0, Z = 0 } },
+                Tail = new Route { Source = new Vector3D { X = 2, Y = 0, Z = 0 } },
+            };
+            var placed = plan.SetAngle(new LineSegment { First = new Vector3D { X = 5, Y = 5, Z = 0 }, Second = new Vector3D { X = 6, Y = 6, Z = 0 } });
+            Assert.Equal(5, placed.Head.Source.X, 6);
+            Assert.Equal(6, placed.Tail.Source.X, 6);
+            Assert.Equal(0, plan.Head.Source.X, 6);
+            Assert.Equal(2, plan.Tail.Source.X, 6);
+        }
     }
 }

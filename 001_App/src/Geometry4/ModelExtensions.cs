@@ -454,10 +454,10 @@ namespace Geometry4
             if (DynamicBindingHelpers.Validate(i, StringTable.SetAngleTitle(), StringTable.Text010()) || App.Geometry.GeometryExtensions3.ReportIfNull(curve, StringTable.Text010(), StringTable.SetAngleTitle())) return null;
             // An open curve only logs a warning, and the plan is still updated.
             if (!App.Geometry.GeometryExtensions3.IsClosedDynamic(curve, 1e-6)) Logger.LogWarning(StringTable.OpenCurveMessage());
-            // Because this is a shallow clone, Head and Tail are the same objects as in the input,
-            // so setting their Source also moves the original plan. Head takes the curve's value
-            // point and Tail takes its start point.
-            App.Models3.Plan constructed = Diagnostics.Cloner.ShallowClone(i);
+            // Because this is a deep clone, Head and Tail are copies, so setting their Source leaves
+            // the original plan in place. Head takes the curve's value point and Tail takes its end
+            // point.
+            App.Models3.Plan constructed = Diagnostics.Cloner.DeepClone(i);
             constructed.Head.Source = App.Geometry.GeometryExtensions3.GetValue(curve);
             constructed.Tail.Source = App.Geometry.GeometryExtensions3.EndPoint(curve);
             return constructed;

@@ -797,9 +797,9 @@ namespace Analysis.Extensions
             {
                 Diagnostics.Logger.LogWarning(Contouring.Text.StringTable.OpenCurveWarning());
             }
-            // The clone is shallow, so writing to Start.Point and End.Point changes the node
-            // objects shared with the input segment.
-            Models.Segment k = Diagnostics2.Cloner.ShallowClone<Models.Segment>(i);
+            // The clone is deep, so writing to Start.Point and End.Point leaves the input
+            // segment's nodes as they were.
+            Models.Segment k = Diagnostics2.Cloner.DeepClone<Models.Segment>(i);
             k.Start.Point = Geometry.GeometryExtensions3.GetFirstPoint(j);
             k.End.Point = Geometry.GeometryExtensions3.GetLastPoint(j);
             return k;
