@@ -162,5 +162,38 @@ namespace Tests.Part001
             cell.IsActive = false;
             Assert.NotEmpty(cell.BuildCurves(1, true, false));
         }
+
+        [Fact]
+        public void NewEndsGivenAsPointsFixTheCopysRulesAndLeaveTheOriginalsAlone()
+        {
+            var member = new DataRecord
+            {
+                PrimaryKey = new Route { Source = new Vector3D { X = 0, Y = 0, Z = 0 } },
+                SecondaryKey = new Route { Source = new Vector3D { X = 2, Y = 0, Z = 0 } },
+                Rules = ModelFactory.CreatePinPinSupport(),
+            };
+            var pinnedStart = member.Rules.Start2;
+            var pinnedEnd = member.Rules.End;
+            var moved = member.SetEndpoints(new List<Records4.IComponent> { new Vector3D { X = 1, Y = 0, Z = 0 }, new Vector3D { X = 3, Y = 0, Z = 0 } });
+            Assert.Equal(3, moved.SecondaryKey.Source.X, 6);
+            Assert.NotSame(pinnedStart, moved.Rules.Start2);
+            Assert.Same(pinnedStart, member.Rules.Start2);
+            Assert.Same(pinnedEnd, member.Rules.End);
+        }
+
+        [Fact]
+        public void APlanTakesTheEndsOfACurveAndTheOriginalPlanKeepsItsOwn()
+        {
+            var plan = new Plan
+            {
+                Head = new Route { Source = new Vector3D { X = 0, Y = 0, Z = 0 } },
+                Tail = new Route { Source = new Vector3D { X = 2, Y = 0, Z = 0 } },
+            };
+            var placed = plan.SetAngle(new LineSegment { First = new Vector3D { X = 5, Y = 5, Z = 0 }, Second = new Vector3D { X = 6, Y = 6, Z = 0 } });
+            Assert.Equal(5, placed.Head.Source.X, 6);
+            Assert.Equal(6, placed.Tail.Source.X, 6);
+            Assert.Equal(0, plan.Head.Source.X, 6);
+            Assert.Equal(2, plan.Tail.Source.X, 6);
+        }
     }
 }

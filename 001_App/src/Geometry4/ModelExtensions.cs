@@ -401,9 +401,9 @@ namespace Geometry4
                 Logger.LogError(StringTable.EndpointCountMessage());
                 return null;
             }
-            // Only a shallow clone is taken, so the Rules object is shared with the input. Setting
-            // restraints on it below also changes the original record's rules.
-            App.Models3.DataRecord constructed = Diagnostics.Cloner.ShallowClone(i);
+            // A deep clone is taken, so setting restraints on its Rules below leaves the original
+            // record's rules as they were.
+            App.Models3.DataRecord constructed = Diagnostics.Cloner.DeepClone(i);
             // When an end is given as a bare point, it is wrapped in a new Route and that end's
             // rule is set to a fix restraint. When it is given as a Route, it is used as is, and
             // any other type becomes null.
@@ -454,10 +454,10 @@ namespace Geometry4
             if (DynamicBindingHelpers.Validate(i, StringTable.SetAngleTitle(), StringTable.Text010()) || App.Geometry.GeometryExtensions3.ReportIfNull(curve, StringTable.Text010(), StringTable.SetAngleTitle())) return null;
             // An open curve only logs a warning, and the plan is still updated.
             if (!App.Geometry.GeometryExtensions3.IsClosedDynamic(curve, 1e-6)) Logger.LogWarning(StringTable.OpenCurveMessage());
-            // Because this is a shallow clone, Head and Tail are the same objects as in the input,
-            // so setting their Source also moves the original plan. Head takes the curve's value
-            // point and Tail takes its start point.
-            App.Models3.Plan constructed = Diagnostics.Cloner.ShallowClone(i);
+            // Because this is a deep clone, Head and Tail are copies, so setting their Source leaves
+            // the original plan in place. Head takes the curve's value point and Tail takes its end
+            // point.
+            App.Models3.Plan constructed = Diagnostics.Cloner.DeepClone(i);
             constructed.Head.Source = App.Geometry.GeometryExtensions3.GetValue(curve);
             constructed.Tail.Source = App.Geometry.GeometryExtensions3.EndPoint(curve);
             return constructed;
