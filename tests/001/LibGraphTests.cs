@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using App.Contracts3;
 using Geometry6;
 using Model.Tracks;
@@ -32,6 +33,32 @@ namespace Tests.Part001
             Assert.Contains("\"WallText0040\" -> \"Door_1_\" [label=\"3.14m\"];", dot);
             Assert.DoesNotContain("WallText0041", dot);
             Assert.EndsWith("}", dot);
+        }
+
+        /// <summary>
+        /// A node carrying a point under the member names the geometry helpers read (the hidden
+        /// strings' placeholders here).
+        /// </summary>
+        public class PointNode : EntityBase, Records4.IComponent
+        {
+            public Geometry.Vector3D Text356 { get; set; }
+
+            public Records4.IComponent WithGeometryMethodName(Geometry.Vector3D point)
+            {
+                Text356 = point;
+                return this;
+            }
+        }
+
+        [Fact]
+        public void ARandomGraphGivesItsCopiesOfTheNodeUniqueNames()
+        {
+            var box = new Geometry.BoundingBox { Min = new Geometry.Vector3D(), Max = new Geometry.Vector3D { X = 10, Y = 10, Z = 10 } };
+
+            EntityRegistry graph = GraphFactory.BuildRandom(3, 1, box, new PointNode { Name = "Node" });
+
+            Assert.Equal(3, graph.Entities.Count);
+            Assert.Equal(3, graph.Entities.Values.Select(node => node.Name).Distinct().Count());
         }
     }
 }

@@ -406,9 +406,9 @@ namespace Geometry6
                     n.AddRange(ExpandBond(u, h));
                 }
             }
-            BondOps.MakeNamesUnique(l);
             m.ForEach(component => l.Entities.Add(((IEntity)component).Id, (IEntity)component));
             l.Relations = n;
+            BondOps.MakeNamesUnique(l);
             return l;
         }
 
