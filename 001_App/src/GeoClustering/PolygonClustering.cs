@@ -1222,7 +1222,7 @@ namespace GeoClustering
                 List<Vector3D> starts = new List<Vector3D> { path[0].GetCenter() };
                 Vector3D end = path[0].GetPosition();
 
-                int closedAt = -1; int fallback = -1;
+                int closedAt = -1;
                 while (closedAt == -1) 
                 {
                     // At each step the candidate with the largest signed turn about the region
@@ -1230,7 +1230,7 @@ namespace GeoClustering
                     // That choice is what keeps each traced loop minimal.
                     double bestAngle = -Math.PI; 
                     Vector3 lastDirection = pathDirections.Last();
-                    int next = -1;
+                    int next = -1; int fallback = -1;
                     for (int i = 0; i < edges.Count; i++)
                     {
                         if (end.DistanceSquared(edges[i].GetCenter()) <= toleranceSquared)
@@ -1247,9 +1247,16 @@ namespace GeoClustering
                             }
                         }
                     }
-                    // If neither a normal candidate nor a fallback was found, next stays -1 and
-                    // the following lines index with it.
                     if (next == -1) next = fallback; // recover extreme but valid curves
+                    // With neither a normal candidate nor a fallback the walk is at a dead end: its
+                    // first edge is dropped and the rest go back to the pool.
+                    if (next == -1)
+                    {
+                        path.RemoveAt(0);
+                        pathDirections.RemoveAt(0);
+                        closedAt = path.Count;
+                        break;
+                    }
 
                     path.Add(edges[next]);
                     pathDirections.Add(directions[next]);
