@@ -73,6 +73,19 @@ namespace Tests.Part001
             Assert.Equal(new List<BuiltInCategory> { BuiltInCategory.OST_MechanicalEquipment }, info.IncludedCategories);
             Assert.Contains(BuiltInCategory.OST_Floors, info.ExcludedCategories);
         }
+
+        [Fact]
+        public void A_filter_on_a_preset_category_leaves_that_category_in_the_preset_for_later_exports()
+        {
+            var settings = new BundleContext { Profile = new ViewExportContext { IsPlumbing = true } };
+            var filtered = new CompositeSettings { Filters = new List<ElementTagExport.ExportOptions> { new ElementTagExport.ExportOptions { Category = (BuiltInCategory)(-2000190) } } };
+            var unfiltered = new CompositeSettings { Filters = new List<ElementTagExport.ExportOptions>() };
+
+            // The filtered export leaves the category out; the next export without that filter has it again.
+            Assert.DoesNotContain((BuiltInCategory)(-2000190), settings.GetElementCategories(filtered));
+            Assert.Contains((BuiltInCategory)(-2000190), settings.GetElementCategories(unfiltered));
+            Assert.Contains((BuiltInCategory)(-2000190), CategoryPresets.PlumbingCategories);
+        }
         private static Connector End(MEPCurve curve, XYZ at, MEPSystem system)
         {
             var connector = new Connector(curve.ConnectorManager, at, Domain.DomainHvac) { MEPSystem = system };

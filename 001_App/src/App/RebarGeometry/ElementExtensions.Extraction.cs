@@ -133,10 +133,10 @@ namespace App.RebarGeometry
         public static List<BuiltInCategory> GetElementCategories(this IExportSettings settings, App.Settings.ExportOptions options)
         {
             List<BuiltInCategory> categories;
-            // The preset list is returned directly, so the Remove call below changes that shared
-            // list for every later caller.
-            if (settings.Profile.IsPlumbing) categories = CategoryPresets.PlumbingCategories;
-            else categories = CategoryPresets.MechanicalCategories;
+            // A copy of the preset list is returned, so the Remove call below leaves the shared
+            // preset whole for every later caller.
+            if (settings.Profile.IsPlumbing) categories = new List<BuiltInCategory>(CategoryPresets.PlumbingCategories);
+            else categories = new List<BuiltInCategory>(CategoryPresets.MechanicalCategories);
             BuiltInCategory[] filterCategories = options.Filters.Select(f => f.Category).ToArray();
             if (filterCategories.Contains((BuiltInCategory)(-2000190))) categories.Remove((BuiltInCategory)(-2000190));
             return categories;
