@@ -109,5 +109,34 @@ namespace Tests.Part001
             Assert.Equal(4.5, record.Parent.Corners.Min(p => p.Y), 6);
             Assert.Equal(5.5, record.Parent.Corners.Max(p => p.Y), 6);
         }
+
+        [Fact]
+        public void A_tag_whose_shapes_mix_a_curve_with_a_cell_keeps_its_line()
+        {
+            var doc = new Document("Host", "host.rvt");
+            var view = doc.AddElement(new ViewPlan(doc));
+            doc.ActiveView = view;
+            var wall = doc.AddElement(new Wall(doc));
+            var family = doc.AddElement(new Family(doc));
+            family.AddParameter("Flag", StorageType.Integer, 1, (BuiltInParameter)(-1012807));
+            var tagType = doc.AddElement(new FamilySymbol(doc) { Family = family });
+            var tag = doc.AddElement(new IndependentTag(doc, view, new XYZ(10 * Metre, 5 * Metre, 0), new Reference(wall))
+                { TagText = "W1", HeadWidth = 2 * Metre, HeadHeight = Metre, Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_MultiCategoryTags), TypeId = tagType.Id });
+            // The tag draws one line under its text.
+            tag.Geometry = new GeometryElement(new GeometryObject[] { Line.CreateBound(new XYZ(9 * Metre, 4 * Metre, 0), new XYZ(11 * Metre, 4 * Metre, 0)) });
+            // The shapes of the tag's record from an earlier export: a curve far from the box, and a cell.
+            var shapes = new Dictionary<ElementId, List<ISharedSettings>>
+            {
+                [tag.Id] = new List<ISharedSettings> { new Diagram.Model.Curve2 { Curvature = new Polyline { Corners = new List<Vector3D> { Point(50, 50, 0), Point(60, 50, 0) } } }, new Cell() }
+            };
+
+            Dictionary<ElementId, ElementRecord> records = ElementExtensions.ExportElementGeometry(new List<ElementId> { tag.Id }, PlanSettings(doc, view), null, null, shapes);
+
+            // The line is kept, as it lies on neither the curve nor a leader: the box of the kept
+            // points reaches down to it.
+            ElementRecord record = Assert.Single(records.Values);
+            Assert.Equal(4, record.Pivot.Min.Y, 6);
+            Assert.Same(shapes[tag.Id], record.Shapes);
+        }
     }
 }

@@ -722,9 +722,8 @@ public class PlanExportContext : IExportContext2D
 				for (int index = list.Count - 1; index >= 0; index--)
 				{
 					Vector3D point = list[index];
-					// Every rule is cast to Curve2 here, so this depends on all rules being Curve2
-					// once any one of them is.
-					if (rules.Any((Diagram.Model.ISharedSettings rule) => GeometryExtensions3.Length(point, (rule as Diagram.Model.Curve2).Curvature) < 1E-06))
+					// Only the Curve2 rules are measured; rules of other kinds are passed over.
+					if (rules.Any((Diagram.Model.ISharedSettings rule) => rule is Diagram.Model.Curve2 curve && GeometryExtensions3.Length(point, curve.Curvature) < 1E-06))
 					{
 						list.RemoveAt(index);
 					}
