@@ -97,6 +97,29 @@ namespace Tests.Part001
             Assert.Equal("CachedString2086", result.Entries.Single().ReferenceCode);
         }
         /// <summary>
+        /// Pipe insulation in a workshared document: the pipe the current user holds gets the
+        /// rule's insulation; the pipe another user holds is left as it is and reported with that
+        /// user's name.
+        /// </summary>
+        [Fact]
+        public void ApplyPipeInsulationLeavesAPipeAnotherUserHolds()
+        {
+            var doc = new Document("insulation shared") { IsWorkshared = true, Application = new Autodesk.Revit.ApplicationServices.Application { Username = "me" } };
+            var own = AddPipe(doc, XYZ.Zero, new XYZ(10, 0, 0), 0.1);
+            own.CheckedOutBy = "me";
+            var held = AddPipe(doc, new XYZ(0, 5, 0), new XYZ(10, 5, 0), 0.1);
+            held.CheckedOutBy = "other";
+            var layer = new LayerDefinition { Description = "Hot water", Filter = new ElementSelection2(), Ranges = new List<ValueRange> { new ValueRange { MinValue = 1000, MaxValue = 50 } } };
+            doc.AddElement(new ElementType(doc) { Name = "DescriptionPrefix" + "Hot water" + "DescriptionSuffix", Category = Category.GetCategory(doc, BuiltInCategory.OST_PipeInsulations) });
+            Start(new TertiaryGroup { TertiaryItems = new List<Model.Rows.IPrefixed> { layer } });
+
+            var result = MepCommands.ApplyPipeInsulation(doc, new List<Element> { own, held });
+
+            Assert.Equal(own.Id, doc.Elements.OfType<PipeInsulation>().Single().HostElementId);
+            Assert.Equal("CachedString2086", result.Entries.Single(entry => entry.ReferenceId == own.Id).ReferenceCode);
+            Assert.Equal("CachedString2075" + "other" + "CachedString2076", result.Entries.Single(entry => entry.ReferenceId == held.Id).ReferenceCode);
+        }
+        /// <summary>
         /// Pipe insulation by size (rules in metres): a 50 mm pipe gets 25 mm and a 150 mm pipe
         /// 40 mm, and the check run right after finds both as the rules ask.
         /// </summary>

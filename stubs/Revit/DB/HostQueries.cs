@@ -12,6 +12,8 @@ namespace Autodesk.Revit.DB
 {
     public partial class Element
     {
+        /// <summary>The user holding the element in a workshared document; null when nobody does.</summary>
+        public string CheckedOutBy { get; set; }
         private readonly Dictionary<ElementId, double> materialAreas = new Dictionary<ElementId, double>();
         private readonly Dictionary<ElementId, double> materialVolumes = new Dictionary<ElementId, double>();
         /// <summary>Material areas/volumes as the stand-in document's builder sets them.</summary>
@@ -1091,9 +1093,14 @@ namespace Autodesk.Revit.DB
 
     public static class WorksharingUtils
     {
-        /// <summary>The stand-in document is not workshared: every element is owned by nobody.</summary>
-        public static CheckoutStatus GetCheckoutStatus(Document document, ElementId elementId) => CheckoutStatus.NotOwned;
-        public static CheckoutStatus GetCheckoutStatus(Document document, ElementId elementId, out string owner) { owner = string.Empty; return CheckoutStatus.NotOwned; }
+        /// <summary>An element is owned by nobody unless its CheckedOutBy names a user: the application's user (current) or another.</summary>
+        public static CheckoutStatus GetCheckoutStatus(Document document, ElementId elementId) => GetCheckoutStatus(document, elementId, out _);
+        public static CheckoutStatus GetCheckoutStatus(Document document, ElementId elementId, out string owner)
+        {
+            owner = document.GetElement(elementId)?.CheckedOutBy ?? string.Empty;
+            if (owner.Length == 0) return CheckoutStatus.NotOwned;
+            return owner == document.Application?.Username ? CheckoutStatus.OwnedByCurrentUser : CheckoutStatus.OwnedByOtherUser;
+        }
     }
 
     public static class WallUtils

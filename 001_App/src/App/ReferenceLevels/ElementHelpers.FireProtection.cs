@@ -199,7 +199,7 @@ namespace App.ReferenceLevels
                 }
                 // Elements blocked by worksharing ownership are reported with the reason and not
                 // changed.
-                if (ElementExtensions.IsOwnedByCurrentUser(element, out var remark))
+                if (ElementExtensions.GetCheckoutStatusWithOwner(element, out var remark) == CheckoutStatus.OwnedByOtherUser)
                 {
                     AddResult(element, null, null, $"{StringTable.OwnershipRemarkPrefix()}{remark}{StringTable.OwnershipRemarkSuffix()}");
                     return;

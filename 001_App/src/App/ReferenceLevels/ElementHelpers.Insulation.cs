@@ -58,7 +58,7 @@ namespace App.ReferenceLevels
                     // Elements owned by another user are reported with that owner's name and are
                     // never modified. They are tracked in their own set so they are not reported
                     // again as matching no rule.
-                    if (element.IsOwnedByCurrentUser(out string val))
+                    if (element.GetCheckoutStatusWithOwner(out string val) == CheckoutStatus.OwnedByOtherUser)
                     {
                         TypeReference r = new TypeReference();
                         r.ReferenceId = element.Id;

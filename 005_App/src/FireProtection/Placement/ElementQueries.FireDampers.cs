@@ -285,9 +285,9 @@ namespace FireProtection.Placement
                     AddPlacementResult(elementToCheck, el, null, StringTable.Mcp_IncorrectCenterLines());
                     return;
                 }
-                // An element without connectors is reported once, with no host, and processing
-                // stops.
-                if (RevitExtensions.ElementExtensions.IsOwnedByCurrentUser(elementToCheck, out string cat))
+                // An element another user holds is reported once, with no host and that user's
+                // name, and processing stops.
+                if (RevitExtensions.ElementExtensions.GetCheckoutStatusWithOwner(elementToCheck, out string cat) == CheckoutStatus.OwnedByOtherUser)
                 {
                     AddPlacementResult(elementToCheck, null, null, string.Concat(StringTable.Mcp_DoesNotPossessConnectors(), cat, StringTable.Mcp_DoesNotPossessConnectorsSuffix()));
                     return;

@@ -354,9 +354,9 @@ namespace FireProtection.Placement
                 // An element matched by several groups gets one record per group.
                 foreach (var element in found)
                 {
-                    // Elements carrying a warning are reported with that warning and never have
-                    // insulation applied.
-                    if (RevitExtensions.ElementExtensions.IsOwnedByCurrentUser(element, out var warning))
+                    // Elements another user holds are reported with that user's name and never
+                    // have insulation applied.
+                    if (RevitExtensions.ElementExtensions.GetCheckoutStatusWithOwner(element, out var warning) == CheckoutStatus.OwnedByOtherUser)
                     {
                         var flagged = new ViewRecord();
                         flagged.ViewId = element.Id;
