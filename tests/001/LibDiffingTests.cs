@@ -49,5 +49,22 @@ namespace Tests.Part001
             Assert.Equal("Unchanged", difference.Object1Value);
             Assert.Equal("Deleted", difference.Object2Value);
         }
+
+        [Fact]
+        public void TwoDeletedRowsGiveNoDifference()
+        {
+            var table = new System.Data.DataTable();
+            table.Columns.Add("Size", typeof(int));
+            table.Rows.Add(1);
+            table.AcceptChanges();
+            table.Rows[0].Delete();
+            var copy = table.Copy();
+
+            var config = new KellermanSoftware.CompareNetObjects.ComparisonConfig();
+            var parms = new KellermanSoftware.CompareNetObjects.CompareParms { Config = config, Result = new KellermanSoftware.CompareNetObjects.ComparisonResult(config), Object1 = table.Rows[0], Object2 = copy.Rows[0] };
+            new DataRowComparer(KellermanSoftware.CompareNetObjects.RootComparerFactory.GetRootComparer()).CompareType(parms);
+
+            Assert.Empty(parms.Result.Differences);
+        }
     }
 }

@@ -31,6 +31,11 @@ namespace Diffing
             if (row1 == null || row2 == null)
                 return;
 
+            // Two deleted rows share their state and neither has cells to read, so they do not
+            // differ.
+            if (row1.RowState == DataRowState.Deleted && row2.RowState == DataRowState.Deleted)
+                return;
+
             // The include list wins when non-empty. The ignore list is consulted only when the
             // include list is empty. Read-only columns are skipped unless CompareReadOnly is set.
             // A deleted row's cells cannot be read, so with one row deleted only the states are

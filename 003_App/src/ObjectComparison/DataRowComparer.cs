@@ -39,6 +39,13 @@ namespace ObjectComparison
                 return;
             }
 
+            // Two deleted rows share their state and neither has cells to read, so they do not
+            // differ.
+            if (t1.RowState == DataRowState.Deleted && t2.RowState == DataRowState.Deleted)
+            {
+                return;
+            }
+
             // Runs to the smaller column count, and column names and read-only flags come from the
             // first row's table. For example, 5 columns against 3 compares ordinals 0 to 2 only.
             // The ignore list is consulted only when the include list is empty.
