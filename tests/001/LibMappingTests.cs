@@ -78,5 +78,19 @@ namespace Tests.Part001
             Assert.Equal(typeof(object), new List<System.Type> { typeof(System.ArgumentException), typeof(string) }.FindCommonBaseType());
             Assert.Equal(typeof(System.SystemException), new List<System.Type> { typeof(System.ArgumentException), typeof(System.InvalidOperationException) }.FindCommonBaseType());
         }
+
+        class Chain<T, U> where T : Chain<T, U> { }
+        static void Index<T>(T map) where T : IDictionary<T, int> { }
+
+        [Fact]
+        public void OpenTypesBoundBackToThemselvesAreMadeConcrete()
+        {
+            var key = typeof(Part001LibMappingTests).GetMethod(nameof(Index), BindingFlags.NonPublic | BindingFlags.Static).GetGenericArguments()[0];
+
+            // An interface of two arguments bound back by a parameter is closed over object throughout.
+            Assert.Equal(typeof(IDictionary<object, object>), key.ToConcreteType());
+            // A class whose own argument must derive from it cannot be closed, so object stands for it.
+            Assert.Equal(typeof(object), typeof(Chain<,>).ToConcreteType());
+        }
     }
 }

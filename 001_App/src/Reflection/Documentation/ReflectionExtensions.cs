@@ -54,9 +54,15 @@ namespace Reflection.Documentation
             else if(type.ContainsGenericParameters)
             {
                 // When an argument's constraint refers back to this type itself, the definition is
-                // closed over object to avoid endless recursion.
+                // closed over object in every argument to avoid endless recursion; a definition
+                // whose own arguments are constrained cannot take object, so object stands for it.
                 if(type.GetGenericArguments().Any(x => x.IsGenericParameter && x.GetGenericParameterConstraints().Any(t => t == type)))
-                    return type.GetGenericTypeDefinition().MakeGenericType(typeof(object));
+                {
+                    Type definition = type.GetGenericTypeDefinition();
+                    if(definition.GetGenericArguments().Any(x => x.GetGenericParameterConstraints().Length > 0))
+                        return typeof(object);
+                    return definition.MakeGenericType(definition.GetGenericArguments().Select(x => typeof(object)).ToArray());
+                }
                 else
                 {
                     var arguments = type.GetGenericArguments().Select(x => x.ToConcreteType()).ToArray();

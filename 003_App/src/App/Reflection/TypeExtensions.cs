@@ -58,9 +58,15 @@ namespace App.Reflection
 			}
 			if (type.ContainsGenericParameters)
 			{
-				// Uses object when an argument is constrained to this very type, since recursing
-				// on a self-referencing constraint would not end.
-				if (type.GetGenericArguments().Any(argument => argument.IsGenericParameter && argument.GetGenericParameterConstraints().Any(constraint => constraint == type))) return type.GetGenericTypeDefinition().MakeGenericType(typeof(object));
+				// Uses object in every argument when an argument is constrained to this very type,
+				// since recursing on a self-referencing constraint would not end; a definition whose
+				// own arguments are constrained cannot take object, so object stands for it.
+				if (type.GetGenericArguments().Any(argument => argument.IsGenericParameter && argument.GetGenericParameterConstraints().Any(constraint => constraint == type)))
+				{
+					var definition = type.GetGenericTypeDefinition();
+					if (definition.GetGenericArguments().Any(argument => argument.GetGenericParameterConstraints().Length > 0)) return typeof(object);
+					return definition.MakeGenericType(definition.GetGenericArguments().Select(argument => typeof(object)).ToArray());
+				}
                 
 				var concreteArguments = type.GetGenericArguments().Select(argument => argument.ToConcreteType()).ToArray();
 				return type.GetGenericTypeDefinition().MakeGenericType(concreteArguments);
