@@ -97,6 +97,23 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void A_sections_height_and_width_pick_a_rectangular_duct_type_and_a_diameter_picks_a_round_one()
+        {
+            var document = new Document();
+            var rectangular = document.AddElement(new Autodesk.Revit.DB.Mechanical.DuctType(document) { Shape = ConnectorProfileType.Rectangular });
+            var round = document.AddElement(new Autodesk.Revit.DB.Mechanical.DuctType(document) { Shape = ConnectorProfileType.Round });
+            Geometry.Spline.CurveSegment Section(App.Curves.INodeInfo size) => new Geometry.Spline.CurveSegment(new Geometry.Spline.ControlFrame(size, null, null), 0, 0, 0, 0, 0, 0, 0.8, 0.4);
+
+            using (var transaction = new Transaction(document, "types"))
+            {
+                transaction.Start();
+                Assert.Same(rectangular, Section(new App.Curves.PartialCalibration(0.4, 0.8, 0, 0, 0, new Geometry.Curve2[0])).GetOrCreateDuctType(document));
+                Assert.Same(round, Section(new App.Curves.TwoValueSet(0.5, 0, new Geometry.Curve2[0])).GetOrCreateDuctType(document));
+                transaction.Commit();
+            }
+        }
+
+        [Fact]
         public void A_generic_model_instances_record_type_is_resolved_with_the_default_config()
         {
             var document = new Document();

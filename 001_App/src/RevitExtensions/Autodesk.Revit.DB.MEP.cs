@@ -205,13 +205,13 @@ namespace RevitExtensions
             ductType = ElementExtensions.FindTypeInCategories(segment, document, categories, config) as DuctType;
             if (ductType != null) return ductType;
             var ductTypes = new FilteredElementCollector(document).OfClass(typeof(DuctType)).Cast<DuctType>().ToList();
-            // A PartialCalibration section picks a circular type and a TwoValueSet section picks a
-            // non-circular one. This is the reverse of how CreateDuct reads these same kinds. Any
-            // other kind leaves ductType null, so the method returns null.
+            // A PartialCalibration section (height and width) picks a non-circular type and a
+            // TwoValueSet section (diameter) picks a circular one, as CreateDuct reads these same
+            // kinds. Any other kind leaves ductType null, so the method returns null.
             if (segment.Frame.Xaxis is PartialCalibration)
-                ductType = ductTypes.FirstOrDefault(t => t.IsCircular);
-            else if (segment.Frame.Xaxis is TwoValueSet)
                 ductType = ductTypes.FirstOrDefault(t => !t.IsCircular);
+            else if (segment.Frame.Xaxis is TwoValueSet)
+                ductType = ductTypes.FirstOrDefault(t => t.IsCircular);
 
             if (ductType != null)
                 Logger.Info(StringTable.CachedString1313() + ductType.Name + StringTable.Text166());
