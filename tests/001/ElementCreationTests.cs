@@ -129,6 +129,30 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void An_arc_record_of_a_cable_tray_type_is_logged_as_a_type_mismatch_and_creates_nothing()
+        {
+            var document = new Document();
+            document.AddElement(new Level(document) { Elevation = 0 });
+            Typed(document, new Autodesk.Revit.DB.Electrical.CableTrayType(document), BuiltInCategory.OST_CableTray, "Ladder");
+            var record = new Model.Ports.StyleBinding { Name = "Ladder", Caption = new Text.TextValue { Name = "Ladder" }, Style = new CircularArc { Radius = 1, StartAngle = 0, EndAngle = 1 } };
+            var errors = new List<string>();
+            System.EventHandler<App.Attachments.TimestampedRecord> listener = (sender, entry) => { if (entry.State == App.Attachments.AccessMode.Write) errors.Add(entry.Code); };
+
+            Element tray;
+            Diagnostics.Logger.AddListener(listener);
+            using (var transaction = new Transaction(document, "tray"))
+            {
+                transaction.Start();
+                tray = record.CreateElement(document);
+                transaction.Commit();
+            }
+            Diagnostics.Logger.RemoveListener(listener);
+
+            Assert.Null(tray);
+            Assert.Single(errors);
+        }
+
+        [Fact]
         public void A_beam_record_in_a_document_without_levels_creates_nothing()
         {
             var document = new Document();

@@ -36,7 +36,7 @@ public static partial class ElementConverters
 
         // Only straight segments can be turned into MEP curves; any other style is logged as a
         // type mismatch and nothing is created.
-        if (source.Style is not Curve2)
+        if (source.Style is not LineSegment)
         {
             FamilyLoaderExtensions.ReportTypeIdMismatch(source, curveType);
             return default;
