@@ -147,6 +147,19 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void A_floor_plan_is_made_with_the_floor_plan_view_family_type()
+        {
+            var document = new Document();
+            var level = document.AddElement(new Level(document) { Elevation = 0 });
+            var ceiling = document.AddElement(new ViewFamilyType(document) { ViewFamily = ViewFamily.CeilingPlan });
+            var floor = document.AddElement(new ViewFamilyType(document) { ViewFamily = ViewFamily.FloorPlan });
+
+            View plan = RevitHelpers2.CreateFloorPlan(document, level, "Ground");
+
+            Assert.Equal(floor.Id, plan.GetTypeId());
+        }
+
+        [Fact]
         public void A_family_type_is_placed_by_its_placement_kind_on_the_level_at_or_below_the_point()
         {
             var document = new Document();

@@ -851,8 +851,8 @@ namespace RevitExtensions
         public static View CreateFloorPlan(this Document document, Level level, string name = null, CurveLoop cropShape = null, ElementId templateId = null, ViewDetailLevel detailLevel = ViewDetailLevel.Coarse)
         {
             View view = null;
-            // The view family type used here is the ceiling plan one.
-            ViewFamilyType viewFamilyType = ElementExtensions.FindViewFamilyType(document, ViewFamily.CeilingPlan);
+            // The view family type used here is the floor plan one.
+            ViewFamilyType viewFamilyType = ElementExtensions.FindViewFamilyType(document, ViewFamily.FloorPlan);
             view = ViewPlan.Create(document, viewFamilyType.Id, level.Id);
             PointTransforms.SetDetailLevel(view, detailLevel);
             if (cropShape != null)
