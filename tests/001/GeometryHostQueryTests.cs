@@ -39,6 +39,15 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void ATemplateKeepsAClosingBraceBeforeItsFirstPlaceholderAsText()
+        {
+            var document = new Document("Host", "host.rvt");
+            var wall = document.AddElement(new Wall(document));
+            wall.AddParameter("Mark", StorageType.String, "W1");
+            Assert.Equal("}W1", RevitHelpers.RevitExtensions2.FormatTemplate(wall, "}{Mark}"));
+        }
+
+        [Fact]
         public void UnitNamesAndDisplayScalesFollowTheSupportedUnits()
         {
             Assert.Equal(UnitTypeId.Meters, SpecTypeId.Length.GetDefaultUnit());

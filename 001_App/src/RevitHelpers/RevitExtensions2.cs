@@ -1211,17 +1211,17 @@ namespace RevitHelpers
             var end = 0;
             while (true)
             {
-                // IndexOf is only a presence check here; the real start is recomputed relative to
-                // the first closing brace below.
+                // IndexOf only finds where to look for the closing brace; the real start is
+                // recomputed relative to the first closing brace after it below.
                 start = template.IndexOf('{');
                 if (start == -1)
                 {
                     break;
                 }
 
-                // A '}' that appears before every '{' still drives the LastIndexOf below; if no
-                // '{' precedes it, LastIndexOf returns -1 and Substring throws.
-                end = template.IndexOf('}');
+                // Only a '}' after the first '{' closes a placeholder; a '}' before it stays in
+                // the literal text appended below.
+                end = template.IndexOf('}', start);
                 if (end == -1)
                     break;
                 // Resolves the innermost placeholder: the last '{' before the first '}' is taken,
@@ -1232,7 +1232,7 @@ namespace RevitHelpers
                 var placeholder = template.Substring(start, end - start + 1);
                 builder.Append(element.ResolvePlaceholder(placeholder));
                 // The template is consumed from the front each pass, so the loop ends once no '{'
-                // or no '}' remains; any unmatched brace is appended as plain text after the loop.
+                // or no '}' after it remains; the rest is appended as plain text after the loop.
                 template = template.Substring(end + 1);
             }
 
