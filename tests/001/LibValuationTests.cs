@@ -38,6 +38,14 @@ namespace Tests.Part001
             Assert.False(position.IsBuildableShape());
         }
 
+        [Fact]
+        public void ASextetFailingTheDraftingCheckIsStillHeldToItsSixthLimit()
+        {
+            // Fourth 0.1 is under Third / 2 + 0.09 (the drafting check), and Sixth 1 exceeds First 0.3.
+            var position = new LinkedPosition { Schedule = new Mechanics.Frame2(), Exposure = new SextetValues(0.3, 0.3, 0.1, 0.1, 0, 1) { Upper = 0.01, Lower = 0.05 } };
+            Assert.False(position.IsBuildableShape());
+        }
+
         // Adds an entry of the list's own type (parts 002 and 007 hold other Models types).
         private static void Entry<T>(List<T> entries, string name, double factor, double weight) where T : new()
         {

@@ -268,13 +268,12 @@ namespace Valuation
                 Logger.LogError(StringTable.SextetValuesBelowMinimum());
                 return false;
             }
-            // If the drafting check fails, it only logs and skips the Sixth limit check below, so
-            // an oversized Sixth is accepted in that case.
+            // The drafting check only logs; the Sixth limit check below still runs either way.
             if (k.Fourth < k.Third / 2.0 + Math.Max(5.0 * k.Fifth, 0.09))
             {
                 Logger.LogError(StringTable.SextetValuesDraftingCheck());
             }
-            else if (k.Sixth > k.First - GetFactorForKind(k) || k.Sixth > k.Second - GetFactorForKind(k))
+            if (k.Sixth > k.First - GetFactorForKind(k) || k.Sixth > k.Second - GetFactorForKind(k))
             {
                 Logger.LogError(StringTable.SextetValuesExceedLimit());
                 return false;

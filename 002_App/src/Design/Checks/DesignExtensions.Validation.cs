@@ -338,13 +338,13 @@ namespace Design.Checks
 				Logger.LogError(Messages.akG());
 				return false;
 			}
-			// When Fourth fails the margin test, the error is logged and the Sixth check in the
-			// else-if branch is skipped. The method then returns true.
+			// When Fourth fails the margin test, the error is only logged; the Sixth check below
+			// still runs either way.
 			if (k.Fourth < k.Third / 2.0 + Math.Max(5.0 * k.Fifth, 0.09))
 			{
 				Logger.LogError(Messages.akg());
 			}
-			else if (k.Sixth > k.First - GetClearance((BaseTrackSpec)k) || k.Sixth > k.Second - GetClearance((BaseTrackSpec)k))
+			if (k.Sixth > k.First - GetClearance((BaseTrackSpec)k) || k.Sixth > k.Second - GetClearance((BaseTrackSpec)k))
 			{
 				Logger.LogError(Messages.akH());
 				return false;
