@@ -232,6 +232,7 @@ namespace App.Schedules
                   InstrumentTerms details,
                   double coupon,
                   double accrual,
+                  double convexity,
                   double duration,
                   int frequency,
                   double bid,
@@ -258,6 +259,7 @@ namespace App.Schedules
             this.details = details;
             this.coupon = coupon;
             this.accrual = accrual;
+            this.convexity = convexity;
             this.duration = duration;
             this.frequency = frequency;
             this.bid = bid;
