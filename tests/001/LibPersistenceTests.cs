@@ -56,6 +56,23 @@ namespace Tests.Part001
             public object Value { get; set; }
         }
 
+        [Fact]
+        public void AFieldLabelledWithItsOwnNameKeepsItsValue()
+        {
+            // Renaming runs in FentetorOp_Unit after CheckConvParameterUnit, whose empty start text
+            // is a placeholder here and so always throws; the renaming step is called directly.
+            // The key separator is a hidden string, here its placeholder (the accessor's name).
+            var store = new Model.Transforms.RecordStore();
+            store.Labels["ductText166Length"] = "Duct.Length";
+            var document = new MongoDB.Bson.BsonDocument { { "Length", 2.5 } };
+
+            var resolved = (MongoDB.Bson.BsonDocument)typeof(BsonTools.BsonDocumentExtensions)
+                .GetMethod("ApplyMatchingGlobalConv", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Invoke(null, new object[] { document, store, "duct" });
+
+            Assert.Equal(2.5, resolved["Length"].AsDouble);
+        }
+
         // A repository as an add-in hands it in: the store answers queries and deletes, the base does the rest.
         class ListRepository : EntityRepositoryBase
         {

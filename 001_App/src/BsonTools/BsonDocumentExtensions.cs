@@ -459,10 +459,11 @@ namespace BsonTools
             }
             foreach (KeyValuePair<string, BsonElement> rpl in renamed)
             {
-                // The renamed element is added before the old name is removed; if the new name
-                // already exists, Add throws rather than overwriting.
-                doc.Add(rpl.Value);
+                // The old name is removed before the renamed element is added, so a field may be
+                // renamed to its own name; if the new name belongs to another field, Add throws
+                // rather than overwriting.
                 doc.Remove(rpl.Key);
+                doc.Add(rpl.Value);
             }
             string newuri = TransferRefStr(p_cache.Headers, strKey, true, true);
             if (newuri != null)

@@ -421,12 +421,12 @@ namespace BsonTypeResolution
                 a.Remove(i);
             }
 
-            // Each renamed element is appended before the old name is removed, so renamed
+            // Each old name is removed before its renamed element is appended, so renamed
             // properties move to the end of the document.
             foreach (var i in d)
             {
-                a.Add(i.Value);
                 a.Remove(i.Key);
+                a.Add(i.Value);
             }
 
             // The actor is renamed through the alias table even when no property changed, and that
