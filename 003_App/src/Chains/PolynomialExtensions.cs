@@ -108,8 +108,10 @@ namespace Chains
         /// <summary>Converts to points in which directions match to specified axes.</summary>
         public static Shapes.IGeometryItem Evaluate(this Shapes.IGeometryItem c, Geometry.Model.Transform2 transform, double tolerance = 0.000001) {
             // The dynamic cast picks the overload for the runtime type: Shape, Coordinate or
-            // Curve2; any other type finds no match here and fails at run time, since no
-            // IGeometryItem fallback exists for Evaluate.
+            // Curve2. Any other type would pick this overload again, so it fails at run time
+            // here with NotSupportedException instead.
+            if (!(c is Shapes.Shape) && !(c is Shapes.Coordinate) && !(c is Shapes.Curve2))
+                throw new NotSupportedException(Contouring.Text.StringTable.UnsupportedTypePrefix() + c.GetType().Name + Contouring.Text.StringTable.UnsupportedTypeSuffix());
             return Evaluate((dynamic)c, transform, tolerance);
         }
         /// <summary>Converts to points in which directions match to specified axes.</summary>
