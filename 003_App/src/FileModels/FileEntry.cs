@@ -109,8 +109,8 @@ namespace FileModels
 
     public static implicit operator FileEntry(FileItem a) =>
       (FileEntry)Path.Combine(
-        (string)a.FolderName,
-        (string)a.Name);
+        (string)a.FolderName ?? string.Empty,
+        (string)a.Name ?? string.Empty);
     /// <summary>
     /// Joins the directory's rebuilt path with Name, using a StringTable text in place of either
     /// part when it is null.
