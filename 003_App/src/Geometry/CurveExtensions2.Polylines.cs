@@ -189,9 +189,8 @@ namespace Geometry
 
             List<double> tNornU = @this.Dmn.Select(x => (x + εU) * δU).ToList();
 
-            // The Dtp values of both edge lists are rescaled by the U range here and then again by
-            // the V range below, so each value passes through both mappings in turn.
-            ζ = ζ.Select(x => (x + εU) * δU).ToList();
+            // The Dtp values of the DmQ edges (the polesU slot) are rescaled by the U range here;
+            // those of the Dmp edges (the polesV slot) by the V range below.
             η = η.Select(x => (x + εU) * δU).ToList();
 
             // Normalize CurveV
@@ -205,7 +204,6 @@ namespace Geometry
             List<double> tNornV = @this.DmO.Select(x => (x + εV) * δV).ToList();
 
             ζ = ζ.Select(x => (x + εV) * δV).ToList();
-            η = η.Select(x => (x + εV) * δV).ToList();
 
             // Edges built from Dmp are passed in the polesV slot and those from DmQ in the polesU
             // slot; the order of the constructor arguments follows that pairing.
