@@ -211,8 +211,9 @@ namespace Geometry
         }
 
         private static double[] Integrate(this Ray ray, double offset,
-            QueryOptions comparisonConfig, string fullName = null)
+            QueryOptions comparisonConfig, string fullName = null, bool skipEndPoint = false)
         {
+            // A ray is a full turn and emits no end point, so skipEndPoint leaves the values as they are.
             if (comparisonConfig?.Types?.Any(type => typeof(Arc).IsAssignableFrom(type)) == true) return null;
             offset += 4000;
             return (ProjectPoint(GetStartPoint(ray), offset, comparisonConfig,
