@@ -274,14 +274,9 @@ namespace Geometry.Offsetting
                         n.Add(new() { kkk });
                         o.Add(new() { kkk });
                         // The template is moved by the offset shape's mean, which includes the
-                        // closing point, so its centre differs slightly from the Skip(1) centre.
+                        // closing point.
                         p.Add(CurveExtensions2.Translate(kkk, GeometryExtensions3.Mean(kkk.Points.AsEnumerable()) - Point2.Origin));
                     }
-                    n.Add(fg);
-                    o.Add(fg);
-                    // Skip(1) leaves out the repeated closing point so the centre is not weighted
-                    // toward the start node.
-                    p.AddRange(fg.Select(v => CurveExtensions2.Translate(v, GeometryExtensions3.Mean(v.Points.Skip(1)) - Point2.Origin)));
                     continue;
                 }
                 var gfLs = fg.Select(nn => OffsetExtensions.OffsetPolygon(nn, h, i, j)).ToList();
@@ -306,8 +301,8 @@ namespace Geometry.Offsetting
                 if (!vvLs.ContainsKey(street)) vvLs[street] = new();
                 vvLs[street].Add(jjq);
 
-                // The centre leaves out the duplicated first/closing point, for the same reason as
-                // above.
+                // The centre leaves out the duplicated first/closing point so it is not weighted
+                // toward the start node.
                 var center = GeometryExtensions3.Mean(jjq.Points.Skip(1));
                 var offsets = ToCenteredVectors(ClusterExtensions.MeasureDistance(sm, gfLs[k], rwk).Second);
                 var yy = new Polyline { Points = offsets.Select(v => center + v).ToList() };
