@@ -107,5 +107,23 @@ namespace Tests.Part001
             Assert.Equal(2, source.GetElementsByGuid<Wall>(doc, two).Count);
             Assert.Null(source.GetElementsByGuid<Wall>(doc, System.Guid.NewGuid()));
         }
+
+        /// <summary>A curve onto which no point projects, so the host finds no closest pair.</summary>
+        private sealed class UnprojectableCurve : Curve
+        {
+            public UnprojectableCurve() { MakeBound(0, 1); }
+            public override XYZ EvaluateRaw(double parameter) => new XYZ(parameter, 5, 0);
+            public override double Length => 1;
+            public override Curve CreateTransformed(Transform transform) => this;
+            public override Curve CreateReversed() => this;
+            public override IntersectionResult Project(XYZ point) => null;
+        }
+
+        [Fact]
+        public void ClosestPointsOfCurvesAreNullWhenTheHostFindsNoPair()
+        {
+            var arc = Arc.Create(XYZ.Zero, 1, 0, System.Math.PI, XYZ.BasisX, XYZ.BasisY);
+            Assert.Null(arc.GetClosestPointsBetweenCurves(new UnprojectableCurve()));
+        }
     }
 }

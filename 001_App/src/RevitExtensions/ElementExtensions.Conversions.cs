@@ -244,6 +244,7 @@ namespace RevitExtensions
                 return null;
             }
 			ClosestPointsPairBetweenTwoCurves pair = pairs.FirstOrDefault();
+			if (pair == null) return null;
 			return new TripleHolder<XYZ, XYZ, double> { First = pair.XYZPointOnFirstCurve, Second = pair.XYZPointOnSecondCurve, Third = pair.Distance };
 		}
 

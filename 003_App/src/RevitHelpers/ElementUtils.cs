@@ -20,8 +20,8 @@ namespace RevitHelpers{public static partial class RevitExtensions{public static
 // ComputeClosestPoints failures, such as unsupported curve pairs, return null instead of
 // propagating.
 IList<ClosestPointsPairBetweenTwoCurves> pairs=new List<ClosestPointsPairBetweenTwoCurves>();try{first.ComputeClosestPoints(second,true,true,false,out pairs);}catch{return null;}
-// If the call succeeds but yields no pairs, pair is null and reading it throws.
-ClosestPointsPairBetweenTwoCurves pair=pairs.FirstOrDefault();return new Triple<XYZ,XYZ,double> {First=pair.XYZPointOnFirstCurve,Second=pair.XYZPointOnSecondCurve,Third=pair.Distance};}
+// If the call succeeds but yields no pairs, the result is null as well.
+ClosestPointsPairBetweenTwoCurves pair=pairs.FirstOrDefault();if(pair == null)return null;return new Triple<XYZ,XYZ,double> {First=pair.XYZPointOnFirstCurve,Second=pair.XYZPointOnSecondCurve,Third=pair.Distance};}
 /// <summary>
 /// Starting at start, the point is projected onto second, then onto first, and so on in turn. Each
 /// projection updates the point on the face just targeted. If any projection finds neither a face

@@ -160,7 +160,8 @@ namespace Autodesk.Revit.DB
 
     public partial class Curve
     {
-        /// <summary>Closest points of the two curves, by sampling then refining on both parameter ranges.</summary>
+        /// <summary>Closest points of the two curves, by sampling then refining on both parameter ranges;
+        /// no pair when no sampled point projects onto the other curve.</summary>
         public void ComputeClosestPoints(Curve otherCurve, bool thisCurveIsBound, bool otherCurveIsBound, bool returnAllGlobalMinima, out IList<ClosestPointsPairBetweenTwoCurves> resultList)
         {
             double best = double.MaxValue; XYZ pa = null, pb = null; double ta = 0, tb = 0;
@@ -169,8 +170,9 @@ namespace Autodesk.Revit.DB
             {
                 XYZ a = Evaluate((double)i / n, true);
                 var r = otherCurve.Project(a);
-                if (r.Distance < best) { best = r.Distance; pa = a; pb = r.XYZPoint; ta = ComputeRawParameter((double)i / n); tb = r.Parameter; }
+                if (r != null && r.Distance < best) { best = r.Distance; pa = a; pb = r.XYZPoint; ta = ComputeRawParameter((double)i / n); tb = r.Parameter; }
             }
+            if (pb == null) { resultList = new List<ClosestPointsPairBetweenTwoCurves>(); return; }
             var back = Project(pb);
             if (back.Distance < best) { best = back.Distance; pa = back.XYZPoint; ta = back.Parameter; }
             resultList = new List<ClosestPointsPairBetweenTwoCurves> { new ClosestPointsPairBetweenTwoCurves { XYZPointOnFirstCurve = pa, XYZPointOnSecondCurve = pb, ParameterOnFirstCurve = ta, ParameterOnSecondCurve = tb, Distance = best } };
