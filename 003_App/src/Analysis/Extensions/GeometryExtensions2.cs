@@ -511,7 +511,7 @@ namespace Analysis.Extensions
                 return;
             }
             // Dynamic dispatch picks the SetControlPoints overload for the runtime parameter set;
-            // types that are not matched reach the two-argument fallback, which logs an error.
+            // types that are not matched reach the four-argument fallback, which logs an error.
             dynamic o = i;
             SetControlPoints(o, j, k, l, m, n);
         }
@@ -673,7 +673,7 @@ namespace Analysis.Extensions
             SetControlPoints(n, j, l, m);
         }
 
-        private static void SetControlPoints(this App.Parameters.IndexedItem i, App.Parameters.ViewSide j)
+        private static void SetControlPoints(this App.Parameters.IndexedItem i, App.Parameters.ViewSide j, double k, double l)
         {
             Diagnostics.Logger.LogError(string.Format(Contouring.Text.StringTable.UnsupportedShapeFormat(), Contouring.Text.StringTable.SetControlPointsLabel(), i.GetType()));
         }
