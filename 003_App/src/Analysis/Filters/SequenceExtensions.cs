@@ -918,8 +918,8 @@ namespace Analysis.Filters
                j = h.SplitNodeBy( g [ k ] ) ;
                if ( j.Count > 1 )
                {
-                  // Pieces are appended here and again after the source is removed, so each piece
-                  // is queued twice.
+                  // Pieces are appended here, taken off the end of the list below and appended
+                  // again, so each piece is queued once.
                   g.AddRange( j ) ;
                   i = true ;
                   break ;
@@ -931,9 +931,9 @@ namespace Analysis.Filters
             if ( ! i ) f.Add( h ) ;
             else
             {
-               // Removing by Id assumes a matching order remains in the list; IndexOf of a missing
-               // one gives -1 and RemoveAt throws.
-               g.RemoveAt( g.IndexOf( g.Where( n => n.Id == h.Id ).FirstOrDefault())) ;
+               // The pieces appended in the loop are still the last entries in the list, so they
+               // are taken off by position.
+               g.RemoveRange( g.Count - j.Count , j.Count ) ;
                g.AddRange( j ) ;
             }
 
