@@ -9,15 +9,15 @@ using Geometry.Model;
 namespace App.Contracts
 {
     /// <summary>
-    /// Three tagged values. Kind returns m_Kind, which has no initializer and is never assigned in
-    /// the shown constructor.
+    /// Three tagged values. Kind is Category2.Standard, the same as the five-, six- and nine-value
+    /// series.
     /// </summary>
     public class ThreeValueTaggedSeries : EntityBase, Config2, IResettable, IValued, IAmount
     {
         /// <summary>
         /// A readonly field can only be assigned in an initializer or a constructor of this class.
         /// </summary>
-        readonly Category2 m_Kind;
+        readonly Category2 m_Kind = Category2.Standard;
         public virtual Category2 Kind { get => m_Kind; }
         [IndexLabelTag]
         public virtual double Value1 { get; }
