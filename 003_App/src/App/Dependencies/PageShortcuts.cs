@@ -141,10 +141,10 @@ namespace App.Dependencies
         static void OnPopupSelected(object source, ItemBinding eventData) => _stateChanged?.Invoke(source, eventData);
 
         /// <summary>
-        /// Clearing the popup on close makes the next Attach build and wire a fresh one; Detach
-        /// does nothing until then.
+        /// The popup is kept on close: it builds its window again on the next show, so the
+        /// shortcut keeps working without a new Attach.
         /// </summary>
-        static void OnPopupClosed(object source, EventArgs args) => sender = null;
+        static void OnPopupClosed(object source, EventArgs args) { }
 
         static void LoadEntries(TypeOption option)
         {
