@@ -291,14 +291,14 @@ namespace App.Features
         private static Models2.INameSource CreateTypedListEditor(System.Type b)
         {
             System.Type type = typeof(Models2.TypedListItem<>).MakeGenericType(b);
-            // The root and each entry are instances of the same generic type closed over the enum.
+            // The root is the list editor and each entry a plain node, both closed over the enum.
             // Entries are added through a member looked up by name at run time.
             dynamic r = Activator.CreateInstance(type);
 
             foreach (dynamic item in Enum.GetValues(b))
             {
                 string name = WpfHelpers.ToTitleWords(item.x2d487ef37f8477a8());
-                dynamic entry = Activator.CreateInstance(type);
+                dynamic entry = Activator.CreateInstance(typeof(Analytics.KeyedNode<>).MakeGenericType(b));
                 entry.Name = name;
                 entry.x8e37953d23daca5f = item;
 

@@ -103,7 +103,7 @@ namespace App.Features
             foreach (dynamic f in Enum.GetValues(b))
             {
                 string g = WpfExtensions.ToReadableLabel(f.x2d487ef37f8477a8());
-                dynamic h = Activator.CreateInstance(c);
+                dynamic h = Activator.CreateInstance(typeof(Indexing.TreeNode<>).MakeGenericType(b));
                 h.Name = g;
                 h.x8e37953d23daca5f = f;
                 GetMemberValue(d, StringTable.Text556()).x9fd728c66c9a256b(g, h);
