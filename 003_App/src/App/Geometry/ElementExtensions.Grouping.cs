@@ -33,13 +33,16 @@ namespace App.Geometry
             for (int index = 0; index < groups.Count; index++)
             {
                 var group = groups[index];
-                // The first entry seeds bounds, center and attributes; attributes of later entries
-                // are never merged in.
+                // The first entry seeds bounds, center, flags and attributes; attributes of later
+                // entries are never merged in.
                 if (index == 0)
                 {
-                    // Only IsMerged is set explicitly; the All* flags keep the ClusterData
-                    // defaults before the later entries are combined in with &=.
+                    // The All* flags start from the first entry; the later entries are combined
+                    // in with &=.
                     merged.IsMerged = true;
+                    merged.AllVisible = group.AllVisible;
+                    merged.AllClosed = group.AllClosed;
+                    merged.AllValid = group.AllValid;
                     merged.PrimaryBounds = group.PrimaryBounds;
                     merged.Bounds = group.Bounds;
                     merged.Center = group.Center;
