@@ -153,5 +153,24 @@ namespace Tests.Part001
             double[] values = GeometryExtensions3.ExtractValues(new CompositeCurve { Curves = new List<Curve2> { new LineSegment(P(0, 0), P(1, 0)), arc } }, config);
             Assert.Equal(GeometryExtensions3.ExtractValues(new CompositeCurve { Curves = new List<Curve2> { arc } }, config), values);
         }
+
+        [Fact]
+        public void ChainsMeetingStartToStartOrEndToEndMergeIntoOneJoinedLoop()
+        {
+            // A 2 x 2 outline with a half arc across the top: the arc and the left edge end at
+            // the same corner, and the left and bottom edges start at the same corner.
+            var arc = new CircularArc { Frame = new Mechanics.Frame2(P(1, 2), Vector3.UnitX, Vector3.UnitY, Vector3.UnitZ), Radius = 1, StartAngle = 0, EndAngle = Math.PI };
+            var pieces = new List<Curve2> { arc, new LineSegment(P(0, 0), P(0, 2)), new LineSegment(P(0, 0), P(2, 0)), new LineSegment(P(2, 0), P(2, 2)) };
+
+            var chain = Assert.Single(GeometryExtensions.MergeCloseChains(pieces, 1e-6));
+
+            Assert.Equal(4, chain.Curves.Count);
+            for (int i = 0; i < chain.Curves.Count; i++)
+            {
+                Vector3D end = GeometryExtensions3.EndPoint(chain.Curves[i]);
+                Vector3D next = GeometryExtensions3.GetValue(chain.Curves[(i + 1) % chain.Curves.Count]);
+                Assert.Equal(0.0, GeometryExtensions3.Distance(end, next), 9);
+            }
+        }
     }
 }

@@ -43,8 +43,8 @@ namespace Geometry
                 if ( GeometryExtensions3.SquaredDistance ( GeometryExtensions3.GetFirstPoint ( paths[j] ), GeometryExtensions3.GetFirstPoint ( paths[i] ) ) <= squaredTolerance )
                 {
                     // A copy is reversed so a curve list possibly shared with the caller's path is
-                    // left unchanged.
-                    paths[i].Curves = ( from segment in paths[i].Curves select segment ).ToList ();
+                    // left unchanged. Lines and arcs are turned around too, so the path stays joined.
+                    paths[i].Curves = ( from segment in paths[i].Curves select segment is Segment line ? CurveExtensions2.Reverse ( line ) : segment is Circle arc ? CurveExtensions2.Reverse ( arc ) : segment ).ToList ();
                     paths[i].Curves.Reverse ();
 
                     paths[j].Curves.InsertRange ( 0, paths[i].Curves );
@@ -65,7 +65,7 @@ namespace Geometry
                 }
                 if ( GeometryExtensions3.SquaredDistance ( GeometryExtensions3.GetLastPoint ( paths[j] ), GeometryExtensions3.GetLastPoint ( paths[i] ) ) <= squaredTolerance )
                 {
-                    paths[i].Curves = ( from segment in paths[i].Curves select segment ).ToList ();
+                    paths[i].Curves = ( from segment in paths[i].Curves select segment is Segment line ? CurveExtensions2.Reverse ( line ) : segment is Circle arc ? CurveExtensions2.Reverse ( arc ) : segment ).ToList ();
                     paths[i].Curves.Reverse ();
 
                     paths[j].Curves.AddRange ( paths[i].Curves );

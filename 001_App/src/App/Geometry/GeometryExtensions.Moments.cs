@@ -297,9 +297,8 @@ namespace App.Geometry
                     if (GeometryExtensions3.DistanceSquared(GeometryExtensions3.GetValue(chains[i2]), GeometryExtensions3.GetValue(chains[i1])) <= d1)
                     {
                         // Before prepending, chain i1 is turned around: the curve order is
-                        // reversed and each line segment's ends are swapped.
-                        chains[i1].Curves = chains[i1].Curves.Select(curve => curve is LineSegment segment ? new LineSegment(segment.Second, segment.First) : curve).ToList();
-                        chains[i1].Curves.Reverse();
+                        // reversed and each curve is reversed.
+                        chains[i1].Curves = GeometryExtensions2.Reverse(chains[i1]).Curves;
                         chains[i2].Curves.InsertRange(0, chains[i1].Curves);
                         // After merging into i2, i1 is removed and stepped back, so the next pass
                         // looks again at the chain that moved into this index.
@@ -320,8 +319,7 @@ namespace App.Geometry
                     }
                     if (GeometryExtensions3.DistanceSquared(GeometryExtensions3.EndPoint(chains[i2]), GeometryExtensions3.EndPoint(chains[i1])) <= d1)
                     {
-                        chains[i1].Curves = chains[i1].Curves.Select(curve => curve is LineSegment segment ? new LineSegment(segment.Second, segment.First) : curve).ToList();
-                        chains[i1].Curves.Reverse();
+                        chains[i1].Curves = GeometryExtensions2.Reverse(chains[i1]).Curves;
                         chains[i2].Curves.AddRange(chains[i1].Curves);
                         chains.RemoveAt(i1--);
                         break;

@@ -45,11 +45,10 @@ namespace App.Geometry {
 					// against the remaining chains. Only the first matching pair of ends is used,
 					// in the order end-end, start-end, end-start, start-start.
 					if ( chains[ j ].GetValue().DistanceSquared( chains[ i ].GetValue() ) <= squaredTolerance ) {
-						// The curve list is copied before reversing so that a list shared with the
-						// input CompositeCurve is not reordered in place. Only the order of pieces
-						// is reversed; the direction of each piece is left as it is.
-						chains[ i ].Curves = new List<Curve2>( from x in chains[ i ].Curves select x );
-						chains[ i ].Curves.Reverse();
+						// The chain is turned around into a new curve list, so that a list shared
+						// with the input CompositeCurve is not reordered in place. Both the order
+						// of pieces and the direction of each piece are reversed.
+						chains[ i ].Curves = GeometryExtensions2.Reverse( chains[ i ] ).Curves;
 						chains[ j ].Curves.InsertRange( 0, chains[ i ].Curves );
 						// The post-decrement keeps i on the same slot after removal, so the chain
 						// that moved into it is not skipped.
@@ -67,8 +66,7 @@ namespace App.Geometry {
 						break;
 					}
 					if ( chains[ j ].EndPoint().DistanceSquared( chains[ i ].EndPoint() ) <= squaredTolerance ) {
-						chains[ i ].Curves = new List<Curve2>( from x in chains[ i ].Curves select x );
-						chains[ i ].Curves.Reverse();
+						chains[ i ].Curves = GeometryExtensions2.Reverse( chains[ i ] ).Curves;
 						chains[ j ].Curves.AddRange( chains[ i ].Curves );
 						chains.RemoveAt( i-- );
 						break;
