@@ -69,6 +69,19 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void AShellKeepsItsVolumeWhenTurnedButNotWhenStretched()
+        {
+            var outline = new CompositeCurve { Curves = new List<Curve2> { new LineSegment(P(0, 0), P(1, 0)), new LineSegment(P(1, 0), P(1, 1)), new LineSegment(P(1, 1), P(0, 0)) } };
+            var shell = new SampledCurve(new Element2[] { new ConstraintGroup(outline, new List<Curve2>()) }, 6);
+
+            var turned = GeometryExtensions2.TransformBy(shell, GeometryFactory.RotationAboutAxis(P(0, 0), Vector3.UnitZ, Math.PI / 2));
+            Assert.Equal(6.0, turned.Period, 9);
+
+            var stretched = GeometryExtensions2.TransformBy(shell, GeometryFactory.ScalingMatrixAt(P(0, 0), new Vector3 { X = 2, Y = 1, Z = 1 }));
+            Assert.True(double.IsNaN(stretched.Period));
+        }
+
+        [Fact]
         public void AScaledIdentityHasItsScaleAsEveryEigenvalue()
         {
             var scaled = new Matrix4x4 { Elements = new double[,] { { 2, 0, 0 }, { 0, 2, 0 }, { 0, 0, 2 } } };

@@ -487,7 +487,7 @@ namespace App.Geometry
         public static SampledCurve TransformBy(this SampledCurve _sphere, Matrix4x4 _transform)
         {
             double rad = _sphere.Period;
-            if (GeometryExtensions3.IsRotationMatrix(_transform, 1E-6))
+            if (!GeometryExtensions3.IsRotationMatrix(_transform, 1E-6))
             {
                 Logger.Warn(StringTable.CachedString852());
                 rad = double.NaN;
