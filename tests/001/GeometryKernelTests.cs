@@ -168,6 +168,17 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void ExcludedCurvesAddNothingToTheValuesOfAConstraintGroupOrSample()
+        {
+            var config = new App.Contracts3.DefaultQuery { EntityTypes = new List<Type> { typeof(Curve2) } };
+            var group = new ConstraintGroup(new LineSegment(P(0, 0), P(1, 0)), new List<Curve2> { new LineSegment(P(0, 1), P(1, 1)) });
+            var sample = new ConstraintSample { Constraint = new LineSegment(P(0, 0), P(1, 0)) };
+
+            Assert.Empty(GeometryExtensions3.ExtractValues(group, config));
+            Assert.Empty(GeometryExtensions3.ExtractValues(sample, config));
+        }
+
+        [Fact]
         public void ChainsMeetingStartToStartOrEndToEndMergeIntoOneJoinedLoop()
         {
             // A 2 x 2 outline with a half arc across the top: the arc and the left edge end at

@@ -84,8 +84,8 @@ namespace Geometry
             if (options?.Types?.Any(type => type == IgnoredType) == true) return null;
 
             offset += 7000;
-            return group.Outline.Integrate(offset, options, AppendKey(key, StringTable.StringAt864()))
-                 .Concat(group.Holes.SelectMany((curve, index) => curve.Integrate(offset, options, AppendKey(key, StringTable.StringAt866()))))
+            return (group.Outline.Integrate(offset, options, AppendKey(key, StringTable.StringAt864())) ?? new double[] { })
+                 .Concat(group.Holes.SelectMany((curve, index) => curve.Integrate(offset, options, AppendKey(key, StringTable.StringAt866())) ?? new double[] { }))
                  .ToArray();
         }
 
@@ -95,8 +95,8 @@ namespace Geometry
             offset += 9000;
             // The shifted curve and its base curve share a key suffix, so the two halves are told
             // apart only by their order.
-            return CurveExtensions2.TranslateDynamic(offsetCurve.BaseCurve, offsetCurve.Offset).Integrate(offset, options, AppendKey(key, StringTable.StringAt865()))
-                .Concat(offsetCurve.BaseCurve.Integrate(offset, options, AppendKey(key, StringTable.StringAt865()))).ToArray();
+            return (CurveExtensions2.TranslateDynamic(offsetCurve.BaseCurve, offsetCurve.Offset).Integrate(offset, options, AppendKey(key, StringTable.StringAt865())) ?? new double[] { })
+                .Concat(offsetCurve.BaseCurve.Integrate(offset, options, AppendKey(key, StringTable.StringAt865())) ?? new double[] { }).ToArray();
         }
 
         private static double[] CollectFlatSeries(this Composite composite, double offset, QueryOptions options, string key = null)
@@ -104,7 +104,7 @@ namespace Geometry
             if (options?.Types?.Any(type => type == IgnoredType) == true) return null;
             offset += 10000;
             // Member curves get the unchanged key, so their values cannot be told apart by key.
-            return composite.Curves.SelectMany((curve, index) => curve.Integrate(offset, options, key)).ToArray();
+            return composite.Curves.SelectMany((curve, index) => curve.Integrate(offset, options, key) ?? new double[] { }).ToArray();
         }
 
         private static double[] CollectGridSeries(this Surface2 surface, double offset, QueryOptions options, string key = null)
@@ -147,8 +147,8 @@ namespace Geometry
             offset += 8000;
             // Depth is folded into the offset rather than emitted separately. A two-sided
             // extrusion appends the reversed profile at the same offset.
-            var values = extrusion.Profile.Integrate(offset + extrusion.Depth, options, AppendKey(key, StringTable.StringAt866()));
-            if (extrusion.IsTwoSided) values = values.Concat(Reversed(extrusion.Profile).Integrate(offset + extrusion.Depth, options, AppendKey(key, StringTable.StringAt867()))).ToArray();
+            var values = extrusion.Profile.Integrate(offset + extrusion.Depth, options, AppendKey(key, StringTable.StringAt866())) ?? new double[] { };
+            if (extrusion.IsTwoSided) values = values.Concat(Reversed(extrusion.Profile).Integrate(offset + extrusion.Depth, options, AppendKey(key, StringTable.StringAt867())) ?? new double[] { }).ToArray();
             return values;
         }
 
@@ -167,7 +167,7 @@ namespace Geometry
 
             offset += 12000;
 
-            return edge.Curve.Integrate(offset, options, AppendKey(key, StringTable.StringAt868())).ToArray();
+            return (edge.Curve.Integrate(offset, options, AppendKey(key, StringTable.StringAt868())) ?? new double[] { }).ToArray();
         }
 
         private static double[] CollectCountedSeries(this Mesh2 mesh, double offset, QueryOptions options, string key = null)

@@ -243,7 +243,7 @@ namespace App.Geometry
             /// Each sampled curve gets its own label made from Format, a series label and its
             /// index, so the results from different curves are kept apart.
             /// </summary>
-            internal System.Collections.Generic.IEnumerable<double> GenerateSamples(Curve2 curve, int index) => FlattenSeries(curve, Step, Grid, JoinPath(Format, string.Format(StringTable.CachedString914(), StringTable.CurveSeriesLabel(), index)));
+            internal System.Collections.Generic.IEnumerable<double> GenerateSamples(Curve2 curve, int index) => FlattenSeries(curve, Step, Grid, JoinPath(Format, string.Format(StringTable.CachedString914(), StringTable.CurveSeriesLabel(), index))) ?? new double[0];
         }
         private sealed class SampleGeneratorB
         {
@@ -253,7 +253,7 @@ namespace App.Geometry
 
             public string Format;
 
-            internal System.Collections.Generic.IEnumerable<double> GenerateSamplesB(Curve2 curve, int index) => FlattenSeries(curve, Step, Grid, JoinPath(Format, string.Format(StringTable.CachedString914(), StringTable.CurveSampleLabel(), index)));
+            internal System.Collections.Generic.IEnumerable<double> GenerateSamplesB(Curve2 curve, int index) => FlattenSeries(curve, Step, Grid, JoinPath(Format, string.Format(StringTable.CachedString914(), StringTable.CurveSampleLabel(), index))) ?? new double[0];
         }
         private sealed class SampleGeneratorC
         {

@@ -134,7 +134,7 @@ namespace App.Geometry
             if (state.Grid?.EntityTypes?.Any((Type type) => type == typeof(ConstraintGroup)) == true)
                 return null;
             state.Step += 7000;
-            return FlattenSeries(group.Parent, state.Step, state.Grid, JoinPath(state.Format, StringTable.CachedString915())).Concat(group.Children.SelectMany(state.GenerateSamples)).ToArray();
+            return (FlattenSeries(group.Parent, state.Step, state.Grid, JoinPath(state.Format, StringTable.CachedString915())) ?? new double[0]).Concat(group.Children.SelectMany(state.GenerateSamples)).ToArray();
         }
 
         private static double[] FlattenPaired(this ConstraintSample sample, double offset, QueryConfig comparisonConfig, string fullName = null)
@@ -142,7 +142,7 @@ namespace App.Geometry
             if (comparisonConfig?.EntityTypes?.Any((Type type) => type == typeof(ConstraintSample)) == true)
                 return null;
             offset += 9000;
-            return FlattenSeries(GeometryExtensions2.TranslatePrimitive(sample.Constraint, sample.Bias), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString916())).Concat(FlattenSeries(sample.Constraint, offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString916()))).ToArray();
+            return (FlattenSeries(GeometryExtensions2.TranslatePrimitive(sample.Constraint, sample.Bias), offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString916())) ?? new double[0]).Concat(FlattenSeries(sample.Constraint, offset, comparisonConfig, JoinPath(fullName, StringTable.CachedString916())) ?? new double[0]).ToArray();
         }
 
         private static double[] FlattenSelected(this ConstraintList list, double offset, QueryConfig comparisonConfig, string fullName = null)

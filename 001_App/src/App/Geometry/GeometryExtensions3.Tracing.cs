@@ -45,7 +45,7 @@ namespace App.Geometry {
         private static double[] TraceLensGroup(this ToggleSample sample, double offset, QueryConfig config, string path = null) {
             if(config?.EntityTypes?.Any(ati => ati == typeof(ToggleSample)) == true) { return null; }
             offset += 8000;
-            double[] ci_1 = FlattenSeries(sample.Target, (offset + sample.Priority), config, path.JoinPath(StringTable.CachedString917()));
+            double[] ci_1 = FlattenSeries(sample.Target, (offset + sample.Priority), config, path.JoinPath(StringTable.CachedString917())) ?? new double[0];
             // The value taken from Target is appended only when the sample is active, so the
             // output length depends on Active.
             if(sample.Active)
@@ -59,7 +59,7 @@ namespace App.Geometry {
         private static double[] TracePrismAssembly(this CurvePair pair, double offset, QueryConfig config, string path = null) {
             if(config?.EntityTypes?.Any(ati => ati == typeof(CurvePair)) == true) { return null; }
             offset += 12000;
-            return FlattenSeries(pair.First, offset, config, path.JoinPath(StringTable.CachedString919())).ToArray();
+            return (FlattenSeries(pair.First, offset, config, path.JoinPath(StringTable.CachedString919())) ?? new double[0]).ToArray();
         }
         private static double[] TraceSplitter(this PointIndexSet set, double offset, QueryConfig config, string path = null) {
             if(config?.EntityTypes?.Any(ati => ati == typeof(PointIndexSet)) == true) { return null; }
