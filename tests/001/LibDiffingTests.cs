@@ -62,6 +62,17 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void PlainValuesWithTheSameHashAreNotEqualUnderTheConfiguredComparer()
+        {
+            var comparer = new Comparers.ConfigurableEqualityComparer<object>(new DefaultQuery());
+
+            // 1 and 2^32 hash alike as longs, since the high and low halves are combined.
+            Assert.Equal(1L.GetHashCode(), 4294967296L.GetHashCode());
+            Assert.False(comparer.Equals(1L, 4294967296L));
+            Assert.True(comparer.Equals(1L, 1L));
+        }
+
+        [Fact]
         public void TwoDeletedRowsGiveNoDifference()
         {
             var table = new System.Data.DataTable();

@@ -20,7 +20,7 @@ namespace Comparers
         public bool Equals(A a, A b)
         {
             // Objects of different runtime types are never equal; two nulls pass this check and
-            // fall through to the hash comparison.
+            // fall through to the default comparison.
             if (a?.GetType() != b?.GetType()) return false;
 
             string aHashString = null;
@@ -48,7 +48,7 @@ namespace Comparers
                 return aHashString == bHashString;
             }
             else
-                return GetHashCode(a) == GetHashCode(b);
+                return EqualityComparer<A>.Default.Equals(a, b);
 
         }
 
