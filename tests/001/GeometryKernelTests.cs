@@ -69,6 +69,19 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void AShellKeepsItsVolumeWhenTurnedButNotWhenStretched()
+        {
+            var outline = new CompositeCurve { Curves = new List<Curve2> { new LineSegment(P(0, 0), P(1, 0)), new LineSegment(P(1, 0), P(1, 1)), new LineSegment(P(1, 1), P(0, 0)) } };
+            var shell = new SampledCurve(new Element2[] { new ConstraintGroup(outline, new List<Curve2>()) }, 6);
+
+            var turned = GeometryExtensions2.TransformBy(shell, GeometryFactory.RotationAboutAxis(P(0, 0), Vector3.UnitZ, Math.PI / 2));
+            Assert.Equal(6.0, turned.Period, 9);
+
+            var stretched = GeometryExtensions2.TransformBy(shell, GeometryFactory.ScalingMatrixAt(P(0, 0), new Vector3 { X = 2, Y = 1, Z = 1 }));
+            Assert.True(double.IsNaN(stretched.Period));
+        }
+
+        [Fact]
         public void AScaledIdentityHasItsScaleAsEveryEigenvalue()
         {
             var scaled = new Matrix4x4 { Elements = new double[,] { { 2, 0, 0 }, { 0, 2, 0 }, { 0, 0, 2 } } };
@@ -152,6 +165,36 @@ namespace Tests.Part001
 
             double[] values = GeometryExtensions3.ExtractValues(new CompositeCurve { Curves = new List<Curve2> { new LineSegment(P(0, 0), P(1, 0)), arc } }, config);
             Assert.Equal(GeometryExtensions3.ExtractValues(new CompositeCurve { Curves = new List<Curve2> { arc } }, config), values);
+        }
+
+        [Fact]
+        public void ExcludedCurvesAddNothingToTheValuesOfAConstraintGroupOrSample()
+        {
+            var config = new App.Contracts3.DefaultQuery { EntityTypes = new List<Type> { typeof(Curve2) } };
+            var group = new ConstraintGroup(new LineSegment(P(0, 0), P(1, 0)), new List<Curve2> { new LineSegment(P(0, 1), P(1, 1)) });
+            var sample = new ConstraintSample { Constraint = new LineSegment(P(0, 0), P(1, 0)) };
+
+            Assert.Empty(GeometryExtensions3.ExtractValues(group, config));
+            Assert.Empty(GeometryExtensions3.ExtractValues(sample, config));
+        }
+
+        [Fact]
+        public void ChainsMeetingStartToStartOrEndToEndMergeIntoOneJoinedLoop()
+        {
+            // A 2 x 2 outline with a half arc across the top: the arc and the left edge end at
+            // the same corner, and the left and bottom edges start at the same corner.
+            var arc = new CircularArc { Frame = new Mechanics.Frame2(P(1, 2), Vector3.UnitX, Vector3.UnitY, Vector3.UnitZ), Radius = 1, StartAngle = 0, EndAngle = Math.PI };
+            var pieces = new List<Curve2> { arc, new LineSegment(P(0, 0), P(0, 2)), new LineSegment(P(0, 0), P(2, 0)), new LineSegment(P(2, 0), P(2, 2)) };
+
+            var chain = Assert.Single(GeometryExtensions.MergeCloseChains(pieces, 1e-6));
+
+            Assert.Equal(4, chain.Curves.Count);
+            for (int i = 0; i < chain.Curves.Count; i++)
+            {
+                Vector3D end = GeometryExtensions3.EndPoint(chain.Curves[i]);
+                Vector3D next = GeometryExtensions3.GetValue(chain.Curves[(i + 1) % chain.Curves.Count]);
+                Assert.Equal(0.0, GeometryExtensions3.Distance(end, next), 9);
+            }
         }
     }
 }
