@@ -546,7 +546,7 @@ namespace Geometry5
             {
                 this.OnCommandExecuted(executionArgs);
 
-                this.ControlledApplication.Idling -= idleHandler;
+                this.UiApplication.Idling -= idleHandler;
             };
 
             this.UiApplication.Idling += idleHandler;
