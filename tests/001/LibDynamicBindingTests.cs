@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Geometry4;
 using Pricing;
 using Xunit;
@@ -59,6 +60,23 @@ namespace Tests.Part001
             Assert.Equal(8.5 / 11.5, set.Weights[0], 9);
             Assert.Equal(3 / 11.5, set.Weights[1], 9);
             Assert.Equal(0, set.Weights[2], 9);
+        }
+
+        [Fact]
+        public void AShapeStylesFactorsBlendIntoItsStartWhenOnlyTheStartIsAScoreRecord()
+        {
+            // The start (a score record) blends with the source by Factor / Strength = 1 / 4; the
+            // end (no score record) keeps its node. Start and end weigh Left = 1 and
+            // Right x 2 Top / Bottom = 1, so after scaling: start 0.375, source 0.125, end 0.5.
+            var start = new Annotations3.ScoreRecord { Weight = 2 };
+            var end = new Annotations3.ItemRecord { Cost = 3 };
+            var source = new Annotations3.ScoreRecord { Weight = 4 };
+            var style = new ShapeStyle { Start = start, End = end, Left = 1, Right = 1, Top = 1, Bottom = 2 };
+            App.Graph2.NodeSet set = ((IEdgeReference)style).DispatchToWeighted(new Ledger.Scaling.ScalarFactors { Source = source, Factor = 1 });
+            Func<object, double> weightOf = record => set.Weights[set.Elements.ToList().FindIndex(node => node.Links[0] == record)];
+            Assert.Equal(0.375, weightOf(start), 9);
+            Assert.Equal(0.125, weightOf(source), 9);
+            Assert.Equal(0.5, weightOf(end), 9);
         }
 
         [Fact]

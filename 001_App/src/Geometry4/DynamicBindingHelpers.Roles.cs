@@ -178,7 +178,7 @@ namespace Geometry4
             var isProvSpecialisé = false;
 
             // Factors go to both sides when both or neither side is a ScoreRecord. When only one
-            // side is, the factors go to the end element only, whichever side matched.
+            // side is, the factors go to that side only.
             if (ae != null)
             {
                 var m = f_fr is ScoreRecord;
@@ -186,7 +186,7 @@ namespace Geometry4
                 var cond = m && n;
                 if (cond) { isWeqSpécialisé = isProvSpecialisé = true; }
                 else if (m) { isProvSpecialisé = true; Logger.Info(StringTable.EndOnlyScoreRecord()); }
-                else if (n) { isProvSpecialisé = true; Logger.Info(StringTable.StartOnlyScoreRecord()); }
+                else if (n) { isWeqSpécialisé = true; Logger.Info(StringTable.StartOnlyScoreRecord()); }
                 else { isWeqSpécialisé = isProvSpecialisé = true; Logger.Info(StringTable.NoScoreRecord()); }
             }
 
