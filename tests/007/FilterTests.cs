@@ -28,6 +28,20 @@ public class Part007FilterTests
     }
 
     [Fact]
+    public void ATypeSpecFiltersTypesOrInstancesAsAsked()
+    {
+        var doc = new Document();
+        var type = doc.AddElement(new ElementType(doc));
+        var instance = doc.AddElement(new Element(doc));
+
+        ElementFilter types = new ElementTypeFilterSpec { IncludeTypes = true, IncludeInstances = false }.ToElementFilter(doc);
+        ElementFilter instances = new ElementTypeFilterSpec().ToElementFilter(doc);
+
+        Assert.Equal(new[] { type.Id }, new FilteredElementCollector(doc).WherePasses(types).ToElementIds());
+        Assert.Equal(new[] { instance.Id }, new FilteredElementCollector(doc).WherePasses(instances).ToElementIds());
+    }
+
+    [Fact]
     public void ARowSourceBecomesATableWithTypedColumnsAndPlaceholdersForNulls()
     {
         var source = new RowSource<RowItem> { Name = "Ducts", Items = new List<DuctRow> { new DuctRow { Name = null, Length = 2.5 } } };

@@ -152,11 +152,11 @@ namespace RevitElementFilters
             var filters = new List<ElementFilter>();
             if (spec.IncludeTypes)
             {
-                filters.Add(new ElementIsElementTypeFilter(true));
+                filters.Add(new ElementIsElementTypeFilter(false));
             }
             if (spec.IncludeInstances)
             {
-                filters.Add(new ElementIsElementTypeFilter(false));
+                filters.Add(new ElementIsElementTypeFilter(true));
             }
             return new LogicalOrFilter(filters);
         }
