@@ -44,6 +44,20 @@ namespace Tests.Part005
         }
 
         /// <summary>
+        /// The annealing step's acceptance: a move cheaper than the current choice is taken even
+        /// when it is no better than the best seen and the temperature is nearly cold, while a
+        /// worse move is then refused.
+        /// </summary>
+        [Fact]
+        public void AnnealingAcceptsCheaperMovesWhenCold()
+        {
+            var random = new System.Random(1);
+
+            Assert.True(RoutePlanner.ShouldAccept(2, 3, 1.0e-3, random));
+            Assert.False(RoutePlanner.ShouldAccept(4, 3, 1.0e-3, random));
+        }
+
+        /// <summary>
         /// The search: annealing leaves the short leader whose tag covers the other
         /// element's tag for the free one (no collision left), the improvement sweep keeps it (the
         /// colliding option is over its load bar), and the refinement halves its leader once: the

@@ -283,11 +283,11 @@ namespace CurveIntersections
         }
 
         /// <summary>
-        /// Only worse candidates can be accepted here, with probability exp(-delta/T). For example,
-        /// delta 1 at T 1 gives about 0.37. An equal cost is never accepted.
+        /// A cheaper candidate is always accepted; a worse one with probability exp(-delta/T). For
+        /// example, delta 1 at T 1 gives about 0.37. An equal cost is never accepted.
         /// </summary>
         public static bool ShouldAccept(double candidateCost, double currentCost, double temperature, Random random) {
-            bool accept = false;
+            bool accept = candidateCost < currentCost;
             if (candidateCost > currentCost)
             {
                 double probability = double.NaN;
