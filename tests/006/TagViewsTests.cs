@@ -12,8 +12,9 @@ using Xunit;
 /// have a tag already are left out. It runs behind the licence check, on the host objects the check
 /// binds. The commands (TagActiveView, ...) and PlaceTags name WPF types (message boxes, the result
 /// window), which Mono cannot load, so the test starts the run where PlaceTags hands the active view
-/// to it (TagViews, private). After the last view the run opens the review window (WPF): the active
-/// view and selection runs here queue a next view, so that they end before it.
+/// to it (TagViews, private). After the last view the run opens the review window (WPF) when it placed
+/// tags there: the active view and selection runs here queue a next view whose elements have their
+/// tags already, so that they end without it.
 /// </summary>
 [Collection("Licence server")]
 public class Part006TagViewsTests
@@ -56,6 +57,13 @@ public class Part006TagViewsTests
         return tagType;
     }
 
+    private ViewPlan NextViewTagging(params Element[] tagged)
+    {
+        var next = doc.AddElement(new ViewPlan(doc) { Scale = 100 });
+        foreach (var element in tagged) doc.AddElement(new IndependentTag(doc, next, XYZ.Zero, new Reference(element)));
+        return next;
+    }
+
     private List<IndependentTag> TagsIn(View owner) => new FilteredElementCollector(doc, owner.Id).OfClass(typeof(IndependentTag)).Cast<IndependentTag>().ToList();
 
     [Fact]
@@ -67,9 +75,10 @@ public class Part006TagViewsTests
         var tagged = AddFurniture(new XYZ(8, 0, 0));
         var existing = doc.AddElement(new IndependentTag(doc, view, new XYZ(8, 1, 0), new Reference(tagged)));
 
-        // As PlaceTags calls it, with a next view queued: after the last view the run opens the
-        // review window (PageSelectionWindow, WPF), which Mono cannot load.
-        var next = doc.AddElement(new ViewPlan(doc) { Scale = 100 });
+        // As PlaceTags calls it, with a next view queued that has nothing left to tag: after a
+        // last view with new tags the run opens the review window (PageSelectionWindow, WPF),
+        // which Mono cannot load.
+        var next = NextViewTagging(first, second, tagged);
         tagViews.Invoke(null, new object[] { doc, new List<View> { view, next }, Sessions.ModelRegistry.Instance.Primary.Catalog, null, 2, true, false });
 
         var tags = TagsIn(view).Where(t => t.Id != existing.Id).ToList();
@@ -86,8 +95,9 @@ public class Part006TagViewsTests
         AddFurniture(new XYZ(0, 5, 0));
 
         // As TagPickedElements -> PlaceTags(document, elements, [view], 2) calls it, with a next view
-        // queued so that the run stops before the review window (WPF, which Mono cannot load).
-        var next = doc.AddElement(new ViewPlan(doc) { Scale = 100 });
+        // queued that has nothing left to tag, so that the run ends without the review window (WPF,
+        // which Mono cannot load).
+        var next = NextViewTagging(picked);
         tagViews.Invoke(null, new object[] { doc, new List<View> { view, next }, Sessions.ModelRegistry.Instance.Primary.Catalog, new List<Element> { picked }, 2, true, false });
 
         Assert.Equal(new[] { picked.Id }, TagsIn(view).Select(t => t.GetTaggedLocalElement().Id));
@@ -108,6 +118,29 @@ public class Part006TagViewsTests
         tagViews.Invoke(null, new object[] { doc, new List<View> { view }, Sessions.ModelRegistry.Instance.Primary.Catalog, null, 4, true, true });
 
         Assert.Equal(new[] { furniture.Id }, TagsIn(view).Select(t => t.GetTaggedLocalElement().Id));
+        Assert.Same(sheet, doc.ActiveView);
+        Assert.Null(TagExtensions2.ActiveSheet);
+        Assert.Empty(TagExtensions2.TaggedElementIds);
+    }
+
+    [Fact]
+    public void Tagging_a_sheet_tags_each_of_its_placed_views_and_returns_to_the_sheet()
+    {
+        AddTagType();
+        var furniture = AddFurniture(new XYZ(2, 3, 0));
+        var second = doc.AddElement(new ViewPlan(doc) { Scale = 100 });
+        var sheet = ViewSheet.Create(doc, ElementId.InvalidElementId);
+        Viewport.Create(doc, sheet.Id, view.Id, XYZ.Zero);
+        Viewport.Create(doc, sheet.Id, second.Id, new XYZ(1, 0, 0));
+        doc.ActiveView = sheet;
+
+        // What TagSheetViews keeps for the run, and TagRemainingViews -> PlaceTags(document, null, views, 4, true, true).
+        TagExtensions2.ActiveSheet = sheet;
+        TagExtensions2.TaggedElementIds = KeyHelpers.ActiveViewAccessor.GetPlacedViews(sheet).Select(v => v.Id).ToList();
+        tagViews.Invoke(null, new object[] { doc, new List<View> { view, second }, Sessions.ModelRegistry.Instance.Primary.Catalog, null, 4, true, true });
+
+        Assert.Equal(new[] { furniture.Id }, TagsIn(view).Select(t => t.GetTaggedLocalElement().Id));
+        Assert.Equal(new[] { furniture.Id }, TagsIn(second).Select(t => t.GetTaggedLocalElement().Id));
         Assert.Same(sheet, doc.ActiveView);
         Assert.Null(TagExtensions2.ActiveSheet);
         Assert.Empty(TagExtensions2.TaggedElementIds);

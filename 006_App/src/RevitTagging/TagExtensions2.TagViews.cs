@@ -59,11 +59,8 @@ namespace RevitTagging
                   bool viewOption = Sessions.ModelRegistry.Instance.Primary.Layout.xb3c3fffba3eb3bd3;
                   TagViewOps.ActivateView(document, view, previousViewId, viewOption);
                   previousViewId = view.Id;
-                  // Only the first view in the list is processed; the loop ends on any later view,
-                  // after its activation call has already run with the previous view's id.
-                  if (views.IndexOf(view) != 0) { break; }
-                  // A sheet as the first view is never tagged: the pending tagged ids are cleared
-                  // and the run ends before any layout work.
+                  // A sheet in the list is never tagged: the pending tagged ids are cleared and the
+                  // run ends before any layout work.
                   if (view is ViewSheet) {
                      TaggedElementIds.Clear();
                      Fentetor.App.GateChecks.Finish();
