@@ -127,10 +127,14 @@ namespace RevitTagging
                     return false;
                 }
 
-                tagSets = symbols.Select(pair => new TagSetBase
+                // Each symbol becomes a setting card of its category's kind (rows, dimensions or
+                // leaders), which StartTagSession files by that type.
+                tagSets = symbols.Select(pair =>
                 {
-                   Category = pair.Key,
-                   TagSymbolId = pair.Value.Id
+                   var tagSet = TagHelpers.CreateTagSetting(pair.Key, pair.Value, true);
+                   tagSet.Category = pair.Key;
+                   tagSet.TagSymbolId = pair.Value.Id;
+                   return tagSet;
                 }).ToList();
                 return true;
             }
