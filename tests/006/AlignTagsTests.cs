@@ -189,6 +189,16 @@ public class Part006AlignTagsTests
     }
 
     [Fact]
+    public void Stack_horizontally_below_the_leader_ends_puts_the_heads_above_the_point()
+    {
+        var a = Tag(-2, -3, -3, 0);
+        var b = Tag(2, -3, 3, 0);
+        ScaleTagSpacing.Execute(Session(a, b), new XYZ(0, -10, 0), 0.01);
+        Near(-1, -9.5, a.TagHeadPosition);
+        Near(1, -9.5, b.TagHeadPosition);
+    }
+
+    [Fact]
     public void Stack_horizontally_places_the_tag_nearest_the_point_first_so_leaders_do_not_cross()
     {
         var far = Tag(-5, 3, -6, -2);

@@ -34,7 +34,8 @@ namespace LeaderTagging
             var direction = -XYZ.BasisX;
             var cursor = localOrigin;
             var side = TagLeader.HorizontalSide.Left;
-            // When nothing is above the origin the lower tags get vertical side 0, otherwise 1.
+            // When nothing is above the origin the lower tags get vertical side 0, otherwise 1;
+            // the upper loops use 2 when nothing lies below.
             var flow = (TagLeader.VerticalSide)(above.Count == 0 ? 0 : 1);
             while (lowerLeft.Count > 0)
             {
@@ -54,7 +55,7 @@ namespace LeaderTagging
                 cursor += (tag.BoundingBox.Max.X + spacing) * direction;
                 lowerLeft.Remove(tag);
             }
-            flow = (TagLeader.VerticalSide)(below.Count == 0 ? 0 : 1);
+            flow = (TagLeader.VerticalSide)(below.Count == 0 ? 2 : 1);
             while (upperLeft.Count > 0)
             {
                 var tag = upperLeft[0];
@@ -89,7 +90,7 @@ namespace LeaderTagging
                 cursor += (tag.BoundingBox.Max.X + spacing) * direction;
                 lowerRight.Remove(tag);
             }
-            flow = (TagLeader.VerticalSide)(below.Count == 0 ? 0 : 1);
+            flow = (TagLeader.VerticalSide)(below.Count == 0 ? 2 : 1);
             while (upperRight.Count > 0)
             {
                 var tag = upperRight[0];
