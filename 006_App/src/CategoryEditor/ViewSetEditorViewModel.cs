@@ -431,9 +431,9 @@ namespace CategoryEditor
                 }
             });
 
-            // config is dereferenced here without a null check, although it defaults to null.
-            ProcessLinkedContext = config.Layout.GetProcessLinked();
-            ProcessImportInstances = config.Layout.GetProcessImports();
+            // Without a config both switches stay off.
+            ProcessLinkedContext = config?.Layout?.GetProcessLinked() ?? false;
+            ProcessImportInstances = config?.Layout?.GetProcessImports() ?? false;
         }
 
         private List<CategoryEntry> LoadCategories(AlignConfig config)
@@ -580,7 +580,7 @@ namespace CategoryEditor
             {
                 UpdateDisciplineStates(checkedCategories);
             }
-            else if (config.Layout.GetFilters().Count == 0)
+            else if ((config?.Layout?.GetFilters().Count ?? 0) == 0)
             {
                 foreach (var item in Disciplines)
                 {
