@@ -25,6 +25,13 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void AMissingQuintetIsValuedZero()
+        {
+            var helper = typeof(SectionExtensions).GetMethod("AdjustedValueOfQuintet", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            Assert.Equal(0.0, (double)helper.Invoke(null, new object[] { null }));
+        }
+
+        [Fact]
         public void APositionsBarIsCheckedForItsDiameterBeforeItsShape()
         {
             // The extent's Upper is the bar diameter: unset (0) it is refused before the shape.

@@ -99,9 +99,12 @@ public static partial class SectionExtensions
     /// </summary>
     private static double AdjustedValueOfQuintet(this Quintet k)
     {
-        // The result of this check is not used here. The check below decides whether the short
-        // branch returns 0.
-        ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName());
+        // A missing record is reported and valued 0 before either branch reads its fields.
+        if (ReportMissing(k, StringTable.Text010(), StringTable.ComputeValueName()))
+        {
+            return 0.0;
+        }
+
         if (k.Value2 > k.Value1 / 5.0)
         {
             return k.Value3 * Math.Pow(Math.Pow(Math.PI * (k.Value1 - k.Value4), 2.0) + Math.Pow(k.Value2, 2.0), 0.5);
