@@ -241,13 +241,16 @@ namespace RevitExtensions
             .Cast<FamilyInstance>().ToList();
 
             List<DetailLine> nestedLines = new List<DetailLine>();
+            List<Document> nestedDocs = new List<Document>();
 
             // Lines of nested families are read from their whole family documents, not only from
-            // the preview view, and are used in their own family coordinates.
+            // the preview view, and are used in their own family coordinates. Those documents are
+            // closed without saving once the lines are converted.
             foreach(FamilyInstance item in nestedInstances)
             {
                 Family family = item.Symbol.Family;
                 Document famDoc = da.EditFamily(family);
+                nestedDocs.Add(famDoc);
                 List<DetailLine> itemLines = new FilteredElementCollector(famDoc)
                     .OfCategory(BuiltInCategory.OST_Lines)
                     .WhereElementIsNotElementType()
@@ -260,6 +263,7 @@ namespace RevitExtensions
             // Only straight detail lines are kept; arcs and other curves are dropped from the
             // outline search.
             List<Geometry.LineSegment> ww = myLines.Where(bb => bb.GeometryCurve is Line).Select(bd => bd.ToGeometryCurve()).Cast<Geometry.LineSegment>().ToList();
+            foreach (Document nestedDoc in nestedDocs.Distinct()) nestedDoc.Close(false);
             da.Close(false);
             return ww;
         }
