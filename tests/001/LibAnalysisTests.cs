@@ -67,5 +67,11 @@ namespace Tests.Part001
             Assert.Null(shipments[0].Sender);
             Assert.All(shipments.AssignEdgeKind(kind), s => Assert.Same(kind, s.Sender));
         }
+
+        [Fact]
+        public void NoSettingsGiveNoGaps()
+        {
+            Assert.Empty(new List<App.Configuration.ValuedSetting>().ComputeGaps(10));
+        }
     }
 }

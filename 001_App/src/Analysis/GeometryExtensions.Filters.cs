@@ -94,9 +94,9 @@ namespace Analysis {
 			ac.Sort();
 			List<double> ad = new List<double>();
 			// Gaps between neighbours after sorting, followed by the gap from the highest amount
-			// up to ab. For amounts 3, 1, 6 and ab 10 this gives 2, 3, 4.
+			// up to ab. For amounts 3, 1, 6 and ab 10 this gives 2, 3, 4; no amounts give no gap.
 			for (int ae = 0; ae < ac.Count - 1; ae++) ad.Add(ac[ae + 1] - ac[ae]);
-			ad.Add(ab - ac.Last());
+			if (ac.Count > 0) ad.Add(ab - ac.Last());
 			return ad;
 		}
 		public static double ComputeRelativeChange(this Shipment aa) {

@@ -494,9 +494,10 @@ namespace Analysis.Filters
 			for (int i = 0; i < weights.Count - 1; i++)
 				gaps.Add(weights[i + 1] - weights[i]);
 
-			// Throws on an empty list because Last has no element; with weights 2, 5, 9 and
-			// distance 12, the result is 3, 4, 3.
-			gaps.Add(distance - weights.Last());
+			// An empty list gives no gap; with weights 2, 5, 9 and distance 12, the result is
+			// 3, 4, 3.
+			if (weights.Count > 0)
+				gaps.Add(distance - weights.Last());
 
 			return gaps;
 		}
