@@ -69,6 +69,14 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void AnOrderWithoutShipmentsAddsNoneWhenFlattened()
+        {
+            var orders = new List<Order> { new Order { Shipments = null } };
+            Assert.Empty(orders.FlattenChildren());
+            Assert.Empty(orders.SelectByTag("T1"));
+        }
+
+        [Fact]
         public void NoSettingsGiveNoGaps()
         {
             Assert.Empty(new List<App.Configuration.ValuedSetting>().ComputeGaps(10));

@@ -515,7 +515,7 @@ namespace Analysis
         {
             List<Shipment> ab = new List<Shipment>();
             foreach (Order ad in aa)//循环列进行整理
-                ab.AddRange(ad.Shipments);
+                if (ad.Shipments != null) ab.AddRange(ad.Shipments);
             return ab;
         }
 

@@ -31,8 +31,9 @@ namespace Analysis {
 		}
 		public static List<Shipment> SelectByTag(this List<Order> aa, string ab) {
 			List<Shipment> ac = new List<Shipment>();
-			// Flattens the shipments of all orders, then applies the tag filter to that flat list.
-			foreach (Order ae in aa) ac.AddRange(ae.Shipments);
+			// Flattens the shipments of all orders (none for an order without shipments), then
+			// applies the tag filter to that flat list.
+			foreach (Order ae in aa) if (ae.Shipments != null) ac.AddRange(ae.Shipments);
 			return ac.SelectByTag(ab);
 		}
 		public static List<Order> SelectGroupByTag(this List<Order> aa, string ab) {

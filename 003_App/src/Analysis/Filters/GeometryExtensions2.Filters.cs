@@ -44,7 +44,7 @@ namespace Analysis.Filters
 		public static List<Batch> FilterByLabel(this List<Order> orders, string mepCategory)
 		{
 			var tss = new List<Batch>();
-			foreach (var s in orders) tss.AddRange(s.Batches);
+			foreach (var s in orders) if (s.Batches != null) tss.AddRange(s.Batches);
 			return tss.FilterByLabel(mepCategory);
 		}
 

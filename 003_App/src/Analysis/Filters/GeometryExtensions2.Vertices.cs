@@ -466,7 +466,7 @@ namespace Analysis.Filters {
 
         public static List<Batch> CollectVertices(this List<Order> orders) {
             var batches = new List<Batch>();
-            foreach (var order in orders) batches.AddRange(order.Batches);
+            foreach (var order in orders) if (order.Batches != null) batches.AddRange(order.Batches);
             return batches;
         }
 
