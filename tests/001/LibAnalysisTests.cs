@@ -67,5 +67,19 @@ namespace Tests.Part001
             Assert.Null(shipments[0].Sender);
             Assert.All(shipments.AssignEdgeKind(kind), s => Assert.Same(kind, s.Sender));
         }
+
+        [Fact]
+        public void AnOrderWithoutShipmentsAddsNoneWhenFlattened()
+        {
+            var orders = new List<Order> { new Order { Shipments = null } };
+            Assert.Empty(orders.FlattenChildren());
+            Assert.Empty(orders.SelectByTag("T1"));
+        }
+
+        [Fact]
+        public void NoSettingsGiveNoGaps()
+        {
+            Assert.Empty(new List<App.Configuration.ValuedSetting>().ComputeGaps(10));
+        }
     }
 }

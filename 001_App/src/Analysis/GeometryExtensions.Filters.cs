@@ -31,8 +31,9 @@ namespace Analysis {
 		}
 		public static List<Shipment> SelectByTag(this List<Order> aa, string ab) {
 			List<Shipment> ac = new List<Shipment>();
-			// Flattens the shipments of all orders, then applies the tag filter to that flat list.
-			foreach (Order ae in aa) ac.AddRange(ae.Shipments);
+			// Flattens the shipments of all orders (none for an order without shipments), then
+			// applies the tag filter to that flat list.
+			foreach (Order ae in aa) if (ae.Shipments != null) ac.AddRange(ae.Shipments);
 			return ac.SelectByTag(ab);
 		}
 		public static List<Order> SelectGroupByTag(this List<Order> aa, string ab) {
@@ -94,9 +95,9 @@ namespace Analysis {
 			ac.Sort();
 			List<double> ad = new List<double>();
 			// Gaps between neighbours after sorting, followed by the gap from the highest amount
-			// up to ab. For amounts 3, 1, 6 and ab 10 this gives 2, 3, 4.
+			// up to ab. For amounts 3, 1, 6 and ab 10 this gives 2, 3, 4; no amounts give no gap.
 			for (int ae = 0; ae < ac.Count - 1; ae++) ad.Add(ac[ae + 1] - ac[ae]);
-			ad.Add(ab - ac.Last());
+			if (ac.Count > 0) ad.Add(ab - ac.Last());
 			return ad;
 		}
 		public static double ComputeRelativeChange(this Shipment aa) {

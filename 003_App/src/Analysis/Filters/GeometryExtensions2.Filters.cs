@@ -44,7 +44,7 @@ namespace Analysis.Filters
 		public static List<Batch> FilterByLabel(this List<Order> orders, string mepCategory)
 		{
 			var tss = new List<Batch>();
-			foreach (var s in orders) tss.AddRange(s.Batches);
+			foreach (var s in orders) if (s.Batches != null) tss.AddRange(s.Batches);
 			return tss.FilterByLabel(mepCategory);
 		}
 
@@ -494,9 +494,10 @@ namespace Analysis.Filters
 			for (int i = 0; i < weights.Count - 1; i++)
 				gaps.Add(weights[i + 1] - weights[i]);
 
-			// Throws on an empty list because Last has no element; with weights 2, 5, 9 and
-			// distance 12, the result is 3, 4, 3.
-			gaps.Add(distance - weights.Last());
+			// An empty list gives no gap; with weights 2, 5, 9 and distance 12, the result is
+			// 3, 4, 3.
+			if (weights.Count > 0)
+				gaps.Add(distance - weights.Last());
 
 			return gaps;
 		}
