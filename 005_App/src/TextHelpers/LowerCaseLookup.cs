@@ -30,10 +30,10 @@ namespace TextHelpers {
 		public override bool ContainsKey(string key) => base.ContainsKey(key.ToLowerInvariant());
 
 		/// <inheritdoc />
-		public override bool Remove(string key) => base.Remove(key.ToLowerInvariant());
+		public override bool Remove(string value) => base.Remove(value);
 
 		/// <inheritdoc />
-		public override string Find(string key) => base.Find(key.ToLowerInvariant());
+		public override string Find(string value) => base.Find(value);
 
 		/// <inheritdoc />
 		public override string Resolve(string key) => base.Resolve(key.ToLowerInvariant());
