@@ -29,8 +29,8 @@ namespace RevitTagging
             // The category list and map are built once per registry and reused by later sessions.
             if (ModelRegistry.Instance.Entries == null)
             {
-                ModelRegistry.Instance.Entries = BuildCategoryList();
                 CategoryMap.Categories = ActiveViewAccessor.GetCategoryMap(Fentetor.App.cFe.Document);
+                ModelRegistry.Instance.Entries = BuildCategoryList();
             }
 
             // Only one session window exists at a time; a second request brings the existing one
