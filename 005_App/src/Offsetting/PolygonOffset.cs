@@ -67,9 +67,9 @@ namespace Offsetting
                 if (AveDir.Dot(normal) < 0) { amount *= -1; }//如果是凹点， 法向量与平均方向的点积是负的
 
                 // The sum of the two unit edge directions bisects the corner; for collinear edges
-                // it becomes zero and cannot be normalized.
+                // it is zero, and the vertex moves along the edge normal len2 x AveDir instead.
                 var vect = len1 + len2;
-                vect = vect.Normalize() * amount;
+                vect = (vect.Length < 1e-09 ? len2.Cross(AveDir) : vect.Normalize()) * amount;
 
                 outcome[i] += vect;
             }
