@@ -231,6 +231,9 @@ namespace CurveIntersections
             // In fast mode with a single curve kind, the cheapest option per group is taken
             // without search.
             if ((mode == default(CurveKind) || mode == CurveKind.Py) && !multipleKinds) return groups.Where(group => group.Any()).Select(group => group.OrderBy(item => RouteKernel.ComputeCost(item, Tolerance.pT)).First()).ToList();
+            // Groups left empty are dropped, so each route keeps the index of its own group in
+            // annealing and improvement.
+            groups = groups.Where(group => group.Any()).ToList();
             var routes = groups.AnnealSolution(existing);
             ImproveSolution(routes, groups, null, existing);
             return routes;
