@@ -25,9 +25,9 @@ namespace Analysis.Extensions
     {
         public static List<Curve3> BuildContours(this Unit unit, double offset, List<Curve3> firstCurves, List<Curve3> restCurves, double length, Transform2 transform)
         {
-            // Any visible curve in the first-curve list makes the whole call return null, the same
-            // result as a missing unit or transform.
-            if (ReportIfNull(unit, StringTable.GetString1(), nameof(BuildContours)) || firstCurves.Any(f => f.IsVisible) || GeometryExtensions3.ReportIfNull(transform, StringTable.GetString1(), nameof(BuildContours)))
+            // Any curve in the first-curve list that is not visible makes the whole call return
+            // null, the same result as a missing unit or transform.
+            if (ReportIfNull(unit, StringTable.GetString1(), nameof(BuildContours)) || firstCurves.Any(f => !f.IsVisible) || GeometryExtensions3.ReportIfNull(transform, StringTable.GetString1(), nameof(BuildContours)))
             {
                 return null;
             }
