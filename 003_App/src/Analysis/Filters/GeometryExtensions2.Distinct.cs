@@ -29,8 +29,9 @@ namespace Analysis.Filters
                 Logger.LogError("Wall is null. Cannot create tags for null wall.");
                 return null;
             }
-            // The overload is chosen at run time from the actual type of entity. If no overload fits
-            // that type, the runtime binder throws instead of returning null.
+            // The overload is chosen at run time from the actual type of entity. Only Order and
+            // Batch are dispatched; any other type would bind back to this method, so it gives null.
+            if (!(entity is Order || entity is Batch)) return null;
             return GetSegments((dynamic)entity);
         }
 
