@@ -90,13 +90,13 @@ namespace App.Geometry
                 merged.Fills.AddRange(FilterByThreshold(group.Fills, threshold));
                 foreach (KeyValuePair<Polyline, List<Polyline>> pair in group.Children)
                 {
-                    // Child lists with the same key are concatenated; when a key is new, the list
-                    // from the group is stored as it is, so later AddRange calls for that key also
-                    // add to it.
+                    // Child lists with the same key are concatenated; when a key is new, a copy of
+                    // the group's list is stored, so later AddRange calls for that key leave the
+                    // group's own list unchanged.
                     if (merged.Children.TryGetValue(pair.Key, out var children))
                         children.AddRange(pair.Value);
                     else
-                        merged.Children[pair.Key] = pair.Value;
+                        merged.Children[pair.Key] = pair.Value.ToList();
                 }
             }
 
