@@ -149,6 +149,14 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void ACutSkipsACurveTheSlicerCannotCut()
+        {
+            var sides = new List<Curve2> { new LineSegment(P(0, 0), P(2, 0)), new LineSegment(P(2, 0), P(2, 2)), new LineSegment(P(2, 2), P(0, 2)), new LineSegment(P(0, 2), P(0, 0)), new ParametricCurve() };
+
+            Assert.Equal(2.0, GeometryExtensions3.IntersectCurves(sides, 1, 1, new Pose { Location = P(0, 0), Normal = new Vector3 { X = 1 } }).Scale, 6);
+        }
+
+        [Fact]
         public void AnOpenPathOfOneEdgeGivesNoOffsetWhenNoNormalIsGiven()
         {
             // Two corners are collinear, so no normal can be found and no offset is made.

@@ -14,7 +14,7 @@ namespace App.Geometry
         public static List<Vector3D> SliceWithPlane(this Curve2 curve, Pose plane, double tolerance = 1e-06)
         {
             // Order matters for pattern matching: the first case whose type fits wins. Unsupported
-            // types are logged and yield null, so callers must handle a null list.
+            // types are logged and yield an empty list.
             switch (curve)
             {
                 case CircularArc arc:
@@ -36,7 +36,7 @@ namespace App.Geometry
         private static List<Vector3D> IntersectUnsupported(this Curve2 curve, Pose plane, double tolerance = 1e-06)
         {
             Logger.Log(StringTable.CachedString982() + curve.GetType().Name + StringTable.Text166());
-            return null;
+            return new List<Vector3D>();
         }
         public static Vector3D PointAtDistance(this CircularArc arc, double distance)
         {
