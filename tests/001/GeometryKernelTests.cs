@@ -176,6 +176,16 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void AnOpenSampleGetsAnEdgeAtEachEndAndAClosedOneNone()
+        {
+            var open = new ConstraintSample { Constraint = new LineSegment(P(0, 0), P(1, 0)), Enabled = false };
+            var closed = new ConstraintSample { Constraint = Square(0, 0, 1), Enabled = false };
+
+            Assert.Equal(new[] { 0.0, 1.0 }, open.GetCurveSegments().Cast<LineSegment>().Select(s => s.First.X));
+            Assert.Empty(closed.GetCurveSegments());
+        }
+
+        [Fact]
         public void ExcludedCurvesAddNothingToTheValuesOfAConstraintGroupOrSample()
         {
             var config = new App.Contracts3.DefaultQuery { EntityTypes = new List<Type> { typeof(Curve2) } };

@@ -166,14 +166,14 @@ namespace App.Geometry
                 // When enabled, the result holds the shape itself and a copy moved by Bias.
                 d_ret.Add(GeometryExtensions2.TranslatePrimitive(v.Constraint, v.Bias));
             }
-            // The same closed-loop test guards both connecting lines, so each adds one segment
-            // from a point on the shape to that point moved by Bias.
-            if(h.IsClosedLoop())
+            // An open shape adds one connecting line at each end, from the end point to that
+            // point moved by Bias; a closed shape adds none.
+            if(!h.IsClosedLoop())
             {
                 var i = h.GetValue();
                 d_ret.Add(new LineSegment(){ First = i, Second = i + d });
             }
-            if (h.IsClosedLoop())
+            if (!h.IsClosedLoop())
             {
                 var i = h.EndPoint();
                 d_ret.Add(new LineSegment() { First = i, Second = i + d });
