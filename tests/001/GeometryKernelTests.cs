@@ -149,6 +149,14 @@ namespace Tests.Part001
         }
 
         [Fact]
+        public void ACutSkipsACurveTheSlicerCannotCut()
+        {
+            var sides = new List<Curve2> { new LineSegment(P(0, 0), P(2, 0)), new LineSegment(P(2, 0), P(2, 2)), new LineSegment(P(2, 2), P(0, 2)), new LineSegment(P(0, 2), P(0, 0)), new ParametricCurve() };
+
+            Assert.Equal(2.0, GeometryExtensions3.IntersectCurves(sides, 1, 1, new Pose { Location = P(0, 0), Normal = new Vector3 { X = 1 } }).Scale, 6);
+        }
+
+        [Fact]
         public void AnOpenPathOfOneEdgeGivesNoOffsetWhenNoNormalIsGiven()
         {
             // Two corners are collinear, so no normal can be found and no offset is made.
@@ -165,6 +173,16 @@ namespace Tests.Part001
 
             double[] values = GeometryExtensions3.ExtractValues(new CompositeCurve { Curves = new List<Curve2> { new LineSegment(P(0, 0), P(1, 0)), arc } }, config);
             Assert.Equal(GeometryExtensions3.ExtractValues(new CompositeCurve { Curves = new List<Curve2> { arc } }, config), values);
+        }
+
+        [Fact]
+        public void AnOpenSampleGetsAnEdgeAtEachEndAndAClosedOneNone()
+        {
+            var open = new ConstraintSample { Constraint = new LineSegment(P(0, 0), P(1, 0)), Enabled = false };
+            var closed = new ConstraintSample { Constraint = Square(0, 0, 1), Enabled = false };
+
+            Assert.Equal(new[] { 0.0, 1.0 }, open.GetCurveSegments().Cast<LineSegment>().Select(s => s.First.X));
+            Assert.Empty(closed.GetCurveSegments());
         }
 
         [Fact]
