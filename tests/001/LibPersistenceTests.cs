@@ -73,6 +73,20 @@ namespace Tests.Part001
             Assert.Equal(2.5, resolved["Length"].AsDouble);
         }
 
+        [Fact]
+        public void ARebuiltArrayKeepsItsPlainValues()
+        {
+            // The array step of the resolution is called directly: every document resolution
+            // stops at CheckConvParameterUnit here (see above).
+            var array = new MongoDB.Bson.BsonArray { 1, "duct", new MongoDB.Bson.BsonDocument() };
+
+            var rebuilt = (MongoDB.Bson.BsonArray)typeof(BsonTools.BsonDocumentExtensions)
+                .GetMethod("FentetorOp_Arr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Invoke(null, new object[] { array, new Model.Transforms.RecordStore(), false });
+
+            Assert.Equal(array, rebuilt);
+        }
+
         // A repository as an add-in hands it in: the store answers queries and deletes, the base does the rest.
         class ListRepository : EntityRepositoryBase
         {

@@ -295,8 +295,8 @@ namespace BsonTools
         }
         /// <summary>
         /// Rebuilds an array by resolving each document and recursing into nested arrays; scalar
-        /// elements are not copied, so the output holds only documents and arrays. p_modified
-        /// reports whether any element actually changed.
+        /// elements are copied as they are. p_modified reports whether any element actually
+        /// changed.
         /// </summary>
         private static BsonArray FentetorOp_Arr(BsonArray a, RecordStore p_cache, out bool p_modified)
         {
@@ -329,6 +329,10 @@ namespace BsonTools
                         bool modified = false;
                         quantities.Add(FentetorOp_Arr(bv as BsonArray, p_cache, out modified));
                         if (modified) p_modified = true;
+                    }
+                    else
+                    {
+                        quantities.Add(bv);
                     }
                 }
                 return quantities;

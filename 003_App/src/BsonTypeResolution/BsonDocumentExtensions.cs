@@ -273,8 +273,8 @@ namespace BsonTypeResolution
 
             foreach (var f in a)
             {
-                // Elements that are neither documents nor arrays are dropped from the returned
-                // array, which is used only when something changed.
+                // Elements that are neither documents nor arrays are copied as they are; the
+                // returned array is used only when something changed.
                 if (f is BsonDocument)
                 {
                     var h = f as BsonDocument;
@@ -301,6 +301,10 @@ namespace BsonTypeResolution
                     {
                         c = true;
                     }
+                }
+                else
+                {
+                    d.Add(f);
                 }
             }
 
