@@ -79,5 +79,23 @@ namespace Tests.Part001
             Assert.Same(column, host.GetElementFromLink(column.UniqueId, link.UniqueId));
             Assert.Null(host.GetElementFromLink(column.UniqueId, "no-such-link"));
         }
+
+        /// With no spaces given, an element of a linked model is looked up among the spaces of
+        /// its own model, through the link's transform.
+        [Fact]
+        public void AnElementOfALinkIsFoundInASpaceOfItsOwnModel()
+        {
+            var app = new Autodesk.Revit.ApplicationServices.Application();
+            var host = new Document("Host", "host.rvt") { Application = app };
+            var linked = new Document("Linked", "linked.rvt") { Application = app, IsLinked = true };
+            host.AddElement(new RevitLinkInstance(host, linked, Transform.CreateTranslation(new XYZ(100, 0, 0))));
+            new Autodesk.Revit.UI.UIApplication(app).OpenDocument(host);
+            var corners = new[] { new XYZ(0, 0, 0), new XYZ(10, 0, 0), new XYZ(10, 10, 0), new XYZ(0, 10, 0) };
+            var space = linked.AddElement(new Autodesk.Revit.DB.Mechanical.Space(linked));
+            space.Boundary.Add(Enumerable.Range(0, 4).Select(i => new BoundarySegment(Line.CreateBound(corners[i], corners[(i + 1) % 4]))).ToList<BoundarySegment>());
+            var duct = linked.AddElement(new Element(linked) { Location = new LocationPoint(new XYZ(5, 5, 1)) });
+
+            Assert.Same(space, duct.FindContainingSpace(null));
+        }
     }
 }

@@ -260,10 +260,7 @@ namespace RevitExtensions
 				Document document = element.Document;
 				spaces = new FilteredElementCollector(document).OfClass(typeof(SpatialElement)).OfType<Space>().ToList();
 			}
-			else
-			{
-				DocumentTransforms = spaces.GroupBy(s => s.Document).Where(grp => grp.Key.IsLinked).ToDictionary(grp => grp.Key,grp => ((Instance)FindLinkInstanceOfActiveDocument(grp.Key)).GetTotalTransform());
-			}
+			DocumentTransforms = spaces.GroupBy(s => s.Document).Where(grp => grp.Key.IsLinked).ToDictionary(grp => grp.Key,grp => ((Instance)FindLinkInstanceOfActiveDocument(grp.Key)).GetTotalTransform());
 			XYZ point = GetCenterPoint(element, flag);
 			if(point == null) return null;
 			Transform transform = element.Document.IsLinked ? ((Instance)FindLinkInstanceOfActiveDocument(element.Document)).GetTotalTransform() : Transform.Identity;
