@@ -471,10 +471,10 @@ namespace Clustering
                 List<FeatureValues> firstFeatures = first.Features;
                 List<FeatureValues> secondFeatures = second.Features;
                 int count = firstFeatures.Count;
-                // Each feature must be a 3D point. Otherwise a default triple is returned with no
-                // distance or lists set.
+                // Each feature must be a 3D point. Otherwise the distance is MaxValue, so this pair
+                // never wins a nearest-centroid test, and Third holds one zero deviation.
                 if (count == 0 || count != secondFeatures.Count || firstFeatures[0].Values.Count != 3)
-                    return new Triple<double, List<FeatureValues>, List<double>>();
+                    return new Triple<double, List<FeatureValues>, List<double>> { First = double.MaxValue, Second = secondFeatures, Third = new double[1].ToList() };
 
                 // collect the vectors of both items and their centroids
                 double[] firstCenter = new double[3], secondCenter = new double[3];
