@@ -110,8 +110,11 @@ namespace Extensions2 {
         private static void ApplyInPlaceCore(this Nodes.NodeCollection e, Links.ReferenceLink f) {
             foreach (Nodes.Connection g in e.Items)
                 if (g.Line == null) {
-                    Diagnostics2.Cloner.ConvertTo<Records2.NameHolder>(e.NodeMap[g.StartId], null);
-                    Diagnostics2.Cloner.ConvertTo<Records2.NameHolder>(e.NodeMap[g.EndId], null);
+                    // The link runs from the Pivot of its start node's label to the Anchor of its
+                    // end node's label, the labels that rendering the reference adds to the nodes.
+                    App.Items2.LabelItem h = Diagnostics2.Cloner.ConvertTo<App.Items2.LabelItem>(e.NodeMap[g.StartId], null);
+                    App.Items2.LabelItem i = Diagnostics2.Cloner.ConvertTo<App.Items2.LabelItem>(e.NodeMap[g.EndId], null);
+                    g.Line = new Geometry.Model.Segment() { Start = h.Pivot, End = i.Anchor };
                 }
         }
 
